@@ -1,0 +1,1000 @@
+using System;
+using c = System.Collections.Generic;
+using r = System.Environment;
+using System.Linq;
+using System.Printing;
+using System.Security.Principal;
+using System.Media;
+using System.Data;
+using System.Windows;
+using System.Windows.Controls;
+using DevExpress.Xpf.Bars;
+using System.Collections.Generic;
+using Pelralix.TradeTiger.Global;  
+using System.Windows.Controls.Primitives;
+using DevExpress.Xpf.Grid;
+using System.Windows.Forms;
+using System.Windows.Threading;
+using System.Drawing.Printing;
+using System.Windows.Xps;
+using System.Windows.Documents;
+using System.Diagnostics.Contracts;
+using Pelralix.Helpers;
+
+namespace Pelralix.Chat
+{
+    /// <summary>
+    /// Interaction logic for Messenger.xaml
+    /// </summary>
+    public partial class Messenger : System.Windows.Controls.UserControl
+    {
+        /// <summary>
+        /// The four tables back the four call grids. They are built once in the constructor and
+        /// bound as ItemsSource, so replacing a table later needs a fresh binding or the grid keeps
+        /// showing the old one.
+        /// </summary>
+        DataTable dtCallSent, dtCallReceived;
+        DataTable dtSqrOffSent, dtSqrOffReceived;
+
+        Pelralix.Animation.FlashAxControl player = null;
+
+        #region MessageHandler
+
+        public delegate void OnRaiseErrorHandler(string pstrError);
+        public event OnRaiseErrorHandler OnRaiseError;
+
+        public delegate void OnLoginClickHandler(CLogin login);
+        public event OnLoginClickHandler OnLoginClick;
+
+        public delegate void OnLoginOffClickHandler(CLogin login);
+        public event OnLoginOffClickHandler OnLoginOffClick;
+
+        public delegate void OnSendMsgHandler(CLogin login);
+        public event OnSendMsgHandler OnSendMessageClick;   
+
+        public delegate void OnSendEmailHandler(CLogin login);
+        public event OnSendEmailHandler OnSendEmailClick;   
+
+        public delegate void OnSendOrderHandler(COrder order);
+        public event OnSendOrderHandler OnSendOrderClick;
+
+        public delegate void OnSendMsgGroupHandler(CLogin login);
+        public event OnSendMsgGroupHandler OnSendMsgGroupClick;  
+
+        public delegate void OnDeleteContactHandler(CLogin login);
+        public event OnDeleteContactHandler OnDeleteContactClick;
+
+        public delegate void OnAddGroupHandler(CLogin login);
+        public event OnAddGroupHandler OnAddGroupClick;
+
+        public delegate void OnAddContactHandler(CLogin login);
+        public event OnAddContactHandler OnAddContactClick;
+
+        public delegate void OnEditContactHandler(CLogin login);
+        public event OnEditContactHandler OnEditContactClick;
+
+        public delegate void OnSendReqEditContacthandler(CLogin login);
+        public event OnSendReqEditContacthandler OnSendReqEditContactClick;
+
+        public delegate void OnSendReqDeleteContacthandler(CLogin login);
+        public event OnSendReqDeleteContacthandler OnSendReqDeleteContactClick;
+
+        public delegate void OnAddContactGroupHandler(CLogin login);
+        public event OnAddContactGroupHandler OnAddContactGroupClick;
+
+        public delegate void OnRenameGroupHandler(CLogin login);
+        public event OnRenameGroupHandler OnRenameGroupClick;
+
+        public delegate void OnDeleteGroupHandler(CLogin login);
+        public event OnDeleteGroupHandler OnDeleteGroupClick;
+
+        public delegate void OnSendMsgtoListHandler(CLogin login);
+        public event OnSendMsgtoListHandler OnSendMsgtoListClick;
+
+        public delegate void OnStatusChangedHandler(CLogin login);
+        public event OnStatusChangedHandler OnStatusChanged;
+
+        public delegate void OnCloseHandler(CLogin login);
+        public event OnCloseHandler OnClose;
+
+        public delegate void OnMsgArchiveHandler(CLogin login);
+        public event OnMsgArchiveHandler OnMsgArchive;
+
+        public delegate void OnContactNodeDoubleClickHandler(CLogin login);
+        public event OnContactNodeDoubleClickHandler OnContactNodeDoubleClick;
+
+        public delegate void OnGroupNodeDoubleClickHandler(CLogin login);
+        public event OnGroupNodeDoubleClickHandler OnGroupNodeDoubleClick;
+
+        public delegate void OnCopyContactHandler(CLogin login);
+        public event OnCopyContactHandler OnCopyContact;
+
+        public delegate void OnMoveContactHandler(CLogin login);
+        public event OnMoveContactHandler OnMoveContact;
+
+        public delegate void OnCopyHandler(CGroup login);
+        public event OnCopyHandler OnCopy;
+
+        public delegate void OnMoveHandler(CGroup login);
+        public event OnMoveHandler OnMove;
+
+        public delegate void OnCopyContactExceedHandler();
+        public event OnCopyContactExceedHandler OnCopyContactExceed;   
+
+        public delegate void OnShowCallHandler(CLogin login);
+        public event OnShowCallHandler OnShowCall;   
+
+        public delegate void OnSquareOffClickHandler(CLogin login, CStockRecommendation StkRecCall, bool IsSquareOffSentCall);
+        public event OnSquareOffClickHandler OnSquareOff;
+
+        public delegate void OnThemeChangedHandler();
+        public event OnThemeChangedHandler OnThemeChanged;
+
+        public delegate void OnInviteConferenceHandler(CLogin login);
+        public event OnInviteConferenceHandler OnInviteConference;
+
+        public delegate void OnExportHandler(DataTable dt, System.Windows.Application objApp);
+        public event OnExportHandler OnExport;
+
+        public delegate void OnAllClientDownloadHandler(string FileName);
+        public event OnAllClientDownloadHandler OnAllClientDownload;   
+
+        public delegate void OnMessengerClickHandler(CLogin login);
+        public event OnMessengerClickHandler OnMessengerClick;
+
+        public delegate void OnIMStatusChangeHandler(CLogin login);
+        public event OnIMStatusChangeHandler OnIMStatusChange;   
+
+        public delegate void OnLogOutIMHandler();
+        public event OnLogOutIMHandler OnLogOutIM;
+
+        public delegate void OnConnectionHandler();
+        public event OnConnectionHandler OnConnectionPreference;
+
+        public delegate void OnArchiveSettingsHandler(CLogin login);
+        public event OnArchiveSettingsHandler OnArchiveSettings;
+
+        public delegate void OnBlockUnBlockContactHandler(CContact contact);
+        public event OnBlockUnBlockContactHandler OnBlockUnBlockContact;
+
+        public delegate void OnSendSMSHandler(CLogin login, string strPhoneNos);   
+        public event OnSendSMSHandler OnSendSMS;
+
+        #endregion
+
+        ObservableCollectionEx<CNews> myList = new ObservableCollectionEx<CNews>();
+
+        /// <summary>
+        /// The login whose chat state every menu and button handler reads and changes. Every
+        /// handler dereferences it without a null check, so it must be set before any menu or
+        /// button can be used.
+        /// </summary>
+        private CLogin login = null;
+        List<CStatus> lstStatus;
+        /// <summary>
+        /// The build order matters. The tables are created before the grids are bound to them, and
+        /// the status list is loaded before the combo's display and value paths are set.
+        /// </summary>
+        public Messenger()
+        {
+            InitializeComponent();
+
+            lstStatus = GetStatusList();
+           
+            cboStatus.ItemsSource = lstStatus;   
+            cboStatus.DisplayMemberPath = CStatus.cnDisplayMember;
+            cboStatus.SelectedValuePath = CStatus.cnValueMember;
+
+            // Passing ct_BuySell gives the tables the order type and the two enter price columns.
+            // With any other category those three columns are never created.
+            GetCallTable(CStkReconCall.ct_BuySell);
+            GetSquareOffTable(CStkReconSqOffCall.ct_BuySell); 
+
+            grdSent.ItemsSource = dtCallSent;
+            grdReceived.ItemsSource = dtCallReceived;
+            grdSqSent.ItemsSource = dtSqrOffSent;
+            grdSqReceived.ItemsSource = dtSqrOffReceived;  
+
+            // This instance is created here but is kept in no field and no member of it is used.
+            TabMenuSquareOff tabMenuSquareOff = new TabMenuSquareOff();
+            chkMessengerList.Click += new RoutedEventHandler(chkMessengerList_Click);
+            chkAddressBook.Click += new RoutedEventHandler(chkAddressBook_Click); 
+        }
+
+        /// <summary>
+        /// Builds the sent and received call tables. Both have the same columns, except that the
+        /// received table also has From and Sender after the creation time. Only the buy/sell
+        /// category adds the order type and price range columns. Each call replaces both tables, so
+        /// the existing grid bindings stop reflecting the new ones.
+        /// </summary>
+        private void GetCallTable(int callCategory)
+        {
+            dtCallSent = new DataTable();
+            dtCallSent.Columns.Add(CStkReconCall.cnCreationDateTime, typeof(DateTime)); 
+            dtCallSent.Columns.Add(CStkReconCall.cnScriptCode, typeof(string)); 
+            dtCallSent.Columns.Add(CStkReconCall.cnScriptName, typeof(string));
+            if (callCategory == CStkReconCall.ct_BuySell)
+            {
+                dtCallSent.Columns.Add(CStkReconCall.cnOrderType, typeof(string));
+                dtCallSent.Columns.Add(CStkReconCall.cnEnterPrice, typeof(decimal)); 
+                dtCallSent.Columns.Add(CStkReconCall.cnEnterPriceTo, typeof(decimal));
+            }
+            dtCallSent.Columns.Add(CStkReconCall.cnTarget, typeof(decimal)); 
+            dtCallSent.Columns.Add(CStkReconCall.cnStopLoss, typeof(decimal));
+            dtCallSent.Columns.Add(CStkReconCall.cnSquareOffDate, typeof(DateTime)); 
+            dtCallSent.Columns.Add(CStkReconCall.cnCategory, typeof(string)); 
+            dtCallSent.Columns.Add(CStkReconCall.cnContactid, typeof(string));   
+            dtCallSent.Columns.Add(CStkReconCall.cnUserID, typeof(string));
+
+            dtCallReceived = new DataTable();
+            dtCallReceived.Columns.Add(CStkReconCall.cnCreationDateTime, typeof(DateTime));
+            dtCallReceived.Columns.Add(CStkReconCall.cnFrom, typeof(string)); 
+            dtCallReceived.Columns.Add(CStkReconCall.cnSender, typeof(string));
+            dtCallReceived.Columns.Add(CStkReconCall.cnScriptCode, typeof(string)); 
+            dtCallReceived.Columns.Add(CStkReconCall.cnScriptName, typeof(string));
+
+            // The received table uses the same category test as the sent table, so the two grids
+            // always have matching optional columns.
+            if ( callCategory == CStkReconCall.ct_BuySell)
+            {
+                dtCallReceived.Columns.Add(CStkReconCall.cnOrderType, typeof(string));
+                dtCallReceived.Columns.Add(CStkReconCall.cnEnterPrice, typeof(decimal));
+                dtCallReceived.Columns.Add(CStkReconCall.cnEnterPriceTo, typeof(decimal));
+            }
+            dtCallReceived.Columns.Add(CStkReconCall.cnTarget, typeof(decimal)); 
+            dtCallReceived.Columns.Add(CStkReconCall.cnStopLoss, typeof(decimal));
+            dtCallReceived.Columns.Add(CStkReconCall.cnSquareOffDate, typeof(DateTime)); 
+            dtCallReceived.Columns.Add(CStkReconCall.cnCategory, typeof(string)); 
+            dtCallReceived.Columns.Add(CStkReconCall.cnContactid, typeof(string));   
+            dtCallReceived.Columns.Add(CStkReconCall.cnUserID, typeof(string));   
+        }
+
+        /// <summary>
+        /// Builds the square-off tables. They follow the same layout as the call tables, with
+        /// average exit price and exit date added before the contact and user ids. The category
+        /// test here compares against CStkReconCall.ct_BuySell, so the square-off tables get the
+        /// order and price columns only when the caller passes that value.
+        /// </summary>
+        private void GetSquareOffTable(int callCategory)
+        {
+            dtSqrOffSent = new DataTable();
+            dtSqrOffSent.Columns.Add(CStkReconSqOffCall.cnCreationDateTime, typeof(DateTime)); 
+            dtSqrOffSent.Columns.Add(CStkReconSqOffCall.cnScriptCode, typeof(string)); 
+            dtSqrOffSent.Columns.Add(CStkReconSqOffCall.cnScriptName, typeof(string));
+            if (callCategory == CStkReconCall.ct_BuySell)
+            {
+                dtSqrOffSent.Columns.Add(CStkReconSqOffCall.cnOrderType, typeof(string)); 
+                dtSqrOffSent.Columns.Add(CStkReconSqOffCall.cnEnterPrice, typeof(decimal));
+                dtSqrOffSent.Columns.Add(CStkReconSqOffCall.cnEnterPriceTo, typeof(decimal));
+            }
+            dtSqrOffSent.Columns.Add(CStkReconSqOffCall.cnTarget, typeof(decimal)); 
+            dtSqrOffSent.Columns.Add(CStkReconSqOffCall.cnStopLoss, typeof(decimal));
+            dtSqrOffSent.Columns.Add(CStkReconSqOffCall.cnSquareOffDate, typeof(DateTime)); 
+            dtSqrOffSent.Columns.Add(CStkReconSqOffCall.cnCategory, typeof(string));
+            dtSqrOffSent.Columns.Add(CStkReconSqOffCall.cnAverageExitPrice, typeof(decimal));
+            dtSqrOffSent.Columns.Add(CStkReconSqOffCall.cnDateOfExit, typeof(DateTime));  
+            dtSqrOffSent.Columns.Add(CStkReconSqOffCall.cnContactid, typeof(string));  
+            dtSqrOffSent.Columns.Add(CStkReconSqOffCall.cnUserID, typeof(string));
+
+            dtSqrOffReceived = new DataTable();
+            dtSqrOffReceived.Columns.Add(CStkReconSqOffCall.cnCreationDateTime, typeof(DateTime));
+            dtSqrOffReceived.Columns.Add(CStkReconSqOffCall.cnFrom, typeof(string)); 
+            dtSqrOffReceived.Columns.Add(CStkReconSqOffCall.cnSender, typeof(string)); 
+            dtSqrOffReceived.Columns.Add(CStkReconSqOffCall.cnScriptCode, typeof(string)); 
+            dtSqrOffReceived.Columns.Add(CStkReconSqOffCall.cnScriptName, typeof(string));
+            if (callCategory == CStkReconCall.ct_BuySell)
+            {
+                dtSqrOffReceived.Columns.Add(CStkReconSqOffCall.cnOrderType, typeof(string)); 
+                dtSqrOffReceived.Columns.Add(CStkReconSqOffCall.cnEnterPrice, typeof(decimal));
+                dtSqrOffReceived.Columns.Add(CStkReconSqOffCall.cnEnterPriceTo, typeof(decimal));
+            }
+            dtSqrOffReceived.Columns.Add(CStkReconSqOffCall.cnTarget, typeof(decimal)); 
+            dtSqrOffReceived.Columns.Add(CStkReconSqOffCall.cnStopLoss, typeof(decimal));
+            dtSqrOffReceived.Columns.Add(CStkReconSqOffCall.cnSquareOffDate, typeof(DateTime)); 
+            dtSqrOffReceived.Columns.Add(CStkReconSqOffCall.cnCategory, typeof(string));
+            dtSqrOffReceived.Columns.Add(CStkReconSqOffCall.cnAverageExitPrice, typeof(decimal));
+            dtSqrOffReceived.Columns.Add(CStkReconSqOffCall.cnDateOfExit, typeof(DateTime));  
+            // The contact id column name is taken from CStkReconCall, not CStkReconSqOffCall. The
+            // grid bindings must use the name that results from it.
+            dtSqrOffReceived.Columns.Add(CStkReconCall.cnContactid, typeof(string));  
+            dtSqrOffReceived.Columns.Add(CStkReconSqOffCall.cnUserID, typeof(string));  
+        }
+
+        #region Contact Menu Events
+
+        /// <summary>
+        /// Switches the chat to messenger mode. It clears every selected contact before raising the
+        /// event, so the handler starts from an empty multi-selection. If nothing subscribes to
+        /// OnSendMessageClick, the event call throws NullReferenceException. The same holds for
+        /// every unguarded event raised in this class.
+        /// </summary>
+        private void mnutvSendMsg_Click(object sender, RoutedEventArgs e)
+        {
+            login.Chat.Mode = CChat.cnModeMessenger;
+            login.Chat.ResetTabLabels();
+            // The Count check only skips an empty ForEach. Clearing the flags with ForEach alone
+            // gives the same result.
+            if (login.Chat.Users.Where(contact => contact.IsSelected == true).Count() > 0)
+            {
+                // ToList takes a snapshot first, so setting IsSelected cannot disturb the Where
+                // enumeration while it is being consumed.
+                login.Chat.Users.Where(contact => contact.IsSelected == true).ToList().ForEach(delegate(CContact contact)
+                {
+                    contact.IsSelected = false;
+                });
+            }
+            OnSendMessageClick(login);
+        }
+
+        /// <summary>
+        /// The true and false arguments pick buy and sell. SendMessage_Click is defined in another
+        /// part of this class.
+        /// </summary>
+        private void mnutvSendOrder_Click(object sender, RoutedEventArgs e)
+        {
+            SendMessage_Click(sender, e, true); 
+        }
+
+        private void mnutvSendOrderSell_Click(object sender, RoutedEventArgs e)
+        {
+            SendMessage_Click(sender, e, false); 
+        }
+
+        private void mnutvwSendSMS_Click(object sender, RoutedEventArgs e)
+        {
+            login.Chat.Mode = CChat.cnModeSMS;
+            login.Chat.ResetTabLabels();
+            if (login.Chat.Users.Where(contact => contact.IsSelected == true).Count() > 0)
+            {
+                login.Chat.Users.Where(contact => contact.IsSelected == true).ToList().ForEach(delegate(CContact contact)
+                {
+                    contact.IsSelected = false;
+                });
+            }
+            OnSendMessageClick(login); 
+        }
+
+        private void mnutvwInviteConference_Click(object sender, RoutedEventArgs e)
+        {
+            // A conference needs a signed-in, visible user. Idle and offline both count as not
+            // logged in here.
+            if (login.Status == CStatus.cnIdle || login.Status == CStatus.cnOffline)
+            {
+                System.Windows.MessageBox.Show("Please Log in first",CMessageBox._Header, MessageBoxButton.OK);
+                return;
+            }
+            // The contact and grid invites ask for at least 3 online users. The group invite
+            // further down asks for only 2, yet both show the same message.
+            if ((from online in login.Chat.Users where online.Status == CStatus.cnOnline select online).Count() < 3)
+            {
+                System.Windows.MessageBox.Show("Please select more than two contacts from online contacts.", CMessageBox._Header, MessageBoxButton.OK);
+                return;
+            }
+            // False marks an ad hoc conference built from contacts. The group menu sets true
+            // instead.
+            login.ConferenceGroup = false;
+            OnInviteConference(login);
+        }
+
+        private void mnutvAddContact_Click(object sender, RoutedEventArgs e)
+        {
+            OnAddContactClick(login);
+        }
+
+        private void mnutvEditContact_Click(object sender, RoutedEventArgs e)
+        {
+            OnEditContactClick(login);
+
+        }
+
+        private void mnutvAddGroup_Click(object sender, RoutedEventArgs e)
+        {
+            OnAddGroupClick(login);
+        }
+
+        private void mnutvEditGroup_Click(object sender, RoutedEventArgs e)
+        {
+            OnRenameGroupClick(login);
+
+        }
+
+        private void mnutvDeleteGroup_Click(object sender, RoutedEventArgs e)
+        {
+            OnDeleteGroupClick(login);
+        }
+        
+        /// <summary>
+        /// SelectedItem may be a contact rather than a group. In that case the "as" cast passes
+        /// null to OnCopy. The group variants further down check the type first.
+        /// </summary>
+        private void mnutvCopyto_Click(object sender, RoutedEventArgs e)
+        {
+            if (tvwContacts.SelectedItem != null)
+            {
+                OnCopy(tvwContacts.SelectedItem as CGroup);
+            }
+
+        }
+
+        private void mnutvMoveto_Click(object sender, RoutedEventArgs e)
+        {
+            if (tvwContacts.SelectedItem != null)
+            {
+                OnMove(tvwContacts.SelectedItem as CGroup);
+            }
+        }
+
+        private void mnutvwMessageArchive_Click(object sender, RoutedEventArgs e)
+        {
+            if (login.Chat.SelectedUser != null)
+            {
+                login.Chat.SelectedUser.IsSelected = true;
+                OnMsgArchive(login);
+            }
+        }
+
+        private void mnutvDelete_Click(object sender, RoutedEventArgs e)
+        {
+            // A contact in the "BLOCKED CONTACTS" group, compared case-insensitively, must be
+            // unblocked before it can be deleted. For any other selection, including no selection,
+            // the delete event is raised.
+            if (tvwContacts.SelectedItem != null && tvwContacts.SelectedItem is CContact)
+            {
+                // ToUpper throws if GroupName is null, so every contact is assumed to have a group
+                // name.
+                if (((CContact)tvwContacts.SelectedItem).GroupName.ToUpper() == "BLOCKED CONTACTS")
+                {
+                    System.Windows.MessageBox.Show("Please unblock the Contact first.",CMessageBox._Header, MessageBoxButton.OK);
+                    return;
+                }
+            }
+            OnDeleteContactClick(login);
+        }
+
+        private void mnutvBlock_Click(object sender, RoutedEventArgs e)
+        {
+            if (tvwContacts.SelectedItem != null && tvwContacts.SelectedItem is CContact)
+            {
+                CContact contact = tvwContacts.SelectedItem as CContact;
+                OnBlockUnBlockContact(contact);
+            }
+        }
+
+        private void mnuLogOutIM_Click(object sender, RoutedEventArgs e)
+        {
+            OnLogOutIM();
+        }
+
+        /// <summary>
+        /// Moves the contact between the "Contacts" and "Blocked Contacts" groups, flipping its
+        /// current state. Each group lookup uses FirstOrDefault, so if either group is missing in
+        /// UserGroups the call throws NullReferenceException. The matching is done by IM.
+        /// </summary>
+        public void UpdateBlockUnBlockContact(CContact contact)
+        {
+            if (contact.GroupName.ToUpper() == "BLOCKED CONTACTS")
+            {
+                // The match is removed from the collection being iterated, so the break directly
+                // after it is required. Without it the next MoveNext would throw because the
+                // collection was modified.
+                foreach (CContact item in contact.Chat.UserGroups.Where(group => group.Name.ToUpper() == "BLOCKED CONTACTS").FirstOrDefault().Contacts)
+                {
+                    if (contact.IM == item.IM)
+                    {
+                        contact.Chat.UserGroups.Where(group => group.Name.ToUpper() == "BLOCKED CONTACTS").FirstOrDefault().Contacts.Remove(item);
+                        // GroupName must change before the contact is added to the other group, so
+                        // later block and delete checks see the new state.
+                        contact.GroupName = "Contacts";
+                        contact.Chat.UserGroups.Where(group => group.Name.ToUpper() == "CONTACTS").FirstOrDefault().Contacts.Add(contact);
+                        break;
+                    }
+                }
+            }
+            else
+            {
+                // Any group name other than blocked is treated as a block request. The contact is
+                // looked for only in "CONTACTS". If it sits in another user group, nothing moves,
+                // but the tree sync below still runs.
+                foreach (CContact item in contact.Chat.UserGroups.Where(group => group.Name.ToUpper() == "CONTACTS").FirstOrDefault().Contacts)
+                {
+                    if (contact.IM == item.IM)
+                    {
+                        contact.Chat.UserGroups.Where(group => group.Name.ToUpper() == "CONTACTS").FirstOrDefault().Contacts.Remove(item);
+                        contact.GroupName = "Blocked Contacts";
+                        contact.Chat.UserGroups.Where(group => group.Name.ToUpper() == "BLOCKED CONTACTS").FirstOrDefault().Contacts.Add(contact);
+                        break;
+                    }
+                }
+            }
+            // Brings the matching tree item's GroupName in line with the moved contact. This runs
+            // only while something in the tree is selected. It casts every tree item to CGroup, so
+            // a non-group top-level item would throw InvalidCastException.
+            if (tvwContacts.SelectedItem != null)
+            {
+                foreach (CGroup item in tvwContacts.Items)
+                {
+                    if (item is CGroup && item.Name == contact.GroupName)
+                    {
+                        foreach (CContact item1 in item.Contacts)
+                        {
+                            if (item1.IM == contact.IM)
+                            {
+                                item1.GroupName = contact.GroupName;
+                                break;
+                            }
+                        }
+                    }
+                }
+            }
+        }
+        
+        #endregion
+
+        #region GridContact Menu Events
+
+        private void mnuSendMsg_Click(object sender, RoutedEventArgs e)
+        {
+            login.Chat.Mode = CChat.cnModeMessenger;
+            login.Chat.ResetTabLabels();
+            if (login.Chat.Users.Where(contact => contact.IsSelected == true).Count() > 0)
+            {
+                login.Chat.Users.Where(contact => contact.IsSelected == true).ToList().ForEach(delegate(CContact contact)
+                {
+                    contact.IsSelected = false;
+                });
+            }
+            OnSendMessageClick(login);
+        }
+
+        private void mnuSendOrder_Click(object sender, RoutedEventArgs e)
+        {
+            SendMessage_Click(sender, e, true); 
+        }
+
+        private void mnuSendOrderSell_Click(object sender, RoutedEventArgs e)
+        {
+            SendMessage_Click(sender, e, false); 
+        }
+
+        private void mnuSendSMS_Click(object sender, RoutedEventArgs e)
+        {
+            login.Chat.Mode = CChat.cnModeSMS;
+            login.Chat.ResetTabLabels();
+            if (login.Chat.Users.Where(contact => contact.IsSelected == true).Count() > 0)
+            {
+                login.Chat.Users.Where(contact => contact.IsSelected == true).ToList().ForEach(delegate(CContact contact)
+                {
+                    contact.IsSelected = false;
+                });
+            }
+            OnSendMessageClick(login); 
+        }
+ 
+        private void mnuInviteConference_Click(object sender, RoutedEventArgs e)
+        {
+            if (login.Status == CStatus.cnIdle || login.Status == CStatus.cnOffline)
+            {
+                System.Windows.MessageBox.Show("Please Log in first", CMessageBox._Header, MessageBoxButton.OK);
+                return;
+            }
+            if ((from online in login.Chat.Users where online.Status == CStatus.cnOnline select online).Count() < 3)
+            {
+                System.Windows.MessageBox.Show("Please select more than two contacts from online contacts.",CMessageBox._Header, MessageBoxButton.OK);
+                return;
+            }
+            login.ConferenceGroup = false; 
+            OnInviteConference(login);
+         }
+
+        private void mnuCopyto_Click(object sender, RoutedEventArgs e)
+        {
+            // Copy and move act only when the details list has a selected row. The event gets the
+            // login, not the row.
+            if (lvwDetails.Items.Count > 0 && lvwDetails.SelectedItem != null)
+            {
+                OnCopyContact(login);
+            }
+        }
+
+        private void mnuMoveto_Click(object sender, RoutedEventArgs e)
+        {
+            if (lvwDetails.Items.Count > 0 && lvwDetails.SelectedItem != null)
+            {
+                OnMoveContact(login);
+            }
+        }
+
+        private void mnulvwMessageArchive_Click(object sender, RoutedEventArgs e)
+        {
+            if (login.Chat.SelectedUser != null)
+            {
+                login.Chat.SelectedUser.IsSelected = true;
+                OnMsgArchive(login);
+            }
+        }
+ 
+        #endregion
+
+        #region Grid Group Menu Events
+
+        private void mnuSendGroupMsg_Click(object sender, RoutedEventArgs e)
+        {
+            login.Chat.Mode = CChat.cnModeMessenger;
+            login.Chat.ResetTabLabels();
+            if (login.Chat.Users.Where(contact => contact.IsSelected == true).Count() > 0)
+            {
+                login.Chat.Users.Where(contact => contact.IsSelected == true).ToList().ForEach(delegate(CContact contact)
+                {
+                    contact.IsSelected = false;
+                });
+            }
+            OnSendMessageClick(login);
+           
+        }
+
+        private void mnuSendGroupOrder_Click(object sender, RoutedEventArgs e)
+        {
+            SendMessage_Click(sender, e, true); 
+        }
+
+        private void mnuSendGroupOrderSell_Click(object sender, RoutedEventArgs e)
+        {
+            SendMessage_Click(sender, e, false); 
+        }
+
+        private void mnuSendGroupSMS_Click(object sender, RoutedEventArgs e)
+        {
+            login.Chat.Mode = CChat.cnModeSMS;
+            login.Chat.ResetTabLabels();
+            if (login.Chat.Users.Where(contact => contact.IsSelected == true).Count() > 0)
+            {
+                login.Chat.Users.Where(contact => contact.IsSelected == true).ToList().ForEach(delegate(CContact contact)
+                {
+                    contact.IsSelected = false;
+                });
+            }
+            OnSendMessageClick(login);
+        }
+
+        private void mnulvwInviteConference_Click(object sender, RoutedEventArgs e)
+        {
+            if (login.Status == CStatus.cnIdle || login.Status == CStatus.cnOffline)
+            {
+                System.Windows.MessageBox.Show("Please Log in first",CMessageBox._Header, MessageBoxButton.OK);
+                return;
+            }
+            if ((from online in login.Chat.Users where online.Status == CStatus.cnOnline select online).Count() < 3)
+            {
+                System.Windows.MessageBox.Show("Please select more than two contacts from online contacts.",CMessageBox._Header, MessageBoxButton.OK);
+                return;
+            }
+            login.ConferenceGroup = false; 
+            OnInviteConference(login);
+        }
+
+        private void mnulvwDeleteGroup_Click(object sender, RoutedEventArgs e)
+        {
+            OnDeleteGroupClick(login);
+        }
+
+        private void mnulvwEditGroup_Click(object sender, RoutedEventArgs e)
+        {
+            OnRenameGroupClick(login);
+        }
+
+        private void mnulvwAddGroup_Click(object sender, RoutedEventArgs e)
+        {
+           OnAddGroupClick(login);
+        }
+       
+        #endregion
+
+        #region TreeView Menu Events
+
+        /// <summary>
+        /// Both branches disable edit and sign-out, so these two stay disabled whenever the menu
+        /// opens. Invite conference is disabled only when nothing is selected, and is never turned
+        /// back on here.
+        /// </summary>
+        private void mnuContacts_SubmenuOpened(object sender, RoutedEventArgs e)
+        {
+            if (tvwContacts.SelectedItem == null)
+            {
+                mnuEditContact.IsEnabled = false;
+                mnuInviteConference.IsEnabled = false;
+                mnuSignOut.IsEnabled = false;
+            }
+            if (tvwContacts.SelectedItem != null)
+            {
+                mnuEditContact.IsEnabled = false;
+                mnuSignOut.IsEnabled = false;
+            }
+        }
+
+        /// <summary>
+        /// Checking and unchecking both reset IsChatOffline and then ask the host to redraw the
+        /// messenger with the new ShowOffline setting.
+        /// </summary>
+        private void mnuShowOffline_Checked(object sender, RoutedEventArgs e)
+        {
+            login.IsChatOffline = false;
+            login.Chat.Settings.ShowOffline = true;
+            OnMessengerClick(login);
+        }
+
+        private void mnuShowOffline_Unchecked(object sender, RoutedEventArgs e)
+        {
+            login.IsChatOffline = false;
+            login.Chat.Settings.ShowOffline = false;
+            OnMessengerClick(login);
+        }
+
+        private void mnutvSendMsgGroup_Click(object sender, RoutedEventArgs e)
+        {
+           login.Chat.Mode = CChat.cnModeMessenger;
+           login.Chat.ResetTabLabels();
+            if (login.Chat.Users.Where(contact => contact.IsSelected == true).Count() > 0)
+            {
+                login.Chat.Users.Where(contact => contact.IsSelected == true).ToList().ForEach(delegate(CContact contact)
+                {
+                    contact.IsSelected = false;
+                });
+            }
+           OnSendMsgtoListClick(login);
+        }
+
+        
+        /// <summary>
+        /// Unlike the other list actions, order mode leaves the tab labels and the current
+        /// selection untouched.
+        /// </summary>
+        private void mnutvSendMsgGroupOrder_Click(object sender, RoutedEventArgs e)
+        {
+            login.Chat.Mode = CChat.cnModeOrder;
+            OnSendMsgtoListClick(login); 
+        }
+
+        private void mnutvSendMsgGroupSMS_Click(object sender, RoutedEventArgs e)
+        {
+            login.Chat.Mode = CChat.cnModeSMS;
+            login.Chat.ResetTabLabels();
+            if (login.Chat.Users.Where(contact => contact.IsSelected == true).Count() > 0)
+            {
+                login.Chat.Users.Where(contact => contact.IsSelected == true).ToList().ForEach(delegate(CContact contact)
+                {
+                    contact.IsSelected = false;
+                });
+            }
+            OnSendMsgtoListClick(login);
+        }
+
+        private void mnutvwInviteConferenceGroup_Click(object sender, RoutedEventArgs e)
+        {
+            if (login.Status == CStatus.cnIdle || login.Status == CStatus.cnOffline)
+            {
+                System.Windows.MessageBox.Show("Please Log in first",CMessageBox._Header, MessageBoxButton.OK);
+                return;
+            }
+            // For group invites the threshold is 2 online users, one fewer than for contact
+            // invites.
+            if ((from online in login.Chat.Users where online.Status == CStatus.cnOnline select online).Count() < 2)
+            {
+                System.Windows.MessageBox.Show("Please select more than two contacts from online contacts.",CMessageBox._Header, MessageBoxButton.OK);
+                return;
+            }
+            // True marks a conference started from a group. The subscriber tells the two invite
+            // paths apart by this flag.
+            login.ConferenceGroup = true; 
+            OnInviteConference(login); 
+        }
+
+        private void mnutvCopyMsgGroupto_Click(object sender, RoutedEventArgs e)
+        {
+            if (tvwContacts.SelectedItem != null && tvwContacts.SelectedItem is CGroup)
+            {
+                OnCopy(tvwContacts.SelectedItem as CGroup);
+            }
+        }
+
+        private void mnutvMoveMsgGroupto_Click(object sender, RoutedEventArgs e)
+        {
+            if (tvwContacts.SelectedItem != null && tvwContacts.SelectedItem is CGroup)
+            {
+                OnMove(tvwContacts.SelectedItem as CGroup);
+            }
+        }
+        #endregion
+
+
+        #region Status Menu Events
+
+        /// <summary>
+        /// Syncs the radio-style check marks with the combo's current status each time the menu
+        /// opens. This makes up for changes made through the combo directly.
+        /// </summary>
+        private void mnuStatus_SubmenuOpened(object sender, RoutedEventArgs e)
+        {
+            mnuAvailable.IsChecked = (cboStatus.SelectedItem is CStatus && ((CStatus)cboStatus.SelectedItem).Name == CStatus.cnOnline) ? true : false;
+            mnuBusy.IsChecked = (cboStatus.SelectedItem is CStatus && ((CStatus)cboStatus.SelectedItem).Name == CStatus.cnBusy) ? true : false;
+            mnuIdle.IsChecked = (cboStatus.SelectedItem is CStatus && ((CStatus)cboStatus.SelectedItem).Name == CStatus.cnIdle) ? true : false;
+            mnuInvisible.IsChecked = (cboStatus.SelectedItem is CStatus && ((CStatus)cboStatus.SelectedItem).Name == CStatus.cnOffline) ? true : false;
+        }
+
+        /// <summary>
+        /// Setting SelectedItem on the combo is what changes the status. The menu only picks the
+        /// matching CStatus by name, and if no status has that name, nothing happens.
+        /// </summary>
+        private void mnuAvailable_Checked(object sender, RoutedEventArgs e)
+        {
+            if (cboStatus.ItemsSource != null)
+            {
+                foreach (CStatus item in cboStatus.ItemsSource)
+                {
+                    if (item is CStatus && item.Name == CStatus.cnOnline)
+                    {
+                        cboStatus.SelectedItem = item;
+                        break;
+                    }
+                }
+            }
+        }
+
+        private void mnuBusy_Checked(object sender, RoutedEventArgs e)
+        {
+            if (cboStatus.ItemsSource != null)
+            {
+                foreach (CStatus item in cboStatus.ItemsSource)
+                {
+                    if (item is CStatus && item.Name == CStatus.cnBusy)
+                    {
+                        cboStatus.SelectedItem = item;
+                        break;
+                    }
+                }
+            }
+        }
+
+        private void mnuIdle_Checked(object sender, RoutedEventArgs e)
+        {
+            if (cboStatus.ItemsSource != null)
+            {
+                foreach (CStatus item in cboStatus.ItemsSource)
+                {
+                    if (item is CStatus && item.Name == CStatus.cnIdle)
+                    {
+                        cboStatus.SelectedItem = item;
+                        break;
+                    }
+                }
+            }
+        }
+
+        private void mnuInvisible_Checked(object sender, RoutedEventArgs e)
+        {
+            if (cboStatus.ItemsSource != null)
+            {
+                foreach (CStatus item in cboStatus.ItemsSource)
+                {
+                    if (item is CStatus && item.Name == CStatus.cnOffline)
+                    {
+                        cboStatus.SelectedItem = item;
+                        break;
+                    }
+                }
+            }
+        }
+
+        #endregion
+
+
+        #region Menu Events
+        private void mnuSignOut_Click(object sender, RoutedEventArgs e)
+        {
+            OnLoginOffClick(login);
+        }
+
+        private void mnuClose_Click(object sender, RoutedEventArgs e)
+        {
+            OnClose(login);
+        }
+
+        private void mnuConnectionPrefernce_Click(object sender, RoutedEventArgs e)
+        {
+            OnConnectionPreference();
+        }
+
+        private void mnuArchSetting_Click(object sender, RoutedEventArgs e)
+        {
+            OnArchiveSettings(login);
+        }
+
+        #endregion
+
+        /// <summary>
+        /// The messenger list and the address book panel are mutually exclusive. Checking one
+        /// unchecks the other box. Setting IsChecked from code does not raise Click, so the other
+        /// panel's visibility is left as it was.
+        /// </summary>
+        private void chkMessengerList_Click(object sender, RoutedEventArgs e)
+        {
+            if (chkMessengerList.IsChecked == true)
+            {
+                dckMsgList.Visibility = System.Windows.Visibility.Visible;
+                chkAddressBook.IsChecked = false;
+            }
+            else
+                dckMsgList.Visibility = System.Windows.Visibility.Collapsed; 
+        }
+
+        private void chkAddressBook_Click(object sender, RoutedEventArgs e)
+        {
+            if (chkAddressBook.IsChecked == true)
+            {
+                dckAddressBook.Visibility = System.Windows.Visibility.Visible;
+                chkMessengerList.IsChecked = false;
+            }
+            else
+                dckAddressBook.Visibility = System.Windows.Visibility.Collapsed;
+        }
+
+        #region Button Events
+
+        private void btnSendMessage_Click(object sender, RoutedEventArgs e)
+        {
+            login.Chat.Mode = CChat.cnModeMessenger;
+            login.Chat.ResetTabLabels();
+            if (login.Chat.Users.Where(contact => contact.IsSelected == true).Count() > 0)
+            {
+                login.Chat.Users.Where(contact => contact.IsSelected == true).ToList().ForEach(delegate(CContact contact)
+                {
+                    contact.IsSelected = false;
+                });
+            }
+            // The selected user is re-flagged after the event has cleared every flag. This leaves
+            // the current contact marked for the window the subscriber opened.
+            OnSendMessageClick(login);
+            if (login.Chat.SelectedUser != null)
+                login.Chat.SelectedUser.IsSelected = true;  
+        }
+
+        private void btnSendEmail_Click(object sender, RoutedEventArgs e)
+        {
+            // The email button switches to order mode, not to an email mode, and keeps the tab
+            // labels and existing selection as they are.
+            login.Chat.Mode = CChat.cnModeOrder;
+            OnSendEmailClick(login);
+            if (login.Chat.SelectedUser != null)
+                login.Chat.SelectedUser.IsSelected = true; 
+        }
+
+        private void btnSendSMS_Click(object sender, RoutedEventArgs e)
+        {
+            login.Chat.Mode = CChat.cnModeSMS;
+            login.Chat.ResetTabLabels();
+            if (login.Chat.Users.Where(contact => contact.IsSelected == true).Count() > 0)
+            {
+                login.Chat.Users.Where(contact => contact.IsSelected == true).ToList().ForEach(delegate(CContact contact)
+                {
+                    contact.IsSelected = false;
+                });
+            }
+            OnSendMessageClick(login);
+            if (login.Chat.SelectedUser != null)
+                login.Chat.SelectedUser.IsSelected = true; 
+        }
+
+        #endregion
+
+    }
+    /// <summary>
+    /// A row for the news list held in myList. Serial number, date, name and link are plain
+    /// auto-properties with no change notification of their own.
+    /// </summary>
+    public class CNews : CExtendedNotifyPropertyChanged
+    {
+        public int SerialNo { get; set; }
+        public DateTime Date { get; set; }
+        public string Name { get; set; }
+        public string Link { get; set; }
+    }
+}

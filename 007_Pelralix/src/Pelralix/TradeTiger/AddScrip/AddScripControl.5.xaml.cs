@@ -1,0 +1,672 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Media.Animation;
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger.AddScrip
+{
+    /// <summary>
+    /// Interaction logic for AddScripControl.xaml
+    /// </summary>
+    public partial class AddScripControl : UserControl
+    {
+        private void txtShowCur_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            try
+            {
+                // Nothing to filter until the list has been bound.
+                if (bh.ItemsSource == null) return;
+
+                IEnumerable<MarketWatchItem> items = null;
+                if (ba.SelectedIndex == 0)
+                {
+                    // Which field is matched follows the mode in ba: 0 is SymbolName, 1 is
+                    // UnderLying, 2 is Symbol. Spaces are removed and case is ignored on both
+                    // sides. Any other index leaves items null, which empties the list.
+                    items = (from r in (IEnumerable<MarketWatchItem>)bh.ItemsSource
+                             where (r.SymbolName.Replace(" ", "").ToUpper().
+                                StartsWith(bg.Text.Replace(" ", "").ToUpper()))
+                             orderby r.SymbolName
+                             select r);
+                }
+                else if (ba.SelectedIndex == 1)
+                {
+                    items = (from r in (IEnumerable<MarketWatchItem>)bh.ItemsSource
+                             where (PubFun.MWIupper(r.UnderLying).StartsWith(bg.Text.Replace(" ", "").ToUpper()))
+                             orderby r.UnderLying
+                             select r);
+                }
+                else if (ba.SelectedIndex == 2)
+                {
+                    items = (from r in (IEnumerable<MarketWatchItem>)bh.ItemsSource
+                             where (r.Symbol.Replace(" ", "").ToUpper().
+                                StartsWith(bg.Text.Replace(" ", "").ToUpper()))
+                             orderby r.Symbol
+                             select r);
+                }
+
+                // The source is replaced by the filtered query, so each keystroke filters whatever
+                // the list currently shows. The query is deferred and runs when the list reads it.
+                bh.ItemsSource = items;
+                // A single match is selected at once. Any other count only unticks select-all and
+                // keeps the selection.
+                if (bh.Items.Count == 1)
+                {
+                    MWBase.SelectAllRecords(bh);
+
+                }
+                else
+                {
+                    bi.IsChecked = false;
+
+                }
+
+            }
+            catch (NotSupportedException obj)
+            {
+
+                GeneralEvents.Reference.OnError(this, "Error in txtShowCur_TextChanged() " + obj.Message + " ErrCode=3050 " + obj.StackTrace);
+            }
+            catch (ArgumentNullException obj)
+            {
+
+                GeneralEvents.Reference.OnError(this, "Error in txtShowCur_TextChanged() " + obj.Message + " ErrCode=3050 " + obj.StackTrace);
+            }
+            catch (Exception obj)
+            {
+
+                GeneralEvents.Reference.OnError(this, "Error in txtShowCur_TextChanged() " + obj.Message + " ErrCode=3050 " + obj.StackTrace);
+            }
+
+        }
+
+        private void txtShowCur_GotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
+        {
+            CommonFunctions.TextBoxGotKeyboardFocus(bg);
+        }
+        private void lvwCurrencyScrip_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            try
+            {
+                // With nothing selected, the select-all box is left as it is.
+                if (bh.SelectedItems.Count != 0)
+                {
+                    if (bh.SelectedItems.Count == bh.Items.Count)
+                    {
+                        // j marks this as a programmatic change of the select-all box, so its
+                        // Checked and Unchecked handlers return instead of selecting or
+                        // deselecting every row.
+                        j = true;
+                        bi.IsChecked = true;
+                        j = false;
+                    }
+                    else
+                    {
+                        j = true;
+                        bi.IsChecked = false;
+                        j = false;
+                    }
+                }
+                // The add button is on while any of these lists has a selection.
+                if (aj.SelectedItems.Count > 0 || aw.SelectedItems.Count > 0
+                    || bh.SelectedItems.Count > 0 || bm.SelectedItems.Count > 0
+                    || bt.SelectedItems.Count > 0)
+                {
+                    cb.IsEnabled = true;
+                }
+                else
+                {
+                    cb.IsEnabled = false;
+                }
+            }
+            catch (ArgumentException exp)
+            {
+                GeneralEvents.Reference.OnError(this, GeneralFunctions.GetObjectAsStr(exp));
+            }
+            catch (Exception exp)
+            {
+                GeneralEvents.Reference.OnError(this, GeneralFunctions.GetObjectAsStr(exp));
+            }
+        }
+
+
+
+        private void ChkSelectAllCur_Unchecked(object sender, RoutedEventArgs e)
+        {
+            // Set while the selection handler syncs the box; acting here would undo the user's
+            // selection.
+            if (j)
+                return;
+
+            MWBase.DeSelectAllRecords(bh);
+
+
+        }
+
+        private void ChkSelectAllCur_Checked(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (j)
+                    return;
+
+                MWBase.SelectAllRecords(bh);
+            }
+            catch (ArgumentException exp)
+            {
+                GeneralEvents.Reference.OnError(this, GeneralFunctions.GetObjectAsStr(exp));
+            }
+            catch (NotSupportedException exp)
+            {
+                GeneralEvents.Reference.OnError(this, GeneralFunctions.GetObjectAsStr(exp));
+            }
+            catch (Exception exp)
+            {
+                GeneralEvents.Reference.OnError(this, GeneralFunctions.GetObjectAsStr(exp));
+            }
+        }
+
+        private void cmbExchangeBd_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // Handled elsewhere; this control only raises the event.
+            GeneralEvents.OnScripTypeChange(this, this, null);
+        }
+        #region valid symbol
+
+        private void txtScrNameBd_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            // Typing clears the bond select-all box. n is captured in the box's Loaded handler and
+            // can still be null before that.
+            if (n != null)
+                n.IsChecked = false;
+
+            List<CashScripMaster> sortbyname = null;
+
+            // Blank text clears the list. One non-blank character leaves it unchanged, since
+            // search starts at two characters. The two-character test counts untrimmed text.
+            if (txtScrNameBd.Text.Trim().Length == 0)
+            {
+                bt.ItemsSource = null;
+            }
+            if (txtScrNameBd.Text.Trim().Length > 0)
+            {
+                if (txtScrNameBd.Text.Length >= 2)
+                {
+                    bt.ItemsSource = null;
+                    // Index mapping for bs: 1 is NSE, 0 is BSE, 2 is both. The bond exchange radio
+                    // handlers set the same values.
+                    if (bs.SelectedIndex == 1)//nse
+                    {
+                        // A missing master for the chosen exchange leaves the list empty, since
+                        // the source was cleared just above.
+                        if (p == null) return;
+                        sortbyname = StartSymbolName(p);
+                        bt.ItemsSource = sortbyname;
+                    }
+                    else if (bs.SelectedIndex == 0)//bse
+                    {
+                        if (q == null) return;
+                        sortbyname = StartSymbolName(q);
+                        bt.ItemsSource = sortbyname;
+                    }
+                    else if (bs.SelectedIndex == 2)//both
+                    {
+                        sortbyname = CashBondStartSymbolName(p, q);
+                        bt.ItemsSource = sortbyname;
+                    }
+
+                    // A single result is selected so it can be added directly.
+                    if (bt.Items.Count == 1)
+                    {
+                        bt.SelectAll();
+                    }
+                }
+            }
+
+        }
+
+        private void txtScrNameBd_GotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
+        {
+            CommonFunctions.TextBoxGotKeyboardFocus(txtScrNameBd);
+        }
+
+        #endregion valid symbol
+
+        private void lvBond_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            try
+            {
+                if (bt.SelectedItems.Count != 0)
+                {
+                    if (bt.SelectedItems.Count == bt.Items.Count)
+                    {
+                        // k plays the same role for the bond box as j does for the currency box.
+                        k = true;
+                        m.IsChecked = true;
+                        k = false;
+                    }
+                    else
+                    {
+                        k = true;
+                        m.IsChecked = false;
+                        k = false;
+                    }
+                }
+                if (aj.SelectedItems.Count > 0 || aw.SelectedItems.Count > 0
+                    || bm.SelectedItems.Count > 0 || bt.SelectedItems.Count > 0
+                    || bx.SelectedItems.Count > 0)
+                {
+                    cb.IsEnabled = true;
+                }
+                else
+                {
+                    cb.IsEnabled = false;
+                }
+            }
+            catch (InvalidOperationException exp)
+            {
+                GeneralEvents.Reference.OnError(this, GeneralFunctions.GetObjectAsStr(exp));
+            }
+            catch (Exception exp)
+            {
+                GeneralEvents.Reference.OnError(this, GeneralFunctions.GetObjectAsStr(exp));
+            }
+        }
+
+        /// <summary>
+        /// Selects the first exchange for the index list.
+        /// </summary>
+        public void SetDefaultIndex()
+        {
+            try
+            {
+                bw.SelectedIndex = 0;
+            }
+            catch (Exception exp)
+            {
+                GeneralEvents.Reference.OnError(this, GeneralFunctions.GetObjectAsStr(exp));
+            }
+        }
+
+        private void chkSelectAllBond_Unchecked(object sender, RoutedEventArgs e)
+        {
+            if (k)
+                return;
+            MWBase.DeSelectAllRecords(bt);
+        }
+
+        private void chkSelectAllBond_Checked(object sender, RoutedEventArgs e)
+        {
+            if (k)
+                return;
+            MWBase.SelectAllRecords(bt);
+        }
+
+        /// <summary>
+        /// The box is looked up through its Loaded event and kept in n for later use.
+        /// </summary>
+        private void chkSelectAllBond_Loaded(object sender, RoutedEventArgs e)
+        {
+            n = sender as CheckBox;
+        }
+        #region Cash-Options-bothexch radiobutton
+        private void ncExch_Checked(object sender, RoutedEventArgs e)
+        {
+            // Checked can fire while the XAML is still loading, before ai exists, so the handler
+            // does nothing then.
+            if (ai != null)
+            {
+                // Mapping for ai: 0 is NSE, 1 is BSE, 2 is both, matching the instrument value
+                // raised next.
+                ai.SelectedIndex = 0;
+
+                GeneralEvents.OnInstrumentChange(this, Constants.NSE);
+                // Re-sync select-all after the instrument change, because the list contents may
+                // have changed.
+                if (aj.SelectedItems.Count == aj.Items.Count)
+                {
+                    ak.IsChecked = true;
+                }
+                else
+                {
+                    ak.IsChecked = false;
+                }
+            }
+        }
+
+        private void bcExch_Checked(object sender, RoutedEventArgs e)
+        {
+            if (ai != null)
+            {
+                ai.SelectedIndex = 1;
+
+                GeneralEvents.OnInstrumentChange(this, Constants.BSE);
+                if (aj.SelectedItems.Count == aj.Items.Count)
+                {
+                    ak.IsChecked = true;
+                }
+                else
+                {
+                    ak.IsChecked = false;
+                }
+            }
+        }
+
+        private void bothExch_Checked(object sender, RoutedEventArgs e)
+        {
+            if (ai != null)
+            {
+                ai.SelectedIndex = 2;
+
+                GeneralEvents.OnInstrumentChange(this, Constants.BOTH);
+                if (aj.SelectedItems.Count == aj.Items.Count)
+                {
+                    ak.IsChecked = true;
+                }
+                else
+                {
+                    ak.IsChecked = false;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The bond exchange order differs from the cash one: BSE is 0 and NSE is 1.
+        /// </summary>
+        private void ncExchBond_Checked(object sender, RoutedEventArgs e)
+        {
+            if (bs != null)
+            {
+                bs.SelectedIndex = 1;
+            }
+        }
+
+        private void bcExchBond_Checked(object sender, RoutedEventArgs e)
+        {
+            if (bs != null)
+            {
+                bs.SelectedIndex = 0;
+            }
+        }
+        private void bothExchBond_Checked(object sender, RoutedEventArgs e)
+        {
+            if (bs != null)
+            {
+                bs.SelectedIndex = 2;
+            }
+
+        }
+        #endregion
+
+        #region BOND TOP VALID SYMBOL FUN
+        /// <summary>
+        /// Initials match. The first character of SymbolName must equal name[0], and the character
+        /// after each space must equal the next character of name. name must have exactly one
+        /// character per word. For example, "STATE BANK INDIA" with "SBI" gives true, while "SB"
+        /// and "SBIX" give false.
+        /// </summary>
+        private bool StartSymbolData(string SymbolName, string name)
+        {
+            if (SymbolName[0] != name[0])
+                return false;
+            int NameIndex = 1;
+            for (int i = 0; i < SymbolName.Length; i++)
+            {
+                if (SymbolName[i] == ' ')
+                {
+                    if (name.Length == NameIndex)
+                        return false;
+                    if (SymbolName[i + 1] != name[NameIndex])
+                        return false;
+                    else
+                    {
+                        NameIndex++;
+                    }
+
+                }
+
+            }
+            if (name.Length != NameIndex)
+                return false;
+
+            return true;
+        }
+
+        /// <summary>
+        /// The first minIndex characters must match exactly. The rest of name must then appear in
+        /// order, not necessarily adjacent, within SymbolName. For example, "RELIANCE", "REAC",
+        /// minIndex 2: "RE" matches, then A and C are found in order, so the result is true.
+        /// </summary>
+        private bool StartSymbolName(string SymbolName, string name, int minIndex)
+        {
+
+            if (name.Length < minIndex || SymbolName.Length < minIndex || SymbolName.Substring(0, minIndex) != name.Substring(0, minIndex))
+                return false;
+            int NameIndex = minIndex;
+            // The scan starts at 0, not at minIndex, so characters of the matched prefix can also
+            // count toward the rest of name.
+            for (int i = 0; i < SymbolName.Length; i++)
+            {
+                if (name.Length == NameIndex)//for each name for backmatch
+                    break;
+                if (SymbolName[i] == name[NameIndex])
+                    NameIndex++;
+            }
+            if (name.Length != NameIndex)
+                return false;
+            return true;
+        }
+        #endregion
+        #region index fun
+        private void lvIndices_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            try
+            {
+                if (bx.SelectedItems.Count != 0)
+                {
+                    if (bx.SelectedItems.Count == bx.Items.Count)
+                    {
+                        // l guards the indices select-all box the same way j and k do.
+                        l = true;
+                        o.IsChecked = true;
+                        l = false;
+                    }
+                    else
+                    {
+                        l = true;
+                        o.IsChecked = false;
+                        l = false;
+                    }
+                }
+                else
+                {
+                    l = true;
+                    o.IsChecked = false;
+                    l = false;
+                }
+                if (aj.SelectedItems.Count > 0 || aw.SelectedItems.Count > 0
+                    || bm.SelectedItems.Count > 0 || bt.SelectedItems.Count > 0
+                    || bx.SelectedItems.Count > 0)
+                {
+                    cb.IsEnabled = true;
+                }
+                else
+                {
+                    cb.IsEnabled = false;
+                }
+
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnError(this, "Error in lvIndices_SelectionChanged" + ex.Message + "ErrorCode=601" + GeneralFunctions.GetObjectAsStr(ex));
+            }
+        }
+
+        private void chkSelectAllIndices_Unchecked(object sender, RoutedEventArgs e)
+        {
+            if (l)
+                return;
+            MWBase.DeSelectAllRecords(bx);
+
+        }
+
+        private void chkSelectAllIndices_Checked(object sender, RoutedEventArgs e)
+        {
+            if (l)
+                return;
+            MWBase.SelectAllRecords(bx);
+        }
+
+        /// <summary>
+        /// find index in list for typed name
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void txtIndices_KeyUp(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                MWBase.DeSelectAllRecords(bx);
+                string exchange = GeneralFunctions.GetObjectAsStr(bw.SelectedItem);
+                // Empty text returns here and leaves the current list in place, already
+                // deselected.
+                if (string.IsNullOrEmpty(txtIndices.Text)) return;
+
+                // Deselect before refilling so that a selection made under the old text does not
+                // carry over to the new list, even when the box is then emptied.
+                if (exchange != null)
+                {
+                    if (exchange.EqualTo(Constants.NSE))//nse
+                    {
+                        bx.ItemsSource = StartSymbolData(p);
+                    }
+                    else if (exchange.EqualTo(Constants.BSE))//bse
+                    {
+                        bx.ItemsSource = StartSymbolData(q);
+                    }
+                    else if (exchange.EqualTo(Constants.BCS))//BCS
+                    {
+                        bx.ItemsSource = StartSymbolData(r);
+                    }
+                    else if (exchange.EqualTo(Constants.NCS))//NCS
+                    {
+                        // Only this exchange's results go through Distinct.
+                        bx.ItemsSource = StartSymbolData(MarketData.NRScripmaster).Distinct();
+                    }
+
+                }
+                if (bx.Items.Count == 1)
+                {
+                    MWBase.SelectAllRecords(bx);
+                }
+                // An entry whose trimmed, upper-cased symbol equals the typed text is selected.
+                // This is checked after the single-item select, so an exact match sets the
+                // selection whatever the count.
+                int selIndex = -1;
+                foreach (ScripMaster item in bx.Items)
+                {
+                    if ((item.Symbol.Trim().ToUpper()).EqualTo(txtIndices.Text))
+                    {
+                        selIndex = bx.Items.IndexOf(item);
+                        break;
+                    }
+                }
+                if (selIndex >= 0)
+                {
+                    bx.SelectedIndex = selIndex;
+                }
+
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnError(this, ex.Message + "ErrorCode=601" + GeneralFunctions.GetObjectAsStr(ex));
+            }
+
+        }
+
+        /// <summary>
+        /// all best instrument names for index grid
+        /// </summary>
+        private List<CashScripMaster> StartSymbolData(Dictionary<string, CashScripMaster> objDocDict)
+        {
+            // Results come in four ranked passes: symbol prefix, then segment name prefix, then
+            // prefix with spaces ignored, then symbol contains. The passes are appended, not
+            // merged, so an item can appear more than once.
+            var objDocuments = (from n in objDocDict.Values
+                                where (n.Symbol.ToUpper().StartsWith(txtIndices.Text.Trim().ToUpper()))
+                                orderby n.Symbol.ToUpper() select n).ToList();
+            objDocuments.AddRange((from n in objDocDict.Values
+                                   where (n.SegmentName.ToUpper().StartsWith(txtIndices.Text.Trim().ToUpper()))
+                                   orderby n.SegmentName.ToUpper() select n).ToList());//for Ticker Association
+            objDocuments.AddRange((from n in objDocDict.Values
+                                   where (n.Symbol.Replace(" ", "").ToUpper().StartsWith(txtIndices.Text.Replace(" ", "").Trim().ToUpper()))
+                                   orderby n.Symbol.ToUpper() select n).ToList());
+            objDocuments.AddRange((from n in objDocDict.Values
+                                   where (n.Symbol.ToUpper().Contains(txtIndices.Text.Trim().ToUpper()))
+                                   select n).ToList());
+
+            return objDocuments;
+
+        }
+        List<CommScripMaster> StartSymbolData(Dictionary<string, CommScripMaster> objDocDict)
+        {
+            var objDocuments = (from n in objDocDict.Values
+                                where (n.Symbol.ToUpper().StartsWith(txtIndices.Text.Trim().ToUpper()))
+                                orderby n.Symbol.ToUpper() select n).ToList();
+            // Unlike the cash overload, later passes skip items already in the list, so each item
+            // appears once, in the rank of its first match.
+            objDocuments.AddRange((from n in objDocDict.Values
+                                   where (n.Symbol.Replace(" ", "").ToUpper().StartsWith(txtIndices.Text.Replace(" ", "").Trim().ToUpper()))
+                                         && !objDocuments.Contains(n)
+                                   orderby n.Symbol.ToUpper() select n).ToList());
+            objDocuments.AddRange((from n in objDocDict.Values
+                                   where (n.Symbol.ToUpper().Contains(txtIndices.Text.Trim().ToUpper()))
+                                         && !objDocuments.Contains(n)
+                                   orderby n.Symbol.ToUpper() select n).ToList());
+
+            return objDocuments;
+
+        }
+
+        List<CurrencyScripMaster> StartSymbolData(Dictionary<string, CurrencyScripMaster> objDocDict)
+        {
+            // Only two passes here: plain prefix, then prefix with spaces ignored.
+            var objDocuments = (from n in objDocDict.Values
+                                where (n.Symbol.ToUpper().StartsWith(txtIndices.Text.Trim().ToUpper()))
+                                orderby n.Symbol.ToUpper() select n).ToList();
+            objDocuments.AddRange((from n in objDocDict.Values
+                                   where (n.Symbol.Replace(" ", "").ToUpper().StartsWith(txtIndices.Text.Replace(" ", "").Trim().ToUpper()))
+                                   orderby n.Symbol.ToUpper() select n).ToList());
+            return objDocuments;
+        }
+
+        private void chkSelectAllIndices_Loaded(object sender, RoutedEventArgs e)
+        {
+            o = sender as CheckBox;
+        }
+
+        /// <summary>
+        /// index instrument  names by Exchage combobox selection chnage 
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void cmbExchangeIndices_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // ItemsSource must be null before Items.Clear, because WPF throws
+            // InvalidOperationException when Items is changed while ItemsSource is set.
+            bx.ItemsSource = null;
+            // Clearing the text does not refill the list, because filling happens on KeyUp, not
+            // TextChanged.
+            txtIndices.Text = "";
+            bx.Items.Clear();
+        }
+        #endregion
+
+    }
+}

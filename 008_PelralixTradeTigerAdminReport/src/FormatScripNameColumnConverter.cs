@@ -1,0 +1,75 @@
+using System;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Media;
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger.AdminReport
+{
+    public class FormatScripNameColumnConverter : IValueConverter
+    {
+        public FormatScripNameColumnConverter()
+        {
+        }
+
+        /// <summary>
+        /// The return type depends on the value. It can be a brush, a FontFamily, a font size or a
+        /// FontWeight, so each value must only be bound to a matching property.
+        /// </summary>
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if (value == null)
+                return value;
+            switch (System.Convert.ToString(value))
+            {
+                case "GROUP":
+                    return new SolidColorBrush(Colors.Pink);
+                case "GROUP_1":
+                    // The parameter picks the background or foreground brush. Any other parameter
+                    // gives an empty brush.
+                    switch (System.Convert.ToString(parameter))
+                    {
+                        case "BG":
+                            return new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF49443E"));
+                        case "FG":
+                            return new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF008BFF"));
+                        default:
+                            return new SolidColorBrush();
+                    }
+                case "GROUP_2":
+                    switch (System.Convert.ToString(parameter))
+                    {
+                        case "BG":
+                            return new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF49443E"));
+                        case "FG":
+                            return new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF7E4269"));
+                        default:
+                            return new SolidColorBrush();
+                    }
+                case "OVERALL":
+                    return new FontFamily(StaticContainer.Reference.TextFont.Name);
+                case "SLABEL":
+                    // Returns TextFont.Size unchanged. The shown code does no conversion between
+                    // font units.
+                    return StaticContainer.Reference.TextFont.Size;
+                case "CARRYFORWARD":
+                    // Only exactly Bold counts. A combined style such as bold italic falls back to
+                    // Normal.
+                    if (StaticContainer.Reference.TextFont.Style == System.Drawing.FontStyle.Bold)
+                    {
+                        return FontWeights.Bold;
+                    }
+                    return FontWeights.Normal;
+            }
+            // Unknown values return null.
+            return null;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

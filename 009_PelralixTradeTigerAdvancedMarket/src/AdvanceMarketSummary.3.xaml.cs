@@ -1,0 +1,502 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Linq;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using Pelralix.TradeTiger.Global;
+using DevExpress.Xpf.Grid;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Tools;
+using System.Windows.Threading;
+namespace Pelralix.TradeTiger.AdvancedMarketSummary
+{
+    public partial class AdvanceMarketSummary : UserControl
+    {
+        public delegate void OnAddScripHandler(List<MarketWatchItem> listMarketWatch);
+
+        public delegate void OnAddScripAdvMktSummaryHandler(MarketSummaryData objData);
+
+        public delegate void OnConvertToScanHandler(MarketSummaryData objData, ConditionType eConditionType, bool isHold, bool isCustom);
+
+        public delegate void OnMktSummaryMouseUpHanlder(object sender, MouseButtonEventArgs e);
+
+        public delegate void OnMktSummaryMouseDoubleClickHanlder(object sender, EventArgs e);
+
+        public delegate void OnSendFeedRequestHanlder(List<MarketWatchItem> lstRequests, bool eAdvacneData);
+
+        public delegate void OnRequestHandler(int nMessageId, string strExchange, string strRequestId);
+
+        public delegate void OnAdvanceRequestHandler(string strExchangeCode, string strSegment, int iType);
+
+        public delegate void OnOptionChainHandler(MarketWatchItem objMarketWatch, eExchangeType enumExchangeType, bool isSelectinON);
+
+        public delegate void OnAddScripHandlerForHeatMap(Scrip objScrip);
+
+        public delegate void OnTickUpdateHandler(string scnroSerialNumber);
+        #region Properties Region API
+        public string LastRequestId
+        {
+            get { return k; }
+            set { k = value; }
+        }
+
+        public string exchangeCode
+        {
+            get { return l; }
+            set { l = value; }
+        }
+
+        public string rdButtonValue
+        {
+            get { return m; }
+            set { m = value; }
+        }
+
+        public string ActiveExchName
+        {
+            get { return n; }
+            set { n = value; }
+        }
+
+        public string PrevExchName
+        {
+            get { return o; }
+            set { o = value; }
+        }
+
+        public string type
+        {
+            get { return p; }
+            set { p = value; }
+        }
+
+        public int BasicConditionFlag
+        {
+            get { return q; }
+            set { q = value; }
+        }
+
+        private List<string> Indices
+        {
+            get { return r; }
+            set { r = value; }
+        }
+
+        public BindingList<TimeFrame> lstHourlyTimeFrame
+        {
+            get { return am; }
+            set { am = value; }
+        }
+
+        public bool IsShowHide
+        {
+            get { return ap; }
+            set { ap = value; }
+        }
+        #endregion
+        #region Events Region API
+        /// <summary>
+        /// Handlers are stored in private delegate fields. Callers raise the event only after
+        /// checking the field for null, so with no subscriber nothing is sent.
+        /// </summary>
+        public event OnAddScripHandler OnAddScrip
+        {
+            add { aq += value; }
+            remove { aq -= value; }
+        }
+
+        public event OnAddScripAdvMktSummaryHandler OnAddScripAdvMktSummary
+        {
+            add { ar += value; }
+            remove { ar -= value; }
+        }
+
+        public event OnConvertToScanHandler OnConvertToScan
+        {
+            add { at += value; }
+            remove { at -= value; }
+        }
+
+        public event OnMktSummaryMouseUpHanlder OnMktSummaryMouseUp
+        {
+            add { au += value; }
+            remove { au -= value; }
+        }
+
+        public event OnMktSummaryMouseDoubleClickHanlder OnMktSummaryMouseDoubleClick
+        {
+            add { av += value; }
+            remove { av -= value; }
+        }
+
+        public event OnSendFeedRequestHanlder OnSendFeedRequest
+        {
+            add { aw += value; }
+            remove { aw -= value; }
+        }
+
+        public event OnRequestHandler OnRequest
+        {
+            add { ax += value; }
+            remove { ax -= value; }
+        }
+
+        public event OnAdvanceRequestHandler OnAdvanceIndexUpdateRequest
+        {
+            add { ay += value; }
+            remove { ay -= value; }
+        }
+
+        public event OnOptionChainHandler OnOptionChain
+        {
+            add { az += value; }
+            remove { az -= value; }
+        }
+
+        public event OnAddScripHandlerForHeatMap OnAddScripForHeatMap
+        {
+            add { ba += value; }
+            remove { ba -= value; }
+        }
+
+        public event OnTickUpdateHandler OnTickUpdate
+        {
+            add { bb += value; }
+            remove { bb -= value; }
+        }
+        #endregion
+        #region Pelralix APP related API
+        public void SetIVScannerCondition()
+        {
+            try
+            {
+                // With no condition named after the IV scanner, FirstOrDefault yields null and the
+                // selection is cleared rather than an exception being raised.
+                bl.SelectedItem = w.Where(condition => condition.ConditionName == enumconditionId.IvScanner.ToString()).FirstOrDefault();
+            }
+            catch (Exception exc)
+            {
+                Action_Trace.Instance.WriteActionError(GeneralEvents.Reference, this, exc.ToActionTrace());
+            }
+        }
+
+        private void Window_Loaded()
+        {
+            // Refresh first so the item lookups below see the current item list.
+            bi.Items.Refresh();
+            if (Constants.AppID == Constants.AppIDs.Desktop)
+            {
+                if (Constants.e_IVAccess != Constants.TradeStatus.None)
+                {
+                    int nIVItemIndex = bi.Items.IndexOf(ag);
+                }
+
+                if (Constants.e_52WeekAccess != Constants.TradeStatus.None)
+                {
+                    int n52WeekItemIndex = bi.Items.IndexOf(ah);
+                }
+
+                if (Constants.e_ScannerAccess != Constants.TradeStatus.None)
+                {
+                    int nRollOverItemIndex = bi.Items.IndexOf(ai);
+                    int nCorWiseRollOverItemIndex = bi.Items.IndexOf(aj);
+                }
+
+                if (Constants.e_VolumeAccess != Constants.TradeStatus.None)
+                {
+                    int nVolumenIndex = bi.Items.IndexOf(ak);
+                }
+
+                // On desktop the first item is selected by index before ag is marked selected.
+                bi.SelectedIndex = 0;
+                ag.IsSelected = true;
+            }
+            else if (Constants.AppID == Constants.AppIDs.MobileWeb2_AdvanceMarketSummuryFlow)
+            {
+                if (Constants.e_IVAccess != Constants.TradeStatus.None)
+                {
+                    int nIVAccessIndex = bi.Items.IndexOf(ag);
+                }
+
+                if (Constants.e_52WeekAccess != Constants.TradeStatus.None)
+                {
+                    int n52WeekAccessIndex = bi.Items.IndexOf(ah);
+                }
+
+                if (Constants.e_ScannerAccess != Constants.TradeStatus.None)
+                {
+                    int nRollOverAccessIndex = bi.Items.IndexOf(ai);
+                    int nCorWiseRollOverAccessIndex = bi.Items.IndexOf(aj);
+                }
+
+                // Here only ag is marked selected, and SelectedIndex is left as it was.
+                ag.IsSelected = true;
+            }
+            else if (Constants.AppID == Constants.AppIDs.TTWEBHTML5)
+            {
+                if (Constants.e_VolumeAccess != Constants.TradeStatus.None)
+                {
+                    int nVolumeAccessIndex = bi.Items.IndexOf(ak);
+                }
+                // The HTML5 build starts on ak.
+                ak.IsSelected = true;
+
+                if (Constants.AppID == Constants.AppIDs.TTWEBHTML5)
+                {
+                    dj.Visibility = System.Windows.Visibility.Collapsed;
+                }
+                else
+                {
+                    dj.Visibility = System.Windows.Visibility.Visible;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Only logs the exception. It does not set Handled, so dispatcher handling continues as it
+        /// would without this method.
+        /// </summary>
+        void Dispatcher_UnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
+        {
+            Action_Trace.Instance.WriteActionError(GeneralEvents.Reference, this, e.Exception.ToActionTrace() + e.Exception.Message);
+        }
+
+        /// <summary>
+        /// Sends every item in v with the flag false. The list is cleared only after a handler took
+        /// a non-empty batch. With no subscriber attached, v is kept so a later call can still send
+        /// the same items.
+        /// </summary>
+        public void SendUnSubscriptionForFeed(string excName, bool isBasic = true)
+        {
+            try
+            {
+                List<MarketWatchItem> lstRequests = new List<MarketWatchItem>();
+                ConditionItem objSelectedItem = (ConditionItem)bl.SelectedItem;
+                if (v.Count > 0)
+                {
+                    // The exchange code is the first space-separated word of the exchange
+                    // selector's text, so that text must begin with the code.
+                    string sExchangeCode = bi.Text.Split(' ').ToArray().FirstOrDefault();
+
+                    foreach (Global.MarketSummaryData objMarketSummary in v)
+                    {
+                        MarketWatchItem objMarketWatchItem = new MarketWatchItem();
+                        objMarketWatchItem.Scrip = objMarketSummary.Scrip;
+                        objMarketWatchItem.exchangeCode = sExchangeCode;
+                        lstRequests.Add(objMarketWatchItem);
+                    }
+                    if (aw != null)
+                    {
+                        if (lstRequests.Count > 0)
+                        {
+                            aw(lstRequests, false);
+                            v.Clear();
+                        }
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                Action_Trace.Instance.WriteActionError(GeneralEvents.Reference, this, e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Does nothing unless s is true. All rows of t are sent, not only visible ones.
+        /// </summary>
+        public void SendRequestForUpdation()
+        {
+            try
+            {
+                if (s == true)
+                {
+
+                    DataRow[] drcItems = t.Select();
+                    List<MarketWatchItem> i_lstMarketWatch = new List<MarketWatchItem>();
+                    foreach (DataRow drc in drcItems)
+                    {
+                        MarketWatchItem objMarketWatchItem = new MarketWatchItem();
+                        objMarketWatchItem.exchangeCode = exchangeCode;
+                        // Column 1 of t must hold a value convertible to an int scrip code.
+                        // Otherwise the conversion throws, the catch logs it, and nothing is sent.
+                        objMarketWatchItem.Scrip = Convert.ToInt32(drc[1]);
+                        i_lstMarketWatch.Add(objMarketWatchItem);
+                    }
+                    // With no condition selected this cast yields null and the ConditionId read
+                    // throws. The exception is logged and no request goes out.
+                    ConditionItem objSelectedItem = (ConditionItem)bl.SelectedItem;
+                    // Only the index, sectorial and anytime volume gainer/loser conditions ask for
+                    // updates. The true flag marks this as the advance-data request, unlike the
+                    // false flag used for unsubscription.
+                    if (objSelectedItem.ConditionId == Convert.ToInt32(enumconditionId.MarketIndexWatch) || objSelectedItem.ConditionId == Convert.ToInt32(enumconditionId.MarketSectorialWatch) || objSelectedItem.ConditionId == Convert.ToInt32(enumconditionId.Anytime_Volume_Gainer) || objSelectedItem.ConditionId == Convert.ToInt32(enumconditionId.Anytime_Volume_Loser))
+                    {
+                        if (aw != null)
+                        {
+                            aw(i_lstMarketWatch, true);
+                        }
+                    }
+                }
+            }
+            catch (Exception exc)
+            {
+                Action_Trace.Instance.WriteActionError(GeneralEvents.Reference, this, exc.ToActionTrace());
+            }
+        }
+
+        /// <summary>
+        /// The feed thread only queues the update; queued updates at equal priority run in arrival
+        /// order on the UI thread.
+        /// </summary>
+        public void UpdateNSEADS(MarketADS objADS)
+        {
+            Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+            {
+                SetADSData(objADS);
+            }));
+        }
+
+        public void UpdateBSEADS(MarketADS objADS)
+        {
+            Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+            {
+                SetADSData(objADS);
+            }));
+        }
+
+        public void UpdateNSEFOADS(MarketADS objADS)
+        {
+            Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+            {
+                SetADSData(objADS);
+            }));
+        }
+
+        public void UpdateMXADS(MarketADS objADS)
+        {
+            Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+            {
+                SetADSData(objADS);
+            }));
+        }
+
+        public void UpdateNCDEXADS(MarketADS objADS)
+        {
+            Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+            {
+                SetADSData(objADS);
+            }));
+        }
+        /// <summary>
+        /// Each count may come as a bare number or with a tag prefix. For example, "3#120" gives
+        /// 120 advances and "120" also gives 120.
+        /// </summary>
+        private void UpdateADSData(MarketADS objADS)
+        {
+            try
+            {
+                int i_Adv__ = 0;
+                int i_Dec__ = 0;
+                int i_Unch__ = 0;
+                // A string of one character cannot hold a prefix, so it is converted whole. A
+                // non-numeric value throws a FormatException, which the catch below logs. The
+                // method then stops before bc is touched, so the last counts stay on screen.
+                if (objADS.Advance.Length > 1)
+                {
+                    if (objADS.Advance.Substring(0, 2) == "3#")//count for advances
+                    {
+                        i_Adv__ = Convert.ToInt32(objADS.Advance.Substring(2));
+                    }
+                    else
+                    {
+                        i_Adv__ = Convert.ToInt32(objADS.Advance);
+                    }
+                }
+                else
+                {
+                    i_Adv__ = Convert.ToInt32(objADS.Advance);
+                }
+                if (objADS.Decline.Length > 1)
+                {
+                    if (objADS.Decline.Substring(0, 2) == "4#")// count for Declines)
+                    {
+                        i_Dec__ = Convert.ToInt32(objADS.Decline.Substring(2));
+                    }
+                    else
+                    {
+                        i_Dec__ = Convert.ToInt32(objADS.Decline);
+                    }
+                }
+                else
+                {
+                    i_Dec__ = Convert.ToInt32(objADS.Decline);
+                }
+                if (objADS.N_Change.Length > 1)
+                {
+                    if (objADS.N_Change.Substring(0, 2) == "5#")// count for unchanged
+                    {
+                        i_Unch__ = Convert.ToInt32(objADS.N_Change.Substring(2));
+                    }
+                    else
+                    {
+                        i_Unch__ = Convert.ToInt32(objADS.N_Change);
+                    }
+                }
+                else
+                {
+                    i_Unch__ = Convert.ToInt32(objADS.N_Change);
+                }
+                bc.intAdvanceCount = i_Adv__.ToString();
+                bc.intDeclineCount = i_Dec__.ToString();
+                bc.intNotTradedCount = i_Unch__.ToString();
+                bc.stringExchangeName = objADS.EXchangeName;
+                // Total is the sum of the three parsed counts, e.g. 120 advances + 80 declines +
+                // 15 unchanged = 215.
+                int iTotalCount = i_Adv__ + i_Dec__ + i_Unch__;
+                bc.intTotalCount = iTotalCount.ToString();
+                // bc is one shared instance overwritten on every update, which is why SetADSData
+                // must rebind rather than rely on a reference change.
+                SetADSData(bc);
+            }
+            catch (Exception exc)
+            {
+                Action_Trace.Instance.WriteActionError(GeneralEvents.Reference, this, exc.ToActionTrace());
+            }
+        }
+
+        /// <summary>
+        /// Safe to call from any thread: off the UI thread the call re-posts itself through the
+        /// dispatcher and returns at once, so the display changes later, not on return.
+        /// </summary>
+        public void SetADSData(MarketADS objADS)
+        {
+            try
+            {
+                if (SummaryGrid.Dispatcher.Thread != Thread.CurrentThread)
+                {
+                    Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+                    {
+                        SetADSData(objADS);
+                    }));
+                }
+                else
+                {
+                    // The same MarketADS object, such as the reused bc, can arrive again with new
+                    // counts. Assigning an identical DataContext raises no change, so clearing it
+                    // first forces every binding to read the fresh values.
+                    bx.DataContext = null;
+                    bx.DataContext = objADS;
+                }
+            }
+            catch (Exception exc)
+            {
+                Action_Trace.Instance.WriteActionError(GeneralEvents.Reference, this, exc.ToActionTrace());
+            }
+        }
+        #endregion
+
+    }
+}

@@ -1,0 +1,371 @@
+namespace Pelralix.TradeTiger.AdvanceOptionChain
+
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Globalization;
+    using System.Linq;
+    using System.Reflection;
+    using System.Windows;
+    using System.Windows.Controls;
+    using DevExpress.Xpf.Grid;
+    using Pelralix.TradeTiger.DataModel;
+    using Pelralix.TradeTiger.Global;
+    using Pelralix.TradeTiger.Global.UAT;
+
+    /// <summary>
+    /// Interaction logic for AdvanceOptionChainControl.xaml
+    /// </summary>
+    public partial class AdvanceOptionChainControl : UserControl
+    {
+        public void RemoveAllScrips()
+        {
+            try
+            {
+                // The items are wrapped as MarketWatchItem so the watch can drop their
+                // subscriptions before the grid source is cleared.
+                var marketWatch = AdvanceOptionChainItems.Select(x => new MarketWatchItem(x)).ToList();
+                util.WatchRemove(this, marketWatch);
+                // The scrip code is cleared before the grid is cleared and the label is refreshed,
+                // so the label shows no active scrip.
+                ScripCode = "";
+                util.SetScripListGridDataSourceNull(AdvanceOptionChainItems);
+                lblUpdateActiveSeletedScript(this);
+            }
+            catch (IndexOutOfRangeException ex)
+            {
+                util.LogEx(MethodBase.GetCurrentMethod(), ex);
+            }
+            catch (Exception ex)
+            {
+                util.LogEx(MethodBase.GetCurrentMethod(), ex);
+            }
+        }
+
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            util.LoadGridColumnsLayout(this);
+            util.LoadTabsOrder(this, UserControlName.AdvanceOptionChainControl.ToString());
+            // Restores the underlying selection kept in memory, which can fire
+            // cmbunderlying_SelectionChanged while loading.
+            this.bm.SelectedIndex = (int)CMPGlobal.InMemoryVariables.GetUnderlyingNameComboSelectionValue();
+            var _AdvanceOptionChainUAT = new UATAdvanceOptionChain();
+            _AdvanceOptionChainUAT.Status = "Loaded";
+            data.AddToUAT(_AdvanceOptionChainUAT);
+
+        }
+
+        private void cmbexpiry_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            try
+            {
+                    if (this.bo.SelectedItem != null)
+                    {
+                        this.bw.Text = "";
+                        this.bw.Visibility = Visibility.Collapsed;
+                        util.ChangeMarketWatchWorkerThreadFlag(au);
+                        if (data.ScripCount(AdvanceOptionChainItems) > 0)
+                        {
+                            // The grid is cleared only when the expiry actually changes, so
+                            // choosing the same expiry again keeps the current scrips.
+                            if (at.Expiry != this.bo.SelectedItem.ToString())
+                            {
+                                RemoveAllScrips();
+                                // The map is cleared here and cleared again below before it is
+                                // refilled. That second clear only happens when the underlying
+                                // combo has a selection.
+                                util.ClearAllEntriesFromListHolder(ar.KFutTokenVExpiry);
+                                util.EmptyWatchPackets(ar.KcustomstgyidVCustomstgyholder);
+                            }
+                        }
+                        if (this.bm.SelectedItem != null)
+                        {
+                            // Reset so that a failed search below does not leave the previous
+                            // expiry behind.
+                            this.currentfutexpiry = "";
+                            if (this.flagCurrency == false)
+                            {
+                                if (ar.KFutTokenVExpiry != null)
+                                {
+                                    util.ClearAllEntriesFromListHolder(ar.KFutTokenVExpiry);
+                                    // Rebuilds the token-to-expiry map from all stock and index
+                                    // options, ordered by expiry. Add is assumed to reject or
+                                    // overwrite duplicates the way the list holder defines.
+                                    using (var enumerator = (nfScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTSTK || HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTIDX)).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate }).GetEnumerator())
+                                    {
+                                        while (enumerator.MoveNext())
+                                        {
+                                            var scrip = enumerator.Current;
+                                            ar.KFutTokenVExpiry.Add(HelperInt.ConvertToInt(scrip.token), HelperStr.ConvertToString(scrip.expiry));
+                                        }
+                                    }
+                                }
+                                if (ar.WeeklyExpiry.Count > 0)
+                                {
+                                    util.ClearAllEntriesFromListHolder(ar.WeeklyExpiry);
+                                }
+                                // The selected expiry text must match WatchConstants.dateformat4
+                                // exactly, or ParseExact throws and the whole handler stops at the
+                                // catch.
+                                DateTime curDate = DateTime.ParseExact(bo.Items[bo.SelectedIndex].ToString(), WatchConstants.dateformat4, CultureInfo.InvariantCulture);
+                                // Distinct works on the anonymous type's value equality, so each
+                                // futures expiry string is listed once, whatever the number of
+                                // contracts.
+                                using (var enumerator = (nfScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cFUTSTK || HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cFUTIDX).OrderBy(sm => sm.Value.D_ExpiryDate)).Select(sm => sm.Value).Select(sm => new { expiry = sm.D_ExpiryDate }).Distinct().GetEnumerator())
+                                {
+                                    while (enumerator.MoveNext())
+                                    {
+                                        var details = enumerator.Current;
+                                        DateTime thisDate = DateTime.ParseExact(details.expiry, WatchConstants.dateformat4, CultureInfo.InvariantCulture);
+                                        // Keeps only futures expiries from today onward that fall
+                                        // in the selected expiry's month and year. For example,
+                                        // with today on the 10th and the selected expiry on the
+                                        // 27th of the same month, a futures expiry on the 3rd is
+                                        // dropped and one on the 24th is kept.
+                                        if (DateTime.Now.Date <= thisDate)
+                                        {
+                                            if (thisDate.Month == curDate.Month)
+                                            {
+                                                if (thisDate.Year == curDate.Year)
+                                                {
+                                                    ar.WeeklyExpiry.Add(thisDate);
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                                // The descending search below relies on this ascending order, so
+                                // the last index holds the latest expiry.
+                                ar.WeeklyExpiry.Sort();
+                                var nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTSTK || HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTIDX).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                // FirstOrDefault on an anonymous type returns null only when the
+                                // sequence is empty, so this branch runs only when there are no
+                                // stock or index options at all.
+                                if (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey.FirstOrDefault() == null)
+                                {
+                                    string strHigherKey = "";
+                                    if (ar.WeeklyExpiry.Count > 0)
+                                    {
+                                        if (ar.WeeklyExpiry.Count > 1)
+                                        {
+                                            int decremantList = ar.WeeklyExpiry.Count - 1;
+                                            // Walks WeeklyExpiry from the latest date backwards
+                                            // until the query returns rows. Each pass re-runs the
+                                            // query against nfScripMaster because it is deferred.
+                                            // If no expiry matches, the index goes below zero and
+                                            // the indexer throws.
+                                            while (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey.Count() == 0)
+                                            {
+                                                strHigherKey = ar.WeeklyExpiry[decremantList].ToString(WatchConstants.dateformat4);
+                                                this.currentfutexpiry = strHigherKey;
+                                                // Because && binds tighter than ||, the expiry
+                                                // filter applies only to index options; stock
+                                                // options match on any expiry. The result is ordered
+                                                // by strike, not by expiry.
+                                                nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTSTK || HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTIDX && sm.Value.D_ExpiryDate == strHigherKey).OrderBy(sm => sm.Value.D_StrikePrice).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                                decremantList--;
+                                            }
+                                        }
+                                        else
+                                        {
+                                             strHigherKey = ar.WeeklyExpiry[0].ToString(WatchConstants.dateformat4);
+                                             this.currentfutexpiry = strHigherKey;
+                                             nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTSTK || HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTIDX && sm.Value.D_ExpiryDate == strHigherKey).OrderBy(sm => sm.Value.D_StrikePrice).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                             if (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey != null)
+                                             {
+                                                 if (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey.Count() == 0)
+                                                 {
+                                                     // Falls back to every index option in no particular
+                                                     // order when the single weekly expiry gives nothing.
+                                                     nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTIDX).Select(sm => new { token = sm.Value.Token, expiry = sm.Value.D_ExpiryDate });
+                                                 }
+                                             }
+                                        }
+                                    }
+                                    else
+                                    {
+                                        nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey = nfScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTIDX).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                    }
+                                    using (var enumerator = (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey).GetEnumerator())
+                                    {
+                                        while (enumerator.MoveNext())
+                                        {
+                                            var item = enumerator.Current;
+                                            strHigherKey = item.expiry.ToString();
+                                            this.currentfutexpiry = strHigherKey;
+                                            ar.KFutTokenVExpiry.Add(HelperInt.ConvertToInt(item.token), HelperStr.ConvertToString(item.expiry));
+                                        }
+                                    }
+                                }
+                                else
+                                {
+                                    using (var enumerator = (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey).GetEnumerator())
+                                    {
+                                        while (enumerator.MoveNext())
+                                        {
+                                            var item = enumerator.Current;
+                                            this.currentfutexpiry = HelperStr.ConvertToString(item.expiry);
+                                            ar.KFutTokenVExpiry.Add(HelperInt.ConvertToInt(item.token), HelperStr.ConvertToString(item.expiry));
+                                        }
+                                    }
+                                }
+                                // Only the first entry of the option query is used as the
+                                // underlying's token. This throws when the query is empty, and Add
+                                // throws when the underlying is already a key in
+                                // KUnderlyingVFutToken; the catch below then only logs it.
+                                this.KUnderlyingVFutToken.Add(this.undlying, HelperInt.ConvertToInt(nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonNFOptionStatKey.First().token));
+                                string cashscripcode = HelperStr.ConvertToString(this.undlying.ToUpper());
+                                // The contains check uses the upper-cased underlying, but the
+                                // lookups inside use the combo text as shown. Both forms must
+                                // therefore name the same key.
+                                if (this.KUnderlyingVFutToken.ContainsKey(this.undlying.ToUpper()) && ar.KCashSNameVSCode.ContainsKey(this.undlying.ToUpper()))
+                                {
+                                    cashscripcode = this.bm.SelectedItem.ToString();
+                                    // A futures token is linked to one cash token only. A repeat
+                                    // selection leaves the first link in place.
+                                    if (ar.KFuttokenVCashtoken.ContainsKey(HelperNum.ConvertToInt(this.KUnderlyingVFutToken[this.bm.SelectedItem.ToString()])) == false)
+                                    {
+                                        ar.KFuttokenVCashtoken.Add(HelperNum.ConvertToInt(this.KUnderlyingVFutToken[this.bm.SelectedItem.ToString()]), ar.KCashSNameVSCode[cashscripcode]);
+                                    }
+                                }
+                                else if (!string.IsNullOrEmpty(cashscripcode))
+                                {
+                                    if (ar.KCashSNameVSCode.ContainsKey(cashscripcode))
+                                    {
+                                        if (ar.KFuttokenVCashtoken.ContainsKey(HelperNum.ConvertToInt(this.KUnderlyingVFutToken[this.bm.SelectedItem.ToString()])) == false)
+                                        {
+                                            ar.KFuttokenVCashtoken.Add(HelperNum.ConvertToInt(this.KUnderlyingVFutToken[this.bm.SelectedItem.ToString()]), ar.KCashSNameVSCode[cashscripcode]);
+                                        }
+                                    }
+                                }
+                                if (this.KUnderlyingVFutToken.Count() > 0)
+                                {
+                                    util.AddNonExistingKeyholder(this, UnderlyingTokenConstant, this.KUnderlyingVFutToken[this.bm.SelectedItem.ToString()].ToString());
+                                }
+                                if (ar.KCashSNameVSCode != null)
+                                {
+                                    if (ar.KCashSNameVSCode.Count > 0)
+                                    {
+                                        if (ar.KCashSNameVSCode.ContainsKey(cashscripcode.ToUpper()))
+                                        {
+                                            util.AddNonExistingKeyholder(this, UnderlyingTokenConstant, ar.KCashSNameVSCode[cashscripcode.ToUpper()].ToString());
+                                        }
+                                    }
+                                }
+                            }
+                            //currency
+                            else if (this.flagCurrency == true)
+                            {
+                                List<DateTime> expiryDates = new List<DateTime>();
+                                if (ar.KFutTokenVExpiry != null)
+                                {
+                                    util.ClearAllEntriesFromListHolder(ar.KFutTokenVExpiry);
+                                    using (var enumerator = (nfCurrencyScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate }).GetEnumerator()))
+                                    {
+                                        while (enumerator.MoveNext())
+                                        {
+                                            var item = enumerator.Current;
+                                            ar.KFutTokenVExpiry.Add(HelperInt.ConvertToInt(item.token), HelperStr.ConvertToString(item.expiry));
+                                            System.DateTime curDate = DateTime.ParseExact(item.expiry, WatchConstants.dateformat4, CultureInfo.InvariantCulture);
+                                            expiryDates.Add(curDate);
+                                        }
+                                    }
+                                    expiryDates.Sort();
+                                }
+                                var nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey = nfCurrencyScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cOPTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                // With no currency options, the token falls back to the nearest
+                                // currency future.
+                                if (nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey.FirstOrDefault() == null)
+                                {
+                                    nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey = nfCurrencyScripMaster.Where(sm => HelperNum.ConvertToInt(sm.Value.InstType) == InstrumentType.cFUTCUR).OrderBy(sm => sm.Value.D_ExpiryDate).Select(sm => sm.Value).Select(sm => new { token = sm.Token, expiry = sm.D_ExpiryDate });
+                                }
+                                if (expiryDates.Count > 0)
+                                {
+                                    KeyValuePair<int, string> futToken;
+                                    if (this.bo.SelectedItem != null && !string.IsNullOrEmpty(this.bo.SelectedItem.ToString()))
+                                    {
+                                        DateTime selectedExpiry = DateTime.ParseExact(this.bo.SelectedItem.ToString(), WatchConstants.dateformat4, CultureInfo.InvariantCulture);
+                                        foreach (DateTime expiryDate in expiryDates)
+                                        {
+                                            // Picks the earliest currency option expiry in the
+                                            // selected month and year, since expiryDates was
+                                            // sorted ascending.
+                                            if (expiryDate.Month == selectedExpiry.Month)
+                                            {
+                                                if (expiryDate.Year == selectedExpiry.Year)
+                                                {
+                                                    this.currentfutexpiry = expiryDate.ToString(WatchConstants.dateformat4);
+                                                    break;
+                                                }
+                                            }
+                                        }
+                                        // If no currency expiry falls in the selected month,
+                                        // currentfutexpiry stays empty. FirstOrDefault then
+                                        // returns the default pair, so token 0 is stored for the
+                                        // underlying.
+                                        futToken = ar.KFutTokenVExpiry.FirstOrDefault(kv => kv.Value.Equals(currentfutexpiry));
+                                        this.KUnderlyingVFutToken.Add(this.undlying, futToken.Key);
+                                    }
+                                    else
+                                    {
+                                        // With no selected expiry, the nearest currency expiry is
+                                        // used.
+                                        this.currentfutexpiry = expiryDates[0].ToString(WatchConstants.dateformat4);
+                                        futToken = ar.KFutTokenVExpiry.FirstOrDefault(kv => kv.Value.Equals(expiryDates[0].ToString(WatchConstants.dateformat4)));
+                                        this.KUnderlyingVFutToken.Add(this.undlying, futToken.Key);
+                                    }
+                                }
+                                else
+                                {
+                                    // Reached only when KFutTokenVExpiry is null, so no dates were
+                                    // gathered. First throws if the fallback query is empty too.
+                                    this.KUnderlyingVFutToken.Add(this.undlying, HelperInt.ConvertToInt(nfScripMasterwithDistinctStatKeyOrderByStatKeyLastonCUOptionStatKey.First().token));
+                                }
+                                if (this.KUnderlyingVFutToken.Count() > 0)
+                                {
+                                    util.AddNonExistingKeyholder(this, UnderlyingTokenConstant, this.KUnderlyingVFutToken[this.bm.SelectedItem.ToString()].ToString());
+                                }
+                            }
+                            // Set only when the underlying combo has a selection, after the maps
+                            // are rebuilt.
+                            al = true;
+                        }
+
+                    }
+                
+                
+            }
+            catch (Exception ex)
+            {
+                util.LogEx(MethodBase.GetCurrentMethod(), ex);
+            }
+        }
+
+
+        private void cmbunderlying_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            try
+            {
+                if (this.bm.SelectedItem != null)
+                {
+                    this.bw.Text = "";
+                    this.bw.Visibility = Visibility.Collapsed;
+                    // The grid is rebuilt only for a new underlying. RefreshFormData runs after
+                    // the old watch packets are emptied, so no stale subscriptions are left
+                    // behind.
+                    if (at.Underlying != this.bm.SelectedItem.ToString())
+                    {
+                        RemoveAllScrips();
+                        util.EmptyWatchPackets(ar.KcustomstgyidVCustomstgyholder);
+                        this.RefreshFormData();
+                        al = true;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                util.LogEx(MethodBase.GetCurrentMethod(), ex);
+            }
+        }
+    }
+}

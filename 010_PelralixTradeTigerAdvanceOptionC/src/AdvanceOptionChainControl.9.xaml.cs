@@ -1,0 +1,290 @@
+#pragma warning disable 1591
+
+namespace Pelralix.TradeTiger.AdvanceOptionChain
+{
+    using System;
+    using System.Linq;
+    using System.Windows.Controls;
+    using CCOmmon;
+    using Pelralix.TradeTiger.Common;
+    using Pelralix.TradeTiger.Global;
+
+    /// <summary>
+    /// Interaction logic for AdvanceOptionChainControl.xaml
+    /// </summary>
+    public partial class AdvanceOptionChainControl : UserControl
+    {
+        /// <summary>
+        /// Refreshes the header line and the option chain row for the option whose token arrives in
+        /// tokenData. Nothing happens while isConnected is false. The whole row, prices included,
+        /// is left untouched unless both legs have price entries, a row matches the token, and a
+        /// strategy master exists for the pair.
+        /// </summary>
+        private void Refreshdata(object tokenData)
+        {
+            if (this.isConnected)
+            {
+                // The non-currency header shows the cash price and the futures price with two
+                // decimals and group separators, e.g. 1234.5 gives "1,234.50". The currency header
+                // drops the cash price and shows the futures price with up to four decimals and no
+                // grouping, e.g. 1234.5 gives "1234.5" and 82.12345 gives "82.1235".
+                if (this.flagCurrency == false)
+                {
+                    // The selected symbol is repeated in front of the futures expiry so the line
+                    // reads as cash quote followed by futures quote. Convert.ToString turns a null
+                    // selection or expiry into an empty string rather than throwing.
+                    this.tbDataRow.Text = string.Concat(
+                        Convert.ToString(this.cbSymbol.SelectedItem),
+                        Constants.Strings.Space,
+                        this.currentcashprice.ToString("N2"),
+                        Constants.Strings.Space,
+                        Convert.ToString(this.cbSymbol.SelectedItem),
+                        Constants.Strings.Space,
+                        Convert.ToString(this.currentfutexpiry),
+                        Constants.Strings.Space,
+                        this.currentprice.ToString("N2"));
+                }
+                else
+                {
+                    this.tbDataRow.Text = string.Concat(
+                        Convert.ToString(this.cbSymbol.SelectedItem),
+                        Constants.Strings.Space,
+                        Convert.ToString(this.currentfutexpiry),
+                        Constants.Strings.Space,
+                        this.currentprice.ToString("#0.####"));
+                }
+
+                // tokenData must format as a whole number that fits in an int, with surrounding
+                // spaces allowed. A non-numeric value makes Convert.ToInt32 throw a
+                // FormatException. A null tokenData fails at ToString before that.
+                int token = Convert.ToInt32(tokenData.ToString().Trim());
+                int callToken = 0;
+                int putToken = 0;
+                int callPutPairId = 0;
+
+                // The incoming token may be either leg of a pair, so the call map is tried first
+                // and then the put map to recover the other leg and the pair id. If the token is
+                // in neither map, callToken, putToken and callPutPairId all stay 0. The row update
+                // then goes ahead only if the price map happens to hold key 0.
+                if (this.dataManager.kcalltokenVcallputpair.ContainsKey(token))
+                {
+                    callPutPairId = this.dataManager.KCallTokenVCallputpairId[token];
+                    callToken = token;
+                    CallPutPair callPutPair = this.dataManager.kcalltokenVcallputpair[token];
+                    putToken = callPutPair.PutToken;
+                }
+                else if (this.dataManager.KPutTokenVCallputpairId.ContainsKey(token))
+                {
+                    callPutPairId = this.dataManager.KPutTokenVCallputpairId[token];
+                    putToken = token;
+                    CallPutPair callPutPair = this.dataManager.kputtokenVcallputpair[token];
+                    callToken = callPutPair.CallToken;
+                }
+
+                // These three maps are read many times below. Local aliases keep every lookup in
+                // this update on the same map instances.
+                var prices = this.dataManager.KtokenVPricestruct;
+                var greeks = this.dataManager.kTokenvGreeks;
+                var holders = this.dataManager.KcustomstgyidVCustomstgyholder;
+
+                // Both legs must already be in the price map before the row is touched. This is
+                // what lets the unguarded prices[callToken] and prices[putToken] reads below run
+                // without a missing-key exception. Inside this block, the ContainsKey(putToken)
+                // checks on the put fields are therefore always true.
+                if (prices.ContainsKey(callToken) && prices.ContainsKey(putToken))
+                {
+                    // The row is matched on the raw incoming token against either leg, not on the
+                    // resolved pair. An update for a put therefore finds the same row as an update
+                    // for its call. If several rows share the token, only the first is updated.
+                    CStrategy item = this.StrategyCollection.Where(strategy => strategy.CallToken == token || strategy.PutToken == token).FirstOrDefault();
+                    if (item != null)
+                    {
+                        // Without a strategy master entry for this pair, none of the row's fields
+                        // are written, not even the plain call and put prices. A pair that has
+                        // quotes but no strategy master keeps showing its last values.
+                        if (this.dataManager.KCallPutPairIdvStgyMaster.ContainsKey(callPutPairId))
+                        {
+                            StgyMaster stgyMaster = this.dataManager.KCallPutPairIdvStgyMaster[callPutPairId];
+
+                            // Every strategy figure follows the same rule: it is read from the
+                            // strategy master only while its grid column is visible, and is
+                            // otherwise written as 0. A hidden column therefore never keeps a
+                            // stale number, and showing a column again shows real data only from
+                            // the next tick for that pair. longdiff goes to the ...ProfitRate
+                            // field and Shortdiff to the ...Profit field.
+                            item.StraddleProffitRate = this.colStraddle.Visible ? stgyMaster.StgyStraddle.longdiff : 0;
+                            item.StraddleProffit = this.colStraddle.Visible ? stgyMaster.StgyStraddle.Shortdiff : 0;
+                            item.FirstStrangleProfitRate = this.colFirstStrangle.Visible ? stgyMaster.Stgy1stkStrangle.longdiff : 0;
+                            item.FirstStrangleProfit = this.colFirstStrangle.Visible ? stgyMaster.Stgy1stkStrangle.Shortdiff : 0;
+                            item.SecondStrangleProfitRate = this.colSecondStrangle.Visible ? stgyMaster.Stgy2stkStrangle.longdiff : 0;
+                            item.SecondStrangleProfit = this.colSecondStrangle.Visible ? stgyMaster.Stgy2stkStrangle.Shortdiff : 0;
+                            item.ThirdStrangleProfitRate = this.colThirdStrangle.Visible ? stgyMaster.Stgy3stkStrangle.longdiff : 0;
+                            item.ThirdStrangleProfit = this.colThirdStrangle.Visible ? stgyMaster.Stgy3stkStrangle.Shortdiff : 0;
+                            item.FirstGutsProfitRate = this.colFirstGuts.Visible ? stgyMaster.Stgy1stkGuts.longdiff : 0;
+                            item.FirstGutsProfit = this.colFirstGuts.Visible ? stgyMaster.Stgy1stkGuts.Shortdiff : 0;
+                            item.SecondGutsProfitRate = this.colSecondGuts.Visible ? stgyMaster.Stgy2stkGuts.longdiff : 0;
+                            item.SecondGutsProfit = this.colSecondGuts.Visible ? stgyMaster.Stgy2stkGuts.Shortdiff : 0;
+                            item.ThirdGutsProfitRate = this.colThirdGuts.Visible ? stgyMaster.Stgy3stkGuts.longdiff : 0;
+                            item.ThirdGutsProfit = this.colThirdGuts.Visible ? stgyMaster.Stgy3stkGuts.Shortdiff : 0;
+                            item.FirstCallButterflyProfitRate = this.colFirstCallButterfly.Visible ? stgyMaster.Stgy1stkCallButterfly.longdiff : 0;
+                            item.FirstCallButterflyProfit = this.colFirstCallButterfly.Visible ? stgyMaster.Stgy1stkCallButterfly.Shortdiff : 0;
+                            item.SecondCallButterflyProfitRate = this.colSecondCallButterfly.Visible ? stgyMaster.Stgy2stkCallButterfly.longdiff : 0;
+                            item.SecondCallButterflyProfit = this.colSecondCallButterfly.Visible ? stgyMaster.Stgy2stkCallButterfly.Shortdiff : 0;
+                            item.ThirdCallButterflyProfitRate = this.colThirdCallButterfly.Visible ? stgyMaster.Stgy3stkCallButterfly.longdiff : 0;
+                            item.ThirdCallButterflyProfit = this.colThirdCallButterfly.Visible ? stgyMaster.Stgy3stkCallButterfly.Shortdiff : 0;
+                            item.FirstIronButterflyProfitRate = this.colFirstIronButterfly.Visible ? stgyMaster.Stgy1stkIronButterfly.longdiff : 0;
+                            item.FirstIronButterflyProfit = this.colFirstIronButterfly.Visible ? stgyMaster.Stgy1stkIronButterfly.Shortdiff : 0;
+                            item.SecondIronButterflyProfitRate = this.colSecondIronButterfly.Visible ? stgyMaster.Stgy2stkIronButterfly.longdiff : 0;
+                            item.SecondIronButterflyProfit = this.colSecondIronButterfly.Visible ? stgyMaster.Stgy2stkIronButterfly.Shortdiff : 0;
+                            item.ThirdIronButterflyProfitRate = this.colThirdIronButterfly.Visible ? stgyMaster.Stgy3stkIronButterfly.longdiff : 0;
+                            item.ThirdIronButterflyProfit = this.colThirdIronButterfly.Visible ? stgyMaster.Stgy3stkIronButterfly.Shortdiff : 0;
+                            item.FirstCallCondorProfitRate = this.colFirstCallCondor.Visible ? stgyMaster.Stgy1stkCallCondor.longdiff : 0;
+                            item.FirstCallCondorProfit = this.colFirstCallCondor.Visible ? stgyMaster.Stgy1stkCallCondor.Shortdiff : 0;
+                            item.SecondCallCondorProfitRate = this.colSecondCallCondor.Visible ? stgyMaster.Stgy2stkCallCondor.longdiff : 0;
+                            item.SecondCallCondorProfit = this.colSecondCallCondor.Visible ? stgyMaster.Stgy2stkCallCondor.Shortdiff : 0;
+                            item.ThirdCallCondorProfitRate = this.colThirdCallCondor.Visible ? stgyMaster.Stgy3stkCallCondor.longdiff : 0;
+                            item.ThirdCallCondorProfit = this.colThirdCallCondor.Visible ? stgyMaster.Stgy3stkCallCondor.Shortdiff : 0;
+                            item.FirstIronCondorProfitRate = this.colFirstIronCondor.Visible ? stgyMaster.Stgy1stkIronCondor.longdiff : 0;
+                            item.FirstIronCondorProfit = this.colFirstIronCondor.Visible ? stgyMaster.Stgy1stkIronCondor.Shortdiff : 0;
+                            item.SecondIronCondorProfitRate = this.colSecondIronCondor.Visible ? stgyMaster.Stgy2stkIronCondor.longdiff : 0;
+                            item.SecondIronCondorProfit = this.colSecondIronCondor.Visible ? stgyMaster.Stgy2stkIronCondor.Shortdiff : 0;
+                            item.ThirdIronCondorProfitRate = this.colThirdIronCondor.Visible ? stgyMaster.Stgy3stkIronCondor.longdiff : 0;
+                            item.ThirdIronCondorProfit = this.colThirdIronCondor.Visible ? stgyMaster.Stgy3stkIronCondor.Shortdiff : 0;
+                            item.SyntheticCallProfitRate = this.colSyntheticCall.Visible ? stgyMaster.StgySyntheticCall.longdiff : 0;
+                            item.SyntheticCallProfit = this.colSyntheticCall.Visible ? stgyMaster.StgySyntheticCall.Shortdiff : 0;
+                            item.FirstCallSpreadProfitRate = this.colFirstCallSpread.Visible ? stgyMaster.Stgy1stkCallSpread.longdiff : 0;
+                            item.FirstCallSpreadProfit = this.colFirstCallSpread.Visible ? stgyMaster.Stgy1stkCallSpread.Shortdiff : 0;
+                            item.SecondCallSpreadProfitRate = this.colSecondCallSpread.Visible ? stgyMaster.Stgy2stkCallSpread.longdiff : 0;
+                            item.SecondCallSpreadProfit = this.colSecondCallSpread.Visible ? stgyMaster.Stgy2stkCallSpread.Shortdiff : 0;
+                            item.ThirdCallSpreadProfitRate = this.colThirdCallSpread.Visible ? stgyMaster.Stgy3stkCallSpread.longdiff : 0;
+                            item.ThirdCallSpreadProfit = this.colThirdCallSpread.Visible ? stgyMaster.Stgy3stkCallSpread.Shortdiff : 0;
+
+                            // Open interest, turnover, last traded time, bid/ask and last price
+                            // for the call are always copied, whatever the column visibility. The
+                            // outer check guarantees the entry exists.
+                            item.CallOpenInterest = prices[callToken].OI;
+                            item.CallTurnOver = prices[callToken].TurnOver;
+                            item.CallLastTradedTime = prices[callToken].LastTradedTime;
+                            // Greeks and volatilities are taken only when the column is visible
+                            // and the greeks map has this leg. Otherwise they are 0, so a leg
+                            // whose greeks are not yet computed shows zeros rather than throwing.
+                            item.CallTheta = this.colCallTheta.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].theta : 0;
+                            item.CallVega = this.colCallVega.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].vega : 0;
+                            item.CallGamma = this.colCallGamma.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].gamma : 0;
+                            item.CallyDelta = this.colCallDelta.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].delta : 0;
+                            item.CallSellerVolatility = this.colCallSellerVolatility.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].buyervolatility : 0;
+                            item.CallBuyerVolatility = this.colCallBuyerVolatility.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].sellervolatility : 0;
+                            item.CallImpliedVolatility = this.colCallImpliedVolatility.Visible && greeks.ContainsKey(callToken) ? greeks[callToken].volatility : 0;
+                            item.CallSellerPrice = prices[callToken].sellerprice;
+                            item.CallSellerQuantity = prices[callToken].sellerqty;
+                            item.CallBuyerPrice = prices[callToken].buyerprice;
+                            item.CallBuyerQuantity = prices[callToken].buyerqty;
+                            item.CallPriceChange = prices[callToken].PriceChange;
+                            item.CallLastTradedPrice = prices[callToken].ltp;
+                            item.PutLastTradedPrice = prices.ContainsKey(putToken) ? prices[putToken].ltp : 0;
+                            item.PutPriceChange = prices.ContainsKey(putToken) ? prices[putToken].PriceChange : 0;
+                            item.PutBuyerQuantity = prices.ContainsKey(putToken) ? prices[putToken].buyerqty : 0;
+                            item.PutBuyerPrice = prices.ContainsKey(putToken) ? prices[putToken].buyerprice : 0;
+                            item.PutSellerQuantity = prices.ContainsKey(putToken) ? prices[putToken].sellerqty : 0;
+                            item.PutSellerPrice = prices.ContainsKey(putToken) ? prices[putToken].sellerprice : 0;
+                            item.PutImpliedVolatility = this.colPutImpliedVolatility.Visible && greeks.ContainsKey(putToken) ? greeks[putToken].volatility : 0;
+                            item.PutBuyerVolatility = this.colPutBuyerVolatility.Visible && greeks.ContainsKey(putToken) ? greeks[putToken].buyervolatility : 0;
+                            item.PutSellerVolatility = this.colPutSellerVolatility.Visible && greeks.ContainsKey(putToken) ? greeks[putToken].sellervolatility : 0;
+                            item.PutDelta = this.colPutDelta.Visible && greeks.ContainsKey(putToken) ? greeks[putToken].delta : 0;
+                            item.PutGamma = this.colPutGamma.Visible && greeks.ContainsKey(putToken) ? greeks[putToken].gamma : 0;
+                            item.PutVega = this.colPutVega.Visible && greeks.ContainsKey(putToken) ? greeks[putToken].vega : 0;
+                            item.PutTheta = this.colPutTheta.Visible && greeks.ContainsKey(putToken) ? greeks[putToken].theta : 0;
+                            // This read has no ContainsKey guard, unlike its neighbours. It relies
+                            // on the check before the row lookup having already confirmed the put
+                            // leg has a price entry.
+                            item.PutLastTradedTime = prices[putToken].LastTradedTime;
+                            item.PutTurnOver = prices.ContainsKey(putToken) ? prices[putToken].TurnOver : 0;
+                            item.PutOpenInterest = prices.ContainsKey(putToken) ? prices[putToken].OI : 0;
+
+                            // The put-side strategy figures follow the same visibility rule as the
+                            // call-side ones above. Here the ...Profit field is assigned before
+                            // the ...Rate field, but each pair still takes Shortdiff and longdiff
+                            // respectively.
+                            item.ThirdPutSpreadProfit = this.colThirdPutSpread.Visible ? stgyMaster.Stgy3stkPutSpread.Shortdiff : 0;
+                            item.ThirdPutSpreadProfitRate = this.colThirdPutSpread.Visible ? stgyMaster.Stgy3stkPutSpread.longdiff : 0;
+                            item.SecondPutSpreadProfit = this.colSecondPutSpread.Visible ? stgyMaster.Stgy2stkPutSpread.Shortdiff : 0;
+                            item.SecondPutSpreadProfitRate = this.colSecondPutSpread.Visible ? stgyMaster.Stgy2stkPutSpread.longdiff : 0;
+                            item.FirstPutSpreadProfit = this.colFirstPutSpread.Visible ? stgyMaster.Stgy1stkPutSpread.Shortdiff : 0;
+                            item.FirstPutSpreadProfitRate = this.colFirstPutSpread.Visible ? stgyMaster.Stgy1stkPutSpread.longdiff : 0;
+                            item.SyntheticPutProfit = this.colSyntheticPut.Visible ? stgyMaster.StgySyntheticPut.Shortdiff : 0;
+                            item.SyntheticPutProfitRate = this.colSyntheticPut.Visible ? stgyMaster.StgySyntheticPut.longdiff : 0;
+                            item.ThirdPutCondorProfit = this.colThirdPutCondor.Visible ? stgyMaster.Stgy3stkPutCondor.Shortdiff : 0;
+                            item.ThirdPutCondorProfitRate = this.colThirdPutCondor.Visible ? stgyMaster.Stgy3stkPutCondor.longdiff : 0;
+                            item.SecondPutCondorProfit = this.colSecondPutCondor.Visible ? stgyMaster.Stgy2stkPutCondor.Shortdiff : 0;
+                            item.SecondPutCondorProfitRate = this.colSecondPutCondor.Visible ? stgyMaster.Stgy2stkPutCondor.longdiff : 0;
+                            item.FirstPutCondorProfit = this.colFirstPutCondor.Visible ? stgyMaster.Stgy1stkPutCondor.Shortdiff : 0;
+                            item.FirstPutCondorProfitRate = this.colFirstPutCondor.Visible ? stgyMaster.Stgy1stkPutCondor.longdiff : 0;
+                            item.ThirdPutButterflyProfit = this.colThirdPutButterfly.Visible ? stgyMaster.Stgy3stkPutButterfly.Shortdiff : 0;
+                            item.ThirdPutButterflyProfitRate = this.colThirdPutButterfly.Visible ? stgyMaster.Stgy3stkPutButterfly.longdiff : 0;
+                            item.SecondPutButterflyProfit = this.colSecondPutButterfly.Visible ? stgyMaster.Stgy2stkPutButterfly.Shortdiff : 0;
+                            item.SecondPutButterflyProfitRate = this.colSecondPutButterfly.Visible ? stgyMaster.Stgy2stkPutButterfly.longdiff : 0;
+                            item.FirstPutButterflyProfit = this.colFirstPutButterfly.Visible ? stgyMaster.Stgy1stkPutButterfly.Shortdiff : 0;
+                            item.FirstPutButterflyProfitRate = this.colFirstPutButterfly.Visible ? stgyMaster.Stgy1stkPutButterfly.longdiff : 0;
+                            item.BoxProfit = this.colBox.Visible ? stgyMaster.StgyBox.Shortdiff : 0;
+                            item.BoxProfitRate = this.colBox.Visible ? stgyMaster.StgyBox.longdiff : 0;
+                            item.ConvRevProfitRate = this.colConvRev.Visible ? stgyMaster.StgyConvRevsal.longdiff : 0;
+                            item.ConvRevProfit = this.colConvRev.Visible ? stgyMaster.StgyConvRevsal.Shortdiff : 0;
+                            item.StripProfitRate = this.colStrip.Visible ? stgyMaster.StgyStrip.longdiff : 0;
+                            item.StripProfit = this.colStrip.Visible ? stgyMaster.StgyStrip.Shortdiff : 0;
+                            item.StrapProfitRate = this.colStrap.Visible ? stgyMaster.StgyStrap.longdiff : 0;
+                            item.StrapProfit = this.colStrap.Visible ? stgyMaster.StgyStrap.Shortdiff : 0;
+                            // The three call and put ratio columns map in order to the 1-by-2,
+                            // 1-by-3 and 2-by-3 ratio spreads of the strategy master.
+                            item.FirstCallRatioProfitRate = this.colFirstCallRatio.Visible ? stgyMaster.Stgy1by2CallRatioSpread.longdiff : 0;
+                            item.FirstCallRatioProfit = this.colFirstCallRatio.Visible ? stgyMaster.Stgy1by2CallRatioSpread.Shortdiff : 0;
+                            item.SecondCallRatioProfitRate = this.colSecondCallRatio.Visible ? stgyMaster.Stgy1by3CallRatioSpread.longdiff : 0;
+                            item.SecondCallRatioProfit = this.colSecondCallRatio.Visible ? stgyMaster.Stgy1by3CallRatioSpread.Shortdiff : 0;
+                            item.ThirdCallRatioProfitRate = this.colThirdCallRatio.Visible ? stgyMaster.Stgy2by3CallRatioSpread.longdiff : 0;
+                            item.ThirdCallRatioProfit = this.colThirdCallRatio.Visible ? stgyMaster.Stgy2by3CallRatioSpread.Shortdiff : 0;
+                            item.FirstPutRatioProfitRate = this.colFirstPutRatio.Visible ? stgyMaster.Stgy1by2PutRatioSpread.longdiff : 0;
+                            item.FirstPutRatioProfit = this.colFirstPutRatio.Visible ? stgyMaster.Stgy1by2PutRatioSpread.Shortdiff : 0;
+                            item.SecondPutRatioProfitRate = this.colSecondPutRatio.Visible ? stgyMaster.Stgy1by3PutRatioSpread.longdiff : 0;
+                            item.SecondPutRatioProfit = this.colSecondPutRatio.Visible ? stgyMaster.Stgy1by3PutRatioSpread.Shortdiff : 0;
+                            item.ThirdPutRatioProfitRate = this.colThirdPutRatio.Visible ? stgyMaster.Stgy2by3PutRatioSpread.longdiff : 0;
+                            item.ThirdPutRatioProfit = this.colThirdPutRatio.Visible ? stgyMaster.Stgy2by3PutRatioSpread.Shortdiff : 0;
+                            item.CallLadderProfitRate = this.colCallLadder.Visible ? stgyMaster.StgyCallLadder.longdiff : 0;
+                            item.CallLadderProfit = this.colCallLadder.Visible ? stgyMaster.StgyCallLadder.Shortdiff : 0;
+                            item.PutLadderProfitRate = this.colPutLadder.Visible ? stgyMaster.StgyPutLadder.longdiff : 0;
+                            item.PutLadderProfit = this.colPutLadder.Visible ? stgyMaster.StgyPutLadder.Shortdiff : 0;
+
+                            // Put-call ratios are computed only when both sides are positive,
+                            // which keeps a zero call value out of the divisor. Otherwise they
+                            // show 0. For example, put OI 3000 over call OI 1500 gives 2, while
+                            // put OI 3000 with call OI 0 gives 0.
+                            item.PcrOpenInterest = prices[putToken].OI > 0 && prices[callToken].OI > 0 ? prices[putToken].OI / prices[callToken].OI : 0;
+                            item.PcrTurnOver = prices[putToken].TurnOver > 0 && prices[callToken].TurnOver > 0 ? prices[putToken].TurnOver / prices[callToken].TurnOver : 0;
+
+                            // Each custom strategy column reads its figures from the holder keyed
+                            // by that column's Tag, converted to a string. The value is 0 when the
+                            // column is hidden, when no holder exists for the Tag, or when that
+                            // holder has no entry for this call-put pair id. The first column
+                            // fills CustomProfit and CustomLossProfit, the second fills the
+                            // ...Rate pair, and the third fills the Fourth... pair.
+                            item.CustomProfit = this.colFirstCustomStrategy.Visible ? holders.ContainsKey(Convert.ToString(this.colFirstCustomStrategy.Tag)) ? holders[Convert.ToString(this.colFirstCustomStrategy.Tag)].kcallputidvsCustomstgy.ContainsKey(callPutPairId) ? holders[Convert.ToString(this.colFirstCustomStrategy.Tag)].kcallputidvsCustomstgy[callPutPairId].longdiff : 0 : 0 : 0;
+                            item.CustomLossProfit = this.colFirstCustomStrategy.Visible ? holders.ContainsKey(Convert.ToString(this.colFirstCustomStrategy.Tag)) ? holders[Convert.ToString(this.colFirstCustomStrategy.Tag)].kcallputidvsCustomstgy.ContainsKey(callPutPairId) ? holders[Convert.ToString(this.colFirstCustomStrategy.Tag)].kcallputidvsCustomstgy[callPutPairId].Shortdiff : 0 : 0 : 0;
+                            item.CustomProfitRate = this.colSecondCustomStrategy.Visible ? holders.ContainsKey(Convert.ToString(this.colSecondCustomStrategy.Tag)) ? holders[Convert.ToString(this.colSecondCustomStrategy.Tag)].kcallputidvsCustomstgy.ContainsKey(callPutPairId) ? holders[Convert.ToString(this.colSecondCustomStrategy.Tag)].kcallputidvsCustomstgy[callPutPairId].longdiff : 0 : 0 : 0;
+                            item.CustomLossProfitRate = this.colSecondCustomStrategy.Visible ? holders.ContainsKey(Convert.ToString(this.colSecondCustomStrategy.Tag)) ? holders[Convert.ToString(this.colSecondCustomStrategy.Tag)].kcallputidvsCustomstgy.ContainsKey(callPutPairId) ? holders[Convert.ToString(this.colSecondCustomStrategy.Tag)].kcallputidvsCustomstgy[callPutPairId].Shortdiff : 0 : 0 : 0;
+                            item.FourthCustomProfit = this.colThirdCustomStrategy.Visible ? holders.ContainsKey(Convert.ToString(this.colThirdCustomStrategy.Tag)) ? holders[Convert.ToString(this.colThirdCustomStrategy.Tag)].kcallputidvsCustomstgy.ContainsKey(callPutPairId) ? holders[Convert.ToString(this.colThirdCustomStrategy.Tag)].kcallputidvsCustomstgy[callPutPairId].longdiff : 0 : 0 : 0;
+                            item.FourthCustomLossProfit = this.colThirdCustomStrategy.Visible ? holders.ContainsKey(Convert.ToString(this.colThirdCustomStrategy.Tag)) ? holders[Convert.ToString(this.colThirdCustomStrategy.Tag)].kcallputidvsCustomstgy.ContainsKey(callPutPairId) ? holders[Convert.ToString(this.colThirdCustomStrategy.Tag)].kcallputidvsCustomstgy[callPutPairId].Shortdiff : 0 : 0 : 0;
+
+                            // Previous close and previous open interest are copied for both legs
+                            // on every update, regardless of which leg triggered it.
+                            item.CallPrevClosePrice = prices[callToken].prevltp;
+                            item.PutPrevClosePrice = prices[putToken].prevltp;
+                            item.CallPrevOpenInterest = prices[callToken].prevoi;
+                            item.PutPrevOpenInterest = prices[putToken].prevoi;
+                        }
+                    }
+
+                    this.isConnected = true;
+                }
+            }
+        }
+    }
+}
+#pragma warning restore 1591

@@ -1,0 +1,15 @@
+namespace Pelralix.TradeTiger.Chart
+{
+    using System.Windows.Controls;
+
+    public partial class ChartControl : UserControl
+    {
+        /// <summary>
+        /// Hosts a WPF user control whose markup declares no content.
+        /// </summary>
+        public ChartControl()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

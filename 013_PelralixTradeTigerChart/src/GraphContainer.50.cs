@@ -1,0 +1,449 @@
+using Pelralix.TradeTiger.CGMLinks.OrderAPI.StockDataService;
+using Pelralix.TradeTiger.Data.CommonData;
+using Pelralix.TradeTiger.Data.CommonData.Links;
+using Pelralix.TradeTiger.Data.DataModel;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.DataStructures.Request;
+using Pelralix.TradeTiger.Global.SuperSocket;
+using Pelralix.TradeTiger.Indicators;
+using Pelralix.TradeTiger.OrderServices.Controller;
+using Pelralix.TradeTiger.OrderServices.DataStructures;
+using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.Tools;
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+
+namespace Pelralix.TradeTiger.Chart
+{
+    public partial class GraphContainer : UserControl, IDisposable
+    {
+        /// <summary>
+        /// Graph.GraphContainer.GetTHCallsToolLists TO Get  all the TH Calls in the single toollist
+        /// </summary>
+        /// <param name="thcall">Received THCallDetails</param>
+        public List<ITool> GetTHCallsToolLists(Pelralix.TradeTiger.TradeHunter.THCallDetails thcall)
+        {
+            // lstTools is a shared field cleared here, so every call returns the same list
+            // instance; a caller still holding an earlier result sees it emptied and refilled.
+            lstTools.Clear();
+            try
+            {
+                if (thcall != null)
+                {
+                    int portNumber;
+                    // Target1 is read as "date time" split on a space. Only the first two parts
+                    // are used, and a missing time part becomes an empty string. The date part
+                    // must parse as an int, or int.Parse throws and the outer catch returns the
+                    // list as it stands, which is still empty at this point.
+                    string[] target1Time = thcall.Target1.Split(' ');
+                    string target1Date = target1Time[0];
+                    string target1StartTime = (target1Time.Length > 1) ? target1Time[1] : "";
+                    // The port number is resolved from the call's date and time, and it places the
+                    // line's start on the chart.
+                    portNumber = this.GetPortFromList(int.Parse(target1Date), target1StartTime);
+                    // The tool id and name are both "HorizonLine1" plus the instrument code, so
+                    // there is one such line per instrument. The date stamp is today's exchange
+                    // date written as an eight-digit yyyyMMdd number.
+                    var TargetOneToolTheCalls = Tool_Factory.GetToolInstance("HorizonLine1" + GraphKey.InstrumentCode, Convert.ToInt64(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), GraphKey.InstrumentCode, "HorizonLine1" + GraphKey.InstrumentCode, false, true, thcall.Target1Value, portNumber, thcall.Target1Value, EnumDescConverter.GetEnumDescription(Pelralix.TradeTiger.Global.Source.Pelralix), target1Date, target1StartTime, true, Constants.ToolType.THTarget1Line, TradeHunterToolSettings.Instance.GetTarget1StartSetting(), TradeHunterToolSettings.Instance.GetTarget1MiddleSetting(), TradeHunterToolSettings.Instance.GetTarget1EndSetting(), string.Empty);
+
+
+                    string[] target2Time = thcall.Target2.Split(' ');
+                    string target2Date = target2Time[0];
+                    string target2StartTime = (target2Time.Length > 1) ? target2Time[1] : "";
+                    portNumber = this.GetPortFromList(int.Parse(target2Date), target2StartTime);
+                    var TargetTwoToolTheCalls = Tool_Factory.GetToolInstance("HorizonLine2" + GraphKey.InstrumentCode, Convert.ToInt64(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), GraphKey.InstrumentCode, "HorizonLine2" + GraphKey.InstrumentCode, false, true, thcall.Target2Value, portNumber, thcall.Target2Value, EnumDescConverter.GetEnumDescription(Pelralix.TradeTiger.Global.Source.Pelralix), target2Date, target2StartTime, true, Constants.ToolType.THTarget2Line, TradeHunterToolSettings.Instance.GetTarget2StartSetting(), TradeHunterToolSettings.Instance.GetTarget2MiddleSetting(), TradeHunterToolSettings.Instance.GetTarget2EndSetting(), "");
+
+                    string[] stoplossTime = thcall.Stoploss.Split(' ');
+                    string stoplossdate = stoplossTime[0];
+                    string stoplossStartTime = (stoplossTime.Length > 1) ? stoplossTime[1] : "";
+                    portNumber = this.GetPortFromList(int.Parse(stoplossdate), stoplossStartTime);
+                    // The stoploss value is cast to float to match the type used for the target
+                    // values.
+                    var StoplossToolTheCalls = Tool_Factory.GetToolInstance("HorizonLine3" + GraphKey.InstrumentCode, Convert.ToInt64(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), GraphKey.InstrumentCode, "HorizonLine3" + GraphKey.InstrumentCode, false, true, (float)thcall.StoplossValue, portNumber, (float)thcall.StoplossValue, EnumDescConverter.GetEnumDescription(Pelralix.TradeTiger.Global.Source.Pelralix), stoplossdate, stoplossStartTime, true, Constants.ToolType.THStoplossLine, TradeHunterToolSettings.Instance.GetStoplossStartSetting(), TradeHunterToolSettings.Instance.GetStoplossMiddleSetting(), TradeHunterToolSettings.Instance.GetStoplossEndSetting(), "");
+
+                    ITool toolCallPriceTheCall = this.GetTwoStrokeTool(thcall.ToTwoStrokeLine());
+                    // The Connected flag follows access to the TwoStrokeTool module.
+                    if (ApplicationSettings.IsModuleAccessible(Constants.eAccessModule.TwoStrokeTool))
+                        toolCallPriceTheCall.Connected = true;
+                    else
+                        toolCallPriceTheCall.Connected = false;
+                    if (toolCallPriceTheCall != null)
+                        lstTools.Add(toolCallPriceTheCall);
+
+
+                    // Collects the trade alerts whose alert targets this chart's exchange,
+                    // instrument and timeframe.
+                    var listTahAlerts = new List<ITradeAlertNew>();
+                    try
+                    {
+                        if (LatestToolHolder.liTool != null)
+                        {
+                            foreach (ITradeAlertNew item in LatestToolHolder.liTool)
+                            {
+                                foreach (AlertList alert in item.AlertsList)
+                                {
+                                    if (alert.SelectedGraph != null)
+                                    {
+                                        GraphKey graphKey = alert.SelectedGraph.GraphKey;
+                                        // For a single-scrip item, the first matching alert adds
+                                        // the item and the break stops the scan. A multi-scrip
+                                        // item has no break, so it is added once for every
+                                        // matching alert in its list.
+                                        if (!item.IsMultiScrip)
+                                        {
+                                            // The timeframe is compared as text, so
+                                            // this.TimeFrame.ToString() must produce exactly the
+                                            // same string as alert.Timeframe.
+                                            if (this.GraphKey.InstrumentExch == graphKey.InstrumentExch &&
+                                            item.InstrumentCode == graphKey.InstrumentCode && this.TimeFrame.ToString() == alert.Timeframe)
+                                            {
+                                                listTahAlerts.Add(item);
+                                                break;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            if (this.GraphKey.InstrumentExch == graphKey.InstrumentExch)
+                                            {
+                                                if (item.InstrumentCodes.Contains(this.GraphKey.InstrumentCode))
+                                                {
+                                                    if (this.TimeFrame.ToString() == alert.Timeframe)
+                                                    {
+                                                        listTahAlerts.Add(item);
+                                                    }
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    catch (ArgumentException ex)
+                    {
+                        // This inner catch keeps a failure in alert matching from skipping the
+                        // tools below; whatever matched before the failure is still passed on.
+                        GeneralEvents.Reference.GWrite(this, "GraphContainer.GetTHCallsToolLists Error :" + ex.Message + ", Handling:" + ex.ToString());
+                    }
+                    catch (Exception ex)
+                    {
+                        GeneralEvents.Reference.GWrite(this, "GraphContainer.GetTHCallsToolLists Error :" + ex.Message + ", Handling:" + ex.ToString());
+                    }
+
+                    // Adds the matched trade alerts' tools to the same shared list.
+                    this.AddTradeHunterToolsForInstrument(lstTools, listTahAlerts);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GWrite(this, "GraphContainer.GetTHCallsToolLists Error :" + ex.ToString());
+            }
+            return lstTools;
+        }
+
+        /// <summary>
+        /// Graph.GraphContainer.GetTHLevelToolLists TO Get  all the TH Level in the single toollist
+        /// </summary>
+        /// <param name="Zoneitem">Received ZoneDataItem </param>
+        public List<ITool> GetTHLevelToolLists(Pelralix.TradeTiger.TradeHunter.ZoneDataItem Zoneitem)
+        {
+            try
+            {
+                // lstTools is cleared only when an item is given. With null, the previous contents
+                // are returned unchanged.
+                if (Zoneitem != null)
+                {
+                    lstTools.Clear();
+                    for (int i = 0; i < Zoneitem.zoneList.Count(); i++)
+                    {
+                        if (Zoneitem.zoneList[i] != null)
+                        {
+                            // A zone that yields a null tool is skipped.
+                            ITool toolZoneTH = GetToolForZone(Zoneitem.zoneList[i]);
+                            if(toolZoneTH != null)
+                                lstTools.Add(toolZoneTH);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GWrite(this, "GraphContainer.GetTHLevelToolLists Error :" + ex.ToString());
+            }
+            return lstTools;
+        }
+
+        /// <summary>
+        /// Graph.GraphContainer.GetToolForZone To Get Single Tool for Zone
+        /// </summary>
+        /// <param name="p">Received THZoneDetails </param>
+        private ITool GetToolForZone(Pelralix.TradeTiger.TradeHunter.THZoneDetails p)
+        {
+            // If a later step throws, this default instance is still returned. The caller adds it,
+            // because it is not null.
+            ZoneRectangleNew ret = new ZoneRectangleNew();
+            try
+            {
+                string timeToDisplay = string.Empty;
+
+                // A zone with no TH time code gets an "IP(" label built from the running tool
+                // number.
+                if (p.THTimeCode != 0)
+                {
+                    timeToDisplay = p.THTimeCode + "-" + p.TimeCode + "-" + p.IsClearedPartially;
+                }
+                else
+                {
+
+                    timeToDisplay = "IP(" + this.TradeHunteToolNo;
+                }
+
+                // This swap ensures EntryPrice >= StoplossPrice. It changes the caller's zone
+                // object. For example, entry 95 and stop 100 become entry 100 and stop 95.
+                if (p.EntryPrice < p.StoplossPrice)
+                {
+                    var entry = p.EntryPrice;
+                    p.EntryPrice = p.StoplossPrice;
+                    p.StoplossPrice = entry;
+                }
+                string entryTime = p.EntryTime.ToString();
+                string strEntryTime = string.IsNullOrEmpty(p.EntryStartTime) ? string.Empty : p.EntryStartTime.ToString();
+                // EntryTime and StoplossTime must render as integers, or int.Parse throws.
+                int portNoEntryTime = this.GetPortFromList(int.Parse(entryTime), strEntryTime);
+                string stopLossTime = p.StoplossTime.ToString();
+                string strStoplosstime = string.IsNullOrEmpty(p.StoplossStartTime) ? string.Empty : p.StoplossStartTime.ToString();
+                int portNoStopLossTime = this.GetPortFromList(int.Parse(stopLossTime), strStoplosstime);
+
+                string timeCodeName = TimeCodeMaster.Instance.GetTimeCodeName(p.TimeCode);
+                string nextTimeFrame = TimeCodeMaster.Instance.GetNextTimeFrame(p.TimeCode);
+                string timeFrameName = UtilityTool.ToTimeFrameName(timeCodeName);
+                string fromTimeFrame = string.Empty;
+                string toTimeFrame = string.Empty;
+                // A name like "a-b" gives from "a" to "b". A daily interval uses the same value
+                // for both ends. Otherwise the next timeframe is used as the end, or an empty
+                // string if there is none.
+                if (timeFrameName.Length > 1 && timeFrameName.Contains('-'))
+                {
+                    fromTimeFrame = timeFrameName.Split('-').ElementAt(0);
+                    toTimeFrame = timeFrameName.Split('-').ElementAt(1);
+                }
+                else if (Enum.IsDefined(typeof(Constants.DailyIntervals), timeFrameName))
+                {
+                    fromTimeFrame = timeFrameName;
+                    toTimeFrame = timeFrameName;
+                }
+                else if (nextTimeFrame != null)
+                {
+                    fromTimeFrame = timeFrameName.Split('-').ElementAt(0);
+                    toTimeFrame = nextTimeFrame;
+                }
+                else
+                {
+                    fromTimeFrame = timeFrameName.Split('-').ElementAt(0);
+                    toTimeFrame = "";
+                }
+
+                // A zone counts as indicative by either its type name or its type code 1.
+                if (p.ZoneType == eTHZoneType.IndicativePriceZone.ToString() || p.ZoneTypeCode == 1)
+                {
+                    // The indicative zone passes toTimeFrame as its third argument and uses the
+                    // intraday expiry settings. The zone name uses the current indicative count
+                    // plus one. The height is |entry - stop|, for example |100 - 95| = 5.
+                    ret = Tool_Factory.GetZoneRectangle(timeToDisplay, Convert.ToInt64(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), toTimeFrame, "IndicativeZone" + (this.GetIndicativeZoneCount() + 1), TradeHunterToolSettings.Instance.GetIndicativeZoneStartSetting(), TradeHunterToolSettings.Instance.GetIndicativeZoneMiddleSetting(), TradeHunterToolSettings.Instance.GetIndicativeZoneEndSetting(), true, portNoEntryTime, portNoStopLossTime, p.EntryPrice, p.StoplossPrice, Constants.ToolType.THIndicativeZoneRectangle.ToString(), fromTimeFrame, toTimeFrame, Math.Abs(p.EntryPrice - p.StoplossPrice), Math.Abs(this.GetPriceUnit(portNoEntryTime) - this.GetPriceUnit(portNoStopLossTime)), strEntryTime, strStoplosstime, entryTime, stopLossTime, TradeHunterToolSettings.Instance.GetRecomQuotestime(), TradeHunterToolSettings.Instance.GetEntryExpiryTime(), TradeHunterToolSettings.Instance.GetIntradayGTT(), TradeHunterToolSettings.Instance.GetIntradayGTD(), TradeHunterToolSettings.Instance.GetIntradayGTC(), TradeHunterToolSettings.Instance.GetExpiriesonIntradaytime(), TradeHunterToolSettings.Instance.GetIntradayWeekend(), false, TradeHunterToolSettings.Instance.GetCarryForward(), portNoEntryTime, portNoStopLossTime, p.EntryPrice, p.StoplossPrice, entryTime, stopLossTime, strEntryTime, strStoplosstime, this.TimeFrame.ToString(), false, "", "", true);
+                    // The tool lists itself as its only linked tool.
+                    ret.LinkedToolIds = new List<string> { ret.ToolId };
+                    ret.Source = EnumDescConverter.GetEnumDescription(Pelralix.TradeTiger.Global.Source.Pelralix);
+                    // The counter moves on so the next "IP(" label gets a new number.
+                    this.TradeHunteToolNo++;
+                }
+                else
+                {
+                    // A normal zone passes the instrument code and uses the delivery settings
+                    // instead of the intraday ones.
+                    ret = Tool_Factory.GetZoneRectangle(timeToDisplay, Convert.ToInt64(Constants.ExchangeTime.Date.ToString("yyyyMMdd")), this.GraphKey.InstrumentCode, "Zone" + (this.GetZoneCount() + 1), TradeHunterToolSettings.Instance.GetZoneStartSetting(), TradeHunterToolSettings.Instance.GetZoneMiddleSetting(), TradeHunterToolSettings.Instance.GetZoneEndSetting(), true, portNoEntryTime, portNoStopLossTime, p.EntryPrice, p.StoplossPrice, Constants.ToolType.THZoneRectangle.ToString(), fromTimeFrame, toTimeFrame, Math.Abs(p.EntryPrice - p.StoplossPrice), Math.Abs(this.GetPriceUnit(portNoEntryTime) - this.GetPriceUnit(portNoStopLossTime)), strEntryTime, strStoplosstime, entryTime, stopLossTime, TradeHunterToolSettings.Instance.GetIntradayStarttime(), TradeHunterToolSettings.Instance.GetIntradayEndTime(), TradeHunterToolSettings.Instance.GetDeliveryGTT(), TradeHunterToolSettings.Instance.GetDeliveryGTD(), TradeHunterToolSettings.Instance.GetDeliveryGTC(), TradeHunterToolSettings.Instance.GetDeliveryExpiryTime(), TradeHunterToolSettings.Instance.GetDeliveryWeekend(), false, TradeHunterToolSettings.Instance.GetDeliverySquareOff(), portNoEntryTime, portNoStopLossTime, p.EntryPrice, p.StoplossPrice, entryTime, stopLossTime, strEntryTime, strStoplosstime, this.TimeFrame.ToString(), false, "", "", true);
+
+                    ret.LinkedToolIds = new List<string> { ret.ToolId };
+                    ret.Source = EnumDescConverter.GetEnumDescription(Pelralix.TradeTiger.Global.Source.Pelralix);
+                    this.TradeHunteToolNo++;
+
+                }
+                // The checks keep the instrument code and tool id from being added twice to
+                // AlertIDsList.
+                if (!ret.AlertIDsList.Contains(this.GraphKey.InstrumentCode))
+                    ret.AlertIDsList.Add(this.GraphKey.InstrumentCode);
+                if (!ret.AlertIDsList.Contains(ret.ToolId))
+                    ret.AlertIDsList.Add(ret.ToolId);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GWrite(this, "GraphContainer.GetToolForZone Error :" + ex.ToString());
+            }
+            return ret;
+
+        }
+
+        /// <summary>
+        /// Graph.GraphContainer.mnuGraph_FibTime_Click to select Fibtime indicator
+        /// </summary>
+        public void mnuGraph_FibTime_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // The per-tool counter is reset each time the tool is chosen.
+                FibTimeToolNo = 0;
+                // The cursor is created from the chart control's handle. Reflection then sets its
+                // non-public "handle" field to the cursor loaded from the .cur file. This depends
+                // on that field name existing in the framework's Cursor class.
+                Cursor cursor = new System.Windows.Forms.Cursor(cntGrpControl.Handle);
+                IntPtr cursorHandle = SGlobal.LoadCursorFromFile(Application.StartupPath + "\\Cursors\\FibTime.cur");
+                var ptra = cursor.GetType().InvokeMember("handle", BindingFlags.SetField | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public, null, cursor, new object[] { cursorHandle });
+                this.Cursor = cursor;
+                cntGrpControl.Indicator = IndicatorType.FibTime;
+                // Focusing the WPF docking host lets keyboard input reach the chart while the tool
+                // is active.
+                ActiproSoftware.Windows.Controls.Docking.ToolWindow parent = this.HostWindow as ActiproSoftware.Windows.Controls.Docking.ToolWindow;
+                if (parent != null)
+                {
+                    parent.Focus();
+                    System.Windows.Input.Keyboard.Focus(parent);
+                }
+                // A repaint shows the new tool state right away.
+                this.InvalidateGraphics();
+
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GWrite(this, "mnuGraph_FibTime_Click Error:" + ex.Message + ",Handling:" + ex.ToStringDetailed());
+            }
+        }
+        /// <summary>
+        /// Selects the Rectangle Box drawing tool
+        /// </summary>
+        public void mnuGraph_RectangleBox_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // As with FibTime, the counter is reset and the cursor handle is replaced through
+                // reflection.
+                RectangleBoxToolNo = 0;
+                Cursor cursor = new System.Windows.Forms.Cursor(cntGrpControl.Handle);
+                IntPtr cursorHandle = SGlobal.LoadCursorFromFile(Application.StartupPath + "\\Cursors\\RectangleBox.cur");
+                var ptra = cursor.GetType().InvokeMember("handle", BindingFlags.SetField | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public, null, cursor, new object[] { cursorHandle });
+                this.Cursor = cursor;
+                cntGrpControl.Indicator = IndicatorType.RectangleBox;
+                ActiproSoftware.Windows.Controls.Docking.ToolWindow parent = this.HostWindow as ActiproSoftware.Windows.Controls.Docking.ToolWindow;
+                if (parent != null)
+                {
+                    parent.Focus();
+                    System.Windows.Input.Keyboard.Focus(parent);
+                }
+                this.InvalidateGraphics();
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GWrite(this, "mnuGraph_RectangleBox_Click Error:" + ex.Message + ",Handling:" + ex.ToStringDetailed());
+            }
+        }
+
+        /// <summary>
+        /// Data feed update callback processor
+        /// </summary>
+        /// <param name="scripList">Data container</param>
+        public void OnOISRDataUpdated(DerScripMaster[] scripList)
+        {
+            try
+            {
+                // A null or empty batch is logged and ignored, and nothing is sent to the chart.
+                if ((scripList == null) || (scripList.Count() == 0))
+                {
+                    GeneralEvents.Reference.GWriteInfo(this, "OISR data received from feed is null or count is zero!");
+                    return;
+                }
+                GeneralEvents.Reference.GWriteInfo(this, "Loaded OISR data from " + scripList[0].Symbol + " with count: " + scripList[0].CommodityName);
+                // Sorting by date makes the points go into the study list in time order, and makes
+                // scripList[0] the earliest row.
+                scripList = scripList.OrderBy((scrip) => scrip.Date).ToArray();
+                foreach (DerScripMaster model in scripList)
+                {
+                    // Only rows with the same commodity name as the earliest row are used.
+                    if (model.CommodityName == scripList[0].CommodityName)
+                    {
+                        var scrip = new ScripData(model.Close, model.OpenInt);
+                        scrip.Symbol = model.Symbol;
+                        if (lstOISRStudyData != null)
+                        {
+                            // lstOISRStudyData keeps its contents across calls, so a date already
+                            // stored is not added again when the feed resends it.
+                            if (lstOISRStudyData.Count(o => o.Scrip.Date == model.Date) == 0)
+                                lstOISRStudyData.Add(new OISRStudyData(scrip, model.Change, model.OpenInt_Change));
+                        }
+                    }
+                }
+                // The whole accumulated list is passed on each time, not just this batch.
+                var arrScrips = lstOISRStudyData.Select(o => o.Scrip).ToArray();
+                GeneralEvents.Reference.GWriteInfo(this, "Loaded OISR data from " + scripList[0].Name + ", List of Data with count: " + arrScrips.Count());
+                baa = arrScrips.Length;
+                axt(this, arrScrips.ToList());
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GWrite(this, "OnOISRDataUpdated Error :" + ex?.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Data feed update callback processor
+        /// </summary>
+        /// <param name="scripList">Data container</param>
+        public void OnOISRDataUpdated(CommScripMaster[] scripList)
+        {
+            try
+            {
+                if ((scripList == null) || (scripList.Count() == 0))
+                {
+                    GeneralEvents.Reference.GWriteInfo(this, "OISR data received from feed is null or count is zero!");
+                    return;
+                }
+                GeneralEvents.Reference.GWriteInfo(this, "Loaded OISR data from " + scripList[0].Symbol + " with count: " + scripList[0].Basename);
+                // Same steps as the DerScripMaster overload, matching rows on Basename instead of
+                // CommodityName.
+                scripList = scripList.OrderBy((scrip) => scrip.Date).ToArray();
+                foreach (CommScripMaster model in scripList)
+                {
+                    if (model.Basename == scripList[0].Basename)
+                    {
+                        var scrip = new ScripData(model.Close, model.OpenInt);
+                        scrip.Symbol = model.Symbol;
+                        if (lstOISRStudyData != null)
+                        {
+                            if (lstOISRStudyData.Count(o => o.Scrip.Date == model.Date) == 0)
+                                lstOISRStudyData.Add(new OISRStudyData(scrip, model.PriceChange, model.OpenIntChange));
+                        }
+                    }
+                }
+                var arrScrips = lstOISRStudyData.Select(o => o.Scrip).ToArray();
+                GeneralEvents.Reference.GWriteInfo(this, "Loaded OISR data from " + scripList[0].Name + ", List of Data with count: " + arrScrips.Count());
+                baa = arrScrips.Length;
+                axt(this, arrScrips.ToList());
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GWrite(this, "OnOISRDataUpdated Error :" + ex?.ToString());
+            }
+        }
+
+        /// <summary>
+        /// System.Timers.Timer raises Elapsed on a thread-pool thread unless its
+        /// SynchronizingObject is set.
+        /// </summary>
+        private void OnRefreshTimerElapsed(object sender, System.Timers.ElapsedEventArgs e)
+        {
+            this.RefreshGraph();
+        }
+    }
+}

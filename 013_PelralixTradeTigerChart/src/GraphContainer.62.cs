@@ -1,0 +1,852 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Drawing.Imaging;
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.Indicators;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.Data;
+using Pelralix.TradeTiger.Global;
+using Point = System.Drawing.Point;
+using Size = System.Drawing.Size;
+using System.IO;
+using System.Threading;
+using System.Xml.Serialization;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.DataModel;
+
+namespace Pelralix.TradeTiger.Chart
+{
+    public partial class GraphContainer : UserControl
+    {
+        #region ----------------Public Functions-----------------
+
+        /// <summary>
+        /// The sender's text is passed on as the invoke source, so a null sender reaches LoadChart
+        /// as an empty string, not as null.
+        /// </summary>
+        public void mnuGraph_LoadChart_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                LoadChart(ControlExtension.SafeToString(sender));
+            }
+            catch (InvalidOperationException oe)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, null, "Error in LoadChart: " + oe.Message + Environment.NewLine + oe.StackTrace);
+            }
+
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, null, "Error in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+
+        public void LoadChart(string invokeFrom, string chartPath = "")
+        {
+            try
+            {
+                // Charts in ATC mode never load a file. The method returns before any dialog is
+                // shown.
+                if (this.GetChartMode() == WinFormChartConstant.Mode.ATC)
+                    return;
+                // With no path supplied, the user picks a file. Cancelling leaves the path empty,
+                // and then nothing below runs.
+                if (string.IsNullOrEmpty(chartPath))
+                {
+                    OpenFileDialog OpenFile = new OpenFileDialog();
+                    OpenFile.Title = "Load Chart";
+                    OpenFile.InitialDirectory = FoldersPath.Reference.CHARTS_DIR;
+                    OpenFile.Filter = "Pelralix.Chart Files (*.sct)|*.sct";
+                    if (OpenFile.ShowDialog() == DialogResult.OK)
+                    {
+                        chartPath = OpenFile.FileName;
+                    }
+                }
+
+                if (!string.IsNullOrEmpty(chartPath))
+                {
+                    // These flags are set before the extension is checked. An unsupported
+                    // extension still leaves them set when the method returns early.
+                    this.IsLoadChartContainer = true;
+                    this.SetLoadingLebal(false);
+                    GraphBaseContainer ctn = null;
+                    if (this.InvokeRequired)
+                    {
+                        IAsyncResult res = this.BeginInvoke(new MethodInvoker(() =>
+                        {
+                            ctn = this.Parent.Parent.Parent as GraphBaseContainer;
+                        }));
+                    }
+                    else
+                    {
+                        ctn = this.Parent.Parent.Parent as GraphBaseContainer;
+                    }
+                    if (ctn != null)
+                    {
+                        ctn.BlockTabIndication(false);
+                    }
+                    // The extension picks the load route. The comparison ignores case, so ".SCT"
+                    // and ".sct" take the same branch.
+                    var ext = Path.GetExtension(chartPath);
+                    if (ext.EqualsIgnore(WinFormChartConstant.FileType.c3))
+                    {
+                        try
+                        {
+                            //in case of opening file, chart type may be different from which is saved.
+                            //so opening file get loaded into last selected intrabar chart
+                            Graph.ChartToolBar.ChangeChartType(avd, this.SubGraphData.Settings);
+                            // The chart type is switched before the data is set, so the file is
+                            // drawn in the current chart type.
+                            this.SetGraphData(chartPath);
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageHandler.AddException(GeneralEvents.Reference, this, "Error in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                        }
+                    }
+                    else if (ext.EqualsIgnore(WinFormChartConstant.FileType.c1))
+                    {
+                        // ToList forces the whole buffer to be read before it is handed to
+                        // SetOHLCData.
+                        var data = GenerateChartBuffer(chartPath).ToList();
+                        ChartHelper.SetOHLCData(data);
+                    }
+                    else
+                    {
+                        // Any other extension shows an error and returns. No drawing load and no
+                        // activity log happen for it.
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult mout = CustomMessageBox.CustomMessageBox.ShowCodeBase("Chart Load", "Pelralix.Chart Files (*.sct)|*.sct", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                        return;
+                    }
+
+                    try
+                    {
+                        // From here on, chartPath points at the companion file with the c2
+                        // extension, not the file that was opened. The activity log below records
+                        // this changed path.
+                        chartPath = Path.ChangeExtension(chartPath, WinFormChartConstant.FileType.c2);
+                        // If a saved drawing file exists, drawings are loaded from it. Otherwise
+                        // the chart is built with the default study.
+                        if (File.Exists(chartPath))
+                        {
+                            this.LoadDrawingFromFile(chartPath, true);
+                            this.DrawChart();
+                        }
+                        else
+                        {
+                            string studyinfo = string.Empty;
+                            // With zero bars configured, nothing is drawn and the default study is
+                            // not applied.
+                            if (Convert.ToInt32(this.SubGraphData.Settings.NoOfBars) > 0)
+                            {
+                                this.GraphKey.StudyList = "DefaultStudy";
+                                this.GraphKey.StudyInfo = studyinfo;
+                                this.IsModifyStudy = true;
+                                // The order matters: the study is flagged as modified, then the
+                                // data is drawn, then the buffer is drawn, then the base data is
+                                // rebuilt from the drawn table, then the control is repainted.
+                                this.DrawDataOnChart();
+                                this.DrawAllFromBuffer();
+                                this.ChartBaseData = this.ConvertDataTableToList();
+                                this.Refresh();
+                            }
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageHandler.AddException(GeneralEvents.Reference, this, "Error in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                    }
+
+                    try
+                    {
+                        // A null source is logged as "no sender found". The file-filter text comes
+                        // from the right-click menu item, so it is logged as a right click.
+                        if (invokeFrom == null)
+                        {
+                            invokefrom = WinFormChartConstant.FeatureActivityLevelConstant.NoSenderFound;
+                        }
+                        else if (invokeFrom.EqualsIgnore("Pelralix.Chart Files (*.sct)|*.sct"))
+                        {
+                            invokefrom = WinFormChartConstant.DisplayText.RightClick;
+                        }
+
+                        #region ---------User Activity Logging---------
+                        // Logging sits in its own try block, so a logging failure never undoes a
+                        // chart that has already loaded.
+                        var args = new Pelralix.TradeTiger.Global.UserActivity.UATSaveLoadChart((int)Pelralix.TradeTiger.Global.UserActivity.LogEvent.LoadChart)
+                        {
+                            Exchange = this.GraphKey.Exchange,
+                            ScripName = this.GetScripCode(this.GraphKey),
+                            ChartInvokFrom = invokefrom,
+                            FileName = chartPath
+                        };
+                        Pelralix.TradeTiger.Global.UserActivity.UserActivityLogger.Log.LogUserActivity(args);
+                        Pelralix.TradeTiger.Global.UserActivity.UserActivityLogger.LogChartFile(chartPath, args);
+                        #endregion
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageHandler.AddException(GeneralEvents.Reference, null, "Error in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                    }
+                }
+            }
+            catch (InvalidOperationException io)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, null, "Invalid operation in LoadChart: " + io.Message + Environment.NewLine + io.StackTrace);
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, null, "Exception in LoadChart: " + ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+
+        public void mnuGraph_AddStudy_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // The study form is created once and reused on later clicks. SetGraph and Dock run
+                // only on that first creation.
+                if (ofrmStudy == null)
+                {
+                    ofrmStudy = ChartHelper.CreateStudyForm();
+                    ofrmStudy.SetGraph(this);
+                    ofrmStudy.Dock = DockStyle.Fill;
+
+                }
+                ofrmStudy.Text = WinFormChartConstant.DisplayText.AddIndicatorFormTitle;
+                ofrmStudy.SetGEventEnableStudy(true);
+                ofrmStudy.ShowForm();
+
+                #region ---------User Activity Logging---------
+                try
+                {
+                    invokefrom = Convert.ToString(sender);
+                    // The sender text that matches the form title is the context-menu entry, so it
+                    // is logged as a right click.
+                    if (invokefrom.EqualsIgnore(WinFormChartConstant.DisplayText.AddIndicatorFormTitle))
+                    {
+                        invokefrom = WinFormChartConstant.DisplayText.RightClick;
+                    }
+                    var args = new Pelralix.TradeTiger.Global.UserActivity.UATStudyOpen((int)Pelralix.TradeTiger.Global.UserActivity.LogEvent.AddStudy)
+                    {
+                        Exchange = this.GraphKey.Exchange,
+                        ScripName = this.GetScripCode(this.GraphKey),
+                        ChartInvokFrom = invokefrom
+                    };
+                    Pelralix.TradeTiger.Global.UserActivity.UserActivityLogger.Log.LogUserActivity(args);
+                }
+                catch (Exception ex)
+                {
+                    MessageHandler.AddException(GeneralEvents.Reference, this, "Error in AddStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                }
+                # endregion
+                // Opened from the chart's own "add" entry, the study combo is preset and locked,
+                // and overlay mode is turned on. Any other sender gets a free choice with overlay
+                // mode off.
+                if (sender != null && Convert.ToString(sender).EqualsIgnore(WinFormChartConstant.DisplayText.ChartAdd))
+                {
+                    ofrmStudy.SetFormLocation();
+                    ofrmStudy.SetIsAddStudyLable(true);
+                    ofrmStudy.cmbStudy.SafeSetText(WinFormChartConstant.DisplayText.ChartAdd);
+                    ofrmStudy.cmbStudy.Enabled = false;
+                    ofrmStudy.SetGEventAddStudyOverLayStudy(true);
+                    DialogResult result = ofrmStudy.ShowDialog();
+                }
+                else
+                {
+                    ofrmStudy.SetGEventAddStudyOverLayStudy(false);
+                    ofrmStudy.cmbStudy.Enabled = true;
+                    DialogResult result = ofrmStudy.ShowDialog();
+                }
+                // This runs after the modal dialog closes, whether it was confirmed or cancelled.
+                this.ResetStudy(false);
+
+            }
+            catch (Exception ex)
+            {
+                ofrmStudy.ResetStudy();
+                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in AddStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+
+        public void mnuGraph_ModifyStudy_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // The delete-indicator flag is true here and false in RemoveStudy, while the label
+                // flag is the reverse. These two settings tell the shared modify form which mode
+                // it is in.
+                this.SetIsDeleteIndicator(true);
+                this.SetIsModStudyLable(false);
+
+                ofrmStudy.Text = WinFormChartConstant.DisplayText.IndicatorFormTitle;
+                ofrmModifyStudy.Text = WinFormChartConstant.DisplayText.ModifyIndicatorFormTitle;
+                ofrmModifyStudy.SetGraph(this);
+                // The grid is refilled on every open, so it shows the studies present at that
+                // moment.
+                ofrmModifyStudy.FillStudyGrid();
+                ofrmModifyStudy.SetTop20Style(false);
+
+                #region ---------User Activity Logging---------
+                try
+                {
+                    invokefrom = Convert.ToString(sender);
+                    if (invokefrom.EqualsIgnore(WinFormChartConstant.DisplayText.FullChartSenderForFormInvoke))
+                    {
+                        invokefrom = WinFormChartConstant.DisplayText.RightClick;
+                    }
+                    var args = new Pelralix.TradeTiger.Global.UserActivity.UATStudyOpen((int)Pelralix.TradeTiger.Global.UserActivity.LogEvent.ModifyStudy)
+                    {
+                        Exchange = this.GraphKey.Exchange,
+                        ScripName = this.GetScripCode(this.GraphKey),
+                        ChartInvokFrom = invokefrom
+                    };
+                    Pelralix.TradeTiger.Global.UserActivity.UserActivityLogger.Log.LogUserActivity(args);
+                }
+                catch (Exception ex)
+                {
+                    MessageHandler.AddException(GeneralEvents.Reference, null, "Error in ModifyStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                }
+                #endregion
+
+                DialogResult result = ofrmModifyStudy.ShowDialog();
+            }
+            catch (ArgumentException ae)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, null, "Error in ModifyStudy: " + ae.Message + Environment.NewLine + ae.StackTrace);
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, null, "Error in ModifyStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+
+        public void mnuGraph_RemoveStudy_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // The volume menu item is unchecked whenever removal is started, even if the
+                // dialog is then not shown.
+                mnuVolume.Checked = false;
+                this.SetIsModStudyLable(true);
+                this.SetIsDeleteIndicator(false);
+                ofrmModifyStudy.Text = WinFormChartConstant.DisplayText.DeleteIndicatorFormTitle;
+                ofrmModifyStudy.SetGraph(this);
+                bool IsEnable = ofrmModifyStudy.IsEnabled;
+                int CountStudy = ofrmModifyStudy.StudyCount;
+
+                avx = false;
+
+                // The removal dialog opens only when at least one study exists. Otherwise the user
+                // gets a message and nothing is logged.
+                if (CountStudy > 0)
+                {
+                    #region ---------User Activity Logging---------
+
+                    try
+                    {
+                        invokefrom = Convert.ToString(sender);
+                        if (invokefrom.EqualsIgnore(WinFormChartConstant.DisplayText.ChartRemove))
+                        {
+                            invokefrom = WinFormChartConstant.DisplayText.RightClick;
+                        }
+                        var args = new Pelralix.TradeTiger.Global.UserActivity.UATStudyOpen((int)Pelralix.TradeTiger.Global.UserActivity.LogEvent.RemoveStudy)
+                        {
+                            Exchange = this.GraphKey.Exchange,
+                            ScripName = this.GetScripCode(this.GraphKey),
+                            ChartInvokFrom = invokefrom
+                        };
+                        Pelralix.TradeTiger.Global.UserActivity.UserActivityLogger.Log.LogUserActivity(args);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageHandler.AddException(GeneralEvents.Reference, this, "Error in RemoveStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                    }
+                    #endregion
+
+                    DialogResult result = ofrmModifyStudy.ShowDialog();
+                }
+                else
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowCodeBase(WinFormChartConstant.DisplayText.NoStudiesToRemoveTitle);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in RemoveStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+
+        private void OnDayClick(object a, EventArgs e)
+        {
+            try
+            {
+                // Each interval handler reloads only when the interval actually changes. Picking
+                // the current interval does nothing.
+                if (this.GetGraphIntervalType() != WinFormChartConstant.GraphIntervalType.DAILY)
+                {
+                    this.ValueChangeFromGraph(WinFormChartConstant.GraphIntervalType.DAILY, false, null);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in OnDayClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+
+        private void OnWeekClick(object a, EventArgs e)
+        {
+            try
+            {
+                if (this.GetGraphIntervalType() != WinFormChartConstant.GraphIntervalType.WEEKLY)
+                {
+                    this.ValueChangeFromGraph(WinFormChartConstant.GraphIntervalType.WEEKLY, false, null);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in OnWeekClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+
+        private void OnMonthClick(object a, EventArgs e)
+        {
+            try
+            {
+                if (this.GetGraphIntervalType() != WinFormChartConstant.GraphIntervalType.MONTHLY)
+                {
+                    this.ValueChangeFromGraph(WinFormChartConstant.GraphIntervalType.MONTHLY, false, null);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in OnMonthClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+
+        private void OnQuarterlyClick(object a, EventArgs e)
+        {
+            try
+            {
+                if (this.GetGraphIntervalType() != WinFormChartConstant.GraphIntervalType.QUARTERLY)
+                {
+                    this.ValueChangeFromGraph(WinFormChartConstant.GraphIntervalType.QUARTERLY, false, null);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in OnQuarterlyClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+
+        private void OnHalfYearlyClick(object a, EventArgs e)
+        {
+            try
+            {
+                if (this.GetGraphIntervalType() != WinFormChartConstant.GraphIntervalType.HALFYEARLY)
+                {
+                    this.ValueChangeFromGraph(WinFormChartConstant.GraphIntervalType.HALFYEARLY, false, null);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in OnHalfYearlyClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+
+        private void OnYearlyClick(object a, EventArgs e)
+        {
+            try
+            {
+                if (this.GetGraphIntervalType() != WinFormChartConstant.GraphIntervalType.YEARLY)
+                {
+                    this.ValueChangeFromGraph(WinFormChartConstant.GraphIntervalType.YEARLY, false, null);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in OnYearlyClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+
+        private void OnDataListingClick(object a,EventArgs e)
+        {
+            try
+            {
+                // The form is created before logging, so a failure while creating it also skips
+                // the log.
+                var DLwin = this.CreateDataListingForm();
+                #region ---------User Activity Logging---------
+                try
+                {
+                    // A null sender is logged as "no sender found". The full-chart data-display
+                    // sender is logged as a right click.
+                    if (a == null)
+                    {
+                        invokefrom = WinFormChartConstant.FeatureActivityLevelConstant.NoSenderFound;
+                    }
+                    else
+                    {
+                        invokefrom = Convert.ToString(a);
+                        if (invokefrom.EqualsIgnore(WinFormChartConstant.FeatureActivityLevelConstant.DataDisplayForFullChart))
+                        {
+                            invokefrom = WinFormChartConstant.DisplayText.RightClick;
+                        }
+                    }
+                    var args = new Pelralix.TradeTiger.Global.UserActivity.UATDataListingOpen()
+                    {
+                        Exchange = this.GraphKey.Exchange,
+                        ScripName = this.GetScripCode(this.GraphKey),
+                        ChartInvokFrom = invokefrom
+                    };
+                    Pelralix.TradeTiger.Global.UserActivity.UserActivityLogger.Log.LogUserActivity(args);
+                }
+                catch (Exception ex)
+                {
+                    MessageHandler.AddException(GeneralEvents.Reference, this, "Error in OnDataListingClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
+                }
+                #endregion
+
+                bool? result = DLwin.ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in OnDataListingClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+
+        private void AdjustCorpActionClick(object a, EventArgs e)
+        {
+            try
+            {
+                // The adjust action runs first so that the buffer fetched afterwards reflects the
+                // new corporate-action state.
+                Graph.SelectToolBar.AdjustAction(this, this.GraphKey, false, null);
+                this.SetCorpActionDataType(this.GraphKey.GraphDataType);
+                this.ChartBuffer = Graph.SelectToolBar.GetChartBuffer(this, this.GraphKey);
+                // If the start date was changed earlier, it is reset so the reloaded buffer is not
+                // clipped to that earlier start.
+                if (this.SubGraphData.IsFStartdateChanged)
+                {
+                    this.ResetStartDate(this.SubGraphData, false);
+                }
+                // The menu check is toggled only for user clicks. Calls with a null sender reload
+                // the data but leave the menu state unchanged.
+                if (a != null)
+                {
+                    this.mnuGraph_AdjustCorpAction.Checked = !this.mnuGraph_AdjustCorpAction.Checked;
+                    this.SetChkListItemChecked(this, Convert.ToString(a));
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, null, "Error in AdjustCorpActionClick: " + ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+
+        private void ShowTrendLine(object a, EventArgs e)
+        {
+            this.CallShowTrendLines();
+        }
+
+        public void BuyScrip()
+        {
+            try
+            {
+                // When the scrip or exchange check fails, no order window opens.
+                if (!this.Check_Scrip_Exchange_IsNull(WinFormChartConstant.DisplayText.NOSCRIPTITLE))
+                {
+                    return;
+                }
+                // This flag is cleared before every order placed from the chart.
+                Constants.IsOrdTypeRb = false;
+                // Buy and sell differ only in direction. Both place regular intraday orders.
+                this.ScripBuySell(AdvOrderType.Regular, BuySellType.Buy, ProductType.Intraday, false, false, RecommendedSource.None, true);
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in BuyScrip: " + ex.Message);
+            }
+        }
+
+        private void ShowRequestForOrder(object a, EventArgs e)
+        {
+            this.CallShowRequestForOrder();
+        }
+
+        public void SellScrip()
+        {
+            try
+            {
+                if (!this.Check_Scrip_Exchange_IsNull(WinFormChartConstant.DisplayText.NOSCRIPTITLE))
+                {
+                    return;
+                }
+                Constants.IsOrdTypeRb = false;
+                this.ScripBuySell(AdvOrderType.Regular, BuySellType.Sell, ProductType.Intraday, false, false, RecommendedSource.None, true);
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in SellScrip: " + ex.Message);
+            }
+        }
+
+        private void SBCSellClick(object a, EventArgs e)
+        {
+            try
+            {
+                if (!this.Check_Scrip_Exchange_IsNull(WinFormChartConstant.DisplayText.NOSCRIPTITLE))
+                {
+                    return;
+                }
+
+                Constants.IsOrdTypeRb = false;
+                // This differs from SellScrip only in the fifth flag, which is true here.
+                this.ScripBuySell(AdvOrderType.Regular, BuySellType.Sell, ProductType.Intraday, false, true, RecommendedSource.None, true);
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in SBCSellClick: " + ex.Message);
+            }
+        }
+
+        private void SHOBuyClick(object a, EventArgs e)
+        {
+            try
+            {
+                if (!this.Check_Scrip_Exchange_IsNull(WinFormChartConstant.DisplayText.NOSCRIPTITLE))
+                {
+                    return;
+                }
+
+                Constants.IsOrdTypeRb = false;
+                // Same as BuyScrip but with the SHO product type.
+                this.ScripBuySell(AdvOrderType.Regular, BuySellType.Buy, ProductType.SHO, false, false, RecommendedSource.None, true);
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in SHOBuyClick: " + ex.Message);
+            }
+        }
+
+        private void SHOSellClick(object a, EventArgs e)
+        {
+            try
+            {
+                if (!this.Check_Scrip_Exchange_IsNull(WinFormChartConstant.DisplayText.NOSCRIPTITLE))
+                {
+                    return;
+                }
+                Constants.IsOrdTypeRb = false;
+                this.ScripBuySell(AdvOrderType.Regular, BuySellType.Sell, ProductType.SHO, false, false, RecommendedSource.None, true);
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in SHOSellClick: " + ex.Message);
+            }
+        }
+
+        public void mnuGraph_DateRange_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                DateRangeSelection DateRangeShow = this.CreateDateRangeSelection();
+                DialogResult result = DateRangeShow.ShowDialog();
+                // Data is reloaded only when the dialog confirmed through isOk, not from the
+                // DialogResult value.
+                if (DateRangeShow.isOk)
+                {
+                    graphData.ReqSetTime(this.GetStartTime());
+                    // The index is one less than the number of days. For example, 30 days gives
+                    // index 29.
+                    graphData.ReqSetOHLCPIdx(this.GetNoOfDays() - 1);
+                    this.GetOHLC();
+                    this.IsModifyStudy = true;
+                    this.DrawDataOnChart();
+                    this.Refresh();
+                }
+                // The dialog is disposed whether or not it was confirmed.
+                DateRangeShow.Dispose();
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in DateRange: " + Convert.ToString(ex));
+            }
+        }
+
+        private void mItmInterval_Click(object a, EventArgs e)
+        {
+            try
+            {
+                invokefrom = Convert.ToString(a);
+                Graph.SelectToolBar.AdjustAction(this, this.GraphKey, false, null);
+                // Before the intraday buffer is fetched, the key is reset: the volume increment
+                // goes to 0, the high condition to -1 and the OHLC index to 1.
+                this.GraphKey.TimeIncrementVolume = 0;
+                GraphKey HistoricalKey = this.GraphKey;
+                DateTime ExchangeT = Constants.ExchangeTime.Date;
+                // The request time is the current exchange date with a fixed time of 09:15:00,
+                // converted to GMT.
+                HistoricalKey.ReqTime = MathExtension.ExchangeTimeToGMT(ExchangeT.ToString("yyyy-MM-dd '09:15:00'"));
+                this.GraphKey.GraphDataType = Constants.GraphDataType.ByTimeInterval;
+                this.SetGraphDataReqInterval(WinFormChartConstant.GraphIntervalType.INTRADAY);
+                this.GraphKey.ConditionHigh = -1;
+                this.GraphKey.OHLCPIdx = 1;
+                // Intraday mode always turns corporate-action adjustment on.
+                this.mnuGraph_AdjustCorpAction.Checked = true;
+                // isLoadLocal is true only while this buffer is fetched, and it is cleared right
+                // after.
+                isLoadLocal = true;
+                ChartBuffer chartBuffer = Graph.SelectToolBar.GetChartBuffer(this, this.GraphKey);
+                isLoadLocal = false;
+                #region ---------User Activity Logging---------
+                // The chart's own invoke name is logged as a right click.
+                if (invokefrom.EqualsIgnore(WinFormChartConstant.ActivityInvokeName.chart))
+                {
+                    invokefrom = WinFormChartConstant.DisplayText.RightClick;
+                }
+                var args = new Pelralix.TradeTiger.Global.UserActivity.UATChangeInterval()
+                {
+                    Exchange = this.GraphKey.Exchange,
+                    ScripName = this.GetScripCode(this.GraphKey),
+                    ChartInvokFrom = invokefrom,
+                    Interval = this.GraphKey.GraphIntervalType,
+                    NoOfDays = this.GraphKey.NoOfDays
+                };
+                Pelralix.TradeTiger.Global.UserActivity.UserActivityLogger.Log.LogUserActivity(args);
+                #endregion
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, this, "Error in mItmInterval_Click: " + ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+
+
+        }
+
+        private void OpenInterest_Click(object a, EventArgs e)
+        {
+            try
+            {
+                try
+                {
+                    // Convert.ToString turns a null sender into an empty string, so the StartsWith
+                    // check is false rather than throwing.
+                    if (Convert.ToString(a).StartsWith("OI"))
+                    {
+                        // Only a GraphObject sender whose text starts with "OI" changes the pen.
+                        // Any failure while setting the pen is ignored, and the toggle still goes
+                        // ahead.
+                        GraphObject graphObject = a as GraphObject;
+                        if (graphObject != null)
+                        {
+                            bez.Color = Color.FromArgb(graphObject.Alpha, graphObject.LineColor);
+                            // A zero width is replaced with 1 before it is copied to the pen. The
+                            // stored object keeps that change.
+                            if (graphObject.LineWidth == 0f)
+                            {
+                                graphObject.LineWidth = 1f;
+                            }
+                            bez.Width = graphObject.LineWidth;
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+                // The menu check state decides the action: unchecked adds the OI study, checked
+                // removes it.
+                if (!mnuGraph_OI.Checked)
+                {
+                    string studyName;
+                    Constants.GraphDataType dataType = this.GraphKey.GraphDataType;
+                    if (dataType == Constants.GraphDataType.ByDate)
+                    {
+                        studyName = "OIHistorical";
+                    }
+                    else if (dataType == Constants.GraphDataType.ByTimeInterval)
+                    {
+                        // For intraday data, the IsLiveOI setting chooses between the live and the
+                        // static OI study.
+                        studyName = !Convert.ToBoolean(Constants.IsLiveOI) ? "OIIntraday" : "OIIntradayLive";
+                    }
+                    else
+                    {
+                        studyName = Constants.StudyType.OI.ToString();
+                    }
+                    // The base name gets the OI suffix added. For example, "OIHistorical" becomes
+                    // "OIHistoricalOI".
+                    string oiStudyName = string.Concat(studyName, Constants.StudyType.OI.ToString());
+                    string studyFormula = this.FetchStudy(oiStudyName, bez, bey, bfa, true, -1, "", null, null);
+                    // The study loads on a thread-pool thread, and the menu is checked at once,
+                    // before the data arrives. The value returned by the queue call is not
+                    // checked.
+                    bool queued = ThreadPool.QueueUserWorkItem(new WaitCallback(state => this.LoadOIStudy(oiStudyName)));
+                    mnuGraph_OI.Checked = true;
+                }
+                else
+                {
+                    mnuGraph_OI.Checked = false;
+                    // Removal uses the plain name "OI", not the suffixed name used when the study
+                    // was added.
+                    this.RemoveStudy("OI");
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, null, "Error in OpenInterest_Click: " + ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+
+
+        /// <summary>
+        /// Fetch the Open Interest Data in a separate thread of execution
+        /// </summary>
+        /// <param name="FI">Study Object</param>
+        public void FetchOIStudy(IStudy FI, Pen UpColor = null, Pen DownColor = null, Pen StudyColor = null,bool isFromRefreshGraph=false)
+        {
+            try
+            {
+                // A null pen argument keeps the pen that is already set, so callers can override
+                // just one color.
+                if (UpColor != null)
+                    bez = UpColor;
+                if (DownColor != null)
+                    bey = DownColor;
+                if (StudyColor != null)
+                    bfa = StudyColor;
+
+                string studyname = FI.StudyName;
+                // The duplicate key is study name + exchange + scrip code. A refresh skips this
+                // check and always adds the study again.
+                if (!isFromRefreshGraph && awp.ContainsKey(string.Concat(studyname, this.GraphKey.Exchange, this.GraphKey.ScripCode)))
+                {
+                    // An existing study is rejected only when its bar count matches the current
+                    // setting. With a different bar count, nothing is added and only the values
+                    // are rewritten.
+                    if (Convert.ToInt32(this.SubGraphData.Settings.NoOfBars) == Convert.ToInt32(FI.NoOfBars))
+                    {
+                        MessageHandler.AddMessage(GeneralEvents.Reference, this, "Indicator Already Present, Please Select Different Indicator ");
+                        return;
+                    }
+                }
+                else
+                {
+                    this.AddOIStudy(FI, isFromRefreshGraph);
+                }
+                // The values are written both after a new add and for an existing study with a
+                // different bar count.
+                WriteOIValues();
+            }
+            catch (Exception ex)
+            {
+                MessageHandler.AddException(GeneralEvents.Reference, null, "Error in FetchOIStudy: " + ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+        #endregion
+
+    }
+}

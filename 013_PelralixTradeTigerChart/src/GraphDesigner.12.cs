@@ -1,0 +1,257 @@
+using Pelralix.TradeTiger.Global;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Pelralix.TradeTiger.Indicators;
+using Pelralix.TradeTiger.Chart.Interface;
+using System.Windows;
+using System.Windows.Controls;
+using Pelralix.TradeTiger.BusinessEntities;
+using Pelralix.TradeTiger.Ignite;
+
+#pragma warning disable 0414
+
+namespace Pelralix.TradeTiger.Chart
+{
+    public partial class GraphDesigner : IDisposable
+    {
+        /// <summary>
+        /// Widens the overlay's range and the main price chart's range to a shared span so both
+        /// plot on one vertical scale. It mutates mainGraph's Maximum and Minimum as well as this
+        /// graph's, so repeated calls can only widen the main range, never shrink it.
+        /// </summary>
+        public void SetMinMaxofSubGraph()
+        {
+
+            // Only overlays (neither a sub graph nor an oscillator) and pivot studies share the
+            // main chart's scale; other graphs keep their own range.
+            if ((!SubGraph && !OscillatorGraph) || GraphType == WinFormChartConstant.GraphType.PivotStudy)
+            {
+                string mainGraphName = GetMainGraphName(parent, LinkStudy);
+                if (GraphExist(parent.graphInstContainer, mainGraphName))
+                {
+                    // Histogram-style studies, OI support/resistance and graphs not flagged
+                    // PriceHilowGraph keep their own range and are never merged into the main
+                    // chart.
+                    if (GraphName == "OvernightIR" || GraphName == "MACDHistogram"
+                        || GraphName == "MACDHistogramPlus" || GraphName == "VolumeAccessDistribution"
+                        || GraphName == "AbsoluteStrengthIndicatorHisto" || GraphName == "RelativeStrengthIndexHisto"
+                        || !PriceHilowGraph
+                        || graphType == WinFormChartConstant.GraphType.OISupportResistance)
+                    { return; }
+                    // The current graph may also be in this list, in which case it is merged with
+                    // itself, which leaves the result unchanged.
+                    List<GraphDesigner> otherSubGraphCollection = parent.graphInstContainer.Where(sg => sg.ShowGraph == true && sg.PriceHilowGraph).ToList();
+                    if (otherSubGraphCollection.Count() > 0)
+                    {
+                        GraphDesigner mainGraph = GetMainGraphFromName(parent.graphInstContainer, mainGraphName);
+                        foreach (GraphDesigner loopSubGraph in otherSubGraphCollection)
+                        {
+                            if (loopSubGraph.GraphName != "OvernightIR" && loopSubGraph.GraphName != "MACDHistogram" && loopSubGraph.GraphName != "MACDHistogramPlus"
+                                && loopSubGraph.GraphName != "VolumeAccessDistribution" && loopSubGraph.PriceHilowGraph
+                                && loopSubGraph.GraphName != "AbsoluteStrengthIndicatorHisto" && loopSubGraph.graphType != WinFormChartConstant.GraphType.OISupportResistance)
+                            {
+                                // -9999 marks a range with no value. A missing side never widens
+                                // the main range; the overlay just adopts the main chart's bound.
+                                if (loopSubGraph.Maximum != -9999 && Maximum != -9999)
+                                {
+                                    // Order matters: first widen the main maximum by this graph,
+                                    // then by the other overlay, and only then copy it back. For
+                                    // example, main 120, this 130 and other 125 gives 130 for
+                                    // both.
+                                    mainGraph.Maximum = Math.Max(mainGraph.Maximum, Maximum);
+                                    mainGraph.Maximum = Math.Max(mainGraph.Maximum, loopSubGraph.Maximum);
+                                    Maximum = mainGraph.Maximum;
+                                }
+                                else
+                                {
+                                    Maximum = mainGraph.Maximum;
+                                }
+                                if (loopSubGraph.Minimum != -9999)
+                                {
+                                    if (Minimum != -9999)
+                                    {
+                                        if (GraphType == WinFormChartConstant.GraphType.CompareChart)
+                                        {
+                                            // On a compare chart, a non-positive minimum from
+                                            // another overlay would drag the shared floor to zero
+                                            // or below, so this graph adopts the main minimum
+                                            // instead.
+                                            if (loopSubGraph.Minimum <= 0)
+                                                Minimum = mainGraph.Minimum;
+                                            else
+                                            {
+                                                mainGraph.Minimum = Math.Min(mainGraph.Minimum, Minimum);
+                                                mainGraph.Minimum = Math.Min(mainGraph.Minimum, loopSubGraph.Minimum);
+                                                Minimum = mainGraph.Minimum;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            mainGraph.Minimum = Math.Min(mainGraph.Minimum, Minimum);
+                                            mainGraph.Minimum = Math.Min(mainGraph.Minimum, loopSubGraph.Minimum);
+                                            Minimum = mainGraph.Minimum;
+                                        }
+                                    }
+                                    else
+                                    { Minimum = mainGraph.Minimum; }
+                                }
+                                else
+                                { Minimum = mainGraph.Minimum; }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        // There are no visible price-range overlays, so only this graph and the
+                        // main chart are merged.
+                        GraphDesigner mainGraph = GetMainGraphFromName(parent.graphInstContainer, mainGraphName);
+                        if (Maximum != -9999)
+                        {
+                            mainGraph.Maximum = Math.Max(mainGraph.Maximum, Maximum);
+                            Maximum = mainGraph.Maximum;
+                        }
+                        else
+                        {
+                            Maximum = mainGraph.Maximum;
+                        }
+                        if (Minimum != -9999)
+                        {
+
+                            mainGraph.Minimum = Math.Min(mainGraph.Minimum, Minimum);
+                            Minimum = mainGraph.Minimum;
+
+                        }
+                        else
+                        { Minimum = mainGraph.Minimum; }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sets the trial object's minimum from the position of the last record, which is the last
+        /// trial record or the last parent data item when trial is empty. A negative a does
+        /// nothing.
+        /// </summary>
+        internal void SetMin(int a)
+        {
+            try
+            {
+                if (a >= 0)
+                {
+                    GraphDataItem firstrecord;
+                    if (trial.Count == 0)
+                    {
+                        firstrecord = parent.DataItems(false).LastOrDefault();
+                    }
+                    else
+                    {
+                        firstrecord = trial.GetParticularIndexRecord(trial.Count - 1);
+                    }
+                    if (firstrecord == null) { return; }
+                    // A record with High of 0 borrows its Low, truncated to an integer, so the
+                    // position is not computed from zero. A NaN Low leaves High at 0.
+                    if (firstrecord.High == 0)
+                    {
+                        if (!float.IsNaN(firstrecord.Low))
+                            firstrecord.High = Convert.ToInt32(firstrecord.Low);
+                    }
+                    if (firstrecord != null)
+                        trial.SetMinimum(ChartPositionHelper.Instance.Position(parent.GetCurrentDisplayStyle(), firstrecord.UtcStartTime, firstrecord.High, a));
+                }
+            }
+            catch (Exception ex)
+            {
+                // Failures are logged and swallowed, so the caller keeps the previous minimum.
+                ExceptionLogger.ProcessExUsingFileLogger(GeneralEvents.Reference, "GraphDesigner.SetMin", ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// -9999 on both sides clears the range. An inverted or flat range is padded by 0.1 on each
+        /// side, so 5 and 5 becomes 4.9 to 5.1. The yMin &gt;= yMax check runs before the single
+        /// -9999 checks, so a lone -9999 minimum is caught by the later branch only when yMax is
+        /// greater.
+        /// </summary>
+        public void setMinMax(float yMin, float yMax)
+        {
+            try
+            {
+                if (yMin == -9999 && yMax == -9999)
+                {
+                    Maximum = -9999;
+                    Minimum = -9999;
+                }
+                else if (yMin >= yMax)
+                {
+                    Maximum = yMax + 0.1f;
+                    Minimum = yMin - 0.1f;
+                }
+                else if (yMin == -9999)
+                {
+                    Minimum = 0;
+                    Maximum = yMax;
+                }
+                else if (yMax == -9999)
+                {
+                    Maximum = 0;
+                    Minimum = yMin;
+                }
+                else
+                {
+                    // Volume charts get no margin, so their bars sit on the axis bounds.
+                    float margin = 0;
+                    if (GraphType != WinFormChartConstant.GraphType.Volume)
+                    {
+                        if (GraphType != WinFormChartConstant.GraphType.VolumePlus)
+                        {
+                            // The margin is 5% of the span. For example, 100 to 200 gives 5, and
+                            // with both factors at 1 the range becomes 95 to 205.
+                            margin = (yMax - yMin) * 5 / 100;
+                        }
+                    }
+                    // The user's axis-label settings are picked up only when a normal range is
+                    // set, not in the padding or clearing branches.
+                    yAxisWholeNumber = GlobalChartSettings.chartSettingValues.DisplayYaxisWholeNumber;
+                    ShowAllyAxisLabels = GlobalChartSettings.chartSettingValues.EnableAllYaxisLabel;
+                    Maximum = yMax + (margin * (float)TopMarginFactor);
+                    Minimum = yMin - (margin * (float)BottomMarginFactor);
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionLogger.ProcessExUsingFileLogger(GeneralEvents.Reference, this, "setMinMax: " + ex.Message);
+            }
+        }
+        public WinFormChartConstant.GraphType GraphType
+        {
+            get
+            {
+                return graphType;
+            }
+            set
+            {
+                graphType = value;
+            }
+        }
+        // Position of the Graph where it should be placed physically , like row and column
+        public Int32 Position
+        {
+            get { return position; }
+            set { position = value; }
+        }
+        // Proportion of the graph like , x by y ratio
+        public Int32 Proportion
+        {
+            get { return proportion; }
+            set { proportion = value; }
+        }
+        public string HOSTGRAPHNAME
+        {
+            get { return hostGraphName; }
+            set { hostGraphName = value; }
+        }
+    }
+
+}

@@ -1,0 +1,729 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Pelralix.TradeTiger.Indicators;
+using Pelralix.TradeTiger.Global;
+using System.Linq;
+
+namespace Pelralix.TradeTiger.Chart
+{
+    public partial class GraphDesigner : IDisposable
+    {
+        /// <summary>
+        /// Writes the selected bar's close, high, low and open as four stacked rows at the left
+        /// edge of the bid panel (ChartWidth - BidPanelWidth). Each row is drawn only if the pane
+        /// is tall enough for it, so a short pane shows the first rows and drops the rest.
+        /// </summary>
+        private void DataWindowOHLC(Graphics dc, int index)
+        {
+            try
+            {
+                int noOfOHLCLines = 2;
+                float xhl;
+                // When position is 1, the rows start noOfOHLCLines (2) font lines below Top, which
+                // leaves the top lines free. DrawDataWindowPRLine writes its value at Top, on the
+                // first of those lines. For a 12 px font the rows sit at Top+24, +36, +48 and +60.
+                if (this.position == 1)
+                {
+                    #region Close
+                    // Row k is drawn only while k * fontLabel.Height + 8 < Height. For a 12 px
+                    // font and a 40 px pane, Close (20 < 40) and High (32 < 40) are drawn, and Low
+                    // (44) and Open (56) are not. Each row is tested on its own.
+                    if ((fontLabel.Height) + 8 < this.Height)
+                    {
+                        // The row takes CloseLineColor only while a trend or retracement line is
+                        // being drawn and this field is flagged in indOHLC. Otherwise it uses the
+                        // label text color. indOHLC is read by key, so a missing key throws. The
+                        // catch below logs it, and the rows after it are not drawn.
+                        if (parent.indOHLC["Close"] == true && (FigureDesignerController.getFigureType() == IndicatorType.TrendLine || FigureDesignerController.getFigureType() == IndicatorType.RetracementLine))
+                            DataWndOHLCbr = FigureDesignerController.CloseLineColor;
+                        else
+                        DataWndOHLCbr = GlobalBrushColors.GetColorBy(GlobalChartSettings.labelSettingValues.TopBoxesTextColor);
+                        // With no bar collection in this layout, nothing is drawn at all.
+                        if (parent.ChartBaseData == null)
+                        return;
+                        // An index past the last bar draws a placeholder at the row's position
+                        // instead of a value, so the row keeps its place.
+                        if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
+                        {
+                            if (parent.chartBaseData.Count > 0)
+                            {
+                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + noOfOHLCLines * fontLabel.Height);
+                            }
+                            else
+                            {
+                                // Returning here with an empty collection skips all the later
+                                // rows, not only this one.
+                                return;
+                            }
+                        }
+                        else
+                        {
+                            if (index >= parent.ChartBaseData.Count)
+                            { return; }
+                            // The value is converted to float for display, which keeps about seven
+                            // significant digits.
+                            xhl = Convert.ToSingle(parent.ChartBaseData[index].Close);
+                            if (parent.iscurrency)
+                                dc.DrawString("C" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + noOfOHLCLines * fontLabel.Height);
+                            else
+                                dc.DrawString("C" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + noOfOHLCLines * fontLabel.Height);
+                        }
+
+                    }
+                    #endregion
+                    #region High
+                    // This row is one font line below Close and needs room for two lines plus the
+                    // 8 px margin.
+                    if ((2 * fontLabel.Height) + 8 < this.Height)
+                    {
+                        if (parent.indOHLC["High"] == true && (FigureDesignerController.getFigureType() == IndicatorType.TrendLine || FigureDesignerController.getFigureType() == IndicatorType.RetracementLine))
+                        {
+                            DataWndOHLCbr = FigureDesignerController.CloseLineColor;
+                        }
+                        else
+                        {
+                            // The non-highlighted color comes from aba here. This differs from the
+                            // Close and Open rows, which use the label text color.
+                            DataWndOHLCbr = GlobalBrushColors.GetColorBy(aba.Color);
+                        }
+
+                        if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
+                        {
+                            if (parent.chartBaseData.Count > 0)
+                            {
+                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + fontLabel.Height + noOfOHLCLines * fontLabel.Height);
+                            }
+                            else
+                            {
+                                return;
+                            }
+                        }
+                        else
+                        {                                
+                            
+                            if (index >= parent.ChartBaseData.Count)
+                            { return; }
+                            xhl = Convert.ToSingle(parent.ChartBaseData[index].HighValue);
+                            if (parent.iscurrency)
+                                dc.DrawString("H" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + fontLabel.Height + noOfOHLCLines * fontLabel.Height);
+                            else
+                                dc.DrawString("H" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + fontLabel.Height + noOfOHLCLines * fontLabel.Height);
+                        }
+
+                    }
+                    #endregion
+                    #region Low
+                    // This row needs room for three lines plus the margin.
+                    if ((3 * fontLabel.Height) + 8 < this.Height)
+                    {
+                        if (parent.indOHLC["Low"] == true && (FigureDesignerController.getFigureType() == IndicatorType.TrendLine || FigureDesignerController.getFigureType() == IndicatorType.RetracementLine))
+                        {
+                            DataWndOHLCbr = FigureDesignerController.CloseLineColor;
+                        }
+                        else
+                        {
+                            // The non-highlighted color comes from abc, as in the other layout.
+                            DataWndOHLCbr = GlobalBrushColors.GetColorBy(abc.Color);
+                        }
+
+                        if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
+                        {
+                            if (parent.chartBaseData.Count > 0)
+                            {
+                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 2 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
+                            }
+                            else
+                            {
+                                return;
+                            }
+                        }
+                        else
+                        {
+
+                            if (index >= parent.ChartBaseData.Count)
+                            { return; }
+                            xhl = Convert.ToSingle(parent.ChartBaseData[index].LowValue);
+                            if (parent.iscurrency)
+                                dc.DrawString("L" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 2 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
+                            else
+                                dc.DrawString("L" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 2 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
+                        }
+
+                    }
+                    #endregion
+                    #region Open
+                    // Open is the last row. The empty-data case has no return here, because
+                    // nothing follows it.
+                    if ((4 * fontLabel.Height) + 8 < this.Height)
+                    {
+                        if (parent.indOHLC["Open"] == true && (FigureDesignerController.getFigureType() == IndicatorType.TrendLine || FigureDesignerController.getFigureType() == IndicatorType.RetracementLine))
+                        {
+                            DataWndOHLCbr = FigureDesignerController.CloseLineColor;
+                        }
+                        else
+                        {
+                            DataWndOHLCbr = GlobalBrushColors.GetColorBy(GlobalChartSettings.labelSettingValues.TopBoxesTextColor);
+                        }
+
+                        if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
+                        {
+                            if (parent.chartBaseData.Count > 0)
+                            {
+                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 3 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
+                            }
+                        }
+                        else
+                        {
+                            
+                            if (index >= parent.ChartBaseData.Count)
+                            { return; }
+                            xhl = Convert.ToSingle(parent.ChartBaseData[index].OpenPrice);
+                            if (parent.iscurrency)
+                                dc.DrawString("O" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 3 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
+                            else
+                                dc.DrawString("O" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 3 * fontLabel.Height + noOfOHLCLines * fontLabel.Height);
+                        }
+
+                    }
+                    #endregion
+                }
+                else
+                {
+                    #region Close
+                    // In this layout the rows start 8 px below Top with no reserved lines. For a
+                    // 12 px font they sit at Top+8, +20, +32 and +44. The height tests match the
+                    // other layout, so both show the same number of rows for a given pane.
+                    if ((fontLabel.Height) + 8 < this.Height)
+                    {
+                        if (parent.indOHLC["Close"] == true && (FigureDesignerController.getFigureType() == IndicatorType.TrendLine || FigureDesignerController.getFigureType() == IndicatorType.RetracementLine))
+                            DataWndOHLCbr = FigureDesignerController.CloseLineColor;
+                        else
+                        DataWndOHLCbr = GlobalBrushColors.GetColorBy(GlobalChartSettings.labelSettingValues.TopBoxesTextColor);
+                        // The same placeholder rule applies here. An index past the last bar keeps
+                        // the row position.
+                        if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
+                        {
+                            if (parent.chartBaseData.Count > 0)
+                            {                                
+                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8);
+                            }
+                            else
+                            {
+                                // Returning with no bars stops all the remaining rows.
+                                return;
+                            }
+                        }
+                        else
+                        {
+                            if (index >= parent.ChartBaseData.Count)
+                            { return; }
+                            xhl = Convert.ToSingle(parent.ChartBaseData[index].Close);
+                            if (parent.iscurrency)
+                                dc.DrawString("C" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8);
+                            else
+                                dc.DrawString("C" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8);
+                        }
+
+                    }
+                    #endregion
+
+                    #region High
+                    // One font line below Close.
+                    if ((2 * fontLabel.Height) + 8 < this.Height)
+                    {
+                        if (parent.indOHLC["High"] == true && (FigureDesignerController.getFigureType() == IndicatorType.TrendLine || FigureDesignerController.getFigureType() == IndicatorType.RetracementLine))
+                        {
+                            DataWndOHLCbr = FigureDesignerController.CloseLineColor;
+                        }
+                        else
+                        {
+                            DataWndOHLCbr = GlobalBrushColors.GetColorBy(aba.Color);
+                        }
+
+                        if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
+                        {
+                            if (parent.chartBaseData.Count > 0)
+                            {
+                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8 + fontLabel.Height);
+                            }
+                            else
+                            {
+                                return;
+                            }
+                        }
+                        else
+                        {
+                            
+                            if (index >= parent.ChartBaseData.Count)
+                            { return; }
+                            xhl = Convert.ToSingle(parent.ChartBaseData[index].HighValue);
+                            if (parent.iscurrency)
+                                dc.DrawString("H" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8 + fontLabel.Height);
+                            else
+                                dc.DrawString("H" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8 + fontLabel.Height);
+                        }
+
+                    }
+                    #endregion
+                    
+                    #region Low
+                    // Two font lines below Close.
+                    if ((3 * fontLabel.Height) + 8 < this.Height)
+                    {
+                        if (parent.indOHLC["Low"] == true && (FigureDesignerController.getFigureType() == IndicatorType.TrendLine || FigureDesignerController.getFigureType() == IndicatorType.RetracementLine))
+                        {
+                            DataWndOHLCbr = FigureDesignerController.CloseLineColor;
+                        }
+                        else
+                        {
+                            DataWndOHLCbr = GlobalBrushColors.GetColorBy(abc.Color);
+                        }
+
+                        if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
+                        {
+                            if (parent.chartBaseData.Count > 0)
+                            {
+                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8 + 2 * fontLabel.Height);
+                            }
+                            else
+                            {
+                                return;
+                            }
+                        }
+                        else
+                        {
+                            
+                            if (index >= parent.ChartBaseData.Count)
+                            { return; }
+                            xhl = Convert.ToSingle(parent.ChartBaseData[index].LowValue);
+                            if (parent.iscurrency)
+                                dc.DrawString("L" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8 + 2 * fontLabel.Height);
+                            else
+                                dc.DrawString("L" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8 + 2 * fontLabel.Height);
+                        }
+
+                    } 
+                    #endregion
+
+                    #region Open
+                    // Three font lines below Close. This is the last row, so it has no early
+                    // return when there is no data.
+                    if ((4 * fontLabel.Height) + 8 < this.Height)
+                    {
+                        if (parent.indOHLC["Open"] == true && (FigureDesignerController.getFigureType() == IndicatorType.TrendLine || FigureDesignerController.getFigureType() == IndicatorType.RetracementLine))
+                        {
+                            DataWndOHLCbr = FigureDesignerController.CloseLineColor;
+                        }
+                        else
+                        {
+                            DataWndOHLCbr = GlobalBrushColors.GetColorBy(GlobalChartSettings.labelSettingValues.TopBoxesTextColor);
+                        }
+
+                        if (index > parent.ChartBaseData.Count - 1) //Indicates that we are going to print last OHLC and also chart time to sync
+                        {
+                            if (parent.chartBaseData.Count > 0)
+                            {                                
+                                dc.DrawString("", fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8 + 3 * fontLabel.Height);
+                            }
+                        }
+                        else
+                        {
+                            
+                            if (index >= parent.ChartBaseData.Count)
+                            { return; }
+                            xhl = Convert.ToSingle(parent.ChartBaseData[index].OpenPrice);
+                            if (parent.iscurrency)
+                                dc.DrawString("O" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8 + 3 * fontLabel.Height);
+                            else
+                                dc.DrawString("O" + ": " + xhl.ToString(""), fontLabel, DataWndOHLCbr, parent.ChartWidth - parent.BidPanelWidth, this.Top + 8 + 3 * fontLabel.Height);
+                        }
+
+                    }
+                    #endregion
+                }
+
+
+            }
+            catch (FormatException en)
+            {
+                // Errors are logged and swallowed so that a bad value cannot abort the paint of
+                // the whole chart.
+                GeneralEvents.Reference.LogWriter(this, "Exception in DataWindow :" + en.ToString());
+            }
+            catch (Exception e)
+            {
+                GeneralEvents.Reference.LogWriter(this, "Exception in DataWindow :" + e.ToString());
+            }
+        }
+
+        // Draws the price relative value in the data window
+        public void DrawDataWindowPRLine(Graphics dc, int index)
+        {
+            // Declared outside the try so the finally block can release it even if DrawString
+            // throws.
+            Brush DataWindowIndicatorValueBrush = null;
+            try
+            {
+                float xhl = 0;                
+                // An index at or past the end of PriceRelVal draws nothing, for example index 10
+                // with 10 values. The finally block still runs.
+                if (parent.PriceRelVal.Count <= index) // here I am ensuring the index is absolutelly within proper range.
+                {
+                    return;
+                }
+                else
+                {
+                    // The price-relative value is read from OpenPrice of the entry and converted
+                    // to float for display.
+                    xhl = Convert.ToSingle(parent.PriceRelVal[index].OpenPrice);
+                }
+                
+                // The value is drawn only if the pane can hold one line plus 2 px. It is written
+                // at Top, which is the line left free above the OHLC rows when position is 1.
+                if ((fontLabel.Height + 2) < this.Height)
+                {
+                    // The brush follows the study pen color and is handed back through
+                    // GlobalBrushColors.Dispose in finally.
+                    DataWindowIndicatorValueBrush = GlobalBrushColors.GetColorBy(this.StudyPen.Color);
+                    dc.DrawString("PRL :" + xhl.ToString(""), fontLabel, DataWindowIndicatorValueBrush, parent.ChartWidth - parent.BidPanelWidth, this.Top);
+                }
+            }
+            catch (Exception e)
+            {
+                GeneralEvents.Reference.LogWriter(this, "Exception in DataWindow function for PR :" + e.ToString());
+            }
+            finally
+            {
+                if (DataWindowIndicatorValueBrush != null)
+                    GlobalBrushColors.Dispose(DataWindowIndicatorValueBrush);
+            }
+        }
+            
+        /// <summary>
+        /// Sizes and places this pane as a share of the parent. The pane occupies noOfProp of
+        /// totalNoProp equal slots, starting at slot placeOfProp (1-based). For a 600 px parent,
+        /// totalNoProp 3, noOfProp 2 and placeOfProp 2, the pane is 400 high and its top is
+        /// parent.Top + 200, before the adjustments below. The stored totalProp must be set here
+        /// before ResizeClientArea can reuse it.
+        /// </summary>
+        public void setClientArea(int totalNoProp, int placeOfProp, int noOfProp)
+        {
+            try
+            {
+                //For width we take the parent width
+                this.Width = parent.Width;
+                // This first height is the base for the percentage change on the next line.
+                this.Height = parent.Height * noOfProp / totalNoProp;
+                // changeInHeight is a percentage of the slot height, taken before the bid panel is
+                // subtracted. A 400 px slot with changeInHeight 10 gains 40 px.
+                float currentChangeInHeight = (float)((double)this.Height * changeInHeight / 100);
+
+                string strIndCurrent;
+                strIndCurrent = parent.getStrIndicator(this.Position);
+
+                #region Resize for BidPanel
+                if (this.Name != null)
+                {
+                    if (!string.IsNullOrEmpty(this.Name))
+                    {
+                        // The chart-view pane, or a pane whose indicator string names it, gives up
+                        // BidPanelHeight so the bid panel fits below it. Every other pane keeps
+                        // its full share.
+                        if (this.Name == parent.getGraphDesigner(Pelralix.TradeTiger.Global.Constants.CHARVIEW).Name || strIndCurrent == parent.getGraphDesigner(Pelralix.TradeTiger.Global.Constants.CHARVIEW).Name) //For CHARVIEW
+                        {
+                            this.Height = parent.Height * noOfProp / totalNoProp - parent.BidPanelHeight;
+                        }
+                        else
+                        {
+                            this.Height = parent.Height * noOfProp / totalNoProp;
+                        }
+                    }
+                }
+                #endregion
+                // The user's percentage adjustment is added after the bid panel deduction. The
+                // deduction therefore does not shrink the adjustment.
+                this.Height += currentChangeInHeight;
+                // When any pane has been resized by hand, a non-main pane takes the height already
+                // stored for its indicator. This overrides everything computed above.
+                if (!this.IsMainPane && parent.anyAreaAdjustment)
+                {
+                    this.Height = parent.graphInstContainer[strIndCurrent].Height;
+                }
+                // The slot top is computed in float so that fractional slot heights do not
+                // accumulate rounding.
+                this.Top = parent.Top + (float)(parent.Height * (placeOfProp - 1)) / totalNoProp;
+                totalProp = totalNoProp;
+                // After a manual height change, the even-slot top no longer holds, so the parent
+                // supplies the top based on the panes above this one.
+                if (changeInHeight != 0 || parent.anyAreaAdjustment)
+                { //Add Some mainPanel height to be appended if the user is trying to change height of any charts
+                    this.Top = parent.getTopMostTPBasedOnCurrentPane(this.position);
+                }
+                // Only the pane whose place equals its slot count is clipped to the parent's
+                // bottom edge. Other panes may still extend past it.
+                if (this.Top + this.Height > parent.Height)
+                    if (placeOfProp == noOfProp) this.Height = parent.Top + parent.Height - this.Top;
+                this.Right = parent.getRight;
+                // The client rectangle truncates Top and Height to int. A top of 200.6 becomes
+                // 200.
+                recClientArea = new Rectangle((int)this.Left, (int)this.Top, (int)this.ClientAreaWidth, (int)this.Height); //-set clientarea width
+                // The label and caption rectangles move to the new top but keep their sizes from
+                // the last layout.
+                recClientAreaLabel = new Rectangle((int)this.Left, (int)this.Top, recClientAreaLabel.Width, recClientAreaLabel.Height);
+                recCaptionCross = new Rectangle(recCaptionCross.Left, (int)this.Top, recCaptionCross.Width, recCaptionCross.Height);
+                // The label area is the part of the pane below the label strip.
+                this.labelAreaHeight = this.Height - recClientAreaLabel.Height;
+                this.labelAreaTop = this.Top + recClientAreaLabel.Height;
+
+                if (this.Name == "" || this.Name == "")
+                {
+                    this.CaptionCrossLocation = this.ClientAreaLabel.Location;
+                    this.CaptionCrossSize = this.ClientAreaLabel.Size;
+                }
+            }
+            catch (Exception e)
+            {
+                GeneralEvents.Reference.LogWriter(this, "Error setClientArea :" + e.ToString());
+            }
+        }
+        /// <summary>
+        /// Reapplies the layout with the slot counts from the last setClientArea call, for example
+        /// after the parent is resized.
+        /// </summary>
+        public void ResizeClientArea()
+        {
+            setClientArea(totalProp, this.PlaceOfProp, this.NoOfProp);
+        }
+        public string Name
+        {
+            get
+            {
+                return name;
+            }
+            set
+            {
+                name = value;
+            }
+        }
+
+        /// <summary>
+        /// Paints this pane according to graphType. The label font and brush are reloaded on every
+        /// paint, so settings changes show on the next repaint. A type with no case draws nothing.
+        /// </summary>
+        public void PlotGraph(Graphics gr)
+        {
+            try
+            {
+                labelFont = GlobalChartSettings.chartSettingValues.FontLabel;
+                labelBrush = GlobalChartSettings.chartSettingValues.LabelBrush;
+
+                switch (this.graphType)
+                {
+                    
+                    case WinFormChartConstant.GraphType.XLTZoneAnalysis:
+                        DrawCandle(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.NewsAndEvents: // News
+                        Draw(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.Line:
+                        DrawLineGraph(gr, graphData);
+                        break;
+                    case WinFormChartConstant.GraphType.Bar:
+                        DrawBarGraph(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.Candle:
+                        // A hidden candle pane stops here without drawing.
+                        if (this.ShowChart == false) return;
+                        DrawCandleGraph(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.Volume:
+                        DrawVolumeGraph(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.VolumePlus:
+                        DrawVolumePlusGraph(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.Nifty:
+                        DrawNiftyGraph(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.Sensex:
+                        DrawSensexGraph(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.CandleStick:
+                        DrawCandleStickGraph(gr);
+                        break;
+                    //------------ Derivative Analytics Study Charts ----------------//
+                    case WinFormChartConstant.GraphType.OI:
+                        DrawGraphOI(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.Volatility:
+                        DrawGraphVolatility(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.IV:
+                        DrawGraphIV(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.DeliveryPercentage:
+                        DrawGraphDP(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.DeliveryQuantity:
+                        DrawGraphDQ(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.PutCallRatio:
+                        DrawGraphPCR(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.Weighted:
+                        DrawGraphWeighted(gr);
+                        break;
+                    case  WinFormChartConstant.GraphType.Bollingar:
+                    case WinFormChartConstant.GraphType.CompareChart:
+                    case  WinFormChartConstant.GraphType.KST:
+                    case WinFormChartConstant.GraphType.MACD:
+                    case WinFormChartConstant.GraphType.ROC:
+                    case WinFormChartConstant.GraphType.RSI:
+                    case WinFormChartConstant.GraphType.Stochastic:
+                    case WinFormChartConstant.GraphType.ADX:
+                    case WinFormChartConstant.GraphType.DoubleAverage:
+                    case WinFormChartConstant.GraphType.CCI:
+                    case WinFormChartConstant.GraphType.ATR:
+                    case WinFormChartConstant.GraphType.KeltnerChannel:
+                    case WinFormChartConstant.GraphType.BBMACD:
+                    case WinFormChartConstant.GraphType.GannHilo:
+                    case WinFormChartConstant.GraphType.CMO:
+                    case WinFormChartConstant.GraphType.AGO:
+                    case WinFormChartConstant.GraphType.ADV:
+                    case WinFormChartConstant.GraphType.OBV:
+                    case WinFormChartConstant.GraphType.EOM:
+                    case WinFormChartConstant.GraphType.MFI:
+                    case WinFormChartConstant.GraphType.PVT:
+                    case WinFormChartConstant.GraphType.ExhaustionCandle:
+                    case WinFormChartConstant.GraphType.PEBand:
+                    case WinFormChartConstant.GraphType.Trix:
+                    case WinFormChartConstant.GraphType.MovingAverageHighLow:
+                    case WinFormChartConstant.GraphType.Vortex:
+                    case WinFormChartConstant.GraphType.WilliamR:
+                    case WinFormChartConstant.GraphType.UltimateOscillator:
+                    case WinFormChartConstant.GraphType.StochRSI:
+                    case WinFormChartConstant.GraphType.VWAP:
+                    case WinFormChartConstant.GraphType.VWAPTraditional:
+                    case WinFormChartConstant.GraphType.RohitMomentum:
+                    case WinFormChartConstant.GraphType.RohitLongMomentum:
+                    case WinFormChartConstant.GraphType.RohitShortMomentum:
+                    case WinFormChartConstant.GraphType.TrendIndicator:
+                        #region DrawGraphForIndicators
+                        this.DrawGraph(gr, this.GraphData, false);
+                        #endregion 
+                        break;                   
+                    case WinFormChartConstant.GraphType.TZICandle:
+                        #region TZI
+                        // Candles are drawn first, then the parent paints the TZI colors over
+                        // them. Reversing the two calls would hide the coloring.
+                        DrawCandle(gr); //Candle for TZICandle
+                        parent.drawTZICandle(gr); // Candle color for TZICandle
+                        break;
+                    #endregion
+                    case WinFormChartConstant.GraphType.TZIPlus:
+                        #region TZI+
+                        // This follows the same order as TZICandle: draw the candles, then recolor
+                        // them.
+                        DrawCandle(gr); //Candle for TZI+
+                        parent.drawTZIPlus(gr); //Candle color for TZI+
+                        break;
+                    #endregion
+                    case WinFormChartConstant.GraphType.Note:
+                        this.drawNote(gr, this.Name, noteObj);
+                        break;
+                    case WinFormChartConstant.GraphType.HeikinAshi:
+                        DrawHeikinAshiCandleGraph(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.RenkoChart:
+                        DrawRenkoGraph(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.ParabolicSar:
+                        this.DrawParabolicSAR(gr, this.GraphData);
+                        break;
+                    case WinFormChartConstant.GraphType.XLTIVAnalysis:
+                        DrawXLTIVGraph(gr, this.GraphData);
+                        break;
+                    case WinFormChartConstant.GraphType.Average:
+                        DrawLineGraph(gr, this.GraphData);
+                        break;
+                    case WinFormChartConstant.GraphType.SuperTrend:
+                        this.DrawSuperTrendGraph(gr, this.GraphData);
+                        break;
+                    case WinFormChartConstant.GraphType.MACDHistogram:  //MACD-V
+                        drawMACD_V(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.PR: //Price Relative                        
+                        // Without price-relative values, nothing is drawn rather than an empty
+                        // candle set.
+                        if (parent.PriceRelVal == null || parent.PriceRelVal.Count == 0) break;
+                        DrawPriceRelativeCandle(gr);
+                        DrawPriceRelative(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.ThreeLevelZZSemafor:
+                    case WinFormChartConstant.GraphType.HLMarker:
+                        DrawVolumeGraph(gr, this.GraphData);
+                        // Support and resistance semafors are added only for HLMarker, only when
+                        // zones exist, and only when the study's flag is set. The flag is cast to
+                        // bool, so a missing or non-bool parameter throws and the catch below logs
+                        // it.
+                        if (parent.dicSupDem.Count > 0 && this.graphType == WinFormChartConstant.GraphType.HLMarker)
+                        {
+                            if ((bool)((IStudy)this.StudyProperties).Parameters[""]) parent.drawSupportResistenceSemafor(gr);
+                        }
+                        break;
+                    case WinFormChartConstant.GraphType.BoringCandle:
+                        DrawCandle(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.DATR: //DeltaATR
+                        DrawGraphATRDelta(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.PivotStudy:
+                        DrawGraphPivot(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.Ichimoku:
+                        DrawIchimokuCloudGraph(gr, this.GraphData, false);
+                        break;
+                    case WinFormChartConstant.GraphType.ElderRayBull:
+                        DrawGraphElderRaySeries(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.ElderRayBear:
+                        DrawGraphElderRaySeries(gr);
+                        break;                                                                
+                    case WinFormChartConstant.GraphType.DonchianChannel:                        
+                        GenerateDonchianChannelSampleData(gr); // For Sample Data generation
+                        break;
+                    case WinFormChartConstant.GraphType.EnhancedCandleStick :
+                        DrawEnhancedCandleStickGraph(gr);
+                        break;
+                    case WinFormChartConstant.GraphType.OISupportResistance:
+                        this.DrawLineGraph(gr, this.GraphData);
+                        break;
+                    case WinFormChartConstant.GraphType.TrendingOI:
+                        // A comparison on OI or Last is shown as a line. Any other data type falls
+                        // back to candles with an explanatory text.
+                        if (parent.GetComparisionType().DataType == Constants.GraphDataType.OI || parent.GetComparisionType().DataType == Constants.GraphDataType.Last) DrawLineGraph(gr, this.GraphData);
+                        else
+                        {
+                            DrawCandle(gr);
+                            TextVpString(gr, Constants.TR_OI_Or_Last_Vp);
+                        }
+                        break;
+                }
+
+            }
+            catch (ArgumentNullException e)
+            {
+                // All paint errors are logged and swallowed, so one failing pane does not stop the
+                // rest of the chart from painting.
+                GeneralEvents.Reference.LogWriter(this, "Exception in DrawGraph" + e.ToString());
+            }
+            catch (Exception e)
+            {
+                GeneralEvents.Reference.LogWriter(this, "Exception in DrawGraph" + e.ToString());
+            }
+
+        }
+    }
+}

@@ -1,0 +1,597 @@
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Indicators;
+using System;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Pelralix.TradeTiger.Chart
+{
+	public partial class frmStudy : Form
+	{
+		private void ClearLinePanels()
+		{
+			try
+			{
+				pnlMMI.Controls.Clear();
+				pnlCPR.Controls.Clear();
+			}
+			catch (Exception ex)
+			{
+				GeneralEvents.Reference.DisplayMessage(this, "btnMMIReset_Click" + ex.Message + Constants.HorizontalLineSuffix + ex.StackTrace);
+			}
+		}
+
+		private void pnlOHLC_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			try
+			{
+				KeyPressCheck.Check(sender, e);
+				if (!ModifierKeysExtns.CheckAlpha(e))
+				{
+					TextBox textbox = (TextBox)sender;
+					// OHLC fields accept two decimals between 0.1 and 50000; unlike the panels
+					// below, KeyPressCheck.Check is called instead of EnableDecimal.
+					bool flag = NumbersOnlyCheck(textbox, e, 2, 0.1f, 50000f);
+				}
+			}
+			catch (Exception ex)
+			{
+				GeneralEvents.Reference.DisplayMessage(this, "pnlOHLC_KeyPress" + ex.Message + Constants.HorizontalLineSuffix + ex.StackTrace);
+			}
+		}
+
+		private void SetHorizontalPeriodLineText(Label line, string time)
+		{
+			try
+			{
+				// The indexer on ExchangeTime is used without a key check, so a symbol missing
+				// from it throws and goes to the catch below. The value is read as "open-close"
+				// with each side convertible to an integer.
+				string sessionTime = Constants.ExchangeTime[cmbSymbol.Text];
+				if (sessionTime != string.Empty)
+				{
+					// For NSE a time inside the session text or later than the opening value gets
+					// a trailing "*"; an earlier time leaves line.Text as it was.
+					if (cmbSymbol.Text == "NSE")
+					{
+						if (sessionTime.Contains(time))
+						{
+							line.Text = cmbSymbol.Text + Constants.HorizontalLineSuffix + time + "*";
+						}
+						else if (Convert.ToInt32(time) > Convert.ToInt32(sessionTime.Split('-')[0].Trim()))
+						{
+							line.Text = cmbSymbol.Text + Constants.HorizontalLineSuffix + time + "*";
+						}
+					}
+					else if (cmbSymbol.Text == "MCX")
+					{
+						// For MCX the "*" marks times at or after the closing value; any other
+						// symbol, or an empty session string, gets the plain text.
+						if (Convert.ToInt32(time) >= Convert.ToInt32(sessionTime.Split('-')[1].Trim()))
+						{
+							line.Text = cmbSymbol.Text + Constants.HorizontalLineSuffix + time + "*";
+						}
+						else
+						{
+							line.Text = cmbSymbol.Text + Constants.HorizontalLineSuffix + time;
+						}
+					}
+					else
+					{
+						line.Text = cmbSymbol.Text + Constants.HorizontalLineSuffix + time;
+					}
+				}
+				else
+				{
+					line.Text = cmbSymbol.Text + Constants.HorizontalLineSuffix + time;
+				}
+			}
+			catch (Exception ex)
+			{
+				GeneralEvents.Reference.DisplayMessage(this, "SetHorizontalPeriodLineText" + ex.Message + Constants.HorizontalLineSuffix + ex.StackTrace);
+			}
+		}
+
+		private void cmbSymbol_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			try
+			{
+				// Read before the empty-label return so an unknown symbol throws even when nothing
+				// is reset.
+				int closingTime = Convert.ToInt32(Constants.ExchangeTime[cmbSymbol.Text].Split('-')[1].Trim());
+				if (string.IsNullOrEmpty(lblCalcPeriod.Text))
+				{
+					return;
+				}
+				SetHorizontalPeriodLineText(lblCalcPeriod, closingTime.ToString());
+				foreach (Panel pnl in pnlCPR.Controls.OfType<Panel>())
+				{
+					// The filter uses the label's ToString(), which for a Label includes its type
+					// name and Text, so it tests the end of the Text. ToList() copies the matches
+					// before their Text is rewritten.
+					foreach (Label line in pnl.Controls.OfType<Label>()
+						.Where(x => x.ToString().EndsWith(Constants.HorizontalLineSuffix))
+						.ToList())
+					{
+						// Takes the 4 characters after the first character of the suffix; this
+						// assumes a suffix one character long followed by a four-digit time.
+						SetHorizontalPeriodLineText(line, line.Text.Substring(line.Text.IndexOf(Constants.HorizontalLineSuffix) + 1, 4).Trim());
+					}
+					foreach (TextBox item in pnl.Controls.OfType<TextBox>())
+					{
+						item.Text = "";
+					}
+				}
+				foreach (Panel pnl2 in pnlMMI.Controls.OfType<Panel>())
+				{
+					foreach (Label line in pnl2.Controls.OfType<Label>()
+						.Where(x => x.ToString().EndsWith(Constants.HorizontalLineSuffix))
+						.ToList())
+					{
+						// Unlike the CPR loop, the MMI labels are rebuilt with the new symbol only
+						// and get no session "*" check; the kept substring starts at the suffix
+						// itself.
+						line.Text = cmbSymbol.Text + Constants.HorizontalLineSuffix + line.Text.Substring(line.Text.IndexOf(Constants.HorizontalLineSuffix)).Trim();
+					}
+					foreach (TextBox item in pnl2.Controls.OfType<TextBox>())
+					{
+						item.Text = "";
+					}
+				}
+				// Period fields are cleared before SetPeriodLineControls runs so it starts from
+				// empty text.
+				txtPeriod.Text = "";
+				SetPeriodLineControls();
+			}
+			catch (Exception ex)
+			{
+				GeneralEvents.Reference.DisplayMessage(this, "ResetHorizontalLines" + ex.Message + Constants.HorizontalLineSuffix + ex.StackTrace);
+			}
+		}
+
+		private void pnlMMI_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			KeyPressCheck.EnableDecimal(sender, e);
+			if (!ModifierKeysExtns.CheckAlpha(e))
+			{
+				// MMI and CPR percentages accept two decimals from 1 to 100.
+				bool flag = NumbersOnlyCheck((TextBox)sender, e, 2, 1f, 100f);
+			}
+		}
+
+		private void pnlCPR_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			KeyPressCheck.EnableDecimal(sender, e);
+			if (!ModifierKeysExtns.CheckAlpha(e))
+			{
+				bool flag = NumbersOnlyCheck((TextBox)sender, e, 2, 1f, 100f);
+			}
+		}
+
+		/// <summary>
+		/// Validates one keystroke against the text the box would hold after it: the selection is
+		/// replaced and the character inserted at the caret, then the result is checked against
+		/// decimalPlaces and [minimumValue, maximumValue]. Rejection is signalled only by setting
+		/// e.Handled; the return value is true only when a leading minus is accepted.
+		/// </summary>
+		private bool NumbersOnlyCheck(TextBox tb, KeyPressEventArgs e, int decimalPlaces = 2, float minimumValue = 0f, float maximumValue = 100f)
+		{
+			int parsedDigit = 0;
+			try
+			{
+				char keyChar = e.KeyChar;
+				string str = keyChar.ToString();
+				// Characters other than a digit, '.' or '-' are left untouched here, so backspace
+				// and control keys pass through to the box.
+				if (!int.TryParse(str, out parsedDigit) && e.KeyChar != '.' && e.KeyChar != '-')
+				{
+					return false;
+				}
+				// A minus sign is refused outright when the whole range is non-negative, as for
+				// every caller in this form.
+				if (e.KeyChar == '-' && minimumValue >= 0f && maximumValue >= 0f)
+				{
+					e.Handled = true;
+					return false;
+				}
+				if (e.KeyChar == '.' && decimalPlaces == 0)
+				{
+					e.Handled = true;
+					return false;
+				}
+				// With a negative range allowed, a minus typed at the caret's start position in
+				// non-empty text is accepted before the duplicate-minus test below, so this order
+				// lets a minus be prefixed ahead of existing digits.
+				if (tb.SelectionStart == 0 && tb.Text.Length != 0 && e.KeyChar == '-' && (minimumValue < 0f || maximumValue < 0f))
+				{
+					e.Handled = false;
+					return true;
+				}
+				if (tb.Text.Contains("-") && e.KeyChar == '-' && (minimumValue < 0f || maximumValue < 0f))
+				{
+					e.Handled = true;
+					return false;
+				}
+				if (tb.Text.Length == 0 && e.KeyChar == '-' && (minimumValue < 0f || maximumValue < 0f))
+				{
+					e.Handled = false;
+					return true;
+				}
+				// keyChar.ToString() is always one character, so this leaves str unchanged.
+				str = str.Substring(str.Length - 1, 1);
+				string newText = tb.Text;
+				if (tb.SelectionLength != 0)
+				{
+					newText = newText.Remove(tb.SelectionStart, tb.SelectionLength);
+				}
+				newText = newText.Insert(tb.SelectionStart, str);
+				// One '.' splits into two parts: integer part and fraction. For "12.345" with
+				// decimalPlaces 2 the fraction has 3 digits and the key is refused.
+				string[] array = newText.Split('.');
+				if (array.Length > 1 && array.Length < 3)
+				{
+					double parsedValue = 0.0;
+					// The fraction is added as "0." + array[1], so "49999.99" tests 49999.99
+					// against the range. With a minus present, only the integer part is compared
+					// to maximumValue and the minimum is not checked.
+					if (double.TryParse(array[0], out parsedValue))
+					{
+						if (double.Parse(array[0]) > maximumValue || (!newText.Contains("-") && (double.Parse(array[0]) + double.Parse("0." + array[1]) > maximumValue || double.Parse(array[0]) + double.Parse("0." + array[1]) < minimumValue) || array[1].Length > decimalPlaces))
+						{
+							e.Handled = true;
+							return false;
+						}
+					}
+					else if (double.TryParse(array[1], out parsedValue) && (double.Parse(array[1]) > maximumValue || array[1].Length > decimalPlaces))
+					{
+						e.Handled = true;
+						return false;
+					}
+				}
+				else
+				{
+					if (array.Length > 2)
+					{
+						e.Handled = true;
+						return false;
+					}
+					// Without a dot the whole text must parse; a lone "-" throws here and ends in
+					// the catch, which shows a message and leaves the key unhandled.
+					if (double.Parse(newText) > maximumValue || double.Parse(newText) < minimumValue)
+					{
+						e.Handled = true;
+						return false;
+					}
+				}
+				// Accepted keys also return false; callers ignore the result and rely on
+				// e.Handled.
+				return false;
+			}
+			catch (Exception ex)
+			{
+				GeneralEvents.Reference.DisplayMessage(this, "NumbersOnlyCheck" + ex.Message + Constants.HorizontalLineSuffix + ex.StackTrace);
+				return false;
+			}
+		}
+
+		private void btnDecreasePlusTwoStdDev_Click(object sender, EventArgs e)
+		{
+			try
+			{
+				if (Text == Constants.StudyMMIName)
+				{
+					btnDecreasePlusTwoStdDev.Text = DecrementedValueStr(btnDecreasePlusTwoStdDev.Text);
+				}
+				else if (Text == Constants.StudyPEBandName)
+				{
+					// selKey must name a PEBand entry in the active chart's graphInstContainer;
+					// any other type makes the cast throw into the catch.
+					PEBand indicInfo = (PEBand)this.GetActiveBaseChart().graphInstContainer[selKey];
+					ChartPro.ConvertValueToDouble(indicInfo.AvgPELine, DecrementedValueStr(btnDecreasePlusTwoStdDev.Text));
+					// The button text is reread from the study's line label, so it shows the value
+					// as the study stored it, not the decremented string.
+					btnDecreasePlusTwoStdDev.Text = indicInfo.AvgPELine.Label();
+				}
+			}
+			catch (Exception ex)
+			{
+				GeneralEvents.Reference.DisplayMessage(this, "btnDecreasePlusTwoStdDev_Click" + ex.Message + Constants.HorizontalLineSuffix + ex.StackTrace);
+			}
+		}
+
+		private void btnDecreasePlusThreeStdDev_Click(object sender, EventArgs e)
+		{
+			try
+			{
+				if (Text == Constants.StudyMMIName)
+				{
+					btnDecreasePlusThreeStdDev.Text = DecrementedValueStr(btnDecreasePlusThreeStdDev.Text);
+				}
+				else if (Text == Constants.StudyPEBandName)
+				{
+					PEBand indicInfo = (PEBand)this.GetActiveBaseChart().graphInstContainer[selKey];
+					// Button names do not match the lines they edit: PlusThree drives SDPlusOne,
+					// PlusFour SDMinusOne, PlusFive SDPlusTwo, PlusSix SDMinusTwo and Reset
+					// FWPELine.
+					ChartPro.ConvertValueToDouble(indicInfo.SDPlusOne, DecrementedValueStr(btnDecreasePlusThreeStdDev.Text));
+					btnDecreasePlusThreeStdDev.Text = indicInfo.SDPlusOne.Label();
+				}
+			}
+			catch (Exception ex)
+			{
+				GeneralEvents.Reference.DisplayMessage(this, "btnDecreasePlusThreeStdDev_Click" + ex.Message + Constants.HorizontalLineSuffix + ex.StackTrace);
+			}
+		}
+
+		private void btnDecreasePlusFourStdDev_Click(object sender, EventArgs e)
+		{
+			try
+			{
+				if (Text == Constants.StudyMMIName)
+				{
+					btnDecreasePlusFourStdDev.Text = DecrementedValueStr(btnDecreasePlusFourStdDev.Text);
+				}
+				else if (Text == Constants.StudyPEBandName)
+				{
+					PEBand indicInfo = (PEBand)this.GetActiveBaseChart().graphInstContainer[selKey];
+					ChartPro.ConvertValueToDouble(indicInfo.SDMinusOne, DecrementedValueStr(btnDecreasePlusFourStdDev.Text));
+					btnDecreasePlusFourStdDev.Text = indicInfo.SDMinusOne.Label();
+				}
+			}
+			catch (Exception ex)
+			{
+				GeneralEvents.Reference.DisplayMessage(this, "btnDecreasePlusFourStdDev_Click" + ex.Message + Constants.HorizontalLineSuffix + ex.StackTrace);
+			}
+		}
+
+		private void btnDecreasePlusFiveStdDev_Click(object sender, EventArgs e)
+		{
+			try
+			{
+				if (Text == Constants.StudyMMIName)
+				{
+					btnDecreasePlusFiveStdDev.Text = DecrementedValueStr(btnDecreasePlusFiveStdDev.Text);
+				}
+				else if (Text == Constants.StudyPEBandName)
+				{
+					PEBand indicInfo = (PEBand)this.GetActiveBaseChart().graphInstContainer[selKey];
+					ChartPro.ConvertValueToDouble(indicInfo.SDPlusTwo, DecrementedValueStr(btnDecreasePlusFiveStdDev.Text));
+					btnDecreasePlusFiveStdDev.Text = indicInfo.SDPlusTwo.Label();
+				}
+			}
+			catch (Exception ex)
+			{
+				GeneralEvents.Reference.DisplayMessage(this, "btnDecreasePlusFiveStdDev_Click" + ex.Message + Constants.HorizontalLineSuffix + ex.StackTrace);
+			}
+		}
+
+		private void btnDecreasePlusSixStdDev_Click(object sender, EventArgs e)
+		{
+			try
+			{
+				if (Text == Constants.StudyMMIName)
+				{
+					btnDecreasePlusSixStdDev.Text = DecrementedValueStr(btnDecreasePlusSixStdDev.Text);
+				}
+				else if (Text == Constants.StudyPEBandName)
+				{
+					PEBand indicInfo = (PEBand)this.GetActiveBaseChart().graphInstContainer[selKey];
+					ChartPro.ConvertValueToDouble(indicInfo.SDMinusTwo, DecrementedValueStr(btnDecreasePlusSixStdDev.Text));
+					btnDecreasePlusSixStdDev.Text = indicInfo.SDMinusTwo.Label();
+				}
+			}
+			catch (Exception ex)
+			{
+				GeneralEvents.Reference.DisplayMessage(this, "btnDecreasePlusSixStdDev_Click" + ex.Message + Constants.HorizontalLineSuffix + ex.StackTrace);
+			}
+		}
+
+		private void btnMMIReset_Click(object sender, EventArgs e)
+		{
+			try
+			{
+				if (Text == Constants.StudyMMIName)
+				{
+					btnMMIReset.Text = DecrementedValueStr(btnMMIReset.Text);
+				}
+				else if (Text == Constants.StudyPEBandName)
+				{
+					PEBand indicInfo = (PEBand)this.GetActiveBaseChart().graphInstContainer[selKey];
+					ChartPro.ConvertValueToDouble(indicInfo.FWPELine, DecrementedValueStr(btnMMIReset.Text));
+					btnMMIReset.Text = indicInfo.FWPELine.Label();
+				}
+			}
+			catch (Exception ex)
+			{
+				GeneralEvents.Reference.DisplayMessage(this, "btnMMIReset_Click" + ex.Message + Constants.HorizontalLineSuffix + ex.StackTrace);
+			}
+		}
+
+		private void cmbFastSlow_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			// Checked fast mode hides the Fast %K panel, selects HLC input with smoothing 6 and
+			// labels the input "Slow"; otherwise the panel shows, Close is selected with smoothing
+			// 10 and the label is "Fast". K and D stay 10 and 3 in both.
+			if (rdFast.Checked)
+			{
+				pnlFastK.Visible = false;
+				cmbStudies.SelectedIndex = cmbStudies.FindString(Constants.HLC);
+				txtSmoothingPeriod.Text = 6.ToString();
+				txtKPeriod.Text = 10.ToString();
+				txtDPeriod.Text = 3.ToString();
+				cmbInput.Text = "Slow";
+				tpGeneral.Hide();
+				return;
+			}
+			pnlFastK.Visible = true;
+			cmbStudies.SelectedIndex = cmbStudies.FindString(Constants.Close);
+			txtSmoothingPeriod.Text = 10.ToString();
+			txtKPeriod.Text = 10.ToString();
+			txtDPeriod.Text = 3.ToString();
+			cmbInput.Text = "Fast";
+			tpGeneral.Show();
+		}
+
+		private void txtPeriod_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			KeyPressCheck.EnableDecimal(sender, e);
+			if (!ModifierKeysExtns.CheckAlpha(e))
+			{
+				// Whole numbers only; this field allows up to 999999, the other period fields
+				// below up to 99999.
+				bool flag = NumbersOnlyCheck((TextBox)sender, e, 0, 1f, 999999f);
+			}
+		}
+
+		private void txtDPeriod_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			KeyPressCheck.EnableDecimal(sender, e);
+			if (!ModifierKeysExtns.CheckAlpha(e))
+			{
+				bool flag = NumbersOnlyCheck((TextBox)sender, e, 0, 1f, 99999f);
+			}
+		}
+
+		private void txtKPeriod_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			KeyPressCheck.EnableDecimal(sender, e);
+			if (!ModifierKeysExtns.CheckAlpha(e))
+			{
+				bool flag = NumbersOnlyCheck((TextBox)sender, e, 0, 1f, 99999f);
+			}
+		}
+
+		private void txtSignal_KeyPress(object sender, KeyPressEventArgs e)
+		{
+		}
+
+		private void txtSmoothingPeriod_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			KeyPressCheck.EnableDecimal(sender, e);
+			if (!ModifierKeysExtns.CheckAlpha(e))
+			{
+				bool flag = NumbersOnlyCheck((TextBox)sender, e, 0, 1f, 99999f);
+			}
+		}
+
+		private void txtClosing_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			KeyPressCheck.EnableDecimal(sender, e);
+			if (!ModifierKeysExtns.CheckAlpha(e))
+			{
+				bool flag = NumbersOnlyCheck((TextBox)sender, e, 0, 1f, 99999f);
+			}
+		}
+
+		private void txtWVPNeg_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			KeyPressCheck.EnableDecimal(sender, e);
+			if (!ModifierKeysExtns.CheckAlpha(e))
+			{
+				bool flag = NumbersOnlyCheck((TextBox)sender, e, 0, 1f, 99999f);
+			}
+		}
+
+		private void txtWVPPos_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			KeyPressCheck.EnableDecimal(sender, e);
+			if (!ModifierKeysExtns.CheckAlpha(e))
+			{
+				bool flag = NumbersOnlyCheck((TextBox)sender, e, 0, 1f, 99999f);
+			}
+		}
+
+		private void txtShortPeriod_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			KeyPressCheck.EnableDecimal(sender, e);
+			if (!ModifierKeysExtns.CheckAlpha(e))
+			{
+				bool flag = NumbersOnlyCheck((TextBox)sender, e, 0, 1f, 99999f);
+			}
+		}
+
+		private void txtLongPeriod_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			KeyPressCheck.EnableDecimal(sender, e);
+			if (!ModifierKeysExtns.CheckAlpha(e))
+			{
+				bool flag = NumbersOnlyCheck((TextBox)sender, e, 0, 1f, 99999f);
+			}
+		}
+
+		private void btnIncreasePlusTwoStdDev_Click(object sender, EventArgs e)
+		{
+			// Both study names take the same action here and the button text changes through
+			// DecrementedValueStr.
+			if (Text == Constants.StudyMMIName)
+			{
+				btnIncreasePlusTwoStdDev.Text = DecrementedValueStr(btnIncreasePlusTwoStdDev.Text);
+				return;
+			}
+			if (Text == Constants.StudyPEBandName)
+			{
+				btnIncreasePlusTwoStdDev.Text = DecrementedValueStr(btnIncreasePlusTwoStdDev.Text);
+			}
+		}
+
+		private void btnIncreasePlusThreeStdDev_Click(object sender, EventArgs e)
+		{
+			if (Text == Constants.StudyMMIName)
+			{
+				btnIncreasePlusThreeStdDev.Text = DecrementedValueStr(btnIncreasePlusThreeStdDev.Text);
+				return;
+			}
+			if (Text == Constants.StudyPEBandName)
+			{
+				btnIncreasePlusThreeStdDev.Text = DecrementedValueStr(btnIncreasePlusThreeStdDev.Text);
+			}
+		}
+
+		private void btnIncreasePlusFourStdDev_Click(object sender, EventArgs e)
+		{
+			if (Text == Constants.StudyMMIName)
+			{
+				btnIncreasePlusFourStdDev.Text = DecrementedValueStr(btnIncreasePlusFourStdDev.Text);
+				return;
+			}
+			if (Text == Constants.StudyPEBandName)
+			{
+				btnIncreasePlusFourStdDev.Text = DecrementedValueStr(btnIncreasePlusFourStdDev.Text);
+			}
+		}
+
+		private void btnIncreasePlusFiveStdDev_Click(object sender, EventArgs e)
+		{
+			if (Text == Constants.StudyMMIName)
+			{
+				btnIncreasePlusFiveStdDev.Text = DecrementedValueStr(btnIncreasePlusFiveStdDev.Text);
+				return;
+			}
+			if (Text == Constants.StudyPEBandName)
+			{
+				btnIncreasePlusFiveStdDev.Text = DecrementedValueStr(btnIncreasePlusFiveStdDev.Text);
+			}
+		}
+
+		private int GetPeriodLength(Constants.StudyType type)
+		{
+			// The listed study type values give a period length of 3; every other type gives -1,
+			// which callers must treat as no fixed length.
+			switch ((int)type)
+			{
+				case 2:
+				case 9:
+				case 26:
+				case 27:
+				case 51:
+				case 52:
+				case 53:
+				case 54:
+				case 76:
+					return 3;
+				default:
+					return -1;
+			}
+		}
+	}
+}

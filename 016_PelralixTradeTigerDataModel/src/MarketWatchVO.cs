@@ -1,0 +1,31 @@
+using System;
+
+
+namespace Pelralix.TradeTiger.DataModel
+{
+    /// <summary>
+    /// Links a market watch row to the tick object that receives its updates.
+    /// </summary>
+    public class MarketWatchVO
+    {
+        /// <summary>
+        /// Ref To Tick Object To Perform Update
+        /// </summary>
+        private Tick _tickRef;
+
+        public MarketWatchVO()
+        {
+        }
+
+        #region Properties
+
+        public Tick CurrentTick
+        {
+            get { return _tickRef; }
+            set { _tickRef = value; }
+        }
+
+        #endregion
+
+    }
+}

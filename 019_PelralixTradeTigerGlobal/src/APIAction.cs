@@ -1,0 +1,23 @@
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger;
+using DevExpress.Mvvm.UI.Interactivity;
+
+
+
+
+
+
+using System.Collections.Concurrent;
+
+                
+
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// Single-member enum; adding members keeps CKYCKRA at value zero.
+    /// </summary>
+    public enum APIAction
+    {
+        CKYCKRA
+    }
+}

@@ -1,0 +1,146 @@
+using System;
+using Pelralix.TradeTiger.Global.Common;
+
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// Commodity contract master record parsed from one delimited feed line.
+    /// </summary>
+    [Serializable]
+    public class CommScripMaster : ScripMaster
+    {
+        /// <summary>
+        /// This overload sets no exchange name; the exchangeName argument is ignored.
+        /// </summary>
+        public CommScripMaster(string exchangeName, string scripCode, string scripName, string segment)
+        {
+            this.ScripCode = scripCode;
+            this.ScripName = scripName;
+            this.Segment = segment;
+        }
+
+        /// <summary>
+        /// Records with more than eight fields are full contract rows. Two-field rows carry only a
+        /// name. Any other length sets just the exchange and code. Parse errors are logged and
+        /// leave the object partly filled.
+        /// </summary>
+        public CommScripMaster(string exchangeName, string scripCode, string[] sdata)
+        {
+            try
+            {
+                this.ExchangeName = exchangeName;
+                this.ScripCode = scripCode;
+
+                if (sdata.Length > 8)
+                {
+                    this.CompanyName = sdata[1].Trim();
+                    this.Multipler = Convert.ToInt64(sdata[2].Trim());
+                    this.InstrumentType = sdata[3].Trim();
+                    this.SegmentId = Convert.ToInt64(sdata[4].Trim());
+                    this.UnderLyingSymbol = sdata[5].Trim();
+
+                    this.ISIN = sdata[6].Trim();
+                    this.CompanyIndexGroup = Convert.ToSingle(sdata[7].Trim());
+
+                    // The optional index and price fields are read only when there are more than
+                    // nine fields. Index 12 must exist here, or the parse falls into the catch.
+                    if (sdata.Length > 9)
+                    {
+                        this.Indices = sdata[8].Trim();
+                        this.WeightageIndices = Convert.ToSingle(sdata[9].Trim());
+                        this.PriceBandHigh = Convert.ToInt64(sdata[10].Trim());
+                        this.PriceQuotation = sdata[11].Trim();
+                        this.PriceUnit = sdata[12].Trim();
+                    }
+
+                    // The active flag is the first character of field 0. An empty field 0 throws
+                    // at this point.
+                    this.Activeflag = sdata[0][0];
+
+                    // When there is no index weightage, the name is the code plus the current
+                    // name. Otherwise the underlying symbol and the weightage, formatted like
+                    // 05.25, are also appended, each joined by the NSECM separator.
+                    if (this.WeightageIndices == 0)
+                    {
+                        this.ScripName = scripCode + ApplicationConstants.NSECM + this.ScripName;
+                    }
+                    else
+                    {
+                        this.ScripName = scripCode + ApplicationConstants.NSECM + this.ScripName + ApplicationConstants.NSECM + this.UnderLyingSymbol + ApplicationConstants.NSECM + this.WeightageIndices.ToString("00.00");
+                    }
+                }
+                else if (sdata.Length == 2)
+                {
+                    // A two-field record replaces both name and code with the trimmed first field.
+                    if (!string.IsNullOrWhiteSpace(sdata[0]))
+                    {
+                        this.ScripName = GlobalMethods.GetCleanName(sdata[0], ApplicationConstants.NSECM);
+                        this.ScripCode = sdata[0].Trim();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.LogFiles(GeneralEvents.Reference, null, ex.ToString());
+            }
+        }
+
+        public CommScripMaster() { }
+
+        public long LotSize { get; set; }
+
+        public string LotType { get; set; }
+
+        public long DisplayLotSize { get; set; }
+
+        public string DisplayLotType { get; set; }
+
+        public string PriceTick { get; set; }
+
+        public float Multipler { get; set; }
+
+        public string ExpiryDate { get; set; }
+
+        public string OPTType { get; set; }
+
+        private string futOpt;
+        public string FutOption
+        {
+            get
+            {
+                return futOpt;
+            }
+            set
+            {
+                futOpt = value;
+            }
+        }
+
+        public float StrikePrice { get; set; }
+
+        public long MinLotQty { get; set; }
+
+        public string DelDeActFlag { get; set; }
+
+        /// <summary>
+        /// The name field is excluded from serialization, so it comes back null after
+        /// deserialization.
+        /// </summary>
+        [NonSerialized]
+        private string name;
+        public string Name
+        {
+            get
+            {
+                return this.name;
+            }
+
+            set
+            {
+                this.name = value;
+            }
+        }
+
+        public char Activeflag { get; set; }
+    }
+}

@@ -1,0 +1,32 @@
+#region Using
+
+using Pelralix.TradeTiger.Global.DFT.Triggers;
+using Pelralix.TradeTiger.Global.DFT.OrderStructures;
+using Pelralix.TradeTiger.Utils;
+using System.Xml.Serialization;
+
+#endregion
+
+namespace Pelralix.TradeTiger.Global.DFT
+{
+    /// <summary>
+    /// Response for a depository-to-margin transfer, carrying only a text message.
+    /// </summary>
+    public class DpToMarginDftRespStruct
+    {
+        #region Data Member
+
+        private string _Message;
+
+        #endregion
+
+        #region Accessors and Mutators
+        public string Message
+        {
+            get { return _Message; }
+            set { _Message = value; }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,11 @@
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// Pairs an index display name with its code.
+    /// </summary>
+    public class IndexCodeName
+    {
+        public string IndexName { get; set; }
+        public string IndexCode { get; set; }
+    }
+}

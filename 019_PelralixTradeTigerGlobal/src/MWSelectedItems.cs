@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using DevExpress.Xpf.Grid;
+using Pelralix.TradeTiger.Core.Axion;
+
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// A scrip entry in a market watch. Two items are the same scrip only when both ScripCode and
+    /// Exchange match.
+    /// </summary>
+    [Serializable]
+    public class MarketWatchItem : IComparable<MarketWatchItem>, IEqualityComparer<MarketWatchItem>
+    {
+        private string sector = string.Empty;
+
+        public string Exchange { get; set; }
+        public string ScripCode { get; set; }
+        public string ScripName { get; set; }
+        public string IndexCodes { get; set; }
+        public string IndexGroup { get; set; }
+        public string Sector { get => sector; set => sector = value; }
+        public string ExchangeShortName { get; set; }
+        public string Modules { get; set; }
+
+        /// <summary>
+        /// Ordering uses ScripCode alone, so equal codes on different exchanges sort as equal. This
+        /// throws if this item's ScripCode is null.
+        /// </summary>
+        public int CompareTo(MarketWatchItem other)
+        {
+            return this.ScripCode.CompareTo(other.ScripCode);
+        }
+
+        public void Add()
+        {
+
+        }
+
+        public override string ToString()
+        {
+            return this.ExchangeShortName + "-" + this.ScripCode;
+        }
+
+        /// <summary>
+        /// Throws when x or y is null. Codes are compared first, and then exchanges.
+        /// </summary>
+        public bool Equals(MarketWatchItem x, MarketWatchItem y)
+        {
+            if (x.ScripCode == y.ScripCode)
+            {
+                return x.Exchange == y.Exchange;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// XOR of the two hashes agrees with Equals. A null ScripCode or Exchange throws here.
+        /// </summary>
+        public int GetHashCode(MarketWatchItem obj)
+        {
+            return obj.ScripCode.GetHashCode() ^ obj.Exchange.GetHashCode();
+        }
+    }
+
+    /// <summary>
+    /// A market-watch item with scan-hit details stored as text.
+    /// </summary>
+    public class ScanResultItem : MarketWatchItem
+    {
+        private string ltpTime;
+        private string ltpPrice;
+        private string indexNames;
+        private string timeFrame;
+
+        public string LtpTime
+        {
+            get { return ltpTime; }
+            set { ltpTime = value; }
+        }
+        public string LtpPrice
+        {
+            get { return ltpPrice; }
+            set { ltpPrice = value; }
+        }
+        public string IndexNames
+        {
+            get { return indexNames; }
+            set { indexNames = value; }
+        }
+        public string TimeFrame
+        {
+            get { return timeFrame; }
+            set { timeFrame = value; }
+        }
+    }
+}

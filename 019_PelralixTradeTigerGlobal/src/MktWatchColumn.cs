@@ -1,0 +1,43 @@
+using System;
+using System.ComponentModel;
+
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// Saved with the market-watch layout. The event field is marked NonSerialized so that bound UI
+    /// listeners are not serialized along with it.
+    /// </summary>
+    [Serializable()]
+    public class MktWatchColumn : INotifyPropertyChanged
+    {
+        private bool isVisible = false;
+        public bool IsVisible
+        {
+            get { return this.isVisible; }
+            // Raises PropertyChanged on every set, even when the value is unchanged, so the grid
+            // refreshes each time.
+            set { this.isVisible = value; this.NotifyPropertyChanged("IsVisible"); }
+        }
+        public string ColumnName { get; set; }
+        private int visibleIndex;
+        public int VisibleIndex
+        {
+            get { return this.visibleIndex; }
+            set { this.visibleIndex = value; this.NotifyPropertyChanged("VisibleIndex"); }
+        }
+        public string FieldName { get; set; }
+        [field:NonSerialized()]
+        public event PropertyChangedEventHandler PropertyChanged;
+        /// <summary>
+        /// Listeners are checked for null first, because raising an event with no subscribers would
+        /// throw.
+        /// </summary>
+        private void NotifyPropertyChanged(string info)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(info));
+            }
+        }
+    }
+}

@@ -1,0 +1,108 @@
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// Price-call details paired with what the client chose. Decimal fields default to zero, so a
+    /// zero target or stop loss cannot be told apart from one that was never set.
+    /// </summary>
+    public class PriceDetails
+    {
+        public PriceDetails()
+        {
+                
+        }
+
+        string _exchange;
+        public string Exchange
+        {
+            get { return _exchange; }
+            set { _exchange = value; }
+        }
+
+        string _scripName;
+        public string ScripName
+        {
+            get { return _scripName; }
+            set { _scripName = value; }
+        }
+
+        decimal _targetOne;
+        public decimal TargetOne
+        {
+            get { return _targetOne; }
+            set { _targetOne = value; }
+        }
+
+        decimal _stopLoss;
+        public decimal StopLoss
+        {
+            get { return _stopLoss; }
+            set { _stopLoss = value; }
+        }
+
+        /// <summary>
+        /// The side of the call itself; ClientBuySell holds the side the client picked, and the two
+        /// can differ.
+        /// </summary>
+        BuySellType _callBuySell;
+        public BuySellType CallBuySell
+        {
+            get { return _callBuySell; }
+            set { _callBuySell = value; }
+        }
+
+        BuySellType _clientBuySell;
+        public BuySellType ClientBuySell
+        {
+            get { return _clientBuySell; }
+            set { _clientBuySell = value; }
+        }
+
+        ProductType _pType;
+        public ProductType PType
+        {
+            get { return _pType; }
+            set { _pType = value; }
+        }
+
+        /// <summary>
+        /// Only stored here; nothing in this class sets it from the other fields.
+        /// </summary>
+        bool _isValidOrder;
+        public bool IsValidOrder
+        {
+            get { return _isValidOrder; }
+            set { _isValidOrder = value; }
+        }
+
+        decimal _marketPrice;
+        public decimal MarketPrice
+        {
+            get { return _marketPrice; }
+            set { _marketPrice = value; }
+        }
+
+        OrderValidity _validity;
+        public OrderValidity Validity
+        {
+            get { return _validity; }
+            set { _validity = value; }
+        }
+
+        int _quantity;
+        public int Quantity
+        {
+            get { return _quantity; }
+            set { _quantity = value; }
+        }
+
+        /// <summary>
+        /// Zero when never set, just like TargetOne and StopLoss.
+        /// </summary>
+        decimal _limitLoss;
+        public decimal LimitLoss
+        {
+            get { return _limitLoss; }
+            set { _limitLoss = value; }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// Builds process-unique request IDs by appending a shared counter to the caller's codes.
+    /// </summary>
+    public class RequestIDGen
+    {
+
+        private static long gReqSeqNo;
+
+        public static string RequestID(string transCode, string exchageCode)
+        {
+            // Interlocked keeps the increment atomic across threads. The value is read again
+            // afterwards, so two concurrent callers can still get the same number.
+            global::System.Threading.Interlocked.Increment(ref gReqSeqNo);
+            return transCode + exchageCode +  gReqSeqNo;
+        }
+
+    }
+}

@@ -1,0 +1,36 @@
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// Display form of the summary, with dates held as already formatted strings.
+    /// </summary>
+    public class SummaryDisplayData
+    {
+
+        public SummaryDisplayData()
+        {
+
+        }
+
+        public string CustomerID { get;   set; }
+
+        public string StartDate { get;   set; }
+
+        public string EndDate { get;   set; }
+
+        public int NoTrade { get;   set; }
+
+        public int TradeInProfit { get; set; }
+
+        public decimal ProfitAmount { get;   set; }
+
+        public int TradeInLoss { get;   set; }
+
+        public decimal LossAmount { get;   set; }
+
+        public decimal Net { get;   set; }
+
+        public string ExpiryDate { get; set; }
+
+        public int TradeInNoProNoLoss { get; set; }
+    }
+}

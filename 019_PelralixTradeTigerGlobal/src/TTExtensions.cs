@@ -1,0 +1,13 @@
+using System;
+
+namespace Pelralix.TradeTiger.Global
+{
+    public static class TTExtensions
+    {
+        public static T CloneDeep<T>(this Object source)
+        {
+            return Activator.CreateInstance<T>();
+        }
+
+    }
+}

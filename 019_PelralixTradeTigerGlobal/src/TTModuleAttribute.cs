@@ -1,0 +1,15 @@
+using System;
+
+using Pelralix.TradeTiger.Interface;
+
+namespace Pelralix.TradeTiger.Global
+{
+    [AttributeUsage(AttributeTargets.Field)]
+
+    public class TTModuleAttribute : Attribute
+    {
+        public ModuleLevel Level { get; set; }
+        public string Description { get; set; }
+
+    }
+}

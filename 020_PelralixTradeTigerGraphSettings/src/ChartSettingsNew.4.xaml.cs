@@ -1,0 +1,30 @@
+using System;
+using System.Windows;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Indicators;
+using Pelralix.TradeTiger.GraphSettings.ViewModels;
+using Pelralix.TradeTiger.Tools.Controls;
+using DevExpress.Xpf.Editors;
+using System.Windows.Controls;
+namespace Pelralix.TradeTiger.GraphSettings
+{
+    /// <summary>
+    /// Interaction logic for ChartSettingsNew.xaml
+    /// </summary>
+    public partial class ChartSettingsNew : Window
+    {
+        bool _isSearchBoxFocus = false;
+        /// <summary>
+        /// Any exception from browsing is caught and logged through ErrorLogger, so a failed
+        /// template lookup never escapes the click handler and never closes the settings window.
+        /// </summary>
+        private void btnBrowseTemplate_Click(object sender, RoutedEventArgs e)
+        {
+            // Passes this window as the owner.
+            try { TemplateBrowser.Browse(this); }
+            catch (Exception ex)
+            { ErrorLogger.Log(GeneralEvents.Reference, this, ExceptionFormatter.Format(ex)); }
+        }
+    }
+}

@@ -1,0 +1,663 @@
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.Constants;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Pelralix.TradeTiger.Ignite.Model
+{
+    public sealed partial class IgniteBusinessObjects : IDisposable
+    {
+        #region Public Methods
+
+
+        #region IgniteAlert public methods
+
+        /// <summary>
+        /// True when any call alert has this id. An error is logged and also reads as false.
+        /// </summary>
+        public bool IsIgniteCallAlertSet(int igAlertId)
+        {
+            try
+            {
+                lock (this._lstIgniteCallAlert)
+                {
+                    return this._lstIgniteCallAlert.Any(alert => alert.IGAlertId == igAlertId);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Logger.LogError("Ignite Alert List Init Error", ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// True when any hit list alert has this id. An error is logged and also reads as false.
+        /// </summary>
+        public bool IsIgniteHitListAlertSet(int igAlertId)
+        {
+            try
+            {
+                lock (this._lstIgniteHLAlert)
+                {
+                    return this._lstIgniteHLAlert.Any(alert => alert.IGAlertId == igAlertId);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Logger.LogError("Ignite HL Alert List Init Error", ex);
+                return false;
+            }
+        }
+
+        #endregion
+
+        #region Call methods
+
+
+        /// <summary>
+        /// Returns the trade types that have at least one call for this exchange and scrip. A call
+        /// counts if it is shown in hot call, or it belongs to the requested module (which is not
+        /// HotCall) and is not an unsigned-flag pop-up. It also counts when HotCall asks and the
+        /// call is a Cockpit call that is not a pop-up, or when it is an unsigned-flag pop-up,
+        /// which counts for every module. Returns null, not an empty list, when nothing matches.
+        /// </summary>
+        public List<IgniteCallTradeType> GetAllTradeTypeIgniteCall(string exchange, string scripName, int moduleId)
+        {
+            try
+            {
+                byte[] tradeTypeIds = null;
+
+                // The ids are copied into an array while this lock is held, so the trade type lock
+                // below is taken only after this one is released. This method never holds both
+                // locks at once.
+                lock (this._lstIgnCallData)
+                {
+                    tradeTypeIds = this._lstIgnCallData
+                                         .Where(call => call.Exchange == exchange && call.ScripName == scripName
+                                                        && (call.ShowInHotCall || (call.ModuleId == moduleId && call.ModuleId != (int)eAccessModule.HotCall
+                                                            && !(call.AlertTypeId == (byte)IgniteAlertType.Pop && (call.ModuleId == (byte)IgniteAlertType.Popup_Flag_Unsigned))) || (moduleId == (int)eAccessModule.HotCall && call.ModuleId == (int)eAccessModule.Cockpit && call.AlertTypeId != (byte)IgniteAlertType.Pop)
+                                                            || (call.AlertTypeId == (byte)IgniteAlertType.Pop && call.ModuleId == (byte)IgniteAlertType.Popup_Flag_Unsigned)))
+                                         .Select(call => call.TradeTypeId).ToArray();
+                }
+
+                // With no matching call there is nothing to join, so the caller gets null.
+                if (tradeTypeIds.Length > 0)
+                {
+                    lock (this._lstCallTradeType)
+                    {
+                        // The join yields one row per matching call, so a trade type used by two
+                        // calls comes back twice. Id 0, PostSignal trade types and ReSignal
+                        // pre-alerts are dropped. For example, ids {3, 3, 0} give trade type 3
+                        // twice and nothing for 0.
+                        return this._lstCallTradeType.Join(tradeTypeIds, call => call.TradeTypeId, tradeId => (int)tradeId, (call, tradeTypeId) => new { CIgniteCallTrade = call, TradeTypeId = tradeTypeId })
+                                                     .Where(result => result.TradeTypeId != 0 && result.CIgniteCallTrade.AlertTypeId != (byte)IgniteHitListAlertType.PostSignal && !(result.CIgniteCallTrade.TradeTypeId == (int)eTradeType.ReSignal && result.CIgniteCallTrade.AlertTypeId == (byte)IgniteHitListAlertType.PreAlert))
+                                                     .Select(result => result.CIgniteCallTrade).ToList();
+                    }
+                }
+
+                return null;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Logger.LogError("Get all trade type ignite call error", ex);
+                return null;
+            }
+        }
+
+        #endregion
+
+        #region HL Methods
+
+        /// <summary>
+        /// Same lookup as for calls, but with no module filter and without excluding PostSignal.
+        /// Only id 0 and ReSignal pre-alerts are dropped. Returns null when the scrip has no hit
+        /// list.
+        /// </summary>
+        public List<IgniteHitListTradeType> GetAllTradeTypeIgniteHitList(string exchange, string scripName)
+        {
+            try
+            {
+                byte[] tradeTypeIds = null;
+                lock (this._lstIgniteHitListData)
+                {
+                    tradeTypeIds = this._lstIgniteHitListData.Where(hitList => hitList.Exchange == exchange && hitList.ScripName == scripName).Select(hitList => hitList.TradeTypeId).ToArray();
+                }
+
+                if (tradeTypeIds.Length > 0)
+                {
+                    lock (this._lstHLTradeType)
+                    {
+                        return this._lstHLTradeType.Join(tradeTypeIds, hitList => hitList.TradeTypeId, tradeId => (int)tradeId, (hitList, tradeTypeId) => new { IgniteHitListTradeType = hitList, TradeTypeId = tradeTypeId })
+                                                   .Where(result => result.TradeTypeId != 0 && !(result.IgniteHitListTradeType.TradeTypeId == (int)eTradeType.ReSignal && result.IgniteHitListTradeType.AlertTypeId == (byte)IgniteHitListAlertType.PreAlert)).Select(result => result.IgniteHitListTradeType).ToList();
+                    }
+                }
+
+                return null;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Logger.LogError("Get all trade type ignite hit list error", ex);
+                return null;
+            }
+        }
+
+        #endregion
+        #endregion
+
+        #region public methods
+
+        /// <summary>
+        /// Parses with the application culture. A malformed string throws here because there is no
+        /// catch.
+        /// </summary>
+        public DateTime GetDateTime(string actualData)
+        {
+            return Convert.ToDateTime(actualData, CommonServices.GetCultureInfo());
+        }
+
+        /// <summary>
+        /// Applies a batch of hit list changes in order. An inserted row that is new is added,
+        /// picking up any detail rows that arrived before it. An inserted row whose id already
+        /// exists replaces the stored one. Any other action deletes by id. Notifications run after
+        /// the data lock is released.
+        /// </summary>
+        public void AddIgniteHitList(List<IgniteHitList> lstNewHL, bool isDeltaDownload)
+        {
+            try
+            {
+                lock (this._lstIgniteHitListData)
+                {
+                    for (int count = 0; count < lstNewHL.Count; count++)
+                    {
+                        if (lstNewHL[count]._DataItemAction == (byte)DataItemAction.Inserted)
+                        {
+                            IgniteHitList igniteHitList = this._lstIgniteHitListData.FirstOrDefault(hitList => hitList.HitListId == lstNewHL[count].HitListId);
+
+                            if (igniteHitList == null)
+                            {
+                                lock (this._lstHitListDetailTemp)
+                                {
+                                    // Detail rows can arrive before their parent hit list and are
+                                    // parked in the temp list. They are attached here when the
+                                    // parent is inserted.
+                                    if (this._lstHitListDetailTemp.Any(details => details.HitListId == lstNewHL[count].HitListId))
+                                    {
+                                        lstNewHL[count].LstHitListDetail.AddRange(this._lstHitListDetailTemp.Where(hitList => hitList.HitListId == lstNewHL[count].HitListId));
+                                        int index = this._lstHitListDetailTemp.FindIndex(hitList => hitList.HitListId == lstNewHL[count].HitListId);
+                                    }
+                                }
+                                this._lstIgniteHitListData.Add(lstNewHL[count]);
+                            }
+                            else
+                            {
+                                // The stored detail rows are appended to the incoming object
+                                // before it replaces the old one, so a replacement keeps the
+                                // details already received.
+                                lstNewHL[count].LstHitListDetail.AddRange(igniteHitList.LstHitListDetail);
+                                this._lstIgniteHitListData[this._lstIgniteHitListData.IndexOf(igniteHitList)] = lstNewHL[count];
+                                if (_igniteLevelUpdateDelegate != null)
+                                {
+                                    // The level update fires only when an existing hit list is
+                                    // replaced, never on a first insert.
+                                    _igniteLevelUpdateDelegate(lstNewHL[count].TradeTypeId, lstNewHL[count].CreationDateTime, lstNewHL[count].DataItemAction.ToString());
+                                }
+                            }
+                        }
+                        else
+                        {
+                            // Every action other than Inserted is treated as a delete, and an
+                            // unknown id is ignored.
+                            IgniteHitList delHitList = this._lstIgniteHitListData.FirstOrDefault(call => call.HitListId == lstNewHL[count].HitListId);
+
+                            if (delHitList != null)
+                            {
+                                bool isRemove = this._lstIgniteHitListData.Remove(delHitList);
+
+                                int ind = this._lstIgniteHLAlert.FindIndex(alerts => alerts.HitListId == delHitList.HitListId);
+
+                                int detailIndex = this._lstHitListDetailTemp.FindIndex(IgnDetail => IgnDetail.HitListId == delHitList.HitListId);
+                            }
+                        }
+                    }
+                }
+                // The full batch goes to the listener, including rows that were deleted or not
+                // found.
+                if (_callHitListDownloadCompletedDelegate != null)
+                {
+                    _callHitListDownloadCompletedDelegate(lstNewHL, null, (int)IgnHitListAction.UpdateHitList);
+                }
+                if (_igniteHLPopupInitiateDelegate != null)
+                {
+                    // Only the last row of the batch can raise a pop-up. An empty batch makes this
+                    // -1, the indexer throws, and the catch logs it after the download
+                    // notification has already run.
+                    var lastIndex = lstNewHL.Count - 1;
+                    // The pop-up is raised only if the last row is still stored, so a batch ending
+                    // in a delete raises none.
+                    if (this._lstIgniteHitListData.Any(hl => hl.HitListId == lstNewHL[lastIndex].HitListId))
+                    {
+                        if (this.IsModuleAccessible(eAccessModule.Ignite))
+                        {
+                            _igniteHLPopupInitiateDelegate(lstNewHL[lastIndex].ScripCode, lstNewHL[lastIndex].Exchange, lstNewHL[lastIndex].TradeTypeId);
+                        }
+                    }
+                }
+
+                // On a delta download, entry 2 is removed from the activation status once, and a
+                // single cached subscription status refresh is raised. Later batches skip this
+                // because the key is gone.
+                if (isDeltaDownload && _dicModuleActivationStatus.ContainsKey(2))
+                {
+                    bool isRemoved = _dicModuleActivationStatus.Remove(2);
+                    GeneralEvents.OnExchangeData(GeneralEvents.Reference, TradeRequestTranCode.ExchangeSubscriptionStatusRefresh, null, saveInCache: true);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Logger.LogError("Add Ignite Hit List Error", ex);
+            }
+        }
+
+        /// <summary>
+        /// Merges detail rows into their parent hit lists. Rows whose parent is not yet known wait
+        /// in the temp list until AddIgniteHitList inserts that parent. A known detail id is
+        /// replaced, and a new one is appended.
+        /// </summary>
+        public void AddIgniteHLDetail(List<IgniteHitListDetail> lstHLDetail)
+        {
+            try
+            {
+                // Collects each affected hit list id once, in order of first appearance, for the
+                // listener.
+                var _lstHitListId = CommonServices.GetIntList();
+                lock (this._lstIgniteHitListData)
+                {
+                    for (int count = 0; count < lstHLDetail.Count; count++)
+                    {
+                        IgniteHitList ignHitList = this._lstIgniteHitListData.FirstOrDefault(hitList => hitList.HitListId == lstHLDetail[count].HitListId);
+
+                        // No parent yet, so the row is parked. It is attached only when an insert
+                        // for that hit list id arrives.
+                        if (ignHitList == null)
+                        {
+                            lock (this._lstHitListDetailTemp)
+                            {
+                                this._lstHitListDetailTemp.Add(lstHLDetail[count]);
+                            }
+                        }
+                        else
+                        {
+                            IgniteHitListDetail details = ignHitList.LstHitListDetail.FirstOrDefault(hitList => hitList.HitListDetailId == lstHLDetail[count].HitListDetailId);
+                            if (details == null)
+                            {
+                                ignHitList.LstHitListDetail.Add(lstHLDetail[count]);
+                            }
+                            else
+                            {
+                                // The row is replaced in place, so its position in the detail list
+                                // stays the same.
+                                ignHitList.LstHitListDetail[ignHitList.LstHitListDetail.IndexOf(details)] = lstHLDetail[count];
+                                if (_igniteLevelUpdateDelegate != null)
+                                {
+                                    // The level update fires only for a replaced detail row. It
+                                    // passes the hit list id and the parent's action.
+                                    _igniteLevelUpdateDelegate(lstHLDetail[count].HitListId, lstHLDetail[count].CreationDateTime, ignHitList.DataItemAction.ToString());
+                                }
+                            }
+                        }
+
+                        if (!_lstHitListId.Contains(lstHLDetail[count].HitListId))
+                        {
+                            _lstHitListId.Add(lstHLDetail[count].HitListId);
+                        }
+                    }
+                }
+                if (_callHitListDownloadCompletedDelegate != null)
+                {
+                    _callHitListDownloadCompletedDelegate(null, _lstHitListId, (int)IgnHitListAction.UpdateHitListDetail);
+                }
+                // As with hit lists, only the last row of the batch decides the pop-up, and an
+                // empty batch ends in the catch.
+                if (_igniteHLPopupInitiateDelegate != null)
+                {
+                    var lastIndex = lstHLDetail.Count - 1;
+                    var hitList = this._lstIgniteHitListData.FirstOrDefault(hl => hl.HitListId == lstHLDetail[lastIndex].HitListId);
+                    if (hitList == null)
+                    {
+                        // The pop-up is skipped when the last row's parent is unknown, because
+                        // that row was parked in the temp list.
+                        return;
+                    }
+                    if (this.IsModuleAccessible(eAccessModule.Ignite))
+                    {
+                        _igniteHLPopupInitiateDelegate(null, null, lstHLDetail[lastIndex].HitListId);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Logger.LogError("Add Ignite Hit List Detail Error", ex);
+            }
+        }
+
+        /// <summary>
+        /// Returns a copy built from the first stored hit list with this scrip name and trade type,
+        /// together with copies of its detail rows. Callers can change the result without touching
+        /// the stored object. Returns null when there is no match.
+        /// </summary>
+        public IgniteHitList GetIgniteHitListTradeWise(string scripName, int tradeTypeId, string exchange = "NA")
+        {
+            try
+            {
+                var ignHitList = new IgniteHitList();
+
+                IgniteHitList relevantHitList = null;
+
+                lock (this._lstIgniteHitListData)
+                {
+                    relevantHitList = this._lstIgniteHitListData.Where(hitList => hitList.ScripName == scripName
+                                                                                && hitList.TradeTypeId == tradeTypeId).FirstOrDefault();
+
+                    if (relevantHitList != null)
+                    {
+                        ignHitList = this.PopulateIgHitList(relevantHitList);
+                        List<IgniteHitListDetail> lstIgnHitListDetails = new List<IgniteHitListDetail>();
+
+                        if (relevantHitList.LstHitListDetail.Count > 0)
+                        {
+                            foreach (IgniteHitListDetail element in relevantHitList.LstHitListDetail)
+                            {
+                                var hitListDetails = this.PopulatePopulateIgnHitListDetail(element);
+                                lstIgnHitListDetails.Add(hitListDetails);
+                            }
+                        }
+                        // The detail list is filled only with copies, so the stored list is never
+                        // shared with the caller.
+                        ignHitList.LstHitListDetail.AddRange(lstIgnHitListDetails);
+                        return ignHitList;
+                    }
+                    else
+                        return null;
+                }
+
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Logger.LogError("Get Ignite Hit List Trade wise Error", ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Copies only the fields listed here. Any other field of the new object keeps its default
+        /// value.
+        /// </summary>
+        private IgniteHitList PopulateIgHitList(IgniteHitList igHitListData)
+        {
+            try
+            {
+                IgniteHitList hitList = new IgniteHitList();
+                hitList.UpdateTradeTypeId(igHitListData.TradeTypeId);
+                hitList.UpdateDataItemAction(igHitListData.DataItemAction);
+                hitList.UpdateSerialNo(igHitListData.SerialNo);
+                hitList.UpdateCreationDateTime(igHitListData.CreationDateTime);
+                hitList.UpdateLastUpdatedTime(igHitListData.LastUpdatedTime);
+                hitList.UpdateHitListId(igHitListData.HitListId);
+                hitList.UpdateScripCode(igHitListData.ScripCode);
+                hitList.UpdateExchangeSegmentCode(igHitListData.ExchangeSegmentCode);
+                hitList.UpdateScripName(igHitListData.ScripName);
+                hitList.UpdateExchangeCode(igHitListData.ExchangeCode);
+                hitList.UpdateExchange(igHitListData.Exchange);
+                hitList.UpdateStatus(igHitListData.Status);
+                hitList.UpdateUserDepthInitial(igHitListData.UserDepthInitial);
+                hitList.UpdateUserDepthTarget(igHitListData.UserDepthTarget);
+                hitList.UpdateUserDepthPost(igHitListData.UserDepthPost);
+                hitList.UpdateUserDepthStopLoss(igHitListData.UserDepthStopLoss);
+                hitList.UpdateUserDepthExit(igHitListData.UserDepthExit);
+                return hitList;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Logger.LogError("Populating Ignite Hit List ", ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Field-by-field copy of a detail row. Fields not listed keep their defaults.
+        /// </summary>
+        private IgniteHitListDetail PopulatePopulateIgnHitListDetail(IgniteHitListDetail igHitListDetailData)
+        {
+            try
+            {
+                IgniteHitListDetail hitListDetail = new IgniteHitListDetail();
+                hitListDetail.UpdateHitListDetailId(igHitListDetailData.HitListDetailId);
+                hitListDetail.UpdateHitListId(igHitListDetailData.HitListId);
+                hitListDetail.UpdateScripCode(igHitListDetailData.ScripCode);
+                hitListDetail.UpdateLatestRemark(igHitListDetailData.LatestRemark);
+                hitListDetail.UpdateExchangeCode(igHitListDetailData.ExchangeCode);
+                hitListDetail.UpdateExchange(igHitListDetailData.Exchange);
+                hitListDetail.UpdateScripName(igHitListDetailData.ScripName);
+                hitListDetail.UpdateExchangeSegmentCode(igHitListDetailData.ExchangeSegmentCode);
+                hitListDetail.UpdateTradeTypeId(igHitListDetailData.TradeTypeId);
+                hitListDetail.UpdateStatus(igHitListDetailData.Status);
+                hitListDetail.UpdateUserDepthInitial(igHitListDetailData.UserDepthInitial);
+                hitListDetail.UpdateUserDepthTarget(igHitListDetailData.UserDepthTarget);
+                hitListDetail.UpdateUserDepthStopLoss(igHitListDetailData.UserDepthStopLoss);
+                hitListDetail.UpdateUserDepthExit(igHitListDetailData.UserDepthExit);
+                hitListDetail.UpdateCreationDateTime(igHitListDetailData.CreationDateTime);
+                hitListDetail.UpdateUserDepthPost(igHitListDetailData.UserDepthPost);
+                return hitListDetail;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Logger.LogError("Populating Ignite Hit List Detail", ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Field-by-field copy of a zone detail row. On error it logs and returns null.
+        /// </summary>
+        private IgniteDSZoneDetail PopulateIgniteDSZoneDetail(IgniteDSZoneDetail igHitListDetailData)
+        {
+            try
+            {
+                IgniteDSZoneDetail igniteDSZoneDetail = new IgniteDSZoneDetail();
+
+                igniteDSZoneDetail.UpdateIgDsZnDetId(igHitListDetailData.IgDsZnDetId);
+                igniteDSZoneDetail.UpdateIgDsZnId(igHitListDetailData.IgDsZnId);
+                igniteDSZoneDetail.UpdateScripCode(igHitListDetailData.ScripCode);
+                igniteDSZoneDetail.UpdateExchangeMarket(igHitListDetailData.ExchangeMarket);
+                igniteDSZoneDetail.UpdateRemark(igHitListDetailData.Remark);
+                igniteDSZoneDetail.UpdateDataItemAction(igHitListDetailData.DataItemAction);
+                igniteDSZoneDetail.UpdateCreationDateTime(igHitListDetailData.CreationDateTime);
+                igniteDSZoneDetail.UpdateLasUpdatedTime(igHitListDetailData.LasUpdatedTime);
+                igniteDSZoneDetail.UpdateStatus(igHitListDetailData.Status);
+
+                return igniteDSZoneDetail;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Logger.LogError("Populating Ignite Hit List Detail", ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Same copy as the trade-wise lookup, but keyed by hit list id, and null when the id is
+        /// unknown.
+        /// </summary>
+        public IgniteHitList GetIgniteHitListById(int hitListId)
+        {
+            try
+            {
+                var ignHitList = new IgniteHitList();
+
+                IgniteHitList relevantHitList = null;
+
+                relevantHitList = this._lstIgniteHitListData.Where(hitList => hitList.HitListId == hitListId).FirstOrDefault();
+
+                if (relevantHitList != null)
+                {
+                    ignHitList = this.PopulateIgHitList(relevantHitList);
+                    List<IgniteHitListDetail> lstIgnHitListDetails = new List<IgniteHitListDetail>();
+
+                    if (relevantHitList.LstHitListDetail.Count > 0)
+                    {
+                        foreach (IgniteHitListDetail element in relevantHitList.LstHitListDetail)
+                        {
+                            var hitListDetails = this.PopulatePopulateIgnHitListDetail(element);
+                            lstIgnHitListDetails.Add(hitListDetails);
+                        }
+                    }
+                    ignHitList.LstHitListDetail.AddRange(lstIgnHitListDetails);
+                    return ignHitList;
+                }
+                else
+                    return null;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Logger.LogError("Get Ignite Hit List Id wise Error", ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Unlike the lookups above, this returns the stored instance itself, so changes made by
+        /// the caller change the stored data.
+        /// </summary>
+        public IgniteHitList GetIgniteDSZoneById(int hitListId)
+        {
+            try
+            {
+                IgniteHitList relevantHitList = null;
+
+                relevantHitList = this._lstIgniteHitListData.Where(hitList => hitList.HitListId == hitListId).FirstOrDefault();
+
+                if (relevantHitList != null)
+                {
+                    return relevantHitList;
+                }
+                else
+                    return null;
+
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Logger.LogError("Get Ignite Hit List Id wise Error", ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Returns a new list holding the stored detail row objects: the list is new, but the rows
+        /// are shared. An unknown id ends in the catch, which logs it and returns null.
+        /// </summary>
+        public List<IgniteHitListDetail> GetIgniteHitListDetailById(int hitListId)
+        {
+            try
+            {
+                lock (this._lstIgniteHitListData)
+                {
+                    return this._lstIgniteHitListData.Where(hitList => hitList.HitListId == hitListId).FirstOrDefault().LstHitListDetail.ToList();
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Logger.LogError("Get Ignite Hit List Detail Id wise Error", ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Projects every hit list of this trade type into IgniteCallTemp rows, newest creation
+        /// time first. Values are copied into the new objects, so the projection holds no stored
+        /// hit list.
+        /// </summary>
+        public List<IgniteCallTemp> GetIgniteHtiListTradeWise(int tradeTypeId)
+        {
+            try
+            {
+                lock (this._lstIgniteHitListData)
+                {
+                    return this._lstIgniteHitListData.Where(hitList => hitList.TradeTypeId == tradeTypeId).OrderByDescending(igCall => igCall.CreationDateTime).Select(tmp => new IgniteCallTemp
+                    {
+                        HitListId = tmp.HitListId,
+                        Level = tmp.ResSupplyLevel,
+                        StopLoss = tmp.StopLoss,
+                        UserDepthLossValueRS = tmp.UserDepthLossValueRS,
+                        UserDepthLossValuePT = tmp.UserDepthLossValuePT,
+                        LatestRemark = tmp.Remarks,
+                        ShowInHotCall = tmp.ShowInHotCall,
+                        ScripName = tmp.ScripName,
+                        Exchange = tmp.Exchange,
+                        ExchangeCode = tmp.ExchangeCode,
+                        ExchangeSegmentCode = tmp.ExchangeSegmentCode,
+                        Ltp = tmp.Cmp,
+                        TradeTypeId = tmp.TradeTypeId,
+                        TradeLevel = tmp.TradeType,
+                        Stock_ETFValue = tmp.Stock_ETFValue,
+                        DSBuyRange_H = tmp.DSBuyRange_H,
+                        DSBuyRange_L = tmp.DSBuyRange_L,
+                        DSSellRange_L = tmp.DSSellRange_L,
+                        DSSellRange_H = tmp.DSSellRange_H,
+                        HitListListAlertTypeId = tmp.AlertTypeId
+                    }).ToList();
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Logger.LogError("Get Ignite Hit List Detail Id wise Error", ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Only deletions are applied here. Rows with any other action, or with an unknown id, are
+        /// left alone. The data lock is always taken before the alert lock; keeping that order
+        /// wherever both are held avoids two threads waiting on each other.
+        /// </summary>
+        public void UpdateHitList(List<IgniteHitList> lstNewHL)
+        {
+            try
+            {
+                lock (this._lstIgniteHitListData)
+                {
+                    lock (this._lstIgniteHLAlert)
+                    {
+                        for (int count = 0; count < lstNewHL.Count; count++)
+                        {
+                            IgniteHitList igniteHitList = this._lstIgniteHitListData.FirstOrDefault(hitList => hitList.HitListId == lstNewHL[count].HitListId);
+                            if (igniteHitList != null)
+                            {
+                                if (lstNewHL[count]._DataItemAction == (byte)DataItemAction.Deleted)
+                                {
+                                    this._lstIgniteHitListData.RemoveAt(this._lstIgniteHitListData.IndexOf(igniteHitList));
+
+                                    int alertIndex = this._lstIgniteHLAlert.FindIndex(puAlert => puAlert.HitListId == lstNewHL[count].HitListId);
+                                }
+                            }
+                        }
+                    }
+                }
+                if (_callHitListDownloadCompletedDelegate != null)
+                {
+                    // The listener gets the whole batch as a removal, including rows that were not
+                    // found or not deleted.
+                    _callHitListDownloadCompletedDelegate(lstNewHL, null, (int)IgnHitListAction.Remove);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Logger.LogError("Ignite UpdateHitList Error", ex);
+            }
+        }
+
+        #endregion
+    }
+
+}

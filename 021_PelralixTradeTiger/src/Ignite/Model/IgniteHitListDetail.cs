@@ -1,0 +1,168 @@
+using System;
+using System.Text;
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger.Ignite.Model
+{
+    /// <summary>
+    /// Serializable so an instance can be copied whole by binary or clipboard serialization; every
+    /// property type here supports it.
+    /// </summary>
+    [Serializable]
+    public class IgniteHitListDetail : IIgniteHitListDetail
+    {
+        public IgniteHitListDetail()
+        {}
+
+        /// <summary>
+        /// Expects at least twelve fields in a fixed order, the same order ToString writes. Fewer
+        /// fields throw IndexOutOfRangeException, and a field that does not parse throws
+        /// FormatException.
+        /// </summary>
+        public IgniteHitListDetail(string[] finalData)
+        {
+            DetailID = Convert.ToInt32(finalData[0]);
+            IhlHitListID = Convert.ToInt32(finalData[1]);
+            ZoneName = finalData[2];
+            ChartType = finalData[3];
+            PriceOne = Convert.ToDecimal(finalData[4]);
+            PriceTwo = Convert.ToDecimal(finalData[5]);
+            Color = Convert.ToByte(finalData[6]);
+            ToolTip = finalData[7];
+            // StartDate and EndDate are parsed with the current culture, but field 10 must match
+            // one exact invariant pattern, so only the update time is tied to a fixed layout.
+            StartDate = Convert.ToDateTime(finalData[8]);
+            EndDate = Convert.ToDateTime(finalData[9]);
+            // Uses the private exact-format parser, so the value must look like 2024-03-05
+            // 09:15:00.
+            IghdUpdateDateTime = ConvertToDateTime(finalData[10]);
+            IghdUpdateFlag = Convert.ToByte(finalData[11]);
+        }
+
+        #region GetterSetters
+
+        public int DetailID { get; set; }
+        public int IhlHitListID { get; set; }
+        public string ZoneName { get; set; }
+        public string ChartType { get; set; }
+        public decimal PriceOne { get; set; }
+        public decimal PriceTwo { get; set; }
+        public byte Color { get; set; }
+        public string ToolTip { get; set; }
+        public DateTime StartDate { get; set; }
+        public DateTime EndDate { get; set; }
+        public DateTime IghdUpdateDateTime { get; set; }
+        public byte IghdUpdateFlag { get; set; }
+
+        #endregion GetterSetters
+
+        /// <summary>
+        /// Writes the twelve fields tab-separated in constructor order, so a line from here can be
+        /// split and passed back to the string[] constructor.
+        /// </summary>
+        public override string ToString()
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.Append(DetailID).Append(Constants.TabDelimiter);
+            sb.Append(IhlHitListID).Append(Constants.TabDelimiter);
+            sb.Append(ZoneName).Append(Constants.TabDelimiter);
+            sb.Append(ChartType).Append(Constants.TabDelimiter);
+            sb.Append(PriceOne).Append(Constants.TabDelimiter);
+            sb.Append(PriceTwo).Append(Constants.TabDelimiter);
+            sb.Append(Color).Append(Constants.TabDelimiter);
+            sb.Append(ToolTip).Append(Constants.TabDelimiter);
+            // These dates use the current culture's default format, unlike the update time below,
+            // so re-parsing them depends on running under the same culture.
+            sb.Append(StartDate).Append(Constants.TabDelimiter);
+            sb.Append(EndDate).Append(Constants.TabDelimiter);
+            // hh is the 12-hour clock with no AM/PM marker, so 21:15 and 09:15 both come out as
+            // 09:15.
+            sb.Append(IghdUpdateDateTime.ToString(@"yyyy-MM-dd hh:mm:ss")).Append(Constants.TabDelimiter);
+            sb.Append(IghdUpdateFlag);
+            return sb.ToString();
+        }
+
+        DateTime ConvertToDateTime(string value)
+        {
+            // Same pattern as ToString, so a value written there parses back here, apart from
+            // losing the hour above 12.
+            return DateTime.ParseExact(value, @"yyyy-MM-dd hh:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        #region Overrides
+
+        /// <summary>
+        /// DetailID, IhlHitListID, the update time and the update flag are not compared, so two
+        /// records with different ids but the same zone content are equal.
+        /// </summary>
+        public override bool Equals(object other)
+        {
+            if (other == null)
+            {
+                return false;
+            }
+
+            if (ReferenceEquals(this, other))
+            {
+                return true;
+            }
+
+            var fieldInfoItem = other as IgniteHitListDetail;
+
+            if (fieldInfoItem == null)
+            {
+                return false;
+            }
+
+            if (ZoneName == fieldInfoItem.ZoneName)
+            {
+                if (ChartType == fieldInfoItem.ChartType)
+                {
+                    if (PriceOne == fieldInfoItem.PriceOne)
+                    {
+                        if (PriceTwo == fieldInfoItem.PriceTwo)
+                        {
+                            if (Color == fieldInfoItem.Color)
+                            {
+                                if (StartDate == fieldInfoItem.StartDate)
+                                {
+                                    if (EndDate == fieldInfoItem.EndDate)
+                                    {
+                                        // ToolTip is compared only when both sides have one; if
+                                        // either is null the tooltips are treated as matching.
+                                        if (fieldInfoItem.ToolTip != null)
+                                        {
+                                            if (ToolTip != null)
+                                            {
+                                                return ToolTip == fieldInfoItem.ToolTip;
+                                            }
+                                        }
+
+                                        return true;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+
+            return false;
+        }
+
+        public override int GetHashCode()
+        {
+            // Uses only fields that Equals also compares, so equal objects always get equal
+            // hashes. ChartType and ToolTip are left out, which only causes more collisions.
+            int hash = ZoneName == null ? 0 : ZoneName.GetHashCode();
+            hash = hash ^ PriceOne.GetHashCode();
+            hash = hash ^ PriceTwo.GetHashCode();
+            hash = hash ^ StartDate.GetHashCode();
+            hash = hash ^ EndDate.GetHashCode();
+            hash = hash ^ Color.GetHashCode();
+            return hash;
+        }
+
+        #endregion Overrides
+    }
+}

@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.Collections;
+using System.Windows;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.Constants;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.Ignite.Model;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.OrderServices;
+
+namespace Pelralix.TradeTiger.Ignite.ViewModel
+{
+    /// <summary>
+    /// The call watch list, with its filter choices and the events the view raises for orders,
+    /// popups and alerts.
+    /// </summary>
+    public interface IIgniteCalls 
+    {
+        IgniteCallWatchVM SelectedIgniteCall { get; set; }
+        IgniteAssetType SelectedAsset { get; set; }
+        IgniteCallTradeType SelectedTradeType { get; set; }
+        IgniteDetailCallStatus SelectedCallStatus { get; set; }
+        Visibility SetupdateVisib { get; }
+        ObservableCollectionEx<IgniteCallWatchVM> IgniteCalls { get; }
+        List<IgniteAssetType> IgniteAsset { get; set; }
+        List<IgniteCallTradeType> IgniteTrade { get; set; }
+        List<IgniteDetailCallStatus> IgniteCallStatus { get; set; }
+        event IgniteOrderPlaceAgrs OnIgniteOrderPlace;
+        event IgniteShowPopupAgrs OnIgniteShowPopup;
+        event IgniteSetAlertAgrs OnIgniteSetAlert;        
+        /// <summary>
+        /// lstIds and updateFlag pick which calls to reload and how. The same pair shows up in
+        /// IIgniteHitsVM.LoadHLData.
+        /// </summary>
+        void LoadCalls(List<int> lstIds, int updateFlag);
+    }   
+    
+    public delegate void IgniteAlertHLCloseAgrs(string ToolName);
+    public delegate void IgniteAlertCloseAgrs();
+    /// <summary>
+    /// fromToDate carries both ends of the range in a single string, so sender and handler must
+    /// agree on its format.
+    /// </summary>
+    public delegate void IgniteCallPerformAgrs(string fromToDate,TradeRequestTranCode transcode);
+    public delegate void OnIgnitecallUpdateHandler(Tuple<IgniteCall, TradeRequestTranCode> inParams, eAccessModule pType);
+    /// <summary>
+    /// pType names the module that asked, so a shared handler can tell the call and level screens
+    /// apart.
+    /// </summary>
+    public delegate void IgniteShowPopupAgrs(IIgniteCallWatchVM orderInfo, eAccessModule pType);
+    public delegate void IgniteOrderPlaceAgrs(OrderInfo orderInfo);
+    public delegate void IgniteOrderPlaceAgrsNew(IOrder orderInfo, Tick tick);
+    /// <summary>
+    /// openStatus says whether the alert is being created, modified or deleted for the given row.
+    /// </summary>
+    public delegate void IgniteSetAlertAgrs(SetAlert openStatus, IgniteCallWatchVM orderInfo);
+    public delegate void IgniteCallSaveAlertAgrs(CIgniteCallAlert igniteCallAlert);
+    public delegate void IgniteCallDeleteAlertAgrs(CIgniteCallAlert igniteCallAlert);
+    public delegate void IgniteHLSaveAlertAgrs(CIgniteHLAlert igniteHLAlert);
+    public delegate void IgniteHLDeleteAlertAgrs(CIgniteHLAlert igniteCallAlert);
+    public enum SetAlert { Create, Modify, Delete }
+    public delegate void IgniteHLShowPopupAgrs(IIgniteHitList orderInfo);
+    public delegate void IgniteHLSetAlertAgrs(SetAlert openStatus, IgniteHitListVM orderInfo);
+    public delegate void OnIgniteSaveReportAgrs(object grid);
+    public delegate void OnIgniteHLSaveReportAgrs(object grid, string fileName);
+    /// <summary>
+    /// isCarryforNextDay is passed beside the CRUD operation for the selected levels.
+    /// </summary>
+    public delegate void IgniteHLUpDelAgrs(CRUD e, bool isCarryforNextDay, IEnumerable<IgniteHLs> selectedHitList);
+    /// <summary>
+    /// The tuple carries a call and a hit list together, and the int beside them is passed on as
+    /// given.
+    /// </summary>
+    public delegate void OnIgniteShowChart(Tuple<int, IgniteCall, IgniteHitList> tup, eAccessModule pType);
+}

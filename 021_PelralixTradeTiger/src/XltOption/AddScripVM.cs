@@ -1,0 +1,113 @@
+using Pelralix.TradeTiger.Global;
+using System.Collections.Generic;
+
+namespace Pelralix.TradeTiger.XltOption
+{
+    /// <summary>
+    /// Bindings see later changes only for ScripCode, FutExchange, RecoPrice and LtPrice, whose
+    /// setters raise change notifications; the other properties are plain fields.
+    /// </summary>
+    public class AddScripVM : Notifier
+    {
+        #region PrivateMembers
+        private int scripCode;
+        private List<string> scripNameDetails;
+        private string futExchange;
+        private float recoPrice;
+        private int recoLot;
+        private int lotSize;
+        private float ltPrice;
+        #endregion PrivateMembers
+        #region Constructor
+        public AddScripVM()
+        {
+
+        }
+        #endregion Constructor
+        #region PublicProperties
+        public int ScripCode
+        {
+            get
+            {
+                return scripCode;
+            }
+            set
+            {
+                // The setter stores the value through the ref argument; assigning scripCode
+                // directly would skip the change notification to bound views.
+                NotifyPropertyChanged(clsObfuscatedStrings.strScripCode, ref scripCode, value);
+            }
+        }
+        public List<string> ScripNameDetails
+        {
+            get
+            {
+                return scripNameDetails;
+            }
+            set
+            {
+                // This setter raises no notification, so a view bound here shows a replaced list
+                // only if it reads it again. Changes inside the list are not reported either.
+                scripNameDetails = value;
+            }
+        }
+        public string FutExchange
+        {
+            get
+            {
+                return futExchange;
+            }
+            set
+            {
+                NotifyPropertyChanged(clsObfuscatedStrings.strFutExchange, ref futExchange, value);
+            }
+        }
+        public float RecoPrice
+        {
+            get
+            {
+                return recoPrice;
+            }
+            set
+            {
+                NotifyPropertyChanged(clsObfuscatedStrings.strRecoPrice, ref recoPrice, value);
+            }
+        }
+        public int RecoLot
+        {
+            get
+            {
+                return recoLot;
+            }
+            set
+            {
+                // This setter raises no notification, so a change made after binding does not
+                // reach the view.
+                recoLot = value;
+            }
+        }
+        public int LotSize
+        {
+            get
+            {
+                return lotSize;
+            }
+            set
+            {
+                lotSize = value;
+            }
+        }
+        public float LtPrice
+        {
+            get
+            {
+                return ltPrice;
+            }
+            set
+            {
+                NotifyPropertyChanged(clsObfuscatedStrings.strltPrice, ref ltPrice, value);
+            }
+        }
+        #endregion PublicProperties
+    }
+}

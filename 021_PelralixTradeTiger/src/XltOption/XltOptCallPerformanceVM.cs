@@ -1,0 +1,97 @@
+using System;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Tools;
+using System.Windows.Controls;
+using System.Windows;
+using System.Windows.Threading;
+
+namespace Pelralix.TradeTiger.XltOption
+{
+    public class XltOptPerfFileter
+    {
+        public DateTime FromDate;
+        public DateTime ToDate;
+        public int StrategyID;
+        public string InitiatedBy;
+        public int StatusID;
+        public int AssetID;
+    }
+    public class XltOptCallPerformanceVM : XltOptionVM
+    {
+        
+        public XltOptCallPerformanceVM(string[] actualData, Constants.TradeRequestTranCode transCode, bool? isActiveCoreData)
+            : base(isActiveCoreData)
+        {}
+        /// <summary>
+        /// Only this constructor subscribes to the static OnCallPerformanceCompleted event, which
+        /// keeps this instance alive until UpdatePerformanceCalls detaches it.
+        /// </summary>
+        public XltOptCallPerformanceVM(bool? isActiveCoreData)
+            : base(isActiveCoreData)
+        {
+            XltOptBusinessObjects.OnCallPerformanceCompleted += OnCallPerformanceCompleted;
+        }
+
+        private void OnCallPerformanceCompleted()
+        {
+            XltOptionHandler.OnUpdateTimestampCompleted(this);
+        }
+        public void LoadPerformanceCalls()
+        { 
+            // This catches only failures to queue the work; exceptions inside
+            // ExecuteSetCallPerformance surface later on the dispatcher.
+            try
+            {
+                DispatcherOperation dispatcherOp = Utility.WPFParent.Dispatcher.BeginInvoke(new Action(ExecuteSetCallPerformance), new object[0]);
+            }
+            catch(Exception ex)
+            {
+                eTraceLogNotifier.PublishTraceLogException(GeneralEvents.Reference, "LoadPerformanceCalls", ex);
+            }
+        }
+
+        internal void UpdatePerformanceCalls()
+        {
+            XltOptBusinessObjects.OnCallPerformanceCompleted -= new XltOptBusinessObjects.OnCallPerformanceCompletedArgs(this.OnCallPerformanceCompleted);
+        }
+        /// <summary>
+        /// The list is cleared first so stale calls don't remain, the summary needs the loaded
+        /// calls, and the view filter is applied last.
+        /// </summary>
+        private void ExecuteSetCallPerformance()
+        {
+            PerformanceCalls.Clear();
+            Results = XltOptBusinessObjects.GetXltOptPerfStats(CommonFunctions.GetLogInUserWindowsId());
+            XltOptBusinessObjects.LoadCallPerformance(this);
+            UpdateSummary();
+            DataManager.ApplyCommonCurrentViewFilter(this, System.Convert.ToString(activeFilter.InitiatedBy));
+        }
+    }
+    public class XltOptPerCallSummary : Notifier
+    {
+        string _Value;
+        string _Description;
+        int _DescriptionId;
+        /// <summary>
+        /// Only Value raises change notification, so updating Description or DescriptionId after
+        /// binding won't refresh the UI.
+        /// </summary>
+        public string Description
+        {
+            get { return _Description; }
+            set { _Description = value; }
+        }
+        public string Value
+        {
+            get { return _Value; }
+            set { NotifyPropertyChanged("Value", ref _Value, value); }
+        }
+
+        public int DescriptionId
+        {
+            get { return _DescriptionId; }
+            set { _DescriptionId = value; }
+        }
+        
+    }
+}

@@ -1,0 +1,52 @@
+using Pelralix.TradeTiger.Global;
+using System;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Threading;
+
+namespace Pelralix.TradeTiger.XltOption
+{
+    public class XltPopupDistributer : Notifier
+    {
+        ObservableCollection<XltOptCall> _XltOptPopup;
+        XltOptCall _CurrentItem;
+        public XltPopupDistributer()
+        {
+            XltOptPopup = new ObservableCollection<XltOptCall>();
+        }
+
+        public void SetPopUpConfig()
+        {
+            try
+            {
+                int Duration = eConfigRepository.GetConfiguration().IgAlertDuration;
+                string Opacity = eConfigRepository.GetConfiguration().IgAlertOpacity;
+            }
+            catch (Exception ex)
+            {
+                // Configuration read failures are logged, not rethrown.
+                eTraceLogNotifier.PublishTraceLogException(GeneralEvents.Reference, PopupLogID.Message, ex);
+            }
+        }
+
+        /// <summary>
+        /// The setter raises no change notification, so bindings keep the old collection if it is
+        /// replaced; add to or clear this one instead.
+        /// </summary>
+        public ObservableCollection<XltOptCall> XltOptPopup
+        {
+            get { return _XltOptPopup; }
+            set { _XltOptPopup = value; }
+        }
+
+        public XltOptCall CurrentItem
+        {
+            get
+            { return _CurrentItem; }
+            set
+            {
+                NotifyPropertyChanged("CurrentItem", ref _CurrentItem, value);
+            }
+        }
+    }
+}

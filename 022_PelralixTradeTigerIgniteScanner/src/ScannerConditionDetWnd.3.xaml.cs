@@ -1,0 +1,579 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Controls.Primitives;
+using System.Collections.ObjectModel;
+using System.Windows.Input;
+using TransactionServiceProxy;
+using DevExpress.Xpf;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.Interfaces;
+using Pelralix.TradeTiger.Global.Configuration;
+using Pelralix.TradeTiger.CustomMessageBox;
+using System.Windows.Threading;
+using DevExpress.Data;
+using Pelralix.TradeTiger.ApplicationTools;
+using DevExpress.Xpf.Editors.Helpers;
+using DevExpress.Xpf.Grid;
+using Pelralix.TradeTiger.Global.Subcription;
+using System.Threading;
+using DevExpress.Xpf.Printing;
+using Pelralix.TradeTiger.Indicators;
+using Xceed.Zip; 
+using Xceed.FileSystem;
+
+
+namespace Pelralix.TradeTiger.IgniteScanner
+{
+    /// <summary>
+    /// Interaction logic for ScannerConditionDetWnd.xaml
+    /// </summary>
+    public partial class ScannerConditionDetWnd : UserControl
+    {
+
+        /// <summary>
+        /// Returns igMain only when the framework is started. On the not-started path and on any
+        /// exception it returns null, even though igMain has been replaced with an empty instance
+        /// on the not-started path. cu is raised with the parent and child ids in every path that
+        /// does not throw.
+        /// </summary>
+        public IGNITEMain CheckScanList()
+        {
+            try
+            {
+                if (RTFramework.IsStarted())
+                {
+                    bool scanAccess = SubscriptionManager.Reference.CheckModulePermission(ModuleID.STSCAN);
+                    bool elite = UserInfo.DicModule.ContainsKey(Constants.eAccessModule.Elite);
+                    if (!scanAccess && !elite)
+                    {
+                        // This loop dereferences igMain before the null check below, so a null
+                        // igMain on this path goes to the catch and returns null.
+                        foreach (ConditionSet cs in igMain.ConditionSets)
+                        {
+                            // Removals are gathered first and applied after the loop, because
+                            // removing from cs.ConditionCollections while iterating it would throw
+                            // from the enumerator.
+                            List<ConditionCollection> lstClonedConditionCollection = new List<ConditionCollection>();
+                            foreach (ConditionCollection cc in cs.ConditionCollections)
+                            {
+                                // Only collections whose Logic equals BULLRUN, compared
+                                // upper-cased, survive for a user who has neither the scan module
+                                // permission nor the Elite module. A null Logic throws here and
+                                // the whole method ends in the catch, returning null.
+                                if (cc.Logic.ToUpper() != Constants.BULLRUN)
+                                    lstClonedConditionCollection.Add(cc);
+                            }
+
+                            foreach (ConditionCollection cc in lstClonedConditionCollection)
+                            {
+                                cs.ConditionCollections.Remove(cc);
+                            }
+                        }
+                    }
+                    // A ParentID or ChildID of zero is reported to cu as Constants.Default rather
+                    // than as "0".
+                    if (igMain != null)
+                        cu?.Invoke(igMain.ParentID != 0 ? igMain.ParentID.ToString() : Constants.Default, igMain.ChildID != 0 ? igMain.ChildID.ToString() : Constants.Default);
+                    else
+                    {
+                        igMain = new IGNITEMain();
+                        cu?.Invoke(Constants.Default, Constants.Default);
+                    }
+                    return igMain;
+                }
+                else
+                {
+                    igMain = new IGNITEMain();
+                    cu?.Invoke(Constants.Default, Constants.Default);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogGenerator(this, "CheckScanList()" + ex.Message + " : " + ex.StackTrace);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Returns string.Empty for a null interval or any code not matched below, so callers must
+        /// treat empty as an unknown timeframe.
+        /// </summary>
+        public string GetTimeFrameFromServerResponse(string interval)
+        {
+            string timeFrame = string.Empty;
+            try
+            {
+                if (interval != null)
+                {
+                    switch (interval)
+                    {
+                        case Constants.INTERVAL_1M:
+                            timeFrame = Constants.IgniteScannerTimeFrame.OneMinutesTimeFrame.ToString();
+                            break;
+                        case Constants.INTERVAL_3M:
+                            timeFrame = Constants.IgniteScannerTimeFrame.ThreeMinutesTimeFrame.ToString();
+                            break;
+                        case Constants.INTERVAL_5M:
+                            timeFrame = Constants.IgniteScannerTimeFrame.FiveMinutesTimeFrame.ToString();
+                            break;
+                        case Constants.INTERVAL_10M:
+                            timeFrame = Constants.IgniteScannerTimeFrame.TenMinutesTimeFrame.ToString();
+                            break;
+                        case Constants.INTERVAL_15M:
+                            timeFrame = Constants.IgniteScannerTimeFrame.FifteenMinutesTimeFrame.ToString();
+                            break;
+                        case Constants.INTERVAL_30M:
+                            timeFrame = Constants.IgniteScannerTimeFrame.ThirtyMinutesTimeFrame.ToString();
+                            break;
+                        case Constants.INTERVAL_60M:
+                            timeFrame = Constants.IgniteScannerTimeFrame.SixtyMinutesTimeFrame.ToString();
+                            break;
+                        case Constants.INTERVAL_D:
+                            timeFrame = Constants.IgniteScannerTimeFrame.DailyTimeFrame.ToString();
+                            break;
+                        case Constants.INTERVAL_W:
+                            timeFrame = Constants.IgniteScannerTimeFrame.WeeklyTimeFrame.ToString();
+                            break;
+                        case Constants.INTERVAL_M:
+                            timeFrame = Constants.IgniteScannerTimeFrame.MonthlyTimeFrame.ToString();
+                            break;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogGenerator(this, "GetTimeFrameFromServerResponse()" + ex.Message + " : " + ex.StackTrace);
+            }
+            return timeFrame;
+        }
+         
+        /// <summary>
+        /// Both delegates run synchronously on the UI thread, so conditionSetData is fully assigned
+        /// before the return. If deserialization throws, the inner catch logs it and FillScanData
+        /// still runs with a null conditionSetData.
+        /// </summary>
+        public ConditionSet ScanLisResponse(string dataPart)
+        {
+            ConditionSet conditionSetData = null;
+            try
+            {
+                // Send is the highest dispatcher priority, so the parse runs ahead of queued UI
+                // work when called from another thread.
+                this.Dispatcher.Invoke(DispatcherPriority.Send, (ThreadStart)(delegate
+                {
+                    try
+                    {
+                        conditionSetData = ConditionSet.DeSerializeBonusConditionSetData(dataPart);
+
+                        if (conditionSetData != null)
+                            conditionSetData = CheckSuspiciousData(conditionSetData);
+                    }
+                    catch (Exception ex)
+                    {
+                        GeneralEvents.Reference.OnLogGenerator(this, "ScanLisResponse()->De-serialized" + ex.Message + " : " + ex.StackTrace);
+                    }
+ 
+                    IGNITEMainData igmaindata = IgniteDataProvider.FillScanData(conditionSetData);
+                    // Nested Invoke from code already on the dispatcher thread runs inline, so
+                    // igMain is set and the details opened before the outer call returns.
+                    this.Dispatcher.Invoke(DispatcherPriority.Send, (ThreadStart)(delegate
+                    {
+                        igMain = igmaindata.ToIGNITEMain();
+                        IgniteDataProvider.AddConditionSetCollections(igMain, conditionSetData);
+
+
+                        OpenScanDetails(igMain.ConditionSets); 
+
+                    }));
+
+                }));
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogGenerator(this, "Error in ScanLisResponse()" + ex.Message + " : " + ex.StackTrace);
+            }
+            return conditionSetData;
+        }
+
+        /// <summary>
+        /// An empty scanData means there is no scan to show, so the container is rechecked instead
+        /// of showing the message. Only a non-empty scanData pops the error text.
+        /// </summary>
+        public void ErrorMessagePopup(string message, string scanData)
+        {
+            try
+            {
+                {
+                    if (string.IsNullOrEmpty(scanData)) { 
+                        this.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)(delegate
+                        { 
+                            CheckscanContainer(); 
+                        }));
+                    }
+                    else
+                    {
+                        this.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)(delegate
+                        {
+                            ScannerMessage.ShowError(message);
+                        }));
+                    } 
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogGenerator(this, "Error in ErrorMessagePopup" + ex.Message + " : " + ex.StackTrace);
+            }
+        }
+
+        private void EnableButton(bool isEnabled)
+        {
+            ev.IsEnabled = isEnabled;
+            ex.IsEnabled = isEnabled;
+            fa.IsEnabled = isEnabled;
+        }
+
+        /// <summary>
+        /// Switches the panel to the plain-user layout. isScan chooses whether the result tab (fk)
+        /// or the other tab (ee) is selected.
+        /// </summary>
+        public void IsUser(bool isScan)
+        {
+            try
+            {
+                IsMentor = false;
+                if (isScan)
+                    fk.IsSelected = true;
+                else
+                    ee.IsSelected = true;
+
+                fc.IsEnabled = false;
+                fj.AllowEditing = false;
+                fj.IsEnabled = false;
+                // A null ConditionSets is bound as-is and never seeded. A null igMain makes this
+                // line throw, and the layout is then left half-applied, with only the log entry.
+                eh.DataContext = igMain.ConditionSets;
+                if (igMain.ConditionSets != null)
+                {
+                    // An empty list is seeded with two placeholder sets, SCANED then SCANS, in
+                    // that order, so the selector always has entries.
+                    if (igMain.ConditionSets.Count <= 0)
+                    {
+                        ConditionSet newSet = new ConditionSet();
+                        newSet.Description = Constants.SCANED;
+                        ConditionSet ScanSet = new ConditionSet();
+                        ScanSet.Description = Constants.SCANS;
+
+                        igMain.ConditionSets.Add(newSet);
+                        igMain.ConditionSets.Add(ScanSet);
+                    }
+                }
+                ep.DataContext = igMain.ConditionSets;
+                ep.IsEditable = false;
+                ep.DisplayMemberPath = Constants.NEW_SCAN;
+                eg.Visibility = Visibility.Visible;
+                ew.Content = Constants.ADD_ORDER;
+                ev.Visibility = System.Windows.Visibility.Visible;
+                ex.Visibility = System.Windows.Visibility.Visible;
+                fa.Visibility = System.Windows.Visibility.Visible;
+                es.Visibility = System.Windows.Visibility.Collapsed;
+                ep.SelectedItem = null;
+                eq.Visibility = System.Windows.Visibility.Visible;
+                eq.Text = string.Empty;
+                eg.IsEnabled = true;
+                ey.Visibility = System.Windows.Visibility.Collapsed;
+                fg.Text = cy;
+                fd.SelectedItem = null;
+                fe.SelectedItem = null;
+                fe.Text = Constants.SEGMENTWISE;
+                fk.Visibility = System.Windows.Visibility.Visible;
+                er.Visibility = System.Windows.Visibility.Collapsed;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogGenerator(this, "Error in IsUser" + ex.Message + " : " + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// True when eg is visible, which holds in the user layout and not in the mentor layout.
+        /// </summary>
+        public bool GetScreen()
+        {
+            if (eg.Visibility == Visibility.Visible)
+                return true;
+            else
+                return false;
+        }
+
+        public bool IsScanResultOpen()
+        {
+            // If Scan result open set it to True
+            if (this.fk.IsSelected)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+             
+         
+        /// <summary>
+        /// Switches to the mentor layout. Predefined scanners are loaded first, before any controls
+        /// are rebound.
+        /// </summary>
+        public void MentorScreen()
+        {
+            try
+            {
+                CommonData.LoadPredefinedScannerData(ScannerConstant.PredefinedScanners);
+
+                ee.IsSelected = true;
+                es.Visibility = System.Windows.Visibility.Visible;
+                fc.IsEnabled = true;
+                fj.AllowEditing = true;
+                fj.IsEnabled = true;
+                eg.Visibility = Visibility.Collapsed;
+                ef.Width = GridLength.Auto;
+                eg.Width = double.NaN;
+                ew.Content = Constants.INSERT_ROW;
+                ew.Visibility = System.Windows.Visibility.Visible;
+ 
+                ev.Visibility = System.Windows.Visibility.Collapsed;
+                ex.Visibility = Visibility.Collapsed;
+                fb.Visibility = System.Windows.Visibility.Collapsed;
+                fa.Visibility = System.Windows.Visibility.Collapsed;
+
+                ep.IsEditable = true;
+                eq.Visibility = System.Windows.Visibility.Collapsed;
+                er.SelectedItem = null;
+                er.Visibility = Visibility.Visible;
+
+                es.Content = Constants.IMPORT;
+                er.Text = string.Empty;
+                ep.DataContext = igMain.ConditionSets;
+                ep.DisplayMemberPath = Constants.NEW_SCAN;
+                ey.Visibility = Visibility.Visible;
+                ep.IsEnabled = true;
+                // Setting -1 and then 0 forces a selection change even when index 0 was already
+                // selected, so dependent handlers run again.
+                ep.SelectedIndex = -1;
+                ep.SelectedIndex = 0;
+                er.SelectedIndex = 0;
+                fg.Text = cy;
+                fd.SelectedItem = null;
+                fk.Visibility = Visibility.Collapsed;
+                fe.SelectedItem = null;
+                eq.IsEnabled = true; 
+                // Segment-wise is the default when no set holds a matching collection.
+                et.IsChecked = true;
+
+                // Each set with a match overwrites the radio state, so the last matching set
+                // decides whether et or eu is checked.
+                foreach (ConditionSet condSet in igMain.ConditionSets)
+                {                   
+                    
+                    ConditionCollection con = null;
+
+                    // Mentors and Elite users look for BullRun logic first, then Grover. Everyone
+                    // else looks for CashWave first, then Purple.
+                    if (UserInfo.IsMentor || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.Elite))
+                    {
+                        con = condSet.ConditionCollections.Where(x => IsBullRunConditions(x)).FirstOrDefault();
+                        if (con == null)
+                        {
+                            con = condSet.ConditionCollections.Where(x => IsGroverConditions(x)).FirstOrDefault();
+                        }
+                    }
+                    else
+                    {
+                        con = condSet.ConditionCollections.Where(x => IsCashWaveConditions(x)).FirstOrDefault();
+                        if (con == null)
+                        {
+                            con = condSet.ConditionCollections.Where(x => IsPurpleConditions(x)).FirstOrDefault();
+                        }
+                    }
+                    if (con != null)
+                    {
+                        et.IsChecked = IsSegmentWise(con);
+                        eu.IsChecked = !IsSegmentWise(con);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogGenerator(this, "Error in MentorScreen" + ex.Message + " : " + ex.StackTrace);
+            }
+        }
+
+        private void btnDelete_Click(object sender, RoutedEventArgs e)
+        {
+            bool result = false;
+            try
+            {
+                // Only an ObservableCollection<Condition> source can be edited here. Any other
+                // source leaves the grid untouched.
+                ObservableCollection<Condition> itemSource = fi.ItemsSource as System.Collections.ObjectModel.ObservableCollection<Condition>;
+                if (itemSource == null)
+                {
+                    return;
+                }
+
+                // Removing a null or absent current item returns false and changes nothing.
+                result = itemSource.Remove(fi.CurrentItem as Condition);
+                // Editing is disabled once the last condition is gone, since there is nothing left
+                // to act on.
+                if (itemSource.Count <= 0)
+                {
+                    ez.IsEnabled = false;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogGenerator(this, "Error in btn Delete click" + ex.Message + " : " + ex.StackTrace);
+            }
+        }
+
+        private void cmbRightOp_Initialized(object sender, EventArgs e)
+        {
+            try
+            {
+                // operator combo boxes 
+                ComboBox box = sender as ComboBox;
+                if (box == null)
+                {
+                    return;
+                }
+                CellEditor se = box.Parent as CellEditor;
+                if (se == null)
+                {
+                    return;
+                }
+                // The combo is kept on the cell editor's Tag so the focus handler can hand focus
+                // back to it.
+                se.Tag = sender;
+                se.GotKeyboardFocus += new KeyboardFocusChangedEventHandler(ScannerConditionDetWnd_GotKeyboardFocus);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogGenerator(this, "Error in cmb RightOp Initialized" + ex.Message + " : " + ex.StackTrace);
+            }
+        }
+
+        public void EditItem()
+        {
+            btnnEdit_Click(this, null);
+        }
+
+        void ScannerConditionDetWnd_GotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
+        {
+            try
+            {
+                if (sender is CellEditor)
+                {
+                    // Get the operator combo box in focus to determine behaviour
+                    ComboBox box = (sender as CellEditor).Tag as ComboBox;
+                    if (box == null)
+                    {
+                        return;
+                    }
+
+                    // dy guards against re-entry, because Focus() raises GotKeyboardFocus on this
+                    // editor again.
+                    if (!box.IsKeyboardFocused && !dy)
+                    {
+                        dy = true;
+                        box.Focus();
+                        dy = false;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogGenerator(this, "Error in Scanner Condition Det KeyBoard Focus" + ex.Message + " : " + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Opens the selected collection, or the fallback dx, for editing and then unlocks the
+        /// editing controls.
+        /// </summary>
+        private void btnnEdit_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                fa.IsEnabled = false;
+                ew.IsEnabled = true;
+                dm = true;
+                // Used to open New Scan from existing for edit 
+                if (eh.SelectedItem != null || dx != null)
+                {
+                    ConditionCollection existingCondition = eh.SelectedItem as ConditionCollection;
+
+                    if (existingCondition == null && dx != null)
+                        existingCondition = dx;
+
+                    if (existingCondition != null)
+                    {
+                        // A non-mentor editing a BULLRUN scan is warned first. No or Cancel
+                        // restores the list view and aborts, while Yes clears eq and loads the
+                        // logic.
+                        if (existingCondition.Logic.ToUpper().Contains(Constants.BULLRUN) && IsMentor != true)
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Existing scan may removed during edit process. Please save the new scan else you can lose your existing scan.", UserInfo.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNoCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+
+
+                            if (result == CustomMessageBox.CustomMessageBox.MessageBoxResult.No || result == CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel)
+                            {
+                                eh.IsEnabled = true;
+                                ev.Visibility = Visibility.Collapsed;
+                                ex.Visibility = Visibility.Collapsed;
+                                ez.IsEnabled = false;
+                                ew.IsEnabled = false;
+                                return;
+                            }
+                            eq.Text = string.Empty;
+                            // On the Yes path the existing logic is loaded here and then loaded
+                            // again below, and dm is reset to false in between.
+                            btnnLoadExistingLogic_Click(this, null);
+                            dm = false;
+                        }
+                    }
+
+                    btnnLoadExistingLogic_Click(this, null);
+                }
+
+                ev.Visibility = Visibility.Collapsed;
+                ex.Visibility = Visibility.Collapsed;
+                fa.Visibility = Visibility.Collapsed;
+                ez.IsEnabled = true;
+                fc.IsEnabled = true;
+                fj.AllowEditing = true;
+                fj.IsEnabled = true;
+                fb.IsEnabled = true;
+                fb.Visibility = System.Windows.Visibility.Visible;
+                eh.IsEnabled = false;
+                ei.IsEnabled = true;
+                eq.IsEnabled = true;
+                // Only mentors may change the set selection while editing.
+                if (!IsMentor)
+                {
+                    ep.IsEnabled = false;
+                }
+                else
+                {
+                    ep.IsEnabled = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogGenerator(this, "Error in Btn edit Click" + ex.Message + " : " + ex.StackTrace);
+            }
+        }
+    }
+}

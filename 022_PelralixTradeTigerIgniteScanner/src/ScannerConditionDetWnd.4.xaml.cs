@@ -1,0 +1,679 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.UAT;
+using System.Collections.ObjectModel;
+using System.Text;
+using System.Linq;
+using Pelralix.TradeTiger.CustomMessageBox;
+using System.Collections.Generic;
+namespace Pelralix.TradeTiger.IgniteScanner
+{
+    /// <summary>
+    /// Interaction logic for ScannerConditionDetWnd.xaml
+    /// </summary>
+    public partial class ScannerConditionDetWnd : UserControl
+    {
+        /// <summary>
+        /// btnSaveScan_Click
+        /// </summary>
+        private void btnSaveScan_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // The default joiner is four characters long, the same as " OR " at 438. The trim
+                // at 513 depends on both joiners having that length.
+                string strCriteria = " AND";
+                var objConditionsCollection = igFltrData.ItemsSource as ObservableCollection<Condition>;
+                if (objConditionsCollection == null)
+                    return;
+
+                #region Validation
+
+                if (objConditionsCollection != null)
+                {
+                    foreach (var condition in objConditionsCollection)
+                    {
+                        if (condition != null)
+                        {
+                            // A crossover-restricted study on either side cannot be combined with
+                            // a "Previous Close" operator.
+                            if (ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.uid == condition.firstStudy.uid) > 0
+                                || ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.uid == condition.thirdStudy.uid) > 0)
+                            {
+                                if (condition.OperatorName.StartsWith("Previous Close"))
+                                {
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported in cross over condition. " + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    return;
+                                }
+                            }
+
+                            if (condition.firstStudy.StudyType == StudyType.PeBand)
+                            {
+                                // A PE band left study is accepted only when the portfolio text
+                                // equals the static-max string.
+                                if (txtPortfolio.Text != Constants.PEBandStaticMaxString)
+                                {
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("This condition is not supported with Static_Max operator.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    return;
+                                }
+                            }
+
+                            if (ConditionManager.LstCrossOverRestrictedStudy.Count(cond => cond.uid == condition.thirdStudy.uid) > 0)
+                            {
+                                if (condition.OperatorName.StartsWith("Previous Close"))
+                                {
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported in cross over condition. " + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    return;
+                                }
+                            }
+
+                            if (condition.firstStudy.StudyType == StudyType.Candlestick || condition.thirdStudy.StudyType == StudyType.Candlestick)
+                            {
+                                // Candlestick conditions must keep the default comparison
+                                // operator, so any shift operator is rejected.
+                                if (condition.ConvertedComparisionOperator != default(ComparisionOperator))
+                                {
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported with Shift Operator Period " + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    return;
+                                }
+                            }
+
+                            if (condition.firstStudy.StudyType == StudyType.PeBand)
+                            {
+                                // For a PE band, the operator must be in the allowed list and must
+                                // also equal the right study's plot type.
+                                if (!ConditionManager.ComparisionOperatorForPEBand.Contains(condition.OperatorName) || condition.OperatorName != condition.thirdStudy.PlotType)
+                                {
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(condition.firstStudy.StudyName + " _ " + condition.OperatorName + " _ " + condition.thirdStudy.StudyName + " is not supported in cross over condition. " + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    return;
+                                }
+                            }
+                        }
+                    }
+                }
+
+                // The source is read again here, so the empty check applies to whatever the grid
+                // holds now. A null source has already returned at 32.
+                objConditionsCollection = igFltrData.ItemsSource as ObservableCollection<Condition>;
+                if (objConditionsCollection != null)
+                {
+                    // An empty grid is rejected here, before any name checks. Every later loop can
+                    // therefore expect at least one row.
+                    if (objConditionsCollection.Count == 0)
+                    {
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Please Add Conditions first.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        return;
+                    }
+                }
+
+                //Check If User Performance Report Account
+                if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
+                {
+                    if (string.IsNullOrWhiteSpace(txtRptScanName.Text))
+                    {
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Please Enter Scan Name.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        txtRptScanName.Focus();
+                        return;
+                    }
+                }
+
+                if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
+                {
+                    // The report scan name must match the scan-name pattern. A rejected name is
+                    // cleared so the user can type it again.
+                    if (!ScannerConstant.RegexScanName.IsMatch(txtRptScanName.Text))
+                    {
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Please Enter Valid Scan Name.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        Utility.SetTextInReadOnlyTextBox(txtRptScanName, string.Empty);
+                        txtRptScanName.Focus();
+                        return;
+                    }
+                }
+
+                //For Mentor
+                if (IsMentor && isMentoredScan)
+                {
+                    if (string.IsNullOrWhiteSpace(mentorTxtReportScanName.Text))
+                    {
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(Constants.ERROR_SCAN_NAME, Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        return;
+                    }
+                }
+                else if (string.IsNullOrWhiteSpace(txtReportScanName.Text))
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(Constants.ERROR_SCAN_NAME, Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    Utility.SetTextInReadOnlyTextBox(txtReportScanName, string.Empty);
+                    txtReportScanName.Focus();
+                    return;
+                }
+
+                // The AND/OR choice is only required when more than one row is visible. A single
+                // condition needs no joiner.
+                if (igFltrData.VisibleRowCount > 1)
+                {
+                    if (rbAnd.IsChecked != true && rbOr.IsChecked != true)
+                    {
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(Constants.ERROR_SELECT_AND_OR, Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        rbAnd.Focus();
+                        return;
+                    }
+                }
+
+                // This pattern check applies to the main scan-name box for every account type.
+                if (!ScannerConstant.RegexScanName.IsMatch(txtReportScanName.Text))
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Please Enter Valid Scan Name.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    Utility.SetTextInReadOnlyTextBox(txtReportScanName, string.Empty);
+                    txtReportScanName.Focus();
+                    return;
+                }
+
+                if (IsMentor)
+                {
+                    // If nothing is selected, SelectedItem is null and this throws; the outer
+                    // catch logs it. When neither marker is found, isMentoredScan keeps its
+                    // previous value.
+                    if (cmbPredefinedIndices.SelectedItem.ToString().Contains(ScannerConstant.IS))
+                    {
+                        isMentoredScan = true;
+                    }
+                    else if (cmbPredefinedIndices.SelectedItem.ToString().Contains(ScannerConstant.EI))
+                    {
+                        isMentoredScan = false;
+                    }
+                }
+
+                // The cast throws if ItemsSource is not an ObservableCollection<Condition>.
+                // Earlier code uses "as" on the same source, which yields null instead of
+                // throwing.
+                foreach (var item in ((ObservableCollection<Condition>)igFltrData.ItemsSource))
+                {
+                    if (item != null)
+                    {
+                        if (item.ConvertedComparisionOperator.ToString() != item.ComparisionOperator)
+                        {
+                            // The textual operator is kept in sync with the enum before the checks
+                            // that use it. Enum.Parse throws on a name that is not a member, and
+                            // the outer catch logs it.
+                            item.ConvertedComparisionOperator = (ComparisionOperator)Enum.Parse(typeof(ComparisionOperator), item.ComparisionOperator);
+                        }
+
+                        if (item.firstStudy == null || item.thirdStudy == null || string.IsNullOrEmpty(item.OperatorName))
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Please Select Study , Condition may be not saved properly.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            return;
+                        }
+
+                        if (item.firstStudy != null && item.thirdStudy != null && !string.IsNullOrEmpty(item.OperatorName))
+                        {
+                            if (item.thirdStudy.StudyName == ScannerConstant.PreviousCloseValuePlotType)
+                            {
+                                // A previous-close right side rejects crossover and crossunder. It
+                                // also rejects any left study outside the inside-operator list.
+                                if (item.ConvertedComparisionOperator.ToString() == "Crossover" || item.ConvertedComparisionOperator.ToString() == "Crossunder"
+                                    || ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == item.firstStudy.uid) == 0)
+                                {
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " is not supported.\nPlease Enter valid left study and values then again save scan", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    return;
+                                }
+                            }
+
+                            if ((ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == item.firstStudy.uid) == 0 && item.OperatorName == ScannerConstant.OutsideOperator)
+                                || ((item.OperatorName == "Crossover" || item.OperatorName == "Crossunder") && item.thirdStudy.StudyName == ScannerConstant.PreviousCloseValuePlotType))
+                            {
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " _ " + item.thirdStudy.StudyName
+                                                       + "\nis not supported, please refine your scan condition and again save scan" + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                return;
+                            }
+
+                            if (item.thirdStudy == null || string.IsNullOrEmpty(item.thirdStudy.StudyName))
+                            {
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(Constants.ERROR_COND_NO_VALUE);
+                                return;
+                            }
+                        }
+
+                        if (item.thirdStudy != null && item.firstStudy != null)
+                        {
+                            // Candlestick studies can only be compared with other candlestick
+                            // studies, on both sides.
+                            if ((item.thirdStudy.StudyType == StudyType.Candlestick && item.firstStudy.StudyType != StudyType.Candlestick)
+                                || (item.thirdStudy.StudyType != StudyType.Candlestick && item.firstStudy.StudyType == StudyType.Candlestick))
+                            {
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " _ " + item.thirdStudy.StudyName
+                                                       + "\nis not supported, please refine your scan condition and again save scan" + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                return;
+                            }
+                        }
+
+                        // The left name is trimmed before comparing, so " Volume " also matches.
+                        // Any right study whose name contains "Average" is refused.
+                        if (item.firstStudy.StudyName.Trim() == "Volume")
+                        {
+                            if (item.thirdStudy.StudyName.Contains("Average"))
+                            {
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Volume is invalid with average aggregate function", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                return;
+                            }
+                        }
+                    }
+                }
+
+                foreach (var item in ((ObservableCollection<Condition>)igFltrData.ItemsSource))
+                {
+                    if (item != null && item.firstStudy != null && !string.IsNullOrEmpty(item.firstStudy.StudyName)
+                        && item.thirdStudy != null && !string.IsNullOrEmpty(item.thirdStudy.StudyName) && item.ComparisionOperator != null)
+                    {
+                        // The current item matches itself, so a count above one means at least one
+                        // other row repeats the same left study, right study and operator.
+                        if (((ObservableCollection<Condition>)igFltrData.ItemsSource).Where(cond => cond.firstStudy != null && cond.thirdStudy != null
+                                && cond.firstStudy.StudyName == item.firstStudy.StudyName
+                                && cond.thirdStudy.StudyName == item.thirdStudy.StudyName
+                                && cond.ComparisionOperator == item.ComparisionOperator).ToList().Count > 1)
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Same condition is added more than once, please remove it and save scan again.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            return;
+                        }
+                    }
+                }
+
+                #endregion
+
+                #region Code for Performance
+
+                ConditionCollection selectedConditionSet = null;
+                // The first condition set holding an added entry with the same portfolio and name
+                // wins, and the search stops there.
+                foreach (ConditionSet oConSet in igMain.ItemsSource as IEnumerable<ConditionSet>)
+                {
+                    if (oConSet != null)
+                    {
+                        // Add User
+                        if (!IsMentor)
+                        {
+                            if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
+                            {
+                                // Report-user accounts match on the report-name box, and other
+                                // users match on the scan-name box. Both names are trimmed before
+                                // comparing.
+                                selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtRptScanName.Text.Trim()).FirstOrDefault();
+                            }
+                            else
+                            {
+                                selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtReportScanName.Text.Trim()).FirstOrDefault();
+                            }
+                        }
+                        else if (!isMentoredScan) // Mentor
+                        {
+                            if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
+                            {
+                                if (txtReportScanName.Text.ToUpper().Trim().Contains(ScannerConstant.REPORTScannerName))
+                                {
+                                    // TrimStart removes any leading run of the characters U, s, e
+                                    // and r, not the word "User" as a whole. For example,
+                                    // "Userscan" becomes "can", because the second 's' is trimmed
+                                    // as well.
+                                    selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtReportScanName.Text.TrimStart('U', 's', 'e', 'r')).FirstOrDefault();
+                                }
+                                else
+                                {
+                                    selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtRptScanName.Text.Trim()).FirstOrDefault();
+                                }
+                            }
+                            else
+                            {
+                                selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == txtReportScanName.Text.Trim()).FirstOrDefault();
+                            }
+                        }
+                        else if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
+                        {
+                            if (mentorTxtReportScanName.Text.ToUpper().Trim().Contains(ScannerConstant.REPORTScannerName))
+                            {
+                                // In this branch the mentor name is compared untrimmed, unlike the
+                                // branch below.
+                                selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == mentorTxtReportScanName.Text).FirstOrDefault();
+                            }
+                            else
+                            {
+                                selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == mentorTxtRptScanName.Text.Trim()).FirstOrDefault();
+                            }
+                        }
+                        else
+                        {
+                            selectedConditionSet = oConSet.ConditionCollectionItems.Where(x => x.IsAdded && x.Portfolio == txtPortfolio.Text && x.ScanName == mentorTxtReportScanName.Text).FirstOrDefault();
+                        }
+
+                        if (selectedConditionSet != null)
+                        {
+                            break;
+                        }
+                    }
+                }
+
+                if (selectedConditionSet != null)
+                {
+                    // The portfolio currently shown is written into the matched set before its
+                    // rows are validated.
+                    selectedConditionSet.Portfolio = txtPortfolio.Text;
+                    foreach (Condition condition in (ObservableCollection<Condition>)igFltrData.ItemsSource)
+                    {
+                        if (condition.thirdStudy != null)
+                        {
+                            if (ScannerConstant.DicStudyCodes.ContainsKey(condition.thirdStudy.StudyName))
+                            {
+                                // Left studies outside the inside-operator list may not use the
+                                // outside operator or a previous-close right side.
+                                if (ConditionManager.LstInsideOperatorStudy.Count(cond => cond.uid == condition.firstStudy.uid) == 0)
+                                {
+                                    if (condition.thirdStudy.StudyName == ScannerConstant.PreviousCloseValuePlotType || condition.OperatorName.ToString() == ScannerConstant.OutsideOperator)
+                                    {
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Left Study " + condition.firstStudy.StudyName + " _ " + condition.ConvertedComparisionOperator.ToString() + " _ " + condition.GetSetThirdStudy.ToString()
+                                                               + "\nis not supported, please refine your scan condition and again save scan" + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                        return;
+                                    }
+                                }
+                                if (condition.thirdStudy.StudyName == ScannerConstant.PreviousCloseValuePlotType)
+                                {
+                                    if (condition.ConvertedComparisionOperator.ToString() == "Crossover" || condition.ConvertedComparisionOperator.ToString() == "Crossunder")
+                                    {
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Left Study " + condition.firstStudy.StudyName + " _ " + condition.ConvertedComparisionOperator.ToString() + " is not supported.\nPlease Enter valid left study and values then again save scan", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                        return;
+                                    }
+                                }
+                            }
+                        }
+                    }
+
+                    // Once a matching saved set is found and the scan is not mentored, the method
+                    // always stops here. Any code below that uses selectedConditionSet therefore
+                    // runs only for mentored scans.
+                    if (!isMentoredScan)
+                    {
+                        Utility.SetTextInReadOnlyTextBox(txtReportScanName, string.Empty);
+                        txtReportScanName.Focus();
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("You can not add more than one User Scan with same name." +
+                            "\nPlease change scan name and click on save button again", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        return;
+                    }
+
+                    if (!IsMentor)
+                    {
+                        string scanName = MyScanName;
+                        if (MyScanName.Trim().StartsWith(ScannerConstant.REPORTScannerName))
+                        {
+                            // This assumes the report prefix is six characters long and drops
+                            // exactly six. A name shorter than six characters would throw, and the
+                            // outer catch would log it.
+                            scanName = MyScanName.Substring(6);
+                        }
+
+                        if (scanName.ToUpper().Trim() != txtReportScanName.Text.ToUpper().Trim())
+                        {
+                            Utility.SetTextInReadOnlyTextBox(txtReportScanName, string.Empty);
+                            txtReportScanName.Focus();
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("You can not add more than one User Scan with same name." +
+                                "\nPlease change scan name and click on save button again", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            return;
+                        }
+                    }
+
+                    // The rows of the stored set are checked, not the grid rows, before the modify
+                    // callback is raised.
+                    foreach (var item in selectedConditionSet.ConditionCollectionItems)
+                    {
+                        if (item.firstStudy == null || item.thirdStudy == null || string.IsNullOrEmpty(item.OperatorName))
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Please Select Study , Condition may be not saved properly.", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            return;
+                        }
+                    }
+
+                    if (pFormerScanModify != null)
+                    {
+                        // The callback receives the stored set's name, portfolio and criteria, so
+                        // the edited grid rows are not passed along here.
+                        pFormerScanModify(selectedConditionSet.ScanName, selectedConditionSet.Portfolio, selectedConditionSet.Criteria, IsMentor ? Constants.ScanUserType.Mentor : Constants.ScanUserType.User);
+                    }
+                }
+
+                // This is the same as "!isMentoredScan || selectedConditionSet == null". A
+                // mentored scan that matched an existing set is updated only through
+                // pFormerScanModify and never builds a new criteria string.
+                if (!isMentoredScan || (isMentoredScan && selectedConditionSet == null))
+                {
+                    ConditionCollection savingOfConditionSet = new ConditionCollection();
+                    if (IsMentor)
+                    {
+                        // Add into List
+                        if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
+                        {
+                            if (txtReportScanName.Text.Trim().StartsWith(ScannerConstant.REPORTScannerName))
+                            {
+                                savingOfConditionSet.ScanName = txtReportScanName.Text;
+                            }
+                            else
+                            {
+                                // For report users the "User" prefix is added once. A name that
+                                // already starts with the report prefix is stored unchanged.
+                                savingOfConditionSet.ScanName = "User" + txtReportScanName.Text;
+                            }
+                        }
+                        else
+                        {
+                            savingOfConditionSet.ScanName = txtReportScanName.Text;
+                        }
+                    }
+                    else
+                    {
+                        // Add User Scan To List
+                        if (txtReportScanName.Text.Trim().Contains(ScannerConstant.REPORTScannerName))
+                        {
+                            // Report-user accounts may not save a user scan whose name contains
+                            // the report marker.
+                            if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
+                            {
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(Constants.ERROR_REPORT_SCAN_NAME, Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                return;
+                            }
+                        }
+                        savingOfConditionSet.ScanName = txtReportScanName.Text;
+                    }
+
+                    // An unset radio button counts as false, so the set is saved as OR-criteria
+                    // unless AND is checked.
+                    savingOfConditionSet.IsAndCriteria = rbAnd.IsChecked.GetValueOrDefault();
+                    if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
+                    {
+                        // For report users the report-name text is stored as the owner, while the
+                        // save callback at 524 passes an empty owner.
+                        savingOfConditionSet.ScanOwner = txtRptScanName.Text;
+                    }
+                    else
+                    {
+                        savingOfConditionSet.ScanOwner = IsMentor ? "Mentor" : "User";
+                    }
+
+                    // Criteria comes from GetCriteria, separately from the coded string built
+                    // below; both are handed to pScannerSave.
+                    savingOfConditionSet.Criteria = GetCriteria();
+                    savingOfConditionSet.Portfolio = txtPortfolio.Text;
+                    // The set keeps a reference to the grid's collection, so later edits to the
+                    // grid rows are visible through it.
+                    savingOfConditionSet.ConditionCollectionItems = igFltrData.ItemsSource as ObservableCollection<Condition>;
+
+                    StringBuilder sBuilder = new StringBuilder();
+                    if (rbOr.IsChecked == true)
+                    {
+                        strCriteria = " OR ";
+                    }
+
+                    foreach (Condition item in (ObservableCollection<Condition>)igFltrData.ItemsSource)
+                    {
+                        // A null row or a row with no right-hand study stops the save with a
+                        // support message. Nothing has been stored at that point.
+                        if (item != null && item.thirdStudy != null)
+                        {
+                            if (ScannerConstant.DicStudyCodes.ContainsKey(item.thirdStudy.StudyName))
+                            {
+                                if (leftOperations != null)
+                                {
+                                    // This counts all non-null entries in the whole list, not
+                                    // entries for this item's left study. The check therefore
+                                    // applies only when that list has no non-null entries at all.
+                                    if (ConditionManager.LstInsideOperatorStudy.Count(cond => cond != null) == 0)
+                                    {
+                                        if (item.thirdStudy.StudyName == ScannerConstant.PreviousCloseValuePlotType)
+                                        {
+                                            if (item.ConvertedComparisionOperator.ToString() == "Crossover" || item.ConvertedComparisionOperator.ToString() == "Crossunder")
+                                            {
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Left Study " + item.firstStudy.StudyName + " _ " + item.ConvertedComparisionOperator.ToString() + " _ " + item.thirdStudy.StudyName
+                                                                       + "\nis not supported, please refine your scan condition and again save scan" + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                                return;
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (item.thirdStudy.StudyName != ScannerConstant.PreviousCloseValuePlotType)
+                                {
+                                    if (item.ConvertedComparisionOperator.ToString() == ScannerConstant.OutsideOperator)
+                                    {
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Left Study " + item.firstStudy.StudyName + " of condition " + item.thirdStudy.StudyName
+                                                               + "\nis not supported, please refine your scan condition and again save scan" + "  ", Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                        return;
+                                    }
+                                }
+
+                                string thirdStudyCode = ScannerConstant.DicStudyCodes[item.thirdStudy.StudyName];
+                                // The right-hand code is adjusted only when the left study name
+                                // contains "Min" and the right one does not. The right-hand code
+                                // is then aligned to the left study's interval.
+                                if (item.firstStudy.StudyName.Contains("Min"))
+                                {
+                                    if (!item.thirdStudy.StudyName.Contains("Min"))
+                                    {
+                                        string firstStudyCode = ScannerConstant.DicStudyCodes[item.firstStudy.StudyName];
+                                        if (firstStudyCode.Contains('3'))
+                                        {
+                                            // The '3' check comes first, so a code containing both
+                                            // '3' and "15" takes this branch. Replace changes
+                                            // every '1' in the right-hand code, for example "A1B1"
+                                            // becomes "A3B3".
+                                            thirdStudyCode = thirdStudyCode.Replace('1', '3');
+                                        }
+                                        else if (firstStudyCode.Contains("15"))
+                                        {
+                                            // Every "5" in the right-hand code becomes "15", not
+                                            // only the first one.
+                                            thirdStudyCode = thirdStudyCode.Replace("5", "15");
+                                        }
+                                        else if (firstStudyCode.Contains('D') && !thirdStudyCode.StartsWith("P"))
+                                        {
+                                            // Codes starting with "P" keep their letters. Every
+                                            // other 'M' is switched to the left study's 'D' or 'W'
+                                            // timeframe letter.
+                                            thirdStudyCode = thirdStudyCode.Replace('M', 'D');
+                                        }
+                                        else if (firstStudyCode.Contains('W') && !thirdStudyCode.StartsWith("P"))
+                                        {
+                                            thirdStudyCode = thirdStudyCode.Replace('M', 'W');
+                                        }
+                                    }
+                                }
+
+                                // Each coded condition is written as "_op_left_right__" followed
+                                // by the joiner, and then the study parameters are added. Every
+                                // code lookup here throws KeyNotFoundException if the key is
+                                // absent, and the outer catch logs it.
+                                sBuilder.Append("_" + ScannerConstant.DicStudyCodes[item.ComparisionOperator.ToString()] + "_" + ScannerConstant.DicStudyCodes[item.firstStudy.StudyName] + "_" + thirdStudyCode + "_").Append("_").Append(strCriteria);
+                                sBuilder = AppendStudyParameters(item, sBuilder);
+                            }
+                            else
+                            {
+                                // A right-hand value that has no code is written verbatim, using
+                                // its study name in place of a code.
+                                sBuilder.Append("_" + ScannerConstant.DicStudyCodes[item.ComparisionOperator.ToString()] + "_" + ScannerConstant.DicStudyCodes[item.firstStudy.StudyName] + "_" + item.thirdStudy.StudyName + "_").Append("_").Append(strCriteria);
+                            }
+                        }
+                        else
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox(Constants.ERROR_CONTACT_SUPPORT, Utility.GetMessageBoxCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            return;
+                        }
+                    }
+
+                    // Both separators, " AND" and " OR ", are four characters long, so this drops
+                    // the trailing one when the builder ends with it. For example, "_X_Y_Z__ AND"
+                    // becomes "_X_Y_Z__". Reaching here needs at least one appended condition,
+                    // because an empty grid is rejected earlier. A builder shorter than four
+                    // characters would throw, and the outer catch would log it.
+                    sBuilder.Remove(sBuilder.Length - 4, 4);
+
+                    // The new set is assigned only after the string is fully built, so any early
+                    // return above leaves ConditionsCollection untouched.
+                    ConditionsCollection = savingOfConditionSet;
+                    gvItemSelection.CloseEditor();
+                    gvItemSelection.ClearSelection();
+                    // The timeframe is read from the current panel state at the moment of saving.
+                    Constants.IgniteScannerTimeFrame timeFrame = Utility.GetIgniteScannerTimeFrame(this);
+
+                    if (pScannerSave != null)
+                    {
+                        if (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR))
+                        {
+                            pScannerSave(sBuilder.ToString(), savingOfConditionSet.Portfolio, savingOfConditionSet.Criteria, "", Constants.ScanUserType.User, timeFrame);
+                        }
+                        else
+                        {
+                            pScannerSave(sBuilder.ToString(), savingOfConditionSet.Portfolio, savingOfConditionSet.Criteria, savingOfConditionSet.ScanOwner, IsMentor ? Constants.ScanUserType.Mentor : Constants.ScanUserType.User, timeFrame);
+                        }
+                    }
+
+                    // After saving, editing controls are locked and only Edit and New stay
+                    // enabled, so the saved rows cannot change until Edit is used.
+                    btnAddCondition.IsEnabled = false;
+                    tvFltrData.IsEnabled = false;
+                    tvFltrData.AllowEditing = false;
+                    btnRemoveCondition.IsEnabled = false;
+                    btnSaveScan.IsEnabled = false;
+                    btnClear.IsEnabled = false;
+                    btnEditScan.IsEnabled = true;
+                    btnNewScan.IsEnabled = true;
+                    btnValidate.IsEnabled = false;
+
+                    //After scan save, risk panel will collapse and scan details will remain displayed.
+                    if (!expRiskPanel.IsCollapsed)
+                    {
+                        expRiskPanel.Collapse();
+                        // The details grid is shown only when the risk panel was open and has just
+                        // been collapsed.
+                        grdScanDetails.Visibility = Visibility.Visible;
+                    }
+                }
+
+                UATScanner_Data dt = new UATScanner_Data();
+                if (selectedConditionSet != null)
+                {
+                    dt.ScanID = selectedConditionSet.ScanName;
+                    // The first two characters of ScanID decide the Predefined flag. A ScanID
+                    // shorter than two characters makes Substring throw, and the outer catch logs
+                    // it.
+                    dt.Predefined = (!dt.ScanID.Substring(0, 2).StartsWith("Ei") && !dt.ScanID.Substring(0, 2).StartsWith("Is")) ? "Yes" : "No";
+                    dt.Status = isMentoredScan ? "Completed" : "Draft";
+                    dt.IsIgniteUser = (Utility.IsIgniteUPRUser() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.de_Ignite_Scanner_UPR)) ? true : false;
+                }
+
+                #endregion
+            }
+            catch (Exception ex)
+            {
+                // Every exception in the handler ends up here and is only logged. The user sees no
+                // message, and controls keep whatever state they had reached.
+                Utility.WriteLogs(GeneralEvents.Reference, this, "Method: " + ex.Source + " , Error : " + ex.Message + ".");
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace A
+{
+		/// <summary>
+		/// A sealed class whose only member is a static Instance field, never set here.
+		/// </summary>
+		internal sealed class CallProxy29
+    {
+        internal static CallProxy29 Instance;
+		}
+}

@@ -1,0 +1,10 @@
+namespace A
+{
+		/// <summary>
+		/// A sealed class whose only member is a static Instance field, never set here.
+		/// </summary>
+		internal sealed class CallProxy35
+    {
+        internal static CallProxy35 Instance;
+		}
+}

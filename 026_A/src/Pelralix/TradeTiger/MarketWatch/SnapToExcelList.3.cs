@@ -1,0 +1,554 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.IO;
+using Microsoft.Office.Interop.Excel;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using DevExpress.Xpf.Grid;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global.UAT;
+using Microsoft.Office.Core;
+using Pelralix.TradeTiger.Global;
+using Application = Microsoft.Office.Interop.Excel.Application;
+using Range = Microsoft.Office.Interop.Excel.Range;
+using System.Windows.Threading;
+using System.Threading;
+
+namespace Pelralix.TradeTiger.MarketWatch
+{
+    public partial class SnapToExcelList : IDisposable
+    {
+        #region PRIVATE METHODS
+
+
+        // Hide / Show columns based on user selection
+        private void HideColumns()
+        {
+            // Same hiding as in OpenSheet but against en, which also covers "% Change". IndexOf +
+            // 1 converts the list position to a 1-based Excel column.
+            if (en.Contains("Bid Rate"))
+            {
+                ef = (Range)ed.Cells[8, (en.ToList().IndexOf("Bid Rate") + 1)];
+                ef.EntireColumn.Hidden = true;
+            }
+            if (en.Contains("Scrip Name"))
+            {
+                ef = (Range)ed.Cells[8, (en.ToList().IndexOf("Scrip Name") + 1)];
+                ef.EntireColumn.Hidden = true;
+            }
+            if (en.Contains("LTP Change"))
+            {
+                ef = (Range)ed.Cells[8, (en.ToList().IndexOf("LTP Change") + 1)];
+                ef.EntireColumn.Hidden = true;
+            }
+            if (en.Contains("% Change"))
+            {
+                ef = (Range)ed.Cells[8, (en.ToList().IndexOf("% Change") + 1)];
+                ef.EntireColumn.Hidden = true;
+            }
+        }
+
+        // opens the given workbook, or creates it when it does not exist yet
+        private bool OpenWorkSheet(string wName)
+        {
+            try
+            {
+                ed = null;
+                bool IsNewBook = false;
+
+                try
+                {
+                    // Create instace of Excel 
+                    ea = new Application();
+                }
+
+                catch (System.Exception ex)
+                {
+                    // Excel could not be started, inform the user
+                    GeneralEvents.Reference.LogEvent(this, ex.Message);
+                    if (this.dz.Dispatcher.CheckAccess() == false)
+                    {
+                        dz.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate
+                        {
+                        });
+                    }
+                    else
+                    {
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult res = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Excel sheet not found, Open excel sheet manually!", LocalResourceHelper.ApplicationTitle, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.Default, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);    
+                    }
+
+                    // Returns false when Excel cannot be started, so no workbook fields are set.
+                    return false;
+                }
+
+                // A missing file is created, saved under wName in the xlWorkbookNormal format, and
+                // flagged as a new book for the audit record.
+                if (!File.Exists(wName))
+                {
+                    IsNewBook = true;
+                    ec = ea.Workbooks.Add(1);
+                    eb = ea.Workbooks;
+                    ec.SaveAs(wName, XlFileFormat.xlWorkbookNormal, eh, eh, eh, eh, XlSaveAsAccessMode.xlNoChange, eh, eh, eh, eh, Missing.Value);
+                }
+                else
+                {
+                    eb = ea.Workbooks;
+                    ec = eb.Open(wName, eh, eh, eh, eh, eh, eh, eh, eh, eh, eh, eh, eh, eh, Missing.Value, Missing.Value);
+                }
+
+                // Guarantees at least one worksheet exists before later code writes cells.
+                if (ec.Worksheets.Count < 1)
+                    ec.Worksheets.Add(System.Reflection.Missing.Value, System.Reflection.Missing.Value, 1, System.Reflection.Missing.Value);
+               
+                // Only order-sheet snapshots send the "Process" audit record, with NewSnap showing
+                // whether the file was just created.
+                if (isActiveOrderSheet)
+                {
+                    UATSnapToExcelWithOrder t = new UATSnapToExcelWithOrder();
+                    t.Name = wName;
+                    t.Status = "Process";
+                    t.NewSnap = IsNewBook ? "Yes" : "No";
+                    SendUATFile(t);
+                }
+                return true;
+            }
+            catch (System.Exception ee)
+            {
+                GeneralEvents.Reference.LogEvent(this, "Snap to excel open sheet : " + ee.Message);
+                return false;
+            }
+            finally
+            {
+                // Runs on every exit path, including both failure returns.
+                SystemConfigInfo.Reference.LogEvent("Snap To Excel - Work Book Name", "Snap To Excel");
+            }
+        }
+
+        //function to get the number of visible rows in the order grid.
+        private int InsertOrders()
+        {
+            int ordersCount = 0;
+            try
+            {
+                // VisibleRowCount belongs to a WPF control, so it is read on the dispatcher
+                // thread. Invoke is synchronous, so ordersCount is set before returning.
+                if (this.dz.Dispatcher.CheckAccess() == false)
+                {
+                    dz.Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate
+                    {
+                        ordersCount = dz.grdView.Grid.VisibleRowCount;
+                    });
+                }
+                else
+                {
+                    ordersCount = dz.grdView.Grid.VisibleRowCount;
+                }
+            }
+            catch (System.Exception ex)
+            {
+                GeneralEvents.Reference.LogEvent(this, "Snap to excel order count : " + ex.ToString());
+            }
+            // Returns 0 when the count could not be read.
+            return ordersCount;
+        }
+
+
+        //Function to Expand the  Arrays based on columns and rows
+        private void ResizeArray<T>(ref T[,] original, int rows, int cols)
+        {
+            // Each row i is copied from flat offset i × (old column count) to i × cols. For a 2×3
+            // array resized to 2×5, row 1 moves from flat index 3 to index 5, and its two new
+            // trailing cells keep default(T).
+            T[,] newArray = new T[rows, cols];
+            int minRows = original.GetLength(1);
+            int minCols = cols;
+            for (int i = 0; i <= original.GetLength(0) - 1; i++)
+                Array.Copy(original, i * minRows, newArray, i * minCols, minRows);
+            original = newArray;
+        }
+
+        // function to open the Snap_To_Excel sheet with the different sheet name based on the order sheet and Market Watch
+        private void OpenSheet(int orderCount)
+        {
+            try
+            {
+                // ep positions are 0-based and Excel columns are 1-based, hence the + 1. Row 8
+                // only selects the cell; the whole column is hidden.
+                if (ep.Contains("Bid Rate"))
+                {
+                    ef = (Range)ee.Cells[8, (ep.IndexOf("Bid Rate") + 1)];
+                    ef.EntireColumn.Hidden = true;
+                }
+                if (ep.Contains("Scrip Name"))
+                {
+                    ef = (Range)ee.Cells[8, (ep.IndexOf("Scrip Name") + 1)];
+                    ef.EntireColumn.Hidden = true;
+                }
+                if (ep.Contains("LTP Change"))
+                {
+                    ef = (Range)ee.Cells[8, (ep.IndexOf("LTP Change") + 1)];
+                    ef.EntireColumn.Hidden = true;
+                }
+
+                // Anchor cell for the data, below row 8 and shifted down by orderCount rows so
+                // market watch rows start after the order rows.
+                eg = (Range)ee.Cells[8 + orderCount, (ep.IndexOf("Scrip Code") + 1)];
+
+                int i = 0;
+
+                // Each recognised column is exported at its own index in ep. Unlisted names fall
+                // to default and are not exported.
+                while (i < ep.Count)
+                {
+                    switch (ep[i])
+                    {
+                        case "Bid Size": //COLUMN AS PER GRID FOR DATA INSERT
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Bid Size"));
+                            break;
+
+                        case "Bid Price":
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Bid Price"));
+                            break;
+
+                        case "Ask Price":
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Ask Price"));
+                            break;
+
+                        case "Ask Size":
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Ask Size"));
+                            break;
+
+                        case "I-Sec":
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("I-Sec"));
+                            break;
+
+                        case "Type":
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Type"));
+                            break;
+
+                        case "Status":
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Status"));
+                            break;
+
+                        case "Strike Price":
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Strike Price"));
+                            break;
+
+                        case "Option Type":
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Option Type"));
+                            break;
+
+                        case "Expiry Date":
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Expiry Date"));
+                            break;
+
+                        case "Instrument":
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Instrument"));
+                            break;
+
+                        case "TopGainers":
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("TopGainers"));
+                            break;
+
+                        case "Top Losers":
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Top Losers"));
+                            break;
+
+                        case "Bid Rate":
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Bid Rate"));
+                            break;
+
+                        case "LTP Change":
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("LTP Change"));
+                            break;
+
+                        case "Scrip Name":
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Scrip Name"));
+                            break;
+
+                        case "% Change":
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("% Change"));
+                            break;
+
+                        case "Open":
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("Open"));
+                            break;
+
+                        case "High":
+                            ExportSnapDataToExcel(orderCount, ep.IndexOf("High"));
+                            break;
+
+                        default:
+                            break;
+
+                    }
+                    i++;
+                }
+            }
+            catch (System.Exception ee)
+            {
+                GeneralEvents.Reference.LogEvent(this, "Snap To excel Open Sheet : " + ee.Message);
+            }
+        }
+        #endregion
+
+        #region PUBLIC METHODS
+        // show the excel True / false
+        public bool IsExcelOpen()
+        {
+            try
+            {
+                // False when Excel was never started or is hidden.
+                if (ea != null)
+                {
+                    if (ea.Visible)
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }
+            catch (InvalidComObjectException)
+            {
+                return (false);
+            }
+            catch (System.Exception)
+            {
+                return (false);
+            }
+        }
+
+        //function to get active sheet in minimize want to make to Normal size.
+        public void ActiveWorkSheet()
+        {
+            try
+            {
+                // Restores a minimized window before showing it, so the workbook comes to the
+                // front at normal size.
+                if (ea.WindowState == XlWindowState.xlMinimized)
+                {
+                    ea.WindowState = XlWindowState.xlNormal;
+                }
+                ea.Visible = true;
+            }
+            catch (System.Exception ee)
+            {
+                GeneralEvents.Reference.LogEvent(this, "Snap to excel : " + ee.ToString());
+            }
+        }
+
+        // function to Close the active sheet and write the close log, retrying up to 2 times. 
+        private void CloseActiveSheet(object state)
+        {
+            try
+            {
+                UATSnapToExcel_Close uATSnapToExcel_Close = new UATSnapToExcel_Close();
+                uATSnapToExcel_Close.Name = dw;
+                SendUATFile(uATSnapToExcel_Close);
+
+                int i = 0;
+                while (true)
+                {
+                    try
+                    {
+                        UATFile uATFile = new UATFile();
+                        uATFile.TranCode = 10202;
+                        // Attempts the close log write up to three times in total, with two
+                        // 10-second pauses, for IOException only. Any other exception ends the
+                        // loop through the outer catch. This runs on a thread-pool thread, so the
+                        // sleeps never stall the UI.
+                        Async.AsyncLogger.Logtofile((String)state, uATFile);
+                        break;
+                    }
+                    catch (IOException)
+                    {
+                        i++;
+                        if (i > 2) break;
+                        Thread.Sleep(10000);
+                    }
+                }
+            }
+            catch (System.Exception ee)
+            {
+                GeneralEvents.Reference.LogEvent(this, "Snap to excel: " + ee.ToString());
+            }
+        }
+
+        // Funtion to close the Workbook and Excel sheet process
+        private void ClostWorkBook(Workbook workBook, ref bool cancel)
+        {
+            try
+            {
+                // Matches the closing workbook by the file name in its first window caption.
+                // Teardown below runs only when this is the snapshot workbook (dw); other
+                // workbooks closing skip it.
+                string closingBookName = Path.GetFileName(workBook.Windows[1].Caption.ToString());
+
+                if (string.Compare(dw, closingBookName) == 0)
+                {
+                    em = false;
+                    StopSnap();
+
+                    // Quits Excel only when no other workbook is open, so a user's own workbooks
+                    // stay open.
+                    if (eb.Count <= 1)
+                        ea.Quit();
+
+                    ReleaseExcelObjects();
+                    // Collecting and then waiting for finalizers lets the released COM wrappers
+                    // finalize, so the Excel process can exit.
+                    GC.Collect();
+                    GC.WaitForPendingFinalizers();
+
+                    if (dz != null)
+                    {
+                        //execute in UI thread
+                        if (this.dz.Dispatcher.CheckAccess() == false)
+                        {
+                            dz.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate
+                            {
+                                dz.SnapToExcelEnable();
+                            });
+                        }
+                        else
+                        {
+                            //execute in Non-UI thread
+                            dz.SnapToExcelEnable();
+                        }
+                    }
+                }
+
+                // Queued for every workbook close, whether or not it matched dw.
+                bool t = ThreadPool.QueueUserWorkItem(new WaitCallback(CloseActiveSheet), dx);
+
+
+                // UpdateColumnDataIndex touches the grid, so it is marshalled to the grid's
+                // dispatcher when called from Excel's event thread.
+                if (dz.Dispatcher.CheckAccess() == false)
+                {
+                    dz.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate
+                    {
+                        dz.UpdateColumnDataIndex();
+                    });
+                }
+                else
+                {
+                    //execute in Non-UI thread
+                    dz.UpdateColumnDataIndex();
+                }
+
+                // Drops this watch from the shared snapped list so it is no longer treated as
+                // snapped.
+                if (MarketWatchControl.SnappedWatchItems.Contains(dz))
+                {
+                    var count = MarketWatchControl.SnappedWatchItems.Remove(dz);
+                }
+            }
+            catch (System.Exception ee)
+            {
+                GeneralEvents.Reference.LogEvent(this, "Snap to Excel Close : " + ee.Message);
+            }
+        }
+
+        // function to save a copy of the default Snap_To_Excel workbook
+        private void OpenDefaultsnapToExcel(string path)
+        {
+            try
+            {
+                Application m_oldexcelapp = new Application();
+                m_oldexcelapp.Visible = true;
+                // Opens the template at dx read-only and saves a copy to path. The Excel instance
+                // is left visible with the template open.
+                m_oldexcelapp.Workbooks.Open(dx,
+                              0, true, 5, "", "", true,
+                              XlPlatform.xlWindows, "\t",
+                              false, false, 0, true, 1, 0).SaveCopyAs(path);
+            }
+            catch (System.Exception ee)
+            {
+                GeneralEvents.Reference.LogEvent(this, "Snap to excel ,default open  : " + ee.Message);
+            }
+        }
+
+        //Event send to Excel , visible to true or false.
+        private void SnapToExcel_Action(CommandBarButton button, ref bool e)
+        {
+            try
+            {
+                // The menu button toggles snapping. A snapshot is taken only when the toggle turns
+                // on; turning it off just clears the flag.
+                em = !em;
+
+                if (em)
+                {
+                    TakeSnap();
+                }
+            }
+            catch (System.Exception ee)
+            {
+                GeneralEvents.Reference.LogEvent(this, "Snap To excel Action  : " + ee.ToString());
+            }
+        }
+
+        //Funtion to Instantiate the SnapToExcel
+        public static SnapToExcelList Ref
+        {
+            get
+            {
+                // Created lazily on first access. If construction throws, the error is logged and
+                // null is returned; a later access tries again.
+                if (dv == null)
+                {
+                    try
+                    {
+                        dv = new SnapToExcelList();
+                        dv.dy = new BindingList<Tick>();
+                    }
+                    catch (System.Exception ee)
+                    {
+                        GeneralEvents.Reference.LogEvent(dv, ee.Message);
+                    }
+                }
+                return dv;
+            }
+        }
+        // function to dispose the Excel instance occurrence
+        public void Dispose()
+        {
+            // Sends the "Close" audit record for order sheets, mirroring the "Process" record sent
+            // on open.
+            if (isActiveOrderSheet)
+            {
+                UATSnapToExcelWithOrder t = new UATSnapToExcelWithOrder();
+                t.Name = dx;
+                t.Status = "Close";
+                SendUATFile(t);
+            }
+            StopSnap();
+            GC.SuppressFinalize(this);
+        }
+        #endregion
+
+        //Function to Create Menu items get in excel Application.
+        private CommandBarButton CreateMenu(CommandBarPopup modification, string menuName)
+        {
+            CommandBarControl MenuItems = null;
+            try
+            {
+                // The final true adds the control as temporary, so it is not kept in Excel's saved
+                // command bars.
+                MenuItems = modification.Controls.Add(MsoControlType.msoControlButton, Type.Missing, Type.Missing, Type.Missing, true);
+                MenuItems.Caption = menuName;
+                MenuItems.Visible = true;
+            }
+            catch (System.Exception ex)
+            {
+                GeneralEvents.Reference.LogEvent(this, "Snap to excel create menu : " + ex.Message);
+            }
+            // Returns null when the control could not be added.
+            return (CommandBarButton)MenuItems;
+        }
+    }
+}

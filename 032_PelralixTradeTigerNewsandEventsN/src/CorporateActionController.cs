@@ -1,0 +1,455 @@
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.Communication;
+using Pelralix.TradeTiger.Tools;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Windows;
+using System.Windows.Threading;
+
+namespace Pelralix.TradeTiger.NewsandEventsNew
+{
+    /// <summary>
+    /// Owns the master list of corporate actions, the current filter and the cached file. Only one
+    /// instance exists, reached through Reference.
+    /// </summary>
+    public class CorporateActionController
+    {
+
+        #region Declarations
+
+        private ObservableCollection<CorporateActionsModel> CAOrginalList;
+        public static CorporateActionController Reference;
+
+        #endregion Declarations
+
+        #region Constructor
+
+        private CorporateActionController()
+        {
+            CAOrginalList = new ObservableCollection<CorporateActionsModel>();
+            CAFilterNews = new CANewsFilter();
+            getCorpactionData = new NewsNEventsModel<CorporateActionsModel>();          
+        }
+
+        #endregion Constructor
+
+        #region Properties
+
+        public ObservableCollection<CorporateActionsModel> CAistBase
+        {
+            get { return CAOrginalList; }
+            set { CAOrginalList = value; }
+        }
+
+        private CANewsFilter caFilterNews;
+        public CANewsFilter CAFilterNews
+        {
+            get { return caFilterNews; }
+            set { caFilterNews = value; }
+        }
+
+        private List<CorporateActionsModel> caViewData;
+        public List<CorporateActionsModel> CAViewData
+        {
+            get { return caViewData; }
+            set { caViewData = value; }
+        }
+        #endregion Properties
+
+        #region Create Controller
+
+        /// <summary>
+        /// Creates the single instance on first call. Later calls keep the existing one, so its
+        /// list and filter stay in place.
+        /// </summary>
+        public static void CreateCorporateActionController()
+        {
+            try
+            {
+                if (Reference == null)
+                {
+                   Reference = new CorporateActionController();
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogMessage(typeof(CorporateActionController).Name, ex.ToString());
+            }
+        }
+
+        #endregion Create Controller
+
+        #region Load/Save
+
+        string filePath = FoldersPath.Reference.AppDataPath;
+
+        /// <summary>
+        /// Replaces the master list with the one stored in the cache file. If the folder is
+        /// missing, the current list is left as it is. If the file is missing, File.Open throws and
+        /// the exception is only logged.
+        /// </summary>
+        public void LoadData()
+        {
+            try
+            {
+                if (Directory.Exists(filePath + "Data/News/"))
+                {
+                    using (FileStream fileStream = File.Open(filePath + "Data/News/" + "CorporateActions" + ".ndc", FileMode.Open))
+                    {
+                        DataContractSerializer serializer = new DataContractSerializer(typeof(NewsNEventsModel<CorporateActionsModel>));
+                        getCorpactionData = (NewsNEventsModel<CorporateActionsModel>)serializer.ReadObject(fileStream);
+                        // This assigns a new collection rather than filling the old one, so
+                        // anything still holding the previous CAistBase reference will not see the
+                        // loaded rows.
+                        CAOrginalList = getCorpactionData.NewsWdEvents;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogMessage(this, ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Writes the given list and grid location to the cache file and returns false if anything
+        /// throws. The list parameter hides the field of the same name, so only the caller's list
+        /// is saved.
+        /// </summary>
+        internal bool Save(ObservableCollection<CorporateActionsModel> CAOrginalList,string location)
+        {
+            try
+            {
+                if (!Directory.Exists(filePath))
+                {
+                    DirectoryInfo di = Directory.CreateDirectory(filePath);
+                }
+                // FileMode.Create truncates an existing file, so each save fully replaces the
+                // previous cache.
+                using (FileStream fileStream = File.Open(filePath + "Data/News/" + "CorporateActions" + ".ndc", FileMode.Create))
+                {
+                    DataContractSerializer serializer = new DataContractSerializer(typeof(NewsNEventsModel<CorporateActionsModel>));
+                    NewsNEventsModel<CorporateActionsModel> corpactionData = new NewsNEventsModel<CorporateActionsModel>();
+                    corpactionData.NewsWdEvents = CAOrginalList;
+                    corpactionData.LocationInTable = location;
+                    serializer.WriteObject(fileStream, corpactionData);
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogMessage(this, "Method: " + " Save" + "Message: " + ex.Message + " Stacktrace: " + ex.StackTrace);
+                return false;
+            }
+        }
+
+        #endregion
+
+        #region Add CA
+        /// <summary>
+        /// Merges one update into the master list. The list is changed on the UI dispatcher because
+        /// the grid reads it from that thread.
+        /// </summary>
+        public void AddCA(CorporateActionsModel ca = null)
+        {
+            try
+            {
+                Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, ((Action)delegate
+                {
+                    if (ca != null)
+                    {
+                        // An existing row counts as the same action when Symbol, Name and Exchange
+                        // all match. Every matching row gets the new dates, purpose and dividend.
+                        IEnumerable<CorporateActionsModel> foundAlready = CAistBase.Where(s => s.Symbol == ca.Symbol && s.Name == ca.Name && s.Exchange == ca.Exchange);
+                        if (foundAlready != null && foundAlready.Count() > 0)
+                        {
+                            foreach (CorporateActionsModel selectedca in foundAlready)
+                            {
+                                selectedca.ExDate = ca.ExDate;
+                                selectedca.Purpose = ca.Purpose;
+                                selectedca.RecordDate = ca.RecordDate;
+                                selectedca.Dividend = ca.Dividend;                                 
+                                selectedca.BookCloseStartDate = ca.BookCloseStartDate;
+                                selectedca.BookCloseEndDate = ca.BookCloseEndDate;
+                            }
+                        }
+                        else
+                        {
+                            // Only a new row adds its symbol and purpose to the filter choices. An
+                            // update to an existing row never changes those lists.
+                            CAistBase.Add(ca);
+                            CorporateActions.refernce.AddSymbol(ca.Symbol);
+                            CorporateActions.refernce.AddPurpose(ca.Purpose);
+                        }
+                    }
+                }));
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogMessage(this, ex.ToString());
+            }
+        }
+
+        #endregion
+
+        #region Get Data
+
+        /// <summary>
+        /// Used for dynamic updates
+        /// </summary>
+        public IEnumerable<CorporateActionsModel> ExecuteDynamicQuery(CANewsFilter caNewsFilter, int sortOrder, string columnHeader)
+        {
+            // Both bounds stay at DefaultDate unless the filter has both a start and an end date.
+            // Branches that check only one of them therefore compare ExDate against DefaultDate.
+            DateTime startDate = CConstants.DefaultDate;
+            DateTime endDate = CConstants.DefaultDate;
+            IEnumerable<CorporateActionsModel> displayData = null;
+
+            // CAViewData is emptied before filtering, so an exception later leaves it empty or
+            // partly filled.
+            CAFilterNews.CAViewData.Clear();
+            displayData = CAistBase;
+
+            try
+            {
+                if (caNewsFilter.StartDate != CConstants.DefaultDate)
+                {
+                    if (caNewsFilter.EndDate != CConstants.DefaultDate)
+                    {
+                        // Widens the range to whole days. For example, 5 to 7 June gives 5 June
+                        // 00:00:00 to 7 June 23:59:59, which includes every ex-date on the 7th.
+                        startDate = new DateTime(caNewsFilter.StartDate.Year, caNewsFilter.StartDate.Month, caNewsFilter.StartDate.Day, 0, 0, 0);
+                        endDate = new DateTime(caNewsFilter.EndDate.Year, caNewsFilter.EndDate.Month, caNewsFilter.EndDate.Day, 23, 59, 59);
+                    }
+                }
+
+                // An empty symbol or purpose is treated the same as "All".
+                string symbol = string.IsNullOrEmpty(caNewsFilter.Symbol) ? ComboType.All.ToString() : caNewsFilter.Symbol.ToString();
+                string purpose = string.IsNullOrEmpty(caNewsFilter.Purpose) ? ComboType.All.ToString() : caNewsFilter.Purpose.ToString();
+
+                // With no symbol, purpose or date filter, the full master list passes through
+                // unchanged.
+                if (symbol == ComboType.All.ToString() && purpose == ComboType.All.ToString() && caNewsFilter.StartDate == CConstants.DefaultDate && caNewsFilter.EndDate == CConstants.DefaultDate)
+                {
+                }
+                else
+                {
+                    if (symbol == ComboType.All.ToString() && purpose == ComboType.All.ToString() && caNewsFilter.StartDate != CConstants.DefaultDate && caNewsFilter.EndDate != CConstants.DefaultDate)
+                    {
+                        displayData = displayData.Where(CAv => ((CAv.ExDate >= startDate && CAv.ExDate <= endDate)));
+                    }
+                    else if (symbol != ComboType.All.ToString() && symbol != "WatchList")
+                    {
+                        if (purpose != ComboType.All.ToString() && caNewsFilter.StartDate != CConstants.DefaultDate && caNewsFilter.EndDate != CConstants.DefaultDate)
+                        {
+                            displayData = displayData.Where(CAv => ((CAv.Purpose == caNewsFilter.Purpose.ToString()) && (CAv.Symbol == caNewsFilter.Symbol.ToString()) && (CAv.ExDate >= startDate && CAv.ExDate <= endDate)));
+                        }
+                        else if (purpose != ComboType.All.ToString() && (caNewsFilter.StartDate == CConstants.DefaultDate || caNewsFilter.EndDate == CConstants.DefaultDate))
+                        {
+                            displayData = displayData.Where(CAv => ((CAv.Purpose == caNewsFilter.Purpose.ToString()) && (CAv.Symbol == caNewsFilter.Symbol.ToString())));
+                        }
+                        else if (caNewsFilter.StartDate != CConstants.DefaultDate || caNewsFilter.EndDate != CConstants.DefaultDate)
+                        {
+                            displayData = displayData.Where(CAv => ((CAv.Symbol == caNewsFilter.Symbol.ToString()) && (CAv.ExDate >= startDate && CAv.ExDate <= endDate)));
+                        }
+                        else
+                        {
+                            displayData = displayData.Where(CAv => ((CAv.Symbol == caNewsFilter.Symbol.ToString())));
+                        }
+                    }
+                    else if (caNewsFilter.Purpose.ToString() != ComboType.All.ToString())
+                    {
+                        if (caNewsFilter.StartDate != CConstants.DefaultDate || caNewsFilter.EndDate != CConstants.DefaultDate)
+                        {
+                            displayData = displayData.Where(CAv => ((CAv.Purpose == caNewsFilter.Purpose.ToString()) && (CAv.ExDate >= startDate && CAv.ExDate <= endDate)));
+                        }
+                        else
+                        {
+                            displayData = displayData.Where(CAv => (CAv.Purpose == caNewsFilter.Purpose.ToString()));
+                        }
+                    }
+                }
+
+                // The watchlist filter is applied after the branches above, so it can combine with
+                // a purpose filter chosen there. ToList takes a snapshot of the matching rows at
+                // this point.
+                if (caNewsFilter.Symbol == "WatchList" && CorporateActions.refernce.DpCorpaction != null)
+                {
+                    if (caNewsFilter.StartDate != CConstants.DefaultDate || caNewsFilter.EndDate != CConstants.DefaultDate)
+                    {
+                        displayData = displayData.Where(CAv => (CAv.ExDate >= startDate && CAv.ExDate <= endDate));
+                    }
+                    var watchlistSymbol = ((IEnumerable<MarketWatchItem>)CorporateActions.refernce.DpCorpaction).AsEnumerable().Select(o => o.Symbol).Distinct().ToList();
+                    displayData = displayData.Where(newsData => watchlistSymbol.Contains(newsData.Symbol)).ToList();
+                }
+
+                if (displayData != null)
+                {
+                    if (!string.IsNullOrEmpty(columnHeader))
+                    {
+                        // Only the last underscore is removed. For example, "ExDate_1" becomes
+                        // "ExDate1", and the result must match a property name on the model
+                        // exactly.
+                        if (columnHeader.Contains(CConstants.Underscore))
+                        {
+                            columnHeader = columnHeader.Remove(columnHeader.LastIndexOf(CConstants.Underscore), 1);
+                        }
+                    }
+
+                    // 0 orders by the ExDateString text, not by date value. 1 and 2 sort by the
+                    // named property through reflection. Any other value keeps the filtered order.
+                    switch (sortOrder)
+                    {
+                        //Descending No Sort
+                        case 0:
+                            displayData = displayData.OrderByDescending(o => o.ExDateString);
+                            break;
+                        //Ascending
+                        case 1:
+                            // GetProperty returns null for an unknown or empty header, and the
+                            // exception is then only logged.
+                            displayData = displayData.OrderBy(o => o.GetType().GetProperty(columnHeader).GetValue(o, null));
+                            break;
+                        //Descending
+                        case 2:
+                            displayData = displayData.OrderByDescending(o => o.GetType().GetProperty(columnHeader).GetValue(o, null));
+                            break;
+                    }
+
+                    // The view list is filled from the sorted query, and the same query is
+                    // returned to the caller.
+                    foreach (var ca in displayData)
+                    {
+                        CAFilterNews.CAViewData.Add(ca);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogMessage(this, ex.ToString());
+            }
+
+            return displayData;
+        }
+
+        #endregion
+
+        #region SetNewsManual
+
+        /// <summary>
+        /// Resets the filter to a single day, the current exchange date, and shows it with the
+        /// default ex-date sort. The nf and filter arguments are not read.
+        /// </summary>
+        public void SetCANews(CANewsFilter nf, FilterCriteria filter = FilterCriteria.FilterByDateWithSymbol)
+        {
+            try
+            {               
+                CAFilterNews.NewsDate = Constants.ExchangeTime;
+                CAFilterNews.StartDate = CAFilterNews.NewsDate;
+                CAFilterNews.EndDate = CAFilterNews.NewsDate;
+                // The header is given caNewsdate, not the new NewsDate set above.
+                CorporateActions.refernce.CAHeaderupdate(caNewsdate);
+                IEnumerable<CorporateActionsModel> displayData = ExecuteDynamicQuery(CAFilterNews, 0, "");
+                if (OnAddPagedCollection != null)
+                {
+                     OnAddPagedCollection();
+                 }
+             }
+             catch (Exception ex)
+             {
+                 GeneralEvents.Reference.LogMessage(this, ex.ToString());
+             }
+         }
+
+         /// <summary>
+         /// Only NewsDate and Symbol are copied into the stored filter. The query itself runs on nf
+         /// as passed.
+         /// </summary>
+         public void ResetSetCANews(CANewsFilter nf, int order = 0, string header = null)
+         {
+             try
+             {
+                 CAFilterNews.NewsDate = nf.NewsDate;
+                 CAFilterNews.Symbol = nf.Symbol;
+                 IEnumerable<CorporateActionsModel> displayData = ExecuteDynamicQuery(nf, order, header);
+                 if (OnAddPagedCollection != null)
+                 {
+                     OnAddPagedCollection();
+                 }
+             }
+             catch (Exception ex)
+             {
+                 GeneralEvents.Reference.LogMessage(this, ex.ToString());
+             }
+         }
+        #endregion
+
+
+        /// <summary>
+        /// Called after each query so the paged grid can rebuild its pages from CAViewData.
+        /// </summary>
+        public static Action OnAddPagedCollection;
+
+        /// <summary>
+        /// Re-runs the query and then brings the previously selected row back into view and focus.
+        /// </summary>
+        public void DynamicDataUpdates(CANewsFilter nf, CorporateActionsModel selectedRow, int order = 0, string header = null)
+        {
+            try
+            {               
+                IEnumerable<CorporateActionsModel> displayData = ExecuteDynamicQuery(nf, order, header);
+
+                if (OnAddPagedCollection != null)
+                {
+                    OnAddPagedCollection();
+                }
+
+                // BeginInvoke queues the search behind the paging work already on the grid
+                // dispatcher, so it runs against the rebuilt pages.
+                CorporateActions.refernce.gridControlMain.Dispatcher.BeginInvoke((Action)(() =>
+                {
+                    if (PagedCAController.Reference.AllRecords.Count > 0)
+                    {
+                        if (selectedRow != null)
+                        {
+                            for (int i = 0; i < PagedCAController.Reference.AllRecords.Count; i++)
+                            {
+                                for (int j = 0; j < PagedCAController.Reference.AllRecords[i].Count; j++)
+                                {
+                                    // i is the page and j the row within that page. The search
+                                    // stops at the first equal row, and if no row matches, the
+                                    // focus is left unchanged.
+                                    if (PagedCAController.Reference.AllRecords[i][j].Equals(selectedRow))
+                                    {
+                                        PagedCAController.Reference.CurrentIndex = i;
+                                        CorporateActions.refernce.gridControlMain.View.FocusedRowHandle = j;
+                                        return;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }));
+            }
+
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogMessage(this, ex.ToString());
+            }            
+        } 
+
+        #region Formula
+
+        public NewsNEventsModel<CorporateActionsModel> getCorpactionData;
+        public DateTime caNewsdate;
+
+        #endregion
+       
+    }
+}

@@ -1,0 +1,334 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Tools;
+
+namespace Pelralix.TradeTiger.NewsandEventsNew
+{
+    /// <summary>
+    /// Holds the full event list (MacrosList) and the date-filtered, sorted view shown in the grid
+    /// (MacroEventBase); one shared instance lives in Reference.
+    /// </summary>
+    public class MacroEventsController
+    {
+        #region Declaration
+        /// <summary>
+        /// The grid's view: rebuilt in place by Clear and Add, so a binding to this collection
+        /// keeps seeing the changes.
+        /// </summary>
+        private ObservableCollection<MacroEventsModel> macroeventbase;
+        /// <summary>
+        /// Every known event, whatever its date; the view is always filtered from this list.
+        /// </summary>
+        private ObservableCollection<MacroEventsModel> macrosList;
+        public static MacroEventsController Reference = null;
+        private readonly string macrosBackUpPath = FoldersPath.Reference.ToString();
+        public NewsNEventsModel<MacroEventsModel> getMacrodata;
+
+        #endregion
+
+        #region Constructor
+        /// <summary>
+        /// Initializes a new instance of the MacroEventsController class
+        /// </summary>
+        public MacroEventsController()
+        {
+            MacrosList = new ObservableCollection<MacroEventsModel>();
+            MacroEventBase = new ObservableCollection<MacroEventsModel>();
+            getMacrodata = new NewsNEventsModel<MacroEventsModel>();
+        }
+        #endregion
+
+        #region Properties
+
+        public ObservableCollection<MacroEventsModel> MacroEventBase
+        {
+            get { return macroeventbase; }
+            set { macroeventbase = value; }
+        }
+
+        public ObservableCollection<MacroEventsModel> MacrosList
+        {
+            get { return macrosList; }
+            set { macrosList = value; }
+        }
+
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// CreateMacroEventsController
+        /// </summary>
+        public static void CreateMacroEventsController()
+        {
+            // Creates the shared instance once only; later calls keep the existing Reference.
+            try {
+                if (Reference == null)
+                    Reference = new MacroEventsController();
+            } catch (Exception ex) {
+                GeneralEvents.Reference.WriteExceptionLog("CreateMacroEventsController", ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Method responsible for LoadData from the macros backup file
+        /// </summary>
+        public void LoadData()
+        {
+            try
+            {
+                // The backup is a single fixed file in the folder, and SaveBaseFile writes the
+                // same path.
+                var getMacros = macrosBackUpPath + @"\Macros.dat";
+                if (File.Exists(getMacros))
+                {
+                    var reader = new FileStream(macrosBackUpPath + @"\Macros.dat", FileMode.Open);
+                    try
+                    {
+                        var serializer = new BinaryFormatter();
+                        // Replaces the held data wholesale; a missing file leaves the empty lists
+                        // from the constructor in place.
+                        getMacrodata = (NewsNEventsModel<MacroEventsModel>)serializer.Deserialize(reader);
+                        // MacrosList now shares the deserialized Base collection, so adding to
+                        // MacrosList also changes getMacrodata.Base.
+                        MacrosList = getMacrodata.Base;
+                    }
+                    finally
+                    {
+                        if (reader != null)
+                            reader.Close();
+                    }
+                }
+
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteExceptionLog(this, exception.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Returns false and logs instead of throwing when the folder or the file cannot be
+        /// written.
+        /// </summary>
+        internal bool SaveBaseFile(ObservableCollection<MacroEventsModel> macroEventBase, string flag)
+        {
+            try
+            {
+                if (!Directory.Exists(macrosBackUpPath))
+                    Directory.CreateDirectory(macrosBackUpPath);
+                // FileMode.Create truncates an existing backup, so a serializer failure can leave
+                // a partial or empty file.
+                var writer = new FileStream(macrosBackUpPath + @"\Macros.dat", FileMode.Create);
+                try
+                {
+                    var serializer = new BinaryFormatter();
+                    var macroData = new NewsNEventsModel<MacroEventsModel>();
+                    macroData.Base = macroEventBase;
+                    macroData.Flag = flag;
+                    serializer.Serialize(writer, macroData);
+                }
+                finally
+                {
+                    if (writer != null)
+                        writer.Close();
+                }
+                return true;
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteExceptionLog(this, "Exception in Saving the Message in Macros Event Base File" + exception.Message + exception.StackTrace);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// SetMacroEvents
+        /// </summary>
+        /// <param name="dtStart"></param>
+        /// <param name="dtEnd"></param>
+        public void SetMacroEvents(DateTime dtStart, DateTime dtEnd, int sortOrder = 0, string headerColumn = null)
+        {
+            var result = MacroEventsSorting(dtStart, dtEnd, sortOrder, headerColumn);
+        }
+
+        /// <summary>
+        /// DynamicMacroUpdates
+        /// </summary>
+        /// <param name="selectedRow"></param>
+        public void DynamicMacroUpdates(DateTime dtStart, DateTime dtEnd, MacroEventsModel selectedRow, int sortOrder = 0, string headerColumn = null)
+        {
+            var result = MacroEventsSorting(dtStart, dtEnd, sortOrder, headerColumn);
+
+            // BeginInvoke queues the reselect on the grid's dispatcher, so it runs after the
+            // rebuilt view reaches the grid.
+            MacroWindow.MacroEventsWindowInstance.dgrdMacroEvents.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                if (MacroWindow.MacroEventsWindowInstance.dgrdMacroEvents.VisibleRowCount > 0)
+                {
+                    for (var i = 0; i < MacroWindow.MacroEventsWindowInstance.dgrdMacroEvents.VisibleRowCount; i++)
+                    {
+                        var Index = MacroWindow.MacroEventsWindowInstance.dgrdMacroEvents.GetRow(i) as MacroEventsModel;
+                        if (Index != null)
+                        {
+                            // Compares with object.Equals, so the match depends on how
+                            // MacroEventsModel defines equality; with none defined, only the same
+                            // instance matches.
+                            if (object.Equals(Index, selectedRow))
+                            {
+                                // Focuses the first matching visible row and stops; with no match,
+                                // focus is left as it was.
+                                MacroWindow.MacroEventsWindowInstance.dgrdMacroEvents.View.FocusedRowHandle = i;
+                                return;
+                            }
+                        }
+                    }
+                }
+            }));
+        }
+
+        public void ManualSort(int sortorder, string headerColumn)
+        {
+            ObservableCollection<MacroEventsModel> result = SortMacroEvents(sortorder, headerColumn);
+        }
+        #endregion
+
+        #region Private methods
+
+        /// <summary>
+        /// SortMacroEvents
+        /// </summary>
+        /// <param name="sortorder"></param>
+        /// <param name="headerColumn"></param>
+        private ObservableCollection<MacroEventsModel> SortMacroEvents(int sortorder, string headerColumn)
+        {
+            IEnumerable<MacroEventsModel> GetMacroEvent = null;
+            try
+            {
+                GetMacroEvent = this.MacroEventBase;
+                // Only 1 (ascending) and 2 (descending) reorder; any other value keeps the current
+                // order.
+                switch (sortorder)
+                {
+                    case 1:
+                        // Sorts by the public property named in headerColumn through reflection;
+                        // an unknown name throws, gets logged, and leaves the view unchanged
+                        // because nothing has been cleared yet.
+                        GetMacroEvent = GetMacroEvent.OrderBy(x => x.GetType().GetProperty(headerColumn).GetValue(x, null));
+                        break;
+                    case 2:
+                        GetMacroEvent = GetMacroEvent.OrderByDescending(x => x.GetType().GetProperty(headerColumn).GetValue(x, null));
+                        break;
+                }
+                // Materializes the sorted copy first, since the lazy query reads MacroEventBase,
+                // which is about to be cleared.
+                GetMacroEvent = GetMacroEvent.ToList();
+                MacroEventBase.Clear();
+                foreach (var macroEvent in GetMacroEvent)
+                {
+                    this.MacroEventBase.Add(macroEvent);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.WriteExceptionLog(this, ex.ToString());
+            }
+            return this.MacroEventBase;
+        }
+
+        private ObservableCollection<MacroEventsModel> MacroEventsSorting(DateTime dtStart, DateTime dtEnd, int indx, string headerColumn)
+        {
+            IEnumerable<MacroEventsModel> GetMacroEvents = null;
+            // Cleared before the filter, so a range with no events or an exception leaves the grid
+            // empty.
+            MacroEventBase.Clear();
+            try
+            {
+                // Widens the range to whole days: a start of 5 Mar 14:30 and an end of 7 Mar 09:00
+                // give 5 Mar 00:00:00 to 7 Mar 23:59:59, both bounds inclusive.
+                var startDate = new DateTime(dtStart.Year, dtStart.Month, dtStart.Day, 0, 0, 0);
+                var sDate = new DateTime(dtEnd.Year, dtEnd.Month, dtEnd.Day, 23, 59, 59);
+                GetMacroEvents = this.MacrosList.Where(x => x.EventDate >= startDate && x.EventDate <= sDate);
+                if (GetMacroEvents != null)
+                {
+                    if (GetMacroEvents.Count() > 0)
+                    {
+                        // 0, the default, gives newest first by EventDate; 1 and 2 sort by
+                        // headerColumn; other values keep the order of MacrosList.
+                        switch (indx)
+                        {
+                            case 0:
+                                GetMacroEvents = GetMacroEvents.OrderByDescending(x => x.EventDate);
+                                break;
+                            case 1:
+                                GetMacroEvents = GetMacroEvents.OrderBy(x => x.GetType().GetProperty(headerColumn).GetValue(x, null));
+                                break;
+                            case 2:
+                                GetMacroEvents = GetMacroEvents.OrderByDescending(x => x.GetType().GetProperty(headerColumn).GetValue(x, null));
+                                break;
+                        }
+                        MacroEventBase.Clear();
+                        foreach (var macroEvent in GetMacroEvents)
+                        {
+                            this.MacroEventBase.Add(macroEvent);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.WriteExceptionLog(this, ex.ToString());
+            }
+            return this.MacroEventBase;
+        }
+
+        /// <summary>
+        /// AddCA
+        /// </summary>
+        /// <param name="mem"></param>
+        public void AddCA(MacroEventsModel mem = null)
+        {
+            try
+            {
+                // Invoke waits for the window's dispatcher, so MacrosList is only changed on the
+                // UI thread and the caller returns after the merge.
+                MacroWindow.MacroEventsWindowInstance.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
+                {
+                    // An event is a duplicate when date, time and MacroEncryptedData all match; a
+                    // null mem throws inside the lambda.
+                    IEnumerable<MacroEventsModel> MacroEvent = this.MacrosList.Where(x => x.EventDate == mem.EventDate && x.EventTime == mem.EventTime && x.MacroEncryptedData == mem.MacroEncryptedData);
+                    if (MacroEvent != null)
+                    {
+                        if (MacroEvent.Count() > 0)
+                        {
+                            foreach (var macros in MacroEvent)
+                            {
+                                // Copies back the same three values used to match, so a duplicate
+                                // changes nothing and no second copy is added.
+                                macros.EventDate = mem.EventDate;
+                                macros.EventTime = mem.EventTime;
+                                macros.MacroEncryptedData = mem.MacroEncryptedData;
+                            }
+                        }
+                        else
+                        {
+                            // Only MacrosList gets the new event; the grid shows it once the range
+                            // is filtered again.
+                            MacrosList.Add(mem);
+                        }
+                    }
+                }));
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.WriteExceptionLog(this, ex.ToString());
+            }
+        }
+        #endregion
+    }
+}

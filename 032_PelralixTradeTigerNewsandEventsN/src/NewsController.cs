@@ -1,0 +1,684 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Threading;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger.NewsandEventsNew
+{
+    public class NewsController
+    {
+        public delegate bool onDescriptionHandler(NewsModel n);
+
+        public Dictionary<DataSortOrder, bool> SortOrderDictionary = new Dictionary<DataSortOrder, bool>();
+
+        #region local Variable and Properties
+
+        public event onDescriptionHandler initDescription;
+        public string allNewsDir = FoldersPath.Reference.UserRootNews;
+        public ObservableCollection<NewsModel> NewsListBase;
+
+        DateTime newsDate;
+        public DateTime NewsDate
+        {
+            get { return newsDate; }
+            set { newsDate = value; }
+        }
+
+        bool enableTopNews;
+        public bool EnableTopNews
+        {
+            get { return enableTopNews; }
+            set { enableTopNews = value; }
+        }
+
+        int enableTopNewsCount;
+        public int EnableTopNewsCount
+        {
+            get { return enableTopNewsCount; }
+            set { enableTopNewsCount = value; }
+        }
+
+        int newsCountbyDate;
+        public int NewsCountbyDate
+        {
+            get { return newsCountbyDate; }
+            set { newsCountbyDate = value; }
+        }
+
+        int newsCountbySymbol;
+        public int NewsCountbySymbol
+        {
+            get { return newsCountbySymbol; }
+            set { newsCountbySymbol = value; }
+        }
+        #endregion
+        public static NewsController Reference;
+
+        public NewsNEventsModel<NewsModel> getAllNews;
+
+        public static void CreateNewsController()
+        {
+            try
+            {
+                if (Reference == null)
+                    Reference = new NewsController();
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.UpdateMessageBox(MessageConstants.cMessageCreate(MessageConstants.cNewsController), Messages.cGetErrorMessage(ex));
+            }
+        }
+
+        #region Creating Local Varible and List
+        NewsNEventsSettings newsMarketWatchSeetings = new NewsNEventsSettings();
+        public NewsController()
+        {
+            NewsListBase = new ObservableCollection<NewsModel>();
+            FilterNews = new NewsFilter();
+            getAllNews = new NewsNEventsModel<NewsModel>();
+        }
+        #endregion
+        #region Private Members
+
+        public List<NewsModel> ViewData { get; set; }
+        public NewsFilter FilterNews { get; set; }
+        #endregion
+
+        public void AddNews(NewsModel news = null)
+        {
+            try
+            {
+                NewsEvents.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(delegate
+                {
+                    if (news != null)
+                    {
+                        IEnumerable<NewsModel> lstnews = NewsListBase.Where(x => ((x.Version == news.Version) && (x.Symbol == news.Symbol)));
+                        if (lstnews != null)
+                        {
+                            if (lstnews.Count() > 0)
+                            {
+                                foreach (var newsModel in lstnews)
+                                {
+                                    newsModel.Description = news.Description;
+                                    NewsEvents.Reference.expandNewsList.Description = news.Description;
+                                }
+                            }
+                            else
+                            {
+                                NewsListBase.Add(news);
+                            }
+                        }
+                        else
+                        {
+                            NewsListBase.Add(news);
+                        }
+
+                    }
+                }));
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.log_File(this, Messages.cGetErrorMessage(ex));
+            }
+        }
+
+        public void UpdateNews(string symbol, string version, string description)
+        {
+            try
+            {
+                NewsEvents.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(delegate
+                {
+                    IEnumerable<NewsModel> lstnews = NewsListBase.Where(x => ((x.Version == version) && (x.Symbol == symbol)));
+                    if (lstnews != null)
+                    {
+                        if (lstnews.Count() > 0)
+                        {
+                            foreach (var newsModel in lstnews)
+                            {
+                                newsModel.Description = description;
+
+
+                                if ((PagedController.Reference.MySelectedRecord == null) || ((symbol == PagedController.Reference.MySelectedRecord.Symbol) && (version == PagedController.Reference.MySelectedRecord.Version)))
+                                {
+                                    NewsEvents.Reference.expandNewsList.Description = description;
+
+                                }
+                            }
+                        }
+                    }
+                }));
+
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.log_File(this, Messages.cGetErrorMessage(ex));
+            }
+        }
+
+        public void LoadData()
+        {
+            try
+            {
+                if (File.Exists(allNewsDir + "\\news.News"))
+                {
+                    using (FileStream fs = new FileStream(allNewsDir + "\\news.News", FileMode.Open))
+                    {
+                        var bf = new BinaryFormatter();
+                        getAllNews = (NewsNEventsModel<NewsModel>)bf.Deserialize(fs);
+                        if (getAllNews != null)
+                        {
+                            System.Collections.ObjectModel.ObservableCollection<NewsModel> final = new System.Collections.ObjectModel.ObservableCollection<NewsModel>(getAllNews.NewsList.Where(all => all.NewsDate > Constants.ExchangeTime.AddDays(-8)));
+                            NewsListBase = final;
+                        }
+                        else
+                        {
+                            NewsListBase = getAllNews.NewsList;
+                        }
+                    }
+
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.log_File(this, Messages.cGetErrorMessage(ex));
+            }
+        }
+
+        public void UpdateScriptCode()
+        {
+            try
+            {
+                if (NewsListBase != null)
+                {
+                    IEnumerable<NewsModel> filterlist = NewsListBase.Where(x => string.IsNullOrEmpty(x.ScripCode) && (x.Symbol.Trim().ToUpper() != CConstants.AN_GeneralSymbol));
+                    if (filterlist != null)
+                    {
+                        lock (NewsListBase)
+                        {
+                            foreach (var newsmodel in filterlist)
+                            {
+                                newsmodel.ScripCode = ScripMaster.GetScripCode(CConstants.AN_PrimaryExchange, newsmodel.Symbol.Trim().ToUpper());
+                                newsmodel.Exchange = CConstants.AN_PrimaryExchange;
+
+                                if (string.IsNullOrEmpty(newsmodel.ScripCode))
+                                {
+                                    newsmodel.ScripCode = ScripMaster.GetScripCode(CConstants.AN_SecondaryExchange, newsmodel.Symbol.Trim().ToUpper());
+                                    newsmodel.Exchange = CConstants.AN_SecondaryExchange;
+                                }
+
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.log_File(this, Messages.cGetErrorMessage(ex));
+            }
+        }
+
+        public void ApplyUserSettings()
+        {
+            try
+            {
+                string lstNewSettingFiletemp = FoldersPath.Reference.UserRootNews;
+                NewsEvents.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(delegate
+                {
+                    if (File.Exists(lstNewSettingFiletemp + "\\NewsSettings.dt"))
+                    {
+                        using (FileStream fs = new FileStream(lstNewSettingFiletemp + "\\NewsSettings.dt", FileMode.Open))
+                        {
+                            var bf = new BinaryFormatter();
+                            newsMarketWatchSeetings = (NewsNEventsSettings)bf.Deserialize(fs);
+                            if (!newsMarketWatchSeetings.AN_ViewbyTime && !newsMarketWatchSeetings.AN_ViewbyPer)
+                            {
+                                newsMarketWatchSeetings.AN_ViewbyTime = true;
+
+
+                            }
+                            SettingsHeaderfield = newsMarketWatchSeetings.AN_ViewbyTime ? CConstants.AN_DateTime : CConstants.AN_Per;
+                            NewsEvents.Reference.OnOrderBookRepaint();
+
+
+                        }
+                    }
+                    else
+                    {
+                        newsMarketWatchSeetings.AN_ViewbyTime = true;
+                        newsMarketWatchSeetings.AN_Sortorder = false;
+                        SettingsHeaderfield = newsMarketWatchSeetings.AN_ViewbyTime ? CConstants.AN_DateTime : CConstants.AN_Per;
+                        NewsEvents.Reference.OnOrderBookRepaint();
+
+                    }
+
+                }
+                           ));
+
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.log_File(this, Messages.cGetErrorMessage(ex));
+            }
+        }
+
+        internal bool SaveToFile(ObservableCollection<NewsModel> _newsobj, string symbol)
+        {
+            try
+            {
+                if (!Directory.Exists(allNewsDir))
+                    Directory.CreateDirectory(allNewsDir);
+                using (FileStream fs = new FileStream(allNewsDir + "\\news.News", FileMode.Create))
+                {
+                    var bf = new BinaryFormatter();
+                    NewsNEventsModel<NewsModel> newsEventsmodel = new NewsNEventsModel<NewsModel>();
+                    newsEventsmodel.NewsList = _newsobj;
+                    newsEventsmodel.Symbol = symbol;
+                    bf.Serialize(fs, newsEventsmodel);
+
+                }
+                return true;
+
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.log_File(this, MessageConstants.AN_Createfile + Messages.cGetErrorMessage(ex) + AlertsConstant.AlertsNew_BlockedMsg2 + ex);
+                return false;
+            }
+        }
+
+        public void GetDescription(string symbol, NewsModel nm)
+        {
+            try
+            {
+                IEnumerable<NewsModel> lstnewsmodel = NewsListBase.Where((NewsModel x) => x.Symbol == symbol);
+                if ((lstnewsmodel != null) && ((lstnewsmodel.Count() == 0) && (initDescription != null)))
+                {
+                    initDescription(nm);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.log_File(this, Messages.cGetErrorMessage(ex));
+            }
+        }
+
+        public void GetLastFiveNews(ObservableCollection<NewsModel> lModel, string Symbol, DateTime dt)
+        {
+            try
+            {
+                var thisNews = from newsObj in NewsListBase
+                               where newsObj.Symbol == Symbol && newsObj.NewsDate > dt
+                               orderby newsObj.NewsDate descending
+                               select newsObj;
+                if (thisNews != null)
+                {
+                    if(thisNews.Count() >0)
+                    {
+                        var topNews = thisNews.Take(6);
+                        {
+                            for (int i = 1; i < topNews.Count(); i++)
+                            {
+                                lModel.Add(topNews.ElementAt(i));
+
+                            }
+                        }
+                    }
+                   
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.log_File(this, Messages.cGetErrorMessage(ex));
+            }
+        }
+
+        public void SetNews(NewsFilter nf, FilterCriteria filter = FilterCriteria.FilterByDateWithSymbol)
+        {
+            try
+            {
+                FilterNews.FromDate = NewsDate;
+                FilterNews.ExchangeSearch = CConstants.AN_DefaultExchange;
+                NewsEvents.Reference.NewsDateTime = DateTime.Now.AddHours(-DateTime.Now.Hour);
+                IEnumerable<NewsModel> lstnews = DynamicQueryFilter(FilterNews, 0, null);
+                CreatePagedFlowDocument();
+                NewsEvents.Reference.dgNewsList.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    NewsEvents.Reference.RefreshNewsGrid();
+                }));
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.log_File(this, Messages.cGetErrorMessage(ex));
+            }
+        }
+
+        public void ResetNews(NewsFilter nf, int orderby = 0, string headercolumn = null)
+        {
+            IEnumerable<NewsModel> lstnews = DynamicQueryFilter(nf, orderby, headercolumn);
+            CreatePagedFlowDocument();
+        }
+
+        public void DynamicNewsUpdates(NewsFilter nf, NewsModel SelectedRecord, int orderby = 0, string headercolumn = null)
+        {
+            try
+            {
+                IEnumerable<NewsModel> lstnews = DynamicQueryFilter(nf, orderby, headercolumn);
+                CreatePagedFlowDocument();
+                NewsEvents.Reference.dgNewsList.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    if (PagedController.Reference.itemsCollection.Count > 0)
+                    {
+                        if (SelectedRecord != null)
+                        {
+
+                            for (int i = 0; i < PagedController.Reference.itemsCollection.Count; i++)
+                            {
+                                for (int j = 0; j < PagedController.Reference.itemsCollection[i].Count; j++)
+                                {
+                                    if (PagedController.Reference.itemsCollection[i][j] == SelectedRecord)
+                                    {
+                                        PagedController.Reference.currentPageIndex = i;
+
+                                        NewsEvents.Reference.dgNewsList.View.ScrollIntoView(j);
+                                        return;
+                                    }
+                                }
+                            }
+
+                        }
+                    }
+                }));
+
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.log_File(this, Messages.cGetErrorMessage(ex));
+            }
+        }
+
+        #region Public Members
+
+
+        public void setExpandNews(NewsFilter nf)
+        {
+            FilterNews.FromDate = nf.FromDate;
+            FilterNews.ExchangeSearch = nf.ExchangeSearch;
+            IEnumerable<NewsModel> lstnews = FilterNewsByDate();
+            CreatePagedFlowDocument();
+        }
+        #endregion
+
+        /// <summary>
+        /// Sorted News
+        /// </summary>
+        /// <param name="nf"></param>
+        /// <param name="filter"></param>
+        public void SetSortedNews(NewsFilter nf, int sortorder, FilterCriteria filter = FilterCriteria.FilterByDateWithSymbol)
+        {
+            try
+            {
+                FilterNews.FromDate = NewsDate;
+                IEnumerable<NewsModel> lstnews = SortedNews(sortorder, nf.ExchangeSearch);
+                CreatePagedFlowDocument();
+
+
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.log_File(this, Messages.cGetErrorMessage(ex));
+            }
+        }
+
+        /// <summary>
+        /// To get count
+        /// </summary>
+        /// <returns></returns>
+        public int GetCount()
+        {
+            return NewsCountbyDate;
+        }
+
+        public IEnumerable<NewsModel> DynamicQueryFilter(NewsFilter newsfilter, int sortorder, string headerColumn)
+        {
+            IEnumerable<NewsModel> lstnews = null;
+            DateTime dt = new DateTime(newsfilter.FromDate.Year, newsfilter.FromDate.Month, newsfilter.FromDate.Day, 0, 0, 0);
+            try
+            {
+                lstnews = NewsListBase.Select(n => n);
+                {
+                    if (dt.Equals(CConstants.DefaultDate))
+                    {
+                        if (((string.IsNullOrEmpty(newsfilter.ExchangeSearch) ? CConstants.AN_DefaultExchange : newsfilter.ExchangeSearch) != CConstants.ALL) && newsfilter.ExchangeSearch != CConstants.AN_News)
+                        {
+                            lstnews = lstnews.Where(newsObj => (newsObj.NewsDate > dt) && (newsObj.Symbol.ToUpper() == newsfilter.ExchangeSearch.ToUpper()));
+                        }
+                        else
+                        {
+                            lstnews = lstnews.Where(newsObj => newsObj.NewsDate > dt);
+                        }
+                    }
+                    else
+                    {
+                        if (newsfilter.ExchangeSearch != CConstants.ALL)
+                        {
+                            lstnews = lstnews.Where(model => model.Symbol.ToUpper() == newsfilter.ExchangeSearch.ToUpper());
+                        }
+                    }
+
+
+                }
+
+
+                if (!string.IsNullOrEmpty(newsfilter.KeySearch))
+                {
+                    lstnews = lstnews.Where(newsObj => (
+                                        newsObj.Symbol.ToUpper().Contains(newsfilter.KeySearch.ToUpper())
+                                        || newsObj.PerChange.ToString().Contains(newsfilter.KeySearch)
+                                        || newsObj.Headline.ToUpper().Contains(newsfilter.KeySearch.ToUpper())
+                                        || Convert.ToString(newsObj.LTP).Contains(newsfilter.KeySearch)));
+                }
+
+                if (newsfilter.ExchangeSearch == CConstants.AN_News)
+                {
+                    if (NewsEvents.Reference.dpitems != null)
+                    {
+                        List<string> lstSymbols = NewsEvents.Reference.dpitems.AsEnumerable().Select(item => item.Symbol).Distinct().ToList();
+                        lstnews = lstnews.Where(newsObj => lstSymbols.Contains(newsObj.Symbol)).ToList();
+                    }
+                }
+
+                if (lstnews != null)
+                {
+                    if (lstnews.Count() > 0)
+                    {
+                        switch (sortorder)
+                        {
+                            case 0:
+                                if (!string.IsNullOrEmpty(SettingsHeaderfield))
+                                {
+                                    if (newsMarketWatchSeetings.AN_Sortorder)
+                                        lstnews = lstnews.OrderBy(x => x.GetType().GetProperty(SettingsHeaderfield).GetValue(x, null));
+                                    else
+                                        lstnews = lstnews.OrderByDescending(x => x.GetType().GetProperty(SettingsHeaderfield).GetValue(x, null));
+                                }
+                                break;
+                            case 1:
+                                lstnews = lstnews.OrderBy(x => x.GetType().GetProperty(headerColumn).GetValue(x, null));
+                                break;
+                            case 2:
+                                lstnews = lstnews.OrderByDescending(x => x.GetType().GetProperty(headerColumn).GetValue(x, null));
+                                break;
+
+                        }
+                        NewsCountbyDate = lstnews.Count();
+                        foreach (NewsModel newscontentModel in lstnews)
+                        {
+                            FilterNews.NewsCollection.Add(newscontentModel);
+                        }
+                    }
+                }
+
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.log_File(this, Messages.cGetErrorMessage(ex));
+            }
+            return lstnews;
+        }
+
+        #region Dynamic Query To FilterNewsBy sortorderby
+        private IEnumerable<NewsModel> SortedNews(int c, string orderby)
+        {
+            IEnumerable<NewsModel> lstnews = null;
+            try
+            {
+                lstnews = NewsListBase.Where(lstnewsmodel => lstnewsmodel.NewsDate > FilterNews.FromDate);
+
+                if (lstnews != null)
+                {
+                    if (c == 1)
+                    {
+                        lstnews = lstnews.OrderBy(x => x.GetType().GetProperty(orderby).GetValue(x, null));
+                    }
+                    else
+                    {
+                        lstnews = lstnews.OrderByDescending(x => x.GetType().GetProperty(orderby).GetValue(x, null));
+                    }
+
+                    foreach (NewsModel item in lstnews)
+                    {
+                        FilterNews.NewsCollection.Add(item);
+                    }
+
+                }
+
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.log_File(this, Messages.cGetErrorMessage(ex));
+            }
+            return lstnews;
+        }
+        #endregion
+
+        #region Dynamic Query By Date  With Symbol
+        private IEnumerable<NewsModel> FilterNewsByDate()
+        {
+            IEnumerable<NewsModel> lstnews = null;
+            try
+            {
+                lstnews = NewsListBase.Where(model => (model.NewsDate > new DateTime(FilterNews.FromDate.Year, FilterNews.FromDate.Month, FilterNews.FromDate.Day, 0, 0, 0)) && (model.Symbol == FilterNews.ExchangeSearch));
+
+                if (lstnews != null)
+                {
+                    NewsCountbyDate = lstnews.Count();
+                    if (!string.IsNullOrEmpty(SettingsHeaderfield))
+                    {
+                        if (newsMarketWatchSeetings.AN_Sortorder)
+                            lstnews = lstnews.OrderBy(x => x.GetType().GetProperty(SettingsHeaderfield).GetValue(x, null));
+                        else
+                            lstnews = lstnews.OrderByDescending(x => x.GetType().GetProperty(SettingsHeaderfield).GetValue(x, null));
+                    }
+
+                    foreach (NewsModel item in lstnews)
+                    {
+                        FilterNews.NewsCollection.Add(item);
+                    }
+
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.log_File(this, Messages.cGetErrorMessage(ex));
+            }
+            return lstnews;
+        }
+        #endregion
+
+        #region Procedure CreatePagedFlowDocument To OCEventActions
+        private void CreatePagedFlowDocument()
+        {
+            try
+            {
+                if (EnableTopNews)
+                {
+                    int totallstCount = FilterNews.NewsCollection.Count;
+                    NewsEvents.Reference.dgNewsList.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(() =>
+                    {
+                        PagedController.Reference.itemsCollection.Clear();
+                        NewsEvents.Reference.OnNewsCount(FilterNews.NewsCollection.Count());
+                        if (totallstCount > 0)
+                        {
+                            var groupby = from c in FilterNews.NewsCollection
+                                          group c by c.Symbol;
+                            List<NewsModel> lstNewsTopupdate = new List<NewsModel>();
+                            foreach (var group in groupby)
+                            {
+                                NewsModel eOutModel = group.First();
+                                var lstModel = group.Count();
+                                eOutModel.Version = lstModel.ToString();
+                                lstNewsTopupdate.Add(eOutModel);
+                            }
+                            foreach (var item in lstNewsTopupdate)
+                            {
+                                PagedController.Reference.AddEntity(item);
+
+                            }
+                            if (FilterNews.NewsCollection.Count > 0)
+                            {
+                                if (NewsEvents.Reference.dgNewsList.ItemsSource != null)
+                                    NewsEvents.Reference.UpdateNewsGrid(FilterNews.NewsCollection);
+                            }
+                            FilterNews.NewsCollection.Clear();
+                        }
+                    }));
+                }
+                else
+                {
+                    NewsEvents.Reference.dgNewsList.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(ShowAllNews));
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.log_File(this, Messages.cGetErrorMessage(ex));
+            }
+            finally
+            {
+                FilterNews.NewsCollection.Clear();
+            }
+        }
+        #endregion
+
+        private void ShowAllNews()
+        {
+            PagedController.Reference.itemsCollection.Clear();
+            NewsEvents.Reference.OnNewsCount(FilterNews.NewsCollection.Count());
+            foreach (NewsModel item in FilterNews.NewsCollection)
+            {
+                if (item.Version != CConstants.AN_DefaultVersion)
+                {
+                    item.Version = CConstants.AN_DefaultVersion;
+                }
+                PagedController.Reference.AddEntity(item);
+            }
+            if (FilterNews.NewsCollection.Count > 0)
+            {
+                if (NewsEvents.Reference.dgNewsList.ItemsSource != null)
+                {
+                    NewsEvents.Reference.UpdateNewsGrid((IList<NewsModel>)NewsEvents.Reference.dgNewsList.ItemsSource);
+                }
+            }
+            FilterNews.NewsCollection.Clear();
+            NewsEvents.Reference.RefreshNewsGrid();
+        }
+
+        public string SettingsHeaderfield;
+    }
+}

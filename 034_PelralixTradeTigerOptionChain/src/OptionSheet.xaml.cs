@@ -1,0 +1,819 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.IO;
+using Pelralix.TradeTiger.OptionChain.ViewModel;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Input;
+using Pelralix.TradeTiger.Global;
+using System.Globalization;
+using Pelralix.TradeTiger.OptionChain.Code.Common;
+using DevExpress.Xpf.Grid;
+using Pelralix.TradeTiger.Common;
+using System.ComponentModel;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.MarketWatch;
+using System.Threading;
+
+
+namespace Pelralix.TradeTiger.OptionChain
+{
+    /// <summary>
+    /// Interaction logic for OptionSheet.xaml
+    /// </summary>
+    public partial class OptionSheet : UserControl, INotifyPropertyChanged
+    {
+        #region XAML Event
+
+        #region grdOptionChain_MouseUp -- PlaceOrder on MouseUp
+
+        private void grdOptionChain_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                if (e.ChangedButton == MouseButton.Left)
+                {
+                    GridControl grdChain = sender as GridControl;
+
+                    if (grdChain == null)
+                        return;
+
+                    TableView grdView = grdChain.View as TableView;
+
+                    if (grdView == null)
+                        return;
+
+                    // The hit info is stored in the field fc, which the double-click handler also
+                    // uses.
+                    fc = grdView.CalcHitInfo(e.OriginalSource as DependencyObject);
+
+                    // A null hit info slips past this check and fails on the next use of fc, where
+                    // the catch below reports it.
+                    if (fc != null && !fc.InRowCell)
+                        return;
+
+                    bool isCtrlDown = false;
+
+                    fb = grdChain.GetFocusedRow() as DerivativeOptionChain;
+
+                    // Columns that are not GridColumn are ignored.
+                    GridColumn gridColumn = fc.Column as GridColumn;
+                    if(gridColumn==null)
+                    return;
+
+                    if (fc != null)
+                    {
+                        if (fc.Column != null)
+                        {
+                            // The clicked field name is kept in fa. The double-click handler reads
+                            // it before doing its own hit test, so a double-click on a bid or
+                            // offer cell is already filtered out by the preceding mouse-up.
+                            fa = gridColumn.FieldName;
+                        }
+                    }
+
+                    // Ctrl is read through Windows Forms ModifierKeys and must be the only
+                    // modifier held; Ctrl+Shift does not count.
+                    if (System.Windows.Forms.Control.ModifierKeys == System.Windows.Forms.Keys.Control)
+                        isCtrlDown = true;
+
+                    //Bid
+                    if (fb != null && fa.ToUpper().Contains(Constants.BID_FIELDNAME))
+                    {
+                        if (!CheckAccessRights(fb, Pelralix.TradeTiger.Global.TTModules.OrderThroughOC))
+                            return;
+
+                        ez = Common.Common.GetPriceDetails();
+                        Utils.SetExchange(ez, Common.Common.GetExchangeNoIndex(fb));
+
+                        //Call
+                        if (fa.ToUpper().Contains(Constants.CALL_OPTIONTYPE))
+                        {
+                            // The instrument code is the exchange code prefixed to the scrip code.
+                            // A bid cell maps to a sell order and uses the scrip's SellTradeType.
+                            ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)) + fb.CallScrip.ScripCode.ToString();
+                            ez.ProductType = Utils.GetProductTypeFromProductCode(fb.CallScrip.SellTradeType);
+                        }
+                        else if (fa.ToUpper().Contains(Constants.PUT_OPTIONTYPE))//Put
+                        {
+                            ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)) + fb.PutScrip.ScripCode.ToString();
+                            ez.ProductType = Utils.GetProductTypeFromProductCode(fb.PutScrip.SellTradeType);
+                        }
+                        RaiseShowOrderWindow(ez, BuySellType.Sell, Constants.IgOrderType.Sell, false);
+
+                    }//Offer
+                    else if (fb != null && fa.ToUpper().Contains(Constants.OFFER_FIELDNAME))
+                    {
+                        if (!CheckAccessRights(fb, Pelralix.TradeTiger.Global.TTModules.OrderThroughOC))
+                            return;
+
+                        ez = Common.Common.GetPriceDetails();
+                        Utils.SetExchange(ez, Common.Common.GetExchangeNoIndex(fb));
+
+                        //Call
+                        if (fa.ToUpper().Contains(Constants.CALL_OPTIONTYPE))
+                        {
+                            // An offer cell maps to a buy order and uses BuyTradeType.
+                            ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)) + fb.CallScrip.ScripCode.ToString();
+                            ez.ProductType = Utils.GetProductTypeFromProductCode(fb.CallScrip.BuyTradeType);
+                        }
+                        else if (fa.ToUpper().Contains(Constants.PUT_OPTIONTYPE))//Put
+                        {
+                            ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)) + fb.PutScrip.ScripCode.ToString();
+                            ez.ProductType = Utils.GetProductTypeFromProductCode(fb.PutScrip.BuyTradeType);
+                        }
+                        RaiseShowOrderWindow(ez, BuySellType.Buy, Constants.IgOrderType.Buy, false);
+                    }//when clicked on columns other than Bid and Offer columns
+                    else if (fb != null && fa.ToUpper().Contains(Constants.CALL_OPTIONTYPE))
+                    {
+                        if (!CheckAccessRights(fb, Pelralix.TradeTiger.Global.TTModules.LTP))
+                            return;
+
+                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseShowLTP(Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)),
+                                                     fb.CallScrip.ScripCode.ToString(), isCtrlDown,
+                                                     Pelralix.TradeTiger.Global.Constants.TTModules.OptionChain, true);
+                    }
+                    else if (fb != null && fa.ToUpper().Contains(Constants.PUT_OPTIONTYPE))
+                    {
+                        if (!CheckAccessRights(fb, Pelralix.TradeTiger.Global.TTModules.LTP))
+                            return;
+
+                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseShowLTP(Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb)),
+                                                     fb.PutScrip.ScripCode.ToString(), isCtrlDown,
+                                                     Pelralix.TradeTiger.Global.Constants.TTModules.OptionChain, true);
+                    }
+                }
+            }
+            catch(Exception ex)
+            {
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails("OptionSheet::grdOptionChain_MouseUp", ex);
+            }
+        }
+
+        #endregion grdOptionChain_MouseUp -- PlaceOrder on MouseUp
+
+        #region grdOptionChain_MouseDoubleClick -- Place Order on MouseDoubleClick
+
+        private void grdOptionChain_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                if (e.ChangedButton == MouseButton.Left)
+                {
+                    // Bid and offer cells already raised an order window on mouse-up, so
+                    // double-click does nothing there.
+                    if (fa.ToUpper().Contains(Constants.BID_FIELDNAME) || fa.ToUpper().Contains(Constants.OFFER_FIELDNAME))
+                        return;
+
+                    bool isCtrlDown = false;
+
+                    GridControl grdChain = sender as GridControl;
+                    if (grdChain == null)
+                        return;
+
+                    TableView grdView = (TableView)grdChain.View;
+                    if (grdView == null)
+                        return;
+
+                    fc = grdView.CalcHitInfo(e.OriginalSource as DependencyObject);
+                    if (fc == null || !fc.InRowCell)
+                        return;
+
+                    if (System.Windows.Forms.Control.ModifierKeys == System.Windows.Forms.Keys.Control)
+                        isCtrlDown = true;
+
+                    // Which grid was hit decides the leg: the grid ha caches the call scrip and
+                    // the grid hx caches the put scrip. Grid names are compared without regard to
+                    // case.
+                    if (string.Compare(grdChain.Name, ha.Name, true) == 0)
+                    {
+                        fb = ha.GetFocusedRow() as DerivativeOptionChain;
+
+                        if (fb != null)
+                        {
+                            if (!CheckAccessRights(fb, Pelralix.TradeTiger.Global.TTModules.MarketWatch))
+                                return;
+
+                            string scrip = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb));
+
+                            Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseCacheScrip(scrip + fb.CallScrip.ScripCode.ToString(),
+                                                                 fb.CallScrip.ScripCode, isCtrlDown, scrip);
+                        }
+                    }
+                    else if (string.Compare(grdChain.Name, hx.Name, true) == 0)
+                    {
+                        fb = hx.GetFocusedRow() as DerivativeOptionChain;
+
+                        if (fb != null)
+                        {
+                            if (!CheckAccessRights(fb, Pelralix.TradeTiger.Global.TTModules.MarketWatch))
+                                return;
+
+                            string scrip = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(fb));
+
+                            Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseCacheScrip(scrip + fb.PutScrip.ScripCode.ToString(), fb.PutScrip.ScripCode, isCtrlDown, scrip);
+                        }
+                    }
+                }
+            }
+            catch(Exception ex)
+            {
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails("OptionSheet::grdOptionChain_MouseDoubleClick", ex);
+            }
+        }
+
+        #endregion grdOptionChain_MouseDoubleClick -- Place Order on MouseDoubleClick
+
+        private void RaiseLtpByOptionSheet(bool isCheckEnable, List<MarketWatchItem> objtwatchItem)
+        {
+            try
+            {
+                // The event may be raised from a worker thread, so the call is re-posted to the UI
+                // dispatcher before handlers run.
+                if (Dispatcher.Thread != Thread.CurrentThread)
+                {
+                    Dispatcher.BeginInvoke(DispatcherPriority.Normal,
+                       new ThreadStart(() => RaiseLtpByOptionSheet(isCheckEnable, objtwatchItem)));
+                }
+                else if (ev != null)
+                {
+                    ev(isCheckEnable, objtwatchItem);
+                }
+            }
+            catch (Exception ex)
+            {
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(Constants.common_exception_text, ex);
+            }
+        }
+
+        #region grdViewOptionChain_ShowGridMenu -- To show the right click menu
+
+        private void grdViewOptionChain_ShowGridMenu(object sender, GridMenuEventArgs e)
+        {
+            try
+            {
+                TableView grdView = sender as TableView;
+
+                if (grdView == null)
+                    return;
+                GridControl grdOptionSheet = Utils.FindVisualParent<GridControl>(grdView);
+
+                if (grdOptionSheet == null)
+                    return;
+
+                if (e.MenuType == GridMenuType.RowCell)
+                {
+                    if (grdOptionSheet.CurrentColumn == null)
+                        return;
+
+                    // No context menu is shown on cells of the column whose field name is "C".
+                    if (grdOptionSheet.CurrentColumn.FieldName.Equals("C"))
+                    {
+                        grdOptionSheet.ContextMenu = null;
+                    }
+                    else
+                    {
+                        grdOptionSheet.ContextMenu = ey.cmOptionSheet;
+                    }
+                }
+                else
+                {
+                    // Outside row cells the column menu is shown instead, and the grid's own menu
+                    // is suppressed.
+                    grdOptionSheet.ContextMenu = cmOptionSheetColumn;
+                    e.Handled = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(this, ex.ToString());
+            }
+        }
+
+        #endregion grdViewOptionChain_ShowGridMenu -- To show the right click menu
+
+        #region MenuClicks -- For Different Events
+
+        private void mnuColumnChooser_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Falls back to hy when the menu cannot be traced back to the grid it was opened
+                // on.
+                TableView grid = hy;
+                MenuItem menuItem = sender as MenuItem;
+                if (menuItem != null)
+                {
+                    ContextMenu con = menuItem.Parent as ContextMenu;
+                    if (con != null)
+                    {
+                        GridControl grdOptionSheet = con.PlacementTarget as GridControl;
+                        if (grdOptionSheet != null)
+                        {
+                            grid = grdOptionSheet.View as TableView;
+                        }
+                    }
+                }
+
+                if (grid == null)
+                    hy.ShowColumnChooser();
+                else
+                    grid.ShowColumnChooser();
+            }
+            catch (Exception ex)
+            {
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(this, ex.ToString());
+            }
+        }
+
+        private void grdOptionChain_KeyDown(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                if (e.Key == Key.Return)
+                {
+                    GridControl grdChain = sender as GridControl;
+                    if (grdChain == null || grdChain.CurrentColumn == null)
+                        return;
+
+                    string colName = grdChain.CurrentColumn.FieldName;
+
+                    DerivativeOptionChain derOptionChain = grdChain.GetFocusedRow() as DerivativeOptionChain;
+
+                    if (derOptionChain == null)
+                        return;
+
+                    if (!CheckAccessRights(derOptionChain, Pelralix.TradeTiger.Global.TTModules.LTP))
+                        return;
+
+                    //check if cur col is CallBid
+                    if (colName.ToUpper().Contains(Constants.CALLBID_FIELDNAME))
+                    {
+                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseShowLTP(Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)),
+                                                     derOptionChain.CallScrip.ScripCode.ToString(), false,
+                                                     Pelralix.TradeTiger.Global.Constants.TTModules.OptionChain, true);
+
+                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseCacheScrip(derOptionChain.CallScrip.ScripKey,
+                                                     derOptionChain.CallScrip.ScripCode, false,
+                                                     Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)));
+
+                    }//check if cur col is PutBid
+                    else if (colName.ToUpper().Contains(Constants.PUTBID_FIELDNAME))
+                    {
+                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseShowLTP(Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)),
+                                                     derOptionChain.PutScrip.ScripCode.ToString(), false,
+                                                     Pelralix.TradeTiger.Global.Constants.TTModules.OptionChain, true);
+
+                        Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseCacheScrip(derOptionChain.PutScrip.ScripKey,
+                                                     derOptionChain.PutScrip.ScripCode, false,
+                                                     Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(this, ex.ToString());
+            }
+        }
+        #endregion MenuClicks -- For Different Events
+
+        #region PreviewEvents -- PreviewEvents for UpDown arrows and KeyEvents
+
+        private void cmbScripName_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                XComboBox combox = (XComboBox)sender;
+                if (combox == null || combox.Items.Count == 0)
+                    return;
+
+                if (e.Key == Key.Back || e.Key == Key.Delete || e.Key == Key.Tab || e.Key == Key.Escape)
+                    return;
+
+                if (e.Key == Key.Return)
+                {
+                    SelectScrip(null, null);
+                    return;
+                }
+
+                // This is always true, so every other key goes through the prefix check.
+                if (combox.Text.Length >= 0)
+                {
+                    // Maps the key codes of the top-row digits (34 to 43) and the numpad digits
+                    // (74 to 83) to "0" to "9". For example, a key code of 37 maps to 37 - 34 = 3.
+                    // Any other key uses its enum name.
+                    int key = (int)e.Key;  //convert the key to its digit when it is a number key
+                    string testKey = e.Key.ToString();
+                    if (key >= 34 && key <= 43)
+                    {
+                        int number = key - 34;
+                        testKey = number.ToString(CultureInfo.CurrentCulture);
+                    }
+                    else if (key >= 74 && key <= 83)
+                    {
+                        int number = key - 74;
+                        testKey = number.ToString(CultureInfo.CurrentCulture);
+                    }
+
+                    // The key is allowed only if the text before the caret plus the typed
+                    // character starts some item. Any selected text is ignored when building this
+                    // prefix.
+                    string typedText = combox.Text.Substring(0, combox.SelectionStart) + testKey;
+
+                    // The foreach casts each item to string, so a non-string item throws and is
+                    // reported by the catch.
+                    foreach (string item in combox.Items)
+                    {
+                        if (item.StartsWith(typedText, StringComparison.OrdinalIgnoreCase))
+                            return;
+                    }
+                }
+                // The key is blocked when no item matches the resulting prefix.
+                e.Handled = true;
+            }
+            catch (Exception ex)
+            {
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(this, "RallaRio.PreviewKeyDown:Exception:" + ex.Message + ":" + ex.StackTrace);
+            }
+        }
+
+
+        #region KeyDown of all controls
+
+        private void cmb_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            try
+            {
+                if (e.Key == Key.Return)
+                {
+                    SelectScrip(null, null);
+                }
+            }
+            catch (Exception ex)
+            {
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(this, "RallaRio" + ":" + ex.Message + ":" + ex.StackTrace);
+            }
+        }
+
+        private void SpinEdit_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            try
+            {
+                if (e.Key == Key.Return)
+                {
+                    SelectScrip(null, null);
+                }
+            }
+            catch (Exception ex)
+            {
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(this, "RallaRio" + ":" + ex.Message + ":" + ex.StackTrace);
+            }
+        }
+
+        #endregion KeyDown of all controls
+
+        #endregion PreviewEvents -- PreviewEvents for UpDown arrows and KeyEvents
+
+        private void cmbScripName_LostFocus(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Losing focus puts the combo text back to the value in gh, dropping any partial
+                // typing.
+                if (gq.Text.Equals(gh))
+                    return;
+
+                gq.Text = gh;
+            }
+            catch (Exception ex)
+            {
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(this, "RallaRio" + ":" + ex.Message + ":" + ex.StackTrace);
+            }
+        }
+
+        private void cmbScripName_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+
+        }
+
+        private void ToggleSwitch_Checked(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // gm records whether the total row is on; SaveLayout persists it.
+                gm = true;
+                ToggleTotalRowVisibility(true);
+
+                // Begin/EndDataUpdate groups the changes so each grid refreshes once.
+                ha.BeginDataUpdate();
+
+                SetTotalRowVisibility(true);
+
+                // The grid's built-in total summary is turned off while the separate total row is
+                // shown.
+                hb.ShowTotalSummary = false;
+
+                ha.EndDataUpdate();
+
+                hx.BeginDataUpdate();
+
+                hy.ShowTotalSummary = false;
+
+                hx.EndDataUpdate();
+            }
+            catch (Exception ex)
+            {
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(this, "RallaRio" + ":" + ex.Message + ":" + ex.StackTrace);
+            }
+        }
+
+        private void ToggleSwitch_Unchecked(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                gm = false;
+
+                ha.BeginDataUpdate();
+
+                SetTotalRowVisibility(false);
+
+                hb.ShowTotalSummary = true;
+
+                ha.EndDataUpdate();
+
+                hx.BeginDataUpdate();
+
+                hy.ShowTotalSummary = true;
+
+                hx.EndDataUpdate();
+            }
+            catch (Exception ex)
+            {
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(this, "RallaRio" + ":" + ex.Message + ":" + ex.StackTrace);
+            }
+        }
+
+        #endregion XAML Event
+
+        #region Custom - Methods
+
+        #region SaveLayout --To save change in Layout
+
+        public void SaveLayout(string layoutPath)
+        {
+            try
+            {
+                //prepare object to be saved
+                OptionChainInfo obj = new OptionChainInfo();
+                obj.ExchangeName = fe.ExpiryCompleteInfo;
+                obj.SelectedIndex = fe.SelectedIndex;
+                obj.CurrentStrikeIndex = gj;
+
+                // Stored as IsTotalVisible so the total-row switch can be restored.
+                if (gm)
+                {
+                    obj.IsTotalVisible = true;
+                }
+               else
+                {
+                    obj.IsTotalVisible = false;
+                }
+
+                string folder = Path.Combine(layoutPath, Constants.Layout_Folder);
+
+                if (!Directory.Exists(folder))
+                    Directory.CreateDirectory(folder);
+
+                // The chain settings and the grid layout are written to two files in the same
+                // folder; only the grid ha saves its layout.
+                Serializer.Serialize(obj, Path.Combine(folder, Constants.OPTIONCHAIN_FILENAME));
+
+               ha.SaveLayoutToXml(Path.Combine(folder, Constants.OPTIONCHAIN_GRIDLAYOUT_FILENAME));
+            }
+            catch (Exception ex)
+            {
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(this, Constants.common_exception_text + ex.Message + ":" + ex.StackTrace);
+            }
+        }
+
+        public void LoadGridLayout(string layoutPath)
+        {
+            try
+            {
+                string folder = Path.Combine(layoutPath, Constants.Layout_Folder);
+
+                if (!Directory.Exists(folder))
+                    Directory.CreateDirectory(folder);
+
+                // With no saved layout file, the grid keeps its default columns.
+                if (File.Exists(Path.Combine(folder, Constants.OPTIONCHAIN_GRIDLAYOUT_FILENAME)))
+                    ha.RestoreLayoutFromXml(Path.Combine(folder, Constants.OPTIONCHAIN_GRIDLAYOUT_FILENAME));
+
+                //show total row
+                hb.ShowTotalSummary = true;
+
+                hb.TotalSummaryStyle = ha.TryFindResource(Constants.GRIDSTYLE_TOTALSUMMARY_KEY) as Style;
+
+                // Sum summaries are added only when none exist, so a restored layout or a repeated
+                // call does not duplicate them. The first two use the decimal format and the third
+                // the plain format.
+                if (ha.TotalSummary.Count == 0)
+                {
+                    ha.TotalSummary.Add(new GridSummaryItem
+                    {
+                        FieldName = hk.FieldName,
+                        SummaryType = DevExpress.Data.SummaryItemType.Sum,
+                        DisplayFormat = Constants.GRIDTOTALSUMMARYDECIMALFORMAT
+                    });
+
+                    ha.TotalSummary.Add(new GridSummaryItem
+                    {
+                        FieldName = ho.FieldName,
+                        SummaryType = DevExpress.Data.SummaryItemType.Sum,
+                        DisplayFormat = Constants.GRIDTOTALSUMMARYDECIMALFORMAT
+                    });
+
+                    ha.TotalSummary.Add(new GridSummaryItem
+                    {
+                        FieldName = hu.FieldName,
+                        SummaryType = DevExpress.Data.SummaryItemType.Sum,
+                        DisplayFormat = Constants.GRIDTOTALSUMMARYFORMAT
+                    });
+                }
+            }
+            catch (Exception ex)
+            {
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(this, Constants.common_exception_text + ex.Message + ":" + ex.StackTrace);
+            }
+        }
+
+        #endregion SaveLayout --To save change in Layout
+
+        #region PlaceOrder
+
+        public void PlaceOrderShortCut(bool isSAM, BuySellType buySellType, Constants.IgOrderType ignOrdType, AdvOrderType advOrdType, ProductType pType, bool isIgnite = false)
+        {
+            try
+            {
+                // Starts from fresh price details, so a missing row leaves no leftover contract
+                // behind.
+                ez = null;
+                ez = Common.Common.GetPriceDetails();
+
+                // The call grid is used whenever it has a current column; the put grid is tried
+                // only otherwise. If neither grid has a usable row, the order window opens with
+                // the default price details.
+                if (ha.CurrentColumn != null)
+                {
+                    DerivativeOptionChain derOptionChain = ha.GetFocusedRow() as DerivativeOptionChain;
+                    if (derOptionChain != null)
+                    {
+                        if (!CheckAccessRights(derOptionChain, Pelralix.TradeTiger.Global.TTModules.OrderThroughOC))
+                            return;
+
+                        Utils.SetExchange(ez, Common.Common.GetExchangeNoIndex(derOptionChain));
+                        ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)) + derOptionChain.CallScrip.ScripCode.ToString();
+                        if (buySellType == BuySellType.Buy)
+                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.CallScrip.BuyTradeType);
+                        else if (buySellType == BuySellType.Sell)
+                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.CallScrip.SellTradeType);
+                    }
+                }
+                else if (hx.CurrentColumn != null)
+                {
+                    DerivativeOptionChain derOptionChain = hx.GetFocusedRow() as DerivativeOptionChain;
+                    if (derOptionChain != null)
+                    {
+                        if (!CheckAccessRights(derOptionChain, Pelralix.TradeTiger.Global.TTModules.OrderThroughOC))
+                            return;
+
+                        Utils.SetExchange(ez, Common.Common.GetExchangeNoIndex(derOptionChain));
+                        ez.StrikePrice = Utils.GetExchangeCode(Common.Common.GetExchangeNoIndex(derOptionChain)) + derOptionChain.PutScrip.ScripCode.ToString();
+                        if (buySellType == BuySellType.Buy)
+                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.PutScrip.BuyTradeType);
+                        else if (buySellType == BuySellType.Sell)
+                            ez.ProductType = Utils.GetProductTypeFromProductCode(derOptionChain.PutScrip.SellTradeType);
+
+                    }
+                }
+
+                RaiseShowOrderWindow(ez, buySellType, ignOrdType, isSAM);
+            }
+            catch (Exception ex)
+            {
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(this, "OptionChain:Shortcut Place Order:Exception:" + ex.Message + ":" + ex.StackTrace);
+            }
+        }
+
+        #endregion PlaceOrder
+
+        #region ImpliedVolatility
+
+        /// <summary>
+        /// Estimates implied volatility by repeatedly pricing the option at a trial volatility and
+        /// moving the trial value according to whether the model premium is above or below the LTP.
+        /// The result is returned multiplied by 100, and 0 is returned when no calculation is made.
+        /// </summary>
+        public double GetImpliedVolatility(double ltp, string optiontype, string exchg, float strikeprice)
+        {
+            double VV = 0.0;
+
+            // Returns 0 without pricing when the screen does not need implied volatility.
+            if (!IsRequiredtoCalculateImpliedVolatility())
+                return VV;
+
+            try
+            {
+                S = ChainInfo.SpotPrice;
+                T = Utils.ConvertToDouble(ChainInfo.DaysToExpiry);
+
+                // A zero spot, zero days to expiry or zero LTP gives no usable input, so 0 is
+                // returned.
+                if (S == 0 || T == 0 || ltp == 0)
+                    return VV;
+                double premium = 0;
+                double differencePremLTP = 0;
+                double smallDifference = 2.0;
+                double maxVV = 0.0;
+                double prevVV = 0.0;
+                double currentMaxVV = 0.0;
+                double currentMinVV = 0.0;
+
+                // The search starts at 2.0 and walks up in steps of smallDifference (2.0) while
+                // the model premium stays below the LTP, so a first pass at 2.0 that falls short
+                // tries 4.0 next.
+                VV = smallDifference;
+                prevVV = VV;
+                // Bounded at 20 passes: whatever estimate remains after the last pass is returned
+                // scaled by 100, converged or not.
+                for (int count = 0; count < 20; count++)
+                {
+                    // CalculateOptionPricing takes no volatility argument, so the trial value is
+                    // handed over through fh and the premium comes back in fi; these two lines
+                    // must stay in this order.
+                    fh = VV;
+                    fi = CalculateOptionPricing(optiontype, strikeprice);
+
+                    premium = fi;
+                    differencePremLTP = ltp - premium;
+                    // Early exit only for the NCDEX and NSE currency segments: it fires when the
+                    // rounded gap between LTP and model premium is exactly one tick (0.01 after
+                    // rounding to 2 places, or 0.0001 after rounding to 4). Other exchanges always
+                    // run all 20 passes.
+                    if ((exchg.Equals(Constants.EXCHANGE_NCDEX) || exchg.Equals(Constants.EXCHANGE_NCDEXSLBM))
+                        && Math.Abs(Math.Round(differencePremLTP, 2)) == 0.01
+                        || (exchg.Equals(Constants.EXCHANGE_NSECURRENCY) || exchg.Equals(Constants.EXCHANGE_NSECURRENCYSLBM))
+                            && Math.Abs(Math.Round(differencePremLTP, 4)) == 0.0001)
+                        return VV * 100;
+
+                    if (ltp > premium)
+                    {
+                        currentMinVV = VV;
+                        maxVV = prevVV;
+                        // Once the estimate has moved below an earlier overshoot, bisect toward
+                        // that overshoot; otherwise keep stepping upward.
+                        if (VV < prevVV && premium < ltp)
+                            VV = (VV + maxVV) / 2;
+                        else
+                            VV = VV + smallDifference;
+                    }
+                    else if (ltp < premium)
+                    {
+                        currentMaxVV = currentMinVV;
+                        // Model premium above LTP: remember the current value as prevVV and halve
+                        // toward currentMinVV, the last value that priced too low.
+                        if (VV > currentMinVV && premium > ltp)
+                        {
+                            prevVV = VV;
+                            VV = (VV + currentMaxVV) / 2;
+
+                        }
+                        else if (currentMinVV > smallDifference)
+                        {
+                            currentMinVV = currentMinVV - smallDifference;
+                        }
+
+                    }
+                }
+
+                return VV * 100;
+
+
+            }
+            catch (Exception ex)
+            {
+
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseExceptionDetails(Constants.OptionChainArealabel + " : GetImpliedVolatility", ex);
+                // On an exception the last trial value is returned unscaled, unlike the normal
+                // exits, which multiply by 100.
+                return VV;
+            }
+        }
+        #endregion ImpliedVolatility
+        #endregion Custom - Methods
+
+    }
+}

@@ -1,0 +1,435 @@
+namespace Pelralix.TradeTiger.Order
+{
+    using DevExpress.Xpf.Grid;
+    using DevExpress.Xpf.Grid.LookUp;
+    using Pelralix.TradeTiger.DataModel;
+    using Pelralix.TradeTiger.Global;
+    using Pelralix.TradeTiger.OrderReport;
+    using Pelralix.TradeTiger.OrderServices;
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+    using System.Diagnostics;
+    using System.Globalization;
+    using System.Linq;
+    using System.Runtime.CompilerServices;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Documents;
+    using System.Windows.Input;
+    using System.Windows.Markup;
+
+    public partial class OrderControl : UserControl, INotifyPropertyChanged, IComponentConnector
+    {
+        private GridControl gs;
+        private string gt;
+        private string ho;
+        private long gu;
+        private long gv;
+        private OrderInfo orderInfo = new OrderInfo();
+        private List<string> gx;
+        private List<string> gy;
+        private List<string> gz;
+        private List<string> ha;
+        private List<string> hb;
+        private List<string> hc;
+        private List<string> hd;
+        private List<string> he;
+        private List<string> hf;
+        private List<string> hg;
+        private string futOpt;
+        private Pelralix.TradeTiger.Global.Exchange orderSettingExchange;
+        private List<RiskData> riskDataList = new List<RiskData>();
+        private bool hk;
+        private bool hl;
+        private bool hm;
+        private bool hu;
+        private bool hw;
+        private bool hx;
+        private decimal hq;
+        private decimal hr;
+        private decimal hs;
+        private decimal hv;
+        private int hy;
+        private string ht;
+        private CurrencyScripMaster currencyScripMaster;
+        private long increDisQty;
+        public bool expClicked;
+        public OrderConfirmationWindow orderConfirmationWindow;
+        private string hn;
+        public SqaureMsg oSqaureMsg;
+        private PreOrders preOrdersWindow;
+        private static string im;
+        private bool ld;
+        internal OrderControl ip;
+        internal RowDefinition iq;
+        internal Grid ir;
+        internal ComboBox it;
+        internal TextBox iu;
+        internal TextBox iv;
+        internal TextBox iw;
+        internal TextBox ix;
+        internal TextBlock iy;
+        internal ComboBox iz;
+        public ComboBox cmbExchange;
+        internal LookUpEdit ja;
+        internal LookUpEdit jb;
+        internal LookUpEdit jc;
+        internal TextBox jd;
+        internal DevExpress.Xpf.Editors.SpinEdit je;
+        internal DevExpress.Xpf.Editors.SpinEdit jf;
+        internal DevExpress.Xpf.Editors.SpinEdit jg;
+        internal TextBlock jh;
+        internal TextBlock ji;
+        internal DevExpress.Xpf.Editors.SpinEdit jj;
+        internal RadioButton jk;
+        internal ComboBox jl;
+        public TextBlock txtBID;
+        public XComboBox cmbPBCustID;
+        internal TextBlock jm;
+        internal ComboBox jn;
+        internal CheckBox jo;
+        internal TextBlock jp;
+        internal ComboBox jq;
+        internal TextBlock jr;
+        internal DevExpress.Xpf.Editors.DateEdit js;
+        internal ComboBox jt;
+        internal Button ju;
+        internal Button jv;
+        internal TextBlock jw;
+        internal Hyperlink jx;
+        internal TextBlock jy;
+        internal Hyperlink jz;
+        internal ComboBox ka;
+        internal Grid kb;
+        internal ComboBox kc;
+        internal TextBox kd;
+        internal TextBox ke;
+        internal TextBox kf;
+        internal Button kg;
+        internal Button kh;
+        internal Hyperlink ki;
+        internal Hyperlink kj;
+        internal Grid kk;
+        internal TextBlock kl;
+        internal TextBlock km;
+        internal TextBox kn;
+        internal TextBox ko;
+        internal TextBox kp;
+        internal Grid kq;
+        internal ComboBox kr;
+        internal TextBox ks;
+        internal Button kt;
+        internal Button ku;
+        internal Hyperlink kv;
+        internal TextBlock kw;
+        internal StackPanel kx;
+        internal Hyperlink ky;
+        internal TextBlock kz;
+        internal Hyperlink la;
+        internal TextBlock lb;
+        internal Hyperlink lc;
+
+        public event OnActionHandler OnAction;
+
+        public event OnLoadScripForOrderHandler OnLoadScripForOrder;
+
+        public event OnLoggerHandler OnLogger;
+
+        public event OnOpenLinkHander OnOpenLink;
+
+        public event OnOrderTradeConfirmationHandler OnOrderTradeConfirmation;
+
+        public event OnReqForOrderHandler OnReqForOrder;
+
+        public event OnResearchSqrOffHandler OnResearchSqrOff;
+
+        public event OnTickReqForOrderHandler OnTickReqForOrder;
+
+        public event OnToolWindowSizeHandler OnToolWindowSize;
+
+        public event OnUnLockHandler OnUnLock;
+
+        [field: NonSerialized]
+        public event PropertyChangedEventHandler PropertyChanged = delegate { };
+
+        public OrderControl()
+        {
+            try
+            {
+                // Setting the property rather than the field also runs its setter, so the
+                // incremental-quantity message is raised once during construction with a value of
+                // 1.
+                this.InitializeComponent();
+                this.IncreDisQty = 1L;
+                // The check keeps Add from throwing on a duplicate key when a second order panel
+                // is built for the same user; an existing flag is left as it is.
+                if (!CommonData.Instance.dicDisclaimer.ContainsKey(CommonData.UserId))
+                {
+                    CommonData.Instance.dicDisclaimer.Add(CommonData.UserId, false);
+                }
+                // The four items are added in this order with tags "-1", "7", "0" and "1".
+                // SelectedIndex 0 below relies on the "-1" item being first.
+                ComboBoxItem firstItem = new ComboBoxItem();
+                firstItem.Tag = "-1";
+                firstItem.Content = string.Empty;
+                this.jl.Items.Add(firstItem);
+                ComboBoxItem secondItem = new ComboBoxItem();
+                secondItem.Tag = "7";
+                secondItem.Content = string.Empty;
+                this.jl.Items.Add(secondItem);
+                ComboBoxItem thirdItem = new ComboBoxItem();
+                thirdItem.Tag = "0";
+                thirdItem.Content = "0";
+                // This item is shown but can't be picked by the user.
+                thirdItem.IsEnabled = false;
+                this.jl.Items.Add(thirdItem);
+                ComboBoxItem fourthItem = new ComboBoxItem();
+                fourthItem.Tag = "1";
+                fourthItem.Content = string.Empty;
+                this.jl.Items.Add(fourthItem);
+                this.gy = new List<string>();
+                this.gz = new List<string>();
+                this.ha = new List<string>();
+                this.hb = new List<string>();
+                this.hc = new List<string>();
+                this.hd = new List<string>();
+                this.he = new List<string>();
+                this.hf = new List<string>();
+                this.hg = new List<string>();
+                // The mask culture keeps the current culture's name but takes a new
+                // DateTimeFormatInfo, so the date entry reads and shows a two-digit day,
+                // abbreviated month name and four-digit year.
+                CultureInfo provider = new CultureInfo(CultureInfo.CurrentCulture.Name);
+                provider.DateTimeFormat.ShortDatePattern = "dd-MMM-yyyy";
+                DateTimeFormatInfo info1 = new DateTimeFormatInfo();
+                info1.ShortDatePattern = "dd-MMM-yyyy";
+                provider.DateTimeFormat = info1;
+                this.js.MaskCulture = provider;
+                // This runs last, after all items exist, so the index points at the "-1" item.
+                this.jl.SelectedIndex = 0;
+            }
+            catch (Exception exception)
+            {
+                // Any failure here is logged through C and not rethrown, so the control may be
+                // only partly set up.
+                this.C(this, "OrderControl : " + exception.Message + " : " + exception.StackTrace);
+            }
+        }
+
+        private void B()
+        {
+        }
+
+        public void InitializePreOrdersWindow()
+        {
+            try
+            {
+                // The window and its Load handler are made only once. Calling this again reuses
+                // the same window and doesn't attach btnLoad_Click a second time.
+                if (this.PreOrdersWindow == null)
+                {
+                    this.PreOrdersWindow = new PreOrders(im);
+                    this.PreOrdersWindow.lx.Click += new RoutedEventHandler(this.btnLoad_Click);
+                }
+                // This runs on every call, including when the window already exists, with the
+                // application's main window as the argument.
+                this.PreOrdersWindow.B(Application.Current.MainWindow);
+            }
+            catch (Exception exception)
+            {
+                this.C(this, "InitializePreOrdersWindow : " + exception.Message + " : " + exception.StackTrace);
+            }
+        }
+
+        private void C()
+        {
+            try
+            {
+                this.oSqaureMsg = new SqaureMsg();
+                this.oSqaureMsg.Title = "Square Off";
+                // Owning the dialog by the main window keeps it tied to that window rather than
+                // standing alone.
+                this.oSqaureMsg.Owner = Application.Current.MainWindow;
+            }
+            catch (Exception exception)
+            {
+                this.C(this, "SqaureMsg : " + ((exception != null) ? exception.ToString() : null));
+            }
+        }
+
+        public void ApplyTheme(ResourceDictionary themeData)
+        {
+            try
+            {
+                // Clearing first means only the newest theme dictionary is merged, so themes don't
+                // pile up across calls.
+                this.Resources.MergedDictionaries.Clear();
+                this.Resources.MergedDictionaries.Add(themeData);
+            }
+            catch (Exception exception)
+            {
+                this.C(this, "ApplyTheme : " + ((exception != null) ? exception.ToString() : null));
+            }
+        }
+
+        private void cmbPBCustID_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            try
+            {
+                // Each segment name is shown only while its trade status is Active. The list is
+                // rebuilt against the current statuses each time the customer changes.
+                KeyValuePair<Constants.TradeStatus, string>[] segments = new KeyValuePair<Constants.TradeStatus, string>[]
+                {
+                    new KeyValuePair<Constants.TradeStatus, string>(CommonData.Exchange1Status, "EXCHANGE1"),
+                    new KeyValuePair<Constants.TradeStatus, string>(CommonData.Exchange2Status, "EXCHANGE2"),
+                    new KeyValuePair<Constants.TradeStatus, string>(CommonData.Exchange3Status, "EXCHANGE3"),
+                    new KeyValuePair<Constants.TradeStatus, string>(CommonData.Exchange4Status, "EXCHANGE4"),
+                    new KeyValuePair<Constants.TradeStatus, string>(CommonData.MCXCOMDEXStatus, "MCXCOMDEX"),
+                    new KeyValuePair<Constants.TradeStatus, string>(CommonData.Exchange6Status, "EXCHANGE6"),
+                    new KeyValuePair<Constants.TradeStatus, string>(CommonData.USDINRStatus, "USDINR"),
+                    new KeyValuePair<Constants.TradeStatus, string>(CommonData.EURINRStatus, "EURINR")
+                };
+                foreach (KeyValuePair<Constants.TradeStatus, string> segment in segments)
+                {
+                    if (segment.Key == Constants.TradeStatus.Active)
+                    {
+                        // The Contains check stops a segment from being listed twice when the
+                        // customer selection changes again.
+                        if (!this.cmbExchange.Items.Contains(segment.Value))
+                        {
+                            // New segments are appended, so the list order follows when each
+                            // segment became active, not the order of this array.
+                            this.cmbExchange.Items.Add(segment.Value);
+                        }
+                    }
+                    else if (this.cmbExchange.Items.Contains(segment.Value))
+                    {
+                        this.cmbExchange.Items.Remove(segment.Value);
+                    }
+                }
+                this.hx = false;
+                // The first segment is picked only when nothing is selected yet, so an existing
+                // choice that is still listed is kept.
+                if ((this.cmbExchange.Items.Count > 0) && (this.cmbExchange.SelectedIndex == -1))
+                {
+                    this.cmbExchange.SelectedIndex = 0;
+                }
+            }
+            catch (Exception exception)
+            {
+                this.C(this, "cmbPBCustID_SelectionChanged : " + exception.Message + " : " + exception.StackTrace);
+            }
+        }
+
+        public void cmbExchange_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            try
+            {
+                // Commodity spot and basket orders skip the per-segment setup below. The label
+                // changes after this block still run for every order type.
+                if ((this.orderInfo.OrderType != Constants.OrderType.CommoditySPOT) && (this.orderInfo.OrderType != Constants.OrderType.Basket))
+                {
+                    this.B();
+                    // Each helper gets the segment name as a string, so an empty selection passes
+                    // an empty string rather than null.
+                    this.C(Convert.ToString(this.cmbExchange.SelectedItem));
+                    this.E(Convert.ToString(this.cmbExchange.SelectedItem));
+                    this.S(Convert.ToString(this.cmbExchange.SelectedItem), string.Empty);
+                    this.B(Convert.ToString(this.cmbExchange.Text));
+                    this.B(this.orderInfo.OrderType);
+                    this.H();
+                    // The tool window is resized to the height of ka only when hx is set. The
+                    // customer-change handler clears hx before choosing a default segment.
+                    if (this.hx)
+                    {
+                        if (this.OnToolWindowSize != null)
+                        {
+                            this.OnToolWindowSize(this, this.ka.ActualHeight, 0, 0);
+                        }
+                        this.hx = true;
+                    }
+                    this.cmbExchange.Focus();
+                }
+                // The two currency segments get the shorter "Exp." label. Every other segment, and
+                // no selection at all, shows "Expiry".
+                if ((Convert.ToString(this.cmbExchange.Text) == "USDINR") || (Convert.ToString(this.cmbExchange.Text) == "EURINR"))
+                {
+                    this.iy.Text = "Exp.";
+                }
+                else
+                {
+                    this.iy.Text = "Expiry";
+                }
+                // The strike label jh is shown only for MCXCOMDEX. Its text is reset to "Strike"
+                // only when it is hidden, so while shown it keeps whatever text it last had.
+                if (Convert.ToString(this.cmbExchange.Text) == "MCXCOMDEX")
+                {
+                    this.jh.Visibility = Visibility.Visible;
+                }
+                else
+                {
+                    this.jh.Visibility = Visibility.Collapsed;
+                    this.jh.Text = "Strike";
+                }
+            }
+            catch (Exception exception)
+            {
+                // Errors while switching segment are logged and not rethrown, so the labels may
+                // keep the previous segment's values.
+                this.C(this, "cmbExchange_SelectionChanged : " + exception.Message + exception.StackTrace);
+            }
+        }
+
+        public string FutOpt
+        {
+            get
+            {
+                return this.futOpt;
+            }
+            set
+            {
+                this.futOpt = value;
+            }
+        }
+
+        public long IncreDisQty
+        {
+            get
+            {
+                return this.increDisQty;
+            }
+            set
+            {
+                // The field is stored before the message is raised, so anything reacting to the
+                // message reads the new value.
+                this.increDisQty = value;
+                this.H("Accepted the Incremental qty");
+            }
+        }
+
+        public PreOrders PreOrdersWindow
+        {
+            get
+            {
+                return this.preOrdersWindow;
+            }
+            set
+            {
+                this.preOrdersWindow = value;
+            }
+        }
+
+        public Pelralix.TradeTiger.Global.Exchange OrderSettingexchange
+        {
+            get
+            {
+                return this.orderSettingExchange;
+            }
+            set
+            {
+                this.orderSettingExchange = value;
+            }
+        }
+    }
+}

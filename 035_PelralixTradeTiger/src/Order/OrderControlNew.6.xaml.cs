@@ -1,0 +1,592 @@
+using System;
+using System.Windows.Controls;
+using Pelralix.TradeTiger.OrderServices;
+using System.ComponentModel;
+using System.Windows;
+using System.Globalization;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.Links;
+using System.Text;
+using System.Windows.Threading;
+using System.Threading;
+using Exchange = Pelralix.TradeTiger.Global.Exchange;
+using OrderType = Pelralix.TradeTiger.Global.OrderType;
+using OrderValidity = Pelralix.TradeTiger.Global.OrderValidity;
+using BuySellType = Pelralix.TradeTiger.Global.BuySellType;
+
+namespace Pelralix.TradeTiger.Order
+{
+    /// <summary>
+    /// Interaction logic for OrderControlNew.xaml
+    /// </summary>
+    public partial class OrderControlNew : UserControl, INotifyPropertyChanged
+    {
+        #region "Order Control events"
+        private void FilterTriggerPrice()
+        {
+            try
+            {
+                OrderPrice orderPrice = new OrderPrice();
+                orderPrice.FilterPrice = OrderObj.FilterPrice;
+                orderPrice.LimitPrice = OrderObj.LimitPrice;
+
+                IBracketOrder bracketOrder = OrderObj as IBracketOrder;
+                if (bracketOrder != null)
+                {
+                    if (OrderObj.BuySell == BuySellType.Buy)
+                    {
+                        orderPrice.StopLossTrigger = bracketOrder.StopLossTrigger ?? 0;
+                        orderPrice.Target = bracketOrder.Target;
+                    }
+                    else
+                    {
+                        // On a sell bracket order the stop-loss comes from TargetSLTrigger rather
+                        // than StopLossTrigger, matching the side-specific fields used in
+                        // FilterTargetStoploss and UpdateData.
+                        orderPrice.StopLossTrigger = bracketOrder.TargetSLTrigger.GetValueOrDefault();
+                        orderPrice.Target = bracketOrder.Target;
+                    }
+                }
+                if (OrderObj.FilterPrice == 0)
+                {
+                    // When no filter price is entered, the last traded price from ar stands in for
+                    // the order price.
+                    orderPrice.Price = ar.ltp;
+                }
+                else
+                {
+                    orderPrice.Price = OrderObj.FilterPrice;
+                }
+                orderPrice.Quantity = Convert.ToDecimal(OrderObj.OrderDetail.Quantity);
+                decimal triggerPriceValue = 0;
+                // The percentage is worked out only when there is a reference price and a target;
+                // otherwise the trigger stays 0 and that 0 is still written back below.
+                if (orderPrice.Price != 0 && orderPrice.Target != 0)
+                {
+                    triggerPriceValue = OrderPrice.GetTriggerPricePercentage(orderPrice);
+                }
+
+                if (OrderObj.OrderDetail != null)
+                {
+                    orderPrice.Quantity = OrderObj.OrderDetail.Quantity;
+                    OrderObj.OrderDetail.TriggerPercentage = Convert.ToString(triggerPriceValue);
+                }
+
+                // An AMO keeps the trigger price it already has; only the detail's
+                // TriggerPercentage text is refreshed for it.
+                if (OrderObj.OrderType != OrderType.AMO)
+                {
+                    OrderObj.TriggerPrice = triggerPriceValue;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnProcessFailure("FilterTriggerPrice- Error:", ex.Message + "Stack:" + ex.StackTrace);
+            }
+        }
+
+        private void FilterTargetStoploss()
+        {
+            try
+            {
+                decimal profitValue = 0, lossValue = 0;
+                IBracketOrder bracketOrder = OrderObj as IBracketOrder;
+                if (bracketOrder != null)
+                {
+                    // The reference price is picked in order: filter price, then limit price, then
+                    // ar.ltp. The same order is used for both the profit and the loss leg, so the
+                    // two always share one base.
+                    if (OrderObj.FilterPrice != 0)
+                    {
+                        if (bracketOrder.Target > 0)
+                        {
+                            profitValue = OrderPrice.GetPLP(OrderObj.FilterPrice, bracketOrder.Target);
+                        }
+                    }
+                    else if (OrderObj.LimitPrice != 0)
+                    {
+                        if (bracketOrder.Target > 0)
+                        {
+                            profitValue = OrderPrice.GetPLP(OrderObj.LimitPrice, bracketOrder.Target);
+                        }
+                    }
+                    else if (bracketOrder.Target > 0)
+                    {
+                        profitValue = OrderPrice.GetPLP(ar.ltp, bracketOrder.Target);
+                    }
+                    decimal stoplossValue = 0;
+                    if (OrderObj.BuySell == BuySellType.Buy)
+                    {
+                        stoplossValue = bracketOrder.StopLossTrigger.GetValueOrDefault();
+                    }
+                    else
+                    {
+                        stoplossValue = bracketOrder.TargetSLTrigger.GetValueOrDefault();
+                    }
+                    if (OrderObj.FilterPrice != 0)
+                    {
+                        if (stoplossValue > 0)
+                        {
+                            // The argument order is swapped compared with the profit leg:
+                            // stop-loss first and the price second, where profit took the price
+                            // first and then the target.
+                            lossValue = OrderPrice.GetPLP(stoplossValue, OrderObj.FilterPrice);
+                        }
+                    }
+                    else if (OrderObj.LimitPrice != 0)
+                    {
+                        if (stoplossValue > 0)
+                        {
+                            lossValue = OrderPrice.GetPLP(stoplossValue, OrderObj.LimitPrice);
+                        }
+                    }
+                    else if (stoplossValue > 0)
+                    {
+                        lossValue = OrderPrice.GetPLP(stoplossValue, ar.ltp);
+                    }
+                }
+
+                if (OrderObj.OrderDetail != null)
+                {
+                    // A zero on either leg shows "0" rather than dividing, which also rules out
+                    // division by zero. For example, a loss of 2 and a profit of 4 give "0.5".
+                    if (lossValue == 0 || profitValue == 0)
+                    {
+                        OrderObj.OrderDetail.RiskRewardRatio = "0";
+                    }
+                    else
+                    {
+                        OrderObj.OrderDetail.RiskRewardRatio = Convert.ToString(Math.Round(lossValue / profitValue, 2));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnProcessFailure("FilterTargetStoploss- Error:", ex.Message + "Stack:" + ex.StackTrace);
+
+            }
+        }
+        private void UpdateValidity()
+        {
+
+        }
+        private void UpdateValidityDate()
+        {
+            try
+            {
+                string myvalidity = string.Empty;
+                // Only the calendar date of the exchange clock is kept, so every later AddDays
+                // result lands at midnight and the picker bounds compare whole days.
+                DateTime currenttime = new DateTime(Constants.ExchangeTime.Year, Constants.ExchangeTime.Month, Constants.ExchangeTime.Day);
+
+                switch (OrderObj.Exchange)
+                {
+                    case Exchange.NSE:
+                    case Exchange.BSE:
+                        if (OrderObj.Validity == OrderValidity.GTD)
+                        {
+                            DateTime tempdate = currenttime.AddDays(1);
+                            if (OrderObj.OrderType == OrderType.AMO)
+                            {
+                                // A modification of an AMO that already exists may keep today as
+                                // its earliest date, but a new AMO starts from tomorrow.
+                                if (!string.IsNullOrEmpty(OrderObj.OrderID)) tempdate = currenttime;
+                            }
+                            DateTime res = new DateTime(tempdate.Year, tempdate.Month, tempdate.Day, 0, 0, 0);
+
+                            DtPicker.MinValue = res;
+
+                            if (OrderObj.OrderType == OrderType.AMO)
+                            {
+                                // An AMO's minimum can be today when it already has an order ID,
+                                // so it gets the full EQMYGTDMaxDays span, while other orders
+                                // allow one day fewer counted from tomorrow. For example, with a
+                                // span of 30 the window is [D+1, D+30] for regular orders.
+                                DtPicker.MaxValue = res.AddDays(Constants.EQMYGTDMaxDays);
+                            }
+                            else
+                            {
+                                DtPicker.MaxValue = res.AddDays(Constants.EQMYGTDMaxDays - 1);
+                            }
+
+                            if (bq == 0)
+                            {
+                                if (!string.IsNullOrEmpty(OrderObj.OrderID))
+                                {
+                                    // A non-zero order ID marks an existing order, so its saved
+                                    // validity date is kept and the rest of the NSE/BSE handling
+                                    // is skipped.
+                                    if (OrderObj.OrderID != "0") break;
+                                }
+                                // A new order defaults to the latest allowed date, and tempdate is
+                                // used only when the picker has no maximum.
+                                OrderObj.ValidityDate = DtPicker.MaxValue.HasValue ? DtPicker.MaxValue.Value.ToString() : tempdate.ToString();
+                            }
+                        }
+                        else
+                        {
+                            OrderObj.ValidityDate = string.Empty;
+                        }
+                        break;
+                    case Exchange.NCDEX:
+                        if (OrderObj.Validity == OrderValidity.GTC)
+                        {
+
+                            DtPicker.MinValue = currenttime.AddDays(1);
+                            // On NCDEX the date is reset to tomorrow when bq is 0 or the order has
+                            // no ID yet.
+                            if (bq == 0 || string.IsNullOrEmpty(OrderObj.OrderID))
+                            {
+                                OrderObj.ValidityDate = (currenttime.AddDays(1)).ToString();
+                            }
+                            string[] lastDays = OrderObj.ValidityDays.Split(' ');
+                            if (lastDays.Length > 1)
+                            {
+                                // The second space-separated token of ValidityDays is read as a
+                                // dd/MM/yyyy date in the picker's mask culture; with one token or
+                                // none the maximum is left as it was.
+                                DateTime lastDate = DateTime.ParseExact(lastDays[1], "dd/MM/yyyy", DtPicker.MaskCulture);
+                                // currenttime is built at midnight, so adding its TimeOfDay adds
+                                // zero and the maximum stays at the start of the parsed day.
+                                DtPicker.MaxValue = lastDate.Add(currenttime.TimeOfDay);
+                            }
+                        }
+                        else
+                        {
+                            OrderObj.ValidityDate = string.Empty;
+                        }
+                        break;
+
+                    case Exchange.MCX:
+                        if (OrderObj.Validity != OrderValidity.GTD && OrderObj.Validity != OrderValidity.GTC)
+                        {
+                            break;
+                        }
+
+                        // Splitting on "GTD " with RemoveEmptyEntries gives the text after the
+                        // marker at index 1 only when some text comes before it; a single-element
+                        // result makes index 1 throw, and the failure is reported through the
+                        // catch below.
+                        string[] splitvalidity = OrderObj.ValidityDays.Split(new String[] { "GTD " }, StringSplitOptions.RemoveEmptyEntries);
+                        if (splitvalidity.Length != 0)
+                        {
+                            myvalidity = splitvalidity[1];
+                        }
+                        else
+                            myvalidity = string.Empty;
+
+                        // GTDDates[0] acts as the last day the cached MCX GTD list may be used; on
+                        // or before it the picker list is rebuilt locally, after it a fresh list
+                        // is requested from the server.
+                        if (Constants.ExchangeTime.Date <= Convert.ToDateTime(Constants.GTDDates[0]))
+                        {
+                            GetMyGTD(myvalidity);
+                        }
+                        else
+                        {
+                            StringBuilder request = new StringBuilder();
+                            request.Append("OrderPlaceLog").Append("|");
+                            request.Append("SessionID=").Append(Constants.SessionID).Append("|");
+                            request.Append("Version=").Append(1003).Append("|");
+                            request.Append("TransactionType=O").Append("|");
+                            request.Append("MSGType=MCXFOGTD").Append("|");
+                            request.Append("Status=2").Append("|");
+                            request.Append("OrderType=Limit").Append("|");
+                            request.Append("AdviceID=0").Append("|");
+                            request.Append("FilterPrice=0").Append("|");
+                            request.Append("Segment=MCX").Append("|");
+                            request.Append("END");
+                            SendGTDRequest(request.ToString());
+                        }
+                        break;
+                    case Exchange.NFO:
+                        if (Constants.IsFOMyGTDEnabledInServer)
+                        {
+                            DateTime FromDate = Constants.ExchangeTime.Date;
+                            DateTime newtime = Constants.ExchangeTime.Date;
+                            DateTime ToDate = newtime.AddDays(180);
+                            DateTime expiryDate = FromDate;
+                            string[] split = string.IsNullOrEmpty(OrderObj.Expiry) ? null : OrderObj.Expiry.Split(' ');
+                            if (split != null && split.Length > 1)
+                            {
+                                newtime = DateTime.ParseExact(split[1], "dd/MM/yyyy", CultureInfo.CurrentUICulture);
+                                expiryDate = newtime.Add(FromDate.TimeOfDay);
+                            }
+                            // Ticks are compared so the validity is the earlier of contract expiry
+                            // and 180 days out. For example, with the exchange date 1 Jan and
+                            // expiry 25 Jan the maximum is 25 Jan; with no parsable expiry,
+                            // expiryDate stays at today, so both minimum and maximum become today.
+                            DateTime validityDate = new DateTime(Math.Min(expiryDate.Ticks, ToDate.Ticks));
+                            if (bq == 0 || string.IsNullOrEmpty(OrderObj.OrderID))
+                            {
+                                OrderObj.ValidityDate = validityDate.ToString();
+                            }
+
+                            DtPicker.MinValue = FromDate;
+                            DtPicker.MaxValue = validityDate;
+                        }
+                        else
+                        {
+                            OrderObj.ValidityDate = string.Empty;
+                        }
+                        break;
+
+                    case Exchange.NSE_CURR:
+                    case Exchange.BSE_CURR:
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnProcessFailure("UpdateValidity - Error:", ex.Message + "Stack:" + ex.StackTrace);
+            }
+
+        }
+
+        private void GetMyGTD(string e)
+        {
+            try
+            {
+                if (Dispatcher.Thread != Thread.CurrentThread)
+                {
+                    // Work that touches the bound list and the view must run on the UI thread, so
+                    // calls from other threads are queued to it without waiting.
+                    Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() => GetDispatchGTD(e)));
+                }
+                else
+                {
+                    GetDispatchGTD(e);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnProcessFailure("GetMyGTD - Error:", ex.Message + "Stack:" + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// for get dispatcher changes
+        /// </summary>
+        private void GetMyGTD()
+        {
+            try
+            {
+                if (Dispatcher.Thread != Thread.CurrentThread)
+                {
+                    Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(GetDispatchGTD));
+                }
+                else
+                {
+                    GetDispatchGTD();
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnProcessFailure("GetMyGTD - Error:", ex.Message + "Stack:" + ex.StackTrace);
+            }
+        }
+
+        private void GetDispatchGTD(string e)
+        {
+            try
+            {
+                if (string.IsNullOrEmpty(e)) return;
+                // The list is cleared before refilling, and the view is refreshed afterwards so
+                // the picker shows the new dates.
+                bd.Clear();
+                // Entries 1 to 7 of GTDDates are read as d/M/y parts; index 0 is the cutoff date
+                // checked by the caller. Only dates on or after the given validity date are
+                // offered.
+                for (int i = 1; i <= 7; i++)
+                {
+                    string[] arrDate = Constants.GTDDates[i].Split('/');
+                    DateTime newtime = new DateTime(int.Parse(arrDate[2]), int.Parse(arrDate[1]), int.Parse(arrDate[0]));
+                    DateTime fdate = newtime.Date;
+                    DateTime date = DateTime.Parse(e);
+                    if (fdate >= date.Date)
+                    {
+                        bd.Add(newtime.ToString("dd/MM/yyyy"));
+                    }
+                }
+                cv.Items.Refresh();
+
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnProcessFailure(this, "OrderControlNew- Error:" + ex.Message + "Stack:" + ex.StackTrace);
+            }
+        }
+
+        private void GetDispatchGTD()
+        {
+            try
+            {
+                string DisplayQty = null;
+                string[] DisclosedSplit = OrderObj.ValidityDays.Split(new String[] { "GTD " }, StringSplitOptions.RemoveEmptyEntries);
+
+                if (DisclosedSplit.Length != 0)
+                {
+                    DisplayQty = DisclosedSplit[1];
+                }
+                else
+                {
+                    DisplayQty = string.Empty;
+                }
+
+                // With no date text after "GTD " the existing list is left unchanged.
+                if (string.IsNullOrEmpty(DisplayQty)) return;
+
+                bd.Clear();
+                for (int i = 1; i <= 7; i++)
+                {
+                    string[] arrDate = Constants.GTDDates[i].Split('/');
+                    DateTime newtime = new DateTime(int.Parse(arrDate[2]), int.Parse(arrDate[1]), int.Parse(arrDate[0]));
+                    DateTime fdate = newtime.Date;
+                    DateTime date = DateTime.Parse(DisplayQty);
+                    if (fdate >= date.Date)
+                    {
+                        bd.Add(newtime.ToString("dd/MM/yyyy"));
+                    }
+                }
+                cv.Items.Refresh();
+
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnProcessFailure(this, "OrderControlNew- Error:" + ex.Message + "Stack:" + ex.StackTrace);
+            }
+        }
+
+        private void OrderSend()
+        {
+            try
+            {
+                // A pending FATCA declaration only shows a notice; the order still goes on.
+                if (FatcaSelfData.IsFatcaPending(OrderObj.ClientCode))
+                {
+                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(WebLinks.FatcaMsg, Constants.MessageCaption, null);
+                }
+
+                // Failed KYC blocks sending only when bq is 0; otherwise the checks go on.
+                if (!FatcaSelfData.GetKYCStatus(OrderObj.ClientCode, false, TTModules.OrderEntry).IsValid && bq == 0)
+                {
+                    if (OnShowKYCMsg != null)
+                        OnShowKYCMsg(OrderObj.ClientCode);
+
+                    return;
+                }
+
+                // Nothing is sent unless chkMTF returns true, and even then only when the MTF
+                // email check passes.
+                if (chkMTF())
+                {
+                    Tuple<bool, string, UIElement> CheckResult = MTFEmailStatus();
+
+                    if (CheckResult.Item1 == false)
+                    {
+                        if (CheckResult.Item2 != null)
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(CheckResult.Item2, "TradeTiger Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+
+                            if (CheckResult.Item3 != null)
+                            {
+                                CheckResult.Item3.Focus();
+
+                            }
+                        }
+                        else if (CheckResult.Item3 != null)
+                        {
+                            CheckResult.Item3.Focus();
+
+                        }
+                    }
+                    else
+                    {
+                        // The pending state is set first, circuit warnings are shown next, and the
+                        // message is sent last.
+                        SetPendingOrder();
+                        UpdateData();
+                        SendOrderMessage();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnProcessFailure("OrderSend- Error:", ex.Message + "Stack:" + ex.StackTrace);
+            }
+        }
+
+        private void UpdateData()
+        {
+            try
+            {
+                // Market orders carry no price to check against the circuit bands.
+                if (OrderObj.OrderType == OrderType.Market)
+                {
+                    return;
+                }
+
+                if (CommonUtils.IsCashExchange(OrderObj.Exchange) || CommonUtils.IsFOExchange(OrderObj.Exchange))
+                {
+                    if (OrderObj.FilterPrice > 0 && ar != null)
+                    {
+                        // The band check runs only when both limits are known, meaning greater
+                        // than zero.
+                        if (ar.LowerCircuit > 0 && ar.UpperCircuit > 0)
+                        {
+                            if (OrderObj.FilterPrice < ar.LowerCircuit || OrderObj.FilterPrice > ar.UpperCircuit)
+                            {
+                                // All circuit warnings are only informational; the order is still
+                                // placed with the values as entered.
+                                string message = string.Concat("Circuit Limit Breached", Environment.NewLine, "The Price is not between the Lower Band & Upper Band for the Scrip ", ar.LowerCircuit.ToString(), "-", ar.UpperCircuit.ToString(), ". The order would be placed as is.");
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(message, "TradeTiger Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                            }
+                        }
+                    }
+
+                    IBracketOrder bracketOrder = OrderObj as IBracketOrder;
+                    // Cash-segment GTD orders skip the target and stop-loss band warnings.
+                    if (OrderObj.Validity == OrderValidity.GTD && CommonUtils.IsCashExchange(OrderObj.Exchange))
+                    {
+                        return;
+                    }
+
+                    if (ar.LowerCircuit > 0 && bracketOrder != null)
+                    {
+                        if (bracketOrder.Target < ar.LowerCircuit || bracketOrder.Target > ar.UpperCircuit)
+                        {
+                            string message = string.Concat("Circuit Limit Breached", Environment.NewLine, "The Target is not between the Lower Band & Upper Band for the Scrip ", ar.LowerCircuit.ToString(), "-", ar.UpperCircuit.ToString(), ". The order would be placed as is.");
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(message, "TradeTiger Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                        }
+                    }
+
+                    if (OrderObj.BuySell == BuySellType.Buy)
+                    {
+                        if (bracketOrder != null && bracketOrder.StopLossTrigger > 0 && ar.LowerCircuit > 0)
+                        {
+                            if (!(bracketOrder.StopLossTrigger >= ar.LowerCircuit && bracketOrder.StopLossTrigger <= ar.UpperCircuit))
+                            {
+                                string message = string.Concat("Circuit Limit Breached", Environment.NewLine, "The Stoploss Trigger is not between the Lower Band & Upper Band for the Scrip ", ar.LowerCircuit.ToString(), "-", ar.UpperCircuit.ToString(), ". The order would be placed as is.");
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(message, "TradeTiger Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                            }
+                        }
+                    }
+                    else if (bracketOrder != null && bracketOrder.TargetSLTrigger > 0 && ar.LowerCircuit > 0)
+                    {
+                        if (!(bracketOrder.TargetSLTrigger >= ar.LowerCircuit && bracketOrder.TargetSLTrigger <= ar.UpperCircuit))
+                        {
+                            string message = string.Concat("Circuit Limit Breached", Environment.NewLine, "The Stoploss Trigger is not between the Lower Band & Upper Band for the Scrip. The order would be placed as is.");
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(message, "TradeTiger Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnProcessFailure("UpdateData- Error:", ex.Message + "Stack:" + ex.StackTrace);
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,697 @@
+namespace Pelralix.TradeTiger.OrderReport
+{
+    using DevExpress.Data.Filtering;
+    using DevExpress.Xpf.Grid;
+    using Pelralix.TradeTiger.Global;
+    using Pelralix.TradeTiger.OrderServices;
+    using Pelralix.TradeTiger.TS.Equity;
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Windows.Controls;
+    using System.Windows.Input;
+    using System.Windows.Markup;
+    using Keys = System.Windows.Forms.Keys;
+
+    public partial class CashReportWindow : UserControl, IComponentConnector, IStyleConnector
+    {
+        /// <summary>
+        /// Narrows the grid to rows matching the fields of the order view model. Existing filters
+        /// are cleared first, so filters from an earlier order never stack with the new ones. Any
+        /// failure is logged and leaves the grid with whatever filters were merged before it.
+        /// </summary>
+        private void ApplyColumnFilters(GridControl e)
+        {
+            try
+            {
+                e.FilterCriteria = null;
+                // If the data context is not an NCOrderVM, the grid stays unfiltered, because the
+                // criteria were already cleared above.
+                NCOrderVM p = (object) this.mk as NCOrderVM;
+                if (p == null)
+                {
+                    return;
+                }
+                // Trim() never returns null, so this test always passes; a null ExitOrderDetail1
+                // throws here and lands in the catch before any filter is applied.
+                if (p.ExitOrderDetail1.Trim() != null)
+                {
+                    // "NA" means the field is unset, so no filter is added for it. The same
+                    // sentinel is used for Action, ExitLimit1, Exch and Series below.
+                    if (p.ExitOrderDetail1.Trim() != "NA")
+                    {
+                        e.MergeColumnFilters(CriteriaOperator.Parse("[ExitOrderDetail1] = ?", p.ExitOrderDetail1.Trim()));
+                    }
+                }
+                if (p.Action != "NA")
+                {
+                    string valueToBind = string.Empty;
+                    // Single-letter action codes are expanded to the display text the Action
+                    // column holds, e.g. "c" becomes "C-Confirmed". Unknown codes are compared as
+                    // given, without changing case.
+                    switch (p.Action.ToUpper())
+                    {
+                        case "P":
+                            valueToBind = "P-Unconfirmed";
+                            break;
+
+                        case "C":
+                            valueToBind = "C-Confirmed";
+                            break;
+
+                        case "D":
+                            valueToBind = "D-Denied";
+                            break;
+
+                        case "@":
+                            valueToBind = "@-Uploaded";
+                            break;
+
+                        case "E":
+                            valueToBind = "E-Excessive Volume";
+                            break;
+
+                        case "Q":
+                            valueToBind = "Q-Queried Order";
+                            break;
+
+                        case "S":
+                            valueToBind = "S-Order Suspended";
+                            break;
+
+                        default:
+                            valueToBind = p.Action;
+                            break;
+                    }
+                    // Skips an empty code, which would otherwise filter the grid down to rows with
+                    // an empty Action.
+                    if (!string.IsNullOrEmpty(valueToBind))
+                    {
+                        e.MergeColumnFilters(CriteriaOperator.Parse("[Action] = ?", valueToBind));
+                    }
+                }
+                if (p.ExitLimit1 != "NA")
+                {
+                    e.MergeColumnFilters(CriteriaOperator.Parse("[ExitLimit1] = ?", p.ExitLimit1));
+                }
+                if (p.Exch != "NA")
+                {
+                    string str2 = string.Empty;
+                    // Exchange names are compared case-sensitively. Only "BFO" is renamed, to
+                    // "N2"; every other value, including the listed ones, passes through
+                    // unchanged.
+                    switch (p.Exch)
+                    {
+                        case "NSE":
+                            str2 = "NSE";
+                            break;
+
+                        case "BSE":
+                            str2 = "BSE";
+                            break;
+
+                        case "MCX":
+                            str2 = "MCX";
+                            break;
+
+                        case "BFO":
+                            str2 = "N2";
+                            break;
+
+                        case "NCDEX":
+                            str2 = "NCDEX";
+                            break;
+
+                        default:
+                            str2 = p.Exch;
+                            break;
+                    }
+                    e.MergeColumnFilters(CriteriaOperator.Parse("[Exch] = ?", str2));
+                }
+                if (p.Series != "NA")
+                {
+                    string str3 = string.Empty;
+                    // Instrument series are mapped to the short codes stored in the Series column,
+                    // e.g. "OPTSTK" becomes "F2" and "EQ" becomes "E". Unlisted series are
+                    // compared in their original case.
+                    switch (p.Series.ToUpper())
+                    {
+                        case "FUTSTK":
+                        case "FUTIDX":
+                            str3 = "F";
+                            break;
+
+                        case "FUTCUR":
+                            str3 = "F1";
+                            break;
+
+                        case "OPTSTK":
+                            str3 = "F2";
+                            break;
+
+                        case "OPTFUT":
+                        case "OPTFUTCOM":
+                            str3 = "F4";
+                            break;
+
+                        case "FUTCOM":
+                        case "FUTENR":
+                            str3 = "F3";
+                            break;
+
+                        case "OPTIDX":
+                            str3 = "O3";
+                            break;
+
+                        case "OPTCUR":
+                            str3 = "O1";
+                            break;
+
+                        case "OPTCOM":
+                            str3 = "O4";
+                            break;
+
+                        case "EQ":
+                            str3 = "E";
+                            break;
+
+                        case "BE":
+                            str3 = "B";
+                            break;
+
+                        default:
+                            str3 = p.Series;
+                            break;
+                    }
+                    if (!string.IsNullOrEmpty(str3))
+                    {
+                        e.MergeColumnFilters(CriteriaOperator.Parse("[Series] = ?", str3));
+                    }
+                }
+                // BranchCode does not use the "NA" sentinel; only a null or empty value skips this
+                // filter.
+                if (p.BranchCode != null)
+                {
+                    if (!string.IsNullOrEmpty(p.BranchCode))
+                    {
+                        e.MergeColumnFilters(CriteriaOperator.Parse("[BranchCode] = ?", p.BranchCode));
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                // The log tag does not match this method's name; search the log for
+                // "UpdateColumnWidths" to find these failures.
+                GeneralEvents.Reference.WriteLog("UpdateColumnWidths", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        private void cmbCustomerList_KeyDown(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                // The client list handles its own navigation keys first; Ctrl shortcuts and Return
+                // are processed afterwards, even if that handler acted on the key.
+                this.nq.HandleKeyDown(e, false);
+                if (GeneralEvents.IsCtrlKeyPressed(e))
+                {
+                    // A WPF Key name is parsed into a Windows Forms Keys value. A name with no
+                    // Keys member throws, and the catch below logs it.
+                    Keys keyData = (Keys) Enum.Parse(typeof(Keys), e.Key.ToString());
+                    GeneralEvents.Reference.ProcessShortcutKey(this, keyData);
+                }
+                if (e.Key == Key.Return)
+                {
+                    // Return starts the cash inquiry for the client currently shown in the list.
+                    this.C(ReportOptions.CashInquiry);
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("cmbCustomerList_KeyDown", exception.ToString());
+            }
+        }
+
+        private void UpdateSelectedClient()
+        {
+            try
+            {
+                // Only branch users with advance orders enabled and a listener attached push the
+                // list selection into the stored client preference.
+                if (LoginDetails.GetLoginUserType() == Constants.User.Branch)
+                {
+                    if (AppConstants.GetInstance().IsAdvanceOrderEnabled && (this.OnInsideRptCustChanged != null))
+                    {
+                        if (this.nq.SelectedItem != null)
+                        {
+                            // Compares by reference, so choosing the same client object again
+                            // neither rewrites the preference nor raises the event.
+                            if (!ReferenceEquals(LoginDetails.GetClientPref(), this.nq.SelectedItem))
+                            {
+                                LoginDetails.SetClientPref(this.nq.SelectedItem as AdminUserInfo);
+                                this.OnInsideRptCustChanged(this.ReportName);
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("ViewModel_OnOutsideClientInsideCloseOrderChangedByCustomer", exception.ToString());
+            }
+        }
+
+        private void txtTransferAmt_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                ReportsAPI.ValidateTextBoxKeys(this.re.Text, this.re.CaretIndex, e);
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("TransferAmount.txtTransferAmt_PreviewKeyDown", exception.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Called when a report's data has arrived. Notices for other reports are ignored, so one
+        /// window never rebinds to data it does not show.
+        /// </summary>
+        public void DataCompleted(ReportsName reportCompleted)
+        {
+            try
+            {
+                if (reportCompleted != this.ReportName)
+                {
+                    return;
+                }
+                switch (this.ReportName)
+                {
+                    case ReportsName.TradeList:
+                        // Queued on the grid's dispatcher, so it runs after this handler returns
+                        // rather than in line with the steps below.
+                        this.sd.Dispatcher.BeginInvoke(new Action(this.IC));
+                        this.UpdateRecordCount();
+                        // With no rows, the status is set and the method returns early, so layout
+                        // restore and BC() are skipped for an empty trade list.
+                        if (this.dcb() <= 0)
+                        {
+                            ReportsData.GetInstance().SetRportStatus("No records found", BrushColor.DeepOrange);
+                            return;
+                        }
+                        // Locks on the grid object, so layout restore and reconnect handling do
+                        // not interleave with other code that locks the same grid.
+                        lock (this.sd)
+                        {
+                            this.RestoreGridLayout();
+                            NCOrderVM viewModel = (object) this.mk as NCOrderVM;
+                            if (viewModel != null)
+                            {
+                                viewModel.UpdateColumnWidths();
+                            }
+                            this.sd.Dispatcher.BeginInvoke(new Action(this.JC));
+                            // After a reconnect, the detail report is cleared and reloaded once.
+                            // The flag is reset so later completions do not reload it again.
+                            if (Constants.IsLoginReconncet && (this.OnUpdateDetailsReport != null))
+                            {
+                                this.ClearReportDetails();
+                                this.OnUpdateDetailsReport();
+                                Constants.IsLoginReconncet = false;
+                            }
+                            if (this.OnResizeRptWnd != null)
+                            {
+                                this.OnResizeRptWnd(this.ReportName);
+                            }
+                            this.sd.Dispatcher.BeginInvoke(new Action(this.KC));
+                        }
+                        break;
+
+                    case ReportsName.CDetails:
+                        // The items source is cleared before rebinding, so the grid drops rows
+                        // from an earlier load.
+                        this.ui.ItemsSource = null;
+                        this.C(false);
+                        this.LB();
+                        return;
+
+                    case ReportsName.Deliveries:
+                    case ReportsName.NetPositionWithCharges:
+                        this.ui.ItemsSource = null;
+                        this.C(false);
+                        this.ShowNoRecordsMessage();
+                        this.BB();
+                        return;
+
+                    case ReportsName.NetPosition:
+                    case ReportsName.CPnLSummary:
+                        this.ui.ItemsSource = null;
+                        this.C(false);
+                        this.UpdateRecordCount();
+                        this.ShowNoRecordsMessage();
+                        // Auto refresh is switched off once net position data arrives, so later
+                        // loads must turn it back on explicitly.
+                        if (this.ReportName == ReportsName.NetPosition)
+                        {
+                            if (ReportsData.GetInstance().IsAutoRefresh(this.ReportName))
+                            {
+                                ReportsData.GetInstance().SetAutoRefresh(this.ReportName, false);
+                            }
+                        }
+                        // Rows exist, so focus moves to the first row. TopRowIndex is only reset
+                        // for report names other than these two, which never happens inside this
+                        // case, so scroll position is kept.
+                        if (this.ui.VisibleRowCount > 0)
+                        {
+                            if (this.ReportName != ReportsName.CPnLSummary)
+                            {
+                                if (this.ReportName != ReportsName.NetPosition)
+                                {
+                                    this.gvOtherReports.TopRowIndex = 0;
+                                }
+                            }
+                            this.gvOtherReports.FocusedRowHandle = 0;
+                        }
+                        break;
+
+                    case ReportsName.CashObligation:
+                        this.ui.ItemsSource = ReportsData.GetInstance().cashOblig.lstObligation;
+                        this.ui.RefreshData();
+                        // Only this case checks that the column exists. The obligation cases below
+                        // index PendingAmount directly, and if the column is absent the exception
+                        // is logged and BC() is skipped.
+                        if (this.ui.Columns["PendingAmount"] != null)
+                        {
+                            if (this.ui.Columns["PendingAmount"].Visible)
+                            {
+                                this.ui.Columns["PendingAmount"].Visible = false;
+                            }
+                        }
+                        break;
+
+                    case ReportsName.ShareObligation:
+                        this.ui.ItemsSource = ReportsData.GetInstance().shareOblig.lstShareObligation;
+                        this.ui.RefreshData();
+                        if (this.ui.Columns["PendingAmount"].Visible)
+                        {
+                            this.ui.Columns["PendingAmount"].Visible = false;
+                        }
+                        break;
+
+                    case ReportsName.DetailObligation:
+                        this.ui.ItemsSource = ReportsData.GetInstance().srDetail.lstSRDetail;
+                        this.ui.RefreshData();
+                        this.BB();
+                        if (this.ui.Columns["PendingAmount"].Visible)
+                        {
+                            this.ui.Columns["PendingAmount"].Visible = false;
+                        }
+                        break;
+
+                    case ReportsName.Inquiry:
+                        this.ui.ItemsSource = ReportsData.GetInstance().dpDetail.LstDPDetail;
+                        this.ui.RefreshData();
+                        this.BB();
+                        if (this.ui.Columns["PendingAmount"].Visible)
+                        {
+                            this.ui.Columns["PendingAmount"].Visible = false;
+                        }
+                        break;
+
+                    case ReportsName.EDISDetails:
+                    {
+                        this.um.ItemsSource = ReportsData.GetInstance().emfDetail.LstEMFDetail;
+                        this.um.RefreshData();
+                        ReportsData.GetInstance().UpdateReportStatus(ReportsName.EDISDetails, Constants.ReportStatus.Completed);
+                        this.BB();
+                        // If no delivery row is checked, every row is checked and select-all is
+                        // set, so a fresh load starts with all rows selected.
+                        if (!ReportsData.GetInstance().emfDetail.LstEMFDetail.Any<EMFDetail>(detail => detail.IsChecked))
+                        {
+                            foreach (EMFDetail detail in ReportsData.GetInstance().emfDetail.LstEMFDetail)
+                            {
+                                detail.IsChecked = true;
+                            }
+                            this.IsAllSelected = true;
+                        }
+                        // Reapplies the pending, completed or all option from whichever radio
+                        // button is checked, so the new rows follow the current choice.
+                        if (this.ps.IsChecked == true)
+                        {
+                            this.D(ReportOptions.CashPnd);
+                        }
+                        else if (this.pt.IsChecked == true)
+                        {
+                            this.D(ReportOptions.CashCompleted);
+                        }
+                        else if (this.pu.IsChecked == true)
+                        {
+                            this.D(ReportOptions.CashAll);
+                        }
+                        List<MarketWatchItem> marketWatchItems = new List<MarketWatchItem>();
+                        // The list is locked while it is read to build the subscriptions, and each
+                        // item's order key comes from its NERS file name. Subscription happens
+                        // after the lock is released.
+                        lock (ReportsData.GetInstance().emfDetail.LstEMFDetail)
+                        {
+                            foreach (EMFDetail current in ReportsData.GetInstance().emfDetail.LstEMFDetail)
+                            {
+                                string str2 = string.Empty;
+                                str2 = current.NERSFileName;
+                                string str = current.SecurityID;
+                                MarketWatchItem item = new MarketWatchItem();
+                                item.SecurityID = str;
+                                item.ISIN = current.ISIN;
+                                item.NERSFileName = str2;
+                                item.OrderKey = MarketWatchItem.GetOrderKey(str2);
+                                marketWatchItems.Add(item);
+                            }
+                        }
+                        ReportsData.GetInstance().SubscribeMarketWatch(marketWatchItems);
+                        break;
+                    }
+
+                    case ReportsName.EDIS2Details:
+                    {
+                        List<EMFToDPDetail> list = new List<EMFToDPDetail>();
+                        // Rows with DpId 0 are collected first and removed after the loop, because
+                        // removing from the list while enumerating it would throw.
+                        foreach (EMFToDPDetail item in ReportsData.GetInstance().emfToDPDetail.LstEMFToDPDetail)
+                        {
+                            if (item.DpId == 0L)
+                            {
+                                list.Add(item);
+                            }
+                        }
+                        // Selection is read before the DpId 0 rows are removed. If only removed
+                        // rows were checked, the remaining rows are not auto-selected.
+                        bool enabled = ReportsData.GetInstance().emfToDPDetail.LstEMFToDPDetail.Any<EMFToDPDetail>(detail => detail.IsChecked);
+                        foreach (EMFToDPDetail key in list)
+                        {
+                            ReportsData.GetInstance().emfToDPDetail.LstEMFToDPDetail.Remove(key);
+                        }
+                        this.um.ItemsSource = ReportsData.GetInstance().emfToDPDetail.LstEMFToDPDetail;
+                        if (!enabled)
+                        {
+                            foreach (EMFToDPDetail drSelectedRow in ReportsData.GetInstance().emfToDPDetail.LstEMFToDPDetail)
+                            {
+                                drSelectedRow.IsChecked = true;
+                            }
+                            this.IsAllSelected = true;
+                        }
+                        // Both cached reports are cleared once the rows are bound. The grid still
+                        // holds the list object, so this relies on ClearReport not emptying that
+                        // same list.
+                        ReportsAPI.ClearReport(ReportsName.CPnLSummary);
+                        ReportsAPI.ClearReport(ReportsName.EDIS2Details);
+                        break;
+                    }
+                }
+                this.BC();
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("DataCompleted", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        public void SetOrderGridInitialFocus()
+        {
+        }
+
+        private void ScrollGridsToTop()
+        {
+            try
+            {
+                if (this.ReportName == ReportsName.TradeList)
+                {
+                    // Trade list grids are scrolled to the top. The two extra grids are scrolled
+                    // only while that option is checked; calling .Value on an unset check box
+                    // would throw.
+                    this.C(this.se, 0.0);
+                    if (this.oe.IsChecked.Value)
+                    {
+                        this.C(this.sy, 0.0);
+                        this.C(this.tr, 0.0);
+                    }
+                }
+                else
+                {
+                    this.C(this.gvOtherReports, 0.0);
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("OnOutstandingRowHandleChanged.ScrollToRowHandle", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        private void ShowNoRecordsMessage()
+        {
+            try
+            {
+                if (this.dcb() <= 0)
+                {
+                    ReportsData.GetInstance().SetRportStatus("No records found", BrushColor.DeepOrange);
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("ShowMessageLblNoDataFound_if_GridRowCountLessOrEqualsZero", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        private void ReloadReport()
+        {
+            try
+            {
+                // The IsNullOrWhiteSpace test already covers null; the separate null check adds
+                // nothing.
+                if (this.mo != null && !string.IsNullOrWhiteSpace(this.mo))
+                {
+                    // Delivery slip reports use a separate grid from the other reports, so the
+                    // matching grid is passed.
+                    if ((this.ReportName == ReportsName.EDIS2Details) || (this.ReportName == ReportsName.EDISDetails))
+                    {
+                        this.N(this.um, false);
+                    }
+                    else
+                    {
+                        this.N(this.ui, false);
+                    }
+                    this.Y();
+                    this.J(this.dcc());
+                    this.RB();
+                    this.CB();
+                    this.BB();
+                }
+                else
+                {
+                    this.E();
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("ShowConfirmationMessageEDISDetails", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        public void RefreshOrderGrid(OrderGroup orderGroup = OrderGroup.All)
+        {
+            try
+            {
+                switch (this.ReportName)
+                {
+                    case ReportsName.TradeList:
+                    {
+                        // Only client logins reset the trade list rows. For NetPosition,
+                        // ResetTradeListRows does nothing because it only acts on TradeList.
+                        if (LoginDetails.GetLoginUserType() == Constants.User.Client)
+                        {
+                            this.ResetTradeListRows();
+                        }
+                        break;
+                    }
+                    case ReportsName.NetPosition:
+                    {
+                        if (LoginDetails.GetLoginUserType() == Constants.User.Client)
+                        {
+                            this.ResetTradeListRows();
+                        }
+                        break;
+                    }
+                    case ReportsName.CPnLSummary:
+                        break;
+
+                    default:
+                        break;
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("RefreshOrderGrid", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        private void ResetTradeListRows()
+        {
+            try
+            {
+                TableView tableView = null;
+                if (this.ReportName == ReportsName.TradeList)
+                {
+                    tableView = this.se;
+                }
+                if (tableView != null)
+                {
+                    // Pending cell edits are committed before moving, so they are kept rather than
+                    // lost when the focus jumps to row 0.
+                    if (AppConstants.GetInstance().isRptActive == true)
+                    {
+                        tableView.CommitEditing();
+                    }
+                    tableView.TopRowIndex = 0;
+                    tableView.FocusedRowHandle = 0;
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("UpdateTradeList.IsNewOrderAvailable", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        public void ExpandDefaultRows()
+        {
+            try
+            {
+                this.ExpandRows(this.sd);
+                // The two extra grids are expanded only while the option is checked, matching
+                // ScrollGridsToTop.
+                if (this.oe.IsChecked.Value)
+                {
+                    this.ExpandRows(this.sx);
+                    this.ExpandRows(this.tq);
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("ExpandRows", exception.Message + " " + exception.StackTrace);
+            }
+        }
+
+        public void ExpandRows(GridControl grid)
+        {
+            try
+            {
+                bool isExpanded = false;
+                // Expansion is queued on the grid's dispatcher so it runs after the grid has laid
+                // out its rows. isExpanded is captured by the lambda, and a value set by ref is
+                // not read here.
+                grid.Dispatcher.BeginInvoke(new Action(() => this.ExpandGroupRows(grid, ref isExpanded)));
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.WriteLog("ExpandRows", exception.Message + " " + exception.StackTrace);
+            }
+        }
+    }
+}

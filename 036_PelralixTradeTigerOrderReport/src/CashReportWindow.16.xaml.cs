@@ -1,0 +1,805 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using DevExpress.Xpf.Bars;
+using DevExpress.Xpf.Grid;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.ReportServices;
+
+namespace Pelralix.TradeTiger.OrderReport
+{
+    #region Cash Report Window
+    /// <summary>
+    /// Represents the cash report window
+    /// </summary>
+    public partial class CashReportWindow : UserControl
+    {
+        #region Initializing
+        /// <summary>
+        /// record status items source
+        /// </summary>
+        /// <typeparam name="T"> parameter passing to the list item</typeparam>
+        /// <param name="marketWatch">parameter passing to items property</param>
+        /// <returns>returning to the list</returns>
+        private List<MarketWatchItem> Get<T>(BindingList<T> marketWatch)
+        {
+            var items = new List<MarketWatchItem>();
+            try
+            {
+                PropertyDescriptorCollection props = TypeDescriptor.GetProperties(typeof(T));
+
+                foreach (T item in marketWatch)
+                {
+                    MarketWatchItem wi = new MarketWatchItem();
+
+                    foreach (PropertyDescriptor prob in props)
+                    {
+                        string st = prob.Name;
+
+                        // Either spelling of the description property is accepted, letting types
+                        // with different naming feed the same list.
+                        if (st == "CompanyDescription" || st == "Company_Description")
+                        {
+                            wi.CompanyDescription = Convert.ToString(prob.GetValue(item));
+                        }
+                        else if (st == "CompanyName")
+                        {
+                            wi.CompanyName = Convert.ToString(prob.GetValue(item));
+                            wi.CompanyCodeWithSegment = CompanyCodeWithSegment(wi.CompanyName);
+                        }
+
+                        // Both checks run after every property, not only after the name pair, so
+                        // the item is added as soon as the later of the two name properties has
+                        // been read.
+                        if (string.IsNullOrEmpty(wi.CompanyDescription)) continue;
+
+                        if (string.IsNullOrEmpty(wi.CompanyName)) continue;
+
+                        wi.Instrument = GetCommodityInstrument(wi.CompanyName, wi.CompanyDescription);
+                        items.Add(wi);
+                        // The first property pass that has both description and name filled adds
+                        // the item and stops, so each source item yields at most one entry and one
+                        // with either value empty is skipped entirely.
+                        break;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                // Any failure ends the whole scan; the items gathered before the failing one are
+                // still returned.
+                GeneralEvents.Reference.OnDebugLog(DebugLogCap.Error, "[CashCompanyWindow] [Get]", e.Message + " " + e.StackTrace);
+            }
+
+            return items;
+        }
+
+        /// <summary>
+        /// record status items source
+        /// </summary>
+        /// <param name="order">passing order details from GridControl to the list</param>
+        /// <returns>returning to the list</returns>
+        private List<MarketWatchItem> Get(GridControl order)
+        {
+            var items = new List<MarketWatchItem>();
+            try
+            {
+                // Only rows the grid currently shows are read, so filtered-out or collapsed rows
+                // are left out of the list.
+                for (var i = 0; i < order.VisibleRowCount; i++)
+                {
+                    // Every visible row is expected to be a DataRowView; a group row or another
+                    // item type throws, and the rows already read are returned.
+                    var row = ((DataRowView)order.GetRow(i)).Row;
+                    var wi = new MarketWatchItem();
+                    // Columns are taken by position: index 4 is used as the company name and index
+                    // 3 as the description, so reordering the bound table's columns changes what
+                    // is read here.
+                    wi.CompanyName = row.ItemArray[4].ToString();
+                    wi.CompanyCodeWithSegment = CompanyCodeWithSegment(wi.CompanyName);
+                    wi.CompanyDescription = row[3].ToString();
+                    wi.Instrument = GetCommodityInstrument(wi.CompanyName, wi.CompanyDescription);
+                    items.Add(wi);
+                }
+            }
+            catch (Exception e)
+            {
+                GeneralEvents.Reference.OnDebugLog(DebugLogCap.Error, "[CashCompanyWindow] [Get]", e.Message + " " + e.StackTrace);
+            }
+
+            return items;
+        }
+
+        /// <summary>
+        /// Applies the bracket layout of the given grid for the current report
+        /// </summary>
+        /// <param name="data">grid to apply the layout to</param>
+        private void GridValueCellEventsBracket(GridControl data)
+        {
+            if (data != null)
+            {
+                OpenReportWindow(data, ReportName);
+            }
+        }
+
+        /// <summary>
+        /// Restores the saved layout of the given grid for the configured workspace
+        /// </summary>
+        /// <param name="treeview">grid whose layout is restored</param>
+        private void GrdFilter_Load(GridControl treeview)
+        {
+            try
+            {
+                if (treeview == null) return;
+
+                // The saved layout is applied only while the configured workspace is active;
+                // otherwise the grid keeps its current layout.
+                if (FoldersPath.Reference.AppConfigStatus)
+                {
+                    // The workspace key is set before the restore because the restore reads it to
+                    // pick which saved layout to load.
+                    WorkspaceKey = mp;
+                    RestoreLayout(treeview, false);
+                }
+            }
+            catch (Exception e)
+            {
+                GeneralEvents.Reference.OnDebugLog(DebugLogCap.Error, "[CashCompanyWindow] [GridControl_DataContextChanged]", e.Message + " " + e.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Raises the option selected action
+        /// </summary>
+        /// <param name="option">selected report option</param>
+        /// <param name="key">key passed with the option</param>
+        private void RaiseOptionSelected(ReportOptions option, string key)
+        {
+            if (nb != null)
+            {
+                nb(option, key);
+            }
+        }
+
+        #endregion
+
+        #region Auto Configuration for Filter and Cash Report Window
+        /// <summary>
+        /// Applies the layout of the configured workspace
+        /// </summary>
+        private void AutoApplyConfigurationBudle()
+        {
+            try
+            {
+                // The configured workspace key is used only when it is non-null and its text is
+                // non-empty; otherwise the restore runs only once the control is loaded, under the
+                // current key.
+                if (FoldersPath.Reference.AppConfigStatus)
+                {
+                    if (mo != null)
+                    {
+                        if (!string.IsNullOrEmpty(mo.ToString()))
+                        {
+                            WorkspaceKey = mo;
+                            AutoRestoreLayout();
+                            return;
+                        }
+                    }
+                }
+
+                if (IsLoaded) AutoRestoreLayout();
+            }
+            catch (Exception e)
+            {
+                GeneralEvents.Reference.OnDebugLog(DebugLogCap.Error, "[CashReportWindow] [AutoSaveConfigurationBudle]", e.Message + " " + e.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Layout Auto restore for Filter and cash report
+        /// </summary>
+        private void AutoRestoreLayout()
+        {
+            try
+            {
+                // The window stays disabled while layouts are restored; it is enabled again from
+                // the column width change handler once the grids resize.
+                IsEnabled = false;
+
+                if (ReportName == ReportsName.Position)
+                {
+                    RestoreLayout(sd, false);
+
+                    bool? allColumns = oe.IsChecked;
+                    // The value is read with .Value, so an indeterminate check box throws here and
+                    // the rest of the restore is skipped.
+                    if (allColumns.Value)
+                    {
+                        // With all columns shown, the two lower position grids get their layouts
+                        // too and are then synced so the three stacked grids line up.
+                        RestoreLayout(sx, false);
+                        RestoreLayout(tq, false);
+                        SyncAllColumnsLayout();
+                    }
+
+                    PositionFilterConditional();
+                }
+                else if (ReportName == ReportsName.Trade)
+                {
+                    // The trade report only expands its groups here; its saved layout is not
+                    // restored on this path.
+                    ui.ExpandAllGroups();
+                }
+                else
+                {
+                    RestoreLayout(ui, false);
+                    // Column change watchers are attached after the restore so the restore's own
+                    // width changes go through the same handler that enables the window again.
+                    ActualWidthColumns(ui);
+                }
+
+                WriteBudleXmlParser();
+            }
+            catch (Exception e)
+            {
+                GeneralEvents.Reference.OnDebugLog(DebugLogCap.Error, "[CashCompanyWindow] [AutoRestoreLayout]", e.Message + " " + e.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Restores the layout of the grid of the current report
+        /// </summary>
+        private void RestoreReportLayout()
+        {
+            GridControl grid;
+            if (ReportName == ReportsName.Position)
+            {
+                grid = sd;
+            }
+            else
+            {
+                grid = ui;
+            }
+
+            RestoreLayout(grid, false);
+        }
+        #endregion
+
+        private static string EscapeFilterValue(string value)
+        {
+            // Single quotes are doubled so the value can sit inside a quoted DataTable.Select
+            // filter; a null input stays null.
+            return value == null ? null : value.Replace("'", "''");
+        }
+
+        private void mnuItem_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                MenuItem mnuItem = sender as MenuItem;
+                if (mnuItem != null)
+                {
+                    string keyHeader = mnuItem.Header.ToString();
+
+                    // The menu header text must exactly match a ReportOptions name, or Enum.Parse
+                    // throws and the click is only logged.
+                    var reportOption = (ReportOptions)Enum.Parse(typeof(ReportOptions), keyHeader);
+
+                    var cm = mnuItem.Parent as ContextMenu;
+
+                    if (cm == null) return;
+
+                    var grd = cm.PlacementTarget as GridControl;
+
+                    DataRowView dataRow = null;
+
+                    if (grd == null) return;
+
+                    IExecute executeObj = Factory.Factory.Create(reportOption);
+
+                    switch (reportOption)
+                    {
+                        case ReportOptions.WindowModify:
+                            {
+                                // Each action returns early while a batch order is in progress.
+                                if (CheckBatchOrder(true)) return;
+
+                                dataRow = grd.GetFocusedRow() as DataRowView;
+
+                                if (dataRow != null)
+                                {
+                                    var modifyCancelExObj = executeObj as RptModifyCancelOrder;
+
+                                    if (modifyCancelExObj == null) return;
+
+                                    modifyCancelExObj.OrderType = OrderType.Modify;
+
+                                    // Released and forwarded orders are modified through the
+                                    // linked child order when one is found; other statuses modify
+                                    // the focused row itself.
+                                    if (dataRow.Row["Order_Status"].ToString() == OrderStatusConstants.Released ||
+                                        dataRow.Row["Order_Status"].ToString() == OrderStatusConstants.Forwarded)
+                                    {
+                                        DataRow[] drc = null;
+                                        string strTriggerPrice = dataRow.Row["TriggerPrice"].ToString();
+                                        modifyCancelExObj.IsMsgBoxReturnYes(true);
+                                        // When the row has no trigger price, the order report is
+                                        // searched by exchange order id, using this row's KYC
+                                        // order id, to get the trigger price.
+                                        if (strTriggerPrice == "NA")
+                                        {
+                                            DataTable dtt = PreRequest.Instance.oNCOrder.dtOrderReport;
+                                            string strcol = "ExchangeOrderId";
+                                            object objej = dataRow.Row["KycOrderId"];
+                                            string strEo = null;
+                                            if (objej != null) strEo = objej.ToString();
+                                            drc = dtt.Select(strcol + "='" + EscapeFilterValue(strEo) + "'");
+                                            if (drc.Length > 0)
+                                            {
+                                                strTriggerPrice = drc[0]["TriggerPrice"].ToString();
+                                            }
+                                        }
+                                        // The trigger price text is used as an exchange order id
+                                        // to find the child order; with no match the focused row
+                                        // is used and the order is not marked pending.
+                                        drc = PreRequest.Instance.oNCOrder.dtReportChildTemp.Select("ExchangeOrderId='" + EscapeFilterValue(strTriggerPrice) + "'");
+                                        if (drc.Length == 0)
+                                        {
+                                            modifyCancelExObj.DataRowItemSource = dataRow.Row;
+                                            modifyCancelExObj.PendingOrEmptySquare = false;
+                                        }
+                                        else
+                                        {
+                                            modifyCancelExObj.DataRowItemSource = drc[0];
+                                            modifyCancelExObj.PendingOrEmptySquare = true;
+                                        }
+                                    }
+                                    else
+                                    {
+                                        modifyCancelExObj.DataRowItemSource = dataRow.Row;
+                                    }
+                                    modifyCancelExObj.ReportOption = ReportOptions.WindowModify;
+                                    modifyCancelExObj.OnModifyCancelOrder = OnOrderModifyCancelResult;
+
+                                    // The vertical scroll offset of the order dialog's panel is
+                                    // kept so it can be returned to after the modify.
+                                    ms = GetOrderDialog();
+                                    if (ms != null)
+                                    {
+                                        var modifyCancelExObjPaneltWindow = FindParent<ScrollViewer>(ms);
+                                        mt = modifyCancelExObjPaneltWindow.VerticalOffset;
+                                    }
+                                }
+                                break;
+                            }
+                        case ReportOptions.WindowCancel:
+                            {
+                                if (CheckBatchOrder(true)) return;
+
+                                dataRow = grd.GetFocusedRow() as DataRowView;
+                                if (dataRow != null)
+                                {
+                                    if (dataRow.Row["Order_Status"].ToString() == OrderStatusConstants.Released ||
+                                        dataRow.Row["Order_Status"].ToString() == OrderStatusConstants.Forwarded)
+                                    {
+                                        // Released or forwarded orders are not sent for cancel;
+                                        // the result handler is called directly with a rejected
+                                        // status and no order object.
+                                        OnOrderModifyCancelResult(Tuple.Create(true, OrderStatusConstants.Rejected, (IOrder)null));
+                                        return;
+                                    }
+                                    var modifyCancelExObj = executeObj as RptModifyCancelOrder;
+
+                                    if (modifyCancelExObj == null) return;
+
+                                    modifyCancelExObj.OrderType = OrderType.Cancel;
+                                    modifyCancelExObj.DataRowItemSource = dataRow.Row;
+                                    modifyCancelExObj.ReportOption = ReportOptions.WindowCancel;
+                                    modifyCancelExObj.OnModifyCancelOrder = OnOrderModifyCancelResult;
+                                }
+                                break;
+                            }
+                        case ReportOptions.SaveConfigBracket:
+                            {
+                                if (CheckBatchOrder(true)) return;
+
+                                // Only a SaveBracketReport object proceeds, otherwise the click
+                                // does nothing.
+                                if (!(executeObj is SaveBracketReport)) return;
+
+                                GridValueCellEventsBracket(grd);
+                                break;
+                            }
+                        case ReportOptions.TreeViewRebind:
+                            {
+                                if (CheckBatchOrder(true)) return;
+                                GrdFilter_Load(grd);
+                                break;
+                            }
+                        case ReportOptions.SqOffAtMarket:
+                            {
+                                if (CheckBatchOrder(true)) return;
+
+                                dataRow = grd.GetFocusedRow() as DataRowView;
+                                if (dataRow != null)
+                                {
+                                    var sqAtMarketExObj = executeObj as SqOffAtMarket;
+                                    if (sqAtMarketExObj == null) return;
+
+                                    sqAtMarketExObj.DataRowItemSource = dataRow.Row;
+                                    sqAtMarketExObj.OnSqOffAtMarket = OnSqOffAtMarketResult;
+
+                                    if (dataRow.Row["Order_Status"].ToString() == OrderStatusConstants.Released ||
+                                    dataRow.Row["Order_Status"].ToString() == OrderStatusConstants.Forwarded)
+                                    {
+                                        // Only released or forwarded orders ask for confirmation
+                                        // before squaring off; others go ahead without a prompt.
+                                        sqAtMarketExObj.IsMsgBoxReturnYes = ConfirmSquareOff;
+                                    }
+                                    else
+                                        sqAtMarketExObj.IsMsgBoxReturnYes = null;
+                                }
+                                break;
+                            }
+                        case ReportOptions.SqOffAtLimit:
+                            {
+                                // Square off at limit sets nothing here; the created object, if
+                                // any, is still executed below.
+                                break;
+                            }
+                    }
+
+                    // Execute runs for every option that did not return early, including rebind
+                    // and bracket layout, whenever the factory returned an object.
+                    if (executeObj == null) return;
+
+                    executeObj.Execute();
+                }
+            }
+            catch (Exception er)
+            {
+                GeneralEvents.Reference.OnDebugLog(DebugLogCap.Error, "[CashCompanyWindow] [mnuItem_Click]", er.Message + " " + er.StackTrace);
+            }
+        }
+
+        private void ExpandCollapse_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                DataRowView dataRow = GetFocusedRow() as DataRowView;
+                if (dataRow != null)
+                {
+                    var barItem = sender as BarItem;
+                    if (barItem != null)
+                    {
+                        if (barItem.Tag != null)
+                        {
+                            var reportOption = (ReportOptions)Enum.Parse(typeof(ReportOptions), barItem.Tag.ToString());
+                            var gridMenuInfo = GridPopupMenu.GetGridMenuInfo(barItem) as GridCellMenuInfo;
+                            if (gridMenuInfo != null)
+                            {
+                                var tableView = gridMenuInfo.View as TableView;
+                                if (tableView == null) return;
+
+                                bool? expandState = FocusRowState(reportOption, dataRow.Row);
+                                ChangeExpandStatus(reportOption, expandState, tableView);
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception er)
+            {
+                GeneralEvents.Reference.OnDebugLog(DebugLogCap.Error, "[CashCompanyWindow] [ExpandCollapse_Click]", er.Message + " " + er.StackTrace);
+            }
+        }
+
+        private static bool? FocusRowState(ReportOptions reportOption, DataRow rec)
+        {
+            bool? expandState = null;
+            try
+            {
+                switch (reportOption)
+                {
+                    case ReportOptions.TreeViewExpand:
+                        {
+                            // An empty expand value leaves the state null, and text other than
+                            // true or false throws and is logged, also giving null.
+                            if (rec["ExpandCollapse"] == null)
+                                expandState = null;
+                            else if (!string.IsNullOrEmpty(rec["ExpandCollapse"].ToString()))
+                                expandState = Convert.ToBoolean(rec["ExpandCollapse"].ToString());
+
+                            break;
+                        }
+                    case ReportOptions.TreeViewExpandAll:
+                        {
+                            expandState = true;
+                            break;
+                        }
+                    case ReportOptions.TreeViewCollapseAll:
+                        {
+                            expandState = false;
+                            break;
+                        }
+                    default:
+                        // Any option other than the three tree view ones gives collapsed.
+                        return false;
+                }
+
+            }
+            catch (Exception er)
+            {
+
+                GeneralEvents.Reference.OnDebugLog(DebugLogCap.Error, "[CashCompanyWindow] [UpdatefocusRow]", er.Message + " " + er.StackTrace);
+            }
+
+            return expandState;
+        }
+
+        private void grdBracket_ItemsSourceChanged(object sender, ItemsSourceChangedEventArgs e)
+        {
+            try
+            {
+                var grid = sender as GridControl;
+                if (grid != null)
+                {
+                    // Groups are expanded on every new items source, before the workspace layout
+                    // is applied.
+                    grid.ExpandAllGroups();
+
+                    if (grid.ItemsSource != null)
+                    {
+                        if (mp != null)
+                        {
+                            if (!string.IsNullOrEmpty(mp.ToString()))
+                            {
+                                ApplyWorkspaceLayout(grid);
+                            }
+                        }
+
+                        // The header style comes from the position grid's resources and is applied
+                        // to the status column of whichever grid raised the event.
+                        var defaultHead = sd.FindResource("SGColumnDefaultHeader") as Style;
+
+                        if (grid != null)
+                        {
+                            if (grid.Columns["Order_Status"] != null)
+                            {
+                                grid.Columns["Order_Status"].HeaderStyle = defaultHead;
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception er)
+            {
+                GeneralEvents.Reference.OnDebugLog(DebugLogCap.Error, "[CashCompanyWindow] [grdBracket_ItemsSourceChanged]", er.Message + " " + er.StackTrace);
+            }
+        }
+
+        private void GridControl_KeyDown(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                if (e.Key == Key.Escape)
+                {
+                    // Escape closes the report by raising the option selected event with false for
+                    // this report's name.
+                    var reportName = ReportName.ToString();
+                    GeneralEvents.Reference.OnOptionSelected(this, reportName, false);
+                    return;
+                }
+                // Ctrl with up or down jumps straight to the next or previous of the three stacked
+                // position grids, whatever row has the focus.
+                if (Keyboard.Modifiers == ModifierKeys.Control)
+                {
+                    if (e.Key == Key.Down)
+                    {
+                        if (sender == sd)
+                        {
+                            // A jump happens only if the target grid has rows; the focused column
+                            // is carried over by field name, so the target grid needs a column
+                            // with the same field name.
+                            if (sx.VisibleRowCount > 0)
+                            {
+                                sx.Focus();
+                                sx.View.FocusedRowHandle = 0;
+                                ((TableView)sx.View).FocusedColumn = sx.Columns[((TableView)sd.View).FocusedColumn.FieldName];
+                                e.Handled = true;
+                            }
+                        }
+                        else if (sender == sx)
+                        {
+                            if (tq.VisibleRowCount > 0)
+                            {
+                                tq.Focus();
+                                tq.View.FocusedRowHandle = 0;
+                                ((TableView)tq.View).FocusedColumn = tq.Columns[((TableView)sx.View).FocusedColumn.FieldName];
+                                e.Handled = true;
+                            }
+
+                        }
+                    }
+                    if (e.Key == Key.Up)
+                    {
+                        if (sender == tq)
+                        {
+                            if (sx.VisibleRowCount > 0)
+                            {
+                                sx.Focus();
+                                // Moving up lands on the last visible row of the grid above,
+                                // matching where plain Up would continue.
+                                sx.View.FocusedRowHandle = sx.VisibleRowCount - 1;
+                                ((TableView)sx.View).FocusedColumn = sx.Columns[((TableView)tq.View).FocusedColumn.FieldName];
+                                e.Handled = true;
+                            }
+                        }
+                        else if (sender == sx)
+                        {
+                            if (sd.VisibleRowCount > 0)
+                            {
+                                sd.Focus();
+                                sd.View.FocusedRowHandle = sd.VisibleRowCount - 1;
+                                ((TableView)sd.View).FocusedColumn = sd.Columns[((TableView)sx.View).FocusedColumn.FieldName];
+                                e.Handled = true;
+                            }
+                        }
+                    }
+                }
+                // Without Ctrl, Down leaves a grid only from its last visible row and Up only from
+                // its first; other keys fall through to the grid.
+                if (e.Key == Key.Down)
+                {
+                    if (sender == sd)
+                    {
+                        if (sd.VisibleRowCount - 1 == sd.View.FocusedRowHandle)
+                        {
+                            if (sx.VisibleRowCount > 0)
+                            {
+                                sx.Focus();
+                                sx.View.FocusedRowHandle = 0;
+                                ((TableView)sx.View).FocusedColumn = sx.Columns[((TableView)sd.View).FocusedColumn.FieldName];
+                                e.Handled = true;
+                            }
+                        }
+                    }
+                    else if (sender == sx)
+                    {
+                        if (sx.VisibleRowCount - 1 == sx.View.FocusedRowHandle)
+                        {
+                            if (tq.VisibleRowCount > 0)
+                            {
+                                tq.Focus();
+                                tq.View.FocusedRowHandle = 0;
+                                ((TableView)tq.View).FocusedColumn = tq.Columns[((TableView)sx.View).FocusedColumn.FieldName];
+                                e.Handled = true;
+                            }
+                        }
+                    }
+                }
+                else if (e.Key == Key.Up)
+                {
+                    if (sender == tq)
+                    {
+                        if (tq.View.FocusedRowHandle == 0)
+                        {
+                            if (sx.VisibleRowCount > 0)
+                            {
+                                sx.Focus();
+                                sx.View.FocusedRowHandle = sx.VisibleRowCount - 1;
+                                ((TableView)sx.View).FocusedColumn = sx.Columns[((TableView)tq.View).FocusedColumn.FieldName];
+                                e.Handled = true;
+                            }
+                        }
+                    }
+                    else if (sender == sx)
+                    {
+                        if (sx.View.FocusedRowHandle == 0)
+                        {
+                            if (sd.VisibleRowCount > 0)
+                            {
+                                sd.Focus();
+                                sd.View.FocusedRowHandle = sd.VisibleRowCount - 1;
+                                ((TableView)sd.View).FocusedColumn = sd.Columns[((TableView)sx.View).FocusedColumn.FieldName];
+                                e.Handled = true;
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception er)
+            {
+                GeneralEvents.Reference.OnDebugLog(DebugLogCap.Error, "[CashCompanyWindow] [GridControl_KeyDown]", er.Message + " " + er.StackTrace);
+            }
+        }
+
+        private void ActualWidthColumns(GridControl data)
+        {
+            try
+            {
+                // Handlers are added on every call and never removed here, so calling this again
+                // for the same grid adds another set of handlers to each column.
+                for (int x = 0; x < data.Columns.Count; x++)
+                {
+                    DependencyPropertyDescriptor.FromProperty(BaseColumn.ActualWidthProperty, typeof(GridColumn)).AddValueChanged(data.Columns[x], new EventHandler(View_ActualWidthColumnsChanged));
+                    DependencyPropertyDescriptor.FromProperty(ColumnBase.SortOrderProperty, typeof(GridColumn)).AddValueChanged(data.Columns[x], new EventHandler(View_SortOrderColumnsChanged));
+                    DependencyPropertyDescriptor.FromProperty(BaseColumn.VisibleProperty, typeof(GridColumn)).AddValueChanged(data.Columns[x], new EventHandler(View_VisibleColumnsChanged));
+                    DependencyPropertyDescriptor.FromProperty(BaseColumn.VisibleIndexProperty, typeof(GridColumn)).AddValueChanged(data.Columns[x], new EventHandler(View_VisibleIndexColumnsChanged));
+                }
+            }
+            catch (Exception er)
+            {
+                GeneralEvents.Reference.OnDebugLog(DebugLogCap.Error, "[CashCompanyWindow] [ActualWidthColumns]", er.Message + " " + er.StackTrace);
+            }
+        }
+
+        private void View_ActualWidthColumnsChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                var _sender = sender as GridColumn;
+
+                if (_sender == null)
+                {
+                    return;
+                }
+
+                GridControl data = (GridControl)_sender.Parent;
+
+                if (data == null) return;
+
+                if (ReportName == ReportsName.Position)
+                {
+                    if (data.Name == "grdPosition")
+                    {
+                        double actualWidth = _sender.ActualWidth;
+                        // A NaN width is never copied; since NaN never equals itself, this
+                        // comparison is always false and the check lets every width through.
+                        if (!actualWidth.Equals(double.NaN))
+                        {
+                            bool? allColumns = oe.IsChecked;
+                            // With all columns shown, each width change in the main position grid
+                            // is copied to the same field in the two lower grids, so all three
+                            // grids need matching field names.
+                            if (allColumns == true)
+                            {
+                                sx.Columns[_sender.FieldName].Width = _sender.ActualWidth;
+                                tq.Columns[_sender.FieldName].Width = _sender.ActualWidth;
+                            }
+                        }
+                    }
+                    if (data.Name == "grdPositionAll")
+                    {
+                        // The all-positions grid is handled by its own expand step instead of
+                        // enabling the window here.
+                        PositionExpandedAll(data);
+                    }
+                    else
+                    {
+                        // The window is enabled again after a restore only when the mx flag is not
+                        // set.
+                        if (!mx) IsEnabled = true;
+                    }
+                }
+                else
+                {
+                    if (!mx) IsEnabled = true;
+                }
+            }
+            catch (Exception er)
+            {
+                GeneralEvents.Reference.OnDebugLog(DebugLogCap.Error, "[CashCompanyWindow] [View_ActualWidthColumnsChanged]", er.Message + " " + er.StackTrace);
+            }
+
+
+        }
+    }
+    #endregion
+}

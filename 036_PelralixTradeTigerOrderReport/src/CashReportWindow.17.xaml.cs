@@ -1,0 +1,795 @@
+using Pelralix.TradeTiger.Global;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using DevExpress.Data;
+using DevExpress.Xpf.Bars;
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Grid;
+
+
+namespace Pelralix.TradeTiger.OrderReport
+{
+    /// <summary>
+    /// Interaction logic for CashReportWindow.xaml
+    /// </summary>
+    public partial class CashReportWindow : UserControl
+    {
+
+        #region Dashboard Grid Events
+
+        private void View_SortOrderColumnsChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                // The direct cast throws if the column's parent is not a GridControl. The
+                // exception is caught and logged below.
+                var view = sender as GridColumn; if (view == null) return;
+                var senderTableView = (GridControl)view.Parent; if (senderTableView == null) return;
+
+                if (senderTableView.Name == Global.Constants.OrderBookViewName)
+                {
+                    var checkboxChecked = this.oe.IsChecked;
+                    if (checkboxChecked == true)
+                    {
+                        // While mv is clear, a Time sort on the main grid is not copied to the
+                        // child-executed grid. That grid drops its Time sort and is sorted by
+                        // Status descending instead.
+                        if (view.FieldName == "Time" && mv == false)
+                        {
+                            if (this.sx.Columns["Time"] != null) this.sx.Columns["Time"].SortOrder = ColumnSortOrder.None;
+                            if (this.sx.Columns["Status"] != null)
+                            {
+                                if (this.sx.Columns["Status"].SortOrder != ColumnSortOrder.Descending)
+                                {
+                                    this.sx.Columns["Status"].SortOrder = ColumnSortOrder.Descending;
+                                }
+                            }
+                        }
+                        else
+                        {
+                            // For any other column, the forced Status sort is removed first, so
+                            // the mirrored column becomes the child grid's sort rather than one
+                            // more sort level after Status.
+                            if (this.sx.Columns["Status"] != null)//For order book child order sorting issue
+                            {
+                                if (this.sx.Columns["Status"].SortOrder != ColumnSortOrder.None)
+                                {
+                                    this.sx.Columns["Status"].SortOrder = ColumnSortOrder.None;
+                                }
+                            }
+                            if (this.sx.Columns[view.FieldName] != null)
+                            {
+                                this.sx.Columns[view.FieldName].SortOrder = senderTableView.Columns[view.FieldName].SortOrder;
+                            }
+                        }
+                        // The child-pending grid always mirrors the main grid's sort for this
+                        // column, with no Status special case.
+                        if (this.tq.Columns[view.FieldName] != null)
+                        {
+                            this.tq.Columns[view.FieldName].SortOrder = senderTableView.Columns[view.FieldName].SortOrder;
+                        }
+                    }
+                }
+
+                // This is a two-step handshake across sort events. The first event seen with mv
+                // set only sets mw. The second event does the resize and clears both flags, so the
+                // resize runs once per pair of sort changes.
+                if ((mv == true) && (mw == true))
+                {
+                    if (senderTableView.Name == Global.Constants.PendingReportViewName)
+                    {
+                        ResizingGridColumns(senderTableView);
+                    }
+                    else if (mx == false)
+                    {
+                        ResizingGridvwAllOrders(true);
+                    }
+                    mv = false;
+                    mw = false;
+
+                    return;
+                }
+
+                if (mv == true)
+                {
+                    mw = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                // Both flags are cleared on failure so the handshake starts fresh on the next sort
+                // change instead of staying half-armed.
+                mv = false;
+                mw = false;
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+        }
+
+        private void View_VisibleColumnsChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                var view = sender as GridColumn; if (view == null) return;
+                var senderTableView = (GridControl)view.Parent; if (senderTableView == null) return;
+
+                if (NameOfReport == ReportsName.OrderBook)
+                {
+                    if (senderTableView.Name == Global.Constants.OrderBookViewName)
+                    {
+                        var checkboxChecked = this.oe.IsChecked;
+                        if (checkboxChecked == true)
+                        {
+                            // Visibility is copied before VisibleIndex, because the index only
+                            // places a column that is already visible.
+                            this.sx.Columns[view.FieldName].Visible = view.Visible;
+                            this.tq.Columns[view.FieldName].Visible = view.Visible;
+                            this.sx.Columns[view.FieldName].VisibleIndex = view.VisibleIndex;
+                            this.tq.Columns[view.FieldName].VisibleIndex = view.VisibleIndex;
+                        }
+                    }
+                    // Pending report columns are refitted on their own grid. Any other grid refits
+                    // the main grid only while mx is clear.
+                    if (senderTableView.Name == Global.Constants.PendingReportViewName)
+                    {
+                        ResizingGridColumns(senderTableView);
+                    }
+                    else if (mx == false)
+                    {
+                        ResizingGridvwAllOrders(true);
+                    }
+                }
+                else if (mx == false)
+                {
+                    ResizingGridvwAllOrders(true);
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+        }
+
+        private void View_VisibleIndexColumnsChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                var view = sender as GridColumn; if (view == null) return;
+                var senderTableView = (GridControl)view.Parent; if (senderTableView == null) return;
+
+                if (NameOfReport == ReportsName.OrderBook)
+                {
+                    if (senderTableView.Name == Global.Constants.OrderBookViewName)
+                    {
+                        var checkboxChecked = this.oe.IsChecked;
+                        if (checkboxChecked == true)
+                        {
+                            // Child grids may lack some main-grid columns, so each lookup is
+                            // checked before the index is copied.
+                            if (this.sx.Columns[view.FieldName] != null)
+                            {
+                                this.sx.Columns[view.FieldName].VisibleIndex = view.VisibleIndex;
+                            }
+                            if (this.tq.Columns[view.FieldName] != null)
+                            {
+                                this.tq.Columns[view.FieldName].VisibleIndex = view.VisibleIndex;
+                            }
+                        }
+                    }
+                    if (senderTableView.Name == Global.Constants.PendingReportViewName)
+                    {
+                        ResizingGridColumns(senderTableView);
+                    }
+                    else if (mx == false)
+                    {
+                        ResizingGridvwAllOrders(true);
+                    }
+                }
+                else if (mx == false)
+                {
+                    ResizingGridvwAllOrders(true);
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+        }
+
+        #endregion
+
+        #region Other/Detail Grid and Child Order Grids
+
+        /// <summary>
+        /// Scroll Event for All the Detail grids in Dashboard in Order Book Report
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void gvOthers_ScrollChanged(object sender, ScrollChangedEventArgs e)
+        {
+            try
+            {
+                // A repaint raises further ScrollChanged events. After a repaint the counter is
+                // set to 2, so the next two calls only count down and return, which stops repaints
+                // from triggering each other. Example: repaint sets 2, then call one gives 1, call
+                // two gives 0, and call three is handled again.
+                if (nl > 0)
+                {
+                    --nl;
+                    return;
+                }
+
+                var scrollview = sender as TableView; if (scrollview == null) return;
+                var grdContrl = scrollview.DataControl as GridControl; if (grdContrl == null) return;
+
+                // Enum.Parse throws when the grid's name is not a member of OrderReportGrids. The
+                // catch block logs it and resets the skip counter, so a bad name never leaves
+                // later scroll events swallowed.
+                switch (((OrderReportGrids)Enum.Parse(typeof(OrderReportGrids), grdContrl.Name)))
+                {
+                    case OrderReportGrids.Executed:
+                        GridRePaint(sd); //DashbBoard Grid
+                        nl = 2;
+                        break;
+                    case OrderReportGrids.ChildOrderExecuted:
+                        GridRePaint(sx); // Child Order Grid
+                        nl = 2;
+                        break;
+                    case OrderReportGrids.ChildOrderPending:
+                        GridRePaint(tq); // Child Order Pending Grid
+                        nl = 2;
+                        break;
+
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+                // Reset so that a failed repaint does not leave a pending skip count that would
+                // swallow the next real scroll.
+                nl = 0;
+            }
+        }
+
+        #endregion
+
+        #region Pending Orders Log Grid Events
+
+        private void grdPending_GotFocus(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void gvPending_ShowGridMenu(object sender, GridMenuEventArgs e)
+        {
+            try
+            {
+                if (e.MenuType == GridMenuType.GroupPanel)
+                {
+                    // A right-click on the group panel is passed on to the shared column-header
+                    // menu handling for the main grid.
+                    Global.EventHandlerInReportsWindow.InvokeHandlingForColumnHeaderMenuEvent(this, this.sd, null);
+                }
+                else if (e.MenuType == GridMenuType.Column)
+                {
+                    for (int i = 0; i < e.Items.Count; ++i)
+                    {
+                        // Grouping entries are hidden from the column menu, so these grids are
+                        // never grouped from the header.
+                        if (e.Items[i].Name == "Group By This Column")
+                        {
+                            e.Items[i].IsVisible = false;
+                        }
+                        if (e.Items[i].Name == "Show Group By Box")
+                        {
+                            e.Items[i].IsVisible = false;
+                        }
+                        if (e.Items[i].Name == "Clear Grouping")
+                        {
+                            e.Items[i].IsVisible = false;
+                        }
+                        if (e.Items[i].Name == "")
+                        {
+                            e.Items[i].IsVisible = false;
+                        }
+                        if (e.Items[i].Name == "")
+                        {
+                            e.Items[i].IsVisible = false;
+                        }
+                        if (e.Items[i].Name == "")
+                        {
+                            e.Items[i].IsVisible = false;
+                        }
+                        // Clear Sorting is hooked only when it is visible. It resets the report's
+                        // default sort instead of leaving the grid unsorted.
+                        if (e.Items[i].Name == "Clear Sorting")
+                        {
+                            if (e.Items[i].IsVisible)
+                            {
+                                e.Items[i].ItemClick += new ItemClickEventHandler(ClearSorting_ItemClick);
+                            }
+                        }
+                        // The fund and bank account logs also hide the auto-filter row entry.
+                        if (NameOfReport == ReportsName.FundOrderLog || NameOfReport == ReportsName.BankAccountLog)
+                        {
+                            if (e.Items[i].Name == "AutoFilter Row")
+                            {
+                                e.Items[i].IsVisible = false;
+                            }
+                        }
+                    }
+                }
+                else if (NameOfReport == ReportsName.AllOrdersLog)
+                {
+                    if (e.MenuType == GridMenuType.TotalSummary)
+                    {
+                        // The total-summary menu for the order date column of the All Orders Log
+                        // is suppressed by marking the event handled.
+                        if (e.MenuInfo.Column.FieldName == "OrderDateTime")
+                        {
+                            e.Handled = true;
+                        }
+                    }
+                }
+
+
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+        }
+
+        private void ClearSorting_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            try
+            {
+                // The default sort is applied first, then SingleExecutionDoOnce is called.
+                SetReportOrderBookColumnSorting();
+                SingleExecutionDoOnce();
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+        }
+
+        #endregion
+
+        #region Sort Functions
+
+        private void SetReportOrderBookColumnSorting()
+        {
+            try
+            {
+                // mv is cleared before the default sort is applied. The sort-change handler then
+                // takes its default path, where a Time sort on the main grid turns into a
+                // Status-descending sort on the child-executed grid.
+                mv = false;
+                switch (NameOfReport)
+                {
+                    case ReportsName.OrderBook:
+                        this.sd.ClearSorting();
+                        // The Order Book defaults to newest first. The other reports default to
+                        // oldest first on their date or time column.
+                        if (this.sd.Columns["Time"] != null) this.sd.Columns["Time"].SortOrder = ColumnSortOrder.Descending;
+                        break;
+                    case ReportsName.AllOrdersLog:
+                        this.ui.ClearSorting();
+                        if (this.ui.Columns["OrderDateTime"] != null) this.ui.Columns["OrderDateTime"].SortOrder = ColumnSortOrder.Ascending;
+                        break;
+                    case ReportsName.PendingOrders:
+                        this.ui.ClearSorting();
+                        if (this.ui.Columns["Time"] != null) this.ui.Columns["Time"].SortOrder = ColumnSortOrder.Ascending;
+                        break;
+                    case ReportsName.FundOrderLog:
+                    case ReportsName.BankAccountLog:
+                        this.um.ClearSorting();
+                        if (this.um.Columns["OrderDateTime"] != null) this.um.Columns["OrderDateTime"].SortOrder = ColumnSortOrder.Ascending;
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+        }
+
+        private void SyncSortGridsColumns()
+        {
+            try
+            {
+                foreach (var column in this.sd.Columns)
+                {
+                    if (this.sx.Columns[column.FieldName] != null)
+                    {
+                        if (this.tq.Columns[column.FieldName] != null)
+                        {
+                            // ActualWidth is the rendered width, so the child columns line up with
+                            // what the main grid currently shows, including best-fit results.
+                            this.sx.Columns[column.FieldName].Width = column.ActualWidth;
+
+                            this.tq.Columns[column.FieldName].Width = column.ActualWidth;
+
+                            this.sx.Columns[column.FieldName].Visible = column.Visible;
+
+                            this.tq.Columns[column.FieldName].Visible = column.Visible;
+
+                            this.sx.Columns[column.FieldName].VisibleIndex = column.VisibleIndex;
+
+                            this.tq.Columns[column.FieldName].VisibleIndex = column.VisibleIndex;
+
+                            this.tq.Columns[column.FieldName].SortOrder = column.SortOrder;
+
+                            // A descending Time sort with mv clear is not copied to the
+                            // child-executed grid. Status descending is applied there instead, and
+                            // `continue` skips the plain copy below.
+                            if (column.FieldName == "Time")
+                            {
+                                if (column.SortOrder == ColumnSortOrder.Descending && !mv)
+                                {
+                                    this.sx.Columns["Status"].SortOrder = ColumnSortOrder.Descending;
+                                    continue;
+                                }
+                            }
+                            // An existing Status sort on the child-executed grid is kept unless it
+                            // is None or mv is set, so the forced Status order is not overwritten
+                            // by the main grid's Status column.
+                            if (column.FieldName != "Status" || this.sx.Columns["Status"].SortOrder == ColumnSortOrder.None || mv)
+                            {
+                                this.sx.Columns[column.FieldName].SortOrder = column.SortOrder;
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+        }
+
+        private void ResertSortGridsColumns()
+        {
+            try
+            {
+                foreach (var column in this.sd.Columns)
+                {
+                    // There is no lookup check here. Every main-grid column is assumed to exist in
+                    // both child grids, and the first one that is absent ends the loop through the
+                    // catch block.
+                    this.sx.Columns[column.FieldName].Width = column.ActualWidth;
+
+                    this.tq.Columns[column.FieldName].Width = column.ActualWidth;
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+        }
+
+        private void ClearOtherGridsFocusedRow(GridControl grid)
+        {
+            try
+            {
+                // Only one of the three Order Book grids keeps a focused row. The GetActive
+                // methods rely on this, because they pick the first grid that has focus.
+                if (NameOfReport == ReportsName.OrderBook)
+                {
+                    if (grid.Name == Global.Constants.OrderBookViewName)
+                    {
+                        this.sy.FocusedRow = null;
+                        this.tr.FocusedRow = null;
+                    }
+                    else if (grid.Name == Global.Constants.ViewPendingOrdersGridName)
+                    {
+                        this.se.FocusedRow = null;
+                        this.tr.FocusedRow = null;
+                    }
+                    else
+                    {
+                        this.se.FocusedRow = null;
+                        this.sy.FocusedRow = null;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+        }
+
+        #endregion
+
+        #region Others Functions
+
+        /// <summary>
+        /// Returs the Detail Table View or the TableView selected in Order Book Report
+        /// </summary>
+        /// <returns></returns>
+        private TableView GetActiveTableView()
+        {
+            TableView activeGrid = null;
+            try
+            {
+                if (NameOfReport == ReportsName.OrderBook)
+                {
+                    // When the checkbox is unchecked, only the main table view counts. When it is
+                    // checked, the order of priority is main, then child-executed, then
+                    // child-pending. If none has focus the result is null.
+                    var checkboxChecked = this.oe.IsChecked;
+                    if (checkboxChecked != true)
+                    {
+                        if (se.FocusedRow != null) activeGrid = se;
+                    }
+                    else if (se.FocusedRow != null) activeGrid = se;
+                    else if (sy.FocusedRow != null) activeGrid = sy;
+                    else if (tr.FocusedRow != null) activeGrid = tr;
+                }
+                else
+                {
+                    // Reports other than the Order Book have a single view, which is returned
+                    // whether or not a row is focused.
+                    activeGrid = gvOtherReports;
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+
+            return activeGrid;
+        }
+
+        private object GetActiveGrid()
+        {
+            object activeGrid = null;
+            try
+            {
+                if (NameOfReport == ReportsName.OrderBook)
+                {
+                    var checkboxChecked = this.oe.IsChecked;
+                    if (checkboxChecked != true)
+                    {
+                        if (se.FocusedRow != null) activeGrid = se.FocusedRow;
+                    }
+                    else if (se.FocusedRow != null) activeGrid = se.FocusedRow;
+                    else if (sy.FocusedRow != null) activeGrid = sy.FocusedRow;
+                    else if (tr.FocusedRow != null) activeGrid = tr.FocusedRow;
+                }
+                else
+                {
+                    activeGrid = gvOtherReports.FocusedRow;
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+
+            return activeGrid;
+        }
+
+        /// <summary>
+        /// Returns the Active Grid Index as Rows selected in Order Book Report
+        /// </summary>
+        /// <returns></returns>
+        private int GetActiveGridIndex()
+        {
+            // int.MinValue is the "nothing focused" result. Callers must check for it before using
+            // the value as a row handle.
+            var index = int.MinValue;
+            try
+            {
+                if (NameOfReport == ReportsName.OrderBook)
+                {
+                    var checkboxChecked = this.oe.IsChecked;
+                    if (checkboxChecked != true)
+                    {
+                        if (se.FocusedRow != null) index = se.FocusedRowHandle;
+                    }
+                    else if (se.FocusedRow != null) index = se.FocusedRowHandle;
+                    else if (sy.FocusedRow != null) index = sy.FocusedRowHandle;
+                    else if (tr.FocusedRow != null) index = tr.FocusedRowHandle;
+                }
+                else
+                {
+                    index = gvOtherReports.FocusedRowHandle;
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+
+            return index;
+        }
+
+        /// <summary>
+        /// Get the Active Grid Count in Order Book Report
+        /// </summary>
+        /// <returns></returns>
+        private int GetActiveGridCount()
+        {
+            var count = 0;
+            try
+            {
+                if (NameOfReport == ReportsName.OrderBook)
+                {
+                    // The total covers the main grid and both child grids. For example, 10 + 3 + 2
+                    // gives 15 visible rows.
+                    count = this.sd.VisibleRowCount + this.sx.VisibleRowCount +
+                        this.tq.VisibleRowCount;
+                }
+                else
+                {
+                    count = this.ui.VisibleRowCount;
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+
+            return count;
+        }
+
+        /// <summary>
+        /// Get the Active Grid Selected Filed Value With Specfic Index in Order Book Report
+        /// </summary>
+        /// <returns></returns>
+        private object GetActiveGridSelectedFieldValue(string fieldName)
+        {
+            var index = int.MinValue;
+            object value = null;
+            try
+            {
+                if (NameOfReport == ReportsName.OrderBook)
+                {
+                    if (se.FocusedRow != null)
+                    {
+                        index = se.FocusedRowHandle;
+                        // Negative row handles are skipped, so no cell value is read for them and
+                        // null is returned.
+                        if (index >= 0) value = this.sd.GetCellValue(index, fieldName);
+                    }
+                    else if (sy.FocusedRow != null)
+                    {
+                        index = sy.FocusedRowHandle;
+                        if (index >= 0) value = this.sx.GetCellValue(index, fieldName);
+                    }
+                    else
+                    {
+                        // This falls back to the child-pending grid without checking its focused
+                        // row. With no focus anywhere, its focused handle decides the result.
+                        index = tr.FocusedRowHandle;
+                        if (index >= 0) value = this.tq.GetCellValue(index, fieldName);
+                    }
+                }
+                else
+                {
+                    index = gvOtherReports.FocusedRowHandle;
+                    if (index >= 0) value = this.ui.GetCellValue(index, fieldName);
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+            return value;
+        }
+
+        /// <summary>
+        /// Get the Active Grid Selected Filed Value With Specfic Index in Order Book Report
+        /// </summary>
+        /// <param name="index">row index</param>
+        /// <returns></returns>
+        private object GetActiveGridSelectedFieldValue(int index, string fieldName)
+        {
+            object value = null;
+            try
+            {
+                if (NameOfReport == ReportsName.OrderBook)
+                {
+                    if (se.FocusedRow != null)
+                    {
+                        // The index is passed through unchecked. The grid is chosen by which view
+                        // has focus, not by where the index came from.
+                        value = this.sd.GetCellValue(index, fieldName);
+                    }
+                    else if (sy.FocusedRow != null)
+                    {
+                        value = this.sx.GetCellValue(index, fieldName);
+                    }
+                    else
+                    {
+                        value = this.tq.GetCellValue(index, fieldName);
+                    }
+                }
+                else
+                {
+                    value = this.ui.GetCellValue(index, fieldName);
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+            return value;
+        }
+
+        private void ResizingGridvwAllOrders(bool column = false)
+        {
+            try
+            {
+                // Invoke runs the best-fit synchronously on the grid's dispatcher thread, so this
+                // method can be called from any thread and returns only after the columns are
+                // fitted.
+                sd.Dispatcher.Invoke(() =>
+                {
+                    sd.BestFitColumns();
+                });
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+        }
+
+        private void HideBottomProductTabStrip()
+        {
+            try
+            {
+                // The main view shows its own horizontal scrollbar while the child area is hidden.
+                // ShowBottomProductTabStrip hides it again.
+                this.se.HorizontalScrollbarVisibility = ScrollBarVisibility.Auto;
+                this.sw.Visibility = Visibility.Collapsed;
+                this.tp.Visibility = Visibility.Collapsed;
+                // MinHeight is zeroed as well, because a non-zero MinHeight would keep the row
+                // visible even with Height at 0.
+                ry.Height = new GridLength(0);
+                rz.Height = new GridLength(0);
+                ry.MinHeight = 0;
+                rz.MinHeight = 0;
+                sa.Width = new GridLength(0);
+                this.rr.Visibility = Visibility.Collapsed;
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+        }
+
+        private void ShowBottomProductTabStrip()
+        {
+            try
+            {
+                // Clearing the local value lets the height fall back to the style or the layout
+                // instead of a fixed size.
+                this.sb.ClearValue(HeightProperty);
+                this.sw.Visibility = Visibility.Visible;
+                this.tp.Visibility = Visibility.Visible;
+                // The star values share the available height in the ratio 170:140:140. For
+                // example, 450 px of space gives 170, 140 and 140 px. The minimum heights keep
+                // each row usable when the window is small.
+                rx.Height = new GridLength(170, GridUnitType.Star);
+                ry.Height = new GridLength(140, GridUnitType.Star);
+                rz.Height = new GridLength(140, GridUnitType.Star);
+                rx.MinHeight = 40;
+                ry.MinHeight = 22;
+                rz.MinHeight = 35;
+                // This restores the width that HideBottomProductTabStrip set to 0.
+                sa.Width = new GridLength(22);
+                this.sc.Text = "";
+                this.se.HorizontalScrollbarVisibility = ScrollBarVisibility.Hidden;
+                this.rr.Visibility = Visibility.Visible;
+            }
+            catch (Exception ex)
+            {
+                CommonFunctions.LogMessage(GeneralEvents.Reference, MessageConstants.IDS_UnExpected, ex.Message + " type - " + ex.GetType());
+            }
+        }
+
+        #endregion
+    }
+}

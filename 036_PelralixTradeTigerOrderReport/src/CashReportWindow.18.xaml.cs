@@ -1,0 +1,799 @@
+using DevExpress.Xpf.Bars;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Diagnostics;
+using DevExpress.Data;
+using System.Reflection;
+using System.Windows.Interop;
+using DevExpress.Xpf.Grid;
+using Pelralix.TradeTiger.Global;
+using static Pelralix.TradeTiger.Global.Constants;
+using DevExpress.Xpf.Bars.Native;
+
+namespace Pelralix.TradeTiger.OrderReport
+{
+    public partial class CashReportWindow : UserControl
+    {
+        #region Events
+
+        private void chkOrderGroup_Checked(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Grouping turns sorting off here, and ungrouping turns it back on. The two
+                // handlers must stay opposite.
+                Ui.Utils.SetSortProperty(se, false);
+                CommonMethods.ResetContextMenuOpacity(this);
+                AmendColumn();
+                Ui.Utils.SetGrouppedView(sd, null);
+                Ui.Utils.SetGrouppedView(sx, null);
+                Ui.Utils.SetGrouppedView(tq, null);
+                SetGridsOrderGroup(false);
+                ResetRightClickMenuOnGridsShift();
+                ResetGroupCount();
+                UpdateContextOptionString(ReportOptions.OrderGroupToogleChecked);
+                // The column show/hide is skipped when no order group has been built yet.
+                if (ms != null)
+                    CommonMethods.ShowHideColumns(ms, 0);
+                ResetFilterOnGridShift();
+            }
+            catch (Exception ex)
+            {
+                // The log records the name of the method at the top of the exception's stack plus
+                // its messages. The exception is swallowed, so the UI keeps running.
+                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(chkOrderGroup_Checked), Strings.Dot(new object[]
+                {
+                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
+                    Strings.Space(),
+                    Exceptions.Messages(ex)
+                }));
+            }
+        }
+
+        private void ResetGroupCount()
+        {
+            try
+            {
+                ResetGroupCount(se, 0);
+                // The second and third group counts are reset only while that box is checked.
+                // Otherwise they keep their counts.
+                if (oe.IsChecked.GetValueOrDefault())
+                {
+                    ResetGroupCount(sy, 0);
+                    ResetGroupCount(tr, 0);
+                }
+            }
+            catch (Exception ex)
+            {
+                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(ResetGroupCount), Strings.Dot(new object[]
+                {
+                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
+                    Strings.Space(),
+                    Exceptions.Messages(ex)
+                }));
+            }
+        }
+
+        private void chkOrderGroup_Unchecked(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Ui.Utils.SetSortProperty(se, true);
+                CommonMethods.ResetContextMenuOpacity(this);
+                // The order group is rebuilt before the amended columns are set, so
+                // SetAmendedColumn sees the new grouping.
+                ms = SetOrderGroup();
+                SetAmendedColumn();
+                Ui.Utils.SetGrouppedView(sd, null);
+                Ui.Utils.SetGrouppedView(sx, null);
+                Ui.Utils.SetGrouppedView(tq, null);
+                SetGridsOrderGroup(false);
+                // Here the filter is reset before the group counts. The checked handler resets it
+                // last, after the column show/hide.
+                ResetFilterOnGridShift();
+                ResetGroupCount();
+                UpdateContextOptionString(ReportOptions.OrderGroupToogleChecked);
+            }
+            catch (Exception ex)
+            {
+                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(chkOrderGroup_Unchecked), Strings.Dot(new object[]
+                {
+                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
+                    Strings.Space(),
+                    Exceptions.Messages(ex)
+                }));
+            }
+        }
+
+        private void gridOthers_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                // Nothing is done for a click on an empty grid, so the focused-row reads below
+                // never run without a row.
+                if (ui.VisibleRowCount == 0)
+                {
+                    return;
+                }
+
+                if (e.ChangedButton == MouseButton.Left)
+                {
+                    switch (_currentReports)
+                    {
+                        case ReportsName.BOAmended:
+                            ShowCancelWindow();
+                            break;
+                        case ReportsName.BOPending:
+                            ShowCancelWindow();
+                            break;
+                        case ReportsName.Cancelled:
+                            {
+                                // A row without an ORDER_QTY_REMAINING value opens nothing.
+                                if (ui.GetFocusedRowCellValue(Columns.ORDER_QTY_REMAINING) == null)
+                                {
+                                    return;
+                                }
+                                string OrderQtyRemaining = string.Empty;
+                                OrderQtyRemaining = CommonMethods.ObjectToStr(ui.GetFocusedRowCellValue(Columns.ORDER_QTY_REMAINING));
+                                String valSelectedFilterInOrderView = null;
+                                // The filter value is passed only for this user type with advance
+                                // orders enabled. Everyone else passes null to OnLimitMouseUp.
+                                if (Constants.MyUser == User.Preferred_Broker && _global.IsAdvanceOrderEnabled)
+                                {
+                                    valSelectedFilterInOrderView = getRperortModificationFilterValue();
+                                }
+                                if (OrderQtyRemaining != null)
+                                {
+                                    switch (OrderQtyRemaining)
+                                    {
+                                        case "CANCELLED":
+                                            CommonMethods.ResetContextMenuOpacity(this);
+                                            OnLimitMouseUp.Invoke(ReportsName.MODIFIED, valSelectedFilterInOrderView);
+                                            break;
+                                        // CANCELLEDT and "Advance Order Scheduled" share one
+                                        // target. The status strings must match exactly, since
+                                        // switch compares case-sensitively.
+                                        case "CANCELLEDT":
+                                        case "Advance Order Scheduled":
+                                            CommonMethods.ResetContextMenuOpacity(this);
+                                            OnLimitMouseUp.Invoke(ReportsName.ITWTriggered, valSelectedFilterInOrderView);
+                                            break;
+                                        case "ADVANCED_OCO":
+                                            CommonMethods.ResetContextMenuOpacity(this);
+                                            // The opacity is reset even when no report opens
+                                            // because the new FO report flag is off.
+                                            if (Constants.IsNewFOReport)
+                                            {
+                                                OnLimitMouseUp.Invoke(ReportsName.Advanced_OC, valSelectedFilterInOrderView);
+                                            }
+                                            break;
+                                        case "STATUS_A":
+                                        case "STATUS_B":
+                                        case "STATUS_C":
+                                        case "OCO":
+                                            CommonMethods.ResetContextMenuOpacity(this);
+                                            OnLimitMouseUp.Invoke(ReportsName.BOPending, valSelectedFilterInOrderView);
+                                            break;
+                                        case "STATUS_D":
+                                            // When the ITW report is available, STATUS_D opens the
+                                            // SLTP report and breaks out early. That path skips
+                                            // the context-menu opacity reset the other cases do.
+                                            // Otherwise it falls through to the BOAmended report.
+                                            if (Constants.IsITWReportAvailable())
+                                            {
+                                                OnLimitMouseUp.Invoke(ReportsName.SLTP, valSelectedFilterInOrderView);
+                                                break;
+                                            }
+                                            CommonMethods.ResetContextMenuOpacity(this);
+                                            OnLimitMouseUp.Invoke(ReportsName.BOAmended, valSelectedFilterInOrderView);
+                                            break;
+                                        case "CANCELLEDAFTERMARKET":
+                                        case "SLTP_Triggered":
+                                            CommonMethods.ResetContextMenuOpacity(this);
+                                            // As with ADVANCED_OCO, nothing opens unless the new
+                                            // FO report flag is set, but the opacity is still
+                                            // reset.
+                                            if (Constants.IsNewFOReport)
+                                            {
+                                                OnLimitMouseUp.Invoke(ReportsName.SLTP_Triggered, valSelectedFilterInOrderView);
+                                            }
+                                            break;
+                                        case "ITWTRIGGERED":
+                                            OnLimitMouseUp.Invoke(ReportsName.ITWTriggered, valSelectedFilterInOrderView);
+                                            break;
+                                    }
+                                }
+                            }
+                            break;
+                    }
+                    // Left-click handling ends here so it never reaches the right-button branch.
+                    return;
+                }
+                if (e.ChangedButton == MouseButton.Right)
+                {
+                    int rowHandle = gvOtherReports.GetRowHandleByMouseEventArgs(e);
+                    if (rowHandle >= 0)
+                    {
+                        // In the BO amended and pending reports a right-click only moves focus and
+                        // leaves the selection alone. Everywhere else the clicked row is also
+                        // selected. Negative handles are not data rows, so they are ignored.
+                        if (_currentReports != ReportsName.BOAmended && _currentReports != ReportsName.BOPending)
+                        {
+                            gvOtherReports.SelectRow(rowHandle);
+                        }
+                        gvOtherReports.FocusedRowHandle = rowHandle;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(gridOthers_MouseUp), Strings.Dot(new object[]
+                {
+                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
+                    Strings.Space(),
+                    Exceptions.Messages(ex)
+                }));
+            }
+        }
+
+        private void hlNews_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                FrameworkContentElement hLink = sender as FrameworkContentElement;
+                if (hLink != null)
+                {
+                    // The exchange and underlying token are read by position, from item 2 and item
+                    // 3 of the bound DataRow. Reordering the table columns would change what is
+                    // looked up.
+                    object[] obj = ((DataRow)hLink.DataContext).ItemArray;
+                    MarketWatchItem objMarketWatchItem = new MarketWatchItem()
+                    {
+                        Exchange = CommonMethods.ObjectToStr(obj[2]),
+                        UnderlyingToken = CommonMethods.ObjectToStr(obj[3]),
+                    };
+                    objMarketWatchItem.ScripGuid = CommonMethods.GetScripGuid(objMarketWatchItem.Exchange, objMarketWatchItem.UnderlyingToken);
+                    // The instrument is derived from the integer exchange code, so ScripGuid and
+                    // Instrument both depend on the Exchange value read above.
+                    objMarketWatchItem.Instrument = MarketWatchDataVM.GetInstrument(MarketWatchDataVM.GetIntExchangeCode(objMarketWatchItem.Exchange));
+                    // With no handler attached, or a link name other than the four listed, the
+                    // click does nothing.
+                    if (ng != null)
+                    {
+                        if (string.Equals(hLink.Name, @"hlCashNews"))
+                        {
+                            ng(NewsNeventsModuleType.NEWS_Snapquote_Cash, objMarketWatchItem);
+                        }
+                        else if (string.Equals(hLink.Name, @"hlDerNews"))
+                        {
+                            ng(NewsNeventsModuleType.NEWS_Snapquote_FO, objMarketWatchItem);
+                        }
+                        else if (string.Equals(hLink.Name, @"hlCurNews"))
+                        {
+                            ng(NewsNeventsModuleType.NEWS_Snapquote_Currency, objMarketWatchItem);
+                        }
+                        else if (string.Equals(hLink.Name, @"hlCommNews"))
+                        {
+                            ng(NewsNeventsModuleType.NEWS_Snapquote_Commodity, objMarketWatchItem);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(hlNews_Click), Strings.Dot(new object[]
+                {
+                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
+                    Strings.Space(),
+                    Exceptions.Messages(ex)
+                }));
+            }
+        }
+
+        private void SetAddModifyOptionVisibility(Button button, BarItem barItem)
+        {
+            try
+            {
+                if (CommonMethods.BarCodeIsEnable())
+                {
+                    Constants.User user = Constants.MyUser;
+                    string strSource = null;
+                    // For any other user type strSource stays null. Neither status then matches,
+                    // so the button and bar item keep their current state.
+                    if (user == Constants.User.Azure || user == Constants.User.RBI)
+                    {
+                        // These two paths read STATUS from different row handles: the selected row
+                        // here, the focused row of gvOtherReports below.
+                        strSource = CommonMethods.ObjectToStr(ui.GetCellValue(GetSelectedRowHandle(), Columns.STATUS));
+                    }
+                    else if (user == Constants.User.Preferred_Broker)
+                    {
+                        strSource = CommonMethods.ObjectToStr(ui.GetCellValue(gvOtherReports.FocusedRowHandle, Columns.STATUS));
+                    }
+
+                    bool? canAddOrModify = null;
+                    if (strSource == "CANCELLEDW")
+                    {
+                        if (user == Constants.User.Azure)
+                        {
+                            canAddOrModify = CheckAzureUserCanAddAndModifySL();
+                        }
+                        else if (user == Constants.User.RBI)
+                        {
+                            canAddOrModify = CheckRBIUserCanAddAndModifySL();
+                        }
+                        else if (user == Constants.User.Preferred_Broker)
+                        {
+                            canAddOrModify = CheckUserCanAddAndModifySL();
+                        }
+                    }
+                    else if (strSource == "ADVANCED")
+                    {
+                        if (user == Constants.User.Azure)
+                        {
+                            canAddOrModify = CheckAzureUserCanAdd_Modify_AdvanceOrder();
+                        }
+                        else if (user == Constants.User.RBI)
+                        {
+                            canAddOrModify = CheckRBIUserCanAdd_Modify_AdvanceOrder();
+                        }
+                        else if (user == Constants.User.Preferred_Broker)
+                        {
+                            canAddOrModify = CheckUserCanAdd_Modify_AdvanceO3Order();
+                        }
+                    }
+
+                    // Visibility is only changed when a rule was actually evaluated. A null result
+                    // leaves it as it is.
+                    if (canAddOrModify.HasValue)
+                    {
+                        if (barItem != null)
+                        {
+                            barItem.IsEnabled = canAddOrModify.Value;
+                        }
+                        // The bar item is optional, but the button is always required once a rule
+                        // applies.
+                        button.Visibility = canAddOrModify.Value ? Visibility.Visible : Visibility.Collapsed;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(SetAddModifyOptionVisibility), Strings.Dot(new object[]
+                {
+                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
+                    Strings.Space(),
+                    Exceptions.Messages(ex)
+                }));
+            }
+        }
+
+        private void grdOthers_FilterChanged(object sender, RoutedEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Handles the MouseRightButtonDown event of the gridOrderReport control.
+        /// </summary>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="MouseButtonEventArgs"/> instance containing the event data.</param>
+        private void gridOrderReport_MouseRightButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                if (sender is GridControl gridControl)
+                {
+                    if (gridControl.View != null)
+                    {
+                        if ((gridControl.GetFocusedRowCellValue(Columns.PRODUCT_TYPE) != null && CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.PRODUCT_TYPE)).ToLower() == @"BO".ToLower()) || (gridControl.GetFocusedRowCellValue(Columns.ORDER_TYPE_ORIG) != null && CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.ORDER_TYPE_ORIG)).ToLower() == Strings.LCase("BNP")))
+                        {
+                            // The ORDER_STATUS checks lower-case both sides, so status matching
+                            // ignores case. The PRODUCT check that follows does not, so only
+                            // "NRML" or Constants.HO in exactly that case passes. In the last
+                            // clause the parentheses group Amended/Modified together, then require
+                            // an HO or NRML product. For the after-market statuses, QTY_TRADE goes
+                            // through Convert.ToInt64. A value it cannot parse throws into the
+                            // catch below, so none of the context options after this point are
+                            // updated for that right-click.
+                            if (CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.ORDER_STATUS)).ToLower() == OrderStatus.OPEN.ToString().ToLower() ||
+                                CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.ORDER_STATUS)).ToLower() == @"CANCELLED".ToLower() ||
+                                (CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.ORDER_STATUS)).ToLower() == OrderStatus.OPEN_AFTER_MARKET.ToString().ToLower() && (Convert.ToInt64(CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.QTY_TRADE))) > 0 && (CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.PRODUCT)) == Constants.HO.ToString() || CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.PRODUCT)) == @"NRML"))) ||
+                                (CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.ORDER_STATUS)).ToLower() == OrderStatus.CANCELLED_AFTER_MARKET.ToString().ToLower() && (Convert.ToInt64(CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.QTY_TRADE))) > 0 && (CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.PRODUCT)) == Constants.HO.ToString() || CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.PRODUCT)) == @"NRML"))) ||
+                                (CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.ORDER_STATUS)).ToLower() == OrderStatus.Amended.ToString().ToLower() || CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.ORDER_STATUS)).ToLower() == @"Modified".ToLower()) && (CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.PRODUCT)) == Constants.HO.ToString() || CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.PRODUCT)) == @"NRML"))
+                            {
+                                UpdateContextOptionString(ReportOptions.ExitBO, true);
+                            }
+                            else
+                            {
+                                UpdateContextOptionString(ReportOptions.ExitBO, false);
+                            }
+                        }
+                        else
+                        {
+                            UpdateContextOptionString(ReportOptions.ExitBO, false);
+                        }
+                        // A missing PRODUCT_TYPE disables trailing stop loss, the same as a non-BO
+                        // product.
+                        if (gridControl.GetFocusedRowCellValue(Columns.PRODUCT_TYPE) != null)
+                        {
+                            if (CommonMethods.ObjectToStr(gridControl.GetFocusedRowCellValue(Columns.PRODUCT_TYPE)).ToLower() == Strings.LCase("BO"))
+                            {
+                                UpdateContextOptionString(ReportOptions.TrailingStopLoss, true);
+                            }
+                            else
+                            {
+                                UpdateContextOptionString(ReportOptions.TrailingStopLoss, false);
+                            }
+                        }
+                        else
+                        {
+                            UpdateContextOptionString(ReportOptions.TrailingStopLoss, false);
+                        }
+
+                        // Each option is set to an explicit true or false on every right-click, so
+                        // nothing left over from the previous row carries forward.
+                        if (CanEnableAddAdvToStoxBOOption())
+                        {
+                            UpdateContextOptionString(ReportOptions.AddAdvToStox, true);
+                        }
+                        else
+                        {
+                            UpdateContextOptionString(ReportOptions.AddAdvToStox, false);
+                        }
+                        if (CanEanbleModifyAdvToStoxBOOption())
+                        {
+                            UpdateContextOptionString(ReportOptions.ModifyAdvToStox, true);
+                        }
+                        else
+                        {
+                            UpdateContextOptionString(ReportOptions.ModifyAdvToStox, false);
+                        }
+
+                        // Only RBI users follow the dynamic report setting. Every other user
+                        // always sees the switch label.
+                        if (Constants.MyUser == User.RBI)
+                        {
+                            if (_global.DynamicRep)
+                            {
+                                sg.Content = Properties.Resources.Dynamic_Report;
+                                ta.Content = Properties.Resources.Dynamic_Report;
+                                tt.Content = Properties.Resources.Dynamic_Report;
+                            }
+                            else
+                            {
+                                sg.Content = Properties.Resources.Switch_Dynamic_Report;
+                                ta.Content = Properties.Resources.Switch_Dynamic_Report;
+                                tt.Content = Properties.Resources.Switch_Dynamic_Report;
+                            }
+                        }
+                        else
+                        {
+                            sg.Content = Properties.Resources.Switch_Dynamic_Report;
+                            ta.Content = Properties.Resources.Switch_Dynamic_Report;
+                            tt.Content = Properties.Resources.Switch_Dynamic_Report;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(gridOrderReport_MouseRightButtonDown), Strings.Dot(new object[]
+                {
+                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
+                    Strings.Space(),
+                    Exceptions.Messages(ex)
+                }));
+            }
+        }
+
+        /// <summary>
+        /// Handles the <see cref="FrameworkElement.PreviewKeyDown" /> event of the gridOthers  control.
+        /// </summary>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="KeyEventArgs" /> instance containing the event data.</param>
+        private void gridOtherReports_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                // Escape releases focus using the cache key of the report currently shown.
+                if (e.Key == Key.Escape)
+                {
+                    String strReportCacheKey = CommonMethods.GetReportCacheKeyForReportTag(_currentReports);
+                    CommonMethods.Ucl_LostFocus(GeneralEvents.Reference, this, strReportCacheKey, false);
+                }
+            }
+            catch (Exception ex)
+            {
+                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(gridOtherReports_PreviewKeyDown), Strings.Dot(new object[]
+                {
+                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
+                    Strings.Space(),
+                    Exceptions.Messages(ex)
+                }));
+            }
+        }
+
+        #endregion
+
+        public void UpdateOnDynamicRptChanged(bool isDynamicRptOn)
+        {
+            try
+            {
+                if (isDynamicRptOn)
+                {
+                    nr.Content = Properties.Resources.Dynamic_Report;
+                }
+                else
+                {
+                    nr.Content = Properties.Resources.Switch_Dynamic_Report;
+                }
+                // The order status is refreshed only for the advance and SLTP reports, which use
+                // their own grid.
+                if (_currentReports == ReportsName.AdvanceD || _currentReports == ReportsName.SLTP)
+                    OrderStatusUpdate();
+
+                // For this user type the label follows IsDynCashRptEnablePB and overrides whatever
+                // the argument set above.
+                if (Constants.MyUser == User.Preferred_Broker)
+                {
+                    if (_global.IsDynCashRptEnablePB == true)
+                    {
+                        nr.Content = Properties.Resources.Dynamic_Report;
+                    }
+                    else
+                    {
+                        nr.Content = Properties.Resources.Switch_Dynamic_Report;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(UpdateOnDynamicRptChanged), Strings.Dot(new object[]
+                {
+                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
+                    Strings.Space(),
+                    Exceptions.Messages(ex)
+                }));
+            }
+        }
+
+        /// <summary>
+        /// Any other order group returns null, so callers must handle a missing grid.
+        /// </summary>
+        private GridControl SelectTabletoBindGird(OrderGroup orderGroup)
+        {
+            try
+            {
+                switch (orderGroup)
+                {
+                    case OrderGroup.ALL_ORDER:
+                        return sd;
+                    case OrderGroup.OPEN_ORDER:
+                        return sx;
+                    case OrderGroup.CLOSED_ORDER:
+                        return tq;
+                    default:
+                        return null;
+                }
+            }
+            catch (Exception ex)
+            {
+                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(SelectTabletoBindGird), Strings.Dot(new object[]
+                {
+                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
+                    Strings.Space(),
+                    Exceptions.Messages(ex)
+                }));
+                // A failure is logged and reported as null, the same as an unknown group.
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Advanced_Orders, and SLTP with AdvanceD, map to their own grids. Every other report uses
+        /// the default grid.
+        /// </summary>
+        private GridControl GetCurrentlySelctedGridControl()
+        {
+            try
+            {
+                ReportsName currentReports = _currentReports;
+                switch (currentReports)
+                {
+                    case ReportsName.Advanced_Orders:
+                        return sd;
+                    case ReportsName.SLTP:
+                    case ReportsName.AdvanceD:
+                        return um;
+                    default:
+                        return ui;
+                }
+            }
+            catch (Exception ex)
+            {
+                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(GetCurrentlySelctedGridControl), Strings.Dot(new object[]
+                {
+                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
+                    Strings.Space(),
+                    Exceptions.Messages(ex)
+                }));
+                // On failure this returns null rather than the default grid.
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Filters the report by short cuts.
+        /// </summary>
+        /// <param name="orderStatus">The order status.</param>
+        public void FilterReportByShortCuts(String orderStatus)
+        {
+            try
+            {
+                NCOrderVM vmNCOrder = this.mk as NCOrderVM;
+                if (vmNCOrder != null)
+                {
+                    // The filter is applied only when the view model is an NCOrderVM. The report
+                    // is refreshed in either case.
+                    vmNCOrder.FlterOrders(orderStatus);
+                }
+                RefreshReport();
+            }
+            catch (Exception ex)
+            {
+                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(FilterReportByShortCuts), Strings.Dot(new object[]
+                {
+                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
+                    Strings.Space(),
+                    Exceptions.Messages(ex)
+                }));
+            }
+        }
+
+        private void gridOtherReports_ColumnsPopulated(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (!(sender is GridControl))
+                {
+                    return;
+                }
+                // Raised before the column pass so code reacting to column changes during it can
+                // tell the change came from population.
+                na = true;
+                HideOrShowColumnsBasedOnShowHideColumnsArgument();
+            }
+
+            catch (Exception ex)
+            {
+                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(gridOtherReports_ColumnsPopulated), Strings.Dot(new object[]
+                {
+                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
+                    Strings.Space(),
+                    Exceptions.Messages(ex)
+                }));
+            }
+            finally
+            {
+                // Cleared in finally so it is down again even if hiding or showing the columns
+                // throws. It is only true while HideOrShowColumnsBasedOnShowHideColumnsArgument
+                // runs.
+                na = false;
+            }
+        }
+
+        private void gvOrders_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                // When TableView_MouseDoubleClick has just raised this flag, the double-click was
+                // already handled there. The flag is cleared and the method returns, so the scrip
+                // lookup does not run twice. The next double-click goes through normally.
+                if (mq)
+                {
+                    mq = false;
+                    return;
+                }
+                TableView _sender = sender as TableView;
+                if (_sender != null)
+                {
+                    // The parent may not be a GridControl, in which case null is passed to
+                    // SearchSelectedScrip.
+                    GridControl parent = _sender.Parent as GridControl;
+                    TableViewHitInfo tableViewHitInfo = _sender.CalcHitInfo(e.OriginalSource as DependencyObject);
+                    // Negative row handles are not data rows, and a null column means the click
+                    // missed a cell. Neither triggers a lookup.
+                    if (tableViewHitInfo.RowHandle < 0 || tableViewHitInfo.Column == null)
+                    {
+                        return;
+                    }
+                    SearchSelectedScrip(parent);
+                }
+            }
+            catch (Exception ex)
+            {
+                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(gvOrders_MouseDoubleClick), Strings.Dot(new object[]
+                {
+                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
+                    Strings.Space(),
+                    Exceptions.Messages(ex)
+                }));
+            }
+        }
+
+        private void TableView_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                TableView _sender = sender as TableView;
+                if (_sender == null)
+                {
+                    return;
+                }
+                GridControl gridControlSelected = _sender.Parent as GridControl;
+                if (gridControlSelected == null)
+                {
+                    return;
+                }
+                TableViewHitInfo tableViewHitInfo = _sender.CalcHitInfo(e.OriginalSource as DependencyObject);
+                // Clicks on non-data rows are ignored. After the RowHandle check, only clicks
+                // inside a row or one of its cells open the scrip.
+                if (tableViewHitInfo.RowHandle < 0)
+                {
+                    return;
+                }
+                if (tableViewHitInfo.InRow || tableViewHitInfo.InRowCell)
+                {
+                    SearchSelectedScrip(gridControlSelected);
+                }
+            }
+            catch (Exception ex)
+            {
+                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(TableView_MouseDoubleClick), Strings.Dot(new object[]
+                {
+                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
+                    Strings.Space(),
+                    Exceptions.Messages(ex)
+                }));
+            }
+            finally
+            {
+                // This runs in finally, so the flag is raised after every double-click this
+                // handler sees, including the early returns. gvOrders_MouseDoubleClick then
+                // consumes it.
+                mq = true;
+            }
+        }
+
+        private void gvOtherReports_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                TableViewHitInfo tableViewHitInfo = gvOtherReports.CalcHitInfo(e.OriginalSource as DependencyObject);
+                if (tableViewHitInfo.RowHandle < 0)
+                {
+                    return;
+                }
+
+                if (tableViewHitInfo.InRow || tableViewHitInfo.InRowCell)
+                {
+                    // This grid is always searched, whichever grid raised the event.
+                    SearchSelectedScrip(ui);
+                }
+            }
+            catch (Exception ex)
+            {
+                ClientLogger.LogInitialized(GeneralEvents.Reference, nameof(gvOtherReports_MouseDoubleClick), Strings.Dot(new object[]
+                {
+                    new StackTrace(ex, true).GetFrame(0).GetMethod().Name,
+                    Strings.Space(),
+                    Exceptions.Messages(ex)
+                }));
+            }
+        }
+    }
+}

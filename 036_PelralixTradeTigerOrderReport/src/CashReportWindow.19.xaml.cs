@@ -1,0 +1,818 @@
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger.OrderReport
+{
+	
+	public partial class CashReportWindow : System.Windows.Controls.UserControl
+	{
+
+		#region WinMethods
+
+		private void ShowScripForFocusedRow(DevExpress.Xpf.Grid.GridControl e)
+		{
+			try
+			{
+				if (e.View is DevExpress.Xpf.Grid.TableView p)
+				{
+
+					// Negative handles, meaning no focused row or a group row, are ignored.
+					if (p.FocusedRowHandle >= 0)
+					{
+						if (p.Grid != null)
+						{
+							string s = string.Empty;
+							string x = string.Empty;
+
+							s = System.Convert.ToString(e.GetCellValue(p.FocusedRowHandle, "ScripCode")).Trim();
+
+							string y = System.Convert.ToString(e.GetCellValue(p.FocusedRowHandle, "TradeXTradeId"));
+
+							// DealerBook and MCasting resolve a token from the scrip and trade id.
+							// Cross trade uses the trade id itself, and other reports pass an
+							// empty token.
+							switch (this.ReportsType)
+							{
+								case ReportsName.DealerBook:
+								case ReportsName.MCasting:
+									x = PelralixBusinessLogic.GetToken(s /*scripCode*/, y /*TradeID*/);
+									break;
+
+								case ReportsName.MCastingCrossTrade:
+									x = y; // TradeID;
+									break;
+
+								default:
+									break;
+							}
+
+							this.B(s /*scripCode*/, x /*Token*/);
+						}
+					}
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.ShowScripForFocusedRow", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		private bool HasNormalOrderForFirstCode()
+		{
+			try
+			{
+				// Stops at the first row where ORIGINAL is "N" and UCC matches. An empty table
+				// returns false.
+				foreach (System.Data.DataRow p in ((Pelralix.TradeTiger.ReportServices.PreRequest)GlobalData.oMainGeneral.oNCOrder).dtOrderReport.Rows)
+				{
+					if (System.Convert.ToString(p["ORIGINAL"]) == "N" /*NORMAL*/)
+					{
+						if (System.Convert.ToString(p["UCC"]) == "806029")
+							return true;
+					}
+				}
+				return false;
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.HasNormalOrderForFirstCode", ex.ToString() + ": " + ex.StackTrace);
+				// On any exception this returns true, so callers act as though a matching order
+				// exists.
+				return true;
+			}
+		}
+
+
+		private bool HasNormalOrderForSecondCode()
+		{
+			try
+			{
+				foreach (System.Data.DataRow p in ((Pelralix.TradeTiger.ReportServices.PreRequest)GlobalData.oMainGeneral.oNCOrder).dtOrderReport.Rows)
+				{
+					if (System.Convert.ToString(p["ORIGINAL"]) == "N" /*NORMAL*/)
+					{
+						if (System.Convert.ToString(p["UCC"]) == "806040")
+							return true;
+					}
+				}
+				return false;
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.HasNormalOrderForSecondCode", ex.ToString() + ": " + ex.StackTrace);
+				// As in the first-code check, an exception yields true, not false.
+				return true;
+			}
+		}
+
+		private void SetReportOptionState(Pelralix.TradeTiger.Global.ReportOptions e, bool p)
+		{
+			try
+			{
+				switch (e)
+				{
+					case ReportOptions.rptOptNSECashToBSE:
+
+						this.sq.IsEnabled = p;
+
+						// The companion controls follow the new state only while oe is checked.
+						// Otherwise they keep their current state.
+						if (this.oe.IsChecked == true)
+						{
+							this.tk.IsEnabled = p;
+							this.ud.IsEnabled = p;
+						}
+
+						break;
+
+					case ReportOptions.rptOptBSECashToNSE:
+
+						// This option toggles visibility, where the others toggle IsEnabled.
+						this.st.IsVisible = p;
+
+						if (this.oe.IsChecked == true)
+						{
+							this.tn.IsVisible = p;
+							this.ug.IsVisible = p;
+						}
+
+						break;
+
+
+					case ReportOptions.rptOptChange_Token:
+
+						this.sr.IsEnabled = p;
+
+						if (this.oe.IsChecked == true)
+						{
+							this.tl.IsEnabled = p;
+							this.ue.IsEnabled = p;
+						}
+						break;
+
+					case ReportOptions.rptOptNewOrderNotification:
+						{
+
+							this.ss.IsEnabled = p;
+
+							if (this.oe.IsChecked == true)
+							{
+								this.tm.IsEnabled = p;
+								this.uf.IsEnabled = p;
+							}
+
+							break;
+						}
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.SetReportOptionState", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		// TASK_ATC
+		public void OpenATCReport(string[] orderId)
+		{
+			try
+			{
+				// clear the filters.
+				this.sd.FilterString = null;
+				this.sx.FilterString = null;
+				this.tq.FilterString = null;
+
+				System.Text.StringBuilder filterString = new System.Text.StringBuilder();
+
+				// Null or empty ids are skipped. For ids "A" and "B" the builder holds "[ORDER_ID]
+				// = 'A' OR [ORDER_ID] = 'B' OR ", with a trailing separator.
+				foreach (string x in orderId)
+				{
+					if (!string.IsNullOrEmpty(x))
+						filterString.Append(string.Concat("[ORDER_ID] = '", x, "' OR "));
+				}
+
+				// TrimEnd with a char array strips any trailing run of ' ', 'O' and 'R'
+				// characters, not the literal suffix. For "[ORDER_ID] = '7' OR " this gives
+				// "[ORDER_ID] = '7'", because the closing quote stops the trim.
+				this.sd.FilterCriteria = DevExpress.Data.Filtering.CriteriaOperator.Parse(filterString.ToString().TrimEnd(" OR ".ToCharArray()));
+
+				this.sx.FilterCriteria = DevExpress.Data.Filtering.CriteriaOperator.Parse(filterString.ToString());
+
+				this.tq.FilterCriteria = DevExpress.Data.Filtering.CriteriaOperator.Parse(filterString.ToString());
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.OpenATCReport", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		public void ClearReportsGrid()
+		{
+			try
+			{
+				switch (this.ReportsType)
+				{
+					case ReportsName.DealerBook:
+
+						// BeginInvoke queues the clear on the grid's UI thread and returns at
+						// once, so the grid may still hold rows when this method ends.
+						this.sd.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(LC)/*clearCashReport*/);
+						break;
+
+					// Both MCast modify/cancel and exercise reports clear the um grid.
+					case ReportsName.MCastingModifyCancel:
+					case ReportsName.MCastingExercise:
+						this.um.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(MC)/*clearMCastReport*/);
+						break;
+
+					default:
+						// Every report type not listed clears the ui grid.
+						this.ui.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(NC)/*clearOtherReport*/);
+						break;
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.ClearReportsGrid", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		private void gridOtherReports_FilterChanged(object sender, System.Windows.RoutedEventArgs e)
+		{
+			try
+			{
+                CC();
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.gridOtherReports_FilterChanged", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		private void gvOthers_FocusedRowChanged(object sender, DevExpress.Xpf.Grid.FocusedRowChangedEventArgs e)
+		{
+			try
+			{
+				// Focus is kept exclusive across the bracket grids only while oe is checked.
+				if (this.oe.IsChecked != true)
+					return;
+
+				if (sender is DevExpress.Xpf.Grid.TableView p)
+				{
+					if (p.Grid is DevExpress.Xpf.Grid.GridControl x)
+					{
+						switch (x.Name)
+						{
+							// Focusing a row in one bracket grid clears focus in the other two, so
+							// at most one row stays focused.
+							case /*ctrlName*/"gridBracketPending":
+
+								if (this.se.Grid != null)
+								{
+									this.sy.FocusedRow = null;
+									this.tr.FocusedRow = null;
+								}
+
+								break;
+
+							case /*ctrlName*/"gridBracketInOrder":
+
+								if (this.sy.Grid != null)
+								{
+									this.se.FocusedRow = null;
+									this.tr.FocusedRow = null;
+								}
+
+								break;
+
+							default:
+
+								if (this.tr.Grid != null)
+								{
+									this.se.FocusedRow = null;
+									this.sy.FocusedRow = null;
+								}
+
+								break;
+						}
+					}
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.gvOthers_FocusedRowChanged", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		#endregion
+
+		#region Methods
+
+		public void ExpandDefaultRowOnMCast(System.Data.DataRow dr, string orderId, Pelralix.TradeTiger.Global.OrderGroup group)
+		{
+
+			try
+			{
+				// Queued on the dispatcher, so ScrollIntoView runs after pending layout work. CB
+				// below runs first, synchronously.
+				this.sd.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new System.Action(
+					delegate
+					{
+						// Only the se view is scrolled. The other bracket views are not touched
+						// here.
+						this.se.ScrollIntoView(dr);
+
+						System.Windows.RoutedEventArgs re = new System.Windows.RoutedEventArgs();
+						this.gridOrderReport_EndSorting(this.sd, re);
+					}));
+
+				this.CB();
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.ExpandDefaultRowOnMCast", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		private void grdBracket_ScrollChanged(object sender, System.Windows.Controls.ScrollChangedEventArgs e)
+		{
+			// Marking the event handled stops the scroll change from bubbling to parent elements.
+			e.Handled = true;
+		}
+
+		public void StartReqTimer()
+		{
+			try
+			{
+
+				// Nothing starts when mn is null. Only DealerBook, MCasting and cross trade use
+				// the timer.
+				if (this.mn != null)
+				{
+					switch (this.ReportsType)
+					{
+						case ReportsName.DealerBook:
+						case ReportsName.MCasting:
+						case ReportsName.MCastingCrossTrade:
+							// mk.A is given a zero span before mn starts.
+							this.mk.A(System.TimeSpan.Zero);
+							this.mn.Start();
+							break;
+					}
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.StartReqTimer", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		/// <summary>
+		/// For DealerBook, views are tried in the order se, tr, sy, and the first one attached to a
+		/// grid wins. Null means no view is attached.
+		/// </summary>
+		private DevExpress.Xpf.Grid.TableView GetFocusedView()
+		{
+			try
+			{
+				if (this.ReportsType == ReportsName.DealerBook)
+				{
+					if (this.se.Grid != null)
+					{
+						// Tag records the focused row handle at the moment of lookup.
+						this.se.Tag = this.se.FocusedRowHandle;
+						return this.se;
+					}
+					else if (this.tr.Grid != null)
+					{
+						this.tr.Tag = this.tr.FocusedRowHandle;
+						return this.tr;
+					}
+					else if (this.sy.Grid != null)
+					{
+						this.sy.Tag = this.sy.FocusedRowHandle;
+						return this.sy;
+					}
+					else
+						return null;
+				}
+				else
+				{
+					if (this.gvOtherReports.Grid != null)
+					{
+						this.gvOtherReports.Tag = this.gvOtherReports.FocusedRowHandle;
+						return this.gvOtherReports;
+					}
+					else
+						return null;
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.GetFocusedView", ex.ToString() + ": " + ex.StackTrace);
+				return null;
+			}
+		}
+
+		private System.Windows.Controls.ScrollViewer GetScrollViewer(DevExpress.Xpf.Grid.TableView e)
+		{
+			try
+			{
+				System.Windows.Controls.ScrollViewer p = null;
+
+				// Returns null when the presenter is not a ScrollContentPresenter. Callers then
+				// skip scrolling.
+				if (((object)e.GridScrollContentPresenter) is System.Windows.Controls.ScrollContentPresenter s)
+				{
+					p = (System.Windows.Controls.ScrollViewer)(object)s.ScrollOwner;
+				}
+				return p;
+
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.GetScrollViewer", ex.ToString() + ": " + ex.StackTrace);
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// The source grid's vertical offset is copied to the other two bracket views. Names not
+		/// listed leave every view unchanged.
+		/// </summary>
+		private void SyncBracketScroll(DevExpress.Xpf.Grid.GridControl e)
+		{
+			try
+			{
+				switch (e.Name)
+				{
+					case /*ctrlName*/"gridBracketPending":
+						if (this.GetScrollViewer(this.se) is System.Windows.Controls.ScrollViewer p)
+						{
+							this.ScrollToOffset(this.sy, p.VerticalOffset);
+							this.ScrollToOffset(this.tr, p.VerticalOffset);
+						}
+						break;
+
+					case /*ctrlName*/"gridBracketInOrder":
+						if (this.GetScrollViewer(this.sy) is System.Windows.Controls.ScrollViewer s)
+						{
+							this.ScrollToOffset(this.se, s.VerticalOffset);
+							this.ScrollToOffset(this.tr, s.VerticalOffset);
+						}
+						break;
+
+					case /*ctrlName*/"gridBracketTraded":
+						if (this.GetScrollViewer(this.tr) is System.Windows.Controls.ScrollViewer x)
+						{
+							this.ScrollToOffset(this.se, x.VerticalOffset);
+							this.ScrollToOffset(this.sy, x.VerticalOffset);
+						}
+						break;
+
+					default:
+						break;
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.SyncBracketScroll", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		private void ScrollToOffset(DevExpress.Xpf.Grid.TableView e, double p)
+		{
+			try
+			{
+				if (this.GetScrollViewer(e) is System.Windows.Controls.ScrollViewer s)
+				{
+					s.ScrollToVerticalOffset(p);
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.ScrollToOffset", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		private void TableView_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+		{
+			try
+			{
+				DevExpress.Xpf.Grid.GridControl gridMaster = null;
+
+				if (sender is DevExpress.Xpf.Grid.TableView tv)
+				{
+					string tradeID = string.Empty;
+
+					if (tv.Grid is DevExpress.Xpf.Grid.GridControl gc)
+					{
+						if (gc.ItemsSource != null)
+						{
+							if (gc.Columns["TRADING_SYMBOL"] != null)
+								tradeID = System.Convert.ToString(gc.GetCellValue(tv.FocusedRowHandle, "TRADING_SYMBOL"));
+
+							if (this.oe.IsChecked == true)
+							{
+								string orderGroup = System.Convert.ToString(gc.GetCellValue(tv.FocusedRowHandle, "ORDERGROUP"));
+
+								Pelralix.TradeTiger.Global.OrderGroup group;
+								// Enum.Parse throws when ORDERGROUP is empty or unknown. The catch
+								// logs it and leaves focus unchanged.
+								group = (Pelralix.TradeTiger.Global.OrderGroup)System.Enum.Parse(typeof(Pelralix.TradeTiger.Global.OrderGroup), orderGroup);
+
+								gridMaster = this.C(group /*group*/);
+							}
+							else
+							{
+								gridMaster = this.sd;
+							}
+
+							// Scans visible rows in order and focuses the first normal row whose
+							// trade id matches. The loop stops at that match even if the view is
+							// not a TableView.
+							for (int i = 0; i < gridMaster.VisibleRowCount; i++)
+							{
+								if (System.Convert.ToString(gridMaster.GetCellValue(i, "ORIGINAL")) == "N" /*NORMAL*/)
+								{
+									if (System.Convert.ToString(gridMaster.GetCellValue(i, "TRADEX_TRADE_ID")) == tradeID)
+									{
+										if (gridMaster.View is DevExpress.Xpf.Grid.TableView tableView)
+										{
+											tableView.FocusedRowHandle = i;
+										}
+										break;
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.TableView_MouseDown", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		private void gvOrders_ColumnHeaderClick(object sender, DevExpress.Xpf.Grid.ColumnHeaderClickEventArgs e)
+		{
+            ms = GetFocusedView();
+			// Sets the flag that lets EndSorting refocus the first row.
+			mv = true;
+		}
+
+		private void hlNote_Click(object sender, System.Windows.RoutedEventArgs e)
+		{
+			Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Note is not available.", "Reports",
+				Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+				Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
+				Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+		}
+
+		// MCast 
+		public void StopReqTimer()
+		{
+			try
+			{
+				switch (this.ReportsType)
+				{
+					case ReportsName.DealerBook:
+					case ReportsName.MCasting:
+					case ReportsName.MCastingCrossTrade:
+						// Stopping is skipped when mn is null, so calling this before the timer
+						// exists does nothing.
+						if (this.mn != null)
+							this.mn.Stop();
+						break;
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.StopReqTimer", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		private void gvOtherReports_FocusedRowChanged(object sender, DevExpress.Xpf.Grid.FocusedRowChangedEventArgs e)
+		{
+			// Only MCasting and cross trade react to focus changes in the other-reports view.
+			if (this.ReportsType == ReportsName.MCasting || this.ReportsType == ReportsName.MCastingCrossTrade)
+			{
+                J();
+			}
+		}
+
+		public void SaveColumnCustmization()
+		{
+			try
+			{
+				if (this.IsColumnRefreshRequired == true)
+				{
+					DB();
+					// The flag is cleared only after the save returns. If DB throws, the flag
+					// stays true and the next call tries again.
+					this.IsColumnRefreshRequired = false;
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.SaveColumnCustmization", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		public void SaveColumnCustmization(Pelralix.TradeTiger.Global.ReportsName reportsName)
+		{
+			try
+			{
+				if (this.IsColumnRefreshRequired == true)
+				{
+                    SaveGridLayout(reportsName);
+					// The flag is cleared only after SaveGridLayout returns, so a failed save
+					// leaves it set.
+					this.IsColumnRefreshRequired = false;
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.SaveColumnCustmization", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		private void SaveGridLayout(Pelralix.TradeTiger.Global.ReportsName e)
+		{
+			try
+			{
+				DevExpress.Xpf.Grid.GridControl gridCtrl;
+
+				// DealerBook saves the sd layout. Every other report saves ui.
+				if (e == ReportsName.DealerBook)
+				{
+					gridCtrl = this.sd;
+				}
+				else
+				{
+					gridCtrl = this.ui;
+				}
+
+				Xpf.CommonControls.ColumnSettings.SaveSettings(gridCtrl /*gridControl*/, e /*reportName*/);
+
+				// Runs after the settings are written, so it sees the saved layout.
+				this.C(Pelralix.TradeTiger.Global.Constants.eUserAction.IsSaving);
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.SaveGridLayout" + ex.ToString() + ": ", ex.StackTrace);
+			}
+		}
+
+		private void gridOtherReports_MouseRightButtonDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+		{
+			try
+			{
+				if (this.ReportsType == ReportsName.MCastingCancel)
+				{
+					// Stops after the first button with the matching name. Its caption depends on
+					// the user access level and the dynamic flag.
+					foreach (DevExpress.Xpf.Bars.IBarManagerControllerAction obj in this.gvOtherReports.RowCellMenuCustomizations)
+					{
+						if (obj is DevExpress.Xpf.Bars.BarButtonItem item)
+						{
+							if (item.Name == "barButtonMCastTherapyCancel")
+							{
+								if (GlobalData.UserAccess == Pelralix.TradeTiger.Global.Constants.User.TT_PLUS)
+								{
+									if (GlobalData.UserDetails.DynamicRep == true)
+										item.Content = "Publish Successes" /*strPublishSuccess*/;
+									else
+										item.Content = "Publish Details" /*strPublishDetails*/;
+								}
+								else
+									item.Content = "Publish Details" /*strPublishDetails*/;
+
+								break;
+							}
+						}
+					}
+				}
+
+				// The DC step runs for MCasting and cross trade regardless of the caption change
+				// above.
+				if (this.ReportsType == ReportsName.MCasting || this.ReportsType == ReportsName.MCastingCrossTrade)
+				{
+                    DC();
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.gridOtherReports_MouseRightButtonDown", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		private void FocusFirstRowAfterSort()
+		{
+			try
+			{
+				if (this.ms != null)
+				{
+					// Handle 0 is the first visible row after the sort.
+					this.ms.FocusedRowHandle = 0;
+
+					if (this.oe.IsChecked == true)
+					{
+						if (this.ms.Grid is DevExpress.Xpf.Grid.GridControl gc)
+						{
+							// Enum.Parse throws for grid names not in OrderReportGrids. The catch
+							// logs it after the focus is already set.
+							switch ((OrderReportGrids)System.Enum.Parse(typeof(OrderReportGrids), gc.Name))
+							{
+								case OrderReportGrids.gridBracketPending:
+									// The other two bracket views are reset to the top, to match
+									// the refocused first row.
+									this.C(this.sy, 0d);
+									this.C(this.tr, 0d);
+									break;
+
+								case OrderReportGrids.gridBracketInOrder:
+									this.C(this.se, 0d);
+									this.C(this.tr, 0d);
+									break;
+
+								case OrderReportGrids.gridBracketTraded:
+									this.C(this.se, 0d);
+									this.C(this.sy, 0d);
+									break;
+
+								default:
+									break;
+							}
+						}
+					}
+				}
+				else
+				{
+					// With no remembered view, the first grid with rows is used, in the order sd,
+					// sx, tq.
+					if (this.sd.VisibleRowCount > 0)
+						this.se.FocusedRowHandle = 0;
+					else if (this.sx.VisibleRowCount > 0)
+						this.sy.FocusedRowHandle = 0;
+					else if (this.tq.VisibleRowCount > 0)
+						this.tr.FocusedRowHandle = 0;
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.FocusFirstRowAfterSort", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		private void gridOrderReport_EndSorting(object sender, System.Windows.RoutedEventArgs e)
+		{
+			if (mv)
+			{
+				FocusFirstRowAfterSort();
+			}
+		}
+
+		private void DisableColumnFilters()
+		{
+			try
+			{
+				// Filtering is turned off for every column currently in ui. Columns added later
+				// keep their own setting.
+				foreach (DevExpress.Xpf.Grid.GridColumn column in this.ui.Columns)
+				{
+					column.AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False;
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.DisableColumnFilters", ex.ToString() + ": " + ex.StackTrace);
+			}
+		}
+
+		private bool IsOtherReport()
+		{
+			try
+			{
+				switch (this.ReportsType)
+				{
+					case ReportsName.DealerBook:
+					case ReportsName.MCastingCrossTrade:
+					case ReportsName.MCasting:
+						return false;
+					default:
+						return true;
+				}
+			}
+			catch (System.Exception ex)
+			{
+				GlobalDataAndMessageHandler.WriteLog(GeneralEvents.Reference, "CashReportWindow.IsOtherReport", ex.ToString() + ": " + ex.StackTrace);
+				// An exception is treated as a non-other report.
+				return false;
+			}
+		}
+
+		#endregion
+
+	}
+}

@@ -1,0 +1,350 @@
+using System;
+using System.Linq;
+using System.Xml.Serialization;
+using System.Xml.Schema;
+using System.Data;
+using Pelralix.TradeTiger.DataModel;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+using DevExpress.Data;
+using DevExpress.Xpf.Editors;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.TS.Equity;
+using Pelralix.TradeTiger.TS.Commodity;
+using DevExpress.Xpf.Grid;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.CustomMessageBox;
+using System.Diagnostics;
+using System.IO;
+using Pelralix.TradeTiger.ReportServices;
+using DevExpress.Xpf.Printing;
+
+namespace Pelralix.TradeTiger.OrderReport
+{
+    public partial class CashReportWindow : UserControl, IComponentConnector, IStyleConnector
+    {
+        /// <summary>
+        /// Pushes smart-search terms into the view model of the active report, then reapplies the
+        /// grid filter. Order reads five parameters, NetPosition three and DPSR two, so parameter
+        /// must hold at least that many entries for the active report or the index throws and is
+        /// only logged. Any other report sets nothing but still calls ApplyFilter.
+        /// </summary>
+        public void FilterFromSmartSearch(bool isModuleSearch, params string[] parameter)
+        {
+            //SMART - Search
+            try
+            {
+                string date = string.Empty, symbol = string.Empty, token = string.Empty, orderno = string.Empty, phyupi = string.Empty;
+                string quantity = string.Empty;
+                switch (XJSessionReportName)
+                {
+                    case ReportsName.Order:
+                        // mk may hold a different view model than the selected report expects; the
+                        // cast then yields null and the case sets no filter fields.
+                        NCOrderVM objOrder = mk as NCOrderVM;
+                        if (objOrder == null)
+                            break;
+
+                        // In module search an empty term becomes gridViewGenericDate, and a symbol
+                        // the view model rejects is also replaced by that value. Outside module
+                        // search the terms are passed through as given, empty strings included.
+                        if (isModuleSearch)
+                        {
+                            if (parameter[0] == string.Empty) date = gridViewGenericDate; else date = parameter[0];
+                            if (parameter[1] == string.Empty) symbol = gridViewGenericDate; else symbol = parameter[1];
+                            if (parameter[2] == string.Empty) orderno = gridViewGenericDate; else orderno = parameter[2];
+                            if (parameter[3] == string.Empty) phyupi = gridViewGenericDate; else phyupi = parameter[3];
+                            if (parameter[4] == string.Empty) quantity = gridViewGenericDate; else quantity = parameter[4];
+                            // Validation is skipped when the symbol already holds
+                            // gridViewGenericDate, so that value never goes through IsSymbolValid.
+                            if (symbol != gridViewGenericDate)
+                            {
+                                if (!objOrder.IsSymbolValid(symbol))
+                                    symbol = gridViewGenericDate;
+                            }
+                        }
+                        else
+                        {
+                            date = parameter[0];
+                            symbol = parameter[1];
+                            orderno = parameter[2];
+                            phyupi = parameter[3];
+                            quantity = parameter[4];
+                        }
+                        objOrder.Date = date;
+                        objOrder.Symbol = symbol;
+                        objOrder.OrderNo = orderno;
+                        objOrder.PhyorUPI = phyupi;
+                        objOrder.QTY = quantity;
+
+                        break;
+                    case ReportsName.NetPosition:
+                        NetPositionVM objNetPosition = mk as NetPositionVM;
+                        if (objNetPosition == null)
+                            break;
+                        if (isModuleSearch)
+                        {
+                            if (parameter[0] == string.Empty) date = gridViewGenericDate; else date = parameter[0];
+                            if (parameter[1] == string.Empty) symbol = gridViewGenericDate; else symbol = parameter[1];
+                            if (parameter[2] == string.Empty) token = gridViewGenericDate; else token = parameter[2];
+                            if (symbol != gridViewGenericDate)
+                            {
+                                if (!objNetPosition.IsSymbolValid(symbol))
+                                    symbol = gridViewGenericDate;
+                            }
+                        }
+                        else
+                        {
+                            date = parameter[0];
+                            symbol = parameter[1];
+                            token = parameter[2];
+                        }
+                        objNetPosition.Date = date;
+                        objNetPosition.Symbol = symbol;
+                        objNetPosition.TokenNO = token;
+                        break;
+                    case ReportsName.DPSR:
+                        DPSRVM objDPSR = mk as DPSRVM;
+                        if (objDPSR == null)
+                            break;
+                        if (isModuleSearch)
+                        {
+                            if (parameter[0] == string.Empty) date = gridViewGenericDate; else date = parameter[0];
+                            if (parameter[1] == string.Empty) symbol = gridViewGenericDate; else symbol = parameter[1];
+                            if (symbol != gridViewGenericDate)
+                            {
+                                if (!objDPSR.IsSymbolValid(symbol))
+                                    symbol = gridViewGenericDate;
+                            }
+                        }
+                        else
+                        {
+                            date = parameter[0];
+                            symbol = parameter[1];
+                        }
+                        objDPSR.Symbol = symbol;
+                        objDPSR.Date = date;
+                        break;
+                }
+                // Runs for every report, including when the cast failed, so the filter is
+                // refreshed even if no field changed.
+                ApplyFilter();
+            }
+            catch (Exception ex)
+            {
+                EventLogger.LogEvent(GeneralEvents.Reference, "CashReportWindow_FilterFromSmartSearch_E001", ex.Message + "\t" + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// The report name is matched by the text of the combo item, so items must render exactly
+        /// as ReportsName member names. An unmatched name maps to the enum default rather than
+        /// failing.
+        /// </summary>
+        private void cboReportName_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            try
+            {
+                // Without an added item there is no new report to load.
+                if (e.AddedItems.Count == 0)
+                    return;
+                if (e.RemovedItems.Count > 0)
+                    PreSelectedReportName = GetReportNameFromString(e.RemovedItems[0].ToString());
+                // The selected report is stored in both ni and XJSessionReportName before the
+                // reset below, because the layout paths are built from it.
+                ni = XJSessionReportName = GetReportNameFromString(e.AddedItems[0].ToString());
+                // Clears the previous report's data and flags so that nothing carries over into
+                // the new report before RequestForData runs.
+                gridSource = null;
+                mw = mv = IsGridEligible = na = false;
+                mt = 0;
+                // Layout files are kept per report. OrderNewandAmend is keyed by its trimmed
+                // description and every other report by its enum name, so renaming either one
+                // changes the file name and leaves saved layouts behind.
+                mo = FoldersPath.Reference + Folder.GridDetailForUser + (XJSessionReportName == ReportsName.OrderNewandAmend ? XJSessionReportName.GetDescription().Trim() : XJSessionReportName.ToString()) + "_GridDetail.xml";
+
+                mp = FoldersPath.Reference + Folder.HoverGridDetails + XJSessionReportName.ToString() + "_GridDetail.xml";
+
+                // Only branch dealers who are incentive users with advance orders enabled pass the
+                // selected customer to the header handler. Everyone else passes null.
+                if (UserInfo.UserType == Pelralix.TradeTiger.Global.Constants.UserType.BRANCH && UserInfo.User == Pelralix.TradeTiger.Global.Constants.User.Dealer && UserInfo.IsIncentiveUser && UserInfo.IsAdvanceOrderEnabled)
+                {
+                    if (OnChangeReportHeader != null)
+                        OnChangeReportHeader(XJSessionReportName, nq.SelectedItem as AdminUserInfo);
+                }
+                else
+                {
+                    if (OnChangeReportHeader != null)
+                        OnChangeReportHeader(XJSessionReportName, null);
+                }
+                RequestForData();
+            }
+            catch (Exception ex)
+            {
+                EventLogger.LogEvent(GeneralEvents.Reference, "CashReportWindow_cboReportName_SelectionChanged_E001", ex.Message + "\t" + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Finds report enum from its name
+        /// </summary>
+        /// <param name="reportName">report name</param>
+        /// <returns>report name</returns>
+        private ReportsName GetReportNameFromString(string reportName)
+        {
+            // Compares each member's ToString with the text. When nothing matches, FirstOrDefault
+            // returns default(ReportsName), the member with value zero.
+            return Enum.GetValues(typeof(ReportsName)).Cast<ReportsName>().FirstOrDefault(x => x.ToString() == reportName);
+        }
+
+        /// <summary>
+        /// Switches between the customer picker np and op. With advance orders enabled, a customer
+        /// is chosen and, unless isReqToSend is false, advance order data is requested.
+        /// </summary>
+        public void OnCustSelectionVisibiliyChanged(bool isReqToSend = true)
+        {
+            try
+            {
+                if (UserInfo.IsAdvanceOrderEnabled)
+                {
+                    np.Visibility = Visibility.Visible;
+                    op.Visibility = Visibility.Collapsed;
+                    PopulateCustName();
+
+                    // The first client in ClientListObserver becomes the default only when no
+                    // customer is selected yet. An empty list throws here, so nothing is selected
+                    // or requested, and the exception is only logged.
+                    if (GlobalMethod.GetInstance().SelectedCustomerCode == null)
+                        GlobalMethod.GetInstance().SelectedCustomerCode = UserInfo.ClientListObserver[0];
+                    // Assigning the selection can raise the picker's own change handlers before
+                    // the request below is sent.
+                    nq.SelectedItem = GlobalMethod.GetInstance().SelectedCustomerCode;
+                    if (isReqToSend)
+                        this.RequestForData(ReportOptions.AdvanceOrder);
+                }
+                else
+                {
+                    np.Visibility = Visibility.Collapsed;
+                    op.Visibility = Visibility.Visible;
+                }
+            }
+            catch (Exception ex)
+            {
+                EventLogger.LogEvent(GeneralEvents.Reference, "CashReportWindow_OnCustSelectionVisibiliyChanged_E002", ex.Message + "\t" + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Shows fixed usage notes in one message box. The result of the box is not used.
+        /// </summary>
+        private void HLmtNote_Click(object sender, RoutedEventArgs e)
+        {
+            string[] sampledata = new string[]
+                {
+                    "(01) This Option Updates The TradeBook in Total and Also in Client Wise Hence if you want only TradeBook for that Branch, please remember to reset the option.",
+                    GlobalMethod.NewLine,
+                    "(02) This Option when you challenge GTD/Reverse Limit Orders through Cancel Order Window.",
+                    GlobalMethod.NewLine,
+                    "(03) DataGrid Sort Option is for Every Columns when you give F8 Option in Datagrid",
+                    GlobalMethod.NewLine,
+                    "(04) To Update the Lost Scripts in TradeBook Data Grid Use Clt+F5 Option , in which after you give the Clt+F5 Option it will update the missing orders in trade book data grid file.",
+                    GlobalMethod.NewLine,
+                    "(05) Please kept in mind if you do a ReConnect with the Server, it will also update the missing orders scripts in Tradebook Datagird File.",
+                    GlobalMethod.NewLine,
+                    "(06) If updation is not complete with Clt+F5, please re-log in.",
+                    GlobalMethod.NewLine,
+                    "(07) If F6 and F7 options are not used, it will work as Sock Book report, it will upadate in both Tradebook datagrid and Orderbook Datagrid if any lost orders."
+                };
+
+            string strContent = string.Empty;
+            // Joins the entries with no separator, so line breaks come only from the
+            // GlobalMethod.NewLine entries placed between the notes.
+            foreach (string strTemp in sampledata)
+            {
+                strContent += strTemp;
+            }
+
+            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.CustomShow(strContent, "Notes", CustomMessageBox.CustomMessageBox.MessageBoxButton.CancelOK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+        }
+
+        private void chkColumn_IsEnabledChanged(object sender,
+                                             DependencyPropertyChangedEventArgs e)
+        {
+            // Whenever the enabled state of this check box changes, it is cleared, so a lock never
+            // stays checked across an enable or disable.
+            CheckEdit chkLock = sender as CheckEdit;
+
+            if (chkLock != null)
+                chkLock.IsChecked = false;
+        }
+
+        /// <summary>
+        /// Copies the header check state onto every e-sign flag of the session list that belongs to
+        /// the active demat report. The grid is then refreshed so the rows show the new state.
+        /// </summary>
+        private void CheckEdit_Checked(object sender, RoutedEventArgs e)
+        {
+            // With no visible rows nothing is marked, and IsRequiredAllDmatDetails keeps its
+            // previous value.
+            if (um.VisibleRowCount > 0)
+            {
+                try
+                {
+                    CheckEdit chk = sender as CheckEdit;
+                    if (chk == null)
+                        return;
+                    if (XJSessionReportName == ReportsName.PhysicalDematDetails)
+                    {
+                        if (ScreenManager.screenSession.emfDetail.LstEMFDetail != null)
+                        {
+                            foreach (EMFDetail item in ScreenManager.screenSession.emfDetail.LstEMFDetail)
+                            {
+                                // GetValueOrDefault turns an indeterminate (null) check into
+                                // false, so rows are unmarked and never left in a mixed state.
+                                item.IsESigned = chk.IsChecked.GetValueOrDefault();
+                            }
+                        }
+                    }
+
+                    if (XJSessionReportName == ReportsName.TransferToDefaultDPA)
+                    {
+                        if (ScreenManager.screenSession.emfToDPDetail.LstEMFToDPDetail != null)
+                        {
+                            foreach (EMFToDPDetail item in ScreenManager.screenSession.emfToDPDetail.LstEMFToDPDetail)
+                            {
+                                item.IsESigned = chk.IsChecked.GetValueOrDefault();
+                            }
+                        }
+                    }
+                    // This flag is set for any report, not only the two demat ones handled above.
+                    IsRequiredAllDmatDetails = chk.IsChecked.GetValueOrDefault();
+                    um.RefreshData();
+                }
+                catch (Exception ex)
+                {
+                    EventLogger.LogEvent(GeneralEvents.Reference, "CashReportWindow_CheckEdit_Checked_E003", ex.Message + "\t" + ex.StackTrace);
+                }
+            }
+        }
+
+        private void ResetSortInformation()
+        {
+            try
+            {
+                // Sets every column to unsorted, hidden ones included, so no earlier sort order
+                // survives.
+                List<GridColumn> lstColumnInfo = um.Columns.ToList();
+                lstColumnInfo.ForEach(x => x.SortOrder = ColumnSortOrder.None);
+            }
+            catch (Exception ex)
+            {
+                EventLogger.LogEvent(GeneralEvents.Reference, "CashReportWindow_ResetSortInformation_E007", ex.Message + "\t" + ex.StackTrace);
+            }
+        }
+
+    }
+}

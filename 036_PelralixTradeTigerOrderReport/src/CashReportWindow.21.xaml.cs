@@ -1,0 +1,496 @@
+#region Using Directives
+
+using DevExpress.Xpf.Grid;
+using DevExpress.Xpf.PrintingRoot;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.OrderReport.Helper;
+using Pelralix.TradeTiger.ReportServices;
+using Pelralix.TradeTiger.TS.Equity;
+using PelralixFramework;
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using DevExpress.Xpf.Editors.Settings;
+using DevExpress.Utils;
+
+#endregion Using Directives
+
+namespace Pelralix.TradeTiger.OrderReport
+{
+    /// <summary>
+    /// Report Window for displaying reports related to Cash of TradeTiger.
+    /// </summary>
+    public partial class CashReportWindow : UserControl
+    {
+        /// <summary>
+        /// Sets visibility, sort order and grouping of the report grid's columns for the chosen
+        /// report type. SortIndex and GroupIndex follow the order of the steps inside each case,
+        /// starting at 0. A column that is not in the grid is skipped, and the next column still
+        /// takes the next fixed index, so the indexes can have gaps.
+        /// </summary>
+        private void ApplyColumnOnReport(ReportOptions reportOption)
+        {
+            try
+            {
+                // This runs before the switch so that the per-report settings below replace
+                // whatever it sets.
+                EnableDisableColunOnReport();
+
+                switch (reportOption)
+                {
+                    case ReportOptions.AllOrders_Detailed:
+                        this.rj.Visibility = Visibility.Collapsed;
+                        // Fixed widths and column filtering are turned off for every column before
+                        // grouping is applied.
+                        this.um.Columns.ToList().ForEach(column => { column.FixedWidth = false; });
+                        this.um.Columns.ToList().ForEach(column => { column.AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False; });
+                        if (this.um.Columns.GetColumnByFieldName(this.uq.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.uq.Name).SortIndex = 0;
+                            this.um.Columns.GetColumnByFieldName(this.uq.Name).GroupIndex = 0;
+                            this.um.Columns.GetColumnByFieldName(this.uq.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.ur.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.ur.Name).SortIndex = 1;
+                            this.um.Columns.GetColumnByFieldName(this.ur.Name).GroupIndex = 1;
+                            this.um.Columns.GetColumnByFieldName(this.ur.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.us.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.us.Name).SortIndex = 2;
+                            this.um.Columns.GetColumnByFieldName(this.us.Name).GroupIndex = 2;
+                            this.um.Columns.GetColumnByFieldName(this.us.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.uu.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.uu.Name).SortIndex = 3;
+                            this.um.Columns.GetColumnByFieldName(this.uu.Name).GroupIndex = 3;
+                            this.um.Columns.GetColumnByFieldName(this.uu.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.ux.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.ux.Name).SortIndex = 4;
+                            this.um.Columns.GetColumnByFieldName(this.ux.Name).GroupIndex = 4;
+                            this.um.Columns.GetColumnByFieldName(this.ux.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.vb.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.vb.Name).SortIndex = 5;
+                            this.um.Columns.GetColumnByFieldName(this.vb.Name).GroupIndex = 5;
+                            this.um.Columns.GetColumnByFieldName(this.vb.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.uw.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.uw.Name).SortIndex = 6;
+                            this.um.Columns.GetColumnByFieldName(this.uw.Name).GroupIndex = 6;
+                            this.um.Columns.GetColumnByFieldName(this.uw.Name).Visible = true;
+                        }
+                        // This call has no null check, unlike the grouping steps above. If the
+                        // grid lacks this column, it throws, and the error is logged by the catch
+                        // below after the grouping has already been applied.
+                        this.um.Columns.GetColumnByFieldName(this.uo.Name).Visible = false;
+                        break;
+                    case ReportOptions.AllOrders_Record:
+                        this.rj.Visibility = Visibility.Collapsed;
+                        this.um.Columns.ToList().ForEach(column => { column.FixedWidth = false; });
+                        this.um.Columns.ToList().ForEach(column => { column.AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False; });
+                        if (this.um.Columns.GetColumnByFieldName(this.uq.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.uq.Name).SortIndex = 0;
+                            this.um.Columns.GetColumnByFieldName(this.uq.Name).GroupIndex = 0;
+                            this.um.Columns.GetColumnByFieldName(this.uq.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.ur.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.ur.Name).SortIndex = 1;
+                            this.um.Columns.GetColumnByFieldName(this.ur.Name).GroupIndex = 1;
+                            this.um.Columns.GetColumnByFieldName(this.ur.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.us.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.us.Name).SortIndex = 2;
+                            this.um.Columns.GetColumnByFieldName(this.us.Name).GroupIndex = 2;
+                            this.um.Columns.GetColumnByFieldName(this.us.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.uu.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.uu.Name).SortIndex = 3;
+                            this.um.Columns.GetColumnByFieldName(this.uu.Name).GroupIndex = 3;
+                            this.um.Columns.GetColumnByFieldName(this.uu.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.uy.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.uy.Name).SortIndex = 4;
+                            this.um.Columns.GetColumnByFieldName(this.uy.Name).GroupIndex = 4;
+                            this.um.Columns.GetColumnByFieldName(this.uy.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.va.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.va.Name).SortIndex = 5;
+                            this.um.Columns.GetColumnByFieldName(this.va.Name).GroupIndex = 5;
+                            this.um.Columns.GetColumnByFieldName(this.va.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.uw.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.uw.Name).SortIndex = 6;
+                            this.um.Columns.GetColumnByFieldName(this.uw.Name).GroupIndex = 6;
+                            this.um.Columns.GetColumnByFieldName(this.uw.Name).Visible = true;
+                        }
+                        this.um.Columns.GetColumnByFieldName(this.uo.Name).Visible = false;
+                        break;
+                    // Here the uo column is the first group level, ahead of the nine levels below
+                    // it, and rj is shown. The earlier two cases hide both.
+                    case ReportOptions.AllOrders_Detailed_WithoutCompanyName:
+                        this.rj.Visibility = Visibility.Visible;
+                        this.um.Columns.ToList().ForEach(column => { column.FixedWidth = false; });
+                        this.um.Columns.ToList().ForEach(column => { column.AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False; });
+                        if (this.um.Columns.GetColumnByFieldName(this.uo.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.uo.Name).SortIndex = 0;
+                            this.um.Columns.GetColumnByFieldName(this.uo.Name).GroupIndex = 0;
+                            this.um.Columns.GetColumnByFieldName(this.uo.Name).Visible = true;
+                            this.um.Columns.GetColumnByFieldName(this.uo.Name).AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False;
+                            // The "CompanyName" templates are only assigned when the uo column
+                            // exists. If "CompanyName" is not a field in the grid, this throws,
+                            // because the lookup result is used without a check.
+                            this.um.Columns.GetColumnByFieldName("CompanyName").GroupValueTemplate = this.um.TryFindResource("CompanyGroupValueTemplate") as DataTemplate;
+                            this.um.Columns.GetColumnByFieldName("CompanyName").CellTemplate = this.um.TryFindResource("CompanyCellTemplate") as DataTemplate;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.uq.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.uq.Name).SortIndex = 1;
+                            this.um.Columns.GetColumnByFieldName(this.uq.Name).GroupIndex = 1;
+                            this.um.Columns.GetColumnByFieldName(this.uq.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.ur.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.ur.Name).SortIndex = 2;
+                            this.um.Columns.GetColumnByFieldName(this.ur.Name).GroupIndex = 2;
+                            this.um.Columns.GetColumnByFieldName(this.ur.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.us.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.us.Name).SortIndex = 3;
+                            this.um.Columns.GetColumnByFieldName(this.us.Name).GroupIndex = 3;
+                            this.um.Columns.GetColumnByFieldName(this.us.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.ut.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.ut.Name).SortIndex = 4;
+                            this.um.Columns.GetColumnByFieldName(this.ut.Name).GroupIndex = 4;
+                            this.um.Columns.GetColumnByFieldName(this.ut.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.uy.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.uy.Name).SortIndex = 5;
+                            this.um.Columns.GetColumnByFieldName(this.uy.Name).GroupIndex = 5;
+                            this.um.Columns.GetColumnByFieldName(this.uy.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.uz.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.uz.Name).SortIndex = 6;
+                            this.um.Columns.GetColumnByFieldName(this.uz.Name).GroupIndex = 6;
+                            this.um.Columns.GetColumnByFieldName(this.uz.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.ux.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.ux.Name).SortIndex = 7;
+                            this.um.Columns.GetColumnByFieldName(this.ux.Name).GroupIndex = 7;
+                            this.um.Columns.GetColumnByFieldName(this.ux.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.vc.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.vc.Name).SortIndex = 8;
+                            this.um.Columns.GetColumnByFieldName(this.vc.Name).GroupIndex = 8;
+                            this.um.Columns.GetColumnByFieldName(this.vc.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.uw.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.uw.Name).SortIndex = 9;
+                            this.um.Columns.GetColumnByFieldName(this.uw.Name).GroupIndex = 9;
+                            this.um.Columns.GetColumnByFieldName(this.uw.Name).Visible = true;
+                        }
+                        break;
+                    // This case leaves rj, FixedWidth and filtering as they were. It only sets
+                    // grouping on four columns.
+                    case ReportOptions.NotAllowedOrder:
+                        if (this.um.Columns.GetColumnByFieldName(this.uo.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.uo.Name).SortIndex = 0;
+                            this.um.Columns.GetColumnByFieldName(this.uo.Name).GroupIndex = 0;
+                            this.um.Columns.GetColumnByFieldName(this.uo.Name).Visible = true;
+                            this.um.Columns.GetColumnByFieldName(this.uo.Name).AllowColumnFiltering = DevExpress.Utils.DefaultBoolean.False;
+                            this.um.Columns.GetColumnByFieldName("CompanyName").GroupValueTemplate = this.um.TryFindResource("CompanyGroupValueTemplate") as DataTemplate;
+                            this.um.Columns.GetColumnByFieldName("CompanyName").CellTemplate = this.um.TryFindResource("CompanyCellTemplate") as DataTemplate;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.uq.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.uq.Name).SortIndex = 1;
+                            this.um.Columns.GetColumnByFieldName(this.uq.Name).GroupIndex = 1;
+                            this.um.Columns.GetColumnByFieldName(this.uq.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.vd.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.vd.Name).SortIndex = 2;
+                            this.um.Columns.GetColumnByFieldName(this.vd.Name).GroupIndex = 2;
+                            this.um.Columns.GetColumnByFieldName(this.vd.Name).Visible = true;
+                        }
+                        if (this.um.Columns.GetColumnByFieldName(this.ve.Name) != null)
+                        {
+                            this.um.Columns.GetColumnByFieldName(this.ve.Name).SortIndex = 3;
+                            this.um.Columns.GetColumnByFieldName(this.ve.Name).GroupIndex = 3;
+                            this.um.Columns.GetColumnByFieldName(this.ve.Name).Visible = true;
+                        }
+                        break;
+                    // Any other report type keeps the column layout left by
+                    // EnableDisableColunOnReport.
+                    default:
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.InvokeEvent(GeneralEvents.Reference, (this.Reference() + "ApplyColumnOnReport"), ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+        /// <summary>
+        /// Recomputes the select-all tick whenever the checkbox value changes.
+        /// </summary>
+        private void CheckEdit_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
+        {
+            try
+            {
+                EnableDisableCheckBox();
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.InvokeEvent(GeneralEvents.Reference, (this.Reference() + "CheckEdit_EditValueChanged"), ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+        /// <summary>
+        /// Derives the select-all tick from the Blocked flags of the list for the current report.
+        /// The tick is true when every entry has "0", false when no entry has "1", and null
+        /// (indeterminate) otherwise. For example, with entries {"0","1","0"} the tick becomes
+        /// null, and with {"0","2"} it becomes false. An empty list counts zero of zero, so the
+        /// tick becomes true. A null list leaves the tick unchanged.
+        /// </summary>
+        private void EnableDisableCheckBox()
+        {
+            try
+            {
+                switch (GetreportName())
+                {
+                    case ReportsName.AllCashEMF:
+                        if (GlobalHelper.HelperDBInfo().emfDetail.LstEMFDetail != null)
+                        {
+                            // The first test wins. When every entry is "0", the "1"-count check is
+                            // never reached.
+                            if (GlobalHelper.HelperDBInfo().emfDetail.LstEMFDetail.Count(emf => emf.Blocked == "0") == GlobalHelper.HelperDBInfo().emfDetail.LstEMFDetail.Count)
+                            {
+                                this.CheckEMF.IsChecked = true;
+                            }
+                            else if (GlobalHelper.HelperDBInfo().emfDetail.LstEMFDetail.Count(emf => emf.Blocked == "1") == 0)
+                            {
+                                this.CheckEMF.IsChecked = false;
+                            }
+                            else
+                            {
+                                this.CheckEMF.IsChecked = null;
+                            }
+                        }
+                        break;
+                    // Applies the same three-state rule to the EMF-to-DP list. Report names other
+                    // than these two leave CheckEMF as it is.
+                    case ReportsName.AllCashEMFToDP:
+                        if (GlobalHelper.HelperDBInfo().emfToDPDetail.LstEMFToDPDetail != null)
+                        {
+                            if (GlobalHelper.HelperDBInfo().emfToDPDetail.LstEMFToDPDetail.Count(emf => emf.Blocked == "0") == GlobalHelper.HelperDBInfo().emfToDPDetail.LstEMFToDPDetail.Count)
+                            {
+                                this.CheckEMF.IsChecked = true;
+                            }
+                            else if (GlobalHelper.HelperDBInfo().emfToDPDetail.LstEMFToDPDetail.Count(emf => emf.Blocked == "1") == 0)
+                            {
+                                this.CheckEMF.IsChecked = false;
+                            }
+                            else
+                            {
+                                this.CheckEMF.IsChecked = null;
+                            }
+
+                        }
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.InvokeEvent(GeneralEvents.Reference, (this.Reference() + "EnableDisableCheckBox"), ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+        /// <summary>
+        /// Sets the retry entries of the grid's context menu for the focused order row each time
+        /// the menu opens. Does nothing when the source is not a TableView or no row is focused.
+        /// </summary>
+        private void gvBracket_ContextMenuOpening(object sender, ContextMenuEventArgs e)
+        {
+            try
+            {
+                var gridViewOrder = e.OriginalSource as TableView;
+                if (gridViewOrder == null)
+                {
+                    return;
+                }
+                DataRow drCurrentFocusRow = null;
+                var orderRow = gridViewOrder.FocusedRow as DataRowView;
+                if (orderRow != null)
+                {
+                    drCurrentFocusRow = orderRow.ToDataRow();
+                    // A row whose AmendCancelServiceStatus is "Disabled" or "Full" has all three
+                    // retry entries collapsed and the handler returns at once. The later check for
+                    // the same two values therefore never succeeds when it is reached.
+                    if (drCurrentFocusRow["AmendCancelServiceStatus"].ToString().Equals("Disabled") || drCurrentFocusRow["AmendCancelServiceStatus"].ToString().Equals("Full"))
+                    {
+                        var gc = gridViewOrder.DataControl as DevExpress.Xpf.Grid.GridControl;
+                        if (gc != null)
+                        {
+                            // Entries are matched by their Header text, so renaming a menu header
+                            // in XAML stops this loop from finding it. Items that are not
+                            // MenuItem, such as separators, are skipped.
+                            for (int i = 0; i < gc.ContextMenu.Items.Count; i++)
+                            {
+                                var item = gc.ContextMenu.Items[i] as MenuItem;
+                                if (item != null)
+                                {
+                                    if (item.Header.Equals("Try Single Order") || item.Header.Equals("Retry Order") || item.Header.Equals("Try Triggered Order"))
+                                        item.Visibility = Visibility.Collapsed;
+                                }
+                            }
+                        }
+                        return;
+                    }
+                    // Enable everything first so that a row opened after an "IN" row does not
+                    // inherit disabled entries. The second call repeats the first call for the two
+                    // non-trigger entries only.
+                    var g = (gridViewOrder.DataControl as DevExpress.Xpf.Grid.GridControl);
+                    CollapseMenuItems(g, true);
+                    CollapseMenuItems(g, true, true);
+                    // For status "IN" (case-insensitive), "Try Single Order" and "Retry Order" are
+                    // disabled, while "Try Triggered Order" keeps its enabled state.
+                    if (drCurrentFocusRow["Status"].ToString().ToUpper().Equals("IN"))
+                    {
+                        CollapseMenuItems(g, false, true);
+                    }
+                    if (drCurrentFocusRow["AmendCancelServiceStatus"].ToString().Equals("Disabled") || drCurrentFocusRow["AmendCancelServiceStatus"].ToString().Equals("Full"))
+                    {
+                        if ((!this.SetContextMenuForExtendedAttribute(drCurrentFocusRow, g))
+                            && (drCurrentFocusRow["Status"].ToString().ToUpper().Equals("QUEUE") || drCurrentFocusRow["Status"].ToString().ToUpper().Equals("IN")))
+                        {
+                            // A GroupID of "0" means the row is looked up again by its OrderID in
+                            // the order report table. Select throws IndexOutOfRangeException when
+                            // no row matches, and the catch below logs it.
+                            string strGroupID = drCurrentFocusRow["GroupID"].ToString();
+                            DataRow[] datarows = null;
+                            if (strGroupID.Equals("0"))
+                            {
+                                // The filter is built by joining the raw OrderID into the
+                                // expression, so a quote character in the value breaks the
+                                // expression.
+                                strGroupID = (((PreRequest)GlobalHelper.HelperDBInfo().oNCOrder).dtOrderReport.Select("GroupID = '" + drCurrentFocusRow["OrderID"].ToString() + "'")[0])["GroupID"].ToString();
+                                if (strGroupID.Equals("0"))
+                                {
+                                    // When the group is still "0", all three entries are disabled,
+                                    // not hidden.
+                                    CollapseMenuItems(g, false);
+                                    return;
+                                }
+                            }
+                            // Only the first child row of the group is used to set the menu. When
+                            // no child rows match, the menu keeps the state set above.
+                            datarows = ((PreRequest)GlobalHelper.HelperDBInfo().oNCOrder).dtReportChildTemp.Select("GroupID = '" + strGroupID + "'");
+                            if (datarows.Length > 0)
+                            {
+                                var flag = this.SetContextMenuForExtendedAttribute(datarows[0], g);
+                            }
+                        }
+                    }
+                    else
+                    {
+                        // Only rows with another service status reach this branch. "Try Triggered
+                        // Order" is hidden for them, and it is never made visible again anywhere
+                        // in this handler.
+                        SetMenuItemVisibility(g, "Try Triggered Order", false);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.InvokeEvent(GeneralEvents.Reference, (this.Reference() + "gvBracket_ContextMenuOpening"), ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+        /// <summary>
+        /// Sets IsEnabled on the retry entries. It never changes Visibility. With ignoreTrigger,
+        /// only "Try Single Order" and "Retry Order" are changed, and "Try Triggered Order" is left
+        /// as it is. For example, (gc, false, true) disables two entries, and (gc, false) disables
+        /// three.
+        /// </summary>
+        private static void CollapseMenuItems(DevExpress.Xpf.Grid.GridControl gc, bool status, bool ignoreTrigger = false)
+        {
+            try
+            {
+                // gc.ContextMenu must be set. A null grid or menu throws here, and the error is
+                // logged instead of being raised.
+                for (int i = 0; i < gc.ContextMenu.Items.Count; i++)
+                {
+                    var item = gc.ContextMenu.Items[i] as MenuItem;
+                    if (item != null)
+                    {
+                        if (ignoreTrigger)
+                        {
+                            if (item.Header.Equals("Try Single Order") || item.Header.Equals("Retry Order"))
+                                item.IsEnabled = status;
+                        }
+                        else
+                        {
+                            if (item.Header.Equals("Try Single Order") || item.Header.Equals("Retry Order") || item.Header.Equals("Try Triggered Order"))
+                                item.IsEnabled = status;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.InvokeEvent(GeneralEvents.Reference, GlobalHelper.Reference() + "CollapseMenuItems", ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+        /// <summary>
+        /// Sets the Visibility of the first context menu entry whose Header equals strHeader. If no
+        /// header matches, nothing changes.
+        /// </summary>
+        private static void SetMenuItemVisibility(DevExpress.Xpf.Grid.GridControl gc, string strHeader, bool status)
+        {
+            try
+            {
+                for (int i = 0; i < gc.ContextMenu.Items.Count; i++)
+                {
+                    var item = gc.ContextMenu.Items[i] as MenuItem;
+                    if (item != null)
+                    {
+                        if (item.Header.Equals(strHeader))
+                        {
+                            item.Visibility = status ? Visibility.Visible : Visibility.Collapsed;
+                            break;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // The log tag reuses the "CollapseMenuItems" name, so log entries from this method
+                // look as though they came from CollapseMenuItems.
+                GeneralEvents.InvokeEvent(GeneralEvents.Reference, GlobalHelper.Reference() + "CollapseMenuItems", ex.Message + Environment.NewLine + ex.StackTrace);
+            }
+        }
+    }
+}

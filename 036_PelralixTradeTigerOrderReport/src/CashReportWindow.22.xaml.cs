@@ -1,0 +1,415 @@
+using DevExpress.Xpf.Bars;
+using DevExpress.Xpf.Grid;
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Links;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.ReportServices;
+using Pelralix.TradeTiger.TS.Equity;
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+
+namespace Pelralix.TradeTiger.OrderReport
+{
+    /// <summary>
+    /// Interaction logic for CashReportWindow.xaml
+    /// </summary>
+    public partial class CashReportWindow : UserControl
+    {
+        /// <summary>
+        /// Returns true when the row's status alone settles the decision, and false when the caller
+        /// must decide or the lookup threw. A true result does not mean the grid was changed.
+        /// </summary>
+        private bool CheckStatus(DataRow row, GridControl grid)
+        {
+            try
+            {
+                // Trim so padded status values still match the fixed status strings below.
+                string status = Convert.ToString(row[global::A.NEGB.A(276)]).Trim();
+                // Any of these five statuses always disables the grid through N before returning.
+                if (status == global::A.NEGB.A(38730) || status == global::A.NEGB.A(421) || status == global::A.NEGB.A(450) || status == global::A.NEGB.A(389) || status == global::A.NEGB.A(55567))
+                {
+                    N(grid, false, false);
+                    return true;
+                }
+                // For this status the outcome depends on the matching child row. The method
+                // returns true whether or not the grid is disabled, so the caller stops checking
+                // either way.
+                if (status == global::A.NEGB.A(1368))
+                {
+                    string childKey = Convert.ToString(row[global::A.NEGB.A(8114)]);
+                    // The filter is built by joining the row's key between two fixed fragments. A
+                    // key containing filter syntax would change the expression, and Select would
+                    // throw, landing in the catch.
+                    DataRow[] array = ((PreRequest)ReqManager.GetInstance().oNCOrder).dtReportChildTemp.Select(global::A.NEGB.A(7824) + childKey + global::A.NEGB.A(273));
+                    // Only the first match is read. If there is no child row the grid is left as
+                    // it is, and it is disabled only when that value is zero or negative.
+                    if (array.Length > 0 && Convert.ToDecimal(Convert.ToString(array[0][global::A.NEGB.A(7429)])) <= 0m)
+                    {
+                        N(grid, false, false);
+                    }
+                    return true;
+                }
+                return false;
+            }
+            catch (Exception ex)
+            {
+                // Errors are logged and treated as "not handled" (false), so a bad row never stops
+                // the caller.
+                GeneralEvents.Reference.LogError(global::A.NEGB.A(79138), ex.Message + global::A.NEGB.A(1664) + ex.StackTrace);
+                return false;
+            }
+        }
+
+        private void btnScroll_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // The presenter is taken as the first visual child of the grid view, so this
+                // depends on the template. If that child is not a ScrollContentPresenter, the
+                // click does nothing.
+                ScrollContentPresenter scrollContentPresenter = VisualTreeHelper.GetChild(this.gvOtherReports, 0) as ScrollContentPresenter;
+                if (scrollContentPresenter == null)
+                {
+                    return;
+                }
+                ScrollViewer scrollViewer = VisualTreeHelper.GetParent(scrollContentPresenter) as ScrollViewer;
+                if (scrollViewer == null)
+                {
+                    return;
+                }
+                // One handler serves both paging buttons, and the button caption picks the
+                // direction. Any caption other than the one compared here pages up.
+                Button button = sender as Button;
+                if (button == null || button.Content == null)
+                {
+                    return;
+                }
+                if (Convert.ToString(button.Content) == global::A.NEGB.A(79239))
+                {
+                    scrollViewer.PageDown();
+                }
+                else
+                {
+                    scrollViewer.PageUp();
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogError(global::A.NEGB.A(79250), ex.Message + global::A.NEGB.A(1664) + ex.StackTrace);
+            }
+        }
+
+        private void gridEMFDetails_KeyDown(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                if (e.Key == Key.Space)
+                {
+					// Space toggles the check mark on the focused row, but only in the two
+					// fund-transfer report modes. Each mode has its own row type and backing list.
+					ReportsName reportsName = this.DetachReportsFlag;
+					if (reportsName != ReportsName.cEMFWindow)
+					{
+						if (reportsName == ReportsName.cEMFDPWindow)
+						{
+							// While the list is still null nothing is toggled, but AC and
+							// RefreshRow below still run.
+							if (ReqManager.GetInstance().emfToDPDetail.LstEMFToDPDetail != null)
+							{
+								EMFToDPDetail eMFToDPDetail = um.CurrentItem as EMFToDPDetail;
+								if (eMFToDPDetail != null)
+								{
+									eMFToDPDetail.IsCheckAll = !eMFToDPDetail.IsCheckAll;
+								}
+							}
+						}
+					}
+					else if (ReqManager.GetInstance().emfDetail.LstEMFDetail != null)
+					{
+						EMFDetail eMFDetail = um.CurrentItem as EMFDetail;
+						if (eMFDetail != null)
+						{
+							eMFDetail.IsCheckAll = !eMFDetail.IsCheckAll;
+						}
+					}
+                    // AC runs after the toggle and before the row redraw, so the refreshed row
+                    // shows the new state.
+                    AC();
+                    um.RefreshRow(un.FocusedRowHandle);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogError(global::A.NEGB.A(79303), ex.Message + global::A.NEGB.A(1664) + ex.StackTrace);
+            }
+        }
+
+        private void UpdateReportsWindowState()
+        {
+            // This only reads IsLoaded and discards it, so the method has no visible effect.
+            if (!AppSettings.GetInstance().ShowSeparateReportsWnd)
+            {
+                bool isLoaded = no.IsLoaded;
+            }
+        }
+
+        /// <summary>
+        /// Returns true only when KYC is already complete. Otherwise the message goes to
+        /// subscribers, if any, and the action should be blocked. With no subscriber the block is
+        /// silent.
+        /// </summary>
+        private bool IsKYCCompleted(string message)
+        {
+            bool result;
+            if (!ReqManager.CheckKYC(message, false, null).IsKYCAlreadyCompleted)
+            {
+                if (this.OnShowKYCMsg != null)
+                {
+                    this.OnShowKYCMsg(message);
+                }
+                result = false;
+            }
+            else
+            {
+                result = true;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Menu options are updated before the summary refresh, so both reflect the same selection.
+        /// </summary>
+        private void gridOtherReports_SelectionChanged(object sender, GridSelectionChangedEventArgs e)
+        {
+            try
+            {
+                this.UpdateSelectionOptions();
+                this.RefreshSummary();
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogError(global::A.NEGB.A(79370), ex.Message + global::A.NEGB.A(1664) + ex.StackTrace);
+            }
+        }
+
+        private void RefreshSummary()
+        {
+            try
+            {
+				// The summary exists only for the holding report, so the other modes skip it.
+				if (this.DetachReportsFlag == ReportsName.cHoldingWindow)
+				{
+					ui.RefreshData();
+				}
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogError(global::A.NEGB.A(63994), ex.Message + global::A.NEGB.A(1664) + ex.StackTrace);
+            }
+        }
+
+        private void chbSummary_CheckedChange(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                this.RefreshSummary();
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogError(global::A.NEGB.A(63994), ex.Message + global::A.NEGB.A(1664) + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// The context menu and toolbar change between single and multiple selection. Single-row
+        /// actions are hidden and have their shortcuts removed, and sell actions swap to their
+        /// multi-row form.
+        /// </summary>
+        private void UpdateSelectionOptions()
+        {
+            try
+            {
+                if (this.DetachReportsFlag == ReportsName.cDPHoldingWindow || this.DetachReportsFlag == ReportsName.cHoldingWindow)
+                {
+                    // Zero or one selected row counts as the single view. Two or more switch the
+                    // menu to multi-row mode.
+                    bool isSummaryView = true;
+                    if (ui.SelectedItems.Count > 1)
+                    {
+                        isSummaryView = false;
+                    }
+                    foreach (IBarManagerControllerAction current in gvOtherReports.RowCellMenuCustomizations)
+                    {
+                        BarButtonItem menuItem = current as BarButtonItem;
+                        if (menuItem != null)
+                        {
+                            // This item is matched by name and only has its caption changed.
+                            // Dealers see the dynamic caption when the DynamicRep setting is on.
+                            if (menuItem.Name == global::A.NEGB.A(49965))
+                            {
+                                if (Constants.UserType == Constants.User.Dealer)
+                                {
+                                    if (AppSettings.GetInstance().DynamicRep)
+                                    {
+                                        menuItem.Content = global::A.NEGB.A(50007);
+                                    }
+                                    else
+                                    {
+                                        menuItem.Content = global::A.NEGB.A(49986);
+                                    }
+                                }
+                                else
+                                {
+                                    menuItem.Content = global::A.NEGB.A(49986);
+                                }
+                            }
+                            else
+                            {
+                                // Every other item needs a Tag that parses as a ReportOptions
+                                // name. A missing or unknown tag throws, and the catch then skips
+                                // the rest of the menu and the toolbar update below.
+                                switch ((ReportOptions)Enum.Parse(typeof(ReportOptions), Convert.ToString(menuItem.Tag)))
+                                {
+                                    case ReportOptions.ScripDetails:
+                                        menuItem.IsVisible = isSummaryView;
+                                        if (isSummaryView)
+                                        {
+                                            // The shortcut is cleared when hidden, so Alt+R cannot
+                                            // open scrip details for a multi-row selection.
+                                            menuItem.KeyGesture = new KeyGesture(Key.R, ModifierKeys.Alt);
+                                        }
+                                        else
+                                        {
+                                            menuItem.KeyGesture = null;
+                                        }
+                                        break;
+                                    case ReportOptions.MarketDepth:
+                                    case ReportOptions.Chart:
+                                    case ReportOptions.Alert:
+                                        menuItem.IsVisible = isSummaryView;
+                                        break;
+                                    case ReportOptions.SellCredit:
+                                    case ReportOptions.MultiSellCredit:
+                                        if (isSummaryView == false)
+                                        {
+                                            // The Tag is rewritten in place, and both the single
+                                            // and multi values fall into this case. That lets the
+                                            // item switch back and forth as the selection changes.
+                                            menuItem.Tag = ReportOptions.MultiSellCredit;
+                                        }
+                                        else
+                                        {
+                                            menuItem.Tag = ReportOptions.SellCredit;
+                                        }
+                                        break;
+                                    case ReportOptions.SellOrder:
+                                    case ReportOptions.MultiSellOrder:
+                                        if (isSummaryView == false)
+                                        {
+                                            menuItem.Tag = ReportOptions.MultiSellOrder;
+                                        }
+                                        else
+                                        {
+                                            menuItem.Tag = ReportOptions.SellOrder;
+                                        }
+                                        break;
+                                    case ReportOptions.AddToMarketWatch:
+                                        menuItem.IsVisible = isSummaryView;
+                                        if (isSummaryView)
+                                        {
+                                            // Alt+A is cleared with the same rule as Alt+R above.
+                                            menuItem.KeyGesture = new KeyGesture(Key.A, ModifierKeys.Alt);
+                                        }
+                                        else
+                                        {
+                                            menuItem.KeyGesture = null;
+                                        }
+                                        break;
+                                    case ReportOptions.CorporateAction:
+                                        menuItem.IsVisible = isSummaryView;
+                                        break;
+                                }
+                            }
+                        }
+                    }
+                }
+                if (this.DetachReportsFlag == ReportsName.cHoldingWindow)
+                {
+                    // Toolbar sell buttons follow the same single or multi switch as the menu, but
+                    // only on the holding report. Here fewer than two rows count as single.
+                    if (ui.SelectedItems.Count < 2)
+                    {
+                        oh.Tag = ReportOptions.SellOrder;
+                        og.Tag = ReportOptions.SellCredit;
+                    }
+                    else
+                    {
+                        oh.Tag = ReportOptions.MultiSellOrder;
+                        og.Tag = ReportOptions.MultiSellCredit;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogError(global::A.NEGB.A(79459), ex.Message + global::A.NEGB.A(1664) + ex.StackTrace);
+            }
+        }
+
+        private void HSellCredit_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Only an informational notice is shown, using the early pay-in link text. The
+                // result is not used.
+                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResults = CustomMessageBox.CustomMessageBox.ShowMessage(Convert.ToString(WebLinks.EarlyPayLink), Constants.AppName + global::A.NEGB.A(79518) + MessageInfo.SellCreditTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogError(global::A.NEGB.A(79525), ex.Message + global::A.NEGB.A(1664) + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Order entry gets pre-filled with exchange and scrip from the focused holding row.
+        /// Otherwise it opens with only the first configured exchange. isIgnite, advOrdType and
+        /// pType are not used here.
+        /// </summary>
+        public void PlaceOrderShortCut(bool isSAM, BuySellType buySellType, Constants.IgOrderType ignOrdType, AdvOrderType advOrdType, ProductType pType, bool isIgnite = false)
+        {
+            try
+            {
+                PriceDetails priceDetails = new PriceDetails();
+                // The row is read only when dbz() is not negative. If that row is not a
+                // DataRowView, exchange and scrip stay unset and the exchange fallback is not
+                // applied.
+                if (this.DetachReportsFlag == ReportsName.cHoldingWindow && dbz() >= 0)
+                {
+                    DataRowView dataRowView = ui.CurrentItem as DataRowView;
+                    if (dataRowView != null)
+                    {
+                        priceDetails.Exchange = Convert.ToString(dataRowView[global::A.NEGB.A(20)]);
+                        priceDetails.ScripCode = Convert.ToString(dataRowView[global::A.NEGB.A(15337)]);
+                    }
+                }
+                else
+                {
+                    // This throws if no exchange is configured. The error is logged and order
+                    // entry does not open.
+                    priceDetails.Exchange = Constants.lstExchange[0].ToString();
+                }
+                ExchangeOperation.UpdateControlsOnPlaceOrder(priceDetails, buySellType, ignOrdType, isSAM);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogError(this, global::A.NEGB.A(64163) + ex.Message + global::A.NEGB.A(54537) + ex.StackTrace);
+            }
+        }
+    }
+}

@@ -1,0 +1,1664 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Media;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.ReportServices;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.DataModel;
+
+namespace Pelralix.TradeTiger.OrderReport
+{
+    public partial class RequestUtility
+    {
+        #region "Events"
+
+        public delegate void OnDpAlertHandler();
+
+        public event OnDpAlertHandler OnDpAlert;
+
+        public delegate void OnLoggerHandler(object sender, string s);
+
+        public event OnLoggerHandler OnLogger;
+
+        public delegate void OnPreReqHandler(string req);
+
+        public event OnPreReqHandler OnPreReqsend;
+
+        public delegate void OnScripReqHandler(List<MarketWatchItem> e, bool isSubscrib);
+
+        public event OnScripReqHandler OnScripReq;
+
+        public delegate void OnOrderTradeConfirmationHandler(string message, Brush e);
+
+        public event OnOrderTradeConfirmationHandler OnOrderTradeConfirmation;
+
+
+        public delegate void OnRaiseReportWndHandler(string s, string custID);
+
+        public event OnRaiseReportWndHandler OnRaiseReportWnd;
+
+        public delegate void OnGraphRequestMarketPriceHanlder(List<MarketWatchItem> e);
+
+        public event OnGraphRequestMarketPriceHanlder OnGraphMarketPriceRequest;
+
+        public delegate void OnDynamicColor(object sender);
+
+        public event OnDynamicColor OnDynaColor;
+
+        public Action OnNewsNEventsStore;
+
+        public void RaiseOnDynaColo()
+        {
+            if (OnDynaColor != null)
+            {
+                OnDynaColor.Invoke(this);
+            }
+        }
+
+
+        private void OnError(string e)
+        {
+            GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference, this, e);
+        }
+
+        public void RaiseOnReWnd(string msg, string custID)
+        {
+            if (OnRaiseReportWnd != null)
+            {
+                OnRaiseReportWnd.Invoke(msg, custID);
+            }
+        }
+
+        public delegate void OnDynamicReqHandler(string req, string exc);
+
+        public event OnDynamicReqHandler OnDynamicReqsend;
+
+        #endregion
+
+        #region "Constracter"
+
+        /// <summary>
+        /// Private so that OBJ stays the only instance and the handler registration in
+        /// SetObjectForRequest runs exactly once.
+        /// </summary>
+        private RequestUtility()
+        {
+            SetObjectForRequest();
+        }
+
+        #endregion
+
+        /// <summary>
+        /// The single instance is built when the type is first touched, and its constructor
+        /// registers every report handler, so the handlers exist before any caller can reach them
+        /// through OBJRequestMastyerHolder.
+        /// </summary>
+        private static readonly RequestUtility OBJ = new RequestUtility();
+
+        #region "Public variables"
+
+        public NCOrder oNCOrder;
+
+        public Netposition oNetposition;
+
+        public NFOrders oNFOrders;
+
+        public NFNetPostion oNFNetPostion;
+
+        public DPSR oDPSR;
+
+        public Limitstatement oLimitstatement;
+
+        public UnsettledPos oUnsettledPos;
+
+        public NCIntradayLimit oNCIntradayLimit;
+
+        public NFULWiseMargin oNFULWiseMargin;
+
+        public MXLimitstatement oMXLimitstatement;
+
+        public NewOrderDetails oOrderDetails;
+
+        public TrailDetails oTrailDetails;
+
+        public NewTradeDetails oNewTradeDetails;
+
+        public DerOrderDetails oDerOrderDetails;
+
+        public DerTradeDetails oDerTradeDetails;
+
+        public NCCurrencyLimit oNCCurrencyLimit;
+
+        public ClientavailLimit oClientavailLimit;
+
+        public TradeReport oNCTradeReport;
+
+        public WriteVoiceLoggerData oWriteVoiceLoggerData;
+
+        public FeedQueue oFeedQueue;
+
+        public ReportAckQueue oReportAckQueue;
+
+        public ReportQueue oReportQueue;
+
+        public Dictionary<string, string> oReqId;
+
+        #endregion
+
+        #region "Public properties"
+
+        public static RequestUtility OBJRequestMastyerHolder
+        {
+            get { return OBJ; }
+        }
+
+        #endregion
+
+        #region "Public Variables"
+
+        public Dictionary<string, string> dicSubscripedList = new Dictionary<string, string>();
+
+        #endregion
+
+        #region "Private Variables"
+
+        private DataTable dtDataSource;
+
+        private Dictionary<string, PreRequest> oRequstMasterHolder;
+
+        private string currentReportsName;
+
+        private string confirmReportsName;
+
+        public bool isUpdateColumns;
+
+        public bool isLimitUPdate;
+
+        public bool isLimitUPdateFno;
+
+        public bool isLimitUPdateCom;
+
+        public bool isLimitUpdateCURR;
+
+        public bool isAllExScripDownloaded;
+
+        public bool isRequest;
+
+        public string cashLmt;
+
+        public bool isFirstLmtUpdate;
+
+        #endregion
+
+        #region "Private Function"
+
+        /// <summary>
+        /// Picks up each report's own shared holder and registers it with ReportData under a
+        /// numeric slot. The slot numbers must stay distinct per handler, and the feed and
+        /// acknowledgement queues are taken here but get no slot.
+        /// </summary>
+        private void SetObjectForRequest()
+        {
+            oNCOrder = NCOrder.OBJOrdermasterholder;
+            Global.ReportData.AddPreReqInstance(oNCOrder, 0);
+            oNetposition = Netposition.OBJNetPostionMasterHolder;
+            Global.ReportData.AddPreReqInstance(oNetposition, 1);
+            oNFOrders = NFOrders.OBJNFOrdersHolder;
+            Global.ReportData.AddPreReqInstance(oNFOrders, 6);
+            oNFNetPostion = NFNetPostion.OBJNFNetPostionHolder;
+            Global.ReportData.AddPreReqInstance(oNFNetPostion, 7);
+            oDPSR = DPSR.OBJDPSrmasterholder;
+            Global.ReportData.AddPreReqInstance(oDPSR, 3);
+            oLimitstatement = Limitstatement.OBJLimitMasterHolder;
+            Global.ReportData.AddPreReqInstance(oLimitstatement, 2);
+            oUnsettledPos = UnsettledPos.OBJUnSettledPosholder;
+            Global.ReportData.AddPreReqInstance(oUnsettledPos, 4);
+            oNCIntradayLimit = NCIntradayLimit.OBJNCIntradayLimitHolder;
+            Global.ReportData.AddPreReqInstance(oNCIntradayLimit, 5);
+            oNFULWiseMargin = NFULWiseMargin.OBJNFULWiseMarginHolder;
+            Global.ReportData.AddPreReqInstance(oNFULWiseMargin, 8);
+            oMXLimitstatement = MXLimitstatement.OBJMXLimitMasterHolder;
+            Global.ReportData.AddPreReqInstance(oMXLimitstatement, 9);
+            oTrailDetails = TrailDetails.OBJTrailDetails;
+            Global.ReportData.AddPreReqInstance(oTrailDetails, 10);
+            oOrderDetails = NewOrderDetails.OBJNewOrderDetailsholder;
+            Global.ReportData.AddPreReqInstance(oOrderDetails, 11);
+            oNewTradeDetails = NewTradeDetails.OBJNewTradeDetailholder;
+            Global.ReportData.AddPreReqInstance(oNewTradeDetails, 19);
+            oDerOrderDetails = DerOrderDetails.OBJNFOrderDetaiHolder;
+            Global.ReportData.AddPreReqInstance(oDerOrderDetails, 20);
+            oDerTradeDetails = DerTradeDetails.OBJNFTradeDetailsHolder;
+            Global.ReportData.AddPreReqInstance(oDerTradeDetails, 21);
+            oNCCurrencyLimit = NCCurrencyLimit.OBJNCUtilityMasterHolder;
+            Global.ReportData.AddPreReqInstance(oNCCurrencyLimit, 22);
+            oClientavailLimit = ClientavailLimit.OBJNCClientAvailHolder;
+            Global.ReportData.AddPreReqInstance(oClientavailLimit, 24);
+            oNCTradeReport = TradeReport.OBJTradeMastyerHolder;
+            Global.ReportData.AddPreReqInstance(oNCTradeReport, 23);
+            oFeedQueue = FeedQueue.OBJFeedQueue;
+            oReportAckQueue = ReportAckQueue.OBJReportAckQueue;
+            oReportQueue = ReportQueue.OBJReportQueue;
+            oReqId = new Dictionary<string, string>();
+            // This is the same dictionary object that ReportData exposes, not a copy, so keys
+            // added in ProcessAddIntoHashtablePreRequest are visible through ReportData too.
+            oRequstMasterHolder = Global.ReportData.PreRequestDictionary;
+            oWriteVoiceLoggerData = WriteVoiceLoggerData.OBJWriteVoiceLoggerData;
+        }
+
+        #endregion
+
+        #region "Public Function"
+
+        /// <summary>
+        /// Maps the report key names used in requests and responses to their handlers.
+        /// Dictionary.Add throws on a duplicate key, so a second call fails on the first key, logs,
+        /// and adds nothing more.
+        /// </summary>
+        public void ProcessAddIntoHashtablePreRequest()
+        {
+            try
+            {
+                oRequstMasterHolder.Add("RnCOrder", oNCOrder);
+                oRequstMasterHolder.Add("RnCNetCashPositionRpt", oNetposition);
+                oRequstMasterHolder.Add("RnCDPSR", oDPSR);
+                oRequstMasterHolder.Add("RnCLimitstatement", oLimitstatement);
+                oRequstMasterHolder.Add("RnCUnSettledPos", oUnsettledPos);
+                oRequstMasterHolder.Add("RnCIntradayLimit", oNCIntradayLimit);
+                oRequstMasterHolder.Add("RnCTrailDetails", oTrailDetails);
+                oRequstMasterHolder.Add("RnCOrderDetail", oOrderDetails);
+                oRequstMasterHolder.Add("RnCTradeReport", oNewTradeDetails);
+                oRequstMasterHolder.Add("RnfOrder", oNFOrders);
+                oRequstMasterHolder.Add("RnCNFNetPostionReport", oNFNetPostion);
+                oRequstMasterHolder.Add("RnfULWiseMarginReport", oNFULWiseMargin);
+                oRequstMasterHolder.Add("RnCNFOrderDetail", oDerOrderDetails);
+                oRequstMasterHolder.Add("RnCNFTradeDetail", oDerTradeDetails);
+                oRequstMasterHolder.Add("RnCMXLimitstatement", oMXLimitstatement);
+                oRequstMasterHolder.Add("RnCNCCurrencyLimitstatement", oNCCurrencyLimit);
+                oRequstMasterHolder.Add("RnCACCLimitReport", oClientavailLimit);
+                // The NC trade report is keyed by the shared constant rather than a literal, so
+                // the key matches what ProcessDynaNewTradeDetails records in oReqId.
+                oRequstMasterHolder.Add(Global.Constants.NCTradeReportName, oNCTradeReport);
+            }
+            catch (Exception ex)
+            {
+                OnError("Error while Adding request RequestUtility.ProcessAddIntoHashtablePreRequest: " + ex.Message);
+            }
+        }
+
+
+        /// <summary>
+        /// Sends at most one pending automatic report request per call. The loop breaks after the
+        /// first report found in the IsNotRequested state, so callers have to call repeatedly to
+        /// work through the whole list.
+        /// </summary>
+        public void UpdateExchangeRequest()
+        {
+            try
+            {
+                var isC = true;
+                lock (oRequstMasterHolder)
+                {
+                    foreach (var key in oRequstMasterHolder.Keys)
+                    {
+                        try
+                        {
+                            // Manual reports and the older cash reports are never sent from here.
+                            // Both helpers use Enum.Parse, so a key that is not a ReportsName name
+                            // throws and is logged by the inner catch, and the loop moves on to
+                            // the next key.
+                            if (IsNotAutoReport(key) || IsOldCashReport(key)) { continue; }
+                            var pre = oRequstMasterHolder[key];
+
+                            if (pre.isRequestDownloaded == PreRequest.isRequest.IsNotRequested)
+                            {
+                                // The status is marked before the query is built. A report whose
+                                // query comes back empty is therefore still treated as requested
+                                // and is not retried on later calls.
+                                pre.isRequestDownloaded = PreRequest.isRequest.isRequested;
+                                // UpdateRequestQry is called twice, once to test and once to send.
+                                // Any side effect it has happens twice.
+                                if (!string.IsNullOrEmpty(pre.UpdateRequestQry(key)))
+                                {
+                                    OnPreReqsend(pre.UpdateRequestQry(key));
+                                    isC = false;
+                                }
+                                // The break sits outside the empty-query check, so even a report
+                                // that produced no query ends this call.
+                                break;
+                            }
+                        }
+                        catch (Exception ex1)
+                        {
+                            OnError("Error while processing request RequestUtility.UpdateExchangeRequest: " +
+                                    ex1.Message + " " + ex1.StackTrace);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                OnError("Error while processing request RequestUtility.UpdateExchangeRequest: " + ex.Message + " " +
+                        ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// F&amp;O order and F&amp;O net position are left pending for a later send, while every
+        /// other report is marked as already requested. Unlike the sending methods, this loop takes
+        /// no lock on the dictionary.
+        /// </summary>
+        public void SetReportRequestStatus()
+        {
+            foreach (var key in oRequstMasterHolder.Keys)
+            {
+                try
+                {
+                    if (key == "RnfOrder" || key == "RnCNFNetPostionReport")
+                    {
+                        oRequstMasterHolder[key].isRequestDownloaded = PreRequest.isRequest.isRequestPending;
+                    }
+                    else
+                    {
+                        oRequstMasterHolder[key].isRequestDownloaded = PreRequest.isRequest.isRequested;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    OnError("Error while processing request RequestUtility.SetReportRequestStatus: " + ex.Message +
+                            ex.StackTrace);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Same one-at-a-time rule as UpdateExchangeRequest, but for the non-cash reports. Cash
+        /// reports are skipped before their status is touched, so they stay IsNotRequested for the
+        /// cash path.
+        /// </summary>
+        public void UpdateExchangeReqForOtherRpts()
+        {
+            try
+            {
+                lock (oRequstMasterHolder)
+                {
+                    var isC = true;
+                    foreach (var key in oRequstMasterHolder.Keys)
+                    {
+                        try
+                        {
+                            var pre = oRequstMasterHolder[key];
+
+                            if (pre.isRequestDownloaded == PreRequest.isRequest.IsNotRequested)
+                            {
+                                if (IsCashReport(key)) continue;
+                                pre.isRequestDownloaded = PreRequest.isRequest.isRequested;
+                                if (!string.IsNullOrEmpty(pre.UpdateRequestQry(key)))
+                                {
+                                    OnPreReqsend(pre.UpdateRequestQry(key));
+                                    isC = false;
+                                }
+                                break;
+                            }
+                        }
+                        catch (Exception ex1)
+                        {
+                            OnError("Error while processing request RequestUtility.UpdateExchangeReqForOtherRpts: " +
+                                    ex1.Message + " " + ex1.StackTrace);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                OnError("Error while processing request RequestUtility.UpdateExchangeReqForOtherRpts: " +
+                        ex.Message + " " + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Commodity and ACC limit are classed as cash, while currency and MX limit are not. These
+        /// names are matched before Enum.Parse, so they never reach it. Any other name that is not
+        /// a ReportsName throws there, and the catch returns false.
+        /// </summary>
+        public bool IsCashReport(string reportName)
+        {
+            try
+            {
+                if (reportName.Trim() == Global.Constants.CommodityReport || reportName.Trim() == "RnCACCLimitReport")
+                {
+                    return true;
+                }
+                if (reportName.Trim() == NCCurrencyLimit.strReportKey ||
+                    reportName.Trim() == MXLimitstatement.strReportKey)
+                {
+                    return false;
+                }
+                switch (
+                    (ReportsName)
+                        Enum.Parse(typeof (ReportsName), reportName))
+
+                {
+                    case ReportsName.RnCNetCashPositionRpt:
+                    case ReportsName.RnCOUnSettledPos:
+                    case ReportsName.RnCDPSR:
+                    case ReportsName.RnCIntradayLimit:
+                    case ReportsName.RnCNetTurnoverReport:
+                    case ReportsName.RnCOrder:
+                    case ReportsName.RnCMarginUtilisationReport:
+                    case ReportsName.RnCOrderDetail:
+                    case ReportsName.RnCACCLimitReport:
+                    case ReportsName.RnCTrailDetails:
+                    case ReportsName.RnCTradeReport:
+                    case ReportsName.RnCTradeDetail:
+                    case ReportsName.NCTrailReport:
+                    case ReportsName.NCPartTradeReport:
+                        return true;
+                }
+                return false;
+            }
+            catch (Exception ex)
+            {
+                OnError("Error while Adding request RequestUtility.IsCashRepot: " + ex.Message + " " + ex.StackTrace);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Only a response carrying that tran code switches currentReportsName, using the request
+        /// ID recorded in oReqId. Every other response is applied to the report identified last, so
+        /// the responses for one request must arrive in sequence after its header.
+        /// </summary>
+        public void UpdateReportResponce(string[] inData)
+        {
+            try
+            {
+                var hdr = ReportsMessageParser.ParseResponseHeader(inData);
+
+                if (hdr.TranCode == ReportText(26415))
+                {
+                    // An unknown request ID sets currentReportsName to null. The lookup below then
+                    // throws, and the catch reports "Report name not found".
+                    oReqId.TryGetValue(hdr.RequestID, out currentReportsName);
+                }
+                PreRequest oPreRequest = null;
+                oRequstMasterHolder.TryGetValue(currentReportsName, out oPreRequest);
+                if (oPreRequest != null)
+                    oPreRequest.setMemberVariables(inData);
+            }
+            catch (Exception ex)
+            {
+                OnError("Error while adding request RequestUtility.UpdateReportResponse: " +
+                        (string.IsNullOrEmpty(currentReportsName) ? "Report name not found" : currentReportsName) +
+                        " : " + ex.Message + " " + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Maps a confirmation's tran code to the report key whose handler takes it. Tran codes not
+        /// listed here are dropped silently. A name that does not parse as TradeRequestTranCode
+        /// throws and is only logged.
+        /// </summary>
+        public void UpdateConfirmation(string[] inData)
+        {
+            try
+            {
+                // Reset first, so a failed or unmatched confirmation does not leave the previous
+                // report name behind.
+                confirmReportsName = string.Empty;
+                var dynaHeaderConfirn =
+                    DynaOrderPositionMessageParser.ParseMarginUtilisationReportResponseHeader(inData);
+                var reportsName =
+                    (Constants.TradeRequestTranCode)Enum.Parse(typeof(Constants.TradeRequestTranCode),
+                        dynaHeaderConfirn.reportName);
+                switch (reportsName)
+                {
+                    case Constants.TradeRequestTranCode.tcOrderconfirm:
+                        confirmReportsName = "RnCOrder";
+                        break;
+                    case Constants.TradeRequestTranCode.tOrderCancel:
+                        confirmReportsName = "RnCNetCashPositionRpt";
+                        break;
+                    case Constants.TradeRequestTranCode.tFOrderConfirmation:
+                        confirmReportsName = "RnfOrder";
+                        break;
+                    case Constants.TradeRequestTranCode.tFOrderCancel:
+                        confirmReportsName = "RnCNFNetPostionReport";
+                        break;
+                    case Constants.TradeRequestTranCode.tCurrencyLimitReport:
+                        confirmReportsName = "RnCNCCurrencyLimitstatement";
+                        break;
+                    case Constants.TradeRequestTranCode.tLimitReport:
+                        confirmReportsName = "RnCLimitstatement";
+                        break;
+                    case Constants.TradeRequestTranCode.tUnSettledPosReport:
+                        confirmReportsName = "RnCUnSettledPos";
+                        break;
+                    case Constants.TradeRequestTranCode.tNFULMarginReport:
+                        confirmReportsName = "RnfULWiseMarginReport";
+                        break;
+                    case Constants.TradeRequestTranCode.tDPSRReport:
+                        confirmReportsName = "RnCDPSR";
+                        break;
+                    case Constants.TradeRequestTranCode.tIndexLimitReport:
+                        confirmReportsName = "RnCMXLimitstatement";
+                        break;
+                    default:
+                        return;
+                }
+
+                // The indexer throws if ProcessAddIntoHashtablePreRequest has not registered the
+                // key yet. That is caught and logged like any other error.
+                oRequstMasterHolder[confirmReportsName].UpdateConfirmation(inData);
+            }
+            catch (Exception ex)
+            {
+                OnError("Error while adding request RequestUtility.UpdateConfirmation: " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Routes a live tick to the cash or the F&amp;O net position handler by its upper-cased
+        /// exchange code. Ticks from any other exchange are ignored.
+        /// </summary>
+        public void UpdateCurrentPrice(Tick tick)
+        {
+            try
+            {
+                var exchange = tick.Exchange.ToUpper();
+
+                if (exchange == ReportText(2096) || exchange == "NFO" || exchange == ReportText(26687) ||
+                    exchange == ReportText(26702) || exchange == "BFO" || exchange == ReportText(2101))
+                {
+                    oNetposition.UpdateCurrentRate(tick);
+                }
+                else if (exchange == ReportText(367) || exchange == ReportText(20164) ||
+                         exchange == ReportText(26724) || exchange == ReportText(20169) ||
+                         exchange == ReportText(26731) || exchange == ReportText(20174) ||
+                         exchange == ReportText(378) || exchange == ReportText(19904) ||
+                         exchange == ReportText(19874) || exchange == ReportText(26742) ||
+                         exchange == ReportText(26753) || exchange == ReportText(19889))
+                {
+                    oNFNetPostion.UpdateCurrentRate(tick);
+                }
+            }
+            catch (Exception ex)
+            {
+                OnError("Error while updating Ca Pro rate RequestUtility.UpdateCurrentRate: " + ex.Message);
+            }
+        }
+
+        public void UpdateStatus()
+        {
+            foreach (var key in oRequstMasterHolder.Keys)
+            {
+                try
+                {
+                    oRequstMasterHolder[key].isRequestDownloaded = PreRequest.isRequest.isRequestPending;
+                }
+                catch (Exception ex)
+                {
+                    OnError("Error while processing request RequestUtility.UpdateStatus: " + ex.Message);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Builds a subscribe or unsubscribe list from the rows of one report. Report names not
+        /// handled here send nothing.
+        /// </summary>
+        public void ProcessSubscripUnSubscription(string rprtName, bool isSubscrib)
+        {
+            var oSubscripList = new List<MarketWatchItem>();
+            MarketWatchItem lis;
+            try
+            {
+                switch (rprtName)
+                {
+                    case Global.Constants.NCNetTrunOvereportName:
+                        // Dispatcher.Invoke is synchronous, so oSubscripList is fully filled
+                        // before the count check below reads it.
+                        Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.Normal,
+                            new System.Threading.ThreadStart(delegate
+                            {
+                                lock (oNetposition.dtNetTurnOverReport)
+                                {
+                                    foreach (
+                                        DataRow dr in oNetposition.dtNetTurnOverReport.AsEnumerable())
+                                    {
+                                        try
+                                        {
+                                            lis = new MarketWatchItem();
+                                            lis.ExchangeCode = dr[ReportText(20)].ToString();
+                                            lis.ExchangeSegment =
+                                                GeneralFunctions.GetExchangeSegment(dr[ReportText(20)].ToString());
+                                            lis.TouchlineExchangeSegment = dr[ReportText(15337)].ToString();
+                                            lis.TouchlineToken = dr[ReportText(2004)].ToString();
+                                            // dicSubscripedList keeps the first segment seen for a
+                                            // token. The item is still added to the outgoing list
+                                            // even when its token is already known.
+                                            if (!dicSubscripedList.ContainsKey(lis.TouchlineToken))
+                                            {
+                                                dicSubscripedList.Add(lis.TouchlineToken,
+                                                    lis.TouchlineExchangeSegment);
+                                            }
+                                            oSubscripList.Add(lis);
+                                        }
+                                        catch (Exception ex)
+                                        {
+                                            OnError(
+                                                "Error while adding scripts into collection RequestUtility.ProcessSubscripUnSubscription:  " +
+                                                ex.Message + " " + ex.StackTrace);
+                                        }
+                                    }
+                                }
+                            }));
+                        break;
+                    case "RnCDPSR":
+                        Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.Normal,
+                            new System.Threading.ThreadStart(delegate
+                            {
+                                lock (oDPSR.dtDPSRReport)
+                                {
+                                    foreach (DataRow dr in oDPSR.dtDPSRReport.AsEnumerable())
+                                    {
+                                        try
+                                        {
+                                            lis = new MarketWatchItem();
+                                            lis.ExchangeCode = dr[ReportText(20)].ToString();
+                                            lis.ExchangeSegment =
+                                                GeneralFunctions.GetExchangeSegment(dr[ReportText(20)].ToString());
+                                            lis.TouchlineExchangeSegment = dr[ReportText(2004)].ToString();
+                                            // For DPSR the token is the exchange segment followed
+                                            // by the row value, for example segment "1" and value
+                                            // "22" give "122". The net turnover and F&O cases read
+                                            // the token straight from a column instead.
+                                            lis.TouchlineToken = lis.ExchangeSegment + lis.TouchlineExchangeSegment;
+                                            if (!dicSubscripedList.ContainsKey(lis.TouchlineToken))
+                                            {
+                                                dicSubscripedList.Add(lis.TouchlineToken,
+                                                    lis.TouchlineExchangeSegment);
+                                            }
+                                            oSubscripList.Add(lis);
+                                        }
+                                        catch (Exception ex)
+                                        {
+                                            OnError(
+                                                "Error while adding scripts into collection RequestUtility.ProcessSubscripUnSubscription:  " +
+                                                ex.Message + " " + ex.StackTrace);
+                                        }
+                                    }
+                                }
+                            }));
+                        break;
+                    case Global.Constants.NetFutForReport:
+                        Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.Normal,
+                            new System.Threading.ThreadStart(delegate
+                            {
+                                // Each call replaces dtDataSource with a fresh client-wise table
+                                // for index 6, and that new table is what gets locked and read.
+                                dtDataSource = UpdateColumnsDta.GetClientWiseTableColumns(oNFNetPostion, 6);
+                                lock (dtDataSource)
+                                {
+                                    foreach (DataRow dr in dtDataSource.AsEnumerable())
+                                    {
+                                        try
+                                        {
+                                            lis = new MarketWatchItem();
+                                            lis.ExchangeCode = dr[ReportText(20)].ToString();
+                                            lis.ExchangeSegment =
+                                                GeneralFunctions.GetExchangeSegment(dr[ReportText(20)].ToString());
+                                            lis.TouchlineToken = dr[ReportText(14427)].ToString();
+                                            lis.TouchlineExchangeSegment = dr[ReportText(12692)].ToString();
+                                            if (!dicSubscripedList.ContainsKey(lis.TouchlineToken))
+                                            {
+                                                dicSubscripedList.Add(lis.TouchlineToken,
+                                                    lis.TouchlineExchangeSegment);
+                                            }
+                                            oSubscripList.Add(lis);
+                                        }
+                                        catch (Exception ex)
+                                        {
+                                            OnError(
+                                                "Error while adding scripts into collection RequestUtility.ProcessSubscripUnSubscription:  " +
+                                                ex.Message + " " + ex.StackTrace);
+                                        }
+                                    }
+                                }
+                            }));
+                        break;
+                }
+                // The event fires only when at least one row was collected and something is
+                // subscribed, so an empty report sends no request.
+                if (oSubscripList.Count > 0 && OnScripReq != null)
+                {
+                    OnScripReq.Invoke(oSubscripList, isSubscrib);
+                }
+            }
+            catch (Exception ex)
+            {
+                OnError("Error while adding scripts into collection RequestUtility.ProcessSubscripUnSubscription:  " +
+                        ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Builds the price list for the graph from the current report rows. Rows are counted
+        /// before the lock is taken, so an empty table skips both the lock and the loop.
+        /// </summary>
+        public void GrapahHeadRequest(string reportName)
+        {
+            try
+            {
+                var oSubscripList = new List<MarketWatchItem>();
+                switch (reportName)
+                {
+                    case Global.Constants.NCNetTrunOvereportName:
+                        if (oNetposition.dtNetPostionReport.Rows.Count > 0)
+                        {
+                            lock (oNetposition.dtNetPostionReport)
+                            {
+                                foreach (DataRow dr in oNetposition.dtNetPostionReport.AsEnumerable())
+                                {
+                                    try
+                                    {
+                                        var lis = new MarketWatchItem();
+                                        // The token here is always the segment followed by the row
+                                        // value, and TouchlineExchangeSegment is left unset on
+                                        // these items. As a result, dicSubscripedList entries
+                                        // added from this method carry a null segment.
+                                        lis.TouchlineToken =
+                                            GeneralFunctions.GetExchangeSegment(dr[ReportText(20)].ToString()) +
+                                            dr[ReportText(2004)].ToString();
+                                        lis.ExchangeCode = dr[ReportText(20)].ToString();
+                                        lis.ExchangeSegment =
+                                            GeneralFunctions.GetExchangeSegment(dr[ReportText(20)].ToString());
+                                        if (lis.TouchlineToken == null) continue;
+                                        if (!dicSubscripedList.ContainsKey(lis.TouchlineToken))
+                                        {
+                                            dicSubscripedList.Add(lis.TouchlineToken, lis.TouchlineExchangeSegment);
+                                        }
+                                        oSubscripList.Add(lis);
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference, this, ex);
+                                    }
+                                }
+                            }
+                        }
+                        break;
+                    case "RnCDPSR":
+                        if (oDPSR.dtDPSRReport.Rows.Count > 0)
+                        {
+                            lock (oDPSR.dtDPSRReport)
+                            {
+                                foreach (DataRow dr in oDPSR.dtDPSRReport.AsEnumerable())
+                                {
+                                    try
+                                    {
+                                        var lis = new MarketWatchItem();
+                                        lis.TouchlineToken =
+                                            GeneralFunctions.GetExchangeSegment(dr[ReportText(20)].ToString()) +
+                                            dr[ReportText(2004)].ToString();
+                                        lis.ExchangeCode = dr[ReportText(20)].ToString();
+                                        lis.ExchangeSegment =
+                                            GeneralFunctions.GetExchangeSegment(dr[ReportText(20)].ToString());
+                                        if (lis.TouchlineToken == null) continue;
+                                        if (!dicSubscripedList.ContainsKey(lis.TouchlineToken))
+                                        {
+                                            dicSubscripedList.Add(lis.TouchlineToken, lis.TouchlineExchangeSegment);
+                                        }
+                                        oSubscripList.Add(lis);
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference, this, ex);
+                                    }
+                                }
+                            }
+                        }
+                        break;
+                    case Global.Constants.NetFutForReport:
+                        if (oNFNetPostion.dtNFNetPostionReport.Rows.Count > 0)
+                        {
+                            lock (oNFNetPostion.dtNFNetPostionReport)
+                            {
+                                foreach (
+                                    DataRow dr in oNFNetPostion.dtNFNetPostionReport.AsEnumerable())
+                                {
+                                    try
+                                    {
+                                        var lis = new MarketWatchItem();
+                                        lis.TouchlineToken = dr[ReportText(14427)].ToString();
+                                        lis.ExchangeCode = dr[ReportText(20)].ToString();
+                                        lis.ExchangeSegment =
+                                            GeneralFunctions.GetExchangeSegment(dr[ReportText(20)].ToString());
+                                        if (lis.TouchlineToken == null) continue;
+                                        if (!dicSubscripedList.ContainsKey(lis.TouchlineToken))
+                                        {
+                                            dicSubscripedList.Add(lis.TouchlineToken, lis.TouchlineExchangeSegment);
+                                        }
+                                        oSubscripList.Add(lis);
+                                    }
+                                    catch (Exception ex)
+                                    {
+                                        GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference, this, ex);
+                                    }
+                                }
+                            }
+                        }
+                        break;
+                }
+                // Nothing is raised when no rows were collected or when nobody listens.
+                if (oSubscripList.Count > 0 && OnGraphMarketPriceRequest != null)
+                {
+                    OnGraphMarketPriceRequest.Invoke(oSubscripList);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference, this, ex);
+            }
+        }
+
+
+        /// <summary>
+        /// Raises the graph price request only for a non-empty list. A null list throws, because
+        /// this method has no try block.
+        /// </summary>
+        public void GraphMarketPrice(List<MarketWatchItem> lis)
+        {
+            if (lis.Count > 0)
+            {
+                if (OnGraphMarketPriceRequest != null)
+                {
+                    OnGraphMarketPriceRequest.Invoke(lis);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Ticks without a PriceOption are dropped before they reach Tick_Received.
+        /// </summary>
+        public void UpdateMarketPrice(Tick tick)
+        {
+            try
+            {
+                    if (tick.PriceOption == null)
+                    {
+                        return;
+                    }
+                    this.Tick_Received(tick);
+            }
+
+            catch (Exception ex)
+            {
+                OnError("Error while updating CaPro rate RequestUtility.UpdateCurrentRate: " + ex.Message);
+            }
+        }
+
+        /* Order trade confirmation*/
+
+        public void RaiseOnOrderTradeConfirmation(string p, Brush brush)
+        {
+            if (OnOrderTradeConfirmation != null)
+            {
+                OnOrderTradeConfirmation.Invoke(p, brush);
+            }
+        }
+
+        #region Clear all report data      
+
+        /// <summary>
+        /// Empties every report table and resets the limit-update flags and the dynamic request
+        /// flag together, so no view keeps rows from the earlier session. A failure partway stops
+        /// the clearing at that table, and the error is logged.
+        /// </summary>
+        public void ClearDynamicValue()
+        {
+            try
+            {
+                isLimitUPdate = false;
+                isLimitUPdateFno = false;
+                isLimitUPdateCom = false;
+                isLimitUpdateCURR = false;
+                oNCOrder.dtTradeDetail.Rows.Clear();
+                oNCOrder.dtNewOrderDetails.Rows.Clear();
+                oNCOrder.dtBktDetails.Rows.Clear();
+                oTrailDetails.dtTrlDetails.Rows.Clear();
+                oNCOrder.dtOrderReport.Rows.Clear();
+                oDPSR.dtDPSRReport.Rows.Clear();
+                oLimitstatement.dtLimitReport.Rows.Clear();
+                oUnsettledPos.dtUnSettledPos.Rows.Clear();
+                oNCIntradayLimit.dtIntradayLimitDetails.Rows.Clear();
+                oNCIntradayLimit.dtIntradayLimit.Rows.Clear();
+                oNetposition.dtNetTurnOverReport.Rows.Clear();
+                oNetposition.dtNetPostionReport.Rows.Clear();
+                oDerOrderDetails.dtNFOrderDetail.Rows.Clear();
+                oDerTradeDetails.dtNFTradeDetail.Rows.Clear();
+                oNFOrders.dtNFOrderReport.Rows.Clear();
+                oNFULWiseMargin.dtNFULWiseMarginReport.Rows.Clear();
+                oNFNetPostion.dtNFNetPostionReport.Rows.Clear();
+                oMXLimitstatement.dtMXLimitStatement.Rows.Clear();
+                oNCCurrencyLimit.dtNCCurLimitStatement.Rows.Clear();
+                WriteVoiceLoggerData.OBJWriteVoiceLoggerData.ClearAllCollections();
+                // The dynamic datasource columns are cleared only after the row data, and
+                // Constants.IsDynaReq is reset last.
+                this.ClearDynamicDatasourceColumns();
+                Constants.IsDynaReq = false;
+            }
+            catch (Exception ex)
+            {
+                OnError("Error while Clear DataTable RequestUtility.ClearDynamicValue: " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Only stores the data, exchange and file name on the shared logger object. Whatever
+        /// writing happens is left to that object.
+        /// </summary>
+        public void WriteVLData(string[] data, string xchange, string fileName)
+        {
+            try
+            {
+                oWriteVoiceLoggerData.Data = data;
+                oWriteVoiceLoggerData.Exchange = xchange;
+                oWriteVoiceLoggerData.FileName = fileName;
+            }
+            catch (Exception ex)
+            {
+                OnError("Error while WriteVLData RequestUtility.WriteVLData: " + ex.Message + " " + ex.StackTrace);
+            }
+        }
+
+        #endregion
+
+        #region Send request for all Reports
+
+        #region send request for login/ de-login
+
+        /// <summary>
+        /// Central send point for a raw request string. It does nothing when no sender is attached.
+        /// </summary>
+        public void RaiseOnRequest(string Qry)
+        {
+            if (OnPreReqsend != null)
+            {
+                OnPreReqsend.Invoke(Qry);
+            }
+        }
+
+        public void RaiseOnRepCompleted()
+        {
+            if (OnDpAlert != null)
+            {
+                OnDpAlert.Invoke();
+            }
+        }
+
+        #endregion
+
+        #endregion
+
+        #region "fetch data"
+
+        /// <summary>
+        /// Returns the client-wise table for a view index. Several indices share one handler (10,
+        /// 11 and 14 use oNCOrder, and 6 and 15 to 18 use oNFOrders), and the index itself is
+        /// passed on to pick the table. Any index outside 0 to 20, or any failure, returns null.
+        /// </summary>
+        public DataTable UpdateDataSource(int indx)
+        {
+            try
+            {
+                switch (indx)
+                {
+                    case 0:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oNCOrder, indx);
+                    case 1:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oNetposition, indx);
+                    case 2:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oLimitstatement, indx);
+                    case 3:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oDPSR, indx);
+                    case 4:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oUnsettledPos, indx);
+                    case 5:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oNCIntradayLimit, indx);
+                    case 6:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oNFOrders, indx);
+                    case 7:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oNFNetPostion, indx);
+                    case 8:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oNFULWiseMargin, indx);
+                    case 9:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oMXLimitstatement, indx);
+                    case 10:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oNCOrder, indx);
+                    case 11:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oNCOrder, indx);
+                    case 12:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oTrailDetails, indx);
+                    case 13:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oOrderDetails, indx);
+                    case 14:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oNCOrder, indx);
+                    case 15:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oNFOrders, indx);
+                    case 16:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oNFOrders, indx);
+                    case 17:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oNFOrders, indx);
+                    case 18:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oNFOrders, indx);
+                    case 19:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oNewTradeDetails, indx);
+                    case 20:
+                        return UpdateColumnsDta.GetClientWiseTableColumns(oNCCurrencyLimit, indx);
+                }
+            }
+            catch (Exception ex)
+            {
+                OnError("Error while fetch datasource RequestUtility.UpdateDataSource: " + ex.Message);
+                return null;
+            }
+            return null;
+        }
+
+        public void UpdateTrailingReport(string orderId, string orderPrice, string targetPrice)
+        {
+            if (oTrailDetails.dtTrlDetails != null)
+            {
+                DataTable dt = oTrailDetails.dtTrlDetails;
+                var rows = new DataRow[oTrailDetails.dtTrlDetails.Columns.Count];
+                if (oTrailDetails.dtTrlDetails.Select("TrigerKey = '" + orderId + "'").Length > 0)
+                {
+                    rows[0]["LastModifiedBrokerID"] =
+                        (int.Parse(oTrailDetails.dtTrlDetails.Compute(ReportText(27358), "").ToString()) + 1)
+                            .ToString();
+                    rows[0]["OrderPrice"] = orderPrice;
+                    rows[0]["RelOrderPrice"] = orderPrice;
+                    rows[0]["Target1"] = targetPrice;
+                }
+                oTrailDetails.dtTrlDetails.Rows.Add(rows);
+                dt.Merge(oTrailDetails.dtTrlDetails);
+            }
+        }
+
+        #endregion
+
+        #region "Private funciton"
+
+        /// <summary>
+        /// Clears the NC trade table first, so the response fills an empty table. The request ID is
+        /// then recorded against the NC trade report name, which is how UpdateReportResponce routes
+        /// the reply.
+        /// </summary>
+        public void ProcessDynaNewTradeDetails()
+        {
+            try
+            {
+                oNCTradeReport.dtNCTradeReport.Rows.Clear();
+                var dynaHeader = new OrderReportHeader();
+                dynaHeader.NoOfRecords = Constants.SessionID.ToString();
+                // Both tran code and sender code start from 1880. The sender code appends the
+                // exchange text to it.
+                dynaHeader.TranCode = 1880.ToString();
+                dynaHeader.senderCode = 1880.ToString() + ReportText(2096);
+                dynaHeader.recvrCode = ReportText(23398);
+                dynaHeader.UserID = ReportText(1221);
+                dynaHeader.LoginID = ReportText(1221);
+                dynaHeader.RequestID = "";
+                dynaHeader.reportName = ReportText(2096);
+                var headerTofliterFrmNcoder = new DynaPreRequestHeader
+                {
+                    PreRequestHeader = dynaHeader,
+                    OrderLmt = ReportData.GetPrice(),
+                    BrokerageLmt = ReportData.GetPrice(),
+                    TradeReportLmt = ReportData.GetString(),
+                    IpAddress = string.Empty,
+                    CustomizedSymbol = string.Empty,
+                    ColDetails = Global.Constants.DynaColor,
+                    Remarks = string.Empty
+                };
+                // oReqId is a plain Dictionary, so Add throws if this request ID is already
+                // present, and the catch logs it.
+                RequestUtility.OBJRequestMastyerHolder.oReqId.Add(dynaHeader.RequestID, Global.Constants.NCTradeReportName);
+                string xmlmessage = headerTofliterFrmNcoder.ToString();
+                // Stored as the last cash request ID so that later responses can be compared
+                // against it.
+                ReportData.LastCashRequestID = dynaHeader.RequestID;
+                RaiseOnRequest(xmlmessage);
+            }
+            catch (Exception ex)
+            {
+                OnError("Error while adding preRequest RequestUtility.ProcessDynaNewTradeDetail: " + ex.Message + " " +
+                        ex.StackTrace);
+            }
+        }
+        #endregion
+
+        #region "Finding Values"
+
+        List<SessionData> FindingClientData = new List<SessionData>();
+
+        /// <summary>
+        /// Builds one SessionData per order row whose quantity is above zero. A quantity that does
+        /// not convert to Int64 makes the whole call return null rather than an empty list.
+        /// </summary>
+        public List<SessionData> GetClientPositionData()
+        {
+            try
+            {
+                FindingClientData = oNCOrder.dtOrderReport.AsEnumerable()
+                    .Where(p => Convert.ToInt64(p[ReportText(7879)].ToString()) > 0)
+                    .Select(newSessData)
+                    .ToList();
+                return FindingClientData;
+            }
+            catch (Exception ex)
+            {
+
+                OnError("Error While getting client position details. ORIGIN RequestUtility.GetClientPositionDetails " + ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Uses the first matching net turnover row only, and returns 0 when no row matches. The
+        /// filter is assembled from text pieces, so exSegment and exCode end up inside the
+        /// expression as they are.
+        /// </summary>
+        private decimal GetNetPosExchangeTradeValue(string exCode, string exSegment)
+        {
+            var rows = oNetposition.dtNetTurnOverReport.Select(ReportText(9853) + exSegment + ReportText(9452) + exCode + "'");
+
+            if (rows.Length > 0)
+                return Convert.ToDecimal(rows[0][ReportText(9669)].ToString());
+            return 0.0m;
+        }
+
+        private decimal GetNetPosExchangeAverageValue(string exCode, string exSegment)
+        {
+            var rows = oNetposition.dtNetTurnOverReport.Select(ReportText(9853) + exSegment + ReportText(9452) + exCode + "'");
+
+            if (rows.Length > 0)
+                return Convert.ToDecimal(rows[0][ReportText(9637)].ToString());
+            return 0.0m;
+        }
+
+
+
+        /// <summary>
+        /// Only NFO and BFO produce a token, the code followed by the segment, for example "NFO"
+        /// and "35" give "NFO35". Every other exchange returns an empty string.
+        /// </summary>
+        private static string GetTouchlinetoken(string exCode, string exSegment)
+        {
+            if (exCode != null && (exCode == "NFO" || exCode == "BFO"))
+            {
+                return exCode + exSegment;
+            }
+            return string.Empty;
+        }
+
+        #region Finding Available Limt for Period
+
+        /// <summary>
+        /// CASH and FNO read the same limit row. The value is always column 1 of the first matching
+        /// row. An empty match throws on the [0] index and is returned as "--" by the catch.
+        /// </summary>
+        public string GetAvailableLmt(Constants.SegmentType segType)
+        {
+
+            try
+            {
+
+                DataRow[] availLmts = null;
+                switch (segType)
+                {
+                    case Constants.SegmentType.CASH:
+                    case Constants.SegmentType.FNO:
+                        availLmts = oLimitstatement.dtLimitReport.Select("Key93 = '0'");
+                        break;
+                    case Constants.SegmentType.MCX:
+                        availLmts = oMXLimitstatement.dtMXLimitStatement.Select(ReportText(5182));
+                        break;
+                    case Constants.SegmentType.CURR:
+                        availLmts = oNCCurrencyLimit.dtNCCurLimitStatement.Select(ReportText(6052));
+                        break;
+                }
+
+                if (availLmts != null)
+                    return availLmts[0][1].ToString();
+
+                return "--";
+            }
+            catch (Exception exception)
+            {
+                OnError("Exception occured while getting avaialable limit " + exception);
+            }
+            return "--";
+        }
+        #endregion
+        #region Finding Values
+        /// <summary>
+        /// Static, so it reads the handlers through ReportData.oOrderData rather than the instance
+        /// fields. Each field that ends up null or empty is shown as "--".
+        /// </summary>
+        public static RepGlobalEnum GetClientPosDetails()
+        {
+            decimal BrokerDp1 = 0;
+            decimal BrokerDp2 = 0;
+            var repE = new RepGlobalEnum();
+            try
+            {
+                // The cash limits are read only when the limit table already has the expected
+                // column, which keeps a half-built table from being queried.
+                if (Constants.IsNewReport)
+                {
+                    lock (((PreRequest)ReportData.oOrderData.oLimitstatement).dtLimitReport)
+                    {
+                        if (((PreRequest)ReportData.oOrderData.oLimitstatement).dtLimitReport.Columns.Contains(ReportText(24880)))
+                        {
+                            try
+                            {
+                                // NSE comes from column 1 and BSE from column 2 of the same row.
+                                // BSE is filled only for a second broker.
+                                var lmtRows = ((PreRequest)ReportData.oOrderData.oLimitstatement).dtLimitReport.Select("Key93 = '0'");
+                                if (lmtRows != null && lmtRows.Length > 0)
+                                {
+                                    repE.NSE = lmtRows[0][1].ToString();
+                                }
+                                if (ReportData.IsBroker2())
+                                {
+                                    lmtRows = ((PreRequest)ReportData.oOrderData.oLimitstatement).dtLimitReport.Select("Key93 = '0'");
+                                    if (lmtRows != null && lmtRows.Length > 0)
+                                    {
+                                        repE.BSE = lmtRows[0][2].ToString();
+                                    }
+                                }
+                            }
+                            catch (Exception ex)
+                            {
+                                GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference,
+                                    "Error while finding limit details RequestUtility.GetClientPosDetails: ",
+                                    ex.Message + " " + ex.StackTrace);
+                            }
+                        }
+                    }
+                }
+                if (string.IsNullOrEmpty(repE.NSE))
+                {
+                    repE.NSE = "--";
+                }
+                if (string.IsNullOrEmpty(repE.BSE))
+                {
+                    repE.BSE = "--";
+                }
+                #region Finding Values For  NCDEX
+
+                // The NCDEX figure is taken from the currency limit statement table.
+                if (Constants.IsNewFOReport)
+                {
+                    if (((PreRequest)ReportData.oOrderData.oNCCurrencyLimit).dtNCCurLimitStatement.Columns.Contains(ReportText(24880)))
+                    {
+                        var lmtRows = ((PreRequest)ReportData.oOrderData.oNCCurrencyLimit).dtNCCurLimitStatement.Select(ReportText(6052));
+                        if (lmtRows != null && lmtRows.Length > 0)
+                        {
+                            repE.NCDEX = lmtRows[0][1].ToString();
+                        }
+                    }
+                }
+                if (string.IsNullOrEmpty(repE.NCDEX))
+                {
+                    repE.NCDEX = "--";
+                }
+                #endregion
+
+                #region Finding Values For  MCX
+
+                if (Constants.IsNewFOReport)
+                {
+                    if (((PreRequest)ReportData.oOrderData.oMXLimitstatement).dtMXLimitStatement.Columns.Contains(ReportText(24880)))
+                    {
+                        var lmtRows = ((PreRequest)ReportData.oOrderData.oMXLimitstatement).dtMXLimitStatement.Select(ReportText(5182));
+                        if (lmtRows != null && lmtRows.Length > 0)
+                        {
+                            repE.MCX = lmtRows[0][1].ToString();
+                        }
+                    }
+                }
+                if (string.IsNullOrEmpty(repE.MCX))
+                {
+                    repE.MCX = "--";
+                }
+                #endregion
+                #region Finding Value Brok1 and Brok2 for F&O
+
+                if (Constants.IsNewFOReport)
+                {
+                    #region Finding Margin and P&L details
+
+                    // The F&O figures are filled only when net position rows exist. With no rows,
+                    // every F&O field is set to "--" instead.
+                    if (((PreRequest)ReportData.oOrderData.oNFNetPostion).dtNFNetPostionReport.Rows.Count > 0)
+                    {
+                        lock (((PreRequest)ReportData.oOrderData.oNFNetPostion).dtNFNetPostionReport)
+                        {
+                            var dtNetPos = ((PreRequest)ReportData.oOrderData.oNFNetPostion).dtNFNetPostionReport;
+                            // These counts are row counts, so a report with no matching rows shows
+                            // "0", not "--".
+                            repE.BrokerFUTIDX = Convert.ToString(dtNetPos.Select(ReportText(27763) + "0" + "'").Length);
+                            repE.BrokerFUTSTK = Convert.ToString(dtNetPos.Select(ReportText(27874) + "0" + "'").Length);
+                            repE.BrokerOPTIDX = Convert.ToString(dtNetPos.Select(ReportText(27989) + "0" + "'").Length);
+
+                            // Compute returns DBNull when no rows match the filter. Its text is
+                            // then empty, TryParse fails and leaves 0, so the field shows "0".
+                            decimal.TryParse(dtNetPos.Compute(ReportText(5346), ReportText(28108)).ToString(), out BrokerDp1);
+                            decimal.TryParse(dtNetPos.Compute(ReportText(5609), ReportText(28108)).ToString(), out BrokerDp2);
+                            repE.BrokerMIS = BrokerDp2.ToString();
+                            repE.BrokerNRML = BrokerDp1.ToString();
+
+                            // BrokerDp1 and BrokerDp2 are reused for each pair, so each pair must
+                            // be read into its fields before the next Compute overwrites them.
+                            decimal.TryParse(dtNetPos.Compute(ReportText(5346), ReportText(5363)).ToString(), out BrokerDp1);
+                            decimal.TryParse(dtNetPos.Compute(ReportText(5609), ReportText(5626)).ToString(), out BrokerDp2);
+                            repE.FUTIDX = BrokerDp2.ToString();
+                            repE.FUTIDX1 = BrokerDp1.ToString();
+
+                            decimal.TryParse(dtNetPos.Compute(ReportText(5346), ReportText(6135)).ToString(), out BrokerDp1);
+                            decimal.TryParse(dtNetPos.Compute(ReportText(5609), ReportText(6385)).ToString(), out BrokerDp2);
+                            repE.FUTSTK = BrokerDp2.ToString();
+                            repE.FUTSTK1 = BrokerDp1.ToString();
+                        }
+                    }
+                    else
+                    {
+                        repE.BrokerFUTIDX = "--";
+                        repE.BrokerFUTSTK = "--";
+                        repE.BrokerOPTIDX = "--";
+                        repE.BrokerMIS = "--";
+                        repE.BrokerNRML = "--";
+                        repE.FUTIDX = "--";
+                        repE.FUTIDX1 = "--";
+                        repE.FUTSTK = "--";
+                        repE.FUTSTK1 = "--";
+                    }
+                    #endregion
+                }
+                #endregion
+
+
+                #region Finding B1 and B2 for intraday cash,commodity and currency.
+
+                if (Constants.IsNewReport)
+                {
+                    if (((PreRequest)ReportData.oOrderData.oNetposition).dtNetTurnOverReport.Rows.Count > 0)
+                    {
+                        var dtTurnOver = ((PreRequest)ReportData.oOrderData.oNetposition).dtNetTurnOverReport;
+                        // The gross exposure uses TryParse and falls back to 0.
+                        decimal.TryParse(dtTurnOver.Compute(ReportText(4426), "").ToString(), out BrokerDp1);
+                        repE.NetTurnOverGrossExposer = BrokerDp1.ToString();
+                        // decimal.Parse throws on an empty sum. The outer catch then leaves the
+                        // total and buy-sell count unset, and they are not replaced with "--".
+                        var totalTurnover = decimal.Parse(dtTurnOver.Compute(ReportText(28189), "").ToString());
+                        repE.TotalTurnoverValue = totalTurnover.ToString();
+                        var buySellRows = dtTurnOver.Select(ReportText(28216));
+                        repE.NetTurnOverTotalBuySell = buySellRows.Length.ToString();
+                    }
+                    else
+                    {
+                        repE.NetTurnOverGrossExposer = "--";
+                        repE.TotalTurnoverValue = "--";
+                        repE.NetTurnOverTotalBuySell = "--";
+                    }
+
+
+                }
+                #endregion
+            }
+            catch (Exception ex)
+            {
+
+                GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference,
+                    "Error while finding client position details RequestUtility.GetClientPosDetails: ",
+                    ex.Message + " " + ex.StackTrace);
+            }
+            return repE;
+        }
+        #endregion
+
+        #endregion
+
+
+
+        #region Auto Notification
+
+        public void GetTNewsNEventsData()
+        {
+            if (OnNewsNEventsStore != null)
+            {
+                OnNewsNEventsStore.Invoke();
+            }
+        }
+
+        #endregion
+
+        #region Get Report
+
+        /// <summary>
+        /// Clears only the tables that need a fresh download and leaves the detail tables intact.
+        /// Each table is null-checked, so a handler that was never built is skipped.
+        /// </summary>
+        public void ClearOldReports()
+        {
+            try
+            {
+                Constants.IsDynaReq = false;
+                if (oLimitstatement != null)
+                {
+                    if (oLimitstatement.dtLimitReport != null)
+                        oLimitstatement.dtLimitReport.Clear();
+                }
+                if (oNCCurrencyLimit != null && oNCCurrencyLimit.dtNCCurLimitStatement != null)
+                    oNCCurrencyLimit.dtNCCurLimitStatement.Clear();
+                if (oMXLimitstatement != null && oMXLimitstatement.dtMXLimitStatement != null)
+                    oMXLimitstatement.dtMXLimitStatement.Clear();
+                if (oNFNetPostion != null && oNFNetPostion.dtNFNetPostionReport != null)
+                    oNFNetPostion.dtNFNetPostionReport.Clear();
+                if (oNetposition != null && oNetposition.dtNetTurnOverReport != null)
+                    oNetposition.dtNetTurnOverReport.Clear();
+                if (oNFOrders != null && oNFOrders.dtNFOrderReport != null)
+                    oNFOrders.dtNFOrderReport.Clear();
+                if (oNCOrder != null && oNCOrder.dtOrderReport != null)
+                    oNCOrder.dtOrderReport.Clear();
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference,
+                    "Error while clearing old reports ORIGIN:RequestUtility.ClearOldReports ",
+                    ex.Message + " " + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Item1 is true for reports handled on the non-cash path. Item2 is true when this response
+        /// should be applied, which for F&amp;O reports means it belongs to the latest request of
+        /// that kind. Unknown request IDs, commodity and any name that fails Enum.Parse return
+        /// (false, true).
+        /// </summary>
+        public System.Tuple<bool, bool> IsOtherReports(string ReqId)
+        {
+            try
+            { 
+                string name = string.Empty;
+                var isFound = oReqId.TryGetValue(ReqId, out name);
+                if (string.IsNullOrEmpty(name) || name.Trim() == Global.Constants.CommodityReport)
+                {
+                    return Tuple.Create(false, true);
+                }
+                if (name.Trim() == "RnCACCLimitReport" || name.Trim() == NCCurrencyLimit.strReportKey ||
+                    name.Trim() == MXLimitstatement.strReportKey || name.Trim() == NFULWiseMargin.strReportKey ||
+                    name.Trim() == Global.Constants.TurnoverReportName)
+                {
+                    return Tuple.Create(true, true);
+                }
+                switch ((ReportsName)Enum.Parse(typeof(ReportsName), name))
+                {
+                    case ReportsName.RnfNetTurnoverReport:
+                        // An F&O turnover response from an earlier request returns (true, false),
+                        // so that stale replies can be told apart from the latest one.
+                        if (Global.ReportData.LastNseFnoTurnOverRequestID == ReqId)
+                        {
+                            return Tuple.Create(true, true);
+                        }
+                        return Tuple.Create(true, false);
+                    case ReportsName.RnfOrderSummary:
+                    case ReportsName.RnfOrderDetail:
+                    case ReportsName.RnfNetPositionSummary:
+                    case ReportsName.RnfNetPostionDetail:
+                    case ReportsName.RnfMarginUtilisationReport:
+                    case ReportsName.RnfULWiseMarginReport:
+                        if (Global.ReportData.LastNseFnoRequestID == ReqId)
+                        {
+                            return Tuple.Create(true, true);
+                        }
+                        return Tuple.Create(true, false);
+                    case ReportsName.RnfNFULWiseMarginReport:
+                    case ReportsName.RnfTMMargin:
+                        return Tuple.Create(true, true);
+                }
+                return Tuple.Create(false, true);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference,
+                    "Error while call IsOtherReports functions. Ref:" + currentReportsName + "",
+                    ex.Message + " " + ex.StackTrace);
+                return Tuple.Create(false, true);
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Sets every report back to pending, under the same lock the send methods use. Only the
+        /// value objects change, so enumerating the dictionary stays valid.
+        /// </summary>
+        public void ResetOldReqDictionary()
+        {
+            try
+            {
+                lock (oRequstMasterHolder)
+                {
+                    foreach (var lis in oRequstMasterHolder)
+                    {
+                        oRequstMasterHolder[lis.Key].isRequestDownloaded = PreRequest.isRequest.isRequestPending;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.InvokeRaiseWindowExceptions(GeneralEvents.Reference,
+                    "Error while clearing old reports ORIGIN:RequestUtility.ResetOldReqDictionary ",
+                    ex.Message + " " + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// The upper-cased name is checked against the listed texts before Enum.Parse, so those
+        /// names never need to be ReportsName values. Any other non-enum name throws to the caller,
+        /// because this method has no catch.
+        /// </summary>
+        public static bool IsNotAutoReport(string reportsName)
+        {
+            if (reportsName.ToUpper() == ReportText(28523) ||
+                reportsName.ToUpper() == ReportText(28554) ||
+                reportsName.ToUpper() == ReportText(28585) ||
+                reportsName.ToUpper() == ReportText(28610) ||
+                reportsName.ToUpper() == ReportText(28635))
+                return true;
+            switch (((ReportsName)Enum.Parse(typeof(ReportsName), reportsName)))
+            {
+                case ReportsName.RnCOrder:
+                case ReportsName.RnCMarginUtilisationReport:
+                case ReportsName.NcCAPriceReport:
+                case ReportsName.NfCOHLCReport:
+                case ReportsName.RnCACCLimitReport:
+                case ReportsName.RnfNFULWiseMarginReport:
+                case ReportsName.RnfTMMargin:
+                case ReportsName.RnfMarginUtilisationReport:
+                case ReportsName.RnfULWiseMarginReport:
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Reports listed here are skipped by UpdateExchangeRequest. Enum.Parse throws on a name
+        /// that is not a ReportsName, and nothing here catches it.
+        /// </summary>
+        public static bool IsOldCashReport(string reportsName)
+        {
+            switch (((ReportsName)Enum.Parse(typeof(ReportsName), reportsName)))
+            {
+                case ReportsName.RnCNetCashPositionRpt:
+                case ReportsName.RnCOUnSettledPos:
+                case ReportsName.RnCDPSR:
+                case ReportsName.RnCIntradayLimit:
+                case ReportsName.RnCOrderDetail:
+                case ReportsName.RnCTrailDetails:
+                case ReportsName.RnCTradeReport:
+                case ReportsName.RnCTradeDetail:
+                case ReportsName.NCTrailReport:
+                case ReportsName.NCPartTradeReport:
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Turns an order row into a SessionData. A row whose type code is in neither list keeps
+        /// BuySell "Buy" but gets a negative BuyQtyTaken and zero AuctionNo and Broker. For
+        /// example, a sell of 50 gives BuyOpeningTotalQty 50, BuyOpeningNetQty 0 and BuyQtyTaken
+        /// -50.
+        /// </summary>
+        private SessionData newSessData(DataRow dr)
+        {
+            var tranType = dr[ReportText(7369)].ToString().ToUpper();
+            // The type code is compared as upper-cased text, so any padding or a different code
+            // leaves the row neither buy nor sell.
+            var isBuy = tranType == "1153" || tranType == "469";
+            var isSell = tranType == "7107" || tranType == "7112" || tranType == "8129";
+            var dataClient = new SessionData
+            {
+                AuctionNo = isBuy ? decimal.Parse(dr[ReportText(18387)].ToString()) : decimal.Zero,
+                Broker = isSell ? decimal.Parse(dr[ReportText(18387)].ToString()) : decimal.Zero,
+                BuyOpeningNetQty = isBuy ? Convert.ToInt64(dr[ReportText(7879)].ToString()) : 0L,
+                BuyOpeningTotalQty = isSell ? Convert.ToInt64(dr[ReportText(7879)].ToString()) : 0L,
+                BuyQtyTaken = isBuy
+                    ? Convert.ToInt64(dr[ReportText(7879)].ToString())
+                    : -Convert.ToInt64(dr[ReportText(7879)].ToString()),
+                BuySell = isSell ? "Sell" : "Buy",
+                Price = dr[ReportText(2004)].ToString(),
+                OrderNumber = int.Parse(GetTouchlinetoken(dr[ReportText(20)].ToString(),
+                    dr[ReportText(2004)].ToString())),
+                TradeValue = GetNetPosExchangeTradeValue(dr[ReportText(20)].ToString(),
+                    dr[ReportText(2004)].ToString()),
+                Avgears = GetNetPosExchangeAverageValue(dr[ReportText(20)].ToString(),
+                    dr[ReportText(2004)].ToString()),
+                Asset = dr[ReportText(12969)].ToString(),
+                Cash = ReportData.GetString(),
+                STKNSE = dr[ReportText(12871)].ToString().ToUpperInvariant(),
+                SYMBOLNSE = dr[ReportText(12871)].ToString().ToUpperInvariant()
+            };
+            return dataClient;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,65 @@
+using System.Windows;
+using Pelralix.TradeTiger.CustomMessageBox;
+
+namespace Pelralix.TradeTiger.OrderReport
+{
+    /// <summary>
+    /// Interaction logic for UpdateDPSR.xaml
+    /// </summary>
+    public partial class UpdateDPSR : Window
+    {
+        public UpdateDPSR()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The dialog closes with a true result only when every field passes validation.
+        /// </summary>
+        private void btnOK_Click(object sender, RoutedEventArgs e)
+        {
+            if (!ValidateButtonData()) return;
+
+            DialogResult = true;
+        }
+
+        private bool ValidateButtonData()
+        {
+            // Rejects the untouched placeholder text "Source" as well as blank input.
+            if (string.IsNullOrWhiteSpace(txtBoxSource.Text) || txtBoxSource.Text == "Source")
+            {
+                CustomMessageBox.CustomMessageBox.Show("Source cannot be empty.", Common.ModalParent);
+                return false;
+            }
+
+            if (string.IsNullOrWhiteSpace(txtBoxPurpose.Text))
+            {
+                CustomMessageBox.CustomMessageBox.Show("Purpose cannot be empty.", Common.ModalParent);
+                return false;
+            }
+
+            // Text that passed the blank check above is never empty, so this message is not
+            // reached.
+            if (txtBoxPurpose.Text.Length == 0)
+            {
+                CustomMessageBox.CustomMessageBox.Show("Purpose should be atleast 10 character long.", Common.ModalParent);
+                return false;
+            }
+
+            if (string.IsNullOrWhiteSpace(txtBoxDescription.Text))
+            {
+                CustomMessageBox.CustomMessageBox.Show("Description cannot be empty.", Common.ModalParent);
+                return false;
+            }
+
+            // Index 0 is the "Select" prompt item, so a real choice needs an index of 1 or more.
+            if (cmbBoxClosureType.SelectedIndex < 1 || string.IsNullOrWhiteSpace(cmbBoxClosureType.Text))
+            {
+                CustomMessageBox.CustomMessageBox.Show("Select the Closure Type", Common.ModalParent);
+                return false;
+            }
+
+            return true;
+        }
+    }
+}

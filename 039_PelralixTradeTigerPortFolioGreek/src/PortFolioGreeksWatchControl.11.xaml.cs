@@ -1,0 +1,349 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Xml.Linq;
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.DXBinding;
+using DevExpress.Xpf.Editors;
+using DevExpress.Xpf.Editors.Settings;
+using DevExpress.Xpf.Grid;
+using NSpring.Logging;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.PortFolioGreeksWatch.Properties;
+using Pelralix.TradeTiger.Tools;
+
+// ReSharper disable CheckNamespace
+namespace Pelralix.TradeTiger.PortFolioGreeksWatch
+// ReSharper restore CheckNamespace
+{   
+    /// <summary>
+    /// PortFolioGreekWatch user control
+    /// </summary>
+    public partial class PortFolioGreeksWatchControl : UserControl
+    {
+        #region Delegate & Events
+
+        public delegate void OnLoadPortfolioScripsEventHandler(
+                               List<MarketWatchItemWithQty> marketWatchItem);
+        public delegate void OnMultipleScripsAddedEventHanlder(
+                                                        List<MarketWatchItem> items);
+        public delegate void OnMultipleScripRemovedEventHanlder(
+                           object sender, string mktName, List<MarketWatchItem> marketWatchItems);
+        public delegate void OnGetScripFeedEventHandler(
+                                object sender, List<MarketWatchItem> marketWatchItems);
+        public delegate void OnAddInPortfolioWatchEventHandler(PortFolioGreeksWatchControl sender,
+                                 List<MarketWatchItem> items, string caption);
+        public delegate void OnSingleScripAddedEventHandler(
+                                 object sender, string exchName, string scripCode, string exchShortName, string scripName);
+        public delegate void OnSingleScripRemovedEventHanlder(
+                                 object sender, string mktName, string exchName, string scripCode);
+        public delegate void OnSendOrderEventHandler(IOrder order);
+        public delegate void OnSendBulkOrderEventHandler(List<OrderInfo> e, bool fwindow);
+        public delegate void OnLoadAddscripEventHandler(object sender);
+        
+        #endregion
+
+        private sealed partial class X
+        {
+            /// <summary>
+            /// Columns given kj use that mask, and the rest share fixedMask. The ones set through
+            /// DisplayFormat only change how values are shown, without a numeric edit mask.
+            /// </summary>
+            internal void ApplyNumericMasks()
+            {
+                string fixedMask = global::A.JB.A(11764);
+
+                SetNumericMask(ki.fl, kj);
+                SetNumericMask(ki.fk, kj);
+                SetNumericMask(ki.M, fixedMask);
+                SetNumericMask(ki.N, fixedMask);
+                SetNumericMask(ki.P, fixedMask);
+                SetNumericMask(ki.O, fixedMask);
+                SetNumericMask(ki.fo, fixedMask);
+                SetNumericMask(ki.Q, fixedMask);
+                SetNumericMask(ki.R, fixedMask);
+                SetNumericMask(ki.fp, fixedMask);
+                SetNumericMask(ki.L, kj);
+                SetNumericMask(ki.fs, kj);
+
+                // These columns get a display format only, so their existing EditSettings are
+                // kept.
+                ki.dz.DisplayFormat = fixedMask;
+                ki.ed.DisplayFormat = fixedMask;
+                ki.ea.DisplayFormat = fixedMask;
+                ki.eb.DisplayFormat = fixedMask;
+                ki.ec.DisplayFormat = fixedMask;
+
+                SetNumericMask(ki.EB, kj);
+                SetNumericMask(ki.FB, kj);
+                SetNumericMask(ki.KB, fixedMask);
+                SetNumericMask(ki.LB, fixedMask);
+                SetNumericMask(ki.NB, fixedMask);
+                SetNumericMask(ki.MB, fixedMask);
+                SetNumericMask(ki.OB, fixedMask);
+                SetNumericMask(ki.QB, fixedMask);
+                SetNumericMask(ki.PB, fixedMask);
+                SetNumericMask(ki.RB, fixedMask);
+                SetNumericMask(ki.JB, kj);
+
+                ki.ee.DisplayFormat = fixedMask;
+                ki.J.DisplayFormat = fixedMask;
+                ki.G.DisplayFormat = fixedMask;
+                ki.H.DisplayFormat = fixedMask;
+                ki.I.DisplayFormat = fixedMask;
+            }
+
+            /// <summary>
+            /// Each call replaces the column's EditSettings outright, dropping any settings set
+            /// before.
+            /// </summary>
+            private static void SetNumericMask(GridColumn column, string mask)
+            {
+                // MaskUseAsDisplayFormat makes the mask also format the value shown when the cell
+                // is not being edited, so edit and display match.
+                column.EditSettings = new TextEditSettings
+                {
+                    Mask = mask,
+                    MaskType = MaskType.Numeric,
+                    MaskUseAsDisplayFormat = true
+                };
+            }
+        }
+    }
+}
+namespace Pelralix.TradeTiger.PortFolioGreeksWatch
+{
+    public class UpDownColorConverter : IMultiValueConverter
+    {
+        #region Fields
+
+        private int _greekId;
+
+        #endregion
+        
+        #region Constructor
+
+        public UpDownColorConverter()
+        {
+        }
+
+        #endregion
+
+        #region IMultiValueConverter Members
+
+        /// <summary>
+        /// values[1] is expected to be the row's DataRowView; anything else gives null.
+        /// </summary>
+        public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
+        { 
+            // A null first binding value leaves the brush unset, so the target keeps its default
+            // colour.
+            if (values[0] == null) return DependencyProperty.UnsetValue;
+            DataRowView _gCurRowView = values[1] as DataRowView;
+            if (parameter != null)
+            {
+                // The parsed parameter is stored in a field, so one converter instance shared
+                // across bindings keeps the last id seen.
+                if (Int32.TryParse(System.Convert.ToString(parameter),out _greekId))
+                {
+                    if (_gCurRowView != null)
+                    {
+                        DataRow _gCurRow = _gCurRowView.Row;
+                        try
+                        {
+                            // The converter parameter picks the Greek: 1 compares "d" with "pd", 2
+                            // compares "g" with "pg". Any other number yields null.
+                            switch (_greekId)
+                                    {
+                                        case 1:
+                                            {
+                                                // A rise paints the up brush; an equal or lower
+                                                // value paints the down brush, so an unchanged value
+                                                // shows as down. Example: d = 0.52 and pd = 0.52
+                                                // gives the down brush.
+                                                if (System.Convert.ToDecimal(_gCurRow["d"]) >
+                                                    System.Convert.ToDecimal(_gCurRow["pd"]))
+                                                    return Settings.Default.UpColorBrush;
+                                                if (System.Convert.ToDecimal(_gCurRow["d"]) <=
+                                                    System.Convert.ToDecimal(_gCurRow["pd"]))
+                                                    return Settings.Default.DownColorBrush;
+
+                                            }
+                                            // Not reached in practice, because the two comparisons
+                                            // above cover every pair of decimals.
+                                            break;
+                                        case 2:
+                                            {
+                                                if (System.Convert.ToDecimal(_gCurRow["g"]) >
+                                                    System.Convert.ToDecimal(_gCurRow["pg"]))
+                                                    return Settings.Default.UpColorBrush;
+                                                if (System.Convert.ToDecimal(_gCurRow["g"]) <=
+                                                    System.Convert.ToDecimal(_gCurRow["pg"]))
+                                                    return Settings.Default.DownColorBrush;
+
+                                            }
+                                            break;
+                                        default:
+                                            return null;
+                                    }
+                            
+                        }
+                        catch (Exception ex)
+                        {
+                            // A missing column or a value that Convert.ToDecimal cannot read lands
+                            // here, and the method then returns null rather than a brush.
+                            PortfolioLogger.Reference.LogException("ConvertException", ex);
+                        }
+                    }
+                    else return null;
+                }
+                else return null;
+            }
+            return null;
+        }
+
+
+        /// <summary>
+        /// The colour only flows from the data to the view, so nothing is written back.
+        /// </summary>
+        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
+        {
+            return new object[] { DependencyProperty.UnsetValue };
+        }
+        #endregion
+    }
+    public class PortfolioLogger
+    {
+        private Logger _gLogger;
+        public PortfolioLogger()
+        {
+        }
+        /// <summary>
+        /// One shared instance created when the type loads; callers reach it through Reference.
+        /// </summary>
+        private static PortfolioLogger _gInstance = new PortfolioLogger();
+
+        public static PortfolioLogger Reference
+        {
+            get { return _gInstance; }
+        }
+        
+        public void InitializeLog(string fileName, int bufferSize)
+        {
+            _gLogger = Logger.GetLogger(fileName);
+            _gLogger.SetBufferSize(bufferSize);
+            // Repeated identical lines, such as the same conversion failure on every refresh, are
+            // not written twice.
+            _gLogger.CheckForDuplicateLines = true;
+            // Registers this logger with NSpring after it is configured, so the buffer size and
+            // duplicate check are set before any write.
+            Logger.InitLogger(_gLogger);
+            
+        }
+
+        public void LogException(string errMessage, Exception ex)
+        {
+            // InitializeLog must run before the first call; until then _gLogger is null and this
+            // line throws.
+            if (_gLogger.IsExceptionOn)
+            {
+                // Only the message, exception type and stack trace are written; ex.Message is not
+                // included.
+                _gLogger.Write(Level.Exception, errMessage + "----||----" + ex.GetType() + "----||----" + ex.StackTrace);
+            }
+        }
+
+        public void LogClose()
+        {
+            // Safe to call before InitializeLog; with no logger it does nothing.
+            if (_gLogger != null)
+            {
+                _gLogger.Close();
+            }
+        }
+        
+    }
+}
+namespace Pelralix.TradeTiger.PortFolioGreeksWatch.Properties
+{
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "16.10.0.0")]
+    internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase {
+        public Settings() {
+        }
+
+        /// <summary>
+        /// Synchronized wraps the settings so reads from converters on any thread share one locked
+        /// instance.
+        /// </summary>
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+
+        public static Settings Default {
+            get {
+                return defaultInstance;
+            }
+        }
+    }
+}
+namespace Pelralix.TradeTiger.PortFolioGreeksWatch.Properties {
+    using System;
+    
+    
+    /// <summary>
+    ///   A strongly-typed resource class, for looking up localized strings, etc.
+    /// </summary>
+    // This class was auto-generated by the StronglyTypedResourceBuilder
+    // class via a tool like ResGen or Visual Studio.
+    // To add or remove a member, edit your .ResX file then rerun ResGen
+    // with the /str option, or rebuild your VS project.
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Resources {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal Resources() {
+        }
+        
+        /// <summary>
+        ///   Returns the cached ResourceManager instance used by this class.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                // Created lazily on first use and cached; two threads racing here may each build
+                // one, and the last assignment wins.
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(global::A.JB.A(14958), typeof(Resources).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        /// <summary>
+        ///   Overrides the current thread's CurrentUICulture property for all
+        ///   resource lookups using this strongly typed resource class.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            // A null culture makes lookups use the current thread's CurrentUICulture.
+            set {
+                resourceCulture = value;
+            }
+        }
+    }
+}

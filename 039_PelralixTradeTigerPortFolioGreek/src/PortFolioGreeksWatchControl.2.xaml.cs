@@ -1,0 +1,581 @@
+#region Using Directives
+
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+using System.Threading;
+using System.Runtime.InteropServices;
+using System.Data;
+using System.Windows.Threading;
+using WindowsFormsApplication1;
+using Pelralix.TradeTiger.DataModel;
+using NSpring.Logging;
+using Pelralix.TradeTiger.Toaster;
+using Pelralix.TradeTiger.Global;
+using System.Reflection;
+using Pelralix.TradeTiger.AdvanceOptionChain;
+#endregion
+namespace Pelralix.TradeTiger.PortFolioGreeksWatch
+{
+    /// <summary>
+    /// Interaction logic for PortFolioGreeksWatchControl.xaml
+    /// </summary>
+    public partial class PortFolioGreeksWatchControl : UserControl
+    {
+        #region Events
+        public event OnSingleScripRemovedEventHanlder OnSingleScripRemoved
+        {
+            // Adds the handler without a lock: the combined delegate is stored only if the field
+            // still holds the value read, otherwise the loop retries with the newer value.
+            add
+            {
+                OnSingleScripRemovedEventHanlder handler = eh;
+                OnSingleScripRemovedEventHanlder assumedValue;
+                do
+                {
+                    assumedValue = handler;
+                    OnSingleScripRemovedEventHanlder newValue = (OnSingleScripRemovedEventHanlder)Delegate.Combine(
+                        assumedValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref eh, newValue, assumedValue);
+                } while (handler != assumedValue);
+            }
+            // Same retry loop as add; removing a handler that was never added leaves the list
+            // unchanged.
+            remove
+            {
+                OnSingleScripRemovedEventHanlder handler = eh;
+                OnSingleScripRemovedEventHanlder assumedValue;
+                do
+                {
+                    assumedValue = handler;
+                    OnSingleScripRemovedEventHanlder newValue = (OnSingleScripRemovedEventHanlder)Delegate.Remove(
+                        assumedValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref eh, newValue, assumedValue);
+                } while (handler != assumedValue);
+            }
+        }
+
+        public event OnMultipleScripRemovedEventHanlder OnMultipleScripRemoved
+        {
+            add
+            {
+                OnMultipleScripRemovedEventHanlder handler = ei;
+                OnMultipleScripRemovedEventHanlder assumedValue;
+                do
+                {
+                    assumedValue = handler;
+                    OnMultipleScripRemovedEventHanlder newValue = (OnMultipleScripRemovedEventHanlder)Delegate.Combine(
+                        assumedValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref ei, newValue, assumedValue);
+                } while (handler != assumedValue);
+            }
+            remove
+            {
+                OnMultipleScripRemovedEventHanlder handler = ei;
+                OnMultipleScripRemovedEventHanlder assumedValue;
+                do
+                {
+                    assumedValue = handler;
+                    OnMultipleScripRemovedEventHanlder newValue = (OnMultipleScripRemovedEventHanlder)Delegate.Remove(
+                        assumedValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref ei, newValue, assumedValue);
+                } while (handler != assumedValue);
+            }
+        }
+
+        public event OnAddInPortfolioWatchEventHandler OnAddInPortfolioWatch
+        {
+            add
+            {
+                OnAddInPortfolioWatchEventHandler handler = ej;
+                OnAddInPortfolioWatchEventHandler assumedValue;
+                do
+                {
+                    assumedValue = handler;
+                    OnAddInPortfolioWatchEventHandler newValue = (OnAddInPortfolioWatchEventHandler)Delegate.Combine(
+                        assumedValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref ej, newValue, assumedValue);
+                } while (handler != assumedValue);
+            }
+            remove
+            {
+                OnAddInPortfolioWatchEventHandler handler = ej;
+                OnAddInPortfolioWatchEventHandler assumedValue;
+                do
+                {
+                    assumedValue = handler;
+                    OnAddInPortfolioWatchEventHandler newValue = (OnAddInPortfolioWatchEventHandler)Delegate.Remove(
+                        assumedValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref ej, newValue, assumedValue);
+                } while (handler != assumedValue);
+            }
+        }
+
+        public event OnLoadAddscripEventHandler OnloadAddScrip
+        {
+            add
+            {
+                OnLoadAddscripEventHandler handler = ek;
+                OnLoadAddscripEventHandler assumedValue;
+                do
+                {
+                    assumedValue = handler;
+                    OnLoadAddscripEventHandler newValue = (OnLoadAddscripEventHandler)Delegate.Combine(
+                        assumedValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref ek, newValue, assumedValue);
+                } while (handler != assumedValue);
+            }
+            remove
+            {
+                OnLoadAddscripEventHandler handler = ek;
+                OnLoadAddscripEventHandler assumedValue;
+                do
+                {
+                    assumedValue = handler;
+                    OnLoadAddscripEventHandler newValue = (OnLoadAddscripEventHandler)Delegate.Remove(
+                        assumedValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref ek, newValue, assumedValue);
+                } while (handler != assumedValue);
+            }
+        }
+
+        public event OnSendOrderEventHandler OnSendOrder
+        {
+            add
+            {
+                OnSendOrderEventHandler handler = el;
+                OnSendOrderEventHandler assumedValue;
+                do
+                {
+                    assumedValue = handler;
+                    OnSendOrderEventHandler newValue = (OnSendOrderEventHandler)Delegate.Combine(
+                        assumedValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref el, newValue, assumedValue);
+                } while (handler != assumedValue);
+            }
+            remove
+            {
+                OnSendOrderEventHandler handler = el;
+                OnSendOrderEventHandler assumedValue;
+                do
+                {
+                    assumedValue = handler;
+                    OnSendOrderEventHandler newValue = (OnSendOrderEventHandler)Delegate.Remove(
+                        assumedValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref el, newValue, assumedValue);
+                } while (handler != assumedValue);
+            }
+        }
+
+        public event OnSendBulkOrderEventHandler OnSendBulkOrder
+        {
+            add
+            {
+                OnSendBulkOrderEventHandler handler = em;
+                OnSendBulkOrderEventHandler assumedValue;
+                do
+                {
+                    assumedValue = handler;
+                    OnSendBulkOrderEventHandler newValue = (OnSendBulkOrderEventHandler)Delegate.Combine(
+                        assumedValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref em, newValue, assumedValue);
+                } while (handler != assumedValue);
+            }
+            remove
+            {
+                OnSendBulkOrderEventHandler handler = em;
+                OnSendBulkOrderEventHandler assumedValue;
+                do
+                {
+                    assumedValue = handler;
+                    OnSendBulkOrderEventHandler newValue = (OnSendBulkOrderEventHandler)Delegate.Remove(
+                        assumedValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref em, newValue, assumedValue);
+                } while (handler != assumedValue);
+            }
+        }
+
+        public event OnLoadPortfolioScripsEventHandler OnLoadPortfolioScrips
+        {
+            add
+            {
+                OnLoadPortfolioScripsEventHandler handler = en;
+                OnLoadPortfolioScripsEventHandler assumedValue;
+                do
+                {
+                    assumedValue = handler;
+                    OnLoadPortfolioScripsEventHandler newValue = (OnLoadPortfolioScripsEventHandler)Delegate.Combine(
+                        assumedValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref en, newValue, assumedValue);
+                } while (handler != assumedValue);
+            }
+            remove
+            {
+                OnLoadPortfolioScripsEventHandler handler = en;
+                OnLoadPortfolioScripsEventHandler assumedValue;
+                do
+                {
+                    assumedValue = handler;
+                    OnLoadPortfolioScripsEventHandler newValue = (OnLoadPortfolioScripsEventHandler)Delegate.Remove(
+                        assumedValue, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref en, newValue, assumedValue);
+                } while (handler != assumedValue);
+            }
+        }
+
+        public void RaiseOnSingleScripAdded(string exchName, string scripCode, string exchShortName, string scripName)
+        {
+
+            if (ef != null)
+            {
+                ef(this, exchName, scripCode, exchShortName, scripName);
+            }
+
+        }
+
+        public void RaiseOnMultipleScripsAdded(List<MarketWatchItem> items)
+        {
+
+            if (eg != null)
+            {
+                eg(items);
+            }
+
+        }
+
+        public void RaiseOnSingleScripRemoved(string exchName, string scripCode)
+        {
+            // The field is read twice, so a handler removed on another thread between the check
+            // and the call can leave a null to invoke.
+            if (eh != null)
+            {
+                eh(this, ToolWindowKey, exchName, scripCode);
+            }
+        }
+
+        public void RaiseOnMultipleScripRemoved(List<MarketWatchItem> marketWatchItems)
+        {
+
+            if (ei != null)
+            {
+                ei(this, ToolWindowKey, marketWatchItems);
+            }
+        }
+        #endregion
+
+        #region Public Methods
+
+        #region onFNO Turnover from PortFolio Filter
+        /// <summary>
+        /// Rebuilds the exchange and symbol choices from the report items and applies both filters
+        /// in that order. Earlier choices are always discarded.
+        /// </summary>
+        public void onFNOTurnoverReport(List<MarketWatchItem> lstItem)
+        {
+            try
+            {
+                // Set before any filtering so the handlers called below can tell they were reached
+                // from the turnover report and not from the user.
+                openfromreport = true;
+                dc.Clear();
+                dx.Clear();
+                string[] symbol;
+                foreach (MarketWatchItem mw in lstItem)
+                {
+                    // Only the text before the first space is kept, so "NIFTY 28MAR 22000 CE" and
+                    // "NIFTY 28MAR 21000 PE" both add "NIFTY" once. A null ScripName throws here
+                    // and aborts the whole method.
+                    symbol = mw.ScripName.Split(new char[] { ' ' });
+                    if (!dc.Contains(symbol[0]))         //Only Symbolname will be added to combobox
+                    {
+                        dc.Add(symbol[0]);               
+                    }
+
+                    if (!dx.Contains(mw.ExchangeShortName))
+                    {
+                        dx.Add(mw.ExchangeShortName);
+                    }
+                }
+
+                
+                et.ItemsSource = dx;
+                // Throws when lstItem is empty because dx then has no element; the exception is
+                // caught and logged below and neither filter is applied.
+                et.SelectedItem = dx[0];
+                
+
+                // The exchange filter runs before the symbol list is bound, so it sees the
+                // exchange selection set above and the previous symbol selection.
+                this.onFiltercliked(this, null);
+                
+
+                eu.ItemsSource = dc;
+                // The loop leaves the last distinct symbol selected; each assignment replaces the
+                // previous one, so only dc[dc.Count - 1] is in effect when the scrip filter runs.
+                for (int i = 0; i < dc.Count; i++)
+                {
+                    eu.SelectedItem = dc[i];
+                }
+                this.onScripFilterClicked(this, null);
+                return;
+            }
+            catch (Exception ex)
+            {
+                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+            }
+        }
+        #endregion
+   
+
+
+        /// <summary>
+        /// Builds the single delta-neutral hedge row for the given position. A column missing from
+        /// dthedge or a value of the wrong type is caught and logged, and the row is then not
+        /// added.
+        /// </summary>
+        public void CreateDeltaNeutralPosition(greeks gr)
+        {
+            try
+            {
+                // Only one hedge row exists at a time; each call replaces the previous position's
+                // row.
+                dthedge.Rows.Clear();
+                gridHedgePortfolio.ItemsSource = null;
+                // A zero position yields no hedge row and leaves the grid unbound, because the
+                // rows and ItemsSource were cleared above.
+                if (Math.Abs(gr.posqty) > 0)
+                {
+                    DataRow dr = dthedge.NewRow();
+                    dr["Buy.K/S"] = gr.buysell;
+                    dr["TradingSymbol"] = gr.tradesymbol;
+                    dr["IV"] = gr.IV;
+                    dr["GAMMA"] = gr.gamma;
+                    dr["DELTALOTS"] = gr.deltalot;
+                    dr["DELTA"] = gr.delta;
+                    dr["INRDELTA"] = gr.inrdelta;
+                    dr["DELTAPL"] = gr.deltapl;
+                    dr["PosQty"] = gr.posqty;
+                    dr["DTR"] = gr.DTR;
+                    dr["PreClosePrice"] = gr.prevprice;
+                    dr["LTP"] = gr.LTP;
+                    dr["Hdelta"] = gr.Hdelta;
+                    dr["Hlot"] = gr.Hlt;
+                    dr["Exchange"] = gr.Hexch;
+                    dr["ScripCode"] = gr.Hsc;
+                    dr["HPrice"] = gr.Hprice;
+                    dr["HQty"] = gr.Hqty;
+                    dr["HValue"] = gr.Hvalue;
+                    dr["HDeltaPL"] = gr.Hdeltapl;
+                    dr["StrikePrice"] = gr.strikeprice;
+                    // The key joins symbol and DTR with an underscore, so a symbol "ABC" with DTR
+                    // 5 gives "ABC_5"; two positions differing only in another field share a key.
+                    dr["ScripKey"] = gr.tradesymbol + "_" + gr.DTR;
+                    dr["Theta"] = gr.theta;
+                    dr["Vega"] = gr.vega;
+                    // Every new hedge row starts with status 0.
+                    dr["HedgeStatus"] = 0;
+                    dthedge.Rows.Add(dr);
+                    // The table is rebound only after the row is added, so the grid never shows
+                    // the cleared, empty table for a non-zero position.
+                    gridHedgePortfolio.ItemsSource = dthedge;
+                    // Each IV value is recorded once; a repeat value is not added again.
+                    if (!subscribed.Contains(gr.IV))
+                        subscribed.Add(gr.IV);
+                }
+            }
+            catch (InvalidCastException ex)
+            {
+                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+            }
+            catch (Exception ex)
+            {
+                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+            }
+        }
+
+        /// <summary>
+        /// Despite its name this restarts the threads: it aborts both and then starts fresh ones.
+        /// </summary>
+        private void KillPortfolioGreeksWatchThreads()
+        {
+            try
+            {
+                // Both threads are stopped before new ones are created so that only one of each
+                // calculation loop runs against the shared fields.
+                StopPortfolioThreads();
+
+                // The key strings must match those tested in CreateAndStartThread; any other key
+                // leaves the thread variable as it was and starts nothing new.
+                this.CreateAndStartThread(ref dw, "updateMarketWatchItemThread");
+                this.CreateAndStartThread(ref dj, "calculatePLThread");
+            }
+            catch (Exception ex)
+            {
+                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+            }
+        }
+
+        private void StopPortfolioThreads()
+        {
+            try
+            {
+                if (this.dw != null)
+                {
+                    this.KillThread(ref this.dw);
+                }
+                if (this.dj != null)
+                {
+                    this.KillThread(ref this.dj);
+                }
+            }
+            catch (Exception ex)
+            {
+                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+            }
+        }
+
+        private void CreateAndStartThread(ref Thread thread, string threadKey)
+        {
+            try
+            {
+                if (threadKey != null)
+                {
+                    if (threadKey == "updateMarketWatchItemThread")
+                    {
+                        // The key "updateMarketWatchItemThread" runs the PNL calculation and
+                        // "calculatePLThread" runs the grid processing; the names do not describe
+                        // the work.
+                        thread = new Thread(this.PortfolioGreekWatch_CalculatePNL);
+                    }
+                    else if (threadKey == "calculatePLThread")
+                    {
+                        thread = new Thread(this.Processdatagrid);
+                    }
+                }
+
+                // With a null or unknown key and a null thread, this line throws
+                // NullReferenceException, which is caught by the last handler and logged.
+                thread.Name = threadKey;
+                // Background threads do not keep the process alive when the window and application
+                // close.
+                thread.IsBackground = true;
+                // Starting a thread that has already been started throws ThreadStateException,
+                // which is logged; fresh threads are made above for both known keys.
+                thread.Start();
+            }
+            catch (ThreadStateException ex)
+            {
+                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+            }
+            catch (InvalidOperationException ex)
+            {
+                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+            }
+            catch (System.Security.SecurityException ex)
+            {
+                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+            }
+            catch (OutOfMemoryException ex)
+            {
+                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+            }
+            catch (ThreadAbortException ex)
+            {
+                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+            }
+            catch (Exception ex)
+            {
+                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+            }
+        }
+
+        /// <summary>
+        /// Takes the field by reference so the caller's thread field itself becomes null, not just
+        /// a local copy.
+        /// </summary>
+        private void KillThread(ref Thread thread)
+        {
+            if (thread == null)
+                return;
+
+            try
+            {
+                // Aborting a thread that has not started or has already finished does not restart
+                // it; the reference is cleared either way.
+                thread.Abort();
+            }
+            catch (System.Security.SecurityException ex)
+            {
+                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+            }
+            catch (ThreadStateException ex)
+            {
+                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+            }
+            catch (ThreadAbortException ex)
+            {
+                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+            }
+            catch (Exception ex)
+            {
+                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+            }
+            finally
+            {
+                // Cleared in finally so a failed abort still leaves the field null and a later
+                // stop call skips it.
+                thread = null;
+            }
+        }
+
+        public void ApplyTheme(ResourceDictionary themeData)
+        {
+            try
+            {
+                // Clearing first keeps only one theme merged; adding without clearing would stack
+                // themes and the older ones could still supply resources not overridden.
+                this.Resources.MergedDictionaries.Clear();
+                this.Resources.MergedDictionaries.Add(themeData);
+            }
+            catch (Exception ex)
+            {
+                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + "Exception :" + ex.Message, LogEventType.Error);
+            }
+        }
+        #endregion
+        public Tick FetchTick()
+        {
+            try
+            {
+                // The focused row handle is read but not used; the method always returns null.
+                int nRow = this.grdView1.FocusedRowHandle;
+                return null;
+
+
+            }
+            catch (Exception ex)
+            {
+                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + " Exception:" + ex.StackTrace + ex.Message, LogEventType.Error);
+                return null;
+            }
+        }
+        public MarketWatchItem FetchportfolioGreekswatchItem()
+        {
+            MarketWatchItem markwatchitem = new MarketWatchItem();
+            try
+            {
+                int nRow = this.grdView1.FocusedRowHandle;
+                // Always returns a new, empty item; the focused row is read but not copied into
+                // it.
+                return markwatchitem;
+            }catch (Exception ex)
+            {
+                LoggerHelper.GetInstance().DevExLog.Write(this, MethodInfo.GetCurrentMethod().Name + " Exception:" + ex.StackTrace + ex.Message, LogEventType.Error);               
+            }
+            return markwatchitem;
+        }
+
+    }
+}

@@ -1,0 +1,738 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Threading;
+using System.Windows.Threading;
+using DevExpress.Xpf.Grid;
+using Pelralix.TradeTiger.Message;
+
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.PortFolioWatch;
+using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.Order.Converter;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.AdvanceOptionChain;
+using DevExpress.Xpf.Grid.LookUp;
+
+namespace Pelralix.TradeTiger.PortFolioGreeksWatch
+{
+    /// <summary>
+    /// Interaction logic for PortFolioGreeksWatchControl.xaml
+    /// </summary>
+    public partial class PortFolioGreeksWatchControl : UserControl
+    {
+        private void grdView2_CellValueChanged(object sender, CellValueChangedEventArgs e)
+        {
+            try
+            {
+
+                if (e.Column == gridHedgePortfolio.Columns["Qty"])
+                {
+                    int iLot = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Qty").ToString().ToInt();
+                    // A quantity of zero falls back to the instrument's lot size, so a cleared
+                    // cell never stores a zero lot.
+                    if (iLot == 0)
+                        iLot = ktokenvLotSize[gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Token").ToString().ToInt()];
+                    this.ScripLotSizes[gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Token").ToString().ToInt()] = iLot;
+                  
+                    Greeks oGreeks = new Greeks();
+                    greeks oCGreek = new greeks();
+
+                   
+                    //Common Greeks
+                    oCGreek.dbOption = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Qty").ToString().ToInt();
+                    oCGreek.icall_Put = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Call_Put").ToString();
+                    oCGreek.dbStrike = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Strike").ToString().ToDouble();
+                    oCGreek.sExpiry = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Expiry").ToString();
+                    oCGreek.dbLTP = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "LTP").ToString().ToDouble();
+                    oCGreek.CSpotPrice = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Spot").ToString().ToDouble();
+                    oCGreek.FutPrice = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Fut").ToString().ToDouble();
+
+                    // The implied volatility and rate come from the global greeks settings, not
+                    // from the row.
+                    oCGreek.dbIV = CCOmmon.customGreeksSetting.VolInPer;
+                    oCGreek.interestRate = CCOmmon.customGreeksSetting.InterestRate;
+
+                    oCGreek.sUnderlying = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "UnderLying").ToString();
+                    oCGreek.UOM = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Lot").ToString().ToInt();
+                    oCGreek.sFormattedName = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "FormattedInsName").ToString();
+                    oCGreek.Lot = iLot;
+                    
+                    oCGreek.intToken = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "Token").ToString().ToInt();
+                    oCGreek.bidqty = 0.0;
+                    oCGreek.askqty = 0.0;
+                    oCGreek.bid = 0.0;
+                    oCGreek.ask = 0.0;
+                    oCGreek.P = 0;
+                    oCGreek.sins_tp = 0;
+                    // close and last are both set to the row's LTP, so no previous close is
+                    // carried over.
+                    oCGreek.close = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "LTP").ToString().ToDouble();
+                    oCGreek.last = gridHedgePortfolio.GetCellValue(grdView2.FocusedRowHandle, "LTP").ToString().ToDouble();
+                    oCGreek.PreviousDayExpiryClosePrice = 0.0;
+
+                    lock (dthedge)
+                    {
+                        if (dthedge != null)
+                        {
+                            if (dthedge.Rows.Count > 0)
+                            {
+                                DataRow[] dr = new DataRow[1];
+                                // Select is assumed to return the row for this token. If it does
+                                // not, dr[0] throws and the general catch below logs the error.
+                                dr = dthedge.Select("[Token] = " + oCGreek.intToken);
+                                dr[0]["Qty"] = oCGreek.Lot;
+                                dthedge.AcceptChanges();
+                            }
+                        }
+
+                    }
+
+                    // Only tokens with a known futures expiry take the hedge path. Every other
+                    // token gets its portfolio risk and NAV recalculated instead.
+                    if (KFutTokenVExpiry.ContainsKey(Convert.ToInt32(gridHedgePortfolio.GetCellValue(this.grdView2.FocusedRowHandle, "Token"))))
+                    {
+                        // Only option rows, marked "ce" or "pe", are rewritten in the hedge table.
+                        if (oCGreek.icall_Put == "ce" || oCGreek.icall_Put == "pe")
+                        {
+                            if (this.HedgeTokens.Contains(oCGreek.intToken))
+                            {
+                                DataRow[] drs = new DataRow[1];
+
+                                lock (dthedge)
+                                {
+                                    string filter = "[Token] = " + oCGreek.intToken;
+                                    drs = dthedge.Select(filter);
+
+                                    if (drs.Length > 0)
+                                    {
+                                        if (oCGreek.Lot == 0)
+                                        {
+                                            oCGreek.Lot = ktokenvLotSize[oCGreek.intToken];
+                                        }
+
+                                        // The whole row is replaced by position, so this array
+                                        // must follow the hedge table's column order exactly.
+                                        // Adding or reordering a column there means changing this
+                                        // list.
+                                        drs[0].ItemArray = new object[]
+                                        {
+                                            oCGreek.sFormattedName,
+                                            oCGreek.sUnderlying,
+                                            oCGreek.intToken,
+                                            -1,
+                                            "pe",
+                                            oCGreek.intToken,
+                                            oCGreek.dbLTP,
+                                            oCGreek.dbLTP,
+                                            oCGreek.Lot,
+                                            oCGreek.sExpiry,
+                                            oCGreek.dbStrike,
+                                            0,
+                                            oCGreek.Lot,
+                                            0,
+                                            0,
+                                            0,
+                                            0,
+                                            0,
+                                            0,
+                                            0,
+                                            0,
+                                            oCGreek.sUnderlying + " " + oCGreek.sExpiry,
+                                            0,
+                                            0,
+                                            oCGreek.FutPrice
+                                        };
+                                    }
+                                }
+                            }
+
+                            // Hedge greeks are stored under "HEDGE_" + token, which keeps them
+                            // apart from portfolio entries for the same token.
+                            if (kTokenvGreeks.ContainsKey("HEDGE_" + oCGreek.intToken))
+                            {
+                                kTokenvGreeks["HEDGE_" + oCGreek.intToken] = oCGreek;
+                            }
+                            else 
+                            { 
+                                kTokenvGreeks.Add("HEDGE_" + oCGreek.intToken, oCGreek); 
+                            }
+                            this.RefreshGrid(oCGreek);
+                        }
+                    }
+                    else
+                    {
+                        oGreeks.Refresh_RelatedBook_PortfolioGreek_Risk_NAV(this, oCGreek);
+                        this.RefreshGrid(oCGreek);
+                    }
+
+
+                }
+            }
+            catch (InvalidCastException ex)
+            {
+                CLogger.LogError("EXCEPTION AT SearchControl_GotFocus  ::     ", ex);
+            }
+            catch (Exception ex)
+            {
+                CLogger.LogError("EXCEPTION AT SearchControl_GotFocus  ::     ", ex);
+            }
+
+        }
+
+        public void RefreshGrid(greeks gr)
+        {
+            try
+            {
+                // The update is queued on the UI thread at background priority. Exceptions raised
+                // inside the lambda surface on the dispatcher and are not caught by the handlers
+                // below.
+                DispatcherOperation op = this.Dispatcher.BeginInvoke(DispatcherPriority.Background, (ThreadStart)(() =>
+                {
+                    
+                    int i = -1;
+                    greeks item;
+                    if (this.kTokenvGreeks.ContainsKey(gr.llToken.ToString()))
+                    {
+                        item = kTokenvGreeks[gr.llToken.ToString()];
+                        // GetRowHandleByListIndex(0) always resolves to the first list row,
+                        // whatever the token.
+                        var griditem = this.gridPortfolio.GetRowHandleByListIndex(i + 1);
+
+                        lock (dt)
+                        {
+                            dt.AcceptChanges();
+                        }
+
+                        // A zero LTP is treated as no price, so the stored greeks are left
+                        // unchanged.
+                        if(gr.ltp != 0.0)
+                        {
+                            item = getItemArrivalGreeks(item, gr);
+
+                            // A row with zero quantity has its price and greeks shown as zero, and
+                            // that item is not written back to kTokenvGreeks.
+                            if (this.gridPortfolio.GetCellValue(griditem, "Qty").ToInt() == 0)
+                            {
+                                item.dbLTP = 0.0;
+                                item.vDLTA = 0.0;
+                                item.vGAMA = 0.0;
+                                item.vTheta = 0.0;
+                                item.vVEGA = 0.0;
+                                item.dbIV = 0.0;
+                                item.vRHO = 0.0;
+                                item.PreviousDayExpiryClosePrice = 0.0;
+                            }
+                            else
+                                this.kTokenvGreeks[gr.llToken.ToString()] = item;
+
+                            // The row is repainted only while isfeed is set.
+                            if (this.isfeed)
+                            {
+                                PortFolioGreeksWatchControl.gr.RefreshRow(griditem);
+                            }
+
+                        }
+
+                    }
+                    
+                }));
+            }
+            catch (IndexOutOfRangeException ex)
+            {
+                CLogger.LogError("EXCEPTION AT RefreshGrid    ::     ", ex);
+            }
+            catch (Exception ex)
+            {
+                CLogger.LogError("EXCEPTION AT RefreshGrid    ::     ", ex);
+            }
+        }
+
+        private void mnuSendOrder_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
+        {
+            try
+            {
+                Constants.OrderType oOrderType = Constants.OrderType.New;
+                this.TakeTrade(oOrderType, this.grdView1.FocusedRowHandle, false, gridPortfolio);
+            }
+            catch (Exception ex)
+            {
+                CLogger.LogError("EXCEPTION AT mnuSendOrder_ItemClick    ::     ", ex);
+            }
+        }
+
+        private void mnuAddScrip_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
+        {
+            try
+            {
+                GreekPAGE.AddScriptToMarketWatch(this, null, null);
+            }
+            catch (Exception ex)
+            {
+                CLogger.LogError("EXCEPTION AT MenuitemMwaddscrip_Click   ::     ", ex);
+            }
+        }
+
+        private void mnuDeleteScrip_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
+        {
+            try
+            {
+                this.DeleteScrip(gridPortfolio);
+                // The watch grid is rebuilt for the selected portfolio only when one is selected.
+                if (this.eu.SelectedItem != null)
+                {
+                    this.UpdateGreekWatchGrid(this.eu.SelectedItem.ToString());
+                }
+            }
+            catch (Exception ex)
+            {
+                CLogger.LogError("EXCEPTION AT mnuDeleteScrip_ItemClick    ::     ", ex);
+            }
+        }
+
+        private void mnuDeleteScripAll_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
+        {
+            try
+            {
+                // Clearing the table and detaching ItemsSource empties the grid. Feed
+                // subscriptions and token lists are left as they are.
+                dt.Rows.Clear();
+                dt.AcceptChanges();
+                gridPortfolio.ItemsSource = null;
+
+
+                if (this.eu.SelectedItem != null)
+                {
+                    this.UpdateGreekWatchGrid(this.eu.SelectedItem.ToString());
+                }
+            }
+            catch (Exception ex)
+            {
+                CLogger.LogError("EXCEPTION AT mnuDeleteScripAll_ItemClick    ::     ", ex);
+            }
+        }
+
+        private void mnuhedgeSendOrder_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
+        {
+            try
+            {
+                Constants.OrderType oOrderType = Constants.OrderType.New;
+                this.TakeTrade(oOrderType, this.grdView2.FocusedRowHandle, true, gridHedgePortfolio);
+            }
+            catch (Exception ex)
+            {
+                CLogger.LogError("EXCEPTION AT mnuSendOrder_ItemClick    ::     ", ex);
+            }
+        }
+
+        private void mnuhedgeAddScrip_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
+        {
+            try
+            {
+                GreekPAGE.AddScriptToHedgeWatch(this, null, null);
+            }
+            catch (Exception ex)
+            {
+                CLogger.LogError("EXCEPTION AT MenuitemMwaddscrip_Click   ::     ", ex);
+            }
+        }
+
+        private void mnuhedgeDeleteScrip_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
+        {
+            try
+            {
+                this.DeleteScrip(gridHedgePortfolio);
+                if (this.eu.SelectedItem != null)
+                {
+                    this.UpdateGreekWatchGrid(this.eu.SelectedItem.ToString());
+                }
+            }
+            catch (Exception ex)
+            {
+                CLogger.LogError("EXCEPTION AT mnuDeleteScrip_ItemClick    ::     ", ex);
+            }
+        }
+
+
+        private void PortFolioGreeksWatchControl_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                if (e.Key == Key.Delete)
+                {
+                    this.DeleteScrip(gridPortfolio);
+                    if (this.eu.SelectedItem != null)
+                    {
+                        this.UpdateGreekWatchGrid(this.eu.SelectedItem.ToString());
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                CLogger.LogError("EXCEPTION AT PortFolioGreeksWatchControl_PreviewKeyDown    ::     ", ex);
+            }
+        }
+
+        void DeleteScrip(GridControl e)
+        {
+            try
+            {
+                // DeleteScrip locks on the grid it is given, so deletes on the same grid cannot
+                // overlap.
+                lock (e)
+                {
+                    int rowHandle = 0;
+                    string sToken;
+                    string sUnderlying;
+                    if (e == gridPortfolio)
+                    {
+                        rowHandle = this.grdView1.FocusedRowHandle;
+                        // The token and formatted name must be read before DeleteRow, because the
+                        // focused row no longer exists afterwards.
+                        sToken = this.gridPortfolio.GetCellValue(rowHandle, fg).ToString();
+                        sUnderlying = CCommon.getUnderlyingFromFormattedFeed(this.gridPortfolio.GetCellValue(rowHandle, fe).ToString());
+                        lock (dt)
+                        {
+                            this.grdView1.DeleteRow(this.grdView1.FocusedRowHandle);
+                            dt.AcceptChanges();
+                        }
+                        // The portfolio feed key is "@" + token, which matches the key form
+                        // checked in UpdateInMarketWatch.
+                        this.RemoveScripFeed(sUnderlying, "@" + sToken);
+                        if (this.PortfolioTokens.Contains(sToken.ToInt()))
+                        {
+                            this.PortfolioTokens.Remove(sToken.ToInt());
+                        }
+                    }
+                    else
+                    {
+                        rowHandle = this.grdView2.FocusedRowHandle;
+                        sToken = this.gridHedgePortfolio.GetCellValue(rowHandle, AB).ToString();
+                        sUnderlying = CCommon.getUnderlyingFromFormattedFeed(this.gridHedgePortfolio.GetCellValue(rowHandle, Y).ToString());
+                        lock (dthedge)
+                        {
+                            this.grdView2.DeleteRow(this.grdView2.FocusedRowHandle);
+                            dthedge.AcceptChanges();
+                        }
+                        // The hedge feed key is "HEDGE_" + token.
+                        this.RemoveScripFeed(sUnderlying, "HEDGE_" + sToken);
+                        if (this.HedgeTokens.Contains(sToken.ToInt()))
+                        {
+                            this.HedgeTokens.Remove(sToken.ToInt());
+                        }
+                    }
+                    // A negative handle means no data row was focused. The lot-size entry is then
+                    // kept and cu is not updated.
+                    if (rowHandle < 0)
+                    {
+                        return;
+                    }
+                    if (this.ScripLotSizes.ContainsKey(sToken.ToInt()))
+                    {
+                        this.ScripLotSizes.Remove(sToken.ToInt());
+                    }
+                    cu = sToken;
+                }
+            }
+            catch (Exception ex)
+            {
+                CLogger.LogError("EXCEPTION AT DeleteScrip    ::     ", ex);
+            }
+        }
+
+        private void btnrecal_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Index 0 is treated as no group chosen, so the recalculation needs a real
+                // selection.
+                if (this.ga.SelectedIndex > 0)
+                {
+                    this.UpdateGreekWatchGrid(this.ga.SelectedItem.ToString(), "");
+                }
+                else
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult confirmationMessageInAllTrade = CGeneral.ShowConfirmationMessageInAllTrade("Group Is Not Selected.", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                }
+
+            }
+            catch(Exception ex)
+            {
+                CLogger.LogError("EXCEPTION AT btnrecal_Click     ::     ", ex);
+            }
+            
+        }
+
+        private void btnpayoff_Click(object sender, RoutedEventArgs e)
+        {
+            DataRow[] row = null;
+            int count = 0;
+            double lastTradePrice = 0.0;
+            int maxQty = 0;
+
+            try
+            {
+
+                // Only rows of the selected portfolio name that have a positive token are charted.
+                row = dt.Select("[FPName] = '" + (this.eu.SelectedItem != null ? this.eu.SelectedItem.ToString() : null) + "' AND [Token] > '" + "0'");
+                if (row.Count() > 0)
+                {
+                    Dictionary<int, CIndPayoff> IndPayoffItems = new Dictionary<int, CIndPayoff>();
+                    greeks gn = new greeks();
+                    foreach (var x in row)
+                    {
+
+                        CIndPayoff Items = new CIndPayoff();
+                        Items.Strike = x["Strike Price"].ToString();
+                        Items.token = x["Token"].ToString().ToInt();
+                        // Prices are scaled by 100 and truncated to an int for the payoff engine.
+                        // For example, a spot of 123.45 becomes 12345.
+                        Items.ClosePrice = Convert.ToInt32(x["Spot"].ToString().ToDouble() * 100);
+                        Items.AskPrice = Convert.ToInt32(x["BestAsk"].ToString().ToDouble() * 100);
+                        Items.Qty = x["Qty"].ToString().ToInt();
+                        Items.CallPut = x["Call_Put"].ToString();
+                        if (x["Qty"].ToString().ToInt() > maxQty)
+                            maxQty = x["Qty"].ToString().ToInt();
+                        gn.dbIV = x["IV"].ToString().ToDouble() / 100.0;
+                        gn.CSpotPrice = Items.ClosePrice;
+                        gn.Lot = Items.Lot;
+                        gn.icall_Put = Items.CallPut;
+                        gn.UOM = x["Qty"].ToString().ToInt();
+                        gn.sFormattedName = x["FormattedInsName"].ToString();
+                        Items.greeks = gn;
+                        // lastTradePrice here is a sum of IV values. After the loop it is divided
+                        // by count, so the chart gets the mean IV of the selected rows.
+                        lastTradePrice = lastTradePrice + x["IV"].ToString().ToDouble();
+                        count++;
+
+                        // Qty is divided by the lot size using integer division, so a quantity
+                        // below one lot gives zero. For example, Qty 150 with a lot of 50 gives 3
+                        // lots.
+                        Items.PNL = (-Items.UOM * (x["Qty"].ToString().ToInt() / ktokenvLotSize[Items.token]));
+                        
+                        // In this call, 1 stands for buy and 2 for sell. A zero quantity counts as
+                        // a buy.
+                        Items.nBuySell = x["Qty"].ToString().ToInt() >= 0 ? 1 : 2;
+                        Items.ListOfToken = db;
+                        IndPayoffItems.Add(Items.token, Items);
+                    }
+
+                    CPayoff CRefPayoff = CCommon.GetPayOffData(IndPayoffItems, db);
+                    CCommon.GetPayOffPnFData(CRefPayoff);
+                    CCommon.GetPayOffGreeksData(CRefPayoff);
+                    CRefPayoff.dtPayoffqty = dt;
+
+                    PayOffCharts payOffCharts = CCommon.Paycharts();
+                    // The chart's spot uses the same x100 scale as ClosePrice and is taken from
+                    // the first matched row.
+                    payOffCharts.spotPrice = row[0]["Spot"].ToString().ToDouble() * 100;
+                    payOffCharts.sbLastTradePrice.Append(lastTradePrice / count);
+                    payOffCharts.sbYAxisMaxValue.Append(maxQty);
+                    payOffCharts.sbYAxisMaxValue.Append(maxQty);
+                    payOffCharts.RecalPayoff(CRefPayoff);
+
+                    CCommon.PreCalPayOff(payOffCharts);
+                   
+                }
+                return;
+            }
+
+            catch (InvalidCastException ex)
+            {
+                CLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().ToString(), ex);
+                return;
+            }
+            catch (Exception ex)
+            {
+                CLogger.LogError(System.Reflection.MethodBase.GetCurrentMethod().ToString(), ex);
+                return;
+            }
+            finally
+            {
+                row = null;
+            }
+        }
+
+        public void UpdateInMarketWatch(MarketWatchVO objMarketWatchVO)
+        {
+            try
+            {
+                // One feed message can go to both queues. dp feeds the profit and loss loop, and
+                // dq feeds the greeks display.
+                if (dm.ContainsKey(objMarketWatchVO.wToken.ToInt()))
+                    dp.Enqueue(objMarketWatchVO);
+                
+                // Feed keys are stored in three forms: "@" + token for portfolio rows, "HEDGE_" +
+                // token for hedge rows, and the bare token. Any of these forms is enough to queue
+                // the update.
+                if (this.FeedKeys.Contains("@" + objMarketWatchVO.wToken) || this.FeedKeys.Contains("HEDGE_" + objMarketWatchVO.wToken) || this.FeedKeys.Contains(objMarketWatchVO.wToken.ToString()))
+                    dq.Enqueue(objMarketWatchVO);
+
+            }
+            catch (Exception ex)
+            {
+                CLogger.LogError("UpdateInMarketWatch EXCEPTION :", ex);
+            }
+        }
+
+
+        private void btnRefreshPNL_Click(object sender, RoutedEventArgs e)
+        {
+            
+            try
+            {
+                dr = CCommon.GetDTItemDataValue(CGlobalVariables.trade.portfolioString(6));
+
+                du = new List<MarketWatchItem>();
+                foreach (DataRow drItems in dr.Rows)
+                {
+                    // Tokens already in ds are skipped, so pressing Refresh again does not count a
+                    // token's trades twice.
+                    if (!ds.Contains(drItems["Token"].ToInt()))
+                    {
+                        // Only rows whose status is "O", in either case, are counted towards
+                        // profit and loss.
+                        if (drItems["Status"].ToString() == "O" || drItems["Status"].ToString() == "o")
+                        {
+                            ds.Add(drItems["Token"].ToInt());
+                           
+                            ManualTradeReport manualTradeReport;
+
+                            // A trade whose MessageID is already tracked only folds its quantity
+                            // and price into the existing report. The continue stops a second
+                            // MarketWatchItem being raised for that MessageID.
+                            if (dm.ContainsKey(drItems["MessageID"].ToInt()))
+                            {
+
+                                manualTradeReport = dm[drItems["MessageID"].ToInt()];
+                                lock (dm)  /* THIS IS ADDED SO THAT SYCNHRONIZATION BETWEEN TWO THREADS WORKS see in offline mode. */
+                                {
+                                    if (drItems["BuySell"].ToString().ToUpper() == "B")
+                                    {
+                                        // This is a running weighted average of the buy price.
+                                        // Holding 50 at 10 and adding 30 at 12 gives (50*10 +
+                                        // 30*12) / 80 = 10.75. The average must be computed before
+                                        // dbBuyQty grows, because it uses the old quantity as its
+                                        // weight.
+                                        manualTradeReport.dbAverageBuy = ((manualTradeReport.dbAverageBuy * manualTradeReport.dbBuyQty) + (drItems["Qty"].ToDouble() * drItems["Limitprice"].ToDouble())) / (manualTradeReport.dbBuyQty + drItems["Qty"].ToDouble());
+                                        manualTradeReport.dbBuyQty = manualTradeReport.dbBuyQty + drItems["Qty"].ToDouble();
+                                    }
+                                    else
+                                    {
+                                        // This is the same weighted average for the sell side. It
+                                        // is also computed before dbSellQty is increased, so the
+                                        // old quantity weights the old average.
+                                        manualTradeReport.dbAverageSell = ((manualTradeReport.dbAverageSell * manualTradeReport.dbSellQty) + (drItems["Qty"].ToDouble() * drItems["Limitprice"].ToDouble())) / (manualTradeReport.dbSellQty + drItems["Qty"].ToDouble());
+                                        manualTradeReport.dbSellQty = manualTradeReport.dbSellQty + drItems["Qty"].ToDouble();
+                                    }
+                                }
+                                continue;
+                            }
+
+                            manualTradeReport = new ManualTradeReport();
+                            manualTradeReport.IOUNo = drItems["MessageID"].ToInt();
+                            if (drItems["BuySell"].ToString().ToUpper() == "B")
+                            {
+                                manualTradeReport.dbBuyQty = drItems["Qty"].ToDouble();
+                                manualTradeReport.dbAverageBuy = drItems["Limitprice"].ToDouble();
+
+                            }
+                            else
+                            {
+                                manualTradeReport.dbSellQty = drItems["Qty"].ToDouble();
+                                manualTradeReport.dbAverageSell = drItems["Limitprice"].ToDouble();
+                            }
+                            // The report is keyed by MessageID. UpdateInMarketWatch and the
+                            // calculation loop look it up with the feed's wToken, so the MessageID
+                            // and that token must be the same number.
+                            dm.Add(drItems["MessageID"].ToInt(), manualTradeReport);
+
+                            MarketWatchItem marketWatchItems = new MarketWatchItem();
+                            marketWatchItems.sBoardName = CCommon.GetExchangeSegment(CConstants.CM_ACTIVEXL_NAME);
+                            marketWatchItems.sFormatedName = CConstants.CM_ACTIVEXL_NAME;
+                            // llToken carries the MessageID and lToken the instrument token. Feed
+                            // updates for this item are matched back to dm through the MessageID.
+                            marketWatchItems.llToken = drItems["MessageID"].ToInt();
+                            marketWatchItems.lToken = drItems["Token"].ToInt();
+                            MarketWatchItem market = marketWatchItems;
+                            du.Add(market);
+
+                        }
+                    }
+                }
+                // dv is raised only when it has a subscriber and at least one new item was built.
+                if (dv != null)
+                {
+                    if (du.Count > 0)
+                    {
+                        dv(this, du);
+                    }
+                }
+               
+                // The NAV greeks are reloaded on every refresh, even when no new trades were
+                // found.
+                LoadNAVGreeksWatch();
+
+            }
+            catch (InvalidCastException ex)
+            {
+                CLogger.LogError("btnRefreshPNL_Click EXCEPTION :", ex);
+            }
+            catch (Exception ex)
+            {
+                CLogger.LogError("btnRefreshPNL_Click EXCEPTION :", ex);
+            }
+
+
+        }
+
+        public void PortfolioGreekWatch_CalculatePNL()
+        {
+            try
+            {
+                PrepareCalculatePNL();
+                // This loop never ends by itself. It leaves only when an exception is thrown, so
+                // it must run on its own worker thread and never on the UI thread.
+                while (true)
+                {
+                    // Items are taken off the dp queue, which UpdateInMarketWatch fills only for
+                    // tokens that are already keys in dm.
+                    MarketWatchVO objMarketWatchVO = dp.Dequeue();
+                    ManualTradeReport objManualTradeReport1 = dm[Convert.ToInt32(objMarketWatchVO.wToken)];
+                    // The lock on dm matches the one in btnRefreshPNL_Click, so averages and
+                    // quantities are never read while they are half updated.
+                    lock (dm)  /* THIS IS ADDED SO THAT SYCNHRONIZATION BETWEEN TWO THREADS WORKS */
+                    {
+                        if (objManualTradeReport1 != null)
+                        {
+                            // Marks open quantity against the live quote. Matched buys and sells
+                            // give a closed profit and loss only. A long remainder is valued at
+                            // the ask and a short remainder at the bid. For example, buying 100 at
+                            // 10 and selling 60 at 12 with the ask at 11 gives (12-10)*60 +
+                            // (11-10)*40 = 160.
+                            if (objManualTradeReport1.dbBuyQty == objManualTradeReport1.dbSellQty)
+                                objManualTradeReport1.dbClosedMTMP = (objManualTradeReport1.dbAverageSell - objManualTradeReport1.dbAverageBuy) * objManualTradeReport1.dbBuyQty;
+                            else if (objManualTradeReport1.dbBuyQty > objManualTradeReport1.dbSellQty)
+                                objManualTradeReport1.dbClosedMTMP = (objManualTradeReport1.dbAverageSell - objManualTradeReport1.dbAverageBuy) * objManualTradeReport1.dbSellQty + (objMarketWatchVO.askPrice - objManualTradeReport1.dbAverageBuy) * (objManualTradeReport1.dbBuyQty - objManualTradeReport1.dbSellQty);
+                            else if (objManualTradeReport1.dbBuyQty < objManualTradeReport1.dbSellQty)
+                                objManualTradeReport1.dbClosedMTMP = (objManualTradeReport1.dbAverageSell - objManualTradeReport1.dbAverageBuy) * objManualTradeReport1.dbBuyQty + (objManualTradeReport1.dbAverageSell - objMarketWatchVO.bidPrice) * (objManualTradeReport1.dbSellQty - objManualTradeReport1.dbBuyQty);
+
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                CLogger.LogError("PortfolioGreekWatch_CalculatePNL EXCEPTION :", ex);
+            }
+
+        }
+
+    }
+}

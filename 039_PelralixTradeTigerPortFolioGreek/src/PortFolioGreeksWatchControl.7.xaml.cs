@@ -1,0 +1,616 @@
+/// <summary>
+///PortFolioGreeksWatchControl class is used to fetching values from the
+///source file and dispplay corresponding values in the Argument to the Greek UI.
+/// </summary>
+
+#region USING DIRECTIVES
+
+using Pelralix.TradeTiger.ApplicationConstants;
+using Pelralix.TradeTiger.Common;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.ApplicationConstants;
+using Pelralix.TradeTiger.Global.Common;
+using Pelralix.TradeTiger.Global.Enumerator;
+using Pelralix.TradeTiger.Global.ValueObjects;
+using Pelralix.TradeTiger.OrderClient;
+using Pelralix.TradeTiger.OrderManagement.Common;
+using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.OrderServices;
+using PelralixExceptionHandler;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Documents;
+using CustomControl;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.AdvanceOptionChain;
+using DevExpress.Xpf.Grid;
+using DevExpress.Xpf.Charts;
+using Pelralix.TradeTiger.EventHandlers;
+
+#endregion USING DIRECTIVES
+
+namespace Pelralix.TradeTiger.PortFolioGreeksWatch
+{
+    /// <summary>
+    /// Interaction logic for PortFolioGreeksWatchControl.xaml
+    /// </summary>
+    public partial class PortFolioGreeksWatchControl : UserControl
+    {
+        /// <summary>
+        /// To make the UI to work 
+        /// </summary>
+        public void Processdatagrid()
+        {
+            // Runs on a worker thread and never returns; the outer catch is the only way the loop
+            // ends, so any exception that escapes the inner catches stops all tick processing for
+            // this screen.
+            try
+            {
+                // Dequeue is taken to block or return null when empty; a null item is skipped and
+                // the loop polls again, so a non-blocking queue makes this a busy spin.
+                while (true)
+                {
+                    MarketWatchVO mWVo = dq.Dequeue();
+
+                    if (mWVo != null)
+                    {
+                        // Until at least one scrip master is loaded, ticks are dropped rather than
+                        // queued, because the name lookups below index those masters directly.
+                        if (rnScripMaster.Count == 0 && nfScripMaster.Count == 0)
+                        {
+                            continue;
+                        }
+
+
+                        try
+                        {
+                            // Ticks for this exchange type only refresh the cash LTP table used as
+                            // the spot price; no greeks row is built for them.
+                            if (mWVo.KexType == Constants.MCX)
+                            {
+                                try
+                                {
+                                    // The symbol is matched against the cash name table after
+                                    // RemoveYear; when that returns empty the raw underlying name
+                                    // is used, so a symbol without a year part still matches.
+                                    string Symbol = LicenseHelper.RemoveYear(undlying.ToUpper());
+                                    if (string.IsNullOrEmpty(Symbol))
+                                    {
+                                        Symbol = undlying;
+                                    }
+                                    if (KCashSNameVSCode.ContainsKey(Symbol.ToUpper()) == true)
+                                    {
+                                        // Keyed by the tick's own token, so this table is later
+                                        // read by cash token through KFuttokenVCashtoken to supply
+                                        // spotvalue.
+                                        KCashtokenvLTP[Convert.ToInt32(mWVo.Token)] = Convert.ToSingle(mWVo.LTP);
+                                       
+                                    }
+                                }
+                                catch (Exception ex)
+                                {
+
+                                    // A failure here is logged and the tick is dropped; the loop
+                                    // goes on with the next item.
+                                    CLogger.LogError("Processdatagrid()in catch ", ex);
+                                }
+                            }
+                            else
+                            {
+                                // A fresh greeks object per tick, so fields not set below keep
+                                // their default values.
+                                greeks greeks = new greeks();
+                                int FutureToken = 0;
+                                // FutureToken stays 0 when the option has no mapped future; 0 then
+                                // acts as "no future" in the dd check and in the lookups further
+                                // down.
+                                if (mWVo.ExchangeName == Constants.MCXFUT)
+                                {
+                                    if (rnScripMaster.Count != 0)
+                                    {
+                                        if (kCurrOptvFut.ContainsKey(Convert.ToInt32(mWVo.Token)) == true)
+                                        {
+                                            FutureToken = kCurrOptvFut[Convert.ToInt32(mWVo.Token)];
+                                        }
+                                        // This indexer throws if the token is missing from the
+                                        // master; the inner catch logs it and the tick is lost.
+                                        greeks.DerScriptype = rnScripMaster[mWVo.Token].Name;
+                                       
+                                    }
+
+                                }
+                               
+                                if (mWVo.ExchangeName == Constants.NFUT)
+                                {
+                                    if (nfScripMaster.Count != 0)
+                                    {
+                                        if (kOptvFut.ContainsKey(Convert.ToInt32(mWVo.Token)) == true)
+                                        {
+                                            FutureToken = kOptvFut[Convert.ToInt32(mWVo.Token)];
+                                        }
+                                        greeks.DerScriptype = nfScripMaster[mWVo.Token].Name;
+                                    }
+                                }
+
+                                // DerScriptype is null when neither exchange branch matched, so
+                                // ToUpper throws here and the tick is dropped by the inner catch.
+                                if (dd.ContainsKey(greeks.DerScriptype.ToUpper()) && !dd.ContainsValue(FutureToken) && FutureToken != 0)
+                                {
+                                    // A future token is recorded once per underlying only when
+                                    // that underlying is already a key and the token is new and
+                                    // non-zero; WatchListChange is then called for that
+                                    // underlying.
+                                    dd.Add(greeks.DerScriptype.ToUpper(), Convert.ToInt32(FutureToken));
+                                    WatchListChange(greeks.DerScriptype);
+                                    
+                                }
+
+                                // Futures ticks keep the future LTP table current so later option
+                                // ticks on the same underlying can use it as the future price.
+                                if (KFutTokenVExpiry.ContainsKey(Convert.ToInt32(mWVo.Token)))
+                                {
+                                    KFuttokenvLTP[Convert.ToInt32(mWVo.Token)] = Convert.ToSingle(mWVo.LTP);
+                                }
+
+                                greeks.FutureToken = FutureToken;
+                                int DaysRemain = 0;
+                                // Expiries missing from the table give 0 days remaining, which the
+                                // greek calculation receives as is.
+                                if (KExpiryVDaysRemaining.ContainsKey(mWVo.Expiry))
+                                {
+                                    DaysRemain = KExpiryVDaysRemaining[mWVo.Expiry];
+                                }
+                                greeks.expiry_date = DaysRemain;
+                                int lotsize = 0;
+                                if (ktokenvLotSize.ContainsKey(Convert.ToInt32(mWVo.Token)))
+                                {
+                                    lotsize = ktokenvLotSize[Convert.ToInt32(mWVo.Token)];
+                                }
+
+                                greeks.option_type = mWVo.OptionType;
+                                // strike_price holds the instrument token, not a strike; every key
+                                // and row filter below uses it as the token.
+                                greeks.strike_price = Convert.ToInt32(mWVo.Token);
+                                greeks.undlyvalue = mWVo.LTP;
+                                greeks.IV = mWVo.IV;
+                                greeks.scripType = mWVo.ScripType;
+
+                                // Spot price order of preference: cash LTP of the cash token
+                                // mapped to this future, otherwise the future LTP carried on the
+                                // tick.
+                                if (KFuttokenVCashtoken != null)
+                                {
+                                    if (KFuttokenVCashtoken.ContainsKey(greeks.FutureToken))
+                                    {
+                                        if (KCashtokenvLTP.ContainsKey(KFuttokenVCashtoken[greeks.FutureToken]))
+                                        {
+                                            greeks.spotvalue = KCashtokenvLTP[KFuttokenVCashtoken[greeks.FutureToken]];
+                                        }
+                                        else
+                                        {
+                                            greeks.spotvalue = Convert.ToSingle(mWVo.FutLTP);
+                                        }
+                                    }
+                                    else
+                                    {
+                                        greeks.spotvalue = Convert.ToSingle(mWVo.FutLTP);
+                                    }
+
+                                }
+                                else
+                                {
+                                    greeks.spotvalue = Convert.ToSingle(mWVo.FutLTP);
+                                }
+
+
+                                // futPrice and futExpiry are shared fields, so the last tick
+                                // processed sets them for every later calculation.
+                                if (KFuttokenvLTP.ContainsKey(FutureToken) == true)
+                                {
+                                    futPrice = KFuttokenvLTP[FutureToken];
+                                }
+                                else
+                                {
+                                    futPrice = Convert.ToDouble(mWVo.FutLTP);
+                                }
+                                if (KFutTokenVExpiry.ContainsKey(greeks.FutureToken))
+                                {
+                                    futExpiry = Pelralix.TradeTiger.Common.Util.GetStandardFormatDateTime(KFutTokenVExpiry[greeks.FutureToken]);
+                                }
+                                greeks.Expiry = mWVo.Expiry;
+                                // With no net position known for the token, one lot is used as the
+                                // quantity so the greeks are still computed per lot.
+                                if (KtokenvNetQty.ContainsKey(Convert.ToInt32(mWVo.Token)))
+                                {
+                                    greeks.NetQty = KtokenvNetQty[Convert.ToInt32(mWVo.Token)];
+                                }
+                                else
+                                {
+                                    greeks.NetQty = lotsize;
+                                }
+
+                                greeks.OpenInterest = mWVo.OpenInterest;
+                                greeks.PrevOpnIntst = mWVo.PrevOpenInterest;
+                                greeks.NetPrice = 0;
+                                greeks.NetValue = 0;
+                                greeks.Volume = 0;
+                                greeks.Strategy = 0;
+                                greeks.IntrestTotal = 0;
+                                greeks.IntrestValue = 0;
+                                greeks.NetLtpChange = 0;
+                                // Volatility and interest come from the user's custom greeks
+                                // settings on every tick, so changes there take effect on the next
+                                // tick.
+                                greeks.Volatility = CCOmmon.customGreeksSetting.VolInPer;
+                                greeks.Interest = CCOmmon.customGreeksSetting.InterestRate;
+                                greeks.LastTradedPrice = mWVo.LTP;
+
+                                // Only tokens present in the future expiry table take the
+                                // portfolio and hedge path; every other tick goes to dmThreadOP.
+                                if (KFutTokenVExpiry.ContainsKey(Convert.ToInt32(mWVo.Token)))
+                                {
+                                    // Only this write to the future LTP table is locked; the write
+                                    // further up and the reads are not, so the lock protects only
+                                    // writers that also take it.
+                                    lock (KFuttokenvLTP)
+                                    {
+                                        KFuttokenvLTP[Convert.ToInt32(mWVo.Token)] = Convert.ToSingle(mWVo.LTP);
+                                    }
+                                    if (mWVo.ScripType == Constants.C_PF)
+                                    {
+                                        // Portfolio rows are matched by token and script type; if
+                                        // no row exists the greeks are still stored in
+                                        // kTokenvGreeks under the C_PF key.
+                                        if (KPortfolioTokens.ContainsKey(greeks.strike_price))
+                                        {
+                                            DataRow[] dr = new DataRow[1];
+                                            // dt is locked for both the Select and the ItemArray
+                                            // write, so the grid table is not changed between
+                                            // finding the row and overwriting it.
+                                            lock (dt)
+                                            {
+                                                dr = dt.Select("" + (Constants.DER + "token_id='" + Convert.ToString(greeks.strike_price) + "' and " + Constants.SCRIPTYPE + "='" + Constants.C_PF + "'"));
+
+                                                if (dr.Length > 0)
+                                                {
+                                                    if (kTokenvGreeks.ContainsKey(Constants.C_PF + "_" + Convert.ToString(greeks.strike_price)))
+                                                    {
+                                                        greeks tempgreek = kTokenvGreeks[Constants.C_PF + "_" + Convert.ToString(greeks.strike_price)];
+                                                        // If the stored greeks for this token had zero
+                                                        // quantity, one lot is used; otherwise the row's net
+                                                        // quantity is taken. Both paths throw if the lot
+                                                        // size table has no entry for the token.
+                                                        if (tempgreek.NetQty == 0)
+                                                        {
+                                                            greeks.NetQty = ktokenvLotSize[greeks.strike_price];
+                                                        }else
+                                                         greeks.NetQty = Convert.ToInt32(dr[0][Constants.NETQTY]);
+                                                    }
+                                                    else if (Convert.ToInt32(dr[0][Constants.NETQTY]) == 0)
+                                                    {
+                                                        greeks.NetQty = ktokenvLotSize[greeks.strike_price];
+                                                    }
+                                                    else
+                                                    {
+                                                        greeks.NetQty = Convert.ToInt32(dr[0][Constants.NETQTY]);
+                                                    }
+                                                    if (greeks.scripType == Constants.C_PF)
+                                                    {
+                                                        greeks.scripType = Constants.COption;
+                                                    }
+                                                    // The array replaces the whole row and must match
+                                                    // the table's column order and count exactly; a
+                                                    // column added to dt without a value here makes the
+                                                    // assignment throw.
+                                                    dr[0].ItemArray = new object[] { greeks.spotvalue,greeks.DerScriptype, greeks.strike_price, -1, Constants.COption, greeks.strike_price, greeks.undlyvalue, greeks.undlyvalue, greeks.NetQty, greeks.option_type,greeks.Expiry, 0,greeks.NetQty , 0, 0, 0, 0, 0, 0, 0, 0,greeks.DerScriptype + Constants.C_DELTA + greeks.option_type,KtokenvAvgPrice.ContainsKey(greeks.strike_price) ? KtokenvAvgPrice[greeks.strike_price] : greeks.undlyvalue, greeks.LastTradedPrice};
+                                                }
+                                            }
+
+                                            // Keys are the script type, an underscore and the
+                                            // token, so portfolio and hedge entries for the same
+                                            // token are stored separately.
+                                            if (kTokenvGreeks.ContainsKey(Constants.C_PF + "_" + Convert.ToString(greeks.strike_price)))
+                                            {
+                                                kTokenvGreeks[Constants.C_PF + "_" + Convert.ToString(greeks.strike_price)] = greeks;
+                                            }
+                                            else
+                                            {
+                                                kTokenvGreeks.Add(Constants.C_PF + "_" + Convert.ToString(greeks.strike_price), greeks);
+                                            }
+                                        }
+                                        // A token can be in both portfolio and hedge lists; both
+                                        // rows are refreshed from the same greeks object, so its
+                                        // NetQty ends up as the value set for the hedge.
+                                        if (KHedgeTokens.ContainsKey(greeks.strike_price))
+                                        {
+                                            DataRow[] dr = new DataRow[1];
+                                            lock (dthedge)
+                                            {
+                                                // Unlike the portfolio filter, this one matches by
+                                                // token only and the value is unquoted, so it relies
+                                                // on the token column being numeric.
+                                                dr = dthedge.Select(Constants.DER + "token_id=" + Convert.ToString(greeks.strike_price));
+
+                                                if (dr.Length > 0)
+                                                {
+                                                    if (kTokenvGreeks.ContainsKey(Constants.C_PFHEDGE + "_" + Convert.ToString(greeks.strike_price)))
+                                                    {
+                                                        greeks tempgreek = kTokenvGreeks[Constants.C_PFHEDGE + "_" + Convert.ToString(greeks.strike_price)];
+                                                        if (tempgreek.NetQty == 0)
+                                                            greeks.NetQty = ktokenvLotSize[greeks.strike_price];
+                                                        else
+                                                            greeks.NetQty = Convert.ToInt32(dr[0][Constants.NETQTY]);
+                                                    }
+                                                    else if (Convert.ToInt32(dr[0][Constants.NETQTY]) == 0)
+                                                    {
+                                                        greeks.NetQty = ktokenvLotSize[greeks.strike_price];
+                                                    }
+                                                    else
+                                                    {
+                                                        greeks.NetQty = Convert.ToInt32(dr[0][Constants.NETQTY]);
+                                                    }
+
+                                                    if (greeks.scripType == Constants.C_PF)
+                                                    {
+                                                        greeks.scripType = Constants.COption;
+                                                    }
+                                                    // Same layout as the portfolio row, except the
+                                                    // average price column is written as 0 for hedge
+                                                    // rows.
+                                                    dr[0].ItemArray = new object[] { greeks.spotvalue,greeks.DerScriptype, greeks.strike_price, -1, Constants.COption, greeks.strike_price, greeks.undlyvalue, greeks.undlyvalue, greeks.NetQty, greeks.option_type, greeks.Expiry, 0, greeks.NetQty, 0, 0, 0, 0, 0, 0, 0, 0, greeks.DerScriptype + Constants.C_DELTA + greeks.option_type, 0, 0, greeks.LastTradedPrice };
+                                                }
+                                            }
+                                            if (kTokenvGreeks.ContainsKey(Constants.C_PFHEDGE + "_" + Convert.ToString(greeks.strike_price)))
+                                            {
+                                                kTokenvGreeks[Constants.C_PFHEDGE + "_" + Convert.ToString(greeks.strike_price)] = greeks;
+                                            }
+                                            else
+                                            {
+                                                kTokenvGreeks.Add(Constants.C_PFHEDGE + "_" + Convert.ToString(greeks.strike_price), greeks);
+                                            }
+
+                                        }
+                                    }
+                                }
+                                else
+                                {
+                                    // Non-future and other non-portfolio ticks are passed to
+                                    // dmThreadOP before the greek calculation.
+                                    dmThreadOP(greeks);
+                                }
+
+                                // Runs for every tick that reaches this point, portfolio or not,
+                                // after NetQty and the prices have been set.
+                                greekCalculation(greeks);
+                            }
+                        }
+                        catch (InvalidCastException ex)
+                        {
+                            CLogger.LogError("Processdatagrid()in catch ", ex);
+                        }
+                        catch (Exception ex)
+                        {
+                            CLogger.LogError("Processdatagrid()in catch ", ex);
+                        }
+                    }
+                }
+
+            }
+            catch (Exception ex)
+            {
+                CLogger.LogError("Exception at Processdatagrid()", ex);
+            }
+        }
+
+        /// <summary>
+        /// Rebuilds the underlying list from the manual trade portfolio, maps tokens to their
+        /// reports, shows the latest trade time and raises dv with the instruments to subscribe.
+        /// </summary>
+        private void UpdateUndlying()
+        {
+            try
+            {
+                dl = UserPositionManualTrade.Instance.Portfolio();
+
+                // Convert.ToDateTime(null) gives DateTime.MinValue, which serves as "no trade
+                // seen" for the latest trade time found below.
+                DateTime dateTimeFilter = Convert.ToDateTime(null,Util.GetConvertDateInfo());
+                
+                List<MarketWatchItem> itemscash = new List<MarketWatchItem>();
+                List<MarketWatchItem> itemscurrency = new List<MarketWatchItem>();
+
+                foreach (ManualTradeReport report in dl.Values)
+                {
+                    #region Collecting details per report in MarketWatchItem List.
+                    IEnumerable<MarketWatchItem> item = null;
+                    // Holds at most 10 parts; a symbol with more than 10 non-empty space-separated
+                    // parts throws IndexOutOfRange and the whole update ends in the catch.
+                    string[] split = new string[10];
+                    int i = 0;
+
+                    foreach (string _split in report.Symbol.Split(' '))
+                    {
+                        if (!string.IsNullOrEmpty(_split.Trim()))
+                        {
+                            split[i] = _split.Trim(); i++;
+                        }
+                    }
+                    if (report.ExchangeName == Constants.CFO)
+                    {
+                        // Futures are matched by name alone, so every contract with that name
+                        // matches and only the first one found is used.
+                        if (report.OptionType == Constants.C_XX || report.OptionType == Constants.Future)
+                        {
+                            item = nfScripMaster.Values.Where((script) => script.Name.ToUpper().Equals(report.Symbol.ToUpper())).Select((script) => new MarketWatchItem
+                            {
+                                Token = script.Token,
+                                KSymbol = script.KompanyName,
+                                KexType = Constants.C_FO,
+                                Expiry = script.Expiry,
+                                OptionType = script.OptionType,                                
+                                StrikePrice = Convert.ToDecimal(script.StrikePrice),
+                                Name = script.Name,
+                                LTP = Convert.ToDecimal(script.LTP),
+                                FutLTP = Convert.ToDecimal(script.FUTLTP),
+                                GainerLoserVal = Convert.ToDecimal(script.GainerLoser),
+                                BidIV = Convert.ToDecimal(script.BidIV),
+                                IV = Convert.ToDecimal(script.IV)
+
+                            });
+
+                        }
+                        else
+                        {
+                            // Options are matched on name, an option type containing the report's
+                            // type, and the strike truncated to an integer; a strike with a
+                            // fractional part may match no script.
+                            item = nfScripMaster.Values.Where((script) => script.Name.ToUpper().Equals(report.Symbol.ToUpper()) &&
+                            script.OptionType.ToUpper().Contains(report.OptionType) &&
+                            script.StrikePrice == Convert.ToInt32(report.StrikePrice)).Select((script) =>
+                           new MarketWatchItem
+                           {
+                               Token = script.Token,
+                               KSymbol = script.KompanyName,
+                               KexType = Constants.C_FO,
+                               Expiry = script.Expiry,
+                               OptionType = script.OptionType,
+                               StrikePrice = Convert.ToDecimal(script.StrikePrice),
+                               Name = script.Name,
+                               LTP = Convert.ToDecimal(script.LTP),
+                               FutLTP = Convert.ToDecimal(script.FUTLTP),
+                               GainerLoserVal = Convert.ToDecimal(script.GainerLoser),
+                               BidIV = Convert.ToDecimal(script.BidIV),
+                               IV = Convert.ToDecimal(script.IV)
+
+                           });
+                        }
+
+                        // The query runs lazily, and FirstOrDefault re-runs it on each call; the
+                        // master must not change between these calls or the items may differ.
+                        if (item.FirstOrDefault() != null)
+                        {
+                            itemscash.Add(item.FirstOrDefault());
+                        }
+                    }
+                    else
+                    {
+                        // Currency futures compare names case-sensitively, unlike the other
+                        // branches.
+                        if (report.OptionType == Constants.FUTCUR)
+                        {
+                            item = rnScripMaster.Values.Where((script) => script.Name.Equals(report.Symbol) &&
+                            script.ExchangeInstrumentType.Equals(Constants.C_FO)).Select((script) => new MarketWatchItem
+                            {
+                                Token = script.Token,
+                                KSymbol = script.KompanyName,
+                                KexType = Constants.C_FO,
+                                Expiry = script.Expiry,
+                                OptionType = script.OptionType,
+                                StrikePrice = Convert.ToDecimal(script.StrikePrice),
+                                Name = script.Name,
+                                LTP = Convert.ToDecimal(script.LTP),
+                                FutLTP = Convert.ToDecimal(script.FUTLTP),
+                                GainerLoserVal = Convert.ToDecimal(script.GainerLoser),
+                                BidIV = Convert.ToDecimal(script.BidIV),
+                                IV = Convert.ToDecimal(script.IV)
+
+                            });
+                        }
+                        else
+                        {
+                            item = rnScripMaster.Values.Where((script) => script.Name.ToUpper().Equals(report.Symbol.ToUpper()) &&
+                            script.OptionType.Contains(report.OptionType) &&
+                            Convert.ToInt32(script.StrikePrice) == Convert.ToInt32(report.StrikePrice) &&
+                            script.ExchangeInstrumentType.Equals(Constants.CO)).Select((script) => new
+                           MarketWatchItem
+                           {
+                               Token = script.Token,
+                               KSymbol = script.KompanyName,
+                               KexType = Constants.C_FO,
+                               Expiry = script.Expiry,
+                               OptionType = script.OptionType,
+                               StrikePrice = Convert.ToDecimal(script.StrikePrice),
+                               Name = script.Name,
+                               LTP = Convert.ToDecimal(script.LTP),
+                               FutLTP = Convert.ToDecimal(script.FUTLTP),
+                               GainerLoserVal = Convert.ToDecimal(script.GainerLoser),
+                               BidIV = Convert.ToDecimal(script.BidIV),
+                               IV = Convert.ToDecimal(script.IV)
+                           });
+                        }
+
+                        if (item.FirstOrDefault() != null)
+                        {
+                            itemscurrency.Add(item.FirstOrDefault());
+                        }
+                    }
+                    if (item.FirstOrDefault() != null)
+                    {
+                        // The first report seen for a token wins; later reports for the same token
+                        // do not replace it in dm.
+                        if (!dm.ContainsKey(Convert.ToInt32(item.FirstOrDefault().Token)))
+                        {
+                            dm.Add(Convert.ToInt32(item.FirstOrDefault().Token), report);
+                        }
+                    }
+                    #endregion
+
+                    // Keeps the latest manual trade time across all reports for the label.
+                    if (DateTime.Compare(report.ManualTradeDate, dateTimeFilter) > 0)
+                    {
+                        dateTimeFilter = report.ManualTradeDate;
+                    }
+                };
+
+                // The label is left unchanged when no report had a time later than MinValue.
+                if (DateTime.Compare(dateTimeFilter, Convert.ToDateTime(null, Util.GetConvertDateInfo())) != 0)
+                {
+                    //update the labels only when its not default value
+                    if (Thread.CurrentThread == Dispatcher.Thread)
+                    {
+                        fw.Text = dateTimeFilter.ToString("dd/MM/yyyy" + " " + "HH':'mm':'ss");
+                    }
+                    else
+                    {
+                        Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                        {
+                            fw.Text = dateTimeFilter.ToString("dd/MM/yyyy" + " " + "HH':'mm':'ss");
+                        }));
+                    }
+                }
+
+                if (dv != null)
+                {                    
+                    // Cash and currency lists are raised as separate events, and only when
+                    // non-empty, so subscribers never get an empty list.
+                    if (itemscash.Count() > 0)
+                    {
+                        dv(this, itemscash);
+                    }
+                    if (itemscurrency.Count() > 0)
+                    {
+                        dv(this, itemscurrency);
+                    }
+                }
+            }
+            catch (InvalidCastException ex)
+            {
+                // Any failure leaves the partly filled dm as it is and raises no dv event for this
+                // call.
+                CLogger.LogError("UpdateUndlying()  DataFeed ", ex);
+            }
+            catch (Exception ex)
+            {
+                CLogger.LogError("UpdateUndlying()  DataFeed ", ex);
+            }
+        }
+
+    }
+}

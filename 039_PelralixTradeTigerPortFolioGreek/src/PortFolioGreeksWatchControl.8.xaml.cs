@@ -1,0 +1,836 @@
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.Tools;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media.Imaging;
+using System.Windows.Threading;
+using DevExpress.Xpf.Bars;
+using DevExpress.Xpf.Grid;
+
+namespace Pelralix.TradeTiger.PortFolioGreeksWatch
+{
+    using CustomMessageBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
+
+    public partial class PortFolioGreeksWatchControl : UserControl
+    {
+        #region Public Methods
+        private void cmbExchange_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            try
+            {
+                if ((et.SelectedItem) != null)
+                {
+                    if(!openfromreport)
+                    {
+                        eu.ItemsSource = null;
+                        // NSEFO takes expiries from LastTradingDay of nfScripMaster, and
+                        // everything else takes ExpiryDate of rnScripMaster.
+                        if (et.SelectedItem.ToString() == Constants.EXCHANGE_NSEFO)
+                        {
+                            List<string> styear = nfScripMaster.Select(dr => dr.Value.LastTradingDay).Distinct().ToList();
+                            // The all-scrips entry is inserted first, but Sort runs afterwards, so
+                            // its final position depends on ordinal order against the date
+                            // strings.
+                            if (!styear.Contains(VarConstants.ALLSCRIPS))
+                            {
+                                styear.Insert(0, VarConstants.ALLSCRIPS);
+                            }
+
+                            styear.Sort();
+                            eu.ItemsSource = styear;
+                            loadcontracttype("FNO");
+                        }
+                        else
+                        {
+                            // Null expiry dates are excluded, so the list holds no null entry.
+                            List<string> styear = rnScripMaster.Where(mkt => mkt.Value.ExpiryDate != null).Select(dr => dr.Value.ExpiryDate).Distinct().ToList();
+                            if (!styear.Contains(VarConstants.ALLSCRIPS))
+                            {
+                                styear.Insert(0, VarConstants.ALLSCRIPS);
+                            }
+
+                            styear.Sort();
+                            eu.ItemsSource = styear;
+                            loadcontracttype("CURRENCY");
+                        }
+
+                        // Grids are cleared only when rows exist and the exchange really changed.
+                        // Re-selecting the same exchange keeps the portfolio.
+                        if (PortfolioGreekWatchItems.Count > 0)
+                        {
+                            if (fnoOrCurrency != et.SelectedItem.ToString())
+                            {
+                                dt.Clear();
+                                // AcceptChanges after Clear discards the deleted-row states, so a
+                                // later save or check sees no rows.
+                                dt.AcceptChanges();
+                                gridPortfolio.ItemsSource = null;
+                                dthedge.Clear();
+                                dthedge.AcceptChanges();
+                                ga.SelectedIndex = 0;
+                                gridHedgePortfolio.ItemsSource = null;
+                            }
+                        }
+
+                        // Recorded after the comparison above, so the next change compares against
+                        // this exchange.
+                        fnoOrCurrency = et.SelectedItem.ToString();
+                    }
+                    else
+                    {
+                        fnoOrCurrency = et.SelectedItem.ToString();
+                        // When opened from a report, rows are filtered by exchange rather than
+                        // cleared. The expiry list is left as it is.
+                        gridPortfolio.FilterString = "[Exchange] = '" + et.SelectedItem + "'";
+                        if (et.SelectedItem.ToString() == Constants.EXCHANGE_NSEFO)
+                        {
+                            loadcontracttype("FNO");
+                        }
+                        else
+                        {
+                            loadcontracttype("CURRENCY");
+                        }
+                        dthedge.Clear();
+                        dthedge.AcceptChanges();
+                        ga.SelectedIndex = 0;
+                        gridHedgePortfolio.ItemsSource = null;
+
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError("MarketWatch53", "cmbExchange_SelectionChanged", ex);
+            }
+        }
+        private void loadcontracttype(string val)
+        {
+            string valpass = val;
+            try
+            {
+                // Fills ga at Background priority, so it runs after the current handler. Callers
+                // that set ga.SelectedIndex right after this call may see it reset to 0 later.
+                var dispatcherOperation = this.Dispatcher.BeginInvoke(DispatcherPriority.Background, (ThreadStart)(() =>
+                {
+                    List<string> styear = new List<string>();
+                    // Any value other than "FNO" loads currency instrument names.
+                    if (valpass == "FNO")
+                    {
+                        styear = hoFnoScripMaster.Select(dr => dr.Value.InstrumentType).Distinct().ToList();
+                    }
+                    else
+                    {
+                        styear = hoCurrencyScripMaster.Select(dr => dr.Value.InstrumentName).Distinct().ToList();
+                    }
+                    ga.ItemsSource = null;
+                    ga.ItemsSource = styear;
+                    ga.SelectedIndex = 0;
+                }));
+            }
+
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError("MarketWatch60", "loadcontracttype", ex);
+            }
+        }
+
+        public void RemoveAllScrips()
+        {
+            try
+            {
+                List<MarketWatchItem> scripsSubscribe = new List<MarketWatchItem>();
+                // The cast assumes every portfolio item is a MarketWatchItem. Any other type
+                // throws InvalidCastException and is logged.
+                scripsSubscribe = PortfolioGreekWatchItems.Select(x => (MarketWatchItem)x).ToList();
+
+                List<MarketWatchItem> scripsFinalUnsubscribe = new List<MarketWatchItem>();
+
+                foreach (MarketWatchItem mkwi in scripsSubscribe)
+                {
+                    int holdqty = 0;
+                    MarketWatchItem objclean = null;
+                    // Only the first space-separated part of the symbol is used for the extra
+                    // entry.
+                    string[] instdetail = mkwi.DisplaySymbol.Split(' ');
+
+                    if (mkwi.Exchange == Constants.EXCHANGE_NSEFO)
+                    {
+                        // For a token with an entry in kOptvFut, an extra item is queued whose
+                        // Token is the stored quantity value, not the original token.
+                        if (kOptvFut.ContainsKey(Convert.ToInt32(mkwi.Token, CultureInfo.InvariantCulture)))
+                        {
+                            holdqty = kOptvFut[Convert.ToInt32(mkwi.Token, CultureInfo.InvariantCulture)];
+                            objclean = new MarketWatchItem
+                            {
+                                ExchangeSegment = Utility.CheckMarketType(mkwi.Exchange),
+                                Exchange = mkwi.Exchange,
+                                Token = holdqty.ToString(CultureInfo.InvariantCulture),
+                                DisplaySymbol = instdetail[0],
+                            };
+                        }
+                    }
+                    else if (mkwi.Exchange == Constants.EXCHANGE_NSECUR)
+                    {
+                        // The currency path parses without InvariantCulture, unlike the NSEFO
+                        // path.
+                        if (kCurrOptvFut.ContainsKey(Convert.ToInt32(mkwi.Token)))
+                        {
+                            holdqty = kCurrOptvFut[Convert.ToInt32(mkwi.Token)];
+                            objclean = new MarketWatchItem
+                            {
+                                ExchangeSegment = Utility.CheckMarketType(mkwi.Exchange),
+                                Exchange = mkwi.Exchange,
+                                Token = holdqty.ToString(),
+                                DisplaySymbol = instdetail[0],
+                            };
+                        }
+                    }
+                    if (objclean != null)
+                    {
+                        scripsFinalUnsubscribe.Add(objclean);
+                    }
+
+                }
+                // LstMarketWatch receives the originals followed by the extra entries. The list is
+                // assigned before PortfolioGreekWatchItems is cleared.
+                scripsSubscribe.AddRange(scripsFinalUnsubscribe);
+
+                LstMarketWatch = scripsSubscribe;
+                cu = "FINCLEANPORTFOLIO";
+                this.PortfolioGreekWatchItems.Clear();
+
+            }
+            catch (IndexOutOfRangeException indexee)
+            {
+                ExceptionUtility.LogError("PortfolioGreekWatchControl In", "FDItem_DoubleClick4", indexee);
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError("PortfolioGreekWatchControl In", "FDItem_DoubleClick4", ex);
+            }
+        }
+        #endregion
+
+        #region PreviewKeyDown
+        private void cmbScripDerivative_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                XComboBox cmbSender = (XComboBox)sender;
+                // Editing and navigation keys always pass through without filtering.
+                if (e.Key == Key.Back || e.Key == Key.Delete || e.Key == Key.Tab || e.Key == Key.Escape) { return; }
+                if (cmbSender.Text.Length > 0)
+                {
+                    int k = (int)e.Key;
+                    string val = e.Key.ToString();
+                    // Maps digit keys to their character. For example, Key.D7 gives "7" instead of
+                    // "D7", so prefix matching works for numbers.
+                    if (k >= (int)Key.D0 && k <= (int)Key.D9)//for block passing shift and number
+                        val = (k - (int)Key.D0).ToString();
+                    else if (k >= (int)Key.NumPad0 && k <= (int)Key.NumPad9)//for block passing numpad number
+                        val = (k - (int)Key.NumPad0).ToString();
+                    // Only the text before the caret counts as the typed prefix. Selected text
+                    // after it is treated as being replaced.
+                    string item = cmbSender.Text.Substring(0, cmbSender.SelectionStart);
+                    foreach (var cmbitem in cmbSender.ItemsSource)
+                    {
+                        if (cmbitem.ToString().StartsWith(item + val, StringComparison.OrdinalIgnoreCase))
+                        {
+                            return;
+                        }
+                    }
+                    // The key is swallowed when no item starts with the prefix plus this key, so
+                    // only text matching an existing entry can be typed.
+                    e.Handled = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError("MarketWatch46", "cmbScripDerivative_PreviewKeyDown", ex);
+            }
+        }
+        #endregion
+
+        #region MarketWatch ContextMenu Item Open Save Add
+        private void mnuSaveScripList_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            System.Windows.Forms.SaveFileDialog sfd = new System.Windows.Forms.SaveFileDialog();
+            try
+            {
+                // Creates the Portfolio folder on first save so the dialog can open in it.
+                DirectoryInfo dir = new DirectoryInfo(ToolFolder + "\\Portfolio");
+                if (!dir.Exists)
+                {
+                    dir.Create();
+                }
+                sfd.Filter = "Portfolio Watch List(*.mwl)|*.mwl";
+                sfd.InitialDirectory = ToolFolder + "\\Portfolio";
+                // The default file name begins with the caption. A caption containing "Portfolio
+                // List DashBoard" triggers the refusal in SaveTickerFile.
+                sfd.FileName = Caption + "Portfolio List ";
+                sfd.Title = "Save Portfolio Watch List as...";
+
+                if (sfd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                {
+                    SaveTickerFile(sfd.FileName);
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError("PortfolioGreekWatchControl In", "mnuSaveScripList_ItemClick", ex);
+            }
+        }
+
+        private void SaveTickerFile(string filePath)
+        {
+            try
+            {
+                List<MarketWatchItemWithQty> ticks = new List<MarketWatchItemWithQty>();
+
+                // Every row of dt is written, including rows hidden by a grid filter such as the
+                // exchange filter set when opening from a report.
+                foreach (DataRow dr in dt.Rows)
+                {
+                    ticks.Add(new MarketWatchItemWithQty()
+                    {
+                        Exchange = dr["Exchange"].ToString(),
+                        ExchangeSegment = Convert.ToString(dr["Exchange"].ToString()),
+                        DisplaySymbol = dr["Contract Name"].ToString(),
+                        Quantity = dr["Quantity"].ToString(),
+                        Token = dr["Token"].ToString(),
+                    });
+                }
+
+                // Saving under a name that contains this marker is refused with a message. The
+                // check runs after the rows are collected, so nothing is written.
+                if (filePath.Contains("Portfolio List DashBoard"))
+                {
+                    System.Windows.MessageBoxResult result = System.Windows.MessageBox.Show(Constants.MESSAGE_BOX_PROTECTED_FOLDER, Constants.MESSAGE_BOX_NOTHING_TO_SAVE, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Information);
+                    return;
+                }
+
+                // FileMode.Create truncates an existing file, so the saved list replaces the whole
+                // previous content.
+                using (Stream stream = new FileStream(filePath, System.IO.FileMode.Create))
+                {
+                    new BinaryFormatter().Serialize(stream, ticks);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError("PortfolioGreekWatchControl In", "SaveTickerFile", ex);
+            }
+        }
+
+        private void LoadTickerFile(string filePath)
+        {
+            try
+            {
+                List<MarketWatchItemWithQty> ticks = new List<MarketWatchItemWithQty>();
+
+                using (Stream stream = new FileStream(filePath, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+                {
+                    BinaryFormatter binaryFormatter = new BinaryFormatter();
+                    binaryFormatter.Binder = new PortfolioListBinder();
+                    // Rewinds before reading. The stream is freshly opened, so this only matters
+                    // if the opening changes.
+                    stream.Seek(0, SeekOrigin.Begin);
+                    // The cast expects a list of MarketWatchItemWithQty. Any other root object
+                    // throws InvalidCastException, which the catch below logs, and nothing is
+                    // loaded.
+                    ticks = (List<MarketWatchItemWithQty>)binaryFormatter.Deserialize(stream);
+                }
+                // Runs only after a full deserialize succeeds, so a bad or partial file never adds
+                // rows.
+                en(ticks);
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError("PortfolioGreekWatchControl In", "LoadTickerFile", ex);
+            }
+        }
+
+        /// <summary>
+        /// Limits deserialization to the portfolio list, its element type and an element array.
+        /// BinaryFormatter also asks for the list's internal item array, which is why
+        /// MarketWatchItemWithQty[] is allowed.
+        /// </summary>
+        private sealed class PortfolioListBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                // Type.GetType returns null for a name it cannot resolve. Null matches none of the
+                // checks below, so it falls through to the throw.
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (type == typeof(List<MarketWatchItemWithQty>) || type == typeof(MarketWatchItemWithQty) || type == typeof(MarketWatchItemWithQty[]))
+                {
+                    return type;
+                }
+                // Throwing here stops Deserialize, and LoadTickerFile logs the exception instead
+                // of loading.
+                throw new SerializationException("Unexpected type in portfolio list: " + typeName);
+            }
+        }
+
+        #endregion MarketWatch ContextMenu Item Open Save Add Legs
+        #region MarketWatch Drag and DropItemsOnGrid
+
+        #region MarkWatch Drag and Drop
+
+        private static bool ControlKeyPressed(DragEventArgs e)
+        {
+            return (e.KeyStates & DragDropKeyStates.ControlKey) == DragDropKeyStates.ControlKey;
+        }
+        private void grdView1_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            if (e.ChangedButton == MouseButton.Left)
+            {
+                cv = true;
+            }
+        }
+        private void grdView1_MouseMove(object sender, MouseEventArgs e)
+        {
+            try
+            {
+                if (cv)
+                {
+                    if (e.LeftButton == MouseButtonState.Pressed)
+                    {
+
+                        if (grdView1.Grid.VisibleRowCount > 0)
+                        {
+                            int idx = grdView1.GetRowHandleByMouseEventArgs(e);
+                            if (idx != grdView1.FocusedRowHandle)
+                            {
+                                // Int32.MinValue is the handle returned when the mouse is not over
+                                // a data row, so the drag still starts when leaving the row area.
+                                if (grdView1.FocusedRowHandle > -1 || (idx == Int32.MinValue))
+                                {
+                                    DataRowView dataRowView = grdView1.FocusedRow as DataRowView;
+
+                                    if (dataRowView == null)
+                                        return;
+                                    // The item is built from positional columns 0, 2 and 21 of the
+                                    // row. Reordering dt's columns changes what is dragged.
+                                    object[] fDITem = dataRowView.Row.ItemArray;
+                                    if (fDITem != null)
+                                    {
+                                        MarketWatchItem dragItem = new MarketWatchItem
+                                        {
+                                            Exchange = Convert.ToString(fDITem[0]),
+                                            Token = Convert.ToString(fDITem[2]),
+                                            DisplaySymbol = Convert.ToString(fDITem[21])
+
+                                        };
+
+                                        // Payload layout is { row handle, item, caption }.
+                                        // grdView1_Drop reads [1] as the item and [2] as the
+                                        // source caption.
+                                        object[] data = new object[3] { grdView1.FocusedRowHandle, dragItem, Caption };
+                                        DragDropEffects dde = DragDrop.DoDragDrop(grdView1, data, DragDropEffects.Copy | DragDropEffects.Move);
+                                    }
+                                    // cv is cleared once a drag has been attempted, so one press
+                                    // starts at most one drag. grdView1_MouseUp also clears it.
+                                    cv = false;
+                                }
+
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError("PortFolioGreeksWatch182", "grdView1_MouseMove", ex);
+            }
+        }
+        private void grdView1_MouseUp(object sender, MouseButtonEventArgs e)
+        {
+            cv = false;
+        }
+        private void grdView1_DragOver(object sender, DragEventArgs e)
+        {
+            try
+            {
+                if (VisualHelper.FindAncestor<TableView>(grdView1, e.OriginalSource as DependencyObject) != null)
+                {
+                    // Holding Ctrl shows Copy, otherwise Move. Outside the table view nothing is
+                    // accepted.
+                    e.Effects = ControlKeyPressed(e) ? DragDropEffects.Copy : DragDropEffects.Move;
+                }
+                else
+                {
+                    e.Effects = DragDropEffects.None;
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError("PortFolioGreeksWatch203", "grdView1_DragOver", ex);
+            }
+        }
+
+        private void grdView1_Drop(object sender, DragEventArgs e)
+        {
+            try
+            {
+                // GetData returns null if the payload is not an object[]. The following index
+                // access then throws and is logged.
+                object[] objDragged = (object[])e.Data.GetData(typeof(object[]));
+                // gr and dy are set before the type is inspected, so they change even when the
+                // drop is ignored below.
+                gr = gridPortfolio; dy = true;
+                // The third element is the source caption, or "MarketIndex" for index drags. It
+                // matches the payload built in grdView1_MouseMove.
+                String instrumentType = objDragged[2].ToString();
+                if (instrumentType == "MarketIndex")
+                {
+                    MarketIndex mkwIndex = objDragged[1] as MarketIndex;
+                    if (mkwIndex != null)
+                    {
+                        var exchange = (mkwIndex.Exchange).ToString();
+
+                        bool c = LoadInstrumentsToMarketWatch(mkwIndex.Token, exchange, mkwIndex.Symbol, false, string.Empty);
+                        XAFunctions(mkwIndex.Exchange, mkwIndex.Token, exchange, mkwIndex.Symbol);
+                    }
+                }
+                else
+                {
+                    // A drop whose source caption equals this control's own caption is ignored, so
+                    // dragging a row within the same grid does nothing.
+                    if (Caption == instrumentType)
+                    {
+                        return;
+                    }
+                    Constants.LastFocusedMarketWatch = ToolWindowKey;
+
+                    //DRAG AND DROP VIA GRID
+                    if (objDragged[1] is List<MarketWatchItem>)
+                    {
+                        List<MarketWatchItem> mKwiList = objDragged[1] as List<MarketWatchItem>;
+                        DragDropItemOnGrid(mKwiList);
+                    }
+                    else if (objDragged[1] is MarketWatchItem) //single record drag to portfolio
+                    {
+                        MarketWatchItem mkwi = objDragged[1] as MarketWatchItem;
+                        var mkwlist = new List<MarketWatchItem>();
+                        mkwlist.Add(mkwi);
+                        DragDropItemOnGrid(mkwlist);
+                    }
+                    else if (objDragged[1] is List<OrderInfo>)//drag data from MarketWatchPosition
+                    {
+                        #region MarketWatchPositionDraggedData
+                        var OrderList = objDragged[1] as List<OrderInfo>;
+                        List<MarketWatchItem> mKwiList = new List<MarketWatchItem>();
+                        if (OrderList != null)
+                        {
+                            // Net open quantity per token is accumulated in kOptvFut. A BUY adds
+                            // OpenQuantity and any other side subtracts it. For example, a buy of
+                            // 75 and a sell of 25 on one token leave 50.
+                            foreach (var mkwi in OrderList)
+                            {
+                                var qty = 0;
+
+                                if (mkwi.OrderBuySell == Constants.OrderTradeType.BUY)
+                                {
+                                    qty = mkwi.OpenQuantity;
+                                }
+                                else
+                                {
+                                    qty = (mkwi.OpenQuantity) * (-1);
+                                }
+                                if (kOptvFut.ContainsKey(Convert.ToInt32(mkwi.Token, CultureInfo.InvariantCulture)))
+                                {
+                                    // Lookups here parse the token without InvariantCulture,
+                                    // unlike the ContainsKey check above. Both must map to the
+                                    // same int key.
+                                    kOptvFut[Convert.ToInt32(mkwi.Token)] = kOptvFut[Convert.ToInt32(mkwi.Token)] + qty;
+                                }
+                                else
+                                {
+                                    kOptvFut.Add(Convert.ToInt32(mkwi.Token), qty);
+                                }
+                                MarketWatchItem objclean = new MarketWatchItem
+                                {
+                                    ExchangeSegment = Utility.CheckMarketType(mkwi.Exchange),
+                                    Exchange = mkwi.Exchange,
+                                    Token = mkwi.Token,
+                                    DisplaySymbol = mkwi.DisplaySymbol
+                                };
+
+                                // Contains uses MarketWatchItem equality. If that is reference
+                                // equality, this freshly created object is never found, and
+                                // duplicate tokens can enter mKwiList.
+                                if (!mKwiList.Contains(objclean))
+                                {
+                                    MarketWatchItem mwi = new MarketWatchItem
+                                    {
+                                        ExchangeSegment = Utility.CheckMarketType(mkwi.Exchange),
+                                        Exchange = mkwi.Exchange,
+                                        Token = mkwi.Token,
+                                        DisplaySymbol = mkwi.DisplaySymbol
+                                    };
+                                    mKwiList.Add(mwi);
+                                }
+                            }
+                            // Second pass after all positions are summed. A token whose buys and
+                            // sells cancel to exactly 0 is given 50 in kOptvFut.
+                            foreach (var mkwi in OrderList)
+                            {
+                                // The indexer is safe here because the first pass has added every
+                                // token in OrderList.
+                                if (kOptvFut[Convert.ToInt32(mkwi.Token)] == 0)
+                                {
+                                    kOptvFut[Convert.ToInt32(mkwi.Token)] = 50;
+                                }
+                            }
+                        }
+                        DragDropItemOnGrid(mKwiList);
+                        // dy is set true on every drop but is reset only on this position path.
+                        // Index and single-item drops leave it true.
+                        dy = false;
+
+                        #endregion
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError("PortFolioGreeksWatch216", "grdView1_Drop", ex);
+            }
+        }
+        private void DragDropItemOnGrid(List<MarketWatchItem> mkwList)
+        {
+            try
+            {
+                if (mkwList.Count > 0)
+                {
+                    var selectedExchange = string.Empty;
+                    // The expiry is taken from the first item only. Every item in the list is
+                    // assumed to share it.
+                    if (nfScripMaster.ContainsKey(mkwList[0].Token))
+                    {
+                        selectedExchange = nfScripMaster[mkwList[0].Token].LastTradingDay;
+                    }
+                    else if (rnScripMaster.ContainsKey(mkwList[0].Token))
+                    {
+                        selectedExchange = rnScripMaster[mkwList[0].Token].ExpiryDate;
+                    }
+
+                    if (!string.IsNullOrWhiteSpace(selectedExchange))
+                    {
+                        var instdetail = selectedExchange.Split(' ');
+                        // The expiry string is cut at its first space. For example, "27JUN2024
+                        // 14:30" compares as "27JUN2024" against the selected expiry.
+                        if (eu.SelectedItem != null && eu.SelectedItem.ToString() != instdetail[0])
+                        {
+                            // A mismatch only blocks the drop when the grid already has rows. An
+                            // empty grid switches expiry silently.
+                            if (dt.Rows.Count > 0)
+                            {
+                                if (!openfromreport)
+                                {
+                                    if (CustomMessageBox.Show("Exchange should be " + eu.SelectedItem.ToString() + " to Drop Instrument " + instdetail[0], "Portfolio", CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Warning) == CustomMessageBox.MessageBoxResult.Yes)
+                                    {
+                                        PopulateCommontoAutoFunc(mkwList, selectedExchange);
+                                    }
+                                }
+                                else
+                                {
+                                    CustomMessageBox.Show("Please Select Correct Portfolio file and then Drag Instrument", "Portfolio", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information);
+                                }
+                                // Returns after the prompt whichever answer was chosen. A Yes has
+                                // already populated, and a No adds nothing.
+                                return;
+                            }
+                        }
+                        PopulateCommontoAutoFunc(mkwList, selectedExchange);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError("PortfolioGreekWatchControl In", "DragDropItemOnGrid", ex);
+            }
+        }
+
+        private void PopulateCommontoAutoFunc(List<MarketWatchItem> mkwList, string selectedExchange)
+        {
+            try
+            {
+                // Changing et and calling the selection handler directly rebuilds the expiry list
+                // before eu is set. Reversing these steps would set an expiry that is not yet in
+                // the list.
+                if (((eu.SelectedItem == null) || (eu.SelectedItem.ToString() != selectedExchange.Split(' ')[0])))
+                {
+                    et.SelectedItem = Utility.CheckMarketType(mkwList[0].Exchange) == Constants.EXCHANGE_NSECUR ? Constants.EXCHANGE_NSECUR : Constants.EXCHANGE_NSEFO;
+                    // Called with null event args. cmbExchange_SelectionChanged does not read e,
+                    // so this is allowed.
+                    cmbExchange_SelectionChanged(this, null);
+                    eu.SelectedItem = selectedExchange.Split(' ')[0];
+                    cmbScripDerivative_SelectionChanged(this, null);
+                }
+                // A single item goes through XAFunctions with the full expiry string. Several
+                // items go through the bulk loader.
+                if (mkwList.Count == 1)
+                {
+                    XAFunctions(Utility.CheckMarketType(mkwList[0].Exchange), mkwList[0].Token, mkwList[0].Exchange, selectedExchange);
+                }
+                else
+                {
+                    LoadInstrumentsToMarketWatch(mkwList);
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError("PortfolioGreekWatchControl In", "PopulateCommontoAutoFunc", ex);
+            }
+        }
+        #endregion MarkWatch Drag and Drop ends
+        #endregion MarketWatch Drag and DropItemsOnGrid Ends
+
+        private void grdView1_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                if (e.Key == Key.Delete)
+                {
+                    // Delete while the LotSize column is focused is left to the cell editor, so no
+                    // row is removed.
+                    if (grdView1.FocusedColumn.FieldName.ToString() != "LotSize")
+                    {
+                        RemoveItemsFromGridSendToServer(gridPortfolio);
+
+                        // After removal the remaining scrips are reloaded for the current expiry,
+                        // if one is selected.
+                        if (eu.SelectedItem != null)
+                        {
+                            LoadScripsForExpiry(eu.SelectedItem.ToString());
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError("PortFolioGreeksWatch244", "grdView1_PreviewKeyDown", ex);
+            }
+        }
+        private void grdView2_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                if (e.Key == Key.Delete)
+                {
+                    if (grdView2.FocusedColumn.FieldName.ToString() != "LotSize")
+                    {
+                        RemoveItemsFromGridSendToServer(gridHedgePortfolio);
+
+                        if (eu.SelectedItem != null)
+                        {
+                            LoadScripsForExpiry(eu.SelectedItem.ToString());
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError("PortFolioGreeksWatch318", "grdView2_PreviewKeyDown", ex);
+            }
+        }
+
+
+        private void grdView1_ShowGridMenu(object sender, GridMenuEventArgs e)
+        {
+            try
+            {
+                DataRowView dataRowView = grdView1.FocusedRow as DataRowView;
+                string imageFolder = "pack://application:,,,/Pelralix.TradeTiger.PortFolioGreeksWatch;component/Images/ImageForGridMenu/";
+                if (dataRowView != null)
+                {
+                    if (dataRowView.Row.ItemArray.Count() > 0)
+                    {
+                        // The context menu entry is switched by lot size. A positive lot size
+                        // offers pushing to the watch, and anything else offers sending to the
+                        // back of the portfolio.
+                        if (Utility.StringToInt(dataRowView["LotSize"]) > 0)
+                        {
+                            ez.Glyph = new BitmapImage(new Uri(imageFolder + "Push_to_MarketWatch.png"));
+                            ez.Content = "Push to Watch";
+                        }
+                        else
+                        {
+                            ez.Glyph = new BitmapImage(new Uri(imageFolder + "sent_to_back_of_portfolio.png"));
+                            ez.Content = "Send to back of Portfolio";
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError("PortFolioGreeksWatch244", "grdView1_PreviewKeyDown", ex);
+            }
+        }
+
+        #region Code To save file in Grid Dialog
+
+        #region MarketWatch ContextMenu Item Open
+        private void btnLoadPortfolio_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                System.Windows.Forms.OpenFileDialog ofd = new System.Windows.Forms.OpenFileDialog();
+                ofd.InitialDirectory = ToolFolder + "\\Portfolio";
+                ofd.Filter = "Portfolio Watch List(*.mwl)|*.mwl";
+                if (ofd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                {
+                    LoadTickerFile(ofd.FileName);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError("PortfolioGreekWatchControl In", "btnLoadPortfolio_Click", ex);
+            }
+        }
+
+        #endregion MarketWatch ContextMenu Item CopyOpen
+
+
+        #endregion
+
+
+
+        #region Expanders
+
+        #region OrderPortfolio
+        private void Expander_Collapsed(object sender, RoutedEventArgs e)
+        {
+            eq.Height = GridLength.Auto;
+        }
+
+        private void Expander_Expanded(object sender, RoutedEventArgs e)
+        {
+            // Expanded height is a star share of 160 relative to the other rows. Collapsing
+            // returns it to Auto so the row shrinks to the header.
+            eq.Height = new GridLength(160, GridUnitType.Star);
+        }
+
+        #endregion
+
+        #endregion
+
+    }
+}

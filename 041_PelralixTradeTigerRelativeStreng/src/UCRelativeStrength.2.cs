@@ -1,0 +1,615 @@
+using DevExpress.Xpf.Charts;
+using Microsoft.Win32;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Tools;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace Pelralix.TradeTiger.RelativeStrength
+{
+    public partial class UCRelativeStrength : UserControl, System.Windows.Markup.IComponentConnector
+    {
+        private void chartControl1_ContextMenuOpening(object sender, ContextMenuEventArgs e)
+        {
+            try
+            {
+                ChartControl cc = sender as ChartControl;
+                if (cc == null)
+                { return; }
+
+                if (LayoutMode != LayoutModes.Test)
+                {
+                    ChartHitInfo chi = cc.CalcHitInfo(Mouse.GetPosition(cc));
+                    if (chi != null)
+                    {
+                        if (chi.SeriesPoint != null)
+                        {
+                            e.Handled = false;
+                            if (chi.SeriesPoint.Tag is SeriesTag stag)
+                            {
+                                selectedScrip = stag.ScripCode;
+                                selectedPeriod = stag.Period;
+                            }
+                            contextIndexCode = SelectedAllIndex;
+                            CurrentScrip = selectedScrip;
+                            switch (CurrentTrend)
+                            {
+                                case ViewIndex.Bullish:
+                                    SetBullishMenuVisibility(Visibility.Visible);
+                                    SetBearishMenuVisibility(Visibility.Collapsed);
+                                    SetBearishReversalMenuVisibility(Visibility.Collapsed);
+                                    break;
+                                case ViewIndex.Bearish:
+                                    SetBullishMenuVisibility(Visibility.Collapsed);
+                                    SetBearishMenuVisibility(Visibility.Collapsed);
+                                    SetBearishReversalMenuVisibility(Visibility.Collapsed);
+                                    SetBullishReversalMenuVisibility(Visibility.Visible);
+                                    break;
+                                case ViewIndex.Both:
+                                    SetBullishMenuVisibility(Visibility.Collapsed);
+                                    SetBearishReversalMenuVisibility(Visibility.Visible);
+                                    SetBearishMenuVisibility(Visibility.Visible);
+                                    break;
+                                default:
+                                    SetBullishMenuVisibility(Visibility.Collapsed);
+                                    SetBearishMenuVisibility(Visibility.Collapsed);
+                                    SetBullishReversalMenuVisibility(Visibility.Collapsed);
+                                    SetBearishReversalMenuVisibility(Visibility.Collapsed);
+                                    break;
+                            }
+                        }
+                        else
+                        {
+                            e.Handled = true;
+                            SetBullishMenuVisibility(Visibility.Collapsed);
+                            SetBearishMenuVisibility(Visibility.Collapsed);
+                            SetBullishReversalMenuVisibility(Visibility.Collapsed);
+                            SetBearishReversalMenuVisibility(Visibility.Collapsed);
+                        }
+                    }
+                    else
+                    {
+                        e.Handled = true;
+                        SetBullishMenuVisibility(Visibility.Collapsed);
+                        SetBearishMenuVisibility(Visibility.Collapsed);
+                        SetBullishReversalMenuVisibility(Visibility.Collapsed);
+                        SetBearishReversalMenuVisibility(Visibility.Collapsed);
+                    }
+                }
+                else
+                {
+                    ChartHitInfo chi = cc.CalcHitInfo(Mouse.GetPosition(cc));
+                    if (chi != null)
+                    {
+                        if (chi.SeriesPoint != null)
+                        {
+                            e.Handled = false;
+                            if (chi.SeriesPoint.Tag is SeriesTag stag)
+                            {
+                                selectedScrip = stag.ScripCode;
+                            }
+                        }
+                        else
+                        {
+                            e.Handled = true;
+                        }
+                    }
+                    else
+                    {
+                        e.Handled = true;
+                    }
+                    SetBearishReversalMenuVisibility(Visibility.Collapsed);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.RaiseExceptionEvent(this, "(ChartControl_ContextMenuOpening) Handled in UCRelativeStrength -> " + ex?.ToString());
+            }
+        }
+        private void mnuFinal_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (savedFinalGetSS != null)
+                {
+                    savedFinalGetSS.Clear();
+                }
+                btnHome.IsEnabled = true;
+                SetRadioButtonsEnabled(false);
+                if (allIndexList.Any(IsFinalIndexUnavailable))
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Information", "SC_RSFIN Index not Available", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    SetRadioButtonsEnabled(true);
+                    return;
+                }
+                storeObj.AllIndex = cmbAll.Text;
+                storeObj.SelectiveIndex = cmbSelective.Text;
+                ScripDetail Index;
+                string timePeriod;
+                storeObj.TimePeriod = timePeriod = cmbTimePeriod.Text;
+                SelectedTimePeriodText = timePeriod;
+                SelectedPageIndex = 0;
+                Index = scripDetails.FirstOrDefault(b => b.cmap == "SC_RSFIN");
+                if (Index != null)
+                {
+                    SelectedIsin = Index.isin;
+                }
+                CurrentScrip = Index.scripCode;
+                if (HasValue(SelectedAllIndex) && HasValue(storeObj.SelectiveIndex))
+                {
+                    List<RSIDataSelective> daySeriesAll = new List<RSIDataSelective>(GetRSDataForIndex(SelectedAllIndex));
+                    List<RSIDataSelective> getDay = GetRSDataForIndex(storeObj.SelectiveIndex);
+                    daySeriesAll.AddRange(getDay);
+                    rsChartData = new List<RSIDataSelective>(daySeriesAll);
+                    DisplayChart();
+                }
+                else if (HasValue(SelectedAllIndex))
+                {
+                    DrillLevel = 16;
+                    savedFinalGetSS = new List<RSIDataSelective>(GetRSDataForIndex(SelectedAllIndex));
+                    string indexName = indexNameList.Where(i => i.IndexCode == SelectedAllIndex).Select(i => i.IndexName).FirstOrDefault();
+                    string stringMessage = SAConstants.Header + GetIndexDisplayName(indexName);
+                    SetHeaderText(stringMessage);
+                }
+                else if (HasValue(storeObj.SelectiveIndex))
+                {
+                    DrillLevel = 17;
+                    savedFinalGetSS = new List<RSIDataSelective>(GetRSDataForIndex(storeObj.SelectiveIndex));
+                    string stringMessage = SAConstants.Header + GetIndexDisplayName(SelectedSelectiveIndexName);
+                    SetHeaderText(stringMessage);
+                }
+                else
+                {
+                    DrillLevel = 18;
+                    string stringMessage = SAConstants.Header + GetPeriodHeader(PeriodFromDate, PeriodToDate);
+                    SetHeaderText(stringMessage);
+                }
+                lastRequest.AllIndex = SelectedAllIndex;
+                lastRequest.SelectiveIndex = SelectedSelectiveIndex;
+                lastRequest.TimePeriod = SelectedTimePeriod;
+                GetDayData(true);
+                csvExportName = string.Concat("RS_", SelectedAllIndex, "_", SelectedSelectiveIndex);
+                LogUserAction(Constants.eRSUserAction.PressedButton_Get);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.RaiseExceptionEvent(this, "(mnuFinal_Click) Handled in UCRelativeStrength -> " + ex?.ToString());
+            }
+        }
+        public void AddToMwandSaveScripList(Constants.BullBearNames mwName)
+        {
+            try
+            {
+                mwScrip.Clear();
+                if (string.IsNullOrEmpty(selectedScrip))
+                { return; }
+
+                if (allIndexList.Any(IsMwIndexUnavailable))
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Information", "SC_RSFIN Index not Available", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    return;
+                }
+                MarketWatchItem mwObject = new MarketWatchItem();
+                mwObject.Exchange = "Relative_Strength";
+                mwObject.Token = GetExchangeToken("Relative_Strength");
+                mwObject.ScripCode = selectedScrip;
+                mwObject.ScripName = GetScripSymbol("Relative_Strength", selectedScrip);
+                mwObject.ModuleName = Constants.TTModules.RS.ToString();
+                mwScrip.Add(mwObject);
+                if (mwScrip.Count > 0 && AllScripsAddedInScripList != null)
+                {
+                    AllScripsAddedInScripList(mwName, mwScrip);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.RaiseExceptionEvent(this, "(AddToMwandSaveScripList) Handled in UCRelativeStrength -> " + ex?.ToString());
+            }
+        }
+        private string CommaSeparatedListOfScripsFof5Years(string exch, params string[] scripType)
+        {
+            StringBuilder sfff = new StringBuilder();
+            IEnumerable<MarketWatchItem> MWItem = null;
+            try
+            {
+                MWItem = GetScripsFromMarketWatchTable(exch, scripType);
+                if (MWItem != null)
+                {
+                    foreach (var type in scripType)
+                    {
+                        if (type != null)
+                        {
+                            if (string.Equals(type, "NC"))
+                            {
+                                string scripCode = MWItem.Join(MarketData.NCScripmaster, m => m.ScripCode, s => s.Key, (m, s) => s.Key).Aggregate((a, b) => a + "," + b);
+                                if (scripCode.Length > 0)
+                                { sfff.Append(scripCode); }
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.RaiseExceptionEvent(this, "(CommaSeparatedListOfScripsFof5Years) Handled in UCRelativeStrength -> " + ex?.ToString());
+            }
+            return sfff.ToString();
+        }
+        private string GetCommaSeparatedListOfScrips(params string[] scripType)
+        {
+            StringBuilder value = new StringBuilder();
+            List<MarketWatchItem> mwitem = new List<MarketWatchItem>();
+            try
+            {
+                if (sectorIndexList.Any(c => c.IndexCode == SelectedAllIndex))
+                {
+                    if (sectorIndexList.Any(c => c.IndexCode == SelectedSelectiveIndex))
+                    {
+                        mwitem.AddRange(GetScripsFromMarketWatchTable(SelectedAllIndex, scripType));
+                        List<MarketWatchItem> selectiveItems = GetScripsFromMarketWatchTable(SelectedSelectiveIndex, new string[] { SelectedExchange }).ToList();
+                        for (int i = 0; i < mwitem.Count; i++)
+                        {
+                            MarketWatchItem duplicate = selectiveItems.FirstOrDefault(m => m.ScripCode == mwitem[i].ScripCode);
+                            if (duplicate != null)
+                            {
+                                selectiveItems.Remove(duplicate);
+                            }
+                        }
+                        if (selectiveItems.Count > 0)
+                        {
+                            mwitem.AddRange(selectiveItems);
+                        }
+                    }
+                }
+                if (mwitem != null && mwitem.Count > 0)
+                {
+                    foreach (var type in scripType)
+                    {
+                        if (type != null)
+                        {
+                            if (string.Equals(type, "NC"))
+                            {
+                                string scripCode = mwitem.Join(MarketData.NCScripmaster, m => m.ScripCode, s => s.Key, (m, s) => s.Key).Aggregate((a, b) => a + "," + b);
+
+                                if (scripCode.Length > 0)
+                                {
+                                    value.Append(scripCode);
+                                }
+                            }
+
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.RaiseExceptionEvent(this, "(mwitem) Handled in UCRelativeStrength -> " + ex?.ToString());
+            }
+            return value.ToString();
+        }
+
+        private void pointTooltip_Opened(object sender, EventArgs e)
+        {
+        }
+        private void mnuViewGraph_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (string.IsNullOrEmpty(selectedScrip))
+                {
+                    return;
+                }
+                string scripCode = selectedScrip;
+                string sectorRSIndexCode = GetExchangeToken("Relative_Strength");
+                string selectedChartScripCode = GetScripSymbol(sectorRSIndexCode, scripCode);
+                getChartScripCode5YR(sectorRSIndexCode, selectedChartScripCode);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.RaiseExceptionEvent("(ViewGraph_Click) Handled in UCRelativeStrength -> ", ex);
+            }
+        }
+        private void getChartScripCode5YR(string indexCode, string chartScripCode)
+        {
+            try
+            {
+                if (indexCode.Length > 0)
+                {
+                    if (chartScripCode != null)
+                    {
+                        if (chartScripCode.Length > 0 && ShowChartRequested != null)
+                        {
+                            ShowChartRequested(this, indexCode, chartScripCode);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.RaiseExceptionEvent(string.Empty, ex);
+            }
+        }
+        private void cmbTimePeriod_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            selectedPeriod = cmbTimePeriod.SelectedItem == null ? selectedPeriod : GetPeriodCode(cmbTimePeriod.SelectedItem.ToString());
+            if (cmbTimePeriod.SelectedItem != null)
+            {
+                SelectedTimePeriodText = cmbTimePeriod.SelectedItem.ToString();
+            }
+            else
+            {
+                SelectedTimePeriodText = GetPeriodText(selectedPeriod);
+            }
+            if (lastRequest.AllIndex != SelectedAllIndex ||
+            lastRequest.SelectiveIndex != SelectedSelectiveIndex ||
+            lastRequest.TimePeriod != SelectedTimePeriod)
+            {
+                GetDayData(false);
+            }
+            else
+            {
+                GetDayData(true);
+            }
+        }
+
+        private void rdbPerChange_Checked(object sender, RoutedEventArgs e)
+        {
+            checkedFormatString = true;
+            IsRdbRsChecked = false;
+            tTitle.Content = "Top Gainer & Loser chart (% Change)";
+            if (LayoutMode == LayoutModes.Test)
+            {
+                CurrentScrip = Title;
+                ViewLevel = 3;
+            }
+            DisplayChart();
+            LogUserAction(Constants.eRSUserAction.Perc_Chg_Checked_Clicked);
+        }
+
+        private void mnuExportToCsv_Click(object sender, RoutedEventArgs e)
+        {
+            DirectoryInfo store = new DirectoryInfo(FoldersPath.Reference.ExportFolderPath);
+            if (!store.Exists)
+            {
+                store.Create();
+            }
+            SaveFileDialog savecsv = new SaveFileDialog();
+            savecsv.Filter = csvExportName;
+            savecsv.FileName = "RS_Data";
+            savecsv.InitialDirectory = FoldersPath.Reference.ExportFolderPath;
+            savecsv.Title = csvExportName;
+            if (savecsv.ShowDialog().ToString() == "None")
+            {
+                return;
+            }
+            Grid_WriteCSV(savecsv);
+
+            try
+            {
+                LogUserAction(Constants.eRSUserAction.Export_CSV);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.RaiseExceptionEvent("mnuExport_Click Clicked In UCRelativeStrength", ex);
+            }
+        }
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public void InitializeComponent()
+        {
+            if (_contentLoaded)
+            {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/Pelralix.TradeTiger.RelativeStrength;component/relativestrength/ucrelativestrength.xaml", System.UriKind.Relative);
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+        }
+
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
+        {
+            switch (connectionId)
+            {
+                case 1:
+                    change = (System.Windows.Controls.TextBlock)(target);
+                    return;
+                case 2:
+                    rdbRS = (System.Windows.Controls.RadioButton)(target);
+                    rdbRS.Checked += new System.Windows.RoutedEventHandler(rdbRS_Checked);
+                    return;
+                case 3:
+                    rdbPerChange = (System.Windows.Controls.RadioButton)(target);
+                    rdbPerChange.Checked += new System.Windows.RoutedEventHandler(rdbPerChange_Checked);
+                    return;
+                case 4:
+                    cmbAll = (System.Windows.Controls.ComboBox)(target);
+                    cmbAll.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(cmbAllIndex_SelectionChanged);
+                    return;
+                case 5:
+                    cmbSelective = (System.Windows.Controls.ComboBox)(target);
+                    cmbSelective.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(cmbSelective_SelectionChanged);
+                    return;
+                case 6:
+                    cmbTimePeriod = (System.Windows.Controls.ComboBox)(target);
+                    cmbTimePeriod.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(cmbTimePeriod_SelectionChanged);
+                    return;
+                case 7:
+                    btnGetData = (System.Windows.Controls.Button)(target);
+                    btnGetData.Click += new System.Windows.RoutedEventHandler(btnGetData_Click);
+                    return;
+                case 8:
+                    btnHome = (System.Windows.Controls.Button)(target);
+                    btnHome.Click += new System.Windows.RoutedEventHandler(btnHome_Click);
+                    return;
+                case 9:
+                    btnBack = (System.Windows.Controls.Button)(target);
+                    btnBack.Click += new System.Windows.RoutedEventHandler(btnBack_Click);
+                    return;
+                case 10:
+                    rolChange = (System.Windows.Controls.Button)(target);
+                    rolChange.Click += new System.Windows.RoutedEventHandler(btnRotate_Click);
+                    return;
+                case 11:
+                    markSectorSeperation = (System.Windows.Controls.CheckBox)(target);
+                    return;
+                case 12:
+                    rdbRSChange = (System.Windows.Controls.RadioButton)(target);
+                    rdbRSChange.Checked += new System.Windows.RoutedEventHandler(rdbRSC_Checked);
+                    return;
+                case 13:
+                    btnTradeCalc = (System.Windows.Controls.Button)(target);
+                    btnTradeCalc.Click += new System.Windows.RoutedEventHandler(btnTradeCalc_Click);
+                    return;
+                case 14:
+                    chartControl1 = (DevExpress.Xpf.Charts.ChartControl)(target);
+                    chartControl1.ContextMenuOpening += new System.Windows.Controls.ContextMenuEventHandler(chartControl1_ContextMenuOpening);
+                    return;
+                case 15:
+                    lv1 = (DevExpress.Xpf.Charts.BarSideBySideSeries2D)(target);
+                    return;
+                case 16:
+                    mnuYearlySectorPerfChart = (System.Windows.Controls.MenuItem)(target);
+                    mnuYearlySectorPerfChart.Click += new System.Windows.RoutedEventHandler(mnuSectorPerfAllPeriod_Click);
+                    return;
+                case 17:
+                    mnuSectorPerfVsStockChart = (System.Windows.Controls.MenuItem)(target);
+                    mnuSectorPerfVsStockChart.Click += new System.Windows.RoutedEventHandler(mnuSectorVsStock_Click);
+                    return;
+                case 18:
+                    mnuFinalRs = (System.Windows.Controls.MenuItem)(target);
+                    mnuFinalRs.Click += new System.Windows.RoutedEventHandler(mnuFinal_Click);
+                    return;
+                case 19:
+                    mnuExportToCsv = (System.Windows.Controls.MenuItem)(target);
+                    mnuExportToCsv.Click += new System.Windows.RoutedEventHandler(mnuExportToCsv_Click);
+                    return;
+                case 20:
+                    mnuCreateStkVMW = (System.Windows.Controls.MenuItem)(target);
+                    return;
+                case 21:
+                    mnuBullishAscriptoMW = (System.Windows.Controls.MenuItem)(target);
+                    mnuBullishAscriptoMW.Click += new System.Windows.RoutedEventHandler(mnuBullish_Click);
+                    return;
+                case 22:
+                    mnuBearishAscriptoMW = (System.Windows.Controls.MenuItem)(target);
+                    mnuBearishAscriptoMW.Click += new System.Windows.RoutedEventHandler(mnuBearish_Click);
+                    return;
+                case 23:
+                    mnuBuilRevAscriptoMW = (System.Windows.Controls.MenuItem)(target);
+                    mnuBuilRevAscriptoMW.Click += new System.Windows.RoutedEventHandler(mnuBullishReversal_Click);
+                    return;
+                case 24:
+                    mnuBearRevAscriptoMW = (System.Windows.Controls.MenuItem)(target);
+                    mnuBearRevAscriptoMW.Click += new System.Windows.RoutedEventHandler(mnuBearishReversal_Click);
+                    return;
+                case 25:
+                    mnuViewGraph = (System.Windows.Controls.MenuItem)(target);
+                    mnuViewGraph.Click += new System.Windows.RoutedEventHandler(mnuViewGraph_Click);
+                    return;
+                case 26:
+                    tTitle = (DevExpress.Xpf.Charts.Title)(target);
+                    return;
+                case 27:
+                    pointTooltip = (System.Windows.Controls.Primitives.Popup)(target);
+                    pointTooltip.Opened += new System.EventHandler(pointTooltip_Opened);
+                    return;
+                case 28:
+                    dateTooltip = (DevExpress.Xpf.Editors.TextEdit)(target);
+                    return;
+            }
+            this._contentLoaded = true;
+        }
+        private void LoadComboBoxTimePeriod()
+        {
+            try
+            {
+                cmbTimePeriod.ItemsSource = null;
+                source = new List<string>();
+                if (source.Count == 0)
+                {
+                    source.Add("1 Week");
+                    source.Add("2 Week");
+                    source.Add("3 Week");
+                    source.Add("4 Week");
+                    source.Add("5 Week");
+                    source.Add("6 Week");
+                    source.Add("7 Week");
+                    source.Add("8 Week");
+                    source.Add("9 Week");
+                }
+                cmbTimePeriod.ItemsSource = source;
+                cmbTimePeriod.SelectedItem = "1 Week";
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.RaiseExceptionEvent(this, "(LoadComboBoxTimePeriod) Handled in UCRelativeStrength -> " + ex.Message + "\n" + ex.StackTrace);
+            }
+        }
+        private bool IsSelective(string exchange)
+        {
+            var noIndex = (from e in allIndexList
+                           select e.IndexCode);
+            return !noIndex.Contains(exchange);
+        }
+        private void SetPeriodTimeVisibility()
+        {
+            GetDayData();
+        }
+
+        private bool isDataAvailable(RSIDataSelective c)
+        {
+            if (string.Equals(c.IndexCode, SelectedSelectiveIndex))
+            {
+                return string.Equals(c.SID, NIIndex);
+            }
+            return false;
+        }
+        private bool isSelectiveDataAvailable(RSIDataSelective c)
+        {
+            if (string.Equals(c.IndexCode, SelectedSelectiveIndex))
+            {
+                return string.Equals(c.SID, NIIndex);
+            }
+            return false;
+        }
+
+        private bool isSectorDataAvailable(RSIDataSelective c)
+        {
+            if (c.IndexCode != SelectedAllIndex)
+            {
+                return string.Equals(c.SID, NIIndex);
+            }
+            return false;
+        }
+        private bool isOtherDataAvailable(RSIDataSelective c)
+        {
+            if (c.IndexCode != SelectedAllIndex)
+            {
+                return string.Equals(c.SID, NIIndex);
+            }
+            return false;
+        }
+        private bool MWChange(RSIDataSelective c)
+        {
+            return string.Equals(c.SID, NIIndex);
+        }
+        private bool SectChange(RSIDataSelective c)
+        {
+            if (c.IndexCode != SelectedAllIndex)
+            {
+                return string.Equals(c.SID, NIIndex);
+            }
+            return false;
+        }
+    }
+}

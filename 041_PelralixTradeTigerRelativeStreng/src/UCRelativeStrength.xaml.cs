@@ -1,0 +1,546 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Collections;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.Tools.MathFunction;
+using System.Linq;
+using DevExpress.Xpf.Editors;
+using System.Threading;
+
+namespace Pelralix.TradeTiger.RelativeStrength
+{
+    public partial class UCRelativeStrength : UserControl
+    {
+    #region Variables
+
+        #region PRIMITIVE VARIABLES
+
+        decimal stockTick;
+
+        private int DisplayCount;
+
+        bool _chartSelected;
+
+        bool isDataLoaded;
+
+        double barwidthvalue;
+
+        bool isChartInitialized;
+
+        #endregion PRIMITIVE VARIABLES
+
+        #region OBJECT VARIABLES
+        private List<RSIDataSelective> _nifty50_FO_RSMain_List;
+        private List<RSIDataSelective> _niftyFO_RSMain_List;
+
+        private List<RSIDataSelective> _BankNifty_RSMain_List;
+
+        private static List<RSIDataSelective> _allTimeRSList;
+
+        private List<RSIDataSelective> _F_O_RS_AtPrice_Max_List;
+
+        private List<RSIDataSelective> _F_O_RS_BelowPrice_Max_List;
+
+        private List<RSIDataSelective> _rsDisplayList;
+
+        private List<RSIDataSelective> _rsSortedList;
+
+        private List<ScripDetail> scripDetails;
+
+        private List<MarketWatchItem> marketWatchItems = new List<MarketWatchItem>();
+
+        private PreviousState prevStateObj = new PreviousState();
+
+        public CStore storeObj;
+    
+        #endregion OBJECT VARIABLES
+
+        #region STRING VARIABLES
+
+        private string currentRibbon = string.Empty;
+
+        private string selectedIndexCode = "0";
+
+        string sFO_Segment = "FO";
+
+        string currentExchange = string.Empty;
+
+        public RSIAnalyzer objRSIAnalyzer = new RSIAnalyzer();
+
+        private string currentFutureExp = string.Empty;
+
+        private string currentScripCode = string.Empty;
+
+        private string currentScripName = string.Empty;
+
+        private string currentRSType;
+
+        public CQueue<RSIDataEventArg> queue = new CQueue<RSIDataEventArg>("RelativeStrengthModule");
+        private string currentSymbol = string.Empty;
+
+        #endregion STRING VARIABLES
+
+        #region CONTROLS
+
+        internal TextBlock txtHeader;
+        internal RadioButton rbtnCash;
+        internal RadioButton rbtnFnO;
+        internal ComboBox cmbIndexSeleted;
+        internal ComboBox cmbCompareIndex;
+        internal ComboBox cmbOptionExpiry;
+        internal Button btnShow;
+        internal Button btnRefresh;
+        internal Button btnAddToMarketWatch;
+        internal Button btnClear;
+        internal CheckBox chkDefaultIndex;
+        internal RadioButton rbtnAllIndices;
+        internal Button btnInvert;
+        internal DevExpress.Xpf.Charts.ChartControl chartControl1;
+        internal DevExpress.Xpf.Charts.BarSideBySideSeries2D barSeries;
+        internal MenuItem mnuBuy;
+        internal MenuItem mnuSell;
+        internal MenuItem mnuChart;
+        internal MenuItem mnuTradeCalculator;
+        internal MenuItem mnuAddToMarketWatch;
+        internal MenuItem mnuSubscribe;
+        internal MenuItem mnuUnsubscribe;
+        internal MenuItem mnuInvert;
+        internal MenuItem mnuRefresh;
+        internal MenuItem mnuExport;
+        internal DevExpress.Xpf.Charts.Title chartTitle;
+        internal System.Windows.Controls.Primitives.Popup popup1;
+        internal TextEdit txtToolTip;
+
+        #endregion CONTROLS
+
+        #endregion Variables
+
+        #region Constructor
+
+        /// <summary>
+        /// The order of steps matters. Controls must exist before handlers are attached and
+        /// InitializeControls runs, and the analyzer handler is attached before the worker starts
+        /// so that queued data is never lost.
+        /// </summary>
+        public UCRelativeStrength()
+        {
+            InitializeComponent();
+            FTConstant.IsRelativeStrengthClosed = false;
+            this.Dispatcher.UnhandledException += new DispatcherUnhandledExceptionEventHandler(Dispatcher_UnhandledException);
+            chartControl1.CustomDrawSeriesPoint += new DevExpress.Xpf.Charts.CustomDrawSeriesPointEventHandler(chartControl1_CustomDrawSeriesPoint);
+            chartControl1.MouseMove += new MouseEventHandler(chartControl1_MouseMove);
+            chartControl1.MouseLeave += new MouseEventHandler(chartControl1_MouseLeave);
+            storeObj = new CStore();
+            objRSIAnalyzer.OnRsiDataIn += new EventHandler<RSIDataEventArg>(objRSIAnalyzer_OnRsiDataIn);
+            btnAddToMarketWatch.IsEnabled = false;
+            InitializeControls();
+            FTConstant.ApplyTheme(this);
+            // A background thread, so it does not keep the process alive after the main window
+            // closes.
+            workerThread = new Thread(new ThreadStart(QueueProcessor));
+            workerThread.Name = "RelativeStrengthQueueProcessor";
+            workerThread.IsBackground = true;
+            workerThread.Start();
+            Console.WriteLine("RelativeStrength queue processor started");
+        }
+
+        #endregion Constructor
+
+        #region Events
+
+        #region Public Events
+
+        public delegate void OnFeedRequestHanlder(List<ScripDetail> ScripDetails, List<MarketWatchItem> ScripList, string MWName);
+        public event OnFeedRequestHanlder OnFeedRequest;
+
+        public delegate void OnInvokeGraphHandler(Arguments argument, int tabId);
+        public event OnInvokeGraphHandler OnInvokeGraph;
+
+        public delegate void OnTradeCalculatorHandler(string exchange, string scripCode, string scripName, decimal cmp);
+        public event OnTradeCalculatorHandler OnTradeCalculatorInitiation;
+
+        public delegate void OnSubscriptionHandler(string scripCode, bool isSubscribed);
+        public event OnSubscriptionHandler OnSubscription;
+
+        public delegate void OnAddToMWandSaveScripListHandler(bool isMWNameNew, string mwName);
+        public event OnAddToMWandSaveScripListHandler OnAddToMWandSaveScripList;
+
+        #endregion Public Events
+
+        #region Private/Internal Events
+
+        /// <summary>
+        /// Runs on the background thread started in the constructor and loops until the thread
+        /// ends. Each dequeued batch is handed to the chart's dispatcher, so all chart and list
+        /// updates happen on the UI thread in the order the batches were dequeued.
+        /// </summary>
+        private void QueueProcessor()
+        {
+            try
+            {
+                while (true)
+                {
+                    // The batch is treated as non-empty: its first element's RSType decides how
+                    // the whole batch is processed, so an empty array would throw inside the
+                    // dispatched delegate rather than here.
+                    RSIDataEventArg[] dataEventArg = queue.Dequeue();
+                    // BeginInvoke does not wait, so this loop can dequeue the next batch before
+                    // the previous one has been drawn. Each delegate captures its own dataEventArg
+                    // because the variable is declared inside the loop.
+                    var udpateRSI = (DispatcherOperation)chartControl1.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate
+                    {
+
+                        // A batch whose first entry is "ALLTIME" goes entirely to the all-time
+                        // path, and every other RSType value goes to the regular path.
+                        if (dataEventArg[0].RSType == "ALLTIME")
+                        {
+                            ProAllTimeCode(dataEventArg);
+                        }
+                        else
+                        {
+                            ProRsCode(dataEventArg);
+                        }
+
+                    });
+                }
+            }
+            catch (System.Threading.ThreadAbortException)
+            {
+                FTLogFile.WriteFTLog(GeneralEvents.Reference, null, "Thread Abort exception in Queue processor thread");
+            }
+            catch (Exception exception)
+            {
+                FTLogFile.WriteFTLog(GeneralEvents.Reference, this, "Exception in Queue processor thread " + exception.Message + " StackTrace " + exception.StackTrace);
+            }
+        }
+
+        private Thread workerThread;
+
+        /// <summary>
+        /// This only logs the exception. It does not set e.Handled, so the dispatcher's normal
+        /// handling of the exception still applies.
+        /// </summary>
+        private void Dispatcher_UnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
+        {
+            FTLogFile.WriteFTLog(GeneralEvents.Reference, this, "Dispatcher unhanded exception " + e.Exception.Message + " StackTrace " + e.Exception.StackTrace);
+        }
+
+        /// <summary>
+        /// Raised by the analyzer, which may be on any thread. The argument is only queued here,
+        /// and QueueProcessor later marshals it to the UI thread.
+        /// </summary>
+        private void objRSIAnalyzer_OnRsiDataIn(object sender, RSIDataEventArg e)
+        {
+            try
+            {
+                queue.Enqueue(e);
+            }
+            catch (Exception exception)
+            {
+                FTLogFile.WriteFTLog(GeneralEvents.Reference, this, "Exception in objRSIAnalyzer_OnRsiDataIn thread " + exception.Message + " StackTrace " + exception.StackTrace);
+            }
+        }
+
+        List<string> cmbOptionExpiryList;
+        /// <summary>
+        /// If called from a non-UI thread, this re-posts itself to the dispatcher and returns at
+        /// once, so the combo box is only ever touched on the UI thread.
+        /// </summary>
+        private void FillOptionExpiry()
+        {
+            try
+            {
+                if (Dispatcher.CheckAccess() == false)
+                {
+                    var processSymbol = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate { FillOptionExpiry(); });
+                    return;
+                }
+                cmbOptionExpiry.ItemsSource = null;
+                cmbOptionExpiryList = new List<String>();
+
+                // The list was created on the line above, so it is always empty here and the fixed
+                // entries are always added.
+                if (cmbOptionExpiryList.Count == 0)
+                {
+                    cmbOptionExpiryList.Add("01 Jan");
+                    cmbOptionExpiryList.Add("01 Feb");
+                    cmbOptionExpiryList.Add("01 Mar");
+                    cmbOptionExpiryList.Add("02 Apr");
+                    cmbOptionExpiryList.Add("02 May");
+                    cmbOptionExpiryList.Add("02 Jun");
+                    cmbOptionExpiryList.Add("03 Jul");
+                    cmbOptionExpiryList.Add("03 Aug");
+                    cmbOptionExpiryList.Add("03 Sep");
+                }
+
+                cmbOptionExpiry.ItemsSource = cmbOptionExpiryList;
+                // Selecting by value works because the string is the same as one of the items in
+                // ItemsSource.
+                cmbOptionExpiry.SelectedItem = "01 Jan";
+            }
+            catch (Exception ex)
+            {
+                FTLogFile.WriteFTLog(GeneralEvents.Reference, this, "FillOptionExpiry " + ex.Message + " StackTrace " + ex.StackTrace);
+            }
+        }
+
+        List<IndexCodeName> cmbOptionIndexCodesList;
+        List<IndexCodeName> cmbCompareIndexCodesList;
+        List<IndexCodeName> _indexcodeList_FnO;
+
+        /// <summary>
+        /// Collects every index code named by any scrip in NCScripmaster, then keeps only the codes
+        /// that also exist in NCIndexMaster. Returns null if anything throws, and callers must
+        /// allow for that.
+        /// </summary>
+        private List<IndexCodeName> GetIndexCodes()
+        {
+            List<IndexCodeName> indexCodeList = null;
+
+            try
+            {
+                List<string> enterdIndexCodes = new List<string>();
+
+                var indexCodes = (from scripMaster in Pelralix.TradeTiger.Global.MarketData.NCScripmaster.Values
+                                  select scripMaster.IndexCode).Distinct();
+
+                foreach (var code in indexCodes.ToList<string>())
+                {
+                    // One scrip can belong to several indices, stored as a comma-separated list.
+                    // For example "A,,B" gives A and B, because empty entries are dropped.
+                    string[] codes = code.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+
+                    // Duplicates across scrips are skipped, so each code is joined only once.
+                    for (int index = 0; index < codes.Length; index++)
+                        if (!enterdIndexCodes.Contains(codes[index]))
+                            enterdIndexCodes.Add(codes[index]);
+                }
+
+                // The Distinct here only removes repeats if IndexCodeName defines value equality.
+                // Otherwise each projected object counts as unique.
+                indexCodeList = (from indexMaster in Pelralix.TradeTiger.Global.MarketData.NCIndexMaster.Values
+                                 join code in enterdIndexCodes on indexMaster.IndexCode equals code
+                                 where code != null
+                                 select new IndexCodeName() { IndexCode = indexMaster.IndexCode, IndexName = indexMaster.IndexName }).Distinct().ToList();
+            }
+            catch (Exception ex)
+            {
+                FTLogFile.WriteFTLog(GeneralEvents.Reference, this, "GetIndexCodes" + ex.Message);
+            }
+            return indexCodeList;
+        }
+
+        /// <summary>
+        /// Builds both index pickers. The first picker gets a "DEFAULT" entry with code "0" at the
+        /// top, followed by the cash indices and then the F&amp;O indices. The compare picker gets
+        /// the same entries without "DEFAULT".
+        /// </summary>
+        private void IndicesCodeDataG1()
+        {
+            try
+            {
+                cmbIndexSeleted.ItemsSource = null;
+
+                cmbOptionIndexCodesList = new List<IndexCodeName>();
+                cmbOptionIndexCodesList.Add(new IndexCodeName() { IndexCode = "0", IndexName = "DEFAULT" });
+
+                // If GetIndexCodes returns null, RemoveAll throws here, the catch logs it, and
+                // neither combo box is filled.
+                List<IndexCodeName> cashIndexCodes = GetIndexCodes();
+                cashIndexCodes.RemoveAll(item => string.IsNullOrEmpty(item.IndexCode));
+                cashIndexCodes.RemoveAll(item => string.IsNullOrEmpty(item.IndexName));
+                cmbOptionIndexCodesList.AddRange(cashIndexCodes);
+
+                _indexcodeList_FnO = FTConstant.DistinctFoIndex()
+                                      .Where(IsIndexAvailable)
+                                      .Select(code => new IndexCodeName() { IndexCode = code, IndexName = code })
+                                      .Distinct().ToList();
+
+                cmbOptionIndexCodesList.AddRange(_indexcodeList_FnO);
+
+                cmbIndexSeleted.ItemsSource = cmbOptionIndexCodesList;
+                cmbIndexSeleted.DisplayMemberPath = "IndexName";
+                cmbIndexSeleted.SelectedValuePath = "IndexCode";
+
+                // This reuses the same list object as cashIndexCodes instead of copying it. The
+                // cash entries were already copied into cmbOptionIndexCodesList, so appending here
+                // does not change the first picker.
+                cmbCompareIndexCodesList = cashIndexCodes;
+                cmbCompareIndexCodesList.AddRange(_indexcodeList_FnO);
+
+                cmbCompareIndex.ItemsSource = cmbCompareIndexCodesList;
+                cmbCompareIndex.DisplayMemberPath = "IndexName";
+                cmbCompareIndex.SelectedValuePath = "IndexCode";
+
+                // Selection is set only after both ItemsSource and the member paths are assigned,
+                // so the selected value resolves to an IndexCode.
+                cmbIndexSeleted.SelectedIndex = 0;
+                cmbCompareIndex.SelectedIndex = 0;
+
+                FillOptionExpiry();
+            }
+            catch (Exception ex)
+            {
+                FTLogFile.WriteFTLog(GeneralEvents.Reference, this, "IndicesCodeDataG1 " + ex.Message + " StackTrace " + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Public entry point that may be called from any thread. It moves itself onto the
+        /// dispatcher before touching controls.
+        /// </summary>
+        public void FillData()
+        {
+            try
+            {
+                if (Dispatcher.CheckAccess() == false)
+                {
+                    var processSymbol = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate { FillData(); });
+                    return;
+                }
+                IndicesCodeDataG1();
+            }
+            catch (Exception ex)
+            {
+                FTLogFile.WriteFTLog(GeneralEvents.Reference, this, "FillData " + ex.Message + " StackTrace " + ex.StackTrace);
+            }
+        }
+
+        #endregion Private/Internal Events
+
+        #region Event Handlers
+
+        #region Controls
+
+            #region Levels
+
+                #region LEVEL-1
+
+                    #region General
+
+                    private void chartControl1_MouseLeave(object sender, MouseEventArgs e)
+                    {
+                        popup1.IsOpen = false;
+                    }
+
+                    /// <summary>
+                    /// Shows the popup only when the pointer is over a series point. The text is
+                    /// updated only if the point's Tag is a SeriesTag; otherwise the popup opens
+                    /// with the previous text.
+                    /// </summary>
+                    private void chartControl1_MouseMove(object sender, MouseEventArgs e)
+                    {
+                        try
+                        {
+                            System.Windows.Point point = e.GetPosition(chartControl1);
+                            DevExpress.Xpf.Charts.ChartHitInfo hitInfo = chartControl1.CalcHitInfo(point);
+                            if (hitInfo != null && hitInfo.SeriesPoint != null)
+                            {
+                                SeriesTag tag = hitInfo.SeriesPoint.Tag as SeriesTag;
+                                if (tag != null)
+                                {
+                                    if (_chartSelected)
+                                    {
+                                        if (RSIAnalyzer.GraphInverted == false)
+                                        {
+                                            txtToolTip.Text = string.Format("Buy\nSym [{0}]-[{1}]\nScripName [{2}]\nCMP: [{3}]", tag.Symbol, FormatExpiry(tag.Expiry), tag.ScripName, Math.Round(tag.CMP, 2));
+                                        }
+                                        else
+                                        {
+                                            txtToolTip.Text = string.Format("Buy\nSym [{0}]-[{1}]\nScripName [{2}]\nCMP: [{3}]", tag.Symbol, FormatExpiry(tag.Expiry), tag.ScripName, Math.Round(tag.CMP, 2));
+                                        }
+                                    }
+                                    else
+                                    {
+                                        if (RSIAnalyzer.GraphInverted == false)
+                                        {
+                                            txtToolTip.Text = string.Format("Premium\nSym [{0}]-[{1}]\nScripName [{2}]\nCMP: [{3}]", tag.Symbol, FormatExpiry(tag.Expiry), tag.ScripName, Math.Round(tag.CMP, 2));
+                                        }
+                                        else
+                                        {
+                                            txtToolTip.Text = string.Format("Premium\nSym [{0}]-[{1}]\nScripName [{2}]\nCMP: [{3}]", tag.Symbol, FormatExpiry(tag.Expiry), tag.ScripName, Math.Round(tag.CMP, 2));
+                                        }
+                                    }
+                                }
+                                // The popup is placed relative to the whole control, not the
+                                // chart, and offset 20 units so it does not sit under the cursor.
+                                point = e.GetPosition(this);
+                                popup1.HorizontalOffset = point.X + 20;
+                                popup1.VerticalOffset = point.Y + 20;
+                                popup1.IsOpen = true;
+                                this.Cursor = Cursors.Hand;
+                            }
+                            else
+                            {
+                                popup1.IsOpen = false;
+                                this.Cursor = Cursors.Arrow;
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            FTLogFile.WriteFTLog(GeneralEvents.Reference, this, "chartControl1_MouseMove " + ex.Message + " StackTrace " + ex.StackTrace);
+                        }
+                    }
+        
+                    #endregion General
+
+                    #region Process
+
+                    /// <summary>
+                    /// The whole list is stored under the IndexCode of its first item, so every
+                    /// item is expected to share one index. An empty list gives a null key.
+                    /// </summary>
+                    public void ProcessAddAllTimePerToRsDictionary(List<RSIDataSelective> lstData)
+                    {
+                        try
+                        {
+                            string symbol = lstData.Select(item => item.IndexCode).FirstOrDefault();
+                            RSIAnalyzer.RSDictionary.AddOrUpdate(symbol, lstData);
+                        }
+                        catch (Exception ex)
+                        {
+                            FTLogFile.WriteFTLog(GeneralEvents.Reference, this, "ProcessAddAllTimePerToRsDictionary " + ex.Message + " StackTrace " + ex.StackTrace);
+                        }
+                    }
+
+                    /// <summary>
+                    /// Splits a mixed batch by IndexCode and stores each group under its own key.
+                    /// For example, items for A, B and A give two entries: A with 2 items and B
+                    /// with 1 item.
+                    /// </summary>
+                    public void ProcessAddToRsDictionary(List<RSIDataSelective> lstData)
+                    {
+                        try
+                        {
+                            string[] symbols = lstData.Select(item => item.IndexCode).Distinct().ToArray();
+                            for (int i = 0; i < symbols.Length; i++)
+                            {
+                                string symbol = symbols[i];
+                                RSIAnalyzer.RSDictionary.AddOrUpdate(symbol, lstData.Where(item => item.IndexCode == symbol).Distinct().ToList());
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            FTLogFile.WriteFTLog(GeneralEvents.Reference, this, "ProcessAddToRsDictionary " + ex.Message + " StackTrace " + ex.StackTrace);
+                        }
+                    }
+        
+                    #endregion Process
+
+                #endregion LEVEL-1
+
+            #endregion Levels
+
+        #endregion Controls
+
+        #endregion Event Handlers
+
+        #endregion Events
+    }
+}

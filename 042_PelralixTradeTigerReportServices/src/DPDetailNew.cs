@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using Pelralix.TradeTiger.TS.Equity;
+using System.ComponentModel;
+using Pelralix.TradeTiger.Log;
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger.ReportServices
+{
+    /// <summary>
+    /// Holds the depository holding rows bound to its screen.
+    /// </summary>
+    public class DPDetailNew
+    {
+        public BindingList<DPDetail> LstDPDetail = new BindingList<DPDetail>();
+
+        public DPDetailNew()
+        {
+        }
+
+        public void DPDeatilsResponse(List<DPDetail> DP)
+        {
+            try
+            {
+                ReportsUtil.ClearBindingCollection(LstDPDetail);
+                ReportsUtil.UpdateBindingCollection(DP, delegate(DPDetail item)
+                {
+                    // Items whose token is not selectable show FN_OFFLN when trading status is not
+                    // Online; selectable ones always keep the server status.
+                    item.StockStatus = OnlineData.IsSelectableInstrument(item.intToken) ? item.StockStatus : OnlineData.TradeStatus == Constants.TradeStatus.Online ? item.StockStatus : ConstantStrings.TradeTigerConstantStrings.FN_OFFLN;
+                    ReportsUtil.CreateBindingCollection(LstDPDetail, item);
+                });
+            }
+            catch (IndexOutOfRangeException ex)
+            {
+                Logger.LogError(GeneralEvents.Reference, this, ex.ToString() + ConstantStrings.TradeTigerConstantStrings.DEPOSITORY_REQUEST);
+            }
+            catch (Exception ex)
+            {
+                Logger.LogError(GeneralEvents.Reference, this , ex.ToString() + ConstantStrings.TradeTigerConstantStrings.DEPOSITORY_REQUEST);
+            }
+            // Raised even after an exception, so the screen may show a partly rebuilt list.
+            EventNotifier.DataNotifierNotify(ReportsName.DPRpt, null);
+        }
+    }
+}

@@ -1,0 +1,1116 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Dynamic;
+using System.Linq;
+using System.Windows;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Links;
+using Pelralix.TradeTiger.TS.Equity;
+using WebCrypto;
+
+
+namespace Pelralix.TradeTiger.ReportServices
+{
+    /// <summary>
+    /// Builds and maintains the DPSR holdings table from paged report messages, trade
+    /// confirmations, price ticks and news events. Rows are keyed on scrip code plus exchange,
+    /// because every Contains and Find call below passes that pair as the key.
+    /// </summary>
+    public class DPSR : PreRequest
+    {
+        /// <summary>
+        /// This is set once a "5001" header page has been handled, and cleared again when a
+        /// single-series download completes. While it is false, data pages are queued in XMLlist
+        /// rather than parsed, since the column layout is not known yet.
+        /// </summary>
+        private bool newsRefreshed;
+        /// <summary>
+        /// Holds data pages that arrived before the header page. ProcessXMLDATA replays them
+        /// through ProcessReport and then empties the list.
+        /// </summary>
+        private List<string[]> XMLlist = new List<string[]>();
+        private List<MarketWatchItem> generalNews = null;
+        private List<MarketWatchItem> corporateNews = null;
+        private List<MarketWatchItem> resultNews = null;
+        private List<MarketWatchItem> dividendNews = null;
+
+        public DPSR()
+        {
+        }
+        /// <summary>
+        /// Lists the entries of LstDPSRCMList. The enumerable is not a snapshot, so later changes
+        /// to the list show through it.
+        /// </summary>
+        public IEnumerable<string> GetDPSRScript
+        {
+            get
+            {
+                return LstDPSRCMList.AsEnumerable();
+            }
+        }
+
+        #region Process Report
+
+        /// <summary>
+        /// Handles one page of a paged DPSR report. A page whose field 9 is "5001" carries the
+        /// column headers. Other pages carry records, one after another, and each record ends at
+        /// the field that contains StatusCode. Rows build up in dtDPSRReportTemp and are merged
+        /// into dtDPSRReport in batches, then once more when the last page arrives.
+        /// </summary>
+        protected override void ProcessReport(string[] fetchData, ReportsName reportsName = ReportsName.None)
+        {
+            OrderReportHeader orderReportHeader = null;
+            try
+            {
+                // Reset on every call, because this field also tells the trailing record loop
+                // where to start reading.
+                dataColumnNunmberStart = 0;
+                orderReportHeader = GetOrderReportHeaderDetail(fetchData);
+                // More than one '$'-separated part marks this page as part of a series. Only a
+                // series with a single part runs the final merge, callback and subscription steps.
+                var totalRecordInSeries = orderReportHeader.RequestId.Split('$');
+                if (!IsValidRequest(ReportsName.DPSR, orderReportHeader.RequestId))
+                {
+                    return;
+                }
+                rowData.Clear();
+                object[] columnValues = null;
+                object[] orderValues = null;
+                var intRequestRecords = Convert.ToInt32(orderReportHeader.MemRequestRecords);
+                var totalRecords = Convert.ToInt32(orderReportHeader.TotalRecords);
+
+                // Error code 4900 re-requests the module and returns. The page's records are not
+                // counted toward the total.
+                if (orderReportHeader.ErrorCode.TrimEnd().Equals("4900"))
+                {
+                    showLoader(ReportsName.DPSR);
+                    isRequestDownloaded = ReportRequest.InProgress;
+                    ModuleRequestCall(AppConstants.ServiceOrderTag);
+                    return;
+                }
+
+                // The running count includes this page. The queueing branch below takes it back
+                // off, so a queued page is counted only when it is replayed.
+                totalCrntRecdCountNCDpsr += intRequestRecords;
+
+                // Pages that would push the count past TotalRecords are skipped. They still reach
+                // the equality check below.
+                if (totalCrntRecdCountNCDpsr <= totalRecords)
+                {
+                    // Header page. Fields from index 9 up to and including the one that carries
+                    // StatusCode are the column names.
+                    if (fetchData[9].Equals("5001"))
+                    {
+                        dataColumnNunmberStart = 9;
+                        recordcount = 0;
+
+                        for (var cnt = dataColumnNunmberStart; cnt < fetchData.Length; cnt++)
+                        {
+                            if (fetchData[cnt].IndexOf(StatusCode) < 0)
+                            {
+                                rowData.Add(fetchData[cnt].TrimEnd());
+                                recordcount++;
+                            }
+                            else
+                            {
+                                // Removes the three-character status marker from the last header
+                                // field, so the column name is stored without it.
+                                var strValueData = fetchData[cnt].Remove(fetchData[cnt].IndexOf(StatusCode), 3);
+                                rowData.Add(strValueData);
+                                recordcount++;
+                                // Registers the columns before any record is parsed.
+                                // GetColumns().Length sets the record width for every later page.
+                                AppConstants.DPSRHeaders.SetColumns(rowData);
+                                GetdicOrderModuleData(this, ReportsName.DPSR);
+                                // Moves the start past the header fields. Any records that follow
+                                // on the same page are then read by the trailing loop.
+                                dataColumnNunmberStart = dataColumnNunmberStart + rowData.Count();
+                                break;
+                            }
+                        }
+
+                        // Mark the header as handled before replaying queued pages. Otherwise the
+                        // replayed pages would be queued again instead of parsed.
+                        newsRefreshed = true;
+                        if (XMLlist.Count > 0)
+                        {
+                            // Replays re-enter ProcessReport on this same instance while XMLlist
+                            // is still locked. Every shared counter and field is changed during
+                            // that re-entry.
+                            ProcessXMLDATA();
+                        }
+                    }
+                    else
+                    {
+                        // A data page that arrives before the header page cannot be mapped to
+                        // columns, so it is stored for later.
+                        if (!newsRefreshed)
+                        {
+                            // Undoes the addition above, so the page is not counted twice when it
+                            // is replayed.
+                            totalCrntRecdCountNCDpsr -= intRequestRecords;
+                            lock (XMLlist)
+                            {
+                                XMLlist.Add(fetchData);
+                            }
+                            LogManager.WriteLog(this, "DPSR data queued until news refresh");
+                            return;
+                        }
+                        int j = 0;
+                        dataColumnNunmberStart = 9;
+                        // Every record holds exactly as many fields as there are header columns.
+                        // If a record has more fields before its StatusCode marker, writing to
+                        // columnValues[j] throws.
+                        recordcount = AppConstants.DPSRHeaders.GetColumns().Length;
+                        columnValues = new object[AppConstants.DPSRHeaders.GetColumns().Length];
+
+                        for (var cnt = dataColumnNunmberStart; cnt < fetchData.Length; cnt++)
+                        {
+                            if (fetchData[cnt].IndexOf(StatusCode) < 0)
+                            {
+                                // Blank fields get missingValue, so later TrimEnd and Convert
+                                // calls never see an empty cell.
+                                if (!string.IsNullOrEmpty(fetchData[cnt].TrimEnd()))
+                                    columnValues[j] = fetchData[cnt].TrimEnd();
+                                else
+                                    columnValues[j] = missingValue;
+                                j++;
+
+                            }
+                            else
+                            {
+                                var strValueData = fetchData[cnt].Remove(fetchData[cnt].IndexOf(StatusCode), 3);
+                                if (!string.IsNullOrEmpty(strValueData))
+                                    columnValues[j] = strValueData.TrimEnd();
+                                else
+                                    columnValues[j] = missingValue;
+                                j++;
+                                // The record is complete, so the field index starts again at 0 for
+                                // the next record.
+                                j = 0;
+                                dataColumnNunmberStart = dataColumnNunmberStart + recordcount;
+                                // Rows go into the temporary table under its lock, because
+                                // WriteOrderInTable copies and clears that table under the same
+                                // lock.
+                                lock (dtDPSRReportTemp)
+                                {
+                                    // For scrips that IsTSScrip rejects, the exchange key is
+                                    // forced to "NSE" whenever TradeStatus is set. A BSE and an
+                                    // NSE line for such a scrip then share one key, and only the
+                                    // first one is kept.
+                                    columnValues[3] = AppConstants.IsTSScrip(columnValues[2].TrimEnd())
+                                        ? columnValues[3].TrimEnd()
+                                        : (AppConstants.TradeStatus != Constants.TradeStatus.None) ? "NSE" : columnValues[3];
+                                    switch (AppConstants.User)
+                                    {
+                                        case Constants.User.BackOffice:
+                                            {
+                                                // A row whose key is already in the temporary table
+                                                // is skipped, so a later record never replaces an
+                                                // earlier one.
+                                                if (!dtDPSRReportTemp.Rows.Contains(new object[] { columnValues[2].TrimEnd(), columnValues[3].TrimEnd() }))
+                                                {
+                                                    // For back office users, only records whose first
+                                                    // field equals User_ID are kept.
+                                                    if (columnValues[0].TrimEnd() == AppConstants.User_ID)
+                                                    {
+                                                        dtDPSRReportTemp.Rows.Add(columnValues);
+                                                    }
+                                                }
+                                            }
+                                            break;
+                                        case Constants.User.Branch:
+                                        case Constants.User.DP:
+                                        case Constants.User.MobileDP:
+                                        default:
+                                            {
+                                                // All other user types keep every record, whatever
+                                                // owner field it carries.
+                                                if (!dtDPSRReportTemp.Rows.Contains(new object[] { columnValues[2].TrimEnd(), columnValues[3].TrimEnd() }))
+                                                {
+                                                    dtDPSRReportTemp.Rows.Add(columnValues);
+                                                }
+                                            }
+                                            break;
+                                    }
+                                }
+                            }
+                        }
+                        // Every 200 records, the batch is pushed to the main table, so the UI sees
+                        // progress while a long download is still running.
+                        TemptotalCrntRecdCountDpsr += intRequestRecords;
+                        if (TemptotalCrntRecdCountDpsr >= 200)
+                        {
+                            WriteOrderInTable(totalRecords);
+                        }
+                    }
+
+                    // Reads records that follow the header fields on a header page. On a data page
+                    // the loop above has already moved dataColumnNunmberStart past the end, so
+                    // this loop does nothing.
+                    recordcount = AppConstants.DPSRHeaders.GetColumns().Length;
+                    orderValues = new object[AppConstants.DPSRHeaders.GetColumns().Length];
+                    int i = 0;
+
+                    // The same record parsing and key rules as above. Changes to one copy need to
+                    // be made to the other as well.
+                    for (var cnt = dataColumnNunmberStart; cnt < fetchData.Length; cnt++)
+                    {
+                        if (fetchData[cnt].IndexOf(StatusCode) < 0)
+                        {
+                            if (!string.IsNullOrEmpty(fetchData[cnt].TrimEnd()))
+                                orderValues[i] = fetchData[cnt].TrimEnd();
+                            else
+                                orderValues[i] = missingValue;
+                            i++;
+
+                        }
+                        else
+                        {
+                            var strValueData = fetchData[cnt].Remove(fetchData[cnt].IndexOf(StatusCode), 3);
+                            if (!string.IsNullOrEmpty(strValueData))
+                                orderValues[i] = strValueData.TrimEnd();
+                            else
+                                orderValues[i] = missingValue;
+                            i++;
+                            i = 0;
+                            dataColumnNunmberStart = dataColumnNunmberStart + recordcount;
+                            lock (dtDPSRReportTemp)
+                            {
+                                orderValues[3] = AppConstants.IsTSScrip(orderValues[2].TrimEnd()) ? orderValues[3].TrimEnd() :
+                                    (AppConstants.TradeStatus != Constants.TradeStatus.None) ? "NSE" : orderValues[3].TrimEnd();
+                                switch (AppConstants.User)
+                                {
+                                    case Constants.User.BackOffice:
+                                        {
+                                            if (!dtDPSRReportTemp.Rows.Contains(new object[] { orderValues[2].TrimEnd(), orderValues[3].TrimEnd() }))
+                                            {
+                                                if (orderValues[0].TrimEnd() == AppConstants.User_ID)
+                                                {
+                                                    dtDPSRReportTemp.Rows.Add(orderValues);
+                                                }
+                                            }
+                                        }
+                                        break;
+                                    case Constants.User.Branch:
+                                    case Constants.User.DP:
+                                    case Constants.User.MobileDP:
+                                    default:
+                                        {
+                                            if (!dtDPSRReportTemp.Rows.Contains(new object[] { orderValues[2].TrimEnd(), orderValues[3].TrimEnd() }))
+                                            {
+                                                dtDPSRReportTemp.Rows.Add(orderValues);
+                                            }
+                                        }
+                                        break;
+                                }
+                            }
+
+                        }
+                    }
+                }
+
+                // Exact equality marks the last page. If the count overshoots because of duplicate
+                // pages, completion never fires here.
+                if (totalCrntRecdCountNCDpsr == totalRecords)
+                {
+                    showLoader(ReportsName.DPSR);
+                    // Both counters go back to zero, so the next report request starts fresh.
+                    totalCrntRecdCountNCDpsr = TemptotalCrntRecdCountDpsr = 0;
+
+                    if (totalRecordInSeries.Length == 1)
+                    {
+                        // The next download must see a new "5001" header page before data pages
+                        // are parsed.
+                        newsRefreshed = false;
+                        WriteOrderInTable(totalRecords);
+                        GC.Collect();
+
+                        DataTable dtDPSRReportData = null;
+                        lock (dtDPSRReport)
+                        {
+                            // The callback gets a copy taken under the lock. Later ticks and
+                            // confirmations then do not change the table the consumer is reading.
+                            dtDPSRReportData = dtDPSRReport.Copy();
+                        }
+                        ReportLoadCompletedCallBack(this, Tuple.Create(dtDPSRReportData, ReportsName.DPSR));
+                        ReportCallBackSchedular(AppConstants.ServiceOrderTag, ReportsName.DPSR, Constants.ReportStatus.Completed);
+
+                        DownLoadResultReport(ReportsName.DPSR);
+
+                        // Market data is subscribed for back office users, and for branch users
+                        // without advance orders whose dynamic cash report flag is true.
+                        if ((AppConstants.User == Constants.User.BackOffice) || ((AppConstants.User == Constants.User.Branch) && Branch.IsAdvanceOrderEnabled == false && Branch.IsDynCashRptEnablePB.HasValue && Branch.IsDynCashRptEnablePB.Value))
+                        {
+                            // Bulk subscription only happens up to SubScribeLimitApplicable rows.
+                            if (dtDPSRReport.Rows.Count <= AppConstants.SubScribeLimitApplicable)
+                            {
+                                SubscribeMarketData(AppConstants.ServiceOrderTag, ReportsName.DPSR, true);
+                            }
+                        }
+                        DynUpdateUI(AppConstants.ServiceOrderTag);
+                    }
+
+                    #region Sharing Data
+                    try
+                    {
+                        if (AppConstants.IsEMFToDPEnabled)
+                        {
+                            if (AppConstants.ServiceOrderTag.emfToDPDetail != null)
+                            {
+                                if (AppConstants.ServiceOrderTag.emfToDPDetail.LstEMFToDPDetail != null)
+                                {
+                                    ClearEmfToDpList(AppConstants.ServiceOrderTag.emfToDPDetail.LstEMFToDPDetail);
+                                    DataTable dtDPSRReportfOrSharing = null;
+                                    // A single-series download shares the merged table. In a
+                                    // multi-part series, the rows still waiting in the temporary
+                                    // table are shared.
+                                    if (totalRecordInSeries.Length == 1)
+                                        dtDPSRReportfOrSharing = dtDPSRReport;
+                                    else
+                                        dtDPSRReportfOrSharing = dtDPSRReportTemp;
+
+                                    foreach (DataRow dr in dtDPSRReportfOrSharing.Rows)
+                                    {
+                                        try
+                                        {
+                                            // Only rows with a positive PlayerUnits value are
+                                            // shared. A value that does not parse is logged per
+                                            // row and does not stop the loop.
+                                            if (Convert.ToInt64(dr["PlayerUnits"].TrimEnd()) > 0)
+                                            {
+                                                EMFToDPDetail emfToDPDetail = GetEMFToDPDetail(dr["ScripCode"].TrimEnd(), dr["ISINCode"].TrimEnd(), dr["PlayerUnits"].TrimEnd());
+                                                BulkSet(AppConstants.ServiceOrderTag.emfToDPDetail.LstEMFToDPDetail, emfToDPDetail);
+                                            }
+                                        }
+                                        catch (Exception ex)
+                                        {
+                                            LogManager.WriteLog(this, "- DPSR ProcessReport 1874" + ((orderReportHeader == null) ? "" : orderReportHeader.RequestId) + " " + ex.Message + " " + ex.StackTrace);
+                                        }
+                                    }
+                                    DownLoadResultReport(ReportsName.EMFToDP);
+                                }
+                            }
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        LogManager.WriteLog(this, "- DPSR ProcessReport 1948" + ((orderReportHeader == null) ? "" : orderReportHeader.RequestId) + " " + ex.Message + " " + ex.StackTrace);
+                    }
+                    #endregion
+                    // Back office users with IsDPsrProcess set re-request the module as soon as a
+                    // download ends.
+                    if (AppConstants.IsDPsrProcess)
+                    {
+                        if (AppConstants.User == Constants.User.BackOffice)
+                        {
+                            isRequestDownloaded = ReportRequest.InProgress;
+                            ModuleRequestCall(AppConstants.ServiceOrderTag);
+                        }
+                    }
+                }
+            }
+            catch (Exception err)
+            {
+                ReportCallBackSchedular(AppConstants.ServiceOrderTag, ReportsName.DPSR, Constants.ReportStatus.Error);
+                LogManager.WriteLog(this, "- DPSR ProcessReport 2025" + ((orderReportHeader == null) ? "" : orderReportHeader.RequestId) + " " + err.Message + " " + err.StackTrace);
+                // The same re-request happens after an error, so the cycle continues even when a
+                // page fails.
+                if (AppConstants.IsDPsrProcess)
+                {
+                    if (AppConstants.User == Constants.User.BackOffice)
+                    {
+                        isRequestDownloaded = ReportRequest.InProgress;
+                        ModuleRequestCall(AppConstants.ServiceOrderTag);
+                    }
+                }
+                // An error resets the page count, so the next download does not add to a
+                // half-finished total.
+                totalCrntRecdCountNCDpsr = 0;
+            }
+        }
+        /// <summary>
+        /// Moves the pending batch into dtDPSRReport and reports progress. The temporary table is
+        /// copied and cleared in one lock, so rows added by a concurrent page go into the next
+        /// batch.
+        /// </summary>
+        private void WriteOrderInTable(int totalRecords)
+        {
+            try
+            {
+                // Reset here, because this method is called both from the 200-record threshold and
+                // at completion.
+                TemptotalCrntRecdCountDpsr = 0;
+                DataTable temptable = null;
+                lock (dtDPSRReportTemp)
+                {
+                    temptable = dtDPSRReportTemp.Copy();
+                    dtDPSRReportTemp.Clear();
+                }
+
+                if (temptable != null)
+                {
+                    lock (dtDPSRReport)
+                    {
+                        RemoveDuplicatesandAddDataToCollectionDPSR(dtDPSRReport);
+                        dtDPSRReport.Merge(temptable);
+                        // Runs after the merge, so rows brought in by this batch are handled by
+                        // RemovePositionZeroCondition too.
+                        RemovePositionZeroCondition(dtDPSRReport);
+                    }
+                }
+                // Both values are reduced by one before they are passed on. For example, 50 of 200
+                // records is reported as 49 and 199.
+                reportProgressEvent(ReportsName.DPSR, totalCrntRecdCountNCDpsr - 1, totalRecords - 1);
+                // true means the UI side has subscribed already, so only the value recalculation
+                // runs. Otherwise a subscription is built for each row.
+                SendSubscribeRequest((AppConstants.User == Constants.User.BackOffice) && !(dtDPSRReport.Rows.Count > AppConstants.SubScribeLimitApplicable));
+
+            }
+            catch (Exception ex)
+            {
+                LogExceptionManager.WriteLog(GeneralEvents.Reference, "DPSR-WriteOrderInTable()", ex.Message + " " + ex.StackTrace);
+            }
+        }
+        #endregion
+
+        #region Process Confirmation
+
+        /// <summary>
+        /// Applies a live trade confirmation. It is ignored until the header columns are known, and
+        /// also when the message is not for this back office user or branch source.
+        /// </summary>
+        protected override void ProcessConfirmation(string[] inData, ReportsName reportsName = ReportsName.None)
+        {
+            try
+            {
+                if (AppConstants.DPSRHeaders.GetColumns() == null)
+                {
+                    return;
+                }
+
+                if (((AppConstants.User == Constants.User.BackOffice) && (inData[12].TrimEnd() == AppConstants.User_ID)) ||
+                    ((AppConstants.User == Constants.User.Branch) && !Branch.IsAdvanceOrderEnabled && (inData[12].TrimEnd() == AppConstants.BranchSource)))
+                {
+                    UpdateDpsrOrder(inData);
+                    ReportsCallBackDynamic(ReportsName.DPSR, "");
+                }
+            }
+            catch (Exception ex)
+            {
+                LogExceptionManager.WriteLog(GeneralEvents.Reference, "DPSR-ProcessConfirmation()", ex.Message + " " + ex.StackTrace);
+            }
+        }
+        private void UpdateDpsrOrder(string[] value)
+        {
+            try
+            {
+                if (AppConstants.DPSRHeaders.GetColumns().Length == 0)
+                {
+                    return;
+                }
+
+                // Fields from index 12 onward are joined and split on spaces, with empty entries
+                // dropped. A blank field therefore moves every later column one place to the left.
+                string[] dpsrValue = string.Join(" ", value, 12, value.Length - 12).Split(new string[] { " " }, StringSplitOptions.RemoveEmptyEntries);
+
+                var scripcode = dpsrValue[2].TrimEnd();
+                // Uses the same exchange normalisation as report loading, so the lookup hits the
+                // row that the report created.
+                dpsrValue[3] = AppConstants.IsTSScrip(dpsrValue[2].TrimEnd())
+                    ? dpsrValue[3].TrimEnd()
+                    : (AppConstants.TradeStatus != Constants.TradeStatus.None) ? "NSE" : dpsrValue[3];
+                DataRow dr = null;
+                lock (dtDPSRReport)
+                {
+                    dr = dtDPSRReport.Rows.Find(new object[] { scripcode, dpsrValue[3].TrimEnd() });
+                    if (dr == null)
+                    {
+                        dr = dtDPSRReport.NewRow();
+                        // A new row takes the confirmation fields in order. If there are more
+                        // fields than columns, setting ItemArray throws and the whole update is
+                        // logged and dropped.
+                        dr.ItemArray = dpsrValue;
+                        dtDPSRReport.Rows.Add(dr);
+                    }
+                    else
+                    {
+                        dr.BeginEdit();
+                        for (int j = 0; j < dpsrValue.Length; j++)
+                            dr[j] = dpsrValue[j];
+                        dr.EndEdit();
+                    }
+                }
+                // Raised after the lock is released, so handlers can read the table without
+                // deadlocking on it.
+                ReportUpdatedCallBack(this, Tuple.Create(scripcode, ReportsName.DPSR));
+                UpdateDpsrOrderPB(dr);
+                try
+                {
+                    if (AppConstants.IsEMFToDPEnabled)
+                    {
+                        if (AppConstants.ServiceOrderTag.emfToDPDetail != null)
+                        {
+                            if (AppConstants.ServiceOrderTag.emfToDPDetail.LstEMFToDPDetail != null)
+                            {
+                                try
+                                {
+                                    foreach (EMFToDPDetail emfToDpItems in AppConstants.ServiceOrderTag.emfToDPDetail.LstEMFToDPDetail)
+                                    {
+                                        if (emfToDpItems.EMFScriptDisplayName.Trim().Equals(scripcode.Trim()))
+                                        {
+                                            emfToDpItems.PlayerUnitsEMF = Convert.ToInt64(dr["PlayerUnits"].TrimEnd());
+                                            // ISINCode is converted to Int64 here. A value that is
+                                            // not numeric throws and stops the EMF update for
+                                            // every remaining item.
+                                            emfToDpItems.PelralixScripCode = Convert.ToInt64(dr["ISINCode"].TrimEnd());
+                                            emfToDpItems.IsDPSRDataReceived = DPsrShareCount(emfToDpItems);
+                                        }
+
+                                    }
+                                    DownLoadResultReport(ReportsName.EMFToDP);
+                                }
+                                catch (Exception ex)
+                                {
+                                    LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "DPSR-ProcessConfirmation-EMF() " + ex.Message + " " + ex.StackTrace);
+                                }
+                            }
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "UpdateDpsrOrder- EMFCheck " + ex.Message + " " + ex.StackTrace);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "UpdateDpsrOrder " + ex.Message + " " + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Subscribes market data for the scrip of an updated row. A BSE scrip also listed on NSE
+        /// gets an NSE subscription as well.
+        /// </summary>
+        private void UpdateDpsrOrderPB(DataRow dataRow)
+        {
+            try
+            {
+                if (dataRow != null)
+                {
+                    if (dataRow.ItemArray.Count() > 0)
+                    {
+                        List<MarketWatchItem> mktItemsDPSR = new List<MarketWatchItem>();
+                        string exchange = Convert.ToString(dataRow["Exchange"]);
+                        string scripCode = Convert.ToString(dataRow["ScripCode"]);
+                        string exchangeName = AppConstants.GetExchangeName(exchange);
+                        var item = new MarketWatchItem
+                        {
+                            ScripName = AppConstants.GetScripName(exchangeName, scripCode),
+                            ExchangeSht = exchange,
+                            ExchangeName = exchangeName,
+                            ScripCode = scripCode
+                        };
+                        if (item != null)
+                        {
+                            // MarketWatchItem equality is not shown, so this check may compare
+                            // references. Since the list is new, it has no effect.
+                            if (!mktItemsDPSR.Contains(item))
+                                mktItemsDPSR.Add(item);
+                        }
+                        if ((AppConstants.User == Constants.User.BackOffice) || ((AppConstants.User == Constants.User.Branch) && !Branch.IsAdvanceOrderEnabled && Branch.IsDynCashRptEnablePB.HasValue && Branch.IsDynCashRptEnablePB.Value))
+                        {
+
+                            SubscribeMarketData(AppConstants.ServiceOrderTag, ReportsName.DPSR, true, item);
+                            // Only BSE rows get an extra NSE subscription. An NSE row is already
+                            // covered by item.
+                            if (item.ExchangeSht.Equals("BSE") && AppConstants.IsNSEScrip(scripCode))
+                            {
+                                //Subscribe NSE only if BSE Script found in NSEList...
+                                var mktItem = new MarketWatchItem
+                                {
+                                    ExchangeSht = "NSE",
+                                    ExchangeName = Constants.SWNSEEquity,
+                                    ScripName = AppConstants.GetScripName(Constants.SWNSEEquity, scripCode),
+                                    ScripCode = scripCode
+                                };
+                                SubscribeMarketData(AppConstants.ServiceOrderTag, ReportsName.DPSR, true, mktItem);
+                            }
+                        }
+                        else
+                        {
+                            if (item.ExchangeSht.Equals("BSE"))
+                            {
+                                if (AppConstants.IsNSEScrip(scripCode))
+                                {
+                                    //If BSE script is available in NSE SymbolList... then Subscribing NSE marketItem...
+                                    var mktItem = new MarketWatchItem
+                                    {
+                                        ExchangeSht = "NSE",
+                                        ExchangeName = Constants.SWNSEEquity,
+                                        ScripName = AppConstants.GetScripName(Constants.SWNSEEquity, scripCode),
+                                        ScripCode = scripCode
+                                    };
+                                    if (mktItem != null)
+                                    {
+                                        if (!mktItemsDPSR.Contains(mktItem))
+                                            mktItemsDPSR.Add(mktItem);
+                                    }
+                                }
+                            }
+                            SubscribeMarketDataNews(AppConstants.ServiceOrderTag, mktItemsDPSR);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "UpdateDpsrOrderPB " + ex.Message + " " + ex.StackTrace);
+            }
+        }
+
+        #endregion
+
+        #region Price Event
+
+        /// <summary>
+        /// This does nothing. Price ticks come in through UpdateDpsrValue instead.
+        /// </summary>
+        protected override void ProcessUpdatePrice(Tick tick)
+        {
+        }
+
+
+        //Update DPSR LTP Value
+        public void UpdateDpsrValue(CashScripMaster cashMaster, string scripCode, Tick tick, string exchange, string exchangeSht)
+        {
+            try
+            {
+                lock (dtDPSRReport)
+                {
+                    // When the report is empty, the tick is dropped before any master lookup.
+                    if (dtDPSRReport.Rows.Count == 0)
+                    {
+                        return;
+                    }
+                }
+                if (exchangeSht != null)
+                {
+                    if (exchangeSht.Equals(Constants.SWBSEEquity) || exchangeSht.Equals(Constants.SWNSEEquity))
+                    {
+                        if (cashMaster == null)
+                        {
+                            cashMaster = AppConstants.GetMasterData(exchangeSht, scripCode) as CashScripMaster;
+                        }
+                        if (cashMaster != null)
+                        {
+                            DPsrUpdateCashLTP(cashMaster.scripcode, tick, exchange);
+                        }
+                    }
+
+                }
+            }
+            catch (Exception ex)
+            {
+                LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "DPSR- UpdateDpsrValue() " + ex.Message + " " + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Updating cash LTP
+        /// </summary>
+        private void DPsrUpdateCashLTP(string scripCode, Tick tick, string exchange)
+        {
+            try
+            {
+                string ltpRate;
+                double ltp, closePrice;
+                ltpRate = tick.LTP.ToString();
+                ltp = tick.LTP;
+                closePrice = tick.ClosePrice;
+                lock (dtDPSRReport)
+                {
+                    var dv = dtDPSRReport.DefaultView;
+                    // The filter is built by concatenating strings. A quote inside the scrip code
+                    // or exchange breaks the expression.
+                    dv.RowFilter = "Exchange='" + exchange + "' and ScripCode='" + scripCode + "'";
+                    if (dv != null)
+                    {
+                        if (dv.Count > 0)
+                        {
+                            var dr = dv[0];
+                            double averagePrice = Convert.ToDouble(dr["AveragePrice"].TrimEnd());
+                            double bSECashPriceInPaisa = Convert.ToDouble(dr["BSECashClosePriceinPaisa"].TrimEnd());
+                            // LTP is a double, so ToString never returns empty, and this check
+                            // always takes the else branch.
+                            if (string.IsNullOrEmpty(ltpRate))
+                                dr["CurrentHoldingQty"] = missingValue;
+                            else
+                                dr["CurrentHoldingQty"] = Convert.ToDouble(ltpRate).ToString(AppConstants.SelectedNumberFormat);
+                            // The tick's LTP times (BSECashClosePriceinPaisa + AveragePrice). For
+                            // example, LTP 100 with 2 and 50 gives 5200.
+                            dr["MarketPositionRs"] = Math.Round(Convert.ToDouble(ltpRate) * (bSECashPriceInPaisa + averagePrice), 2).ToString(AppConstants.SelectedNumberFormat);
+                            // The same sum times HoldingQty. The difference between this value and
+                            // MarketPositionRs is stored in "LTP(BSE Cash)".
+                            dr["MarketPosition"] = Math.Round(Convert.ToSingle(dr["HoldingQty"].TrimEnd()) * (bSECashPriceInPaisa + averagePrice), 2).ToString(AppConstants.SelectedNumberFormat);
+                            dr["LTP(BSE Cash)"] = Math.Round(Convert.ToSingle(dr["MarketPositionRs"].TrimEnd()) - Convert.ToSingle(dr["MarketPosition"].TrimEnd()), 2).ToString(AppConstants.SelectedNumberFormat);
+
+                            // Prevents division by zero. Zero and negative positions show
+                            // missingValue.
+                            if (Convert.ToSingle(dr["MarketPosition"].TrimEnd()) > 0f)
+                            {
+                                // The difference as a percentage of MarketPosition. For example, a
+                                // difference of 520 on 5200 gives 10.
+                                dr["BSEPositionDelta"] = Math.Round(Convert.ToSingle(dr["LTP(BSE Cash)"].TrimEnd()) * 100f
+                                    / Convert.ToSingle(dr["MarketPosition"].TrimEnd()), 2).ToString(AppConstants.SelectedNumberFormat);
+                            }
+                            else
+                            {
+                                dr["BSEPositionDelta"] = missingValue;
+                            }
+                            if (string.IsNullOrEmpty(closePrice.ToString()))
+                                dr["TradePricePaisa"] = missingValue;
+                            else
+                                dr["TradePricePaisa"] = closePrice.ToString(AppConstants.SelectedNumberFormat);
+                            // A change of 2 from close, with AveragePrice 50, gives 100.
+                            dr["UnrealisedPNLRs"] = Math.Round((ltp - closePrice) * averagePrice, 2).ToString(AppConstants.SelectedNumberFormat);
+                            // When closePrice is zero the percentage is stored as "0" rather than
+                            // dividing. For example, LTP 105 against close 100 gives 5.
+                            dr["UnrealisedPNL"] = closePrice != 0 ? Math.Round((ltp - closePrice) / closePrice * 100, 2).ToString(AppConstants.SelectedNumberFormat) : "0";
+                            dr["UnrealisedPNLExpenses"] = Math.Round((ltp - closePrice) * bSECashPriceInPaisa, 2).ToString(AppConstants.SelectedNumberFormat);
+                        }
+                    }
+                    // An NSE tick also updates "LTP(NSE Cash)" on every row for the scrip,
+                    // whatever the row's exchange.
+                    if (exchange.Equals("NSE"))
+                    {
+                        foreach (DataRow row in dtDPSRReport.Select("ScripCode='" + scripCode + "'"))
+                        {
+                            row["LTP(NSE Cash)"] = Convert.ToDouble(ltpRate).ToString(AppConstants.SelectedNumberFormat);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "DPSR-PerformCashOperation() " + ex.Message + " " + ex.StackTrace);
+            }
+        }
+        #endregion
+        /// <summary>
+        /// Recomputes the derived columns for every row from stored values. When isSubscribed is
+        /// false, it also builds a subscription list, adding NSE items for non-NSE scrips that are
+        /// listed on NSE.
+        /// </summary>
+        private void SendSubscribeRequest(bool isSubscribed)
+        {
+            try
+            {
+                List<MarketWatchItem> mktItem = new List<MarketWatchItem>();
+                MarketWatchItem item;
+                string scripCode;
+                var exchange = string.Empty;
+                float marketPosition = 0f;
+                lock (dtDPSRReport)
+                {
+                    foreach (DataRow dataRow in dtDPSRReport.Rows)
+                    {
+                        // Every cell read here must parse as a number. One bad cell throws and
+                        // stops the whole pass, including the subscription.
+                        double currentHoldingQty = Convert.ToDouble(dataRow["CurrentHoldingQty"].TrimEnd());
+                        double tradePricePaisa = Convert.ToDouble(dataRow["TradePricePaisa"].TrimEnd());
+                        double averagePrice = Convert.ToDouble(dataRow["AveragePrice"].TrimEnd());
+                        double bSECashPriceInPaisa = Convert.ToDouble(dataRow["BSECashClosePriceinPaisa"].TrimEnd());
+                        dataRow["MarketPositionRs"] = Math.Round(currentHoldingQty * (bSECashPriceInPaisa + averagePrice), 2).ToString(AppConstants.SelectedNumberFormat);
+                        dataRow["MarketPosition"] = Math.Round(Convert.ToSingle(dataRow["HoldingQty"].TrimEnd()) * (bSECashPriceInPaisa + averagePrice), 2).ToString(AppConstants.SelectedNumberFormat);
+                        marketPosition = Convert.ToSingle(dataRow["MarketPosition"].TrimEnd());
+                        dataRow["LTP(BSE Cash)"] = Math.Round(Convert.ToSingle(dataRow["MarketPositionRs"].TrimEnd()) - marketPosition, 2).ToString(AppConstants.SelectedNumberFormat);
+
+                        if (marketPosition > 0f)
+                        {
+                            dataRow["BSEPositionDelta"] = Math.Round(Convert.ToSingle(dataRow["LTP(BSE Cash)"].TrimEnd()) * 100f
+                                / marketPosition, 2).ToString(AppConstants.SelectedNumberFormat);
+                        }
+                        else
+                        {
+                            dataRow["BSEPositionDelta"] = missingValue;
+                        }
+                        dataRow["UnrealisedPNLRs"] = Math.Round((currentHoldingQty - tradePricePaisa) * averagePrice, 2).ToString(AppConstants.SelectedNumberFormat);
+                        // Uses the same "0" guard as the tick path when the stored close is zero.
+                        dataRow["UnrealisedPNL"] = tradePricePaisa != 0 ? Math.Round((currentHoldingQty - tradePricePaisa) / tradePricePaisa * 100, 2).ToString(AppConstants.SelectedNumberFormat) : "0";
+                        dataRow["UnrealisedPNLExpenses"] = Math.Round((currentHoldingQty - tradePricePaisa) * bSECashPriceInPaisa, 2).ToString(AppConstants.SelectedNumberFormat);
+                        if (!isSubscribed)
+                        {
+                            exchange = dataRow["Exchange"].TrimEnd();
+                            scripCode = dataRow["ScripCode"].TrimEnd();
+                            item = new MarketWatchItem();
+                            item.ExchangeSht = exchange;
+                            item.ExchangeName = AppConstants.GetExchangeName(exchange);
+                            item.ScripName = AppConstants.GetScripName(item.ExchangeName, scripCode);
+                            item.ScripCode = scripCode;
+                            if (item.ScripName != null)
+                            {
+                                // dicSubscripedList is keyed by scrip name and the first entry
+                                // wins. Items whose name is null are still subscribed but never
+                                // recorded.
+                                if (!AppConstants.ServiceOrderTag.dicSubscripedList.ContainsKey(item.ScripName))
+                                    AppConstants.ServiceOrderTag.dicSubscripedList.Add(item.ScripName, item.ScripCode);
+                            }
+                            mktItem.Add(item);
+                            if (exchange != "NSE")
+                            {
+                                if (AppConstants.IsNSEScrip(dataRow["ScripCode"].TrimEnd()))
+                                {
+                                    item = new MarketWatchItem();
+                                    item.ExchangeSht = "NSE";
+                                    item.ExchangeName = AppConstants.GetExchangeName(item.ExchangeSht);
+                                    item.ScripCode = dataRow["ScripCode"].TrimEnd();
+                                    item.ScripName = AppConstants.GetScripName(item.ExchangeName, item.ScripCode);
+                                    if (item.ScripName != null)
+                                    {
+                                        if (!AppConstants.ServiceOrderTag.dicSubscripedList.ContainsKey(item.ScripName))
+                                            AppConstants.ServiceOrderTag.dicSubscripedList.Add(item.ScripName, item.ScripCode);
+                                    }
+                                    mktItem.Add(item);
+                                }
+                            }
+                        }
+                    }
+                }
+                if (mktItem.Count > 0)
+                {
+                    SubscribeMarketDataNews(AppConstants.ServiceOrderTag, mktItem);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "DPSR-SendSubscribeRequest() " + ex.Message + " " + ex.StackTrace);
+            }
+        }
+
+        #region Market NEWS
+
+        /// <summary>
+        /// Keeps the latest list for each of the four news types. A key is matched when it contains
+        /// the type's name, and keys of other types are ignored.
+        /// </summary>
+        private void SortMktNews(Dictionary<string, List<MarketWatchItem>> NewsDataStore)
+        {
+            try
+            {
+                foreach (KeyValuePair<string, List<MarketWatchItem>> list in NewsDataStore)
+                {
+                    if (list.Key.Contains(Constants.NewsNeventsModuleType.NSEWBEXCGeneralNews.ToString()))
+                    {
+                        generalNews = list.Value;
+                        continue;
+                    }
+
+                    if (list.Key.Contains(Constants.NewsNeventsModuleType.NSEWBEXCCorporateNews.ToString()))
+                    {
+                        corporateNews = list.Value;
+                        continue;
+                    }
+                    if (list.Key.Contains(Constants.NewsNeventsModuleType.NSEWBEXCResultNews.ToString()))
+                    {
+                        resultNews = list.Value;
+                        continue;
+                    }
+                    if (list.Key.Contains(Constants.NewsNeventsModuleType.NSEWBEXCDividendNews.ToString()))
+                    {
+                        dividendNews = list.Value;
+                        continue;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "DPSR-SortMktNews() " + ex.Message + " " + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Reloads the news lists, then rewrites MarketNews on every row.
+        /// </summary>
+        public void UpdateMKTNews(Dictionary<string, List<MarketWatchItem>> NewsDataStore)
+        {
+            try
+            {
+                if (NewsDataStore != null)
+                {
+                    try
+                    {
+                        SortMktNews(NewsDataStore);
+
+                        lock (dtDPSRReport)
+                        {
+                            foreach (DataRow dataRow in dtDPSRReport.Rows)
+                            {
+                                var evetenNDay = GetEvents(dataRow["Exchange"].TrimEnd(), dataRow["ScripCode"].TrimEnd());
+                                dataRow["MarketNews"] = evetenNDay;
+                            }
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "DPSR-UpdateMKTNews() " + ex.Message + " " + ex.StackTrace);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "DPSR-UpdateMKTNews() " + ex.Message + " " + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Joins the news tags that match this scrip code, then adds a trailing space. It returns
+        /// null when the exchange or scrip code is empty or when nothing matches.
+        /// </summary>
+        private string GetEvents(string strExchange, string strScripCode)
+        {
+            try
+            {
+                string returnvalue = null;
+                // Only the scrip code is compared with the news items. The exchange only has to be
+                // non-empty.
+                if (string.IsNullOrEmpty(strExchange) == false)
+                {
+                    if (string.IsNullOrEmpty(strScripCode) == false)
+                    {
+                        if (generalNews != null)
+                            if (generalNews.Any(c => c.ScripCode.Equals(strScripCode)))
+                            {
+                                returnvalue = Constants.NewsDAYGeneral;
+                            }
+                            else
+                                returnvalue = null;
+
+                        if (corporateNews != null)
+                            if (corporateNews.Any(c => c.ScripCode.Equals(strScripCode)))
+                            {
+                                returnvalue = (returnvalue ?? "") + Constants.NewsDAYCorporate;
+                            }
+                        returnvalue = returnvalue ?? "";
+
+                        if (resultNews != null)
+                            if (resultNews.Any(c => c.ScripCode.Equals(strScripCode)))
+                            {
+                                returnvalue = returnvalue + Constants.NewsDAYResult;
+                            }
+                        returnvalue = returnvalue ?? "";
+                        if (dividendNews != null)
+                            if (dividendNews.Any(c => c.ScripCode.Equals(strScripCode)))
+                            {
+                                returnvalue = returnvalue + Constants.NewsDAYDividend;
+                            }
+                        returnvalue = returnvalue ?? "";
+                    }
+                }
+
+                // The trailing space is added only when at least one tag was found.
+                if (string.IsNullOrEmpty(returnvalue) == false)
+                {
+                    returnvalue = returnvalue + " ";
+                }
+                return returnvalue;
+            }
+            catch (Exception ex)
+            {
+                LogExceptionManager.WriteLog(GeneralEvents.Reference, "DPSR-GetEvents() ", ex.Message + " " + ex.StackTrace);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Updates MarketNews for the first row that matches each news item's scrip and exchange.
+        /// It returns early when no usable columns exist.
+        /// </summary>
+        private void MktNewsdpsr(Object data)
+        {
+            try
+            {
+                var tupleMktNews = data as Tuple<Constants.NewsNeventsModuleType, List<MarketWatchItem>>;
+                if (tupleMktNews == null)
+                {
+                    return;
+                }
+
+                List<MarketWatchItem> mktNewsItems = tupleMktNews.Item2;
+                // The check passes when either column is present. Select then fails if the other
+                // column is missing.
+                if ((dtDPSRReport.Columns.Count == 0) || !(dtDPSRReport.Columns.Contains("ScripCode") || dtDPSRReport.Columns.Contains("Exchange")))
+                {
+                    return;
+                }
+                foreach (MarketWatchItem mktItem in mktNewsItems)
+                {
+                    DataRow[] scripcode = null;
+
+                    scripcode = dtDPSRReport.Select("ScripCode='" + mktItem.ScripCode + "' and Exchange='" + mktItem.ExchangeSht + "'");
+                    if (scripcode.Length > 0)
+                    {
+                        var eventDay = GetEvents(scripcode[0]["Exchange"].TrimEnd(), scripcode[0]["ScripCode"].TrimEnd());
+                        scripcode[0]["MarketNews"] = eventDay;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "DPSR-EventDayMktNews- " + ex.Message + " " + ex.StackTrace);
+            }
+        }
+
+
+        public void DynamicUpdateMKTNews(Constants.NewsNeventsModuleType newsType, List<MarketWatchItem> mktitems)
+        {
+            try
+            {
+                MktNewsdpsr(Tuple.Create(newsType, mktitems));
+            }
+            catch (Exception ex)
+            {
+                LogExceptionManager.WriteLog(GeneralEvents.Reference, this, "DPSR-DynamicUpdateMKTNews- " + ex.Message + " " + ex.StackTrace);
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Returns the live table rather than a copy. Callers that read it while ticks arrive need
+        /// to lock it themselves.
+        /// </summary>
+        public override DataTable GetReport(ReportsName reportname)
+        {
+            return dtDPSRReport;
+        }
+
+        /// <summary>
+        /// Replays queued pages in the order they arrived. The finally block clears the queue even
+        /// when one replay throws.
+        /// </summary>
+        private void ProcessXMLDATA()
+        {
+            lock (XMLlist)
+            {
+                try
+                {
+                    foreach (string[] xmldata in XMLlist)
+                    {
+                        ProcessReport(xmldata, ReportsName.None);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    LogManager.WriteLog(this, "DPSR-ProcessXMLDATA() " + ex.Message + " " + ex.StackTrace);
+                }
+                finally { if (XMLlist != null) { XMLlist.Clear(); } }
+            }
+        }
+    }
+}

@@ -1,0 +1,322 @@
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Links;
+using System;
+using System.Data;
+namespace Pelralix.TradeTiger.ReportServices
+{
+    public class NewOrderDetails : PreRequest
+    {
+        public NewOrderDetails()
+        {
+        }
+        /// <summary>
+        /// Handles one batch of a new-order-details report, counted in totalCrntRecdCountNCOrdDet
+        /// in the same way as the trail report.
+        /// </summary>
+        protected override void ProcessReport(string[] fetchData, ReportsName reportsName = ReportsName.TradeBookSpn)
+        {
+            try
+            {
+                dataColumnNunmberStart = 0;
+                global::Pelralix.TradeTiger.Global.OrderReportHeader orderReportHeader = ReportsFieldsMapping.MapOrderReportHeader(fetchData);
+                bool flag = ReportsUtility.IsSpanExportReport(ReportsName.NewOrderDetails, ReportsFieldsMapping.GetReportType(orderReportHeader));
+                // Unlike the trail report, a batch also goes on when it is a span export even
+                // though the report-type check fails.
+                if (!ReportsUtility.IsTrailDetailsReport(ReportsName.NewOrderDetails, ReportsFieldsMapping.GetReportType(orderReportHeader)))
+                {
+                    if (!flag)
+                    {
+                        return;
+                    }
+                }
+                rowData = new RowData();
+                object[] array = null;
+                object[] array2 = null;
+                int num = StringUtility.StringToInt(ReportsFieldsMapping.GetTotalRecordsInBatch(orderReportHeader));
+                int num2 = StringUtility.StringToInt(ReportsFieldsMapping.GetTotalRecords(orderReportHeader));
+                if (StringUtility.CompareString(StringUtility.MyObjectToString(ReportsFieldsMapping.GetOrderAccountDetails(orderReportHeader)), "534600664"))
+                {
+                    if (flag)
+                    {
+                        ReportsUtility.ExportSpanResetDownloadingStatus(ReportsName.NewOrderDetails);
+                    }
+                    else
+                    {
+                        ReportsUtility.ResetDownloadingStatus(ReportsName.NewOrderDetails);
+                    }
+                    return;
+                }
+                totalCrntRecdCountNCOrdDet += num;
+                if (totalCrntRecdCountNCOrdDet <= num2)
+                {
+                    if (StringUtility.CompareString(fetchData[9], "PFRecords"))
+                    {
+                        dataColumnNunmberStart = 9;
+                        recordcount = 0;
+                        for (int i = dataColumnNunmberStart; i < fetchData.Length; i++)
+                        {
+                            if (StringUtility.IndexOfString(fetchData[i], "\t") < 0)
+                            {
+                                this.rowData.Add(StringUtility.MyObjectToString(fetchData[i]));
+                                recordcount++;
+                            }
+                            else
+                            {
+                                string textToStore = StringUtility.SubStr(fetchData[i], StringUtility.IndexOfString(fetchData[i], "\t"), 3);
+                                this.rowData.Add(textToStore);
+                                recordcount++;
+                                ReportsColumnMapping.Instance.AddNewOrderDetailsColumns(this.rowData);
+                                OnMyLog(ReportsName.NewOrderDetails);
+                                dataColumnNunmberStart += StringUtility.GetCountFromRowData(this.rowData); // based on the col count of first record no need to find the count for remaining records.....
+                                break;
+                            }
+                        }
+                    }
+                    else if (fetchData[9] != "PFRecords")
+                    {
+                        int num3 = 0;
+                        dataColumnNunmberStart = 9;
+                        recordcount = ReportsColumnMapping.Instance.GetNewOrderReportOutputValues().Length;
+                        array = new object[ReportsColumnMapping.Instance.GetNewOrderReportOutputValues().Length];
+                        for (int i = dataColumnNunmberStart; i < fetchData.Length; i++)
+                        {
+                            if (StringUtility.IndexOfString(fetchData[i], "\t") < 0)
+                            {
+                                if (!StringUtility.IsNullOrEmpty(StringUtility.MyObjectToString(fetchData[i])))
+                                {
+                                    array[num3] = StringUtility.MyObjectToString(fetchData[i]);
+                                }
+                                else
+                                {
+                                    array[num3] = "";
+                                }
+                                num3++;
+                            }
+                            else
+                            {
+                                string text = StringUtility.SubStr(fetchData[i], StringUtility.IndexOfString(fetchData[i], "\t"), 3);
+                                if (!StringUtility.IsNullOrEmpty(text))
+                                {
+                                    array[num3] = text;
+                                }
+                                else
+                                {
+                                    array[num3] = "";
+                                }
+                                num3++;
+                                num3 = 0;
+                                dataColumnNunmberStart += recordcount;
+                                lock (this.dtNewOrderDetails)
+                                {
+                                    // Rows are added without any duplicate check, so a record
+                                    // received twice gives two rows.
+                                    this.dtNewOrderDetails.Rows.Add(array);
+                                }
+                            }
+                        }
+                    }
+                    recordcount = ReportsColumnMapping.Instance.GetNewOrderReportOutputValues().Length;
+                    array2 = new object[ReportsColumnMapping.Instance.GetNewOrderReportOutputValues().Length];
+                    int num4 = 0;
+                    int j = dataColumnNunmberStart;
+                    while (j < fetchData.Length)
+                    {
+                        if (StringUtility.IndexOfString(fetchData[j], "\t") < 0)
+                        {
+                            if (!StringUtility.IsNullOrEmpty(StringUtility.MyObjectToString(fetchData[j])))
+                            {
+                                array2[num4] = StringUtility.MyObjectToString(fetchData[j]);
+                            }
+                            else
+                            {
+                                array2[num4] = "";
+                            }
+                            num4++;
+                        }
+                        else
+                        {
+                            string text2 = StringUtility.SubStr(fetchData[j], StringUtility.IndexOfString(fetchData[j], "\t"), 3);
+                            if (!StringUtility.IsNullOrEmpty(text2))
+                            {
+                                array2[num4] = text2;
+                            }
+                            else
+                            {
+                                array2[num4] = "";
+                            }
+                            num4++;
+                            num4 = 0;
+                            dataColumnNunmberStart += recordcount;
+                            lock (this.dtNewOrderDetails)
+                            {
+                                this.dtNewOrderDetails.Rows.Add(array2);
+                            }
+                        }
+                        j++;
+                    }
+                }
+                if (totalCrntRecdCountNCOrdDet == num2)
+                {
+                    totalCrntRecdCountNCOrdDet = 0;
+                    if (flag)
+                    {
+                        ReportsUtility.ExportSpanResetDownloadingStatus(ReportsName.NewOrderDetails);
+                        // On the export path listeners are told of completion and no prices
+                        // change.
+                        ReportsUtility.OnDetailsReport(ReportsFieldsMapping.GetReportType(orderReportHeader), ReportsName.NewOrderDetails, flag);
+                    }
+                    else
+                    {
+                        ReportsUtility.ResetDownloadingStatus(ReportsName.NewOrderDetails);
+                        // Listeners are told before the price updates below, so they may read
+                        // values that have not been adjusted yet.
+                        ReportsUtility.OnDetailsReport(ReportsFieldsMapping.GetReportType(orderReportHeader), ReportsName.NewOrderDetails, flag);
+                        this.UpdatePriceIfTheOrderPending();
+                        // Runs after UpdatePriceIfTheOrderPending and works on LimitRate values
+                        // that call may already have changed. Changing the order changes the
+                        // results.
+                        SetLimitRate();
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                OnError(this, StringUtility.NewStringConcat("Error in NewOrderDetails.ProcessReport : ", ReportUtils.MyGetErrorMessage(exception), ReportUtils.MyGetStackTrace(exception)));
+            }
+        }
+        /// <summary>
+        /// Recomputes LimitRate from Price, or swaps it with AvgPrice, for every order-report row.
+        /// The raw Status and Action strings decide which happens.
+        /// </summary>
+        private void UpdatePriceIfTheOrderPending()
+        {
+            try
+            {
+                decimal d = default(decimal);
+                decimal d2 = default(decimal);
+                foreach (DataRow dataRow in Storage.Instance.oNCOrder.dtOrderReport.Select())
+                {
+                    string a = StringUtility.MyObjectToString(dataRow["Status"]);
+                    switch (a)
+                    {
+                        case "New":
+                        case "BackOrder":
+                        case "Accepted":
+                            foreach (DataRow dataRow2 in this.dtNewOrderDetails.Select("OrderNumber = '" + StringUtility.MyObjectToString(dataRow["OrderNumber"]) + "'"))
+                            {
+                                string a2 = StringUtility.MyObjectToString(dataRow["Action"]);
+                                if (a2 == "0" || a2 == "B")
+                                {
+                                    // Buy side: LimitRate becomes Price minus LimitRate. For
+                                    // example, Price 100 and LimitRate 2 give 98.
+                                    dataRow2["LimitRate"] = StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["Price"])) - StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["LimitRate"]));
+                                }
+                                else if (a2 == "1" || a2 == "S" || a2 == "8")
+                                {
+                                    // Sell side: AvgPrice and LimitRate are swapped instead of
+                                    // recomputed.
+                                    d = StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["AvgPrice"]));
+                                    d2 = StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["LimitRate"]));
+                                    dataRow2["AvgPrice"] = d2;
+                                    dataRow2["LimitRate"] = d;
+                                }
+                            }
+                            break;
+                        case "Pendingoraccepted":
+                        case "Confirmed":
+                            foreach (DataRow dataRow2 in this.dtNewOrderDetails.Select("OrderNumber = '" + StringUtility.MyObjectToString(dataRow["OrderNumber"]) + "'"))
+                            {
+                                // A price of zero or less, or one that does not parse, leaves the
+                                // row unchanged.
+                                if (StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["Price"])) > decimal.Zero)
+                                {
+                                    string a2 = StringUtility.MyObjectToString(dataRow["Action"]);
+                                    if (a2 == "0" || a2 == "B")
+                                    {
+                                        // For "Pendingoraccepted" and "Confirmed", a buy adds the
+                                        // offset. For example, Price 100 and LimitRate 2 give 102,
+                                        // while a sell gives 98.
+                                        dataRow2["LimitRate"] = StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["Price"])) + StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["LimitRate"]));
+                                    }
+                                    else if (a2 == "1" || a2 == "S" || a2 == "8")
+                                    {
+                                        dataRow2["LimitRate"] = StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["Price"])) - StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow2["LimitRate"]));
+                                    }
+                                }
+                            }
+                            break;
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                OnError(this, StringUtility.NewStringConcat("Error in NewOrderDetails price update : ", ReportUtils.MyGetErrorMessage(exception), ReportUtils.MyGetStackTrace(exception)));
+            }
+        }
+        /// <summary>
+        /// Walks every new-order row and applies a side-based offset for each matching order-report
+        /// row in these statuses. If an order number matches several report rows, the row is
+        /// recomputed once per match.
+        /// </summary>
+        private void SetLimitRate()
+        {
+            try
+            {
+                foreach (DataRow dataRow in this.dtNewOrderDetails.Rows)
+                {
+                    foreach (DataRow dataRow2 in Storage.Instance.oNCOrder.dtOrderReport.Select("OrderNumber = '" + StringUtility.MyObjectToString(dataRow["OrderNumber"]) + "'"))
+                    {
+                        string a = StringUtility.MyObjectToString(dataRow2["Status"]);
+                        switch (a)
+                        {
+                            case "BackOrder":
+                            case "Accepted":
+                            case "Pendingoraccepted":
+                            case "Confirmed":
+                                string a2 = StringUtility.MyObjectToString(dataRow2["Action"]);
+                                switch (a2)
+                                {
+                                    case "0":
+                                    case "B":
+                                    case "6":
+                                        // Buy actions, including "6", subtract: Price 100 and
+                                        // LimitRate 2 give 98. Sell actions, including "3", add
+                                        // and give 102.
+                                        dataRow["LimitRate"] = StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow["Price"])) - StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow["LimitRate"]));
+                                        break;
+                                    case "1":
+                                    case "S":
+                                    case "8":
+                                    case "3":
+                                        dataRow["LimitRate"] = StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow["Price"])) + StringUtility.StringToDecimal(StringUtility.MyObjectToString(dataRow["LimitRate"]));
+                                        break;
+                                }
+                                break;
+                        }
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                OnError(this, StringUtility.NewStringConcat("Error in NewOrderDetails price update : ", ReportUtils.MyGetErrorMessage(exception), ReportUtils.MyGetStackTrace(exception)));
+            }
+        }
+        public override DataTable GetReport(ReportsName reportName)
+        {
+            return this.dtNewOrderDetails;
+        }
+        /// <summary>
+        /// Filters the shared DefaultView by order number and returns a copy made by ToTable. The
+        /// filter stays on DefaultView after the call.
+        /// </summary>
+        public DataTable GetOrdedetailsReport(string orderId)
+        {
+            // When the table is empty the filter is left as it was, and an empty copy is returned.
+            if (this.dtNewOrderDetails.Rows.Count > 0)
+            {
+                this.dtNewOrderDetails.DefaultView.RowFilter = "OrderNumber = '" + orderId + "'";
+            }
+            return this.dtNewOrderDetails.DefaultView.ToTable();
+        }
+    }
+}

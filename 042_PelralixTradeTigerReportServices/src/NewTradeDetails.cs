@@ -1,0 +1,211 @@
+using Def.Specialized.CS2CilAng;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Links;
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace Pelralix.TradeTiger.ReportServices
+{
+    public class NewTradeDetails : PreRequest
+    {
+        public NewTradeDetails() { }
+        protected override void ProcessConfirmation(string[] fetchData, ReportsName reportsName = ReportsName.undefined)
+        {
+            throw new NotSupportedException();
+        }
+        protected override void ProcessUpdatePrice(Tick tick)
+        {
+            throw new NotSupportedException();
+        }
+        protected override void ProcessReport(string[] fetchData, ReportsName reportsName = ReportsName.undefined)
+        {
+            try
+            {
+                // Data fields start at index 9. Index 9 is read before any length check, so a
+                // shorter array ends in the catch below.
+                dataColumnNunmberStart = 0;
+                OrderReportHeader orderHeader = GetHeaderContent(fetchData);
+
+                bool isBackup = ReportsUtility.IsOfflineData(ReportsName.NewTradeDetails, CommonUtility.GetTimeStampOfReport(orderHeader));
+
+                // Headers whose timestamp is not wanted for this report are ignored before any
+                // count or row is touched.
+                if (!ReportsUtility.IsGetDataForReportHeader(ReportsName.NewTradeDetails, CommonUtility.GetTimeStampOfReport(orderHeader)))
+                    return;
+
+
+                rowData = new List<String>();
+                object[] rowData2 = null;
+                object[] rowData3 = null;
+
+                int currestRecordCount = StringUtil.ToInt(CommonUtility.GetCurrRecordCount(orderHeader));
+                int totalRecordCount = StringUtil.ToInt(CommonUtility.GetTotalRecordCount(orderHeader));
+
+                // Error code "-4900" refreshes the report with what is already held and adds no
+                // rows. The running count is left as it is.
+                if (StringUtil.EQ(CommonUtility.GetNullCheckStringArray(CommonUtility.GetErrorCode(orderHeader)), "-4900"))
+                {
+                    if (isBackup)
+                        ReportsUtility.RefreshHistroyReportData(ReportsName.NewTradeDetails);
+                    else
+                        ReportsUtility.RefreshReportData(ReportsName.NewTradeDetails);
+
+                    return;
+                }
+
+
+                // The running count is kept across calls, so paged packets add up until they reach
+                // the header's total. If the sum passes the total, the packet is dropped and the
+                // counter is never reset.
+                totalCrntRecdCountNCTradeDet += currestRecordCount;
+
+                if (totalCrntRecdCountNCTradeDet <= totalRecordCount)
+                {
+                    // When field 9 is "-8220", the first record is added as a list through
+                    // DataRowHelper and the history view is raised. The rest of the packet goes to
+                    // the fixed-width pass below.
+                    if (StringUtil.EQ(fetchData[9], "-8220"))
+                    {
+                        dataColumnNunmberStart = 9;
+                        recordcount = 0;
+                        for (int i = dataColumnNunmberStart; i < fetchData.Length; i++)
+                        {
+                            if (StringUtil.NIdxOf(fetchData[i], "*") < 0)
+                            {
+                                rowData.Add(CommonUtility.GetNullCheckStringArray(fetchData[i]));
+                                recordcount++;
+                            }
+                            else
+                            {
+                                // A field containing "*" ends a record. Only the part from the "*"
+                                // onward is kept, three characters long.
+                                String changeData = StringUtil.SubStr(fetchData[i], StringUtil.NIdxOf(fetchData[i], "*"), 3);
+
+                                rowData.Add(changeData);
+                                recordcount++;
+                                DataRowHelper.AddRecord(GetTadeBooKUtil(), rowData);
+                                ReportsUtility.ShowHistoryDataForWhichReport(this, ReportsName.NewTradeDetails);
+                                dataColumnNunmberStart = dataColumnNunmberStart + rowData.Count;
+                                break;
+                            }
+                        }
+
+                    }
+                    else if (StringUtil.NEq(fetchData[9], "-8220"))
+                    {
+                        int count = 0;
+                        dataColumnNunmberStart = 9;
+                        recordcount = GetTademArrayUtil().Length;
+                        rowData3 = new Object[GetTademArrayUtil().Length];
+                        for (int i = dataColumnNunmberStart; i < fetchData.Length; i++)
+                        {
+                            if (StringUtil.NIdxOf(fetchData[i], "*") < 0)
+                            {
+                                // Empty fields are stored as "-" so that no cell in the row is
+                                // blank.
+                                if (!StringUtil.IsEmptyStr(CommonUtility.GetNullCheckStringArray(fetchData[i])))
+                                    rowData3[count] = CommonUtility.GetNullCheckStringArray(fetchData[i]);
+                                else
+                                    rowData3[count] = "-";
+                                count++;
+                            }
+                            else
+                            {
+                                String changeData2 = StringUtil.SubStr(fetchData[i], StringUtil.NIdxOf(fetchData[i], "*"), 3);
+                                if (!StringUtil.IsEmptyStr(changeData2))
+                                    rowData3[count] = changeData2;
+                                else
+                                    rowData3[count] = "-";
+                                count++;
+
+                                // Resetting count after storing the terminator field makes the
+                                // next field start a new row, so one packet can carry several
+                                // records back to back.
+                                count = 0;
+                                // The scan start advances by a full row width, not by the fields
+                                // seen. It only tracks the data when every record has exactly
+                                // GetTademArrayUtil().Length fields.
+                                dataColumnNunmberStart = dataColumnNunmberStart + recordcount;
+                                // Adding rows is locked on dtTradeDetail because other code may
+                                // read or write the same table.
+                                lock (dtTradeDetail)
+                                {
+                                    dtTradeDetail.Rows.Add(rowData3);
+                                }
+                            }
+                        }
+                    }
+
+
+                    // This pass begins where the branch above stopped. After the -8220 branch that
+                    // is the field right after the first record, so the rest of the packet becomes
+                    // fixed-width rows.
+                    recordcount = GetTademArrayUtil().Length;
+                    rowData2 = new Object[GetTademArrayUtil().Length];
+                    int i2, count2 = 0;
+                    for (i2 = dataColumnNunmberStart; i2 < fetchData.Length; i2++)
+                    {
+                        if (StringUtil.NIdxOf(fetchData[i2], "*") < 0)
+                        {
+                            if (!StringUtil.IsEmptyStr(CommonUtility.GetNullCheckStringArray(fetchData[i2])))
+                                rowData2[count2] = CommonUtility.GetNullCheckStringArray(fetchData[i2]);
+                            else
+
+                                rowData2[count2] = "-";
+                            count2++;
+                        }
+                        else
+                        {
+                            String changeData3 = StringUtil.SubStr(fetchData[i2], StringUtil.NIdxOf(fetchData[i2], "*"), 3);
+                            if (!StringUtil.IsEmptyStr(changeData3))
+                                rowData2[count2] = changeData3;
+                            else
+                                rowData2[count2] = "-";
+                            count2++;
+
+                            count2 = 0;
+                            dataColumnNunmberStart = dataColumnNunmberStart + recordcount;
+                            lock (dtTradeDetail)
+                            {
+                                dtTradeDetail.Rows.Add(rowData2);
+                            }
+                        }
+                    }
+                }
+
+
+                // The refresh and notification fire only when the sum lands exactly on the total.
+                // The counter is then cleared for the next request.
+                if (totalCrntRecdCountNCTradeDet == totalRecordCount)
+                {
+                    totalCrntRecdCountNCTradeDet = 0;
+
+                    if (isBackup)
+                        ReportsUtility.RefreshHistroyReportData(ReportsName.NewTradeDetails);
+                    else
+                        ReportsUtility.RefreshReportData(ReportsName.NewTradeDetails);
+
+                    ReportsUtility.OnNotyfiedNonFatalErrorOfDomain(ReportsUtility.OnDetailsReport, CommonUtility.GetTimeStampOfReport(orderHeader), ReportsName.NewTradeDetails, isBackup);
+
+                }
+
+
+            }
+            catch (Exception e)
+            {
+                // Any failure is logged and the packet is dropped. The running count keeps
+                // whatever was added before the failure.
+                LogDisplay(this, new AlertEventArgs("SSO_STR_Message1", e.Message, e.StackTrace));
+            }
+
+        }
+
+        public override DataTable GetReport(ReportsName reportName)
+        {
+            throw new NotSupportedException();
+        }
+    }
+
+}

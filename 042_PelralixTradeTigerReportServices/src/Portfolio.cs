@@ -1,0 +1,31 @@
+using Pelralix.TradeTiger.Global;
+using System;
+
+namespace Pelralix.TradeTiger.ReportServices
+{
+    /// <summary>
+    /// Portfolio name raises change notification for binding; the other properties do not.
+    /// </summary>
+    [Serializable]
+    public class Portfolio : Notifier
+    {
+        private string portfolio_Name;
+
+        public Portfolio()
+        {            
+        }
+        
+        public string Portfolio_ID { get; set; }
+        public string Portfolio_Name
+        {
+            get { return portfolio_Name; }
+            set { NotifyPropertyChanged("Portfolio_Name", ref portfolio_Name, value); }
+        }
+
+        /// <summary>
+        /// True marks the live portfolio, false a custom one; see GetLivePortfolio and
+        /// GetCustomPortfolio.
+        /// </summary>
+        public bool Portfolio_Type { get; set; }
+    }
+}

@@ -1,0 +1,837 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Pelralix.TradeTiger.DataModel;
+using System.Collections.ObjectModel;
+using Pelralix.TradeTiger.Global;
+using System.Windows.Threading;
+using System.Threading;
+using System.Windows;
+using System.ComponentModel;
+namespace Pelralix.TradeTiger.Research
+{
+    public class AdvResearchCallHolder
+    {
+        private BindingList<AdvancedResearchCall> lstResearchCalls;
+        string _researchProductType = string.Empty;
+        ObservableCollection<MarketWatchItem> scripRequestList = new ObservableCollection<MarketWatchItem>();
+        Thread thrdLastPriceProcess;
+        CQueue<Tick> queLastPrice = new CQueue<Tick>("queLastPrice");
+
+        public AdvResearchCallHolder(string productType)
+        {
+            thrdLastPriceProcess = new Thread(ProcessLastPriceData);
+            thrdLastPriceProcess.IsBackground = true;
+            thrdLastPriceProcess.Name = "Thread Research Price";
+            thrdLastPriceProcess.Start();
+
+            lstResearchCalls = new BindingList<AdvancedResearchCall>();
+            _researchProductType = productType;
+        }
+
+        public BindingList<AdvancedResearchCall> LstResearchCalls
+        {
+            get { return lstResearchCalls; }
+        }
+
+        public string ResearchProductType
+        {
+            get { return _researchProductType; }
+        }
+        #region "Events"
+
+        /// <summary>
+        /// Worker loop for the price thread. A null tick ends the loop and the thread, so enqueue
+        /// null only to stop it. Any other exception is reported and the loop keeps running.
+        /// </summary>
+        private void ProcessLastPriceData()
+        {
+            while (true)
+            {
+                try
+                {
+                    Tick CurrTick = queLastPrice.Dequeue();
+                    if (CurrTick == null)
+                        break;
+                    try
+                    {
+                        List<ResearchCallBaseData> lstrf;
+                        lock (lstResearchCalls)
+                        {
+                            // Takes a snapshot of the matching legs under the lock. A leg matches
+                            // when both its instrument key and its exchange string equal the
+                            // tick's. One tick can update legs in several calls.
+                            lstrf = lstResearchCalls.
+                                SelectMany((item) => item.LstBaseData, (item, column) => new { Item = item, Column = column }).
+                                Where(x => (x.Column.InstrumentKey == CurrTick.InstrumentIdentifier && Constants.ExchToExchStr(x.Column.ExCode) == CurrTick.TSCode)).
+                                Select(x => x.Column).ToList();
+                        }
+
+                        // Ticks for instruments that no call holds are dropped here, before any UI
+                        // work is queued.
+                        if (lstrf == null || lstrf.Count == 0)
+                            continue;
+
+                        // The legs are bound to the UI, so their price fields are written on the
+                        // dispatcher thread. The lock is taken again there because other methods
+                        // read the list from other threads.
+                        System.Windows.Threading.DispatcherOperation a = Utility.WPFParent.Dispatcher.BeginInvoke(
+                                                    System.Windows.Threading.DispatcherPriority.Normal, (ThreadStart)
+                                                    delegate
+                                                    {
+                                                        foreach (ResearchCallBaseData item in lstrf)
+                                                        {
+                                                            try
+                                                            {
+                                                                lock (lstResearchCalls)
+                                                                {
+                                                                    try
+                                                                    {
+                                                                        // The tick's LTQ value feeds LTP. MCX and MCXE
+                                                                        // prices keep two decimals (123.456 gives "123.46").
+                                                                        // Other exchanges round to a whole number (123.6
+                                                                        // gives "124").
+                                                                        if (CurrTick.Exchange == Constants.ExCode.MCX || CurrTick.Exchange == Constants.ExCode.MCXE)
+                                                                        {
+                                                                            item.LTP = RoundOffUptoTwo(CurrTick.LTQ.ToString());
+                                                                        }
+                                                                        else
+                                                                        {
+                                                                            item.LTP = RemoveDecimalPoints(CurrTick.LTQ.ToString());
+                                                                        }
+
+                                                                        // LTPDirection takes the tick's LTT value only when
+                                                                        // it differs from LTQ. The one exception is a leg
+                                                                        // that has no direction yet ("" or "0"). In that
+                                                                        // case it is seeded even when the two values are
+                                                                        // equal.
+                                                                        if (CurrTick.LTQ != CurrTick.LTT)
+                                                                        {
+                                                                            if (CurrTick.Exchange == Constants.ExCode.MCX || CurrTick.Exchange == Constants.ExCode.MCXE)
+                                                                            {
+                                                                                item.LTPDirection = RoundOffUptoTwo(CurrTick.LTT.ToString());
+                                                                            }
+                                                                            else
+                                                                            {
+                                                                                item.LTPDirection = RemoveDecimalPoints(CurrTick.LTT.ToString());
+                                                                            }
+                                                                        }
+                                                                        else if (string.IsNullOrEmpty(item.LTPDirection) || item.LTPDirection == "0")
+                                                                        {
+                                                                            if (CurrTick.Exchange == Constants.ExCode.MCX || CurrTick.Exchange == Constants.ExCode.MCXE)
+                                                                            {
+                                                                                item.LTPDirection = RoundOffUptoTwo(CurrTick.LTT.ToString());
+                                                                            }
+                                                                            else
+                                                                            {
+                                                                                item.LTPDirection = RemoveDecimalPoints(CurrTick.LTT.ToString());
+                                                                            }
+                                                                        }
+                                                                    }
+                                                                    catch (Exception Ex)
+                                                                    {
+                                                                        GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Last Price update" + Ex.Message + "Source:" + Ex.Source);
+                                                                    }
+                                                                }
+                                                            }
+                                                            catch (Exception Ex)
+                                                            {
+                                                                GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Last Price update: " + Ex.Message + "Source:" + Ex.Source);
+                                                            }
+                                                        }
+                                                    });
+                    }
+                    catch (Exception Ex)
+                    {
+                        GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Last Price update Fetch " + Ex.Message + "\nSource: " + Ex.Source);
+                    }
+                }
+                catch (ThreadAbortException)
+                {
+                    GeneralEvents.Reference.RiseExceptionOccuredEvent(null, "Thread abort");
+                }
+                catch (Exception Ex)
+                {
+                    GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Last Price update Fetch " + Ex.Message + "Source:" + Ex.TargetSite?.ToString() +
+                                    "\nSource: " + Ex.Source + " Inner Exception: " + Ex.InnerException?.ToString());
+                }
+            }
+        }
+
+        /// <summary>
+        /// Rounds a numeric string to a whole number. Convert.ToInt32 rounds halves to even, so
+        /// 122.5 gives "122" and 123.5 gives "124". Text that does not parse comes back trimmed and
+        /// unchanged. Values outside the Int32 range throw.
+        /// </summary>
+        private static string RemoveDecimalPoints(string s)
+        {
+
+            double dd;
+
+            if (Double.TryParse(s.Trim(), out dd))
+            {
+                return "" + Convert.ToInt32(dd);
+            }
+            else
+            {
+                return s.Trim();
+            }
+        }
+
+
+        /// <summary>
+        /// Rounds a numeric string to two decimals and drops trailing zeros, so 10.50 gives "10.5".
+        /// Text that does not parse comes back trimmed and unchanged.
+        /// </summary>
+        private static string RoundOffUptoTwo(string s)
+        {
+
+            double dd;
+
+            if (Double.TryParse(s.Trim(), out dd))
+            {
+                return "" + Math.Round(dd, 2);
+            }
+            else
+            {
+                return s.Trim();
+            }
+        }
+
+        /// <summary>
+        /// Only queues the tick; the price thread applies it. Passing null stops that thread.
+        /// </summary>
+        public void UpdatePrice(Tick CurrTick)
+        {
+            try
+            {
+                queLastPrice.Enqueue(CurrTick);
+            }
+            catch (Exception Ex)
+            {
+
+                GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Update Price for Research Call: " +
+                                    "\nException: " + Ex.Message + "Source:" + Ex.TargetSite?.ToString() + "\nSource: " + Ex.Source +
+                                    " Inner Exception: " + Ex.InnerException?.ToString());
+            }
+        }
+
+
+        /// <summary>
+        /// Update Research Call with new data and raise update notifications to GUI
+        /// </summary>
+        /// <param name="resCall"></param>
+        public void UpdateResearchData(AdvancedResearchCall resCall)
+        {
+            // All list work runs on the dispatcher, so the change is not visible yet when this
+            // method returns.
+            try
+            {
+                System.Windows.Threading.DispatcherOperation a = Utility.WPFParent.Dispatcher.BeginInvoke(
+                                            System.Windows.Threading.DispatcherPriority.Normal, (ThreadStart)
+                                            delegate
+                                            {
+                                                try
+                                                {
+                                                    lock (lstResearchCalls)
+                                                    {
+                                                        // Calls are matched by MasterResearchID, ignoring
+                                                        // case.
+                                                        AdvancedResearchCall resCallInList = lstResearchCalls.FirstOrDefault(x => x.MasterResearchID.ToUpper() == resCall.MasterResearchID.ToUpper());
+                                                        if (resCallInList != null)
+                                                        {
+                                                            // An existing call is replaced only by a strictly
+                                                            // newer UpdateDate. An equal or older version leaves
+                                                            // the list as it is. Both dates must parse, or the
+                                                            // whole update is reported and skipped.
+                                                            if (Convert.ToDateTime(resCall.UpdateDate) > Convert.ToDateTime(resCallInList.UpdateDate))
+                                                            {
+                                                                {
+                                                                    int index = lstResearchCalls.IndexOf(resCallInList);
+
+                                                                    // Carries the user's acknowledgement over to the
+                                                                    // newer version, so a new revision does not reset
+                                                                    // it.
+                                                                    resCall.Acknowledged = lstResearchCalls[index].Acknowledged;
+
+                                                                    UpdateBaseData(index, resCall);
+                                                                }
+                                                            }
+                                                        }
+                                                        else
+                                                        {
+                                                            // A call that was not in the list always starts
+                                                            // unacknowledged.
+                                                            resCall.Acknowledged = false;
+                                                            lstResearchCalls.Add(resCall);
+                                                        }
+                                                    }
+
+                                                    // Runs for every incoming call, even one skipped
+                                                    // above as older. This uses the incoming call's legs
+                                                    // and values, not the merged ones.
+                                                    foreach (var item in resCall.LstBaseData)
+                                                    {
+                                                        bool tstmode = false;
+                                                        // A leg whose status is Published, ignoring case and
+                                                        // spaces, is passed with the flag set; all other
+                                                        // legs pass it cleared.
+                                                        if (item.IterationStatus.Trim().ToUpper() == Constants.CallStatus.Published.ToUpper())
+                                                        {
+                                                            tstmode = true;
+                                                        }
+                                                        ResearchMaster.Update(resCall.MasterResearchID, item.ResearchIterationID,
+                                                            resCall.EntryLevel, resCall.EntryLevelRangeLow, item.ExCode,
+                                                            item.InstrumentKey, item.StrikePrice, resCall.Acknowledged, tstmode, resCall.StopLossLevel,
+                                                            item.OptionType, resCall.UpdateDate);
+                                                    }
+                                                }
+                                                catch (Exception Ex)
+                                                {
+                                                    GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Update Research Call: " +
+                                                                        "\nException: " + Ex.Message + "\nSource: " + Ex.Source);
+                                                }
+                                            });
+            }
+            catch (Exception Ex)
+            {
+                GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Update Research Call: " +
+                                    "\nException: " + Ex.Message + "\nSource: " + Ex.Source);
+            }
+        }
+
+        /// <summary>
+        /// Checks the published calls against the open positions. Drops every call whose open legs
+        /// do not match one for one. It also removes matched entries from the caller's
+        /// lstOpenCalls, so the list passed in is changed.
+        /// </summary>
+        public void SyncOpenCalls(List<ResearchSync> lstOpenCalls)
+        {
+            try
+            {
+                List<AdvancedResearchCall> lstPublishedCalls = lstResearchCalls.Where(x => x.CurrentStatus == Constants.CallStatus.Published).ToList();
+                // The master ID is the part of ResearchID before the first '-'. For example,
+                // "R12-3" gives "R12". Matching here is case-sensitive, unlike most lookups in
+                // this class.
+                List<string> resIDsInOpenCalls = lstOpenCalls.Select(x => x.ResearchID.Split('-')[0]).Distinct().ToList();
+                List<string> resIDsToClear = new List<string>();
+                foreach (string resID in resIDsInOpenCalls)
+                {
+                    List<ResearchSync> openvalues = lstOpenCalls.Where(x => x.ResearchID.Split('-')[0] == resID).ToList();
+                    AdvancedResearchCall item = lstPublishedCalls.FirstOrDefault(x => x.MasterResearchID == resID);
+
+                    // Open entries with no published call here, or whose call has no legs, are
+                    // ignored and never cause a removal.
+                    if (item != null && item.LstBaseData.Count > 0)
+                    {
+                        // The number of open entries must equal the number of legs that are not
+                        // Closed. Any other count marks the call for removal without checking the
+                        // legs.
+                        if (openvalues.Count != item.LstBaseData.Count(x => x.IterationStatus != Constants.CallStatus.Closed))
+                        {
+                            if (!resIDsToClear.Any(x => x == resID))
+                            {
+                                resIDsToClear.Add(resID);
+                            }
+                        }
+                        else
+                        {
+                            foreach (ResearchCallBaseData item1 in item.LstBaseData)
+                            {
+                                if (item1.IterationStatus == Constants.CallStatus.Published)
+                                {
+                                    ResearchSync matContract = openvalues.FirstOrDefault(x => x.ResearchID == item1.ResearchIterationID);
+
+                                    if (matContract != null)
+                                    {
+                                        // The leg's Expiry must be in dd-MMM-yyyy form; any other
+                                        // form throws and aborts the whole sync.
+                                        DateTime resExpiryFromItem = DateTime.ParseExact(item1.Expiry, "dd-MMM-yyyy", CultureInfo.InvariantCulture);
+                                        // Subtracting the month number moves the date back that
+                                        // many months before the compare. For example, the 15th of
+                                        // March becomes the 15th of December of the year before.
+                                        // The open entry's ExpiryDate must equal that shifted
+                                        // value exactly, including the time.
+                                        resExpiryFromItem = resExpiryFromItem.AddMonths(-resExpiryFromItem.Month);
+                                        if (resExpiryFromItem.CompareTo(matContract.ExpiryDate) == 0)
+                                        {
+                                            // Matched entries are removed so the leftover check
+                                            // below sees only unmatched ones.
+                                            lstOpenCalls.Remove(matContract);
+                                            openvalues.Remove(matContract);
+                                        }
+                                        else
+                                        {
+                                            if (!resIDsToClear.Any(x => x == resID))
+                                            {
+                                                resIDsToClear.Add(resID);
+                                            }
+                                            // The first published leg that has no match or a
+                                            // different expiry marks the call, and the remaining
+                                            // legs are not checked.
+                                            break;
+                                        }
+                                    }
+                                    else
+                                    {
+                                        if (!resIDsToClear.Any(x => x == resID))
+                                        {
+                                            resIDsToClear.Add(resID);
+                                        }
+                                        break;
+                                    }
+                                }
+                            }
+
+                            // Open entries still left after every leg matched also mark the call
+                            // for removal.
+                            if (openvalues.Count > 0)
+                            {
+                                if (!resIDsToClear.Any(x => x == resID))
+                                {
+                                    resIDsToClear.Add(resID);
+                                }
+                            }
+                        }
+                    }
+                }
+
+                // Research instruments left for deletion
+                if (resIDsToClear != null && resIDsToClear.Count > 0)
+                {
+                    foreach (string resID in resIDsToClear)
+                    {
+                        AdvancedResearchCall itemToChange =
+                            lstResearchCalls.FirstOrDefault(x => x.MasterResearchID == resID);
+                        if (itemToChange != null)
+                        {
+                            // Removal is queued on the dispatcher, so the calls are still in the
+                            // list when this method returns.
+                            System.Windows.Threading.DispatcherOperation a = Utility.WPFParent.Dispatcher.BeginInvoke(
+                                                        System.Windows.Threading.DispatcherPriority.Normal, (ThreadStart)
+                                                        delegate
+                                                        {
+                                                            bool isClosed = lstResearchCalls.Remove(itemToChange);
+                                                        });
+                        }
+                    }
+                }
+            }
+            catch (Exception Ex)
+            {
+                GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Sync Research Call persisted values: " +
+                                    "\nException: " + Ex.Message + "\nSource: " + Ex.Source);
+            }
+        }
+
+        public void ClearAllCalls()
+        {
+            try
+            {
+                System.Windows.Threading.DispatcherOperation a = Utility.WPFParent.Dispatcher.BeginInvoke(
+                                    System.Windows.Threading.DispatcherPriority.Normal, (ThreadStart)delegate
+                                    {
+                                        // Runs on the dispatcher; the list is still full when this
+                                        // method returns.
+                                        lstResearchCalls.Clear();
+                                    });
+            }
+            catch (Exception Ex)
+            {
+                GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Sync Research Call persisted values: " +
+                                    "\nException: " + Ex.Message + "\nSource: " + Ex.Source);
+            }
+        }
+
+        /// <summary>
+        /// Removes calls that are Closed and whose UpdateDate is at least one whole day before
+        /// Constants.ExchangeTime. Returns the distinct upper-case master IDs of the calls that
+        /// remain, not of the removed ones.
+        /// </summary>
+        public List<string> RemoveClosedCalls()
+        {
+            List<string> resIDsInClosedCalls = new List<string>();
+
+            try
+            {
+                List<AdvancedResearchCall> lstClosedCalls = null;
+
+                lock (lstResearchCalls)
+                {
+                    // The single & evaluates both sides, so every call's UpdateDate is parsed even
+                    // when it is not Closed. One bad date fails the whole method, and nothing is
+                    // removed.
+                    lstClosedCalls = lstResearchCalls.Where(x => (x.CurrentStatus.ToUpper().Trim() == Constants.CallStatus.Closed.ToUpper()) &
+                                                                 ((Constants.ExchangeTime - Convert.ToDateTime(x.UpdateDate)).Days > 0)).ToList();
+                }
+
+                if (lstClosedCalls != null)
+                {
+
+                    lock (lstResearchCalls)
+                    {
+                        foreach (AdvancedResearchCall item in lstClosedCalls)
+                        {
+                            try
+                            {
+                                // The close is acknowledged before the call leaves the list. If
+                                // that call throws, the call stays in the list and the loop moves
+                                // on.
+                                BLResearch.Instance.AcknowledgementCloseResearchRow(item.MasterResearchID);
+                                bool isClosed = lstResearchCalls.Remove(item);
+                            }
+                            catch (Exception Ex)
+                            {
+                                GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Sync Research Call persisted values: " +
+                                                                                         "\nException: " + Ex.Message + "\nSource: " + Ex.Source);
+                            }
+                        }
+                    }
+                }
+
+                resIDsInClosedCalls = lstResearchCalls.Select(x => x.MasterResearchID.ToUpper()).Distinct().ToList();
+            }
+            catch (Exception Ex)
+            {
+                GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Sync Research Call persisted values: " +
+                                    "\nException: " + Ex.Message + "\nSource: " + Ex.Source);
+            }
+
+            return resIDsInClosedCalls;
+        }
+
+        /// <summary>
+        /// Swaps in a new empty list instead of clearing it. Anything still holding the old
+        /// instance, such as a UI binding, keeps seeing the old calls.
+        /// </summary>
+        public void ClearResearchCalls()
+        {
+            try
+            {
+                lock (lstResearchCalls)
+                {
+                    lstResearchCalls = new BindingList<AdvancedResearchCall>();
+                }
+            }
+            catch (Exception Ex)
+            {
+                GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Sync Research Call persisted values: " +
+                                    "\nException: " + Ex.Message + "\nSource: " + Ex.Source);
+            }
+        }
+
+        /// <summary>
+        /// Sets Acknowledged on every call whose master ID matches, ignoring case and surrounding
+        /// spaces. No match is a no-op.
+        /// </summary>
+        public void MarkResCallAsActed(string masterResearchID)
+        {
+            try
+            {
+                System.Collections.Generic.List<AdvancedResearchCall> lstPublishedCalls;
+
+                lock (lstResearchCalls)
+                {
+                    lstPublishedCalls = lstResearchCalls.Where(x => x.MasterResearchID.ToUpper().Trim() == masterResearchID.ToUpper().Trim()).ToList();
+                }
+
+                if (lstPublishedCalls != null)
+                {
+                    lock (lstResearchCalls)
+                    {
+                        foreach (AdvancedResearchCall item in lstPublishedCalls)
+                        {
+                            int index = lstResearchCalls.IndexOf(item);
+                            lstResearchCalls[index].Acknowledged = true;
+                        }
+                    }
+                }
+            }
+            catch (Exception Ex)
+            {
+                GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Sync Research Call persisted values: " +
+                                    "\nException: " + Ex.Message + "\nSource: " + Ex.Source);
+            }
+
+        }
+
+        /// <summary>
+        /// Loads the saved list from AllUsersPath\&lt;researchSubdirectory&gt;\&lt;product
+        /// type&gt;.dat. This replaces the current list instance.
+        /// </summary>
+        public void DeserializeResearchList(string researchSubdirectory)
+        {
+            try
+            {
+                string archiveResearchCalls = Utility.AppendFourStrings(Constants.AllUsersPath, @"\", researchSubdirectory.ToStr(), @"\");
+                archiveResearchCalls = Utility.AppendFourStrings(archiveResearchCalls, _researchProductType.ToStr(), ".dat");
+
+                // A missing file leaves the current list untouched.
+                if (!File.Exists(archiveResearchCalls))
+                    return;
+
+                //Check if file was created by other user
+                bool isFileRewriteSecuritySame = Utility.CompareFileRewriteSecurity(Utility.GetWindowsIdentity(), Utility.GetAccessControl(archiveResearchCalls), archiveResearchCalls, string.Empty, Constants.OtherUserFilePathLog);
+
+                // A file whose rewrite security does not match the current Windows identity is not
+                // loaded. It is also not deleted.
+                if (!isFileRewriteSecuritySame)
+                    return;
+
+                if (File.Exists(archiveResearchCalls))
+                {
+                    using (Stream xmlStreamSource = File.Open(archiveResearchCalls, FileMode.Open, FileAccess.Read))
+                    {
+                        System.ComponentModel.BindingList<AdvancedResearchCall> objCalls = (System.ComponentModel.BindingList<AdvancedResearchCall>)FileManager.ReadFromBinaryStream(new System.ComponentModel.BindingList<AdvancedResearchCall>().GetType(), xmlStreamSource); ;
+                        lstResearchCalls = new BindingList<AdvancedResearchCall>(objCalls);
+
+                        foreach (AdvancedResearchCall item in lstResearchCalls)
+                        {
+                            // NoOfIterations is recomputed from the legs rather than taken from
+                            // the file.
+                            item.NoOfIterations = item.LstBaseData.Count();
+                        }
+
+                        FileManager.DisposeStream(xmlStreamSource);
+                        // The file is deleted after a successful read, so a saved list is loaded
+                        // only once.
+                        Utility.DeleteFile(archiveResearchCalls);
+                    }
+                    // Runs only after a load, so the global maximum dates also cover the restored
+                    // calls.
+                    MaxUpdateDate();
+                }
+
+            }
+            catch (Exception Ex)
+            {
+                GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Load Startup Research list: " +
+                                                                        "\nException: " + Ex.Message + "\nSource: " + Ex.Source);
+            }
+        }
+
+        /// <summary>
+        /// Rebuilds one market-data request per leg. It always returns the same collection
+        /// instance, cleared and refilled. A failure part way leaves it empty.
+        /// </summary>
+        public ObservableCollection<MarketWatchItem> InitilizeScripRequestList()
+        {
+            try
+            {
+                lock (scripRequestList)
+                {
+
+                    scripRequestList.Clear();
+
+                    lock (lstResearchCalls)
+                    {
+                        MarketWatchItem item;
+
+                        foreach (AdvancedResearchCall resCall in lstResearchCalls)
+                        {
+                            foreach (ResearchCallBaseData data in resCall.LstBaseData)
+                            {
+                                try
+                                {
+                                    string exch = Constants.ExchToExchStr(data.ExCode);
+                                    item = new MarketWatchItem();
+                                    // Legs whose exchange code has no exchange string get no
+                                    // request, so they receive no price ticks.
+                                    if (string.IsNullOrEmpty(exch) == false)
+                                    {
+                                        item.ExCode = data.ExCode;
+
+                                        item.TSCode = exch;
+
+                                        item.StrikePrice = data.StrikePrice.ToStr();
+                                        item.InstrumentIdentifier = data.InstrumentKey;
+                                        scripRequestList.Add(item);
+                                    }
+                                }
+                                catch (Exception Ex)
+                                {
+                                    GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Initilize request message: " +
+                                                                                            "\nException: " + Ex.Message + "\nSource: " + Ex.Source);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception Ex)
+            {
+                GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Initilize request message :  " +
+                                    "\nException: " + Ex.Message + "\nSource: " + Ex.Source);
+                scripRequestList.Clear();
+            }
+            return scripRequestList;
+        }
+
+        /// <summary>
+        /// Raises the global maximum update and create dates to the newest values in the list. It
+        /// never lowers them.
+        /// </summary>
+        private void MaxUpdateDate()
+        {
+            try
+            {
+                string resDateMax = string.Empty;
+                string createDateMax = string.Empty;
+
+                if (lstResearchCalls.Count() > 0)
+                {
+                    try
+                    {
+                        // Max compares these as strings, not as dates, so the result is the latest
+                        // value only when the string order matches the date order.
+                        resDateMax = lstResearchCalls.Select(x => x.UpdateDate).Max();
+                        createDateMax = lstResearchCalls.Select(x => x.CreatedOnDT).Max();
+                    }
+                    catch (Exception Ex)
+                    {
+                        resDateMax = string.Empty;
+                        createDateMax = string.Empty;
+                        GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Set Max update date and create date: " +
+                                                                               "\nException: " + Ex.Message + "\nSource: " + Ex.Source);
+                    }
+                }
+
+
+                if (!string.IsNullOrEmpty(resDateMax))
+                {
+                    if (!string.IsNullOrEmpty(Constants.LastAccessedData.MaxUpdateDate))
+                    {
+                        // The global value is replaced only by a strictly later date. Both strings
+                        // must parse as dates.
+                        if (Convert.ToDateTime(resDateMax) > Convert.ToDateTime(Constants.LastAccessedData.MaxUpdateDate))
+                        {
+                            Constants.LastAccessedData.MaxUpdateDate = resDateMax;
+                        }
+                    }
+                    else
+                    {
+                        Constants.LastAccessedData.MaxUpdateDate = resDateMax;
+                    }
+                }
+
+                if (!string.IsNullOrEmpty(createDateMax))
+                {
+                    if (!string.IsNullOrEmpty(Constants.LastAccessedData.MaxCreateDate))
+                    {
+                        if (Convert.ToDateTime(createDateMax) > Convert.ToDateTime(Constants.LastAccessedData.MaxCreateDate))
+                        {
+                            Constants.LastAccessedData.MaxCreateDate = createDateMax;
+                        }
+                    }
+                    else
+                    {
+                        Constants.LastAccessedData.MaxCreateDate = createDateMax;
+                    }
+                }
+
+            }
+            catch (Exception Ex)
+            {
+                GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Set Max update date and create date: " +
+                                                                      "\nException: " + Ex.Message + "\nSource: " + Ex.Source);
+            }
+        }
+
+        /// <summary>
+        /// Returns the first call whose master ID matches, ignoring case and surrounding spaces, or
+        /// null if none matches. It reads the list without taking the lock.
+        /// </summary>
+        public AdvancedResearchCall RetrieveResearchCall(string masterResearchID)
+        {
+            AdvancedResearchCall retResCall = null;
+            try
+            {
+                System.Collections.Generic.List<AdvancedResearchCall> lstPublishedCalls;
+
+                lstPublishedCalls = lstResearchCalls.Where(x => x.MasterResearchID.ToUpper().Trim() == masterResearchID.ToUpper().Trim()).ToList();
+
+                if (lstPublishedCalls != null && lstPublishedCalls.Count() > 0)
+                {
+                    retResCall = lstPublishedCalls[0];
+                }
+            }
+            catch (Exception Ex)
+            {
+                GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Retrieve Research Call: " +
+                                    "\nException: " + Ex.Message + "\nSource: " + Ex.Source);
+                retResCall = null;
+            }
+
+            return retResCall;
+        }
+        /// <summary>
+        /// Save information received into call stored in holder
+        /// </summary>
+        /// <param name="index"></param>
+        /// <param name="resCall"></param>
+        private void UpdateBaseData(int index, AdvancedResearchCall resCall)
+        {
+            // Copies the header fields of the newer version into the object already in the list.
+            // Bindings keep pointing at the same object.
+            try
+            {
+                lstResearchCalls[index].EntryLevelRangeLow = resCall.EntryLevelRangeLow;
+                lstResearchCalls[index].CreatedOnDT = resCall.CreatedOnDT;
+                lstResearchCalls[index].Acknowledged = resCall.Acknowledged;
+                lstResearchCalls[index].StopLossLevel = resCall.StopLossLevel;
+                lstResearchCalls[index].MasterResearchID = resCall.MasterResearchID;
+                lstResearchCalls[index].CallType = resCall.CallType;
+                lstResearchCalls[index].EntryLevel = resCall.EntryLevel;
+                lstResearchCalls[index].CreatedBy = resCall.CreatedBy;
+                lstResearchCalls[index].Remarks = resCall.Remarks;
+                lstResearchCalls[index].ResearchID = resCall.ResearchID;
+                lstResearchCalls[index].UpdatedBy = resCall.UpdatedBy;
+                lstResearchCalls[index].TargetLevel = resCall.TargetLevel;
+                lstResearchCalls[index].UpdateDate = resCall.UpdateDate;
+                lstResearchCalls[index].ResearchProductType = resCall.ResearchProductType;
+
+                // Only legs already in the list are replaced, matched by iteration ID ignoring
+                // case and spaces. Legs that exist only in the incoming call are not added. Legs
+                // missing from it are kept as they were.
+                foreach (ResearchCallBaseData item in resCall.LstBaseData)
+                {
+                    ResearchCallBaseData existingItem = lstResearchCalls[index].LstBaseData.FirstOrDefault(x => x.ResearchIterationID.ToUpper().Trim() == item.ResearchIterationID.ToUpper().Trim());
+                    if (existingItem != null)
+                    {
+                        int innerIndex = lstResearchCalls[index].LstBaseData.IndexOf(existingItem);
+                        lstResearchCalls[index].LstBaseData[innerIndex] = item;
+                    }
+                }
+
+                // The call's IterationStatus becomes Published if any leg is Published, and Closed
+                // otherwise, including when the call has no legs.
+                List<string> researchIterations = lstResearchCalls[index].LstBaseData.Where(x => x.IterationStatus.ToUpper().Trim() == Constants.CallStatus.Published.ToUpper()).Select(x => x.ResearchIterationID).ToList();
+                if (researchIterations != null)
+                {
+                    if (researchIterations.Count() != 0)
+                    {
+                        lstResearchCalls[index].IterationStatus = Constants.CallStatus.Published;
+                    }
+                    else
+                    {
+                        lstResearchCalls[index].IterationStatus = Constants.CallStatus.Closed;
+                    }
+                }
+                else
+                {
+                    lstResearchCalls[index].IterationStatus = Constants.CallStatus.Closed;
+                }
+            }
+            catch (Exception Ex)
+            {
+                GeneralEvents.Reference.RiseExceptionOccuredEvent(this, "Update Research Call: " +
+                                                                        "\nException: " + Ex.Message + "\nSource: " + Ex.Source);
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,47 @@
+using System.ComponentModel;
+
+namespace Pelralix.TradeTiger.Research.Controls
+{
+    public class FilteredObject : INotifyPropertyChanged
+    {
+        private string _scripName;
+        private string _buySellType;
+        private string _sectorName;
+
+        public FilteredObject()
+        {
+            //Dummy statement to avoid warning.
+            PropertyChanged += delegate { };
+        }
+
+        public string ScripName
+        {
+            get { return _scripName; }
+            // Setters raise the event even when the value is unchanged, and the names passed must
+            // match the property names for bindings to refresh.
+            set { _scripName = value; NotifyPropertyChanged("ScripName"); }
+        }
+
+        public string BuySellType
+        {
+            get { return _buySellType; }
+            set { _buySellType = value; NotifyPropertyChanged("BuySellType"); }
+        }
+
+        public string SectorName
+        {
+            get { return _sectorName; }
+            set { _sectorName = value; NotifyPropertyChanged("SectorName"); }
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        private void NotifyPropertyChanged(string propertyName)
+        {
+            // PropertyChanged is never null because the constructor adds an empty handler, so this
+            // call needs no null check. Removing that handler would make any setter throw when
+            // nothing is bound.
+            PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+}

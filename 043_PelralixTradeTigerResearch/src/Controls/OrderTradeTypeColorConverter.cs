@@ -1,0 +1,72 @@
+using Pelralix.TradeTiger.Global;
+using System;
+using System.Globalization;
+using System.Windows.Data;
+using System.Windows.Media;
+
+namespace Pelralix.TradeTiger.Research.Controls
+{
+    /// <summary>
+    /// This is the Convertion of A Trade Type to Font Color for Order Type.
+    /// </summary>
+    public class OrderTradeTypeColorConverter : IValueConverter
+    {
+        /// <summary>
+        /// This is the IValueConverter method override.
+        /// </summary>
+        /// <param name="value">Passing the value</param>
+        /// <param name="targetType">The type of the binding target property.</param>
+        /// <param name="parameter">An object to pass as a parameter to help the operation.</param>
+        /// <param name="culture">An object to pass as a parameter to help the operation.</param>
+        /// <returns>Returns color as per order type.</returns>
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // An empty trade type shows in the default white.
+            if (value == null)
+                return Brushes.White;
+
+            try
+            {
+                // Upper-casing and trimming make "buy", " Buy " and "BUY" match the same case.
+                string val = value.ToString().ToUpper().Trim();
+
+                // Both full words and short codes are accepted, so feeds that send either still
+                // get coloured.
+                switch (val)
+                {
+                    case "BUY":
+                    case "BY":
+                        return new SolidColorBrush(Colors.Green);
+                    case "SELL":
+                    case "SL":
+                    case "CRL":
+                        return new SolidColorBrush(Colors.Red);
+                    // Any other trade type stays white.
+                    default:
+                        return Brushes.White;
+                }
+            }
+            catch (Exception ex)
+            {
+                // Errors are logged and the cell falls back to white rather than failing the
+                // binding.
+                ApplicationLogger.LogError(GeneralEvents.Reference, GeneralExtensions.GetLineNumber(), ex);
+                return Brushes.White;
+            }
+        }
+
+        /// <summary>
+        /// This is the IValueConverter method override.
+        /// </summary>
+        /// <param name="value">The value produced by the binding target.</param>
+        /// <param name="targetType">The targetType of converted value.</param>
+        /// <param name="parameter">An object to pass as a parameter to help the operation.</param>
+        /// <param name="culture">An object to pass as a parameter to help the operation.</param>
+        /// <returns>Throws the not implemented exception.</returns>
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // One-way binding only.
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,30 @@
+namespace Pelralix.TradeTiger.Research
+{
+    using Pelralix.TradeTiger.Global;
+    using System;
+    using System.Windows;
+    using System.Windows.Threading;
+
+    public static class ExtensionMethods
+    {
+        private static Action EmptyDelegate = delegate {
+        };
+
+        public static void Refresh(this UIElement uiElement)
+        {
+            try
+            {
+                // Invoking an empty delegate at Render priority blocks until the dispatcher has
+                // processed pending work at Render priority and above, so layout and rendering
+                // happen now.
+                object result = uiElement.Dispatcher.Invoke(DispatcherPriority.Render, EmptyDelegate);
+            }
+            catch (Exception e)
+            {
+                // Failures go to the shared error channel with code "3101" concatenated directly
+                // before the message.
+                GeneralEvents.Reference.Invoke(null, string.Concat("3101", e.Message, "ExtensionMethods", e.StackTrace));
+            }
+        }
+    }
+}

@@ -1,0 +1,716 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.Constants;
+using Pelralix.TradeTiger.Research.Classes.Core;
+using Pelralix.TradeTiger.Research.Classes.Services;
+using Pelralix.TradeTiger.DataModel;
+
+namespace Pelralix.TradeTiger.Research
+{
+    public partial class ResearchCallControl : UserControl
+    {
+        private bool mouseDown;
+        private bool isResizing;
+        private const int heightOn = 248;
+        private const int heightOff = 344;
+        private const int TABLEWIDTH = 550;
+
+        private bool existingScrip = false;
+        private AdvancedResearchCall _researchCall;
+        private OnOpenAddScripHandler _onOpenAddScripEvent;
+        private OnMarketPriceRequestHandler _onMarketPriceRequestEvent;
+        private OnActionHandler _onActionEvent;
+        private OnResearchCallHandler _onResearchCallEvent;
+        private OnResearchWindowSizeHandler _OnResearchWindowSize;
+        private OnUnlockHandler _OnResearchUnlock;
+        private bool IsLocked;
+
+        #region Local Variables
+
+        private string exchange = string.Empty;
+        private string scripName = string.Empty;
+        private string scripCode = string.Empty;
+        private string tickScripCode = string.Empty;
+
+        private string last = string.Empty;
+        private string open = string.Empty;
+        private string high = string.Empty;
+
+        private int _recChannelID = -1;
+        public string researchType = "Cash";
+        private bool _emptyCall=true;
+
+        #endregion
+
+        private List<string> selectedterms = new List<string>();
+        private ResearchCallBaseData selectedBaseData = new ResearchCallBaseData();
+        private List<string> selectedTerms = new List<string>();
+
+        #region Tick
+        private string tickPriority = string.Empty;
+        private string currencyTickPriority = string.Empty;
+        private string buyScripCode = string.Empty;
+        private string buyExchange = string.Empty;
+        private string sellScripCode = string.Empty;
+        private string sellExchange = string.Empty;
+        private string buyTickScripCode = string.Empty;
+        private string sellTickScripCode = string.Empty;
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// The grid is bound to the call's BaseDataList, so rows added to that list show up
+        /// directly in the grid. The pair-trading and cross-currency lists start empty, never null.
+        /// </summary>
+        public ResearchCallControl()
+        {
+            this.InitializeComponent();
+            this._researchCall = new AdvancedResearchCall();
+            this._researchCall.BaseDataList = new System.ComponentModel.BindingList<ResearchCallBaseData>();
+            this._researchCall.DataListPairTrading = new System.ComponentModel.BindingList<ResearchCallBaseDataPairTrading>();
+            this._researchCall.DataListCrossCurrency = new System.ComponentModel.BindingList<ResearchCrossCurrencyBase>();
+            this.dgResearchCall.ItemsSource = this._researchCall.BaseDataList;
+            this.cboReceivers.ItemsSource = EnumHelper.GetAllValuesAndDescriptions(typeof(ReceiverTypes));
+            this.cboChannel.ItemsSource = EnumHelper.GetAllValuesAndDescriptions(typeof(RecChannelTypes));
+        }
+
+        #endregion    
+
+        #region Events
+
+        /// <summary>
+        /// Each add and remove accessor below swaps the delegate with a compare-and-exchange loop,
+        /// retrying until no other thread changed the field in between. Subscribing or
+        /// unsubscribing from several threads at once therefore loses no handler.
+        /// </summary>
+        public event OnOpenAddScripHandler OnAddScrip
+        {
+            add
+            {
+                OnOpenAddScripHandler onOpenAddScripHandler = this._onOpenAddScripEvent;
+                OnOpenAddScripHandler onOpenAddScripHandler2;
+                do
+                {
+                    onOpenAddScripHandler2 = onOpenAddScripHandler;
+                    OnOpenAddScripHandler value2 = (OnOpenAddScripHandler)Delegate.Combine(onOpenAddScripHandler2, value);
+                    onOpenAddScripHandler = Interlocked.CompareExchange<OnOpenAddScripHandler>(ref this._onOpenAddScripEvent, value2, onOpenAddScripHandler2);
+                }
+                while (onOpenAddScripHandler != onOpenAddScripHandler2);
+            }
+            remove
+            {
+                OnOpenAddScripHandler onOpenAddScripHandler = this._onOpenAddScripEvent;
+                OnOpenAddScripHandler onOpenAddScripHandler2;
+                do
+                {
+                    onOpenAddScripHandler2 = onOpenAddScripHandler;
+                    OnOpenAddScripHandler value2 = (OnOpenAddScripHandler)Delegate.Remove(onOpenAddScripHandler2, value);
+                    onOpenAddScripHandler = Interlocked.CompareExchange<OnOpenAddScripHandler>(ref this._onOpenAddScripEvent, value2, onOpenAddScripHandler2);
+                }
+                while (onOpenAddScripHandler != onOpenAddScripHandler2);
+            }
+        }
+
+        public event OnMarketPriceRequestHandler OnMarketPriceRequest
+        {
+            add
+            {
+                OnMarketPriceRequestHandler onMarketPriceRequestHandler = this._onMarketPriceRequestEvent;
+                OnMarketPriceRequestHandler onMarketPriceRequestHandler2;
+                do
+                {
+                    onMarketPriceRequestHandler2 = onMarketPriceRequestHandler;
+                    OnMarketPriceRequestHandler value2 = (OnMarketPriceRequestHandler)Delegate.Combine(onMarketPriceRequestHandler2, value);
+                    onMarketPriceRequestHandler = Interlocked.CompareExchange<OnMarketPriceRequestHandler>(ref this._onMarketPriceRequestEvent, value2, onMarketPriceRequestHandler2);
+                }
+                while (onMarketPriceRequestHandler != onMarketPriceRequestHandler2);
+            }
+            remove
+            {
+                OnMarketPriceRequestHandler onMarketPriceRequestHandler = this._onMarketPriceRequestEvent;
+                OnMarketPriceRequestHandler onMarketPriceRequestHandler2;
+                do
+                {
+                    onMarketPriceRequestHandler2 = onMarketPriceRequestHandler;
+                    OnMarketPriceRequestHandler value2 = (OnMarketPriceRequestHandler)Delegate.Remove(onMarketPriceRequestHandler2, value);
+                    onMarketPriceRequestHandler = Interlocked.CompareExchange<OnMarketPriceRequestHandler>(ref this._onMarketPriceRequestEvent, value2, onMarketPriceRequestHandler2);
+                }
+                while (onMarketPriceRequestHandler != onMarketPriceRequestHandler2);
+            }
+        }
+
+        public event OnActionHandler OnAction
+        {
+            add
+            {
+                OnActionHandler onActionHandler = this._onActionEvent;
+                OnActionHandler onActionHandler2;
+                do
+                {
+                    onActionHandler2 = onActionHandler;
+                    OnActionHandler value2 = (OnActionHandler)Delegate.Combine(onActionHandler2, value);
+                    onActionHandler = Interlocked.CompareExchange<OnActionHandler>(ref this._onActionEvent, value2, onActionHandler2);
+                }
+                while (onActionHandler != onActionHandler2);
+            }
+            remove
+            {
+                OnActionHandler onActionHandler = this._onActionEvent;
+                OnActionHandler onActionHandler2;
+                do
+                {
+                    onActionHandler2 = onActionHandler;
+                    OnActionHandler value2 = (OnActionHandler)Delegate.Remove(onActionHandler2, value);
+                    onActionHandler = Interlocked.CompareExchange<OnActionHandler>(ref this._onActionEvent, value2, onActionHandler2);
+                }
+                while (onActionHandler != onActionHandler2);
+            }
+        }
+
+        public event OnResearchCallHandler OnResearchCall
+        {
+            add
+            {
+                OnResearchCallHandler onResearchCallHandler = this._onResearchCallEvent;
+                OnResearchCallHandler onResearchCallHandler2;
+                do
+                {
+                    onResearchCallHandler2 = onResearchCallHandler;
+                    OnResearchCallHandler value2 = (OnResearchCallHandler)Delegate.Combine(onResearchCallHandler2, value);
+                    onResearchCallHandler = Interlocked.CompareExchange<OnResearchCallHandler>(ref this._onResearchCallEvent, value2, onResearchCallHandler2);
+                }
+                while (onResearchCallHandler != onResearchCallHandler2);
+            }
+            remove
+            {
+                OnResearchCallHandler onResearchCallHandler = this._onResearchCallEvent;
+                OnResearchCallHandler onResearchCallHandler2;
+                do
+                {
+                    onResearchCallHandler2 = onResearchCallHandler;
+                    OnResearchCallHandler value2 = (OnResearchCallHandler)Delegate.Remove(onResearchCallHandler2, value);
+                    onResearchCallHandler = Interlocked.CompareExchange<OnResearchCallHandler>(ref this._onResearchCallEvent, value2, onResearchCallHandler2);
+                }
+                while (onResearchCallHandler != onResearchCallHandler2);
+            }
+        }
+
+        public event OnResearchWindowSizeHandler OnResearchWindowSize
+        {
+            add
+            {
+                OnResearchWindowSizeHandler onResearchWindowSizeHandler = this._OnResearchWindowSize;
+                OnResearchWindowSizeHandler onResearchWindowSizeHandler2;
+                do
+                {
+                    onResearchWindowSizeHandler2 = onResearchWindowSizeHandler;
+                    OnResearchWindowSizeHandler value2 = (OnResearchWindowSizeHandler)Delegate.Combine(onResearchWindowSizeHandler2, value);
+                    onResearchWindowSizeHandler = Interlocked.CompareExchange<OnResearchWindowSizeHandler>(ref this._OnResearchWindowSize, value2, onResearchWindowSizeHandler2);
+                }
+                while (onResearchWindowSizeHandler != onResearchWindowSizeHandler2);
+            }
+            remove
+            {
+                OnResearchWindowSizeHandler onResearchWindowSizeHandler = this._OnResearchWindowSize;
+                OnResearchWindowSizeHandler onResearchWindowSizeHandler2;
+                do
+                {
+                    onResearchWindowSizeHandler2 = onResearchWindowSizeHandler;
+                    OnResearchWindowSizeHandler value2 = (OnResearchWindowSizeHandler)Delegate.Remove(onResearchWindowSizeHandler2, value);
+                    onResearchWindowSizeHandler = Interlocked.CompareExchange<OnResearchWindowSizeHandler>(ref this._OnResearchWindowSize, value2, onResearchWindowSizeHandler2);
+                }
+                while (onResearchWindowSizeHandler != onResearchWindowSizeHandler2);
+            }
+        }
+        public event OnUnlockHandler OnResearchUnlock
+        {
+            add
+            {
+                OnUnlockHandler onResearchWindowUnlockHandler = this._OnResearchUnlock;
+                OnUnlockHandler onResearchWindowUnlockHandler2;
+                do
+                {
+                    onResearchWindowUnlockHandler2 = onResearchWindowUnlockHandler;
+                    OnUnlockHandler value2 = (OnUnlockHandler)Delegate.Combine(onResearchWindowUnlockHandler2, value);
+                    onResearchWindowUnlockHandler = Interlocked.CompareExchange<OnUnlockHandler>(ref this._OnResearchUnlock, value2, onResearchWindowUnlockHandler2);
+                }
+                while (onResearchWindowUnlockHandler != onResearchWindowUnlockHandler2);
+            }
+            remove
+            {
+                OnUnlockHandler onResearchWindowUnlockHandler = this._OnResearchUnlock;
+                OnUnlockHandler onResearchWindowUnlockHandler2;
+                do
+                {
+                    onResearchWindowUnlockHandler2 = onResearchWindowUnlockHandler;
+                    OnUnlockHandler value2 = (OnUnlockHandler)Delegate.Remove(onResearchWindowUnlockHandler2, value);
+                    onResearchWindowUnlockHandler = Interlocked.CompareExchange<OnUnlockHandler>(ref this._OnResearchUnlock, value2, onResearchWindowUnlockHandler2);
+                }
+                while (onResearchWindowUnlockHandler != onResearchWindowUnlockHandler2);
+            }
+        }
+
+        #endregion
+
+        #region Functions       
+
+        /// <summary>
+        /// Formats a numeric string with the currency label resource. Text that does not parse is
+        /// returned trimmed and unchanged. A null argument throws at Trim. Example: " 12.5 " parses
+        /// to 12.5 and is then formatted.
+        /// </summary>
+        private static string ConvertMarketPrice(string strPrice)
+        {
+            double price;
+            if (double.TryParse(strPrice.Trim(), out price))
+                return string.Format(Resources.Label_Rs_DollerSymbol, Convert.ToDouble(price.ToString()));
+            else
+                return strPrice.Trim();
+        }
+
+        /// <summary>
+        /// Same as ConvertMarketPrice but uses the other currency label resource.
+        /// </summary>
+        private static string ConvertPrice(string strPrice)
+        {
+            double price;
+            if (double.TryParse(strPrice.Trim(), out price))
+                return string.Format(Resources.Label_RsDollerSymbol, Convert.ToDouble(price.ToString()));
+            else
+                return strPrice.Trim();
+        }
+
+        /// <summary>
+        /// Must run after the control is created and before use. It fills the terms, call types and
+        /// settings, then removes all input tooltips. Any failure is logged and leaves the rest of
+        /// the form partly loaded.
+        /// </summary>
+        public void LoadData()
+        {
+            try
+            {
+                this.txtSegment.Text = ApplicationSegment.Name;
+                this.LoadRecTerms();
+                this.LoadSegmentData();
+                this.LoadResearchSettings();
+
+                // The login id is shown only when both first and last names are empty. If only one
+                // name is present, the label shows that name with a space beside it.
+                if (string.IsNullOrEmpty(UserSession.FirstName) && string.IsNullOrEmpty(UserSession.LastName))
+                    this.lblUserName.Text = UserSession.LoginId.Trim();
+                else
+                    this.lblUserName.Text = UserSession.FirstName + " " + UserSession.LastName;
+
+                if (researchType == "API")
+                    this.lblTitle.Text = "API Basic";
+                else this.lblTitle.Text ="Basic";
+
+                // The channel is fixed to the first entry and locked for this panel.
+                this.cboChannel.SelectedIndex = 0;
+                this.cboChannel.IsEnabled = false;
+
+                this.txtBuyExit.ToolTip = null;
+                this.txtBuyTarget2.ToolTip = null;
+                this.txtBuyStopLoss.ToolTip = null;
+                this.txtBuyTarget1.ToolTip = null;
+                this.txtBuyEntry.ToolTip = null;
+                this.txtBuyNote.ToolTip = null;
+                this.txtBuyScrip.ToolTip = null;
+                this.txtEntry.ToolTip = null;
+                this.txtExit.ToolTip = null;
+                this.txtHeadline.ToolTip = null;
+                this.txtQuantity.ToolTip = null;
+                this.txtSellExit.ToolTip = null;
+                this.txtSellTarget2.ToolTip = null;
+                this.txtSellStopLoss.ToolTip = null;
+                this.txtSellTarget1.ToolTip = null;
+                this.txtSellEntry.ToolTip = null;
+                this.txtSellNote.ToolTip = null;
+                this.txtSellScrip.ToolTip = null;
+                this.txtTarget2.ToolTip = null;
+                this.txtStopLoss.ToolTip = null;
+                this.txtTarget1.ToolTip = null;
+                this.txtDetails.ToolTip = null;
+                this.txtSummary.ToolTip = null;
+                this.txtCurrencyBuyExit.ToolTip = null;
+                this.txtCurrencyBuyEntry.ToolTip = null;
+                this.txtCurrencyBuyScrip.ToolTip = null;
+                this.txtCurrencySellExit.ToolTip = null;
+                this.txtCurrencySellMarketPrice.ToolTip = null;
+                this.txtCurrencySellEntry.ToolTip = null;
+                this.txtCurrencySellTarget.ToolTip = null;
+                this.txtCurrencyBuyStopLoss.ToolTip = null;
+                this.txtCurrencySellStopLoss.ToolTip = null;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.ADD_EXCEPTION(MethodInfo.GetCurrentMethod(), ex);
+            }
+        }
+
+        private void LoadSegmentData()
+        {
+            try
+            {
+                // The call types depend on the current application segment. Index 0 becomes the
+                // default, and SetScrip relies on a selection existing.
+                this.cboCallType.ItemsSource = DataProvider.GetRecTermsList(ApplicationSegment.Name);                
+                this.cboCallType.SelectedIndex = 0;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.ADD_EXCEPTION(MethodInfo.GetCurrentMethod(), ex);
+            }
+        }
+
+        /// <summary>
+        /// Rebuilds the fixed list of recommendation terms. Clearing first keeps repeated loads
+        /// from adding the same terms twice.
+        /// </summary>
+        private void LoadRecTerms()
+        {
+            this.selectedterms.Clear();
+            string[] strings = new string[] { "BUY", "CMP", "SELL", "STT", "FYT" };
+            this.selectedterms.AddRange(strings);
+            this.cboTerms.ItemsSource = this.selectedterms;
+        }
+
+        private void btnAddScrip_Click(object sender, RoutedEventArgs e)
+        {
+            if (this._onOpenAddScripEvent!= null)
+            {
+                this._onOpenAddScripEvent();
+            }
+        }
+
+        /// <summary>
+        /// The priority must be set before the add-scrip dialog opens, because SetScrip reads it to
+        /// decide whether the chosen scrip fills the buy side or the sell side.
+        /// </summary>
+        private void btnBuyScrip_Click(object sender, RoutedEventArgs e)
+        {
+            this.tickPriority = "High";
+            if (this._onOpenAddScripEvent != null)
+            {
+                this._onOpenAddScripEvent();
+            }
+        }
+
+        private void btnSellScrip_Click(object sender, RoutedEventArgs e)
+        {
+            this.tickPriority = "Low";
+            if (this._onOpenAddScripEvent != null)
+            {
+                this._onOpenAddScripEvent();
+            }
+        }
+
+        public void AddScrip(string Exchange, string ScripCode, string ScripName)
+        {
+            // Callers may arrive from a non-UI thread. The call is re-posted asynchronously to the
+            // dispatcher, so the scrip is applied later, in order, on the UI thread.
+            if (base.Dispatcher.CheckAccess())
+            {
+                try
+                {
+                    this.SetScrip(Exchange, ScripCode, ScripName);
+                }
+                catch (Exception ex)
+                {
+                    GeneralEvents.Reference.ADD_EXCEPTION(MethodInfo.GetCurrentMethod(), ex);
+                }
+            }
+            else
+            {
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal,
+                    new ThreadStart(() => AddScrip(Exchange, ScripCode, ScripName)));
+            }
+        }
+
+        private void SetScrip(string Exchange, string ScripCode, string ScripName)
+        {
+            try
+            {
+                // SelectedItem must be non-null. A null selection throws here and the whole method
+                // ends in the catch.
+                string callType = this.cboCallType.SelectedItem.ToString().Trim();
+                switch (Exchange)
+                {
+                    case ExchangeConstants.NATIONAL_STOCK_EXCHANGE:
+                    case ExchangeConstants.NATIONAL_STOCK_EXCHANGE_FO:
+                        {
+                            this.imageScripLogo.Text = Resources.Image_NSE_Logo;
+                            break;
+                        }
+                    case ExchangeConstants.BOMBAY_Exchange:
+                    case ExchangeConstants.BOMBAY_Exchange_FO:
+                        {
+                            // IPO calls cannot use this exchange. Returning here skips every field
+                            // update and price request, so the previously selected scrip stays in
+                            // place.
+                            if (callType == "IPO")
+                            {
+                                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Selected exchange is not available for " + callType, CommonFunctions.ApplicationTitle,
+                                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning,
+                                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                return;
+                            }
+                            this.imageScripLogo.Text = Resources.Image_BSE_Logo;
+                            break;
+                        }
+                    case ExchangeConstants.MULTI_COMMODITY_EXCHANGE:
+                    case ExchangeConstants.MULTI_COMMODITY_EXCHANGE_FO:
+                        {
+                            this.imageScripLogo.Text = Resources.Image_MCX_Logo;
+                            break;
+                        }
+                    case ExchangeConstants.NATIONAL_COMMODITY_EXCHANGE:
+                    case ExchangeConstants.NATIONAL_commodity_EXCHANGE:
+                        {
+                            this.imageScripLogo.Text = Resources.Image_NCDEX_Logo;
+                            break;
+                        }
+                }
+
+                if (this.cboCallType.SelectedItem.ToString().Trim() == "Cash")
+                {
+                    // tickPriority is set to "High" or "Low" by the buy and sell scrip buttons and
+                    // is compared in upper case. When neither button has been used it is empty, so
+                    // no cash field is filled.
+                    if (this.tickPriority.ToUpper() == "HIGH")
+                    {
+                        this.txtBuyScrip.Text = ScripName;
+                        this.txtBuyScrip.Tag = Exchange + " - " + ScripCode;
+                        this.existingScrip = true;
+                        this.scripCode = ScripCode;
+                        this.scripName = ScripName;
+                        this.exchange = Exchange;
+                        this.buyExchange = this.exchange;
+                        this.buyScripCode = ScripCode;
+                        // This check runs after Text was already assigned from ScripName, so it
+                        // returns early only when ScripName itself was null.
+                        if (this.txtBuyScrip.Text == null)
+                        {
+                            return;
+                        }
+                        // The cash scrip tick is always looked up on the national stock exchange,
+                        // whatever exchange was picked, using the first space-separated word of
+                        // the displayed scrip name. The cast fails with an exception if the
+                        // returned info is not a CashScripMaster; the catch below then logs it and
+                        // the market price request is skipped.
+                        Pelralix.TradeTiger.Global.CashScripMaster master = (Pelralix.TradeTiger.Global.CashScripMaster)CommonConnection.DataRequester.GetScripInfo(ExchangeConstants.NATIONAL_STOCK_EXCHANGE, CommonFunctions.GetScripCodeByName(ExchangeConstants.NATIONAL_STOCK_EXCHANGE, this.txtBuyScrip.Text.Split(' ')[0]));
+                        // Both the buy-side tick code and the shared tickScripCode are set,
+                        // because RequestTickMarketPrice below reads the shared field rather than
+                        // the side-specific one.
+                        this.buyTickScripCode = this.tickScripCode = CommonFunctions.getTickScripCode(master);
+                        this.lblBuyScrip.Focus();
+                    }
+                    else if (this.tickPriority.ToUpper() == "LOW")
+                    {
+                        this.txtSellScrip.Text = ScripName;
+                        this.txtSellScrip.Tag = Exchange + " - " + ScripCode;
+                        this.existingScrip = true;
+                        this.scripCode = ScripCode;
+                        this.scripName = ScripName;
+                        this.exchange = Exchange;
+                        this.sellExchange = this.exchange;
+                        this.sellScripCode = ScripCode;
+                        // Unlike the buy side there is no null check before the split, so a null
+                        // ScripName throws here and lands in the catch below.
+                        Pelralix.TradeTiger.Global.CashScripMaster master = (Pelralix.TradeTiger.Global.CashScripMaster)CommonConnection.DataRequester.GetScripInfo(ExchangeConstants.NATIONAL_STOCK_EXCHANGE, CommonFunctions.GetScripCodeByName(ExchangeConstants.NATIONAL_STOCK_EXCHANGE, this.txtSellScrip.Text.Split(' ')[0]));
+                        this.sellTickScripCode = this.tickScripCode = CommonFunctions.getTickScripCode(master);
+                        this.lblSellScrip.Focus();
+                    }
+                }
+                else if (this.cboCallType.SelectedItem.ToString().Trim() == "Currency")
+                {
+                    // currencyTickPriority is compared exactly as "HIGH" or "LOW" with no case
+                    // folding, unlike tickPriority in the cash branch. When it matches neither, no
+                    // field is filled but the price requests below still run.
+                    if (this.currencyTickPriority == "HIGH")
+                    {
+                        this.txtCurrencyBuyMarketPrice.Text = string.Empty;
+                        this.txtCurrencyBuyScrip.Text = ScripName;
+                        this.txtCurrencyBuyScrip.Tag = Exchange + " - " + ScripCode;
+                        this.existingScrip = true;
+                        this.scripCode = ScripCode;
+                        this.scripName = ScripName;
+                        this.exchange = Exchange;
+                        this.buyExchange = this.exchange;
+                        this.buyScripCode = ScripCode;
+                        if (this.txtCurrencyBuyScrip.Text == null)
+                        {
+                            return;
+                        }
+                        // Currency lookups use the selected exchange, unlike cash, and use a safe
+                        // cast; when the result is not a CurrencyScripMaster the previous
+                        // tickScripCode is left in place and is what gets requested below.
+                        Pelralix.TradeTiger.Global.CurrencyScripMaster master = CommonConnection.DataRequester.GetScripInfo(Exchange, CommonFunctions.GetScripCodeByName(Exchange, this.txtCurrencyBuyScrip.Text.Split(' ')[0])) as Pelralix.TradeTiger.Global.CurrencyScripMaster;
+                        if (master != null)
+                        {
+                            this.buyTickScripCode = this.tickScripCode = CommonFunctions.getTickScripCode(master);
+                        }
+                        this.lblCurrencyBuyScrip.Focus();
+                    }
+                    else if (this.currencyTickPriority == "LOW")
+                    {
+                        this.txtCurrencySellMarketPrice.Text = string.Empty;
+                        this.txtCurrencySellScrip.Text = ScripName;
+                        this.txtCurrencySellScrip.Tag = Exchange + " - " + ScripCode;
+                        this.existingScrip = true;
+                        this.scripCode = ScripCode;
+                        this.scripName = ScripName;
+                        this.exchange = Exchange;
+                        this.sellExchange = this.exchange;
+                        this.sellScripCode = ScripCode;
+                        Pelralix.TradeTiger.Global.CurrencyScripMaster master = CommonConnection.DataRequester.GetScripInfo(Exchange, CommonFunctions.GetScripCodeByName(Exchange, this.txtCurrencySellScrip.Text.Split(' ')[0])) as Pelralix.TradeTiger.Global.CurrencyScripMaster;
+                        if (master != null)
+                        {
+                            this.sellTickScripCode = this.tickScripCode = CommonFunctions.getTickScripCode(master);
+                        }
+                        this.lblCurrencySellScrip.Focus();
+                    }
+                }
+                else
+                {
+                    // Any call type other than Cash or Currency clears the single-scrip form and
+                    // resets quantity to 1 before showing the new scrip. The cached last/open/high
+                    // are cleared so prices from the previous scrip are not shown.
+                    this.txtScrip.Clear();
+                    this.txtQuantity.Text = "1";
+                    this.txtEntry.Clear();
+                    this.txtExit.Clear();
+                    this.txtStopLoss.Clear();
+                    this.txtTarget1.Clear();
+                    this.txtTarget2.Clear();
+                    this.nudLots.Value = decimal.Zero;
+                    this.txtNote.Clear();
+                    this.txtScrip.Text = ScripName;
+                    this.txtScrip.Tag = Exchange + " - " + ScripCode;
+                    this.existingScrip = true;
+                    this.scripCode = ScripCode;
+                    this.scripName = ScripName;
+                    this.exchange = Exchange;
+                    this.last = string.Empty;
+                    this.open = string.Empty;
+                    this.high = string.Empty;
+                }
+
+                // Both requests go through the same market price event. The second one asks for
+                // the tick scrip on a possibly different exchange so the tick panel can show
+                // figures for it.
+                this.RequestMarketPrice(Exchange, ScripCode);
+                if (this.cboCallType.SelectedItem.ToString().Trim() == "Cash")
+                {
+                    this.RequestTickMarketPrice(ExchangeConstants.NATIONAL_STOCK_EXCHANGE, this.tickScripCode);
+                }
+                else if (this.cboCallType.SelectedItem.ToString().Trim() == "Currency")
+                {
+                    this.RequestTickMarketPrice(Exchange, this.tickScripCode);
+                }
+                this.SetExchangeType(CommonFunctions.GetExchangeType(Exchange));
+                // Derivative and commodity calls take whole-number lots starting at zero, so the
+                // lots mask and minimum are reset each time a scrip is picked.
+                if (this.cboCallType.SelectedItem.ToString().Trim() == "Derivatives" || this.cboCallType.SelectedItem.ToString().Trim() == "Commodity")
+                {
+                    this.nudLots.Mask = "d";
+                    this.nudLots.MinValue = new decimal?(default(decimal));
+                    this.nudLots.Value = decimal.Zero;
+                }
+                this.UpdateCallDescription();
+                this.txtEntry.Focus();
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.ADD_EXCEPTION(MethodInfo.GetCurrentMethod(), ex);
+            }
+        }
+
+        /// <summary>
+        /// Fires only when a handler is attached; without one, no price is ever requested.
+        /// </summary>
+        private void RequestMarketPrice(string exchange, string scripCode)
+        {
+            if (this._onMarketPriceRequestEvent != null)
+            {
+                this._onMarketPriceRequestEvent(this, exchange, scripCode);
+            }
+        }
+
+        private void RequestTickMarketPrice(string exchange, string scripCode)
+        {
+            if (this._onMarketPriceRequestEvent != null)
+            {
+                this._onMarketPriceRequestEvent(this, exchange, scripCode);
+            }
+        }
+
+        public void UpdateMarketPrice(Tick tick)
+        {
+            try
+            {
+                // The live price label is refreshed through the main WPF window's dispatcher.
+                // Errors inside are swallowed so a failed lookup does not stop the tick fields
+                // below from updating.
+                Utility.WPFParent.Dispatcher.Invoke(new System.Windows.Forms.MethodInvoker(delegate
+                {
+                    try
+                    {
+                        if (tick.ScripCode != null && tick.Exchange != null)
+                        {
+                            this.lblMarketPriceBuy.Text = CommonFunctions.getLivePrice(tick.ScripCode, tick.Exchange);
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }), new object[0]);
+
+                // These fields are written on the calling thread and then read inside the
+                // UI-thread delegate below.
+                this.last = tick.LTP.ToString();
+                this.open = tick.Open.ToString();
+                this.high = tick.High.ToString();
+                // This fixed pause blocks the calling thread for 100 ms on every tick before the
+                // second UI update.
+                Thread.Sleep(100);
+
+                this.Dispatcher.Invoke(new System.Windows.Forms.MethodInvoker(delegate
+                {
+                    // Tick figures are shown only while the tick panel is visible and the data
+                    // flow mode is not "3".
+                    if (this.panelTick.Visibility == Visibility.Visible && GlobalSettingsHolder.DataFlowMode != "3")
+                    {
+                        this.txtBuyTick_ltp.Text = ConvertMarketPrice(this.last);
+                        this.txtOpen.Text = ConvertMarketPrice(this.open);
+                        this.txtHigh.Text = ConvertMarketPrice(this.high);
+                    }
+                }), new object[0]);
+            }
+            catch (Exception ex)
+            {
+                // Failures here go to the tick log instead of the general exception log used
+                // elsewhere in this control.
+                GeneralEvents.Reference.WRITE_APPLICATION_TICK_LOG(this, "UpdateMarketPrice() " + ex.Message + " " + ex.StackTrace);
+            }
+            finally
+            {
+                // The lock is released in every case, including after an exception, as long as the
+                // tick carries an exchange. A tick with a null exchange leaves IsLocked unchanged.
+                if (tick.Exchange != null)
+                {
+                    this.IsLocked = false;
+                }
+            }
+        }
+        #endregion
+    }
+}

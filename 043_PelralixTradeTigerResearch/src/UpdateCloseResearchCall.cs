@@ -1,0 +1,966 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Controls;
+using Pelralix.TradeTiger.Global;
+using System.Windows;
+using DevExpress.Xpf.Grid;
+using Pelralix.TradeTiger.CustomMessageBox;
+
+namespace Pelralix.TradeTiger.Research {
+    public partial class UpdateCloseResearchCall : UserControl {
+        public UpdateCloseResearchCall() {
+            InitializeComponent();
+        }
+        AdvancedResearchCall callModel;
+
+        public delegate void OnResearchCallHandler(object sender, List<string> e);
+        public event OnResearchCallHandler OnResearchCall;
+
+        List<UpdateCloseData> gridItemsTemp;
+
+        public delegate void OnUnlockHandler();
+        public event OnUnlockHandler OnResearchUnlock;
+        List<CloseStatus> t1List = new List<CloseStatus>();
+
+        private void textbox_GotFocus(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                TextBox param = sender as TextBox;
+                if (param != null)
+                {
+                    // The contents are selected on focus so that typing replaces the previous
+                    // value.
+                    param.SelectAll();
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnException(MethodBase.GetCurrentMethod(), ex);
+            }
+        }
+
+        /// <summary>
+        /// Method for Initilize From User Control Call
+        /// </summary>
+        /// <param name="advCall"></param>
+        public void InitilizeResearchCallData(AdvancedResearchCall advCall) {
+            try {
+                try {
+                    if (callModel != null) {
+                        callModel = null;
+                    }
+                    // The edits work on a deep copy, so the caller's call object is not changed by
+                    // validation and is only touched through ExitCall.
+                    callModel = advCall.CopyDeep() as AdvancedResearchCall;
+
+                    #region Target Status Set
+                    // The status list is rebuilt on each load. ItemsSource is cleared first so the
+                    // combo picks up the refilled list instance.
+                    t1List.Clear();
+                    t1List.Add(new CloseStatus { Key = Constants.HD, Name = Constants.HitTarget });
+                    t1List.Add(new CloseStatus { Key = Constants.PT, Name = Constants.PartialTarget });
+                    t1List.Add(new CloseStatus { Key = Constants.PP, Name = Constants.PARTIALPROFITBOOKED });
+                    t1List.Add(new CloseStatus { Key = Constants.TC, Name = Constants.TargetUnchanged });
+                    t1List.Add(new CloseStatus { Key = Constants.PE, Name = Constants.HOLDINGMOMENTUM });
+                    t1List.Add(new CloseStatus { Key = Constants.ET, Name = Constants.EXPIRED });
+                    cbxCloseStatus.ItemsSource = null;
+                    cbxCloseStatus.ItemsSource = t1List;
+                    // The closer's ID is cleared on every load so a previous entry is not
+                    // resubmitted.
+                    txtPassword.Clear();
+                    #endregion
+                }
+                catch (Exception ex) {
+                    GeneralEvents.Reference.OnException(MethodBase.GetCurrentMethod(), ex);
+                }
+                // callModel is null only when the copy failed. In that case the grid keeps its
+                // previous contents.
+                if (callModel == null) {
+                    return;
+                }
+
+                gridItemsTemp = new List<UpdateCloseData>();
+
+                foreach (ResearchCallBaseData baseData in callModel.CallList) {
+                    // Only calls in T1, PT, PE or PP get a row. Calls in any other status are
+                    // never matched at submit time.
+                    if (baseData.Status == Constants.T1 || baseData.Status == Constants.PT || baseData.Status == Constants.PE || baseData.Status == Constants.PP)
+                    {
+                        int PartialProfitLots = 0;
+                        // PartialProfitLots and the result flags are not used when the row is
+                        // built. Values that fail to parse stay at 0.
+                        bool b1 = Int32.TryParse(baseData.PartialProfitLots, out PartialProfitLots);
+
+                        float ListedCmp = 0.0f;
+                        bool b2 = float.TryParse(baseData.ListedCmp, out ListedCmp);
+                        float T1Percent = 0.0f;
+                        bool b3 = float.TryParse(baseData.T1Percent, out T1Percent);
+                        float T2Percent = 0.0f;
+                        bool b4 = float.TryParse(baseData.T2Percent, out T2Percent);
+                        float T3Percent = 0.0f;
+                        bool b5 = float.TryParse(baseData.T3Percent, out T3Percent);
+
+                        string status = string.Empty;
+                        // Segments other than CASH and FNO leave BookLevel empty. FNO is matched
+                        // through a constant while CASH is matched as a literal.
+                        switch (baseData.Segment)
+                        {
+                            case "CASH":
+                                if (baseData.BuySell == "BUY" || baseData.BuySell == "Buy")
+                                    status = Constants.HitTargetNoComma;
+                                else
+                                    status = Constants.PartialTargetNoComma;
+
+                                break;
+                            case Constants.FNO:
+                                if (baseData.BuySell == "BUY" || baseData.BuySell == "Buy")
+                                    status = Constants.TargetUnchangedNoComma;
+                                else
+                                    status = Constants.PartialTargetNoComma;
+                                break;
+                        }
+
+                        // Every row starts with PartialLots 0 and Rank PP, whatever the call's
+                        // current status is. T1Live and T1Hit both start at ListedCmp.
+                        gridItemsTemp.Add(new UpdateCloseData
+                        {
+                            BookLevel = status,
+                            Script = baseData.ScripName,
+                            T1Live = ListedCmp,
+                            T1Hit = ListedCmp,
+                            T2Live = T1Percent,
+                            PartialLots = 0,
+                            T2Hit = T2Percent,
+                            T3Live = T3Percent,
+                            Rank = Constants.PP,
+                            VolumeSetup = fNum(baseData.Exchange, baseData.ScripCode)
+                        });
+                    }
+                }
+                txtCallBy.Text = callModel.CallBy;
+                gvDetail.ItemsSource = gridItemsTemp;
+
+                InitilizeOrderGrid(callModel.CallBy);
+                scripGrid.BestFitColumns();
+            }
+            catch (Exception ex) {
+                GeneralEvents.Reference.OnException(MethodBase.GetCurrentMethod(), ex);
+                // Here callModel and gridItemsTemp are already set, because any failure that left
+                // callModel null returned at the check above. The grid is shown empty but the
+                // columns are still configured.
+                txtCallBy.Text = callModel.CallBy;
+                gridItemsTemp.Clear();
+                gvDetail.ItemsSource = gridItemsTemp;
+                InitilizeOrderGrid(callModel.CallBy);
+            }
+        }
+
+        /// <summary>
+        /// Returns the lot size for the segment. CASH is always 1, and unknown segments also get 1.
+        /// A failed lookup or cast is logged and gives 1.
+        /// </summary>
+        private static long fNum(string seg, string script)
+        {
+            try
+            {
+                if (seg == Constants.CONSTANTCASH || seg == Constants.CONSTANTCASHSmall) return 1;
+                if (seg == Constants.CONSTANTFNO || seg == Constants.CONSTANTFNOSmall)
+                    return ((CommScripMaster)Utilities.GetScripList(seg, script)).VolumeSetup;
+                if (seg == Constants.CONSTANTDER) return ((DerScripMaster)Utilities.GetScripList(seg, script)).VolumeSetup;
+                return ((seg == Constants.CONSTANTCD || seg == Constants.CONSTANTCDSmall) ? ((CurrencyScripMaster)Utilities.GetScripList(seg, script)).VolumeSetup : 1);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnException(MethodBase.GetCurrentMethod(), ex);
+            }
+            return 1L;
+        }
+
+        /// <summary>
+        /// Method for initilize grid columns as per call by
+        /// </summary>
+        /// <param name="callBy"></param>
+        private void InitilizeOrderGrid(string callBy)
+        {
+            try
+            {
+                // The header is reset on every load because the TSK11 layout renames this column.
+                // Without the reset, the TSK11 header would carry over to other CallBy values.
+                if (gvDetail.Columns[Constants.trackingID] != null)
+                    gvDetail.Columns[Constants.trackingID].Header = Constants.trackingID;
+
+                // A CallBy that matches none of these cases keeps the column layout from the
+                // previous load.
+                switch (callBy)
+                {
+                    // In this layout T1Live and T2Hit are hidden and the rest are shown read-only.
+                    // ReadOnly is set to false only on the hidden columns.
+                    case Constants.TSK07:
+                    case Constants.TSK08:
+                    case Constants.Farhan:
+                        if (gvDetail.Columns[Constants.T1Live] != null)
+                        {
+                            gvDetail.Columns[Constants.T1Live].Visible = false;
+                            gvDetail.Columns[Constants.T1Live].ReadOnly = false;
+                        }
+
+                        if (gvDetail.Columns[Constants.T1Hit] != null)
+                        {
+                            gvDetail.Columns[Constants.T1Hit].Visible = true;
+                            gvDetail.Columns[Constants.T1Hit].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.T2Live] != null)
+                        {
+                            gvDetail.Columns[Constants.T2Live].Visible = true;
+                            gvDetail.Columns[Constants.T2Live].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.T2Hit] != null)
+                        {
+                            gvDetail.Columns[Constants.T2Hit].Visible = false;
+                            gvDetail.Columns[Constants.T2Hit].ReadOnly = false;
+                        }
+
+                        if (gvDetail.Columns[Constants.T3Live] != null)
+                        {
+                            gvDetail.Columns[Constants.T3Live].Visible = true;
+                            gvDetail.Columns[Constants.T3Live].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.T3Hit] != null)
+                        {
+                            gvDetail.Columns[Constants.T3Hit].Visible = true;
+                            gvDetail.Columns[Constants.T3Hit].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.trackingID] != null)
+                        {
+                            gvDetail.Columns[Constants.trackingID].Visible = true;
+                            gvDetail.Columns[Constants.trackingID].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.PartialLots] != null)
+                        {
+                            gvDetail.Columns[Constants.PartialLots].Visible = true;
+                            gvDetail.Columns[Constants.PartialLots].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.VolumeSetup] != null)
+                        {
+                            gvDetail.Columns[Constants.VolumeSetup].Visible = true;
+                            gvDetail.Columns[Constants.VolumeSetup].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.BookLevel] != null)
+                        {
+                            gvDetail.Columns[Constants.BookLevel].Visible = true;
+                            gvDetail.Columns[Constants.BookLevel].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.Rank] != null)
+                        {
+                            gvDetail.Columns[Constants.Rank].Visible = true;
+                            gvDetail.Columns[Constants.Rank].ReadOnly = true;
+                        }
+                        break;
+                    // In the TSK10 layout, tracking ID, partial lots, volume and rank are hidden,
+                    // so these calls are submitted with their loaded lot and rank values.
+                    case Constants.TSK10:
+                        if (gvDetail.Columns[Constants.T1Live] != null)
+                        {
+                            gvDetail.Columns[Constants.T1Live].Visible = true;
+                            gvDetail.Columns[Constants.T1Live].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.T1Hit] != null)
+                        {
+                            gvDetail.Columns[Constants.T1Hit].Visible = true;
+                            gvDetail.Columns[Constants.T1Hit].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.T2Live] != null)
+                        {
+                            gvDetail.Columns[Constants.T2Live].Visible = true;
+                            gvDetail.Columns[Constants.T2Live].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.T2Hit] != null)
+                        {
+                            gvDetail.Columns[Constants.T2Hit].Visible = false;
+                            gvDetail.Columns[Constants.T2Hit].ReadOnly = false;
+                        }
+
+                        if (gvDetail.Columns[Constants.T3Live] != null)
+                        {
+                            gvDetail.Columns[Constants.T3Live].Visible = true;
+                            gvDetail.Columns[Constants.T3Live].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.T3Hit] != null)
+                        {
+                            gvDetail.Columns[Constants.T3Hit].Visible = true;
+                            gvDetail.Columns[Constants.T3Hit].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.trackingID] != null)
+                        {
+                            gvDetail.Columns[Constants.trackingID].Visible = false;
+                            gvDetail.Columns[Constants.trackingID].ReadOnly = false;
+                        }
+
+                        if (gvDetail.Columns[Constants.PartialLots] != null)
+                        {
+                            gvDetail.Columns[Constants.PartialLots].Visible = false;
+                            gvDetail.Columns[Constants.PartialLots].ReadOnly = false;
+                        }
+
+                        if (gvDetail.Columns[Constants.VolumeSetup] != null)
+                        {
+                            gvDetail.Columns[Constants.VolumeSetup].Visible = false;
+                            gvDetail.Columns[Constants.VolumeSetup].ReadOnly = false;
+                        }
+
+                        if (gvDetail.Columns[Constants.BookLevel] != null)
+                        {
+                            gvDetail.Columns[Constants.BookLevel].Visible = true;
+                            gvDetail.Columns[Constants.BookLevel].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.Rank] != null)
+                        {
+                            gvDetail.Columns[Constants.Rank].Visible = false;
+                            gvDetail.Columns[Constants.Rank].ReadOnly = false;
+                        }
+                        break;
+                    // The TSK11 layout matches the first group except that T1Live is shown,
+                    // partial lots are hidden, and the tracking column is relabelled.
+                    case Constants.TSK11:
+                        if (gvDetail.Columns[Constants.T1Live] != null)
+                        {
+                            gvDetail.Columns[Constants.T1Live].Visible = true;
+                            gvDetail.Columns[Constants.T1Live].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.T1Hit] != null)
+                        {
+                            gvDetail.Columns[Constants.T1Hit].Visible = true;
+                            gvDetail.Columns[Constants.T1Hit].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.T2Live] != null)
+                        {
+                            gvDetail.Columns[Constants.T2Live].Visible = true;
+                            gvDetail.Columns[Constants.T2Live].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.T2Hit] != null)
+                        {
+                            gvDetail.Columns[Constants.T2Hit].Visible = false;
+                            gvDetail.Columns[Constants.T2Hit].ReadOnly = false;
+                        }
+
+                        if (gvDetail.Columns[Constants.T3Live] != null)
+                        {
+                            gvDetail.Columns[Constants.T3Live].Visible = true;
+                            gvDetail.Columns[Constants.T3Live].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.T3Hit] != null)
+                        {
+                            gvDetail.Columns[Constants.T3Hit].Visible = true;
+                            gvDetail.Columns[Constants.T3Hit].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.trackingID] != null)
+                        {
+                            gvDetail.Columns[Constants.trackingID].Header = Constants.TrackingNo;
+                            gvDetail.Columns[Constants.trackingID].Visible = true;
+                            gvDetail.Columns[Constants.trackingID].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.PartialLots] != null)
+                        {
+                            gvDetail.Columns[Constants.PartialLots].Visible = false;
+                            gvDetail.Columns[Constants.PartialLots].ReadOnly = false;
+                        }
+
+                        if (gvDetail.Columns[Constants.VolumeSetup] != null)
+                        {
+                            gvDetail.Columns[Constants.VolumeSetup].Visible = true;
+                            gvDetail.Columns[Constants.VolumeSetup].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.BookLevel] != null)
+                        {
+                            gvDetail.Columns[Constants.BookLevel].Visible = true;
+                            gvDetail.Columns[Constants.BookLevel].ReadOnly = true;
+                        }
+
+                        if (gvDetail.Columns[Constants.Rank] != null)
+                        {
+                            gvDetail.Columns[Constants.Rank].Visible = true;
+                            gvDetail.Columns[Constants.Rank].ReadOnly = true;
+                        }
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnException(MethodBase.GetCurrentMethod(), ex);
+            }
+        }
+
+        /// <summary>
+        /// Method for handle Cell Value Changed event for Target Status
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void gvDetail_CellValueChanged(object sender, CellValueChangedEventArgs e) {
+            try {
+                UpdateCloseData gridData = e.Row as UpdateCloseData;
+                if (gridData != null) {
+                    if (gridData.Rank == Constants.ET) {
+
+                        // Choosing ET on one row copies it to every other visible row, so ET
+                        // applies to the whole call list. Other values are not propagated.
+                        for (int i = 0; i < gvDetail.VisibleRowCount; i++) {
+                            if (e.RowHandle != i) {
+                                UpdateCloseData baseData = gvDetail.GetRow(i) as UpdateCloseData;
+                                if (baseData != null)
+                                    baseData.Rank = gridData.Rank;
+                            }
+
+                        }
+                    }
+                }
+            }
+            catch (Exception ex) {
+                GeneralEvents.Reference.OnException(MethodBase.GetCurrentMethod(), ex);
+            }
+        }
+
+        /// <summary>
+        /// Method for handle Submit event
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void btnSubmit_Click(object sender, RoutedEventArgs e) {
+            try {
+                // While the terminal is locked, nothing is validated. Only the unlock event is
+                // raised.
+                if (Constants.IsTerminalLocked) {
+                    if (OnResearchUnlock != null)
+                        OnResearchUnlock();
+                    return;
+                }
+
+                // An ID that converts to 0, including empty or non-numeric input, is rejected
+                // before any row is examined.
+                if (Utilities.ToInt32(txtPassword.Text.Trim()) == 0)
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult response1 = CustomMessageBox.CustomMessageBox.ShowBox(Keys.EnterValidPass, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    txtPassword.Focus();
+                    return;
+                }
+
+                bool isHDPresent = false;
+                for (int i = 0; i < gvDetail.VisibleRowCount; i++)
+                {
+                    UpdateCloseData gridData = gvDetail.GetRow(i) as UpdateCloseData;
+                    if (gridData != null) {
+                        if (gridData.Rank == Constants.ET) {
+                            isHDPresent = true;
+                            break;
+                        }
+                    }
+                }
+
+                // When any row has ET, the user must confirm. Yes forces ET onto every row, and No
+                // abandons the whole submit.
+                if (isHDPresent) {
+                    if (CustomMessageBox.CustomMessageBox.ShowBox(Busy.HD, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                    {
+                        // The ItemsSource is gridItemsTemp, so updating Rank here also updates the
+                        // rows that the loop below reads.
+                        foreach (UpdateCloseData item in (gvDetail.ItemsSource as List<UpdateCloseData>).Where(i => i.Rank != Constants.ET))
+                        {
+                            item.Rank = Constants.ET;
+                        }
+                    }
+                    else
+                    {
+                        return;
+                    }
+                }
+
+                callModel.CallClosedBy = txtPassword.Text.Trim();
+                foreach (ResearchCallBaseData cModel in callModel.CallList)
+                {
+                    // Grid rows are matched to calls by trimmed script name. When several rows
+                    // share a name, only the first one (ElementAt(0)) is validated and written
+                    // back, and calls with no matching row are left untouched.
+                    IEnumerable<UpdateCloseData> tempUpdateCloseData = gridItemsTemp.Where(i => i.Script.Trim() == cModel.ScripName.Trim());
+                    if (tempUpdateCloseData.Count() > 0)
+                    {
+                        int parValue = 0;
+                        int actParValue = 0;
+                        float list_t1live = 0;
+
+                        // The grid columns do not line up with the names used here. At load,
+                        // T2Live held T1Percent, T2Hit held T2Percent, T3Live held T3Percent and
+                        // T1Hit held ListedCmp. So list_t1live, t1hit and t2l are the edited
+                        // T1/T2/T3 values, and t3l is the edited price.
+                        float.TryParse(tempUpdateCloseData.ElementAt(0).T2Live.ToString(), out list_t1live);
+                        float t1hit = 0;
+                        float.TryParse(tempUpdateCloseData.ElementAt(0).T2Hit.ToString(), out t1hit);
+                        float t2l = 0;
+                        float.TryParse(tempUpdateCloseData.ElementAt(0).T3Live.ToString(), out t2l);
+                        float t3l = 0;
+                        float.TryParse(tempUpdateCloseData.ElementAt(0).T1Hit.ToString(), out t3l);
+                        float t1 = 0;
+                        // t1, t2 and t3 are the stored target values. If a row was not edited,
+                        // list_t1live == t1, t1hit == t2 and t2l == t3, so every "changed" check
+                        // below is skipped. For example, a stored T2 of 105 loaded into T2Hit
+                        // reads back as 105 and is equal to t2.
+                        float.TryParse(DecimalConvertor.ConvertDecimal(cModel.T1Percent), out t1);
+                        float t2 = 0;
+                        float.TryParse(DecimalConvertor.ConvertDecimal(cModel.T2Percent), out t2);
+                        float t3 = 0;
+                        float.TryParse(DecimalConvertor.ConvertDecimal(cModel.T3Percent), out t3);
+                        // If either lot string does not parse, it counts as 0, so the available
+                        // lots become PartialProfitLots alone, or a negative number.
+                        bool status = Int32.TryParse(cModel.PartialLots, out parValue);
+                        bool status1 = Int32.TryParse(cModel.PartialProfitLots, out actParValue);
+
+                        // Available lots are PartialProfitLots minus the lots already taken. For
+                        // example, 10 - 4 = 6, so entering 7 stops the whole submit at this call.
+                        if (tempUpdateCloseData.ElementAt(0).PartialLots > (actParValue - parValue))
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Constants.Lotvalue + (actParValue - parValue).ToString() + Constants.Exceed + cModel.ScripName, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                            return;
+                        }
+
+                        // Enum.Parse throws when the stored status or the chosen Rank is not a
+                        // CloseCallStatus name. The outer catch then logs it and nothing is
+                        // submitted. Calls earlier in the loop have already been changed in place
+                        // on callModel by that point, and the same is true after every return
+                        // below.
+                        ResearchUtility.CloseCallStatus stat = (ResearchUtility.CloseCallStatus)Enum.Parse(typeof(ResearchUtility.CloseCallStatus), cModel.Status);
+                        ResearchUtility.CloseCallStatus statNew = (ResearchUtility.CloseCallStatus)Enum.Parse(typeof(ResearchUtility.CloseCallStatus), tempUpdateCloseData.ElementAt(0).Rank);
+                        switch (stat)
+                        {
+                            case ResearchUtility.CloseCallStatus.T1:
+                                // A call whose current status is T1 must keep its T2 value (the
+                                // T2Hit column) unchanged. Any change to it rejects the submit.
+                                if (t2 != t1hit)
+                                {
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1Invalid, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    return;
+                                }
+                                break;
+                            case ResearchUtility.CloseCallStatus.PP:
+                                break;
+                            case ResearchUtility.CloseCallStatus.PE:
+                                break;
+                        }
+                        string callBy;
+                        switch (statNew)
+                        {
+                            // The ordering rules depend on segment. For CASH, the edited T2 may
+                            // not fall below the price column, T3 may not fall below T2, and T1
+                            // may not rise above the price. For other segments the directions are
+                            // reversed.
+                            case ResearchUtility.CloseCallStatus.HD:
+                                if (cModel.Segment == "CASH")
+                                {
+                                    if (t1hit != 0.0f && t1hit != t2)
+                                    {
+                                        if (tempUpdateCloseData.ElementAt(0).T2Hit < tempUpdateCloseData.ElementAt(0).T1Live)
+                                        {
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1LivePrice, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            return;
+                                        }
+                                    }
+                                    // A T3 value can only be entered when T2 is also non-zero.
+                                    // Otherwise the user is told to set the intermediate target
+                                    // first.
+                                    if (t2l != 0.0f)
+                                    {
+                                        if (t1hit != 0.0f)
+                                        {
+                                            // In CASH, the T3-below-T2 check only applies when T3
+                                            // was actually changed from its stored value (t2l !=
+                                            // t3). The non-CASH branch checks it whenever both are
+                                            // non-zero.
+                                            if (t2l != t3 && tempUpdateCloseData.ElementAt(0).T3Live < tempUpdateCloseData.ElementAt(0).T2Hit)
+                                            {
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T2LIVEPRICE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                                return;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.USETHERE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            return;
+                                        }
+                                    }
+                                    if (list_t1live != 0.0f && t1 != list_t1live && tempUpdateCloseData.ElementAt(0).T2Live > tempUpdateCloseData.ElementAt(0).T1Live)
+                                    {
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T3LIVEPRICE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                        return;
+                                    }
+                                }
+                                else
+                                {
+                                    if (t1hit != 0.0f && t1hit != t2)
+                                    {
+                                        if (tempUpdateCloseData.ElementAt(0).T2Hit > tempUpdateCloseData.ElementAt(0).T1Live)
+                                        {
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1LIVEHI, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            return;
+                                        }
+                                    }
+                                    if (t2l != 0.0f)
+                                    {
+                                        if (t1hit != 0.0f)
+                                        {
+                                            if (tempUpdateCloseData.ElementAt(0).T3Live > tempUpdateCloseData.ElementAt(0).T2Hit)
+                                            {
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T2LIVELOW, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                                return;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.USEABOVE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            return;
+                                        }
+                                    }
+                                    if (list_t1live != 0.0f && list_t1live != t1)
+                                    {
+                                        if (tempUpdateCloseData.ElementAt(0).T2Live < tempUpdateCloseData.ElementAt(0).T1Live)
+                                        {
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1LIVELOW, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            return;
+                                        }
+                                    }
+                                }
+
+                                // Moving a call to HD requires no partial lots on its row. The
+                                // call stays OPEN with the new status.
+                                if (tempUpdateCloseData.ElementAt(0).PartialLots > 0)
+                                {
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.PARTIALPROFTLOTS + tempUpdateCloseData.ElementAt(0).Script + Keys.CallClosed, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    return;
+                                }
+
+                                cModel.CallStatus = Constants.OPEN;
+                                cModel.Status = statNew.ToString();
+                                break;
+                            // These four statuses close the call. The exit price comes from the
+                            // T1Hit column, which was loaded with ListedCmp.
+                            case ResearchUtility.CloseCallStatus.EX:
+                            case ResearchUtility.CloseCallStatus.BP:
+                            case ResearchUtility.CloseCallStatus.BL:
+                            case ResearchUtility.CloseCallStatus.ES:
+
+                                callBy = callModel.CallBy;
+                                // For this CallBy, no call may be closed while any row still has a
+                                // partial status (PP, PT, PE or T1). The check covers all rows,
+                                // not just this one, and Rank is upper-cased before it is
+                                // compared.
+                                if (callBy == Constants.Farhan)
+                                {
+                                    if (gridItemsTemp.Where(i => i.Rank.ToUpper() == Constants.PP || i.Rank.ToUpper() == Constants.PT || i.Rank.ToUpper() == Constants.PE || i.Rank.ToUpper() == Constants.T1).Select(i => i.Rank).ToList().Count > 0)
+                                    {
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.PARIAL + callModel.CallBy + Keys.CallClosed, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                        return;
+                                    }
+                                }
+
+                                if (tempUpdateCloseData.ElementAt(0).PartialLots > 0)
+                                {
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.PARTIALPROFTLOTS + tempUpdateCloseData.ElementAt(0).Script + Keys.CallClosed, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    return;
+                                }
+
+                                cModel.CallStatus = Constants.CLOSE;
+                                // This sets AWFT before the CallBy switch below, but that switch
+                                // always calls ChangeStatus again for the listed CallBy values.
+                                cModel.ChangeStatus(Constants.AWFT);
+                                cModel.Status = statNew.ToString();
+                                cModel.ExitPrice = Convert.ToDouble(tempUpdateCloseData.ElementAt(0).T1Hit);
+                                break;
+                            case ResearchUtility.CloseCallStatus.PE:
+                                if (cModel.Segment == "CASH")
+                                {
+                                    if (t1hit != 0.0f && t1hit != t2)
+                                    {
+                                        if (tempUpdateCloseData.ElementAt(0).T2Hit < tempUpdateCloseData.ElementAt(0).T1Live)
+                                        {
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1LivePrice, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            return;
+                                        }
+                                    }
+                                    if (t2l != 0.0f)
+                                    {
+                                        if (t1hit != 0.0f)
+                                        {
+                                            if (t2l != t3 && tempUpdateCloseData.ElementAt(0).T3Live < tempUpdateCloseData.ElementAt(0).T2Hit)
+                                            {
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T2LIVEPRICE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                                return;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.USETHERE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            return;
+                                        }
+                                    }
+                                    if (list_t1live != 0.0f && t1 != list_t1live && tempUpdateCloseData.ElementAt(0).T2Live > tempUpdateCloseData.ElementAt(0).T1Live)
+                                    {
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T3LIVEPRICE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                        return;
+                                    }
+                                }
+                                else
+                                {
+                                    if (t1hit != 0.0f && t1hit != t2)
+                                    {
+                                        if (tempUpdateCloseData.ElementAt(0).T2Hit > tempUpdateCloseData.ElementAt(0).T1Live)
+                                        {
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1LIVEHI, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            return;
+                                        }
+                                    }
+                                    if (t2l != 0.0f)
+                                    {
+                                        if (t1hit != 0.0f)
+                                        {
+                                            if (tempUpdateCloseData.ElementAt(0).T3Live > tempUpdateCloseData.ElementAt(0).T2Hit)
+                                            {
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T2LIVELOW, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                                return;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.USEABOVE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            return;
+                                        }
+                                    }
+                                    if (list_t1live != 0.0f && list_t1live != t1)
+                                    {
+                                        if (tempUpdateCloseData.ElementAt(0).T2Live < tempUpdateCloseData.ElementAt(0).T1Live)
+                                        {
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1LIVELOW, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            return;
+                                        }
+                                    }
+                                }
+
+                                // PE needs at least one partial lot, and (next check) fewer than
+                                // all available lots. With 6 available, 1 to 5 are accepted.
+                                if (tempUpdateCloseData.ElementAt(0).PartialLots <= 0)
+                                {
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.PEPartialLots + tempUpdateCloseData.ElementAt(0).Script + Keys.CallClosed, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    return;
+                                }
+
+                                // Booking exactly all the remaining lots is refused here. It is
+                                // only allowed as a full close through one of the closing
+                                // statuses.
+                                if (tempUpdateCloseData.ElementAt(0).PartialLots == actParValue - parValue)
+                                {
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.PEDoYouWant + (actParValue - parValue).ToString() + Constants.Exceed + cModel.ScripName, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    return;
+                                }
+
+                                cModel.CallStatus = Constants.OPEN;
+                                cModel.ChangeStatus(Constants.AWFT);
+                                cModel.Status = statNew.ToString();
+                                // The partial quantity and both prices are taken from the edited
+                                // row. ClosePrice and ExitPrice get the same value.
+                                cModel.PartialLotsQuantity = Convert.ToString(tempUpdateCloseData.ElementAt(0).PartialLots);
+                                cModel.ClosePrice = Convert.ToDouble(tempUpdateCloseData.ElementAt(0).T1Hit);
+                                cModel.ExitPrice = Convert.ToDouble(tempUpdateCloseData.ElementAt(0).T1Hit);
+                                break;
+                            case ResearchUtility.CloseCallStatus.PP:
+
+                                if (cModel.Segment == "CASH")
+                                {
+                                    if (t1hit != 0.0f && t1hit != t2)
+                                    {
+                                        if (tempUpdateCloseData.ElementAt(0).T2Hit < tempUpdateCloseData.ElementAt(0).T1Live)
+                                        {
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1LivePrice, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            return;
+                                        }
+                                    }
+                                    if (t2l != 0.0f)
+                                    {
+                                        if (t1hit != 0.0f)
+                                        {
+                                            if (t2l != t3 && tempUpdateCloseData.ElementAt(0).T3Live < tempUpdateCloseData.ElementAt(0).T2Hit)
+                                            {
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T2LIVEPRICE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                                return;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.USETHERE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            return;
+                                        }
+                                    }
+                                    if (list_t1live != 0.0f && t1 != list_t1live && tempUpdateCloseData.ElementAt(0).T2Live > tempUpdateCloseData.ElementAt(0).T1Live)
+                                    {
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T3LIVEPRICE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                        return;
+                                    }
+                                }
+                                else
+                                {
+                                    if (t1hit != 0.0f && t1hit != t2)
+                                    {
+                                        if (tempUpdateCloseData.ElementAt(0).T2Hit > tempUpdateCloseData.ElementAt(0).T1Live)
+                                        {
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1LIVEHI, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            return;
+                                        }
+                                    }
+                                    if (t2l != 0.0f)
+                                    {
+                                        if (t1hit != 0.0f)
+                                        {
+                                            if (tempUpdateCloseData.ElementAt(0).T3Live > tempUpdateCloseData.ElementAt(0).T2Hit)
+                                            {
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T2LIVELOW, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                                return;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.USEABOVE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            return;
+                                        }
+                                    }
+                                    if (list_t1live != 0.0f && list_t1live != t1)
+                                    {
+                                        if (tempUpdateCloseData.ElementAt(0).T2Live < tempUpdateCloseData.ElementAt(0).T1Live)
+                                        {
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1LIVELOW, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            return;
+                                        }
+                                    }
+                                }
+
+                                if (tempUpdateCloseData.ElementAt(0).PartialLots <= 0)
+                                {
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.PPartialLots + tempUpdateCloseData.ElementAt(0).Script + Keys.CallClosed, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    return;
+                                }
+
+                                // Same rule as PE: at least one partial lot and not all of them.
+                                // For example, with 10 profit lots and 4 taken, 6 is rejected and
+                                // 1 to 5 pass.
+                                if (tempUpdateCloseData.ElementAt(0).PartialLots == actParValue - parValue)
+                                {
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.DoYouWant + (actParValue - parValue).ToString() + Constants.Exceed + cModel.ScripName, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    return;
+                                }
+
+                                cModel.CallStatus = Constants.OPEN;
+                                cModel.ChangeStatus(Constants.AWFT);
+                                cModel.Status = statNew.ToString();
+                                cModel.PartialLotsQuantity = Convert.ToString(tempUpdateCloseData.ElementAt(0).PartialLots);
+                                cModel.ClosePrice = Convert.ToDouble(tempUpdateCloseData.ElementAt(0).T1Hit);
+                                cModel.ExitPrice = Convert.ToDouble(tempUpdateCloseData.ElementAt(0).T1Hit);
+                                break;
+                        }
+
+                        callBy = callModel.CallBy;
+                        switch (callBy)
+                        {
+                            case Constants.Farhan:
+                            case Constants.TSK07:
+                            case Constants.TSK08:
+                                // For these CallBy values, AWFT is set when a target, the volume
+                                // or a non-HD status change was made. Otherwise WTSP is set.
+                                // VolumeSetup is compared as a whole number after parsing it as a
+                                // double, so "50.0" equals 50.
+                                if (t2 != t1hit || t3 != t2l || t1 != list_t1live || Convert.ToInt64(Convert.ToDouble(cModel.VolumeSetup)) != tempUpdateCloseData.ElementAt(0).VolumeSetup || (stat != statNew && statNew != ResearchUtility.CloseCallStatus.HD))
+                                {
+                                    cModel.ChangeStatus(Constants.AWFT);
+                                }
+                                else
+                                {
+                                    cModel.ChangeStatus(Constants.WTSP);
+                                }
+                                break;
+                            case Constants.TSK10:
+                            case Constants.TSK11:
+                                // For TSK10 and TSK11 only a status change (other than to HD)
+                                // leads to AWFT, because edited targets are not compared. Any
+                                // other CallBy keeps whatever ChangeStatus the switch above set.
+                                if (stat != statNew && statNew != ResearchUtility.CloseCallStatus.HD)
+                                {
+                                    cModel.ChangeStatus(Constants.AWFT);
+                                }
+                                else
+                                {
+                                    cModel.ChangeStatus(Constants.WTSP);
+                                }
+                                break;
+                        }
+
+                        // The edited targets are written back into the Min fields with the same
+                        // column swap as above: T2Hit goes to T2Min, T3Live goes to T3Min, and
+                        // T2Live goes to T1Min.
+                        cModel.T2Min = t1hit.ToString();
+                        cModel.T3Min = t2l.ToString();
+                        cModel.T1Min = list_t1live.ToString();
+
+                        // VolumeSetup is stored as the text of a double. For example, a lot size
+                        // of 50 becomes "50".
+                        cModel.VolumeSetup = Convert.ToString(Convert.ToDouble(tempUpdateCloseData.ElementAt(0).VolumeSetup));
+                    }
+                }
+
+                // isHDPresent is true only when some row had ET and the user confirmed. A null
+                // result means no mail is sent.
+                List<string> mailIds = callModel.ExitCall(isHDPresent);
+                if (mailIds != null) {
+                    MailAlert(mailIds);
+                }
+
+                // Busy is cleared only on the success path. It stays as it was after any
+                // validation return or exception.
+                GeneralEvents.Reference.SetBusy(this, Busy.Research, false);
+            }
+            catch (Exception ex) {
+                GeneralEvents.Reference.OnException(MethodBase.GetCurrentMethod(), ex);
+            }
+        }
+
+        /// <summary>
+        /// Method for trigger Mail
+        /// </summary>
+        /// <param name="e"></param>
+        private void MailAlert(List<string> e) {
+            if (OnResearchCall != null) {
+                OnResearchCall(this, e);
+            }
+        }
+
+        private void gvDetail_SelectionChanged(object sender, GridSelectionChangedEventArgs e)
+        {
+
+        }
+    }
+}

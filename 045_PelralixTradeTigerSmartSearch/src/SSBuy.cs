@@ -1,0 +1,209 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Tools;
+
+namespace Pelralix.TradeTiger.SmartSearch
+{
+    /// <summary>
+    /// ParamHunt BUY
+    /// </summary>
+    public class SSBuy : IDisposable, ParamHunt
+    {
+        #region MEMBERS
+        private Dictionary<string, BuySellType> _BuyType;
+        /// <summary>
+        /// Filled in the constructor but not read by any method here.
+        /// </summary>
+        private Dictionary<string, SS_ProductType> _ProductType;
+        private Dictionary<string, OrderValidity> _OrderValidity;
+        /// <summary>
+        /// Keeps the last word list passed to SearchParams; replaced on every call.
+        /// </summary>
+        private List<SearchWord> _SearchWords = new List<SearchWord>();
+        private int _OrderQuantity;
+        private SmartSearchViewModel _tmpSearchVM;
+        private Dictionary<SS_Params, object> _Params;
+        #endregion
+
+        #region PUBLIC
+        /// <summary>
+        /// SS Buy
+        /// </summary>
+        public SSBuy()
+        {
+            _Params = new Dictionary<SS_Params, object>();
+            _BuyType = new Dictionary<string, BuySellType>();
+            // Only the exact text "BUY" sets the side; with no such word BuySell keeps the
+            // PriceDetails default.
+            _BuyType.SSAdd("BUY", BuySellType.Buy);
+            _ProductType = new Dictionary<string, SS_ProductType>();
+            _ProductType.SSAdd("SEC OPTION", SS_ProductType.BIGTRADE);
+            _ProductType.SSAdd("SEC_OPTION", SS_ProductType.BIGTRADE);
+            _ProductType.SSAdd("PRIORITY", SS_ProductType.INVESTMENT);
+            _OrderValidity = new Dictionary<string, OrderValidity>();
+            // Keys must match the search text exactly, so lower-case forms do not set a validity.
+            _OrderValidity.SSAdd("DAY", OrderValidity.Day);
+            _OrderValidity.SSAdd("IOC", OrderValidity.IOC);
+            _OrderValidity.SSAdd("FOK", OrderValidity.FOK);
+            _OrderValidity.SSAdd("AON", OrderValidity.AON);
+            _OrderValidity.SSAdd("GTD", OrderValidity.GTD);
+        }
+        /// <summary>
+        /// OrderQuantity
+        /// </summary>
+        public int OrderQuantity
+        {
+            get { return _OrderQuantity; }
+            set { _OrderQuantity = value; }
+        }
+        /// <summary>
+        /// SearchParams
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="SearchWords"></param>
+        /// <param name="SsInput"></param>
+        /// <returns></returns>
+        public ParamHunt SearchParams(object sender, List<SearchWord> SearchWords, ref SmartSearchInput SsInput)
+        {
+            _tmpSearchVM = sender as SmartSearchViewModel;
+            _SearchWords = SearchWords;
+
+            // Cleared before parsing so an exception in the parser leaves no PriceDetails from an
+            // earlier search.
+            _Params.SSClear();
+            SearchParams(sender as SmartSearchViewModel, SsInput.Scrips, SearchWords);
+            return this;
+        }
+
+        /// <summary>
+        /// Params
+        /// </summary>
+        public Dictionary<SS_Params, object> Params
+        {
+            get { return _Params; }
+            set { _Params = value; }
+        }
+
+        private void SearchParams(SmartSearchViewModel searchVM, List<ScripDetail> scrips, List<SearchWord> searchWords)
+        {
+            try
+            {
+                // A fresh PriceDetails per search; fields not found in the words keep their
+                // defaults.
+                var r = new PriceDetails();
+                if (searchVM.lstSearchWords.SSGetCount() > 0)
+                {
+                    // An explicit exchange word wins; Enum.Parse throws on text that is not an
+                    // Exchange member, and the catch then leaves Params empty.
+                    var btype = searchVM.lstSearchWords.FirstOrDefault(p => p.SSKeyType() == KeyWordType.EXCHANGE);
+                    if (btype != null)
+                        r.Exchange = Enum.Parse(typeof(Exchange), btype.SSSearchText().ToString()).ToString();
+                    // Falls back to the scrip's exchange only when exactly one scrip matched,
+                    // because with several the choice would be ambiguous.
+                    if (btype == null)
+                        if (scrips.SSGetCount() == 1)
+                        {
+                            if (scrips.First().SSExchange() != null)
+                                r.Exchange = scrips.First().SSExchange();
+                        }
+                }
+                if (scrips.SSGetCount() > 0)
+                {
+                    // With several scrips the first one's contract is used.
+                    r.ContractDescriptor = scrips.First().SSContractDescriptor();
+                }
+                if (searchWords.SSGetCount() > 0)
+                {
+                    for (int ii = 0; ii < searchWords.SSGetCount(); ii++)
+                    {
+                        if (this._BuyType.SSContainsKey(searchWords.SSItemAt(ii).SSSearchText().ToString()) == true)
+                            r.BuySell = r.BuySellType = this._BuyType.SSItemAt(searchWords.SSItemAt(ii).SSSearchText().ToString());
+                        if (searchWords.SSItemAt(ii).SSSearchText().Contains('@') == true)
+                        {
+                            var strGetArry = (searchWords.SSItemAt(ii).SSSearchText()).Split('@');
+                            if (strGetArry.Length > 1)
+                            {
+                                int QuaValue = 0;
+                                if (int.TryParse(strGetArry[0], out QuaValue))
+                                {
+                                    r.OrderQuantity = QuaValue;
+                                    decimal PriceValue = 0;
+                                    // Parsed with the current culture, so the decimal separator
+                                    // follows the machine's settings.
+                                    if (decimal.TryParse(strGetArry[1], out PriceValue))
+                                    {
+                                        r.OrderPrice = PriceValue;
+                                    }
+                                }
+
+                            }
+                        }
+                        // A later validity word overwrites an earlier one; the last match in the
+                        // list wins.
+                        if (this._OrderValidity.SSContainsKey(searchWords.SSItemAt(ii).SSSearchText().ToString()) == true)
+                            r.OrderValidity = this._OrderValidity.SSItemAt(searchWords.SSItemAt(ii).SSSearchText().ToString());
+                    }
+                    r.IsPendingOrder = false;
+                    // Added only when at least one search word exists; with none, Params stays
+                    // empty and IsCommandParamExists returns false.
+                    _Params.SSAdd(SS_Params.PriceDetails, r);
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Instance.Write("SearchParams " + ex.SSMessage() + "\t" + ex.SSException(), LogType.Exception);
+            }
+
+        }
+
+        /// <summary>
+        ///IsCommandParamExists
+        /// </summary>
+        /// <param name="commandDetails"></param>
+        /// <returns></returns>
+        public bool IsCommandParamExists(CommandDetails commandDetails)
+        {
+            // Only the ADD_SCRIP command is answered; every other command returns false.
+            if (commandDetails.SSCommand().SSEquals("ADD_SCRIP"))
+            {
+                if (Params.SSContainsKey(SS_Params.PriceDetails))
+                {
+                    var priceDetails = Params.SSItemAt(SS_Params.PriceDetails) as PriceDetails;
+                    if (priceDetails != null)
+                    {
+                        // A usable order needs both a contract and a price above zero; a quantity
+                        // alone is not enough.
+                        if (priceDetails.SSContractDescriptor() > 0)
+                        {
+                            if (priceDetails.SSOrderPrice().SSGreaterThan(decimal.Zero))
+                            {
+                                return true;
+                            }
+                        }
+                    }
+                    return false;
+                }
+            }
+            return false;
+        }
+        /// <summary>
+        /// IsExixtsInModule
+        /// </summary>
+        /// <param name="searchWord"></param>
+        /// <returns></returns>
+        public bool IsExixtsInModule(List<SearchWord> searchWord)
+        {
+            return false;
+        }
+        #endregion
+
+        #region DISPOSE
+        public void Dispose()
+        {
+            _Params.SSClear();
+        }
+        #endregion
+    }
+}

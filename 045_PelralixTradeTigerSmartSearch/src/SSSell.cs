@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Tools;
+
+namespace Pelralix.TradeTiger.SmartSearch
+{
+    /// <summary>
+    /// ParamHunt SELL
+    /// </summary>
+    public class SSSell : IDisposable, ParamHunt
+    {
+        #region MEMBERS
+        private Dictionary<string, BuySellType> _BuyType;
+        private Dictionary<string, SS_ProductType> _ProductType;
+        private Dictionary<string, OrderValidity> _OrderValidity;
+        private List<SearchWord> _SearchWords = new List<SearchWord>();
+        private int _OrderQuantity;
+        private SmartSearchViewModel _tmpSearchVM;
+        private Dictionary<SS_Params, object> _Params;
+        #endregion
+
+        #region PUBLIC
+        /// <summary>
+        /// SS SELL Constructor
+        /// </summary>
+        public SSSell()
+        {
+            _Params = new Dictionary<SS_Params, object>();
+            _BuyType = new Dictionary<string, BuySellType>();
+            // Only the exact text "SELL" sets the side; otherwise BuySell keeps the PriceDetails
+            // default.
+            _BuyType.SSAdd("SELL", BuySellType.Sell);
+            // Filled here but not read by any method in this class.
+            _ProductType = new Dictionary<string, SS_ProductType>();
+            _ProductType.SSAdd("SEC OPTION", SS_ProductType.BIGTRADE);
+            _ProductType.SSAdd("SEC_OPTION", SS_ProductType.BIGTRADE);
+            _ProductType.SSAdd("PRIORITY", SS_ProductType.INVESTMENT);
+            _OrderValidity = new Dictionary<string, OrderValidity>();
+            // Keys are matched exactly, so only these upper-case codes set a validity.
+            _OrderValidity.SSAdd("DAY", OrderValidity.Day);
+            _OrderValidity.SSAdd("IOC", OrderValidity.IOC);
+            _OrderValidity.SSAdd("FOK", OrderValidity.FOK);
+            _OrderValidity.SSAdd("AON", OrderValidity.AON);
+            _OrderValidity.SSAdd("GTD", OrderValidity.GTD);
+        }
+        /// <summary>
+        /// OrderQuantity
+        /// </summary>
+        public int OrderQuantity
+        {
+            get { return _OrderQuantity; }
+            set { _OrderQuantity = value; }
+        }
+        /// <summary>
+        /// Searchparms
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="SearchWords"></param>
+        /// <param name="SsInput"></param>
+        /// <returns></returns>
+        public ParamHunt SearchParams(object sender, List<SearchWord> SearchWords, ref SmartSearchInput SsInput)
+        {
+            _tmpSearchVM = sender as SmartSearchViewModel;
+            _SearchWords = SearchWords;
+
+            // Cleared first so a parse failure leaves no PriceDetails from the previous search.
+            _Params.SSClear();
+            SearchParams(sender as SmartSearchViewModel, SsInput.Scrips, SearchWords);
+            return this;
+        }
+        /// <summary>
+        /// Params
+        /// </summary>
+        public Dictionary<SS_Params, object> Params
+        {
+            get { return _Params; }
+            set { _Params = value; }
+        }
+
+        private void SearchParams(SmartSearchViewModel searchVM, List<ScripDetail> scrips, List<SearchWord> searchWords)
+        {
+            try
+            {
+                // A new PriceDetails per search; anything not found in the words keeps its
+                // default.
+                var r = new PriceDetails();
+                if (searchVM.lstSearchWords.SSGetCount() > 0)
+                {
+                    // An exchange word takes priority; Enum.Parse throws on unknown text, the
+                    // catch logs it and Params stays empty.
+                    var btype = searchVM.lstSearchWords.FirstOrDefault(p => p.SSKeyType() == KeyWordType.EXCHANGE);
+                    if (btype != null)
+                        r.Exchange = Enum.Parse(typeof(Exchange), btype.SSSearchText().ToString()).ToString();
+                    // Uses the scrip's exchange only when exactly one scrip matched, since several
+                    // would leave the exchange ambiguous.
+                    if (btype == null)
+                        if (scrips.SSGetCount() == 1)
+                        {
+                            if (scrips.First().SSExchange() != null)
+                                r.Exchange = scrips.First().SSExchange();
+                        }
+                }
+                if (scrips.SSGetCount() > 0)
+                {
+                    // When several scrips match, the first one supplies the contract.
+                    r.ContractDescriptor = scrips.First().SSContractDescriptor();
+                }
+                if (searchWords.SSGetCount() > 0)
+                {
+                    for (int ii = 0; ii < searchWords.SSGetCount(); ii++)
+                    {
+                        if (this._BuyType.SSContainsKey(searchWords.SSItemAt(ii).SSSearchText().ToString()) == true)
+                            r.BuySell = r.BuySellType = this._BuyType.SSItemAt(searchWords.SSItemAt(ii).SSSearchText().ToString());
+                        if (searchWords.SSItemAt(ii).SSSearchText().Contains('@') == true)
+                        {
+                            var strGetArry = (searchWords.SSItemAt(ii).SSSearchText()).Split('@');
+                            if (strGetArry.Length > 1)
+                            {
+                                int QuaValue = 0;
+                                if (int.TryParse(strGetArry[0], out QuaValue))
+                                {
+                                    r.OrderQuantity = QuaValue;
+                                    decimal PriceValue = 0;
+                                    // Uses the current culture, so the decimal separator depends
+                                    // on the machine's settings.
+                                    if (decimal.TryParse(strGetArry[1], out PriceValue))
+                                    {
+                                        r.OrderPrice = PriceValue;
+                                    }
+                                }
+
+                            }
+                        }
+                        // The last validity word in the list overrides any earlier one.
+                        if (this._OrderValidity.SSContainsKey(searchWords.SSItemAt(ii).SSSearchText().ToString()) == true)
+                            r.OrderValidity = this._OrderValidity.SSItemAt(searchWords.SSItemAt(ii).SSSearchText().ToString());
+                    }
+                    r.IsPendingOrder = false;
+                    // Added only if there was at least one search word; otherwise Params stays
+                    // empty.
+                    _Params.SSAdd(SS_Params.PriceDetails, r);
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Instance.Write("SearchParams " + ex.SSMessage() + "\t" + ex.SSException(), LogType.Exception);
+            }
+        }
+        /// <summary>
+        ///IsCommandParamExists
+        /// </summary>
+        /// <param name="commandDetails"></param>
+        /// <returns></returns>
+        public bool IsCommandParamExists(CommandDetails commandDetails)
+        {
+            // Only ADD_SCRIP is recognised; all other commands return false.
+            if (commandDetails.SSCommand().SSEquals("ADD_SCRIP"))
+            {
+                if (Params.SSContainsKey(SS_Params.PriceDetails))
+                {
+                    var priceDetails = Params.SSItemAt(SS_Params.PriceDetails) as PriceDetails;
+                    if (priceDetails != null)
+                    {
+                        // Requires a contract and a price above zero before the parameters count
+                        // as present.
+                        if (priceDetails.SSContractDescriptor() > 0)
+                        {
+                            if (priceDetails.SSOrderPrice().SSGreaterThan(decimal.Zero))
+                            {
+                                return true;
+                            }
+                        }
+                    }
+                    return false;
+                }
+            }
+            return false;
+        }
+        /// <summary>
+        /// IsExixtsInModule
+        /// </summary>
+        /// <param name="searchWord"></param>
+        /// <returns></returns>
+        public bool IsExixtsInModule(List<SearchWord> searchWord)
+        {
+            return false;
+        }
+        #endregion
+
+        #region DISPOSE
+        public void Dispose()
+        {
+            _Params.SSClear();
+        }
+        #endregion
+    }
+}

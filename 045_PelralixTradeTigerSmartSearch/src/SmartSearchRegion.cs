@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Threading;
+using System.Windows;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger.SmartSearch
+{
+    public abstract class SmartSearchRegion : INotifyPropertyChanged
+    {
+        private PropertyChangedEventHandler _propertyChanged;
+
+        private string _header;
+        private List<IModule> _modules;
+
+        /// <summary>
+        /// Setting IsHide raises no change notification, so a bound view sees it only after
+        /// something else raises "IsVisible".
+        /// </summary>
+        private Boolean _isHide = false;
+
+        public Boolean IsHide
+        {
+            get { return _isHide; }
+            set { _isHide = value; }
+        }
+
+        public abstract Boolean IsExpand { get; set; }
+
+        internal abstract List<KeywordDetail> GetAutoSearchResult(string topErrorMessage);
+
+        internal abstract void SearchCommand(SmartSearchInput searchInput);
+
+        internal abstract void ClearCommand();
+
+        internal abstract void ExpandCommand(bool expand);
+
+        protected SmartSearchRegion(string header)
+        {
+            // The list is created before any derived constructor runs, so subclasses can add their
+            // modules straight away.
+            Modules = new List<IModule>();
+            Header = header;
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged
+        {
+            add
+            {
+                PropertyChangedEventHandler propertyChangedEventHandler = _propertyChanged;
+                PropertyChangedEventHandler propertyChangedEventHandler2;
+                // Lock-free subscribe: build the combined delegate and swap it in only if the
+                // field still holds the value read. Otherwise retry with the newer value so a
+                // concurrent add or remove is not lost.
+                do
+                {
+                    propertyChangedEventHandler2 = propertyChangedEventHandler;
+                    PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Combine(propertyChangedEventHandler2, value);
+                    propertyChangedEventHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref _propertyChanged, value2, propertyChangedEventHandler2);
+                }
+                while ((object)propertyChangedEventHandler != propertyChangedEventHandler2);
+            }
+            remove
+            {
+                PropertyChangedEventHandler propertyChangedEventHandler = _propertyChanged;
+                PropertyChangedEventHandler propertyChangedEventHandler2;
+                // Same retry loop as add. Removing a handler that was never added leaves the list
+                // unchanged.
+                do
+                {
+                    propertyChangedEventHandler2 = propertyChangedEventHandler;
+                    PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Remove(propertyChangedEventHandler2, value);
+                    propertyChangedEventHandler = Interlocked.CompareExchange<PropertyChangedEventHandler>(ref _propertyChanged, value2, propertyChangedEventHandler2);
+                }
+                while ((object)propertyChangedEventHandler != propertyChangedEventHandler2);
+            }
+        }
+
+        public void OnPropertyChanged(string PName)
+        {
+            // Handlers are attached only through this class's PropertyChanged. With no subscribers
+            // the call does nothing.
+            if (_propertyChanged != null)
+            {
+                this._propertyChanged(this, new PropertyChangedEventArgs(PName));
+            }
+        }
+
+        public string Header
+        {
+            get
+            {
+                return _header;
+            }
+            private set
+            {
+                _header = value;
+            }
+        }
+
+        public List<IModule> Modules
+        {
+            get
+            {
+                return _modules;
+            }
+            private set
+            {
+                _modules = value;
+            }
+        }
+
+        public Visibility IsVisible
+        {
+            get
+            {
+                // The trade header gets its own rule because its visibility also depends on
+                // terminal lock state, not just module state.
+                if (Header == LanguageConstants.TradeModuleHeader)
+                {
+                    // With the terminal locked and an order search module holding a DPSR,
+                    // NETPOSITION, ORDERBOOK or REPORTS entry, this test is false and the region
+                    // stays visible even when IsHide is set or no module is enabled.
+                    if (!Modules.Any(module => (module as OrderSearchModule) != null && (module as OrderSearchModule).Modules.Any(m => m.ModuleId == SS_Modules.DPSR || m.ModuleId == SS_Modules.NETPOSITION || m.ModuleId == SS_Modules.ORDERBOOK || m.ModuleId == SS_Modules.REPORTS)) || !Constants.IsTerminalLocked)
+                    {
+                        // Otherwise the region is visible only while it is not hidden and at least
+                        // one module is either of the Order type or enabled.
+                        if (!Modules.Any(module => module.Type == SmartModuleType.Order || module.IsEnabled) || IsHide)
+                        {
+                            return Visibility.Collapsed;
+                        }
+                    }
+                    return Visibility.Visible;
+                }
+                // Every other header uses only module state and IsHide. An empty module list
+                // always collapses the region.
+                if (!Modules.Any(module => module.Type == SmartModuleType.Order || module.IsEnabled) || IsHide)
+                {
+                    return Visibility.Collapsed;
+                }
+                return Visibility.Visible;
+            }
+        }
+    }
+}

@@ -1,0 +1,947 @@
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Tools;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Markup;
+using System.Windows.Media.Animation;
+using System.Windows.Threading;
+
+namespace Pelralix.TradeTiger.SmartSearch
+{
+  public class SmartSearchWindow : Window, IComponentConnector, IStyleConnector
+  {
+    private SmartSearchViewModel _objViewModel;
+    private Thread _updatePriceThread;
+    internal SmartSearchWindow winSmartSearch;
+    internal Border brdrSearchWindow;
+    internal Grid grdMainGrid;
+    internal ToggleButton tglSearch;
+    internal ExTextBox txtSearchBox;
+    internal Button btnSearch;
+    internal TextBlock txtSearchDiscriptor;
+    internal ToggleButton tglFilter;
+    internal ExTextBox txtFilter;
+    internal Popup tglPopup;
+    internal Popup popupFilterList;
+    internal TextBlock tbResultCount;
+    internal Button btnClearRecentSearch;
+    internal ScrollViewer svRecentSearch;
+    internal ItemsControl dgRecentSearch;
+    internal Popup popupFilter;
+    internal ListBox FilterList;
+    private bool _contentLoaded;
+    private CQueue<Tick> pri = new CQueue<Tick>("SmartSearchPriceQueue");
+
+    private SmartSearchWindow()
+    {
+      this.InitializeComponent();
+      this._objViewModel = new SmartSearchViewModel();
+      this.DataContext = (object) this._objViewModel;
+    }
+
+    private static SmartSearchWindow _instance = (SmartSearchWindow) null;
+    private static readonly object syncRoot = new object();
+
+    public static SmartSearchWindow Instance
+    {
+      get
+      {
+        if (SmartSearchWindow._instance == null)
+        {
+          object syncRoot = SmartSearchWindow.syncRoot;
+          bool lockTaken = false;
+          try
+          {
+            Monitor.Enter(syncRoot, ref lockTaken);
+            if (SmartSearchWindow._instance == null)
+              SmartSearchWindow._instance = new SmartSearchWindow();
+          }
+          finally
+          {
+            if (lockTaken)
+              Monitor.Exit(syncRoot);
+          }
+        }
+        return SmartSearchWindow._instance;
+      }
+    }
+
+    public void Dispose()
+    {
+    }
+
+    private void Window_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+    {
+      try
+      {
+        if (e.ButtonState != MouseButtonState.Pressed)
+          return;
+        this.DragMove();
+      }
+      catch (Exception ex)
+      {
+        GeneralEvents.Reference.Fire_Exception((object) this, "Error:" + ex.ToString());
+      }
+    }
+
+    private void TextBlock_PreviewMouseDown(object sender, MouseButtonEventArgs e)
+    {
+    }
+
+    private void btnPrev_Click(object sender, RoutedEventArgs e)
+    {
+      this.PerformSearch();
+    }
+
+    private void PerformSearch()
+    {
+      try
+      {
+        ScripSearchModule scripSearchModule = this._objViewModel.LstSelectedRegion.OfType<MarketSearchRegion>().FirstOrDefault<MarketSearchRegion>().LstModules.ElementAt<IModule>(0) as ScripSearchModule;
+        if (scripSearchModule == null)
+          return;
+        SSUtility.PerformSearch(scripSearchModule, SS_ColumnType.ALL);
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[btnPrev_Click] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+      }
+    }
+
+    private void btnNext_Click(object sender, RoutedEventArgs e)
+    {
+      this.SearchATMIVScrip();
+    }
+
+    private void SearchATMIVScrip()
+    {
+      try
+      {
+        ScripSearchModule scripSearchModule = this._objViewModel.LstSelectedRegion.OfType<MarketSearchRegion>().FirstOrDefault<MarketSearchRegion>().LstModules.ElementAt<IModule>(0) as ScripSearchModule;
+        if (scripSearchModule == null)
+          return;
+        SSUtility.PerformSearch(scripSearchModule, SS_ColumnType.ATM);
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[btnNext_Click] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+      }
+    }
+
+    private static void ApplyAnimation(GridViewColumn Column, double From, double To)
+    {
+      try
+      {
+        DoubleAnimation timeline = new DoubleAnimation();
+        timeline.From = new double?(From);
+        timeline.To = new double?(To);
+        timeline.Duration = new Duration(TimeSpan.FromSeconds(0.3));
+        Storyboard storyboard = new Storyboard();
+        storyboard.Children.Add((Timeline) timeline);
+        Storyboard.SetTarget((DependencyObject) timeline, (DependencyObject) Column);
+        Storyboard.SetTargetProperty((DependencyObject) timeline, new PropertyPath((object) GridViewColumn.WidthProperty));
+        storyboard.Begin();
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[ApplyAnimation] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+      }
+    }
+
+    private IModule GetActiveModule()
+    {
+      try
+      {
+        if (this._objViewModel.LstSelectedRegion.Any<SmartSearchRegion>((Func<SmartSearchRegion, bool>) (obj => obj.Visibility == Visibility.Visible && obj.GetType() == typeof (ScripSearchRegion))))
+        {
+          IModule module = this._objViewModel.LstSelectedRegion.Where<SmartSearchRegion>((Func<SmartSearchRegion, bool>) (obj => obj.Visibility == Visibility.Visible)).SelectMany<SmartSearchRegion, IModule, Tuple<SmartSearchRegion, IModule>>((Func<SmartSearchRegion, IEnumerable<IModule>>) (obj => obj.LstModules), (Func<SmartSearchRegion, IModule, Tuple<SmartSearchRegion, IModule>>) ((obj, lvItems) => new Tuple<SmartSearchRegion, IModule>(obj, lvItems))).Where<Tuple<SmartSearchRegion, IModule>>((Func<Tuple<SmartSearchRegion, IModule>, bool>) (itemTuple => itemTuple.Item2.LstSelectedItems != null)).Select<Tuple<SmartSearchRegion, IModule>, IModule>((Func<Tuple<SmartSearchRegion, IModule>, IModule>) (itemTuple => itemTuple.Item2)).FirstOrDefault<IModule>();
+          if (module != null)
+            return module;
+        }
+        return (IModule) null;
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[GetActiveModule] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        return (IModule) null;
+      }
+    }
+
+    private void OpenModule(ISearchResult obj, SS_Modules Module)
+    {
+      try
+      {
+        if (Module != SS_Modules.DPSR)
+          return;
+        SS_DpsrModel ssDpsrModel = obj as SS_DpsrModel;
+        if (ssDpsrModel == null)
+          return;
+        SSUtility.OnOpenReports(ReportsName.SECURITYWISEINQ, false, ssDpsrModel.ScripName, ssDpsrModel.Isin);
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[SearchControl_OpenModuleClick] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+      }
+    }
+
+    public void EnQPriceTick(Tick tick)
+    {
+      if (tick == null)
+        return;
+      this.ProcessSearchQ(tick);
+    }
+
+    private void ProcessPQ()
+    {
+      while (true)
+      {
+        try
+        {
+          Tick tick = this.pri.Deq();
+          if (tick == null)
+          {
+            this.pri = (CQueue<Tick>) null;
+            break;
+          }
+          this.ProcessSearchQ(tick);
+        }
+        catch (Exception ex)
+        {
+          Logger.LogToFile("[ProcessPriceQ] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        }
+      }
+    }
+
+    private void ProcessSearchQ(Tick tick)
+    {
+      try
+      {
+        if (!this._objViewModel.IsSearchPopupOpen)
+          return;
+        if (this.Dispatcher.CheckAccess())
+          this.RefreshSearch(tick);
+        else
+          this.Dispatcher.Invoke(DispatcherPriority.Normal, (Delegate) new ThreadStart(() => this.RefreshSearch(tick)));
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[ProcessSearchQ] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+      }
+    }
+
+    private void RefreshSearch(Tick tick)
+    {
+      try
+      {
+        foreach (SmartSearchRegion smartSearchRegion in (IEnumerable<SmartSearchRegion>) this._objViewModel.LstSelectedRegion)
+        {
+          if (smartSearchRegion is MarketSearchRegion)
+          {
+            switch (tick.EX)
+            {
+              case Constants.ExCode.NSE:
+              case Constants.ExCode.BSE:
+              case Constants.ExCode.FNO:
+              case Constants.ExCode.SLBM:
+                (smartSearchRegion.LstModules.ElementAt<IModule>(0) as ScripSearchModule)?.RefreshSearchResult(tick);
+                continue;
+              case Constants.ExCode.NCDEX:
+              case Constants.ExCode.NCX:
+              case Constants.ExCode.MCX:
+                (smartSearchRegion.LstModules.ElementAt<IModule>(1) as CurrencyScripSearchModule)?.RefreshSearchResult(tick);
+                continue;
+              default:
+                continue;
+            }
+          }
+        }
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[ProcessSearchQ] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+      }
+    }
+
+    private void SetLatestScrip()
+    {
+      try
+      {
+        if (!this._objViewModel.LstSelectedRegion.Any<SmartSearchRegion>((Func<SmartSearchRegion, bool>) (obj => obj.Visibility == Visibility.Visible)))
+          return;
+        ISearchResult searchResult = this._objViewModel.LstSelectedRegion.Where<SmartSearchRegion>((Func<SmartSearchRegion, bool>) (obj => obj.GetType() == typeof (ScripSearchRegion) && obj.Visibility == Visibility.Visible)).SelectMany<SmartSearchRegion, IModule, Tuple<SmartSearchRegion, IModule>>((Func<SmartSearchRegion, IEnumerable<IModule>>) (obj => obj.LstModules), (Func<SmartSearchRegion, IModule, Tuple<SmartSearchRegion, IModule>>) ((obj, lvItems) => new Tuple<SmartSearchRegion, IModule>(obj, lvItems))).Where<Tuple<SmartSearchRegion, IModule>>((Func<Tuple<SmartSearchRegion, IModule>, bool>) (itemTuple => itemTuple.Item2.LstSelectedItems != null)).Select<Tuple<SmartSearchRegion, IModule>, ISearchResult>((Func<Tuple<SmartSearchRegion, IModule>, ISearchResult>) (itemTuple => itemTuple.Item2.LstSelectedItems)).FirstOrDefault<ISearchResult>();
+        if (searchResult == null || searchResult.SelectedCellIndex <= -1)
+          return;
+        searchResult.SelectedCellIndex = -1;
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[UpdateSearchLatestScrip] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+      }
+    }
+
+    private SS_Modules GetSmartSearchModule(int SelectedIndex)
+    {
+      try
+      {
+        switch (SelectedIndex)
+        {
+          case 0:
+            return SS_Modules.SCRIP;
+          case 1:
+            return SS_Modules.CURRSCRIP;
+          case 2:
+            return SS_Modules.DPSR;
+          case 3:
+            return SS_Modules.NETPOSITION;
+          case 4:
+            return SS_Modules.ORDERBOOK;
+          case 5:
+            return SS_Modules.STOCKIDEA;
+          case 6:
+            return SS_Modules.ALPHADELIVERYPICKS;
+          case 7:
+            return SS_Modules.DERIVATIVECALLS;
+          case 8:
+            return SS_Modules.MOMENTUM;
+          case 9:
+            return SS_Modules.SMARTCHART;
+          case 10:
+            return SS_Modules.MID;
+          case 11:
+            return SS_Modules.CTFT;
+          case 12:
+            return SS_Modules.INTRADAYCALL;
+          case 13:
+            return SS_Modules.NEWS;
+          case 14:
+            return SS_Modules.CORPORATEACTIONS;
+          case 15:
+            return SS_Modules.EARNINGS;
+          case 16:
+            return SS_Modules.MACROEVENTS;
+          case 17:
+            return SS_Modules.UPCOMINGIPO;
+          case 18:
+            return SS_Modules.OPENNOWIPO;
+          case 19:
+            return SS_Modules.TOBELISTEDIPO;
+          case 20:
+            return SS_Modules.NEWLISTINGIPO;
+          case 21:
+            return SS_Modules.TOOLS;
+          case 22:
+            return SS_Modules.FAQ;
+          case 23:
+            return SS_Modules.STOCKIDEAALL;
+          case 24:
+            return SS_Modules.STOCKIDEANEW;
+          default:
+            return SS_Modules.NONE;
+        }
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[SetCommonScripTypeSelection] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        return SS_Modules.NONE;
+      }
+    }
+
+    private SS_ModuleType GetModuleTypeFromModuleName(string ModuleName)
+    {
+      try
+      {
+        if (ModuleName != null)
+        {
+          switch (ModuleName)
+          {
+            case "SCRIP":
+              return SS_ModuleType.Scrip;
+            case "CURRSCRIP":
+              return SS_ModuleType.CurrScrip;
+            case "DPSR":
+              return SS_ModuleType.Dpsr;
+            case "NPSR":
+              return SS_ModuleType.NetPosition;
+            case "OBSR":
+              return SS_ModuleType.OrderBook;
+          }
+        }
+        return SS_ModuleType.None;
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[GetModuleTypeFromModuleName] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        return SS_ModuleType.None;
+      }
+    }
+
+    private MarketWatchItem GetMarketWatchItem(SS_ScripModel scripData)
+    {
+      try
+      {
+        MarketWatchItem marketWatchItem = new MarketWatchItem();
+        switch ((int) scripData.DataType)
+        {
+          case 1:
+            if ((double) scripData.BPrice1 > -1.0)
+            {
+              marketWatchItem.ScripExchange = scripData.Exchange;
+              marketWatchItem.BuySell = "Buy";
+              break;
+            }
+            if ((double) scripData.SPrice1 > -1.0)
+            {
+              marketWatchItem.ScripExchange = scripData.TotalSellVolume;
+              marketWatchItem.BuySell = "Sell";
+              break;
+            }
+            break;
+          case 2:
+            if ((double) scripData.BPrice1 == -1.0)
+            {
+              CustomMessageBox.CustomMessageBox.Show("Basket", Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+              return (MarketWatchItem) null;
+            }
+            marketWatchItem.ScripExchange = scripData.Exchange;
+            marketWatchItem.BuySell = "Buy";
+            break;
+          case 3:
+            if ((double) scripData.SPrice1 == -1.0)
+            {
+              CustomMessageBox.CustomMessageBox.Show("Basket", Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+              return (MarketWatchItem) null;
+            }
+            marketWatchItem.ScripExchange = scripData.TotalSellVolume;
+            marketWatchItem.BuySell = "Sell";
+            break;
+        }
+        marketWatchItem.TokenNo = Convert.ToInt64(marketWatchItem.ScripExchange);
+        marketWatchItem.ScripLongName = string.Concat(marketWatchItem.Exchange, marketWatchItem.ScripCode);
+        return marketWatchItem;
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[GetMarketWatchItem] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        return (MarketWatchItem) null;
+      }
+    }
+
+    private MarketWatchItem GetMarketWatchItem(IModule Iobj)
+    {
+      try
+      {
+        MarketWatchItem marketWatchItem = new MarketWatchItem();
+        switch (Iobj.Module)
+        {
+          case SS_Modules.SCRIP:
+            ScripSearchModule scripSearchModule = Iobj as ScripSearchModule;
+            SS_ScripModel scripData1 = Iobj.LstSelectedItems as SS_ScripModel;
+            if (scripData1 == null)
+              break;
+            switch ((int) scripData1.DataType)
+            {
+              case 1:
+                if ((double) scripData1.BPrice1 > -1.0)
+                {
+                  if (scripSearchModule != null && SSGlobal.GetSelectedColumnType(scripSearchModule) == SS_ColumnType.ALL)
+                  {
+                    marketWatchItem.ScripExchange = scripData1.Exchange;
+                    marketWatchItem.BuySell = "Ask";
+                  }
+                  else
+                  {
+                    marketWatchItem.ScripExchange = scripData1.TotalBuyVolume;
+                    marketWatchItem.BuySell = "Buy";
+                  }
+                }
+                else if ((double) scripData1.BPrice3 > -1.0)
+                {
+                  marketWatchItem.ScripExchange = scripData1.TotalSellVolume;
+                  marketWatchItem.BuySell = "Sell";
+                }
+                else if ((double) scripData1.LastTradedPrice > -1.0)
+                {
+                  marketWatchItem.ScripExchange = scripData1.TotalBuyVolume;
+                  marketWatchItem.BuySell = "Buy";
+                }
+                break;
+              case 2:
+                if (scripSearchModule != null && SSGlobal.GetSelectedColumnType(scripSearchModule) == SS_ColumnType.ALL)
+                {
+                  if ((double) scripData1.BPrice1 == -1.0)
+                  {
+                    CustomMessageBox.CustomMessageBox.Show("Basket", Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                    return (MarketWatchItem) null;
+                  }
+                  marketWatchItem.ScripExchange = scripData1.Exchange;
+                  marketWatchItem.BuySell = "Ask";
+                }
+                else
+                {
+                  if ((double) scripData1.SPrice1 == -1.0)
+                  {
+                    CustomMessageBox.CustomMessageBox.Show("Basket", Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                    return (MarketWatchItem) null;
+                  }
+                  marketWatchItem.ScripExchange = scripData1.TotalBuyVolume;
+                  marketWatchItem.BuySell = "Buy";
+                }
+                break;
+              case 3:
+                if ((double) scripData1.BPrice3 == -1.0)
+                {
+                  CustomMessageBox.CustomMessageBox.Show("Basket", Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                  return (MarketWatchItem) null;
+                }
+                marketWatchItem.ScripExchange = scripData1.TotalSellVolume;
+                marketWatchItem.BuySell = "Sell";
+                break;
+              case 4:
+                if ((double) scripData1.LastTradedPrice == -1.0)
+                {
+                  CustomMessageBox.CustomMessageBox.Show("Basket", Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                  return (MarketWatchItem) null;
+                }
+                marketWatchItem.ScripExchange = scripData1.TotalBuyVolume;
+                marketWatchItem.BuySell = "Buy";
+                break;
+              case 5:
+                if ((double) scripData1.ATMCallsIV == -1.0)
+                {
+                  CustomMessageBox.CustomMessageBox.Show("Basket", Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                  return (MarketWatchItem) null;
+                }
+                marketWatchItem.ScripExchange = scripData1.ATMCallsExchangeToken;
+                marketWatchItem.BuySell = "Buy";
+                break;
+              case 6:
+                if ((double) scripData1.ATMPutsIV == -1.0)
+                {
+                  CustomMessageBox.CustomMessageBox.Show("Basket", Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                  return (MarketWatchItem) null;
+                }
+                marketWatchItem.ScripExchange = scripData1.ATMPutsExchangeToken;
+                marketWatchItem.BuySell = "Buy";
+                break;
+            }
+            break;
+          case SS_Modules.CURRSCRIP:
+            SS_ScripModel scripData2 = Iobj.LstSelectedItems as SS_ScripModel;
+            if (scripData2 == null)
+              break;
+            switch ((int) scripData2.DataType)
+            {
+              case 1:
+                if ((double) scripData2.BPrice1 > -1.0)
+                {
+                  marketWatchItem.ScripExchange = scripData2.Exchange;
+                  marketWatchItem.BuySell = "Buy";
+                }
+                else if ((double) scripData2.SPrice1 > -1.0)
+                {
+                  marketWatchItem.ScripExchange = scripData2.TotalSellVolume;
+                  marketWatchItem.BuySell = "Sell";
+                }
+                break;
+              case 2:
+                if ((double) scripData2.BPrice1 == -1.0)
+                {
+                  CustomMessageBox.CustomMessageBox.Show("Basket", Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                  return (MarketWatchItem) null;
+                }
+                marketWatchItem.ScripExchange = scripData2.Exchange;
+                marketWatchItem.BuySell = "Buy";
+                break;
+              case 3:
+                if ((double) scripData2.SPrice1 == -1.0)
+                {
+                  CustomMessageBox.CustomMessageBox.Show("Basket", Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                  return (MarketWatchItem) null;
+                }
+                marketWatchItem.ScripExchange = scripData2.TotalSellVolume;
+                marketWatchItem.BuySell = "Sell";
+                break;
+            }
+            break;
+          case SS_Modules.DPSR:
+            SS_DpsrModel ssDpsrModel = Iobj.LstSelectedItems as SS_DpsrModel;
+            if (ssDpsrModel == null)
+              break;
+            marketWatchItem.ScripExchange = string.Concat(ssDpsrModel.ScripName.Trim(), ssDpsrModel.Isin);
+            marketWatchItem.BuySell = ssDpsrModel.ScripName;
+            break;
+          case SS_Modules.NETPOSITION:
+            SS_NetPositionModel ssNetPositionModel = Iobj.LstSelectedItems as SS_NetPositionModel;
+            if (ssNetPositionModel == null)
+              break;
+            marketWatchItem.ScripExchange = string.Concat(ssNetPositionModel.Exchtoken.Trim(), ssNetPositionModel.LTP);
+            marketWatchItem.BuySell = ssNetPositionModel.Exchtoken;
+            break;
+          case SS_Modules.ORDERBOOK:
+            SS_OrderBookModel ssOrderBookModel = Iobj.LstSelectedItems as SS_OrderBookModel;
+            if (ssOrderBookModel == null)
+              break;
+            marketWatchItem.ScripExchange = string.Concat(ssOrderBookModel.NotifyToken.Trim(), ssOrderBookModel.LTP);
+            marketWatchItem.BuySell = ssOrderBookModel.NotifyToken;
+            break;
+        }
+        marketWatchItem.TokenNo = Convert.ToInt64(marketWatchItem.ScripExchange);
+        marketWatchItem.ScripLongName = string.Concat(marketWatchItem.Exchange, marketWatchItem.ScripCode);
+        return marketWatchItem;
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[GetMarketWatchItem] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        return (MarketWatchItem) null;
+      }
+    }
+
+    public bool GetSearchWndState()
+    {
+      return this._objViewModel.IsWndMinimized;
+    }
+
+    public void SetSearchWndState(bool isMinimized)
+    {
+      this._objViewModel.IsWndMinimized = isMinimized;
+    }
+
+    public static void LogExceptionNInfo(object logData, LogType logType = LogType.Exception)
+    {
+      if (logType != LogType.Exception)
+      {
+        if (logType != LogType.Informatiom)
+          return;
+        GeneralEvents.Reference.Fire_MyMessageBox((object) null, string.Format(ApplicationInfo.ApplicationName + " [SSInfo] " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff") + "\n{0}\n", logData));
+      }
+      else
+        GeneralEvents.Reference.Fire_Exception((object) null, string.Format(ApplicationInfo.ApplicationName + " [SSError] " + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff") + "\n{0}\n", logData));
+    }
+
+    public void SetPopupLocation()
+    {
+      try
+      {
+        double horizontalOffset = this.popupFilterList.HorizontalOffset;
+        this.popupFilterList.HorizontalOffset = horizontalOffset + 1.0;
+        this.popupFilterList.HorizontalOffset = horizontalOffset;
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[SetPopupLocation]" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+      }
+    }
+
+    public void UpdateNewsRegion(SS_Modules module)
+    {
+      try
+      {
+        if (this._objViewModel.LastActiveModule == null)
+          return;
+        NewsSearchRegion part = this._objViewModel.LstSelectedRegion.OfType<NewsSearchRegion>().FirstOrDefault<NewsSearchRegion>();
+        if (part == null)
+          return;
+        if (this._objViewModel.LastActiveModule != null)
+        {
+          switch (module)
+          {
+            case SS_Modules.NEWS:
+              (part.LstModules.ElementAt<IModule>(0) as NewsModule)?.RefreshNews();
+              break;
+            case SS_Modules.CORPORATEACTIONS:
+              (part.LstModules.ElementAt<IModule>(1) as CorporateActionsModule)?.RefreshNews();
+              break;
+            case SS_Modules.EARNINGS:
+              (part.LstModules.ElementAt<IModule>(2) as EarningsModule)?.RefreshNews();
+              break;
+            case SS_Modules.MACROEVENTS:
+              (part.LstModules.ElementAt<IModule>(3) as MacroEventsModule)?.RefreshNews();
+              break;
+            case SS_Modules.UPCOMINGIPO:
+              (part.LstModules.ElementAt<IModule>(4) as UpcomingIpoModule)?.RefreshNews();
+              break;
+            case SS_Modules.OPENNOWIPO:
+              (part.LstModules.ElementAt<IModule>(5) as OpenNowIpoModule)?.RefreshNews();
+              break;
+            case SS_Modules.TOBELISTEDIPO:
+              (part.LstModules.ElementAt<IModule>(6) as ToBeListedIpoModule)?.RefreshNews();
+              break;
+            case SS_Modules.NEWLISTINGIPO:
+              (part.LstModules.ElementAt<IModule>(7) as NewListingIpoModule)?.RefreshNews();
+              break;
+          }
+        }
+        part.ClearLastQueryData("News");
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[Update News] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+      }
+    }
+
+    private bool CanUpdateNewsModule(SS_Modules module)
+    {
+      try
+      {
+        bool flag = false;
+        if (this._objViewModel.LastActiveModule.Modules.Count > 0)
+        {
+          SS_Modules ssModules = this._objViewModel.LastActiveModule.Modules[0].Module;
+          switch (ssModules)
+          {
+            case SS_Modules.NEWS:
+              flag = module == SS_Modules.NEWS;
+              break;
+            case SS_Modules.UPCOMINGIPO:
+            case SS_Modules.OPENNOWIPO:
+            case SS_Modules.TOBELISTEDIPO:
+            case SS_Modules.NEWLISTINGIPO:
+              flag = true;
+              break;
+          }
+        }
+        return flag;
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[get_CanMoveLeft]\n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        return false;
+      }
+    }
+
+    public bool IsSearchPopupOpen()
+    {
+      return this._objViewModel.IsSearchPopupOpen;
+    }
+
+    public void UpdateSearchModuleVisibility(bool isloggedIn)
+    {
+      try
+      {
+        this._objViewModel.UpdateVisibility(isloggedIn);
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[UpdateSearchModuleVisibility] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+      }
+    }
+
+    public void UpdateRecentSearchScripList(bool isloggedIn)
+    {
+      try
+      {
+        this._objViewModel.UpdateRecentScripList(isloggedIn);
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[UpdateRecentSearchScripList] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+      }
+    }
+
+    private void SmartSearchControl_PreviewKeyDown(object sender, KeyEventArgs e)
+    {
+      try
+      {
+        switch (Keyboard.Modifiers)
+        {
+          case ModifierKeys.Alt:
+            if (e.Key != Key.Space)
+              break;
+            e.Handled = true;
+            break;
+          case ModifierKeys.Control:
+            if (e.Key != Key.Insert)
+              break;
+            if (this.Topmost)
+            {
+              this.Topmost = false;
+              this.Hide();
+            }
+            e.Handled = true;
+            break;
+        }
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[KeyDown] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+      }
+    }
+
+    public void SetFocusOnSearchBox()
+    {
+      try
+      {
+        this._objViewModel.SetFocusOnSearchBox();
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[SetFocusOnSearchBox()]" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+      }
+    }
+
+    public void SetSearchFocusFromShortcuts()
+    {
+      try
+      {
+        this._objViewModel.SetSearchFocusFromShortcuts();
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[SetSearchFocusFromShortcuts()]" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+      }
+    }
+
+    public void SetFocusedModule(string LastFocusedWnd)
+    {
+      try
+      {
+        if (this._objViewModel == null)
+          return;
+        this._objViewModel.LastFocusedWindow = LastFocusedWnd;
+      }
+      catch (Exception ex)
+      {
+        Logger.LogToFile("[SetFocusedModule()]" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+      }
+    }
+
+    public void UpdateWorldIndex(WorldIndice worldIndex)
+    {
+      if (this._objViewModel == null)
+        return;
+      this._objViewModel.UpdateWorldIndex(worldIndex);
+    }
+
+    public void UpdateWorldIndices(ObservableCollection<WorldIndice> worldIndice)
+    {
+      if (this._objViewModel == null)
+        return;
+      this._objViewModel.UpdateWorldIndices(worldIndice);
+    }
+
+    public Thread UpdatePriceThread
+    {
+      get
+      {
+        return this._updatePriceThread;
+      }
+      set
+      {
+        this._updatePriceThread = value;
+      }
+    }
+
+    [DebuggerNonUserCode]
+    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+    public void InitializeComponent()
+    {
+      if (this._contentLoaded)
+        return;
+      this._contentLoaded = true;
+      Uri resourceLocator = new Uri("/Pelralix.TradeTiger.SmartSearch;component/smartsearch/smartsearchwindow.xaml", UriKind.Relative);
+      Application.LoadComponent((Window) this, resourceLocator);
+    }
+
+    [DebuggerNonUserCode]
+    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+    internal Delegate _CreateDelegate(Type delegateType, string handler)
+    {
+      return Delegate.CreateDelegate(delegateType, (object) this, handler);
+    }
+
+    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    [DebuggerNonUserCode]
+    void IComponentConnector.Connect(int connectionId, object target)
+    {
+      switch (connectionId)
+      {
+        case 1:
+          this.winSmartSearch = (SmartSearchWindow) target;
+          ((UIElement) this.winSmartSearch).MouseLeftButtonDown += new MouseButtonEventHandler(this.Window_MouseLeftButtonDown);
+          ((UIElement) this.winSmartSearch).PreviewKeyDown += new KeyEventHandler(this.SmartSearchControl_PreviewKeyDown);
+          break;
+        case 4:
+          this.brdrSearchWindow = (Border) target;
+          break;
+        case 5:
+          this.grdMainGrid = (Grid) target;
+          break;
+        case 6:
+          this.tglSearch = (ToggleButton) target;
+          break;
+        case 7:
+          this.txtSearchBox = (ExTextBox) target;
+          break;
+        case 8:
+          this.btnSearch = (Button) target;
+          break;
+        case 9:
+          this.txtSearchDiscriptor = (TextBlock) target;
+          break;
+        case 10:
+          this.tglFilter = (ToggleButton) target;
+          break;
+        case 11:
+          this.txtFilter = (ExTextBox) target;
+          break;
+        case 12:
+          this.tglPopup = (Popup) target;
+          break;
+        case 13:
+          this.popupFilterList = (Popup) target;
+          break;
+        case 14:
+          this.tbResultCount = (TextBlock) target;
+          break;
+        case 15:
+          this.btnClearRecentSearch = (Button) target;
+          break;
+        case 16:
+          this.svRecentSearch = (ScrollViewer) target;
+          break;
+        case 17:
+          this.dgRecentSearch = (ItemsControl) target;
+          break;
+        case 18:
+          this.popupFilter = (Popup) target;
+          break;
+        case 19:
+          this.FilterList = (ListBox) target;
+          break;
+        default:
+          this._contentLoaded = true;
+          break;
+      }
+    }
+
+    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    [DebuggerNonUserCode]
+    void IStyleConnector.Connect(int connectionId, object target)
+    {
+      if (connectionId != 2)
+      {
+        if (connectionId != 3)
+          return;
+        ((ButtonBase) target).Click += new RoutedEventHandler(this.btnNext_Click);
+      }
+      else
+        ((ButtonBase) target).Click += new RoutedEventHandler(this.btnPrev_Click);
+    }
+  }
+}

@@ -1,0 +1,46 @@
+using Pelralix.TradeTiger.Global;
+using System;
+using System.Data;
+using YD.Tools;
+
+namespace Pelralix.TradeTiger.StockBoard
+{
+    /// <summary>
+    /// Feeds the financials grid. The last instance built is kept in the static m_DSource.
+    /// </summary>
+    class FinancialsViewModel: Notifier
+    {
+        public static FinancialsViewModel m_DSource;
+
+        public FinancialsViewModel()
+        {
+            m_DSource = this;
+            // Subscribes to a static event and never unsubscribes, so each instance stays
+            // reachable and keeps handling refreshes.
+            StockBoardModel.OnRefreshCompanyData += this.OnRefreshCompanyData;
+        }
+        
+        public DataTable FinancialData
+        {
+            // Queries again on every read; nothing is cached.
+            get {return StockBoardDBProvider.GetScripTradingDetails(StockBoardModel.getInstance(), StockBoardModel.getInstance().SelectedScripCode);   }
+        }
+
+        public void OnRefreshCompanyData()
+        {
+            try
+            {
+                var model = StockBoardModel.getInstance();
+                // Raises a change only while the Financials tab is active, which avoids queries
+                // for hidden tabs.
+                if (model.ActiveCompanyTab == eCompanyTab.Financials)
+                    NotifyPropertyChanged(CS.FinancialData);
+            }
+            catch (Exception tEx)
+            {
+                EventsHandler.RaiseDevMessagesPosted(GeneralEvents.Reference, this, YDStrings.GetExceptionMessage2(tEx));
+            }
+        }
+
+    }
+}

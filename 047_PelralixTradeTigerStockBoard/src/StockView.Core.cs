@@ -1,0 +1,751 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.DataModel.GlobalObjects;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.OrderServices;
+
+namespace Pelralix.TradeTiger.StockBoard
+{
+    public partial class StockViewCoreData : Notifier, IDisposable
+    {
+        #region Custom Public Methods
+
+        /// <summary>
+        /// Method to add stockview scripdetails data
+        /// </summary>
+        /// <param name="data">List of data</param>
+        public void AddStockViewScripDetailsData(List<string> data)
+        {
+            try
+            {
+                StockViewScripDetail stockviewScripDetil = null;
+                long deltaMaxExchangeTime = 0;
+                long deltaMaxSeq = 0;
+
+                lock (ey)
+                {
+                    for (int index = 0; index < data.Count; index++)
+                    {
+                        // Each line is pipe separated: 0 is the scrip code, 1 the ticker, 2 to 5
+                        // price, high, low and close, 6 the exchange time and 7 the update
+                        // indicator. A line with fewer than 8 fields throws. The outer catch then
+                        // ends the whole batch, and the lines already applied stay applied.
+                        string[] stockViewScripDetailsSplit = data[index].Split('|');
+                        string scripCode;
+                        scripCode = Utility.ConvertStringToString(stockViewScripDetailsSplit[0]);
+                       byte IndicatorIsUpdate = Utility.ConvertStringToByte(stockViewScripDetailsSplit[7]);
+                        var exchangTime = Utility.ConvertStringToLong(stockViewScripDetailsSplit[6]);
+                       stockviewScripDetil = ey.FirstOrDefault(x => x.ScripCode == scripCode);
+                        // An indicator above zero inserts or updates the scrip. Zero removes it.
+                        if (IndicatorIsUpdate > 0)
+                        {
+                            if (stockviewScripDetil == null)
+                            {
+                                stockviewScripDetil = new StockViewScripDetail();
+                            }
+
+                            stockviewScripDetil.ScripCode = scripCode;
+                            stockviewScripDetil.Source = ((char)Sources.RTN).ToString();
+                            stockviewScripDetil.TickerSymbol = stockViewScripDetailsSplit[1];
+                            stockviewScripDetil.TotalBuyQty = stockviewScripDetil.TotalBuyQty;
+                            stockviewScripDetil.Price = Utility.ConvertStringToDouble(stockViewScripDetailsSplit[2]);
+                            stockviewScripDetil.DayHigh = Utility.ConvertStringToDouble(stockViewScripDetailsSplit[3]);
+                            stockviewScripDetil.DayLow = Utility.ConvertStringToDouble(stockViewScripDetailsSplit[4]);
+                            stockviewScripDetil.DayClose = Utility.ConvertStringToDouble(stockViewScripDetailsSplit[5]);
+                            stockviewScripDetil.ExchangeTimeLong = exchangTime;
+                            stockviewScripDetil.IndicatorIsUpdate = IndicatorIsUpdate;
+                            ey.MarketWatchPrice(stockviewScripDetil);
+                            // This tracks the latest exchange time among updated rows only.
+                            if (exchangTime > deltaMaxExchangeTime)
+                            {
+                                deltaMaxExchangeTime = exchangTime;
+                            }
+                        }
+                        else
+                        {
+                            // Deleted rows keep their own maximum, which is compared with the
+                            // update maximum after the loop.
+                            if (exchangTime > deltaMaxSeq)
+                            {
+                                deltaMaxSeq = exchangTime;
+                            }
+                            if (stockviewScripDetil != null)
+                            {
+                                // Invoke is synchronous and runs on the UI thread while this
+                                // thread still holds the lock on ey. Code reached from the
+                                // deletion must not wait on a thread that needs this lock. Because
+                                // the call blocks until it finishes, the lambda sees the item
+                                // found in this same iteration.
+                                Utility.WPFParent.Dispatcher.Invoke(new System.Action(() =>
+                                {
+                                    DeleteStockViewScripDetailsData(stockviewScripDetil);
+                                }));
+                            }
+                        }
+                    }
+                    // When the newest deletion time is later than the newest update time, the
+                    // first item is stamped with it, so the stored time also covers deletions. For
+                    // example, updates at 100 and 150 and a deletion at 170 give ey[0] an
+                    // ExchangeTimeLong of 170. With updates only, or with later updates, nothing
+                    // is stamped here.
+                    if (deltaMaxSeq > deltaMaxExchangeTime)
+                    {
+                        ey[0].ExchangeTimeLong = deltaMaxSeq;
+                    }
+                }
+                // The count logged is the number of input lines, not the number of rows applied.
+                if (GeneralEvents.Reference.IsLog)
+                {
+                    GeneralEvents.Reference.LogEvent(null, "Stockview ScripDetail count" + data.Count);
+                }
+
+                // Saving happens after the lock is released, and its result is not checked.
+                bool save = Serializer.Serialize<StockViewScripDetails>(ey, Serializer.ApplicationPath + @"\StockView sceripDetail UnaAddData.xml");
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.LogException("StockView.StockViewScripDetailsData", exception);
+            }
+        }
+
+        /// <summary>
+        /// Method to update stockview dashboards
+        /// </summary>
+        /// <param name="e">List of scrip details</param>
+        private void UpdateStockViewDashBoards(List<StockViewScrip> e)
+        {
+            try
+            {
+                StockViewDashBoard stockViewDashboard = null;
+                // An empty list does nothing, not even the news refresh.
+                if (e.Count > 0)
+                {
+                    lock (el)
+                    {
+                        foreach (var item in e)
+                        {
+                            //where dashboards are existing same code
+                            stockViewDashboard = el.FirstOrDefault(x => x.ScripCode == item.ScripCode);
+                            if (stockViewDashboard == null)
+                            {
+                                // An unknown scrip is added only when its exchange time is
+                                // positive. A non-positive time for an unknown scrip is ignored.
+                                if (item.ExchangeTimeLong > 0)
+                                {
+                                    stockViewDashboard = new StockViewDashBoard();
+                                    stockViewDashboard.Source = ((char)Sources.RTN).ToString();
+                                    stockViewDashboard.ScripCode = item.ScripCode;
+                                    stockViewDashboard.TickerSymbol = item.TickerSymbol;
+                                    stockViewDashboard.Exchange = item.Exchange;
+                                    // The restricted flag is set only when a dashboard is created,
+                                    // never on later updates.
+                                    if (fa.Contains(item.ScripCode))
+                                    {
+                                        stockViewDashboard.IsScripRestricted = true;
+                                    }
+                                    el.Add(stockViewDashboard);
+                                }//else is for delta items also will come             
+                            }
+                            else if (item.ExchangeTimeLong <= 0)
+                            {
+                                // A non-positive exchange time removes an existing dashboard.
+                                el.Remove(stockViewDashboard);
+                            }
+                            else
+                            {
+                                stockViewDashboard.ScripCode = item.ScripCode;
+                                stockViewDashboard.TickerSymbol = item.TickerSymbol;
+                                stockViewDashboard.Exchange = item.Exchange;
+                                el.Add(stockViewDashboard);
+                            }
+                        }//foreach end
+                    }
+                    //if logging is enable then count wrte in log
+                    if (GeneralEvents.Reference.IsLog)
+                    {
+                        GeneralEvents.Reference.LogEvent(null, "StockView DashBoard count" + el.Count);
+                    }
+
+                    // This projection reads el after its lock has been released.
+                    List<MarketWatchItem> MarketWatchItemdata = el.Select(x => new MarketWatchItem()
+                    {
+                        ScripCode = x.ScripCode.ToString(),
+                        Exchange = x.Exchange,
+                        InstrumentType = x.InstrumentType,
+                        TickerSymbol = x.TickerSymbol
+                    }).Distinct().ToList();
+
+                    // Passing false means captions are set from news without the reset step.
+                    UpdateNews(MarketWatchItemdata, false);
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.LogException("StockView UpdateStockView", exception);
+            }
+        }
+
+        /// <summary>
+        /// Method to update stokview scrip holdingalerts
+        /// </summary>
+        private void UpdateStockViewScripHoldingAlerts()
+        {
+            try
+            {
+                lock (el)
+                {
+                    foreach (var item in el)
+                    {
+                        StockViewDashBoard stockViewDashboards = item;
+                        // The alert comes from the first holding with the same scrip code. When
+                        // nothing matches, FirstOrDefault yields null before the conversion.
+                        IEnumerable<ScripHolding> result = fb.Where(x => x.ScripCode == stockViewDashboards.ScripCode);
+                        stockViewDashboards.ScripHoldingAlert = Utility.ConvertStringToString(result.Select(x => x.Alert).FirstOrDefault());
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.LogException(this, exception);
+            }
+        }
+
+        /// <summary>
+        /// This clears only the news caption, type and time. The holding alert and news corner are
+        /// left as they are.
+        /// </summary>
+        private void StockViewScripHoldingReset()
+        {
+            try
+            {
+                lock (el)
+                {
+                    foreach (var item in el)
+                    {
+                        StockViewDashBoard stockViewDashboards = item;
+                        stockViewDashboards.NewNewsCaption = 0;
+                        stockViewDashboards.NewsType = String.Empty;
+                        stockViewDashboards.NewsDateTime = String.Empty;
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.LogException(this, exception);
+            }
+        }
+
+        /// <summary>
+        /// Method to update news
+        /// </summary>
+        /// <param name="e">List of scrip deatils</param>
+        /// <param name="isUpdateOnDelta">Bool value</param>
+        private void UpdateNews(List<MarketWatchItem> e, bool isUpdateOnDelta)
+        {
+            try
+            {
+                StockViewDashBoard stockViewDashBoard = null;
+                // If et is empty, everything skips to the type 2 pass.
+                if (et.Count > 0)
+                {
+                    if (e.Count > 0)
+                    {
+                        lock (et)
+                        {
+                            // Rows are matched on ticker symbol, but grouping and the dashboard
+                            // lookup below use the news item's scrip code.
+                            var result = from entry in e
+                                         join news in et
+                                         on entry.TickerSymbol equals news.Symbol
+                                         select new
+                                         {
+                                             MarketWatchItem = entry,
+                                             NewsView = news
+                                         };
+                            // Only type 1 news is counted. Ordering before grouping keeps each
+                            // group newest first in LINQ to Objects, so ElementAt(0) is the latest
+                            // item. For example, three type 1 items for scrip 500 at times 10, 20
+                            // and 30 give a caption of 3 and the news from time 30.
+                            var finalResult = result.Where(x => x.NewsView.NewsType == 1).OrderByDescending(x => x.NewsView.ExchangeTime).GroupBy(x => x.NewsView.ScripCode, x => x.NewsView).Select(g => new
+                            {
+                                Count = g.Count(),
+                                NewsView = g.Select(x => x).ElementAt(0)
+                            });
+                            //Where news count is greater than 0 and match sccrip code same show as news count and view corner news
+                            lock (el)
+                            {
+                                if (finalResult.Count() > 0)
+                                {
+                                    foreach (var item in finalResult)
+                                    {
+                                        stockViewDashBoard = el.FirstOrDefault(x => x.ScripCode == item.NewsView.ScripCode);
+                                        if (stockViewDashBoard != null)
+                                        {
+                                            stockViewDashBoard.NewNewsCaption = item.Count;
+                                            stockViewDashBoard.NewsType = item.NewsView.News;
+                                            stockViewDashBoard.NewsDateTime = item.NewsView.PublishDateTime;
+                                        }
+                                    }
+                                }
+                                //where news count is zero then reset news count as zero
+                                if (isUpdateOnDelta)
+                                {
+                                    if (e.Count > 0)
+                                    {
+                                        foreach (MarketWatchItem item in e)
+                                        {
+                                            string symbol = Utility.ConvertStringToString(item.TickerSymbol);
+                                            stockViewDashBoard = el.FirstOrDefault(x => x.TickerSymbol == symbol);
+                                            if (stockViewDashBoard != null)
+                                            {
+                                                stockViewDashBoard.NewNewsCaption = 0;
+                                                stockViewDashBoard.NewsType = String.Empty;
+                                                stockViewDashBoard.NewsDateTime = String.Empty;
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                        // Because of this return, the type 2 pass below runs only when e is empty
+                        // or et is empty. When et is empty that pass finds nothing.
+                        return;
+                    }
+                }
+
+                lock (et)
+                {
+                    // The type 2 pass covers all of et regardless of e. It picks the newest item
+                    // per scrip code, and Count is the number of items in that group.
+                    var result = et.Where(x => x.NewsType == 2).OrderByDescending(x => x.ExchangeTime).GroupBy(x => x.ScripCode).Select(g => new
+                    {
+                        Count = g.Count(),
+                        NewsView = g.Select(x => x).ElementAt(0)
+                    });
+
+                    if (result.Count() > 0)
+                    {
+                        lock (el)
+                        {
+                            foreach (var item in result)
+                            {
+                                stockViewDashBoard = el.FirstOrDefault(x => x.ScripCode == item.NewsView.ScripCode);
+                                if (stockViewDashBoard != null)
+                                {
+                                    stockViewDashBoard.NewNewsCaption = item.Count;
+                                    stockViewDashBoard.NewsType = item.NewsView.News;
+                                    stockViewDashBoard.NewsDateTime = item.NewsView.PublishDateTime;
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.LogException("StockView.UpdateNews", exception);
+            }
+        }
+
+        /// <summary>
+        /// Unlike the holding reset, this also zeroes NewsCornor.
+        /// </summary>
+        private void StockViewNewsReset()
+        {
+            try
+            {
+                lock (el)
+                {
+                    foreach (StockViewDashBoard item in el)
+                    {
+                        item.NewNewsCaption = 0;
+                        item.NewsType = String.Empty;
+                        item.NewsDateTime = String.Empty;
+                        item.NewsCornor = decimal.Zero;
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.LogException(this, exception);
+            }
+        }
+        /// <summary>
+        /// Method to convert string to newsview object
+        /// </summary>
+        /// <param name="data">Specify the string</param>
+        /// <returns>NewsView Type</returns>
+        public NewsView ConvertToNewsView(string data)
+        {
+            // If a conversion throws after this point, the partly filled object is returned, not
+            // null.
+            NewsView newsView = new NewsView();
+            try
+            {
+                string[] splitData = data.Split('|');
+                // Anything other than exactly 13 fields returns null.
+                if (splitData.Length != 13)
+                {
+                    return null;
+                }
+                byte isUpdate = Utility.ConvertStringToByte(splitData[12]);
+
+                long exchangeTime = Utility.ConvertStringToLong(splitData[0]);
+                newsView.ExchangeTimeLong = exchangeTime;
+                newsView.Source = Utility.ConvertStringToString(splitData[1]);
+                newsView.NewsType = Utility.ConvertIntToInt(splitData[2]);
+                // The exchange is always set to NSE, whatever the feed says.
+                newsView.Exchange = Constants.NSE;
+                newsView.Symbol = Utility.ConvertStringToString(splitData[3]);
+                newsView.ScripCode = Utility.ConvertIntToInt(splitData[4]);
+                // The news text is field 6 and the publish time is field 5, which is not their
+                // order of assignment.
+                newsView.News = splitData[6];
+                newsView.PublishDateTime = splitData[5];
+                newsView.NewsHeading = splitData[7];
+                newsView.NewsWeight = Utility.ConvertDecimalToDecimal(splitData[8]);
+                newsView.URL = Utility.ConvertStringToString(splitData[9]);
+                newsView.MessageId = Utility.ConvertStringToString(splitData[10]);
+                newsView.Count = Utility.ConvertStringToLong(splitData[11]);
+                newsView.IsUpdate = isUpdate;
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.LogException("StockView.AddNewsData", exception);
+            }
+            return newsView;
+        }
+
+        /// <summary>
+        /// Method to add news data
+        /// </summary>
+        /// <param name="isDeltaDownload">Whether its delta downlaod</param>
+        /// <param name="data">News Data</param>
+        public void AddNewsData(bool isDeltaDownload, List<string> data)
+        {
+            try
+            {
+                // The tab cancellation check comes before the null check, so a cancelled tab never
+                // gets the null notification.
+                if (Utility.IsTabCancellationAlert(this, TabNames.StockView, data))
+                {
+                    return;
+                }
+                if (data == null)
+                {
+                    // Null data sends a null notification and does no other work.
+                    ds?.Invoke(null);
+                    return;
+                }
+                // BeginInvoke queues the work and returns at once. The list is read later on the
+                // UI thread, so the caller must not change it afterwards.
+                Utility.WPFParent.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    NewsView newsViewToNotify = null;
+                    long deltaExchangeTime = 0;
+                    bool isToNotify = false;
+
+                    lock (et)
+                    {
+                        for (int index = 0; index < data.Count; index++)
+                        {
+                            long sequence = 0;
+                            // The first line is "exchangeTime|messageId" and later lines are bare
+                            // message ids. The first line's time is applied to every matched item.
+                            if (index == 0)
+                            {
+                                string[] splitData = data[index].Split('|');
+                                deltaExchangeTime = Utility.ConvertStringToLong(splitData[0]);
+                                sequence = Utility.ConvertStringToLong(splitData[1]);
+                            }
+                            else
+                            {
+                                sequence = Utility.ConvertStringToLong(data[index]);
+                            }
+                            // Only type 1 news is matched here. Deletion handles every other type.
+                            newsViewToNotify = et.FirstOrDefault(x => x.MessageId == sequence && x.NewsType == 1);
+                            if (newsViewToNotify != null)
+                            {
+                                newsViewToNotify.ExchangeTimeLong = deltaExchangeTime;
+                                newsViewToNotify.IsUpdate = 0;
+                                DateTime dtTime = newsViewToNotify.ExchangeTime;
+                                // Only items newer than Constants.ExchangeTime set the notify flag
+                                // and may add a holding alert.
+                                if (dtTime.DateTimeToLongWithMilliSecond() > Constants.ExchangeTime.DateTimeToLongWithMilliSecond())
+                                {
+                                    isToNotify = true;
+                                    // A holding is added only when none exists yet, which avoids
+                                    // duplicates within the batch and across batches.
+                                    if (!fb.Any(p => p.TickerSymbol == newsViewToNotify.Symbol))
+                                    {
+                                        fb.Add(new ScripHolding()
+                                        {
+                                            Source = Constants.NSE,
+                                            TickerSymbol = Utility.ConvertIntToInt(newsViewToNotify.ScripCode),
+                                            Alert = newsViewToNotify.News
+                                        });
+                                    }
+                                }
+                            }
+                        }
+                #region Notification                    
+                        // The notification carries the item matched by the last line only. It is
+                        // null when that line matched nothing, even if earlier lines matched.
+                        if (ds != null)
+                            Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() =>
+                            {
+                                ds(newsViewToNotify);
+                            }));
+                        if (isToNotify)
+                        {
+                            // Holding alerts are refreshed once per batch, not once per matched
+                            // line.
+                            UpdateStockViewScripHoldingAlerts();
+                        }
+                #endregion
+                #region Serialize
+                        // Saving happens inside the et lock, so other et work waits until the file
+                        // is written.
+                        bool save = Serializer.Serialize<NewsViews>(et, Serializer.ApplicationPath + @"\StockviewNewsData UnaAddData.xml");
+                #endregion
+                    }
+                    if (GeneralEvents.Reference.IsLog)
+                    {
+                        GeneralEvents.Reference.LogEvent(null, "StockView News count" + data.Count);
+                    }
+                }));
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.LogException("StockView.AddNewsData", exception);
+            }
+        }
+
+        /// <summary>
+        /// Method to perform news data deletion
+        /// </summary>
+        /// <param name="data">List of news</param>
+        public void StockViewNewsDeletion(List<string> data)
+        {
+            try
+            {
+                #region Prepration
+                NewsView newsViewToNotify_1;
+                // Deletion runs on the caller's thread, not through the dispatcher.
+                if (Utility.IsTabCancellationAlert(this, TabNames.StockView, data))
+                {
+                    return;
+                }
+                newsViewToNotify_1 = null;
+                long deltaExchangeTime = 0;
+                bool isToNotify = false;
+                List<MarketWatchItem> marketWatchItems = new List<MarketWatchItem>();
+                #endregion
+                lock (et)
+                {
+                    for (int index = 0; index < data.Count; index++)
+                    {
+                        #region Prepration 2
+                        // The line format matches AddNewsData: time and id on the first line, bare
+                        // ids after that.
+                        long messageId = 0;
+                        if (index == 0)
+                        {
+                            string[] splitData = data[index].Split('|');
+                            deltaExchangeTime = Utility.ConvertStringToLong(splitData[0]);
+                            messageId = Utility.ConvertStringToLong(splitData[1]);
+                        }
+                        else
+                        {
+                            messageId = Utility.ConvertStringToLong(data[index]);
+                        }
+                        #endregion
+
+                        // This matches every news type except 1.
+                        newsViewToNotify_1 = et.FirstOrDefault(x => x.MessageId == messageId && x.NewsType != 1);
+                        if (newsViewToNotify_1 != null)
+                        {
+                            #region
+                            newsViewToNotify_1.ExchangeTimeLong = deltaExchangeTime;
+                            newsViewToNotify_1.IsUpdate = 0;
+                            DateTime dtTime = newsViewToNotify_1.ExchangeTime;
+                            if (dtTime.DateTimeToLongWithMilliSecond() > Constants.ExchangeTime.DateTimeToLongWithMilliSecond())
+                            {
+                                isToNotify = true;
+                                // Each symbol is queued once, so UpdateNews resets each row once.
+                                if (!marketWatchItems.Any(p => p.TickerSymbol == newsViewToNotify_1.Symbol))
+                                {
+                                    marketWatchItems.Add(new MarketWatchItem()
+                                    {
+                                        Exchange = Constants.NSE,
+                                        Source = ((char)Sources.RTN).ToString(),
+                                        ScripCode = newsViewToNotify_1.ScripCode.ToString(),
+                                        TickerSymbol = newsViewToNotify_1.Symbol
+                                    });
+                                }
+                            }
+                            #endregion
+                        }
+                    }
+                }
+                #region Notification
+                if (ds != null)
+                    ds(newsViewToNotify_1);
+                if (isToNotify)
+                {
+                    // Passing true makes UpdateNews clear the captions for the deleted symbols
+                    // after the counts are applied.
+                    UpdateNews(marketWatchItems, isToNotify);
+                }
+                #endregion
+                #region Serialize
+                // This saves to a different file from the one AddNewsData writes.
+                bool save = Serializer.Serialize<NewsViews>(et, Serializer.ApplicationPath + @"\StockviewNewsData.xml");
+                #endregion
+                if (GeneralEvents.Reference.IsLog)
+                {
+                    GeneralEvents.Reference.LogEvent(null, "StockView News Deletion count" + data.Count);
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.LogException("StockView.AddNewsData", exception);
+            }
+        }
+
+        /// <summary>
+        /// Method to reset stockview news
+        /// </summary>
+        private void ResetStockViewNews()
+        {
+            try
+            {
+                bool modify = false;
+                lock (et)
+                {
+                    // Every type 1 item is marked with IsUpdate 2.
+                    foreach (NewsView item in et.Where(x => x.NewsType == 1))
+                    {
+                        if (!modify)
+                        {
+                            modify = true;
+                        }
+                        item.IsUpdate = 2;
+                    }
+                }
+                // The file is written only when at least one item changed.
+                if (modify)
+                {
+                    bool save = Serializer.Serialize<NewsViews>(et, Serializer.ApplicationPath + @"\StockviewNewsData.xml");
+                }
+                if (GeneralEvents.Reference.IsLog)
+                {
+                    GeneralEvents.Reference.LogEvent(null, "StockView Reset count");
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.LogException("StockView.AddNewsData", exception);
+            }
+        }
+
+        /// <summary>
+        /// Method to reset stockview index
+        /// </summary>
+        private void ResetStockViewIndex()
+        {
+            try
+            {
+                bool modify = false;
+                lock (eu)
+                {
+                    // Index rows with DataType 1 are moved to 2.
+                    foreach (IndexView indexView in eu.Where(x => x.DataType == 1))
+                    {
+                        if (!modify)
+                        {
+                            modify = true;
+                        }
+                        indexView.DataType = 2;
+                    }
+                }
+                if (modify)
+                {
+                    // Indicator values are reset only when at least one row changed.
+                    ResetIndicatorValues();
+                    bool save = Serializer.Serialize<IndexViews>(eu, Serializer.ApplicationPath + @"\StockviewIndexData.xml");
+                }
+                if (GeneralEvents.Reference.IsLog)
+                {
+                    GeneralEvents.Reference.LogEvent(null, "StockView Index Reset count");
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.LogException("StockView.ResetStockViewIndex", exception);
+            }
+        }
+
+        /// <summary>
+        /// Method to add index data
+        /// </summary>
+        /// <param name="isDeltaDownload">Whether its delta download</param>
+        /// <param name="data">Data List</param>
+        public void AddIndexData(bool isDeltaDownload, List<string> data)
+        {
+            try
+            {
+                // The update runs later on the UI thread. Null data is ignored, and the caller
+                // gets no error from the queued work.
+                Utility.WPFParent.Dispatcher.BeginInvoke(new System.Action(() =>
+                {
+                    #region Update the dash Boards
+                    if (data != null)
+                    {
+                        UpdateStockViewIndicatorValues(data);
+                    }
+                    #endregion
+                }));
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.LogException("StockView.AddIndexData", exception);
+            }
+        }
+
+        /// <summary>
+        /// Method to reset all indicator
+        /// </summary>
+        /// <param name="indexView"></param>
+        private void ResetAllIndicator(IndexView indexView)
+        {
+            try
+            {
+                // All rows that share the given row's sequence number are selected. No lock is
+                // taken here, so callers must hold eu.
+                IEnumerable<IndexView> allIndices = eu.Where(x => x.SequenceNoForScripCode == Utility.ConvertLongToLong(indexView.SequenceNoForScripCode));
+                // Count() runs the query once, and the loop runs it again.
+                if (allIndices.Count() > 0)
+                {
+                    foreach (IndexView item in allIndices)
+                    {
+                        // Every row except the given one gets DataType 0, which keeps a single
+                        // active row per sequence number.
+                        if (item.UniqueIdentifier != indexView.UniqueIdentifier)
+                        {
+                            item.DataType = 0;
+                        }
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.LogException("StockView.AddIndexData", exception);
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,636 @@
+namespace Pelralix.TradeTiger.StockBoard
+{
+    using DevExpress.Data;
+    using Pelralix.TradeTiger.Data;
+    using Pelralix.TradeTiger.Global;
+    using Pelralix.TradeTiger.OrderServices;
+    using Pelralix.TradeTiger.Tools;
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
+    using System.Data;
+    using System.Linq;
+    using System.Threading;
+    using System.Web.Script.Serialization;
+    using System.Windows.Threading;
+
+    public partial class StockViewCoreData : Notifier, IDisposable
+    {
+        void IncreaseDecreaseLtpCountForAddScrip(List<StockViewScrip> finalItemsToAdd)
+        {
+            try
+            {
+                bool isChanged = false;
+                // The lock on the dashboard collection is held for the whole pass so that lookups
+                // and count updates see one consistent list.
+                lock (this.el)
+                {
+                    foreach (StockViewScrip scripItem in finalItemsToAdd)
+                    {
+                        if (scripItem == null) continue;
+                        // Dashboard entries are matched on both exchange code and scrip code,
+                        // since a scrip code alone can occur on more than one exchange.
+                        StockViewDashBoard scripInDashBoard = this.el.FirstOrDefault(scrip => scrip.ExchCode == scripItem.ExchCode && scrip.ScripCode == scripItem.ScripCode);
+                        if (scripInDashBoard != null)
+                        {
+                            bool isUpdated = this.el.IncreaseDecreaseLtpCount(scripInDashBoard);
+                            if (!isChanged)
+                            {
+                                isChanged = true;
+                            }
+                        }
+                    }
+                }
+                // The dashboard is written to disk only when at least one incoming scrip was
+                // already present, and the write happens outside the lock.
+                if (isChanged)
+                {
+                    var strData = Serializer.Serialize(this.el, FoldersPath.Reference.SaveStockDashBoardData());
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(this, "IncreaseDecreaseLtpCountForAddScrip", ex);
+            }
+        }
+
+        public void UpdateIndexInDashBoard()
+        {
+            try
+            {
+                lock (this.el)
+                {
+                    foreach (StockViewDashBoard item in this.el)
+                    {
+                        // Each dashboard scrip is looked up in the cash scrip master under a fixed
+                        // exchange code.
+                        CashScripMaster scrip = ScripMaster.GetCashScripObj("1984", item.GetScripCode.ToString()) as CashScripMaster;
+                        if (scrip != null)
+                        {
+                            // The multiple-index field holds comma-separated index codes; each
+                            // code with a match in the index master is replaced by its long name,
+                            // and unmatched codes are left as they are. A null field becomes one
+                            // empty entry.
+                            var indexArr = (Convert.ToString(scrip.MultipleIndex)).Split(',');
+                            for (int loop = 0; loop < indexArr.Length; loop++)
+                            {
+                                var indexMaster = MarketData.NCIndexMaster.FirstOrDefault(index => Convert.ToString(index.IndexCode) == indexArr[loop]);
+                                if (indexMaster != null)
+                                {
+                                    indexArr[loop] = Convert.ToString(indexMaster.IndexLongName);
+                                }
+                            }
+                            item.SetMultipleIndex = string.Join(",", indexArr);
+                        }
+                    }
+                }
+
+                // The dashboard is saved after every pass, even when no index names changed.
+                var strData = Serializer.Serialize(this.el, FoldersPath.Reference.SaveStockDashBoardData());
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(this, "UpdateIndexInDashBoard", ex);
+            }
+        }
+
+        public void AddStockViewData(bool isDeltaDownload, List<string> data)
+        {
+            GeneralEvents.Reference.OnLog(this, ConstantsInfo.NEW_STOCK_VIEW_UPDATED);
+            Utility.WPFParent.Dispatcher.BeginInvoke(new System.Action(() =>
+            {
+            }));
+        }
+
+        /// <summary>
+        /// Creates the stock view items to send subscription request.
+        /// </summary>
+        /// <returns></returns>
+        List<MarketWatchItem> BuildItemsForSubscription()
+        {
+            try
+            {
+                lock (this.el)
+                {
+                    // Distinct compares MarketWatchItem instances with their own equality, so
+                    // duplicates are removed only if that type defines value equality.
+                    return this.el.Select(dashbItem => new MarketWatchItem() { ExchangeCode = dashbItem.GetExchCode, ScripCode = dashbItem.GetScripCode, TokenNumber = dashbItem.GetToken }).Distinct().ToList();
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(this, "BuildItemsForSubscription", ex);
+            }
+
+            // Null is returned only when building the list throws.
+            return null;
+        }
+
+        private void Cleanup()
+        {
+            try
+            {
+                // Every collection is cleared and the fresh-login flag set, so the next login
+                // reloads state from scratch.
+                this.TryCleanUpAllCollection();
+                this.fn = 0;
+                this.ei.Clear();
+                this.ej.Clear();
+                this.ek.Clear();
+                this.el.Clear();
+                this.em.Clear();
+                this.en.Clear();
+                this.eo.Clear();
+                this.er.Clear();
+                this.es.Clear();
+                this.et.Clear();
+                this.eu.Clear();
+                this.ev.Clear();
+                this.ew.Clear();
+                this.ex.Clear();
+                this.ey.Clear();
+                this.ez.Clear();
+                this.DicFeedScrips.Clear();
+                this.ff.Clear();
+                this.fi.Clear();
+                Constants.IsFreshLogin = true;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(this, ex.Message, ex);
+            }
+        }
+
+        // Implement IDisposable.
+        // Do not make this method virtual.
+        // A derived class should not be able to override this method.
+        public void Dispose()
+        {
+            try
+            {
+                Dispose(true);
+
+                // This object will be cleaned up by the Dispose method.
+                // Therefore, you should call GC.SuppressFinalize to
+                // take this object off the finalization queue
+                // and prevent finalization code for this object
+                // from executing a second time.
+                GC.SuppressFinalize(this);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(this, "Dispose_stockview", ex);
+            }
+        }
+
+        // If disposing equals true, the method has been called directly
+        // or indirectly by a user's code and managed resources are cleaned up.
+        public void Dispose(bool isDisposing)
+        {
+            try
+            {
+                if (isDisposing)
+                {
+                    // Dispose / Finalize all the managed resources here
+                    this.Cleanup();
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(this, "01), Dispose(isDisposing: ", ex);
+            }
+        }
+        public void ClearStockViewPositionReport()
+        {
+            try
+            {
+                this.customerHoldings.Clear();
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(this, "", ex);
+            }
+        }
+        public void RaiseDetailsScripLostFocus()
+        {
+            try
+            {
+                if (ed != null)
+                {
+                    ed();
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(null, "RaiseDetailsScripLostFocus", ex);
+            }
+        }
+        public void RaiseFavMaxLimitReached()
+        {
+            try
+            {
+                if (ee != null)
+                {
+                    ee();
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(null, "RaiseFavMaxLimitReached", ex);
+            }
+        }
+        public void RaiseRefreshChart()
+        {
+            try
+            {
+                if (dz != null)
+                {
+                    dz();
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(this, "RaiseRefreshChart", ex);
+            }
+        }
+
+        public void RaiseRefreshRequest(GraphKey graphKey)
+        {
+            try
+            {
+                if (ea != null)
+                {
+                    // The handler is only invoked when called off the UI thread; it is marshalled
+                    // synchronously through the dispatcher so that the view it touches runs on its
+                    // owning thread.
+                    if (Utility.WPFParent.Dispatcher.Thread != Thread.CurrentThread)
+                    {
+                        // if we are not on UI thread then in many call in window(view) it is throning cross thread operation execption so calling the below line
+                        Utility.WPFParent.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate { ea(graphKey); }));
+                    }
+                }
+            }
+            catch (Exception excp)
+            {
+                throw;
+            }
+        }
+
+        #region "Send Subscription Request"
+
+        public void ProcessDisconnection()
+        {
+            try
+            {
+                if (Session.UserType == Constants.UserType.Normal)
+                {
+                    var fileName = FoldersPath.Reference.GetFilePath();
+                    // The same file path is built three times and each read deserializes it as a
+                    // different type, so the holding collection, the string map and the customer
+                    // holdings dictionary all come from one file name keyed by the exchange date
+                    // in ddMMyyyy form.
+                    var fileWithScripList = fileName + CashNorm.FilenameCashNormMarketViewScripData + Constants.ExchangeTime.ToString("ddMMyyyy") + ".dat";
+                    // A missing or unreadable file falls back to an empty collection, so later
+                    // counts and lookups never see null.
+                    this.fb = Serializer.Deserialize<ObservableCollection<ScripHolding>>(fileWithScripList) ?? new ObservableCollection<ScripHolding>();
+                    fileWithScripList = fileName + CashNorm.FilenameCashNormMarketViewScripData + Constants.ExchangeTime.ToString("ddMMyyyy") + ".dat";
+                    this.fs = Serializer.Deserialize<Dictionary<string, string>>(fileWithScripList) ?? new Dictionary<string, string>();
+                    // With no saved holdings the navigation procedure is told not to run for this
+                    // object.
+                    if (this.fb.Count() <= 0)
+                    {
+                        NavigationProcedure.Reference.SetDoNotExecuteProcedure(this);
+                    }
+
+                    // Holdings are rebuilt after both files above are loaded and before the
+                    // customer holdings are read.
+                    this.BuildHoldingData();
+
+                    fileWithScripList = fileName + CashNorm.FilenameCashNormMarketViewScripData + Constants.ExchangeTime.ToString("ddMMyyyy") + ".dat";
+                    this.fe = Serializer.Deserialize<Dictionary<int, List<CustomerHolding>>>(fileWithScripList) ?? new Dictionary<int, List<CustomerHolding>>();
+                }
+
+                // Index state is reset on the UI dispatcher asynchronously, so it may run after
+                // the event below is raised.
+                Utility.WPFParent.Dispatcher.BeginInvoke(new System.Action(IndexList.SetIndexOnSocketDisconnection));
+                if (eg != null)
+                {
+                    eg();
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(this, "ProcessDisconnection", ex);
+            }
+        }
+
+        # region "Set Price For Spl View"
+        /*
+         * Setting price to all scrip that are added in stock view
+         * for Specail view like today cue, my portfolio and usa cash
+         */
+        internal void SetPriceForNotSubscribedScrip(List<MarketWatchItem> scripCollection, bool isToSetNull)
+        {
+            try
+            {
+                lock (this.el)
+                {
+                    int i = 0;
+                    foreach (StockViewDashBoard dashBoard in this.el)
+                    {
+                        // Setting the subscription string
+                        if (i < 50)
+                        {
+                            SetLtpForSpecialView(dashBoard, subscribedColor);
+                        }
+                        else if (i <= 100 && i >= 50)
+                        {
+                            SetLtpForSpecialView(dashBoard, unSubscribedMediumColor);
+                        }
+                        else
+                        {
+                            SetLtpForSpecialView(dashBoard, unSubscribedColor);
+                        }
+                        i++;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(this, "SetPriceForNotSubscribedScrip", ex);
+            }
+        }
+
+        // Setting blank price for all items of the stock view
+        internal void SetBlankForAllScripInSpecialView()
+        {
+            try
+            {
+                lock (this.el)
+                {
+                    foreach (StockViewDashBoard dashBoard in this.el)
+                    {
+                        // Setting the subscription string
+                        SetLtpForSpecialView(dashBoard, string.Empty);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(this, "SetBlankForAllScripInSpecialView", ex);
+            }
+        }
+        #endregion
+
+        #endregion
+
+        #region Fundamental View
+
+        /// <summary>
+        /// Gets the fundamental view for the scrip passed.
+        /// </summary>
+        /// <param name="scripCode">The scrip code.</param>
+        /// <returns></returns>
+        public FundamentalView GetFundamentalView(int scripCode)
+        {
+            try
+            {
+                FundamentalView view = this.es.BasicDetails(scripCode);
+                if (view != null)
+                {
+                    // A "Subscribe" marker in the previous close means no price is available for
+                    // this tier, so the percentage shows the same marker instead of attempting a
+                    // numeric conversion that would throw.
+                    if (view.CloseprevDay.Contains("Subscribe"))
+                    {
+                        view.PercentagechangeOne = "Subscribe";
+                    }
+                    else
+                    {
+                        float percentageChnage = GetClosePrevDayValue(view.Subsector);
+                        // The change is taken against the value returned for the subsector, as
+                        // (close - base) * 100 / base formatted with two decimals; a close of 110
+                        // against a base of 100 gives "10.00%". A base of zero yields Infinity or
+                        // NaN text rather than an exception, because the division is in float.
+                        view.PercentagechangeOne = string.Format("{0:F}", ((Convert.ToSingle(view.CloseprevDay) - percentageChnage) * 100) / percentageChnage) + "%";
+                    }
+                }
+                return view;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(this, ConstantsInfo.FUNDAMENTAL_VIEW_DATA_ERROR, ex);
+                return null;
+            }
+        }
+
+        #endregion Fundamental View
+
+        #region "Properties"
+
+        public IEnumerable<FundamentalView> FundViewData
+        {
+            get
+            {
+                return this.ga;
+            }
+            set
+            {
+                this.ga = value;
+                NotifyPropertyChanged("FundViewData");
+            }
+        }
+
+        #region "Todays Cue"
+
+        /// <summary>
+        /// Adds the todays cue.
+        /// </summary>
+        /// <param name="lstData">The LST data.</param>
+        public void AddTodaysCue(List<string> lstData)
+        {
+            Utility.WPFParent.Dispatcher.BeginInvoke(new System.Action(() =>
+            {
+                TodaysCue objTodaysCue = new TodaysCue(lstData);
+            }));
+        }
+
+        #endregion
+
+        #region Subscription
+
+        /// <summary>
+        /// Deletes the todays cue. Due to any Que Delete message form Reuters., We had to make changes and Pkt Type field will be required
+        /// </summary>
+        /// <param name="lstData">The LST data.</param>
+        public void DeleteTodaysCue(List<string> lstData)
+        {
+            TodaysCue objTodaysCue = null;
+            try
+            {
+                // The cue is built on the UI dispatcher, so exceptions thrown there are not caught
+                // by this method's handler.
+                Utility.WPFParent.Dispatcher.BeginInvoke(new System.Action(() =>
+                    {
+                        // The packet type is read from the eighth field when present and defaults
+                        // to 0 for shorter messages.
+                        int pktType = Convert.ToInt32(lstData.Count > 7 ? lstData[7] : "0");
+
+                        objTodaysCue = new TodaysCue(lstData);
+                        objTodaysCue.PacketType = pktType;
+                    }));
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException("StockViewCoreData", ConstantsInfo.DELETE_TODAYS_CUE, ex);
+            }
+        }
+
+        /// <summary>
+        /// Gets the todays cue.
+        /// </summary>
+        /// <returns></returns>
+        public ObservableCollection<TodaysCue> GetTodaysCue()
+        {
+            return this.fj;
+        }
+
+        /// <summary>
+        /// Removes the unsubscribed scrips in stock view.
+        /// </summary>
+        private void RemoveUnsubscribedScrips()
+        {
+            try
+            {
+                List<TodaysCue> query = null;
+                lock (this.fj)
+                {
+                    // Every cue not on the NCU or MCU exchange is removed; the comparison trims
+                    // and uppercases the code so padding or case do not keep an entry.
+                    query = this.fj.Where(objTod => objTod.ExchangeCode.Trim().ToUpper() != "NCU" && objTod.ExchangeCode.Trim().ToUpper() != "MCU").ToList();
+                    if (query != null)
+                    {
+                        if (query.Count() > 0)
+                        {
+                            foreach (TodaysCue item in query)
+                            {
+                                this.fj.Remove(item);
+                            }
+                        }
+                    }
+                }
+
+                // The cue watch is saved only when something was removed.
+                if (query != null)
+                {
+                    if (query.Count() > 0)
+                    {
+                        var strData = Serializer.Serialize(this.fj, FoldersPath.Reference.SaveCueWatchData());
+                    }
+                }
+
+                if (Reference.IsLog) GeneralEvents.Reference.OnLog(null, ConstantsInfo.REMOVE_UNSUBSCRIPTION_SCRIPS);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(this, ConstantsInfo.LOAD_TODAYS_CUE, ex);
+            }
+        }
+        #endregion "Todays Cue"
+
+        #endregion "Properties"
+
+        #region News/Financial Coverage/Technical Data
+        private static DateTime FormatDate(string fromDate)
+        {
+            DateTime toDate = DateTime.Now;
+            try
+            {
+                // Input shorter than eight characters falls back to the current time. Otherwise
+                // the first eight characters are read as yyyyMMdd, so "20240315" gives 15 March of
+                // that year at midnight. Any parse or range failure also yields the current time.
+                if (fromDate.Trim().Length < 8)
+                {
+                    toDate = DateTime.Now;
+                    return toDate;
+                }
+
+                int year = Convert.ToInt32(fromDate.Substring(0, 4));
+                int month = Convert.ToInt32(fromDate.Substring(4, 2));
+                int day = Convert.ToInt32(fromDate.Substring(6, 2));
+
+                toDate = new DateTime(year, month, day);
+            }
+            catch (Exception)
+            {
+                toDate = DateTime.Now;
+            }
+            return toDate;
+        }
+        #endregion
+
+        public bool IsDataLog(Constants.TradeRequestTranCode transCode)
+        {
+            try
+            {
+                // Only the news, technical view and financial transaction codes are logged; all
+                // others return false.
+                switch (transCode)
+                {
+                    case Constants.TradeRequestTranCode.StockViewNews:
+                    case Constants.TradeRequestTranCode.StockViewTechnicalView:
+                    case Constants.TradeRequestTranCode.StockViewFinancialHighlights:
+                    case Constants.TradeRequestTranCode.StockViewFinancialDetail:
+                        return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(this, ConstantsInfo.IS_DATA_LOG, ex);
+            }
+            return false;
+        }
+        internal string GetCueWatchBaseColorExtension(int scripCode)
+        {
+            return this.eu.GetCueWatchBaseColorExtension(scripCode);
+        }
+
+        internal void RemoveCoreScrips(StockViewCalls stockViewCallObj)
+        {
+            try
+            {
+                // The loop enumerates the call object while removing from the dashboard
+                // collection; this works only if the two are different collections.
+                foreach (StockViewDashBoard scripItem in stockViewCallObj)
+                {
+                    // Only scrips present in the removal set are reset and taken out of the
+                    // dashboard. Their subscribed flag is kept true when the scrip code is still
+                    // in the subscribed set.
+                    var scripToRemove = this.ew.Any(scrip => scrip.ScripCode == scripItem.GetScripCode);
+                    if (scripToRemove)
+                    {
+                        if (this.fa.Contains(scripItem.GetScripCode))
+                        {
+                            scripItem.IsSubscribed = true;
+                        }
+                        else
+                        {
+                            scripItem.IsSubscribed = false;
+                        }
+
+                        scripItem.SetTotalQty = 0;
+                        scripItem.SetOrderCount = string.Empty;
+                        scripItem.SetTokenValue = string.Empty;
+                        scripItem.SetLtp = decimal.Zero;
+                        this.el.Remove(scripItem);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.OnLogException(this, ConstantsInfo.REMOVE_CORE_SCRIPS, ex);
+            }
+        }
+    }
+}

@@ -1,0 +1,1047 @@
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Tools;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading;
+using System.Windows.Threading;
+
+namespace Pelralix.TradeTiger.StockBoard
+{
+    public partial class StockViewCoreData : Notifier, IDisposable
+    {
+        #region Events.....
+        /// <summary>
+        /// Subscribers are stored in a static delegate, so they outlive any single instance until
+        /// removed.
+        /// </summary>
+        public static event OnSendStockViewSubscriptionRequest OnSendSubscriptionRequest
+        {
+            add
+            {
+                eg += value;
+            }
+            remove
+            {
+                eg -= value;
+            }
+        }
+        #endregion
+
+        #region Handle Which Officescrip message request....
+        /// <summary>
+        /// Removes the tran code's entry once its request is handled. An unknown code is ignored.
+        /// </summary>
+        public void ProcessStockRequest(int transcode)
+        {
+            try
+            {
+                if (fm.ContainsKey(transcode))
+                {
+                    fm.Remove(transcode);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+            }
+        }
+
+        /// <summary>
+        /// Seeds an empty entry for each of these tran codes. Codes already present keep their
+        /// current lists, so calling this twice is harmless.
+        /// </summary>
+        public void AddKeyToDictionary()
+        {
+            try
+            {
+                List<int> lstTranCode = new List<int>();
+                lstTranCode.Add(20052);
+                lstTranCode.Add(20058);
+                lstTranCode.Add(20056);
+                lstTranCode.Add(20068);
+                lstTranCode.Add(20057);
+                foreach (var item in lstTranCode)
+                {
+                    if (!fm.ContainsKey(item))
+                    {
+                        fm.Add(item, new List<string>());
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+            }
+        }
+
+        /// <summary>
+        /// Reports only whether the tran code still has an entry. The responseData argument is not
+        /// read.
+        /// </summary>
+        public bool IsStockRequestSend(int transcode, List<string> responseData)
+        {
+            try
+            {
+                List<string> data = null;
+                return fm.TryGetValue(transcode, out data);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+            }
+            return false;
+        }
+        #endregion
+        #region Attributes....
+        /// <summary>
+        /// Cached master files live in the application-specific directory.
+        /// </summary>
+        private static string StockViewPath
+        {
+            get
+            {
+                return FoldersPath.Reference.ApplicationSpecificDirectory;
+            }
+        }
+        #endregion
+
+        #region VIEW....
+        public int GetViewIdFromViewName(string name)
+        {
+            try
+            {
+                // Returns the id of the first view whose name matches exactly, case-sensitive, or
+                // 0 when none does. Callers cannot tell "not found" from a real id of 0.
+                var templst = ei.Where(item => item.ViewName != null && item.ViewName.Equals(name));
+                if (templst.Count() == 0)
+                {
+                    return 0;
+                }
+                return templst.ElementAt(0).ViewId;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                return 0;
+            }
+        }
+        internal string GetViewFromViewId(int viewId)
+        {
+            try
+            {
+                // The first match wins when ids repeat. A missing id yields null.
+                var templst = ei.Where(item => item.ViewId == viewId);
+                if (templst.Count() == 0)
+                {
+                    return null;
+                }
+                return templst.ElementAt(0).ViewName;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                return null;
+            }
+        }
+        #endregion
+        #region StockExchange........
+        internal string GetStockExchangeFromStockExchangeId(int id)
+        {
+            try
+            {
+                // Returns null when no exchange has this id.
+                var templst = eq.Where(item => item.StockExchangeId == id);
+                if (templst.Count() == 0)
+                {
+                    return null;
+                }
+                return templst.ElementAt(0).StockExchangeName;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                return null;
+            }
+        }
+        #endregion
+        #region News Type....
+        internal string GetNewsTypeFromNewsTypeId(int newsTypeId)
+        {
+            try
+            {
+                // Id 0 resolves to the "ALL" entry added during parsing.
+                var templst = ej.Where(item => item.NewsTypeId == newsTypeId);
+                if (templst.Count() == 0)
+                {
+                    return null;
+                }
+                return templst.ElementAt(0).NewsType;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                return null;
+            }
+        }
+        #endregion
+        #region StockRecoType...
+        internal string GetStockRecoTypeFromStockRecoTypeId(int stockRecommendation)
+        {
+            try
+            {
+                // The first mapping with this id wins. A missing id yields null.
+                var templst = ep.Where(item => item.StockRecoTypeId == stockRecommendation);
+                if (templst.Count() == 0)
+                {
+                    return null;
+                }
+                return templst.ElementAt(0).StockRecoTypeName;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                return null;
+            }
+        }
+        internal List<StockRecoTypeMapping> GetStockRecoTypes()
+        {
+            // The live list is returned, not a copy, so callers see later refills and can change
+            // it.
+            return ep;
+        }
+        #endregion
+        public ReadOnlyCollection<NewsTypeMaster> GetNewsType()
+        {
+            try
+            {
+                // ReadOnlyCollection wraps the live list, so callers cannot change it but do see
+                // later clears and refills.
+                return new ReadOnlyCollection<NewsTypeMaster>(ej);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                return null;
+            }
+        }
+        internal ReadOnlyCollection<ViewMaster> GetViews()
+        {
+            try
+            {
+                return new ReadOnlyCollection<ViewMaster>(ei);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                return null;
+            }
+        }
+        internal ReadOnlyCollection<TrendMaster> GetTrends()
+        {
+            try
+            {
+                return new ReadOnlyCollection<TrendMaster>(ek);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                return null;
+            }
+        }
+        #region getting trend master
+        internal int GetTrendHeaderIdFromTrendValue(string trendValue)
+        {
+            try
+            {
+                // The trend name match is exact and case-sensitive. No match yields 0.
+                var templst = ek.Where(item => item.TrendName != null && item.TrendName.Equals(trendValue));
+                if (templst.Count() == 0)
+                {
+                    return 0;
+                }
+                return templst.ElementAt(0).TrendHeaderId;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                return 0;
+            }
+        }
+        internal string GetTrendValueFromTrendId(int trendValue)
+        {
+            try
+            {
+                // Looks up by header id despite the parameter name. No match yields null.
+                var templst = ek.Where(item => item.TrendHeaderId == trendValue);
+                if (templst.Count() == 0)
+                {
+                    return null;
+                }
+                return templst.ElementAt(0).TrendName;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+                return null;
+            }
+        }
+        #endregion
+        #region ViewMaster...
+        private void AddViewMaster(string[] data)
+        {
+            try
+            {
+                // The list is cleared before refilling, so each message replaces the whole master
+                // rather than merging into it.
+                if (ei != null)
+                {
+                    ei.Clear();
+                }
+                // Each record is "id|name". A record with fewer fields throws, leaving the list
+                // holding only the records parsed so far, because it was already cleared.
+                for (int i = 0; i < data.Length; i++)
+                {
+                    string[] value = data[i].Split('|');
+                    ei.Add(new ViewMaster(Convert.ToInt32(value[0]), value[1]));
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+            }
+        }
+
+
+        #endregion
+
+        #region NewsTypeMaster...
+        private void AddNewsTypeMaster(string[] data)
+        {
+            try
+            {
+                if (ej != null)
+                {
+                    ej.Clear();
+                }
+                // The synthetic "ALL" entry with id 0 is always placed first, ahead of the
+                // server's types. Lookups by id 0 therefore return "ALL" unless the server also
+                // sends id 0 after it.
+                ej.Add(new NewsTypeMaster(0, "ALL"));
+                for (int i = 0; i < data.Length; i++)
+                {
+                    string[] value = data[i].Split('|');
+                    ej.Add(new NewsTypeMaster(Convert.ToInt32(value[0]), value[1]));
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+            }
+        }
+
+
+        #endregion
+
+        #region Trendmaster...........
+
+        private void AddTrendMaster(string[] data)
+        {
+            try
+            {
+                if (ek != null)
+                {
+                    ek.Clear();
+                }
+                for (int i = 0; i < data.Length; i++)
+                {
+                    string[] value = data[i].Split('|');
+                    ek.Add(new TrendMaster(Convert.ToInt32(value[0]), value[1]));
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+            }
+        }
+
+
+        #endregion
+
+        #region FinancialHeader.........
+        /// <summary>
+        /// Each record has six '|' fields: header, position, show flag, alternative name, category,
+        /// trend type.
+        /// </summary>
+        private void AddFinancialHeaders(string[] data)
+        {
+            try
+            {
+                if (ex != null)
+                {
+                    ex.Clear();
+                }
+                for (int i = 0; i < data.Length; i++)
+                {
+                    string[] value = data[i].Split('|');
+                    FinancialViewHeaders objHeader = new FinancialViewHeaders();
+                    objHeader.FinancialHeaders = value[0];
+                    // The position and trend type go through Int32 to Byte, so a value outside
+                    // 0-255 throws an OverflowException. That skips this and every later header in
+                    // the message, and the sort and dashboard load below do not run.
+                    objHeader.PositionIndex = Convert.ToByte(Convert.ToInt32(value[1]));
+                    objHeader.ShowStockViewCore = Convert.ToInt32(value[2]);
+                    objHeader.AlternativeViewName = value[3];
+                    objHeader.FinancialCategory = Convert.ToInt32(value[4]);
+                    objHeader.TrendType = Convert.ToByte(Convert.ToInt32(value[5]));
+                    ex.Add(objHeader);
+                }
+                // Headers are re-sorted by PositionIndex before the dashboard is loaded, so the
+                // server can send them in any order. OrderBy is stable, so rows with equal indexes
+                // keep their arrival order.
+                ex = ex.OrderBy(item => item.PositionIndex).ToList();
+                LoadStockViewDashBoard();
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, exception.ToResponse());
+            }
+        }
+        #endregion
+        #region 202055....
+        private void AddStockRecoMapping(string[] data)
+        {
+            try
+            {
+                if (ep != null)
+                {
+                    ep.Clear();
+                }
+                for (int i = 0; i < data.Length; i++)
+                {
+                    string[] value = data[i].Split('|');
+                    // Each record is "id|name|number". All three fields are required.
+                    ep.Add(new StockRecoTypeMapping(Convert.ToInt32(value[0]), value[1], Convert.ToInt32(value[2])));
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+            }
+        }
+        #endregion
+        #region 202056....
+        private void AddStockExchange(string[] data)
+        {
+            try
+            {
+                if (eq != null)
+                {
+                    eq.Clear();
+                }
+                for (int i = 0; i < data.Length; i++)
+                {
+                    string[] value = data[i].Split('|');
+                    // Each record is "id|name|third field". All three fields are required.
+                    eq.Add(new StockExchangeMaster(Convert.ToInt32(value[0]), value[1], value[2]));
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+            }
+        }
+        #endregion
+        #region .............Data Archival
+        /// <summary>
+        /// Clears the cached files and in-memory state and resets request counts, then notifies the
+        /// ds listener with null. The dashboard-shown flag is cleared first, so nothing renders
+        /// half-reset data.
+        /// </summary>
+        public void InitiateStockViewDataArchival()
+        {
+            // clear all data here
+            Constants.IsShowStockViewDashBoard = false;
+            // Files are deleted before the in-memory collection is cleared and the listener is
+            // told.
+            ClearAllStockViewFilesFromDirectory();
+            ez.Clear();
+            ResetDataValueRequestSendCount();
+            if (ds != null)
+            {
+                ds(null);
+            }
+        }
+
+
+        public void AddStockViewCoreData(string data)
+        {
+
+            try
+            {
+                // A null payload is the end-of-data signal. It notifies the listener for the
+                // timestamp tran code and stops, without taking the lock or touching the message
+                // counter.
+                if (data == null)
+                {
+                    if (dl != null)
+                    {
+                        dl.Invoke(Constants.TradeRequestTranCode.DataUpdationTimeStamp);
+                    }
+                    if (GeneralEvents.Reference.IsLog)
+                    {
+                        GeneralEvents.Reference.GeneralLog(Constants.Log_Debug, null, "A190");
+                    }
+                    return;
+                }
+                // The whole parse-and-store step runs under one lock. Two messages therefore never
+                // interleave their clear-and-refill of the same list, or their counter increments.
+                lock (di)
+                {
+                    string[] dataArray = data.Split('^');
+                    // The first '^'-separated field must be the name or number of an
+                    // eStockViewCore member, otherwise Enum.Parse throws. A defined value with no
+                    // case here still counts toward the seven.
+                    switch ((eStockViewCore) Enum.Parse(typeof (eStockViewCore), dataArray[0]))
+                    {
+                        case eStockViewCore.CoreVersion:
+                            if (eh.ContainsKey(Constants.TradeRequestTranCode.DataUpdationTimeStamp))
+                            {
+                                // The version text may carry trailing '|' characters, which are
+                                // trimmed before conversion. Existing keys are overwritten, so
+                                // only the latest version is kept.
+                                eh[Constants.TradeRequestTranCode.DataUpdationTimeStamp] =
+                                    Convert.ToInt32(dataArray[1].TrimEnd('|'));
+                            } else
+                            {
+                                eh.Add(Constants.TradeRequestTranCode.DataUpdationTimeStamp,
+                                              Convert.ToInt32(dataArray[1].TrimEnd('|')));
+                            }
+                            break;
+
+                        case eStockViewCore.ViewMaster:
+                            AddViewMaster(dataArray[1].Split(Constants.RecordDelimiter,
+                                                             StringSplitOptions.RemoveEmptyEntries));
+                            break;
+
+                        case eStockViewCore.NewsTypeMaster:
+                            AddNewsTypeMaster(dataArray[1].Split(Constants.RecordDelimiter,
+                                                                 StringSplitOptions.RemoveEmptyEntries));
+                            break;
+                        case eStockViewCore.TrendMaster:
+                            AddTrendMaster(dataArray[1].Split(Constants.RecordDelimiter,
+                                                              StringSplitOptions.RemoveEmptyEntries));
+                            break;
+                        case eStockViewCore.FinancialHeaders:
+                            AddFinancialHeaders(dataArray[1].Split(Constants.RecordDelimiter,
+                                                                   StringSplitOptions.RemoveEmptyEntries));
+                            break;
+                        case eStockViewCore.StockRecoMapping:
+                            AddStockRecoMapping(dataArray[1].Split(Constants.RecordDelimiter,
+                                                                   StringSplitOptions.RemoveEmptyEntries));
+                            break;
+                        case eStockViewCore.StockExchange:
+                            AddStockExchange(dataArray[1].Split(Constants.RecordDelimiter,
+                                                                StringSplitOptions.RemoveEmptyEntries));
+                            break;
+                    }
+                    fn++;
+                    // Seven messages complete one master-data set. Only after the seventh are all
+                    // seven collections written to disk and the dashboard reloaded. The counter
+                    // counts messages, not distinct types, so a repeated type still advances it.
+                    if (fn >= 7)
+                    {
+                        fn = 0;
+                        bool isSucccess = Serializer.Serialize(eh,
+                                                               FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                        isSucccess = Serializer.Serialize(ei,
+                                                          FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                        isSucccess = Serializer.Serialize(ej,
+                                                          FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                        isSucccess = Serializer.Serialize(ek,
+                                                          FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                        isSucccess = Serializer.Serialize(ex,
+                                                          FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                        isSucccess = Serializer.Serialize(ep,
+                                                          FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                        isSucccess = Serializer.Serialize(eq,
+                                                          FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                        LoadStockViewDashBoard();
+                        if (dl != null)
+                        {
+                            dl.Invoke(Constants.TradeRequestTranCode.DataUpdationTimeStamp);
+                        }
+                        if (GeneralEvents.Reference.IsLog)
+                        {
+                            GeneralEvents.Reference.GeneralLog(Constants.Log_Debug, null, "C540");
+                        }
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, exception.ToResponse());
+            }
+        }
+        #endregion
+        #region Update Latest StockView DashBoard
+        public void AddUpdateDeltaValues(List<string> lstData)
+        {
+            try
+            {
+                bool IsCalDelta = false;
+                StockViewDashBoard Objdb = null;
+                // Price updates apply only once dashboards exist. Otherwise the batch is written
+                // to disk below.
+                if (el.Count > 0)
+                {
+                    lock (el)
+                    {
+                        // The batch switches into the delta path only when at least 50 dashboards
+                        // are in subscribed mode. The count is taken inside the lock, before the
+                        // prices are applied.
+                        if (el.Where(_ => _.DashboardInSubscribedMode).Count() >= 50)
+                        {
+                            IsCalDelta = true;
+                        }
+                        for (int i = 0; i < lstData.Count; i++)
+                        {
+                            int tranCode = 0;
+                            string[] value = lstData[i].Split('|');
+                            tranCode = Convert.ToInt32(value[0]);
+                            // The price arrives as a scaled integer string and is divided by
+                            // 10,000,000, so "12345000000" becomes 1234.5. decimal.Parse throws on
+                            // a non-numeric field, and the catch below then abandons the rest of
+                            // the batch.
+                            decimal CMPPRICE = (decimal.Parse(value[1])) / 10000000;
+                            // Unknown tran codes are skipped silently.
+                            Objdb = el.FirstOrDefault(item => item.TranCode == tranCode);
+                            if (Objdb != null)
+                            {
+                                Objdb.CMPPrice = CMPPRICE;
+                            }
+                        }
+                        // Ranks are recomputed over every dashboard after each batch, highest
+                        // Cmcap first. With Cmcap values 900, 500 and 700, the ranks become 1, 3
+                        // and 2. Ties keep their list order because OrderByDescending is a stable
+                        // sort.
+                        var templst = el.OrderByDescending(item => item.Cmcap); int count = 1;
+                        foreach (var item in templst)
+                        {
+                            item.ValueRank = count++;
+                        }
+                    }
+                    // This branch runs outside the lock on el, so the one-second sleep blocks only
+                    // the calling thread, not other writers to el. The flag is set before the ec
+                    // callback fires, so handlers see the dashboard as showable.
+                    if (IsCalDelta)
+                    {
+                        Thread.Sleep(1000);
+                        Constants.IsShowStockViewDashBoard = true;
+                        IsCalDelta = false;
+                        if (ec != null)
+                        {
+                            ec();
+                        }
+                    }
+                    // These callbacks fire after every applied batch, whether or not the delta
+                    // path ran.
+                    if (dw != null)
+                    {
+                        dw();
+                    }
+                    if (eg != null)
+                    {
+                        eg();
+                    }
+                }
+                else
+                {
+                    // With no dashboards loaded yet, the raw batch is written to disk instead of
+                    // being applied, and no callbacks fire.
+                    Serializer.Serialize(lstData,
+                                         FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+            }
+        }
+        #endregion
+        #region StockViewScripMaster..........
+        public void AddStockViewScripMasterData(List<string> data)
+        {
+            try
+            {
+                // A null list marks the end of the scrip master stream. It still merges holdings
+                // and raises the master-data event, so listeners run even when no rows came.
+                if (data == null)
+                {
+                    if (dl != null)
+                    {
+                        dl.Invoke(Constants.TradeRequestTranCode.StockViewScripMaster);
+                    }
+                    if (fb != null)
+                    {
+                        if (fb.Count > 0)
+                        {
+                            MergeScripHolding();
+                        }
+                    }
+                    FireStockViewScripMasterDataEvent();
+                    if (GeneralEvents.Reference.IsLog)
+                    {
+                        GeneralEvents.Reference.GeneralLog(Constants.Log_Debug, null, "A545");
+                    }
+                    return;
+                }
+
+                // Rows are "code|BSE code|NSE symbol|company|ISIN|version|active".
+                StockViewScrip scrip = null;
+                List<StockViewScrip> lstViewScrips = new List<StockViewScrip>();
+                lock (ew)
+                {
+                    int maxBSEVersion = 0;
+                    int maxNSEVersion = 0;
+                    for (int i = 0; i < data.Count; i++)
+                    {
+                        string[] value = data[i].Split('|');
+                        string symbol = value[2];
+                        // The active flag is sent as an integer. Any non-zero value is true and
+                        // zero is false.
+                        Boolean IsActive = (Convert.ToBoolean(int.Parse(value[6])));
+                        int LatestVersion = Convert.ToInt32(value[5]);
+                        // Existing scrips are matched by NSE symbol, not by scrip code. A symbol
+                        // whose code changes is therefore treated as the same scrip with a new
+                        // code.
+                        scrip = ew.FirstOrDefault(item => item != null && item.NSESymbol == symbol);
+                        if (IsActive)
+                        {
+                            if (scrip == null)
+                            {
+                                scrip = new StockViewScrip();
+                            }
+                            int ScripCode = Convert.ToInt32(value[0]);
+                            // When a known symbol arrives with a different scrip code, the old
+                            // code is removed from every dashboard view before the new code is
+                            // stored.
+                            if (scrip.PelralixScripCode > 0)
+                            {
+                                if (scrip.PelralixScripCode != ScripCode)
+                                {
+                                    int oldCode = scrip.PelralixScripCode;
+                                    ActivateIsDashBoard(oldCode, ScripCode);
+                                }
+                            }
+                            scrip.PelralixScripCode = ScripCode;
+                            scrip.BSECode = Convert.ToInt32(value[1]);
+                            scrip.NSESymbol = value[2];
+                            scrip.CompanyName = value[3];
+                            scrip.ISIN = value[4];
+                            scrip.LatestVersion = LatestVersion;
+                            scrip.IsActive = IsActive;
+                            ew.Add(scrip);
+                            // Versions of active rows and inactive rows are tracked separately. If
+                            // an inactive row carries the highest version, that version is written
+                            // onto the first list entry so the stored maximum still reflects it.
+                            if (LatestVersion > maxBSEVersion)
+                            {
+                                maxBSEVersion = LatestVersion;
+                            }
+                        }
+                        else
+                        {
+                            if (LatestVersion > maxNSEVersion)
+                            {
+                                maxNSEVersion = LatestVersion;
+                            }
+                            // An inactive row for an unknown symbol only updates the version
+                            // tracking. An inactive row for a known symbol is marked inactive and
+                            // removed, but is still passed on in the changed-scrip list below.
+                            if (scrip != null)
+                            {
+                                scrip.IsActive = false;
+                                bool flag = ew.Remove(scrip);
+                            }
+                        }
+                        if (scrip != null)
+                        {
+                            lstViewScrips.Add(scrip);
+                        }
+                    }
+                    if (maxNSEVersion > maxBSEVersion)
+                    {
+                        // This indexes the first element, so it throws if every scrip was removed
+                        // and the list is empty.
+                        ew[0].LatestVersion = maxNSEVersion;
+                    }
+                }
+
+                if (GeneralEvents.Reference.IsLog)
+                {
+                    GeneralEvents.Reference.GeneralLog(Constants.Log_Debug, null, "Total Number of Ofscip : " + data.Count);
+                }
+                // Listeners get only the rows touched in this batch, and they get them before the
+                // full list is written to disk.
+                FireAutoStockViewScripData(lstViewScrips);
+                Serializer.Serialize(ew,
+                                     FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                // Listeners are told the scrip master changed only after the list has been written
+                // to disk.
+                if (dl != null)
+                {
+                    dl.Invoke(Constants.TradeRequestTranCode.StockViewScripMaster);
+                }
+                if (fb != null)
+                {
+                    if (fb.Count > 0)
+                    {
+                        MergeScripHolding();
+                    }
+                }
+                FireStockViewScripMasterDataEvent();
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+            }
+        }
+        private void ActivateIsDashBoard(int oldCode, int ScripCode)
+        {
+            try
+            {
+                // Utility.WPFParent must already be set when a code change arrives, or this throws
+                // and the removal is only logged.
+                Dispatcher WPFDispatcher = Utility.WPFParent.Dispatcher;
+                // View removal is queued on the WPF dispatcher because the views are UI objects.
+                // The call returns before the removal runs, so exceptions inside the lambda are
+                // not caught by this try block.
+                DispatcherOperation objDispatcherOperation = WPFDispatcher.BeginInvoke(new Action(() =>
+                {
+                    Growth52WeekLow myView52WeekLow = (Growth52WeekLow)StockViewController.Reference.GetViewFromViews((int)DashboardView.GROWTH_52WEEK_LOW);
+                    myView52WeekLow.RemoveDashBoards(oldCode);
+                    MostActive myViewMostActive = (MostActive)StockViewController.Reference.GetViewFromViews((int)DashboardView.MOST_ACTIVE);
+                    myViewMostActive.RemoveDashBoards(oldCode);
+                    ProductRating myViewProductRateing = (ProductRating)StockViewController.Reference.GetViewFromViews((int)DashboardView.ProductRating);
+                    myViewProductRateing.RemoveDashBoards(oldCode);
+                    SignificantDeclineMarketCap mySignificantDeclineMarketCap = (SignificantDeclineMarketCap)StockViewController.Reference.GetViewFromViews((int)DashboardView.SIGNIFICANT_DECLINE_MC);
+                    mySignificantDeclineMarketCap.RemoveDashBoards(oldCode);
+                    SignificantIncreaseMarketCap mySignificantIncreaseMarketCap = (SignificantIncreaseMarketCap)StockViewController.Reference.GetViewFromViews((int)DashboardView.SIGNIFICANT_INCREASE_MC);
+                    mySignificantIncreaseMarketCap.RemoveDashBoards(oldCode);
+                    Top52WeekHigh myTop52WeekHigh = (Top52WeekHigh)StockViewController.Reference.GetViewFromViews((int)DashboardView.TOP_52WEEK);
+                    myTop52WeekHigh.RemoveDashBoards(oldCode);
+                    TopGainers myTopGainers = (TopGainers)StockViewController.Reference.GetViewFromViews((int)DashboardView.TOP_GAINER);
+                    myTopGainers.RemoveDashBoards(oldCode);
+                    TopLosers myTopLosers = (TopLosers)StockViewController.Reference.GetViewFromViews((int)DashboardView.TOP_LOSERS);
+                    myTopLosers.RemoveDashBoards(oldCode);
+                    Bottom52WeekLow myBottom52WeekLow = (Bottom52WeekLow)StockViewController.Reference.GetViewFromViews((int)DashboardView.BOTTOM_52WEEKLOW);
+                    myBottom52WeekLow.RemoveDashBoards(oldCode);
+                    Top52WEEK myTop52WEEK = (Top52WEEK)StockViewController.Reference.GetViewFromViews((int)DashboardView.TOP_52_WEEK);
+                    myTop52WEEK.RemoveDashBoards(oldCode);
+                    Bottom52WEEK myBottom52WEEK = (Bottom52WEEK)StockViewController.Reference.GetViewFromViews((int)DashboardView.BOTTOM_52_WEEK);
+                    myBottom52WEEK.RemoveDashBoards(oldCode);
+                    IncreaseOnMCapWithPercentage myIncreaseOnMCapWithPercentage = (IncreaseOnMCapWithPercentage)StockViewController.Reference.GetViewFromViews((int)DashboardView.INCREASE_ON_MCAP_WITH_PERCENTAGE);
+                    myIncreaseOnMCapWithPercentage.RemoveDashBoards(oldCode);
+                    DecreaseOnMCapWithPercentage myDecreaseOnMCapWith = (DecreaseOnMCapWithPercentage)StockViewController.Reference.GetViewFromViews((int)DashboardView.DECREASE_ON_MCAP_WITH_PERCENTAGE);
+                    myDecreaseOnMCapWith.RemoveDashBoards(oldCode);
+                    Expensive myExpensive = (Expensive)StockViewController.Reference.GetViewFromViews((int)DashboardView.EXPENSIVE);
+                    myExpensive.RemoveDashBoards(oldCode);
+                    Cheap myCheap = (Cheap)StockViewController.Reference.GetViewFromViews((int)DashboardView.CHEAP);
+                    myCheap.RemoveDashBoards(oldCode);
+                    Peg myPeg = (Peg)StockViewController.Reference.GetViewFromViews((int)DashboardView.PEG);
+                    myPeg.RemoveDashBoards(oldCode);
+                    Dividend myDividend = (Dividend)StockViewController.Reference.GetViewFromViews((int)DashboardView.DIVIDEND);
+                    myDividend.RemoveDashBoards(oldCode);
+                    ReturnOnNetWorth myReturnOnNetWorth = (ReturnOnNetWorth)StockViewController.Reference.GetViewFromViews((int)DashboardView.RETURN_ON_NET_WORTH);
+                    myReturnOnNetWorth.RemoveDashBoards(oldCode);
+                    ReturnOn52Week myReturnOn52Week = (ReturnOn52Week)StockViewController.Reference.GetViewFromViews((int)DashboardView.RETURN_ON_52WEEK);
+                    myReturnOn52Week.RemoveDashBoards(oldCode);
+
+                    ReturnOnCapital myReturnOnCapital = (ReturnOnCapital)StockViewController.Reference.GetViewFromViews((int)DashboardView.RETURN_ON_CAPITAL);
+                    myReturnOnCapital.RemoveDashBoards(oldCode);
+
+                    ReturnOnRevenue myReturnOnRevenue = (ReturnOnRevenue)StockViewController.Reference.GetViewFromViews((int)DashboardView.RETURN_ON_REVENUE);
+                    myReturnOnRevenue.RemoveDashBoards(oldCode);
+
+                    ReturnOnAsset myReturnOnAsset = (ReturnOnAsset)StockViewController.Reference.GetViewFromViews((int)DashboardView.RETURN_ON_ASSET);
+                    myReturnOnAsset.RemoveDashBoards(oldCode);
+
+                    ROEWithYOYIncreaseInDebt myROEWithYOYIncreaseInDebt = (ROEWithYOYIncreaseInDebt)StockViewController.Reference.GetViewFromViews((int)DashboardView.ROE_WITH_YOY_INCREASE_IN_DEBT);
+                    myROEWithYOYIncreaseInDebt.RemoveDashBoards(oldCode);
+                    ROEWithYOYDecreaseInDebt myROEWithYOYDecreaseInDebt = (ROEWithYOYDecreaseInDebt)StockViewController.Reference.GetViewFromViews((int)DashboardView.ROE_WITH_YOY_DECREASE_IN_DEBT);
+                    myROEWithYOYDecreaseInDebt.RemoveDashBoards(oldCode);
+                    MainEconomic myMainEconomic = (MainEconomic)StockViewController.Reference.GetViewFromViews((int)DashboardView.MAIN_ECONOMIC);
+                    myMainEconomic.RemoveDashBoards(oldCode);
+                    LargeCaps myLargeCaps = (LargeCaps)StockViewController.Reference.GetViewFromViews((int)DashboardView.LARGE_CAP);
+                    myLargeCaps.RemoveDashBoards(oldCode);
+                    MidCaps myMidCaps = (MidCaps)StockViewController.Reference.GetViewFromViews((int)DashboardView.MID_CAP);
+                    myMidCaps.RemoveDashBoards(oldCode);
+                    SmallCaps mySmallCaps = (SmallCaps)StockViewController.Reference.GetViewFromViews((int)DashboardView.SMALL_CAP);
+                    mySmallCaps.RemoveDashBoards(oldCode);
+                    LargeCapEquity myLargeCapEquity = (LargeCapEquity)StockViewController.Reference.GetViewFromViews((int)DashboardView.LARGE_CAP_EQUITY);
+                    myLargeCapEquity.RemoveDashBoards(oldCode);
+                    LargeCapDebt myLargeCapDebt = (LargeCapDebt)StockViewController.Reference.GetViewFromViews((int)DashboardView.LARGE_CAP_DEBT);
+                    myLargeCapDebt.RemoveDashBoards(oldCode);
+                    LargeCapHybrid myLargeCapHybrid = (LargeCapHybrid)StockViewController.Reference.GetViewFromViews((int)DashboardView.LARGE_CAP_HYBRID);
+                    myLargeCapHybrid.RemoveDashBoards(oldCode);
+                    LargeCapForeignLinked myLargeCapForeignLinked = (LargeCapForeignLinked)StockViewController.Reference.GetViewFromViews((int)DashboardView.LARGE_CAP_FOREIGN_LINKED_INVESTMENTS);
+                    myLargeCapForeignLinked.RemoveDashBoards(oldCode);
+                    LargeCapIndexFundsETFs myLargeCapIndexFundsETFs = (LargeCapIndexFundsETFs)StockViewController.Reference.GetViewFromViews((int)DashboardView.LARGE_CAP_INDEX_FUNDS_ETFS);
+                    myLargeCapIndexFundsETFs.RemoveDashBoards(oldCode);
+                    LargeCapTransparentPricing myLargeCapTransparentPricing = (LargeCapTransparentPricing)StockViewController.Reference.GetViewFromViews((int)DashboardView.LARGE_CAP_TRANSPARENT_PRICING);
+                    myLargeCapTransparentPricing.RemoveDashBoards(oldCode);
+                    MidCapEquity myMidCapEquity = (MidCapEquity)StockViewController.Reference.GetViewFromViews((int)DashboardView.MID_CAP_EQUITY);
+                    myMidCapEquity.RemoveDashBoards(oldCode);
+                    MidCapDebt myMidCapDebt = (MidCapDebt)StockViewController.Reference.GetViewFromViews((int)DashboardView.MID_CAP_DEBT);
+                    myMidCapDebt.RemoveDashBoards(oldCode);
+                    MidCapHybrid myMidCapHybrid = (MidCapHybrid)StockViewController.Reference.GetViewFromViews((int)DashboardView.MID_CAP_HYBRID);
+                    myMidCapHybrid.RemoveDashBoards(oldCode);
+                    MidCapForeignLinked myMidCapForeignLinked = (MidCapForeignLinked)StockViewController.Reference.GetViewFromViews((int)DashboardView.MID_CAP_FOREIGN_LINKED_INVESTMENTS);
+                    myMidCapForeignLinked.RemoveDashBoards(oldCode);
+                    MidCapIndexFundsETFs myMidCapIndexFundsETFs = (MidCapIndexFundsETFs)StockViewController.Reference.GetViewFromViews((int)DashboardView.MID_CAP_INDEX_FUNDS_ETFS);
+                    myMidCapIndexFundsETFs.RemoveDashBoards(oldCode);
+                    MidCapTransparentPricing myMidCapTransparentPricing = (MidCapTransparentPricing)StockViewController.Reference.GetViewFromViews((int)DashboardView.MID_CAP_TRANSPARENT_PRICING);
+                    myMidCapTransparentPricing.RemoveDashBoards(oldCode);
+                    SmallCapEquity mySmallCapEquity = (SmallCapEquity)StockViewController.Reference.GetViewFromViews((int)DashboardView.SMALL_CAP_EQUITY);
+                    mySmallCapEquity.RemoveDashBoards(oldCode);
+                    SmallCapDebt mySmallCapDebt = (SmallCapDebt)StockViewController.Reference.GetViewFromViews((int)DashboardView.SMALL_CAP_DEBT);
+                    mySmallCapDebt.RemoveDashBoards(oldCode);
+                    SmallCapHybrid mySmallCapHybrid = (SmallCapHybrid)StockViewController.Reference.GetViewFromViews((int)DashboardView.SMALL_CAP_HYBRID);
+                    mySmallCapHybrid.RemoveDashBoards(oldCode);
+                    SmallCapForeignLinked mySmallCapForeignLinked = (SmallCapForeignLinked)StockViewController.Reference.GetViewFromViews((int)DashboardView.SMALL_CAP_FOREIGN_LINKED_INVESTMENTS);
+                    mySmallCapForeignLinked.RemoveDashBoards(oldCode);
+                    SmallCapIndexFundsETFs mySmallCapIndexFundsETFs = (SmallCapIndexFundsETFs)StockViewController.Reference.GetViewFromViews((int)DashboardView.MID_CAP_INDEX_FUNDS_ETFS);
+                    mySmallCapIndexFundsETFs.RemoveDashBoards(oldCode);
+                    SmallCapTransparentPricing mySmallCapTransparentPricing = (SmallCapTransparentPricing)StockViewController.Reference.GetViewFromViews((int)DashboardView.MID_CAP_TRANSPARENT_PRICING);
+                    mySmallCapTransparentPricing.RemoveDashBoards(oldCode);
+                    ProductRatingClassTechnology myProductRatingClassTechnology = (ProductRatingClassTechnology)StockViewController.Reference.GetViewFromViews((int)DashboardView.PRODUCT_RATING_CLASS_TECHNOLOGY);
+                    myProductRatingClassTechnology.RemoveDashBoards(oldCode);
+                    ProductRatingClassPharma myProductRatingClassPharma = (ProductRatingClassPharma)StockViewController.Reference.GetViewFromViews((int)DashboardView.PRODUCT_RATING_CLASS_PHARMA);
+                    myProductRatingClassPharma.RemoveDashBoards(oldCode);
+                    ProductRatingClassFMCG myProductRatingClassFMCG = (ProductRatingClassFMCG)StockViewController.Reference.GetViewFromViews((int)DashboardView.PRODUCT_RATING_CLASS_FMCG);
+                    myProductRatingClassFMCG.RemoveDashBoards(oldCode);
+                    ProductRatingClassNBFC myProductRatingClassNBFC = (ProductRatingClassNBFC)StockViewController.Reference.GetViewFromViews((int)DashboardView.PRODUCT_RATING_CLASS_NBFC);
+                    myProductRatingClassNBFC.RemoveDashBoards(oldCode);
+                    ProductRatingClassBFSI myProductRatingClassBFSI = (ProductRatingClassBFSI)StockViewController.Reference.GetViewFromViews((int)DashboardView.PRODUCT_RATING_CLASS_BFSI);
+                    myProductRatingClassBFSI.RemoveDashBoards(oldCode);
+                    ProductRatingClassAutomotive myProductRatingClassAutomotive = (ProductRatingClassAutomotive)StockViewController.Reference.GetViewFromViews((int)DashboardView.PRODUCT_RATING_CLASS_AUTOMOTIVE);
+                    myProductRatingClassAutomotive.RemoveDashBoards(oldCode);
+                    FMCGGrowthStockRating myFMCGGrowthStockRating = (FMCGGrowthStockRating)StockViewController.Reference.GetViewFromViews((int)DashboardView.FMCG_GROWTH_STOCK_RATING);
+                    myFMCGGrowthStockRating.RemoveDashBoards(oldCode);
+                    FMCGSafetyStockRating myFMCGSafetyStockRating = (FMCGSafetyStockRating)StockViewController.Reference.GetViewFromViews((int)DashboardView.FMCG_SAFETY_STOCK_RATING);
+                    myFMCGSafetyStockRating.RemoveDashBoards(oldCode);
+                    AutomobileGrowthStockRating myAutomobileGrowthStockRating = (AutomobileGrowthStockRating)StockViewController.Reference.GetViewFromViews((int)DashboardView.AUTOMOBILE_GROWTH_STOCK_RATING);
+                    myAutomobileGrowthStockRating.RemoveDashBoards(oldCode);
+                    AutomobileSafetyStockRating myAutomobileSafetyStockRating = (AutomobileSafetyStockRating)StockViewController.Reference.GetViewFromViews((int)DashboardView.AUTOMOBILE_SAFETY_STOCK_RATING);
+                    myAutomobileSafetyStockRating.RemoveDashBoards(oldCode);
+                    BFSIGrowthStockRating myBFSIGrowthStockRating = (BFSIGrowthStockRating)StockViewController.Reference.GetViewFromViews((int)DashboardView.BFSI_GROWTH_STOCK_RATING);
+                    myBFSIGrowthStockRating.RemoveDashBoards(oldCode);
+                    BFSISafetyStockRating myBFSISafetyStockRating = (BFSISafetyStockRating)StockViewController.Reference.GetViewFromViews((int)DashboardView.BFSI_SAFETY_STOCK_RATING);
+                    myBFSISafetyStockRating.RemoveDashBoards(oldCode);
+                    PharmaGrowthStockRating myPharmaGrowthStockRating = (PharmaGrowthStockRating)StockViewController.Reference.GetViewFromViews((int)DashboardView.PHARMA_GROWTH_STOCK_RATING);
+                    myPharmaGrowthStockRating.RemoveDashBoards(oldCode);
+                    PharmaSafetyStockRating myPharmaSafetyStockRating = (PharmaSafetyStockRating)StockViewController.Reference.GetViewFromViews((int)DashboardView.PHARMA_SAFETY_STOCK_RATING);
+                    myPharmaSafetyStockRating.RemoveDashBoards(oldCode);
+                    TechnologyGrowthStockRating myTechnologyGrowthStockRating = (TechnologyGrowthStockRating)StockViewController.Reference.GetViewFromViews((int)DashboardView.TECHNOLOGY_GROWTH_STOCK_RATING);
+                    myTechnologyGrowthStockRating.RemoveDashBoards(oldCode);
+                    TechnologySafetyStockRating myTechnologySafetyStockRating = (TechnologySafetyStockRating)StockViewController.Reference.GetViewFromViews((int)DashboardView.TECHNOLOGY_SAFETY_STOCK_RATING);
+                    myTechnologySafetyStockRating.RemoveDashBoards(oldCode);
+                    NBFCGrowthStockRating myNBFCGrowthStockRating = (NBFCGrowthStockRating)StockViewController.Reference.GetViewFromViews((int)DashboardView.NBFC_GROWTH_STOCK_RATING);
+                    myNBFCGrowthStockRating.RemoveDashBoards(oldCode);
+                    NBFCSafetyStockRating myNBFCSafetyStockRating = (NBFCSafetyStockRating)StockViewController.Reference.GetViewFromViews((int)DashboardView.NBFC_SAFETY_STOCK_RATING);
+                    myNBFCSafetyStockRating.RemoveDashBoards(oldCode);
+                }));
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+            }
+        }
+        #endregion
+        #region StockNewsColorKeywords  for 20072
+        public void AddStockNewsColorKeywords(List<string> data)
+        {
+            try
+            {
+                if (data == null)
+                {
+                    return;
+                }
+                StockNewsColorKeyWords objStockNewsColorKeywords = null;
+                List<StockNewsColorKeyWords> lstStockNewsColorKeywords = fd;
+                // The lock is taken on the same list instance that is updated, so other code
+                // locking on that list is excluded while rows change.
+                lock (lstStockNewsColorKeywords)
+                {
+                    int maxCurrentVersion = 0;
+                    int maxOtherVersion = 0;
+                    for (int i = 0; i < data.Count; i++)
+                    {
+                        // Each row is "keyword|colour|version|active". The keyword and version
+                        // must be integers, and the active flag is an integer where non-zero means
+                        // true.
+                        string[] arrStockNewsColorKeywords = data[i].Split('|');
+                        int Keyword = Convert.ToInt32(arrStockNewsColorKeywords[0]);
+                        int version = Convert.ToInt32(arrStockNewsColorKeywords[2]);
+                        bool IsActive = Convert.ToBoolean(int.Parse(arrStockNewsColorKeywords[3]));
+                        // Keywords are matched by their numeric key. A present key is updated in
+                        // place, an absent one is appended, and an inactive one is removed.
+                        objStockNewsColorKeywords = fd.FirstOrDefault(item => item != null && item.Keyword == Keyword);
+                        if (IsActive)
+                        {
+                            if (objStockNewsColorKeywords == null)
+                            {
+                                objStockNewsColorKeywords = new StockNewsColorKeyWords();
+                                objStockNewsColorKeywords.Keyword = Keyword;
+                                objStockNewsColorKeywords.ColorCode = arrStockNewsColorKeywords[1];
+                                objStockNewsColorKeywords.LatestVersion = version;
+                                objStockNewsColorKeywords.IsActive = IsActive;
+                                fd.Add(objStockNewsColorKeywords);
+                            }
+                            else
+                            {
+                                objStockNewsColorKeywords.Keyword = Keyword;
+                                objStockNewsColorKeywords.ColorCode = arrStockNewsColorKeywords[1];
+                                objStockNewsColorKeywords.LatestVersion = version;
+                                objStockNewsColorKeywords.IsActive = IsActive;
+                                int index = fd.IndexOf(objStockNewsColorKeywords);
+                                this.fd[index] = objStockNewsColorKeywords;
+                            }
+                            if (version > maxCurrentVersion)
+                            {
+                                maxCurrentVersion = version;
+                            }
+                        }
+                        else
+                        {
+                            if (version > maxOtherVersion)
+                            {
+                                maxOtherVersion = version;
+                            }
+                            if (objStockNewsColorKeywords != null)
+                            {
+                                bool flag = fd.Remove(objStockNewsColorKeywords);
+                            }
+                        }
+                    }
+                    // As in the scrip master, a higher version seen only on removed rows is copied
+                    // onto the first entry. That access throws if the list is now empty.
+                    if (maxOtherVersion > maxCurrentVersion)
+                    {
+                        fd[0].LatestVersion = maxOtherVersion;
+                    }
+                }
+                // The keyword list is written to disk after the lock is released.
+                bool isSuccess = Serializer.Serialize(fd,
+                                                                 FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.GeneralLog(Constants.Log_Exceptions, ex.ToResponse());
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,465 @@
+using System;
+using System.Linq;
+using System.Windows.Media;
+using System.ComponentModel;
+using System.Collections.ObjectModel;
+
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger.StockBoard
+{
+    /// <summary>
+    /// Dashboard row for one stock, combining views, news counts, fundamentals and the live price.
+    /// </summary>
+    [Serializable]
+    public class StockViewDashBoard : Notifier, ICMP
+    {
+        ObservableCollection<TechShortView> techViews;
+
+        long stockViewId;
+        int _count;
+        int scripCode;
+        string exchange;
+        string scripName;
+        string sectorName;
+        decimal delta;
+        string newsImpact;
+        string news;
+        int newscount;
+        int custcount;
+        int netPositionCount;
+        string fundamentalView;
+        int buyView;
+        int sellView;
+        int holdView;
+        string indexName;
+        float marketCap;
+        float bookValue;
+        float stockPE;
+        float divYield;
+        DateTime initiateDateTime;
+        DateTime updateDateTime;
+        string displayNews;
+        TechShortView selectedView;
+
+        long stockViewVersion;
+        bool isActive;
+
+        /// <summary>
+        /// Marked non-serialized, so after deserialization it is zero and the next tick is coloured
+        /// as a rise.
+        /// </summary>
+        [NonSerialized]
+        float ltPrice;
+        [NonSerialized]
+        SolidColorBrush cmpColor;
+        float perChange;
+
+        /// <summary>
+        /// Every constructor chains here, so TechViews is never null after construction.
+        /// </summary>
+        public StockViewDashBoard()
+        {
+            if (techViews == null)
+            {
+                techViews = new ObservableCollection<TechShortView>();
+            }
+        }
+
+        /// <summary>
+        /// Chains to the default constructor only; no fields are copied from the argument.
+        /// </summary>
+        public StockViewDashBoard(StockViewDashBoard stockView)
+            : this()
+        {
+        }
+
+        /// <summary>
+        /// Chains to the default constructor only; the array is not read.
+        /// </summary>
+        public StockViewDashBoard(string[] ret)
+            : this()
+        {
+        }
+
+        public ObservableCollection<TechShortView> TechViews
+        {
+            get { return techViews; }
+        }
+
+        /// <summary>
+        /// Errors while adding are logged, not rethrown.
+        /// </summary>
+        public void AddTechViews(TechShortView tsView)
+        {
+            try
+            {
+                if (this.TechViews == null)
+                {
+                    techViews = new ObservableCollection<TechShortView>();
+                }
+                this.TechViews.Add(tsView);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Log(StockBoardStrings.stockViewDashBoardProblemAddTechViews, ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Adds the view if its TechViewId is new, otherwise replaces the existing entry at the
+        /// same position.
+        /// </summary>
+        public void UpdateTechView(TechShortView tsView)
+        {
+            try
+            {
+                var view = this.TechViews.FirstOrDefault(e => e.TechViewId == tsView.TechViewId);
+                // Forwards the target, reversal and trend changes of the technical view as changes
+                // of this row so cells bound here refresh. The handler is attached on every call
+                // and is never removed from a view that is replaced.
+                tsView.PropertyChanged += new PropertyChangedEventHandler(delegate(object sender, PropertyChangedEventArgs ee)
+                {
+                    // Only the first matching name is forwarded; other property names are ignored.
+                    if ((ee.PropertyName.Equals(StockBoardStrings.TargetOnepropertyname)))
+                    {
+                        RaisePropertyChanged(StockBoardStrings.TargetOnepropertyname);
+                        return;
+                    }
+                    if ((ee.PropertyName.Equals(StockBoardStrings.TargetTwopropertyname)))
+                    {
+                        RaisePropertyChanged(StockBoardStrings.TargetTwopropertyname);
+                        return;
+                    }
+                    if ((ee.PropertyName.Equals(StockBoardStrings.ReversalpropertyName)))
+                    {
+                        RaisePropertyChanged(StockBoardStrings.ReversalpropertyName);
+                        return;
+                    }
+                    if ((ee.PropertyName.Equals(StockBoardStrings.Trendpropertyname)))
+                    {
+                        RaisePropertyChanged(StockBoardStrings.Trendpropertyname);
+                    }
+                });
+                if (view == null)
+                    this.TechViews.Add(tsView);
+                else
+                    this.TechViews[this.TechViews.IndexOf(view)] = tsView;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.Log(StockBoardStrings.stockViewDashBoardProblemUpdateTechView, ex.Message);
+            }
+        }
+
+        public long StockViewId
+        {
+            get { return stockViewId; }
+            set { stockViewId = value; }
+        }
+
+        /// <summary>
+        /// Backed by the field named _count, which is separate from the count field below.
+        /// </summary>
+        public int Rank
+        {
+            get { return _count; }
+            set
+            {
+                _count = value;
+                RaisePropertyChanged(StockBoardStrings.Rankpropertyname);
+            }
+        }
+
+        public int ScripCode
+        {
+            get { return scripCode; }
+            set { scripCode = value; }
+        }
+
+        public string Exchange
+        {
+            get { return exchange; }
+            set { exchange = value; }
+        }
+
+        public string ScripName
+        {
+            get { return scripName; }
+            set { scripName = value; }
+        }
+
+        public string SectorName
+        {
+            get { return sectorName; }
+            set { sectorName = value; }
+        }
+
+        /// <summary>
+        /// Decimal, unlike the float price fields.
+        /// </summary>
+        public decimal Delta
+        {
+            get { return delta; }
+            set
+            {
+                NotifyPropertyChanged(StockBoardStrings.Deltapropertyname, ref delta, value);
+            }
+        }
+
+        public string NewsImpact
+        {
+            get { return newsImpact; }
+            set
+            {
+                newsImpact = value;
+                RaisePropertyChanged(StockBoardStrings.NewsImpactpropertyname);
+            }
+        }
+
+        public string News
+        {
+            get { return news; }
+            set
+            {
+                news = value;
+                RaisePropertyChanged(StockBoardStrings.Newspropertyname);
+            }
+        }
+
+        public int NewsCount
+        {
+            get { return newscount; }
+            set
+            {
+                newscount = value;
+                RaisePropertyChanged(StockBoardStrings.NewsCountpropertyname);
+            }
+        }
+
+        public int CustomerCount
+        {
+            get { return custcount; }
+            set
+            {
+                custcount = value;
+                RaisePropertyChanged(StockBoardStrings.CustomerCountpropertyname);
+            }
+        }
+        public int NetPositionCount
+        {
+            get { return netPositionCount; }
+            set
+            {
+                netPositionCount = value;
+                RaisePropertyChanged(StockBoardStrings.NetPositionCountpropertyname);
+            }
+        }
+
+        public string FundamentalView
+        {
+            get { return fundamentalView; }
+            set
+            {
+                fundamentalView = value;
+                RaisePropertyChanged(StockBoardStrings.FundamentalViewpropertyname);
+            }
+        }
+
+        public int BuyView
+        {
+            get { return buyView; }
+            set
+            {
+                buyView = value;
+                RaisePropertyChanged(StockBoardStrings.BuyViewpropertyname);
+            }
+        }
+
+        public int SellView
+        {
+            get { return sellView; }
+            set
+            {
+                sellView = value;
+                RaisePropertyChanged(StockBoardStrings.SellViewpropertyname);
+            }
+        }
+
+        public int HoldView
+        {
+            get { return holdView; }
+            set
+            {
+                holdView = value;
+                RaisePropertyChanged(StockBoardStrings.HoldViewpropertyname);
+            }
+        }
+
+        public string IndexName
+        {
+            get { return indexName; }
+            set { indexName = value; }
+        }
+
+        public float MarketCap
+        {
+            get { return marketCap; }
+            set { marketCap = value; }
+        }
+
+        public float BookValue
+        {
+            get { return bookValue; }
+            set { bookValue = value; }
+        }
+
+        public float StockPE
+        {
+            get { return stockPE; }
+            set { stockPE = value; }
+        }
+
+        public float DivYield
+        {
+            get { return divYield; }
+            set { divYield = value; }
+        }
+
+        public DateTime InitiateDateTime
+        {
+            get { return initiateDateTime; }
+            set { initiateDateTime = value; }
+        }
+
+        public DateTime UpdateDateTime
+        {
+            get { return updateDateTime; }
+            set { updateDateTime = value; }
+        }
+
+        public string DisplayNews
+        {
+            get { return displayNews; }
+            set { displayNews = value; }
+        }
+
+        public TechShortView SelectedView
+        {
+            get { return selectedView; }
+            set
+            {
+                selectedView = value;
+                RaisePropertyChanged(StockBoardStrings.SelectedViewpropertyname);
+            }
+        }
+
+        public long StockViewVersion
+        {
+            get { return stockViewVersion; }
+            set { stockViewVersion = value; }
+        }
+
+        public bool IsActive
+        {
+            get { return isActive; }
+            set { isActive = value; }
+        }
+
+        public float LTPrice
+        {
+            get { return ltPrice; }
+            set
+            {
+                // The colour is chosen before the field is stored, so it compares the new value
+                // against the old one. A move from 100 to 101 gives green, 100 to 100 gives
+                // yellow, and 100 to 99 gives red. A first tick over the default of zero gives
+                // green.
+                CMPColor = value > ltPrice ? Global.Green : (value == ltPrice) ? Global.Yellow : Global.Red;
+                NotifyPropertyChanged(StockBoardStrings.LTPricepropertyname, ref ltPrice, value);
+            }
+        }
+
+        public SolidColorBrush CMPColor
+        {
+            get { return cmpColor; }
+            // The setter is private, so the colour follows only from LTPrice changes.
+            private set
+            {
+                cmpColor = value;
+                RaisePropertyChanged(StockBoardStrings.CMPColorpropertyname);
+            }
+        }
+
+        public float PerChange
+        {
+            get { return perChange; }
+            set
+            {
+                NotifyPropertyChanged(StockBoardStrings.PerChangepropertyname, ref perChange, value);
+            }
+        }
+
+        public float previousLTPrice;
+        public float PreviousLTPrice
+        {
+            get { return previousLTPrice; }
+            set { previousLTPrice = value; }
+        }
+
+        float difference;
+        public float Difference
+        {
+            get { return difference; }
+            set
+            {
+                NotifyPropertyChanged(StockBoardStrings.Differencepropertyname, ref difference, value);
+            }
+        }
+
+        bool isCheckState;
+        public bool IsCheckState
+        {
+            get { return isCheckState; }
+            set
+            {
+                // The result of the comparison is not used; the state is stored and notified
+                // regardless.
+                ObjectAnalyzer.Reference.IsDifferent(value, this.isCheckState);
+                isCheckState = value;
+                RaisePropertyChanged(StockBoardStrings.IsCheckStatepropertyname);
+            }
+        }
+
+        int count;
+        private void AddCount()
+        {
+            // Counts only while the row is checked.
+            if (isCheckState)
+            {
+                count = count + 1;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Pairs a scrip code with its delta value.
+    /// </summary>
+    public class DeltaValues
+    {
+        int scripCode;
+        decimal delta;
+
+        public int ScripCode
+        {
+            get { return scripCode; }
+            set { scripCode = value; }
+        }
+
+        public decimal Delta
+        {
+            get { return delta; }
+            set { delta = value; }
+        }
+    }
+}

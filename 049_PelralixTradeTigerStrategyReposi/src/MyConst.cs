@@ -1,0 +1,9 @@
+namespace Pelralix.TradeTiger.StrategyRepository
+{
+    /// <summary>
+    /// Has no members, so it supplies no constants.
+    /// </summary>
+    public class MyConst
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System.Windows;
+
+namespace Pelralix.TradeTiger.StrategySetting
+{
+    /// <summary>
+    /// Declares no members, so an instance carries no order or trade data.
+    /// </summary>
+    public class OrderTradexx
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Pelralix.TradeTiger.Studies
+{
+    /// <summary>
+    /// Empty class.
+    /// </summary>
+    public class Indicators
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AAV
+    {
+        protected internal static AAV rb;
+    }
+}

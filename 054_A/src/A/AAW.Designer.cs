@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AAW
+    {
+        protected internal static AAW rc;
+    }
+}

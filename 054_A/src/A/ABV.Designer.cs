@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ABV
+    {
+        protected internal static ABV rd;
+    }
+}

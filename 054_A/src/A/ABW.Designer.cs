@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ABW
+    {
+        internal static ABW re;
+    }
+}

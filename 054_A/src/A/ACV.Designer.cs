@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ACV
+    {
+        internal static ACV rf;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ACW
+    {
+        protected internal static ACW rg;
+    }
+}

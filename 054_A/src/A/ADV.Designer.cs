@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ADV
+    {
+        protected internal static ADV rh;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ADW
+    {
+        protected internal static ADW ri;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AEV
+    {
+        internal static AEV rj;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AEW
+    {
+        protected internal static AEW rk;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AFV
+    {
+        protected internal static AFV rl;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AFW
+    {
+        protected internal static AFW rm;
+    }
+}

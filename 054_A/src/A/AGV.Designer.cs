@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AGV
+    {
+        protected internal static AGV rn;
+    }
+}

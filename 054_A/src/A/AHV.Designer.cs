@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AHV
+    {
+        internal static AHV rp;
+    }
+}

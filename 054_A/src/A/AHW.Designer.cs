@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AHW
+    {
+        protected internal static AHW rq;
+    }
+}

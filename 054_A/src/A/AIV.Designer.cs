@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AIV
+    {
+        protected internal static AIV rr;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AIW
+    {
+        internal static AIW rs;
+    }
+}

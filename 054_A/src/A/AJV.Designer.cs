@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AJV
+    {
+        protected internal static AJV rt;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AJW
+    {
+        internal static AJW ru;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AKV
+    {
+        internal static AKV rv;
+    }
+}

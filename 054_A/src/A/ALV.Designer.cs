@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ALV
+    {
+        protected internal static ALV rw;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AMV
+    {
+        protected internal static AMV rx;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ANU
+    {
+        internal static ANU ry;
+    }
+}

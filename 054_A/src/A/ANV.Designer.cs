@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ANV
+    {
+        protected internal static ANV rz;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AOU
+    {
+        internal static AOU sa;
+    }
+}

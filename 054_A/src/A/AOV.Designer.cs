@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AOV
+    {
+        protected internal static AOV sb;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class APU
+    {
+        protected internal static APU sc;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class APV
+    {
+        protected internal static APV sd;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AQV
+    {
+        internal static AQV sg;
+    }
+}

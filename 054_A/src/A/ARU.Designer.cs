@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ARU
+    {
+        internal static ARU sh;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ARV
+    {
+        protected internal static ARV si;
+    }
+}

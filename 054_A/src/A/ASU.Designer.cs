@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ASU
+    {
+        internal static ASU sj;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ASV
+    {
+        internal static ASV sk;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ATU
+    {
+        internal static ATU sl;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ATV
+    {
+        protected internal static ATV sm;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AUU
+    {
+        protected internal static AUU sn;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AUV
+    {
+        internal static AUV so;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AVU
+    {
+        protected internal static AVU sp;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AVV
+    {
+        protected internal static AVV sq;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AWU
+    {
+        protected internal static AWU sr;
+    }
+}

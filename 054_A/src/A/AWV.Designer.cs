@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AWV
+    {
+        internal static AWV ss;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AXU
+    {
+        protected internal static AXU st;
+    }
+}

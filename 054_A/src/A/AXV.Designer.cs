@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AXV
+    {
+        internal static AXV su;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AYU
+    {
+        protected internal static AYU sv;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AYV
+    {
+        internal static AYV sw;
+    }
+}

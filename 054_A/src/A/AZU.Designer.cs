@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AZU
+    {
+        protected internal static AZU sx;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class AZV
+    {
+        internal static AZV sy;
+    }
+}

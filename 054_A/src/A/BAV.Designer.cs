@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BAV
+    {
+        internal static BAV sz;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BAW
+    {
+        protected internal static BAW ta;
+    }
+}

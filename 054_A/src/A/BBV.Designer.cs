@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BBV
+    {
+        protected internal static BBV tb;
+    }
+}

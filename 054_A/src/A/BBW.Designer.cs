@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BBW
+    {
+        protected internal static BBW tc;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BCV
+    {
+        internal static BCV td;
+    }
+}

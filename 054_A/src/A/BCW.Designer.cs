@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BCW
+    {
+        protected internal static BCW te;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BDV
+    {
+        protected internal static BDV tf;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BDW
+    {
+        internal static BDW tg;
+    }
+}

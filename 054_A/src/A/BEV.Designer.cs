@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BEV
+    {
+        protected internal static BEV th;
+    }
+}

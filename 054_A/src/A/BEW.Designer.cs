@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BEW
+    {
+        internal static BEW ti;
+    }
+}

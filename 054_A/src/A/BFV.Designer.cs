@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BFV
+    {
+        protected internal static BFV tj;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BFW
+    {
+        protected internal static BFW tk;
+    }
+}

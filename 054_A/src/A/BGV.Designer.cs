@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BGV
+    {
+        internal static BGV tl;
+    }
+}

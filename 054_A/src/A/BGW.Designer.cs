@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BGW
+    {
+        protected internal static BGW tm;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BHV
+    {
+        protected internal static BHV tn;
+    }
+}

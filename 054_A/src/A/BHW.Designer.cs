@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BHW
+    {
+        internal static BHW to;
+    }
+}

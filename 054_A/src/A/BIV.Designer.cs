@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BIV
+    {
+        protected internal static BIV tp;
+    }
+}

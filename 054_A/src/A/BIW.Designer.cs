@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BIW
+    {
+        internal static BIW tq;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BJV
+    {
+        protected internal static BJV tr;
+    }
+}

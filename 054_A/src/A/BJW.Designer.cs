@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BJW
+    {
+        internal static BJW ts;
+    }
+}

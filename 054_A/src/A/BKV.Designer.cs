@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BKV
+    {
+        internal static BKV tt;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BLV
+    {
+        protected internal static BLV tu;
+    }
+}

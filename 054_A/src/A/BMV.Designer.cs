@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BMV
+    {
+        protected internal static BMV tv;
+    }
+}

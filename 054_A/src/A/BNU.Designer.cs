@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BNU
+    {
+        internal static BNU tw;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BNV
+    {
+        protected internal static BNV tx;
+    }
+}

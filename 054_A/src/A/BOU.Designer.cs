@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BOU
+    {
+        internal static BOU ty;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BOV
+    {
+        protected internal static BOV tz;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BPU
+    {
+        protected internal static BPU ua;
+    }
+}

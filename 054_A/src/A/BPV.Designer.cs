@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BPV
+    {
+        protected internal static BPV ub;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BQU
+    {
+        protected internal static BQU uc;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BQV
+    {
+        protected internal static BQV ud;
+    }
+}

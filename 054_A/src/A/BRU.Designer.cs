@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BRU
+    {
+        protected internal static BRU ue;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BRV
+    {
+        protected internal static BRV uf;
+    }
+}

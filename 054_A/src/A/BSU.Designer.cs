@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BSU
+    {
+        protected internal static BSU ug;
+    }
+}

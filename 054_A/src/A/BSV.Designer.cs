@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BSV
+    {
+        internal static BSV uh;
+    }
+}

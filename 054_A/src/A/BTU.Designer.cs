@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BTU
+    {
+        protected internal static BTU ui;
+    }
+}

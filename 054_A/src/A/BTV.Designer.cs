@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BTV
+    {
+        internal static BTV uj;
+    }
+}

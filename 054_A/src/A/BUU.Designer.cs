@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BUU
+    {
+        protected internal static BUU uk;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BUV
+    {
+        protected internal static BUV ul;
+    }
+}

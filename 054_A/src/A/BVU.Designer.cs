@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BVU
+    {
+        protected internal static BVU um;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BVV
+    {
+        internal static BVV un;
+    }
+}

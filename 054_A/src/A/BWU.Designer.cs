@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BWU
+    {
+        internal static BWU uo;
+    }
+}

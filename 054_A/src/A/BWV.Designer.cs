@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BWV
+    {
+        internal static BWV up;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BXU
+    {
+        protected internal static BXU uq;
+    }
+}

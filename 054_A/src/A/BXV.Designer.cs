@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BXV
+    {
+        protected internal static BXV ur;
+    }
+}

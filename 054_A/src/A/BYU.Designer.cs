@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BYU
+    {
+        internal static BYU us;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BYV
+    {
+        protected internal static BYV ut;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BZU
+    {
+        protected internal static BZU uu;
+    }
+}

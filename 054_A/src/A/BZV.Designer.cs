@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class BZV
+    {
+        internal static BZV uv;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CAV
+    {
+        protected internal static CAV uw;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CAW
+    {
+        internal static CAW ux;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CBV
+    {
+        internal static CBV uy;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CBW
+    {
+        protected internal static CBW uz;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CCV
+    {
+        protected internal static CCV va;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CCW
+    {
+        protected internal static CCW vb;
+    }
+}

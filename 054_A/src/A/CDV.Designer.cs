@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CDV
+    {
+        internal static CDV vc;
+    }
+}

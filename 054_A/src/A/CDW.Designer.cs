@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CDW
+    {
+        internal static CDW vd;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CEV
+    {
+        protected internal static CEV ve;
+    }
+}

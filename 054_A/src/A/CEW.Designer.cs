@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CEW
+    {
+        internal static CEW vf;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CFV
+    {
+        protected internal static CFV vg;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CFW
+    {
+        protected internal static CFW vh;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CGV
+    {
+        protected internal static CGV vi;
+    }
+}

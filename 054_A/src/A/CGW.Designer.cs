@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CGW
+    {
+        protected internal static CGW vj;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CHV
+    {
+        protected internal static CHV vk;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CHW
+    {
+        protected internal static CHW vl;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CIV
+    {
+        protected internal static CIV vm;
+    }
+}

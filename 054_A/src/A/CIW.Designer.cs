@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CIW
+    {
+        protected internal static CIW vn;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CJV
+    {
+        protected internal static CJV vo;
+    }
+}

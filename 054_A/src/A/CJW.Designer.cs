@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CJW
+    {
+        internal static CJW vp;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CKV
+    {
+        internal static CKV vq;
+    }
+}

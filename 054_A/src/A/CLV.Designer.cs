@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CLV
+    {
+        internal static CLV vr;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CMV
+    {
+        protected internal static CMV vs;
+    }
+}

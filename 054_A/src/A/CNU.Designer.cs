@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CNU
+    {
+        internal static CNU vt;
+    }
+}

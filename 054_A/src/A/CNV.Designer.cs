@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CNV
+    {
+        protected internal static CNV vu;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class COU
+    {
+        internal static COU vv;
+    }
+}

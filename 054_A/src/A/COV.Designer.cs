@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class COV
+    {
+        protected internal static COV vw;
+    }
+}

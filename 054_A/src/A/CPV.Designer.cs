@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CPV
+    {
+        protected internal static CPV vz;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CQV
+    {
+        protected internal static CQV wd;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CRU
+    {
+        internal static CRU we;
+    }
+}

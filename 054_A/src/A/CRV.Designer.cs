@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CRV
+    {
+        internal static CRV wf;
+    }
+}

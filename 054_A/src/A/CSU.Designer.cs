@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CSU
+    {
+        internal static CSU wg;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CSV
+    {
+        internal static CSV wh;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CTU
+    {
+        internal static CTU wi;
+    }
+}

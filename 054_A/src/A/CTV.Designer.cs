@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CTV
+    {
+        protected internal static CTV wj;
+    }
+}

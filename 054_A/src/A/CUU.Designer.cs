@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CUU
+    {
+        internal static CUU wk;
+    }
+}

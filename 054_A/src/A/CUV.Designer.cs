@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CUV
+    {
+        protected internal static CUV wl;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CVU
+    {
+        internal static CVU wm;
+    }
+}

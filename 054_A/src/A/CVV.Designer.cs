@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CVV
+    {
+        protected internal static CVV wn;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CWU
+    {
+        protected internal static CWU wo;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CWV
+    {
+        protected internal static CWV wp;
+    }
+}

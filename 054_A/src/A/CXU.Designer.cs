@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CXU
+    {
+        internal static CXU wq;
+    }
+}

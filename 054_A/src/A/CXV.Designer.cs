@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CXV
+    {
+        protected internal static CXV wr;
+    }
+}

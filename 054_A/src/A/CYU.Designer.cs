@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CYU
+    {
+        protected internal static CYU ws;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CYV
+    {
+        protected internal static CYV wt;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CZU
+    {
+        protected internal static CZU wu;
+    }
+}

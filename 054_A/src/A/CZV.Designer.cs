@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class CZV
+    {
+        internal static CZV wv;
+    }
+}

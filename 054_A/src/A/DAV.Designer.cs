@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DAV
+    {
+        internal static DAV ww;
+    }
+}

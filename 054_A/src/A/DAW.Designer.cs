@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DAW
+    {
+        protected internal static DAW wx;
+    }
+}

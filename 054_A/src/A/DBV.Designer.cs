@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DBV
+    {
+        internal static DBV wy;
+    }
+}

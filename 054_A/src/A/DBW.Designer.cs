@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DBW
+    {
+        protected internal static DBW wz;
+    }
+}

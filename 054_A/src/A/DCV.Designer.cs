@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DCV
+    {
+        internal static DCV xa;
+    }
+}

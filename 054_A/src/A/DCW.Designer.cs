@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DCW
+    {
+        protected internal static DCW xb;
+    }
+}

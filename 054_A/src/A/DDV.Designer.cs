@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DDV
+    {
+        internal static DDV xc;
+    }
+}

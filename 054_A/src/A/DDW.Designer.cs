@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DDW
+    {
+        internal static DDW xd;
+    }
+}

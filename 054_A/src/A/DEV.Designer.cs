@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DEV
+    {
+        internal static DEV xe;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DEW
+    {
+        internal static DEW xf;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DFV
+    {
+        internal static DFV xg;
+    }
+}

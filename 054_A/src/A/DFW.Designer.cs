@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DFW
+    {
+        protected internal static DFW xh;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DGV
+    {
+        internal static DGV xi;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DGW
+    {
+        internal static DGW xj;
+    }
+}

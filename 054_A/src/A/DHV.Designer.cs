@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DHV
+    {
+        protected internal static DHV xk;
+    }
+}

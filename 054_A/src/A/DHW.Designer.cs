@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DHW
+    {
+        protected internal static DHW xl;
+    }
+}

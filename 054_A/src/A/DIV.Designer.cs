@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DIV
+    {
+        internal static DIV xm;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DIW
+    {
+        protected internal static DIW xn;
+    }
+}

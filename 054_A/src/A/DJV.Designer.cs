@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DJV
+    {
+        protected internal static DJV xo;
+    }
+}

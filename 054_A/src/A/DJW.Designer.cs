@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DJW
+    {
+        protected internal static DJW xp;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DKV
+    {
+        internal static DKV xq;
+    }
+}

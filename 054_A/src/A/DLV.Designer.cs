@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DLV
+    {
+        internal static DLV xr;
+    }
+}

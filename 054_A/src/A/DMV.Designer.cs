@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DMV
+    {
+        protected internal static DMV xs;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DNU
+    {
+        internal static DNU xt;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DNV
+    {
+        internal static DNV xu;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DOU
+    {
+        internal static DOU xv;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DOV
+    {
+        protected internal static DOV xw;
+    }
+}

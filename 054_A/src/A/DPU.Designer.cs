@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DPU
+    {
+        internal static DPU xx;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DPV
+    {
+        protected internal static DPV xy;
+    }
+}

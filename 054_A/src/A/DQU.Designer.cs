@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DQU
+    {
+        protected internal static DQU xz;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DQV
+    {
+        protected internal static DQV ya;
+    }
+}

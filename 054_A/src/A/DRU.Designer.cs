@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DRU
+    {
+        protected internal static DRU yb;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DRV
+    {
+        protected internal static DRV yc;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DSU
+    {
+        protected internal static DSU yd;
+    }
+}

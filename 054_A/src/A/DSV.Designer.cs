@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DSV
+    {
+        protected internal static DSV ye;
+    }
+}

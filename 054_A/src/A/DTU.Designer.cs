@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DTU
+    {
+        protected internal static DTU yf;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DTV
+    {
+        protected internal static DTV yg;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DUU
+    {
+        internal static DUU yh;
+    }
+}

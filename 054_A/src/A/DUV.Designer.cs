@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DUV
+    {
+        protected internal static DUV yi;
+    }
+}

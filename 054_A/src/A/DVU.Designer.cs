@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DVU
+    {
+        protected internal static DVU yj;
+    }
+}

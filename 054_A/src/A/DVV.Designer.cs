@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DVV
+    {
+        protected internal static DVV yk;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DWU
+    {
+        protected internal static DWU yl;
+    }
+}

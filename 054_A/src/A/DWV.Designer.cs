@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DWV
+    {
+        protected internal static DWV ym;
+    }
+}

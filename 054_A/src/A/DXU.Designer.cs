@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DXU
+    {
+        internal static DXU yn;
+    }
+}

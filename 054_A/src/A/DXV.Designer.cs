@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DXV
+    {
+        internal static DXV yo;
+    }
+}

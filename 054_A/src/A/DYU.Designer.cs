@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DYU
+    {
+        protected internal static DYU yp;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DYV
+    {
+        internal static DYV yq;
+    }
+}

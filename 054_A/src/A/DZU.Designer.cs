@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class DZU
+    {
+        internal static DZU yr;
+    }
+}

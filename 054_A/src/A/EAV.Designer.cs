@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EAV
+    {
+        internal static EAV yu;
+    }
+}

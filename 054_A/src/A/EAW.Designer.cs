@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EAW
+    {
+        protected internal static EAW yv;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EBV
+    {
+        protected internal static EBV yw;
+    }
+}

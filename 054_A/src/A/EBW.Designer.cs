@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EBW
+    {
+        internal static EBW yx;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ECV
+    {
+        internal static ECV yy;
+    }
+}

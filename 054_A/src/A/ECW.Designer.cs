@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ECW
+    {
+        protected internal static ECW yz;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EDV
+    {
+        internal static EDV za;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EDW
+    {
+        internal static EDW zb;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EEW
+    {
+        protected internal static EEW ze;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EFV
+    {
+        protected internal static EFV zf;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EFW
+    {
+        protected internal static EFW zg;
+    }
+}

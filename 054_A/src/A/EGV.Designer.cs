@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EGV
+    {
+        internal static EGV zh;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EGW
+    {
+        protected internal static EGW zi;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EHV
+    {
+        protected internal static EHV zj;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EHW
+    {
+        protected internal static EHW zk;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EIV
+    {
+        protected internal static EIV zl;
+    }
+}

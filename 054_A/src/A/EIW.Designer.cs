@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EIW
+    {
+        protected internal static EIW zm;
+    }
+}

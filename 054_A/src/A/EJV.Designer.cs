@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EJV
+    {
+        protected internal static EJV zn;
+    }
+}

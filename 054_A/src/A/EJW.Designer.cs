@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EJW
+    {
+        protected internal static EJW zo;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EKV
+    {
+        protected internal static EKV zp;
+    }
+}

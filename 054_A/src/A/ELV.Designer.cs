@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ELV
+    {
+        internal static ELV zq;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EMV
+    {
+        protected internal static EMV zr;
+    }
+}

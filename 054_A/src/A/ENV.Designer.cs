@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ENV
+    {
+        protected internal static ENV zu;
+    }
+}

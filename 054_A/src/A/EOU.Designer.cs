@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EOU
+    {
+        internal static EOU zv;
+    }
+}

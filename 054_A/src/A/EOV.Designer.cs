@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EOV
+    {
+        internal static EOV zw;
+    }
+}

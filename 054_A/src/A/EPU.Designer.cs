@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EPU
+    {
+        internal static EPU zx;
+    }
+}

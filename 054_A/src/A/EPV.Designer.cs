@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EPV
+    {
+        protected internal static EPV zy;
+    }
+}

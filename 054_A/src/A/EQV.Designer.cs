@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EQV
+    {
+        protected internal static EQV aab;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ERU
+    {
+        internal static ERU aac;
+    }
+}

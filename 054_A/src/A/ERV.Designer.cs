@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ERV
+    {
+        protected internal static ERV aad;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ESU
+    {
+        internal static ESU aae;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ESV
+    {
+        protected internal static ESV aaf;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ETU
+    {
+        internal static ETU aag;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class ETV
+    {
+        internal static ETV aah;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EUU
+    {
+        internal static EUU aai;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EUV
+    {
+        internal static EUV aaj;
+    }
+}

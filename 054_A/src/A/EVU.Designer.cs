@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EVU
+    {
+        protected internal static EVU aak;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EVV
+    {
+        internal static EVV aal;
+    }
+}

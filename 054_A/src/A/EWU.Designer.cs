@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EWU
+    {
+        protected internal static EWU aam;
+    }
+}

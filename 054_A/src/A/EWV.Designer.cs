@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EWV
+    {
+        protected internal static EWV aan;
+    }
+}

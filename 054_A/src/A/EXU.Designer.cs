@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EXU
+    {
+        protected internal static EXU aao;
+    }
+}

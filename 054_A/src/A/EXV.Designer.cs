@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EXV
+    {
+        protected internal static EXV aap;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EYU
+    {
+        protected internal static EYU aaq;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EYV
+    {
+        protected internal static EYV aar;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EZU
+    {
+        protected internal static EZU aas;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class EZV
+    {
+        internal static EZV aat;
+    }
+}

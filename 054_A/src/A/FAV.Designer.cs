@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FAV
+    {
+        internal static FAV aau;
+    }
+}

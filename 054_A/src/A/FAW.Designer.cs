@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FAW
+    {
+        protected internal static FAW aav;
+    }
+}

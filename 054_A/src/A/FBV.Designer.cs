@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FBV
+    {
+        internal static FBV aaw;
+    }
+}

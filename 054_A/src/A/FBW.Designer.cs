@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FBW
+    {
+        internal static FBW aax;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FCV
+    {
+        protected internal static FCV aay;
+    }
+}

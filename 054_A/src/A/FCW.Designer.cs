@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FCW
+    {
+        internal static FCW aaz;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FDV
+    {
+        internal static FDV aba;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FDW
+    {
+        protected internal static FDW abb;
+    }
+}

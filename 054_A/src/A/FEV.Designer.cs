@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FEV
+    {
+        internal static FEV abc;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FEW
+    {
+        protected internal static FEW abd;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FFV
+    {
+        internal static FFV abe;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FFW
+    {
+        protected internal static FFW abf;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FGV
+    {
+        protected internal static FGV abg;
+    }
+}

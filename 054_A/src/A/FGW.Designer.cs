@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FGW
+    {
+        protected internal static FGW abh;
+    }
+}

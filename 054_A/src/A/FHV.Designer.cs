@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FHV
+    {
+        protected internal static FHV abi;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FHW
+    {
+        protected internal static FHW abj;
+    }
+}

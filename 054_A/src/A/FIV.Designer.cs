@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FIV
+    {
+        protected internal static FIV abk;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FIW
+    {
+        protected internal static FIW abl;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FJV
+    {
+        protected internal static FJV abm;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FJW
+    {
+        protected internal static FJW abn;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FKV
+    {
+        protected internal static FKV abo;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FLV
+    {
+        protected internal static FLV abp;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FMV
+    {
+        protected internal static FMV abq;
+    }
+}

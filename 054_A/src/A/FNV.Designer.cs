@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FNV
+    {
+        internal static FNV abt;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FOU
+    {
+        internal static FOU abu;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FOV
+    {
+        internal static FOV abv;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FPU
+    {
+        protected internal static FPU abw;
+    }
+}

@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FPV
+    {
+        protected internal static FPV abx;
+    }
+}

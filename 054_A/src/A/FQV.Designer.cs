@@ -1,0 +1,7 @@
+namespace A
+{
+    internal sealed class FQV
+    {
+        internal static FQV aca;
+    }
+}

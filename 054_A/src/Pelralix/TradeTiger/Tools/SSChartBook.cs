@@ -1,0 +1,37 @@
+namespace Pelralix.TradeTiger.Tools
+{
+    using Pelralix.TradeTiger.Global;
+    using Pelralix.TradeTiger.Links;
+    using System;
+    using System.Collections.Generic;
+
+    public class SSChartBook : ParamHunt, IDisposable
+    {
+        private Dictionary<SSConstants.SS_Params, object> _params = new Dictionary<SSConstants.SS_Params, object>();
+
+        public override ParamHunt SearchParams(object sender, List<SearchWord> SearchWords, ref SmartSearchInput SsInput)
+        {
+            // Nothing from the search is passed to this screen; callers receive null, not this
+            // instance.
+            return null;
+        }
+
+        public override Dictionary<SSConstants.SS_Params, object> Params
+        {
+            get
+            {
+                return this._params;
+            }
+            set
+            {
+                this._params = value;
+            }
+        }
+
+        public void Dispose()
+        {
+            // Empties the dictionary Params refers to, including one set from outside.
+            this.Params.Clear();
+        }
+    }
+}

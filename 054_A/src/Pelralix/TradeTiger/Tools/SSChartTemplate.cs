@@ -1,0 +1,37 @@
+namespace Pelralix.TradeTiger.Tools
+{
+    using Pelralix.TradeTiger.Global;
+    using Pelralix.TradeTiger.Links;
+    using System;
+    using System.Collections.Generic;
+
+    public class SSChartTemplate : ParamHunt, IDisposable
+    {
+        private Dictionary<SSConstants.SS_Params, object> _params = new Dictionary<SSConstants.SS_Params, object>();
+
+        public override ParamHunt SearchParams(object sender, List<SearchWord> SearchWords, ref SmartSearchInput SsInput)
+        {
+            // This screen takes no search parameters, so null is returned and Params is never
+            // filled.
+            return null;
+        }
+
+        public override Dictionary<SSConstants.SS_Params, object> Params
+        {
+            get
+            {
+                return this._params;
+            }
+            set
+            {
+                this._params = value;
+            }
+        }
+
+        public void Dispose()
+        {
+            // Clears whichever dictionary Params holds, even one assigned by a caller.
+            this.Params.Clear();
+        }
+    }
+}

@@ -1,0 +1,148 @@
+using System.Collections.Generic;
+using System;
+using System.Linq;
+using System.Windows.Controls;
+using System.Windows;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Layout;
+using Pelralix.TradeTiger.Tools;
+
+
+namespace Pelralix.TradeTiger.Tools
+{
+    /// <summary>
+    /// Turns typed earnings words and the first selected scrip into ScripName, EarningsType and
+    /// EarningStatus parameters.
+    /// </summary>
+    public class SSEarnings : ParamHunt, IDisposable
+    {
+        Dictionary<string, SSConstants.SS_EarningType> rEarningType;
+        Dictionary<string, SSConstants.SS_EarningStatus> rEarningsIndicator;
+        Dictionary<SSConstants.SS_Params, Object> parameters = new Dictionary<SSConstants.SS_Params, Object>();
+
+        #region Constructor
+
+        public SSEarnings()
+        {
+            #region Prepare Dictionary For Search
+
+            // Discards the field initializer's map so each instance starts empty.
+            parameters = new Dictionary<SSConstants.SS_Params, Object>();
+
+            rEarningType = new Dictionary<string, SSConstants.SS_EarningType>();
+            // Keys are localized texts and must be upper case, because lookups upper-case the
+            // typed word. A duplicate text would make Add throw in the constructor.
+            rEarningType.Add(Language.getmessage(55), SSConstants.SS_EarningType.ALLEARNINGS);
+            rEarningType.Add(Language.getmessage(56), SSConstants.SS_EarningType.ALLEARNINGS);
+            rEarningType.Add(Language.getmessage(57), SSConstants.SS_EarningType.LASTWEEKEARNINGS);
+            rEarningType.Add(Language.getmessage(58), SSConstants.SS_EarningType.LASTWEEKEARNINGS);
+            rEarningType.Add(Language.getmessage(59), SSConstants.SS_EarningType.NEXTWEEKEARNINGS);
+            // Message 60 also keys TODAYSEVENTS in SSEvents. Each handler owns its own table, so
+            // the same word means different things per search type.
+            rEarningType.Add(Language.getmessage(60), SSConstants.SS_EarningType.TODAYSEARNINGS);
+            rEarningType.Add(Language.getmessage(61), SSConstants.SS_EarningType.TODAYSEARNINGS);
+
+            rEarningsIndicator = new Dictionary<string, SSConstants.SS_EarningStatus>();
+            rEarningsIndicator.Add(Language.getmessage(62), SSConstants.SS_EarningStatus.AWAITED);
+            rEarningsIndicator.Add(Language.getmessage(63), SSConstants.SS_EarningStatus.AWAITED);
+            // Message 48 is also a news-type key in SSNews; separate dictionaries, so there is no
+            // clash.
+            rEarningsIndicator.Add(Language.getmessage(48), SSConstants.SS_EarningStatus.DECLEARED);
+            rEarningsIndicator.Add(Language.getmessage(64), SSConstants.SS_EarningStatus.DECLEARED);
+            rEarningsIndicator.Add(Language.getmessage(65), SSConstants.SS_EarningStatus.AWAITEDANDDECLEARED);
+            rEarningsIndicator.Add(Language.getmessage(66), SSConstants.SS_EarningStatus.AWAITEDANDDECLEARED);
+
+            #endregion
+        }
+
+        #endregion
+
+        #region  Methods
+
+        /// <summary>
+        /// This method will Search for the parameters.
+        /// </summary>
+        /// <param name="SearchWords">list of Input words</param>
+        public override ParamHunt SearchParams(object sender, List<SearchWord> SearchWords, ref SmartSearchInput SsInput)
+        {
+            // Always returns this, even when an exception was reported, so partial parameters may
+            // be passed on.
+            try
+            {
+                SmartSearchWindow ssw = sender as SmartSearchWindow;
+                GC.SuppressFinalize(parameters);
+                // Entries accumulate in the existing map. Calling again on the same instance
+                // throws on the duplicate ScripName, which Search catches.
+                Search(ssw, SsInput.Scrips, SearchWords);
+                return this;
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.ExceptionSend(Language.getmessage(67), ex.Message + Language.getmessage(51) + ex.StackTrace);
+                return this;
+            }
+        }
+
+        /// <summary>
+        /// This is the method which Search's for the exact keyword the instance of SmartSearchWindow 
+        /// has passed.
+        /// </summary>
+        /// <param name="e">SmartSearchWindow window.</param>
+        /// <param name="Scrips">Scrips which the user has input..</param>
+        /// <param name="SearchWords">Search words which the user has input.</param>
+        private void Search(SmartSearchWindow e, List<ScripDetail> Scrips, List<SearchWord> SearchWords)
+        {
+            try
+            {
+                // Only the first selected scrip's contract number is used, upper-cased.
+                if (Scrips.Count > 0)
+                {
+                    parameters.Add(SSConstants.SS_Params.ScripName, Scrips.First().ContractNumber.ToUpper());
+                }
+                if (SearchWords.Count > 0)
+                {
+                    for (int i = 0; i < SearchWords.Count; i++)
+                    {
+                        // A word may match both tables and add to both. A second word for the same
+                        // key throws, stopping the loop with earlier entries kept.
+                        if (rEarningType.ContainsKey(SearchWords[i].Word.ToUpper()))
+                        {
+                            parameters.Add(SSConstants.SS_Params.EarningsType, (int)rEarningType[SearchWords[i].Word.ToUpper()]);
+                        }
+                        if (rEarningsIndicator.ContainsKey(SearchWords[i].Word.ToUpper()))
+                        {
+                            parameters.Add(SSConstants.SS_Params.EarningStatus, (int)rEarningsIndicator[SearchWords[i].Word.ToUpper()]);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.ExceptionSend(Language.getmessage(52), ex.Message + Language.getmessage(51) + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Params is the Property To Pass the Resultant Parameters of the class
+        /// </summary>
+        public override Dictionary<SSConstants.SS_Params, object> Params
+        {
+            get
+            {
+                return parameters;
+            }
+            // Replaces the map by reference.
+            set
+            {
+                parameters = value;
+            }
+        }
+        #endregion
+        public void Dispose()
+        {
+            GC.SuppressFinalize(this);
+        }
+    }
+}

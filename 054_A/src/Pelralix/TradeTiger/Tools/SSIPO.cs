@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System;
+using System.Windows.Controls;
+using System.Windows;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Layout;
+using Pelralix.TradeTiger.Tools;
+using System.Windows.Threading;
+namespace Pelralix.TradeTiger.Tools
+{
+    /// <summary>
+    /// This class implements the Smart Search's type of
+    /// IPO.
+    /// </summary>   
+    public class SSIPO : ParamHunt, IDisposable
+    {
+        /// <summary>
+        /// Placeholder search type; the map stays empty unless replaced.
+        /// </summary>
+        Dictionary<SSConstants.SS_Params, Object> parameters = new Dictionary<SSConstants.SS_Params, Object>();
+
+        #region Constructor
+
+        public SSIPO() { }
+
+        #endregion
+
+        #region  Methods
+
+        /// <summary>
+        /// This method will Search for the parameters.
+        /// </summary>
+        /// <param name="SearchWords">list of Input words</param>
+        public override ParamHunt SearchParams(object sender, List<SearchWord> SearchWords, ref SmartSearchInput SsInput)
+        {
+            // Always returns null; no words or scrips are examined.
+            return null;
+        }
+
+        /// <summary>
+        /// Params is the Property To Pass the Resultant Parameters of the class
+        /// </summary>
+        public override Dictionary<SSConstants.SS_Params, object> Params
+        {
+            get
+            {
+                return parameters;
+            }
+            // Stores the caller's map by reference.
+            set
+            {
+                parameters = value;
+            }
+        }
+        #endregion
+        /// <summary>
+        /// Only suppresses finalization; nothing to release.
+        /// </summary>
+        public void Dispose()
+        {
+            GC.SuppressFinalize(this);
+        }
+    }
+}

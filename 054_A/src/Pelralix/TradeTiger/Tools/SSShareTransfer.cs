@@ -1,0 +1,36 @@
+namespace Pelralix.TradeTiger.Tools
+{
+    using Pelralix.TradeTiger.Global;
+    using Pelralix.TradeTiger.Links;
+    using System;
+    using System.Collections.Generic;
+
+    public class SSShareTransfer : ParamHunt, IDisposable
+    {
+        private Dictionary<SSConstants.SS_Params, object> _params = new Dictionary<SSConstants.SS_Params, object>();
+
+        public override ParamHunt SearchParams(object sender, List<SearchWord> SearchWords, ref SmartSearchInput SsInput)
+        {
+            // No parameters are gathered for this screen; callers receive null, not this instance.
+            return null;
+        }
+
+        public override Dictionary<SSConstants.SS_Params, object> Params
+        {
+            get
+            {
+                return this._params;
+            }
+            set
+            {
+                this._params = value;
+            }
+        }
+
+        public void Dispose()
+        {
+            // Empties the dictionary Params currently refers to, even one set through the setter.
+            this.Params.Clear();
+        }
+    }
+}

@@ -1,0 +1,36 @@
+namespace Pelralix.TradeTiger.Tools
+{
+    using Pelralix.TradeTiger.Global;
+    using Pelralix.TradeTiger.Links;
+    using System;
+    using System.Collections.Generic;
+
+    public class SSTopTradededVolume : ParamHunt, IDisposable
+    {
+        private Dictionary<SSConstants.SS_Params, object> _params = new Dictionary<SSConstants.SS_Params, object>();
+
+        public override ParamHunt SearchParams(object sender, List<SearchWord> SearchWords, ref SmartSearchInput SsInput)
+        {
+            // This screen needs no parameters, so the search returns null rather than this object.
+            return null;
+        }
+
+        public override Dictionary<SSConstants.SS_Params, object> Params
+        {
+            get
+            {
+                return this._params;
+            }
+            set
+            {
+                this._params = value;
+            }
+        }
+
+        public void Dispose()
+        {
+            // Clears the dictionary currently held, even one given to Params through the setter.
+            this.Params.Clear();
+        }
+    }
+}

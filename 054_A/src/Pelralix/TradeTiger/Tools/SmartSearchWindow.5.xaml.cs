@@ -1,0 +1,6 @@
+namespace Pelralix.TradeTiger.Tools
+{
+    public partial class SmartSearchWindow
+    {
+    }
+}

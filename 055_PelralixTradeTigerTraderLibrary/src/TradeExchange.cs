@@ -1,0 +1,407 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Reflection;
+using Pelralix.TradeTiger.Global;
+
+            namespace Pelralix.TradeTiger.TraderLibrary
+            {
+                public abstract partial class TradeExchange
+                {
+
+                    public bool IsAccessable;
+        private Constants.ExCode exCode;
+        private string name;
+
+        /// <summary>
+        /// Represents a thread to do main work for the exchange
+        /// </summary>
+        private List<Thread> workThreads;
+
+        private List<Thread> parserThreads;
+
+        // to maintian inter-thread communication
+        private CQueue<string[]> mainQueue;
+        private CQueue<string[]> dequeData;
+
+        private Thread errMainWorkThread;
+
+        #region Abstract methods to be implemented by each exchange adapter.
+
+        /// <summary>
+        /// Each exchange adapter supplies its own parsing for a header and the split data fields
+        /// that belong to it.
+        /// </summary>
+        public abstract void ParseData(OrderReportHeader header, string[] data);
+
+        #endregion
+
+        /// <summary>
+        /// Starts at -1 before any value is assigned.
+        /// </summary>
+        public int SessId = -1;
+
+        /// <summary>
+        /// To keep track of the exchange code.
+        /// </summary>
+        public Constants.ExCode ExchangeCode
+        {
+            // ExchangeCode is set by Init, but it can also be changed directly afterwards.
+            get { return exCode; }
+            set { exCode = value; }
+        }
+
+
+        public void ClearQueuAfterLogOff()
+        {
+            try
+            {
+                // The null checks let this run before Init without a NullReferenceException.
+                // Failures while closing are reported through GeneralEvents instead of reaching
+                // the caller.
+                if (mainQueue != null)
+                {
+                    Utility.CloseInstance(mainQueue);
+                }
+                if (dequeData != null)
+                {
+                    Utility.CloseInstance(dequeData);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.RaiseError(MethodBase.GetCurrentMethod(), ex);
+            }
+        }
+
+        #region Exchange Message Event
+
+        public delegate void OnExchangeMesssageHandler(TradeExchange tExchange, string exchangeMessage);
+
+        public event OnExchangeMesssageHandler OnExchangeMessage;
+
+        #endregion
+
+        #region Order Trade Confirmation Event
+
+        public delegate void OnOrderTradeConfirmationHandler(string message, System.Windows.Media.Brush brush, bool showMessage);
+
+        public event OnOrderTradeConfirmationHandler OnOrderTradeConfirmation;
+
+        #endregion
+
+        #region IgniteSentIgniteLevelWatch
+
+        public delegate void OnIgniteSentIgniteLevelWatchHandler(List<IgniteSentIgnite> data);
+
+        public event OnIgniteSentIgniteLevelWatchHandler OnIgniteSentIgniteLevelWatch;
+
+        #endregion
+
+               #region Order Trade Confirmation Event
+
+        public delegate void OnOrderTradeConfirmationColorlessHandler(string message);
+
+        public event OnOrderTradeConfirmationColorlessHandler OnOrderTradeConfirmationColorless;
+
+        #endregion
+
+        #region Response ResponseIgnitePerformance
+
+        public delegate void OnResponseIgnitePerformanceHandler(List<IgnitePerformance> lstIgnitePerf);
+
+        public event OnResponseIgnitePerformanceHandler OnResponseIgnitePerformance;
+
+        #endregion   
+
+
+        #region Response ResponseIgniteSummary
+
+        public delegate void OnIgnSummaryResponseHandler(List<IgniteSummaryData> lstIgniteSumm );
+
+        public event OnIgnSummaryResponseHandler OnIgniteSummaryNoRecords;
+
+        #endregion       
+
+
+
+       #region Response IgniteCallPerformance
+
+        public delegate void OnIgnCallPerformanceVM(Constants.TradeRequestTranCode TranCode);
+
+        public event OnIgnCallPerformanceVM OnIgniteCallPerfNoRecords;
+
+        #endregion     
+
+                
+        #region Messenger Confirmation Event
+        public delegate void OnMessengerConfirmationHandler(string message);
+
+        public event OnMessengerConfirmationHandler OnMessengerConfirmation;
+
+        #endregion
+
+        #region Logger Event
+
+        public delegate void OnLoggerHandler(TradeExchange exchange, string log);
+
+        public event OnLoggerHandler OnLogger;
+
+        #endregion
+
+        #region onDisconnected Event
+
+
+        public delegate void OnDisconnectedHandler(string msg);
+
+            public event OnDisconnectedHandler OnDisconnected;
+
+        #endregion
+
+        #region On Secondary Disconnection Event
+
+        public delegate void OnSecondaryDisconnectionHandler(string admin, string healAdmin);
+
+        public event OnSecondaryDisconnectionHandler OnSecondaryDisconnection;
+
+        #endregion
+
+        #region On GUI Subscription Event
+
+        public delegate void OnSubscriptionDownloadedHandler();
+
+        public event OnSubscriptionDownloadedHandler OnSubscritionDownloaded;
+
+        #endregion
+        
+        #region On Secondary Connection Event
+
+        public delegate void OnSecondaryConnectionHandler(string admin, string healAdmin);
+
+        public event OnSecondaryConnectionHandler OnSecondaryConnection;
+
+        #endregion
+
+        #region On General
+        public delegate void OnGeneralHandler(string transCode, string message);
+
+        public event OnGeneralHandler OnGeneral;
+
+        #endregion
+
+        #region On General Conformation Error
+
+        public delegate void OnGeneralConformatioErrorHandler(string message);
+
+        public event OnGeneralConformatioErrorHandler OnGeneralConformatioError;
+
+        #endregion
+
+        #region On TRailing Report Update
+
+        public delegate void OnTrailingReportUpdateHandler(string name, string orderId, string orderPrice, string triggerPrice, string trailingStartPrice, string targetPrice);
+
+        public event OnTrailingReportUpdateHandler OnTrailingReportUpdate;
+
+        #endregion        
+
+                    #region OnExchangeConfirmation Event
+        public delegate void OnExchangeConfirmationHandler();
+        /// <summary>
+        /// This event is static, so one subscription receives confirmations for every TradeExchange
+        /// instance, not just one.
+        /// </summary>
+        public static event OnExchangeConfirmationHandler OnExchangeConfirmation;
+        #endregion
+
+        #region OnInitiateLogin Event
+        
+        public delegate void OnInitiateLoginHandler(string positionSequence);
+        
+        public event OnInitiateLoginHandler OnInitiateLogin;
+       
+        #endregion
+
+        public void RaiseOnTrailingReport(string name, string orderId, string orderPrice, string triggerPrice, string trailingStartPrice, string targetPrice)
+        {
+            // Raising an event with no subscribers does nothing; the same null check is used by
+            // every raiser in this class.
+            if (OnTrailingReportUpdate != null)
+            {
+                OnTrailingReportUpdate(name, orderId, orderPrice, triggerPrice, trailingStartPrice, targetPrice);
+            }
+        }
+
+        /// <summary>
+        /// Use to put the data received from board to queue. 
+        /// After putting in queue <see> EnQueue </see> notifies the Parser Private Thread to parse the data.
+        /// </summary>
+        /// <param name="data"></param>
+        public void EnQueue(string[] data)
+        {
+            try
+            {
+                // Any exception here is caught and passed to RaiseOnLogger rather than thrown. If
+                // EnQueue runs before Init, mainQueue is null and the data is dropped. If nobody
+                // subscribes to OnLogger, the loss goes unreported.
+                mainQueue.Enqueue(data);
+            }
+            catch (Exception ex)
+            {
+                RaiseOnLogger(ex.Message + ex.StackTrace);
+            }
+        }
+
+        public void RaiseOnOrderTradeConfirmation(string message, System.Windows.Media.Brush orderBrush)
+        {
+            if (OnOrderTradeConfirmation != null)
+            {
+                // This overload always passes false for showMessage. Callers cannot ask for the
+                // message to be shown through it.
+                OnOrderTradeConfirmation(message, orderBrush,false);
+            }
+        }
+
+        public void RaiseOnOrderTradeConfirmation(string message)
+        {
+            // Despite the shared name, this overload raises OnOrderTradeConfirmationColorless, not
+            // OnOrderTradeConfirmation.
+            if (OnOrderTradeConfirmationColorless != null)
+            {
+                OnOrderTradeConfirmationColorless(message);
+            }
+        }
+
+               
+        public void RaiseOnResponseIgnitePerformance(List<IgnitePerformance> lstIgnitePerf)
+        {
+            // Exceptions thrown by subscribers are caught and logged through GeneralEvents, so the
+            // calling thread keeps running.
+            try
+            {
+                if (OnResponseIgnitePerformance != null)
+                {
+                    OnResponseIgnitePerformance(lstIgnitePerf);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.RaiseLogger(this, "RaiseOnResponseIgnitePerformance" + ex.Message);
+            }
+        }
+
+        public void RaisOnResponseIgniteMentor(List<IgniteSummaryData> lstIgniteSumm)
+        {
+            // This method raises OnIgniteSummaryNoRecords. Subscriber exceptions are logged rather
+            // than thrown, as in RaiseOnResponseIgnitePerformance.
+            try
+            {
+                if (OnIgniteSummaryNoRecords != null)
+                {
+                    OnIgniteSummaryNoRecords(lstIgniteSumm);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.RaiseLogger(this, "RaisOnResponseIgniteMentor" + ex.Message);
+            }
+        }
+
+        public void RaisOnResponseIgniteCallPerf(Constants.TradeRequestTranCode transcode)
+               {
+                  // Unlike the performance and summary raisers, there is no try/catch here. A
+                  // subscriber exception propagates to whoever calls this method.
+                  if (OnIgniteCallPerfNoRecords != null)
+                {
+                            OnIgniteCallPerfNoRecords(transcode) ;
+                       }
+               }
+
+        
+        public void RaiseOnDisconnected(string message)
+        {
+            if (OnDisconnected != null)
+            {
+                OnDisconnected(message);
+            }
+        }
+
+
+        /// <summary>
+        /// Initalizes the object.
+        /// </summary>
+        /// <param name="code">Code for the handling exchange. ex. NSE, FN etc.</param>
+        /// <param name="name">The exchange name.</param>
+        /// <param name="access">The exchange access status.</param>
+        public void Init(Constants.ExCode exCode, string code, string name,
+                               bool access, int threadCount)
+        {
+            this.ExchangeCode = exCode;
+            // The name is used as the start of each queue's name, so set it before the queues are
+            // created below.
+            this.name = name;
+            this.IsAccessable = access;
+            // Init must run before Start or EnQueue, because the queues and thread lists only
+            // exist after this point.
+            this.mainQueue = new CQueue<string[]>(this.name + "main queue");
+            this.dequeData = new CQueue<string[]>(this.name + "main queue");
+            // Both queues are given this same array instance, so changing its contents after Init
+            // affects both the main queue and dequeData.
+            string[] threadAbortString = new string[] { string.Empty, string.Empty, "$$", string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, "6", string.Empty, "6", "$$" };
+            mainQueue.ThreadAbortString = threadAbortString;
+            dequeData.ThreadAbortString = threadAbortString;
+            // Threads are only created here, after both queues and their ThreadAbortString are
+            // set. Start only starts threads that already exist.
+            this.InitMainWorkThreads(threadCount);
+        }
+
+        public void Start()
+        {
+            this.StartMainWorkThreads();
+        }
+
+        public void Stop()
+        {
+            this.StopMainWorkThreads();
+        }
+
+        private void InitMainWorkThreads(int threadCount)
+        {
+            // The same threadCount is used for both the work-thread set and the parser-thread set.
+            this.InitWorkThreads(ref this.workThreads, "WO", threadCount);
+            this.InitWorkThreads(ref parserThreads, "Parser", threadCount);
+        }
+
+        private void StartMainWorkThreads()
+        {
+            // Work threads are started before parser threads. Stop follows the same order.
+            this.StartMainWorkThreads(this.workThreads);
+            this.StartMainWorkThreads(this.parserThreads);
+        }
+
+        private void StopMainWorkThreads()
+        {
+            this.StopThreads(this.workThreads);
+            this.StopThreads(this.parserThreads);
+        }
+
+        public void RaiseGeneral(string transCode, string message)
+        {
+            if (OnGeneral != null)
+            {
+                OnGeneral(transCode, message);
+            }
+        }
+
+        public void RaiseOnLogger(string msg)
+        {
+            if (OnLogger != null)
+            {
+                // The sender passed to handlers is always this exchange, so one handler can serve
+                // several exchanges and tell them apart.
+                OnLogger(this, msg);
+            }
+        } 
+    }
+}

@@ -1,0 +1,4 @@
+internal sealed class AAAB
+{
+	internal static AAAB nt;
+}

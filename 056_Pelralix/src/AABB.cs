@@ -1,0 +1,4 @@
+internal sealed class AABB
+{
+	protected internal static AABB nu;
+}

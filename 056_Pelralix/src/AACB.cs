@@ -1,0 +1,4 @@
+internal sealed class AACB
+{
+	protected internal static AACB nv;
+}

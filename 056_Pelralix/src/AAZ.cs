@@ -1,0 +1,4 @@
+internal sealed class AAZ
+{
+	internal static AAZ nw;
+}

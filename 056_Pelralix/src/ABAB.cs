@@ -1,0 +1,4 @@
+internal sealed class ABAB
+{
+	internal static ABAB nx;
+}

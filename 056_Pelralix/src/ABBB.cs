@@ -1,0 +1,4 @@
+internal sealed class ABBB
+{
+	protected internal static ABBB ny;
+}

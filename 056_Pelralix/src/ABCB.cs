@@ -1,0 +1,4 @@
+internal sealed class ABCB
+{
+	protected internal static ABCB nz;
+}

@@ -1,0 +1,4 @@
+internal sealed class ABZ
+{
+	internal static ABZ oa;
+}

@@ -1,0 +1,4 @@
+internal sealed class ACAB
+{
+	internal static ACAB ob;
+}

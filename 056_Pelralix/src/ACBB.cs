@@ -1,0 +1,4 @@
+internal sealed class ACBB
+{
+	internal static ACBB oc;
+}

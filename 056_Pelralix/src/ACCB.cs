@@ -1,0 +1,4 @@
+internal sealed class ACCB
+{
+	internal static ACCB od;
+}

@@ -1,0 +1,4 @@
+internal sealed class ACZ
+{
+	internal static ACZ oe;
+}

@@ -1,0 +1,4 @@
+internal sealed class ADAB
+{
+	internal static ADAB of;
+}

@@ -1,0 +1,4 @@
+internal sealed class ADBB
+{
+	protected internal static ADBB og;
+}

@@ -1,0 +1,4 @@
+internal sealed class ADCB
+{
+	internal static ADCB oh;
+}

@@ -1,0 +1,4 @@
+internal sealed class ADZ
+{
+	internal static ADZ oi;
+}

@@ -1,0 +1,4 @@
+internal sealed class AEAB
+{
+	internal static AEAB oj;
+}

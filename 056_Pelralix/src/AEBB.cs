@@ -1,0 +1,4 @@
+internal sealed class AEBB
+{
+	protected internal static AEBB ok;
+}

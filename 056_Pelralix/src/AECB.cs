@@ -1,0 +1,4 @@
+internal sealed class AECB
+{
+	internal static AECB ol;
+}

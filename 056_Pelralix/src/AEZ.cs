@@ -1,0 +1,4 @@
+internal sealed class AEZ
+{
+	internal static AEZ om;
+}

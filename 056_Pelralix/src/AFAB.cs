@@ -1,0 +1,4 @@
+internal sealed class AFAB
+{
+	internal static AFAB oo;
+}

@@ -1,0 +1,4 @@
+internal sealed class AFBB
+{
+	protected internal static AFBB op;
+}

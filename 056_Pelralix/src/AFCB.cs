@@ -1,0 +1,4 @@
+internal sealed class AFCB
+{
+	protected internal static AFCB oq;
+}

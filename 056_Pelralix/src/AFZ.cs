@@ -1,0 +1,4 @@
+internal sealed class AFZ
+{
+	internal static AFZ os;
+}

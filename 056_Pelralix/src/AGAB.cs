@@ -1,0 +1,4 @@
+internal sealed class AGAB
+{
+	protected internal static AGAB ot;
+}

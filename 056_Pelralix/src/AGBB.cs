@@ -1,0 +1,4 @@
+internal sealed class AGBB
+{
+	protected internal static AGBB ou;
+}

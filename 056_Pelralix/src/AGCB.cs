@@ -1,0 +1,4 @@
+internal sealed class AGCB
+{
+	protected internal static AGCB ov;
+}

@@ -1,0 +1,4 @@
+internal sealed class AGZ
+{
+	internal static AGZ ow;
+}

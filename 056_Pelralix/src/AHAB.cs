@@ -1,0 +1,4 @@
+internal sealed class AHAB
+{
+	protected internal static AHAB ox;
+}

@@ -1,0 +1,4 @@
+internal sealed class AHBB
+{
+	internal static AHBB oy;
+}

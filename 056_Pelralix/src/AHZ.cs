@@ -1,0 +1,4 @@
+internal sealed class AHZ
+{
+	internal static AHZ oz;
+}

@@ -1,0 +1,4 @@
+internal sealed class AIAB
+{
+	internal static AIAB pa;
+}

@@ -1,0 +1,4 @@
+internal sealed class AIBB
+{
+	internal static AIBB pb;
+}

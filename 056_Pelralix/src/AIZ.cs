@@ -1,0 +1,4 @@
+internal sealed class AIZ
+{
+	internal static AIZ pc;
+}

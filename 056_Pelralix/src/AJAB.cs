@@ -1,0 +1,4 @@
+internal sealed class AJAB
+{
+	internal static AJAB pd;
+}

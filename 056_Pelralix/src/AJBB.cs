@@ -1,0 +1,4 @@
+internal sealed class AJBB
+{
+	protected internal static AJBB pe;
+}

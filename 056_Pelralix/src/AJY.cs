@@ -1,0 +1,4 @@
+internal sealed class AJY
+{
+	internal static AJY pf;
+}

@@ -1,0 +1,4 @@
+internal sealed class AJZ
+{
+	internal static AJZ pg;
+}

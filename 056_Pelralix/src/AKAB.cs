@@ -1,0 +1,4 @@
+internal sealed class AKAB
+{
+	internal static AKAB ph;
+}

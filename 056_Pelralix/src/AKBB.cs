@@ -1,0 +1,4 @@
+internal sealed class AKBB
+{
+	protected internal static AKBB pi;
+}

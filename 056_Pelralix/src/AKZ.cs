@@ -1,0 +1,4 @@
+internal sealed class AKZ
+{
+	internal static AKZ pl;
+}

@@ -1,0 +1,4 @@
+internal sealed class ALAB
+{
+	internal static ALAB pm;
+}

@@ -1,0 +1,4 @@
+internal sealed class ALBB
+{
+	internal static ALBB pn;
+}

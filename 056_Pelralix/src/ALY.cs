@@ -1,0 +1,6 @@
+internal sealed class ALY
+{
+	internal static ALY po;
+
+	protected internal static ALY pp;
+}

@@ -1,0 +1,4 @@
+internal sealed class ALZ
+{
+	protected internal static ALZ pq;
+}

@@ -1,0 +1,4 @@
+internal sealed class AMAB
+{
+	internal static AMAB pr;
+}

@@ -1,0 +1,4 @@
+internal sealed class AMBB
+{
+	protected internal static AMBB ps;
+}

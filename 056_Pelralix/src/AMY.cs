@@ -1,0 +1,4 @@
+internal sealed class AMY
+{
+	internal static AMY pt;
+}

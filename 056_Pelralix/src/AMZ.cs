@@ -1,0 +1,6 @@
+internal sealed class AMZ
+{
+	internal static AMZ pu;
+
+	protected internal static AMZ pv;
+}

@@ -1,0 +1,4 @@
+internal sealed class ANBB
+{
+	protected internal static ANBB py;
+}

@@ -1,0 +1,4 @@
+internal sealed class ANY
+{
+	internal static ANY pz;
+}

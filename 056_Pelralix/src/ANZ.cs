@@ -1,0 +1,4 @@
+internal sealed class ANZ
+{
+	internal static ANZ qa;
+}

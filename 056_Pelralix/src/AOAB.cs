@@ -1,0 +1,4 @@
+internal sealed class AOAB
+{
+	protected internal static AOAB qb;
+}

@@ -1,0 +1,4 @@
+internal sealed class AOBB
+{
+	internal static AOBB qc;
+}

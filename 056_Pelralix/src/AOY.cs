@@ -1,0 +1,4 @@
+internal sealed class AOY
+{
+	protected internal static AOY qd;
+}

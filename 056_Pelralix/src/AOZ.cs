@@ -1,0 +1,4 @@
+internal sealed class AOZ
+{
+	internal static AOZ qe;
+}

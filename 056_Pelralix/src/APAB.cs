@@ -1,0 +1,4 @@
+internal sealed class APAB
+{
+	internal static APAB qf;
+}

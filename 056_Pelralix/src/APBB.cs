@@ -1,0 +1,4 @@
+internal sealed class APBB
+{
+	protected internal static APBB qg;
+}

@@ -1,0 +1,4 @@
+internal sealed class APY
+{
+	internal static APY qh;
+}

@@ -1,0 +1,4 @@
+internal sealed class APZ
+{
+	internal static APZ qi;
+}

@@ -1,0 +1,4 @@
+internal sealed class AQAB
+{
+	protected internal static AQAB qj;
+}

@@ -1,0 +1,4 @@
+internal sealed class AQBB
+{
+	protected internal static AQBB qk;
+}

@@ -1,0 +1,4 @@
+internal sealed class AQY
+{
+	internal static AQY ql;
+}

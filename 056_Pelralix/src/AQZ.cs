@@ -1,0 +1,4 @@
+internal sealed class AQZ
+{
+	internal static AQZ qm;
+}

@@ -1,0 +1,4 @@
+internal sealed class ARAB
+{
+	protected internal static ARAB qn;
+}

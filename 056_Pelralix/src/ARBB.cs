@@ -1,0 +1,4 @@
+internal sealed class ARBB
+{
+	protected internal static ARBB qo;
+}

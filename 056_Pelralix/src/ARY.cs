@@ -1,0 +1,4 @@
+internal sealed class ARY
+{
+	internal static ARY qp;
+}

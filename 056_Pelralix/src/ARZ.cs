@@ -1,0 +1,4 @@
+internal sealed class ARZ
+{
+	internal static ARZ qq;
+}

@@ -1,0 +1,4 @@
+internal sealed class ASAB
+{
+	protected internal static ASAB qr;
+}

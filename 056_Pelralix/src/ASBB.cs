@@ -1,0 +1,4 @@
+internal sealed class ASBB
+{
+	protected internal static ASBB qs;
+}

@@ -1,0 +1,4 @@
+internal sealed class ASY
+{
+	internal static ASY qt;
+}

@@ -1,0 +1,4 @@
+internal sealed class ASZ
+{
+	internal static ASZ qu;
+}

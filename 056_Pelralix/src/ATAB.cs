@@ -1,0 +1,4 @@
+internal sealed class ATAB
+{
+	protected internal static ATAB qv;
+}

@@ -1,0 +1,4 @@
+internal sealed class ATBB
+{
+	protected internal static ATBB qw;
+}

@@ -1,0 +1,4 @@
+internal sealed class ATY
+{
+	internal static ATY qx;
+}

@@ -1,0 +1,4 @@
+internal sealed class ATZ
+{
+	internal static ATZ qy;
+}

@@ -1,0 +1,4 @@
+internal sealed class AUAB
+{
+	internal static AUAB qz;
+}

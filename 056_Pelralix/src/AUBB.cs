@@ -1,0 +1,4 @@
+internal sealed class AUBB
+{
+	internal static AUBB ra;
+}

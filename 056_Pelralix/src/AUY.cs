@@ -1,0 +1,4 @@
+internal sealed class AUY
+{
+	internal static AUY rb;
+}

@@ -1,0 +1,4 @@
+internal sealed class AUZ
+{
+	internal static AUZ rc;
+}

@@ -1,0 +1,4 @@
+internal sealed class AVAB
+{
+	protected internal static AVAB rd;
+}

@@ -1,0 +1,4 @@
+internal sealed class AVBB
+{
+	protected internal static AVBB re;
+}

@@ -1,0 +1,4 @@
+internal sealed class AVY
+{
+	internal static AVY rf;
+}

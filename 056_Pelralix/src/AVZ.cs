@@ -1,0 +1,4 @@
+internal sealed class AVZ
+{
+	internal static AVZ rg;
+}

@@ -1,0 +1,4 @@
+internal sealed class AWAB
+{
+	protected internal static AWAB rh;
+}

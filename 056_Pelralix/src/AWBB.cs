@@ -1,0 +1,4 @@
+internal sealed class AWBB
+{
+	protected internal static AWBB ri;
+}

@@ -1,0 +1,4 @@
+internal sealed class AWY
+{
+	internal static AWY rj;
+}

@@ -1,0 +1,4 @@
+internal sealed class AWZ
+{
+	internal static AWZ rk;
+}

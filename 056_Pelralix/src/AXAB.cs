@@ -1,0 +1,4 @@
+internal sealed class AXAB
+{
+	internal static AXAB rl;
+}

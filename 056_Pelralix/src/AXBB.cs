@@ -1,0 +1,4 @@
+internal sealed class AXBB
+{
+	protected internal static AXBB rm;
+}

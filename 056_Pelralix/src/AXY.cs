@@ -1,0 +1,4 @@
+internal sealed class AXY
+{
+	internal static AXY rn;
+}

@@ -1,0 +1,4 @@
+internal sealed class AXZ
+{
+	internal static AXZ ro;
+}

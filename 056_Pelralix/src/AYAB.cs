@@ -1,0 +1,4 @@
+internal sealed class AYAB
+{
+	protected internal static AYAB rp;
+}

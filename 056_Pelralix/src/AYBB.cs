@@ -1,0 +1,4 @@
+internal sealed class AYBB
+{
+	protected internal static AYBB rq;
+}

@@ -1,0 +1,4 @@
+internal sealed class AYY
+{
+	internal static AYY rr;
+}

@@ -1,0 +1,4 @@
+internal sealed class AYZ
+{
+	internal static AYZ rs;
+}

@@ -1,0 +1,4 @@
+internal sealed class AZAB
+{
+	protected internal static AZAB rt;
+}

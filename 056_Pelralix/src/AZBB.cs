@@ -1,0 +1,4 @@
+internal sealed class AZBB
+{
+	protected internal static AZBB ru;
+}

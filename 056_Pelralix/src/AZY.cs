@@ -1,0 +1,4 @@
+internal sealed class AZY
+{
+	internal static AZY rv;
+}

@@ -1,0 +1,4 @@
+internal sealed class AZZ
+{
+	internal static AZZ rw;
+}

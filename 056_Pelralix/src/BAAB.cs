@@ -1,0 +1,4 @@
+internal sealed class BAAB
+{
+	internal static BAAB rx;
+}

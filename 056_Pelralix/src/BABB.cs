@@ -1,0 +1,4 @@
+internal sealed class BABB
+{
+	protected internal static BABB ry;
+}

@@ -1,0 +1,4 @@
+internal sealed class BACB
+{
+	protected internal static BACB rz;
+}

@@ -1,0 +1,4 @@
+internal sealed class BAZ
+{
+	internal static BAZ sa;
+}

@@ -1,0 +1,4 @@
+internal sealed class BBAB
+{
+	internal static BBAB sb;
+}

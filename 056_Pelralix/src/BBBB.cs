@@ -1,0 +1,4 @@
+internal sealed class BBBB
+{
+	protected internal static BBBB sc;
+}

@@ -1,0 +1,4 @@
+internal sealed class BBCB
+{
+	protected internal static BBCB sd;
+}

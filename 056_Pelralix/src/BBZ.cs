@@ -1,0 +1,4 @@
+internal sealed class BBZ
+{
+	internal static BBZ se;
+}

@@ -1,0 +1,4 @@
+internal sealed class BCAB
+{
+	internal static BCAB sf;
+}

@@ -1,0 +1,4 @@
+internal sealed class BCBB
+{
+	protected internal static BCBB sg;
+}

@@ -1,0 +1,4 @@
+internal sealed class BCCB
+{
+	internal static BCCB sh;
+}

@@ -1,0 +1,4 @@
+internal sealed class BCZ
+{
+	internal static BCZ si;
+}

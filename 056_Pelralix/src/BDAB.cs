@@ -1,0 +1,4 @@
+internal sealed class BDAB
+{
+	internal static BDAB sj;
+}

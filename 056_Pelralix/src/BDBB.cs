@@ -1,0 +1,4 @@
+internal sealed class BDBB
+{
+	internal static BDBB sk;
+}

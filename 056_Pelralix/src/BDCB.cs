@@ -1,0 +1,4 @@
+internal sealed class BDCB
+{
+	internal static BDCB sl;
+}

@@ -1,0 +1,4 @@
+internal sealed class BDZ
+{
+	internal static BDZ sm;
+}

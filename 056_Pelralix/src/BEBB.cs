@@ -1,0 +1,4 @@
+internal sealed class BEBB
+{
+	internal static BEBB so;
+}

@@ -1,0 +1,4 @@
+internal sealed class BECB
+{
+	internal static BECB sp;
+}

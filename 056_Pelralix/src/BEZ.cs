@@ -1,0 +1,4 @@
+internal sealed class BEZ
+{
+	internal static BEZ sq;
+}

@@ -1,0 +1,4 @@
+internal sealed class BFAB
+{
+	internal static BFAB sr;
+}

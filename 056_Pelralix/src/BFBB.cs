@@ -1,0 +1,4 @@
+internal sealed class BFBB
+{
+	protected internal static BFBB ss;
+}

@@ -1,0 +1,4 @@
+internal sealed class BFCB
+{
+	internal static BFCB st;
+}

@@ -1,0 +1,4 @@
+internal sealed class BFZ
+{
+	internal static BFZ su;
+}

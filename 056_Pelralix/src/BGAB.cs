@@ -1,0 +1,4 @@
+internal sealed class BGAB
+{
+	internal static BGAB sv;
+}

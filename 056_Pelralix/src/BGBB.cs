@@ -1,0 +1,4 @@
+internal sealed class BGBB
+{
+	protected internal static BGBB sw;
+}

@@ -1,0 +1,4 @@
+internal sealed class BGCB
+{
+	protected internal static BGCB sx;
+}

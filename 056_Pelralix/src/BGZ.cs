@@ -1,0 +1,4 @@
+internal sealed class BGZ
+{
+	internal static BGZ sy;
+}

@@ -1,0 +1,4 @@
+internal sealed class BHAB
+{
+	protected internal static BHAB sz;
+}

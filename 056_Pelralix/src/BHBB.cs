@@ -1,0 +1,4 @@
+internal sealed class BHBB
+{
+	internal static BHBB ta;
+}

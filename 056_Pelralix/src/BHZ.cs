@@ -1,0 +1,4 @@
+internal sealed class BHZ
+{
+	internal static BHZ tb;
+}

@@ -1,0 +1,4 @@
+internal sealed class BIAB
+{
+	internal static BIAB tc;
+}

@@ -1,0 +1,4 @@
+internal sealed class BIBB
+{
+	protected internal static BIBB td;
+}

@@ -1,0 +1,4 @@
+internal sealed class BIZ
+{
+	internal static BIZ te;
+}

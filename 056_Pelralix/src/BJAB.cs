@@ -1,0 +1,4 @@
+internal sealed class BJAB
+{
+	protected internal static BJAB tf;
+}

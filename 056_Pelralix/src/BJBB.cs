@@ -1,0 +1,4 @@
+internal sealed class BJBB
+{
+	protected internal static BJBB tg;
+}

@@ -1,0 +1,4 @@
+internal sealed class BJY
+{
+	protected internal static BJY th;
+}

@@ -1,0 +1,4 @@
+internal sealed class BJZ
+{
+	internal static BJZ ti;
+}

@@ -1,0 +1,4 @@
+internal sealed class BKAB
+{
+	internal static BKAB tj;
+}

@@ -1,0 +1,4 @@
+internal sealed class BKBB
+{
+	protected internal static BKBB tk;
+}

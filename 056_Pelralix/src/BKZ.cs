@@ -1,0 +1,4 @@
+internal sealed class BKZ
+{
+	internal static BKZ tn;
+}

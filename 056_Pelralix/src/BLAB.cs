@@ -1,0 +1,4 @@
+internal sealed class BLAB
+{
+	internal static BLAB to;
+}

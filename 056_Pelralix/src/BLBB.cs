@@ -1,0 +1,4 @@
+internal sealed class BLBB
+{
+	internal static BLBB tp;
+}

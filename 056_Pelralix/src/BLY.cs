@@ -1,0 +1,6 @@
+internal sealed class BLY
+{
+	internal static BLY tq;
+
+	protected internal static BLY tr;
+}

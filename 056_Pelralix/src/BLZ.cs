@@ -1,0 +1,4 @@
+internal sealed class BLZ
+{
+	protected internal static BLZ ts;
+}

@@ -1,0 +1,4 @@
+internal sealed class BMAB
+{
+	internal static BMAB tt;
+}

@@ -1,0 +1,4 @@
+internal sealed class BMBB
+{
+	protected internal static BMBB tu;
+}

@@ -1,0 +1,4 @@
+internal sealed class BMY
+{
+	protected internal static BMY tv;
+}

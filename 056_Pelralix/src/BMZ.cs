@@ -1,0 +1,4 @@
+internal sealed class BMZ
+{
+	internal static BMZ tw;
+}

@@ -1,0 +1,4 @@
+internal sealed class BNAB
+{
+	internal static BNAB tx;
+}

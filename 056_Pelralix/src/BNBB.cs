@@ -1,0 +1,4 @@
+internal sealed class BNBB
+{
+	protected internal static BNBB ty;
+}

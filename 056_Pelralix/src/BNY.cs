@@ -1,0 +1,4 @@
+internal sealed class BNY
+{
+	protected internal static BNY tz;
+}

@@ -1,0 +1,4 @@
+internal sealed class BNZ
+{
+	internal static BNZ ua;
+}

@@ -1,0 +1,4 @@
+internal sealed class BOAB
+{
+	protected internal static BOAB ub;
+}

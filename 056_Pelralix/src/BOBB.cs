@@ -1,0 +1,4 @@
+internal sealed class BOBB
+{
+	protected internal static BOBB uc;
+}

@@ -1,0 +1,4 @@
+internal sealed class BOY
+{
+	internal static BOY ud;
+}

@@ -1,0 +1,4 @@
+internal sealed class BOZ
+{
+	internal static BOZ ue;
+}

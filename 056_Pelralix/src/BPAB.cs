@@ -1,0 +1,4 @@
+internal sealed class BPAB
+{
+	internal static BPAB uf;
+}

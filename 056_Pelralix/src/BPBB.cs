@@ -1,0 +1,4 @@
+internal sealed class BPBB
+{
+	protected internal static BPBB ug;
+}

@@ -1,0 +1,4 @@
+internal sealed class BPY
+{
+	protected internal static BPY uh;
+}

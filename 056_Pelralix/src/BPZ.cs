@@ -1,0 +1,4 @@
+internal sealed class BPZ
+{
+	internal static BPZ ui;
+}

@@ -1,0 +1,4 @@
+internal sealed class BQAB
+{
+	protected internal static BQAB uj;
+}

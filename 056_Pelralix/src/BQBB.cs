@@ -1,0 +1,4 @@
+internal sealed class BQBB
+{
+	protected internal static BQBB uk;
+}

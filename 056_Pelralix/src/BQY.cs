@@ -1,0 +1,4 @@
+internal sealed class BQY
+{
+	internal static BQY ul;
+}

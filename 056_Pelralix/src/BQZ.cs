@@ -1,0 +1,4 @@
+internal sealed class BQZ
+{
+	internal static BQZ um;
+}

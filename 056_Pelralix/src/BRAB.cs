@@ -1,0 +1,4 @@
+internal sealed class BRAB
+{
+	protected internal static BRAB un;
+}

@@ -1,0 +1,4 @@
+internal sealed class BRBB
+{
+	protected internal static BRBB uo;
+}

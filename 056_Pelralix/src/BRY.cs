@@ -1,0 +1,4 @@
+internal sealed class BRY
+{
+	internal static BRY up;
+}

@@ -1,0 +1,4 @@
+internal sealed class BRZ
+{
+	internal static BRZ uq;
+}

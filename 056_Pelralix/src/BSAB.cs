@@ -1,0 +1,4 @@
+internal sealed class BSAB
+{
+	protected internal static BSAB ur;
+}

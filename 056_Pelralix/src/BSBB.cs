@@ -1,0 +1,4 @@
+internal sealed class BSBB
+{
+	protected internal static BSBB us;
+}

@@ -1,0 +1,4 @@
+internal sealed class BSY
+{
+	internal static BSY ut;
+}

@@ -1,0 +1,4 @@
+internal sealed class BSZ
+{
+	internal static BSZ uu;
+}

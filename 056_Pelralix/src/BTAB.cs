@@ -1,0 +1,4 @@
+internal sealed class BTAB
+{
+	protected internal static BTAB uv;
+}

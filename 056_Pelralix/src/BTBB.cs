@@ -1,0 +1,4 @@
+internal sealed class BTBB
+{
+	internal static BTBB uw;
+}

@@ -1,0 +1,4 @@
+internal sealed class BTY
+{
+	internal static BTY ux;
+}

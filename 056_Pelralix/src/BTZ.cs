@@ -1,0 +1,4 @@
+internal sealed class BTZ
+{
+	internal static BTZ uy;
+}

@@ -1,0 +1,4 @@
+internal sealed class BUAB
+{
+	internal static BUAB uz;
+}

@@ -1,0 +1,4 @@
+internal sealed class BUBB
+{
+	protected internal static BUBB va;
+}

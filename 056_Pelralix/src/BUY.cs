@@ -1,0 +1,4 @@
+internal sealed class BUY
+{
+	internal static BUY vb;
+}

@@ -1,0 +1,4 @@
+internal sealed class BUZ
+{
+	internal static BUZ vc;
+}

@@ -1,0 +1,4 @@
+internal sealed class BVAB
+{
+	protected internal static BVAB vd;
+}

@@ -1,0 +1,4 @@
+internal sealed class BVBB
+{
+	protected internal static BVBB ve;
+}

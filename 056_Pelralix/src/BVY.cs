@@ -1,0 +1,4 @@
+internal sealed class BVY
+{
+	internal static BVY vf;
+}

@@ -1,0 +1,4 @@
+internal sealed class BVZ
+{
+	internal static BVZ vg;
+}

@@ -1,0 +1,4 @@
+internal sealed class BWAB
+{
+	protected internal static BWAB vh;
+}

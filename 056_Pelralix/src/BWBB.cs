@@ -1,0 +1,4 @@
+internal sealed class BWBB
+{
+	protected internal static BWBB vi;
+}

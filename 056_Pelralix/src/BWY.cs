@@ -1,0 +1,4 @@
+internal sealed class BWY
+{
+	internal static BWY vj;
+}

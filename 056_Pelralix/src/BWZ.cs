@@ -1,0 +1,4 @@
+internal sealed class BWZ
+{
+	internal static BWZ vk;
+}

@@ -1,0 +1,4 @@
+internal sealed class BXAB
+{
+	protected internal static BXAB vl;
+}

@@ -1,0 +1,4 @@
+internal sealed class BXBB
+{
+	protected internal static BXBB vm;
+}

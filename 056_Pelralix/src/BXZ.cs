@@ -1,0 +1,4 @@
+internal sealed class BXZ
+{
+	internal static BXZ vp;
+}

@@ -1,0 +1,4 @@
+internal sealed class BYAB
+{
+	protected internal static BYAB vq;
+}

@@ -1,0 +1,4 @@
+internal sealed class BYBB
+{
+	protected internal static BYBB vr;
+}

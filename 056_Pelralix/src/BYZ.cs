@@ -1,0 +1,4 @@
+internal sealed class BYZ
+{
+	internal static BYZ vu;
+}

@@ -1,0 +1,4 @@
+internal sealed class BZAB
+{
+	protected internal static BZAB vv;
+}

@@ -1,0 +1,4 @@
+internal sealed class BZBB
+{
+	protected internal static BZBB vw;
+}

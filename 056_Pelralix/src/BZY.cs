@@ -1,0 +1,4 @@
+internal sealed class BZY
+{
+	internal static BZY vx;
+}

@@ -1,0 +1,4 @@
+internal sealed class BZZ
+{
+	internal static BZZ vy;
+}

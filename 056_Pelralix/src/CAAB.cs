@@ -1,0 +1,4 @@
+internal sealed class CAAB
+{
+	internal static CAAB vz;
+}

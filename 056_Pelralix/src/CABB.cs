@@ -1,0 +1,4 @@
+internal sealed class CABB
+{
+	protected internal static CABB wa;
+}

@@ -1,0 +1,4 @@
+internal sealed class CACB
+{
+	protected internal static CACB wb;
+}

@@ -1,0 +1,4 @@
+internal sealed class CAZ
+{
+	internal static CAZ wc;
+}

@@ -1,0 +1,4 @@
+internal sealed class CBAB
+{
+	internal static CBAB wd;
+}

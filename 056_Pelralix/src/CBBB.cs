@@ -1,0 +1,4 @@
+internal sealed class CBBB
+{
+	protected internal static CBBB we;
+}

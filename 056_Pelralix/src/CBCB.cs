@@ -1,0 +1,4 @@
+internal sealed class CBCB
+{
+	protected internal static CBCB wf;
+}

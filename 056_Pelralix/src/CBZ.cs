@@ -1,0 +1,4 @@
+internal sealed class CBZ
+{
+	internal static CBZ wg;
+}

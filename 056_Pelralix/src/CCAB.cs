@@ -1,0 +1,4 @@
+internal sealed class CCAB
+{
+	internal static CCAB wh;
+}

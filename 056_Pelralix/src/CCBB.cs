@@ -1,0 +1,4 @@
+internal sealed class CCBB
+{
+	protected internal static CCBB wi;
+}

@@ -1,0 +1,4 @@
+internal sealed class CCCB
+{
+	protected internal static CCCB wj;
+}

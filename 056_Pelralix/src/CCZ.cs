@@ -1,0 +1,4 @@
+internal sealed class CCZ
+{
+	internal static CCZ wk;
+}

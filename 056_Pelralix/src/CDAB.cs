@@ -1,0 +1,4 @@
+internal sealed class CDAB
+{
+	internal static CDAB wl;
+}

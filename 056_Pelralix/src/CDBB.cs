@@ -1,0 +1,4 @@
+internal sealed class CDBB
+{
+	protected internal static CDBB wm;
+}

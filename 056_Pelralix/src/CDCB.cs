@@ -1,0 +1,4 @@
+internal sealed class CDCB
+{
+	internal static CDCB wn;
+}

@@ -1,0 +1,4 @@
+internal sealed class CDZ
+{
+	internal static CDZ wo;
+}

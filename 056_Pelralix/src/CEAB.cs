@@ -1,0 +1,4 @@
+internal sealed class CEAB
+{
+	internal static CEAB wp;
+}

@@ -1,0 +1,4 @@
+internal sealed class CEBB
+{
+	internal static CEBB wq;
+}

@@ -1,0 +1,4 @@
+internal sealed class CECB
+{
+	internal static CECB wr;
+}

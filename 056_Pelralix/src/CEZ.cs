@@ -1,0 +1,4 @@
+internal sealed class CEZ
+{
+	internal static CEZ ws;
+}

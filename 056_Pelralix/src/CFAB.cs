@@ -1,0 +1,4 @@
+internal sealed class CFAB
+{
+	internal static CFAB wt;
+}

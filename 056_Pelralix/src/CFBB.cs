@@ -1,0 +1,4 @@
+internal sealed class CFBB
+{
+	internal static CFBB wu;
+}

@@ -1,0 +1,4 @@
+internal sealed class CFCB
+{
+	internal static CFCB wv;
+}

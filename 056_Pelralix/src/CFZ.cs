@@ -1,0 +1,4 @@
+internal sealed class CFZ
+{
+	internal static CFZ ww;
+}

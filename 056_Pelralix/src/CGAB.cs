@@ -1,0 +1,4 @@
+internal sealed class CGAB
+{
+	protected internal static CGAB wx;
+}

@@ -1,0 +1,4 @@
+internal sealed class CGBB
+{
+	protected internal static CGBB wy;
+}

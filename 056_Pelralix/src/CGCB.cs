@@ -1,0 +1,4 @@
+internal sealed class CGCB
+{
+	protected internal static CGCB wz;
+}

@@ -1,0 +1,4 @@
+internal sealed class CGZ
+{
+	internal static CGZ xa;
+}

@@ -1,0 +1,4 @@
+internal sealed class CHAB
+{
+	protected internal static CHAB xb;
+}

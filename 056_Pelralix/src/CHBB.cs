@@ -1,0 +1,4 @@
+internal sealed class CHBB
+{
+	protected internal static CHBB xc;
+}

@@ -1,0 +1,4 @@
+internal sealed class CHZ
+{
+	internal static CHZ xd;
+}

@@ -1,0 +1,4 @@
+internal sealed class CIAB
+{
+	protected internal static CIAB xe;
+}

@@ -1,0 +1,4 @@
+internal sealed class CIBB
+{
+	protected internal static CIBB xf;
+}

@@ -1,0 +1,4 @@
+internal sealed class CIZ
+{
+	internal static CIZ xg;
+}

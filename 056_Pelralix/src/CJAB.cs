@@ -1,0 +1,4 @@
+internal sealed class CJAB
+{
+	protected internal static CJAB xh;
+}

@@ -1,0 +1,4 @@
+internal sealed class CJBB
+{
+	protected internal static CJBB xi;
+}

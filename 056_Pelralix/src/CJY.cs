@@ -1,0 +1,4 @@
+internal sealed class CJY
+{
+	protected internal static CJY xj;
+}

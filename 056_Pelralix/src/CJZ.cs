@@ -1,0 +1,4 @@
+internal sealed class CJZ
+{
+	internal static CJZ xk;
+}

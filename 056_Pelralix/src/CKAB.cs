@@ -1,0 +1,4 @@
+internal sealed class CKAB
+{
+	internal static CKAB xl;
+}

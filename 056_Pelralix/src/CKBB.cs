@@ -1,0 +1,4 @@
+internal sealed class CKBB
+{
+	internal static CKBB xm;
+}

@@ -1,0 +1,4 @@
+internal sealed class CKY
+{
+	internal static CKY xn;
+}

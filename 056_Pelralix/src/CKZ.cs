@@ -1,0 +1,4 @@
+internal sealed class CKZ
+{
+	internal static CKZ xo;
+}

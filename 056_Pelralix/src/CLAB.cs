@@ -1,0 +1,4 @@
+internal sealed class CLAB
+{
+	internal static CLAB xp;
+}

@@ -1,0 +1,4 @@
+internal sealed class CLBB
+{
+	protected internal static CLBB xq;
+}

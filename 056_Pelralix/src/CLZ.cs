@@ -1,0 +1,4 @@
+internal sealed class CLZ
+{
+	internal static CLZ xt;
+}

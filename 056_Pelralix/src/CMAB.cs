@@ -1,0 +1,4 @@
+internal sealed class CMAB
+{
+	internal static CMAB xu;
+}

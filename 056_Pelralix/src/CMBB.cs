@@ -1,0 +1,4 @@
+internal sealed class CMBB
+{
+	protected internal static CMBB xv;
+}

@@ -1,0 +1,4 @@
+internal sealed class CMY
+{
+	internal static CMY xw;
+}

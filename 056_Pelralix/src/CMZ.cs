@@ -1,0 +1,4 @@
+internal sealed class CMZ
+{
+	internal static CMZ xx;
+}

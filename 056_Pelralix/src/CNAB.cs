@@ -1,0 +1,4 @@
+internal sealed class CNAB
+{
+	protected internal static CNAB xy;
+}

@@ -1,0 +1,4 @@
+internal sealed class CNBB
+{
+	protected internal static CNBB xz;
+}

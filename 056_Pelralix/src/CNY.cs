@@ -1,0 +1,4 @@
+internal sealed class CNY
+{
+	protected internal static CNY ya;
+}

@@ -1,0 +1,4 @@
+internal sealed class CNZ
+{
+	internal static CNZ yb;
+}

@@ -1,0 +1,4 @@
+internal sealed class COAB
+{
+	protected internal static COAB yc;
+}

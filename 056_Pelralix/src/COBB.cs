@@ -1,0 +1,4 @@
+internal sealed class COBB
+{
+	protected internal static COBB yd;
+}

@@ -1,0 +1,4 @@
+internal sealed class COY
+{
+	protected internal static COY ye;
+}

@@ -1,0 +1,4 @@
+internal sealed class CPAB
+{
+	protected internal static CPAB yg;
+}

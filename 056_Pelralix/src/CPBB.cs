@@ -1,0 +1,4 @@
+internal sealed class CPBB
+{
+	protected internal static CPBB yh;
+}

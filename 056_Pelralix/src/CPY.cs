@@ -1,0 +1,4 @@
+internal sealed class CPY
+{
+	internal static CPY yi;
+}

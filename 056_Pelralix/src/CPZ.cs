@@ -1,0 +1,4 @@
+internal sealed class CPZ
+{
+	internal static CPZ yj;
+}

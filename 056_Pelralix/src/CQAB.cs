@@ -1,0 +1,4 @@
+internal sealed class CQAB
+{
+	protected internal static CQAB yk;
+}

@@ -1,0 +1,4 @@
+internal sealed class CQBB
+{
+	internal static CQBB yl;
+}

@@ -1,0 +1,4 @@
+internal sealed class CQY
+{
+	internal static CQY ym;
+}

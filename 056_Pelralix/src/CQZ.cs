@@ -1,0 +1,4 @@
+internal sealed class CQZ
+{
+	internal static CQZ yn;
+}

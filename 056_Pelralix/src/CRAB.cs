@@ -1,0 +1,4 @@
+internal sealed class CRAB
+{
+	protected internal static CRAB yo;
+}

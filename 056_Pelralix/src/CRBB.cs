@@ -1,0 +1,4 @@
+internal sealed class CRBB
+{
+	protected internal static CRBB yp;
+}

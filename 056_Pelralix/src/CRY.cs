@@ -1,0 +1,4 @@
+internal sealed class CRY
+{
+	internal static CRY yq;
+}

@@ -1,0 +1,4 @@
+internal sealed class CRZ
+{
+	internal static CRZ yr;
+}

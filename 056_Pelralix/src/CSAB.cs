@@ -1,0 +1,4 @@
+internal sealed class CSAB
+{
+	protected internal static CSAB ys;
+}

@@ -1,0 +1,4 @@
+internal sealed class CSBB
+{
+	protected internal static CSBB yt;
+}

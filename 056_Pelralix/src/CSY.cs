@@ -1,0 +1,4 @@
+internal sealed class CSY
+{
+	internal static CSY yu;
+}

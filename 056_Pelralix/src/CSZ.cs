@@ -1,0 +1,4 @@
+internal sealed class CSZ
+{
+	internal static CSZ yv;
+}

@@ -1,0 +1,4 @@
+internal sealed class CTAB
+{
+	protected internal static CTAB yw;
+}

@@ -1,0 +1,4 @@
+internal sealed class CTBB
+{
+	protected internal static CTBB yx;
+}

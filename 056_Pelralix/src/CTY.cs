@@ -1,0 +1,4 @@
+internal sealed class CTY
+{
+	internal static CTY yy;
+}

@@ -1,0 +1,4 @@
+internal sealed class CTZ
+{
+	internal static CTZ yz;
+}

@@ -1,0 +1,4 @@
+internal sealed class CUAB
+{
+	protected internal static CUAB za;
+}

@@ -1,0 +1,4 @@
+internal sealed class CUBB
+{
+	protected internal static CUBB zb;
+}

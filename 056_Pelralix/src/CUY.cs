@@ -1,0 +1,4 @@
+internal sealed class CUY
+{
+	internal static CUY zc;
+}

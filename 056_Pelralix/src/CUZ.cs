@@ -1,0 +1,4 @@
+internal sealed class CUZ
+{
+	internal static CUZ zd;
+}

@@ -1,0 +1,4 @@
+internal sealed class CVAB
+{
+	internal static CVAB ze;
+}

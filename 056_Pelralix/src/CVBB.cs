@@ -1,0 +1,4 @@
+internal sealed class CVBB
+{
+	protected internal static CVBB zf;
+}

@@ -1,0 +1,4 @@
+internal sealed class CVY
+{
+	internal static CVY zg;
+}

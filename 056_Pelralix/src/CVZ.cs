@@ -1,0 +1,4 @@
+internal sealed class CVZ
+{
+	internal static CVZ zh;
+}

@@ -1,0 +1,4 @@
+internal sealed class CWAB
+{
+	internal static CWAB zi;
+}

@@ -1,0 +1,4 @@
+internal sealed class CWBB
+{
+	protected internal static CWBB zj;
+}

@@ -1,0 +1,4 @@
+internal sealed class CWY
+{
+	internal static CWY zk;
+}

@@ -1,0 +1,4 @@
+internal sealed class CWZ
+{
+	internal static CWZ zl;
+}

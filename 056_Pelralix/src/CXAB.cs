@@ -1,0 +1,4 @@
+internal sealed class CXAB
+{
+	protected internal static CXAB zm;
+}

@@ -1,0 +1,4 @@
+internal sealed class CXBB
+{
+	protected internal static CXBB zn;
+}

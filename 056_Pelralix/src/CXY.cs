@@ -1,0 +1,4 @@
+internal sealed class CXY
+{
+	internal static CXY zo;
+}

@@ -1,0 +1,4 @@
+internal sealed class CXZ
+{
+	internal static CXZ zp;
+}

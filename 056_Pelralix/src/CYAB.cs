@@ -1,0 +1,4 @@
+internal sealed class CYAB
+{
+	protected internal static CYAB zq;
+}

@@ -1,0 +1,4 @@
+internal sealed class CYBB
+{
+	protected internal static CYBB zr;
+}

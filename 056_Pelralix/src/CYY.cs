@@ -1,0 +1,4 @@
+internal sealed class CYY
+{
+	internal static CYY zs;
+}

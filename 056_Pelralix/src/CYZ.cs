@@ -1,0 +1,4 @@
+internal sealed class CYZ
+{
+	internal static CYZ zt;
+}

@@ -1,0 +1,4 @@
+internal sealed class CZAB
+{
+	protected internal static CZAB zu;
+}

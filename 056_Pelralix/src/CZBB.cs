@@ -1,0 +1,4 @@
+internal sealed class CZBB
+{
+	protected internal static CZBB zv;
+}

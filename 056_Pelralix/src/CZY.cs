@@ -1,0 +1,4 @@
+internal sealed class CZY
+{
+	internal static CZY zw;
+}

@@ -1,0 +1,4 @@
+internal sealed class CZZ
+{
+	internal static CZZ zx;
+}

@@ -1,0 +1,4 @@
+internal sealed class DAAB
+{
+	internal static DAAB zy;
+}

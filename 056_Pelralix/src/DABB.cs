@@ -1,0 +1,4 @@
+internal sealed class DABB
+{
+	internal static DABB zz;
+}

@@ -1,0 +1,4 @@
+internal sealed class DACB
+{
+	protected internal static DACB aaa;
+}

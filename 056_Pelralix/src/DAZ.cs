@@ -1,0 +1,4 @@
+internal sealed class DAZ
+{
+	internal static DAZ aab;
+}

@@ -1,0 +1,4 @@
+internal sealed class DBAB
+{
+	internal static DBAB aac;
+}

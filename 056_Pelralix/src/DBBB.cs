@@ -1,0 +1,4 @@
+internal sealed class DBBB
+{
+	internal static DBBB aad;
+}

@@ -1,0 +1,4 @@
+internal sealed class DBCB
+{
+	protected internal static DBCB aae;
+}

@@ -1,0 +1,4 @@
+internal sealed class DBZ
+{
+	internal static DBZ aaf;
+}

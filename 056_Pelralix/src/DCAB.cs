@@ -1,0 +1,4 @@
+internal sealed class DCAB
+{
+	internal static DCAB aag;
+}

@@ -1,0 +1,4 @@
+internal sealed class DCBB
+{
+	protected internal static DCBB aah;
+}

@@ -1,0 +1,4 @@
+internal sealed class DCCB
+{
+	protected internal static DCCB aai;
+}

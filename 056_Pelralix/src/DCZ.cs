@@ -1,0 +1,4 @@
+internal sealed class DCZ
+{
+	internal static DCZ aaj;
+}

@@ -1,0 +1,4 @@
+internal sealed class DDAB
+{
+	internal static DDAB aak;
+}

@@ -1,0 +1,4 @@
+internal sealed class DDBB
+{
+	protected internal static DDBB aal;
+}

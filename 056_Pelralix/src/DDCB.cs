@@ -1,0 +1,4 @@
+internal sealed class DDCB
+{
+	internal static DDCB aam;
+}

@@ -1,0 +1,4 @@
+internal sealed class DDZ
+{
+	internal static DDZ aan;
+}

@@ -1,0 +1,4 @@
+internal sealed class DEAB
+{
+	internal static DEAB aao;
+}

@@ -1,0 +1,4 @@
+internal sealed class DEBB
+{
+	internal static DEBB aap;
+}

@@ -1,0 +1,4 @@
+internal sealed class DECB
+{
+	internal static DECB aaq;
+}

@@ -1,0 +1,4 @@
+internal sealed class DEZ
+{
+	internal static DEZ aar;
+}

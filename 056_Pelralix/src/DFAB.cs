@@ -1,0 +1,4 @@
+internal sealed class DFAB
+{
+	internal static DFAB aas;
+}

@@ -1,0 +1,4 @@
+internal sealed class DFBB
+{
+	protected internal static DFBB aat;
+}

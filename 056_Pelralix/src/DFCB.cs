@@ -1,0 +1,4 @@
+internal sealed class DFCB
+{
+	internal static DFCB aau;
+}

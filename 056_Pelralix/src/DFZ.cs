@@ -1,0 +1,4 @@
+internal sealed class DFZ
+{
+	internal static DFZ aav;
+}

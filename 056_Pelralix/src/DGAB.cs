@@ -1,0 +1,4 @@
+internal sealed class DGAB
+{
+	protected internal static DGAB aaw;
+}

@@ -1,0 +1,4 @@
+internal sealed class DGBB
+{
+	protected internal static DGBB aax;
+}

@@ -1,0 +1,4 @@
+internal sealed class DGCB
+{
+	protected internal static DGCB aay;
+}

@@ -1,0 +1,4 @@
+internal sealed class DGZ
+{
+	internal static DGZ aaz;
+}

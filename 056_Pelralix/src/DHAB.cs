@@ -1,0 +1,4 @@
+internal sealed class DHAB
+{
+	protected internal static DHAB aba;
+}

@@ -1,0 +1,4 @@
+internal sealed class DHBB
+{
+	protected internal static DHBB abb;
+}

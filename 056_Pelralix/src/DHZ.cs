@@ -1,0 +1,4 @@
+internal sealed class DHZ
+{
+	internal static DHZ abc;
+}

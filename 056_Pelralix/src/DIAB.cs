@@ -1,0 +1,4 @@
+internal sealed class DIAB
+{
+	internal static DIAB abd;
+}

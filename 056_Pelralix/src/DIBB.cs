@@ -1,0 +1,4 @@
+internal sealed class DIBB
+{
+	internal static DIBB abe;
+}

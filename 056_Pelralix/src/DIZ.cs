@@ -1,0 +1,4 @@
+internal sealed class DIZ
+{
+	internal static DIZ abf;
+}

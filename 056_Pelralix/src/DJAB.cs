@@ -1,0 +1,4 @@
+internal sealed class DJAB
+{
+	internal static DJAB abg;
+}

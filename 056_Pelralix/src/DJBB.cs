@@ -1,0 +1,4 @@
+internal sealed class DJBB
+{
+	protected internal static DJBB abh;
+}

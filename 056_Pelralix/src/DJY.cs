@@ -1,0 +1,4 @@
+internal sealed class DJY
+{
+	internal static DJY abi;
+}

@@ -1,0 +1,6 @@
+internal sealed class DJZ
+{
+	internal static DJZ abj;
+
+	protected internal static DJZ abk;
+}

@@ -1,0 +1,4 @@
+internal sealed class DKAB
+{
+	internal static DKAB abl;
+}

@@ -1,0 +1,4 @@
+internal sealed class DKBB
+{
+	protected internal static DKBB abm;
+}

@@ -1,0 +1,4 @@
+internal sealed class DKY
+{
+	internal static DKY abn;
+}

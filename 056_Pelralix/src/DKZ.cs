@@ -1,0 +1,4 @@
+internal sealed class DKZ
+{
+	internal static DKZ abo;
+}

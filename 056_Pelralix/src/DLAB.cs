@@ -1,0 +1,4 @@
+internal sealed class DLAB
+{
+	internal static DLAB abp;
+}

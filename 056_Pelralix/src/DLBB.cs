@@ -1,0 +1,4 @@
+internal sealed class DLBB
+{
+	internal static DLBB abq;
+}

@@ -1,0 +1,4 @@
+internal sealed class DLZ
+{
+	protected internal static DLZ abt;
+}

@@ -1,0 +1,4 @@
+internal sealed class DMAB
+{
+	internal static DMAB abu;
+}

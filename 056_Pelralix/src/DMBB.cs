@@ -1,0 +1,4 @@
+internal sealed class DMBB
+{
+	internal static DMBB abv;
+}

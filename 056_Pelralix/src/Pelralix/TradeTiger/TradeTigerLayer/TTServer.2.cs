@@ -1,0 +1,623 @@
+using Pelralix.TradeTiger.Global;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Windows;
+using System.Windows.Threading;
+using System.Net.Sockets;
+using System.Net.NetworkInformation;
+using System.Text;
+using Pelralix.TradeTiger.Data;
+using Pelralix.TradeTiger.DataModel;
+using System.Timers;
+
+namespace Pelralix.TradeTiger.TradeTigerLayer
+{
+    public partial class TTServer
+    {
+        private void SendIndicesResponse(string[] strarrIndicesdata)
+        {
+            try
+            {
+                IndiceResponse objInd = new IndiceResponse();
+                int iIndicesSymbol = 0;
+                // Field layout: index 5 is the index code, 6 is its value and 8 must be an
+                // integer. Fields 9 through 22 follow in a fixed order, so the array needs at
+                // least 23 elements.
+                iIndicesSymbol = Convert.ToInt32(strarrIndicesdata[8]);
+                int decplaces = 9;
+                objInd.SetMessageType(27);
+                objInd.SetMarketPer(strarrIndicesdata[decplaces]);
+                objInd.SetOpenVal(strarrIndicesdata[decplaces + 1]);
+                objInd.SetIndiceCode(strarrIndicesdata[5]);
+                if (objInd.GetIndiceCode() != Constants.BSEINDICEVALUE)
+                {
+                    objInd.SetHighVal(Math.Round(Convert.ToDouble(strarrIndicesdata[decplaces + 2]), 2));
+                    objInd.SetLowVal(Math.Round(Convert.ToDouble(strarrIndicesdata[decplaces + 3]), 2));
+                    objInd.SetChangeVal(Math.Round(Convert.ToDouble(strarrIndicesdata[decplaces + 4]), 2));
+                    objInd.SetCloseVal(Math.Round(Convert.ToDouble(strarrIndicesdata[decplaces + 5]), 2));
+                    objInd.SetLDVal(Math.Round(Convert.ToDouble(strarrIndicesdata[decplaces + 6]), 2));
+                    objInd.SetTodaysHigh(Math.Round(Convert.ToDouble(strarrIndicesdata[decplaces + 7]), 2));
+                    objInd.SetTodaysLow(Math.Round(Convert.ToDouble(strarrIndicesdata[decplaces + 8]), 2));
+                    objInd.SetYHVal(Math.Round(Convert.ToDouble(strarrIndicesdata[decplaces + 9]), 2));
+                }
+                else
+                {
+                    objInd.SetHighVal(Math.Round(Convert.ToDouble(strarrIndicesdata[decplaces + 2]), 4));
+                    objInd.SetLowVal(Math.Round(Convert.ToDouble(strarrIndicesdata[decplaces + 3]), 4));
+                    objInd.SetChangeVal(Math.Round(Convert.ToDouble(strarrIndicesdata[decplaces + 4]), 4));
+                    objInd.SetCloseVal(Math.Round(Convert.ToDouble(strarrIndicesdata[decplaces + 5]), 4));
+                    objInd.SetLDVal(Math.Round(Convert.ToDouble(strarrIndicesdata[decplaces + 6]), 4));
+                    objInd.SetTodaysHigh(Math.Round(Convert.ToDouble(strarrIndicesdata[decplaces + 7]), 4));
+                    objInd.SetTodaysLow(Math.Round(Convert.ToDouble(strarrIndicesdata[decplaces + 8]), 4));
+                    objInd.SetYHVal(Math.Round(Convert.ToDouble(strarrIndicesdata[decplaces + 9]), 4));
+                }
+                // The last three numeric fields must be whole numbers. A value like "1.5" throws,
+                // and the catch only logs it, so no response is sent.
+                objInd.SetDifference(Convert.ToInt32(strarrIndicesdata[decplaces + 10]));
+                objInd.SetCalAverage(Convert.ToInt32(strarrIndicesdata[decplaces + 11]));
+                objInd.SetIndicesCalculation(Convert.ToInt32(strarrIndicesdata[decplaces + 12]));
+                objInd.SetIndexconstitu(strarrIndicesdata[decplaces + 13]);
+                objInd.SetIndiceValue(strarrIndicesdata[6]);
+                // The quote goes to the first connection in the list only.
+                ki._SendMessage(ki.ConnList.FirstOrDefault().Key, objInd.ToString());
+                APILogger.Reference.Log("SendIndicesResponse: " + objInd.ToSimpleString());
+                if (APITracker.Reference != null)
+                {
+                    if (ConfigInfo.Reference != null)
+                    {
+                        if (ConfigInfo.Reference.IsGeneral)
+                        {
+                            if (ConfigInfo.Reference.IsSimple)
+                                APITracker.Reference.DisplayStatus(objInd.ToSimpleString());
+                            else
+                                APITracker.Reference.DisplayStatus(objInd.ToString());
+                        }
+                    }
+                }               
+            }
+            catch (Exception ex)
+            {
+                APILogger.Reference.Log(ex);
+            }
+        }
+        internal void OnServerDisconnected(object sender, Constants.Server e, string value)
+        {
+            if (km != null)
+            {
+                km(this, e, value);
+            }
+        }
+
+        public void UpdateAPIAlgoList(Object aData)
+        {
+            try
+            {
+                kl = null;
+                // The allowed types come as text separated by '_'. For example, "A_B" gives the
+                // list [A, B].
+                string[] strallowedtype = aData.ToString().Split(new char[] { '_' });
+                // For a Trader, "ALL" as the first token grants the full list even if more tokens
+                // follow. For any server type other than Trader or APIDealer, kl stays null.
+                if (Constants.apiservertype == Constants.UserType.Trader)
+                {
+                    if (strallowedtype[0].Trim().Equals("ALL") == true)
+                    {
+                        kl = UserInfo.APIDLLCodeOrderList;
+                    }
+                    else
+                    {
+                        List<string> ordertype = new List<string>();
+                        for (int i = 0; i < strallowedtype.Length; i++)
+                        {
+                            ordertype.Add(strallowedtype[i]);
+                        }
+                        kl = UserInfo.APIDLLCodeOrderList;
+                        Utilities.ChangetheDictionary(kl, UserInfo.UserName, ordertype);
+                    }
+
+                }
+                else if (Constants.apiservertype == Constants.UserType.APIDealer)
+                {
+                    // For an APIDealer, "ALL" or NONE count only as a single token. "ALL_X" is
+                    // treated as an ordinary list that happens to contain "ALL", and NONE alone
+                    // leaves kl null.
+                    if (strallowedtype.Length == 1 && (strallowedtype[0].Trim().Equals("ALL") || strallowedtype[0].Trim().Equals(Constants.NONE)))
+                    {
+                        if (strallowedtype[0].Trim().Equals("ALL") == true)
+                        {
+                            kl = UserInfo.APIDLLCodeOrderList;
+                        }
+                        else
+                        {
+                            kl = null;
+                        }
+                    }
+                    else
+                    {
+                        List<string> ordertype = new List<string>();
+                        for (int i = 0; i < strallowedtype.Length; i++)
+                        {
+                            ordertype.Add(strallowedtype[i]);
+                        }
+                        kl = UserInfo.APIDLLCodeOrderList;
+                        Utilities.ChangetheDictionary(kl, UserInfo.UserName, ordertype);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.DisplayStatus("Error in UpdateAPIList", ex);
+            }
+        }
+
+        public void UpdateAPIUserRightsList(Object sdata)
+        {
+            try
+            {
+                kk = null;
+                // This works the same as UpdateAPIAlgoList but splits on every character of
+                // Constants.OrderToken instead of '_'.
+                string[] struserrights = sdata.ToString().Split(Constants.OrderToken.ToCharArray());
+
+                if (Constants.apiservertype == Constants.UserType.Trader)
+                {
+                    if (struserrights[0].Trim().Equals("ALL") == true)
+                    {
+                        kk = UserInfo.APIDLLCodeOrderList;
+                    }
+                    else
+                    {
+                        List<string> Userrights = new List<string>();
+                        for (int i = 0; i < struserrights.Length; i++)
+                        {
+                            Userrights.Add(struserrights[i]);
+                        }
+                        kk = UserInfo.APIDLLCodeOrderList;
+                        Utilities.ChangetheDictionary(kk, UserInfo.UserName, Userrights);
+                    }
+
+                }
+                else if (Constants.apiservertype == Constants.UserType.APIDealer)
+                {
+                    if (struserrights.Length == 1 && (struserrights[0].Trim().Equals("ALL") || struserrights[0].Trim().Equals(Constants.NONE)))
+                    {
+                        if (struserrights[0].Trim().Equals("ALL") == true)
+                        {
+                            kk = UserInfo.APIDLLCodeOrderList;
+                        }
+                        else
+                        {
+                            kk = null;
+                        }
+                    }
+                    else
+                    {
+                        List<string> Userrights = new List<string>();
+                        for (int i = 0; i < struserrights.Length; i++)
+                        {
+                            Userrights.Add(struserrights[i]);
+                        }
+                        kk = UserInfo.APIDLLCodeOrderList;
+                        Utilities.ChangetheDictionary(kk, UserInfo.UserName, Userrights);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.DisplayStatus("Error in UpdateAPIList", ex);
+            }
+        }
+        internal void dpi()
+        { }
+        /// <summary>
+        /// The option is stored as integer text. "0" gives false and any other number gives true,
+        /// while a missing or non-numeric value also gives true.
+        /// </summary>
+        bool IsOkToFlush
+        {
+            get
+            {
+                if (UserInfo.dicUserOption.ContainsKey(Constants.OrdStreamAction))
+                {
+                    try
+                    {
+                        kq = Convert.ToBoolean(Convert.ToInt32(UserInfo.dicUserOption[Constants.OrdStreamAction]));
+                    }
+                    catch (Exception)
+                    {
+                        kq = true;
+                    }
+                }
+                else
+                {
+                    kq = true;
+                }
+                return kq;
+            }
+        }
+        public void StartListening()
+        {
+            // _StartServer(true) is called only when ki is not already running, so repeated calls
+            // do nothing.
+            if (ki.IsRunning == false)
+            {
+                ki._StartServer(true);
+            }
+        }
+        private void _socketlistener__OnOrderRaw(object obj, SocketDataInEventArgs e)
+        {
+            if (e == null || e.Data == null || e.Data.Length < 6)
+            {
+                APILogger.Reference.Log("_socketlistener__OnOrderRaw: incomplete packet received");
+                return;
+            }
+            // Bytes 4-5 hold the request id as a 16-bit integer in machine byte order, so on
+            // little-endian hardware the bytes 0x02, 0x00 give 2, which routes to
+            // ProcessOrderRequest.
+            byte[] bpacketsize = new byte[] { e.Data[4], e.Data[5] };
+            int packetsize = BitConverter.ToInt16(bpacketsize, 0);
+            try
+            {
+                int seqno = 0;
+                // Bytes 0-3 hold a 32-bit sequence number. It is only read for the log line.
+                bpacketsize = new byte[] { e.Data[0], e.Data[1], e.Data[2], e.Data[3] };
+                int sequenceno = BitConverter.ToInt32(bpacketsize, 0);
+                seqno = seqno + 4;
+                bpacketsize = new byte[10];
+                // This copies ten bytes starting at offset 6, so it needs at least 16 bytes. A
+                // packet of 6 to 15 bytes throws here, the catch only reports it, and routing
+                // below still runs.
+                Buffer.BlockCopy(e.Data, 6, bpacketsize, 0, bpacketsize.Length);
+                string startnum = APIEncoding.Reference.GetString(bpacketsize).Trim(new char[] { '\0' });
+                APILogger.Reference.Log("Sequence No: " + e.Data.Length.ToString() + " seqno: " + packetsize.ToString() + " startnum: " + startnum + " packetsize : " + Thread.CurrentThread.ManagedThreadId.ToString());
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.DisplayStatus(null, "_socketlistener__OnOrderRaw: " + ex.Message + "::" + ex.StackTrace);
+            }
+            try
+            {
+                // On some app ids, certain algo serial numbers go to the string overload of
+                // ProcessOrderType and return early, skipping the numeric switch. If deserializing
+                // throws, the packet falls through to the switch.
+                ScripMasterReq dummydata = _DeSerializeRequests_Scrip(e.Data);
+                if (Constants.AppID == Constants.AppIDs.ODIN)
+                {
+                    if (dummydata.SMAlgoTypeSrNo == "15661" || dummydata.SMAlgoTypeSrNo == "15666")
+                    {
+                        ProcessOrderType((short)packetsize, "OrderStatus");
+                        return;
+                    }
+                }
+                if (Constants.AppID == Constants.AppIDs.APEX)
+                {
+                    if (dummydata.SMAlgoTypeSrNo == "15646" || dummydata.SMAlgoTypeSrNo == "15651" || dummydata.SMAlgoTypeSrNo == "15656" || dummydata.SMAlgoTypeSrNo == "MIMI" || dummydata.SMAlgoTypeSrNo == "15671" || dummydata.SMAlgoTypeSrNo == "15676")
+                    {
+                        ProcessOrderType((short)packetsize, "OrderStatus");
+                        return;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                APILogger.Reference.LogError(ex.ToString());
+                GeneralEvents.Reference.DisplayStatus(this, ex.ToString());
+            }
+            // This list has to match the cases in ProcessOrderType. Any id not listed here is
+            // dropped without a reply or a log entry.
+            switch (packetsize)
+            {
+                case 1:
+                case 2:
+                case 11:
+                case 15:
+                case 16:
+                case 21:
+                case 22:
+                case 23:
+                case 24:
+                case 25:
+                case 27:
+                case 31:
+                case 32:
+                case 33:
+                case 34:
+                case 35:
+                case 36:
+                case 41:
+                case 42:
+                case 43:
+                case 44:
+                case 45:
+                case 46:
+                case 47:
+                case 48:
+                case 49:
+                case 50:
+                case 51:
+                case 52:
+                case 53:
+                case 54:
+                case 61:
+                case 62:
+                case 63:
+                    ProcessOrderType(packetsize, e.Data);
+                    break;
+            }
+        }
+        private void ProcessTransferOrder(int reqID, DataModel.BaseData req)
+        {
+            // Responses other than login are stamped Successful only while kd is false. Login
+            // responses keep the message they already carry.
+            if (req.GetMessageType() != (int)Constants.APIResponseMessage.RequestLogin)
+            {
+                if (!kd)
+                {
+                    req.SetResponseMessage(Constants.Successful);
+                }
+            }
+            ki._SendMessage(reqID, req.ToString());
+        }
+        private void ProcessOrderType(int reqID, byte[] request)
+        {
+
+            // Until login succeeds, every request except the login request gets a login-pending
+            // reply and is then discarded, not queued. The client has to send it again after
+            // logging in.
+            if (reqID != (int)Constants.APIooRequest.LoginRequest)
+            {
+                if (!kd)
+                {
+                    LoginResponse dummylogin = new LoginResponse();
+                    dummylogin.SetMessage(Constants.Successful);
+                    dummylogin.SetStatusCode(Constants.LoginPending);
+                    dummylogin.SetMessageType((int)Constants.APIResponseMessage.RequestLogin);
+                    // The reply goes to the first entry in the connection list, not to whichever
+                    // socket sent the request.
+                    ki._SendMessage(ki.ConnList.FirstOrDefault().Key, dummylogin.ToString());//Pending Login
+                    APILogger.Reference.Log("ProcessOrderType : " + dummylogin.ToSimpleString());
+                    if (APITracker.Reference != null)
+                    {
+                        if (ConfigInfo.Reference != null)
+                        {
+                            if (ConfigInfo.Reference.IsGeneral)
+                            {
+                                if (ConfigInfo.Reference.IsSimple)
+                                    APITracker.Reference.DisplayStatus("ProcessOrderType: " + (dummylogin != null ? dummylogin.ToString() : null));
+                                else
+                                    APITracker.Reference.DisplayStatus("ProcessOrderType: " + (dummylogin != null ? dummylogin.ToString() : null));
+                            }
+                        }
+                    }
+                    return;
+                }
+            }
+            // Ids 61-63 share the immediate-cancel handler, and 31-36 and 41-54 share the
+            // broadcast handler. Ids 24 and 25 differ only in the flag passed to
+            // ProcessMarketWatchRequest.
+            switch (reqID)
+            {
+                case 1:
+                    processotherdetails(request);
+                    break;
+                case 2:
+                    ProcessOrderRequest(request);
+                    break;
+                case 61:
+                case 62:
+                case 63:
+                    ProcessImmidiateCancelRequest(request);
+                    break;
+                case 24:
+                    ProcessMarketWatchRequest(request, true);
+                    break;
+                case 25:
+                    ProcessMarketWatchRequest(request, false);
+                    break;
+                case 31:
+                case 32:
+                case 33:
+                case 34:
+                case 35:
+                case 36:
+                case 41:
+                case 42:
+                case 43:
+                case 44:
+                case 45:
+                case 46:
+                case 47:
+                case 48:
+                case 49:
+                case 50:
+                case 51:
+                case 52:
+                case 53:
+                case 54:
+                    ProcessBroadCastRequest(request);
+                    break;
+                case 11:
+                    ProcessLtpData(request);
+                    break;
+                case 15:
+                    ProcessNetPosition(request);
+                    break;
+                case 16:
+                    ProcessPendingOrdersRequest(request);
+                    break;
+                case 21:
+                    ProcessBOCOOrderRequest(request);
+                    break;
+                case 22:
+                    ProcessOrderRequestBO(request);
+                    break;
+                case 23:
+                    ProcessReport(request);
+                    break;
+                case 27:
+                    ProcessScripMasterRequest(request);
+                    break;
+            }
+
+        }
+
+        public void Disconnect()
+        {
+            try
+            {
+                // kd is cleared before the server is stopped, and kk is reset even when the server
+                // was not running.
+                kd = false;
+                if (ki.IsRunning)
+                {
+                    ki._StartServer(false);
+                }
+                kk = null;
+            }
+            catch (Exception ex)
+            {
+                APILogger.Reference.LogError(ex.ToString());
+                GeneralEvents.Reference.DisplayStatus(this, ex.ToString());
+            }
+        }
+        #region SocketListnerEvents
+        internal void _socketlistener__OnServerConnected(object sender, SocketConnectionEventArgs e)
+        {
+            GeneralEvents.Reference.DisplayStatus(this, "_socketlistener__OnServerConnected :" + (e != null ? e.connetionID : 0).ToString());
+            if (sender.ToString().Equals(Constants.ListenerEventHandler))
+            {
+                APILogger.Reference.Log("Listener Event Handler Caught");
+            }
+            APILogger.Reference.Log("_socketlistener__OnServerConnected :" + (e != null ? e.connetionID : 0).ToString());
+            // On a new connection, the feeds left over from the previous session are re-requested
+            // first, and only then are their lists cleared. Reversing this order would drop those
+            // subscriptions.
+            kd = false;
+            if (kf.Count > 0)
+            {
+                kf.Clear();
+            }
+            kr.Clear();
+            for (int i = 0; i < ko.Count; i++)
+            {
+                string settostaleonsub = ko[i];
+                MarketDepthRequest objMarketDepthRequest = new MarketDepthRequest();
+                // Each stored key is a two-character segment followed by the token, for example
+                // "AB123" splits into segment "AB" and token "123". A key shorter than two
+                // characters throws here.
+                objMarketDepthRequest.SetsegementID(settostaleonsub.Substring(0, 2));
+                objMarketDepthRequest.SetToken(settostaleonsub.Substring(2));
+                MarketDepthRequest dummydpreq = objMarketDepthRequest;
+                MarketDepthVO dummydepth = DepthRequest(dummydpreq, false);
+            }
+            List<MarketWatchItem> consolidatedMWatchItem = new List<MarketWatchItem>();
+            for (int i = 0; i < FeedSubscribed.Count; i++)
+            {
+                string temptoken = FeedSubscribed[i];
+                consolidatedMWatchItem.Add(new MarketWatchItem { SegmentID = temptoken.Substring(0, 2), Token = temptoken.Substring(2) });
+            }
+            // All feed tokens are sent in one ServerData call instead of one call per token. The
+            // call is skipped when the list is empty.
+            if (consolidatedMWatchItem.Count > 0)
+            {
+                ServerData(consolidatedMWatchItem, false, Constants.TTModules.APIServer);
+            }
+            FeedSubscribed.Clear();
+            ko.Clear();
+            kj.Clear();
+            kp = false;
+            try
+            {
+                if (kx != null)
+                {
+                    kx.calltoUpdateData();
+                    // This is marshalled through the dispatcher because LooptoSenddata runs on
+                    // kx's UI thread.
+                    kx.Dispatcher.BeginInvoke(new ThreadStart(LooptoSenddata), new object[0]);
+                }
+            }
+            catch (Exception ex)
+            {
+                APILogger.Reference.LogError(ex.ToString());
+                GeneralEvents.Reference.DisplayStatus(this, ex.ToString());
+            }
+            // The grid belongs to a WPF control, so it is refreshed through its Dispatcher rather
+            // than from the socket thread.
+            APISettingsControl.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() => APISettingsControl.Reference.refreshgrid()));
+        }
+        private void _socketlistener__OnServerDisconnected(Object sender, SocketConnectionEventArgs e)
+        {
+            GeneralEvents.Reference.DisplayStatus(this, "_socketlistener__OnServerDisconnected :" + e.connetionID.ToString());
+            APILogger.Reference.Log("_socketlistener__OnServerDisconnected :" + e.connetionID.ToString());
+            LoginResponse deferlogout = new LoginResponse();
+            deferlogout.SetMessageType(0);
+            // When more than one connection exists, the one that triggered this event is told it
+            // is a multiple login. Its socket is then shut down and removed, and nothing else is
+            // updated.
+            if (ki.ConnList.Count > 1)
+            {
+                deferlogout.SetStatusCode(Constants.MultileLogin);
+                deferlogout.SetMessage(Constants.OrderRouterConErr);
+                ki._SendMessage(e.ClientID, deferlogout.ToString());
+                ki.ConnList[e.ClientID].workSocket.Shutdown(SocketShutdown.Both);
+                ki.ConnList[e.ClientID].workSocket.Disconnect(false);
+                bool removeStatus = ki.ConnList.Remove(e.ClientID);
+                APILogger.Reference.Log(Constants.OrderRouterConErr);
+                return;
+            }
+            // With a single connection, the client only gets a disconnect message and stays in the
+            // connection list.
+            deferlogout.SetStatusCode(Constants.MultileLogin);
+            deferlogout.SetMessage(Constants.DisConnectedErr);
+            APILogger.Reference.Log(Constants.DisConnectedErr);
+            ki._SendMessage(e.ClientID, deferlogout.ToString());
+            APISettingsControl.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() => APISettingsControl.Reference.refreshgrid()));
+        }
+        #endregion SocketListnerEvents
+        #region PrivateMethods
+
+        /// <summary>
+        /// This joins every physical address longer than four characters into a list ending with
+        /// commas. A result of 50 characters or fewer loses its trailing comma, while a longer one
+        /// is cut to its first 51 characters.
+        /// </summary>
+        private static string GetMACAddress()
+        {
+            string address = string.Empty;
+            try
+            {
+                NetworkInterface[] networkInterfaces = NetworkInterface.GetAllNetworkInterfaces();
+                if (networkInterfaces != null && networkInterfaces.Length >= 1)
+                {
+                    foreach (NetworkInterface networkInterface in networkInterfaces)
+                    {
+                        PhysicalAddress phy = networkInterface.GetPhysicalAddress();
+                        if (address.ToString() != null)
+                        {
+                            if (phy.ToString().Length > 4)
+                            {
+                                address = address + phy.ToString() + ",";
+                            }
+                        }
+                    }
+                    if (address.Length > 50)
+                    {
+                        address = address.Remove(51);
+                    }
+                    else
+                    {
+                        // If no interface qualified, address is empty, so Remove(-1) throws. The
+                        // catch reports it and an empty string is returned.
+                        address = address.Remove(address.Length - 1);
+                    }
+                }
+            }
+            catch (Exception ex) { GeneralEvents.Reference.DisplayStatus("Error in GetMACAddress", ex); }
+            return address;
+        }
+        #endregion
+    }
+
+}

@@ -1,0 +1,279 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.OrderReport;
+
+namespace Pelralix.TradeTiger.TradeTigerLayer
+{
+    public partial class TTServer
+    {
+        #region Methods
+
+        #region Processing
+
+        /// <summary>
+        /// Handles a login packet: rejects it with a warning when the user or access rights do not
+        /// match, otherwise builds an unlock request and raises it to the host through km.
+        /// </summary>
+        private void ProcessRequest(byte[] readBuffer)
+        {
+            try
+            {
+                OrderReportHeader orderReport = TTHelper.GetReportHeader();
+
+                Login login = Common.SerializeLogin(readBuffer);
+
+                // Passes only when the login name matches the signed-in user (case-insensitive via
+                // ToUpper) and either the product is the service product or the user holds both
+                // the product-module and module right for PelraLixTrader.
+                if (!(Utility.GenericUtilities.Compare(Global.UserInfo.LoginId.ToUpper(), login.Username.ToUpper()) &&
+                    (Utility.GenericUtilities.Compare(TTHelper.GetProductID(), APIConstants.ProductServiceID) ||
+                    (Data.Authorization.HasProductModuleAccess(Global.UserInfo.DicModule, Constants.eAccessModule.PelraLixTrader) && Data.Authorization.HasModuleAccess(Global.UserInfo.DicModule, Constants.eAccessModule.PelraLixTrader)))))
+                {
+                    GeneralMessage generalMessage = TTHelper.GetGeneralMessage();
+
+                    generalMessage.MessageCode = (int) GeneralRequest.MessageCode.SendReport;
+                    generalMessage.Type = (int) GeneralRequest.Type.Warning;
+
+                    // A name mismatch is reported first; the rights message below is used only
+                    // when the names match.
+                    if (!Utility.GenericUtilities.Compare(Global.UserInfo.LoginId.ToUpper(), login.Username.ToUpper()))
+                    {
+                        generalMessage.Message = StringLookup.Lookup(24111);
+                        TTUtility.UpdateErrorLog(StringLookup.Lookup(24315));
+                    }
+
+                    else if (!Utility.GenericUtilities.Compare(TTHelper.GetProductID(), APIConstants.ProductServiceID) ||
+                        ((!Data.Authorization.HasProductModuleAccess(Global.UserInfo.DicModule, Constants.eAccessModule.PelraLixTrader)) ||
+                            (Data.Authorization.HasProductModuleAccess(Global.UserInfo.DicModule, Constants.eAccessModule.PelraLixTrader) &&
+                                !Data.Authorization.HasModuleAccess(Global.UserInfo.DicModule, Constants.eAccessModule.PelraLixTrader))))
+                    {
+                        generalMessage.Message = StringLookup.Lookup(24410) + login.Username;
+
+                        TTUtility.UpdateErrorLog(StringLookup.Lookup(24410) + login.Username);
+                    }
+
+                    // Replies go to the first entry of ConnList; with no connections
+                    // FirstOrDefault yields a default pair whose Key is 0.
+                    ki.SendMessage(ki.ConnList.FirstOrDefault().Key, GetBytes(generalMessage));
+                    TTUtility.UpdateLog(StringLookup.Lookup(19276) + generalMessage.MessageCode);
+
+                    if (null != APITracker.Reference)
+                    {
+                        if (APITracker.GetPopUp() != null && APITracker.GetPopUp().IsGeneral)
+                            APITracker.Reference.Write(StringLookup.Lookup(20992) + generalMessage.MessageCode);
+                    }
+
+                    // Clearing kd marks the session as not logged in before leaving, so the unlock
+                    // request is never raised for a rejected login.
+                    kd = false;
+                    return;
+                }
+
+                // From here on the login passed every check; the report header travels inside the
+                // unlock request.
+                orderReport.SessionID = Global.Constants.SessionID.ToString();
+
+                orderReport.Description = StringLookup.Lookup(24507);
+
+                // Appends to whatever Remarks the header already carried rather than replacing it.
+                orderReport.Remarks = orderReport.Remarks + StringLookup.Lookup(24516);
+
+                orderReport.ErrorMessage = StringLookup.Lookup(24521);
+
+                orderReport.ErrorCode = StringLookup.Lookup(19092);
+
+                orderReport.Status = StringLookup.Lookup(19092);
+
+                orderReport.Field1 = string.Empty;
+
+                orderReport.Field2 = StringLookup.Lookup(24516);
+
+                UnLockRequest orderReq = API.Backend.Utility.GetAccountInfo();
+
+                orderReq.OrderReport = orderReport;
+
+                orderReq.NewPassword = string.Empty;
+
+                orderReq.PageLocation = StringLookup.Lookup(24524);
+                orderReq.UserID = login.Username;
+                orderReq.DealerID = login.DealerID;
+                orderReq.ClientID = login.ClientID;
+                orderReq.ClientName = StringLookup.Lookup(19092);
+                // Takes the first address the host resolves to; on a multi-homed machine this may
+                // not be the interface the client uses.
+                orderReq.LocalIP = Dns.GetHostEntry(Dns.GetHostName()).AddressList[0].ToString();
+                orderReq.ClientPassword = string.Empty;
+
+                orderReq.IP = Constants.ServerIP;
+                orderReq.MAC = GetMacAddress();
+
+                orderReq.Exchange = TTHelper.GetExchange();
+                orderReq.ProductId = Constants.ProductId;
+                orderReq.SegmentId = string.Empty;
+                TTUtility.UpdateLog(StringLookup.Lookup(24529) + login.Username);
+
+                if (null != APITracker.Reference)
+                {
+                    if (APITracker.GetPopUp() != null && APITracker.GetPopUp().IsGeneral)
+                        APITracker.Reference.WriteRequest(StringLookup.Lookup(24529) + login.Username);
+                }
+
+                // The event is raised and logged before km is called, so listeners see it even if
+                // the unlock handling then fails.
+                GeneralEvents.Reference.EventInvoke(this, StringLookup.Lookup(24602));
+
+                TTUtility.UpdateLog(StringLookup.Lookup(24602));
+
+                // The unlock request is passed on as its string form, tagged with the UnLocking
+                // code.
+                km(this, Global.Constants.Server.UnLocking, orderReq.ToString());
+            }
+
+            catch (Exception ex)
+            {
+                // Any failure, including a malformed buffer, is only logged; the client gets no
+                // reply on this path.
+                TTUtility.Log(StringLookup.Lookup(24647), ex);
+            }
+        }
+
+        /// <summary>
+        /// Builds, sends and returns the login reply; readData must hold at least ten fields, since
+        /// index 9 is read as the password.
+        /// </summary>
+        private byte[] GetResponse(string[] readData)
+        {
+            byte[] returnBytes = null;
+            try
+            {
+                LoginResponse loginResponse = GetLoginResponse();
+
+                loginResponse.MessageCode = (int)GeneralRequest.MessageCode.LoginReply;
+
+                // The password comparison is case-insensitive on the received side because it is
+                // upper-cased before comparing.
+                if (Utility.GenericUtilities.Compare(readData[9].ToUpper(), StringLookup.Lookup(24688)))
+                {
+                    // kd set here records a successful login for later requests; the failure
+                    // branch clears it.
+                    kd = true;
+
+                    loginResponse.Result = (int)GeneralRequest.LoginMessageCode.Success;
+
+                    loginResponse.Password = readData[9];
+
+                    var loginUser = TTHelper.GetLoginUser();
+
+                    if (Global.UserInfo.UserType == Global.Constants.UserType.Dealer)
+                    {
+                        // Sized to the full client list; AddClient advances clientIndex, so any
+                        // slot it skips stays null.
+                        string[] clients = new string[Global.UserInfo.ClientList.Count];
+                        int clientIndex = 0;
+                        Global.UserInfo.ClientList.ForEach(client => AddClient(client, loginUser, clients, ref clientIndex));
+                        loginResponse.ClientList = clients;
+                    }
+                }
+                
+                else
+                {
+                    loginResponse.Result = (int) GeneralRequest.LoginMessageCode.Fail;
+
+                    loginResponse.Password = readData[9];
+
+                    kd = false;
+                }
+                returnBytes = GetBytes(loginResponse);
+
+                // The sent bytes are parsed back only to log the message text as it went out.
+                LoginResponse sentResponse = Common.SerializeLoginResponse(returnBytes);
+
+                SocketListener socketListener = this.ki;
+                KeyValuePair<int, StateObject> firstConnection = this.ki.ConnList.FirstOrDefault();
+                socketListener.SendMessage(firstConnection.Key, returnBytes);
+
+                TTUtility.UpdateLog(StringLookup.Lookup(24703) + sentResponse.Message);
+
+                if (null != APITracker.Reference)
+                {
+                    if (APITracker.GetPopUp() != null && APITracker.GetPopUp().IsGeneral)
+                        APITracker.Reference.Write(StringLookup.Lookup(20992) + sentResponse.Message);
+                }
+
+                return returnBytes;
+            }
+            catch (Exception ex)
+            {
+                TTUtility.Log(StringLookup.Lookup(20992), ex);
+            }
+            // Reached only after an exception, in which case null is returned and nothing may have
+            // been sent.
+            return returnBytes;
+        }
+
+        /// <summary>
+        /// Handles a log-off packet: logs off locally only when the ClientId matches the signed-in
+        /// user, and always answers with a confirmation message.
+        /// </summary>
+        private void ProcessLogOff(byte[] readBuffer)
+        {
+            OrderReportHeader orderReport = TTHelper.GetReportHeader();
+            LogOff logOff = Common.SerializeLogOff(readBuffer);
+
+            TTUtility.UpdateLog(StringLookup.Lookup(24756) + logOff.ClientId);
+
+            if (null != APITracker.Reference)
+            {
+                if (APITracker.GetPopUp() != null && APITracker.GetPopUp().IsGeneral)
+                    APITracker.Reference.WriteRequest(StringLookup.Lookup(24756) + logOff.ClientId);
+            }
+
+            GeneralMessage generalMsg = TTHelper.GetGeneralMessage();
+
+            // Case-insensitive match against the signed-in login; a mismatch leaves the session
+            // running.
+            if (Utility.GenericUtilities.Compare(Global.UserInfo.LoginId.ToUpper(), logOff.ClientId.ToUpper()))
+            {
+                // The local log-off runs before the confirmation is sent, so the client hears back
+                // only after it has taken effect.
+                Logoff(StringLookup.Lookup(21122), null);
+
+                generalMsg.MessageCode = (int)GeneralRequest.MessageCode.SendReport;
+                generalMsg.Type = (int)GeneralRequest.Type.Confirmation;
+                generalMsg.Message = StringLookup.Lookup(24831);
+                KeyValuePair<int, StateObject> connection = ki.ConnList.FirstOrDefault();
+
+                ki.SendMessage(connection.Key, GetBytes(generalMsg));
+
+                TTUtility.UpdateLog(StringLookup.Lookup(24858));
+            }
+
+            else
+            {
+                generalMsg.MessageCode = (int)GeneralRequest.MessageCode.SendReport;
+                generalMsg.Type = (int)GeneralRequest.Type.Confirmation;
+                generalMsg.Message = StringLookup.Lookup(24887);
+
+                KeyValuePair<int, StateObject> connection = ki.ConnList.FirstOrDefault();
+
+                ki.SendMessage(connection.Key, GetBytes(generalMsg));
+
+                TTUtility.UpdateLog(StringLookup.Lookup(25095));
+            }
+
+            // Unlike the other handlers this one has no try/catch, so parsing or sending errors
+            // propagate to the caller.
+            if (null != APITracker.Reference)
+            {
+                if (APITracker.GetPopUp() != null && APITracker.GetPopUp().IsGeneral)
+                    APITracker.Reference.Write(StringLookup.Lookup(25192) + generalMsg.MessageCode);
+            }
+        }
+        #endregion
+
+        #endregion
+    }
+}

@@ -1,0 +1,637 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Controls.Primitives;
+using System.Threading;
+
+
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.WpfChart.CandleStick;
+using Pelralix.TradeTiger.WpfChart.Line;
+using Pelralix.TradeTiger.WpfChart.Bar;
+using Pelralix.TradeTiger.WpfChart.StockBar;
+using Pelralix.TradeTiger.WpfChart.PolyLine;
+using Pelralix.TradeTiger.Indicators;
+using Pelralix.TradeTiger.DataModel;
+using DataModel;
+using Pelralix.TradeTiger.WpfChart.Factory;
+using Pelralix.TradeTiger.WpfChart.Tools;
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.Data;
+
+namespace Pelralix.TradeTiger.WpfChart
+{
+    public partial class ChartContainer : UserControl
+    {
+        public void ModifyStudy(string indicatorKey)
+        {
+            try
+            {
+                // Price series, volume and the business clock have no editable study settings, so
+                // the format dialog is not opened for them.
+                if (((string.Compare(indicatorKey, MyConstant.GraphType.Volume.ToString(), StringComparison.OrdinalIgnoreCase) == 0)) || ((string.Compare(indicatorKey, MyConstant.GraphType.CandleStick.ToString(), StringComparison.OrdinalIgnoreCase) == 0)) || (string.Compare(indicatorKey, MyConstant.GraphType.Line.ToString(), StringComparison.OrdinalIgnoreCase) == 0) || (string.Compare(indicatorKey, MyConstant.GraphType.Area.ToString(), StringComparison.OrdinalIgnoreCase) == 0) || (string.Compare(indicatorKey, MyConstant.GraphType.Bar.ToString(), StringComparison.OrdinalIgnoreCase) == 0) || (string.Compare(indicatorKey, MyConstant.GraphType.PolyLine.ToString(), StringComparison.OrdinalIgnoreCase) == 0) || (string.Compare(indicatorKey, MyConstant.GraphType.BusinessClock.ToString(), StringComparison.OrdinalIgnoreCase) == 0)) return;
+                co = new WpfChartFormatIndicatorWindow(this);
+                co.btnOK.Click += new RoutedEventHandler(btnModifyStudyOK_Click);
+                co.btnCancel.Click += new RoutedEventHandler(btnModifyStudyCancel_Click);
+                co.lbPlots.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(lbPlots_SelectionChanged);
+
+                // Throws KeyNotFoundException when the key has no canvas; the catch below logs it
+                // and no dialog is shown.
+                cCanvasInfo objCanvasInfo = this.canvasCollection[indicatorKey];
+                DicModStudyInfoCollection[objCanvasInfo.Resultlist] = new cStudyInfo() { };
+                DicModStudyInfoCollection[objCanvasInfo.Resultlist].ChildStudy = DicStudies[objCanvasInfo.Resultlist];
+                DicModStudyInfoCollection[objCanvasInfo.Resultlist].Name = DicStudies[objCanvasInfo.Resultlist].Name;
+                DicModStudyInfoCollection[objCanvasInfo.Resultlist].Parameters = string.Empty;
+                DicModStudyInfoCollection[objCanvasInfo.Resultlist].Class = string.Empty;
+
+                // Styles are read from the drawn polylines only while the cached ResultData is
+                // empty; the cStudyInfo was just created above, so this depends on what its
+                // constructor puts in ResultData.
+                if (DicModStudyInfoCollection[objCanvasInfo.Resultlist].ResultData.Count < 1)
+                {
+                    foreach (KeyValuePair<string, List<ResultData>> item in DicStudies[objCanvasInfo.Resultlist].ResultCollection)
+                    {
+                        // SAR keeps two colours, taken from the Fill of the first and last shape
+                        // drawn for the plot; every other study keeps one colour, taken from the
+                        // Stroke of the first shape. Both casts assume each plot's items are
+                        // Polylines and that the list is not empty.
+                        if (objCanvasInfo.Resultlist.Equals(MyConstant.GraphType.Sar.ToString(), StringComparison.OrdinalIgnoreCase))
+                        {
+                            MacdStudyStyles StudyStyles = new MacdStudyStyles();
+
+                            StudyStyles.SARColor = Convert.ToString(((System.Windows.Shapes.Polyline)DicICharts[objCanvasInfo.Resultlist].Items[item.Key].First<object>()).Fill);
+                            StudyStyles.SARColor1 = Convert.ToString(((System.Windows.Shapes.Polyline)DicICharts[objCanvasInfo.Resultlist].Items[item.Key].Last<object>()).Fill);
+                            DicModStudyInfoCollection[objCanvasInfo.Resultlist].MacdResultData[item.Key] = StudyStyles;
+                        }
+                        else
+                        {
+                            StudyStyles StudyStyles = new StudyStyles();
+                            StudyStyles.Plot1Color = Convert.ToString(((System.Windows.Shapes.Polyline)DicICharts[objCanvasInfo.Resultlist].Items[item.Key].First<object>()).Stroke);
+                            DicModStudyInfoCollection[objCanvasInfo.Resultlist].ResultData[item.Key] = StudyStyles;
+                        }
+                    }
+                }
+
+                co.lhsPane.DataContext = DicModStudyInfoCollection[objCanvasInfo.Resultlist].objCurveColourDlg;
+                co.SelectedStyles = DicModStudyInfoCollection[objCanvasInfo.Resultlist].objCurveColourDlg;
+                co.rhsPane1.DataContext = DicModStudyInfoCollection[objCanvasInfo.Resultlist].objMacdStyles;
+                co.propLstBuilder.DataContext = DicModStudyInfoCollection[objCanvasInfo.Resultlist].Builder;
+
+                // The dialog edits a clone, so the cached study info stays unchanged unless the OK
+                // handler copies the edits back.
+                cp = (cStudyInfo)DicModStudyInfoCollection[objCanvasInfo.Resultlist].Clone();
+                co.propgrRelatedStudy.SelectedObject = cp.ChildStudy;
+                co.propgrRelatedStudy.Refresh();
+                co.propgrRelatedStudy.PropertySort = System.Windows.Forms.PropertySort.NoSort;
+                co.lbPlots.ItemsSource = null;
+                cn.Clear();
+                // List entries are "StudyName.PlotKey", except SAR, which adds the bare study name
+                // once per plot. lbPlots_SelectionChanged splits on the '.' to find the plot, so a
+                // study name containing '.' would pick the wrong key.
+                foreach (KeyValuePair<string, List<ResultData>> item in DicStudies[objCanvasInfo.Resultlist].ResultCollection)
+                {
+                    if (objCanvasInfo.Resultlist.Equals(MyConstant.GraphType.Sar.ToString(), StringComparison.OrdinalIgnoreCase))
+                    {
+                        cn.Add(cp.ChildStudy.Name);
+                    }
+                    else
+                    {
+                        cn.Add(cp.ChildStudy.Name + "." + item.Key);
+                    }
+                }
+                int j = 0;
+                foreach (var item in DicCaptionStackPanel)
+                {
+                    StackPanel sp = DicCaptionStackPanel[item.Key];
+                    for (int i = 0; i < sp.Children.Count; i++)
+                    {
+                        // Each child panel's Tag must be a cCanvasInfo, and iCanvasNumber must be
+                        // a valid index into the dialog's position buttons.
+                        cCanvasInfo child = (cCanvasInfo)((StackPanel)sp.Children[i]).Tag;
+                        if (child.isStudy)
+                        {
+                            IStudy objStudyChild = DicStudies[child.Resultlist];
+                            if (co.StudyName == objStudyChild.Name)
+                            {
+                                co.lstPositionBtns[child.iCanvasNumber].IsChecked = true;
+                            }
+                            TextBlock lblChart = (TextBlock)(co.lstPositionBtns[child.iCanvasNumber].Content);
+                            // Appends the study name and a closing parenthesis to the button
+                            // caption for every study found, so each opening of the dialog adds to
+                            // the caption again.
+                            lblChart.Text = lblChart.Text + objStudyChild.Name + ")";
+                        }
+                    }
+                    j = j + 1;
+                }
+                for (int i = 0; i <= j; i++)
+                {
+                    int x = co.spPositionBtns.Children.IndexOf(co.lstPositionBtns[i]);
+                }
+
+                co.lbPlots.ItemsSource = cn;
+                co.lbPlots.SelectedIndex = 0;
+                co.ApplyChanges(objCanvasInfo);
+
+                // Modal: this call blocks until the dialog is closed by the OK or Cancel handlers
+                // wired above.
+                co.ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+        }
+        private void AddStudy(string key)
+        {
+            try
+            {
+                // No study is added before price data is loaded, and a key that already has a
+                // canvas is ignored, so the same study is never added twice.
+                if (this.chartData.Items.Count < 1) return;
+                string ResultList = key;
+                if (canvasCollection.ContainsKey(ResultList)) return;
+                cCanvasInfo objCanvasInfo = null;
+                var obj = ChartStudy.createIStudy((key), (key));
+                if (string.Compare(key, MyConstant.GraphType.Volume.ToString(), StringComparison.OrdinalIgnoreCase) == 0)
+                    objCanvasInfo = this.setUpCanvas((ResultList), WPFChartConstants.ChartTypes.Volume, MyConstant.GraphIntervalType.None.ToString(), true);
+                else objCanvasInfo = this.setUpCanvas((ResultList), WPFChartConstants.ChartTypes.None, MyConstant.GraphIntervalType.None.ToString(), true);
+
+                this.overlayItem(objCanvasInfo);
+                objCanvasInfo.graphBackground = System.Windows.Media.Brushes.White;
+                objCanvasInfo.chartBackground = System.Windows.Media.Brushes.White;
+                objCanvasInfo.isFloatingCanvas = false;
+                Brush bWhite = System.Windows.Media.Brushes.White;
+                Brush bBlack = System.Windows.Media.Brushes.Black;
+                Brush bGray = System.Windows.Media.Brushes.Gray;
+                objCanvasInfo.canvasBackground.Add(bWhite);
+                objCanvasInfo.canvasBackground.Add(bBlack);
+                objCanvasInfo.canvasBackground.Add(bGray);
+                objCanvasInfo.Resultlist = ResultList;
+                objCanvasInfo.isChart = true;
+                objCanvasInfo.isStudy = true;
+                objCanvasInfo.canvasType = GetCanvasType();
+                // New study panes always get canvas number 1.
+                objCanvasInfo.iCanvasNumber = 1;
+                objCanvasInfo.DrawArea = objCanvasInfo.rightMarginScale;
+                objCanvasInfo.rightMarginScale.Visibility = Visibility.Visible;
+                this.AddVisualChild(objCanvasInfo.rightMarginScale);
+                // The canvas and the study are registered under the same key; ModifyStudy and
+                // ApplyChanges look a study up through its canvas's Resultlist.
+                this.canvasCollection.Add((ResultList), (objCanvasInfo));
+                this.DicStudies.Add((ResultList), obj);
+
+                ReDrawAll(true, false);
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+        }
+        private void ApplyChanges(IStudy objSelectedStudy, bool isRedraw)
+        {
+            Dictionary<string, List<ResultData>> indicators = null;
+            try
+            {
+
+                List<cCanvasInfo> chartItemCollection = this.canvasCollection.Values.ToList();
+                if (chartItemCollection == null) return;
+                if (this.chartData != null)
+                {
+                    if (this.chartData.Items.Count > 0)
+                    {
+                        // isTag is read before Refresh and is not used afterwards.
+                        bool isTag = objSelectedStudy.HasAnyData();
+                        objSelectedStudy.Refresh(this.chartData.Items);
+                        if (isRedraw == false)
+                        {
+                            // On an incremental update only one volume point is appended, numbered
+                            // one past the last SrNo. This throws when the volume result list is
+                            // empty, and the exception is logged by the catch below.
+                            if (objSelectedStudy.Name == MyConstant.GraphType.Volume.ToString())
+                            {
+                                GraphDataItem lastItem = objSelectedStudy.DataItems.Last();
+                                int srNo = objSelectedStudy.ResultCollection[objSelectedStudy.Name].Last().SrNo + 1;
+                                objSelectedStudy.ResultCollection[objSelectedStudy.Name].Add(new ResultData(srNo, objSelectedStudy.Name, lastItem.Volume));
+                            }
+                            else
+                            {
+                                objSelectedStudy.ResetCategoryAxis();
+                            }
+                        }
+                        else if (isRedraw == true)
+                        {
+                            if (objSelectedStudy.HasResultData())
+                            {
+                                var data = false;
+                                try
+                                {
+                                    indicators = objSelectedStudy.ResultCollection;
+                                    // ResultCollection is locked while the data is rearranged. The
+                                    // lockTaken flag ensures Exit runs only when Enter actually
+                                    // took the lock.
+                                    Monitor.Enter(indicators, ref data);
+                                    objSelectedStudy.ArrangeData(isRedraw);
+                                }
+                                finally
+                                {
+                                    if (data)
+                                    {
+                                        Monitor.Exit(indicators);
+                                    }
+
+                                }
+                            }
+                            else
+                            {
+                                objSelectedStudy.ResetCategoryAxis();
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+        }
+        void lbPlots_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        {
+            try
+            {
+                // Throws when the selection is cleared (AddedItems is empty), as happens when
+                // ItemsSource is reset; the catch logs it and the grid keeps its previous object.
+                String strSelectedPlotName = e.AddedItems[0].ToString();
+
+                if (strSelectedPlotName.Contains(MyConstant.GraphType.Sar.ToString()))
+                {
+                    // Every SAR entry shows the same style object, stored under the key "Sar".
+                    co.propGrdPlotDetails.SelectedObject = cp.MacdResultData[MyConstant.GraphType.Sar.ToString()];
+                }
+                else
+                {
+                    // The text after the first '.' is the plot key built in ModifyStudy.
+                    co.propGrdPlotDetails.SelectedObject = cp.ResultData[strSelectedPlotName.Split('.')[1]];
+                }
+                co.propGrdPlotDetails.Refresh();
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+        }
+
+        void btnZoom_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (ep != null)
+                {
+                    // Forwards the zoom shortcut to the host, then moves keyboard focus to the
+                    // first pane's scale. This throws when no canvas exists.
+                    ep(this.oChartType.ToString(), Name, MyConstant.k.shortcut_back4);
+                }
+
+                var x = canvasCollection.First();
+                bool z = x.Value.rightMarginScale.Focus();
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+        }
+
+        public void mnuResetXZoom_MouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+        }
+
+        public void mnuResetYZoom_MouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+        }
+
+        public void mnuReset_MouseUp(object sender, System.Windows.RoutedEventArgs e)
+        {
+            try
+            {
+
+                resetAxis();
+                // The span length (EndSrNo - StartSrNo) is scaled by actualFactor as a percentage
+                // and stored as the new end; e.g. a span of 200 with actualFactor 50 gives EndSrNo
+                // 100. Convert.ToInt32 rounds actualFactor before the multiply, and the integer
+                // division truncates.
+                chartData.EndSrNo = (chartData.EndSrNo - chartData.StartSrNo) * Convert.ToInt32(actualFactor) / 100;
+
+                ReDrawAll(false, false);
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+        }
+
+        public void mnuZoomIn_MouseUp(object sender, System.Windows.RoutedEventArgs e)
+        {
+            try
+            {
+
+                // The "zoom in" menu item calls chartData.ZoomOut, and the "zoom out" item below
+                // calls ZoomIn; the returned flag is not used and the chart is redrawn either way.
+                bool changed = this.chartData.ZoomOut();
+                ReDrawAll(false, false);
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+        }
+
+        public void mnuZoomOut_MouseUp(object sender, System.Windows.RoutedEventArgs e)
+        {
+            try
+            {
+
+                bool changed = this.chartData.ZoomIn();
+                ReDrawAll(false, false);
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+        }
+
+
+
+        public void mnuZoomBox_MouseUp(object sender, System.Windows.RoutedEventArgs e)
+        {
+            try
+            {
+
+                // The zoom tool replaces the crosshair cursor. ds together with the visible
+                // overlay grid starts box-zoom selection.
+                if (this.oCursorType == WPFChartConstants.CursorTypes.Crosshair)
+                    this.oCursorType = WPFChartConstants.CursorTypes.Default;
+
+                setCursorType(this.RaiseCustomEvent(WPFChartConstants.ToolTypes.Zoom));
+                this.ds = true;
+
+                this.grid_RectangleZoom.Visibility = System.Windows.Visibility.Visible;
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+        }
+
+
+
+        public void mnuIncreaseX_MouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            try
+            {
+
+
+                this.incrementX(null, null);
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+        }
+
+        public void mnuDecreaseX_MouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            try
+            {
+
+                this.decrementX(null, null);
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+        }
+
+
+
+        public Point prevWndLocation
+        {
+            get { return gm; }
+            set { gm = value; }
+        }
+
+        public Size prevWndSize
+        {
+            get { return gn; }
+            set { gn = value; }
+        }
+
+        public void MinimizeMaximizeToolWindow(double ribbonHeight)
+        {
+            try
+            {
+                if (this.ParentWindow == null)
+                {
+                    return;
+                }
+
+                // Toggles the host between maximised and normal; the ribbonHeight argument is not
+                // used.
+                bool isParentMaximized = this.ParentWindow.IsMaximized;
+                if (!isParentMaximized)
+                {
+                    this.ParentWindow.WindowState = WindowState.Maximized;
+                }
+                else
+                {
+                    this.ParentWindow.WindowState = WindowState.Normal;
+                }
+                this.Focus();
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+
+        }
+
+        public void mnuCustomInterval_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            try
+            {
+
+                // Daily-type charts open the custom-range dialog; intraday chart types go to
+                // LoadIntraday instead.
+                if (!ES.isIntra(this.chartData.ChartType))
+                {
+                    // Only one dialog at a time: cr is cleared in objCustomInterval_Closed, so a
+                    // second click focuses the open dialog.
+                    if (cr == null)
+                    {
+
+                        cr = new CustomInterval();
+
+                        cr.StartDate.MinValue = MyCommon.GetDateFromString(this.chartData.ChartType, 30);
+                        // The latest selectable start is the day before the exchange time. The
+                        // "dd-MM-yyyy" text is passed through Convert.ToInt32, which throws
+                        // FormatException on the dashes, and the catch logs it.
+                        cr.StartDate.MaxValue = MyCommon.GetDateFromString(this.chartData.ChartType, Convert.ToInt32(MarketData.ExchangeSlaveTime.AddDays(-1).ToString("dd-MM-yyyy")));
+                        cr.btnSetIntervalOK.Click += new RoutedEventHandler(btnSetIntervalOK_Click);
+                        cr.Closed += new EventHandler(objCustomInterval_Closed);
+                        string s = MyCommon.GetDateStringFromDate(this.chartData.ChartType, 3).ToString();
+                        cr.StartDate.DateTime = MyCommon.GetDateFromString(s, "yyyyMMdd");
+                        cr.ShowDialog();
+                    }
+                    else
+                        cr.Focus();
+
+                }
+                else
+                    LoadIntraday();
+
+
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+        }
+
+        void objCustomInterval_Closed(object sender, EventArgs e)
+        {
+            try
+            {
+                cr = null;
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+        }
+
+        void btnSetIntervalOK_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                DateTime sdate = cr.StartDate.DateTime;
+                // DateFrom is packed as a yyyyMMdd number, e.g. 5 March 2024 becomes 20240305.
+                ChartDataInfo.DateFrom = Convert.ToInt64(sdate.Date.Year.ToString() + sdate.Date.Month.ToString("00")
+                    + sdate.Date.Day.ToString("00"));
+
+                ChartDataInfo.CompanyCode = UtilityFunctions.Intraday_Type(this.chartData.ChartType, 1);
+
+                // The nested checks below accept only a count from 1 to 30 inclusive; any other
+                // value shows the no-data message and leaves the dialog open.
+                int days = CommonDataAccess.GetHolidayCount(ChartDataInfo.DateFrom, ChartDataInfo.DateTo, this.chartData.ChartType) + 1;
+
+                if (days <= 30)
+                    if (days >= 1)
+                    {
+                        isCustomDaysChart = true; isFiveDaysChart = false;
+                        SetDaysText(days.ToString());
+
+                        ReDrawAll();
+
+                        this.CB.IsChecked = true;
+                        this.Z.Header = "Custom Interval";
+                        SetSize();
+
+                        // Closing the dialog raises Closed, which sets cr to null; return so that
+                        // the error message is skipped.
+                        cr.Close();
+                        return;
+                    }
+
+                CustomMessageBox.CustomMessageBox.MessageBoxResult result = TTMessageBox.Show("Invalid Date!! There is No Data!!", "Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+
+
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+        }
+
+        public void SetIntraday(int day)
+        {
+            try
+            {
+                if (!ES.isIntra(this.chartData.ChartType))
+                {
+                    ChartDataInfo.CompanyCode = UtilityFunctions.Intraday_Type(this.chartData.ChartType, 1);
+                    ChartDataInfo.DateFrom = MyCommon.GetDateStringFromDate(this.chartData.ChartType, day);
+
+                    SetDaysText(day.ToString());
+
+                    // Exactly 5 days counts as the five-day chart; any other count is marked as a
+                    // custom-days chart.
+                    if (day == 5)
+                    {
+                        isCustomDaysChart = false; isFiveDaysChart = true;
+                    }
+                    else
+                    {
+                        isCustomDaysChart = true; isFiveDaysChart = false;
+                    }
+
+                    ReDrawAll();
+                }
+                else
+                    LoadIntraday();
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+        }
+
+        private void mnuFiveDay_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            try
+            {
+                // SetIntraday sets isFiveDaysChart itself for 5 days; on intraday chart types this
+                // flag stays true even though LoadIntraday runs instead.
+                isFiveDaysChart = true;
+                SetIntraday(5);
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+        }
+
+        void RaiseKeyPress(string key)
+        {
+            try
+            {
+                if (ep != null)
+                {
+                    ep(this.oChartType.ToString(), Name, key);
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+        }
+        public void miSbIntradayIntervals_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            try
+            {
+                // The menu item's Tag must hold the day count as an integer string; a bad or
+                // missing Tag throws and is logged.
+                SetIntraday(Convert.ToInt32((sender as System.Windows.Controls.MenuItem).Tag.ToString()));
+            }
+            catch (Exception ex)
+            {
+                Log.ErrorException(GeneralEvents.Reference, new Message(), ex);
+            }
+        }
+    }
+
+
+}

@@ -1,0 +1,146 @@
+#region using...
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using Pelralix.TradeTiger.WpfChart.PatternFinder;
+using Pelralix.TradeTiger.Global;
+#endregion
+
+namespace Pelralix.TradeTiger.WpfChart.PatternFinder
+{
+    /// <summary>
+    /// Checks three candles but marks only the last two as the match.
+    /// </summary>
+    [Serializable()]
+    public class BearishHarami : IPattern
+    {
+        #region IPattern Members
+
+        public BearishHarami()
+        {
+            this.Caption = PatternCollection.PatternTypes.Bearish.ToString() + PatternManager.PatternDelimiter + PatternCollection.Bearish.Harami.ToString();
+            this.ToolTipText = "Harami";
+            this.CalculatedIndex = 0;
+            this.ResultPatternList = new List<PatternList>();
+        }
+
+        public BearishHarami(List<GraphDataItem> data)
+        {
+            this.Caption = PatternCollection.PatternTypes.Bearish.ToString() + PatternManager.PatternDelimiter + PatternCollection.Bearish.Harami.ToString();
+            this.ToolTipText = "Harami";
+            this.CalculatedIndex = 0;
+            this.Data = data;
+            this.ResultPatternList = new List<PatternList>();
+        }
+
+        public string Caption { get; set; }
+
+        public string ToolTipText { get; set; }
+
+        public int CalculatedIndex { get; set; }
+
+        public List<GraphDataItem> Data { get; set; }
+
+        public List<PatternList> ResultPatternList { get; set; }
+
+        public PatternCollection.PatternStyle PatternStyle { get; set; }
+
+        public Color Color { get; set; }
+
+        public WPFChartConstants.lineStyle LineStyle { get; set; }
+
+        public WPFChartConstants.lineWeight LineWeight { get; set; }
+
+
+        /// <summary>
+        /// Matches are appended, so calling this again without a new list records them twice.
+        /// </summary>
+        public void Find()
+        {
+            //
+            // Bearish Harami Estimation
+            //
+            for (int i = CalculatedIndex; i < Data.Count; i++)
+            {
+                if (HaramiForTheDay(i))
+                {
+                    List<PatternList> res = ResultPatternList;
+                    PatternList pl = new PatternList();
+
+                    pl.CaptionString = PatternCollection.PatternTypes.Bearish.ToString() + PatternManager.PatternDelimiter + PatternCollection.Bearish.Harami.ToString();
+                    // Because the guard needs i of at least 2, i - 1 is always in range when this
+                    // runs.
+                    pl.StartDate = Convert.ToSingle((Data[i - 1] as GraphDataItem).DT);
+                    pl.EndDate = Convert.ToSingle((Data[i] as GraphDataItem).DT);
+
+                    pl.StartPrice = Convert.ToSingle((Data[i - 1] as GraphDataItem).Close);
+                    pl.EndPrice = Convert.ToSingle((Data[i] as GraphDataItem).Close);
+
+                    pl.StartPos = i - 1;
+                    pl.EndPos = i;
+
+                    res.Add(pl);
+                }
+            }
+        }
+
+        //Find whether the current record are in above condition
+        public bool HaramiForTheDay(int indxOfCurrRecord)
+        {
+            try
+            {
+                //Three Records required to find this pattern
+                if (Data == null || indxOfCurrRecord < 2)
+                {
+                    // For indexes 0 and 1 this rewrites the starting point of any later scan.
+                    CalculatedIndex = indxOfCurrRecord;
+                    return false;
+                }
+
+                //Three candles where found and assigned
+                float Hi0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).Close);
+
+                float Hi1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).Close);
+
+                float Hi2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).Close);
+
+                float Lo0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).Open);
+
+                float Lo1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).Open);
+
+                float Lo2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).Open);
+
+                // The 1 and 2 suffixes here refer to candles i - 1 and i, unlike Hi0 to Hi2, which
+                // start at i - 2.
+                float high1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).High);
+
+                float high2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).High);
+
+                float low1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).Low);
+
+                float low2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).Low);
+
+                // Candles 0 and 1 must both be falling, with candle 1 closing higher than candle
+                // 0. Candle 2 must be rising, with its body inside candle 1's body.
+                if (Hi0 < Lo0 && Hi0 < Hi1 && Hi1 < Lo1 && Lo2 < Hi2 && Hi1 < Lo2 && Hi2 < Lo1 //two candles declared unhealthy
+                                                                                               //Condition to recognize that one candle is contained at opposite candle
+                    && low1 < low2 && high2 < high1
+                    && (Hi1 - Lo1) * 25f / 100f <= Lo2 - Hi2)
+                {
+                    return true;
+                }
+
+                return false;
+            }
+            catch (Exception e)
+            {
+                // Errors are logged and counted as no match rather than stopping the scan.
+                GeneralEvents.Reference.OnGeneralEvent(System.Reflection.MethodBase.GetCurrentMethod(), e);
+
+                return false;
+            }
+        }
+
+       #endregion
+    }
+}

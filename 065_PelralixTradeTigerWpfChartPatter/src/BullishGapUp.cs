@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Reflection;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.WpfChart.PatternFinder;
+
+namespace Pelralix.TradeTiger.WpfChart.PatternFinder
+{
+    /// <summary>
+    /// Finder for the Bullish_GapUp pattern. Each match is recorded as a pair: the previous bar and
+    /// the current bar.
+    /// </summary>
+    [Serializable]
+    public class BullishGapUp:IPattern
+    {
+        public string Caption { get; set; }
+        public string ToolTipText { get; set; }
+        public int CalculatedIndex { get; set; }
+        public List<GraphDataItem> Data { get; set; }
+        public List<PatternList> ResultPatternList { get; set; }
+
+        public PatternCollection.PatternStyle PatternStyle { get; set; }
+        public Color Color { get; set; }
+        public WPFChartConstants.lineStyle LineStyle { get; set; }
+        public WPFChartConstants.lineWeight LineWeight { get; set; }
+
+        public BullishGapUp()
+        {
+            this.Caption = PatternCollection.PatternTypes.Bullish.ToString() + "_" + PatternCollection.Bullish.GapUp;
+            this.ToolTipText = "This Pattern consists 2 Bars, Where X1 Close is Higher Than X2 Open";
+            this.CalculatedIndex = 0;
+            this.ResultPatternList = new List<PatternList>();
+        }
+
+        public BullishGapUp(List<GraphDataItem> data)
+        {
+            this.Caption = PatternCollection.PatternTypes.Bullish.ToString() + "_" + PatternCollection.Bullish.GapUp;
+            this.ToolTipText = "This Pattern consists 2 Bars, Where X1 Close is Higher Than X2 Open";
+            this.CalculatedIndex = 0;
+            this.Data = data;
+            this.ResultPatternList = new List<PatternList>();
+        }
+        public void Find()
+        {
+            // Each match is appended to ResultPatternList, so running Find again adds the same
+            // pairs again.
+            for (int i = CalculatedIndex; i < Data.Count; i++)
+            {
+                if (GapUpForTheDay(i))
+                {
+                    List<PatternList> lstRes = ResultPatternList;
+                    PatternList pattern = new PatternList();
+                    pattern.PatternName = PatternCollection.PatternTypes.Bullish.ToString() + "_" + PatternCollection.Bullish.GapUp;
+                    // HoverText must parse as a date. If it does not, the exception is not caught
+                    // inside Find.
+                    pattern.PatternBarFirstX = Convert.ToDateTime(Data[i - 1].HoverText);
+                    pattern.PatternBarSecondX = Convert.ToDateTime(Data[i].HoverText);
+                    pattern.PatternBarFirstY = Data[i - 1].High;
+                    pattern.PatternBarSecondY = Data[i].High;
+                    pattern.IndexFirst = i - 1;
+                    pattern.IndexSecond = i;
+
+                    lstRes.Add(pattern);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Two up bars where the low of the current bar is above the high of the previous bar.
+        /// </summary>
+        public bool GapUpForTheDay(int indxOfCurrRecord)
+        {
+            #region Try-Catch
+
+            try
+            {
+                // Only the previous bar is read, but index 1 is still rejected, so the earliest
+                // possible match is at index 2.
+                if (Data == null || 2 > indxOfCurrRecord)
+                {
+                    this.CalculatedIndex = indxOfCurrRecord;
+                    return false;
+                }
+
+                double x1O = Data[indxOfCurrRecord - 1].Open;
+                double x1C = Data[indxOfCurrRecord - 1].Close;
+                double x1H = Data[indxOfCurrRecord - 1].High;
+                double x2O = Data[indxOfCurrRecord].Open;
+                double x2C = Data[indxOfCurrRecord].Close;
+                double x2L = Data[indxOfCurrRecord].Low;
+
+                if (x1O < x1C && x2O < x2C && x1H < x2L)
+                {
+                    return true;
+                }
+
+                return false;
+            }
+            catch (Exception ex)
+            {
+                AppExceptionHandler.HandleException(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                return false;
+            }
+            #endregion Try-Catch
+        }
+    }
+}

@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.WPFChartConstants;
+
+namespace Pelralix.TradeTiger.WpfChart.PatternFinder
+{
+    /// <summary>
+    /// Flags a three-bar setup: two falling bars with lower opens and closes, then a rising bar
+    /// that opens below the middle close and closes above it but below the middle open.
+    /// </summary>
+    [Serializable]
+    public class BullishPiercingLine : IPattern
+    {
+        #region Constructor
+        /// <summary>
+        /// Without data, Find cannot run until Data is assigned; results build up in
+        /// ResultPatternList across calls.
+        /// </summary>
+        public BullishPiercingLine()
+        {
+            this.PatternStyle = PatternCollection.PatternTypes.Bullish + "" + PatternCollection.Bullish.PiercingLine;
+            this.Color = Color.Blue;
+            this.CalculatedIndex = 0;
+            this.ResultPatternList = new List<PatternList>();
+        }
+        public BullishPiercingLine(List<GraphDataItem> data)
+        {
+            this.PatternStyle = PatternCollection.PatternTypes.Bullish + "" + PatternCollection.Bullish.PiercingLine;
+            this.Color = Color.Blue;
+            this.CalculatedIndex = 0;
+            this.Data = data;
+            this.ResultPatternList = new List<PatternList>();
+        }
+        #endregion
+
+        #region Properties
+        public String Caption { get; set; }
+        public String ToolTipText { get; set; }
+        public Int32 CalculatedIndex { get; set; }
+        public List<GraphDataItem> Data { get; set; }
+        public List<PatternList> ResultPatternList { get; set; }
+        public PatternCollection.PatternStyle PatternStyle { get; set; }
+        public Color Color { get; set; }
+        public lineStyle LineStyle { get; set; }
+        public lineWeight LineWeight { get; set; }
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// This is where the scanning for result is done.
+        /// </summary>
+        public void Find()
+        {
+            // Starts at CalculatedIndex, which the check below only sets for s below 2, so each
+            // full call rescans every bar and can add the same match twice.
+            for (Int32 s = this.CalculatedIndex; s < this.Data.Count; s++)
+            {
+                if (this.PiercingLineForTheDay(s))
+                {
+                    List<PatternList> list = this.ResultPatternList;
+                    PatternList record = new PatternList();
+                    record.DisplayText = PatternCollection.PatternTypes.Bullish + "" + PatternCollection.Bullish.PiercingLine;
+                    // Only the last two bars are recorded, although the check reads three; s is at
+                    // least 2 whenever this runs, so s - 1 is in range.
+                    record.StartIndex = Convert.ToInt32(this.Data[s - 1].index);
+                    record.EndIndex = Convert.ToInt32(this.Data[s].index);
+                    record.StartDate = Convert.ToInt32(this.Data[s - 1].date);
+                    record.EndDate = Convert.ToInt32(this.Data[s].date);
+                    // StartTime and EndTime hold list positions, not times.
+                    record.StartTime = s - 1;
+                    record.EndTime = s;
+                    list.Add(record);
+                }
+            }
+        }
+
+        /// <summary>
+        /// This gives true if a bullish Piercing Line is found for the given day.
+        /// </summary>
+        /// <param name="indxOfCurrRecord">Currenty going on day index</param>
+        /// <returns>If bullish Piercing Line found for the given day, then gives true, otherwise false.</returns>
+        public bool PiercingLineForTheDay(Int32 indxOfCurrRecord)
+        {
+            float firstDayOpenrate;
+            float firstDayCloserate;
+            float firstDayHigh, firstDayLow;
+
+            float secondDayOpenrate;
+            float secondDayCloserate;
+            float secondDayHigh, secondDayLow;
+
+            float thirdDayOpenrate;
+            float thirdDayCloserate;
+            float thirdDayHigh, thirdDayLow;
+
+            try
+            {
+                // The first two bars have no two earlier bars to compare, so they never match.
+                if ((this.Data == null) || (indxOfCurrRecord < 2))
+                {
+                    this.CalculatedIndex = indxOfCurrRecord;
+                    return false;
+                }
+                //Previous day graph data items
+                firstDayOpenrate = GraphDataItem.GetOpen(this.Data[indxOfCurrRecord - 2]);
+                firstDayCloserate = GraphDataItem.GetClose(this.Data[indxOfCurrRecord - 2]);
+                firstDayHigh = GraphDataItem.GetHigh(this.Data[indxOfCurrRecord - 2]);
+                firstDayLow = GraphDataItem.GetLow(this.Data[indxOfCurrRecord - 2]);
+                //Any particular day graph data items
+                secondDayOpenrate = GraphDataItem.GetOpen(this.Data[indxOfCurrRecord - 1]);
+                secondDayCloserate = GraphDataItem.GetClose(this.Data[indxOfCurrRecord - 1]);
+                secondDayHigh = GraphDataItem.GetHigh(this.Data[indxOfCurrRecord - 1]);
+                secondDayLow = GraphDataItem.GetLow(this.Data[indxOfCurrRecord - 1]);
+                //next day graph data items
+                thirdDayOpenrate = GraphDataItem.GetOpen(this.Data[indxOfCurrRecord]);
+                thirdDayCloserate = GraphDataItem.GetClose(this.Data[indxOfCurrRecord]);
+                thirdDayHigh = GraphDataItem.GetHigh(this.Data[indxOfCurrRecord]);
+                thirdDayLow = GraphDataItem.GetLow(this.Data[indxOfCurrRecord]);
+
+                // The last term lets the rising bar open up to 0.5% above the middle close; for a
+                // close of 100 the open may be at most 100.5.
+                if (firstDayOpenrate > firstDayCloserate && secondDayOpenrate > secondDayCloserate
+                    && thirdDayOpenrate < thirdDayCloserate && (firstDayOpenrate > secondDayOpenrate)
+                    && (firstDayCloserate > secondDayCloserate) && secondDayOpenrate > thirdDayCloserate
+                    && secondDayCloserate > thirdDayOpenrate && secondDayCloserate < thirdDayCloserate
+                    && thirdDayOpenrate <= secondDayCloserate + (secondDayCloserate * 0.5/100))
+                {
+                    return true;
+                }
+                return false;
+            }
+            catch (Exception err)
+            {
+                // Any exception, such as a bad bar, is reported and counts as no match, so the
+                // scan goes on.
+                GeneralEvents.Reference.DisplayMessage(Pelralix.TradeTiger.Global.LingualConstants.CLASS_BULLISH_PIERCING_LINE, err);
+                return false;
+            }
+        }
+
+        #endregion
+    }
+
+}

@@ -1,0 +1,35 @@
+using System;
+
+namespace Pelralix.TradeTiger.WpfChart.PatternFinder
+{
+    [Serializable]
+    public class PatternCollection
+    {
+        /// <summary>
+        /// Enum names are joined into Caption strings, for example "Bullish_MorningStar", so
+        /// renaming a member changes the stored text.
+        /// </summary>
+        public enum PatternTypes
+        {
+            Bullish, Bearish
+        }
+
+        public enum Bullish
+        {
+            Engulf, PiercingLine, ThreeInsideUp, ThreeOutSideUp, Harami, ThreeWhiteSoldiers, AbandonedBaby, GapUp, DragonFlyDoji, GraveStoneDoji, MorningDojiStar, MorningStar, Hammer
+        }
+
+        /// <summary>
+        /// Mirrors Bullish at the same positions, where the paired pattern types line up.
+        /// </summary>
+        public enum Bearish
+        {
+            Engulf, DarkCloudCover, ThreeInsideDown, ThreeOutSideDown, Harami, ThreeBlackCrows, AbandonedBaby, GapDown, DragonFlyDoji, GraveStoneDoji, EveningDojiStar, EveningStar, HangingMan
+        }
+
+        public enum PatternStyle
+        {
+            Rectangle, Ellipse, DottedRectangle, Fill, GradientFill, GapLines
+        }
+    }
+}

@@ -1,0 +1,866 @@
+using FeedStructures;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.Constants;
+using Pelralix.TradeTiger.ScripMasterDownloader;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.TraderLibrary;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Threading;
+
+namespace Pelralix.TradeTiger
+{
+    public class BCExchange : FeedExchange
+    {
+        private string _fileFullPathScripMaster = FoldersPath.Reference + "ScripMaster.dat";
+
+        public Dictionary<string, CashScripMaster> DicScripMaster = new Dictionary<string, CashScripMaster>();
+        private Dictionary<string, CashScripMaster> _tempDicScripMaster = new Dictionary<string, CashScripMaster>();
+        private Dictionary<string, string> _tempReverseScripMaster = new Dictionary<string, string>();
+        public Dictionary<string, CashIndexMaster> DicCashIndexMaster = new Dictionary<string, CashIndexMaster>();
+        public Dictionary<string, CashIndexMaster> tempDicIndexMaster = new Dictionary<string, CashIndexMaster>();
+        public List<string> ListIndexgroup = new List<string>();
+
+        int _downloadedSecurityCount = 0, _ccount = 0;
+
+        public BCExchange()
+        {
+        }
+
+        public override void ThreadProcessReserved()
+        {
+
+        }
+
+        public override void ParseScripMasterData(string[] data)
+        {
+            try
+            {
+
+                int cASH_SCRIPCOUNT = Convert.ToInt32(data[9]);
+                int tOTAL_SCRIPCOUNT = Convert.ToInt32(data[8]);
+                int cASH_SCRIPSTART_OFFSET = 10;
+                int cASH_SCRIPEND_OFFSET = cASH_SCRIPSTART_OFFSET + cASH_SCRIPCOUNT * 2;
+
+                ScripMasterCompletedCount += cASH_SCRIPCOUNT;
+
+                for (int i = cASH_SCRIPSTART_OFFSET; i < cASH_SCRIPEND_OFFSET; i += 2)
+                {
+                    try
+                    {
+                        string[] innerString = data[i + 1].Split(' ');
+                        CashScripMaster cashScripMaster = Parser.CashScripMasterDetails(Constants.BSE_CASH, data[i], innerString);
+
+                        if (innerString[innerString.Length - 1].Equals("k"))
+                        {
+                            try
+                            {
+                                lock (DicScripMaster)
+                                {
+                                    _tempDicScripMaster.Add(data[i], cashScripMaster);
+                                    _tempReverseScripMaster.Add(cashScripMaster.ScripSymbol, data[i]);
+                                    _downloadedSecurityCount++;
+                                }
+
+                            }
+                            catch (Exception)
+                            {
+                                _downloadedSecurityCount++;
+                            }
+
+
+                        }
+                        else if (innerString[innerString.Length - 1].Equals("d"))
+                        {
+                            lock (DicScripMaster)
+                            {
+                                DicScripMaster.Remove(data[i]);
+                                _downloadedSecurityCount++;
+                            }
+                        }
+                        else
+                        {
+                            _downloadedSecurityCount++;
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        _downloadedSecurityCount++;
+
+                        HandleException(this, (ex.Message + ex.StackTrace));
+                    }
+                }
+
+                try
+                {
+                    int ascripProgress = 0;
+                    if (tOTAL_SCRIPCOUNT > 0)
+                        ascripProgress = ScripMasterCompletedCount * 100 / tOTAL_SCRIPCOUNT;
+
+                    if (tOTAL_SCRIPCOUNT == ScripMasterCompletedCount)
+                    {
+                        ScripMasterCompletedCount = 0;
+                        lock (DicScripMaster)
+                        {
+                            foreach (KeyValuePair<string, CashScripMaster> entry in _tempDicScripMaster)
+                            {
+                                DicScripMaster.Add(entry.Key, entry.Value);
+                            }
+                        }
+                        _tempDicScripMaster.Clear();
+
+                        lock (ReverseScripMaster)
+                        {
+                            foreach (KeyValuePair<string, string> entry in _tempReverseScripMaster)
+                            {
+                                ReverseScripMaster.Add(entry.Key, entry.Value);
+                            }
+                        }
+                        _tempReverseScripMaster.Clear();
+
+                        MasterDownloadStatus = ScripMasterStatus.COMPLETED;
+
+                        SerializeScripMasterData(_fileFullPathScripMaster);
+                        OnScriptMasterDownloaded('S', DicScripMaster.Count, _downloadedSecurityCount.ToString());
+                    }
+                    else if (ascripProgress < 100)
+                    {
+                        OnScriptMasterDowloadProgress(ascripProgress.ToString());
+                    }
+
+                }
+                catch (DivideByZeroException e)
+                {
+                    HandleException(this, (e.Message + e.StackTrace));
+
+                }
+                catch (Exception e)
+
+                {
+                    HandleException(this, (e.Message + e.StackTrace));
+                }
+
+            }
+            catch (Exception e)
+            {
+                HandleException(this, (e.Message + e.StackTrace));
+            }
+        }
+
+        public override void SerializeScripMasterData(string serializeFilePath)
+        {
+            try
+            {
+                if (Constants.GlobalTradeStatus != TradeStatus.READONLY)
+                {
+                    if (DicScripMaster.Count > 0 && DicCashIndexMaster.Count > 0)
+                    {
+                        ScripMasterSerialize sMSerializeObj = new ScripMasterSerialize(DicScripMaster);
+                        sMSerializeObj.Token = DateTime.Now.ToString();
+                        sMSerializeObj.Exchange = Exchange;
+                        sMSerializeObj.LocalVersion = LocalVersion;
+                        sMSerializeObj.ServerVersion = LocalVersion;
+                        sMSerializeObj.DicIndexMasterColl = DicCashIndexMaster;
+                        sMSerializeObj.DicListIndexgroup = ListIndexgroup;
+
+                        Stream stream = null;
+                        try
+                        {
+                            stream = new FileStream(serializeFilePath, FileMode.Create, FileAccess.Write);
+                            IFormatter converter = new BinaryFormatter();
+                            converter.Serialize(stream, sMSerializeObj);
+                            stream.Close();
+                        }
+                        finally
+                        {
+                            if (stream != null)
+                                stream.Dispose();
+                        }
+
+                    }
+                    else
+                    {
+                        Global.Common._TTLog.Debug("Scrip Master Count : " + DicScripMaster.Count + "   Index Count : " + DicCashIndexMaster.Count);
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                HandleException(this, e.ToString());
+            }
+        }
+
+
+        public override ScripMasterSerialize DeSerializeScripMasterData(string fileName)
+        {
+            try
+            {
+                fileName = _fileFullPathScripMaster;
+
+                string filePath = Path.Combine(fileName, "ScripMaster.dat");
+
+                if (File.Exists(filePath))
+                {
+                    using (Stream stream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
+                    {
+                        ScripMasterSerialize getFromSerializeObj = (ScripMasterSerialize)new BinaryFormatter().Deserialize(stream);
+
+                        DicScripMaster = (Dictionary<string, CashScripMaster>)getFromSerializeObj.DicMasterColleciton;
+                        if (getFromSerializeObj.DicIndexMasterColl != null || getFromSerializeObj.DicListIndexgroup != null)
+                        {
+                            DicCashIndexMaster = (Dictionary<string, CashIndexMaster>)getFromSerializeObj.DicIndexMasterColl;
+                            ListIndexgroup = (List<string>)getFromSerializeObj.DicListIndexgroup;
+                        }
+
+                        foreach (KeyValuePair<string, CashScripMaster> pair in DicScripMaster)
+                        {
+                            pair.Value.Exchange = Constants.BSE_CASH;
+                            ReverseScripMaster.Add(pair.Value.ScripSymbol, pair.Key);
+                        }
+
+                        stream.Close();
+
+                        if (Global.Common.NVL(getFromSerializeObj.Token) || Constants.GlobalIsScripMasterOutdated(getFromSerializeObj.Token, DateTime.Now.ToString()))
+                        {
+                            getFromSerializeObj.LocalVersion = 0;
+                        }
+
+                        Global.Common._TTLog.Debug("After DE-Serialize - Script Master Count : " + getFromSerializeObj.DicIndexMasterColl);
+                        return getFromSerializeObj;
+                    }
+                }
+                else
+                {
+                    return null;
+                }
+            }
+            catch (Exception e)
+            {
+                HandleException(this, e.ToString());
+                return null;
+            }
+
+        }
+
+
+        public override void ParseScripMasterDataNew(string[] data)
+        {
+            try
+            {
+
+                int cASH_SCRIPCOUNT = Convert.ToInt32(data[9]);
+                int tOTAL_SCRIPCOUNT = Convert.ToInt32(data[8]);
+                string[] arrFullScripMaster = string.Join("|", data, 10, data.Length - 10).Trim('|').Split(new char[] { Convert.ToChar(Constants.DRC_CASH) }, StringSplitOptions.RemoveEmptyEntries);
+
+                for (int i = 0; i < arrFullScripMaster.Length; i++)
+                {
+                    try
+                    {
+                        _ccount++;
+                        if (arrFullScripMaster[i].Split('|')[0] == Constants.CASH)
+                        {
+                            CashScripMaster objCashScript = Common.GetCashScripMaster(Constants.BSE_CASH, arrFullScripMaster[i]);
+
+                            if (arrFullScripMaster[i].Split('|')[2].Split(' ')[2].Equals("k"))
+                            {
+                                try
+                                {
+                                    lock (_tempDicScripMaster)
+                                    {
+                                        _tempDicScripMaster.Add(arrFullScripMaster[i].Split('|')[1], objCashScript);
+                                        _tempReverseScripMaster.Add(objCashScript.ScripSymbol, arrFullScripMaster[i].Split('|')[1]);
+                                        _downloadedSecurityCount++;
+                                    }
+
+                                }
+                                catch (Exception)
+                                {
+                                    _downloadedSecurityCount++;
+                                }
+
+
+                            }
+                            else if (arrFullScripMaster[i].Split('|')[2].Split(' ')[2].Equals("d"))
+                            {
+                                lock (DicScripMaster)
+                                {
+                                    bool Removed = DicScripMaster.Remove(objCashScript.ScripCode);
+                                }
+                            }
+                            else
+                            {
+                                _downloadedSecurityCount++;
+                            }
+                        }
+                        else if (arrFullScripMaster[i].Length > 1)
+                        {
+                            if (arrFullScripMaster[i].Split('|')[2].Split(' ')[2].Equals("k"))
+                            {
+                                try
+                                {
+                                    CashIndexMaster cashIndexObj = Common.GetIndexMaster(arrFullScripMaster[i]);
+                                    CashScripMaster objCashScript = Common.GetCashScripMaster(Constants.BSE_CASH, arrFullScripMaster[i]);
+                                    lock (tempDicIndexMaster)
+                                    {
+                                        DicCashIndexMaster.Add(arrFullScripMaster[i].Split('|')[1], cashIndexObj);
+                                        if (!ListIndexgroup.Contains(cashIndexObj.IndexName))
+                                        {
+                                            ListIndexgroup.Add(cashIndexObj.IndexName);
+                                        }
+
+                                        _tempDicScripMaster.Add(arrFullScripMaster[i].Split('|')[1], objCashScript);
+                                        _tempReverseScripMaster.Add(objCashScript.ScripSymbol, arrFullScripMaster[i].Split('|')[1]);
+                                        _downloadedSecurityCount++;
+                                    }
+                                }
+                                catch (Exception)
+                                {
+                                    _downloadedSecurityCount++;
+                                }
+                            }
+                            else if (arrFullScripMaster[i].Split('|')[2].Split(' ')[2].Equals("d"))
+                            {
+                                lock (DicCashIndexMaster)
+                                {
+                                    bool rem = DicCashIndexMaster.Remove(arrFullScripMaster[i].Split('|')[1]);
+                                }
+                            }
+                            else
+                            {
+                                _downloadedSecurityCount++;
+                            }
+                        }
+
+                    }
+                    catch (IndexOutOfRangeException ex)
+                    {
+                        _downloadedSecurityCount++;
+                        HandleException(this, (ex.Message + ex.StackTrace));
+                    }
+                    catch (Exception e)
+                    {
+                        _downloadedSecurityCount++;
+                        HandleException(this, (e.Message + e.StackTrace));
+                    }
+                }
+
+                try
+                {
+                    int ascripProgress = 0;
+                    ScripMasterCompletedCount += cASH_SCRIPCOUNT;
+                    if (tOTAL_SCRIPCOUNT > 0)
+                        ascripProgress = ScripMasterCompletedCount * 100 / tOTAL_SCRIPCOUNT;
+
+                    if (tOTAL_SCRIPCOUNT == ScripMasterCompletedCount)
+                    {
+                        ScripMasterCompletedCount = 0;
+                        lock (DicScripMaster)
+                        {
+                            foreach (KeyValuePair<string, CashScripMaster> entry in _tempDicScripMaster)
+                            {
+                                DicScripMaster.Add(entry.Key, entry.Value);
+                            }
+                        }
+                        _tempDicScripMaster.Clear();
+
+                        lock (ReverseScripMaster)
+                        {
+                            foreach (KeyValuePair<string, string> entry in _tempReverseScripMaster)
+                            {
+                                ReverseScripMaster.Add(entry.Key, entry.Value);
+                            }
+                        }
+                        _tempReverseScripMaster.Clear();
+
+                        MasterDownloadStatus = ScripMasterStatus.COMPLETED;
+
+                        SerializeScripMasterData(_fileFullPathScripMaster);
+                        OnScriptMasterDownloaded('S', DicScripMaster.Count, tOTAL_SCRIPCOUNT.ToString());
+                    }
+                    else if (ascripProgress < 100)
+                    {
+                        OnScriptMasterDowloadProgress(ascripProgress.ToString());
+                    }
+
+                }
+                catch (DivideByZeroException e)
+                {
+                    HandleException(this, (e.Message + e.StackTrace));
+
+                }
+                catch (Exception e)
+
+                {
+                    HandleException(this, (e.Message + e.StackTrace));
+                }
+
+            }
+            catch (Exception e)
+            {
+                HandleException(this, (e.Message + e.StackTrace));
+            }
+        }
+
+        public void ParseDFTScripMasterData(DFTCashScripMaster[] arrDFTCashScripMaster, DFTCompanyMaster[] arrDFTCompanyMaster, DFTIndicesMaster[] arrDFTInhdicesMaster)
+        {
+            try
+            {
+                MasterDownloadStatus = ScripMasterStatus.DOWNLOADING;
+                OnScriptMasterDowloadProgress("Custom Script Master File Downloaded.");
+
+                lock (DicScripMaster)
+                {
+                    foreach (DFTCashScripMaster dft in arrDFTCashScripMaster)
+                    {
+                        if (dft.DelDeActFlag == 'N')
+                        {
+                            CashScripMaster csmObj = new CashScripMaster();
+                            csmObj.IndexString = dft.IndexString;
+                            csmObj.ScripCode = dft.ScripCode.ToString();
+                            csmObj.Exchange = Constants.BSE_CASH;
+                            csmObj.TickSize = Global.Common.ConvertToLong(dft.TickSize);
+                            csmObj.ScripSymbol = Global.Common.FormatString(dft.ScripSymbol);
+                            csmObj.ScripUType = dft.InstType;
+                            csmObj.CompanyName = string.Empty;
+                            csmObj.SurvInd = dft.SurvIndCode;
+
+                            DicScripMaster.Add(dft.ScripCode.ToString(), csmObj);
+                            ReverseScripMaster.Add(csmObj.ScripSymbol.ToString(), dft.ScripCode.ToString());
+                        }
+                        else
+                        {
+                            bool rem = DicScripMaster.Remove(dft.ScripCode.ToString());
+                            bool remr = ReverseScripMaster.Remove(dft.ScripSymbol);
+                        }
+
+                    }
+
+                    OnScriptMasterDowloadProgress("After Parsing Cash Scrip Master Start Time : ");
+
+
+                    foreach (DFTCompanyMaster cin in arrDFTCompanyMaster)
+                    {
+                        CashScripMaster cashScripMaster = DicScripMaster.Values.Where(n => n.ScripSymbol == cin.ScripSymbol).FirstOrDefault();
+
+                        if (cashScripMaster != null)
+                        {
+                            if (Global.Common.NVL(cin.CompanyName))
+                                DicScripMaster[cashScripMaster.ScripCode.ToString()].CompanyName = string.Empty;
+                            else
+                                DicScripMaster[cashScripMaster.ScripCode.ToString()].CompanyName = cin.CompanyName;
+                        }
+                    }
+
+                    OnScriptMasterDowloadProgress("After Parsing Cin End Time : ");
+
+                    foreach (DFTIndicesMaster obj in arrDFTInhdicesMaster)
+                    {
+                        if (obj.DelDeActFlag == 'Y')
+                        {
+                            lock (DicCashIndexMaster)
+                            {
+                                bool rem = DicCashIndexMaster.Remove(obj.ScripCode.ToString());
+                                continue;
+                            }
+                        }
+
+                        try
+                        {
+                            CashIndexMaster cashIndexObj = new CashIndexMaster()
+                            {
+                                IndexCode = obj.ScripCode.ToString(),
+                                IndexName = obj.GroupName,
+                                IndexDescription = obj.ScripSymbol,
+                            };
+
+                            CashScripMaster IndexScripObj = new CashScripMaster()
+                            {
+                                IndexString = Constants.CASH,
+                                ScripCode = obj.ScripCode.ToString(),
+                                Exchange = Constants.CASH,
+                                TickSize = 0.00M,
+                                ScripSymbol = obj.ScripSymbol,
+                                ScripUType = null,
+                                CompanyName = string.Empty,
+                            };
+                            IndexScripObj.CompanyName = Constants.INDICATOR;
+
+                            lock (tempDicIndexMaster)
+                            {
+                                DicCashIndexMaster.Add(obj.ScripCode.ToString(), cashIndexObj);
+
+                                if (ListIndexgroup.Count(x => x.ToUpper() == cashIndexObj.IndexName.ToUpper()) == 0)
+                                {
+                                    ListIndexgroup.Add(cashIndexObj.IndexName);
+                                }
+                                DicScripMaster.Add(obj.ScripCode.ToString(), IndexScripObj);
+                                ReverseScripMaster.Add(obj.ScripSymbol, cashIndexObj.IndexCode);
+                                _downloadedSecurityCount++;
+
+                            }
+                        }
+                        catch (Exception)
+                        {
+                            _downloadedSecurityCount++;
+                        }
+                    }
+
+                    MasterDownloadStatus = ScripMasterStatus.COMPLETED;
+
+                    SerializeScripMasterData(_fileFullPathScripMaster);
+                    OnScriptMasterDownloaded('D', DicScripMaster.Count, _downloadedSecurityCount.ToString());
+                }
+            }
+            catch (Exception e)
+            {
+                HandleException(this, e.ToString());
+            }
+        }
+
+        public void ParseDFTScripMasterData(DFTCashScripMaster[] arrDFTCashScripMaster, DFTCompanyMaster[] arrDFTCompanyMaster, MasterDownloaderControl mscontrol)
+        {
+            try
+            {
+                HandleException(this, "---Script Master From CLR---");
+
+                lock (DicScripMaster)
+                {
+                    MasterDownloadStatus = ScripMasterStatus.DOWNLOADING;
+                    OnScriptMasterDowloadProgress("Custom Script Master File Downloaded.");
+
+                    foreach (DFTCashScripMaster dft in arrDFTCashScripMaster)
+                    {
+                        if (dft.ScripType == 1)
+                        {
+                            if (dft.DelDeActFlag == 'N')
+                            {
+                                CashScripMaster csmObj = new CashScripMaster();
+                                csmObj.IndexString = dft.IndexString + "|";
+                                csmObj.ScripCode = dft.ScripCode.ToString();
+                                csmObj.Exchange = Constants.CASH;
+                                csmObj.TickSize = Global.Common.ConvertToLong(dft.TickSize);
+                                csmObj.ScripSymbol = Global.Common.FormatString(dft.ScripSymbol);
+                                csmObj.ScripUType = dft.InstType;
+                                csmObj.ScripType = dft.ScripType;
+                                csmObj.CompanyName = string.Empty;
+                                csmObj.Sector = dft.Sector;
+                                csmObj.IndexGroup = dft.IndexGroup;
+                                csmObj.SurvInd = dft.SurvIndCode;
+
+                                DicScripMaster.Add(csmObj.ScripCode, csmObj);
+                                ReverseScripMaster.Add(csmObj.ScripSymbol, csmObj.ScripCode);
+                            }
+                            else
+                            {
+                                bool remove = DicScripMaster.Remove(dft.ScripCode.ToString());
+                                bool remr = ReverseScripMaster.Remove(dft.ScripSymbol);
+                            }
+                        }
+                        else
+                        {
+                            if (dft.DelDeActFlag == 'Y')
+                            {
+                                lock (DicCashIndexMaster)
+                                {
+                                    bool rem = DicCashIndexMaster.Remove(dft.ScripCode.ToString());
+                                    continue;
+                                }
+                            }
+                            try
+                            {
+                                CashIndexMaster cio = new CashIndexMaster()
+                                {
+                                    IndexCode = dft.ScripCode.ToString(),
+                                    IndexName = dft.GroupName,
+                                    IndexDescription = Global.Common.FormatString(dft.ScripSymbol),
+                                    IndexType = dft.ScripType.ToString()
+                                };
+
+                                CashScripMaster IndexScripObj = new CashScripMaster()
+                                {
+                                    IndexString = Constants.CASH,
+                                    ScripCode = dft.ScripCode.ToString(),
+                                    Exchange = Constants.CASH,
+                                    TickSize = 0.00M,
+                                    ScripSymbol = Global.Common.FormatString(dft.ScripSymbol),
+                                    ScripUType = dft.InstType,
+                                    ScripType = dft.ScripType,
+                                    SurvInd = dft.SurvIndCode,
+                                    CompanyName = Constants.INDICATOR
+                                };
+
+                                lock (tempDicIndexMaster)
+                                {
+                                    DicCashIndexMaster.Add(IndexScripObj.ScripCode.ToString(), cio);
+
+                                    if (!ListIndexgroup.Contains(cio.IndexName))
+                                    {
+                                        ListIndexgroup.Add(cio.IndexName);
+                                    }
+                                    DicScripMaster.Add(IndexScripObj.ScripCode.ToString(), IndexScripObj);
+                                    ReverseScripMaster.Add(IndexScripObj.ScripSymbol, IndexScripObj.ScripCode.ToString());
+                                }
+                            }
+                            catch (Exception ex)
+                            {
+                                HandleException(this, Global.Constants.EXA + ex.Message + ex.StackTrace);
+                            }
+                        }
+                    }
+
+                    OnScriptMasterDowloadProgress("After Parsing Cash Scrip Master Start Time : ");
+
+
+                    foreach (DFTCompanyMaster obj in arrDFTCompanyMaster)
+                    {
+                        try
+                        {
+                            CashScripMaster CsmObj = null;
+                            if (ReverseScripMaster.ContainsKey(obj.ScripSymbol))
+                            {
+                                if (DicScripMaster.ContainsKey(ReverseScripMaster[obj.ScripSymbol]))
+                                {
+                                    CsmObj = DicScripMaster[ReverseScripMaster[obj.ScripSymbol]];
+                                }
+                                else
+                                {
+                                    HandleException(this, Global.Constants.ALS + obj.AliasName + Global.Constants.ALSTO + obj.ScripSymbol);
+                                }
+                            }
+                            else
+                            {
+                                CsmObj = null;
+                            }
+
+                            if (CsmObj == null)
+                                continue;
+
+                            if (Global.Common.NVL(obj.CompanyName))
+                                CsmObj.CompanyName = string.Empty;
+                            else
+                                CsmObj.CompanyName = obj.CompanyName;
+
+                            obj.AliasName = Global.Common.FormatString(obj.AliasName);
+                            if (obj.AliasName.Contains(Constants.SQUARE))
+                            {
+                                int ind = obj.AliasName.IndexOf(Constants.SQUARE);
+                                string[] alsArr = new string[2];
+                                alsArr[0] = obj.AliasName.Substring(0, ind);
+                                alsArr[1] = obj.AliasName.Substring(ind + 3);
+
+                                CsmObj.Aliases = alsArr[0].Split(',');
+                                CsmObj.DisplayAliasInfo = obj.AliasName;
+                            }
+                            else
+                            {
+                                try
+                                {
+                                    if (ReverseScripMaster.ContainsKey(obj.ScripSymbol))
+                                    {
+                                        DicScripMaster[CsmObj.ScripCode].Aliases = obj.AliasName.Split(',');
+                                    }
+                                    else
+                                    {
+                                        HandleException(this, Global.Constants.ALS + obj.AliasName + Global.Constants.ALSTO + obj.ScripSymbol);
+                                    }
+                                }
+                                catch (System.Collections.Generic.KeyNotFoundException e)
+                                {
+                                    HandleException(this, Global.Constants.ALS + obj.AliasName + Global.Constants.ALSTO + obj.ScripSymbol + e.ToString());
+                                }
+                                catch (Exception e)
+                                {
+                                    HandleException(this, Global.Constants.ALS + obj.AliasName + Global.Constants.ALSTO + obj.ScripSymbol + e.ToString());
+                                }
+                            }
+                            CsmObj.DisplayAliasInfo = obj.AliasName;
+                        }
+                        catch (System.Collections.Generic.KeyNotFoundException e)
+                        {
+                            HandleException(this, e.ToString() + obj.AliasName + Global.Constants.ALSTO + obj.ScripSymbol);
+                        }
+                        catch (Exception e)
+                        {
+                            HandleException(this, e.ToString() + obj.AliasName + Global.Constants.ALSTO + obj.ScripSymbol);
+                        }
+                    }
+
+                    OnScriptMasterDowloadProgress("After Parsing Cin End Time : ");
+
+                    MasterDownloadStatus = ScripMasterStatus.COMPLETED;
+
+                    if (arrDFTCashScripMaster.Length > 0 || arrDFTCompanyMaster.Length > 0)
+                    {
+                        ThreadPool.QueueUserWorkItem(new WaitCallback(serializeDownload));
+                    }
+
+                    OnScriptMasterDowloadProgress(Global.Constants.PAC);
+
+                    OnScriptMasterDownloaded('D', DicScripMaster.Count, _downloadedSecurityCount.ToString());
+                }
+
+                HandleException(this, Global.Constants.PAD);
+            }
+            catch (Exception e)
+            {
+                HandleException(this, e.ToString());
+            }
+        }
+
+        private void serializeDownload(object e)
+        {
+            SerializeScripMasterData(_fileFullPathScripMaster);
+        }
+
+        public override void ParseScripMasterDataNewByte(ScripDetails scripDetail)
+        {
+            try
+            {
+                int tOTAL_MASTER_LENGTH = scripDetail.CashRecordLength;
+                int tOTAL_NO_OF_RECORDS = scripDetail.TotalNoOfRecords;
+                var fullScripMaster = scripDetail.Scrips;
+
+                for (int i = 0; i < fullScripMaster.Count; i++)
+                {
+                    try
+                    {
+                        _ccount++;
+                        if (fullScripMaster[i].Split('|')[0] == Constants.CASH)
+                        {
+                            CashScripMaster objCashScript = Common.GetCashScripMaster(Constants.BSE_CASH, scripDetail.Scrips[i]);
+
+                            if (fullScripMaster[i].Split('|')[2].Split(' ')[2].Equals("k"))
+                            {
+                                try
+                                {
+                                    lock (_tempDicScripMaster)
+                                    {
+                                        _tempDicScripMaster.Add(fullScripMaster[i].Split('|')[1], objCashScript);
+                                        _tempReverseScripMaster.Add(objCashScript.ScripSymbol, fullScripMaster[i].Split('|')[1]);
+                                        _downloadedSecurityCount++;
+                                    }
+
+                                }
+                                catch (Exception)
+                                {
+                                    _downloadedSecurityCount++;
+                                }
+
+
+                            }
+                            else if (fullScripMaster[i].Split('|')[2].Split(' ')[2].Equals("d"))
+                            {
+                                lock (DicScripMaster)
+                                {
+                                    bool Removed = DicScripMaster.Remove(objCashScript.ScripCode);
+                                }
+                            }
+                            else
+                            {
+                                _downloadedSecurityCount++;
+                            }
+                        }
+                        else if (fullScripMaster[i].Length > 1)
+                        {
+                            if (fullScripMaster[i].Split('|')[2].Split(' ')[2].Equals("k"))
+                            {
+                                try
+                                {
+                                    CashIndexMaster cashIndexObj = Common.GetIndexMaster(fullScripMaster[i]);
+                                    CashScripMaster objCashScript = Common.GetCashScripMaster(Constants.BSE_CASH, scripDetail.Scrips[i]);
+                                    lock (tempDicIndexMaster)
+                                    {
+                                        DicCashIndexMaster.Add(fullScripMaster[i].Split('|')[1], cashIndexObj);
+                                        if (!ListIndexgroup.Contains(cashIndexObj.IndexName))
+                                        {
+                                            ListIndexgroup.Add(cashIndexObj.IndexName);
+                                        }
+
+                                        _tempDicScripMaster.Add(fullScripMaster[i].Split('|')[1], objCashScript);
+                                        _downloadedSecurityCount++;
+                                    }
+                                }
+                                catch (Exception)
+                                {
+                                    _downloadedSecurityCount++;
+                                }
+                            }
+                            else if (fullScripMaster[i].Split('|')[2].Split(' ')[2].Equals("d"))
+                            {
+                                lock (DicCashIndexMaster)
+                                {
+                                    bool rem = DicCashIndexMaster.Remove(fullScripMaster[i].Split('|')[1]);
+                                }
+                            }
+                            else
+                            {
+                                _downloadedSecurityCount++;
+                            }
+                        }
+
+                    }
+                    catch (Exception e)
+                    {
+                        _downloadedSecurityCount++;
+                        HandleException(this, (e.Message + e.StackTrace));
+                    }
+                }
+
+                try
+                {
+                    int ascripProgress = 0;
+                    ScripMasterCompletedCount += tOTAL_MASTER_LENGTH;
+                    if (tOTAL_NO_OF_RECORDS > 0)
+                        ascripProgress = ScripMasterCompletedCount * 100 / tOTAL_NO_OF_RECORDS;
+
+                    if (tOTAL_NO_OF_RECORDS == ScripMasterCompletedCount)
+                    {
+                        ScripMasterCompletedCount = 0;
+                        lock (DicScripMaster)
+                        {
+                            foreach (KeyValuePair<string, CashScripMaster> entry in _tempDicScripMaster)
+                            {
+                                DicScripMaster.Add(entry.Key, entry.Value);
+                            }
+                        }
+                        _tempDicScripMaster.Clear();
+
+                        lock (ReverseScripMaster)
+                        {
+                            foreach (KeyValuePair<string, string> entry in _tempReverseScripMaster)
+                            {
+                                ReverseScripMaster.Add(entry.Key, entry.Value);
+                            }
+                        }
+                        _tempReverseScripMaster.Clear();
+
+                        MasterDownloadStatus = ScripMasterStatus.COMPLETED;
+
+                        SerializeScripMasterData(_fileFullPathScripMaster);
+                        OnScriptMasterDownloaded('S', DicScripMaster.Count, tOTAL_NO_OF_RECORDS.ToString());
+                    }
+                    else if (ascripProgress < 100)
+                    {
+                        OnScriptMasterDowloadProgress(ascripProgress.ToString());
+                    }
+                }
+                catch (DivideByZeroException e)
+                {
+                    HandleException(this, (e.Message + e.StackTrace));
+                }
+                catch (Exception e)
+                {
+                    HandleException(this, (e.Message + e.StackTrace));
+                }
+            }
+            catch (Exception e)
+            {
+                HandleException(this, (e.Message + e.StackTrace));
+            }
+        }
+    }
+}

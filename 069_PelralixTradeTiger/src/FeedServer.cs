@@ -1,0 +1,231 @@
+using System;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Tools;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Holds the primary and secondary feed-server clients and routes connect, request, logout and
+    /// close calls to them; every call goes to PrimClient except the secondary-only methods.
+    /// </summary>
+    public class FeedServer
+    {
+        private int _clientID;
+        private int _pwd;
+        private string _checkSum = String.Empty;
+        private int _primaryPort, _secondaryPort;
+        public int primaryServerConnId;
+        public CRawClient PrimClient;
+        public CRawClient SecClient;
+        public bool IsSecondaryConnectionProcess;
+
+
+        public FeedServer()
+        {
+            try
+            {
+                // Default ports; they can be replaced through the PrimaryPort and SecondaryPort
+                // setters before Initialize or SecondarySocketInitialize is called.
+                PrimaryPort = 19345;
+                SecondaryPort = 19346;
+                // If either client constructor throws, the exception is only logged, so PrimClient
+                // or SecClient can remain null afterwards.
+                PrimClient = new CRawClient(Constants.CLIENTTYPEPRIMARY);
+                SecClient = new CRawClient(Constants.CLIENTTYPESECONDARY);
+            }
+            catch (Exception ex)
+            {
+                Helper.GetInstance().LogWrite("Constructor", ex);
+            }
+        }
+
+        public int ConnId
+        {
+            get { return _clientID; }
+            set { _clientID = value; }
+        }
+
+        public int Session
+        {
+            get { return _pwd; }
+            set { _pwd = value; }
+        }
+
+        /// <summary>
+        /// ServerIP reads and writes the _checkSum field, which is the host handed to
+        /// ReconnectRequest.
+        /// </summary>
+        public string ServerIP
+        {
+            get { return _checkSum; }
+            set { _checkSum = value; }
+        }
+
+        public int PrimaryPort
+        {
+            get { return _primaryPort; }
+            set { _primaryPort = value; }
+        }
+
+        public int SecondaryPort
+        {
+            get { return _secondaryPort; }
+            set { _secondaryPort = value; }
+        }
+
+        internal void Initialize()
+        {
+            try
+            {
+                // Relies on ServerIP already being set; if it is not, the connect uses the
+                // empty-string default of _checkSum.
+                var result = PrimClient.ReconnectRequest(_checkSum, _primaryPort);
+            }
+            catch (Exception ex)
+            {
+                Helper.GetInstance().WriteIntoErrorLog(ex.ToString());
+            }
+        }
+
+        internal void Initialize(string serverIP)
+        {
+            try
+            {
+                // Must be set before Initialize(), which reads the field directly.
+                ServerIP = serverIP;
+                Initialize();
+            }
+            catch (Exception ex)
+            {
+                Helper.GetInstance().WriteIntoErrorLog(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Has no try/catch, so any failure in ReconnectRequest reaches the caller, after the flag
+        /// has already been set to true.
+        /// </summary>
+        internal void SecondarySocketInitialize()
+        {
+            IsSecondaryConnectionProcess = true;
+            var result = SecClient.ReconnectRequest(_checkSum, _secondaryPort);
+        }
+
+        /// <summary>
+        /// isSecondary is ignored: the text is always parsed, recorded and dispatched as Primary
+        /// traffic, and nothing is written to a socket here.
+        /// </summary>
+        internal void SendPingRequest(string postBackFlags, bool isSecondary = false)
+        {
+            try
+            {
+                OrderReportHeader ordReportheader = ParseHelper.ParseOrderReportHeader(postBackFlags, Constants.Server.Primary);
+                StringHelperRef.AddText(PrimClient.CheckSum, postBackFlags);
+                MemoryManager.ProcessTemplateRecievedEvent(GeneralEvents.Reference, Constants.Server.Primary, ordReportheader, postBackFlags);
+            }
+            catch (Exception ex)
+            {
+                Helper.GetInstance().LogWrite("SendPingRequest", ex);
+            }
+        }
+
+        internal void SendSecondaryPingRequest(string postBackFlags)
+        {
+            SecClient.SendPingRequest(postBackFlags);
+        }
+
+        /// <summary>
+        /// A true flag means a re-authenticate plus ping on the primary socket, and only while it
+        /// is connected; false sends a logout for the primary client.
+        /// </summary>
+        internal void AutoLogin(bool isSecondaryConnect)
+        {
+            try
+            {
+                if (isSecondaryConnect)
+                {
+                    Helper.GetInstance().TraceLog("Socket Session Disconnected " + PrimClient.IsSocketConnected);
+                    if (PrimClient.IsSocketConnected)
+                    {
+                        GeneralMethods.SendUpdateUserAuthenticateRequest(PrimClient.CheckSum);
+                        PrimClient.SendPingRequest();
+                    }
+                }
+                else
+                {
+                    ModelBinder.SendLogOutRequest(PrimClient, isSecondaryConnect);
+                }
+            }
+            catch (Exception ex)
+            {
+                Helper.GetInstance().WriteIntoErrorLog(ex.ToString());
+            }
+        }
+
+        internal void SecondarySessionLogOut()
+        {
+            try
+            {
+                GeneralMethods.SendUpdateUserAuthenticateRequest(SecClient.CheckSum);
+                SecClient.SendPingRequest();
+            }
+            catch (Exception ex)
+            {
+                Helper.GetInstance().WriteIntoErrorLog(ex.ToString());
+            }
+        }
+
+        internal void SendResponseRequest(string ResponseRequest)
+        {
+            try
+            {
+                // An empty request is dropped without being sent; a null one passes this check and
+                // goes on to SendPingRequest.
+                if (PrimClient.IsSocketConnected && ResponseRequest != string.Empty)
+                {
+                    GeneralMethods.SendUpdateUserAuthenticateRequest(PrimClient.CheckSum);
+                    SendPingRequest(ResponseRequest, false);
+                }
+            }
+            catch (Exception ex)
+            {
+                Helper.GetInstance().WriteIntoErrorLog(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Both closes share one try block, so if closing the primary throws, the secondary is
+        /// never closed.
+        /// </summary>
+        internal void CloseConnections()
+        {
+            try
+            {
+                ModelBinder.CloseConnection(PrimClient);
+                ModelBinder.CloseConnection(SecClient);
+            }
+            catch (Exception ex)
+            {
+                Helper.GetInstance().WriteIntoErrorLog(ex.ToString());
+            }
+        }
+
+        internal void SendRawRequest(string request)
+        {
+            try
+            {
+                // Guards against a failed constructor, which leaves PrimClient null.
+                if (PrimClient != null)
+                {
+                    PrimClient.SendRequest(request);
+                }
+            }
+            catch (Exception ex)
+            {
+                Helper.GetInstance().LogWrite("SendRawRequest", ex);
+            }
+        }
+
+
+    }
+}

@@ -1,0 +1,752 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.AdvancedMarketSummary;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.TTDebug;
+using Pelralix.TradeTiger.ScripMasterDownloader;
+using Pelralix.TradeTiger.TraderLibrary;
+
+namespace Pelralix.TradeTiger
+{
+    public partial class FeedServerExchanges
+    {
+        #region General events
+
+        private void NCExchange_OnExchangeStatus(object sender, Constants.ExCode exCode, string message)
+        {
+            // In this mode the exchange status is neither marshalled nor shown.
+            if (Constants.AppID == Constants.AppIDs.AdvisorialOn) return;
+
+            // Feed events arrive on a non-UI thread; WPF controls may only be touched on the
+            // dispatcher thread, so the update is queued there and this call returns at once.
+            if (MainWindow.mainWindow.Dispatcher.CheckAccess() == false)
+            {
+                DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                {
+                    // The status control is checked again inside the queued work because it may be
+                    // closed between queuing and running.
+                    if (Global.MainWindow.UcExchangeStatus != null)
+                    {
+                        MainWindow.mainWindow.UpdateExchangeStatus(exCode, message);
+                    }
+                }));
+                // Without this return the update would also run on the feed thread, touching the
+                // UI from the wrong thread.
+                return;
+            }
+            try
+            {
+                if (Global.MainWindow.UcExchangeStatus != null)
+                {
+                    MainWindow.mainWindow.UpdateExchangeStatus(exCode, message);
+                }
+            }
+            catch (StackOverflowException sov)
+            {
+                TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+            }
+        }
+
+        private void NCExchange_OnMarketDepth(object sender, MarketDepthVO obj)
+        {
+            try
+            {
+                // The key joins the exchange code and the token, so the same token on two
+                // exchanges maps to two separate depth windows.
+                string strToken = obj.strExchage + obj.nToken;
+                if (MainWindow.mainWindow.Dispatcher.CheckAccess() == false)
+                {
+                    DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                    {
+                        // Only screens that still have a depth window open for this key are
+                        // filled; a key that is no longer present is ignored.
+                        if (Global.MainWindow.DicMarketDepthCollection.ContainsKey(strToken))
+                        {
+                            GetMarketDepthControl(obj.strExchage, obj.nToken, strToken).FillData(obj);
+                        }
+                        // The strategy depth lookup is keyed by token alone, not by exchange plus
+                        // token as the depth windows are.
+                        if (Global.MainWindow.DicStraggySubscribedMarketDepthToken.ContainsKey(obj.nToken))
+                        {
+                            DicStgyMarketDepthCollection[obj.nToken].FillData(obj);
+                        }
+                    }));
+                }
+                else
+                {
+                    try
+                    {
+                        if (Global.MainWindow.DicMarketDepthCollection.ContainsKey(strToken))
+                        {
+                            GetMarketDepthControl(obj.strExchage, obj.nToken, strToken).FillData(obj);
+                        }
+                        if (Global.MainWindow.DicStraggySubscribedMarketDepthToken.ContainsKey(obj.nToken))
+                        {
+                            DicStgyMarketDepthCollection[obj.nToken].FillData(obj);
+                        }
+                    }
+
+                    catch (StackOverflowException sov)
+                    {
+                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                    }
+
+                    catch (Exception ex)
+                    {
+                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                    }
+                }
+                try
+                {
+                    // A graph is filled only when both its token and its exchange segment match,
+                    // since a token alone is not unique across segments.
+                    foreach (var kvp in Global.MainWindow.FeedExchanges.DicGraphCollection)
+                    {
+                        if (kvp.Value.ScripDetails.nToken == obj.nToken)
+                        {
+                            if (kvp.Value.ScripDetails.ExchangeSegment == obj.strExchage)
+                            {
+                                kvp.Value.FillData(obj);
+                            }
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    TTLogger.Instance.Error(ex);
+                }
+                Global.SpanFile.uCSpanCalculator.FillData(obj);
+                Global.OptionCalculator.UcOptionCalculatorCTRL.FillData(obj);
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.Fatal("NCExchange_OnMarketDepth:" + "\r\n" + ex.Source + ex.StackTrace);
+            }
+        }
+
+        void NCExchange_OnLogMessage(object sender, string obj)
+        {
+            TTLogger.Instance.Info(obj);
+        }
+
+        void NCExchange_OnMarketStatusChange(object sender, MarketIndex obj)
+        {
+            // The queued call re-enters this handler on the UI thread, where CheckAccess is true
+            // and the index data is filled.
+            if (MainWindow.mainWindow.Dispatcher.CheckAccess() == false)
+            {
+                DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                {
+                    this.NCExchange_OnMarketStatusChange(sender, obj);
+                }));
+            }
+
+            if (Global.MainWindow.UcExchangeIndices != null)
+            {
+                this.FillMarketSummarizeIndexData(obj);
+            }
+        }
+        #endregion
+
+        #region Exchange Specific Event Handlers
+        private void InitializeExchanges()
+        {
+            try
+            {
+                // The exchange object is created before any subscription, and Connect runs before
+                // the handlers are attached.
+                NCExchange = new NCExchange();
+                if (Constants.AppID == Constants.AppIDs.AdvisorialOn)
+                {
+                    Global.JRDataManager.RequestandLoadData(Constants.TradeStatus.Online);
+                    // In this mode the feed is connected but none of the handlers below are
+                    // attached, so no screen in this class receives feed events.
+                    NCExchange.Connect(Constants.ExCode.NCX, "127.0.0.1", "17110", 1, 1, 1, 1, 1);
+                    return;
+                }
+                NCExchange.Connect(Constants.ExCode.NCX, "127.0.0.1", "17110", 1, 1, 1, 1, 1);
+
+                // Every handler below must be attached before LoadData runs, so no event raised
+                // while loading is missed.
+                NCExchange.OnIndicesComplete += NCExchange_OnIndicesComplete;
+                NCExchange.OnAdvIndicesComplete += NCExchange_OnAdvIndicesComplete;
+                NCExchange.OnMessageForLogger += new FeedExchange.OnLoggerHandler(NCExchange_OnMessageForLogger);
+                NCExchange.OnMarketDepth += NCExchange_OnMarketDepthReceived;
+                NCExchange.OnMarketStatusChange += NCExchange_OnMarketStatusChange;
+                NCExchange.OnMarketSummaryCompleted += NCExchange_OnMarketSummaryCompleted;
+
+                NCExchange.OnAdvMarketSummaryCompleted += NCExchange_OnAdvMarketSummaryCompleted;
+                NCExchange.OnAdvMarketSummaryCompletedByte += NCExchange_OnAdvMarketSummaryCompletedByte;
+
+                NCExchange.OnBasicMarketSummaryCompletedByte += NCExchange_OnBasicMarketSummaryCompletedByte;
+                NCExchange.OnErrorMessage += new FeedExchange.OnErrorMessageHandler(NCExchange_OnErrorMessage);
+                NCExchange.OnMarketWatch += new FeedExchange.OnMarketWatchHandler(NCExchange_OnMarketWatch);
+                NCExchange.OnMasterCompleted += NCExchange_OnMasterCompleted;
+                NCExchange.OnMasterCompletedFromFile += NCExchange_OnMasterCompletedFromFile;
+                NCExchange.OnMasterProgress += new FeedExchange.OnMasterProgressHandler(NCExchange_OnMasterProgress);
+                NCExchange.OnScripMasterVersionUpdate += new FeedExchange.OnScripMasterVersionUpdateHandler(NCExchange_OnScripMasterVersionUpdate);
+
+                NCExchange.OnADSComplete += NCExchange_OnADSComplete;
+                NCExchange.OnAdvADSComplete += NCExchange_OnAdvADSComplete;
+
+                NCExchange.OnLMasterProgress += new FeedExchange.OnLMasterProgressHandler(NCExchange_OnLMasterProgress);
+                NCExchange.OnLMasterCompleted += new FeedExchange.OnLMasterCompletedHandler(NCExchange_OnLMasterCompleted);
+                NCExchange.OnAddInMasterWindow += new FeedExchange.OnAddInMasterWindowHandler(NCExchange_OnAddInMasterWindow);
+                NCExchange.OnActionWatchd += new FeedExchange.OnActionWatchdHandler(NCExchange_OnActionWatchd);
+                NCExchange.OnTickQueryData += NCExchange_OnTickQueryData;
+
+                NCExchange.OnTimeUpdate += NCExchange_OnTimeUpdate;
+
+                NCExchange.OnGraphHeadData += new FeedExchange.OnGraphHeadDataHanlder(NCExchange_OnIndursoftGraphHead);
+                NCExchange.OnExchangeMessage += new FeedExchange.OnExchangeMessageHanlder(NCExchange_OnExchangeMessage);
+                NCExchange.OnGraphIntradayRequest += new FeedExchange.OnGraphIntradayRequestHandler(NCExchange_OnIndursoftGraphIntradayRequest);
+                NCExchange.OnRelativeStrength += new FeedExchange.OnRelativeStrengthHandler(NCExchange_OnRelativeStrength);
+                NCExchange.OnRelativeStrengthByte += NCExchange_OnRelativeStrengthByte;
+                NCExchange.OnAlertToTrade += NCExchange_OnAlertToTrade;
+                NCExchange.OnIVTickDataUpdation += NCExchange_OnIVTickDataUpdation;
+                // The news and earnings stores are given the collections exposed by the feed
+                // object, so later additions made by the feed show up in these stores.
+                Global.HeckylDataStore.NCDicNewsData = NCExchange.CollNCNews;
+                Global.HeckylDataStore.BCEarningsData = NCExchange.CollNCEaningResults;
+                NCExchange.OnHeckylDataUpdated += new FeedExchange.OnHeckylDataUpdatedHandler(NCExchange_OnHeckylDataUpdated);
+                NCExchange.OnHeckylUpdateInMw += new FeedExchange.OnHeckylUpdateInMwHandler(NCExchange_OnHeckylUpdateInMw);
+                NCExchange.OnIgniteScannerRegResponse += new FeedExchange.OnIgniteScannerRegResponseHandler(NCExchange_OnIgniteScannerRegResponse);
+                NCExchange.OnIgniteScannerRunResponse += new FeedExchange.OnIgniteScannerRunResponseHandler(NCExchange_OnIgniteScannerRunResponse);
+                NCExchange.OnIgniteScannerListResponse += new FeedExchange.OnIgniteScannerListResponseHandler(NCExchange_OnIgniteScannerListResponse);
+                NCExchange.OnIgniteWndwOpen += new FeedExchange.OnIgniteWndwOpenHandler(NCExchange_OnIgniteWndwOpen);
+                NCExchange.OnDOCFCompleted += NCExchange_OnDOCFCompleted;
+
+                NCExchange.OnRaiseNews += new FeedExchange.OnRaiseNewsHanlder(NCExchange_OnRaiseNews);
+                NCExchange.OnAllDFTServerResponseCompleted += NCExchange_OnAllDFTServerResponseCompleted;
+
+                // LoadData is the last step, after all subscriptions.
+                NCExchange.LoadData();
+            }
+            catch (Exception ex)
+            {
+                // Any failure while connecting or subscribing is logged and swallowed, so the
+                // terminal starts without live feed handlers.
+                TTLogger.Instance.Fatal("InitializeExchanges in FeedServerExchanges.cs::" + ex.Message);
+            }
+        }
+
+        private void NCExchange_OnAllDFTServerResponseCompleted(object sender, object obj1, string obj2)
+        {
+            // The casts fix the event contract: sender must be a cash scrip master array and obj1
+            // a company master array, otherwise an InvalidCastException is thrown here.
+            Global.MainWindow.OnFundamentalDataComplete((Global.DFTCashScripMaster[])sender, (Global.DFTCompanyMaster[])obj1);
+        }
+
+        /// <summary>
+        /// Passes a symbol and its value to every open DOCF view on the UI thread; null entries in
+        /// the collection are skipped.
+        /// </summary>
+        internal void FillMarketSummarizeIndexData(string obj, float value)
+        {
+            try
+            {
+                if (MainWindow.mainWindow.Dispatcher.CheckAccess() == false)
+                {
+                    // The collection is enumerated only on the UI thread.
+                    DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                    {
+                        foreach (DOCFView item in Global.MainWindow.FeedExchanges.DOCFCollection.Values)
+                        {
+                            if (item != null)
+                            {
+                                item.FillMarketIndex(obj, value);
+                            }
+                        }
+                    }));
+                }
+                else
+                {
+                    try
+                    {
+                        foreach (DOCFView item in Global.MainWindow.FeedExchanges.DOCFCollection.Values)
+                        {
+                            if (item != null)
+                            {
+                                item.FillMarketIndex(obj, value);
+                            }
+                        }
+                    }
+
+                    catch (StackOverflowException sov)
+                    {
+                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                    }
+
+                    catch (Exception ex)
+                    {
+                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.Fatal("Exception: FillMarketSummarizeIndexData" + "\r\n" + ex.Source + ex.StackTrace);
+            }
+        }
+
+        void NCExchange_OnHeckylUpdateInMw(Tick BCRecord)
+        {
+            MainWindow.mainWindow.NCExchange_OnHeckylUpdateInMw(BCRecord);
+        }
+
+        /// <summary>
+        /// News updates are received but not acted on here.
+        /// </summary>
+        void NCExchange_OnHeckylDataUpdated(List<Global.NewsDataStore> ArrNews)
+        {
+        }
+
+        /// <summary>
+        /// Advanced market summary rows go to the summary screen only while it is open; with no
+        /// screen the data is dropped.
+        /// </summary>
+        private void NCExchange_OnAdvMarketSummaryCompletedByte(object sender, string strExchange, string strIndex, List<object[]> indexdata)
+        {
+            try
+            {
+                if (MainWindow.mainWindow.Dispatcher.CheckAccess() == false)
+                {
+                    DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                    {
+                        if (Global.MainWindow.UcAdvMarketSummary != null)
+                        {
+                            Global.MainWindow.UcAdvMarketSummary.FillAdvMarketSummary(strExchange, strIndex, indexdata);
+                        }
+                    }));
+                }
+                else
+                {
+                    try
+                    {
+                        if (Global.MainWindow.UcAdvMarketSummary != null)
+                        {
+                            Global.MainWindow.UcAdvMarketSummary.FillAdvMarketSummary(strExchange, strIndex, indexdata);
+                        }
+                    }
+                    catch (StackOverflowException sov)
+                    {
+                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                    }
+                    catch (Exception ex)
+                    {
+                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Relative strength results are passed on to the open analyzer as they stand; with the
+        /// screen closed they are dropped.
+        /// </summary>
+        private void NCExchange_OnRelativeStrength(object sender, List<RSIDataSelective> obj, string obj2, int obj3)
+        {
+            try
+            {
+                if (MainWindow.mainWindow.Dispatcher.CheckAccess() == false)
+                {
+                    DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                    {
+                        if (Global.MainWindow.UcRelativeStrength != null)
+                        {
+                            Global.MainWindow.UcRelativeStrength.objRSIAnalyzer.collectionData(obj, obj2, obj3);
+                        }
+                    }));
+                }
+                else
+                {
+                    try
+                    {
+                        if (Global.MainWindow.UcRelativeStrength != null)
+                        {
+                            Global.MainWindow.UcRelativeStrength.objRSIAnalyzer.collectionData(obj, obj2, obj3);
+                        }
+                    }
+
+                    catch (StackOverflowException sov)
+                    {
+                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                    }
+
+                    catch (Exception ex)
+                    {
+                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Basic market summary rows go to the same summary control as the advanced ones, through
+        /// its basic fill method.
+        /// </summary>
+        void NCExchange_OnBasicMarketSummaryCompletedByte(object sender, string strExchange, string strIndex, List<MarketSummaryData> indexdata)
+        {
+            try
+            {
+                if (MainWindow.mainWindow.Dispatcher.CheckAccess() == false)
+                {
+                    DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                    {
+                        if (Global.MainWindow.UcAdvMarketSummary != null)
+                        {
+                            Global.MainWindow.UcAdvMarketSummary.FillBasicMarketSummary(strExchange, strIndex, indexdata);
+                        }
+                    }));
+                }
+                else
+                {
+                    try
+                    {
+                        if (Global.MainWindow.UcAdvMarketSummary != null)
+                        {
+                            Global.MainWindow.UcAdvMarketSummary.FillBasicMarketSummary(strExchange, strIndex, indexdata);
+                        }
+                    }
+                    catch (StackOverflowException sov)
+                    {
+                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                    }
+                    catch (Exception ex)
+                    {
+                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Array form of the relative strength data, passed to the analyzer's array method.
+        /// </summary>
+        private void NCExchange_OnRelativeStrengthByte(object sender, string[] obj, string obj2, int obj3)
+        {
+            try
+            {
+                if (MainWindow.mainWindow.Dispatcher.CheckAccess() == false)
+                {
+                    DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                    {
+                        if (Global.MainWindow.UcRelativeStrength != null)
+                        {
+                            Global.MainWindow.UcRelativeStrength.objRSIAnalyzer.collectionDataArray(obj, obj2, obj3);
+                        }
+                    }));
+                }
+                else
+                {
+                    try
+                    {
+                        if (Global.MainWindow.UcRelativeStrength != null)
+                        {
+                            Global.MainWindow.UcRelativeStrength.objRSIAnalyzer.collectionDataArray(obj, obj2, obj3);
+                        }
+                    }
+
+                    catch (StackOverflowException sov)
+                    {
+                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                    }
+
+                    catch (Exception ex)
+                    {
+                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Runs after the scrip master has been loaded from file, so the lookups below can resolve
+        /// tokens.
+        /// </summary>
+        void NCExchange_OnMasterCompletedFromFile(object sender, char chrMST, int LastFileNo, string strPath)
+        {
+            try
+            {
+                if (Global.ParameterSettings.EnableResearch)
+                {
+                    // Research data is loaded only when research is switched on in the parameter
+                    // settings.
+                    LoadResearchDataFromDB();
+                }
+                LoadScanDetailsFromDB();
+                LoadStrategyDataFromDB();
+                LoadHeckylNews();
+                LoadHeckylEarnings();
+                // Open windows receive the fresh masters first; the global market data references
+                // are set after them.
+                if (Global.MainWindow.AddScripWindow != null)
+                {
+                    Global.MainWindow.AddScripWindow.OnScripMasterComplete(NCExchange.ExCD, NCExchange.DicScripMaster);
+                }
+                if (Global.MainWindow.FnO_OrderWindow != null)
+                {
+                    Global.MainWindow.FnO_OrderWindow.UpdateTokenNumber("ReverseScripMaster", NCExchange.ReverseScripMaster);
+                }
+
+                if (Global.MainWindow.BulkOrderControl != null)
+                {
+                    Global.MainWindow.BulkOrderControl.UpdateTokenNumber("ReverseScripMaster", NCExchange.ReverseScripMaster);
+                }
+                // The global references are set to the feed's own dictionaries, so later lookups
+                // read whatever the feed holds.
+                Global.MarketData.NCScripmaster = NCExchange.DicScripMaster;
+                Global.MarketData.ReverseNCScripMaster = NCExchange.ReverseScripMaster;
+                FillDatainAdvancedOptionChain();
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.Error(ex);
+            }
+
+            // The arbitrage update has its own try, so it still runs when an earlier load step
+            // fails.
+            try
+            {
+                Global.ArbitrageView.UpdateSymbolData(Global.Exchange.NSE, GlobalCollections.DicArbitrage, NCExchange.ReverseScripMaster);
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.Error(ex);
+            }
+        }
+
+        void NCExchange_OnAdvMarketSummaryCompleted(object sender, string[] obj)
+        {
+            try
+            {
+                if (MainWindow.mainWindow.Dispatcher.CheckAccess() == false)
+                {
+                    DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                    {
+                        if (Global.MainWindow.UcAdvMarketSummary != null)
+                        {
+                            Global.MainWindow.UcAdvMarketSummary.FillMarketSummary(obj);
+                        }
+                    }));
+                }
+                else
+                {
+                    try
+                    {
+                        if (Global.MainWindow.UcAdvMarketSummary != null)
+                        {
+                            Global.MainWindow.UcAdvMarketSummary.FillMarketSummary(obj);
+                        }
+                    }
+                    catch (StackOverflowException sov)
+                    {
+                        TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+                    }
+                    catch (Exception ex)
+                    {
+                        TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+            }
+        }
+
+        void NCExchange_OnAdvADSComplete(object sender, MarketADS item)
+        {
+            if (MainWindow.mainWindow.Dispatcher.CheckAccess() == false)
+            {
+                DispatcherOperation objDispatcherOperation = MainWindow.mainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                {
+                    // The returned item is only assigned back to the local parameter, which the
+                    // caller never sees.
+                    item = UpdateAdvancedADS(item);
+                }));
+                // Without this return the update would also run on the feed thread.
+                return;
+            }
+            try
+            {
+                item = UpdateAdvancedADS(item);
+            }
+            catch (StackOverflowException sov)
+            {
+                TTLogger.Instance.Fatal("Stack Overflow generated" + "\r\n" + sov.Source + "\r\n" + sov.StackTrace);
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.Fatal("Exception:" + ex.Source + "\r\n" + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Progress of this master download is received but not shown.
+        /// </summary>
+        void NCExchange_OnLMasterProgress(object sender, string msg)
+        {
+        }
+
+        void NCExchange_OnTickQueryData(object sender, TickQueryData DataRecord)
+        {
+        }
+
+        void NCExchange_OnActionWatchd(object sender, ActionWatchItem DataRecord)
+        {
+        }
+
+        /// <summary>
+        /// Runs on the raising thread; if the master downloader window is not open the call throws
+        /// and is logged.
+        /// </summary>
+        void NCExchange_OnAddInMasterWindow(object sender, MasterDateItem item, bool blnExCode)
+        {
+            try
+            {
+                Global.MainWindow.MasterDownloaderWindow.UpdateMasterDetails(item, blnExCode);
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.Fatal("Inside NCExchange_OnAddInMasterWindow" + ex.Message);
+            }
+        }
+
+        private void NCExchange_OnExchangeMessage(object sender, Global.ExchMessage obj)
+        {
+            try
+            {
+                // The message is added to the exchange message screen's queue rather than to a
+                // control.
+                Global.MessageQueue.AddNewMsg(MainWindow.mainWindow.ExchangeMessages.msgQueue, obj);
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.Fatal("NCExchange_OnExchangeMessage:" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// One tick is fanned out to every screen that follows strategies, reports, order books,
+        /// DOCF views and alerts; one failing screen stops the screens after it for this tick.
+        /// </summary>
+        void NCExchange_OnIVTickDataUpdation(object sender, Tick obj)
+        {
+            try
+            {
+                if (Global.MainWindow.BulkOrderControl != null)
+                {
+                    Global.MainWindow.BulkOrderControl.FetchStrategyUpdates(obj);
+                }
+                // The strategy order control is updated only when the new order control is in use.
+                if (Constants.IsNewOrderControl)
+                {
+                    if (Global.MainWindow.FnOStrategyOrderControl != null)
+                    {
+                        Global.MainWindow.FnOStrategyOrderControl.UpdateStrategyLeg(obj);
+                    }
+                }
+                if (Global.MainWindow.AdminReportWindow != null)
+                {
+                    Global.MainWindow.AdminReportWindow.OnTickUpdtInMW(obj);
+                }
+                // The strategy report feed queue is filled only with the new report switched on;
+                // the detail view gets the tick only while the viewer is open.
+                if (Constants.IsNewReport)
+                {
+                    if (Global.FWindowManage.strtgyWdwMng != null)
+                    {
+                        Global.FWindowManage.strtgyWdwMng.oFeedQueue.AddNewRecord(obj);
+                        if (StrategyReportViewer.IsViewerOpen)
+                            Global.FWindowManage.strtgyWdwMng.emfDetail.AddNewRecord(obj);
+                    }
+                }
+                if (Global.MainWindow.StrategyOrderBook != null)
+                {
+                    Global.MainWindow.StrategyOrderBook.UpdateBook(obj);
+                }
+                Global.MarketDataCollection.OnTick(obj);
+                // DOCF views are filled only when at least one is open, which avoids queuing empty
+                // dispatcher work on every tick.
+                if (Global.MainWindow.FeedExchanges.DOCFCollection.Count > 0)
+                {
+                    FillMarketSummarizeIndexData(obj.strSymbol, obj.LTP);
+                }
+                // Alerts are checked only while the price alert screen is open.
+                if (Global.MainWindow.UcPriceAlertCTRL != null)
+                {
+                    Global.MainWindow.CheckForAlerts(obj);
+                }
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.Fatal("NCExchange_OnIVTickDataUpdation:" + ex.Message);
+            }
+        }
+
+        void NCExchange_OnMarketSummaryCompleted(object sender, Constants.ExCode exCode)
+        {
+            try
+            {
+                // The summary is read from the feed object, not from the event arguments; the
+                // exchange code passed in is not used.
+                MainWindow.mainWindow.NCExchange_OnMarketSummaryCompleted(NCExchange.MarketSummary);
+            }
+
+            catch (Exception ex)
+            {
+                TTLogger.Instance.Fatal("Exception: NCExchange_OnMarketSummaryCompleted::" + ex.Message);
+            }
+        }
+
+        private void NCExchange_OnIndursoftGraphIntradayRequest(object sender, string response)
+        {
+            try
+            {
+                // The response string is the token; the request is always made on the NSE cash
+                // segment as a market watch feed.
+                MarketWatchItem obj = new MarketWatchItem();
+                obj.FeedRequestSCode = Global.ExchangeSegments.Nse_Cash;
+                obj.FeedRequestType = Global.TradeTigerFeedRequestTypes.MarketWatch;
+                obj.strToken = response;
+                CashScripMaster objCashScripMaster = (CashScripMaster)Tools.GetScripInfo(Global.ExchangeSegments.Nse_Cash, response);
+                // If the token is not in the scrip master the request is still sent, only without
+                // a symbol name.
+                if (objCashScripMaster != null)
+                {
+                    obj.strSymbol = Tools.GetSymbolNameFromScrip(objCashScripMaster);
+                }
+                bool IsSubscribe = SendDataToFeedServer(this, obj, true, Constants.TTModules.MarketWatch);
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.Fatal("NCExchange_OnIndursoftGraphIntradayRequest Err:" + ex.Source + ex.StackTrace);
+            }
+        }
+        #endregion
+    }
+}

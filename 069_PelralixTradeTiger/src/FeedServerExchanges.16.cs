@@ -1,0 +1,652 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.TraderLibrary.FeedExchange;
+using static Pelralix.TradeTiger.Global.Constants;
+using Pelralix.TradeTiger.Tools;
+using System.Threading;
+using System.ServiceModel;
+using System.IO;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.MFMarketWatch;
+using Pelralix.TradeTiger;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.ScripMasterDownloader;
+
+namespace Pelralix.TradeTiger
+{
+    public partial class FeedServerExchanges
+    {
+        #region//All Events Methods here=======================
+        /// <summary>
+        /// Each feed handler wraps its UI work in a delegate. It runs inline when already on the
+        /// main window's dispatcher and is otherwise queued with BeginInvoke, so the feed thread
+        /// never waits on the UI.
+        /// </summary>
+        private void OnMarketSummaryUpdate(object sender, MarketSummaryType pMarketSummaryType, List<MarketSummaryData> pMarketSummaryDatas)
+        {
+            ThreadStart ThrUpdateMarketSummaryinUI = () =>
+            {
+                try
+                {
+                    if (TradeEngineIgnite1.LevelOneTTMainWindow != null)
+                    {
+                        TradeEngineIgnite1.LevelOneTTMainWindow.UpdateMarketSummaryinUI(pMarketSummaryType, pMarketSummaryDatas);
+                    }
+                }
+                catch (StackOverflowException so)
+                {
+                    UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain055 + so.Message + " :: In OnMarketSummaryUpdate method " + so.StackTrace);
+                }
+                catch (Exception ex)
+                {
+                    UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                }
+            };
+            try
+            {
+                if (MainWindow.GetMainwindowDispatcher().CheckAccess())
+                {
+                    ThrUpdateMarketSummaryinUI();
+                }
+                else
+                {
+                    DispatcherOperation feedback = MainWindow.GetMainwindowDispatcher().BeginInvoke(DispatcherPriority.Normal, ThrUpdateMarketSummaryinUI);
+                }
+            }
+            catch (Exception ex)
+            {
+                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+            }
+        }
+        private void OnIndicesCompleteUpdate(object sender, MarketIndex mktidx)
+        {
+            ThreadStart ThrUpdateMarketSummaryinUI = () =>
+            {
+            };
+
+            // The queued delegate is empty, so this call only posts a no-op when off the UI
+            // thread.
+            if (!MainWindow.GetMainwindowDispatcher().CheckAccess())
+            {
+                DispatcherOperation feedback = MainWindow.GetMainwindowDispatcher().BeginInvoke(DispatcherPriority.Normal, ThrUpdateMarketSummaryinUI);
+            }
+        }
+
+        private void OnLTPUpdate(object sender, IVTickData ticky)
+        {
+            ThreadStart francky = () =>
+            {
+                try
+                {
+                    // Charts match on both Symbol and Exchange, since the same symbol can trade on
+                    // more than one exchange.
+                    foreach (var item in GlobalMemory.SelectedFeedServerExchanges.DicGraphCollection)
+                    {
+                        if (item.Value.Symbol == ticky.Symbol)
+                        {
+                            if (item.Value.Exchange == ticky.Exchange)
+                            {
+                                // float.Parse uses the current culture and throws on an empty or
+                                // non-numeric price. The catch logs it and drops the tick for all
+                                // charts.
+                                item.Value.UpdateGraphTicks(new KeyValuePair<string, float>(ticky.InstrumentIdentifier, float.Parse(ticky.LastTradedPrice)));
+                            }
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    UtilityLog.getUtilityLogger().Fatal(" :: In OnLTPUpdate method :: " + ex);
+                }
+            };
+            if (MainWindow.GetMainwindowDispatcher().CheckAccess())
+            {
+                francky();
+            }
+            else
+            {
+                object feedback = MainWindow.GetMainwindowDispatcher().BeginInvoke(DispatcherPriority.Normal, francky);
+            }
+        }
+
+        private void OnMinMaxUpdate(object sender, MarketIndex minMaxData)
+        {
+
+            ThreadStart ThrUpdateMinMax = () =>
+            {
+            };
+            if (!MainWindow.GetMainwindowDispatcher().CheckAccess())
+            {
+                DispatcherOperation feedback = MainWindow.GetMainwindowDispatcher().BeginInvoke(DispatcherPriority.Normal, ThrUpdateMinMax);
+            }
+            // Unlike the other handlers, UpdateMinMaxInUI runs directly on the calling thread,
+            // even when that is not the dispatcher thread.
+            if (GlobalMemory.LevelOneTTMainWindow != null)
+            {
+                UpdateMinMaxInUI(minMaxData);
+            }
+        }
+
+        private void OnFeedUpdate(object sender, ExCode excode, string UpdatedREC)
+        {
+            ThreadStart ThrUpdateMarketWatchinUI = () =>
+            {
+                try
+                {
+                    if (App.MFTControl != null)
+                    {
+                        MainWindow.GetMainwindow().UpdateScripInFlex(excode, UpdatedREC);
+                    }
+                }
+                catch (StackOverflowException so)
+                {
+                    UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain055 + so.Message + " :: In OnMarketSummaryUpdate method " + so.StackTrace);
+                }
+                catch (Exception ex)
+                {
+                    UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                }
+            };
+
+            // The TTIgniteNext build never updates the flex market watch from feed updates.
+            if (Constants.AppID == AppIDs.TTIgniteNext)
+                return;
+
+            if (MainWindow.GetMainwindowDispatcher().CheckAccess())
+            {
+                ThrUpdateMarketWatchinUI();
+            }
+            else
+            {
+                DispatcherOperation feedback = MainWindow.GetMainwindowDispatcher().BeginInvoke(DispatcherPriority.Normal, ThrUpdateMarketWatchinUI);
+            }
+        }
+
+        private void OnMarketDepthUpdate(object sender, MarketDepthVO MDepthVO)
+        {
+            MarketDepthVO MDVO = MDepthVO;
+            try
+            {
+                // The key is Exchange concatenated with Token, the same form used for the MF depth
+                // windows.
+                string Instrumentidentifier = MDVO.Exchange + MDVO.Token;
+                ThreadStart ThrUpdateMarketDeptinUI = () =>
+                {
+                    try
+                    {
+                        bool isMarketDepthOpen = TradeHelpers.getTradeHelper().Dict_MarketDepthWindow.ContainsKey(Instrumentidentifier);
+                    }
+                    catch (StackOverflowException so)
+                    {
+                        UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain055 + so.Message + " :: In OnMarketSummaryUpdate method " + so.StackTrace);
+                    }
+                    catch (Exception ex)
+                    {
+                        UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                    }
+                };
+                if (MainWindow.GetMainwindowDispatcher().CheckAccess())
+                {
+                    ThrUpdateMarketDeptinUI();
+                }
+                else
+                {
+                    DispatcherOperation feedback = MainWindow.GetMainwindowDispatcher().BeginInvoke(DispatcherPriority.Normal, ThrUpdateMarketDeptinUI);
+                }
+                try
+                {
+                    foreach (var item in GlobalMemory.SelectedFeedServerExchanges.DicGraphCollection)
+                    {
+                        if (item.Value.Symbol == MDVO.Token)
+                        {
+                            if (item.Value.Exchange == MDVO.Exchange)
+                            {
+                                item.Value.UpdateGraphTicks(MDVO);
+                            }
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    UtilityLog.getUtilityLogger().Error(ex);
+                }
+                // Both summary panels are updated unconditionally. A null panel throws into the
+                // outer catch, which only logs it.
+                GlobalMemory.MarketSummary1.UpdateMarketInUI(MDVO);
+                GlobalMemory.MarketSummary2.UpdateMarketInUI(MDVO);
+            }
+            catch (Exception ex)
+            {
+                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+            }
+        }
+
+        private void OnFacilityUpdate(object sender, string Sym)
+        {
+            UtilityLog.getUtilityLogger().Debug(Sym);
+        }
+        #endregion
+        /// <summary>
+        /// Connects the MF exchange and wires its events before starting the master download.
+        /// Handlers must be attached before DownloadMFMaster so that progress and completion events
+        /// are not missed.
+        /// </summary>
+        private void MFEXLog()
+        {
+            try
+            {
+                MFExchange = MFExchange.GetMFExchange();
+                // TTIgniteNext connects but attaches no handlers and starts no master download
+                // here.
+                if (Constants.AppID == AppIDs.TTIgniteNext)
+                {
+
+                    ConfigureDBWindow.GetConfigureDBWindow(TradeStatus.OnLine);
+                    MFExchange.Connect(ExCode.MF, "MF", "MF", 1, 1, 1, 1, 1);
+                    return;
+                }
+                MFExchange.Connect(ExCode.MF, "MF", "MF", 1, 1, 1, 1, 1);
+                MFExchange.GraphProgress += new OnGraphProgressHandler(this.OnGraphProgressData);
+                MFExchange.IndicesComplete += new OnIndicesCompleteHandler(this.OnMFIndicesCompleteUpdate);
+                MFExchange.Logger += new OnLoggerHandler(this.OnLoggerUpdate);
+                MFExchange.MarketDepth += new OnMarketDepthHandler(this.OnMFMarketDepthUpdate);
+                MFExchange.MFMarketWatch += new OnMFMarketWatchHandler(this.OnMFMarketWatchUpdate);
+                MFExchange.MasterCompleted += new OnMasterCompletedHandler(this.OnMasterCompletedUpdate);
+                MFExchange.MasterCompletedFromFile += new OnMasterCompletedFromFileHandler(this.OnMasterCompletedFromFile);
+                MFExchange.MasterProgress += new OnMasterProgressHandler(this.OnMFMasterProgressUpdate);
+                MFExchange.ScripMasterVersionUpdate += new OnScripMasterVersionUpdateHandler(this.OnMFSMasterVersionUpdate);
+                MFExchange.LMasterProgress += new OnLMasterProgressHandler(this.OnMFLMasterProgressUpdate);
+                MFExchange.LMasterCompleted += new OnLMasterCompletedHandler(this.OnMFLMasterCompletedUpdate);
+                MFExchange.AddInMasterWindow += new OnAddInMasterWindowHandler(this.OnMasterWindow);
+                MFExchange.GraphIntradayRequest += new OnGraphIntradayRequestHandler(this.OnGraphIntradayRequestHandler);
+                MFExchange.DOCFCompleted += new OnDOCFCompletedHandler(this.OnDOCFCompleted);
+                MFExchange.AllDFTServerResponseCompleted += new OnAllDFTServerResponseCompletedHandler(this.OnAllDFTServerResponseCompleted);
+
+                MFExchange.DownloadMFMaster();
+            }
+            catch (Exception ex)
+            {
+                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain022 + ex);
+            }
+        }
+        private void OnAllDFTServerResponseCompleted(object sender, object AllServerResponse, string completedmessage)
+        {
+            // The response array arrives as the sender argument, not as AllServerResponse. A
+            // sender of any other type throws InvalidCastException, which is not caught here.
+            GlobalMemory.LevelOneTTMainWindow.UpdateMFMasterResponse((DFTMFMasterResponse[])sender);
+        }
+        private void OnGraphIntradayRequestHandler(object sender, string InstrumentIdntifier)
+        {
+            try
+            {
+                MarketWatchItem temp = MarketWatchItem.GetMarketWatchItem();
+                temp.AddOrderTypes(Constants.DefaultOrderTypeForMW);
+                temp.Exchange = "MF";
+                temp.InstrumentIdentifier = InstrumentIdntifier;
+                // The scheme name is filled in only when the master lookup finds the instrument.
+                // Otherwise EndUserSymbol is left unset for the intraday graph request.
+                var master = (MFMaster)MFExchange.CorrespondenceScripMaster("MF", InstrumentIdntifier);
+                if (master != null)
+                {
+                    temp.EndUserSymbol = master.SchemeName;
+                }
+                GRreqInfoLogic(temp, true, Constants.TTModules.MW);
+            }
+            catch (Exception ex)
+            {
+                UtilityLog.getUtilityLogger().Fatal(" :: In OnGraphIntradayRequestHandler method :: " + ex.Message + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Fires when Scrip Master is completely downloaded from File
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="ExchangeCode"></param>
+        /// <param name="RecordCount"></param>
+        /// <param name="state"></param>
+        private void OnMasterCompletedFromFile(object sender, char ExchangeCode, int RecordCount, string state)
+        {
+            // Open scrip pickers are refreshed first, then the shared MarketData references are
+            // replaced with the exchange's dictionaries.
+            if (GlobalMemory.LevelOneTTMainWindow.MFAddScripWindow != null)
+            {
+                GlobalMemory.LevelOneTTMainWindow.MFAddScripWindow.SetMasterScrip(MFExchange.DicScripMaster);
+            }
+            if (GlobalMemory.LevelOneTTMainWindow.oNormalOrderWindow != null)
+            {
+                GlobalMemory.LevelOneTTMainWindow.oNormalOrderWindow.SetMasterScrip(MFExchange.DicScripMaster);
+            }
+            // MarketData holds the MFExchange dictionary references directly rather than copies.
+            // Later changes made through MFExchange are visible here.
+            MarketData.MFScripmaster = MFExchange.DicScripMaster;
+            MarketData.ReverseMFScripMaster = MFExchange.ReverseScripMaster;
+        }
+
+        private void OnMasterWindow(object sender, MasterDateItem masterDateItem, bool isAdd)
+        {
+            try
+            {
+                GlobalMemory.LevelOneTTMainWindow.MasterDownloaderWindow.AddInMasterWindow(masterDateItem, isAdd);
+            }
+            catch (Exception ex)
+            {
+                UtilityLog.getUtilityLogger().Fatal(" :: In OnMasterWindow method :: " + ex);
+            }
+        }
+
+        private void OnMFSMasterVersionUpdate(object sender, ExCode ExchangeCode, long RecordCount)
+        {
+
+        }
+
+        /// <summary>
+        /// Fires when scrip master download is progressing
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="state"></param>
+
+        private void OnMFMasterProgressUpdate(object sender, string state)
+        {
+            try
+            {
+                GlobalMemory.LevelOneTTMainWindow.MasterDownloaderWindow.UpdateMasterLog("MF", state);
+            }
+            catch (Exception ex)
+            {
+                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain049 + ex);
+            }
+        }
+
+        private void OnMFLMasterProgressUpdate(object sender, string state)
+        {
+
+        }
+
+        /// <summary>
+        /// Fires on ScripMaster downloading finish
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="state"></param>
+        private void OnMFLMasterCompletedUpdate(object sender, string state)
+        {
+            try
+            {
+                var path = IOPath.CatalogFile(IOPath.GetFolderPath(FoldersPath.Reference) + AssetPath.Reference, AssetPath.SkyrixReferenceFile);
+                // The reference count is logged only when loading succeeds. A failed load is
+                // silent apart from exceptions.
+                if (MFExchange.LoadSchemeReference(path))
+                {
+                    UtilityLog.getUtilityLogger().Debug(Strings.MFDownloader + MFExchange.SchemeReferences.Count);
+                }
+            }
+            catch (Exception ex)
+            {
+                UtilityLog.getUtilityLogger().Error(ex);
+            }
+        }
+
+        /// <summary>
+        /// Fires on ScripMaster downloading finish
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="ExchangeCode"></param>
+        /// <param name="RecordCount"></param>
+        /// <param name="state"></param>
+        private void OnMasterCompletedUpdate(object sender, char ExchangeCode, int RecordCount, string state)
+        {
+            try
+            {
+                // Any code other than 'F' is replaced by the message-board source flag before it
+                // is shown.
+                if (ExchangeCode != 'F')
+                {
+                    ExchangeCode = Constants.ScripMasterSourceFlagForMessageBoard;
+                }
+
+                // TTIgniteNext skips the message board, log, and scrip-window refresh. The
+                // MarketData masters are then never assigned by this handler.
+                if (Constants.AppID == AppIDs.TTIgniteNext)
+                    return;
+
+
+                // The message ends in " in " with nothing appended after it.
+                GlobalMethods.InsertMessage(Strings.DownloadMasterMessageBoard + ExchangeCode + Strings.Records + RecordCount + " in ");
+                UtilityLog.getUtilityLogger().Debug(Strings.DownloadMasterMessageBoard + ExchangeCode + Strings.Records + RecordCount + " in ");
+                GlobalMemory.LevelOneTTMainWindow.MasterDownloaderWindow.UpdateMasterLog("MF", Strings.SpanCalCompletedMessageBoardTitle);
+                if (GlobalMemory.LevelOneTTMainWindow.MFAddScripWindow != null)
+                {
+                    GlobalMemory.LevelOneTTMainWindow.MFAddScripWindow.SetMasterScrip(MFExchange.DicScripMaster);
+                }
+                if (GlobalMemory.LevelOneTTMainWindow.oNormalOrderWindow != null)
+                {
+                    GlobalMemory.LevelOneTTMainWindow.oNormalOrderWindow.SetMasterScrip(MFExchange.DicScripMaster);
+                }
+                MarketData.MFScripmaster = MFExchange.DicScripMaster;
+                MarketData.ReverseMFScripMaster = MFExchange.ReverseScripMaster;
+            }
+            catch (Exception ex)
+            {
+                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain050 + ex);
+            }
+        }
+
+        /// <summary>
+        /// Fires when PriceWidget(MFMarketWatch) update
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="MFTickData"></param>
+        private void OnMFMarketWatchUpdate(object sender, MFTick MFTickData)
+        {
+            try
+            {
+                // A tick can fan out to several price widgets. ScripInMarketWatch maps one
+                // instrument identifier to the list of widget keys showing it.
+                if (MFExchange.ScripInMarketWatch.Contains(MFExchange.InstrumentIdentifier(MFTickData)))
+                {
+                    if (MFExchange.ScripInMarketWatch.Contains(MFExchange.InstrumentIdentifier(MFTickData)))
+                    {
+                        List<string> localList = MFExchange.ScripInMarketWatch.Lookup(MFExchange.InstrumentIdentifier(MFTickData));
+                        for (int localCounter = 0; localCounter < localList.Count; localCounter++)
+                        {
+                            try
+                            {
+                                // Widget keys from the lookup may no longer be in the collection,
+                                // so each key is checked. A failure in one widget is logged
+                                // without stopping the others.
+                                if (DicMFMarketWatchCollection.ContainsKey(localList[localCounter]))
+                                {
+                                    DicMFMarketWatchCollection[localList[localCounter]].UpdateScrips(MFTickData);
+                                }
+                            }
+                            catch (Exception exception)
+                            {
+                                UtilityLog.getUtilityLogger().Fatal(Strings.OnFeedFOUpdate + exception);
+                            }
+                        }
+                    }
+                }
+
+                // With IsOrderFromMW set, the order window and order report are not fed from this
+                // tick.
+                if (!Constants.IsOrderFromMW)
+                {
+                    // Dereferences LevelOneTTMainWindow without a null check. An exception here
+                    // lands in the outer catch and is only logged.
+                    if (GlobalMemory.LevelOneTTMainWindow.oNormalOrderWindow != null)
+                    {
+                        GlobalMemory.LevelOneTTMainWindow.oNormalOrderWindow.UpdateTicker(MFTickData);
+                    }
+
+                    if (GlobalMemory.LevelOneTTMainWindow.oMFOrderReportControl != null)
+                    {
+                        GlobalMemory.LevelOneTTMainWindow.oMFOrderReportControl.UpdatePrice(MFTickData);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain047 + ex);
+            }
+        }
+
+        /// <summary>
+        /// Mutual-fund depth handler. It refreshes any open depth window for the instrument, then
+        /// every chart whose Symbol equals the token and whose Exchange matches.
+        /// </summary>
+        private void OnMFMarketDepthUpdate(object sender, MarketDepthVO pMDepthVO)
+        {
+            MarketDepthVO MDepthVO = pMDepthVO;
+            try
+            {
+                string instrumentIdntifier = pMDepthVO.Exchange + pMDepthVO.Token;
+                // Window lookup and update must run on the UI thread. The closure captures
+                // instrumentIdntifier, built as Exchange + Token, for example "MF" + "12345" gives
+                // "MF12345", which must match the key used in Dict_MarketDepthWindow.
+                ThreadStart ThrUpdateMarketDeptinUI = () =>
+                    {
+                        try
+                        {
+                            if (TradeHelpers.getTradeHelper().Dict_MarketDepthWindow.ContainsKey(instrumentIdntifier))
+                            {
+                                GetMarketDepthWindow(pMDepthVO.Exchange, pMDepthVO.Token, instrumentIdntifier).UpdateMarketDepthinUI(MDepthVO);
+                            }
+                        }
+                        catch (StackOverflowException ex)
+                        {
+                            UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain055 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                        }
+                        catch (Exception ex)
+                        {
+                            UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+                        }
+                    };
+                if (MainWindow.GetMainwindowDispatcher().CheckAccess())
+                {
+                    ThrUpdateMarketDeptinUI();
+                }
+                else
+                {
+                    DispatcherOperation feedback = MainWindow.GetMainwindowDispatcher().BeginInvoke(DispatcherPriority.Normal, ThrUpdateMarketDeptinUI);
+                }
+                // Chart ticks are pushed on the calling thread straight after the UI work is
+                // queued, so they can reach charts before the depth window updates.
+                try
+                {
+                    foreach (var item in GlobalMemory.SelectedFeedServerExchanges.DicGraphCollection)
+                    {
+                        if (item.Value.Symbol == pMDepthVO.Token)
+                        {
+                            if (item.Value.Exchange == pMDepthVO.Exchange)
+                            {
+                                item.Value.UpdateGraphTicks(pMDepthVO);
+                            }
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    UtilityLog.getUtilityLogger().Fatal(" :: In OnMFMarketDepthUpdate method :: " + ex);
+                }
+            }
+            catch (Exception ex)
+            {
+                UtilityLog.getUtilityLogger().Fatal(Strings.PelralixMain019 + ex.Message + " :: In OnMarketSummaryUpdate method " + ex.StackTrace);
+            }
+        }
+
+        private void OnLoggerUpdate(object sender, string InstrumentID)
+        {
+            UtilityLog.getUtilityLogger().Debug(InstrumentID);
+        }
+        private void OnMFIndicesCompleteUpdate(object sender, MarketIndex MarketIndices)
+        {
+
+        }
+
+        private void OnGraphProgressData(object sender, string Symbol, GraphDataType Datatype, string LTP)
+        {
+
+        }
+        #region OrderBook
+        /// <summary>
+        /// Requests the order books at most once per IsDynaReq cycle. It does nothing until trade
+        /// initialization has completed, and does nothing for non-client logins.
+        /// </summary>
+        private void OnFOOrderBookUpdate()
+        {
+            try
+            {
+                if (TradeHelpers.getTradeHelper().TradeInitializationCompleted())
+                {
+                    if (Constants.LoginUserType == UserType.Client)
+                    {
+                        // Client logins only: true when either the NC or BC trade session is
+                        // logged out or still connecting. Several terms repeat, so the test is
+                        // just those four states.
+                        if (TradeHelpers.getTradeHelper().NcTradeStatus == TradeStatus.LogOut || TradeHelpers.getTradeHelper().BcTradeStatus == TradeStatus.LogOut || TradeHelpers.getTradeHelper().NcTradeStatus == TradeStatus.Connecting || TradeHelpers.getTradeHelper().BcTradeStatus == TradeStatus.Connecting || TradeHelpers.getTradeHelper().NcTradeStatus == TradeStatus.Connecting || TradeHelpers.getTradeHelper().BcTradeStatus == TradeStatus.LogOut || TradeHelpers.getTradeHelper().NcTradeStatus == TradeStatus.LogOut || TradeHelpers.getTradeHelper().BcTradeStatus == TradeStatus.Connecting)
+                        {
+                            // With a session not yet online, the order book is still requested
+                            // once each side is either online or has finished its scrip master
+                            // download. IsDynaReq stops a second request after one has gone out.
+                            if ((TradeHelpers.getTradeHelper().NcTradeStatus == TradeStatus.OnLine || this.NCExchange.MasterDownloadStatus == ScripMasterStatus.Completed) && (TradeHelpers.getTradeHelper().BcTradeStatus == TradeStatus.OnLine || this.BCExchange.MasterDownloadStatus == ScripMasterStatus.Completed) && !Constants.IsDynaReq)
+                            {
+                                // With the new report flow, F&O and cash books are requested
+                                // separately, and the cash book is skipped when IsNewFOReport is
+                                // set. The legacy path makes a single FOOrderBook call instead.
+                                if (Constants.IsNewReport)
+                                {
+                                    TradeHelpers.getTradeHelper().NewFOOrderBook(Constants.NewFOOrderBook);
+                                    if (!Constants.IsNewFOReport)
+                                    {
+                                        TradeHelpers.getTradeHelper().NewCashOrderBook(Constants.CashOrderBook);
+                                    }
+                                    ReportBusinessLayer.GetNotificationOrderDate(GlobalMemory.LevelOneTTMainWindow);
+                                }
+                                else
+                                {
+                                    TradeHelpers.getTradeHelper().FOOrderBook(Constants.CashOrderBook);
+                                }
+                                // Set only after a request is issued. If the side conditions fail,
+                                // the flag stays false and a later call retries.
+                                Constants.IsDynaReq = true;
+                            }
+                        }
+                        else if (!Constants.IsDynaReq)
+                        {
+                            if (Constants.IsNewReport)
+                            {
+                                TradeHelpers.getTradeHelper().NewFOOrderBook(Constants.NewFOOrderBook);
+                                if (!Constants.IsNewFOReport)
+                                {
+                                    TradeHelpers.getTradeHelper().NewCashOrderBook(Constants.CashOrderBook);
+                                }
+                                ReportBusinessLayer.GetNotificationOrderDate(GlobalMemory.LevelOneTTMainWindow);
+                            }
+                            else
+                            {
+                                TradeHelpers.getTradeHelper().FOOrderBook(Constants.CashOrderBook);
+                            }
+                            Constants.IsDynaReq = true;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                UtilityLog.getUtilityLogger().Fatal(Strings.MFAddScripMethodException + ex.Message + ex.StackTrace);
+            }
+        }
+
+        private void UpdateMinMaxInUI(MarketIndex objMarketIndex)
+        {
+            GlobalMemory.LevelOneTTMainWindow.UpdateMinMax(objMarketIndex);
+        }
+        #endregion
+    }
+}

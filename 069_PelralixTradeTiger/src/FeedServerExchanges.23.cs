@@ -1,0 +1,336 @@
+namespace Pelralix.TradeTiger
+{
+    #region Using
+
+    using System;
+    using System.Collections.Generic;
+    using System.Reflection;
+    using System.Threading;
+
+    using DevExpress.Xpf.Grid;
+
+    using FeedStructures;
+
+    using nspring.Thirdparty.threading;
+
+    using Pelralix.TradeTiger.AdvanceOptionChain;
+    using Pelralix.TradeTiger.AdvanceOptionChain.CCOmmon;
+    using Pelralix.TradeTiger.ArbitrageOption;
+    using Pelralix.TradeTiger.AdvancedMarketSummary;
+    using ActiproSoftware.Windows.Controls.Docking;
+    using Pelralix.TradeTiger.Chart;
+    using Pelralix.TradeTiger.CustomMessageBox;
+    using Pelralix.TradeTiger.Downloader;
+    using Pelralix.TradeTiger.ExportToExcel;
+    using Pelralix.TradeTiger.Global;
+    using Pelralix.TradeTiger.Global.FileSearching;
+    using Pelralix.TradeTiger.Global.Properties;
+    using Pelralix.TradeTiger.Ignite;
+    using Pelralix.TradeTiger.Global.Utilities;
+    using Pelralix.TradeTiger.IgniteScanner;
+    using System.Resources;
+    using System.Windows;
+    using System.Windows.Threading;
+    using Pelralix.TradeTiger.DataModel;
+    using Pelralix.TradeTiger.GraphSettings;
+    using Pelralix.TradeTiger.MFMarketWatch;
+
+    using Pelralix.TradeTiger.MFOrder;
+    using Pelralix.TradeTiger.NewsandEvents;
+    using Pelralix.TradeTiger.OptionCalculator;
+    using Pelralix.TradeTiger.Order;
+    using Pelralix.TradeTiger.OrderServices;
+    using Pelralix.TradeTiger.OrderServices.ClosedPosition;
+    using Pelralix.TradeTiger.OrderServices.OrderEnums;
+
+    using Pelralix.TradeTiger.OptionChain;
+    using Pelralix.TradeTiger.TS.Equity.Common.Utilities;
+
+    using Pelralix.TradeTiger.Research;
+    using Pelralix.TradeTiger.Tools;
+    using Pelralix.TradeTiger.TraderLibrary;
+    using Pelralix.TradeTiger.TS.Equity.Common.Interfaces;
+    using Pelralix.TradeTiger.PortFolio;
+    using Pelralix.TradeTiger.RelativeStrength;
+    using Pelralix.TradeTiger.RMSPortfolio;
+    using Pelralix.TradeTiger.ScripDetails;
+    using Pelralix.TradeTiger.ScripMasterDownloader;
+    using Pelralix.TradeTiger.ShareConnect;
+    using Pelralix.TradeTiger.SheruAmibroker;
+    using Pelralix.TradeTiger.SpanCalculator;
+    using Pelralix.TradeTiger.TradeTigerLayer.Global;
+    using System.Windows.Controls;
+    using Pelralix.TradeTiger.AdminReport;
+    using Pelralix.TradeTiger.UserSettings;
+
+    using System.Windows.Documents;
+    using System.Windows.Controls.Primitives;
+    using NetConnection;
+    using System.ServiceModel;
+
+    using NetFramework = System.Net;
+    using Pelralix.TradeTiger.MarketWatch;
+    using Pelralix.TradeTiger.StockBoard;
+    using Pelralix.TradeTiger.Scanner;
+    using Pelralix.TradeTiger.BulkOrder;
+    using Pelralix.TradeTiger.RegularOrder;
+    using Pelralix.TradeTiger.Ticker;
+
+    #endregion
+
+    public partial class FeedServerExchanges
+    {
+        #region Public Methods
+
+        /// <summary>
+        /// This method is used to add remove scrips in advance option chain 
+        /// </summary>
+        /// <param name="sender"> AdvanceOptionChainControl Object</param>
+        /// <param name="scripList">Scrip List</param>
+        /// <param name="isAdded">IsAdded true or false</param>
+        public void AddRemoveScripsInAdvanceOptionChain(AdvanceOptionChainControl sender, List<MarketWatchItem> scripList, bool isAdded)
+        {
+            try
+            {
+                // The count is read once, then advanced locally per item, so the cap applies
+                // across the whole batch without re-reading the cache.
+                int optionChainScripSubscriptionListCount = CacheEngine.Instance.AdvOptionChainScripSubscriptionList.Count;
+
+                AdvanceOptionChainControl advanceOptionChainControl = sender;
+
+                List<AdvanceOptionChainControl.dualScrip> dualScrips = new List<AdvanceOptionChainControl.dualScrip>();
+
+                // An empty list adds nothing here but still reaches AddScript and
+                // RefreshMultipleScrips below.
+                foreach (var itemselected in scripList)
+                {
+                    // Each item has its own try, so one failing item is logged and the rest of the
+                    // batch still goes through.
+                    try
+                    {
+                        FeedExchange selectedExchange = null;
+                        // An exchange code outside these seven leaves selectedExchange null, so
+                        // the capped add below is skipped for that item.
+                        switch (itemselected.Exchange)
+                        {
+                            case "NC":
+                                selectedExchange = NCExchange;
+                                break;
+                            case "BC":
+                                selectedExchange = BCExchange;
+                                break;
+                            case "NF":
+                                selectedExchange = NFExchange;
+                                break;
+                            case "MX":
+                                selectedExchange = MXExchange;
+                                break;
+                            case "NX":
+                                selectedExchange = NXExchange;
+                                break;
+                            case "RN":
+                                selectedExchange = RNExchange;
+                                break;
+                            case "RM":
+                                selectedExchange = RMExchange;
+                                break;
+                        }
+
+                        if (isAdded && selectedExchange != null)
+                        {
+                            // Past the cap, a token already in this exchange's subscription list
+                            // is still let through. Only tokens not yet subscribed are held back.
+                            if (optionChainScripSubscriptionListCount < Constants.MaxFeedScrip || selectedExchange.ScripSubscriptionList.ContainsKey(itemselected.ScripToken))
+                            {
+                                this.AddScriptModule(selectedExchange, itemselected.ScripToken, sender.ToolWindowKey, isAdded);
+                            }
+                        }
+                        // This counts every item, whether added or removed, subscribed or skipped.
+                        // For example, with a cap of 100 and 98 already cached, only the first two
+                        // new tokens of a batch pass the count test.
+                        optionChainScripSubscriptionListCount++;
+
+                        if (itemselected.Exchange != null)
+                        {
+                            switch (itemselected.Exchange)
+                            {
+                                case "NC":
+                                    this.AddScriptModule(this.NCExchange, itemselected.ScripToken, sender.ToolWindowKey, isAdded);
+                                    break;
+                                case "BC":
+                                    this.AddScriptModule(this.BCExchange, itemselected.ScripToken, sender.ToolWindowKey, isAdded);
+                                    break;
+                                case "NF":
+                                    this.AddScriptModule(this.NFExchange, itemselected.ScripToken, sender.ToolWindowKey, isAdded);
+                                    break;
+                                case "MX":
+                                    this.AddScriptModule(this.MXExchange, itemselected.ScripToken, sender.ToolWindowKey, isAdded);
+                                    break;
+                                case "NX":
+                                    this.AddScriptModule(this.NXExchange, itemselected.ScripToken, sender.ToolWindowKey, isAdded);
+                                    break;
+                                case "RN":
+                                    this.AddScriptModule(this.RNExchange, itemselected.ScripToken, sender.ToolWindowKey, isAdded);
+                                    break;
+                                case "RM":
+                                    this.AddScriptModule(this.RMExchange, itemselected.ScripToken, sender.ToolWindowKey, isAdded);
+                                    break;
+                            }
+                        }
+                    }
+                    catch (KeyNotFoundException exception)
+                    {
+                        Logger.ErrorLogReport("FeedServerExchanges", MethodBase.GetCurrentMethod().ToString(), exception);
+                    }
+                    catch (Exception exception)
+                    {
+                        Logger.ErrorLogReport("FeedServerExchanges", MethodBase.GetCurrentMethod().ToString(), exception);
+                    }
+                }
+
+                for (int scripIndex = 0; scripIndex < scripList.Count - 1; scripIndex++)
+                {
+                    // Only tokens that are keys in kcallvcallputpair become call/put rows.
+                    // Convert.ToInt32 throws on a non-numeric token. That exception lands in the
+                    // outer catch, so AddScript and the refresh are skipped for the whole batch.
+                    if (advanceOptionChainControl.kcallvcallputpair.ContainsKey(Convert.ToInt32(scripList[scripIndex].ScripToken)))
+                    {
+                        var dualScrip = new AdvanceOptionChainControl.dualScrip();
+                        dualScrip.CallExchange = scripList[scripIndex].Exchange;
+                        dualScrip.CallToken = scripList[scripIndex].ScripToken;
+                        dualScrip.CeScripName = scripList[scripIndex].Name;
+                        CallPutPair callPutPair;
+                        // ContainsKey above guarantees the key exists, so TryGetValue fills
+                        // callPutPair here.
+                        advanceOptionChainControl.kcallvcallputpair.TryGetValue(Convert.ToInt32(scripList[scripIndex].ScripToken), out callPutPair);
+                        dualScrip.PeScripName = callPutPair.putscripname;
+                        callPutPair = advanceOptionChainControl.kcallvcallputpair[Convert.ToInt32(scripList[scripIndex].ScripToken)];
+                        dualScrip.PutToken = callPutPair.PutToken.ToString();
+                        dualScrip.IsFromPortfolio = false;
+                        callPutPair = advanceOptionChainControl.kcallvcallputpair[Convert.ToInt32(scripList[scripIndex].ScripToken)];
+                        dualScrip.StrikePrice = callPutPair.StrikePrice;
+                        dualScrips.Add(dualScrip);
+                    }
+                }
+
+                // This runs even when dualScrips is empty.
+                advanceOptionChainControl.AddScript(dualScrips);
+
+                // A single item goes through RefreshScrip. Any other count, including zero, goes
+                // to RefreshMultipleScrips.
+                if (scripList.Count == 1)
+                {
+                    this.RefreshScrip(scripList[0], true, Constants.TTModules.ScripDetails);
+                }
+                else
+                {
+                    this.RefreshMultipleScrips(scripList, true, Constants.TTModules.ScripDetails);
+                }
+            }
+            catch (Exception exception)
+            {
+                Logger.ErrorLogReport("FeedServerExchanges", MethodBase.GetCurrentMethod().ToString(), exception);
+            }
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Returns true when the strategy market watch subscription list is at or above
+        /// Constants.MaxFeedScrip, after warning the user. Returns false when there is room or when
+        /// the check throws.
+        /// </summary>
+        private static bool AddScriptsToScannerScripSubscriptionList(ref int completeSubscriptionList)
+        {
+            try
+            {
+                if (CacheEngine.Instance.StgyMarketWatchScripSubscriptionList.Count >= Constants.MaxFeedScrip)
+                {
+                    // Dispatcher.Invoke is synchronous, so a background caller waits here until
+                    // the dialog is dismissed. The message box must be shown on the main window's
+                    // UI thread.
+                    TechnicalTigerMain.GetInstance().Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
+                    {
+                        CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100, ApplicationConstants.APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    });
+                    // The same warning is also written to the message board, so it stays visible
+                    // after the dialog closes.
+                    Tools.Utility.LogToMessageBoard(TechnicalTigerMain.GetInstance().MessageBoard, ApplicationConstants.PREFIX_IGNITE_MSG, Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100);
+                    return true;
+                }
+                return false;
+            }
+            catch
+                (Exception exception)
+            {
+                Logs.GetInstance().WriteSystemLog(exception.ToString());
+            }
+            return false;
+        }
+        /// <summary>
+        /// Same cap check as the scanner variant, applied to the portfolio greeks watch
+        /// subscription list. Returns true only when that list is full.
+        /// </summary>
+        private static bool AddScriptsToPortFolioGreeksWatchScripSubscriptionList(ref int completeSubscriptionList)
+        {
+            try
+            {
+                if (CacheEngine.Instance.PortFolioGreeksWatchScripSubscriptionList.Count >= Constants.MaxFeedScrip)
+                {
+                    TechnicalTigerMain.GetInstance().Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
+                    {
+                        CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100, ApplicationConstants.APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    });
+                    Tools.Utility.LogToMessageBoard(TechnicalTigerMain.GetInstance().MessageBoard, ApplicationConstants.PREFIX_IGNITE_MSG, Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100);
+                    return true;
+                }
+                return false;
+            }
+            catch
+                (Exception exception)
+            {
+                Logs.GetInstance().WriteSystemLog(exception.ToString());
+            }
+            return false;
+        }
+        /// <summary>
+        /// Same cap check, applied to the advanced option chain subscription list. Returns true
+        /// only when it holds Constants.MaxFeedScrip or more entries.
+        /// </summary>
+        private static bool AddScriptsToAdvanceOptionChainScripSubscriptionList(ref int completeSubscriptionList)
+        {
+            try
+            {
+                if (CacheEngine.Instance.AdvOptionChainScripSubscriptionList.Count >= Constants.MaxFeedScrip)
+                {
+                    TechnicalTigerMain.GetInstance().Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
+                    {
+                        CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100, ApplicationConstants.APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    });
+                    Tools.Utility.LogToMessageBoard(TechnicalTigerMain.GetInstance().MessageBoard, ApplicationConstants.PREFIX_IGNITE_MSG, Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100);
+                    return true;
+                }
+                return false;
+            }
+            catch
+                (Exception exception)
+            {
+                // Exceptions are only written to the system log. Falling through to return false
+                // means a failed check reports that the list is not full.
+                Logs.GetInstance().WriteSystemLog(exception.ToString());
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// The argument is ignored. Only the NF and NC scrip masters are passed to the refresh.
+        /// </summary>
+        private void PartialRefreshMasterOnRefreshButtonClick(object obj)
+        {
+            FeedServerExchangeHelper.RefreshExchange(NFExchange.DicScripMaster, NCExchange.DicScripMaster);
+        }
+        #endregion
+    }
+}

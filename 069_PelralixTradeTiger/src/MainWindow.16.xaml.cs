@@ -1,0 +1,787 @@
+namespace Pelralix.TradeTiger
+{
+    using System;
+    using System.Linq;
+    using System.Web;
+    using System.Windows;
+    using System.Windows.Media.Animation;
+    using System.Windows.Controls.Primitives;
+    using System.Windows.Controls;
+    using System.Collections.Generic;
+    using System.Windows.Threading;
+
+    using Microsoft.Win32;
+
+    using Actipro.Docking;
+    using Actipro.Docking.Windows;
+    using Actipro.Docking.Layout;
+    using Actipro.Docking.Windows.Preview;
+
+    using Microsoft.Windows.Controls.Ribbon;
+
+
+    using System.Management;
+    using System.Windows.Forms;
+    using OrderApp = Order.OrderWindow;
+
+
+    #region NameSpace Pelralix
+    using Pelralix.TradeTiger.Login;
+    using Pelralix.TradeTiger.Global;
+    using Pelralix.TradeTiger.Tools;
+    using Pelralix.TradeTiger.StockBoard;
+    using Pelralix.TradeTiger.Indices;
+    using Pelralix.TradeTiger.Downloader;
+    using Pelralix.TradeTiger.OrderReport;
+    using Pelralix.TradeTiger.UserSettings;
+    using Pelralix.TradeTiger.Links;
+    using Pelralix.TradeTiger.CashOrder;
+    using Pelralix.TradeTiger.CashLimit;
+    using Pelralix.TradeTiger.AdminReport;
+    using Pelralix.TradeTiger.ExchangeIndices;
+    using Pelralix.TradeTiger.NewsandEvents;
+    using Pelralix.TradeTiger.MFOrderReport;
+    using Pelralix.TradeTiger.TS.Equity;
+    #endregion
+
+    using Debug_Logging;
+    using System.Net.Http;
+    using Microsoft.Web.WebView2.WinForms;
+    using Microsoft.Web.WebView2.Core;
+    using Pelralix.TradeTiger.TradeTigerLayer;
+    using Pelralix.TradeTiger.MFMarketWatch;
+    using Pelralix.TradeTiger.MFOrder;
+    using Pelralix.TradeTiger.OrderServices;
+    using Pelralix.TradeTiger.ReportServices;
+    using Pelralix.TradeTiger.EquityConditional;
+    using Pelralix.TradeTiger.MarketWatch;
+    using static Pelralix.TradeTiger.AppLogger.AppLogger;
+    using Newtonsoft.Json.Linq;
+    using Pelralix.TradeTiger.MarketDepth;
+    using System.IO.Packaging;
+
+
+
+    #region MainWindow Class
+
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        /// <summary>
+        /// Rebuilds the index menu held in pg. It has one disabled header and one two-column grid
+        /// for the NSE group, and the same for the BSE group. Index groups come from
+        /// LoadIndexGroups, and only the two groups matched against QHUVUD texts are shown.
+        /// </summary>
+        public void CreateNiftySectoralPredefinedScrip()
+        {
+            string scripPredefineName = string.Empty;
+
+            try
+            {
+
+                // CLear Ribbon Menu Items before adding 
+                pg.Items.Clear();
+
+                RibbonMenuItem shBSE = null;
+
+                #region NSE Index Cash New 
+
+                Grid gridNSE = new Grid();
+                gridNSE.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                gridNSE.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                gridNSE.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+
+
+                Grid gridBSE = new Grid();
+                gridBSE.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                gridBSE.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                gridBSE.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+
+                List<string> headers = new List<string>();
+
+                // Each index whose InterExchangeCode has no predefined scrip in BCScripmaster is
+                // collected into headers.
+                foreach (CashIndexMaster item in MarketData.BCIndexMaster.Values)
+                {
+                    scripPredefineName = item.InterExchangeCode + Pelralix.TradeTiger.TradeTiger.Language.LanguageDataProvider.GetLanguageText(1418);
+
+                    bool isExist = MarketData.BCScripmaster.Any(details => details.Value.InterExchangeCode == item.InterExchangeCode && details.Value.IsPredefined);
+
+                    if (!isExist)
+                    {
+                        headers.Add(item.InterExchangeCode);
+                    }
+                }
+
+                // Assigning to the lambda parameter changes only a local copy, so the strings in
+                // headers stay exactly as they were added.
+                headers.ForEach(x => x = new string(Array.FindAll(x.ToCharArray(), c => (char.IsLetterOrDigit(c)
+                        || char.IsWhiteSpace(c)
+                        || c == '-'))));
+
+                // BCIndexMaster is replaced by a dictionary keyed on ExchangeToken and built from
+                // the list sorted by Name. ToDictionary throws if two entries share an
+                // ExchangeToken. That exception is caught by the outer handler, which leaves
+                // BCIndexMaster cleared and the menu empty.
+                List<CashIndexMaster> sortedHeader = MarketData.BCIndexMaster.Values.ToList();
+
+                sortedHeader.Sort((x, y) => x.Name.CompareTo(y.Name));
+                MarketData.BCIndexMaster.Clear();
+                MarketData.BCIndexMaster = sortedHeader.ToDictionary(x => x.ExchangeToken);
+
+                LoadIndexGroups(QHUVUD.GWs(9441));
+
+                #region Nifty 
+
+                foreach (string indexGroup in MarketData.BCListIndexgroup)
+                {
+                    try
+                    {
+                        // gq is the next column (0 or 1) and gs is the current row. Both are reset
+                        // for each group, so each grid starts filling at its own top-left cell.
+                        gq = 0;
+                        gs = 0;
+
+                        if (String.Equals(Convert.ToString(indexGroup), QHUVUD.GWs(93147)))
+                        {
+                            RibbonMenuItem sh = new RibbonMenuItem();
+                            sh.Header = Convert.ToString(indexGroup);
+
+                            var nseIndexes = MarketData.BCIndexMaster.Values.Where(x => x.ExchangeCode == "C" && x.IndxGroupName == indexGroup).OrderBy(x => x.Name);
+                            if (!string.IsNullOrEmpty(toolTips(indexGroup)))
+                                BindHover(sh, this.TryFindResource(toolTips(indexGroup)));
+
+                            sh.IsEnabled = false;
+                            sh.IsCheckable = false;
+
+                            pg.Items.Add(sh);
+
+                            foreach (CashIndexMaster item in nseIndexes)
+                            {
+                                try
+                                {
+                                    RibbonMenuItem rmi = new RibbonMenuItem();
+                                    // Before the name is shown, ".PT" is replaced with ".85" and
+                                    // the change is written back to the shared CashIndexMaster.
+                                    // Later lookups by Name, such as OpenBSEPredefineMktWatch,
+                                    // must therefore use the rewritten name.
+                                    if (Convert.ToString(item.Name).Contains(".PT"))
+                                        item.Name = Convert.ToString(item.Name).Replace(".PT", ".85");
+
+                                    rmi.Header = item.Name;
+                                    if (!string.IsNullOrEmpty(toolTips(item.Name)))
+                                        BindHover(rmi, this.TryFindResource(toolTips(item.Name)));
+                                    rmi.Click += new RoutedEventHandler(rmi1_Click);
+
+                                    // After two items a new Auto row is added. For example, five
+                                    // items fill rows 0, 0, 1, 1 and 2, which needs three rows.
+                                    if (gq == 2)
+                                    {
+                                        gq = 0;
+                                        gs = gs + 1;
+                                        gridNSE.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+                                    }
+
+                                    // The column is read before gq is incremented, so gq holds 1
+                                    // or 2 after each item.
+                                    Grid.SetColumn(rmi, gq++);
+                                    Grid.SetRow(rmi, gs);
+                                    gridNSE.Children.Add(rmi);
+                                }
+                                catch (System.Exception itemEx)
+                                {
+                                    // A failure on one index is logged and skipped, and the
+                                    // remaining items are still placed.
+                                    DebugLogger.GlobalLogger.LogException(itemEx);
+                                }
+                            }
+
+                            pg.Items.Add(gridNSE);
+                        }
+                        else if (String.Equals(Convert.ToString(indexGroup), QHUVUD.GWs(90782)))
+                        {
+                            shBSE = new RibbonMenuItem();
+                            shBSE.Header = Convert.ToString(indexGroup);
+
+                            // Unlike the NSE filter, names ending in "PT" are left out here before
+                            // any rename is applied.
+                            var bseIndexes = MarketData.BCIndexMaster.Values.Where(x => x.ExchangeCode == "C" && !x.Name.EndsWith("PT") && x.IndxGroupName == indexGroup).OrderBy(x => x.Name);
+
+                            if (!string.IsNullOrEmpty(toolTips(indexGroup)))
+                                BindHover(shBSE, this.TryFindResource(toolTips(indexGroup)));
+
+                            shBSE.IsEnabled = false;
+                            shBSE.IsCheckable = false;
+
+                            foreach (CashIndexMaster item in bseIndexes)
+                            {
+                                try
+                                {
+                                    RibbonMenuItem rmi = new RibbonMenuItem();
+                                    if (Convert.ToString(item.Name).Contains(".PT"))
+                                        item.Name = Convert.ToString(item.Name).Replace(".PT", ".85");
+                                    rmi.Header = item.Name;
+                                    if (!string.IsNullOrEmpty(toolTips(item.Name)))
+                                        BindHover(rmi, this.TryFindResource(toolTips(item.Name)));
+                                    rmi.Click += new RoutedEventHandler(rmi1_Click);
+
+                                    if (gq == 2)
+                                    {
+                                        gq = 0;
+                                        gs = gs + 1;
+                                        gridBSE.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+                                    }
+
+                                    Grid.SetColumn(rmi, gq++);
+                                    Grid.SetRow(rmi, gs);
+                                    gridBSE.Children.Add(rmi);
+                                }
+                                catch (System.Exception itemEx)
+                                {
+                                    DebugLogger.GlobalLogger.LogException(itemEx);
+                                }
+                            }
+                        }
+                    }
+                    catch (System.Exception s)
+                    {
+                        DebugLogger.GlobalLogger.LogException(s);
+                    }
+                }
+                #endregion
+
+
+                // The BSE header and grid are added after the loop, so they always come after the
+                // NSE section whatever the group order is. If no BSE group matched, shBSE is still
+                // null and a null item is added.
+                pg.Items.Add(shBSE);
+                pg.Items.Add(gridBSE);
+
+                #endregion
+            }
+            catch (System.Exception ex)
+            {
+                DebugLogger.GlobalLogger.LogException(ex);
+            }
+        }
+        /// <summary>
+        /// Also called directly with a header string as sender and a null e. In that case the
+        /// sender is taken as the index name.
+        /// </summary>
+        private void rmi1_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                string header = string.Empty;
+                if (e != null)
+                    header = Convert.ToString(((RibbonMenuItem)sender).Header);
+                else
+                    header = sender as string;
+
+                ShowIndicesWindow(header);
+            }
+            catch (System.Exception ex)
+            {
+                DebugLogger.GlobalLogger.LogException(ex);
+            }
+        }
+        /// <summary>
+        /// Looks up the index by its displayed name. First() throws when no name matches, and that
+        /// is logged. The watch list is filled with the index's member scrips sorted by name.
+        /// </summary>
+        public void OpenBSEPredefineMktWatch(string header)
+        {
+            try
+            {
+                var objBSEIndex = MarketData.BCIndexMaster.Values.Where(x => x.Name == header).First();
+                var indexes = MarketData.BCScripmaster.Values.Where(x => x.InterExchangeCode == objBSEIndex.InterExchangeCode).OrderBy(x => x.Name);
+                if (indexes.Count() > 0)
+                {
+                    string wName = string.Empty;
+                    List<MarketWatchItem> objMarketWatchItems = new List<MarketWatchItem>();
+                    foreach (CashScripMaster indexitem in indexes)
+                    {
+                        // Every branch sets wName to "BSE W500", so all items share that watch
+                        // name.
+                        if (indexitem.Name == "BSE DOL")
+                            wName = "BSE W500";
+
+                        if (string.IsNullOrEmpty(wName))
+                            wName = "BSE W500";
+
+                        objMarketWatchItems.Add(new MarketWatchItem { WatchName = wName, ExchToken = indexitem.ExchangeToken, TradingSymbol = indexitem.Name });
+                    }
+                    NAVIGATION(header, objMarketWatchItems);
+                }
+                // This runs even when the index has no member scrips, so the watch still opens,
+                // empty.
+                OpenIndexWatch("BSE W500", objBSEIndex.InterExchangeCode);
+            }
+            catch (System.Exception ex)
+            {
+                DebugLogger.GlobalLogger.LogException(ex, "[ShowIndicesWindow");
+            }
+        }
+        
+
+        #region Report by Status Nav - Normal and new one 
+        /// <summary>
+        /// The report opens only when IsNewReport is set. The separate-reports setting chooses the
+        /// cash-only window or the combined one, and RM users go through NavigateReport. The event
+        /// is marked handled either way.
+        /// </summary>
+        private void OpenReportBy(string orderStatus, RoutedEventArgs e)
+        {
+            #region Check New Orders and New Reports Setting
+            if (Constants.IsNewReport)
+            {
+                ShowOrderReport(false);
+                if (UserSetting.GetInstance.ShowSeparateReportsWnd)
+                {
+                    if (Constants.AppUser == Constants.User.RM)
+                        NavigateReport(MainWindow.Instance.CashOrderRptWindow, orderStatus);
+                    else
+                        NavigateOrderReport(MainWindow.Instance.CashOrderRptWindow, orderStatus);
+
+
+                }
+                else
+                {
+                    if (Constants.AppUser == Constants.User.RM)
+                        NavigateReport(MainWindow.Instance.AllCashRptWindow, orderStatus);
+                    else
+                        NavigateOrderReport(MainWindow.Instance.AllCashRptWindow, orderStatus);
+                }
+            }
+            #endregion
+
+            if (e != null)
+                e.Handled = true;
+        }
+
+        private void RCPending_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReportBy("Pending", e);
+        }
+
+        private void RCFullyExecuted_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReportBy("Fully Executed", e);
+        }
+
+        private void RCPartlyExecuted_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReportBy("Partially Executed", e);
+        }
+
+        private void RCInProcess_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReportBy("In-Process", e);
+        }
+
+        private void RCCancelled_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReportBy("Cancelled", e);
+        }
+
+        private void RCFreezed_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReportBy("Freezed", e);
+        }
+
+        private void RCExpired_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReportBy("Expired", e);
+        }
+
+        private void RCRejected_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReportBy("Rejected", e);
+        }
+
+        private void RCTriggered_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReportBy("Triggered", e);
+        }
+
+        private void RCAfterHour_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReportBy("After-Hour", e);
+        }
+
+        #endregion
+
+        #region Normal Report
+
+        private void RDPending_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReport("Pending", e, Constants.Derivative);
+        }
+
+        private void RDFullyExecuted_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReport("Fully Executed", e, Constants.Derivative);
+        }
+
+        private void RDPartlyExecuted_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReport("Partially Executed", e, Constants.Derivative);
+        }
+
+        private void RDInProcess_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReport("In-Process", e, Constants.Derivative);
+        }
+
+        private void RDCancelled_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReport("Cancelled", e, Constants.Derivative);
+        }
+
+        private void RDFreezed_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReport("Freezed", e, Constants.Derivative);
+        }
+
+        private void RDRejected_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReport("Rejected", e, Constants.Derivative);
+        }
+
+        private void RDTriggered_Click(object sender, RoutedEventArgs e)
+        {
+            OpenReport("Triggered", e, Constants.Derivative);
+        }
+        #endregion
+
+        #region Derivative Report
+        private void RComPending_Click(object sender, RoutedEventArgs e)
+        {
+            OpenCommDetailsReport("Pending", e, "COMM");
+        }
+
+        private void RComFullyExecuted_Click(object sender, RoutedEventArgs e)
+        {
+            OpenCommDetailsReport("Fully Executed", e, "COMM");
+        }
+
+        private void RComPartlyExecuted_Click(object sender, RoutedEventArgs e)
+        {
+            OpenCommDetailsReport("Partially Executed", e, "COMM");
+        }
+
+        private void RComInProcess_Click(object sender, RoutedEventArgs e)
+        {
+            OpenCommDetailsReport("In-Process", e, "COMM");
+        }
+
+        private void RComCancelled_Click(object sender, RoutedEventArgs e)
+        {
+            OpenCommDetailsReport("Cancelled", e, "COMM");
+        }
+
+        private void RComFreezed_Click(object sender, RoutedEventArgs e)
+        {
+            OpenCommDetailsReport("Freezed", e, "COMM");
+        }
+
+        private void RComRejected_Click(object sender, RoutedEventArgs e)
+        {
+            OpenCommDetailsReport("Rejected", e, "COMM");
+        }
+
+        private void RComTriggered_Click(object sender, RoutedEventArgs e)
+        {
+            OpenCommDetailsReport("Triggered", e, "COMM");
+        }
+
+        private void RCurPending_Click(object sender, RoutedEventArgs e)
+        {
+            OpenCommDetailsReport("Pending", e, "CURR");
+        }
+
+        private void RCurFullyExecuted_Click(object sender, RoutedEventArgs e)
+        {
+            OpenCommDetailsReport("Fully Executed", e, "CURR");
+        }
+
+        private void RCurPartlyExecuted_Click(object sender, RoutedEventArgs e)
+        {
+            OpenCommDetailsReport("Partially Executed", e, "CURR");
+        }
+
+        private void RCurInProcess_Click(object sender, RoutedEventArgs e)
+        {
+            OpenCommDetailsReport("In-Process", e, "CURR");
+        }
+
+        private void RCurCancelled_Click(object sender, RoutedEventArgs e)
+        {
+            OpenCommDetailsReport("Cancelled", e, "CURR");
+        }
+
+        private void RCurFreezed_Click(object sender, RoutedEventArgs e)
+        {
+            OpenCommDetailsReport("Freezed", e, "CURR");
+        }
+
+        private void RCurRejected_Click(object sender, RoutedEventArgs e)
+        {
+            OpenCommDetailsReport("Rejected", e, "CURR");
+        }
+
+        private void RCurTriggered_Click(object sender, RoutedEventArgs e)
+        {
+            OpenCommDetailsReport("Triggered", e, "CURR");
+        }
+
+        #endregion
+
+        #region  Trade Details
+        private void RCuOrders_Click(object sender, RoutedEventArgs e)
+        {
+            TradeDetails(Constants.Currency, false);
+        }
+
+
+        private void RCurTurnOver_Click(object sender, RoutedEventArgs e)
+        {
+            ReportTurnover(Constants.Currency);
+
+        }
+
+        private void RCurUtiliseMargin_Click(object sender, RoutedEventArgs e)
+        {
+            ReportUtiliseMargin(Constants.Currency);
+        }
+
+       
+
+        private void RCurLimitStatement_Click(object sender, RoutedEventArgs e)
+        {
+            LimitStatement(null, false);
+
+        }
+        #endregion
+         
+        #region Utilities
+        private void ToolsRelativeStrength_Click(object sender, RoutedEventArgs e)
+        {
+            #region Relative Strength
+            try
+            {
+                AppWindowPosition(ExchangeWindows.RelativeStrength, "");
+                bool isCreate = CheckChildWindow(this, ExchangeWindows.RelativeStrength, true);
+            }
+            catch (System.Exception ex)
+            {
+                DebugLogger.GlobalLogger.LogException(ex);
+            }
+            #endregion
+        }
+
+        /// <summary>
+        /// While the terminal is locked, the portfolio is shown only after a successful password
+        /// check, and only for auto-logged-in users. Other users get a warning and nothing opens.
+        /// </summary>
+        private void rbtPort_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsTerminalLocked)
+            {
+                if (Constants.IsAutoLoggedIn)
+                {
+                    if (!EnterPassword(UserActions.Portfolio_View))
+                        return;
+                }
+                else
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = ShowMessageBox(LogMessageText.MyPortfolio_Text, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    return;
+                }
+            }
+            ShowMyPortfolio();
+
+
+        }
+
+        /// <summary>
+        /// The result comes from Unlock's IsUnlockSucces after VerifyPassword, not from
+        /// VerifyPassword's own return.
+        /// </summary>
+        private static bool EnterPassword(string eActionText)
+        {
+            MainWindow.Instance.VerifyPassword(eActionText);
+            if (Unlock.GetInstance().IsUnlockSucces)
+                return true;
+            return false;
+        }
+
+        /// <summary>
+        /// A warning is shown until the portfolio data is loaded. Only DealerA with advance order
+        /// enabled both globally and in user settings gets MFOrderNav. Everyone else gets the
+        /// secure web link keyed by UCCCode.
+        /// </summary>
+        public void getMyPortfolio()
+        {
+            if (!Pelralix.TradeTiger.Global.Constants.IsMyPortfolioLoaded)
+            {
+                CustomMessageBox.CustomMessageBox.MessageBoxResult result = ShowMessageBox(QHUVUD.GWs(97574), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+            }
+            else
+            {
+                if (Constants.AppUser == Constants.User.DealerA)
+                {
+                    // call default with C
+                    if (Constants.IsAdvanceOrderEnabled && UserSetting.GetInstance.IsAdvanceOrderEnabled)
+                        MFOrderNav(MainWindow.Instance, QHUVUD.GWs(86541));
+                    else
+                        WebLinks.OpenLinks(this, new string[] { MainWindow.ObjLoginDetails.UCCCode }, Links.LinksPages.MY_STOCK_PORTFOLIO, WebLinks.OpenSecure);
+                }
+                else
+                    WebLinks.OpenLinks(this, new string[] { MainWindow.ObjLoginDetails.UCCCode }, Links.LinksPages.MY_STOCK_PORTFOLIO, WebLinks.OpenSecure);
+            }
+        }
+        #endregion
+
+        #region Reconnect to Feed Server
+
+        /// <summary>
+        /// Decides the next feed-server step from CounterFSDisconnected. With IsReConnect false, or
+        /// true without IsLDAvailable, up to maxReconnectAttempts counted retries are made before
+        /// ServerUnavailable is shown. With IsLDAvailable and IsReConnect true, the counter moves
+        /// through stages instead: below 2 it reselects a server, 2 calls GetFS(true), and 3 or
+        /// more calls GetFS(false).
+        /// </summary>
+        public void ReconnectFeedServer(bool IsReConnect = false, bool IsCountAccountable = true)
+        {
+            int maxReconnectAttempts = 2;
+            if (!IsReConnect)
+            {
+
+                DebugLogger.GlobalLogger.LogStatus("Reconnect status, Feed socket: CounterFSDisconnected = " + CounterFSDisconnected.ToString());
+                // With IsLDAvailable the limit drops to zero, so any counter above 0 skips the
+                // direct retry and goes to server selection or ServerUnavailable.
+                if (Constants.IsLDAvailable)
+                    maxReconnectAttempts = 0;
+                // The check is strictly greater, so with the default limit of 2 the counter values
+                // 0, 1 and 2 each still retry. Counted retries can therefore run the counter up to
+                // 3 before this branch is taken.
+                if (CounterFSDisconnected > maxReconnectAttempts)
+                {
+                    if (Constants.IsLDAvailable && Constants.IsAutoServerSelection)
+                        GetBestFeedServer();
+                    else
+                    {
+                        DebugLogger.GlobalLogger.LogStatus("Reconnect status, Feed socket: All servers are disconnected");
+                        ServerUnavailable(false);
+                    }
+                }
+                else
+                {
+                    DebugLogger.GlobalLogger.LogStatus("Reconnect status, Feed socket: Connect to FS");
+                    // A new connection is only started when PrimClient is false, and the counter
+                    // is only raised in that case as well.
+                    if (!_tradeTiger.PrimClient)
+                    {
+                        // IsCountAccountable false retries without using up one of the counted
+                        // attempts.
+                        if (IsCountAccountable)
+                            CounterFSDisconnected++;
+                        _tradeTiger.ConnectToFS();
+                    }
+
+                }
+            }
+
+            else if (IsReConnect)
+            {
+                if (Constants.IsLDAvailable)
+                {
+
+                    // This path connects to PrimaryServer() only when Ignite accepts
+                    // BestServer.PrimaryServer. Otherwise the counter escalates below.
+                    if (Ignite(Constants.BestServer.PrimaryServer))
+                    {
+                        if (!_tradeTiger.PrimClient)
+                        {
+                            _tradeTiger.ConnectToFS(PrimaryServer());
+                        }
+                    }
+                    else
+                    {
+                        try
+                        {
+                            // This check uses literal limits and not maxReconnectAttempts, which
+                            // is zero here under IsLDAvailable. Counter 0 or 1 gives server
+                            // reselection, 2 gives GetFS(true) and 3 or more gives GetFS(false).
+                            if (CounterFSDisconnected < 2)
+                            {
+                                CounterFSDisconnected++;
+
+                                if (Constants.IsLDAvailable && Constants.IsAutoServerSelection)
+                                    GetBestFeedServer();
+                                else
+                                {
+                                    DebugLogger.GlobalLogger.LogStatus("Feed server is disconnected.");
+                                    ServerUnavailable(false);
+                                }
+                            }
+                            else
+                            {
+                                // After the third stage the counter is no longer raised, so every
+                                // later failure repeats the GetFS(false) path.
+                                if (CounterFSDisconnected < 3)
+                                {
+                                    CounterFSDisconnected++;
+                                    UpdateMsgDesk(false);
+                                    GetFS(true);
+
+                                }
+                                else
+                                {
+                                    UpdateMsgDesk(false);
+                                    GetFS(false);
+                                }
+                                DebugLogger.GlobalLogger.LogStatus("Disconnecting from Feed Server");
+
+                                // The reloader is closed first and the downloader is shown
+                                // afterwards, with the two QHUVUD texts and ServerDT.
+                                TTFReLoader.ForceClose("Reloader");
+                                ShowDownloader(QHUVUD.GWs(74296), QHUVUD.GWs(74323), ServerDT);
+                                bool isCreate = CheckChildWindow(this, ExchangeWindows.CommodityDerivativeCash, true);
+                            }
+                        }
+                        catch (System.Exception ex)
+                        {
+                            DebugLogger.GlobalLogger.LogException(ex);
+                        }
+                    }
+                }
+                else
+                {
+                    // This is the same counted retry as the non-reconnect path, but here the limit
+                    // stays at 2 because IsLDAvailable is false in this branch.
+                    if (CounterFSDisconnected > maxReconnectAttempts)
+                    {
+                        DebugLogger.GlobalLogger.LogStatus("Reconnect status, Feed socket: All servers are disconnected");
+                        ServerUnavailable(false);
+                    }
+                    else
+                    {
+                        DebugLogger.GlobalLogger.LogStatus("Reconnect status, Feed socket: Connect to FS");
+                        if (!_tradeTiger.PrimClient)
+                        {
+                            if (IsCountAccountable)
+                                CounterFSDisconnected++;
+                            _tradeTiger.ConnectToFS();
+                        }
+                    }
+                }
+            }
+        }
+        #endregion
+    }
+}
+#endregion

@@ -1,0 +1,858 @@
+using ActiproSoftware.Text;
+using ActiproSoftware.Windows.Controls.Docking;
+using ActiproSoftware.Windows.Controls.Ribbon;
+using ActiproSoftware.Windows.Controls.Ribbon.Controls;
+using DevExpress.XtraPrinting.Shape.Native;
+using FeedStructures;
+using Microsoft.Windows.Controls.Ribbon;
+using Pelralix.TradeTiger.AboutUs;
+using Pelralix.TradeTiger.AdminChart;
+using Pelralix.TradeTiger.AdminChart.Admin;
+using Pelralix.TradeTiger.AdvanceOptionChain;
+using Pelralix.TradeTiger.AdvanceOrder;
+using Pelralix.TradeTiger.AdvancedMarketSummary;
+using Pelralix.TradeTiger.AlertToTrade;
+using Pelralix.TradeTiger.Authentict;
+using Pelralix.TradeTiger.AutoMessage;
+using Pelralix.TradeTiger.BulkOrder;
+using Pelralix.TradeTiger.BulkShare;
+using Pelralix.TradeTiger.BulkTransactionWindow;
+using Pelralix.TradeTiger.BulkTransactionWindow.View;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.Chart.Enum;
+using Pelralix.TradeTiger.CoveredCallStrategy;
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.CustomWindow;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.DataModel.Model;
+using Pelralix.TradeTiger.Equity;
+using Pelralix.TradeTiger.Equity.Controls.ATOController;
+using Pelralix.TradeTiger.Equity.ViewModel.Controls;
+using Pelralix.TradeTiger.FrontLineFunctions;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.Models;
+using Pelralix.TradeTiger.GreekCalculator;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.Ignite.ViewModel;
+using Pelralix.TradeTiger.IgniteScanner;
+using Pelralix.TradeTiger.IgniteMarketWatch;
+using Pelralix.TradeTiger.IndeChart;
+using Pelralix.TradeTiger.IndicesWatch;
+using Pelralix.TradeTiger.Links;
+using Pelralix.TradeTiger.LogReport;
+using Pelralix.TradeTiger.MarginCalculator.Calculator;
+using Pelralix.TradeTiger.MarketIndices;
+using Pelralix.TradeTiger.MFAddScrip;
+using Pelralix.TradeTiger.MFOrderReport;
+using Pelralix.TradeTiger.MutualFund;
+using Pelralix.TradeTiger.MutualFund.View;
+using Pelralix.TradeTiger.NewsAndEvents;
+using Pelralix.TradeTiger.OptionChain;
+using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.PositionWindowFile;
+using Pelralix.TradeTiger.PriceAlert;
+using Pelralix.TradeTiger.Properties;
+using Pelralix.TradeTiger.Registration;
+using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.ScripMasterDownloader;
+using Pelralix.TradeTiger.PelralixChatRoom;
+using Pelralix.TradeTiger.StockBoard;
+using Pelralix.TradeTiger.StockWindow;
+using Pelralix.TradeTiger.StrategyBuilderNew;
+using Pelralix.TradeTiger.StrategySetting;
+using Pelralix.TradeTiger.TickWindow;
+using Pelralix.TradeTiger.Tick;
+using Pelralix.TradeTiger.TimeSaleWindow;
+using Pelralix.TradeTiger.Equity;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.TraderLibrary;
+using Pelralix.TradeTiger.TradeTigerLayer;
+using Pelralix.TradeTiger.Order.ViewModels;
+using Pelralix.TradeTiger.TradingLevelWindow;
+using Pelralix.TradeTiger.TradingLevelWindow.View;
+using Pelralix.TradeTiger.TradingTools;
+using Pelralix.TradeTiger.TradingTools.Controller;
+using Pelralix.TradeTiger.TradingTools.Enum;
+using Pelralix.TradeTiger.BulkShare;
+using Pelralix.TradeTiger.TradingTools.Store;
+using Pelralix.TradeTiger.TradingTools.View.Buy_Sell.Entry;
+using Pelralix.TradeTiger.UserSettings;
+using Pelralix.TradeTiger.WatchListFolder;
+using Pelralix.TradeTiger.WatchListStore.WatchList;
+using Pelralix.TradeTiger.WatchListWindow;
+using Pelralix.TradeTiger.WebBrowserWindow;
+using Pelralix.WLSToolbox;
+using Pelralix.WLSToolbox.Functions;
+using Pelralix.WLSToolbox.Store;
+using Pelralix.WLSToolbox.View;
+using PelralixRMS;
+using PelralixRMS.View;
+using Pelralix.TradeTiger.MarketDepth;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Net.NetworkInformation;
+using System.Runtime.Remoting.Proxies;
+using System.ServiceModel;
+using System.Security.Policy;
+using System.Threading;
+using System.Timers;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Threading;
+using System.Timers;
+using Pelralix.TradeTiger.AlertToTrade;
+using Pelralix.TradeTiger.PriceAlert;
+using System.Management;
+using Timer = System.Timers.Timer;
+using System.CodeDom.Compiler;
+using Microsoft.Web.WebView2.Core;
+using Microsoft.Web.WebView2.WinForms;
+using Pelralix.TradeTiger.IgniteMarketWatch.ViewModels;
+using Pelralix.TradeTiger.Global.Models;
+using PelralixCrypto;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        public void ReconnectLDFeed()
+        {
+            try
+            {
+                Dictionary<string, TTConnectionInfo.CIspData> ispDictionary = TTConnectionInfo.TTConnectionInfo.GetCIspData();
+                // The ISP code is sent to the load balancer only when valid ISP data exists for
+                // the active server. Otherwise an empty code is sent.
+                string ispCode = TTConnectionInfo.TTConnectionInfo.IsValidCIspData(ispDictionary, TTConnectionInfo.TTConnectionInfo.ConvertActiveServer(Constants.UserCategory))
+                    ? TTConnectionInfo.TTConnectionInfo.GetCIspIndiaIndices(TTConnectionInfo.TTConnectionInfo.GetCIspData(ispDictionary, TTConnectionInfo.TTConnectionInfo.ConvertActiveServer(Constants.UserCategory)))
+                    : string.Empty;
+
+                string loginId = Constants.LoginID;
+                // When no session login id is set, the id falls back to the one stored under
+                // Constants.LDLoginID. That id is then used to get the user category for the load
+                // balancer request.
+                if (string.IsNullOrEmpty(loginId))
+                {
+                    loginId = TTInfo.ReadLdLoginId(Constants.LDLoginID);
+                }
+
+                Tuple<List<ProxySet>, LoadBalancerResponse> loadBalancerGetProxy = TTConnectionInfo.TTConnectionInfo.LoadBalancerGetProxy(TTConnectionInfo.TTConnectionInfo.GetUserCategory(loginId), ispCode);
+                if (loadBalancerGetProxy.Item2 != null && Constants.IsLDAvailable)
+                {
+                    // ErrorTTIV0701 turns off automatic server selection and switches the feed to
+                    // the path below instead of connecting through the load balancer.
+                    if (TTConnectionInfo.TTConnectionInfo.ResponceCode(loadBalancerGetProxy.Item2) == Error_flags.ErrorTTIV0701)
+                    {
+                        Constants.IsAutoServerSelection = false;
+                        // The code below touches windows, so a call from a worker thread posts the
+                        // whole method back to the UI thread and returns. The repeat call asks the
+                        // load balancer again rather than reusing this response.
+                        if (Dispatcher.Thread != Thread.CurrentThread)
+                        {
+                            Dispatcher.BeginInvoke(DispatcherPriority.Normal, new System.Threading.ThreadStart(delegate
+                            {
+                                ReconnectLDFeed();
+                            }));
+                            return;
+                        }
+
+                        GlobalMethods.ShowFeedConflictOrSessionExpireWindow(this, false);
+                        // InitializeFeed goes through DataCenter.Reference1, so constructing
+                        // OrderBookMainWindow is done only to have it populated. Without it, the
+                        // next line throws a NullReferenceException, which the outer catch only
+                        // logs.
+                        if (Global.DataCenter.Reference1 == null)
+                        {
+                            new OrderBookMainWindow(this, null, null);  // To initialize Orderbook Main dictionary
+                        }
+
+                        Global.DataCenter.Reference1.InitializeFeed(false);
+                        TTLogger.Log(Resource_MarketWatch.MessgeLDMode);
+                        TTLogger.updateLogAndPIHeader(this, Resource_Login.LB_DisplayMessage1_Content, Resource_Login.LB_DisplayMessage2_Content, Constants.WelcomeMessage);
+                        bool PlayAwakssuccess = GlobalMethods.ManageWindowState(this, Constants.AudioFeedConnect, true);
+
+                    }
+                    else
+                    {
+                        // isTBTAvailable is read here but not used in this branch.
+                        bool isTBTAvailable = LoadBalancerHelper.GetLDModeIndicator(Constants.UserCategory, Constants.BestServer.Exchange);
+
+                        // Connects only when no primary client is present, so repeat reconnect
+                        // calls do not open a second connection.
+                        if (!LDConnectionHelper.IsLDPresent(LDConnectionHelper.Reference.PrimClient))
+                        {
+                            LDConnectionHelper.Reference.Connect(TTConnectionInfo.TTConnectionInfo.LoadBalancerGetDomain(Constants.UserCategory));
+                        }
+                    }
+                }
+                else
+                {
+                    // Having no load balancer response, or LD being unavailable, also turns off
+                    // automatic server selection. The conflict window and log entry appear only
+                    // when LD is available.
+                    Constants.IsAutoServerSelection = false;
+                    if (Constants.IsLDAvailable)
+                    {
+                        GlobalMethods.ShowFeedConflictOrSessionExpireWindow(this, false);
+                        TTLogger.Log(Resource_Login.EXMSG_Login_LB_GetListofProxyFailed);
+                    }
+                }
+
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Log("MainWindow.xaml.cs ReconnectLDFeed : " + Constants.LoginID + " > " + ex.GetDetailedException());
+            }
+        }
+
+        public void AbruptDissconnection(bool IsValidDisconnect = false)
+        {
+            try
+            {
+                // Does nothing unless a TS session is connected, so calling it again after a
+                // disconnect has no effect.
+                if (Constants.IsTSSessionConnected)
+                {
+                    Constants.IsValidDisconnection = IsValidDisconnect;
+                    if (Constants.objTradeTigerTSConnect != null)
+                    {
+                        // This flag is set before the timers are stopped so the TS connection
+                        // stops sending heartbeats on its own side too.
+                        Constants.objTradeTigerTSConnect.ObjSecTcpTS.StopHeartBeat = true;
+                    }
+                    // SessionID -1 marks that the disconnect was already handled. Setting it first
+                    // makes the stock board hide and terminal unlock run once, and it also makes
+                    // HeartBeatTSLoop skip sending.
+                    if (Constants.SessionID != -1)
+                    {
+                        Constants.SessionID = -1;
+                        if (!Settings.Default.IsStayLoggedOff)
+                        {
+                            StockBoard.StockBoardHelper.Reference.HideStockBoardWindow(this, true);
+                        }
+                        UsersLockHandler.UnLockTerminal(Reference.rmiLockTerminal, false, true);
+                    }
+                    TimerTSHeartBeat.Stop();
+                    TimerFSHeartBeat.Stop();
+                    // The counters are reset along with the stopped timers so that the next
+                    // connection starts counting feed heartbeat misses from zero.
+                    TimerTSHeartBeat.IsEnabled = false;
+                    TimerFSHeartBeat.IsEnabled = false;
+                    Constants.CounterFSHeartBeat = 0;
+
+                    CounterFSDisconnected = 0;
+                }
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Log(ex.GetDetailedException());
+            }
+        }
+
+        private void rbtnOTA_Click(object sender, RoutedEventArgs e)
+        {
+            WebBrowserManager.ShowWebBrower(this, WebLinks.LinkOTAMicrosite, "Open Trading Academy", "");
+        }
+
+        private void mnuSpVideo_Click(object sender, RoutedEventArgs e)
+        {
+            WebBrowserManager.ShowWebBrower(this, WebLinks.LinkSpVideo, "SP VIDEO", "");
+        }
+
+        private void mnuChartDateRange_Click(object sender, RoutedEventArgs e)
+        {
+            // Acts only on the chart opened most recently. When no chart has been opened, the menu
+            // does nothing.
+            if (string.IsNullOrEmpty(Constants.RecentlyOpenedGraph) == false)
+            {
+                // Iris charts do not support a date range, so the user gets an information message
+                // instead of the date range window.
+                if (Global.DataCenter.Reference.DicGraphCollection.GetFormItem(Constants.RecentlyOpenedGraph).GraphDataType == Constants.GraphDataType.Iris)
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation(Resource_Chart.ChartMsgBox_DateRange_StatusMsg, Title_Resource.InformationMsgWindowTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                    return;
+                }
+
+                DataCenter.Reference.ShowGraphDateRangeWindow(null, null);
+            }
+        }
+
+        private void btnIndicators_DropDownOpened(object sender, EventArgs e)
+        {
+            if (string.IsNullOrEmpty(Constants.RecentlyOpenedGraph) == false)
+            {
+                GraphContainer chart = Global.DataCenter.Reference.DicGraphCollection.GetFormItem(Constants.RecentlyOpenedGraph);
+
+                // The IL and JL entries are hidden for Iris and Admin charts and shown for all
+                // other charts.
+                if ((chart.GraphDataType == Constants.GraphDataType.Iris) || (chart.GraphDataType == Constants.GraphDataType.Admin))
+                {
+                    IL.Visibility = Visibility.Collapsed;
+                    JL.Visibility = Visibility.Collapsed;
+                }
+                else
+                {
+                    IL.Visibility = Visibility.Visible;
+                    JL.Visibility = Visibility.Visible;
+                }
+
+                // The list is rebuilt on every open so that it follows the current LstStudies
+                // keys.
+                afg.Items.Clear();
+
+                chart.ofrmStudy.StudyInProcess = false;
+
+                int i = 0;
+                List<string> lstStudies = new List<string>();
+
+                foreach (string key in WinFormChartConstant.LstStudies.Keys)
+                {
+                    lstStudies.Add(key);
+                }
+
+                // Sorting makes the index in Header and Tag follow alphabetical order. Every item
+                // goes to the same click handler, which can tell studies apart only by Name or
+                // Tag.
+                lstStudies.Sort();
+
+                foreach (string key in lstStudies)
+                {
+                    RibbonMenuItem item = new RibbonMenuItem();
+                    // The header is "(&" followed by the index, which makes the index the access
+                    // key. Only indexes 0 to 9 give single-key access.
+                    item.Header = "(&" + i;
+                    item.Name = key;
+                    item.Click += mnuWPFChartMovingAvg_Click;
+                    item.Tag = i;
+                    int j = afg.Items.Add(item);
+                    i++;
+                }
+            }
+        }
+
+        private void grpShortCuts_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                GlobalMethods.UsedByAction(this, Resource_UserSettings.useraction_UserSettingOpen_ShortCuts_param);
+                bool ans = GlobalMethods.ManageWindowState(this, Resource_UserSettings.useraction_UserSettingOpen_ShortCuts_param, true);
+                bool bRes = Reference.UserSettingsWindow.tiShortcuts.Focus();
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Log(ex.GetDetailedException());
+            }
+        }
+
+        private void RBCapGainRpts_Click(object sender, RoutedEventArgs e)
+        {
+            // While the terminal is locked, an auto-logged-in user must first pass the profile
+            // lock prompt, and any other user is told to wait.
+            if (Constants.IsTerminalLocked)
+            {
+                if (Constants.IsAutoLoggedIn)
+                {
+                    bool inputResult = ShowProfileLockWindow(Resource_UserLock.usraction_showballoon);
+                    if (inputResult == false)
+                        return;
+                }
+                else
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation(Resource.Please_Wait, Title_Resource.InformationMsgWindowTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                    return;
+                }
+            }
+
+
+            switch (Global.GlobalMethods.GetUser())
+            {
+                case Constants.User.Client:
+                    // When advance orders are enabled for a client, the user must log off and log
+                    // in again before opening the reports.
+                    if (WatchItemExecutor.Reference.IsAdvanceOrderEnabled)
+                    {
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("You are already logged in, please log off from the terminal and Kindly (re) login to avail this service.", "Capital Gain Reports", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                        return;
+                    }
+                    else
+                    {
+                        if (GlobalMethods.LogOnExeNotRunningWindow() == null)
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("Login ID has not been activated in this terminal. Take a login and to avail this service.", Title_Resource.InformationMsgWindowTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            return;
+                        }
+                    }
+                    break;
+                case Constants.User.Dealer:
+                    if (GlobalMethods.LogOnExeNotRunningWindow() == null)
+                    {
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("Login ID has not been activated in this terminal. Take a login and to avail this service.", Title_Resource.InformationMsgWindowTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                        return;
+                    }
+                    break;
+            }
+            // The client id in the query string comes from the user's proxy mapping for LoginID.
+            WebBrowserManager.ShowWebBrower(this, "http://capg.tradingportal.example/?cid=" + TTUserProxiesHelper.GetUserProxies(Constants.LoginID), Resource_CapitalGain.titleName, WebLinks.OpenSecure);
+        }
+
+        private void rmiSamplePlans_Click(object sender, RoutedEventArgs e)
+        {
+            GlobalMethods.ShowCompanyExeWarningWindow();
+            // The file is opened on a pool thread so the UI thread is not held up. The warning
+            // window above is shown before it, on the UI thread.
+            bool result1 = ThreadPool.QueueUserWorkItem(delegate
+                {
+                    OpenExeFile(string.Concat(FoldersPath.Reference.PATH_Samples, @"\" + Resource_Exe.RBSamplePlansFilename));
+                });
+        }
+
+        private void rmiBlankTemplates_Click(object sender, RoutedEventArgs e)
+        {
+            GlobalMethods.ShowCompanyExeWarningWindow();
+            bool result1 = ThreadPool.QueueUserWorkItem(delegate
+                {
+                    OpenExeFile(string.Concat(FoldersPath.Reference.PATH_Templates, @"\" + Resource_Exe.RBBlankTemplatesFileName));
+                });
+        }
+
+        private void rmiLessonFromPros_Click(object sender, RoutedEventArgs e)
+        {
+            WebBrowserManager.ShowWebBrower(this, WebLinks.LinkIgniteLessonfromPros, "", "");
+        }
+
+        public void InitializeAlertWindow(string[] data)
+        {
+            try
+            {
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal, new System.Threading.ThreadStart(delegate
+                {
+                    AlertWindow wndAlertWindow = DialogManagerAlert.CreateAlertWidows(this);
+                  
+                    if (wndAlertWindow != null)
+                    {
+                        // A non-null result from UpdateViewResult means the data went to an
+                        // existing view, so no window is shown or resized.
+                        if (wndAlertWindow.UpdateViewResult(data) != null)
+                        {
+                            return;
+                        }
+
+                        // The Activated handler keeps the last active alert window in gu.
+                        // InitializeAlertWindowInfo does not attach it, so windows opened that way
+                        // never update gu.
+                        wndAlertWindow.Activated += wndAlertWindow_Activated;
+
+                        wndAlertWindow.Visibility = Visibility.Hidden;
+                        wndAlertWindow.Show();
+                        // The window is shown hidden first so that ActualWidth and ActualHeight
+                        // are measured. It is then pinned to the bottom-right of the work area at
+                        // no less than 725 by 420. For example, a 1920 by 1040 work area with a
+                        // smaller window gives a rect at (1195, 620).
+                        wndAlertWindow.InitialRestoreBounds = new Rect((int)SystemParameters.WorkArea.Right - Math.Max(wndAlertWindow.ActualWidth, 725), (int)SystemParameters.WorkArea.Bottom - Math.Max(wndAlertWindow.ActualHeight, 420), Math.Max(wndAlertWindow.ActualWidth, 725), Math.Max(wndAlertWindow.ActualHeight, 420));
+                        wndAlertWindow.Height = Math.Max(wndAlertWindow.ActualHeight, 420);
+                        wndAlertWindow.Width = Math.Max(wndAlertWindow.ActualWidth, 725);
+                        wndAlertWindow.SnapsToDevicePixels = true;
+                        wndAlertWindow.Visibility = Visibility.Visible;
+                    }
+                }));
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Log(ex.GetDetailedException());
+            }
+        }
+
+        private void wndAlertWindow_Activated(object sender, EventArgs e)
+        {
+            gu = (AlertWindow)sender;
+        }
+
+        public void InitializeTriggerWindowInfo(string[] data)
+        {
+            if (TriggerInfoWindow.Reference != null)
+            {
+                // Clears the old static reference before a new trigger window is created. The
+                // previous window itself is not closed here.
+                TriggerInfoWindow.Reference = null;
+            }
+
+            wndTriggerWindow = new TriggerInfoWindow();
+            wndTriggerWindow.Owner = this;
+            wndTriggerWindow.ViewAlertEvent += ViewAlertTriggerWindow;
+            // The timer is given the number of triggered items in data.
+            wndTriggerWindow.UpdateTimer(data.Length);
+            wndTriggerWindow.Show();
+        }
+        /// <summary>
+        /// View Alert Event Handler
+        /// </summary>
+        private void ViewAlertTriggerWindow()
+        {
+            GlobalMethods.UsedByAction(this, Resource_Alert.action_view_alert_toolbar);
+            bool ans = GlobalMethods.ManageWindowState(this, Resource_Alert.action_view_alert_toolbar, true);
+        }
+
+        public void InitializeAlertWindowInfo(string[] data)
+        {
+            try
+            {
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal, new System.Threading.ThreadStart(delegate
+                {
+                    AlertWindow wndAlertWindow = DialogManagerAlert.CreateAlertWidows(this);
+                    
+                    if (wndAlertWindow != null)
+                    {
+                        if (wndAlertWindow.UpdateViewResult(data) != null)
+                        {
+                            return;
+                        }
+
+                        wndAlertWindow.Visibility = Visibility.Hidden;
+                        wndAlertWindow.Show();
+                        // Same placement as in InitializeAlertWindow: at least 725 by 420,
+                        // anchored to the bottom-right of the work area.
+                        wndAlertWindow.InitialRestoreBounds = new Rect((int)SystemParameters.WorkArea.Right - Math.Max(wndAlertWindow.ActualWidth, 725), (int)SystemParameters.WorkArea.Bottom - Math.Max(wndAlertWindow.ActualHeight, 420), Math.Max(wndAlertWindow.ActualWidth, 725), Math.Max(wndAlertWindow.ActualHeight, 420));
+                        wndAlertWindow.Height = Math.Max(wndAlertWindow.ActualHeight, 420);
+                        wndAlertWindow.Width = Math.Max(wndAlertWindow.ActualWidth, 725);
+                        wndAlertWindow.SnapsToDevicePixels = true;
+                        wndAlertWindow.Visibility = Visibility.Visible;
+                    }
+                }));
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Log(ex.GetDetailedException());
+            }
+        }
+
+        private void rmiOTCoreStrategyRev_Click(object sender, RoutedEventArgs e)
+        {
+            WebBrowserManager.ShowWebBrower(this, WebLinks.LnkIgniteOTAStragReview, "", "");
+        }
+
+        private void rmiATTLiveSession_Click(object sender, RoutedEventArgs e)
+        {
+            WebBrowserManager.ShowWebBrower(this, WebLinks.LnkIgniteATTLiveSession, "", "");
+        }
+
+        private void rmiViewRecordedClass_Click(object sender, RoutedEventArgs e)
+        {
+            WebBrowserManager.ShowWebBrower(this, WebLinks.LnkIgniteViewRecordedClassRoom, "", "");
+        }
+
+        private void rmiOtaRefMaterial_Click(object sender, RoutedEventArgs e)
+        {
+            WebBrowserManager.ShowWebBrower(this, WebLinks.LnkIgniteOTARefMaterial, "", "");
+        }
+        private void chkIsControlEnvironment_Click(object sender, RoutedEventArgs e)
+        {
+            // Copies the checkbox state into the Ignite control-environment setting. It throws if
+            // IsChecked is null, which can only happen when the checkbox is three-state.
+            IgniteUtility.Reference.controlEnvironMent = (bool)ahc.IsChecked;
+        }
+
+        public void StartHeartBeatTS()
+        {
+            try
+            {
+                if (tHeartBeatTS == null)
+                {
+                    tHeartBeatTS = new Thread(HeartBeatTSLoop);
+                }
+
+                tHeartBeatTS.IsBackground = true;
+
+                // Starts the thread only when its state is not exactly Background|WaitSleepJoin,
+                // which is the state of a loop parked in Thread.Sleep. A thread that already
+                // finished or is running code still reaches Start and throws ThreadStateException,
+                // which is only logged below.
+                if (tHeartBeatTS.ThreadState != (System.Threading.ThreadState.Background | System.Threading.ThreadState.WaitSleepJoin))
+                {
+                    TTLogger.Log("Before Start tHeartBeatTS");
+                    tHeartBeatTS.Start();
+                }
+            }
+            catch (ThreadAbortException)
+            {
+                TTLogger.Log("[Exception Log] StartHeartBeatTS() ThreadAbortException");
+            }
+            catch (ThreadStateException)
+            {
+                TTLogger.Log("[Exception Log] StartHeartBeatTS() ThreadStateException");
+            }
+            catch (OutOfMemoryException ex)
+            {
+                TTLogger.Log("[Exception Log] StartHeartBeatTS() OutOfMemoryException> " + ex.GetDetailedException());
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Log("[Exception Log] StartHeartBeatTS() Exception> " + ex.GetDetailedException());
+            }
+        }
+        public void StartHeartBeatFS()
+        {
+            try
+            {
+                if (tHeartBeatFS == null)
+                {
+                    tHeartBeatFS = new Thread(HeartBeatFSLoop);
+                }
+                tHeartBeatFS.IsBackground = true;
+                if (tHeartBeatFS.ThreadState != (System.Threading.ThreadState.Background | System.Threading.ThreadState.WaitSleepJoin))
+                {
+                    tHeartBeatFS.Start();
+                }
+            }
+            catch (ThreadAbortException)
+            {
+                TTLogger.Log("[Exception Log] StartHeartBeatFS() ThreadAbortException");
+            }
+            catch (ThreadStateException)
+            {
+                TTLogger.Log("[Exception Log] StartHeartBeatFS() ThreadStateException");
+            }
+            catch (OutOfMemoryException ex)
+            {
+                TTLogger.Log("[Exception Log] StartHeartBeatFS() OutOfMemoryException> " + ex.GetDetailedException());
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Log("[Exception Log] StartHeartBeatFS() Exception> " + ex.GetDetailedException());
+            }
+        }
+        public void StopHeartBeatTS()
+        {
+            try
+            {
+                if (tHeartBeatTS != null)
+                {
+                    // Abort raises ThreadAbortException inside HeartBeatTSLoop, where the outer
+                    // catch logs it and the thread ends. The finally clears the field so
+                    // StartHeartBeatTS builds a new Thread, because an aborted thread cannot be
+                    // started again.
+                    tHeartBeatTS.Abort();
+                }
+            }
+            catch (ThreadAbortException)
+            {
+                TTLogger.Log("[Exception Log] StopHeartBeatTS() ThreadAbortException");
+            }
+            catch (Exception ex)
+            {
+                TTLogger.AdminClickLog("[Exception Log] StopHeartBeatTS() Exception", ex);
+            }
+            finally
+            {
+                if (tHeartBeatTS != null)
+                {
+                    tHeartBeatTS = null;
+                }
+            }
+        }
+        public void StopHeartBeatFS()
+        {
+            try
+            {
+                if (tHeartBeatFS != null)
+                {
+                    // Same as StopHeartBeatTS. Clearing the field in the finally lets
+                    // StartHeartBeatFS create a fresh thread.
+                    tHeartBeatFS.Abort();
+                }
+            }
+            catch (ThreadAbortException)
+            {
+                TTLogger.Log("[Exception Log] StopHeartBeatFS() ThreadAbortException");
+            }
+            catch (Exception ex)
+            {
+                TTLogger.AdminClickLog("[Exception Log] StopHeartBeatFS() Exception", ex);
+            }
+            finally
+            {
+                if (tHeartBeatFS != null)
+                {
+                    tHeartBeatFS = null;
+                }
+            }
+        }
+
+        private void HeartBeatTSLoop()
+        {
+            try
+            {
+                while (true)
+                {
+                    try
+                    {
+                        // The interval is read on every pass, so a change to
+                        // CounterTSHeartBeatTime applies from the next wait. The sleep runs before
+                        // the first send, so no heartbeat goes out at start.
+                        Thread.Sleep(1000 * Constants.CounterTSHeartBeatTime);
+                        string HB = GetHeartBeatCodeTS();
+
+                        // Sends only when the session is up, the primary link is connected, the
+                        // network is available and a session id has been set. Any one failing
+                        // calls OnTSHeartBeatFailed, once per interval for as long as it lasts.
+                        if (Constants.IsTSSessionConnected && Constants.objTradeTigerTSConnect.ObjSecTcpTS.IsPrimaryConnect && Constants.IsNetworkAvailable && Constants.SessionID > -1)
+                        {
+                            Constants.objTradeTigerTSConnect.ObjSecTcpTS.CheckAndSendHeartBeat(HB, false);
+                            TTLogger.Log("TS primary heartbeat sending " + Constants.IsTSSessionConnected);
+                            if (Constants.objTradeTigerTSConnect.ObjSecTcpTS.IsSecondoryConnect)
+                            {                                   
+                                // The secondary link gets the same code with "9\x02" appended,
+                                // unlike the FS loop, which sends the same string to both links.
+                                Constants.objTradeTigerTSConnect.ObjSecTcpTS.CheckAndSendHeartBeat(HB + "9\x02");
+                                TTLogger.Log("TS secondary heartbeat sending " + Constants.IsTSSessionConnected);
+                            }
+                        }
+                        else
+                        {
+                            OnTSHeartBeatFailed();
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        TTLogger.Log("[Exception Log] HeartBeatTSLoop() Exception" + ex.GetDetailedException());
+                    }
+                  
+                }
+            }
+            catch (ThreadAbortException)
+            {
+                TTLogger.Log("[Exception Log] HeartBeatTSLoop() ThreadAbortException");
+            }
+        }
+        private void HeartBeatFSLoop()
+        {
+            try
+            {
+                while (true)
+                {
+                    try
+                    {
+                        Thread.Sleep(1000 * Constants.CounterFSHeartBeatTime);
+                        string HB = GetHeartBeatCodeFS();
+
+                        // Unlike the TS loop, this does not check SessionID, so feed heartbeats
+                        // continue while the session id is -1.
+                        if (Constants.IsTSSessionConnected && Constants.objTradeTigerTSConnect.ObjSecTcpFS.IsPrimaryConnect && Constants.IsNetworkAvailable)
+                        {
+                            Constants.objTradeTigerTSConnect.ObjSecTcpFS.CheckAndSendHeartBeat(HB, false);
+                            TTLogger.Log("FS primary heartbeat sending " + Constants.IsTSSessionConnected);
+                            if (Constants.objTradeTigerTSConnect.ObjSecTcpFS.IsSecondoryConnect)
+                            {
+                                // The send to the secondary link waits 100 ms after the primary
+                                // send, which adds to that interval's wait.
+                                Thread.Sleep(100);
+                                Constants.objTradeTigerTSConnect.ObjSecTcpFS.CheckAndSendHeartBeat(HB);
+                                TTLogger.Log("FS secondary heartbeat sending " + Constants.IsTSSessionConnected);
+                            }
+                        }
+                        else
+                        {
+                            OnFSHeartBeatFailed();
+                        }
+                    }
+                    catch (Exception ex)
+                    {                       
+                        TTLogger.Log("[Exception Log] HeartBeatFSLoop() Exception" + ex.GetDetailedException());
+                    }
+                }
+            }
+            catch (ThreadAbortException)
+            {
+                TTLogger.Log("[Exception Log] HeartBeatFSLoop() ThreadAbortException");
+            }
+        }
+
+        private void rmiIgniteSell_Click(object sender, RoutedEventArgs e) // Ignite Sell
+        {
+            if (Constants.IsNewOrderControl)
+            {
+                CallPlaceOrder(Pelralix.TradeTiger.Global.BuySellType.Sell, Pelralix.TradeTiger.Global.Constants.IgOrderType.OTAOTC);
+            }
+            else
+            {
+                CallPlaceOrder(Pelralix.TradeTiger.Global.Constants.OrderTradeType.OTAOTC);
+            }
+        }
+
+        /// <summary>
+        /// Used for Call Place Order
+        /// </summary>
+        /// <param name="buySellType">1 --> Sell ; 0 --> Buy</param>
+        /// <param name="igOrderType">3,4(3 - OTC;4 - OTA)</param>
+        private void CallPlaceOrder(Pelralix.TradeTiger.Global.BuySellType buySellType, Pelralix.TradeTiger.Global.Constants.IgOrderType igOrderType)
+        {
+            string WindowKeyName = string.Empty;
+            string SelectedKey = string.Empty;
+            // Finds the window the order is placed from. It checks the selected tab first, then a
+            // selected floating window, then a selected docked tool window. With more than one
+            // selected, the last one found wins.
+            if (akp.SelectedTabWindow != null)
+            {
+                WindowKeyName = akp.SelectedTabWindow.GetKey();
+            }
+            if (WindowKeyName.Length == 0)
+            {
+                foreach (ToolWindow nextObject in akp.FloatingWindows)
+                {
+                    if (nextObject.IsSelected == true)
+                    {
+                        SelectedKey = nextObject.GetKey();
+                    }
+
+                }
+            }
+            if (SelectedKey.Length == 0 && WindowKeyName.Length == 0)
+            {
+                foreach (ToolWindow item in akp.ToolWindows)
+                {
+                    if (item.IsSelected == true)
+                    {
+                        WindowKeyName = item.GetKey();
+                    }
+                }
+            }
+
+            // The order opens as a fresh order with margin product type, and messages from the
+            // order window are shown to the user.
+            GlobalMethods.CallOrderWindow(this, WindowKeyName, SelectedKey, false, buySellType, igOrderType, Pelralix.TradeTiger.Global.AdvOrderType.FRESH, Pelralix.TradeTiger.Global.ProductType.MARGIN, bShowVEMessageBox: true);
+        }
+
+        private void rmiIgniteBuy_Click(object sender, RoutedEventArgs e) // Ignite Buy
+        {
+            if (Constants.IsNewOrderControl)
+            {
+                CallPlaceOrder(Pelralix.TradeTiger.Global.BuySellType.Buy, Pelralix.TradeTiger.Global.Constants.IgOrderType.OTC);
+            }
+            else
+            {
+                CallPlaceOrder(Pelralix.TradeTiger.Global.Constants.OrderTradeType.OTC);
+            }
+        }
+
+        private void EditPriceAlertSave(Constants.ViewDetail e, string tradingSymbol, string exchange,string comment)
+        {
+            // Add_watchlist opens the watchlist window and then passes it the stock. Add_order
+            // places the order directly. Any other value does nothing.
+            if (e == Constants.ViewDetail.Add_watchlist)
+            {
+                GlobalMethods.UsedByAction(this, Global.Resource.watchList_add_action);
+                bool ans = GlobalMethods.ManageWindowState(this, Global.Resource.watchList_add_action, true);
+
+                DataCenter.Reference.ucATViewConfirm.UpdateSelectedStockForWatchlist(tradingSymbol, exchange,comment);
+            }
+            else if (e == Constants.ViewDetail.Add_order)
+            {
+                Order.OrderEnter.Reference.PlaceOrder(tradingSymbol, exchange, true, false, false, false);
+            }
+        }
+    }
+}

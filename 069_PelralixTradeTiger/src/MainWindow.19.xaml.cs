@@ -1,0 +1,940 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Threading;
+using System.Windows;
+using System.Windows.Media.Animation;
+using System.Windows.Threading;
+using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.AddScrip;
+using Pelralix.TradeTiger.AddStgyScrip;
+using Pelralix.TradeTiger.AdminReport;
+using Pelralix.TradeTiger.AdvancedMarketSummary;
+using Pelralix.TradeTiger.AdvanceOptionChain;
+using Pelralix.TradeTiger.AlertToTrade;
+using Pelralix.TradeTiger.BulkOrder;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Downloader;
+using Pelralix.TradeTiger.ExchangeIndices;
+using Pelralix.TradeTiger.GraphSettings;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.IgniteScanner;
+using Pelralix.TradeTiger.Indices;
+using Pelralix.TradeTiger.Links;
+using Pelralix.TradeTiger.Login;
+using Pelralix.TradeTiger.Login.Helpers;
+using Pelralix.TradeTiger.MarketDepth;
+using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.MFAddScrip;
+using Pelralix.TradeTiger.MFMarketWatch;
+using Pelralix.TradeTiger.MFOrder;
+using Pelralix.TradeTiger.MFOrderReport;
+using Pelralix.TradeTiger.NewsandEvents;
+using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.OptionCalculator;
+using Pelralix.TradeTiger.OptionChain;
+using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.PriceAlert;
+using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.RelativeStrength;
+using Pelralix.TradeTiger.SheruAmibroker;
+using Pelralix.TradeTiger.SpanCalculator;
+using Pelralix.TradeTiger.StockBoard;
+using Pelralix.TradeTiger.StrategySetting;
+using Pelralix.TradeTiger.TS.Equity;
+using Pelralix.TradeTiger.Ticker;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.UserSettings;
+using Pelralix.TradeTiger.UserSettings.Helpers;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow
+    {
+        #region Market Replay
+
+        private void rmnuitmAmibrokerHowToLnkAB_Click(object sender, RoutedEventArgs e)
+        {
+            WindowManager.OpenWebLink(this, WebLinks.LinkAMIBridgeHTLinkABDemo, "", "");
+        }
+
+        private void rmnuitmAOCHowTVPFG_Click(object sender, RoutedEventArgs e)
+        {
+            WindowManager.OpenWebLink(this, WebLinks.LinkAOCHowtoViewPFGreeksDemo, "", "");
+        }
+
+        private void rmnuitmAOCHowTNG_Click(object sender, RoutedEventArgs e)
+        {
+            WindowManager.OpenWebLink(this, WebLinks.LinkAOCHowtoNGreeksDemo, "", "");
+        }
+
+        private void rmnuitmAOCWisPO_Click(object sender, RoutedEventArgs e)
+        {
+            WindowManager.OpenWebLink(this, WebLinks.LinkAOCWhatisPODemo, "", "");
+        }
+
+        #endregion Market Replay
+
+        private void mnuNewIndicators_Click(object sender, RoutedEventArgs e)
+        {
+            WindowManager.OpenWebLink(this, WebLinks.LinkNewIndicatorsDemo, string.Empty, string.Empty);
+        }
+
+        private void NSE_DropDownOpened(object sender, EventArgs e)
+        {
+            // The expiry list is loaded on the UI thread, and a call from another thread is queued
+            // there.
+            if (!Dispatcher.CheckAccess())
+            {
+                object dispatcherResult = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+                {
+                    LoadExpiryDateComboBox(Global.MDConstants.Segment_NSEFO);
+                }));
+                return;
+            }
+
+            LoadExpiryDateComboBox(Global.MDConstants.Segment_NSEFO);
+        }
+
+        private void BSE_DropDownOpened(object sender, EventArgs e)
+        {
+            if (!Dispatcher.CheckAccess())
+            {
+                object dispatcherResult = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+                {
+                    LoadExpiryDateComboBox(Global.MDConstants.Segment_BSEFO);
+                }));
+                return;
+            }
+
+            LoadExpiryDateComboBox(Global.MDConstants.Segment_BSEFO);
+        }
+
+        #region Macro Window Handler
+        public void OnMacroClick(object sender, EventArgs e)
+        {
+            ToolMACRO_Click(sender, null);
+        }
+
+        #endregion Macro Window Handler
+
+
+        #region News & Events code
+
+        public void OnWindowClick(Global.Constants.NewsNeventsModuleType subWind)
+        {
+            try
+            {
+                switch (subWind)
+                {
+                    case Global.Constants.NewsNeventsModuleType.EarningsWindow:
+                        ToolEarnings_Click(null, null);
+
+                        break;
+                    case Global.Constants.NewsNeventsModuleType.IPOWindow:
+                        ToolIPO_Click(null, null);
+                        break;
+                    case Global.Constants.NewsNeventsModuleType.CorpActionWindow:
+                    // Corporate action, research, board meeting and hot stock requests all open
+                    // the same CA window.
+                    case Global.Constants.NewsNeventsModuleType.ResearchWindow:
+                    case Global.Constants.NewsNeventsModuleType.BoardMeetWindow:
+                    case Global.Constants.NewsNeventsModuleType.HotStockWindow:
+                        ToolCA_Click(null, null);
+                        break;
+                    case Global.Constants.NewsNeventsModuleType.MacroWindow:
+                        ToolMACRO_Click(null, null);
+                        break;
+                    // Alert and EDP requests are accepted and ignored.
+                    case Global.Constants.NewsNeventsModuleType.Alert:
+                        break;
+                    case Global.Constants.NewsNeventsModuleType.EDPWindow:
+                        break;
+                }
+            }
+            catch (Exception exception)
+            {
+                Tools.LogManager.Instance.WriteLog(exception.ToString());
+            }
+        }
+
+        public void GetTodaysEvents()
+        {
+            DispatcherOperation doEventProc = (MainWindow.Reference.Dispatcher.BeginInvoke(new Action(() =>
+             {
+             }), DispatcherPriority.Background));
+        }
+        public void GetEarningsQuarter()
+        {
+            DispatcherOperation doEventProc = (MainWindow.Reference.Dispatcher.BeginInvoke(new Action(() =>
+            {
+            }), DispatcherPriority.Background));
+        }
+
+        public void GetAllNewsNEventsRequest()
+        {
+            try
+            {
+                object objGetEvents = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
+                {
+                }));
+            }
+            catch (Exception exception)
+            {
+                Tools.LogManager.Instance.WriteLog(exception.ToString());
+            }
+        }
+
+        public void DisplayDPSRNews(Global.Constants.NewsNeventsModuleType neType, Global.MarketWatchItem mktitem)
+        {
+            DispatcherOperation doEventProc = (MainWindow.Reference.Dispatcher.BeginInvoke(new Action(() =>
+            {
+            })));
+        }
+
+
+        private void ToolNews_Click(object sender, RoutedEventArgs e)
+        {
+            AddNewToolWindow("WinNews", MW_News, false);
+            // Content is created only once, so reopening the window keeps its existing view and
+            // subscription.
+            if (!ToolWndNewsNEvents.HasContent)
+            {
+                ToolWndNewsNEvents.Content = new News.NewsView(MainWindow.Reference.UserSettings);
+                MainWindow.Reference.UserSettings.IsSubscribestockinNews = true;
+            }
+            DockShow(ToolWndNewsNEvents);
+        }
+
+        #region Request / Receive Function for Video News
+
+        public void IsReconnectNewsNEvents(Global.Constants.NewsNeventsModuleType ModuleType)
+        {
+            try
+            {
+                DispatcherOperation doEventProc = (Reference.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                })));
+            }
+            catch (Exception e)
+            {
+                Tools.LogManager.Instance.WriteLog(e.ToString());
+            }
+        }
+
+        #endregion
+
+        public void MWNewsNEventsSettings(object sender, EventArgs e)
+        {
+            UserSettings.GeneralHelper.CreateThemeFlag(this, MW_NewsandEvents);
+            bool isFlagUpdated = UserSettings.GeneralHelper.UpdateThemeFlag(this, MW_NewsandEvents, true);
+        }
+        #endregion
+
+
+        private void ToolFNA_Click(object sender, RoutedEventArgs e)
+        {
+            // Saved settings are restored before the FNA window is shown, whether an existing
+            // window is reused or a new link is opened.
+            IgniteAdd.RestoreSettings(lj, yl);
+            // An FNA window that is already open is brought forward instead of opening the link a
+            // second time.
+            foreach (ToolWindow AP in MainWindow.Reference.akp.ToolWindows)
+            {
+                if (!string.IsNullOrEmpty(AP.Title))
+                {
+                    if (AP.Title.Equals("FNA"))
+                    {
+                        DockShow(AP);
+                        return;
+                    }
+                }
+            }
+
+            WindowManager.OpenWebLink(this, WebLinks.LinkNewsFNA, "FNA", WebLinks.OpenSecure);
+        }
+
+        private void ToolEW_Click(object sender, RoutedEventArgs e)
+        {
+            AddNewToolWindow("EARNINGS", MW_NE_EarningsExpectations, false);
+            if (!ToolWndEarnings.HasContent)
+            {
+                ToolWndEarnings.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(MainWindow.Reference.NewEarnings);
+                MainWindow.Reference.NewEarnings.IsSubscribeEarnings = true;
+                MainWindow.Reference.NewEarnings.IsWndVisible = true;
+            }
+            DockShow(ToolWndEarnings);
+        }
+
+        private void ToolCA_Click(object sender, RoutedEventArgs e)
+        {
+            AddNewToolWindow("WinCA", MW_NE_Alerts, false);
+            if (!ToolWndCA.HasContent)
+            {
+                ToolWndCA.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(MainWindow.Reference.NewCA);
+                MainWindow.Reference.NewCA.IsSubscribeCA = true;
+
+            }
+            // The CA window is activated rather than docked, unlike the other news panels.
+            ToolWndCA.Activate(true);
+        }
+
+        private void ToolMACRO_Click(object sender, RoutedEventArgs e)
+        {
+            MacroWindowHandler("Macro", MW_NE_Macroviews);
+            if (!ToolWndMACRO.HasContent)
+            {
+                ToolWndMACRO.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(MainWindow.Reference.NewMacro);
+            }
+            DockShow(ToolWndMACRO);
+        }
+
+        private void ToolIPO_Click(object sender, RoutedEventArgs e)
+        {
+            AddNewToolWindow("WinIPO", MW_NE_IPOs, false);
+            if (!ToolWndIPO.HasContent)
+            {
+                ToolWndIPO.Content = new Pelralix.TradeTiger.NewsandEvents.NewsandEventsCenteral(MainWindow.Reference.NewIpo);
+                MainWindow.Reference.NewIpo.IsSubscribeIPO = true;
+            }
+            DockShow(ToolWndIPO);
+        }
+        #region Stay Logged In Facility
+
+        /// <summary>
+        /// Determines the Stay Logged In Facility.
+        /// </summary>
+        public bool IsStayLoggedIn()
+        {
+            try
+            {
+                string stayLoggedInFilePath = FoldersPath.Reference.AppDataFolder + ".strtr";
+
+                if (File.Exists(stayLoggedInFilePath))
+                {
+                    using (var stream = new FileStream(stayLoggedInFilePath, FileMode.Open))
+                    {
+                        BinaryFormatter binaryFormatter = new BinaryFormatter { Binder = new StayLoggedInBinder() };
+                        // The binder limits what the formatter may build to the saved sign-in
+                        // types, so a file naming any other type throws here and the outer catch
+                        // logs it and returns false.
+                        LoggedInData = (Global.StayLoggedIn)binaryFormatter.Deserialize(stream);
+                        stream.Close();
+                    }
+
+                    // A file saved by an older build is discarded. With a supported version of
+                    // 2.0, a saved 1.9 is rejected and a saved 2.0 or 2.1 is kept.
+                    var SupportedVersion = Version.Parse(AutoBackupConstants.StayLoggedInSupportedVersion);
+                    // A file with no saved version is treated as too old and reset as well.
+                    if (LoggedInData.AppVersion == null || SupportedVersion > LoggedInData.AppVersion)
+                    {
+                        // The stored sign-in is reset before LoggedInData is cleared, so no stale
+                        // credentials remain for BuildStaySignInRequest to pick up.
+                        ResetStayLoggedInStatus(true);
+
+                        LoggedInData = null;
+                        return false;
+                    }
+
+
+                    // This flag makes BuildStaySignInRequest use the saved login ID and password
+                    // instead of the terminal name and default password.
+                    Global.Constants.IsAutoLoggedIn = true;
+                    SetTerminalLoggedStatus(true);
+                    return true;
+                }
+                // With no saved file the terminal is marked as not logged in and the normal
+                // sign-in path is taken.
+                SetTerminalLoggedStatus(false);
+                return false;
+            }
+            catch (Exception ex)
+            {
+                Tools.LogManager.Instance.WriteLog(ex.ToString());
+            }
+            // Reached only after an exception has been logged, so a corrupt or rejected file
+            // behaves like a missing one.
+            return false;
+        }
+
+        /// <summary>
+        /// Locks / Unlocks the Terminal.
+        /// </summary>
+        /// <param name="isLock">Specifies to Lock or Unlock the Terminal.</param>
+        public void LockTerminal(bool isLock = false)
+        {
+            // Locking changes only the flag and the status label. It does not close any sessions.
+            if (isLock)
+            {
+                Global.Constants.IsTerminalLocked = true;
+
+                // The label belongs to the UI thread. From another thread the update is queued, so
+                // the label may change after this method has returned.
+                if (this.Dispatcher.CheckAccess() == false)
+                {
+                    DispatcherOperation doStatus = (this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+                    {
+                        akk.Label = Keys.TERMINALLOCKED;
+                        akk.ToolTip = this.FindResource("MainWindowTerminalLocked");
+                    })));
+                }
+                else
+                {
+                    akk.Label = Keys.TERMINALLOCKED;
+                    akk.ToolTip = this.FindResource("MainWindowTerminalLocked");
+                }
+
+                IsUnlockSucces = false;
+            }
+            else
+            {
+                // Unlocking also clears the auto-login flag, so later sign-in requests use the
+                // terminal name and default password instead of the saved credentials.
+                Global.Constants.IsAutoLoggedIn = false;
+                Global.Constants.IsTerminalLocked = false;
+
+                if (this.Dispatcher.CheckAccess() == false)
+                {
+
+                    DispatcherOperation loginlabel = (this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+                    {
+                        MainWindow.Reference.akk.Label = Keys.LOGGEDINNAME;
+                        MainWindow.Reference.akk.ToolTip = MainWindow.Reference.FindResource("MainWindowLoggedInName");
+                    })));
+                }
+                else
+                {
+                    MainWindow.Reference.akk.Label = Keys.LOGGEDINNAME;
+                    MainWindow.Reference.akk.ToolTip = MainWindow.Reference.FindResource("MainWindowLoggedInName");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sends StayLoggedIn Request to the Server to get all the Users Account Data.
+        /// </summary>
+        public void SendStayLoggedInRequest(bool IsReconnect = false)
+        {
+            try
+            {
+                // A first sign-in always sends both the trade auto-login and the feed sign-in.
+                if (IsReconnect == false)
+                {
+                    ConnectClient(Global.Constants.TradeRequest.AutoLogin, StayLoginHelper.BuildStaySignInRequest());
+                    ConnectClient(Global.Constants.FeedRequest.Signin, StayLoginHelper.BuildStayFeedSignInRequest());
+                }
+                else if (Refs.SSClient.PrimSClient == null || !Refs.SSClient.PrimSClient.IsClientConnected || Refs.PushClient.PrimClient == null || !Refs.PushClient.PrimClient.IsClientConnected)
+                {
+                    if (Refs.SSClient.PrimSClient == null || !Refs.SSClient.PrimSClient.IsClientConnected)
+                    {
+                        ConnectClient(Global.Constants.TradeRequest.AutoLogin, StayLoginHelper.BuildStaySignInRequest());
+                    }
+
+                    if (Refs.PushClient.PrimClient == null || !Refs.PushClient.PrimClient.IsClientConnected)
+                    {
+                        ConnectClient(Global.Constants.FeedRequest.Signin, StayLoginHelper.BuildStayFeedSignInRequest());
+                    }
+                }
+                else
+                {
+                    // When both links are already connected, a full sign-in request flagged as a
+                    // reconnect, with code 1050, is sent on the trade link.
+                    var requestObj = BuildStaySignInRequest(IsReconnect);
+                    ConnectClient(Global.Constants.TradeRequest.SignIn, requestObj.ToString());
+                }
+            }
+            catch (Exception ex)
+            {
+                Tools.LogManager.Instance.WriteLog(ex.ToString());
+            }
+        }
+        #endregion
+
+        // Default (AutoLogged In) Login Request
+        public LoginRequestNew BuildStaySignInRequest(bool IsReconnect)
+        {
+            LoginRequestNew loginRequest = new LoginRequestNew();
+            try
+            {
+                Global.OrderReportHeader sessionManager = new Global.OrderReportHeader
+                {
+                    SequenceNumber = Global.Constants.BlankValue,
+                    MessageLength = Global.Constants.BlankValue,
+                    RequestType = Global.Constants.Constant_StayLoggedInRequest
+                };
+                // SessionID is taken from the header while only the sequence number, length and
+                // request type are set. The fields assigned below are not part of it, so moving
+                // them above this line would change the session ID.
+                Global.Constants.SessionID = Global.Utf.ConvertTo_UTF8(sessionManager.ToString());
+                // Code 1016 is sent for a first stay-logged-in sign-in and 1050 for a reconnect.
+                // AutoLogIn sends 1018.
+                int messageCode = IsReconnect == false ? 1016 : 1050;
+                sessionManager.PasswordChangeFlag = messageCode.ToString();
+                sessionManager.LastMessageTime = Global.Constants.Constant_LastMessageTime;
+                sessionManager.ReservedFiller = Global.Constants.Constant_ReservedFiller;
+                // The header's CompanyID carries the client type with the AT constant appended,
+                // while the request's own CompanyID further down is the plain client type.
+                sessionManager.CompanyID = sessionManager.ClientType + Global.Constants.Constant_AT;
+
+                // The saved login ID is used only when saved data exists and IsAutoLoggedIn is
+                // set. Otherwise the terminal login name is sent.
+                loginRequest.UserID = LoggedInData != null && LoggedInData.LoginID != null && Global.Constants.IsAutoLoggedIn
+                    ? LoggedInData.LoginID : Refs.TerminalLogName;
+                // The chosen user ID is also stored globally, so later requests use the same
+                // identity as this sign-in.
+                Global.Constants.LoginID = loginRequest.UserID;
+                loginRequest.SessionManager = sessionManager;
+                loginRequest.TransactionType = Global.Constants.BlankValue;
+                loginRequest.BuySell = Global.Constants.Constant_BL;
+                loginRequest.MessagePassword = Global.Constants.BlankValue;
+                loginRequest.LocalIPAddress = Global.Cres.ClientIPAddress;
+                loginRequest.MACAddress = StayLoginHelper.GetMacAddress();
+                loginRequest.ClientCode = loginRequest.DefaultClientCode;
+                loginRequest.AppVersionNo = Global.Cres.AppVersionNo;
+                loginRequest.RequestTime = DateTime.Now.ToString();
+
+                // Without saved data or the auto-login flag, the default password constant is sent
+                // in place of a real one.
+                loginRequest.LoginPassword = LoggedInData != null && LoggedInData.LoginPassword != null && Global.Constants.IsAutoLoggedIn
+                    ? LoggedInData.LoginPassword : Global.Constants.Constant_DefaultPassword;
+
+                // The login address is empty whenever there is no saved data, even if
+                // IsAutoLoggedIn is set.
+                loginRequest.LoginAddress = LoggedInData != null ? LoggedInData.LoginAddress : string.Empty;
+                loginRequest.CompanyID = sessionManager.ClientType;
+                Global.Constants.ClientIP = Global.Cres.ClientIPAddress;
+
+                // Exchange segments are replaced only when saved data holds them. Otherwise the
+                // segments already stored globally are left as they are.
+                if (LoggedInData != null && LoggedInData.Segments != null)
+                {
+                    Global.Constants.ExchangeSegments = Global.SegmentParser.Instance.Parse(LoggedInData.Segments);
+                }
+            }
+            catch (Exception)
+            {
+                // Only a fixed message is logged, and the request is returned with whatever fields
+                // were filled before the failure.
+                Tools.LogManager.Instance.WriteLog(Global.Cres.Constant_LogManager_StaySignInRequest);
+            }
+
+            return loginRequest;
+        }
+
+        private void AutoLogIn()
+        {
+            try
+            {
+                Global.OrderReportHeader sessionManager = new Global.OrderReportHeader
+                {
+                    SequenceNumber = Global.Constants.BlankValue,
+                    MessageLength = Global.Constants.BlankValue,
+                    RequestType = Global.Constants.Constant_AutoLoginRequest
+                };
+                Global.Constants.SessionID = Global.Utf.ConvertTo_UTF8(sessionManager.ToString());
+                // 1018 marks this as an auto-login, as against the 1016 and 1050 used by the
+                // stay-logged-in request.
+                int messageCode = 1018;
+                sessionManager.PasswordChangeFlag = messageCode.ToString();
+                sessionManager.LastMessageTime = Global.Constants.Constant_LastMessageTime;
+                sessionManager.ReservedFiller = Global.Constants.Constant_ReservedFiller;
+
+                AutoLoginRequest.SessionManager = sessionManager;
+                AutoLoginRequest.UserID = Refs.TerminalLogName;
+                AutoLoginRequest.LoginTime = Global.Cres.CurrentTime;
+                // A user type not listed here leaves UserRole at whatever value AutoLoginRequest
+                // already held.
+                switch (Global.Constants.CurrentUserType)
+                {
+                    case Global.Constants.UserType.Client:
+                        AutoLoginRequest.UserRole = Global.Constants.BlankValue;
+                        break;
+                    case Global.Constants.UserType.Dealer:
+                        AutoLoginRequest.UserRole = Global.Constants.Constant_AutoLoginRequest;
+                        break;
+                    case Global.Constants.UserType.Admin:
+                        AutoLoginRequest.UserRole = Global.Constants.Constant_AdminRole;
+                        break;
+                }
+                ConnectClient(Global.Constants.TradeRequest.SignIn, AutoLoginRequest.ToString());
+            }
+            catch (Exception ex)
+            {
+                Tools.LogManager.Instance.WriteLog(Global.Cres.Constant_LogManager_Auto_LoggedIn_StayLoggedInRequest + ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Clears the Existing StayLoggedIn folder Backup Files.
+        /// </summary>
+        /// <param name="isForceDelete">Specifies Whether to Delete the Existing StayLoggedIn File.</param>
+        public void ClearStayLoggedIn(bool isForceDelete = false)
+        {
+            try
+            {
+                string stayLoggedInFilePath = FoldersPath.Reference.AppDataFolder + ".strtr";
+                // A forced clear deletes only the sign-in file and leaves the backups alone.
+                if (isForceDelete)
+                {
+                    if (File.Exists(stayLoggedInFilePath))
+                    {
+                        File.Delete(stayLoggedInFilePath);
+                    }
+                    return;
+                }
+
+                // If the file is missing or cannot be read, this empty instance is used for the
+                // comparison below.
+                Global.StayLoggedIn savedData = new Global.StayLoggedIn();
+
+                try
+                {
+                    if (File.Exists(stayLoggedInFilePath))
+                    {
+                        using (var stream = new FileStream(stayLoggedInFilePath, FileMode.Open))
+                        {
+                            savedData = (Global.StayLoggedIn)(new BinaryFormatter { Binder = new StayLoggedInBinder() }).Deserialize(stream);
+                            stream.Close();
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Tools.LogManager.Instance.WriteLog(ex.ToString());
+                }
+
+                string loginID = string.Empty;
+
+                // If the terminal login name cannot be read, the saved ID is used instead. The two
+                // then match, and the file and backups are kept.
+                try
+                {
+                    loginID = Refs.TerminalLogName;
+                }
+                catch (Exception)
+                {
+                    loginID = savedData.LoginID;
+                }
+
+                // The file and backups are removed only when they belong to a different user than
+                // the one logged in now. A match keeps them and only clears the in-memory state.
+                if (savedData.LoginID != loginID)
+                {
+                    if (File.Exists(stayLoggedInFilePath))
+                    {
+                        File.Delete(stayLoggedInFilePath);
+                    }
+
+                    ClearStayLoggedInBackups();
+                }
+
+                // The in-memory auto-login state is always cleared, whether or not the file was
+                // deleted.
+                Global.Constants.IsAutoLoggedIn = false;
+                LoggedInData = null;
+            }
+            catch (Exception ex)
+            {
+                Tools.LogManager.Instance.Write(ex);
+            }
+        }
+
+        /// <summary>
+        /// Clears the Existing StayLoggedIn folder Backup Files.
+        /// </summary>
+        private void ClearStayLoggedInBackups()
+        {
+            try
+            {
+                string autoBackupFilePath = FoldersPath.Reference.ApplicationDataPath + HookUp.AutoBackupFileName;
+                if (File.Exists(autoBackupFilePath))
+                {
+                    File.Delete(autoBackupFilePath);
+                }
+
+                string autoBackupFolderPath = FoldersPath.Reference.ApplicationDataPath + HookUp.AutoBackupFolderName;
+                string archiveFolderPath = FoldersPath.Reference.ApplicationDataPath + HookUp.ArchiveFolderName;
+
+                DirectoryInfo parent = new DirectoryInfo(autoBackupFolderPath);
+
+                // The archive folder is only looked at when the auto-backup folder exists.
+                if (Directory.Exists(autoBackupFolderPath))
+                {
+                    // Files are deleted before the folder itself because Directory.Delete without
+                    // the recursive flag fails on a folder that is not empty.
+                    foreach (FileInfo file in parent.GetFiles())
+                    {
+                        file.Delete();
+                    }
+
+                    foreach (DirectoryInfo subDir in parent.GetDirectories())
+                    {
+                        try
+                        {
+                            // A subfolder that cannot be deleted is logged and skipped, so the
+                            // remaining subfolders are still tried.
+                            subDir.Delete(true);
+                        }
+                        catch (Exception ex)
+                        {
+                            Tools.LogManager.Instance.WriteLog(ex.ToString());
+                        }
+                    }
+
+                    if (Directory.Exists(autoBackupFolderPath))
+                    {
+                        try
+                        {
+                            Directory.Delete(autoBackupFolderPath);
+                        }
+                        catch (Exception ex)
+                        {
+                            Tools.LogManager.Instance.WriteLog(ex.ToString());
+                        }
+                    }
+
+                    if (Directory.Exists(archiveFolderPath))
+                    {
+                        try
+                        {
+                            // This delete is not recursive, so an archive folder that still holds
+                            // files stays and the failure is only logged.
+                            Directory.Delete(archiveFolderPath);
+                        }
+                        catch (Exception ex)
+                        {
+                            Tools.LogManager.Instance.WriteLog(ex.ToString());
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Tools.LogManager.Instance.WriteLog(Keys.CLEARSTAYLOGGEDINBACKUPSFAILMSG + ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Accepts only the types that make up the saved stay logged in data.
+        /// </summary>
+        private sealed class StayLoggedInBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                // Returns null rather than throwing when the type cannot be resolved, so unknown
+                // names reach the same rejection path as disallowed ones.
+                Type type = Type.GetType(Assembly.CreateQualifiedName(assemblyName, typeName), false);
+                // Any rejection aborts the whole deserialization, so callers never receive a
+                // partly built object from this binder.
+                if (type == null || !IsAllowed(type))
+                {
+                    throw new SerializationException("Unexpected type in stay logged in data: " + typeName);
+                }
+                return type;
+            }
+
+            /// <summary>
+            /// Arrays and generic types are checked through their element and argument types, so
+            /// List&lt;string&gt; and int[] pass, while a Dictionary&lt;string, object&gt; fails
+            /// because object is not on the list.
+            /// </summary>
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return IsAllowed(type.GetElementType());
+                }
+
+                if (type.IsGenericType)
+                {
+                    Type definition = type.GetGenericTypeDefinition();
+                    // Only Nullable<> and generic definitions from the System.Collections.Generic
+                    // namespace of the core library are accepted; generics from any other
+                    // namespace or assembly are rejected even when their arguments are allowed.
+                    bool isKnownGeneric = definition == typeof(Nullable<>)
+                        || (definition.Assembly == typeof(object).Assembly && definition.Namespace == "System.Collections.Generic");
+                    return isKnownGeneric && type.GetGenericArguments().All(IsAllowed);
+                }
+
+                // Any type from the assembly that defines Global.StayLoggedIn is accepted, so
+                // adding a field of a new type from that assembly needs no change here.
+                return type.Assembly == typeof(Global.StayLoggedIn).Assembly
+                    || type.IsPrimitive
+                    || type.IsEnum
+                    || type == typeof(string)
+                    || type == typeof(decimal)
+                    || type == typeof(DateTime)
+                    || type == typeof(TimeSpan)
+                    || type == typeof(Guid)
+                    || type == typeof(Version);
+            }
+        }
+
+        #region Reconnect Part of the Terminal
+
+        /// <summary>
+        /// This Method decides whether to Reconnect or go for Auto Login Server Selection Method.
+        /// </summary>
+        public void ReconnectTradeServer(bool IsReConnect = false, bool IsCountAccountable = true)
+        {
+            // Outside a reconnect, a counter above zero means an earlier attempt has already
+            // failed, so a server is chosen again instead of simply reconnecting.
+            if (!IsReConnect)
+            {
+                Tools.LogManager.Instance.WriteLog(Keys.TERMINALAUTOLOGGINGMESSAGE + CounterTSDisconnected);
+
+                if (CounterTSDisconnected > 0)
+                {
+                    if (Global.Constants.IsLDAvailable && Global.Constants.IsAutoServerSelection)
+                    {
+                        SelectBestServer(this);
+                    }
+                    else
+                    {
+                        Tools.LogManager.Instance.WriteLog(Keys.LDSERVERFAILMSG);
+                        ReconnectClient(this, false);
+                    }
+
+                }
+                else
+                {
+                    Tools.LogManager.Instance.WriteLog(Keys.STAYLOGGEDINORDINARYMODE);
+
+                    // The first attempt only reconnects the primary trade client if it is down.
+                    // IsCountAccountable false lets a caller retry without spending an attempt.
+                    if (!(Refs.SSClient.PrimSClient.IsClientConnected))
+                    {
+                        if (IsCountAccountable)
+                        {
+                            CounterTSDisconnected++;
+                        }
+
+                        Refs.SSClient.Connect();
+                    }
+                }
+            }
+            else if (IsReConnect)
+            {
+                if (Global.Constants.IsLDAvailable)
+                {
+                    // When the live server is already the best server, only a dropped link is
+                    // reconnected and the counter is left unchanged.
+                    if (StayLoginHelper.IsBestServer(Global.Constants.BestServer.LiveServer))
+                    {
+                        if (!Refs.SSClient.PrimSClient.IsClientConnected)
+                        {
+                            Refs.SSClient.Connect(StayLoginHelper.BuildStaySignInRequest());
+                        }
+                    }
+                    else
+                    {
+                        try
+                        {
+                            // Escalation by counter: 0 and 1 pick a server again and add one, 2
+                            // opens the login window with automatic server selection and adds one,
+                            // and 3 or more opens it with automatic selection turned off.
+                            if (this.CounterTSDisconnected < 2)
+                            {
+                                this.CounterTSDisconnected++;
+
+                                if (Global.Constants.IsLDAvailable && Global.Constants.IsAutoServerSelection)
+                                {
+                                    SelectBestServer(this);
+                                }
+                                else
+                                {
+                                    Tools.LogManager.Instance.WriteLog(Keys.LDSERVERFAILRECONNECTMSG);
+                                    ReconnectClient(this, false);
+                                }
+                            }
+                            else
+                            {
+                                if (this.CounterTSDisconnected < 3)
+                                {
+                                    this.CounterTSDisconnected++;
+                                    ShowConnectingStatus(false);
+                                    SendLoginRequest(true);
+                                }
+                                else
+                                {
+                                    Tools.LogManager.Instance.WriteLog(Keys.RECONNECTLIMITREACHEDMSG + CounterTSDisconnected);
+                                    ShowConnectingStatus(false);
+                                    SendLoginRequest(false);
+                                }
+
+                                // Both login-window branches end by logging, showing the
+                                // disconnected balloon and updating the logged-status theme flag.
+                                Tools.LogManager.Instance.WriteLog(Keys.LOGINWINDOWREQUESTMSG);
+                                System.Diagnostics.Trace.WriteLine("GetLDServerInfo_BackUPServerT専敷拭毎 from SelectBestServerHelper");
+                                ShowBalloonMessage(Keys.TRADESERVERDISCONNECTEDTITLE, Keys.TRADESERVERDISCONNECTEDMSG, DateTime.Now);
+                                bool isFlagUpdated = UserSettings.GeneralHelper.UpdateThemeFlag(this, Global.Constants.TerminalLoggedStatus, true);
+                            }
+                        }
+                        catch (Exception e)
+                        {
+                            Tools.LogManager.Instance.WriteLog(e.ToString());
+                        }
+                    }
+                }
+                else
+                {
+                    Tools.LogManager.Instance.WriteLog(Keys.TERMINALAUTOLOGGINGMESSAGE + CounterTSDisconnected);
+                    // Without the load distribution server, later attempts reconnect to the same
+                    // client with no server selection.
+                    if (CounterTSDisconnected > 0)
+                    {
+                        Tools.LogManager.Instance.WriteLog(Keys.LDUNAVAILABLEMSG);
+                        ReconnectClient(this, false);
+                    }
+                    else
+                    {
+                        Tools.LogManager.Instance.WriteLog(Keys.LDUNAVAILABLEORDINARYMODE);
+
+                        if (!(Refs.SSClient.PrimSClient.IsClientConnected))
+                        {
+                            if (IsCountAccountable)
+                            {
+                                CounterTSDisconnected++;
+                            }
+
+                            Refs.SSClient.Connect();
+                        }
+                    }
+                }
+            }
+        }
+        private void SendLoginRequest(bool e)
+        {
+            // The login window must be created on the UI thread, so a call from another thread is
+            // queued there and returns at once.
+            if (!this.Dispatcher.CheckAccess())
+            {
+                object dispatcherResult = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+                {
+                    SendLoginRequest(e);
+                }));
+                return;
+            }
+
+            // OpenLoginWindow is expected to set Refs.LoginWindow, which is shown on the next
+            // line.
+            if (Refs.LoginWindow == null)
+            {
+                OpenLoginWindow(null, null);
+            }
+
+            Refs.LoginWindow.Show();
+            // Automatic server selection stays on only for the earlier login-window attempt, and
+            // only if the load distribution server is available.
+            Pelralix.TradeTiger.Global.Constants.IsAutoServerSelection = e == true ? Global.Constants.IsLDAvailable : false;
+            Refs.LoginWindow.IsAutoServerSelection = e == true ? Global.Constants.IsLDAvailable : false;
+        }
+        #endregion Reconnect Part of the Terminal
+    }
+}

@@ -1,0 +1,809 @@
+using ActiproSoftware.Windows.Controls.Docking;
+using Microsoft.Windows.Controls.Ribbon;
+using Pelralix.TradeTiger.AdvancedMarketSummary;
+using Pelralix.TradeTiger.AdvancedMarketSummary.Initialization;
+using Pelralix.TradeTiger.AdvanceOptionChain.Helpers;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.IgniteScanner;
+using Pelralix.TradeTiger.IgniteScanner.Helpers;
+using Pelralix.TradeTiger.IgniteScanner.Models;
+using Pelralix.TradeTiger.Indices;
+using Pelralix.TradeTiger.IntroDesktop;
+using Pelralix.TradeTiger.LiveWatch;
+using Pelralix.TradeTiger.Links;
+using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.NewsandEvents;
+using Pelralix.TradeTiger.OldIntroScreen;
+using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.OrderReport.DynamicView;
+using Pelralix.TradeTiger.OrderReport.DynamicView.DynamicReport;
+using Pelralix.TradeTiger.OrderReport.DynamicView.DynamicReport.Helpers;
+using Pelralix.TradeTiger.OrderReport.DynamicView.DynamicReport.IgMarginCalculation;
+using Pelralix.TradeTiger.PriceAlert;
+using Pelralix.TradeTiger.ReportServices;
+using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.RightGrids;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.TS.Equity.Helpers;
+using Pelralix.TradeTiger.UserSettings;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq.Expressions;
+using System.Reflection;
+using System.Threading;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Threading;
+using System.Windows.Controls;
+using static Pelralix.TradeTiger.Global.Constants;
+using Pelralix.TradeTiger.TradingStrategyReport;
+using Pelralix.TradeTiger.NuggetsST;
+using Image = System.Windows.Controls.Image;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        /// <summary>
+        /// Re-routes the session after a load-balancer check. Unless the balancer advises
+        /// STAYSIGNEDIN, it logs the user off in place and sends them back to the server selection
+        /// screen. Any exception is logged and swallowed, so a caller cannot tell whether the
+        /// switch happened.
+        /// </summary>
+        public void ReconnectLDTrade()
+        {
+            try
+            {
+                // Broker ID comes from the saved login details for the current user. If there is
+                // no entry for that user, an empty broker ID is sent to the load balancer instead
+                // of throwing.
+                Dictionary<string, TTConnectionInfo.CIspData> ispList = Spider.LoadBalanceCommon.SpiLogDetails();
+                string ldBrokerID;
+                if (!ispList.ContainsKey(Global.ClientData.Instance.UserID))
+                    ldBrokerID = string.Empty;
+                else
+                    ldBrokerID = ispList[Global.ClientData.Instance.UserID].BrokerID;
+
+                string basketName = TCPWinNumericControl.Reference.txtBasket.Text;
+
+                // An empty basket textbox falls back to the default basket for the LD login, so
+                // the load balancer instance is always keyed by a non-empty name.
+                if (string.IsNullOrEmpty(basketName))
+                {
+                    basketName = IntroValidation.GetDefaultBasketName(Constants.LDLoginID);
+                }
+
+                Tuple<List<ProxySet>, LoadBalancerResponse> tuple = LoadBalancer.GetInstance(basketName).GetLdServerList(ldBrokerID);
+                // Both a response and the LD-available flag are needed to trust the advice. If
+                // either is missing, control drops to the final else branch, which forces server
+                // selection the same way.
+                if (tuple.Item2 != null && Constants.IsLDAvailable)
+                {
+                    // Any advice other than STAYSIGNEDIN forces a fresh server choice. Auto
+                    // selection is cleared first, so the auto-connect call below runs as a
+                    // user-driven connect.
+                    if (tuple.Item2.Advice != nameof(Constants.LoadBalanceActions.STAYSIGNEDIN))
+                    {
+                        Constants.IsAutoServerSelection = false;
+                        // StaySignedInLogOff and the screen switch touch WPF controls, so they
+                        // must run on this window's dispatcher. When called from a socket or
+                        // worker thread, the work is queued instead of run inline.
+                        if (this.Dispatcher != Dispatcher.CurrentDispatcher)
+                        {
+                            // Need to ensure we dispatch on the UI thread
+
+                            this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                            {
+                                StaySignedInLogOff();
+                                // The intro view model populates TTClientInitialSettings. It must
+                                // run before SetServer and ConnectToAllServers, which read those
+                                // settings.
+                                if (ClientData.Instance.TTClientInitialSettings == null)
+                                    MainWindow.Reference.IntroViewModel();
+                                Ticker.Ticker.SetServer(ClientData.Instance.TTClientInitialSettings);
+                                Ticker.Ticker.ConnectToAllServers(ClientData.Instance.TTClientInitialSettings, false);
+                                bool b = XamlHelper.ShowControl(this, "ServerSelection", true);
+                                AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + $"Swtiching to ServerSelection Screen (From Landing) for UserID: {Global.ClientData.Instance.UserID}");
+                                LayoutLoader.NextTabBtnText("Connect");
+                                // The "User_Action" argument differs from the empty string used on
+                                // the UI-thread path. ServerSelectionHome may branch on it, so
+                                // keep the two values distinct when editing either path.
+                                ServerSelection.ServerSelectionHome.Reference.btnAutoConnectButtonClicked("User_Action");
+                            }));
+                        }
+                        else
+                        {
+                            StaySignedInLogOff();
+
+                            if (ClientData.Instance.TTClientInitialSettings == null)
+                                MainWindow.Reference.IntroViewModel();
+                            Ticker.Ticker.SetServer(ClientData.Instance.TTClientInitialSettings);
+                            Ticker.Ticker.ConnectToAllServers(ClientData.Instance.TTClientInitialSettings, false);
+                            bool b = XamlHelper.ShowControl(this, "ServerSelection", true);
+                            AppLogger.GetInstance.WriteTraceLog("Swtiching to ServerSelection Screen (From Landing)");
+                            LayoutLoader.NextTabBtnText("Connect");
+                            ServerSelection.ServerSelectionHome.Reference.btnAutoConnectButtonClicked("");
+                        }
+                    }
+                    else
+                    {
+                        // With STAYSIGNEDIN advice, the session is kept. Only the primary socket
+                        // is re-opened if it has dropped, and no log-off or screen change happens.
+                        bool isStaySignInValid = IntroValidation.ValidateStaySignIn(ClientData.Instance.UserID, (Constants.BestServer)LoadBalanceServerConstants.LDServer);
+                        if (!SpiderSocket.Instance.PrimSClient.IsConnected)
+                        {
+                            // Reconnects using the basket tied to the user ID, not the basketName
+                            // resolved above.
+                            SpiderSocket.Instance.connectSpiderServers(IntroValidation.GetBasketName(ClientData.Instance.UserID));
+                        }
+                    }
+                }
+                else
+                {
+                    // The load balancer gave no answer or LD is unavailable. The user is still
+                    // logged off and sent to server selection, here tagged "LDInfo_UnAvailable".
+                    Constants.IsAutoServerSelection = false;
+                    if (this.Dispatcher != Dispatcher.CurrentDispatcher)
+                    {
+                        // Need to ensure we dispatch on the UI thread
+
+                        this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                        {
+                            StaySignedInLogOff();
+                            if (ClientData.Instance.TTClientInitialSettings == null)
+                                MainWindow.Reference.IntroViewModel();
+                            Ticker.Ticker.SetServer(ClientData.Instance.TTClientInitialSettings);
+                            Ticker.Ticker.ConnectToAllServers(ClientData.Instance.TTClientInitialSettings, false);
+                            bool b = XamlHelper.ShowControl(this, "ServerSelection", true);
+                            LayoutLoader.NextTabBtnText("Connect");
+                            AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + $"Swtiching to ServerSelection Screen (From Landing) for UserID: {Global.ClientData.Instance.UserID}");
+                            // Intro desktop size is set to 110 by 1200 only on this queued path,
+                            // before the auto-connect call that may show it.
+                            UCIntroDesktop4._controlHeight = 110;
+                            UCIntroDesktop4._controlWidth = 1200;
+                            ServerSelection.ServerSelectionHome.Reference.btnAutoConnectButtonClicked("LDInfo_UnAvailable");
+                        }));
+                    }
+                    else
+                    {
+                        StaySignedInLogOff();
+
+                        if (ClientData.Instance.TTClientInitialSettings == null)
+                            MainWindow.Reference.IntroViewModel();
+                        // Unlike the other three paths, this one does not call Ticker.SetServer
+                        // before ConnectToAllServers.
+                        Ticker.Ticker.ConnectToAllServers(ClientData.Instance.TTClientInitialSettings, false);
+                        bool b = XamlHelper.ShowControl(this, "ServerSelection", true);
+                        LayoutLoader.NextTabBtnText("Connect");
+                        ServerSelection.ServerSelectionHome.Reference.btnAutoConnectButtonClicked("");
+                        AppLogger.GetInstance.WriteTraceLog("Swtiching to ServerSelection Screen (From Landing)");
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance.WriteLog("HandleLDFeasinilty() in MainWindow UserID:" + Global.ClientData.Instance.UserID + " ErrMsg:" + ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Tears down the signed-in session without closing the app. It resets module state and
+        /// flags, disconnects the sockets, queues the web log-off and a layout/theme save, then
+        /// exits the app objects. isFromAbrupt is not read here. Any exception is logged by message
+        /// and stack, and the remaining steps are skipped.
+        /// </summary>
+        public void StaySignedInLogOff(bool isFromAbrupt = false)
+        {
+            try
+            {
+                // Set first so that handlers fired by the teardown below can see that a
+                // stay-signed-in log-off is in progress.
+                ClientData.Instance.IsStayLoggedOff = true;
+                AppLogger.GetInstance.WriteTraceLog("Staysigned in Logoff started");
+                // Nugget data is sent before the socket instruments are removed and the TT server
+                // is disconnected further down. Moving this send later would run it after those
+                // teardown steps.
+                Global.SpiderSocket.Instance.SendNuggetData(ClientData.Instance);
+                IsItFromHome = true;
+                AppHelper.StayLoggedOffEquity(this);
+                EquityHelper.StayLoggedOff(this, false);
+                EditStrategyWindow.DeleteTempFiles();
+                XceedMenuHelper.RestoreFolder(MainWindow.Reference);
+                // The request flags below are cleared so the next login sends these downloads and
+                // requests again instead of treating them as already done.
+                Constants.IsDynaReq = false;
+                DashBoardHelper.StayLoggedOff(ClientData.Instance);
+                AdvancedMarketSummaryControl.Reset();
+                AdvancedOptionChain.Reset(CorporateActionHolder.lstCADerived);
+                Constants.IsATCDataDownloaded = false;
+                Constants.IsStockViewDeltaDownloaded = false;
+                Constants.IsProcessStockViewRequest = false;
+                Constants.IgniteReq = false;
+                Constants.IsAlertReqSent = false;
+                Constants.IsCAReqSent = false;
+                Constants.IsControlledTradesRights = false;
+                NewsandEventsHelper.StayLoggedOff(ClientData.Instance);
+                LoadBalancer.SendDisconnectDetailsToLD(MainWindow.Reference, false, true);
+                // Unsubscribing instruments needs the network, so it is skipped when offline. The
+                // TT server disconnect below still runs.
+                if (Constants.IsNetworkAvailable)
+                {
+                    SpiderSocket.Instance.RemoveAllInstruments(ClientData.Instance, false);
+                }
+                if (ClientData.Instance.TTServer != null)
+                {
+                    SpiderSocket.Instance.DisconnectTTServer(ClientData.Instance.TTServer);
+                }
+                // The dynamic report control reference is dropped here. The handler subscription
+                // means OnDynaReq will handle later OnDynamicReq events.
+                if (oDynamicRptControl != null)
+                {
+                    EventBasedCommunication.OnDynamicReq += new OnDynamicReqHandler(OnDynaReq);
+                    oDynamicRptControl = null;
+                }
+                // ClearReconnect uses a blocking Dispatcher.Invoke. Run from a worker thread, this
+                // log-off waits here until the UI thread has cleared the reconnect state.
+                ClearReconnect();
+                Constants.IsTopbarReqSent = false;
+
+                // A hidden WebBrowser hits the web log-off page on the UI thread. The operation is
+                // only queued, so it runs after this method returns if called on the UI thread.
+                DispatcherOperation dispatcherOperation = MainWindow.Reference.Dispatcher.BeginInvoke(
+                       new Action(() =>
+                       {
+
+                           WebBrowser web = new WebBrowser();
+
+                           Uri uri = new Uri("https://investor.example/Logoff.aspx");
+
+                           web.Navigate(uri);
+                           web.Visibility = Visibility.Collapsed;
+                       }));
+
+                // Despite the name, this delegate saves the persisted layout and theme. It is
+                // queued to the dispatcher, so when this method runs on the UI thread it executes
+                // after ExitApp below. Its failures are logged and do not affect the log-off.
+                ThreadStart toolBarInitiationStart = new ThreadStart(delegate
+                {
+                    try
+                    {
+                        bool isPersistLayoutSaved = false, isThemeSaved = false;
+                        // The layout is only saved over an existing file. If the file is missing,
+                        // a trace entry is written and the save is skipped.
+                        if (File.Exists(DataWareHouseHelper.PersistLayoutPath))
+                        {
+                            isPersistLayoutSaved = LayoutHelper.SavePersistLayout();
+                        }
+                        else
+                        {
+                            AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + "Failed to save Persist Layout while Staysigned in Logoff for UserID :" + ClientData.Instance.UserID + " due to File does not exist");
+                        }
+                        // Only the first theme module is saved. An empty list is logged rather
+                        // than indexed, which would throw.
+                        if (GlobalData.Instance.ThemeAlphaModuleList.Count > 0)
+                        {
+                            isThemeSaved = ThemeHelper.SaveTheme(GlobalData.Instance.ThemeAlphaModuleList[0]);
+                        }
+                        else
+                        {
+                            AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + "Failed to save Theme while Staysigned in Logoff for UserID :" + ClientData.Instance.UserID + " due to Theme Alpha List is Empty");
+                        }
+                        AppLogger.GetInstance.WriteTraceLog(GlobalData.Instance.NewLine + "Stay signed in PersistLayoutSaved : " + isPersistLayoutSaved + ", ThemeSaved : " + isThemeSaved);
+                    }
+                    catch (Exception GTE)
+                    {
+                        AppLogger.GetInstance.WriteException(GTE.ToString());
+                    }
+                });
+                _ = MainWindow.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, toolBarInitiationStart);
+                bool exitRes = PelralixObjects.Reference.ExitApp();
+                // Timed ignite popups are cleared and the distributor is nulled, so the next login
+                // starts without popups carried over from this session.
+                if (ClientData.Instance.ignitePopupDistributor != null)
+                {
+                    IgnitePopupCommon.ClearTimedIgniteInstancesDuringLogOff(ClientData.Instance.ignitePopupDistributor);
+                    ClientData.Instance.ignitePopupDistributor = null;
+                }
+
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance.WriteLog("StaySignedInLogOff in MainWindow ErrMsg:" + ex.Message + " StackTrace:" + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Runs ClearReconnectAction synchronously on the UI thread and logs any failure, so the
+        /// log-off continues.
+        /// </summary>
+        private void ClearReconnect()
+        {
+            try
+            {
+                Reference.Dispatcher.Invoke(ClearReconnectAction);
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance.WriteLog(ex);
+            }
+        }
+
+        /// <summary>
+        /// Opens a buy order for delivery, keyed to the focused window's title. The condition below
+        /// always holds, because both titles start empty.
+        /// </summary>
+        private void rbStockInvOrderWnd_Click(object sender, RoutedEventArgs e)
+        {
+            string windowTitle = string.Empty;
+            string activeWndTitle = string.Empty;
+            if (string.IsNullOrEmpty(windowTitle) || string.IsNullOrEmpty(activeWndTitle))
+            {
+                // The title is taken from the active docked window first. Floating windows are
+                // checked only when that is empty, and MDI windows only when both are empty. In
+                // each loop, the last focused window wins.
+                if (akp.ActiveWindow != null)
+                {
+                    windowTitle = akp.ActiveWindow.Title;
+                }
+                if (windowTitle.Length == 0)
+                {
+                    foreach (ToolWindow cntrl in akp.FloatingWindows)
+                    {
+                        if (cntrl.IsFocused)
+                        {
+                            activeWndTitle = cntrl.Title;
+                        }
+                    }
+                }
+                if (activeWndTitle.Length == 0)
+                {
+                    if (windowTitle.Length == 0)
+                    {
+                        foreach (ToolWindow thisWindow in akp.MdiWindows)
+                        {
+                            if (thisWindow.IsFocused)
+                            {
+                                windowTitle = thisWindow.Title;
+                            }
+                        }
+                    }
+                }
+            }
+
+            try
+            {
+                // Option chain windows get the stock-ideas order flow. Any other title, including
+                // an empty one, goes to the standard order window.
+                if (windowTitle == (Constants.OPTIONCHAIN_Text) || activeWndTitle == (Constants.OPTIONCHAIN_Text))
+                {
+                    OrderButton_Click(BuySellType.Buy, Constants.IgOrderType.Regular, false);
+                }
+                else
+                {
+                    TCPWinNumericControl.Reference.ShowTCPWnd(this, windowTitle, "", false, BuySellType.Buy, Constants.IgOrderType.Regular, AdvOrderType.None, ProductType.Delivery);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance.WriteLog(ex.ToString());
+            }
+        }
+
+        private void OrderButton_Click(BuySellType oBuySellType, Constants.IgOrderType oIgOrderType, bool IsFavStockOrderBtnClk, bool IsArrowBtnClk = false)
+        {
+            ClientData.Instance.UCStockIdeas.Initialize(oBuySellType, oIgOrderType, IsFavStockOrderBtnClk, IsArrowBtnClk);
+        }
+
+        private void rmiStockDoItYoursel_Click(object sender, RoutedEventArgs e)
+        {
+            ClearTempLogFiles();
+            // The lecture series opens on a thread-pool thread with the folder path as its state,
+            // so the click handler does not block. The queue result is not checked.
+            bool chk = ThreadPool.QueueUserWorkItem(new WaitCallback(NavigateLectureSeries), FoldersPath.Reference.ReportFolderPath + @"\Lecture_Series\Learn_To_Invest");
+        }
+
+        private void rmiStockFollowYourBroke_Click(object sender, RoutedEventArgs e)
+        {
+            ClearTempLogFiles();
+            bool chk = ThreadPool.QueueUserWorkItem(new WaitCallback(NavigateLectureSeries), FoldersPath.Reference.ReportFolderPath + @"\Lecture_Series\Follow_Your_Stock_Broker");
+        }
+
+        private void rmbStockInvestorEducation_Click(object sender, RoutedEventArgs e)
+        {
+            LinkHelpers.ShowHelp(this, WebLinks.LinkStockInvestorEducation, "", "");
+        }
+
+        public void lMarketWatch_Click(object sender, RoutedEventArgs e)
+        {
+            // MarketWatchIndex is appended so each new watch gets a distinct title.
+            string title = Constants.MARKETWATCH + MarketWatchIndex;
+            MarketWatchControl oMarketWatchControl = TCPWinNumericControl.Reference.ShowMarketWatchInfo(this, title, true);
+            // e is null when this is called from code rather than from a click.
+            if (e != null)
+            {
+                e.Handled = true;
+            }
+        }
+
+        public void GMarketWacth_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // A count above 4 means five windows are already open, so at most five global
+                // market watches can exist.
+                if (ClientDataHelper.GetGlobalMarketWatchCount(ClientData.Instance) > 4)
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult ssc = CustomMessageBox.CustomMessageBox.Show("Can not open more than 5 Global Market Watches.");
+                    if (e != null)
+                    {
+                        e.Handled = true;
+                    }
+                }
+                else
+                {
+                    string title = Constants.GLOBALMARKETWATCH + CMarketWatchIndex;
+                    MarketWatchControl oMarketWatchControl = TCPWinNumericControl.Reference.ShowMarketWatchInfo(this, title, true, null, null, false, false, false, true);
+                    if (e != null)
+                    {
+                        e.Handled = true;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance.WriteLog("GMarketWacth_Click() in MainWindow ErrMsg" + ex.ToString());
+            }
+        }
+
+        private void LocalLoadScrip_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void GlobalLoadScrip_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void NewScan_Click(object sender, RoutedEventArgs e)
+        {
+            RunNewScanner();
+        }
+
+        /// <summary>
+        /// The scanner module is loaded and the position sizing is reset to non-mentor defaults
+        /// before the window opens. The top bar then shows those settings.
+        /// </summary>
+        private void RunNewScanner()
+        {
+            try
+            {
+                LayoutLoader.LoadModule(ClientData.Instance, AlphaScreenModules.NewScanner, false);
+                if (ClientData.Instance.ScanPositionSizing == null)
+                    ClientData.Instance.ScanPositionSizing = new IgniteScanner.Models.ScanPositionSizing();
+                ClientData.Instance.ScanPositionSizing.IsMentor = false;
+                PositionSizingHelper.GetDefaultPSValuesForScannerWnd(ClientData.Instance.ScanPositionSizing);
+                MarketWatch.MarketWatchScanHelpers.OpenScannerWnd(this, Constants.IGNITE_SCANNER, false, false, null, false);
+                XamlHelper.ShowControl(this, Constants.IGNITE_SCANNER, true);
+                ScannerTopBarHelper.ShowCurrentSettings(ClientData.Instance.ScanPositionSizing);
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance.WriteLog("RunNewScan() in MainWindow ErrMsg:" + ex.ToString());
+            }
+        }
+
+        private void ScannerHelp_Click(object sender, RoutedEventArgs e)
+        {
+            LinkHelpers.ShowHelp(this, WebLinks.LinkScannerForumInfo, "", "");
+        }
+
+        private void ViewAllIndices_Click(object sender, RoutedEventArgs e)
+        {
+            // HeatmapCount is post-incremented, so each heat map title gets a new number. For
+            // example, a count of 3 gives title HEAT_MAP+"3" and leaves the count at 4.
+            XamlHelper.GetMarketWatch(this, Constants.HEAT_MAP + ClientData.Instance.ServerList.HeatmapCount++, Constants.EXCHANGE_HEAT_MAP, null, 30);
+            e.Handled = true;
+        }
+
+        private void ViewMyDpStocks_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                List<MarketWatchItem> marketWatchItems = new List<MarketWatchItem>();
+                // The DP stock report is held by one of two PreRequest types, depending on
+                // IsNewReport. Both paths read the ScripCode column, map it to a BSE/NSE code, and
+                // build one market watch item per row.
+                if (Constants.IsNewReport)
+                {
+                    DataTable dtDPSRReport = ((ReportServices.PreRequest)ReportsManager.Reference.oDPSR).dtDPSRReport;
+                    for (int rows = 0; rows < dtDPSRReport.Rows.Count; rows++)
+                    {
+                        string scripCode = dtDPSRReport.Rows[rows]["ScripCode"].ToString();
+                        string bseNseCode = ScripMasterInfo.Reference.GetGfCode(scripCode);
+                        string key = GetKey(scripCode, bseNseCode);
+                        marketWatchItems.Add(new MarketWatchItem() { ScripCode = scripCode, BseNseCode = bseNseCode, Key = key });
+                    }
+                }
+                else
+                {
+                    // The cast and the property lookups repeat on every iteration, including the
+                    // Rows.Count in the loop condition.
+                    for (int rows = 0; rows < ((Pelralix.TradeTiger.OrderReport.PreRequest)ReportsManager.Reference.oDPSR).dtDPSRReport.Rows.Count; rows++)
+                    {
+                        string scripCode = ((Pelralix.TradeTiger.OrderReport.PreRequest)ReportsManager.Reference.oDPSR).dtDPSRReport.Rows[rows]["ScripCode"].ToString();
+                        string bseNseCode = ScripMasterInfo.Reference.GetGfCode(scripCode);
+                        string key = GetKey(scripCode, bseNseCode);
+                        marketWatchItems.Add(new MarketWatchItem() { ScripCode = scripCode, BseNseCode = bseNseCode, Key = key });
+                    }
+                }
+                XamlHelper.GetMarketWatch(MainWindow.Reference, Constants.HEAT_MAP + ClientData.Instance.ServerList.HeatmapCount++, Constants.MARKETWATCH, marketWatchItems);
+                e.Handled = true;
+            }
+            catch (Exception ex) { Logger.GetInstance.WriteLog(ex.ToString()); }
+        }
+
+        private void btnPreviousOpenLine_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Toggles a previous-day line on the most recently opened chart. If no chart is
+                // found, ctrl is null and the exception is only logged. The data objects are
+                // refilled before the chart filter is reapplied, so the change shows.
+                GraphContainer ctrl = ControlUtils.GetGraphContainerForKeyItem(ClientData.Instance.ServerList.DicGraphCollection, Constants.RecentlyOpenedGraph);
+                ctrl.IsPreviousDayOpenLineVisible = !ctrl.IsPreviousDayOpenLineVisible;
+                RepeatRequest.FillDataObjects(ctrl);
+                ChartUtils.ApplyFulterOnChartFromToolBar(ctrl, ctrl, Constants.CHARTAllSETTINGS);
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance.WriteLog(ex.ToString());
+            }
+        }
+
+        private void btnPreviousHighLine_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                GraphContainer ctrl = ControlUtils.GetGraphContainerForKeyItem(ClientData.Instance.ServerList.DicGraphCollection, Constants.RecentlyOpenedGraph);
+                ctrl.IsPreviousDayHighLineVisible = !ctrl.IsPreviousDayHighLineVisible;
+                RepeatRequest.FillDataObjects(ctrl);
+                ChartUtils.ApplyFulterOnChartFromToolBar(ctrl, ctrl, Constants.CHARTAllSETTINGS);
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance.WriteLog(ex.ToString());
+            }
+        }
+
+        private void btnPreviousLowLine_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                GraphContainer ctrl = ControlUtils.GetGraphContainerForKeyItem(ClientData.Instance.ServerList.DicGraphCollection, Constants.RecentlyOpenedGraph);
+                ctrl.IsPreviousDayLowLineVisible = !ctrl.IsPreviousDayLowLineVisible;
+                RepeatRequest.FillDataObjects(ctrl);
+                ChartUtils.ApplyFulterOnChartFromToolBar(ctrl, ctrl, Constants.CHARTAllSETTINGS);
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance.WriteLog(ex.ToString());
+            }
+        }
+
+        private void ATCLivetraining_Click(object sender, RoutedEventArgs e)
+        {
+            LinkHelpers.ShowHelp(this, WebLinks.LinksATCLiveTraining, "", "");
+        }
+
+        private void AmiBrokerLivetraining_Click(object sender, RoutedEventArgs e)
+        {
+            LinkHelpers.ShowHelp(this, WebLinks.LinksAmiBrokerLiveTraining, "", "");
+        }
+
+        private void TradeExecutionscenarios_Click(object sender, RoutedEventArgs e)
+        {
+            LinkHelpers.ShowHelp(this, WebLinks.LinkTradeExecutionscenarios, "", "");
+        }
+
+        /// <summary>
+        /// One ribbon menu item is added per alpha module, in dictionary order. The module type is
+        /// stored in Tag, which the click handler parses back.
+        /// </summary>
+        private void SetAlphaMenus()
+        {
+            try
+            {
+                foreach (KeyValuePair<string, Module> moduleItem in AlphaScreenData.DicModules)
+                {
+                    RibbonMenuItem menu = new RibbonMenuItem();
+                    menu.Header = moduleItem.Key;
+                    menu.Tag = moduleItem.Value.ModuleType;
+                    menu.Click += rbAlphaMenu_Click;
+                    int pos = yk.Items.Add(menu);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance.WriteLog("SetAlphaMenus() in MainWindow ErrMsg:" + ex.Message + " StackTrace:" + ex.StackTrace);
+            }
+        }
+
+        private void rbAlphaMenu_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (sender is RibbonMenuItem)
+                {
+                    // Enum.Parse throws if Tag does not name an AlphaScreenModules value. That
+                    // exception is logged, and the module is not loaded.
+                    AlphaScreenModules moduleType = (AlphaScreenModules)Enum.Parse(typeof(AlphaScreenModules), ((RibbonMenuItem)sender).Tag.ToString());
+                    LayoutLoader.LoadModule(ClientData.Instance, moduleType, true);
+
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance.WriteLog("rbAlphaMenu_Click() in MainWindow ErrMsg:" + ex.Message + " StackTrace:" + ex.StackTrace);
+            }
+        }
+
+        public void ResetLayoutCombo()
+        {
+            try
+            {
+                // Rebuilds the layout menu from LayoutConfig.XML. Failures are logged, and the
+                // menu is left as it was.
+                LayoutHelper.PopulateLayOutCombo(mh, "LayoutConfig.XML");
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance.WriteLog("Issue while pupulating layout menu in Main Window " + ex.ToString());
+            }
+        }
+
+        private void btnSymbols_MouseMove(object sender, MouseEventArgs e)
+        {
+            // Marking the event handled stops mouse-move from bubbling past the symbols button.
+            e.Handled = true;
+        }
+
+        private void rbNewseventsDemo_Click(object sender, RoutedEventArgs e)
+        {
+            LinkHelpers.ShowHelp(this, WebLinks.LinkrbNewseventsDemo, "", "");
+        }
+
+        private void IntroductiontoSFramework_Click(object sender, RoutedEventArgs e)
+        {
+            LinkHelpers.ShowHelp(this, WebLinks.LinkIntroductiontoSFramework, "", "");
+        }
+
+        private void Scores_Click(object sender, RoutedEventArgs e)
+        {
+            LinkHelpers.ShowHelp(this, WebLinks.LinkScores, "", "");
+        }
+
+        private void RiskDisclosuer_Click(object sender, RoutedEventArgs e)
+        {
+            LinkHelpers.ShowHelp(this, WebLinks.RiskDisclosusrePDF, "", "");
+        }
+
+        private void TermsConditions_Click(object sender, RoutedEventArgs e)
+        {
+            LinkHelpers.ShowHelp(this, WebLinks.TermsConditionsPDF, "", "");
+        }
+
+        private void OnlineDisputeLink_Click(object sender, RoutedEventArgs e)
+        {
+            LinkHelpers.ShowHelp(this, WebLinks.OnlineDisputelink, "", "");
+        }
+
+        private void mnuPencil_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                UCTrendline.Reference.AddTrendLine(InteractiveMenus.chartControl, null, null);
+            }
+            catch (Exception GTE)
+            {
+                Logger.GetInstance.WriteLog(GTE);
+            }
+        }
+
+        /// <summary>
+        /// When separate report windows are turned off for the user, every report shares one
+        /// window: the derivatives window if isDerivative is set, otherwise the cash window.
+        /// Otherwise the window is chosen by report type. An unmapped type or an exception returns
+        /// null, so callers must check for null.
+        /// </summary>
+        public ToolWindow GetReportWindow(ReportsName reportType, bool isDerivative)
+        {
+            try
+            {
+                if (!ClientData.Instance.BlockUserActions.ShowSeparateReportsWnd)
+                {
+                    if (isDerivative)
+                        return ToolWndAllDerivativesReport;
+                    else
+                        return ToolWndAllCashReport;
+                }
+
+                switch (reportType)
+                {
+                    case ReportsName.Obligationreport:
+                        return ToolWndCashObligationReport;
+                    case ReportsName.InterTransferreport:
+                        return ToolWndDPDetailsRepoert;
+                    case ReportsName.SRCdslReport:
+                        return ToolWndSRDetailsReport;
+                    case ReportsName.EMFCdslReport:
+                        return ToolWndEMFDetailsReport;
+                    case ReportsName.EMFDpReport:
+                        return ToolWndEMFToDPDetailsReport;
+                    case ReportsName.DpReport:
+                        return ToolWndCashDPSRReport;
+                    case ReportsName.DailyLimitStatement:
+                        return ToolWndIntradayLmtReport;
+                    case ReportsName.LimitStatement:
+                        return ToolWndLimitSmtReport;
+                    case ReportsName.TradeBook:
+                        return ToolWndCashNetPosReport;
+                    case ReportsName.OrderBook:
+                        return ToolWndCashOrderReport;
+                    case ReportsName.ShareObligationReport:
+                        return ToolWndShareObligationReport;
+                    case ReportsName.UnsettledPosition:
+                        return ToolWndUnsettledPosReport;
+                    case ReportsName.Derivative:
+                        return ToolWndDeriOrderReport;
+                    case ReportsName.TurnOver:
+                        return ToolWndTurnOverReport;
+                    case ReportsName.UlWise:
+                        return ToolWndULWiseReport;
+                    case ReportsName.ExcerciseAssign:
+                        return ToolWndExcerciseAssignReport;
+                    case ReportsName.Currency:
+                        return ToolWndcurrencyLimitstmtReport;
+                    case ReportsName.PositionAnalysis:
+                        return ToolWndPositionAnalysisReport;
+                    case ReportsName.Commodity:
+                        return ToolWndCommLimitReport;
+                }
+
+                return null;
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance.WriteLog("GetReportWindow() in MainWindow ErrMsg:" + ex.ToString());
+                return null;
+            }
+        }
+
+
+        private void rbtnCurrencyTechnical_Click(object sender, RoutedEventArgs e)
+        {
+            // The flag is set before the window is shown, so code run by the show and navigate
+            // calls sees the window as open.
+            Constants.IsCurrencyTechCallOpen = true;
+            XamlHelper.ShowWindow(this, Constants.CURRENCY_TECHNICAL_WATCH, "");
+            XamlHelper.ShowControl(this, Constants.CURRENCY_TECHNICAL_WATCH, true);
+            XamlHelper.NavigateToCurrencyTechnicalWatchScreen(ClientData.Instance.UCCurrTechWatch);
+        }
+
+        private void rbtnCurrencyFundamental_Click(object sender, RoutedEventArgs e)
+        {
+            Constants.IsCurrencyCallOpen = true;
+            XamlHelper.ShowWindow(this, Constants.CURRENCY_FUNDAMENTAL_WATCH, "");
+            XamlHelper.ShowControl(this, Constants.CURRENCY_FUNDAMENTAL_WATCH, true);
+            XamlHelper.NavigateToCurrencyWatchScreen(ClientData.Instance.UCCurrFundWatch);
+        }
+    }
+}

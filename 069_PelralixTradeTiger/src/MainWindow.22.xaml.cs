@@ -1,0 +1,716 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using ActiproSoftware.Windows.Controls.Docking;
+using Gecko;
+using Gecko.Events;
+using Microsoft.Win32;
+
+using Pelralix.TradeTiger.Downloader;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Links;
+using Pelralix.TradeTiger.Login;
+using Pelralix.TradeTiger.CustomMessageBox;
+
+
+using System.Diagnostics;
+using System.Windows.Forms.Integration;
+using Pelralix.TradeTiger.Tools;
+
+namespace Pelralix.TradeTiger
+{
+    public partial class MainWindow
+    {
+        public void CreateOther_GeckoWebBrowserWindow(string path, string toolWndKey, string name, string title = null)
+        {
+            try
+            {
+                if (Constants.IsTerminalLocked)
+                {
+                    LockManager.Current.ShowUnlock(MessageInfo.LockFundTransferInfo);
+
+                    if (!Reference.IsUnlockSucces)
+                    {
+                        return;
+                    }
+                }
+
+                if (Constants.IsWebview2Enabled || (Constants.IsGeckoBrowEnabled && Constants.IsAddOnsAvailable))
+                {
+                    if (name != null)
+                    {
+                        if (name.Equals(Constants.FundTransfer))
+                        {
+                            if (ToolFundTransferWindow == null)
+                            {
+                                ToolFundTransferWindow = new ToolWindow();
+                                ToolFundTransferWindow.Title = Constants.FundTransfer;
+                                akp.ToolWindows.Add(ToolFundTransferWindow);
+                                ToolFundTransferWindow.DockTo(akq, Direction.Content);
+                                ToolFundTransferWindow.TabText = toolWndKey;
+                            }
+
+                            if (ToolFundTransferWindow.Content == null)
+                            {
+                                DockPanel dp = new DockPanel();
+                                dp.LastChildFill = true;
+                                hs = new TextBlock();
+                                hs.Height = 20;
+                                hs.TextAlignment = TextAlignment.Center;
+                                DockPanel.SetDock(hs, Dock.Top);
+                                hs.Visibility = Visibility.Collapsed;
+                                dp.Children.Add(hs);
+
+                                BrowserOptions bo3 = new BrowserOptions();
+                                bo3.PathToOtherWebPage = path;
+                                bo3.Title = Constants.FundTransfer;
+                                var fundTransferBrowser = WebBrowserHelper.CreateBrowser(this, bo3);
+                                ToolFundTransferWindow.Tag = fundTransferBrowser.Host.Child;
+                                dp.Children.Add(fundTransferBrowser.Host);
+                                ToolFundTransferWindow.Content = dp;
+                            }
+                            ToolFundTransferWindow.Activate();
+                            ToolFundTransferWindow.Focus();
+                        }
+                        else if (name.Equals(Constants.EMF))
+                        {
+                            if (ToolEMFDashBoard == null)
+                            {
+                                ToolEMFDashBoard = new ToolWindow();
+                                ToolEMFDashBoard.Title = Constants.EMF;
+                                akp.ToolWindows.Add(ToolEMFDashBoard);
+                                ToolEMFDashBoard.DockTo(akq, Direction.Content);
+                                ToolEMFDashBoard.TabText = toolWndKey;
+                            }
+
+                            if (ToolEMFDashBoard.Content == null)
+                            {
+                                DockPanel dp = new DockPanel();
+                                dp.LastChildFill = true;
+                                hs = new TextBlock();
+                                hs.Height = 20;
+                                hs.TextAlignment = TextAlignment.Center;
+                                DockPanel.SetDock(hs, Dock.Top);
+                                hs.Visibility = Visibility.Collapsed;
+                                dp.Children.Add(hs);
+
+                                BrowserOptions bo4 = new BrowserOptions();
+                                bo4.PathToOtherWebPage = path;
+                                bo4.Title = Constants.EMF;
+                                var otherBrowser = WebBrowserHelper.CreateBrowser(this, bo4);
+                                ToolEMFDashBoard.Tag = otherBrowser.Host.Child;
+                                dp.Children.Add(otherBrowser.Host);
+                                ToolEMFDashBoard.Content = dp;
+                            }
+                            ToolEMFDashBoard.Activate();
+                            ToolEMFDashBoard.Focus();
+                        }
+                        else if (name.Equals(Constants.MF))
+                        {
+                            if (ToolMFBrowserWindow == null || ToolMFBrowserWindow.Content == null)
+                            {
+                                DockPanel dp = new DockPanel();
+                                dp.LastChildFill = true;
+                                ho = new TextBlock();
+                                ho.Height = 20;
+                                ho.TextAlignment = TextAlignment.Center;
+                                DockPanel.SetDock(ho, Dock.Top);
+                                ho.Text = Constants.AdvisoryMsg;
+                                ho.Foreground = Constants.AdvisoryBrush;
+                                try
+                                {
+
+                                    string ID = Path.Combine(Constants.spDirectory, Constants.UserType == Constants.User.Client ? Constants.UserId : Constants.TLMFPath);
+
+                                    BrowserOptions bo = new BrowserOptions();
+                                    bo.PathToOtherWebPage = path;
+                                    bo.UserDir = ID;
+                                    bo.Title = "MF_" + title;
+                                    var otherBrowser = WebBrowserHelper.CreateBrowser(this, bo);
+
+                                    if (ToolMFBrowserWindow == null)
+                                    {
+                                        ToolMFBrowserWindow = new ToolWindow();
+                                        ToolMFBrowserWindow.Title = "MF_" + title;
+                                        akp.ToolWindows.Add(ToolMFBrowserWindow);
+                                        ToolMFBrowserWindow.DockTo(akq, Direction.Content);
+                                        ToolMFBrowserWindow.Activate();
+                                        ToolMFBrowserWindow.Focus();
+
+                                    }
+
+                                    dp.Children.Add(ho);
+                                    ToolMFBrowserWindow.Tag = otherBrowser;
+                                    dp.Children.Add(otherBrowser.Host);
+
+                                    ToolMFBrowserWindow.Content = dp;
+                                    if (title.Contains('_'))
+                                    {
+                                        title = title.Replace('_', ' ');
+                                    }
+                                    ToolMFBrowserWindow.TabText = title;
+
+                                    otherBrowser.Invoke(new Action<object>(DomAuthenticate));
+                                }
+                                catch (Exception ex)
+                                {
+                                    Logger.GetInstance().Error(ex.ToString());
+                                }
+                            }
+                            else
+                            {
+                                if (ToolMFBrowserWindow.Tag != null)
+                                {
+                                    if (ToolMFBrowserWindow.Tag is WebBrowserHelper mfWebBrowser)
+                                    {
+                                        BrowserOptions bo = new BrowserOptions();
+                                        bo.PathToOtherWebPage = path;
+
+                                        mfWebBrowser.Navigate(bo);
+                                    }
+                                }
+
+                                ToolMFBrowserWindow.Activate();
+                                ToolMFBrowserWindow.Focus();
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult mdr = CustomMessageBox.CustomMessageBox.Show(Constants.AddonDownloadFailed, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                }
+            }
+            catch (Exception E)
+            {
+                GeneralEvents.Reference.LogException("Error in CreateOther_GeckoWebBrowserWindow", E);
+            }
+        }
+
+        private void DomAuthenticate(object browser)
+        {
+            if (browser is WebBrowserHelper geckoBrowser)
+            {
+                string url = geckoBrowser.Address;
+                if (string.IsNullOrEmpty(url))
+                    return;
+
+                var ToolMFBrowserDockPanel = ToolMFBrowserWindow.Content as DockPanel;
+                if (ToolMFBrowserDockPanel != null)
+                {
+                    var txtAdorisary = ToolMFBrowserDockPanel.Children[0] as TextBlock;
+                    if (txtAdorisary != null)
+                    {
+                        txtAdorisary.Visibility = Visibility.Collapsed;
+                    }
+
+                    ho.Foreground = Constants.DefaultBrush;
+                }
+
+                KeyValuePair<string, string> MFUrl = WebLinks.MFLinks.FirstOrDefault(keyValue => keyValue.Value == url);
+                string MFUrl_String = MFUrl.Key;
+
+                if(MFUrl_String != null)
+                {
+                    if (MFUrl_String.Contains('_'))
+                    {
+                        MFUrl_String = MFUrl_String.Replace('_', ' ');
+                    }
+                    ToolMFBrowserWindow.TabText = MFUrl_String;
+                }
+
+                if (string.IsNullOrEmpty(geckoBrowser.CurrentUrl))
+                    return;
+
+                BrowserOptions bo = new BrowserOptions();
+                bo.PathToOtherWebPage = url;
+
+                geckoBrowser.Navigate(bo);
+            }
+        }
+
+        private void MainWindow_ValidityOverride(object sender, CertOverrideEventArgs e)
+        {
+            try
+            {
+                e.Handled = false;
+            }
+            catch (Exception E)
+            {
+                GeneralEvents.Reference.LogException("Error in MainWindow_ValidityOverride", E);
+            }
+        }
+
+        private bool CheckRequiredFilesforEngine()
+        {
+            try
+            {
+                if (!DownloadManager.VCRedistributablesExist())
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult mdr = CustomMessageBox.CustomMessageBox.Show(Constants.VCppInstallationInfo, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                    return false;
+                }
+
+                if (Constants.IsNative64bit)
+                {
+                    Constants.CurrentGeckoLibraryPath = Constants.ResourcePath + MessageInfo.x64;
+                }
+                else
+                {
+                    Constants.CurrentGeckoLibraryPath = Constants.ResourcePath + MessageInfo.x86;
+                }
+
+                Microsoft.Win32.Registry.SetValue(Constants.RegistryKey, Constants.FirstLaunch, false);
+
+                return true;
+            }
+            catch (Exception E)
+            {
+                Logger.GetInstance().Error("Error in CheckRequiredFilesforEngine: " + E);
+                return false;
+            }
+        }
+
+        internal void LauncherDialog_Download(object sender, LauncherDialogEvent e)
+        {
+            try
+            {
+                SaveFileDialog saveFileDialog = new SaveFileDialog();
+                saveFileDialog.Title = "Save file as";
+                saveFileDialog.OverwritePrompt = true;
+                saveFileDialog.FileName = e.Filename;
+
+                Nullable<bool> result = saveFileDialog.ShowDialog(this);
+                if (result == true && result.Value == true)
+                {
+                    nsILocalFileWin file = Xpcom.CreateInstance<nsILocalFileWin>("@mozilla.org/file/local;1");
+                    using (var filepath = new nsAString(saveFileDialog.FileName))
+                    {
+                        file.InitWithPath(filepath);
+                    }
+                    e.HelperAppLauncher.SaveToDisk(file, false);
+                }
+            }
+            catch (Exception E)
+            {
+                Logger.GetInstance().Error("Error in LauncherDialog_Download: " + E);
+            }
+
+        }
+
+        private void browser_DocumentCompleted(WindowsFormsHost e)
+        {
+            try
+            {
+                WebBrowserHelper browser = e.Tag as WebBrowserHelper;
+                if (browser != null)
+                {
+                    GeckoWebBrowserExtensions.Execute(browser);
+                }
+            }
+            catch (Exception E)
+            {
+                Logger.GetInstance().Error("Error in browser_DocumentCompleted: " + E);
+            }
+        }
+
+        private void DownloadAddon()
+        {
+            try
+            {
+                string libPath;
+                if (Constants.IsNative64bit)
+                {
+                    libPath = Path.Combine(Constants.ResourcePath, MessageInfo.x64);
+                }
+                else
+                {
+                    libPath = Path.Combine(Constants.ResourcePath, MessageInfo.x86);
+                }
+
+                CustomMessageBox.CustomMessageBox.MessageBoxResult mdr = CustomMessageBox.CustomMessageBox.Show(Constants.AddonDownloadedConfirmation, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+
+                if (Directory.Exists(libPath))
+                {
+                    DownloadManager.DeleteAddOnDirectory();
+                }
+
+                bool queued = ThreadPool.QueueUserWorkItem(new WaitCallback(DownloadAddonInBackground));
+            }
+            catch (Exception)
+            {
+                Logger.GetInstance().Info("Error in DownloadAddon.");
+            }
+        }
+
+        public void ProcessAddonDownload()
+        {
+
+            try
+            {
+                if(Constants.IsWebview2Enabled)
+                {
+                    Logger.GetInstance().Info("WebView2 is available, Geckofx download canclled.");
+                    DownloadWebView2Runtime(false);
+                    return;
+                }
+
+                if (!DownloadManager.VCRedistributablesExist())
+                {
+                    Logger.GetInstance().Info("VCP Redist does not exists. Please install VCP redist.");
+                    object showReconfMsg = Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(ShowVCppReconfMsg));
+                }
+                else if (!Constants.IsAddOnsAvailable)
+                {
+                    Logger.GetInstance().Info("Addon is not avialable. Start download.");
+                    using (FileDownloader fileDownloader = new FileDownloader())
+                    {
+                        fileDownloader.OnDownloadCompleted = new Action<bool>(AddonDownload_Completed);
+                        fileDownloader.OnProgressChanged = new Action<int>(this.AddonDownload_ProgressChanged);
+                        object waitandShowReconfMsg = Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(ShowDownloadProgressWindow));
+                        if (Constants.IsNative64bit)
+                        {
+                            fileDownloader.DownloadFile(WebLinks.GeckoAddon64Bit, Path.Combine(Constants.AddOnDownloadsPath, MessageInfo.downExtractedPath));
+                        }
+                        else
+                        {
+                            fileDownloader.DownloadFile(WebLinks.GeckoAddon32Bit, Path.Combine(Constants.AddOnDownloadsPath, MessageInfo.downExtractedPath));
+                        }
+                    }
+                }
+                else
+                {
+                    Logger.GetInstance().Info("Addon is avialable, proceed to download VCP Redis.");
+                    object reconfMsg = Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(ShowAddonAvailableInfo));
+                }
+            }
+            catch (Exception E)
+            {
+                Logger.GetInstance().Error(MessageInfo.DOWNLOAD_FILE, E);
+            }
+        }
+
+        internal static bool FilesExists()
+        {
+            bool isFileExists = false;
+            try
+            {
+                string LibPath = Constants.IsNative64bit ? Path.Combine(Constants.ResourcePath, MessageInfo.x64) :
+                                                               Path.Combine(Constants.ResourcePath, MessageInfo.x86);
+
+                List<string> FileDefinition = Constants.IsNative64bit ? Constants.lstGecko64RequiredFiles
+                                                                             : Constants.lstGecko32RequiredFiles;
+
+                List<string> FilesInDirectory = new List<string>();
+
+                if (Directory.Exists(LibPath))
+                {
+                    foreach (string File in Directory.GetDirectories(LibPath).ToList())
+                    {
+                        FilesInDirectory.Add(Path.GetFileName(File));
+                    }
+                }
+                else
+                {
+                    Logger.GetInstance().Info("Gecko path not found.");
+                    return isFileExists;
+                }
+
+                if (FilesInDirectory.Count == 0)
+                {
+                    Logger.GetInstance().Info("No file found under gecko path.");
+                    return isFileExists;
+                }
+
+                foreach (string eRequiredFile in FileDefinition)
+                {
+                    isFileExists = (FilesInDirectory.Contains(eRequiredFile));
+                    if (!isFileExists)
+                    {
+                        Logger.GetInstance().Info(MessageInfo.doesrDonotMatch + eRequiredFile);
+                        return isFileExists;
+                    }
+                }
+
+                return isFileExists;
+            }
+            catch (Exception)
+            {
+                Logger.GetInstance().Info("Error while checking gecko files.");
+                return isFileExists;
+            }
+        }
+
+        private static bool DoesFileExists()
+        {
+            try
+            {
+                if (Registry.GetValue(Constants.WebView2RegistryKey, Constants.WebView2RegistryValue, null) == null)
+                {
+                    return false;
+                }
+
+                return true;
+            }
+            catch (Exception E)
+            {
+                Logger.GetInstance().Error("Error while checking WebView2 runtime.", E);
+            }
+
+            return false;
+        }
+
+        private void DownloadWebView2Runtime(bool _skip = false)
+        {
+            try
+            {
+                if(!DoesFileExists() || _skip)
+                {
+                    using (FileDownloader fileDownloader = new FileDownloader())
+                    {
+                        fileDownloader.OnDownloadCompleted = new Action<bool>(WebView2_DownloadCompleted);
+                        fileDownloader.OnProgressChanged = new Action<int>(this.AddonDownload_ProgressChanged);
+                        if (Constants.IsNative64bit)
+                        {
+                            fileDownloader.DownloadFile(WebLinks.WebView2RuntimeInstaller64Bit, Path.Combine(Constants.AddOnDownloadsPath, MessageInfo.WebView2Installer64));
+                        }
+                        else
+                        {
+                            fileDownloader.DownloadFile(WebLinks.WebView2RuntimeInstaller32Bit, Path.Combine(Constants.AddOnDownloadsPath, MessageInfo.WebView2Installer32));
+                        }
+                    }
+                }
+            }
+            catch (Exception E)
+            {
+                Logger.GetInstance().Error("Error while downloading WebView2 runtime.", E);
+            }
+        }
+
+        private void Process_Exited(object sender, EventArgs e)
+        {
+            try
+            {
+                if(DoesFileExists())
+                {
+                    Logger.GetInstance().Info("WebView2 is installed, process Exited.");
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error("Error in Process_Exited.", ex);
+            }
+        }
+
+        internal void AddonDownload_Completed(bool Iscompleted)
+        {
+            try
+            {
+                if (Iscompleted)
+                {
+                    string str = Constants.IsNative64bit ? Path.Combine(Constants.ResourcePath, MessageInfo.x64) :
+                                 Path.Combine(Constants.ResourcePath, MessageInfo.x86);
+                    if (!Directory.Exists(str))
+                    {
+                        DirectoryInfo directoryInfo = Directory.CreateDirectory(str);
+                    }
+                    DownloadManager.DeleteAddOnDirectory();
+                    string sourceDirPath = Path.Combine(Constants.AddOnDownloadsPath, MessageInfo.downExtractedPath);
+                    string destDirPath = Path.Combine(str, MessageInfo.downExtractedPath);
+                    DownloadManager.CopyDirectory(sourceDirPath, destDirPath, true);
+                    bool result = ExtractContents(destDirPath, str);
+                    bool engineReady = false;
+                    object checkEngine = this.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => engineReady = CheckRequiredFilesforEngine()));
+                    string firstLaunch = Constants.AppSettings.Get(Constants.FirstLaunchSetting);
+                    if ((firstLaunch == null || firstLaunch.Equals(bool.TrueString.ToLower())) && result && engineReady)
+                    {
+                        Constants.IsGeckoBrowEnabled = true;
+                        Constants.IsAddOnsAvailable = true;
+                    }
+                }
+                else
+                {
+                    Logger.GetInstance().Info("Cancel Download");
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult mdr = CustomMessageBox.CustomMessageBox.Show(Constants.AddonDownloadFailed, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error("Error in AddonDownload_Completed.", ex);
+            }
+            finally
+            {
+                object extractionCompleted = this.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(OnExtractioncompleted));
+            }
+        }
+
+        internal void AddonDownload_ProgressChanged(int progress)
+        {
+            if (progress % 5 == 0)
+            {
+                DispatcherOperation op = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() => UpdateDownloadProgress(progress)));
+            }
+        }
+
+        internal bool ExtractContents(string upper, string lower)
+        {
+            try
+            {
+                bool result = false;
+
+                if (File.Exists(upper))
+                {
+                    result = new LibArchiver().ExtractContent(Path.GetFileNameWithoutExtension(upper) + MessageInfo.ZipExtension, lower, string.Empty, "ARCHIVE_PASSWORD_PLACEHOLDER");
+                }
+
+                return result;
+            }
+            catch(Exception E)
+            {
+                Logger.GetInstance().Error("Error in ExtractContents.", E);
+                return false;
+            }
+        }
+
+        private void ShowAddonDownloadReconfMsg(bool show)
+        {
+
+            try
+            {
+                if (show)
+                {
+                    string downLoadPath = string.Empty;
+
+                    if (Constants.IsNative64bit)
+                    {
+                        downLoadPath = Path.Combine(Constants.AddOnDownloadsPath, MessageInfo.VCpp64Installer);
+
+                        if (File.Exists(downLoadPath))
+                        {
+                            File.Delete(downLoadPath);
+                        }
+
+                        bool isGeckFilesExists = ExtractContents(Path.Combine(Constants.AddOnDownloadsPath, MessageInfo.VCpp64Zip), Constants.AddOnDownloadsPath);
+                    }
+                    else
+                    {
+                        downLoadPath = Path.Combine(Constants.AddOnDownloadsPath, MessageInfo.VCpp32Installer);
+
+                        if (File.Exists(downLoadPath))
+                        {
+                            File.Delete(downLoadPath);
+                        }
+
+                        bool isGeckFilesExists = ExtractContents(Path.Combine(Constants.AddOnDownloadsPath, MessageInfo.VCpp32Zip), Constants.AddOnDownloadsPath);
+                    }
+
+                    if (!String.IsNullOrEmpty(downLoadPath))
+                    {
+                        if (File.Exists(downLoadPath))
+                        {
+                            Process addonInstaller = Process.Start(downLoadPath, MessageInfo.runAsAdmin);
+                            addonInstaller.WaitForExit();
+                            if(addonInstaller.ExitCode == 0)
+                            {
+                                DownloadManager.RefreshVCppStatus();
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    Logger.GetInstance().Info(MessageInfo.AddOnDownloadCancelled);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult mdr = CustomMessageBox.CustomMessageBox.Show(MessageInfo.AddOnDownloadCancelled, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error("Error in ShowAddonDownloadReconfMsg.", ex);
+            }
+            finally
+            {
+                DispatcherOperation op2 = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(ResetAuthentication));
+            }
+        }
+
+        private void rbDownloadAddOn_Click(object sender, RoutedEventArgs e)
+        {
+            DownloadAddon();
+
+        }
+
+        private void rbDownloadVcpp_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (OnDownloadFile != null)
+                {
+                    if (Constants.IsNative64bit)
+                    {
+                        OnDownloadFile(WebLinks.VCpp64Link, Path.Combine(Constants.AddOnDownloadsPath,
+                            MessageInfo.VCpp64Zip));
+                    }
+                    else
+                    {
+                        OnDownloadFile(WebLinks.VCpp32Link, Path.Combine(Constants.AddOnDownloadsPath,
+                            MessageInfo.VCpp32Zip));
+                    }
+                }
+            }
+            catch (Exception E)
+            {
+                Logger.GetInstance().Error("Error in rbDownloadVcpp_Click.", E);
+            }
+        }
+
+        private void DownloadAddOnonNavigatedTo(string downloadLink, string downloadPath)
+        {
+            try
+            {
+
+                using (FileDownloader fileDownloader = new FileDownloader())
+                {
+                    fileDownloader.OnDownloadCompleted = new Action<bool>(ShowAddonDownloadReconfMsg);
+                    fileDownloader.OnProgressChanged = new Action<int>(this.AddonDownload_ProgressChanged);
+                    fileDownloader.DownloadFile(downloadLink, downloadPath);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error("Error in DownloadAddOnonNavigatedTo.", ex);
+
+            }
+        }
+
+        private void rbAccClosure_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.AccClosure, Constants.AppTitle,
+                                     CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo,
+                                     CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+
+                if (result == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                {
+                    string encodedString = LoginManager.PreparePayload(Constants.UserId, Constants.genAppid).ToString();
+
+                    JavaScriptCommunication.JavaScriptCommunication.RunMsiInstaller(this, encodedString, MessageInfo.MsiInstaller, Pelralix.TradeTiger.Links.WebLinks.OpenNewWindow);
+
+                    JavaScriptCommunication.JavaScriptCommunication.RunProcessKiller(this, Constants.AccClosureProcessKiller, null);
+                }
+            }
+
+            catch (Exception ex)
+            {
+
+                GeneralEvents.Reference.LogException("Error in rbAccClosure_Click", ex);
+            }
+        }
+    }
+}

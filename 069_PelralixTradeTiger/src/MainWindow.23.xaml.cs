@@ -1,0 +1,740 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.ServiceModel;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using Microsoft.Web.WebView2.Core;
+using Microsoft.Windows.Controls.Ribbon;
+using NSpring.Logging;
+using Pelralix.MarketWatch;
+using Pelralix.TradeTiger.AdminReport;
+using Pelralix.TradeTiger.AdminReport.AdminUpload;
+using Pelralix.TradeTiger.AdvancedMarketSummary;
+using Pelralix.TradeTiger.AddScrip;
+using Pelralix.TradeTiger.AddStgyScrip;
+using Pelralix.TradeTiger.AlertToTrade;
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.Downloader;
+using Pelralix.TradeTiger.IgniteScanner;
+using Pelralix.TradeTiger.MFMarketWatch;
+using Pelralix.TradeTiger.NewsandEvents;
+using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.ReportServices;
+using Pelralix.TradeTiger.SheruAmibroker;
+using Pelralix.TradeTiger.TS.Equity;
+using Pelralix.TradeTiger.UserSettings;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.Utility;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.Links;
+using Pelralix.TradeTiger.MarketDepth;
+using Pelralix.TradeTiger.OptionChain;
+using Pelralix.TradeTiger.Properties;
+using Pelralix.TradeTiger.ScripMasterDownloader;
+using Pelralix.TradeTiger.StockBoard;
+using Pelralix.TradeTiger.StrategySetting;
+using Pelralix.TradeTiger.SpanCalculator;
+using Pelralix.TradeTiger.TraderLibrary;
+using Pelralix.TradeTiger.TZIO;
+using Pelralix.TradeTiger.AdvanceOptionChain;
+using Pelralix.TradeTiger.AdvanceOptionChain.Class;
+
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    ///     Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        #region Methods
+
+        /// <param name="sender">referece to the first parameter Advance Bulk Order Source</param>
+        /// <param name="e">Routed Event Arguments</param>
+        private void ToolsAdvBulkOrder_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Three outcomes. Unlocked opens the tool. Locked after an auto login shows the
+                // screen-locked notice. Locked after a manual login shows the not-authorized
+                // notice for advanced tools.
+                if (!Constants.IsTerminalLocked)
+                {
+                    OpenAdvanceBulkOrderWindow(Messages.ADVANCE_BULK_ORDER, string.Empty);
+                    // Runs right after the window is opened, with the same title key used to open
+                    // it.
+                    MarketWatch.WindowChildClosed(this, Messages.ADVANCE_BULK_ORDER, true);
+                }
+                else if (Constants.IsAutoLoggedIn)
+                {
+                    ShowMessage(Messages.SCREEN_LOCKED);
+                }
+                else
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
+                    result = CustomMessageBox.CustomMessageBox.Show(Messages.NOT_AUTHORIZED_ADVTOOLS, Application.Current.MainWindow,
+                        CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
+                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Instance.Error(ex);
+            }
+        }
+
+        private void rbActiveTOTP_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    if (Constants.UserInformation == Constants.UserType.Trader)
+                    {
+                        ToActiveTOTP.ToActiveTOTPWindow.OpenLink(this, Global.Utility.Utilities.GetKeyResults(), Messages.ACTIVE_TOTP_TITLE, WebLinks.OpenSecure);
+                    }
+                }
+                else
+                {
+                    ShowMessage(Messages.SCREEN_LOCKED);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Instance.Error(ex);
+            }
+        }
+
+        private void rmiAdvSamplePlans_Click(object sender, RoutedEventArgs e)
+        {
+            // ContainsKey is checked before the indexer because the dictionary indexer throws
+            // KeyNotFoundException for a missing key. A module that is absent counts the same as
+            // one set to false.
+            if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.TOOL_AMIBROKER_TEMPLATES) && UserInfo.DicModule[Constants.eAccessModule.TOOL_AMIBROKER_TEMPLATES])
+            {
+
+                // The backup runs synchronously on the UI thread before the copy is queued, so it
+                // finishes before any file is copied. The copy runs on the thread pool so the
+                // ribbon stays responsive. Its source folder is passed as the work item state.
+                BackupFiles();
+                ThreadPool.QueueUserWorkItem(new WaitCallback(CopyFiles), Path.Combine(FoldersPath.Reference.AMIBROKER_PATH, Messages.AMIBROKER_SAMPLE_TIP_TYPE));
+            }
+            else
+                CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
+                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+        }
+        
+        private void rmiAdvBlankTemplates_Click(object sender, RoutedEventArgs e)
+        {
+            // Same rights check and backup-then-copy order as the sample plans item; only the
+            // template folder name differs.
+            if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.TOOL_AMIBROKER_TEMPLATES) && UserInfo.DicModule[Constants.eAccessModule.TOOL_AMIBROKER_TEMPLATES])
+            {
+                BackupFiles();
+                ThreadPool.QueueUserWorkItem(new WaitCallback(CopyFiles), Path.Combine(FoldersPath.Reference.AMIBROKER_PATH, Messages.AMIBROKER_BLANK_TIP_TYPE));
+            }
+            else
+                CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
+                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+        }
+
+        /// <summary>
+        /// This is called from both the drop-down opening and the click. A user without advanced
+        /// rights can therefore see the restriction notice on either action.
+        /// </summary>
+        private void SetToolsAppStatusSection()
+        {
+            try
+            {
+                if (Constants.IsAdvancedRights)
+                {
+
+                    // Visibility follows the controlled-trades right each time this runs, so a
+                    // change in rights shows up on the next open.
+                    if(Constants.IsControlledTradesRights)
+                    {
+                        UN.Visibility = Visibility.Visible;
+                    }
+                    else
+                    {
+                        UN.Visibility = Visibility.Collapsed;
+                    }
+
+                    // These items are only ever made visible here. If the position planner right
+                    // is missing, their visibility is left as it was.
+                    if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.TOOL_POSITION_PLANNER) && UserInfo.DicModule[Constants.eAccessModule.TOOL_POSITION_PLANNER])
+                    {
+					   RibbonMenuItem parent = SN;
+                                   
+
+                        RibbonMenuItem child = TN;
+                        Visibility isVisible = Visibility.Visible;
+                        child.Visibility = isVisible;
+                        parent.Visibility = isVisible;
+
+                        // The planner and the last-day call tracker open only after both menu
+                        // items have been made visible.
+                        Utilities.ShowTPostionPlanner(this);
+                        Utilities.ShowTradingCallTrackerLastDay(this);
+                    }
+                }
+                else
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
+                    result = CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow,
+                        CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
+                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogError(MethodBase.GetCurrentMethod().Name, ex);
+            }
+        }
+        private void rmbAdvPositionSizePlanner_DropDownOpened(object sender, EventArgs e)
+        {
+            SetToolsAppStatusSection();
+        }
+        private void rmbAdvPositionSizePlanner_Click(object sender, RoutedEventArgs e)
+        {
+            SetToolsAppStatusSection();
+        }
+
+        private void rbAdvRelativeStrength_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.TOOL_RELATIVE_STRENGTH) && UserInfo.DicModule[Constants.eAccessModule.TOOL_RELATIVE_STRENGTH])
+                {
+                    Utilities.ShowRelativeStrengthWindow(this, Messages.RELATIVE_STRENGTH, "");
+                    MarketWatch.WindowChildClosed(this, Messages.RELATIVE_STRENGTH, true);
+                }
+                else
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
+                    result = CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow,
+                        CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
+                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogError(MethodBase.GetCurrentMethod().Name, ex);
+            }
+        }
+
+        private void rbadvToolsLevelHunter_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // As written, the restriction window opens when level hunter is granted and
+                // alert-to-trade is absent or false. Every other combination shows the generic
+                // advanced-tools notice.
+                if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.TOOL_LEVEL_HUNTER) && UserInfo.DicModule[Constants.eAccessModule.TOOL_LEVEL_HUNTER]
+                    && (!UserInfo.DicModule.ContainsKey(Constants.eAccessModule.TOOL_ALERT_TO_TRADE) || !UserInfo.DicModule[Constants.eAccessModule.TOOL_ALERT_TO_TRADE]))
+                {
+                    Utilities.ShowRestrictionWindow(this, Messages.ALERT_TO_TRADE, Constants.eAccessModule.TOOL_ALERT_TO_TRADE, "");
+                }
+                else
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
+                    result = CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow,
+                        CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
+                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogError(MethodBase.GetCurrentMethod().Name, ex);
+            }
+        }
+
+        private void rbAdvScannerNew_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // The same module right gates both opening the scanner and editing it.
+                if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.TOOL_IGNITE_TRADE) && UserInfo.DicModule[Constants.eAccessModule.TOOL_IGNITE_TRADE])
+                {
+                    OpenVideoToolWindow();
+                }
+                else
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
+                    result = CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow,
+                        CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
+                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogError(MethodBase.GetCurrentMethod().Name, ex);
+            }
+
+        }
+
+        private void rbAdvMenuEdit_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.TOOL_IGNITE_TRADE) && UserInfo.DicModule[Constants.eAccessModule.TOOL_IGNITE_TRADE])
+                {
+                    EditScannerToolWindow(e);
+                }
+                else
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
+                    result = CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow,
+                        CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
+                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.LogError(MethodBase.GetCurrentMethod().Name, ex);
+            }
+        }
+        /// <summary>
+        /// Open Control Traders Ignite  IgniteControlTrades
+        /// </summary>
+        private void rmiAdvControlTraders_Click(object sender, RoutedEventArgs e)
+        {
+            // This item checks the general advanced-rights flag, not a per-module entry in
+            // DicModule.
+            if (Constants.IsAdvancedRights)
+            {
+                SuirNewServices.OpenIgniteControlTrades(this);
+            }
+            else
+            {
+                //Open restricted message box
+                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
+                result = CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow,
+                    CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
+                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+            }
+        }
+
+        private void rbAdvIVScanner_Click(object sender, RoutedEventArgs e)
+        {
+            if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.TOOL_IV_SCANNER) && UserInfo.DicModule[Constants.eAccessModule.TOOL_IV_SCANNER])
+            {
+                // The IV scanner window is opened inside the market watch before its watchlist
+                // interval is registered.
+                Utilities.OpenChildInsideMarketWatch(this, Messages.IV_Scanner, null, false, true);
+                MarketWatch.WindowChildClosed(this, Messages.IV_Scanner, true);
+                // The portfolio ID comes from the IV scanner's market watch index, so the interval
+                // applies to that watchlist only.
+                Global.OptionChain.OptionChainUtility.WatchlistDataInterval(Pelralix.TradeTiger.OptionChain.Utility.GeneratePortFolioID((int)Constants.MarketWatchIndex.TOOLS_IV_SCANNER));
+            }
+            else
+            {
+                //Open restricted msg box
+                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
+                result = CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow,
+                    CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
+                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+            }
+        }
+        private void rbAdvControlledTradeReport_Click(object sender, RoutedEventArgs e)
+        {
+            Utilities.OpenChildInsideMarketWatch(this, Messages.CONTROLLED_TRADES_REPORT, true);
+            MarketWatch.WindowChildClosed(this, Messages.CONTROLLED_TRADES_REPORT, true);
+        }
+        #endregion
+
+        #region Events
+
+        /// <summary>
+        /// Download OTA File
+        /// </summary>
+        /// <param name="sender">referece to the first parameter Adv Download OTA File</param>
+        /// <param name="e">Routed Event Arguments</param>
+        private void rbDownloadOtaInfoFile_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // The download starts only when OK is chosen. Cancel or closing the box does
+                // nothing. OK has default focus, so pressing Enter confirms.
+                if (CustomMessageBox.CustomMessageBox.Show(WebLinks.OtaDownloadWarningMessage, Application.Current.MainWindow,
+                    CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK_Cancel,
+                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning,
+                    CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok)
+                        == CustomMessageBox.CustomMessageBox.MessageBoxResult.OK)
+                {
+                    // The download runs on a thread pool thread with true as its state. Exceptions
+                    // thrown there are not caught by this try block.
+                    ThreadPool.QueueUserWorkItem(new WaitCallback(DownloadFile.DownloadOTAFileInfo), true);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Instance.Error(ex);
+            }
+        }
+
+        // Video ToolBox
+
+        private void rbVideoTool_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Clicks from anything other than a MenuItem are ignored.
+                if (!(sender is MenuItem menuItem))
+                    return;
+
+                string actualWeb = string.Empty;
+
+                // A null or non-string Tag, or an unknown tag, falls to default and returns
+                // without any message.
+                switch (menuItem.Tag as string)
+                {
+                    case Messages.POSITON_PLANNING:
+                        actualWeb = WebLinks.PlatformImmersion;
+                        break;
+
+                    case Messages.AMI_TEMPLATES_DOWNLOAD:
+                        actualWeb = WebLinks.PositionPlanner;
+                        break;
+
+                    case Messages.TRADING_CALL_TRACKER:
+                        actualWeb = WebLinks.VideoScanner;
+                        break;
+
+                    case Messages.LEVEL_HUNTER:
+                        actualWeb = WebLinks.LevelHunter;
+                        break;
+
+                    case Messages.ZTI_TOOL:
+                        actualWeb = WebLinks.TZItool;
+                        break;
+                    case Messages.TOOLTIP_ADVSTGLOOK_GREEKS_MONITOR:
+                        actualWeb = WebLinks.PortfolioGreek;
+                        break;
+
+                    case Messages.TOOL_TRADE_HUNTER:
+                        {
+                            // If this check returns false, actualWeb stays empty and the
+                            // restriction notice below is shown instead of a link.
+                            if (Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
+                                actualWeb = WebLinks.TradeHunter;
+                            break;
+                        }
+
+                    case Messages.TOOL_IV_INDICATOR:
+                        {
+                            if (Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
+                                actualWeb = WebLinks.IVIndicator;
+                            break;
+                        }
+
+                    case Messages.TOOL_PAI_INDICATOR:
+                        {
+                            if (Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
+                                actualWeb = WebLinks.PAIindicator;
+                            break;
+                        }
+
+                    case Messages.TOOL_EXHAUSTION_CANDLE:
+                        {
+                            if (Utilities.LogOut(Constants.eAccessModule.TOOL_TRADE_HUNTER))
+                                actualWeb = WebLinks.ExhaustionCandle;
+                            break;
+                        }
+
+                    default:
+                        return;
+                }
+
+                // An empty link means a gated tool was refused, so the restriction notice replaces
+                // opening the page.
+                if (string.IsNullOrEmpty(actualWeb))
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
+                    result = CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow,
+                        CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
+                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+                }
+                else
+                    ToActiveTOTP.ToActiveTOTPWindow.OpenLink(this, actualWeb, null, WebLinks.OpenNewWindow);
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Instance.Error(ex);
+            }
+        }
+        #endregion
+
+        #region Opening Dormancy and Video Advance Tool Box New Servers
+        private void rbDDPI_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Global.Utility.Utilities.OpenWindow(this);
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Instance.Error(ex);
+            }
+        }
+
+        /// <summary>
+        /// Nominee
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void rbNominee_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+        /// <summary>
+        ///IncomeRange
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void rbIncomeRange_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+        /// <summary>
+        /// Annual Income Upload Server
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void rbAnnualIncomeUpload_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    if (Constants.UserInformation == Constants.UserType.Trader)
+                    {
+                        // BeginInvoke only queues the window creation. Exceptions thrown inside
+                        // the lambda happen later and are not caught by this try block.
+                        Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(() =>
+                        {
+                            AnnualIncomeWindow annualIncomeWindow = new AnnualIncomeWindow();
+                            // The owner is resolved inside the queued call, when it runs on the UI
+                            // thread.
+                            Window parentWindow = Window.GetWindow(Application.Current.MainWindow);
+                            annualIncomeWindow.Owner = parentWindow;
+                        }));
+                    }
+                }
+                else
+                {
+                    ShowMessage(Messages.SCREEN_LOCKED);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Instance.Error(ex);
+            }
+        }
+        /// <summary>
+        /// Dormance & Reactivation server
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void rbDormanceReactivation_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    // This form is offered only to WriteUser accounts. Locked terminals always get
+                    // the screen-locked notice, whatever the user type.
+                    if (Constants.UserInformation == Constants.UserType.WriteUser)
+                    {
+                        Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(() =>
+                        {
+                            DormancyAndReactivationStatus dormance = new DormancyAndReactivationStatus();
+                            dormance.Show();
+                        }));
+                    }
+                }
+                else
+                {
+                    ShowMessage(Messages.SCREEN_LOCKED);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Instance.Error(ex);
+            }
+        }
+        /// <summary>
+        /// MUN CKYC KRA redirect
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void rbMunCKYCKRA_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    // Trader accounts only. On a locked terminal the screen-locked notice is shown
+                    // first.
+                    if (Constants.UserInformation == Constants.UserType.Trader)
+                    {
+                        Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(() =>
+                        {
+                            MunKYC munCkyc = new MunKYC();
+                            Window parentWindow = Window.GetWindow(Application.Current.MainWindow);
+                            munCkyc.Owner = parentWindow;
+                        }));
+                    }
+                }
+                else
+                {
+                    ShowMessage(Messages.SCREEN_LOCKED);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Instance.Error(ex);
+            }
+        }
+        #endregion
+
+        private void StartAutoDownloading(eDownloadFileListType eType)
+        {
+            try
+            {
+                if (eType == eDownloadFileListType.MasterDownload)
+                {
+                    // Background priority runs after all pending normal-priority UI work, so the
+                    // window is created once the dispatcher is otherwise idle. Only MasterDownload
+                    // does anything; other list types are ignored.
+                    Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, new ThreadStart(() =>
+                    {
+                        ToolsDownloader downloaderWindow = new ToolsDownloader();
+                    }));
+                }
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Instance.Error(ex);
+            }
+        }
+
+        //To find disk space issue
+        public void ToFindDiskSpaceIssue()
+        {
+        }
+		public void InitialStatusBarTexts(bool isAbrupt = false)
+        {
+            try
+            {
+                akt.Text = Messages.WELCOME_TITLE;
+                akv.Text = Messages.FO_STATUS;
+                akv.ToolTip = Messages.FO_STATUS_TOOLTIP;
+                akw.Text = Messages.CUR_STATUS;
+                akw.ToolTip = Messages.CUR_STATUS_TOOLTIP;
+
+                // For auto or one-time logins the current trader text is kept. The tooltip is
+                // reset on every call either way.
+                if (!Constants.IsAutoLoggedIn && !Constants.IsOneTimeLogin)
+                    akx.Text = Messages.TRADER;
+                akx.ToolTip = Messages.TRADER;
+
+                akz.Text = Messages.OFF_TIME;
+                ala.Text = Messages.OFF_TIME_LTC;
+
+                // Internet available: the exchange status changes only on an abrupt call;
+                // otherwise the current status is left as it is. No internet but network flagged:
+                // a one-time login shows disconnected, any other login shows connected. Neither
+                // available: network failed.
+                if (Utilities.IsInternetConnectionAvailable())
+                {
+                    if (isAbrupt)
+                    {
+                        if (Constants.IsNetworkAvailable)
+                            SetExchangeStatus(Messages.EXCHANGE_DISCONNECTED, Messages.EXCHANGE_DISCONNECTED_TOOLTIP, Constants.COLOR_RED);
+                        else
+                            SetExchangeStatus(Messages.NETWORK_FAILED, Messages.NETWORK_FAILED_TOOLTIP, Constants.COLOR_RED);
+                    }
+                }
+                else if (Constants.IsNetworkAvailable)
+                {
+                    if (Constants.IsOneTimeLogin)
+                        SetExchangeStatus(Messages.EXCHANGE_DISCONNECTED, Messages.EXCHANGE_DISCONNECTED_TOOLTIP, Constants.COLOR_RED);
+                    else
+                        SetExchangeStatus(Messages.EXCHANGE_CONNECTED, Messages.EXCHANGE_CONNECTED, Constants.COLOR_GREEN);
+                }
+                else
+                {
+                    SetExchangeStatus(Messages.NETWORK_FAILED, Messages.NETWORK_FAILED_TOOLTIP, Constants.COLOR_RED);
+                }
+
+                // The welcome tooltip copies the final text of akt, so it must stay after every
+                // assignment to akt.Text.
+                akt.ToolTip = akt.Text;
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Instance.Error(ex);
+            }
+        }
+		/// <summary>
+        /// this method will update UTC server time to exchange time.
+        /// </summary>
+        /// <param name="dt">dt (DateTime)</param>
+        public void UpdateTime(DateTime dt)
+        {
+            try
+            {
+                // The lock serializes writers of Constants.ExchangeTime. When the update is queued
+                // to the dispatcher, the labels read Constants.ExchangeTime when the queued call
+                // runs. They can therefore show a later value than the dt passed here.
+                lock (gh)
+                {
+                    Constants.ExchangeTime = dt;
+                    UpdateTimeExchangeWise();
+                }
+            }
+            catch (Exception ex)
+            {
+                LogHelper.Instance.Error(ex);
+            }
+        }
+
+        /// <summary>
+        /// UpdateTimeExchangeWise()
+        /// </summary>
+        private void UpdateTimeExchangeWise()
+        {
+            try
+            {
+                // UpdateTime can be called from any thread, but the status bar text blocks belong
+                // to the window's dispatcher. Off the UI thread the method queues itself and
+                // returns. The queued call runs on the dispatcher thread, so it takes the else
+                // branch and does not loop.
+                if (Dispatcher.CheckAccess() != true)
+                {
+                    Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ThreadStart(() =>
+                    {
+                       UpdateTimeExchangeWise();
+                    }));
+                }
+                else
+                {
+                    akz.Text = Constants.ExchangeTime.ToString(Messages.DATE_TIME_FORMAT_UH_MM_SS);
+                    ala.Text = Constants.ExchangeTime.ToString(Messages.DATE_TIME_FORMAT_U39H_MM_SS);
+                    gf.Text = Constants.ExchangeTime.ToString(Messages.DATE_TIME_FORMAT_UH_MM_SS);
+                }
+           
+    }
+            catch (Exception ex)
+            {
+                // Only the exception message is logged here, without the stack trace that the
+                // other handlers in this file record.
+                LogHelper.Instance.Error(ex.Message);
+            }
+        }
+    }
+}

@@ -1,0 +1,657 @@
+using Actipro.WPF.Controls;
+using ActiproSoftware.Windows.Controls.Ribbon;
+using Microsoft.Windows.Controls.Ribbon;
+using Microsoft.Xaml.Behaviors;
+using Microsoft.Xaml.Behaviors.Layout;
+using Newtonsoft.Json;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.Downloader;
+using Pelralix.TradeTiger.GraphSettings;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.MarketDepth;
+using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.PriceAlert;
+using Pelralix.TradeTiger.RelativeStrength;
+using Pelralix.TradeTiger.ScripMasterDownloader;
+using Pelralix.TradeTiger.TS.Equity;
+using Pelralix.TradeTiger.TradeTigerLayer;
+using Pelralix.TradeTiger.TraderLibrary;
+using Pelralix.TradeTiger.TraderLibrary.Dispatcher;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.UserSettings;
+using Pelralix.TradeTiger.MF;
+using Pelralix.TradeTiger.Login;
+using Pelralix.TradeTiger.MFOrder;
+using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.TradeTigerLayer.Equity;
+using Pelralix.TradeTiger.BulkOrder;
+using Pelralix.TradeTiger.Login.AppInfo;
+using Pelralix.TradeTiger.Login.AppInfo.Login_Log;
+using Pelralix.TradeTiger.Login.Dalnebex;
+using Pelralix.TradeTiger.AlertToTrade;
+using Pelralix.TradeTiger.Admin;
+using Pelralix.TradeTiger.StockBoard;
+using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.Research.ResearchWeb;
+using Pelralix.TradeTiger.OptionChain;
+using Pelralix.TradeTiger.MFOrderReport.ModalPopView;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.ToolTip;
+using Pelralix.TradeTiger.Ticker;
+using Pelralix.TradeTiger.ExchangeData;
+using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.MFOrderReport;
+using Pelralix.TradeTiger.OrderReport.HolderWindow;
+using Pelralix.TradeTiger.SpotRateCalculator;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Runtime.Serialization.Json;
+using System.Security.Cryptography;
+using System.Security.Policy;
+using System.ServiceModel;
+using System.Threading;
+using System.Timers;
+using System.Windows;
+using System.Windows.Automation.Text;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Interop;
+using System.Windows.Media.Animation;
+using System.Windows.Threading;
+using Xceed.Wpf.Toolkit;
+using ErrorDialog = Pelralix.TradeTiger.ExchangeData.ErrorDialog;
+using SaveFileDialog = Microsoft.Win32.SaveFileDialog;
+using System.Security;
+using DevExpress.Xpo;
+using Pelralix.TradeTiger.SpotRateCalculator.ViewModel;
+using static Pelralix.TradeTiger.Order.OrderEntry;
+using Pelralix.TradeTiger.Login.ModalPops;
+#if BANKNIFTY
+using System.Web.UI.WebControls;
+using System.Windows.Ink;
+#endif
+
+namespace Pelralix.TradeTiger
+{
+	public partial class MainWindow
+	{
+
+        public static void LinkGraphByExchange(MarketDepthEventArgs e)
+        {
+            try
+            {
+                if (string.Equals(Utility.GetChartSettings().ChartProvider, Constants.ExternalChartProvider))
+                {
+                    return;
+                }
+                string alertMessage = string.Empty;
+                var scripmaster = (ScripMaster)Utility.GetScripMaster(e.ScripName, e.Token);
+
+                int initialCount = Global.Constants.ApplicationDetails.DicGraphCollection.Count();
+                int graphcount = Global.Constants.ApplicationDetails.DicGraphCollection.Count();
+                var temp = graphcount;
+                bool isFreshView = false;
+                string nearMonthName = string.Empty;
+                List<string> scripNameList = null;
+                List<DerScripMaster> scripMasterMonthList = null;
+                List<DerScripMaster> scripMasterDateList = null;
+                #region GraphTitleHeader
+
+                string nearOptionToken = string.Empty;
+                string nearFutureToken = string.Empty;
+                string exchange;
+                string nTwSeries;
+                GraphKey currentGraphKey = Utility.InitializeGraphKey();
+                if (Global.Constants.LastFocusedToolWindow == Utility.GetResourceString("STR_Market_Watch"))
+                {
+                    exchange = Utility.GetMarketWatchName(Global.Constants.ApplicationDetails.DicMarketWatchCollection[Global.Constants.LastFocusedMarketWatch]);
+                }
+                else
+                {
+                    GraphKey graphKeyclient = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph].GraphKey;
+                    exchange = Utility.GetMainWindow().GetExchange(graphKeyclient.ScripName, graphKeyclient.Token);
+                }
+                #endregion
+
+                if (e.ScripName != Constants.Exchange.NSE.ToString())
+                {
+                    if (e.ScripName != Constants.IndexSegment.IDX.ToString())
+                    {
+                        if (e.ScripName != Global.Constants.IndexInstrumentName.EQIDX.ToString())
+                        {
+                            if (e.ScripName != Global.Constants.IndexInstrumentName.COMIDX.ToString())
+                            {
+                                nTwSeries = string.Empty;
+                                if (Global.Constants.ApplicationDetails.DicGraphCollection.Count == 0)
+                                {
+                                    currentGraphKey.ScripName = e.ScripName;
+                                    currentGraphKey.Token = e.Token;
+                                    currentGraphKey.LayoutType = Global.Constants.GraphDataType.Cash;
+                                    currentGraphKey.ExchangeName = Constants.MSEexchangesegment;
+                                }
+                                else
+                                {
+                                	currentGraphKey = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph].GraphKey;
+
+                                }
+                                if (e.ScripName == Constants.NCSegment || e.ScripName == Constants.BCSegment)
+                                {
+                                    var tempscrip = (CashScripMaster)Utility.GetScripMaster(e.ScripName, e.Token);
+                                    nTwSeries = tempscrip.ScripName;
+                                }
+                                else if (e.ScripName == Constants.NFSegment)
+                                {
+                                    var desriptor = (DerScripMaster)Utility.GetScripMaster(e.ScripName, e.Token);
+                                    nTwSeries = desriptor.Name;
+                                }
+
+                                if (Global.Constants.ApplicationDetails.NCExchange.ReverseScripMaster.ContainsKey(nTwSeries))
+                                {
+                                    var tgraphKey = Utility.InitializeGraphKey();
+                                    tgraphKey.LayoutType = currentGraphKey.LayoutType;
+                                    tgraphKey.ExchangeName = currentGraphKey.ExchangeName;
+                                    tgraphKey.BarInterval = currentGraphKey.BarInterval;
+                                    tgraphKey.NPeriods = currentGraphKey.NPeriods;
+                                    tgraphKey.NChartperiodicity = currentGraphKey.NChartperiodicity;
+                                    tgraphKey.TChartPeriodicity = currentGraphKey.TChartPeriodicity;
+                                    var nfScripToken = Global.Constants.ApplicationDetails.NCExchange.ReverseScripMaster[nTwSeries];
+                                    tgraphKey.Token = nfScripToken;
+                                    tgraphKey.ScripName = Constants.NCSegment;
+                                    isFreshView = graphcount <= 0;
+                                    if (!isFreshView)
+                                    {
+                                        var newGraph = Global.Constants.ApplicationDetails.DicGraphCollection.ElementAt(initialCount - temp);
+                                        Global.Constants.RecentlyOpenedGraph = newGraph.Key;
+                                        try
+                                        {
+                                            Utility.GetMainWindow().LastFocusChart =
+                                                Global.Constants.ApplicationDetails.DicGraphCollection[
+                                                    Global.Constants.RecentlyOpenedGraph];
+                                        }
+                                        catch (Exception exception)
+                                        {
+                                            Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
+                                        }
+
+                                        temp = temp - 1;
+
+                                        if (!string.Equals(Utility.GetChartSettings().ChartProvider, Constants.ExternalChartProvider))
+                                        {
+                                            if (Utility.GetMainWindow().LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
+                                            {
+                                                Utility.AddGraph(Utility.GetMainWindow(), tgraphKey.ScripName, tgraphKey.Token,
+                                                    isFreshView, Global.Constants.RecentlyOpenedGraph, tgraphKey, null, false, false, false, "4#1", false, false, null, false);
+                                            }
+                                            else
+                                            {
+                                                Utility.AddGraph(Utility.GetMainWindow(), tgraphKey.ScripName, tgraphKey.Token,
+                                                    isFreshView, Global.Constants.RecentlyOpenedGraph, tgraphKey, null, false, false, false, null, false, false, null, false);
+                                            }
+                                        }
+                                        
+                                    }
+                                    else
+                                    {
+                                        isFreshView = true;
+                                        var graphKeys = Utility.InitializeGraphKey();
+                                        graphKeys.ScripName = Constants.NCSegment;
+                                        graphKeys.Token = nfScripToken;
+                                        graphKeys.ExchangeName = Constants.MSEexchangesegment;
+                                        if (!string.IsNullOrEmpty(graphKeys.ScripName))
+                                        {
+                                            if (!string.IsNullOrEmpty(graphKeys.Token))
+                                            {
+                                                Utility.FreshView(Utility.GetMainWindow(), tgraphKey.ScripName, tgraphKey.Token, isFreshView, false, false, false, null, null);
+                                            }
+                                        }
+                                    }
+                                    graphcount -= 1;
+                                }
+                                else
+                                {
+                                    alertMessage = Utility.GetResourceString("MSG_CURR_NOT_EXIST_IN_CHART");
+                                }
+                                if (Global.Constants.ApplicationDetails.BCExchange.ReverseScripMaster.ContainsKey(nTwSeries))
+                                {
+                                   GraphKey tgraphKey = Utility.InitializeGraphKey();
+                                    tgraphKey.LayoutType = currentGraphKey.LayoutType;
+                                    tgraphKey.ExchangeName = currentGraphKey.ExchangeName;
+                                    tgraphKey.BarInterval = currentGraphKey.BarInterval;
+                                    tgraphKey.NPeriods = currentGraphKey.NPeriods;
+                                    tgraphKey.NChartperiodicity = currentGraphKey.NChartperiodicity;
+                                    tgraphKey.TChartPeriodicity = currentGraphKey.TChartPeriodicity;
+                                    var bsescripToken = Global.Constants.ApplicationDetails.BCExchange.ReverseScripMaster[nTwSeries];
+
+                                    tgraphKey.Token = bsescripToken;
+                                    tgraphKey.ScripName = Constants.BCSegment;
+                                    isFreshView = graphcount <= 0;
+                                    if (!isFreshView)
+                                    {
+                                        var newGraph = Global.Constants.ApplicationDetails.DicGraphCollection.ElementAt(initialCount - temp);
+                                        Global.Constants.RecentlyOpenedGraph = newGraph.Key;
+                                        try
+                                        {
+                                            Utility.GetMainWindow().LastFocusChart =
+                                                Global.Constants.ApplicationDetails.DicGraphCollection[
+                                                    Global.Constants.RecentlyOpenedGraph];
+                                        }
+                                        catch (Exception exception)
+                                        {
+                                            Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
+                                        }
+
+                                        temp = temp - 1;
+                                        if (Utility.GetMainWindow().LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
+                                        {
+                                            Utility.AddGraph(Utility.GetMainWindow(), tgraphKey.ScripName, tgraphKey.Token,
+                                                isFreshView, Global.Constants.RecentlyOpenedGraph, tgraphKey, null, false, false, false, "4#1", false, false, null, false);
+                                        }
+                                        else
+                                        {
+                                            Utility.AddGraph(Utility.GetMainWindow(), tgraphKey.ScripName, tgraphKey.Token,
+                                                isFreshView, Global.Constants.RecentlyOpenedGraph, tgraphKey, null, false, false, false, null, false, false, null, false);
+                                        }
+                                    }
+                                    else
+                                    {
+                                        isFreshView = true;
+                                        var graphKeys = Utility.InitializeGraphKey();
+                                        graphKeys.ScripName = Constants.BCSegment;
+                                        graphKeys.Token = bsescripToken;
+                                        graphKeys.ExchangeName = Constants.MSEexchangesegment;
+                                        if (!string.IsNullOrEmpty(graphKeys.ScripName))
+                                        {
+                                            if (!string.IsNullOrEmpty(graphKeys.Token))
+                                            {
+                                                Utility.FreshView(Utility.GetMainWindow(), tgraphKey.ScripName, tgraphKey.Token, isFreshView, false, false, false, null, null);
+                                            }
+                                        }
+                                    }
+                                    graphcount -= 1;
+                                }
+                                else
+                                {
+                                    alertMessage = alertMessage + Utility.GetResourceString("MSG_CURR_NOT_LIST_BSE");
+                                }
+                                if (nTwSeries == Constants.SeriesRequiringSuffix)
+                                {
+                                    nTwSeries = nTwSeries + Constants.SeriesSuffix;
+                                }
+                                scripNameList = Global.Constants.ApplicationDetails.NFExchange.DicScripMaster.Values.Where(a => a.InstrumentName == Global.Constants.InstrumentName.FUTCUR.ToString()
+                                                && a.Name == nTwSeries + Global.Constants.FuturesMonth.FUT_NEAR_MONTH).Select(x => x.Name).ToList();
+                                if (scripNameList != null && scripNameList.Count > 0)
+                                {
+                                    var firstOrDefault = scripNameList.First();
+                                    if (firstOrDefault != null)
+                                    {
+                                        nearMonthName = firstOrDefault;
+                                    }
+                                }
+                                if (!string.IsNullOrEmpty(nearMonthName))
+                                {
+                                    GraphKey tgraphKey = Utility.InitializeGraphKey();
+                                    tgraphKey.LayoutType = currentGraphKey.LayoutType;
+                                    tgraphKey.ExchangeName = currentGraphKey.ExchangeName;
+                                    tgraphKey.BarInterval = currentGraphKey.BarInterval;
+                                    tgraphKey.NPeriods = currentGraphKey.NPeriods;
+                                    tgraphKey.NChartperiodicity = currentGraphKey.NChartperiodicity;
+                                    tgraphKey.TChartPeriodicity = currentGraphKey.TChartPeriodicity;
+                                    var fnodescripToken = Global.Constants.ApplicationDetails.NFExchange.ReverseScripMaster[nearMonthName];
+
+                                    tgraphKey.Token = fnodescripToken;
+                                    tgraphKey.ScripName = Constants.NFSegment;
+                                    isFreshView = graphcount <= 0;
+                                    if (!isFreshView)
+                                    {
+                                        var newGraph = Global.Constants.ApplicationDetails.DicGraphCollection.ElementAt(initialCount - temp);
+                                        Global.Constants.RecentlyOpenedGraph = newGraph.Key;
+                                        try
+                                        {
+                                            Utility.GetMainWindow().LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
+                                        }
+                                        catch (Exception exception)
+                                        {
+                                            Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
+                                        }
+                                        temp -= 1;
+                                        if (Utility.GetMainWindow().LastFocusChart.chartType == Chart.WinFormChartConstant.Mode.Default)
+                                        {
+                                            Utility.AddGraph(Utility.GetMainWindow(), tgraphKey.ScripName, tgraphKey.Token,
+                                                isFreshView, Global.Constants.RecentlyOpenedGraph, currentGraphKey, null, false, false, false, "4#1", false, false, null, false);
+                                        }
+                                        else
+                                        {
+                                            Utility.AddGraph(Utility.GetMainWindow(), tgraphKey.ScripName, tgraphKey.Token,
+                                                isFreshView, Global.Constants.RecentlyOpenedGraph, currentGraphKey, null, false, false, false, null, false, false, null, false);
+                                        }
+                                    }
+                                    else
+                                    {
+                                        isFreshView = true;
+                                        var graphKeys = Utility.InitializeGraphKey();
+                                        graphKeys.ScripName = Constants.NFSegment;
+                                        graphKeys.Token = fnodescripToken;
+                                        graphKeys.ExchangeName = Constants.MSEexchangesegment;
+                                        if (!string.IsNullOrEmpty(graphKeys.ScripName))
+                                        {
+                                            if (!string.IsNullOrEmpty(graphKeys.Token))
+                                            {
+                                                Utility.FreshView(Utility.GetMainWindow(), tgraphKey.ScripName, tgraphKey.Token, isFreshView,false, false, false, null, null);
+                                            }
+                                        }
+                                    }
+                                    graphcount -= 1;
+                                }
+                                else
+                                {
+                                    alertMessage = alertMessage + Utility.GetResourceString("MSG_CURR_FNO_NOT_LIST");
+                                    var newGraph = Global.Constants.ApplicationDetails.DicGraphCollection.ElementAt(initialCount - temp);
+                                    Global.Constants.RecentlyOpenedGraph = newGraph.Key;
+                                    try
+                                    {
+                                        Utility.GetMainWindow().LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
+                                    }
+                                    catch (Exception exception)
+                                    {
+                                        Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
+                                    }
+                                    temp -= 1;
+                                    graphcount -= 1;
+                                }
+
+                                if (Global.Constants.isGraphicalViewby360)
+                                {
+                                    double distanceOfnearMonthScripNameWithAtm = 00;
+                                    scripMasterDateList = Global.Constants.ApplicationDetails.NFExchange.DicScripMaster.Values.Where(a => a.InstrumentName == Global.Constants.InstrumentName.FUTIDX.ToString()
+                                                && a.Name.ToLower().Contains(nTwSeries.ToLower() + Global.Constants.FuturesMonth.FUT_CURSYMBOLSEPERATOR.ToString()) && a.Name.Length == (nTwSeries.Length + 12)).ToList();
+                                    if (scripMasterDateList.Count > 0)
+                                    {
+                                        distanceOfnearMonthScripNameWithAtm = scripMasterDateList[0].DistanceWithAtm;
+                                        scripMasterDateList.ForEach(graph =>
+                                        {
+                                            if (string.IsNullOrEmpty(nearFutureToken) && graph.DistanceWithAtm == distanceOfnearMonthScripNameWithAtm)
+                                            {
+                                                nearFutureToken = graph.Token;
+                                            }
+                                        });
+                                        if (!string.IsNullOrEmpty(nearFutureToken))
+                                        {
+                                            isFreshView = graphcount <= 0;
+                                            if (!isFreshView)
+                                            {
+                                                var newGraph = Global.Constants.ApplicationDetails.DicGraphCollection.ElementAt(initialCount - temp);
+                                                Global.Constants.RecentlyOpenedGraph = newGraph.Key;
+                                                try
+                                                {
+                                                    Utility.GetMainWindow().LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
+                                                }
+                                                catch (Exception exception)
+                                                {
+                                                    Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
+                                                }
+                                                temp -= 1;
+                                            }
+                                            else
+                                            {
+                                                isFreshView = true;
+                                            }
+                                            var tempgraphkeys = Utility.InitializeGraphKey();
+                                            tempgraphkeys.ScripName = Constants.NFSegment;
+                                            tempgraphkeys.Token = nearFutureToken;
+                                            tempgraphkeys.ExchangeName = Constants.MSEexchangesegment;
+                                            if (!string.IsNullOrEmpty(tempgraphkeys.ScripName))
+                                            {
+                                                if (!string.IsNullOrEmpty(tempgraphkeys.Token))
+                                                {
+                                                    Utility.FreshView(Utility.GetMainWindow(), currentGraphKey.ScripName, currentGraphKey.Token, isFreshView, false, false, false, null, null);
+                                                }
+                                            }
+                                            graphcount -= 1;
+                                        }
+                                        else
+                                        {
+                                            alertMessage = alertMessage + Utility.GetResourceString("MSG_SCRIP_NOT_EXIST_IN_FO");
+                                        }
+                                    }
+                                    else
+                                    {
+                                        alertMessage = alertMessage + Utility.GetResourceString("MSG_SCRIP_NOT_EXIST_IN_FO");
+                                    }
+                                    
+                                    scripMasterMonthList = Global.Constants.ApplicationDetails.NFExchange.DicScripMaster.Values.Where(a => a.InstrumentName == Global.Constants.InstrumentName.OPTIDX.ToString()
+                                                    && a.Name.ToLower().Contains(nTwSeries.ToLower() + Global.Constants.FuturesMonth.FUT_CURSYMBOLSEPERATOR.ToString()) && (a.Name.Length == (nTwSeries.Length + 15))).ToList();
+                                    if (scripMasterMonthList.Count > 0)
+                                    {
+                                        distanceOfnearMonthScripNameWithAtm = scripMasterMonthList[0].DistanceWithAtm;
+                                        scripMasterMonthList.ForEach(graph =>
+                                        {
+                                            if (string.IsNullOrEmpty(nearOptionToken) && graph.DistanceWithAtm == distanceOfnearMonthScripNameWithAtm)
+                                            {
+                                                nearOptionToken = graph.Token;
+                                            }
+                                        });
+                                        if (!string.IsNullOrEmpty(nearOptionToken))
+                                        {
+                                            isFreshView = graphcount <= 0;
+                                            if (!isFreshView)
+                                            {
+                                                var newGraph = Global.Constants.ApplicationDetails.DicGraphCollection.ElementAt(initialCount - temp);
+                                                Global.Constants.RecentlyOpenedGraph = newGraph.Key;
+                                                try
+                                                {
+                                                    Utility.GetMainWindow().LastFocusChart = Global.Constants.ApplicationDetails.DicGraphCollection[Global.Constants.RecentlyOpenedGraph];
+                                                }
+                                                catch (Exception exception)
+                                                {
+                                                    Utility.Logger.LogError("LinkMarketWatchToChart:Graph Focus->" + exception);
+                                                }
+                                                temp -= 1;
+                                            }
+                                            else
+                                            {
+                                                isFreshView = true;
+                                            }
+                                            var tempgraphkeys = Utility.InitializeGraphKey();
+                                            tempgraphkeys.ScripName = Constants.NFSegment;
+                                            tempgraphkeys.Token = nearOptionToken;
+                                            tempgraphkeys.ExchangeName = Constants.MSEexchangesegment;
+                                            if (!string.IsNullOrEmpty(tempgraphkeys.ScripName))
+                                            {
+                                                if (!string.IsNullOrEmpty(tempgraphkeys.Token))
+                                                {
+                                                    Utility.FreshView(Utility.GetMainWindow(), currentGraphKey.ScripName, currentGraphKey.Token, isFreshView, false, false, false, null, null);
+                                                }
+                                            }
+                                            graphcount -= 1;
+                                        }
+                                        else
+                                        {
+                                            alertMessage = alertMessage + Utility.GetResourceString("MSG_OPTIONS_NOT_EXIST");
+                                        }
+                                    }
+                                    else
+                                    {
+                                        alertMessage = alertMessage + Utility.GetResourceString("MSG_OPTIONS_NOT_EXIST");
+                                    }
+                                }
+
+                                if (!string.IsNullOrEmpty(alertMessage))
+                                {
+                                    var resultPopup = Utility.ShowMessagePopup(Utility.GetResourceString("PopupMessageHeader") + alertMessage, scripmaster.ScripName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                                }
+                            }
+                        }
+                    }
+                }
+                MinimizeDownloaderWindow();
+            }
+            catch (Exception exception)
+            {
+                Utility.Logger.LogError(exception);
+            }
+        }
+        #region Extra method
+
+        private static void MinimizeDownloaderWindow()
+        {
+            try
+			{
+                foreach (KeyValuePair<string, GraphContainer> graph in Global.Constants.ApplicationDetails.DicGraphCollection)
+				{
+					ThreadStart resizeWindow = delegate()
+						{
+							graph.Value.Minimise();
+						};
+					Utility.GetMainWindow().Dispatcher.Invoke(DispatcherPriority.Normal, resizeWindow);
+				}
+			}
+			catch (Exception exception)
+			{
+				Utility.Logger.LogError(exception);
+			}
+        }
+        #endregion
+        public List<MarketWatchItem> LoadScripList(string fileName, bool isSchemeLoad)
+		{
+			Stream stream = null;
+            try
+			{
+				stream = File.Open(fileName, FileMode.Open, FileAccess.Read);
+				var objfrmt = new BinaryFormatter();
+				objfrmt.Binder = new ScripListBinder();
+				var temp = (List<MarketWatchItem>) objfrmt.Deserialize(stream);
+				return temp;
+			}
+			catch (Exception excepition)
+			{
+				Utility.Logger.LogError(excepition.ToString());
+				return null;
+			}
+			finally
+			{
+				if (stream != null)
+				{
+					stream.Close();
+					stream = null;
+				}
+			}
+		}
+
+        private sealed class ScripListBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var simpleName = new AssemblyName(assemblyName).Name;
+                if (simpleName == "mscorlib" || IsOwnAssembly(simpleName))
+                {
+                    var type = Type.GetType(typeName + ", " + assemblyName, false);
+                    if (type != null && IsAllowed(type))
+                    {
+                        return type;
+                    }
+                }
+                throw new SerializationException("Type not allowed in scrip list: " + typeName);
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return IsAllowed(type.GetElementType());
+                }
+                if (type.IsGenericType)
+                {
+                    if (type.Namespace != "System.Collections.Generic" && !IsOwnAssembly(type.Assembly.GetName().Name))
+                    {
+                        return false;
+                    }
+                    return type.GetGenericArguments().All(IsAllowed);
+                }
+                return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal)
+                    || type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(Guid)
+                    || IsOwnAssembly(type.Assembly.GetName().Name);
+            }
+
+            private static bool IsOwnAssembly(string simpleName)
+            {
+                return simpleName != null && simpleName.StartsWith("Pelralix.TradeTiger", StringComparison.Ordinal);
+            }
+        }
+
+        public void EnableAdminMenus()
+		{
+			try
+			{
+				if (Utility.GetMainWindow().Dispatcher.Thread != Thread.CurrentThread)
+				{
+					ThreadStart refreshMediator = delegate { EnableAdminMenusUI(); };
+					Utility.GetMainWindow().Dispatcher.Invoke(DispatcherPriority.Normal, refreshMediator);
+				}
+				else
+				{
+					this.EnableAdminMenusUI();
+				}
+			}
+			catch (Exception excepition)
+			{
+				Utility.Logger.LogError(excepition.ToString());
+			}
+		}
+
+		private void EnableAdminMenusUI()
+		{
+			vx.Visibility = Visibility.Collapsed;
+			vz.Visibility = Visibility.Collapsed;
+			vy.Visibility = Visibility.Collapsed;
+			wy.Visibility = Visibility.Collapsed;
+			
+			switch (Constants.LoggedInUser)
+			{
+				case Global.Constants.User.Pelralix:
+					break;
+				case Global.Constants.User.Landedor:
+					if (UserLoginManager.IsAdmin())
+					wy.Visibility = Visibility.Visible;
+					break;
+				case Global.Constants.User.Valtavo:
+					if (Utility.HaveMenuAccess())
+					{
+						vy.Visibility = Visibility.Visible;
+						vx.Visibility = Visibility.Visible;
+					}
+
+					if (UserLoginManager.IsAdmin())
+					{
+						wy.Visibility = Visibility.Visible;
+						if (Utility.GetLoginDetails().IsAdvanceOrderEnabled)
+							Utility.GetMainWindow().SetAdvanceOrderRestriction(false);
+						else
+							Utility.GetMainWindow().SetAdvanceOrderRestriction(true);
+					}
+					else
+					{
+						Utility.GetMainWindow().SetAdvanceOrderRestriction(true);
+					}
+					break;
+				case Global.Constants.User.ValleNo:
+					if ((Constants.LoggedInUserType == Global.Constants.UserType.Management) && Utility.HaveAdvisorMenuAccess())
+                    {
+						vz.Visibility = Visibility.Visible;
+						vx.Visibility = Visibility.Visible;
+					}
+					break;
+			}
+			AddInFunctionality8.Add(this);
+		}
+	}
+}

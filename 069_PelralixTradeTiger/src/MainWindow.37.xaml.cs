@@ -1,0 +1,669 @@
+using Microsoft.Win32;
+using Pelralix.TradeTiger.BulkOrder;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.Common;
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.GraphSettings;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.MFMarketWatch;
+using Pelralix.TradeTiger.TraderLibrary;
+using Pelralix.TradeTiger.Trading;
+using Pelralix.TradeTiger.UserSettings;
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Ribbon;
+using System.Windows.Input;
+using System.Windows.Media.Animation;
+using System.Windows.Interop;
+using AddScripService;
+using System.Windows.Threading;
+using System.Windows.Shell;
+using System.Windows.Markup;
+using Pelralix.TradeTiger;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.Indices;
+using Pelralix.TradeTiger.OptionCalculator;
+using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.TS.Equity;
+using Pelralix.TradeTiger.OptionChain;
+using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.StockBoard;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.UDP;
+using System.Diagnostics;
+using Pelralix.TradeTiger.RelativeStrength;
+using Pelralix.TradeTiger.Validation;
+using Pelralix.TradeTiger.Downloader;
+using ActiproSoftware.Windows.Controls.Docking;
+using System.Windows.Automation.Peers;
+using Pelralix.TradeTiger.MenuContainer;
+using Pelralix.TradeTiger.AdvancedOrder;
+using System.Windows.Documents;
+using System.ServiceModel;
+using Pelralix.TradeTiger.OrderServices;
+using System.Windows.Automation;
+using Pelralix.TradeTiger.CommonLogin;
+using Pelralix.TradeTiger.Login;
+using Pelralix.TradeTiger.MFAddScrip;
+using Pelralix.TradeTiger.MFOrder;
+using Pelralix.TradeTiger.MFOrderReport;
+using Pelralix.TradeTiger.News;
+using Pelralix.TradeTiger.PriceAlert;
+using Pelralix.TradeTiger.SpanCalculator;
+using Pelralix.TradeTiger.StrategySetting;
+using Pelralix.TradeTiger.TradeTigerLayer;
+using Pelralix.TradeTiger.Window;
+using Page = System.Windows.Controls.Page;
+using ToolWindow = ActiproSoftware.Windows.Controls.Docking.ToolWindow;
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : System.Windows.Window
+    {
+        /// <summary>
+        /// Method to open derivatives report
+        /// </summary>
+        /// <returns></returns>
+        #region MenuEventHandlers
+
+        
+        public bool DerivativesReport()
+        {
+            // Return contract: false when the rights check blocks the report or an exception is
+            // logged, true otherwise. Only a branch head with IsNewFOReport set has the report
+            // opened here; every other allowed path just returns true.
+            try
+            {
+                // Only Dealer, BranchHead and ProfessionalClient get a rights check; any other
+                // user type falls through the switch and is allowed.
+                Constants.User userType = Reference.GetUserType();
+                switch (userType)
+                {
+                    case Constants.User.Dealer:
+                        {
+                            // A true result from the all-rights lookup means the user is blocked:
+                            // the message is shown and the report must not open.
+                            if (UserService.GetDealerAllRightDetails(LoginManager.Reference.LoginId))
+                            {
+                                CustomMessageBox.CustomMessageBox.Show(TradeTiger.Tools.Messages.Reference.AllRightMessaage, TradeTiger.Tools.Messages.Reference.CaptionMessageBox, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                                return false;
+                            }
+                            // A dealer who passes returns straight away, so the report is never
+                            // opened from this method for a dealer.
+                            return true;
+                        }
+                    case Constants.User.BranchHead:
+                        {
+                            if (UserService.GetBranchHeadAllRightDetails(LoginManager.Reference.LoginId))
+                            {
+                                CustomMessageBox.CustomMessageBox.Show(TradeTiger.Tools.Messages.Reference.AllRightMessaage, TradeTiger.Tools.Messages.Reference.CaptionMessageBox, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                                return false;
+                            }
+                            // Only on this path does the method itself open the report, and only
+                            // when the new F&O report is switched on.
+                            if (Constants.IsNewFOReport)
+                            {
+                                UIHelper.Instance.ShowOrderReport(this, Constants.TTModules.DerivativeReport, CustId, false);
+                            }
+                            break;
+                        }
+                    case Constants.User.ProfessionalClient:
+                        {
+                            // With advance orders enabled, the customer rights lookup is skipped
+                            // entirely and the client is always allowed.
+                            if (!LoginManager.Reference.IsAdvanceOrderEnabled)
+                            {
+                                if (UserService.GetCustomerAllRightDetails(LoginManager.Reference.LoginId))
+                                {
+                                    CustomMessageBox.CustomMessageBox.Show(TradeTiger.Tools.Messages.Reference.AllRightMessaage, TradeTiger.Tools.Messages.Reference.CaptionMessageBox, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                                    
+                                    return false;
+                                }
+                            }
+                            break;
+                        }
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                HCTLogger.Logger.Instance.Error(ex.ToString());
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Same rules as DerivativesReport, but it never opens a report itself. On a block it also
+        /// moves focus back to the client list.
+        /// </summary>
+        public bool CashReport()
+        {
+            try
+            {
+                Constants.User userType = Reference.GetUserType();
+                switch (userType)
+                {
+                    case Constants.User.Dealer:
+                        {
+                            if (UserService.GetDealerAllRightDetails(LoginManager.Reference.LoginId))
+                            {
+                                CustomMessageBox.CustomMessageBox.Show(TradeTiger.Tools.Messages.Reference.AllRightMessaage, TradeTiger.Tools.Messages.Reference.CaptionMessageBox, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                                // Focus goes back to the client list so the user can pick another
+                                // client after the block message.
+                                this.cmbPBClientList.Focus();
+                                return false;
+                            }
+                            return true;
+                        }
+                    case Constants.User.BranchHead:
+                        {
+                            if (UserService.GetBranchHeadAllRightDetails(LoginManager.Reference.LoginId))
+                            {
+                                CustomMessageBox.CustomMessageBox.Show(TradeTiger.Tools.Messages.Reference.AllRightMessaage, TradeTiger.Tools.Messages.Reference.CaptionMessageBox, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                                this.cmbPBClientList.Focus();
+                                return false;
+                            }
+                            break;
+                        }
+                    case Constants.User.ProfessionalClient:
+                        {
+                            if (!LoginManager.Reference.IsAdvanceOrderEnabled)
+                            {
+                                if (UserService.GetCustomerAllRightDetails(LoginManager.Reference.LoginId))
+                                {
+                                    CustomMessageBox.CustomMessageBox.Show(TradeTiger.Tools.Messages.Reference.AllRightMessaage, TradeTiger.Tools.Messages.Reference.CaptionMessageBox, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                                    this.cmbPBClientList.Focus();
+                                    return false;
+                                }
+                            }
+                            break;
+                        }
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                HCTLogger.Logger.Instance.Error(ex.ToString());
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Same checks and return contract as CashReport. The only differences are that failures
+        /// are logged with message and stack trace, and no report is opened.
+        /// </summary>
+        public bool IsValidCustomer()
+        {
+            try
+            {
+                Constants.User user = Reference.GetUserType();
+                switch (user)
+                {
+                    case Constants.User.Dealer:
+                        {
+                            if (UserService.GetDealerAllRightDetails(LoginManager.Reference.LoginId))
+                            {
+                                CustomMessageBox.CustomMessageBox.Show(TradeTiger.Tools.Messages.Reference.AllRightMessaage, TradeTiger.Tools.Messages.Reference.CaptionMessageBox, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                                this.cmbPBClientList.Focus();
+                                return false;
+                            }
+                            return true;
+                        }
+                    case Constants.User.BranchHead:
+                        {
+                            if (UserService.GetBranchHeadAllRightDetails(LoginManager.Reference.LoginId))
+                            {
+                                CustomMessageBox.CustomMessageBox.Show(TradeTiger.Tools.Messages.Reference.AllRightMessaage, TradeTiger.Tools.Messages.Reference.CaptionMessageBox, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                                this.cmbPBClientList.Focus();
+                                return false;
+                            }
+                            break;
+                        }
+                    case Constants.User.ProfessionalClient:
+                        {
+                            if (!LoginManager.Reference.IsAdvanceOrderEnabled)
+                            {
+                                if (UserService.GetCustomerAllRightDetails(LoginManager.Reference.LoginId))
+                                {
+                                    CustomMessageBox.CustomMessageBox.Show(TradeTiger.Tools.Messages.Reference.AllRightMessaage, TradeTiger.Tools.Messages.Reference.CaptionMessageBox, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                                    this.cmbPBClientList.Focus();
+                                    return false;
+                                }
+                            }
+                            break;
+                        }
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                HCTLogger.Logger.Instance.Error("Error while validating customer: " + ex.Message + " " + ex.StackTrace);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Returns null on any failure; callers must check before using the result. The key must be
+        /// unique, because Dictionary.Add throws on a duplicate key, which also makes this return
+        /// null.
+        /// </summary>
+        public MFMarketWatchControl CreateBlankMFMarketWatchWindow(string key, string caption, bool isColumnVisibilitySet)
+        {
+            MFMarketWatchControl tradeTigerMFMarketWatch;
+            try
+            {
+                tradeTigerMFMarketWatch = new MFMarketWatchControl();
+                tradeTigerMFMarketWatch.Caption = caption;
+                // The new watch becomes the last focused one before any handler runs, so the
+                // menu-state checks in the scrip handlers look at this window.
+                Constants.LastFocusedMFMarketWatch = key;
+                tradeTigerMFMarketWatch.Key = key;
+                // All handlers are wired before the control is registered, so no add or remove
+                // event can escape the shared scrip-to-watch map.
+                tradeTigerMFMarketWatch.GotFocusonScrip += new MFMarketWatchControl.MouseUpOnMFMarketWatchHandler(tradeTigerMFMarketWatch_GotFocusonScrip);
+                tradeTigerMFMarketWatch.OnMultipleScripAdded += new MFMarketWatchControl.OnMultipleScripAddedHanlder(tradeTigerMFMarketWatch_OnMultipleScripAdded);
+                tradeTigerMFMarketWatch.OnSingleScripRemoved += new MFMarketWatchControl.OnSingleScripRemovedHanlder(tradeTigerMFMarketWatch_OnSingleScripRemoved);
+                tradeTigerMFMarketWatch.OnMultipleScripRemoved += new MFMarketWatchControl.OnMultipleScripRemovedHanlder(tradeTigerMFMarketWatch_OnMultipleScripRemoved);
+                tradeTigerMFMarketWatch.OnShemeListSaved += new MFMarketWatchControl.OnShemeListSavedHanlder(tradeTigerMFMarketWatch_OnShemeListSaved);
+                tradeTigerMFMarketWatch.EnableDisableMenu += new MFMarketWatchControl.EnableDisableOnMFMarketWatch(EnableDisableMFMenu);
+                tradeTigerMFMarketWatch.GotFocusonMFWatch += new MFMarketWatchControl.MouseUpOnMFMWatchHandler(tradeTigerMFMarketWatch_GotFocusonMFWatch);
+
+                // Fires the focus handler once by hand, as if the user had clicked the new watch.
+                tradeTigerMFMarketWatch_GotFocusonScrip(tradeTigerMFMarketWatch, key, caption);
+
+                // Registration comes after wiring. If Add throws on a duplicate key, the control
+                // is left with handlers attached but is never registered.
+                TTApplicationService.Reference.DicMFMarketWatchCollection.Add(key, tradeTigerMFMarketWatch);
+                tradeTigerMFMarketWatch.gridView1.ContextMenu = contextMenu.cmMFMarketWatch;
+
+
+                // A new watch starts empty, so the remove, save and export menus start disabled.
+                IsEnableMarketWatchMenusForDockManager(false);
+
+                // A docked window for this key may already exist; its title is kept in step with
+                // the caption.
+                ToolWindow w = UIHelper.Instance.GetDockableWindow(dockSite, key);
+                if (w != null)
+                {
+                    w.Title = caption;
+                }
+
+            }
+            catch (Exception ex)
+            {
+                HCTLogger.Logger.Instance.Error(ex.ToString());
+                return null;
+            }
+            return tradeTigerMFMarketWatch;
+        }
+
+        /// <summary>
+        /// Relay for the watch control's EnableDisableMenu event, so the control can switch the
+        /// shared menus itself.
+        /// </summary>
+        private void EnableDisableMFMenu(bool flag)
+        {
+
+            IsEnableMarketWatchMenusForDockManager(flag);
+        }
+
+        /// <summary>
+        /// Hosts the single shared market-by-order view in a tool window keyed by title. A second
+        /// call with the same title reuses the existing window instead of adding another.
+        /// </summary>
+        private void AddDockableWindow(string title)
+        {
+            try
+            {
+                ToolWindow toolWindow = null;
+                // The shared MBO view is created lazily and reused by every call.
+                if (MarketByOrderDetails.Reference.MboDetails == null)
+                {
+                    MarketByOrderDetails.Reference.MboDetails = new MBODetails();
+                }
+
+                if (UIHelper.Instance.GetDockableWindow(dockSite, title) == null)
+                {
+                    // The window is locked to bottom docking. CanFloat is set true and then false,
+                    // and the later value applies.
+                    toolWindow = new ToolWindow();
+                    toolWindow.CanFloat = true;
+                    toolWindow.CanHide = false;
+                    toolWindow.CanAutoHide = false;
+                    toolWindow.CanDockAsTabbedDocument = false;
+                    toolWindow.CanDockLeft = false;
+                    toolWindow.CanDockRight = false;
+                    toolWindow.CanDockAsDocument = false;
+                    toolWindow.CanFloat = false;
+                    toolWindow.CanDockTop = false;
+                    toolWindow.CanDockBottom = true;
+                    toolWindow.Content = MarketByOrderDetails.Reference.MboDetails;
+                    toolWindow.Tag = title;
+                    toolWindow.Name = title;
+                    toolWindow.TabIndex = 0;
+                    toolWindow.Title = title;
+                    UIHelper.Instance.AddToDockableWindow(dockSite, toolWindow);
+                    // Shown floating at (250,200) with a 250x300 size once, right after it is
+                    // added.
+                    UIHelper.Instance.ShowFloatingWindow(toolWindow, new System.Windows.Point(250, 200), new System.Windows.Size(250, 300));
+                }
+                else
+                {
+                    toolWindow = UIHelper.Instance.GetDockableWindow(dockSite, title);
+                    // The existing window is re-pointed at the shared view in case its content was
+                    // replaced.
+                    toolWindow.Content = MarketByOrderDetails.Reference.MboDetails;
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandler.Logger.WriteLog("Error while adding DockableWindow", ex);
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// Enables or disables the ribbon and context menus of the MF market watch
+        /// </summary>
+        /// <param name="value">true to enable the menus</param>
+        public void EnableDisableMFMktWatchMenus(bool value)
+        {
+            try
+            {
+                // Each ribbon and context-menu item listed here must be kept in step; any item
+                // left out stays in its old state when the watch empties or fills.
+                btnMFRemoveScheme.IsEnabled = value;
+                sbtnMFSaveSchemeList.IsEnabled = value;
+                contextMenu.mnuItemRemoveScheme.IsEnabled = value;
+                contextMenu.mnuItemRemoveAllScheme.IsEnabled = value;
+                contextMenu.mnuItemSaveSchemeList.IsEnabled = value;
+                contextMenu.mnuItemSaveDataToFile.IsEnabled = value;
+                contextMenu.mnuItemMFShowGridLine.IsEnabled = value;
+                rmiMFSaveDataToFile.IsEnabled = value;
+                btnMFRibbonAction4.IsEnabled = value;
+                btnMFRibbonAction2.IsEnabled = value;
+                btnMFRibbonAction1.IsEnabled = value;
+                btnMFRibbonAction3.IsEnabled = value;
+            }
+            catch (Exception ex)
+            {
+                HCTLogger.Logger.Instance.Error(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Handler Method of saving the scheme list of a MF market watch
+        /// </summary>
+        /// <param name="key">key of marketwatch</param>
+        /// <param name="scrip">caption of the saved scheme list</param>
+        internal void tradeTigerMFMarketWatch_OnShemeListSaved(string key, string scrip)
+        {
+
+            try
+            {
+
+                // Only the caption is passed on; the key argument is not used here.
+                SaveMarketWatchScripSinglewithCaption(scrip);
+            }
+            catch (Exception ex)
+            {
+                HCTLogger.Logger.Instance.Error(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Creates the open and delete menu items of a user defined MF market watch
+        /// </summary>
+        /// <param name="caption">caption of the saved market watch</param>
+        internal void SaveMarketWatchScripSinglewithCaption(string caption)
+        {
+            try
+            {
+                // Builds an open item and a delete item that share the caption as header. Both
+                // click handlers rebuild the file name from that header, so the header must equal
+                // the saved file name without ".xml".
+                System.Windows.Controls.MenuItem menuItem = new System.Windows.Controls.MenuItem();
+                System.Windows.Controls.MenuItem deleteMenuItem = new System.Windows.Controls.MenuItem();
+                menuItem.Header = caption;
+                deleteMenuItem.Header = caption;
+                menuItem.Click += new RoutedEventHandler(mnuitemMFUsrDefined_Click);
+                deleteMenuItem.Click += new RoutedEventHandler(mnuitemMFUsrDefinedDel_Click);
+            }
+            catch (Exception ex)
+            {
+                HCTLogger.Logger.Instance.Error(ex.ToString());
+            }
+        }
+
+        private void mnuitemMFUsrDefinedDel_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                System.Windows.Controls.MenuItem menuItem = (System.Windows.Controls.MenuItem)sender;
+                // The file name is folder + header + ".xml". With a null header the name becomes
+                // just folder + ".xml".
+                string watchFile = FoldersPath.Reference.MFMarketWatchFolder + (menuItem.Header == null ? null : menuItem.Header.ToString()) + ".xml";
+                if (File.Exists(watchFile))
+                {
+                    // The "_Col.xml" companion file is removed only when the main ".xml" file
+                    // existed. An orphan column file with no main file is left in place.
+                    File.Delete(FoldersPath.Reference.MFMarketWatchFolder + (menuItem.Header == null ? null : menuItem.Header.ToString()) + ".xml");
+                    if (File.Exists(FoldersPath.Reference.MFMarketWatchFolder + (menuItem.Header == null ? null : menuItem.Header.ToString()) + "_Col.xml"))
+                    {
+                        File.Delete(FoldersPath.Reference.MFMarketWatchFolder + (menuItem.Header == null ? null : menuItem.Header.ToString()) + "_Col.xml");
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandler.Logger.WriteLog(ex);
+            }
+        }
+
+        private void mnuitemMFUsrDefined_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                System.Windows.Controls.MenuItem menuItem = (System.Windows.Controls.MenuItem)sender;
+                string watchFile = FoldersPath.Reference.MFMarketWatchFolder + (menuItem.Header == null ? null : menuItem.Header.ToString()) + ".xml";
+                // The key and caption come from the running index, and the index is bumped before
+                // the panel is added. So even if adding fails, the next watch gets a new key and
+                // avoids a duplicate dictionary key.
+                string key = "MFWatch" + MFMarketWatchIndex.ToString();
+                string caption = "MF Watch " + MFMarketWatchIndex.ToString();
+                MFMarketWatchIndex++;
+                // Opening a saved list always creates a new watch panel; it never reuses one
+                // already showing this file.
+                AddMFMarketWatchPanel(key, caption, true).FilePath = watchFile;
+            }
+            catch (Exception ex)
+            {
+                HCTLogger.Logger.Instance.Error(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Removes the market watch key from the schemes of the given list
+        /// </summary>
+        /// <param name="key">key of marketwatch</param>
+        /// <param name="scripskey">list of MarketWatchItem that were removed from the market watch</param>
+        private void tradeTigerMFMarketWatch_OnScripsRemoved(object sender, string key, List<MarketWatchItem> scripskey)
+        {
+            try
+            {
+                // ScripInMarketWatch maps each scheme token to the keys of the watches that hold
+                // it. Here only this watch's key is dropped; the token entry stays even when its
+                // list becomes empty.
+                foreach (MarketWatchItem item in scripskey)
+                {
+                    if (TTApplicationService.Reference.MFExchange.ScripInMarketWatch.ContainsKey(GetMarketWatchItem(item)))
+                    {
+                        TTApplicationService.Reference.MFExchange.ScripInMarketWatch[GetMarketWatchItem(item)].SafeRemove(key);
+                    }
+                }
+                // Menu state follows the last focused watch, not the one that raised the event.
+                // For example, removing rows from a background watch still enables the menus when
+                // the focused watch has rows.
+                if (TTApplicationService.Reference.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                {
+                    if (TTApplicationService.Reference.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].gridControl1.VisibleRowCount > 0)
+                    {
+                        IsEnableMarketWatchMenusForDockManager(true);
+                    }
+                    else
+                    {
+                        IsEnableMarketWatchMenusForDockManager(false);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                HCTLogger.Logger.Instance.Error(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Handler Method of adding multiple scrip to marketwatch
+        /// </summary>
+        /// <param name="key">key of marketwatch</param>
+        /// <param name="scripskey">list of MarketWatchItem that need to be added in market watch</param>
+        internal void tradeTigerMFMarketWatch_OnMultipleScripAdded(object sender, string key, List<MarketWatchItem> scripskey)
+        {
+            try
+            {
+                foreach (MarketWatchItem item in scripskey)
+                {
+                    // A token entry is created on first sight, so the key can always be appended
+                    // afterwards.
+                    if (!TTApplicationService.Reference.MFExchange.ScripInMarketWatch.ContainsKey(GetMarketWatchItem(item)))
+                    {
+                        TTApplicationService.Reference.MFExchange.ScripInMarketWatch.SafeAdd(GetMarketWatchItem(item), new List<string>());
+                    }
+                    // The same watch key can be added twice if the same scheme is added again,
+                    // unless SafeAdd prevents it.
+                    TTApplicationService.Reference.MFExchange.ScripInMarketWatch[GetMarketWatchItem(item)].SafeAdd(key);
+                }
+                // The map is updated before subscribing, so entries already exist for these tokens
+                // when the subscription starts.
+                TTApplicationService.Reference.SubscribeMFScrips(scripskey);
+                if (TTApplicationService.Reference.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                {
+                    if (TTApplicationService.Reference.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].gridControl1.VisibleRowCount > 0)
+                    {
+                        IsEnableMarketWatchMenusForDockManager(true);
+                    }
+                    else
+                    {
+                        IsEnableMarketWatchMenusForDockManager(false);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                HCTLogger.Logger.Instance.Error("Error while adding multiple scrips!" + ex.Message + ex.StackTrace);
+            }
+        }
+        /// <summary>
+        /// Handler Method of Removing a single scrip from marketwatch
+        /// </summary>
+        /// <param name="key">key of marketwatch</param>
+        /// <param name="caption">caption of marketwatch</param>
+        /// <param name="scrip">scrip that was removed from the market watch</param>
+        internal void tradeTigerMFMarketWatch_OnSingleScripRemoved(object sender, string key, string caption, string scrip)
+        {
+            try
+            {
+                // Here the scrip string is used directly as the map key, while the list handlers
+                // convert each item with GetMarketWatchItem first. Callers must pass the already
+                // converted token key.
+                if (TTApplicationService.Reference.MFExchange.ScripInMarketWatch.ContainsKey(scrip))
+                {
+                    TTApplicationService.Reference.MFExchange.ScripInMarketWatch[scrip].SafeRemove(key);
+                }
+                if (TTApplicationService.Reference.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                {
+                    if (TTApplicationService.Reference.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].gridControl1.VisibleRowCount > 0)
+                    {
+                        IsEnableMarketWatchMenusForDockManager(true);
+                    }
+                    else
+                    {
+                        IsEnableMarketWatchMenusForDockManager(false);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                HCTLogger.Logger.Instance.Error(ex.ToString());
+            }
+        }
+        /// <summary>
+        /// Handler Method of Removing multiple scrip to marketwatch
+        /// </summary>
+        /// <param name="key">key of marketwatch</param>
+        /// <param name="scripskey">list of MarketWatchItem that need to be Removed in market watch</param>
+        /// <param name="isDeletingmultipleScrip">true when several scrips are deleted at once</param>
+        internal void tradeTigerMFMarketWatch_OnMultipleScripRemoved(object sender, string key, List<MarketWatchItem> scripskey, bool isDeletingmultipleScrip)
+        {
+            // Both branches do the same work, so the flag does not change the outcome.
+            if (isDeletingmultipleScrip)
+            {
+                try
+                {
+                    List<string> selectedTokenKeys = new List<string>();
+                    scripskey.ForEach(item =>
+                    {
+                        // Tokens are converted the same way as in the add handler so they match
+                        // the map keys.
+                        selectedTokenKeys.Add(GetMarketWatchItem(item));
+                    });
+                    // An empty list makes no removal call.
+                    if (selectedTokenKeys.Count > 0)
+                    {
+                        TTApplicationService.Reference.RemoveMBOScripsFromMW(selectedTokenKeys, false, Constants.TTModules.MarketWatch);
+                    }
+                }
+                catch (ArgumentOutOfRangeException ae)
+                {
+                    HCTLogger.Logger.Instance.Error("Error while Removing multiple scrips!" + ae.ToString());
+                }
+                catch (Exception ex)
+                {
+                    HCTLogger.Logger.Instance.Error("Error while Removing multiple scrips!" + ex.ToString());
+                }
+            }
+            else
+            {
+                try
+                {
+                    List<string> selectedTokenKeys = new List<string>();
+                    scripskey.ForEach(item =>
+                    {
+                        selectedTokenKeys.Add(GetMarketWatchItem(item));
+                    });
+                    if (selectedTokenKeys.Count > 0)
+                    {
+                        TTApplicationService.Reference.RemoveMBOScripsFromMW(selectedTokenKeys, false, Constants.TTModules.MarketWatch);
+                    }
+                }
+                catch (ArgumentOutOfRangeException ae)
+                {
+                    HCTLogger.Logger.Instance.Error("Error while Removing multiple scrips!" + ae.ToString());
+                }
+                catch (Exception ex)
+                {
+                    HCTLogger.Logger.Instance.Error("Error while Removing multiple scrips!" + ex.ToString());
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,778 @@
+using System;
+using System.Collections.Concurrent;
+using System.Data;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Net.NetworkInformation;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+using System.Windows.Media.Effects;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.AdminReport.Events;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.ExceptionManager.Execption;
+using Pelralix.TradeTiger.Login.ViewModel;
+using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.MarketWatch.Events;
+using Pelralix.TradeTiger.MenuContainer;
+using Pelralix.TradeTiger.OptionChain;
+using Pelralix.TradeTiger.OptionChain.ViewModel;
+using Pelralix.TradeTiger.Order.View;
+using Pelralix.TradeTiger.Order.ViewModel;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.PriceAlert;
+using Pelralix.TradeTiger.ProcessData;
+using Pelralix.TradeTiger.RawSocket;
+using Pelralix.TradeTiger.ReportServices;
+using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.RKService;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.Ticker;
+using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.RelativeStrengthIndicator;
+using Pelralix.TradeTiger.SpanCalculator;
+using Pelralix.TradeTiger.Login;
+using System.Timers;
+using System.Xml.Serialization;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.AdvancedMarketSummary.Events;
+using Pelralix.TradeTiger.MenuContainer.ContextMenu.ViewModel;
+using Pelralix.TradeTiger.ScripMasterDownloader;
+using System.IO.Compression;
+using Pelralix.TradeTiger.TradeTigerLayer.View.UIInterface;
+using Pelralix.TradeTiger.StrategySetting;
+using Pelralix.TradeTiger.SheruAmibroker;
+using Pelralix.TradeTiger.TraderLibrary;
+using Pelralix.TradeTiger.Tools.ViewModel.Port;
+using Pelralix.TradeTiger.Downloader;
+using Pelralix.TradeTiger.OptionCalculator;
+using Pelralix.TradeTiger.Indices;
+using Pelralix.TradeTiger.ExchangeIndices;
+using Pelralix.TradeTiger.MFOrderReport;
+using Pelralix.TradeTiger.UserSettings;
+using Pelralix.TradeTiger.StockBoard;
+using Pelralix.TradeTiger.TisLibrary;
+using Pelralix.TradeTiger.GraphSettings;
+using Pelralix.TradeTiger.RelativeStrength.View;
+using Pelralix.TradeTiger.BulkOrder;
+using Microsoft.Windows.Controls.Ribbon;
+using Pelralix.TradeTiger.AdvanceOptionChain.ViewModel;
+using Pelralix.TradeTiger.MarketDepth;
+using Pelralix.TradeTiger.NewsandEvents;
+using DataGrid = System.Windows.Controls.DataGrid;
+using MessageBox = System.Windows.MessageBox;
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        #region "Private Callback"
+
+        /// <summary>
+        /// To process option chain based on search option for entered Scrip.
+        /// </summary>
+        public void ProcessOptionChainRequestSmartSearch(Global.OptionChainInfo optInfo)
+        {
+            // Two paths: the new layout hands optInfo straight to PopulateNewOptionChain, while
+            // the old layout resolves the scrip in the NF scrip master and raises a price alert on
+            // the option chain instead. Any exception is logged and swallowed, so nothing reaches
+            // the caller.
+            try
+            {
+                if (DataManager.GetInstance().IsNewOptionChainLayout == true)
+                {
+                    PopulateNewOptionChain(this, optInfo);
+                }
+
+                else
+                {
+                    // The match needs all three of name, exchange and instrument to agree. Only
+                    // optInfo.Scrip is trimmed, so any surrounding spaces on optInfo.Exchange or
+                    // optInfo.Instrument make the lookup fail.
+                    var scrip = (from pair in TTMainPageVM.GetInstance().NFExchange.DicScripMaster.Values
+                                 where pair.Name == optInfo.Scrip.Trim() && pair.ExchangeType.ToString() == optInfo.Exchange && pair.InstType.ToString() == optInfo.Instrument
+                                 select pair).FirstOrDefault();
+
+                    // If nothing matches, the user sees the invalid scrip warning and no alert is
+                    // created.
+                    if (scrip == null)
+                    {
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBox.Show(InformationManager.iObject.InfoMessage.InvalidScrip, Constants.STR_ERROR, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                        return;
+                    }
+                    MarketWatchVO eachMarketWatch = null;
+                    // A scrip already subscribed in a market watch already has live tick data, so
+                    // its last traded price can be used as the spot price. Otherwise a detail tick
+                    // is built below.
+                    if (TTMainPageVM.GetInstance().MarketWatchScripSubscriptionList.Contains(scrip.ScripName))
+                    {
+                        // isSuccess is not checked. The null test on eachMarketWatch is the only
+                        // guard.
+                        bool isSuccess = TTMainPageVM.GetInstance().NFExchange.GetMarketWatchVO(scrip.ScripName, out eachMarketWatch);
+                        if (eachMarketWatch != null)
+                        {
+                            float ltp = eachMarketWatch.TickData.LastTradedPrice;
+                            // A last traded price of zero or less means no tick has arrived yet.
+                            // The alert is skipped and an error is logged, because a zero spot
+                            // price would centre the chain on nothing.
+                            if (ltp > 0)
+                            {
+                                optInfo.SpotPrice = ltp;
+                                PriceAlertHandler.Instance.CreateAlert(this, optInfo);
+                            }
+                            else
+                            {
+                                HelperManager.Instance().Error(InformationManager.iObject.ErrorMessage.TickValueZero + optInfo.Scrip);
+                            }
+                        }
+                    }
+                    else
+                    {
+                        // For an unsubscribed scrip, a detail broadcast tick is built for NFO and
+                        // run through the normal tick pipeline. The alert is then keyed to the
+                        // last focused option chain window, for example "OC" followed by that
+                        // window's number.
+                        Tick tickValue = new Tick(Constants.ExCode.NFO);
+                        tickValue.Name = scrip.ScripName;
+                        tickValue.BroadcastType = Constants.STR_DETAIL;
+                        eachMarketWatch = new MarketWatchVO();
+                        PageStatusHandler.NormalTickToMarketWatchProcessFunction(eachMarketWatch, tickValue);
+                        string optName = Constants.STR_OC + Constants.LastFocusedOptionChainNumber;
+                        PriceAlertHandler.Instance.CreateAlert(this, optName, tickValue, scrip.Name);
+                        // The local view object only carried the tick through processing. It is
+                        // not added to any dictionary here, unlike in ProcessEzyOptionRequest.
+                        eachMarketWatch = null;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                HelperManager.Instance().Error(InformationManager.iObject.ErrorMessage.ERROR_SMART_SEARCH_NEW + HelperMethods.GetErrorMessage(ex));
+            }
+        }
+        #endregion "private Callback"
+        #region "Event Handler for Menu"
+        /// <summary>
+        /// Option chain menu click: To create option chain
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void mnuItemOptionChain_Click(object sender, RoutedEventArgs e)
+        {
+            // Opens an option chain for the row selected in the focused market watch. If the new
+            // layout is on, it always takes the new layout path and skips the login checks.
+            try
+            {
+                if (DataManager.GetInstance().IsNewOptionChainLayout == true)
+                {
+                    OptionChain_NewLayout(this);
+                }
+                else
+                {
+                    // Blocks only when every segment (equity, derivative, currency and commodity)
+                    // is offline. Being logged in to any one segment is enough to continue.
+                    if (GetTradeStatus == Constants.TradeStatus.Offline && GetDerivativeTradeStatus == Constants.TradeStatus.Offline && GetCurrencyTradeStatus == Constants.TradeStatus.Offline && GetCommodityTradeStatus == Constants.TradeStatus.Offline)
+                    {
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult mb = CustomMessageBox.CustomMessageBox.MessageBox.Show(InformationManager.iObject.WarningMessage.NeedToBeLogin, Constants.STR_ERROR, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                        return;
+                    }
+                    // it is a window-level field. When no normal market watch has focus, or the
+                    // focused id is 0, it keeps whatever row an earlier handler left in it.
+                    if (Constants.IsFocusNormalMarketWatch)
+                    {
+                        if (Constants.LastFocusedMarketWatch != 0)
+                        {
+                            it = TTMainPageVM.GetInstance().DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                        }
+                    }
+                    // If no row is available the click does nothing, and no message is shown.
+                    if (it != null)
+                    {
+                        if (it.MarketWatchDatumBVO != null)
+                        {
+                            if (it.ToString() != null)
+                            {
+                                MarketWatchControl getMarketWatchUserControlInfo = TTMainPageVM.GetInstance().DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch);
+                                // The request is built from the grid's own selected node, not from
+                                // it, so both must refer to the same market watch for the chain to
+                                // match the row.
+                                iw = ProcessEventHandler.GetInstance().GetOptionChainRequestFromGridSelectedNode(getMarketWatchUserControlInfo);
+                                CreateOptionChainHandler.GetInstance().NormalOptionChainRequest(this, iw);
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                HelperManager.Instance().Error(HelperMethods.GetErrorMessage(ex));
+            }
+        }
+        /// <summary>
+        /// New Option Chain Handeler
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void OptionChain_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Either the integrated option chain control or the new layout setting sends the
+                // click to the new layout. The checks below apply only to the old layout.
+                if ((Pelralix.TradeTiger.OptionChain.UCOptionChain.IsIntegratedInTT == true || ((DataManager.GetInstance().IsNewOptionChainLayout == true))))
+                {
+                    OptionChain_NewLayout(this);
+                }
+                else
+                {
+                    // Unlike mnuItemOptionChain_Click, this checks only the equity trade status.
+                    // Being offline there blocks the click even if other segments are online.
+                    if (GetTradeStatus == Constants.TradeStatus.Offline)
+                    {
+
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult mb = CustomMessageBox.CustomMessageBox.MessageBox.Show(InformationManager.iObject.WarningMessage.NeedToBeLogin, Constants.STR_ERROR, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                        return;
+                    }
+                    if (Constants.IsFocusNormalMarketWatch)
+                    {
+                        if (Constants.LastFocusedMarketWatch != 0)
+                        {
+                            it = TTMainPageVM.GetInstance().DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                        }
+                    }
+                    if (it != null)
+                    {
+                        if (it.MarketWatchDatumBVO != null)
+                        {
+                            if (it.ToString() != null)
+                            {
+                                // Re-checks the focused id because it can still hold a row from an
+                                // earlier focus while LastFocusedMarketWatch is now 0. In that
+                                // case the handler falls through to the NIFTY default below.
+                                if (Constants.LastFocusedMarketWatch != 0)
+                                {
+                                    MarketWatchControl getMarketWatchUserControlInfo = TTMainPageVM.GetInstance().DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch);
+                                    iw = ProcessEventHandler.GetInstance().GetOptionChainRequestFromGridSelectedNode(getMarketWatchUserControlInfo);
+                                    // A valid scrip opens its own chain and returns early, so the
+                                    // default request further down is never sent as well.
+                                    if (IsValidOptionChainScrip(iw.Exchange, iw.Scrip))
+                                    {
+                                        CreateOptionChainHandler.GetInstance().NormalOptionChainRequest(this, iw);
+                                        return;
+                                    }
+                                    // For an invalid scrip, no warning is shown when the active
+                                    // docking window's title contains the first option chain's
+                                    // request title. In every case the toggle pn is unchecked so
+                                    // it does not stay on with no chain open.
+                                    if (this.akp.ActiveWindow != null)
+                                    {
+                                        if (this.akp.ActiveWindow.Title.Contains(StaticConstants.REQUEST_OPT_C_INFO + 1))
+                                        {
+                                            this.pn.IsChecked = false;
+                                        }
+                                        else
+                                        {
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBox.Show(InformationManager.iObject.InfoMessage.InvalidScrip, Constants.STR_ERROR, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                                        }
+                                    }
+                                    this.pn.IsChecked = false;
+                                    return;
+                                }
+                            }
+                        }
+                    }
+                    // Reached when there is no usable selected row. It falls back to a NIFTY chain
+                    // on NFO. An empty Expiry leaves the choice of expiry to the request handler.
+                    if (GetTradeStatus != Constants.TradeStatus.Offline)
+                    {
+                        iw = ProcessEventHandler.GetInstance().GetDefaultOptionChainRequest();
+                        iw.Exchange = TTMainPageVM.GetInstance().GetExchangeString(Constants.ExCode.NFO);
+                        iw.Scrip = Constants.NIFTY;
+                        iw.Instrument = TTMainPageVM.GetInstance().GetInstrumentCode(Exchange.NFO, Constants.NIFTY);
+                        iw.Expiry = string.Empty;
+                        CreateOptionChainHandler.GetInstance().NormalOptionChainRequest(this, iw);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                HelperManager.Instance().Error(HelperMethods.GetErrorMessage(ex));
+            }
+        }
+        /// <summary>
+        /// The smart option chain needs the equity segment online. Otherwise an information message
+        /// is shown and no request is made.
+        /// </summary>
+        private void SmartOption_Click(object sender, RoutedEventArgs e)
+        {
+            if (GetTradeStatus != Constants.TradeStatus.Offline)
+            {
+                CreateOptionChainHandler.GetInstance().SmartOptionChainRequest(this);
+            }
+            else
+            {
+                CustomMessageBox.CustomMessageBox.MessageBoxResult mb = CustomMessageBox.CustomMessageBox.MessageBox.Show(InformationManager.iObject.InformationMessage.INFO_NO_REALTIME_SCRIP_SMARTOC_REQUEST);
+            }
+        }
+        #region "EzyOption"
+        /// <summary>
+        /// Opens the smart search window for the first scrip-master entry whose name contains
+        /// NIFTY. Because Contains is used, any scrip with NIFTY in its name can be picked,
+        /// whichever one the dictionary enumerates first.
+        /// </summary>
+        public void ProcessEzyOptionRequest()
+        {
+            try
+            {
+                var scrip = (from pair in TTMainPageVM.GetInstance().NFExchange.DicScripMaster.Values
+                             where pair.Name.Contains(Constants.NIFTY)
+                             select pair.Name).FirstOrDefault();
+                MarketWatchVO eachMarketWatch = null;
+                // With no match, the window is still attached with a null tick so it opens empty,
+                // and the error is logged with the user id.
+                if (string.IsNullOrEmpty(scrip))
+                {
+                    HandleSmartSeacrhWindow(Constants.ATTACH_HANDLE_SMART_SEARCH, null);
+                    HelperManager.Instance().Error(InformationManager.iObject.InformationMessage.UNABLE_TO_RECEIVE_SCRIP + ProcessEventHandler.GetInstance().GetLoginInformation().StrUserId);
+                    return;
+                }
+                else if (TTMainPageVM.GetInstance().MarketWatchScripSubscriptionList.Contains(scrip))
+                {
+                    // Reuses the subscribed view's tick. If no view is returned, only an error is
+                    // logged and the window is not attached.
+                    bool isSuccess = TTMainPageVM.GetInstance().NFExchange.GetMarketWatchVO(scrip, out eachMarketWatch);
+                    if (eachMarketWatch != null)
+                    {
+                        HandleSmartSeacrhWindow(Constants.ATTACH_HANDLE_SMART_SEARCH, eachMarketWatch.TickData);
+                    }
+                    else
+                    {
+                        HelperManager.Instance().Error(InformationManager.iObject.ErrorMessage.TickValueZero + ProcessEventHandler.GetInstance().GetLoginInformation().StrUserId);
+                    }
+                }
+                else
+                {
+                    // For an unsubscribed scrip, a detail tick is built and run through the tick
+                    // pipeline. It is registered in the NF view dictionary before the window is
+                    // attached, so later lookups by name find it.
+                    Tick tickValue = new Tick(Constants.ExCode.NFO);
+                    tickValue.Name = scrip;
+                    tickValue.BroadcastType = Constants.STR_DETAIL;
+                    // AlertValue is taken from ScripSymbol after Name is set, so it depends on the
+                    // Tick class deriving ScripSymbol from Name.
+                    tickValue.AlertValue = tickValue.ScripSymbol.Trim();
+                    eachMarketWatch = new MarketWatchVO();
+                    PageStatusHandler.NormalTickToMarketWatchProcessFunction(eachMarketWatch, tickValue);
+                    TTMainPageVM.GetInstance().NFExchange.AddToMarketWatchVODictionary(tickValue.Name, eachMarketWatch);
+                    HandleSmartSeacrhWindow(Constants.ATTACH_HANDLE_SMART_SEARCH, tickValue);
+                    eachMarketWatch = null;
+                }
+            }
+            catch (Exception ex)
+            {
+                HelperManager.Instance().Error(HelperMethods.GetErrorMessage(ex));
+            }
+        }
+        #endregion
+        /// <summary>
+        /// Opens the research stock board for the selected market watch row. Every path that has no
+        /// row does nothing.
+        /// </summary>
+        private void mnuItemResearch_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (Constants.IsFocusNormalMarketWatch)
+                {
+                    if (Constants.LastFocusedMarketWatch != 0)
+                    {
+                        it = TTMainPageVM.GetInstance().DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                    }
+                }
+                if (it != null)
+                {
+                    if (it.MarketWatchDatumBVO != null)
+                    {
+                        if (it.ToString() != null)
+                        {
+                            string selectedScripName = it.ToString();
+                            string scripInstrumentCode = it.MarketWatchDatumBVO.GetScripInstrument();
+                            string scripExchSymbol = it.ExchSymbol;
+                            // Maps the row's instrument to a board category and instrument code.
+                            // Anything not listed keeps VIX as the category and the row's own
+                            // instrument code.
+                            string selectedInstrument = Constants.VIX;
+                            if (it.MarketWatchDatumBVO.InstrumentName.Equals(Constants.FUTIDX))
+                            {
+                                // Index futures and index options both use NIFTY as the category.
+                                // Stock futures and stock options use the index futures constant
+                                // as the category instead.
+                                selectedInstrument = "NIFTY";
+                                scripInstrumentCode = Constants.INDEXFUTURES;
+                            }
+
+                            else if (it.MarketWatchDatumBVO.InstrumentName.Equals(Constants.OPTIDX))
+                            {
+                                selectedInstrument = "NIFTY";
+                                scripInstrumentCode = Constants.INDEXOPTION;
+                            }
+                            else if (it.MarketWatchDatumBVO.InstrumentName.Equals(Constants.FUTSTK))
+                            {
+                                selectedInstrument = Constants.INDEXFUTURES;
+                                scripInstrumentCode = Constants.STOCKFUTURES;
+                            }
+                            else if (it.MarketWatchDatumBVO.InstrumentName.Equals(Constants.OPTSTK))
+                            {
+                                selectedInstrument = Constants.INDEXFUTURES;
+                                scripInstrumentCode = Constants.STOCKOPTIONS;
+                            }
+
+                            StockBoardHandler.GetInstance().AddStockBoard(selectedScripName, scripInstrumentCode, true, scripExchSymbol, selectedInstrument);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                HelperManager.Instance().Error(HelperMethods.GetErrorMessage(ex));
+            }
+        }
+        #region "Graph Methods"
+
+        /// <summary>
+        /// Turns on both the 360 view and the graphical view and clears all three graph link modes.
+        /// The 360 view and the link modes are kept mutually exclusive in every handler here.
+        /// </summary>
+        private void mnuItem360GraphicalView_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Each chained assignment sets the static flag first and then mirrors it onto the
+                // menu tick, so the two never disagree.
+                contextMenu.mnuItem360GraphicalView.IsChecked = Constants.isGraphicalViewby360 = true;
+                contextMenu.mnuItemGraphicalView.IsChecked = Constants.isGraphicalView = true;
+                contextMenu.mnuItemGraphLinkByScrip.IsChecked = Constants.isEnabledGraphLinkByScrip = false;
+                contextMenu.mnuItemGraphLinkByPeriod.IsChecked = Constants.isEnabledGraphLinkByPeriod = false;
+                contextMenu.mnuItemGraphLinkByExchange.IsChecked = Constants.isEnabledGraphLinkByExchange = false;
+                if (Constants.IsFocusNormalMarketWatch)
+                {
+                    if (Constants.LastFocusedMarketWatch != 0)
+                    {
+                        it = TTMainPageVM.GetInstance().DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                    }
+                }
+                if (it != null)
+                {
+                    if (it.MarketWatchDatumBVO != null)
+                    {
+                        if (it.ToString() != null)
+                        {
+                            string selectedScripName = it.ToString();
+
+                            // Asks for the short names of the selected row. Charts are opened from
+                            // that response, not directly from this handler.
+                            ProcessEventHandler.GetInstance().ShortNamesRequest(ProcessEventHandler.GetInstance().ReqShortNames(it.MarketWatchDatumBVO, selectedScripName, false));
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                HelperManager.Instance().Error(HelperMethods.GetErrorMessage(ex));
+            }
+        }
+
+        /// <summary>
+        /// To start or stop graph link by period
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void mnuItemGraphLinkByPeriod_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // The current check state decides whether this click starts or stops linking. Only
+                // one link mode can be active at a time, so starting one clears the others and the
+                // 360 view.
+                if (contextMenu.mnuItemGraphLinkByPeriod.IsChecked == false)
+                {
+                    contextMenu.mnuItemGraphLinkByPeriod.IsChecked = Constants.isEnabledGraphLinkByPeriod = true;
+                    contextMenu.mnuItemGraphLinkByPeriod.Header = StaticConstants.LINK_TYPE_PERIOD_STOP;
+                    // Linking is switched on before the other modes' flags are cleared. Callers
+                    // must not rely on only one flag being true while linkTWGraph runs.
+                    TTMainPageVM.GetInstance().linkTWGraph(StaticConstants.LINK_VALUE_PERIOD);
+
+                    contextMenu.mnuItemGraphLinkByExchange.IsChecked = Constants.isEnabledGraphLinkByExchange = false;
+                    contextMenu.mnuItemGraphLinkByExchange.Header = StaticConstants.LINK_TYPE_EXCHANGE;
+                    contextMenu.mnuItemGraphLinkByScrip.IsChecked = Constants.isEnabledGraphLinkByScrip = false;
+                    contextMenu.mnuItemGraphLinkByScrip.Header = StaticConstants.LINK_TYPE_SCRIP;
+                    contextMenu.mnuItem360GraphicalView.IsChecked = Constants.isGraphicalViewby360 = false;
+                    linkgraphPeriod();
+                }
+                else
+                {
+                    contextMenu.mnuItemGraphLinkByPeriod.IsChecked = Constants.isEnabledGraphLinkByPeriod = false;
+                    contextMenu.mnuItemGraphLinkByPeriod.Header = StaticConstants.LINK_TYPE_PERIOD;
+                    // Stopping resets only this mode and its header. The other modes were already
+                    // off, because starting this one cleared them.
+                    TTMainPageVM.GetInstance().linkTWGraph(StaticConstants.LINK_VALUE_NONE);
+                }
+            }
+            catch (Exception ex)
+            {
+                HelperManager.Instance().Error(HelperMethods.GetErrorMessage(ex));
+            }
+        }
+
+        /// <summary>
+        /// To start or stop graph link by exchange
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void mnuItemGraphLinkByExchange_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Exchange linking needs a selected row to seed the charts. Without one, the mode
+                // is switched back off at the end of this branch.
+                if (contextMenu.mnuItemGraphLinkByExchange.IsChecked == false)
+                {
+                    contextMenu.mnuItemGraphLinkByExchange.IsChecked = Constants.isEnabledGraphLinkByExchange = true;
+                    contextMenu.mnuItemGraphLinkByPeriod.IsChecked = Constants.isEnabledGraphLinkByPeriod = false;
+                    contextMenu.mnuItemGraphLinkByScrip.IsChecked = Constants.isEnabledGraphLinkByScrip = false;
+                    contextMenu.mnuItem360GraphicalView.IsChecked = Constants.isGraphicalViewby360 = false;
+                    contextMenu.mnuItemGraphLinkByExchange.Header = StaticConstants.LINK_TYPE_EXCHANGE_STOP;
+                    TTMainPageVM.GetInstance().linkTWGraph(StaticConstants.LINK_VALUE_EXCHANGE);
+
+                    contextMenu.mnuItemGraphLinkByPeriod.Header = StaticConstants.LINK_TYPE_PERIOD;
+                    contextMenu.mnuItemGraphLinkByScrip.Header = StaticConstants.LINK_TYPE_SCRIP;
+
+                    if (Constants.IsFocusNormalMarketWatch)
+                    {
+                        if (Constants.LastFocusedMarketWatch != 0)
+                        {
+                            it = TTMainPageVM.GetInstance().DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                        }
+                    }
+                    if (it != null)
+                    {
+                        if (it.MarketWatchDatumBVO != null)
+                        {
+                            if (it.ToString() != null)
+                            {
+                                string selectedScripName = it.ToString();
+                                ProcessEventHandler.GetInstance().ShortNamesRequest(ProcessEventHandler.GetInstance().ReqShortNames(it.MarketWatchDatumBVO, selectedScripName, false));
+                                // Returns so the rollback below runs only when no usable row was
+                                // found.
+                                return;
+                            }
+                        }
+                    }
+                    // The rollback resets the flag and header but does not call linkTWGraph with
+                    // LINK_VALUE_NONE, so the exchange link mode set above is still in force
+                    // there.
+                    contextMenu.mnuItemGraphLinkByExchange.IsChecked = Constants.isEnabledGraphLinkByExchange = false;
+                    contextMenu.mnuItemGraphLinkByExchange.Header = StaticConstants.LINK_TYPE_EXCHANGE;
+                }
+                else
+                {
+                    contextMenu.mnuItemGraphLinkByExchange.IsChecked = Constants.isEnabledGraphLinkByExchange = false;
+                    contextMenu.mnuItemGraphLinkByExchange.Header = StaticConstants.LINK_TYPE_EXCHANGE;
+                    TTMainPageVM.GetInstance().linkTWGraph(StaticConstants.LINK_VALUE_NONE);
+                }
+            }
+            catch (Exception ex)
+            {
+                HelperManager.Instance().Error(HelperMethods.GetErrorMessage(ex));
+            }
+        }
+
+        /// <summary>
+        /// To start or stop graph link by scrip
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void mnuItemGraphLinkByScrip_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (contextMenu.mnuItemGraphLinkByScrip.IsChecked == false)
+                {
+                    // Scrip linking needs more than one open graph. With one graph or none, the
+                    // click changes nothing and the item stays unchecked.
+                    if (TTMainPageVM.GetInstance().DicGraphCollection.Count() > 1)
+                    {
+                        contextMenu.mnuItemGraphLinkByPeriod.IsChecked = Constants.isEnabledGraphLinkByPeriod = false;
+                        contextMenu.mnuItemGraphLinkByPeriod.Header = StaticConstants.LINK_TYPE_PERIOD;
+                        contextMenu.mnuItemGraphLinkByExchange.IsChecked = Constants.isEnabledGraphLinkByExchange = false;
+                        contextMenu.mnuItemGraphLinkByExchange.Header = StaticConstants.LINK_TYPE_EXCHANGE;
+                        contextMenu.mnuItemGraphLinkByScrip.IsChecked = Constants.isEnabledGraphLinkByScrip = true;
+                        // The stop header here reuses the exchange-and-scrip stop text rather than
+                        // a scrip-only one.
+                        contextMenu.mnuItemGraphLinkByScrip.Header = StaticConstants.LINK_TYPE_EXCHANGE_SCRIP_STOP;
+                        TTMainPageVM.GetInstance().linkTWGraph(StaticConstants.LINK_VALUE_SCRIP);
+                        contextMenu.mnuItem360GraphicalView.IsChecked = Constants.isGraphicalViewby360 = false;
+                        if (Constants.IsFocusNormalMarketWatch)
+                        {
+                            if (Constants.LastFocusedMarketWatch != 0)
+                            {
+                                it = TTMainPageVM.GetInstance().DicMarketWatchCollection.GetValue(Constants.LastFocusedMarketWatch).MarketWatchItem;
+                            }
+                        }
+                        if (it != null)
+                        {
+                            if (it.MarketWatchDatumBVO != null)
+                            {
+                                if (it.ToString() != null)
+                                {
+                                    // Opens the selected scrip's graph directly, so the linked
+                                    // charts pick it up under the scrip link just set.
+                                    TTMainPageVM.GetInstance().OpenGraph(it.MarketWatchDatumBVO, it.ToString(), false, false, false, false, null, null);
+                                }
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    contextMenu.mnuItemGraphLinkByScrip.IsChecked = Constants.isEnabledGraphLinkByScrip = false;
+                    contextMenu.mnuItemGraphLinkByScrip.Header = StaticConstants.LINK_TYPE_SCRIP;
+                    TTMainPageVM.GetInstance().linkTWGraph(StaticConstants.LINK_VALUE_NONE);
+                }
+            }
+            catch (Exception ex)
+            {
+                HelperManager.Instance().Error(HelperMethods.GetErrorMessage(ex));
+            }
+        }
+        #endregion
+        #region "Order Side Menu related Methods"
+
+        /// <summary>
+        /// Order menu handlers do nothing unless the new order control is on. Each passes a fixed
+        /// buy or sell side, order type, advanced order type and product. The empty strings leave
+        /// the scrip to the order window.
+        /// </summary>
+        private void mnuItemBuy_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsNewOrderControl == true)
+            {
+                // Buy opens as a regular market order, while Sell and Short Sell open as regular
+                // limit orders.
+                LaunchOrderWindow(this, "", "", false, Global.BuySellType.BUY, Constants.IgOrderType.REGULAR_MARKET_ORDER, Global.AdvOrderType.NEW_ORDER, Global.ProductType.NORMAL, false);
+            }
+        }
+
+        private void mnuItemSell_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsNewOrderControl == true)
+            {
+                LaunchOrderWindow(this, "", "", false, Global.BuySellType.SELL, Constants.IgOrderType.REGULAR_LIMIT_ORDER, Global.AdvOrderType.NEW_ORDER, Global.ProductType.NORMAL, false);
+            }
+        }
+
+        private void mnuItemShortSell_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsNewOrderControl == true)
+            {
+                // Short Sell differs from Sell only in the third argument, which is true here.
+                LaunchOrderWindow(this, "", "", true, Global.BuySellType.SELL, Constants.IgOrderType.REGULAR_LIMIT_ORDER, Global.AdvOrderType.NEW_ORDER, Global.ProductType.NORMAL, false);
+            }
+        }
+
+        private void mnuIgniteBuy_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsNewOrderControl == true)
+            {
+                // The Ignite pair are the only handlers that pass true as the last argument. They
+                // use the BIGTRADE advanced type with the MIS product.
+                LaunchOrderWindow(this, "", "", false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_IgniteON, Global.AdvOrderType.BIGTRADE, Global.ProductType.MIS, true);
+            }
+        }
+
+        private void mnuIgniteSell_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsNewOrderControl == true)
+            {
+                LaunchOrderWindow(this, "", "", false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_IgniteON, Global.AdvOrderType.BIGTRADE, Global.ProductType.MIS, true);
+            }
+        }
+
+        private void mnuBuyEMF_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsNewOrderControl == true)
+            {
+                // EMF orders use the SMARTF1 product with a plain new order.
+                LaunchOrderWindow(this, "", "", false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_EMF, Global.AdvOrderType.NEW_ORDER, Global.ProductType.SMARTF1, false);
+            }
+        }
+
+        private void mnuSellEMF_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsNewOrderControl == true)
+            {
+                LaunchOrderWindow(this, "", "", false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_EMF, Global.AdvOrderType.NEW_ORDER, Global.ProductType.SMARTF1, false);
+            }
+        }
+
+        private void mnuBuyBigTradePlus_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsNewOrderControl == true)
+            {
+                // BigTradePlus orders use the NRML product. The TSL variants below also use NRML
+                // but have their own advanced order type.
+                LaunchOrderWindow(this, "", "", false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_BIGTRADEPLUS, Global.AdvOrderType.BIGTRADE, Global.ProductType.NRML, false);
+            }
+        }
+
+        private void mnuSellBigTradePlus_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsNewOrderControl == true)
+            {
+                LaunchOrderWindow(this, "", "", false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_BIGTRADEPLUS, Global.AdvOrderType.BIGTRADE, Global.ProductType.NRML, false);
+            }
+        }
+
+        private void mnuBuyBigTradePlusTSL_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsNewOrderControl == true)
+            {
+                LaunchOrderWindow(this, "", "", false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_BIGTRADEPLUSTSL, Global.AdvOrderType.BIGTRADEPLUSTSL, Global.ProductType.NRML, false);
+            }
+        }
+
+        private void mnuSellBigTradePlusTSL_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsNewOrderControl == true)
+            {
+                LaunchOrderWindow(this, "", "", false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_BIGTRADEPLUSTSL, Global.AdvOrderType.BIGTRADEPLUSTSL, Global.ProductType.NRML, false);
+            }
+        }
+
+        private void mnuBuyMax_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsNewOrderControl == true)
+            {
+                // Max orders are plain new orders on the MIS product.
+                LaunchOrderWindow(this, "", "", false, Global.BuySellType.BUY, Constants.IgOrderType.BUY_MAX, Global.AdvOrderType.NEW_ORDER, Global.ProductType.MIS, false);
+            }
+        }
+
+        private void mnuSellMax_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsNewOrderControl == true)
+            {
+                LaunchOrderWindow(this, "", "", false, Global.BuySellType.SELL, Constants.IgOrderType.SELL_MAX, Global.AdvOrderType.NEW_ORDER, Global.ProductType.MIS, false);
+            }
+        }
+        #endregion
+        #endregion
+    }
+}

@@ -1,0 +1,787 @@
+using Microsoft.Windows.Controls.Ribbon;
+using Pelralix.TradeTiger.AdminReport;
+using Pelralix.TradeTiger.AdvanceOptionChain;
+using Pelralix.TradeTiger.AdvancedMarketSummary;
+using Pelralix.TradeTiger.AboutUs;
+using Pelralix.TradeTiger.AddScrip;
+using Pelralix.TradeTiger.CommonController;
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.FundTransfer;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.CustomWindow;
+using Pelralix.TradeTiger.Global.Subcription;
+using Pelralix.TradeTiger.HtmlPages;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.IgniteScanner;
+using Pelralix.TradeTiger.Log;
+using Pelralix.TradeTiger.MarketDepth;
+using Pelralix.TradeTiger.MarketIndices;
+using Pelralix.TradeTiger.OptionCalculator;
+using Pelralix.TradeTiger.OptionChain.SimpleOptionChain;
+using Pelralix.TradeTiger.OrderBook;
+using Pelralix.TradeTiger.OrderExport;
+using Pelralix.TradeTiger.PriceAlert;
+using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.RelativeStrength;
+using Pelralix.TradeTiger.SpanCalculator;
+using Pelralix.TradeTiger.StockBoard;
+using Pelralix.TradeTiger.SystemTroubleshooting;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.Trade;
+using Pelralix.TradeTiger.TraderLibrary;
+using Pelralix.TradeTiger.UserFeedback;
+using Pelralix.TradeTiger.UserSettings;
+using Pelralix.TradeTiger.Login;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+using Pelralix.Tradetiger.FeedServices;
+using Pelralix.TradeTiger.BulkOrder;
+using Pelralix.TradeTiger.AboutUsRibbon;
+using Pelralix.TradeTiger.NewsandEvents;
+using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.Indices;
+using Pelralix.TradeTiger.Downloader;
+using Pelralix.TradeTiger.ExchangeIndices;
+using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.MFOrder;
+using Pelralix.TradeTiger.MFOrderReport;
+using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.MFAddScrip;
+using Pelralix.TradeTiger.AddStgyScrip;
+using Pelralix.TradeTiger.StrategySetting;
+using Pelralix.TradeTiger.Global.UATLog;
+using Pelralix.TradeTiger.Global.UAT;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.TS.Equity;
+using Pelralix.TradeTiger.Trade.V1.Requests;
+using Pelralix.TradeTiger.Trade.V1.Responses;
+using Pelralix.TradeTiger.TTNews;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        #region Window Closing
+
+        /// <summary>
+        /// Handles the Window_Closing event of the Window control.
+        /// </summary>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="System.ComponentModel.CancelEventArgs"/> instance containing the event data.</param>
+        private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            // Defaults to Yes so that when no confirmation is required the exit path runs without
+            // showing a dialog.
+            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes;
+            try
+            {
+                if (Constants.IsConfirmationRequired)
+                {
+                    // Only this dialog can turn the result into No; a No answer cancels the close
+                    // further down.
+                    messageBoxResult = CustomMessageBox.CustomMessageBox.Show(ResourceMessage.ExitMsg, StaticResource.GetString("ApplicationName"), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question);
+                }
+                if (messageBoxResult == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                {
+                    // Set before any teardown so that connection handlers running during shutdown
+                    // can tell this disconnection is intended.
+                    Constants.IsValidDisconnection = true;
+                    try
+                    {
+                        // Usage data is logged only for a session that was established; a
+                        // SessionID of zero or less skips it.
+                        if (Constants.SessionID > 0)
+                        {
+                            UATDataLog logData = CreateLogForUAT();
+                            // The size dictionary is attached just before logging, so the entry
+                            // carries the values as they stand at exit.
+                            logData.dicData = DataLog.dicSize;
+                            LogDataForUAT(logData);
+                            UATDataLog.Reference.LogUATData();
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        // A failure while logging usage data is written to the log and does not
+                        // stop the exit.
+                        Logger.Reference.LogException(ex.StackTrace + ex.Message);
+                    }
+                    finally 
+                    {
+                        // This repeats the outer finally's check on the result and canExit; gy is
+                        // released only when the process is going to exit.
+                        if (messageBoxResult == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes
+                            && canExit)
+                        {
+                            gy = null;
+                        }
+                    }
+
+                    // Makes this window the main window and ties shutdown to its closing, so the
+                    // application ends when this window closes.
+                    TraderApplication.Current.MainWindow = this;
+                    TraderApplication.Current.ShutdownMode = ShutdownMode.OnMainWindowClose;
+                    // Set before the heartbeat is stopped and the process exits, so native code
+                    // sees that termination is allowed.
+                    NativeGMethods.canTerminate = true;
+
+                    // The login setting is saved and the timer window closed only for an
+                    // auto-login session.
+                    if (Constants.IsAutoLoggedIn)
+                    {
+                        SetLoginSetting();
+
+                        this.CloseCustomWindow("TimerWindow", null);
+                    }
+                    try
+                    {
+                        try
+                        {
+                            // Intermediary object data is cleared only for the Intermediary
+                            // terminal; trade memory is cleared for every terminal.
+                            if (Constants.CurrentTerminal == Constants.User.Intermediary)
+                            {
+                                IntermediaryData.Reference.ClearObject();
+                                IntermediaryData.Reference.ClearIntermediaryObjectData();
+                            }
+
+                            IntermediaryData.Reference.ClearTradeMemory();
+                        }
+                        catch (Exception ex)
+                        {
+                            Logger.Reference.LogException(ex.StackTrace + ex.Message);
+                        }
+                        // Feed and list teardown has its own catch, so a failure here still lets
+                        // the settings and layout below be saved.
+                        try
+                        {
+                            // The feed thread is told to stop before the lists it fills are
+                            // cleared.
+                            SubscriptionManager.Reference.StopHTFeedThread = true;
+                            aiz.Items.Clear();
+                            EN.Items.Clear();
+                            FN.Items.Clear();
+                            SN.Items.Clear();
+                            TN.Items.Clear();
+                            HO.Items.Clear();
+                            IO.Items.Clear();
+                        }
+                        catch (Exception ex)
+                        {
+                            Logger.Reference.LogException(ex.StackTrace + ex.Message);
+                        }
+
+                        // The result is not checked; the reports, market watch, system config and
+                        // layout are saved whether or not this succeeds.
+                        bool result = UserSettingManager.CreateAllConfigFiles(Constants.CurrentUser.ClientID);
+
+                        SendReports.OrderReports.Reference.SaveSendReport();
+                        RefreshMarketWatch.Reference.SaveMarketWatch();
+                        SystemConfigInfo.Reference.SaveSystemConfigData();
+                        LayoutSave();
+                        // The heartbeat thread is aborted only if it exists and is still running,
+                        // so a thread that has already ended is left as it is.
+                        if (hk != null)
+                        {
+                            if (hk.IsAlive)
+                            {
+                                hk.Abort();
+                                Logger.Reference.LogMessage("HeartBeat Stopped");
+                            }
+                        }
+                    }
+                    catch(Exception ex)
+                    {
+                        // A failure in any save step skips the steps after it, and the close
+                        // continues.
+                        Logger.Reference.LogException(ex.Message);
+                    }
+                }
+                else
+                {
+                    // Any answer other than Yes cancels the close and keeps the window open.
+                    e.Cancel = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Reference.LogException(ex.ToString());
+            }
+            finally
+            {
+                // Runs even after an exception above, so once exit is confirmed and canExit is set
+                // the API clients are still updated and the process ends.
+                if (messageBoxResult == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes
+                    && canExit)
+                {
+                    // The logger is closed first so that queued entries are written before
+                    // Environment.Exit ends the process.
+                    Logger.Reference.OnClose();
+                    Logger.Reference.SetEventToExitExceptionLog();
+                    // The API clients are given the final login, connection, exchange and instance
+                    // values before the process exits.
+                    UpdateAPIClients.UpdateLoginStatus(Constants.DisconnectedFromLogin);
+                    UpdateAPIClients.SetConnectedStatusValue(Constants.ConnectedStatus);
+                    UpdateAPIClients.SetConnectedExchangeValue(Constants.ConnectedExchange);
+                    UpdateAPIClients.SetInstanceValue(Constants.InstanceId);
+                    // Environment.Exit ends the process at once, so no code after this in the
+                    // closing handler runs.
+                    Environment.Exit(0);
+                }
+            }
+        }
+
+        #endregion
+
+        #region Market Watch
+
+        #region NewMarketWatch_Click
+
+        /// <summary>
+        /// Opens a new market watch. If "don't repeat" was saved for the global watch, it opens one
+        /// directly without asking the user.
+        /// </summary>
+        private void NewMarketWatch_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                #region Global MW Functionality
+
+                // The saved flag is read from recently opened watches; when there is no global
+                // entry the flag is treated as unset.
+                if (UserData.dicRecentlyOpenedMW.ContainsKey(ResourceMessage.GlobalMW))
+                {
+                    Constants.isCheckedForGM = ((GlobalMW)UserData.dicRecentlyOpenedMW[ResourceMessage.GlobalMW]).isFlagEnable;
+                }
+                else
+                {
+                    Constants.isCheckedForGM = false;
+                }
+                // The count of open market watches is read before the prompt and passed to it for
+                // its message text.
+                int newMWMessage = UtilityMethods.GetMarketWatchCount(MainWindow.Reference, null);
+                AlertMessageForMW alertmessagemw;
+                #endregion
+
+                alertmessagemw = MarketWatch.MarketWatch.ShowAlertMessageForMW();
+                ExtensionMethods.OwnWindow(alertmessagemw, this);
+                MarketWatch.MarketWatch.GetTotalMessages(alertmessagemw, newMWMessage);
+                alertmessagemw.chkDontRepeat.IsChecked = Constants.isCheckedForGM;
+
+                #region Opening MarketWatches
+
+                // When the flag is set, a global watch opens and the method returns before the
+                // dialog is shown.
+                if (Constants.isCheckedForGM)
+                {
+                    string gmKey = ResourceMessage.GlobalMW + MarketWatchIndex;
+                    var GlobalMW = UtilityMethods.OpenMarketWatch(this, gmKey);
+                    return;
+                }
+                // The dialog can return null, which is handled the same as false: no watch is
+                // opened.
+                bool? dialog = alertmessagemw.ShowDialogByUser();
+                if (dialog == true)
+                {
+                    if (alertmessagemw.MarketWatchType == ResourceMessage.MarketWatchMyTrader)
+                    {
+                        string cmwKey = ResourceMessage.CustomMW + CMarketWatchIndex;
+                        var CMarketWatch = UtilityMethods.OpenMarketWatch(this, cmwKey, isMyTrader: true);
+                    }
+                    else if (alertmessagemw.MarketWatchType == ResourceMessage.GlobalMW)
+                    {
+                        // The flag is only ever set to true here; unchecking the box leaves the
+                        // current value unchanged.
+                        if ((bool)alertmessagemw.chkDontRepeat.IsChecked)
+                            Constants.isCheckedForGM = (bool)alertmessagemw.chkDontRepeat.IsChecked;
+                        // The flag is persisted before the global watch opens, so the next click
+                        // honours it.
+                        SetGlobalMwFlag(Constants.isCheckedForGM);
+                        string gmKey = ResourceMessage.GlobalMW + MarketWatchIndex;
+                        var GlobalMW = UtilityMethods.OpenMarketWatch(this, gmKey);
+                    }
+                }
+                #endregion
+            }
+            catch (Exception ex)
+            {
+                Logger.Reference.LogException(ex.ToString());
+            }
+        }
+        /// <summary>
+        /// Replaces the global watch entry with a new GlobalMW holding only isRemove, then writes
+        /// the user settings. Nothing is done when the dictionary is null.
+        /// </summary>
+        public void SetGlobalMwFlag(bool isRemoveFlag)
+        {
+            if (UserData.dicRecentlyOpenedMW != null)
+            {
+                if (!UserData.dicRecentlyOpenedMW.ContainsKey(ResourceMessage.GlobalMW))
+                {
+                    var val = new GlobalMW();
+                    val.isRemove = isRemoveFlag;
+                    UserData.dicRecentlyOpenedMW.Add(ResourceMessage.GlobalMW, val);
+                }
+                else
+                {
+                    // The existing entry is replaced rather than updated, so any other fields it
+                    // held are lost.
+                    var v = new GlobalMW();
+                    v.isRemove = isRemoveFlag;
+                    UserData.dicRecentlyOpenedMW[ResourceMessage.GlobalMW] = v;
+                }
+                // Writes the settings folder so the changed flag survives a restart.
+                UserSettingManager.CreateUserSettingsFolder(null);
+            }
+        }
+        #endregion
+        #endregion
+
+        #region HGeneral_Click
+
+        private void HGeneral_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        #endregion
+
+        #region HVideos_Click
+
+        private void HVideos_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        #endregion
+
+        #region HWhatsNew_Click
+
+        private void HWhatsNew_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        #endregion
+
+        #region Market Watch Left Panels Clik
+
+        #region AddScrip_Click
+
+        private void AddScrip_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // The wait window opens before the watch is chosen. It is passed false, which
+                // leaves it open after this call returns.
+                this.ShowDialogWindow("PleaseWaitwindow", null, false);
+                // The order of these checks matters: the first matching name wins, and anything
+                // that matches none falls back to the plain market watch.
+                if (Constants.LastFocusedMarketWatch.Contains(ResourceMessage.CustomMW))
+                {
+                    string CMW = ResourceMessage.CustomMW;
+                    DisplayMarketWatch(MainWindow.Reference, CMW);
+                }
+                else if (Constants.LastFocusedMarketWatch.Contains(ResourceMessage.MarketWatchMyTrader))
+                {
+                    string MTG = ResourceMessage.MarketWatchMyTrader;
+                    DisplayMarketWatch(MainWindow.Reference, MTG);
+                }
+                else if (Constants.LastFocusedMarketWatch.Contains(ResourceMessage.GlobalMW))
+                {
+                    string MWG = ResourceMessage.GlobalMW;
+                    DisplayMarketWatch(MainWindow.Reference, MWG);
+                }
+                else
+                {
+                    string MW = ResourceMessage.MarketWatch;
+                    DisplayMarketWatch(MainWindow.Reference, MW);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Reference.LogException(ex.ToString());
+            }
+        }
+
+        #endregion
+
+        #region NSEBSEPredefinedScrips
+
+        /// <summary>
+        /// Loads a predefined list from a file into a new watch. Nothing happens if the file is
+        /// missing or advanced add scrip is active.
+        /// </summary>
+        public void NSEBSEPredefinedScrips(string fPath, string caption)
+        {
+            try
+            {
+                if (File.Exists(fPath))
+                {
+                    if (!IsAdvanceAddScrip)
+                    {
+                        var MarketWatch = UtilityMethods.OpenMarketWatch(this, caption);
+                        MarketWatch.AddSriptAdvace(fPath);
+                    }
+                }
+            }
+            catch (ArgumentNullException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.ArgumentException + ex);
+            }
+            catch (ArgumentOutOfRangeException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.ArgumentOutOfRangeException + ex);
+            }
+            catch (ArgumentException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.ArgumentException + ex);
+            }
+            catch (NotSupportedException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.NotSupported + ex);
+            }
+            catch (FileNotFoundException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.FileNotFoundException + ex);
+            }
+            catch (DirectoryNotFoundException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.DirectoryNotFoundException + ex);
+            }
+            catch (UnauthorizedAccessException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.UnauthorizedAccessException + ex);
+            }
+            catch (PathTooLongException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.PathTooLongException + ex);
+            }
+            catch (IOException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.IOException + ex);
+            }
+            catch (Exception ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.CannotReadPredefineScrip + ex);
+            }
+            // This runs after any exception that was caught, so AddScrip is always enabled again
+            // when the method ends.
+            MainWindow.Reference.AddScrip.IsEnabled = true;
+        }
+
+        #endregion
+        #region MCDEXPredefinedScrips
+
+        /// <summary>
+        /// Builds a watch from the MCX scrip master by matching symbols taken from the caption.
+        /// </summary>
+        public void MCDEXPredefinedScrips(string caption)
+        {
+            try
+            {
+                MarketWatchControl marketWatchControl = null;
+                RibbonButton btn = pu;
+                SetRadioButtonSettings(btn, MarketIndicesButton.Caption);
+
+                List<MarketWatchItem> marketWatchItem = new List<MarketWatchItem>();
+
+                // Each caption part is looked up on its own, so a failed lookup only drops that
+                // symbol.
+                string[] predefineScripCaptionList = caption.DividePredefineWatchList();
+                foreach (string predefineScripCaption in predefineScripCaptionList)
+                {
+                    try
+                    {
+                        // One symbol can match several contracts, and every match is added.
+                        List<MarketWatchItem> item = ConnectionCache.Reference.GetOrDefault(Constants.CurrentTerminal).MXExchange.DicScripMaster.Values.Where(value => value.Symbol.Equals(predefineScripCaption)).Select<CommScripMaster, MarketWatchItem>(
+                            (value => MarketWatchConverter.CommonScripMaster_To_MarketWatchItem(value))).ToList<MarketWatchItem>();
+                        marketWatchItem.AddRange(item);
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.Reference.LogException(ResourceMessage.UnableToImportPredefinedScrips + ex);
+                    }
+                }
+
+                if (!IsAdvanceAddScrip)
+                {
+                    marketWatchControl = UtilityMethods.OpenMarketWatch(this, caption, scrips: marketWatchItem, isPredefinedScrip: true);
+                    ExcelHandler.Reference.Insert(ConnectionCache.Reference.GetOrDefault(Constants.CurrentTerminal), marketWatchItem, true, Constants.TTModules.MarketWatch);
+                }
+
+            }
+            catch (UnauthorizedAccessException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.UnauthorizedAccessException + ex);
+            }
+            catch (PathTooLongException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.PathTooLongException + ex);
+            }
+            catch (DirectoryNotFoundException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.DirectoryNotFoundException + ex);
+            }
+            catch (ArgumentOutOfRangeException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.ArgumentOutOfRangeException + ex);
+            }
+            catch (ArgumentNullException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.ArgumentException + ex);
+            }
+            catch (ArgumentException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.ArgumentException + ex);
+            }
+            catch (NotSupportedException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.NotSupported + ex);
+            }
+            catch (IOException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.IOException + ex);
+            }
+            catch (Exception ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.CannotReadPredefineScrip + ex);
+            }
+            finally
+            {
+                // Enables AddScrip only when the focused watch has items. This finally can throw
+                // itself if that watch is not in the collection.
+                if (ConnectionCache.Reference.GetOrDefault(Constants.CurrentTerminal).DicMarketWatchCollection[Constants.LastFocusedMarketWatch].marketWatchItems.Count <= 0)
+                {
+                    MainWindow.Reference.AddScrip.IsEnabled = false;
+
+                }
+                else
+                {
+                    MainWindow.Reference.AddScrip.IsEnabled = true;
+                }
+            }
+        }
+
+        #endregion
+
+        #region MCXPredefinedScrip
+
+        private void MCXPredefinedScrip_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                RibbonMenuItem item = sender as RibbonMenuItem;
+                if (item != null)
+                {
+                    OpenPreDefined(this, item.Header.ToString());
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.ExceptionMCXPredfinedScrip + ex);
+            }
+        }
+
+        #endregion
+
+        #region  NCDEXPredefinedScrips
+
+        /// <summary>
+        /// Reads the caption's symbol list from a binary file and builds the watch from the NCDEX
+        /// scrip master.
+        /// </summary>
+        public void NCDEXPredefinedScrips(string caption)
+        {
+            try
+            {
+                RibbonButton btn = pu;
+                SetRadioButtonSettings(btn, MarketIndicesButton.Caption);
+
+                string fPath = FilePath.NCDEXPredefinedScrips;
+                Dictionary<string, List<string>> newWatchList = null;
+
+                using (Stream stream = FileOperations.Open(fPath, FileMode.Open, FileAccess.Read))
+                {
+                    // The binder limits deserialization to core-library string types and generic
+                    // collections; any other type raises a SerializationException.
+                    newWatchList = (Dictionary<string, List<string>>)new BinaryFormatter { Binder = new PredefinedScripsBinder() }.Deserialize(stream);
+                    FileOperations.Close(stream);
+
+                }
+
+                List<MarketWatchItem> marketWatchItem = new List<MarketWatchItem>();
+
+                // A caption that is not in the file throws KeyNotFoundException, which is caught
+                // by the general handler below.
+                foreach (var watch in newWatchList[caption])
+                {
+                    try
+                    {
+                        List<MarketWatchItem> item = ConnectionCache.Reference.GetOrDefault(Constants.CurrentTerminal).NXExchange.DicScripMaster.Values.Where(value => value.Symbol.Equals(watch)).Select<CommScripMaster, MarketWatchItem>(value => MarketWatchConverter.CommonScripMaster_To_MarketWatchItem(value)).ToList<MarketWatchItem>();
+                        marketWatchItem.AddRange(item);
+                        // The AddScrip state is recomputed for every symbol; only the value from
+                        // the last iteration stays.
+                        if (ConnectionCache.Reference.GetOrDefault(Constants.CurrentTerminal).DicMarketWatchCollection[Constants.LastFocusedMarketWatch].marketWatchItems.Count <= 0)
+                        {
+                            MainWindow.Reference.AddScrip.IsEnabled = false;
+
+                        }
+                        else
+                        {
+                            MainWindow.Reference.AddScrip.IsEnabled = true;
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.Reference.LogException(ResourceMessage.UnableToImportPredefinedScrips + ex);
+                    }
+
+                };
+                if (!IsAdvanceAddScrip)
+                {
+                    MarketWatchControl marketWatchControl = UtilityMethods.OpenMarketWatch(this, caption, scrips: marketWatchItem, isPredefinedScrip: true);
+                    ExcelHandler.Reference.Insert(ConnectionCache.Reference.GetOrDefault(Constants.CurrentTerminal), marketWatchItem, true, Constants.TTModules.MarketWatch);
+                }
+
+            }
+            catch (UnauthorizedAccessException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.UnauthorizedAccessException + ex);
+            }
+            catch (PathTooLongException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.PathTooLongException + ex);
+            }
+            catch (DirectoryNotFoundException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.DirectoryNotFoundException + ex);
+            }
+            catch (ArgumentOutOfRangeException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.ArgumentOutOfRangeException + ex);
+            }
+            catch (ArgumentNullException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.ArgumentException + ex);
+            }
+            catch (ArgumentException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.ArgumentException + ex);
+            }
+            catch (NotSupportedException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.NotSupported + ex);
+            }
+            catch (IOException ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.IOException + ex);
+            }
+            catch (Exception ex)
+            {
+                Logger.Reference.LogException(ResourceMessage.UnableToImportPredefinedScrips + ex);
+            }
+        }
+
+        /// <summary>
+        /// Accepts only types from the core library that are strings, string arrays or in
+        /// System.Collections.Generic, enough for a dictionary of string lists.
+        /// </summary>
+        private sealed class PredefinedScripsBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                // The lookup does not throw when a type is missing. An unresolved type returns
+                // null and is rejected below.
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type != null && type.Assembly == typeof(object).Assembly
+                    && (type == typeof(string) || type == typeof(string[]) || type.Namespace == "System.Collections.Generic"))
+                {
+                    return type;
+                }
+                // Throwing here, rather than returning null, stops deserialization of a type that
+                // is not allowed.
+                throw new System.Runtime.Serialization.SerializationException(typeName);
+            }
+        }
+
+        #endregion
+
+        private void AgroProducts_Click(object sender, RoutedEventArgs e)
+        {
+            UtilityMethods.DisplayNCDEXPredefinedScrips(this, ResourceMessage.AgroProduct);
+        }
+
+        private void BaseMetals_Click(object sender, RoutedEventArgs e)
+        {
+            UtilityMethods.DisplayNCDEXPredefinedScrips(this, ResourceMessage.BaseMetals);
+        }
+
+        private void PreciousMetals_Click(object sender, RoutedEventArgs e)
+        {
+            UtilityMethods.DisplayNCDEXPredefinedScrips(this, ResourceMessage.PreciousMetal);
+        }
+
+        private void EnergyNCDEX_Click(object sender, RoutedEventArgs e)
+        {
+            UtilityMethods.DisplayNCDEXPredefinedScrips(this, ResourceMessage.Energy);
+        }
+        #endregion
+
+        #region Indices
+        #region AllIndices_Click
+
+        private void AllIndices_Click(object sender, RoutedEventArgs e)
+        {
+            // Opens the BSE indices view. The open check after it does not affect the result.
+            OpenIndices(this, ResourceMessage.BSEIndices, null);
+            bool isItsOpen = UtilityMethods.IsMarketIndicesIsOpen(this, ResourceMessage.BSEIndices);
+
+        }
+
+        #endregion
+
+        #region WorldIndices_Click
+        private void WorldIndices_Click(object sender, RoutedEventArgs e)
+        {
+            OpenWorldIndices(this, ResourceMessage.WorldIndices, null);
+            bool isItsOpen = UtilityMethods.IsMarketIndicesIsOpen(this, ResourceMessage.WorldIndices);
+        }
+        #endregion
+
+
+
+        #region MarketDepth_Click
+
+        private void MarketDepth_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Nothing opens when the focused watch is not in the collection.
+                if (ConnectionCache.Reference.GetOrDefault(Constants.CurrentTerminal).DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
+                {
+                    // When the watch has no selected scrip, reading it fails and the exception is
+                    // written to the log.
+                    MarketWatchItem scrip = ConnectionCache.Reference.GetOrDefault(Constants.CurrentTerminal).DicMarketWatchCollection[Constants.LastFocusedMarketWatch].GetSelectedScrip();
+                    MarketDepthWindow.GetMarketDepthWindow(MainWindow.Reference, scrip.XCode, scrip.Token, false, null, Constants.TTModules.MarketDepth);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Reference.LogException(ex.ToString());
+            }
+        }
+        #endregion
+        #endregion
+    }
+}

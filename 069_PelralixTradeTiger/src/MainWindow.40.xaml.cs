@@ -1,0 +1,94 @@
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Indices;
+using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.Tools;
+using System.Collections.Generic;
+using System.Threading;
+using System.Windows;
+using System.Windows.Markup;
+using System.Windows.Threading;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    ///     Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window, IComponentConnector
+    {
+        #region MarketWatchControl Properties and Events
+
+        internal void InitializeMarketWatchControl()
+        {
+            // Creates a new control on every call; handlers are attached only to this instance,
+            // and any earlier instance keeps its own subscriptions.
+            this.iu = new MarketWatchControl();
+            this.iu.OnMouseUpOnMarketWatch +=
+                new MarketWatchControl.MouseUpOnMarketWatchHandler(mktWatchControl_OnMouseUpOnMarketWatch);
+            this.iu.OnSingleScripRemoved +=
+                new MarketWatchControl.OnSingleScripRemovedHanlder(mktWatchControl_OnSingleScripRemoved);
+            this.iu.OnMultipleScripRemoved += new MarketWatchControl.OnMultipleScripRemovedHanlder(mktWatchControl_OnMultipleScripRemoved);
+            this.iu.OnMarketWatchBuySell += new MarketWatchControl.OnMarketWatchBuySellHanlder(mktWatchControl_OnMarketWatchBuySell);
+            this.iu.OnAddInMarketWatch += new MarketWatchControl.OnAddInMarketWatchHandler(mktWatchControl_OnAddInMarketWatch);
+            this.iu.OnSingleScripAdded += new MarketWatchControl.OnSingleScripAddedHanlder(mktWatchControl_OnSingleScripAdded);
+            this.iu.OnKeyPressedOnMarketWatch += new MarketWatchControl.OnKeyPressedOnMarketWatchHandler(mktWatchControl_OnKeyPressedOnMarketWatch);
+
+            this.iu.OnEnableDisabeMarketWatch +=
+                new MarketWatchControl.EnableDisableOnMarketWatch(mktWatchControl_OnEnableDisableOnMarketWatch);
+            this.iu.OnLoadScripShortCutKey += new MarketWatchControl.OnLoadScripShortCutHandler(mktWatchControl_OnLoadScripShortCutKey);
+            // The newer buy/sell event is routed to the same handler as OnMarketWatchBuySell, so
+            // both paths share one order flow.
+            this.iu.OnMarketWatchBuySellNew +=
+                new MarketWatchControl.OnMarketWatchBuySellHanlderNew(
+                    mktWatchControl_OnMarketWatchBuySell);
+            this.iu.OnScripAddedAfterSorting += new MarketWatchControl.OnScripAddedAfterSortingHanlder(mktWatchControl_OnScripAddedAfterSorting);
+
+            this.iu.OnExcelOrderEvent += new MarketWatchControl.OnExcelOrder(MktWatchControl_OnExcelOrder);
+        }
+
+        private void OnDynamicNewsSymbolUpdated(Global.Constants.NewsNeventsModuleType newsType, MarketWatchItem mktWatchItem)
+        {
+            Instance.UpdateDynamicNewsSymbolInMarketWatch(newsType, mktWatchItem);
+        }
+
+        public void OnUpdateDynamicNewsSybmolInMarketWatch(Global.Constants.NewsNeventsModuleType newsType, Global.Constants.DownloadType downloadType, List<MarketWatchItem> mktitems = null)
+        {
+            // Invoke blocks the calling thread until the delegate has run on the UI thread, so the
+            // watch list is updated before this method returns; downloadType is not used here.
+            Instance.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate
+            {
+                AddDynamicNewsDataToMarketWatch(mktitems, newsType);
+            }));
+        }
+
+        /// <summary>
+        /// Refreshes indices for the given exchange after a scrip is added to a sorted watch list.
+        /// </summary>
+        void mktWatchControl_OnScripAddedAfterSorting(string exchange)
+        {
+            ManipulateIndices.GetInstance().RefreshIndicesForDynamicScrip(exchange);
+        }
+
+        /// <summary>
+        /// Called by the market-watch control with the exchange of the active row; disables the
+        /// whole window when isEnable is false, so every control, pu and pv included, stays inert
+        /// regardless of the branch below.
+        /// </summary>
+        public void mktWatchControl_OnEnableDisableOnMarketWatch(bool isEnable, string Exchange)
+        {
+            this.IsEnabled = isEnable;
+            // The comparison is exact and case-sensitive, so only these two spellings turn pu and
+            // pv off; any other exchange string, null included, turns them back on.
+            if (Exchange == "NSDQ" || Exchange == "NYSE")
+            {
+                pu.IsEnabled = false;
+                pv.IsEnabled = false;
+            }
+            else 
+            {
+                pu.IsEnabled = true;
+                pv.IsEnabled = true;
+            }
+        }
+        #endregion
+    }
+}

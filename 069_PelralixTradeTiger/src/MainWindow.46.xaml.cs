@@ -1,0 +1,900 @@
+using Pelralix.TradeTiger.Ticker.ViewModels;
+using System.Linq;
+using System;
+using System.Collections.Generic;
+using Pelralix.TradeTiger.Login;
+using System.Threading;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.Global.MarketWatchExtension;
+using System.Windows.Documents;
+using WHD.ServiceContract;
+using DevExpress.Xpf.Core;
+using System.Windows.Controls.Primitives;
+using Pelralix.TradeTiger.Global.OrderDLL;
+using WebCrypto;
+using System.Security.Cryptography;
+using System.Net.NetworkInformation;
+using System.Runtime.InteropServices;
+using Pelralix.TradeTiger.Global.CommonUI;
+using Series = Pelralix.TradeTiger.OptionGrapherNew.ViewModel.Series;
+using bsEntities;
+using Pelralix.TradeTiger.DataModel.ViewModel;
+using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.OrderServices;
+using System.ServiceModel;
+using Pelralix.TradeTiger.FOCalculator;
+using Pelralix.TradeTiger.TradeTigerLayer;
+using Pelralix.TradeTiger.SheruAmibroker;
+using Pelralix.TradeTiger.UserSettings;
+using Pelralix.TradeTiger.ViewModel.Global.EventArgs;
+using Pelralix.TradeTiger.TradeTigerLayer.Classes;
+using Pelralix.TradeTiger.Global.NugenEntities;
+using TraderLibraryIDL;
+using Pelralix.TradeTiger.TraderLibrary;
+using System.Windows;
+using System.Windows.Input;
+using Pelralix.TradeTiger.Global.GenericViewModel;
+using Pelralix.TradeTiger.Chart;
+using System.Windows.Shell;
+using Pelralix.TradeTiger.Global.CommonUIService;
+using Pelralix.TradeTiger.Global.UserConfig;
+using Pelralix.TradeTiger.BuiltInScan.ViewModel;
+using Pelralix.TradeTiger.TS.Equity.Income;
+using Pelralix.TradeTiger.Login.LoginUC;
+using Pelralix.TradeTiger.App.Helpers;
+using System.Windows.Media.Animation;
+using Microsoft.Win32;
+using System.Windows.Automation.Peers;
+using Pelralix.TradeTiger.Ticker;
+using Pelralix.TradeTiger.Global.Controls;
+using Pelralix.TradeTiger.Research.UserControls;
+using Pelralix.TradeTiger.Research.ViewModel;
+using Pelralix.TradeTiger.SpanCalculator.UserControls;
+using Pelralix.TradeTiger.EBL.ViewModel;
+using Pelralix.TradeTiger.EBLWatch;
+using Pelralix.TradeTiger.Notification.ViewModel;
+using Pelralix.TradeTiger.Downloader.ViewModel;
+using Pelralix.TradeTiger.Notification;
+using Pelralix.TradeTiger.TS.Model.Equity;
+using Pelralix.TradeTiger.HelpLib;
+using System.Windows.Controls;
+using DevExpress.Xpf.Bars;
+using Pelralix.TradeTiger.AdvanceStrategyBuilder.InputData;
+using Pelralix.TradeTiger.AdvanceStrategyBuilder.OutputData;
+using Pelralix.TradeTiger.ViewModel;
+using Pelralix.TradeTiger.ViewModel.Global;
+using Pelralix.TradeTiger.AdvanceStrategyBuilder;
+using Pelralix.TradeTiger.AdvanceStrategyBuilder.Payoffs;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.ClassState;
+using Pelralix.TradeTiger.AdvanceStrategyBuilder.Controls;
+using SecondChartWindow;
+using Pelralix.TradeTiger.HelpLib.UserControls;
+using Pelralix.TradeTiger.OptionGrapherNew.ViewModel;
+using Pelralix.TradeTiger.Boomer.ViewModel;
+using Pelralix.TradeTiger.Lens.ViewModel;
+using Pelralix.TradeTiger.Global.UserService;
+using Pelralix.TradeTiger.Tools.Tools;
+using WHD.ServiceContract;
+using System.Net.NetworkInformation;
+using System.ServiceModel;
+using System.Threading;
+using DevExpress.Xpf.Core;
+using Pelralix.TradeTiger.OptionChain.Controls;
+using Pelralix.TradeTiger.TS.Equity.ViewModel;
+using Pelralix.TradeTiger.Ignite;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        /// <summary>
+        /// Sets the shortcut hint shown beside each popup menu item to the key currently configured
+        /// for it. Only shortcuts whose ShortCutActionName appears in the list below are
+        /// relabelled; every other configured shortcut keeps its menu text untouched.
+        /// </summary>
+        public void ChangeInputGestureText()
+        {
+            try
+            {
+                // Names are compared exactly and case-sensitively, including leading and trailing
+                // spaces such as "Exit All " and "  Reversal", so a name that differs by one space
+                // or letter is silently skipped. Repeated names in the list do no harm, because
+                // Where tests each item once.
+                List<ShortCuts> lstShortCuts = Constants.Instance.ShortCutsColleciton.Where(tmp => tmp.ShortCutActionName == "Alert To Trade" || tmp.ShortCutActionName == "AdminReport" || tmp.ShortCutActionName == "Alert To Trade & Exit" || tmp.ShortCutActionName == "Exit All " || tmp.ShortCutActionName == "Advance Options Statergy" || tmp.ShortCutActionName == "Option Analysis" || tmp.ShortCutActionName == "Spread" || tmp.ShortCutActionName == "Spread & RelativeStrength" || tmp.ShortCutActionName == "Exit All " || tmp.ShortCutActionName == "Short Sell" || tmp.ShortCutActionName == "Buy To Cover" || tmp.ShortCutActionName == "Bulk Order" || tmp.ShortCutActionName == "New Order" || tmp.ShortCutActionName == "Tick By Tick & Activity Log" || tmp.ShortCutActionName == "Full Screen" || tmp.ShortCutActionName == "Tick By Tick" || tmp.ShortCutActionName == "Alert To Trade &Option Chain" || tmp.ShortCutActionName == "Alert To Trade &RelativeStrength" || tmp.ShortCutActionName == "Alert To Trade & Advance Options Analysis" || tmp.ShortCutActionName == "Exchange Indices" || tmp.ShortCutActionName == "Option Calculator" || tmp.ShortCutActionName == "Option Monitor" || tmp.ShortCutActionName == "Basket Order" || tmp.ShortCutActionName == "Option Grapher" || tmp.ShortCutActionName == "Back Testing" || tmp.ShortCutActionName == "Order Watch" || tmp.ShortCutActionName == "Rejected Order" || tmp.ShortCutActionName == "Zoom In" || tmp.ShortCutActionName == "Zoom Out" || tmp.ShortCutActionName == "Alert To Trade & Next Strikes" || tmp.ShortCutActionName == "Alert To Trade & Mini Chart" || tmp.ShortCutActionName == "Option Analysis & Alert To Trade Watch" || tmp.ShortCutActionName == "Option Analysis & RelativeStrength" || tmp.ShortCutActionName == "Exchange Indices & Alert To Trade" || tmp.ShortCutActionName == "Exchange Indices & RelativeStrength" || tmp.ShortCutActionName == "Exchange Indices & Option Chain" || tmp.ShortCutActionName == "Option Monitor & Alert To Trade" || tmp.ShortCutActionName == "Option Monitor & RelativeStrength" || tmp.ShortCutActionName == "Boomer" || tmp.ShortCutActionName == "Portfolio Creator" || tmp.ShortCutActionName == "Client Watch" || tmp.ShortCutActionName == "ID Watch" || tmp.ShortCutActionName == "Market Snapshot" || tmp.ShortCutActionName == "MarketDepth View" || tmp.ShortCutActionName == "MarketDepth & Relative Strength" || tmp.ShortCutActionName == "Option White Board" || tmp.ShortCutActionName == "Analyser Watch" || tmp.ShortCutActionName == "Rel Strength & White Board" || tmp.ShortCutActionName == "Exit All & Read Only" || tmp.ShortCutActionName == "Report Window" || tmp.ShortCutActionName == "Reload" || tmp.ShortCutActionName == "DOB" || tmp.ShortCutActionName == "Market Movers" || tmp.ShortCutActionName == "Sector Watch" || tmp.ShortCutActionName == "Bid Buy Limit" || tmp.ShortCutActionName == "Cancel RO" || tmp.ShortCutActionName == "Modify RO" || tmp.ShortCutActionName == "Trade Reversal" || tmp.ShortCutActionName == "  Reversal" || tmp.ShortCutActionName == "News And Events" || tmp.ShortCutActionName == "Scan Alarms" || tmp.ShortCutActionName == "Market StockBoard" || tmp.ShortCutActionName == "Alert To Trade Option Chain" || tmp.ShortCutActionName == "Change Pwd" || tmp.ShortCutActionName == "Help" || tmp.ShortCutActionName == "Report Fund Summary" || tmp.ShortCutActionName == "Report Cash Moment" || tmp.ShortCutActionName == "Report Client Ledger" || tmp.ShortCutActionName == "Report Client Index" || tmp.ShortCutActionName == "Report Client Day Book" || tmp.ShortCutActionName == "Hot Key Configuration" || tmp.ShortCutActionName == "Market Depth Configuration" || tmp.ShortCutActionName == "Report Client Summary" || tmp.ShortCutActionName == "Price Alerts").ToList();
+                // When nothing matches, the method does nothing and the menus keep whatever hint
+                // text they had before.
+                if (lstShortCuts.Count() > 0)
+                {
+                    // Each match is applied separately with its own MenuHeaderName and
+                    // ShortCutKey. If one call throws, the catch below ends the whole loop, so the
+                    // remaining shortcuts are not relabelled.
+                    lstShortCuts.ForEach(tmp => ChangeInputGestureTextForPopupMenuShortCuts(tmp.MenuHeaderName, tmp.ShortCutKey));
+                }
+            }
+            catch (Exception Ex)
+            {
+                // Any failure is logged and swallowed, so a broken shortcut table never stops the
+                // caller.
+                WTLogging.Instance.LogError(HandleException.SetException(Ex));
+            }
+        }
+
+        /// <summary>
+        /// Opens the research call control as a floating window near the middle of the primary
+        /// screen, or refreshes it if a window with this key already exists. The control is a
+        /// single shared instance held by Constants, so every window key shows the same object.
+        /// </summary>
+        public void CreateResearchCallControlToolWindow(string toolWndKey, string layoutName = null)
+        {
+            try
+            {
+                // Creates the shared control on first use. Everything after this point expects it
+                // to be non-null.
+                if (TTHelper.GetResearchCallControlObject(Constants.Instance) == null)
+                {
+                    Constants.Instance.CreateResearchCallControl();
+                }
+
+                // The key decides whether a window is created or reused. Reusing an existing key
+                // updates that window in place, so the same key is never docked twice.
+                if (!ToolWindowContainerDocuments.Contains(toolWndKey))
+                {
+                    CustomDocumentWindow cust = new CustomDocumentWindow();
+                    cust.KeyUp += ToolWindow_KeyUp;
+                    cust.Content = TTHelper.GetResearchCallControlObject(Constants.Instance);
+                    cust.FloatingWindowResizable = true;
+                    cust.IsCloseEnabled = true;
+                    cust.IsMaximizeEnabled = true;
+                    cust.IsMinimizeEnabled = true;
+                    cust.IsPinned = true;
+                    // IsCloseable is false while IsCloseEnabled is true. Every window built in
+                    // this file uses the same pair, so keep them the same if a window should
+                    // behave like its siblings.
+                    cust.IsCloseable = false;
+                    cust.IsAutoHideEnabled = true;
+                    cust.CanConsolidateWithDocuments = true;
+                    cust.ToolWindowGroup = toolWndKey;
+                    cust.Key = toolWndKey;
+                    cust.Restriction = AllowedSides.None;
+                    // "&" is turned into "_" in every title here, so a literal ampersand in the
+                    // localized text never reaches the docking title as-is.
+                    cust.Title = LanguageManager.GetMWText("FormResearchCall_Title").Replace("&", "_");
+                    ToolWindowContainerDocuments.Add(cust);
+                    // Top-left is half the screen size minus 300 by 170. On a 1920x1080 screen
+                    // that is (660, 370), and SizeToContent then chooses the width and height.
+                    cust.FloatWindow(new Point(SystemParameters.PrimaryScreenWidth / 2 - 300, SystemParameters.PrimaryScreenHeight / 2 - 170), FloatSizingBehavior.SizeToContent);
+                }
+                else
+                {
+                    CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
+                    cust.Title = LanguageManager.GetMWText("FormResearchCall_Title").Replace("&", "_");
+                    cust.Content = TTHelper.GetResearchCallControlObject(Constants.Instance);
+                    // Only this reuse path calls UpdateText. A brand-new window shows the control
+                    // with whatever text it was created with.
+                    TTHelper.GetResearchCallControlObject(Constants.Instance).UpdateText();
+                }
+                // The usage record is filled in here, but unlike the sibling methods it is never
+                // passed to UAT.UATMessageCollector, so opening this window sends no usage
+                // message.
+                UATResearch_Open uatinputdata = new UATResearch_Open(0);
+                uatinputdata.LayoutName = layoutName;
+                uatinputdata.ReportType = TTModules.Stock_Call;
+            }
+            catch (Exception Ex)
+            {
+                // The error is logged with the "MWTMsg_MarketWatchImport" message text. Many
+                // methods in this file share that text, so the message alone does not tell you
+                // which window failed.
+                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), Ex);
+            }
+        }
+
+        /// <summary>
+        /// Same open-or-refresh pattern for the update research call control. Unlike the window
+        /// above, it does not allow auto-hide and uses a fixed floating size.
+        /// </summary>
+        public void CreateUpdateResearchCallControlToolWindow(string toolWndKey)
+        {
+            try
+            {
+                if (TTHelper.GetUpdateResearchCallControlObject(Constants.Instance) == null)
+                {
+                    Constants.Instance.CreateUpdateResearchCallControl();
+                }
+                if (!ToolWindowContainerDocuments.Contains(toolWndKey))
+                {
+                    CustomDocumentWindow cust = new CustomDocumentWindow();
+                    cust.KeyUp += ToolWindow_KeyUp;
+                    cust.Content = TTHelper.GetUpdateResearchCallControlObject(Constants.Instance);
+                    cust.FloatingWindowResizable = true;
+                    cust.IsCloseEnabled = true;
+                    cust.IsMaximizeEnabled = true;
+                    cust.IsMinimizeEnabled = true;
+                    cust.IsPinned = true;
+                    cust.IsCloseable = false;
+                    cust.IsAutoHideEnabled = false;
+                    cust.CanConsolidateWithDocuments = true;
+                    cust.ToolWindowGroup = toolWndKey;
+                    cust.Key = toolWndKey;
+                    cust.Restriction = AllowedSides.None;
+                    cust.Title = LanguageManager.GetMWText("FormResearchReactivate_Title").Replace("&", "_");
+                    ToolWindowContainerDocuments.Add(cust);
+                    // Top-left is half the screen size minus 200 by 225, and the window is fixed
+                    // at 675x300. On a 1920x1080 screen that is (760, 315). No usage record is
+                    // sent for this window.
+                    cust.FloatWindow(new Point(SystemParameters.PrimaryScreenWidth / 2 - 200, SystemParameters.PrimaryScreenHeight / 2 - 225), new Size(675, 300));
+                }
+                else
+                {
+                    CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
+                    cust.Title = LanguageManager.GetMWText("FormResearchReactivate_Title").Replace("&", "_");
+                    cust.Content = TTHelper.GetUpdateResearchCallControlObject(Constants.Instance);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
+            }
+        }
+
+        /// <summary>
+        /// Docks the shared research watch control below the main document area on first open. It
+        /// is rebound to ResearchTab every time, whether the window is new or reused.
+        /// </summary>
+        public void CreateResearchWatchToolWindow(string toolWndKey, string layoutName="")
+        {
+            try
+            {
+                if (Constants.Instance.UCResearchWatch == null)
+                {
+                    Constants.Instance.CreateResearchWatchControl();
+                }
+                // SetData runs before the new-or-reuse branch, so a reused window is refreshed
+                // with the current ResearchTab as well.
+                Constants.Instance.UCResearchWatch.SetData(this.ResearchTab);
+                if (!ToolWindowContainerDocuments.Contains(toolWndKey))
+                {
+                    CustomDocumentWindow cust = new CustomDocumentWindow();
+                    cust.KeyUp += ToolWindow_KeyUp;
+                    cust.Content = Constants.Instance.UCResearchWatch;
+                    cust.FloatingWindowResizable = true;
+                    cust.IsCloseEnabled = true;
+                    cust.IsMaximizeEnabled = true;
+                    cust.IsMinimizeEnabled = true;
+                    cust.IsPinned = true;
+                    cust.IsCloseable = false;
+                    cust.IsAutoHideEnabled = false;
+                    cust.CanConsolidateWithDocuments = true;
+                    cust.ToolWindowGroup = toolWndKey;
+                    cust.Key = toolWndKey;
+                    cust.Restriction = AllowedSides.None;
+                    cust.Title = LanguageManager.GetMWText("FormResearchWatch_Title").Replace("&", "_");
+                    ToolWindowContainerDocuments.Add(cust);
+                    // A new window is docked below MainWindowContainerDocument. A reused window is
+                    // left where it is and is not reshown or activated.
+                    cust.Show(MainWindowContainerDocument, Direction.Bottom);
+                }
+                else
+                {
+                    CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
+                    cust.Title = LanguageManager.GetMWText("FormResearchWatch_Title").Replace("&", "_");
+                    cust.Content = Constants.Instance.UCResearchWatch;
+                }
+                // The usage record is sent whether a window was created or reused, so each call
+                // counts as one open.
+                UATResearch_Open uatinputdata = new UATResearch_Open(0);
+                uatinputdata.LayoutName = layoutName;
+                uatinputdata.ReportType = TTModules.Stock_Call_Details_Research_call_watch;
+                UAT.UATMessageCollector(uatinputdata);
+
+            }
+            catch (Exception ex)
+            {
+                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
+            }
+        }
+
+        /// <summary>
+        /// Same docking pattern for today's calls. isViaShortCut is accepted but not used in this
+        /// method.
+        /// </summary>
+        public void CreateTodaysCallToolWindow(string toolWndKey, string layoutName = "",bool isViaShortCut=false)
+        {
+            try
+            {
+                if (Constants.Instance.UCTodaysCall == null)
+                {
+                    Constants.Instance.CreateTodaysCallWatchControl();
+                }
+                Constants.Instance.UCTodaysCall.SetData(this.ResearchTab);
+                if (!ToolWindowContainerDocuments.Contains(toolWndKey))
+                {
+                    CustomDocumentWindow cust = new CustomDocumentWindow();
+                    cust.KeyUp += ToolWindow_KeyUp;
+                    cust.Content = Constants.Instance.UCTodaysCall;
+                    cust.FloatingWindowResizable = true;
+                    cust.IsCloseEnabled = true;
+                    cust.IsMaximizeEnabled = true;
+                    cust.IsMinimizeEnabled = true;
+                    cust.IsPinned = true;
+                    cust.IsCloseable = false;
+                    cust.IsAutoHideEnabled = false;
+                    cust.CanConsolidateWithDocuments = true;
+                    cust.ToolWindowGroup = toolWndKey;
+                    cust.Key = toolWndKey;
+                    cust.Restriction = AllowedSides.None;
+                    cust.Title = LanguageManager.GetMWText("FormTodaysCall_Title").Replace("&", "_");
+                    ToolWindowContainerDocuments.Add(cust);
+                    cust.Show(MainWindowContainerDocument, Direction.Bottom);
+                }
+                else
+                {
+                    CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
+                    cust.Title = LanguageManager.GetMWText("FormTodaysCall_Title").Replace("&", "_");
+                    cust.Content = Constants.Instance.UCTodaysCall;
+                }
+
+                UATResearch_Open uatinputdata = new UATResearch_Open(0);
+                uatinputdata.LayoutName = layoutName;
+                uatinputdata.ReportType = TTModules.Stock_Call_Details_Todays_call;
+                UAT.UATMessageCollector(uatinputdata);
+            }
+            catch (Exception ex)
+            {
+                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
+            }
+
+        }
+
+        /// <summary>
+        /// Same docking pattern for the today's call statement, but all of the UI work is
+        /// marshalled to the application dispatcher. This lets the method be called from a non-UI
+        /// thread. isLayOutLoaded is accepted but not used.
+        /// </summary>
+        public void CreateTodaysCallStatementToolWindow(string toolWndKey, bool isLayOutLoaded, string layoutName = "")
+        {
+            try
+            {
+                    // Invoke is synchronous, so the window exists before the usage record below is
+                    // sent. An exception thrown inside the delegate propagates out of Invoke and
+                    // is caught below.
+                    Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                    {
+                        if (Constants.Instance.UCTodaysCallStmnt == null)
+                        {
+                            Constants.Instance.CreateTodaysCallStmntControl();
+                        }
+                        Constants.Instance.UCTodaysCallStmnt.SetData(this.ResearchTab);
+                        if (!ToolWindowContainerDocuments.Contains(toolWndKey))
+                        {
+                            CustomDocumentWindow cust = new CustomDocumentWindow();
+                            cust.KeyUp += ToolWindow_KeyUp;
+                            cust.Content = Constants.Instance.UCTodaysCallStmnt;
+                            cust.FloatingWindowResizable = true;
+                            cust.IsCloseEnabled = true;
+                            cust.IsMaximizeEnabled = true;
+                            cust.IsMinimizeEnabled = true;
+                            cust.IsPinned = true;
+                            cust.IsCloseable = false;
+                            cust.IsAutoHideEnabled = false;
+                            cust.CanConsolidateWithDocuments = true;
+                            cust.ToolWindowGroup = toolWndKey;
+                            cust.Key = toolWndKey;
+                            cust.Restriction = AllowedSides.None;
+                            cust.Title = LanguageManager.GetMWText("FormTodaysCallStmt_Title").Replace("&", "_");
+                            ToolWindowContainerDocuments.Add(cust);
+                            cust.Show(MainWindowContainerDocument, Direction.Bottom);
+                        }
+                        else
+                        {
+                            CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
+                            cust.Title = LanguageManager.GetMWText("FormTodaysCallStmt_Title").Replace("&", "_");
+                            cust.Content = Constants.Instance.UCTodaysCallStmnt;
+                        }
+            }));
+                // This runs on the calling thread after the dispatcher work has finished.
+                UATResearch_Open uatinputdata = new UATResearch_Open(0);
+                uatinputdata.LayoutName = layoutName;
+                uatinputdata.ReportType = TTModules.Stock_Call_Details_Today_call_statement;
+                UAT.UATMessageCollector(uatinputdata);
+            }
+            catch (Exception ex)
+            {
+                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
+            }
+        }
+
+
+        /// <summary>
+        /// Same docking pattern for the strategy watch control. The spelling of the method name,
+        /// the resource key and the report type are used exactly as they stand elsewhere.
+        /// </summary>
+        public void CreateStatergyWatchToolWindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                if (Constants.Instance.UCStrategyWat == null)
+                {
+                    Constants.Instance.CreateStrategyWatControl();
+                }
+                Constants.Instance.UCStrategyWat.SetData(this.ResearchTab);
+                if (!ToolWindowContainerDocuments.Contains(toolWndKey))
+                {
+                    CustomDocumentWindow cust = new CustomDocumentWindow();
+                    cust.KeyUp += ToolWindow_KeyUp;
+                    cust.Content = Constants.Instance.UCStrategyWat;
+                    cust.FloatingWindowResizable = true;
+                    cust.IsCloseEnabled = true;
+                    cust.IsMaximizeEnabled = true;
+                    cust.IsMinimizeEnabled = true;
+                    cust.IsPinned = true;
+                    cust.IsCloseable = false;
+                    cust.IsAutoHideEnabled = false;
+                    cust.CanConsolidateWithDocuments = true;
+                    cust.ToolWindowGroup = toolWndKey;
+                    cust.Key = toolWndKey;
+                    cust.Restriction = AllowedSides.None;
+                    cust.Title = LanguageManager.GetMWText("FormResearchStgyWatch_Title").Replace("&", "_");
+                    ToolWindowContainerDocuments.Add(cust);
+                    cust.Show(MainWindowContainerDocument, Direction.Bottom);
+                }
+                else
+                {
+                    CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
+                    cust.Title = LanguageManager.GetMWText("FormResearchStgyWatch_Title").Replace("&", "_");
+                    cust.Content = Constants.Instance.UCStrategyWat;
+                }
+
+                UATResearch_Open uatinputdata = new UATResearch_Open(0);
+                uatinputdata.LayoutName = layoutName;
+                uatinputdata.ReportType = TTModules.Stock_Call_Details_Research_stratergy_watch;
+                UAT.UATMessageCollector(uatinputdata);
+            }
+            catch (Exception ex)
+            {
+                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
+            }
+
+        }
+
+        /// <summary>
+        /// Same docking pattern for the commodity call watch. Its title comes from the
+        /// "HKCTRL_COMM_WATCH" text.
+        /// </summary>
+        public void CreateCommCallToolWindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                if (Constants.Instance.UCCommWat == null)
+                {
+                    Constants.Instance.CreateCommCallControl();
+                }
+                Constants.Instance.UCCommWat.SetData(this.ResearchTab);
+                if (!ToolWindowContainerDocuments.Contains(toolWndKey))
+                {
+                    CustomDocumentWindow cust = new CustomDocumentWindow();
+                    cust.KeyUp += ToolWindow_KeyUp;
+                    cust.Content = Constants.Instance.UCCommWat;
+                    cust.FloatingWindowResizable = true;
+                    cust.IsCloseEnabled = true;
+                    cust.IsMaximizeEnabled = true;
+                    cust.IsMinimizeEnabled = true;
+                    cust.IsPinned = true;
+                    cust.IsCloseable = false;
+                    cust.IsAutoHideEnabled = false;
+                    cust.CanConsolidateWithDocuments = true;
+                    cust.ToolWindowGroup = toolWndKey;
+                    cust.Key = toolWndKey;
+                    cust.Restriction = AllowedSides.None;
+                    cust.Title = LanguageManager.GetMWText("HKCTRL_COMM_WATCH").Replace("&", "_");
+                    ToolWindowContainerDocuments.Add(cust);
+                    cust.Show(MainWindowContainerDocument, Direction.Bottom);
+                }
+                else
+                {
+                    CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
+                    cust.Title = LanguageManager.GetMWText("HKCTRL_COMM_WATCH").Replace("&", "_");
+                    cust.Content = Constants.Instance.UCCommWat;
+                }
+
+                UATResearch_Open uatinputdata = new UATResearch_Open(0);
+                uatinputdata.LayoutName = layoutName;
+                uatinputdata.ReportType = TTModules.Stock_Call_Details_Research_commudity_watch;
+                UAT.UATMessageCollector(uatinputdata);
+            }
+            catch (Exception ex)
+            {
+                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
+            }
+        }
+
+        /// <summary>
+        /// Opens the research performance window floating at a fixed size. The inner catch handles
+        /// every failure here, so the outer catch is reached only if logging itself throws.
+        /// </summary>
+        public void CreateResearchPerformanceToolWindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                try
+                {
+                    // The flag is set before anything else and is not cleared in this method, so
+                    // it stays true even if creating the window fails.
+                    Constants.IsPerformanceCallOpen = true;
+                    if (Constants.Instance.UCResearchPerform == null)
+                    {
+                        Constants.Instance.CreateResearchPerformControl();
+                    }
+                    if (!ToolWindowContainerDocuments.Contains(toolWndKey))
+                    {
+                        CustomDocumentWindow cust = new CustomDocumentWindow();
+                        cust.KeyUp += ToolWindow_KeyUp;
+                        cust.Content = Constants.Instance.UCResearchPerform;
+                        cust.FloatingWindowResizable = true;
+                        cust.IsCloseEnabled = true;
+                        cust.IsMaximizeEnabled = true;
+                        cust.IsMinimizeEnabled = true;
+                        cust.IsPinned = true;
+                        cust.IsCloseable = false;
+                        cust.IsAutoHideEnabled = false;
+                        cust.CanConsolidateWithDocuments = true;
+                        cust.ToolWindowGroup = toolWndKey;
+                        cust.Key = toolWndKey;
+                        cust.Restriction = AllowedSides.None;
+                        cust.Title = LanguageManager.GetMWText("HKCTRL_PERF").Replace("&", "_");
+                        ToolWindowContainerDocuments.Add(cust);
+                        // Top-left is half the screen size minus 450 by 207, and the window is
+                        // 905x475. On a 1920x1080 screen that is (510, 333).
+                        cust.FloatWindow(new Point(SystemParameters.PrimaryScreenWidth / 2 - 450, SystemParameters.PrimaryScreenHeight / 2 - 207), new Size(905, 475));
+                    }
+                    else
+                    {
+                        CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
+                        cust.Title = LanguageManager.GetMWText("HKCTRL_PERF").Replace("&", "_");
+                        cust.Content = Constants.Instance.UCResearchPerform;
+                    }
+
+                    UATResearch_Open uatinputdata = new UATResearch_Open(0);
+                    uatinputdata.LayoutName = layoutName;
+                    uatinputdata.ReportType = TTModules.Ignite_Performance;
+                    UAT.UATMessageCollector(uatinputdata);
+
+                }
+                catch (Exception ex)
+                {
+                    WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
+                }
+            }
+            catch (Exception Ex)
+            {
+                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), Ex);
+            }
+        }
+
+        /// <summary>
+        /// Shows the call alert popup floating and focused. The alerts from ignCallVM are loaded
+        /// before the window is created or reused, so the window always opens on the latest list.
+        /// </summary>
+        public void CreateIgniteCallAlertToolWindow(string toolWndKey, Pelralix.TradeTiger.Ignite.ViewModel.IgniteCallWatchVM ignCallVM ,string layoutName = "")
+        {
+            try
+            {
+                if (Constants.Instance.igniteCallAlert == null)
+                {
+                    Constants.Instance.CreateIgniteCallRalertControl();
+                }
+                Constants.Instance.igniteCallAlert.LoadAlerts(ignCallVM);
+                if (!ToolWindowContainerDocuments.Contains(toolWndKey))
+                {
+                    CustomDocumentWindow cust = new CustomDocumentWindow();
+                    cust.KeyUp += ToolWindow_KeyUp;
+
+                    cust.Content = Constants.Instance.igniteCallAlert;
+                    cust.FloatingWindowResizable = true;
+                    cust.IsCloseEnabled = true;
+                    cust.IsMaximizeEnabled = true;
+                    cust.IsMinimizeEnabled = true;
+                    cust.IsPinned = true;
+                    cust.IsCloseable = false;
+                    cust.IsAutoHideEnabled = false;
+                    cust.CanConsolidateWithDocuments = true;
+                    cust.ToolWindowGroup = toolWndKey;
+                    cust.Key = toolWndKey;
+                    cust.Restriction = AllowedSides.None;
+                    cust.Title = LanguageManager.GetMWText("ignite_call_alerts").Replace("&", "_");
+                    // A new window is only registered at this point. Floating and activation
+                    // happen below for both the new and the reused case.
+                    ToolWindowContainerDocuments.Add(cust);
+                }
+                else
+                {
+                    CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
+                    cust.Title = LanguageManager.GetMWText("ignite_call_alerts").Replace("&", "_");
+                    cust.Content = Constants.Instance.igniteCallAlert;
+                }
+                // The window is looked up again by key so that a single path floats and activates
+                // it. Each call re-floats it sized to its content, even if it had been docked.
+                CustomDocumentWindow cust1 = ToolWindowContainerDocuments.GetByKey(toolWndKey);
+                cust1.FloatWindow(FloatSizingBehavior.SizeToContent);
+                cust1.Activate();
+              
+                // Unlike the research windows, this usage record is built with argument 1 instead
+                // of 0.
+                UATResearch_Open uatinputdata = new UATResearch_Open(1);
+                uatinputdata.LayoutName = layoutName;
+                uatinputdata.ReportType = TTModules.Ignite_Alert;
+                UAT.UATMessageCollector(uatinputdata);
+
+            }
+            catch (Exception ex)
+            {
+                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("WTWrning_UNExptdErr"), ex);
+            }
+
+        }
+
+        /// <summary>
+        /// Same floating popup pattern for the hit-list alert. No usage record is sent for this
+        /// window.
+        /// </summary>
+        public void CreateIgniteHitsAlertToolWindow(string toolWndKey, Pelralix.TradeTiger.Ignite.ViewModel.IgniteHitListVM ignHLVM)
+        {
+            try
+            {
+                if (Constants.Instance.igniteHitsAlert == null)
+                {
+                    Constants.Instance.CreateIgniteHitsRalertControl();
+                }
+                Constants.Instance.igniteHitsAlert.LoadAlerts(ignHLVM);
+                if (!ToolWindowContainerDocuments.Contains(toolWndKey))
+                {
+                    CustomDocumentWindow cust = new CustomDocumentWindow();
+                    cust.KeyUp += ToolWindow_KeyUp;
+
+                    cust.Content = Constants.Instance.igniteHitsAlert;
+                    cust.FloatingWindowResizable = true;
+                    cust.IsCloseEnabled = true;
+                    cust.IsMaximizeEnabled = true;
+                    cust.IsMinimizeEnabled = true;
+                    cust.IsPinned = true;
+                    cust.IsCloseable = false;
+                    cust.IsAutoHideEnabled = false;
+                    cust.CanConsolidateWithDocuments = true;
+                    cust.ToolWindowGroup = toolWndKey;
+                    cust.Key = toolWndKey;
+                    cust.Restriction = AllowedSides.None;
+                    cust.Title = LanguageManager.GetMWText("ignite_hits_alert").Replace("&", "_");
+                    ToolWindowContainerDocuments.Add(cust);
+                }
+                else
+                {
+                    CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
+                    cust.Title = LanguageManager.GetMWText("ignite_hits_alert").Replace("&", "_");
+                    cust.Content = Constants.Instance.igniteHitsAlert;
+                }
+                CustomDocumentWindow cust1 = ToolWindowContainerDocuments.GetByKey(toolWndKey);
+                cust1.FloatWindow(FloatSizingBehavior.SizeToContent);
+                cust1.Activate();
+            }
+            catch (Exception ex)
+            {
+                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("WTWrning_UNExptdErr"), ex);
+            }
+        }
+
+        /// <summary>
+        /// Shows the single-alert popup. The title depends on Item4 of inParams, and the alert
+        /// content comes from the whole tuple.
+        /// </summary>
+        public void CreateIgniteAlertToolWindow(string toolWndKey, Tuple<IgniteCall, IgniteHitList, Constants.eTrigger, Constants.eIgniteProductType> inParams)
+        {
+            try
+            {
+                if (Constants.Instance.igniteAlert == null)
+                {
+                    Constants.Instance.CreateIgniteRalertControl();
+                }
+                if (!ToolWindowContainerDocuments.Contains(toolWndKey))
+                {
+                    CustomDocumentWindow cust = new CustomDocumentWindow();
+                    cust.KeyUp += ToolWindow_KeyUp;
+
+                    cust.Content = Constants.Instance.igniteAlert;
+                    cust.FloatingWindowResizable = true;
+                    cust.IsCloseEnabled = true;
+                    cust.IsMaximizeEnabled = true;
+                    cust.IsMinimizeEnabled = true;
+                    cust.IsPinned = true;
+                    cust.IsCloseable = false;
+                    cust.IsAutoHideEnabled = false;
+                    cust.CanConsolidateWithDocuments = true;
+                    cust.ToolWindowGroup = toolWndKey;
+                    cust.Key = toolWndKey;
+                    cust.Restriction = AllowedSides.None;
+                    // No title is set when the window is created. The title comes only from the
+                    // switch below, so any product type not listed there leaves the title empty or
+                    // as it was before.
+                    ToolWindowContainerDocuments.Add(cust);
+
+
+                }
+                else
+                {
+                    CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
+                    cust.Content = Constants.Instance.igniteAlert;
+
+                }
+
+                // Only IGNITE_ONLY and TOOL_TIP set a title. For IGNITE_ONLY, Item1 and its
+                // InCall_Type must be non-null, or the exception is caught and logged and the
+                // window is not shown.
+                switch (inParams.Item4)
+                {
+                    case Constants.eIgniteProductType.IGNITE_ONLY:
+                        {
+                            CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
+                            // The check is case-insensitive. "buy" gives the BUY text, "short"
+                            // gives the SHORT text, and any other value, including "sell" or an
+                            // unknown type, falls through to the SELL text.
+                            cust.Title = "Ignite " + ((inParams.Item1.InCall_Type.ToUpper() == "BUY") == true ? LanguageManager.GetMWText("RateAlert_BUY") : ((inParams.Item1.InCall_Type.ToUpper() == "SHORT") == true ? LanguageManager.GetMWText("RateAlert_SHORT") : LanguageManager.GetMWText("RateAlert_SELL")));
+                            break;
+                        }
+                    case Constants.eIgniteProductType.TOOL_TIP:
+                        {
+                            CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
+                            cust.Title = "<Tool Tip Alert>";
+                            break;
+                        }
+                }
+                // SetData runs after the title is set and before the window is floated, so the
+                // content is filled in before it appears.
+                Constants.Instance.igniteAlert.SetData(inParams);
+                CustomDocumentWindow cust1 = ToolWindowContainerDocuments.GetByKey(toolWndKey);
+                cust1.FloatWindow(FloatSizingBehavior.SizeToContent);
+                cust1.Activate();
+            }
+            catch (Exception ex)
+            {
+                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("WTWrning_UNExptdErr"), ex);
+            }
+        }
+
+        /// <summary>
+        /// Same docking pattern for the technical call watch. Its usage record is reported as
+        /// Stock_Call_Details_CFWatch.
+        /// </summary>
+        public void CreateResearchCurrTechWatchToolWindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                if (Constants.Instance.UCCurrTechWatch == null)
+                {
+                    Constants.Instance.CreateCurrTechWatchControl();
+
+                }
+                Constants.Instance.UCCurrTechWatch.SetData(this.ResearchTab);
+                if (!ToolWindowContainerDocuments.Contains(toolWndKey))
+                {
+                    CustomDocumentWindow cust = new CustomDocumentWindow();
+                    cust.KeyUp += ToolWindow_KeyUp;
+                    cust.Content = Constants.Instance.UCCurrTechWatch;
+                    cust.FloatingWindowResizable = true;
+                    cust.IsCloseEnabled = true;
+                    cust.IsMaximizeEnabled = true;
+                    cust.IsMinimizeEnabled = true;
+                    cust.IsPinned = true;
+                    cust.IsCloseable = false;
+                    cust.IsAutoHideEnabled = false;
+                    cust.CanConsolidateWithDocuments = true;
+                    cust.ToolWindowGroup = toolWndKey;
+                    cust.Key = toolWndKey;
+                    cust.Restriction = AllowedSides.None;
+                    cust.Title = LanguageManager.GetMWText("FormResearchCurrTechWatch_Title").Replace("&", "_");
+                    ToolWindowContainerDocuments.Add(cust);
+                    cust.Show(MainWindowContainerDocument, Direction.Bottom);
+                }
+                else
+                {
+                    CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
+                    cust.Title = LanguageManager.GetMWText("FormResearchCurrTechWatch_Title").Replace("&", "_");
+                    cust.Content = Constants.Instance.UCCurrTechWatch;
+                }
+
+                UATResearch_Open uatinputdata = new UATResearch_Open(0);
+                uatinputdata.LayoutName = layoutName;
+                uatinputdata.ReportType = TTModules.Stock_Call_Details_CFWatch;
+                UAT.UATMessageCollector(uatinputdata);
+            }
+            catch (Exception ex)
+            {
+                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("MWTMsg_MarketWatchImport"), ex);
+            }
+        }
+
+        /// <summary>
+        /// Runs the matching Show on the hide menu item for the named panel. cntlName must not be
+        /// null, because Equals is called on it. Names are matched exactly and case-sensitively.
+        /// </summary>
+        public void HideIgniteControls(string cntlName)
+        {
+            if (cntlName.Equals("IgniteWatch"))
+            {
+                miHIdeIgage.Show();
+            }
+            else if (cntlName.Equals("Scanner"))
+            {
+                miHIdescan.Show();
+            }
+            // "Ignite Client" returns right away, so the tool-window lookup below is skipped for
+            // it.
+            if (cntlName.Equals("Ignite Client"))
+            {
+                miHIdeClient.Show();
+                return;
+            }
+            if (ToolWindowContainerDocuments.Contains(cntlName))
+            {
+                // The visibility result is stored in a local that nothing reads, so this branch
+                // has no effect beyond the lookup.
+                bool Isvisible = Pelralix.TradeTiger.TradeTigerLayer.TTHelper.IsToolWindowVisible(ToolWindowContainerDocuments.GetByKey(cntlName));
+            }
+        }
+
+        /// <summary>
+        /// Docks the client summary below the main document area and activates it. Unlike the
+        /// research watches, a reused window is also shown and activated again on every call.
+        /// </summary>
+        public void CreateIgniteClientSummaryToolWindow(string toolWndKey)
+        {
+            try
+            {
+                if (Constants.Instance.UCIgniteClientSummary == null)
+                {
+                    Constants.Instance.CreateIgniteClientSummaryControl();
+                }
+                if (!ToolWindowContainerDocuments.Contains(toolWndKey))
+                {
+                    CustomDocumentWindow cust = new CustomDocumentWindow();
+                    cust.KeyUp += ToolWindow_KeyUp;
+                    cust.Content = Constants.Instance.UCIgniteClientSummary;
+                    cust.FloatingWindowResizable = true;
+                    cust.IsCloseEnabled = true;
+                    cust.IsMaximizeEnabled = true;
+                    cust.IsMinimizeEnabled = true;
+                    cust.IsPinned = true;
+                    cust.IsCloseable = false;
+                    // Auto-hide is enabled here, as it is for the research call window, while the
+                    // other docked watches in this file turn it off.
+                    cust.IsAutoHideEnabled = true;
+                    cust.CanConsolidateWithDocuments = true;
+                    cust.ToolWindowGroup = toolWndKey;
+                    cust.Key = toolWndKey;
+                    cust.Restriction = AllowedSides.None;
+                    cust.Title = LanguageManager.GetMWText("Title_IgniteClientSummary").Replace("&", "_");
+                    ToolWindowContainerDocuments.Add(cust);
+                    cust.Show(MainWindowContainerDocument, Direction.Bottom);
+                    cust.Activate();
+                }
+                else
+                {
+                    CustomDocumentWindow cust = ToolWindowContainerDocuments.GetByKey(toolWndKey);
+                    cust.Title = LanguageManager.GetMWText("Title_IgniteClientSummary").Replace("&", "_");
+                    cust.Content = Constants.Instance.UCIgniteClientSummary;
+                    // Show on an existing window re-docks it below the main document area, so any
+                    // place the user moved it to is not kept after this call.
+                    cust.Show(MainWindowContainerDocument, Direction.Bottom);
+                    cust.Activate();
+                }
+            }
+            catch (Exception ex)
+            {
+                WTLogging.Instance.LogError(Constants.MainUIModule, LanguageManager.GetMWText("WTWrning_UNExptdErr"), ex);
+            }
+        }
+    }
+}

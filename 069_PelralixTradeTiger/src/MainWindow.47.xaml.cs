@@ -1,0 +1,736 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.NetworkInformation;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Interop;
+using System.Windows.Threading;
+using ActiproSoftware.Windows.Controls.Docking;
+using Microsoft.Windows.Controls.Ribbon;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.DataModel.ViewModel;
+using Pelralix.TradeTiger.DataModel.Ticker;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.HelperClasses;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.IgniteScanner;
+using Pelralix.TradeTiger.Login;
+using Pelralix.TradeTiger.MarketDepth;
+using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.PriceAlert.Multiple_Alert;
+using Pelralix.TradeTiger.PriceAlert.Single_Alert;
+using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.Research.Stock_Idea;
+using Pelralix.TradeTiger.Research.Stock_Idea.ExtraIdeaControl;
+using Pelralix.TradeTiger.Research.Stock_Idea.StockIdeaModel;
+using Pelralix.TradeTiger.RSN;
+using Pelralix.TradeTiger.Tick;
+using Pelralix.TradeTiger.TraderLibrary;
+using Pelralix.TradeTiger.ViewModel;
+using Pelralix.TradeTiger.SpanCalc;
+using Pelralix.TradeTiger.Preferences;
+using Pelralix.TradeTiger.StrategyPlanner;
+using Pelralix.TradeTiger.ScripMasterDownloader;
+using Microsoft.Web.WebView2.Core;
+using Application = System.Windows.Application;
+using ProgressBar = System.Windows.Controls.ProgressBar;
+using Pelralix.TradeTiger.EventHandler;
+
+using Pelralix.TradeTiger.MarketDepth.DataModel;
+using Pelralix.TradeTiger.OptionChain;
+using Pelralix.TradeTiger.Ticker;
+using Pelralix.TradeTiger.Tick.SpreadModel;
+using Pelralix.TradeTiger.Tick.SpreadModel.Tick;
+
+
+#region AddingTabItmesToRibbonFromConstants
+namespace Pelralix.TradeTiger
+{
+    public partial class MainWindow : Window
+    {
+        #region CreateIgnitePerformanceWindow
+
+        public void CreateIgnitePerformanceWindow(string toolWndKey, bool isAdvTradeReport = false)
+        {
+            try
+            {
+                // The performance control is built lazily once and then shared, so every call
+                // hands the same instance to the panel.
+                if (VM_MainWindow.GetInstance().UCPerformance == null)
+                    VM_MainWindow.GetInstance().PuIgnitePerformance();
+
+                if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                {
+                    ToolIgnitePerformanceRpt = new ToolWindow();
+                    ToolIgnitePerformanceRpt.KeyUp += ToolWindow_KeyUp;
+                    ToolIgnitePerformanceRpt.Content = VM_MainWindow.GetInstance().UCPerformance;
+                    ToolIgnitePerformanceRpt.CanClose = true;
+                    ToolIgnitePerformanceRpt.CanDockInDocumentHost = true;
+                    ToolIgnitePerformanceRpt.CanFloat = true;
+                    ToolIgnitePerformanceRpt.CanDrag = true;
+                    ToolIgnitePerformanceRpt.CanDockAsTabbedDocument = true;
+                    ToolIgnitePerformanceRpt.CanDockInToolHosts = false;
+                    ToolIgnitePerformanceRpt.CanAutoHide = true;
+                    ToolIgnitePerformanceRpt.CanMove = true;
+                    ToolIgnitePerformanceRpt.Key = toolWndKey;
+                    ToolIgnitePerformanceRpt.Name = toolWndKey;
+                    ToolIgnitePerformanceRpt.AreTabsVisible = false;
+                    DockSiteMain.ToolWindows.Add(ToolIgnitePerformanceRpt);
+                    ToolIgnitePerformanceRpt.Dock(TabbedMdiContainer, Direction.Content);
+                    ToolIgnitePerformanceRpt.Show();
+                }
+                else
+                {
+                    // A panel that already exists under the key is reused and its content is set
+                    // again, so no second window is created under that key.
+                    ToolIgnitePerformanceRpt = DockSiteMain.ToolWindows[toolWndKey];
+                    ToolIgnitePerformanceRpt.Content = VM_MainWindow.GetInstance().UCPerformance;
+                    ToolIgnitePerformanceRpt.Show();
+                }
+
+                // The title is set after both branches, so a reused report panel can switch
+                // between the normal and the advanced report title.
+                if (isAdvTradeReport == true)
+                {
+                    ToolIgnitePerformanceRpt.Title = Constants.APP_IGNITE_ADV_REPORT_TITLE;
+                }
+                else
+                {
+                    ToolIgnitePerformanceRpt.Title = Constants.APP_IGNITE_REPORT_TITLE;
+                }
+
+            }
+            catch (Exception ex)
+            {
+                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+            }
+        }
+
+        #endregion CreateIgnitePerformanceWindow
+
+        #region CreateIgnitePerformanceChart
+
+        public void CreateIgnitePerformanceChart(string toolWndKey, string tradeType, string assetType, int frm, int to, string customerID)
+        {
+            try
+            {
+                // The chart control is built once and shared between every opening of the chart
+                // panel.
+                if (VM_MainWindow.GetInstance().UCIgnitePerformanceChart == null)
+                    VM_MainWindow.GetInstance().PuIgnitePerformanceChart();
+
+                if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                {
+                    ToolIgnitePerformanceChart = new ToolWindow();
+                    ToolIgnitePerformanceChart.KeyUp += ToolWindow_KeyUp;
+                    ToolIgnitePerformanceChart.Content = VM_MainWindow.GetInstance().UCIgnitePerformanceChart;
+                    ToolIgnitePerformanceChart.CanClose = true;
+                    ToolIgnitePerformanceChart.CanDockInDocumentHost = true;
+                    ToolIgnitePerformanceChart.CanFloat = true;
+                    ToolIgnitePerformanceChart.CanDrag = true;
+                    ToolIgnitePerformanceChart.CanDockAsTabbedDocument = true;
+                    ToolIgnitePerformanceChart.CanDockInToolHosts = false;
+                    ToolIgnitePerformanceChart.CanAutoHide = true;
+                    ToolIgnitePerformanceChart.CanMove = true;
+                    ToolIgnitePerformanceChart.Key = toolWndKey;
+                    ToolIgnitePerformanceChart.Name = toolWndKey;
+                    ToolIgnitePerformanceChart.AreTabsVisible = false;
+                    ToolIgnitePerformanceChart.Title = Constants.IGNITE_PERFORMANCE_CHART_TITLE;
+                    DockSiteMain.ToolWindows.Add(ToolIgnitePerformanceChart);
+                    ToolIgnitePerformanceChart.Dock(TabbedMdiContainer, Direction.Content);
+                }
+                else
+                {
+                    ToolIgnitePerformanceChart = DockSiteMain.ToolWindows[toolWndKey];
+                    ToolIgnitePerformanceChart.Title = Constants.IGNITE_PERFORMANCE_CHART_TITLE;
+                    ToolIgnitePerformanceChart.Content = VM_MainWindow.GetInstance().UCIgnitePerformanceChart;
+                    // A reused chart panel is docked into the tabbed container again, which puts
+                    // it back into the content area even if it had been floated.
+                    ToolIgnitePerformanceChart.Dock(TabbedMdiContainer, Direction.Content);
+                }
+
+                // The chart is initialised with the requested range and customer after the panel
+                // exists, and the panel is shown only after that, so it is never shown with stale
+                // chart data.
+                VM_MainWindow.GetInstance().UCIgnitePerformanceChart.InitializeChart(tradeType, assetType, frm, to, customerID);
+                ToolIgnitePerformanceChart.Show();
+            }
+            catch (Exception ex)
+            {
+                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+            }
+        }
+        #endregion CreateIgnitePerformanceChart
+
+        #region CreateResearchStockIdeaToolWindow
+
+        public void CreateResearchStockIdeaToolWindow(string toolWndKey, string layoutName = "",
+            RibbonTab selectedtab = null, Pelralix.TradeTiger.Global.Constants.ResearchType stockIdeaType = Constants.ResearchType.None)
+        {
+            try
+            {
+                // The open flag is set before anything else, so it stays true even if a later step
+                // throws and the catch only logs the error.
+                Pelralix.TradeTiger.Global.Constants.IsStockIdeaOpen = true;
+                if (VM_MainWindow.GetInstance().UCStockIdeas == null)
+                    VM_MainWindow.GetInstance().PopulateStockIdeaHomePage();
+                // The loaded flag is cleared before the tab is selected and the data is populated,
+                // so InitPopulateData at the end runs against a control marked as not loaded.
+                VM_MainWindow.GetInstance().UCStockIdeas.IsLoaded = false;
+                UDIdeaGenerator.StockIdeaGetTabItem(VM_MainWindow.GetInstance().UCStockIdeas, selectedtab);
+                // Reuse is keyed on either stock-idea key, so a panel opened under one key is
+                // picked up when the other key is requested. The branch also runs when the field
+                // is null even though the dock site still holds a panel, for example after the
+                // field was reset while the panel survived.
+                if ((!DockSiteMain.ToolWindows.Contains(Constants.RESEARCH_STOCK_IDEAS) && !DockSiteMain.ToolWindows.Contains(Constants.STR_Stock_Idea)) ||
+                    toolResearchStockIdeas == null)
+                {
+                    // When the field is null but a panel already exists under the requested key,
+                    // that panel is adopted rather than a second one being created, because the
+                    // dock site cannot hold two windows with the same key.
+                    if (toolResearchStockIdeas == null && DockSiteMain.ToolWindows.Contains(toolWndKey))
+                    {
+                        toolResearchStockIdeas = DockSiteMain.ToolWindows[toolWndKey];
+                    }
+                    else
+                        toolResearchStockIdeas = new ToolWindow();
+
+                    toolResearchStockIdeas.KeyUp += ToolWindow_KeyUp;
+                    toolResearchStockIdeas.CanClose = true;
+                    toolResearchStockIdeas.CanDockInDocumentHost = true;
+                    toolResearchStockIdeas.CanFloat = true;
+                    toolResearchStockIdeas.CanDrag = true;
+                    toolResearchStockIdeas.CanDockAsTabbedDocument = false;
+                    toolResearchStockIdeas.CanDockInToolHosts = false;
+                    toolResearchStockIdeas.CanAutoHide = true;
+                    toolResearchStockIdeas.CanMove = true;
+                    toolResearchStockIdeas.AreTabsVisible = false;
+                    toolResearchStockIdeas.Key = toolWndKey;
+                    toolResearchStockIdeas.Name = toolWndKey;
+                    toolResearchStockIdeas.Content = VM_MainWindow.GetInstance().UCStockIdeas;
+                    // The panel is added and docked only when its key is not registered yet. An
+                    // adopted panel is already in the collection, and adding it a second time
+                    // would duplicate the key.
+                    if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                    {
+                        DockSiteMain.ToolWindows.Add(toolResearchStockIdeas);
+                        toolResearchStockIdeas.Dock(TabbedMdiContainer, Direction.Content);
+                    }
+                }
+                // These flags are set again outside the creation branch, so a panel reused from
+                // the other stock-idea key ends up with the same capabilities as a newly created
+                // one.
+                toolResearchStockIdeas.CanClose = true;
+                toolResearchStockIdeas.CanDockInDocumentHost = true;
+                toolResearchStockIdeas.CanFloat = true;
+                toolResearchStockIdeas.CanDrag = true;
+                toolResearchStockIdeas.CanDockAsTabbedDocument = false;
+                toolResearchStockIdeas.CanDockInToolHosts = false;
+                toolResearchStockIdeas.CanAutoHide = true;
+                toolResearchStockIdeas.CanMove = true;
+                toolResearchStockIdeas.AreTabsVisible = false;
+                // The panel can be registered under the other stock-idea key. It is removed, given
+                // the new Key and Name, then added again, because the collection indexes panels by
+                // key and changing the key in place would leave the collection pointing at the old
+                // one.
+                if (toolResearchStockIdeas.Name != toolWndKey)
+                {
+                    bool temp = DockSiteMain.ToolWindows.Remove(toolResearchStockIdeas);
+                    toolResearchStockIdeas.Key = toolWndKey;
+                    toolResearchStockIdeas.Name = toolWndKey;
+                    toolResearchStockIdeas.Content = VM_MainWindow.GetInstance().UCStockIdeas;
+                    DockSiteMain.ToolWindows.Add(toolResearchStockIdeas);
+                }
+
+                // Only the exact RESEARCH_STOCK_IDEAS key gets the stock-idea title. Any other
+                // key, including STR_Stock_Idea, gets the extra-idea title.
+                if (toolWndKey == Constants.RESEARCH_STOCK_IDEAS)
+                {
+                    toolResearchStockIdeas.Title = Constants.APP_STOCK_IDEA_TITLE;
+                }
+                else
+                {
+                    toolResearchStockIdeas.Title = Constants.APP_EXTRA_IDEA_TITLE;
+                }
+
+                UATResearch_Open UatRequestStockIdea = UATHelper.GetInstance().GetUATResearch_Open((int)UATRequestType.NotAll);
+                UatRequestStockIdea.LayoutName = layoutName;
+                UatRequestStockIdea.ReportType = TTModules.TT_StockIdeaReport;
+                UATHelper.GetInstance().Audit(UatRequestStockIdea);
+                Growth.GetInstance().AddUATVanityDetails(Constants.STR_STOCK_IDEAS_HOME);
+                // Data is populated last, after the panel is keyed, titled and audited, so the
+                // content already sits in its final window when it loads.
+                VM_MainWindow.GetInstance().UCStockIdeas.InitPopulateData(stockIdeaType);
+            }
+            catch (Exception ex)
+            {
+                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+            }
+        }
+        #endregion
+        #region CreateCloseResCallToolWindow
+
+        public void CreateCloseResCallToolWindow(string toolWndKey)
+        {
+            try
+            {
+                // The call-central control is created through PopulateScripAddString when it is
+                // missing.
+                if (VM_MainWindow.GetInstance().UCCallCentral == null)
+                    VM_MainWindow.GetInstance().PopulateScripAddString();
+
+                if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                {
+                    toolResearchCallCentral = new ToolWindow();
+                    toolResearchCallCentral.KeyUp += ToolWindow_KeyUp;
+                    toolResearchCallCentral.Content = VM_MainWindow.GetInstance().UCCallCentral;
+                    toolResearchCallCentral.CanClose = true;
+                    toolResearchCallCentral.CanDockInDocumentHost = true;
+                    toolResearchCallCentral.CanFloat = true;
+                    toolResearchCallCentral.CanDrag = true;
+                    toolResearchCallCentral.CanDockAsTabbedDocument = true;
+                    toolResearchCallCentral.CanDockInToolHosts = false;
+                    toolResearchCallCentral.CanAutoHide = true;
+                    toolResearchCallCentral.CanMove = true;
+                    toolResearchCallCentral.Key = toolWndKey;
+                    toolResearchCallCentral.Name = toolWndKey;
+                    toolResearchCallCentral.AreTabsVisible = false;
+                    toolResearchCallCentral.Title = Constants.APP_ADV_RESEARCHCALL_TITLE;
+                    DockSiteMain.ToolWindows.Add(toolResearchCallCentral);
+                    // This panel is never docked or shown here. It is registered, and its float
+                    // window is sized to the content.
+                    toolResearchCallCentral.FloatSizingBehavior = FloatSizingBehavior.ToContent;
+                }
+                else
+                {
+                    toolResearchCallCentral = DockSiteMain.ToolWindows[toolWndKey];
+                    toolResearchCallCentral.Title = Constants.APP_ADV_RESEARCHCALL_TITLE;
+                    toolResearchCallCentral.Content = VM_MainWindow.GetInstance().UCCallCentral;
+                }
+            }
+            catch (Exception ex)
+            {
+                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+            }
+        }
+
+        public void OnResearchWindowSize(int width, int height)
+        {
+
+            // The width and height arguments are not used. Only the sizing mode is set, so a
+            // floated panel follows the size of its content.
+            toolResearchCallCentral.FloatSizingBehavior = FloatSizingBehavior.ToContent;
+        }
+
+        public void OnResearchWindowCaption(string caption)
+        {
+
+        }
+
+        #endregion CreateCloseResCallToolWindow
+
+        #region CreateIgniteHitListWatchToolWindow
+
+        public void CreateIgniteHitListWatchToolWindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                // The hit-list open flag is set before the panel is created, and it stays set even
+                // if creation fails.
+                Pelralix.TradeTiger.Global.Constants.IsIgniteHitListOpen = true;
+                // The hit list is attached to the order book on every call, before the panel is
+                // created or reused.
+                VM_MainWindow.GetInstance().PlugInIgniteHitListToOrderBook();
+                if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                {
+                    toolIgniteHLWatch = new ToolWindow();
+                    toolIgniteHLWatch.KeyUp += ToolWindow_KeyUp;
+                    toolIgniteHLWatch.Content = VM_MainWindow.GetInstance().igniteHitListWatch;
+                    toolIgniteHLWatch.CanClose = true;
+                    toolIgniteHLWatch.CanDockInDocumentHost = true;
+                    toolIgniteHLWatch.CanFloat = true;
+                    toolIgniteHLWatch.CanDrag = true;
+                    toolIgniteHLWatch.CanDockAsTabbedDocument = false;
+                    toolIgniteHLWatch.CanDockInToolHosts = false;
+                    toolIgniteHLWatch.CanAutoHide = true;
+                    toolIgniteHLWatch.CanMove = true;
+                    toolIgniteHLWatch.Key = toolWndKey;
+                    toolIgniteHLWatch.Name = toolWndKey;
+                    toolIgniteHLWatch.AreTabsVisible = false;
+                    toolIgniteHLWatch.IsMaximized = false;
+                    DockSiteMain.ToolWindows.Add(toolIgniteHLWatch);
+                    toolIgniteHLWatch.Dock(TabbedMdiContainer, Direction.Content);
+                }
+                else
+                {
+                    toolIgniteHLWatch = DockSiteMain.ToolWindows[toolWndKey];
+                    toolIgniteHLWatch.Content = VM_MainWindow.GetInstance().igniteHitListWatch;
+                }
+                toolIgniteHLWatch.Title = Constants.APP_IGNITE_HITLIST_TITLE;
+                toolIgniteHLWatch.Show();
+
+                // Hit-list openings are audited with the Ignite request type, which differs from
+                // the NotAll type used for stock ideas.
+                UATResearch_Open UatRequestIgniteHitList = UATHelper.GetInstance().GetUATResearch_Open((int)UATRequestType.Ignite);
+                UatRequestIgniteHitList.LayoutName = layoutName;
+                UatRequestIgniteHitList.ReportType = TTModules.TT_IgniteHitListReport;
+                UATHelper.GetInstance().Audit(UatRequestIgniteHitList);
+            }
+            catch (Exception ex)
+            {
+                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+            }
+        }
+        #endregion CreateIgniteHitListWatchToolWindow
+
+        public void CreateIgniteHLUpdateToolWindow(string toolWndKey)
+        {
+            try
+            {
+                // The update screen is plugged in on every call, not only when the panel is first
+                // created.
+                VM_MainWindow.GetInstance().PlugInIgniteHitListUpdateScreen();
+                if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                {
+                    toolHLUpdate = new ToolWindow();
+                    toolHLUpdate.KeyUp += ToolWindow_KeyUp;
+                    toolHLUpdate.Content = VM_MainWindow.GetInstance().UcIgniteHitListUpdateVM;
+                    toolHLUpdate.CanClose = true;
+                    toolHLUpdate.CanDockInDocumentHost = true;
+                    toolHLUpdate.CanFloat = true;
+                    toolHLUpdate.CanDrag = true;
+                    toolHLUpdate.CanDockAsTabbedDocument = false;
+                    toolHLUpdate.CanDockInToolHosts = false;
+                    toolHLUpdate.CanAutoHide = true;
+                    toolHLUpdate.CanMove = true;
+                    toolHLUpdate.Key = toolWndKey;
+                    toolHLUpdate.Name = toolWndKey;
+                    toolHLUpdate.AreTabsVisible = false;
+                    DockSiteMain.ToolWindows.Add(toolHLUpdate);
+                    toolHLUpdate.Dock(TabbedMdiContainer, Direction.Content);
+                }
+                else
+                {
+                    toolHLUpdate = DockSiteMain.ToolWindows[toolWndKey];
+                    toolHLUpdate.Content = VM_MainWindow.GetInstance().UcIgniteHitListUpdateVM;
+                }
+                toolHLUpdate.Title = Constants.APP_IGNITE_HITLIST_UPDATE_TITLE;
+                toolHLUpdate.Show();
+            }
+            catch (Exception ex)
+            {
+                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+            }
+        }
+
+        public void SetPositionPlannerOrderContextMenuName()
+        {
+            if (VM_MainWindow.GetInstance().IsPresetOrderMenuToShow(true))
+            {
+                // Only client users go on to read the menu header name.
+                if (Global.Settings.getInstance().UserType == Constants.UserType.Client)
+                {
+                    string strName = VM_MainWindow.GetInstance().GetPositionPlannerOrderPlacementMenuHeaderName();
+                }
+            }
+        }
+
+
+        #region CreateOptionChainWindow
+        /// <summary>
+        /// To create OptionChain Tool Window
+         /// </summary>
+        /// <param name="toolWndKey"></param>
+        /// <param name="optChainInfo"></param>
+        public void CreateOptionChainCallToolWindow(string toolWndKey, OptionChainInfo optChainInfo)
+        {
+            try
+            {
+                // The header is the open-windows tooltip text followed by the scrip name, and it
+                // is used both for the market-watch grid and as the panel title.
+                string header = Pelralix.TradeTiger.Global.Constants.additionalToolTips[Constants.NO_OF_OPEN_WINDOWS] +
+                              OptionChainHelper.getScripName(optChainInfo);
+
+                // The grid is built first and registered under the same key as the tool window, so
+                // market-watch lookups and the dock panel share one identifier.
+                MarketWatchControl gridFOcontainer = initialiseMarketWatchCollection(this, toolWndKey, header, true, false);
+
+                // Dictionary.Add throws when the key is already present. A second open with the
+                // same key therefore jumps to the outer catch, which only logs, before the panel
+                // is shown or audited.
+                VM_MainWindow.GetInstance().LSocketExchanges.DicMarketWatchCollection.Add(toolWndKey, gridFOcontainer);
+                Pelralix.TradeTiger.Global.Constants.LastFocusedOptionChainControl = toolWndKey;
+                Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch = toolWndKey;
+                // The option-chain control is populated for this key before the grid is added to
+                // its container, so UcOptionChain must exist by the time the grid is added.
+                VM_MainWindow.GetInstance().PuOptionChain(optChainInfo, toolWndKey);
+                VM_MainWindow.GetInstance().UcOptionChain.GridFOMarketWatchContainer.Children.Add(gridFOcontainer);
+
+
+                if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                {
+                    toolOptionChain = new ToolWindow();
+                    toolOptionChain.KeyUp += ToolWindow_KeyUp;
+                    toolOptionChain.Content = VM_MainWindow.GetInstance().UcOptionChain;
+                    toolOptionChain.CanClose = true;
+                    toolOptionChain.CanDockInDocumentHost = true;
+                    toolOptionChain.CanFloat = true;
+                    toolOptionChain.CanDrag = true;
+                    toolOptionChain.CanDockAsTabbedDocument = false;
+                    toolOptionChain.CanDockInToolHosts = false;
+                    toolOptionChain.CanAutoHide = true;
+                    toolOptionChain.CanMove = true;
+                    toolOptionChain.Key = toolWndKey;
+                    toolOptionChain.Name = toolWndKey;
+                    toolOptionChain.AreTabsVisible = false;
+                    toolOptionChain.Title = header;
+                    DockSiteMain.ToolWindows.Add(toolOptionChain);
+                    toolOptionChain.Dock(TabbedMdiContainer, Direction.Content);
+                    toolOptionChain.GotFocus += ToolWndMarketWatch_GotFocus;
+                }
+                else
+                {
+                    toolOptionChain = DockSiteMain.ToolWindows[toolWndKey];
+                    toolOptionChain.Title = header;
+                    toolOptionChain.Content = VM_MainWindow.GetInstance().UcOptionChain;
+                    // GotFocus is subscribed on every reuse as well as on creation, so each reopen
+                    // of the same panel adds one more call of ToolWndMarketWatch_GotFocus per
+                    // focus.
+                    toolOptionChain.GotFocus += ToolWndMarketWatch_GotFocus;
+                }
+
+                toolOptionChain.Show();
+
+                // The sequence counter is advanced by reference on the shared constant, so every
+                // open, including a reuse, moves it forward by one.
+                int iOptionChainSequence = OptionChainHelper.GetNextSequenceNumber(ref Pelralix.TradeTiger.Global.Constants.LastFocusedOptionChainNumber);
+
+                #region UAT_OPTION_CHAIN_OPEN
+                // The audit has its own try block, so a failure while recording it is logged
+                // without undoing the panel that is already shown.
+                try
+                {
+                    UATOptionChain UatRequestIndexCallBTN = UATHelper.GetInstance().GetUATOptionChain();
+                    UatRequestIndexCallBTN.Segment = OptionChainHelper.GetSegmentName(optChainInfo);
+                    UatRequestIndexCallBTN.ScripName = OptionChainHelper.getScripName(optChainInfo);
+                    UATHelper.GetInstance().Audit(UatRequestIndexCallBTN);
+                }
+
+                catch (Exception ex)
+                {
+                    LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+                }
+                #endregion
+
+            }
+            catch (Exception ex)
+            {
+                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+            }
+        }
+
+        public void CreateOptionChainToolWindow(string toolWndKey, DataModel.Tick tick, string scripName)
+        {
+            try
+            {
+
+                string header = Pelralix.TradeTiger.Global.Constants.additionalToolTips[Constants.NO_OF_OPEN_WINDOWS] +
+                              scripName;
+
+                MarketWatchControl gridFOcontainer = initialiseMarketWatchCollection(this, toolWndKey, header, true, false);
+
+                VM_MainWindow.GetInstance().LSocketExchanges.DicMarketWatchCollection.Add(toolWndKey, gridFOcontainer);
+                Pelralix.TradeTiger.Global.Constants.LastFocusedOptionChainControl = toolWndKey;
+                Pelralix.TradeTiger.Global.Constants.LastFocusedMarketWatch = toolWndKey;
+                VM_MainWindow.GetInstance().PuOptionChain(tick, toolWndKey);
+
+
+                // The underlying cash scrip is subscribed using the tick's universe index as
+                // token, with the segment fixed to equity cash, before the grid is added to the
+                // option-chain container.
+                FeedServerExchanges objFeedServerExchanges = VM_MainWindow.GetInstance().LSocketExchanges;
+                MarketWatchItem objItemMarketWatchItem = new MarketWatchItem();
+                objItemMarketWatchItem.InstrumentName = Constants.GetStringFromAssetType(Constants.AT_EQUITY_CASH);
+                objItemMarketWatchItem.Segment = Constants.AT_EQUITY_CASH;
+                objItemMarketWatchItem.TokenNo = tick.IndexInUniverseList;
+                objItemMarketWatchItem.ScripName = com.pelralix.feedCommunication.tickTypes.Tick.getScriptName(tick);
+                // The subscription result is kept only in a local variable. The panel opens
+                // whether or not the subscription succeeded.
+                bool isSubscribed = FeedTradeManager.SubscribeMarketWatch(objFeedServerExchanges, objItemMarketWatchItem, true,
+                    Constants.TTModules.TT_StrategyPlanner);
+                VM_MainWindow.GetInstance().UcOptionChain.GridFOMarketWatchContainer.Children.Add(gridFOcontainer);
+
+                if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                {
+                    toolOptionChain = new ToolWindow();
+
+                    toolOptionChain.KeyUp += ToolWindow_KeyUp;
+                    toolOptionChain.Content = VM_MainWindow.GetInstance().UcOptionChain;
+                    toolOptionChain.CanClose = true;
+                    toolOptionChain.CanDockInDocumentHost = true;
+                    toolOptionChain.CanFloat = true;
+                    toolOptionChain.CanDrag = true;
+                    toolOptionChain.CanDockAsTabbedDocument = false;
+                    toolOptionChain.CanDockInToolHosts = false;
+                    toolOptionChain.CanAutoHide = true;
+                    toolOptionChain.CanMove = true;
+                    toolOptionChain.Key = toolWndKey;
+                    toolOptionChain.Name = toolWndKey;
+                    toolOptionChain.AreTabsVisible = false;
+                    toolOptionChain.Title = header;
+                    DockSiteMain.ToolWindows.Add(toolOptionChain);
+                    toolOptionChain.Dock(TabbedMdiContainer, Direction.Content);
+                }
+                else
+                {
+                    toolOptionChain = DockSiteMain.ToolWindows[toolWndKey];
+                    toolOptionChain.Title = header;
+                    toolOptionChain.Content = VM_MainWindow.GetInstance().UcOptionChain;
+                }
+
+                toolOptionChain.Show();
+
+                int iOptionChainSequence = OptionChainHelper.GetNextSequenceNumber(ref Pelralix.TradeTiger.Global.Constants.LastFocusedOptionChainNumber);
+
+                #region UAT_OPTION_CHAIN_OPEN
+                try
+                {
+                    UATOptionChain UatRequestIndexCallBTN = UATHelper.GetInstance().GetUATOptionChain();
+                    // The audit segment is always equity cash here, which matches the segment used
+                    // for the subscription above.
+                    UatRequestIndexCallBTN.Segment = Constants.GetStringFromAssetType(Constants.AT_EQUITY_CASH);
+                    UatRequestIndexCallBTN.ScripName = com.pelralix.feedCommunication.tickTypes.Tick.getScriptName(tick);
+                    UATHelper.GetInstance().Audit(UatRequestIndexCallBTN);
+                }
+
+                catch (Exception ex)
+                {
+                    LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+                }
+                #endregion
+
+            }
+            catch (Exception ex)
+            {
+                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+            }
+        }
+        #endregion CreateOptionChainWindow
+
+
+        #region CreateRelativeStrengthToolWindow
+        public void CreateRelativeStrengthToolWindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                // The relative-strength window limit is read, and the existing relative-strength
+                // windows are checked, before this panel is created or reused.
+                VM_MainWindow.GetInstance().GetMaxRelativeStrengthToolWindowLimit(this);
+                VM_MainWindow.GetInstance().CheckAndCreateRelativeStrengthToolWindows();
+
+                if (VM_MainWindow.GetInstance().UcRelativeStrength == null)
+                    VM_MainWindow.GetInstance().PopulateRelativeStrength();
+
+                if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                {
+                    toolRsHistogram = new ToolWindow();
+                    toolRsHistogram.KeyUp += ToolWindow_KeyUp;
+                    toolRsHistogram.Content = VM_MainWindow.GetInstance().UcRelativeStrength;
+                    toolRsHistogram.CanClose = true;
+                    toolRsHistogram.CanDockInDocumentHost = true;
+                    toolRsHistogram.CanFloat = true;
+                    toolRsHistogram.CanDrag = true;
+                    toolRsHistogram.CanDockAsTabbedDocument = true;
+                    toolRsHistogram.CanDockInToolHosts = false;
+                    toolRsHistogram.CanAutoHide = true;
+                    toolRsHistogram.CanMove = true;
+                    toolRsHistogram.Key = toolWndKey;
+                    toolRsHistogram.Name = toolWndKey;
+                    toolRsHistogram.AreTabsVisible = false;
+                    toolRsHistogram.Title = Constants.APP_TOOLBTN_RELATIVESTRENGTH_TITLE;
+                    DockSiteMain.ToolWindows.Add(toolRsHistogram);
+                    // A newly created relative-strength panel floats at 200,200 with a size of
+                    // 1150 by 600, instead of docking into the tabbed container like the other
+                    // panels.
+                    toolRsHistogram.Float(new Point(200, 200), new System.Windows.Size(1150, 600d));
+
+                }
+                else
+                {
+                    // A reused panel refreshes its shared control before the panel is looked up. A
+                    // reused panel is never shown explicitly here.
+                    VM_MainWindow.GetInstance().UcRelativeStrength.Refresh();
+                    toolRsHistogram = DockSiteMain.ToolWindows[toolWndKey];
+                    toolRsHistogram.Title = Constants.APP_TOOLBTN_RELATIVESTRENGTH_TITLE;
+                    toolRsHistogram.Content = VM_MainWindow.GetInstance().UcRelativeStrength;
+                }
+
+                // The audit runs on every call, whether the panel was created or reused.
+                Pelralix.TradeTiger.Global.UAT.UATRSOpen uat = UATHelper.GetInstance().GetUATRSOpen();
+                uat.LayoutName = layoutName;
+                UATHelper.GetInstance().Audit(uat);
+            }
+            catch (Exception ex)
+            {
+                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+            }
+        }
+        #endregion CreateRelativeStrengthToolWindow
+
+        #region CreateTradeCalculatorToolWindow
+        public void CreateTradeCalculatorToolWindow(string toolWndKey)
+        {
+            try
+            {
+                // The trade-calculator control is created once and then reused, while its title
+                // always comes from APP_OPTION_CALCULATOR_TITLE.
+                if (VM_MainWindow.GetInstance().UCTradeCalculator == null)
+                    VM_MainWindow.GetInstance().PopulateTradeCalculator();
+
+                if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                {
+                    toolTradeCalculator = new ToolWindow();
+                    toolTradeCalculator.KeyUp += ToolWindow_KeyUp;
+                    toolTradeCalculator.Content = VM_MainWindow.GetInstance().UCTradeCalculator;
+                    toolTradeCalculator.CanClose = true;
+                    toolTradeCalculator.CanDockInDocumentHost = true;
+                    toolTradeCalculator.CanFloat = true;
+                    toolTradeCalculator.CanDrag = true;
+                    toolTradeCalculator.CanDockAsTabbedDocument = false;
+                    toolTradeCalculator.CanDockInToolHosts = false;
+                    toolTradeCalculator.CanAutoHide = true;
+                    toolTradeCalculator.CanMove = true;
+                    toolTradeCalculator.Key = toolWndKey;
+                    toolTradeCalculator.Name = toolWndKey;
+                    toolTradeCalculator.AreTabsVisible = false;
+                    toolTradeCalculator.Title = Constants.APP_OPTION_CALCULATOR_TITLE;
+                    DockSiteMain.ToolWindows.Add(toolTradeCalculator);
+                    toolTradeCalculator.Dock(TabbedMdiContainer, Direction.Content);
+                    // A new calculator panel is docked into the tabbed container before it is
+                    // shown, and a reused panel keeps wherever it was last placed.
+                    toolTradeCalculator.Show();
+                }
+                else
+                {
+                    toolTradeCalculator = DockSiteMain.ToolWindows[toolWndKey];
+                    toolTradeCalculator.Title = Constants.APP_OPTION_CALCULATOR_TITLE;
+                    toolTradeCalculator.Content = VM_MainWindow.GetInstance().UCTradeCalculator;
+
+                    toolTradeCalculator.Show();
+                }
+            }
+            catch (Exception ex)
+            {
+                LogHandler.GetInstance().Log(Constants.MODULE_MAIN_WINDOW, ex);
+            }
+        }
+        #endregion CreateTradeCalculatorToolWindow
+    }
+}
+#endregion

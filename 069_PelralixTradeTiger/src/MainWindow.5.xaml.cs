@@ -1,0 +1,893 @@
+using System;
+using System.Windows;
+using Microsoft.Windows.Controls.Ribbon;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Links;
+using Pelralix.TradeTiger.CustomMessageBox;
+using ActiproSoftware.Windows.Controls.Docking;
+
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+
+    public partial class MainWindow : Window
+    {
+        #region User Setting ShortKey command def
+
+        /// <summary>
+        /// The settings window is constructed, then shown as a tool window, then its Market Watch
+        /// tab is given focus. The focus call reaches it through Tiger.MainWnd.UserSettingsWindow,
+        /// not through the new instance.
+        /// </summary>
+        private void Properties_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                new UserSettingsWindow(this, Constants.SHOW_USER_SETTING_TAB);
+                bool isShow = ShowToolWindow(Constants.SHOW_USER_SETTING_TAB, true);
+
+                bool isTabSelected = Tiger.MainWnd.UserSettingsWindow.tabMarketWatch.Focus();
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex.ToString());
+            }
+        }
+
+        private void Contract_Click(object sender, RoutedEventArgs e)
+        {
+            ScripContractFile();
+        }
+
+        /// <summary>
+        /// Opens the contract page for the scrip focused in the last-focused market watch. The page
+        /// URL depends on the exchange code. If no market watch is stored under that key, or the
+        /// exchange is not one of the listed codes, nothing happens.
+        /// </summary>
+        private void ScripContractFile()
+        {
+            try
+            {
+                if (Tiger.MainWnd.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
+                {
+                    OrderInfo orderInfo = GlobalMethods.GetScripInfo(Tiger.MainWnd.DicMarketWatchCollection[Constants.LastFocusedMarketWatch], Constants.OrderType.None, Constants.OrderTradeType.None);
+
+                    // NC and MC build the URL from the instrument ticker and open it through the
+                    // secure-open mode.
+                    if (GlobalMethods.Get_exchange(orderInfo).Equals("NC") || GlobalMethods.Get_exchange(orderInfo).Equals("MC"))
+                    {
+                        string url = WebLinks.LinkScripContract(GlobalMethods.GetinstTicker(orderInfo));
+
+                        GlobalMethods.OpenURL(this, url, GlobalFieldNames.ScripContractSpecification, WebLinks.OpenSecure);
+                    }
+                    else if (GlobalMethods.Get_exchange(orderInfo).Equals("NF") || GlobalMethods.Get_exchange(orderInfo).Equals("MF"))
+                    {
+                        // NF and MF build the path from the month-adjusted FO name and append the
+                        // contract suffix.
+                        string completePath = GlobalMethods.ReplaceFO_Month(orderInfo);
+
+                        string url = string.Concat(WebLinks.LinkScripContract_2(completePath), WebLinks.ScripContractSuffix);
+                        GlobalMethods.OpenURL(this, url, "", WebLinks.OpenNewWindow);
+                    }
+                    else if (GlobalMethods.Get_exchange(orderInfo).Equals("NX"))
+                    {
+                        // NX also uses the ticker, but with a different link builder and the
+                        // Constants.itchAcVer title.
+                        string url = WebLinks.LinkScripContract_3(GlobalMethods.GetinstTicker(orderInfo));
+                        GlobalMethods.OpenURL(this, url, Constants.itchAcVer, WebLinks.OpenNewWindow);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex.ToString());
+            }
+            return;
+        }
+
+        private void ScriptMargin_Click(object sender, RoutedEventArgs e)
+        {
+            ScripMargin();
+        }
+
+        /// <summary>
+        /// Opens the scrip margin page. Broker and branch users must have a customer ID that has
+        /// MFO login customers and equals Constants.cst_group; otherwise they get the no-customer
+        /// warning. All other users get the page for their own user ID. With no session (SessionID
+        /// 0), only a login prompt is shown.
+        /// </summary>
+        private void ScripMargin()
+        {
+            try
+            {
+                if (Constants.SessionID != 0)
+                {
+                    if (((GlobalMethods.GetUserType() == Constants.UserType.BrokerUser) || (GlobalMethods.GetUserType() == Constants.UserType.Branch)))
+                    {
+                        if (!String.IsNullOrEmpty(GlobalMethods.GetCusomerID()))
+                        {
+                            // Both conditions must hold. A selected customer that fails either one
+                            // gets the same warning as having no customer at all.
+                            if ((MyValues.MyValue.CountMFOLoginCustomers(GlobalMethods.GetCusomerID()) > 0) && (String.Equals(GlobalMethods.GetCusomerID(), Constants.cst_group)))
+                            {
+                                string url = string.Concat(Pelralix.TradeTiger.Links.WebLinks.LinkScripMargin, GlobalMethods.GetCusomerID());
+                                GlobalMethods.OpenURL(this, url, "", WebLinks.OpenNewWindow);
+                                return;
+                            }
+                            else
+                            {
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.ShowInfoMessageBox(Constants.NoCustSelect, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                                return;
+                            }
+                        }
+                        else
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.ShowInfoMessageBox(Constants.NoCustSelect, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                            return;
+                        }
+                    }
+                    // This is reached only by users who are neither broker nor branch, because
+                    // every broker and branch path above returns first.
+                    string Sclink_url = string.Concat(Pelralix.TradeTiger.Links.WebLinks.LinkScripMargin, GlobalMethods.GetUserID());
+                    GlobalMethods.OpenURL(this, Sclink_url, "", WebLinks.OpenNewWindow);
+                }
+                else
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.ShowInfoMessageBox(Constants.LOGIN_FIRST_A_LITTLE, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                    return;
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex);
+            }
+        }
+
+        /// <summary>
+        /// The price alert window is created with no scrip and no extra context.
+        /// </summary>
+        private void PriceAlert_Click(object sender, RoutedEventArgs e)
+        {
+            new PriceAlert.PriceAlert(this, null, null);
+        }
+
+        /// <summary>
+        /// This checks only that some market watch exists. The export then goes to the one stored
+        /// under LastFocusedMarketWatch.
+        /// </summary>
+        private void Export_Click(object sender, RoutedEventArgs e)
+        {
+            if (Tiger.MainWnd.DicMarketWatchCollection.Count > 0)
+            {
+                Tiger.MainWnd.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].ExportToExcel();
+            }
+            else
+            {
+                CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.ShowInfoMessageBox(Constants.CanNotUseExportWithoutMW, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+            }
+        }
+
+        /// <summary>
+        /// The option calculator is constructed with this window as its owner argument.
+        /// </summary>
+        private void OptionCalcualto_Click(object sender, RoutedEventArgs e)
+        {
+            new OptionCalculator.OptionCalculator(this);
+            return;
+        }
+
+        /// <summary>
+        /// Toggles grid lines on the last-focused market watch and relabels the qc control so that
+        /// it names the next action. Any failure, such as no market watch under that key, is logged
+        /// and the label is left unchanged.
+        /// </summary>
+        private void GridLine_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (Tiger.MainWnd.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].IsGridLineVisible)
+                {
+                    Tiger.MainWnd.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].HideGridLine(false);
+                    qc.Label = "Show Grid Line";
+                }
+                else
+                {
+                    Tiger.MainWnd.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].HideGridLine(true);
+                    qc.Label = "Hide Grid Line";
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex.ToString());
+            }
+            return;
+        }
+
+        /// <summary>
+        /// Same sequence as Properties_Click, but it focuses the Shortcuts tab.
+        /// </summary>
+        private void Shortcut_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                new UserSettingsWindow(this, Constants.SHOW_USER_SETTING_TAB);
+                bool isShow = ShowToolWindow(Constants.SHOW_USER_SETTING_TAB, true);
+                bool isTabSelected = Tiger.MainWnd.UserSettingsWindow.tiShortcuts.Focus();
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex.ToString());
+            }
+        }
+
+        #endregion
+
+
+        #region Tools user control event
+
+        private void ToolsAdvancedWatchList_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        private void ToolsScanner_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Opens the Hot List window and then shows it as a tool window. Errors are logged only.
+        /// </summary>
+        private void ToolsHotList_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                OpenHotListWindow("HotList");
+                ShowToolWindow("HotList", true);
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex.ToString());
+            }
+            return;
+        }
+
+        private void ToolsPortfolio_Click(object sender, RoutedEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Opens the watch-list selector and loads the TOPTRADED list. The load is skipped if the
+        /// selector window was not created.
+        /// </summary>
+        private void TopTraded_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                OpenMarketWatchWindow("Select Watch List..", null, false, false);
+                ShowToolWindow("Select Watch List..", true);
+
+                if (Tiger.MainWnd.SelectWatchListWindow != null)
+                {
+                    Tiger.MainWnd.SelectWatchListWindow.LoadWatchList("TOPTRADED");
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex.ToString());
+            }
+        }
+
+        private void Best20_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                OpenMarketWatchWindow("Select Watch List..", null, false, false);
+                ShowToolWindow("Select Watch List..", true);
+
+                if (Tiger.MainWnd.SelectWatchListWindow != null)
+                {
+                    Tiger.MainWnd.SelectWatchListWindow.LoadWatchList("BEST20");
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex.ToString());
+            }
+        }
+
+        private void Worst20_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                OpenMarketWatchWindow("Select Watch List..", null, false, false);
+                ShowToolWindow("Select Watch List..", true);
+
+                if (Tiger.MainWnd.SelectWatchListWindow != null)
+                {
+                    Tiger.MainWnd.SelectWatchListWindow.LoadWatchList("WORST20");
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Unlike the list loaders above, this one has no null check on SelectWatchListWindow. A
+        /// missing window ends in the catch and is logged.
+        /// </summary>
+        private void OneClickFilters_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                OpenMarketWatchWindow("Select Watch List..", null, false, false);
+                ShowToolWindow("Select Watch List..", true);
+
+                Tiger.MainWnd.SelectWatchListWindow.ShowOneClickFilters();
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex.ToString());
+            }
+        }
+
+        private void ToolsActionWatch_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                OpenActionWatch(sender, e);
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// When the terminal is locked, auto-logged-in users get the separate reports window
+        /// instead of Bulk Order. Other users get an unlock warning. Bulk Order opens only on an
+        /// unlocked terminal.
+        /// </summary>
+        private void ToolsBulkOrder_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (Constants.IsTerminalLocked)
+                {
+                    if (Constants.IsAutoLoggedIn)
+                    {
+                        ShowSepWnd(GlobalFieldNames.ReportsWnd);
+                    }
+                    else
+                    {
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult myResult = CustomMessageBox.CustomMessageBox.ShowInfoMessageBox(Constants.UnlockTerminal, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                    }
+                }
+                else
+                {
+                    OpenBulkOrderWindow(GlobalFieldNames.BulkOrderWindow, false, false, "", false);
+                    ShowToolWindow(GlobalFieldNames.BulkOrderWindow, true);
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Commodity tools need at least one market watch and at least one scrip from the MX or NX
+        /// exchange in market watch. Each unmet condition shows its own warning.
+        /// </summary>
+        private void ToolsCommodity_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (Tiger.MainWnd.DicMarketWatchCollection.Count > 0)
+                {
+                    if ((Tiger.MainWnd.MXExchange.ScripInMarketWatch.Count > 0) || (Tiger.MainWnd.NXExchange.ScripInMarketWatch.Count > 0))
+                    {
+                        ShowSegmentWindow(Constants.Segement.MCX);
+                    }
+                    else
+                    {
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.ShowInfoMessageBox(Constants.CanNotUseCommoWithoutMCX, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                    }
+                }
+                else
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.ShowInfoMessageBox(Constants.CanNotUseCommoWithoutMW, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Derivative tools need NF or BF scrips in market watch. With no market watch at all, they
+        /// show the same CanNotUseCommoWithoutMW text as the commodity tool. There is no try/catch
+        /// here, so exceptions propagate to the caller.
+        /// </summary>
+        private void ToolsDerivative_Click(object sender, RoutedEventArgs e)
+        {
+            if (Tiger.MainWnd.DicMarketWatchCollection.Count > 0)
+            {
+                if ((Tiger.MainWnd.NFExchange.ScripInMarketWatch.Count > 0) || (Tiger.MainWnd.BFExchange.ScripInMarketWatch.Count > 0))
+                {
+                    ShowSegmentWindow(Constants.Segement.FNO);
+                }
+                else
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.ShowInfoMessageBox(Constants.CanNotUseDerivWithoutFNO, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                }
+            }
+            else
+            {
+                CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.ShowInfoMessageBox(Constants.CanNotUseCommoWithoutMW, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+            }
+        }
+
+        #endregion
+
+        #region Show Seprate Window in NFO or MCX Segments
+
+        /// <summary>
+        /// Open report on button click
+        /// </summary>
+        private void MCXOpenWindow(ReportsName reportsName, bool isFromUserClick, string custId = null)
+        {
+            try
+            {
+                if (Tiger.WindowExistorNot.ShowSeparateReportsWnd)
+                {
+                    switch (reportsName)
+                    {
+                        // Separate-window mode. Net Positions takes the customer ID whenever the
+                        // terminal is online, whether the call came from a click or from layout
+                        // restore, so layout restore clears it to null.
+                        case ReportsName.DeriOrderReport:
+                            CreateFOOrderReportWindow("FO Order Report", "");
+
+                            XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndDeriOrderReport, null);
+                            // Only a user click that is online clears the item. Layout restore and
+                            // offline mode leave the previous selection on the FO Order Report
+                            // window.
+                            if (isFromUserClick && (Constants.UserMode != Constants.User.Offline))
+                            {
+                                Tiger.MainWnd.FOOrderRptWindow.item = null;
+                            }
+                            break;
+
+                        case ReportsName.TurnOver:
+                            CreateNetPositionReportWindow("Net Positions", "");
+
+                            XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndTurnOverReport, null);
+                            if (Constants.UserMode != Constants.User.Offline)
+                            {
+                                Tiger.MainWnd.TurnOverRptWindow.item = custId;
+                            }
+                            break;
+
+                        case ReportsName.UlWiseMargin:
+                            CreateULWiseReportWindow("Underlying Wise Margin Report", "");
+
+                            XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndULWiseReport, null);
+                            if (Constants.UserMode != Constants.User.Offline)
+                            {
+                                Tiger.MainWnd.ULWiseRptWindow.item = custId;
+                            }
+                            break;
+
+                        // The currency, commodity and exercise reports take custId even in offline
+                        // mode, unlike the Net Positions and Underlying Wise Margin cases above.
+                        case ReportsName.CurrencyLimitStmtReport:
+                            CreateCurrencyLimitReportWindow("Currency Derivatives Limit Statement", "");
+
+                            XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndcurrencyLimitstmtReport, null);
+                            Tiger.MainWnd.currencyLimitstmtRptWindow.item = custId;
+                            break;
+
+                        case ReportsName.CommLimitReport:
+                            CreateCommLimitReportWindow("Commodity Derivatives Limit Statement", "");
+
+                            XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndCommLimitReport, null);
+                            Tiger.MainWnd.CommLimitRptWindow.item = custId;
+                            break;
+
+                        case ReportsName.ExcerciseAssignReport:
+                            CreateExcerciseAssignReportWindow("Exercise Statement", "");
+
+                            XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndExcerciseAssignReport, null);
+                            Tiger.MainWnd.ExcerciseAssignRptwindow.item = custId;
+                            break;
+
+                        case ReportsName.PositionAnalysisReport:
+                            CreatePositionAnalysisReportWindow("Position Analysis Report", "");
+
+                            XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndPositionAnalysisReport, null);
+                            Tiger.MainWnd.PositionAnalysisRptWindow.item = custId;
+                            break;
+
+                        // Any report name without its own case opens as the FO Order Report, so a
+                        // new ReportsName value needs a case here or it will silently show order
+                        // data.
+                        default:
+                            CreateFOOrderReportWindow("FO Order Report", "");
+
+                            XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndDeriOrderReport, null);
+                            if (isFromUserClick && (Constants.UserMode != Constants.User.Offline))
+                            {
+                                Tiger.MainWnd.FOOrderRptWindow.item = null;
+                            }
+                            break;
+                    }
+                }
+                else
+                {
+                    // Combined mode. Every report is a tab of one All Derivatives window, and
+                    // custId is never applied here. An online user click clears the item to null.
+                    CreateAllDerivativesReportWindow("All Derivatives Reports", reportsName, "");
+                    XMLParsingFile.ReadLayoutFile(Tiger.MainWnd, reportsName, ToolWndAllDerivativesReport, null);
+                    if (isFromUserClick)
+                    {
+                        if (Constants.UserMode != Constants.User.Offline)
+                        {
+                            Tiger.MainWnd.AllDerivativesRptWindow.item = null;
+                        }
+                    }
+                }
+
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Each Open... report method follows the same three paths. If the terminal is unlocked, it
+        /// opens directly. If the terminal is locked and the call comes from layout restore, it
+        /// opens without a customer and shows the separate window. If the terminal is locked and a
+        /// user asked, the user is prompted to unlock and the report opens only if IsUnlockSucces
+        /// is set afterwards. Nothing happens unless IsNewFOReport is set.
+        /// </summary>
+        public void OpenDeriOrderReport(string exchange, bool isFromLayout = false)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    if (Constants.IsNewFOReport)
+                    {
+                        // If FO pre-login loading has not finished, the method returns before
+                        // anything is queued or any window is created.
+                        if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                            return;
+
+                        // The report request is queued to the sequence-message queue first, and
+                        // the window is opened after that.
+                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.DeriOrderReport, exchange);
+                        MCXOpenWindow(ReportsName.DeriOrderReport, true, null);
+                    }
+                }
+                else
+                {
+                    if (isFromLayout)
+                    {
+                        if (Constants.IsNewFOReport)
+                        {
+                            if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                                return;
+                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.DeriOrderReport, exchange);
+                            MCXOpenWindow(ReportsName.DeriOrderReport, false, null);
+                            MainWnd.ShowSepWnd(ReportsName.DeriOrderReport);
+                        }
+                    }
+                    else
+                    {
+                        // UnlockedMessage prompts for unlock. IsUnlockSucces is read straight
+                        // afterwards, so it must be set by the time the prompt returns.
+                        Tiger.BlockMode.UnlockedMessage(Tiger.MainWnd, GlobalFieldNames.ReportsWnd);
+                        if (IsUnlockSucces)
+                        {
+                            if (Constants.IsNewFOReport)
+                            {
+                                if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                                    return;
+
+                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.DeriOrderReport, exchange);
+                                MCXOpenWindow(ReportsName.DeriOrderReport, true, null);
+                            }
+                        }
+                    }
+                }
+
+            }
+            catch (Exception ex)
+            {
+                Log.Write(string.Concat("Fun:OpenDeriOrderReport() ", ex.Message, " -Error:", ex.StackTrace));
+            }
+        }
+
+        /// <summary>
+        /// Net Positions for a derivatives exchange. custID is passed through on the user paths and
+        /// dropped on layout restore.
+        /// </summary>
+        public void OpenDeriNetPositionReport(string exchange, string custID, bool isFromLayout = false)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    if (Constants.IsNewFOReport)
+                    {
+                        if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                            return;
+                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.TurnOver, exchange);
+                        MCXOpenWindow(ReportsName.TurnOver, true, custID);
+                    }
+                }
+                else
+                {
+                    if (isFromLayout)
+                    {
+                        if (Constants.IsNewFOReport)
+                        {
+                            if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                                return;
+                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.TurnOver, exchange);
+                            MCXOpenWindow(ReportsName.TurnOver, false, null);
+                            MainWnd.ShowSepWnd(ReportsName.TurnOver);
+                        }
+                    }
+                    else
+                    {
+                        Tiger.BlockMode.UnlockedMessage(Tiger.MainWnd, GlobalFieldNames.ReportsWnd);
+                        if (IsUnlockSucces)
+                        {
+                            if (Constants.IsNewFOReport)
+                            {
+                                if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                                    return;
+
+                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.TurnOver, exchange);
+                                MCXOpenWindow(ReportsName.TurnOver, true, custID);
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Underlying Wise Margin report. It uses the same path structure and customer handling as
+        /// Net Positions.
+        /// </summary>
+        public void OpenNFUlMarginReport(string exchange, string custID, bool isFromLayout = false)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    if (Constants.IsNewFOReport)
+                    {
+                        if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                            return;
+
+                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.UlWiseMargin, exchange);
+                        MCXOpenWindow(ReportsName.UlWiseMargin, true, custID);
+                    }
+                }
+                else
+                {
+                    if (isFromLayout)
+                    {
+                        if (Constants.IsNewFOReport)
+                        {
+                            if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                                return;
+                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.UlWiseMargin, exchange);
+                            MCXOpenWindow(ReportsName.UlWiseMargin, false, null);
+                            MainWnd.ShowSepWnd(ReportsName.UlWiseMargin);
+                        }
+                    }
+                    else
+                    {
+                        Tiger.BlockMode.UnlockedMessage(Tiger.MainWnd, GlobalFieldNames.ReportsWnd);
+                        if (IsUnlockSucces)
+                        {
+                            if (Constants.IsNewFOReport)
+                            {
+                                if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                                    return;
+                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.UlWiseMargin, exchange);
+                                MCXOpenWindow(ReportsName.UlWiseMargin, true, custID);
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Currency limit statement. When the terminal is unlocked, the request is queued with
+        /// GlobalFieldNames.NC. Both locked paths queue it with a null exchange.
+        /// </summary>
+        public void OpenNCCurrLimitStatementRpt(string custID, bool isFromLayout = false)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    if (Constants.IsNewFOReport)
+                    {
+                        if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                            return;
+
+                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.CurrencyLimitStmtReport, GlobalFieldNames.NC);
+                        MCXOpenWindow(ReportsName.CurrencyLimitStmtReport, true, custID);
+                    }
+                }
+                else
+                {
+                    if (isFromLayout)
+                    {
+                        if (Constants.IsNewFOReport)
+                        {
+                            if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                                return;
+
+                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.CurrencyLimitStmtReport, null);
+                            MCXOpenWindow(ReportsName.CurrencyLimitStmtReport, false, null);
+                            MainWnd.ShowSepWnd(ReportsName.CurrencyLimitStmtReport);
+                        }
+                    }
+                    else
+                    {
+                        Tiger.BlockMode.UnlockedMessage(Tiger.MainWnd, GlobalFieldNames.ReportsWnd);
+                        if (IsUnlockSucces)
+                        {
+                            if (Constants.IsNewFOReport)
+                            {
+                                if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                                    return;
+
+                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.CurrencyLimitStmtReport, null);
+                                MCXOpenWindow(ReportsName.CurrencyLimitStmtReport, true, custID);
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Write(string.Concat("Fun:OpenNcCurrencyLimitStatementReport() ", ex.ToString()));
+            }
+        }
+
+        /// <summary>
+        /// Commodity limit statement. It is always queued with GlobalFieldNames.MCX, whatever the
+        /// lock state.
+        /// </summary>
+        public void OpenCommLimitReport(string custID, bool isFromLayout = false)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    if (Constants.IsNewFOReport)
+                    {
+                        if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                            return;
+
+                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.CommLimitReport, GlobalFieldNames.MCX);
+                        MCXOpenWindow(ReportsName.CommLimitReport, true, custID);
+                    }
+                }
+                else
+                {
+                    if (isFromLayout)
+                    {
+                        if (Constants.IsNewFOReport)
+                        {
+                            if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                                return;
+                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.CommLimitReport, GlobalFieldNames.MCX);
+                            MCXOpenWindow(ReportsName.CommLimitReport, false, null);
+                            MainWnd.ShowSepWnd(ReportsName.CommLimitReport);
+                        }
+                    }
+                    else
+                    {
+                        Tiger.BlockMode.UnlockedMessage(Tiger.MainWnd, GlobalFieldNames.ReportsWnd);
+                        if (IsUnlockSucces)
+                        {
+                            if (Constants.IsNewFOReport)
+                            {
+                                if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                                    return;
+                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.CommLimitReport, GlobalFieldNames.MCX);
+                                MCXOpenWindow(ReportsName.CommLimitReport, true, custID);
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Write(string.Concat("Fun:OpenCommLimitReport() ", ex.ToString()));
+            }
+        }
+
+        /// <summary>
+        /// Exercise statement. The exchange argument is used only on the layout-restore path. The
+        /// other two paths queue the request with null.
+        /// </summary>
+        private void OpenExcerciseAssignReport(string exchange, string custID, bool isFromLayout = false)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    if (Constants.IsNewFOReport)
+                    {
+                        if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                            return;
+
+                        SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.ExcerciseAssignReport, null);
+                        MCXOpenWindow(ReportsName.ExcerciseAssignReport, true, custID);
+                    }
+                }
+                else
+                {
+                    if (isFromLayout)
+                    {
+                        if (Constants.IsNewFOReport)
+                        {
+                            if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                                return;
+
+                            SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.ExcerciseAssignReport, exchange);
+                            MCXOpenWindow(ReportsName.ExcerciseAssignReport, false, null);
+                            MainWnd.ShowSepWnd(ReportsName.ExcerciseAssignReport);
+                        }
+                    }
+                    else
+                    {
+                        Tiger.BlockMode.UnlockedMessage(Tiger.MainWnd, GlobalFieldNames.ReportsWnd);
+                        if (IsUnlockSucces)
+                        {
+                            if (Constants.IsNewFOReport)
+                            {
+                                if (!App.CheckFOPreLoginLoadsStatus(Tiger.MainWnd))
+                                    return;
+                                SequenceMessage.SeqMessage.PostToSeqMsgQueue(Tiger.MainWnd, ReportsName.ExcerciseAssignReport, null);
+                                MCXOpenWindow(ReportsName.ExcerciseAssignReport, true, custID);
+                            }
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Write(ex.ToString());
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,700 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows;
+using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.TradeTigerLayer;
+
+namespace Pelralix.TradeTiger
+{
+    public partial class MainWindow
+    {
+        #region Scrip Actions
+
+        private void mnuItemRemoveAllScrips_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                MarketWatchControl selectedItemsMWindow = null;
+                // ValueById is called without a ContainsKey check here, unlike the option pricing
+                // and load handlers; if no market watch has focus, the null or thrown result lands
+                // in the catch below.
+                selectedItemsMWindow = Grt.Local.Common.MarketList.ValueById(Constants.LastFocusedMarketWatch);
+                // The confirmation is only shown when the grid has rows; an empty watch just
+                // disables the scrip-dependent controls.
+                if (selectedItemsMWindow.gridControl.Items.Count != 0)
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult =
+                    CustomMessageBox.CustomMessageBox.ShowMessage(LocalStrings.ValueById(143168), Grt.Resource.Messages, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo,
+                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    if (msgResult != CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                    {
+                        return;
+                    }
+
+                    // Only a normal market watch is cleared; for any other kind the prompt is
+                    // still shown but the rows stay, and the UI state below follows the actual row
+                    // count.
+                    if (Constants.IsFocusNormalMarketWatch)
+                    {
+                        Grt.Local.Common.clearMarketWatch(selectedItemsMWindow);
+                    }
+
+                    // The row count is re-read after clearing because clearMarketWatch may leave
+                    // rows, and the enabled state must match what is actually in the grid.
+                    if (selectedItemsMWindow.gridControl.Items.Count == 0)
+                    {
+                        IsControlUIEnabled(false);
+                    }
+                    else
+                    {
+                        IsControlUIEnabled(true);
+                    }
+                }
+                else
+                {
+                    IsControlUIEnabled(false);
+                }
+                // Runs on both paths so the current row index is reset even when nothing was
+                // cleared.
+                selectedItemsMWindow.SetCurrentIndexRow(true);
+
+                // Refreshes the list of existing market-watch items after the change.
+                mainWindowGlueObj.UpdateMwListBox(selectedItemsMWindow.lstExistingMWItems);
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.Error(ex);
+            }
+        }
+
+        private void mnuItemOptionPricing_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Tick currentScripDetail = null;
+                if (Grt.Local.Common.MarketList.ContainsKey(Constants.LastFocusedMarketWatch))
+                {
+                    currentScripDetail = Grt.Local.Common.MarketList.ValueById(Constants.LastFocusedMarketWatch).getFocusedRowTickDetail();
+                }
+                if (currentScripDetail != null)
+                {
+                    // Only these three tokens get the pricing window prefilled from the row; every
+                    // other scrip opens the calculator empty.
+                    if (currentScripDetail.Token.Equals("9766") || currentScripDetail.Token.Equals("9771") || currentScripDetail.Token.Equals("9786"))
+                    {
+                        // The calculator is opened or focused before the values are pushed, so
+                        // OpenOptionPricingWindow has a window to fill.
+                        Grt.Local.Common.IsFocusedOptionPricCalcWindow(this, LocalStrings.ValueById(46476), null, false);
+                        bool isValid = mainWindowGlueObj.SetMarketWatchTabFocus(this, LocalStrings.ValueById(46476), true);
+                        // IndexOf must be greater than 0, not >= 0, so a marker found at the very
+                        // start of the comment does not count and no values are prefilled.
+                        if (currentScripDetail.Comment.IndexOf(LocalStrings.ValueById(134639)) > 0 || currentScripDetail.Comment.IndexOf(LocalStrings.ValueById(134648)) > 0
+                            || currentScripDetail.Comment.IndexOf(LocalStrings.ValueById(134657)) > 0 || currentScripDetail.Comment.IndexOf(LocalStrings.ValueById(134666)) > 0)
+                        {
+                            DateTime expDate;
+                            int activeDays;
+                            string[] strArr = currentScripDetail.Comment.Split('/');
+                            // Comment is split on '/'; index 1 is read as the expiry and index 3
+                            // as the instrument type, so a comment with fewer than four segments
+                            // throws IndexOutOfRangeException, which the outer catch logs and the
+                            // pricing window is then not opened with these values.
+                            string expiry = strArr[1];
+                            string instType = strArr[3];
+                            // Placeholder expiry kept only for the empty-expiry branch, where
+                            // activeDays is forced to 1 rather than derived from this date.
+                            expDate = new DateTime(1990, 01, 01);
+                            if (expiry.Trim().Length > 0)
+                            {
+                                expDate = DateTime.Parse(expiry);
+                                // Days is the whole-day part of the span, truncated toward zero.
+                                // An expiry of midnight the 10th, read at 15:00 on the 8th, gives
+                                // 1 day 9 hours, so 1. After expiry it goes to zero or negative
+                                // and is passed on as is.
+                                TimeSpan dateResult = (TimeSpan)(expDate - DateTime.Now);
+                                activeDays = dateResult.Days;
+                            }
+                            else
+                                activeDays = 1;
+                            string tokenBoth = "";
+                            // Token 9786 formats its last price through a double with its own
+                            // format string, while the other two tokens format the float directly;
+                            // the two paths can render the same price differently.
+                            if (currentScripDetail.Token.Equals("9786"))
+                            {
+                                double value = Convert.ToDouble(currentScripDetail.LastTradePrice);
+                                tokenBoth = string.Format(LocalStrings.ValueById(143263), value);
+                            }
+                            else
+                            {
+                                float lastTradePrice = currentScripDetail.LastTradePrice;
+
+                                tokenBoth = lastTradePrice.ToString(LocalStrings.ValueById(27314));
+                            }
+                            MainWindow.Reference.mainWindowGlueObj.OpenOptionPricingWindow(Common.GetLoginId(), tokenBoth, instType, activeDays.ToString());
+                        }
+                    }
+                    else
+                    {
+                        Grt.Local.Common.IsFocusedOptionPricCalcWindow(this, LocalStrings.ValueById(46476), null, false);
+                        bool isValid = mainWindowGlueObj.SetMarketWatchTabFocus(this, LocalStrings.ValueById(46476), true);
+                    }
+                }
+                else
+                {
+                    Grt.Local.Common.IsFocusedOptionPricCalcWindow(this, LocalStrings.ValueById(46476), null, false);
+                    bool isValid = mainWindowGlueObj.SetMarketWatchTabFocus(this, LocalStrings.ValueById(46476), true);
+                }
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.Error(ex);
+            }
+        }
+
+        private void mnuItemLoadScripList_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (Grt.Local.Common.MarketList.ContainsKey(Constants.LastFocusedMarketWatch))
+                {
+                    // "DMW" watches load from the global watch list in Constants.listForGMWData;
+                    // "CMW" and the no-focus case browse for a file instead.
+                    if ((Grt.Local.Common.MarketList.ValueById(Constants.LastFocusedMarketWatch).DiffMWName.Equals("DMW")))
+                    {
+                        try
+                        {
+                            string returnFile = string.Empty;
+                            // With one or more global lists the user picks one in a modal dialog;
+                            // cancelling leaves returnFile empty and nothing is loaded.
+                            if (Constants.listForGMWData.Count > 0)
+                            {
+                                GlobalMwListWnd gmw = new GlobalMwListWnd();
+                                gmw.Owner = this;
+                                gmw.setData(Constants.listForGMWData);
+                                var result = gmw.ShowDialog();
+                                if (result == true)
+                                {
+                                    returnFile = gmw.FileName;
+                                }
+                            }
+                            else
+                            {
+                                // Always true in this else, so the warning is shown and the method
+                                // returns; the index-0 branch below is never reached.
+                                if (Constants.listForGMWData.Count == 0)
+                                {
+                                    returnFile = string.Empty;
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult =
+                                    CustomMessageBox.CustomMessageBox.ShowMessage(LocalStrings.ValueById(143284), LocalStrings.ValueById(143379), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+
+                                    return;
+                                }
+                                else
+                                {
+                                    returnFile = Constants.listForGMWData[0];
+                                }
+                            }
+                            // An empty name means the dialog was cancelled and no load is
+                            // attempted.
+                            if (!string.IsNullOrEmpty(returnFile))
+                            {
+                                mainWindowGlueObj.MWLoadScripList(this, returnFile, "");
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            ErrorLogger.Error(ex);
+                        }
+                    }
+                    else if ((Grt.Local.Common.MarketList.ValueById(Constants.LastFocusedMarketWatch).DiffMWName.Equals("CMW")))
+                    {
+                        // The submenu entries are cleared before browsing.
+                        contextMenu.mnuItemLoadScripList.Items.Clear();
+                        string defaultPath = FoldersPath.Reference.MarketWatch_BuyFiles;
+                        // CreateDirectory is called only when the folder is missing so the file
+                        // dialog opens in a directory that exists.
+                        if (!Directory.Exists(defaultPath))
+                        {
+                            DirectoryInfo dInfo = Directory.CreateDirectory(defaultPath);
+                        }
+                        System.Windows.Forms.OpenFileDialog ofd = new System.Windows.Forms.OpenFileDialog();
+                        ofd.InitialDirectory = defaultPath;
+                        ofd.Filter = LocalStrings.ValueById(143418);
+                        ofd.Title = LocalStrings.ValueById(143447);
+                        if (ofd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                        {
+                            string mwName = Path.GetFileNameWithoutExtension(ofd.FileName);
+                            mainWindowGlueObj.CMWLoadScripList(this, ofd.FileName, mwName);
+                            IsControlUIEnabled(true);
+                        }
+                        else//NOTE: Do not remove this.
+                        {
+                            bool focusedMWTabEnable = mainWindowGlueObj.SetMarketWatchTabFocus(this, Constants.LastFocusedMarketWatch, true);
+                        }
+                    }
+                }
+                else
+                {
+                    contextMenu.mnuItemLoadScripList.Items.Clear();
+                    string defaultPath = FoldersPath.Reference.MarketWatch_BuyFiles;
+                    if (!Directory.Exists(defaultPath))
+                    {
+                        DirectoryInfo dInfo = Directory.CreateDirectory(defaultPath);
+                    }
+                    System.Windows.Forms.OpenFileDialog ofd = new System.Windows.Forms.OpenFileDialog();
+                    ofd.InitialDirectory = defaultPath;
+                    ofd.Filter = LocalStrings.ValueById(143418);
+                    ofd.Title = LocalStrings.ValueById(143447);
+                    if (ofd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                    {
+                        string mwName = Path.GetFileNameWithoutExtension(ofd.FileName);
+                        mainWindowGlueObj.CMWLoadScripList(this, ofd.FileName, mwName);
+                        IsControlUIEnabled(true);
+                    }
+                    else//NOTE: Do not remove this.
+                    {
+                        bool focusedMWTabEnable = mainWindowGlueObj.SetMarketWatchTabFocus(this, Constants.LastFocusedMarketWatch, true);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.Error(ex);
+            }
+        }
+
+        public void MWLoadScripList(string fileName, string extn)
+        {
+            try
+            {
+                string mwName = string.Empty;
+                // A rooted path is used as is and its name becomes the tab name; a bare name is
+                // taken as a saved list in the buy-files folder with an ".xml" extension, e.g.
+                // "Banks" becomes "<buy-files>/Banks.xml".
+                if (Path.IsPathRooted(fileName))
+                {
+                    mwName = Path.GetFileNameWithoutExtension(fileName);
+                }
+                else
+                {
+                    mwName = fileName;
+                    fileName = Path.Combine(FoldersPath.Reference.MarketWatch_BuyFiles, fileName + ".xml");
+                }
+
+                var buyFilePath = FoldersPath.Reference.MarketWatch_BuyFiles;
+                // GetFilesToOpen may return several files; each one opens in its own new tab.
+                var files = GetFilesToOpen(fileName, buyFilePath);
+
+                foreach (var f in files)
+                {
+                    // A rooted file overrides the tab name, so each tab is named after its own
+                    // file; otherwise the name from the argument is reused.
+                    if (Path.IsPathRooted(f))
+                    {
+                        mwName = Path.GetFileNameWithoutExtension(f);
+                    }
+
+                    MarketWatchControl marketWatch = Grt.Local.Common.addNewTab(this, mwName, true, null, null, false, false, false, false);
+                    // The tab caption is copied to the docked window that is now last focused, so
+                    // addNewTab must have updated LastFocusedMarketWatch to the new tab.
+                    akp.ValueById(Constants.LastFocusedMarketWatch).Title = marketWatch.Caption;
+
+                    // The extension check is an exact, case-sensitive match on "XLS"; any other
+                    // value goes to the spend-data loaders.
+                    if (extn.Equals("XLS"))
+                    {
+                        Grt.Local.IO.FileIOHelper.LoadFromNormalXls_V1(marketWatch, f, false, false);
+                    }
+                    else if (Path.IsPathRooted(Path.GetDirectoryName(f) + LocalStrings.ValueById(6615) + mwName + ".sccmw"))
+                    {
+                        Grt.Local.IO.FileIOHelper.LoadSpenDataFromFile(marketWatch, f, true, false);
+                    }
+                    else
+                    {
+                        Grt.Local.IO.FileIOHelper.LoadSpenDataFromFile(marketWatch, f, false, false);
+                    }
+
+                    // The timers are started only after the rows are loaded, so the first ticks
+                    // and sync runs see the filled watch.
+                    Grt.Local.Common.CreateTimer(marketWatch, false);
+                    Grt.Local.Common.CreateTimerForMktWahchItemSync(marketWatch, false);
+                    Grt.Local.Common.CreateTimerForSync5Paisa(marketWatch, false);
+
+
+                }
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.Error(ex);
+            }
+        }
+
+        public void MWLoadScripListForCMW(string mktWatchName, string extn)
+        {
+            try
+            {
+                // A "DMW" watch with this caption that is already loaded is brought to the front
+                // instead of opened a second time.
+                if (Grt.Local.Common.MarketList.Count > 0)
+                {
+                    foreach (KeyValuePair<string, MarketWatchControl> item in Grt.Local.Common.MarketList)
+                    {
+                        if (item.Value.DiffMWName.Equals("DMW"))
+                        {
+                            if (item.Value.Caption.Equals(mktWatchName))
+                            {
+                                if (item.Value.isLoaded)
+                                {
+                                    mainWindowGlueObj.SetActiveToolWindow(akp.ValueById(item.Key));
+                                    return;
+                                }
+                            }
+                        }
+                    }
+                }
+                MarketWatchControl tempMwControl = Grt.Local.Common.addNewTab(this, mktWatchName, true, null, null, false, false, false, true);
+                // Marked as loaded before filling so a repeat request finds it in the loop above.
+                tempMwControl.isLoaded = true;
+                // The caption is prefixed with a localized string for global-list watches.
+                akp.ValueById(Constants.LastFocusedMarketWatch).Title = LocalStrings.ValueById(118575) + tempMwControl.Caption;
+
+                Grt.Local.IO.FileIOHelper.LoadFromFile(tempMwControl, mktWatchName, false);
+
+                Grt.Local.Common.CreateTimer(tempMwControl, false);
+                Grt.Local.Common.CreateTimerForMktWahchItemSync(tempMwControl, false);
+                Grt.Local.Common.CreateTimerForSync5Paisa(tempMwControl, false);
+
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.Error(ex);
+            }
+        }
+
+        #endregion Scrip Actions
+
+        #region MW Actions
+
+        private void mnuItemContractInfo_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Grt.Local.Common.ShowScripInfo(this, sender, null);
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.Error(ex);
+            }
+        }
+
+        private void mnuItemAddBlankRow_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // There is no focus check here either; a missing entry falls to the catch.
+                MarketWatchControl mwC = Grt.Local.Common.MarketList.ValueById(Constants.LastFocusedMarketWatch);
+                Grt.Local.Common.addScripBlankRow(mwC);
+                // The control state follows the row count after the blank row is added.
+                if (mwC.gridControl.Items.Count == 0)
+                {
+                    IsControlUIEnabled(false);
+                }
+                else
+                {
+                    IsControlUIEnabled(true);
+                }
+                mwC.SetCurrentIndexRow(true);
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.Error(ex);
+            }
+        }
+
+        private void mnuItemAddBulkOrder_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Users who fail this check leave silently with no message.
+                if (!IsCTIorIWINUser(Common.GetLoginId()))
+                {
+                    return;
+                }
+
+                List<MarketWatchItem> list = Grt.Local.Common.GetScripForBulkOrder(Grt.Local.Common.MarketList.ValueById(Constants.LastFocusedMarketWatch));
+
+                // Runs before the list is checked, so this step happens even when the warning is
+                // shown afterwards.
+                Grt.Local.Common.MethodListForOldUI(this, LocalStrings.ValueById(24822), "");
+
+                // A null or empty list shows a warning instead of opening the bulk order window.
+                if (list != null && list.Count > 0)
+                {
+                    Grt.Local.Common.OpenBulkOrderWindow(Common.GetLoginId().AdvanceBulkOrderWindow, list);
+                }
+                else
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult =
+                    CustomMessageBox.CustomMessageBox.ShowMessage(LocalStrings.ValueById(143610), Grt.Resource.Messages, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                }
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.Error(ex);
+            }
+        }
+
+        #endregion
+
+        #region Research
+        private void mnuItemAddScrip_Click(object sender, RoutedEventArgs e)
+        {
+            Grt.Local.Common.OpenResearchWindow(this, null, null);
+        }
+
+        private void mnuItemAddScheme_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Grt.Local.Common.OpenMutualFundWindow(this, LocalStrings.ValueById(86221));
+                bool isValid = mainWindowGlueObj.SetMarketWatchTabFocus(this, LocalStrings.ValueById(86221), true);
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.Error(ex);
+            }
+        }
+        #endregion
+
+        #region Trade Calculator & Trade Journals
+        private void ToolsTradeCalculator_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Grt.Local.Common.OpenTradeCalculatorWindow(this, LocalStrings.ValueById(24791));
+                bool isValid = mainWindowGlueObj.SetMarketWatchTabFocus(this, LocalStrings.ValueById(24791), true);
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.Error(ex);
+            }
+        }
+
+        private void ToolsTradeJournal_Click(object sender, RoutedEventArgs e)
+        {
+            Grt.Local.opentWindow.OpenTradeJournalWindow();
+            Grt.Local.opentWindow.CreateTradeJournalWindow(Common.GetLoginId());
+        }
+        #endregion
+
+        public void CreateSquareOffMaxTradeToolWindow(string toolWndKey, List<SquareOffQty> lst)
+        {
+            try
+            {
+                // The square-off control is created once per login and reused; later calls only
+                // replace its selected scrips.
+                if (Common.GetLoginId().squareOffMaxTrade == null)
+                {
+                    Grt.Local.opentWindow.OpenSquareOffMaxTrade(Common.GetLoginId(), lst);
+                }
+                else
+                {
+                    Common.GetLoginId().squareOffMaxTrade.setLstSelectedScrips(lst);
+                }
+
+                // The tool window is built only when the key is not yet in the dock; otherwise the
+                // existing one gets the current control.
+                if (!akp.ContainsKey(toolWndKey))
+                {
+                    kk = new ToolWindow();
+                    kk.KeyUp += new System.Windows.Input.KeyEventHandler(ToolWindow_KeyUp);
+                    // The square-off window cannot be closed by the user, unlike the report
+                    // windows, which enable close after activation.
+                    kk.CanClose = false;
+                    kk.Content = Common.GetLoginId().squareOffMaxTrade;
+                    kk.Key = toolWndKey;
+                    kk.ToolTipTitle = toolWndKey;
+                    kk.ToolTipIndex = 0;
+                    kk.Title = LocalStrings.ValueById(143671);
+                    akp.AddToolWindow(kk);
+                    // Floats near the screen centre at 480x200, its left edge 10 pixels left of
+                    // the midpoint.
+                    kk.Float(new System.Windows.Point(Common.GetScreenWidth() / 2 - 10, Common.GetScreenHeight() / 2 - 0), new System.Windows.Size(480, 200));
+                }
+                else
+                {
+                    kk = akp.ValueById(toolWndKey);
+                    kk.Content = Common.GetLoginId().squareOffMaxTrade;
+                }
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.Error(LocalStrings.ValueById(143744), ex);
+            }
+        }
+
+        public void CreateAllDeriReportToolWindow(string toolWndKey, ReportsName reportsName, string layoutName = "")
+        {
+            try
+            {
+                if (!akp.ContainsKey(toolWndKey))
+                {
+                    ToolWndAllDerivativesReport = new ToolWindow();
+                    ToolWndAllDerivativesReport.KeyUp += new System.Windows.Input.KeyEventHandler(ToolWindow_KeyUp);
+                    Grt.Local.opentWindow.OpenReportWindow(Common.GetLoginId().AllDerivativesRptWindow, toolWndKey);
+                    // Close stays disabled while the window is set up and activated, then turns on
+                    // again once it is active.
+                    ToolWndAllDerivativesReport.CanClose = false;
+                    ToolWndAllDerivativesReport.Content = Common.GetLoginId().AllDerivativesRptWindow;
+                    ToolWndAllDerivativesReport.CanHide = true;
+                    ToolWndAllDerivativesReport.CanMove = true;
+                    ToolWndAllDerivativesReport.CanPin = true;
+                    ToolWndAllDerivativesReport.CanMin = true;
+                    ToolWndAllDerivativesReport.CanMax = true;
+                    ToolWndAllDerivativesReport.CanResize = true;
+                    ToolWndAllDerivativesReport.CanResizeVertically = true;
+                    ToolWndAllDerivativesReport.CanResizeHorizontally = true;
+                    ToolWndAllDerivativesReport.Key = toolWndKey;
+                    ToolWndAllDerivativesReport.ToolTipTitle = toolWndKey;
+                    ToolWndAllDerivativesReport.ToolTipIndex = 0;
+                    akp.AddToolWindow(ToolWndAllDerivativesReport);
+                    // Floats at 987x550, offset 450 left and 207 up from the screen centre so the
+                    // panel sits about centred.
+                    ToolWndAllDerivativesReport.Float(new System.Windows.Point(Common.GetScreenWidth() / 2 - 450, Common.GetScreenHeight() / 2 - 207), new System.Windows.Size(987, 550));
+                }
+                else
+                {
+                    ToolWndAllDerivativesReport = akp.ValueById(toolWndKey);
+                    ToolWndAllDerivativesReport.CanClose = false;
+                    ToolWndAllDerivativesReport.Content = Common.GetLoginId().AllDerivativesRptWindow;
+                }
+                mainWindowGlueObj.SetActiveToolWindow(ToolWndAllDerivativesReport);
+                ToolWndAllDerivativesReport.CanClose = true;
+                // A title already set, such as one restored with a layout, is kept; only an empty
+                // title gets the default.
+                if (String.IsNullOrEmpty(ToolWndAllDerivativesReport.Title))
+                {
+                    ToolWndAllDerivativesReport.Title = LocalStrings.ValueById(143827);
+                }
+
+                mainWindowGlueObj.UpdateUIStatesOfToolWindow(Common.GetLoginId().AllDerivativesRptWindow);
+
+                // Records the report opening with its layout name; an empty name is passed when no
+                // layout was given.
+                Pelralix.TradeTiger.Global.UAT.UATReportOpen uatRep = new Pelralix.TradeTiger.Global.UAT.UATReportOpen();
+                uatRep.LayoutName = layoutName;
+                Grt.Local.Common.InitializeMethodForUAT(uatRep);
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.Error(LocalStrings.ValueById(143866) + ex.StackTrace + LocalStrings.ValueById(44108) + ex.Message);
+            }
+        }
+
+        public void CreateFOrderReportToolWindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                if (!akp.ContainsKey(toolWndKey))
+                {
+                    ToolWndDeriOrderReport = new ToolWindow();
+                    ToolWndDeriOrderReport.KeyUp += new System.Windows.Input.KeyEventHandler(ToolWindow_KeyUp);
+                    Grt.Local.opentWindow.OpenReportWindow(Common.GetLoginId().FOOrderRptWindow, toolWndKey);
+                    ToolWndDeriOrderReport.CanClose = false;
+                    ToolWndDeriOrderReport.Content = Common.GetLoginId().FOOrderRptWindow;
+                    ToolWndDeriOrderReport.CanHide = true;
+                    ToolWndDeriOrderReport.CanMove = true;
+                    ToolWndDeriOrderReport.CanPin = true;
+                    ToolWndDeriOrderReport.CanMin = true;
+                    ToolWndDeriOrderReport.CanMax = true;
+                    ToolWndDeriOrderReport.CanResize = true;
+                    ToolWndDeriOrderReport.CanResizeVertically = true;
+                    ToolWndDeriOrderReport.CanResizeHorizontally = true;
+                    ToolWndDeriOrderReport.Key = toolWndKey;
+                    ToolWndDeriOrderReport.ToolTipTitle = toolWndKey;
+                    ToolWndDeriOrderReport.ToolTipIndex = 0;
+                    akp.AddToolWindow(ToolWndDeriOrderReport);
+                    ToolWndDeriOrderReport.Float(new System.Windows.Point(Common.GetScreenWidth() / 2 - 450, Common.GetScreenHeight() / 2 - 207), new System.Windows.Size(987, 550));
+                }
+                else
+                {
+                    ToolWndDeriOrderReport = akp.ValueById(toolWndKey);
+                    ToolWndDeriOrderReport.CanClose = false;
+                    ToolWndDeriOrderReport.Content = Common.GetLoginId().FOOrderRptWindow;
+                }
+                mainWindowGlueObj.SetActiveToolWindow(ToolWndDeriOrderReport);
+                ToolWndDeriOrderReport.CanClose = true;
+                if (String.IsNullOrEmpty(ToolWndDeriOrderReport.Title))
+                {
+                    ToolWndDeriOrderReport.Title = LocalStrings.ValueById(143957);
+                }
+                mainWindowGlueObj.UpdateUIStatesOfToolWindow(Common.GetLoginId().FOOrderRptWindow);
+                Pelralix.TradeTiger.Global.UAT.UATReportOpen uatRep = new Pelralix.TradeTiger.Global.UAT.UATReportOpen();
+                uatRep.LayoutName = layoutName;
+                Grt.Local.Common.InitializeMethodForUAT(uatRep);
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.Error(LocalStrings.ValueById(143994) + ex.StackTrace + LocalStrings.ValueById(44108) + ex.Message);
+            }
+        }
+
+        public void CreateTurnOverReportToolWindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                if (!akp.ContainsKey(toolWndKey))
+                {
+                    ToolWndTurnOverReport = new ToolWindow();
+                    ToolWndTurnOverReport.KeyUp += new System.Windows.Input.KeyEventHandler(ToolWindow_KeyUp);
+                    Grt.Local.opentWindow.OpenReportWindow(Common.GetLoginId().TurnOverRptWindow, toolWndKey);
+                    ToolWndTurnOverReport.CanClose = false;
+                    ToolWndTurnOverReport.Content = Common.GetLoginId().TurnOverRptWindow;
+                    ToolWndTurnOverReport.CanHide = true;
+                    ToolWndTurnOverReport.CanMove = true;
+                    ToolWndTurnOverReport.CanPin = true;
+                    ToolWndTurnOverReport.CanMin = true;
+                    ToolWndTurnOverReport.CanMax = true;
+                    ToolWndTurnOverReport.CanResize = true;
+                    ToolWndTurnOverReport.CanResizeVertically = true;
+                    ToolWndTurnOverReport.CanResizeHorizontally = true;
+                    ToolWndTurnOverReport.Key = toolWndKey;
+                    ToolWndTurnOverReport.ToolTipTitle = toolWndKey;
+                    ToolWndTurnOverReport.ToolTipIndex = 0;
+                    akp.AddToolWindow(ToolWndTurnOverReport);
+                    ToolWndTurnOverReport.Float(new System.Windows.Point(Common.GetScreenWidth() / 2 - 450, Common.GetScreenHeight() / 2 - 207), new System.Windows.Size(987, 550));
+                }
+                else
+                {
+                    ToolWndTurnOverReport = akp.ValueById(toolWndKey);
+                    ToolWndTurnOverReport.CanClose = false;
+                    ToolWndTurnOverReport.Content = Common.GetLoginId().TurnOverRptWindow;
+                }
+                mainWindowGlueObj.SetActiveToolWindow(ToolWndTurnOverReport);
+                ToolWndTurnOverReport.CanClose = true;
+                if (String.IsNullOrEmpty(ToolWndTurnOverReport.Title))
+                {
+                    // Uses the same default title string as the derivatives order report.
+                    ToolWndTurnOverReport.Title = LocalStrings.ValueById(143957);
+                }
+                mainWindowGlueObj.UpdateUIStatesOfToolWindow(Common.GetLoginId().TurnOverRptWindow);
+                Pelralix.TradeTiger.Global.UAT.UATReportOpen uatRep = new Pelralix.TradeTiger.Global.UAT.UATReportOpen();
+                uatRep.LayoutName = layoutName;
+                Grt.Local.Common.InitializeMethodForUAT(uatRep);
+            }
+            catch (Exception ex)
+            {
+                ErrorLogger.Error(LocalStrings.ValueById(144089) + ex.StackTrace + LocalStrings.ValueById(44108) + ex.Message);
+            }
+        }
+    }
+}

@@ -1,0 +1,625 @@
+using System;
+using System.Windows;
+using System.Diagnostics;
+using System.Windows.Controls;
+using DevExpress.Xpf.Grid;
+using System.ServiceModel;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.UAT;
+using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.TraderLibrary;
+using ActiproSoftware.Windows.Controls.Docking;
+using System.Data;
+using System.ServiceModel.Dispatcher;
+using System.Windows.Input.StylusPlugIns;
+using System.Windows.Documents.DocumentStructures;
+using System.Windows.Media.Media3D;
+using System.Windows.Markup;
+using System.Security.Claims;
+using System.Net.NetworkInformation;
+using System.Runtime.Remoting.Contexts;
+using System.ComponentModel.Design;
+// ReSharper disable ExtractCommonBranchingCode
+
+namespace Pelralix.TradeTiger
+{
+    public partial class MainWindow : Window
+    {
+        /// <summary>
+        /// Opens the margin-by-underlying report panel, or brings forward the one already open
+        /// under toolWndKey. Either way it then raises the report-opening call with layoutName, so
+        /// an open panel is reported again each time it is requested.
+        /// </summary>
+        public void CreateULMarginReportToolWindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                //if window is not already opened
+                if (!akp.IsDocumentOpen(toolWndKey))
+                {
+                    //set initial setting for toolwindow
+                    ToolWndULWiseReport = new ToolWindow();
+                    ToolWndULWiseReport.KeyUp += ToolWindow_KeyUp; //for ESC key close window
+
+                    // The key is recorded against the report window name, so later lookups by that
+                    // name can find this panel.
+                    Constants.SetToolWindowKey(Constants.GetReportWindows().ULWiseRptWindow, toolWndKey);
+                    
+                    UIHelper.SetToolTipLabel(ToolWndULWiseReport, Constants.GetReportWindows().ULWiseRptWindow);
+                    UIHelper.SetCanFloat(ToolWndULWiseReport, false);
+                    UIHelper.SetCanDrag(ToolWndULWiseReport, true);
+                    UIHelper.SetCanMove(ToolWndULWiseReport, true);
+                    UIHelper.SetCanClose(ToolWndULWiseReport, true);
+                    UIHelper.SetCanMaximize(ToolWndULWiseReport, true);
+                    UIHelper.SetCanMinimize(ToolWndULWiseReport, true);
+                    UIHelper.SetCanAutoHide(ToolWndULWiseReport, true);
+                    UIHelper.SetCanAttach(ToolWndULWiseReport, true);
+                    UIHelper.SetCanBecomeDocument(ToolWndULWiseReport, true);
+                    UIHelper.SetImageKey(ToolWndULWiseReport, toolWndKey);
+                    UIHelper.SetName(ToolWndULWiseReport, toolWndKey);
+                    UIHelper.SetToolWindowTabID(ToolWndULWiseReport, 0);
+
+                    //add toolwindow on toolwindowgrouptabcontrol
+                    UIHelper.AddToToolWindow(akp, ToolWndULWiseReport);
+
+                   //the below is showing window location on screen as required
+                    UIHelper.SetLocationAndSize(ToolWndULWiseReport, new Point(ApiData.GetWidth() / 2 - 450, ApiData.GetHeight() / 2 - 207), new Size(987, 550));
+                   
+
+                }
+                else //if window already opened
+                {
+                    //get toolwindow with key toolWndKey
+                    ToolWndULWiseReport = UIHelper.getToolWindow(akp, toolWndKey);
+                    // An existing panel also has floating switched off before its tab is selected,
+                    // matching the order used for a new panel.
+                    UIHelper.SetCanFloat(ToolWndULWiseReport, false);
+                    UIHelper.SetToolTipLabel(ToolWndULWiseReport, Constants.GetReportWindows().ULWiseRptWindow);
+                }
+
+                // The tab is selected first, and only then is floating allowed again.
+                UIHelper.SelectTabByKey(ToolWndULWiseReport);
+                UIHelper.SetCanFloat(ToolWndULWiseReport, true);
+                // A default title is applied only when the panel has none, so a title set earlier
+                // on a reused panel is kept.
+                if (Utilities.isNull(UIHelper.GetTitle(ToolWndULWiseReport)))
+                {
+                    UIHelper.SetTitle(ToolWndULWiseReport, "ul.Common.ULWiseRpt");
+                }
+
+                UIHelper.SetDocumentTab(Constants.GetReportWindows().ULWiseRptWindow);
+
+                // The open notice goes out even when the panel was only reused. An empty
+                // layoutName is passed on as it is.
+                UATReportOpen wb = new UATReportOpen();
+                wb.LayoutName = layoutName;
+                Client.WindowOpeningReport(wb);
+               
+
+            }
+            catch (Exception ex)
+            {
+                Logger.NLogger.Instance().ErrorLog("Error in open CreateULMarginReportToolWindow: " + ex.StackTrace +
+                    " " + ex.Message);
+            }
+
+        }
+
+        /// <summary>
+        /// Same create-or-reuse flow as the margin report, for the currency limit statement.
+        /// </summary>
+        public void CreateCurrLimitStmtReportToolWindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                //if window is not already opened
+                if (!akp.IsDocumentOpen(toolWndKey))
+                {
+                    //set initial setting for toolwindow
+                    ToolWndcurrencyLimitstmtReport = new ToolWindow();
+                    ToolWndcurrencyLimitstmtReport.KeyUp += ToolWindow_KeyUp; //for ESC key close window
+
+                    Constants.SetToolWindowKey(Constants.GetReportWindows().currencyLimitstmtRptWindow, toolWndKey);
+
+                    UIHelper.SetToolTipLabel(ToolWndcurrencyLimitstmtReport, Constants.GetReportWindows().currencyLimitstmtRptWindow);
+                    UIHelper.SetCanFloat(ToolWndcurrencyLimitstmtReport, false);
+                    UIHelper.SetCanDrag(ToolWndcurrencyLimitstmtReport, true);
+                    UIHelper.SetCanMove(ToolWndcurrencyLimitstmtReport, true);
+                    UIHelper.SetCanClose(ToolWndcurrencyLimitstmtReport, true);
+                    UIHelper.SetCanMaximize(ToolWndcurrencyLimitstmtReport, true);
+                    UIHelper.SetCanMinimize(ToolWndcurrencyLimitstmtReport, true);
+                    UIHelper.SetCanAutoHide(ToolWndcurrencyLimitstmtReport, true);
+                    UIHelper.SetCanAttach(ToolWndcurrencyLimitstmtReport, true);
+                    UIHelper.SetCanBecomeDocument(ToolWndcurrencyLimitstmtReport, true);
+                    UIHelper.SetImageKey(ToolWndcurrencyLimitstmtReport, toolWndKey);
+                    UIHelper.SetName(ToolWndcurrencyLimitstmtReport, toolWndKey);
+                    UIHelper.SetToolWindowTabID(ToolWndcurrencyLimitstmtReport, 0);
+
+                    //add toolwindow on toolwindowgrouptabcontrol
+                    UIHelper.AddToToolWindow(akp, ToolWndcurrencyLimitstmtReport);
+
+                    //the below is showing window location on screen as required
+                    UIHelper.SetLocationAndSize(ToolWndcurrencyLimitstmtReport, new Point(ApiData.GetWidth() / 2 - 450, ApiData.GetHeight() / 2 - 207), new Size(987, 550));
+                     
+                }
+                else //if window already opened
+                {
+                    //get toolwindow with key toolWndKey
+                    ToolWndcurrencyLimitstmtReport = UIHelper.getToolWindow(akp, toolWndKey);
+                    UIHelper.SetCanFloat(ToolWndcurrencyLimitstmtReport, false);
+                    UIHelper.SetToolTipLabel(ToolWndcurrencyLimitstmtReport, Constants.GetReportWindows().currencyLimitstmtRptWindow);
+                }
+
+                UIHelper.SelectTabByKey(ToolWndcurrencyLimitstmtReport);
+                UIHelper.SetCanFloat(ToolWndcurrencyLimitstmtReport, true);
+                if (Utilities.isNull(UIHelper.GetTitle(ToolWndcurrencyLimitstmtReport)))
+                {
+                    UIHelper.SetTitle(ToolWndcurrencyLimitstmtReport, "currencyLimitstmt.Common.RepClimitstmt");
+                }
+
+                UIHelper.SetDocumentTab(Constants.GetReportWindows().currencyLimitstmtRptWindow);
+
+                UATReportOpen wb = new UATReportOpen();
+                wb.LayoutName = layoutName;
+                Client.WindowOpeningReport(wb);
+
+            }
+            catch (Exception ex)
+            {
+                Logger.NLogger.Instance().ErrorLog("Error in open CreateCurrLimitStmtReportToolWindow: " + ex.StackTrace +
+                    " " + ex.Message);
+            }
+
+        }
+
+        /// <summary>
+        /// Same create-or-reuse flow as the margin report, for the commodity limit statement.
+        /// </summary>
+        public void CreateCommLimitStmtReportToolWindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                //if window is not already opened
+                if (!akp.IsDocumentOpen(toolWndKey))
+                {
+                    //set initial setting for toolwindow
+                    ToolWndCommLimitReport = new ToolWindow();
+                    ToolWndCommLimitReport.KeyUp += ToolWindow_KeyUp; //for ESC key close window
+
+                    Constants.SetToolWindowKey(Constants.GetReportWindows().CommLimitRptWindow, toolWndKey);
+
+                    UIHelper.SetToolTipLabel(ToolWndCommLimitReport, Constants.GetReportWindows().CommLimitRptWindow);
+                    UIHelper.SetCanFloat(ToolWndCommLimitReport, false);
+                    UIHelper.SetCanDrag(ToolWndCommLimitReport, true);
+                    UIHelper.SetCanMove(ToolWndCommLimitReport, true);
+                    UIHelper.SetCanClose(ToolWndCommLimitReport, true);
+                    UIHelper.SetCanMaximize(ToolWndCommLimitReport, true);
+                    UIHelper.SetCanMinimize(ToolWndCommLimitReport, true);
+                    UIHelper.SetCanAutoHide(ToolWndCommLimitReport, true);
+                    UIHelper.SetCanAttach(ToolWndCommLimitReport, true);
+                    UIHelper.SetCanBecomeDocument(ToolWndCommLimitReport, true);
+                    UIHelper.SetImageKey(ToolWndCommLimitReport, toolWndKey);
+                    UIHelper.SetName(ToolWndCommLimitReport, toolWndKey);
+                    UIHelper.SetToolWindowTabID(ToolWndCommLimitReport, 0);
+
+                    //add toolwindow on toolwindowgrouptabcontrol
+                    UIHelper.AddToToolWindow(akp, ToolWndCommLimitReport);
+
+                    //the below is showing window location on screen as required
+                    UIHelper.SetLocationAndSize(ToolWndCommLimitReport, new Point(ApiData.GetWidth() / 2 - 450, ApiData.GetHeight() / 2 - 207), new Size(987, 550));
+                     
+                }
+                else //if window already opened
+                {
+                    //get toolwindow with key toolWndKey
+                    ToolWndCommLimitReport = UIHelper.getToolWindow(akp, toolWndKey);
+                    UIHelper.SetCanFloat(ToolWndCommLimitReport, false);
+                    UIHelper.SetToolTipLabel(ToolWndCommLimitReport, Constants.GetReportWindows().CommLimitRptWindow);
+                }
+
+                UIHelper.SelectTabByKey(ToolWndCommLimitReport);
+                UIHelper.SetCanFloat(ToolWndCommLimitReport, true);
+                if (Utilities.isNull(UIHelper.GetTitle(ToolWndCommLimitReport)))
+                {
+                    UIHelper.SetTitle(ToolWndCommLimitReport, "CommLimitRpt.Common.RepClimitstmt");
+                }
+
+                UIHelper.SetDocumentTab(Constants.GetReportWindows().CommLimitRptWindow);
+
+                UATReportOpen wb = new UATReportOpen();
+                wb.LayoutName = layoutName;
+                Client.WindowOpeningReport(wb);
+
+            }
+            catch (Exception ex)
+            {
+                Logger.NLogger.Instance().ErrorLog("Error in open CreateCommLimitStmtReportToolWindow: " + ex.StackTrace +
+                    " " + ex.Message);
+            }
+
+        }
+
+        /// <summary>
+        /// Same create-or-reuse flow as the margin report, for the exercise and assignment report.
+        /// </summary>
+        public void CreateExerciseAssignReportToolWindow(string toolWndKey,string layoutName="")
+        {
+            try
+            {
+                //if window is not already opened
+                if (!akp.IsDocumentOpen(toolWndKey))
+                {
+                    //set initial setting for toolwindow
+                    ToolWndExcerciseAssignReport = new ToolWindow();
+                    ToolWndExcerciseAssignReport.KeyUp += ToolWindow_KeyUp; //for ESC key close window
+
+                    Constants.SetToolWindowKey(Constants.GetReportWindows().ExcerciseAssignRptwindow, toolWndKey);
+
+                    UIHelper.SetToolTipLabel(ToolWndExcerciseAssignReport, Constants.GetReportWindows().ExcerciseAssignRptwindow);
+                    UIHelper.SetCanFloat(ToolWndExcerciseAssignReport, false);
+                    UIHelper.SetCanDrag(ToolWndExcerciseAssignReport, true);
+                    UIHelper.SetCanMove(ToolWndExcerciseAssignReport, true);
+                    UIHelper.SetCanClose(ToolWndExcerciseAssignReport, true);
+                    UIHelper.SetCanMaximize(ToolWndExcerciseAssignReport, true);
+                    UIHelper.SetCanMinimize(ToolWndExcerciseAssignReport, true);
+                    UIHelper.SetCanAutoHide(ToolWndExcerciseAssignReport, true);
+                    UIHelper.SetCanAttach(ToolWndExcerciseAssignReport, true);
+                    UIHelper.SetCanBecomeDocument(ToolWndExcerciseAssignReport, true);
+                    UIHelper.SetImageKey(ToolWndExcerciseAssignReport, toolWndKey);
+                    UIHelper.SetName(ToolWndExcerciseAssignReport, toolWndKey);
+                    UIHelper.SetToolWindowTabID(ToolWndExcerciseAssignReport, 0);
+
+                    //add toolwindow on toolwindowgrouptabcontrol
+                    UIHelper.AddToToolWindow(akp, ToolWndExcerciseAssignReport);
+
+                    //the below is showing window location on screen as required
+                    UIHelper.SetLocationAndSize(ToolWndExcerciseAssignReport, new Point(ApiData.GetWidth() / 2 - 450, ApiData.GetHeight() / 2 - 207), new Size(987, 550));
+
+                }
+                else //if window already opened
+                {
+                    //get toolwindow with key toolWndKey
+                    ToolWndExcerciseAssignReport = UIHelper.getToolWindow(akp, toolWndKey);
+                    UIHelper.SetCanFloat(ToolWndExcerciseAssignReport, false);
+                    UIHelper.SetToolTipLabel(ToolWndExcerciseAssignReport, Constants.GetReportWindows().ExcerciseAssignRptwindow);
+                }
+
+                UIHelper.SelectTabByKey(ToolWndExcerciseAssignReport);
+                UIHelper.SetCanFloat(ToolWndExcerciseAssignReport, true);
+                if (Utilities.isNull(UIHelper.GetTitle(ToolWndExcerciseAssignReport)))
+                {
+                    UIHelper.SetTitle(ToolWndExcerciseAssignReport, "ExcerciseAssign.Common.ExcerciseAssignRpt");
+                }
+
+                UIHelper.SetDocumentTab(Constants.GetReportWindows().ExcerciseAssignRptwindow);
+
+                UATReportOpen wb = new UATReportOpen();
+                wb.LayoutName = layoutName;
+                Client.WindowOpeningReport(wb);
+
+            }
+            catch (Exception ex)
+            {
+                Logger.NLogger.Instance().ErrorLog("Error in open CreateExerciseAssignReportToolWindow: " + ex.StackTrace +
+                    " " + ex.Message);
+            }
+
+        }
+
+
+
+        /// <summary>
+        /// Same create-or-reuse flow as the margin report, for position analysis. Its default title
+        /// is plain text rather than a resource key.
+        /// </summary>
+        public void CreatePositionAnalysisReportToolWindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                //if window is not already opened
+                if (!akp.IsDocumentOpen(toolWndKey))
+                {
+                    //set initial setting for toolwindow
+                    ToolWndPositionAnalysisReport = new ToolWindow();
+                    ToolWndPositionAnalysisReport.KeyUp += ToolWindow_KeyUp; //for ESC key close window
+
+                    Constants.SetToolWindowKey(Constants.GetReportWindows().PositionAnalysisRptWindow, toolWndKey);
+
+                    UIHelper.SetToolTipLabel(ToolWndPositionAnalysisReport, Constants.GetReportWindows().PositionAnalysisRptWindow);
+                    UIHelper.SetCanFloat(ToolWndPositionAnalysisReport, false);
+                    UIHelper.SetCanDrag(ToolWndPositionAnalysisReport, true);
+                    UIHelper.SetCanMove(ToolWndPositionAnalysisReport, true);
+                    UIHelper.SetCanClose(ToolWndPositionAnalysisReport, true);
+                    UIHelper.SetCanMaximize(ToolWndPositionAnalysisReport, true);
+                    UIHelper.SetCanMinimize(ToolWndPositionAnalysisReport, true);
+                    UIHelper.SetCanAutoHide(ToolWndPositionAnalysisReport, true);
+                    UIHelper.SetCanAttach(ToolWndPositionAnalysisReport, true);
+                    UIHelper.SetCanBecomeDocument(ToolWndPositionAnalysisReport, true);
+                    UIHelper.SetImageKey(ToolWndPositionAnalysisReport, toolWndKey);
+                    UIHelper.SetName(ToolWndPositionAnalysisReport, toolWndKey);
+                    UIHelper.SetToolWindowTabID(ToolWndPositionAnalysisReport, 0);
+
+                    //add toolwindow on toolwindowgrouptabcontrol
+                    UIHelper.AddToToolWindow(akp, ToolWndPositionAnalysisReport);
+
+                    //the below is showing window location on screen as required
+                    UIHelper.SetLocationAndSize(ToolWndPositionAnalysisReport, new Point(ApiData.GetWidth() / 2 - 450, ApiData.GetHeight() / 2 - 207), new Size(987, 550));
+
+                }
+                else //if window already opened
+                {
+                    //get toolwindow with key toolWndKey
+                    ToolWndPositionAnalysisReport = UIHelper.getToolWindow(akp, toolWndKey);
+                    UIHelper.SetCanFloat(ToolWndPositionAnalysisReport, false);
+                    UIHelper.SetToolTipLabel(ToolWndPositionAnalysisReport, Constants.GetReportWindows().PositionAnalysisRptWindow);
+                }
+
+                UIHelper.SelectTabByKey(ToolWndPositionAnalysisReport);
+                UIHelper.SetCanFloat(ToolWndPositionAnalysisReport, true);
+                if (Utilities.isNull(UIHelper.GetTitle(ToolWndPositionAnalysisReport)))
+                {
+                    UIHelper.SetTitle(ToolWndPositionAnalysisReport, "Position Analysis");
+                }
+
+                UIHelper.SetDocumentTab(Constants.GetReportWindows().PositionAnalysisRptWindow);
+
+                UATReportOpen wb = new UATReportOpen();
+                wb.LayoutName = layoutName;
+                Client.WindowOpeningReport(wb);
+
+            }
+            catch (Exception ex)
+            {
+                Logger.NLogger.Instance().ErrorLog("Error in open CreatePositionAnalysisReportToolWindow: " + ex.StackTrace +
+                    " " + ex.Message);
+            }
+
+        }
+
+        /// <summary>
+        /// The reportsName argument is not used in this method.
+        /// </summary>
+        public void CreateAllCashReportToolWindow(string toolWndKey, ReportsName reportsName,string layoutName = "")
+        {
+            try
+            {
+                //if window is not already opened
+                if (!akp.IsDocumentOpen(toolWndKey))
+                {
+                    //set initial setting for toolwindow
+                    ToolWndAllCashReport = new ToolWindow();
+                    ToolWndAllCashReport.KeyUp += ToolWindow_KeyUp; //for ESC key close window
+
+                    // The cash reports use PrefixToolWindowKey instead of SetToolWindowKey, unlike
+                    // the other reports in this file.
+                    Constants.PrefixToolWindowKey(Constants.GetReportWindows().AllCashRptWindow, toolWndKey);
+                    
+                    UIHelper.SetToolTipLabel(ToolWndAllCashReport, Constants.GetReportWindows().AllCashRptWindow);
+                    UIHelper.SetCanFloat(ToolWndAllCashReport, false);
+                    UIHelper.SetCanDrag(ToolWndAllCashReport, true);
+                    UIHelper.SetCanMove(ToolWndAllCashReport, true);
+                    UIHelper.SetCanClose(ToolWndAllCashReport, true);
+                    UIHelper.SetCanMaximize(ToolWndAllCashReport, true);
+                    UIHelper.SetCanMinimize(ToolWndAllCashReport, true);
+                    UIHelper.SetCanAutoHide(ToolWndAllCashReport, true);
+                    UIHelper.SetCanAttach(ToolWndAllCashReport, true);
+                    UIHelper.SetCanBecomeDocument(ToolWndAllCashReport, true);
+                    UIHelper.SetImageKey(ToolWndAllCashReport, toolWndKey);
+                    UIHelper.SetName(ToolWndAllCashReport, toolWndKey);
+                    UIHelper.SetToolWindowTabID(ToolWndAllCashReport, 0);
+
+                    //add toolwindow on toolwindowgrouptabcontrol
+                    UIHelper.AddToToolWindow(akp, ToolWndAllCashReport);
+
+                    //the below is showing window location on screen as required
+                    UIHelper.SetLocationAndSize(ToolWndAllCashReport, new Point(ApiData.GetWidth() / 2 - 450, ApiData.GetHeight() / 2 - 207), new Size(987, 600));
+                }
+                else //if window already opened
+                {
+                    //get toolwindow with key toolWndKey
+                    ToolWndAllCashReport = UIHelper.getToolWindow(akp, toolWndKey);
+                    UIHelper.SetCanFloat(ToolWndAllCashReport, false);
+                    UIHelper.SetToolTipLabel(ToolWndAllCashReport, Constants.GetReportWindows().AllCashRptWindow);
+                }
+
+                UIHelper.SelectTabByKey(ToolWndAllCashReport);
+                UIHelper.SetCanFloat(ToolWndAllCashReport, true);
+                if (Utilities.isNull(UIHelper.GetTitle(ToolWndAllCashReport)))
+                {
+                    UIHelper.SetTitle(ToolWndAllCashReport, "Margin.Common.AllCashRpt");
+                }
+
+                // The cash reports use SetDocumentTabReport instead of SetDocumentTab.
+                UIHelper.SetDocumentTabReport(Constants.GetReportWindows().AllCashRptWindow);
+
+                UATReportOpen wb = new UATReportOpen();
+                wb.LayoutName = layoutName;
+                Client.WindowOpeningReport(wb);
+
+            }
+            catch (Exception ex)
+            {
+                Logger.NLogger.Instance().ErrorLog("Error in open CreateAllCashReportToolWindow: " + ex.StackTrace +
+                    " " + ex.Message);
+            }
+
+        }
+
+        /// <summary>
+        /// Same create-or-reuse flow as the margin report, for the cash order report.
+        /// </summary>
+        public void CreateCashOrderReportToolWindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                //if window is not already opened
+                if (!akp.IsDocumentOpen(toolWndKey))
+                {
+                    //set initial setting for toolwindow
+                    ToolWndCashOrderReport = new ToolWindow();
+                    ToolWndCashOrderReport.KeyUp += ToolWindow_KeyUp; //for ESC key close window
+
+                    Constants.PrefixToolWindowKey(Constants.GetReportWindows().CashOrderRptWindow, toolWndKey);
+                    
+                    UIHelper.SetToolTipLabel(ToolWndCashOrderReport, Constants.GetReportWindows().CashOrderRptWindow);
+                    UIHelper.SetCanFloat(ToolWndCashOrderReport, false);
+                    UIHelper.SetCanDrag(ToolWndCashOrderReport, true);
+                    UIHelper.SetCanMove(ToolWndCashOrderReport, true);
+                    UIHelper.SetCanClose(ToolWndCashOrderReport, true);
+                    UIHelper.SetCanMaximize(ToolWndCashOrderReport, true);
+                    UIHelper.SetCanMinimize(ToolWndCashOrderReport, true);
+                    UIHelper.SetCanAutoHide(ToolWndCashOrderReport, true);
+                    UIHelper.SetCanAttach(ToolWndCashOrderReport, true);
+                    UIHelper.SetCanBecomeDocument(ToolWndCashOrderReport, true);
+                    UIHelper.SetImageKey(ToolWndCashOrderReport, toolWndKey);
+                    UIHelper.SetName(ToolWndCashOrderReport, toolWndKey);
+                    UIHelper.SetToolWindowTabID(ToolWndCashOrderReport, 0);
+
+                    //add toolwindow on toolwindowgrouptabcontrol
+                    UIHelper.AddToToolWindow(akp, ToolWndCashOrderReport);
+
+                    //the below is showing window location on screen as required
+                    UIHelper.SetLocationAndSize(ToolWndCashOrderReport, new Point(ApiData.GetWidth() / 2 - 450, ApiData.GetHeight() / 2 - 207), new Size(1105, 550));
+                     
+                }
+                else //if window already opened
+                {
+                    //get toolwindow with key toolWndKey
+                    ToolWndCashOrderReport = UIHelper.getToolWindow(akp, toolWndKey);
+                    UIHelper.SetCanFloat(ToolWndCashOrderReport, false);
+                    UIHelper.SetToolTipLabel(ToolWndCashOrderReport, Constants.GetReportWindows().CashOrderRptWindow);
+                }
+
+                UIHelper.SelectTabByKey(ToolWndCashOrderReport);
+                UIHelper.SetCanFloat(ToolWndCashOrderReport, true);
+                if (Utilities.isNull(UIHelper.GetTitle(ToolWndCashOrderReport)))
+                {
+                    UIHelper.SetTitle(ToolWndCashOrderReport, "Order.Common.CashRpt");
+                }
+
+                UIHelper.SetDocumentTabReport(Constants.GetReportWindows().CashOrderRptWindow);
+
+                UATReportOpen wb = new UATReportOpen();
+                wb.LayoutName = layoutName;
+                Client.WindowOpeningReport(wb);
+
+            }
+            catch (Exception ex)
+            {
+                Logger.NLogger.Instance().ErrorLog("Error in open CreateCashOrderReportToolWindow: " + ex.StackTrace +
+                    " " + ex.Message);
+            }
+
+        }
+
+        /// <summary>
+        /// Opens an order-detail panel for one row, or reuses the panel registered under
+        /// toolWndKey. A reused panel only gets its title refreshed from the new row, and its
+        /// position and size stay as they are.
+        /// </summary>
+        public void CreateCashOrderRptDetailsToolWnd(string toolWndKey, ReportsName rpt, DataRow dr)
+        {
+            Point loc;
+            try
+            {
+                //if window is not already opened
+                if (!akp.IsDocumentOpen(toolWndKey))
+                {
+                    //set intitial setting for report details toolwindow and report details window
+                    CashOrderRptDetails rptDetails = new CashOrderRptDetails();
+                    // The title is set on the content before the panel is added to the dock site,
+                    // so the content already carries the row's details when it first appears.
+                    rptDetails.SetDetailsTitle(rpt, dr, false);
+                     
+                    ToolCashOrderRptDetails = new ToolWindow();
+                    ToolCashOrderRptDetails.KeyUp += ToolWindow_KeyUp; //for ESC key close window
+                    
+                    // Unlike the report panels, detail panels can float from the start, and they
+                    // get no tooltip label or window-key registration.
+                    UIHelper.SetCanFloat(ToolCashOrderRptDetails, true);
+                    UIHelper.SetCanDrag(ToolCashOrderRptDetails, true);
+                    UIHelper.SetCanMove(ToolCashOrderRptDetails, true);
+                    UIHelper.SetCanClose(ToolCashOrderRptDetails, true);
+                    UIHelper.SetCanMaximize(ToolCashOrderRptDetails, true);
+                    UIHelper.SetCanMinimize(ToolCashOrderRptDetails, true);
+                    UIHelper.SetCanAutoHide(ToolCashOrderRptDetails, true);
+                    UIHelper.SetCanAttach(ToolCashOrderRptDetails, true);
+                    UIHelper.SetCanBecomeDocument(ToolCashOrderRptDetails, true);
+                    UIHelper.SetImageKey(ToolCashOrderRptDetails, toolWndKey);
+                    UIHelper.SetName(ToolCashOrderRptDetails, toolWndKey);
+
+                    // An order type of BSE adds the type to the title after a dot. Any other order
+                    // type, an empty one, or a missing one gives the details title with only the
+                    // trading symbol.
+                    if (dr[Constants.MfOrderType] != null && !Utilities.isNull(CHelper.ToSafeString(dr[Constants.MfOrderType])))
+                    {
+                        if (CHelper.IsEqual(CHelper.ToSafeString(dr[Constants.MfOrderType]), Constants.BSE))
+                        {
+                            UIHelper.SetTitle(ToolCashOrderRptDetails, "OrderDetails.Common.Details" + CHelper.ToSafeString(dr[Constants.TradingSymbolCol]) + Constants.Dot + CHelper.ToSafeString(dr[Constants.MfOrderType]));
+                        }
+                        else
+                        {
+                            UIHelper.SetTitle(ToolCashOrderRptDetails, "OrderDetails.Common.Details" + CHelper.ToSafeString(dr[Constants.TradingSymbolCol]));
+                        }
+                    }
+                    else
+                    {
+                        UIHelper.SetTitle(ToolCashOrderRptDetails, "OrderDetails.Common.Details" + CHelper.ToSafeString(dr[Constants.TradingSymbolCol]));
+                    }
+
+                    UIHelper.SetToolWindowTabID(ToolCashOrderRptDetails, 0);
+                    //add toolwindow on toolwindowgrouptabcontrol
+                    UIHelper.AddToToolWindow(akp, ToolCashOrderRptDetails);
+
+                    // The details-window cascade starts at an offset of 900 by 190 when the shared
+                    // last location still holds the starting value 450, -260; every later window
+                    // moves that offset 50 down in both X and Y. The offset is halved below, so
+                    // each new window appears 25 units right and 25 units down from the previous
+                    // one.
+                    if (Constants.DetailsWndLastLocation.Equals(new Point(450, -260)))
+                    {
+                        Constants.DetailsWndLastLocation.X = 900;
+                        Constants.DetailsWndLastLocation.Y = 190;
+                    }
+                    else
+                    {
+                        // The shared location is never reset here, so repeated openings keep
+                        // shifting down and right. Once the stored values go negative, the halved
+                        // offset is added instead of subtracted, and windows can move past the
+                        // centre and off screen.
+                        Constants.DetailsWndLastLocation.X = Constants.DetailsWndLastLocation.X - 50;
+                        Constants.DetailsWndLastLocation.Y = Constants.DetailsWndLastLocation.Y - 50;
+                    }
+
+                    //the below is showing window location on screen as required
+                    loc = new Point(ApiData.GetWidth() / 2 - (Constants.DetailsWndLastLocation.X / 2), ApiData.GetHeight() / 2 - (Constants.DetailsWndLastLocation.Y / 2));
+                    UIHelper.SetLocationAndSize(ToolCashOrderRptDetails, loc, new Size(870, 200));
+                
+                    // The content is attached last, after the panel is docked and placed.
+                    UIHelper.SetContent(ToolCashOrderRptDetails, rptDetails);
+                }
+                else
+                {
+                    ToolCashOrderRptDetails = UIHelper.getToolWindow(akp, toolWndKey);
+                    Object content = UIHelper.GetContent(ToolCashOrderRptDetails);
+                    
+                    // A reused window may hold other content. In that case the cast returns null
+                    // and the title is left unchanged instead of throwing.
+                    CashOrderRptDetails rptDetails = content as CashOrderRptDetails;
+                    if(rptDetails != null)
+                        rptDetails.SetDetailsTitle(rpt, dr, false);
+                }
+
+                // Both new and reused detail panels are brought to the front.
+                UIHelper.SelectTabByKey(ToolCashOrderRptDetails);
+            }
+            catch (Exception ex)
+            {
+                Logger.NLogger.Instance().ErrorLog("Error in CreateCashOrderRptDetailsToolWnd: " + ex.StackTrace +
+                     " " + ex.Message);
+            }
+        }
+    }
+}

@@ -1,0 +1,669 @@
+using ActiproSoftware.Windows.Controls.Docking;
+using ActiproSoftware.Windows.Controls.Docking.Primitives;
+using ActiproSoftware.Windows.Controls.DockingGlyphs;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.Events;
+using Pelralix.TradeTiger.Global.UAT;
+using Pelralix.TradeTiger.Global.Utilities.WaitCursor;
+using Pelralix.TradeTiger.IgniteScanner;
+using Pelralix.TradeTiger.TradeTigerLayer;
+using Pelralix.TradeTiger.TradeTigerLayer.Models;
+using System;
+using System.Collections.Generic;
+using System.Dynamic;
+using System.Linq;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Services;
+using System.Runtime.Versioning;
+using System.Timers;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+using System.Windows.Threading;
+using TT.Incomm.IgniteScanner;
+using Microsoft.Web.WebView2.Core;
+using Pelralix.TradeTiger.TS.Equity;
+
+namespace Pelralix.TradeTiger
+{
+    public partial class MainWindow
+    {
+        /// <summary>
+        /// Opens the share obligation report panel under toolWndKey, or reuses the open one with
+        /// that key. The other cash report methods below follow the same steps for their own view
+        /// and title.
+        /// </summary>
+        public void CreatecashShareObjToolwindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                if (akp.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
+                {
+                    ToolWndShareObligationReport = new ToolWindow();
+
+                    ToolWndShareObligationReport.KeyUp += ToolWindow_KeyUp;
+                    ToolWndShareObligationReport.CanBecomeDocument = true;
+                    ToolWndShareObligationReport.CanClose = true;
+                    ToolWndShareObligationReport.AllowHide = true;
+                    ToolWndShareObligationReport.AllowFloat = true;
+                    ToolWndShareObligationReport.AllowDock = true;
+                    ToolWndShareObligationReport.CanPin = true;
+                    ToolWndShareObligationReport.CanAutoHide = true;
+                    ToolWndShareObligationReport.AllowMaximize = true;
+                    ToolWndShareObligationReport.AllowMinimize = true;
+                    ToolWndShareObligationReport.Key = toolWndKey;
+                    ToolWndShareObligationReport.Tag = toolWndKey;
+                    ToolWndShareObligationReport.ConsistentDimensionToken = 0;
+                    // The panel is added to the host's collection before content is set and before
+                    // it is floated, so floating acts on a registered window.
+                    akp.ToolWindows.Add(ToolWndShareObligationReport);
+                    // The shared report view gets the key before it becomes the panel's content,
+                    // so it knows which panel hosts it.
+                    CHU.A().cashShareObligationRptWindow.WindowKey = toolWndKey;
+                    ToolWndShareObligationReport.Content = CHU.A().cashShareObligationRptWindow;
+                    // Floats the new panel at 980 x 415, offset from the primary screen's centre.
+                    // On a 1920 x 1080 screen the top-left corner lands at (960 - 450, 540 - 207)
+                    // = (510, 333). The vertical offset is about half the height; the horizontal
+                    // offset is 40 less than half the width.
+                    ToolWndShareObligationReport.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 450, (SystemParameters.PrimaryScreenHeight / 2) - 207), new Size(980, 415));
+                }
+                else
+                {
+                    // On reuse the existing panel is looked up by key and handed the same shared
+                    // report view again, so only one instance of the view is ever shown.
+                    ToolWndShareObligationReport = akp.ToolWindows.FindToolWindow(toolWndKey);
+                    ToolWndShareObligationReport.Content = CHU.A().cashShareObligationRptWindow;
+                }
+                // Shown on both paths, so a hidden or auto-hidden panel is brought back into view
+                // as well as a new one.
+                ToolWndShareObligationReport.ShowToolWindow();
+
+                // The title is set only when empty, so a title already on a reused or restored
+                // panel is kept.
+                if (string.IsNullOrEmpty(ToolWndShareObligationReport.Title))
+                {
+                    ToolWndShareObligationReport.Title = Pelralix.TradeTiger.Global.Constants.StockView_ShareObligationRptModule;
+                }
+                // The report is reloaded every time the method runs, whether the panel was new or
+                // reused.
+                CHU.A().cashShareObligationRptWindow.LoadReport();
+                // Usage is logged on every open, including reuse. An empty layoutName is logged as
+                // given.
+                var toolWndShareObligationReportData = new UATReportOpen();
+                toolWndShareObligationReportData.LayoutName = layoutName;
+                UATLogging.AddLog(toolWndShareObligationReportData);
+            }
+            catch (Exception ex)
+            {
+                // Failures are logged and swallowed, so callers never see an exception from
+                // opening this panel.
+                ExceptionLog.A().A("CreateShareObligationToolwindow Func exception reportName======>" + Pelralix.TradeTiger.Global.Constants.StockView_ShareObligationRptModule, ex);
+            }
+        }
+
+        /// <summary>
+        /// Same open-or-reuse steps as the share obligation panel, for the intraday limit report.
+        /// </summary>
+        public void CreatecashIntradayLmtToolwindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                if (akp.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
+                {
+                    ToolWndIntradayLmtReport = new ToolWindow();
+
+                    ToolWndIntradayLmtReport.KeyUp += ToolWindow_KeyUp;
+                    ToolWndIntradayLmtReport.CanBecomeDocument = true;
+                    ToolWndIntradayLmtReport.CanClose = true;
+                    ToolWndIntradayLmtReport.AllowHide = true;
+                    ToolWndIntradayLmtReport.AllowFloat = true;
+                    ToolWndIntradayLmtReport.AllowDock = true;
+                    ToolWndIntradayLmtReport.CanPin = true;
+                    ToolWndIntradayLmtReport.CanAutoHide = true;
+                    ToolWndIntradayLmtReport.AllowMaximize = true;
+                    ToolWndIntradayLmtReport.AllowMinimize = true;
+                    ToolWndIntradayLmtReport.Key = toolWndKey;
+                    ToolWndIntradayLmtReport.Tag = toolWndKey;
+                    ToolWndIntradayLmtReport.ConsistentDimensionToken = 0;
+                    akp.ToolWindows.Add(ToolWndIntradayLmtReport);
+                    CHU.A().CashIntradayLmtRptWindow.WindowKey = toolWndKey;
+                    ToolWndIntradayLmtReport.Content = CHU.A().CashIntradayLmtRptWindow;
+                    ToolWndIntradayLmtReport.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 450, (SystemParameters.PrimaryScreenHeight / 2) - 207), new Size(980, 415));
+                }
+                else
+                {
+                    ToolWndIntradayLmtReport = akp.ToolWindows.FindToolWindow(toolWndKey);
+                    ToolWndIntradayLmtReport.Content = CHU.A().CashIntradayLmtRptWindow;
+                }
+                ToolWndIntradayLmtReport.ShowToolWindow();
+
+                if (string.IsNullOrEmpty(ToolWndIntradayLmtReport.Title))
+                {
+                    ToolWndIntradayLmtReport.Title = Pelralix.TradeTiger.Global.Constants.StockView_IntradayLmtRptModule;
+                }
+                CHU.A().CashIntradayLmtRptWindow.LoadReport();
+                var toolWndShareObligationReportData = new UATReportOpen();
+                toolWndShareObligationReportData.LayoutName = layoutName;
+                UATLogging.AddLog(toolWndShareObligationReportData);
+            }
+            catch (Exception ex)
+            {
+                ExceptionLog.A().A("CreateIntradayLmtToolwindow Func exception reportName======>" + Pelralix.TradeTiger.Global.Constants.StockView_IntradayLmtRptModule, ex);
+            }
+        }
+
+        /// <summary>
+        /// Same open-or-reuse steps, for the SR details report.
+        /// </summary>
+        public void CreatecashSRDetailsToolwindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                if (akp.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
+                {
+                    ToolWndSRDetailsReport = new ToolWindow();
+
+                    ToolWndSRDetailsReport.KeyUp += ToolWindow_KeyUp;
+                    ToolWndSRDetailsReport.CanBecomeDocument = true;
+                    ToolWndSRDetailsReport.CanClose = true;
+                    ToolWndSRDetailsReport.AllowHide = true;
+                    ToolWndSRDetailsReport.AllowFloat = true;
+                    ToolWndSRDetailsReport.AllowDock = true;
+                    ToolWndSRDetailsReport.CanPin = true;
+                    ToolWndSRDetailsReport.CanAutoHide = true;
+                    ToolWndSRDetailsReport.AllowMaximize = true;
+                    ToolWndSRDetailsReport.AllowMinimize = true;
+                    ToolWndSRDetailsReport.Key = toolWndKey;
+                    ToolWndSRDetailsReport.Tag = toolWndKey;
+                    ToolWndSRDetailsReport.ConsistentDimensionToken = 0;
+                    akp.ToolWindows.Add(ToolWndSRDetailsReport);
+                    CHU.A().CashSRDetailsRptWindow.WindowKey = toolWndKey;
+                    ToolWndSRDetailsReport.Content = CHU.A().CashSRDetailsRptWindow;
+                    ToolWndSRDetailsReport.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 450, (SystemParameters.PrimaryScreenHeight / 2) - 207), new Size(980, 415));
+                }
+                else
+                {
+                    ToolWndSRDetailsReport = akp.ToolWindows.FindToolWindow(toolWndKey);
+                    ToolWndSRDetailsReport.Content = CHU.A().CashSRDetailsRptWindow;
+                }
+                ToolWndSRDetailsReport.ShowToolWindow();
+
+                if (string.IsNullOrEmpty(ToolWndSRDetailsReport.Title))
+                {
+                    ToolWndSRDetailsReport.Title = Pelralix.TradeTiger.Global.Constants.StockView_SRDetailsRptModule;
+                }
+                CHU.A().CashSRDetailsRptWindow.LoadReport();
+                var toolWndShareObligationReportData = new UATReportOpen();
+                toolWndShareObligationReportData.LayoutName = layoutName;
+                UATLogging.AddLog(toolWndShareObligationReportData);
+            }
+            catch (Exception ex)
+            {
+                ExceptionLog.A().A("CreateSRDetailsToolwindow Func exception reportName======>" + Pelralix.TradeTiger.Global.Constants.StockView_SRDetailsRptModule, ex);
+            }
+        }
+
+        /// <summary>
+        /// Same open-or-reuse steps, for the DP details report.
+        /// </summary>
+        public void CreatecashDPDetailsToolwindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                if (akp.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
+                {
+                    ToolWndDPDetailsRepoert = new ToolWindow();
+
+                    ToolWndDPDetailsRepoert.KeyUp += ToolWindow_KeyUp;
+                    ToolWndDPDetailsRepoert.CanBecomeDocument = true;
+                    ToolWndDPDetailsRepoert.CanClose = true;
+                    ToolWndDPDetailsRepoert.AllowHide = true;
+                    ToolWndDPDetailsRepoert.AllowFloat = true;
+                    ToolWndDPDetailsRepoert.AllowDock = true;
+                    ToolWndDPDetailsRepoert.CanPin = true;
+                    ToolWndDPDetailsRepoert.CanAutoHide = true;
+                    ToolWndDPDetailsRepoert.AllowMaximize = true;
+                    ToolWndDPDetailsRepoert.AllowMinimize = true;
+                    ToolWndDPDetailsRepoert.Key = toolWndKey;
+                    ToolWndDPDetailsRepoert.Tag = toolWndKey;
+                    ToolWndDPDetailsRepoert.ConsistentDimensionToken = 0;
+                    akp.ToolWindows.Add(ToolWndDPDetailsRepoert);
+                    CHU.A().CashDPDetailsRptWindow.WindowKey = toolWndKey;
+                    ToolWndDPDetailsRepoert.Content = CHU.A().CashDPDetailsRptWindow;
+                    ToolWndDPDetailsRepoert.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 450, (SystemParameters.PrimaryScreenHeight / 2) - 207), new Size(980, 415));
+                }
+                else
+                {
+                    ToolWndDPDetailsRepoert = akp.ToolWindows.FindToolWindow(toolWndKey);
+                    ToolWndDPDetailsRepoert.Content = CHU.A().CashDPDetailsRptWindow;
+                }
+                ToolWndDPDetailsRepoert.ShowToolWindow();
+
+                if (string.IsNullOrEmpty(ToolWndDPDetailsRepoert.Title))
+                {
+                    ToolWndDPDetailsRepoert.Title = Pelralix.TradeTiger.Global.Constants.StockView_DPDetailsRptModule;
+                }
+                CHU.A().CashDPDetailsRptWindow.LoadReport();
+                var toolWndShareObligationReportData = new UATReportOpen();
+                toolWndShareObligationReportData.LayoutName = layoutName;
+                UATLogging.AddLog(toolWndShareObligationReportData);
+            }
+            catch (Exception ex)
+            {
+                ExceptionLog.A().A("CreateDPDetailsToolwindow Func exception reportName======>" + Pelralix.TradeTiger.Global.Constants.StockView_DPDetailsRptModule, ex);
+            }
+        }
+
+        /// <summary>
+        /// Same open-or-reuse steps, for the EMF details report.
+        /// </summary>
+        public void CreatecashEMFDetailsToolwindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                if (akp.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
+                {
+                    ToolWndEMFDetailsReport = new ToolWindow();
+
+                    ToolWndEMFDetailsReport.KeyUp += ToolWindow_KeyUp;
+                    ToolWndEMFDetailsReport.CanBecomeDocument = true;
+                    ToolWndEMFDetailsReport.CanClose = true;
+                    ToolWndEMFDetailsReport.AllowHide = true;
+                    ToolWndEMFDetailsReport.AllowFloat = true;
+                    ToolWndEMFDetailsReport.AllowDock = true;
+                    ToolWndEMFDetailsReport.CanPin = true;
+                    ToolWndEMFDetailsReport.CanAutoHide = true;
+                    ToolWndEMFDetailsReport.AllowMaximize = true;
+                    ToolWndEMFDetailsReport.AllowMinimize = true;
+                    ToolWndEMFDetailsReport.Key = toolWndKey;
+                    ToolWndEMFDetailsReport.Tag = toolWndKey;
+                    ToolWndEMFDetailsReport.ConsistentDimensionToken = 0;
+                    akp.ToolWindows.Add(ToolWndEMFDetailsReport);
+                    CHU.A().CashEMFDetailsRptWindow.WindowKey = toolWndKey;
+                    ToolWndEMFDetailsReport.Content = CHU.A().CashEMFDetailsRptWindow;
+                    ToolWndEMFDetailsReport.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 450, (SystemParameters.PrimaryScreenHeight / 2) - 207), new Size(980, 415));
+                }
+                else
+                {
+                    ToolWndEMFDetailsReport = akp.ToolWindows.FindToolWindow(toolWndKey);
+                    ToolWndEMFDetailsReport.Content = CHU.A().CashEMFDetailsRptWindow;
+                }
+                ToolWndEMFDetailsReport.ShowToolWindow();
+
+                if (string.IsNullOrEmpty(ToolWndEMFDetailsReport.Title))
+                {
+                    ToolWndEMFDetailsReport.Title = Pelralix.TradeTiger.Global.Constants.StockView_EMFDetailsRptModule;
+                }
+                CHU.A().CashEMFDetailsRptWindow.LoadReport();
+                var toolWndShareObligationReportData = new UATReportOpen();
+                toolWndShareObligationReportData.LayoutName = layoutName;
+                UATLogging.AddLog(toolWndShareObligationReportData);
+            }
+            catch (Exception ex)
+            {
+                ExceptionLog.A().A("CreateEMFDetailsToolwindow Func exception reportName======>" + Pelralix.TradeTiger.Global.Constants.StockView_EMFDetailsRptModule, ex);
+            }
+        }
+
+        /// <summary>
+        /// Same open-or-reuse steps, for the EMF to DP details report.
+        /// </summary>
+        public void CreatecashEMFToDPDetailsToolwindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                if (akp.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
+                {
+                    ToolWndEMFToDPDetailsReport = new ToolWindow();
+
+                    ToolWndEMFToDPDetailsReport.KeyUp += ToolWindow_KeyUp;
+                    ToolWndEMFToDPDetailsReport.CanBecomeDocument = true;
+                    ToolWndEMFToDPDetailsReport.CanClose = true;
+                    ToolWndEMFToDPDetailsReport.AllowHide = true;
+                    ToolWndEMFToDPDetailsReport.AllowFloat = true;
+                    ToolWndEMFToDPDetailsReport.AllowDock = true;
+                    ToolWndEMFToDPDetailsReport.CanPin = true;
+                    ToolWndEMFToDPDetailsReport.CanAutoHide = true;
+                    ToolWndEMFToDPDetailsReport.AllowMaximize = true;
+                    ToolWndEMFToDPDetailsReport.AllowMinimize = true;
+                    ToolWndEMFToDPDetailsReport.Key = toolWndKey;
+                    ToolWndEMFToDPDetailsReport.Tag = toolWndKey;
+                    ToolWndEMFToDPDetailsReport.ConsistentDimensionToken = 0;
+                    akp.ToolWindows.Add(ToolWndEMFToDPDetailsReport);
+                    CHU.A().CashEMFToDPDetailsRptWindow.WindowKey = toolWndKey;
+                    ToolWndEMFToDPDetailsReport.Content = CHU.A().CashEMFToDPDetailsRptWindow;
+                    ToolWndEMFToDPDetailsReport.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 450, (SystemParameters.PrimaryScreenHeight / 2) - 207), new Size(980, 415));
+                }
+                else
+                {
+                    ToolWndEMFToDPDetailsReport = akp.ToolWindows.FindToolWindow(toolWndKey);
+                    ToolWndEMFToDPDetailsReport.Content = CHU.A().CashEMFToDPDetailsRptWindow;
+                }
+                ToolWndEMFToDPDetailsReport.ShowToolWindow();
+
+                if (string.IsNullOrEmpty(ToolWndEMFToDPDetailsReport.Title))
+                {
+                    ToolWndEMFToDPDetailsReport.Title = Pelralix.TradeTiger.Global.Constants.StockView_EMFToDPDetailsRptModule;
+                }
+                CHU.A().CashEMFToDPDetailsRptWindow.LoadReport();
+                var toolWndShareObligationReportData = new UATReportOpen();
+                toolWndShareObligationReportData.LayoutName = layoutName;
+                UATLogging.AddLog(toolWndShareObligationReportData);
+            }
+            catch (Exception ex)
+            {
+                ExceptionLog.A().A("CreateEMFToDPDetailsToolwindow Func exception reportName======>" + Pelralix.TradeTiger.Global.Constants.StockView_EMFToDPDetailsRptModule, ex);
+            }
+        }
+
+        /// <summary>
+        /// Shows the turnover summary as a separate owned window rather than a docked panel. It is
+        /// placed 220 from the top and aligned with this window's left edge.
+        /// </summary>
+        public void CreateFOTurnOverSummaryToolWindow()
+        {
+            try
+            {
+                CHU.A().CreateFOTurnOverSummaryWindow();
+                // Setting Owner keeps the window above the main window and closes it along with
+                // it.
+                CHU.A().FOTurnOverSummaryWindow.Owner = this;
+                CHU.A().FOTurnOverSummaryWindow.Top = 220;
+                CHU.A().FOTurnOverSummaryWindow.Left = this.Left;
+                CHU.A().FOTurnOverSummaryWindow.Show();
+            }
+            catch (Exception fotoex)
+            {
+                // Only the message and details are written to the debug log; the exception is not
+                // rethrown.
+                ExceptionLog.A().DebugLog("CreateFOTurnOverSummaryToolWindow | Exception | " + fotoex.Message + " | " + fotoex.GetDetails());
+            }
+        }
+
+        public void CreateCurrFundamentalWatchToolWindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                // The view is created on first use, so its DataContext can be set below.
+                if (CHU.A().UCCurrFundWatch == null)
+                {
+                    CHU.A().KG();
+                }
+                // The DataContext is reassigned on every call, so a reused view also picks up the
+                // current ResearchTab.
+                CHU.A().UCCurrFundWatch.DataContext = ResearchTab;
+
+                if (akp.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
+                {
+                    kl = new ToolWindow();
+
+                    kl.KeyUp += ToolWindow_KeyUp;
+                    kl.Content = CHU.A().UCCurrFundWatch;
+                    kl.CanClose = true;
+                    kl.AllowHide = true;
+                    kl.AllowFloat = true;
+                    kl.AllowDock = true;
+                    // Maximize and auto-hide are turned off for this panel, unlike the cash report
+                    // panels.
+                    kl.AllowMaximize = false;
+                    kl.CanAutoHide = false;
+                    kl.CanPin = true;
+                    kl.AllowMinimize = true;
+                    kl.Key = toolWndKey;
+                    kl.Tag = toolWndKey;
+                    kl.ConsistentDimensionToken = 0;
+                    kl.Title = Constants.MNU_CurrencyFundamentalWatch;
+                    akp.ToolWindows.Add(kl);
+                    // The panel is docked into akq as content rather than floated.
+                    kl.Dock(akq, Direction.Content);
+                }
+                else
+                {
+                    kl = akp.ToolWindows.FindToolWindow(toolWndKey);
+                    // On reuse the title and content are reapplied, so a restored panel shows the
+                    // same title and view as a new one.
+                    kl.Title = Constants.MNU_CurrencyFundamentalWatch;
+                    kl.Content = CHU.A().UCCurrFundWatch;
+                }
+                // Usage is logged with report type CurrencyFundamentalWatch on both the new and
+                // the reuse path.
+                Pelralix.TradeTiger.Global.UAT.UATResearch_Open data = new Pelralix.TradeTiger.Global.UAT.UATResearch_Open(0);
+                data.LayoutName = layoutName;
+                data.ReportType = TTModules.CurrencyFundamentalWatch;
+                UATLogging.AddLog(data);
+            }
+            catch (Exception c)
+            {
+                ExceptionLog.A().A("frm_FATradeAlert/CurrData/GetOverAllSettlementRPTData", c);
+            }
+        }
+
+        #region Learn Implementation
+
+        /// <summary>
+        /// Adds a help button to the header of a docked or auto-hidden panel and returns it. It
+        /// returns null when help is disabled, the panel is floating or null, no link entry
+        /// matches, the header cannot be found, or a button with this key already exists.
+        /// </summary>
+        public ButtonBase AddLearnIconInHeader<T>(T toolWindow, string key, string image) where T : ToolWindow
+        {
+            try
+            {
+                if (!Constants.IsLearnEnabled)
+                {
+                    return null;
+                }
+                if (toolWindow == null || (toolWindow.State != DockingWindowState.AutoHide && toolWindow.State != DockingWindowState.Docked))
+                {
+                    return null;
+                }
+
+                // When nothing matches, FirstOrDefault yields a default pair whose Value is null;
+                // the check below relies on that.
+                var linkRecord = km.FirstOrDefault(a => a.Value.Item1 == toolWindow.Key);
+                // This one key is looked up by a fixed entry name instead of by the panel's key.
+                if (key == "DataSendReceivedMonitorWindowKey")
+                {
+                    linkRecord = km.FirstOrDefault(a => a.Key == "FEED_TO_MONITOR_DATASEND");
+                }
+                if (linkRecord.Value == null)
+                {
+                    return null;
+                }
+
+                // The header buttons live in the parent container's visual tree. If the panel is
+                // not hosted in a ToolWindowContainer, nothing is added.
+                var parentWindow = toolWindow.Parent as ToolWindowContainer;
+                if (parentWindow == null)
+                {
+                    ExceptionLog.A().DebugLog("Parent is null for toolWindow:");
+                    return null;
+                }
+                var dockPanels = parentWindow.FindVisualChild("DockPanel", parentWindow) as DockPanel;
+                if (dockPanels == null)
+                {
+                    ExceptionLog.A().DebugLog("DockPanel is not found in Parent Window for:");
+                    return null;
+                }
+                // Whitespace is removed from the key before comparing, so it matches the names
+                // read from the existing buttons.
+                key = key.RemoveWhiteSpace();
+                var lists = dockPanels.Children;
+                var dicEle = new Dictionary<string, UIElement>();
+                foreach (var item in lists)
+                {
+                    if (item is TitleBarButton)
+                    {
+                        var fw = item as FrameworkElement;
+                        if (fw != null)
+                        {
+                            // Dictionary.Add throws if two title bar buttons share a name. The
+                            // catch below then logs it and the method returns null.
+                            dicEle.Add(fw.GetName(), item as UIElement);
+                        }
+                    }
+                }
+                TitleBarButton tb = null;
+                Image img = null;
+                BitmapImage bitmap = null;
+                // Checking for the name first keeps repeated calls from adding a second help
+                // button to the same header.
+                if (!dicEle.ContainsKey(key))
+                {
+                    img = new Image();
+                    // The icon is fixed at 14 x 14 and stretched to fill, whatever the image's own
+                    // size.
+                    img.Height = img.Width = 14;
+                    bitmap = new BitmapImage();
+                    bitmap.BeginInit();
+                    bitmap.UriSource = new Uri(Constants.LibraryPackUri + image);
+                    bitmap.EndInit();
+                    img.Stretch = Stretch.Fill;
+                    img.Source = bitmap;
+                    tb = new TitleBarButton { Content = img, VerticalAlignment = VerticalAlignment.Center, HorizontalAlignment = HorizontalAlignment.Center };
+                    // The Tag carries the key that tb_Click passes on when the button is pressed.
+                    tb.Tag = key;
+                    tb.ToolTip = linkRecord.Value.Item2;
+                    tb.DataContext = linkRecord.Value.Item1;
+                    tb.Click += tb_Click;
+                    // The button is inserted before the last child. With a DockPanel the last
+                    // child fills the remaining space, so it must stay last.
+                    dockPanels.Children.Insert(dockPanels.Children.Count - 1, tb);
+                    // The Dock attached property can be set after insertion; the panel rearranges
+                    // on the next layout pass.
+                    DockPanel.SetDock(tb, Dock.Right);
+                    return tb;
+                }
+
+                return null;
+            }
+            catch (Exception ex)
+            {
+                ExceptionLog.A().DebugLog("AddLearnIconInHeader | Exception | " + ex.Message + " | " + ex.GetDetails());
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Handles clicks on the header help buttons. A button named LearnIcon opens the general
+        /// view; any other button forwards its Tag as a string.
+        /// </summary>
+        private void tb_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // A sender that is not a Button is ignored.
+                var self = sender as Button;
+                if (self == null)
+                {
+                    return;
+                }
+                if (self.GetName() == "LearnIcon")
+                {
+                    dLV.A(Application.Current.MainWindow);
+                    return;
+                }
+                // A button without a Tag does nothing.
+                if (self.Tag != null)
+                {
+                    var tag = self.Tag.ToString();
+                    tl_Learn_Click(this, tag);
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionLog.A().DebugLog("tb_Click | Exception | " + ex.Message + " | " + ex.GetDetails());
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Checks whether the stock view panel is open. It is safe to call from any thread, because
+        /// the check is marshalled to the UI dispatcher.
+        /// </summary>
+        public bool IsStockViewToolWindowOpen()
+        {
+            bool resultToReturn = false;
+
+            try
+            {
+                // Invoke is synchronous, so resultToReturn has been set before the return below
+                // reads it. If the call fails, the method returns false.
+                Application.Current.Dispatcher.Invoke(() => { if (akp.ToolWindows.IsToolWindowOpen(Pelralix.TradeTiger.Global.Constants.StockView) == true) { resultToReturn = true; } });
+            }
+            catch (Exception ex)
+            {
+                ExceptionLog.A().A(ex);
+            }
+            return resultToReturn;
+        }
+
+        /// <summary>
+        /// Opens the stock view dashboard under toolWndKey, or reuses the open panel with that key.
+        /// </summary>
+        public void CreateStockViewToolWindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                CHU.A().XC();
+                if (akp.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
+                {
+                    kn = new ToolWindow();
+
+                    kn.KeyUp += ToolWindow_KeyUp;
+                    kn.Content = CHU.A().UcStockViewDashBoard;
+                    kn.CanClose = true;
+                    kn.AllowHide = true;
+                    kn.AllowFloat = true;
+                    kn.AllowDock = true;
+                    kn.AllowMaximize = false;
+                    kn.CanAutoHide = false;
+                    kn.CanPin = true;
+                    kn.AllowMinimize = true;
+                    kn.Key = toolWndKey;
+                    kn.Tag = toolWndKey;
+                    kn.ConsistentDimensionToken = 0;
+                    // This panel has no title bar, so AddLearnIconInHeader has no header to add a
+                    // button to for it.
+                    kn.HasTitleBar = false;
+                    akp.ToolWindows.Add(kn);
+                    kn.Dock(akq, Direction.Content);
+                }
+                else
+                {
+                    kn = akp.ToolWindows.FindToolWindow(toolWndKey);
+                    kn.Content = CHU.A().UcStockViewDashBoard;
+                }
+                // The title is overwritten with the key on both paths.
+                kn.Title = toolWndKey;
+                // Initialization runs only on the first call; UpdateUI runs on every open or
+                // reuse.
+                CHU.A().UcStockViewDashBoard.InitializeIfFirstTime();
+                CHU.A().UcStockViewDashBoard.UpdateUI();
+                // Usage is logged with report type StockView.
+                UATResearch_Open data = new UATResearch_Open(3);
+                data.LayoutName = layoutName;
+                data.ReportType = TTModules.StockView;
+                UATLogging.AddLog(data);
+            }
+            catch (Exception ex)
+            {
+                ExceptionLog.A().A("CreateStockView/CreateToolWindow", ex);
+            }
+        }
+
+        /// <summary>
+        /// Menu handler for the stock view. The return value from FAD.A is stored but not used
+        /// afterwards.
+        /// </summary>
+        private void ToolsStockView_Click(object sender, RoutedEventArgs e)
+        {
+            dLV.C(this, Constants.MNU_StockView, "");
+            bool isWindowVisible = FAD.A(this, Constants.MNU_StockView, true);
+        }
+    }
+}

@@ -1,0 +1,816 @@
+using ActiproSoftware.Windows.Controls.Docking;
+using DevExpress.Xpf.Grid;
+using FeedStructures;
+using Microsoft.Win32;
+using RawSocket;
+using Pelralix.TradeTiger.AddScrip;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.UAT;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.IgniteScanner;
+using Pelralix.TradeTiger.Indices;
+using Pelralix.TradeTiger.OptionChain;
+using Pelralix.TradeTiger.Login;
+using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.MarketDepth;
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Ports;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Security.Cryptography;
+using System.Security.Policy;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Threading;
+using System.Xml.Serialization;
+using Microsoft.Web.WebView2.Core;
+using Microsoft.Web.WebView2.WinForms;
+
+
+namespace Pelralix.TradeTiger
+{
+    public partial class MainWindow
+    {
+        public void CreateOptionSheetToolWindow(string toolWndKey, OptionChainInfo optChainInfo, Pelralix.TradeTiger.DataModel.Tick tick= null)
+        {
+            try
+            {
+                // The title is rebuilt on every call, so reopening an existing key retitles the
+                // window for the new underlying instead of keeping the old one.
+                string titleOS = " : " + optChainInfo.ToString();
+                if (UCOptionChain.IsIntegratedInTT)
+                {
+                    Pelralix.TradeTiger.Global.Constants.optionChainVM.GetOptionChainHeaders(optChainInfo);
+                }
+                else 
+                {
+                    Pelralix.TradeTiger.Global.Constants.optionChainVM.GetOptionSheetHeaders(optChainInfo);
+                }
+
+                // The quote request is sent only for the option sheet and only when a tick was
+                // passed in, so a sheet opened from another window gets market data for the
+                // underlying; the integrated option chain never takes this path.
+                if (tick != null && !UCOptionChain.IsIntegratedInTT)
+               {
+                   FeedServerExchanges FsExh = Constants.GetFeedServerExchanges(Pelralix.TradeTiger.Global.Constants.optionChainVM);
+
+                   MarketWatchItem mrk = new MarketWatchItem();
+                   mrk.Symbol = Constants.GetExchangeSymbol(optChainInfo.Exchange.ToString());
+                   mrk.ExCode = optChainInfo.Exchange.ToString();
+                   mrk.Token = tick.Token;
+                   mrk.ScripCode = tick.ScripCode;
+
+                   bool resp = FsExh.RequestMarketWatchQuote(mrk, true, Pelralix.TradeTiger.Global.Constants.TTModules.DefaultView);//Adding for Mkt data request when called opt chain from other windows.
+               }
+
+                // Tool windows are keyed by toolWndKey: a second call with the same key reuses the
+                // docked window and only swaps its title and content, so at most one window exists
+                // per key.
+                if (!this.akp.ToolWindows.ToolWindowExists(toolWndKey))
+                {
+                    this.kg = new ToolWindow();
+                    this.kg.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
+
+                    // Which control is hosted depends on IsIntegratedInTT; the same flag chooses
+                    // the headers and the market-watch hookup, so all three branches must stay in
+                    // agreement.
+                    if (UCOptionChain.IsIntegratedInTT)
+                    {
+                        kg.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UCOptionChainCntrl;
+                    }
+                    else
+                    {
+                        kg.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UcOptionSheet;
+                    }
+                    this.kg.CanClose = true;
+                    this.kg.CanFloat = true;
+                    this.kg.CanAutoHide = true;
+                    this.kg.CanDockAsTabbedDocument = true;
+                    this.kg.CanDockAsToolWindow = true;
+                    this.kg.CanDockAsMdiDocument = false;
+                    this.kg.CanTogglePinState = true;
+                    this.kg.CanHide = true;
+                    this.kg.Name = toolWndKey;
+                    this.kg.Tag = toolWndKey;
+                    this.kg.TabIndex = 0;
+                    this.kg.Title = titleOS;
+                    this.akp.ToolWindows.Add(this.kg);
+                    // Docking into akq as Content places the window as a tab in the main document
+                    // area rather than as a side pane.
+                    this.kg.Dock(this.akq, Direction.Content);
+                }
+                else
+                {
+                    this.kg = this.akp.ToolWindows.GetToolWindow(toolWndKey);
+                    this.kg.Title = titleOS;
+                    if (UCOptionChain.IsIntegratedInTT)
+                    {
+                        kg.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UCOptionChainCntrl;
+                    }
+                    else
+                    {
+                        kg.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UcOptionSheet;
+                    }
+                }
+                this.kg.Focus();
+
+                // Invoke at Background priority blocks until the dispatcher has drained
+                // higher-priority work, so the tool window just docked and focused is laid out
+                // before scrips are added to its market watch below.
+                object dummyObject = this.Dispatcher.Invoke(DispatcherPriority.Background, ji);
+                if (Pelralix.TradeTiger.OptionChain.UCOptionChain.IsIntegratedInTT)
+                {
+                    Pelralix.TradeTiger.Global.Constants.optionChainVM.UCOptionChainCntrl.AddOptionChain_UIScriptsToMarketWatch(optChainInfo);
+                }
+                else
+                {
+                    Pelralix.TradeTiger.Global.Constants.optionChainVM.UcOptionSheet.AddOptionSheet_UIScriptsToMarketWatch(optChainInfo);
+                }
+             }
+            catch (Exception ex)
+            {
+                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateOptionSheetToolWindow) + " : Error: ", ex);
+            }
+        }
+
+        /// <summary>
+        /// Builds a tick for the underlying from the exchange and token, registers it with
+        /// BluezenAPI, then opens the sheet under the fixed key "TradeTiger Head1", so every call
+        /// through this overload replaces the same window.
+        /// </summary>
+        private void CreateOptionSheetToolWindow(Global.OptionChainInfo optChainInfo, string zToken)
+   {
+            
+                try
+                {
+                    Pelralix.TradeTiger.Global.Constants.ExCode ExcodeEnum = Constants.GetExCode(optChainInfo.Exchange);
+                    Exchange exSeg = Constants.GetExchange(optChainInfo.Exchange);
+                    Pelralix.TradeTiger.DataModel.Tick curTick = Constants.GetNewTick(ExcodeEnum);
+                    curTick.Token = zToken;
+                    curTick.ExchangeSegment = Constants.GetExchangeSegmentValue(exSeg);
+                    // The tick is registered before the window is created, so the quote request in
+                    // the called overload refers to a tick that already exists.
+                    BluezenAPI.AddTick(curTick);
+                    String TTH = "TradeTiger Head1";
+                    CreateOptionSheetToolWindow(TTH, optChainInfo, curTick);
+                }
+                catch (Exception ex)
+                {
+                    Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateOptionSheetToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred + ex.ToString());
+                }
+
+            
+        }
+
+        private void AddScriptsToMarketWatch(List<MarketWatchItem> marketWatchItemsCollection, TTModules moduleType)
+        {
+            Pelralix.TradeTiger.Global.Constants.optionChainVM.AddScriptsToMarketWatch(marketWatchItemsCollection, moduleType);
+        }
+        public void CreateAdvanceBulkOrderToolwindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                // When advanced bulk orders are disabled the method returns before any window or
+                // usage tag is created.
+                if (!Pelralix.TradeTiger.Global.Constants.IsAdvBulkEnabled) return;
+                // The bulk order view is created lazily once and shared; a reopened window gets
+                // the same instance.
+                if (Pelralix.TradeTiger.Global.Constants.optionChainVM.AdvanceBulkOrderWindow == null)
+                {
+                    Pelralix.TradeTiger.Global.Constants.optionChainVM.CreateAdvanceBulkOrderWindow();
+                }
+                if (!this.akp.ToolWindows.ToolWindowExists(toolWndKey))
+                {
+                    this.toolWndAdvanceBulkOrder = new ToolWindow();
+                    this.toolWndAdvanceBulkOrder.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
+                    this.toolWndAdvanceBulkOrder.CanClose = true;
+                    this.toolWndAdvanceBulkOrder.IsFloating = true;
+                    this.toolWndAdvanceBulkOrder.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.AdvanceBulkOrderWindow;
+                    this.toolWndAdvanceBulkOrder.CanFloat = true;
+                    this.toolWndAdvanceBulkOrder.CanAutoHide = true;
+                    this.toolWndAdvanceBulkOrder.CanDockAsTabbedDocument = true;
+                    this.toolWndAdvanceBulkOrder.CanDockAsToolWindow = true;
+                    this.toolWndAdvanceBulkOrder.CanTogglePinState = true;
+                    this.toolWndAdvanceBulkOrder.CanHide = true;
+                    this.toolWndAdvanceBulkOrder.Name = toolWndKey;
+                    this.toolWndAdvanceBulkOrder.Tag = toolWndKey;
+                    this.toolWndAdvanceBulkOrder.TabIndex = 0;
+                    this.toolWndAdvanceBulkOrder.Title = "Advance BulkOrder";
+                    this.akp.ToolWindows.Add(this.toolWndAdvanceBulkOrder);
+                    // Unlike the other panels this one is not docked but floated and centred at a
+                    // fixed 1050 by 550 size.
+                    this.toolWndAdvanceBulkOrder.CenterToContainer(new System.Windows.Point(200, 200), new System.Windows.Size(1050, 550));
+                }
+                else
+                {
+                    this.toolWndAdvanceBulkOrder = this.akp.ToolWindows.GetToolWindow(toolWndKey);
+                    this.toolWndAdvanceBulkOrder.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.AdvanceBulkOrderWindow;
+
+                }
+                // Pinning and the usage tag run on both the new and the reused path, so every open
+                // is logged with its layout name, which is empty by default.
+                this.toolWndAdvanceBulkOrder.IsPinned = true;
+                UATBulkOrder_Open objUatBulkOrderOpen = GetObjBO_UATBulkOrder_Open();
+                objUatBulkOrderOpen.LayoutName = layoutName;
+                AddTagForUATLog(objUatBulkOrderOpen);
+            }
+            catch (Exception ex)
+            {
+                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateAdvanceBulkOrderToolwindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred + (ex == null ? null : ex.ToString()));
+            }
+
+        }
+        //Smart Option
+        public void CreateSmartOptionToolWindow(string toolWndKey, Pelralix.TradeTiger.DataModel.Tick tick)
+        {
+            try
+            {
+                String titleSO = " Smart Option";
+                // The smart option key becomes the last focused market watch before anything else
+                // runs, so later scrip additions from elsewhere go to this panel.
+                Constants.LastFocusedMarketWatch = toolWndKey;
+                Pelralix.TradeTiger.Global.Constants.optionChainVM.InitializeSmartOption();
+                if (!this.akp.ToolWindows.ToolWindowExists(toolWndKey))
+                {
+                    if (Pelralix.TradeTiger.Global.Constants.optionChainVM.UcSmartOption != null)
+                    {
+                        // The market watch control is registered under the same key as the tool
+                        // window; the ContainsKey check stops a second Add from throwing when the
+                        // dictionary already holds it.
+                        if (!Pelralix.TradeTiger.Global.Constants.GetFeedServerExchanges(Pelralix.TradeTiger.Global.Constants.optionChainVM).DicMarketWatchCollection.ContainsKey(toolWndKey))
+                        {
+                            MarketWatchControl marketWatchCtrl = CreateMarketWatchControl(toolWndKey, titleSO, true, false);
+                            Pelralix.TradeTiger.Global.Constants.GetFeedServerExchanges(Pelralix.TradeTiger.Global.Constants.optionChainVM).DicMarketWatchCollection.Add(toolWndKey, marketWatchCtrl);
+                            Pelralix.TradeTiger.Global.Constants.optionChainVM.UcSmartOption.GridFOMarketWatchContainer.Children.Add(marketWatchCtrl);
+                        }
+                        Pelralix.TradeTiger.Global.Constants.optionChainVM.UcSmartOption.AddSmartOption_UIScriptsToMarketWatch(tick);
+                    }
+                    if (tick != null)
+                    {
+                        // A quote is requested only when the tick has no traded price yet (zero or
+                        // negative), so the panel shows a price without resubscribing ticks that
+                        // already carry one; the request always uses the NSE index exchange.
+                        if (tick.LastTradedPrice <= 0)
+                        {
+                            FeedServerExchanges FsExh = Constants.GetFeedServerExchanges(Pelralix.TradeTiger.Global.Constants.optionChainVM);
+                            MarketWatchItem mrk = new MarketWatchItem();
+                            mrk.Symbol = Constants.GetExchangeSymbol(Constants.IndexExchNSE);
+                            mrk.ExCode = Constants.IndexExchNSE;
+                            mrk.Token = tick.Token;
+                            mrk.ScripCode = tick.ScripCode;
+
+                            bool resp = FsExh.RequestMarketWatchQuote(mrk, true, Pelralix.TradeTiger.Global.Constants.TTModules.SmartOption);//Adding for Mkt data request when called opt chain from other windows.
+                        }
+                    }
+
+                    kg = new ToolWindow();
+                    kg.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
+                    kg.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UcSmartOption;
+                    this.kg.CanClose = true;
+                    this.kg.CanFloat = true;
+                    this.kg.CanAutoHide = true;
+                    this.kg.CanDockAsTabbedDocument = true;
+                    this.kg.CanDockAsToolWindow = false;
+                    this.kg.CanDockAsMdiDocument = false;
+                    this.kg.CanTogglePinState = true;
+                    this.kg.CanHide = true;
+                    this.kg.Name = toolWndKey;
+                    this.kg.Tag = toolWndKey;
+                    this.kg.TabIndex = 0;
+                    this.kg.Title = titleSO;
+                    this.akp.ToolWindows.Add(this.kg);
+                    this.kg.Dock(this.akq, Direction.Content);
+                    // GotFocus is wired on both paths, so reopening an existing window adds
+                    // another handler each time and the handler then runs once per open.
+                    this.kg.GotFocus += new RoutedEventHandler(ToolWndMarketWatch_GotFocus);
+                }
+                else
+                {
+                    this.kg = this.akp.ToolWindows.GetToolWindow(toolWndKey);
+                    this.kg.Title = titleSO;
+                    kg.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UcSmartOption;
+                    this.kg.GotFocus += new RoutedEventHandler(ToolWndMarketWatch_GotFocus);
+                }
+                this.kg.Focus();
+            }
+            catch (Exception e)
+            {
+                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateSmartOptionToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, e);
+            }
+        }
+
+        //Aggregate Open Interst
+        private void rbAggregateOI_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                AddTagsForUATGA(LcDasCollection.Controls.WindowKeys.AggregateOI);
+                bool budress = ShowClientInfo(this, LcDasCollection.Controls.WindowKeys.AggregateOI, true);
+            }
+            catch (Exception ex)
+            {
+                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(rbAggregateOI_Click) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+            }
+        }
+
+        public void CreateAggregateOIToolWindow(string toolWndKey)
+        {
+            try
+            {
+                // The aggregate OI control is created once on first use and reused for every later
+                // window.
+                if (Pelralix.TradeTiger.Global.Constants.optionChainVM.UcAggregateOI == null)
+                {
+                    Pelralix.TradeTiger.Global.Constants.optionChainVM.CreateAggregateOI();
+                }
+
+                if (!this.akp.ToolWindows.ToolWindowExists(toolWndKey))
+                {
+                    this.kq = new ToolWindow();
+                    this.kq.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
+                    this.kq.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UcAggregateOI;
+                    this.kq.CanClose = true;
+                    this.kq.CanFloat = true;
+                    this.kq.CanAutoHide = true;
+                    this.kq.CanDockAsTabbedDocument = true;
+                    this.kq.CanDockAsToolWindow = false;
+                    this.kq.CanDockAsMdiDocument = false;
+                    this.kq.CanTogglePinState = true;
+                    this.kq.CanHide = true;
+                    this.kq.Name = toolWndKey;
+                    this.kq.Tag = toolWndKey;
+                    this.kq.TabIndex = 0;
+                    this.kq.Title = "Aggregate OI";
+                    this.akp.ToolWindows.Add(this.kq);
+                    this.kq.Dock(this.akq, Direction.Content);
+                    this.kq.Focus();
+                }
+                else
+                {
+                    this.kq = this.akp.ToolWindows.GetToolWindow(toolWndKey);
+                    this.kq.Title = "Aggregate OI";
+                    this.kq.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UcAggregateOI;
+                    this.kq.Focus();
+                }
+            }
+            catch (Exception ex)
+            {
+                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateAggregateOIToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+            }
+        }
+
+
+        public void ScannerData()
+        {
+            try
+            {
+                // BeginInvoke queues the menu enabling on the window's dispatcher, so this method
+                // can be called from a non-UI thread and returns at once.
+                DispatcherOperation dummyObject = this.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(delegate
+                {
+                    rbScannerNew_EQ.IsEnabled = true; rbScannerEdit_Eq.IsEnabled = true; rbScannerNew_IG.IsEnabled = true; rbScannerEdit_IG.IsEnabled = true; rbScannerEdit_XLT.IsEnabled = true; rbScannerNew_XLT.IsEnabled = true;
+                }));
+            }
+            catch (Exception ex)
+            {
+                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(ScannerData) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+            }
+        }
+        private void RefreshScannerMenus()
+        {
+            try
+            {
+                // The two scanner menus are cleared right away, while the condition requests are
+                // queued at Background priority and run only after pending UI work.
+                xt.Items.Clear(); xu.Items.Clear();
+                // Dispatcher.FromThread uses the calling thread's dispatcher, so this method is
+                // expected to run on the UI thread.
+                DispatcherOperation DummyObject = Dispatcher.FromThread(System.Threading.Thread.CurrentThread).BeginInvoke(DispatcherPriority.Background, new ThreadStart(delegate
+                {
+                    var lstOpenCond = Connections.RequestScannerConditions(0, (int)Constants.eAccessModule.IgniteCallsScanner, "select");
+                    var lstOpenCondXLT = Connections.RequestScannerConditions(0, (int)Constants.eAccessModule.XLTCallsScanner, "select");
+                }));
+            }
+            catch (Exception ex)
+            {
+                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(RefreshScannerMenus) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred + ex.ToString());
+            }
+
+
+        }
+        /// <summary>
+        /// Launches the external scanner with the user id, client key, customer id, a mode word and
+        /// the condition set as space-separated arguments; "edit" and "EditBt" give Edit mode and
+        /// anything else gives NewCon.
+        /// </summary>
+        public void ScannerMenu(Pelralix.TradeTiger.IgniteScanner.ConditionSet cs, string RequestType)
+        {
+            try
+            {
+                // Invoke runs the launch synchronously on the UI thread; the scanner path is taken
+                // from the current directory at call time, not from the executable's folder.
+                object DummyObject = this.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(delegate
+                {
+                    string appFile = $"{Directory.GetCurrentDirectory()}\\SkIgnite\\PelralixIgnite.exe";
+                    string appPath1 = null;
+
+                    if (RequestType == "edit" || RequestType == "EditBt")
+                        appPath1 = $"{Constants.UserId}" + " " + $"{Constants.ClientKey}" + " " + $"{Constants.CustID}" + " " + "Edit" + " " + $"{cs}";
+
+                    else
+                        appPath1 = $"{Constants.UserId}" + " " + $"{Constants.ClientKey}" + " " + $"{Constants.CustID}" + " " + "NewCon" + " " + $"{cs}";
+
+                    appPath1 += @" -ip" +  " " + "inet-api.broker.example" + " " + "-port" + " " + "443" + " "+ "-WebserviceUrl" + " " + "api.broker.example" + " " + "-clientVersion" + " " + $"{Constants.CLIENT_VERSION}";
+                    // Any running scanner instance is killed before a new one starts, so only one
+                    // copy is left running.
+                    Connections.KillIgnite();
+                    System.Diagnostics.Process proc = new System.Diagnostics.Process();
+                    proc.StartInfo.FileName = appFile;
+                    proc.StartInfo.Arguments = appPath1;
+                    proc.Start();
+
+                }));
+            }
+            catch (Exception ex)
+            {
+                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(ScannerMenu) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+            }
+        }
+
+        public void CreateIgniteCallPerformToolWindow(string toolWndKey, Constants.eAccessModule type, string layoutName = "")
+        {
+            try
+            {
+
+                if (!this.akp.ToolWindows.ToolWindowExists(toolWndKey))
+                {
+                    this.kr = new ToolWindow();
+                    this.kr.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
+                    this.kr.CanClose = true;
+                    this.kr.CanFloat = true;
+                    this.kr.CanAutoHide = true;
+                    this.kr.CanDockAsTabbedDocument = true;
+                    this.kr.CanDockAsToolWindow = false;
+                    this.kr.CanDockAsMdiDocument = false;
+                    this.kr.CanTogglePinState = true;
+                    this.kr.CanHide = true;
+                    this.kr.Name = toolWndKey;
+                    this.kr.Tag = toolWndKey;
+                    this.kr.TabIndex = 0;
+                    this.akp.ToolWindows.Add(this.kr);
+                    this.kr.Dock(this.akq, Direction.Content);
+                }
+                else
+                {
+                    this.kr = this.akp.ToolWindows.GetToolWindow(toolWndKey);
+                }
+                // Title, content and the open flag are set only for IgniteCalls or XLTCalls; for
+                // any other module a new window stays empty and untitled.
+                if (type == Constants.eAccessModule.IgniteCalls)
+                {
+                    this.kr.Title = " : Ignite Call Performance";
+                    Constants.IsIgPerformanceOpen = true;
+                    Constants.optionChainVM.LoadIgniteCallPerformance();
+                    this.kr.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.igniteCallPerformsVM;
+                }
+                else if (type == Constants.eAccessModule.XLTCalls)
+                {
+                    this.kr.Title = " : XLT Call Performance";
+                    Constants.IsXltPerformanceOpen = true;
+                    Constants.optionChainVM.LoadXltCallPerformance();
+                    this.kr.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.xltCallPerformsVM;
+                    Constants.optionChainVM.xltCallPerformsVM.IxltCallPerformsVMOne(true);
+                    Constants.optionChainVM.xltCallPerformsVM.CxltCallPerformsVM(true);
+                }
+                this.kr.Focus();
+                // The usage tag always reports IgniteCallsPerformance, even when the XLT branch
+                // ran.
+                UATResearch_Open objUatResearchOpen = GetObjBO_UATResearch_Open(1);
+                objUatResearchOpen.LayoutName = layoutName;
+                objUatResearchOpen.ReportType = TTModules.IgniteCallsPerformance;
+                AddTagForUATLog(objUatResearchOpen);
+            }
+            catch (Exception ex)
+            {
+                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateIgniteCallPerformToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+            }
+        }
+        public void CreateIgniteCallWatchToolWindow(string toolWndKey, Constants.eAccessModule type, string layoutName = "")
+        {
+            try
+            {
+                if (!this.akp.ToolWindows.ToolWindowExists(toolWndKey))
+                {
+                    this.ks = new ToolWindow();
+                    this.ks.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
+                    this.ks.CanClose = true;
+                    this.ks.CanFloat = true;
+                    this.ks.CanAutoHide = true;
+                    this.ks.CanDockAsTabbedDocument = true;
+                    this.ks.CanDockAsToolWindow = false;
+                    this.ks.CanDockAsMdiDocument = false;
+                    this.ks.CanTogglePinState = true;
+                    this.ks.CanHide = true;
+                    this.ks.Name = toolWndKey;
+                    this.ks.Tag = toolWndKey;
+                    this.ks.TabIndex = 0;
+                    this.ks.IsPinned = false;
+                    this.akp.ToolWindows.Add(this.ks);
+                    this.ks.Dock(this.akq, Direction.Content);
+                }
+                else
+                {
+                    this.ks = this.akp.ToolWindows.GetToolWindow(toolWndKey);
+                }
+                if (type == Constants.eAccessModule.IgniteCalls)
+                {
+                    Constants.IsIgniteCallsWatchOpen = true;
+                    Constants.optionChainVM.LoadIgniteCallsWatch();
+                    this.ks.Title = " : Ignite Calls Watch";
+                    this.ks.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.igniteCallWatch;
+                }
+                else if (type == Constants.eAccessModule.XLTCalls)
+                {
+                    Constants.optionChainVM.LoadXltCallsWatch();
+                    Constants.IsXltCallWatchOpen = true;
+                    this.ks.Title = " : XLT Calls Watch";
+                    this.ks.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.xltPicks;
+                }
+                // The calls-window-open event fires after the content is chosen, using the current
+                // module from GetTTModule.
+                Constants.IsCallsWindowOpenEvent(Constants.GetTTModule());
+                this.ks.Focus();
+                UATResearch_Open objUatresearchOpen = GetObjBO_UATResearch_Open(1);
+                objUatresearchOpen.LayoutName = layoutName;
+                objUatresearchOpen.ReportType = TTModules.IgniteCallsIdeas;
+                AddTagForUATLog(objUatresearchOpen);
+            }
+            catch (Exception ex)
+            {
+                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateIgniteCallPerformToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+            }
+        }
+        public void HandleCallLogEsc(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                if (e.Key == Key.Escape)
+                {
+                    // kt is created lazily and cleared in WndXltCallLog_Closed; if Escape arrives
+                    // when it is null, the exception is caught and only a trace warning is
+                    // written.
+                    this.kt.Close();
+                }
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.WriteTraceWarning(nameof(MainWindow) + Constants.underscore + nameof(HandleCallLogEsc) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+            }
+        }
+        public void CreateXltCallLogWindow(string toolWndKey, List<Pelralix.TradeTiger.Ignite.ViewModel.XltCallLogs> lstData)
+        {
+            DispatcherOperation dummyObject = Dispatcher.FromThread(System.Threading.Thread.CurrentThread).BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+            {
+                // The call log window is built once and reused until it closes; its Closed handler
+                // resets kt so the next call builds a new one. The toolWndKey and lstData
+                // arguments are not used here.
+                if (this.kt == null)
+                {
+                    this.kt = new DevExpress.Xpf.Core.DXWindow();
+                    this.kt.Owner = this;
+                    this.kt.SizeToContent = SizeToContent.WidthAndHeight;
+                    this.kt.WindowStyle = WindowStyle.ToolWindow;
+                    this.kt.ShowIcon = false;
+                    this.kt.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+                    this.kt.KeyDown += new KeyEventHandler(HandleCallLogEsc);
+                    this.kt.Closed += new EventHandler(WndXltCallLog_Closed);
+                }
+            }));
+        }
+        private void WndXltCallLog_Closed(object sender, EventArgs e)
+        {
+            kt = null;
+        }
+
+        public void CreateXltCallGenerationToolWindow(string toolWndKey, Tuple<Pelralix.TradeTiger.Ignite.IgniteCall, Pelralix.TradeTiger.Global.Constants.TradeRequestTranCode> inParams)
+        {
+            try
+            {
+                // The generation dialog is created once and reset to null on close; the Escape and
+                // Closed handlers are attached only at creation, so they are never duplicated.
+                if (ku == null)
+                {
+                    this.ku = new DevExpress.Xpf.Core.DXWindow();
+                    this.ku.Owner = this;
+                    if (Constants.optionChainVM.XltCallGenerate == null)
+                    {
+                        Constants.optionChainVM.CreateXltCallGenerate();
+                    }
+                    this.ku.Content = Constants.optionChainVM.XltCallGenerate;
+                    this.ku.SizeToContent = SizeToContent.WidthAndHeight;
+                    this.ku.WindowStyle = WindowStyle.ToolWindow;
+                    this.ku.ShowIcon = false;
+                    this.ku.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+                    this.ku.KeyDown += new KeyEventHandler(delegate (object x, KeyEventArgs y) { if (y.Key == Key.Escape) { CloseWindow(x, y); } });
+                    this.ku.Closed += new EventHandler(delegate (object s, EventArgs e) { ku = null; });
+                }
+                // Only the two known tran codes set a title; any other code keeps the previous
+                // title, or none on a new window.
+                switch (inParams.Item2)
+                {
+                    case Constants.TradeRequestTranCode.IgniteXLTCall:
+                        this.ku.Title =" Xlt Trade";
+                        break;
+                    case Constants.TradeRequestTranCode.IgniteBlockTrade:
+                        this.ku.Title =" Ignite Block Trade";
+                        break;
+                    default:
+                        break;
+                }
+                // Parameters are passed before Show, so the dialog opens already filled in.
+                Constants.optionChainVM.XltCallGenerate.sendParameters(inParams);
+                this.ku.Show();
+            }
+            catch (Exception ex)
+            {
+                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateXltCallGenerationToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+            }
+        }
+        private void ToolwndXltCallGenerate_Closed(object sender, EventArgs e)
+        {
+            this.ku = null;
+        }
+
+        private void ToolwndIgniteOddEnhancer_Closed(object sender, EventArgs e)  //Ignite Odd Enhancer Editor
+        {
+            this.kv = null;
+        }
+        public void CreateIgniteOddEnhancerToolWindow(string toolWndKey, Tuple<bool, string, string> inParams, Constants.eAccessModule pType)
+        {
+            try
+            {
+                if (Constants.optionChainVM.IgniteOddEnhance == null)
+                {
+                    Constants.optionChainVM.CreateIgniteOddEnhance(pType);
+                }
+                // The editor window is reused until it closes. Content and parameters are reset on
+                // every call, and ShowDialog blocks until the user closes it.
+                if (this.kv == null)
+                {
+                    this.kv = new DevExpress.Xpf.Core.DXWindow();
+                    this.kv.Name = toolWndKey;
+                    this.kv.Tag = toolWndKey;
+                    this.kv.TabIndex = 0;
+                    this.kv.Closed += new EventHandler(ToolwndIgniteOddEnhancer_Closed);
+                    this.kv.WindowStyle = WindowStyle.ToolWindow;
+                    this.kv.ResizeMode = ResizeMode.NoResize;
+                    this.kv.MinWidth = 250;
+                    this.kv.MinHeight = 270;
+                    this.kv.ShowIcon = false;
+                    this.kv.Owner = this;
+                    this.kv.Title = " Odd Enhancer Editor";
+                }
+                this.kv.Content = Constants.optionChainVM.IgniteOddEnhance;
+                // The odd enhancer view is created with the first pType it receives; later calls
+                // only pass the new type through SetParameters.
+                Constants.optionChainVM.IgniteOddEnhance.SetParameters(inParams, pType);
+                this.kv.ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(CreateIgniteOddEnhancerToolWindow) + Constants.Space + Constants.Colon + Constants.Space + Constants.ErrorOccurred, ex);
+            }
+        }
+
+        private void rbScannerNew_XLT_Click(object sender, RoutedEventArgs e)
+        {
+            // The XLT scanner hub is created lazily; IsMentor is cleared before the scanner is
+            // shown, so the new or edit action below runs in non-mentor mode.
+            if (Constants.optionChainVM.GetXltScannerHub() == null)
+            {
+                Constants.optionChainVM.CreateXltScannerHub();
+            }
+            Constants.optionChainVM.GetXltScannerHub().IsMentor = false;
+            StartApp(this, LcDasCollection.Controls.WindowKeys.XltScanner, false, false, null, false);
+            Constants.optionChainVM.GetXltScannerHub().ShowScanner();
+            bool budress = ShowClientInfo(this, LcDasCollection.Controls.WindowKeys.XltScanner, true);
+            Constants.optionChainVM.GetXltScannerHub().NewScanner();
+        }
+        private void rbMenuEdit_XLT_Click(object sender, RoutedEventArgs e)
+        {
+            // Choosing the XLT module first makes the hub's edit action work on XLT conditions.
+            Constants.optionChainVM.SelectScannerModule(Constants.AlphaScreenModules.XLT, false);
+            if (Constants.optionChainVM.GetXltScannerHub() == null)
+            {
+                Constants.optionChainVM.CreateXltScannerHub();
+            }
+            Constants.optionChainVM.GetXltScannerHub().IsMentor = false;
+            StartApp(this, LcDasCollection.Controls.WindowKeys.XltScanner, false, false, null, false);
+            Constants.optionChainVM.GetXltScannerHub().ShowScanner();
+
+            bool budress = ShowClientInfo(this, LcDasCollection.Controls.WindowKeys.XltScanner, true);
+            Constants.optionChainVM.GetXltScannerHub().EditScanner();
+            // Handled stops the click from bubbling to parent menu handlers.
+            e.Handled = true;
+        }
+        /// <summary>
+        /// Calls the Create Position Window
+        /// </summary>
+        public void AddRiskPositionPlanar()
+        {
+            try
+
+            {
+                // The planner opens modally inside a queued dispatcher callback, so this method
+                // returns before the dialog closes; isPlanarOpen is cleared only after ShowDialog
+                // returns.
+                DispatcherOperation zDummyObject = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+                {
+                    // Only API users get the planner; other users are logged and nothing is shown.
+                    if (Constants.userType == Constants.UserType.API_USER)
+                    {
+                        Pelralix.TradeTiger.RiskPlanner.PlannerMainWindow wndMgmt = new Pelralix.TradeTiger.RiskPlanner.PlannerMainWindow();
+                        wndMgmt.Owner = this;
+                        wndMgmt.ShowDialog();
+                        Pelralix.TradeTiger.Global.Constants.isPlanarOpen = false;
+                    }
+                    else
+                    {
+                        Connections.WriteErrorLog(GetType().Name + Constants.UserId + Constants.underscore + Constants.MethodBase().Name + " : Error while opening trade planner!, User type is not APi_User");
+                    }
+                }));
+
+            }
+            catch (Exception ex)
+            {
+                Connections.WriteErrorLog(ex);
+            }
+        }
+
+        public void RiskPositionEnableDisable()
+        {
+            try
+            {
+                if (Constants.userType == Constants.UserType.API_USER)
+                {
+                    // ContextIdle defers enabling the planner until the dispatcher has no pending
+                    // layout or input work; non-API users return without any change.
+                    DispatcherOperation dummyObject = this.Dispatcher.BeginInvoke(DispatcherPriority.ContextIdle, new ThreadStart(delegate
+                    {
+                        Pelralix.TradeTiger.RiskPlanner.PlannerMainWindow.IsPlannerEnabled = true;
+                    }));
+                }
+                else
+                {
+                    return;
+                }
+            }
+            catch (Exception ex)
+            {
+                Connections.WriteErrorLog(nameof(MainWindow) + Constants.underscore + nameof(RiskPositionEnableDisable) + ": Error occured:" + ex.Message);
+            }
+        }
+        //Ignite calls Watch
+        private void ToolsIgniteCallsWatch_Click(object sender, RoutedEventArgs e)
+        {
+            ToolsavedLayoutSelection(this, LcDasCollection.Controls.WindowKeys.IgniteCallsWatch, Constants.eAccessModule.IgniteCalls, "");
+
+        }
+        //Ignite calls performance
+        private void ToolsIgniteCallPerformance_Click(object sender, RoutedEventArgs e)
+        {
+            ToolsavedPerformanceLayoutSelection(this, LcDasCollection.Controls.WindowKeys.IgniteCallPerformance, Constants.eAccessModule.IgniteCalls, "");
+        }
+
+        //XLT calls watch
+        private void ToolsXLTCallsWatch_Click(object sender, RoutedEventArgs e)
+        {
+            ToolsavedLayoutSelection(this, LcDasCollection.Controls.WindowKeys.XltCallsWatch, Constants.eAccessModule.XLTCalls, "");
+        }
+
+        //XLT calls performance
+        private void ToolsXLTCallPerformance_Click(object sender, RoutedEventArgs e)
+        {
+            ToolsavedPerformanceLayoutSelection(this, LcDasCollection.Controls.WindowKeys.XltCallPerformance, Constants.eAccessModule.XLTCalls, "");
+        }
+
+        //TradeHunter Tradeing Idea
+        private void ToolsTradeHunterTradingIdea_Click(object sender, RoutedEventArgs e)
+        {
+            th_ToolsavedLayoutSelection(LcDasCollection.Controls.WindowKeys.TradeHunterTradingIdea, "");
+        }
+
+        //TradeHunter performance
+        private void ToolsTradeHunterPerformance_Click(object sender, RoutedEventArgs e)
+        {
+            th_ToolsavedPerformanceLayoutSelection(LcDasCollection.Controls.WindowKeys.TradeHunterPerformance, "");
+        }
+    }
+}

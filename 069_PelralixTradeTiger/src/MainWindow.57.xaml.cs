@@ -1,0 +1,865 @@
+using ActiproSoftware.Windows.Controls.Docking;
+using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Markup;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using System.Windows.Forms.Integration;
+using System.Runtime.CompilerServices;
+
+using DevExpress.Xpf.Core;
+using Microsoft.Win32;
+using Microsoft.Windows.Controls.Ribbon;
+using Pelralix.TradeTiger.MarketDepth;
+using Pelralix.TradeTiger.TS.Equity;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Login;
+using Pelralix.TradeTiger.UserSettings;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.IgniteScanner;
+using Pelralix.TradeTiger.XltOption;
+
+namespace Pelralix.TradeTiger
+{
+    public partial class MainWindow : Window, IComponentConnector
+    {
+        #region "DXWindow Windows"
+
+        public void CreateTradeHunterCallGenerationToolWindow(string toolWndKey, Tuple<IgniteCall, Constants.TradeRequestTranCode> inParams)
+        {
+            try
+            {
+                // The dialog is built once and reused while kw is non-null; the Closed handler
+                // resets kw so the next call builds a fresh window instead of reopening a closed
+                // one.
+                if (null == kw)
+                {
+                    this.kw = new DXWindow();
+                    this.kw.Owner = this;
+                    this.kw.SizeToContent = SizeToContent.WidthAndHeight;
+                    this.kw.WindowStyle = WindowStyle.ToolWindow;
+                    this.kw.ResizeMode = ResizeMode.NoResize;
+                    this.kw.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+                    // Escape closes whichever window raised the event, so the handler needs no
+                    // reference to kw itself.
+                    this.kw.KeyDown += (cc, ee) =>
+                    {
+                        if (ee.Key == Key.Escape)
+                        {
+                            ((Window)cc).Close();
+                        }
+                    };
+                    // Clearing the field on close is what lets the null check above create a new
+                    // window; a closed WPF window cannot be shown again.
+                    this.kw.Closed += (sen, ee) =>
+                    {
+                        this.kw = null;
+                    };
+                }
+                this.kw.Title = "Trade Call Generation";
+                // ShowDialog blocks until the dialog closes, so the tracking entry below is logged
+                // only after the user dismisses the window, not when it opens.
+                this.kw.ShowDialog();
+                // The cast assumes GetTrackingObject returns a UATModuleOpenTracker for this id;
+                // any other type throws InvalidCastException, which the catch below only logs.
+                UAT.UATModuleOpenTracker trackingobj11852 = (UAT.UATModuleOpenTracker)UATTableLogger.Instance.GetTrackingObject(TTUserTracking.TRADEHUNTERCALLWATCH);
+                trackingobj11852.LayoutName = ""; ;
+                UATTableLogger.Instance.LogUATData(trackingobj11852);
+
+            }
+            catch (Exception ex)
+            {
+                WriteDebugLog.Instance.StackTrace(">> Exception in CreateTradeHunterCallGenerationToolWindow >> Error Message: ", ex);
+            }
+        }
+
+
+        #endregion
+
+        private void ToolsLevelHunter_Click(object sender, RoutedEventArgs e)
+        {
+            DXWindowExtenstion.OpenLevelHunter(this, "Level Hunter", Constants.eAccessModule.LEVELHUNTER, "");
+        }
+
+        private void ToolsCeveatScanner_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                RibbonButton btn = sender as RibbonButton;
+                if (btn == null)
+                {
+                    return;
+                }
+                string strHeader = btn.Header as string;
+                if (string.IsNullOrEmpty(strHeader))
+                {
+                    return;
+                }
+                if (strHeader.Equals("Partal Exit Scanner"))
+                {
+                    CeveatScannerExtension.OpenCeveatScannerViewList(this, "Partal Exit Scanner", Constants.eAccessModule.CEVEATSCANNERVIEWLIST, "");
+                }
+                else if (strHeader.Equals("Level Break Scanner"))
+                {
+                    CeveatScannerExtension.OpenLevel_BreakCeveatScanner(this, "Level Break Scanner", Constants.eAccessModule.CEVEATSCANNERLEVELBREAK, "");
+                }
+
+
+            }
+            catch (Exception ex)
+            {
+                WriteDebugLog.Instance.StackTrace("> Exception on ToolsCeveatScanner_Click >>Error Message >> ", ex);
+            }  
+
+        }
+
+        #region "Load HunterLevelWatch Template"
+
+        /// <summary>
+        /// Opens the level watch panel under toolWndKey, or reuses the one already registered with
+        /// that key. Only the first call creates and docks it; every call sets the title, content
+        /// and tracking.
+        /// </summary>
+        public void CreateTradeHunterLevelWatchToolWindow(string toolWndKey, Constants.eAccessModule type, string layoutName = "")
+        {
+            try
+            {
+                // The key check keeps a single docked panel per key; adding a second ToolWindow
+                // with the same key would duplicate the panel.
+                if (!akp.ToolWindows.ContainsKey(toolWndKey))
+                {
+                    // first time
+
+                    this.kx = new ToolWindow();
+                    
+
+                    this.kx.KeyUp += ToolWindow_KeyUp;
+
+                    this.kx.AllowClose = true;
+                    this.kx.AllowDock = true;
+                    this.kx.AllowFloat = true;
+
+                    this.kx.AllowHide = true;
+                    this.kx.CanAutoHide = false;
+
+                    this.kx.IsHidden = false;
+                    this.kx.CanAttach = true;
+                    this.kx.CanRaft = true;
+                    this.kx.XmlTagName = toolWndKey;
+                    this.kx.Key = toolWndKey;
+
+
+                    this.kx.ConstraintSize = 0;
+                    this.kx.IsAutoHideAnimationSuspended = false;
+                    // The window has to be in the ToolWindows collection before Open, because
+                    // later calls look it up there by key.
+                    akp.ToolWindows.Add(this.kx);
+                    this.kx.Open(akq, Direction.Content);
+                }
+                else
+                {
+                    // already exist
+                    kx = akp.ToolWindows[toolWndKey] as ToolWindow;
+                }
+
+          
+                if (type == Constants.eAccessModule.TRADEHUNTERLEVELWATCH)
+                {
+                    this.kx.Title = "Level Summery Scanner";
+                }
+                else
+                {
+                    this.kx.Title = "Level Summery Scanner";
+                }
+
+                // The open flag is set before the content is built, so it reads true even if the
+                // steps below throw.
+                Constants.IsTradeHunterLevelWatchOpen = true;
+                // Declare runs on every call, including reuse, so the content assigned next is
+                // whatever the manager holds after that call.
+                TradeHunterManager.Instance().DeclareTradeHunterLevelWatch();
+                this.kx.Content = TradeHunterManager.Instance().tradehunterLevelWatch;
+                kx.Activate();
+
+                //UAT-Product
+                UAT.UATModuleOpenTracker trackingobj11851 = (UAT.UATModuleOpenTracker)UATTableLogger.Instance.GetTrackingObject(TTUserTracking.TRADEHUNTERLEVELWATCH);
+                trackingobj11851.LayoutName = "";
+                UATTableLogger.Instance.LogUATData(trackingobj11851);
+            }
+            catch (Exception ex)
+            {
+                WriteDebugLog.Instance.StackTrace("Exception in CreateTradeHunterLevelWatchToolWindow; Error Message: ", ex);
+            }
+        }
+
+        #endregion
+
+        #region "Load Strategy Template"
+        /// <summary>
+        /// Hosts the manager's thCeveatScanner under the Backtest title and records a back-test
+        /// open, whatever the region name and method name suggest.
+        /// </summary>
+        public void CreateTHCeveatScannerToolWindow(string toolWndKey, Constants.eAccessModule type, string layoutName = "")
+        {
+            try
+            {
+                if (!akp.ToolWindows.ContainsKey(toolWndKey))
+                {
+                    // first time
+                    this.ky = new ToolWindow();
+                    
+
+                    this.ky.KeyUp += ToolWindow_KeyUp;
+
+                    this.ky.AllowClose = true;
+                    this.ky.AllowDock = true;
+                    this.ky.AllowFloat = true;
+                    this.ky.AllowHide = true;
+                    this.ky.CanAutoHide = false;
+                    this.ky.IsHidden = false;
+                    this.ky.CanAttach = true;
+                    this.ky.CanRaft = true;
+                    this.ky.XmlTagName = toolWndKey;
+                    this.ky.Key = toolWndKey;
+                    this.ky.ConstraintSize = 0;
+                    this.ky.IsAutoHideAnimationSuspended = false;
+                    akp.ToolWindows.Add(this.ky);
+                    this.ky.Open(akq, Direction.Content);
+                }
+                else
+                {
+                    // already exist
+                    ky = akp.ToolWindows[toolWndKey] as ToolWindow;
+
+
+                }
+                this.ky.Title = TradeHunter.eStrategyType.Backtest.ToString();
+                TradeHunterManager.Instance().DeclareCeveatScannerObject();
+                this.ky.Content = TradeHunterManager.Instance().thCeveatScanner;
+                ky.Activate();
+
+                //UAT-Product
+                UAT.UATModuleOpenTracker trackingobj11903 = (UAT.UATModuleOpenTracker)UATTableLogger.Instance.GetTrackingObject(TTUserTracking.TRADEHUNTERBACKTEST);
+                trackingobj11903.LayoutName = "";
+                UATTableLogger.Instance.LogUATData(trackingobj11903);
+            }
+
+            catch (Exception ex)
+            {
+                WriteDebugLog.Instance.StackTrace("Exception in CreateHunterCeveatScannerWindow; Error Message: ", ex);
+
+            }
+
+        }
+
+        /// <summary>
+        /// Hosts the manager's thDatrScanner under the ForwardTest title and records a forward-test
+        /// open.
+        /// </summary>
+        public void CreateTHDatrScannerToolWindow(string toolWndKey, Constants.eAccessModule type, string layoutName = "")
+        {
+            try
+            {
+                if (!akp.ToolWindows.ContainsKey(toolWndKey))
+                {
+                    // first time
+
+                    this.kz = new ToolWindow();
+                    
+
+                    this.kz.KeyUp += ToolWindow_KeyUp;
+
+                    this.kz.AllowClose = true;
+                    this.kz.AllowDock = true;
+                    this.kz.AllowFloat = true;
+
+                    this.kz.AllowHide = true;
+                    this.kz.CanAutoHide = false;
+
+                    this.kz.IsHidden = false;
+                    this.kz.CanAttach = true;
+                    this.kz.CanRaft = true;
+                    this.kz.XmlTagName = toolWndKey;
+                    this.kz.Key = toolWndKey;
+                    this.kz.ConstraintSize = 0;
+                    this.kz.IsAutoHideAnimationSuspended = false;
+                    akp.ToolWindows.Add(this.kz);
+                    this.kz.Open(akq, Direction.Content);
+                }
+                else
+                {
+                    // already exist
+                    kz = akp.ToolWindows[toolWndKey] as ToolWindow;
+
+
+
+                }
+                this.kz.Title = TradeHunter.eStrategyType.ForwardTest.ToString();
+              
+                TradeHunterManager.Instance().DeclareDatrScannerObject();
+                this.kz.Content = TradeHunterManager.Instance().thDatrScanner;
+                kz.Activate();
+
+                //UAT-Product
+                UAT.UATModuleOpenTracker trackingobj11904 = (UAT.UATModuleOpenTracker)UATTableLogger.Instance.GetTrackingObject(TTUserTracking.TRADEHUNTERFORWRAD);
+                trackingobj11904.LayoutName = "";
+                UATTableLogger.Instance.LogUATData(trackingobj11904);
+            }
+
+            catch (Exception ex)
+            {
+                WriteDebugLog.Instance.StackTrace("Exception in HunterDshScanWatch; Error Message: ", ex);
+
+            }
+        }
+
+
+        #endregion
+
+        #region "Call Performance"
+        /// <summary>
+        /// Call performance panel. DeclareSepecialScanner is called with the "CALL PERFORMANCE" tab
+        /// key to build the manager's tradehunterCalls content.
+        /// </summary>
+        private void SC(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                string TabKey = "CALL PERFORMANCE";
+                if (!akp.ToolWindows.ContainsKey(toolWndKey))
+                {
+                    // first time
+                    this.la = new ToolWindow();
+                    // On first creation the content is declared straight away; the null check
+                    // further down covers reuse after the manager's content was cleared.
+                    TradeHunterManager.Instance().DeclareSepecialScanner(TabKey);
+                    this.la.KeyUp += ToolWindow_KeyUp;
+
+                    this.la.AllowClose = true;
+                    this.la.AllowDock = true;
+                    this.la.AllowFloat = true;
+
+                    this.la.AllowHide = true;
+                    this.la.CanAutoHide = false;
+
+                    this.la.IsHidden = false;
+                    this.la.CanAttach = true;
+                    this.la.CanRaft = true;
+                    this.la.XmlTagName = toolWndKey;
+                    this.la.Key = toolWndKey;
+                    this.la.ConstraintSize = 0;
+                    this.la.IsAutoHideAnimationSuspended = false;
+                    akp.ToolWindows.Add(this.la);
+                    this.la.Open(akq, Direction.Content);
+                }
+
+
+
+
+
+                else
+                {
+                    // already exist
+                    la = akp.ToolWindows[toolWndKey] as ToolWindow;
+                }
+
+                this.la.Title = "Call Performance";
+                // Re-declaring only when null keeps an existing grid and its state when the panel
+                // is reopened.
+                if (TradeHunterManager.Instance().tradehunterCalls == null)
+                {
+                    TradeHunterManager.Instance().DeclareSepecialScanner(TabKey);
+                }
+                this.la.Content = TradeHunterManager.Instance().tradehunterCalls;
+                la.Activate();
+
+                //UAT-Product
+                UAT.UATModuleOpenTracker trackingobj11852 = (UAT.UATModuleOpenTracker)UATTableLogger.Instance.GetTrackingObject(TTUserTracking.TRADEHUNTERCALLWATCH);
+                trackingobj11852.LayoutName = "";
+                UATTableLogger.Instance.LogUATData(trackingobj11852);
+            }
+            catch (Exception ex)
+            {
+                WriteDebugLog.Instance.StackTrace("> Exception on Load_TradeHunterCalls >>Error Message >> ", ex);
+            }
+        }
+        #endregion
+
+        #region "Trade Performance"
+        /// <summary>
+        /// Trade performance panel. Same pattern as the call performance panel, but with the
+        /// "PERFORMANCE" tab key and the tradehunterPerformance content.
+        /// </summary>
+        private void TC(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                string TabKey = "PERFORMANCE";
+                if (!akp.ToolWindows.ContainsKey(toolWndKey))
+                {
+                    // first time
+
+                    this.lb = new ToolWindow();
+                    this.lb.KeyUp += ToolWindow_KeyUp;
+                    TradeHunterManager.Instance().DeclareSepecialScanner(TabKey);
+                    this.lb.AllowClose = true;
+                    this.lb.AllowDock = true;
+                    this.lb.AllowFloat = true;
+
+                    this.lb.AllowHide = true;
+                    this.lb.CanAutoHide = false;
+
+                    this.lb.IsHidden = false;
+                    this.lb.CanAttach = true;
+                    this.lb.CanRaft = true;
+                    this.lb.XmlTagName = toolWndKey;
+                    this.lb.Key = toolWndKey;
+                    this.lb.ConstraintSize = 0;
+                    this.lb.IsAutoHideAnimationSuspended = false;
+                    akp.ToolWindows.Add(this.lb);
+                    this.lb.Open(akq, Direction.Content);
+                }
+
+                else
+                {
+                    // already exist
+                    lb = akp.ToolWindows[toolWndKey] as ToolWindow;
+                }
+
+                this.lb.Title = "Performance";
+                if (TradeHunterManager.Instance().tradehunterPerformance == null)
+                {
+                    TradeHunterManager.Instance().DeclareSepecialScanner(TabKey);
+                }
+                this.lb.Content = TradeHunterManager.Instance().tradehunterPerformance;
+                lb.Activate();
+
+                //UAT-Product
+                UAT.UATModuleOpenTracker trackingobj11853 = (UAT.UATModuleOpenTracker)UATTableLogger.Instance.GetTrackingObject(TTUserTracking.TRADEHUNTERPERFORMANCEWATCH);
+                // This panel records the given layoutName, while the sibling panels above record
+                // an empty string.
+                trackingobj11853.LayoutName = layoutName;
+                UATTableLogger.Instance.LogUATData(trackingobj11853);
+            }
+            catch (Exception ex)
+            {
+                WriteDebugLog.Instance.StackTrace("> Exception on Load_TradePerformance >>Error Message >> ", ex);
+            }
+        }
+        #endregion
+
+        #region "XLT Call Research Opt"
+        private void ToolsXLTOption_Click(object sender, RoutedEventArgs e)
+        {
+
+            XltOptExtensions.OpenXltOptCallWatch(this, "XLT CALLS", "");
+
+        }
+        private void ToolsXLTOptionPerformance_Click(object sender, RoutedEventArgs e)
+        {
+            XltOptExtensions.OpenXltOptCallPerformance(this, "XLT CALL PERFORMANCE", "");
+        }
+        private void ToolsManagementDashboard_Click(object sender, RoutedEventArgs e)
+        {
+            MangamentExtensions.OpenManagementDashboard(this, "Management Dashboard", "");
+        }
+
+
+        public void CreateXltOptCallWatchToolWindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                if (!akp.ToolWindows.ContainsKey(toolWndKey))
+                {
+                    // first time
+
+                    this.lc = new ToolWindow();
+                    
+
+                    this.lc.KeyUp += ToolWindow_KeyUp;
+
+                    this.lc.AllowClose = true;
+                    this.lc.AllowDock = true;
+                    this.lc.AllowFloat = true;
+
+                    this.lc.AllowHide = true;
+                    this.lc.CanAutoHide = false;
+
+                    this.lc.IsHidden = false;
+                    this.lc.CanAttach = true;
+                    this.lc.CanRaft = true;
+                    this.lc.XmlTagName = toolWndKey;
+                    this.lc.Key = toolWndKey;
+                    this.lc.ConstraintSize = 0;
+                    this.lc.IsAutoHideAnimationSuspended = false;
+                    akp.ToolWindows.Add(this.lc);
+                    this.lc.Open(akq, Direction.Content);
+                }
+
+                else
+                {
+                    // already exist
+                    lc = akp.ToolWindows[toolWndKey] as ToolWindow;
+                }
+                string TabKey = "XLT CALLS";
+                // DeclareXltOptSpec runs on every open with this tab key. The content taken next
+                // is xltoptCalls, the same property the performance panel uses after declaring
+                // with its own key.
+                TradeHunterManager.Instance().DeclareXltOptSpec(TabKey);
+                this.lc.Title = "XLT Call OPT";
+                this.lc.Content = TradeHunterManager.Instance().xltoptCalls;
+                lc.Activate();
+
+                // Tracking object 1 is cast to UATResearch_Open, and ReportType is set to the XLT
+                // research module.
+                UAT.UATResearch_Open ores = (UAT.UATResearch_Open)UATTableLogger.Instance.GetTrackingObject(1);
+                ores.LayoutName = layoutName;
+                ores.ReportType = TTModules.XLT_CALL_RESEARCH;
+                UATTableLogger.Instance.LogUATData(ores);
+            }
+            catch (Exception ex)
+            {
+                WriteDebugLog.Instance.StackTrace("> Exception on LoadXltCallWatchWindow >>Error Message >> ", ex);
+            }
+        }
+
+        #endregion
+
+        #region "XLT Call Research Opt Calls Performance"
+        public void CreateXltOptCallPerformanceToolWindow(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                if (!akp.ToolWindows.ContainsKey(toolWndKey))
+                {
+                    // first time
+
+                    this.ld = new ToolWindow();
+                    
+
+                    this.ld.KeyUp += ToolWindow_KeyUp;
+
+                    this.ld.AllowClose = true;
+                    this.ld.AllowDock = true;
+                    this.ld.AllowFloat = true;
+
+                    this.ld.AllowHide = true;
+                    this.ld.CanAutoHide = false;
+
+                    this.ld.IsHidden = false;
+                    this.ld.CanAttach = true;
+                    this.ld.CanRaft = true;
+                    this.ld.XmlTagName = toolWndKey;
+                    this.ld.Key = toolWndKey;
+                    this.ld.ConstraintSize = 0;
+                    this.ld.IsAutoHideAnimationSuspended = false;
+                    akp.ToolWindows.Add(this.ld);
+                    this.ld.Open(akq, Direction.Content);
+                }
+
+                else
+                {
+                    // already exist
+                    ld = akp.ToolWindows[toolWndKey] as ToolWindow;
+                }
+                string TabKey = "XLT CALL PERFORMANCE";
+                TradeHunterManager.Instance().DeclareXltOptSpec(TabKey);
+                this.ld.Title = "XLT Performance";
+                // The content is the same xltoptCalls object the call watch panel shows, built
+                // after declaring with the "XLT CALL PERFORMANCE" key.
+                this.ld.Content = TradeHunterManager.Instance().xltoptCalls;
+                ld.Activate();
+
+
+                UAT.UATResearch_Open ores = (UAT.UATResearch_Open)UATTableLogger.Instance.GetTrackingObject(1);
+                ores.LayoutName = layoutName;
+                ores.ReportType = TTModules.XLT_CALL_RESEARCH;
+                UATTableLogger.Instance.LogUATData(ores);
+            }
+            catch (Exception ex)
+            {
+                WriteDebugLog.Instance.StackTrace("> Exception on LoadXltCallWatchWindow >>Error Message >> ", ex);
+            }
+        }
+
+        #endregion
+
+        #region "Management Dasboard"
+        public void CreateManagementDashboard(string toolWndKey, string layoutName = "")
+        {
+            try
+            {
+                if (!akp.ToolWindows.ContainsKey(toolWndKey))
+                {
+                    // first time
+
+                    this.le = new ToolWindow();
+                    this.le.KeyUp += ToolWindow_KeyUp;
+                    // On top of the shared KeyUp handler, Escape here also closes
+                    // CAassignTraderList if it exists, so the secondary list goes when the user
+                    // leaves the dashboard.
+                    this.le.KeyDown += new KeyEventHandler((ss, ee) =>
+                    {
+                        if (ee.Key == Key.Escape)
+                        {
+                            if (CAassignTraderList != null)
+                            {
+                                CAassignTraderList.Close();
+                            }
+                        }
+                    });
+
+                    this.le.AllowClose = true;
+                    this.le.AllowDock = true;
+                    this.le.AllowFloat = true;
+
+                    this.le.AllowHide = true;
+                    this.le.CanAutoHide = false;
+
+                    this.le.IsHidden = false;
+                    this.le.CanAttach = true;
+                    this.le.CanRaft = true;
+                    this.le.XmlTagName = toolWndKey;
+                    this.le.Key = toolWndKey;
+                    this.le.ConstraintSize = 0;
+                    this.le.IsAutoHideAnimationSuspended = false;
+                    akp.ToolWindows.Add(this.le);
+                    this.le.Open(akq, Direction.Content);
+                }
+
+                else
+                {
+                    // already exist
+                    le = akp.ToolWindows[toolWndKey] as ToolWindow;
+                }
+
+                // The dashboard is declared only once and is then reused on every later open.
+                if (TradeHunterManager.Instance().mgtDashBoard == null)
+                {
+                    TradeHunterManager.Instance().DeclareDashboard();
+                }
+
+                this.le.Title = "Management Dashboard";
+                this.le.Content = TradeHunterManager.Instance().mgtDashBoard;
+                le.Activate();
+
+                // The dashboard open is recorded with the same research tracking object and XLT
+                // report type as the XLT panels.
+                UAT.UATResearch_Open ores = (UAT.UATResearch_Open)UATTableLogger.Instance.GetTrackingObject(1);
+                ores.LayoutName = layoutName;
+                ores.ReportType = TTModules.XLT_CALL_RESEARCH;
+                UATTableLogger.Instance.LogUATData(ores);
+            }
+            catch (Exception ex)
+            {
+                WriteDebugLog.Instance.StackTrace("> Exception on Load_XLTOptPerformanceWatchWindow >>Error Message >> ", ex);
+            }
+        }
+        #endregion
+
+        #region "Tool Window for Call Generation"
+
+        /// <summary>
+        /// Builds the modal call entry or upload dialog. Nothing happens while lf is non-null, so a
+        /// second request while one is open is ignored.
+        /// </summary>
+        public void CreateXltOptCallGenerationWindow(string toolWndKey, Tuple<XltOptCall, Constants.TradeRequestTranCode> inParams)
+        {
+            try
+            {
+                if (null == lf)
+                {
+                    this.lf = new DXWindow();
+                    this.lf.Owner = this;
+                    this.lf.Width = 650;
+                    this.lf.Height = 570;
+                    this.lf.WindowStyle = WindowStyle.ToolWindow;
+                    this.lf.Title = "XLT Option Call Generation";
+                    this.lf.ResizeMode = ResizeMode.NoResize;
+                    this.lf.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+                    this.lf.KeyDown += (cc, ee) =>
+                    {
+                        if (ee.Key == Key.Escape)
+                        {
+                            ((Window)cc).Close();
+                        }
+                    };
+                    // On close both the window and the manager's entry control are cleared, so the
+                    // next open declares a new control. A stale control could otherwise be reused.
+                    this.lf.Closed += (sen, ee) =>
+                    {
+                        this.lf = null;
+                        TradeHunterManager.Instance().xltoptCallGenerate = null;
+                    };
+
+                    // Item2 chooses entry or upload mode. For any other code, no content is
+                    // declared and xltoptCallGenerate may be null, which makes the
+                    // WindowOpenLogging call below throw into the catch.
+                    switch (inParams.Item2)
+                    {
+                        case Constants.TradeRequestTranCode.XltOptCallEntry:
+                            this.lf.Title = "XLT Option Call Generation";
+                            // The null checks avoid replacing a control that is already declared.
+                            // The Closed handler normally leaves it null before this point.
+                            if (TradeHunterManager.Instance().xltoptCallGenerate == null)
+                            {
+                                TradeHunterManager.Instance().DeclarexltOptCallEntryObject(true);
+                            }
+                            break;
+                        case Constants.TradeRequestTranCode.XltOptCallUpload:
+                            this.lf.Title = "XLT Option Call Upload";
+                            if (TradeHunterManager.Instance().xltoptCallGenerate == null)
+                            {
+                                TradeHunterManager.Instance().DeclarexltOptCallEntryObject(false);
+                            }
+                            break;
+                    }
+
+
+
+                    this.lf.Content = TradeHunterManager.Instance().xltoptCallGenerate;
+
+                    //UAT-Product
+                    if (TradeHunterManager.Instance().xltoptCallGenerate.WindowOpenLogging(inParams)) //To do the UAT tracking only when the call is valid to be updated for UATDB                                              
+                    {
+                        DXWindowExtenstion.ShowDialog(this.lf);
+                    }
+                    else
+                    {
+                        // Only the field is cleared here. The manager's xltoptCallGenerate is kept
+                        // and will be reused by the null checks above on the next open.
+                        lf = null;
+                    }
+                }
+
+            }
+            catch (Exception ex)
+            {
+                WriteDebugLog.Instance.StackTrace(">> Exception in CreateXltOptCallGenerationWindow >> Error Message: ", ex);
+            }
+        }
+
+        #endregion
+
+        #region "RohitScanner"
+
+        /// <summary>
+        /// Opens the scanner panel and, when rsObj is given, applies it as the default scan after
+        /// the content is in place.
+        /// </summary>
+        public void CreateRohitScannerToolWindow(string toolWndKey, RohitScannerTemplate rsObj, string layoutName = "")
+        {
+            try
+            {
+                if (!akp.ToolWindows.ContainsKey(toolWndKey))
+                {
+                    // first time
+
+                    ToolWndRohitScanner = new ToolWindow();
+                    this.ToolWndRohitScanner.KeyUp += ToolWindow_KeyUp;
+
+                    ToolWndRohitScanner.AllowClose = true;
+                    ToolWndRohitScanner.AllowDock = true;
+                    ToolWndRohitScanner.AllowFloat = true;
+
+                    ToolWndRohitScanner.AllowHide = true;
+                    ToolWndRohitScanner.CanAutoHide = false;
+
+                    ToolWndRohitScanner.IsHidden = false;
+                    ToolWndRohitScanner.CanAttach = true;
+                    ToolWndRohitScanner.CanRaft = true;
+                    ToolWndRohitScanner.XmlTagName = toolWndKey;
+                    ToolWndRohitScanner.Key = toolWndKey;
+                    ToolWndRohitScanner.ConstraintSize = 0;
+                    ToolWndRohitScanner.IsAutoHideAnimationSuspended = false;
+                    akp.ToolWindows.Add(this.ToolWndRohitScanner);
+                    ToolWndRohitScanner.Open(akq, Direction.Content);
+                }
+                else
+                {
+                    // already exist
+                    this.ToolWndRohitScanner = akp.ToolWindows[toolWndKey] as ToolWindow;
+                }
+
+                // Declare runs on every open, and the title shown is "Arjun Scanner".
+                TradeHunterManager.Instance().DeclareRohitScannerObject();
+                this.ToolWndRohitScanner.Title = "Arjun Scanner";
+
+                this.ToolWndRohitScanner.Content = TradeHunterManager.Instance().RohitScanner;
+                //Applying the template object for loading the default scan
+
+                if (rsObj != null)
+                {
+                    // A missing scanner object is logged rather than thrown, so the panel still
+                    // activates and the tracking still runs.
+                    if (TradeHunterManager.Instance().RohitScanner != null)
+                    {
+                        TradeHunterManager.Instance().RohitScanner.LoadingOpendefaultScanner(rsObj);
+                    }
+                    else
+                    {
+                        WriteDebugLog.Instance.Log("TradeHunterManager.Instance().RohitScanner object is null");
+                    }
+                }
+
+                ToolWndRohitScanner.Activate();
+
+                //UAT-Product
+                Constants.IsRohitScannerCallWatchOpen = true;
+                // This GetTrackingObject overload takes no argument, and the result is cast to
+                // UATRohitScanner.
+                UAT.UATRohitScanner ors = (UAT.UATRohitScanner)UATTableLogger.Instance.GetTrackingObject();
+                ors.LayoutName = layoutName;
+                ors.ReportType = TTModules.ROHITSCANNER;
+                UATTableLogger.Instance.LogUATData(ors);
+            }
+            catch (Exception ex)
+            {
+                WriteDebugLog.Instance.StackTrace(">> Exception in CreateRohitScannerToolWindow >> Error Message: ", ex);
+            }
+        }
+
+
+        /// <summary>
+        /// Entry point for the scanner. With NC/FO trading active, the scrip master must be
+        /// downloaded before anything opens. The strategy settings open when equity trading is
+        /// inactive or the BC scrip master is downloaded; otherwise the same alert is shown.
+        /// </summary>
+        internal void RohitScanner_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // When NC/FO trading is active but its master is not downloaded, the method
+                // returns here, even if equity would pass.
+                if (TradeHunterManager.Instance().TradeStatusNCFO != Constants.TradeStatus.None)
+                {
+                    if (ModulesCollectionObject.ModulesCollectionInstance(TradeHunterManager.Instance()).NCExchange.MasterDownloadStatus != Constants.ScripMasterStatus.Downloaded)
+                    {
+                        NFOTradeHunterError.CreateAlert("NCFO Libraries are not connected (or) Scrip master is not yet downloaded. So we are opening Arjun Scanner in AMIBroker. If you want to use Arjun Scanner, kindly run NC/FO workspace and wait 10 minutes to download scrip master", HtmlMessageBox.Instance.GetOwner());
+                        return;
+                    }
+                }
+                if (TradeHunterManager.Instance().TradeStatusEquity == Constants.TradeStatus.None || ModulesCollectionObject.ModulesCollectionInstance(TradeHunterManager.Instance()).BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded)
+                {
+                    // The route to the scanner goes through the strategy settings window under the
+                    // key "StrategsSetting", not straight to CreateRohitScannerToolWindow.
+                    StrategyExtensions.OpenStrategySetting(this, "StrategsSetting", null, "");
+
+                    return;
+                }
+
+                // This alert is reached only when equity trading is active and the BC scrip master
+                // is not downloaded, though its text names NC/FO.
+                NFOTradeHunterError.CreateAlert("NCFO Libraries are not connected (or) Scrip master is not yet downloaded. So we are opening Arjun Scanner in AMIBroker. If you want to use Arjun Scanner, kindly run NC/FO workspace and wait 10 minutes to download scrip master", HtmlMessageBox.Instance.GetOwner());
+            }
+            catch (Exception ex)
+            {
+                WriteDebugLog.Instance.StackTrace("> Exception on Load_RohitScanner >>Error Message >> ", ex);
+            }
+        }
+        #endregion
+    }
+}

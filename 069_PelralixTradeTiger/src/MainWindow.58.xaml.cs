@@ -1,0 +1,749 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using ActiproSoftware.Windows;
+using ActiproSoftware.Windows.Controls.Ribbon.Controls;
+using ActiproSoftware.Windows.Controls.Docking;
+using ActiproSoftware.Windows.Controls.Ribbon;
+using ActiproSoftware.Windows.Themes;
+using System.Net.Sockets;
+using Pelralix.RawSocket;
+using Pelralix.TradeTiger.AddScrip;
+using Pelralix.TradeTiger.AddStgyScrip;
+using Pelralix.TradeTiger.AdminReport;
+using Pelralix.TradeTiger.AdvancedMarketSummary;
+using Pelralix.TradeTiger.AdvanceOptionChain;
+using Pelralix.TradeTiger.AlertToTrade;
+using Pelralix.TradeTiger.Bond;
+using Pelralix.TradeTiger.BulkOrder;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Downloader;
+using Pelralix.TradeTiger.GraphSettings;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.UAT;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.IgniteScanner;
+using Pelralix.TradeTiger.Indices;
+using Pelralix.TradeTiger.Login;
+using Pelralix.TradeTiger.MarketDepth;
+using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.MarketWatch.HeatMap;
+using Pelralix.TradeTiger.MFAddScrip;
+using Pelralix.TradeTiger.MFMarketWatch;
+using Pelralix.TradeTiger.MFOrder;
+using Pelralix.TradeTiger.MFOrderReport;
+using Pelralix.TradeTiger.NewsandEvents;
+using Pelralix.TradeTiger.OptionCalculator;
+using Pelralix.TradeTiger.OptionChain;
+using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.Registration;
+using Pelralix.TradeTiger.RelativeStrength;
+using Pelralix.TradeTiger.ReportServices;
+using Pelralix.TradeTiger.SheruAmibroker;
+using Pelralix.TradeTiger.SpanCalculator;
+using Pelralix.TradeTiger.StockBoard;
+using Pelralix.TradeTiger.StrategySetting;
+using Pelralix.TradeTiger.Ticker;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.TraderLibrary;
+using Pelralix.TradeTiger.TradeTigerLayer;
+using Pelralix.TradeTiger.UserControls;
+using Pelralix.TradeTiger.UserSettings;
+using System.Windows.Input;
+using Microsoft.Web.WebView2;
+using Microsoft.Web.WebView2.Core;
+using ScripMasterDownloader;
+using System.Security.Cryptography;
+using TradeTiger.ClientAppUsageTracking;
+using nspring.Logging;
+using Pelralix.TradeTiger.Common.ExceptionLogging;
+using Microsoft.Win32;
+using MessageBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
+using Pelralix.TradeTiger.PriceAlert;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        #region MarketWatchHeatmap functionality
+
+
+        public void CreateHeatMapToolWindow(string toolWndKey, string title, List<MarketWatchItem> mktItems, int gridlen, HeatMapTemplate ObjHM)
+        {
+            ToolWindow tlWindow = null;
+            try
+            {
+                
+                if (mktItems != null)
+                    RL.RLogger.Debug(" HeatMapMktWatchItems:" + mktItems.Count);
+                // A new heatmap control is built on every call. Its handlers are wired before it
+                // is registered and loaded, so subscription requests raised during loading reach
+                // the feed.
+                hitMap = new NewHitMap(null, gridlen);
+                hitMap.OnSocketSubscription += fnSocketSubscriptionHM;
+                hitMap.OnClick += hitMap_OnClick;
+                hitMap.OnHMClick += hitMap_OnHMClick;
+                // The same handler is attached to two events. It is the overload that takes an
+                // order object, so both events open the normal order window.
+                hitMap.OnClicks += hitMap_OnClick;
+                hitMap.MarketWatchHitMapHandler += fnHMSocketSubscrption;
+
+                // The heatmap is registered in the feed under the tool window key, so the feed can
+                // reach it by that key. Registering again under the same key replaces the earlier
+                // heatmap.
+                TTGlobal.ObjMainWindow.CurrentFeed.HitMapCollection.AddOrUpdate(toolWndKey, hitMap);
+                List<MarketWatchItem> hmItems = Utilities.GetDefaultScripList();
+
+                // A gridlen of zero means the rows come from the watchlist items passed in. Any
+                // other value leaves the rows unloaded here, and the grid length given to the
+                // constructor decides the layout.
+                if (gridlen == 0)
+                {
+                    hitMap.LoadRows(mktItems);
+                }
+                if (mktItems != null)
+                    RL.RLogger.Debug(" HeatMapMktWatchItems:" + mktItems.Count);
+                if (!akp.ToolWindows.Contains(toolWndKey))
+                {
+                    tlWindow = CreateWindowTool(akp, toolWndKey, toolWndKey, null, hitMap);
+                    tlWindow.KeyUp += ToolWindow_KeyUp;
+                    // This centres a 1015 x 450 window on the primary screen, offset from the
+                    // centre by 500 across and 200 down. For example, a 1920 x 1080 screen puts it
+                    // at (460, 340).
+                    Utilities.SetToolWindowLocationAndSize(tlWindow, new Point((SystemParameters.PrimaryScreenWidth / 2) - 500, (SystemParameters.PrimaryScreenHeight / 2) - 200), new Size(1015, 450));
+                    Utilities.SetToolWindowTab(tlWindow, toolWndKey);
+                    Utilities.SetToolWindowTag(tlWindow, toolWndKey);
+                    Utilities.SetToolWindowZIndex(tlWindow, 0);
+                    // The watchlist caption goes into the title only when items were given.
+                    // Otherwise the title is just "HEATMAP".
+                    if (mktItems != null)
+                        Utilities.SetToolWindowTitle(tlWindow, "HEATMAP-" + title);
+                    else
+                        Utilities.SetToolWindowTitle(tlWindow, "HEATMAP");
+                }
+                else
+                {
+                    // An existing window with this key is reused. It is made visible again and its
+                    // content is swapped for the new heatmap, so the earlier heatmap control is no
+                    // longer shown in it.
+                    tlWindow = akp.ToolWindows[toolWndKey];
+                    tlWindow.Visibility = System.Windows.Visibility.Visible;
+                    Utilities.SetToolWindowContent(tlWindow, (UserControl)hitMap);
+                    // The title and template are applied only when a template is supplied.
+                    // Otherwise the reused window keeps its earlier title.
+                    if (ObjHM != null)
+                    {
+                        Utilities.SetToolWindowTitle(tlWindow, title);
+                        hitMap.SetHeatMapTemplate(ObjHM);
+                    }
+                }
+
+                ButtonBase lblIcon = AddLearnIconInHeader<ToolWindow>(tlWindow, AppConstants.LINK_HEATMAP_TTSTOCK, LearnResources.Learnheatmap);
+                // Usage is logged only for the watchlist-driven heatmap (gridlen zero), and it
+                // carries a copy of the item list.
+                if (gridlen == 0)
+                {
+                    UATHeatMap obj = new UATHeatMap()
+                    {
+                        lstMKTItems = mktItems.ToList(),
+                    };
+                    UATLoggerService.Log(obj);
+                }
+
+            }
+            catch (Exception ex)
+            {
+
+                RL.RLogger.Error("CreateHeatMapToolWindow", ex);
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// This routes the heatmap's subscribe or unsubscribe request to the shared feed, tagged
+        /// with the HeatMap module so the feed can tell its subscriptions apart. The feed's reply
+        /// is passed back to the heatmap.
+        /// </summary>
+        private List<MarketWatchItem> fnSocketSubscriptionHM(List<MarketWatchItem> objReqScrips, bool blnStatus)
+        {
+            return TTGlobal.ObjMainWindow.CurrentFeed.MarketDataSocketSubscription(objReqScrips, blnStatus, Constants.TTModules.HeatMap);
+        }
+        /// <summary>
+        /// The key is not used here. Every call subscribes (true) the given scrips for the HeatMap
+        /// module.
+        /// </summary>
+        private void fnHMSocketSubscrption(string key, List<MarketWatchItem> forHMSubscrpitons)
+        {
+            TTGlobal.ObjMainWindow.CurrentFeed.MarketDataSocketHandler(forHMSubscrpitons, true, Constants.TTModules.HeatMap);
+        }
+        private void hitMap_OnClick(OrderServices.IOrder OrderOjbect)
+        {
+            TTGlobal.ObjMainWindow.OpenNormalOrder(OrderOjbect);
+        }
+        private void hitMap_OnClick(MarketWatchItem str)
+        {
+            // Holding Ctrl while clicking is passed on as a flag with the scrip's exchange and
+            // token.
+            TTGlobal.ObjMainWindow.RaiseLtpEvents(str.Exchange, str.Token, Keyboard.Modifiers == ModifierKeys.Control, null, Constants.TTModules.HeatMap);
+        }
+        private void hitMap_OnHMClick(MarketWatchItem str)
+        {
+            TTGlobal.ObjMainWindow.RaiseSelFromTrdWindowEvents(str.Exchange, str.Token, false, false, false, false, null, null);
+        }
+        private void mnuItemHeatap_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Both guards stop here when no watchlist has had focus, or when the focused name
+                // is blank. In either case no heatmap can be built.
+                if (Constants.LastFocusedMarketWatch == null)
+                    return;
+                if (Constants.LastFocusedMarketWatch.Trim().Length <= 0)
+                    return;
+                string toolWndKey = AppConstants.TOOLWND_KEY_HEATMAP + Constants.LastFocusedMarketWatch;
+                if (akp.ToolWindows.Contains(toolWndKey))
+                {
+                    var toolWnd = akp.ToolWindows[toolWndKey];
+                    bool res = akp.ToolWindows.Remove(toolWnd);
+                }
+                // The indexer is used without a Contains check, so a focused name missing from the
+                // collection ends in the catch below.
+                MarketWatchControl marketWatchControl = TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+                List<MarketWatchItem> mktItems = marketWatchControl.LMarketWatchItem;
+                // When the band optimizer holds entries, the item list is taken from the control's
+                // own accessor instead of the raw list.
+                if (marketWatchControl.MarketWatchBandOptimizer != null)
+                {
+                    if (marketWatchControl.MarketWatchBandOptimizer.Count > 0)
+                    {
+                        mktItems = marketWatchControl.GetMarketWatchItemList();
+                    }
+                }
+                // The key is built from a post-incremented counter, so each click opens a new
+                // heatmap under its own key ("Heatmap~0", then "Heatmap~1", and so on). The window
+                // removed above is looked up by a different key, built from the watchlist name.
+                CreateHeatMapToolWindow("Heatmap~" + (TTGlobal.ObjMainWindow.CurrentFeed.HeatmapCount++), TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].Caption, mktItems, 0, null);
+                ActiveToolWindow(this, toolWndKey, true);
+            }
+            catch (Exception ex)
+            {
+                RL.RLogger.Error("mnuItemHeatap_Click", ex);
+            }
+        }
+
+        #region grid event
+
+        private void SaveScrip_Click(object sender, RoutedEventArgs e)
+        {
+            // Saving passes the clicked element on, and this handler does not mark the event
+            // handled.
+            UtilityFunctions.SaveMarketWatchScrip(this, sender);
+
+        }
+        private void LoadScrip_Click(object sender, RoutedEventArgs e)
+        {
+            UtilityFunctions.LoadMarketWatchScrip(this);
+            // The null check lets these handlers be called directly with no event args. When args
+            // are given, marking them handled stops the click from bubbling to parent elements.
+            if (e != null) e.Handled = true;
+
+        }
+
+        private void AddblankRow_Click(object sender, RoutedEventArgs e)
+        {
+            UtilityFunctions.AddBlankRow(this);
+            if (e != null) e.Handled = true;
+
+        }
+
+        private void CopyRow_Click(object sender, RoutedEventArgs e)
+        {
+            UtilityFunctions.CopyRow(this);
+            if (e != null) e.Handled = true;
+
+        }
+
+        private void PasteRow_Click(object sender, RoutedEventArgs e)
+        {
+            UtilityFunctions.PasteRow(this);
+            if (e != null) e.Handled = true;
+
+        }
+
+        private void SelectAll_DeselectAll_Click(object sender, RoutedEventArgs e)
+        {
+            BtnSelectAllUnSelAll_Click();
+            if (e != null) e.Handled = true;
+        }
+
+        private void Add_Click(object sender, RoutedEventArgs e)
+        {
+            // Add opens the same scrip loader as Load.
+            UtilityFunctions.LoadMarketWatchScrip(this);
+            if (e != null) e.Handled = true;
+        }
+
+        private void Import_click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (TTGlobal.ObjMainWindow.ImportScripList == null)
+                {
+                    TTGlobal.ObjMainWindow.InitializePelraLixFreedomImport();
+                }
+                // The import list is created only on first use. It is then set read-only under the
+                // "ImportScripList" name before its window is launched and activated.
+                PelraLixFreedomImport.SetIsReadOnly(TTGlobal.ObjMainWindow.ImportScripList, "ImportScripList");
+                LaunchToolWindowContent(this, AppConstants.EXCEL_IMPORT);
+                ActiveToolWindow(this, AppConstants.EXCEL_IMPORT, true);
+                if (e != null) e.Handled = true;
+            }
+            catch (Exception ex)
+            {
+                RL.RLogger.Log(Convert.ToString(ex));
+            }
+
+        }
+
+        private void FontIncrease_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // The font changes apply only to the last focused watchlist, and only when it is
+                // still in the collection. Otherwise nothing happens.
+                if (TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection.Contains(Constants.LastFocusedMarketWatch))
+                {
+                    MarketWatchControl marketWatchControl = TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+                    if (marketWatchControl != null)
+                        marketWatchControl.SetMarketWatchFontSize(true);
+                }
+            }
+            catch (Exception ex)
+            {
+                RL.RLogger.Log(Convert.ToString(ex));
+            }
+        }
+
+        private void FontDecrease_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection.Contains(Constants.LastFocusedMarketWatch))
+                {
+                    MarketWatchControl marketWatchControl = TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+                    if (marketWatchControl != null)
+                        marketWatchControl.SetMarketWatchFontSize(false);
+                }
+            }
+            catch (Exception ex)
+            {
+                RL.RLogger.Log(Convert.ToString(ex));
+            }
+
+        }
+
+        private void RemoveScrip_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection.Contains(Constants.LastFocusedMarketWatch))
+                {
+                    MarketWatchControl marketWatchControl = TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection[Constants.LastFocusedMarketWatch];
+                    // The trailing cache is cleared only when the focus is on a normal watchlist.
+                    if (Constants.IsFocusNormalMarketWatch)
+                    {
+                        marketWatchControl.ClearTrailingCache();
+                    }
+                    // With no grid selection all items are unchecked; with any selection all are
+                    // checked. This happens before RemoveScrip(true) runs on the watchlist.
+                    if (marketWatchControl.gridControl.SelectedItems.Count == 0)
+                        chkUnchkSelectAllMarketWatchItems(false);
+                    else
+                        chkUnchkSelectAllMarketWatchItems(true);
+                    marketWatchControl.RemoveScrip(true);
+                }
+            }
+            catch (Exception ex)
+            {
+                RL.RLogger.Log(Convert.ToString(ex));
+            }
+            e.Handled = true;
+        }
+
+        #endregion
+
+        #region Quick Buttons Sell/Buy
+
+        private void HOffer_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // IsOrdTypeRb is set before the order window opens, so that window can read it. It
+                // is false for the bid and offer buttons and true for the market buttons.
+                Constants.IsOrdTypeRb = false;
+                if (Global.Constants.IsNewOrderControl)
+                {
+                    // The bid and offer buttons pass IsPendingOrder false and a side-specific
+                    // IgOrderType (Buy, Sell, BtBuy, BtSell).
+                    IgOrderWindow(AdvOrderType.REGULAR, BuySellType.Sell, ProductType.NORMAL, false, false, Constants.IgOrderType.Sell);
+                }
+                else
+                {
+                    LaunchOrderWindow(Constants.OrderTradeType.Sell);
+                }
+                e.Handled = true;
+            }
+            catch (Exception ex)
+            { RL.RLogger.Log(Convert.ToString(ex)); }
+        }
+
+        private void HMarket_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Constants.IsOrdTypeRb = true;
+                if (Global.Constants.IsNewOrderControl)
+                {
+                    // The market variants pass IsPendingOrder true and IgOrderType.Regular. Their
+                    // side and product otherwise match the paired bid or offer button.
+                    IgOrderWindow(AdvOrderType.REGULAR, BuySellType.Sell, ProductType.NORMAL, false, true, Constants.IgOrderType.Regular);
+                }
+                else
+                {
+                    LaunchOrderWindow(Constants.OrderTradeType.Sell);
+                }
+                e.Handled = true;
+            }
+            catch (Exception ex)
+            { RL.RLogger.Log(Convert.ToString(ex)); }
+        }
+        private void HBid_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Constants.IsOrdTypeRb = false;
+                if (Global.Constants.IsNewOrderControl)
+                {
+                    IgOrderWindow(AdvOrderType.REGULAR, BuySellType.Buy, ProductType.NORMAL, false, false, Constants.IgOrderType.Buy);
+                }
+                else
+                {
+                    LaunchOrderWindow(Constants.OrderTradeType.Buy);
+                }
+                e.Handled = true;
+            }
+            catch (Exception ex)
+            { RL.RLogger.Log(Convert.ToString(ex)); }
+        }
+
+        private void HMarketBid_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Constants.IsOrdTypeRb = true;
+                if (Global.Constants.IsNewOrderControl)
+                {
+                    IgOrderWindow(AdvOrderType.REGULAR, BuySellType.Buy, ProductType.NORMAL, false, true, Constants.IgOrderType.Regular); 
+                }
+                else
+                {
+                    LaunchOrderWindow(Constants.OrderTradeType.Buy);
+                }
+                e.Handled = true;
+            }
+            catch (Exception ex)
+            { RL.RLogger.Log(Convert.ToString(ex)); }
+        }
+
+        private void HOfferBM_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Constants.IsOrdTypeRb = false;
+                if (Global.Constants.IsNewOrderControl)
+                {
+                    // The BTST buttons use product type BTST on the new control, and the Btsell
+                    // and Btbuy trade types on the old one.
+                    IgOrderWindow(AdvOrderType.REGULAR, BuySellType.Sell, ProductType.BTST, false, false, Constants.IgOrderType.BtSell);
+                }
+                else
+                {
+                    LaunchOrderWindow(Constants.OrderTradeType.Btsell);
+                }
+                e.Handled = true;
+            }
+            catch (Exception ex)
+            { RL.RLogger.Log(Convert.ToString(ex)); }
+        }
+
+        private void HMarketBM_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Constants.IsOrdTypeRb = true;
+                if (Global.Constants.IsNewOrderControl)
+                {
+                    IgOrderWindow(AdvOrderType.REGULAR, BuySellType.Sell, ProductType.BTST, false, true, Constants.IgOrderType.Regular);
+                }
+                else
+                {
+                    LaunchOrderWindow(Constants.OrderTradeType.Btsell);
+                }
+                e.Handled = true;
+            }
+            catch (Exception ex)
+            { RL.RLogger.Log(Convert.ToString(ex)); }
+        }
+
+        private void HBidSM_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Constants.IsOrdTypeRb = false;
+                if (Global.Constants.IsNewOrderControl)
+                {
+                    IgOrderWindow(AdvOrderType.REGULAR, BuySellType.Buy, ProductType.BTST, false, false, Constants.IgOrderType.BtBuy);
+                }
+                else
+                {
+                    LaunchOrderWindow(Constants.OrderTradeType.Btbuy);
+                }
+                e.Handled = true;
+            }
+            catch (Exception ex)
+            { RL.RLogger.Log(Convert.ToString(ex)); }
+        }
+
+        private void HMarketSM_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Constants.IsOrdTypeRb = true;
+                if (Global.Constants.IsNewOrderControl)
+                {
+                    IgOrderWindow(AdvOrderType.REGULAR, BuySellType.Buy, ProductType.BTST, false, true, Constants.IgOrderType.Regular);
+                }
+                else
+                {
+                    LaunchOrderWindow(Constants.OrderTradeType.Btbuy);
+                }
+                e.Handled = true;
+            }
+            catch (Exception ex)
+            { RL.RLogger.Log(Convert.ToString(ex)); }
+        }
+
+        private void HBidSAM_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Constants.IsOrdTypeRb = false;
+                if (Global.Constants.IsNewOrderControl)
+                {
+                    // The AMO buttons set IsAmo true with product NORMAL on the new control, and
+                    // use the Amobuy trade type on the old one.
+                    IgOrderWindow(AdvOrderType.REGULAR, BuySellType.Buy, ProductType.NORMAL, true, false, Constants.IgOrderType.Buy);
+                }
+                else
+                {
+                    LaunchOrderWindow(Constants.OrderTradeType.Amobuy);
+                }
+                e.Handled = true;
+            }
+            catch (Exception ex)
+            { RL.RLogger.Log(Convert.ToString(ex)); }
+        }
+
+        private void HMarketSAM_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Constants.IsOrdTypeRb = true;
+                if (Global.Constants.IsNewOrderControl)
+                {
+                    IgOrderWindow(AdvOrderType.REGULAR, BuySellType.Buy, ProductType.NORMAL, true, true, Constants.IgOrderType.Regular);
+                }
+                else
+                {
+                    LaunchOrderWindow(Constants.OrderTradeType.Amobuy);
+                }
+                e.Handled = true;
+            }
+            catch (Exception ex)
+            { RL.RLogger.Log(Convert.ToString(ex)); }
+        }
+
+        #endregion Quick Buttons Sell/Buy
+
+        #region OrderWindow
+
+        private void LaunchOrderWindow(Constants.OrderTradeType TradetradeType)
+        {
+            try
+            {
+                // When not connected, the method returns with no message of its own here.
+                if (!TTGlobal.ObjMainWindow.CheckConnectivityIsConnected())
+                    return;
+                if (!Constants.IsServerReady)
+                {
+                    // When the server is not ready, only an information box is shown and no order
+                    // window opens. The result of the box is not used.
+                    MessageBox.MessageBoxResult result = MessageBox.Show(AppConstants.ORDER_SERVER_NOT_READY, AppConstants.MessageBox_Hedaer_Msg, MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Information);
+                }
+                else
+                {
+                    string linkname = String.Empty;
+                    string ToolWindowKey = String.Empty;
+                    if (akp.ActiveWindow != null)
+                    {
+
+                        linkname = Convert.ToString(akp.ActiveWindow.Tag);
+                    }
+                    else
+                    {
+                        if (akq.SelectedItem != null)
+                        {
+                            ToolWindowKey = Convert.ToString(akp.ActiveWindow.Tag);
+                        }
+                    }
+                    // For heatmap windows the tag is moved from linkname into ToolWindowKey. The
+                    // heatmap prefix checks then do not match again, and the routing below still
+                    // compares the full tag through ToolWindowKey.
+                    if (linkname.StartsWith(AppConstants.TOOLWND_KEY_HEATMAP) || linkname.StartsWith(AppConstants.TOOLWND_KEY_MARKETWATCH_HEATMAP))
+                    {
+                        linkname = string.Empty;
+                        if (akp.ActiveWindow != null)
+                        {
+                            ToolWindowKey = Convert.ToString(akp.ActiveWindow.Tag);
+                        }
+                    }
+                    // Each branch compares both linkname and ToolWindowKey, because the active tag
+                    // may sit in either one. The Excel import window orders only when a watchlist
+                    // exists and the focus is on a normal watchlist; otherwise nothing opens.
+                    if ((Convert.ToString(linkname) == AppConstants.EXCEL_IMPORT) || (Convert.ToString(ToolWindowKey) == AppConstants.EXCEL_IMPORT))
+                    {
+                        if (TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection.Count > 0 && Global.Constants.IsFocusNormalMarketWatch)
+                        {
+                            UtilityFunctions.Order(TTGlobal.ObjMainWindow, Constants.OrderType.NORMAL, TradetradeType);
+                        }
+                    }
+                    else if ((Convert.ToString(linkname) == AppConstants.FEATURE_LINK_STOCKIDEAS) || (Convert.ToString(ToolWindowKey) == AppConstants.FEATURE_LINK_STOCKIDEAS))
+                    {
+                        if (TTGlobal.ObjMainWindow.CurrentFeed.GetTotalScripsCount() > 0)
+                        {
+                            LaunchToolWindowContent(this, AppConstants.TOOLWND_KEY_ALERTTRADE);
+                            ActiveToolWindow(this, AppConstants.TOOLWND_KEY_ALERTTRADE, true);
+                        }
+                    }
+                    else
+                    {
+                        // Any other active window, including none, falls through to a normal order
+                        // of the requested trade type.
+                        UtilityFunctions.Order(TTGlobal.ObjMainWindow, Constants.OrderType.NORMAL, TradetradeType);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                RL.RLogger.Log("Docking_DocumentActivated " + ex.Message + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// This is the new order-control counterpart of LaunchOrderWindow, with the same
+        /// connectivity and server-ready checks. It adds routing for the stock ideas and strategy
+        /// views, which both open the stock ideas order with the given side, order type and AMO
+        /// flag.
+        /// </summary>
+        private void IgOrderWindow(AdvOrderType advanceOrderType, BuySellType buySellType, ProductType productType, Boolean IsAmo = false, Boolean IsPendingOrder = false, Constants.IgOrderType orderType = Constants.IgOrderType.Regular)
+        {
+            try
+            {
+                if (!TTGlobal.ObjMainWindow.CheckConnectivityIsConnected())
+                    return;
+                if (!Constants.IsServerReady)
+                {
+                    MessageBox.MessageBoxResult result = MessageBox.Show(AppConstants.ORDER_SERVER_NOT_READY, AppConstants.MessageBox_Hedaer_Msg, MessageBox.MessageBoxButton.OK, MessageBox.MessageBoxIcon.Information);
+                }
+                else
+                {
+                    string linkname = String.Empty;
+                    string ToolWindowKey = String.Empty;
+                    if (akp.ActiveWindow != null)
+                    {
+
+                        linkname = Convert.ToString(akp.ActiveWindow.Tag);
+                    }
+                    else
+                    {
+
+                        if (akq.SelectedItem != null)
+                        {
+                            ToolWindowKey = Convert.ToString(akp.ActiveWindow.Tag);
+
+                        }
+                    }
+                    if (linkname.StartsWith(AppConstants.TOOLWND_KEY_HEATMAP) || linkname.StartsWith(AppConstants.TOOLWND_KEY_MARKETWATCH_HEATMAP))
+                    {
+                        linkname = string.Empty;
+                        if (akp.ActiveWindow != null)
+                        {
+                            ToolWindowKey = Convert.ToString(akp.ActiveWindow.Tag);
+
+                        }
+                    }
+                    // The Excel import window opens a normal order only when a watchlist exists
+                    // and the focus is on a normal watchlist. The pending-order flag is passed to
+                    // it unchanged.
+                    if ((Convert.ToString(linkname) == AppConstants.EXCEL_IMPORT) || (Convert.ToString(ToolWindowKey) == AppConstants.EXCEL_IMPORT))
+                    {
+                        if (TTGlobal.ObjMainWindow.CurrentFeed.DicMarketWatchCollection.Count > 0 && Global.Constants.IsFocusNormalMarketWatch)
+                        {
+                            TTGlobal.ObjMainWindow.OpenNormalOrder(advanceOrderType, buySellType, productType, false, IsAmo, IsPendingOrder);
+                        }
+                    }
+                    else if ((Convert.ToString(linkname) == AppConstants.FEATURE_LINK_STOCKIDEAS) || (Convert.ToString(ToolWindowKey) == AppConstants.FEATURE_LINK_STOCKIDEAS))
+                    {
+                        if (TTGlobal.ObjMainWindow.CurrentFeed.GetTotalScripsCount() > 0)
+                        {
+                            LaunchToolWindowContent(this, AppConstants.TOOLWND_KEY_ALERTTRADE);
+                            ActiveToolWindow(this, AppConstants.TOOLWND_KEY_ALERTTRADE, true);
+                        }
+                    }
+                    else if ((Convert.ToString(linkname) == AppConstants.TOOLWND_KEY_STOCKIDEAS) || (Convert.ToString(ToolWindowKey) == AppConstants.TOOLWND_KEY_STOCKIDEAS))
+                    {
+                        // The stock ideas and strategy views both open an order on the stock ideas
+                        // control, with the pending flag fixed to false.
+                        TTGlobal.OpenStockIdeasOrder(TTGlobal.ObjMainWindow.UCStockIdeas, buySellType, orderType, IsAmo, false);
+                    }
+                    else if ((Convert.ToString(linkname) == AppConstants.TOOLWND_KEY_STRATEGYVIEW) || (Convert.ToString(ToolWindowKey) == AppConstants.TOOLWND_KEY_STRATEGYVIEW))
+                    {
+                        TTGlobal.OpenStockIdeasOrder(TTGlobal.ObjMainWindow.UCStockIdeas, buySellType, orderType, IsAmo, false);
+                    }
+                    else
+                    { 
+                        TTGlobal.ObjMainWindow.OpenNormalOrder(advanceOrderType, buySellType, productType, false, IsAmo, IsPendingOrder);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                RL.RLogger.Log("Docking_DocumentActivated " + ex.Message + ex.StackTrace);
+            }
+        }
+        #endregion
+
+    }
+}

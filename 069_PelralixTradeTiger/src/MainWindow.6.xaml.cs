@@ -1,0 +1,822 @@
+using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.AdminReport;
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.GraphSettings;
+using Pelralix.TradeTiger.Global;
+using System;
+using System.Windows;
+using System.Collections.Generic;
+using System.Windows.Controls;
+using Util;
+using Pelralix.TradeTiger.OptionChain;
+using Pelralix.TradeTiger.PriceAlert;
+using Pelralix.TradeTiger.SpanCalculator;
+using Pelralix.TradeTiger.TickQuery;
+using Pelralix.TradeTiger.ScripMasterDownloader;
+using WebCrypto;
+using System.Windows.Controls.Primitives;
+using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.OptionCalculator;
+using Pelralix.TradeTiger.StockBoardWindow;
+using Pelralix.TradeTiger.BulkOrderWindow;
+using Pelralix.TradeTiger.ExchangeIndices;
+using Pelralix.TradeTiger.Downloader;
+using Pelralix.TradeTiger.NewsandEventsWindow;
+using Pelralix.TradeTiger.CashOrderRpt;
+using Pelralix.TradeTiger.ReportServices;
+using Pelralix.TradeTiger.StrategySetting;
+using NSpring.Logging;
+using System.ServiceModel;
+
+namespace Pelralix.TradeTiger
+{
+    public partial class MainWindow : Window
+    {
+        /// <summary>
+        /// Opens the derivative position analysis report. It does nothing unless the new F&amp;O
+        /// report mode is on, and it stops early when OpenReportCheckDependency returns false.
+        /// </summary>
+        public void OpenPositionAnalysisReport(string exchange, string custID, bool isFromLayout = false)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked) //when Terminal is unlocked
+                {
+                    if (Constants.IsNewFOReport)
+                    {
+                        // The dependency check runs before the layout mapping, so a failed check
+                        // records nothing in the layout.
+                        if (!OpenReportCheckDependency()) return;
+
+                        LayoutMapping.AddtoLayoutMapping(Application.Current, ReportsName.PositionAnalysis, null);
+                        OpenDerivativeReportsInternal(ReportsName.PositionAnalysis, true, custID);
+                    }
+                }
+                else
+                {
+                    // When the terminal is locked, only a layout restore may open the report
+                    // without an unlock prompt. It passes no customer ID and no toggle update, and
+                    // it records the exchange in the layout mapping.
+                    if (isFromLayout) 
+                    {
+                        if (Constants.IsNewFOReport)
+                        {
+                            if (!OpenReportCheckDependency()) return;
+
+                            LayoutMapping.AddtoLayoutMapping(Application.Current, ReportsName.PositionAnalysis, exchange);
+                            OpenDerivativeReportsInternal(ReportsName.PositionAnalysis, false, null);
+                            // A layout restore skips the toggle button update, so the docked
+                            // report is brought forward here instead.
+                            DockExtension.ActivateReport(ReportCollection, ReportsName.PositionAnalysis);
+                        }
+                    }
+                    else
+                    { 
+                        // Unlock is called first and its result is read from IsUnlockSucces, so
+                        // the report opens only after a successful unlock. Unlike the admin
+                        // report, this path leaves the flag set.
+                        Utility.Unlock(Application.Current, StringResources.unlockReportsMsg);
+                        if (IsUnlockSucces && Constants.IsNewFOReport)
+                        {
+                            if (!OpenReportCheckDependency()) return;
+
+                            LayoutMapping.AddtoLayoutMapping(Application.Current, ReportsName.PositionAnalysis, null);
+                            OpenDerivativeReportsInternal(ReportsName.PositionAnalysis, true, custID);
+                        }
+                    }                    
+                }
+            }
+            catch (Exception ex) { log.Fatal(ex.ToString()); }
+        }
+
+        private void InvokePositionAnalysis(string toolName, RoutedEventArgs e, string exchange)
+        {
+            if (Constants.IsNewFOReport)
+            {
+                // Opens the derivative report and then toggles the separate F&O window or the
+                // combined derivatives window, depending on the user setting.
+                OpenDerivativeReports(exchange, false);
+                if (ApplicationViewModel().ShowSeparateReportsWnd)
+                { ToolShowHide(((App)Application.Current).FOOrderRptWindow, toolName); }
+                else { ToolShowHide(((App)Application.Current).AllDerivativesRptWindow, toolName); }
+            }
+            // The toggle button is updated only when called from a routed event. A null e skips
+            // it.
+            if (e != null) { SetToggleButtonUI(e, true); }
+        }
+
+        private void InvokeCallOption(string toolName, RoutedEventArgs e, string exchange)
+        {
+            if (Constants.IsNewFOReport)
+            {
+                OpenDerivativeReports(exchange, false);
+                if (ApplicationViewModel().ShowSeparateReportsWnd)
+                { ToolShowHide(((App)Application.Current).FOOrderRptWindow, toolName); }
+                else { ToolShowHide(((App)Application.Current).AllDerivativesRptWindow, toolName); }
+            }
+            if (e != null) { SetToggleButtonUI(e, true); }
+        }
+
+        private void InvokeReports(string toolName, RoutedEventArgs e, string exchange)
+        {
+            if (Constants.IsNewFOReport)
+            {
+                OpenDerivativeReports(exchange, false);
+                if (ApplicationViewModel().ShowSeparateReportsWnd)
+                { ToolShowHide(((App)Application.Current).FOOrderRptWindow, toolName); }
+                else { ToolShowHide(((App)Application.Current).AllDerivativesRptWindow, toolName); }
+            }
+            if (e != null) { SetToggleButtonUI(e, true); }
+        }
+
+        /// <summary>
+        /// Opens the requested derivatives report
+        /// </summary>
+        public void OpenDeriReports(ReportsName report, string exchange)
+        {
+            // Any report not listed here falls back to the all orders derivative view.
+            switch (report)
+            {
+                case ReportsName.AllOrders:
+                    OpenDerivativeReports(exchange, false);
+                    break;
+                case ReportsName.TurnOverDetail:
+                    OpenTurnOverDetRpt(exchange, null, false);
+                    break;
+                case ReportsName.UtilizeDetail:
+                    OpenUtilizeDetRpt(exchange, null, false);
+                    break;
+                case ReportsName.LimitStatement:
+                    // The limit statement and obligation reports take no exchange, so the exchange
+                    // argument is dropped.
+                    OpenLimitStatementRpt(null, false);
+                    break;
+                case ReportsName.Obligation:
+                    OpenObligationRpt(null, false);
+                    break;
+                case ReportsName.PositionAnalysis:
+                    OpenPositionAnalysisReport(exchange, null, false);
+                    break;
+                case ReportsName.CallOptionturnover:
+                    OpenCallReports(exchange, null, false);
+                    break;
+                default:
+                    OpenDerivativeReports(exchange, false);
+                    break;
+            }
+        }
+
+        private void RDOrders_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsNewFOReport)
+            {
+                OpenDeriReports(ReportsName.AllOrders, StringResources.AllDerivativesExchangeName);
+            }
+        }
+
+        private void RTurnOver_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsNewFOReport)
+            {
+                OpenTurnOverDetRpt(StringResources.AllDerivativesExchangeName, null, false);
+            }
+        }
+
+        private void RUtiliseMargin_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsNewFOReport)
+            {
+                OpenDeriReports(ReportsName.UtilizeDetail, StringResources.AllDerivativesExchangeName);
+            }
+        }
+
+        private void RExerciseAssign_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsNewFOReport)
+            {
+                // Exercise and assignment opens the call reports under the my derivatives name,
+                // not the all derivatives exchange name.
+                OpenCallReports(StringResources.MyDerivatives, null, false);
+            }
+        }
+
+        private void RPositionAnalysis_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.IsNewFOReport)
+            {
+                OpenDeriReports(ReportsName.PositionAnalysis, StringResources.MyDerivatives);
+            }
+        }
+
+        private void RCOrders_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (Constants.IsNewFOReport)
+                {
+                    OpenDeriReports(ReportsName.AllOrders, StringResources.NCDName);
+                }
+            }
+            catch(Exception ex) { log.Fatal(ex.ToString()); }
+
+        }
+
+        private void RCTurnOver_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (Constants.IsNewFOReport)
+                {
+                    OpenDeriReports(ReportsName.TurnOverDetail, StringResources.NCDName);
+                }
+            }
+            catch (Exception ex) { log.Fatal(ex.ToString()); }
+        }
+
+        private void RCUtiliseMargin_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (Constants.IsNewFOReport)
+                {
+                    OpenDeriReports(ReportsName.UtilizeDetail, StringResources.NCDName);
+                }
+            }
+            catch (Exception ex) { log.Fatal(ex.ToString()); }
+        }
+
+        private void RCLimitStatement_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (Constants.IsNewFOReport)
+                {
+                    OpenDeriReports(ReportsName.LimitStatement, StringResources.NCDName);
+                }
+            }
+            catch (Exception ex) { log.Fatal(ex.ToString()); }
+        }
+
+        private void ToolsPriceAlert_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // strTickString starts empty, so the tool receives an empty LTP when neither the
+                // market watch branch nor the option chain branch sets a price.
+                string strTickString = string.Empty;
+                Tick tick;
+
+                // The tool is seeded from the last focused market watch when it still exists.
+                // Otherwise the active docked window is checked for an option chain.
+                if (Hits.GetApplicationVM(Application.Current).DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
+                {
+                    tick = Tick.GetLTP(Hits.GetApplicationVM(Application.Current).DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
+
+                    // If the focused market watch gives no tick, the price alert tool opens
+                    // unseeded and the LTP assignment at the end is skipped.
+                    if (tick == null)
+                    {
+                        Utility.Show(this, StringResources.priceAlert, null);
+                        Utility.Activate(this, StringResources.priceAlert);
+                        return;
+                    }
+
+                    // A negative strike price stops the handler before the price alert tool is
+                    // opened or seeded.
+                    if (Convert.ToDouble(tick.StrikePrice) < 0) return;
+
+                    List<MarketWatchItem> priceAlert = new List<MarketWatchItem>();
+                    MarketWatchItem oMWItem = new MarketWatchItem();
+                    oMWItem.Symbol = tick.Symbol;
+                    oMWItem.OptionType = tick.OptionType;
+                    oMWItem.StrikePrice = tick.StrikePrice;
+                    oMWItem.Instrument = tick.Instrument;
+                    priceAlert.Add(oMWItem);
+                    // A one-item list holding the focused scrip's symbol, option type, strike and
+                    // instrument pre-fills the price alert tool.
+                    Utility.SetScripList(Application.Current, StringResources.priceAlert, priceAlert);
+
+                    float ltp = tick.GetLTPF();
+                    strTickString = ltp.ToString();
+                }
+                else if (this.akp.ActiveWindow != null)
+                {
+                    if (this.akp.ActiveWindow.Title.Equals(StringResources.optionChain))
+                    {
+                        if (ApplicationViewModel().IsNewOptionChainLayout == true)
+                        {
+                            // When the option chain is integrated, the price alert opens against
+                            // that control and returns at once, so no LTP is seeded here.
+                            if (UCOptionChain.IsIntegratedInTT)
+                            {
+                                PriceAlertWindow.Show(((App)Application.Current).UCOptionChainCntrl, StringResources.priceAlert);
+                                return;
+                            }
+
+                            CallsNPuts UCCallsNPuts = ((App)Application.Current).UcOptionSheet.GetCallsNPuts();
+
+                            if (UCCallsNPuts != null)
+                            {
+                                string strCallPut = Convert.ToString(((App)Application.Current).UcOptionSheet.SelectedCallPut);
+
+                                // The call/put selection is mapped from the call label to CE
+                                // before the symbol lookup.
+                                if (strCallPut.Equals(Constants.call))
+                                {
+                                    strCallPut = Constants.CE;
+                                }
+                                
+                                string Symbol = GeneralFunctions.ReturnSymbol(strCallPut);
+                                string strStrikePrice = UCCallsNPuts.GetStrikePrice().ToString();
+                                ScripMaster oScrip = ScripMaster.GetScripMasterFromUTID(Symbol, strStrikePrice) as ScripMaster;
+
+                                // If no scrip is found for PE, the lookup is retried once with the
+                                // put label at the same strike.
+                                if (strCallPut.Equals(Constants.PE) && oScrip == null)
+                                {
+                                    strCallPut = Constants.put;
+                                    Symbol = GeneralFunctions.ReturnSymbol(strCallPut);
+                                    oScrip = ScripMaster.GetScripMasterFromUTID(Symbol, strStrikePrice) as ScripMaster;
+                                }
+
+                                // If neither lookup finds a scrip, no scrip list is set, but the
+                                // LTP from the calls and puts control is still seeded below.
+                                if (oScrip != null)
+                                {
+                                    string strInstrument = GeneralFunctions.ReturnInstrument(oScrip);
+                                    List<MarketWatchItem> lstMIWItem = new List<MarketWatchItem>();
+                                    MarketWatchItem oMWItem = new MarketWatchItem();
+                                    oMWItem.Symbol = Symbol;
+                                    oMWItem.OptionType = strCallPut;
+                                    oMWItem.StrikePrice = strStrikePrice;
+                                    oMWItem.Instrument = strInstrument;
+                                    lstMIWItem.Add(oMWItem);
+                                    Utility.SetScripList(Application.Current, StringResources.priceAlert, lstMIWItem);
+                                }
+
+                                float ltp = UCCallsNPuts.GetLTP();
+                                strTickString = ltp.ToString();
+                            }
+                        }
+                    }
+                }
+
+                // Every path that reaches here opens and activates the tool. When no scrip was
+                // found, strTickString stays empty and the LTP is set to an empty string.
+                Utility.Show(this, StringResources.priceAlert, null);
+                Utility.Activate(this, StringResources.priceAlert);
+
+                // The LTP is assigned after Show and Activate, so it reaches the tool's view model
+                // once the tool is open.
+                PriceAlertWindow.ApplicationViewModel(Application.Current).LTP = strTickString;
+
+            }
+            catch (Exception ex) { log.Fatal(ex.ToString()); }
+
+        }
+
+        public void ToolsSpanCalc_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Utility.Show(this, StringResources.spanCalc, null);
+
+                // Setting the index to -1 before activation and back to 0 afterwards forces a real
+                // change, so selection handlers run even when the exchange box was already on
+                // index 0; assigning the same index again would raise no change.
+                SPANCalc.ApplicationViewModel(Application.Current).cmbExchange.SelectedIndex = -1;
+                Utility.Activate(this, StringResources.spanCalc);
+
+                SPANCalc.ApplicationViewModel(Application.Current).cmbExchange.SelectedIndex = 0;
+                // The margin reset runs after the exchange is set back to index 0, so the reset
+                // applies to the first exchange rather than to an empty selection.
+                SPANCalc.ApplicationViewModel(Application.Current).ResetMargin();
+            }
+            catch (Exception ex) { log.Fatal(ex.ToString()); }
+        }
+
+        private void ToolsTickQuery_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                TickQuery.TickQuery.OpenTickQuery(this, sender, e);
+
+            }
+            catch (Exception ex) { log.Fatal(ex.ToString()); }
+        }
+
+        private void SUserSettings_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // The saved layout is reset before activation. Then the General tab is focused,
+                // while the shortcuts handler focuses the shortcuts tab.
+                Utility.ResetLayoutFromMemory(this, StringResources.userSettings);
+                bool tradeResult = Utility.Activate(this, StringResources.userSettings);
+                bool tradeRes = ((App)Application.Current).UserSettingsWindow.TiGeneral.Focus();
+            }
+            catch (Exception ex) { log.Fatal(ex.ToString()); }
+        }
+
+        private void SShortCuts_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Utility.ResetLayoutFromMemory(this, StringResources.userSettings);
+                bool tradeResult = Utility.Activate(this, StringResources.userSettings);
+                bool tradeRes = ((App)Application.Current).UserSettingsWindow.tiShortcuts.Focus();
+            }
+            catch (Exception ex) { log.Fatal(ex.ToString()); }
+        }
+
+        private void SGraphSettings_Click(object sender, RoutedEventArgs e)
+        {
+            GraphSettings.GraphSettings.Show(this, Constants.ToolType.None, StringResources.graphSettings, null, null, null, null);
+        }
+
+        private void SCheckUpdates_Click(object sender, RoutedEventArgs e)
+        {
+            // The update check runs first, and the tool is then activated by its title.
+            UpdateManager.Check(this, StringResources.checkUpdates);
+            bool tradeResult = Utility.Activate(this, StringResources.checkUpdates);
+        }
+        private void SMarketStatus_Click(object sender, RoutedEventArgs e)
+        {
+            //Reset MarketStatus
+            Constants.NXMkStatusOnMsgBoard = StringResources.MkDefaultStatus;
+            Constants.MXMkStatusOnMsgBoard = StringResources.MkDefaultStatus;
+            // Every exchange's message board status is set back to the default before the refresh,
+            // so the refresh shows the reset values.
+            Constants.RMMkStatusOnMsgBoard = StringResources.MkDefaultStatus;
+            Constants.NCMkStatusOnMsgBoard = StringResources.MkDefaultStatus;
+            Constants.BCMkStatusOnMsgBoard = StringResources.MkDefaultStatus;
+            Constants.NFMkStatusOnMsgBoard = StringResources.MkDefaultStatus;
+            Constants.BFMkStatusOnMsgBoard = StringResources.MkDefaultStatus;
+            Constants.RNMkStatusOnMsgBoard = StringResources.MkDefaultStatus;
+
+            // The refresh must come after all the assignments, or the board would show stale
+            // statuses.
+            Notify.RefreshMarketStatus(Application.Current);
+        }
+
+        public void AdminReport_Click(object sender, RoutedEventArgs e)
+        {
+            OpenAdminReport();
+        }
+
+        /// <summary>
+        /// Opens the Admin Report
+        /// </summary>
+        private void OpenAdminReport()
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked) //when Terminal is unlocked
+                {
+                    // The grid visibility check runs only when the admin report window already
+                    // exists, so the first open skips it.
+                    if (((App)Application.Current).AdminReportWindow != null) { PelralixWindow.CheckReportGridVisibility(((App)Application.Current).AdminReportWindow); }
+
+                    Utility.Show(this, StringResources.adminReport);
+                    bool tradeResult = Utility.Activate(this, StringResources.adminReport);
+                }
+                else
+                {
+                    // While locked, the admin report is only activated after a successful unlock.
+                    // The Show call from the unlocked path is not made here.
+                    Utility.Unlock(Application.Current, StringResources.unlockReportsMsg);
+                    if (IsUnlockSucces)
+                    {
+                        if (((App)Application.Current).AdminReportWindow != null)
+                        { PelralixWindow.CheckReportGridVisibility(((App)Application.Current).AdminReportWindow); }
+                        bool tradeResult = Utility.Activate(this, StringResources.adminReport);
+                        // The unlock flag is cleared after use, so a later locked request has to
+                        // unlock again.
+                        IsUnlockSucces = false;
+                    }
+                }
+            }
+            catch (Exception ex) { log.Fatal(ex.ToString()); }
+        }
+
+        private void SScripMaster_Click(object sender, RoutedEventArgs e)
+        {
+            OpenScripMaster();
+        }
+
+        /// <summary>
+        /// Opens the scrip master download as a manual download
+        /// </summary>
+        private void OpenScripMaster()
+        {
+            try
+            {
+                ((App)Application.Current).IsManulScripMaster = true;
+                Constants.isScripMasterManuallyDownloaded = true;
+                ScripMaster.Show(this);
+            }
+            catch (Exception ex) { log.Fatal(ex.ToString()); }
+        }
+
+        private void ToolsEquity_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // The cash order window needs at least one market watch holding an NC or BC scrip.
+                // Otherwise an error box explains which condition failed.
+                if (Hits.GetMarketWatchCount(Hits.GetApplicationVM(Application.Current).DicMarketWatchCollection) > 0)
+                {
+                    // A scrip in either the NC or BC exchange is enough to open the cash order
+                    // frame.
+                    if (Hits.GetCount(Hits.GetApplicationVM(Application.Current).NCExchange.ScripInMarketWatch) > 0 ||
+                        Hits.GetCount(Hits.GetApplicationVM(Application.Current).BCExchange.ScripInMarketWatch) > 0)
+                    {
+                        //To activate Order frame on equity to derivative
+                        OrderWindowMain(Constants.Segement.Cash);
+                    }
+                    else
+                    {
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult _result = CustomMessageBox.CustomMessageBox.Show(StringResources.noCMScripMsg, Constants.productName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.ERROR);
+                    }
+                }
+                else
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult _result = CustomMessageBox.CustomMessageBox.Show(StringResources.CMMarketWatch, Constants.productName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.ERROR);
+                }
+            }
+            catch (Exception ex) { log.Fatal(ex.ToString()); }
+        }
+
+        /// <summary>
+        /// Opens the requested cash report
+        /// </summary>
+        private void OpenCashReportsInternal(ReportsName cashName, bool ToggleButtonUpdate, string CustomerID = null)
+        {
+            try
+            {
+                // With separate report windows, each cash report gets its own tool window.
+                // Otherwise all of them share the combined cash report window.
+                if (ApplicationViewModel().ShowSeparateReportsWnd)
+                {
+                    switch (cashName)
+                    {
+                        case ReportsName.CashOrders:
+                            Notify.Show(this, StringResources.cashOrders, "");
+                            PelralixWindow.AddIntegratedToolToStore(Application.Current, cashName, ToolWndCashOrderReport);
+                            // For CashOrders, the report window is shown only when a toggle update
+                            // is requested and the user is not an admin. Other cases ignore
+                            // ToggleButtonUpdate.
+                            if (ToggleButtonUpdate && GeneralFunctions.GetUserType() != Constants.User.Admin)
+                            {
+                                PelralixWindow.ShowReportWindow(((App)Application.Current).CashOrderRptWindow, null);
+                            }
+                            break;
+
+                        case ReportsName.CashNetPositions:
+                            Notify.Show(this, StringResources.cashNetPos, "");
+                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.CashNetPositions, ToolWndCashNetPosReport);
+
+                            // Admin users get the tool registered but the report window is not
+                            // shown.
+                            if (GeneralFunctions.GetUserType() != Constants.User.Admin)
+                            {
+                                PelralixWindow.ShowReportWindow(((App)Application.Current).CashNetPosRptWindow, CustomerID);
+                            }
+
+                            break;
+
+                        case ReportsName.DPSR_ShareTrf_Report:
+                            Notify.Show(this, StringResources.DPSR, "");
+                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.DPSR_ShareTrf_Report, ToolWndCashDPSRReport);
+
+                            if (GeneralFunctions.GetUserType() != Constants.User.Admin)
+                            {
+                                PelralixWindow.ShowReportWindow(((App)Application.Current).CashDPSRRptWindow, CustomerID);
+                            }
+
+                            break;
+                        case ReportsName.CashLimitStatement:
+                            Notify.Show(this, StringResources.limitMsg, "");
+                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.CashLimitStatement, ToolWndLimitSmtReport);
+                            if (GeneralFunctions.GetUserType() != Constants.User.Admin)
+                            {
+                                PelralixWindow.ShowReportWindow(((App)Application.Current).cashLimitstmtRptWindow, CustomerID);
+                            }
+                            break;
+
+                        case ReportsName.CashObligationReport:
+                            Notify.Show(this, StringResources.cashObligation, "");
+                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.CashObligationReport, ToolWndCashObligationReport);
+                            // The obligation, DP, EMF, SR, intraday and unsettled reports are
+                            // shown for every user type, including admins.
+                            PelralixWindow.ShowReportWindow(((App)Application.Current).cashCaObligationRptWindow, null);
+                            break;
+                        case ReportsName.CashShareObligationReport:
+                            Notify.Show(this, StringResources.cashShareObligation, "");
+                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.CashShareObligationReport, ToolWndShareObligationReport);
+                            PelralixWindow.ShowReportWindow(((App)Application.Current).cashShareObligationRptWindow, null);
+                            break;
+                        case ReportsName.DP_InOut_Report:
+                            Notify.Show(this, StringResources.cashDPInOut, "");
+                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.DP_InOut_Report, ToolWndDPDetailsRepoert);
+                            PelralixWindow.ShowReportWindow(((App)Application.Current).CashDPDetailsRptWindow, CustomerID);
+                            break;
+                        case ReportsName.EMF_Settle_Report:
+                            Notify.Show(this, StringResources.cashEMFSettle, "");
+                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.EMF_Settle_Report, ToolWndEMFDetailsReport);
+                            PelralixWindow.ShowReportWindow(((App)Application.Current).CashEMFDetailsRptWindow, CustomerID);
+                            break;
+                        case ReportsName.EMFToDP_Report:
+                            Notify.Show(this, StringResources.cashEMFToDPDetails, "");
+                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.EMFToDP_Report, ToolWndEMFToDPDetailsReport);
+                            PelralixWindow.ShowReportWindow(((App)Application.Current).CashEMFToDPDetailsRptWindow, CustomerID);
+                            break;
+                        case ReportsName.SR_Details_Report:
+                            Notify.Show(this, StringResources.cashSRDetails, "");
+                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.SR_Details_Report, ToolWndSRDetailsReport);
+                            PelralixWindow.ShowReportWindow(((App)Application.Current).CashSRDetailsRptWindow, CustomerID);
+                            break;
+                        case ReportsName.IntradayLmt:
+                            Notify.Show(this, StringResources.cashIntradayLimits, "");
+                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.IntradayLmt, ToolWndIntradayLmtReport);
+                            PelralixWindow.ShowReportWindow(((App)Application.Current).CashIntradayLmtRptWindow, CustomerID);
+                            break;
+                        case ReportsName.UnsettledPos:
+                            Notify.Show(this, StringResources.cashUnsettled, "");
+                            PelralixWindow.AddIntegratedToolToStore(Application.Current, ReportsName.UnsettledPos, ToolWndUnsettledPosReport);
+                            PelralixWindow.ShowReportWindow(((App)Application.Current).cashUnsettledRptwindow, CustomerID);
+                            break;
+                        // An unknown report name falls back to the cash orders window and shows it
+                        // for every user.
+                        default:
+                            Notify.Show(this, StringResources.cashOrders, "");
+                            PelralixWindow.AddIntegratedToolToStore(Application.Current, cashName, ToolWndCashOrderReport);
+                            PelralixWindow.ShowReportWindow(((App)Application.Current).CashOrderRptWindow, null);
+                            break;
+                    }
+                }
+                else
+                {
+                    Notify.ShowToolLoadChanged(this, StringResources.cashReport, cashName, "");
+                    PelralixWindow.AddIntegratedToolToStore(Application.Current, cashName, ToolWndAllCashReport);
+                    // In the combined window the report is shown only for a toggle update by a
+                    // non-admin user. A layout restore passes false and only registers the tool.
+                    if (ToggleButtonUpdate)
+                    {
+                        if (GeneralFunctions.GetUserType() != Constants.User.Admin)
+                        {
+                            PelralixWindow.ShowReportWindow(((App)Application.Current).AllCashRptWindow, null);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex) { log.Fatal(ex.ToString()); }
+        }
+
+        /// <summary>
+        /// To open the cash orders report
+        /// </summary>
+        /// <param name="isFromLayout"></param>
+        public void OpenCashOrderReport( bool isFromLayout = false)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked) //when Terminal is unlocked
+                {
+                    if (Constants.IsNewReport)
+                    {
+                        if (!OpenReportCheckDependency()) return;
+
+                        LayoutMapping.AddtoLayoutMapping(Application.Current, ReportsName.CashOrders);
+                        OpenCashReportsInternal(ReportsName.CashOrders, true);
+                    }
+                }
+                else
+                {
+                    // When locked, only a layout restore opens without unlock. It then activates
+                    // the docked report itself, because the toggle update is false.
+                    if (isFromLayout) 
+                    {
+                        if (Constants.IsNewReport)
+                        {
+                            if (!OpenReportCheckDependency()) return;
+
+                            LayoutMapping.AddtoLayoutMapping(Application.Current, ReportsName.CashOrders);
+                            OpenCashReportsInternal(ReportsName.CashOrders, false);
+                            DockExtension.ActivateReport(ReportCollection, ReportsName.CashOrders);
+                        }
+                    }
+                    else
+                    { 
+                        // The report opens only if the unlock succeeded and the new report mode is
+                        // on.
+                        Utility.Unlock(Application.Current, StringResources.unlockReportsMsg);
+                        if (IsUnlockSucces && Constants.IsNewReport)
+                        {
+                            if (!OpenReportCheckDependency()) return;
+
+                            LayoutMapping.AddtoLayoutMapping(Application.Current, ReportsName.CashOrders);
+                            OpenCashReportsInternal(ReportsName.CashOrders, true);
+                        }
+                    }
+                    
+                }
+            }
+            catch (Exception ex) { log.Fatal(StringResources.DNLDevoloperMsg + ex.Message + " Error Location : " + ex.Source); }
+        }
+
+        public void OpenCashNetPositionReport(string custID, bool isFromLayout = false)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked) //when Terminal is unlocked
+                {
+                    if (Constants.IsNewReport)
+                    {
+                        if (!OpenReportCheckDependency()) return;
+
+                        LayoutMapping.AddtoLayoutMapping(Application.Current, ReportsName.CashNetPositions);
+                        OpenCashReportsInternal(ReportsName.CashNetPositions, true, custID);
+                    }
+                }
+                else
+                {
+                    if (isFromLayout) 
+                    {
+                        if (Constants.IsNewReport)
+                        {
+                            if (!OpenReportCheckDependency()) return;
+
+                            LayoutMapping.AddtoLayoutMapping(Application.Current, ReportsName.CashNetPositions);
+                            // The layout restore path drops custID, so the restored net position
+                            // report opens without a customer filter.
+                            OpenCashReportsInternal(ReportsName.CashNetPositions, false);
+                            DockExtension.ActivateReport(ReportCollection, ReportsName.CashNetPositions);
+                        }
+                    }
+                    else
+                    { 
+                        Utility.Unlock(Application.Current, StringResources.unlockReportsMsg);
+                        if (IsUnlockSucces && Constants.IsNewReport)
+                        {
+                            if (!OpenReportCheckDependency()) return;
+
+                            LayoutMapping.AddtoLayoutMapping(Application.Current, ReportsName.CashNetPositions);
+                            OpenCashReportsInternal(ReportsName.CashNetPositions, true, custID);
+                        }
+                    }
+                    
+                }
+            }
+            catch (Exception ex) { log.Fatal(StringResources.DNLDevoloperMsg + ex.ToString()); }
+        }
+
+        public void OpenCashDpsrReport(string custID, bool isFromLayout = false)
+        {
+            // Uses the same lock and unlock rules as the cash net position report, but for the
+            // DPSR share transfer report.
+            try
+            {
+                if (!Constants.IsTerminalLocked) //when Terminal is unlocked
+                {
+                    if (Constants.IsNewReport)
+                    {
+                        if (!OpenReportCheckDependency()) return;
+
+                        LayoutMapping.AddtoLayoutMapping(Application.Current, ReportsName.DPSR_ShareTrf_Report);
+                        OpenCashReportsInternal(ReportsName.DPSR_ShareTrf_Report, true, custID);
+                    }
+                }
+                else
+                {
+                    if (isFromLayout) 
+                    {
+                        if (Constants.IsNewReport)
+                        {
+                            if (!OpenReportCheckDependency()) return;
+
+                            LayoutMapping.AddtoLayoutMapping(Application.Current, ReportsName.DPSR_ShareTrf_Report);
+                            // The layout restore path opens the DPSR report without a customer ID.
+                            OpenCashReportsInternal(ReportsName.DPSR_ShareTrf_Report, false);
+                            DockExtension.ActivateReport(ReportCollection, ReportsName.DPSR_ShareTrf_Report);
+                        }
+                    }
+                    else
+                    { 
+                        Utility.Unlock(Application.Current, StringResources.unlockReportsMsg);
+                        if (IsUnlockSucces && Constants.IsNewReport)
+                        {
+                            if (!OpenReportCheckDependency()) return;
+
+                            LayoutMapping.AddtoLayoutMapping(Application.Current, ReportsName.DPSR_ShareTrf_Report);
+                            OpenCashReportsInternal(ReportsName.DPSR_ShareTrf_Report, true, custID);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex) { log.Fatal(StringResources.DNLDevoloperMsg + ex.ToString()); }
+        }
+    }
+
+}

@@ -1,0 +1,746 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using WebCrypto;
+using Pelralix.TradeTiger.MenuContainer;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.AddScrip;
+using Pelralix.TradeTiger.BulkOrder;
+using Pelralix.TradeTiger.Ticker;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.UserSettings;
+using Pelralix.TradeTiger.UserSettings.User_Setting;
+using Pelralix.TradeTiger.Global.OfflineTrading;
+using Pelralix.TradeTiger.Global.MachineReadDocument;
+using Pelralix.TradeTiger.StrategySetting;
+using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.ExchangeIndices;
+using Pelralix.TradeTiger.TraderLibrary;
+using Pelralix.TradeTiger.PriceAlert;
+using Pelralix.TradeTiger.NewsandEvents;
+using Pelralix.TradeTiger.OptionCalculator;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.StockBoard;
+using Pelralix.TradeTiger.Login;
+using System.Deployment.Application;
+using Microsoft.Win32;
+using System.Windows.Forms.Integration;
+using TickerBand.TickerBand;
+using System.ServiceModel;
+using Pelralix.TradeTiger.MarketWatch.MarketWatchTabs;
+using System.Windows.Input.StylusPlugIns;
+using Microsoft.Windows.Controls.Ribbon;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+
+        #region Menu
+
+        #region Chart Interface
+
+        private void mnuWPFChartMovingAvg_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // In watch-graph line chart mode, no study form is opened or changed.
+                if (Constants.SelectedGraphContainer.SelectedChartMode == WinFormChartConstant.Mode.WatchGraphLinechart)
+                    return;
+
+                RibbonMenuItem mnuItem = (RibbonMenuItem)sender;
+                // The title and panel are set up before Show. The combo boxes are filled after
+                // Show, and SetValueInStudy runs last, so it reads the study name and average type
+                // that were just set.
+                Constants.SelectedGraphContainer.ofrmStudy.Text = Constants.MOVING_AVG_STUDY_TITLE;
+                Constants.SelectedGraphContainer.ofrmStudy.InitializePanel();
+                // Only the moving-average tag gets the "Live Index" index. Other studies keep
+                // whatever InitializePanel left.
+                if (mnuItem.Tag.ToString() == Constants.MOVING_AVG_STUDY)
+                {
+                    Constants.SelectedGraphContainer.ofrmStudy.cmbIndexList.Text = "Live Index";
+                }
+                // This compares the sender's Name, not its Tag, so the extra step runs only for
+                // the menu item with exactly this name.
+                if (mnuItem.Name.ToString() == "mnuWPFChartROC")
+                {
+                    ContextMenuControl.LoadRecentlyOpenedGraphAddon(Constants.SelectedGraphContainer, Constants.ActionName.RECENTLY_OPENED_GRAPH_RSI_SERVER_ON);
+                }
+                Constants.SelectedGraphContainer.ofrmStudy.Show(false);
+                // The menu item's Tag doubles as the study name shown in the study combo.
+                Constants.SelectedGraphContainer.ofrmStudy.cmbStudy.Text = mnuItem.Tag.ToString();
+                Constants.SelectedGraphContainer.ofrmStudy.cmbAvgType.Text = "Simple";
+                Constants.SelectedGraphContainer.ofrmStudy.SetValueInStudy(null, null);
+            }
+            catch (Exception ex)
+            {
+                LogWriter.GetInstance().PrintError(ex);
+            }
+        }
+
+        private void mnuWPFChartROC_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartSTOC_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartRSI_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+
+        /// <summary>
+        /// Builds three entries for each study: the item itself goes under Modify, and copies go
+        /// under Remove and Hide/Unhide. The copies share its Tag and DataContext, so all three
+        /// lead back to the same study. A null item adds nothing.
+        /// </summary>
+        public void AddStudyToMenuItems(MenuItem mnuItem)
+        {
+            try
+            {
+                if (mnuItem != null)
+                {
+                    // A WPF item that already has a logical parent cannot be added to another one.
+                    // If that throws, it is logged, and neither the Remove nor the Hide/Unhide
+                    // copy is added.
+                    contextMenu.mnuWPFChartStudyModify.Items.Add(mnuItem);
+
+                    MenuItem _studyRemoveMenuItem = new MenuItem();
+                    _studyRemoveMenuItem.Header = mnuItem.Name;
+                    _studyRemoveMenuItem.Tag = mnuItem.Tag;
+                    _studyRemoveMenuItem.DataContext = mnuItem.DataContext;
+                    contextMenu.mnuWPFChartStudyRemove.Items.Add(_studyRemoveMenuItem);
+
+                    MenuItem _studyHideUnhideMenuItem = new MenuItem();
+                    // If Name is null, the header is just the prefix.
+                    _studyHideUnhideMenuItem.Header = Constants.STUDY_HIDE_UNHIDE_PREFIX + mnuItem.Name?.ToString();
+                    _studyHideUnhideMenuItem.Tag = mnuItem.Tag;
+                    _studyHideUnhideMenuItem.DataContext = mnuItem.DataContext;
+                    // Checkable, so the entry keeps its own checked state each time it is toggled.
+                    _studyHideUnhideMenuItem.IsCheckable = true;
+                    contextMenu.mnuWPFChartStudyHideUnhide.Items.Add(_studyHideUnhideMenuItem);
+
+                }
+            }
+            catch (Exception ex)
+            {
+                LogWriter.GetInstance().PrintError(ex);
+            }
+        }
+
+        private void mnuWPFChartLogScale_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartAdjustCorpAction_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartFormatChart_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartRefreshChart_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+        #region Template
+
+        private void mnuWPFChartTemplateSave_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Acts only when the recently opened graph is the default graph name. For any
+                // other name, nothing is saved.
+                if (Constants.RecentlyOpenedGraph != "")
+                {
+                    if (Constants.RecentlyOpenedGraph == Constants.DEFAULT_GRAPH_NAME)
+                        ContextMenuControl.SaveGraphTemplate(GlobalMethods.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogWriter.GetInstance().PrintError(ex);
+            }
+        }
+
+        private void mnuWPFChartTemplateLoad_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Same rule as template save: only the default graph name is loaded.
+                if (Constants.RecentlyOpenedGraph != "")
+
+                {
+                    if (Constants.RecentlyOpenedGraph == Constants.DEFAULT_GRAPH_NAME)
+                        ContextMenuControl.LoadGraphTemplate(GlobalMethods.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogWriter.GetInstance().PrintError(ex);
+            }
+        }
+
+        #endregion
+
+        #region OpenChart
+        private void mnuWPFChartLoad_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Loads chart data only for the default graph name. Other names are ignored.
+                if (Constants.RecentlyOpenedGraph != "")
+                {
+                    if (Constants.RecentlyOpenedGraph == Constants.DEFAULT_GRAPH_NAME)
+                        ContextMenuControl.LoadGraphDataFromDB(GlobalMethods.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
+                }
+               
+            }
+            catch (Exception ex)
+            {
+                LogWriter.GetInstance().PrintError(ex);
+            }
+        }
+        #endregion ME
+
+        /// <summary>
+        /// This handler has no try/catch, so an exception here, such as a missing dictionary key,
+        /// is not logged by it and propagates to the caller.
+        /// </summary>
+        private void mnuWPFChartSave_Click(object sender, RoutedEventArgs e)
+        {
+            if (Constants.RecentlyOpenedGraph != "")
+            {
+                if (Constants.RecentlyOpenedGraph == Constants.DEFAULT_GRAPH_NAME)
+                    GlobalMethods.SaveGraphDataToDB(GlobalMethods.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
+            }
+        }
+
+        private void mnuWPFChartSaveImage_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+
+                // No name check is made before the lookup. A name absent from DicGraphCollection
+                // throws, and the exception is logged.
+                ContextMenuControl.SaveImageMethod(GlobalMethods.DicGraphCollection[Constants.RecentlyOpenedGraph], null);
+
+
+
+            }
+            catch (Exception ex)
+            {
+                LogWriter.GetInstance().PrintError(ex);
+            }
+        }
+
+        private void mnuWPFChartSaveFile_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Exports data only for the default graph name.
+                if (Constants.RecentlyOpenedGraph != "")
+                {
+                    if (Constants.RecentlyOpenedGraph == Constants.DEFAULT_GRAPH_NAME)
+                        ContextMenuControl.SaveDataMethod(GlobalMethods.DicGraphCollection[Constants.RecentlyOpenedGraph], null, null);
+                }
+              
+
+            }
+            catch (Exception ex)
+            {
+                LogWriter.GetInstance().PrintError(ex);
+            }
+        }
+
+        private void mnuWPFChartPolyLine_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartCandleStick_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // The chart is switched first, so the icon sync reads the GraphType the container
+                // holds after the change.
+                ContextMenuControl.ShowCandleStickChart(Constants.SelectedGraphContainer, null, null);
+                SyncChartTypeIconForRibbonMenu(Constants.SelectedGraphContainer.GraphType.ToString());
+            }
+            catch (Exception ex)
+            {
+                LogWriter.GetInstance().PrintError(ex);
+            }
+        }
+
+        private void mnuWPFChartBar_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Bar mode passes the clicked item on and does not sync the ribbon icons here.
+                // They are synced the next time the chart-type drop-down opens.
+                ContextMenuControl.ChartingModeContainers(Constants.SelectedGraphContainer, sender, null);
+            }
+            catch (Exception ex)
+            {
+                LogWriter.GetInstance().PrintError(ex);
+            }
+        }
+
+        private void mnuWPFChartLine_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Same order as the candlestick case: switch, then sync the icons from the
+                // container's new GraphType.
+                ContextMenuControl.ShowLineChart(Constants.SelectedGraphContainer, null, null);
+                SyncChartTypeIconForRibbonMenu(Constants.SelectedGraphContainer.GraphType.ToString());
+            }
+            catch (Exception ex)
+            {
+                LogWriter.GetInstance().PrintError(ex);
+            }
+        }
+
+        #region SubFunctions
+        /// <summary>
+        /// Marks the chosen chart-type menu item by appending a suffix to its header. The previous
+        /// item's header is rebuilt from its Tag, so exactly one item carries the suffix.
+        /// </summary>
+        public void WPFChartMenuHighLightType(object sender)
+        {
+            try
+            {
+                MenuItem _curHighlightMenu = sender as MenuItem;
+                // When lh is null, the candlestick item is highlighted first.
+                if (lh == null)
+                    HighlightChartTypeMenu(WinFormChartConstant.CHART_TYPE_CANDLESTICK);
+
+                if (lg != null)
+                {
+                    // Restoring from Tag assumes the Tag holds the plain header text.
+                    lg.Header = lg.Tag;
+                }
+                if (_curHighlightMenu != null)
+                {
+                    // A null Tag leaves only the suffix as the header. Non-MenuItem senders change
+                    // nothing, and lg keeps the previous item.
+                    _curHighlightMenu.Header = _curHighlightMenu.Tag?.ToString() + Constants.HIGHLIGHTED_MENU_SUFFIX;
+                    lg = _curHighlightMenu;
+                }
+            }
+            catch (Exception ex)
+            {
+                LogWriter.GetInstance().PrintError(ex);
+            }
+        }
+
+        /// <summary>
+        /// Shows the "Selected" icon on the single button that matches chartType and the normal
+        /// icon on the other five. Null returns at once. An unknown type falls to default and
+        /// leaves every icon as it was.
+        /// </summary>
+        public void SyncChartTypeIconForRibbonMenu(string chartType)
+        {
+            try
+            {
+                if (chartType == null)
+                    return;
+                // The cases are compared with the output of GraphType.ToString(), so they match
+                // only when that text equals one of the chart-type constants.
+                switch (chartType)
+                {
+                    case WinFormChartConstant.CHART_TYPE_CANDLESTICK:
+                        // FindResource throws if a resource key is not found. The exception is
+                        // caught below and the remaining icons are not updated.
+                        TL.Icon = this.FindResource("CandleStickChartSelectedIcon");
+                        RL.Icon = this.FindResource("LineChartIcon");
+                        SL.Icon = this.FindResource("BarChartIcon");
+                        VL.Icon = this.FindResource("PositionChartIcon");
+                        UL.Icon = this.FindResource("ConfluenceChartIcon");
+                        WL.Icon = this.FindResource("FootPrintChartIcon");
+                        break;
+                    case WinFormChartConstant.CHART_TYPE_LINE_CHART:
+                        TL.Icon = this.FindResource("CandleStickChartIcon");
+                        RL.Icon = this.FindResource("LineChartSelectedIcon");
+                        SL.Icon = this.FindResource("BarChartIcon");
+                        VL.Icon = this.FindResource("PositionChartIcon");
+                        UL.Icon = this.FindResource("ConfluenceChartIcon");
+                        WL.Icon = this.FindResource("FootPrintChartIcon");
+                        break;
+                    case WinFormChartConstant.CHART_TYPE_BAR_GRAPH:
+                        TL.Icon = this.FindResource("CandleStickChartIcon");
+                        RL.Icon = this.FindResource("LineChartIcon");
+                        SL.Icon = this.FindResource("BarChartSelectedIcon");
+                        VL.Icon = this.FindResource("PositionChartIcon");
+                        UL.Icon = this.FindResource("ConfluenceChartIcon");
+                        WL.Icon = this.FindResource("FootPrintChartIcon");
+                        break;
+                    case WinFormChartConstant.CHART_TYPE_CONFLUENCE:
+                        TL.Icon = this.FindResource("CandleStickChartIcon");
+                        RL.Icon = this.FindResource("LineChartIcon");
+                        SL.Icon = this.FindResource("BarChartIcon");
+                        VL.Icon = this.FindResource("PositionChartIcon");
+                        UL.Icon = this.FindResource("ConfluenceChartSelectedIcon");
+                        WL.Icon = this.FindResource("FootPrintChartIcon");
+                        break;
+                    // The OHAC chart type lights the VL button's icon.
+                    case WinFormChartConstant.CHART_TYPE_OHAC:
+                        TL.Icon = this.FindResource("CandleStickChartIcon");
+                        RL.Icon = this.FindResource("LineChartIcon");
+                        SL.Icon = this.FindResource("BarChartIcon");
+                        VL.Icon = this.FindResource("PositionChartSelectedIcon");
+                        UL.Icon = this.FindResource("ConfluenceChartIcon");
+                        WL.Icon = this.FindResource("FootPrintChartIcon");
+                        break;
+                    case WinFormChartConstant.CHART_TYPE_FOOTPRINT:
+                        TL.Icon = this.FindResource("CandleStickChartIcon");
+                        RL.Icon = this.FindResource("LineChartIcon");
+                        SL.Icon = this.FindResource("BarChartIcon");
+                        VL.Icon = this.FindResource("PositionChartIcon");
+                        UL.Icon = this.FindResource("ConfluenceChartIcon");
+                        WL.Icon = this.FindResource("FootPrintChartSelectedIcon");
+                        break;
+                    default:
+                        break;
+                }
+            }
+            catch (Exception e)
+            {
+                // Logged through F with the module name prefixed, unlike the PrintError calls
+                // elsewhere.
+                LogWriter.GetInstance().F(WinFormChartConstant.MODUNAME_MAINWINDOW + e);
+            }
+        }
+        #endregion
+        #endregion
+        #endregion
+        #region openperiod
+        private void mnuWPFChartPeriodCustom_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriod5Day_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriodIntraday_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriod60_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriod30_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriod15M_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriod10_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriod5_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriod3_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriod1_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriod0_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriodYearly_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriodHalfYearly_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriodQuarterly_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriodMonthly_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriodWeekly_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+
+        private void mnuWPFChartPeriodDaily_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+        #endregion
+        #region OppositeDrop down
+
+        private void rsbChart_DropDownOpened(object sender, EventArgs e)
+        {
+            // Leaving the gallery with no selected item means any later pick, even the period
+            // already in use, counts as a change and raises rgChart_SelectionChanged.
+            aeo.SelectedItem = RibbonGalleryManager.GetCurrentPeriod();
+            aeo.SelectedItem = null;
+            aeo.SelectedValue = null;
+        }
+
+        private void rgChart_SelectionChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            try
+            {
+                if (sender == null)
+                    return;
+                RibbonGalleryItem rgiSelected = aeo.SelectedItem as RibbonGalleryItem;
+                if (rgiSelected == null)
+                    return;
+                // A gallery item without a Tag throws here. The exception is logged and the chart
+                // period stays as it was.
+                switch (rgiSelected.Tag.ToString())
+                {
+                    case "0":
+                        // Each numeric tag maps to the same number as a float, so "15" becomes
+                        // 15f. A tag that is not listed falls through to default and changes
+                        // nothing.
+                        ContextMenuControl.ChartingModeContainers(Constants.SelectedGraphContainer, 0f, false, null);
+                        break;
+                    case "1":
+                        ContextMenuControl.ChartingModeContainers(Constants.SelectedGraphContainer, 1f, false, null);
+                        break;
+                    case "3":
+                        ContextMenuControl.ChartingModeContainers(Constants.SelectedGraphContainer, 3f, false, null);
+                        break;
+                    case "5":
+                        ContextMenuControl.ChartingModeContainers(Constants.SelectedGraphContainer, 5f, false, null);
+                        break;
+                    case "10":
+                        ContextMenuControl.ChartingModeContainers(Constants.SelectedGraphContainer, 10f, false, null);
+                        break;
+                    case "15":
+                        ContextMenuControl.ChartingModeContainers(Constants.SelectedGraphContainer, 15f, false, null);
+                        break;
+                    case "30":
+                        ContextMenuControl.ChartingModeContainers(Constants.SelectedGraphContainer, 30f, false, null);
+                        break;
+                    case "60":
+                        ContextMenuControl.ChartingModeContainers(Constants.SelectedGraphContainer, 60f, false, null);
+                        break;
+                    // Both tags share one action: the seconds period with a value of 0.
+                    case Constants.PERIOD_TAG_SECONDS:
+                    case Constants.PERIOD_TAG_SECONDS_ALT:
+                        ContextMenuControl.ChangeSecondsPeriodFromToolbarMenu(Constants.SelectedGraphContainer, 0, false, null);
+                        break;
+                    case Constants.PERIOD_TAG_FIVE_SECONDS:
+                        ContextMenuControl.ChangeSecondsPeriodFromToolbarMenu(Constants.SelectedGraphContainer, 5, false, null);
+                        break;
+                    case Constants.PERIOD_TAG_CUSTOM:
+                        // The custom period goes through ShowCustomPeriod and takes no value from
+                        // the gallery.
+                        ContextMenuControl.ShowCustomPeriod(Constants.SelectedGraphContainer);
+                        break;
+                    case "intraday":
+                        // Reloads only when the interval type differs. Picking the interval
+                        // already in use does nothing, and the same holds for each intraday and
+                        // daily case below.
+                        if (Constants.SelectedGraphContainer.IntradayDays != WinFormChartConstant.GraphIntervalType.IntraDay)
+                            ContextMenuControl.ChangeIntradayDaysFromToolbarMenu(Constants.SelectedGraphContainer, WinFormChartConstant.GraphIntervalType.IntraDay, false, null);
+                        break;
+                    case "3days":
+                        if (Constants.SelectedGraphContainer.IntradayDays != WinFormChartConstant.GraphIntervalType.ThreeDay)
+                            ContextMenuControl.ChangeIntradayDaysFromToolbarMenu(Constants.SelectedGraphContainer, WinFormChartConstant.GraphIntervalType.ThreeDay, false, null);
+                        break;
+                    case "5days":
+                        if (Constants.SelectedGraphContainer.IntradayDays != WinFormChartConstant.GraphIntervalType.FiveDay)
+                            ContextMenuControl.ChangeIntradayDaysFromToolbarMenu(Constants.SelectedGraphContainer, WinFormChartConstant.GraphIntervalType.FiveDay, false, null);
+                        break;
+                    case "10Days":
+                        if (Constants.SelectedGraphContainer.IntradayDays != WinFormChartConstant.GraphIntervalType.TenDay)
+                            ContextMenuControl.ChangeIntradayDaysFromToolbarMenu(Constants.SelectedGraphContainer, WinFormChartConstant.GraphIntervalType.TenDay, false, null);
+                        break;
+                    case "Daily":
+                        if (Constants.SelectedGraphContainer.IntradayDays != WinFormChartConstant.GraphIntervalType.DAILY)
+                            ContextMenuControl.ChangeIntradayDaysFromToolbarMenu(Constants.SelectedGraphContainer, WinFormChartConstant.GraphIntervalType.DAILY, false, null);
+                        break;
+                    case "Live Tick":
+                        if (Constants.SelectedGraphContainer.IntradayDays != WinFormChartConstant.GraphIntervalType.LiveTick)
+                            ContextMenuControl.ChangeIntradayDaysFromToolbarMenu(Constants.SelectedGraphContainer, WinFormChartConstant.GraphIntervalType.LiveTick, false, null);
+                        break;
+                    default:
+                        break;
+                }
+                // Runs after every pick, matched or not, so no gallery item stays marked as
+                // selected once its action has run.
+                UD();
+            }
+            catch (Exception e1)
+            {
+                LogWriter.GetInstance().PrintError(e1);
+            }
+        }
+
+        /// <summary>
+        /// Syncs the icons each time the drop-down opens, which also covers chart types changed by
+        /// paths that skip the sync, such as bar mode. With no selected container, nothing happens.
+        /// </summary>
+        private void btnChartType_DropDownOpened(object sender, EventArgs e)
+        {
+            GraphContainer _selGraphContainer = Constants.SelectedGraphContainer;
+            if (_selGraphContainer != null)
+                SyncChartTypeIconForRibbonMenu(_selGraphContainer.GraphType.ToString());
+        }
+        #endregion
+        /// <summary>
+        /// Clears IsSelected on each listed gallery item so no period stays highlighted after a
+        /// pick.
+        /// </summary>
+        private void UD()
+        {
+            try
+            {
+                aex.IsSelected = false;
+                aey.IsSelected = false;
+                aff.IsSelected = false;
+                aez.IsSelected = false;
+                afa.IsSelected = false;
+                afb.IsSelected = false;
+                afc.IsSelected = false;
+                afd.IsSelected = false;
+                afe.IsSelected = false;
+                aep.IsSelected = false;
+                aeq.IsSelected = false;
+                aer.IsSelected = false;
+                aes.IsSelected = false;
+                aet.IsSelected = false;
+                aeu.IsSelected = false;
+                aev.IsSelected = false;
+                aew.IsSelected = false;
+            }
+            catch (Exception ex)
+            {
+                LogWriter.GetInstance().PrintError(ex);
+            }
+        }
+
+        #region Menu Event handlers
+        #region Common                
+        private void mnuVolumePlus_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Passes the window itself, not the chart container, as the first argument.
+                ContextMenuControl.ShowLiveTickData(this, null, null);
+            }
+            catch (Exception ex)
+            {
+                LogWriter.GetInstance().PrintError(ex);
+            }
+        }
+
+        private void mnuWeightedAverage_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+               // The context-menu item passed in selects which market statistic is requested:
+               // weighted average here. The handlers below follow the same pattern for delivery
+               // percent, open interest, volatility and put/call ratio.
+               ContextMenuControl.GetLiveMarketStatisticDataResponse(this, contextMenu.mnuWPFChartWeighted, null);
+            }
+            catch (Exception ex)
+            {
+                LogWriter.GetInstance().PrintError(ex);
+            }
+        }
+
+        private void mnuDeliveryPercentage_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                ContextMenuControl.GetLiveMarketStatisticDataResponse(this, contextMenu.mnuWPFChartDeliveryPercent, null);
+            }
+            catch (Exception ex)
+            {
+                LogWriter.GetInstance().PrintError(ex);
+            }
+        }
+
+        private void mnuOpenInterest_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                ContextMenuControl.GetLiveMarketStatisticDataResponse(this, contextMenu.mnuWPFChartOpenInterest, null);
+            }
+            catch (Exception ex)
+            {
+                LogWriter.GetInstance().PrintError(ex);
+            }
+        }
+
+        private void mnuVolatility_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                ContextMenuControl.GetLiveMarketStatisticDataResponse(this, contextMenu.mnuWPFChartVolatility, null);
+            }
+            catch (Exception ex)
+            {
+                LogWriter.GetInstance().PrintError(ex);
+            }
+        }
+     
+        private void mnuPutCallRatio_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                ContextMenuControl.GetLiveMarketStatisticDataResponse(this, contextMenu.mnuWPFChartPutCallRatio, null);
+            }
+            catch (Exception ex)
+            {
+                LogWriter.GetInstance().PrintError(ex);
+            }
+        }        
+        #endregion
+        #endregion
+
+    }
+}

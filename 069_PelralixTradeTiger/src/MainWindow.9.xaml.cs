@@ -1,0 +1,972 @@
+#region Namespaces
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Threading;
+using System.Windows;
+using System.IO.Compression;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+using System.Windows.Interop;
+using System.Windows.Navigation;
+using System.Security;
+using System.Web;
+using System.Xml.Serialization;
+using System.Windows.Threading;
+using System.Windows.Xps.Packaging;
+using System.Web.Script.Serialization;
+using System.Xml.Xsl;
+
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.UAT;
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.Login;
+using Pelralix.TradeTiger.AlertToTrade;
+using Pelralix.TradeTiger.UserSettings;
+using Pelralix.TradeTiger.TraderLibrary;
+using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.StockBoard;
+using Pelralix.TradeTiger.Links;
+using Pelralix.TradeTiger.BulkOrder;
+using Pelralix.TradeTiger.MarketDepth;
+using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.MFMarketWatch;
+using Pelralix.TradeTiger.Ticker;
+using Pelralix.TradeTiger.Indices;
+using Pelralix.TradeTiger.AdvancedMarketSummary;
+using System.ServiceProcess;
+using Pelralix.TradeTiger.RelativeStrength;
+using Pelralix.TradeTiger.BestBuy_BestSell;
+using Pelralix.TradeTiger.News_and_Events;
+using Pelralix.TradeTiger.AddScrip;
+using Pelralix.TradeTiger.AddStrategyScrip;
+using Pelralix.TradeTiger.SpanCalculator;
+using Pelralix.TradeTiger.OptionCalculator;
+using Pelralix.TradeTiger.StrategySetting;
+using Pelralix.TradeTiger.OptionChain;
+using Pelralix.TradeTiger.AdvanceOptionChain;
+using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.PriceAlert;
+using Pelralix.TradeTiger.ExchangeIndices;
+using Pelralix.TradeTiger.AmiBroker;
+using Pelralix.TradeTiger.SheruAmibroker;
+using Pelralix.TradeTiger.Downloader;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.IgniteScanner;
+using Pelralix.TradeTiger.Monitors;
+using Pelralix.TradeTiger.AdminReport;
+using Pelralix.TradeTiger.SkOB;
+using Pelralix.TradeTiger.GraphSetting;
+using Pelralix.TradeTiger.GraphSettings;
+using Pelralix.TradeTiger.Favorites;
+using Pelralix.TradeTiger.TradingJournal;
+using Pelralix.TradeTiger.OrderPreview;
+using Pelralix.TradeTiger.OrderRequest;
+using Pelralix.TradeTiger.OrderReport;
+#endregion
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        #region Event Handlers : Mutual Funds
+
+        #region PreRequisites
+        /// <summary>
+        /// Runs the MF login, product-list and fund-list requests once per process. The static flag
+        /// is set only after all three calls return; if any of them throws, the flag stays false
+        /// and the next call repeats all three.
+        /// </summary>
+        public void MFPreRequest()
+        {
+            try
+            {
+                if (!Constants.IsMFPreRequestFlag)
+                {
+
+                    // This flag is set before the requests are sent.
+                    Constants.IsFrmCustDnt = true;
+
+                    // Refreshes the shared user id field, which the unlock checks also use.
+                    ix = GetUserId(Singleton.Instance);
+                    Singleton.Instance.Do_LoginPreRequisitesForMF(ix);
+                    Singleton.Instance.Do_ProductListMFRequisitesForMF(ix);
+                    Singleton.Instance.Do_FundListMFPreRequisitesForMF(ix);
+                    Constants.IsMFPreRequestFlag = true;
+                }
+
+            }
+            catch (Exception ex)
+            {
+
+                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+            }
+
+
+        }
+
+
+        #endregion
+        #region MFTab
+
+        #region Remove
+        /// <summary>
+        /// Removes the selected scheme from the last-focused MF watchlist, then shows the switch
+        /// button only if rows remain. Nothing happens if no MF watchlist has focus.
+        /// </summary>
+        private void MFRemove_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (Singleton.Instance.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                {
+                    Singleton.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].RemoveScripFm_OldBplus();
+                }
+
+                // The key is checked again because the removal may have closed or replaced the
+                // watchlist.
+                if (Singleton.Instance.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                {
+                    if (Singleton.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].gridControl1.VisibleRowCount > 0)
+                    {
+                        MFBPlusSwitchButtonShowHide(true);
+                    }
+                    else
+                    {
+                        MFBPlusSwitchButtonShowHide(false);
+                    }
+                }
+                e.Handled = true;
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+            }
+        }
+        #endregion
+
+        #region Remove All
+        private void MFRemoveAll_Click(object sender, RoutedEventArgs e)
+        {
+            MainWindow.RemoveAllMFBPlusWithEvenDemat(this);
+            e.Handled = true;
+        }
+        #endregion
+
+        #region GridLine
+        private void MFGridLines_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // This indexes without a ContainsKey check. With no focused MF watchlist it
+                // throws, and the exception is only logged.
+                if (Singleton.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].IsShowGridLines)
+                {
+                    Singleton.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].SetProperty(false);
+                }
+                else
+                {
+                    Singleton.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].SetProperty(true);
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+            }
+        }
+        #endregion
+
+        #region Save
+        private void MFSave_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (Singleton.Instance.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                {
+                    // The watchlist is saved first and then exported through ExportMFBPlus. The
+                    // returned path is not used here.
+                    string strPath = Singleton.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].SaveMarketWatch();
+
+                    ExportMFBPlus();
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+            }
+        }
+        #endregion
+
+        #region Load
+        private void MFLoad_Click(object sender, RoutedEventArgs e)
+        {
+            MainWindow.LoadMFBplus(this);
+            e.Handled = true;
+        }
+        #endregion
+
+        #region Columns
+        private void MFMangeColumns_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (Singleton.Instance.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                {
+                    // The popup is shown before the column editor runs and closed after it. The
+                    // edit happens while the popup covers the terminal.
+                    ShowPopUpWindow("ManageColumns");
+                    MFMarketWatchControl mFMarketWatchControl = Singleton.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch];
+                    ManageColumns_OldBplus(Singleton.Instance, mFMarketWatchControl);
+                    bool isClosed = WClosePopUpWindow("ManageColumns", true);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+            }
+        }
+
+        #endregion
+
+        #region Buy Scheme MenuItem
+        private void MFBuyScheme_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // When the terminal is locked, the user is asked to unlock through
+                // Do_CheckForUser, and the action runs only if IsUnlockSucces is true afterwards.
+                // All the MF menu and report handlers follow this same pattern.
+                if (!Constants.IsTerminalLocked)
+                {
+                    BuySchemeClick(this, null, null);
+                }
+                else
+                {
+                    UnLockTraderTerminal.Do_CheckForUser(Singleton.Instance, ix);
+                    if (IsUnlockSucces)
+                    {
+                        BuySchemeClick(this, null, null);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log("MFBuyScheme_Click" + ex.Message + ex.StackTrace);
+            }
+        }
+        #endregion
+
+        #region SIP MenuItem
+        private void MFSIP_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    NewSIPClick(this, null, null);
+                }
+                else
+                {
+                    UnLockTraderTerminal.Do_CheckForUser(Singleton.Instance, ix);
+                    if (IsUnlockSucces)
+                    {
+                        NewSIPClick(this, null, null);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+            }
+        }
+        #endregion
+
+        #region FlexSIP MenuItem
+        private void MFFlexSIP_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    SIPMFClick(this, null, null);
+                }
+                else
+                {
+                    UnLockTraderTerminal.Do_CheckForUser(Singleton.Instance, ix);
+                    if (IsUnlockSucces)
+                    {
+                        SIPMFClick(this, null, null);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+            }
+        }
+        #endregion
+
+        #endregion
+
+        #endregion
+        #region Event Handlers :Company Info
+
+        private void CompanyInfo_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                CompanyInfoMethod();
+
+                e.Handled = true;
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+            }
+        }
+        public void CompanyInfoMethod()
+        {
+
+            try
+            {
+                // When no market watch has focus, the general company-info page opens without a
+                // scrip.
+                if (Singleton.Instance.DicMarketWatchCollection.ContainsKey(Constants.LastFocusedMarketWatch))
+                {
+                    MarketWatchItem marketWatchItem = Singleton.Instance.DicMarketWatchCollection[Constants.LastFocusedMarketWatch].GetSelectedMarketWatchItem();
+                    // The scrip lookup runs twice. When it returns null, InfoClickIcon becomes
+                    // empty and the link ends up with no scrip id.
+                    marketWatchItem.InfoClickIcon = Singleton.GetScripNameInfoString(marketWatchItem.Exchange, marketWatchItem.ScripCode) != null ? ((ScripMaster)Singleton.GetScripNameInfoString(marketWatchItem.Exchange, marketWatchItem.ScripCode)).ID : string.Empty;
+
+                    string strLink = Links.WebLinks.LinkCompanyInfo + marketWatchItem.InfoClickIcon + "&BSSChartAvailable=0";
+                    LinkOpen(strLink, string.Empty, Links.WebLinks.OpenNewWindow);
+                }
+                else
+                {
+                    LinkOpen(Links.WebLinks.LinkCompanyInfo, string.Empty, Links.WebLinks.OpenNewWindow);
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+            }
+        }
+        #endregion
+
+        #region View and Print ScripMargin
+
+        private void LScripMargin_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Sub-brokers and branch users must pick a client. An empty client id, or one
+                // equal to the NSE SM exchange constant, is treated as no selection. Every other
+                // user type gets the page for its own BOID.
+                if (Singleton.GetUserType() == Constants.UserType.Sub_Broker || Singleton.GetUserType() == Constants.UserType.Branch)
+                {
+                    if (Constants.ConvertClientID.Length > 0 && Constants.ConvertClientID != Constants.NSE_SM_EXCHANGE)
+                    {
+
+                        string strLink = WebLinks.LinkScripMargin + Constants.ConvertClientID;
+                        LinkOpen(strLink, "", WebLinks.OpenNewWindow);
+                    }
+
+                    else
+                    {
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult mbr = CustomMessageBox.CustomMessageBox.ShowMessageBoxWindow("Please select  Client ID.", Global.Language.TextCustMessage);
+                    }
+
+                }
+                else
+                {
+                    string strLink = WebLinks.LinkScripMargin + Constants.BOID;
+                    LinkOpen(strLink, string.Empty, WebLinks.OpenNewWindow);
+                }
+                e.Handled = true;
+            }
+            catch (Exception ex)
+            {
+                // Any failure shows a generic "unable to launch web" message as well as being
+                // logged.
+                CustomMessageBox.CustomMessageBox.MessageBoxResult mbr = CustomMessageBox.CustomMessageBox.ShowMessageBoxWindow(Global.Language.TextUnableToLaunchWeb, Global.Language.TextCustMessage);
+
+                GlobalLogger.Instance.ApplicationLogger.Log(ex);
+            }
+        }
+        #endregion
+
+        #region Web Order Placement
+
+        private void WebOrderPlacement_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // A session id of zero means there is no connection, so no order page is opened.
+                if (Constants.SessionID == 0)
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbr = CustomMessageBox.CustomMessageBox.ShowMessageBoxWindow(Global.Language.TextTradeTigerIsNotConnected, Global.Language.TextCustMessage);
+                    return;
+                }
+
+                if (Singleton.GetUserType() == Constants.UserType.Sub_Broker || Singleton.GetUserType() == Constants.UserType.Branch)
+                {
+                    LinkOpen(WebLinks.LinkOrderPlacementDNTPB, Global.Language.TextWebOrderPlacement, WebLinks.OpenSecure);
+                    e.Handled = true;
+                }
+                else
+                {
+                    LinkOpen(WebLinks.LinkOrderPlacementNormal, Global.Language.TextWebOrderPlacement, WebLinks.OpenSecure);
+                    e.Handled = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+            }
+
+        }
+
+        public void CreateBrowserWindowWithLockUnlock(string path, string toolWndKey, string title, string browserOption, bool isSingleWindow = false)
+        {
+            try
+            {
+                // Holding Ctrl, or running a build where IsResponsiveRelease is false, clears the
+                // option so the page goes to the external handler instead of a docked tab.
+                if (Keyboard.Modifiers == ModifierKeys.Control || !Constants.IsResponsiveRelease)
+                {
+                    browserOption = string.Empty;
+                }
+
+                // Only the OpenSecure option opens a docked tab; any other value, including the
+                // empty string forced above, hands the URL to the shell through Process.Start, so
+                // it opens outside the terminal.
+                if (browserOption.Equals(WebLinks.OpenSecure))
+                {
+                    // Docked windows must be built on the window's dispatcher thread. From any
+                    // other thread the work is queued with BeginInvoke and this method returns
+                    // before the tab exists.
+                    if (Util.GetThreadForDispatcher(this.Dispatcher) != Util.GetMainThreadIDForDispatcher())
+                    {
+                        DispatcherOperation op1 = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
+                                new ThreadStart(delegate
+                                {
+                                    // Topmost is set for the duration of the queued build and
+                                    // cleared afterwards, so the window comes to the front only
+                                    // while the tab is being created.
+                                    Topmost = true;
+                                    // On the queued path, builds with IsResponsiveRelease false
+                                    // use the GeckoFx45 helper, and responsive builds use the
+                                    // built-in WebBrowser tab. IsGeckoBrowEnabled is only checked
+                                    // on the same-thread path.
+                                    if (!(Constants.IsResponsiveRelease))
+                                    {
+                                        GeckoFx45.CreateBrowserWindow(Singleton.Instance, path, toolWndKey, title, isSingleWindow);
+                                    }
+                                    else
+                                    {
+                                        CreateBrowserWindow(path, toolWndKey, title, isSingleWindow);
+                                    }
+                                    Topmost = false;
+                                }));
+                    }
+                    else if (Constants.IsGeckoBrowEnabled)
+                    {
+                        CreateGeckoBrowserWindow(path, toolWndKey, title, isSingleWindow);
+                    }
+                    else
+                    {
+                        CreateBrowserWindow(path, toolWndKey, title, isSingleWindow);
+                    }
+                }
+                else
+                {
+                    Process.Start(path);
+                }
+                // Every call, whether docked or external, writes a usage record with
+                // sub-transaction code 5 and the URL as its data.
+                UATTools uATTools = new UATTools();
+                uATTools.Data = path;
+                uATTools.SubTranCode = 5;
+                GlobalLogger.LogUAT(uATTools);
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log(ex);
+            }
+        }
+        private void CreateBrowserWindow(string path, string toolWndKey, string title, bool isSingleWindow)
+        {
+            try
+            {
+                ToolWindow toolWindow = null;
+                // With isSingleWindow set, an existing tab whose Title equals toolWndKey is reused
+                // instead of creating a second one. A match is found only when the caller passes
+                // the same string for title and toolWndKey, because new tabs take their Title from
+                // title (line 507).
+                if (isSingleWindow)
+                {
+                    if (LstBrowserWndwWithLockUnlock != null)
+                    {
+                        if (LstBrowserWndwWithLockUnlock.Count > 0)
+                        {
+                            toolWindow = LstBrowserWndwWithLockUnlock.FirstOrDefault(wndw => wndw.Title == toolWndKey);
+                        }
+                    }
+                }
+                if (toolWindow == null)
+                {
+
+                    DockPanel tempDockPanel = new DockPanel();
+                    tempDockPanel.LastChildFill = true;
+
+                    // ho is a shared field, so each new tab reassigns it to that tab's loading
+                    // caption. Any later use of ho refers to the most recent tab.
+                    ho = new TextBlock();
+                    ho.FontSize = 20;
+                    ho.TextAlignment = TextAlignment.Center;
+                    DockPanel.SetDock(ho, Dock.Top);
+                    ho.Text = Global.Language.TextLoadingPage;
+                    ho.Foreground = Singleton.getBrushforUI();
+                    tempDockPanel.Children.Add(ho);
+                    if (LstBrowserWndwWithLockUnlock == null)
+                    {
+                        LstBrowserWndwWithLockUnlock = new List<ToolWindow>();
+                    }
+                    toolWindow = new ToolWindow();
+                    // The tab is registered before it is docked. The single-window lookup above
+                    // therefore finds it on the next call even if docking later throws.
+                    LstBrowserWndwWithLockUnlock.Add(toolWindow);
+                    WebBrowser webBrowser = new WebBrowser();
+                    tempDockPanel.Children.Add(webBrowser);
+                    webBrowser.PreviewKeyDown += new KeyEventHandler(BrowserFrame_PreviewKeyDown);
+
+                    webBrowser.Source = new Uri(path);
+                    // Script errors are suppressed before the tab is shown, so page errors do not
+                    // pop up dialogs over the terminal.
+                    HideScriptErrors(webBrowser, true);
+
+                    toolWindow.Content = tempDockPanel;
+                    // Tag keeps the WebBrowser so handlers can reach it from the tool window
+                    // without searching its DockPanel content.
+                    toolWindow.Tag = webBrowser;
+                    webBrowser.Navigated += new NavigatedEventHandler(toolBrowWin_Navigated);
+
+                    toolWindow.Title = title;
+                    // The description uses the key only up to its first space; for example
+                    // "Research Page" gives the hyperlink text plus "Research".
+                    toolWindow.Description = Global.Language.TextPageHyperlink + toolWndKey.Split(' ')[0];
+                    akp.Windows.Add(toolWindow);
+                    toolWindow.Dock(akq, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
+                }
+
+                toolWindow.Activate();
+                bool isFocused = toolWindow.Focus();
+            }
+            catch (Exception ex)
+            {
+
+                GlobalLogger.Instance.ApplicationLogger.Log("CreateBrowserWindowInBWI" + ex);
+            }
+
+
+        }
+        public void CreateBrowserWindow(string path, string toolWndKey, string openSecure)
+        {
+
+            try
+            {
+                // With the Gecko browser enabled, every request goes through OpenBrowserWindow and
+                // returns at once. The Ctrl/external rule, the thread handling and the usage
+                // record below are skipped.
+                if (Constants.IsGeckoBrowEnabled)
+                {
+                    BrowserOptions browserOptions = new BrowserOptions();
+                    browserOptions.Url = path;
+                    browserOptions.ToolWindowKey = toolWndKey;
+                    OpenBrowserWindow(openSecure, browserOptions, null, false);
+                    return;
+                }
+
+                if (Keyboard.Modifiers == ModifierKeys.Control || !Constants.IsResponsiveRelease)
+                {
+                    openSecure = string.Empty;
+                }
+
+                if (openSecure.Equals(WebLinks.OpenSecure))
+                {
+                    if (Util.GetThreadForDispatcher(this.Dispatcher) != Util.GetMainThreadIDForDispatcher())
+                    {
+                        DispatcherOperation op1 = this.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
+                                new ThreadStart(delegate
+                                {
+                                    // The queued call uses the two-argument overload, not this
+                                    // method, so the secure option is not checked again on the UI
+                                    // thread.
+                                    CreateBrowserWindow(path, toolWndKey);
+                                }));
+                    }
+                    else
+                    {
+                        // BrowserWindow is overwritten on each call, so it always points at the
+                        // last tab opened here. Unlike the single-window path, this never reuses
+                        // an existing tab.
+                        BrowserWindow = new ToolWindow();
+                        WebBrowser webBrowser = new WebBrowser();
+                        webBrowser.PreviewKeyDown += new KeyEventHandler(BrowserFrame_PreviewKeyDown);
+                        webBrowser.Source = new Uri(path);
+                        HideScriptErrors(webBrowser, true);
+                        BrowserWindow.Content = webBrowser;
+                        BrowserWindow.Tag = webBrowser;
+                        BrowserWindow.Title = toolWndKey;
+                        // News tabs show the full key as their description. Other tabs show only
+                        // the first word after the hyperlink text.
+                        if (toolWndKey.Contains(Constants.NewsString))
+                        {
+                            BrowserWindow.Description = toolWndKey;
+                        }
+                        else
+                        {
+                            BrowserWindow.Description = Global.Language.TextPageHyperlink + toolWndKey.Split(' ')[0];
+                        }
+                        akp.Windows.Add(BrowserWindow);
+                        BrowserWindow.Dock(akq, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
+
+                        BrowserWindow.Activate();
+                        bool isFocused = BrowserWindow.Focus();
+                    }
+                }
+                else
+                {
+                    Process.Start(path);
+                }
+                UATTools uATTools = new UATTools();
+                uATTools.Data = path;
+                uATTools.SubTranCode = 5;
+                GlobalLogger.LogUAT(uATTools);
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log(ex);
+            }
+        }
+        #endregion
+
+        #region Events :Order Report, Portfolio Summary, Postion Report, Cash Statements
+
+        /// <summary>
+        /// Sets up MF access before any MF report opens: it blocks admin users who have advanced
+        /// orders enabled, authenticates or re-authenticates the current user, runs the one-time
+        /// prerequisites, and creates the report window once.
+        /// </summary>
+        public void MFReport()
+        {
+            try
+            {
+                if (Constants.IsLoggedIn)
+                {
+                    if (UserSetting.Instance.IsAdvanceOrderEnabled)
+                    {
+                        if (GetUserType() == Constants.User.Admin)
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.CustomMessageBox.ShowMessageBoxWindow(Global.Language.TextMFNotAvailable, Global.Language.TextMutualFund);
+                            return;
+                        }
+                    }
+                }
+                ix = GetUserId(Singleton.Instance);
+                // An empty user id means MF is unavailable. The user is told so and nothing is
+                // authenticated.
+                if (string.IsNullOrEmpty(ix))
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbr = CustomMessageBox.CustomMessageBox.ShowMessageBoxWindow(Global.Language.TextMFNotAvailable, Global.Language.TextMutualFund);
+                    return;
+                }
+                // Authentication state is kept per user id. An id seen before is re-authenticated
+                // with its existing entry. A new id gets an entry first, so the lookup at line 626
+                // cannot miss.
+                if (MFAuthHolder.Instance.dicMFAuthHolder.ContainsKey(ix))
+                {
+                    Singleton.Instance.Do_ReAuthenticateForMF(ix);
+                }
+                else
+                {
+                    MFAuthHolder.Instance.dicMFAuthHolder.Add(ix, new MFAuthentication());
+                    Singleton.Instance.Do_AuthenticateForMF(ix);
+                }
+                objMFAuthentication = MFAuthHolder.Instance.dicMFAuthHolder[ix];
+                // Prerequisites run after authentication. The static flag in MFPreRequest limits
+                // them to once per process, even when the user changes.
+                MFPreRequest();
+                objMFAuthentication.SetMFAccess(MFAccessInvoke.Report);
+                // The report control is created only once. Later reports reuse it and just switch
+                // pages through MFReportPage.
+                if (Singleton.Instance.oMFOrderReportControl == null)
+                {
+                    CreateMFReportWindow(Constants.MFReportKey);
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log("MFReport" + ex.Message + ex.StackTrace);
+            }
+        }
+
+        private void MFOrderReport_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    MFReport();
+                    MFReportPage(Constants.MFOrderReport);
+
+                }
+                else
+                {
+                    UnLockTraderTerminal.Do_CheckForUser(Singleton.Instance, ix);
+                    if (IsUnlockSucces)
+                    {
+                        MFReport();
+                        MFReportPage(Constants.MFOrderReport);
+                    }
+                }
+
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log("MFOrderReport_Click" + ex.Message + ex.StackTrace);
+            }
+        }
+
+
+        /// <summary>
+        /// This assumes MFReport left oMFOrderReportControl set. If MFReport returned early before
+        /// any window existed, the first line throws, and the caller's catch block logs it.
+        /// </summary>
+        private void MFReportPage(string toolWndKey)
+        {
+            Singleton.Instance.oMFOrderReportControl.CreateOrderReportDataGrid(toolWndKey);
+
+            // The popup keyed by MFReportKey is closed only once authentication is accepted.
+            // Otherwise it stays open.
+            if (objMFAuthentication.MFAuth == MFAuthAccepted.Accepted)
+            {
+                bool isClosed = WClosePopUpWindow(Constants.MFReportKey, true);
+            }
+
+            // For admin users, the report tab title shows the client selected in the client combo
+            // box. This assumes an item is selected.
+            if (GetUserType() == Constants.User.Admin)
+            {
+                AdminUserInfo AdminUserInfoObj = (AdminUserInfo)this.cmbPBClientList.SelectedItem;
+                ToolWindow tempToolWindow = ToolWndMFReport;
+                tempToolWindow.Title = Constants.ClientString + AdminUserInfoObj.PBClientCode;
+            }
+        }
+        private void MFPortfolioReport_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    MFReport();
+                    MFReportPage(Constants.MFPortfolioSummaryReport);
+                }
+                else
+                {
+                    UnLockTraderTerminal.Do_CheckForUser(Singleton.Instance, ix);
+                    if (IsUnlockSucces)
+                    {
+                        MFReport();
+                        MFReportPage(Constants.MFPortfolioSummaryReport);
+
+                    }
+                }
+
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log("MFPortfolioReport_Click" + ex.Message + ex.StackTrace);
+            }
+        }
+        private void MFSIPReport_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    MFReport();
+                    MFReportPage(Constants.MFSIPDetailsReport);
+
+                }
+                else
+                {
+                    UnLockTraderTerminal.Do_CheckForUser(Singleton.Instance, ix);
+                    if (IsUnlockSucces)
+                    {
+                        MFReport();
+                        MFReportPage(Constants.MFSIPDetailsReport);
+
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log("MFSIPReport_Click" + ex.Message + ex.StackTrace);
+            }
+        }
+
+
+        private void MFPostionReport_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    MFReport();
+                    MFReportPage(Constants.MFPositionReport);
+
+                }
+                else
+                {
+                    UnLockTraderTerminal.Do_CheckForUser(Singleton.Instance, ix);
+                    if (IsUnlockSucces)
+                    {
+                        MFReport();
+                        MFReportPage(Constants.MFPositionReport);
+
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log("MFPostionReport_Click" + ex.Message + ex.StackTrace);
+            }
+        }
+
+
+        private void MFCashStatement_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    MFReport();
+                    MFReportPage(Constants.MFCashStatementReport);
+
+
+
+                }
+                else
+                {
+                    UnLockTraderTerminal.Do_CheckForUser(Singleton.Instance, ix);
+                    if (IsUnlockSucces)
+                    {
+                        MFReport();
+                        MFReportPage(Constants.MFCashStatementReport);
+
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log("MFCashStatement_Click" + ex.Message + ex.StackTrace);
+            }
+        }
+
+        private void MFProfileReport_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    MFReport();
+                    MFReportPage(Constants.MFProfileReport);
+
+                }
+                else
+                {
+                    UnLockTraderTerminal.Do_CheckForUser(Singleton.Instance, ix);
+                    if (IsUnlockSucces)
+                    {
+                        MFReport();
+                        MFReportPage(Constants.MFProfileReport);
+
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log("MFPortfolioReport_Click" + ex.Message + ex.StackTrace);
+            }
+        }
+
+        #endregion
+        #region Events :Mutual Funds MenuItem
+
+        private void MFChart_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (Singleton.Instance.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                {
+                    string strScripCode = string.Empty;
+                    // This assumes a row is selected; otherwise the property access throws and the
+                    // exception is logged. MF charts always use the NSE SM exchange.
+                    strScripCode = Singleton.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].GetSelectedMFMarketWatchItem().ScripCode;
+
+                    GraphKey objGrphKey = new GraphKey();
+                    objGrphKey.ChartWithCompare = Constants.StringMutualFund;
+                    objGrphKey.ChartScrip = strScripCode;
+                    objGrphKey.ChartScripExchange = Constants.NSE_SM_EXCHANGE;
+
+                    // The chart is launched only when a scrip code was found; an empty code does
+                    // nothing.
+                    if (!string.IsNullOrEmpty(objGrphKey.ChartWithCompare))
+                    {
+                        if (!string.IsNullOrEmpty(objGrphKey.ChartScrip))
+                        {
+                            Singleton.Instance.LaunchChartWindow(objGrphKey.ChartWithCompare, objGrphKey.ChartScrip, false, false, false, false, null, null);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+            }
+        }
+
+        private void MFResearch_Click(object sender, RoutedEventArgs e)
+        {
+            LinkOpen(Links.WebLinks.LinkMutualFundResearch, Global.Language.TextMFResearch, Links.WebLinks.OpenSecure);
+        }
+        private void MFExport_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Export runs only while an MF watchlist has focus; otherwise the click is
+                // ignored.
+                if (Singleton.Instance.DicMFMarketWatchCollection.ContainsKey(Constants.LastFocusedMFMarketWatch))
+                {
+                    ExportMFMarketWatchGridToXLS(Singleton.Instance.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch]);
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalLogger.Instance.ApplicationLogger.Log(ex.ToString());
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,669 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Linq;
+using System.Text;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.AddScrip;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.Downloader;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.MarketDepth;
+using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.PortFolioGreeksWatch;
+using Pelralix.TradeTiger.ScripMasterDownloader;
+using Pelralix.TradeTiger.TradeTigerLayer;
+using FeedStructures;
+using Pelralix.TradeTiger.DataModel;
+
+namespace Pelralix.TradeTiger
+{
+    public sealed partial class TradeTigerClient
+    {
+        /// <summary>
+        /// Rebuilds Constants.lstVExchange from the per-exchange trade statuses. The list is
+        /// cleared first, so after a run it holds only the exchanges whose status is Open or
+        /// HalfHolidayOpen. If an exception is thrown partway through, the exception is logged and
+        /// the list stays partly filled.
+        /// </summary>
+        private void UpdateValidExchanges()
+        {
+            try
+            {
+                string cDate = String.Empty;
+                Constants.TradeStatus tradeStatus = Constants.TradeStatus.UnAvailable;
+                Exchange _currentExchangeType = Exchange.NC;
+
+                Constants.lstVExchange.Clear();
+
+                // There are nine slots, 0 to 8, and each one maps a trade status to a scrip master
+                // topic key and an Exchange value. The numbering matches the nIndex order used by
+                // SetApplyContinuousQuoting.
+                for (int i = 0; i < 9; i++)
+                {
+                    switch (i)
+                    {
+                        case 0: //NC
+                            tradeStatus = Constants.Trade_NC;
+                            cDate = "Topic_ScripMaster_NC_";
+                            _currentExchangeType = Exchange.NC;
+                            break;
+                        case 1: //BC
+                            tradeStatus = Constants.Trade_BC;
+                            cDate = "Topic_ScripMaster_BC_";
+                            _currentExchangeType = Exchange.BC;
+                            break;
+                        case 2: //NF
+                            tradeStatus = Constants.Trade_NF;
+                            cDate = "Topic_ScripMaster_NF_";
+                            _currentExchangeType = Exchange.NF;
+                            break;
+                        case 3: //BF
+                            tradeStatus = Constants.Trade_BF;
+                            cDate = "Topic_ScripMaster_BF_";
+                            _currentExchangeType = Exchange.BF;
+                            break;
+                        case 4: //MX
+                            tradeStatus = Constants.Trade_MX;
+                            cDate = "MX";
+                            _currentExchangeType = Exchange.MX;
+                            break;
+                        case 5: //NX
+                            tradeStatus = Constants.Trade_NX;
+                            cDate = "NX";
+                            _currentExchangeType = Exchange.NX;
+                            break;
+                        case 6: //RN
+                            tradeStatus = Constants.Trade_RN;
+                            // The RN slot uses the "Topic_ScripMaster_RX_" key, which is the same
+                            // key ResetScripMaster switches on for the RN exchange.
+                            cDate = "Topic_ScripMaster_RX_";
+                            _currentExchangeType = Exchange.RN;
+                            break;
+                        case 7: //RM
+                            tradeStatus = Constants.Trade_RM;
+                            cDate = "Topic_ScripMaster_RM_";
+                            _currentExchangeType = Exchange.RM;
+                            break;
+                        // This case never assigns _currentExchangeType, so it keeps the value from
+                        // slot 7. That is why the add below is guarded by the MF key: MF never
+                        // enters lstVExchange.
+                        case 8: //MF
+                            tradeStatus = Constants.Trade_MF;
+                            cDate = "Topic_ScripMaster_MF_";
+                            break;
+                    }
+
+                    // HalfHolidayOpen is treated the same as Open, so an exchange on a
+                    // half-holiday session still counts as valid.
+                    if (tradeStatus == Constants.TradeStatus.Open)
+                    {
+                        if (cDate != "Topic_ScripMaster_MF_")
+                        {
+                            Constants.lstVExchange.Add(_currentExchangeType);
+                        }
+                    }
+                    else if (tradeStatus == Constants.TradeStatus.HalfHolidayOpen)
+                    {
+                        if (cDate != "Topic_ScripMaster_MF_")
+                        {
+                            Constants.lstVExchange.Add(_currentExchangeType);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                DLLogger.GetInstance().Log(ex);
+            }
+        }
+
+        private void ResetScripMaster(string strTopicName)
+        {
+
+            if (strTopicName != null)
+            {
+
+                switch (strTopicName)
+                {
+                    case "Topic_ScripMaster_NC_":
+                        if (FeedServerExchanges.GetInstance().NCExchange.DicScripMaster.Count > 0)
+                            FeedServerExchanges.GetInstance().NCExchange.DicScripMaster.Clear();
+
+                        if (FeedServerExchanges.GetInstance().NCExchange.ReverseScripMaster.Count > 0)
+                            FeedServerExchanges.GetInstance().NCExchange.ReverseScripMaster.Clear();
+
+                        FeedServerExchanges.GetInstance().NCExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
+
+                        if (AddScripWindow != null)
+                            AddScripWindow.DownloadMasterStart("NC");
+                        break;
+                    case "Topic_ScripMaster_BC_":
+                        if (FeedServerExchanges.GetInstance().BCExchange.DicScripMaster.Count > 0)
+                            FeedServerExchanges.GetInstance().BCExchange.DicScripMaster.Clear();
+
+                        if (FeedServerExchanges.GetInstance().BCExchange.ReverseScripMaster.Count > 0)
+                            FeedServerExchanges.GetInstance().BCExchange.ReverseScripMaster.Clear();
+
+                        FeedServerExchanges.GetInstance().BCExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
+
+                        if (AddScripWindow != null)
+                            AddScripWindow.DownloadMasterStart("BC");
+                        break;
+                    case "Topic_ScripMaster_NF_":
+                        if (FeedServerExchanges.GetInstance().NFExchange.DicScripMaster.Count > 0)
+                            FeedServerExchanges.GetInstance().NFExchange.DicScripMaster.Clear();
+
+                        if (FeedServerExchanges.GetInstance().NFExchange.ReverseScripMaster.Count > 0)
+                            FeedServerExchanges.GetInstance().NFExchange.ReverseScripMaster.Clear();
+
+                        FeedServerExchanges.GetInstance().NFExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
+                        if (AddScripWindow != null)
+                            AddScripWindow.DownloadMasterStart("NF");
+                        if (this.downloader != null)
+                            this.downloader.DownloadMasterStart("NF");
+                        break;
+
+                    case "Topic_ScripMaster_BF_":
+                        if (FeedServerExchanges.GetInstance().BFExchange.DicScripMaster.Count > 0)
+                            FeedServerExchanges.GetInstance().BFExchange.DicScripMaster.Clear();
+
+                        if (FeedServerExchanges.GetInstance().BFExchange.ReverseScripMaster.Count > 0)
+                            FeedServerExchanges.GetInstance().BFExchange.ReverseScripMaster.Clear();
+
+                        FeedServerExchanges.GetInstance().BFExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
+                        if (AddScripWindow != null)
+                            AddScripWindow.DownloadMasterStart("BF");
+                        if (this.downloader != null)
+                            this.downloader.DownloadMasterStart("BF");
+                        break;
+
+                    case "MX":
+                        if (FeedServerExchanges.GetInstance().MXExchange.DicScripMaster.Count > 0)
+                            FeedServerExchanges.GetInstance().MXExchange.DicScripMaster.Clear();
+
+                        if (FeedServerExchanges.GetInstance().MXExchange.ReverseScripMaster.Count > 0)
+                            FeedServerExchanges.GetInstance().MXExchange.ReverseScripMaster.Clear();
+
+                        FeedServerExchanges.GetInstance().MXExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
+                        if (AddScripWindow != null)
+                            AddScripWindow.DownloadMasterStart("MX");
+                        if (this.downloader != null)
+                            this.downloader.DownloadMasterStart("MX");
+                        break;
+
+                    // The RM case only clears and flags the master. It starts no download here, so
+                    // one has to be triggered somewhere else.
+                    case "Topic_ScripMaster_RM_":
+                        if (FeedServerExchanges.GetInstance().RMExchange.DicScripMaster.Count > 0)
+                            FeedServerExchanges.GetInstance().RMExchange.DicScripMaster.Clear();
+
+                        if (FeedServerExchanges.GetInstance().RMExchange.ReverseScripMaster.Count > 0)
+                            FeedServerExchanges.GetInstance().RMExchange.ReverseScripMaster.Clear();
+
+                        FeedServerExchanges.GetInstance().RMExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
+                        break;
+
+                    case "NX":
+                        if (FeedServerExchanges.GetInstance().NXExchange.DicScripMaster.Count > 0)
+                            FeedServerExchanges.GetInstance().NXExchange.DicScripMaster.Clear();
+
+                        if (FeedServerExchanges.GetInstance().NXExchange.ReverseScripMaster.Count > 0)
+                            FeedServerExchanges.GetInstance().NXExchange.ReverseScripMaster.Clear();
+
+                        FeedServerExchanges.GetInstance().NXExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
+                        if (AddScripWindow != null)
+                            AddScripWindow.DownloadMasterStart("NX");
+                        if (this.downloader != null)
+                            this.downloader.DownloadMasterStart("NX");
+                        break;
+
+                    // MF has only a forward map to clear, and like RM it starts no download from
+                    // here.
+                    case "Topic_ScripMaster_MF_":
+                        if (FeedServerExchanges.GetInstance().MFExchange.DicScripMaster.Count > 0)
+                            FeedServerExchanges.GetInstance().MFExchange.DicScripMaster.Clear();
+
+                        FeedServerExchanges.GetInstance().MFExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
+                        break;
+
+                    // The RX topic key resets the RN exchange, and the downloads are started with
+                    // the "RX" code.
+                    case "Topic_ScripMaster_RX_":
+                        if (FeedServerExchanges.GetInstance().RNExchange.DicScripMaster.Count > 0)
+                            FeedServerExchanges.GetInstance().RNExchange.DicScripMaster.Clear();
+
+                        if (FeedServerExchanges.GetInstance().RNExchange.ReverseScripMaster.Count > 0)
+                            FeedServerExchanges.GetInstance().RNExchange.ReverseScripMaster.Clear();
+
+                        FeedServerExchanges.GetInstance().RNExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
+                        if (AddScripWindow != null)
+                            AddScripWindow.DownloadMasterStart("RX");
+                        if (this.downloader != null)
+                            this.downloader.DownloadMasterStart("RX");
+                        break;
+                }
+
+            }
+
+            // ProcessOrderMessage is queued on the add-scrip window's dispatcher so it runs on
+            // that window's UI thread. It is skipped when no window exists.
+            if (AddScripWindow != null)
+                AddScripWindow.Dispatcher.BeginInvoke(new Action(ProcessOrderMessage), System.Windows.Threading.DispatcherPriority.Normal);
+        }
+
+        /// <summary>
+        /// nIndex follows the slot order of UpdateValidExchanges: 0 NC, 1 BC, 2 NF, 3 BF, 4 MX, 5
+        /// NX. Any value outside 0 to 8 changes nothing.
+        /// </summary>
+        private void SetApplyContinuousQuoting(int nIndex, bool value)
+        {
+            try
+            {
+                switch (nIndex)
+                {
+                    case 0:
+                        Setting_ApplyContinuousQuoting_NC = value;
+                        break;
+                    case 1:
+                        Setting_ApplyContinuousQuoting_BC = value;
+                        break;
+                    case 2:
+                        Setting_ApplyContinuousQuoting_NF = value;
+                        break;
+                    case 3:
+                        Setting_ApplyContinuousQuoting_BF = value;
+                        break;
+                    case 4:
+                        Setting_ApplyContinuousQuoting_MX = value;
+                        break;
+                    case 5:
+                        Setting_ApplyContinuousQuoting_NX = value;
+                        break;
+                    case 6:
+                        Setting_ApplyContinuousQuoting_BX = value;
+                        break;
+                    case 7:
+                        Setting_ApplyContinuousQuoting_RX = value;
+                        break;
+                    case 8:
+                        Setting_ApplyContinuousQuoting_MF = value;
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                DLLogger.GetInstance().Log(ex);
+            }
+        }
+
+        /// <summary>
+        /// Sets the market status of seven exchanges to Blank. RN and MF are not included in this
+        /// list.
+        /// </summary>
+        public void ClearMarketStatus()
+        {
+            try
+            {
+                MarketStatus_Pre(FeedServerExchanges.GetInstance().NCExchange, Constants.Status.Blank);
+                MarketStatus_Pre(FeedServerExchanges.GetInstance().BCExchange, Constants.Status.Blank);
+                MarketStatus_Pre(FeedServerExchanges.GetInstance().NFExchange, Constants.Status.Blank);
+                MarketStatus_Pre(FeedServerExchanges.GetInstance().BFExchange, Constants.Status.Blank);
+                MarketStatus_Pre(FeedServerExchanges.GetInstance().MXExchange, Constants.Status.Blank);
+                MarketStatus_Pre(FeedServerExchanges.GetInstance().RMExchange, Constants.Status.Blank);
+                MarketStatus_Pre(FeedServerExchanges.GetInstance().NXExchange, Constants.Status.Blank);
+            }
+            catch (Exception ex)
+            {
+                DLLogger.GetInstance().Log(ex);
+            }
+        }
+
+        public void SetIsFromAddStudy(bool val)
+        {
+            IsFromAddStudy = val;
+        }
+
+        /// <summary>
+        /// Opens or activates the add-instrument dialog for the calling screen, sets its title and
+        /// tab state, and moves focus to the right input. A "MouseDoubleClick" source opens the
+        /// dialog modally in its own window instead of through the window manager.
+        /// </summary>
+        public void ShowAddScirpWindow(string triggerSource)
+        {
+            try
+            {
+                // The window is created lazily, so every member access below depends on
+                // AddScripAdd assigning AddScripWindow.
+                if (AddScripWindow == null)
+                {
+                    AddScripAdd();
+                }
+                AddScripWindow.ReceiveTriggerSource(triggerSource);
+
+                // Docked handling is skipped for double-click, because that path hosts the control
+                // in a modal window further down.
+                if (triggerSource != "MouseDoubleClick")
+                {
+                    // The dialog can already be registered under three different keys, and they
+                    // are checked in order: AddScrip first, then AddScripFno, then
+                    // AddScripCurrency. A new AddScrip window is opened only when none of them is
+                    // present.
+                    if (MainWindowManager.GetInstance().dicOpenWindows.Keys.Contains("AddScrip"))
+                    {
+                        DLLogger.GetInstance().Debug("Add study with bod");
+                        MainWindowManager.GetInstance().ActivateWindow("AddScrip", true);
+                    }
+                    else if (MainWindowManager.GetInstance().dicOpenWindows.Keys.Contains("AddScripFno"))
+                    {
+                        MainWindowManager.GetInstance().ActivateWindow("AddScripFno", true);
+                        // Reactivating the derivative or currency variant turns the derivative
+                        // combo back on, in case an earlier portfolio-greeks call disabled it.
+                        if (!AddScripWindow.cmbScripDerivative.IsEnabled)
+                        {
+                            AddScripWindow.cmbScripDerivative.IsEnabled = true;
+                        }
+                    }
+                    else if (MainWindowManager.GetInstance().dicOpenWindows.Keys.Contains("AddScripCurrency"))
+                    {
+                        MainWindowManager.GetInstance().ActivateWindow("AddScripCurrency", true);
+                        if (!AddScripWindow.cmbScripDerivative.IsEnabled)
+                        {
+                            AddScripWindow.cmbScripDerivative.IsEnabled = true;
+                        }
+                    }
+                    else
+                    {
+                        MainWindowManager.GetInstance().OpenWindow("AddScrip", null, false);
+                    }
+                }
+
+                if (triggerSource == "MarketWatch" || triggerSource == "Ticker")
+                {
+                    MainWindowManager.GetInstance().SetWindowTitle("AddScrip", "Add Scrip");
+                }
+                else if (triggerSource == "Chart" || triggerSource == "Chart")
+                {
+                    MainWindowManager.GetInstance().SetWindowTitle("AddScrip", "Add Chart Scrip");
+                }
+                else if (triggerSource == "MultiChart")
+                {
+                    MainWindowManager.GetInstance().SetWindowTitle("AddScrip", "Add Chart Scrip");
+                }
+                else if (triggerSource == "StockBoard")
+                {
+                    MainWindowManager.GetInstance().SetWindowTitle("AddScrip", "Add Scrip");
+                }
+                else
+                {
+                    // Any source not named in the checks above, including "MouseDoubleClick", gets
+                    // the "AddStudy" title.
+                    MainWindowManager.GetInstance().SetWindowTitle("AddScrip", "AddStudy");
+                }
+
+                // From the portfolio greeks screen, the underlying of the last focused watch is
+                // preselected and locked, so the user can only add that underlying's contracts. If
+                // that watch is not in the collection, the dialog opens without any preselection.
+                if (triggerSource == "PortFolioGreeksWatch")
+                {
+                    if (FeedServerExchanges.GetInstance().DicPortFGreeksWatchCollection.ContainsKey(Constants.LastFocusedPortfGreeksWatch))
+                    {
+                        if (PortFolioGreeksWatchControl.fnoOrCurrency == "RX")
+                        {
+                            AddScripWindow.tabAddScrip.SelectedIndex = 2;
+                            AddScripWindow.cmbScripCurrency.SelectedItem = FeedServerExchanges.GetInstance().DicPortFGreeksWatchCollection[Constants.LastFocusedPortfGreeksWatch].undlying;
+                            AddScripWindow.cmbScripCurrency.IsEnabled = false;
+                        }
+                        else
+                        {
+                            AddScripWindow.tabAddScrip.SelectedIndex = 1;
+                            AddScripWindow.cmbScripDerivative.SelectedItem = FeedServerExchanges.GetInstance().DicPortFGreeksWatchCollection[Constants.LastFocusedPortfGreeksWatch].undlying;
+                            AddScripWindow.cmbScripDerivative.IsEnabled = false;
+                            AddScripWindow.IsFromPortfolioGreeks = true;
+                        }
+                    }
+                }
+                else
+                {
+                    // For any other source, both combos are unlocked again so a lock left over
+                    // from a portfolio-greeks call does not persist.
+                    AddScripWindow.cmbScripDerivative.IsEnabled = true;
+                    AddScripWindow.cmbScripCurrency.IsEnabled = true;
+                }
+
+                // Focus goes to the main input of whichever tab is currently selected. A tab index
+                // above 3 leaves focus unchanged.
+                switch (AddScripWindow.tabAddScrip.SelectedIndex)
+                {
+                    case 0:
+                        AddScripWindow.txtScrNameEq.Focus();
+                        AddScripWindow.txtScrNameEq.SelectAll();
+                        break;
+                    case 1:
+                        AddScripWindow.cmbScripDerivative.Focus();
+                        break;
+                    case 2:
+                        AddScripWindow.cmbScripNameCommodity.Focus();
+                        break;
+                    case 3:
+                        AddScripWindow.cmbScripCurrency.Focus();
+                        break;
+                }
+                if (triggerSource == "MouseDoubleClick")
+                {
+                    DLLogger.GetInstance().Debug("Double Click Addstudy");
+                    // This variable is read from Constants.RecentlyOpenedGraph but is not used
+                    // afterwards.
+                    Window currentCharApp = Constants.RecentlyOpenedGraph;
+                    IsfromChart = true;
+                    Window win = new Window();
+                    win.Title = "AddStudy";
+                    // The add-scrip control becomes the content of a new 400 by 400 window.
+                    // ShowDialog blocks until that window is closed, so IsfromChart stays true for
+                    // the whole modal session.
+                    win.Content = AddScripWindow;
+                    win.Width = 400;
+                    win.Height = 400;
+                    this.bn = win;
+                    bn.ShowDialog();
+                }
+                else
+                {
+                    IsfromChart = false;
+                }
+            }
+            catch (Exception ex)
+            {
+                DLLogger.GetInstance().Error("ShowAddScirpWindow : " + ex.Message + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Tears down the market and order connections. The dummy disconnect message is sent only
+        /// when the socket is connected, the network is up and the primary client is active.
+        /// Everything after that runs unconditionally, whichever way the send check went.
+        /// </summary>
+        public void DisConnect()
+        {
+            try
+            {
+                if (isSocketConnect)
+                {
+                    if (Constants.IsNetworkAvailable)
+                    {
+                        if (MWAPI.GetInstance().PrimClient)
+                        {
+                            StringBuilder sb = new StringBuilder();
+                            // The message is pipe-delimited: session id, the code 2001, an empty
+                            // field, a fixed text, then disconnectMessage.
+                            string strData = sb.Append(Constants.SessionID).Append("|").Append(2001).Append("|")
+                                .Append("").Append("|").Append("Dummy Disconnect Request").Append("|").Append(disconnectMessage).ToString();
+                            MWAPI.GetInstance().Send(strData);
+                            // The connection timer is restarted right after the send, before the
+                            // connections are stopped.
+                            MWConnectionTime.Instance.Restart_MWApi_Timer();
+                        }
+                    }
+                }
+
+                // Stall monitoring is stopped before Disconnect is called, so the disconnect
+                // itself is not reported as a stall.
+                MWAPI.GetInstance().StalledStop(true);
+                BOAPI.GetInstance().StalledStop(true);
+                MWAPI.GetInstance().Disconnect();
+                BOAPI.GetInstance().Disconnect();
+                Toolsfactory.GetInstance().DisconnectTooling();
+                if (MD != null)
+                    MD.ApplyDisconnection(false);
+            }
+            catch (Exception ex)
+            {
+                DLLogger.GetInstance().Error(ex.Message + ex.StackTrace);
+            }
+        }
+
+        /// <summary>
+        /// Returns a tick for a scrip code from the exchange's cached scrip map. If the code is not
+        /// cached, it registers a new instrument through NewInst and returns null, so callers must
+        /// allow for null on the first lookup. A null or unknown topic also returns null.
+        /// </summary>
+        private Tick PreCalTick(string strTopicName, string scripCode)
+        {
+            Tick tick = null;
+            try
+            {
+                if (strTopicName != null)
+                {
+                    switch (strTopicName)
+                    {
+                        case "Topic_Fed_NC_":
+                            if (FeedServerExchanges.GetInstance().NCExchange.DicScripCode.ContainsKey(scripCode))
+                            {
+                                tick = Helper.ToTick(FeedServerExchanges.GetInstance().NCExchange.DicScripCode[scripCode]);
+                            }
+                            else
+                            {
+                                MarketWatchItem mwm = new MarketWatchItem();
+                                mwm.Variant = "NC";
+                                mwm.TopicName = "Topic_Fed_NC_";
+                                mwm.ScripCode = scripCode;
+                                FeedServerExchanges.GetInstance().NewInst(mwm, true, Constants.TTModules.Login);
+                            }
+                            break;
+                        case "Topic_Fed_BC_":
+                            if (FeedServerExchanges.GetInstance().BCExchange.DicScripCode.ContainsKey(scripCode))
+                            {
+                                tick = Helper.ToTick(FeedServerExchanges.GetInstance().BCExchange.DicScripCode[scripCode]);
+                            }
+                            else
+                            {
+                                MarketWatchItem mwm = new MarketWatchItem();
+                                mwm.Variant = "BC";
+                                mwm.TopicName = "Topic_Fed_BC_";
+                                mwm.ScripCode = scripCode;
+                                FeedServerExchanges.GetInstance().NewInst(mwm, true, Constants.TTModules.Login);
+                            }
+                            break;
+                        case "Topic_Fed_NF_":
+                            if (FeedServerExchanges.GetInstance().NFExchange.DicScripCode.ContainsKey(scripCode))
+                            {
+                                tick = Helper.ToTick(FeedServerExchanges.GetInstance().NFExchange.DicScripCode[scripCode]);
+                            }
+                            else
+                            {
+                                MarketWatchItem mwm = new MarketWatchItem();
+                                // The Variant strings are not uniform across exchanges. NF uses
+                                // "NFO", BF uses "BFO" and RM uses "MCX", while the others repeat
+                                // the exchange code.
+                                mwm.Variant = "NFO";
+                                mwm.TopicName = "Topic_Fed_NF_";
+                                mwm.ScripCode = scripCode;
+                                FeedServerExchanges.GetInstance().NewInst(mwm, true, Constants.TTModules.Login);
+                            }
+                            break;
+                        case "Topic_Fed_BF_":
+                            if (FeedServerExchanges.GetInstance().BFExchange.DicScripCode.ContainsKey(scripCode))
+                            {
+                                tick = Helper.ToTick(FeedServerExchanges.GetInstance().BFExchange.DicScripCode[scripCode]);
+                            }
+                            else
+                            {
+                                MarketWatchItem mwm = new MarketWatchItem();
+                                mwm.Variant = "BFO";
+                                mwm.TopicName = "Topic_Fed_BF_";
+                                mwm.ScripCode = scripCode;
+                                FeedServerExchanges.GetInstance().NewInst(mwm, true, Constants.TTModules.Login);
+                            }
+                            break;
+                        case "Topic_Fed_MX_":
+                            if (FeedServerExchanges.GetInstance().MXExchange.DicScripCode.ContainsKey(scripCode))
+                            {
+                                tick = Helper.ToTick(FeedServerExchanges.GetInstance().MXExchange.DicScripCode[scripCode]);
+                            }
+                            else
+                            {
+                                MarketWatchItem mwm = new MarketWatchItem();
+                                mwm.Variant = "MX";
+                                mwm.TopicName = "Topic_Fed_MX_";
+                                mwm.ScripCode = scripCode;
+                                FeedServerExchanges.GetInstance().NewInst(mwm, true, Constants.TTModules.Login);
+                            }
+                            break;
+                        case "Topic_Fed_NX_":
+                            if (FeedServerExchanges.GetInstance().NXExchange.DicScripCode.ContainsKey(scripCode))
+                            {
+                                tick = Helper.ToTick(FeedServerExchanges.GetInstance().NXExchange.DicScripCode[scripCode]);
+                            }
+                            else
+                            {
+                                MarketWatchItem mwm = new MarketWatchItem();
+                                mwm.Variant = "NX";
+                                mwm.TopicName = "Topic_Fed_NX_";
+                                mwm.ScripCode = scripCode;
+                                FeedServerExchanges.GetInstance().NewInst(mwm, true, Constants.TTModules.Login);
+                            }
+                            break;
+                        // The RX feed topic is looked up against the RN exchange map.
+                        case "Topic_Fed_RX_":
+                            if (FeedServerExchanges.GetInstance().RNExchange.DicScripCode.ContainsKey(scripCode))
+                            {
+                                tick = Helper.ToTick(FeedServerExchanges.GetInstance().RNExchange.DicScripCode[scripCode]);
+                            }
+                            else
+                            {
+                                MarketWatchItem mwm = new MarketWatchItem();
+                                mwm.Variant = "RX";
+                                mwm.TopicName = "Topic_Fed_RX_";
+                                mwm.ScripCode = scripCode;
+                                FeedServerExchanges.GetInstance().NewInst(mwm, true, Constants.TTModules.Login);
+                            }
+                            break;
+                        case "Topic_Fed_RM_":
+                            if (FeedServerExchanges.GetInstance().RMExchange.DicScripCode.ContainsKey(scripCode))
+                            {
+                                tick = Helper.ToTick(FeedServerExchanges.GetInstance().RMExchange.DicScripCode[scripCode]);
+                            }
+                            else
+                            {
+                                MarketWatchItem mwm = new MarketWatchItem();
+                                mwm.Variant = "MCX";
+                                mwm.TopicName = "Topic_Fed_RM_";
+                                mwm.ScripCode = scripCode;
+                                FeedServerExchanges.GetInstance().NewInst(mwm, true, Constants.TTModules.Login);
+                            }
+                            break;
+                    }
+                }
+
+            }
+            catch (Exception ex)
+            {
+                DLLogger.GetInstance().Error(ex.Message + ex.StackTrace);
+            }
+            return tick;
+        }
+    }
+}

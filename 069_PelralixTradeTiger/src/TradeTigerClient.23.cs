@@ -1,0 +1,844 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Messaging;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using ActiproSoftware.Windows.Controls.Docking;
+using FeedStructures;
+using Pelralix.TradeTiger.AddScrip;
+using Pelralix.TradeTiger.AdminReport;
+using Pelralix.TradeTiger.AdvanceOptionChain;
+using Pelralix.TradeTiger.AdvancedMarketSummary;
+using Pelralix.TradeTiger.AlertToTrade;
+using Pelralix.TradeTiger.BulkOrder;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.DynamicClass;
+using Pelralix.TradeTiger.DynamicGridCalss;
+using Pelralix.TradeTiger.ErrorLog;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.GraphSettings;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.IgniteScanner;
+using Pelralix.TradeTiger.MarketDepth;
+using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.MFMarketWatch;
+using Pelralix.TradeTiger.MFOrder;
+using Pelralix.TradeTiger.MFOrderReport;
+using Pelralix.TradeTiger.OptionCalculator;
+using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.PriceAlert;
+using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.ScripMasterDownloader;
+using Pelralix.TradeTiger.StockBoard;
+using Pelralix.TradeTiger.TradeTigerLayer;
+using Pelralix.TradeTiger.TraderLibrary;
+using Pelralix.TradeTiger.TS.Equity;
+using Pelralix.TradeTiger.TS.MutualFund;
+using Pelralix.TradeTiger.Ticker;
+using Pelralix.TradeTiger.UserSettings;
+using Pelralix.TradeTiger.Login;
+using System.IO.Compression;
+using System.Security.Cryptography;
+using System.ServiceModel;
+using WinForms = System.Windows.Forms;
+using System.Security.Principal;
+
+namespace Pelralix.TradeTiger
+{
+    public sealed partial class TradeTigerClient
+    {
+        #region PriceAlert
+        public void mnuPriceAlert_Click(MarketWatchItem mktItem)
+        {
+            try
+            {
+                MarketWatchVO _tick = null;
+                string strExCode = string.Empty;
+                string strExType = mktItem.Exchange;
+
+                // Each exchange string maps to its own exchange object for the subscription
+                // lookup. An unknown exchange leaves _tick null, which falls through to the
+                // SendScrip request below.
+                switch (strExType)
+                {
+                    case "NSE":
+                        RTTL.CheckScripSubscribedinMarket(
+                            Client.NCExchange.ExchangeType, mktItem.Token, out _tick);
+                        break;
+
+                    case "NFO":
+                        RTTL.CheckScripSubscribedinMarket(
+                            Client.NFExchange.ExchangeType, mktItem.Token, out _tick);
+                        break;
+
+                    case "BSE":
+                        RTTL.CheckScripSubscribedinMarket(
+                            Client.BCExchange.ExchangeType, mktItem.Token, out _tick);
+                        break;
+
+                    case "BFO":
+                        RTTL.CheckScripSubscribedinMarket(
+                            Client.BFExchange.ExchangeType, mktItem.Token, out _tick);
+                        break;
+
+                    case "MCX":
+                        RTTL.CheckScripSubscribedinMarket(
+                            Client.MXExchange.ExchangeType, mktItem.Token, out _tick);
+                        break;
+
+                    case "NCX":
+                        RTTL.CheckScripSubscribedinMarket(
+                            Client.NXExchange.ExchangeType, mktItem.Token, out _tick);
+                        break;
+                    case "CDS":
+                        RTTL.CheckScripSubscribedinMarket(
+                            Client.RNExchange.ExchangeType, mktItem.Token, out _tick);
+                        break;
+
+                    case "BCD":
+                        RTTL.CheckScripSubscribedinMarket(
+                            Client.RMExchange.ExchangeType, mktItem.Token, out _tick);
+                        break;
+
+                    default:
+                        break;
+                }
+
+                // A subscribed tick supplies the last traded price. Without a tick, the scrip is
+                // requested with the Price_Alert code and strExCode stays empty, so the alert
+                // window gets an empty price.
+                if (_tick != null)
+                {
+                    float todayPrice = Convert.ToSingle(_tick.LTP);
+                    strExCode = todayPrice.ToString();
+                    // float.ToString never returns an empty string, so this request only runs if
+                    // that changes. The returned tick is not used; the price shown comes from the
+                    // subscribed tick alone.
+                    if (strExCode.Trim().Length == 0)
+                    {
+                        Tick streamLtp = SendScrip(mktItem.Exchange, mktItem.Token, Constants.RequestTranCode.Price_Alert);
+                    }
+                }
+                else
+                {
+                    Tick streamLtp = SendScrip(mktItem.Exchange, mktItem.Token, Constants.RequestTranCode.Price_Alert);
+                }
+
+                // The docking window is opened before scrip and price are set, so
+                // PriceAlertControl exists when AddScrip and SetPrice run.
+                Constants.MainWindows.OpenDockingWindow(Constants.STR_Exe_PriceAlert, null, false);
+                bool isExists = Constants.MainWindows.UpdateTabState(Constants.STR_Exe_PriceAlert, true);
+                PriceAlertControl.AddScrip(mktItem.Exchange, mktItem.Token, mktItem.Symbol);
+                PriceAlertControl.SetPrice(strExCode);
+            }
+            catch (Exception ex)
+            {
+                Log.Ex(ex);
+            }
+        }
+        #endregion PriceAlert
+
+        #region Add Scrip
+        /// <summary>
+        /// The scrip master for the given exchange is saved with its size and header, and the
+        /// add-scrip list is then refreshed. Exchange codes not listed do nothing. Failures are
+        /// logged by message only.
+        /// </summary>
+        private void UpdateAddScrip(Constants.ExCode eExCode)
+        {
+            try
+            {
+                long iSize = 0;
+                switch (eExCode)
+                {
+                    // The BSE futures branch saves the BF dictionary but takes its size from
+                    // NFExchange, unlike every other branch, which reads the size from its own
+                    // exchange.
+                    case Constants.ExCode.BSE_FUTURE:
+                        Dictionary<string, DerScripMaster> dicBFScrip = Client.BFExchange.DicScripMaster;
+                        iSize = Client.NFExchange.ScripMasterSize;
+                        bool isBFSaved = RTTL.SaveScripMaster(dicBFScrip, iSize.ToString(), Constants.BSEAllScripHeader, null);
+                        AddScripWindow.UpdateScrip(Client.BFExchange.ExchangeName, Client.BFExchange.ScripMaster);
+                        break;
+
+                    case Constants.ExCode.NSE_FUTURE:
+                        Dictionary<string, DerScripMaster> dicNFScrip = Client.NFExchange.DicScripMaster;
+                        iSize = Client.NFExchange.ScripMasterSize;
+                        bool isNFSaved = RTTL.SaveScripMaster(dicNFScrip, iSize.ToString(), Constants.AllScripHeader, null);
+                        AddScripWindow.UpdateScrip(Client.NFExchange.ExchangeName, Client.NFExchange.ScripMaster);
+                        break;
+
+                    // NBFO and MCX_SX both refresh the currency master held by RNExchange.
+                    case Constants.ExCode.NBFO:
+                    case Constants.ExCode.MCX_SX:
+                        Dictionary<string, CurrencyScripMaster> dicRNScrip = Client.RNExchange.DicScripMaster;
+                        iSize = Client.RNExchange.ScripMasterSize;
+                        bool isRNSaved = RTTL.SaveCurrencyScripMaster(dicRNScrip, iSize.ToString(), Constants.CurrAllScripHeader, null);
+                        AddScripWindow.UpdateScrip(Client.RNExchange.ExchangeName, Client.RNExchange.ScripMaster);
+                        break;
+
+                    case Constants.ExCode.BCD:
+                        Dictionary<string, CurrencyScripMaster> dicRMScrip = Client.RMExchange.DicScripMaster;
+                        iSize = Client.RMExchange.ScripMasterSize;
+                        bool isRMSaved = RTTL.SaveCurrencyScripMaster(dicRMScrip, iSize.ToString(), Constants.BSECurrAllScripHeader, null);
+                        AddScripWindow.UpdateScrip(Client.RMExchange.ExchangeName, Client.RMExchange.ScripMaster);
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Ex(ex.Message);
+            }
+        }
+
+        private void OnLogMessage(object sender, string message)
+        {
+            Log.Ex(message);
+        }
+        #endregion Add Scrip
+
+        #region MF Acceptance
+
+        public void ProcessMFAcceptance(string CustomerId)
+        {
+            try
+            {
+                // The indexer throws KeyNotFoundException for a customer with no entry in the auth
+                // holder map, which the catch logs. The caller must register the holder first.
+                var authHolder = ApplicationSetting.dicMFAuthHolder[CustomerId];
+
+                // A null message means no acceptance data exists yet, so the cache is built first.
+                // If building it sets a message, the check below shows that message and stops.
+                if (authHolder.AuthErrorMessage == null)
+                {
+                    CreateAcceptanceCache(CustomerId);
+                }
+                // An empty message means success, while null means not yet loaded; both continue
+                // past this check.
+                if (!String.IsNullOrEmpty(authHolder.AuthErrorMessage))
+                {
+                    CustomMessageBox.CustomMessageBox.Show(Constants.True + " " + authHolder.AuthErrorMessage,
+                                Constants.Invest, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning,
+                                CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    return;
+                }
+                if (authHolder.AuthAccepted == MFAuthAccepted.True)
+                {
+                    MFAccessInvoke strAccessMessageType = authHolder.MFAccessMessageType;
+
+                    switch (strAccessMessageType)
+                    {
+                        case MFAccessInvoke.OrderMFItem:
+                            // The terms dialog and report window are WPF UI and must run on the
+                            // main window's dispatcher. Invoke blocks the caller until it
+                            // finishes, while the pending case below queues with BeginInvoke and
+                            // does not wait.
+                            if (Constants.MainWindows.Dispatcher.CheckAccess() == false)
+                            {
+                                Constants.MainWindows.Dispatcher.Invoke(
+                                    DispatcherPriority.Normal,
+                                    new ThreadStart(delegate()
+                                    {
+                                        ShowMFTermsnCondition(authHolder.AuthMessageHeader, authHolder.AuthMessage, CustomerId);
+                                    }));
+                            }
+                            else
+                            {
+                                ShowMFTermsnCondition(authHolder.AuthMessageHeader, authHolder.AuthMessage, CustomerId);
+                            }
+                            break;
+
+                        case MFAccessInvoke.MFReports:
+                            // The report window is only opened when no control exists yet, so a
+                            // repeated request does not reopen or move it.
+                            if (oMFOrderReportControl == null)
+                            {
+                                if (Constants.MainWindows.Dispatcher.CheckAccess() == false)
+                                {
+                                    Constants.MainWindows.Dispatcher.Invoke(
+                                        DispatcherPriority.Normal,
+                                        new ThreadStart(OpenMFOrderReportControl));
+                                }
+                                else
+                                {
+                                    Constants.MainWindows.ShowToolWindow(Constants.STR_Exe_MFOrderReport);
+                                    // The window floats at 850 by 375, offset from the primary
+                                    // screen centre. On a 1920 by 1080 screen its top-left corner
+                                    // lands at (760, 315).
+                                    Constants.MainWindows.ToolWndMFReport.Float(
+                                        new Point(SystemParameters.PrimaryScreenWidth / 2d - 200d, SystemParameters.PrimaryScreenHeight / 2d - 225d),
+                                        new Size(850d, 375d));
+                                }
+                            }
+                            break;
+                    }
+                }
+                else if (authHolder.AuthAccepted == MFAuthAccepted.PendingTurn)
+                {
+                    Constants.MainWindows.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
+                        new ThreadStart(OpenPendingMFAcceptancePage));
+                }
+
+            }
+            catch (Exception ex)
+            {
+                Log.Ex(Constants.STR_EventType_ME + ex.Message + ex.StackTrace);
+            }
+        }
+
+        public void MFAcceptanceRequest(string CustomerId)
+        {
+            try
+            {
+                // A null or empty customer id sends nothing.
+                if (String.IsNullOrEmpty(CustomerId))
+                    return;
+
+                TermsnCondition terms = new TermsnCondition();
+                OrderReportHeader header = new OrderReportHeader();
+                header.ExCode = Constants.SessionID.ToString();
+                header.Exchange = 1627.ToString();
+                header.RequestType = (short)Constants.DataRequestType.SelectRecord;
+                header.SchemeName = "ALL";
+                header.SyncronizeDate = string.Empty;
+                header.TradeType = string.Empty;
+                header.UserId = string.Empty;
+                header.CustomerID = Constants.STR_MF_AllCustomer;
+                terms.header = header;
+                terms.CustomerId = CustomerId;
+                terms.MessageHeader = string.Empty;
+                terms.Message = string.Empty;
+                // The request is serialized through ToString and sent over the market watch
+                // channel. The reply is expected asynchronously.
+                RTTLInstance.UpdateMarketWatch(terms.ToString(), false);
+            }
+            catch (Exception ex)
+            {
+                Log.Ex(Constants.STR_EventType_ME + ex.Message + ex.StackTrace);
+            }
+        }
+
+        #endregion MF Acceptance
+
+        #region MF Order
+
+        internal void OpenOrderMFItem()
+        {
+            oNormalOrderWindow.UpdateScripList(Client.MFExchange.DicScripMaster);
+        }
+        #endregion MF Order
+
+        #region Normal Order
+
+        internal void CallNormalOrder()
+        {
+            // The order window is created on first use only; later calls just show it again.
+            if (oNormalOrderWindow == null)
+            {
+                NormalOrder();
+            }
+            Constants.MainWindows.ShowOrderWindow();
+        }
+        #endregion Normal Order
+
+
+        #region BulkOrder
+        internal void SetBulkorderWarehouse()
+        {
+            try
+            {
+                // Nothing is loaded until the bulk order control exists.
+                if (BulkOrderControl == null)
+                    return;
+
+                // Exchanges loaded depend on the application id. NSEFUTURES loads all eight,
+                // NSESLBSELB leaves out MCX and NCX, and RollOver loads only MCX and NCX. Empty
+                // reverse masters are skipped.
+                switch (Constants.AppID)
+                {
+                    case Constants.AppIDs.NSEFUTURES:
+
+                        if (Client.NFExchange.ReverseScripMaster.Count > 0)
+                        {
+                            BulkOrderControl.AddToWareHouse(
+                                                            Constants.NSEF,
+                                                            Client.NFExchange.ReverseScripMaster
+                                                           );
+                        }
+
+                        if (Client.BCExchange.ReverseScripMaster.Count > 0)
+                        {
+                            BulkOrderControl.AddToWareHouse(
+                                                            Constants.BSEC,
+                                                            Client.BCExchange.ReverseScripMaster
+                                                           );
+                        }
+
+                        if (Client.NCExchange.ReverseScripMaster.Count > 0)
+                        {
+                            BulkOrderControl.AddToWareHouse(
+                                                            Constants.NSEC,
+                                                            Client.NCExchange.ReverseScripMaster
+                                                           );
+                        }
+
+                        if (Client.BFExchange.ReverseScripMaster.Count > 0)
+                        {
+                            BulkOrderControl.AddToWareHouse(
+                                                            Constants.BSEF,
+                                                            Client.BFExchange.ReverseScripMaster
+                                                           );
+                        }
+
+                        if (Client.RNExchange.ReverseScripMaster.Count > 0)
+                        {
+                            BulkOrderControl.AddToWareHouse(
+                                                            Constants.MCXSX,
+                                                            Client.RNExchange.ReverseScripMaster
+                                                           );
+                        }
+
+                        if (Client.RMExchange.ReverseScripMaster.Count > 0)
+                        {
+                            BulkOrderControl.AddToWareHouse(
+                                                            Constants.BCD,
+                                                            Client.RMExchange.ReverseScripMaster
+                                                           );
+                        }
+                        if (Client.MXExchange.ReverseScripMaster.Count > 0)
+                        {
+                            BulkOrderControl.AddToWareHouse(Constants.MCX,
+                                                            Client.MXExchange.ReverseScripMaster);
+                        }
+
+                        if (Client.NXExchange.ReverseScripMaster.Count > 0)
+                        {
+                            BulkOrderControl.AddToWareHouse(
+                                                           Constants.NCX,
+                                                           Client.NXExchange.ReverseScripMaster
+                                                          );
+
+                            // The NCX order entry check only runs after NCX scrips have been
+                            // added.
+                            BulkOrderControl.CheckNCXOrderEntry();
+                        }
+                        break;
+
+                    case Constants.AppIDs.NSESLBSELB:
+                        if (Client.NFExchange.ReverseScripMaster.Count > 0)
+                        {
+                            BulkOrderControl.AddToWareHouse(
+                                                            Constants.NSEF,
+                                                            Client.NFExchange.ReverseScripMaster
+                                                           );
+                        }
+
+                        if (Client.BCExchange.ReverseScripMaster.Count > 0)
+                        {
+                            BulkOrderControl.AddToWareHouse(
+                                                            Constants.BSEC,
+                                                            Client.BCExchange.ReverseScripMaster
+                                                           );
+                        }
+
+                        if (Client.NCExchange.ReverseScripMaster.Count > 0)
+                        {
+                            BulkOrderControl.AddToWareHouse(
+                                                            Constants.NSEC,
+                                                            Client.NCExchange.ReverseScripMaster
+                                                           );
+                        }
+
+                        if (Client.BFExchange.ReverseScripMaster.Count > 0)
+                        {
+                            BulkOrderControl.AddToWareHouse(
+                                                            Constants.BSEF,
+                                                            Client.BFExchange.ReverseScripMaster
+                                                           );
+                        }
+
+                        if (Client.RNExchange.ReverseScripMaster.Count > 0)
+                        {
+                            BulkOrderControl.AddToWareHouse(
+                                                            Constants.MCXSX,
+                                                            Client.RNExchange.ReverseScripMaster
+                                                           );
+                        }
+
+                        if (Client.RMExchange.ReverseScripMaster.Count > 0)
+                        {
+                            BulkOrderControl.AddToWareHouse(
+                                                            Constants.BCD,
+                                                            Client.RMExchange.ReverseScripMaster
+                                                           );
+                        }
+
+                        break;
+
+                    case Constants.AppIDs.RollOver://only MCX & NCX
+                        if (Client.MXExchange.ReverseScripMaster.Count > 0)
+                        {
+                            BulkOrderControl.AddToWareHouse(Constants.MCX,
+                                                            Client.MXExchange.ReverseScripMaster);
+                        }
+
+                        if (Client.NXExchange.ReverseScripMaster.Count > 0)
+                        {
+                            BulkOrderControl.AddToWareHouse(
+                                                           Constants.NCX,
+                                                           Client.NXExchange.ReverseScripMaster
+                                                          );
+
+                            BulkOrderControl.CheckNCXOrderEntry();
+                        }
+                        break;
+                }
+                // The UI load runs for every application id, including ids with no matching case.
+                BulkOrderControl.LoadDataInUi();
+            }
+            catch (Exception e)
+            {
+                Log.Ex(e);
+            }
+        }
+        #endregion Bulk Order
+
+        #region Admin Report
+        private void AdminReport()
+        {
+            // The bulk order window is created on demand. If creation fails, the warehouse loading
+            // is skipped but the admin report still opens.
+            if (BulkOrderWindow == null)
+            {
+                BulkOrderCon();
+            }
+
+            if (BulkOrderWindow != null)
+            {
+                switch (Constants.AppID)
+                {
+                    // Unlike SetBulkorderWarehouse, these calls add reverse masters even when they
+                    // are empty.
+                    case Constants.AppIDs.NSEFUTURES:
+                        BulkOrderWindow.AddToWareHouse(
+                                                        Constants.NSEF,
+                                                        Client.NFExchange.ReverseScripMaster
+                                                       );
+
+                        BulkOrderWindow.AddToWareHouse(
+                                                        Constants.NSEC,
+                                                        Client.NCExchange.ReverseScripMaster
+                                                       );
+
+                        BulkOrderWindow.AddToWareHouse(
+                                                        Constants.BSEC,
+                                                        Client.BCExchange.ReverseScripMaster
+                                                       );
+                        BulkOrderWindow.AddToWareHouse(Constants.MCX,
+                                                       Client.MXExchange.ReverseScripMaster);
+                        BulkOrderWindow.AddToWareHouse(
+                                                       Constants.NCX,
+                                                       Client.NXExchange.ReverseScripMaster
+                                                      );
+                        BulkOrderWindow.AddToWareHouse(
+                                                        Constants.BSEF,
+                                                        Client.BFExchange.ReverseScripMaster
+                                                       );
+
+                        BulkOrderWindow.AddToWareHouse(
+                                                        Constants.MCXSX,
+                                                        Client.RNExchange.ReverseScripMaster
+                                                       );
+
+                        BulkOrderWindow.AddToWareHouse(
+                                                        Constants.BCD,
+                                                        Client.RMExchange.ReverseScripMaster
+                                                       );
+
+                        break;
+
+                    case Constants.AppIDs.NSESLBSELB:
+                        BulkOrderWindow.AddToWareHouse(
+                                                        Constants.NSEF,
+                                                        Client.NFExchange.ReverseScripMaster
+                                                       );
+
+                        BulkOrderWindow.AddToWareHouse(
+                                                        Constants.NSEC,
+                                                        Client.NCExchange.ReverseScripMaster
+                                                       );
+
+                        BulkOrderWindow.AddToWareHouse(
+                                                        Constants.BSEC,
+                                                        Client.BCExchange.ReverseScripMaster
+                                                       );
+
+                        BulkOrderWindow.AddToWareHouse(
+                                                        Constants.BSEF,
+                                                        Client.BFExchange.ReverseScripMaster
+                                                       );
+
+                        BulkOrderWindow.AddToWareHouse(
+                                                        Constants.MCXSX,
+                                                        Client.RNExchange.ReverseScripMaster
+                                                       );
+
+                        BulkOrderWindow.AddToWareHouse(
+                                                        Constants.BCD,
+                                                        Client.RMExchange.ReverseScripMaster
+                                                       );
+
+                        break;
+
+                    case Constants.AppIDs.RollOver:
+                        BulkOrderWindow.AddToWareHouse(Constants.MCX,
+                                                        Client.MXExchange.ReverseScripMaster);
+
+                        BulkOrderWindow.AddToWareHouse(
+                                                       Constants.NCX,
+                                                       Client.NXExchange.ReverseScripMaster
+                                                      );
+
+                        break;
+                }
+            }
+
+            // The bulk order control is loaded again and the admin window is shown before its
+            // dashboard is filled, so AdminReportWindow must exist by the time
+            // OpenAdminReportWindow runs.
+            SetBulkorderWarehouse();
+            Constants.MainWindows.ShowAdminReportWindow();
+            OpenAdminReportWindow();
+        }
+
+        /// <summary>
+        /// this function loads data into adminReportWindows
+        /// </summary>
+        private void OpenAdminReportWindow()
+        {
+            try
+            {
+                // Every exchange dashboard is reset with null data before Configure runs.
+                if (AdminReportWindow != null)
+                {
+                    AdminReportWindow.UpdateDashBord(null, Constants.NSEC);
+                    AdminReportWindow.UpdateDashBord(null, Constants.BSEC);
+                    AdminReportWindow.UpdateDashBord(null, Constants.NBFO);
+                    AdminReportWindow.UpdateDashBord(null, Constants.NSEF);
+                    AdminReportWindow.UpdateDashBord(null, Constants.BSEF);
+                    AdminReportWindow.UpdateDashBord(null, Constants.MCXFO);
+                    AdminReportWindow.UpdateDashBord(null, Constants.NCXFO);
+                    AdminReportWindow.UpdateDashBord(null, Constants.MCXSX);
+                    AdminReportWindow.UpdateDashBord(null, Constants.BCD);
+                    AdminReportWindow.Configure();
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Ex("0: " + ex.ToString());
+            }
+        }
+        #endregion Admin Report
+
+        #region Order Report Rep
+
+        public static void MXOrderConfirmation(string[] data)
+        {
+            try
+            {
+                string sScripName = string.Empty;
+                string sLockInPeriod = string.Empty;
+                string sFundName = string.Empty;
+                // data[3] is the key into the order history. A confirmation for an order not held
+                // there is dropped without a log entry. The array must hold at least 11 entries,
+                // and 14 or 15 for the exchanges handled below, or the catch logs the resulting
+                // exception.
+                if (!Constants.DicOrderHistory.ContainsKey(data[3]))
+                {
+                    return;
+                }
+                OrderInfo oInfo = Constants.DicOrderHistory[data[3]];
+
+                // Update Order History 
+                UpdateOrderHistory(data[3], oInfo);
+
+                // The confirmation fields sit at different positions by exchange. Cash and futures
+                // on NSE and BSE carry scrip name, lock-in period and fund at indexes 12 to 14,
+                // while MCX and NCX carry them at 11 to 13. For any other exchange code the three
+                // stay empty.
+                switch (Constants.GetExCode(oInfo.ExCode))
+                {
+                    case Constants.ExCode.NSE_CASH:
+                    case Constants.ExCode.NSE_FUTURE:
+                    case Constants.ExCode.BSE_CASH:
+                    case Constants.ExCode.BSE_FUTURE:
+                        sScripName = data[12];
+                        sLockInPeriod = data[13];
+                        sFundName = data[14];
+                        break;
+                    case Constants.ExCode.MCX:
+                    case Constants.ExCode.NCX:
+                        sScripName = data[11];
+                        sLockInPeriod = data[12];
+                        sFundName = data[13];
+                        break;
+                }
+
+                OrderConfirmationMessage objOrderConf = new OrderConfirmationMessage();
+                objOrderConf.ScripName = sScripName;
+                objOrderConf.LockinPeriod = sLockInPeriod;
+                objOrderConf.Fund = sFundName;
+                objOrderConf.Exchange = oInfo.ExCode;
+                objOrderConf.OrderNo = data[9];
+                objOrderConf.StatusDesc = data[10];
+                // The order number from data[9] is recorded on the stored OrderInfo before its
+                // status fields are copied. The copied DetailStatus and StatusType therefore
+                // reflect whatever SetOrderConfirmDetails changes.
+                oInfo.SetOrderConfirmDetails(objOrderConf.OrderNo);
+
+                objOrderConf.DetailStatus = oInfo.DetailStatus;
+                objOrderConf.RecordType = oInfo.RecordType;
+                objOrderConf.TradeType = oInfo.TradeType;
+                objOrderConf.RequestType = oInfo.RequestType;
+                objOrderConf.StatusType = oInfo.StatusType.ToString();
+                objOrderConf.SyncronizedDate = oInfo.SyncronizedDate;
+                objOrderConf.TotalQty = oInfo.TotalQty;
+                objOrderConf.ClientId = oInfo.ClientId;
+                objOrderConf.CustomerId = oInfo.CustomerId;
+                objOrderConf.ClientName = oInfo.ClientName;
+
+                // Only sub-dealer users forward the confirmation to the advisory windows, and here
+                // it happens before the record window is published.
+                if (Constants.UserClientType == Constants.User.SubDealer)
+                {
+                    Constants.AdvisoryWindows.ordConfirmation(objOrderConf.OrderNo);
+                }
+
+                PublishOrderConfirmationToRecordInfroWindow(objOrderConf.ToString(), objOrderConf.Exchange);
+            }
+            catch (Exception ex)
+            {
+                Log.Ex(ex);
+            }
+
+        }
+
+        public static void CashOrderConfirmation(string[] data)
+        {
+            try
+            {
+                string sScripName = string.Empty;
+                string sLockInPeriod = string.Empty;
+                string sFundName = string.Empty;
+                // Confirmations whose key in data[3] is not in the order history are ignored. The
+                // array length rules of MXOrderConfirmation apply here as well.
+                if (!Constants.DicOrderHistory.ContainsKey(data[3]))
+                {
+                    return;
+                }
+                OrderInfo oInfo = Constants.DicOrderHistory[data[3]];
+
+                // Update Order History 
+                UpdateOrderHistory(data[3], oInfo);
+
+                // The field positions follow the same layout as MXOrderConfirmation: NSE and BSE
+                // cash and futures use indexes 12 to 14, MCX and NCX use 11 to 13, and other codes
+                // leave the three fields empty.
+                switch (Constants.GetExCode(oInfo.ExCode))
+                {
+                    case Constants.ExCode.NSE_CASH:
+                    case Constants.ExCode.NSE_FUTURE:
+                    case Constants.ExCode.BSE_CASH:
+                    case Constants.ExCode.BSE_FUTURE:
+                        sScripName = data[12];
+                        sLockInPeriod = data[13];
+                        sFundName = data[14];
+                        break;
+                    case Constants.ExCode.MCX:
+                    case Constants.ExCode.NCX:
+                        sScripName = data[11];
+                        sLockInPeriod = data[12];
+                        sFundName = data[13];
+                        break;
+                }
+
+                var objOrderConf = new OrderConfirmationMessage();
+                objOrderConf.ScripName = sScripName;
+                objOrderConf.LockinPeriod = sLockInPeriod;
+                objOrderConf.Fund = sFundName;
+                objOrderConf.Exchange = oInfo.ExCode;
+                objOrderConf.OrderNo = data[9];
+                objOrderConf.StatusDesc = data[10];
+                // This runs before the copy of DetailStatus and the other status fields, so the
+                // message carries the state after the order number is applied.
+                oInfo.SetOrderConfirmDetails(objOrderConf.OrderNo);
+
+                objOrderConf.DetailStatus = oInfo.DetailStatus;
+                objOrderConf.RecordType = oInfo.RecordType;
+                objOrderConf.TradeType = oInfo.TradeType;
+                objOrderConf.RequestType = oInfo.RequestType;
+                objOrderConf.StatusType = oInfo.StatusType.ToString();
+                objOrderConf.SyncronizedDate = oInfo.SyncronizedDate;
+                objOrderConf.TotalQty = oInfo.TotalQty;
+                objOrderConf.ClientId = oInfo.ClientId;
+                objOrderConf.CustomerId = oInfo.CustomerId;
+                objOrderConf.ClientName = oInfo.ClientName;
+                objOrderConf.ProductType = oInfo.ProductType;
+
+                // Qty is only set when some quantity remains; with RemainingQty zero the message
+                // carries no Qty. For Buy or Cover it is TotalQty minus RemainingQty, so TotalQty
+                // 100 with RemainingQty 40 gives 60. For any other trade type the two are added,
+                // so the same numbers give 140.
+                if (oInfo.RemainingQty.ToDecimal() != decimal.Zero)
+                {
+                    if (oInfo.TradeType == Constants.OrderTradeType.Buy || oInfo.TradeType == Constants.OrderTradeType.Cover)
+                    {
+                        objOrderConf.Qty = Convert.ToString(oInfo.TotalQty.ToDecimal() - oInfo.RemainingQty.ToDecimal());
+                    }
+                    else
+                        objOrderConf.Qty = Convert.ToString(oInfo.TotalQty.ToDecimal() + oInfo.RemainingQty.ToDecimal());
+
+                    objOrderConf.UserType = oInfo.UserType;
+                }
+
+                // Buy, sell and stop-loss prices are only filled in when a non-zero stop-loss
+                // price exists. For Buy or Cover the order price is the buy side and the target is
+                // the sell side; for other trade types the two are swapped.
+                if (oInfo.StopLossPrice.ToDecimal() != decimal.Zero)
+                {
+                    if (oInfo.TradeType == Constants.OrderTradeType.Buy || oInfo.TradeType == Constants.OrderTradeType.Cover)
+                    {
+                        objOrderConf.BuyPrice = oInfo.OrderPrice;
+                        objOrderConf.SellPrice = oInfo.TargetPrice;
+                    }
+                    else
+                    {
+                        objOrderConf.BuyPrice = oInfo.TargetPrice;
+                        objOrderConf.SellPrice = oInfo.OrderPrice;
+                    }
+                    objOrderConf.StopLossPrice = oInfo.StopLossPrice;
+                }
+
+                PublishOrderConfirmationToRecordInfroWindow(objOrderConf.ToString(), objOrderConf.Exchange);
+                // The status description from data[10] is passed to the advisory report after the
+                // record window has been updated.
+                UpdateAdvisoryOrderReport(data[10], oInfo);
+            }
+            catch (Exception ex)
+            {
+                Log.Ex(ex);
+            }
+
+        }
+
+        #endregion Order Report Rep
+    }
+}

@@ -1,0 +1,835 @@
+using System;
+using System.Text;
+using System.Collections.Generic;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using System.Timers;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using System.Windows.Forms;
+using System.Windows.Controls.Primitives;
+using System.Runtime.CompilerServices;
+using System.Security.Cryptography;
+using System.ServiceModel;
+using Pelralix.TradeTiger.AddScrip;
+using Pelralix.TradeTiger.AddStgyScrip;
+using Pelralix.TradeTiger.AdminReport;
+using Pelralix.TradeTiger.AdvanceOptionChain;
+using Pelralix.TradeTiger.AdvancedMarketSummary;
+using Pelralix.TradeTiger.AlertToTrade;
+using Pelralix.TradeTiger.BulkOrder;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Downloader;
+using Pelralix.TradeTiger.ExchangeIndices;
+using Pelralix.TradeTiger.GraphSettings;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.Utility;
+using Pelralix.TradeTiger.Indices;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.IgniteScanner;
+using Pelralix.TradeTiger.Login;
+using Pelralix.TradeTiger.UserSettings;
+using Pelralix.TradeTiger.MarketDepth;
+using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.MFAddScrip;
+using Pelralix.TradeTiger.MFMarketWatch;
+using Pelralix.TradeTiger.MFOrder;
+using Pelralix.TradeTiger.MFOrderReport;
+using Pelralix.TradeTiger.NewsandEvents;
+using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.OptionCalculator;
+using Pelralix.TradeTiger.OptionChain;
+using Pelralix.TradeTiger.Order.OrderViewModel;
+using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.PriceAlert;
+using Pelralix.TradeTiger.RawSocket;
+using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.ReportServices;
+using Pelralix.TradeTiger.RelativeStrength;
+using Pelralix.TradeTiger.SheruAmibroker;
+using Pelralix.TradeTiger.ScripMasterDownloader;
+using Pelralix.TradeTiger.SpanCalculator;
+using Pelralix.TradeTiger.StockBoard;
+using Pelralix.TradeTiger.Ticker.AdvanceOptionChain;
+using Pelralix.TradeTiger.Ticker.AlertToTrade;
+using Pelralix.TradeTiger.Ticker.BulkOrder;
+using Pelralix.TradeTiger.Ticker.DataProviders;
+using Pelralix.TradeTiger.Ticker.Downloader.SendMail;
+using Pelralix.TradeTiger.Ticker.Global;
+using Pelralix.TradeTiger.Ticker.Ignite;
+using Pelralix.TradeTiger.Ticker.IgniteScanner;
+using Pelralix.TradeTiger.Ticker.MarketWatch;
+using Pelralix.TradeTiger.Ticker.OptionChain;
+using Pelralix.TradeTiger.Ticker.Order;
+using Pelralix.TradeTiger.Ticker.Order.OrderViewModel;
+using Pelralix.TradeTiger.Ticker.Order.RecurringOrder;
+using Pelralix.TradeTiger.Ticker.Order.Trailing;
+using Pelralix.TradeTiger.Ticker.Research;
+using Pelralix.TradeTiger.Ticker.Research.Downloader;
+using Pelralix.TradeTiger.Ticker.Views;
+using Pelralix.TradeTiger.Ticker.Views.FloatingWindow;
+using Pelralix.TradeTiger.TraderLibrary;
+using Pelralix.TradeTiger.TradeTigerLayer;
+using Pelralix.TradeTiger.TS.Equity;
+using Pelralix.TradeTiger.Ticker.Views.TS.Equity;
+using Pelralix.TradeTiger.OrderReport.Views.TS.Equity;
+using Pelralix.TradeTiger.Ticker.Orders.TS.Equity;
+using Pelralix.TradeTiger.Ticker.Sound;
+using Pelralix.TradeTiger.SkeletonViews;
+using Pelralix.TradeTiger.OrderReport.Views;
+using Pelralix.TradeTiger.Validations;
+
+
+namespace Pelralix.TradeTiger
+{
+    public sealed partial class TradeTigerClient
+    {
+
+        #region  Public Members
+
+        /// <summary>
+        /// To receive the cash order confirmation from Server side
+        /// </summary>
+        /// <param name="data">Array string data</param>
+        public void CashOrderConfirmationNew(string[] data)
+        {
+            try
+            {
+                #region Variable Declaration
+
+                string spName = string.Empty;
+                string surName = string.Empty;
+                string brName = string.Empty;
+                // The order is looked up by the local order id in field 3; with no match the
+                // confirmation is dropped without a dialog or risk entry.
+                var ordFn = OrderHelper.GetOrderDetail(data[3]);
+                IOrder neword = null;
+
+                #endregion Variable Declaration
+                if (ordFn != null)
+                    neword = ordFn.Item1;
+                if (neword == null)
+                    return;
+
+                // Risk data is recorded twice: here under the local order id (field 3), and after
+                // the dialog under the gateway id (field 10), so either id later finds the same
+                // account and TSL flag.
+                SaveOrderDetailsToLocal(data[3], neword);
+
+                // Only broker logins keep the link between the selected client and the gateway
+                // order number.
+                if (Constants.User.AsBroker == Ticker.Global.Utility.Helper.GetUserType())
+                {
+                    OBOHelper.SSaveOBOOrderNoToSPData(Constants.SelectedClientId, data[10]);
+                }
+                // If the trade type text does not parse, TryParse leaves this at the enum's
+                // default value rather than throwing.
+                Constants.OrderTradeType orderTradeType;
+                var exc = neword.ExchangeType;
+
+                // Field positions shift by exchange: equity and F&O put order no, log id and user
+                // type at 12–14, commodity at 11–13. Currency F&O and mutual fund set none, so
+                // those three stay empty strings.
+                switch (exc)
+                {
+                    //For NSE
+                    case Exchange.NSE:
+                    case Exchange.BSE:
+                    case Exchange.NFO:
+                    case Exchange.BFO:
+                        #region NSE
+
+                        // Order No
+                        spName = data[12];
+                        // LogID
+                        surName = data[13];
+                        //OrderUserType
+                        brName = data[14];
+                        break;
+                    #endregion
+                    //For MCX
+                    case Exchange.MCX:
+                    case Exchange.NCDEX:
+                        #region MCX
+                        // Order No
+                        spName = data[11];
+                        // LogID
+                        surName = data[12];
+                        //OrderUserType
+                        brName = data[13];
+                        break;
+                    #endregion
+                    case Exchange.Currencyfo:
+                        break;
+                    //MF
+                    case Exchange.Mutual_Fund:
+                        break;
+                }
+
+                // The parse result is ignored; a failed parse only leaves the default trade type.
+                System.Enum.TryParse(Helper.GetTradeType(neword).ToString(), out orderTradeType);
+                // Create the OrderConfirmation Message to Show the Order Confirmation 
+                var ocm = new OrderConfirmationMessage();
+                ocm.OrderId = spName;
+                ocm.LogId = surName;
+                ocm.OrderUserType = brName;
+                ocm.ExchangeType = neword.ExchangeType.ToString();
+
+                ocm.AccountId = data[9];
+                ocm.GatewayId = data[10];
+                // The order takes its status from the freshly built message, so it shows whatever
+                // status OrderConfirmationMessage starts with.
+                neword.OrderStatus = ocm.Status;
+
+                ocm.Price = neword.Price.ToString();
+
+                // A zero price marks a market order; any non-zero price is shown as a limit order.
+                ocm.OrderPriceType = neword.Price == decimal.Zero ? Constants.OrderPriceType.Market : Constants.OrderPriceType.Limit;
+                ocm.Type = neword.Type;
+                ocm.ProductType = neword.TradeType;
+                ocm.ScripId = neword.ItemId.ToString();
+                ocm.CompanyName = neword.Name;
+                ocm.ScripPrice = neword.ScripPrice.ToString();
+                ocm.TradedOrderType = neword.SubType;
+                ocm.ExpDate = neword.ExpiryDate;
+                ocm.Quantity = neword.Quantity;
+                ocm.Strategy = neword.AdvOrderType;
+                ocm.TradeType = neword.TradeType.ToString().ToUpper();
+                ocm.OrderTradeType = orderTradeType;
+
+                // Only bracket, bracket TSL, normal and TSL orders get a message text; other
+                // strategy types show the dialog without one.
+                switch (neword.AdvOrderType)
+                {
+                    #region Bracket Order and Bracket with TSL Order
+
+                    case AdvOrderType.Bracket:
+                    case AdvOrderType.BracketTSL:
+                        ocm.Message = Language.GetMsgById(5801);
+
+                        // Bracket TSL is handled in the same case, so both casts are tried. A
+                        // bracket TSL order that also implements IBracketOrder gets target, stop
+                        // loss and disclosed quantity as well as the trailing price.
+                        var bracketOrder = neword as IBracketOrder;
+                        if (bracketOrder != null)
+                        {
+                            switch (neword.Type)
+                            {
+                                case BuySellType.Buy:
+                                    {
+                                        ocm.TargetPrice = bracketOrder.Target.ToString();
+                                        ocm.StoplossPrice = bracketOrder.StopLoss.ToString();
+                                        break;
+                                    }
+                                // For a sell bracket the Target and StopLoss values are shown
+                                // swapped. Sell target 95 and stop loss 105 on the order appear as
+                                // target 105 and stop loss 95.
+                                case BuySellType.Sell:
+                                    {
+                                        ocm.TargetPrice = bracketOrder.StopLoss.ToString();
+                                        ocm.StoplossPrice = bracketOrder.Target.ToString();
+                                        break;
+                                    }
+                            }
+
+                            ocm.DiscloseQty = bracketOrder.DiscloseQty.ToString();
+                        }
+
+                        var order = neword as IBracketTSLOrder;
+                        if (order != null)
+                        {
+                            switch (neword.Type)
+                            {
+                                case BuySellType.Buy:
+                                    {
+                                        // Buy trailing price is scrip price plus the trigger
+                                        // offset. Scrip 100 with trigger 2 shows 102.
+                                        ocm.TrailingPrice = Helper.FormatTrailingString(neword.ScripPrice + order.StopLossTriggerPrice);
+                                        break;
+                                    }
+                                case BuySellType.Sell:
+                                    {
+                                        // Sell trailing price is scrip price minus the trigger
+                                        // offset. Scrip 100 with trigger 2 shows 98.
+                                        ocm.TrailingPrice = Helper.FormatTrailingString(neword.ScripPrice - order.StopLossTriggerPrice);
+                                        break;
+                                    }
+                            }
+                        }
+
+                        break;
+
+                    #endregion Bracket Order and Bracket with TSL Order
+
+                    #region Normal Order
+
+                    case AdvOrderType.Normal:
+                        ocm.Message = Language.GetMsgById(5816);
+                        break;
+
+                    #endregion Normal Order
+
+                    #region TSL Order
+
+                    case AdvOrderType.TSL:
+                        ocm.Message = Language.GetMsgById(5829);
+                        var tslOrder = neword as ITSLOrder;
+                        if (tslOrder != null)
+                        {
+                            switch (neword.Type)
+                            {
+                                case BuySellType.Buy:
+                                    {
+                                        // Same rule as bracket TSL: buy adds the trigger offset to
+                                        // the scrip price (100 + 2 = 102).
+                                        ocm.TrailingPrice = Helper.FormatTrailingString(neword.ScripPrice + tslOrder.StopLossTriggerPrice);
+                                        break;
+                                    }
+                                case BuySellType.Sell:
+                                    {
+                                        // Sell subtracts the offset (100 − 2 = 98).
+                                        ocm.TrailingPrice = Helper.FormatTrailingString(neword.ScripPrice - tslOrder.StopLossTriggerPrice);
+                                        break;
+                                    }
+                            }
+
+                            ocm.DiscloseQty = tslOrder.DiscloseQty.ToString();
+                        }
+                        break;
+
+                    #endregion TSL Order
+                }
+                // The user setting only hides the dialog. The order fields are cleared and the
+                // risk data saved either way.
+                if (!AppSettings.GetInstance().DoNotShowMsgOrderConfirmation)
+                {
+                    CustomMessageBox.ShowDailogBox(ocm.ToString(), Helper.PrepareOrderConfirmationMessage(ocm));
+                }
+
+                //Clear the order placement window            
+                CommonHelpers.ClearOrderFields();
+                //Save Order details in RiskData for risk management mesages
+                SaveOrderDetailsToLocal(data[10], Helper.ConvertIOrderToOrder(neword));
+                // The new report view is refreshed only for broker users with the report feature
+                // active. Invoke blocks until the UI thread has run it.
+                if (Constants.GetUserType() == Constants.UserType.Broker)
+                {
+                    var isRptActive = AppSettings.GetInstance().isRptActive;
+                    if (isRptActive == true && Constants.IsNewReport == true)
+                    {
+                        System.Windows.Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(ShowNewReport));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                TraceLogger.GetInstance().LogException(ex);
+            }
+
+
+        }
+        #endregion
+
+        #region Tick
+        /// <summary>
+        /// Creates or updates the risk entry for an order id. An existing entry keeps its ClientId.
+        /// A new entry gets NotApplicable as ClientId.
+        /// </summary>
+        private static void SaveOrderDetailsToLocal(string localOrderId, OrderInfo order)
+        {
+            try
+            {
+                RiskData riskData;
+                // To find or add the risk data based on the local order id
+                if (Client.GetInstance().DicOrderDetails.ContainsKey(localOrderId))
+                {
+                    riskData = Client.GetInstance().DicOrderDetails[localOrderId];
+                    riskData.AccountId = Convert.ToString(order.AccountId);
+                    riskData.IsTslTarget = order.IsTslTarget;
+                    riskData.ParentOrderNo = order.Price;
+                }
+                else
+                {
+                    riskData = new RiskData();
+                    riskData.AccountId = Convert.ToString(order.AccountId);
+                    riskData.IsTslTarget = order.IsTslTarget;
+                    riskData.ClientId = Constants.NotApplicable;
+                    riskData.ParentOrderNo = order.Price;
+                    Client.GetInstance().DicOrderDetails.Add(localOrderId, riskData);
+                }
+            }
+            catch (Exception ex)
+            {
+                TraceLogger.GetInstance().Log(Language.GetMsgById(68) + ex + Language.GetMsgById(69) + localOrderId);
+            }
+        }
+
+        // Save the risk data for sp order
+        private static void SaveOrderDetailsToLocal(string localOrderId, IPlan order)
+        {
+            try
+            {
+                if (order == null)
+                {
+                    return;
+                }
+
+
+                RiskData riskData;
+                // To find or add the risk data based on the local order id
+                if (Client.GetInstance().DicOrderDetails.ContainsKey(localOrderId))
+                {
+                    // To get the local order details and to update the riskdata details
+                    riskData = Client.GetInstance().DicOrderDetails[localOrderId];
+                    riskData.AccountId = order.AccountId;
+                    riskData.IsTslTarget = order.IsTslTarget;
+                    riskData.ParentOrderNo = order.Price;
+                }
+                else
+                {
+                    riskData = new RiskData();
+                    riskData.AccountId = order.AccountId;
+                    riskData.IsTslTarget = order.IsTslTarget;
+                    riskData.ClientId = Constants.NotApplicable;
+                    riskData.ParentOrderNo = order.Price;
+                    Client.GetInstance().DicOrderDetails.Add(localOrderId, riskData);
+                }
+            }
+            catch (Exception ex)
+            {
+                TraceLogger.GetInstance().Log(Language.GetMsgById(68) + ex + Language.GetMsgById(69) + localOrderId);
+            }
+        }
+        /// <summary>
+        /// Broker-house messages are subscribed only for the two known server kinds, and only while
+        /// a server connection object exists.
+        /// </summary>
+        private void SubscribeBrokerHouse(object sender, Constants.Server ks, string userId)
+        {
+            if (this.TTServer != null)
+            {
+                switch (ks)
+                {
+                    case Constants.Server.NSE_MCX:
+                        SPRequestClass.GetInstance(this).SubScribeSPMsgs(userId, false);
+                        break;
+
+                    case Constants.Server.MCX_SX:
+                        SXRequestClass.GetInstance(this).SubScribeSPMsgs(userId, false);
+                        break;
+                    default:
+                        break;
+                }
+            }
+        }
+
+               
+
+        // Subscribe Watch list
+
+        private List<Tick> SubscribeMWList(List<MarketWatchItem> mwi, bool isSubscribe, Constants.TTModules module)
+        {
+
+            #region Variable Declaration
+            // Callers get this list back empty on success, null when there is no server or the
+            // subscription threw.
+            List<Tick> listTick = new List<Tick>();
+            int allWatchCount;
+            bool isEquityWatchSubscribed;
+            #endregion Variable Declaration
+
+            if (this.TTServer != null)
+            {
+
+                try
+                {
+
+                    #region Get Count For ALL Watch Scrips
+                    // Check to Get the Count for ALL Watch Scrips
+
+                    if (isSubscribe)
+                    {
+                        // The running total starts from scrips already subscribed on the five feed
+                        // exchanges, so the limit covers every watch, not just this batch.
+                        allWatchCount =
+                            CollectionHelper.GetCount(LowLatencyData.GetInstance(this).NCExchange.ScripSubscriptionList) +
+                            CollectionHelper.GetCount(LowLatencyData.GetInstance(this).BCExchange.ScripSubscriptionList) +
+                            CollectionHelper.GetCount(LowLatencyData.GetInstance(this).NFExchange.ScripSubscriptionList) +
+                            CollectionHelper.GetCount(LowLatencyData.GetInstance(this).MXExchange.ScripSubscriptionList) +
+                            CollectionHelper.GetCount(LowLatencyData.GetInstance(this).NXExchange.ScripSubscriptionList);
+
+                        //To Define whether equity watch is completely subscribed or not
+                        isEquityWatchSubscribed = false;
+
+                        // Each item on one of the five exchanges adds one; items on other feeds,
+                        // such as mutual funds, do not count. With 498 subscribed, a limit of 500
+                        // and three new items, the third trips the limit.
+                        mwi.ForEach(item =>
+                        {
+                            // To Check whether equity watch is completely subscribed or not
+                            // If "isEquityWatchSubscribed" is false then execute the code.
+                            //else no need to execute it
+                            if (!isEquityWatchSubscribed)
+                            {
+
+                                allWatchCount = item.FeedExchangeToken.Equals(Constants.NSE) ? allWatchCount + 1 :
+                                item.FeedExchangeToken.Equals(Constants.BSE) ? allWatchCount + 1 :
+                                item.FeedExchangeToken.Equals(Constants.NFO) ? allWatchCount + 1 :
+                                item.FeedExchangeToken.Equals(Constants.MCX) ? allWatchCount + 1 :
+                                item.FeedExchangeToken.Equals(Constants.NCDEX) ? allWatchCount + 1 :
+                                allWatchCount;
+
+                                // Compares the allwatchcount with the count allowed for the market watch and 
+                                //if the count is greater than it then only
+                                //it removes the scrip from the MW and prevent from subscribing.
+                                if (allWatchCount > Constants.CountForMarketWatch)
+                                {
+                                    // After the limit is crossed counting stops. The flag stays
+                                    // set, and _mwiItem keeps the first item that went over.
+                                    _isMarketWatchCountIsAware = true;
+                                    isEquityWatchSubscribed = true;
+                                    _mwiItem = item;
+                                }
+                            }
+
+                        });
+                    }
+
+                    #endregion Get Count For ALL Watch Scrips
+
+                    // Subscribe To list of Scrips
+                    if (mwi.Count > 1)
+                    {
+                        // The count check does not stop this call; the whole batch is still handed
+                        // on, and the flag and item are left for other code to act on.
+                        var watches = LowLatencyData.GetInstance(this).HandleWatches(mwi, isSubscribe, module);
+                    }
+                    else if (mwi.Count == 1)
+                    {
+                        var tick = LowLatencyData.GetInstance(this).HandleSingleWatch(mwi[0], isSubscribe, module);
+                    }
+
+                    return listTick;
+                }
+                catch (Exception)
+                {
+                    listTick = null;
+                }
+            }
+            else
+            {
+                return null;
+            }
+
+            return listTick;
+        }
+
+        /// <summary>
+        /// The return value is true only when a scrip is not subscribed, the size is under the
+        /// application limit, and no index matches its toolbar name. Every other path returns
+        /// false.
+        /// </summary>
+        private bool ReceiveFeeds(FeedExchange fe, MarketWatchItem mwi, int size)
+        {
+            try
+            {
+                // Update the Market Summary or Market watch based on the scrip subscribed
+                if (!fe.ScripSubscriptionList.ContainsKey(mwi.ScripKey))
+                {
+                    // Once size reaches the application limit, an unsubscribed scrip is ignored
+                    // and indices are not refreshed.
+                    if (size >= Constants.ApplicationCount) return false;
+                    {
+                        // TO UPDATE THE INDICES VALUES
+                        var dic = MarketData.IndexValues.FirstOrDefault(x => x.Value.ToolbarScrip == mwi.ToolbarScripName);
+                        // FirstOrDefault on a dictionary yields a default pair when nothing
+                        // matches, so the Value is null, not an exception.
+                        var ind = dic.Value;
+                        if (ind == null) return true;
+                        PopulateIndices(ind);
+                        return false;
+                    }
+
+                }
+                if (fe.ScripTickList.ContainsKey(mwi.ScripKey))
+                {
+                    // ct first takes the feed's tick; if the scrip is also an index,
+                    // PopulateIndices then overwrites ct with index values.
+                    ct = Helpers.ToTick(fe.ScripTickList[mwi.ScripKey]);
+                }
+                var item = MarketData.IndexValues.FirstOrDefault(x => x.Value.ToolbarScrip == mwi.ToolbarScripName);
+                var index = item.Value;
+                if (index != null)
+                {
+                    PopulateIndices(index);
+                }
+                return false;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Builds a fresh tick from an index snapshot and stores it in ct. The time is the exchange
+        /// clock, not the local one, and the formatted time drops the date.
+        /// </summary>
+        private void PopulateIndices(MarketIndex mi)
+        {
+            var a = mi;
+            var temp = Helpers.CreateTick(a.Scrip.ScripCode);
+            temp.LowerCircuitLimit = mi.Scrip.LowerCircuitLimit;
+            temp.UpperCircuitLimit = mi.Scrip.UpperCircuitLimit;
+            temp.LastTradedPrice1 = a.CurrentIndexValue;
+            temp.AverageTradedPrice = a.AverageTradedPrice;
+            temp.ClosingPrice = a.ClosingPrice;
+            temp.High = a.IntradayHigh;
+            temp.Low = a.IntradayLow;
+            temp.High52Week = a.HighRange;
+            temp.Low52Week = a.LowRange;
+            temp.OpenInterest = a.OpenInterest;
+            temp.OpenPrice = a.OpenIndexValue;
+            temp.Sell1 = a.Sell1Rate;
+            temp.Bid1 = a.Bid1Rate;
+            temp.LastUpdateTime = Constants.ExchangeTime;
+            var dateTime = temp.LastUpdateTime;
+            temp.FormatedDateTime = dateTime.TimeOfDay.ToString();
+            // The buy quantity is converted through its text form to a double.
+            temp.TotalBuyQuantity = Convert.ToDouble(a.TotalBuyQuantity.ToString());
+
+            ct = temp;
+        }
+        /// <summary>
+        /// The result of the request is not passed back; this always returns null, and failures are
+        /// only logged.
+        /// </summary>
+        private MarketDepthVO SendMarketDepthSubscribeRequest(MarketDepthRequest mdr, bool isSubscribe)
+        {
+            MarketDepthVO marketData = null;
+            try
+            {
+                MarketDepthVO res = this.SubscribeUnsubscripeMktDepth(mdr, isSubscribe, Constants.TTModules.Module43);
+            }
+            catch (Exception ex)
+            {
+                TraceLogger.GetInstance().Log(Helpers.GetStackTraceAsString(ex) + ex.Message);
+            }
+            return marketData;
+        }
+
+      
+        /// <summary>
+        /// Tracks which modules hold each market-depth scrip. The server is told to subscribe only
+        /// for the first module and to unsubscribe only when the last one leaves. The return value
+        /// is the cached depth for the token, or null.
+        /// </summary>
+        public MarketDepthVO SubscribeUnsubscripeMktDepth(MarketDepthRequest mdr, bool subscribe, Constants.TTModules module)
+        {
+            MarketDepthVO modVO = null;
+            try
+            {
+
+                // The key is exchange code followed by token, the same form used in
+                // subscribedScrips.
+                string scCode = string.Concat(Helper.GetExchangeCode(mdr.Exchange), mdr.Token);
+                string strOperation = Constants.NotApplicable;
+                StringBuilder res = new StringBuilder();
+
+                // Check for subscription or unsuscription request
+                if (subscribe)
+                {
+                    strOperation = Helper.GetTranCode(Constants.RequestTranCode.SUBSCRIBE_MARKET_DEPTH);
+                }
+                else
+                {
+                    strOperation = Helper.GetTranCode(Constants.RequestTranCode.UNSUBSCRIBE_MARKET_DEPTH);
+                }
+
+                // Prepare Message Pattern respective to request type
+                var sbMsg = res
+                .Append(Constants.SERVER_REQUEST_MSG_START_CHAR)
+                .Append(Constants.DELIMITER_MSG)
+                .Append(Constants.SessionID)
+                .Append(Constants.DELIMITER_MSG)
+                .Append(strOperation)
+                .Append(Constants.DELIMITER_MSG)
+                .Append(Helper.GetSegment(strOperation, Helper.GetExchangeCode(mdr.Exchange)))
+                .Append(Constants.DELIMITER_MSG)
+                .Append(Constants.MarketDepthInfo)
+                .Append(Constants.DELIMITER_MSG)
+                .Append(Helper.GetExchangeCode(mdr.Exchange))
+                .Append(Constants.MSG_ATTR_DELIMITER)
+                .Append(mdr.Token)
+                .Append(Constants.DELIMITER_MSG)
+                .Append(Constants.SERVER_REQUEST_MSG_END_CHAR);
+
+                // Check for subscription or unsuscription request
+                if (subscribe)
+                {
+                    //Checks to Send the Equity watch to MDreader or not
+                    if (subscribedScrips.ContainsKey(scCode) == false)
+                    {
+                        // The depth limit only applies to Module11 requests. Other modules are
+                        // sent even when the collection is over CountForMarketDepth. If the limit
+                        // blocks a request, no key is added, so the module list below stays empty
+                        // for that scrip.
+                        if (module != TradeTiger.Global.Constants.TTModules.Module11 ||
+                            LowLatencyData.GetInstance(this).DicMarketDepthCollection.Count <= Constants.CountForMarketDepth ||
+                            LowLatencyData.GetInstance(this).DicMarketDepthCollection.Count == 0)
+                        {
+                            subscribedScrips[scCode] = new List<Constants.TTModules>() { module };
+                            modVO = null;
+                            SPRequestClass.GetInstance(this).SubScribeSPMsgs(res.ToString(), false);
+                        }
+                    }
+
+                    List<Constants.TTModules> modules;
+                    // Mutual fund depth is looked up here too; exchanges not listed leave modVO
+                    // null.
+                    switch (Helper.GetExchangeCode(mdr.Exchange))
+                    {
+                        case Constants.NSE:
+                            if (LowLatencyData.GetInstance(this).NCExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.Token))
+                                modVO = LowLatencyData.GetInstance(this).NCExchange.MarketDepthScripSubscriptionList[mdr.Token];
+                            break;
+                        case Constants.NFO:
+                            if (LowLatencyData.GetInstance(this).NFExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.Token))
+                                modVO = LowLatencyData.GetInstance(this).NFExchange.MarketDepthScripSubscriptionList[mdr.Token];
+                            break;
+                        case Constants.BSE:
+                            if (LowLatencyData.GetInstance(this).BCExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.Token))
+                                modVO = LowLatencyData.GetInstance(this).BCExchange.MarketDepthScripSubscriptionList[mdr.Token];
+                            break;
+                        case Constants.MCX:
+                            if (LowLatencyData.GetInstance(this).MXExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.Token))
+                                modVO = LowLatencyData.GetInstance(this).MXExchange.MarketDepthScripSubscriptionList[mdr.Token];
+                            break;
+                        case Constants.NCDEX:
+                            if (LowLatencyData.GetInstance(this).NXExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.Token))
+                                modVO = LowLatencyData.GetInstance(this).NXExchange.MarketDepthScripSubscriptionList[mdr.Token];
+                            break;
+                        case Constants.MF:
+                            if (LowLatencyData.GetInstance(this).MFExchange.MarketDepthScripSubscriptionList.ContainsKey(mdr.Token))
+                                modVO = LowLatencyData.GetInstance(this).MFExchange.MarketDepthScripSubscriptionList[mdr.Token];
+                            break;
+                    }
+                    modules = new List<Constants.TTModules>();
+                    //To Get the Scrip Key Value Pair 
+
+                    /*This Condition Prevent to Send the subscribtion Message to Server if it is Already Subscribed */
+
+                    subscribedScrips.TryGetValue(scCode, out modules);
+                    // A scrip that is already subscribed gets the extra module added once;
+                    // duplicates are skipped so a single unsubscribe releases it.
+                    if (modules != null)
+                    {
+                        if (!modules.Contains(module))
+                        {
+                            modules.Add(module);
+                        }
+                    }
+                }
+                else if (!subscribe)
+                {
+                    //Check any scrip is still subscribed
+                    List<Constants.TTModules> modules = null;
+
+                    subscribedScrips.TryGetValue(scCode, out modules);
+                    // Unsubscribing a scrip no module holds sends nothing and returns null.
+                    if (modules == null || modules.Count <= 0)
+                    {
+                        return null;
+                    }
+
+                    var ind = modules.Remove(module);
+
+                    // Only when the last module has gone is the key removed, the unsubscribe sent
+                    // and the linked watch released. A failed removal is logged and the
+                    // unsubscribe still goes out.
+                    if (modules.Count == 0)
+                    {
+                        try
+                        {
+                            List<Constants.TTModules> removedModules = null;
+                            var isRemoved = subscribedScrips.TryRemove(scCode, out removedModules);
+                        }
+                        catch (Exception removeEx)
+                        {
+                            TraceLogger.GetInstance().Log("SubscribeUnsubscripeMktDepth: " + removeEx);
+                        }
+
+                        SPRequestClass.GetInstance(this).SubScribeSPMsgs(res.ToString(), false);
+
+                        var watchItem = new MarketWatchItem();
+                        watchItem.Exchange = mdr.Exchange;
+                        watchItem.Token = mdr.Token;
+                        // The watch is released under Module11 whatever module asked, matching the
+                        // module used for depth-limited subscriptions.
+                        var isHandled = LowLatencyData.GetInstance(this).HandleSingleWatch(watchItem, false, Constants.TTModules.Module11);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                TraceLogger.GetInstance().Log(Helpers.GetStackTraceAsString(ex) + ex.Message);
+            }
+            return modVO;
+        }
+
+        public void ScannerCondition_OnScanListRequest(string mentorDate, string userDate)
+        {
+            StringBuilder requestMessage = new StringBuilder();
+
+            try
+            {
+                // Back-office users and holders of the Module43 access right get the ALL order
+                // type; everyone else is limited to CNC.
+                bool isAllScrips = Helper.IsBackOfficeUser() || UserInfo.DicModule.ContainsKey(TradeTiger.Global.Constants.eAccessModule.Module43);
+                // The order type number doubles as the transaction code in the request.
+                int tranCode = isAllScrips
+                    ? (int)TradeTiger.Ticker.Global.Enum.eOrderType.ALL
+                    : (int)TradeTiger.Ticker.Global.Enum.eOrderType.CNC;
+
+                // Prepare the subscribe request message to server
+                requestMessage.Append(Constants.SERVER_REQUEST_MSG_START_CHAR).Append(Constants.DELIMITER_MSG)
+                    .Append(Constants.SessionID).Append(Constants.DELIMITER_MSG)
+                    .Append(tranCode).Append(Constants.DELIMITER_MSG)
+                    .Append(Helper.GetSegment(tranCode.ToString(), Constants.SCANNER_SCRIP_LIST_REQUEST)).Append(Constants.DELIMITER_MSG)
+                    .Append(Constants.CompanyNameKeyList).Append(Constants.DELIMITER_MSG)
+                    .Append(Constants.NSE).Append(Constants.MSG_ATTR_DELIMITER)
+                    .Append(Constants.SearchText).Append(Constants.MSG_ATTR_DELIMITER)
+                    .Append(3).Append(Constants.MSG_ATTR_DELIMITER)
+                    .Append(mentorDate).Append(Constants.MSG_ATTR_DELIMITER);
+                requestMessage.Append(userDate);
+                // Only the CNC-restricted request carries the extra attribute 1 and an extra
+                // message delimiter before the end character; the ALL request ends straight after
+                // the user date.
+                if (!isAllScrips)
+                {
+                    requestMessage.Append(Constants.MSG_ATTR_DELIMITER).Append(1).Append(Constants.DELIMITER_MSG);
+                }
+                requestMessage.Append(Constants.SERVER_REQUEST_MSG_END_CHAR);
+
+                // Send message to server
+                SPRequestClass.GetInstance(this).SubScribeSPMsgs(requestMessage.ToString(), false);
+
+                // The dates are logged only after a send that did not throw.
+                TraceLogger.GetInstance().LogInfo("#Scanner User Date " + userDate + " Mentor Date " + mentorDate);
+            }
+            catch (Exception ex)
+            {
+                TraceLogger.GetInstance().LogException("Scanner:ScannerCondition_OnScanListRequest", ex);
+            }
+        }
+
+        #endregion
+
+    }
+}

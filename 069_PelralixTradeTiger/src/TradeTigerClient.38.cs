@@ -1,0 +1,821 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Ink;
+using System.Windows.Input;
+using System.Windows.Controls.Primitives;
+using System.Windows.Media.Animation;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.Subcription;
+using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.AdminReport;
+using Pelralix.TradeTiger.Indices;
+using Pelralix.TradeTiger.ExchangeIndices;
+using Pelralix.TradeTiger.SpanCalculator;
+using Pelralix.TradeTiger.OptionCalculator;
+using Pelralix.TradeTiger.PriceAlert;
+using Pelralix.TradeTiger.AlertToTrade;
+using Pelralix.TradeTiger.Downloader;
+using Pelralix.TradeTiger.MarketWatch;
+using Common;
+using Microsoft.Win32;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.OrderService;
+using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.ScripMasterDownloader;
+using Pelralix.TradeTiger.News_Events;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.StrategySetting;
+using Pelralix.TradeTiger.BulkOrder;
+using Pelralix.TradeTiger.MFOrderReport;
+using Pelralix.TradeTiger.Alert;
+using Pelralix.TradeTiger.RelativeStrength;
+using Pelralix.TradeTiger.TS.Equity;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.AdvancedMarketSummary;
+using Pelralix.TradeTiger.OrderReport_ProductWise_;
+using DevExpress.Xpf.Grid;
+using Pelralix.TradeTiger.UserSettings;
+using Pelralix.TradeTiger.UserSettings.DailySession;
+using UserSettings;
+using Pelralix.TradeTiger.OptionChain;
+using Pelralix.TradeTiger.MarketSummaryData;
+using Pelralix.TradeTiger.AdvanceOptionChain;
+using System.Net.NetworkInformation;
+using Pelralix.TradeTiger.NTPTime;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using Pelralix.TradeTiger.PelralixIndian.MFAddScrip;
+using Pelralix.TradeTiger.StockBoard;
+using System.Windows.Automation.Peers;
+using System.Windows.Automation;
+using WebCrypto;
+using Pelralix.TradeTiger.DataModel;
+using System.Windows.Forms.Integration;
+using System.Windows.Forms;
+using DevExpress.Xpo;
+using System.Security.Cryptography;
+using System.Management;
+using System.Net.Http;
+using System.Dynamic;
+using DevExpress.Xpf.Core.ServerMode;
+using CefSharp;
+using CefSharp.Wpf;
+using Pelralix.TradeTiger.GraphSettings;
+using Newtonsoft.Json;
+using Microsoft.Web.WebView2.Core;
+using Pelralix.TradeTiger.MarketDepth;
+using System.Security.Principal;
+using DevExpress.XtraRichEdit.Forms;
+using DevExpress.XtraPrinting.BarCode.Native;
+using Pelralix.TradeTiger.AddScrip;
+using Pelralix.TradeTiger.Login;
+using Pelralix.TradeTiger.RelativeStrength.COM;
+using System.Windows.Automation.Provider;
+using ActiproSoftware.Windows.Controls.Docking.Serialization;
+using ActiproSoftware.Windows.Controls.Docking.Containers;
+using ActiproSoftware.Windows.Controls.Docking.Panes;
+using ActiproSoftware.Windows.Controls.Docking.Layout;
+using System.Windows.Controls.DataVisualization.Charting;
+using Notification.Wpf;
+using ActiproSoftware.Windows.Data;
+using System.Media;
+using Pelralix.TradeTiger.Login.Services.Impl;
+using Microsoft.Xaml.Behaviors.Layout;
+using LogLibrary;
+
+
+
+namespace Pelralix.TradeTiger
+{
+    public sealed partial class TradeTigerClient
+    {
+        public void InitializeAdminReport()
+        {
+            try
+            {
+                AdminReportWindow = new AdminReportRep();
+                AdminReportWindow.OnLogger += AdminReportWindow_OnLogger;
+                AdminReportWindow.OnRequest += AdminReportWindow_OnRequest;
+                AdminReportWindow.OnModifyOrder += AdminReportWindow_OnModifyOrder;
+                AdminReportWindow.OnCancelAllOrder += AdminReportWindow_OnCancelAllOrder;
+                AdminReportWindow.OnAddToMarketWatch += AdminReportWindow_OnAddToMarketWatch;
+                AdminReportWindow.OnLoadScripForAdminReport += AdminReportWindow_OnLoadScripForAdminReport;
+                AdminReportWindow.OnTickReqForOrder += AdminReportWindow_OnTickReqForOrder;
+                AdminReportWindow.OnGraphRequestMarketPrice += AdminReportWindow_OnGraphRequestMarketPrice;
+                AdminReportWindow.OnOrderDetailRequest += AdminReportWindow_OnOrderDetailRequest;
+                AdminReportWindow.OnBuySell += AdminReportWindow_OnBuySell;
+                AdminReportWindow.OnShtRepReq += AdminReportWindow_OnShtRepReq;
+                AdminReportWindow.OnSqaureOffAllOrder += AdminReportWindow_OnSqaureOffAllOrder;
+                AdminReportWindow.OnTransfer += AdminReportWindow_OnTransfer;
+                AdminReportWindow.OnOpenEOD += AdminReportWindow_OnOpenEOD;
+                AdminReportWindow.OnInvokeGraph += UcRelativeStrength_OnInvokeGraph;
+                AdminReportWindow.OnDetailsReport = ShowReportDetails;
+                AdminReportWindow.OnModifyCancelOrder = ModifyCancelOrder;
+                AdminReportWindow.OnShowKYCMsg = ShowKYCMsg;
+                AdminReportWindow.OnPopUpOrder += AdminReportWindow_OnPopUpOrder;
+                AdminReportWindow.OnProcessAllOrder += AdminReportWindow_OnProcessAllOrder;
+                AdminReportWindow.OnProcessAllOrderNew = AdminReportWindow_OnProcessAllOrder;
+
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error(ex);
+            }
+        }
+
+        /// <summary>
+        /// Bulk processing reached through both the event and the OnProcessAllOrderNew delegate
+        /// ends up here, with both trailing flags passed as false.
+        /// </summary>
+        private void AdminReportWindow_OnProcessAllOrder(System.Collections.Generic.List<IOrder> obj, OrderType orderType, OrderInvoke invokedBy)
+        {
+            ProcessAllOrders(obj, orderType, invokedBy, false, false);
+        }
+
+        /// <summary>
+        /// Only an order that still has an unfilled quantity opens the modify window. A fully
+        /// filled, cancelled or rejected order has PendingQty of zero or less and only gets an
+        /// information message.
+        /// </summary>
+        private void AdminReportWindow_OnPopUpOrder(IOrder order, OrderInvoke invokedBy = OrderInvoke.ADMIN_REPORT)
+        {
+            if (order.PendingQty > 0)
+            {
+                ORDModify(this, order, null, invokedBy);
+            }
+            else
+            {
+                CustomMessageBox.CustomMessageBox.MessageBoxResult result = Utility.ShowCustomMessageBox("Order cannot be modify or cancel.", "Information");
+
+            }
+        }
+
+        private void AdminReportWindow_OnOpenEOD(string request)
+        {
+            try
+            {
+                // Both branches pass the same single-argument array to the end-of-day app. The
+                // only difference is whether an unlock has to happen before launch.
+                if (!Constants.IsTerminalLocked)
+                {
+
+                    string[] args = new[] { request };
+                    Utility.OpenExternalApplication(GlobalData.Instance.Reference, args, FoldersPath.EndOfDayApp,
+                        Pelralix.TradeTiger.Links.WebLinks.OpenSecure);
+                }
+                else
+                {
+                    // While the terminal is locked, the unlock prompt is shown first. The
+                    // end-of-day tool starts only if that prompt reports success.
+                    ShowLockMarketWatch(this, Constants.TerminalLocked);
+                    if (GlobalData.Instance.Reference.IsUnlockSucces)
+                    {
+                        string[] args = new[] { request };
+                        Utility.OpenExternalApplication(GlobalData.Instance.Reference, args, FoldersPath.EndOfDayApp,
+                            Pelralix.TradeTiger.Links.WebLinks.OpenSecure);
+                        // The unlock flag is reset after use so that one unlock does not let a
+                        // later request skip the prompt.
+                        GlobalData.Instance.Reference.IsUnlockSucces = false;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error(ex);
+            }
+        }
+
+        private void AdminReportWindow_OnTransfer(string request)
+        {
+            TransferHandler.Transfer(request, false);
+        }
+
+        public void InitializeTradeJournal()
+        {
+            try
+            {
+                // The journal report is created once and reused. Its logger handler is attached
+                // only on creation, so calling this again does not subscribe twice.
+                if (objTJReport == null)
+                {
+                    objTJReport = new TradingJournalReport();
+                    objTJReport.OnLoggerFile += objTJReport_OnLoggerFile;
+                }
+                // Session data is reloaded on every call, even when the report already exists.
+                SetCisValues(Utility.GetSessionData());
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error("TradeTigerClient.InitializeTradeJournal : " + ex);
+            }
+        }
+
+        private void SetCisValues(List<SessionData> lstSessionData)
+        {
+            // Both exchange-mode branches currently do the same thing: they load the journal file
+            // and then seed both values with 100000.
+            if (Common.Utility.ValueAtPosition(GlobalData.Instance.Reference.LabelExCodeName.Content, Constants.ApplicationMode.NSEF))
+            {
+                // The values are seeded and recalculated only when the journal file loads. If
+                // loading fails, the report keeps whatever it held before.
+                if (objTJReport.LoadJournalData(FoldersPath.TradeJournalDataFilePath))
+                {
+                    objTJReport.setCisValue(100000, 100000, lstSessionData);
+                    objTJReport.updateCalue();
+                }
+            }
+            else
+            {
+                if (objTJReport.LoadJournalData(FoldersPath.TradeJournalDataFilePath))
+                {
+                    objTJReport.setCisValue(100000, 100000, lstSessionData);
+                    objTJReport.updateCalue();
+                }
+            }
+        }
+
+        private void objTJReport_OnLoggerFile(object sender, ErrorLog e)
+        {
+            Logger.GetInstance().Error("UCTradeCalculator.objTJReport_OnLoggerFile : " + Constants.TradeCalcLogger(e));
+        }
+
+        internal void InitializeRelativeStrength()
+        {
+            try
+            {
+                // The relative-strength control and its handlers are created only once. Its
+                // settings are initialised right after the handlers are attached, so events raised
+                // during setup already have a listener.
+                if (UcRelativeStrength == null)
+                {
+                    UcRelativeStrength = new UCRelativeStrength();
+                    UcRelativeStrength.OnFeedRequest += UcRelativeStrength_OnFeedRequest;
+                    UcRelativeStrength.OnTradeCalculator += UcRelativeStrength_OnTradeCalculator;
+                    UcRelativeStrength.OnAddToMWandSaveScripList += UcRelativeStrength_OnAddToMWandSaveScripList;
+                    UcRelativeStrength.OnInvokeGraph += UcRelativeStrength_OnInvokeGraph;
+                    UcRelativeStrength.OnSubscription += UcRelativeStrength_OnSubscription;
+                    UcRelativeStrength.InitializeRelativeStrengthSetting();
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error("TradeTigerClient.InitializeRelativeStrength : " + ex);
+            }
+        }
+
+        private void UcRelativeStrength_OnSubscription()
+        {
+                // A modal dialog blocks until the user closes it. The popup is stored on the main
+                // window while it is open, so other code can reach it.
+                SubscriptionPopUp subscriptionMsg = new SubscriptionPopUp(SubscriptionMessage.RSMsg, SubscriptionMessage.SubscribeContent, (int)Constants.TTModules.RelativeStrength, true);
+                subscriptionMsg.Title = SubscriptionMessage.RSTitle;
+                subscriptionMsg.OnSubscriptionReq = new SubscriptionPopUp.OnSubscriptionReqHandler(this.BuildQueryForSubsRequest);
+                GlobalData.Instance.Reference.objSubscription = subscriptionMsg;
+                var result = subscriptionMsg.ShowDialog();
+        }
+
+        #region OnTradeCalculator
+
+        private void UcRelativeStrength_OnTradeCalculator()
+        {
+            try
+            {
+                Utility.ManageTabview(GlobalData.Instance.Reference, Constants.TRADE_JOURNAL);
+                // The visibility result is not used. The call is made for whatever effect it has
+                // on the trade-journal tab.
+                bool isValid = Utility.CheckIsTabVisible(GlobalData.Instance.Reference, Constants.TRADE_JOURNAL, true);
+
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error("TradeTigerClient.UcRelativeStrength_OnTradeCalculator : " + ex);
+            }
+        }
+
+        #endregion OnTradeCalculator
+
+        internal void InitializeTradeCalculator()
+        {
+            try
+            {
+                if (UCTradeCalculator == null)
+                {
+                    UCTradeCalculator = new UCTradeCalculator();
+                    UCTradeCalculator.OnOpenAddScrip += UcRelativeStrength_OnOpenAddScrip;
+                    UCTradeCalculator.OnOrder += UcRelativeStrength_OnOrder;
+                    // The trade calculator's bulk-order event is routed to the single-order
+                    // handler. That handler acts only on buy, sell and short actions.
+                    UCTradeCalculator.OnBulkOrder += RMOrderCancelHandler;
+                    UCTradeCalculator.OnAddToMWandSaveScripList += UcRelativeStrength_OnAddToMWandSaveScripList;
+                    UCTradeCalculator.OnMarketDepth += UcRelativeStrength_OnMarketDepth;
+                    UCTradeCalculator.OnInvokeGraph += UcRelativeStrength_OnInvokeGraph;
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error("TradeTigerClient.UcRelativeStrength_OnOpenAddScrip : " + ex);
+            }
+        }
+
+        private void UcRelativeStrength_OnAddToMWandSaveScripList(Constants.BullBearNames type, System.Collections.Generic.List<MarketWatchItem> newMWItems)
+        {
+            try
+            {
+                // The market-watch tab key is built from the relative-strength tab number and the
+                // bull/bear type, for example "<RELATIVE_STRENGTH number>_BULL". Every branch
+                // makes that tab the last-focused one before scrips are added, so AddScrip targets
+                // it.
+                if (ObservableBinder.GetList(FeedServerExchanges.Reference.DicMarketWatchCollection).Count > 0)
+                {
+                    if (FeedServerExchanges.Reference.DicMarketWatchCollection.ContainsKey(((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString()))
+                    {
+                        Constants.LastFocusedMarketWatch = ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString();
+                        FeedServerExchanges.Reference.AddScrip(newMWItems, true, Constants.TTModules.RelativeStrength);
+                    }
+                    else
+                    {
+                        // There is no tab for this type yet, so it is created under the type name
+                        // before the scrips are added.
+                        Utility.AddToMarketWatchWindow(GlobalData.Instance.Reference, type.ToString(), ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString(), "");
+                        Constants.LastFocusedMarketWatch = ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString();
+                        FeedServerExchanges.Reference.AddScrip(newMWItems, true, Constants.TTModules.RelativeStrength);
+                    }
+                }
+                else
+                {
+                    // When no market-watch tabs exist at all, the key lookup is skipped and the
+                    // tab is created directly.
+                    Utility.AddToMarketWatchWindow(GlobalData.Instance.Reference, type.ToString(), ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString(), "");
+                    Constants.LastFocusedMarketWatch = ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString();
+                    FeedServerExchanges.Reference.AddScrip(newMWItems, true, Constants.TTModules.RelativeStrength);
+                }
+
+                // The scrips are saved to the list for their own type. A type not listed here is
+                // added to the market watch but not saved.
+                switch (type)
+                {
+                    case Constants.BullBearNames.BEAR:
+                        Utility.SaveBearScripList(newMWItems);
+                        break;
+
+                    case Constants.BullBearNames.BULL:
+                        Utility.SaveBullScripList(newMWItems);
+                        break;
+
+                    case Constants.BullBearNames.BEARHV_BEARFV:
+                        Utility.SaveBearHVBearFVScripList(newMWItems);
+                        break;
+
+                    case Constants.BullBearNames.BULLHV_BULLFV:
+                        Utility.SaveBullHVBullFVScripList(newMWItems);
+                        break;
+                }
+
+
+                // This reads the caption of the tab just focused. The indexer throws if the key is
+                // missing, and that exception is caught and logged below.
+                string mwCaption = Utility.GetMarketWatchCaption(FeedServerExchanges.Reference.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error("TradeTigerClient.UcRelativeStrength_OnOpenAddScrip : " + ex);
+            }
+        }
+
+        public void SaveScripList(string fileName, System.Collections.Generic.List<MarketWatchItem> newMWItems)
+        {
+            try
+            {
+                // FileMode.Create overwrites any existing file. A failed write is logged and not
+                // reported to the caller.
+                using (System.IO.Stream stream = System.IO.File.Open(fileName, System.IO.FileMode.Create))
+                {
+                    System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binaryFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    binaryFormatter.Serialize(stream, newMWItems);
+                    stream.Close();
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error(ex);
+            }
+        }
+
+        /// <summary>
+        /// Response need to handle from order window,This function is called after placed order within order window.
+        /// </summary>
+        private void UcRelativeStrength_OnOrder(OrderInfo objOrderInfo, List<OrderInfo> lstMultipleOrders)
+        {
+            try
+            {
+                // A null or empty list of orders ends the call without placing anything. The
+                // single objOrderInfo is ignored in that case.
+                if (lstMultipleOrders == null || lstMultipleOrders.Count <= 0)
+                {
+                    return;
+                }
+                Utility.Order(this, objOrderInfo, lstMultipleOrders, true, false, false, OrderInvoke.ADMIN_REPORT);
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error("TradeTigerClient.UcRelativeStrength_OnOrder() : " + "Exception occured.\n" + ex);
+            }
+        }
+
+        private void UcRelativeStrength_OnMarketDepth(object sender, string index, string exCode)
+        {
+            // Best-five market depth is requested only when the user setting allows it.
+            if (GlobalData.Instance.ShowBest5Bid)
+            {
+                Request_From_RS_To_MC_FOR_BEST_5(this, index, exCode, false, null, Constants.TTModules.RelativeStrength);
+            }
+        }
+
+        private void UcRelativeStrength_OnInvokeGraph(object sender, string index, string exCode)
+        {
+            // The chart request is sent only when charts are enabled. The admin report,
+            // relative-strength and trade-calculator panels all share this handler.
+            if (GlobalData.Instance.ShowChart)
+            {
+                Request_From_RS_To_MC_FOR_CHART(this, index, exCode, false, false, false, false, null, null);
+            }
+        }
+
+        private void RMOrderCancelHandler(OrderInfo item, Constants.MarketWatchAction MWA)
+        {
+            try
+            {
+                if (item == null)
+                {
+                    return;
+                }
+
+                switch (MWA)
+                {
+                    case Constants.MarketWatchAction.WS_BUY:
+                    case Constants.MarketWatchAction.WS_SELL:
+                    case Constants.MarketWatchAction.WS_SHTS:
+                        {
+                            // An order without a token is silently dropped.
+                            if (!Utility.IsNullOrEmpty(item.Token))
+                            {
+                                Utility.AddToBullsReplyfunc(this, item, true);
+                            }
+                        }
+                        break;
+                    // These actions have no handling here and fall through without effect.
+                    case Constants.MarketWatchAction.WS_CALLAUCTION:
+                        break;
+                    case Constants.MarketWatchAction.WS_PREOPEN:
+                        break;
+                    case Constants.MarketWatchAction.WS_ONLYBUY:
+                        break;
+                    case Constants.MarketWatchAction.WS_ONLYSELL:
+                        break;
+                    case Constants.MarketWatchAction.WS_CALLNPUT:
+                        break;
+                    case Constants.MarketWatchAction.WS_ALERTTOTRADE:
+                        break;
+                    case Constants.MarketWatchAction.WS_PRICEALERT:
+                        break;
+                    case Constants.MarketWatchAction.WS_OPTIONCHAIN:
+                        break;
+                    case Constants.MarketWatchAction.WS_SPANCALCULATOR:
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error("TradeTigerClient.AddScrip() : " + "Exception occured.\n" + ex);
+            }
+        }
+
+        internal void InitializeOptionChain(OptionChainInfo obj, string docID)
+        {
+            // A new option-chain control replaces any earlier instance each time this runs.
+            // Handlers are wired before InitialAssignments, so events it raises are already
+            // handled.
+            UcOptionChain = new OptionChainControl();
+            UcOptionChain.OnAddScrip += UcOptionChain_OnAddScrip;
+            UcOptionChain.onFilter += UcOptionChain_onFilter;
+            UcOptionChain.OnMarketPriceRequest += UcOptionChain_OnMarketPriceRequest;
+            UcOptionChain.OnSortMarketwatch += UcOptionChain_OnSortMarketwatch;
+            UcOptionChain.OnChangeScrip += UcOptionChain_OnChangeScrip;
+            UcOptionChain.OnInitSpanCalculator += UcOptionChain_OnInitSpanCalculator;
+            UcOptionChain.InitialAssignments(obj, docID);
+        }
+
+        internal void InitializeSmartOption()
+        {
+            // The existing instance is checked through the client accessor, so the smart-option
+            // control and its handlers are created only once.
+            if (Utility.GetTradeClientInstance().UcSmartOption == null)
+            {
+                UcSmartOption = new SmartOption();
+                UcSmartOption.onFilter += UcOptionChain_onFilter;
+                UcSmartOption.OnMarketPriceRequest += UcSmartOption_OnMarketPriceRequest;
+            }
+        }
+
+        private void UcSmartOption_OnMarketPriceRequest(object sender, string index, string exCode)
+        {
+            try
+            {
+                MarketWatchVO mwVO = null;
+                // If the scrip is already subscribed, its cached quote is pushed straight to the
+                // smart-option view. Otherwise a subscription is started, and the price arrives
+                // later through the feed.
+                if (Utility.GetTradeClientInstance().MarketWatchScripSubscriptionList.Contains(exCode))
+                {
+                    bool isContains = FeedServerExchanges.Reference.NFExchange.DicMarketWatchVO.TryGetValue(exCode, out mwVO);
+                    if (mwVO != null)
+                    {
+                        // A last traded price of zero or less is treated as no live feed yet. Only
+                        // a positive price is forwarded.
+                        if (mwVO.Tick.LTP > 0)
+                        {
+                            if (SmartOption.OnTickUpdateSmartOption != null)
+                            {
+                                SmartOption.OnTickUpdateSmartOption(mwVO.Tick);
+                            }
+                        }
+                        else
+                        {
+                            if (mwVO != null && mwVO.Tick != null)
+                            {
+                                Logger.GetInstance().Error("Query Feed is Null " + mwVO.Tick.TradeSymbol);
+                            }
+                            else
+                            {
+                                Logger.GetInstance().Error("Query feed MarketwatchObject is null");
+                            }
+                        }
+                    }
+                    else
+                    {
+                        Logger.GetInstance().Error("Query Feed is Null " + exCode);
+                    }
+                }
+                else
+                {
+                    // This builds a placeholder NFO tick and cache entry for the token, then
+                    // subscribes it under the option-chain module. The cache entry is keyed by
+                    // token, so a later lookup finds it.
+                    Tick tick = Utility.InitializeTick(Constants.ExCode.NFO);
+                    Utility.SetToken(tick, exCode);
+                    Utility.SetExternalScripCode(tick, "DEFAULT");
+                    Utility.SetFeedExchange(tick, Utility.GetFeedExchange(tick.Exchange));
+                    mwVO = Utility.PrepareMarketWatchVO();
+                    Utility.FillMarketVOWithTick(mwVO, tick);
+                    FeedServerExchanges.Reference.NFExchange.DicMarketWatchVO[tick.Token] = mwVO;
+                    FeedServerExchanges lstNF = FeedServerExchanges.Reference;
+                    MarketWatchItem item = Utility.PrepareMarketWatchItem();
+                    Utility.SetExchange(item, Utility.GetFeedExchange("DEFAULT"));
+                    Utility.SetScripCode(item, "DEFAULT");
+                    Utility.SetToken(item, tick.Token);
+                    Utility.SetTradeSymbol(item, tick.TradeSymbol);
+                    bool isAdded = lstNF.AddScrip(item, true, Constants.TTModules.OPTION_CHAIN);
+                    mwVO = null;
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error("Response - Exception: " + "Smart Option Request" + ex);
+            }
+        }
+
+        private void UcOptionChain_OnAddScrip(string items, System.Collections.Generic.List<MarketWatchItem> newMWItems, bool isFilterRequired)
+        {
+            try
+            {
+                if (items != null)
+                {
+                    // Only the INDEX request adds scrips and refreshes the FO market watch. Any
+                    // other value is ignored.
+                    if (items.Equals(Constants.INDEX))
+                    {
+                        FeedServerExchanges.Reference.AddScrip(newMWItems, true);
+                        Utility.InvokeFomarketWatchSwitchForOptionChain(FeedServerExchanges.Reference, isFilterRequired);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error("TradeTigerClient.UcOptionChain_OnAddScrip() : " + ex);
+            }
+        }
+
+        private void UcOptionChain_OnInitSpanCalculator(object sender)
+        {
+            ManageSpan(GlobalData.Instance.Reference, null, null);
+        }
+
+        internal void SwitchToOptionChainCntrl(Tick objTick, string docId)
+        {
+            // This control is built in integrated mode and keyed by the document id. Unlike
+            // InitializeOptionChain, it does not call InitialAssignments.
+            UcOptionChain = new OptionChainControl(true);
+            UcOptionChain.OnAddScrip += UcOptionChain_OnAddScrip;
+            UcOptionChain.onFilter += UcOptionChain_onFilter;
+            UcOptionChain.OnMarketPriceRequest += UcOptionChain_OnMarketPriceRequest;
+            UcOptionChain.OnSortMarketwatch += UcOptionChain_OnSortMarketwatch;
+            UcOptionChain.OnChangeScrip += UcOptionChain_OnChangeScrip;
+            UcOptionChain.OnInitSpanCalculator += UcOptionChain_OnInitSpanCalculator;
+            UcOptionChain.Key = docId;
+            UcOptionChain.selectedScripCode = objTick.Token;
+        }
+
+        private void UcOptionChain_OnChangeScrip(string scripCode, string selectedExpiry)
+        {
+            try
+            {
+                // When the option chain is embedded in the terminal, the tool window title follows
+                // the selected expiry.
+                if (Pelralix.TradeTiger.OptionChain.UCOptionChain.IsIntegratedInTT)
+                {
+                    ToolWindow windowObject = Utility.SelectOptionView(UCOptionChainCntrl) as ToolWindow;
+                    if (windowObject != null)
+                    {
+                        windowObject.Title = Constants.OPTION_CHAIN + selectedExpiry;
+                    }
+                }
+                // The window holding this scrip's chain is found by scrip code, and its
+                // market-watch caption is set to the expiry.
+                ToolWindow selectedWin = FindToolWindow(DocumentWindowManager.DOCWindows, scripCode);
+                if (selectedWin != null)
+                {
+                    OptionChainControl uC_OC = Utility.SelectOptionView(selectedWin) as OptionChainControl;
+                    if (uC_OC != null)
+                    {
+                        
+                        MarketWatchControl mc = Utility.SelectGridFOMarketWatchContainer(uC_OC.GridFOMarketWatchContainer) as MarketWatchControl;
+                        if (mc != null)
+                        {
+                            mc.Caption = Constants.OPTION_CHAIN + selectedExpiry;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error("TradeTigerClient.UcOptionChain_OnChangeScrip() : " + ex);
+            }
+        }
+
+        private void UcOptionChain_OnSortMarketwatch(bool isFilterRequired)
+        {
+            try
+            {
+                Utility.InvokeFomarketWatchSwitchForOptionChain(FeedServerExchanges.Reference, isFilterRequired);
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error("TradeTigerClient.UcOptionChain_OnSortMarketwatch() : " + ex);
+            }
+        }
+
+        #region Smartoption marketwatch service
+
+        private void UcOptionChain_OnMarketPriceRequest(object sender, string index, string exCode)
+        {
+            try
+            {
+                MarketWatchVO mwVO = null;
+                // This does the same as the smart-option lookup, but it pushes the quote to the
+                // option chain. A cache miss here is not logged.
+                if (MarketWatchScripSubscriptionList.Contains(exCode))
+                {
+                    bool isContains = FeedServerExchanges.Reference.NFExchange.DicMarketWatchVO.TryGetValue(exCode, out mwVO);
+                    if (mwVO != null)
+                    {
+                        if (mwVO.Tick.LTP > 0)
+                        {
+                            if (OptionChainControl.OnTickUpdateOptionChain != null)
+                            {
+                                OptionChainControl.OnTickUpdateOptionChain(mwVO.Tick);
+                            }
+                        }
+                        else
+                        {
+                            if (mwVO != null && mwVO.Tick != null)
+                            {
+                                Logger.GetInstance().Error("Query Feed is Null " + mwVO.Tick.TradeSymbol);
+                            }
+                            else
+                            {
+                                Logger.GetInstance().Error("Query feed MarketwatchObject is null");
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    // Unlike the smart-option path, this placeholder VO is never stored in the NFO
+                    // cache. The counter is still advanced through the reference to
+                    // LastFocusedOptionChainNumber, although the key it builds is not used.
+                    Tick tick = Utility.InitializeTick(Constants.ExCode.NFO);
+                    Utility.SetToken(tick, exCode);
+                    Utility.SetExternalScripCode(tick, "DEFAULT");
+                    mwVO = Utility.PrepareMarketWatchVO();
+                    Utility.FillMarketVOWithTick(mwVO, tick);
+                    string key = Constants.OPTION_CHAIN_QUERY + Utility.GetOptionCounter(ref Constants.LastFocusedOptionChainNumber);
+                    FeedServerExchanges lstNF = FeedServerExchanges.Reference;
+                    MarketWatchItem item = Utility.PrepareMarketWatchItem();
+                    Utility.SetExchange(item, Utility.GetFeedExchange("DEFAULT"));
+                    Utility.SetScripCode(item, "DEFAULT");
+                    Utility.SetToken(item, tick.Token);
+                    Utility.SetTradeSymbol(item, tick.TradeSymbol);
+                    bool isAdded = lstNF.AddScrip(item, true, Constants.TTModules.OPTION_CHAIN);
+                    mwVO = null;
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error("TradeTigerClient.UcOptionChain_OnMarketPriceRequest() : " + ex);
+            }
+        }
+
+        #endregion Smartoption marketwatch service
+
+        private void UcOptionChain_onFilter(string exp, System.Collections.Generic.List<MarketWatchItem> items, bool loadByDefaultComboSelection, bool invokeFromLoadOptionChain)
+        {
+            try
+            {
+                // INDEX adds the filtered scrips and INDEX_FUTURE removes them. Any other
+                // expression, or null, does nothing.
+                if (exp != null)
+                {
+                    if (exp.Equals(Constants.INDEX))
+                    {
+                        FeedServerExchanges.Reference.AddScrip(items, true, loadByDefaultComboSelection, invokeFromLoadOptionChain);
+                    }
+                    else if (exp.Equals(Constants.INDEX_FUTURE))
+                    {
+                        FeedServerExchanges.Reference.RemoveScripsFromModule(items, true, loadByDefaultComboSelection, invokeFromLoadOptionChain);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error("TradeTigerClient.UcOptionChain_onFilter() : " + ex);
+            }
+        }
+
+        private void UcRelativeStrength_OnOpenAddScrip(bool responseAddScrip)
+        {
+            try
+            {
+                // True brings up the relative-strength market watch and the trade-journal tab.
+                // False opens the add-scrip tab and points it at relative strength.
+                if (responseAddScrip)
+                {
+                    Utility.MarketWatchActive(GlobalData.Instance.Reference, ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH).ToString(), null, false);
+                    Utility.ManageTabview(this, Constants.TRADE_JOURNAL);
+                }
+                else
+                {
+                    Utility.ManageTabview(GlobalData.Instance.Reference, Constants.ADD_SCRIP);
+                    bool isValid = Utility.CheckIsTabVisible(GlobalData.Instance.Reference, Constants.ADD_SCRIP, true);
+                    Utility.ActiveRelativeStrength(UCTCAddScrip);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error("TradeTigerClient.UcRelativeStrength_OnOpenAddScrip() : Exception occured.\n" + ex);
+            }
+        }
+
+        private void UcRelativeStrength_OnBulkOrder(System.Collections.Generic.List<Pelralix.TradeTiger.Global.OrderInfo> itemList)
+        {
+            try
+            {
+                // A bulk future order is placed only if that order type is allowed for the user.
+                if (IsOrderTypeAllowed(Constants.OrderType.BULK_FUTURE))
+                {
+                    PlaceNSEFBulkOrder(BulkOrder, itemList, Constants.OrderType.BULK_FUTURE);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error(ex);
+            }
+        }
+
+        private void UcRelativeStrength_OnFeedRequest(string scripCode)
+        {
+            try
+            {
+                GlobalData.Instance.GetInstance().Request_From_MW_To_MC(scripCode, false);
+            }
+            catch (Exception ex)
+            {
+                Logger.GetInstance().Error(ex);
+            }
+        }
+    }
+}

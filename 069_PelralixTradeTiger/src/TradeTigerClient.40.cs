@@ -1,0 +1,485 @@
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.ScripMasterDownloader;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.TraderLibrary;
+using Pelralix.TradeTiger.UserSettings;
+using System;
+using System.Linq;
+using System.Threading;
+using System.Windows;
+using System.Windows.Threading;
+
+namespace Pelralix.TradeTiger
+{
+    public sealed partial class TradeTigerClient
+    {
+        /// <summary>
+        /// Each Downloaded* handler loads one segment's master list into that exchange's dictionary
+        /// and logs the resulting count. Exceptions are logged and swallowed, so one failed segment
+        /// does not stop the others.
+        /// </summary>
+        internal void DownloadedNSEMF(DFTMFMasterResponse[] MasterResponseCollection)
+        {
+            try
+            {
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.ApplicationObjects.MFExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.ApplicationObjects.MFExchange, MasterResponseCollection, MasterDownloaderWindow);
+                // The "_MF" suffix tells this count apart from other entries that share the same
+                // download source text.
+                TTLogger.GetLogger().Info(TradeTigerClient.ApplicationObjects.MFExchange.MasterDownloadSource + "_MF" + Constants.ScripMasterCount + TradeTigerClient.ApplicationObjects.MFExchange.DicScripMaster.Count);
+            }
+            catch (Exception ex)
+            {
+                TTLogger.GetLogger().Error(CommonMethods.Exception(ex));
+            }
+        }
+
+        internal void DownloadedNSECurMoney(DFTCommodityScripMasterNew[] MasterResponseCollection)
+        {
+            try
+            {
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.ApplicationObjects.NXExchange, Constants.MasterWriteLine);
+                // ToList copies the array into a list first. A null array throws here and is
+                // caught below, so nothing is loaded for the segment.
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.ApplicationObjects.NXExchange,MasterResponseCollection.ToList());
+                TTLogger.GetLogger().Info(TradeTigerClient.ApplicationObjects.NXExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.ApplicationObjects.NXExchange.DicScripMaster.Count);
+            }
+            catch (Exception ex)
+            {
+                TTLogger.GetLogger().Error(CommonMethods.Exception(ex));
+            }
+        }
+
+        internal void DownloadedMCXCurMoney(DFTCommodityScripMasterNew[] MasterResponseCollection)
+        {
+            try
+            {
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.ApplicationObjects.MXExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.ApplicationObjects.MXExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
+                TTLogger.GetLogger().Info(TradeTigerClient.ApplicationObjects.MXExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.ApplicationObjects.MXExchange.DicScripMaster.Count);
+            }
+            catch (Exception ex)
+            {
+                TTLogger.GetLogger().Error(CommonMethods.Exception(ex));
+            }
+        }
+
+        internal void DownloadedBSEMF(DFTCommodityScripMasterNew[] MasterResponseCollection)
+        {
+            try
+            {
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.ApplicationObjects.RMExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.ApplicationObjects.RMExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
+                TTLogger.GetLogger().Info(TradeTigerClient.ApplicationObjects.RMExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.ApplicationObjects.RMExchange.DicScripMaster.Count);
+            }
+            catch (Exception ex)
+            {
+                TTLogger.GetLogger().Error(CommonMethods.Exception(ex));
+            }
+        }
+
+        internal void DownloadedBSECurDer(DFTRNScripMaster[] MasterResponseCollection)
+        {
+            try
+            {
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.ApplicationObjects.RNExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.ApplicationObjects.RNExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
+                TTLogger.GetLogger().Info(TradeTigerClient.ApplicationObjects.RNExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.ApplicationObjects.RNExchange.DicScripMaster.Count);
+            }
+            catch (Exception ex)
+            {
+                TTLogger.GetLogger().Error(CommonMethods.Exception(ex));
+            }
+        }
+
+        internal void DownloadedBSEDer(DFTBFDerivativeScripMaster[] MasterResponseCollection)
+        {
+            try
+            {
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.ApplicationObjects.BFExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.ApplicationObjects.BFExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
+                TTLogger.GetLogger().Info(TradeTigerClient.ApplicationObjects.BFExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.ApplicationObjects.BFExchange.DicScripMaster.Count);
+            }
+            catch (Exception ex)
+            {
+                TTLogger.GetLogger().Error(CommonMethods.Exception(ex));
+            }
+        }
+
+        internal void DownloadedNSEDer(DFTDerivativeScripMaster[] MasterResponseCollection)
+        {
+            try
+            {
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.ApplicationObjects.NFExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.ApplicationObjects.NFExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
+                TTLogger.GetLogger().Info(TradeTigerClient.ApplicationObjects.NFExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.ApplicationObjects.NFExchange.DicScripMaster.Count);
+            }
+            catch (Exception ex)
+            {
+                TTLogger.GetLogger().Error(CommonMethods.Exception(ex));
+            }
+        }
+
+        /// <summary>
+        /// Cash segments pass the company master alongside the scrip list so both are loaded in one
+        /// call.
+        /// </summary>
+        internal void DownloadedNSECM(DFTCashScripMaster[] MasterResponseCollection, DFTCompanyMaster[] DFTCompanyMasterCollection)
+        {
+            try
+            {
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.ApplicationObjects.NCExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.ApplicationObjects.NCExchange, MasterResponseCollection, DFTCompanyMasterCollection, MasterDownloaderWindow);
+            }
+            catch (Exception ex)
+            {
+                TTLogger.GetLogger().Error(CommonMethods.Exception(ex));
+            }
+        }
+
+        internal void DownloadedBSECM(DFTCashScripMaster[] MasterResponseCollection, DFTCompanyMaster[] DFTCompanyMasterCollection)
+        {
+            try
+            {
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.ApplicationObjects.BCExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.ApplicationObjects.BCExchange, MasterResponseCollection, DFTCompanyMasterCollection, MasterDownloaderWindow);
+                TTLogger.GetLogger().Info(TradeTigerClient.ApplicationObjects.BCExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.ApplicationObjects.BCExchange.DicScripMaster.Count);
+            }
+            catch (Exception ex)
+            {
+                TTLogger.GetLogger().Error(CommonMethods.Exception(ex));
+            }
+        }
+
+        private void StockViewFileDownload()
+        {
+            try
+            {
+                // BeginInvoke queues DownloadStockViewFile on the UI dispatcher and returns at
+                // once. The download runs later on the UI thread, not inside this call.
+                var _SubInvoker = Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(DownloadStockViewFile));
+            }
+            catch (Exception ex)
+            {
+                TTLogger.GetLogger().Fatal(ex);
+            }
+        }
+
+        internal bool CheckStockView()
+        {
+            try
+            {
+                // Nothing is downloaded for an invalid login, but the deserialize flag is still
+                // returned.
+                if (TradeTigerClient.ApplicationObjects.IsValidLogin)
+                {
+                    if (Constants.IsFreshLogin)
+                    {
+                        StockViewFileDownload();
+                    }
+                    else
+                    {
+                        // The flag is set before the request is sent, so the delta is requested at
+                        // most once per session even if the request fails.
+                        if (!Constants.IsStockViewDeltaDownloaded)
+                        {
+                            Constants.IsStockViewDeltaDownloaded = true;
+                            // This is a delta request stamped with the last request time. A fresh
+                            // login goes through the full download instead.
+                            CommonMethods.DownloadStockViewFiles(ApplicationObjects, true, Constants.TradeRequestTranCode.StockViewDeltaFileRequest, CommonMethods.LastDeltaRequestDateTimeToStringForTranCode20051(),1,1);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                TTLogger.GetLogger().Fatal(ex);
+            }
+            
+            // The return value comes from the shared flag, not from this call. A download just
+            // queued or started has not finished here, and an exception above still reaches this
+            // return.
+            return Constants.IsStockViewDeserializeSuccessful;
+        }
+
+        private void ScripMasterHandler()
+        {
+            // The handler does nothing unless the notification setting equals the configured
+            // value.
+            if (!(TradeTigerClient.ApplicationObjects.DisableNotification == Constants.DisableNotification))
+            {
+                return;
+            }
+            // The flag is set before the readiness check. If the masters are not yet ready on the
+            // first call, later calls still return here and DisplayDownloadMasterDone is not
+            // retried from this method.
+            if (!(IsManulScripMaster))
+            {
+                IsManulScripMaster = true;
+                if (IsScripMasterDownloaded())
+                {
+                    DisplayDownloadMasterDone();
+                }
+                try
+                {
+                    if (TradeTigerClient.ApplicationObjects.UcOptionSheet != null)
+                    {
+                        OptionChain.ucAdvanceOptionChainSettingNew.IsRestoreSettingToInitialSSTF(TradeTigerClient.ApplicationObjects.UcOptionSheet);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    TTLogger.GetLogger().Error(CommonMethods.Exception(ex));
+                }
+            }
+        }
+
+        private bool IsScripMasterDownloaded()
+        {
+            // Each AppID has its own set of segments that must be ready. DT needs all eight, CA
+            // needs six with no MX or NX, and CD needs only MX and NX. MF is never checked, so its
+            // status does not gate readiness.
+            if (Constants.AppID == Constants.AppIDs.DT)
+            {
+                // A segment counts as ready when its master list is Downloaded, or when trading is
+                // Off and the user never selected that segment. Every other state blocks, so a
+                // segment that is NotSelected still blocks while trading is on. For example, with
+                // BC Downloaded but NC NotSelected during trading hours, this returns false.
+                if ((!(TradeTigerClient.ApplicationObjects.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                {
+                    return false;
+                }
+                if ((!(TradeTigerClient.ApplicationObjects.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                {
+                    return false;
+                }
+                if ((!(TradeTigerClient.ApplicationObjects.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                {
+                    return false;
+                }
+                if ((!(TradeTigerClient.ApplicationObjects.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded)) && (!(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                {
+                    return false;
+                }
+                if ((!(TradeTigerClient.ApplicationObjects.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                {
+                    return false;
+                }
+                // Only the RM segment checks the NSE trading clock here. Every other segment uses
+                // CurrentTimeInTrade, so RM may be excused at a different time from the rest.
+                if ((!(TradeTigerClient.ApplicationObjects.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.NSECurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                {
+                    return false;
+                }
+                if ((!(TradeTigerClient.ApplicationObjects.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                {
+                    return false;
+                }
+                if ((!(TradeTigerClient.ApplicationObjects.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                {
+                    return false;
+                }
+                return true;
+            }
+            else if (Constants.AppID == Constants.AppIDs.CA)
+            {
+                if ((!(TradeTigerClient.ApplicationObjects.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                {
+                    return false;
+                }
+                if ((!(TradeTigerClient.ApplicationObjects.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                {
+                    return false;
+                }
+                if ((!(TradeTigerClient.ApplicationObjects.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                {
+                    return false;
+                }
+                if ((!(TradeTigerClient.ApplicationObjects.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                {
+                    return false;
+                }
+                // RM uses the NSE trading clock here too, matching the DT branch.
+                if ((!(TradeTigerClient.ApplicationObjects.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.NSECurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                {
+                    return false;
+                }
+                if ((!(TradeTigerClient.ApplicationObjects.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                {
+                    return false;
+                }
+                return true;
+            }
+            else if (Constants.AppID == Constants.AppIDs.CD)
+            {
+                if ((!(TradeTigerClient.ApplicationObjects.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                {
+                    return false;
+                }
+                if ((!(TradeTigerClient.ApplicationObjects.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                {
+                    return false;
+                }
+                return true;
+            }
+            // Any other AppID never counts as ready, so the layout restore and what's-new page are
+            // never reached from ScripMasterHandler.
+            return false;
+        }
+
+        private void DisplayDownloadMasterDone()
+        {
+            try
+            {
+                // Clearing IsValidLogin on entry means the layout restore and what's-new page run
+                // at most once per login, even if this method is called again.
+                if (IsValidLogin)
+                {
+                    IsValidLogin = false;
+                    // cl guards the layout restore separately, so it stays skipped even if
+                    // IsValidLogin is set again later.
+                    if (!cl)
+                    {
+                        cl = true;
+                        cm = true;
+                        // A saved desktop layout takes priority when a name exists and the option
+                        // is on. An auto-login without one falls back to the default layout.
+                        // Otherwise no layout is restored.
+                        if (!string.IsNullOrEmpty(Global.Settings.DefaultLay) && Global.Settings.IsDefaultLay)
+                        {
+                            LayoutHelpers.LayRestore(TradeTigerClient.ApplicationObjects, LayConstants.DeskTopLayPath, null);
+                        }
+                        else if (Constants.IsAutoLoggedIn)
+                        {
+                            LayoutHelpers.LayRestore(TradeTigerClient.ApplicationObjects, LayConstants.DefaultLayPath, null);
+                        }
+                    }
+                    int? showWhatsNew = Global.Settings.ShowWhatsNew;
+                    // ShowWhatsNew is nullable, so null or any value other than 1 skips the page.
+                    if (showWhatsNew == 1)
+                    {
+                        CommonMethods.OpenWebLink(TradeTigerClient.ApplicationObjects, Links.WebLinks.WhatsNew, "", Links.WebLinks.OpenSecure);
+                    }
+                }
+                if (TradeTigerClient.ApplicationObjects.IsValidLogin && Constants.IsStockViewDeserializeSuccessful)
+                {
+                    AppSettings.SetValue(TradeTigerClient.ApplicationObjects, "", "");
+                    bool isStockViewSetting = AppSettings.GetBool(TradeTigerClient.ApplicationObjects, "", true);
+                }
+            }
+            catch (Exception ex)
+            {
+                TTLogger.GetLogger().Error(CommonMethods.Exception(ex));
+            }
+        }
+
+        private void DownloadCompleted(RequestEventArgs e)
+        {
+            try
+            {
+                // Only one CSV export thread may exist at a time. A request that arrives while the
+                // previous thread is in any state other than Stopped is dropped, not queued. This
+                // includes a thread that has not yet started.
+                if ((cu != null))
+                {
+                    if ((cu.ThreadState != ThreadState.Stopped))
+                    {
+                        return;
+                    }
+                }
+                // The lambda captures this request's event args, so the thread exports the data it
+                // was started for.
+                cu = new Thread((ThreadStart)(() => CommonMethods.DownloadToCSV(e)));
+                cu.Start();
+            }
+            catch (Exception ex)
+            {
+                TTLogger.GetLogger().Error(CommonMethods.Exception(ex));
+            }
+        }
+
+        private void DownloadingScripMaster(RequestEventArgs e)
+        {
+            try
+            {
+                FeedExchange exchange;
+
+                // The first request parameter must be a string. Any other type throws an
+                // InvalidCastException, which is caught and logged below. An unrecognised name
+                // leaves exchange null and the event is ignored.
+                switch (((string)e.RequestParameter[0]))
+                {
+                    case "NCMasterRequest":
+                        exchange = TradeTigerClient.ApplicationObjects.NCExchange;
+                        break;
+                    case "BCMasterRequest":
+                        exchange = TradeTigerClient.ApplicationObjects.BCExchange;
+                        break;
+                    case "NFMasterRequest":
+                        exchange = TradeTigerClient.ApplicationObjects.NFExchange;
+                        break;
+                    case "BFMasterRequest":
+                        exchange = TradeTigerClient.ApplicationObjects.BFExchange;
+                        break;
+                    case "RNMasterRequest":
+                        exchange = TradeTigerClient.ApplicationObjects.RNExchange;
+                        break;
+                    case "MXMasterRequest":
+                        exchange = TradeTigerClient.ApplicationObjects.MXExchange;
+                        break;
+                    case "RMMasterRequest":
+                        exchange = TradeTigerClient.ApplicationObjects.RMExchange;
+                        break;
+                    case "NXMasterRequest":
+                        exchange = TradeTigerClient.ApplicationObjects.NXExchange;
+                        break;
+                    case "MFMasterRequest":
+                        exchange = TradeTigerClient.ApplicationObjects.MFExchange;
+                        break;
+                    default:
+                        exchange = null;
+                        break;
+                }
+
+                // Progress is applied only while the request is in progress and maps to a known
+                // segment. Completion and other states are left to other handlers.
+                if (RequestEventHandler.InProgress(e) && exchange != null)
+                {
+                    // The completed count restarts at zero for each progress event of this
+                    // segment.
+                    exchange.ScripMasterCompletedCount = 0;
+                    // For the NF source, the status text has one token replaced before logging.
+                    // The logged line can therefore differ from the text the server sent.
+                    if (exchange.MasterDownloadSource == "NFMasterRequest")
+                    {
+                        string status = ((Status)(e.Data)).Text.Replace("MASTERNXCURDERIVATIVE", "MASTERNXCURMONEY");
+                        Logger_Async.GetLogger().LogMessageAsync(LogLevel.Info, status, Logger_Async.LogMode.FILE_AND_DEBUG_SCREEN, false);
+                    }
+                    else
+                    {
+                        Logger_Async.GetLogger().LogMessageAsync(LogLevel.Info, ((Status)(e.Data)).Text, Logger_Async.LogMode.FILE_AND_DEBUG_SCREEN, false);
+                    }
+                    // While a segment is Downloading, IsScripMasterDownloaded treats it as not
+                    // ready for every AppID that checks it.
+                    exchange.MasterDownloadStatus = Constants.ScripMasterStatus.Downloading;
+                }
+            }
+            catch (Exception ex)
+            {
+                TTLogger.GetLogger().Error(CommonMethods.Exception(ex));
+            }
+        }
+
+        private void DeleteSubFolder()
+        {
+            try
+            {
+                bool bSubvartion = AppSettings.GetBool(TradeTigerClient.ApplicationObjects, "IsReloadScripMaster", false);
+            }
+            catch (Exception ex)
+            {
+                TTLogger.GetLogger().Error(CommonMethods.Exception(ex));
+            }
+        }
+    }
+}

@@ -1,0 +1,786 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.NetworkInformation;
+using System.Threading;
+using System.Timers;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Forms;
+using System.Windows.Threading;
+using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.ExchangeIndices;
+using Pelralix.TradeTiger.Indices;
+using Pelralix.TradeTiger.MarketDepth;
+using Pelralix.TradeTiger.MarketWatch;
+using Pelralix.TradeTiger.OptionChain;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.TS.Equity;
+
+namespace Pelralix.TradeTiger
+{
+	public sealed partial class TradeTigerClient
+	{
+		public AllIndicesControl AllIndicesWindow
+		{
+			get
+			{
+				return this.cv;
+			}
+			private set
+			{
+				this.cv = value;
+			}
+		}
+
+		public OptionCalculator.OptionCalculatorControl OptionCalculatorWindow
+		{
+			get
+			{
+				return this.cw;
+			}
+			private set
+			{
+				this.cw = value;
+			}
+		}
+
+		public PriceAlert.PriceAlertControl PriceAlertWindow
+		{
+			get
+			{
+				return this.cx;
+			}
+			private set
+			{
+				this.cx = value;
+			}
+		}
+
+		public SpanCalculator.SpanCalculatorControl SpanCalculatorWindow
+		{
+			get
+			{
+				return this.cy;
+			}
+			internal set
+			{
+				this.cy = value;
+			}
+		}
+
+		public Downloader.VersionDownloader VersionDownloaderWindow
+		{
+			get
+			{
+				return this.cz;
+			}
+			private set
+			{
+				this.cz = value;
+			}
+		}
+
+		public TopBarSettingWnd TopBarSettingWindow
+		{
+			get
+			{
+				return this.da;
+			}
+			set
+			{
+				this.da = value;
+			}
+		}
+
+		public TopBarControlNew TopbarWindow
+		{
+			get
+			{
+				return this.db;
+			}
+			set
+			{
+				this.db = value;
+			}
+		}
+
+		public Unlock Unlock
+		{
+			get
+			{
+				return this.dd;
+			}
+			set
+			{
+				this.dd = value;
+			}
+		}
+
+		public WorldIndicesControl WorldIndicesWindow
+		{
+			get
+			{
+				return this.de;
+			}
+			private set
+			{
+				this.de = value;
+			}
+		}
+
+		public CustomerInfo.CustomerInfoControl CustomerInfoWindow
+		{
+			get
+			{
+				return this.df;
+			}
+			private set
+			{
+				this.df = value;
+			}
+		}
+
+		public ResearchCallControl ResearchCallControlWindow
+		{
+			get
+			{
+				return this.dg;
+			}
+			private set
+			{
+				this.dg = value;
+			}
+		}
+
+		public UpdateCloseResearchCall UpdateCloseResearchCallWindow
+		{
+			get
+			{
+				return this.dh;
+			}
+			private set
+			{
+				this.dh = value;
+			}
+		}
+
+		public CloseResearchCall CloseResearchCallWindow
+		{
+			get
+			{
+				return this.di;
+			}
+			private set
+			{
+				this.di = value;
+			}
+		}
+
+		public Distributor ResearchPopupAlertToolNew
+		{
+			get
+			{
+				return this.dj;
+			}
+			private set
+			{
+				this.dj = value;
+			}
+		}
+
+		public NewsandEventsNew.NewsEvents NEevents
+		{
+			get
+			{
+				return this.dk;
+			}
+			set
+			{
+				this.dk = value;
+			}
+		}
+
+		/// <summary>
+		/// The previous turnover window is closed through the tool-window manager before it is
+		/// replaced, so only one instance stays docked.
+		/// </summary>
+		public void InitializeFOTurnOverSummaryWindow()
+		{
+			try
+			{
+				if (this.FOTurnOverSummaryWindow != null)
+				{
+					ToolWindowManager.Close(this.FOTurnOverSummaryWindow);
+					this.FOTurnOverSummaryWindow = null;
+				}
+				this.FOTurnOverSummaryWindow = new FOTurnOverSummaryControl();
+			}
+			catch (Exception exception)
+			{
+				TTLogger.GetLogger().Error(exception.StackTrace + Constants.EXCEPTION + exception.Message);
+			}
+		}
+
+		/// <summary>
+		/// The option sheet is created and its events wired only once. Repeated calls reuse the
+		/// same instance, so handlers are never attached twice. The UAT record is built from the
+		/// sheet's current state on every call.
+		/// </summary>
+		internal void InitOptionSheet(Global.OptionChainInfo optChainInfo)
+		{
+			try
+			{
+				if (this.UcOptionSheet == null)
+				{
+					this.UcOptionSheet = new OptionSheet();
+					this.UcOptionSheet.OnMarketPriceRequest += UcOptionSheet_OnMarketPriceRequest;
+					this.UcOptionSheet.OnLtpRequest += UcOptionSheet_OnLtpRequest;
+					this.UcOptionSheet.OnSetAsTopBar += UcOptionSheet_OnSetAsTopBar;
+					this.UcOptionSheet.OnOpenUserSettings += UcOptionSheet_OnOpenUserSettings;
+				}
+				// The optChainInfo argument is not read here. The UAT record takes segment, scrip,
+				// expiry and range from the existing sheet.
+				Global.UAT.UATOptionSheet uATOptionSheet = new Global.UAT.UATOptionSheet();
+				uATOptionSheet.Segment = this.UcOptionSheet.Segment;
+				uATOptionSheet.ScripName = this.UcOptionSheet.ScripName;
+				uATOptionSheet.ExpiryDate = this.UcOptionSheet.ExpiryDate;
+				uATOptionSheet.Range = this.UcOptionSheet.Range;
+				DCACoreComponents.UatManager(uATOptionSheet);
+			}
+			catch (Exception Ex)
+			{
+				TTLogger.GetLogger().Error(Constants.LOG + Constants.generalErrorLog + Convert.ToString(Ex));
+			}
+		}
+
+		private void UcOptionSheet_OnOpenUserSettings()
+		{
+			try
+			{
+				MainWindow.mainwindow.LoadUserSettings(TTModuleConstants.USERSETTINGS_OPTION_SHEET_LTP);
+				bool test = MainWindow.mainwindow.IsWindowOpen(TTModuleConstants.USERSETTINGS_OPTION_SHEET_LTP, true);
+				bool HnSLiveLtp = UserSettingsWindow.TiGeneral.Focus();
+			}
+			catch (Exception Ex)
+			{
+				TTLogger.GetLogger().Error(Constants.LOG + "Exception received :" + Convert.ToString(Ex));
+			}
+		}
+
+		private void UcOptionSheet_OnSetAsTopBar(Global.MarketWatchItem marketWatchItem)
+		{
+			try
+			{
+				MainWindow.mainwindow.ProccessTopBarChange(marketWatchItem);
+			}
+			catch (Exception Ex)
+			{
+				TTLogger.GetLogger().Error(Constants.LOG + Constants.generalErrorLog + Convert.ToString(Ex));
+			}
+		}
+
+		private void UcOptionSheet_OnLtpRequest(bool IsSubscribe, List<Global.MarketWatchItem> optionSheetScrips)
+		{
+			try
+			{
+				List<Global.MarketWatchItem> itemList = CHelper.SubscribeUnsubscribeScrip(ExchangeMap, optionSheetScrips, IsSubscribe, Global.Constants.TTModules.OptionChain);
+			}
+			catch (Exception Ex)
+			{
+				TTLogger.GetLogger().Error(Constants.LOG + Constants.generalErrorLog + Convert.ToString(Ex));
+			}
+		}
+
+		private void UcOptionSheet_OnMarketPriceRequest(object sender, string strike, string optiontype)
+		{
+			// Market-price requests can arrive off the UI thread; they are re-posted to the main
+			// window's dispatcher and this call returns at once. Only the UI-thread path is
+			// wrapped in the try/catch here, so the posted call relies on the try/catch inside
+			// setOptionChainScript.
+			if (MainWindow.mainwindow.Dispatcher.Thread != Thread.CurrentThread)
+			{
+				MainWindow.mainwindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, (ThreadStart)delegate
+				{
+					setOptionChainScript(strike, optiontype);
+				});
+				return;
+			}
+			try
+			{
+				setOptionChainScript(strike, optiontype);
+			}
+			catch (Exception Ex)
+			{
+				TTLogger.GetLogger().Error(Constants.LOG + Constants.generalErrorLog + Convert.ToString(Ex));
+			}
+		}
+
+		/// <summary>
+		/// Despite the parameter names, "strike" is used as the feed exchange code ("Nse", "NFO",
+		/// "NCD", "BFO", "Mcx") and "optiontype" as the scrip code. If the scrip is already
+		/// subscribed, its last traded price is pushed to the option sheet. Otherwise a
+		/// subscription is requested for the option-chain module, and the price arrives later
+		/// through the feed.
+		/// </summary>
+		private void setOptionChainScript(string strike, string optiontype)
+		{
+			try
+			{
+				DataModel.MarketWatchVO marketWatchVO = null;
+				if (Instance.MarketWatchScripSubscriptionList.Contains(optiontype))
+				{
+					bool flag;
+					switch (strike)
+					{
+					case "Nse":
+						flag = ExchangeMap.NCExchange.ScripCollection.TryGetValue(optiontype, out marketWatchVO);
+						break;
+					case "NFO":
+						flag = ExchangeMap.NFExchange.ScripCollection.TryGetValue(optiontype, out marketWatchVO);
+						break;
+					case "NCD":
+						flag = ExchangeMap.RNExchange.ScripCollection.TryGetValue(optiontype, out marketWatchVO);
+						break;
+					case "BFO":
+						flag = ExchangeMap.RMExchange.ScripCollection.TryGetValue(optiontype, out marketWatchVO);
+						break;
+					case "Mcx":
+						flag = ExchangeMap.MXExchange.ScripCollection.TryGetValue(optiontype, out marketWatchVO);
+						break;
+					// Any unrecognised exchange code falls back to the NC exchange collection, so
+					// an unknown code looks up the wrong collection instead of failing.
+					default:
+						flag = ExchangeMap.NCExchange.ScripCollection.TryGetValue(optiontype, out marketWatchVO);
+						break;
+					}
+					if (marketWatchVO != null)
+					{
+						// A zero or negative LTP is logged and not forwarded, so the option sheet
+						// never receives a non-positive price from this path.
+						if (Convert.ToSingle(marketWatchVO.LTP) > 0f)
+						{
+							if (OptionSheet.OnTickUpdateOptionChain != null)
+							{
+								OptionSheet.OnTickUpdateOptionChain(marketWatchVO.LTP);
+							}
+						}
+						else
+						{
+							TTLogger.GetLogger().Error(Constants.METHOD_NAME + "ItemObj.LTP: " + marketWatchVO.LTP);
+						}
+					}
+				}
+				else if (optiontype != null)
+				{
+					FeedServerExchanges currentFeedExchanges = ExchangeMap;
+					Global.MarketWatchItem item = new Global.MarketWatchItem();
+					item.Segment = Global.Constants.GetProductType(strike);
+					item.FExch = strike;
+					item.ScripCode = optiontype;
+					bool result = CHelper.SubscribeUnsubscribeScrip(currentFeedExchanges, item, true, Global.Constants.TTModules.OptionChain);
+				}
+				// The tool window title is refreshed on every price request, whether or not a
+				// price was found.
+				if (UcOptionSheet != null)
+				{
+					ToolWindow toolWindow = UcOptionSheet.Parent as ToolWindow;
+					if (toolWindow != null)
+					{
+						toolWindow.Title = "Option - " + UcOptionSheet.ScripName;
+					}
+				}
+			}
+			catch (Exception Ex)
+			{
+				TTLogger.GetLogger().Error(Constants.LOG + Constants.generalErrorLog + Convert.ToString(Ex));
+			}
+		}
+
+		internal void InitOptionChain(Global.OptionChainInfo optChainInfo)
+		{
+			try
+			{
+				if (UCOptionChainCntrl == null)
+				{
+					UCOptionChainCntrl = new UCOptionChain();
+					UCOptionChainCntrl.OnFeedSubUnsubRequest += UcOptionSheet_OnLtpRequest;
+					UCOptionChainCntrl.OnChangeScrip += UCOptionChainCntrl_OnChangeScrip;
+					UCOptionChainCntrl.OnOptionChainActionn += UCOptionChainCntrl_OnOptionChainActionn;
+				}
+			}
+			catch (Exception Ex)
+			{
+				TTLogger.GetLogger().Error(Constants.LOG + Constants.generalErrorLog + Convert.ToString(Ex));
+			}
+		}
+
+		/// <summary>
+		/// An action is ignored unless the action name, the selected grid and the selected row are
+		/// all present. The grid value "CE" selects the call leg; any other value is treated as the
+		/// put leg.
+		/// </summary>
+		private void UCOptionChainCntrl_OnOptionChainActionn(OptionChainSelectedItemInfo selectedItemInfo)
+		{
+			if (selectedItemInfo == null || selectedItemInfo.ActionName.IsNullOrEmpty() || selectedItemInfo.SelectedGrid.IsNullOrEmpty() || selectedItemInfo.SelectedItem == null)
+			{
+				return;
+			}
+			// The lowercased action name is matched against the lowercase labels below, including
+			// "adv ticker" with its space.
+			string actionName = selectedItemInfo.ActionName.ToLower();
+			string marketWatchGroupName = Convert.ToString(selectedItemInfo.Params.Exchange).Trim();
+			string marketWatchTabName = ((selectedItemInfo.SelectedGrid == "CE") ? selectedItemInfo.SelectedItem.Call.ScripCode : selectedItemInfo.SelectedItem.Put.ScripCode);
+			switch (actionName)
+			{
+			// All six order actions share one path. The Sell side is chosen for "orderput",
+			// "betaorderput" and "betaordercall"; every other action here is a Buy.
+			case "orderputcall":
+			case "orderput":
+			case "betaorderput":
+			case "betabuycall":
+			case "betaordercall":
+			case "betabuyput":
+				// Orders are refused without a server session (SessionID 0) or while exchange
+				// routing is down. In both cases the user is told why and no order is built.
+				if (Global.Constants.SessionID == 0L)
+				{
+					UcMessageBox.Show(null, false, Constants.REQUEST_FROM_SERVER);
+					break;
+				}
+				if (!GlobalMethods.IsSaudaExchRoutingStatusUp())
+				{
+					UcMessageBox.Show(null, false, Constants.exchRouteError);
+					break;
+				}
+				{
+					Global.PriceDetails priceDetails = new Global.PriceDetails();
+					priceDetails.Exchange = selectedItemInfo.Params.Exchange;
+					if (selectedItemInfo.SelectedGrid == "CE")
+					{
+						priceDetails.ScripCode = selectedItemInfo.SelectedItem.Call.Token;
+						// A sell takes the bid price and a buy takes the ask price. For the call
+						// grid, "orderput" and "betaordercall" read the bid. For the put grid,
+						// "orderput" and "betaorderput" read the bid.
+						if (actionName == "orderput" || actionName == "betaordercall")
+						{
+							priceDetails.Price = Convert.ToString(selectedItemInfo.SelectedItem.Call.BidPrice);
+						}
+						else
+						{
+							priceDetails.Price = Convert.ToString(selectedItemInfo.SelectedItem.Call.AskPrice);
+						}
+					}
+					else
+					{
+						priceDetails.ScripCode = selectedItemInfo.SelectedItem.Put.Token;
+						if (actionName == "orderput" || actionName == "betaorderput")
+						{
+							priceDetails.Price = Convert.ToString(selectedItemInfo.SelectedItem.Put.BidPrice);
+						}
+						else
+						{
+							priceDetails.Price = Convert.ToString(selectedItemInfo.SelectedItem.Put.AskPrice);
+						}
+					}
+					IOrder order = null;
+					// IsValidToPlace fills "order" through the ref argument. The fields below are
+					// set only after the validity check passes, because on failure the order
+					// object is not used beyond the message box.
+					Tuple<bool, string> isValidToPlace = GlobalMethods.IsValidToPlace(priceDetails, ref order, (actionName == "orderput" || actionName == "betaorderput" || actionName == "betaordercall") ? Global.Constants.IgOrderType.Sell : Global.Constants.IgOrderType.Buy, null, null, true, false, Global.ProductType.Options);
+					if (!GlobalMethods.IsValidScripToSubscribe(isValidToPlace))
+					{
+						UcMessageBox.Show(order, GlobalMethods.IsValidScripToSubscribe(isValidToPlace), GlobalMethods.ErrorMessageScripToSubscribe(isValidToPlace));
+						break;
+					}
+					order.FeedExchange = priceDetails.FeedExchange;
+					// StreamLocalID is parsed from MessageId's text, so MessageId must format as
+					// an integer that fits in a long. Otherwise Convert.ToInt64 throws, and
+					// nothing in this handler catches it.
+					order.StreamLocalID = Convert.ToInt64(order.MessageId.ToString());
+					order.BuySell = (actionName == "orderput" || actionName == "betaordercall" || actionName == "betaorderput") ? Global.BuySellType.Sell : Global.BuySellType.Buy;
+					order.IsModify = false;
+					order.AtMarketOrder = priceDetails.AtMarket;
+					order.Price = priceDetails.Price;
+					order.CloseOutTime = priceDetails.CloseOutTime;
+					// The order is not sent here. It is handed to the message box together with
+					// the validity result, which handles confirmation.
+					UcMessageBox.Show(order, GlobalMethods.IsValidScripToSubscribe(isValidToPlace), GlobalMethods.ErrorMessageScripToSubscribe(isValidToPlace));
+				}
+				break;
+			case "marketwatch":
+				pelraLixComponentsController.AddScripToDefaultExchange(this, marketWatchGroupName, marketWatchTabName, false, Global.Constants.TTModules.OptionChain, false);
+				break;
+			case "marketdepth":
+				Instance.CreateMarketDepthControlWithScripInfo(marketWatchGroupName, marketWatchTabName, Global.Constants.TTModules.OptionChain);
+				break;
+			case "adv ticker":
+				Instance.LoadAdvTicker(marketWatchGroupName, marketWatchTabName, false, false, false, false, null, null);
+				break;
+			}
+		}
+
+		internal void InitAggregateOI()
+		{
+			try
+			{
+				// The aggregate-OI control is built and loaded once. Its callbacks are assigned
+				// rather than added, so each callback holds only this one handler.
+				if (UcAggregateOI == null)
+				{
+					UcAggregateOI = new UCAggregateOI();
+					UcAggregateOI.OnRequest = FeedSubscriberRequest;
+					UcAggregateOI.OnMuseClickAction = OnMuseClickActionHandler;
+					UcAggregateOI.OnLoadChartBook = OnLoadChartBookHandler;
+					UcAggregateOI.OnLoadOptionChain = LoadUCOptionChain;
+					UcAggregateOI.LoadUserControl();
+				}
+			}
+			catch (Exception Ex)
+			{
+				TTLogger.GetLogger().Error(Constants.LOG + "Exception received in InitAggregateOI is" + Ex);
+			}
+		}
+
+		private void LoadUCOptionChain(Global.OptionChainInfo optChainInfo)
+		{
+			try
+			{
+				MainWindow.mainwindow.LoadOptionChain(optChainInfo);
+			}
+			catch (Exception Ex)
+			{
+				TTLogger.GetLogger().Error(Constants.LOG + Constants.generalErrorLog + Convert.ToString(Ex));
+			}
+		}
+
+		private void OnMuseClickActionHandler(string columnName, Global.MarketWatchItem itemData, List<Global.MarketWatchItem> curRowData)
+		{
+			try
+			{
+				if (columnName != null)
+				{
+					switch (columnName)
+					{
+					case "GraphUrl":
+						MainWindow.mainwindow.ProccessTopBarChange(itemData);
+						break;
+					case "OpenHeatmap":
+						// Without row data there is nothing to plot, so no heatmap is opened.
+						if (curRowData == null)
+						{
+							return;
+						}
+						// The heatmap name gets a running suffix from HeatmapCount, which is
+						// incremented after use. For example, a count of 3 yields name + "3" and
+						// leaves the count at 4, so each heatmap opened gets a distinct name.
+						MainWindow.mainwindow.LoadAggregateOIHeatmapChartBook(Common.Constants.AggregateOIHeatmap + ExchangeMap.HeatmapCount++, Constants.Heatmap, curRowData, 0, null);
+						break;
+					}
+				}
+			}
+			catch (Exception Ex)
+			{
+				TTLogger.GetLogger().Error(Constants.LOG + "Exception received in OnMuseClickActionHandler is " + Ex);
+			}
+		}
+
+		/// <summary>
+		/// The first graph whose host is a GraphBaseContainer becomes the last-focused chart, and
+		/// the loop stops there. The new chart reuses that window; a new one is created only when
+		/// no such graph is found or the collection is empty.
+		/// </summary>
+		private void OnLoadChartBookHandler(string chartBookName, string scripName, List<Global.MarketWatchItem> curRowData)
+		{
+			int chartWindowCount = 0;
+			bool createNew = true;
+			try
+			{
+				foreach (GraphContainer value in CHelper.GetInstance(Instance).DicGraphCollection.Values)
+				{
+					GraphBaseContainer grphWndForm = null;
+					// The graph control belongs to Windows Forms, so its parent chain is read on
+					// the control's own thread when it is called from elsewhere.
+					if (value.InvokeRequired)
+					{
+						object result = value.Invoke((MethodInvoker)delegate
+						{
+							grphWndForm = value.Parent.Parent.Parent as GraphBaseContainer;
+						});
+					}
+					else
+					{
+						grphWndForm = value.Parent.Parent.Parent as GraphBaseContainer;
+					}
+					if (grphWndForm == null)
+					{
+						continue;
+					}
+					ToolWindow toolWindow = (ToolWindow)value.Tag;
+					if (toolWindow == null)
+					{
+						// A matching graph with no ToolWindow tag ends the search without counting
+						// it, which leads to a new chart window.
+						break;
+					}
+					Global.Constants.RecentlyOpenedGraph = toolWindow.Name;
+					try
+					{
+						Instance.LastFocusChart = pelraLixComponentsController.FindUniqueGraphInstance<GraphContainer>(CHelper.GetInstance(Instance).DicGraphCollection, Global.Constants.RecentlyOpenedGraph);
+					}
+					catch (Exception ex2)
+					{
+						TTLogger.GetLogger().Error(Constants.LOG + "Exception received in OnLoadChartBookHandler :" + ex2);
+					}
+					chartWindowCount++;
+					break;
+				}
+				if (CHelper.GetInstance(Instance).DicGraphCollection.Count == 0)
+				{
+					createNew = true;
+				}
+				else
+				{
+					createNew = chartWindowCount == 0;
+				}
+				if (CHelper.GetInstance(Instance).DicGraphCollection.Count == 0)
+				{
+					createNew = true;
+				}
+				// When the user setting hides charts, the search above still runs and updates the
+				// recently opened graph, but no chart is opened.
+				if (Common.UserSettingsBusinessLogic.GetInstance().ShowChart)
+				{
+					OpenChart(chartBookName, scripName, createNew, IsFrompopup: false, IsPreviousChart: false, IsMultiChart: false, "Heatmap", curRowData);
+				}
+			}
+			catch (Exception Ex)
+			{
+				TTLogger.GetLogger().Error(Constants.LOG + Constants.generalErrorLog + Convert.ToString(Ex));
+			}
+		}
+
+		/// <summary>
+		/// This handler always passes addToSubscribe false to the feed locator, for every key the
+		/// aggregate-OI control sends.
+		/// </summary>
+		private void FeedSubscriberRequest(string dataKey)
+		{
+			try
+			{
+				FeedHandlerLocator.GetInstance(this).SubscribeOrUnsubscribeKey(dataKey, addToSubscribe: false);
+			}
+			catch (Exception Ex)
+			{
+				TTLogger.GetLogger().Error(Constants.LOG + Constants.generalErrorLog + Convert.ToString(Ex));
+			}
+		}
+
+		/// <summary>
+		/// Unlike the option sheet, each call here creates a new indices control and wires new
+		/// handlers. The previous instance's handlers are not detached here.
+		/// </summary>
+		internal void InitAllIndices()
+		{
+			try
+			{
+				AllIndicesWindow = new AllIndicesControl();
+				AllIndicesWindow.OnLogger += AllIndices_OnLogger;
+				AllIndicesWindow.OnAddInMarketWatchhanlder += Custom_OnAddInMarketWatchhanlder;
+				AllIndicesWindow.OnAllIndicesSubUnSub += AllIndices_OnAllIndicesSubUnSub;
+			}
+			catch (Exception Ex)
+			{
+				TTLogger.GetLogger().Error(Ex);
+			}
+		}
+
+		/// <summary>
+		/// Every index in the market data is subscribed or unsubscribed as one batch under the
+		/// exchange-indices module. The feed exchange is derived from each index's segment.
+		/// </summary>
+		private void AllIndices_OnAllIndicesSubUnSub(bool IsSubscribe)
+		{
+			List<Global.MarketWatchItem> indexExeSubUnSubList = new List<Global.MarketWatchItem>();
+			foreach (KeyValuePair<string, Global.MarketIndex> indexVoControl in Global.MarketData.IndexValues)
+			{
+				indexExeSubUnSubList.Add(new Global.MarketWatchItem
+				{
+					FExch = GlobalMethods.GetFeedExchange(indexVoControl.Value.Segment),
+					ScripCode = indexVoControl.Value.ScripCode
+				});
+			}
+			List<Global.MarketWatchItem> itemList = CHelper.SubscribeUnsubscribeScrip(ExchangeMap, indexExeSubUnSubList, IsSubscribe, Global.Constants.TTModules.ExchangeIndices);
+		}
+
+		internal void InitSpanCalculator()
+		{
+			try
+			{
+				// RefreshSpanCalculator runs after the new control is assigned but before its
+				// events are wired. Any event it raises during the refresh therefore reaches no
+				// handler from this class.
+				SpanCalculatorWindow = new SpanCalculator.SpanCalculatorControl();
+				MainWindow.mainwindow.RefreshSpanCalculator();
+				SpanCalculatorWindow.OnLoadScripForSpanCalc += SpanCalculatorWindow_OnLoadScripForSpanCalc;
+				SpanCalculatorWindow.OnReqForSpanCalc += SpanCalculatorWindow_OnReqForSpanCalc;
+				SpanCalculatorWindow.OnAddScrip += SpanCalculatorWindow_OnAddScrip;
+			}
+			catch (Exception ex)
+			{
+				TTLogger.GetLogger().Error(ex);
+			}
+		}
+
+		private void SpanCalculatorWindow_OnAddScrip()
+		{
+			try
+			{
+				LoadDetachedWindow(this, "AddScrip");
+			}
+			catch (Exception Ex)
+			{
+				TTLogger.GetLogger().Error(Ex);
+			}
+		}
+
+		private void SpanCalculator_OnReqForOptionChain(Global.OptionChainInfo meObj)
+		{
+			try
+			{
+				MainWindow.mainwindow.LoadOptionChain(meObj);
+			}
+			catch (Exception Ex)
+			{
+				TTLogger.GetLogger().Error(Ex);
+			}
+		}
+
+		internal void InitPriceAlarm()
+		{
+			try
+			{
+				PriceAlertWindow = new PriceAlert.PriceAlertControl();
+				PriceAlertWindow.OnClosingEvent += PriceAlarm_OnClosingEvent;
+				PriceAlertWindow.OnOpenAddScrip += PriceAlarm_OnOpenAddScrip;
+				PriceAlertWindow.OnAddClick += PriceAlarm_OnAddClick;
+				PriceAlertWindow.OnDeleteClick += PriceAlarm_OnDeleteClick;
+				PriceAlertWindow.OnAlertMsgSend += ResearchwindowAlert_OnAlertMsgSend;
+				PriceAlertWindow.OnPriceAlertPopUP += PriceAlertWindow_OnPriceAlertPopUP;
+				PriceAlertWindow.OnPriceAlertMultipleScripSubScription += PriceAlerWindow_OnPriceAlertMultipleScripSubScription;
+			}
+			catch (Exception Ex)
+			{
+				TTLogger.GetLogger().Error(Ex);
+			}
+		}
+
+		private void PriceAlertWindow_OnPriceAlertPopUP(string msgTittle, string msgBody, string scripName)
+		{
+			ShowPriceAlertPopUp(msgTittle, msgBody, scripName);
+		}
+	}
+}

@@ -1,0 +1,675 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Controls;
+using System.Windows;
+using System.ServiceModel;
+using System.Timers;
+using System.Data;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.TS.ResearchServices;
+using System.Windows.Input;
+
+using Pelralix.TradeTiger.NewsandEventsNew;
+using Pelralix.TradeTiger.ReportServices;
+using System.Linq;
+using Pelralix.TradeTiger.PriceAlert;
+
+
+namespace Pelralix.TradeTiger
+{
+    public sealed partial class TradeTigerClient
+    {
+        /// <summary>
+        /// shows the price alert pop up for the given scrip
+        /// </summary>
+        internal void ShowPriceAlertPopUp(string strScripCode, string strExchange, string strScripName)
+        {
+            try
+            {
+                // The pop-up is built for one scrip. Its add-to-alert and chart handlers are
+                // attached before it is shown, so clicks made while it is open reach this client.
+                PriceAlertPopUp alert = new PriceAlertPopUp(strScripCode, strExchange, strScripName);
+                alert.OnAddToPriceAlertFromPopUPHandler += new PriceAlertPopUp.OnAddToPriceAlertFromPopUPHandler(Alert_OnAddToPriceAlertFromPopUPHandler);
+                alert.OnChartFromPopUPHandler += new PriceAlertPopUp.OnChartFromPopUPHandler(Alert_OnChartFromPopUPHandler);
+                alert.Show();
+                bool? response = alert.ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                // Any failure while building or showing the pop-up is logged here and does not
+                // reach the caller.
+                ClientRuntimeVars.ttErrorLogger.LogError(ex);
+            }
+        }
+        /// <summary>
+        /// this is hooked on the event to invoke the chart that appar* when icon chart is clicked
+        /// </summary>
+        /// <param name="strScripCode">the scrip code of the scrip</param>
+        /// <param name="strExchange">the exchange</param>
+        private void Alert_OnChartFromPopUPHandler(string strScripCode, string strExchange)
+        {
+            // A chart opened from the alert pop-up passes only the first flag as true.
+            Pelralix.TradeTiger.Global.Utility.GoToChart(this, strScripCode, strExchange, true, false, false, false);
+        }
+
+        private void Alert_OnAddToPriceAlertFromPopUPHandler(string strScripCode, string strExchange)
+        {
+            // Adding from the pop-up goes through the common Alert entry and is tagged with the
+            // PriceAlert module.
+            Alert(strScripCode, strExchange, Constants.TTModules.PriceAlert);
+        }
+        #region TodaysEvents
+
+        /// <summary>
+        /// will open the windows of the news and events
+        /// </summary>
+        internal void OpenNewTodaysEventsWindow()
+        {
+            try
+            {
+                // The window is built only once. Later calls find the field set and do not add the
+                // handler again, so the event never fires twice.
+                if (NETodaysEvents == null)
+                {
+                    NETodaysEvents = new TodaysEvents();
+                    NETodaysEvents.OpenNEWindow += new TodaysEvents.OpenNEWindow(OpenNTETabs);
+
+                }
+            }
+            catch (Exception ex)
+            {
+                // Failures here are logged at debug level only, so a failed creation leaves
+                // NETodaysEvents null and the next call tries again.
+                ClientRuntimeVars.ttErrorLogger.LogDebug(Convert.ToString(ex));
+            }
+        }
+        #endregion
+        #region IPO-News and Events
+
+        /// <summary>
+        /// creates the instance of IPO
+        /// </summary>
+        internal void OpenNewIpoWindow()
+        {
+            // The guard makes the IPO handlers attach only once. Calling this again leaves the
+            // existing instance and its subscriptions as they are.
+            if (NewIpo == null)
+            {
+                NewIpo = new IPO();
+                this.NewIpo.FeedRequest += new IPO.FeedRequest(NEPriceListener_MarketWatchFeedRefresh);
+                this.NewIpo.OnRequest += new IPO.OnRequestHandler(NewIpo_OnRequest);
+                this.NewIpo.CloseHandler += new RoutedEventHandler(Close_Handler);
+                this.NewIpo._OnDetailRequestHandler += new IPO.OnDetailRequestHandler(Grp_Ipo_OnDetailRequestHandler);
+                NewIpo.UpdateInSmartSearch = new Action<string>(AddinSmartSearchScrip);
+
+            }
+
+        }
+
+
+        /// <summary>
+        /// creates the instance of macro event window
+        /// </summary>
+        internal void OpenMacroEvents()
+        {
+            if (NewMacro == null)
+            {
+                NewMacro = new MacroEvents();
+                this.NewMacro.CloseHandler += new RoutedEventHandler(Close_Handler);
+                this.NewMacro.OnRequest += new MacroEvents.OnRequestHandler(NewMacro_OnRequest);
+                NewMacro.UpdateInSmartSearch = new Action<string>(AddinSmartSearchScrip);
+
+            }
+
+        }
+
+        /// <summary>
+        /// creates the instance of corpaction window
+        /// </summary>
+        internal void OpenCorporateAction()
+        {
+            if (NewCA == null)
+            {
+                NewCA = new CorporateActions();
+                this.NewCA.CloseHandler += new RoutedEventHandler(Close_Handler);
+                this.NewCA.OnRequest += new CorporateActions.OnRequestHandler(NewCA_OnRequest);
+                this.NewCA.FeedRequest += new CorporateActions.FeedRequest(NEPriceListener_MarketWatchFeedRefresh);
+                this.NewCA.OnCADepthHandler += new CorporateActions.OnCADepthHandler(NewCA_OnCADepthHandler);
+                this.NewCA.OnAddScripHandler += new CorporateActions.OnAddScripHandler(MarketWatch_OnAddScripHandler);
+                this.NewCA.OnScripAddedAfterSorting += new CorporateActions.OnScripAddedAfterSortingNewsNEventsCAHanlder(MarketWatch_OnScripAddedAfterSorting);
+                // onDPSR is a static event on CorporateActions. It is subscribed inside the null
+                // guard, so it is added once for each instance this method creates.
+                CorporateActions.onDPSR += CorporateEvents_onDPSR;
+                this.NewCA.OnViewChart += new CorporateActions.OnViewChartHandler(OnViewChartHandler);
+                NewCA.UpdateInSmartSearch = new Action<string>(AddinSmartSearchScrip);
+
+            }
+        }
+        private void OnViewChartHandler(string strExchange, string strScripCode)
+        {
+            try
+            {
+                // The ShowChart client setting turns off every chart request coming from the news
+                // windows.
+                if (ClientRuntimeVars.ttClientSetting.ShowChart)
+                {
+                    // With no scrip code given, the chart falls back to the NC exchange and the
+                    // NIFTYSCRIPCODE constant, so the request still opens a chart.
+                    if (string.IsNullOrEmpty(strScripCode))
+                    {
+                        strExchange = Constants.NCCode;
+                        strScripCode = Constants.NIFTYSCRIPCODE;
+                    }
+                    // Holding Control while asking for a chart opens it in a new window; otherwise
+                    // the existing chart window is reused.
+                    bool blnchartnewwindow = Keyboard.Modifiers == ModifierKeys.Control;
+                    Utility.GoToChart(this, strExchange, strScripCode, blnchartnewwindow);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                ClientRuntimeVars.ttErrorLogger.LogDebug(Convert.ToString(ex));
+            }
+        }
+        /// <summary>
+        /// creates the instance of earning window
+        /// </summary>
+
+        internal void OpenEarnings()
+        {
+            if (NewEarnings == null)
+            {
+                NewEarnings = new Earnings();
+                this.NewEarnings.CloseHandler += new RoutedEventHandler(Close_Handler);
+                this.NewEarnings.OnRequest += new Earnings.OnRequestHandler(NewEarnings_OnRequest); ;
+                this.NewEarnings.FeedRequest += new Earnings.FeedRequest(NEPriceListener_MarketWatchFeedRefresh);
+                this.NewEarnings.OnEarningsMarketDepthHandler += new Earnings.OnEarningsMarketDepthHandler(NewEarnings_OnEarningsDepthHandler);
+                this.NewEarnings.OnAddScripHandler += new Earnings.OnAddScripHandler(MarketWatch_OnAddScripHandler);
+                this.NewEarnings.OnScripAddedAfterSorting += new Earnings.OnScripAddedAfterSortingNewsNEventsEarningsHanlder(MarketWatch_OnScripAddedAfterSorting);
+                // Earnings.onDPSR is static too and shares the same DPSR builder as the corporate
+                // actions and news windows.
+                Earnings.onDPSR += CorporateEvents_onDPSR;
+                this.NewEarnings.OnViewChart += new Earnings.OnViewChartHandler(OnViewChartHandler);
+                NewEarnings.UpdateInSmartSearch = new Action<string>(AddinSmartSearchScrip);
+
+
+            }
+        }
+
+        /// <summary>
+        /// creates the instance of newsevents window
+        /// </summary>
+        internal void OpenNewsEvents()
+        {
+            try
+            {
+                if (NewsEvents == null)
+                {
+                    NewsEvents = new NewsEvents();
+                    this.NewsEvents.CloseHandler += new RoutedEventHandler(Close_Handler);
+                    this.NewsEvents.OnRequest += new NewsEvents.OnRequestHandler(NewsEvents_OnRequest);
+                    this.NewsEvents.FeedRequest += new NewsEvents.FeedRequest(NEPriceListener_MarketWatchFeedRefresh);
+                    this.NewsEvents.OnScripAddedAfterSorting += new NewsEvents.OnScripAddedAfterSortingNewsNEventsHanlder(MarketWatch_OnScripAddedAfterSorting); ;
+                    this.NewsEvents.OnNewsMarketDepthHandler += new NewsEvents.OnNewsMarketDepthHandler(NewsEvents_OnNewsDepthHandler);
+                    this.NewsEvents.OnAddScripHandler += new NewsEvents.OnAddScripHandler(MarketWatch_OnAddScripHandler);
+                    this.NewsEvents.OnTodaysEventsRequest += new EventHandler(NewsEvents_Changed);
+                    // The tab-switching events live on a shared runtime object, not on the news
+                    // window. They are attached together with the window, inside the same
+                    // once-only guard.
+                    ClientRuntimeVars.switchingTabs.NewsEventsScripSelected += new EventHandler(NewsEvents_ScripSelected);
+                    NewsEvents._OnDetailRequestHandler += new NewsEvents.OnDetailRequestHandler(Grp_Ipo_OnDetailRequestHandler);
+                    ClientRuntimeVars.switchingTabs.NewsEventsTabChange += new EventHandler(NewsEvents_TabChange);
+                    // All three event windows get their DPSR scrip list from
+                    // CorporateEvents_onDPSR.
+                    NewsEvents.onDPSR += CorporateEvents_onDPSR;
+                    this.NewsEvents.OnViewChart += new NewsEvents.OnViewChartHandler(OnViewChartHandler);
+                    NewsEvents.UpdateInSmartSearch = new Action<string>(AddinSmartSearchScrip);
+
+                }
+            }
+            catch (Exception ex)
+            {
+                // If creation throws partway through, the field may already be set with only some
+                // handlers attached. Later calls will then skip the rest.
+                ClientRuntimeVars.ttErrorLogger.LogDebug(Convert.ToString(ex));
+            }
+        }
+
+        void MarketWatch_OnScripAddedAfterSorting(string strNewsId)
+        {
+            // The given id is added to the default watch-list grid as a scrip.
+            ClientRuntimeVars.ScripAddToWatchList(DefaultGridInstance, strNewsId);
+        }
+        void NewsEvents_ScripSelected(object sender, EventArgs e)
+        {
+            // Selecting a scrip in the news window is routed to the main window's docking focus
+            // handler as if the docking control itself had focus.
+            ClientRuntimeVars.ttMainWindow.XceedDocking_GotFocus(sender, null);
+        }
+        private void NewsEvents_Changed(object sender, EventArgs e)
+        {
+            try
+            {
+                if (NETodaysEvents != null)
+                {
+                    // The news window gets the today's events instance only if
+                    // OpenNewTodaysEventsWindow has already created it; until then nothing is
+                    // assigned.
+                    NewsEvents.todaysEvents = NETodaysEvents;
+                }
+            }
+            catch (Exception ex)
+            {
+                ClientRuntimeVars.ttErrorLogger.LogDebug(Convert.ToString(ex));
+            }
+        }
+
+        /// <summary>
+        /// opens the help screen for given tabs
+        /// </summary>
+        /// <param name="newsModule"></param>
+        private void OpenNewsHelp(Constants.NewsNeventsModuleType newsModule)
+        {
+            try
+            {
+                Utility.GoToNewsHelp(ClientRuntimeVars.ttMainWindow, newsModule);
+            }
+            catch (Exception ex)
+            {
+                ClientRuntimeVars.ttErrorLogger.LogDebug(Convert.ToString(ex));
+            }
+        }
+
+        void NewsEvents_TabChange(object sender, EventArgs e)
+        {
+            // A news tab change is routed to the main window's docking selection handler with null
+            // event data.
+            ClientRuntimeVars.ttMainWindow.XceedDocking_SelectionChanged(sender, null);
+        }
+
+        /// <summary>
+        /// just triggers the aync pricefeed for news and events fettch the pricefeed for the give collections of marketrecord
+        /// </summary>
+        /// <param name="CollectionofMarketWatchItem"></param>
+        /// <param name="IsforUpdate"></param>
+        private void NEPriceListener_MarketWatchFeedRefresh(List<MarketWatchItem> CollectionofMarketWatchItem, bool IsforUpdate)
+        {
+            // Every feed request from these windows is tagged with the NewsAndEvents module,
+            // whichever window asked for it. IsforUpdate is passed through unchanged.
+            List<MarketWatchItem> lstFeed = ClientData.PriceFeed(CollectionofMarketWatchItem, IsforUpdate, Constants.TTModules.NewsAndEvents);
+        }
+        #region hookings
+
+        /// <summary>
+        /// This event is triggered when a news and events window is closed.
+        /// </summary>
+        /// <param name="sender">the triggering agent.</param>
+        /// <param name="e">The event</param>
+        private void Close_Handler(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // Closing any news and events window brings the news dock window back if it is not
+                // open. A window that is already open is left alone rather than opened again.
+                if (!ClientRuntimeVars.ttMainWindow.NewsDocWindow.IsOpen)
+                {
+                    ClientRuntimeVars.ttMainWindow.DockSite.Open(ClientRuntimeVars.ttMainWindow.NewsDocWindow);
+                }
+            }
+            catch (Exception ex)
+            {
+
+                ClientRuntimeVars.ttErrorLogger.LogError(ex);
+            }
+        }
+
+        /// <summary>
+        /// This event is triggered when a scrip is requested from the news window.
+        /// It opens the best five bids of the scrip.
+        /// </summary>
+        /// <param name="sender">the triggering agent.</param>
+        /// <param name="e">the scrip details</param>
+        private void NewsEvents_OnRequest(object sender, NewsOrderEventArgs e)
+        {
+            // The best-five-bids view opens only when the ShowBest5Bid setting is on; otherwise
+            // the request is ignored.
+            if (ClientRuntimeVars.ttClientSetting.ShowBest5Bid)
+            {
+                Pelralix.TradeTiger.Global.Utility.OpenBest5Bid(this, e.Scripcode, e.Exchange, false, null, Constants.TTModules.NewsAndEvents);
+            }
+        }
+
+        /// <summary>
+        /// This event is triggered when a scrip is requested from the earnings window.
+        /// It opens the best five bids of the scrip.
+        /// </summary>
+        /// <param name="sender">the triggering agent.</param>
+        /// <param name="e">the scrip details</param>
+        private void NewEarnings_OnRequest(object sender, EarningsOrderEventArgs e)
+        {
+            if (ClientRuntimeVars.ttClientSetting.ShowBest5Bid)
+            {
+                // Requests from the earnings window are logged under the NewsAndEvents module as
+                // well, the same as the news and CA windows.
+                Pelralix.TradeTiger.Global.Utility.OpenBest5Bid(this, e.Scripcode, e.Exchange, false, null, Constants.TTModules.NewsAndEvents);
+            }
+        }
+
+        /// <summary>
+        /// This event is triggered when a scrip is requested from the CA window.
+        /// It opens the best five bids of the scrip.
+        /// </summary>
+        /// <param name="sender">the triggering agent.</param>
+        /// <param name="e">the scrip details</param>
+        private void NewCA_OnRequest(object sender, CAOrderEventArgs e)
+        {
+            if (ClientRuntimeVars.ttClientSetting.ShowBest5Bid)
+            {
+                Pelralix.TradeTiger.Global.Utility.OpenBest5Bid(this, e.Scripcode, e.Exchange, false, null, Constants.TTModules.NewsAndEvents);
+            }
+        }
+
+        /// <summary>
+        /// daily pdsr report for marketwatch
+        /// </summary>
+        private List<MarketWatchItem> CorporateEvents_onDPSR()
+        {
+            List<MarketWatchItem> CollectionofMarketWatchItem = new List<MarketWatchItem>();
+            // An empty DPSR report table gives an empty list, never null. The loop reads the same
+            // shared report table each time.
+            if (((PreRequest)ClientRuntimeVars.ttReportRequest.oDPSR).dtDPSRReport.Rows.Count > 0)
+            {
+                for (int i = 0; i < ((PreRequest)ClientRuntimeVars.ttReportRequest.oDPSR).dtDPSRReport.Rows.Count; i++)//Total no of replies
+                {
+                    DataRow dt = ((PreRequest)ClientRuntimeVars.ttReportRequest.oDPSR).dtDPSRReport.Rows[i];
+                    // Only the scrip code is trimmed; the exchange value is copied as it is read.
+                    CollectionofMarketWatchItem.Add(new MarketWatchItem() { Scripcode = Convert.ToString(dt["SCRIP_CODE"]).Trim(), Exchange = Convert.ToString(dt["EXCHANGE"]) });
+                }
+            }
+            return CollectionofMarketWatchItem;
+        }
+
+        /// <summary>
+        /// opens the detail of the requested news item
+        /// </summary>
+        /// <param name="strNewsId">the id of the news item</param>
+        private void Grp_Ipo_OnDetailRequestHandler(string strNewsId)
+        {
+            // The detail is shown in the shared NewsDetailViewer, so each request replaces the
+            // item shown before.
+            this.NewsDetailViewer.ShowDetail(strNewsId, false);
+        }
+
+        private void NewIpo_OnRequest(Constants.RequestTranCode tranCode, string strRequest)
+        {
+            // The IPO request string is used directly as the id to show in the detail viewer.
+            this.NewsDetailViewer.ShowDetail(strRequest, false);
+            ClientRuntimeVars.ttErrorLogger.LogError((object)strRequest);
+        }
+
+        public void NwsNEvnts_OnNewsAddInMyScripGrid(string SelectedTab, List<NewsDataStore> lst)
+        {
+        }
+        #endregion
+        #endregion
+        #region Trade Performance Report
+
+
+        /// <summary>
+        /// This method will open trade performance report.
+        /// </summary>
+        internal void OpenTradePerformanceReport()
+        {
+            try
+            {
+                // Unlike the news windows, the report is built again on every call. Each call
+                // replaces the field and wires fresh handlers on the new instance.
+                this.TradePerformanceRpt = new TradePerformanceRpt();
+                this.TradePerformanceRpt.SendTradeReq += new TradePerformanceRpt.SendTradeRequestHandler(Rpt_SendTradeReq);
+                this.TradePerformanceRpt.SendDatatoPlotforIgnite += new TradePerformanceRpt.SendDatatoPlotforIgniteHandler(TradePerformance_SendDatatoPlotforIgnite);
+
+            }
+            catch (Exception ex)
+            {
+                ClientRuntimeVars.ttErrorLogger.LogError(ex);
+            }
+        }
+
+
+        #endregion
+        #region Mentor Order Report
+        /// <summary>
+        /// This method will open mentor order report.
+        /// </summary>
+        internal void OpenMentorReport()
+        {
+            try
+            {
+                // A new mentor report replaces the previous one on every call.
+                this.MentorOrderRpt = new MentorOrderRpt();
+            }
+            catch (Exception ex)
+            {
+                ClientRuntimeVars.ttErrorLogger.LogError(ex);
+            }
+        }
+        #endregion
+        #region Ignite
+        /// <summary>
+        /// This method will open ignite.
+        /// </summary>
+        internal void OpenIgnite()
+        {
+            try
+            {
+                this.Ignite = new Ignite.Ignite();
+                // These subscriptions go on the shared MentorModel, not on the Ignite instance
+                // just created.
+                ClientRuntimeVars.MentorModel.SendTradeReq += new MentorModel.SendTradeRequestHandler(Mentor_SendTradeReq);
+                ClientRuntimeVars.MentorModel.showTradePerfomance += new MentorModel.ShowTradePerfomanceHan(Ignite_showTradePerfomance);
+            }
+            catch (Exception ex)
+            {
+                ClientRuntimeVars.ttErrorLogger.LogError(ex);
+            }
+        }
+        /// <summary>
+        /// This method will show trade performance in the xceeddocking tab
+        /// </summary>
+        /// <param name="tabHeader"></param>
+        /// <param name="imageUrl"></param>
+        /// <param name="htmlContent"></param>
+        void Ignite_showTradePerfomance(string tabHeader, string imageUrl, string htmlContent, int height, int width)
+        {
+            // The strategy performance view is set up in the doc window before content is pushed
+            // into the report.
+            ClientRuntimeVars.ttMainWindow.SetAppViewInDocWindow(ClientVariables.STRATEGY_PERFORMANCE, false);
+            // This needs TradePerformanceRpt to exist already, meaning OpenTradePerformanceReport
+            // must have run first.
+            this.TradePerformanceRpt.ShowTradePerfomFromMentor(tabHeader, imageUrl, htmlContent, height, width);
+        }
+
+        #endregion
+        #region Event Calls
+        void Mentor_SendTradeReq(string ScripCode)
+        {
+            // Trade requests from mentor and from the performance report both go to the trade
+            // window the same way, with the same false flag.
+            this.TradeWindow.GoToTrading(ScripCode, false);
+        }
+        void Rpt_SendTradeReq(string ScripCode)
+        {
+            this.TradeWindow.GoToTrading(ScripCode, false);
+        }
+
+        /// <summary>
+        /// It will be called from ignite chart, used to pass data from suggestions to ignite chart plot
+        /// </summary>
+        /// <param name="EntryDateTime"></param>
+        /// <param name="ExitDAteTime"></param>
+        /// <param name="EntryPrice"></param>
+        /// <param name="ExitPrice"></param>
+        /// <param name="Call"></param>
+        void TradePerformance_SendDatatoPlotforIgnite(string EntryDateTime, string ExitDAteTime, int EntryPrice, int ExitPrice, string Call)
+        {
+            // Entry and exit points are drawn on the Ignite chart plot. The prices arrive as int,
+            // so any fractional part was already dropped by the sender.
+            ClientRuntimeVars.ttMainWindow.AddEntryAndExitinIgniteChart(ClientVariables.IGNITE_CHART_PLOT, EntryDateTime, ExitDAteTime, EntryPrice, ExitPrice, Call);
+
+        }
+        #endregion
+        #region option calculator events
+
+        /// <summary>
+        /// This method will open option calculator window.
+        /// </summary>
+        internal void OpenOptionCalculator()
+        {
+            try
+            {
+                // A new calculator control is created on every call, and its close handler is
+                // attached to that instance.
+                this.ttOptionCalculatorCnt = new OptionCalculator.OptionCalculatorControl();
+                this.ttOptionCalculatorCnt.CloseHandler += new OptionCalculator.OptionCalculatorControl.OnCloseHandler(OptionCalculatorControl_CloseForm);
+            }
+            catch (Exception e)
+            {
+                ClientRuntimeVars.ttErrorLogger.LogError(e);
+            }
+        }
+        #endregion 
+        #region Market Watch Action
+        private void mw_ShowChart(object sender, ActionWatchItem Actionitem)
+        {
+            string Exchange = string.Empty;
+            string ScripCode = string.Empty;
+            try
+            {
+                // The action item's string form picks the exchange branch. Any other value skips
+                // the switch and leaves both strings empty.
+                string ActionName = ActionRelated.ToString(Actionitem);
+                switch (ActionName)
+                {
+                    // The exchange code, the exchange name and the alias all lead to the same
+                    // branch. Exchange is then always set to the code form, so GoToChart gets one
+                    // spelling per exchange.
+                    case Constants.NCCode:
+                    case Constants.NCExchangeName:
+                    case Constants.NCExchangeAlias:
+                        if (ClientData.NCExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
+                        {
+                            ScripCode = ClientData.NCExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
+                        }
+                        else
+                        {
+                            // If the key is not in the exchange's reverse scrip master, it is
+                            // treated as an index name and resolved through the index values
+                            // instead. The same fallback repeats for every exchange below.
+                            ScripCode = MarketData.IndexValues.Values.FirstOrDefault(X => X.IndexName == ActionRelated.Scripkey(Actionitem)).ScripCode;
+                        }
+                        Exchange = Constants.NCCode;
+                        break;
+                    case Constants.BCCode:
+                    case Constants.BCExchangeName:
+                    case Constants.BCExchangeAlias:
+                        if (ClientData.BCExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
+                        {
+                            ScripCode = ClientData.BCExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
+                        }
+                        else
+                        {
+                            ScripCode = MarketData.IndexValues.Values.FirstOrDefault(X => X.IndexName == ActionRelated.Scripkey(Actionitem)).ScripCode;
+                        }
+                        Exchange = Constants.BCCode;
+                        break;
+                    // NF and BF accept only the code and the name; there is no alias case for
+                    // them.
+                    case Constants.NFCode:
+                    case Constants.NFExchangeName:
+                        if (ClientData.NFExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
+                        {
+                            ScripCode = ClientData.NFExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
+                        }
+                        else
+                        {
+                            ScripCode = MarketData.IndexValues.Values.FirstOrDefault(X => X.IndexName == ActionRelated.Scripkey(Actionitem)).ScripCode;
+                        }
+                        Exchange = Constants.NFCode;
+                        break;
+                    case Constants.BFCode:
+                    case Constants.BFExchangeName:
+                        if (ClientData.BFExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
+                        {
+                            ScripCode = ClientData.BFExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
+                        }
+                        else
+                        {
+                            ScripCode = MarketData.IndexValues.Values.FirstOrDefault(X => X.IndexName == ActionRelated.Scripkey(Actionitem)).ScripCode;
+                        }
+                        Exchange = Constants.BFCode;
+                        break;
+                    case Constants.RNCode:
+                    case Constants.RNExchangeName:
+                    case Constants.RNExchangeAlias:
+                        if (ClientData.RNExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
+                        {
+                            ScripCode = ClientData.RNExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
+                        }
+                        else
+                        {
+                            ScripCode = MarketData.IndexValues.Values.FirstOrDefault(X => X.IndexName == ActionRelated.Scripkey(Actionitem)).ScripCode;
+                        }
+                        Exchange = Constants.RNCode;
+                        break;
+                    case Constants.MXCode:
+                    case Constants.MXExchangeName:
+                    case Constants.MXExchangeAlias:
+                        if (ClientData.MXExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
+                        {
+                            ScripCode = ClientData.MXExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
+                        }
+                        else
+                        {
+                            ScripCode = MarketData.IndexValues.Values.FirstOrDefault(X => X.IndexName == ActionRelated.Scripkey(Actionitem)).ScripCode;
+                        }
+                        Exchange = Constants.MXCode;
+                        break;
+                    case Constants.NXCode:
+                    case Constants.NXExchangeName:
+                    case Constants.NXExchangeAlias:
+                        if (ClientData.NXExchange.ReverseScripMaster.ContainsKey(ActionRelated.Scripkey(Actionitem)))
+                        {
+                            ScripCode = ClientData.NXExchange.ReverseScripMaster[ActionRelated.Scripkey(Actionitem)];
+                        }
+                        else
+                        {
+                            ScripCode = MarketData.IndexValues.Values.FirstOrDefault(X => X.IndexName == ActionRelated.Scripkey(Actionitem)).ScripCode;
+                        }
+                        Exchange = Constants.NXCode;
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                // Lookup failures are logged at debug level, and the method then carries on to the
+                // empty-code check below.
+                ClientRuntimeVars.ttErrorLogger.LogDebug(Convert.ToString(ex));
+            }
+            // ScripCode starts empty and stays empty when no case matches the action's exchange or
+            // when the lookup above threw and was logged. In either case no chart is opened.
+            if (ScripCode.Count() > 0)
+            {
+                if (ClientRuntimeVars.ttClientSetting.ShowChart)
+                {
+                    // Charts from market-watch actions open in the existing window and carry the
+                    // charts tooltip resource. The call only happens when the client setting
+                    // ShowChart is on.
+                    Pelralix.TradeTiger.Global.Utility.GoToChart(this, Exchange, ScripCode, false, false, false, false, Pelralix.TradeTiger.Global.ResourceHelper.GetResource<string>(ClientProperties.ClientResources, "CHARTS_TOOLTIP"));
+                }
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,691 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Windows.Input;
+using System.Windows.Threading;
+using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.TraderLibrary;
+using Pelralix.TradeTiger.WindowFactory;
+using Pelralix.TradeTiger.ExchangeIndices;
+using Pelralix.TradeTiger.Indices;
+using Pelralix.TradeTiger.AdminReport;
+using Pelralix.TradeTiger.OrderReport;
+using static Pelralix.TradeTiger.Global.Constants;
+using TradeMessageBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
+
+namespace Pelralix.TradeTiger
+{
+	public sealed partial class TradeTigerClient
+	{
+		/// <summary>
+		/// Maps a connected exchange code to its feed and, for a non-empty symbol, subscribes it
+		/// once and optionally opens market depth. Unknown codes leave the feed null, so only the
+		/// depth step can still run.
+		/// </summary>
+		private void ExchangeObject_OnConnectionInformation(object sender, string ConnectedExch, string symbol)
+		{
+			FeedExchange feedServerExchange = null;
+			
+			try
+			{
+				// A null code skips the lookup, but the symbol checks below still run.
+				if (ConnectedExch != null)
+				{
+					if (ConnectedExch != "NC")
+					{
+						if (ConnectedExch != "BC")
+						{
+							// Several exchanges accept both a short code and a long name; both
+							// spellings must map to the same feed or a symbol is subscribed under
+							// one and missed under the other.
+							if (ConnectedExch != "NF" && ConnectedExch != "NSE")
+							{
+								if (ConnectedExch != "BF" && ConnectedExch != "BSE")
+								{
+									if (ConnectedExch != "RN" && ConnectedExch != "BFO")
+									{
+										if (ConnectedExch != "MX" && ConnectedExch != "MCX")
+										{
+											if (ConnectedExch != "NX")
+											{
+											}
+											else
+											{
+												feedServerExchange = GlobalVariableRepository.Instance.NXExchange;
+											}
+										}
+										else
+										{
+											feedServerExchange = GlobalVariableRepository.Instance.MXExchange;
+										}
+									}
+									else
+									{
+										feedServerExchange = GlobalVariableRepository.Instance.RNExchange;
+									}
+								}
+								else
+								{
+									feedServerExchange = GlobalVariableRepository.Instance.BFExchange;
+								}
+							}
+							else
+							{
+								feedServerExchange = GlobalVariableRepository.Instance.NFExchange;
+							}
+						}
+						else
+						{
+							feedServerExchange = GlobalVariableRepository.Instance.BCExchange;
+						}
+					}
+					else
+					{
+						feedServerExchange = GlobalVariableRepository.Instance.NCExchange;
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				WriteTradeLog.Instance.WriteErrorLog(ex.StackTrace);
+			}
+			// Symbol is not null-checked; a null symbol throws here, outside the try block.
+			if (symbol.Length > 0)
+			{
+				// The Contains check keeps a symbol from being subscribed twice to the same feed.
+				if (feedServerExchange != null && !feedServerExchange.SocketExc.Contains(symbol))
+				{
+					FeedServerExchanges feedServerExchanges = GlobalVariableRepository.Instance;
+					MarketWatchItem marketWatchItem = new MarketWatchItem();
+					// The item carries the code exactly as received, short or long form.
+					marketWatchItem.Exchange = ConnectedExch;
+					marketWatchItem.Symbol = symbol;
+					bool flag = PluginsDataSource.AddToSocketExchange(feedServerExchanges, marketWatchItem, true, TTModules.Main);
+				}
+				// Depth runs even when no feed was matched or the symbol was already subscribed.
+				if (CurrentProfile.Instance.ShowBest5Bid)
+				{
+					SeperateMarketDepthProcess(ConnectedExch, symbol, false, null, TTModules.MarketDepth);
+				}
+			}
+		}
+
+		private void PublisherGlobal_OnRequestQueue(string request, List<MarketWatchItem> response)
+		{
+		}
+
+		private void PublisherGlobal_OnResponseMarketSnapshot(string request, List<MarketWatchItem> response)
+		{
+		}
+
+		/// <summary>
+		/// The processed list is discarded; the call is kept for its effect on the repository and
+		/// windows.
+		/// </summary>
+		private void PublisherGlobal_OnResponseMarketWatch(List<MarketWatchItem> marketWatchItems, bool isDdeClient)
+		{
+			List<MarketWatchItem> list = MarketWatchProcessor.Instance.ProcessResponseMarketWatch(GlobalVariableRepository.Instance, marketWatchItems, isDdeClient, TTModules.Main);
+		}
+
+		private void PublisherGlobal_OnTradeResult(string response, List<MarketWatchItem> responseObject)
+		{
+			// Only the exact reply "S" is treated as a successful trade result; any other value,
+			// including null, is ignored.
+			if (response != null && response == "S")
+			{
+				ExchangeResultFromServerUpdate.Instance.GetData(GlobalVariableRepository.Instance, responseObject, true, TTModules.Main);
+			}
+		}
+
+		private void PublisherGlobal_OnResponseGetData(string request, string response)
+		{
+			try
+			{
+				RequestHandler.SendRequest(response, false);
+			}
+			catch (Exception ex)
+			{
+				WriteTradeLog.Instance.WriteErrorLog(ex.Message + ex.StackTrace);
+			}
+		}
+
+		/// <summary>
+		/// Each heat-map request opens a new tab named with the count before increment, so the
+		/// first tab gets suffix 0, the next 1.
+		/// </summary>
+		private void PublisherGlobal_OnDDEServerSNQRequest(string response, List<MarketWatchItem> responseObject)
+		{
+			MainWindow mainWindow = MainWindowRepository.Instance;
+			string text = Sentences.HeatMap;
+			FeedServerExchanges feedServerExchanges = GlobalVariableRepository.Instance;
+			int heatmapCount = feedServerExchanges.HeatmapCount;
+			// The counter is bumped before the tab is created, so a failing tab creation still
+			// consumes the number.
+			feedServerExchanges.HeatmapCount = heatmapCount + 1;
+			HeatMapUpdator.Instance.AddNewHeatMapTabToTabWindow(mainWindow, text + heatmapCount, response, responseObject, 0, null);
+		}
+
+		private void PublisherGlobal_SkipConnection()
+		{
+			bool flag = Registry.Instance.AddToDosPathRegistry(MainWindowRepository.Instance, Sentences.SkipConnection, false);
+		}
+
+		private void PublisherGlobal_LicenceChk(string ResponseObject)
+		{
+			MathKeyGen.Instance.LicenceChk(ResponseObject, ConfigLoader.Instance.CurrentVersion());
+		}
+
+		private void PublisherGlobal_IndicesRule()
+		{
+			WindowFactoryUi.Instance.RearrangetoolOrderWindow(this, Sentences.IndicesChkRule);
+		}
+
+		private void PublisherGlobal_SkipConnectionRest()
+		{
+			bool flag = Registry.Instance.AddToDosPathRegistry(MainWindowRepository.Instance, Sentences.IndicesChkRule, false);
+		}
+
+		private void PublisherGlobal_OnMFResponseMarketWatch(List<MarketWatchItem> marketWatchItems)
+		{
+			List<MarketWatchItem> list = MarketWatchProcessor.Instance.ProcessResponseMarketWatch(GlobalVariableRepository.Instance, marketWatchItems, true, TTModules.MFMarketWatch);
+		}
+
+		private void PublisherGlobal_OnMFAddScrip(string exchange, string symbol)
+		{
+			MarketWatchItem marketWatchItem = new MarketWatchItem();
+			marketWatchItem.Exchange = exchange;
+			marketWatchItem.Symbol = symbol;
+			MarketWatchItem TradeObjectData = marketWatchItem;
+			bool flag = PluginsDataSource.AddToSocketExchange(GlobalVariableRepository.Instance, TradeObjectData, true, TTModules.MFMarketWatch);
+		}
+
+		private void PublisherGlobal_OnMFResponseGetData(string request, string response)
+		{
+		}
+
+		/// <summary>
+		/// Loads the scrip list for the named exchange only when its reverse scrip master already
+		/// holds entries; an empty master is skipped so the list is not cleared.
+		/// </summary>
+		private void PublisherGlobal_AddScripRules(object sender, string response)
+		{
+			try
+			{
+				if (response != null)
+				{
+					if (response == "NSE")
+					{
+						if (GlobalVariableRepository.Instance.NFExchange.ReverseScripMaster.Count > 0)
+						{
+							ScripListHandler.LoadSymbol("NSE", GlobalVariableRepository.Instance.NFExchange.ReverseScripMaster);
+						}
+					}
+					else if (response == "MCX")
+					{
+						if (GlobalVariableRepository.Instance.MXExchange.ReverseScripMaster.Count > 0)
+						{
+							ScripListHandler.LoadSymbol("MCX", GlobalVariableRepository.Instance.MXExchange.ReverseScripMaster);
+						}
+					}
+					else if (response == "NX")
+					{
+						if (GlobalVariableRepository.Instance.NXExchange.ReverseScripMaster.Count > 0)
+						{
+							ScripListHandler.LoadSymbol("NX", GlobalVariableRepository.Instance.NXExchange.ReverseScripMaster);
+						}
+					}
+					else if (response == "BSE")
+					{
+						if (GlobalVariableRepository.Instance.BFExchange.ReverseScripMaster.Count > 0)
+						{
+							ScripListHandler.LoadSymbol("BSE", GlobalVariableRepository.Instance.BFExchange.ReverseScripMaster);
+						}
+					}
+					else if (response == "BFO" || response == "RN")
+					{
+						// Both "BFO" and "RN" load under the "BFO" key from the RN feed.
+						if (GlobalVariableRepository.Instance.RNExchange.ReverseScripMaster.Count > 0)
+						{
+							ScripListHandler.LoadSymbol("BFO", GlobalVariableRepository.Instance.RNExchange.ReverseScripMaster);
+						}
+					}
+					else if (response == "RM")
+					{
+						if (GlobalVariableRepository.Instance.RMExchange.ReverseScripMaster.Count > 0)
+						{
+							ScripListHandler.LoadSymbol("RM", GlobalVariableRepository.Instance.RMExchange.ReverseScripMaster);
+						}
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				WriteTradeLog.Instance.WriteExceptionFile(ex);
+			}
+		}
+
+		private void PublisherGlobal_OnDDERequest(object sender, string e)
+		{
+			DDERequestHandler.SendRequest(e, false);
+		}
+
+		private void PublisherGlobal_OnTradeRequest(object sender, string e)
+		{
+			RequestHandler.SendRequest(e, false);
+		}
+
+		private void PublisherGlobal_OpenOrderReportWindow()
+		{
+			ToolWindow toolWindow = MainWindowRepository.Instance.GetToolWindow("CashAdvancedReport_TTest");
+		}
+
+		private void PublisherGlobal_ReArrangeAndSelectToolWindow()
+		{
+			ToolWindow toolWindow = MainWindowRepository.Instance.GetToolWindow("CashAdvancedReport_TTest");
+		}
+
+		private void PublisherGlobal_SelectToolWindow()
+		{
+			ToolWindow toolWindow = MainWindowRepository.Instance.GetToolWindow("CashAdvancedReport_TTest");
+		}
+
+		private void PublisherGlobal_ReArrangeToolWindow()
+		{
+			ToolWindow toolWindow = MainWindowRepository.Instance.GetToolWindow("CashAdvancedReport_TTest");
+		}
+
+		private void PublisherGlobal_MessageBoxLogger(object sender, string e)
+		{
+			WriteTradeLog.Instance.WriteErrorLog(e);
+		}
+
+		public void InitializeHotList()
+		{
+		}
+
+		public void InitializeWorldIndices()
+		{
+			try
+			{
+				WorldIndices = WorldIndicesWindowFactory.CreateWorldIndicesWindow();
+				WorldIndices.OnWorldIndicesRequest += WorldIndices_OnRequest;
+				WorldIndices.OnLogger += WorldIndices_OnLogger;
+			}
+			catch (Exception ex)
+			{
+				WriteTradeLog.Instance.WriteExceptionFile(ex);
+			}
+		}
+
+		private void WorldIndices_OnLogger(object sender, string response)
+		{
+			WriteTradeLog.Instance.WriteErrorLog(response);
+		}
+
+		private void WorldIndices_OnRequest(object request, string response)
+		{
+			RequestHandler.SendRequest(response, false);
+		}
+
+		/// <summary>
+		/// Decides from the unlock reply whether the terminal unlocks. The status sits at index 9,
+		/// so inData needs at least ten fields or the outer catch logs the error and nothing
+		/// changes.
+		/// </summary>
+		public void ValidateLockUnlock(string[] inData)
+		{
+			try
+			{
+				bool flag;
+				switch (CurrentProfile.Instance.UserType)
+				{
+				case UserType.Drv:
+					// On first browser load the status field is trimmed and compared; other user
+					// types compare it untrimmed.
+					if (WindowFactoryUi.Instance.BrowserScreenfirstload)
+					{
+						flag = !string.IsNullOrEmpty(inData[9]) && inData[9].Trim() == Sentences.Success;
+						break;
+					}
+					else
+					{
+						// Fields from index 9 on are rejoined with "~" and forwarded to the MF
+						// unlock request. Example: 12 fields send fields 9, 10 and 11.
+						string text = string.Join("~", inData, 9, inData.Length - 9);
+						MainWindowRepository.Instance.LockUnlockWindow.MFTradeRequest(TradeRequestTranCode.UnlockMF, text);
+						// Throws KeyNotFoundException, caught below, when the reply has no
+						// login-result entry.
+						if (inData.Where(IsKeyValueItem).ToDictionary(GetItemKey, GetItemValue)[Sentences.LoginResult] == Sentences.S)
+						{
+							flag = true;
+							break;
+						}
+						else
+						{
+							// A non-success here returns without showing the failure message or
+							// resetting the unlock flags.
+							return;
+						}
+					}
+				default:
+					flag = inData[9] == Sentences.Success;
+					break;
+				case UserType.BackOffice:
+				case UserType.DrvMgr:
+					flag = inData[9] == Sentences.Success;
+					break;
+				}
+				if (flag)
+				{
+					// UI objects may only be touched on the dispatcher thread, so off-thread calls
+					// are queued with BeginInvoke. The queued work runs later, after the state
+					// changes below.
+					if (MainWindowRepository.Instance.Dispatcher.Thread != Thread.CurrentThread)
+					{
+						DispatcherOperation operation = MainWindowRepository.Instance.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+						{
+							if (Unlock != null)
+							{
+								Unlock.tbMessage.Text = MessageInfo.Unlocked;
+								Unlock.Close();
+							}
+							LockUnlockStatus.Instance.UpdateStatus(MessageInfo.Unlocked);
+							MainWindowRepository.Instance.userCollection.Add(Sentences.CmbUser);
+							MainWindowRepository.Instance.userCollection.Add(ModalWindowFactory.Instance.CreateWindow(MainWindowRepository.Instance, Sentences.PwdUser));
+							TradeMessageBox.MessageBoxResult result = TradeMessageBox.Show(MessageInfo.Unlocked, Constants.ApplicationTitle, TradeMessageBox.MessageBoxButton.OK, TradeMessageBox.MessageBoxIcon.Information, TradeMessageBox.SetButtonFocus.Button1);
+						}));
+					}
+					else
+					{
+						if (Unlock != null)
+						{
+							Unlock.tbMessage.Text = MessageInfo.Unlocked;
+							Unlock.Close();
+						}
+						LockUnlockStatus.Instance.UpdateStatus(MessageInfo.Unlocked);
+						MainWindowRepository.Instance.userCollection.Add(Sentences.CmbUser);
+						MainWindowRepository.Instance.userCollection.Add(ModalWindowFactory.Instance.CreateWindow(MainWindowRepository.Instance, Sentences.PwdUser));
+						TradeMessageBox.MessageBoxResult result = TradeMessageBox.Show(MessageInfo.Unlocked, Constants.ApplicationTitle, TradeMessageBox.MessageBoxButton.OK, TradeMessageBox.MessageBoxIcon.Information, TradeMessageBox.SetButtonFocus.Button1);
+					}
+					// These flags are set right away on the calling thread, so they can be updated
+					// before the queued unlock UI runs.
+					MainWindowRepository.Instance.IsUnlockSucces = true;
+					lockStatusTimerManual.Instance.SetManualLockUnlock(0);
+					// The terminal must be marked unlocked before reports are shown, because
+					// RefreshReportWindows hides reports while IsTerminalLocked is true.
+					Constants.IsTerminalLocked = false;
+					Constants.IsManualLock = false;
+					OpenRptOnLockUnlock.Instance.displayReportDictionary(Constants.dicReportsFromLayout);
+					lockStatusTimerManual.Instance.IsTimeFirstTime = true;
+					try
+					{
+						if (MainWindowRepository.Instance.Dispatcher.Thread != Thread.CurrentThread)
+						{
+							DispatcherOperation operation = MainWindowRepository.Instance.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+							{
+								DisplayRptOnLockUnlock();
+							}));
+						}
+						else
+						{
+							DisplayRptOnLockUnlock();
+						}
+						return;
+					}
+					catch (Exception ex)
+					{
+						WriteTradeLog.Instance.WriteExceptionFile(ex);
+						return;
+					}
+				}
+				// Failure path: the message box is marshalled the same way, and the unlock flag is
+				// cleared so UnlockProcess skips the after-unlock steps.
+				if (MainWindowRepository.Instance.Dispatcher.Thread != Thread.CurrentThread)
+				{
+					DispatcherOperation operation = MainWindowRepository.Instance.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(delegate
+					{
+						TradeMessageBox.MessageBoxResult result = TradeMessageBox.Show("Unlock failed. Please try again.", Constants.ApplicationTitle, TradeMessageBox.MessageBoxButton.OK, TradeMessageBox.MessageBoxIcon.Error, TradeMessageBox.SetButtonFocus.Button1);
+					}));
+				}
+				else
+				{
+					TradeMessageBox.MessageBoxResult result = TradeMessageBox.Show("Unlock failed. Please try again.", Constants.ApplicationTitle, TradeMessageBox.MessageBoxButton.OK, TradeMessageBox.MessageBoxIcon.Error, TradeMessageBox.SetButtonFocus.Button1);
+				}
+				MainWindowRepository.Instance.IsUnlockSucces = false;
+				lockStatusTimerManual.Instance.IsTimeFirstTime = false;
+			}
+			catch (Exception ex2)
+			{
+				WriteTradeLog.Instance.WriteExceptionFile(ex2);
+			}
+		}
+
+		/// <summary>
+		/// Refreshes report windows only under the new report modes, then always handles the order
+		/// reports.
+		/// </summary>
+		public void DisplayRptOnLockUnlock()
+		{
+			if (Constants.IsNewReport || Constants.IsNewFOReport)
+			{
+				RefreshReportWindows();
+			}
+			DisplayOrderReportsOnLockUnlock();
+		}
+
+		/// <summary>
+		/// Shows or hides open report windows to match IsTerminalLocked. An admin with a loaded
+		/// report on an unlocked terminal gets only an admin refresh and returns early.
+		/// </summary>
+		private static void RefreshReportWindows()
+		{
+			try
+			{
+				if (CurrentProfile.Instance.LoggedInUser == User.Admin)
+				{
+					if (AdminReportRep.Instance.IsLoaded && !Constants.IsTerminalLocked)
+					{
+						AdminReportRep.Instance.RefreshReport();
+						return;
+					}
+				}
+				// Separate report windows are matched by a name substring; otherwise exact names
+				// are used.
+				if (CurrentProfile.Instance.ShowSeparateReportsWnd)
+				{
+					foreach (ToolWindow toolWindow in MainWindowRepository.Instance.mainDockSite.ToolWindows)
+					{
+						// Cash is checked first, so a window whose name matches both patterns is
+						// handled only as cash.
+						if (toolWindow.Name.Contains("CashReport") && toolWindow.IsOpen)
+						{
+							CashReportWindow cashReport = toolWindow.Content as CashReportWindow;
+							if (cashReport == null)
+							{
+								continue;
+							}
+							if (Constants.IsTerminalLocked)
+							{
+								cashReport.HideReport();
+								continue;
+							}
+							cashReport.ShowReport(null);
+							continue;
+						}
+						if (toolWindow.Name.Contains("FNOReport") && toolWindow.IsOpen)
+						{
+							FNOReportWindow fnoReport = toolWindow.Content as FNOReportWindow;
+							if (fnoReport != null)
+							{
+								if (Constants.IsTerminalLocked)
+								{
+									fnoReport.HideReport();
+								}
+								else
+								{
+									fnoReport.ShowReport(null);
+								}
+							}
+						}
+					}
+					return;
+				}
+				foreach (ToolWindow toolWindow in MainWindowRepository.Instance.mainDockSite.ToolWindows)
+				{
+					if (toolWindow.Name == "CashOrderReport" && toolWindow.IsOpen)
+					{
+						CashReportWindow cashReport = toolWindow.Content as CashReportWindow;
+						if (cashReport == null)
+						{
+							continue;
+						}
+						if (Constants.IsTerminalLocked)
+						{
+							cashReport.HideReport();
+							continue;
+						}
+						cashReport.ShowReport(null);
+						continue;
+					}
+					if (toolWindow.Name == "FNOOrderReport" && toolWindow.IsOpen)
+					{
+						FNOReportWindow fnoReport = toolWindow.Content as FNOReportWindow;
+						if (fnoReport == null)
+						{
+							continue;
+						}
+						if (Constants.IsTerminalLocked)
+						{
+							fnoReport.HideReport();
+							continue;
+						}
+						fnoReport.ShowReport(null);
+						continue;
+					}
+					if (toolWindow.Name == "AdminReport" && toolWindow.IsOpen)
+					{
+						AdminReportRep adminReport = toolWindow.Content as AdminReportRep;
+						if (adminReport != null)
+						{
+							if (Constants.IsTerminalLocked)
+							{
+								adminReport.HideReport();
+							}
+							else
+							{
+								adminReport.LoadReport(null, AdminReportRep.DefaultFilter);
+							}
+						}
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				WriteTradeLog.Instance.WriteErrorLog("TradeInfoEvents.cs-DisplayRptOnLockUnlock " + ex.Message + " " + ex.StackTrace);
+			}
+		}
+
+		/// <summary>
+		/// Runs the modal unlock flow and returns at once if a lock-unlock is already in progress.
+		/// The unlock window is created once and reused.
+		/// </summary>
+		public void UnlockProcess(string Message)
+		{
+			try
+			{
+				if (!LockUnlockStarted.Instance.IsLockUnlock(this))
+				{
+					return;
+				}
+				// Installs the two-factor handler only when none is set, so an existing one is not
+				// replaced.
+				if (LoginRepository.OnTwoFactorRequest == null)
+				{
+					LoginRepository.OnTwoFactorRequest = MainWindowRepository.Instance.LoginControl_OnLoginTradeRequest;
+				}
+				if (Unlock == null)
+				{
+					Xmlreader(Message);
+				}
+				// If Xmlreader failed, Unlock is still null and this throws into the catch.
+				Unlock.SetMessageOnLbl(Message);
+				DisplayRptOnLockUnlock();
+				// Focus restore is switched to Auto only while the modal dialog is open and set
+				// back to None after it closes.
+				Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+				if (CurrentProfile.Instance.UserType == UserType.Drv)
+				{
+					if (!WindowFactoryUi.Instance.BrowserScreenfirstload)
+					{
+						MainWindowRepository.Instance.LockUnlockWindow.ShowBrwoserScreenPopup();
+						MainWindowRepository.Instance.LockUnlockWindow.LockShowScreen(Message);
+					}
+				}
+				// Blocks until the dialog closes; the result comes from IsUnlockSucces, which
+				// ValidateLockUnlock sets.
+				bool? dialogResult = Unlock.ShowDialog();
+				Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
+				if (MainWindowRepository.Instance.IsUnlockSucces)
+				{
+					LockUnlockStarted.Instance.AfterUnlocked(MainWindowRepository.Instance, MainWindowRepository.Instance.ToolMFBrowserWindow);
+					LockUnlockStarted.Instance.AfterUnlocked(MainWindowRepository.Instance, MainWindowRepository.Instance.ToolFundTransferWindow);
+					LockUnlockStarted.Instance.AfterUnlocked(MainWindowRepository.Instance, MainWindowRepository.Instance.toolBrowWin);
+					LockUnlockStarted.Instance.AfterUnlockCommon(MainWindowRepository.Instance);
+				}
+			}
+			catch (Exception ex)
+			{
+				WriteTradeLog.Instance.WriteErrorLog("TradeInfoEvents.cs-Unlock" + ex?.StackTrace);
+			}
+		}
+
+		private void Xmlreader(string Message)
+		{
+			try
+			{
+				UnlockCreator.Instance.showWindowUnlock(MainWindowRepository.Instance, UnlockInitialize.Instance.Initialize(true));
+				MainWindowRepository.Instance.LockUnlockWindow.Height = 380.0;
+				MainWindowRepository.Instance.LockUnlockWindow.Width = 325.0;
+				// The window height and width must be set before the dynamic window is built from
+				// it.
+				Unlock = StartProcess.Instance.CreateDynamicWindow(Message, MainWindowRepository.Instance.LockUnlockWindow);
+				Unlock.OnUnlockClick += Unlock_OnUnlockClick;
+			}
+			catch (Exception ex)
+			{
+				WriteTradeLog.Instance.WriteErrorLog("WindowHelper.cs-Xmlreader()" + ex?.StackTrace);
+			}
+		}
+
+		/// <summary>
+		/// A stay-logged-off state forces the lock status to true, whatever the caller passes.
+		/// </summary>
+		public static void EnabledLock(bool status)
+		{
+			try
+			{
+				if (TradeTigerClient.Instance.IsStayLoggedOff)
+				{
+					status = true;
+				}
+				Enablelock.LockStatus(MainWindowRepository.Instance.UnlockTimerTick, status);
+			}
+			catch (Exception ex)
+			{
+				WriteTradeLog.Instance.WriteExceptionFile(ex);
+			}
+		}
+
+		private void PublisherGlobal_AutoLock(object sender)
+		{
+			bool flag = Registry.Instance.AddToDosPathRegistry(MainWindowRepository.Instance, Sentences.AutoLock, false);
+		}
+
+		private void PublisherGlobal_ErrorLogger(object sender, string e)
+		{
+			WriteTradeLog.Instance.WriteErrorLog(e);
+		}
+	}
+}

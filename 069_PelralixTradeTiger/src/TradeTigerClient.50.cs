@@ -1,0 +1,851 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using ActiproSoftware.Windows.Controls.Docking;
+using Microsoft.Windows.Controls.Ribbon;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.Downloader;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Links;
+using Pelralix.TradeTiger.MFAddScrip;
+using Pelralix.TradeTiger.OrderServices;
+using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.Research.Controls;
+using TTMessageBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
+
+namespace Pelralix.TradeTiger
+{
+    public sealed partial class TradeTigerClient
+    {
+        /// <summary>
+        /// Builds the stock-ideas panel once. Later calls keep the existing instance, so its
+        /// handlers are never attached twice.
+        /// </summary>
+        internal void InitializeStockIdeas()
+        {
+            if (UCStockIdeas == null)
+            {
+                UCStockIdeas = new UCStockIdeas();
+                UCStockIdeas.Loaded += new RoutedEventHandler(ResearchControl_Loaded);
+                UCStockIdeas.OnAddScrip += new UCStockIdeas.OnAddScripHandler(StockIdeas_OnAddScrip);
+                UCStockIdeas.OnAddScripAdvMktSummary += new UCStockIdeas.OnAddScripAdvMktSummaryHandler(StockIdeas_OnAddScripAdvMktSummary);
+                UCStockIdeas.OnGraphView += new UCStockIdeas.OnGraphViewHandler(StockIdeas_OnGraphView);
+                UCStockIdeas.OnMarketDepth += new UCStockIdeas.OnMarketDepthHandler(StockIdeas_OnMarketDepth);
+                UCStockIdeas.OnStockInvestorOrderPlace += new UCStockIdeas.OnStockInvestorOrderPlaceHandler(StockIdeas_OnStockInvestorOrderPlace);
+                UCStockIdeas.OnStockInvestorMarketDepath += new UCStockIdeas.OnStockInvestorMarketDepathHandler(StockIdeas_OnStockInvestorMarketDepth);
+            }
+        }
+
+        private void StockIdeas_OnStockInvestorMarketDepth(object sender, OrderEventArgs e)
+        {
+            // Market depth opens only with the Best-5 right, tagged with the StockInvestor module.
+            if (TTConstant.UserRights.ShowBest5Bid)
+            {
+                ShowMarketDepth(e.Exchange, e.ScripCode, false, null, Constants.TTModules.StockInvestor);
+            }
+        }
+
+        private void StockIdeas_OnStockInvestorOrderPlace(IOrder order)
+        {
+            PlaceOrder(order, null, OrderInvoke.None, 0);
+        }
+
+        /// <summary>
+        /// Builds the performance chart once. OnSubscription is a static event on PerformanceChart,
+        /// so it is attached only when the instance is first created.
+        /// </summary>
+        internal void InitializeResearchPerformance()
+        {
+            if (UCResearchPerform == null)
+            {
+                UCResearchPerform = new PerformanceChart();
+                PerformanceChart.OnSubscription += new PerformanceChart.Subscriptionhandler(ResearchPerform_OnSubscription);
+                // The handler is attached before LoadChart, so subscriptions raised while loading
+                // are not missed.
+                UCResearchPerform.LoadChart();
+            }
+        }
+
+        private void ShowResearchDetail(string callType, string exchange, string scripCode, int callId, int period)
+        {
+            // The tool window is shown before the detail is loaded into it.
+            TTMainWindow.Instance.ShowToolWindow("", false);
+            ResearchDetailWindow.LoadResearchDetail(callType, exchange, scripCode, callId, period);
+        }
+
+        private void SubscribeResearchScrip(string scripCode)
+        {
+            FeedSubscriber.Subscribe(scripCode, false);
+        }
+
+        private void ResearchPerform_OnSubscription(string scripCode)
+        {
+            // The shared performance list is refreshed before the feed subscription, so the chart
+            // holds the current list when prices arrive.
+            PerformanceChart.SetPerformanceList(TradeLayer.GenTradeExchange.ResearchPerformanceList);
+            SubscribePerformanceScrip(scripCode);
+        }
+
+        /// <summary>
+        /// If the terminal is locked, this asks for an unlock and then calls itself again. It
+        /// recurses only when IsUnlockSucces is true, so a cancelled unlock simply returns. Call
+        /// types that match the first test go to the update/close research window; all others go to
+        /// the close-research window together with scripCodes.
+        /// </summary>
+        private void OpenAdvancedResearchCall(AdvancedResearchCall researchCall, List<string> scripCodes)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    if (researchCall.CallType == "" || researchCall.CallType == "" || researchCall.CallType == "" || researchCall.CallType == "")
+                    {
+                        TTMainWindow.Instance.AddResearchToolWindow("");
+                        bool isActivated = TTMainWindow.Instance.ActivateToolWindow("", true);
+                        UpdateCloseResearchCallWindow.LoadResearchCall(researchCall);
+                    }
+                    else
+                    {
+                        TTMainWindow.Instance.AddCloseResearchToolWindow("");
+                        // Here the call is loaded before the window is activated, which is the
+                        // reverse of the other branch.
+                        CloseResearchCallWindow.LoadResearchCall(researchCall, scripCodes);
+                        bool isActivated = TTMainWindow.Instance.ActivateToolWindow("", true);
+                    }
+                }
+                else
+                {
+                    UnlockTerminal("");
+                    if (TTMainWindow.Instance.IsUnlockSucces)
+                    {
+                        OpenAdvancedResearchCall(researchCall, scripCodes);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.LogException(ex);
+            }
+        }
+
+        /// <summary>
+        /// Same lock-then-retry pattern as OpenAdvancedResearchCall. The fallback branch opens the
+        /// general research window, and researchType is set before LoadResearchCall.
+        /// </summary>
+        private void OpenResearchCall(AdvancedResearchCall researchCall)
+        {
+            try
+            {
+                if (!Constants.IsTerminalLocked)
+                {
+                    if (researchCall.CallType == "" || researchCall.CallType == "" || researchCall.CallType == "" || researchCall.CallType == "" || researchCall.CallType == "")
+                    {
+                        TTMainWindow.Instance.AddResearchToolWindow("");
+                        bool isActivated = TTMainWindow.Instance.ActivateToolWindow("", true);
+                        UpdateCloseResearchCallWindow.LoadResearchCall(researchCall);
+                    }
+                    else
+                    {
+                        TTMainWindow.Instance.AddToolWindow("", null);
+                        bool isActivated = TTMainWindow.Instance.ActivateToolWindow("", true);
+                        // researchType is assigned before the call is loaded, because
+                        // LoadResearchCall may read it.
+                        ResearchWindow.researchType = "";
+                        ResearchWindow.LoadResearchCall(researchCall);
+                    }
+                }
+                else
+                {
+                    UnlockTerminal("");
+                    if (TTMainWindow.Instance.IsUnlockSucces)
+                    {
+                        OpenResearchCall(researchCall);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.LogException(ex);
+            }
+        }
+
+        private void StockIdeas_OnMarketDepth(object sender, OrderEventArgs e)
+        {
+            // Same rights check as above, but tagged with the Research module.
+            if (TTConstant.UserRights.ShowBest5Bid)
+            {
+                ShowMarketDepth(e.Exchange, e.ScripCode, false, null, Constants.TTModules.Research);
+            }
+        }
+
+        /// <summary>
+        /// Holding Ctrl while clicking opens the chart in a new window. Without the chart right,
+        /// nothing is opened and nothing is published to graph links.
+        /// </summary>
+        private void StockIdeas_OnGraphView(object sender, OrderEventArgs e)
+        {
+            bool openInNewWindow = false;
+            if (System.Windows.Forms.Control.ModifierKeys == System.Windows.Forms.Keys.Control)
+            {
+                openInNewWindow = true;
+            }
+            else
+            {
+                openInNewWindow = false;
+            }
+            if (TTConstant.UserRights.ShowChart)
+            {
+                UCStockIdeas stockIdeas = sender as UCStockIdeas;
+                string source = "";
+                if (stockIdeas != null)
+                {
+                    source = "";
+                }
+                ShowChart(e.Exchange, e.ScripCode, openInNewWindow, false, false, false, source, null);
+                // The opened scrip is published to linked graphs only when exchange-based graph
+                // linking is turned on.
+                if (Constants.isEnabledGraphLinkByExchange)
+                {
+                    GraphLinks.Publish(new GraphLinkItem(e.Exchange, e.ScripCode, false));
+                }
+            }
+        }
+
+        private void StockIdeas_OnAddScripAdvMktSummary(string action, List<MarketWatchItem> items)
+        {
+        }
+
+        /// <summary>
+        /// A null action is ignored. Only the matching action adds items to the market watch,
+        /// tagged with the Research module.
+        /// </summary>
+        private void StockIdeas_OnAddScrip(string action, List<MarketWatchItem> items)
+        {
+            if (action != null)
+            {
+                if (action == "")
+                {
+                    MarketWatchWindow.AddScrips(items, true, Constants.TTModules.Research);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Selects the ribbon tab that hosts a research control once it loads, but only if that tab
+        /// is visible. Controls that are not UserControls, or not placed directly in a RibbonTab,
+        /// are left alone.
+        /// </summary>
+        private void ResearchControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                UserControl control = sender as UserControl;
+                if (control == null)
+                {
+                    return;
+                }
+                RibbonTab ribbonTab = control.Parent as RibbonTab;
+                if (ribbonTab == null)
+                {
+                    return;
+                }
+                if (ribbonTab.Visibility == Visibility.Visible)
+                {
+                    TTMainWindow.Instance.ribbon.SelectedItem = control.Parent;
+                }
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.LogException(ex);
+            }
+        }
+
+        /// <summary>
+        /// Built once. Its feed subscriptions and unlock requests are sent back to this class.
+        /// </summary>
+        internal void InitializeUpdateCloseResearchCall()
+        {
+            if (UpdateCloseResearchCallWindow == null)
+            {
+                UpdateCloseResearchCallWindow = new UpdateCloseResearchCall();
+                UpdateCloseResearchCallWindow.OnResearchCall += new UpdateCloseResearchCall.OnResearchCallHandler(UpdateCloseResearchCall_OnResearchCall);
+                UpdateCloseResearchCallWindow.OnUnlock += new UpdateCloseResearchCall.OnUnlockHandler(UpdateCloseResearchCall_OnUnlock);
+            }
+        }
+
+        private void UpdateCloseResearchCall_OnUnlock()
+        {
+            UnlockTerminal("");
+        }
+
+        /// <summary>
+        /// Each scrip in the call is subscribed to the live feed with the same flag used elsewhere
+        /// in research.
+        /// </summary>
+        private void UpdateCloseResearchCall_OnResearchCall(object sender, List<string> scripCodes)
+        {
+            foreach (string scripCode in scripCodes)
+            {
+                FeedSubscriber.Subscribe(scripCode, false);
+            }
+        }
+
+        /// <summary>
+        /// Returns an empty string when the exchange matches no branch or the scrip is not in the
+        /// master. The first three branches cast directly, so a master entry of another type throws
+        /// InvalidCastException. The currency branch uses "as", so a type mismatch returns empty
+        /// instead.
+        /// </summary>
+        private static string GetScripSymbol(string exchange, string scripCode)
+        {
+            string symbol = string.Empty;
+            // ToUpper makes the exchange test case-insensitive. A null exchange throws here.
+            string exchangeCode = exchange.ToUpper();
+            if (exchangeCode == "" || exchangeCode == "")
+            {
+                CashScripMaster cashScrip = (CashScripMaster)ScripMasterCollection.GetScrip(exchange, scripCode);
+                if (cashScrip != null)
+                {
+                    symbol = cashScrip.ToString();
+                }
+            }
+            else if (exchangeCode == "")
+            {
+                DerScripMaster derScrip = (DerScripMaster)ScripMasterCollection.GetScrip(exchange, scripCode);
+                if (derScrip != null)
+                {
+                    symbol = derScrip.ToString();
+                }
+            }
+            else if (exchangeCode == "" || exchangeCode == "")
+            {
+                CommScripMaster commScrip = (CommScripMaster)ScripMasterCollection.GetScrip(exchange, scripCode);
+                if (commScrip != null)
+                {
+                    symbol = commScrip.ToString();
+                }
+            }
+            else if (exchangeCode == "" || exchangeCode == "")
+            {
+                CurrencyScripMaster currencyScrip = ScripMasterCollection.GetScrip(exchange, scripCode) as CurrencyScripMaster;
+                if (currencyScrip != null)
+                {
+                    symbol = currencyScrip.ToString();
+                }
+            }
+            return symbol;
+        }
+
+        /// <summary>
+        /// Built once. All four handlers are attached only at creation.
+        /// </summary>
+        internal void InitializeCloseResearchCall()
+        {
+            if (CloseResearchCallWindow == null)
+            {
+                CloseResearchCallWindow = new CloseResearchCall();
+                CloseResearchCallWindow.OnResearchCall += new CloseResearchCall.OnResearchCallHandler(CloseResearchCall_OnResearchCall);
+                CloseResearchCallWindow.OnResearchWindowSize += new CloseResearchCall.OnResearchWindowSizeHandler(CloseResearchCall_OnResearchWindowSize);
+                CloseResearchCallWindow.OnAction += new CloseResearchCall.OnActionHandler(CloseResearchCall_OnAction);
+                CloseResearchCallWindow.OnUnlock += new CloseResearchCall.OnUnlockHandler(CloseResearchCall_OnUnlock);
+            }
+        }
+
+        private void CloseResearchCall_OnUnlock()
+        {
+            UnlockTerminal("");
+        }
+
+        private void CloseResearchCall_OnResearchCall(object sender, List<string> scripCodes)
+        {
+            foreach (string scripCode in scripCodes)
+            {
+                FeedSubscriber.Subscribe(scripCode, false);
+            }
+        }
+
+        /// <summary>
+        /// The window lookup is wrapped so a missing tool window is only logged, and only its
+        /// message.
+        /// </summary>
+        private void CloseResearchCall_OnResearchWindowSize(object sender, int size)
+        {
+            try
+            {
+                ToolWindow toolWindow = TTMainWindow.Instance.GetToolWindow("");
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.LogMessage(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Adds the scrip to the market watch and opens market depth only when a symbol was
+        /// resolved. An unknown scrip does nothing.
+        /// </summary>
+        private void CloseResearchCall_OnAction(object sender, OrderEventArgs e)
+        {
+            MarketWatchItem item = new MarketWatchItem();
+            item.ExchangeType = Constants.GetExchangeType(e.Exchange);
+            item.Exchange = e.Exchange;
+            item.ScripCode = e.ScripCode;
+            item.Symbol = GetScripSymbol(e.Exchange, e.ScripCode);
+            if (item.Symbol.Length > 0)
+            {
+                bool isAdded = MarketWatchWindow.AddScrip(item, true, Constants.TTModules.Research);
+                ShowMarketDepth(e.Exchange, e.ScripCode, false, null, Constants.TTModules.Research);
+            }
+        }
+
+        public GraphContainer ChartWindow
+        {
+            get
+            {
+                return dm;
+            }
+            set
+            {
+                dm = value;
+            }
+        }
+
+        /// <summary>
+        /// Built once. A failure during construction or handler wiring is logged, and
+        /// MFAddScripWindow may then stay null.
+        /// </summary>
+        public void InitializeMFAddScripWindow()
+        {
+            try
+            {
+                if (MFAddScripWindow == null)
+                {
+                    MFAddScripWindow = new MFAddScripControl();
+                    MFAddScripWindow.SchemesAdding += new MFAddScripControl.OnSchemesAdding(TTMainWindow.Instance.MFAddScripControl_OnSchemesAddingHandler);
+                }
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.LogException(ex);
+            }
+        }
+
+        public void InitializeAWL()
+        {
+        }
+
+        public void InitializeScanner()
+        {
+        }
+
+        public void ScannerEventCollection_OnAddScripWndClose()
+        {
+        }
+
+        /// <summary>
+        /// Unlike the other initializers, this always creates a new downloader. Calling it again
+        /// replaces the window, and the old instance keeps its handlers.
+        /// </summary>
+        public void InitializeVersionDownloader()
+        {
+            try
+            {
+                VersionDownloaderWindow = new VersionDownloader();
+                VersionDownloaderWindow.OnLogger += new VersionDownloader.OnLoggerHanlder(VersionDownloader_OnLogger);
+                VersionDownloaderWindow.OnShowMessageBox += new VersionDownloader.OnShowMessageBoxHanlder(VersionDownloader_OnShowMessageBox);
+                VersionDownloaderWindow.OnAction += new VersionDownloader.OnActionHandler(VersionDownloader_OnAction);
+                VersionDownloaderWindow.UserSettingsChanged += new VersionDownloader.OnDownloaderUserSettingsChanged(VersionDownloader_OnUserSettingsChanged);
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.LogException(ex);
+            }
+        }
+
+        /// <summary>
+        /// Existing settings are refreshed first, then the secure link is opened only when
+        /// requested.
+        /// </summary>
+        private void VersionDownloader_OnUserSettingsChanged(bool openSecureLink)
+        {
+            try
+            {
+                if (UserSettingsWindow != null)
+                {
+                    UserSettingsWindow.RefreshSettings();
+                }
+                if (openSecureLink)
+                {
+                    TTMainWindow.Instance.OpenWebLink(Constants.SecureUrl, "", WebLinks.OpenSecure);
+                }
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.LogException(ex);
+            }
+        }
+
+        /// <summary>
+        /// Action codes from the downloader: 0 hides its window and 1 shows it. Code 3 clears exit
+        /// confirmation and shuts down through WPF. Code 4 asks first and then ends the process at
+        /// once with Environment.Exit(0). Code 2 and any other value do nothing.
+        /// </summary>
+        private void VersionDownloader_OnAction(object sender, Constants.ActionEventArgs e)
+        {
+            try
+            {
+                switch (e.Action)
+                {
+                    case 0:
+                        bool isHidden = TTMainWindow.Instance.ActivateToolWindow("", false);
+                        break;
+                    case 1:
+                        bool isShown = TTMainWindow.Instance.ActivateToolWindow("", true);
+                        break;
+                    case 3:
+                        // Confirmation is cleared first so that shutdown does not prompt the user
+                        // again.
+                        Constants.IsConfirmationRequired = false;
+                        TTMainWindow.Instance.canExit = false;
+                        Application.Current.Shutdown();
+                        break;
+                    case 4:
+                        Constants.IsConfirmationRequired = false;
+                        if (TTMessageBox.Show("", Constants.MessageBoxTitle, TTMessageBox.MessageBoxButton.YesNo, TTMessageBox.MessageBoxIcon.Question, TTMessageBox.SetButtonFocus.First) == TTMessageBox.MessageBoxResult.Yes)
+                        {
+                            TTMainWindow.Instance.CloseAllWindows();
+                            // Environment.Exit skips the normal WPF shutdown, so windows are
+                            // closed explicitly beforehand.
+                            Environment.Exit(0);
+                        }
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.LogException(ex);
+            }
+        }
+
+        private void VersionDownloader_OnLogger(object sender, string message)
+        {
+            TTLogger.Instance.LogMessage(message);
+        }
+
+        private void VersionDownloader_OnShowMessageBox(object sender, Constants.MessageEventArgs e)
+        {
+            try
+            {
+                // The downloader may raise this event from a worker thread. The message box must
+                // run on the UI dispatcher, and Invoke blocks the caller until it is dismissed.
+                if (TTMainWindow.Instance.Dispatcher.Thread != Thread.CurrentThread)
+                {
+                    object result = TTMainWindow.Instance.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                    {
+                        TTMessageBox.Show(e.Message, Constants.MessageBoxTitle, TTMessageBox.MessageBoxButton.OK, TTMessageBox.MessageBoxIcon.Information, TTMessageBox.SetButtonFocus.First);
+                    }));
+                }
+                else
+                {
+                    TTMessageBox.MessageBoxResult result = TTMessageBox.Show(e.Message, Constants.MessageBoxTitle, TTMessageBox.MessageBoxButton.OK, TTMessageBox.MessageBoxIcon.Information, TTMessageBox.SetButtonFocus.First);
+                }
+            }
+            catch (Exception ex)
+            {
+                TTLogger.Instance.LogException(ex);
+            }
+        }
+
+        /// <summary>
+        /// The login request is sent on a thread-pool thread so the UI thread is not blocked.
+        /// </summary>
+        public void LoginCallBackThreadPool()
+        {
+            bool isQueued = ThreadPool.QueueUserWorkItem(new WaitCallback(TradeTigerClient.Instance.LoginRequestCallBack));
+        }
+
+        public void LoginRequestCallBack(object obj)
+        {
+            LoginWindow.SendLoginRequest();
+            // The login-clicked flag is cleared only after SendLoginRequest returns. If it throws,
+            // the flag stays set.
+            Constants.IsLoginClicked = false;
+        }
+
+        public Dictionary<string, string> StgyMarketDepthHolder
+        {
+            get
+            {
+                return dn;
+            }
+            private set
+            {
+                dn = value;
+            }
+        }
+
+        /// <summary>
+        /// Bulk equity responses for up to two legs: the first response is tagged with ScripId, the
+        /// second with ScripId2. Any response after the second gets no SetORDERRESP call, so it
+        /// keeps whatever the new OrderRMSResp1Leg starts with. Each response becomes its own
+        /// RMSConf message for the order-report processor. One try covers the whole loop, so an
+        /// exception stops every response after it.
+        /// </summary>
+        private static void NewOrderRequest(List<BulkorderItemComm> obj, int ScripId, int ScripId2, List<Pelralix.TradeTiger.TS.Equity.OrderResponse> orderResponce)
+        {
+            try
+            {
+                TTConstant.visualProcesse.objProcess.SetProcessing("NEW ORDERS PROCESSED.");
+                for (int i = 0; i < orderResponce.Count; i++)
+                {
+                    OrderRMSResp1Leg objEqye = new Pelralix.TradeTiger.Global.OrderRMSResp1Leg();
+                    if (i == 0)
+                    {
+                        objEqye.SetORDERRESP(ScripId);
+                    }
+                    else if (i == 1)
+                    {
+                        objEqye.SetORDERRESP(ScripId2);
+                    }
+                    objEqye.SetRETRYORDERID(orderResponce[i].RetryOrderID);
+                    objEqye.SetREPTRESPONSEID(orderResponce[i].ReptResponseID);
+                    objEqye.SetREPTID(orderResponce[i].ReptReferenceNo);
+                    objEqye.SetMSG(orderResponce[i].ReptResponseMessage);
+
+                    Pelralix.TradeTiger.Global.CObject objCobj = new Global.CObject();
+                    objCobj.type = Pelralix.TradeTiger.Global.Constants.objecttype.RMSConf;
+                    objCobj.RMSConf = objEqye;
+
+                    //updating of respones in orderreprt window
+                    TTConstant.visualProcesse.objProcess.PostMsg(objCobj);
+                }
+            }
+            catch (Exception ex)
+            {
+                TTConstant.visualProcesse.objProcess.MessageLogs(ex, "trad_tiger_client.cs/NewOrderRequest");
+            }
+        }
+
+        /// <summary>
+        /// Derivatives version of the two-leg handler. Here the try sits inside the loop, so a
+        /// failure on one response is logged and the loop goes on to the next. Unlike the equity
+        /// version, it does not set the "NEW ORDERS PROCESSED." status first.
+        /// </summary>
+        private static void NewOrderRequest(List<BulkorderItemComm> obj, int ScripId, int ScripId2, List<Pelralix.TradeTiger.TS.Derivatives.BulkOrderResponse> orderResponce)
+        {
+            Pelralix.TradeTiger.Global.OrderRMSResp1Leg objEqye = null;
+            for (int i = 0; i < orderResponce.Count; i++)
+            {
+                try
+                {
+                    objEqye = new Pelralix.TradeTiger.Global.OrderRMSResp1Leg();
+                    if (i == 0)
+                    {
+                        objEqye.SetORDERRESP(ScripId);
+                    }
+                    else if (i == 1)
+                    {
+                        objEqye.SetORDERRESP(ScripId2);
+                    }
+                    objEqye.SetRETRYORDERID(orderResponce[i].RetryOrderID);
+                    objEqye.SetREPTRESPONSEID(orderResponce[i].ReptResponseID);
+                    objEqye.SetREPTID(orderResponce[i].ReptReferenceNo);
+                    objEqye.SetMSG(orderResponce[i].ReptResponseMessage);
+
+                    Pelralix.TradeTiger.Global.CObject objCobj = new Global.CObject();
+                    objCobj.type = Pelralix.TradeTiger.Global.Constants.objecttype.RMSConf;
+                    objCobj.RMSConf = objEqye;
+
+                    //updating of respones in orderreprt window
+                    TTConstant.visualProcesse.objProcess.PostMsg(objCobj);
+                }
+                catch (Exception e)
+                {
+                    TTConstant.visualProcesse.objProcess.MessageLogs(e, "trad_tiger_client.cs/NewOrderRequest");
+                }
+                finally
+                {
+                    objEqye = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Commodity version of the two-leg handler, with the same per-response error handling as
+        /// the derivatives one: a bad response is logged and skipped, and the rest are still
+        /// posted.
+        /// </summary>
+        private static void NewOrderRequest(List<BulkorderItemComm> obj, int ScripId, int ScripId2, List<Pelralix.TradeTiger.TS.Commodity.BulkOrderResponse> orderResponce)
+        {
+            Pelralix.TradeTiger.Global.OrderRMSResp1Leg objEqye = null;
+            for (int i = 0; i < orderResponce.Count; i++)
+            {
+                try
+                {
+                    objEqye = new Pelralix.TradeTiger.Global.OrderRMSResp1Leg();
+                    if (i == 0)
+                    {
+                        objEqye.SetORDERRESP(ScripId);
+                    }
+                    else if (i == 1)
+                    {
+                        objEqye.SetORDERRESP(ScripId2);
+                    }
+                    objEqye.SetRETRYORDERID(orderResponce[i].RetryOrderID);
+                    objEqye.SetREPTRESPONSEID(orderResponce[i].ReptResponseID);
+                    objEqye.SetREPTID(orderResponce[i].ReptReferenceNo);
+                    objEqye.SetMSG(orderResponce[i].ReptResponseMessage);
+
+                    Pelralix.TradeTiger.Global.CObject objCobj = new Global.CObject();
+                    objCobj.type = Pelralix.TradeTiger.Global.Constants.objecttype.RMSConf;
+                    objCobj.RMSConf = objEqye;
+
+                    //updating of respones in orderreprt window
+                    TTConstant.visualProcesse.objProcess.PostMsg(objCobj);
+                }
+                catch (Exception e)
+                {
+                    TTConstant.visualProcesse.objProcess.MessageLogs(e, "trad_tiger_client.cs/NewOrderRequest");
+                }
+                finally
+                {
+                    objEqye = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Single-leg derivatives handler. Only orderResponce[0] is read and any further entries
+        /// are ignored. An empty list throws on the index; the catch logs it and nothing is posted.
+        /// </summary>
+        private static void NewOrderRequest(List<BulkorderItemComm> obj, int ScripId, List<Pelralix.TradeTiger.TS.Derivatives.BulkOrderResponse> orderResponce)
+        {
+            Pelralix.TradeTiger.Global.OrderRMSResp1Leg objEqye = null;
+            try
+            {
+                objEqye = new Pelralix.TradeTiger.Global.OrderRMSResp1Leg();
+                objEqye.SetORDERRESP(ScripId);
+                objEqye.SetRETRYORDERID(orderResponce[0].RetryOrderID);
+                objEqye.SetREPTRESPONSEID(orderResponce[0].ReptResponseID);
+                objEqye.SetREPTID(orderResponce[0].ReptReferenceNo);
+                objEqye.SetMSG(orderResponce[0].ReptResponseMessage);
+
+                Pelralix.TradeTiger.Global.CObject objCobj = new Global.CObject();
+                objCobj.type = Pelralix.TradeTiger.Global.Constants.objecttype.RMSConf;
+                objCobj.RMSConf = objEqye;
+
+                //updating of respones in orderreprt window
+                TTConstant.visualProcesse.objProcess.PostMsg(objCobj);
+            }
+            catch (Exception e)
+            {
+                TTConstant.visualProcesse.objProcess.MessageLogs(e, "trad_tiger_client.cs/NewOrderRequest");
+            }
+            finally
+            {
+                objEqye = null;
+            }
+        }
+
+        /// <summary>
+        /// Single-leg commodity handler. Only the first response is read, and an empty list is only
+        /// logged.
+        /// </summary>
+        private static void NewOrderRequest(List<BulkorderItemComm> obj, int ScripId, List<Pelralix.TradeTiger.TS.Commodity.BulkOrderResponse> orderResponce)
+        {
+            try
+            {
+                Pelralix.TradeTiger.Global.OrderRMSResp1Leg objEqye = new Pelralix.TradeTiger.Global.OrderRMSResp1Leg();
+                objEqye.SetORDERRESP(ScripId);
+                objEqye.SetRETRYORDERID(orderResponce[0].RetryOrderID);
+                objEqye.SetREPTRESPONSEID(orderResponce[0].ReptResponseID);
+                objEqye.SetREPTID(orderResponce[0].ReptReferenceNo);
+                objEqye.SetMSG(orderResponce[0].ReptResponseMessage);
+
+                Pelralix.TradeTiger.Global.CObject objCobj = new Global.CObject();
+                objCobj.type = Pelralix.TradeTiger.Global.Constants.objecttype.RMSConf;
+                objCobj.RMSConf = objEqye;
+
+                //updating of respones in orderreprt window
+                TTConstant.visualProcesse.objProcess.PostMsg(objCobj);
+            }
+            catch (Exception e)
+            {
+                TTConstant.visualProcesse.objProcess.MessageLogs(e, "trad_tiger_client.cs/NewOrderRequest");
+            }
+        }
+
+
+        /// <summary>
+        /// Equity responses for the charting-bridge order processor rather than the order-report
+        /// processor. Every response is tagged with the same ScripId, unlike the two-leg handlers.
+        /// One failure stops the rest of the loop.
+        /// </summary>
+        private static void AmiFaceNewOrderRequest(List<BulkorderItemComm> obj, int ScripId, List<Pelralix.TradeTiger.TS.Equity.OrderResponse> orderResponce)
+        {
+            try
+            {
+                TTConstant.visualAmiProcesse.objAmiProcessOrder.SetProcessing("NEW ORDERS PROCESSED.");
+                for (int i = 0; i < orderResponce.Count; i++)
+                {
+                    OrderRMSResp1Leg objEqye = new Pelralix.TradeTiger.Global.OrderRMSResp1Leg();
+                    objEqye.SetORDERRESP(ScripId);
+                    objEqye.SetRETRYORDERID(orderResponce[i].RetryOrderID);
+                    objEqye.SetREPTRESPONSEID(orderResponce[i].ReptResponseID);
+                    objEqye.SetREPTID(orderResponce[i].ReptReferenceNo);
+                    objEqye.SetMSG(orderResponce[i].ReptResponseMessage);
+
+                    Pelralix.TradeTiger.Global.CObject objCobj = new Global.CObject();
+                    objCobj.type = Pelralix.TradeTiger.Global.Constants.objecttype.RMSConf;
+                    objCobj.RMSConf = objEqye;
+
+                    //updating of respones in orderreprt window
+                    TTConstant.visualAmiProcesse.objAmiProcessOrder.PostMsg(objCobj);
+                }
+            }
+            catch (Exception ex)
+            {
+                TTConstant.visualAmiProcesse.objAmiProcessOrder.MessageLogs(ex, "trad_tiger_client.cs/NewOrderRequest");
+            }
+        }
+
+        /// <summary>
+        /// Derivatives responses for the charting-bridge processor. Every response is tagged with
+        /// ScripId, and a failing response is logged without stopping the loop.
+        /// </summary>
+        private static void AmiFaceNewOrderRequest(List<BulkorderItemComm> obj, int ScripId, List<Pelralix.TradeTiger.TS.Derivatives.BulkOrderResponse> orderResponce)
+        {
+            Pelralix.TradeTiger.Global.OrderRMSResp1Leg objEqye = null;
+            for (int i = 0; i < orderResponce.Count; i++)
+            {
+                try
+                {
+                    objEqye = new Pelralix.TradeTiger.Global.OrderRMSResp1Leg();
+                    objEqye.SetORDERRESP(ScripId);
+                    objEqye.SetRETRYORDERID(orderResponce[i].RetryOrderID);
+                    objEqye.SetREPTRESPONSEID(orderResponce[i].ReptResponseID);
+                    objEqye.SetREPTID(orderResponce[i].ReptReferenceNo);
+                    objEqye.SetMSG(orderResponce[i].ReptResponseMessage);
+
+                    Pelralix.TradeTiger.Global.CObject objCobj = new Global.CObject();
+                    objCobj.type = Pelralix.TradeTiger.Global.Constants.objecttype.RMSConf;
+                    objCobj.RMSConf = objEqye;
+
+                    //updating of respones in orderreprt window
+                    TTConstant.visualAmiProcesse.objAmiProcessOrder.PostMsg(objCobj);
+                }
+                catch (Exception e)
+                {
+                    TTConstant.visualAmiProcesse.objAmiProcessOrder.MessageLogs(e, "trad_tiger_client.cs/NewOrderRequest");
+                }
+                finally
+                {
+                    objEqye = null;
+                }
+            }
+        }
+    }
+}

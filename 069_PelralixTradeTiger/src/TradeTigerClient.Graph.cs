@@ -1,0 +1,262 @@
+using System;
+using System.Windows;
+using System.Windows.Input;
+using Pelralix.TradeTiger.Global.Utilities;
+using Pelralix.TradeTiger.Ignite;
+
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.ChartPropertySetting;
+using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.DFT;
+using Pelralix.TradeTiger.Global.Subcription;
+using Pelralix.TradeTiger.UserSettings;
+using System.Collections.Generic;
+using System.Threading;
+using System.Windows.Threading;
+
+namespace Pelralix.TradeTiger
+{
+    public sealed partial class TradeTigerClient
+    {
+		/// <summary>
+		/// Opens a chart for a scanner call (Item1 == 0, data in Item2) or a hit-list entry (any
+		/// other Item1, data in Item3). Holding Ctrl when the call arrives asks for a new chart
+		/// window instead of reusing the last one.
+		/// </summary>
+		public void OpenIgniteChart(Tuple<int, IgniteCall, IgniteHitList> igniteVal, Constants.eAccessModule pType)
+        {
+            #region OpenIgniteChart
+
+            // Default mode, used only when no recently opened chart is found; otherwise the mode
+            // is taken from that chart's container.
+            var mode = WinFormChartConstant.Mode.IgniteScan;
+            bool isNewGraph = Keyboard.Modifiers == ModifierKeys.Control;
+
+            // Only the scanner-call branch checks view mode per segment; the hit-list branch below
+            // opens the chart without that check.
+            if (igniteVal.Item1 == 0)
+            {
+                string callSegment = GetCallSegment(igniteVal.Item2.Segment);
+                string scripCode = igniteVal.Item2.Scripcode.ToString();
+                switch (igniteVal.Item2.Segment)
+                {
+                    // Each segment is gated by its own trading-status flag. FUTSTK and OPTSTK
+                    // share TP_SD, and FUTCUR and OPTCUR share TCD. A segment not listed here
+                    // falls through with no check.
+                    case Constants.EQ:
+                        if (ProfileInformation.TradingData.TS == Constants.TradeStatus.ViewMode)
+                        {
+                            // The dialog result is not used; showing the message and returning is
+                            // what blocks the chart.
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
+                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                            return;
+                        }
+                        break;
+                    case Constants.BSEIDX:
+                        if (ProfileInformation.TradingData.TP_BSE == Constants.TradeStatus.ViewMode)
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
+                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                            return;
+                        }
+                        break;
+                    case Constants.FUTIDX:
+                        if (ProfileInformation.TradingData.TSD == Constants.TradeStatus.ViewMode)
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
+                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                            return;
+                        }
+                        break;
+                    case Constants.OPTIDX:
+                        if (ProfileInformation.TradingData.TP_ED == Constants.TradeStatus.ViewMode)
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
+                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                            return;
+                        }
+                        break;
+                    case Constants.FUTCUR:
+                        if (ProfileInformation.TradingData.TCD == Constants.TradeStatus.ViewMode)
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
+                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                            return;
+                        }
+                        break;
+                    case Constants.FUTSTK:
+                        if (ProfileInformation.TradingData.TP_SD == Constants.TradeStatus.ViewMode)
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
+                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                            return;
+                        }
+                        break;
+                    case Constants.OPTSTK:
+                        if (ProfileInformation.TradingData.TP_SD == Constants.TradeStatus.ViewMode)
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
+                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                            return;
+                        }
+                        break;
+                    case Constants.OPTCUR:
+                        if (ProfileInformation.TradingData.TCD == Constants.TradeStatus.ViewMode)
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
+                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                            return;
+                        }
+                        break;
+                    case Constants.IDX:
+                        if (ProfileInformation.TradingData.TP_IDX == Constants.TradeStatus.ViewMode)
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
+                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                            return;
+                        }
+                        break;
+                    case Constants.NSECDS:
+                        if (ProfileInformation.TradingData.TP_CD == Constants.TradeStatus.ViewMode)
+                        {
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
+                                OpenDialog(ResMsgConstants.EquitiesViewMode + " " + callSegment);
+                            return;
+                        }
+                        break;
+                }
+
+                // When a chart was opened recently, its mode is reused and a request is sent to it
+                // with false as the last argument, before the new tab is added. Both the lookup
+                // and that extra request are skipped when the collection is empty or the name is
+                // not found.
+                if (!Constants.RecentlyOpenedGraph.IsNullOrEmpty())
+                {
+                if (this.DicGraphCollection.Count > 0)
+                {
+                    GraphContainer tempContainer;
+                    tempContainer = this.DicGraphCollection.GetValueOrDefault(Constants.RecentlyOpenedGraph);
+                    if (tempContainer.IsNotNull())
+                    {
+                        mode = tempContainer.Mode;
+                        try
+                        {
+                            // Dispatcher.Invoke runs the request on the UI thread and blocks the
+                            // caller until it is done. InvalidOperationException is logged instead
+                            // of thrown, so the tab is still added afterwards.
+                            Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                            {
+                                SendGraphRequest(igniteVal, pType, mode, false);
+                            }));
+                        }
+                        catch (InvalidOperationException ex)
+                        {
+                            Log.Reference.AppendError("Graph.Dispatcher " + ex.ToDetailString());
+                        }
+                    }
+                }
+                }
+
+                // Adding the tab updates RecentlyOpenedGraph, so the request below targets the tab
+                // just created. The mode, however, is still the one read before the add.
+                GraphController.GraphAddNewTab(this, callSegment, scripCode, isNewGraph, false, false, false, pType.ToString(), null);
+                try
+                {
+                    Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                    {
+                        SendGraphRequest(igniteVal, pType, mode);
+                    }));
+                }
+                catch (InvalidOperationException ex)
+                {
+                    Log.Reference.AppendError("Graph.Dispatcher " + ex.ToDetailString());
+                }
+            }
+            else
+            {
+                // Hit-list path. The segment and scrip code come from Item3, and "IgniteHitList"
+                // is passed as the source name instead of pType.
+                string symbol = GetCallSegment(igniteVal.Item3.Segment);
+                string graphTab = igniteVal.Item3.Scripcode.ToString();
+
+                GraphController.GraphAddNewTab(this, symbol, graphTab, Keyboard.Modifiers == ModifierKeys.Control, false, false, false, "IgniteHitList", null);
+                  // Assumes GraphAddNewTab always registers the new tab under RecentlyOpenedGraph.
+                  // A missing entry here throws, because there is no null check and no surrounding
+                  // catch.
+                  var tContainer2 = this.DicGraphCollection.GetValueOrDefault(Constants.RecentlyOpenedGraph);
+                mode = tContainer2.Mode;
+                // Re-applies the container's tool list before the data request, so the drawing
+                // tools match the reopened tab.
+                GraphController.AddAndRemoveTools(tContainer2.lstTools);
+
+                try
+                {
+                    Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                    {
+                        SendGraphRequest(igniteVal, pType, mode);
+                    }));
+                }
+                catch (InvalidOperationException ex)
+                {
+                    Log.Reference.AppendError("Graph.Dispatcher " + ex.ToDetailString());
+                }
+            }
+            #endregion
+        }
+
+        /// <summary>
+        /// Called after a reconnect. It re-sends the data request for every open chart and trims
+        /// cached bars first where a 30-day limit applies.
+        /// </summary>
+        public void ReconnectChart()
+        {
+            try
+            {
+                // An empty or missing ChartDays setting leaves noOfDays at 0, which is below 90
+                // and so forces trimming on every chart.
+                string ChartDays = ModuleManager.Reference.GetBroadcastParam(ModuleID.CHART, ModuleManager.Chart.ChartDays);
+                int noOfDays = 0;
+                if (!ChartDays.IsNullOrEmpty())
+                    noOfDays = ChartDays.AsInteger();
+
+                foreach (var item in DicGraphCollection)
+                {
+                    // By operator precedence this reads (access condition && RecordCount > 30) ||
+                    // noOfDays < 90. For example, with ChartDays "60", every chart is trimmed
+                    // whatever its record count.
+                    if ((!InfoUtility.BackOfficeMode() || UserInfo.DicModule.ContainsKey(Constants.eAccessModule.ANGEL_ENT)) && item.Value.ScripInfo.RecordCount > 30
+                        || noOfDays < 90)
+                    {
+                        TrimDataInfo(item.Value.ChartDataInfo, GetChartDataLimit(item.Value.ScripInfo.TScrip, 30, false));
+                        SetCurrentScripBseEquityFlag(item.Value.ScripInfo, 30);
+                    }
+                    // Scanner charts are switched to the Daily2Min interval before the request is
+                    // re-sent.
+                    if (item.Value.Mode == Chart.WinFormChartConstant.Mode.IgniteScan) 
+                    {
+                        item.Value.GraphInterval = Chart.WinFormChartConstant.Mode.Daily2Min;
+                    }
+                    item.Value.GraphName = item.Key;
+                    // The base container sits three levels up the visual parent chain. If it is
+                    // not a GraphBaseContainer, the chart keeps its state and only the request is
+                    // re-sent.
+                    GraphBaseContainer graphBaseContainer = item.Value.Parent.Parent.Parent as GraphBaseContainer;
+                    if (graphBaseContainer != null)
+                    {
+                        GraphController.InitializeGraphContainer(graphBaseContainer);
+                    }
+                    // The key is passed as the graph name so the response goes back to the same
+                    // chart. Any exception stops the loop for the charts that remain and is only
+                    // logged.
+                    SendGraphRequest(item.Value.ScripInfo.TScrip, item.Value.ScripInfo.ExchCode, false, item.Key, item.Value.ScripInfo, item.Value.ChartDataInfo, false, false, false, item.Value.Mode.ToString(), false, false, null, false);
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Reference.AppendError("Graph.Reconnect " + ex.ToDetailString());
+            }
+        }
+    }
+}

@@ -1,0 +1,172 @@
+using System;
+using System.Threading;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.Global.Utilities;
+using Pelralix.TradeTiger.XltOption;
+using Pelralix.TradeTiger.TradeHunter;
+using Pelralix.TradeTiger.Ignite;
+using Pelralix.TradeTiger.Global;
+
+namespace Pelralix.TradeTiger
+{
+    public sealed partial class TradeTigerClient
+    {
+        #region OPENGRAPH_FROM
+
+        /// <summary>
+        /// Opens a chart for an option-strategy call after the view-mode check. Failures are
+        /// logged, not thrown.
+        /// </summary>
+        public void OpenXltOptionChart(XltOptCall xltoptCall, Constants.eAccessModule pType)
+        {
+            try
+            {
+                string callSegment = GetCallSegment(xltoptCall.Type);
+                string scripCode = xltoptCall.ChartCont.ToString();
+
+                // GetCallReply shows the view-mode message itself; here the method only stops.
+                if (!GetCallReply(xltoptCall.Type, callSegment))
+                    return;
+
+                // A new chart is forced when there is no recent chart to reuse, and also when Ctrl
+                // is held.
+                bool isNewGraph = Keyboard.Modifiers == ModifierKeys.Control || Constants.RecentlyOpenedGraph.IsNullOrEmpty();
+
+                if (!Constants.RecentlyOpenedGraph.IsNullOrEmpty()&&!isNewGraph)
+                {
+                    // Only runs when an existing chart will be reused, and is given that chart and
+                    // the call's name before the tab is added.
+                    ScripUtility.GetCollectionlnMaxCount(this.DicGraphCollection.GetValueOrDefault(Constants.RecentlyOpenedGraph), xltoptCall.Name);
+                }
+                GraphController.GraphAddNewTab(this, callSegment, scripCode, isNewGraph, false, false, false, pType.ToString(), null);
+
+                // Assumes the tab just added is registered as RecentlyOpenedGraph. A null result
+                // throws into the outer catch and is logged.
+                GraphContainer tempContainer = this.DicGraphCollection.GetValueOrDefault(Constants.RecentlyOpenedGraph);
+                var mode = tempContainer.Mode;
+
+                try
+                {
+                    Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                    {
+                        SendGraphRequest(xltoptCall, pType, mode);
+                    }));
+                }
+                catch (InvalidOperationException ex)
+                {
+                    Log.Reference.AppendError("Graph.Dispatcher " + ex.ToDetailString());
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Reference.AppendError("OpenXltOptionChart " + ex.ToDetailString());
+            }
+        }
+
+ /// <summary>
+ /// Returns false when the segment is in view mode (after showing the message) or when the check
+ /// throws. Unknown segments pass.
+ /// </summary>
+ private bool GetCallReply(string symbolType, string name)
+        {
+        
+            bool isViewMode = false;
+            try
+            {
+                switch (symbolType)
+                {
+                    case Constants.EQ:
+                        isViewMode = ProfileInformation.TradingData.TS == Constants.TradeStatus.ViewMode;
+                        break;
+                    case Constants.BSEIDX:
+                        isViewMode = ProfileInformation.TradingData.TP_BSE == Constants.TradeStatus.ViewMode;
+                        break;
+                    case Constants.FUTIDX:
+                        isViewMode = ProfileInformation.TradingData.TSD == Constants.TradeStatus.ViewMode;
+                        break;
+                    case Constants.OPTIDX:
+                        isViewMode = ProfileInformation.TradingData.TP_ED == Constants.TradeStatus.ViewMode;
+                        break;
+                    case Constants.FUTCUR:
+                        isViewMode = ProfileInformation.TradingData.TCD == Constants.TradeStatus.ViewMode;
+                        break;
+                    case Constants.FUTSTK:
+                        isViewMode = ProfileInformation.TradingData.TP_SD == Constants.TradeStatus.ViewMode;
+                        break;
+                    // FUTSTK and OPTSTK both use TP_SD; FUTCUR and OPTCUR both use TCD.
+                    case Constants.OPTSTK:
+                        isViewMode = ProfileInformation.TradingData.TP_SD == Constants.TradeStatus.ViewMode;
+                        break;
+                    case Constants.OPTCUR:
+                        isViewMode = ProfileInformation.TradingData.TCD == Constants.TradeStatus.ViewMode;
+                        break;
+                    case Constants.IDX:
+                        isViewMode = ProfileInformation.TradingData.TP_IDX == Constants.TradeStatus.ViewMode;
+                        break;
+                    case Constants.NSECDS:
+                        isViewMode = ProfileInformation.TradingData.TP_CD == Constants.TradeStatus.ViewMode;
+                        break;
+                }
+                if (isViewMode)
+                {
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult r = CustomMessageBox.CustomMessageBox.
+                    OpenDialog(ResMsgConstants.EquitiesViewMode + " " + symbolType);
+                }
+                    
+                return !isViewMode;
+            }
+            catch (Exception ex)
+            {
+                Log.Reference.AppendError("TradeTigerClient.OpenXltOptionChart.GetCallReply " + ex.ToDetailString());
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Same flow as OpenXltOptionChart, for trade-idea calls: view-mode check, reuse or new
+        /// tab, then a UI-thread request.
+        /// </summary>
+        public void OnOpenChartFromTHCallWatch(THCallDetails thcalls, Constants.eAccessModule pType)
+        {
+            try
+            {
+                string callSegment = GetCallSegment(thcalls.Type);
+                
+                if (!GetCallReply(thcalls.Type, callSegment))
+                    return;
+                    
+                bool isNewGraph = Keyboard.Modifiers == ModifierKeys.Control || Constants.RecentlyOpenedGraph.IsNullOrEmpty();
+
+                if (!Constants.RecentlyOpenedGraph.IsNullOrEmpty() && !isNewGraph)
+                {
+                    ScripUtility.GetCollectionlnMaxCount(this.DicGraphCollection.GetValueOrDefault(Constants.RecentlyOpenedGraph), thcalls.Symbol);
+                }
+                GraphController.GraphAddNewTab(this, callSegment, thcalls.ScripCode.ToString(), isNewGraph, false, false, false, pType.ToString(), null);
+                GraphContainer tempContainer = this.DicGraphCollection.GetValueOrDefault(Constants.RecentlyOpenedGraph);
+
+                try
+                {
+                    Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() =>
+                    {
+                        // tempContainer is read inside the lambda, so a null container throws
+                        // there and reaches the outer catch.
+                        SendGraphRequest(thcalls, pType, tempContainer.Mode);
+                    }));
+                }
+                catch (InvalidOperationException ex)
+                {
+                    Log.Reference.AppendError("Graph.Dispatcher " + ex.ToDetailString());
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.Reference.AppendError("OpenGraph.OnOpenChartFromTHCallWatch " + ex.ToDetailString());
+            }
+        }
+
+        #endregion OPENGRAPH_FROM
+    }
+}

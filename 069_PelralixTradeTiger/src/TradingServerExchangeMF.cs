@@ -1,0 +1,18 @@
+using System.Windows;
+using Pelralix.TradeTiger.Tools;
+using TraderLibrary;
+using Pelralix.TradeTiger.Global.Properties;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Holds no state and does nothing beyond construction, so any instance is interchangeable with
+    /// any other.
+    /// </summary>
+    public class TradingServerExchangeMF
+    {
+        public TradingServerExchangeMF()
+        {
+        }
+    }
+}

@@ -1,0 +1,1928 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Linq;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Threading;
+using Pelralix.TradeTiger.AdminReport;
+using Pelralix.TradeTiger.AdvancedMarketSummary;
+using Pelralix.TradeTiger.AdvanceOptionChain;
+using Pelralix.TradeTiger.BulkOrder;
+using Pelralix.TradeTiger.Chart;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.Subcription;
+using Pelralix.TradeTiger.Links;
+using Pelralix.TradeTiger.Login;
+using Pelralix.TradeTiger.MarketDepth;
+using Pelralix.TradeTiger.MarketDepth.Common;
+using Pelralix.TradeTiger.MFMarketWatch;
+using Pelralix.TradeTiger.MFOrderReport;
+using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.Orders.OrderControls;
+using Pelralix.TradeTiger.Research;
+using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.TradeTigerLayer;
+using Pelralix.TradeTiger.TraderLibrary;
+using Pelralix.TradeTiger.TraderLibrary.DataModel;
+using Pelralix.TradeTiger.TraderLibrary.TradeExchange;
+using Pelralix.TradeTiger.TS.Derivatives;
+using Pelralix.TradeTiger.TS.Equity;
+using Pelralix.TradeTiger.TS.MutualFund;
+using Pelralix.TradeTiger.UserSettings;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Owns one link per market segment and routes their events to the screens. The general link is
+    /// built in the constructor and is always present. Segment links stay null until their
+    /// IsXXEnabled setter first enables them, and every router here checks for that null.
+    /// </summary>
+    public class TradingServerExchanges
+    {
+        public GETExchange GenTradeExchange;
+        public NCTExchange NCTradeExchange;
+        public BCTExchange BCTradeExchange;
+        public NFTExchange NFTradeExchange;
+        public BFTExchange BFTradeExchange;
+        public MXTExchange MCXTradeExchange;
+        public NXTExchange NCDEXTradeExchange;
+        public MFTExchange MFTExchange;
+        public NCCurrTExchange NCCurrTExchange;
+        public MXCurrTExchange MXCurrTExchange;
+
+        private Boolean _isNCEnabled = false;
+        private Boolean _isBCEnabled = false;
+        private Boolean _isNFEnabled = false;
+        private Boolean _isBFEnabled = false;
+        private Boolean _isMXEnabled = false;
+        private Boolean _isNXEnabled = false;
+        private Boolean _isMFEnabled = false;
+        private Boolean _isNseCurrEnabled = false;
+        private Boolean _isMcxCurrEnabled = false;
+
+        /// <summary>
+        /// The general link is always configured at construction. Its handlers are attached before
+        /// SetExchange so that no early event is missed. A failure is logged and leaves the object
+        /// with a partially set up general link.
+        /// </summary>
+        public TradingServerExchanges()
+        {
+            try
+            {
+                GenTradeExchange = GETExchange.GetInstance();
+                GenTradeExchange.SetExCode(Constants.ExCode.GEN, TradeTigerPath.GenTStartUpPath, TradeTigerPath.GenTShareFilePath, true, 1);
+                GenTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(GenTradeExchange_OnOrderTradeConfirmation);
+                GenTradeExchange.OnClientListCompleted += new GETExchange.OnClientListCompletedHanlder(GenTradeExchange_OnClientListCompleted);
+                GenTradeExchange.OnDisconnected += new TradeExchange.OnDisconnectedHandler(GenTradeExchange_OnDisconnected);
+
+                GenTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(GenTradeExchange_OnLogger);
+                GenTradeExchange.OnGeneral += new TradeExchange.OnGeneralHandler(GenTradeExchange_OnGeneral);
+                GenTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
+                GenTradeExchange.OnResSqCallsResponce += new GETExchange.OnResSqCallsResponceHandler(GenTradeExchange_OnResSqCallsResponce);
+                GenTradeExchange.OnResearchCallResponse += new GETExchange.OnResearchCallResponseHandler(GenTradeExchange_OnResearchCallResponse);
+                GenTradeExchange.OnResearchStkIdeaResponse += new GETExchange.OnResearchStkIdeaResponseHandler(GenTradeExchange_OnResearchStkIdeaResponse);
+                GenTradeExchange.OnResearchPerformResponse += new GETExchange.OnResearchPerformResponseHandler(GenTradeExchange_OnResearchPerformResponse);
+                GenTradeExchange.OnSecondaryDisconnection += new TradeExchange.OnSecondaryDisconnectionHandler(GenTradeExchange_OnSecondaryDisconnection);
+                GenTradeExchange.OnSecondaryConnection += new TradeExchange.OnSecondaryConnectionHandler(GenTradeExchange_OnSecondaryConnection);
+                GenTradeExchange.OnResponseIgnitePerformance += new TradeExchange.OnResponseIgnitePerformanceHandler(GenTradeExchange_OnResponseIgnitePerformance);
+                GenTradeExchange.OnIgniteSentIgniteLevelWatch += new TradeExchange.OnIgniteSentIgniteLevelWatchHandler(GenTradeExchange_OnIgniteSentIgniteLevelWatch);
+                GenTradeExchange.OnResponseIgnCallPerformanceVM += new TradeExchange.OnIgnCallPerformanceVM(GenTradeExchange_OnIgnSummaryResponse);
+                GenTradeExchange.OnIgniteClientSummaryResponse += new GETExchange.OnIgniteClientSummaryResponseHandler(GenTradeExchange_OnIgniteClientSummaryResponse);
+                GenTradeExchange.OnIgnSummaryResponse += new TradeExchange.OnIgnSummaryResponseHandler(GenTradeExchange_OnIgnSummaryResponse);
+                GenTradeExchange.OnSubscriptionWindowClosed += new GETExchange.OnSubscriptionWindowClosedHandler(GenTradeExchange_OnSubscriptionWindowClosed);
+                GenTradeExchange.OnSubscriptionDownloaded += new TradeExchange.OnSubscriptionDownloadedHandler(GenTradeExchange_OnSubscriptionDownloaded);
+                GenTradeExchange.OnInitiateLogin += new TradeExchange.OnInitiateLoginHandler(GenTradeExchange_OnInitiateLogin);
+
+                // SetExchange runs only after every subscription above.
+                GenTradeExchange.SetExchange();
+                // TTDB is subscribed after the general link is set up. If anything above throws,
+                // this subscription is skipped.
+                TTDB.OnExchangeConfirmation += new TradeExchange.OnExchangeConfirmationHandler(On_ExchangeConfirmation);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        public Boolean IsNCEnabled
+        {
+            get { return _isNCEnabled; }
+            // SetExchange here is reached through initialisation on either value. Because of the
+            // null guard, only the first call does any work.
+            set
+            {
+                _isNCEnabled = value;
+                InitializeNCExchange();
+            }
+        }
+
+        public Boolean IsBCEnabled
+        {
+            get { return _isBCEnabled; }
+            set
+            {
+                _isBCEnabled = value;
+                // When disabling, IsAccessable is cleared before Disconnect, so nothing treats the
+                // link as usable while it closes. A link that is already inaccessible is left
+                // alone.
+                if (_isBCEnabled)
+                {
+                    InitializeBCExchange();
+                }
+                else if (BCTradeExchange != null && BCTradeExchange.IsAccessable)
+                {
+                    BCTradeExchange.IsAccessable = false;
+                    BCTradeExchange.Disconnect();
+                }
+            }
+        }
+
+        public Boolean IsNFEnabled
+        {
+            get { return _isNFEnabled; }
+            set
+            {
+                _isNFEnabled = value;
+                InitializeNFExchange();
+            }
+        }
+
+        public Boolean IsBFEnabled
+        {
+            get { return _isBFEnabled; }
+            set
+            {
+                _isBFEnabled = value;
+                InitializeBFExchange();
+            }
+        }
+
+        public Boolean IsMXEnabled
+        {
+            get { return _isMXEnabled; }
+            set
+            {
+                _isMXEnabled = value;
+                if (_isMXEnabled)
+                {
+                    InitializeMCXExchange();
+                    // The commodity app also needs the NC and NF links. Their null guards keep
+                    // repeated enables from setting them up twice.
+                    if (Constants.AppID == Constants.AppIDs.Commodity)
+                    {
+                        InitializeNCExchange();
+                        InitializeNFExchange();
+                    }
+                }
+                else if (MCXTradeExchange != null && MCXTradeExchange.IsAccessable)
+                {
+                    MCXTradeExchange.IsAccessable = false;
+                    MCXTradeExchange.Disconnect();
+                }
+            }
+        }
+
+        public Boolean IsNXEnabled
+        {
+            get { return _isNXEnabled; }
+            set
+            {
+                _isNXEnabled = value;
+                if (_isNXEnabled)
+                {
+                    // The same commodity rule as for MCX applies, so NC and NF come up alongside
+                    // NCDEX.
+                    InitializeNCDEXExchange();
+                    if (Constants.AppID == Constants.AppIDs.Commodity)
+                    {
+                        InitializeNCExchange();
+                        InitializeNFExchange();
+                    }
+                }
+                else if (NCDEXTradeExchange != null && NCDEXTradeExchange.IsAccessable)
+                {
+                    NCDEXTradeExchange.IsAccessable = false;
+                    NCDEXTradeExchange.Disconnect();
+                }
+            }
+        }
+
+        public Boolean IsMFEnabled
+        {
+            get { return _isMFEnabled; }
+            set
+            {
+                _isMFEnabled = value;
+                if (_isMFEnabled)
+                {
+                    InitializeMFExchange();
+                }
+                else if (MFTExchange != null && MFTExchange.IsAccessable)
+                {
+                    MFTExchange.IsAccessable = false;
+                    MFTExchange.Disconnect();
+                }
+            }
+        }
+
+        public Boolean IsNseCurrEnabled
+        {
+            get { return _isNseCurrEnabled; }
+            set
+            {
+                _isNseCurrEnabled = value;
+                if (_isNseCurrEnabled)
+                {
+                    InitializeNCCurrExchange();
+                }
+                else if (NCCurrTExchange != null && NCCurrTExchange.IsAccessable)
+                {
+                    NCCurrTExchange.IsAccessable = false;
+                    NCCurrTExchange.Disconnect();
+                }
+            }
+        }
+
+        public Boolean IsMcxCurrEnabled
+        {
+            get { return _isMcxCurrEnabled; }
+            set
+            {
+                _isMcxCurrEnabled = value;
+                if (_isMcxCurrEnabled)
+                {
+                    InitializeMXCurrExchange();
+                }
+                else if (MXCurrTExchange != null && MXCurrTExchange.IsAccessable)
+                {
+                    MXCurrTExchange.IsAccessable = false;
+                    MXCurrTExchange.Disconnect();
+                }
+            }
+        }
+
+        private void GenTradeExchange_OnInitiateLogin(string status1, string status2)
+        {
+            string loginStatus = status1;
+
+            // This runs on the calling thread before the UI dispatch, so the one-time-login flag
+            // is already cleared when the dispatched block and the later steps run.
+            if (string.Equals(loginStatus, Constants.InvalidByLDLoginStatus))
+            {
+                Constants.IsOneTimeLogin = false;
+            }
+
+            // Dispatcher.Invoke is synchronous, so the status text and login panel are updated
+            // before the auto-login handling below runs. Calling it from the UI thread itself just
+            // runs the delegate inline.
+            object obj = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
+               (ThreadStart)(() =>
+               {
+                   LogManager.Write(loginStatus + " Initiate login status.");
+                   if (string.Equals(loginStatus, Constants.InvalidByLDLoginStatus))
+                   {
+                       Constants.LDLoginID = " ";
+                   }
+
+                   TradeTigerService.SetStatusMessage(UCDashboard.UC, "Login initiated.", false);
+                   ControlPanelService.ShowLoginPanel(UCDashboard.UC, false, false);
+                   AccountInformationControl.CommandBtnActive(UCGlobal.UC, true);
+               }));
+
+            string strUniqueID = string.Empty;
+
+            try
+            {
+                if (Constants.IsAutoLoggedIn)
+                {
+                    // The unique key is captured only after an auto login. Otherwise it stays
+                    // empty, and the session-expired messages below use their generic wording.
+                    strUniqueID = UCDashboard.UC.LoggedInData == null || UCDashboard.UC.LoggedInData.UniqueKey == null ? string.Empty : UCDashboard.UC.LoggedInData.UniqueKey.ToString();
+
+                    // UI calls are marshalled only when the event arrives off the UI thread. This
+                    // same check-then-invoke pattern repeats for every UI touch in this method.
+                    if (UCDashboard.UC.Dispatcher.Thread != Thread.CurrentThread)
+                    {
+                        object objj = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
+                   (ThreadStart)(() =>
+                   {
+                       TradeTigerService.ReLoginVisibility(UCDashboard.UC, false);
+                       AccountInformationControl.CommandBtnActive(UCGlobal.UC, true);
+                   }));
+                    }
+                    else
+                    {
+                        TradeTigerService.ReLoginVisibility(UCDashboard.UC, false);
+                        AccountInformationControl.CommandBtnActive(UCGlobal.UC, true);
+                    }
+                }
+
+                // Cleared unconditionally, so only the first initiate-login event after an auto
+                // login takes the branch above.
+                Constants.IsAutoLoggedIn = false;
+                TradeTigerService.SetHeaderMessageInternal(UCDashboard.UC, "Exchange Connected.", "Exchange Connected.", Colours.ExchangeConnected);
+                // The LD login screen is offered only when LD is available; the header message and
+                // the login button switch are applied either way.
+                if (Constants.IsLDAvailable == true)
+                {
+                    LogManager.Write("TST GenTradeExchange_OnInitiateLogin If LD Available");
+                    TradeTigerService.ShowLDLogin(UCGlobal.UC);
+                }
+                BtnLogin.SwithLogIname(UCGlobal.UC, true);
+                Login.Login.OpenWebServices(UCDashboard.UC, false);
+            }
+            catch (Exception exp)
+            {
+                LogManager.Write(exp.ToString());
+            }
+
+            // Kept in its own try so that a failure here neither blocks the status switch below
+            // nor is blocked by a failure above.
+            try
+            {
+                if (UCDashboard.UC.Dispatcher.Thread != Thread.CurrentThread)
+                {
+                    object objj1 = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
+                    (ThreadStart)(() =>
+                    {
+                        ControlPanelService.SetLogin(UCGlobal.UC.MainTradeTigerWindow);
+                        ControlPanelService.SetLoginToolTip(UCGlobal.UC.MainTradeTigerWindow);
+                    }));
+                }
+                else
+                {
+                    ControlPanelService.SetLogin(UCGlobal.UC.MainTradeTigerWindow);
+                    ControlPanelService.SetLoginToolTip(UCGlobal.UC.MainTradeTigerWindow);
+                }
+            }
+            catch (Exception exp)
+            {
+                LogManager.Write(exp.ToString());
+            }
+
+            try
+            {
+                // Enum.Parse throws on an empty or unrecognised status string. The outer catch
+                // then logs it, so no case below runs and nothing reaches the message board. A
+                // numeric string parses even when it matches no named member, and that lands in
+                // the default branch.
+                Constants.StayLoginError LoginStatus = (Constants.StayLoginError)Enum.Parse(typeof(Constants.StayLoginError), loginStatus);
+
+                switch (LoginStatus)
+                {
+                    case Constants.StayLoginError.RSA:
+                        try
+                        {
+                            if (UCDashboard.UC.Dispatcher.Thread != Thread.CurrentThread)
+                            {
+                                object on = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
+                           (ThreadStart)(() =>
+                           {
+                               TradeTigerService.ReLoginVisibility(UCDashboard.UC, true);
+                           }));
+                            }
+                            else
+                            {
+                                TradeTigerService.ReLoginVisibility(UCDashboard.UC, true);
+                            }
+
+                        }
+                        catch (Exception eex)
+                        {
+                            LogManager.Write(ExceptionHelper.StackTraceLine(eex));
+                        }
+                        // For RSA the text from the server is replaced. The message is built from
+                        // the unique key when one was captured, e.g. "Dear <key>, Your login
+                        // session has been expired due to inactivity of one day."
+                        status2 = string.Empty;
+                        if (strUniqueID.Length > 0)
+                        {
+                            status2 = "Dear " + strUniqueID + ", ";
+                        }
+                        else
+                        {
+                            status2 = "Dear Customer, ";
+                        }
+                        status2 = status2 + "Your login session has been expired due to inactivity of one day.";
+                        // The browser opens only when the re-login prompt returns true, and only
+                        // with the current login ID.
+                        if (TradeTigerService.ShowReLoginMessage(UCGlobal.UC, status2))
+                        {
+                            if (UCDashboard.UC.Dispatcher.Thread != Thread.CurrentThread)
+                            {
+                                object on1 = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
+                               (ThreadStart)(() =>
+                               {
+                                   NewLogin.OpenBrower(UCDashboard.UC, new List<string>() { Constants.LoginID }, string.Empty, WebLinks.OpenNewWindow);
+                               }));
+                            }
+                            else
+                            {
+                                NewLogin.OpenBrower(UCDashboard.UC, new List<string>() { Constants.LoginID }, string.Empty, WebLinks.OpenNewWindow);
+                            }
+                        }
+                        break;
+                    case Constants.StayLoginError.Success:
+                        LogManager.Write("SHG2 StackTrace GenTradeExchange_OnInitiateLogin Sucess");
+                        break;
+
+                    case Constants.StayLoginError.PasswordMissMatch:
+
+                        try
+                        {
+                            if (UCDashboard.UC.Dispatcher.Thread != Thread.CurrentThread)
+                            {
+                                object b6 = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
+                        (ThreadStart)(() =>
+                        {
+                            TradeTigerService.ReLoginVisibility(UCDashboard.UC, true);
+                            NewLogin.LoginPBLoadingSatus(UCDashboard.UC, false);
+                            // The redirect happens only when LD is not available and the new
+                            // version check is false. The loading indicator and buttons are reset
+                            // in either case.
+                            if (!Constants.IsLDAvailable)
+                            {
+                                if (!UserSidePanelService.IsFalconNewVersion(UCGlobal.UC))
+                                {
+                                    TradeTigerService.RedirectToFalconBrowser(UCGlobal.UC.MainTradeTigerWindow);
+                                }
+                            }
+                            AccountInformationControl.CommandBtnActive(UCGlobal.UC, true);
+                            BtnLogin.SwithLogIname(UCGlobal.UC, true);
+                        }));
+                            }
+                            else
+                            {
+                                TradeTigerService.ReLoginVisibility(UCDashboard.UC, true);
+                                NewLogin.LoginPBLoadingSatus(UCDashboard.UC, false);
+                                if (!Constants.IsLDAvailable)
+                                {
+                                    if (!UserSidePanelService.IsFalconNewVersion(UCGlobal.UC))
+                                    {
+                                        TradeTigerService.RedirectToFalconBrowser(UCGlobal.UC.MainTradeTigerWindow);
+                                    }
+                                }
+                                AccountInformationControl.CommandBtnActive(UCGlobal.UC, true);
+                                BtnLogin.SwithLogIname(UCGlobal.UC, true);
+                            }
+                        }
+                        catch (Exception eex)
+                        {
+                            LogManager.Write(ExceptionHelper.StackTraceLine(eex));
+                        }
+                        // As in RSA, the server text is replaced here, and the unique key is
+                        // appended only when one was captured.
+                        if (strUniqueID.Length > 0)
+                        {
+                            status2 = "Your login session has been expired due to invalid login, " + strUniqueID;
+                        }
+                        else
+                        {
+                            status2 = "Your login session has been expired due to invalid login.";
+                        }
+                        LogManager.Write("Login status : " + status2);
+                        MessageBoardService.AppendTextBox(UCGlobal.UC, status2);
+                        break;
+
+                    case Constants.StayLoginError.DuplicateLogin:
+                        try
+                        {
+                            if (UCDashboard.UC.Dispatcher.Thread != Thread.CurrentThread)
+                            {
+                                object kkk = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
+                               (ThreadStart)(() =>
+                               {
+                                   TradeTigerService.ReLoginVisibility(UCDashboard.UC, true);
+                               }));
+                            }
+                            else
+                            {
+                                TradeTigerService.ReLoginVisibility(UCDashboard.UC, true);
+                            }
+                        }
+                        catch (Exception eex)
+                        {
+                            LogManager.Write(ExceptionHelper.StackTraceLine(eex));
+                        }
+                        if (strUniqueID.Length > 0)
+                        {
+                            status2 = "Your login session has been expired as someone has logged in using same user id, " + strUniqueID;
+                        }
+                        else
+                        {
+                            status2 = "Your login session has been expired as someone has logged in using same user id.";
+                        }
+                        LogManager.Write("Login status : " + status2);
+                        MessageBoardService.AppendTextBox(UCGlobal.UC, status2);
+                        break;
+
+                    case Constants.StayLoginError.CA:
+                        try
+                        {
+                            if (UCDashboard.UC.Dispatcher.Thread != Thread.CurrentThread)
+                            {
+                                object spp = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
+                               (ThreadStart)(() =>
+                               {
+                                   TradeTigerService.ReLoginVisibility(UCDashboard.UC, true);
+                               }));
+                            }
+                            else
+                            {
+                                TradeTigerService.ReLoginVisibility(UCDashboard.UC, true);
+                            }
+                        }
+                        catch (Exception eex)
+                        {
+                            LogManager.Write(ExceptionHelper.StackTraceLine(eex));
+                        }
+                        // CA and the remaining branches show the server's own status2 text
+                        // unchanged.
+                        LogManager.Write("Login status : " + status2);
+                        MessageBoardService.AppendTextBox(UCGlobal.UC, status2);
+                        break;
+
+                    case Constants.StayLoginError.RegionNotDetected:
+                        LogManager.Write("Region not detected : " + status2);
+                        MessageBoardService.AppendTextBox(UCGlobal.UC, status2);
+                        break;
+
+                    default:
+                        LogManager.Write("Unhandled login status : " + status2);
+                        MessageBoardService.AppendTextBox(UCGlobal.UC, status2);
+                        break;
+                }
+
+            }
+            catch (Exception exp)
+            {
+                LogManager.Write("GenTradeExchange_OnInitiateLogin : " + ExceptionHelper.StackTraceLine(exp));
+            }
+        }
+
+        /// <summary>
+        /// Exchange confirmations from TTDB go only to the bulk order control. When that control is
+        /// not open they are discarded.
+        /// </summary>
+        private void On_ExchangeConfirmation(string clordid, string[] data)
+        {
+            if (UCGlobal.UC.BulkOrderControl != null)
+            {
+                UCGlobal.UC.BulkOrderControl.ReadExchangeConfirmation(data);
+            }
+        }
+
+        /// <summary>
+        /// Loading user settings before hiding the block limit display keeps that display in line
+        /// with the settings just loaded.
+        /// </summary>
+        private void GenTradeExchange_OnSubscriptionDownloaded(bool IsOrderAutoConfirm)
+        {
+            UserSettingService.LoadUserSetting(ModuleManager.Reference);
+            TradeTigerService.HideBlockLimitOnDisplay(UCDashboard.UC);
+        }
+
+        private void GenTradeExchange_OnSubscriptionWindowClosed()
+        {
+            // The subscription window is closed only when this event arrives off the UI thread. A
+            // call made on the UI thread does nothing.
+            if (UCDashboard.UC.Dispatcher.Thread != Thread.CurrentThread)
+            {
+                object obj1 = UCDashboard.UC.Dispatcher.Invoke(DispatcherPriority.Normal,
+                   (ThreadStart)(() =>
+                   {
+                       if (UCDashboard.UC.objSubscription != null)
+                       {
+                           UCDashboard.UC.objSubscription.Close();
+                       }
+                   }));
+            }
+        }
+
+        private void GenTradeExchange_OnIgnSummaryResponse(Constants.TradeRequestTranCode tranCode)
+        {
+            try
+            {
+                // Only T2E and XLT select a view model. Any other tran code is ignored.
+                if (tranCode == Constants.TradeRequestTranCode.T2E)
+                {
+                    IgniteExtender.SetCallPerformVMSummary(UCGlobal.UC.igniteCallPerformsVM);
+                }
+                else if (tranCode == Constants.TradeRequestTranCode.XLT)
+                {
+                    IgniteExtender.SetCallPerformVMSummary(UCGlobal.UC.xltCallPerformsVM);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        /// <summary>
+        /// Client Wise
+        /// </summary>
+        private void GenTradeExchange_OnIgniteClientSummaryResponse(List<IgniteSummaryData> igniteSummaryData)
+        {
+            IgniteClientSummaryExtender.SetCallPerformVMSummary(UCGlobal.UC.UCIgniteClientSummary, igniteSummaryData);
+        }
+
+        private void GenTradeExchange_OnResearchStkIdeaResponse(List<ResearchStockIdea> researchStockIdea, Constants.TradeRequestTranCode trancode)
+        {
+            try
+            {
+                ResearchStockIdeaExtender.SetResearchStockIdea(UCDashboardService.UC, researchStockIdea, trancode);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void GenTradeExchange_OnSecondaryConnection()
+        {
+            TradeTigerService.IMTTStartUp(UCGlobal.UC).DisplayConnectedTTSecondaryFeed();
+        }
+
+        private void GenTradeExchange_OnSecondaryDisconnection()
+        {
+            TradeTigerService.IMTTStartUp(UCGlobal.UC).DisplayDisconnectedTTSecondaryFeed();
+        }
+
+        /// <summary>
+        /// Matches each requested scrip to its square-off data by trimmed, upper-cased scrip code.
+        /// Scrips with no data are skipped, and a failure on one scrip is logged without stopping
+        /// the rest.
+        /// </summary>
+        private void GenTradeExchange_OnResSqCallsResponce(List<ResSqOffData> resSqOffData, List<string> scripList)
+        {
+            int count = 0;
+            foreach (string scrip in scripList)
+            {
+                try
+                {
+                    List<ResSqOffData> scripData = resSqOffData.Where(data => data.ScripCode.Trim().ToUpper() == scrip.Trim().ToUpper()).ToList();
+                    // ToList never returns null; only the count check below filters anything.
+                    if (scripData != null)
+                    {
+                        if (scripData.Count > 0)
+                        {
+                            ResearchSquareOffService.UpdateSquareOffCall(scrip, scripData.First());
+                            ResearchViewModelExtender.ReadSquareOffCall(ResearchViewModel.Instance, scripData.First());
+                            // Only the last scrip in the list is shown; the earlier ones are
+                            // added. For example, with 3 scrips, indexes 0 and 1 are added and
+                            // index 2 is shown. The counter advances even for skipped or failed
+                            // scrips. So if the last scrip has no data, Show is never called.
+                            if (count >= scripList.Count - 1)
+                            {
+                                UCGlobal.UC.ShowResearchSquareOff(scripData);
+                            }
+                            else
+                            {
+                                UCGlobal.UC.AddResearchSquareOff(scripData);
+                            }
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    LogManager.AppendLog(ex);
+                }
+                // The counter sits outside the try so that it stays aligned with the position in
+                // scripList.
+                count++;
+            }
+        }
+
+        /// <summary>
+        /// Research Exceptional Report
+        /// </summary>
+        private void GenTradeExchange_OnResearchCallResponse(List<ResearchResponse> oResearchAlert, Constants.TradeRequestTranCode tranCode)
+        {
+            // The today's-alert request tran code fills the alert statements; every other tran
+            // code fills the call statements from the same parsed data.
+            if (tranCode == Constants.TradeRequestTranCode.SENT_RESEARCH_TODAYS_ALERT_REQUEST)
+            {
+                ResearchViewModelExtender.ReadTodaysAlertStatements(ResearchViewModel.Instance, ResearchViewModelExtender.ParseTodaysCallStatement(oResearchAlert), true);
+            }
+            else
+            {
+                ResearchViewModelExtender.ReadTodaysCallStatements(ResearchViewModel.Instance, ResearchViewModelExtender.ParseTodaysCallStatement(oResearchAlert));
+            }
+
+            // The statement and call screens are synced only if they are currently open.
+            if (UCGlobal.UC.UCTodaysCallStatement != null)
+            {
+                TodaysAlertsServices.SyncTodaysAlertStatementInformation(UCGlobal.UC.UCTodaysCallStatement, ResearchDataService.ParseTodaysCall(oResearchAlert));
+            }
+
+            if (UCGlobal.UC.UCTodaysCall != null)
+            {
+                TodaysCallsExtender.SetAlerts(UCGlobal.UC.UCTodaysCall);
+            }
+        }
+
+        /// <summary>
+        /// Research Performance Report
+        /// </summary>
+        private void GenTradeExchange_OnResearchPerformResponse(BindingList<RsrchPerformanceResponse> rsrchPerformanceResponse)
+        {
+            ResearchPerformanceExtender.ReadResearchPerformance(UCGlobal.UC.UCResearchPerform, rsrchPerformanceResponse);
+        }
+
+        private void GenTradeExchange_OnGeneral(string clordid, string message)
+        {
+
+        }
+
+        private void GenTradeExchange_OnDisconnected(string message)
+        {
+            // Only the multiple-login error code sets the flag. Other disconnect messages are
+            // ignored here.
+            if (message == Constants.MultipleLoginLogoutErrorCode)
+            {
+                Constants.IsMultipleLogin = true;
+            }
+        }
+
+        private void GenTradeExchange_OnLogger(object sender, string logmsg)
+        {
+            LogManager.Write(logmsg);
+        }
+
+        /// <summary>
+        /// Sorts clients by name, numbers them, and pushes the list to every client-list consumer
+        /// that is open. Any failure is logged and the header message is then not shown.
+        /// </summary>
+        public void GenTradeExchange_OnClientListCompleted(object sender, List<AdminUserInfo> clientList, int recordCount)
+        {
+            try
+            {
+                // string.Compare without options compares using the current culture. RowIndex is
+                // set after sorting, so it follows the displayed order: three clients sorted A, B,
+                // C get 0, 1, 2.
+                clientList.Sort((first, second) => string.Compare(first.ClientName, second.ClientName));
+                for (int cnt = 0; cnt < clientList.Count; cnt++)
+                {
+                    clientList[cnt].RowIndex = cnt;
+                }
+
+                try
+                {
+                    if (UserInfo.ClientListObserver != null)
+                    {
+                        // Clear then AddRange replaces the observer's contents, so a repeated
+                        // client-list event never duplicates entries. A failure here is caught on
+                        // its own so that the other consumers are still fed.
+                        UserInfo.ClientListObserver.Clear();
+                        UserInfo.ClientListObserver.AddRange(clientList);
+                    }
+                }
+                catch (Exception exp)
+                {
+                    LogManager.Write("SHTT ClientList >>>> " + exp.ToString());
+                }
+
+                DropdownService.RecordAdminClientDetails(UCDashboard.UC, clientList);
+
+                if (UCGlobal.UC.BulkOrderControl != null)
+                {
+                    // The bulk order control receives UserInfo.ClientList, not the sorted list
+                    // passed into this handler.
+                    UCGlobal.UC.BulkOrderControl.SetClientList(UserInfo.ClientList);
+                }
+
+                if (UserInfo.IsMultipleClient)
+                {
+                    // Only a multi-client provider with advanced orders enabled gets the client
+                    // list pushed to the advanced bulk order screen.
+                    if (UserInfo.User == Constants.User.Provider)
+                    {
+                        if (TTResources.GetInstance().IsAdvanceOrderEnabled == true)
+                        {
+                            if (AdvancedPlaceBulkOrder.GetInstance(UCGlobal.UC) != null)
+                            {
+                                AdvancedPlaceBulkOrder.GetInstance(UCGlobal.UC).FillClientList(clientList);
+                            }
+                            else if (AdvancedPlaceBulkOrder.GetInstance(UCGlobal.UC) != null)
+                            {
+                                AdvancedPlaceBulkOrder.GetInstance(UCGlobal.UC).FillInitialLoad();
+                            }
+                        }
+                    }
+                }
+
+                if (UCGlobal.UC.oClientList != null)
+                {
+                    UCGlobal.UC.oClientList.ItemsSource = clientList;
+                }
+
+                TradeTigerService.SetHeaderMessage("Client list loaded, record count " + recordCount.ToString() + ".", Colours.Information);
+            }
+            catch (Exception exp)
+            {
+                LogManager.AppendLog(exp);
+            }
+        }
+
+        private void GenTradeExchange_OnOrderTradeConfirmation(string clordid, Brush color, bool playTicker)
+        {
+            try
+            {
+                // Reports are refreshed only for known order IDs. Error messages are read for
+                // every confirmation, including unknown IDs.
+                if (!clordid.Contains(ReportTagID.UNKNOWN_ID))
+                {
+                    if (UCGlobal.UC.MainTradeTigerWindow != null)
+                    {
+                        TradeTigerService.RefreshReports(UCGlobal.UC.MainTradeTigerWindow, true);
+                    }
+                }
+                ReportService.ReadErrorMessages(clordid, color, playTicker);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void GenTradeExchange_OnMessengerConfirmation(string clordid, Brush color)
+        {
+            ReportService.ReadMessengerConfirmation(clordid, color);
+        }
+
+        private void GenTradeExchange_OnResponseIgnitePerformance(List<IgnitePerformance> igniteperformance)
+        {
+            IgnitePerformanceExtender.SetIgnitePerformance(GlobalDataManager.InstanceVM(UCGlobal.UC), igniteperformance);
+        }
+
+        private void GenTradeExchange_OnIgniteSentIgniteLevelWatch()
+        {
+            IgniteService.SyncIgniteSortingService(UCGlobal.UC);
+
+            // ContainsKey comes first so that a user without an Ignite entry does not make the
+            // indexer throw.
+            if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.Ignite))
+            {
+                if (UserInfo.DicModule[Constants.eAccessModule.Ignite])
+                {
+                    IgniteService.OpenIgnitePopupAlertWindow(UCGlobal.UC);
+                    IgniteService.IgniteMessageAlertView(UCGlobal.UC);
+                    ClientWiseDashboardService.ClientWiseDashboardView(UCGlobal.UC);
+                }
+            }
+
+            // Admins send the performance watch whether or not the Ignite module is enabled.
+            if (UserInfo.UserType == Constants.UserType.Admin)
+            {
+                ClientWiseDashboardService.SentIgnitePerformacewatch(UCGlobal.UC);
+            }
+        }
+
+        #region "NC"
+
+        /// <summary>
+        /// The null check means setup runs once per session. Calling this again, as the NC setter
+        /// and the commodity paths do, does not attach the handlers a second time.
+        /// </summary>
+        private void InitializeNCExchange()
+        {
+            try
+            {
+                if (NCTradeExchange == null)
+                {
+                    NCTradeExchange = NCTExchange.GetInstance();
+                    NCTradeExchange.SetExCode(Constants.ExCode.NCT, ExCode.NCT, TradeTigerPath.NCTShareFilePath, true, 1);
+                    NCTradeExchange.OnOrderDetail += new NCTExchange.OnOrderDetailHandler(NCTradeExchange_OnOrderDetailHandler);
+                    NCTradeExchange.OnTradeReport += new NCTExchange.OnTradeReportHandler(NCTradeExchange_OnTradeReportHandler);
+                    NCTradeExchange.OnObligationReport += new NCTExchange.OnObligationReportHandler(NCTradeExchange_OnObligationReportHandler);
+                    NCTradeExchange.OnShareObligationReport += new NCTExchange.OnShareObligationReportHandler(NCTradeExchange_OnShareObligationReportHandler);
+                    NCTradeExchange.OnDPDetail += new NCTExchange.OnDPDetailHandler(NCTradeExchange_OnDPDetailHandler);
+                    NCTradeExchange.OnEMFDetail += new NCTExchange.OnEMFDetailHandler(NCTradeExchange_OnEMFDetailHandler);
+                    NCTradeExchange.OnSRDetail += new NCTExchange.OnSRDetailHandler(NCTradeExchange_OnSRDetailHandler);
+                    NCTradeExchange.OnStatusDetail += new NCTExchange.OnStatusDetailHandler(NCTradeExchange_OnStatusDetailHandler);
+                    NCTradeExchange.OnExchangeMesssage += new TradeExchange.OnExchangeMesssageHandler(NCTradeExchange_OnExchangeMessage);
+                    NCTradeExchange.OnAdminRptData += new NCTExchange.OnAdminRptDataHandler(NCTradeExchange_OnAdminRptDataHandler);
+                    NCTradeExchange.OnAdminRptOrderDetailData += new NCTExchange.OnAdminRptOrderDetailDataHandler(NCTradeExchange_OnAdminRptOrderDetailDataHandler);
+                    NCTradeExchange.OnAdminRptTradeDetailData += new NCTExchange.OnAdminRptTradeDetailDataHandler(NCTradeExchange_OnAdminRptTradeDetailDataHandler);
+                    NCTradeExchange.OnAdminRptFOTradeDetailData += new NCTExchange.OnAdminRptFOTradeDetailDataHandler(NCTradeExchange_OnAdminRptDataHandler);
+                    NCTradeExchange.OnBulkOrderResponse += new NCTExchange.OnBulkOrderResponseHanlder(NCTradeExchange_BulkOrder_OnBulkOrderResponse);
+                    NCTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(NCTradeExchange_OnLogger);
+                    NCTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(NCTradeExchange_OnOrderTradeConfirmation);
+                    NCTradeExchange.OnCCBChanged += new NCTExchange.OnCCBChangedHandler(NCTradeExchange_OnCCBChanged);
+                    NCTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
+                    NCTradeExchange.OnTrailingReportUpdate += new TradeExchange.OnTrailingReportUpdateHandler(NCTradeExchange_OnTrailingReportUpdate);
+                    // SetExchange comes after all handlers are attached, so events raised while
+                    // the link starts have a subscriber.
+                    NCTradeExchange.SetExchange();
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void NCTradeExchange_OnLogger(object sender, String message)
+        {
+            LogManager.Write(message);
+        }
+
+        private void NCTradeExchange_OnOrderTradeConfirmation(String clordid, Brush color, bool playTicker)
+        {
+            ReportService.ReadErrorMessages(clordid, color, playTicker);
+        }
+
+        private void NCTradeExchange_OnOrderDetailHandler(String tranCode, List<OrderDetails> ordList)
+        {
+        }
+
+        private void NCTradeExchange_OnAdminRptTradeDetailDataHandler(string message, List<AdminReportResponse> adminreport, Constants.TradeRequestTranCode trantype)
+        {
+        }
+
+        private void NCTradeExchange_OnAdminRptDataHandler(string message, List<AdminReportResponse> adminreport, Constants.TradeRequestTranCode trantype)
+        {
+        }
+
+        private void NCTradeExchange_OnAdminRptOrderDetailDataHandler(string message, List<AdminReportResponse> adminreport, OrderReportHeader aReportHeader)
+        {
+            try
+            {
+                // An invalid-session reply is parsed as a mutual fund order error according to its
+                // tran code. Any other reply goes to the admin report window, but only when that
+                // window is open.
+                if (aReportHeader.RawDataRcvd.Contains(OrderReportConstants.INVALID_SESSION) == true)
+                {
+                    // Enum.Parse throws on an unknown tran code. The outer catch logs it and no
+                    // error parsing happens.
+                    switch ((Constants.TradeRequestTranCode)Enum.Parse(typeof(Constants.TradeRequestTranCode), aReportHeader.TranCode))
+                    {
+                        case Constants.TradeRequestTranCode.NORMALORDERPLACE:
+                            // The raw reply is '^'-separated, and the third field is the error
+                            // number. For example, "x^y^17" gives 17, while a reply with fewer
+                            // than three fields gives 0. A non-numeric third field makes
+                            // Convert.ToInt32 throw, which the outer catch logs.
+                            string[] tempSdata = aReportHeader.RawDataRcvd.Split('^');
+
+                            int tOrdErrorCode = 0;
+                            if (tempSdata.Length > 2)
+                            {
+                                tOrdErrorCode = Convert.ToInt32(tempSdata[2]);
+                            }
+                            ParseOrderReport.ParseMFNormalOrderReportError(MutualFundService.GetInstance(), adminreport, tOrdErrorCode);
+                            LogManager.Write("MF Normal Order Error No. : " + tOrdErrorCode.ToString());
+                            break;
+
+                        case Constants.TradeRequestTranCode.SIPORDERPLACE:
+                            ParseOrderReport.ParseMFSIPOrderReportError(MutualFundService.GetInstance(), adminreport);
+                            LogManager.Write("MF SIP Order Error");
+                            break;
+                        case Constants.TradeRequestTranCode.STPORDERPLACE:
+                            string[] tempSdata1 = aReportHeader.RawDataRcvd.Split('^');
+
+                            int tOrdErrorCode1 = 0;
+                            if (tempSdata1.Length > 2)
+                            {
+                                tOrdErrorCode1 = Convert.ToInt32(tempSdata1[2]);
+                            }
+
+                            ParseOrderReport.ParseMFSTPOrderReportError(MutualFundService.GetInstance(), adminreport, tOrdErrorCode1);
+                            LogManager.Write("MF STP Order Error No. : " + tOrdErrorCode1.ToString());
+                            break;
+                        case Constants.TradeRequestTranCode.SWPORDERPLACE:
+                            ParseOrderReport.ParseMFSWPOrderReportError(MutualFundService.GetInstance(), adminreport);
+                            LogManager.Write("MF SWP Order Error");
+                            break;
+
+                        default:
+                            break;
+                    }
+                }
+                else
+                {
+                    if (UCGlobal.UC.AdminReportWindow != null)
+                    {
+                        UCGlobal.UC.AdminReportWindow.ParseAdminOrderReportErrorInformation(message, adminreport, aReportHeader);
+                    }
+                }
+
+            }
+            catch (Exception exp)
+            {
+                LogManager.AppendLog(exp);
+            }
+        }
+
+        private void NCTradeExchange_OnObligationReportHandler(List<ObligationReport> obligationReport)
+        {
+            try
+            {
+                NCTObligation.ReadResponse(NSUExtender.GetInstance().cashOblig, obligationReport);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void NCTradeExchange_OnShareObligationReportHandler(List<ShareObligationReport> shareObligationReport)
+        {
+            try
+            {
+                NCTPositionAnalysis.ReadResponse(NSUExtender.GetInstance().shareOblig, shareObligationReport);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void NCTradeExchange_OnDPDetailHandler(List<DPDetail> dpDetail)
+        {
+            try
+            {
+                // The DP, EMF and SR detail replies are shown only with the new report layout.
+                // Otherwise they are dropped.
+                if (Constants.IsNewReport)
+                {
+                    NCTradeExchange_DP_NewOCT.ReadResponse(NSUExtender.GetInstance().dpDetail, dpDetail);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void NCTradeExchange_OnEMFDetailHandler(List<EMFDetail> eMFDetail)
+        {
+            try
+            {
+                if (Constants.IsNewReport)
+                {
+                    NCTradeExchange_EMF_NewOCT.ReadResponse(NSUExtender.GetInstance().emfDetail, eMFDetail);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void NCTradeExchange_OnSRDetailHandler(List<SRDetail> srDetail)
+        {
+            try
+            {
+                if (Constants.IsNewReport)
+                {
+                    NCTradeExchange_SR_NewOCT.ReadResponse(NSUExtender.GetInstance().srDetail, srDetail);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void NCTradeExchange_OnStatusDetailHandler(List<StatusDetail> statusDetail)
+        {
+        }
+
+        private void NCTradeExchange_OnTradeReportHandler(string message, List<TS.Equity.TradeReportResponse> trdRpt)
+        {
+        }
+
+        private void NCTradeExchange_OnCCBChanged()
+        {
+        }
+
+        private void NCTradeExchange_OnTrailingReportUpdate(string exchangeCode, string orderId, string trailingPrice, string triggerPrice, string limitPrice, string message)
+        {
+            TrailingOrderService.GetInstance().UpdateTrailingReport(orderId, trailingPrice, message);
+        }
+
+        private void NCTradeExchange_BulkOrder_OnBulkOrderResponse(List<OrderResponse> bulkOrderResponse, string tranType)
+        {
+            try
+            {
+                if (UCGlobal.UC.BulkOrderControl != null)
+                {
+                    // The same bulk response is given to both the bulk order and the advanced bulk
+                    // order screens, each only if it is open.
+                    BulkOrderResponseExtender.ReadResponse(UCGlobal.UC.BulkOrderControl, bulkOrderResponse, tranType);
+                }
+
+                if (UCGlobal.UC.AdvanceBulkOrderWindow != null)
+                {
+                    AdvanceBulkOrderResponseExtender.ReadResponse(UCGlobal.UC.AdvanceBulkOrderWindow, bulkOrderResponse, tranType);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void NCTradeExchange_OnExchangeMessage(string message, Brush color)
+        {
+            try
+            {
+                TradeTigerService.SetHeaderMessage(message, color);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        #endregion
+
+        #region "BC"
+
+        /// <summary>
+        /// There is no null check here. Each call fetches the instance again and subscribes its
+        /// handlers again, so a handler runs once for each time this method has been called. The
+        /// BF, MCX, NCDEX, MF and currency initialisers behave the same way.
+        /// </summary>
+        private void InitializeBCExchange()
+        {
+            try
+            {
+                BCTradeExchange = BCTExchange.GetInstance();
+                BCTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(BCTradeExchange_OnLogger);
+                BCTradeExchange.OnBulkOrderResponse += new BCTExchange.OnBulkOrderResponseHanlder(BCTradeExchange_OnBulkOrderResponse);
+                // Here SetExCode runs after the first two subscriptions. For the other segments it
+                // runs before them.
+                BCTradeExchange.SetExCode(Constants.ExCode.BCT, ExCode.BCT, TradeTigerPath.BCTShareFilePath, true, 1);
+                BCTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(BCTradeExchange_OnOrderTradeConfirmation);
+                BCTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
+                BCTradeExchange.SetExchange();
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void BCTradeExchange_OnLogger(object sender, string message)
+        {
+            LogManager.Write(message);
+        }
+
+        private void BCTradeExchange_OnOrderTradeConfirmation(string clordid, Brush color, bool playTicker)
+        {
+            try
+            {
+                ReportService.ReadErrorMessages(clordid, color, playTicker);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void BCTradeExchange_OnBulkOrderResponse(List<OrderResponse> bulkOrderResponse, string tranType)
+        {
+            try
+            {
+                if (UCGlobal.UC.BulkOrderControl != null)
+                {
+                    BulkOrderResponseExtender.ReadResponse(UCGlobal.UC.BulkOrderControl, bulkOrderResponse, tranType);
+                }
+
+                if (UCGlobal.UC.AdvanceBulkOrderWindow != null)
+                {
+                    AdvanceBulkOrderResponseExtender.ReadResponse(UCGlobal.UC.AdvanceBulkOrderWindow, bulkOrderResponse, tranType);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        #endregion
+
+        #region "NF"
+
+        /// <summary>
+        /// This is guarded like NC, so repeated calls from the NF setter and the commodity paths
+        /// set it up only once.
+        /// </summary>
+        private void InitializeNFExchange()
+        {
+            try
+            {
+                if (NFTradeExchange == null)
+                {
+                    NFTradeExchange = NFTExchange.GetInstance();
+                    NFTradeExchange.SetExCode(Constants.ExCode.NFT, ExCode.NFT, TradeTigerPath.NFTShareFilePath, true, 1);
+                    NFTradeExchange.OnExcerAssignReport += new NFTExchange.OnExcerAssignReportHanlder(NFTradeExchange_OnExcerAssignReportHanlder);
+                    NFTradeExchange.OnPositionAnalysisReport += new NFTExchange.OnPositionAnalysisReportHanlder(NFTradeExchange_OnPositionAnalysisReportHanlder);
+                    NFTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(NFTradeExchange_OnLogger);
+                    NFTradeExchange.OnReportError += new NFTExchange.OnReportErrorHanlder(NFTradeExchange_OnReportErrorHanlder);
+                    NFTradeExchange.OnBulkOrderResponse += new NFTExchange.OnBulkOrderResponseHanlder(NFTradeExchange_BulkOrder_OnBulkOrderResponse);
+                    NFTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(NFTradeExchange_OnOrderTradeConfirmation);
+                    // FNO order detail data is routed to the NC admin report handler, which shares
+                    // its signature.
+                    NFTradeExchange.OnAdminRptFNOOrderDetailData += new NFTExchange.OnAdminRptFNOOrderDetailDataHandler(NCTradeExchange_OnAdminRptDataHandler);
+                    NFTradeExchange.OOnAdminRptFNOTradeDetailData += new NFTExchange.OOnAdminRptFNOTradeDetailDataHandler(NFTradeExchange_OnAdminRptFNOTradeDetailDataHandler);
+                    NFTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
+                    NFTradeExchange.SetExchange();
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void NFTradeExchange_OnLogger(object sender, string message)
+        {
+            LogManager.Write(message);
+        }
+
+        private void NFTradeExchange_OnOrderTradeConfirmation(string clordid, Brush color, bool playTicker)
+        {
+            try
+            {
+                ReportService.ReadErrorMessages(clordid, color, playTicker);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void NFTradeExchange_OnExcerAssignReportHanlder(List<ExerciseReport> tExcReport)
+        {
+            try
+            {
+                NFTExcerciseData.ReadResponse(tExcReport);
+            }
+            catch (Exception exp)
+            {
+                LogManager.Write(exp.ToString());
+            }
+        }
+
+        private void NFTradeExchange_OnPositionAnalysisReportHanlder(List<PosAnalysisReport> tNFTPositionReport)
+        {
+            try
+            {
+                NFTPositionAnalaysis.ReadResponse(tNFTPositionReport);
+            }
+            catch (Exception exp)
+            {
+                LogManager.Write(exp.ToString());
+            }
+        }
+
+        private void NFTradeExchange_OnReportErrorHanlder(string sMsg)
+        {
+            try
+            {
+                // Report errors are written to the dashboard message board rather than the header.
+                MessageBoardService.AppendMessageBoard(UCDashboard.UC.MessageBoard, sMsg);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void NFTradeExchange_OnAdminRptFNOTradeDetailDataHandler(string message, List<AdminReportResponse> adminreport, Constants.TradeRequestTranCode trantype)
+        {
+        }
+
+        private void NFTradeExchange_BulkOrder_OnBulkOrderResponse(List<TS.Derivatives.BulkOrderResponse> bulkOrderResponse, string tranType)
+        {
+            try
+            {
+                if (UCGlobal.UC.BulkOrderControl != null)
+                {
+                    BulkOrderResponseExtender.ReadResponse(UCGlobal.UC.BulkOrderControl, bulkOrderResponse, tranType);
+                }
+
+                if (UCGlobal.UC.AdvanceBulkOrderWindow != null)
+                {
+                    AdvanceBulkOrderResponseExtender.ReadResponse(UCGlobal.UC.AdvanceBulkOrderWindow, bulkOrderResponse, tranType);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        #endregion
+
+        #region "BF"
+
+        private void InitializeBFExchange()
+        {
+            try
+            {
+                BFTradeExchange = BFTExchange.GetInstance();
+                BFTradeExchange.SetExCode(Constants.ExCode.BFT, ExCode.BFT, TradeTigerPath.BFTShareFilePath, true, 1);
+                BFTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(BFTradeExchange_OnLogger);
+                BFTradeExchange.OnReportError += new BFTExchange.OnReportErrorHanlder(BFTradeExchange_OnReportErrorHanlder);
+                BFTradeExchange.OnBulkOrderResponse += new BFTExchange.OnBulkOrderResponseHanlder(BFTradeExchange_BulkOrder_OnBulkOrderResponse);
+                BFTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(BFTradeExchange_OnOrderTradeConfirmation);
+                // BF order detail data is routed to the NC trade detail handler, which shares its
+                // signature.
+                BFTradeExchange.OnAdminRptFNOOrderDetailData += new BFTExchange.OnAdminRptFNOOrderDetailDataHandler(NCTradeExchange_OnAdminRptTradeDetailDataHandler);
+                BFTradeExchange.OOnAdminRptFNOTradeDetailData += new BFTExchange.OOnAdminRptFNOTradeDetailDataHandler(BFTradeExchange_OOnAdminRptFNOTradeDetailDataHandler);
+                BFTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(BFTradeExchange_OnMessengerConfirmation);
+                BFTradeExchange.SetExchange();
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void BFTradeExchange_OnLogger(object sender, string message)
+        {
+            LogManager.Write(message);
+        }
+
+        private void BFTradeExchange_OnReportErrorHanlder(string sMsg)
+        {
+            try
+            {
+                MessageBoardService.AppendMessageBoard(UCDashboard.UC.MessageBoard, sMsg);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void BFTradeExchange_OnMessengerConfirmation(string clordid, Brush color)
+        {
+            ReportService.ReadMessengerConfirmation(clordid, color);
+        }
+
+        private void BFTradeExchange_OOnAdminRptFNOTradeDetailDataHandler(string message, List<AdminReportResponse> adminreport, Constants.TradeRequestTranCode trantype)
+        {
+        }
+
+        private void BFTradeExchange_OnOrderTradeConfirmation(string clordid, Brush color, bool playTicker)
+        {
+            try
+            {
+                ReportService.ReadErrorMessages(clordid, color, playTicker);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        /// <summary>
+        /// BF bulk responses go only to the bulk order control, not to the advanced bulk order
+        /// window.
+        /// </summary>
+        private void BFTradeExchange_BulkOrder_OnBulkOrderResponse(List<TS.Derivatives.BulkOrderResponse> bulkOrderResponse, string tranType)
+        {
+            try
+            {
+                if (UCGlobal.UC.BulkOrderControl != null)
+                {
+                    BulkOrderResponseExtender.ReadResponse(UCGlobal.UC.BulkOrderControl, bulkOrderResponse, tranType);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        #endregion
+
+        #region "NCDEX"
+
+        private void InitializeNCDEXExchange()
+        {
+            try
+            {
+                NCDEXTradeExchange = NXTExchange.GetInstance();
+                NCDEXTradeExchange.SetExCode(Constants.ExCode.GEN, TradeTigerPath.GenTStartUpPath, TradeTigerPath.GenTShareFilePath, true, 1);
+                NCDEXTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(NCDEXTradeExchange_OnLogger);
+                NCDEXTradeExchange.OnBulkOrderResponse += new NXTExchange.OnBulkOrderResponseHanlder(NCDEXTradeExchange_BulkOrder_OnBulkOrderResponse);
+                NCDEXTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(NCDEXTradeExchange_OnOrderTradeConfirmation);
+                NCDEXTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
+                NCDEXTradeExchange.SetExchange();
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void NCDEXTradeExchange_OnLogger(object sender, string message)
+        {
+            LogManager.Write(message);
+        }
+
+        private void NCDEXTradeExchange_BulkOrder_OnBulkOrderResponse(List<TS.Commodity.BulkOrderResponse> bulkOrderResponse, string tranType)
+        {
+            try
+            {
+                if (UCGlobal.UC.BulkOrderControl != null)
+                {
+                    BulkOrderResponseExtender.ReadResponse(UCGlobal.UC.BulkOrderControl, bulkOrderResponse, tranType);
+                }
+
+                if (UCGlobal.UC.AdvanceBulkOrderWindow != null)
+                {
+                    AdvanceBulkOrderResponseExtender.ReadResponse(UCGlobal.UC.AdvanceBulkOrderWindow, bulkOrderResponse, tranType);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void NCDEXTradeExchange_OnOrderTradeConfirmation(string clordid, Brush color, bool playTicker)
+        {
+            try
+            {
+                ReportService.ReadErrorMessages(clordid, color, playTicker);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        #endregion
+
+        #region "MCX"
+
+        private void InitializeMCXExchange()
+        {
+            try
+            {
+                MCXTradeExchange = MXTExchange.GetInstance();
+                MCXTradeExchange.SetExCode(Constants.ExCode.MXT, ExCode.MXT, TradeTigerPath.MXTShareFilePath, true, 1);
+                MCXTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(MCXTradeExchange_OnLogger);
+                MCXTradeExchange.OnOrderDetail += new MXTExchange.OnOrderDetailHandler(MCXTradeExchange_OnOrderDetailHandler);
+                MCXTradeExchange.OnTradeReport += new MXTExchange.OnTradeReportHandler(MCXTradeExchange_OnTradeReportHandler);
+                MCXTradeExchange.OnBulkOrderResponse += new MXTExchange.OnBulkOrderResponseHanlder(MCXTradeExchange_BulkOrder_OnBulkOrderResponse);
+                MCXTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(MCXTradeExchange_OnOrderTradeConfirmation);
+                MCXTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
+                MCXTradeExchange.SetExchange();
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void MCXTradeExchange_OnLogger(object sender, string message)
+        {
+            LogManager.Write(message);
+        }
+
+        private void MCXTradeExchange_OnOrderDetailHandler(String tranCode, List<OrderDetails> ordList)
+        {
+        }
+
+        private void MCXTradeExchange_OnTradeReportHandler(List<TS.Commodity.TradeReportResponse> trdRpt)
+        {
+        }
+
+        private void MCXTradeExchange_BulkOrder_OnBulkOrderResponse(List<TS.Commodity.BulkOrderResponse> bulkOrderResponse, string tranType)
+        {
+            try
+            {
+                if (UCGlobal.UC.BulkOrderControl != null)
+                {
+                    BulkOrderResponseExtender.ReadResponse(UCGlobal.UC.BulkOrderControl, bulkOrderResponse, tranType);
+                }
+
+                if (UCGlobal.UC.AdvanceBulkOrderWindow != null)
+                {
+                    AdvanceBulkOrderResponseExtender.ReadResponse(UCGlobal.UC.AdvanceBulkOrderWindow, bulkOrderResponse, tranType);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void MCXTradeExchange_OnOrderTradeConfirmation(string clordid, Brush color, bool playTicker)
+        {
+            try
+            {
+                ReportService.ReadErrorMessages(clordid, color, playTicker);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        #endregion
+
+        #region "MF"
+
+        private void InitializeMFExchange()
+        {
+            try
+            {
+                MFTExchange = MFTExchange.GetInstance();
+                MFTExchange.SetExCode(Constants.ExCode.MFT, ExCode.MFT, ExCode.MFT, true, 1);
+                MFTExchange.OnOrderReportResponce += new MFTExchange.OnOrderReportResponceHandler(MFTExchange_OnOrderReportResponceHandler);
+                MFTExchange.OnPortfolioResponce += new MFTExchange.OnPortfolioResponceHandler(MFTExchange_OnPortfolioResponceHandler);
+                MFTExchange.OnSIPOrderReportResponce += new MFTExchange.OnSIPOrderReportResponceHandler(MFTExchange_OnSIPOrderReportResponceHandler);
+                MFTExchange.OnSIPOrderhistortReportResponce += new MFTExchange.OnSIPOrderhistortReportResponceHandler(MFTExchange_OnSIPOrderhistortReportResponceHandler);
+                MFTExchange.OnRepPositionReportResponce += new MFTExchange.OnRepPositionReportResponceHandler(MFTExchange_OnRepPositionReportResponceHandler);
+                MFTExchange.OnRepCustomerProfileResponce += new MFTExchange.OnRepCustomerProfileResponceHandler(MFTExchange_OnRepCustomerProfileResponceHandler);
+                MFTExchange.OnCashStatementResponce += new MFTExchange.OnCashStatementResponceHandler(MFTExchange_OnCashStatementResponceHandler);
+                MFTExchange.OnNamineeDetailsResponce += new MFTExchange.OnNamineeDetailsResponceHandler(MFTExchange_OnNamineeDetailsResponceHandler);
+                MFTExchange.OnLogger += new TradeExchange.OnLoggerHandler(MFTExchange_OnLogger);
+                MFTExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(MFTExchange_OnOrderTradeConfirmation);
+                MFTExchange.OnCustomerProfileResponce += new MFTExchange.OnCustomerProfileResponceHandler(MFTExchange_OnCustomerProfileResponceHandler);
+                MFTExchange.OnPositionReportResponse += new MFTExchange.OnPositionReportResponseHandler(MFTExchange_OnPositionReportResponseHandler);
+                MFTExchange.OnRepNamineeDetailsResponce += new MFTExchange.OnRepNamineeDetailsResponceHandler(MFTExchange_OnRepNamineeDetailsResponceHandler);
+                MFTExchange.SetExchange();
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void MFTExchange_OnLogger(object sender, string message)
+        {
+            LogManager.Write(message);
+        }
+
+        private void MFTExchange_OnRepNamineeDetailsResponceHandler(List<NamineeDetailsResponce> NamineeDetailsResponseData)
+        {
+            try
+            {
+                // There is no open-window check here. A null report control throws, and the catch
+                // logs it.
+                UCGlobal.UC.oMFOrderReportControl.ParseMFRepNamineeDetails(NamineeDetailsResponseData);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void MFTExchange_OnNamineeDetailsResponceHandler(List<NamineeDetailsResponce> NamineeDetailsResponseData)
+        {
+            try
+            {
+                // There is no null check on the order window. When it is closed, the exception is
+                // caught and logged.
+                UCGlobal.UC.oNormalOrderWindow.ParseMFNamineeOrderDetails(NamineeDetailsResponseData);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void MFTExchange_OnCustomerProfileResponceHandler(List<CustomerProfileResponce> CustomerProfileResponseData)
+        {
+            try
+            {
+                if (UCGlobal.UC.oNormalOrderWindow != null)
+                {
+                    UCGlobal.UC.oNormalOrderWindow.ParseMFCustomerProfileData(CustomerProfileResponseData);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void MFTExchange_OnCashStatementResponceHandler(List<CashStatementResponce> CashStatementResponeData)
+        {
+            try
+            {
+                UCGlobal.UC.oMFOrderReportControl.ParseMFCashStatementResponce(CashStatementResponeData);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void MFTExchange_OnPositionReportResponseHandler(List<PositionReportResponse> positionreportdata)
+        {
+            try
+            {
+                if (UCGlobal.UC.oNormalOrderWindow != null)
+                {
+                    UCGlobal.UC.oNormalOrderWindow.ParseMFPositionReport(positionreportdata);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void MFTExchange_OnRepCustomerProfileResponceHandler(List<CustomerProfileResponce> CustomerProfileResponseData)
+        {
+            try
+            {
+                UCGlobal.UC.oMFOrderReportControl.ParseMFRepCustomerProfileResponce(CustomerProfileResponseData);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void MFTExchange_OnSIPOrderhistortReportResponceHandler(List<SIPOrderHistoryResponce> SIPOrderHistortReportResponceData)
+        {
+            try
+            {
+                UCGlobal.UC.oMFOrderReportControl.ParseMFSIPOrderHistory(SIPOrderHistortReportResponceData);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void MFTExchange_OnRepPositionReportResponceHandler(List<PositionReportResponse> PositionReportResponceData)
+        {
+            try
+            {
+                UCGlobal.UC.oMFOrderReportControl.ParseMFRepPositionReport(PositionReportResponceData);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void MFTExchange_OnSIPOrderReportResponceHandler(List<SIPOrderReportResponce> SIPOrderResponceData)
+        {
+            try
+            {
+                UCGlobal.UC.oMFOrderReportControl.ParseMFSIPOrderReport(SIPOrderResponceData);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void MFTExchange_OnPortfolioResponceHandler(List<PortfolioResponce> PortfolioResponceData)
+        {
+            try
+            {
+                UCGlobal.UC.oMFOrderReportControl.ParseMFPortfolioReport(PortfolioResponceData);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void MFTExchange_OnOrderReportResponceHandler(List<OrderReportResponce> OrderReportResponceData)
+        {
+            try
+            {
+                UCGlobal.UC.oMFOrderReportControl.ParseMFOrderReport(OrderReportResponceData);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void MFTExchange_OnOrderTradeConfirmation(string clordid, Brush color, bool playTicker)
+        {
+            try
+            {
+                ReportService.ReadErrorMessages(clordid, color, playTicker);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        #endregion
+
+        #region "NSE Currency"
+
+        /// <summary>
+        /// There is no try/catch here, unlike the other initialisers. A failure reaches the
+        /// IsNseCurrEnabled setter and its caller.
+        /// </summary>
+        private void InitializeNCCurrExchange()
+        {
+            NCCurrTExchange = NCCurrTExchange.GetInstance();
+            NCCurrTExchange.SetExCode(Constants.ExCode.NCCURRT, ExCode.NCCURRT, ExCode.NCCURRT, true, 1);
+            NCCurrTExchange.OnLogger += new TradeExchange.OnLoggerHandler(NCCurrTExchange_OnLogger);
+            NCCurrTExchange.OnBulkOrderResponse += new NCCurrTExchange.OnBulkOrderResponseHanlder(NCCurrTExchange_BulkOrder_OnBulkOrderResponse);
+            NCCurrTExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(NCCurrTExchange_OnOrderTradeConfirmation);
+            NCCurrTExchange.SetExchange();
+        }
+
+        private void NCCurrTExchange_OnLogger(object sender, string message)
+        {
+            LogManager.Write(message);
+        }
+
+        private void NCCurrTExchange_BulkOrder_OnBulkOrderResponse(List<TS.Commodity.BulkOrderResponse> bulkOrderResponse, string tranType)
+        {
+            try
+            {
+                if (UCGlobal.UC.BulkOrderControl != null)
+                {
+                    BulkOrderResponseExtender.ReadResponse(UCGlobal.UC.BulkOrderControl, bulkOrderResponse, tranType);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void NCCurrTExchange_OnOrderTradeConfirmation(string clordid, Brush color, bool playTicker)
+        {
+            try
+            {
+                ReportService.ReadErrorMessages(clordid, color, playTicker);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+        #endregion
+
+        #region "MCX Currency"
+
+        /// <summary>
+        /// There is no try/catch here either, so a failure reaches the IsMcxCurrEnabled setter and
+        /// its caller.
+        /// </summary>
+        private void InitializeMXCurrExchange()
+        {
+            MXCurrTExchange = MXCurrTExchange.GetInstance();
+            MXCurrTExchange.SetExCode(Constants.ExCode.MXCURRT, ExCode.MXCURRT, ExCode.MXCURRT, true, 1);
+            MXCurrTExchange.OnLogger += new TradeExchange.OnLoggerHandler(MXCurrTExchange_OnLogger);
+            MXCurrTExchange.OnBulkOrderResponse += new MXCurrTExchange.OnBulkOrderResponseHanlder(MXCurrTExchange_BulkOrder_OnBulkOrderResponse);
+            MXCurrTExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(MXCurrTExchange_OnOrderTradeConfirmation);
+            MXCurrTExchange.SetExchange();
+        }
+
+        private void MXCurrTExchange_OnLogger(object sender, string message)
+        {
+            LogManager.Write(message);
+        }
+
+        private void MXCurrTExchange_BulkOrder_OnBulkOrderResponse(List<TS.Commodity.BulkOrderResponse> bulkOrderResponse, string tranType)
+        {
+            try
+            {
+                if (UCGlobal.UC.BulkOrderControl != null)
+                {
+                    BulkOrderResponseExtender.ReadResponse(UCGlobal.UC.BulkOrderControl, bulkOrderResponse, tranType);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        private void MXCurrTExchange_OnOrderTradeConfirmation(string clordid, Brush color, bool playTicker)
+        {
+            try
+            {
+                ReportService.ReadErrorMessages(clordid, color, playTicker);
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Hands incoming trade data to the link named by the exchange code in the header. If the
+        /// code is null or not in the list, the data goes to the general link. If the matching
+        /// segment link was never initialised, the data is dropped without a message. Any exception
+        /// is logged and not rethrown to the caller.
+        /// </summary>
+        public void PutInQTrade(OrderReportHeader header, string[] sdata)
+        {
+            try
+            {
+                String st = ExCode.GetEXCODE(header);
+
+                if (st != null)
+                {
+                    switch (st)
+                    {
+                        case ExCode.NCT:
+                            // The link is null when its segment was never enabled in this session,
+                            // so the data is ignored.
+                            if (NCTradeExchange != null)
+                            {
+                                NCTradeExchange.PutInQTrade(sdata);
+                            }
+                            break;
+                        case ExCode.NFT:
+                            if (NFTradeExchange != null)
+                            {
+                                NFTradeExchange.PutInQTrade(sdata);
+                            }
+                            break;
+                        case ExCode.BCT:
+                            {
+                                if (BCTradeExchange != null)
+                                {
+                                    BCTradeExchange.PutInQTrade(sdata);
+                                }
+                            }
+                            break;
+                        case ExCode.MXT:
+                            if (MCXTradeExchange != null)
+                            {
+                                MCXTradeExchange.PutInQTrade(sdata);
+                            }
+                            break;
+                        case ExCode.NXT:
+                            if (NCDEXTradeExchange != null)
+                            {
+                                NCDEXTradeExchange.PutInQTrade(sdata);
+                            }
+                            break;
+                        case ExCode.MFT:
+                            {
+                                if (MFTExchange != null)
+                                {
+                                    MFTExchange.PutInQTrade(sdata);
+                                }
+                            }
+                            break;
+                        case ExCode.BFT:
+                            {
+                                if (BFTradeExchange != null)
+                                {
+                                    BFTradeExchange.PutInQTrade(sdata);
+                                }
+                            }
+                            break;
+                        case ExCode.NCCURRT:
+                            {
+                                if (NCCurrTExchange != null)
+                                {
+                                    NCCurrTExchange.PutInQTrade(sdata);
+                                }
+                            }
+                            break;
+                        case ExCode.MXCURRT:
+                            {
+                                if (MXCurrTExchange != null)
+                                {
+                                    MXCurrTExchange.PutInQTrade(sdata);
+                                }
+                            }
+                            break;
+                        // Codes not listed above, including the general code itself, fall through
+                        // to the general link.
+                        default:
+                            GenTradeExchange.PutInQTrade(sdata);
+                            break;
+                    }
+                }
+                else
+                {
+                    GenTradeExchange.PutInQTrade(sdata);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.AppendLog(ex);
+            }
+        }
+    }
+}
