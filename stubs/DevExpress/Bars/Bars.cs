@@ -1,0 +1,51 @@
+// Part of a plain stand-in for DevExpress WPF 18.1: bar items, the popup menu and BarManager's context-menu property; they hold what the code sets.
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Markup;
+using System.Windows.Media;
+
+namespace DevExpress.Xpf.Bars
+{
+    public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
+
+    public class ItemClickEventArgs : RoutedEventArgs
+    {
+        public ItemClickEventArgs(BarItem item) { Item = item; }
+        public BarItem Item { get; }
+    }
+
+    public interface IBarManagerControllerAction { }
+
+    public class BarItemLinkSeparator : FrameworkContentElement, IBarManagerControllerAction { }
+
+    public class BarItem : FrameworkContentElement, IBarManagerControllerAction
+    {
+        public static readonly DependencyProperty ContentProperty = DependencyProperty.Register("Content", typeof(object), typeof(BarItem));
+        public static readonly DependencyProperty IsVisibleProperty = DependencyProperty.Register("IsVisible", typeof(bool), typeof(BarItem), new PropertyMetadata(true));
+
+        public object Content { get => GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
+        public bool IsVisible { get => (bool)GetValue(IsVisibleProperty); set => SetValue(IsVisibleProperty, value); }
+        public ImageSource Glyph { get; set; }
+        public KeyGesture KeyGesture { get; set; }
+
+        public event ItemClickEventHandler ItemClick;
+
+        protected void OnItemClick() => ItemClick?.Invoke(this, new ItemClickEventArgs(this));
+    }
+
+    public class BarButtonItem : BarItem { }
+
+    [ContentProperty("Items")]
+    public class PopupMenu : FrameworkContentElement
+    {
+        public ObservableCollection<IBarManagerControllerAction> Items { get; } = new ObservableCollection<IBarManagerControllerAction>();
+    }
+
+    public static class BarManager
+    {
+        public static readonly DependencyProperty DXContextMenuProperty = DependencyProperty.RegisterAttached("DXContextMenu", typeof(PopupMenu), typeof(BarManager));
+        public static PopupMenu GetDXContextMenu(UIElement element) => (PopupMenu)element.GetValue(DXContextMenuProperty);
+        public static void SetDXContextMenu(UIElement element, PopupMenu value) => element.SetValue(DXContextMenuProperty, value);
+    }
+}
