@@ -1,5 +1,8 @@
 // Part of a plain stand-in for DevExpress WPF 18.1: bar items, the popup menu and BarManager's context-menu property; they hold what the code sets.
+using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Markup;
@@ -36,10 +39,19 @@ namespace DevExpress.Xpf.Bars
 
     public class BarButtonItem : BarItem { }
 
+    public class BarItemLink
+    {
+        internal BarItemLink(BarItem item) { Item = item; }
+        public BarItem Item { get; }
+        public bool Visible { get => Item.IsVisible; set => Item.IsVisible = value; }
+        public override string ToString() => Convert.ToString(Item.Content);
+    }
+
     [ContentProperty("Items")]
     public class PopupMenu : FrameworkContentElement
     {
-        public ObservableCollection<IBarManagerControllerAction> Items { get; } = new ObservableCollection<IBarManagerControllerAction>();
+        public ObservableCollection<BarItem> Items { get; } = new ObservableCollection<BarItem>();
+        public IList<BarItemLink> ItemLinks => Items.Select(item => new BarItemLink(item)).ToList();
     }
 
     public static class BarManager

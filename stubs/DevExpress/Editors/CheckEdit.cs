@@ -1,4 +1,4 @@
-// Part of a plain stand-in for DevExpress WPF 18.1: CheckEdit, ToggleSwitch, HyperlinkEdit, DataPager and the new-value event of look-up editors.
+// Part of a plain stand-in for DevExpress WPF 18.1: CheckEdit, ToggleSwitch, HyperlinkEdit and DataPager.
 using System;
 using System.Windows;
 
@@ -39,14 +39,6 @@ namespace DevExpress.Xpf.Editors
     public class HyperlinkEdit : TextEdit
     {
         public event HyperlinkEditRequestNavigationEventHandler RequestNavigation;
-    }
-
-    public delegate void ProcessNewValueEventHandler(DependencyObject sender, ProcessNewValueEventArgs e);
-
-    public class ProcessNewValueEventArgs : RoutedEventArgs
-    {
-        public ProcessNewValueEventArgs(string displayText) { DisplayText = displayText; }
-        public string DisplayText { get; }
     }
 
     public class DataPager : System.Windows.Controls.Control

@@ -1,4 +1,4 @@
-// Part of a plain stand-in for DevExpress WPF 18.1: ComboBoxEdit and its items; selection, edit value and text follow one another.
+// Part of a plain stand-in for DevExpress WPF 18.1: the look-up editors' base, ComboBoxEdit and its items; selection, edit value and text follow one another.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,6 +11,7 @@ namespace DevExpress.Xpf.Editors
 {
     public delegate void ClosePopupEventHandler(object sender, ClosePopupEventArgs e);
     public delegate void CustomDisplayTextEventHandler(object sender, CustomDisplayTextEventArgs e);
+    public delegate void ProcessNewValueEventHandler(DependencyObject sender, ProcessNewValueEventArgs e);
 
     public enum PopupCloseMode { Normal, Cancel }
 
@@ -28,6 +29,12 @@ namespace DevExpress.Xpf.Editors
         public string DisplayText { get; set; }
     }
 
+    public class ProcessNewValueEventArgs : RoutedEventArgs
+    {
+        public ProcessNewValueEventArgs(string displayText) { DisplayText = displayText; }
+        public string DisplayText { get; }
+    }
+
     public class BaseEditStyleSettings : DependencyObject { }
     public class ComboBoxStyleSettings : BaseEditStyleSettings { }
     public class CheckedComboBoxStyleSettings : ComboBoxStyleSettings { }
@@ -38,18 +45,17 @@ namespace DevExpress.Xpf.Editors
         public bool IsSelected { get; set; }
     }
 
-    public class ComboBoxEdit : TextEdit
+    public class LookUpEditBase : TextEdit
     {
-        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register("ItemsSource", typeof(object), typeof(ComboBoxEdit),
-            new PropertyMetadata(null, (d, e) => ((ComboBoxEdit)d).SelectedItem = null));
-        public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register("SelectedItem", typeof(object), typeof(ComboBoxEdit),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((ComboBoxEdit)d).OnSelectedItemChanged(e.NewValue)));
-        public static readonly DependencyProperty SelectedIndexProperty = DependencyProperty.Register("SelectedIndex", typeof(int), typeof(ComboBoxEdit),
-            new FrameworkPropertyMetadata(-1, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((ComboBoxEdit)d).OnSelectedIndexChanged((int)e.NewValue)));
-        public static readonly DependencyProperty DisplayMemberProperty = DependencyProperty.Register("DisplayMember", typeof(string), typeof(ComboBoxEdit));
-        public static readonly DependencyProperty ValueMemberProperty = DependencyProperty.Register("ValueMember", typeof(string), typeof(ComboBoxEdit));
-        public static readonly DependencyProperty IsTextEditableProperty = DependencyProperty.Register("IsTextEditable", typeof(bool), typeof(ComboBoxEdit), new PropertyMetadata(true));
-        public static readonly DependencyProperty StyleSettingsProperty = DependencyProperty.Register("StyleSettings", typeof(BaseEditStyleSettings), typeof(ComboBoxEdit));
+        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register("ItemsSource", typeof(object), typeof(LookUpEditBase),
+            new PropertyMetadata(null, (d, e) => ((LookUpEditBase)d).SelectedItem = null));
+        public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register("SelectedItem", typeof(object), typeof(LookUpEditBase),
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((LookUpEditBase)d).OnSelectedItemChanged(e.NewValue)));
+        public static readonly DependencyProperty SelectedIndexProperty = DependencyProperty.Register("SelectedIndex", typeof(int), typeof(LookUpEditBase),
+            new FrameworkPropertyMetadata(-1, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((LookUpEditBase)d).OnSelectedIndexChanged((int)e.NewValue)));
+        public static readonly DependencyProperty DisplayMemberProperty = DependencyProperty.Register("DisplayMember", typeof(string), typeof(LookUpEditBase));
+        public static readonly DependencyProperty ValueMemberProperty = DependencyProperty.Register("ValueMember", typeof(string), typeof(LookUpEditBase));
+        public static readonly DependencyProperty IsTextEditableProperty = DependencyProperty.Register("IsTextEditable", typeof(bool), typeof(LookUpEditBase), new PropertyMetadata(true));
         bool selecting;
 
         public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
@@ -58,21 +64,26 @@ namespace DevExpress.Xpf.Editors
         public string DisplayMember { get => (string)GetValue(DisplayMemberProperty); set => SetValue(DisplayMemberProperty, value); }
         public string ValueMember { get => (string)GetValue(ValueMemberProperty); set => SetValue(ValueMemberProperty, value); }
         public bool IsTextEditable { get => (bool)GetValue(IsTextEditableProperty); set => SetValue(IsTextEditableProperty, value); }
-        public BaseEditStyleSettings StyleSettings { get => (BaseEditStyleSettings)GetValue(StyleSettingsProperty); set => SetValue(StyleSettingsProperty, value); }
         public ObservableCollection<object> Items { get; } = new ObservableCollection<object>();
-        public ObservableCollection<object> SelectedItems { get; } = new ObservableCollection<object>();
-        public string SeparatorString { get; set; } = ", ";
         public bool IsPopupOpen { get; private set; }
 
         public event RoutedEventHandler SelectedIndexChanged;
+        public event RoutedEventHandler PopupOpened;
         public event ClosePopupEventHandler PopupClosed;
+        public event ProcessNewValueEventHandler ProcessNewValue;
         public event CustomDisplayTextEventHandler CustomDisplayText;
 
-        IList<object> List => ItemsSource is IEnumerable source ? source.Cast<object>().ToList() : (IList<object>)Items;
+        protected IList<object> List => ItemsSource is IEnumerable source ? source.Cast<object>().ToList() : (IList<object>)Items;
 
-        public void SelectAllItems() { SelectedItems.Clear(); foreach (var item in List) SelectedItems.Add(item); }
-        public void DeselectAll() { SelectedItems.Clear(); SelectedItem = null; }
-        public void ShowPopup() => IsPopupOpen = true;
+        public int GetIndexByKeyValue(object keyValue) => List.Select(ValueOf).ToList().IndexOf(keyValue);
+
+        public void ShowPopup()
+        {
+            if (IsPopupOpen) return;
+            IsPopupOpen = true;
+            PopupOpened?.Invoke(this, new RoutedEventArgs());
+        }
+
         public void ClosePopup()
         {
             if (!IsPopupOpen) return;
@@ -80,7 +91,7 @@ namespace DevExpress.Xpf.Editors
             PopupClosed?.Invoke(this, new ClosePopupEventArgs(PopupCloseMode.Normal, EditValue));
         }
 
-        object ValueOf(object item) => item is ComboBoxEditItem editItem ? editItem.Value ?? editItem.Content : Member(item, ValueMember);
+        protected object ValueOf(object item) => item is ComboBoxEditItem editItem ? editItem.Value ?? editItem.Content : Member(item, ValueMember);
         static object Member(object item, string member) => item == null || string.IsNullOrEmpty(member) ? item : item.GetType().GetProperty(member)?.GetValue(item, null);
 
         void OnSelectedIndexChanged(int index)
@@ -102,15 +113,16 @@ namespace DevExpress.Xpf.Editors
             finally { selecting = false; }
         }
 
-        protected override string EditValueToText(object value)
+        protected string DisplayText(object item, object value)
         {
-            var item = SelectedItem;
             string text = item is ComboBoxEditItem editItem ? Convert.ToString(editItem.Content) : Convert.ToString(item == null ? value : Member(item, DisplayMember));
             if (CustomDisplayText == null) return text;
             var args = new CustomDisplayTextEventArgs(value, text);
             CustomDisplayText(this, args);
             return args.DisplayText;
         }
+
+        protected override string EditValueToText(object value) => DisplayText(SelectedItem, value);
 
         protected override void OnEditValueChanged(object oldValue, object newValue)
         {
@@ -122,5 +134,25 @@ namespace DevExpress.Xpf.Editors
             }
             base.OnEditValueChanged(oldValue, newValue);
         }
+    }
+
+    public class ComboBoxEdit : LookUpEditBase
+    {
+        public static readonly DependencyProperty StyleSettingsProperty = DependencyProperty.Register("StyleSettings", typeof(BaseEditStyleSettings), typeof(ComboBoxEdit));
+
+        public ComboBoxEdit()
+        {
+            SelectedItems.CollectionChanged += (sender, e) =>
+            {
+                if (StyleSettings is CheckedComboBoxStyleSettings) ShowText(string.Join(SeparatorString, SelectedItems.Select(item => DisplayText(item, ValueOf(item)))));
+            };
+        }
+
+        public BaseEditStyleSettings StyleSettings { get => (BaseEditStyleSettings)GetValue(StyleSettingsProperty); set => SetValue(StyleSettingsProperty, value); }
+        public ObservableCollection<object> SelectedItems { get; } = new ObservableCollection<object>();
+        public string SeparatorString { get; set; } = ", ";
+
+        public void SelectAllItems() { SelectedItems.Clear(); foreach (var item in List) SelectedItems.Add(item); }
+        public void DeselectAll() { SelectedItems.Clear(); SelectedItem = null; }
     }
 }

@@ -36,13 +36,15 @@ namespace DevExpress.Xpf.Editors
         protected virtual object TextToEditValue(string text) => text;
         protected virtual string EditValueToText(object value) => Convert.ToString(value, CultureInfo.CurrentCulture);
 
+        protected void ShowText(string text)
+        {
+            syncing = true;
+            try { Text = text; } finally { syncing = false; }
+        }
+
         protected override void OnEditValueChanged(object oldValue, object newValue)
         {
-            if (!syncing)
-            {
-                syncing = true;
-                try { Text = EditValueToText(newValue); } finally { syncing = false; }
-            }
+            if (!syncing) ShowText(EditValueToText(newValue));
             base.OnEditValueChanged(oldValue, newValue);
         }
     }
