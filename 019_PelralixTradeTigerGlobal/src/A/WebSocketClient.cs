@@ -26,7 +26,7 @@ namespace A
 			{
 				if (webSocket != null)
 				{
-					return webSocket.State == WebSocketState.Open;
+					return webSocket.ReadyState == WebSocketState.Open;
 				}
 				return false;
 			}
@@ -50,7 +50,7 @@ namespace A
 				webSocket.Log.File = System.Windows.Forms.Application.StartupPath + "\\WebSocket.log";
 				// ConnectAsync returns at once; IsConnected stays false until WebSocketOpened
 				// runs, so SendMessage called before then only logs and drops the text.
-				if (webSocket != null && webSocket.State != WebSocketState.Open)
+				if (webSocket != null && webSocket.ReadyState != WebSocketState.Open)
 				{
 					webSocket.ConnectAsync();
 				}
