@@ -359,10 +359,6 @@ namespace Pelralix.TradeTiger.Global
         public static Dictionary<int, BookOrder> pushedOrders = new Dictionary<int, BookOrder>();
         public static Dictionary<int, BookOrder> pushedOrdersComm = new Dictionary<int, BookOrder>();
         public static Dictionary<int, MFOrder> DicMFOrderHistory = new Dictionary<int, MFOrder>();
-        /// <summary>
-        /// Byte-backed, so values must stay between 0 and 255.
-        /// </summary>
-        public enum ProductType : byte { TradeTiger = 0, Eliminator = 1 };
         public static Dictionary<string, IgniteLogin> IgniteLoginData = new Dictionary<string, IgniteLogin>();
         public static Dictionary<string, string> DicMCDEXPredefinedScrips = new Dictionary<string, string>();
         public static bool IsNewOrderControl = true;

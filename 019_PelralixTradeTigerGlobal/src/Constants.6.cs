@@ -1230,11 +1230,6 @@ namespace Pelralix.TradeTiger.Global
             ConnectLineAll,
             TrendMarker
         }
-        public enum FeedDataTypes
-        {
-            String,
-            Struct
-        }
         public enum FeedRequest
         {
             FeedServerPrimConn,

@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Global
     /// Shared numbered lists used across the trading screens; members with no explicit value count
     /// on from the one before, so reordering or inserting shifts every later number.
     /// </summary>
-    public class Constants
+    public partial class Constants
     {
         /// <summary>
         /// Starts at 1, so a default (zero) value matches no member.
