@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 
-using nspring.Logger;
 
 using System;
 using System.Collections.Generic;

@@ -4,16 +4,12 @@ namespace Pelralix.TradeTiger.Global
     using System.Drawing;
     using System.Windows.Media;
     using System.Linq;
-    using Pelralix.TradeTiger.Interfaces;
     using System.Collections.Generic;
     using System.Windows;
     using System.IO;
     using System.Collections.ObjectModel;
     using System.Text;
     using System.Threading;
-    using Pelralix.TradeTiger.FeedChange;
-    using Pelralix.FinancialStudy.ApplicationBase;
-    using Pelralix.TradeTiger.Global.EnumFactory;
 
     /// <summary>
     /// Common constants like host url, login URI, order URI...

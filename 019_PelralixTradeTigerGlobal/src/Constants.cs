@@ -5,7 +5,6 @@ using System.Linq;
 using System.Management;
 using System.Threading;
 using System.Windows;
-using Pelralix.TradeTiger.Global.UserControls;
 
 namespace Pelralix.TradeTiger.Global
 {

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Windows.Media;
-using Pelralix.TradeTiger.Common.General;
 using System;
 
 namespace Pelralix.TradeTiger.Global

@@ -1,5 +1,4 @@
 using System;
-using Pelralix.TradeTiger.Common.Logger;
 
 namespace Pelralix.TradeTiger.Global
 {

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 
-using nspring.Logger;
 
 using Pelralix.TradeTiger.Global.DFT;
 

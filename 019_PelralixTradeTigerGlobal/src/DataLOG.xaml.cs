@@ -2,7 +2,6 @@ using System.Windows;
 using System.IO;
 using DevExpress.XtraPrinting;
 using System.Windows.Forms;
-using Pelralix.TradeTiger.Global.Util;
 
 namespace Pelralix.TradeTiger.Global
 {

@@ -1,4 +1,3 @@
-using Pelralix.TradeTiger.PC;
 
 namespace Pelralix.TradeTiger.Global
 {

@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using NSpring.Logging;
-using Pelralix.TradeTiger.Global.Extensions;
+using static Pelralix.TradeTiger.Global.Extensions;
 
 namespace Pelralix.TradeTiger.Global
 {

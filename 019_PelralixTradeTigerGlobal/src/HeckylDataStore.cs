@@ -1,4 +1,3 @@
-using Pelralix.Front.Structures;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DevExpress.Xpf.Grid;
-using Pelralix.TradeTiger.Core.Axion;
 
 namespace Pelralix.TradeTiger.Global
 {

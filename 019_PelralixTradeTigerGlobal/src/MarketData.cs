@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using PrivoLin;
 using DevExpress.Xpf.Grid;
-using Pelralix.TradeTiger.Core;
-using Pelralix.TradeTiger.UserControlScrip;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>

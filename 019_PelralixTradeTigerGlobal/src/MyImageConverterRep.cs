@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.Windows.Data;
 using System.Windows.Media.Imaging;
-using Pelralix.NinjaRapid.Common.Misc;
 namespace Pelralix.TradeTiger.Global
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Pelralix.TradeTiger.PC;
 using System.Windows;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

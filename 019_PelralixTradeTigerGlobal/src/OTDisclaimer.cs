@@ -6,7 +6,6 @@ using System.IO;
 using System.Xml.Serialization;
 using System.Runtime.Serialization;
 using Xceed.Zip;
-using Pelralix.TradeTiger.Communication.Library;
 
 
 namespace Pelralix.TradeTiger.Global

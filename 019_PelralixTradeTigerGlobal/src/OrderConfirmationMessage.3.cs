@@ -3,8 +3,6 @@ namespace Pelralix.TradeTiger.Global {
 
 	using System;
 	using System.Text;
-	using reusableComponet;
-	using LoggerManager;
 
 	#endregion
 

@@ -6,8 +6,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using System.Windows;
 using System.ComponentModel;
-using Pelralix.TradeTiger.Global.Helper;
-using Pelralix.TradeTiger.Global.Feed.Common;
 namespace Pelralix.TradeTiger.Global
 {
     public class OrderSettingRef

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
 using System.Windows.Input;
-using Pelralix.TradeTiger.Global.Util;
 
 namespace Pelralix.TradeTiger.Global
 {

@@ -1,5 +1,3 @@
-using nspring.Collections.Generic;
-using nspring.Queuing;
 using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.Global

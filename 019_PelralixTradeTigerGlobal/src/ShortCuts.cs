@@ -201,6 +201,25 @@ namespace Pelralix.TradeTiger.Global
         /// <summary>
         /// PropertyChanged to notify the changes to the subscribers
         /// </summary>
+        /// <summary>
+        /// The names the settings screens use for the same binding: the action, its caption, the
+        /// modifier and the key with its text.
+        /// </summary>
+        public Constants.ActionName ActionName { get { return EventName; } set { EventName = value; } }
+        public string ActionDescription { get { return EventCaption; } set { EventCaption = value; } }
+        public ModifierKeys ModifierKeys { get { return ControlName; } set { ControlName = value; } }
+        public ModifierKeys ModifierKey { get { return ControlName; } set { ControlName = value; } }
+        public ModifierKeys KeyModifier { get { return ControlName; } set { ControlName = value; } }
+        public Key Key { get { return HotKey; } set { HotKey = value; } }
+        public Key KeyboardKey1 { get { return HotKey; } set { HotKey = value; } }
+        public string KeyValue { get { return KeyCaption; } set { KeyCaption = value; } }
+        public string KeyboardKey2 { get { return KeyCaption; } set { KeyCaption = value; } }
+        public string KeyString { get { return KeyCaption; } set { KeyCaption = value; } }
+        public string Shortcut { get { return KeyCaption; } set { KeyCaption = value; } }
+        public Constants.TTModules ModuleName { get { return Module; } set { Module = value; } }
+        public string Action { get; set; }
+        public string GUID { get; set; }
+
         [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using MarketOrderEntryGlobal.Event_Arguements;
 using PrivoLin;
 
 namespace Pelralix.TradeTiger.Global

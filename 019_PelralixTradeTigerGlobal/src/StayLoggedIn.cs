@@ -10,7 +10,6 @@ using System.Timers;
 using Microsoft.Win32;
 using Xceed.Zip;
 using Pelralix.TradeTiger.Global;
-using TTConnectionInfo;
 using WpfMessageBox = System.Windows.MessageBox;
 
 namespace Pelralix.TradeTiger.Global

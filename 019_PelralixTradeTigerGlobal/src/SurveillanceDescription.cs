@@ -1,5 +1,4 @@
 using Pelralix.TradeTiger.Global.DFT;
-using Pelralix.TradeTiger.MultiChart.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;

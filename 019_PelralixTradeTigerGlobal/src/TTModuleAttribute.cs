@@ -1,6 +1,5 @@
 using System;
 
-using Pelralix.TradeTiger.Interface;
 
 namespace Pelralix.TradeTiger.Global
 {

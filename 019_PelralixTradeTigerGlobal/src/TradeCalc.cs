@@ -7,7 +7,6 @@ using System.Windows.Threading;
 using System.Windows.Media.Effects;
 using System.Windows;
 using Pelralix.TradeTiger.Global;
-using PelralixDownload;
 using System.Collections;
 using Xceed.Zip;
 

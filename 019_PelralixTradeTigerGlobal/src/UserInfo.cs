@@ -8,7 +8,6 @@ using System.Security;
 using System.Web.Script.Serialization;
 using Pelralix.TradeTiger.Global.Subcription;
 using Pelralix.TradeTiger.Global.DFT;
-using Pelralix.TradeTiger.Global.FeedProcessor.FOStream;
 using Pelralix.TradeTiger.Global.UAT;
 namespace Pelralix.TradeTiger.Global
 {

@@ -1,8 +1,5 @@
 namespace Pelralix.TradeTiger.Global
 {
-    using ContractInfo;
-    using Pelralix.TradeTiger.ApplicationState;
-    using Pelralix.TradeTiger.Global.Protocol;
     using System;
     using System.Linq;
     using System.Windows.Input;
@@ -22,9 +19,9 @@ namespace Pelralix.TradeTiger.Global
                 {
                     // The pair is added only when neither entry exists. If just one of the two is
                     // present, for example after the user deleted the other, nothing is restored.
-                    if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General.ToString() && i.GUID == TTGUID.AddEMFBuyShortcutGUID))
+                    if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General && i.GUID == TTGUID.AddEMFBuyShortcutGUID))
                     {
-                        if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General.ToString() && i.GUID == TTGUID.AddEMFSellShortcutGUID))
+                        if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General && i.GUID == TTGUID.AddEMFSellShortcutGUID))
                         {
                             // The fixed indexes 11 and 12 assume the list already holds at least
                             // 11 entries. Insert throws ArgumentOutOfRangeException on a shorter
@@ -38,15 +35,15 @@ namespace Pelralix.TradeTiger.Global
                 {
                     // FirstOrDefault yields null when the shortcut is not in the list, so
                     // DeleteShortCut is handed null for accounts that never had it.
-                    CommonFunctions.DeleteShortCut(reference.ShortCutsColleciton, reference.ShortCutsColleciton.FirstOrDefault(i => i.ModuleName == Constants.TTModules.General.ToString() && i.GUID == TTGUID.AddEMFBuyShortcutGUID));
-                    CommonFunctions.DeleteShortCut(reference.ShortCutsColleciton, reference.ShortCutsColleciton.FirstOrDefault(i => i.ModuleName == Constants.TTModules.General.ToString() && i.GUID == TTGUID.AddEMFSellShortcutGUID));
+                    CommonFunctions.DeleteShortCut(reference.ShortCutsColleciton, reference.ShortCutsColleciton.FirstOrDefault(i => i.ModuleName == Constants.TTModules.General && i.GUID == TTGUID.AddEMFBuyShortcutGUID));
+                    CommonFunctions.DeleteShortCut(reference.ShortCutsColleciton, reference.ShortCutsColleciton.FirstOrDefault(i => i.ModuleName == Constants.TTModules.General && i.GUID == TTGUID.AddEMFSellShortcutGUID));
                 }
 
                 if (GlobalCollections.IsTrailingEnabled())
                 {
-                    if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General.ToString() && i.GUID == TTGUID.AddBBTPlusShortcutGUID))
+                    if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General && i.GUID == TTGUID.AddBBTPlusShortcutGUID))
                     {
-                        if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General.ToString() && i.GUID == TTGUID.AddSBTPlusShortcutGUID))
+                        if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General && i.GUID == TTGUID.AddSBTPlusShortcutGUID))
                         {
                             // Indexes 13 and 14 follow the two EMF entries. When EMF is disabled
                             // those entries are absent, so these land two places earlier than with
@@ -58,9 +55,9 @@ namespace Pelralix.TradeTiger.Global
 
                     // The trailing-stop-loss pair is checked separately from the plain BBT+/SBT+
                     // pair, so either pair can be restored without the other.
-                    if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General.ToString() && i.GUID == TTGUID.AddBBTPlusTslShortcutGUID))
+                    if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General && i.GUID == TTGUID.AddBBTPlusTslShortcutGUID))
                     {
-                        if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General.ToString() && i.GUID == TTGUID.AddSBTPlusTslShortcutGUID))
+                        if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General && i.GUID == TTGUID.AddSBTPlusTslShortcutGUID))
                         {
                             // These reuse Alt+Shift with the digit keys 1 and 2, while the pair
                             // above uses Alt+Shift with F1 and F2. KeyboardKey2 holds the label
@@ -72,21 +69,21 @@ namespace Pelralix.TradeTiger.Global
                 }
                 else
                 {
-                    CommonFunctions.DeleteShortCut(reference.ShortCutsColleciton, reference.ShortCutsColleciton.FirstOrDefault(i => i.ModuleName == Constants.TTModules.General.ToString() && i.GUID == TTGUID.AddBBTPlusShortcutGUID));
-                    CommonFunctions.DeleteShortCut(reference.ShortCutsColleciton, reference.ShortCutsColleciton.FirstOrDefault(i => i.ModuleName == Constants.TTModules.General.ToString() && i.GUID == TTGUID.AddSBTPlusShortcutGUID));
-                    CommonFunctions.DeleteShortCut(reference.ShortCutsColleciton, reference.ShortCutsColleciton.FirstOrDefault(i => i.ModuleName == Constants.TTModules.General.ToString() && i.GUID == TTGUID.AddBBTPlusTslShortcutGUID));
-                    CommonFunctions.DeleteShortCut(reference.ShortCutsColleciton, reference.ShortCutsColleciton.FirstOrDefault(i => i.ModuleName == Constants.TTModules.General.ToString() && i.GUID == TTGUID.AddSBTPlusTslShortcutGUID));
+                    CommonFunctions.DeleteShortCut(reference.ShortCutsColleciton, reference.ShortCutsColleciton.FirstOrDefault(i => i.ModuleName == Constants.TTModules.General && i.GUID == TTGUID.AddBBTPlusShortcutGUID));
+                    CommonFunctions.DeleteShortCut(reference.ShortCutsColleciton, reference.ShortCutsColleciton.FirstOrDefault(i => i.ModuleName == Constants.TTModules.General && i.GUID == TTGUID.AddSBTPlusShortcutGUID));
+                    CommonFunctions.DeleteShortCut(reference.ShortCutsColleciton, reference.ShortCutsColleciton.FirstOrDefault(i => i.ModuleName == Constants.TTModules.General && i.GUID == TTGUID.AddBBTPlusTslShortcutGUID));
+                    CommonFunctions.DeleteShortCut(reference.ShortCutsColleciton, reference.ShortCutsColleciton.FirstOrDefault(i => i.ModuleName == Constants.TTModules.General && i.GUID == TTGUID.AddSBTPlusTslShortcutGUID));
                 }
 
                 // The commodity report shortcuts do not depend on any feature flag. They are
                 // appended at the end only when all four are missing, and they are never removed.
-                if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General.ToString() && i.GUID == TTGUID.AddECommodityOrderReport))
+                if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General && i.GUID == TTGUID.AddECommodityOrderReport))
                 {
-                    if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General.ToString() && i.GUID == TTGUID.AddCommodityTurnOverReport))
+                    if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General && i.GUID == TTGUID.AddCommodityTurnOverReport))
                     {
-                        if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General.ToString() && i.GUID == TTGUID.AddCommodityLimitStatement))
+                        if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General && i.GUID == TTGUID.AddCommodityLimitStatement))
                         {
-                            if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General.ToString() && i.GUID == TTGUID.AddUtilizeMarginOpenPosition))
+                            if (!reference.ShortCutsColleciton.Any(i => i.ModuleName == Constants.TTModules.General && i.GUID == TTGUID.AddUtilizeMarginOpenPosition))
                             {
                                 reference.ShortCutsColleciton.Add(new ShortCuts() { ModuleName = Constants.TTModules.General, GUID = TTGUID.AddECommodityOrderReport, ActionName = Constants.ActionName.Commodity_Order_Report, KeyboardKey1 = Key.F4, KeyboardKey2 = Key.F4.ToString(), CombinationKey = ModifierKeys.Shift });
                                 reference.ShortCutsColleciton.Add(new ShortCuts() { ModuleName = Constants.TTModules.General, GUID = TTGUID.AddCommodityTurnOverReport, ActionName = Constants.ActionName.Commodity_TurnOver_Report, KeyboardKey1 = Key.F6, KeyboardKey2 = Key.F6.ToString(), CombinationKey = ModifierKeys.Shift });

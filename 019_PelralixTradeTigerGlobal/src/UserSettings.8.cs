@@ -1,4 +1,3 @@
-using Pelralix.TradeTiger.Global.Report;
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;

@@ -1,7 +1,6 @@
 #region Using specified namespaces
 
 using System;
-using Pelralix.TradeTiger.Global.FeedStructures;
 
 #endregion
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using Pelralix.TradeTiger.CommonFeedStructures;
 
 namespace Pelralix.TradeTiger.Global
 {

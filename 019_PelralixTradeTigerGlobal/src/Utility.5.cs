@@ -5,18 +5,13 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using nspring.Web.Util;
 using System.IO;
 using System.Net.NetworkInformation;
 using CyneDor;
-using IBSFeedAccess;
 using Newtonsoft.Json;
 using PrivoLin;
-using Pelralix.TradeTiger.Streaming.ConnectivityForm;
-using Pelralix.ConnectivityLibrary;
 using System.ServiceModel;
 using System.ServiceModel.Configuration;
-using Pelralix.TradeTiger.Common.ImplySocket;
 
 
 namespace Pelralix.TradeTiger.Global

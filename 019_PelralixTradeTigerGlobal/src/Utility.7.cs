@@ -3,7 +3,6 @@ using System.Net.Sockets;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using nspring.Logging;
 using System.Net.NetworkInformation;
 using System.ServiceModel;
 

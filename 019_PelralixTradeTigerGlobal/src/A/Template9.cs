@@ -1,10 +1,7 @@
 using System;
 using A;
-using Pelralix.TradeTiger.Global.Log;
 using Pelralix.TradeTiger.Global.DFT;
-using Pelralix.TradeTiger.Global.Setting;
-using Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Global.Encryption;
+using static Pelralix.TradeTiger.Global.Constants;
 using System.Collections.Generic;
 
 namespace A

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.DFT;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 
 namespace A
 {

@@ -1,5 +1,4 @@
 using System;
-using Pelralix.TradeTiger.Global.LiveStreaming;
 
 namespace Pelralix.TradeTiger.Global.DFT
 {

@@ -1,14 +1,10 @@
-using Pelralix.TradeTiger.Global.Communication;
 using System;
 using System.Linq;
 using System.Text;
 using Newtonsoft.Json;
 using System.Web.Script.Serialization;
 using System.Net.NetworkInformation;
-using nspring.Queue;
 using static Pelralix.TradeTiger.Communication.IDFTHeader;
-using Pelralix.TradeTiger.Global.FixMessages;
-using Pelralix.TradeTiger.Communication;
 
 
 namespace Pelralix.TradeTiger.Global.DFT

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using Utilities;
 
 namespace Pelralix.TradeTiger.Global.DFT
 {

@@ -1,7 +1,4 @@
 #region Using
-using Pelralix.TradeTiger.Global.DFT.Triggers;
-using Pelralix.TradeTiger.Global.DFT.OrderStructures;
-using Pelralix.TradeTiger.Utils;
 using System.Xml.Serialization;
 using System.Linq;
 using System.Text;

@@ -1,6 +1,5 @@
 using System.Web.Script.Serialization;
 using System.Net.Http;
-using Pelralix.TradeTiger.Global.Communication;
 using Newtonsoft.Json;
 using Pelralix.TradeTiger.Global;
 

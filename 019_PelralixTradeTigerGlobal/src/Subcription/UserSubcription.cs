@@ -6,7 +6,6 @@ namespace Pelralix.TradeTiger.Global.Subcription
     using System.Windows;
 
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Global.MarketFeed;
 
     using TradeTiger.Global;
 

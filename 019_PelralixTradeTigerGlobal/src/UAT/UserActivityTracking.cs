@@ -13,11 +13,7 @@ using DevExpress.Xpf.Grid.TreeList;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using PresentationControls;
-using Pelralix.TradeTiger.Global.Hierarchy;
-using Pelralix.TradeTiger.Global.PlaceOrder;
 using Pelralix.TradeTiger.Global.UserActivity;
-using TTConnection;
 
 namespace Pelralix.TradeTiger.Global.UAT
 {

@@ -1,5 +1,3 @@
-using Pelralix.TradeTiger.Global.MarketWatch;
-using Pelralix.TradeTiger.Global.TopGainers;
 using Pelralix.TradeTiger.Global.UAT;
 using System.Linq;
 using System.Text;

@@ -3,7 +3,6 @@ namespace Pelralix.TradeTiger.Global.UserActivity
     using System.Collections.Generic;
     using System.Text;
     using System.Runtime.Serialization;
-    using Pelralix.TradeTiger.Global.Collections;
 
 
     using System.Drawing.Drawing2D;

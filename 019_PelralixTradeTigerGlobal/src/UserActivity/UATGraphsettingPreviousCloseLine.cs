@@ -2,7 +2,6 @@ namespace Pelralix.TradeTiger.Global.UserActivity
 {
     using System.Text;
     using System.Runtime.Serialization;
-    using Pelralix.TradeTiger.Global.Collections;
 
 
     using System.Drawing.Drawing2D;

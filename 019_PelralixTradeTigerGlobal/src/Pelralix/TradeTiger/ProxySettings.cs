@@ -4,11 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using Pelralix.TradeTiger.Login;
-using Pelralix.TradeTiger.Initialization;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using TTConnectionInfo;
 namespace Pelralix.TradeTiger
 {
     [System.Serializable]
