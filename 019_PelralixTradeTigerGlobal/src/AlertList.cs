@@ -355,6 +355,8 @@ namespace Pelralix.TradeTiger.Global
         public void SetUpperPrice(object value) { UpperPrice = Convert.ToString(value); }
         public void SetXValue2(object value) { XValue2 = Convert.ToString(value); }
         public void SetTriggeredPrice(decimal? value) { TriggeredPrice = value; }
+        public string Caption { get; set; }
+        public string GetToolType() { return ToolType; }
         public object Clone() { return MemberwiseClone(); }
         public string GetInfoText() { return AlertName + " " + ScripCode + " " + AlertText; }
 

@@ -596,6 +596,21 @@ namespace Pelralix.TradeTiger.Global
         public string ZoneTextColor { get; set; }
         public string ZoneTextPosition { get; set; }
 
+        public bool AlignIntervalToMarketOpen { get; set; }
+        public int Decimalpoints { get; set; }
+        public string GraphLinkMode { get; set; }
+        public string LabelFontFamily { get; set; } = "Calibri";
+        public float LabelFontSize { get; set; } = 8f;
+        public System.Drawing.FontStyle LabelFontStyle { get; set; }
+        public bool? ShowAlertMarkers { get; set; }
+        public bool ShowAlertTriggers { get; set; }
+        public bool ShowPostMarketData { get; set; }
+        public bool ShowPreMarketData { get; set; }
+        public bool ShowTriggerAlerts { get; set; }
+        public string TemplatePath { get; set; }
+        public object ToolStyle { get; set; }
+        public System.Drawing.Color TriggerColor { get; set; }
+
         public object Clone() { return MemberwiseClone(); }
         public static void addToContextMenu(object menuItem, string name) { ContextMenuEntries[name] = menuItem; }
         public static void addToContextMenu(object menuItem, object parent, string name) { ContextMenuEntries[name] = menuItem; }

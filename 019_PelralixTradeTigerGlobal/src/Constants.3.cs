@@ -24,6 +24,12 @@ namespace Pelralix.TradeTiger.Global
         public static char Tilde = '~';
         public static bool isExitGraph = false;
         public static string LogFileName = string.Empty;
+        public static string LogFileNameFt = "TradeTigerFT";
+        public static string LogFileFolder = @"Logs\";
+        public static string LogFileExtension = ".log";
+        public static string LogStrategyFileExtension = ".log";
+        public static System.IO.StreamWriter logWriter;
+        public static Version tradetigerVersion;
         /// <summary>
         /// "^$" is one two-character separator, not two separate ones.
         /// </summary>

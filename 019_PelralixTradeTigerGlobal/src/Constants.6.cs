@@ -436,7 +436,9 @@ namespace Pelralix.TradeTiger.Global
             None,
             All,
             Cash_FO,
-            COMM
+            COMM,
+            FT,
+            TradeTigerPro
         }
         public enum AverageType
         {

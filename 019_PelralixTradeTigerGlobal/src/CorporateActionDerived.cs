@@ -58,5 +58,15 @@ namespace Pelralix.TradeTiger.Global
         public string ScripName{ set; get; }
 
         public string CAScripCode{ set; get; }
+
+        public string InstrumentType { get; set; }
+
+        public int CAAnnouncmentDate { get; set; }
+
+        public string DerivedNewBCDtFmGditIfk { get; set; }
+
+        public string CoID { get; set; }
+
+        public string Market { get; set; }
     }
 }

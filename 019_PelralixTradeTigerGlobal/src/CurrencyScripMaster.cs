@@ -98,6 +98,15 @@ namespace Pelralix.TradeTiger.Global
         public string UnderType { get; set; }
         public string UniqueToken { get; set; }
         public string VolumeSetup { get; set; }
+        public int DaysRemaining { get; set; }
+        public string InstCode { get; set; }
+        public string MLotQuantity { get; set; }
+        public string MScripCode { get; set; }
+        public string OrganIndexSerial { get; set; }
+        public long QuantityMultiplier { get; set; }
+        public string MExpiryDate { get; set; }
+        public string MNearExpiry { get; set; }
+        public string Scripcode { get; set; }
 
         public string GetDate() { return ExpiryDate; }
         public string GetSeries() { return Series; }

@@ -106,6 +106,14 @@ namespace Pelralix.TradeTiger.Global
         public string UnderlyingAsset { get; set; }
         public string UniqueInstrumentID { get; set; }
         public long VolumeSetup { get; set; }
+        public int DaysRemaining { get; set; }
+        public string InstCode { get; set; }
+        public string MLotQuantity { get; set; }
+        public string MScripCode { get; set; }
+        public string OrganIndexSerial { get; set; }
+        public long QuantityMultiplier { get; set; }
+        public DateTime ExpirationDate { get; set; }
+        public string ScripToken { get; set; }
         public bool IsIndex { get; set; }
         public float GMTOffset { get; set; }
 
