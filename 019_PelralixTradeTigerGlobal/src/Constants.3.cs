@@ -24,6 +24,12 @@ namespace Pelralix.TradeTiger.Global
         public static char Tilde = '~';
         public static bool isExitGraph = false;
         public static string LogFileName = string.Empty;
+        public static string LogFileNameFt = "TradeTigerFT";
+        public static string LogFileFolder = @"Logs\";
+        public static string LogFileExtension = ".log";
+        public static string LogStrategyFileExtension = ".log";
+        public static System.IO.StreamWriter logWriter;
+        public static Version tradetigerVersion;
         /// <summary>
         /// "^$" is one two-character separator, not two separate ones.
         /// </summary>
@@ -359,10 +365,6 @@ namespace Pelralix.TradeTiger.Global
         public static Dictionary<int, BookOrder> pushedOrders = new Dictionary<int, BookOrder>();
         public static Dictionary<int, BookOrder> pushedOrdersComm = new Dictionary<int, BookOrder>();
         public static Dictionary<int, MFOrder> DicMFOrderHistory = new Dictionary<int, MFOrder>();
-        /// <summary>
-        /// Byte-backed, so values must stay between 0 and 255.
-        /// </summary>
-        public enum ProductType : byte { TradeTiger = 0, Eliminator = 1 };
         public static Dictionary<string, IgniteLogin> IgniteLoginData = new Dictionary<string, IgniteLogin>();
         public static Dictionary<string, string> DicMCDEXPredefinedScrips = new Dictionary<string, string>();
         public static bool IsNewOrderControl = true;

@@ -436,7 +436,9 @@ namespace Pelralix.TradeTiger.Global
             None,
             All,
             Cash_FO,
-            COMM
+            COMM,
+            FT,
+            TradeTigerPro
         }
         public enum AverageType
         {
@@ -1229,11 +1231,6 @@ namespace Pelralix.TradeTiger.Global
             ConnectLine,
             ConnectLineAll,
             TrendMarker
-        }
-        public enum FeedDataTypes
-        {
-            String,
-            Struct
         }
         public enum FeedRequest
         {
