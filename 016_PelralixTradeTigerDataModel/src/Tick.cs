@@ -1,7 +1,6 @@
 using System;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Global.Enumerations;
+using static Pelralix.TradeTiger.Global.Constants;
 using System.ComponentModel;
 using System.Timers;
 using System.Windows;

@@ -1,5 +1,4 @@
-using Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Links;
+using static Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.DataModel
 {
