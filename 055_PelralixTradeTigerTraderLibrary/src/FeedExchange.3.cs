@@ -5,6 +5,32 @@ namespace Pelralix.TradeTiger.TraderLibrary
 {
     public abstract partial class FeedExchange
     {
+        private OnMasterCompletedFromFileHandler dj;
+        private OnMasterProgressHandler dk;
+        private OnScripMasterVersionUpdateHandler dl;
+        private OnLMasterCompletedHandler dm;
+        private OnLMasterProgressHandler dn;
+        private OnAddInMasterWindowHandler dp;
+        private OnTickQueryDataHandler dq;
+        private OnLogonSuccessfullHandler dr;
+        private OnLogoffSuccessfullHandler ds;
+        private OnInvalidLogProcessHandler dt;
+        private OnGraphHeadDataHanlder du;
+        private OnExchangeMessageHanlder dv;
+        private OnFeedServerMessageHandler dw;
+        private OnFOBigTradeDataHanlder dx;
+        private OnFOCircuitDataHanlder dy;
+        private OnTimeUpdateHandler dz;
+        private OnGraphStoreDataCompleteHandler ea;
+        private OnGraphStoreDataAddHandler eb;
+        private OnGraphStoreDataProgressHandler ec;
+        private OnGraphIntradayRequestHandler ed;
+        private OnRohitScannerResponseHandler ee;
+        private OnIgniteScannerRegResponseHandler ef;
+        private OnIgniteScannerRunResponseHandler eg;
+        private OnGraphStoreDataClearHandler eh;
+        private OnIgniteScannerListResponseHandler ei;
+
         /// <summary>
         /// Each event here keeps its handlers in its own backing delegate, combined with += and
         /// split with -=. Subscribing the same handler twice adds it twice, so it is called twice

@@ -13,7 +13,6 @@ using Pelralix.TradeTiger.StrategySetting;
 using Pelralix.TradeTiger.CMSRepository;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.SheruAmibroker;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 
 
 namespace Pelralix.TradeTiger.TraderLibrary
@@ -47,8 +46,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
         public void RaiseOnScripMasterVersionUpdate(Constants.ExCode code, long ver)
         {
-            if (OnScripMasterVersionUpdate != null)
-                OnScripMasterVersionUpdate(this, code, ver);
+            if (dl != null)
+                dl(this, code, ver);
         }
 
         #endregion
@@ -279,8 +278,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
         public void RaiseOnMasterProgress(string percent)
         {
-            if (OnMasterProgress != null)
-                OnMasterProgress(this, percent);
+            if (dk != null)
+                dk(this, percent);
         }
 
         public void RaiseOnMasterCompleted(Char source, int count, String error)
@@ -291,8 +290,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
         public void RaiseOnMasterCompletedFromFile(Char source, int count, String error)
         {
-            if (OnMasterCompletedFromFile != null)
-                OnMasterCompletedFromFile(this, source, count, error);
+            if (dj != null)
+                dj(this, source, count, error);
         }
 
         #endregion
@@ -312,8 +311,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
         }
         public void RaiseOnAddInMasterWindow(MasterDateItem masterDateItem, Boolean isVisible)
         {
-            if (OnAddInMasterWindow != null)
-                OnAddInMasterWindow(this, masterDateItem, isVisible);
+            if (dp != null)
+                dp(this, masterDateItem, isVisible);
         }
 
 
@@ -322,8 +321,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
         #region RaiseOnTickQueryData
         public void RaiseOnTickQueryData(TickQueryData tickQueryData)
         {
-            if (OnTickQueryData != null)
-                OnTickQueryData(this, tickQueryData);
+            if (dq != null)
+                dq(this, tickQueryData);
         }
         #endregion
 
@@ -341,8 +340,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
         }
         public void RaiseOnInvalidLogProcess()
         {
-            if (OnInvalidLogProcess != null)
-                OnInvalidLogProcess(this);
+            if (dt != null)
+                dt(this);
         }
         #endregion
 

@@ -11,7 +11,6 @@ using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.MessageBoard;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 
 namespace Pelralix.TradeTiger.TraderLibrary
 {
@@ -326,7 +325,6 @@ namespace Pelralix.TradeTiger.TraderLibrary
         #endregion
 
         #region all public events
-        public delegate void OnHeckylDataUpdatedHandler(List<NewsDataStore> e);
         public event OnHeckylDataUpdatedHandler OnHeckylDataUpdated;
         private void RaiseOnHeckylDataUpdated(List<NewsDataStore> e)
         {
@@ -334,8 +332,6 @@ namespace Pelralix.TradeTiger.TraderLibrary
             if (OnHeckylDataUpdated != null)
                 OnHeckylDataUpdated(e);
         }
-
-        public delegate void OnHeckylUpdateInMwHandler(Tick e);
         public event OnHeckylUpdateInMwHandler OnHeckylUpdateInMw;
         private void RaiseOnHeckylUpdateInMw(Tick e)
         {
@@ -343,21 +339,10 @@ namespace Pelralix.TradeTiger.TraderLibrary
             if (OnHeckylUpdateInMw != null)
                 OnHeckylUpdateInMw(e);
         }
-
-        public delegate void OnMasterVersionHandler();
         public event OnMasterVersionHandler OnMasterVersionUpdate;
-
-        public delegate void OnBasicMarketSummaryCompletedHandler(MarketSummary e);
         public event OnBasicMarketSummaryCompletedHandler OnBasicMarketSummaryCompleted;
-
-        public delegate void OnBasicMarketSummaryCompletedHandlerByte(FeedStructures.MarketSummary e);
         public event OnBasicMarketSummaryCompletedHandlerByte OnBasicMarketSummaryCompletedByte;
-
-        public delegate void OnErrorMessageHandler();
         public event OnErrorMessageHandler OnErrorMessge;
-
-
-        public delegate void OnAdvMarketSummaryCompletedHandlerByte(List<FeedStructures.AdvMarketSummary> summaryData);
         public event OnAdvMarketSummaryCompletedHandlerByte OnAdvMarketSummaryCompletedByte;
 
         #endregion all public events

@@ -77,15 +77,13 @@ using Pelralix.TradeTiger.Global;
 
         #region Exchange Message Event
 
-        public delegate void OnExchangeMesssageHandler(TradeExchange tExchange, string exchangeMessage);
 
-        public event OnExchangeMesssageHandler OnExchangeMessage;
+        public event OnExchangeMesssageHandler OnExchangeMesssage;
 
         #endregion
 
         #region Order Trade Confirmation Event
 
-        public delegate void OnOrderTradeConfirmationHandler(string message, System.Windows.Media.Brush brush, bool showMessage);
 
         public event OnOrderTradeConfirmationHandler OnOrderTradeConfirmation;
 
@@ -93,7 +91,6 @@ using Pelralix.TradeTiger.Global;
 
         #region IgniteSentIgniteLevelWatch
 
-        public delegate void OnIgniteSentIgniteLevelWatchHandler(List<IgniteSentIgnite> data);
 
         public event OnIgniteSentIgniteLevelWatchHandler OnIgniteSentIgniteLevelWatch;
 
@@ -101,7 +98,6 @@ using Pelralix.TradeTiger.Global;
 
                #region Order Trade Confirmation Event
 
-        public delegate void OnOrderTradeConfirmationColorlessHandler(string message);
 
         public event OnOrderTradeConfirmationColorlessHandler OnOrderTradeConfirmationColorless;
 
@@ -109,7 +105,6 @@ using Pelralix.TradeTiger.Global;
 
         #region Response ResponseIgnitePerformance
 
-        public delegate void OnResponseIgnitePerformanceHandler(List<IgnitePerformance> lstIgnitePerf);
 
         public event OnResponseIgnitePerformanceHandler OnResponseIgnitePerformance;
 
@@ -118,9 +113,8 @@ using Pelralix.TradeTiger.Global;
 
         #region Response ResponseIgniteSummary
 
-        public delegate void OnIgnSummaryResponseHandler(List<IgniteSummaryData> lstIgniteSumm );
 
-        public event OnIgnSummaryResponseHandler OnIgniteSummaryNoRecords;
+        public event OnIgnSummaryResponseHandler OnIgnSummaryResponse;
 
         #endregion       
 
@@ -128,15 +122,13 @@ using Pelralix.TradeTiger.Global;
 
        #region Response IgniteCallPerformance
 
-        public delegate void OnIgnCallPerformanceVM(Constants.TradeRequestTranCode TranCode);
 
-        public event OnIgnCallPerformanceVM OnIgniteCallPerfNoRecords;
+        public event OnIgnCallPerformanceVM OnResponseIgnCallPerformanceVM;
 
         #endregion     
 
                 
         #region Messenger Confirmation Event
-        public delegate void OnMessengerConfirmationHandler(string message);
 
         public event OnMessengerConfirmationHandler OnMessengerConfirmation;
 
@@ -144,7 +136,6 @@ using Pelralix.TradeTiger.Global;
 
         #region Logger Event
 
-        public delegate void OnLoggerHandler(TradeExchange exchange, string log);
 
         public event OnLoggerHandler OnLogger;
 
@@ -153,7 +144,6 @@ using Pelralix.TradeTiger.Global;
         #region onDisconnected Event
 
 
-        public delegate void OnDisconnectedHandler(string msg);
 
             public event OnDisconnectedHandler OnDisconnected;
 
@@ -161,7 +151,6 @@ using Pelralix.TradeTiger.Global;
 
         #region On Secondary Disconnection Event
 
-        public delegate void OnSecondaryDisconnectionHandler(string admin, string healAdmin);
 
         public event OnSecondaryDisconnectionHandler OnSecondaryDisconnection;
 
@@ -169,22 +158,19 @@ using Pelralix.TradeTiger.Global;
 
         #region On GUI Subscription Event
 
-        public delegate void OnSubscriptionDownloadedHandler();
 
-        public event OnSubscriptionDownloadedHandler OnSubscritionDownloaded;
+        public event OnSubscriptionDownloadedHandler OnSubscriptionDownloaded;
 
         #endregion
         
         #region On Secondary Connection Event
 
-        public delegate void OnSecondaryConnectionHandler(string admin, string healAdmin);
 
         public event OnSecondaryConnectionHandler OnSecondaryConnection;
 
         #endregion
 
         #region On General
-        public delegate void OnGeneralHandler(string transCode, string message);
 
         public event OnGeneralHandler OnGeneral;
 
@@ -192,7 +178,6 @@ using Pelralix.TradeTiger.Global;
 
         #region On General Conformation Error
 
-        public delegate void OnGeneralConformatioErrorHandler(string message);
 
         public event OnGeneralConformatioErrorHandler OnGeneralConformatioError;
 
@@ -200,14 +185,12 @@ using Pelralix.TradeTiger.Global;
 
         #region On TRailing Report Update
 
-        public delegate void OnTrailingReportUpdateHandler(string name, string orderId, string orderPrice, string triggerPrice, string trailingStartPrice, string targetPrice);
 
         public event OnTrailingReportUpdateHandler OnTrailingReportUpdate;
 
         #endregion        
 
                     #region OnExchangeConfirmation Event
-        public delegate void OnExchangeConfirmationHandler();
         /// <summary>
         /// This event is static, so one subscription receives confirmations for every TradeExchange
         /// instance, not just one.
@@ -217,7 +200,6 @@ using Pelralix.TradeTiger.Global;
 
         #region OnInitiateLogin Event
         
-        public delegate void OnInitiateLoginHandler(string positionSequence);
         
         public event OnInitiateLoginHandler OnInitiateLogin;
        
@@ -293,13 +275,13 @@ using Pelralix.TradeTiger.Global;
 
         public void RaisOnResponseIgniteMentor(List<IgniteSummaryData> lstIgniteSumm)
         {
-            // This method raises OnIgniteSummaryNoRecords. Subscriber exceptions are logged rather
+            // This method raises OnIgnSummaryResponse. Subscriber exceptions are logged rather
             // than thrown, as in RaiseOnResponseIgnitePerformance.
             try
             {
-                if (OnIgniteSummaryNoRecords != null)
+                if (OnIgnSummaryResponse != null)
                 {
-                    OnIgniteSummaryNoRecords(lstIgniteSumm);
+                    OnIgnSummaryResponse(lstIgniteSumm);
                 }
             }
             catch (Exception ex)
@@ -312,9 +294,9 @@ using Pelralix.TradeTiger.Global;
                {
                   // Unlike the performance and summary raisers, there is no try/catch here. A
                   // subscriber exception propagates to whoever calls this method.
-                  if (OnIgniteCallPerfNoRecords != null)
+                  if (OnResponseIgnCallPerformanceVM != null)
                 {
-                            OnIgniteCallPerfNoRecords(transcode) ;
+                            OnResponseIgnCallPerformanceVM(transcode) ;
                        }
                }
 

@@ -4,14 +4,10 @@ using System.Collections.Concurrent;
 using System.Net.Sockets;
 using System.Timers;
 using System.Windows.Forms;
-using Pelralix.PridaNia.Global;
-using Pelralix.PridaNia.DataModel;
-using Pelralix.PridaNia.Data;
-using Pelralix.PridaNia.Chart;
-using FeedStructures;
-using Pelralix.PridaNia.ScripMasterDownloader;
-using Pelralix.PridaNia.ReportServices;
-namespace Pelralix.PridaNia.TraderLibrary
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Chart;
+namespace Pelralix.TradeTiger.TraderLibrary
 {
     #region FeedExchnage : Class 
     public abstract partial class FeedExchange
