@@ -174,6 +174,7 @@ using System.Globalization;
         #region  Fields
 
         public static string MarketFeed = "7208";
+        public static string HeartBeat = "HeartBeat";
 
         #endregion
 
