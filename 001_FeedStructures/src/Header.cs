@@ -4,9 +4,10 @@ using System.Text;
 namespace FeedStructures
 {
     /// <summary>
-    /// Common header of every feed message. Binary form: Constants.HeaderLength (17) bytes, session id (8 ASCII
-    /// bytes), transaction code (Int32), request id (Int32) and compression indicator (1 ASCII byte). Text form: the
-    /// start delimiter, then session id, transaction code, request id and compression indicator, each followed by a pipe.
+    /// Common header of every feed message. Binary form: Constants.HeaderLength (17) bytes, exchange (2 ASCII bytes),
+    /// date-time (double), transaction code (Int32), request id (Int16) and compression indicator (1 ASCII byte); the
+    /// session id travels in the text form only. Text form: the start delimiter, then session id, transaction code,
+    /// request id and compression indicator, each followed by a pipe.
     /// </summary>
     [Serializable]
     public class Header
@@ -27,15 +28,17 @@ namespace FeedStructures
         {
             SessionID = string.Empty;
             RequestId = string.Empty;
+            Exchange = string.Empty;
             CompressionIndicator = Constants.UnCompressIndicator;
         }
 
         public byte[] StructToByteArray()
         {
             byte[] result = new byte[Constants.HeaderLength];
-            Buffer.BlockCopy(Utility.ConvertCharFrom16to8bit(SessionID, 8), 0, result, 0, 8);
-            Buffer.BlockCopy(BitConverter.GetBytes(TranCode), 0, result, 8, Constants.IntLength);
-            Buffer.BlockCopy(BitConverter.GetBytes(Utility.GetInt32(RequestId)), 0, result, 12, Constants.IntLength);
+            Buffer.BlockCopy(Utility.ConvertCharFrom16to8bit(Exchange, 2), 0, result, 0, 2);
+            Buffer.BlockCopy(BitConverter.GetBytes(DateTime), 0, result, 2, Constants.DoubleLength);
+            Buffer.BlockCopy(BitConverter.GetBytes(TranCode), 0, result, 10, Constants.IntLength);
+            Buffer.BlockCopy(BitConverter.GetBytes(Utility.GetInt16(RequestId)), 0, result, 14, Constants.ShortLength);
             Buffer.BlockCopy(Utility.ConvertCharFrom16to8bit(CompressionIndicator, 1), 0, result, 16, 1);
             return result;
         }
@@ -47,9 +50,10 @@ namespace FeedStructures
 
         public void ByteToStruct(byte[] byteData, int position)
         {
-            SessionID = Encoding.ASCII.GetString(byteData, position, 8).Trim();
-            TranCode = BitConverter.ToInt32(byteData, position + 8);
-            RequestId = BitConverter.ToInt32(byteData, position + 12).ToString();
+            Exchange = Encoding.ASCII.GetString(byteData, position, 2);
+            DateTime = BitConverter.ToDouble(byteData, position + 2);
+            TranCode = BitConverter.ToInt32(byteData, position + 10);
+            RequestId = BitConverter.ToInt16(byteData, position + 14).ToString();
             CompressionIndicator = Encoding.ASCII.GetString(byteData, position + 16, 1);
         }
 
