@@ -17,8 +17,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
         public event OnAdvIndicesCompleteHandler OnAdvIndicesComplete;
         public event OnAdvADSCompleteHandler OnAdvADSComplete;
         public event OnRaiseNewsHanlder OnRaiseNews;
-        public event OnRelativeStrengthHandler OnRelativeStrengthCompleted;
-        public event OnRelativeStrengthHandlerByte OnRelativeStrengthCompletedByte;
+        public event OnRelativeStrengthHandler OnRelativeStrength;
+        public event OnRelativeStrengthHandlerByte OnRelativeStrengthByte;
         public event OnAlertToTradeHandler OnAlertToTrade;
         public event OnLoadAlertToListHandler OnLoadAlertToList;
         public event OnADSCompleteHandler OnADSComplete;

@@ -55,16 +55,16 @@ namespace Pelralix.TradeTiger.TraderLibrary
                 OnIgniteWndwOpen();
             }
         }
-        public event OnAllDFTServerResponseCompletedHandler? OnAllDftServerResponseCompleted;
+        public event OnAllDFTServerResponseCompletedHandler? OnAllDFTServerResponseCompleted;
         /// <summary>
         /// The user action code is forwarded unchanged so the subscriber can tell which action the
         /// completed server responses belong to.
         /// </summary>
         private void AllDftServerResponseCompleted(object sender, object e, string userActionCode)
         {
-            if (OnAllDftServerResponseCompleted != null)
+            if (OnAllDFTServerResponseCompleted != null)
             {
-                OnAllDftServerResponseCompleted(sender, e, userActionCode);
+                OnAllDFTServerResponseCompleted(sender, e, userActionCode);
             }
         }
 

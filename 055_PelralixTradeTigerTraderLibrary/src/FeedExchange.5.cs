@@ -68,8 +68,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
         public void RaiseOnMarketSummaryErrorMessge()
         {
-            if (OnMarketSummaryErrorMessage != null)
-                OnMarketSummaryErrorMessage();
+            if (OnErrorMessage != null)
+                OnErrorMessage();
         }
 
         public void RaiseOnDOCFCompleted(string[] data)
@@ -111,13 +111,13 @@ namespace Pelralix.TradeTiger.TraderLibrary
         #region RS Summary
         public void RaiseOnRelativeStrengthCompleted(string reqID, string[] data, int reqType)
         {
-            if (OnRelativeStrengthCompleted != null)
-                OnRelativeStrengthCompleted(this, data, reqID, reqType);
+            if (OnRelativeStrength != null)
+                OnRelativeStrength(this, data, reqID, reqType);
         }
         public void RaiseOnRsCompletedByte(string reqId, List<RSIDataSelective> lirsDataSelective, int reqType)
         {
-            if (OnRsCompletedByte != null)
-                OnRsCompletedByte(this, lirsDataSelective, reqId, reqType);
+            if (OnRelativeStrengthByte != null)
+                OnRelativeStrengthByte(this, lirsDataSelective, reqId, reqType);
 
         }
         #endregion
@@ -131,8 +131,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
         public void RaiseOnLoadAlertList(String[] data)
         {
-            if (OnLoadAlertList != null)
-                OnLoadAlertList(this, data);
+            if (OnLoadAlertToList != null)
+                OnLoadAlertToList(this, data);
         }
         #endregion
 
@@ -147,16 +147,16 @@ namespace Pelralix.TradeTiger.TraderLibrary
         #region MarketStatusChanged
         public void RaiseOnMarketStatusChanged(Constants.ExCode excode, String status)
         {
-            if (OnMarketStatusChanged != null)
-                OnMarketStatusChanged(this, excode, status);
+            if (OnMarketStatusChange != null)
+                OnMarketStatusChange(this, excode, status);
         }
 
         #region OnMarketIndex
 
         public void RaiseOnMarketIndex(MarketIndex mi)
         {
-            if (OnMarketIndex != null)
-                OnMarketIndex(this, mi);
+            if (OnIndicesComplete != null)
+                OnIndicesComplete(this, mi);
         }
 
         #endregion
@@ -164,8 +164,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
         #region OnMarketIndexCURR
         public void RaiseOnMarketIndexCURR(MarketIndex mi)
         {
-            if (OnMarketIndexCURR != null)
-                OnMarketIndexCURR(this, mi);
+            if (OnIndicesCompleteCURR != null)
+                OnIndicesCompleteCURR(this, mi);
         }
         #endregion
 
@@ -183,8 +183,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
         #region==>advMarketIndex
         public void RaiseOnAdvMarketIndex(MarketIndex mi)
         {
-            if (OnAdvMarketIndex != null)
-                OnAdvMarketIndex(this, mi);
+            if (OnAdvIndicesComplete != null)
+                OnAdvIndicesComplete(this, mi);
         }
         #endregion==>endAdvMarketIndex
 
@@ -216,8 +216,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
         }
         public void RaiseFundamentalOnMarketWatch(Fundamental e)
         {
-            if (OnFundamentalMarketWatch != null)
-                OnFundamentalMarketWatch(this, e);
+            if (OnFundamentalonMarketWatch != null)
+                OnFundamentalonMarketWatch(this, e);
         }
         #endregion
 
@@ -284,8 +284,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
         public void RaiseOnMasterCompleted(Char source, int count, String error)
         {
-            if (OnMasterDownloadCompleted != null)
-                OnMasterDownloadCompleted(this, source, count, error);
+            if (OnMasterCompleted != null)
+                OnMasterCompleted(this, source, count, error);
         }
 
         public void RaiseOnMasterCompletedFromFile(Char source, int count, String error)
@@ -300,14 +300,14 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
         public void RaiseOnLMasterProgress(string percent)
         {
-            if (OnLQuoteProgress != null)
-                OnLQuoteProgress(this, percent);
+            if (dn != null)
+                dn(this, percent);
         }
 
         public void RaiseOnLMasterCompleted(String error)
         {
-            if (OnLQuoteCompleted != null)
-                OnLQuoteCompleted(this, error);
+            if (dm != null)
+                dm(this, error);
         }
         public void RaiseOnAddInMasterWindow(MasterDateItem masterDateItem, Boolean isVisible)
         {
@@ -330,13 +330,13 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
         public void RaiseOnLogon(String primID)
         {
-            if (OnLogon != null)
-                OnLogon(this, primID);
+            if (dr != null)
+                dr(this, primID);
         }
         public void RaiseOnLogoff()
         {
-            if (OnLogoff != null)
-                OnLogoff(this);
+            if (ds != null)
+                ds(this);
         }
         public void RaiseOnInvalidLogProcess()
         {

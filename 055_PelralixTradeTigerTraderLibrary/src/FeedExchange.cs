@@ -342,7 +342,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
         public event OnMasterVersionHandler OnMasterVersionUpdate;
         public event OnBasicMarketSummaryCompletedHandler OnBasicMarketSummaryCompleted;
         public event OnBasicMarketSummaryCompletedHandlerByte OnBasicMarketSummaryCompletedByte;
-        public event OnErrorMessageHandler OnErrorMessge;
+        public event OnErrorMessageHandler OnErrorMessage;
         public event OnAdvMarketSummaryCompletedHandlerByte OnAdvMarketSummaryCompletedByte;
 
         #endregion all public events
