@@ -4,7 +4,6 @@ using System.Windows;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
 using System.Windows.Controls;
-using TT.ConnectionInfo;
 using System.Windows.Threading;
 
 namespace Pelralix

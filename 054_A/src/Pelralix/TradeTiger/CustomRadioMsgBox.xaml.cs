@@ -1,6 +1,5 @@
 namespace Pelralix.TradeTiger
 {
-    using RatingControlSample;
     using System.Globalization;
     using System.Windows;
     using System.Windows.Controls;

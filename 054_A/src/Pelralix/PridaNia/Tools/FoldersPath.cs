@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Linq;
-using Pelralix.PridaNia.Global;
+using Pelralix.TradeTiger.Global;
 
-namespace Pelralix.PridaNia.Tools
+namespace Pelralix.TradeTiger.Tools
 {
     public class FoldersPath
     {

@@ -4,12 +4,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
-using Pelralix.PridaNia.DataModel;
-using Pelralix.PridaNia.Global;
-using Pelralix.PridaNia.OrderServices;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.OrderServices;
 using System.Windows.Media;
 
-namespace Pelralix.PridaNia.Tools
+namespace Pelralix.TradeTiger.Tools
 {
     public partial class SmartSearchWindow : Window
     {

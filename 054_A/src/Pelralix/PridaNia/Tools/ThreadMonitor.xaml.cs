@@ -1,5 +1,5 @@
-using Pelralix.PridaNia.DataModel;
-using Pelralix.PridaNia.Global;
+using Pelralix.TradeTiger.DataModel;
+using Pelralix.TradeTiger.Global;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,9 +12,9 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Threading;
-using static Pelralix.PridaNia.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using System.Windows.Input;
-namespace Pelralix.PridaNia.Tools
+namespace Pelralix.TradeTiger.Tools
 {
     /// <summary>
     /// Interaction logic for ThreadMonitor.xaml

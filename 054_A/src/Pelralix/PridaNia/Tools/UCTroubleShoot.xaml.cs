@@ -4,11 +4,11 @@ using System.Windows.Controls;
 using System.Windows;
 using System.Linq;
 using System.IO;
-using Pelralix.PridaNia.Global;
+using Pelralix.TradeTiger.Global;
 using System.Collections.ObjectModel;
 using System.Windows.Documents;
 
-namespace Pelralix.PridaNia.Tools
+namespace Pelralix.TradeTiger.Tools
 {
     /// <summary>
     /// Interaction logic for UCTroubleShoot.xaml

@@ -643,6 +643,15 @@ namespace Pelralix.TradeTiger.CustomMessageBox
             this.SizeToContent = SizeToContent.WidthAndHeight;
         }
 
+        /// <summary>
+        /// The screens call the static Show on this class; the boxes are opened by TradeTigerMessageBox.
+        /// </summary>
+        public static MessageBoxResult Show(string msgboxText, string msgboxTitle, MessageBoxButton msgboxType, MessageBoxIcon msgboxIcon, SetButtonFocus buttonFocus = SetButtonFocus.None)
+            => TradeTigerMessageBox.Show(msgboxText, msgboxTitle, msgboxType, msgboxIcon, buttonFocus);
+        public static MessageBoxResult Show(string msgboxText, string msgboxTitle, MessageBoxButton msgBoxBtn) => TradeTigerMessageBox.Show(msgboxText, msgboxTitle, msgBoxBtn);
+        public static MessageBoxResult Show(string msgboxText, string msgboxTitle) => TradeTigerMessageBox.Show(msgboxText, msgboxTitle);
+        public static MessageBoxResult Show(string msgboxText) => TradeTigerMessageBox.Show(msgboxText);
+
         #endregion
 
         private void Window_PreviewKeyDown(object sender, KeyEventArgs e)

@@ -43,12 +43,12 @@ namespace Pelralix.TradeTiger.CustomMessageBox
             MessageBoxWindow.OnOpenLink += MessageBoxWindow_OnOpenLink;
             MessageBoxWindow.Owner = Utility.WPFParent;
             
-            // ShowDialog blocks until the box closes, so MessageBoxResultIs is read after the user
+            // ShowDialog blocks until the box closes, so Action is read after the user
             // has answered.
             MessageBoxWindow.ShowDialog();
             System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
 
-            return MessageBoxWindow.MessageBoxResultIs;
+            return MessageBoxWindow.Action;
         }
         /// <summary>
         /// Show Shortest a UI For MessageBox
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.CustomMessageBox
                 GeneralEvents.Reference.PublishDebugLog("Something went wrong in show msg.", ex.Message + ex.StackTrace);
             }
 
-            return MessageBoxWindow.MessageBoxResultIs;
+            return MessageBoxWindow.Action;
         }
 
         private static bool isWindowClosed(Window window)
@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger.CustomMessageBox
            
             MessageBoxWindow.ShowDialog();
             System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
-            return MessageBoxWindow.MessageBoxResultIs;
+            return MessageBoxWindow.Action;
         }
 
         public static CustomMessageBox.MessageBoxResult Show(string msgboxText)
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.CustomMessageBox
             
             MessageBoxWindow.ShowDialog();
             System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
-            return MessageBoxWindow.MessageBoxResultIs;
+            return MessageBoxWindow.Action;
         }
 
         /// <summary>
@@ -134,7 +134,7 @@ namespace Pelralix.TradeTiger.CustomMessageBox
             MessageBoxWindow.Owner = SetCurrentParent != null ? SetCurrentParent : Utility.WPFParent;
            MessageBoxWindow.ShowDialog();
             System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
-            return MessageBoxWindow.MessageBoxResultIs;
+            return MessageBoxWindow.Action;
         }
 
 
@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger.CustomMessageBox
             MessageBoxWindow.IsMessageHyperLink = true;
             MessageBoxWindow.ShowDialog();
             System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
-            return MessageBoxWindow.MessageBoxResultIs;
+            return MessageBoxWindow.Action;
         }
 
         /// <summary>
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.CustomMessageBox
             MessageBoxWindow.Owner = Utility.WPFParent;
             MessageBoxWindow.ShowDialog();
             System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
-            return MessageBoxWindow.MessageBoxResultIs;
+            return MessageBoxWindow.Action;
         }
         /// <summary>
         /// Returns the closed window itself rather than only its result, so the caller can read the

@@ -4,7 +4,7 @@ namespace Pelralix.TradeTiger.Tools
     using System;
     using System.Linq;
     using System.Collections.Generic;
-    using Pelralix.TradeTiger.Tools.SSConstants;
+    using static Pelralix.TradeTiger.Tools.SSConstants;
     /// <summary>
     /// Recognizes each search word against the keyword tables and the scrip masters in MarketData.
     /// It then adds the matching ScripDetail rows to SmartSearchInput.Scrips and lists the words it

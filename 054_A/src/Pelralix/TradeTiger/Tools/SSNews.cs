@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.Layout;
 using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger.Tools

@@ -4,10 +4,8 @@ using System.Windows.Controls;
 using System.Windows;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.Layout;
 using Pelralix.TradeTiger.Tools;
 using System.Windows.Threading;
-using Pelralix.TradeTiger.OrderLayouts;
 namespace Pelralix.TradeTiger.Tools
 {
    /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Socket;
 using System.ServiceModel;
 using Pelralix.TradeTiger.OrderServices;
 using System.Windows.Controls;

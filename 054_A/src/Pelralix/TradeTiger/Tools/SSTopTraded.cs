@@ -1,7 +1,6 @@
 namespace Pelralix.TradeTiger.Tools
 {
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Links;
     using System;
     using System.Collections.Generic;
 

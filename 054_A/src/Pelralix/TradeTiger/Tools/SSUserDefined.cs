@@ -4,7 +4,6 @@ using System.Collections.Generic;
  using System.Windows;
  using Pelralix.TradeTiger.Global;
  using Pelralix.TradeTiger.DataModel;
- using Pelralix.TradeTiger.Layout;
  using Pelralix.TradeTiger.Tools;
  using System.Windows.Threading;
 namespace Pelralix.TradeTiger.Tools

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Data;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Tools.SSConstants;
+using static Pelralix.TradeTiger.Tools.SSConstants;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Pelralix.TradeTiger.Tools;

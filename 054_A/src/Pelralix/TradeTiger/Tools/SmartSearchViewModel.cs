@@ -7,8 +7,6 @@ using System.Reflection;
 using System.Windows;
 
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.ViewModel;
 using Pelralix.TradeTiger.DataModel;
 
 using GM = Pelralix.TradeTiger.Global.MarketData;

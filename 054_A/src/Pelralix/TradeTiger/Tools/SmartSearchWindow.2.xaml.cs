@@ -22,7 +22,7 @@ namespace Pelralix.TradeTiger.Tools {
     /// <summary>
     /// SmartSearchWindow
     /// </summary>
-    public partial class SmartSearchWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
+    public partial class SmartSearchWindow : System.Windows.Window {
 
         public void LoadFromExcel()
         {

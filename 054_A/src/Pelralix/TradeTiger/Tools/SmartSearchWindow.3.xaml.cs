@@ -10,8 +10,6 @@ using System.Xml.XPath;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.MWProfileThemeLayout;
 using Pelralix.TradeTiger.OrderServices;
 using DevExpress.Xpf.Utils;
 

@@ -13,13 +13,11 @@ using System.Globalization;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 
-using Pelralix.TradeTiger.DataModel.Events;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.CustomMessageBox;
 using DevExpress.Xpf.Editors;
-using Pelralix.TradeTiger.Links;
 #endregion
 
 namespace Pelralix.TradeTiger.Tools

@@ -16,10 +16,10 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using DevExpress.Xpf.Editors;
 using System.Windows.Markup;
-using SSConstants;
+using static Pelralix.TradeTiger.Tools.SSConstants;
 
 namespace Pelralix.TradeTiger.Tools {
-    public partial class SmartSearchWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
+    public partial class SmartSearchWindow : System.Windows.Window {
 
         private void txtSearchText_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {

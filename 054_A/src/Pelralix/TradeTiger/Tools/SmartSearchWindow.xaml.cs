@@ -7,7 +7,6 @@ using System.Threading;
 
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.Tools.Commands;
 using System.Threading.Tasks;
 
 namespace Pelralix.TradeTiger.Tools

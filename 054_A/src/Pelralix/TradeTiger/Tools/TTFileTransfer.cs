@@ -1,5 +1,4 @@
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Events;
 using Pelralix.TradeTiger.Global.UAT;
 using System;
 using System.Collections.Generic;

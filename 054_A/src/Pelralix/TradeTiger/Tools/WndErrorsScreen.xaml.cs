@@ -1,11 +1,8 @@
-using RatingControlSample;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.PingUtility;
-using Pelralix.TradeTiger.XceedZip;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -18,7 +18,6 @@ using System.Net;
 using System.Threading;
 using Microsoft.Win32;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.Tools
 {
