@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger.CustomMessageBox
             // DefaultRestoreFocusMode is a process-wide default that a new HwndSource picks up
             // when it is created. It must be Auto before ShowDialog creates the box's window, and
             // it is put back to None once the box closes.
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
             CustomMessageBox MessageBoxWindow = new CustomMessageBox(msgboxText, msgboxTitle, msgboxType, msgboxIcon, buttonFocus);
             MessageBoxWindow.OnOpenLink += MessageBoxWindow_OnOpenLink;
             MessageBoxWindow.Owner = Utility.WPFParent;
@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.CustomMessageBox
             // ShowDialog blocks until the box closes, so Action is read after the user
             // has answered.
             MessageBoxWindow.ShowDialog();
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
 
             return MessageBoxWindow.Action;
         }
@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.CustomMessageBox
         /// <returns></returns>
         public static CustomMessageBox.MessageBoxResult ShowMsg(string msgboxText, string msgboxTitle, CustomMessageBox.MessageBoxButton msgboxType, CustomMessageBox.MessageBoxIcon msgboxIcon, Window window = null)
         {
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
             CustomMessageBox MessageBoxWindow = new CustomMessageBox(msgboxText, msgboxTitle, msgboxType, msgboxIcon, CustomMessageBox.SetButtonFocus.None);
             MessageBoxWindow.OnOpenLink += MessageBoxWindow_OnOpenLink;
             try
@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.CustomMessageBox
 
 
                 MessageBoxWindow.ShowDialog();
-                System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
+                System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
             }
             catch (Exception ex)
             {
@@ -95,25 +95,25 @@ namespace Pelralix.TradeTiger.CustomMessageBox
 
         public static CustomMessageBox.MessageBoxResult Show(string msgboxText, string msgboxTitle)
         {
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
             CustomMessageBox MessageBoxWindow = new CustomMessageBox(msgboxText, msgboxTitle, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.None);
             MessageBoxWindow.OnOpenLink += MessageBoxWindow_OnOpenLink;
             MessageBoxWindow.Owner = Utility.WPFParent;
            
             MessageBoxWindow.ShowDialog();
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
             return MessageBoxWindow.Action;
         }
 
         public static CustomMessageBox.MessageBoxResult Show(string msgboxText)
         {
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
             CustomMessageBox MessageBoxWindow = new CustomMessageBox(msgboxText, "", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.None);
             MessageBoxWindow.OnOpenLink += MessageBoxWindow_OnOpenLink;
             MessageBoxWindow.Owner = Utility.WPFParent;
             
             MessageBoxWindow.ShowDialog();
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
             return MessageBoxWindow.Action;
         }
 
@@ -126,14 +126,14 @@ namespace Pelralix.TradeTiger.CustomMessageBox
         /// <returns></returns>
         public static CustomMessageBox.MessageBoxResult Show(string msgboxText, string msgboxTitle, CustomMessageBox.MessageBoxButton msgBoxBtn)
         {
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
             CustomMessageBox MessageBoxWindow = new CustomMessageBox(msgboxText, msgboxTitle, msgBoxBtn, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.None);
             MessageBoxWindow.OnOpenLink += MessageBoxWindow_OnOpenLink;
             // SetCurrentParent is static, so once set it is the owner for every later call of this
             // overload.
             MessageBoxWindow.Owner = SetCurrentParent != null ? SetCurrentParent : Utility.WPFParent;
            MessageBoxWindow.ShowDialog();
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
             return MessageBoxWindow.Action;
         }
 
@@ -147,18 +147,18 @@ namespace Pelralix.TradeTiger.CustomMessageBox
         /// <returns></returns>
         public static CustomMessageBox.MessageBoxResult ShowHyperLinkMsg(string msgboxText, string msgboxTitle, string source)
         {
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
             CustomMessageBox MessageBoxWindow = new CustomMessageBox(msgboxText, msgboxTitle, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.None);
             MessageBoxWindow.OnOpenLink += MessageBoxWindow_OnOpenLink;
-            // Source is static on CustomMessageBox, so every box shares it and it holds the last
+            // MySource is static on CustomMessageBox, so every box shares it and it holds the last
             // link set here.
-            CustomMessageBox.Source = source;
+            CustomMessageBox.MySource = source;
             MessageBoxWindow.Owner = Utility.WPFParent;
             // Must be set before ShowDialog, because ShowDialog does not return until the box is
             // closed.
-            MessageBoxWindow.IsMessageHyperLink = true;
+            MessageBoxWindow.IsHyperLinkMsg = true;
             MessageBoxWindow.ShowDialog();
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
             return MessageBoxWindow.Action;
         }
 
@@ -175,12 +175,12 @@ namespace Pelralix.TradeTiger.CustomMessageBox
 
         public static CustomMessageBox.MessageBoxResult ShowCustomMsg(string msgboxTitle, CustomMsg customMsg)
         {
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
             CustomMessageBox MessageBoxWindow = new CustomMessageBox(msgboxTitle, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, customMsg);
             MessageBoxWindow.OnOpenLink += MessageBoxWindow_OnOpenLink;
             MessageBoxWindow.Owner = Utility.WPFParent;
             MessageBoxWindow.ShowDialog();
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
             return MessageBoxWindow.Action;
         }
         /// <summary>
@@ -189,12 +189,12 @@ namespace Pelralix.TradeTiger.CustomMessageBox
         /// </summary>
         public static CustomMessageBox ShowCustomMsg(string msgboxTitle, CustomMessageBox.MessageBoxButton msgButton, CustomMsg customMsg)
         {
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
             CustomMessageBox MessageBoxWindow = new CustomMessageBox(msgboxTitle, msgButton, CustomMessageBox.MessageBoxIcon.Information, customMsg);
             MessageBoxWindow.OnOpenLink += MessageBoxWindow_OnOpenLink;
             MessageBoxWindow.Owner = Utility.WPFParent;
             MessageBoxWindow.ShowDialog();
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
             return MessageBoxWindow;
         }
 
@@ -207,11 +207,11 @@ namespace Pelralix.TradeTiger.CustomMessageBox
         /// <returns></returns>
         public static bool ShowRadioCustomMsg(string msgboxTitle,string message,string btn2Content)
         {
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
             CustomRadioMsgBox MessageBoxWindow = new CustomRadioMsgBox(msgboxTitle, message, btn2Content);
             MessageBoxWindow.Owner = Utility.WPFParent;
             MessageBoxWindow.ShowDialog();
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
             // DialogResult is a nullable bool. Both null (closed without setting it) and false
             // give false.
             if (MessageBoxWindow.DialogResult == true)
