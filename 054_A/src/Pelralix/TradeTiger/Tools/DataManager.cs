@@ -105,110 +105,110 @@ namespace Pelralix.TradeTiger.Tools
             SearchSplit uSplit;
             foreach (var word in ParamWords)
             {
-                // Flags are set on the entry in _parent.lstSearchWords with the same UText, not on
+                // Flags are set on the entry in _parent.lstSearchWords with the same Text, not on
                 // the iterated word, because GetScripsFor reads that list.
-                searchWord = _parent.lstSearchWords.FirstOrDefault(x => x.UText == word.UText);
-                if (searchWord.IsRecognized)
+                searchWord = _parent.lstSearchWords.FirstOrDefault(x => x.Text == word.Text);
+                if (searchWord.IsProcessed)
                     continue;
                 // A repeated word already handled at another position is skipped.
-                if (searchWord.Positions.Count > 1 && _parent.IsWordProcessed(searchWord))
+                if (searchWord.Indexes.Count > 1 && _parent.IsWordProcessed(searchWord))
                     continue;
                 // Recognizers run in a fixed order and the first match wins: command, scrip name,
                 // expiry type, option type, expiry date, strike, money type, then exchange
                 // keyword. Reordering them changes the meaning of words such as numbers, which may
                 // be either a scrip code or a strike.
-                uSplit = ActionType(word.UText.ToUpper());
+                uSplit = ActionType(word.Text.ToUpper());
                 if (uSplit.IsValid)
                 {
                     // The command is passed to the window before the word is marked. A repeated
                     // command word has its other positions removed from the window.
                     _parent.GetAction(ssInput, uSplit);
-                    searchWord.IsRecognized = true;
-                    searchWord.KWType = uSplit.KeyWordType;
-                    if (searchWord.Positions.Count > 1)
-                        _parent.RemoveWord(searchWord.Positions);
+                    searchWord.IsProcessed = true;
+                    searchWord.SearchType = uSplit.KeyWordType;
+                    if (searchWord.Indexes.Count > 1)
+                        _parent.RemoveWord(searchWord.Indexes);
                     continue;
                 }
-                uSplit = ScripName(word.UText.ToUpper());
+                uSplit = ScripName(word.Text.ToUpper());
                 if (uSplit.IsValid)
                 {
-                    searchWord.IsRecognized = true;
-                    searchWord.KWType = uSplit.KeyWordType;
-                    if (searchWord.Positions.Count > 1)
-                        _parent.RemoveWord(searchWord.Positions);
+                    searchWord.IsProcessed = true;
+                    searchWord.SearchType = uSplit.KeyWordType;
+                    if (searchWord.Indexes.Count > 1)
+                        _parent.RemoveWord(searchWord.Indexes);
                     continue;
                 }
-                uSplit = ExpiryType(word.UText.ToUpper());
+                uSplit = ExpiryType(word.Text.ToUpper());
                 if (uSplit.IsValid)
                 {
-                    searchWord.IsRecognized = true;
-                    searchWord.KWType = uSplit.KeyWordType;
-                    if (searchWord.Positions.Count > 1)
-                        _parent.RemoveWord(searchWord.Positions);
+                    searchWord.IsProcessed = true;
+                    searchWord.SearchType = uSplit.KeyWordType;
+                    if (searchWord.Indexes.Count > 1)
+                        _parent.RemoveWord(searchWord.Indexes);
                     continue;
 
                 }
-                uSplit = OptionType(word.UText.ToUpper());
+                uSplit = OptionType(word.Text.ToUpper());
                 if (uSplit.IsValid)
                 {
-                    searchWord.IsRecognized = true;
-                    searchWord.KWType = uSplit.KeyWordType;
-                    if (searchWord.Positions.Count > 1)
-                        _parent.RemoveWord(searchWord.Positions);
+                    searchWord.IsProcessed = true;
+                    searchWord.SearchType = uSplit.KeyWordType;
+                    if (searchWord.Indexes.Count > 1)
+                        _parent.RemoveWord(searchWord.Indexes);
                     continue;
 
                 }
-                uSplit = ExpiryDate(word.UText.ToUpper());
+                uSplit = ExpiryDate(word.Text.ToUpper());
                 if (uSplit.IsValid)
                 {
                     // The normalized date replaces the typed text, so GetCashScrips later reads
                     // the day-MON-year form. Unlike the branches above, repeated positions of this
                     // word are not removed here.
-                    searchWord.UText = uSplit.UValue;
-                    searchWord.IsRecognized = true;
-                    searchWord.KWType = uSplit.KeyWordType;
+                    searchWord.Text = uSplit.UValue;
+                    searchWord.IsProcessed = true;
+                    searchWord.SearchType = uSplit.KeyWordType;
                     continue;
 
                 }
-                // Words with UPos -1 are the exchange words that ExchangeType appends. They skip
+                // Words with Index -1 are the exchange words that ExchangeType appends. They skip
                 // strike and exchange handling.
-                if (word.UPos != -1)
+                if (word.Index != -1)
                 {
-                    uSplit = StrikePrice(word.UText.ToUpper(), word.UPos);
+                    uSplit = StrikePrice(word.Text.ToUpper(), word.Index);
                     if (uSplit.IsValid)
                     {
-                        searchWord.IsRecognized = true;
-                        searchWord.KWType = uSplit.KeyWordType;
+                        searchWord.IsProcessed = true;
+                        searchWord.SearchType = uSplit.KeyWordType;
                         continue;
                     }
                     // The result is ignored. For a numeric code this only appends a recognized
                     // exchange word, and it always reports invalid, so the word falls through to
                     // the money type check.
-                    ExchangeType(word.UText.ToUpper(), word.UPos);
+                    ExchangeType(word.Text.ToUpper(), word.Index);
                 }
-                uSplit = MoneyType(word.UText.ToUpper());
+                uSplit = MoneyType(word.Text.ToUpper());
                 if (uSplit.IsValid)
                 {
-                    searchWord.IsRecognized = true;
-                    searchWord.KWType = uSplit.KeyWordType;
-                    if (searchWord.Positions.Count > 1)
-                        _parent.RemoveWord(searchWord.Positions);
+                    searchWord.IsProcessed = true;
+                    searchWord.SearchType = uSplit.KeyWordType;
+                    if (searchWord.Indexes.Count > 1)
+                        _parent.RemoveWord(searchWord.Indexes);
                 }
                 else if (!uSplit.IsValid)
                 {
                     // An exchange alias is accepted only after every other recognizer has failed.
                     // Anything else is marked plain text and stays unrecognized.
-                    if (searchWord.UPos != -1)
+                    if (searchWord.Index != -1)
                     {
-                        if (IsExchange(word.UText.ToUpper()))
+                        if (IsExchange(word.Text.ToUpper()))
                         {
-                            searchWord.IsRecognized = true;
-                            searchWord.KWType = KeyWordType.Exchange;
+                            searchWord.IsProcessed = true;
+                            searchWord.SearchType = KeyWordType.Exchange;
                         }
                         else
                         {
-                            searchWord.IsRecognized = false;
-                            searchWord.KWType = KeyWordType.UText;
+                            searchWord.IsProcessed = false;
+                            searchWord.SearchType = KeyWordType.UText;
                         }
                     }
                 }
@@ -222,12 +222,12 @@ namespace Pelralix.TradeTiger.Tools
             List<string> recognizedNames = new List<string>();
             for (int i = 0; i < searchWords.Count; i++)
             {
-                if (searchWords[i].KWType == KeyWordType.ScripName)
-                    scripNames.Add(searchWords[i].UText);
+                if (searchWords[i].SearchType == KeyWordType.ScripName)
+                    scripNames.Add(searchWords[i].Text);
             }
             foreach (var search in searchWords.Where(ContainsAct))
             {
-                indices.Add(_exchangeTypes[search.UText.ToUpper()].ToString());
+                indices.Add(_exchangeTypes[search.Text.ToUpper()].ToString());
             }
             List<ScripDetail> cashScrips = new List<ScripDetail>();
             bool isCash = GetCashScrips(ref cashScrips, scripNames, ref recognizedNames);
@@ -301,11 +301,11 @@ namespace Pelralix.TradeTiger.Tools
                                 if(word != null)
                                 {
                                     int code;
-                                    bool isCode = int.TryParse(word.UText, out code);
+                                    bool isCode = int.TryParse(word.Text, out code);
                                     if(isCode)
                                     {
                                         DerScripMaster droScrip;
-                                        bool isSuccess = MarketData.NFScripmaster.TryGetValue(word.UText, out droScrip);
+                                        bool isSuccess = MarketData.NFScripmaster.TryGetValue(word.Text, out droScrip);
                                         if(isSuccess)
                                         {
                                             ScripDetail sDetail = new ScripDetail();
@@ -443,20 +443,20 @@ namespace Pelralix.TradeTiger.Tools
             // with that text, so they are not reported as unknown below.
             for (int i = 0; i < recognizedNames.Count; i++)
             {
-                SearchWord recognizedWord = searchWords.FirstOrDefault(x => x.UText == recognizedNames[i]);
-                recognizedWord.IsRecognized = true;
+                SearchWord recognizedWord = searchWords.FirstOrDefault(x => x.Text == recognizedNames[i]);
+                recognizedWord.IsProcessed = true;
             }
             for (int i = 0; i < searchWords.Count; i++)
             {
-                if (searchWords[i].Positions != null)
+                if (searchWords[i].Indexes != null)
                 {
                     // Only words seen at exactly one position are reported. Repeated words and
-                    // words whose Positions is null are left out.
-                    if (searchWords[i].Positions.Count == 1)
+                    // words whose Indexes is null are left out.
+                    if (searchWords[i].Indexes.Count == 1)
                     {
-                        if (!searchWords[i].IsRecognized)
+                        if (!searchWords[i].IsProcessed)
                         {
-                            ssInput.UnrecognizedWords.Add(searchWords[i].UText);
+                            ssInput.UnrecognizedWords.Add(searchWords[i].Text);
                         }
                     }
                 }
@@ -486,27 +486,27 @@ namespace Pelralix.TradeTiger.Tools
                 // is used below.
                 foreach (var word in _parent.lstSearchWords.Where(ContainsExTy))
                 {
-                    expiryTypes.Add(_expiryTypes[word.UText.ToUpper()].ToString());
+                    expiryTypes.Add(_expiryTypes[word.Text.ToUpper()].ToString());
                 }
                 foreach (var word in _parent.lstSearchWords.Where(ContainsOpTy))
                 {
-                    optionTypes.Add(_optionTypes[word.UText.ToUpper()].ToString());
+                    optionTypes.Add(_optionTypes[word.Text.ToUpper()].ToString());
                 }
                 foreach (var word in _parent.lstSearchWords.Where(ContainsEpD))
                 {
-                    expiryDates.Add(word.UText.ToUpper());
+                    expiryDates.Add(word.Text.ToUpper());
                 }
                 foreach (var word in _parent.lstSearchWords.Where(ContainsSP))
                 {
-                    strikePrices.Add(word.UText.ToUpper());
+                    strikePrices.Add(word.Text.ToUpper());
                 }
                 foreach (var word in _parent.lstSearchWords.Where(ContainsMT))
                 {
-                    moneyTypes.Add(word.UText.ToUpper());
+                    moneyTypes.Add(word.Text.ToUpper());
                 }
                 foreach (var word in _parent.lstSearchWords.Where(ContainsExchg))
                 {
-                    exchanges.Add(word.UText.ToUpper());
+                    exchanges.Add(word.Text.ToUpper());
                 }
 
                 bool noExchange = true;
@@ -776,7 +776,7 @@ namespace Pelralix.TradeTiger.Tools
         }
         /// <summary>
         /// Only numeric text is checked, against scrip codes in the order NC, BC, NF, BF, NR, RM.
-        /// The first master holding the code adds a recognized exchange word with UPos -1 to
+        /// The first master holding the code adds a recognized exchange word with Index -1 to
         /// lstSearchWords.
         /// </summary>
         private SearchSplit ExchangeType(string text, int uPos)
@@ -790,60 +790,60 @@ namespace Pelralix.TradeTiger.Tools
                 {
                     _parent.lstSearchWords.Add(new SearchWord()
                     {
-                        UPos = -1,
-                        IsRecognized = true,
-                        KWType = KeyWordType.Exchange,
-                        UText = "NC"
+                        Index = -1,
+                        IsProcessed = true,
+                        SearchType = KeyWordType.Exchange,
+                        Text = "NC"
                     });
                 }
                 else if (MarketData.BCScripmaster.FirstOrDefault(x => x.Value.ScripCode == code.ToString()).Value != null)
                 {
                     _parent.lstSearchWords.Add(new SearchWord()
                     {
-                        UPos = -1,
-                        IsRecognized = true,
-                        KWType = KeyWordType.Exchange,
-                        UText = "BC"
+                        Index = -1,
+                        IsProcessed = true,
+                        SearchType = KeyWordType.Exchange,
+                        Text = "BC"
                     });
                 }
                 else if (MarketData.NFScripmaster.FirstOrDefault(x => x.Value.ScripCode == code.ToString()).Value != null)
                 {
                     _parent.lstSearchWords.Add(new SearchWord()
                     {
-                        UPos = -1,
-                        IsRecognized = true,
-                        KWType = KeyWordType.Exchange,
-                        UText = "NF"
+                        Index = -1,
+                        IsProcessed = true,
+                        SearchType = KeyWordType.Exchange,
+                        Text = "NF"
                     });
                 }
                 else if (MarketData.BFScripmaster.FirstOrDefault(x => x.Value.ScripCode == code.ToString()).Value != null)
                 {
                     _parent.lstSearchWords.Add(new SearchWord()
                     {
-                        UPos = -1,
-                        IsRecognized = true,
-                        KWType = KeyWordType.Exchange,
-                        UText = "BF"
+                        Index = -1,
+                        IsProcessed = true,
+                        SearchType = KeyWordType.Exchange,
+                        Text = "BF"
                     });
                 }
                 else if (MarketData.NRScripmaster.FirstOrDefault(x => x.Value.ScripCode == code.ToString()).Value != null)
                 {
                     _parent.lstSearchWords.Add(new SearchWord()
                     {
-                        UPos = -1,
-                        IsRecognized = true,
-                        KWType = KeyWordType.Exchange,
-                        UText = "NR"
+                        Index = -1,
+                        IsProcessed = true,
+                        SearchType = KeyWordType.Exchange,
+                        Text = "NR"
                     });
                 }
                 else if (MarketData.RMScripmaster.FirstOrDefault(x => x.Value.ScripCode == code.ToString()).Value != null)
                 {
                     _parent.lstSearchWords.Add(new SearchWord()
                     {
-                        UPos = -1,
-                        IsRecognized = true,
-                        KWType = KeyWordType.Exchange,
-                        UText = "RM"
+                        Index = -1,
+                        IsProcessed = true,
+                        SearchType = KeyWordType.Exchange,
+                        Text = "RM"
                     });
                 }
             }
@@ -899,18 +899,18 @@ namespace Pelralix.TradeTiger.Tools
                 if (isValidOptType)
                 {
                     success = true;
-                    if (_dictStrikePrices.ContainsKey(swOptType.UText.ToUpper()))
+                    if (_dictStrikePrices.ContainsKey(swOptType.Text.ToUpper()))
                     {
                         // The strike is stored as res.ToString(), so "17000.0" and "17000" both
                         // become "17000" and are kept once per scrip.
-                        if (!_dictStrikePrices[swOptType.UText.ToUpper()].Contains(res.ToString()))
+                        if (!_dictStrikePrices[swOptType.Text.ToUpper()].Contains(res.ToString()))
                         {
-                            _dictStrikePrices[swOptType.UText.ToUpper()].Add(res.ToString());
+                            _dictStrikePrices[swOptType.Text.ToUpper()].Add(res.ToString());
                         }
                     }
                     else
                     {
-                        _dictStrikePrices.Add(swOptType.UText.ToUpper(), new List<string> { res.ToString() });
+                        _dictStrikePrices.Add(swOptType.Text.ToUpper(), new List<string> { res.ToString() });
                     }
                 }
             }
@@ -1033,30 +1033,30 @@ namespace Pelralix.TradeTiger.Tools
             string returnScrip = string.Empty;
             // A numeric word is turned into a name through the NC, BC, NR and then RM codes. NF
             // codes are not looked up here.
-            if (int.TryParse(sWord.UText, out t))
+            if (int.TryParse(sWord.Text, out t))
             {
-                var scrip1 = MarketData.NCScripmaster.Values.FirstOrDefault(x => x.ScripCode == sWord.UText);
+                var scrip1 = MarketData.NCScripmaster.Values.FirstOrDefault(x => x.ScripCode == sWord.Text);
                 if (scrip1 != null)
                 {
                     returnScrip = scrip1.Name;
                 }
                 else
                 {
-                    var scrip2 = MarketData.BCScripmaster.Values.FirstOrDefault(x => x.ScripCode == sWord.UText);
+                    var scrip2 = MarketData.BCScripmaster.Values.FirstOrDefault(x => x.ScripCode == sWord.Text);
                     if (scrip2 != null)
                     {
                         returnScrip = scrip2.Name;
                     }
                     else
                     {
-                        var scrip4 = MarketData.NRScripmaster.Values.FirstOrDefault(x => x.ScripCode == sWord.UText);
+                        var scrip4 = MarketData.NRScripmaster.Values.FirstOrDefault(x => x.ScripCode == sWord.Text);
                         if (scrip4 != null)
                         {
                             returnScrip = ((ScripMaster)scrip4).Name;
                         }
                         else
                         {
-                            var scrip5 = MarketData.RMScripmaster.Values.FirstOrDefault(x => x.ScripCode == sWord.UText);
+                            var scrip5 = MarketData.RMScripmaster.Values.FirstOrDefault(x => x.ScripCode == sWord.Text);
                             if (scrip5 != null)
                             {
                                 returnScrip = ((ScripMaster)scrip5).Name;
@@ -1067,7 +1067,7 @@ namespace Pelralix.TradeTiger.Tools
             }
             else
             {
-                returnScrip = sWord.UText;
+                returnScrip = sWord.Text;
             }
             bool isSuccess = false;
             // An NC name accepts the strike only if an NF contract with the same name has exactly
@@ -1200,39 +1200,39 @@ namespace Pelralix.TradeTiger.Tools
         }
         private static bool ContainsAct(SearchWord sword)
         {
-            return sword.KWType == KeyWordType.Exchange;
+            return sword.SearchType == KeyWordType.Exchange;
         }
         private static bool ContainsScpN(SearchWord sword)
         {
-            return sword.KWType == KeyWordType.ScripName;
+            return sword.SearchType == KeyWordType.ScripName;
         }
         private static bool ContainsExTy(SearchWord sword)
         {
-            return sword.KWType == KeyWordType.ExpiryType;
+            return sword.SearchType == KeyWordType.ExpiryType;
         }
         private static bool ContainsOpTy(SearchWord sword)
         {
-            return sword.KWType == KeyWordType.OptionType;
+            return sword.SearchType == KeyWordType.OptionType;
         }
         private static bool ContainsEpD(SearchWord sword)
         {
-            return sword.KWType == KeyWordType.ExpiryDate;
+            return sword.SearchType == KeyWordType.ExpiryDate;
         }
         private static bool ContainsSP(SearchWord sword)
         {
-            return sword.KWType == KeyWordType.StrikePrice;
+            return sword.SearchType == KeyWordType.StrikePrice;
         }
         private static bool ContainsMT(SearchWord sword)
         {
-            return sword.KWType == KeyWordType.MoneyType;
+            return sword.SearchType == KeyWordType.MoneyType;
         }
         private static bool ContainsExchg(SearchWord sword)
         {
-            return sword.KWType == KeyWordType.Exchange;
+            return sword.SearchType == KeyWordType.Exchange;
         }
         private static bool ContainsSN(SearchWord sword)
         {
-            return sword.KWType == KeyWordType.ScripName;
+            return sword.SearchType == KeyWordType.ScripName;
         }
     }
 }

@@ -62,9 +62,9 @@ namespace Pelralix.TradeTiger.Tools
                 // SmartSearchWindow makes this throw, and nothing is added.
                 if (_SmartSearchWindow.lstSearchWords.Count > 0)
                 {
-                    SearchWord _ExchWord = _SmartSearchWindow.lstSearchWords.FirstOrDefault(pre => pre.KeyWordType == SSConstants.KeyWordType.Exchange);
+                    SearchWord _ExchWord = _SmartSearchWindow.lstSearchWords.FirstOrDefault(pre => pre.SearchType == SSConstants.KeyWordType.Exchange);
                     if (_ExchWord != null)
-                        this.m_Params.Add(SSConstants.SS_Params.Exchange, Convert.ToString(SSKeywordMap.Exchanges[_ExchWord.Value.ToString()]).ToUpper());
+                        this.m_Params.Add(SSConstants.SS_Params.Exchange, Convert.ToString(SSKeywordMap.Exchanges[_ExchWord.Text.ToString()]).ToUpper());
                 }
 
                 // Reached only if the exchange step did not throw. Only the first scrip becomes

@@ -106,13 +106,13 @@ namespace Pelralix.TradeTiger.Tools
                     {
                         // A word may match both tables and add to both. A second word for the same
                         // key throws, stopping the loop with earlier entries kept.
-                        if (rEarningType.ContainsKey(SearchWords[i].Word.ToUpper()))
+                        if (rEarningType.ContainsKey(SearchWords[i].Text.ToUpper()))
                         {
-                            parameters.Add(SSConstants.SS_Params.EarningsType, (int)rEarningType[SearchWords[i].Word.ToUpper()]);
+                            parameters.Add(SSConstants.SS_Params.EarningsType, (int)rEarningType[SearchWords[i].Text.ToUpper()]);
                         }
-                        if (rEarningsIndicator.ContainsKey(SearchWords[i].Word.ToUpper()))
+                        if (rEarningsIndicator.ContainsKey(SearchWords[i].Text.ToUpper()))
                         {
-                            parameters.Add(SSConstants.SS_Params.EarningStatus, (int)rEarningsIndicator[SearchWords[i].Word.ToUpper()]);
+                            parameters.Add(SSConstants.SS_Params.EarningStatus, (int)rEarningsIndicator[SearchWords[i].Text.ToUpper()]);
                         }
                     }
                 }

@@ -92,9 +92,9 @@ namespace Pelralix.TradeTiger.Tools
                     {
                         // Only one MacroStatus entry fits. A second matching word throws on Add,
                         // ending the loop with earlier entries kept.
-                        if (rEvents.ContainsKey(SearchWords[i].Word.ToUpper()))
+                        if (rEvents.ContainsKey(SearchWords[i].Text.ToUpper()))
                         {
-                            parameters.Add(SSConstants.SS_Params.MacroStatus, (int)rEvents[SearchWords[i].Word.ToUpper()]);
+                            parameters.Add(SSConstants.SS_Params.MacroStatus, (int)rEvents[SearchWords[i].Text.ToUpper()]);
                         }
                     }
                 }

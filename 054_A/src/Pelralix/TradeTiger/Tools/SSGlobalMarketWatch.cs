@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.Tools
             if (Window.ModuleList.ContainsKey(SSConstants.SS_Modules.GLOBALMARKETWATCH))
             {
                 SearchWord word = Window.ModuleList[SSConstants.SS_Modules.GLOBALMARKETWATCH] as SearchWord;
-                this._params.Add(SSConstants.SS_Params.LoadGlobalScriplist, word.Value.ToString());
+                this._params.Add(SSConstants.SS_Params.LoadGlobalScriplist, word.Text.ToString());
             }
             else if (screenItems.Count > 0)
             {

@@ -22,7 +22,7 @@ namespace Pelralix.TradeTiger.Tools
             if (Window.ModuleList.ContainsKey(SSConstants.SS_Modules.MARKETWATCH))
             {
                 SearchWord word = Window.ModuleList[SSConstants.SS_Modules.MARKETWATCH] as SearchWord;
-                this._params.Add(SSConstants.SS_Params.LoadLocalScriplist, word.Value.ToString());
+                this._params.Add(SSConstants.SS_Params.LoadLocalScriplist, word.Text.ToString());
             }
             else if (screenItems.Count > 0)
             {

@@ -62,9 +62,9 @@ namespace Pelralix.TradeTiger.Tools
             {
                 if (_SmartSearchWindow.lstSearchWords.Count > 0)
                 {
-                    SearchWord _ExchWord = _SmartSearchWindow.lstSearchWords.FirstOrDefault(pre => pre.KeyWordType == SSConstants.KeyWordType.Exchange);
+                    SearchWord _ExchWord = _SmartSearchWindow.lstSearchWords.FirstOrDefault(pre => pre.SearchType == SSConstants.KeyWordType.Exchange);
                     if (_ExchWord != null)
-                        this.m_Params.Add(SSConstants.SS_Params.Exchange, Convert.ToString(SSKeywordMap.Exchanges[_ExchWord.Value.ToString()]).ToUpper());
+                        this.m_Params.Add(SSConstants.SS_Params.Exchange, Convert.ToString(SSKeywordMap.Exchanges[_ExchWord.Text.ToString()]).ToUpper());
                 }
 
                 // Reached only if the exchange lookup did not throw. Only the first scrip is used.
@@ -79,9 +79,9 @@ namespace Pelralix.TradeTiger.Tools
                 {
                     for (int i = 0; i < SearchWords.Count; i++)
                     {
-                        if (m_dicProductType.ContainsKey(SearchWords[i].Value.ToString()))
+                        if (m_dicProductType.ContainsKey(SearchWords[i].Text.ToString()))
                         {
-                            this.m_Params.Add(SSConstants.SS_Params.ProductType, this.m_dicProductType[SearchWords[i].Value.ToString()]);
+                            this.m_Params.Add(SSConstants.SS_Params.ProductType, this.m_dicProductType[SearchWords[i].Text.ToString()]);
                         }
                     }
                 }

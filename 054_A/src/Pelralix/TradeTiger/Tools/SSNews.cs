@@ -103,13 +103,13 @@ namespace Pelralix.TradeTiger.Tools
                     // kept.
                     for (int i = 0; i < SearchWords.Count; i++)
                     {
-                        if (rNewsPeriod.ContainsKey(SearchWords[i].Word.ToUpper()))
+                        if (rNewsPeriod.ContainsKey(SearchWords[i].Text.ToUpper()))
                         {
-                            parameters.Add(SSConstants.SS_Params.NewsType, (int)rNewsPeriod[SearchWords[i].Word.ToUpper()]);
+                            parameters.Add(SSConstants.SS_Params.NewsType, (int)rNewsPeriod[SearchWords[i].Text.ToUpper()]);
                         }
-                        if (rNewsType.ContainsKey(SearchWords[i].Word.ToUpper()))
+                        if (rNewsType.ContainsKey(SearchWords[i].Text.ToUpper()))
                         {
-                            parameters.Add(SSConstants.SS_Params.NewsPeriod, (int)rNewsType[SearchWords[i].Word.ToUpper()]);
+                            parameters.Add(SSConstants.SS_Params.NewsPeriod, (int)rNewsType[SearchWords[i].Text.ToUpper()]);
                         }
                     }
                 }

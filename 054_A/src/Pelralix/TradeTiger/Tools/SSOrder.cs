@@ -83,9 +83,9 @@ namespace Pelralix.TradeTiger.Tools
             {
                 if (_SmartSearchWindow.lstSearchWords.Count > 0)
                 {
-                    SearchWord _ExchWord = _SmartSearchWindow.lstSearchWords.FirstOrDefault(pre => pre.KeyWordType == SSConstants.KeyWordType.Exchange);
+                    SearchWord _ExchWord = _SmartSearchWindow.lstSearchWords.FirstOrDefault(pre => pre.SearchType == SSConstants.KeyWordType.Exchange);
                     if (_ExchWord != null)
-                        this.m_Params.Add(SSConstants.SS_Params.Exchange, Convert.ToString(SSKeywordMap.Exchanges[_ExchWord.Value.ToString()]).ToUpper());
+                        this.m_Params.Add(SSConstants.SS_Params.Exchange, Convert.ToString(SSKeywordMap.Exchanges[_ExchWord.Text.ToString()]).ToUpper());
                 }
 
                 // Reached only if the exchange lookup did not throw. Only the first scrip is used.
@@ -101,17 +101,17 @@ namespace Pelralix.TradeTiger.Tools
                 {
                     for (int i = 0; i < SearchWords.Count; i++)
                     {
-                        if (m_dicOrderStatus.ContainsKey(SearchWords[i].Value.ToString()))
+                        if (m_dicOrderStatus.ContainsKey(SearchWords[i].Text.ToString()))
                         {
-                            this.m_Params.Add(SSConstants.SS_Params.OrderStatus, this.m_dicOrderStatus[SearchWords[i].Value.ToString()]);
+                            this.m_Params.Add(SSConstants.SS_Params.OrderStatus, this.m_dicOrderStatus[SearchWords[i].Text.ToString()]);
                         }
-                        if (m_dicBuySellType.ContainsKey(SearchWords[i].Value.ToString()))
+                        if (m_dicBuySellType.ContainsKey(SearchWords[i].Text.ToString()))
                         {
-                            this.m_Params.Add(SSConstants.SS_Params.BuySellType, this.m_dicBuySellType[SearchWords[i].Value.ToString()]);
+                            this.m_Params.Add(SSConstants.SS_Params.BuySellType, this.m_dicBuySellType[SearchWords[i].Text.ToString()]);
                         }
-                        if (m_dicOrderType.ContainsKey(SearchWords[i].Value.ToString()))
+                        if (m_dicOrderType.ContainsKey(SearchWords[i].Text.ToString()))
                         {
-                            this.m_Params.Add(SSConstants.SS_Params.OrderType, this.m_dicOrderType[SearchWords[i].Value.ToString()]);
+                            this.m_Params.Add(SSConstants.SS_Params.OrderType, this.m_dicOrderType[SearchWords[i].Text.ToString()]);
                         }
                     }
                 }

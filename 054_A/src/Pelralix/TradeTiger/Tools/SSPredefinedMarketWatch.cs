@@ -18,7 +18,7 @@ namespace Pelralix.TradeTiger.Tools
             if (window.ModuleList.ContainsKey(SSConstants.SS_Modules.PREDEFINEDMARKETWATCH))
             {
                 SearchWord word = window.ModuleList[SSConstants.SS_Modules.PREDEFINEDMARKETWATCH] as SearchWord;
-                this._params.Add(SSConstants.SS_Params.PredefinedMarketWatchName, word.Value.ToString());
+                this._params.Add(SSConstants.SS_Params.PredefinedMarketWatchName, word.Text.ToString());
             }
             // Only the first Exchange keyword is used; any later ones are ignored.
             SearchWord exchangeWord = SearchWords.FirstOrDefault<SearchWord>(e => e.SearchWordMappedType == SSConstants.KeyWordType.Exchange);

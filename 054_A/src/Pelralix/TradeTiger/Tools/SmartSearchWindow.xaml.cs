@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.Tools
                 if (iSP.Command.Count == 0)
                 {
                     var csSerachFound =
-                        this.lstSearchWords.FirstOrDefault(o => o.isProcessed && o.keyWordType == SSConstants.KeyWordType.ModuleName);
+                        this.lstSearchWords.FirstOrDefault(o => o.IsProcessed && o.SearchType == SSConstants.KeyWordType.ModuleName);
                     if (csSerachFound != null)
                     {
                         iSP.Command.Add(SSConstants.SS_Command.Open);
@@ -227,11 +227,11 @@ namespace Pelralix.TradeTiger.Tools
                     intSearchID = intSearchID + 1;
                     this.lstInputWords.Add(new SearchWord()
                     {
-                        SearchWID = intSearchID,
-                        isProcessed = false,
-                        childProcessed = new List<int> { intSearchID },
-                        keyWordType = SSConstants.KeyWordType.None,
-                        Name = values[iStrCnt]
+                        Index = intSearchID,
+                        IsProcessed = false,
+                        Indexes = new List<int> { intSearchID },
+                        SearchType = SSConstants.KeyWordType.None,
+                        Text = values[iStrCnt]
                     });
                 }
             }
@@ -257,31 +257,31 @@ namespace Pelralix.TradeTiger.Tools
                 var LstSWD = Lst.OrderByDescending(sw => sw.Count).ToList();
                 foreach (var csearchP in LstSWD)
                 {
-                    var csSerachFound = this.lstSearchWords.FirstOrDefault(w => w.SearchWID == csearchP.SearchWID);
+                    var csSerachFound = this.lstSearchWords.FirstOrDefault(w => w.Index == csearchP.Index);
                     if (csSerachFound == null)
                         continue;
-                    if (csSerachFound.childProcessed.Count > 1 && this.IsChildProcessed(csSerachFound)) continue;
+                    if (csSerachFound.Indexes.Count > 1 && this.IsChildProcessed(csSerachFound)) continue;
 
                     // With no ssi, KeyWordSearch only checks the keyword table,
                     // case-insensitively, and returns Valid false rather than null on no match.
-                    var SplitSearch = this.KeyWordSearch(csearchP.Name.ToUpper(), null);
-                    if (SplitSearch.Valid != true) continue;
+                    var SplitSearch = this.KeyWordSearch(csearchP.Text.ToUpper(), null);
+                    if (SplitSearch.IsValid != true) continue;
                     this.SearchFilling(iSP, SplitSearch);
-                    csSerachFound.isProcessed = true;
+                    csSerachFound.IsProcessed = true;
 
-                    csSerachFound.keyWordType = SSConstants.KeyWordType.ModuleName;
+                    csSerachFound.SearchType = SSConstants.KeyWordType.ModuleName;
 
                     // Only the first keyword match is used; the loop always stops after it.
-                    if (csSerachFound.childProcessed.Count <= 1) break;
+                    if (csSerachFound.Indexes.Count <= 1) break;
                     // Reaching here with more than one child means IsChildProcessed found every
                     // child ID, so SetProcessedtoChild finds each of them.
-                    this.SetProcessedtoChild(csSerachFound.childProcessed);
+                    this.SetProcessedtoChild(csSerachFound.Indexes);
                     break;
                 }
 
                 // Words not matched as keywords are passed on to FillModules.
                 var lstcsearch =
-                    LstSWD.Where(x => x.isProcessed == false && x.keyWordType == SSConstants.KeyWordType.None).ToList();
+                    LstSWD.Where(x => x.IsProcessed == false && x.SearchType == SSConstants.KeyWordType.None).ToList();
                 var oFillMsList = new FillModules(this, lstcsearch);
                 oFillMsList.filldata(ref iSP);
                 if (this.GetModule != null)
@@ -375,25 +375,25 @@ namespace Pelralix.TradeTiger.Tools
             {
                 for (var j = i; j < liq; j++)
                 {
-                    str.Append(sWords[j].Name);
-                    vp.Add(sWords[j].SearchWID);
+                    str.Append(sWords[j].Text);
+                    vp.Add(sWords[j].Index);
                 }
                 if (liq == 0)
                     break;
                 if (str.ToString().Length == 0)
                     break;
-                var sl = this.lstInputWords.FirstOrDefault(sw => sw.Name == str.ToString());
+                var sl = this.lstInputWords.FirstOrDefault(sw => sw.Text == str.ToString());
                 // A run whose joined text equals a typed word is not added; for "A B AB" the run
                 // A+B is dropped.
                 if (sl == null)
                 {
                     var sw = new SearchWord
                     {
-                        SearchWID = -1,
-                        childProcessed = vp.ToList(),
-                        isProcessed = false,
-                        keyWordType = SSConstants.KeyWordType.None,
-                        Name = str.ToString().TrimEnd()
+                        Index = -1,
+                        Indexes = vp.ToList(),
+                        IsProcessed = false,
+                        SearchType = SSConstants.KeyWordType.None,
+                        Text = str.ToString().TrimEnd()
                     };
                     this.lstSearchWords.Add(sw);
                 }
@@ -423,9 +423,9 @@ namespace Pelralix.TradeTiger.Tools
 
             var val = false;
             SearchWord csSerach;
-            for (var childCnt = 0; childCnt < sw.childProcessed.Count; childCnt++)
+            for (var childCnt = 0; childCnt < sw.Indexes.Count; childCnt++)
             {
-                csSerach = this.lstSearchWords.FirstOrDefault(w => w.SearchWID == sw.childProcessed[childCnt]);
+                csSerach = this.lstSearchWords.FirstOrDefault(w => w.Index == sw.Indexes[childCnt]);
                 if (csSerach == null)
                 {
                     return true;
@@ -444,16 +444,16 @@ namespace Pelralix.TradeTiger.Tools
             var ret = new SearchSplit();
             if (ssi == null)
             {
-                var kwd = this.lstSearchKeyWords.FirstOrDefault(s => s.Name.ToUpper() == key);
+                var kwd = this.lstSearchKeyWords.FirstOrDefault(s => s.Keyword.ToUpper() == key);
                 if (kwd != null)
                 {
-                    ret.Name = kwd.Module.ToString();
-                    ret.keyWordType = SSConstants.KeyWordType.ModuleName;
-                    ret.Valid = true;
+                    ret.UValue = kwd.ModuleName.ToString();
+                    ret.KeyWordType = SSConstants.KeyWordType.ModuleName;
+                    ret.IsValid = true;
                     return ret;
                 }
-                ret.keyWordType = SSConstants.KeyWordType.None;
-                ret.Valid = false;
+                ret.KeyWordType = SSConstants.KeyWordType.None;
+                ret.IsValid = false;
                 return ret;
             }
 
@@ -466,9 +466,9 @@ namespace Pelralix.TradeTiger.Tools
             {
                 ssm = (SSConstants.SS_Modules)Enum.Parse(typeof(SSConstants.SS_Modules), key);
                 ssi.Module.Add(ssm);
-                ret.Name = ssm.ToString();
-                ret.keyWordType = SSConstants.KeyWordType.ModuleName;
-                ret.Valid = true;
+                ret.UValue = ssm.ToString();
+                ret.KeyWordType = SSConstants.KeyWordType.ModuleName;
+                ret.IsValid = true;
                 return ret;
             }
             return null;
@@ -480,7 +480,7 @@ namespace Pelralix.TradeTiger.Tools
                 return;
             var key = ssi.OnEnterCmd.Module;
             var csSerachFound =
-                 this.lstSearchKeyWords.FirstOrDefault(s => s.Module == key);
+                 this.lstSearchKeyWords.FirstOrDefault(s => s.ModuleName == key);
         }
 
 
@@ -492,16 +492,16 @@ namespace Pelralix.TradeTiger.Tools
             try
             {
                 {
-                    switch (spl.keyWordType)
+                    switch (spl.KeyWordType)
                     {
                         case SSConstants.KeyWordType.ModuleName:
                             // Enum.Parse throws for a name that is not a member; the exception is
                             // logged and nothing is added. Other keyword types add nothing.
-                            ssi.Module.Add((SSConstants.SS_Modules)Enum.Parse(typeof(SSConstants.SS_Modules), spl.Name));
+                            ssi.Module.Add((SSConstants.SS_Modules)Enum.Parse(typeof(SSConstants.SS_Modules), spl.UValue));
                             break;
 
                         case SSConstants.KeyWordType.Action:
-                            ssi.Command.Add((SSConstants.SS_Command)Enum.Parse(typeof(SSConstants.SS_Command), spl.Name));
+                            ssi.Command.Add((SSConstants.SS_Command)Enum.Parse(typeof(SSConstants.SS_Command), spl.UValue));
                             break;
 
                     }
@@ -521,8 +521,8 @@ namespace Pelralix.TradeTiger.Tools
             {
                 // Callers must pass only IDs present in lstSearchWords; a missing one leaves
                 // csSerach null and throws.
-                var csSerach = this.lstSearchWords.FirstOrDefault(w => w.SearchWID == list[i]);
-                csSerach.isProcessed = true;
+                var csSerach = this.lstSearchWords.FirstOrDefault(w => w.Index == list[i]);
+                csSerach.IsProcessed = true;
             }
         }
 
