@@ -86,16 +86,16 @@ namespace Pelralix.TradeTiger.Tools
                     // that image afterwards. With ImageCount 4, the ticks show 0, 1, 2, 3.
                     // ImageIndex then equals 4, the last-image flag is set, and later ticks change
                     // nothing.
-                    if ((_AlphaScreenModel.ImageIndex) < _AlphaScreenModel.ImageCount)
+                    if ((_AlphaScreenModel.CurrIndex) < _AlphaScreenModel.TotalImgCount)
                     {
 
-                        ImageSource img = new BitmapImage(new Uri(_AlphaScreenModel.Images[_AlphaScreenModel.ImageIndex].BitmapImage, UriKind.RelativeOrAbsolute));
+                        ImageSource img = new BitmapImage(new Uri(_AlphaScreenModel.LstGallaryItem[_AlphaScreenModel.CurrIndex].ImgPath, UriKind.RelativeOrAbsolute));
                         img_1.Source = img;
-                        setCurrSelectedItem(_AlphaScreenModel.ImageIndex);
-                        _AlphaScreenModel.ImageIndex++;
+                        setCurrSelectedItem(_AlphaScreenModel.CurrIndex);
+                        _AlphaScreenModel.CurrIndex++;
 
-                        if (_AlphaScreenModel.ImageIndex == _AlphaScreenModel.ImageCount)
-                            _AlphaScreenModel.IsCarouselLastImage = true;
+                        if (_AlphaScreenModel.CurrIndex == _AlphaScreenModel.TotalImgCount)
+                            _AlphaScreenModel.IsLastSlide = true;
                     }
                 }));
             }
@@ -116,10 +116,10 @@ namespace Pelralix.TradeTiger.Tools
             {
                 // An index outside Images throws here. The exception is logged, and neither the
                 // image nor ImageIndex changes.
-                ImageSource img = new BitmapImage(new Uri(_AlphaScreenModel.Images[index].BitmapImage, UriKind.RelativeOrAbsolute));
+                ImageSource img = new BitmapImage(new Uri(_AlphaScreenModel.LstGallaryItem[index].ImgPath, UriKind.RelativeOrAbsolute));
 
                 img_1.Source = img;
-                _AlphaScreenModel.ImageIndex = index;
+                _AlphaScreenModel.CurrIndex = index;
                
             }
             catch (Exception ex)
@@ -137,13 +137,13 @@ namespace Pelralix.TradeTiger.Tools
         {
             try
             {
-                for (int i = 0; i < _AlphaScreenModel.ImageCount; i++)
+                for (int i = 0; i < _AlphaScreenModel.TotalImgCount; i++)
                 {
-                    _AlphaScreenModel.Bullets.Add(new ImageNavigation() { IsSelected = false,Indx = i});
+                    _AlphaScreenModel.LstNavigationImg.Add(new ImageNavigation() { IsSelected = false,CurrIndex = i});
                 }
                 // With ImageCount 0 there is no bullet, so Bullets[0] throws and the exception is
                 // logged.
-                _AlphaScreenModel.Bullets[0].IsSelected = true;
+                _AlphaScreenModel.LstNavigationImg[0].IsSelected = true;
             }
             catch (Exception ex)
             {
@@ -165,18 +165,18 @@ namespace Pelralix.TradeTiger.Tools
             try
             {
                 _AlphaScreenModel.ModuleName = Module;
-                _AlphaScreenModel.Images.Clear();
+                _AlphaScreenModel.LstGallaryItem.Clear();
                 // An unknown module name throws KeyNotFoundException here, which is logged, and
                 // Images stays empty.
-                _AlphaScreenModel.ImageCount = AlphaScreenData.DicModules[Module].ImageCount;
-                for (int j = 0; j < _AlphaScreenModel.ImageCount; j++)
+                _AlphaScreenModel.TotalImgCount = AlphaScreenData.DicModules[Module].ImageCount;
+                for (int j = 0; j < _AlphaScreenModel.TotalImgCount; j++)
                 {
                     // File numbers are 1-based while indices are 0-based. For "New_Stock_Screener"
                     // with ImageCount 4, the paths end in New_Stock_Screener_1.jpg through
                     // New_Stock_Screener_4.jpg.
                     appendImageName = (j + 1).ToString();
                     MNameConnection = "/Tools;Component/Images/P.Alpha_Nav_Screen/" + Module + "_" + appendImageName + ".jpg";
-                    _AlphaScreenModel.Images.Add(new ModuleImage() { ModuleName = appendImageName, BitmapImage = MNameConnection });
+                    _AlphaScreenModel.LstGallaryItem.Add(new ModuleImage() { ImgName = appendImageName, ImgPath = MNameConnection });
                 }
             }
             catch (Exception ex)
@@ -213,15 +213,15 @@ namespace Pelralix.TradeTiger.Tools
             try
             {
                 // Leaves exactly one bullet selected. An index outside the list clears them all.
-                for (int i = 0; i < _AlphaScreenModel.Bullets.Count; i++)
+                for (int i = 0; i < _AlphaScreenModel.LstNavigationImg.Count; i++)
                 {
                     if (i == Indx)
                     {
-                        _AlphaScreenModel.Bullets[i].IsSelected = true;
+                        _AlphaScreenModel.LstNavigationImg[i].IsSelected = true;
                     }
                     else
                     {
-                        _AlphaScreenModel.Bullets[i].IsSelected = false;
+                        _AlphaScreenModel.LstNavigationImg[i].IsSelected = false;
                     }
 
                 }
@@ -264,12 +264,12 @@ namespace Pelralix.TradeTiger.Tools
                 if (Module == "Compare_MarketDepth" && !IsDontShowAgainFlag)
                 {
                     if (AlphaScreenData.DicModules.ContainsKey(_AlphaScreenModel.ModuleName))
-                        AlphaScreenData.DicModules[_AlphaScreenModel.ModuleName].IsDontShowAgainFlag = true;
+                        AlphaScreenData.DicModules[_AlphaScreenModel.ModuleName].IsRemindLater = true;
                 }
                 else
                 {
                     if (AlphaScreenData.DicModules.ContainsKey(_AlphaScreenModel.ModuleName))
-                        AlphaScreenData.DicModules[_AlphaScreenModel.ModuleName].IsDontShowAgainFlag = false;
+                        AlphaScreenData.DicModules[_AlphaScreenModel.ModuleName].IsRemindLater = false;
                 }
                 // Runs even when the module is not in DicModules.
                 this.Close();
@@ -293,9 +293,9 @@ namespace Pelralix.TradeTiger.Tools
 
             try
             {
-                for (int i = 0; i < _AlphaScreenModel.Bullets.Count; i++)
+                for (int i = 0; i < _AlphaScreenModel.LstNavigationImg.Count; i++)
                 {
-                    if (_AlphaScreenModel.Bullets[i].IsSelected)
+                    if (_AlphaScreenModel.LstNavigationImg[i].IsSelected)
                     {
                         indx = i;
                     }
@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger.Tools
                     // handler added in the constructor. The re-add below leaves exactly one
                     // subscription.
                     t.Elapsed -= new System.Timers.ElapsedEventHandler(t_Elapsed);
-                    // Uid is bound to the bullet's Indx, its 0-based position.
+                    // Uid is bound to the bullet's CurrIndex, its 0-based position.
                     int indx = Convert.ToInt32(btnNav.Uid);
                     setCurrSelectedItem(indx);
                     DisplayBitmapImage(indx);
@@ -333,8 +333,8 @@ namespace Pelralix.TradeTiger.Tools
                 }
                 // After a click, ImageIndex is the shown image, so the last one is ImageCount - 1.
                 // With ImageCount 8, clicking bullet 7 sets the flag.
-                if (_AlphaScreenModel.ImageIndex == (_AlphaScreenModel.ImageCount - 1))
-                _AlphaScreenModel.IsCarouselLastImage = true;
+                if (_AlphaScreenModel.CurrIndex == (_AlphaScreenModel.TotalImgCount - 1))
+                _AlphaScreenModel.IsLastSlide = true;
 
             }
             catch (Exception ex)
@@ -359,7 +359,7 @@ namespace Pelralix.TradeTiger.Tools
                 switch (e.Key)
                 {
                     case Key.Left:
-                        if (_AlphaScreenModel.ImageIndex > 0)
+                        if (_AlphaScreenModel.CurrIndex > 0)
                         {
                             setCurrSelectedItem(indx - 1);
                             DisplayBitmapImage(indx - 1);
@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger.Tools
                         break;
 
                     case Key.Right:
-                        if (_AlphaScreenModel.ImageIndex < (_AlphaScreenModel.ImageCount - 1))
+                        if (_AlphaScreenModel.CurrIndex < (_AlphaScreenModel.TotalImgCount - 1))
                         {
                             setCurrSelectedItem(indx + 1);
                             DisplayBitmapImage(indx + 1);

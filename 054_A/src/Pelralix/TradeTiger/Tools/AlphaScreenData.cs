@@ -50,22 +50,22 @@ namespace Pelralix.TradeTiger.Tools
             DicModules = new Dictionary<string, Module>();
             DicModules.Add("New_Stock_Screener", new Module
             {
-                Name = "New_Stock_Screener",
+                ModuleHeader = "New_Stock_Screener",
                 ImageCount = 4,
-                IsDontShowAgainFlag = true,
-                IsDontShowChkBoxFlag = false,
-                IsEnabled = true
+                IsRemindLater = true,
+                IsDisplayForCurrSession = false,
+                IsDisplayAfterLogin = true
 
             });
 
 
             DicModules.Add("Compare_MarketDepth", new Module
             {
-                Name = "Compare_MarketDepth",
+                ModuleHeader = "Compare_MarketDepth",
                 ImageCount = 8,
-                IsDontShowAgainFlag = true,
-                IsDontShowChkBoxFlag = false,
-                IsEnabled = false
+                IsRemindLater = true,
+                IsDisplayForCurrSession = false,
+                IsDisplayAfterLogin = false
             });
         }
 
@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger.Tools
 
             try
             {
-                AlphaDataFilePath = TTFoldersPath.PrepareFilePath(FoldersPath.Reference);
+                AlphaDataFilePath = FoldersPath.Reference.AlphaScreenFolderPath;
 
                 // CreateDirectory also creates missing parent folders. Both branches then write
                 // the file.
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.Tools
         {
             try
             {
-                string AlphaDataFilePath = TTFoldersPath.PrepareFilePath(FoldersPath.Reference) + @"\TradeTigerUserInformation.xml";
+                string AlphaDataFilePath = FoldersPath.Reference.AlphaScreenFolderPath + @"\TradeTigerUserInformation.xml";
                 if (File.Exists(AlphaDataFilePath))
                 {
                     Dictionary<string, Module> dicModule = new Dictionary<string, Module>();

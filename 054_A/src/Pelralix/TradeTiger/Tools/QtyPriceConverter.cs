@@ -6,6 +6,7 @@ using System.Windows;
 using Pelralix.TradeTiger.DataModel;
 using System.Windows.Controls;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Logger;
 
 namespace Pelralix.TradeTiger.Tools
 {

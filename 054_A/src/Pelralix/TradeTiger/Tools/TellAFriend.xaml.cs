@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.Tools
                         wp.Credentials = new NetworkCredential(ProxyData.Reference.userId, ProxyData.Reference.password);
                         WebRequest.DefaultWebProxy = wp;
                     }
-                    client.SendMail(emails, customerName, emailId, Global.Constants.ApplicationVersion);
+                    client.SendFeaturesToFriendNew(emails, customerName, emailId, Global.Constants.ApplicationVersion);
                     CustomMessageBox.CustomMessageBox.MessageBoxResult Response = CustomMessageBox.CustomMessageBox.Show(StringResources.COR664, Global.Functions.GetMessagingSystemsResources(),
                                                 CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information );
                     btnTell.IsEnabled = true;
