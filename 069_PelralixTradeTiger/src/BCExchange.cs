@@ -1,6 +1,5 @@
 using FeedStructures;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TraderLibrary;

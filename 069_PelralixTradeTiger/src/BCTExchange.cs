@@ -5,7 +5,6 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TraderLibrary;
 using Pelralix.TradeTiger.TS.Equity;
 using Pelralix.TradeTiger.Utilities;
-using Pelralix.TradeTigerHelper.ValidationHelper;
 using Constants = Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger

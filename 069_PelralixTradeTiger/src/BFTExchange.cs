@@ -1,16 +1,12 @@
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Ignite.TigerIgniteModels;
 using Pelralix.TradeTiger.MFMarketWatch;
-using Pelralix.TradeTiger.OrderReport.Fno;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.ReportServices;
-using Pelralix.TradeTiger.TradeTigerLayer.ConvertionLayer;
 using Pelralix.TradeTiger.TraderLibrary;
 using Pelralix.TradeTiger.TS.Derivatives;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TryrotaryButton;
 
 namespace Pelralix.TradeTiger
 {

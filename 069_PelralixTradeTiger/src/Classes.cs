@@ -5,7 +5,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.Global;
-using TraderLibrary;
 
 namespace Pelralix.TradeTiger
 {

@@ -3,7 +3,6 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Threading;
-using TraderLibrary;
 
 namespace Pelralix.TradeTiger
 {

@@ -1,7 +1,6 @@
 using Pelralix.TradeTiger.Tools;
 using System;
 using System.ComponentModel;
-using TraderLibrary;
 
 namespace Pelralix.TradeTiger
 {

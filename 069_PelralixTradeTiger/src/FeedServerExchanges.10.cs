@@ -21,7 +21,6 @@ using Pelralix.TradeTiger.MarketDepth;
 
 using Pelralix.TradeTiger.MFMarketWatch;
 
-using Pelralix.TradeTiger.ScripMasterDownloader;
 
 using Pelralix.TradeTiger.TraderLibrary;
 

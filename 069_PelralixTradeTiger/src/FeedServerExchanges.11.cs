@@ -4,16 +4,12 @@ using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Downloader;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ignite;
-using Pelralix.TradeTiger.Ignite.Models;
 using Pelralix.TradeTiger.MarketDepth;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.PriceAlert;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.StockBoard;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TraderLibrary;
-using Pelralix.TradeTiger.TraderLibrary.ServiceView;
-using Pelralix.TradeTiger.Watch;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using System;
 using System.Collections.Generic;
@@ -23,18 +19,12 @@ using System.Net.NetworkInformation;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
-using Pelralix.TradeTiger.Login.Credential;
-using Pelralix.TradeTiger.Login.Service;
 using Pelralix.TradeTiger.AdminReport;
 using Pelralix.TradeTiger.MFOrderReport;
 using Pelralix.TradeTiger.Research;
-using Pelralix.TradeTiger.MFOrderReport.OrderReport;
-using WebCrypto;
 using Pelralix.TradeTiger.SpanCalculator;
 using Pelralix.TradeTiger.OrderReport;
-using Pelralix.TradeTiger.NewsandEvents;
 using static Pelralix.TradeTiger.Global.Constants;
-using Pelralix.BackOfficeApi;
 
 
 namespace Pelralix.TradeTiger

@@ -1,4 +1,3 @@
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.TraderLibrary;
 using System;
 using System.Collections.Generic;

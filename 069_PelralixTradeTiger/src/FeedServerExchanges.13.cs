@@ -5,8 +5,6 @@ using System.Windows.Threading;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.TTDebug;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.TraderLibrary;
 
 namespace Pelralix.TradeTiger

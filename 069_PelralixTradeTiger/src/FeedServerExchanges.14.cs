@@ -10,8 +10,6 @@ namespace Pelralix.TradeTiger
 {
     public partial class FeedServerExchanges
     {
-        public NCExchange NCExchange;
-
         private void UpdateNCIndexChange(object sender, string message)
         {
             try

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.TraderLibrary.FeedExchange;
 using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Tools;
 using System.Threading;
@@ -15,7 +14,6 @@ using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.MFMarketWatch;
 using Pelralix.TradeTiger;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 
 namespace Pelralix.TradeTiger
 {

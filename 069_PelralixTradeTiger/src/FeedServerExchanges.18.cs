@@ -4,7 +4,7 @@ using Pelralix.TradeTiger.DataModel;
 
 namespace Pelralix.TradeTiger
 {
-    public class FeedServerExchanges
+    public partial class FeedServerExchanges
     {
         /// <summary>
         /// Maps one market-watch column key to one field of the tick record and parses newVal into

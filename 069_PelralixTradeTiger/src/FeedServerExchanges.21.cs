@@ -1,9 +1,5 @@
-using Pelralix.TradeTiger.Chart.KChart;
-using Pelralix.TradeTiger.Chart.Theme;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Order.CustomGrid;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.Ticker;
 using Pelralix.TradeTiger.Tools;
 using System;

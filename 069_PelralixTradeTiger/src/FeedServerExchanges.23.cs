@@ -7,26 +7,17 @@ namespace Pelralix.TradeTiger
     using System.Reflection;
     using System.Threading;
 
-    using DevExpress.Xpf.Grid;
 
     using FeedStructures;
 
-    using nspring.Thirdparty.threading;
 
     using Pelralix.TradeTiger.AdvanceOptionChain;
-    using Pelralix.TradeTiger.AdvanceOptionChain.CCOmmon;
-    using Pelralix.TradeTiger.ArbitrageOption;
     using Pelralix.TradeTiger.AdvancedMarketSummary;
-    using ActiproSoftware.Windows.Controls.Docking;
     using Pelralix.TradeTiger.Chart;
     using Pelralix.TradeTiger.CustomMessageBox;
     using Pelralix.TradeTiger.Downloader;
-    using Pelralix.TradeTiger.ExportToExcel;
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Global.FileSearching;
-    using Pelralix.TradeTiger.Global.Properties;
     using Pelralix.TradeTiger.Ignite;
-    using Pelralix.TradeTiger.Global.Utilities;
     using Pelralix.TradeTiger.IgniteScanner;
     using System.Resources;
     using System.Windows;
@@ -36,44 +27,30 @@ namespace Pelralix.TradeTiger
     using Pelralix.TradeTiger.MFMarketWatch;
 
     using Pelralix.TradeTiger.MFOrder;
-    using Pelralix.TradeTiger.NewsandEvents;
     using Pelralix.TradeTiger.OptionCalculator;
     using Pelralix.TradeTiger.Order;
     using Pelralix.TradeTiger.OrderServices;
-    using Pelralix.TradeTiger.OrderServices.ClosedPosition;
-    using Pelralix.TradeTiger.OrderServices.OrderEnums;
 
     using Pelralix.TradeTiger.OptionChain;
-    using Pelralix.TradeTiger.TS.Equity.Common.Utilities;
 
     using Pelralix.TradeTiger.Research;
     using Pelralix.TradeTiger.Tools;
     using Pelralix.TradeTiger.TraderLibrary;
-    using Pelralix.TradeTiger.TS.Equity.Common.Interfaces;
-    using Pelralix.TradeTiger.PortFolio;
     using Pelralix.TradeTiger.RelativeStrength;
-    using Pelralix.TradeTiger.RMSPortfolio;
-    using Pelralix.TradeTiger.ScripDetails;
-    using Pelralix.TradeTiger.ScripMasterDownloader;
-    using Pelralix.TradeTiger.ShareConnect;
     using Pelralix.TradeTiger.SheruAmibroker;
     using Pelralix.TradeTiger.SpanCalculator;
-    using Pelralix.TradeTiger.TradeTigerLayer.Global;
     using System.Windows.Controls;
     using Pelralix.TradeTiger.AdminReport;
     using Pelralix.TradeTiger.UserSettings;
 
     using System.Windows.Documents;
     using System.Windows.Controls.Primitives;
-    using NetConnection;
     using System.ServiceModel;
 
     using NetFramework = System.Net;
     using Pelralix.TradeTiger.MarketWatch;
     using Pelralix.TradeTiger.StockBoard;
-    using Pelralix.TradeTiger.Scanner;
     using Pelralix.TradeTiger.BulkOrder;
-    using Pelralix.TradeTiger.RegularOrder;
     using Pelralix.TradeTiger.Ticker;
 
     #endregion

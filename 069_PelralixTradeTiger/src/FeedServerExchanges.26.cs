@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Windows;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.MarketDepth;
-using DataServices;
 
 
 namespace Pelralix.TradeTiger

@@ -6,16 +6,12 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
 
-using ISO.AWTrader;
-using AWTrader.JSonProperty;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.MFMarketWatch;
 using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using Pelralix.TradeTiger.PriceAlert;
-using WSProtocol;
-using WebCrypto;
 using Pelralix.TradeTiger.TS.Equity;
 using Pelralix.TradeTiger.MarketWatch;
 

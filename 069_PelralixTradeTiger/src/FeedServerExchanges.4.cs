@@ -16,9 +16,7 @@ using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.AlertToTrade;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.SpanCalculator;
-using Pelralix.TradeTiger.TS.Equity.Utilities;
 
 
 namespace Pelralix.TradeTiger

@@ -1,12 +1,7 @@
 using Pelralix.TradeTiger.DataModel;
-using DevExpress.Xpf.Core;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.MarketWatch;
-using Pelralix.TradeTiger.NewsandEvents;
 using Pelralix.TradeTiger.TS.Equity;
-using Pelralix.TradeTiger.ScripMasterDownloader;
-using DevExpress.Data.Filtering;
 
 using System;
 using System.Collections.Generic;
@@ -15,7 +10,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.IgniteScanner;
-using TradeTiger.TradeControls;
 using System.Threading;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Tools;

@@ -2,7 +2,6 @@ using Pelralix.TradeTiger.AdvancedMarketSummary;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.TraderLibrary.FeedExchange;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -7,7 +7,6 @@ using System.Threading;
 using Pelralix.TradeTiger.DataModel;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.Tools;
 using FeedExchange = Pelralix.TradeTiger.TraderLibrary.FeedExchange;
 

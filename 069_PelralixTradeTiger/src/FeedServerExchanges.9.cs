@@ -9,7 +9,6 @@ using System.Threading;
 using System.Windows;
 
 using Pelralix.TradeTiger.Ignite;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using System.IO.Compression;
 using Pelralix.TradeTiger.Tools;
 using System.Windows.Controls;

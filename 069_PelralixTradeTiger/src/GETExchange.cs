@@ -10,32 +10,18 @@ using Pelralix.TradeTiger.XltOption;
 using static Pelralix.TradeTiger.Global.Constants;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Pelralix.TradeTiger.BondDetails;
-using Pelralix.TradeTiger.Sherutrader;
-using Gecko;
-using Pelralix.TradeTiger.Links;
 using System.ServiceModel;
 using static Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
 using Pelralix.TradeTiger.DataModel;
 using System.Data;
 using Pelralix.TradeTiger.Downloader;
-using Pelralix.TradeTiger.Chart.quickChart;
 using Pelralix.TradeTiger.Order;
-using static Pelralix.TradeTiger.Ticker.ServersFiles;
 using Pelralix.TradeTiger.Ignite;
-using Pelralix.TradeTiger.QuickGrowV3;
-using Pelralix.TradeTiger.BulkOrderUpload;
-using Pelralix.TradeTiger.XScalpLayer;
-using Grid2D;
 using System.Diagnostics;
-using Pelralix.TradeTiger.TSI;
 using System.Windows;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.TradeHunter;
-using Pelralix.TradeTiger.SocketEngine;
 using Pelralix.TradeTiger.Ticker;
-using Pelralix.TradeTiger.PMS;
-using CefSharp;
 
 namespace Pelralix.TradeTiger
 {

@@ -2,7 +2,6 @@ using Pelralix.TradeTiger.Global;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using TraderLibrary;
 
 namespace Pelralix.TradeTiger
 {

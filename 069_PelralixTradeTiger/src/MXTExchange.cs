@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TS.Commodity;
-using Pelralix.TradeTiger.TS.Commodity.Parser;
 using Pelralix.TradeTiger.TraderLibrary;
 
 namespace Pelralix.TradeTiger

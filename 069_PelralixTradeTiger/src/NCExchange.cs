@@ -1,5 +1,4 @@
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Business_Logic;
 using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.TraderLibrary;
 using System;

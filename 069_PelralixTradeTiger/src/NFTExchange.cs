@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.TS.Derivatives;
-using Debug = Pelralix.TradeTiger.Debugs;
 using Pelralix.TradeTiger.TraderLibrary;
 using Pelralix.TradeTiger.OrderServices;
-using Nspring.Queue;
 using System.Windows;
 
 namespace Pelralix.TradeTiger

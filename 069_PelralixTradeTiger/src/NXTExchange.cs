@@ -1,6 +1,5 @@
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Order;
-using Pelralix.TradeTiger.TradeTigerLayer.TSLogin;
 using Pelralix.TradeTiger.TraderLibrary;
 using Pelralix.TradeTiger.TS.Commodity;
 using System;

@@ -11,7 +11,6 @@ using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ticker;
-using Pelralix.TradeTiger.TraderLibrary.Backup;
 using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger

@@ -14,7 +14,6 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.MarketDepth;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.PortFolioGreeksWatch;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using FeedStructures;
 using Pelralix.TradeTiger.DataModel;

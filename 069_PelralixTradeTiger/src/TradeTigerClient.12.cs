@@ -6,12 +6,9 @@ using System.Windows;
 using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.DataTypes;
 using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.MarketDepth;
 using Pelralix.TradeTiger.TradeTigerLayer;
-using TradeTiger.Global.Services;
-using TradeTiger.Global.Services.User;
 
 namespace Pelralix.TradeTiger
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Net.NetworkInformation;
 using ActiproSoftware.Windows.Controls.Docking;
-using Log4NetWrapper;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;
-using Pelralix.TradeTiger.TraderLibrary.Themeing;
 using MsgBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
 
 namespace Pelralix.TradeTiger

@@ -8,18 +8,13 @@ using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Global;
 using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Tools.Logging;
-using Pelralix.TradeTiger.Tools.Logging.Context;
 using Pelralix.TradeTiger.TraderLibrary;
-using Pelralix.TradeTiger.PreOrderEntry;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.Ticker;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.AdminReport;
 using Pelralix.TradeTiger.UserSettings;
 using Pelralix.TradeTiger.BulkOrder;
-using Pelralix.TradeTiger.EnableandDisableFeature;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.ReportServices;
 using Constants = Pelralix.TradeTiger.Global.Constants;
@@ -29,12 +24,9 @@ using Pelralix.TradeTiger.MFMarketWatch;
 using Pelralix.TradeTiger.MFOrder;
 using Pelralix.TradeTiger.MFAddScrip;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
-using Pelralix.TradeTiger.TestProductTrialDayswise;
 using Pelralix.TradeTiger.TS.Equity;
-using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.MarketWatch;
 using MF = Pelralix.TradeTiger.MFMarketWatch;
-using NE = Pelralix.TradeTiger.NewsandEvents;
 
 namespace Pelralix.TradeTiger
 {

@@ -23,7 +23,6 @@ namespace Pelralix.TradeTiger
 	using Pelralix.TradeTiger.MFMarketWatch;
 	using Pelralix.TradeTiger.AdminReport;
 	using Pelralix.TradeTiger.StockBoard;
-	using Pelralix.TradeTiger.Login;
 	using Pelralix.TradeTiger.MFAddScrip;
 	using Pelralix.TradeTiger.MFOrder;
 	using Pelralix.TradeTiger.UserSettings;
@@ -36,22 +35,17 @@ namespace Pelralix.TradeTiger
 	using Pelralix.TradeTiger.ExchangeIndices;
 	using Pelralix.TradeTiger.ReportServices;
 	using Pelralix.TradeTiger.MFOrderReport;
-	using Pelralix.TradeTiger.NewsandEvents;
 	using Pelralix.TradeTiger.Ignite;
 	using Pelralix.TradeTiger.IgniteScanner;
-	using Pelralix.TradeTiger.AmibrokerToScanner;
 	using Pelralix.TradeTiger.AdvanceOptionChain;
 	using Pelralix.TradeTiger.OptionCalculator;
-	using Pelralix.TradeTiger.AddStgyScrip;
 	using Pelralix.MCastRawSocket;
 	using Pelralix.TradeTiger.PriceAlert;
 	using Pelralix.TradeTiger.Downloader;
 
 	using Pelralix.TradeTiger.TradeTigerLayer;
 	using Pelralix.TradeTiger.TS.Equity;
-	using Pelralix.TradeTiger.OrderData;
 
-	using Pelralix.TradeTiger.ScripMasterDownloader;
 
 	using Pelralix.TradeTiger.TS.MutualFund;
 	using System.Windows.Controls;

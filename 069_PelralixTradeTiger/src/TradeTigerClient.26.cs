@@ -1,6 +1,4 @@
-using nspring.Logging;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Tools;
 using System;

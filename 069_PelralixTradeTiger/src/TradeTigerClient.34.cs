@@ -6,12 +6,10 @@ namespace Pelralix.TradeTiger
 	using Pelralix.TradeTiger.Global;
 	using Pelralix.TradeTiger.Links;
 	using Pelralix.TradeTiger.MarketWatch;
-	using Pelralix.TradeTiger.MarketWatch.Settings;
 	using Pelralix.TradeTiger.OrderReport;
 	using Pelralix.TradeTiger.OrderServices;
 	using Pelralix.TradeTiger.TradeTigerLayer;
 	using Pelralix.TradeTiger.TraderLibrary;
-	using Pelralix.TradeTiger.WebInvoke;
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;

@@ -1,7 +1,6 @@
 using ActiproSoftware.Windows.Controls.Docking;
 using FeedStructures;
 using Pelralix.TradeTiger.AddScrip;
-using Pelralix.TradeTiger.AddStgyScrip;
 using Pelralix.TradeTiger.AdminReport;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
 using Pelralix.TradeTiger.AlertToTrade;
@@ -13,7 +12,6 @@ using Pelralix.TradeTiger.GraphSettings;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.IgniteScanner;
 using Pelralix.TradeTiger.Indices;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.MarketDepth;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.MFAddScrip;

@@ -1,5 +1,4 @@
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TraderLibrary;
 using Pelralix.TradeTiger.UserSettings;

@@ -11,14 +11,6 @@ namespace Pelralix.TradeTiger
 {
     public sealed partial class TradeTigerClient
     {
-        public FNOReportWindow FOOrderRptWindow;
-        public FNOReportWindow TurnOverRptWindow;
-        public FNOReportWindow ULWiseRptWindow;
-        public FNOReportWindow ExcerciseAssignRptwindow;
-        public FNOReportWindow currencyLimitstmtRptWindow;
-        public FNOReportWindow PositionAnalysisRptWindow;
-        public FNOReportWindow CommLimitRptWindow;
-        public FNOReportWindow AllDerivativesRptWindow;
                 
         /// <summary>
         /// Cash report tool window activated

@@ -7,7 +7,6 @@ using System.Timers;
 using System.Data;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.TS.ResearchServices;
 using System.Windows.Input;
 
 using Pelralix.TradeTiger.NewsandEventsNew;

@@ -7,7 +7,6 @@ using System.Windows.Threading;
 using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TraderLibrary;
-using Pelralix.TradeTiger.WindowFactory;
 using Pelralix.TradeTiger.ExchangeIndices;
 using Pelralix.TradeTiger.Indices;
 using Pelralix.TradeTiger.AdminReport;

@@ -7,7 +7,6 @@ namespace Pelralix.TradeTiger
     using Pelralix.TradeTiger.OrderServices;
     using Pelralix.TradeTiger.Research;
     using Pelralix.TradeTiger.Research.Controls;
-    using Pelralix.TradeTiger.Research.Distributor;
     using System;
     using System.Collections.Generic;
     using System.Linq;

@@ -4,17 +4,13 @@ using System.ServiceModel;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
-using Pelralix.TradeTiger.CustomDll.Extensions;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.APIClasses;
 using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.MFOrder;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TraderLibrary;
-using Pelralix.TradeTiger.UserControls;
-using Pelralix.TradeTiger.Web;
 
 namespace Pelralix.TradeTiger
 {

@@ -3,7 +3,6 @@ using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.MarketDepth;
 using Pelralix.TradeTiger.StrategyMarketWatch;
-using Pelralix.TradeTiger.Tools.Logger;
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -1,5 +1,4 @@
 using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.CommonCode.DAL.Login;
 using Pelralix.TradeTiger.GraphSettings;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TradeTigerLayer;

@@ -2,7 +2,6 @@ using Pelralix.TradeTiger.AlertToTrade;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Logging;
 using Pelralix.TradeTiger.Global.Subcription;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Tools;

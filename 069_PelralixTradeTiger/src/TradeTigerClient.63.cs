@@ -1,16 +1,10 @@
 using A;
 using FeedStructures;
-using nspring.CI;
-using nspring.CZ;
 using Pelralix.TradeTiger.AddScrip;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Cls;
-using Pelralix.TradeTiger.Global.Requests;
-using Pelralix.TradeTiger.Global.ToolBarClass;
 using Pelralix.TradeTiger.Indices;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.Research;

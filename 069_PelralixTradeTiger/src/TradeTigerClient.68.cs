@@ -10,52 +10,6 @@ namespace Pelralix.TradeTiger
 {
     public sealed partial class TradeTigerClient 
     {
-        public AddScrip.AddScripControl AddScripWindow;
-
-        public MFOrder.NormalOrder oNormalOrderWindow;
-
-        public Login.FAuthSubscreptionPin oFAuthSubscreptionPin;
-
-        public StockBoard.UCStockBoard UcStockViewDashBoard;
-
-        public StockBoard.UCCompanyDetails UCStockViewCompanyDetails;
-
-        public UserSettings.UserSettingsControl UserSettingsWindow;
-
-        public ClientList oClientList;
-
-        public Research.Controls.UCResearchWat UCResearchWatch;
-
-        public Research.Controls.UCTodaysCallsStatement UCTodaysCallStatement;
-
-        public Research.Controls.UCStrategyWatch UCStrategyWat;
-
-        public Research.Controls.UCCommWatch UCCommWat;
-
-        public Research.Controls.UCCurrFundamentalWat UCCurrFundWatch;
-
-        public Research.PerformanceChart UCResearchPerform;
-
-        public Research.Controls.UCStockIdeas UCStockIdeas;
-
-        public RelativeStrength.UCRelativeStrength UcRelativeStrength;
-
-        public RelativeStrength.UCTradeCalculator UCTradeCalculator;
-
-        public Research.Controls.UCCurrTechnicalWatch UCCurrTechWatch;
-
-        public Ignite.IgniteClientSummary UCIgniteClientSummary;
-
-        public OrderReport.CashReportWindow CashOrderRptWindow;
-
-        public OrderReport.CashReportWindow CashNetPosRptWindow;
-
-        public OrderReport.CashReportWindow AllCashRptWindow;
-
-        public OrderReport.FNOReportWindow FOOrderRptWindow;
-
-        public OrderReport.FNOReportWindow AllDerivativesRptWindow;
-
         /// <summary>
         /// Switches the visible cash report into dealer mode. Which window is used depends on
         /// whether reports are shown separately or combined, and nothing happens if that window or

@@ -1,11 +1,9 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using Pelralix.TradeTiger.Global.Utilities;
 using Pelralix.TradeTiger.Ignite;
 
 using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.ChartPropertySetting;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.DFT;

@@ -4,9 +4,7 @@ using System.Windows.Threading;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.DFT;
-using Pelralix.TradeTiger.Global.DFT.Cryptography;
 using Pelralix.TradeTiger.Global.Subcription;
-using Pelralix.TradeTiger.Global.Utilities;
 
 namespace Pelralix.TradeTiger
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Messaging;
-using Pelralix.TradeTiger.Global.Utilities;
 using Pelralix.TradeTiger.AlertToTrade;
 using System.Threading;
 using System.Windows.Threading;

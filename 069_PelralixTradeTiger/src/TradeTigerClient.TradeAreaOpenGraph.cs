@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.Global.Utilities;
 using Pelralix.TradeTiger.XltOption;
 using Pelralix.TradeTiger.TradeHunter;
 using Pelralix.TradeTiger.Ignite;

@@ -9,7 +9,6 @@ using Pelralix.TradeTiger.CustomMessageBox;
 namespace Pelralix.TradeTiger
 {
     using Pelralix.MCastRawSocket;
-    using Pelralix.TradeTiger.CMSRepository.DataStorage;
     using Pelralix.TradeTiger.ScripMasterDownloader;
     using Pelralix.TradeTiger.AddScrip;
     using Pelralix.TradeTiger.Global;

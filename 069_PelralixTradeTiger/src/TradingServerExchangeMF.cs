@@ -1,7 +1,5 @@
 using System.Windows;
 using Pelralix.TradeTiger.Tools;
-using TraderLibrary;
-using Pelralix.TradeTiger.Global.Properties;
 
 namespace Pelralix.TradeTiger
 {

@@ -5,7 +5,6 @@ namespace A
     using Gecko.Events;
     using Gecko.IO;
     using Pelralix.TradeTiger;
-    using Pelralix.TradeTiger.Connect;
     using Pelralix.TradeTiger.CustomMessageBox;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Tools;

@@ -3,7 +3,6 @@ namespace A
     using Microsoft.Web.WebView2.Core;
     using Microsoft.Web.WebView2.WinForms;
     using Pelralix.TradeTiger;
-    using Pelralix.TradeTiger.Connect;
     using Pelralix.TradeTiger.CustomMessageBox;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Tools;
