@@ -1,4 +1,5 @@
 using Pelralix.MCastRawSocket;
+using Pelralix.RawSocket;
 using Pelralix.TradeTiger;
 using Pelralix.TradeTiger.Global;
 using System;

@@ -10,6 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 
 using Pelralix.TradeTiger.Chart;
 

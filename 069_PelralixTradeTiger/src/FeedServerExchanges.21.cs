@@ -264,8 +264,8 @@ namespace Pelralix.TradeTiger
                             float VIXxBuy = VIX.Bid;
                             tickData.BBuyPrice = VIXxBuy;
                         }
-                        if (FeedServerExchanges.Singleton.ExchangeIndicesWindow != null)
-                            FeedServerExchanges.Singleton.ExchangeIndicesWindow.UpdateBSEIndex(tickData);
+                        if (TradeTigerClient.Reference.FeedServerExchanges.ExchangeIndicesWindow != null)
+                            TradeTigerClient.Reference.FeedServerExchanges.ExchangeIndicesWindow.UpdateBSEIndex(tickData);
                         break;
                     case Constants.ExCode.M:
                         MarketIndex VIX1 = null;
@@ -278,8 +278,8 @@ namespace Pelralix.TradeTiger
                             float VIXxBuy = VIX1.Bid;
                             tickData.BBuyPrice = VIXxBuy;
                         }
-                        if (FeedServerExchanges.Singleton.ExchangeIndicesWindow != null)
-                            FeedServerExchanges.Singleton.ExchangeIndicesWindow.UpdateMCXIndex(tickData);
+                        if (TradeTigerClient.Reference.FeedServerExchanges.ExchangeIndicesWindow != null)
+                            TradeTigerClient.Reference.FeedServerExchanges.ExchangeIndicesWindow.UpdateMCXIndex(tickData);
                         break;
                     case Constants.ExCode.W:
                         MarketIndex VIX2 = null;
@@ -292,8 +292,8 @@ namespace Pelralix.TradeTiger
                             float VIXxBuy = VIX2.Bid;
                             tickData.BBuyPrice = VIXxBuy;
                         }
-                        if (FeedServerExchanges.Singleton.ExchangeIndicesWindow != null)
-                            FeedServerExchanges.Singleton.ExchangeIndicesWindow.UpdateNCDEXIndex(tickData);
+                        if (TradeTigerClient.Reference.FeedServerExchanges.ExchangeIndicesWindow != null)
+                            TradeTigerClient.Reference.FeedServerExchanges.ExchangeIndicesWindow.UpdateNCDEXIndex(tickData);
                         break;
                     case Constants.ExCode.N:
                         MarketIndex VIX3 = null;
@@ -306,8 +306,8 @@ namespace Pelralix.TradeTiger
                             float VIXxBuy = VIX3.Bid;
                             tickData.BBuyPrice = VIXxBuy;
                         }
-                        if (FeedServerExchanges.Singleton.ExchangeIndicesWindow != null)
-                            FeedServerExchanges.Singleton.ExchangeIndicesWindow.UpdateNSEIndex(tickData);
+                        if (TradeTigerClient.Reference.FeedServerExchanges.ExchangeIndicesWindow != null)
+                            TradeTigerClient.Reference.FeedServerExchanges.ExchangeIndicesWindow.UpdateNSEIndex(tickData);
                         break;
                     // U and Q look up the RN VIX key but go to the same NSE index display as N.
                     case Constants.ExCode.U:
@@ -322,13 +322,13 @@ namespace Pelralix.TradeTiger
                             float VIXxBuy = VIX4.Bid;
                             tickData.BBuyPrice = VIXxBuy;
                         }
-                        if (FeedServerExchanges.Singleton.ExchangeIndicesWindow != null)
-                            FeedServerExchanges.Singleton.ExchangeIndicesWindow.UpdateNSEIndex(tickData);
+                        if (TradeTigerClient.Reference.FeedServerExchanges.ExchangeIndicesWindow != null)
+                            TradeTigerClient.Reference.FeedServerExchanges.ExchangeIndicesWindow.UpdateNSEIndex(tickData);
                         break;
                     // D has no VIX substitution and only forwards the tick.
                     case Constants.ExCode.D:
-                        if (FeedServerExchanges.Singleton.ExchangeIndicesWindow != null)
-                            FeedServerExchanges.Singleton.ExchangeIndicesWindow.UpdateNFOIndex(tickData);
+                        if (TradeTigerClient.Reference.FeedServerExchanges.ExchangeIndicesWindow != null)
+                            TradeTigerClient.Reference.FeedServerExchanges.ExchangeIndicesWindow.UpdateNFOIndex(tickData);
                         break;
                 }
                 return tickData;
@@ -392,46 +392,46 @@ namespace Pelralix.TradeTiger
                 // The stock board update below runs in either case.
                 if (!activeSessions.Contains(Global.Constants.LayoutWindowType.STOCKBOARD_WINDOW))
                 {
-                    if (FeedServerExchanges.Singleton.TickerWindow != null)
+                    if (TradeTigerClient.Reference.FeedServerExchanges.TickerWindow != null)
                     {
-                        if (FeedServerExchanges.Singleton.TickerWindow.selectedSegment == Constants.Segement.CASH)
+                        if (TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.selectedSegment == Constants.Segement.CASH)
                         {
                             // The exchanges are tried in order and only the first one that watches
                             // the scrip receives the depth. If a code is watched on NC and BC,
                             // only NSE is updated.
                             if (NCExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                FeedServerExchanges.Singleton.TickerWindow.UpdateDepths(Constants.Exchanges.NSE, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.NSE, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                             else if (BCExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                FeedServerExchanges.Singleton.TickerWindow.UpdateDepths(Constants.Exchanges.BSE, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.BSE, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                         }
-                        else if (FeedServerExchanges.Singleton.TickerWindow.selectedSegment == Constants.Segement.FUTURE)
+                        else if (TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.selectedSegment == Constants.Segement.FUTURE)
                         {
                             if (NFExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                FeedServerExchanges.Singleton.TickerWindow.UpdateDepths(Constants.Exchanges.NSEFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.NSEFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                             else if (BFExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                FeedServerExchanges.Singleton.TickerWindow.UpdateDepths(Constants.Exchanges.BSEFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.BSEFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                             else if (RNExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                FeedServerExchanges.Singleton.TickerWindow.UpdateDepths(Constants.Exchanges.NSECDS, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.NSECDS, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                         }
-                        else if (FeedServerExchanges.Singleton.TickerWindow.selectedSegment == Constants.Segement.COMMODITY)
+                        else if (TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.selectedSegment == Constants.Segement.COMMODITY)
                         {
                             if (MXExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                FeedServerExchanges.Singleton.TickerWindow.UpdateDepths(Constants.Exchanges.MCXSX, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.MCXSX, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                             else if (NXExchange.ScripInMarketWatch.Contains(marketWatchVO.B))
                             {
-                                FeedServerExchanges.Singleton.TickerWindow.UpdateDepths(Constants.Exchanges.MFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
+                                TradeTigerClient.Reference.FeedServerExchanges.TickerWindow.UpdateDepths(Constants.Exchanges.MFO, marketWatchVO.B, marketWatchVO.J, marketWatchVO.K, marketWatchVO.L, marketWatchVO.M);
                             }
                         }
                     }
@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (marketWatchVO.B == Singleton.StockBoardWindow.scripCode)
                         {
-                            FeedServerExchanges.Singleton.StockBoardWindow.UpdateFeedToStockBoard(marketWatchVO);
+                            TradeTigerClient.Reference.FeedServerExchanges.StockBoardWindow.UpdateFeedToStockBoard(marketWatchVO);
                         }
                     }
                 }

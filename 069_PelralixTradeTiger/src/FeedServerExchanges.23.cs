@@ -9,6 +9,7 @@ namespace Pelralix.TradeTiger
 
 
     using FeedStructures;
+    using Constants = Pelralix.TradeTiger.Global.Constants;
 
 
     using Pelralix.TradeTiger.AdvanceOptionChain;

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.TraderLibrary;

@@ -7,6 +7,7 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TraderLibrary;
 using Pelralix.TradeTiger.Tools;
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger
 {

@@ -11,6 +11,7 @@ namespace Pelralix.TradeTiger
     using Pelralix.TradeTiger.Tools;
 
     using FeedStructures;
+    using Constants = Pelralix.TradeTiger.Global.Constants;
 
 
     /// <summary>

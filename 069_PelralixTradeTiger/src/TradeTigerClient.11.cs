@@ -16,6 +16,7 @@ using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.PortFolioGreeksWatch;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.DataModel;
 
 namespace Pelralix.TradeTiger
@@ -129,37 +130,37 @@ namespace Pelralix.TradeTiger
                 switch (strTopicName)
                 {
                     case "Topic_ScripMaster_NC_":
-                        if (FeedServerExchanges.GetInstance().NCExchange.DicScripMaster.Count > 0)
-                            FeedServerExchanges.GetInstance().NCExchange.DicScripMaster.Clear();
+                        if (FeedServerExchanges.NCExchange.DicScripMaster.Count > 0)
+                            FeedServerExchanges.NCExchange.DicScripMaster.Clear();
 
-                        if (FeedServerExchanges.GetInstance().NCExchange.ReverseScripMaster.Count > 0)
-                            FeedServerExchanges.GetInstance().NCExchange.ReverseScripMaster.Clear();
+                        if (FeedServerExchanges.NCExchange.ReverseScripMaster.Count > 0)
+                            FeedServerExchanges.NCExchange.ReverseScripMaster.Clear();
 
-                        FeedServerExchanges.GetInstance().NCExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
+                        FeedServerExchanges.NCExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
 
                         if (AddScripWindow != null)
                             AddScripWindow.DownloadMasterStart("NC");
                         break;
                     case "Topic_ScripMaster_BC_":
-                        if (FeedServerExchanges.GetInstance().BCExchange.DicScripMaster.Count > 0)
-                            FeedServerExchanges.GetInstance().BCExchange.DicScripMaster.Clear();
+                        if (FeedServerExchanges.BCExchange.DicScripMaster.Count > 0)
+                            FeedServerExchanges.BCExchange.DicScripMaster.Clear();
 
-                        if (FeedServerExchanges.GetInstance().BCExchange.ReverseScripMaster.Count > 0)
-                            FeedServerExchanges.GetInstance().BCExchange.ReverseScripMaster.Clear();
+                        if (FeedServerExchanges.BCExchange.ReverseScripMaster.Count > 0)
+                            FeedServerExchanges.BCExchange.ReverseScripMaster.Clear();
 
-                        FeedServerExchanges.GetInstance().BCExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
+                        FeedServerExchanges.BCExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
 
                         if (AddScripWindow != null)
                             AddScripWindow.DownloadMasterStart("BC");
                         break;
                     case "Topic_ScripMaster_NF_":
-                        if (FeedServerExchanges.GetInstance().NFExchange.DicScripMaster.Count > 0)
-                            FeedServerExchanges.GetInstance().NFExchange.DicScripMaster.Clear();
+                        if (FeedServerExchanges.NFExchange.DicScripMaster.Count > 0)
+                            FeedServerExchanges.NFExchange.DicScripMaster.Clear();
 
-                        if (FeedServerExchanges.GetInstance().NFExchange.ReverseScripMaster.Count > 0)
-                            FeedServerExchanges.GetInstance().NFExchange.ReverseScripMaster.Clear();
+                        if (FeedServerExchanges.NFExchange.ReverseScripMaster.Count > 0)
+                            FeedServerExchanges.NFExchange.ReverseScripMaster.Clear();
 
-                        FeedServerExchanges.GetInstance().NFExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
+                        FeedServerExchanges.NFExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
                         if (AddScripWindow != null)
                             AddScripWindow.DownloadMasterStart("NF");
                         if (this.downloader != null)
@@ -167,13 +168,13 @@ namespace Pelralix.TradeTiger
                         break;
 
                     case "Topic_ScripMaster_BF_":
-                        if (FeedServerExchanges.GetInstance().BFExchange.DicScripMaster.Count > 0)
-                            FeedServerExchanges.GetInstance().BFExchange.DicScripMaster.Clear();
+                        if (FeedServerExchanges.BFExchange.DicScripMaster.Count > 0)
+                            FeedServerExchanges.BFExchange.DicScripMaster.Clear();
 
-                        if (FeedServerExchanges.GetInstance().BFExchange.ReverseScripMaster.Count > 0)
-                            FeedServerExchanges.GetInstance().BFExchange.ReverseScripMaster.Clear();
+                        if (FeedServerExchanges.BFExchange.ReverseScripMaster.Count > 0)
+                            FeedServerExchanges.BFExchange.ReverseScripMaster.Clear();
 
-                        FeedServerExchanges.GetInstance().BFExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
+                        FeedServerExchanges.BFExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
                         if (AddScripWindow != null)
                             AddScripWindow.DownloadMasterStart("BF");
                         if (this.downloader != null)
@@ -181,13 +182,13 @@ namespace Pelralix.TradeTiger
                         break;
 
                     case "MX":
-                        if (FeedServerExchanges.GetInstance().MXExchange.DicScripMaster.Count > 0)
-                            FeedServerExchanges.GetInstance().MXExchange.DicScripMaster.Clear();
+                        if (FeedServerExchanges.MXExchange.DicScripMaster.Count > 0)
+                            FeedServerExchanges.MXExchange.DicScripMaster.Clear();
 
-                        if (FeedServerExchanges.GetInstance().MXExchange.ReverseScripMaster.Count > 0)
-                            FeedServerExchanges.GetInstance().MXExchange.ReverseScripMaster.Clear();
+                        if (FeedServerExchanges.MXExchange.ReverseScripMaster.Count > 0)
+                            FeedServerExchanges.MXExchange.ReverseScripMaster.Clear();
 
-                        FeedServerExchanges.GetInstance().MXExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
+                        FeedServerExchanges.MXExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
                         if (AddScripWindow != null)
                             AddScripWindow.DownloadMasterStart("MX");
                         if (this.downloader != null)
@@ -197,23 +198,23 @@ namespace Pelralix.TradeTiger
                     // The RM case only clears and flags the master. It starts no download here, so
                     // one has to be triggered somewhere else.
                     case "Topic_ScripMaster_RM_":
-                        if (FeedServerExchanges.GetInstance().RMExchange.DicScripMaster.Count > 0)
-                            FeedServerExchanges.GetInstance().RMExchange.DicScripMaster.Clear();
+                        if (FeedServerExchanges.RMExchange.DicScripMaster.Count > 0)
+                            FeedServerExchanges.RMExchange.DicScripMaster.Clear();
 
-                        if (FeedServerExchanges.GetInstance().RMExchange.ReverseScripMaster.Count > 0)
-                            FeedServerExchanges.GetInstance().RMExchange.ReverseScripMaster.Clear();
+                        if (FeedServerExchanges.RMExchange.ReverseScripMaster.Count > 0)
+                            FeedServerExchanges.RMExchange.ReverseScripMaster.Clear();
 
-                        FeedServerExchanges.GetInstance().RMExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
+                        FeedServerExchanges.RMExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
                         break;
 
                     case "NX":
-                        if (FeedServerExchanges.GetInstance().NXExchange.DicScripMaster.Count > 0)
-                            FeedServerExchanges.GetInstance().NXExchange.DicScripMaster.Clear();
+                        if (FeedServerExchanges.NXExchange.DicScripMaster.Count > 0)
+                            FeedServerExchanges.NXExchange.DicScripMaster.Clear();
 
-                        if (FeedServerExchanges.GetInstance().NXExchange.ReverseScripMaster.Count > 0)
-                            FeedServerExchanges.GetInstance().NXExchange.ReverseScripMaster.Clear();
+                        if (FeedServerExchanges.NXExchange.ReverseScripMaster.Count > 0)
+                            FeedServerExchanges.NXExchange.ReverseScripMaster.Clear();
 
-                        FeedServerExchanges.GetInstance().NXExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
+                        FeedServerExchanges.NXExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
                         if (AddScripWindow != null)
                             AddScripWindow.DownloadMasterStart("NX");
                         if (this.downloader != null)
@@ -223,22 +224,22 @@ namespace Pelralix.TradeTiger
                     // MF has only a forward map to clear, and like RM it starts no download from
                     // here.
                     case "Topic_ScripMaster_MF_":
-                        if (FeedServerExchanges.GetInstance().MFExchange.DicScripMaster.Count > 0)
-                            FeedServerExchanges.GetInstance().MFExchange.DicScripMaster.Clear();
+                        if (FeedServerExchanges.MFExchange.DicScripMaster.Count > 0)
+                            FeedServerExchanges.MFExchange.DicScripMaster.Clear();
 
-                        FeedServerExchanges.GetInstance().MFExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
+                        FeedServerExchanges.MFExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
                         break;
 
                     // The RX topic key resets the RN exchange, and the downloads are started with
                     // the "RX" code.
                     case "Topic_ScripMaster_RX_":
-                        if (FeedServerExchanges.GetInstance().RNExchange.DicScripMaster.Count > 0)
-                            FeedServerExchanges.GetInstance().RNExchange.DicScripMaster.Clear();
+                        if (FeedServerExchanges.RNExchange.DicScripMaster.Count > 0)
+                            FeedServerExchanges.RNExchange.DicScripMaster.Clear();
 
-                        if (FeedServerExchanges.GetInstance().RNExchange.ReverseScripMaster.Count > 0)
-                            FeedServerExchanges.GetInstance().RNExchange.ReverseScripMaster.Clear();
+                        if (FeedServerExchanges.RNExchange.ReverseScripMaster.Count > 0)
+                            FeedServerExchanges.RNExchange.ReverseScripMaster.Clear();
 
-                        FeedServerExchanges.GetInstance().RNExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
+                        FeedServerExchanges.RNExchange.MasterDownloadStatus = Constants.ScripMasterStatus.ToDownload;
                         if (AddScripWindow != null)
                             AddScripWindow.DownloadMasterStart("RX");
                         if (this.downloader != null)
@@ -307,13 +308,13 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                MarketStatus_Pre(FeedServerExchanges.GetInstance().NCExchange, Constants.Status.Blank);
-                MarketStatus_Pre(FeedServerExchanges.GetInstance().BCExchange, Constants.Status.Blank);
-                MarketStatus_Pre(FeedServerExchanges.GetInstance().NFExchange, Constants.Status.Blank);
-                MarketStatus_Pre(FeedServerExchanges.GetInstance().BFExchange, Constants.Status.Blank);
-                MarketStatus_Pre(FeedServerExchanges.GetInstance().MXExchange, Constants.Status.Blank);
-                MarketStatus_Pre(FeedServerExchanges.GetInstance().RMExchange, Constants.Status.Blank);
-                MarketStatus_Pre(FeedServerExchanges.GetInstance().NXExchange, Constants.Status.Blank);
+                MarketStatus_Pre(FeedServerExchanges.NCExchange, Constants.Status.Blank);
+                MarketStatus_Pre(FeedServerExchanges.BCExchange, Constants.Status.Blank);
+                MarketStatus_Pre(FeedServerExchanges.NFExchange, Constants.Status.Blank);
+                MarketStatus_Pre(FeedServerExchanges.BFExchange, Constants.Status.Blank);
+                MarketStatus_Pre(FeedServerExchanges.MXExchange, Constants.Status.Blank);
+                MarketStatus_Pre(FeedServerExchanges.RMExchange, Constants.Status.Blank);
+                MarketStatus_Pre(FeedServerExchanges.NXExchange, Constants.Status.Blank);
             }
             catch (Exception ex)
             {
@@ -408,18 +409,18 @@ namespace Pelralix.TradeTiger
                 // that watch is not in the collection, the dialog opens without any preselection.
                 if (triggerSource == "PortFolioGreeksWatch")
                 {
-                    if (FeedServerExchanges.GetInstance().DicPortFGreeksWatchCollection.ContainsKey(Constants.LastFocusedPortfGreeksWatch))
+                    if (FeedServerExchanges.DicPortFGreeksWatchCollection.ContainsKey(Constants.LastFocusedPortfGreeksWatch))
                     {
                         if (PortFolioGreeksWatchControl.fnoOrCurrency == "RX")
                         {
                             AddScripWindow.tabAddScrip.SelectedIndex = 2;
-                            AddScripWindow.cmbScripCurrency.SelectedItem = FeedServerExchanges.GetInstance().DicPortFGreeksWatchCollection[Constants.LastFocusedPortfGreeksWatch].undlying;
+                            AddScripWindow.cmbScripCurrency.SelectedItem = FeedServerExchanges.DicPortFGreeksWatchCollection[Constants.LastFocusedPortfGreeksWatch].undlying;
                             AddScripWindow.cmbScripCurrency.IsEnabled = false;
                         }
                         else
                         {
                             AddScripWindow.tabAddScrip.SelectedIndex = 1;
-                            AddScripWindow.cmbScripDerivative.SelectedItem = FeedServerExchanges.GetInstance().DicPortFGreeksWatchCollection[Constants.LastFocusedPortfGreeksWatch].undlying;
+                            AddScripWindow.cmbScripDerivative.SelectedItem = FeedServerExchanges.DicPortFGreeksWatchCollection[Constants.LastFocusedPortfGreeksWatch].undlying;
                             AddScripWindow.cmbScripDerivative.IsEnabled = false;
                             AddScripWindow.IsFromPortfolioGreeks = true;
                         }
@@ -539,9 +540,9 @@ namespace Pelralix.TradeTiger
                     switch (strTopicName)
                     {
                         case "Topic_Fed_NC_":
-                            if (FeedServerExchanges.GetInstance().NCExchange.DicScripCode.ContainsKey(scripCode))
+                            if (FeedServerExchanges.NCExchange.DicScripCode.ContainsKey(scripCode))
                             {
-                                tick = Helper.ToTick(FeedServerExchanges.GetInstance().NCExchange.DicScripCode[scripCode]);
+                                tick = Helper.ToTick(FeedServerExchanges.NCExchange.DicScripCode[scripCode]);
                             }
                             else
                             {
@@ -549,13 +550,13 @@ namespace Pelralix.TradeTiger
                                 mwm.Variant = "NC";
                                 mwm.TopicName = "Topic_Fed_NC_";
                                 mwm.ScripCode = scripCode;
-                                FeedServerExchanges.GetInstance().NewInst(mwm, true, Constants.TTModules.Login);
+                                FeedServerExchanges.NewInst(mwm, true, Constants.TTModules.Login);
                             }
                             break;
                         case "Topic_Fed_BC_":
-                            if (FeedServerExchanges.GetInstance().BCExchange.DicScripCode.ContainsKey(scripCode))
+                            if (FeedServerExchanges.BCExchange.DicScripCode.ContainsKey(scripCode))
                             {
-                                tick = Helper.ToTick(FeedServerExchanges.GetInstance().BCExchange.DicScripCode[scripCode]);
+                                tick = Helper.ToTick(FeedServerExchanges.BCExchange.DicScripCode[scripCode]);
                             }
                             else
                             {
@@ -563,13 +564,13 @@ namespace Pelralix.TradeTiger
                                 mwm.Variant = "BC";
                                 mwm.TopicName = "Topic_Fed_BC_";
                                 mwm.ScripCode = scripCode;
-                                FeedServerExchanges.GetInstance().NewInst(mwm, true, Constants.TTModules.Login);
+                                FeedServerExchanges.NewInst(mwm, true, Constants.TTModules.Login);
                             }
                             break;
                         case "Topic_Fed_NF_":
-                            if (FeedServerExchanges.GetInstance().NFExchange.DicScripCode.ContainsKey(scripCode))
+                            if (FeedServerExchanges.NFExchange.DicScripCode.ContainsKey(scripCode))
                             {
-                                tick = Helper.ToTick(FeedServerExchanges.GetInstance().NFExchange.DicScripCode[scripCode]);
+                                tick = Helper.ToTick(FeedServerExchanges.NFExchange.DicScripCode[scripCode]);
                             }
                             else
                             {
@@ -580,13 +581,13 @@ namespace Pelralix.TradeTiger
                                 mwm.Variant = "NFO";
                                 mwm.TopicName = "Topic_Fed_NF_";
                                 mwm.ScripCode = scripCode;
-                                FeedServerExchanges.GetInstance().NewInst(mwm, true, Constants.TTModules.Login);
+                                FeedServerExchanges.NewInst(mwm, true, Constants.TTModules.Login);
                             }
                             break;
                         case "Topic_Fed_BF_":
-                            if (FeedServerExchanges.GetInstance().BFExchange.DicScripCode.ContainsKey(scripCode))
+                            if (FeedServerExchanges.BFExchange.DicScripCode.ContainsKey(scripCode))
                             {
-                                tick = Helper.ToTick(FeedServerExchanges.GetInstance().BFExchange.DicScripCode[scripCode]);
+                                tick = Helper.ToTick(FeedServerExchanges.BFExchange.DicScripCode[scripCode]);
                             }
                             else
                             {
@@ -594,13 +595,13 @@ namespace Pelralix.TradeTiger
                                 mwm.Variant = "BFO";
                                 mwm.TopicName = "Topic_Fed_BF_";
                                 mwm.ScripCode = scripCode;
-                                FeedServerExchanges.GetInstance().NewInst(mwm, true, Constants.TTModules.Login);
+                                FeedServerExchanges.NewInst(mwm, true, Constants.TTModules.Login);
                             }
                             break;
                         case "Topic_Fed_MX_":
-                            if (FeedServerExchanges.GetInstance().MXExchange.DicScripCode.ContainsKey(scripCode))
+                            if (FeedServerExchanges.MXExchange.DicScripCode.ContainsKey(scripCode))
                             {
-                                tick = Helper.ToTick(FeedServerExchanges.GetInstance().MXExchange.DicScripCode[scripCode]);
+                                tick = Helper.ToTick(FeedServerExchanges.MXExchange.DicScripCode[scripCode]);
                             }
                             else
                             {
@@ -608,13 +609,13 @@ namespace Pelralix.TradeTiger
                                 mwm.Variant = "MX";
                                 mwm.TopicName = "Topic_Fed_MX_";
                                 mwm.ScripCode = scripCode;
-                                FeedServerExchanges.GetInstance().NewInst(mwm, true, Constants.TTModules.Login);
+                                FeedServerExchanges.NewInst(mwm, true, Constants.TTModules.Login);
                             }
                             break;
                         case "Topic_Fed_NX_":
-                            if (FeedServerExchanges.GetInstance().NXExchange.DicScripCode.ContainsKey(scripCode))
+                            if (FeedServerExchanges.NXExchange.DicScripCode.ContainsKey(scripCode))
                             {
-                                tick = Helper.ToTick(FeedServerExchanges.GetInstance().NXExchange.DicScripCode[scripCode]);
+                                tick = Helper.ToTick(FeedServerExchanges.NXExchange.DicScripCode[scripCode]);
                             }
                             else
                             {
@@ -622,14 +623,14 @@ namespace Pelralix.TradeTiger
                                 mwm.Variant = "NX";
                                 mwm.TopicName = "Topic_Fed_NX_";
                                 mwm.ScripCode = scripCode;
-                                FeedServerExchanges.GetInstance().NewInst(mwm, true, Constants.TTModules.Login);
+                                FeedServerExchanges.NewInst(mwm, true, Constants.TTModules.Login);
                             }
                             break;
                         // The RX feed topic is looked up against the RN exchange map.
                         case "Topic_Fed_RX_":
-                            if (FeedServerExchanges.GetInstance().RNExchange.DicScripCode.ContainsKey(scripCode))
+                            if (FeedServerExchanges.RNExchange.DicScripCode.ContainsKey(scripCode))
                             {
-                                tick = Helper.ToTick(FeedServerExchanges.GetInstance().RNExchange.DicScripCode[scripCode]);
+                                tick = Helper.ToTick(FeedServerExchanges.RNExchange.DicScripCode[scripCode]);
                             }
                             else
                             {
@@ -637,13 +638,13 @@ namespace Pelralix.TradeTiger
                                 mwm.Variant = "RX";
                                 mwm.TopicName = "Topic_Fed_RX_";
                                 mwm.ScripCode = scripCode;
-                                FeedServerExchanges.GetInstance().NewInst(mwm, true, Constants.TTModules.Login);
+                                FeedServerExchanges.NewInst(mwm, true, Constants.TTModules.Login);
                             }
                             break;
                         case "Topic_Fed_RM_":
-                            if (FeedServerExchanges.GetInstance().RMExchange.DicScripCode.ContainsKey(scripCode))
+                            if (FeedServerExchanges.RMExchange.DicScripCode.ContainsKey(scripCode))
                             {
-                                tick = Helper.ToTick(FeedServerExchanges.GetInstance().RMExchange.DicScripCode[scripCode]);
+                                tick = Helper.ToTick(FeedServerExchanges.RMExchange.DicScripCode[scripCode]);
                             }
                             else
                             {
@@ -651,7 +652,7 @@ namespace Pelralix.TradeTiger
                                 mwm.Variant = "MCX";
                                 mwm.TopicName = "Topic_Fed_RM_";
                                 mwm.ScripCode = scripCode;
-                                FeedServerExchanges.GetInstance().NewInst(mwm, true, Constants.TTModules.Login);
+                                FeedServerExchanges.NewInst(mwm, true, Constants.TTModules.Login);
                             }
                             break;
                     }

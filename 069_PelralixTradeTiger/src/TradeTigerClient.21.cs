@@ -29,6 +29,7 @@ using Pelralix.TradeTiger.Ticker;
 using Pelralix.TradeTiger.UserSettings;
 using Pelralix.TradeTiger.GraphSettings;
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.MFOrderReport;
 using System.ServiceModel;
 using ReportServices;

@@ -8,6 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.AddScrip;
 using Pelralix.TradeTiger.AdminReport;
 using Pelralix.TradeTiger.AdvanceOptionChain;

@@ -1,5 +1,6 @@
 using ActiproSoftware.Windows.Controls.Docking;
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.AdminReport;
 using Pelralix.TradeTiger.AdvanceOptionChain;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
@@ -518,10 +519,7 @@ namespace Pelralix.TradeTiger
             }
         }
         public bool IsFromAddStudy
-        {
-            get { return bl; }
-            set { bl = value; }
-        }
+        { get; set; }
 
      
         /// <summary>
@@ -532,51 +530,51 @@ namespace Pelralix.TradeTiger
         {
             get
             {
-                if (bm != null)
-                    return bm;
+                if (_oTTClient != null)
+                    return _oTTClient;
 
-                return bm = new TradeTigerClient();
+                return _oTTClient = new TradeTigerClient();
             }
         }
         public FeedServer FeedServer
         {
-            get { return bo; }
-            private set { bo = value; }
+            get { return _objFeedServer; }
+            private set { _objFeedServer = value; }
         }
         public TradingServer TradingServer
         {
-            get { return bp; }
-            private set { bp = value; }
+            get { return _objTradingServer; }
+            private set { _objTradingServer = value; }
         }
         public FeedServerExchanges FeedServerExchanges
         {
-            get { return bq; }
-            private set { bq = value; }
+            get { return _objFeedServerExchange; }
+            private set { _objFeedServerExchange = value; }
         }
         public TradingServerExchanges TradingServerExchanges
         {
-            get { return br; }
-            private set { br = value; }
+            get { return _objTradingServerExchange; }
+            private set { _objTradingServerExchange = value; }
         }
         public MFHideUnHideControl MFHideUnHideWindow
         {
-            get { return bs; }
-            set { bs = value; }
+            get { return mfMarketWatchHideUnHideControl; }
+            set { mfMarketWatchHideUnHideControl = value; }
         }
         public AdvanceMarketSummary AdvMarketSummaryWindow
         {
-            get { return bt; }
-            set { bt = value; }
+            get { return advanceMarketSummaryControl; }
+            set { advanceMarketSummaryControl = value; }
         }
         public ScannerConditionDetWnd ScannerCondition
         {
-            get { return bu; }
-            set { bu = value; }
+            get { return igniteScannerConditionDetWnd; }
+            set { igniteScannerConditionDetWnd = value; }
         }
         public MentorReport IgniteMentorReport
         {
-            get { return bv; }
-            set { bv = value; }
+            get { return _mentorRptWindow; }
+            set { _mentorRptWindow = value; }
         }
         public MentorModel IgnitwMentorMeodel
         {
@@ -588,63 +586,45 @@ namespace Pelralix.TradeTiger
         }
         public CustomerInformation CustomerInfo
         {
-            get { return bw; }
-            set { bw = value; }
+            get { return clientObject; }
+            set { clientObject = value; }
         }
 
         public OrderControl OrderWindow
         {
-            get { return bx; }
-            private set { bx = value; }
+            get { return ordWindow; }
+            private set { ordWindow = value; }
         }
         public OrderControlNew OrderWindowNew
         {
-            get { return bz; }
-            private set { bz = value; }
+            get { return _orderControlNew; }
+            private set { _orderControlNew = value; }
         }
         public TickerWindow TickerWindow
         {
-            get { return ca; }
-            set { ca = value; }
+            get { return tickWindow; }
+            set { tickWindow = value; }
         }
         public ToolWindow WebBrowserWindow
         {
-            get { return cb; }
-            set { cb = value; }
+            get { return toolWindow; }
+            set { toolWindow = value; }
         }
         public int SecFSReconnectCount
-        {
-            get { return cc; }
-            set { cc = value; }
-        }
+        { get; set; }
         public int SecTSReconnectCount
-        {
-            get { return cd; }
-            set { cd = value; }
-        }
+        { get; set; }
         public bool IsLoggedIn
-        {
-            get { return ce; }
-            set { ce = value; }
-        }
+        { get; set; }
 
         public bool IsMsgrLoggedIn
-        {
-            get { return cf; }
-            set { cf = value; }
-        }
+        { get; set; }
 
         public string TradingServerDisconnectStatus
-        {
-            get { return cg; }
-            set { cg = value; }
-        }
+        { get; set; }
 
         public ConcurrentDictionary<string, List<TTModules>> MarketDepthHolder
-        {
-            get { return ch; }
-            private set { ch = value; }
-        }
+        { get; private set; }
         /// <summary>
         /// Exchanges are built first, then the feed server, then the depth holder, then the trading
         /// server. A failure partway is logged and leaves the later members null.

@@ -1,5 +1,6 @@
 using ActiproSoftware.Windows.Controls.Docking;
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.AddScrip;
 using Pelralix.TradeTiger.AdminReport;
 using Pelralix.TradeTiger.AdvancedMarketSummary;

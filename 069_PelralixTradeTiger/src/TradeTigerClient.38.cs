@@ -297,12 +297,12 @@ namespace Pelralix.TradeTiger
                 // bull/bear type, for example "<RELATIVE_STRENGTH number>_BULL". Every branch
                 // makes that tab the last-focused one before scrips are added, so AddScrip targets
                 // it.
-                if (ObservableBinder.GetList(FeedServerExchanges.Reference.DicMarketWatchCollection).Count > 0)
+                if (ObservableBinder.GetList(FeedServerExchanges.DicMarketWatchCollection).Count > 0)
                 {
-                    if (FeedServerExchanges.Reference.DicMarketWatchCollection.ContainsKey(((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString()))
+                    if (FeedServerExchanges.DicMarketWatchCollection.ContainsKey(((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString()))
                     {
                         Constants.LastFocusedMarketWatch = ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString();
-                        FeedServerExchanges.Reference.AddScrip(newMWItems, true, Constants.TTModules.RelativeStrength);
+                        FeedServerExchanges.AddScrip(newMWItems, true, Constants.TTModules.RelativeStrength);
                     }
                     else
                     {
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger
                         // before the scrips are added.
                         Utility.AddToMarketWatchWindow(GlobalData.Instance.Reference, type.ToString(), ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString(), "");
                         Constants.LastFocusedMarketWatch = ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString();
-                        FeedServerExchanges.Reference.AddScrip(newMWItems, true, Constants.TTModules.RelativeStrength);
+                        FeedServerExchanges.AddScrip(newMWItems, true, Constants.TTModules.RelativeStrength);
                     }
                 }
                 else
@@ -319,7 +319,7 @@ namespace Pelralix.TradeTiger
                     // tab is created directly.
                     Utility.AddToMarketWatchWindow(GlobalData.Instance.Reference, type.ToString(), ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString(), "");
                     Constants.LastFocusedMarketWatch = ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString();
-                    FeedServerExchanges.Reference.AddScrip(newMWItems, true, Constants.TTModules.RelativeStrength);
+                    FeedServerExchanges.AddScrip(newMWItems, true, Constants.TTModules.RelativeStrength);
                 }
 
                 // The scrips are saved to the list for their own type. A type not listed here is
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger
 
                 // This reads the caption of the tab just focused. The indexer throws if the key is
                 // missing, and that exception is caught and logged below.
-                string mwCaption = Utility.GetMarketWatchCaption(FeedServerExchanges.Reference.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
+                string mwCaption = Utility.GetMarketWatchCaption(FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
             }
             catch (Exception ex)
             {
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger
                 // later through the feed.
                 if (Utility.GetTradeClientInstance().MarketWatchScripSubscriptionList.Contains(exCode))
                 {
-                    bool isContains = FeedServerExchanges.Reference.NFExchange.DicMarketWatchVO.TryGetValue(exCode, out mwVO);
+                    bool isContains = FeedServerExchanges.NFExchange.DicMarketWatchVO.TryGetValue(exCode, out mwVO);
                     if (mwVO != null)
                     {
                         // A last traded price of zero or less is treated as no live feed yet. Only
@@ -539,7 +539,7 @@ namespace Pelralix.TradeTiger
                     Utility.SetFeedExchange(tick, Utility.GetFeedExchange(tick.Exchange));
                     mwVO = Utility.PrepareMarketWatchVO();
                     Utility.FillMarketVOWithTick(mwVO, tick);
-                    FeedServerExchanges.Reference.NFExchange.DicMarketWatchVO[tick.Token] = mwVO;
+                    FeedServerExchanges.NFExchange.DicMarketWatchVO[tick.Token] = mwVO;
                     FeedServerExchanges lstNF = FeedServerExchanges.Reference;
                     MarketWatchItem item = Utility.PrepareMarketWatchItem();
                     Utility.SetExchange(item, Utility.GetFeedExchange("DEFAULT"));
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger
                     // other value is ignored.
                     if (items.Equals(Constants.INDEX))
                     {
-                        FeedServerExchanges.Reference.AddScrip(newMWItems, true);
+                        FeedServerExchanges.AddScrip(newMWItems, true);
                         Utility.InvokeFomarketWatchSwitchForOptionChain(FeedServerExchanges.Reference, isFilterRequired);
                     }
                 }
@@ -657,7 +657,7 @@ namespace Pelralix.TradeTiger
                 // option chain. A cache miss here is not logged.
                 if (MarketWatchScripSubscriptionList.Contains(exCode))
                 {
-                    bool isContains = FeedServerExchanges.Reference.NFExchange.DicMarketWatchVO.TryGetValue(exCode, out mwVO);
+                    bool isContains = FeedServerExchanges.NFExchange.DicMarketWatchVO.TryGetValue(exCode, out mwVO);
                     if (mwVO != null)
                     {
                         if (mwVO.Tick.LTP > 0)
@@ -719,11 +719,11 @@ namespace Pelralix.TradeTiger
                 {
                     if (exp.Equals(Constants.INDEX))
                     {
-                        FeedServerExchanges.Reference.AddScrip(items, true, loadByDefaultComboSelection, invokeFromLoadOptionChain);
+                        FeedServerExchanges.AddScrip(items, true, loadByDefaultComboSelection, invokeFromLoadOptionChain);
                     }
                     else if (exp.Equals(Constants.INDEX_FUTURE))
                     {
-                        FeedServerExchanges.Reference.RemoveScripsFromModule(items, true, loadByDefaultComboSelection, invokeFromLoadOptionChain);
+                        FeedServerExchanges.RemoveScripsFromModule(items, true, loadByDefaultComboSelection, invokeFromLoadOptionChain);
                     }
                 }
             }

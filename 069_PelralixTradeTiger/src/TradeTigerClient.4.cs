@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger
                 {
                     ShowKYCMsg("Sorry, you cant access this page, Contact your branch for more details");
 
-                    if (!TradeTigerClient.Instance.IsUnlockSucces)
+                    if (!TradeTigerClient.Reference.IsUnlockSucces)
                     {
                         return;
                     }
@@ -175,9 +175,9 @@ namespace Pelralix.TradeTiger
                     // The width is 25% of the Yaxis value, for example 1000 becomes 250. X is 38%
                     // of the same value, for example 380. The height is 83% of the main window's
                     // height.
-                    options.Width = Yaxis(TradeTigerClient.Instance) - (Yaxis(TradeTigerClient.Instance) * 0.75);
-                    options.Height = TradeTigerClient.Instance.Height - (TradeTigerClient.Instance.Height * 0.17);
-                    options.X = Yaxis(TradeTigerClient.Instance) - (Yaxis(TradeTigerClient.Instance) * 0.62);
+                    options.Width = Yaxis(TradeTigerClient.Reference) - (Yaxis(TradeTigerClient.Reference) * 0.75);
+                    options.Height = TradeTigerClient.Reference.Height - (TradeTigerClient.Reference.Height * 0.17);
+                    options.X = Yaxis(TradeTigerClient.Reference) - (Yaxis(TradeTigerClient.Reference) * 0.62);
                     options.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                     options.HeaderContent = "PopUp_Jalrarex";
 
@@ -210,12 +210,12 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                WebBrowserHelper browser = Utilities.BrowserOptions.OpenBrowser(TradeTigerClient.Instance, options);
+                WebBrowserHelper browser = Utilities.BrowserOptions.OpenBrowser(TradeTigerClient.Reference, options);
                 if (browser != null)
                 {
                     BrowserWindow browserWindow = ModelDependency.ConstructBrowserWindow(browser, options);
 
-                    browserWindow.Owner = TradeTigerClient.Instance;
+                    browserWindow.Owner = TradeTigerClient.Reference;
                     // Focus restore is turned on only while the modal browser is open, and then
                     // turned off again. If ShowDialog throws, the catch leaves the mode at Auto.
                     Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
@@ -242,11 +242,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (TradeTigerClient.Instance.ToolWndOrderNew == null)
+                if (TradeTigerClient.Reference.ToolWndOrderNew == null)
                 {
                     return;
                 }
-                ToolWindowContainer toolWindowContainer = TradeTigerClient.Instance.ToolWndOrderNew.Parent as ToolWindowContainer;
+                ToolWindowContainer toolWindowContainer = TradeTigerClient.Reference.ToolWndOrderNew.Parent as ToolWindowContainer;
                 if (toolWindowContainer == null)
                 {
                     Logger.Instance.LogError("OrderUpperBar_OnToolWindowSize:toolWindowContainer is null");
@@ -271,13 +271,13 @@ namespace Pelralix.TradeTiger
                 }
                 if (frameworkElements.ContainsKey("SP_Title"))
                 {
-                    OrderControlNew order = TradeTigerClient.Instance.ToolWndOrderNew.Content as OrderControlNew;
+                    OrderControlNew order = TradeTigerClient.Reference.ToolWndOrderNew.Content as OrderControlNew;
                     if (order != null)
                     {
                         if (order.MaxProperties != null)
                         {
-                            TradeTigerClient.Instance.SetTitle(frameworkElements["SP_Title"] as StackPanel, order.MaxProperties.FuturePlace);
-                            TradeTigerClient.Instance.SetTitle(order.MaxProperties);
+                            TradeTigerClient.Reference.SetTitle(frameworkElements["SP_Title"] as StackPanel, order.MaxProperties.FuturePlace);
+                            TradeTigerClient.Reference.SetTitle(order.MaxProperties);
 
                             if (nfTick != null)
                             {
@@ -307,11 +307,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (TradeTigerClient.Instance.ToolWndOrderNew == null)
+                if (TradeTigerClient.Reference.ToolWndOrderNew == null)
                 {
                     return;
                 }
-                ToolWindowContainer toolWindowContainer = TradeTigerClient.Instance.ToolWndOrderNew.Parent as ToolWindowContainer;
+                ToolWindowContainer toolWindowContainer = TradeTigerClient.Reference.ToolWndOrderNew.Parent as ToolWindowContainer;
                 if (toolWindowContainer == null)
                 {
                     Logger.Instance.LogError("OrderUpperBar_OnToolWindowSize:toolWindowContainer is null");
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger
                 {
                     // If the top bar cannot be found, the tool window is switched to auto-size and
                     // the button state is left unchanged.
-                    TradeTigerClient.Instance.ToolWndOrderNew.FloatSizingBehavior = FloatSizingBehavior.AutoSize;
+                    TradeTigerClient.Reference.ToolWndOrderNew.FloatSizingBehavior = FloatSizingBehavior.AutoSize;
                     return;
                 }
                 Dictionary<string, UIElement> frameworkElements = new Dictionary<string, UIElement>();
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger
 
                 if (frameworkElements.ContainsKey("BT_CashOrderEnable"))
                 {
-                    OrderControlNew order = TradeTigerClient.Instance.ToolWndOrderNew.Content as OrderControlNew;
+                    OrderControlNew order = TradeTigerClient.Reference.ToolWndOrderNew.Content as OrderControlNew;
                     if (order != null)
                     {
                         ((TitleBarButton)frameworkElements["BT_CashOrderEnable"]).IsEnabled = !order.IsCashMargin;
@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 BTPlusTnC tncWindow = new BTPlusTnC(productType);
-                tncWindow.Owner = TradeTigerClient.Instance;
+                tncWindow.Owner = TradeTigerClient.Reference;
                 tncWindow.OnAgree += btPlus_Agree;
                 bool? dialogResult = tncWindow.ShowDialog();
                 // Orders are placed only when the dialog is accepted and the product chosen in the
@@ -535,9 +535,9 @@ namespace Pelralix.TradeTiger
 
             try
             {
-                if (TradeTigerClient.Instance.ToolWndOrderNew != null)
+                if (TradeTigerClient.Reference.ToolWndOrderNew != null)
                 {
-                    ToolWindowContainer toolWinMax = TradeTigerClient.Instance.ToolWndOrderNew.Parent as ToolWindowContainer;
+                    ToolWindowContainer toolWinMax = TradeTigerClient.Reference.ToolWndOrderNew.Parent as ToolWindowContainer;
                     // This branch runs only while the window is docked, meaning its container is
                     // not hosted in a RaftingHost. A window that already floats is resized through
                     // its RaftingWindow below, so its position is kept.
@@ -615,7 +615,7 @@ namespace Pelralix.TradeTiger
                             // height from the top-left. On a 1920x1080 screen that is (384, 540).
                             // The size computed above is applied in the same call, so the height
                             // switch must finish before this line.
-                            TradeTigerClient.Instance.ToolWndOrderNew.Float(new Point(SystemParameters.PrimaryScreenWidth - (SystemParameters.PrimaryScreenWidth * 0.8), SystemParameters.PrimaryScreenHeight - (SystemParameters.PrimaryScreenHeight * 0.50)), ordWindowSize);
+                            TradeTigerClient.Reference.ToolWndOrderNew.Float(new Point(SystemParameters.PrimaryScreenWidth - (SystemParameters.PrimaryScreenWidth * 0.8), SystemParameters.PrimaryScreenHeight - (SystemParameters.PrimaryScreenHeight * 0.50)), ordWindowSize);
                         }
                         catch (Exception ex)
                         {
@@ -626,7 +626,7 @@ namespace Pelralix.TradeTiger
                     // container under a RaftingHost. The rafting window is then found through
                     // RaftingHost and RaftingWindow so that an already floating window is resized
                     // directly.
-                    toolWinMax = TradeTigerClient.Instance.ToolWndOrderNew.Parent as ToolWindowContainer;
+                    toolWinMax = TradeTigerClient.Reference.ToolWndOrderNew.Parent as ToolWindowContainer;
                     if (toolWinMax != null)
                     {
                         RaftingHost host = toolWinMax.Parent as RaftingHost;
@@ -704,7 +704,7 @@ namespace Pelralix.TradeTiger
                 // The maximised title is refreshed even when no size change happened. OrderWindow
                 // must already exist here, because a null OrderWindow throws and the exception is
                 // only logged.
-                TradeTigerClient.Instance.SetMaxTitle(TradeTigerClient.Instance.ToolWndOrderNew.Parent as ToolWindowContainer, advOrderType, OrderWindow.MaxProperties);
+                TradeTigerClient.Reference.SetMaxTitle(TradeTigerClient.Reference.ToolWndOrderNew.Parent as ToolWindowContainer, advOrderType, OrderWindow.MaxProperties);
             }
             catch (Exception ex)
             {

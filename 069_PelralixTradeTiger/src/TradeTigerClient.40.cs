@@ -21,11 +21,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.ApplicationObjects.MFExchange, Constants.MasterWriteLine);
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.ApplicationObjects.MFExchange, MasterResponseCollection, MasterDownloaderWindow);
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.MFExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.MFExchange, MasterResponseCollection, MasterDownloaderWindow);
                 // The "_MF" suffix tells this count apart from other entries that share the same
                 // download source text.
-                TTLogger.GetLogger().Info(TradeTigerClient.ApplicationObjects.MFExchange.MasterDownloadSource + "_MF" + Constants.ScripMasterCount + TradeTigerClient.ApplicationObjects.MFExchange.DicScripMaster.Count);
+                TTLogger.GetLogger().Info(TradeTigerClient.Reference.MFExchange.MasterDownloadSource + "_MF" + Constants.ScripMasterCount + TradeTigerClient.Reference.MFExchange.DicScripMaster.Count);
             }
             catch (Exception ex)
             {
@@ -37,11 +37,11 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.ApplicationObjects.NXExchange, Constants.MasterWriteLine);
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.NXExchange, Constants.MasterWriteLine);
                 // ToList copies the array into a list first. A null array throws here and is
                 // caught below, so nothing is loaded for the segment.
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.ApplicationObjects.NXExchange,MasterResponseCollection.ToList());
-                TTLogger.GetLogger().Info(TradeTigerClient.ApplicationObjects.NXExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.ApplicationObjects.NXExchange.DicScripMaster.Count);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.NXExchange,MasterResponseCollection.ToList());
+                TTLogger.GetLogger().Info(TradeTigerClient.Reference.NXExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.NXExchange.DicScripMaster.Count);
             }
             catch (Exception ex)
             {
@@ -53,9 +53,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.ApplicationObjects.MXExchange, Constants.MasterWriteLine);
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.ApplicationObjects.MXExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
-                TTLogger.GetLogger().Info(TradeTigerClient.ApplicationObjects.MXExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.ApplicationObjects.MXExchange.DicScripMaster.Count);
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.MXExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.MXExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
+                TTLogger.GetLogger().Info(TradeTigerClient.Reference.MXExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.MXExchange.DicScripMaster.Count);
             }
             catch (Exception ex)
             {
@@ -67,9 +67,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.ApplicationObjects.RMExchange, Constants.MasterWriteLine);
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.ApplicationObjects.RMExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
-                TTLogger.GetLogger().Info(TradeTigerClient.ApplicationObjects.RMExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.ApplicationObjects.RMExchange.DicScripMaster.Count);
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.RMExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.RMExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
+                TTLogger.GetLogger().Info(TradeTigerClient.Reference.RMExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.RMExchange.DicScripMaster.Count);
             }
             catch (Exception ex)
             {
@@ -81,9 +81,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.ApplicationObjects.RNExchange, Constants.MasterWriteLine);
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.ApplicationObjects.RNExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
-                TTLogger.GetLogger().Info(TradeTigerClient.ApplicationObjects.RNExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.ApplicationObjects.RNExchange.DicScripMaster.Count);
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.RNExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.RNExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
+                TTLogger.GetLogger().Info(TradeTigerClient.Reference.RNExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.RNExchange.DicScripMaster.Count);
             }
             catch (Exception ex)
             {
@@ -95,9 +95,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.ApplicationObjects.BFExchange, Constants.MasterWriteLine);
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.ApplicationObjects.BFExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
-                TTLogger.GetLogger().Info(TradeTigerClient.ApplicationObjects.BFExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.ApplicationObjects.BFExchange.DicScripMaster.Count);
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.BFExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.BFExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
+                TTLogger.GetLogger().Info(TradeTigerClient.Reference.BFExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.BFExchange.DicScripMaster.Count);
             }
             catch (Exception ex)
             {
@@ -109,9 +109,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.ApplicationObjects.NFExchange, Constants.MasterWriteLine);
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.ApplicationObjects.NFExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
-                TTLogger.GetLogger().Info(TradeTigerClient.ApplicationObjects.NFExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.ApplicationObjects.NFExchange.DicScripMaster.Count);
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.NFExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.NFExchange, MasterResponseCollection.ToList(), MasterDownloaderWindow);
+                TTLogger.GetLogger().Info(TradeTigerClient.Reference.NFExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.NFExchange.DicScripMaster.Count);
             }
             catch (Exception ex)
             {
@@ -127,8 +127,8 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.ApplicationObjects.NCExchange, Constants.MasterWriteLine);
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.ApplicationObjects.NCExchange, MasterResponseCollection, DFTCompanyMasterCollection, MasterDownloaderWindow);
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.NCExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.NCExchange, MasterResponseCollection, DFTCompanyMasterCollection, MasterDownloaderWindow);
             }
             catch (Exception ex)
             {
@@ -140,9 +140,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                GlobalMethods.ConsoleWriteLine(TradeTigerClient.ApplicationObjects.BCExchange, Constants.MasterWriteLine);
-                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.ApplicationObjects.BCExchange, MasterResponseCollection, DFTCompanyMasterCollection, MasterDownloaderWindow);
-                TTLogger.GetLogger().Info(TradeTigerClient.ApplicationObjects.BCExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.ApplicationObjects.BCExchange.DicScripMaster.Count);
+                GlobalMethods.ConsoleWriteLine(TradeTigerClient.Reference.BCExchange, Constants.MasterWriteLine);
+                MasterDownloadHelper.ConvertScripMasterToDictionary(TradeTigerClient.Reference.BCExchange, MasterResponseCollection, DFTCompanyMasterCollection, MasterDownloaderWindow);
+                TTLogger.GetLogger().Info(TradeTigerClient.Reference.BCExchange.MasterDownloadSource + Constants.ScripMasterCount + TradeTigerClient.Reference.BCExchange.DicScripMaster.Count);
             }
             catch (Exception ex)
             {
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger
             {
                 // Nothing is downloaded for an invalid login, but the deserialize flag is still
                 // returned.
-                if (TradeTigerClient.ApplicationObjects.IsValidLogin)
+                if (TradeTigerClient.Reference.IsValidLogin)
                 {
                     if (Constants.IsFreshLogin)
                     {
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger
         {
             // The handler does nothing unless the notification setting equals the configured
             // value.
-            if (!(TradeTigerClient.ApplicationObjects.DisableNotification == Constants.DisableNotification))
+            if (!(TradeTigerClient.Reference.DisableNotification == Constants.DisableNotification))
             {
                 return;
             }
@@ -221,9 +221,9 @@ namespace Pelralix.TradeTiger
                 }
                 try
                 {
-                    if (TradeTigerClient.ApplicationObjects.UcOptionSheet != null)
+                    if (TradeTigerClient.Reference.UcOptionSheet != null)
                     {
-                        OptionChain.ucAdvanceOptionChainSettingNew.IsRestoreSettingToInitialSSTF(TradeTigerClient.ApplicationObjects.UcOptionSheet);
+                        OptionChain.ucAdvanceOptionChainSettingNew.IsRestoreSettingToInitialSSTF(TradeTigerClient.Reference.UcOptionSheet);
                     }
                 }
                 catch (Exception ex)
@@ -244,37 +244,37 @@ namespace Pelralix.TradeTiger
                 // Off and the user never selected that segment. Every other state blocks, so a
                 // segment that is NotSelected still blocks while trading is on. For example, with
                 // BC Downloaded but NC NotSelected during trading hours, this returns false.
-                if ((!(TradeTigerClient.ApplicationObjects.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.ApplicationObjects.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.ApplicationObjects.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.ApplicationObjects.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded)) && (!(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded)) && (!(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.ApplicationObjects.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
                 // Only the RM segment checks the NSE trading clock here. Every other segment uses
                 // CurrentTimeInTrade, so RM may be excused at a different time from the rest.
-                if ((!(TradeTigerClient.ApplicationObjects.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.NSECurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.NSECurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.ApplicationObjects.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.ApplicationObjects.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
@@ -282,28 +282,28 @@ namespace Pelralix.TradeTiger
             }
             else if (Constants.AppID == Constants.AppIDs.CA)
             {
-                if ((!(TradeTigerClient.ApplicationObjects.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.BCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.ApplicationObjects.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.ApplicationObjects.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.BFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.ApplicationObjects.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
                 // RM uses the NSE trading clock here too, matching the DT branch.
-                if ((!(TradeTigerClient.ApplicationObjects.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.NSECurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.NSECurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.ApplicationObjects.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
@@ -311,11 +311,11 @@ namespace Pelralix.TradeTiger
             }
             else if (Constants.AppID == Constants.AppIDs.CD)
             {
-                if ((!(TradeTigerClient.ApplicationObjects.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
-                if ((!(TradeTigerClient.ApplicationObjects.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.ApplicationObjects.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
+                if ((!(TradeTigerClient.Reference.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.Downloaded) && !(CommonMethods.CurrentTimeInTrade() == Constants.TradeStatus.Off && TradeTigerClient.Reference.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotSelected)))
                 {
                     return false;
                 }
@@ -346,24 +346,24 @@ namespace Pelralix.TradeTiger
                         // Otherwise no layout is restored.
                         if (!string.IsNullOrEmpty(Global.Settings.DefaultLay) && Global.Settings.IsDefaultLay)
                         {
-                            LayoutHelpers.LayRestore(TradeTigerClient.ApplicationObjects, LayConstants.DeskTopLayPath, null);
+                            LayoutHelpers.LayRestore(TradeTigerClient.Reference, LayConstants.DeskTopLayPath, null);
                         }
                         else if (Constants.IsAutoLoggedIn)
                         {
-                            LayoutHelpers.LayRestore(TradeTigerClient.ApplicationObjects, LayConstants.DefaultLayPath, null);
+                            LayoutHelpers.LayRestore(TradeTigerClient.Reference, LayConstants.DefaultLayPath, null);
                         }
                     }
                     int? showWhatsNew = Global.Settings.ShowWhatsNew;
                     // ShowWhatsNew is nullable, so null or any value other than 1 skips the page.
                     if (showWhatsNew == 1)
                     {
-                        CommonMethods.OpenWebLink(TradeTigerClient.ApplicationObjects, Links.WebLinks.WhatsNew, "", Links.WebLinks.OpenSecure);
+                        CommonMethods.OpenWebLink(TradeTigerClient.Reference, Links.WebLinks.WhatsNew, "", Links.WebLinks.OpenSecure);
                     }
                 }
-                if (TradeTigerClient.ApplicationObjects.IsValidLogin && Constants.IsStockViewDeserializeSuccessful)
+                if (TradeTigerClient.Reference.IsValidLogin && Constants.IsStockViewDeserializeSuccessful)
                 {
-                    AppSettings.SetValue(TradeTigerClient.ApplicationObjects, "", "");
-                    bool isStockViewSetting = AppSettings.GetBool(TradeTigerClient.ApplicationObjects, "", true);
+                    AppSettings.SetValue(TradeTigerClient.Reference, "", "");
+                    bool isStockViewSetting = AppSettings.GetBool(TradeTigerClient.Reference, "", true);
                 }
             }
             catch (Exception ex)
@@ -409,31 +409,31 @@ namespace Pelralix.TradeTiger
                 switch (((string)e.RequestParameter[0]))
                 {
                     case "NCMasterRequest":
-                        exchange = TradeTigerClient.ApplicationObjects.NCExchange;
+                        exchange = TradeTigerClient.Reference.NCExchange;
                         break;
                     case "BCMasterRequest":
-                        exchange = TradeTigerClient.ApplicationObjects.BCExchange;
+                        exchange = TradeTigerClient.Reference.BCExchange;
                         break;
                     case "NFMasterRequest":
-                        exchange = TradeTigerClient.ApplicationObjects.NFExchange;
+                        exchange = TradeTigerClient.Reference.NFExchange;
                         break;
                     case "BFMasterRequest":
-                        exchange = TradeTigerClient.ApplicationObjects.BFExchange;
+                        exchange = TradeTigerClient.Reference.BFExchange;
                         break;
                     case "RNMasterRequest":
-                        exchange = TradeTigerClient.ApplicationObjects.RNExchange;
+                        exchange = TradeTigerClient.Reference.RNExchange;
                         break;
                     case "MXMasterRequest":
-                        exchange = TradeTigerClient.ApplicationObjects.MXExchange;
+                        exchange = TradeTigerClient.Reference.MXExchange;
                         break;
                     case "RMMasterRequest":
-                        exchange = TradeTigerClient.ApplicationObjects.RMExchange;
+                        exchange = TradeTigerClient.Reference.RMExchange;
                         break;
                     case "NXMasterRequest":
-                        exchange = TradeTigerClient.ApplicationObjects.NXExchange;
+                        exchange = TradeTigerClient.Reference.NXExchange;
                         break;
                     case "MFMasterRequest":
-                        exchange = TradeTigerClient.ApplicationObjects.MFExchange;
+                        exchange = TradeTigerClient.Reference.MFExchange;
                         break;
                     default:
                         exchange = null;
@@ -473,7 +473,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                bool bSubvartion = AppSettings.GetBool(TradeTigerClient.ApplicationObjects, "IsReloadScripMaster", false);
+                bool bSubvartion = AppSettings.GetBool(TradeTigerClient.Reference, "IsReloadScripMaster", false);
             }
             catch (Exception ex)
             {

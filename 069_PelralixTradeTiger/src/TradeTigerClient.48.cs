@@ -665,7 +665,7 @@ namespace Pelralix.TradeTiger
 		{
 			try
 			{
-				if (TradeTigerClient.Instance.IsStayLoggedOff)
+				if (TradeTigerClient.Reference.IsStayLoggedOff)
 				{
 					status = true;
 				}

@@ -564,7 +564,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         public void LoginCallBackThreadPool()
         {
-            bool isQueued = ThreadPool.QueueUserWorkItem(new WaitCallback(TradeTigerClient.Instance.LoginRequestCallBack));
+            bool isQueued = ThreadPool.QueueUserWorkItem(new WaitCallback(TradeTigerClient.Reference.LoginRequestCallBack));
         }
 
         public void LoginRequestCallBack(object obj)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;

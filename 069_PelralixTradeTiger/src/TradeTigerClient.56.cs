@@ -221,7 +221,7 @@ namespace Pelralix.TradeTiger
                     // unless the list above is shared.
                     if (IsGraphConnected && Constants.IsNetworkAvailable)
                     {
-                        if (!TradeTigerClient.Instance.IsStayLoggedOff)
+                        if (!TradeTigerClient.Reference.IsStayLoggedOff)
                         {
                             GraphRequestManager.AddRequestKey(grk, lstSubRequestTime);
                             // NF daily and tick requests are also queued in lstRequestComp.
@@ -413,7 +413,7 @@ namespace Pelralix.TradeTiger
                         lstSubRequestTime.Add(grk.ToString() + FromDate + ToDate);
                     if (IsGraphConnected && Constants.IsNetworkAvailable)
                     {
-                        if (!TradeTigerClient.Instance.IsStayLoggedOff)
+                        if (!TradeTigerClient.Reference.IsStayLoggedOff)
                         {
                             GraphRequestManager.AddRequestKey(grk, lstSubRequestTime);
                             if (grk.GraphDataType == Constants.GraphDataType.DAILY || grk.GraphDataType == Constants.GraphDataType.TICK)

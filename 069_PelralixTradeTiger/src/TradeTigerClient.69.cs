@@ -9,6 +9,7 @@ using System.Data;
 using System.IO.Ports;
 
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.Order;

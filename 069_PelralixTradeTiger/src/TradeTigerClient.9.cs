@@ -39,6 +39,7 @@ using Pelralix.TradeTiger.Data;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 using TR = Pelralix.TradeTiger.Global.EquityTradeRequestConstants;
 #pragma warning disable CS0169
 #pragma warning disable CS0219
@@ -489,7 +490,7 @@ namespace Pelralix.TradeTiger
 						if (lstAdminUserInfo.Count == 0)
 						{
 							cn = true;
-							UserInfo.SetAdminRequestList(TradeTigerClient.Instance.oAdminList);
+							UserInfo.SetAdminRequestList(TradeTigerClient.Reference.oAdminList);
 							AdminHandler.AddRequestToSupportCollection(this, Constants.TradeRequestTranCode.ADMINALLUSERSREQUEST);
 						}
 						else
@@ -512,7 +513,7 @@ namespace Pelralix.TradeTiger
 							{
 								AdminHandler.CloseAdvanceModule(CommonFunctions.GetMainWindow());
 								AdminHandler.CloseAllWindowsOfAdvanceOrder(CommonFunctions.GetMainWindow());
-								AdminHandler.CloseAllAdminReports(TradeTigerClient.Instance);
+								AdminHandler.CloseAllAdminReports(TradeTigerClient.Reference);
 							}
 							else
 							{

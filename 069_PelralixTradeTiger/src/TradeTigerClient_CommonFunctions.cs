@@ -59,9 +59,9 @@ namespace Pelralix.TradeTiger
                                     if (!_tradeTigerClient.IsHeaderEnabled)
                                         return;
 
-                                    TradeTigerClient.Instance.UpdatedActiveLinkLabelText(ReportsName.TURNOVER_REPORT, GenDPName(AllDerivativesRptWindow));
+                                    TradeTigerClient.Reference.UpdatedActiveLinkLabelText(ReportsName.TURNOVER_REPORT, GenDPName(AllDerivativesRptWindow));
                                     _tradeTigerClient.SetHeaderText(Constants.TURNOVER_WINDOW, "");
-                                    TradeTigerClient.Instance.SetFNOReportHeader(ReportsName.TURNOVER_REPORT, _tradeTigerClient.ToolWndTurnOverReport, null);
+                                    TradeTigerClient.Reference.SetFNOReportHeader(ReportsName.TURNOVER_REPORT, _tradeTigerClient.ToolWndTurnOverReport, null);
                                 }
                                 else
                                 {
@@ -137,9 +137,9 @@ namespace Pelralix.TradeTiger
                             if (!_tradeTigerClient.IsHeaderEnabled)
                                 return;
 
-                            TradeTigerClient.Instance.UpdatedActiveLinkLabelText(ReportsName.TURNOVER_REPORT, strDPNameNew);
+                            TradeTigerClient.Reference.UpdatedActiveLinkLabelText(ReportsName.TURNOVER_REPORT, strDPNameNew);
                             _tradeTigerClient.UpdateHeaderText(Constants.DERIVATIVES_ALL, ReportsName.TURNOVER_REPORT, "");
-                            TradeTigerClient.Instance.SetFNOReportHeader(ReportsName.TURNOVER_REPORT, _tradeTigerClient.ToolWndAllDerivativesReport, null);
+                            TradeTigerClient.Reference.SetFNOReportHeader(ReportsName.TURNOVER_REPORT, _tradeTigerClient.ToolWndAllDerivativesReport, null);
                         }
                     }
                 }
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     if (tw.GetContent() is CashReportWindow _caReportWindow)
                                     {
-                                        if (TradeTigerClient.Instance.UserType == UserType.BROKER)
+                                        if (TradeTigerClient.Reference.UserType == UserType.BROKER)
                                         {
                                             if (UserSettings.Instance.IsAdvanceOrderEnabled)
                                             {
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger
                                     {
                                         if (tw.GetContent() is FNOReportWindow _fnoReportWindow)
                                         {
-                                            if (TradeTigerClient.Instance.UserType == UserType.BROKER)
+                                            if (TradeTigerClient.Reference.UserType == UserType.BROKER)
                                             {
                                                 if (UserSettings.Instance.IsAdvanceOrderEnabled)
                                                 {
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger
 
                 if (_caReportWindow != null)
                 {
-                    if (TradeTigerClient.Instance.UserType == UserType.BROKER)
+                    if (TradeTigerClient.Reference.UserType == UserType.BROKER)
                     {
                         if (UserSettings.Instance.IsAdvanceOrderEnabled)
                         {
@@ -320,7 +320,7 @@ namespace Pelralix.TradeTiger
 
                 if (_fnoReportWindow != null)
                 {
-                    if (TradeTigerClient.Instance.UserType == UserType.BROKER)
+                    if (TradeTigerClient.Reference.UserType == UserType.BROKER)
                     {
                         if (UserSettings.Instance.IsAdvanceOrderEnabled)
                         {
@@ -443,9 +443,9 @@ namespace Pelralix.TradeTiger
                 else if (ReportData.AppLoginType == Constants.User.CLIENT)
                 {
                     ReportData.LastCustomerSelectionClient = CommonFunctions.Instance.GetPBClientCode(ReportData.PBClientCode);
-                    string strResponse = TradeTigerClient.Instance.LoginWindow.GetCustomerInformationFromWeb(CommonFunctions.Instance.GetPBClientCode(ReportData.PBClientCode));
+                    string strResponse = TradeTigerClient.Reference.LoginWindow.GetCustomerInformationFromWeb(CommonFunctions.Instance.GetPBClientCode(ReportData.PBClientCode));
 
-                    TradeTigerClient.Instance.CustomerInfoLoader.LoadCustomerInformationFromWeb(strResponse, false);
+                    TradeTigerClient.Reference.CustomerInfoLoader.LoadCustomerInformationFromWeb(strResponse, false);
                     LogMessage(Constrcutor.StringMessage(Constants.GETTING_CUST_TV_FNTIY, CommonFunctions.Instance.GetPBClientCode(ReportData.PBClientCode)));
                 }
             }
@@ -467,7 +467,7 @@ namespace Pelralix.TradeTiger
 
             try
             {
-                if (TradeTigerClient.Instance.UserType == UserType.DP)
+                if (TradeTigerClient.Reference.UserType == UserType.DP)
                 {
                     SetReportToolWindowRef(CashOrderRptWindow, _tradeTigerClient.ToolWndCashOrderReport);
                     SetReportToolWindowRef(CashNetPosRptWindow, _tradeTigerClient.ToolWndCashNetPosReport);
@@ -573,7 +573,7 @@ namespace Pelralix.TradeTiger
                 // request, so refused clicks do not extend the wait.
                 if (Constants.ExchangeTime > dt.AddSeconds(30))
                 {
-                    oAdminList = TradeTigerClient.Instance.SourceDataBase.GetAdminList();
+                    oAdminList = TradeTigerClient.Reference.SourceDataBase.GetAdminList();
                     InvokeRequested(Constants.TradeRequestTranCode.ADMIN_USER_LIST);
                     // Stamp the time after the request is queued; if GetAdminList or
                     // InvokeRequested throws, dt stays unchanged and the next click is not
