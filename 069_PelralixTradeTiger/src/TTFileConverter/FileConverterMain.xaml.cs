@@ -19,8 +19,10 @@ using CKST = TradeTiger.CKST;
 using CDMAverage = TradeTiger.CDMAverage;
 using CRSI = TradeTiger.CRSI;
 using CROC = TradeTiger.CROC;
-using CPrice = TradeTiger.CPrice;
+using CPrice = TradeTiger.cPrice;
 using CVol = TradeTiger.CVol;
+using ScripMaster = TradeTiger.ScripMaster;
+using MFScripMaster = TradeTiger.MFScripMaster;
 using FolderBrowserDialog = System.Windows.Forms.FolderBrowserDialog;
 using DialogResult = System.Windows.Forms.DialogResult;
 namespace TTFileConverter
@@ -279,28 +281,28 @@ namespace TTFileConverter
                                 bformatter = null;
                                 stream.Close();
                             }
-                            Pelralix.TradeTiger.Global.Constants.GraphDataType graphDataType =
-                                new Constants.GraphDataType();
+                            WinFormChartConstant.GraphDataType graphDataType =
+                                new WinFormChartConstant.GraphDataType();
                             switch (graphTemplateOld.GRAPHData_TYPE)
                             {
                                 case MyConstant.GraphDataType.Intraday:
-                                    graphDataType = Constants.GraphDataType.Intraday;
+                                    graphDataType = WinFormChartConstant.GraphDataType.Intraday;
                                     break;
                                 case MyConstant.GraphDataType.Daily:
-                                    graphDataType = Constants.GraphDataType.Daily;
+                                    graphDataType = WinFormChartConstant.GraphDataType.Daily;
                                     break;
                                 case MyConstant.GraphDataType.XYRange:
-                                    graphDataType = Constants.GraphDataType.XYRange;
+                                    graphDataType = WinFormChartConstant.GraphDataType.XYRange;
                                     break;
                             }
                             graphTemplateNew = new Pelralix.TradeTiger.Chart.GraphTemplate(
                                 graphDataType,
-                                (MyConstant.GraphIntervalType)graphTemplateOld.GRAPHInterval_TYPE,
+                                (WinFormChartConstant.GraphIntervalType)graphTemplateOld.GRAPHInterval_TYPE,
                                 graphTemplateOld.GraphInterval.ToString(),
                                 graphTemplateOld.IsCorpActRequired,
                                 graphTemplateOld.IsDataWindowVisible,
                                 graphTemplateOld.IsHorzontalLineEnabled, graphTemplateOld.IsVerticalLineEnabled,
-                                graphTemplateOld.NOofDaysinXYRange);
+                                graphTemplateOld.NOofDaysinXYRange, false, null);
                             graphTemplateNew.arr_New = new List<Pelralix.TradeTiger.Chart.GraphObject>();
 
                             foreach (GraphObject item in graphTemplateOld.arr_New)
@@ -310,13 +312,13 @@ namespace TTFileConverter
                                 var graphObject =
                                     new Pelralix.TradeTiger.Chart.GraphObject(item.GraphName, item.Caption,
                                                                                item.IsSelfGraph,
-                                                                               item.IsOwnScalling, item.GraphType,
+                                                                               item.IsOwnScalling, (WinFormChartConstant.GraphType)item.GraphType,
                                                                                item.HostGraphName,
                                                                                currentParam,
                                                                                item.Position, item.Proportion,
                                                                                item.UpColor,
                                                                                item.DownColor,
-                                                                               item.IsVisible);
+                                                                               item.IsVisible, 1, 1, 1, 1, null, 0, 0);
                                 graphTemplateNew.arr_New.Add(graphObject);
                             }
                             String saveFilePath = txtDestFileName.Text + "\\GraphTemplate\\IntraDayChart";
