@@ -1,4 +1,5 @@
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TraderLibrary;
@@ -16,9 +17,7 @@ using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.AlertToTrade;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.SpanCalculator;
-using Pelralix.TradeTiger.TS.Equity.Utilities;
 
 
 namespace Pelralix.TradeTiger

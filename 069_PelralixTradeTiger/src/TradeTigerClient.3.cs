@@ -1,77 +1,41 @@
 using ActiproSoftware.Windows.Controls.Docking;
-using ActiproSoftware.Windows.Controls.DockingPrivate;
 using FeedStructures;
-using nspring.Queues;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.AdminReport;
 using Pelralix.TradeTiger.AdvanceOptionChain;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
 using Pelralix.TradeTiger.AddScrip;
 using Pelralix.TradeTiger.AlertToTrade;
-using Pelralix.TradeTiger.Audio;
-using Pelralix.TradeTiger.BannedStockNotify;
 using Pelralix.TradeTiger.BulkOrder;
 using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.Chart.Chart;
-using Pelralix.TradeTiger.ContractMaster;
-using Pelralix.TradeTiger.ContractMaster.Equity;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Downloader;
 using Pelralix.TradeTiger.ExchangeIndices;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.ClassHandlers;
-using Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Global.Encryption;
-using Pelralix.TradeTiger.Global.Json;
-using Pelralix.TradeTiger.Global.SingletonClasses;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.IgniteScanner;
 using Pelralix.TradeTiger.Indices;
-using Pelralix.TradeTiger.Indices.Equity;
 using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.MFAddScrip;
 using Pelralix.TradeTiger.MFMarketWatch;
 using Pelralix.TradeTiger.MFOrder;
 using Pelralix.TradeTiger.MFOrderReport;
-using Pelralix.TradeTiger.MFOrderTicketPopup;
-using Pelralix.TradeTiger.News;
-using Pelralix.TradeTiger.NewsandEvents;
-using Pelralix.TradeTiger.Offline;
 using Pelralix.TradeTiger.OptionCalculator;
 using Pelralix.TradeTiger.OptionChain;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.OrderServices.BousinessObjects;
-using Pelralix.TradeTiger.OrderServices.StructsEnums;
-using Pelralix.TradeTiger.PopUp;
-using Pelralix.TradeTiger.PopupAlerts;
-using Pelralix.TradeTiger.PopupAlerts.Popup_Alerts;
-using Pelralix.TradeTiger.PopupAlerts.PopupAlertsObj;
-using Pelralix.TradeTiger.PortfolioGreeks;
 using Pelralix.TradeTiger.PriceAlert;
 using Pelralix.TradeTiger.Properties;
 using Pelralix.TradeTiger.RelativeStrength;
-using Pelralix.TradeTiger.Report;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.Research;
-using Pelralix.TradeTiger.ResearchBusinessObjects;
 using Pelralix.TradeTiger.SheruAmibroker;
 using Pelralix.TradeTiger.SpanCalculator;
 using Pelralix.TradeTiger.StrategySetting;
-using Pelralix.TradeTiger.Strategy.Strategy;
-using Pelralix.TradeTiger.StructsEnums;
 using Pelralix.TradeTiger.TS.Equity;
-using Pelralix.TradeTiger.Tickers;
 using Pelralix.TradeTiger.Ticker;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.UserSettings;
-using Pelralix.TradeTiger.UserSettings.TT_Settings;
-using Pelralix.TradeTiger.UserSettings.UserControl;
-using Pelralix.TradeTiger.ViewModel.BulkOrder;
-using Pelralix.TradeTiger.ViewModel.SingletonClasses;
-using Pelralix.TradeTiger.ViewModel.TradeHunter;
-using Pelralix.TradeTiger.ViewModel.TradeHunter.LevelBreak;
-using Pelralix.TradeTiger.ViewModel.TradeTiger_Ticker;
-using Pelralix.TradeTiger.ViewModel.UserSettings;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -103,23 +67,13 @@ using Hashtable = System.Collections.Hashtable;
 using ListView = System.Windows.Controls.ListView;
 using MenuItem = System.Windows.Controls.MenuItem;
 using MessageBox = System.Windows.MessageBox;
-using OrderReport = Pelralix.TradeTiger.OrderReport.OrderReport;
 using RadioButton = System.Windows.Controls.RadioButton;
 using TabControl = System.Windows.Controls.TabControl;
 using HWND = System.IntPtr;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.MarketDepth;
 using System.Net.Sockets;
-using Pelralix.TradeTiger.Contracts;
-using Pelralix.TradeTiger.Call;
-using Pelralix.TradeTiger.Profile;
-using Pelralix.TradeTiger.MessageOptions;
-using Pelralix.TradeTiger.Level2;
-using Pelralix.TradeTiger.OverallMarketTab;
 using Pelralix.TradeTiger.TradeHunter;
-using Pelralix.TradeTiger.TltSettings;
-using Pelralix.TradeTiger.BrokerageCalculatorReport;
-using Pelralix.TradeTiger.IntraDay;
 
 namespace Pelralix.TradeTiger
 {
@@ -565,10 +519,7 @@ namespace Pelralix.TradeTiger
             }
         }
         public bool IsFromAddStudy
-        {
-            get { return bl; }
-            set { bl = value; }
-        }
+        { get; set; }
 
      
         /// <summary>
@@ -579,51 +530,51 @@ namespace Pelralix.TradeTiger
         {
             get
             {
-                if (bm != null)
-                    return bm;
+                if (_oTTClient != null)
+                    return _oTTClient;
 
-                return bm = new TradeTigerClient();
+                return _oTTClient = new TradeTigerClient();
             }
         }
         public FeedServer FeedServer
         {
-            get { return bo; }
-            private set { bo = value; }
+            get { return _objFeedServer; }
+            private set { _objFeedServer = value; }
         }
         public TradingServer TradingServer
         {
-            get { return bp; }
-            private set { bp = value; }
+            get { return _objTradingServer; }
+            private set { _objTradingServer = value; }
         }
         public FeedServerExchanges FeedServerExchanges
         {
-            get { return bq; }
-            private set { bq = value; }
+            get { return _objFeedServerExchange; }
+            private set { _objFeedServerExchange = value; }
         }
         public TradingServerExchanges TradingServerExchanges
         {
-            get { return br; }
-            private set { br = value; }
+            get { return _objTradingServerExchange; }
+            private set { _objTradingServerExchange = value; }
         }
         public MFHideUnHideControl MFHideUnHideWindow
         {
-            get { return bs; }
-            set { bs = value; }
+            get { return mfMarketWatchHideUnHideControl; }
+            set { mfMarketWatchHideUnHideControl = value; }
         }
         public AdvanceMarketSummary AdvMarketSummaryWindow
         {
-            get { return bt; }
-            set { bt = value; }
+            get { return advanceMarketSummaryControl; }
+            set { advanceMarketSummaryControl = value; }
         }
         public ScannerConditionDetWnd ScannerCondition
         {
-            get { return bu; }
-            set { bu = value; }
+            get { return igniteScannerConditionDetWnd; }
+            set { igniteScannerConditionDetWnd = value; }
         }
         public MentorReport IgniteMentorReport
         {
-            get { return bv; }
-            set { bv = value; }
+            get { return _mentorRptWindow; }
+            set { _mentorRptWindow = value; }
         }
         public MentorModel IgnitwMentorMeodel
         {
@@ -635,63 +586,45 @@ namespace Pelralix.TradeTiger
         }
         public CustomerInformation CustomerInfo
         {
-            get { return bw; }
-            set { bw = value; }
+            get { return clientObject; }
+            set { clientObject = value; }
         }
 
         public OrderControl OrderWindow
         {
-            get { return bx; }
-            private set { bx = value; }
+            get { return ordWindow; }
+            private set { ordWindow = value; }
         }
         public OrderControlNew OrderWindowNew
         {
-            get { return bz; }
-            private set { bz = value; }
+            get { return _orderControlNew; }
+            private set { _orderControlNew = value; }
         }
         public TickerWindow TickerWindow
         {
-            get { return ca; }
-            set { ca = value; }
+            get { return tickWindow; }
+            set { tickWindow = value; }
         }
         public ToolWindow WebBrowserWindow
         {
-            get { return cb; }
-            set { cb = value; }
+            get { return toolWindow; }
+            set { toolWindow = value; }
         }
         public int SecFSReconnectCount
-        {
-            get { return cc; }
-            set { cc = value; }
-        }
+        { get; set; }
         public int SecTSReconnectCount
-        {
-            get { return cd; }
-            set { cd = value; }
-        }
+        { get; set; }
         public bool IsLoggedIn
-        {
-            get { return ce; }
-            set { ce = value; }
-        }
+        { get; set; }
 
         public bool IsMsgrLoggedIn
-        {
-            get { return cf; }
-            set { cf = value; }
-        }
+        { get; set; }
 
         public string TradingServerDisconnectStatus
-        {
-            get { return cg; }
-            set { cg = value; }
-        }
+        { get; set; }
 
         public ConcurrentDictionary<string, List<TTModules>> MarketDepthHolder
-        {
-            get { return ch; }
-            private set { ch = value; }
-        }
+        { get; private set; }
         /// <summary>
         /// Exchanges are built first, then the feed server, then the depth holder, then the trading
         /// server. A failure partway is logged and leaves the later members null.
