@@ -24,6 +24,7 @@ namespace ActiproSoftware.Windows.Controls.Docking
         public static implicit operator AnchorableDockModes(bool anywhere) => new AnchorableDockModes(anywhere);
         public static implicit operator bool(AnchorableDockModes modes) => modes.anywhere;
     }
+    public enum ToolWindowKind { None, MarketWatch }
     public enum TabOverflowBehavior { }
     public enum PaintTheme { }
 
@@ -37,6 +38,10 @@ namespace ActiproSoftware.Windows.Controls.Docking
     /// <summary>The tool windows of a dock site, found by their Key.</summary>
     public class ToolWindowCollection : ObservableCollection<ToolWindow>
     {
+        readonly DockSite owner;
+        internal ToolWindowCollection(DockSite owner = null) { this.owner = owner; }
+        protected override void InsertItem(int index, ToolWindow item) { base.InsertItem(index, item); if (owner != null) item.DockSite = owner; }
+        protected override void RemoveItem(int index) { if (owner != null) this[index].DockSite = null; base.RemoveItem(index); }
         public ToolWindow this[string key] => this.FirstOrDefault(w => w.Key == key) ?? throw new KeyNotFoundException(key);
         public bool Contains(string key) => this.Any(w => w.Key == key);
         public bool ContainsKey(string key) => Contains(key);
@@ -48,9 +53,9 @@ namespace ActiproSoftware.Windows.Controls.Docking
 
     public class DockSite : Decorator
     {
-        public DockSite() { ToolWindows.CollectionChanged += (s, e) => { foreach (var w in e.NewItems?.OfType<ToolWindow>() ?? Enumerable.Empty<ToolWindow>()) w.DockSite = this; }; }
+        public DockSite() { ToolWindows = new ToolWindowCollection(this); }
 
-        public ToolWindowCollection ToolWindows { get; } = new ToolWindowCollection();
+        public ToolWindowCollection ToolWindows { get; }
         public ToolWindowCollection Windows => ToolWindows;
         public IEnumerable<DockingWindow> DockingWindows => ToolWindows;
         public ToolWindowCollection FloatingWindows => InState(DockingWindowState.Floating);
@@ -68,7 +73,7 @@ namespace ActiproSoftware.Windows.Controls.Docking
         public ToolWindow ValueById(string key) => ToolWindows[key];
         public ToolWindow FindDockSiteChild(string key) => ToolWindows.GetToolWindow(key);
         public bool IsDocumentOpen(string key) => DocumentWindows.IsToolWindowOpen(key);
-        public void Open(DockingWindow window) { Add((ToolWindow)window); window.Activate(); }
+        public void Open(ToolWindow window) { Add(window); window.Activate(); }
 
         public static ToolWindow GetToolWindow(DockSite dockSite, string key) => dockSite.ToolWindows.GetToolWindow(key);
         public static bool GetIsToolWindowOpened(DockSite dockSite, string key) => dockSite.ToolWindows.IsToolWindowOpen(key);
@@ -205,6 +210,7 @@ namespace ActiproSoftware.Windows.Controls.Docking
         public string XmlTagName { get; set; }
         public object Header { get; set; }
         public PaintTheme PaintTheme { get; set; }
+        public ToolWindowKind ToolWindowKind { get; set; }
         public WindowState WindowState { get; set; }
         public FloatSizingBehavior FloatSizingBehavior { get; set; }
         public FloatSizingBehavior FloatingSizingBehavior { get => FloatSizingBehavior; set => FloatSizingBehavior = value; }
@@ -278,7 +284,10 @@ namespace ActiproSoftware.Windows.Controls.Docking
         public DependencyObject FindVisualChild(string name, DependencyObject root) => GetFirstDescendant(name, root);
     }
     public class TabbedMdiContainer : Selector { }
-    public class TabbedMdiHost : ContentControl { }
+    public class TabbedMdiHost : ContentControl
+    {
+        public TabOverflowBehavior TabOverflowBehavior { get; set; }
+    }
     public class SplitContainer : StackPanel { }
     public class Workspace : ContentControl { }
     public class RaftingHost : ContentControl { }

@@ -3,7 +3,11 @@ using System.Windows;
 
 namespace Microsoft.Windows.Controls.Ribbon
 {
-    public class Ribbon : System.Windows.Controls.Ribbon.Ribbon { }
+    /// <summary>The ribbon; SelectedTab is the tab it shows.</summary>
+    public class Ribbon : System.Windows.Controls.Ribbon.Ribbon
+    {
+        public System.Windows.Controls.Ribbon.RibbonTab SelectedTab { get => SelectedItem as System.Windows.Controls.Ribbon.RibbonTab; set => SelectedItem = value; }
+    }
     public class RibbonTab : System.Windows.Controls.Ribbon.RibbonTab { }
     public class RibbonGroup : System.Windows.Controls.Ribbon.RibbonGroup { }
     public class RibbonCheckBox : System.Windows.Controls.Ribbon.RibbonCheckBox { }
