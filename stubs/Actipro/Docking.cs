@@ -249,6 +249,7 @@ namespace ActiproSoftware.Windows.Controls.Docking
         public void FocusDefaultElement() => Focus();
         public void Show() => Activate();
         public void ShowToolWindow() => Activate();
+        public void BringToFront(ToolWindow window) => window.Activate();
 
         /// <summary>Docks the window into target: into its content area as a document, otherwise as a docked window.</summary>
         public void Dock(FrameworkElement target, Direction direction)
