@@ -10,6 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 
 using Pelralix.TradeTiger.Chart;
 
@@ -21,7 +22,6 @@ using Pelralix.TradeTiger.MarketDepth;
 
 using Pelralix.TradeTiger.MFMarketWatch;
 
-using Pelralix.TradeTiger.ScripMasterDownloader;
 
 using Pelralix.TradeTiger.TraderLibrary;
 

@@ -20,73 +20,40 @@ using Pelralix.TradeTiger.PriceAlert;
 using Pelralix.TradeTiger.AlertToTrade;
 using Pelralix.TradeTiger.Downloader;
 using Pelralix.TradeTiger.MarketWatch;
-using Common;
 using Microsoft.Win32;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.OrderService;
 using Pelralix.TradeTiger.OrderReport;
-using Pelralix.TradeTiger.ScripMasterDownloader;
-using Pelralix.TradeTiger.News_Events;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.StrategySetting;
 using Pelralix.TradeTiger.BulkOrder;
 using Pelralix.TradeTiger.MFOrderReport;
-using Pelralix.TradeTiger.Alert;
 using Pelralix.TradeTiger.RelativeStrength;
 using Pelralix.TradeTiger.TS.Equity;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
-using Pelralix.TradeTiger.OrderReport_ProductWise_;
-using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.UserSettings;
-using Pelralix.TradeTiger.UserSettings.DailySession;
-using UserSettings;
 using Pelralix.TradeTiger.OptionChain;
-using Pelralix.TradeTiger.MarketSummaryData;
 using Pelralix.TradeTiger.AdvanceOptionChain;
 using System.Net.NetworkInformation;
-using Pelralix.TradeTiger.NTPTime;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
-using Pelralix.TradeTiger.PelralixIndian.MFAddScrip;
 using Pelralix.TradeTiger.StockBoard;
 using System.Windows.Automation.Peers;
 using System.Windows.Automation;
-using WebCrypto;
 using Pelralix.TradeTiger.DataModel;
 using System.Windows.Forms.Integration;
 using System.Windows.Forms;
-using DevExpress.Xpo;
 using System.Security.Cryptography;
 using System.Management;
 using System.Net.Http;
 using System.Dynamic;
-using DevExpress.Xpf.Core.ServerMode;
-using CefSharp;
-using CefSharp.Wpf;
 using Pelralix.TradeTiger.GraphSettings;
-using Newtonsoft.Json;
-using Microsoft.Web.WebView2.Core;
 using Pelralix.TradeTiger.MarketDepth;
 using System.Security.Principal;
-using DevExpress.XtraRichEdit.Forms;
-using DevExpress.XtraPrinting.BarCode.Native;
 using Pelralix.TradeTiger.AddScrip;
-using Pelralix.TradeTiger.Login;
-using Pelralix.TradeTiger.RelativeStrength.COM;
 using System.Windows.Automation.Provider;
-using ActiproSoftware.Windows.Controls.Docking.Serialization;
-using ActiproSoftware.Windows.Controls.Docking.Containers;
-using ActiproSoftware.Windows.Controls.Docking.Panes;
-using ActiproSoftware.Windows.Controls.Docking.Layout;
-using System.Windows.Controls.DataVisualization.Charting;
-using Notification.Wpf;
-using ActiproSoftware.Windows.Data;
 using System.Media;
-using Pelralix.TradeTiger.Login.Services.Impl;
-using Microsoft.Xaml.Behaviors.Layout;
-using LogLibrary;
 
 
 
@@ -330,12 +297,12 @@ namespace Pelralix.TradeTiger
                 // bull/bear type, for example "<RELATIVE_STRENGTH number>_BULL". Every branch
                 // makes that tab the last-focused one before scrips are added, so AddScrip targets
                 // it.
-                if (ObservableBinder.GetList(FeedServerExchanges.Reference.DicMarketWatchCollection).Count > 0)
+                if (ObservableBinder.GetList(FeedServerExchanges.DicMarketWatchCollection).Count > 0)
                 {
-                    if (FeedServerExchanges.Reference.DicMarketWatchCollection.ContainsKey(((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString()))
+                    if (FeedServerExchanges.DicMarketWatchCollection.ContainsKey(((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString()))
                     {
                         Constants.LastFocusedMarketWatch = ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString();
-                        FeedServerExchanges.Reference.AddScrip(newMWItems, true, Constants.TTModules.RelativeStrength);
+                        FeedServerExchanges.AddScrip(newMWItems, true, Constants.TTModules.RelativeStrength);
                     }
                     else
                     {
@@ -343,7 +310,7 @@ namespace Pelralix.TradeTiger
                         // before the scrips are added.
                         Utility.AddToMarketWatchWindow(GlobalData.Instance.Reference, type.ToString(), ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString(), "");
                         Constants.LastFocusedMarketWatch = ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString();
-                        FeedServerExchanges.Reference.AddScrip(newMWItems, true, Constants.TTModules.RelativeStrength);
+                        FeedServerExchanges.AddScrip(newMWItems, true, Constants.TTModules.RelativeStrength);
                     }
                 }
                 else
@@ -352,7 +319,7 @@ namespace Pelralix.TradeTiger
                     // tab is created directly.
                     Utility.AddToMarketWatchWindow(GlobalData.Instance.Reference, type.ToString(), ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString(), "");
                     Constants.LastFocusedMarketWatch = ((int)Constants.MarketWatchTabs.RELATIVE_STRENGTH) + "_" + type.ToString();
-                    FeedServerExchanges.Reference.AddScrip(newMWItems, true, Constants.TTModules.RelativeStrength);
+                    FeedServerExchanges.AddScrip(newMWItems, true, Constants.TTModules.RelativeStrength);
                 }
 
                 // The scrips are saved to the list for their own type. A type not listed here is
@@ -379,7 +346,7 @@ namespace Pelralix.TradeTiger
 
                 // This reads the caption of the tab just focused. The indexer throws if the key is
                 // missing, and that exception is caught and logged below.
-                string mwCaption = Utility.GetMarketWatchCaption(FeedServerExchanges.Reference.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
+                string mwCaption = Utility.GetMarketWatchCaption(FeedServerExchanges.DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
             }
             catch (Exception ex)
             {
@@ -532,7 +499,7 @@ namespace Pelralix.TradeTiger
                 // later through the feed.
                 if (Utility.GetTradeClientInstance().MarketWatchScripSubscriptionList.Contains(exCode))
                 {
-                    bool isContains = FeedServerExchanges.Reference.NFExchange.DicMarketWatchVO.TryGetValue(exCode, out mwVO);
+                    bool isContains = FeedServerExchanges.NFExchange.DicMarketWatchVO.TryGetValue(exCode, out mwVO);
                     if (mwVO != null)
                     {
                         // A last traded price of zero or less is treated as no live feed yet. Only
@@ -572,7 +539,7 @@ namespace Pelralix.TradeTiger
                     Utility.SetFeedExchange(tick, Utility.GetFeedExchange(tick.Exchange));
                     mwVO = Utility.PrepareMarketWatchVO();
                     Utility.FillMarketVOWithTick(mwVO, tick);
-                    FeedServerExchanges.Reference.NFExchange.DicMarketWatchVO[tick.Token] = mwVO;
+                    FeedServerExchanges.NFExchange.DicMarketWatchVO[tick.Token] = mwVO;
                     FeedServerExchanges lstNF = FeedServerExchanges.Reference;
                     MarketWatchItem item = Utility.PrepareMarketWatchItem();
                     Utility.SetExchange(item, Utility.GetFeedExchange("DEFAULT"));
@@ -599,7 +566,7 @@ namespace Pelralix.TradeTiger
                     // other value is ignored.
                     if (items.Equals(Constants.INDEX))
                     {
-                        FeedServerExchanges.Reference.AddScrip(newMWItems, true);
+                        FeedServerExchanges.AddScrip(newMWItems, true);
                         Utility.InvokeFomarketWatchSwitchForOptionChain(FeedServerExchanges.Reference, isFilterRequired);
                     }
                 }
@@ -690,7 +657,7 @@ namespace Pelralix.TradeTiger
                 // option chain. A cache miss here is not logged.
                 if (MarketWatchScripSubscriptionList.Contains(exCode))
                 {
-                    bool isContains = FeedServerExchanges.Reference.NFExchange.DicMarketWatchVO.TryGetValue(exCode, out mwVO);
+                    bool isContains = FeedServerExchanges.NFExchange.DicMarketWatchVO.TryGetValue(exCode, out mwVO);
                     if (mwVO != null)
                     {
                         if (mwVO.Tick.LTP > 0)
@@ -752,11 +719,11 @@ namespace Pelralix.TradeTiger
                 {
                     if (exp.Equals(Constants.INDEX))
                     {
-                        FeedServerExchanges.Reference.AddScrip(items, true, loadByDefaultComboSelection, invokeFromLoadOptionChain);
+                        FeedServerExchanges.AddScrip(items, true, loadByDefaultComboSelection, invokeFromLoadOptionChain);
                     }
                     else if (exp.Equals(Constants.INDEX_FUTURE))
                     {
-                        FeedServerExchanges.Reference.RemoveScripsFromModule(items, true, loadByDefaultComboSelection, invokeFromLoadOptionChain);
+                        FeedServerExchanges.RemoveScripsFromModule(items, true, loadByDefaultComboSelection, invokeFromLoadOptionChain);
                     }
                 }
             }

@@ -1,28 +1,16 @@
 using ActiproSoftware.Windows.Controls.Docking;
-using ActiproSoftware.Windows.Controls.Navigation;
-using nspring.Queue;
-using Newtonsoft.Json;
-using Pelralix.TradeTiger.Alert;
 using Pelralix.TradeTiger.AlertToTrade;
 using Pelralix.TradeTiger.BulkOrder;
 using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.ConnectionFactory;
-using Pelralix.TradeTiger.CustomDialog;
 using Pelralix.TradeTiger.CustomMessageBox;
-using Pelralix.TradeTiger.CustomMessageControl;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.ExchangeIndices;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.IgniteScanner;
 using Pelralix.TradeTiger.Indices;
-using Pelralix.TradeTiger.LineControl;
-using Pelralix.TradeTiger.Layout;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.MarketDepth;
-using Pelralix.TradeTiger.MarketSummary;
 using Pelralix.TradeTiger.MarketWatch;
-using Pelralix.TradeTiger.Messages;
 using Pelralix.TradeTiger.OptionCalculator;
 using Pelralix.TradeTiger.OptionChain;
 using Pelralix.TradeTiger.Order;
@@ -30,15 +18,11 @@ using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.PriceAlert;
 using Pelralix.TradeTiger.RelativeStrength;
 using Pelralix.TradeTiger.Research;
-using Pelralix.TradeTiger.Smart;
 using Pelralix.TradeTiger.SpanCalculator;
 using Pelralix.TradeTiger.StockBoard;
-using Pelralix.TradeTiger.TickUpdateManager;
 using Pelralix.TradeTiger.Ticker;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.TraderLibrary.NetUtility;
 using Pelralix.TradeTiger.UserSettings;
-using Pelralix.TradeTiger.Utility;
 using Pelralix.TradeTiger.AddScrip;
 using System;
 using System.Collections.Generic;
@@ -51,17 +35,11 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using TT_WebSharedServices.Asynchronious;
-using TT_WebSharedServices.Modals;
-using Pelralix.TradeTiger.Scrip;
-using MfMarketWatch.MFDataModel;
-using Globals.UtilityMessages;
-using Globals.CollectionContainer;
-using Globals.UtilityConstants;
 using Pelralix.TradeTiger.Data;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 using TR = Pelralix.TradeTiger.Global.EquityTradeRequestConstants;
 #pragma warning disable CS0169
 #pragma warning disable CS0219
@@ -512,7 +490,7 @@ namespace Pelralix.TradeTiger
 						if (lstAdminUserInfo.Count == 0)
 						{
 							cn = true;
-							UserInfo.SetAdminRequestList(TradeTigerClient.Instance.oAdminList);
+							UserInfo.SetAdminRequestList(TradeTigerClient.Reference.oAdminList);
 							AdminHandler.AddRequestToSupportCollection(this, Constants.TradeRequestTranCode.ADMINALLUSERSREQUEST);
 						}
 						else
@@ -535,7 +513,7 @@ namespace Pelralix.TradeTiger
 							{
 								AdminHandler.CloseAdvanceModule(CommonFunctions.GetMainWindow());
 								AdminHandler.CloseAllWindowsOfAdvanceOrder(CommonFunctions.GetMainWindow());
-								AdminHandler.CloseAllAdminReports(TradeTigerClient.Instance);
+								AdminHandler.CloseAllAdminReports(TradeTigerClient.Reference);
 							}
 							else
 							{

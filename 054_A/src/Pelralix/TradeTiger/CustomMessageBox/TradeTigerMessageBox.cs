@@ -38,17 +38,17 @@ namespace Pelralix.TradeTiger.CustomMessageBox
             // DefaultRestoreFocusMode is a process-wide default that a new HwndSource picks up
             // when it is created. It must be Auto before ShowDialog creates the box's window, and
             // it is put back to None once the box closes.
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
             CustomMessageBox MessageBoxWindow = new CustomMessageBox(msgboxText, msgboxTitle, msgboxType, msgboxIcon, buttonFocus);
             MessageBoxWindow.OnOpenLink += MessageBoxWindow_OnOpenLink;
             MessageBoxWindow.Owner = Utility.WPFParent;
             
-            // ShowDialog blocks until the box closes, so MessageBoxResultIs is read after the user
+            // ShowDialog blocks until the box closes, so Action is read after the user
             // has answered.
             MessageBoxWindow.ShowDialog();
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
 
-            return MessageBoxWindow.MessageBoxResultIs;
+            return MessageBoxWindow.Action;
         }
         /// <summary>
         /// Show Shortest a UI For MessageBox
@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.CustomMessageBox
         /// <returns></returns>
         public static CustomMessageBox.MessageBoxResult ShowMsg(string msgboxText, string msgboxTitle, CustomMessageBox.MessageBoxButton msgboxType, CustomMessageBox.MessageBoxIcon msgboxIcon, Window window = null)
         {
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
             CustomMessageBox MessageBoxWindow = new CustomMessageBox(msgboxText, msgboxTitle, msgboxType, msgboxIcon, CustomMessageBox.SetButtonFocus.None);
             MessageBoxWindow.OnOpenLink += MessageBoxWindow_OnOpenLink;
             try
@@ -78,14 +78,14 @@ namespace Pelralix.TradeTiger.CustomMessageBox
 
 
                 MessageBoxWindow.ShowDialog();
-                System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
+                System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
             }
             catch (Exception ex)
             {
                 GeneralEvents.Reference.PublishDebugLog("Something went wrong in show msg.", ex.Message + ex.StackTrace);
             }
 
-            return MessageBoxWindow.MessageBoxResultIs;
+            return MessageBoxWindow.Action;
         }
 
         private static bool isWindowClosed(Window window)
@@ -95,26 +95,26 @@ namespace Pelralix.TradeTiger.CustomMessageBox
 
         public static CustomMessageBox.MessageBoxResult Show(string msgboxText, string msgboxTitle)
         {
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
             CustomMessageBox MessageBoxWindow = new CustomMessageBox(msgboxText, msgboxTitle, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.None);
             MessageBoxWindow.OnOpenLink += MessageBoxWindow_OnOpenLink;
             MessageBoxWindow.Owner = Utility.WPFParent;
            
             MessageBoxWindow.ShowDialog();
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
-            return MessageBoxWindow.MessageBoxResultIs;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
+            return MessageBoxWindow.Action;
         }
 
         public static CustomMessageBox.MessageBoxResult Show(string msgboxText)
         {
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
             CustomMessageBox MessageBoxWindow = new CustomMessageBox(msgboxText, "", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.None);
             MessageBoxWindow.OnOpenLink += MessageBoxWindow_OnOpenLink;
             MessageBoxWindow.Owner = Utility.WPFParent;
             
             MessageBoxWindow.ShowDialog();
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
-            return MessageBoxWindow.MessageBoxResultIs;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
+            return MessageBoxWindow.Action;
         }
 
         /// <summary>
@@ -126,15 +126,15 @@ namespace Pelralix.TradeTiger.CustomMessageBox
         /// <returns></returns>
         public static CustomMessageBox.MessageBoxResult Show(string msgboxText, string msgboxTitle, CustomMessageBox.MessageBoxButton msgBoxBtn)
         {
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
             CustomMessageBox MessageBoxWindow = new CustomMessageBox(msgboxText, msgboxTitle, msgBoxBtn, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.None);
             MessageBoxWindow.OnOpenLink += MessageBoxWindow_OnOpenLink;
             // SetCurrentParent is static, so once set it is the owner for every later call of this
             // overload.
             MessageBoxWindow.Owner = SetCurrentParent != null ? SetCurrentParent : Utility.WPFParent;
            MessageBoxWindow.ShowDialog();
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
-            return MessageBoxWindow.MessageBoxResultIs;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
+            return MessageBoxWindow.Action;
         }
 
 
@@ -147,19 +147,19 @@ namespace Pelralix.TradeTiger.CustomMessageBox
         /// <returns></returns>
         public static CustomMessageBox.MessageBoxResult ShowHyperLinkMsg(string msgboxText, string msgboxTitle, string source)
         {
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
             CustomMessageBox MessageBoxWindow = new CustomMessageBox(msgboxText, msgboxTitle, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.None);
             MessageBoxWindow.OnOpenLink += MessageBoxWindow_OnOpenLink;
-            // Source is static on CustomMessageBox, so every box shares it and it holds the last
+            // MySource is static on CustomMessageBox, so every box shares it and it holds the last
             // link set here.
-            CustomMessageBox.Source = source;
+            CustomMessageBox.MySource = source;
             MessageBoxWindow.Owner = Utility.WPFParent;
             // Must be set before ShowDialog, because ShowDialog does not return until the box is
             // closed.
-            MessageBoxWindow.IsMessageHyperLink = true;
+            MessageBoxWindow.IsHyperLinkMsg = true;
             MessageBoxWindow.ShowDialog();
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
-            return MessageBoxWindow.MessageBoxResultIs;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
+            return MessageBoxWindow.Action;
         }
 
         /// <summary>
@@ -175,13 +175,13 @@ namespace Pelralix.TradeTiger.CustomMessageBox
 
         public static CustomMessageBox.MessageBoxResult ShowCustomMsg(string msgboxTitle, CustomMsg customMsg)
         {
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
             CustomMessageBox MessageBoxWindow = new CustomMessageBox(msgboxTitle, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, customMsg);
             MessageBoxWindow.OnOpenLink += MessageBoxWindow_OnOpenLink;
             MessageBoxWindow.Owner = Utility.WPFParent;
             MessageBoxWindow.ShowDialog();
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
-            return MessageBoxWindow.MessageBoxResultIs;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
+            return MessageBoxWindow.Action;
         }
         /// <summary>
         /// Returns the closed window itself rather than only its result, so the caller can read the
@@ -189,12 +189,12 @@ namespace Pelralix.TradeTiger.CustomMessageBox
         /// </summary>
         public static CustomMessageBox ShowCustomMsg(string msgboxTitle, CustomMessageBox.MessageBoxButton msgButton, CustomMsg customMsg)
         {
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
             CustomMessageBox MessageBoxWindow = new CustomMessageBox(msgboxTitle, msgButton, CustomMessageBox.MessageBoxIcon.Information, customMsg);
             MessageBoxWindow.OnOpenLink += MessageBoxWindow_OnOpenLink;
             MessageBoxWindow.Owner = Utility.WPFParent;
             MessageBoxWindow.ShowDialog();
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
             return MessageBoxWindow;
         }
 
@@ -207,11 +207,11 @@ namespace Pelralix.TradeTiger.CustomMessageBox
         /// <returns></returns>
         public static bool ShowRadioCustomMsg(string msgboxTitle,string message,string btn2Content)
         {
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.Auto;
             CustomRadioMsgBox MessageBoxWindow = new CustomRadioMsgBox(msgboxTitle, message, btn2Content);
             MessageBoxWindow.Owner = Utility.WPFParent;
             MessageBoxWindow.ShowDialog();
-            System.Windows.Interop.HwndSource.DefaultRestoreFocusMode = RestoreFocusMode.None;
+            System.Windows.Input.Keyboard.DefaultRestoreFocusMode = RestoreFocusMode.None;
             // DialogResult is a nullable bool. Both null (closed without setting it) and false
             // give false.
             if (MessageBoxWindow.DialogResult == true)
