@@ -1,5 +1,4 @@
 // Plain stand-in for the Excel interop (Microsoft.Office.Interop.Excel): Excel is a host program and there is no COM here, so these objects only hold what is set on them and show nothing.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace Microsoft.Office.Interop.Excel
@@ -55,7 +54,7 @@ namespace Microsoft.Office.Interop.Excel
         public Window this[object index] => window;
     }
 
-    public class Workbooks : IEnumerable
+    public class Workbooks
     {
         private readonly List<Workbook> books = new List<Workbook>();
 
@@ -74,8 +73,6 @@ namespace Microsoft.Office.Interop.Excel
             books.Add(book);
             return book;
         }
-
-        public IEnumerator GetEnumerator() => books.GetEnumerator();
     }
 
     public class Workbook
@@ -104,7 +101,7 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    public class Sheets : IEnumerable
+    public class Sheets
     {
         private readonly List<Worksheet> sheets = new List<Worksheet>();
 
@@ -122,8 +119,6 @@ namespace Microsoft.Office.Interop.Excel
 
         /// <summary>The sheet at a 1-based position.</summary>
         public Worksheet get_Item(object index) => sheets[System.Convert.ToInt32(index) - 1];
-
-        public IEnumerator GetEnumerator() => sheets.GetEnumerator();
     }
 
     public class _Worksheet
@@ -133,8 +128,6 @@ namespace Microsoft.Office.Interop.Excel
         public Range Cells { get; } = new Range();
 
         public Range Columns { get; } = new Range();
-
-        public Range Rows { get; } = new Range();
 
         public Range UsedRange { get; } = new Range();
 
@@ -171,7 +164,7 @@ namespace Microsoft.Office.Interop.Excel
         public object ColorIndex { get; set; }
     }
 
-    public class Range : IEnumerable
+    public class Range
     {
         public Range this[object row, object column = null] => new Range();
 
@@ -212,7 +205,5 @@ namespace Microsoft.Office.Interop.Excel
         public object Copy(object destination = null) => true;
 
         public object Select() => true;
-
-        public IEnumerator GetEnumerator() => new Range[0].GetEnumerator();
     }
 }
