@@ -6,7 +6,6 @@ namespace Pelralix.TradeTiger
 	using System.Linq;
 	using System.Text;
 	using System.Windows;
-	using System.Xml.Linq;
 	using System.Xml.Serialization;
 
 	using Pelralix.TradeTiger.Global;

@@ -33,6 +33,7 @@ using Constants = Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.MFOrderReport;
 using System.ServiceModel;
 using ReportServices;
+using ReportRequest = ReportServices.ReportRequest;
 
 namespace Pelralix.TradeTiger
 {

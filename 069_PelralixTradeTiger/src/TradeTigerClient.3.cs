@@ -1,6 +1,4 @@
 using ActiproSoftware.Windows.Controls.Docking;
-using FeedStructures;
-using Constants = Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.AdminReport;
 using Pelralix.TradeTiger.AdvanceOptionChain;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
