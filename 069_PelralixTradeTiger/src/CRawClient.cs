@@ -401,13 +401,13 @@ namespace Pelralix.TradeTiger
                 Constants.CounterFSHeartBeat = 0;
             }
 
-            var rawData = e.IndexOfEOL;
+            var rawData = e.Text;
             if (EOL != null)
             {
-                // BytesIn false means the chunk has no end-of-line yet, so it is held back. On
+                // EOL false means the chunk has no end-of-line yet, so it is held back. On
                 // true, the buffered text plus this chunk make one message, and the buffer is
                 // emptied before it is queued.
-                if (!e.BytesIn)
+                if (!e.EOL)
                 {
                     _responseText.Append(rawData);
                 }
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger
             {
                 // With no end-of-line configured, every block is queued as raw bytes without
                 // buffering.
-                RawInData.EnQueue(e.IndexOfEOB);
+                RawInData.EnQueue(e.TextA);
             }
         }
 

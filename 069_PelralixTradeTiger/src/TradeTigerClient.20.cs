@@ -39,6 +39,7 @@ namespace Pelralix.TradeTiger
 	using Pelralix.TradeTiger.AdvanceOptionChain;
 	using Pelralix.TradeTiger.OptionCalculator;
 	using Pelralix.MCastRawSocket;
+	using Pelralix.RawSocket;
 	using Pelralix.TradeTiger.PriceAlert;
 	using Pelralix.TradeTiger.Downloader;
 
@@ -894,7 +895,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                string response = Encoding.ASCII.GetString(e.Data);
+                string response = Encoding.ASCII.GetString(e.TextA);
                 // A packet shorter than 9 characters is dropped. The length prefix and the
                 // delimited message type below need at least that much text.
                 if (response == null || response.Length < 9)

@@ -10,6 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
 using Pelralix.MCastRawSocket;
+using Pelralix.RawSocket;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ignite;
@@ -50,9 +51,9 @@ namespace Pelralix.TradeTiger
             // a malformed multicast payload never escapes the handler.
             try
             {
-                Logger.WriteToFile("MF Report Name AsyncCompleted " + e.Data);
+                Logger.WriteToFile("MF Report Name AsyncCompleted " + e.Text);
                 string request = string.Empty;
-                request = e.Data.ToString();
+                request = e.Text.ToString();
                 // Only MF admin users act on report responses; for every other user type the data
                 // is logged and otherwise ignored.
                 if (Ref.LoggedInUserType == Constants.UserType.MFADMIN)
