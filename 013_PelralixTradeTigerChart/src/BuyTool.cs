@@ -1,5 +1,5 @@
 using System;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 
 
 namespace Pelralix.TradeTiger.Chart

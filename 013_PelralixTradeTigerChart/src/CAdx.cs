@@ -25,8 +25,8 @@ namespace Pelralix.TradeTiger.Chart
                 this.isOverLimit=isOverLimit;
                 // A zero period is treated as 1 because the smoothing steps divide by the average
                 // period.
-                this.SetAvgPeriod(iAvgPeriod == 0 ? 1 : iAvgPeriod);
-                this.SetSmoothPeriod(iAvgPeriod == 0 ? 1 : iAvgPeriod);
+                this.AvgPeriod = iAvgPeriod == 0 ? 1 : iAvgPeriod;
+                this.StartIndexInData = iAvgPeriod == 0 ? 1 : iAvgPeriod;
                 switch (sAvgType)
                 {
                     case "EMA":
@@ -34,19 +34,19 @@ namespace Pelralix.TradeTiger.Chart
                     case "wilderSmoothing":
                         // These types add period minus one rows of warm-up. With period 14 the
                         // lookback grows by 13.
-                        this.SetLookback( this.GetLookback( ) + (iAvgPeriod == 0 ? 1 : iAvgPeriod) - 1);
+                        this.StartIndexSecInData = (this.StartIndexInData + (iAvgPeriod == 0 ? 1 : iAvgPeriod) - 1);
                         break;
                     case "TEMA":
                         // cnt is half of period plus one, rounded up, and the lookback grows by
                         // 2*cnt-2. With period 14, cnt is 8 (7.5 rounded up) and 14 rows are
                         // added. With period 5, cnt is 3 and 4 rows are added.
                         int cnt= Convert.ToInt32(Math.Ceiling((iAvgPeriod + 1) / 2.0));
-                        this.SetLookback( this.GetLookback( ) + cnt * 2 - 1 - 1);
+                        this.StartIndexSecInData = (this.StartIndexInData + cnt * 2 - 1 - 1);
                         break;
                     case "VEMA":
                         // This type adds twice the period. With period 14 the lookback grows by
                         // 28.
-                        this.SetLookback( this.GetLookback( ) + (iAvgPeriod == 0 ? 1 : iAvgPeriod) * 2);
+                        this.StartIndexSecInData = (this.StartIndexInData + (iAvgPeriod == 0 ? 1 : iAvgPeriod) * 2);
                         break;
                   
                     default:
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.Chart
     
     
                     //*************** If the data count is less than the lookback period ************
-                    if (derivedData.Rows.Count <= this.GetLookback( ))
+                    if (derivedData.Rows.Count <= this.StartIndexInData)
                     {
                         for (int rowCounter = 0; rowCounter < derivedData.Rows.Count; rowCounter++)
                         {
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.Chart
                     //********************* Initialize the data to a very low value for data rows before the lookback period ***********
     
     
-                    for (int counter = 0; counter < this.GetLookback( ); counter++)
+                    for (int counter = 0; counter < this.StartIndexInData; counter++)
                     {
                         derivedData.Rows[counter][feildResult1] = -9999;
                         derivedData.Rows[counter][feildResult2] = -9999;
@@ -181,8 +181,8 @@ namespace Pelralix.TradeTiger.Chart
     
                         //**************** Caluulte True Range ***************
                         derivedData.Rows[counter]["TrueRange"] = Convert.ToSingle(Math.Max(Convert.ToSingle(derivedData.Rows[counter]["HighP"]) - Convert.ToSingle(derivedData.Rows[counter]["LowP"]),
-                                                                    Math.Max(Math.Abs(Convert.ToSingle(derivedData.Rows[counter]["HighP"]) - Convert.ToSingle(derivedData.Rows[counter - 1][this.GetInput( )])),
-                                                                             Math.Abs(Convert.ToSingle(derivedData.Rows[counter]["LowP"]) - Convert.ToSingle(derivedData.Rows[counter - 1][this.GetInput( )])))));
+                                                                    Math.Max(Math.Abs(Convert.ToSingle(derivedData.Rows[counter]["HighP"]) - Convert.ToSingle(derivedData.Rows[counter - 1][this.AvgInput])),
+                                                                             Math.Abs(Convert.ToSingle(derivedData.Rows[counter]["LowP"]) - Convert.ToSingle(derivedData.Rows[counter - 1][this.AvgInput])))));
     
                         //**************** Caluulte DM+ ***************
                         if ((Convert.ToSingle(derivedData.Rows[counter]["HighP"]) - Convert.ToSingle(derivedData.Rows[counter - 1]["HighP"])) > (Convert.ToSingle(derivedData.Rows[counter - 1]["LowP"]) - Convert.ToSingle(derivedData.Rows[counter]["LowP"])))
@@ -208,50 +208,50 @@ namespace Pelralix.TradeTiger.Chart
                     // The seed row at the lookback index holds the sum of rows 1 through lookback.
                     // A lookback of 14 sums 14 rows, and the next loop smooths forward from this
                     // row.
-                    derivedData.Rows[this.GetLookback( )]["Total_TR"] = 0;
-                    derivedData.Rows[this.GetLookback( )]["Total_DMPlus"] = 0;
-                    derivedData.Rows[this.GetLookback( )]["Total_DMMinus"] = 0;
+                    derivedData.Rows[this.StartIndexInData]["Total_TR"] = 0;
+                    derivedData.Rows[this.StartIndexInData]["Total_DMPlus"] = 0;
+                    derivedData.Rows[this.StartIndexInData]["Total_DMMinus"] = 0;
     
-                    for (int counter = 1; counter <= this.GetLookback( ); counter++)
+                    for (int counter = 1; counter <= this.StartIndexInData; counter++)
                     {
-                        derivedData.Rows[this.GetLookback( )]["Total_TR"] = Convert.ToSingle(derivedData.Rows[this.GetLookback( )]["Total_TR"]) + Convert.ToSingle(derivedData.Rows[counter]["TrueRange"]);
-                        derivedData.Rows[this.GetLookback( )]["Total_DMPlus"] = Convert.ToSingle(derivedData.Rows[this.GetLookback( )]["Total_DMPlus"]) + Convert.ToSingle(derivedData.Rows[counter]["DMPlus"]);
-                        derivedData.Rows[this.GetLookback( )]["Total_DMMinus"] = Convert.ToSingle(derivedData.Rows[this.GetLookback( )]["Total_DMMinus"]) + Convert.ToSingle(derivedData.Rows[counter]["DMMinus"]);
+                        derivedData.Rows[this.StartIndexInData]["Total_TR"] = Convert.ToSingle(derivedData.Rows[this.StartIndexInData]["Total_TR"]) + Convert.ToSingle(derivedData.Rows[counter]["TrueRange"]);
+                        derivedData.Rows[this.StartIndexInData]["Total_DMPlus"] = Convert.ToSingle(derivedData.Rows[this.StartIndexInData]["Total_DMPlus"]) + Convert.ToSingle(derivedData.Rows[counter]["DMPlus"]);
+                        derivedData.Rows[this.StartIndexInData]["Total_DMMinus"] = Convert.ToSingle(derivedData.Rows[this.StartIndexInData]["Total_DMMinus"]) + Convert.ToSingle(derivedData.Rows[counter]["DMMinus"]);
                     }
     
                     // The seed totals are rounded to two decimals through a string round-trip, so
                     // 140.456 becomes 140.46.
-                    derivedData.Rows[this.GetLookback( )]["Total_TR"] = Convert.ToSingle(Convert.ToSingle(derivedData.Rows[this.GetLookback( )]["Total_TR"]).ToString("0.00"));
-                    derivedData.Rows[this.GetLookback( )]["Total_DMPlus"] = Convert.ToSingle(Convert.ToSingle(derivedData.Rows[this.GetLookback( )]["Total_DMPlus"]).ToString("0.00"));
-                    derivedData.Rows[this.GetLookback( )]["Total_DMMinus"] = Convert.ToSingle(Convert.ToSingle(derivedData.Rows[this.GetLookback( )]["Total_DMMinus"]).ToString("0.00"));
+                    derivedData.Rows[this.StartIndexInData]["Total_TR"] = Convert.ToSingle(Convert.ToSingle(derivedData.Rows[this.StartIndexInData]["Total_TR"]).ToString("0.00"));
+                    derivedData.Rows[this.StartIndexInData]["Total_DMPlus"] = Convert.ToSingle(Convert.ToSingle(derivedData.Rows[this.StartIndexInData]["Total_DMPlus"]).ToString("0.00"));
+                    derivedData.Rows[this.StartIndexInData]["Total_DMMinus"] = Convert.ToSingle(Convert.ToSingle(derivedData.Rows[this.StartIndexInData]["Total_DMMinus"]).ToString("0.00"));
     
                     // A zero total range would divide by zero, so both lines are set to 0 instead.
-                    if (Convert.ToSingle(derivedData.Rows[this.GetLookback( )]["Total_TR"]) > 0)
+                    if (Convert.ToSingle(derivedData.Rows[this.StartIndexInData]["Total_TR"]) > 0)
                     {
                         // DI = 100 * DM total / TR total. DM+ 35 over TR 140 gives 25.
-                        derivedData.Rows[this.GetLookback( )][feildResult1] = Convert.ToSingle((100 * (Convert.ToSingle(derivedData.Rows[this.GetLookback( )]["Total_DMPlus"]) / Convert.ToSingle(derivedData.Rows[this.GetLookback( )]["Total_TR"]))));
-                        derivedData.Rows[this.GetLookback( )][feildResult2] = Convert.ToSingle((100 * (Convert.ToSingle(derivedData.Rows[this.GetLookback( )]["Total_DMMinus"]) / Convert.ToSingle(derivedData.Rows[this.GetLookback( )]["Total_TR"]))));
+                        derivedData.Rows[this.StartIndexInData][feildResult1] = Convert.ToSingle((100 * (Convert.ToSingle(derivedData.Rows[this.StartIndexInData]["Total_DMPlus"]) / Convert.ToSingle(derivedData.Rows[this.StartIndexInData]["Total_TR"]))));
+                        derivedData.Rows[this.StartIndexInData][feildResult2] = Convert.ToSingle((100 * (Convert.ToSingle(derivedData.Rows[this.StartIndexInData]["Total_DMMinus"]) / Convert.ToSingle(derivedData.Rows[this.StartIndexInData]["Total_TR"]))));
                     }
                     else
                     {
-                        derivedData.Rows[this.GetLookback( )][feildResult1] = 0;
-                        derivedData.Rows[this.GetLookback( )][feildResult2] = 0;
+                        derivedData.Rows[this.StartIndexInData][feildResult1] = 0;
+                        derivedData.Rows[this.StartIndexInData][feildResult2] = 0;
                     }
     
-                    derivedData.Rows[this.GetLookback( )]["DX"] = Convert.ToSingle(Math.Abs(Convert.ToSingle(derivedData.Rows[this.GetLookback( )][feildResult1]) - Convert.ToSingle(derivedData.Rows[this.GetLookback( )][feildResult2])));
-                    derivedData.Rows[this.GetLookback( )]["DX_DIPLUSMINUS"] = Convert.ToSingle(Math.Abs(Convert.ToSingle(derivedData.Rows[this.GetLookback( )][feildResult1]) + Convert.ToSingle(derivedData.Rows[this.GetLookback( )][feildResult2])));
+                    derivedData.Rows[this.StartIndexInData]["DX"] = Convert.ToSingle(Math.Abs(Convert.ToSingle(derivedData.Rows[this.StartIndexInData][feildResult1]) - Convert.ToSingle(derivedData.Rows[this.StartIndexInData][feildResult2])));
+                    derivedData.Rows[this.StartIndexInData]["DX_DIPLUSMINUS"] = Convert.ToSingle(Math.Abs(Convert.ToSingle(derivedData.Rows[this.StartIndexInData][feildResult1]) + Convert.ToSingle(derivedData.Rows[this.StartIndexInData][feildResult2])));
                     // DX = 100 * |DI+ - DI-| / (DI+ + DI-). DI+ 25 and DI- 15 give 100 * 10 / 40 =
                     // 25. A zero sum gives 0 instead of dividing.
-                    if (Convert.ToSingle(derivedData.Rows[this.GetLookback( )]["DX_DIPLUSMINUS"]) > 0)
+                    if (Convert.ToSingle(derivedData.Rows[this.StartIndexInData]["DX_DIPLUSMINUS"]) > 0)
                     {
-                        derivedData.Rows[this.GetLookback( )]["DX_DIPLUSMINUS_SUM"] = 100 * Convert.ToSingle(derivedData.Rows[this.GetLookback( )]["DX"]) / Convert.ToSingle(derivedData.Rows[this.GetLookback( )]["DX_DIPLUSMINUS"]);
+                        derivedData.Rows[this.StartIndexInData]["DX_DIPLUSMINUS_SUM"] = 100 * Convert.ToSingle(derivedData.Rows[this.StartIndexInData]["DX"]) / Convert.ToSingle(derivedData.Rows[this.StartIndexInData]["DX_DIPLUSMINUS"]);
                     }
                     else
                     {
-                        derivedData.Rows[this.GetLookback( )]["DX_DIPLUSMINUS_SUM"] = 0;
+                        derivedData.Rows[this.StartIndexInData]["DX_DIPLUSMINUS_SUM"] = 0;
                     }
     
-                    for (int counter = this.GetLookback( ) + 1; counter < derivedData.Rows.Count; counter++)
+                    for (int counter = this.StartIndexInData + 1; counter < derivedData.Rows.Count; counter++)
                     {
     
                         // **** Calculate the true range ***************
@@ -260,20 +260,20 @@ namespace Pelralix.TradeTiger.Chart
                         // current value. Previous 140, period 14 and current 12 give 140 - 10 + 12
                         // = 142. The parts are scaled by 1000 as floats and the result is divided
                         // back as a double.
-                        float singledata2 = Convert.ToSingle(derivedData.Rows[counter - 1]["Total_TR"]) / this.GetAvgPeriod( ) * 1000;
+                        float singledata2 = Convert.ToSingle(derivedData.Rows[counter - 1]["Total_TR"]) / this.AvgPeriod * 1000;
                         float singleData3 = Convert.ToSingle(derivedData.Rows[counter]["TrueRange"]) * 1000;
                         derivedData.Rows[counter]["Total_TR"] = (Convert.ToDouble((singleData1 - singledata2 + singleData3)) / 1000);
     
     
                         // **** Calculate the DM+ ***************
                         singleData1 = Convert.ToSingle(derivedData.Rows[counter - 1]["Total_DMPlus"]) * 1000;
-                        singledata2 = Convert.ToSingle(derivedData.Rows[counter - 1]["Total_DMPlus"]) / this.GetAvgPeriod( ) * 1000;
+                        singledata2 = Convert.ToSingle(derivedData.Rows[counter - 1]["Total_DMPlus"]) / this.AvgPeriod * 1000;
                         singleData3 = Convert.ToSingle(derivedData.Rows[counter]["DMPlus"]) * 1000;
                         derivedData.Rows[counter]["Total_DMPlus"] = (Convert.ToDouble((singleData1 - singledata2 + singleData3)) / 1000);
     
                         // **** Calculate the DM- ***************
                         singleData1 = Convert.ToSingle(derivedData.Rows[counter - 1]["Total_DMMinus"]) * 1000;
-                        singledata2 = Convert.ToSingle(derivedData.Rows[counter - 1]["Total_DMMinus"]) / this.GetAvgPeriod( ) * 1000;
+                        singledata2 = Convert.ToSingle(derivedData.Rows[counter - 1]["Total_DMMinus"]) / this.AvgPeriod * 1000;
                         singleData3 = Convert.ToSingle(derivedData.Rows[counter]["DMMinus"]) * 1000;
                         derivedData.Rows[counter]["Total_DMMinus"] = (Convert.ToDouble((singleData1 - singledata2 + singleData3)) / 1000);
     
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
     
                     //********************* Initialize the data to a very low value for data rows before the lookback period ***********
-                    if (derivedData.Rows.Count <= this.GetResultLookback( ))
+                    if (derivedData.Rows.Count <= this.StartIndexSecInData)
                     {
                         for (int rowCounter = 0; rowCounter < derivedData.Rows.Count; rowCounter++)
                         {
@@ -316,7 +316,22 @@ namespace Pelralix.TradeTiger.Chart
                     // The DX values in DX_DIPLUSMINUS_SUM are averaged over the average period
                     // into feildResult3. The rows before the lookback already hold -9999 in that
                     // column.
-                    CalculateAverage(derivedData, this.GetAvgPeriod( ), "DX_DIPLUSMINUS_SUM", feildResult3, this.GetAvgPeriod( ));
+                    switch (this.AvgType)
+                    {
+                        case "EMA":
+                        case "wilderSmoothing":
+                            CMAverage.GenerateExpAvgData(derivedData, this.AvgPeriod, "DX_DIPLUSMINUS_SUM", feildResult3, this.AvgPeriod);
+                            break;
+                        case "WEMA":
+                            CMAverage.GenerateWeightedAvgData(derivedData, this.AvgPeriod, "DX_DIPLUSMINUS_SUM", feildResult3, this.AvgPeriod);
+                            break;
+                        case "TEMA":
+                            CMAverage.GenerateTriangularAvgData(derivedData, this.AvgPeriod, "DX_DIPLUSMINUS_SUM", feildResult3, this.AvgPeriod);
+                            break;
+                        case "VEMA":
+                            CMAverage.GenerateVariableAvgData(derivedData, this.AvgPeriod, "DX_DIPLUSMINUS_SUM", feildResult3, this.AvgPeriod);
+                            break;
+                    }
                 }
                 catch (OverflowException)
                 {

@@ -26,19 +26,19 @@ namespace Pelralix.TradeTiger.Chart
                 if ((shortType == "SMA") || (shortType == "WMA") || (shortType == "VWAP"))
                 {
                     // Period 10 gives 9; period 0 gives 0.
-                    this.StartIndex = ((shortPeriod == 0) ? 1 : shortPeriod) - 1;
+                    this.StartIndexInData = ((shortPeriod == 0) ? 1 : shortPeriod) - 1;
                 }
                 else if (shortType == "LWMA")
                 {
                     // Period 10 gives num = floor(11/2) = 5 and an index of 8. Period 9 also gives
                     // 8.
                     num = (int) Math.Floor((((shortPeriod == 0) ? 1 : shortPeriod) + 1) / 2f);
-                    this.StartIndex = ((num * 2) - 1) - 1;
+                    this.StartIndexInData = ((num * 2) - 1) - 1;
                 }
                 else if (shortType == "TEMA")
                 {
                     // Period 10 gives 20, two periods of warm-up.
-                    this.StartIndex = ((shortPeriod == 0) ? 1 : shortPeriod) * 2;
+                    this.StartIndexInData = ((shortPeriod == 0) ? 1 : shortPeriod) * 2;
                 }
             }
             // Same rules as above, applied to the long average's start index.
@@ -46,16 +46,16 @@ namespace Pelralix.TradeTiger.Chart
             {
                 if ((longType == "SMA") || (longType == "WMA") || (longType == "VWAP"))
                 {
-                    this.LongStartIndex = ((longPeriod == 0) ? 1 : longPeriod) - 1;
+                    this.StartIndexSecInData = ((longPeriod == 0) ? 1 : longPeriod) - 1;
                 }
                 else if (longType == "LWMA")
                 {
                     num2 = (int) Math.Floor((((longPeriod == 0) ? 1 : longPeriod) + 1) / 2f);
-                    this.LongStartIndex = ((num2 * 2) - 1) - 1;
+                    this.StartIndexSecInData = ((num2 * 2) - 1) - 1;
                 }
                 else if (longType == "TEMA")
                 {
-                    this.LongStartIndex = ((longPeriod == 0) ? 1 : longPeriod) * 2;
+                    this.StartIndexSecInData = ((longPeriod == 0) ? 1 : longPeriod) * 2;
                 }
             }
             this.longType = longType;
@@ -98,9 +98,9 @@ namespace Pelralix.TradeTiger.Chart
                 // The short period comes from the base Period, with 0 treated as 1 as in the
                 // constructor.
                 int num3;
-                if (this.Period != 0)
+                if (this.AvgPeriod != 0)
                 {
-                    num3 = this.Period;
+                    num3 = this.AvgPeriod;
                 }
                 else
                 {
@@ -108,47 +108,47 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 int num4 = (this.LongPeriod == 0) ? 1 : this.LongPeriod;
                 // AverageType holds the short type given to the base constructor.
-                string str = this.AverageType;
+                string str = this.AvgType;
                 if (str == "SMA")
                 {
-                    CAverage.GenerateSMA(derivedData, num3, this.Input, feildResult1, 0);
+                    CMAverage.GenerateSimpleAvgData(derivedData, num3, this.AvgInput, feildResult1, 0);
                 }
                 else if (str == "WMA")
                 {
-                    CAverage.GenerateWMA(derivedData, num3, this.Input, feildResult1, 0);
+                    CMAverage.GenerateWeightedAvgData(derivedData, num3, this.AvgInput, feildResult1, 0);
                 }
                 else if (str == "LWMA")
                 {
-                    CAverage.GenerateLWMA(derivedData, num3, this.Input, feildResult1, 0);
+                    CMAverage.GenerateTriangularAvgData(derivedData, num3, this.AvgInput, feildResult1, 0);
                 }
                 else if (str == "TEMA")
                 {
-                    CAverage.GenerateTEMA(derivedData, num3, this.Input, feildResult1, 0);
+                    CMAverage.GenerateVariableAvgData(derivedData, num3, this.AvgInput, feildResult1, 0);
                 }
                 else if (str == "VWAP")
                 {
-                    CAverage.GenerateVWAP(derivedData, num3, this.Input, feildResult1, 0);
+                    CMAverage.GenerateExpAvgData(derivedData, num3, this.AvgInput, feildResult1, 0);
                 }
                 string str2 = this.LongType;
                 if (str2 == "SMA")
                 {
-                    CAverage.GenerateSMA(derivedData, num4, this.Input, feildResult2, 0);
+                    CMAverage.GenerateSimpleAvgData(derivedData, num4, this.AvgInput, feildResult2, 0);
                 }
                 else if (str2 == "WMA")
                 {
-                    CAverage.GenerateWMA(derivedData, num4, this.Input, feildResult2, 0);
+                    CMAverage.GenerateWeightedAvgData(derivedData, num4, this.AvgInput, feildResult2, 0);
                 }
                 else if (str2 == "LWMA")
                 {
-                    CAverage.GenerateLWMA(derivedData, num4, this.Input, feildResult2, 0);
+                    CMAverage.GenerateTriangularAvgData(derivedData, num4, this.AvgInput, feildResult2, 0);
                 }
                 else if (str2 == "TEMA")
                 {
-                    CAverage.GenerateTEMA(derivedData, num4, this.Input, feildResult2, 0);
+                    CMAverage.GenerateVariableAvgData(derivedData, num4, this.AvgInput, feildResult2, 0);
                 }
                 else if (str2 == "VWAP")
                 {
-                    CAverage.GenerateVWAP(derivedData, num4, this.Input, feildResult2, 0);
+                    CMAverage.GenerateExpAvgData(derivedData, num4, this.AvgInput, feildResult2, 0);
                 }
             }
             catch (Exception)

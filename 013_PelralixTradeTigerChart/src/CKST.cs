@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using Pelralix.TradeTiger.DataModel.DataModel;
-using Pelralix.TradeTiger.Indicators.MAIndicators;
-using Pelralix.TradeTiger.Indicators.GenralIndicators;
 
 namespace Pelralix.TradeTiger.Chart
 {
@@ -20,25 +17,25 @@ namespace Pelralix.TradeTiger.Chart
             : base(sInput, sAvgType, iAvgPeriod)
         {
             
-            base.I = iROCPeriod1 >= 2 ? iROCPeriod1 - 1 : 2;
-            base.I = Math.Max(base.I, iROCPeriod2 >= 2 ? iROCPeriod2 - 1 : 2);
-            base.I = Math.Max(base.I, iROCPeriod3 >= 2 ? iROCPeriod3 - 1: 2);
-            base.I = Math.Max(base.I, iROCPeriod4 >= 2 ? iROCPeriod4 - 1: 2);
+            base.StartIndexInData = iROCPeriod1 >= 2 ? iROCPeriod1 - 1 : 2;
+            base.StartIndexInData = Math.Max(base.StartIndexInData, iROCPeriod2 >= 2 ? iROCPeriod2 - 1 : 2);
+            base.StartIndexInData = Math.Max(base.StartIndexInData, iROCPeriod3 >= 2 ? iROCPeriod3 - 1: 2);
+            base.StartIndexInData = Math.Max(base.StartIndexInData, iROCPeriod4 >= 2 ? iROCPeriod4 - 1: 2);
 
             switch (sAvgType)
             {
                 case "EMA":
                 case "SMA":
                 case "WMA":
-                    base.J = base.I + ((iAvgPeriod < 2 ? 2 : iAvgPeriod) - 1);
+                    base.StartIndexSecInData = base.StartIndexInData + ((iAvgPeriod < 2 ? 2 : iAvgPeriod) - 1);
                     break;
                 case "VIDYA":
                     int q;
                     q = (int)(((iAvgPeriod < 2 ? 2 : iAvgPeriod) + 1) / 2f);
-                    base.J = base.I + ((q * 2) - 1) - 1;
+                    base.StartIndexSecInData = base.StartIndexInData + ((q * 2) - 1) - 1;
                     break;
                 case "Wilder":
-                    base.J = base.I + (iAvgPeriod < 2 ? 2 : iAvgPeriod) * 2;
+                    base.StartIndexSecInData = base.StartIndexInData + (iAvgPeriod < 2 ? 2 : iAvgPeriod) * 2;
                     break;
                 default:
                     break;
@@ -87,7 +84,7 @@ namespace Pelralix.TradeTiger.Chart
                     DataColumn tmpcolumn = derivedData.Columns.Add(feildResult2, typeof(float));
                 }
 
-                if (derivedData.Rows.Count <= (base.I))
+                if (derivedData.Rows.Count <= (base.StartIndexInData))
                 {
                     for (int i = 0; i < derivedData.Rows.Count; i++)
                     {
@@ -118,17 +115,17 @@ namespace Pelralix.TradeTiger.Chart
                 }
 
 
-                GenerateKSTData(derivedData, base.sPriceType, iROCPeriod1, "TempKST1");
-                GenerateKSTData(derivedData, base.sPriceType, iROCPeriod2, "TempKST2");
-                GenerateKSTData(derivedData, base.sPriceType, iROCPeriod3, "TempKST3");
-                GenerateKSTData(derivedData, base.sPriceType, iROCPeriod4, "TempKST4");
+                GenerateKSTData(derivedData, base.AvgInput, iROCPeriod1, "TempKST1");
+                GenerateKSTData(derivedData, base.AvgInput, iROCPeriod2, "TempKST2");
+                GenerateKSTData(derivedData, base.AvgInput, iROCPeriod3, "TempKST3");
+                GenerateKSTData(derivedData, base.AvgInput, iROCPeriod4, "TempKST4");
 
-                for (int i = 0; i < base.I; i++)
+                for (int i = 0; i < base.StartIndexInData; i++)
                 {
                     derivedData.Rows[i][feildResult1] = -9999;
                 }
 
-                for (int i = base.I; i < derivedData.Rows.Count; i++)
+                for (int i = base.StartIndexInData; i < derivedData.Rows.Count; i++)
                 {
                     derivedData.Rows[i][feildResult1] =
                         (float)(
@@ -140,23 +137,23 @@ namespace Pelralix.TradeTiger.Chart
                             ) / 10);
                 }
 
-                int iDerivedInputIndex = (int)base.iAveragePeriod == 0 ? 1 : (int)base.iAveragePeriod;
-                switch (base.strAvgMethod)
+                int iDerivedInputIndex = (int)base.AvgPeriod == 0 ? 1 : (int)base.AvgPeriod;
+                switch (base.AvgType)
                 {
                     case "EMA":
-                        MovingAverages.EMA(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.I);
+                        CMAverage.GenerateExpAvgData(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.StartIndexInData);
                         break;
                     case "SMA":
-                        MovingAverages.SMA(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.I);
+                        CMAverage.GenerateSimpleAvgData(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.StartIndexInData);
                         break;
                     case "WMA":
-                        MovingAverages.WMA(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.I);
+                        CMAverage.GenerateWeightedAvgData(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.StartIndexInData);
                         break;
                     case "VIDYA":
-                        MovingAverages.VIDYA(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.I);
+                        CMAverage.GenerateTriangularAvgData(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.StartIndexInData);
                         break;
                     case "Wilder":
-                        MovingAverages.Wilder(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.I);
+                        CMAverage.GenerateVariableAvgData(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.StartIndexInData);
                         break;
                     default:
                         break;

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.DataModel.DataModel;
-using Pelralix.TradeTiger.Indicators.MAIndicators;
-using Pelralix.TradeTiger.Indicators.GenralIndicators;
 
 namespace Pelralix.TradeTiger.Chart
 {
@@ -62,22 +59,22 @@ namespace Pelralix.TradeTiger.Chart
                     break;
             }
 
-            base.I = (iShortestPeriod >= iLongestPeriod) ? iShortestPeriod : iLongestPeriod;
+            base.StartIndexInData = (iShortestPeriod >= iLongestPeriod) ? iShortestPeriod : iLongestPeriod;
 
             switch (sAvgType)
             {
                 case "SMA":
                 case "EMA":
                 case "WMA":
-                    base.J = base.I + ((iAvgPeriod == 0) ? 1 : iAvgPeriod) - 1;
+                    base.StartIndexSecInData = base.StartIndexInData + ((iAvgPeriod == 0) ? 1 : iAvgPeriod) - 1;
                     break;
                 case "VIDYA":
                     int yyyy;
                     yyyy = (int)((((iAvgPeriod == 0) ? 1 : iAvgPeriod) + 1) / 2f);
-                    base.J = base.I + ((yyyy * 2) - 1) - 1;
+                    base.StartIndexSecInData = base.StartIndexInData + ((yyyy * 2) - 1) - 1;
                     break;
                 case "Wilder":
-                    base.J = base.I + ((iAvgPeriod == 0) ? 1 : iAvgPeriod) + 1;
+                    base.StartIndexSecInData = base.StartIndexInData + ((iAvgPeriod == 0) ? 1 : iAvgPeriod) + 1;
                     break;
                 default:
                     break;
@@ -118,8 +115,8 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                int iLongestPeriod = base.iPeriod1 == 0 ? 1 : base.iPeriod1;
-                int iShortestPeriod = base.iPeriod2 == 0 ? 1 : base.iPeriod2;
+                int iLongestPeriod = this.iLongPeriod == 0 ? 1 : this.iLongPeriod;
+                int iShortestPeriod = this.iShortPeriod == 0 ? 1 : this.iShortPeriod;
                 int iStartIndexPeriod = iLongestPeriod >= iShortestPeriod ? iLongestPeriod : iShortestPeriod;
 
                 #region Over Riding Base Methods not to save data
@@ -130,22 +127,22 @@ namespace Pelralix.TradeTiger.Chart
                     DataColumn tmpcolumn = derivedData.Columns.Add("TempMACD1", typeof(float));
                 }
 
-                switch(base.sPeriodType1)
+                switch(this.sLongType)
                 {
                     case "SMA":
-                        MovingAverages.SMA(derivedData, iLongestPeriod, base.sPriceType, "TempMACD1", 0);
+                        CMAverage.GenerateSimpleAvgData(derivedData, iLongestPeriod, base.AvgInput, "TempMACD1", 0);
                         break;
                     case "EMA":
-                        MovingAverages.EMA(derivedData, iLongestPeriod, base.sPriceType, "TempMACD1", 0);
+                        CMAverage.GenerateExpAvgData(derivedData, iLongestPeriod, base.AvgInput, "TempMACD1", 0);
                         break;
                     case "WMA":
-                        MovingAverages.WMA(derivedData, iLongestPeriod, base.sPriceType, "TempMACD1", 0);
+                        CMAverage.GenerateWeightedAvgData(derivedData, iLongestPeriod, base.AvgInput, "TempMACD1", 0);
                         break;
                     case "VIDYA":
-                        MovingAverages.VIDYA(derivedData, iLongestPeriod, base.sPriceType, "TempMACD1", 0);
+                        CMAverage.GenerateTriangularAvgData(derivedData, iLongestPeriod, base.AvgInput, "TempMACD1", 0);
                         break;
                     case "Wilder":
-                        MovingAverages.Wilder(derivedData, iLongestPeriod, base.sPriceType, "TempMACD1", 0);
+                        CMAverage.GenerateVariableAvgData(derivedData, iLongestPeriod, base.AvgInput, "TempMACD1", 0);
                         break;
                     default:
                          break;
@@ -156,22 +153,22 @@ namespace Pelralix.TradeTiger.Chart
                     DataColumn tmpcolumn = derivedData.Columns.Add("TempMACD2", typeof(float));
                 }
 
-                switch (base.sPeriodType2)
+                switch (this.sShortType)
                 {
                     case "SMA":
-                        MovingAverages.SMA(derivedData, iShortestPeriod, base.sPriceType, "TempMACD2", 0);
+                        CMAverage.GenerateSimpleAvgData(derivedData, iShortestPeriod, base.AvgInput, "TempMACD2", 0);
                         break;
                     case "EMA":
-                        MovingAverages.EMA(derivedData, iShortestPeriod, base.sPriceType, "TempMACD2", 0);
+                        CMAverage.GenerateExpAvgData(derivedData, iShortestPeriod, base.AvgInput, "TempMACD2", 0);
                         break;
                     case "WMA":
-                        MovingAverages.WMA(derivedData, iShortestPeriod, base.sPriceType, "TempMACD2", 0);
+                        CMAverage.GenerateWeightedAvgData(derivedData, iShortestPeriod, base.AvgInput, "TempMACD2", 0);
                         break;
                     case "VIDYA":
-                        MovingAverages.VIDYA(derivedData, iShortestPeriod, base.sPriceType, "TempMACD2", 0);
+                        CMAverage.GenerateTriangularAvgData(derivedData, iShortestPeriod, base.AvgInput, "TempMACD2", 0);
                         break;
                     case "Wilder":
-                        MovingAverages.Wilder(derivedData, iShortestPeriod, base.sPriceType, "TempMACD2", 0);
+                        CMAverage.GenerateVariableAvgData(derivedData, iShortestPeriod, base.AvgInput, "TempMACD2", 0);
                         break;
                     default:
                         break;
@@ -212,23 +209,23 @@ namespace Pelralix.TradeTiger.Chart
                         - (float)Convert.ToSingle(derivedData.Rows[i]["TempMACD2"]));
                 }
 
-                int iDerivedInputIndex = (int)base.iAveragePeriod == 0 ? 1 : (int)base.iAveragePeriod;
-                switch (base.strAvgMethod)
+                int iDerivedInputIndex = (int)base.AvgPeriod == 0 ? 1 : (int)base.AvgPeriod;
+                switch (base.AvgType)
                 {
                     case "EMA":
-                        MovingAverages.EMA(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.I);
+                        CMAverage.GenerateExpAvgData(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.StartIndexInData);
                         break;
                     case "SMA":
-                        MovingAverages.SMA(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.I);
+                        CMAverage.GenerateSimpleAvgData(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.StartIndexInData);
                         break;
                     case "WMA":
-                        MovingAverages.WMA(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.I);
+                        CMAverage.GenerateWeightedAvgData(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.StartIndexInData);
                         break;
                     case "VIDYA":
-                        MovingAverages.VIDYA(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.I);
+                        CMAverage.GenerateTriangularAvgData(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.StartIndexInData);
                         break;
                     case "Wilder":
-                        MovingAverages.Wilder(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.I);
+                        CMAverage.GenerateVariableAvgData(derivedData, iDerivedInputIndex, feildResult1, feildResult2, base.StartIndexInData);
                         break;
                     default:
                         break;
@@ -271,8 +268,8 @@ namespace Pelralix.TradeTiger.Chart
                     DataColumn tmpcolumn1 = derivedData.Columns.Add(feildResult1, typeof(float));
                 }
 
-                int iLongestPeriod = base.iPeriod1 == 0 ? 1 : base.iPeriod1;
-                int iShortestPeriod = base.iPeriod2 == 0 ? 1 : base.iPeriod2;
+                int iLongestPeriod = this.iLongPeriod == 0 ? 1 : this.iLongPeriod;
+                int iShortestPeriod = this.iShortPeriod == 0 ? 1 : this.iShortPeriod;
                 int iStartIndexPeriod = iLongestPeriod >= iShortestPeriod ? iLongestPeriod : iShortestPeriod;
 
 

@@ -19,17 +19,17 @@ namespace Pelralix.TradeTiger.Chart
                 case "Expotential":
                     // The first value appears after the period minus one rows; a zero period
                     // counts as 1.
-                    this.Shift((iAvgPeriod == 0 ? 1 : iAvgPeriod) - 1);
+                    this.StartIndexInData = (iAvgPeriod == 0 ? 1 : iAvgPeriod) - 1;
                     break;
                 case "Triangular":
                     {
                         // Period 5 gives i = ceil(6 / 2) = 3, so the shift is 3 * 2 - 2 = 4.
                         int i = (int)Math.Ceiling((double)((iAvgPeriod == 0 ? 1 : iAvgPeriod) + 1) / 2);
-                        this.Shift(i * 2 - 1 - 1);
+                        this.StartIndexInData = i * 2 - 1 - 1;
                         break;
                     }
                 case "Variable":
-                    this.Shift((iAvgPeriod == 0 ? 1 : iAvgPeriod) * 2);
+                    this.StartIndexInData = (iAvgPeriod == 0 ? 1 : iAvgPeriod) * 2;
                     break;
             }
         }

@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger.Chart
     {
         public CPrice()
         {
-            this.StartIndex = 0;
+            this.StartIndexInData = 0;
         }
     }
 }

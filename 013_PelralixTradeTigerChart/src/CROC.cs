@@ -15,24 +15,24 @@ namespace Pelralix.TradeTiger.Chart
         public CROC(string sInput, string sAvgType, int iAvgPeriod, int iROCPeriod)
             : base(sInput, sAvgType, iAvgPeriod)
         {
-            this.setLagTime(((iROCPeriod == 0) ? 1 : iROCPeriod));
+            this.StartIndexInData = ((iROCPeriod == 0) ? 1 : iROCPeriod);
 
             switch (sAvgType)
             {
                 case CConstants.SMA:
                 case CConstants.EMA:
                 case CConstants.WILDER:
-                    setLagTime(getLagTime() + (((iROCPeriod == 0) ? 1 : iROCPeriod) - 1));
+                    StartIndexInData = StartIndexInData + (((iROCPeriod == 0) ? 1 : iROCPeriod) - 1);
                     break;
 
                 case CConstants.TMA:
                     //TMA Average has Lagtime of (n/2)
                     int n = (int)Math.Ceiling((((iROCPeriod == 0) ? 1 : iROCPeriod) + 1) / 2.0);
-                    setLagTime(getLagTime() + (n * 2) - 1 - 1);
+                    StartIndexInData = StartIndexInData + (n * 2) - 1 - 1;
                     break;
 
                 case CConstants.WMA:
-                    setLagTime(getLagTime() + (iAvgPeriod * 2));
+                    StartIndexInData = StartIndexInData + (iAvgPeriod * 2);
                     break;
             }
 
@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 int localiROCPeriod = (iROCPeriod == 0) ? 1 : iROCPeriod;
-                int localiAvgPeriod = (iAvgPeriod == 0) ? 1 : iAvgPeriod;
+                int localiAvgPeriod = (AvgPeriod == 0) ? 1 : AvgPeriod;
 
                 //Result Feild exists or not
                 if (!derivedData.Columns.Contains(feildResult1))
@@ -90,31 +90,31 @@ namespace Pelralix.TradeTiger.Chart
 
                 for (int i = localiROCPeriod; i < derivedData.Rows.Count; i++)
                 {
-                    float res1Data = (((Convert.ToSingle(derivedData.Rows[i][getSrcDataLabel()]) - Convert.ToSingle(derivedData.Rows[i - localiROCPeriod][getSrcDataLabel()])) / Convert.ToSingle(derivedData.Rows[i - localiROCPeriod][getSrcDataLabel()])) * 100);
+                    float res1Data = (((Convert.ToSingle(derivedData.Rows[i][AvgInput]) - Convert.ToSingle(derivedData.Rows[i - localiROCPeriod][AvgInput])) / Convert.ToSingle(derivedData.Rows[i - localiROCPeriod][AvgInput])) * 100);
                     derivedData.Rows[i][feildResult1] = res1Data;
                 }
 
                 //==Average Calc
-                switch (sAvgType)
+                switch (AvgType)
                 {
                     case CConstants.SMA:
-                        CAV.GenerateSMAOutput(derivedData, localiAvgPeriod, feildResult1, feildResult2, getLagTime());
+                        CMAverage.GenerateSimpleAvgData(derivedData, localiAvgPeriod, feildResult1, feildResult2, StartIndexInData);
                         break;
 
                     case CConstants.WILDER:
-                        CAV.GenerateWILDEROutput(derivedData, localiAvgPeriod, feildResult1, feildResult2, getLagTime());
+                        CMAverage.GenerateWeightedAvgData(derivedData, localiAvgPeriod, feildResult1, feildResult2, StartIndexInData);
                         break;
 
                     case CConstants.EMA:
-                        CAV.GenerateEMAOutput(derivedData, localiAvgPeriod, feildResult1, feildResult2, getLagTime());
+                        CMAverage.GenerateExpAvgData(derivedData, localiAvgPeriod, feildResult1, feildResult2, StartIndexInData);
                         break;
 
                     case CConstants.TMA:
-                        CAV.GenerateTMAOutput(derivedData, localiAvgPeriod, feildResult1, feildResult2, getLagTime());
+                        CMAverage.GenerateTriangularAvgData(derivedData, localiAvgPeriod, feildResult1, feildResult2, StartIndexInData);
                         break;
 
                     case CConstants.WMA:
-                        CAV.GenerateLWMAOutput(derivedData, localiAvgPeriod, feildResult1, feildResult2, getLagTime());
+                        CMAverage.GenerateWeightedAvgData(derivedData, localiAvgPeriod, feildResult1, feildResult2, StartIndexInData);
                         break;
                 }
             }

@@ -20,7 +20,7 @@ namespace Pelralix.TradeTiger.Chart
             this.isOverLimit = isOverLimit;
             // A zero RSI period is treated as 1 here, but the unchanged value is stored below and
             // used as a divisor.
-            this.Shift(iRSIPeriod == 0 ? 1 : iRSIPeriod);
+            this.StartIndexInData = iRSIPeriod == 0 ? 1 : iRSIPeriod;
             // Extends the shift by the rows each smoothing type needs before its first value, so
             // the second output column starts where the smoother can fill it.
             switch (sAvgType)
@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger.Chart
                 case "Expotential":
                     // These three types need the period minus one extra rows; a zero period counts
                     // as 1.
-                    this.Shift((this.s + ((iAvgPeriod == 0) ? 1 : iAvgPeriod)) - 1);
+                    this.StartIndexInData = (this.StartIndexInData + ((iAvgPeriod == 0) ? 1 : iAvgPeriod)) - 1;
                     break;
 
                 case "Triangular":
@@ -38,13 +38,13 @@ namespace Pelralix.TradeTiger.Chart
                     // Triangular smoothing runs two simple averages of half the period, rounded
                     // up. Period 5 gives num 3, so the shift grows by 3 * 2 - 2 = 4.
                     int num = (int) Math.Ceiling((float) (((iAvgPeriod == 0) ? 1 : iAvgPeriod) + 1) / 2f);
-                    this.Shift((this.s + (num * 2)) - 1 - 1);
+                    this.StartIndexInData = (this.StartIndexInData + (num * 2)) - 1 - 1;
                     break;
                 }
 
                 case "Variable":
                     // Variable smoothing needs twice the period in extra rows.
-                    this.Shift(this.s + ((iAvgPeriod == 0) ? 1 : iAvgPeriod) * 2);
+                    this.StartIndexInData = this.StartIndexInData + ((iAvgPeriod == 0) ? 1 : iAvgPeriod) * 2;
                     break;
             }
             this.iRSIPeriod = iRSIPeriod;
@@ -69,9 +69,9 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     DataColumn column2 = derivedData.Columns.Add(feildResult2, typeof(float));
                 }
-                // With no row past this.s there is nothing to compute, so both columns are filled
+                // With no row past this.StartIndexInData there is nothing to compute, so both columns are filled
                 // entirely with -9999.
-                if (derivedData.Rows.Count <= this.s)
+                if (derivedData.Rows.Count <= this.StartIndexInData)
                 {
                     for (index = 0; index < derivedData.Rows.Count; index++)
                     {
@@ -90,19 +90,19 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     DataColumn column4 = derivedData.Columns.Add("__DiffNeg", typeof(float));
                 }
-                // Rows before this.s have too little history for an RSI value.
-                for (index = 0; index < this.s; index++)
+                // Rows before this.StartIndexInData have too little history for an RSI value.
+                for (index = 0; index < this.StartIndexInData; index++)
                 {
                     derivedData.Rows[index][feildResult1] = -9999;
                 }
                 float avgGain = 0f;
                 float avgLoss = 0f;
                 // The seed sums the gains and losses between each pair of neighbouring rows from 0
-                // to this.s. Equal neighbours add to neither sum.
-                for (int i = this.s; i > 0; i--)
+                // to this.StartIndexInData. Equal neighbours add to neither sum.
+                for (int i = this.StartIndexInData; i > 0; i--)
                 {
-                    float currentValue = Convert.ToSingle((object) derivedData.Rows[i][this.q]);
-                    float previousValue = Convert.ToSingle((object) derivedData.Rows[i - 1][this.q]);
+                    float currentValue = Convert.ToSingle((object) derivedData.Rows[i][this.AvgInput]);
+                    float previousValue = Convert.ToSingle((object) derivedData.Rows[i - 1][this.AvgInput]);
                     if (currentValue > previousValue)
                     {
                         avgGain += currentValue - previousValue;
@@ -112,28 +112,28 @@ namespace Pelralix.TradeTiger.Chart
                         avgLoss += previousValue - currentValue;
                     }
                 }
-                derivedData.Rows[this.s]["__DiffPos"] = avgGain / ((float) this.iRSIPeriod);
+                derivedData.Rows[this.StartIndexInData]["__DiffPos"] = avgGain / ((float) this.iRSIPeriod);
                 // With no loss in the seed window, the RSI is written as 0 to avoid dividing by
                 // zero.
                 if (avgLoss == 0f)
                 {
-                    derivedData.Rows[this.s]["__DiffNeg"] = 0;
-                    derivedData.Rows[this.s][feildResult1] = 0;
+                    derivedData.Rows[this.StartIndexInData]["__DiffNeg"] = 0;
+                    derivedData.Rows[this.StartIndexInData][feildResult1] = 0;
                 }
                 else
                 {
-                    derivedData.Rows[this.s]["__DiffNeg"] = avgLoss / ((float) this.iRSIPeriod);
+                    derivedData.Rows[this.StartIndexInData]["__DiffNeg"] = avgLoss / ((float) this.iRSIPeriod);
                     // Gains and losses are summed over the same rows, so their ratio equals the
                     // ratio of their averages. Gain 6 and loss 2 give 100 - 100 / 4 = 75.
-                    derivedData.Rows[this.s][feildResult1] = 100f - (100f / (1f + (avgGain / avgLoss)));
+                    derivedData.Rows[this.StartIndexInData][feildResult1] = 100f - (100f / (1f + (avgGain / avgLoss)));
                 }
                 // Each later row keeps (period - 1) / period of the previous average and adds the
                 // new change divided by the period. With period 14, the old average counts 13/14.
-                for (int j = this.s + 1; j < derivedData.Rows.Count; j++)
+                for (int j = this.StartIndexInData + 1; j < derivedData.Rows.Count; j++)
                 {
                     avgGain = 0f;
                     avgLoss = 0f;
-                    float change = Convert.ToSingle((object) derivedData.Rows[j][this.q]) - Convert.ToSingle((object) derivedData.Rows[j - 1][this.q]);
+                    float change = Convert.ToSingle((object) derivedData.Rows[j][this.AvgInput]) - Convert.ToSingle((object) derivedData.Rows[j - 1][this.AvgInput]);
                     if (change > 0f)
                     {
                         avgGain = ((Convert.ToSingle((object) derivedData.Rows[j - 1]["__DiffPos"]) * (this.iRSIPeriod - 1)) + change) / ((float) this.iRSIPeriod);
@@ -163,28 +163,28 @@ namespace Pelralix.TradeTiger.Chart
                         derivedData.Rows[j][feildResult1] = 100f - (100f / (1f + (avgGain / avgLoss)));
                     }
                 }
-                // Smoothing starts at this.s, the first row that has an RSI value. An unmatched
+                // Smoothing starts at this.StartIndexInData, the first row that has an RSI value. An unmatched
                 // type string leaves feildResult2 unwritten.
-                switch (this.InpAvg)
+                switch (this.AvgType)
                 {
                     case "Simple":
-                        CMAverage.GenerateSimpleAvgData(derivedData, this.Avg, feildResult1, feildResult2, this.s);
+                        CMAverage.GenerateSimpleAvgData(derivedData, this.AvgPeriod, feildResult1, feildResult2, this.StartIndexInData);
                         break;
 
                     case "Weighted":
-                        CMAverage.GenerateWeightedAvgData(derivedData, this.Avg, feildResult1, feildResult2, this.s);
+                        CMAverage.GenerateWeightedAvgData(derivedData, this.AvgPeriod, feildResult1, feildResult2, this.StartIndexInData);
                         break;
 
                     case "Expotential":
-                        CMAverage.GenerateExpAvgData(derivedData, this.Avg, feildResult1, feildResult2, this.s);
+                        CMAverage.GenerateExpAvgData(derivedData, this.AvgPeriod, feildResult1, feildResult2, this.StartIndexInData);
                         break;
 
                     case "Triangular":
-                        CMAverage.GenerateTriangularAvgData(derivedData, this.Avg, feildResult1, feildResult2, this.s);
+                        CMAverage.GenerateTriangularAvgData(derivedData, this.AvgPeriod, feildResult1, feildResult2, this.StartIndexInData);
                         break;
 
                     case "Variable":
-                        CMAverage.GenerateVariableAvgData(derivedData, this.Avg, feildResult1, feildResult2, this.s);
+                        CMAverage.GenerateVariableAvgData(derivedData, this.AvgPeriod, feildResult1, feildResult2, this.StartIndexInData);
                         break;
                 }
             }

@@ -3,7 +3,6 @@ namespace Pelralix.TradeTiger.Chart
     using ActiproSoftware.Windows.Controls.Docking;
     using Global;
     using Indicators;
-    using OrderServices.Constants;
     using System;
     using System.Collections.Generic;
     using System.Linq;
@@ -11,8 +10,6 @@ namespace Pelralix.TradeTiger.Chart
     using System.Windows.Controls;
     using System.Windows.Input;
     using System.Windows.Media;
-    using Pelralix.TradeTiger.Links;
-    using Pelralix.TradeTiger.Tools.Controls.MarketTime.Controller;
 
     /// <summary>
     /// Interaction logic for ChartBookWindow.xaml

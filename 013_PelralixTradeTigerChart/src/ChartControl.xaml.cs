@@ -2,7 +2,7 @@ namespace Pelralix.TradeTiger.Chart
 {
     using System.Windows.Controls;
 
-    public partial class ChartControl : UserControl
+    public partial class ChartControl : System.Windows.Controls.UserControl
     {
         /// <summary>
         /// Hosts a WPF user control whose markup declares no content.

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Drawing;
 using Pelralix.TradeTiger.Indicators;
 using System.Drawing.Drawing2D;
-using Pelralix.TradeTiger.Global.Utilities;
 using System.Diagnostics;
 using Pelralix.TradeTiger.Global;
 

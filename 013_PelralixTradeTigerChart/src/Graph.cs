@@ -7,19 +7,15 @@ using System.Linq;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
 using static Pelralix.TradeTiger.Global.Constants;
-using Srk = Pelralix.TradeTiger.Data.SrkSerList;
 using System.ComponentModel.Design.Serialization;
 using DevExpress.Xpf.Core;
 using Point = System.Drawing.Point;
 using Rectangle = System.Drawing.Rectangle;
-using MessageBox = DevExpress.Xpf.Core.DXMessageBox;
 using Point2 = System.Windows.Point;
 using System.Windows;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.OrderServices;
-using static Pelralix.TradeTiger.ExceptionHandler.ExceptionHandler;
 #endregion
 
 namespace Pelralix.TradeTiger.Chart

@@ -1,20 +1,9 @@
-using Pelralix.TradeTiger.Auth.Model;
-using Pelralix.TradeTiger.Chart.DataModel;
-using Pelralix.TradeTiger.Chart.IgniteAlert;
-using Pelralix.TradeTiger.Chart.IgniteCall;
-using Pelralix.TradeTiger.Chart.IgniteLevel;
-using Pelralix.TradeTiger.Chart.OrderManagement;
 using Pelralix.TradeTiger.Chart.Properties;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.Data.Helper;
 using Pelralix.TradeTiger.Downloader;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ignite.Model;
-using Pelralix.TradeTiger.Layout;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.OrderServices.Connector;
-using Pelralix.TradeTiger.Research.LevelPlot;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -27,7 +16,7 @@ using System.Windows.Forms;
 namespace Pelralix.TradeTiger.Chart
 {
     public partial class GraphBaseContainer : 
-        UserControl, IDisposable
+        System.Windows.Forms.UserControl, IDisposable
     {
         #region Ignite    
 

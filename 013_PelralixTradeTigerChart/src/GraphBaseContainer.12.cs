@@ -5,28 +5,20 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.Global;
-using ActiproSoftware.Docking.Windows;
 using System.Security.Cryptography;
 
-using XTrader_;
 using Pelralix.TradeTiger.CustomMessageBox;
 using System.Xml.Linq;
 using System.Drawing.Printing;
 using System.Linq;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.Communication;
-using Pelralix.TradeTiger.Solvetix;
-using Pelralix.TradeTiger.Verticals;
 using Pelralix.TradeTiger.Research;
-using Pelralix.TradeTiger.Research.Views;
-using Pelralix.TradeTiger.MyAnalysis;
 using Pelralix.TradeTiger.Ignite;
 
 
 #region "UC2G.UserControl"
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphBaseContainer : UserControl, IDisposable
+    public partial class GraphBaseContainer : System.Windows.Forms.UserControl, IDisposable
     {
 
         #region AppPerfectCalls Events

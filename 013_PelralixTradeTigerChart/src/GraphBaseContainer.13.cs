@@ -10,13 +10,6 @@ using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Research;
-using Pelralix.TradeTiger.Indicators.SpecialIndicator;
-using Pelralix.TradeTiger.DataModel.ExtensionMethod;
-using Pelralix.TradeTiger.Indicators.Algorithm;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.Indicators.Multithreading;
-using Pelralix.TradeTiger.Data.OMS;
-using Pelralix.TradeTiger.DataModel.Entity;
 using static Pelralix.TradeTiger.Chart.WinFormChartConstant;
 
 namespace Pelralix.TradeTiger.Chart
@@ -25,7 +18,7 @@ namespace Pelralix.TradeTiger.Chart
     /// Control <c>GraphBaseContainer</c>
     /// Inherits <see cref="System.Windows.Forms.UserControl"/> container.
     /// </summary>
-    public partial class GraphBaseContainer : UserControl, IDisposable
+    public partial class GraphBaseContainer : System.Windows.Forms.UserControl, IDisposable
     {
         #region EVENTS
         /// <summary>

@@ -7,7 +7,7 @@ using System.Collections.ObjectModel;
 using System.Runtime.Serialization.Formatters.Binary;
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphBaseContainer : UserControl
+    public partial class GraphBaseContainer : System.Windows.Forms.UserControl
     {
         private void LoadLastViewedChartBook(object sender)
         {

@@ -13,7 +13,7 @@ using System.Windows.Data;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphBaseContainer : UserControl, IDisposable
+    public partial class GraphBaseContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Builds a chart book with one page per company that has news or events of the given type,

@@ -19,7 +19,6 @@ using Pelralix.TradeTiger.Indicators;
 
 using Pelralix.TradeTiger.Tools;
 
-using Pelralix.TradeTiger.Links;
 using System.Linq;
 
 using Pelralix.TradeTiger.CustomMessageBox;

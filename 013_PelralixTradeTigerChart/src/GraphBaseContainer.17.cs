@@ -4,39 +4,18 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using Pelralix.TradeTiger.BarSeriesOptimizer;
-using Pelralix.TradeTiger.Chart.Drawing;
-using Pelralix.TradeTiger.Chart.PropertyEditors;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.Data.Level2;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.TradeLibrary;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Tools.Common.Functions;
-using Pelralix.TradeTiger.Utility;
-using Pelralix.TradeTiger.Xceed.Grid;
-using Pelralix.TradeTiger.Utility.Miscellaneous;
-using Pelralix.TradeTiger.Application.Client;
-using Pelralix.TradeTiger.Brokerage;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.Data.Ignite;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.OrderServices.Notifications;
-using Pelralix.TradeTiger.Tools.Scanner;
-using Pelralix.TradeTiger.Xceed.Tools.Common.Functions;
-using TradeEndOfDayJobController = Pelralix.TradeTiger.Tools.Scanner.TradeEndOfDayJobController;
-using Pelralix.TradeTiger.Research.Notifications;
-using PelralixWeb.SkyLine.Client.Interface.Models.Common;
-using Pelralix.TradeTiger.Chart.Charting.Common;
-using PelralixWeb.SkyLine.Client.Interface.Models.Trade;
 using Pelralix.TradeTiger.XltOption;
 
 using Timer = System.Timers.Timer;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphBaseContainer : UserControl
+    public partial class GraphBaseContainer : System.Windows.Forms.UserControl
     {
         #region Private Member Functions
 

@@ -1,14 +1,5 @@
-using Pelralix.Chart;
-using Pelralix.Global;
-using Pelralix.Links;
-using Pelralix.Threading;
-using Pelralix.TradeTiger.Controllers;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.BusinessManager;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.ViewChartModels;
 using Pelralix.TradeTiger.XltOption;
-using Pelralix.TradeTiger.Profile;
 using Pelralix.TradeTiger.CustomMessageBox;
 using System;
 using System.Collections;

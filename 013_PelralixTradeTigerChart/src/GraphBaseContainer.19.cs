@@ -17,7 +17,7 @@ using MsgBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphBaseContainer : UserControl, IDisposable
+    public partial class GraphBaseContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Points the chart at the interval a call was made on, so its levels line up with the

@@ -6,7 +6,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphBaseContainer : UserControl, IDisposable
+    public partial class GraphBaseContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Refreshes the captions of the chart's context-menu entries from the user's shortcut

@@ -6,7 +6,7 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TradeHunter;
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphBaseContainer : UserControl, IDisposable
+    public partial class GraphBaseContainer : System.Windows.Forms.UserControl, IDisposable
     {
         public void TradeHunterLevelMenus()
         {

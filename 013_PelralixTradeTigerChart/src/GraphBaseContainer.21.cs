@@ -3,14 +3,14 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.Data;
 using System.Timers;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Tools;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.Ignite.Model;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphBaseContainer : UserControl
+    public partial class GraphBaseContainer : System.Windows.Forms.UserControl
     {
         #region Graph Events and delegates
 

@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.Chart
     using Pelralix.TradeTiger.Indicators;
     using Pelralix.TradeTiger.Ignite.Model;
 
-    public partial class GraphBaseContainer : UserControl, IDisposable
+    public partial class GraphBaseContainer : System.Windows.Forms.UserControl, IDisposable
     {
         #region Variables
 

@@ -7,13 +7,11 @@ using System.Windows.Controls;
 
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Global.ApiDataEntities;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Ignite;
 using System.Collections.Concurrent;
 using Pelralix.TradeTiger.Ignite.Model;
-using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.Chart
 {

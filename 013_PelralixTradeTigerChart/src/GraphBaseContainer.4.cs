@@ -6,21 +6,17 @@ using System.Linq;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using System.Media;
 using System.Timers;
 using System.Windows;
-using Pelralix.TradeTiger.DataAdapter;
-using Pelralix.TradeTiger.Stock.DataProvider;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.CommonWindows;
 using Pelralix.TradeTiger.Ignite.Model;
-using Pelralix.TradeTiger.Chart.common;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphBaseContainer : UserControl, IDisposable
+    public partial class GraphBaseContainer : System.Windows.Forms.UserControl, IDisposable
     {
         private void AddIgniteZoneHitDetail(List<IgniteHitListDetail> hitDetails, List<ZoneRectangleNew> zones, ZoneRectangleNew tool, int identity, int masterId, byte toolTypes)
         {

@@ -5,14 +5,13 @@ using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TradeHunter;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Research;
 using DevExpress.Xpf.Grid;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphBaseContainer : UserControl, IDisposable
+    public partial class GraphBaseContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// used to set the charts tab to my analysis mode with initial settings done.

@@ -7,7 +7,7 @@ using Pelralix.TradeTiger.Ignite;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphBaseContainer : UserControl, IDisposable
+    public partial class GraphBaseContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Rebuilds the chart-book navigation strip (current, previous and next page labels) for

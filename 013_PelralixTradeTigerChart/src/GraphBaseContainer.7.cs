@@ -1,11 +1,9 @@
 using ActiproSoftware.Windows.Controls.Docking;
 using DevExpress.Xpf.Grid;
-using Pelralix.TradeTiger.DataModel.ObjectModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.OrderServices.DataModels;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.XltOption;
 using System;
@@ -17,7 +15,7 @@ using WinFormChartConstant = Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphBaseContainer : UserControl, IDisposable
+    public partial class GraphBaseContainer : System.Windows.Forms.UserControl, IDisposable
     {
 
         /// <summary>

@@ -9,7 +9,7 @@ using System.Timers;
 using System.Windows.Data;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Global.UserActivity;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.Ignite.Model;
@@ -23,7 +23,7 @@ using MessageBox = System.Windows.MessageBox;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphBaseContainer : UserControl, IDisposable
+    public partial class GraphBaseContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Load handler. It sets the favourite button state and the trading symbol for the hosting

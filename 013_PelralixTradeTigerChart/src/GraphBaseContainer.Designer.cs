@@ -1,15 +1,11 @@
 using A;
-using Pelralix.TradeTiger.Chart.TickChartControl;
 using Pelralix.TradeTiger.Chart.UserControl;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Ignite.Model;
-using Pelralix.TradeTiger.Ignite.UserControl;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Links.Constants;
-using Pelralix.TradeTiger.MW;
 using Pelralix.TradeTiger.TradeHunter;
 using Pelralix.TradeTiger.XltOption;
 using System;

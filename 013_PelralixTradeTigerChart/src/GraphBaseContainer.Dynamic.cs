@@ -1,22 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Pelralix.TradeTiger.Chart.Controls;
-using Pelralix.TradeTiger.Chart.Controls.SkChart;
-using Pelralix.TradeTiger.Chart.Communication.Services;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.Data.Model;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Infrastructure;
-using Pelralix.TradeTiger.Global.Presenter;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.Ignite;
-using Pelralix.TradeTiger.Ignite.Client;
-using Pelralix.TradeTiger.MarketWatch.Presenter;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.MarketWatch;
-using Pelralix.TradeTiger.TradeHunter.Services;
-using Pelralix.TradeTiger.DataModel.Common.Entities.Domain;
 using Pelralix.TradeTiger.Tools;
 using System.Linq;
 using System.Windows;
@@ -24,12 +14,6 @@ using DevExpress.Xpf.Core;
 using Pelralix.TradeTiger.Chart;
 using DevExpress.Xpf.Editors;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.Orders;
-using Pelralix.TradeTiger.Tools.Common.Services;
-using Pelralix.TradeTiger.Tools.Presentation;
-using Pelralix.TradeTiger.Tools.Presentation.Screeners;
-using Pelralix.TradeTiger.Tools.Models;
-using Pelralix.TradeTiger.Tools.Models.Orders;
 using Pelralix.TradeTiger.DataModel;
 
 

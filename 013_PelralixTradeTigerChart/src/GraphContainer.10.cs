@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Chart
 {
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Global.Constants;
+    using static Pelralix.TradeTiger.Global.Constants;
     using Pelralix.TradeTiger.Indicators;
     using System;
     using System.Collections.Generic;
@@ -15,7 +15,7 @@ namespace Pelralix.TradeTiger.Chart
     using System.Text;
     using System.Windows.Forms;
 
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         private void DrawFibonacciArc(Graphics graphics, ITool tool)
         {

@@ -12,7 +12,7 @@ using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Research;
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         public void FillPitcForkBackgroundAdvanced(PitchFork pf, System.Windows.Forms.PaintEventArgs e)
         {

@@ -14,7 +14,7 @@ using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Returns true when ndate is on or after the first bar's NDate. An empty or null

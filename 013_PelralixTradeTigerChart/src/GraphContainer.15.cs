@@ -14,7 +14,7 @@ using System.Windows.Threading;
 #endregion
 namespace Pelralix.TradeTiger.Chart
 {
-	public partial class GraphContainer : UserControl,IDisposable
+	public partial class GraphContainer : System.Windows.Forms.UserControl,IDisposable
 	{
 		#region DrawDataWindow
 		public void DrawDataWindow(Graphics dc, int x)

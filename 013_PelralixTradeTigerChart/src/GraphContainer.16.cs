@@ -8,12 +8,11 @@ namespace Pelralix.TradeTiger.Chart
     using System.Windows.Forms;
 
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Links;
     using GraphDataType = Pelralix.TradeTiger.Global.Constants.GraphDataType;
     using StudyType = Pelralix.TradeTiger.Global.Constants.StudyType;
     using ToolType = Pelralix.TradeTiger.Global.Constants.ToolType;
 
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         /// <summary>
         /// Returns the slope with its sign flipped, because screen y grows downward. For example,

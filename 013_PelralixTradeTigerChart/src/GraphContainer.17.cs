@@ -1,14 +1,13 @@
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Indicators.Wrapper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 namespace Pelralix.TradeTiger.Chart
 {
-	public partial class GraphContainer : UserControl, IDisposable
+	public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
 	{
 		/// <summary>
 		/// Builds zones from the bars, then, for each zone with a positive price, finds the next

@@ -4,16 +4,11 @@ using System.Linq;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Links.ChartLink;
 using ActiproSoftware.Windows.Controls.Docking;
-using Pelralix.TradeTiger.Chart.ChartIndicator;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.Links.DataLink;
-using Pelralix.TradeTiger.Links.OrderEntryLink;
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// This method processes one candle per call. The caller must feed candles in time order

@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.Chart
     using System.Threading;
     using System.Windows.Forms;
 
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Holds the many pens, brushes and fonts used when drawing studies. Each one is

@@ -12,7 +12,7 @@ using Buffer = System.Buffer;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         /// <summary>
         /// Draws each zone whose category is switched on as a filled box over the candles, with

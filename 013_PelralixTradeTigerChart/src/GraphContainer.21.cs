@@ -11,7 +11,7 @@ using Pelralix.TradeTiger.Indicators;
 
 namespace Pelralix.TradeTiger.Chart
 {
-	public partial class GraphContainer : UserControl, IDisposable
+	public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
 	{
 		/// <summary>
 		/// The add and remove accessors of every event below work the same way without a lock. Each

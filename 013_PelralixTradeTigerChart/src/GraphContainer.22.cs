@@ -10,7 +10,7 @@ using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Returns the data items of the matching Ichimoku study with the smallest MaxWarmUpLength.

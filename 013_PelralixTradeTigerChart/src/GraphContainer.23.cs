@@ -5,13 +5,12 @@ using System.Linq;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Utilities;
 using Pelralix.TradeTiger.Indicators;
 using Constants = Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.Chart
 {
-	public partial class GraphContainer : UserControl, IDisposable
+	public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
 	{
 		public event OnAddToPriceAlertHandler OnAddToPriceAlert
 		{

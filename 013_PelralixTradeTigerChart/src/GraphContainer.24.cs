@@ -6,21 +6,16 @@ namespace Pelralix.TradeTiger.Chart
     using Pelralix.TradeTiger.Indicators;
     using Pelralix.TradeTiger.Global;
     using System.Linq;
-    using Pelralix.TradeTiger.DataModel.Data;
     using Pelralix.TradeTiger.Data;
     using System.Windows.Forms;
     using System.ComponentModel;
     using Pelralix.TradeTiger.Ignite;
-    using Pelralix.TradeTiger.Links;
     using static Global.Constants;
-    using static Tools.Constants;
     using Constants = Pelralix.TradeTiger.Global.Constants;
     using System.Data;
     using System.Dynamic;
-    using GraphFillStyleType = Pelralix.TradeTiger.Global.GraphDefaults.GraphFillStyleType;
-    using GraphLineStyleType = Pelralix.TradeTiger.Global.GraphDefaults.GraphLineStyleType;
 
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         private void AddDataToStudy(GraphDataItem oGraphDataItem, string segment, string symbol)
         {

@@ -13,7 +13,7 @@ using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         /// <summary>
         /// Rebuilds studies and menu ticks for a chart type given by its ChartType enum name; a

@@ -3,8 +3,6 @@ namespace Pelralix.TradeTiger.Chart
     using Pelralix.TradeTiger.Data;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Indicators;
-    using Pelralix.TradeTiger.Global.Properties;
-    using Pelralix.TradeTiger.OrderServices.Data;
     using Pelralix.TradeTiger.Research;
     using System;
     using System.Data;
@@ -14,8 +12,7 @@ namespace Pelralix.TradeTiger.Chart
     using System.Windows.Threading;
     using System.Collections.Concurrent;
     using System.Collections.Generic;
-    using Pelralix.TradeTiger.Links.Data;
-    using WinFormChartConstant;
+    using static Pelralix.TradeTiger.Chart.WinFormChartConstant;
 
     public partial class GraphContainer
     {

@@ -2,41 +2,18 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using Pelralix.TradeTiger.Toolbox;
 using Pelralix.TradeTiger;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using TradeTigerExceptionsEvents;
-using Pelralix.TradeTiger.Exceptions;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.Indicators.IndicatorForm;
-using Formulas;
 using System.Runtime.InteropServices;
-using Pelralix.TradeTiger.Ini;
 using Pelralix.TradeTiger.Data;
 using Pelralix;
-using Pelralix.ServiceController;
-using Pelralix.TradeTiger.Chart.Configuration;
-using Pelralix.TradeTiger.Chart.Bars;
-using Pelralix.TradeTiger.Chart.Indicators;
-using Pelralix.TradeTiger.Chart.OptionChain;
-using Pelralix.TradeTiger.Chart.Configuration.EventsConfiguration;
-using Pelralix.TradeTiger.Chart.Configuration.VolumeConfiguration;
-using Pelralix.TradeTiger.Chart.Configuration.BarConfiguration;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Chart.Configuration.EarningsConfiguration;
-using Pelralix.TradeTiger.Chart.Configuration.DividendDataConfiguration;
-using Pelralix.TradeTiger.Chart.Configuration.SplitDataConfiguration;
-using Pelralix.TradeTiger.OrderServices.Model;
-using Pelralix.TradeTiger.Links.PubSubEngine;
-using Pelralix.TradeTiger.Toolbox.ViewModel;
-using Pelralix.TradeTiger.Chart.HelpReminder;
-using Pelralix.TradeTiger.Toolbox.InteractiveTools.MenuOptions;
-using Pelralix.TradeTiger.Toolbox.InteractiveTools.ChartOptions;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Maps a heat-map error code to display text. Several codes share one message, and unknown

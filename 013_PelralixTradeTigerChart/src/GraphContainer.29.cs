@@ -8,7 +8,7 @@ using System.Drawing;
 
 namespace Pelralix.TradeTiger.Chart
 {
-	public partial class GraphContainer : UserControl, IDisposable
+	public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
 	{
 		/// <summary>
 		/// Returns true when the pointer lies on an edge of the rectangle drawing. Each edge is

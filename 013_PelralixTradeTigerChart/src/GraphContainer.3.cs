@@ -1,14 +1,13 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using System.ComponentModel.Composition;
 using Pelralix.TradeTiger.Data;
 using System.Drawing.Drawing2D;
 using System.Windows;
 
 namespace Pelralix.TradeTiger.Chart
 { 
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Builds one closed figure by replacing every corner of the polygon with an arc of the

@@ -4,23 +4,18 @@ namespace Pelralix.TradeTiger.Chart
 
     using Pelralix.TradeTiger.DataModel;
     using Pelralix.TradeTiger.Ignite;
-    using Pelralix.TradeTiger.Chart.Enum;
     using Pelralix.TradeTiger.Indicators;
-    using Pelralix.TradeTiger.Indicators.Candlestick;
     using System.Drawing;
     using System.Linq;
 
     using System.Reflection;
     using System.Windows.Forms.VisualStyles;
     using Pelralix.TradeTiger.Data;
-    using Pelralix.TradeTiger.Graph;
     using System;
     using System.Windows.Forms;
     using Pelralix.TradeTiger.Chart;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.OrderServices;
-    using Pelralix.TradeTiger.Links;
-    using Pelralix.TradeTiger.Global.Structures;
     using System.Windows.Input;
 
     #endregion

@@ -6,7 +6,6 @@ using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.Ignite;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.Tools;
@@ -23,7 +22,7 @@ namespace Pelralix.TradeTiger.Chart
     /// <summary>
     /// The user control for storing the graphs and studies, as per the requirement .
     /// </summary>
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Sets the chart's context-menu entries from the current company, exchange, data type and

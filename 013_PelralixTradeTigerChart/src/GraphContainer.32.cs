@@ -6,7 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Indicators;
 
 namespace Pelralix.TradeTiger.Chart
@@ -14,7 +14,7 @@ namespace Pelralix.TradeTiger.Chart
     /// <summary>
     /// The container control on which the individual graph controls are placed.
     /// </summary>
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         public void UpdateBidData(MarketDepthVO mktVo)
         {

@@ -11,24 +11,19 @@ using System.Windows.Media;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.MarketWatchScannerCommon;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Ignite;
 using Color = System.Drawing.Color;
 using Constants = Pelralix.TradeTiger.Global.Constants;
 using Font = System.Drawing.Font;
 using GraphKey = Pelralix.TradeTiger.Global.GraphKey;
-using SmoothingGraphGenerator = Pelralix.TradeTiger.Indicators.SmoothingGraphGenerator;
-using IndicatorToolid = Pelralix.TradeTiger.Global.PriceActionTools.Enum.IndicatorToolId;
 using Label = System.Windows.Forms.Label;
 using MessageBox = System.Windows.Forms.MessageBox;
-using TextAlign = Pelralix.TradeTiger.Indicators.TextAlign;
-using IndicatorXML = Pelralix.TradeTiger.Indicators.IndicatorXML;
 using System.IO;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         /// <summary>
         /// Opens the interval picker as a modal dialog, first painting every button with the

@@ -2,20 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Pelralix.TradeTiger.Common;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.GlobalLog;
 using Pelralix.TradeTiger.Global;
 using static Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Indicators.Timeseries;
 using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.Ignite;
 
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Builds one zone rectangle from a server zone entry. Returns null when action is 2, and

@@ -7,18 +7,15 @@ using System.IO;
 using System.Xml.Serialization;
 using Global = Pelralix.TradeTiger.Global;
 using DataModel = Pelralix.TradeTiger.DataModel;
-using static Pelralix.TradeTiger.Global.RegistrySettings;
 using Pelralix.TradeTiger.Global;
 using Helpers = Pelralix.TradeTiger.Global.Helpers;
 using Xceed.Zip;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.Indicators.Drawings;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Ignite;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Research;
 
 namespace Pelralix.TradeTiger.Chart
@@ -26,7 +23,7 @@ namespace Pelralix.TradeTiger.Chart
     /// <summary>
     /// Contains a GraphDesigner control.
     /// </summary>
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         /// <summary>
         /// Builds an order from the chart's target/stop-loss drawings. Returns null if anything

@@ -5,10 +5,9 @@ using System.Linq;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.Links;
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         /// <summary>
         /// Picks the Renko brick where drawing should start. If the Renko chart is not registered,

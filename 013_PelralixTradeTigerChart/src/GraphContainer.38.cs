@@ -10,7 +10,7 @@ using System.Windows;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Maps a segment name to its scrip master type and returns the TokenNo of the scrip found

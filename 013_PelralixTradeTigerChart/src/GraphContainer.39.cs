@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger.Chart
     using System.Threading;
     using System.Windows.Forms;
     
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         private int CalculateGraphDataIndex(int mouseX)
         {

@@ -13,12 +13,11 @@ using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Links;
 
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         internal void CheckFutureDataForTools(List<ITool> tools)
         {

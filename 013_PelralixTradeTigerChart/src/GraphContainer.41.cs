@@ -7,7 +7,7 @@ using Pelralix.TradeTiger.Ignite;
 using System.Collections.Concurrent;
 using Pelralix.TradeTiger.Tools;
 namespace Pelralix.TradeTiger.Chart{
-    public class GraphContainer : UserControl, IDisposable{
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable{
         public ToolStripMenuItem mnuGraph_OI;
         public ToolStripMenuItem mnuGraph_Volatility;
         public ToolStripMenuItem mnuGraph_DeliveryPercentage;

@@ -10,7 +10,7 @@ using Pelralix.TradeTiger.Indicators;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         #region LoadFrontGraphObject
         /// <summary>

@@ -8,25 +8,16 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Media.Imaging;
 using ActiproSoftware.Windows.Controls.Docking;
-using Pelralix.TradeTiger.ChartGraphStudies.GraphUtils;
-using Pelralix.TradeTiger.ChartGraphStudies.GraphUtils.CommonTools;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.ParamControl;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Ignite.Clients;
-using Pelralix.TradeTiger.Ignite.WinFormsControl;
-using Pelralix.TradeTiger.ChartGraphStudies.Indicators;
-using Pelralix.TradeTiger.Graph.DashBoard.Views;
-using Pelralix.TradeTiger.Graph.DashBoard.Models;
 using System.Windows.Interop;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         #region Functions
 

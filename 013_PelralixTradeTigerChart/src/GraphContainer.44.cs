@@ -19,7 +19,7 @@ using Size = System.Drawing.Size;
 namespace Pelralix.TradeTiger.Chart
 {
     public partial class GraphContainer
-        : UserControl, IDisposable
+        : System.Windows.Forms.UserControl, IDisposable
     {
         #region Methods ...
 

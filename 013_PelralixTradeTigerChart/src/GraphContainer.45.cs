@@ -8,7 +8,6 @@ using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.Ignite;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Research;
 using System.Threading;
@@ -17,7 +16,7 @@ using System.IO;
 #endregion
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         /// <summary>
         /// Returns the chart pages of the predefined market watch attached to the menu item.

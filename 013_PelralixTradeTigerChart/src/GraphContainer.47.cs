@@ -4,22 +4,16 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
-using Pelralix.TradeTiger.Charting.GDI.Drawings;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Global.Infrastructure.Intercommunication.Messaging;
-using Pelralix.TradeTiger.Global.Servers;
+using static Pelralix.TradeTiger.Global.Constants;
 using Color= System.Drawing.Color;
 using Point= System.Drawing.Point;
-using Pelralix.TradeTiger.Global.Infrastructure.Exceptions;
-using Pelralix.TradeTiger.Global.Infrastructure.Intercommunication;
-using Constants=Pelralix.TradeTiger.Global.Constants.Constants;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 using Resources = Pelralix.TradeTiger.Global.Resources.Messages;
-using Pelralix.TradeTiger.IgniteApps.Service;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Is to identify whether the zone was drawn on a higher interval than the chart's interval

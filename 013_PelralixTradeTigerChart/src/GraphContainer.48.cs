@@ -1,6 +1,5 @@
 using System;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Common.Helper;
 namespace Pelralix.TradeTiger.Chart
 {
     public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable

@@ -7,7 +7,7 @@ using Pelralix.TradeTiger.XltOption;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         #region GetXltOptCallToolLists
         public List<ITool> GetXltOptCallToolLists(XltOptCall xltoptcall)

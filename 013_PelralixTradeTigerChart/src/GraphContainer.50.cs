@@ -1,13 +1,5 @@
-using Pelralix.TradeTiger.CGMLinks.OrderAPI.StockDataService;
-using Pelralix.TradeTiger.Data.CommonData;
-using Pelralix.TradeTiger.Data.CommonData.Links;
-using Pelralix.TradeTiger.Data.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.DataStructures.Request;
-using Pelralix.TradeTiger.Global.SuperSocket;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.OrderServices.Controller;
-using Pelralix.TradeTiger.OrderServices.DataStructures;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.Tools;
 using System;
@@ -20,7 +12,7 @@ using System.Xml.Serialization;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Graph.GraphContainer.GetTHCallsToolLists TO Get  all the TH Calls in the single toollist

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using System.Windows;
-using Pelralix.TradeTiger.Chart.Service;
 using Pelralix.TradeTiger.Ignite;
 
 
@@ -15,9 +14,6 @@ using Pelralix.TradeTiger.Research;
 
 using System.Linq;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Chart.Interfaces;
-using Pelralix.TradeTiger.Global.WatchListNewDataModel;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Indicators;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;

@@ -5,11 +5,10 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using WinFormChartConstant = Pelralix.TradeTiger.Characterstics.ChartWinForms.WinFormChartConstant;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Merges one batch of total-OI points into the per-instrument store, then redraws every

@@ -1,17 +1,7 @@
 #region
 
-using Pelralix.TradeTiger.Data.DTO;
-using Pelralix.TradeTiger.Data.Response;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Indicators.CandleStickIndicators;
-using Pelralix.TradeTiger.Indicators.CommonFormulasForAllIndicators;
-using Pelralix.TradeTiger.Indicators.Dialogs;
-using Pelralix.TradeTiger.Indicators.ExtendedIndicators;
-using Pelralix.TradeTiger.Tools.CurrentDataView;
-using Pelralix.TradeTiger.Tools.Helper;
-using Pelralix.TradeTiger.Tools.Messages;
-using Pelralix.TradeTiger.Tools.Msg;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Printing;
@@ -25,7 +15,6 @@ using System.Threading;
 using System.Windows.Forms;
 using Xceed.Zip;
 using Constants = Pelralix.TradeTiger.Global.Constants;
-using ContextMenuItem = Pelralix.TradeTiger.Global.ContextMenuItem;
 using ContextMenuStrip = System.Windows.Forms.ContextMenuStrip;
 using Convert = System.Convert;
 using DateTime = System.DateTime;
@@ -38,7 +27,7 @@ namespace Pelralix.TradeTiger.Chart
 {
     #region Graph Container Definition
 
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         /// <summary>
         /// Writes the filtered open-interest data for one scrip to a binary file. For non-Day

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using ActiproSoftware.Products.Docking;
 using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.DataModel;
@@ -11,9 +10,7 @@ using Pelralix.TradeTiger.Ignite;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Tools;
 using System.Threading;
-using Pelralix.TradeTiger.SectorView;
 using System.Windows.Threading;
-using OfflineClient.Data;
 
 namespace Pelralix.TradeTiger.Chart
 {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Runs once when the chart starts loading. Any exception, including a format error from

@@ -1,14 +1,7 @@
-using Pelralix.TradeTiger.Common.Spec;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.Data.DataCollections;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Global.Core;
-using Pelralix.TradeTiger.Global.EventArgs;
-using Pelralix.TradeTiger.Global.Events;
-using Pelralix.TradeTiger.Indicator;
-using Pelralix.TradeTiger.Global.Managers;
-using Pelralix.TradeTiger.Global.Utility;
+using static Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Utility;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.DataModel;
 using System;
@@ -21,7 +14,7 @@ namespace Pelralix.TradeTiger.Chart
 {
     #region Graph Container Class
 
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Determines whether <paramref name="point"/> is on the line of <paramref name="currentTool"/>.

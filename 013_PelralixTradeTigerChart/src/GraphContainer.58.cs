@@ -11,7 +11,7 @@ using System.Windows.Forms;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Switches the chart into algo mode and redraws it.

@@ -7,8 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Global.Resources;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.Tools;
@@ -19,7 +18,7 @@ namespace Pelralix.TradeTiger.Chart
     /// <summary>
     /// Draws the main graph container.
     /// </summary>
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         #region Private Methods
         /// <summary>

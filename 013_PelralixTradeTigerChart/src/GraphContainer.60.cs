@@ -1,8 +1,6 @@
 using Pelralix.TradeTiger.Chart.Properties;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.Data.Indicators;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.GridHandling;
 using Pelralix.TradeTiger.Global.UserActivity;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.Tools;
@@ -14,7 +12,7 @@ using Timer = System.Windows.Forms.Timer;
 
 namespace Pelralix.TradeTiger.Chart
 {
-	public partial class GraphContainer : UserControl, IDisposable
+	public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
 	{
 		public void mnuGraph_ChangeScrip_Click(object sender, EventArgs e)
 		{

@@ -13,7 +13,6 @@ using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Ignite;
 
-using Pelralix.TradeTiger.Links;
 using System.Windows.Interop;
 using System.Windows.Input;
 using Pelralix.TradeTiger.DataModel;
@@ -22,7 +21,6 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.OrderServices;
-using ErrorMessage = Pelralix.TradeTiger.Global.LocalizedMessage;
 
 
 namespace Pelralix.TradeTiger.Chart

@@ -18,7 +18,7 @@ using Pelralix.TradeTiger.DataModel;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         #region ----------------Public Functions-----------------
 

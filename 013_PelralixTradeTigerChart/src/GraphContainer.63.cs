@@ -17,9 +17,6 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Indicators.OI;
-using Pelralix.TradeTiger.Indicators.Graph;
-using Pelralix.TradeTiger.TASUI.Indicator;
 
 namespace Pelralix.TradeTiger.Chart
 {

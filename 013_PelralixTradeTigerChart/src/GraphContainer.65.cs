@@ -11,21 +11,12 @@ using System.Windows.Forms;
 using DevExpress;
 using DevExpress.Data;
 using DevExpress.Xpf.Grid;
-using Pelralix.TradeTiger.Chart.ConditionAnalysis.ConditionAnalysisUserControl;
-using Pelralix.TradeTiger.Chart.Controls;
-using Pelralix.TradeTiger.Chart.CrossHairThreeD;
-using Pelralix.TradeTiger.Chart.DataAlerts;
-using Pelralix.TradeTiger.Data.Calculation;
-using Pelralix.TradeTiger.Data.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Global.UserActivity;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.Links.Helpers;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.WPFUserControl;
 using System.Windows.Threading;
 using System.Xml.Serialization;
 using System.Runtime.CompilerServices;
@@ -33,7 +24,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         public void mnuGraph_SaveTemplate_Click(object sender, EventArgs e)
         {

@@ -24,7 +24,7 @@ namespace Pelralix.TradeTiger.Chart
     /// This is the customized control contained in each chart tool window
     /// The GraphPanel (which is a component of the GraphContainer) is the actual chart area
     /// </summary>
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         #region Methods
 

@@ -5,67 +5,32 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Threading;
 using System.Windows.Interop;
-using DevExpress.LookAndFeel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.OrderMaker.ViewModel;
-using Pelralix.TradeTiger.Links.LinkLists;
 using Pelralix.TradeTiger.Chart;
 using static Pelralix.TradeTiger.Chart.WinFormChartConstant;
-using Pelralix.TradeTiger.LinksSharek;
-using Pelralix.TradeTiger.Research.WPF;
 using Bid;
-using Pelralix.TradeTiger.ElderImpulse;
 using System.Security.Cryptography;
-using Velocity;
-using ConnectionInvoker;
 using DevExpress.Xpf.Grid;
 using System.Data.OleDb;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.DataModel;
 using System.Data.SqlClient;
-using Pelralix.TradeTiger.OrderMaker;
-using Pelralix.TradeTiger.Global.Models;
-using Pelralix.TradeTiger.Research.ViewModel;
 using System.Drawing.Drawing2D;
-using Pelralix.TradeTiger.DrawingTools;
-using DevExpress.XtraBars;
-using DevExpress.XtraBars.Docking2010;
-using Pelralix.TradeTiger.Global.Constants;
-using Utilities = Pelralix.TradeTiger.Global.Utilities;
+using static Pelralix.TradeTiger.Global.Constants;
 using UserControl = System.Windows.Forms.UserControl;
-using Pelralix.TradeTiger.LinksSharek.Webservices;
-using ChartService2;
-using Markphilbrick;
-using MarketOscillatorSigma;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.SelectScrip;
-using Pelralix.TradeTiger.MarketLinks.ViewModel;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.DrawingTools.Models;
 using Target = Pelralix.TradeTiger.Indicators.Target;
 using Target2New = Pelralix.TradeTiger.Indicators.Target2;
-using Target4New = Pelralix.TradeTiger.Indicators.Target4;
 using Target1New = Pelralix.TradeTiger.Indicators.Target1;
-using Target3New = Pelralix.TradeTiger.Indicators.Target2New;
-using Pelralix.TradeTiger.ML.ViewModel;
-using Xceed.Zip.Licenser;
-using Toggle = Pelralix.TradeTiger.Indicators.Toggle;
-using Velocity.OCG;
-using DevExpress.Utils.Drawing;
-using oca;
 using Pelralix.TradeTiger.Chart.Properties;
-using Pelralix.TradeTiger.ML.Models;
-using Pelralix.TradeTiger.Algo.Services;
-using Pelralix.TradeTiger.Algo;
-using Pelralix.TradeTiger.Links.LinkService;
-using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Bars;
 using Constants = Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         public LatestToolHolder oToolHolder;
 

@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger.Chart
 	/// <summary>
 	/// Contains all the charts for the selected instrument.
 	/// </summary>
-	public partial class GraphContainer : UserControl
+	public partial class GraphContainer : System.Windows.Forms.UserControl
 	{
 		/// <summary>
 		/// This method is used to delete the tools

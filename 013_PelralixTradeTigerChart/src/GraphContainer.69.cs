@@ -8,14 +8,12 @@ using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.LogControl;
 using Pelralix.TradeTiger.CustomMessageBox;
 using System.Threading;
 using System.IO;
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         public bool iscurrency;
 

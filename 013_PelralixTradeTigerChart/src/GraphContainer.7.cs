@@ -9,7 +9,7 @@ using System.Xml.Linq;
 using System.Timers;
 
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Global;
 
 using Pelralix.TradeTiger.Chart;
@@ -18,7 +18,7 @@ using System.Diagnostics;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Draws one Fibonacci fan: the main trend line while it is selected and being moved or

@@ -7,14 +7,12 @@ using Pelralix.TradeTiger.Tools;
 using System.Drawing;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Ignite;
-using Pelralix.TradeTiger.Chart.Tools;
-using Pelralix.TradeTiger.DataModel.Ledgers;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.CustomMessageBox;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Works out the on-screen area a measure tool covers, clipped to the visible plot width.

@@ -6,13 +6,11 @@ using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.Global.Util;
 using Pelralix.TradeTiger.CustomMessageBox;
-using Pelralix.TradeTiger.Global.Model;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         public void OnIgniteOrderWindowOpenNew(AdvOrderType advOrderType, BuySellType buySellType,
                                       ProductType productType, bool IsIgnite = false, bool isSAM = false, RecommendedSource recommendedSource = RecommendedSource.Default, bool isShortCut = true)

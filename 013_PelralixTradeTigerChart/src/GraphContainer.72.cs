@@ -9,20 +9,16 @@ using System.Windows.Forms;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Data;
 using OM = Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Tools;
-using GUI_MW;
-using MRT;
-using LineStyle = Pelralix.TradeTiger.Global.LineStyle;
 
 #endregion //Pelralix.Files.Namespaces
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl,IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl,IDisposable
     {
         private void MouseMoveMapChart(MouseEventArgs e)
         {

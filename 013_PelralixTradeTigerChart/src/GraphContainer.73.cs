@@ -10,7 +10,7 @@ using Pelralix.TradeTiger.Indicators;
 
 namespace Pelralix.TradeTiger.Chart
 {
-	public partial class GraphContainer : UserControl, IDisposable
+	public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
 	{
 		/// <summary>
 		/// Rewrites both the live zone tools and the saved alerts that still describe oldZone so

@@ -1,18 +1,14 @@
 namespace Pelralix.TradeTiger.Chart
 {
-	using ActiproSoftware.UI.Xaml.Controls.Navigation;
 	using DevExpress.Xpf.Core;
 	using DevExpress.Xpf.Core.Native;
 	using DevExpress.Xpf.Grid;
-	using Pelralix.TradeTiger.Chart.Manipulation;
-	using Pelralix.TradeTiger.Chart.Theme;
 	using Pelralix.TradeTiger.DataModel;
 	using Pelralix.TradeTiger.Global;
-	using Pelralix.TradeTiger.Global.Constants;
+	using static Pelralix.TradeTiger.Global.Constants;
 	using Pelralix.TradeTiger.Global.UserActivity;
 	using Pelralix.TradeTiger.OrderServices;
 	using Pelralix.TradeTiger.Research;
-	using Pelralix.TradeTiger.Research.ResearchModel;
 	using Pelralix.TradeTiger.Tools;
 	using System;
 	using System.ComponentModel;

@@ -1,5 +1,3 @@
-using Pelralix.TradeTiger.Chart.ErrorLog;
-using Pelralix.TradeTiger.Links;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -18,8 +16,6 @@ using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.DataModel;
 using ActiproSoftware.Windows.Controls.Docking;
-using DealPadOrderType = Pelralix.TradeTiger.Global.DealPadOrderType;
-using TradingType = Pelralix.TradeTiger.Global.TradingType;
 using System.Data.SqlClient;
 using System.Windows.Media.Effects;
 using System.Security.Cryptography;
@@ -40,7 +36,7 @@ namespace Pelralix.TradeTiger.Chart
     /// <summary>
     /// This is one tradeTiger chart window
     /// </summary>
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         #region Area
 

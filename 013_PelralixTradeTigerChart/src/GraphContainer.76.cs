@@ -4,7 +4,6 @@ namespace Pelralix.TradeTiger.Chart
     using System.Collections.Generic;
     using System.Linq;
     using DevExpress.Xpf.Grid;
-    using PresentationUtilities;
     using Pelralix.TradeTiger.Chart.Properties;
     using Pelralix.TradeTiger.Data;
     using Pelralix.TradeTiger.Global;
@@ -14,11 +13,10 @@ namespace Pelralix.TradeTiger.Chart
     using System.Windows.Forms;
     using System.Xml.Serialization;
     using Pelralix.TradeTiger.Research;
-    using Pelralix.TradeTiger.Links;
     /// <summary>
     /// Summary description for GraphContainer.
     /// </summary>
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         /// <summary>
         /// Writes the target alert.

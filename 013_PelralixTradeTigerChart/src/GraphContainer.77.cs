@@ -17,17 +17,13 @@ using Timer = System.Threading.Timer;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.CustomMessageBox;
-using static Pelralix.TradeTiger.Data.FileOperation;
-using static Pelralix.TradeTiger.OrderServices.OrderHelper;
 using static Pelralix.TradeTiger.Chart.WinFormChartConstant;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.Indicators.CrossHair;
 using Pelralix.TradeTiger.Research;
-using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         #region Public_Methods
 

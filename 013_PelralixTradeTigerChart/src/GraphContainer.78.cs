@@ -7,12 +7,10 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.Ignite;
-using Pelralix.TradeTiger.Links;
-using WinFormChartConstant;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         #region AddHeikinAshiChart
 

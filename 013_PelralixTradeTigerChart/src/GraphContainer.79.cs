@@ -17,12 +17,11 @@ using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Research;
-using Pelralix.TradeTiger.Links;
 #endregion
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         /// <summary>
         /// Returns true when the mouse point lies on the pitchfork's median line or on any

@@ -8,7 +8,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer :  UserControl
+    public partial class GraphContainer :  System.Windows.Forms.UserControl
     {
         #region
 

@@ -1,13 +1,9 @@
-using Pelralix.TradeTiger.Data.Feed;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Links.Market;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.Research.News;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Tools.Infra;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -16,7 +12,7 @@ using System.Windows.Forms;
 
 namespace Pelralix.TradeTiger.Chart
 {
-	public partial class GraphContainer : UserControl, IDisposable
+	public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
 	{
 		/// <summary>
 		/// Adds a news or results marker to lstTools when it belongs to the charted scrip, passes

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.DataModel;
 using System.Timers;
@@ -16,7 +15,7 @@ using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
 
         /// <summary>

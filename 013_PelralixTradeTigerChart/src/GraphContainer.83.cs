@@ -1,13 +1,7 @@
 using ActiproSoftware.Windows.Controls;
-using Pelralix.TradeTiger.Chart.Interfaces;
-using Pelralix.TradeTiger.Chart.interfaces;
-using Pelralix.TradeTiger.Chart.Report;
-using Pelralix.TradeTiger.Chart.TradeHunter;
-using Pelralix.TradeTiger.Contracts;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Indicators.Research;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Utilities;
 using System;
@@ -21,7 +15,7 @@ using System.Windows.Forms;
 
 namespace Pelralix.TradeTiger.Chart
 {
-  public partial class GraphContainer : UserControl, IDisposable
+  public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
   {
     #region Events
 

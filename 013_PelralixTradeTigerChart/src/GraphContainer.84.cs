@@ -2,15 +2,12 @@
 
 using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.Config;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.Ignite;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Research;
-using Pelralix.TradeTiger.Research.SelfServe;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -10,7 +10,7 @@ using Pelralix.TradeTiger.Indicators;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         //This function is used for ReCalculation of all Item on new Tick
         //call the UpdategraphDatalocation function which update the current index of item

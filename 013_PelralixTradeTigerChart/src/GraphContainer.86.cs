@@ -13,7 +13,7 @@ using Pelralix.TradeTiger.Data;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
 
         public GraphKey GraphKey { get; set; }

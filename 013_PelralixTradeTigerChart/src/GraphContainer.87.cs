@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.Chart
     ///     sets the graph visibility, scale
     ///     navigattion over data and gets the highest and lowest
     /// </summary>
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
 
         /// <summary>

@@ -9,7 +9,7 @@ using Pelralix.TradeTiger.Indicators;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         #region InsertSubGraphFromTemplate
         /// <summary>

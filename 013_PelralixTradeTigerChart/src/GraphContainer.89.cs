@@ -8,13 +8,12 @@ using System.Linq;
 using System.Text;
 using System.Drawing.Drawing2D;
 using DevExpress.Xpf.Core;
-using ActiproSoftware.Windows.Extensions;
 using System.Reflection;
 using System.Windows;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         /// <summary>
         /// Gates graph types by the user's access modules. Only the two index P/E types are

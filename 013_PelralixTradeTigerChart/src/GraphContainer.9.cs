@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace Pelralix.TradeTiger.Chart
 {
-	public partial class GraphContainer : UserControl
+	public partial class GraphContainer : System.Windows.Forms.UserControl
 	{
         #region FIBONACCI TIME ZONES
         /// <summary>

@@ -34,7 +34,7 @@ using Pelralix.TradeTiger.Indicators;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         /// <summary>
         /// The method which we use to modify graph

@@ -8,21 +8,17 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Forms;
 using DevExpress.Xpf.Grid;
-using Pelralix.TradeTiger.Chart.ColorCustomization;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.Ignite.Layout;
 using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Global.UserActivity;
-using Pelralix.TradeTiger.Client;
-using Pelralix.TradeTiger.Trade.Trade;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         #region HideUnHide Action Performance
 

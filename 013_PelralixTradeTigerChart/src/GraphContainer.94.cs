@@ -9,7 +9,7 @@ using Constants = Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.Chart
 {
-	public partial class GraphContainer : UserControl, IDisposable
+	public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
 	{
 		private void UpdateToolWindowTitle()
 		{

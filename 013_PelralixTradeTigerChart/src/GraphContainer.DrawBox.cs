@@ -1,4 +1,3 @@
-using Pelralix.TradeTiger.Chart.Input;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
 using System;
@@ -8,7 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         #region DemandZoneSupplyZone
         /// <summary>

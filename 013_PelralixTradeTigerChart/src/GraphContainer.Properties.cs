@@ -2,16 +2,11 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Properties;
-using Pelralix.TradeTiger.Global.Scrolling;
-using Pelralix.TradeTiger.Global.Scripts;
-using Pelralix.TradeTiger.Global.TradingInfo;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Indicators.Studies;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         /// <summary>
         /// Builds the setup text for the main graph from its exchange, symbol, data type and

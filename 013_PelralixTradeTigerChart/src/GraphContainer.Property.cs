@@ -8,20 +8,16 @@ using System.Text;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Global.CustomEventArgs;
-using Pelralix.TradeTiger.Global.Messaging.Messages;
-using Pelralix.TradeTiger.GraphIndicators;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Tools;
-using Constants = Pelralix.TradeTiger.Global.Constants.Constants;
-using Pelralix.TradeTiger.ProductModes;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 using System.Collections;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
 
 

@@ -14,7 +14,7 @@ using Timer = System.Timers.Timer;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         private bool isGraphLoaded;
         private bool isFirstLoad;

@@ -1,12 +1,10 @@
 namespace Pelralix.TradeTiger.Chart
 {
-    using Pelralix.TradeTiger.Common;
     using Pelralix.TradeTiger.Data;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Indicators;
     using Pelralix.TradeTiger.OrderServices;
     using Pelralix.TradeTiger.Tools;
-    using Pelralix.TradeTiger.Links;
     using System;
     using System.Collections.Generic;
     using System.Linq;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Drawing;
 
 
-using dtData;
 
 
 
@@ -13,25 +12,12 @@ using Pelralix.TradeTiger.Indicators;
 
 
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Chart.Design.GraphForms;
-using Pelralix.TradeTiger.Chart.GENARAL;
-using Pelralix.TradeTiger.Chart.Functionality;
 using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.Chart.StockClass;
-using Pelralix.TradeTiger.Chart.Forms;
-using Pelralix.TradeTiger.Global.PublishSubscribeClasses;
-using winformchart.CHART_MENU.Context_Menu;
-using Pelralix.TradeTiger.Chart.MainForm;
-using Pelralix.TradeTiger.Chart.Settings;
 
-using Pelralix.TradeTiger.Chart.Indicators;
-using Pelralix.TradeTiger.Links.Forms;
-using Pelralix.TradeTiger.Global.Exceptions;
-using Pelralix.TradeTiger.Subscribe;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl
+    public partial class GraphContainer : System.Windows.Forms.UserControl
     {
         /// <summary>
         /// Paints one zone rectangle and returns it. Without an NSE graph, or when the XLT height

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace Pelralix.TradeTiger.Chart
 {
 
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
 	{
 		/// <summary>
 		/// Builds menus and handlers; the OI timer fires once after 180000 ms (three minutes), on a

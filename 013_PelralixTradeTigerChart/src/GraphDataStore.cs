@@ -1,6 +1,6 @@
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using System;
 using System.Collections.Generic;
 using System.Data;

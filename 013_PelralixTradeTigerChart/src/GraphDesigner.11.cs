@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Pelralix.TradeTiger.Global;
-using WinFormChartConstant;
 using Pelralix.TradeTiger.Indicators;
 
 namespace Pelralix.TradeTiger.Chart

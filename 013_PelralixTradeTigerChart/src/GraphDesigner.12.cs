@@ -3,10 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Chart.Interface;
 using System.Windows;
 using System.Windows.Controls;
-using Pelralix.TradeTiger.BusinessEntities;
 using Pelralix.TradeTiger.Ignite;
 
 #pragma warning disable 0414

@@ -9,7 +9,6 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.Links;
 using DevExpress.Xpf.Grid;
 using System.Xml.XPath;
 using System.Data;

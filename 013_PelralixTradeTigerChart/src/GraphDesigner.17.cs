@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.DataModel.AppDataModels;
 using System.Drawing;
 namespace Pelralix.TradeTiger.Chart
 {

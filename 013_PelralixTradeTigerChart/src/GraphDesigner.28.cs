@@ -8,7 +8,6 @@ using System.Linq;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Indicators;
 
 namespace Pelralix.TradeTiger.Chart

@@ -1,24 +1,17 @@
 namespace Pelralix.TradeTiger.Chart
 {
 	using A;
-	using ActiproSoftware.Docking.Wpf;
-	using ActiproSoftware.Docking.Wpf.Metro;
-	using ActiproSoftware.Windows.Controls.Ribbon;
 	using DevExpress.Data.Filtering;
 	using DevExpress.Xpf.Grid;
 	using Microsoft.CSharp.RuntimeBinder;
-	using Pelralix.TradeTiger.Chart.Windows;
 	using Pelralix.TradeTiger.Data;
 	using Pelralix.TradeTiger.DataModel;
 	using Pelralix.TradeTiger.Global;
-	using Pelralix.TradeTiger.Global.Persistence;
 	using Pelralix.TradeTiger.Ignite;
 	using Pelralix.TradeTiger.Indicators;
-	using Pelralix.TradeTiger.Links;
 	using Pelralix.TradeTiger.OrderServices;
 	using Pelralix.TradeTiger.Research;
 	using Pelralix.TradeTiger.Tools;
-	using Pelralix.TradeTiger.Windows;
 	using System;
 	using System.Collections.Generic;
 	using System.Drawing;

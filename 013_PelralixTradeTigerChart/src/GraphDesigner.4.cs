@@ -6,7 +6,7 @@ using System.Text;
 using Pelralix.TradeTiger.Indicators;
 
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 
 
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
-using WinFormChartConstant = Pelralix.TradeTiger.Chart.Core.WinFormChartConstant;
 
 namespace Pelralix.TradeTiger.Chart
 {

@@ -1,5 +1,4 @@
 using A;
-using Pelralix.TradeTiger.Chart.CustomIndicators;
 using Pelralix.TradeTiger.Global;
 using System;
 using System.Drawing;

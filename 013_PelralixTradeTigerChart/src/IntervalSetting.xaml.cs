@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Resource;
 using Pelralix.TradeTiger.CustomMessageBox;
 namespace Pelralix.TradeTiger.Chart
 {

@@ -1,5 +1,4 @@
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Tools;
 using System;
 using System.Collections.Generic;

@@ -13,7 +13,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
 using System.Collections.Generic;
-using Pelralix.TradeTiger.Links;
 using ToolType = Pelralix.TradeTiger.Global.Constants.ToolType;
 
 namespace Pelralix.TradeTiger.Chart

@@ -7,16 +7,12 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Tools;
-using queryParams = Pelralix.TradeTiger.Links.QueryParam;
 using wpfPoint = System.Windows.Point;
 using dotPoint = System.Drawing.Point;
-using TradeTigerTimeFrame = Pelralix.TradeTiger.Global.Global.TradeTigerTimeFrame;
 using winRectangle = System.Windows.Shapes.Rectangle;
 using dotRectangle = System.Drawing.Rectangle;
 using Pelralix.TradeTiger.OrderServices;
-using static Pelralix.TradeTiger.ExceptionHandler.ExceptionHandler;
 
 namespace Pelralix.TradeTiger.Chart
 {

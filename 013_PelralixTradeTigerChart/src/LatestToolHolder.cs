@@ -3,7 +3,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Global;
 #endregion
 namespace Pelralix.TradeTiger.Chart

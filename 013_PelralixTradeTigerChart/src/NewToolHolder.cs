@@ -1,8 +1,7 @@
 namespace Pelralix.TradeTiger.Chart
 {
-    using Pelralix.TradeTiger.Data.Model;
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Global.Constants;
+    using static Pelralix.TradeTiger.Global.Constants;
     using System;
     using System.Collections;
     using System.Collections.Generic;

@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger.Chart
     using System.Linq;
     using System.Windows.Forms;
 
-    public partial class GraphBaseContainer : UserControl, IDisposable
+    public partial class GraphBaseContainer : System.Windows.Forms.UserControl, IDisposable
     {
         public void UpdateIgniteCallsAndLevels()
         {

@@ -7,7 +7,6 @@ using System.Drawing.Drawing2D;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.DataModel;
 using System.ComponentModel;
-using Pelralix.TradeTiger.DataModel.Collection;
 
 namespace Pelralix.TradeTiger.Chart
 {

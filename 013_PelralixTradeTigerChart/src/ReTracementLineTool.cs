@@ -1,4 +1,3 @@
-using Pelralix.TradeTiger.Chart.CustomIndicators;
 using Pelralix.TradeTiger.Global;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.Chart
     /// Types not listed in a switch leave the indices at 0.
     /// </summary>
     [Serializable()]
-    public class cBaseParam
+    public class CBaseParam
     {
         string sInput;
 
@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.Chart
         /// <summary>
         /// Start indices are left at 0 here; derived classes fill them in.
         /// </summary>
-        public cBaseParam(string sInput, string sAvgType, int iAvgPeriod)
+        public CBaseParam(string sInput, string sAvgType, int iAvgPeriod)
         {
             this.sInput = sInput;
 
@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger.Chart
             this.iAvgPeriod = iAvgPeriod;
         }
 
-        public cBaseParam()
+        public CBaseParam()
         {
         }
 
@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger.Chart
 
 
     [Serializable()]
-    public class cMAverage : cBaseParam
+    public class cMAverage : CBaseParam
     {
         public cMAverage(string sInput, string sAvgType, int iAvgPeriod) : base(sInput, sAvgType, iAvgPeriod)
         {
@@ -114,11 +114,11 @@ namespace Pelralix.TradeTiger.Chart
     }
 
     [Serializable()]
-    public class cBolligar : cBaseParam
+    public class CBolligar : CBaseParam
     {
         float fStd;
 
-        public cBolligar(string sInput, string sAvgType, int iAvgPeriod, float fStd) : base(sInput, sAvgType, iAvgPeriod)
+        public CBolligar(string sInput, string sAvgType, int iAvgPeriod, float fStd) : base(sInput, sAvgType, iAvgPeriod)
         {
             switch (sAvgType)
             {
@@ -153,7 +153,7 @@ namespace Pelralix.TradeTiger.Chart
     }
 
     [Serializable()]
-    public class cKST : cBaseParam
+    public class cKST : CBaseParam
     {
         int iROCPeriod1;
         int iROCPeriod2;
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger.Chart
 
 
     [Serializable()]
-    public class cDMAverage : cBaseParam
+    public class cDMAverage : CBaseParam
     {
         string longType;
         int longPeriod;

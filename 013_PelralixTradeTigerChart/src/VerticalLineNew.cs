@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Data.Model;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 

@@ -7,12 +7,9 @@ using System.Drawing;
 using System.IO;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Components;
 using Pelralix.TradeTiger.Tools;
 using System.Xml.Serialization;
-using Pelralix.TradeTiger.WinForm.Chart;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.Components.Grid;
 using System.Data;
 
 

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Chart
 {
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Global.Constants;
+    using static Pelralix.TradeTiger.Global.Constants;
     using Pelralix.TradeTiger.Tools;
     using System;
     using System.Runtime.InteropServices;
@@ -10,11 +10,11 @@ namespace Pelralix.TradeTiger.Chart
 
     /// <summary>
     /// Settings for a MACD indicator. The base part holds the signal average; this class adds the
-    /// short and long averages. iPrevDataRequired is the number of earlier bars needed before the
+    /// short and long averages. StartIndexInData is the number of earlier bars needed before the
     /// first value can be drawn.
     /// </summary>
     [Serializable]
-    public class cMACD : cBaseParam
+    public class cMACD : CBaseParam
     {
         private string sShortType;
         private int iShortPeriod;
@@ -53,22 +53,22 @@ namespace Pelralix.TradeTiger.Chart
             // lookback counts. The signal average runs on the MACD output, so its lookback is
             // added on top. For example, EMA 12 (11) and EMA 26 (25) with SMA 9 (8) gives 25 + 8 =
             // 33.
-            this.iPrevDataRequired = AverageEMAPeriodtoCheck > LongEMAPeriodtoCheck ? AverageEMAPeriodtoCheck : LongEMAPeriodtoCheck;
+            this.StartIndexInData = AverageEMAPeriodtoCheck > LongEMAPeriodtoCheck ? AverageEMAPeriodtoCheck : LongEMAPeriodtoCheck;
             if (sAvgType != null)
             {
                 if (sAvgType == "EMA" || sAvgType == "SMA" || sAvgType == "WMA")
-                    this.iPrevDataRequired += (iAvgPeriod == 0 ? 1 : iAvgPeriod) - 1;
+                    this.StartIndexInData += (iAvgPeriod == 0 ? 1 : iAvgPeriod) - 1;
                 else if (sAvgType == "TMA")//TMA, need twice bigger, using SMA(SMA(...)_
                 {
                     // Same TMA sizing as above, applied to the signal average period.
                     int AvgPeriod = (int)Math.Ceiling(((float)(iAvgPeriod == 0 ? 1 : iAvgPeriod) + 1) / 2);
-                    this.iPrevDataRequired += AvgPeriod * 2 - 1 - 1;
+                    this.StartIndexInData += AvgPeriod * 2 - 1 - 1;
                 }
                 else if (sAvgType == "WiMA")
-                    this.iPrevDataRequired += (iAvgPeriod == 0 ? 1 : iAvgPeriod) * 2;
+                    this.StartIndexInData += (iAvgPeriod == 0 ? 1 : iAvgPeriod) * 2;
             }
             // The fields are stored after the lookback is worked out. Changing them later through
-            // the properties does not update iPrevDataRequired.
+            // the properties does not update StartIndexInData.
             this.sShortType = sShortType;
             this.iShortPeriod = iShortPeriod;
             this.sLongType = sLongType;
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.Chart
     /// because each value compares against the bar that many steps back.
     /// </summary>
     [Serializable]
-    public class cROC : cBaseParam
+    public class cROC : CBaseParam
     {
         private int iROCPeriod;
 
@@ -137,17 +137,17 @@ namespace Pelralix.TradeTiger.Chart
         {
             // A period of 0 counts as 1, so at least one earlier bar is always required before the
             // average is added.
-            this.iPrevDataRequired = (iROCPeriod == 0 ? 1 : iROCPeriod);
+            this.StartIndexInData = (iROCPeriod == 0 ? 1 : iROCPeriod);
             if (sAvgType != null)
             {
                 // The EMA, SMA, WMA and TMA branches size their addition from iROCPeriod, not from
                 // iAvgPeriod.
                 if (sAvgType == "EMA" || sAvgType == "SMA" || sAvgType == "WMA")
-                    this.iPrevDataRequired += (iROCPeriod == 0 ? 1 : iROCPeriod) - 1;
+                    this.StartIndexInData += (iROCPeriod == 0 ? 1 : iROCPeriod) - 1;
                 else if (sAvgType == "TMA")//TMA, need twice bigger, using SMA(SMA(...)_
                 {
                     int AvgPeriod = (int)Math.Ceiling(((float)(iROCPeriod == 0 ? 1 : iROCPeriod) + 1) / 2);
-                    this.iPrevDataRequired += AvgPeriod * 2 - 1 - 1;
+                    this.StartIndexInData += AvgPeriod * 2 - 1 - 1;
                 }
                 else if (sAvgType == "WiMA")
                 {
@@ -155,10 +155,10 @@ namespace Pelralix.TradeTiger.Chart
                     // not overflow. Unlike the other branches, a period of 0 stays 0 here.
                     if (iAvgPeriod <= 1073741823)
                         iAvgPeriod *= 2;
-                    this.iPrevDataRequired += iAvgPeriod;
+                    this.StartIndexInData += iAvgPeriod;
                 }
             }
-            // Changing ROCPeriod later does not update iPrevDataRequired.
+            // Changing ROCPeriod later does not update StartIndexInData.
             this.iROCPeriod = iROCPeriod;
         }
 
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.Chart
     /// period plus the lookback of the average drawn over it.
     /// </summary>
     [Serializable]
-    public class cRSI : cBaseParam
+    public class cRSI : CBaseParam
     {
         private int iRSIPeriod;
         private float fShowOver_Bought;
@@ -192,20 +192,20 @@ namespace Pelralix.TradeTiger.Chart
         {
             this.isOverLimit = isOverLimit;
             // For example, RSI 14 with SMA 3 needs 14 + 2 = 16 earlier bars.
-            this.iPrevDataRequired = (iRSIPeriod == 0 ? 1 : iRSIPeriod);
+            this.StartIndexInData = (iRSIPeriod == 0 ? 1 : iRSIPeriod);
             if (sAvgType != null)
             {
                 if (sAvgType == "EMA" || sAvgType == "SMA" || sAvgType == "WMA")
-                    this.iPrevDataRequired += (iAvgPeriod == 0 ? 1 : iAvgPeriod) - 1;
+                    this.StartIndexInData += (iAvgPeriod == 0 ? 1 : iAvgPeriod) - 1;
                 else if (sAvgType == "TMA")//TMA, need twice bigger, using SMA(SMA(...)_
                 {
                     // Same TMA sizing as in cMACD. For example, an average period of 5 gives
                     // ceil(3) * 2 - 2 = 4.
                     int AvgPeriod = (int)Math.Ceiling(((float)(iAvgPeriod == 0 ? 1 : iAvgPeriod) + 1) / 2);
-                    this.iPrevDataRequired += AvgPeriod * 2 - 1 - 1;
+                    this.StartIndexInData += AvgPeriod * 2 - 1 - 1;
                 }
                 else if (sAvgType == "WiMA")
-                    this.iPrevDataRequired += (iAvgPeriod == 0 ? 1 : iAvgPeriod) * 2;
+                    this.StartIndexInData += (iAvgPeriod == 0 ? 1 : iAvgPeriod) * 2;
             }
             // The stored values are not checked, and the lookback is not recomputed when they
             // change.
@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger.Chart
     /// windows overlap by one bar.
     /// </summary>
     [Serializable]
-    public class cStochastic : cBaseParam
+    public class CStochastic : CBaseParam
     {
         private int iKPeriod;
         private int iKSPeriod;
@@ -264,16 +264,16 @@ namespace Pelralix.TradeTiger.Chart
         private float fShowOver_Sold;
         public bool isOverLimit = true;
 
-        public cStochastic(string sInput, string sAvgType, int iAvgPeriod, int iKPeriod, int iKSPeriod, float fShowOver_Bought, float fShowOver_Sold, bool isOverLimit) : base(sInput, sAvgType, iAvgPeriod)
+        public CStochastic(string sInput, string sAvgType, int iAvgPeriod, int iKPeriod, int iKSPeriod, float fShowOver_Bought, float fShowOver_Sold, bool isOverLimit) : base(sInput, sAvgType, iAvgPeriod)
         {
             this.isOverLimit = isOverLimit;
             // Each window contributes its period - 1. For example, K 14 with smoothing 3 needs 13
             // + 2 = 15 earlier bars. Zero periods count as 1.
-            this.iPrevDataRequired = (iKPeriod == 0 ? 1 : iKPeriod) + (iKSPeriod == 0 ? 1 : iKSPeriod) - 2;
+            this.StartIndexInData = (iKPeriod == 0 ? 1 : iKPeriod) + (iKSPeriod == 0 ? 1 : iKSPeriod) - 2;
             if (sAvgType != null)
             {
                 if (sAvgType == "SMA" || sAvgType == "EMA" || sAvgType == "WMA")
-                    this.iPrevDataRequired += (iAvgPeriod == 0 ? 1 : iAvgPeriod) - 1;
+                    this.StartIndexInData += (iAvgPeriod == 0 ? 1 : iAvgPeriod) - 1;
                 else if (sAvgType == "TMA")//TMA, need twice bigger, using SMA(SMA(...)_
                 {
                     // The +1 of the TMA formula is applied here, and is skipped at int.MaxValue to
@@ -282,10 +282,10 @@ namespace Pelralix.TradeTiger.Chart
                     if (iAvgPeriod != int.MaxValue)
                         iAvgPeriod += 1;
                     int AvgPeriod = (int)Math.Ceiling((float)iAvgPeriod / 2);
-                    this.iPrevDataRequired += AvgPeriod * 2 - 1 - 1;
+                    this.StartIndexInData += AvgPeriod * 2 - 1 - 1;
                 }
                 else if (sAvgType == "WiMA")
-                    this.iPrevDataRequired += (iAvgPeriod == 0 ? 1 : iAvgPeriod) * 2;
+                    this.StartIndexInData += (iAvgPeriod == 0 ? 1 : iAvgPeriod) * 2;
             }
             this.iKSPeriod = iKSPeriod;
             this.iKPeriod = iKPeriod;
@@ -343,11 +343,11 @@ namespace Pelralix.TradeTiger.Chart
     }
 
     /// <summary>
-    /// Settings for an ADX indicator. It keeps two lookbacks: iPrevDataRequired for the base period
-    /// alone, and iPrevDataRequired1 for the period plus the average drawn on top.
+    /// Settings for an ADX indicator. It keeps two lookbacks: StartIndexInData for the base period
+    /// alone, and StartIndexSecInData for the period plus the average drawn on top.
     /// </summary>
     [Serializable]
-    public class cAdx : cBaseParam
+    public class cAdx : CBaseParam
     {
         private float fShowOver_Bought;
         private float fShowOver_Sold;
@@ -357,25 +357,25 @@ namespace Pelralix.TradeTiger.Chart
         {
             this.isOverLimit = isOverLimit;
             // The base lookback is just the period, with 0 counted as 1.
-            this.iPrevDataRequired = iAvgPeriod == 0 ? 1 : iAvgPeriod;
+            this.StartIndexInData = iAvgPeriod == 0 ? 1 : iAvgPeriod;
             // The second lookback starts from the same period. For example, 14 with EMA adds 13,
             // giving 27.
-            this.iPrevDataRequired1 = (iAvgPeriod == 0 ? 1 : iAvgPeriod);
+            this.StartIndexSecInData = (iAvgPeriod == 0 ? 1 : iAvgPeriod);
 
             if (sAvgType != null)
             {
                 if (sAvgType == "SMA" || sAvgType == "EMA" || sAvgType == "WMA")
-                    this.iPrevDataRequired1 += (iAvgPeriod == 0 ? 1 : iAvgPeriod) - 1;
+                    this.StartIndexSecInData += (iAvgPeriod == 0 ? 1 : iAvgPeriod) - 1;
                 else if (sAvgType == "TMA")//TMA, need twice bigger, using SMA(SMA(...)_
                 {
-                    // Same overflow guard and zero handling as in cStochastic.
+                    // Same overflow guard and zero handling as in CStochastic.
                     if (iAvgPeriod != int.MaxValue)
                         iAvgPeriod += 1;
                     int AvgPeriod = (int)Math.Ceiling((float)iAvgPeriod / 2);
-                    this.iPrevDataRequired1 += AvgPeriod * 2 - 1 - 1;
+                    this.StartIndexSecInData += AvgPeriod * 2 - 1 - 1;
                 }
                 else if (sAvgType == "WiMA")
-                    this.iPrevDataRequired1 += (iAvgPeriod == 0 ? 1 : iAvgPeriod) * 2;
+                    this.StartIndexSecInData += (iAvgPeriod == 0 ? 1 : iAvgPeriod) * 2;
             }
             this.fShowOver_Bought = fShowOver_Bought;
             this.fShowOver_Sold = fShowOver_Sold;
@@ -410,11 +410,11 @@ namespace Pelralix.TradeTiger.Chart
     /// Raw price series. No earlier bars are needed before the first point.
     /// </summary>
     [Serializable]
-    public class cPrice : cBaseParam
+    public class cPrice : CBaseParam
     {
         public cPrice()
         {
-            this.iPrevDataRequired = 0;
+            this.StartIndexInData = 0;
         }
     }
 
@@ -422,11 +422,11 @@ namespace Pelralix.TradeTiger.Chart
     /// Raw volume series. No earlier bars are needed before the first point.
     /// </summary>
     [Serializable]
-    public class cVol : cBaseParam
+    public class cVol : CBaseParam
     {
         public cVol()
         {
-            this.iPrevDataRequired = 0;
+            this.StartIndexInData = 0;
         }
     }
 }

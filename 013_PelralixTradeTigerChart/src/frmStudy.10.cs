@@ -1,4 +1,3 @@
-using Pelralix.TradeTiger.Chart.WinForm.Constants;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
 using System.Text;

@@ -6,14 +6,8 @@ using System.Windows.Forms;
 
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Utils;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Global.Controls;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.DataModel.Controls;
-using Pelralix.TradeTiger.Credential;
-using Pelralix.TradeTiger.Configuration;
-using Pelralix.TradeTiger.Global.Language;
 using Pelralix.TradeTiger.OrderServices;
 
 namespace Pelralix.TradeTiger.Chart

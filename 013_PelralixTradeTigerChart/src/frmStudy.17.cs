@@ -1,27 +1,14 @@
 using System;
 using System.Collections.Generic;
-using Pelralix.TradeTiger.CustomControl;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.CommonHelper;
-using Pelralix.TradeTiger.Global.TCP;
-using Pelralix.TradeTiger.Global.TCP.DataModels;
-using Pelralix.TradeTiger.Global.TCP.LogicLayer;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.CustomMessageBox;
 using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Pelralix.TradeTiger.Global.Commobjects;
-using Pelralix.TradeTiger.Global.Data;
-using Pelralix.TradeTiger.Global.Data.TechnicalAnalysis;
-using Pelralix.TradeTiger.Global.Language;
-using Pelralix.TradeTiger.Global.Util;
-using Pelralix.TradeTiger.Indicators.DataModels;
-using Pelralix.TradeTiger.Indicators.POCO;
-using Pelralix.TradeTiger.TechnicalAnalysis.IndicatorBase;
 
 namespace Pelralix.TradeTiger.Chart
 {

@@ -4,16 +4,10 @@ using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using Pelralix.TradeTiger.Chart.Common;
-using Pelralix.TradeTiger.Chart.Constants;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.Logging;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Tools;
 
-using Pelralix.TradeTiger.Chart.Templates;
 namespace Pelralix.TradeTiger.Chart
 {
 	public partial class frmStudy : global::System.Windows.Forms.Form

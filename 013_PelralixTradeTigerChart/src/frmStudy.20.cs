@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Pelralix.TradeTiger.Chart.Controls;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ignite;
 using System.Linq;

@@ -5,12 +5,8 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Pelralix.TradeTiger.Common;
-using Pelralix.TradeTiger.Communication;
-using Pelralix.TradeTiger.CustomUserControl;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger.Chart

@@ -12,7 +12,6 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using DevExpress.Xpf.Grid.LookUp;
-using Pelralix.TradeTiger.Links;
 using MessageBox = System.Windows.MessageBox;
 using Color = System.Drawing.Color;
 

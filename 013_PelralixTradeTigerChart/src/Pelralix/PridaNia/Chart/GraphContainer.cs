@@ -1,11 +1,8 @@
-using DevExpress.Mvvm.UI.Interactivity;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using Pelralix.PridaNia.Chart;
-using Pelralix.PridaNia.Connectivity;
 using Pelralix.PridaNia.Global;
-using Pelralix.PridaNia.LiveData;
 using System;
 using System.Collections;
 using System.Collections.Generic;
