@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         /// <param name="graphContainer"> The graph container from which the call has to be sent</param>
         /// <param name="isbuy"> Is the call a new call (true) or an update of the loaded call (false) </param>
-        private void SendXltCall(Pelralix.TradeTiger.Global.GraphContainer graphContainer, bool isbuy)
+        private void SendXltCall(GraphContainer graphContainer, bool isbuy)
         {
             // Any exception in this method is logged and swallowed, so a failed send shows no
             // message unless one of the explicit checks below fires.

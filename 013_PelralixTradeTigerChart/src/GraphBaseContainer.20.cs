@@ -286,17 +286,5 @@ namespace Pelralix.TradeTiger.Chart
                 GeneralEvents.Reference.OnExceptionOccured(this, new ExceptionMessage("", UserInfo.ShowExceptionDetail(ex)));
             }
         }
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                // Only aoi is disposed here; other components are left to the base class.
-                if (aoi != null)
-                {
-                    aoi.Dispose();
-                }
-            }
-            base.Dispose(disposing);
-        }
     }
 }

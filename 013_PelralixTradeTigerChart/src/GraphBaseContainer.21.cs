@@ -7,6 +7,7 @@ using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Tools;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.Ignite.Model;
+using GraphKey = Pelralix.TradeTiger.Global.GraphKey;
 
 namespace Pelralix.TradeTiger.Chart
 {

@@ -19,6 +19,7 @@ using Pelralix.TradeTiger.Research;
 
 using System.Windows;
 using MessageBox = System.Windows.MessageBox;
+using GraphKey = Pelralix.TradeTiger.Global.GraphKey;
 
 
 namespace Pelralix.TradeTiger.Chart

@@ -142,13 +142,10 @@ namespace Pelralix.TradeTiger.Chart
             }
         }
 
-        public delegate void OnATCReportWindowOpenHandler();
         public event OnATCReportWindowOpenHandler OnATCReportWindowOpen;
 
-        public delegate void OnChangeScripForChartBookHandler(Scrip newScrip);
-        public event OnChangeScripForChartBookHandler OnChangeScripForCB;
+        public event OnChangeScripForChartBookHandler OnChangeScripForChartBook;
 
-        public delegate void OnChangeScripForIgniteHandler();
         public event OnChangeScripForIgniteHandler OnChangeScripForIgnite;
 
         public DateTime sDate, eDate;
@@ -298,7 +295,7 @@ namespace Pelralix.TradeTiger.Chart
             }
         }
 
-        private void tsUpdate_Click(object sender, EventArgs e)
+        private void toolStripButtonUpdate_Click(object sender, EventArgs e)
         {
             try
             {

@@ -14,6 +14,7 @@ namespace Pelralix.TradeTiger.Chart
     using Constants = Pelralix.TradeTiger.Global.Constants;
     using System.Data;
     using System.Dynamic;
+    using GraphKey = Pelralix.TradeTiger.Global.GraphKey;
 
     public partial class GraphContainer : System.Windows.Forms.UserControl
     {

@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger.Chart
 					}
 					string exKey = this.GetExchangeKey();
 
-					if (beh != null)
+					if (OnChangeScrip != null)
 					{
 						this.OnChangeScrip(this.CurrentKey);
 					}

@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 // Notifies subscribers before the container is made visible and its axes
                 // recomputed.
-                if (beh != null)
+                if (OnChangeScrip != null)
                 {
                     OnChangeScrip(GraphKey);
                 }
@@ -411,18 +411,6 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception ex)
             {
                 WriteLog.LogErrorToFile(GeneralEvents.Reference, this, "ChangeScripForChartBook()" + ex.Message);
-            }
-        }
-
-        /// <summary>
-        /// Raises the scrip-change callback with the updated key; a null handler is skipped.
-        /// </summary>
-        private void OnChangeScrip(GraphKey key)
-        {
-
-            if (beh != null)
-            {
-                beh(this, key);
             }
         }
 

@@ -8,6 +8,8 @@ using Pelralix.TradeTiger.Global;
 using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.Ignite;
+using OrderType = Pelralix.TradeTiger.Global.Constants.OrderType;
+using OrderTradeType = Pelralix.TradeTiger.Global.Constants.OrderTradeType;
 
 
 namespace Pelralix.TradeTiger.Chart

@@ -8,7 +8,6 @@ using System.Xml.Serialization;
 using Global = Pelralix.TradeTiger.Global;
 using DataModel = Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Helpers = Pelralix.TradeTiger.Global.Helpers;
 using Xceed.Zip;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.DataModel;

@@ -8,13 +8,6 @@ using System.Collections.Concurrent;
 using Pelralix.TradeTiger.Tools;
 namespace Pelralix.TradeTiger.Chart{
     public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable{
-        public ToolStripMenuItem mnuGraph_OI;
-        public ToolStripMenuItem mnuGraph_Volatility;
-        public ToolStripMenuItem mnuGraph_DeliveryPercentage;
-        public ToolStripMenuItem mnuGraph_PutCallRatio;
-        public ToolStripMenuItem mnuGraph_WeightedAverage;
-        public ToolStripMenuItem mnuGraph_DeliveryQuantity;
-        public Dictionary<string,GraphDesigner>graphInstContainer;
         /// <summary>
         /// Hides every indicator pane present in graphInstContainer and unticks its menu entry.
         /// Unlike SetGraph_WMQHY, it saves no signal parameters and hides delivery panes whatever

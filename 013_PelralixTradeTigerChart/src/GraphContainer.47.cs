@@ -10,6 +10,7 @@ using Color= System.Drawing.Color;
 using Point= System.Drawing.Point;
 using Constants = Pelralix.TradeTiger.Global.Constants;
 using Resources = Pelralix.TradeTiger.Global.Resources.Messages;
+using GraphKey = Pelralix.TradeTiger.Global.GraphKey;
 
 namespace Pelralix.TradeTiger.Chart
 {

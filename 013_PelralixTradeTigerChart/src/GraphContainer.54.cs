@@ -30,11 +30,7 @@ namespace Pelralix.TradeTiger.Chart
         public event Action<string> OnTrendingOIRequest;
         #endregion
 
-        public GraphDataHolder graphData;
-        public LatestToolHolder oToolHolder;
         RichTextBox labelReminder;
-        public ToolTip toolA;
-        public string downLoadPercentage;
 
         public string DownLoadPercentage
         {

@@ -9,7 +9,6 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Chart;
 using static Pelralix.TradeTiger.Chart.WinFormChartConstant;
-using Bid;
 using System.Security.Cryptography;
 using DevExpress.Xpf.Grid;
 using System.Data.OleDb;
@@ -21,9 +20,6 @@ using static Pelralix.TradeTiger.Global.Constants;
 using UserControl = System.Windows.Forms.UserControl;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.OrderServices;
-using Target = Pelralix.TradeTiger.Indicators.Target;
-using Target2New = Pelralix.TradeTiger.Indicators.Target2;
-using Target1New = Pelralix.TradeTiger.Indicators.Target1;
 using Pelralix.TradeTiger.Chart.Properties;
 using DevExpress.Xpf.Bars;
 using Constants = Pelralix.TradeTiger.Global.Constants;
@@ -32,9 +28,7 @@ namespace Pelralix.TradeTiger.Chart
 {
     public partial class GraphContainer : System.Windows.Forms.UserControl
     {
-        public LatestToolHolder oToolHolder;
 
-        public List<ITool> lstTools;
 
         #region ELM Stoploss
         /// <summary>

@@ -15,17 +15,11 @@ namespace Pelralix.TradeTiger.Chart
 {
     public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
-        public bool iscurrency;
 
-        public List<GraphDataItem> PriceRelVal;
 
-        public bool IsPaused = false;
 
-        public System.Timers.Timer aTimer;
 
-        public List<GraphDataItem> ChartBaseData;
 
-        public Dictionary<string, GraphDesigner> graphInstContainer = null;
 
         public void ApplyChartBookChanges()
         {

@@ -16,19 +16,11 @@ namespace Pelralix.TradeTiger.Chart
     public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
 
-        public GraphKey GraphKey { get; set; }
         private static int currentID;
-        public GraphDataHolder graphData;
-        public List<GraphDataItem> ChartBaseData;
 
-        public Dictionary<string, GraphDesigner> graphInstContainer = new Dictionary<string, GraphDesigner>();
 
         private GraphKey activeGraphKey;
         internal Pen studypen;
-        public frmStudy ofrmStudy;
-        public String ScripName { get; set; }
-        public ChartBuffer ChartBuffer { get; set; }
-        public string currentlyAddingStudy;
 
         public string InsertSubGraph(IStudy study, Pen UpColor, Pen DownColor, Pen StudyColor, bool isOwnScalling, int Location = -1, string parentName = "", Pen ObUpColor = null,Pen osDownColor=null)
         {

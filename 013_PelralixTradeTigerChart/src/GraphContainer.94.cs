@@ -76,17 +76,6 @@ namespace Pelralix.TradeTiger.Chart
 			}
 		}
 
-		private void SetCrossHairPointer()
-		{
-			GraphBaseContainer graphBaseContainer;
-			if ((graphBaseContainer = (this.Parent.Parent.Parent as GraphBaseContainer)) != null)
-			{
-				graphBaseContainer.tsMousePointerMain.Text = "&Cross Hair";
-				this.crossHairToolStripMenuItem.Checked = true;
-				this.trackerBallToolStripMenuItem.Checked = false;
-				graphBaseContainer.SetMousePointer();
-			}
-		}
 
 		private void ToggleLink()
 		{

@@ -128,7 +128,6 @@ namespace Pelralix.TradeTiger.Chart
 
         public CandleStick oCandleStick = null;
 
-        public LatestToolHolder oToolHolder = null;
 
         private TickDetail currentTickDetail = null;
 
@@ -594,7 +593,6 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         public Timer aTimer;
 
-        private OnChangeScripHandler onChangeScrip;
 
         Action<string> showInformationFirst;
         Action<string> showInformationSecondary;

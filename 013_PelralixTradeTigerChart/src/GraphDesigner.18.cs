@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.Chart
                     // Rebuilt on every draw. Levels are grouped by the value of their first
                     // result, so several levels at the same price share one row of labels in
                     // DrawOIValues.
-                    dictOISRStudyKeys = new Dictionary<float, List<OISL>>();
+                    dictOISRStudyKeys = new Dictionary<float, List<OISRStudyKey>>();
 
                     foreach (var kvp in oi.DictResults)
                     {
@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger.Chart
                                         // same key, so the new label goes after those already
                                         // grouped at that price.
                                         var preStudyKeyOISRValues = dictOISRStudyKeys[kvp.Value.FirstOrDefault().Value].ToList();
-                                        var objCustom = new OISL(kvp.Key, pen, true, price);
+                                        var objCustom = new OISRStudyKey(kvp.Key, pen, true, price);
 
                                         preStudyKeyOISRValues.Add(objCustom);
                                         dictOISRStudyKeys[kvp.Value.First().Value] = preStudyKeyOISRValues;
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.Chart
 
                             // This is the first level seen at this price, so it starts a new
                             // one-element list.
-                            dictOISRStudyKeys.Add(kvp.Value.First().Value, new List<OISL>() { new OISL(kvp.Key, pen, true, price) });
+                            dictOISRStudyKeys.Add(kvp.Value.First().Value, new List<OISRStudyKey>() { new OISRStudyKey(kvp.Key, pen, true, price) });
                         }
                     }
                 }

@@ -14,7 +14,6 @@ using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    [Serializable()]
     public partial class GraphDesigner : IDisposable
     {
         #region members

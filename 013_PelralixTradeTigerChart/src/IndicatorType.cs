@@ -77,22 +77,6 @@ namespace Pelralix.TradeTiger.Chart
         BearishHangingMan
     }
 
-    public enum ToolType
-    {
-        General = 0,
-        TrendLine,
-        Retracement,
-        Symbol,
-        Letter,
-        VerticalLine,
-        HorizontalLine,
-        Label,
-        Signal,
-        SignalCaption,
-        FibonacciExtension,
-        FibFan
-    }
-
     public enum TrendDirection
     {
         /// <summary>

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Forms;
 using static Pelralix.TradeTiger.Global.Constants;
+using GraphKey = Pelralix.TradeTiger.Global.GraphKey;
 
 namespace Pelralix.TradeTiger.Chart
 {

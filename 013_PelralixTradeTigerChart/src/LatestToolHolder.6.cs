@@ -13,7 +13,6 @@ using Pelralix.TradeTiger.Tools;
 using A;
 namespace Pelralix.TradeTiger.Chart
 {
-    [Serializable]
     public partial class LatestToolHolder : List<ITool>
     {
         private void DeserializeGraphToolobj(GraphContainer gc)

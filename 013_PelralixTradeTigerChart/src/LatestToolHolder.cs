@@ -5,10 +5,10 @@ using System.Windows;
 using System.Windows.Controls;
 using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Global;
+using GraphKey = Pelralix.TradeTiger.Global.GraphKey;
 #endregion
 namespace Pelralix.TradeTiger.Chart
 {
-    [Serializable()]
     public partial class LatestToolHolder : System.Collections.Generic.List<ITool>
     {
 

@@ -11,6 +11,7 @@ namespace Pelralix.TradeTiger.Chart
     using System.Runtime.Serialization;
     using System.Runtime.Serialization.Formatters.Binary;
     using System.Security;
+    using GraphKey = Pelralix.TradeTiger.Global.GraphKey;
 
     /// <summary>
     /// Per-chart store of drawing-tool data keyed by string, each value a Hashtable. The binary

@@ -99,17 +99,6 @@ namespace Pelralix.TradeTiger.Chart
             }
         }
 
-        private void txtPeriod_KeyPress(object sender, KeyPressEventArgs e)
-        {
-            // The shared numeric filter runs first; the range check runs only on keys it did not
-            // already reject.
-            NumericTextBox_KeyPress(sender, e);
-            if (!e.Handled)
-            {
-                // A period must stay within 1 to 99999.
-                ValidateTextBoxRange((TextBox)sender, e, 0, 1f, 99999f);
-            }
-        }
 
         private void txtPercentage_KeyPress(object sender, KeyPressEventArgs e)
         {

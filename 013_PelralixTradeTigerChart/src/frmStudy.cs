@@ -325,11 +325,6 @@ namespace Pelralix.TradeTiger.Chart
         private Label lbl44;
         private Panel pnl19;
         /// <summary>
-        /// This delegate field is null until a handler is assigned. Invoking it while it is null
-        /// throws a NullReferenceException.
-        /// </summary>
-        private onSavePESettingsHandler onSavePESettings;
-        /// <summary>
         /// The two PE band flags start as false with every new form. They hold no state from one
         /// dialog instance to the next.
         /// </summary>

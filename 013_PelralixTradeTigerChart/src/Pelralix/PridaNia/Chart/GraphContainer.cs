@@ -1,8 +1,7 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using Pelralix.PridaNia.Chart;
-using Pelralix.PridaNia.Global;
+using Pelralix.TradeTiger.Global;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,7 +10,7 @@ using System.Windows;
 using System.Windows.Controls;
 using ToolTip = System.Windows.Controls.ToolTip;
 
-namespace Pelralix.PridaNia.Chart
+namespace Pelralix.TradeTiger.Chart
 {
     public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {

@@ -4,11 +4,11 @@ using System.Drawing;
 using System.Linq;
 using System.Security.Permissions;
 using System.Windows.Forms;
-using Pelralix.PridaNia.Global;
-using Pelralix.PridaNia.Indicators;
-using WinFormChartConstants = Pelralix.PridaNia.Global.WinFormChartConstant;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Indicators;
+using WinFormChartConstants = Pelralix.TradeTiger.Chart.WinFormChartConstant;
 
-namespace Pelralix.PridaNia.Chart
+namespace Pelralix.TradeTiger.Chart
 {
     /// <summary>
     /// Various grpahs (indictors and overlays) that are to be plotted
