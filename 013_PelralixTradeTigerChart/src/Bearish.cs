@@ -44,18 +44,18 @@ namespace Pelralix.TradeTiger.Chart
                     // double, then a string again, and parsed as a float. Both string steps use
                     // the current culture, so the round trip parses back only while the culture
                     // stays the same; a value that cannot be parsed throws and ends as false.
-                    _FourthCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Open.ToString()).ToString());
-                    _FirstCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Open.ToString()).ToString());
-                    _ThirdCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Open.ToString()).ToString());
-                    _FourthCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Close.ToString()).ToString());
-                    _FirstCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Close.ToString()).ToString());
-                    _ThirdCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Close.ToString()).ToString());
+                    _FourthCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].OPrice.ToString()).ToString());
+                    _FirstCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].OPrice.ToString()).ToString());
+                    _ThirdCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].OPrice.ToString()).ToString());
+                    _FourthCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].CPrice.ToString()).ToString());
+                    _FirstCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].CPrice.ToString()).ToString());
+                    _ThirdCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].CPrice.ToString()).ToString());
 
 
                     // The two older bars must both close below their open, with the oldest opening
                     // lower. The current bar must close above its open, and its open-to-close body
                     // must reach past both ends of the previous bar's body.
-                    if ((_FourthCandle.Close < _FourthCandle.Open) && (_FirstCandle.Close < _FirstCandle.Open) && (_ThirdCandle.Open < _ThirdCandle.Close) && (_FourthCandle.Open < _FirstCandle.Open) && (_FirstCandle.Open < _ThirdCandle.Close) && (_FirstCandle.Close > _ThirdCandle.Open))
+                    if ((_FourthCandle.ClosePrice < _FourthCandle.OpenPrice) && (_FirstCandle.ClosePrice < _FirstCandle.OpenPrice) && (_ThirdCandle.OpenPrice < _ThirdCandle.ClosePrice) && (_FourthCandle.OpenPrice < _FirstCandle.OpenPrice) && (_FirstCandle.OpenPrice < _ThirdCandle.ClosePrice) && (_FirstCandle.ClosePrice > _ThirdCandle.OpenPrice))
                     {
                         return true;
                     }
@@ -81,16 +81,16 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (indxOfCurrRecord >= startRecord && dtTick.Count >= 2)
                 {
-                    _FourthCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Open.ToString()).ToString());
-                    _FirstCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Open.ToString()).ToString());
-                    _ThirdCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Open.ToString()).ToString());
-                    _FourthCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Close.ToString()).ToString());
-                    _FirstCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Close.ToString()).ToString());
-                    _ThirdCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Close.ToString()).ToString());
+                    _FourthCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].OPrice.ToString()).ToString());
+                    _FirstCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].OPrice.ToString()).ToString());
+                    _ThirdCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].OPrice.ToString()).ToString());
+                    _FourthCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].CPrice.ToString()).ToString());
+                    _FirstCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].CPrice.ToString()).ToString());
+                    _ThirdCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].CPrice.ToString()).ToString());
                     // High and low are read only for the bars the condition below uses.
-                    _FirstCandle.High = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].High.ToString()).ToString());
-                    _FirstCandle.Low = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Low.ToString()).ToString());
-                    _ThirdCandle.Low = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Low.ToString()).ToString());
+                    _FirstCandle.HighPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].HPrice.ToString()).ToString());
+                    _FirstCandle.LowPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].LPrice.ToString()).ToString());
+                    _ThirdCandle.LowPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].LPrice.ToString()).ToString());
 
 
                     // The previous bar's body must be more than half of its high-low range, for
@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger.Chart
                     // a low down to 199.5. The .25 and 100d literals promote that last test to
                     // double. A zero range is a float division by zero, which does not throw: a
                     // positive body over zero gives +Infinity and passes the 50% test.
-                    if ((_FourthCandle.Close < _FourthCandle.Open) && (_FourthCandle.Open < _FirstCandle.Open) && (_FirstCandle.Close < _FirstCandle.Open) && (_ThirdCandle.Open < _ThirdCandle.Close) && (_ThirdCandle.Open < _FirstCandle.Open) && (_FirstCandle.High < _ThirdCandle.Close) && (_FirstCandle.Close < _ThirdCandle.Open) && ((((_FirstCandle.Open - _FirstCandle.Close) / (_FirstCandle.High - _FirstCandle.Low)) * 100f) > 50f) && (_ThirdCandle.Low >= (_ThirdCandle.Open - (_ThirdCandle.Open * .25 / 100d))))
+                    if ((_FourthCandle.ClosePrice < _FourthCandle.OpenPrice) && (_FourthCandle.OpenPrice < _FirstCandle.OpenPrice) && (_FirstCandle.ClosePrice < _FirstCandle.OpenPrice) && (_ThirdCandle.OpenPrice < _ThirdCandle.ClosePrice) && (_ThirdCandle.OpenPrice < _FirstCandle.OpenPrice) && (_FirstCandle.HighPrice < _ThirdCandle.ClosePrice) && (_FirstCandle.ClosePrice < _ThirdCandle.OpenPrice) && ((((_FirstCandle.OpenPrice - _FirstCandle.ClosePrice) / (_FirstCandle.HighPrice - _FirstCandle.LowPrice)) * 100f) > 50f) && (_ThirdCandle.LowPrice >= (_ThirdCandle.OpenPrice - (_ThirdCandle.OpenPrice * .25 / 100d))))
                     {
                         return true;
                     }
@@ -126,20 +126,20 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (indxOfCurrRecord >= startRecord && dtTick.Count >= 3)
                 {
-                    _FourthCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 3].Open.ToString()).ToString());
-                    _FirstCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Open.ToString()).ToString());
-                    _SecondCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Open.ToString()).ToString());
-                    _ThirdCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Open.ToString()).ToString());
-                    _FourthCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 3].Close.ToString()).ToString());
-                    _FirstCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Close.ToString()).ToString());
-                    _SecondCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Close.ToString()).ToString());
-                    _ThirdCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Close.ToString()).ToString());
+                    _FourthCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 3].OPrice.ToString()).ToString());
+                    _FirstCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].OPrice.ToString()).ToString());
+                    _SecondCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].OPrice.ToString()).ToString());
+                    _ThirdCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].OPrice.ToString()).ToString());
+                    _FourthCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 3].CPrice.ToString()).ToString());
+                    _FirstCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].CPrice.ToString()).ToString());
+                    _SecondCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].CPrice.ToString()).ToString());
+                    _ThirdCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].CPrice.ToString()).ToString());
                     // These high and low values are loaded, but the condition below reads only
                     // open and close.
-                    _FirstCandle.High = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].High.ToString()).ToString());
-                    _SecondCandle.High = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].High.ToString()).ToString());
-                    _FirstCandle.Low = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Low.ToString()).ToString());
-                    _SecondCandle.Low = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Low.ToString()).ToString());
+                    _FirstCandle.HighPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].HPrice.ToString()).ToString());
+                    _SecondCandle.HighPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].HPrice.ToString()).ToString());
+                    _FirstCandle.LowPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].LPrice.ToString()).ToString());
+                    _SecondCandle.LowPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].LPrice.ToString()).ToString());
 
 
                     // The bar three back and the bar two back both close below their open. The
@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger.Chart
                     // the body two back, and the current bar must open and close inside the range
                     // that the earlier bodies set. Some tests appear twice; removing one does not
                     // change the result.
-                    if ((_FourthCandle.Close < _FourthCandle.Open) && (_FourthCandle.Close < _FirstCandle.Close) && (_FirstCandle.Close < _FirstCandle.Open) && (_SecondCandle.Open < _SecondCandle.Close) && (_ThirdCandle.Open < _ThirdCandle.Close) && (_SecondCandle.Open < _FirstCandle.Close) && (_FirstCandle.Open < _SecondCandle.Close) && (_ThirdCandle.Open < _SecondCandle.Open) && (_ThirdCandle.Open < _FirstCandle.Close) && (_ThirdCandle.Close < _SecondCandle.Close) && (_FirstCandle.Open < _SecondCandle.Close) && (_ThirdCandle.Close < _FirstCandle.Open))
+                    if ((_FourthCandle.ClosePrice < _FourthCandle.OpenPrice) && (_FourthCandle.ClosePrice < _FirstCandle.ClosePrice) && (_FirstCandle.ClosePrice < _FirstCandle.OpenPrice) && (_SecondCandle.OpenPrice < _SecondCandle.ClosePrice) && (_ThirdCandle.OpenPrice < _ThirdCandle.ClosePrice) && (_SecondCandle.OpenPrice < _FirstCandle.ClosePrice) && (_FirstCandle.OpenPrice < _SecondCandle.ClosePrice) && (_ThirdCandle.OpenPrice < _SecondCandle.OpenPrice) && (_ThirdCandle.OpenPrice < _FirstCandle.ClosePrice) && (_ThirdCandle.ClosePrice < _SecondCandle.ClosePrice) && (_FirstCandle.OpenPrice < _SecondCandle.ClosePrice) && (_ThirdCandle.ClosePrice < _FirstCandle.OpenPrice))
                     {
                         return true;
                     }
@@ -174,24 +174,24 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (indxOfCurrRecord >= startRecord && dtTick.Count >= 3)
                 {
-                    _FourthCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 3].Open.ToString()).ToString());
-                    _FirstCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Open.ToString()).ToString());
-                    _SecondCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Open.ToString()).ToString());
-                    _ThirdCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Open.ToString()).ToString());
-                    _FourthCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 3].Close.ToString()).ToString());
-                    _FirstCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Close.ToString()).ToString());
-                    _SecondCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Close.ToString()).ToString());
-                    _ThirdCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Close.ToString()).ToString());
-                    _FirstCandle.High = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].High.ToString()).ToString());
-                    _SecondCandle.High = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].High.ToString()).ToString());
-                    _FirstCandle.Low = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Low.ToString()).ToString());
-                    _SecondCandle.Low = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Low.ToString()).ToString());
+                    _FourthCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 3].OPrice.ToString()).ToString());
+                    _FirstCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].OPrice.ToString()).ToString());
+                    _SecondCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].OPrice.ToString()).ToString());
+                    _ThirdCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].OPrice.ToString()).ToString());
+                    _FourthCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 3].CPrice.ToString()).ToString());
+                    _FirstCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].CPrice.ToString()).ToString());
+                    _SecondCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].CPrice.ToString()).ToString());
+                    _ThirdCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].CPrice.ToString()).ToString());
+                    _FirstCandle.HighPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].HPrice.ToString()).ToString());
+                    _SecondCandle.HighPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].HPrice.ToString()).ToString());
+                    _FirstCandle.LowPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].LPrice.ToString()).ToString());
+                    _SecondCandle.LowPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].LPrice.ToString()).ToString());
 
 
-                    // The test on _FirstCandle.High against _SecondCandle.High and the test on the
+                    // The test on _FirstCandle.HighPrice against _SecondCandle.HighPrice and the test on the
                     // lows need the values loaded above; without them the fields would still hold
                     // another check's values.
-                    if ((_FourthCandle.Close < _FourthCandle.Open) && (_FourthCandle.Close < _FirstCandle.Close) && (_FirstCandle.Close < _FirstCandle.Open) && (_SecondCandle.Open < _SecondCandle.Close) && (_ThirdCandle.Open < _ThirdCandle.Close) && (_FirstCandle.Close > _SecondCandle.Open) && (_SecondCandle.Open > _ThirdCandle.Open) && (_FirstCandle.Close > _ThirdCandle.Open) && (_FirstCandle.High < _SecondCandle.High) && (_SecondCandle.Low < _FirstCandle.Low) && (_ThirdCandle.Close < _SecondCandle.Close) && (_FirstCandle.Open < _SecondCandle.Close) && (_ThirdCandle.Close < _FirstCandle.Open))
+                    if ((_FourthCandle.ClosePrice < _FourthCandle.OpenPrice) && (_FourthCandle.ClosePrice < _FirstCandle.ClosePrice) && (_FirstCandle.ClosePrice < _FirstCandle.OpenPrice) && (_SecondCandle.OpenPrice < _SecondCandle.ClosePrice) && (_ThirdCandle.OpenPrice < _ThirdCandle.ClosePrice) && (_FirstCandle.ClosePrice > _SecondCandle.OpenPrice) && (_SecondCandle.OpenPrice > _ThirdCandle.OpenPrice) && (_FirstCandle.ClosePrice > _ThirdCandle.OpenPrice) && (_FirstCandle.HighPrice < _SecondCandle.HighPrice) && (_SecondCandle.LowPrice < _FirstCandle.LowPrice) && (_ThirdCandle.ClosePrice < _SecondCandle.ClosePrice) && (_FirstCandle.OpenPrice < _SecondCandle.ClosePrice) && (_ThirdCandle.ClosePrice < _FirstCandle.OpenPrice))
                     {
                         return true;
                     }
@@ -218,16 +218,16 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (indxOfCurrRecord >= startRecord && dtTick.Count >= 2)
                 {
-                    _FourthCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Open.ToString()).ToString());
-                    _FirstCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Open.ToString()).ToString());
-                    _ThirdCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Open.ToString()).ToString());
-                    _FourthCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Close.ToString()).ToString());
-                    _FirstCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Close.ToString()).ToString());
-                    _ThirdCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Close.ToString()).ToString());
-                    _FirstCandle.High = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].High.ToString()).ToString());
-                    _ThirdCandle.High = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].High.ToString()).ToString());
-                    _FirstCandle.Low = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Low.ToString()).ToString());
-                    _ThirdCandle.Low = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Low.ToString()).ToString());
+                    _FourthCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].OPrice.ToString()).ToString());
+                    _FirstCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].OPrice.ToString()).ToString());
+                    _ThirdCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].OPrice.ToString()).ToString());
+                    _FourthCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].CPrice.ToString()).ToString());
+                    _FirstCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].CPrice.ToString()).ToString());
+                    _ThirdCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].CPrice.ToString()).ToString());
+                    _FirstCandle.HighPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].HPrice.ToString()).ToString());
+                    _ThirdCandle.HighPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].HPrice.ToString()).ToString());
+                    _FirstCandle.LowPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].LPrice.ToString()).ToString());
+                    _ThirdCandle.LowPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].LPrice.ToString()).ToString());
 
 
                     // Both sides of the last test are negative, because the previous bar closes
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger.Chart
                     // previous body of 110 to 100 gives -2.5, and a current open of 103 with a
                     // close of 105 gives -2; since -2.5 <= -2, the test passes. The current
                     // high-low range must also lie strictly inside the previous range.
-                    if ((_FourthCandle.Close < _FourthCandle.Open) && (_FourthCandle.Close < _FirstCandle.Close) && (_FirstCandle.Close < _FirstCandle.Open) && (_ThirdCandle.Open < _ThirdCandle.Close) && (_FirstCandle.Close < _ThirdCandle.Open) && (_ThirdCandle.Close < _FirstCandle.Open) && (_FirstCandle.Low < _ThirdCandle.Low) && (_ThirdCandle.High < _FirstCandle.High) && (((_FirstCandle.Close - _FirstCandle.Open) * 25f / 100f) <= (_ThirdCandle.Open - _ThirdCandle.Close)))
+                    if ((_FourthCandle.ClosePrice < _FourthCandle.OpenPrice) && (_FourthCandle.ClosePrice < _FirstCandle.ClosePrice) && (_FirstCandle.ClosePrice < _FirstCandle.OpenPrice) && (_ThirdCandle.OpenPrice < _ThirdCandle.ClosePrice) && (_FirstCandle.ClosePrice < _ThirdCandle.OpenPrice) && (_ThirdCandle.ClosePrice < _FirstCandle.OpenPrice) && (_FirstCandle.LowPrice < _ThirdCandle.LowPrice) && (_ThirdCandle.HighPrice < _FirstCandle.HighPrice) && (((_FirstCandle.ClosePrice - _FirstCandle.OpenPrice) * 25f / 100f) <= (_ThirdCandle.OpenPrice - _ThirdCandle.ClosePrice)))
                     {
                         return true;
                     }
@@ -263,15 +263,15 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (indxOfCurrRecord >= startRecord && dtTick.Count >= 2)
                 {
-                    _FirstCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Open.ToString()).ToString());
-                    _SecondCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Open.ToString()).ToString());
-                    _ThirdCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Open.ToString()).ToString());
-                    _FirstCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Close.ToString()).ToString());
-                    _SecondCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Close.ToString()).ToString());
-                    _ThirdCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Close.ToString()).ToString());
+                    _FirstCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].OPrice.ToString()).ToString());
+                    _SecondCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].OPrice.ToString()).ToString());
+                    _ThirdCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].OPrice.ToString()).ToString());
+                    _FirstCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].CPrice.ToString()).ToString());
+                    _SecondCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].CPrice.ToString()).ToString());
+                    _ThirdCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].CPrice.ToString()).ToString());
 
 
-                    if ((_FirstCandle.Close > _FirstCandle.Open) && (_SecondCandle.Close > _SecondCandle.Open) && (_ThirdCandle.Close > _ThirdCandle.Open) && (_FirstCandle.Close > _SecondCandle.Close) && (_SecondCandle.Close > _ThirdCandle.Close) && (_ThirdCandle.Close > _SecondCandle.Open) && (_SecondCandle.Close > _FirstCandle.Open) && (_FirstCandle.Open > _SecondCandle.Open) && (_SecondCandle.Open > _ThirdCandle.Open))
+                    if ((_FirstCandle.ClosePrice > _FirstCandle.OpenPrice) && (_SecondCandle.ClosePrice > _SecondCandle.OpenPrice) && (_ThirdCandle.ClosePrice > _ThirdCandle.OpenPrice) && (_FirstCandle.ClosePrice > _SecondCandle.ClosePrice) && (_SecondCandle.ClosePrice > _ThirdCandle.ClosePrice) && (_ThirdCandle.ClosePrice > _SecondCandle.OpenPrice) && (_SecondCandle.ClosePrice > _FirstCandle.OpenPrice) && (_FirstCandle.OpenPrice > _SecondCandle.OpenPrice) && (_SecondCandle.OpenPrice > _ThirdCandle.OpenPrice))
                     {
                         return true;
                     }
@@ -297,24 +297,24 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (indxOfCurrRecord >= startRecord && dtTick.Count >= 2)
                 {
-                    _FirstCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Open.ToString()).ToString());
-                    _SecondCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Open.ToString()).ToString());
-                    _ThirdCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Open.ToString()).ToString());
-                    _FirstCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Close.ToString()).ToString());
-                    _SecondCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Close.ToString()).ToString());
-                    _ThirdCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Close.ToString()).ToString());
-                    _FirstCandle.High = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].High.ToString()).ToString());
-                    _SecondCandle.High = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].High.ToString()).ToString());
-                    _ThirdCandle.High = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].High.ToString()).ToString());
-                    _FirstCandle.Low = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Low.ToString()).ToString());
-                    _SecondCandle.Low = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Low.ToString()).ToString());
-                    _ThirdCandle.Low = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Low.ToString()).ToString());
+                    _FirstCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].OPrice.ToString()).ToString());
+                    _SecondCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].OPrice.ToString()).ToString());
+                    _ThirdCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].OPrice.ToString()).ToString());
+                    _FirstCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].CPrice.ToString()).ToString());
+                    _SecondCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].CPrice.ToString()).ToString());
+                    _ThirdCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].CPrice.ToString()).ToString());
+                    _FirstCandle.HighPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].HPrice.ToString()).ToString());
+                    _SecondCandle.HighPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].HPrice.ToString()).ToString());
+                    _ThirdCandle.HighPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].HPrice.ToString()).ToString());
+                    _FirstCandle.LowPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].LPrice.ToString()).ToString());
+                    _SecondCandle.LowPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].LPrice.ToString()).ToString());
+                    _ThirdCandle.LowPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].LPrice.ToString()).ToString());
 
 
                     // The body-to-range terms are close minus open over high minus low. A high
                     // equal to the low gives a float division by zero, which yields an infinity or
                     // NaN instead of an exception; NaN fails the > 50 test.
-                    if ((_FirstCandle.Close < _FirstCandle.Open) && (_SecondCandle.Close == _SecondCandle.Open) && (_ThirdCandle.Open < _ThirdCandle.Close) && (_SecondCandle.High > _SecondCandle.Close) && (_SecondCandle.Open > _SecondCandle.Low) && (_FirstCandle.Open < _SecondCandle.Low) && (_ThirdCandle.Close < _SecondCandle.Low) && (((_FirstCandle.Close - _FirstCandle.Open) / (_FirstCandle.High - _FirstCandle.Low)) * 100f > 50f) && (((_ThirdCandle.Close - _ThirdCandle.Open) / (_ThirdCandle.High - _ThirdCandle.Low)) * 100f > 50f))
+                    if ((_FirstCandle.ClosePrice < _FirstCandle.OpenPrice) && (_SecondCandle.ClosePrice == _SecondCandle.OpenPrice) && (_ThirdCandle.OpenPrice < _ThirdCandle.ClosePrice) && (_SecondCandle.HighPrice > _SecondCandle.ClosePrice) && (_SecondCandle.OpenPrice > _SecondCandle.LowPrice) && (_FirstCandle.OpenPrice < _SecondCandle.LowPrice) && (_ThirdCandle.ClosePrice < _SecondCandle.LowPrice) && (((_FirstCandle.ClosePrice - _FirstCandle.OpenPrice) / (_FirstCandle.HighPrice - _FirstCandle.LowPrice)) * 100f > 50f) && (((_ThirdCandle.ClosePrice - _ThirdCandle.OpenPrice) / (_ThirdCandle.HighPrice - _ThirdCandle.LowPrice)) * 100f > 50f))
                     {
                         return true;
                     }
@@ -339,18 +339,18 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (indxOfCurrRecord >= startRecord && dtTick.Count >= 1)
                 {
-                    _FirstCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Open.ToString()).ToString());
-                    _ThirdCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Open.ToString()).ToString());
-                    _FirstCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Close.ToString()).ToString());
-                    _ThirdCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Close.ToString()).ToString());
-                    _FirstCandle.Low = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Low.ToString()).ToString());
-                    _ThirdCandle.High = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].High.ToString()).ToString());
+                    _FirstCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].OPrice.ToString()).ToString());
+                    _ThirdCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].OPrice.ToString()).ToString());
+                    _FirstCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].CPrice.ToString()).ToString());
+                    _ThirdCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].CPrice.ToString()).ToString());
+                    _FirstCandle.LowPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].LPrice.ToString()).ToString());
+                    _ThirdCandle.HighPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].HPrice.ToString()).ToString());
 
 
                     // The previous low must lie strictly above the current high, which leaves an
                     // empty price gap between the two bars. Both bars must also close above their
                     // open.
-                    if ((_FirstCandle.Close > _FirstCandle.Open) && (_ThirdCandle.Close > _ThirdCandle.Open) && (_FirstCandle.Low > _ThirdCandle.High))
+                    if ((_FirstCandle.ClosePrice > _FirstCandle.OpenPrice) && (_ThirdCandle.ClosePrice > _ThirdCandle.OpenPrice) && (_FirstCandle.LowPrice > _ThirdCandle.HighPrice))
                     {
                         return true;
                     }
@@ -376,14 +376,14 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (indxOfCurrRecord >= startRecord && dtTick.Count >= 2)
                 {
-                    _FirstCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Open.ToString()).ToString());
-                    _ThirdCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Open.ToString()).ToString());
-                    _FourthCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Open.ToString()).ToString());
-                    _FirstCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Close.ToString()).ToString());
-                    _ThirdCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Close.ToString()).ToString());
-                    _FourthCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Close.ToString()).ToString());
-                    _FourthCandle.High = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].High.ToString()).ToString());
-                    _FourthCandle.Low = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Low.ToString()).ToString());
+                    _FirstCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].OPrice.ToString()).ToString());
+                    _ThirdCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].OPrice.ToString()).ToString());
+                    _FourthCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].OPrice.ToString()).ToString());
+                    _FirstCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].CPrice.ToString()).ToString());
+                    _ThirdCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].CPrice.ToString()).ToString());
+                    _FourthCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].CPrice.ToString()).ToString());
+                    _FourthCandle.HighPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].HPrice.ToString()).ToString());
+                    _FourthCandle.LowPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].LPrice.ToString()).ToString());
 
 
                     // Tolerances are percentages of the current bar's own prices. The high-low
@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger.Chart
                     // least 499. The close may be at most 0.1% above the open, and the open must
                     // be at least 0.2% above the low. The previous open must also sit below the
                     // current low.
-                    if ((_FirstCandle.Close < _FirstCandle.Open) && (_ThirdCandle.Close < _ThirdCandle.Open) && (_ThirdCandle.Close > _FirstCandle.Close) && (_FirstCandle.Open < _ThirdCandle.Open) && (_ThirdCandle.Open < _FourthCandle.Low) && (_FourthCandle.High - (_FourthCandle.High * .2 / 100) <= _FourthCandle.Low) && (_FourthCandle.Close - (_FourthCandle.Close * .1 / 100) <= _FourthCandle.Open) && (_FourthCandle.Open - (_FourthCandle.Open * .2 / 100) >= _FourthCandle.Low))
+                    if ((_FirstCandle.ClosePrice < _FirstCandle.OpenPrice) && (_ThirdCandle.ClosePrice < _ThirdCandle.OpenPrice) && (_ThirdCandle.ClosePrice > _FirstCandle.ClosePrice) && (_FirstCandle.OpenPrice < _ThirdCandle.OpenPrice) && (_ThirdCandle.OpenPrice < _FourthCandle.LowPrice) && (_FourthCandle.HighPrice - (_FourthCandle.HighPrice * .2 / 100) <= _FourthCandle.LowPrice) && (_FourthCandle.ClosePrice - (_FourthCandle.ClosePrice * .1 / 100) <= _FourthCandle.OpenPrice) && (_FourthCandle.OpenPrice - (_FourthCandle.OpenPrice * .2 / 100) >= _FourthCandle.LowPrice))
                     {
                         return true;
                     }
@@ -417,20 +417,20 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (indxOfCurrRecord >= startRecord && dtTick.Count >= 2)
                 {
-                    _FourthCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Open.ToString()).ToString());
-                    _FirstCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Open.ToString()).ToString());
-                    _ThirdCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Open.ToString()).ToString());
-                    _FourthCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Close.ToString()).ToString());
-                    _FirstCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Close.ToString()).ToString());
-                    _ThirdCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Close.ToString()).ToString());
-                    _ThirdCandle.High = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].High.ToString()).ToString());
-                    _ThirdCandle.Low = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Low.ToString()).ToString());
+                    _FourthCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].OPrice.ToString()).ToString());
+                    _FirstCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].OPrice.ToString()).ToString());
+                    _ThirdCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].OPrice.ToString()).ToString());
+                    _FourthCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].CPrice.ToString()).ToString());
+                    _FirstCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].CPrice.ToString()).ToString());
+                    _ThirdCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].CPrice.ToString()).ToString());
+                    _ThirdCandle.HighPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].HPrice.ToString()).ToString());
+                    _ThirdCandle.LowPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].LPrice.ToString()).ToString());
 
 
                     // The current bar needs close < open and also open <= close minus 0.025% of
                     // close. These two tests pass together only when the close is not positive, so
                     // on positive prices this branch returns false.
-                    if ((_FourthCandle.Close < _FourthCandle.Open) && (_FourthCandle.Close < _FirstCandle.Close) && (_FirstCandle.Close < _FirstCandle.Open) && (_FirstCandle.Open < _ThirdCandle.Close) && (_ThirdCandle.Close < _ThirdCandle.Open) && (_FirstCandle.Close < _ThirdCandle.High) && (_ThirdCandle.Open <= _ThirdCandle.Close - (_ThirdCandle.Close * .025 / 100)) && (_ThirdCandle.Low <= _ThirdCandle.Open - (_ThirdCandle.Open * .025 / 100)) && (_ThirdCandle.High <= _ThirdCandle.Close + (_ThirdCandle.Close * .05 / 100)))
+                    if ((_FourthCandle.ClosePrice < _FourthCandle.OpenPrice) && (_FourthCandle.ClosePrice < _FirstCandle.ClosePrice) && (_FirstCandle.ClosePrice < _FirstCandle.OpenPrice) && (_FirstCandle.OpenPrice < _ThirdCandle.ClosePrice) && (_ThirdCandle.ClosePrice < _ThirdCandle.OpenPrice) && (_FirstCandle.ClosePrice < _ThirdCandle.HighPrice) && (_ThirdCandle.OpenPrice <= _ThirdCandle.ClosePrice - (_ThirdCandle.ClosePrice * .025 / 100)) && (_ThirdCandle.LowPrice <= _ThirdCandle.OpenPrice - (_ThirdCandle.OpenPrice * .025 / 100)) && (_ThirdCandle.HighPrice <= _ThirdCandle.ClosePrice + (_ThirdCandle.ClosePrice * .05 / 100)))
                     {
                         return true;
                     }
@@ -455,24 +455,24 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (indxOfCurrRecord >= startRecord && dtTick.Count >= 3)
                 {
-                    _FourthCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 3].Open.ToString()).ToString());
-                    _FirstCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Open.ToString()).ToString());
-                    _SecondCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Open.ToString()).ToString());
-                    _ThirdCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Open.ToString()).ToString());
-                    _FourthCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 3].Close.ToString()).ToString());
-                    _FirstCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Close.ToString()).ToString());
-                    _SecondCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Close.ToString()).ToString());
-                    _ThirdCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Close.ToString()).ToString());
-                    _FirstCandle.High = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].High.ToString()).ToString());
-                    _ThirdCandle.High = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].High.ToString()).ToString());
-                    _FirstCandle.Low = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Low.ToString()).ToString());
-                    _ThirdCandle.Low = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Low.ToString()).ToString());
+                    _FourthCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 3].OPrice.ToString()).ToString());
+                    _FirstCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].OPrice.ToString()).ToString());
+                    _SecondCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].OPrice.ToString()).ToString());
+                    _ThirdCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].OPrice.ToString()).ToString());
+                    _FourthCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 3].CPrice.ToString()).ToString());
+                    _FirstCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].CPrice.ToString()).ToString());
+                    _SecondCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].CPrice.ToString()).ToString());
+                    _ThirdCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].CPrice.ToString()).ToString());
+                    _FirstCandle.HighPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].HPrice.ToString()).ToString());
+                    _ThirdCandle.HighPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].HPrice.ToString()).ToString());
+                    _FirstCandle.LowPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].LPrice.ToString()).ToString());
+                    _ThirdCandle.LowPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].LPrice.ToString()).ToString());
 
 
-                    // The first term compares _FourthCandle.Close with itself using <, which is
+                    // The first term compares _FourthCandle.ClosePrice with itself using <, which is
                     // always false. Because && short-circuits on it, this method always returns
                     // false and the remaining terms are never evaluated.
-                    if ((_FourthCandle.Close < _FourthCandle.Close) && (_FirstCandle.Close < _FirstCandle.Open) && (_SecondCandle.Close == _SecondCandle.Open) && (_ThirdCandle.Open < _ThirdCandle.Close) && (_FirstCandle.Open < _SecondCandle.Close) && (_ThirdCandle.Open < _FirstCandle.Open) && (_FirstCandle.Close < _ThirdCandle.Open) && (_ThirdCandle.Close < _SecondCandle.Close) && ((((_FirstCandle.Close - _FirstCandle.Open) / (_FirstCandle.High - _FirstCandle.Low)) * 100f) > 50f) && ((((_ThirdCandle.Close - _ThirdCandle.Open) / (_ThirdCandle.High - _ThirdCandle.Low)) * 100f) > 50f))
+                    if ((_FourthCandle.ClosePrice < _FourthCandle.ClosePrice) && (_FirstCandle.ClosePrice < _FirstCandle.OpenPrice) && (_SecondCandle.ClosePrice == _SecondCandle.OpenPrice) && (_ThirdCandle.OpenPrice < _ThirdCandle.ClosePrice) && (_FirstCandle.OpenPrice < _SecondCandle.ClosePrice) && (_ThirdCandle.OpenPrice < _FirstCandle.OpenPrice) && (_FirstCandle.ClosePrice < _ThirdCandle.OpenPrice) && (_ThirdCandle.ClosePrice < _SecondCandle.ClosePrice) && ((((_FirstCandle.ClosePrice - _FirstCandle.OpenPrice) / (_FirstCandle.HighPrice - _FirstCandle.LowPrice)) * 100f) > 50f) && ((((_ThirdCandle.ClosePrice - _ThirdCandle.OpenPrice) / (_ThirdCandle.HighPrice - _ThirdCandle.LowPrice)) * 100f) > 50f))
                     {
                         return true;
                     }
@@ -496,20 +496,20 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (indxOfCurrRecord >= startRecord && dtTick.Count >= 3)
                 {
-                    _FourthCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 3].Open.ToString()).ToString());
-                    _FirstCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Open.ToString()).ToString());
-                    _SecondCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Open.ToString()).ToString());
-                    _ThirdCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Open.ToString()).ToString());
-                    _FourthCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 3].Close.ToString()).ToString());
-                    _FirstCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Close.ToString()).ToString());
-                    _SecondCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Close.ToString()).ToString());
-                    _ThirdCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Close.ToString()).ToString());
+                    _FourthCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 3].OPrice.ToString()).ToString());
+                    _FirstCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].OPrice.ToString()).ToString());
+                    _SecondCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].OPrice.ToString()).ToString());
+                    _ThirdCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].OPrice.ToString()).ToString());
+                    _FourthCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 3].CPrice.ToString()).ToString());
+                    _FirstCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].CPrice.ToString()).ToString());
+                    _SecondCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].CPrice.ToString()).ToString());
+                    _ThirdCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].CPrice.ToString()).ToString());
 
 
                     // The bar two back closes below its open, the current bar closes above its
                     // open, and the previous bar's open and close both lie above the open two back
                     // and above the current close.
-                    if ((_FourthCandle.Close < _FourthCandle.Open) && (_FourthCandle.Close < _FirstCandle.Open) && (_FirstCandle.Close < _FirstCandle.Open) && (_ThirdCandle.Open < _ThirdCandle.Close) && (_FirstCandle.Open < _SecondCandle.Close) && (_FirstCandle.Open < _SecondCandle.Open) && (_ThirdCandle.Close < _SecondCandle.Close) && (_ThirdCandle.Close < _SecondCandle.Open) && (_FirstCandle.Open < _ThirdCandle.Close) && (_FirstCandle.Close < _ThirdCandle.Open))
+                    if ((_FourthCandle.ClosePrice < _FourthCandle.OpenPrice) && (_FourthCandle.ClosePrice < _FirstCandle.OpenPrice) && (_FirstCandle.ClosePrice < _FirstCandle.OpenPrice) && (_ThirdCandle.OpenPrice < _ThirdCandle.ClosePrice) && (_FirstCandle.OpenPrice < _SecondCandle.ClosePrice) && (_FirstCandle.OpenPrice < _SecondCandle.OpenPrice) && (_ThirdCandle.ClosePrice < _SecondCandle.ClosePrice) && (_ThirdCandle.ClosePrice < _SecondCandle.OpenPrice) && (_FirstCandle.OpenPrice < _ThirdCandle.ClosePrice) && (_FirstCandle.ClosePrice < _ThirdCandle.OpenPrice))
                     {
                         return true;
                     }
@@ -535,27 +535,27 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (indxOfCurrRecord >= startRecord && dtTick.Count >= 2)
                 {
-                    _FirstCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Open.ToString()).ToString());
-                    _SecondCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Open.ToString()).ToString());
-                    _FourthCandle.Open = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Open.ToString()).ToString());
-                    _FirstCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].Close.ToString()).ToString());
-                    _SecondCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].Close.ToString()).ToString());
-                    _FourthCandle.Close = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Close.ToString()).ToString());
-                    _FourthCandle.High = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].High.ToString()).ToString());
-                    _FourthCandle.Low = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].Low.ToString()).ToString());
+                    _FirstCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].OPrice.ToString()).ToString());
+                    _SecondCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].OPrice.ToString()).ToString());
+                    _FourthCandle.OpenPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].OPrice.ToString()).ToString());
+                    _FirstCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 2].CPrice.ToString()).ToString());
+                    _SecondCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord - 1].CPrice.ToString()).ToString());
+                    _FourthCandle.ClosePrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].CPrice.ToString()).ToString());
+                    _FourthCandle.HighPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].HPrice.ToString()).ToString());
+                    _FourthCandle.LowPrice = float.Parse(Convert.ToDouble(dtTick[indxOfCurrRecord].LPrice.ToString()).ToString());
 
 
                     // For a current bar that closes above its open, the shadow below the open must
                     // be more than twice the part above it. For example, open 100, high 101, low
                     // 97 gives 3 > 2, so the test passes.
-                    if ((_SecondCandle.Close < _SecondCandle.Open) && (_FirstCandle.Close < _SecondCandle.Close) && (_FirstCandle.Open < _SecondCandle.Open) && (_SecondCandle.Close < _FourthCandle.Close) && (_SecondCandle.Open < _FourthCandle.Open) && (_FourthCandle.Close > _FourthCandle.Open) && (((_FourthCandle.Open - _FourthCandle.Low) > ((_FourthCandle.High - _FourthCandle.Open) * 2f))))
+                    if ((_SecondCandle.ClosePrice < _SecondCandle.OpenPrice) && (_FirstCandle.ClosePrice < _SecondCandle.ClosePrice) && (_FirstCandle.OpenPrice < _SecondCandle.OpenPrice) && (_SecondCandle.ClosePrice < _FourthCandle.ClosePrice) && (_SecondCandle.OpenPrice < _FourthCandle.OpenPrice) && (_FourthCandle.ClosePrice > _FourthCandle.OpenPrice) && (((_FourthCandle.OpenPrice - _FourthCandle.LowPrice) > ((_FourthCandle.HighPrice - _FourthCandle.OpenPrice) * 2f))))
                     {
                         return true;
                     }
 
                     // For a current bar that closes below its open, the same two-to-one rule is
                     // measured from the close. An equal open and close matches neither branch.
-                    if ((_SecondCandle.Close < _SecondCandle.Open) && (_FirstCandle.Close < _SecondCandle.Close) && (_FirstCandle.Open < _SecondCandle.Open) && (_SecondCandle.Close < _FourthCandle.Close) && (_SecondCandle.Open < _FourthCandle.Open) && (_FourthCandle.Close < _FourthCandle.Open) && ((((_FourthCandle.Close - _FourthCandle.Low) > ((_FourthCandle.High - _FourthCandle.Close) * 2f)))))
+                    if ((_SecondCandle.ClosePrice < _SecondCandle.OpenPrice) && (_FirstCandle.ClosePrice < _SecondCandle.ClosePrice) && (_FirstCandle.OpenPrice < _SecondCandle.OpenPrice) && (_SecondCandle.ClosePrice < _FourthCandle.ClosePrice) && (_SecondCandle.OpenPrice < _FourthCandle.OpenPrice) && (_FourthCandle.ClosePrice < _FourthCandle.OpenPrice) && ((((_FourthCandle.ClosePrice - _FourthCandle.LowPrice) > ((_FourthCandle.HighPrice - _FourthCandle.ClosePrice) * 2f)))))
                     {
                         return true;
                     }

@@ -13,6 +13,24 @@ namespace Pelralix.TradeTiger.Chart
 {
 	public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
 	{
+		public delegate void OnAddToMWandSaveScripListHandler(Constants.BullBearNames sender, List<MarketWatchItem> e);
+		public delegate void OnGenerateCallHandler(Tuple<IgniteCall, Constants.TradeRequestTranCode> call, Constants.eAccessModule pType);
+		public delegate void OnGenerateHLHandler(Tuple<IgniteHitList, Constants.TradeRequestTranCode> hitList);
+		public delegate void OnOddEnhancerCallHandler(Tuple<bool, string, string> oddEnhancer, Constants.eAccessModule pType);
+		public delegate void OnDetailOpenHandler(string exchange, string scripName, int igniteID, WinFormChartConstant.Mode mode);
+		public delegate void OnATCOrderWindowOpenHandler(OrderInfo order);
+		public delegate void OnATCOrderWindowOpenHandlerNew(Pelralix.TradeTiger.OrderServices.IOrder order, Pelralix.TradeTiger.DataModel.Tick tick, OrderInvoke invokedFrom);
+		public delegate void OnADDCurrentTickDataHandler(object graphInfo);
+
+		private OnAddToMWandSaveScripListHandler atp;
+		private OnGenerateCallHandler atq;
+		private OnGenerateHLHandler atr;
+		private OnOddEnhancerCallHandler ats;
+		private OnDetailOpenHandler att;
+		private OnATCOrderWindowOpenHandler aty;
+		private OnATCOrderWindowOpenHandlerNew atz;
+		private OnADDCurrentTickDataHandler aua;
+
 		/// <summary>
 		/// The add and remove accessors of every event below work the same way without a lock. Each
 		/// reads the current delegate, builds the combined or reduced one, and swaps it in only if
@@ -106,7 +124,7 @@ namespace Pelralix.TradeTiger.Chart
 			}
 		}
 
-		public event OnOddEnhancerCallHandler OnOddEnhancer
+		public event OnOddEnhancerCallHandler OnOddEnhancerCall
 		{
 			add
 			{
@@ -134,7 +152,7 @@ namespace Pelralix.TradeTiger.Chart
 			}
 		}
 
-		public event OnDetailOpenHandler OnOnDetailOpen
+		public event OnDetailOpenHandler OnDetailOpen
 		{
 			add
 			{
@@ -218,7 +236,7 @@ namespace Pelralix.TradeTiger.Chart
 			}
 		}
 
-		public event OnADDCurrentTickDataHandler OnAddCurrentTickData
+		public event OnADDCurrentTickDataHandler OnADDCurrentTickData
 		{
 			add
 			{

@@ -12,6 +12,43 @@ namespace Pelralix.TradeTiger.Chart
 {
     public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
+        public delegate void OnXltOptGenerateCallHandler(Tuple<XltOption.XltOptCall, Constants.TradeRequestTranCode> call);
+        public delegate void OnOpenAddScripHandler();
+        public delegate void OnSingleScripDragedHanlder(string symbolName, object token);
+        public delegate void OnOpenGraphSettingsHandler(Constants.ToolType toolType, object id, object tool, GraphContainer container);
+        public delegate void OnRefreshGraphHandler(object baseKey);
+        public delegate void OnInvokeMarketDepthHandler(string exchange, string scripName, bool isFromShortcut);
+        public delegate void OnGraphLinkPeriodChangedHandler(object sender, EventArgs e);
+        public delegate void OnGraphSettingsClickHandler(object sender, EventArgs e);
+        public delegate void OnMultiGraphToolsDrawHandler(GraphContainer container, bool fromChartSettings);
+        public delegate void OnBuySellHanlder(object sender, EventArgs e);
+        public delegate void OnBuySellHanlderNew(object sender, EventArgs e);
+        public delegate void OnIntervalChangeHandler(object sender, EventArgs e);
+        public delegate void OnEntryLineHandler(object sender, EventArgs e);
+        public delegate void OnAlert2GraphReqHandler(object sender, EventArgs e);
+        public delegate void OnDeleteAllAlertListHandler(string request);
+        public delegate void OnDeleteAlertHandler(string request);
+        public delegate bool OnModifyAlertHandler(AlertList alert, object tool, object chartID, decimal price, bool isNew, GraphContainer container);
+        public delegate void OnModifyAlertCompletedHandler(string message);
+
+        private OnXltOptGenerateCallHandler awq;
+        private OnOpenAddScripHandler awu;
+        private OnSingleScripDragedHanlder awv;
+        private OnOpenGraphSettingsHandler aww;
+        private OnRefreshGraphHandler awx;
+        private OnInvokeMarketDepthHandler awy;
+        private OnGraphLinkPeriodChangedHandler awz;
+        private OnGraphSettingsClickHandler axa;
+        private OnMultiGraphToolsDrawHandler axb;
+        private OnBuySellHanlder axc;
+        private OnBuySellHanlderNew axd;
+        private OnIntervalChangeHandler axe;
+        private OnEntryLineHandler axf;
+        private OnAlert2GraphReqHandler axg;
+        private OnDeleteAllAlertListHandler axh;
+        private OnDeleteAlertHandler axi;
+        private OnModifyAlertHandler axj;
+        private OnModifyAlertCompletedHandler axk;
         /// <summary>
         /// Returns the data items of the matching Ichimoku study with the smallest MaxWarmUpLength.
         /// It returns an empty list when no key passes IsDateTimeIchimokuKey.
@@ -315,7 +352,7 @@ namespace Pelralix.TradeTiger.Chart
             remove { this.axj -= value; }
         }
 
-        public event OnModifyAlertCompletedHandler OnModifyCompletedAlert
+        public event OnModifyAlertCompletedHandler OnModifyAlertCompleted
         {
             add { this.axk += value; }
             remove { this.axk -= value; }

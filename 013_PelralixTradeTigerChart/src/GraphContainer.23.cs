@@ -12,13 +12,32 @@ namespace Pelralix.TradeTiger.Chart
 {
 	public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
 	{
+		public delegate void OnAddToPriceAlertHandler(string symbol, string exchange);
+		public delegate void SaveAlertHandler(object sender, List<AlertList> alerts, object indicators, GraphKey graphKey);
+		public delegate void OnGraphLinkByScripHandler(GraphKey graphLinkKey);
+		public delegate void OnGraphLinkByExchangeHandler(GraphKey graphLinkKey);
+		public delegate void OnSubScriptionHandler(Pelralix.TradeTiger.Global.Subcription.SubscriptionPopUp subscription);
+		public delegate void OnOICurrentTickHandler(object sender, EventArgs e);
+		public delegate void OnCompareChartClosedHandler(object compareParameter);
+		public delegate void OnOISRAddedToChartHandler(object sender, EventArgs e);
+		public delegate void OnOISRMultiFeedToChartHandler(GraphContainer container, List<string> scrips);
+
+		private OnAddToPriceAlertHandler axl;
+		private SaveAlertHandler axm;
+		private OnGraphLinkByScripHandler axn;
+		private OnGraphLinkByExchangeHandler axo;
+		private OnSubScriptionHandler axp;
+		private OnOICurrentTickHandler axq;
+		private OnCompareChartClosedHandler axr;
+		private OnOISRAddedToChartHandler axs;
+		private OnOISRMultiFeedToChartHandler axt;
 		public event OnAddToPriceAlertHandler OnAddToPriceAlert
 		{
 			add { axl += value; }
 			remove { axl -= value; }
 		}
 
-		public event SaveAlertHandler OnSaveAlert
+		public event SaveAlertHandler SaveAlert
 		{
 			add { axm += value; }
 			remove { axm -= value; }
@@ -36,7 +55,7 @@ namespace Pelralix.TradeTiger.Chart
 			remove { axo -= value; }
 		}
 
-		public event OnSubScriptionHandler SubScription
+		public event OnSubScriptionHandler OnSubScription
 		{
 			add { axp += value; }
 			remove { axp -= value; }

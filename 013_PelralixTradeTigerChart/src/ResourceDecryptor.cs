@@ -25,12 +25,12 @@ internal class ResourceDecryptor
 	private static int decompressedCapacity = -2147483648;
 
 	/// <summary>
-	/// The lock object comes from YKK.A and is shared by every Decrypt call, so the static buffers
+	/// The lock object is shared by every Decrypt call, so the static buffers
 	/// are never written by two threads at once.
 	/// </summary>
 	static ResourceDecryptor()
 	{
-		syncRoot = YKK.A();
+		syncRoot = new object();
 	}
 
 	internal static byte[] Decrypt(Stream input)
