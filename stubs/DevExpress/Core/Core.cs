@@ -4,7 +4,7 @@ using System.Windows.Controls;
 
 namespace DevExpress.Xpf.Core
 {
-    public enum BestFitMode { Default, AllRows, VisibleRows, DistinctValues, Smart }
+    public enum BestFitMode { Default, VisibleRows }
 
     public class DXWindow : Window
     {

@@ -5,10 +5,9 @@ using System.Windows.Controls;
 
 namespace DevExpress.Xpf.Editors
 {
-    public enum EditMode { Standalone, InplaceInactive, InplaceActive }
+    public enum EditMode { Standalone, InplaceActive }
 
     public delegate void EditValueChangedEventHandler(object sender, EditValueChangedEventArgs e);
-    public delegate void EditValueChangingEventHandler(object sender, EditValueChangingEventArgs e);
 
     public class EditValueChangedEventArgs : RoutedEventArgs
     {
@@ -17,18 +16,10 @@ namespace DevExpress.Xpf.Editors
         public object NewValue { get; }
     }
 
-    public class EditValueChangingEventArgs : RoutedEventArgs
-    {
-        public EditValueChangingEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
-        public object OldValue { get; }
-        public object NewValue { get; }
-        public bool IsCancel { get; set; }
-    }
-
     public class BaseEdit : Control
     {
         public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register("EditValue", typeof(object), typeof(BaseEdit),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((BaseEdit)d).OnEditValueChanged(e.OldValue, e.NewValue), (d, v) => ((BaseEdit)d).CoerceEditValue(v)));
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((BaseEdit)d).OnEditValueChanged(e.OldValue, e.NewValue)));
         public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register("IsReadOnly", typeof(bool), typeof(BaseEdit));
         public static readonly DependencyProperty NullTextProperty = DependencyProperty.Register("NullText", typeof(string), typeof(BaseEdit));
 
@@ -39,15 +30,6 @@ namespace DevExpress.Xpf.Editors
         public bool HasValidationError { get; set; }
 
         public event EditValueChangedEventHandler EditValueChanged;
-        public event EditValueChangingEventHandler EditValueChanging;
-
-        object CoerceEditValue(object value)
-        {
-            if (EditValueChanging == null || Equals(value, EditValue)) return value;
-            var args = new EditValueChangingEventArgs(EditValue, value);
-            EditValueChanging(this, args);
-            return args.IsCancel ? EditValue : value;
-        }
 
         protected virtual void OnEditValueChanged(object oldValue, object newValue) => EditValueChanged?.Invoke(this, new EditValueChangedEventArgs(oldValue, newValue));
     }

@@ -28,18 +28,9 @@ namespace DevExpress.Xpf.Editors
 
     public class ToggleSwitch : CheckEdit { }
 
-    public delegate void HyperlinkEditRequestNavigationEventHandler(object sender, HyperlinkEditRequestNavigationEventArgs e);
+    public class HyperlinkEditRequestNavigationEventArgs : RoutedEventArgs { }
 
-    public class HyperlinkEditRequestNavigationEventArgs : RoutedEventArgs
-    {
-        public HyperlinkEditRequestNavigationEventArgs(string navigationUrl) { NavigationUrl = navigationUrl; }
-        public string NavigationUrl { get; }
-    }
-
-    public class HyperlinkEdit : TextEdit
-    {
-        public event HyperlinkEditRequestNavigationEventHandler RequestNavigation;
-    }
+    public class HyperlinkEdit : TextEdit { }
 
     public class DataPager : System.Windows.Controls.Control
     {

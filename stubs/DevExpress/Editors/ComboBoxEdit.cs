@@ -11,16 +11,8 @@ namespace DevExpress.Xpf.Editors
 {
     public delegate void ClosePopupEventHandler(object sender, ClosePopupEventArgs e);
     public delegate void CustomDisplayTextEventHandler(object sender, CustomDisplayTextEventArgs e);
-    public delegate void ProcessNewValueEventHandler(DependencyObject sender, ProcessNewValueEventArgs e);
 
-    public enum PopupCloseMode { Normal, Cancel }
-
-    public class ClosePopupEventArgs : RoutedEventArgs
-    {
-        public ClosePopupEventArgs(PopupCloseMode closeMode, object editValue) { CloseMode = closeMode; EditValue = editValue; }
-        public PopupCloseMode CloseMode { get; }
-        public object EditValue { get; set; }
-    }
+    public class ClosePopupEventArgs : RoutedEventArgs { }
 
     public class CustomDisplayTextEventArgs : RoutedEventArgs
     {
@@ -29,11 +21,7 @@ namespace DevExpress.Xpf.Editors
         public string DisplayText { get; set; }
     }
 
-    public class ProcessNewValueEventArgs : RoutedEventArgs
-    {
-        public ProcessNewValueEventArgs(string displayText) { DisplayText = displayText; }
-        public string DisplayText { get; }
-    }
+    public class ProcessNewValueEventArgs : RoutedEventArgs { }
 
     public class BaseEditStyleSettings : DependencyObject { }
     public class ComboBoxStyleSettings : BaseEditStyleSettings { }
@@ -70,26 +58,13 @@ namespace DevExpress.Xpf.Editors
         public event RoutedEventHandler SelectedIndexChanged;
         public event RoutedEventHandler PopupOpened;
         public event ClosePopupEventHandler PopupClosed;
-        public event ProcessNewValueEventHandler ProcessNewValue;
         public event CustomDisplayTextEventHandler CustomDisplayText;
 
         protected IList<object> List => ItemsSource is IEnumerable source ? source.Cast<object>().ToList() : (IList<object>)Items;
 
         public int GetIndexByKeyValue(object keyValue) => List.Select(ValueOf).ToList().IndexOf(keyValue);
 
-        public void ShowPopup()
-        {
-            if (IsPopupOpen) return;
-            IsPopupOpen = true;
-            PopupOpened?.Invoke(this, new RoutedEventArgs());
-        }
-
-        public void ClosePopup()
-        {
-            if (!IsPopupOpen) return;
-            IsPopupOpen = false;
-            PopupClosed?.Invoke(this, new ClosePopupEventArgs(PopupCloseMode.Normal, EditValue));
-        }
+        public void ClosePopup() => IsPopupOpen = false;
 
         protected object ValueOf(object item) => item is ComboBoxEditItem editItem ? editItem.Value ?? editItem.Content : Member(item, ValueMember);
         static object Member(object item, string member) => item == null || string.IsNullOrEmpty(member) ? item : item.GetType().GetProperty(member)?.GetValue(item, null);

@@ -5,7 +5,7 @@ using System.Windows;
 
 namespace DevExpress.Xpf.Editors
 {
-    public enum MaskType { None, Numeric, DateTime, DateTimeAdvancingCaret, RegEx, Regular, Simple, TimeSpan }
+    public enum MaskType { None, Numeric, DateTime }
 
     public class TextEdit : BaseEdit
     {
@@ -14,17 +14,11 @@ namespace DevExpress.Xpf.Editors
         bool syncing;
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
-        public MaskType MaskType { get; set; }
-        public string Mask { get; set; }
-        public bool MaskUseAsDisplayFormat { get; set; }
-        public CultureInfo MaskCulture { get; set; }
-        public int MaxLength { get; set; }
         public int SelectionStart { get; set; }
         public int SelectionLength { get; set; }
 
         public void Clear() => EditValue = null;
         public void SelectAll() { SelectionStart = 0; SelectionLength = (Text ?? "").Length; }
-        public void Select(int start, int length) { SelectionStart = start; SelectionLength = length; }
 
         void OnTextChanged(string text)
         {
@@ -77,6 +71,7 @@ namespace DevExpress.Xpf.Editors
         public DateTime DateTime { get => (DateTime)GetValue(DateTimeProperty); set => SetValue(DateTimeProperty, value); }
         public DateTime? MinValue { get; set; }
         public DateTime? MaxValue { get; set; }
+        public CultureInfo MaskCulture { get; set; }
 
         protected override object TextToEditValue(string text) => DateTime.TryParse(text, MaskCulture ?? CultureInfo.CurrentCulture, DateTimeStyles.None, out var d) ? d : (object)text;
 

@@ -5,8 +5,7 @@ namespace DevExpress.Xpf.Printing
 
     public class PrintableControlLink
     {
-        public PrintableControlLink(IPrintableControl printableControl) { PrintableControl = printableControl; }
-        public IPrintableControl PrintableControl { get; }
+        public PrintableControlLink(IPrintableControl printableControl) { }
 
         public void ExportToXls(string filePath) { }
         public void ExportToXlsx(string filePath) { }
