@@ -29,12 +29,16 @@ namespace DevExpress.Xpf.Bars
 
         public object Content { get => GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
         public bool IsVisible { get => (bool)GetValue(IsVisibleProperty); set => SetValue(IsVisibleProperty, value); }
+        public bool Visible { get => IsVisible; set => IsVisible = value; }
+        public string Caption { get => Convert.ToString(Content); set => Content = value; }
+        public string MenuCaption { get => Caption; set => Caption = value; }
+        public string Id { get; set; }
         public ImageSource Glyph { get; set; }
         public KeyGesture KeyGesture { get; set; }
 
         public event ItemClickEventHandler ItemClick;
 
-        protected void OnItemClick() => ItemClick?.Invoke(this, new ItemClickEventArgs(this));
+        public override string ToString() => Caption;
     }
 
     public class BarButtonItem : BarItem { }
@@ -44,7 +48,7 @@ namespace DevExpress.Xpf.Bars
         internal BarItemLink(BarItem item) { Item = item; }
         public BarItem Item { get; }
         public bool Visible { get => Item.IsVisible; set => Item.IsVisible = value; }
-        public override string ToString() => Convert.ToString(Item.Content);
+        public override string ToString() => Item.ToString();
     }
 
     [ContentProperty("Items")]
