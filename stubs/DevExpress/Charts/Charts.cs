@@ -47,7 +47,6 @@ namespace DevExpress.Xpf.Charts
         public AxisLabel Label { get; set; }
     }
 
-    [ContentProperty("Points")]
     public abstract class Series : DependencyObject
     {
         public ObservableCollection<SeriesPoint> Points { get; } = new ObservableCollection<SeriesPoint>();

@@ -1,5 +1,4 @@
 // Part of a plain stand-in for DevExpress WPF 18.1: CheckEdit, ToggleSwitch, HyperlinkEdit and DataPager.
-using System;
 using System.Windows;
 
 namespace DevExpress.Xpf.Editors
@@ -8,10 +7,8 @@ namespace DevExpress.Xpf.Editors
     {
         public static readonly DependencyProperty IsCheckedProperty = DependencyProperty.Register("IsChecked", typeof(bool?), typeof(CheckEdit),
             new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((CheckEdit)d).EditValue = e.NewValue));
-        public static readonly DependencyProperty ContentProperty = DependencyProperty.Register("Content", typeof(object), typeof(CheckEdit));
 
         public bool? IsChecked { get => (bool?)GetValue(IsCheckedProperty); set => SetValue(IsCheckedProperty, value); }
-        public object Content { get => GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
 
         public event RoutedEventHandler Checked;
         public event RoutedEventHandler Unchecked;

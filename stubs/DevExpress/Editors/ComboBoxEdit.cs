@@ -24,8 +24,7 @@ namespace DevExpress.Xpf.Editors
     public class ProcessNewValueEventArgs : RoutedEventArgs { }
 
     public class BaseEditStyleSettings : DependencyObject { }
-    public class ComboBoxStyleSettings : BaseEditStyleSettings { }
-    public class CheckedComboBoxStyleSettings : ComboBoxStyleSettings { }
+    public class CheckedComboBoxStyleSettings : BaseEditStyleSettings { }
 
     public class ComboBoxEditItem : ContentControl
     {
@@ -36,7 +35,7 @@ namespace DevExpress.Xpf.Editors
     public class LookUpEditBase : TextEdit
     {
         public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register("ItemsSource", typeof(object), typeof(LookUpEditBase),
-            new PropertyMetadata(null, (d, e) => ((LookUpEditBase)d).SelectedItem = null));
+            new PropertyMetadata(null, (d, e) => ((LookUpEditBase)d).SelectByValue(((LookUpEditBase)d).EditValue)));
         public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register("SelectedItem", typeof(object), typeof(LookUpEditBase),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((LookUpEditBase)d).OnSelectedItemChanged(e.NewValue)));
         public static readonly DependencyProperty SelectedIndexProperty = DependencyProperty.Register("SelectedIndex", typeof(int), typeof(LookUpEditBase),
@@ -99,14 +98,16 @@ namespace DevExpress.Xpf.Editors
 
         protected override string EditValueToText(object value) => DisplayText(SelectedItem, value);
 
+        void SelectByValue(object value)
+        {
+            selecting = true;
+            try { var list = List; var item = list.FirstOrDefault(i => Equals(ValueOf(i), value)); SelectedItem = item; SelectedIndex = item == null ? -1 : list.IndexOf(item); }
+            finally { selecting = false; }
+        }
+
         protected override void OnEditValueChanged(object oldValue, object newValue)
         {
-            if (!selecting)
-            {
-                selecting = true;
-                try { var item = List.FirstOrDefault(i => Equals(ValueOf(i), newValue)); SelectedItem = item; SelectedIndex = item == null ? -1 : List.IndexOf(item); }
-                finally { selecting = false; }
-            }
+            if (!selecting) SelectByValue(newValue);
             base.OnEditValueChanged(oldValue, newValue);
         }
     }

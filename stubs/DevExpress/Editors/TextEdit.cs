@@ -46,19 +46,22 @@ namespace DevExpress.Xpf.Editors
     public class SpinEdit : TextEdit
     {
         public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(decimal), typeof(SpinEdit),
-            new FrameworkPropertyMetadata(0m, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((SpinEdit)d).EditValue = e.NewValue));
+            new FrameworkPropertyMetadata(0m, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => { if (!((SpinEdit)d).valueFromEditValue) ((SpinEdit)d).EditValue = e.NewValue; }));
+        bool valueFromEditValue;
 
         public decimal Value { get => (decimal)GetValue(ValueProperty); set => SetValue(ValueProperty, value); }
         public decimal? MinValue { get; set; }
         public decimal? MaxValue { get; set; }
         public decimal Increment { get; set; } = 1m;
-        public bool IsFloatValue { get; set; }
 
         protected override object TextToEditValue(string text) => decimal.TryParse(text, NumberStyles.Any, CultureInfo.CurrentCulture, out var d) ? d : (object)text;
 
         protected override void OnEditValueChanged(object oldValue, object newValue)
         {
-            try { Value = newValue == null || newValue is string s && s.Length == 0 ? 0m : Convert.ToDecimal(newValue, CultureInfo.CurrentCulture); } catch (FormatException) { }
+            valueFromEditValue = true;
+            try { Value = newValue == null || newValue is string s && s.Length == 0 ? 0m : Convert.ToDecimal(newValue, CultureInfo.CurrentCulture); }
+            catch (FormatException) { }
+            finally { valueFromEditValue = false; }
             base.OnEditValueChanged(oldValue, newValue);
         }
     }
