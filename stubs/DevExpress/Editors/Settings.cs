@@ -3,7 +3,7 @@ using System.Windows;
 
 namespace DevExpress.Xpf.Editors.Settings
 {
-    public enum EditSettingsHorizontalAlignment { Default, Left, Right }
+    public enum EditSettingsHorizontalAlignment { Default, Left, Right, Center }
 
     public class BaseEditSettings : DependencyObject
     {
