@@ -22,6 +22,11 @@ namespace DevExpress.Data
         public object TotalValue { get; set; }
     }
 
+    public class BaseGridController
+    {
+        public bool ImmediateUpdateRowPosition { get; set; } = true;
+    }
+
     public class RealTimeSource
     {
         public object DataSource { get; set; }

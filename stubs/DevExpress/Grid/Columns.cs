@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.Xpf.Editors.Settings;
@@ -28,16 +29,18 @@ namespace DevExpress.Xpf.Grid
         public bool Visible { get => (bool)GetValue(VisibleProperty); set => SetValue(VisibleProperty, value); }
         public int VisibleIndex { get => (int)GetValue(VisibleIndexProperty); set => SetValue(VisibleIndexProperty, value); }
         public double Width { get => (double)GetValue(WidthProperty); set => SetValue(WidthProperty, value); }
-        public double ActualWidth => (double)GetValue(ActualWidthProperty);
+        public double ActualWidth { get => (double)GetValue(ActualWidthProperty); set => SetValue(ActualWidthProperty, value); }
         public FixedStyle Fixed { get => (FixedStyle)GetValue(FixedProperty); set => SetValue(FixedProperty, value); }
+        public FixedStyle FixedStyle { get => Fixed; set => Fixed = value; }
         public DataTemplate HeaderTemplate { get => (DataTemplate)GetValue(HeaderTemplateProperty); set => SetValue(HeaderTemplateProperty, value); }
         public Style HeaderStyle { get => (Style)GetValue(HeaderStyleProperty); set => SetValue(HeaderStyleProperty, value); }
         public double MinWidth { get; set; }
         public bool ShowInColumnChooser { get; set; } = true;
-        public bool AllowResizing { get; set; } = true;
+        public DefaultBoolean AllowResizing { get; set; }
+        public bool AllowHide { get; set; } = true;
         public DefaultBoolean AllowMoving { get; set; }
         public bool AllowPrinting { get; set; } = true;
-        public HorizontalAlignment HorizontalHeaderContentAlignment { get; set; }
+        public EditSettingsHorizontalAlignment HorizontalHeaderContentAlignment { get; set; }
         public object HeaderCaption => Header;
     }
 
@@ -65,20 +68,23 @@ namespace DevExpress.Xpf.Grid
         public DefaultBoolean AllowSorting { get; set; }
         public DefaultBoolean AllowGrouping { get; set; }
         public DefaultBoolean AllowColumnFiltering { get; set; }
-        public DefaultBoolean AllowAutoFilter { get; set; }
+        public bool AllowAutoFilter { get; set; } = true;
+        public bool IsFilterEnabled { get; set; } = true;
         public bool AllowHeaderContextMenu { get; set; } = true;
         public UnboundColumnType UnboundType { get; set; }
         public string UnboundExpression { get; set; }
         public object AutoFilterValue { get; set; }
         public System.Type FieldType { get; set; }
+        public System.Type ActualType => FieldType ?? typeof(object);
+        public BindingBase Binding { get; set; }
+        public GridControl GridControl { get; internal set; }
+        public DataViewBase View => GridControl?.View;
         public string ColumnChooserHeaderCaption { get; set; }
     }
 
     public class GridColumn : ColumnBase
     {
         public int GroupIndex { get; set; } = -1;
-        public GridControl GridControl { get; internal set; }
-        public DataViewBase View => GridControl?.View;
     }
 
     public class GridColumnCollection : ObservableCollection<GridColumn>

@@ -107,12 +107,19 @@ namespace DevExpress.Xpf.Grid
         public bool ShowCustomItems { get; set; } = true;
     }
 
-    public class GridCellMenuInfo
+    public class GridCellMenuInfo : DependencyObject
     {
         public GridCellMenuInfo(DataViewBase view, GridColumn column) { View = view; Column = column; }
         public DataViewBase View { get; }
         public GridColumn Column { get; }
         public int RowHandle => View?.FocusedRowHandle ?? DataControlBase.InvalidRowHandle;
+    }
+
+    public class GridPopupMenu : PopupMenu
+    {
+        public static readonly DependencyProperty GridMenuInfoProperty = DependencyProperty.RegisterAttached("GridMenuInfo", typeof(GridCellMenuInfo), typeof(GridPopupMenu));
+        public static GridCellMenuInfo GetGridMenuInfo(DependencyObject element) => (GridCellMenuInfo)element.GetValue(GridMenuInfoProperty);
+        public static void SetGridMenuInfo(DependencyObject element, GridCellMenuInfo value) => element.SetValue(GridMenuInfoProperty, value);
     }
 
     public class ShowingEditorEventArgs : RoutedEventArgs

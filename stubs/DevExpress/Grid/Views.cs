@@ -11,13 +11,14 @@ using DevExpress.Utils;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
+using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
 
 namespace DevExpress.Xpf.Grid
 {
     public enum ShowFilterPanelMode { Default, ShowAlways, Never }
 
-    public abstract class DataViewBase : Control
+    public abstract class DataViewBase : Control, IPrintableControl
     {
         public static bool DisableOptimizedModeVerification { get; set; }
 
@@ -31,6 +32,7 @@ namespace DevExpress.Xpf.Grid
         public static readonly DependencyProperty ShowTotalSummaryProperty = DependencyProperty.Register("ShowTotalSummary", typeof(bool), typeof(DataViewBase));
 
         public DataControlBase DataControl { get; internal set; }
+        public GridControl Grid => DataControl as GridControl;
         public int FocusedRowHandle { get => (int)GetValue(FocusedRowHandleProperty); set => SetValue(FocusedRowHandleProperty, value); }
         public object FocusedRow { get => DataControl?.GetRow(FocusedRowHandle); set => FocusedRowHandle = DataControl?.FindRow(value) ?? DataControlBase.InvalidRowHandle; }
         public GridColumn FocusedColumn { get; set; }
@@ -41,7 +43,7 @@ namespace DevExpress.Xpf.Grid
         public bool AllowSorting { get; set; } = true;
         public bool AllowColumnFiltering { get; set; } = true;
         public bool AllowMoving { get; set; } = true;
-        public bool AllowFilterEditor { get; set; } = true;
+        public DefaultBoolean AllowFilterEditor { get; set; }
         public bool IsColumnMenuEnabled { get; set; } = true;
         public bool IsRowCellMenuEnabled { get; set; } = true;
         public bool ShowFilterPanel { get; set; }
@@ -134,7 +136,6 @@ namespace DevExpress.Xpf.Grid
 
     public abstract class GridDataViewBase : DataViewBase
     {
-        public GridControl Grid => DataControl as GridControl;
         public IList SelectedRows => DataControl?.SelectedItems;
         public int[] SelectedRowHandles => DataControl?.GetSelectedRowHandles() ?? new int[0];
         public int[] GetSelectedRowHandles() => DataControl?.GetSelectedRowHandles() ?? new int[0];
@@ -200,6 +201,15 @@ namespace DevExpress.Xpf.Grid
         public double RowMinHeight { get; set; }
         public double ActualRowHeight => RowMinHeight;
         public int TopRowIndex { get; set; }
+        public int FocusedRowIndex { get => FocusedRowHandle; set => FocusedRowHandle = value; }
+        public bool ShowRowHeaders { get; set; } = true;
+        public bool ShowGridLines { get; set; } = true;
+        public bool IsCancelSearchPanelButtonClickFired { get; private set; }
+        public FrameworkElement DataPresenter => null;
+        public FrameworkElement ScrollContentPresenter => null;
+        public FrameworkElement ScrollElement => null;
+        public FrameworkElement ScrollInfo => null;
+        public FrameworkElement Panel => null;
         public ScrollBarVisibility HorizontalScrollbarVisibility { get; set; } = ScrollBarVisibility.Auto;
 
         public event RowDoubleClickEventHandler RowDoubleClick;
@@ -217,6 +227,7 @@ namespace DevExpress.Xpf.Grid
         public FrameworkElement GetRowElementByMouseEventArgs(MouseEventArgs e) => null;
         public FrameworkElement GetRowElementByTreeElement(DependencyObject d) => null;
         public void BestFitColumns() { }
+        public void ShowColumnChooser() { }
         public void BestFitColumn(GridColumn column) { }
 
         internal void RaiseSelectionChanged() => SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs());
@@ -244,10 +255,11 @@ namespace DevExpress.Xpf.Grid
         }
 
         public int RowHandle { get; } = DataControlBase.InvalidRowHandle;
-        public ColumnBase Column { get; }
+        public GridColumn Column { get; }
         public bool InRow => RowHandle != DataControlBase.InvalidRowHandle;
         public bool InRowCell => InRow && Column != null;
         public bool InColumnHeader => false;
+        public bool InColumn => InColumnHeader;
         public bool InColumnPanel => false;
         public bool IsRowCell => InRowCell;
     }
@@ -259,4 +271,9 @@ namespace DevExpress.Xpf.Grid
     public class GridColumnHeader : ContentControl { }
 
     public class CellEditor : ContentControl { }
+
+    public class EditGridCellData
+    {
+        public object Row { get; set; }
+    }
 }
