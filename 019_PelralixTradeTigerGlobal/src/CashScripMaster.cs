@@ -1,3 +1,4 @@
+using A;
 using System;
 using System.Linq;
 namespace Pelralix.TradeTiger.Global

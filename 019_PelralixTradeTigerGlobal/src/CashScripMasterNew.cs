@@ -1,3 +1,4 @@
+using A;
 using System;
 namespace Pelralix.TradeTiger.Global
 {
