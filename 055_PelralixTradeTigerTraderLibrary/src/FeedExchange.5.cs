@@ -13,7 +13,6 @@ using Pelralix.TradeTiger.StrategySetting;
 using Pelralix.TradeTiger.CMSRepository;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.SheruAmibroker;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 
 
 namespace Pelralix.TradeTiger.TraderLibrary
@@ -47,8 +46,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
         public void RaiseOnScripMasterVersionUpdate(Constants.ExCode code, long ver)
         {
-            if (OnScripMasterVersionUpdate != null)
-                OnScripMasterVersionUpdate(this, code, ver);
+            if (dl != null)
+                dl(this, code, ver);
         }
 
         #endregion
@@ -69,8 +68,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
         public void RaiseOnMarketSummaryErrorMessge()
         {
-            if (OnMarketSummaryErrorMessage != null)
-                OnMarketSummaryErrorMessage();
+            if (OnErrorMessage != null)
+                OnErrorMessage();
         }
 
         public void RaiseOnDOCFCompleted(string[] data)
@@ -112,13 +111,13 @@ namespace Pelralix.TradeTiger.TraderLibrary
         #region RS Summary
         public void RaiseOnRelativeStrengthCompleted(string reqID, string[] data, int reqType)
         {
-            if (OnRelativeStrengthCompleted != null)
-                OnRelativeStrengthCompleted(this, data, reqID, reqType);
+            if (OnRelativeStrength != null)
+                OnRelativeStrength(this, data, reqID, reqType);
         }
         public void RaiseOnRsCompletedByte(string reqId, List<RSIDataSelective> lirsDataSelective, int reqType)
         {
-            if (OnRsCompletedByte != null)
-                OnRsCompletedByte(this, lirsDataSelective, reqId, reqType);
+            if (OnRelativeStrengthByte != null)
+                OnRelativeStrengthByte(this, lirsDataSelective, reqId, reqType);
 
         }
         #endregion
@@ -132,8 +131,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
         public void RaiseOnLoadAlertList(String[] data)
         {
-            if (OnLoadAlertList != null)
-                OnLoadAlertList(this, data);
+            if (OnLoadAlertToList != null)
+                OnLoadAlertToList(this, data);
         }
         #endregion
 
@@ -148,16 +147,16 @@ namespace Pelralix.TradeTiger.TraderLibrary
         #region MarketStatusChanged
         public void RaiseOnMarketStatusChanged(Constants.ExCode excode, String status)
         {
-            if (OnMarketStatusChanged != null)
-                OnMarketStatusChanged(this, excode, status);
+            if (OnMarketStatusChange != null)
+                OnMarketStatusChange(this, excode, status);
         }
 
         #region OnMarketIndex
 
         public void RaiseOnMarketIndex(MarketIndex mi)
         {
-            if (OnMarketIndex != null)
-                OnMarketIndex(this, mi);
+            if (OnIndicesComplete != null)
+                OnIndicesComplete(this, mi);
         }
 
         #endregion
@@ -165,8 +164,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
         #region OnMarketIndexCURR
         public void RaiseOnMarketIndexCURR(MarketIndex mi)
         {
-            if (OnMarketIndexCURR != null)
-                OnMarketIndexCURR(this, mi);
+            if (OnIndicesCompleteCURR != null)
+                OnIndicesCompleteCURR(this, mi);
         }
         #endregion
 
@@ -184,8 +183,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
         #region==>advMarketIndex
         public void RaiseOnAdvMarketIndex(MarketIndex mi)
         {
-            if (OnAdvMarketIndex != null)
-                OnAdvMarketIndex(this, mi);
+            if (OnAdvIndicesComplete != null)
+                OnAdvIndicesComplete(this, mi);
         }
         #endregion==>endAdvMarketIndex
 
@@ -217,8 +216,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
         }
         public void RaiseFundamentalOnMarketWatch(Fundamental e)
         {
-            if (OnFundamentalMarketWatch != null)
-                OnFundamentalMarketWatch(this, e);
+            if (OnFundamentalonMarketWatch != null)
+                OnFundamentalonMarketWatch(this, e);
         }
         #endregion
 
@@ -279,20 +278,20 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
         public void RaiseOnMasterProgress(string percent)
         {
-            if (OnMasterProgress != null)
-                OnMasterProgress(this, percent);
+            if (dk != null)
+                dk(this, percent);
         }
 
         public void RaiseOnMasterCompleted(Char source, int count, String error)
         {
-            if (OnMasterDownloadCompleted != null)
-                OnMasterDownloadCompleted(this, source, count, error);
+            if (OnMasterCompleted != null)
+                OnMasterCompleted(this, source, count, error);
         }
 
         public void RaiseOnMasterCompletedFromFile(Char source, int count, String error)
         {
-            if (OnMasterCompletedFromFile != null)
-                OnMasterCompletedFromFile(this, source, count, error);
+            if (dj != null)
+                dj(this, source, count, error);
         }
 
         #endregion
@@ -301,19 +300,19 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
         public void RaiseOnLMasterProgress(string percent)
         {
-            if (OnLQuoteProgress != null)
-                OnLQuoteProgress(this, percent);
+            if (dn != null)
+                dn(this, percent);
         }
 
         public void RaiseOnLMasterCompleted(String error)
         {
-            if (OnLQuoteCompleted != null)
-                OnLQuoteCompleted(this, error);
+            if (dm != null)
+                dm(this, error);
         }
         public void RaiseOnAddInMasterWindow(MasterDateItem masterDateItem, Boolean isVisible)
         {
-            if (OnAddInMasterWindow != null)
-                OnAddInMasterWindow(this, masterDateItem, isVisible);
+            if (dp != null)
+                dp(this, masterDateItem, isVisible);
         }
 
 
@@ -322,8 +321,8 @@ namespace Pelralix.TradeTiger.TraderLibrary
         #region RaiseOnTickQueryData
         public void RaiseOnTickQueryData(TickQueryData tickQueryData)
         {
-            if (OnTickQueryData != null)
-                OnTickQueryData(this, tickQueryData);
+            if (dq != null)
+                dq(this, tickQueryData);
         }
         #endregion
 
@@ -331,18 +330,18 @@ namespace Pelralix.TradeTiger.TraderLibrary
 
         public void RaiseOnLogon(String primID)
         {
-            if (OnLogon != null)
-                OnLogon(this, primID);
+            if (dr != null)
+                dr(this, primID);
         }
         public void RaiseOnLogoff()
         {
-            if (OnLogoff != null)
-                OnLogoff(this);
+            if (ds != null)
+                ds(this);
         }
         public void RaiseOnInvalidLogProcess()
         {
-            if (OnInvalidLogProcess != null)
-                OnInvalidLogProcess(this);
+            if (dt != null)
+                dt(this);
         }
         #endregion
 

@@ -7,7 +7,6 @@ using System.Windows.Threading;
 using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TraderLibrary;
-using Pelralix.TradeTiger.WindowFactory;
 using Pelralix.TradeTiger.ExchangeIndices;
 using Pelralix.TradeTiger.Indices;
 using Pelralix.TradeTiger.AdminReport;
@@ -666,7 +665,7 @@ namespace Pelralix.TradeTiger
 		{
 			try
 			{
-				if (TradeTigerClient.Instance.IsStayLoggedOff)
+				if (TradeTigerClient.Reference.IsStayLoggedOff)
 				{
 					status = true;
 				}

@@ -1,7 +1,6 @@
 namespace Pelralix.TradeTiger.Tools
 {
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Links;
     using System;
     using System.Collections.Generic;
 
@@ -23,7 +22,7 @@ namespace Pelralix.TradeTiger.Tools
             if (Window.ModuleList.ContainsKey(SSConstants.SS_Modules.LOCALMARKETWATCH))
             {
                 SearchWord word = Window.ModuleList[SSConstants.SS_Modules.LOCALMARKETWATCH] as SearchWord;
-                this._params.Add(SSConstants.SS_Params.LoadLocalScriplist, word.Value.ToString());
+                this._params.Add(SSConstants.SS_Params.LoadLocalScriplist, word.Text.ToString());
             }
             else if (screenItems.Count > 0)
             {
