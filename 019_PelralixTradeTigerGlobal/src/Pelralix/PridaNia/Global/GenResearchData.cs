@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+using Pelralix.TradeTiger.Global;
+
 namespace Pelralix.PridaNia.Global
 {
     #region datastructure for storing data for GenResearch and related methods

@@ -8,6 +8,8 @@ using System.Security.Policy;
 using System.Xml.Linq;
 using System.Windows;
 
+using Pelralix.TradeTiger.Global;
+
 namespace Pelralix.PridaNia.Global
 {
     [Serializable]

@@ -1,3 +1,5 @@
+using Pelralix.TradeTiger.Global;
+
 namespace Pelralix.PridaNia.Global.DFT
 {
     /// <summary>

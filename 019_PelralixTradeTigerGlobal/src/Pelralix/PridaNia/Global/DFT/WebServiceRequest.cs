@@ -7,6 +7,8 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 
+using Pelralix.TradeTiger.Global;
+
 namespace Pelralix.PridaNia.Global.DFT
 {
     public class WebServiceRequest
