@@ -15,7 +15,7 @@ namespace Pelralix.TradeTiger.Global
     /// subscribers. Handlers run synchronously on the caller's thread, so a handler that throws
     /// propagates to the raiser and stops the later handlers.
     /// </summary>
-    public sealed class GeneralEvents
+    public sealed partial class GeneralEvents
     {
         #region Singleton
 
