@@ -78,6 +78,22 @@ namespace Pelralix.TradeTiger.Global.Subcription
             set { yearly = value; }
         }
 
+        public string Name
+        {
+            get { return moduleName; }
+            set { moduleName = value; }
+        }
+
+        public int NoOfColumns { get; set; }
+
+        public int TMinWidth { get; set; }
+
+        public int TStarWidth { get; set; }
+
+        public int TPercentWidth { get; set; }
+
+        public int TMaxWidth { get; set; }
+
     }
 
     public class ViewSubscription
