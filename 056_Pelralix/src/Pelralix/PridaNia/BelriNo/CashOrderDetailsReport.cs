@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using Pelralix.TradeTiger.TradeTigerLayer;
 
 namespace Pelralix.PridaNia.BelriNo
 {
@@ -19,7 +20,7 @@ namespace Pelralix.PridaNia.BelriNo
 			this.InitializeLengths();
 			// Text fields take 15+25+15+20+250 = 325 bytes and the eight int fields take 32 bytes,
 			// so the body is 357 bytes plus the length prefix and the reserved block.
-			this.DataLength = this.DataLengthLength + this.OrderDisplayStatusLength + this.OrderIDLength + this.ExchAckDateTimeLength + this.OrderQtyLength + this.OrderPriceLength + this.OrderTriggerPriceLength + this.RequestStatusLength + this.OrderTrailingPriceLength + this.OrderTargetPriceLength + this.UpperPriceLength + this.ChildSLPriceLength + this.LowerPriceLength + this.ErrorMsgLength + this.ReservedLength;
+			this.DataLength = this.DataLengthsLength + this.OrderDisplayStatusLength + this.OrderIDLength + this.ExchAckDateTimeLength + this.OrderQtyLength + this.OrderPriceLength + this.OrderTriggerPriceLength + this.RequestStatusLength + this.OrderTrailingPriceLength + this.OrderTargetPriceLength + this.UpperPriceLength + this.ChildSLPriceLength + this.LowerPriceLength + this.ErrorMsgLength + this.ReservedLength;
 		}
 
 		/// <summary>
@@ -57,7 +58,7 @@ namespace Pelralix.PridaNia.BelriNo
 				// The stored bytes are sized to the field length. Text longer than the field must
 				// not leave a longer array, or the copy into the fixed slot will not match the
 				// layout.
-				this.orderDisplayStatus = Utility.GetBytes(value, this.OrderDisplayStatusLength);
+				this.orderDisplayStatus = APIConstants.GetPreciseArrayForString(value, this.OrderDisplayStatusLength);
 			}
 		}
 
@@ -81,7 +82,7 @@ namespace Pelralix.PridaNia.BelriNo
 			}
 			set
 			{
-				this.orderID = Utility.GetBytes(value, this.OrderIDLength);
+				this.orderID = APIConstants.GetPreciseArrayForString(value, this.OrderIDLength);
 			}
 		}
 
@@ -105,7 +106,7 @@ namespace Pelralix.PridaNia.BelriNo
 			}
 			set
 			{
-				this.exchAckDateTime = Utility.GetBytes(value, this.ExchAckDateTimeLength);
+				this.exchAckDateTime = APIConstants.GetPreciseArrayForString(value, this.ExchAckDateTimeLength);
 			}
 		}
 
@@ -197,7 +198,7 @@ namespace Pelralix.PridaNia.BelriNo
 			}
 			set
 			{
-				this.requestStatus = Utility.GetBytes(value, this.RequestStatusLength);
+				this.requestStatus = APIConstants.GetPreciseArrayForString(value, this.RequestStatusLength);
 			}
 		}
 
@@ -321,7 +322,7 @@ namespace Pelralix.PridaNia.BelriNo
 			}
 			set
 			{
-				this.errorMsg = Utility.GetBytes(value, this.ErrorMsgLength);
+				this.errorMsg = APIConstants.GetPreciseArrayForString(value, this.ErrorMsgLength);
 			}
 		}
 
@@ -348,11 +349,11 @@ namespace Pelralix.PridaNia.BelriNo
 			int num = 0;
 			// The size is recomputed here rather than taken from DataLength, so it reflects the
 			// current lengths.
-			this.dataLength = this.DataLengthLength + this.OrderDisplayStatusLength + this.OrderIDLength + this.ExchAckDateTimeLength + this.OrderQtyLength + this.OrderPriceLength + this.OrderTriggerPriceLength + this.RequestStatusLength + this.OrderTrailingPriceLength + this.OrderTargetPriceLength + this.UpperPriceLength + this.ChildSLPriceLength + this.LowerPriceLength + this.ErrorMsgLength + this.ReservedLength;
+			this.dataLength = this.DataLengthsLength + this.OrderDisplayStatusLength + this.OrderIDLength + this.ExchAckDateTimeLength + this.OrderQtyLength + this.OrderPriceLength + this.OrderTriggerPriceLength + this.RequestStatusLength + this.OrderTrailingPriceLength + this.OrderTargetPriceLength + this.UpperPriceLength + this.ChildSLPriceLength + this.LowerPriceLength + this.ErrorMsgLength + this.ReservedLength;
 			this.ExchangeStruct = new byte[this.dataLength];
 			// The first DataLengthLength bytes carry the total record size.
-			Array.Copy(BitConverter.GetBytes(this.dataLength), 0, this.ExchangeStruct, num, this.DataLengthLength);
-			num += this.DataLengthLength;
+			Array.Copy(BitConverter.GetBytes(this.dataLength), 0, this.ExchangeStruct, num, this.DataLengthsLength);
+			num += this.DataLengthsLength;
 			Array.Copy(this.orderDisplayStatus, 0, this.ExchangeStruct, num, this.OrderDisplayStatusLength);
 			num += this.OrderDisplayStatusLength;
 			Array.Copy(this.orderID, 0, this.ExchangeStruct, num, this.OrderIDLength);
@@ -402,36 +403,36 @@ namespace Pelralix.PridaNia.BelriNo
 			// The stored length is taken from the bytes as they are, and it does not change the
 			// slice sizes used below.
 			this.dataLength = BitConverter.ToInt32(ByteStructure, num);
-			num += this.DataLengthLength;
-			this.orderDisplayStatus = Utility.SubArray(ByteStructure, num, this.OrderDisplayStatusLength);
+			num += this.DataLengthsLength;
+			this.orderDisplayStatus = APIConstants.GetByteArrayFromStructure(ByteStructure, num, this.OrderDisplayStatusLength);
 			num += this.OrderDisplayStatusLength;
-			this.orderID = Utility.SubArray(ByteStructure, num, this.OrderIDLength);
+			this.orderID = APIConstants.GetByteArrayFromStructure(ByteStructure, num, this.OrderIDLength);
 			num += this.OrderIDLength;
-			this.exchAckDateTime = Utility.SubArray(ByteStructure, num, this.ExchAckDateTimeLength);
+			this.exchAckDateTime = APIConstants.GetByteArrayFromStructure(ByteStructure, num, this.ExchAckDateTimeLength);
 			num += this.ExchAckDateTimeLength;
-			this.orderQty = Utility.SubArray(ByteStructure, num, this.OrderQtyLength);
+			this.orderQty = APIConstants.GetByteArrayFromStructure(ByteStructure, num, this.OrderQtyLength);
 			num += this.OrderQtyLength;
-			this.orderPrice = Utility.SubArray(ByteStructure, num, this.OrderPriceLength);
+			this.orderPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, num, this.OrderPriceLength);
 			num += this.OrderPriceLength;
-			this.orderTriggerPrice = Utility.SubArray(ByteStructure, num, this.OrderTriggerPriceLength);
+			this.orderTriggerPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, num, this.OrderTriggerPriceLength);
 			num += this.OrderTriggerPriceLength;
-			this.requestStatus = Utility.SubArray(ByteStructure, num, this.RequestStatusLength);
+			this.requestStatus = APIConstants.GetByteArrayFromStructure(ByteStructure, num, this.RequestStatusLength);
 			num += this.RequestStatusLength;
-			this.orderTrailingPrice = Utility.SubArray(ByteStructure, num, this.OrderTrailingPriceLength);
+			this.orderTrailingPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, num, this.OrderTrailingPriceLength);
 			num += this.OrderTrailingPriceLength;
-			this.orderTargetPrice = Utility.SubArray(ByteStructure, num, this.OrderTargetPriceLength);
+			this.orderTargetPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, num, this.OrderTargetPriceLength);
 			num += this.OrderTargetPriceLength;
-			this.upperPrice = Utility.SubArray(ByteStructure, num, this.UpperPriceLength);
+			this.upperPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, num, this.UpperPriceLength);
 			num += this.UpperPriceLength;
-			this.childSLPrice = Utility.SubArray(ByteStructure, num, this.ChildSLPriceLength);
+			this.childSLPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, num, this.ChildSLPriceLength);
 			num += this.ChildSLPriceLength;
-			this.lowerPrice = Utility.SubArray(ByteStructure, num, this.LowerPriceLength);
+			this.lowerPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, num, this.LowerPriceLength);
 			num += this.LowerPriceLength;
 			// errorMsg and reserved are always filled on parse, so ToString prints them for parsed
 			// records.
-			this.errorMsg = Utility.SubArray(ByteStructure, num, this.ErrorMsgLength);
+			this.errorMsg = APIConstants.GetByteArrayFromStructure(ByteStructure, num, this.ErrorMsgLength);
 			num += this.ErrorMsgLength;
-			this.reserved = Utility.SubArray(ByteStructure, num, this.ReservedLength);
+			this.reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, num, this.ReservedLength);
 			num += this.ReservedLength;
 		}
 
@@ -477,7 +478,7 @@ namespace Pelralix.PridaNia.BelriNo
 		{
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
 			stringBuilder.Append("Header:51" + this.DataLength.ToString());
-			stringBuilder.Append("Header:52" + this.TransactionCode.ToString());
+			stringBuilder.Append("Header:52" + this.TransCode.ToString());
 			stringBuilder.Append("Header:53");
 			stringBuilder.Append("Header:54");
 			stringBuilder.Append("Header:55");

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Pelralix.TradeTiger.TradeTigerLayer;
 
 namespace Pelralix.PridaNia.BelriNo
 {
@@ -116,13 +117,13 @@ namespace Pelralix.PridaNia.BelriNo
 				int num = 0;
 				// For example, with 2 records of size R, the total is DataLengthLength + 2 + 4 +
 				// 2R + ReservedLength.
-				this.dataLength = this.DataLengthLength + 2 + this.CashOrderDetailsReportResponseLength + this.RecordCountLength + this.ReservedLength;
+				this.dataLength = this.DataLengthsLength + 2 + this.CashOrderDetailsReportResponseLength + this.RecordCountLength + this.ReservedLength;
 				this.ExchangeStruct = new byte[this.dataLength];
-				Array.Copy(BitConverter.GetBytes(this.dataLength), 0, this.ExchangeStruct, num, this.DataLengthLength);
-				num += this.DataLengthLength;
+				Array.Copy(BitConverter.GetBytes(this.dataLength), 0, this.ExchangeStruct, num, this.DataLengthsLength);
+				num += this.DataLengthsLength;
 				// The transaction code is written as a 2-byte value, which matches the constant 2
 				// in the size sum.
-				Array.Copy(BitConverter.GetBytes(this.TransactionCode), 0, this.ExchangeStruct, num, 2);
+				Array.Copy(BitConverter.GetBytes(this.TransCode), 0, this.ExchangeStruct, num, 2);
 				num += 2;
 				// With no count set, the 4 count bytes stay zero.
 				if (this.recordCount != null)
@@ -142,7 +143,7 @@ namespace Pelralix.PridaNia.BelriNo
 			}
 			catch (Exception ex)
 			{
-				Pelralix.PridaNia.Global.GeneralEvents.Reference.WriteLog(null, "SubscribeTouchline StructTo Byte()\n Exception at : " + ex.StackTrace + "\n Exception info : " + ex.Message);
+				Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseOnLogger(null, "SubscribeTouchline StructTo Byte()\n Exception at : " + ex.StackTrace + "\n Exception info : " + ex.Message);
 			}
 			return null;
 		}
@@ -157,10 +158,10 @@ namespace Pelralix.PridaNia.BelriNo
 			{
 				int num = 0;
 				this.dataLength = BitConverter.ToInt32(ByteStructure, num);
-				num += this.DataLengthLength;
-				this.TransactionCode = BitConverter.ToInt16(ByteStructure, num);
+				num += this.DataLengthsLength;
+				this.TransCode = BitConverter.ToInt16(ByteStructure, num);
 				num += 2;
-				this.recordCount = Utility.SubArray(ByteStructure, num, this.RecordCountLength);
+				this.recordCount = APIConstants.GetByteArrayFromStructure(ByteStructure, num, this.RecordCountLength);
 				num += this.RecordCountLength;
 				CashOrderDetailsReport cashOrderDetailsReport = new CashOrderDetailsReport();
 				// Rejects a negative count, or one whose records would run past the buffer. The
@@ -179,12 +180,12 @@ namespace Pelralix.PridaNia.BelriNo
 					num += cashOrderDetailsReport.DataLength;
 					num2++;
 				}
-				this.reserved = Utility.SubArray(ByteStructure, num, this.ReservedLength);
+				this.reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, num, this.ReservedLength);
 				num += this.ReservedLength;
 			}
 			catch (Exception ex)
 			{
-				ExceptionLogger.GetInstance().LogException(ex.ToString());
+				Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseOnException(System.Reflection.MethodBase.GetCurrentMethod(), ex);
 			}
 		}
 
@@ -202,7 +203,7 @@ namespace Pelralix.PridaNia.BelriNo
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
 			stringBuilder.Append(base.ToString());
 			stringBuilder.Append("Header:2" + this.DataLength.ToString());
-			stringBuilder.Append("Header:114" + this.TransactionCode.ToString());
+			stringBuilder.Append("Header:114" + this.TransCode.ToString());
 			stringBuilder.Append("Header:115");
 			// The item getter rebuilds the array on every call, so each loop pass parses all
 			// records again.
@@ -230,7 +231,7 @@ namespace Pelralix.PridaNia.BelriNo
 		{
 			System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
 			stringBuilder.Append("Header:51" + this.DataLength.ToString());
-			stringBuilder.Append("Header:52" + this.TransactionCode.ToString());
+			stringBuilder.Append("Header:52" + this.TransCode.ToString());
 			stringBuilder.Append("Header:53");
 			stringBuilder.Append("Header:54" + this.CalculateItemCount().ToString());
 			stringBuilder.Append("Header:55");

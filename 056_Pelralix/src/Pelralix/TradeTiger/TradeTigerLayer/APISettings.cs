@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 catch(Exception Ex)
                 {
 
-                    GeneralEvents.Reference.LogExceptionEvent(Ex);
+                    GeneralEvents.Reference.RaiseOnException(System.Reflection.MethodBase.GetCurrentMethod(), Ex);
                 }
        
             }

@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 byte[] bytdataLength = BitConverter.GetBytes(this.dataLength);
                 byte[] bytexchange = new byte[exchange.Length];
-                byte[] bytexchange1 = OtherFunctions.ConvertCharToByteArray(exchange);
+                byte[] bytexchange1 = ConvertCharFrom16to8bit(exchange);
                 byte[] bytTransCode = BitConverter.GetBytes(_transCode);
                 byte[] bytuserId = BitConverter.GetBytes(this.LoginID);
                 byte[] bytSequenceNumber = BitConverter.GetBytes(_sequenceNumber);
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             catch (Exception exception)
             {
 
-                GeneralEvents.Reference(null, "BaseData.StructToByte" + exception.Message + "-" + exception.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(null, "BaseData.StructToByte" + exception.Message + "-" + exception.StackTrace);
                 return null;
             }
         }
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception exception)
             {
-                GeneralEvents.Reference(null, "BaseData.ByteToStruct" + exception.Message + "-" + exception.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(null, "BaseData.ByteToStruct" + exception.Message + "-" + exception.StackTrace);
             }
         }
 

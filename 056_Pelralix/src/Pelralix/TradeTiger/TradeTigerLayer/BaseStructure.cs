@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                requestId = OtherFunctions.convertStringToByteArray(value.ToString(), this.RequestIdLength);
+                requestId = APIConstants.GetPreciseArrayForString(value.ToString(), this.RequestIdLength);
             }
         }
 
@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                reserved = OtherFunctions.convertStringToByteArray(value.ToString(), ReservedLength);
+                reserved = APIConstants.GetPreciseArrayForString(value.ToString(), ReservedLength);
 
             }
         }

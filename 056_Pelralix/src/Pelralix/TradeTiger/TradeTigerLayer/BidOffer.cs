@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                exchange = OtherFunctions.convertStringToByteArray(value, this.ExchangeLength);
+                exchange = APIConstants.GetPreciseArrayForString(value, this.ExchangeLength);
             }
         }
 
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                scripCode = OtherFunctions.convertStringToByteArray(value, this.ScripCodeLength);
+                scripCode = APIConstants.GetPreciseArrayForString(value, this.ScripCodeLength);
             }
         }
 
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception Err)
             {
-                GeneralEvents.generalEvent(System.Reflection.MethodBase.GetCurrentMethod(), Err.ToString());
+                GeneralEvents.Reference.RaiseOnException(System.Reflection.MethodBase.GetCurrentMethod(), Err);
 
                 return null;
             }
@@ -321,37 +321,37 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 Pos += this.DataLengthsLength;
                 this.TransCode = BitConverter.ToInt16(ByteStructure, Pos);
                 Pos += 2;
-                exchange = OtherFunctions.GetByteArrayFromStructure(ByteStructure, Pos, this.ExchangeLength);
+                exchange = APIConstants.GetByteArrayFromStructure(ByteStructure, Pos, this.ExchangeLength);
                 Pos += this.ExchangeLength;
 
-                scripCode = OtherFunctions.GetByteArrayFromStructure(ByteStructure, Pos, this.ScripCodeLength);
+                scripCode = APIConstants.GetByteArrayFromStructure(ByteStructure, Pos, this.ScripCodeLength);
                 Pos += this.ScripCodeLength;
 
-                bidPrice = OtherFunctions.GetByteArrayFromStructure(ByteStructure, Pos, this.BidPriceLength);
+                bidPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, Pos, this.BidPriceLength);
                 Pos += this.BidPriceLength;
 
-                bidQty = OtherFunctions.GetByteArrayFromStructure(ByteStructure, Pos, this.BidQtyLength);
+                bidQty = APIConstants.GetByteArrayFromStructure(ByteStructure, Pos, this.BidQtyLength);
                 Pos += this.BidQtyLength;
 
-                offerPrice = OtherFunctions.GetByteArrayFromStructure(ByteStructure, Pos, this.OfferPriceLength);
+                offerPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, Pos, this.OfferPriceLength);
                 Pos += this.OfferPriceLength;
 
-                offerQty = OtherFunctions.GetByteArrayFromStructure(ByteStructure, Pos, this.OfferQtyLength);
+                offerQty = APIConstants.GetByteArrayFromStructure(ByteStructure, Pos, this.OfferQtyLength);
                 Pos += this.OfferQtyLength;
 
-                totalBuyQty = OtherFunctions.GetByteArrayFromStructure(ByteStructure, Pos, this.TotalBuyQtyLength);
+                totalBuyQty = APIConstants.GetByteArrayFromStructure(ByteStructure, Pos, this.TotalBuyQtyLength);
                 Pos += this.TotalBuyQtyLength;
 
-                totalSellQty = OtherFunctions.GetByteArrayFromStructure(ByteStructure, Pos, this.TotalSellQtyLength);
+                totalSellQty = APIConstants.GetByteArrayFromStructure(ByteStructure, Pos, this.TotalSellQtyLength);
                 Pos += this.TotalSellQtyLength;
 
-                reserved = OtherFunctions.GetByteArrayFromStructure(ByteStructure, Pos, this.ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, Pos, this.ReservedLength);
 
 
             }
             catch (Exception Err)
             {
-                GeneralEvents.generalEvent(System.Reflection.MethodBase.GetCurrentMethod(), Err.ToString());
+                GeneralEvents.Reference.RaiseOnException(System.Reflection.MethodBase.GetCurrentMethod(), Err);
 
             }
 
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception Err)
             {
-                GeneralEvents.generalEvent(System.Reflection.MethodBase.GetCurrentMethod(), Err.ToString());
+                GeneralEvents.Reference.RaiseOnException(System.Reflection.MethodBase.GetCurrentMethod(), Err);
 
                 return string.Empty;
             }

@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 					CashLimitReport mCashLimitReport = new CashLimitReport();
 					
 					int lLength;
-					lLength = SysUtils.ToInt32(mCashLimitResponse,0);
+					lLength = BitConverter.ToInt32(mCashLimitResponse,0);
 					
 					int mLength = CashLimitReportResponseLength / lLength;
 					var CashLimitReportItems = new CashLimitReport[mLength];
@@ -99,12 +99,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 				{ 	
 					// This is written as 4 bytes but read back with ToInt16, so only the part that
 					// ToInt16 decodes from those bytes is returned.
-					return   SysUtils.ToInt16(mRecordCount,0);
+					return   BitConverter.ToInt16(mRecordCount,0);
 				}
 			
 				set
 				{	
-					mRecordCount = SysUtils.Int32ToByte(value);
+					mRecordCount = BitConverter.GetBytes(value);
 				}
 			    
 		    }
@@ -118,14 +118,14 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			int lPosition=0;
             // The literal 2 is the request-code field, which is not counted in any length
             // property. On failure, this method logs the exception and returns null.
-            dataLength =DataLengthLength+2+CashLimitReportResponseLength+RecordCountLength+ReservedLength;
+            dataLength =DataLengthsLength+2+CashLimitReportResponseLength+RecordCountLength+ReservedLength;
            
             ExchangeStruct = new byte[dataLength];
             
-            Array.Copy(SysUtils.Int32ToByte(dataLength),0, ExchangeStruct,lPosition, DataLengthLength);            
-            lPosition = lPosition + DataLengthLength;
+            Array.Copy(BitConverter.GetBytes(dataLength),0, ExchangeStruct,lPosition, DataLengthsLength);            
+            lPosition = lPosition + DataLengthsLength;
             
-            Array.Copy(SysUtils.Int16ToByte(RequestCode),0, ExchangeStruct,lPosition, 2);
+            Array.Copy(BitConverter.GetBytes(TransCode),0, ExchangeStruct,lPosition, 2);
             lPosition = lPosition + 2;
             
             Array.Copy(mRecordCount,0, ExchangeStruct,lPosition, RecordCountLength);
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
 		    catch(Exception exc)
 		    {
-		    	GeneralEvents.Reference.LogText(null, "Exception  -> Message:"+exc.Message+" Stacktrace:"+exc.StackTrace);
+		    	GeneralEvents.Reference.RaiseOnLogger(null, "Exception  -> Message:"+exc.Message+" Stacktrace:"+exc.StackTrace);
 		    }
 		    return null;
 	    }    
@@ -155,13 +155,13 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			{
 	        int lPosition=0;
 
-            dataLength = SysUtils.ToInt32(ByteStructure, lPosition);
-            lPosition = lPosition + DataLengthLength;
+            dataLength = BitConverter.ToInt32(ByteStructure, lPosition);
+            lPosition = lPosition + DataLengthsLength;
             
-            RequestCode = SysUtils.ToInt16(ByteStructure,lPosition);
+            TransCode = BitConverter.ToInt16(ByteStructure,lPosition);
             lPosition = lPosition + 2;
             
-            mRecordCount = SysUtils.SubArray(ByteStructure,lPosition,RecordCountLength);
+            mRecordCount = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,RecordCountLength);
             lPosition =lPosition+RecordCountLength;
             
             CashLimitReport mCashLimitReport = new CashLimitReport();
@@ -169,22 +169,22 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // the buffer. The multiply is done in long so that a large count cannot overflow int
             // and get past the check. The exception is caught below and logged, so parsing stops
             // with only the fields before this point set.
-            if(RecordCount < 0 || (long)RecordCount * mCashLimitReport.RequestLength() > (long)ByteStructure.Length - lPosition)
+            if(RecordCount < 0 || (long)RecordCount * mCashLimitReport.DataLength > (long)ByteStructure.Length - lPosition)
             {
             	throw new ArgumentException("Record count does not match message length.");
             }
             // Each record is assumed to be RequestLength() bytes, the size of a default
             // CashLimitReport. Records with a different customer ID length would end up
             // misaligned.
-            mCashLimitResponse = new byte[RecordCount * mCashLimitReport.RequestLength()];
+            mCashLimitResponse = new byte[RecordCount * mCashLimitReport.DataLength];
             
             for(int i=0; i< RecordCount; i++)
             { 
-			Array.Copy(ByteStructure,lPosition,mCashLimitResponse,i*mCashLimitReport.RequestLength(),mCashLimitReport.RequestLength());
-            lPosition = lPosition + mCashLimitReport.RequestLength();
+			Array.Copy(ByteStructure,lPosition,mCashLimitResponse,i*mCashLimitReport.DataLength,mCashLimitReport.DataLength);
+            lPosition = lPosition + mCashLimitReport.DataLength;
             }
             
-            reserved = SysUtils.SubArray(ByteStructure,lPosition,ReservedLength);
+            reserved = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,ReservedLength);
             lPosition = lPosition+ReservedLength;
             
             
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             
             catch(Exception exc)
 		    {
-		    	ExceptionLogger.GetInstance().LogData(exc.ToString());
+		    	GeneralEvents.Reference.RaiseOnException(System.Reflection.MethodBase.GetCurrentMethod(), exc);
 		    }
         }
 		
@@ -200,14 +200,14 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         { 
             // This divides by the first record's length prefix, so it fails when there are no
             // records.
-            return CashLimitReportResponseLength/SysUtils.ToInt32(mCashLimitResponse,0); 
+            return CashLimitReportResponseLength/BitConverter.ToInt32(mCashLimitResponse,0); 
         }
 
         public override string GetStructInfo()
 		 {
 		StringBuilder abc1 = new StringBuilder();
         abc1.Append("dataLength ="+DataLength.ToString());
-        abc1.Append("CashLimitReportCode ="+RequestCode.ToString());
+        abc1.Append("CashLimitReportCode ="+TransCode.ToString());
         abc1.Append("RecordCount =");
         abc1.Append("CashLimitReportResponse ="+GetResponseCount().ToString());
         abc1.Append("reserved =");
@@ -221,7 +221,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			  
 			  lStringBuilder.Append("dataLength= "+DataLength.ToString());
 			  
-        lStringBuilder.Append("CashLimitReportCode= "+RequestCode.ToString());
+        lStringBuilder.Append("CashLimitReportCode= "+TransCode.ToString());
         lStringBuilder.Append("RecordCount= "+RecordCount.ToString());
         lStringBuilder.Append("CashLimitReportResponse= ");
         // The getter rebuilds every record on each access, and only the first record is printed.

@@ -97,13 +97,13 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             try 
 	        {	        
         		int offset = 0;
-		        // The sizeof(short) term is the recordsRequested field that sits between the
+		        // The sizeof(short) term is the TransCode field that sits between the
 		        // length prefix and the record count.
-		        dataLength = MsftDataLength + sizeof(short) + NetPositionReportResponseLength + RecordCountLength + ReservedLength;
+		        dataLength = DataLengthsLength + sizeof(short) + NetPositionReportResponseLength + RecordCountLength + ReservedLength;
 		        this.ExchangeStruct = new byte[dataLength];
-		        Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, offset, MsftDataLength);
-		        offset += MsftDataLength;
-		        Buffer.BlockCopy(BitConverter.GetBytes(recordsRequested), 0, ExchangeStruct, offset, sizeof(short));
+		        Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, offset, DataLengthsLength);
+		        offset += DataLengthsLength;
+		        Buffer.BlockCopy(BitConverter.GetBytes(TransCode), 0, ExchangeStruct, offset, sizeof(short));
 		        offset += sizeof(short);
 		        // This throws if RecordCount was never set. The catch then logs the error and the
 		        // method returns null.
@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 	        }	     	      
             catch (Exception ex)
 			{
-                GeneralEvents.Reference.RaiseLogMessage(null, ", ex: " + ex.Message + ", innerEx: " + ex.InnerException);
+                GeneralEvents.Reference.RaiseOnLogger(null, ", ex: " + ex.Message + ", innerEx: " + ex.InnerException);
 			}
 			return null;
         }
@@ -131,10 +131,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 int offset = 0;
                 dataLength = BitConverter.ToInt32(ByteStructure, offset);
-                offset += MsftDataLength;
-                this.recordsRequested = BitConverter.ToInt16(ByteStructure, offset);
+                offset += DataLengthsLength;
+                TransCode = BitConverter.ToInt16(ByteStructure, offset);
                 offset += 2;
-                this.recordCount = GetBytes(ByteStructure, offset, RecordCountLength);
+                this.recordCount = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, RecordCountLength);
                 offset += RecordCountLength;
                 // The first row's own length prefix gives the row size used for every row.
                 int len = BitConverter.ToInt32(ByteStructure, offset);
@@ -153,14 +153,14 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 // The reserved tail starts straight after the last row.
                 offset += netPositionReportResponse.Length;
-                reserved = GetBytes(ByteStructure, offset, ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ReservedLength);
                 offset = offset + ReservedLength;
             }
             catch (Exception ex)
             {
                 // Parse failures are logged and swallowed, so the object can be left partly
                 // filled.
-                GeneralEvents.ExceptionFilter(System.Reflection.MethodInfo.GetCurrentMethod(), ex.ToString());
+                GeneralEvents.Reference.RaiseOnException(System.Reflection.MethodInfo.GetCurrentMethod(), ex);
             }
         }
 
@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             StringBuilder sb = new StringBuilder();
             sb.Append(base.ToString());
             sb.Append("   dataLength : " + dataLength)
-                .Append("   recordsRequested : " + recordsRequested)
+                .Append("   TransCode : " + TransCode)
                 .Append("   RecordCount : " + RecordCount);
             sb.Append("   Item :");
             // The getter rebuilds every row on each access, and it throws when the buffer is
@@ -201,12 +201,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder sb = new StringBuilder();
             int dataLen = dataLength;
-            sb.Append(", DataLength : " + FieldLengthMapping.GetIntString(ref dataLen));
-            short recReq = recordsRequested;
-            sb.Append(", RecordRequested : " + FieldLengthMapping.Get16BitIntString(ref recReq));
+            sb.Append(", DataLength : " + dataLen);
+            short recReq = TransCode;
+            sb.Append(", RecordRequested : " + recReq);
             sb.Append("TradeTigerLayer.CashNetPositionReportParent : ");
             int recLen = this.GetHeaderLen();
-            sb.Append(", Record : " + FieldLengthMapping.GetIntString(ref recLen));
+            sb.Append(", Record : " + recLen);
             sb.Append(" }");
             return sb.ToString();
         }

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using Pelralix.TradeTiger.Global;
 using System.IO;
-using TT_Common.TT_Utilities;
 
 namespace Pelralix.TradeTiger.TradeTigerLayer
 {
@@ -50,9 +49,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     byte[] itemBuffer = new byte[this.CashOrderReportResponseLength / itemsCount];
                     System.Buffer.BlockCopy(_cashOrder, i * structLen, itemBuffer, 0, structLen);
-                    // Each record is built from its byte slice through a conversion from byte
-                    // array on the item type.
-                    details[i] = itemBuffer;
+                    // Each record is built from its byte slice.
+                    details[i] = new CashOrderReportResponse(itemBuffer);
                 }
                 return details;
             }
@@ -117,11 +115,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 int pos = 0;
                 // The two bytes are the service type; the total is also written at offset 0 as the
                 // length prefix.
-                this.dataLength = this.StructLength + 2 + RecordCountLength + CashOrderReportResponseLength + ReservedLength;
+                this.dataLength = this.DataLengthsLength + 2 + RecordCountLength + CashOrderReportResponseLength + ReservedLength;
                 ExchangeStruct = new byte[this.dataLength];
-                System.Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, pos, this.StructLength);
-                pos = pos + this.StructLength;
-                System.Buffer.BlockCopy(BitConverter.GetBytes(this.ServiceType), 0, ExchangeStruct, pos, 2);
+                System.Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, pos, this.DataLengthsLength);
+                pos = pos + this.DataLengthsLength;
+                System.Buffer.BlockCopy(BitConverter.GetBytes(this.TransCode), 0, ExchangeStruct, pos, 2);
                 pos = pos + 2;
                 if (_recordCount != null)
                 {
@@ -141,7 +139,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                ReportError.SendErrorReport(GeneralEvents.Reference, null, " | Exception occurred while marshalling of class member | " + ex.StackTrace + " | " + ex.Message);
+                GeneralEvents.Reference.RaiseOnLogger(null, " | Exception occurred while marshalling of class member | " + ex.StackTrace + " | " + ex.Message);
             }
 
             return null;
@@ -154,13 +152,13 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 int pos = 0;
                 this.dataLength = BitConverter.ToInt32(ByteStructure, pos);
-                pos = pos + this.StructLength;
-                this.ServiceType = BitConverter.ToInt16(ByteStructure, pos);
+                pos = pos + this.DataLengthsLength;
+                this.TransCode = BitConverter.ToInt16(ByteStructure, pos);
                 pos = pos + 2;
-                this._recordCount = Utility.BCopy(ByteStructure, pos, RecordCountLength);
+                this._recordCount = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, RecordCountLength);
                 pos = pos + RecordCountLength;
                 CashOrderReportResponse cashOrderReport = new CashOrderReportResponse();
-                int itemLength = GetStructLength(cashOrderReport);
+                int itemLength = cashOrderReport.DataLength;
                 // The check is done in long so that a large count times the record size cannot
                 // overflow int and get past the length test.
                 if (RecordCount < 0 || (long)RecordCount * itemLength > (long)ByteStructure.Length - pos)
@@ -169,20 +167,20 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 // The record size comes from GetStructLength on an empty item, not from the prefix
                 // inside each record.
-                _cashOrder = new byte[RecordCount * GetStructLength(cashOrderReport)];
+                _cashOrder = new byte[RecordCount * cashOrderReport.DataLength];
                 for (int i = 0; i < RecordCount; i++)
                 {
-                    Buffer.BlockCopy(ByteStructure, pos, _cashOrder, i * GetStructLength(cashOrderReport), GetStructLength(cashOrderReport));
-                    pos = pos + GetStructLength(cashOrderReport);
+                    Buffer.BlockCopy(ByteStructure, pos, _cashOrder, i * cashOrderReport.DataLength, cashOrderReport.DataLength);
+                    pos = pos + cashOrderReport.DataLength;
                 }
-                reserved = Utility.BCopy(ByteStructure, pos, ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, ReservedLength);
                 pos = pos + ReservedLength;
             }
             catch (Exception ex)
             {
                 // Errors are logged only, so a bad buffer leaves the object partly filled instead
                 // of failing the caller.
-                LogManager.WriteException(ErrorLocation.ToString(), ex.ToString());
+                GeneralEvents.Reference.RaiseOnException(System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
 
@@ -191,8 +189,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             StringBuilder stringStruct = new StringBuilder();
 
             stringStruct.Append(base.ToString());
-            stringStruct.Append("Length=" + this.StructLength);
-            stringStruct.Append("||ServiceType=" + this.ServiceType);
+            stringStruct.Append("Length=" + this.DataLengthsLength);
+            stringStruct.Append("||ServiceType=" + this.TransCode);
             stringStruct.Append("||RecordCount=" + this.RecordCount);
             stringStruct.Append("||cashOrderReportResponseItems=");
             if (this.cashOrderReportResponseItems != null && this.cashOrderReportResponseItems.Length > 0)
@@ -203,7 +201,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             stringStruct.Append("|");
             if (reserved != null)
             {
-                stringStruct.Append(this.GetReservedString());
+                stringStruct.Append(this.Reserved);
             }
             return stringStruct.ToString();
         }
@@ -230,8 +228,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder info = new StringBuilder();
 
-            info.Append("Length=" + this.StructLength);
-            info.Append("||ServiceType=" + this.ServiceType);
+            info.Append("Length=" + this.DataLengthsLength);
+            info.Append("||ServiceType=" + this.TransCode);
             info.Append("|");
             info.Append("||From Cash Order Count=" + this.cashOrderReportResponseCount());
             info.Append("|");

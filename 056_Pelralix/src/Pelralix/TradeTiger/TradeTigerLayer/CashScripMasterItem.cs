@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Text;
 using Pelralix.TradeTiger.Global;
-using TT_Common.TT_Utilities;
 
 namespace Pelralix.TradeTiger.TradeTigerLayer
 {
@@ -20,15 +19,15 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         private short segmentLengthShort;
 
         /// <summary>
-        /// Initialise SegmentLength to 10, UScripCodeLength to 10 and UScripNameLength to 60.
+        /// Initialise SegmentLength to 10, ScripCodeLength to 10 and ScripNameLength to 60.
         /// </summary>
         public CashScripMasterItem()
         {
             // These widths fix the byte layout and must be set before any string property is
             // assigned or any buffer is parsed.
             this.SegmentLength = 10;
-            this.UScripCodeLength = 10;
-            this.UScripNameLength = 60;
+            this.ScripCodeLength = 10;
+            this.ScripNameLength = 60;
 
         }
 
@@ -39,8 +38,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public CashScripMasterItem(byte[] data)
         {
             this.SegmentLength = 10;
-            this.UScripCodeLength = 10;
-            this.UScripNameLength = 60;
+            this.ScripCodeLength = 10;
+            this.ScripNameLength = 60;
             // The widths have to be set first, since ByteToStruct reads fields at offsets built
             // from them.
             this.ByteToStruct(data);
@@ -50,10 +49,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         public string Segment
         {
-            get { return StringDataType.Decoder.GetString(segment).Trim('\0'); }
+            get { return Encoding.ASCII.GetString(segment).Trim('\0'); }
             // The value is fitted to the fixed SegmentLength width, so a longer segment does not
             // change the layout.
-            set { segment = Utility.STB(value.ToString(), this.SegmentLength); }
+            set { segment = APIConstants.GetPreciseArrayForString(value.ToString(), this.SegmentLength); }
         }
 
         public short SegmentLength
@@ -74,14 +73,14 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 int pos = 0;
                 // Fixed widths add up to the record size; with segment at 10 the cash record is 10
                 // bytes longer than its base fields.
-                int tempLength = this.StructLength + this.SegmentLength + this.ScripCodeLength + this.ScripNameLength + this.ReservedLength;
+                int tempLength = this.DataLengthsLength + this.SegmentLength + this.ScripCodeLength + this.ScripNameLength + this.ReservedLength;
                 // Convert.ToInt16 throws OverflowException above 32767, which is caught and
                 // reported, and null is returned.
-                this.UDataLength = Convert.ToInt16(tempLength);
+                this.DataLength = Convert.ToInt16(tempLength);
 
                 ExchangeStruct = new byte[tempLength];
-                System.Buffer.BlockCopy(BitConverter.GetBytes(tempLength), 0, ExchangeStruct, pos, this.StructLength);
-                pos = pos + this.StructLength;
+                System.Buffer.BlockCopy(BitConverter.GetBytes(tempLength), 0, ExchangeStruct, pos, this.DataLengthsLength);
+                pos = pos + this.DataLengthsLength;
 
                 // Every field buffer must be set before this call; a null one throws, and the
                 // error ends in a null return.
@@ -104,7 +103,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                ReportError.SendErrorReport(GeneralEvents.Reference, null, " | Exception occurred while marshalling of class member | " + ex.StackTrace + " | " + ex.Message);
+                GeneralEvents.Reference.RaiseOnLogger(null, " | Exception occurred while marshalling of class member | " + ex.StackTrace + " | " + ex.Message);
             }
 
             return null;
@@ -123,18 +122,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // The length prefix is stored but not checked against the buffer; the offsets come
                 // only from the configured widths.
                 this.dataLength = BitConverter.ToInt32(ByteStructure, pos);
-                pos = pos + this.StructLength;
-                this.segment = Utility.BCopy(ByteStructure, pos, this.SegmentLength);
+                pos = pos + this.DataLengthsLength;
+                this.segment = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, this.SegmentLength);
                 pos = pos + this.SegmentLength;
-                this.scripCode = Utility.BCopy(ByteStructure, pos, this.ScripCodeLength);
+                this.scripCode = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, this.ScripCodeLength);
                 pos = pos + this.ScripCodeLength;
-                this.scripName = Utility.BCopy(ByteStructure, pos, this.ScripNameLength);
+                this.scripName = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, this.ScripNameLength);
                 pos = pos + this.ScripNameLength;
-                this.reserved = Utility.BCopy(ByteStructure, pos, this.ReservedLength);
+                this.reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, this.ReservedLength);
             }
             catch (Exception ex)
             {
-                ReportError.SendErrorReport(GeneralEvents.Reference, null, " | Exception occurred while UnMarshalling of class member | " + ex.StackTrace + " | " + ex.Message);
+                GeneralEvents.Reference.RaiseOnLogger(null, " | Exception occurred while UnMarshalling of class member | " + ex.StackTrace + " | " + ex.Message);
             }
         }
 
@@ -145,7 +144,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override string GetStructInfo()
         {
             StringBuilder info = new StringBuilder();
-            info.Append("Length=" + this.StructLength);
+            info.Append("Length=" + this.DataLengthsLength);
             info.Append("||Data Length=" + this.ScripCode);
             info.Append("|");
             return info.ToString();
@@ -158,14 +157,14 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override string ToString()
         {
             StringBuilder strrr = new StringBuilder();
-            strrr.Append("Length=" + this.StructLength);
-            strrr.Append("||DataLengthMember=" + this.DataLengthMember);
+            strrr.Append("Length=" + this.DataLengthsLength);
+            strrr.Append("||DataLengthMember=" + this.DataLength);
             strrr.Append("||ScripCode=" + this.ScripCode);
             strrr.Append("||ScripName=" + this.ScripName);
             strrr.Append("||Reserved=");
-            if (this.GetReservedString() != null)
+            if (this.reserved != null)
             {
-                strrr.Append(this.GetReservedString());
+                strrr.Append(this.Reserved);
 
             }
             strrr.Append("|");

@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     byte[] byteStructure = new byte[this.CashTradeDetailsReportResponseLength / num2];
                     Buffer.BlockCopy(this.cashTradeDetailsReportResponseItems, i * length, byteStructure, 0, length);
-                    reportArray[i] = MarketTranslator.GetCashTradeDetailsReport(byteStructure);
+                    reportArray[i] = new CashTradeDetailsReport(byteStructure);
                 }
                 return reportArray;
             }
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                this.recordCount = IntegerToByte(value);
+                this.recordCount = BitConverter.GetBytes(value);
             }
         }
 
@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 ExchangeStruct = new byte[dataLength];
                 Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, startIndex, sizeof(short));
                 startIndex += sizeof(short);
-                Buffer.BlockCopy(BitConverter.GetBytes(base.ComputeLength()), 0, ExchangeStruct, startIndex, sizeof(short));
+                Buffer.BlockCopy(BitConverter.GetBytes(DataLength), 0, ExchangeStruct, startIndex, sizeof(short));
                 startIndex += sizeof(short);
                 // When no count was set, its 4 bytes stay zero, but the slot is still reserved so
                 // the records keep their offset of 8.
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception exception)
             {
-                GlobalLayer.Error(GeneralEvents.Reference, null, "Exception Message ::" + exception.Message + ":: Inner Exception :: " + exception.InnerException);
+                GeneralEvents.Reference.RaiseOnLogger(null, "Exception Message ::" + exception.Message + ":: Inner Exception :: " + exception.InnerException);
                 return null;
             }
             return exchangeStruct;
@@ -164,23 +164,23 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 dataLength = BitConverter.ToInt16(ByteStructure, startIndex);
                 startIndex += sizeof(short);
                 startIndex += sizeof(short);
-                this.recordCount = GetBytes(ByteStructure, startIndex, this.RecordCountLength);
+                this.recordCount = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, this.RecordCountLength);
                 startIndex += this.RecordCountLength;
                 CashTradeDetailsReport report = new CashTradeDetailsReport();
                 // Each record's size is taken from a freshly built CashTradeDetailsReport, so the
                 // parent's layout follows that class's configured widths.
-                this.cashTradeDetailsReportResponseItems = new byte[this.NoOfRecords * report.SizeOfStructure];
+                this.cashTradeDetailsReportResponseItems = new byte[this.NoOfRecords * report.DataLength];
                 for (int i = 0; i < this.NoOfRecords; i++)
                 {
-                    Buffer.BlockCopy(ByteStructure, (i * report.SizeOfStructure) + startIndex, this.cashTradeDetailsReportResponseItems, 0, this.cashTradeDetailsReportResponseItems.Length);
-                    startIndex += report.SizeOfStructure;
+                    Buffer.BlockCopy(ByteStructure, (i * report.DataLength) + startIndex, this.cashTradeDetailsReportResponseItems, 0, this.cashTradeDetailsReportResponseItems.Length);
+                    startIndex += report.DataLength;
                 }
-                this.reserved = GetBytes(ByteStructure, startIndex, ReservedLength);
+                this.reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, ReservedLength);
                 startIndex += ReservedLength;
             }
             catch (Exception exception)
             {
-                Logging.WriteLine(exception.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, exception.ToString());
             }
         }
 
@@ -188,8 +188,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder builder = new StringBuilder();
             builder.Append(base.ToString());
-            builder.Append(Environment.NewLine + ":: iDataLen                        : " + StructLength.GetStructLength(this));
-            builder.Append(Environment.NewLine + ":: iCashTurnOverRespTmsDetailsLen  : " + base.ComputeLength());
+            builder.Append(Environment.NewLine + ":: iDataLen                        : " + DataLength);
+            builder.Append(Environment.NewLine + ":: iCashTurnOverRespTmsDetailsLen  : " + DataLength);
             builder.Append(Environment.NewLine + ":: iRecordCn                       : " + this.NoOfRecords);
             builder.Append(Environment.NewLine + ":: Cash Turn Over Resp Tms Details : ");
             if (this.CashTradeDetailsReportResponseItems != null && this.CashTradeDetailsReportResponseItems.Length != 0)
@@ -227,8 +227,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override string GetStructInfo()
         {
             StringBuilder builder = new StringBuilder();
-            builder.Append(Environment.NewLine + "Structure Length         : " + StructLength.GetStructLength(this));
-            builder.Append(Environment.NewLine + "Computed Data Length     : " + base.ComputeLength());
+            builder.Append(Environment.NewLine + "Structure Length         : " + DataLength);
+            builder.Append(Environment.NewLine + "Computed Data Length     : " + DataLength);
             builder.Append(Environment.NewLine);
             // This reads the item bytes, so it fails when no items are held.
             builder.Append(Environment.NewLine + "No of Records              : " + this.NoOfRecords);

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Text;
 using Pelralix.TradeTiger.Global;
-using TT_Common.TT_Utilities;
 
 namespace Pelralix.TradeTiger.TradeTigerLayer
 {
@@ -72,10 +71,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         public string DisplayLotType
         {
-            get { return StringDataType.Decoder.GetString(this._displayLotType).Trim('\0'); }
+            get { return Encoding.ASCII.GetString(this._displayLotType).Trim('\0'); }
             // The text is fitted to the fixed DisplayLotTypeLength width so the record keeps its
             // size.
-            set { this._displayLotType = Utility.STB(value, this.DisplayLotTypeLength); }
+            set { this._displayLotType = APIConstants.GetPreciseArrayForString(value, this.DisplayLotTypeLength); }
 
         }
 
@@ -87,11 +86,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         public string ExpiryDate
         {
-            get { return StringDataType.Decoder.GetString(this._expDate).Trim('\0'); }
+            get { return Encoding.ASCII.GetString(this._expDate).Trim('\0'); }
 
             set
             {
-                this._expDate = Utility.STB(value, this.ExpiryDateLength);
+                this._expDate = APIConstants.GetPreciseArrayForString(value, this.ExpiryDateLength);
             }
         }
 
@@ -120,8 +119,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         public string LotType
         {
-            get { return StringDataType.Decoder.GetString(this._lotType).Trim('\0'); }
-            set { this._lotType = Utility.STB(value, this.LotTypeLength); }
+            get { return Encoding.ASCII.GetString(this._lotType).Trim('\0'); }
+            set { this._lotType = APIConstants.GetPreciseArrayForString(value, this.LotTypeLength); }
         }
 
         public short LotTypeLength
@@ -176,14 +175,14 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 int pos = 0;
                 // With the fixed widths, the commodity fields add 4+20+15+4+10+4+4 = 61 bytes to
                 // the prefix, scrip code, scrip name and reserved bytes.
-                int tempLength = this.StructLength + this.ScripCodeLength + this.ScripNameLength + this.DisplayLength + this.DisplayLotTypeLength + this.ExpiryDateLength + this.LotSizeLength + this.LotTypeLength + this.MultiplerLength + this.PriceTickLength + this.ReservedLength;
+                int tempLength = this.DataLengthsLength + this.ScripCodeLength + this.ScripNameLength + this.DisplayLength + this.DisplayLotTypeLength + this.ExpiryDateLength + this.LotSizeLength + this.LotTypeLength + this.MultiplerLength + this.PriceTickLength + this.ReservedLength;
                 // Convert.ToInt16 throws OverflowException above 32767, which is caught and
                 // reported, and null is returned.
-                this.UDataLength = Convert.ToInt16(tempLength);
+                this.DataLength = Convert.ToInt16(tempLength);
 
                 ExchangeStruct = new byte[tempLength];
-                System.Buffer.BlockCopy(BitConverter.GetBytes(tempLength), 0, ExchangeStruct, pos, this.StructLength);
-                pos = pos + this.StructLength;
+                System.Buffer.BlockCopy(BitConverter.GetBytes(tempLength), 0, ExchangeStruct, pos, this.DataLengthsLength);
+                pos = pos + this.DataLengthsLength;
 
                 // The order here must match ByteToStruct byte for byte; moving one field shifts
                 // every later offset.
@@ -227,7 +226,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                ReportError.SendErrorReport(GeneralEvents.Reference, null, " | Exception occurred while marshalling of class member | " + ex.StackTrace + " | " + ex.Message);
+                GeneralEvents.Reference.RaiseOnLogger(null, " | Exception occurred while marshalling of class member | " + ex.StackTrace + " | " + ex.Message);
             }
 
             return null;
@@ -246,34 +245,34 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // The length prefix is stored but not used to bound the reads below.
                 this.dataLength = BitConverter.ToInt32(ByteStructure, pos);
 
-                pos = pos + this.StructLength;
-                this.scripCode = Utility.BCopy(ByteStructure, pos, this.ScripCodeLength);
+                pos = pos + this.DataLengthsLength;
+                this.scripCode = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, this.ScripCodeLength);
                 pos = pos + this.ScripCodeLength;
-                this.scripName = Utility.BCopy(ByteStructure, pos, this.ScripNameLength);
+                this.scripName = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, this.ScripNameLength);
                 pos = pos + this.ScripNameLength;
                 // The four-byte integers are read in the machine's byte order, as BitConverter
                 // uses it on both sides.
-                this._displayLotSize = Utility.BCopy(ByteStructure, pos, this.DisplayLength);
+                this._displayLotSize = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, this.DisplayLength);
                 pos = pos + this.DisplayLength;
-                this._displayLotType = Utility.BCopy(ByteStructure, pos, this.DisplayLotTypeLength);
+                this._displayLotType = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, this.DisplayLotTypeLength);
                 pos = pos + this.DisplayLotTypeLength;
-                this._expDate = Utility.BCopy(ByteStructure, pos, this.ExpiryDateLength);
+                this._expDate = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, this.ExpiryDateLength);
                 pos = pos + this.ExpiryDateLength;
-                this._lotSize = Utility.BCopy(ByteStructure, pos, this.LotSizeLength);
+                this._lotSize = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, this.LotSizeLength);
                 pos = pos + this.LotSizeLength;
-                this._lotType = Utility.BCopy(ByteStructure, pos, this.LotTypeLength);
+                this._lotType = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, this.LotTypeLength);
                 pos = pos + this.LotTypeLength;
-                this._multiplier = Utility.BCopy(ByteStructure, pos, this.MultiplerLength);
+                this._multiplier = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, this.MultiplerLength);
                 pos = pos + this.MultiplerLength;
-                this._priceTick = Utility.BCopy(ByteStructure, pos, this.PriceTickLength);
+                this._priceTick = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, this.PriceTickLength);
                 pos = pos + this.PriceTickLength;
-                this.reserved = Utility.BCopy(ByteStructure, pos, this.ReservedLength);
+                this.reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, this.ReservedLength);
             }
             catch (Exception ex)
             {
                 // Errors are only logged, so fields after the failing one keep their earlier
                 // values.
-                LogManager.WriteException(ErrorLocation.ToString(), ex.ToString());
+                GeneralEvents.Reference.RaiseOnException(System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
 
@@ -284,7 +283,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override string GetStructInfo()
         {
             StringBuilder info = new StringBuilder();
-            info.Append("Length=" + this.StructLength);
+            info.Append("Length=" + this.DataLengthsLength);
             info.Append("||Data Length=" + this.ScripCode);
             info.Append("|");
             return info.ToString();
@@ -297,7 +296,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override string ToString()
         {
             StringBuilder sb = new StringBuilder();
-            sb.Append("DataLengthMember=" + this.StructLength);
+            sb.Append("DataLengthMember=" + this.DataLengthsLength);
             sb.Append("||ScripCode=" + this.ScripCode);
             sb.Append("||ScripName=" + this.ScripName);
             sb.Append("||DisplayLotSize=" + this.DisplayLotSize);

@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         public CommodityLimitReportParent(byte[] data)
         {
-            SharedFunctions.Instance.CopyStructure(this, data);
+            this.ByteToStruct(data);
         }
 
         public CommodityLimitReport[] CommodityLimitReportResponseItems
@@ -24,7 +24,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get
             {
                 CommodityLimitReport commodityLimitReportPref = new CommodityLimitReport();
-                int itemsize = SharedFunctions.Instance.ByteToInteger(this.commodityLimitReportResponse, 0);
+                int itemsize = BitConverter.ToInt32(this.commodityLimitReportResponse, 0);
                 int itemscount = CommodityLimitReportResponseLength / itemsize;
                 CommodityLimitReport[] commodityLimitReportResponse = new CommodityLimitReport[itemscount];
                 for (int i = 0; i < itemscount; i++)
@@ -32,12 +32,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     try
                     {
                         byte[] temp = new byte[CommodityLimitReportResponseLength / itemscount];
-                        SharedFunctions.Instance.CopyByte(this.commodityLimitReportResponse, (i * itemsize), temp, 0, itemsize);
+                        Buffer.BlockCopy(this.commodityLimitReportResponse, (i * itemsize), temp, 0, itemsize);
                         commodityLimitReportResponse[i] = new CommodityLimitReport(temp);
                     }
                     catch (Exception ex)
                     {
-                        SharedFunctions.Instance.WriteToErrorLog(GeneralEvents.Reference, null, "Exception:" + ex.Message + " - " + ex.StackTrace);
+                        GeneralEvents.Reference.RaiseOnLogger(null, "Exception:" + ex.Message + " - " + ex.StackTrace);
                     }
                 }
 
@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     for (int i = 0; i < value.Length; i++)
                     {
-                        byte[] temp_struct = SharedFunctions.Instance.CopyStructureToBytes(value[i]);
+                        byte[] temp_struct = value[i].StructToByte();
                         aabStream.Write(temp_struct, 0, temp_struct.Length);
                     }//End of for (int i = 0; i < value.Length; i++).
                     commodityLimitReportResponse = aabStream.ToArray();
@@ -86,11 +86,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return SharedFunctions.Instance.ByteToInt32(recordCount, 0);
+                return BitConverter.ToInt32(recordCount, 0);
             }
             set
             {
-                recordCount = SharedFunctions.Instance.IntegerToByte(value);
+                recordCount = BitConverter.GetBytes(value);
             }
         }//***End of property RecordCount.
 
@@ -101,25 +101,25 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             try
             {
                 index = 0;
-                dataLength = SharedFunctions.Instance.SizeOf(this) + 2 + CommodityLimitReportResponseLength + RecordCountLength + ReservedLength;
+                dataLength = DataLengthsLength + 2 + CommodityLimitReportResponseLength + RecordCountLength + ReservedLength;
                 ExchangeStruct = new byte[dataLength];
-                SharedFunctions.Instance.CopyByte(SharedFunctions.Instance.IntegerToByte(dataLength), 0, ExchangeStruct, index, SharedFunctions.Instance.SizeOf(this));
-                index += SharedFunctions.Instance.SizeOf(this);
-                SharedFunctions.Instance.CopyByte(SharedFunctions.Instance.InT16ToByte(Mode), 0, ExchangeStruct, index, 2);
+                Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, index, DataLengthsLength);
+                index += DataLengthsLength;
+                Buffer.BlockCopy(BitConverter.GetBytes(TransCode), 0, ExchangeStruct, index, 2);
                 index += 2;
                 if (recordCount != null)
-                    SharedFunctions.Instance.CopyByte(recordCount, 0, ExchangeStruct, index, RecordCountLength);
+                    Buffer.BlockCopy(recordCount, 0, ExchangeStruct, index, RecordCountLength);
                 index += RecordCountLength;
-                SharedFunctions.Instance.CopyByte(commodityLimitReportResponse, 0, ExchangeStruct, index, CommodityLimitReportResponseLength);
+                Buffer.BlockCopy(commodityLimitReportResponse, 0, ExchangeStruct, index, CommodityLimitReportResponseLength);
                 index += CommodityLimitReportResponseLength;
                 if (reserved != null)
-                    SharedFunctions.Instance.CopyByte(reserved, 0, ExchangeStruct, index, ReservedLength);
+                    Buffer.BlockCopy(reserved, 0, ExchangeStruct, index, ReservedLength);
                 index += ReservedLength;
                 tempByteStructure = ExchangeStruct;
             }//***End of try.
             catch (Exception ex)
             {
-                SharedFunctions.Instance.WriteToErrorLog(GeneralEvents.Reference, null, "Exception:" + ex.Message + " - " + ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(null, "Exception:" + ex.Message + " - " + ex.StackTrace);
                 return null;
             }//***End of catch.
             return tempByteStructure;
@@ -130,11 +130,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             try
             {
                 int index = 0;
-                dataLength = SharedFunctions.Instance.ByteToInteger(ByteStructure, index);
-                index += SharedFunctions.Instance.SizeOf(this);
-                RecordCount = SharedFunctions.Instance.ByteToInt32(ByteStructure, index);
+                dataLength = BitConverter.ToInt32(ByteStructure, index);
+                index += DataLengthsLength;
+                RecordCount = BitConverter.ToInt32(ByteStructure, index);
                 index += 2;
-                recordCount = SharedFunctions.Instance.CopyByte(ByteStructure, index, RecordCountLength);
+                recordCount = APIConstants.GetByteArrayFromStructure(ByteStructure, index, RecordCountLength);
                 index += RecordCountLength;
                 CommodityLimitReport responseCommodityLimitReportResponse = new CommodityLimitReport();
                 if (RecordCount < 0 || (long)RecordCount * responseCommodityLimitReportResponse.DataLength > ByteStructure.Length - index)
@@ -142,16 +142,16 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 this.commodityLimitReportResponse = new byte[RecordCount * responseCommodityLimitReportResponse.DataLength];
                 for (int i = 0; i < RecordCount; i++)
                 {
-                    SharedFunctions.Instance.CopyByte(ByteStructure, index, this.commodityLimitReportResponse, (i) * responseCommodityLimitReportResponse.DataLength, responseCommodityLimitReportResponse.DataLength);
+                    Buffer.BlockCopy(ByteStructure, index, this.commodityLimitReportResponse, (i) * responseCommodityLimitReportResponse.DataLength, responseCommodityLimitReportResponse.DataLength);
                     index += responseCommodityLimitReportResponse.DataLength;
 
                 }//End of for int i.
-                reserved = SharedFunctions.Instance.CopyByte(ByteStructure, index, ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, index, ReservedLength);
                 index += ReservedLength;
             }//***End of try.
             catch (Exception ex)
             {
-                SharedFunctions.Instance.LogError(SharedFunctions.Instance.GetSourceCode(), ex.ToString());
+                GeneralEvents.Reference.RaiseOnException(System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }//***End of catch.
         }//***End of method ByteToStruct.
 
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             StringBuilder fileContent = new StringBuilder();
             fileContent.Append(base.ToString());//message with Name of thsi Class.
             fileContent.Append("\t\t" + "Value Of " + "dataLength" + " : " + DataLength);//message displaying the value of property dataLength.
-            fileContent.Append("\t\t" + "Value Of " + "commodityLimitReportResponse_Length" + " : " + Mode);
+            fileContent.Append("\t\t" + "Value Of " + "commodityLimitReportResponse_Length" + " : " + TransCode);
             fileContent.Append("\t\t" + "Value Of " + "recordCount" + " : " + RecordCount);
             fileContent.Append("\t\t" + "Value Of " + "commodityLimitReportResponse" + " : " + "");
             if (CommodityLimitReportResponseItems != null && CommodityLimitReportResponseItems.Length > 0)
@@ -168,20 +168,20 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             fileContent.Append("\n");
             fileContent.Append("\t\t" + "Value Of " + "reserved" + " : " + "\n");
             if (reserved != null)
-                fileContent.Append(SharedFunctions.Instance.ByteArrayToString(reserved));
+                fileContent.Append(Encoding.ASCII.GetString(reserved));
             return fileContent.ToString();
         }
 
         private int GetCommodityLimitReportResponseRecordCount()
         {
-            return CommodityLimitReportResponseLength / SharedFunctions.Instance.ByteToInteger(commodityLimitReportResponse, 0);
+            return CommodityLimitReportResponseLength / BitConverter.ToInt32(commodityLimitReportResponse, 0);
         }
 
         public override string GetStructInfo()
         {
             StringBuilder fileContent = new StringBuilder();
             fileContent.Append("\t\t" + "Value Of " + "dataLength" + " : " + DataLength);//message displaying the value of property dataLength.
-            fileContent.Append("\t\t" + "Value Of " + "mode" + " : " + Mode);//message displaying the value of property Mode.
+            fileContent.Append("\t\t" + "Value Of " + "mode" + " : " + TransCode);//message displaying the value of property Mode.
             fileContent.Append("\n");
             fileContent.Append("\t\t" + "CommodityLimitReportResponse Count : " + GetCommodityLimitReportResponseRecordCount());
             fileContent.Append("\n");

@@ -71,12 +71,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 case "BANKNIFTY":
                 case "NIFTY":
                 
-                    double value3 = Utilities.ToDouble(values[1].ToString()) / 10000;
+                    double value3 = System.Convert.ToDouble(values[1].ToString()) / 10000;
                     // G29 keeps up to 29 significant digits and drops trailing zeros, so 123.40
                     // shows as 123.4.
                     return value3.ToString("G29");
             }
-            double value = Utilities.ToDouble(values[1].ToString()) / 100;
+            double value = System.Convert.ToDouble(values[1].ToString()) / 100;
             return value.ToString("G29");
         }
         public object[] ConvertBack(object value, Type[] targetType, object parameter,
@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            double value2 = Utilities.ToDouble(value.ToString()) / 100;
+            double value2 = System.Convert.ToDouble(value.ToString()) / 100;
             return value2.ToString("G29");
         }
 

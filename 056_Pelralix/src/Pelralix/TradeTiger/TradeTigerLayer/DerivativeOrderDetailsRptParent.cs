@@ -176,13 +176,13 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             try
             {
                 int currentPos = 0;
-                dataLength = GetStructLength() + sizeof(Int16) + DerivativeOrderDetailsReportResponseLength + RecordCountLength + ReservedLength;
+                dataLength = DataLengthsLength + sizeof(Int16) + DerivativeOrderDetailsReportResponseLength + RecordCountLength + ReservedLength;
                 ExchangeStruct = new byte[dataLength];
 
-                // Only GetStructLength() bytes of the total length are written. The total is Int32
+                // Only DataLengthsLength bytes of the total length are written. The total is Int32
                 // here, so the prefix width must not be more than four.
-                Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, currentPos, GetStructLength());
-                currentPos += GetStructLength();
+                Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, currentPos, DataLengthsLength);
+                currentPos += DataLengthsLength;
 
                 // This writes DataLength, the base property, and not the local sum. The two can
                 // differ if the base class keeps its own value.
@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception exception)
             {
-                Pelralix.TradeTiger.Global.GeneralEvents.RaiseEventLog(Pelralix.TradeTiger.Global.GeneralEvents.Reference, null, "Error occured in DerivativeOrderDetailRecordStruct.cs :: StructToByte - Error: " + exception.Message + "ErrorCode: " + exception.StackTrace);
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseOnLogger(null, "Error occured in DerivativeOrderDetailRecordStruct.cs :: StructToByte - Error: " + exception.Message + "ErrorCode: " + exception.StackTrace);
             }
 
             return null;
@@ -232,10 +232,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             try
             {
                 int currentPos = 0;
-                // The prefix is read as four bytes whatever GetStructLength() returns, so the two
+                // The prefix is read as four bytes whatever DataLengthsLength returns, so the two
                 // must agree.
                 dataLength = BitConverter.ToInt32(ByteStructure, currentPos);
-                currentPos += GetStructLength();
+                currentPos += DataLengthsLength;
 
                 // The count comes from the two bytes after the prefix, and the loop below uses it.
                 // The four-byte recordCount read next overwrites the backing field, so RecordCount
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 RecordCount = BitConverter.ToInt16(ByteStructure, currentPos);
                 currentPos += sizeof(Int16);
 
-                recordCount = ArrayCopy(ByteStructure, currentPos, RecordCountLength);
+                recordCount = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, RecordCountLength);
                 currentPos += RecordCountLength;
 
                 DerivativeOrderDetailsReport item = new DerivativeOrderDetailsReport();
@@ -260,12 +260,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     currentPos += item.ExchangeStruct.Length;
                 }
 
-                reserved = ArrayCopy(ByteStructure, currentPos, ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, ReservedLength);
                 currentPos += ReservedLength;
             }
             catch (Exception exception)
             {
-                Pelralix.TradeTiger.Global.GeneralEvents.RaiseEventLog(Pelralix.TradeTiger.Global.GeneralEvents.Reference, exception.ToString());
+                Pelralix.TradeTiger.Global.GeneralEvents.Reference.RaiseOnLogger(null, exception.ToString());
             }
         }
 
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
 
             System.Text.StringBuilder builder = new System.Text.StringBuilder();
-            builder.Append("Length            : ").Append(GetStructLength().ToString()).AppendLine();
+            builder.Append("Length            : ").Append(DataLengthsLength.ToString()).AppendLine();
             builder.Append("DataLength        : ").Append(DataLength.ToString()).AppendLine();
             builder.Append("RecordCount       : ").Append(RecordCount.ToString()).AppendLine();
 
@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             builder.Append("Reserved          : ").AppendLine();
             if (reserved != null)
-                builder.Append(GetReserved()).AppendLine();
+                builder.Append(Reserved).AppendLine();
 
             return builder.ToString();
         }
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override string GetStructInfo()
         {
             System.Text.StringBuilder builder = new System.Text.StringBuilder();
-            builder.Append("Struct Length     : ").Append(GetStructLength().ToString()).AppendLine();
+            builder.Append("Struct Length     : ").Append(DataLengthsLength.ToString()).AppendLine();
             builder.Append("Struct DataLength : ").Append(DataLength.ToString()).AppendLine();
 
             builder.Append("Reserved          : ").AppendLine();

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using Pelralix.TradeTiger.Global;
 using System.IO;
-using TT_Common.TT_Utilities;
 
 namespace Pelralix.TradeTiger.TradeTigerLayer
 {
@@ -50,7 +49,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     byte[] itemBuffer = new byte[this.DerivativeOrdrRptResponseLength / itemsCount];
                     System.Buffer.BlockCopy(_derOrdrRpt, i * structLen, itemBuffer, 0, structLen);
-                    details[i] = itemBuffer;
+                    details[i] = new DerivativeOrdrRptResponse(itemBuffer);
                 }
                 return details;
             }
@@ -113,11 +112,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 int pos = 0;
                 // The two bytes are the service type; this total is also the length prefix written
                 // at offset 0.
-                this.dataLength = this.StructLength + 2 + DerivativeOrdrRptResponseLength + RecordCountLength + ReservedLength;
+                this.dataLength = this.DataLengthsLength + 2 + DerivativeOrdrRptResponseLength + RecordCountLength + ReservedLength;
                 ExchangeStruct = new byte[this.dataLength];
-                System.Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, pos, this.StructLength);
-                pos = pos + this.StructLength;
-                System.Buffer.BlockCopy(BitConverter.GetBytes(this.ServiceType), 0, ExchangeStruct, pos, 2);
+                System.Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, pos, this.DataLengthsLength);
+                pos = pos + this.DataLengthsLength;
+                System.Buffer.BlockCopy(BitConverter.GetBytes(this.TransCode), 0, ExchangeStruct, pos, 2);
                 pos = pos + 2;
                 if (_recordCount != null)
                 {
@@ -137,7 +136,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                LogManager.WriteError(ErrorLocation.ToString(), ex);
+                GeneralEvents.Reference.RaiseOnException(System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
 
             return null;
@@ -150,13 +149,13 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 int pos = 0;
                 this.dataLength = BitConverter.ToInt32(ByteStructure, pos);
-                pos = pos + this.StructLength;
-                this.ServiceType = BitConverter.ToInt16(ByteStructure, pos);
+                pos = pos + this.DataLengthsLength;
+                this.TransCode = BitConverter.ToInt16(ByteStructure, pos);
                 pos = pos + 2;
-                this._recordCount = Utility.BCopy(ByteStructure, pos, RecordCountLength);
+                this._recordCount = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, RecordCountLength);
                 pos = pos + RecordCountLength;
                 DerivativeOrdrRptResponse derOrdrRpt = new DerivativeOrdrRptResponse();
-                int itemLength = GetStructLength(derOrdrRpt);
+                int itemLength = derOrdrRpt.DataLength;
                 // The product is worked out in long so that overflow cannot get past the check
                 // against the bytes left.
                 if (RecordCount < 0 || (long)RecordCount * itemLength > (long)ByteStructure.Length - pos)
@@ -165,19 +164,19 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 // The record size comes from an empty item's GetStructLength, not from the record
                 // prefixes.
-                _derOrdrRpt = new byte[RecordCount * GetStructLength(derOrdrRpt)];
+                _derOrdrRpt = new byte[RecordCount * derOrdrRpt.DataLength];
                 for (int i = 0; i < RecordCount; i++)
                 {
-                    Buffer.BlockCopy(ByteStructure, pos, _derOrdrRpt, i * GetStructLength(derOrdrRpt), GetStructLength(derOrdrRpt));
-                    pos = pos + GetStructLength(derOrdrRpt);
+                    Buffer.BlockCopy(ByteStructure, pos, _derOrdrRpt, i * derOrdrRpt.DataLength, derOrdrRpt.DataLength);
+                    pos = pos + derOrdrRpt.DataLength;
                 }
-                reserved = Utility.BCopy(ByteStructure, pos, ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, ReservedLength);
                 pos = pos + ReservedLength;
             }
             catch (Exception ex)
             {
                 // Failures are only logged, so the object can be left partly filled.
-                LogManager.WriteException(ErrorLocation.ToString(), ex.ToString());
+                GeneralEvents.Reference.RaiseOnException(System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
 
@@ -185,8 +184,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder stringStruct = new StringBuilder();
 
-            stringStruct.Append("Length=" + this.StructLength);
-            stringStruct.Append("||ServiceType=" + this.ServiceType);
+            stringStruct.Append("Length=" + this.DataLengthsLength);
+            stringStruct.Append("||ServiceType=" + this.TransCode);
             stringStruct.Append("||RecordCount=" + this.RecordCount);
             stringStruct.Append("||derivativeOrdrRptResponseItems=");
             if (this.derivativeOrdrRptResponseItems != null && this.derivativeOrdrRptResponseItems.Length > 0)
@@ -197,7 +196,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             stringStruct.Append("|");
             if (reserved != null)
             {
-                stringStruct.Append(this.GetReservedString());
+                stringStruct.Append(this.Reserved);
             }
             return stringStruct.ToString();
         }
@@ -224,8 +223,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder info = new StringBuilder();
 
-            info.Append("Length=" + this.StructLength);
-            info.Append("||ServiceType=" + this.ServiceType);
+            info.Append("Length=" + this.DataLengthsLength);
+            info.Append("||ServiceType=" + this.TransCode);
             info.Append("|");
             info.Append("||From Derivative Count=" + this.derivativeOrdrRptResponseCount());
             info.Append("|");

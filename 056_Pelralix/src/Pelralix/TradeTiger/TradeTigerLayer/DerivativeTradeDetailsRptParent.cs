@@ -129,12 +129,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 int length = 0;
                 // The total size counts its own length prefix. For example, with 600 bytes of
-                // records the size is DataLengthLength + 2 + 4 + 600 + ReservedLength.
-                this.dataLength = this.DataLengthLength + 2 + this.RecordCountLength + this.DerivativeTradeDetailsReportResponseLength + ReservedLength;
+                // records the size is DataLengthsLength + 2 + 4 + 600 + ReservedLength.
+                this.dataLength = this.DataLengthsLength + 2 + this.RecordCountLength + this.DerivativeTradeDetailsReportResponseLength + ReservedLength;
                 ExchangeStruct = new byte[this.dataLength];
-                Buffer.BlockCopy(BitConverter.GetBytes(this.dataLength), 0, ExchangeStruct, length, this.DataLengthLength);
-                length = length + this.DataLengthLength;
-                Buffer.BlockCopy(BitConverter.GetBytes(this.StructCode), 0, ExchangeStruct, length, 2);
+                Buffer.BlockCopy(BitConverter.GetBytes(this.dataLength), 0, ExchangeStruct, length, this.DataLengthsLength);
+                length = length + this.DataLengthsLength;
+                Buffer.BlockCopy(BitConverter.GetBytes(this.TransCode), 0, ExchangeStruct, length, 2);
                 length = length + 2;
                 // An unset record count leaves four zero bytes, because the new array is
                 // zero-filled.
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.GeneralExceptionMessage(null, "ClassCast: Order: " + ex.Source + " -- " + ex.Message);
+                GeneralEvents.Reference.RaiseOnLogger(null, "ClassCast: Order: " + ex.Source + " -- " + ex.Message);
             }
             return null;
         }
@@ -171,30 +171,30 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 int length = 0;
                 this.dataLength = BitConverter.ToInt32(ByteStructure, length);
-                length = length + this.DataLengthLength;
-                this.StructCode = BitConverter.ToInt16(ByteStructure, length);
+                length = length + this.DataLengthsLength;
+                this.TransCode = BitConverter.ToInt16(ByteStructure, length);
                 length = length + 2;
-                this.recordCount = Helper.RetrieveBytes(ByteStructure, length, this.RecordCountLength);
+                this.recordCount = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.RecordCountLength);
                 length = length + this.RecordCountLength;
 
                 DerivativeTradeDetailsReport derivativeTradeDetailsReport = new DerivativeTradeDetailsReport();
                 // Here the record size comes from StructSize(), not from the leading Int32 that
                 // the item getter divides by.
-                derivativeTradeDetailsReportResponseItems = new byte[this.RecordCount * derivativeTradeDetailsReport.StructSize()];
+                derivativeTradeDetailsReportResponseItems = new byte[this.RecordCount * derivativeTradeDetailsReport.DataLength];
                 // A count of zero or less copies nothing and leaves an empty block.
                 for (int i = 0; i < this.RecordCount; i++)
                 {
-                    Buffer.BlockCopy(ByteStructure, length, derivativeTradeDetailsReportResponseItems, i * derivativeTradeDetailsReport.StructSize(), derivativeTradeDetailsReport.StructSize());
-                    length = length + derivativeTradeDetailsReport.StructSize();
+                    Buffer.BlockCopy(ByteStructure, length, derivativeTradeDetailsReportResponseItems, i * derivativeTradeDetailsReport.DataLength, derivativeTradeDetailsReport.DataLength);
+                    length = length + derivativeTradeDetailsReport.DataLength;
                 }
                 // The reserved bytes start right after the last record, so a wrong record count
                 // shifts this read.
-                this.reserved = Helper.RetrieveBytes(ByteStructure, length, this.ReservedLength);
+                this.reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.ReservedLength);
                 length += this.ReservedLength;
             }
             catch (Exception ex)
             {
-                BusinessLayerException.SystemException("", ex);
+                GeneralEvents.Reference.RaiseOnException("", ex);
             }
         }
 
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             StringBuilder sb = new StringBuilder();
             sb.Append(base.ToString());
             sb.Append("DataLength: " + this.DataLength);
-            sb.Append("StructCode: " + this.StructCode);
+            sb.Append("StructCode: " + this.TransCode);
             sb.Append("RecordCount: " + this.RecordCount);
             sb.Append("DerivativeTradeDetailsReportResponseItems: ");
             if (this.DerivativeTradeDetailsReportResponseItems != null)
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder sb = new StringBuilder();
             sb.Append("DataLength: " + this.DataLength);
-            sb.Append("StructCode: " + this.StructCode);
+            sb.Append("StructCode: " + this.TransCode);
             sb.Append("Exchange: ");
             sb.Append("RecordCount: " + this.getRecordCount());
             sb.Append("Reserved:");

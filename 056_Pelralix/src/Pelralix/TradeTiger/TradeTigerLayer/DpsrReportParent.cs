@@ -24,7 +24,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public DpsrReportParent(byte[] data)
         {
-            StructToByte(data);
+            ByteToStruct(data);
         }
         public DPSRReport[] DPSRReportResponseItems
         {
@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     // when the buffer is an exact multiple of it.
                     byte[] recordInbytes = new byte[DpsrReportResponseLength / totalRecords];
                     Buffer.BlockCopy(_DPSRReportResponse, (recordCount * itemLength), recordInbytes, 0, itemLength);
-                    DPSRReportItems[recordCount] = recordInbytes.ToDPSRReport();
+                    DPSRReportItems[recordCount] = new DPSRReport(recordInbytes);
                 }
                 return DPSRReportItems;
             }
@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     for (int i = 0; i < value.Length; i++)
                     {
-                        byte[] temp = value[i].ToByte();
+                        byte[] temp = value[i].StructToByte();
                         ms.Write(temp, 0, temp.Length);
                     }
                     _DPSRReportResponse = ms.ToArray();
@@ -114,17 +114,17 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // Total size is the 4-byte length prefix, the message type, the record count, the
                 // record bytes and the reserved block. This total is also written as the first
                 // field.
-                dataLength = sizeOfMessageType + CustomLength + RecordCountLength + DpsrReportResponseLength + ReservedLength;
+                dataLength = DataLengthsLength + sizeof(short) + RecordCountLength + DpsrReportResponseLength + ReservedLength;
                 ExchangeStruct = new byte[dataLength];
 
                 //Copy Data Length as first field in exchangestruct
-                Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, offSet, sizeOfMessageType);
-                offSet += sizeOfMessageType;
+                Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, offSet, DataLengthsLength);
+                offSet += DataLengthsLength;
 
-                //Copy MessageType as second Field in exchangestruct
+                //Copy TransCode as second Field in exchangestruct
 
-                Buffer.BlockCopy(BitConverter.GetBytes(MessageType), 0, ExchangeStruct, offSet, CustomLength);
-                offSet += CustomLength;
+                Buffer.BlockCopy(BitConverter.GetBytes(TransCode), 0, ExchangeStruct, offSet, sizeof(short));
+                offSet += sizeof(short);
 
                 // An unset count is left as zero bytes on the wire, but its slot is still skipped
                 // so later fields stay at fixed offsets.
@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseEventLog("DpsrReportResponse -> StructToByte() " + ex.Message + " " + ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(null, "DpsrReportResponse -> StructToByte() " + ex.Message + " " + ex.StackTrace);
             }
 
 
@@ -163,12 +163,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 int pos = 0;
 
                 dataLength = BitConverter.ToInt32(ByteStructure, pos);
-                pos += sizeOfMessageType;
+                pos += DataLengthsLength;
 
-                MessageType = BitConverter.ToInt16(ByteStructure, pos);
+                TransCode = BitConverter.ToInt16(ByteStructure, pos);
                 pos += 2;
 
-                _RecordCount = ByteStructure.Extract(pos, 4);
+                _RecordCount = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, 4);
                 pos += 4;
 
                 DPSRReport dpsrReportType = new DPSRReport();
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
           
                 // The reserved block is read from right after the last record, so its position
                 // shifts with the record count.
-                reserved = ByteStructure.Extract(pos, ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, ReservedLength);
                 pos += ReservedLength;
              
 
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 // Parse errors are handed to the handler instead of thrown, so fields after the
                 // failing one keep their earlier values.
-                GeneralEvents.HandleException("DpsrResponse -> ByteToStruct()", ex);
+                GeneralEvents.Reference.RaiseOnException("DpsrResponse -> ByteToStruct()", ex);
             }
         }
 
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             StringBuilder sb = new StringBuilder();
             sb.Append(base.ToString());
             sb.Append("dataLength :").Append(dataLength);
-            sb.Append(",MessageType : ").Append(MessageType);
+            sb.Append(",TransCode : ").Append(TransCode);
             sb.Append(",RecordCount : ").Append(RecordCount);
             sb.Append("DPSRResponseItems :");
             // Each access to the items property decodes every record again. Only the first record
@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             sb.Append("reserved :");
             if (reserved != null)
             {
-                sb.Append(reserved.ByteArrayToHexaDecimalConverter());
+                sb.Append(BitConverter.ToString(reserved));
             }
 
             return sb.ToString();
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder sbnew = new StringBuilder();
             sbnew.Append("Size:").Append(dataLength);
-            sbnew.Append(",MessageType:").Append(MessageType);
+            sbnew.Append(",TransCode:").Append(TransCode);
             sbnew.Append(" ");
             sbnew.Append(",RecordCount:").Append(EachDPSRReport());
             sbnew.Append(",");

@@ -801,18 +801,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 				// up to BuySell) + 8 × 4 (quantities and prices) + 5 + 25 + 10 + 30 + 250 (GTD to
 				// error text) + 5 × 4 (trailing to lower price). Adding a field means adding its
 				// width here and writing it at the matching place below.
-				num2 = this.DataLengthLength + 2 + this.ExchangeCodeLength + this.AckCodeLength + this.MsgLengthLength + this.PelralixOrderIDLength + this.ExchangeOrderIDLength + this.ExchangeDateTimeLength + this.TradeIDLength + this.CustomerIDLength + this.PelralixScripCodeLength + this.BuySellLength + this.OrderQtyLength + this.RemainingQtyLength + this.TradeQtyLength + this.DisclosdQtyLength + this.DisclosdRemainingQtyLength + this.OrderPriceLength + this.TriggerPriceLength + this.TradePriceLength + this.ExchangeGTDLength + this.ExchangeGTDDateLength + this.ChannelCodeLength + this.ChannelUserLength + this.ErrorMessageLength + this.OrderTrailingPriceLength + this.OrderTargetPriceLength + this.UpperPriceLength + this.ChildSLPriceLength + this.LowerPriceLength + this.ReservedLength;
+				num2 = this.DataLengthsLength + 2 + this.ExchangeCodeLength + this.AckCodeLength + this.MsgLengthLength + this.PelralixOrderIDLength + this.ExchangeOrderIDLength + this.ExchangeDateTimeLength + this.TradeIDLength + this.CustomerIDLength + this.PelralixScripCodeLength + this.BuySellLength + this.OrderQtyLength + this.RemainingQtyLength + this.TradeQtyLength + this.DisclosdQtyLength + this.DisclosdRemainingQtyLength + this.OrderPriceLength + this.TriggerPriceLength + this.TradePriceLength + this.ExchangeGTDLength + this.ExchangeGTDDateLength + this.ChannelCodeLength + this.ChannelUserLength + this.ErrorMessageLength + this.OrderTrailingPriceLength + this.OrderTargetPriceLength + this.UpperPriceLength + this.ChildSLPriceLength + this.LowerPriceLength + this.ReservedLength;
 				// The computed total is stored as the data length, so the length prefix always
 				// matches the buffer built here.
 				this.dataLength = Convert.ToInt32(num2.ToString());
 				this.ExchangeStruct = new byte[num2];
 				// The length prefix is written first, using the machine byte order of
 				// BitConverter.
-				Array.Copy(BitConverter.GetBytes(num2), 0, this.ExchangeStruct, num, this.DataLengthLength);
-				num += this.DataLengthLength;
+				Array.Copy(BitConverter.GetBytes(num2), 0, this.ExchangeStruct, num, this.DataLengthsLength);
+				num += this.DataLengthsLength;
 				// The message code takes exactly 2 bytes after the length prefix. ByteToStruct
 				// skips the same 2 bytes, so the two widths have to change together.
-				Array.Copy(BitConverter.GetBytes(this.MessageCode), 0, this.ExchangeStruct, num, 2);
+				Array.Copy(BitConverter.GetBytes(this.TransCode), 0, this.ExchangeStruct, num, 2);
 				num += 2;
 				// A field that was never set is skipped, but the offset still moves past it. Its
 				// slot stays zero-filled, so every later field keeps its fixed position.
@@ -967,7 +967,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			}
 			catch (Exception ex)
 			{
-				GeneralEvents.Reference.WriteLog(null, "EchangeOrderConfirmation" + ex.Message + ": " + ex.StackTrace);
+				GeneralEvents.Reference.RaiseOnLogger(null, "EchangeOrderConfirmation" + ex.Message + ": " + ex.StackTrace);
 				return null;
 			}
 			return totalLength;
@@ -986,8 +986,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 				// The stored data length is taken from the input as is. It is not checked against
 				// the real array length.
 				this.dataLength = BitConverter.ToInt32(ByteStructure, num);
-				num += this.DataLengthLength;
-				this.MessageCode = BitConverter.ToInt16(ByteStructure, num);
+				num += this.DataLengthsLength;
+				this.TransCode = BitConverter.ToInt16(ByteStructure, num);
 				num += 2;
 				// Each SubBytes call copies the bytes, so later changes to the input array do not
 				// reach this object.
@@ -1056,7 +1056,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			{
 				// Errors are only logged, never rethrown, so a caller cannot tell a failed parse
 				// from a good one.
-				GeneralEvents.Reference.WriteLog(null, "EchangeOrderConfirmation" + ex.Message + ": " + ex.StackTrace);
+				GeneralEvents.Reference.RaiseOnLogger(null, "EchangeOrderConfirmation" + ex.Message + ": " + ex.StackTrace);
 			}
 		}
 
@@ -1071,7 +1071,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			// DataLength comes from the base class. It holds the last parsed or built length, or
 			// its initial value if neither has run.
 			stringBuilder.Append("," + this.DataLength.ToString());
-			stringBuilder.Append("," + this.MessageCode.ToString());
+			stringBuilder.Append("," + this.TransCode.ToString());
 			if (this.ExchangeCodeByte != null)
 			{
 				stringBuilder.Append("@" + this.ExchangeCode);
@@ -1108,7 +1108,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			StringBuilder stringBuilder = new StringBuilder();
 			stringBuilder.Append(base.ToString());
 			stringBuilder.Append("," + this.DataLength.ToString());
-			stringBuilder.Append("," + this.MessageCode.ToString());
+			stringBuilder.Append("," + this.TransCode.ToString());
 			if (this.ExchangeCodeByte != null)
 			{
 				stringBuilder.Append("@" + this.ExchangeCode);

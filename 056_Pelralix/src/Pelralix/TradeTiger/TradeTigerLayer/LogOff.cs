@@ -9,7 +9,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         public LogOff()
         {
-            this.ExchangeStructDataSize = 30;
+            this.DataLength = 30;
         }
 
         public LogOff(byte[] data)
@@ -25,7 +25,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             set
             {
                 // LoginIdLength must be set before this, since it fixes the padded byte length.
-                this.loginId = Utilities.Utility.StringToByte(value, this.LoginIdLength);
+                this.loginId = APIConstants.GetPreciseArrayForString(value, this.LoginIdLength);
             }
         }
 
@@ -48,10 +48,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 this.dataLength = (int)(sizeof(int) + sizeof(short) + this.LoginIdLength + this.ReservedLength);
                 this.ExchangeStruct = new byte[this.dataLength];
 
-                Array.Copy(Utilities.ConvertHostToNetworkOrder.HtoNLInt(this.dataLength), 0, this.ExchangeStruct, index, sizeof(int));
+                Array.Copy(BitConverter.GetBytes(System.Net.IPAddress.HostToNetworkOrder(this.dataLength)), 0, this.ExchangeStruct, index, sizeof(int));
                 index += sizeof(int);
 
-                Array.Copy(Utilities.ConvertHostToNetworkOrder.HtoNSInt((short)this.StructHeader), 0, this.ExchangeStruct, index, sizeof(short));
+                Array.Copy(BitConverter.GetBytes(System.Net.IPAddress.HostToNetworkOrder((short)this.TransCode)), 0, this.ExchangeStruct, index, sizeof(short));
                 index += sizeof(short);
 
                 // loginId must hold at least LoginIdLength bytes. If it is null or shorter, the
@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ee)
             {
-                Global.GeneralEvents.Reference.ShowTraceInformation(null, "Error " +
+                Global.GeneralEvents.Reference.RaiseOnLogger(null, "Error " +
                     "in structtobyte() - " + ee.Message + " ScripCode " + ee.StackTrace);
                 // Callers receive null rather than a partial packet on any failure.
                 return null;
@@ -87,27 +87,27 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 this.dataLength = BitConverter.ToInt32(ByteStructure, index);
                 index += sizeof(int);
 
-                this.StructHeader = BitConverter.ToInt16(ByteStructure, index);
+                this.TransCode = BitConverter.ToInt16(ByteStructure, index);
                 index += sizeof(short);
 
                 // Reads exactly LoginIdLength bytes, so the length must be set before parsing.
-                this.loginId = Utilities.Utility.ByteToByte(ByteStructure, index, this.LoginIdLength);
+                this.loginId = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.LoginIdLength);
                 index += this.LoginIdLength;
 
-                this.reserved = Utilities.Utility.ByteToByte(ByteStructure, index, this.ReservedLength);
+                this.reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.ReservedLength);
             }
             catch (Exception ex)
             {
                 // Errors are only logged, so the fields read before the failure keep their new
                 // values.
-                Utilities.Utility.LogError(System.Reflection.MethodInfo.GetCurrentMethod(), ex.ToString());
+                Global.GeneralEvents.Reference.RaiseOnException(System.Reflection.MethodInfo.GetCurrentMethod(), ex);
             }
         }
 
         public override string ToString()
         {
             string wStr = string.Empty;
-            wStr = "DataLength:" + this.dataLength + "-Struct Header:" + this.StructHeader + "-LoginId:";
+            wStr = "DataLength:" + this.dataLength + "-Struct Header:" + this.TransCode + "-LoginId:";
 
             if (this.loginId != null)
             {
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override string GetStructInfo()
         {
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
-            stringBuilder.Append("DataLength:").Append(this.dataLength).Append("-Struct Header:").Append(this.StructHeader).Append("\r\n");
+            stringBuilder.Append("DataLength:").Append(this.dataLength).Append("-Struct Header:").Append(this.TransCode).Append("\r\n");
             stringBuilder.Append("byte[] loginId;//\r\n");
             stringBuilder.Append("}");
             return stringBuilder.ToString();

@@ -186,20 +186,20 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		{
 			
 			int offset = 0;
-			// With the widths set above this is HeaderSize + 2 + 2 + 302; the extra short is
+			// With the widths set above this is DataLengthsLength + 2 + 2 + 302; the extra short is
 			// counted but never written, so the last two bytes stay zero.
-			int length = HeaderSize + sizeof(short) + sizeof(short) + ErrorMessageLength + OrderIDLength + RMSCodeLength + ServerTimeLength + StatusLength;
+			int length = DataLengthsLength + sizeof(short) + sizeof(short) + ErrorMessageLength + OrderIDLength + RMSCodeLength + ServerTimeLength + StatusLength;
 			
 			// Recomputes dataLength to the full packet size, replacing the body-only value set in
 			// the constructor.
 			dataLength = Convert.ToInt16(length.ToString());
 			
 			ExchangeStruct = new byte[length];
-			// Only the first HeaderSize bytes of the four-byte int length are copied, so
-			// HeaderSize must not exceed four.
-			Array.Copy(BitConverter.GetBytes(length), 0, ExchangeStruct, offset, HeaderSize);
-			offset += HeaderSize;
-			Array.Copy(BitConverter.GetBytes(TransactionCode), 0, ExchangeStruct, offset, sizeof(short));
+			// Only the first DataLengthsLength bytes of the four-byte int length are copied, so
+			// DataLengthsLength must not exceed four.
+			Array.Copy(BitConverter.GetBytes(length), 0, ExchangeStruct, offset, DataLengthsLength);
+			offset += DataLengthsLength;
+			Array.Copy(BitConverter.GetBytes(TransCode), 0, ExchangeStruct, offset, sizeof(short));
 			offset += sizeof(short);
 			// Order ID, RMS code, status and error message must have been set first; an unset
 			// field here throws.
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			returnString.Append("[95]DLEN: ");
 			returnString.Append(dataLength);
 			returnString.Append("[122]TC: ");
-			returnString.Append(TransactionCode);
+			returnString.Append(TransCode);
 			returnString.Append("[149]Order ID[Length: ");
 			if (rmsCode != null)
 				returnString.Append(RMSCode);
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			StringBuilder returnString = new StringBuilder();
 			returnString.Append("[95]DLEN: " + dataLength.ToString());
 			returnString.Append("[122]TC: ");
-			returnString.Append(TransactionCode);
+			returnString.Append(TransCode);
 			returnString.Append("[16154]Order ID: ");
 			if (orderID != null)
 				returnString.Append(OrderID);

@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string ScripCode
         {
             get { return Encoding.ASCII.GetString(scripCode).TrimEnd(new char[1]); }
-            set { scripCode = MarshalUtils.GetBytes(value, this.ScripCodeLength); }
+            set { scripCode = APIConstants.GetPreciseArrayForString(value, this.ScripCodeLength); }
         }
 
         public short ScripCodeLength
@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string ScripName
         {
             get { return Encoding.ASCII.GetString(scripName).TrimEnd(new char[1]); }
-            set { scripName = MarshalUtils.GetBytes(value, this.ScripNameLength); }
+            set { scripName = APIConstants.GetPreciseArrayForString(value, this.ScripNameLength); }
         }
 
         public short ScripNameLength
@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                GeneralEvents.Instance.LogException(ex);
+                GeneralEvents.Reference.RaiseOnException(System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
             return null;
         }
@@ -99,17 +99,17 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 // The record starts at offset 0 because the response has already split this slice
                 // out of its payload.
-                this.scripCode = DataConversion.ToByte(ByteStructure, offset, this.ScripCodeLength);
+                this.scripCode = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.ScripCodeLength);
                 offset += this.ScripCodeLength;
 
-                this.scripName = DataConversion.ToByte(ByteStructure, offset, this.ScripNameLength);
+                this.scripName = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.ScripNameLength);
                 offset += this.ScripNameLength;
 
-                this.reserved = DataConversion.ToByte(ByteStructure, offset, this.ReservedLength);
+                this.reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.ReservedLength);
             }
             catch (Exception ex)
             {
-                GeneralEvents.Instance.SendLogs(ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(null, ex.ToString());
             }
         }
 
