@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 				// This is the same sum that StructToByte works out, so a new record already
 				// reports its full size before it is serialized. If a field is added or removed,
 				// this sum, the one in StructToByte and ByteToStruct all have to change together.
-				DataLength = DataLengthLength+CustomerIDLength+CurrentCashBalanceLength+PendingWithdrawalRequestLength+NonCashLimitLength+CashBplLength+CashMTMLength+LimitAgainstSharesLength+CashPreviousSettlementExposureLength+IntradayMarginCashLength+FnoMTMLength+FnoPremiumLength+FnoBplLength+IntradayMarginFnoLength+IntradayMarginCommLength+HoldFundsLength+TotalLength+ReservedLength;
+				DataLength = DataLengthsLength+CustomerIDLength+CurrentCashBalanceLength+PendingWithdrawalRequestLength+NonCashLimitLength+CashBplLength+CashMTMLength+LimitAgainstSharesLength+CashPreviousSettlementExposureLength+IntradayMarginCashLength+FnoMTMLength+FnoPremiumLength+FnoBplLength+IntradayMarginFnoLength+IntradayMarginCommLength+HoldFundsLength+TotalLength+ReservedLength;
 			}
 			
 			/// <summary>
@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 					}
 				set
 					{ 
-						 mCustomerID = SysUtils.SToByte(value,CustomerIDLength);
+						 mCustomerID = APIConstants.GetPreciseArrayForString(value,CustomerIDLength);
 					}
 			}
 		 
@@ -102,12 +102,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 				{ 	
 					// Reading any of these integer properties before its bytes are set or parsed
 					// passes a null array to SysUtils.ToInt32.
-					return   SysUtils.ToInt32(mCurrentCashBalance,0);
+					return   BitConverter.ToInt32(mCurrentCashBalance,0);
 				}
 			
 				set
 				{	
-					mCurrentCashBalance = SysUtils.Int32ToByte(value);
+					mCurrentCashBalance = BitConverter.GetBytes(value);
 				}
 			    
 		    }	
@@ -126,12 +126,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		    {
 				get
 				{ 	
-					return   SysUtils.ToInt32(mPendingWithdrawal,0);
+					return   BitConverter.ToInt32(mPendingWithdrawal,0);
 				}
 			
 				set
 				{	
-					mPendingWithdrawal = SysUtils.Int32ToByte(value);
+					mPendingWithdrawal = BitConverter.GetBytes(value);
 				}
 			    
 		    }
@@ -150,12 +150,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		    {
 				get
 				{ 	
-					return   SysUtils.ToInt32(mNonCashLimit,0);
+					return   BitConverter.ToInt32(mNonCashLimit,0);
 				}
 			
 				set
 				{	
-					mNonCashLimit = SysUtils.Int32ToByte(value);
+					mNonCashLimit = BitConverter.GetBytes(value);
 				}
 			    
 		    }   
@@ -173,12 +173,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		    {
 				get
 				{ 	
-					return   SysUtils.ToInt32(mCashBpl,0);
+					return   BitConverter.ToInt32(mCashBpl,0);
 				}
 			
 				set
 				{	
-					mCashBpl = SysUtils.Int32ToByte(value);
+					mCashBpl = BitConverter.GetBytes(value);
 				}
 			    
 		    }   
@@ -197,12 +197,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		    {
 				get
 				{ 	
-					return   SysUtils.ToInt32(mCashMtm,0);
+					return   BitConverter.ToInt32(mCashMtm,0);
 				}
 			
 				set
 				{	
-					mCashMtm = SysUtils.Int32ToByte(value);
+					mCashMtm = BitConverter.GetBytes(value);
 				}
 			    
 		    }  
@@ -220,12 +220,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		    {
 				get
 				{ 	
-					return   SysUtils.ToInt32(mLimitAgainstShares,0);
+					return   BitConverter.ToInt32(mLimitAgainstShares,0);
 				}
 			
 				set
 				{	
-					mLimitAgainstShares = SysUtils.Int32ToByte(value);
+					mLimitAgainstShares = BitConverter.GetBytes(value);
 				}
 			    
 		    }  
@@ -244,12 +244,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		    {
 				get
 				{ 	
-					return   SysUtils.ToInt32(mCashPreviousSettlement,0);
+					return   BitConverter.ToInt32(mCashPreviousSettlement,0);
 				}
 			
 				set
 				{	
-					mCashPreviousSettlement = SysUtils.Int32ToByte(value);
+					mCashPreviousSettlement = BitConverter.GetBytes(value);
 				}
 			    
 		    }
@@ -268,12 +268,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		    {
 				get
 				{ 	
-					return   SysUtils.ToInt32(mIntraDayCash,0);
+					return   BitConverter.ToInt32(mIntraDayCash,0);
 				}
 			
 				set
 				{	
-					mIntraDayCash = SysUtils.Int32ToByte(value);
+					mIntraDayCash = BitConverter.GetBytes(value);
 				}
 			    
 		    }
@@ -292,12 +292,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		    {
 				get
 				{ 	
-					return   SysUtils.ToInt32(mFnoMtm,0);
+					return   BitConverter.ToInt32(mFnoMtm,0);
 				}
 			
 				set
 				{	
-					mFnoMtm = SysUtils.Int32ToByte(value);
+					mFnoMtm = BitConverter.GetBytes(value);
 				}
 			    
 		    } 
@@ -315,12 +315,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		    {
 				get
 				{ 	
-					return   SysUtils.ToInt32(mFnoPremimum,0);
+					return   BitConverter.ToInt32(mFnoPremimum,0);
 				}
 			
 				set
 				{	
-					mFnoPremimum = SysUtils.Int32ToByte(value);
+					mFnoPremimum = BitConverter.GetBytes(value);
 				}
 			    
 		    }  
@@ -339,12 +339,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		    {
 				get
 				{ 	
-					return   SysUtils.ToInt32(mFnoBpl,0);
+					return   BitConverter.ToInt32(mFnoBpl,0);
 				}
 			
 				set
 				{	
-					mFnoBpl = SysUtils.Int32ToByte(value);
+					mFnoBpl = BitConverter.GetBytes(value);
 				}
 			    
 		    }   
@@ -363,12 +363,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		    {
 				get
 				{ 	
-					return   SysUtils.ToInt32(mFnoIntraDayMargin,0);
+					return   BitConverter.ToInt32(mFnoIntraDayMargin,0);
 				}
 			
 				set
 				{	
-					mFnoIntraDayMargin = SysUtils.Int32ToByte(value);
+					mFnoIntraDayMargin = BitConverter.GetBytes(value);
 				}
 			    
 		    }  
@@ -387,12 +387,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		    {
 				get
 				{ 	
-					return   SysUtils.ToInt32(mCommIntradMargin,0);
+					return   BitConverter.ToInt32(mCommIntradMargin,0);
 				}
 			
 				set
 				{	
-					mCommIntradMargin = SysUtils.Int32ToByte(value);
+					mCommIntradMargin = BitConverter.GetBytes(value);
 				}
 			    
 		    }  
@@ -411,12 +411,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		    {
 				get
 				{ 	
-					return   SysUtils.ToInt32(mHoldfund,0);
+					return   BitConverter.ToInt32(mHoldfund,0);
 				}
 			
 				set
 				{	
-					mHoldfund = SysUtils.Int32ToByte(value);
+					mHoldfund = BitConverter.GetBytes(value);
 				}
 			    
 		    }  
@@ -435,12 +435,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 		    {
 				get
 				{ 	
-					return   SysUtils.ToInt32(mTotal,0);
+					return   BitConverter.ToInt32(mTotal,0);
 				}
 			
 				set
 				{	
-					mTotal = SysUtils.Int32ToByte(value);
+					mTotal = BitConverter.GetBytes(value);
 				}
 			    
 		    }
@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			{
 				// The code 10 is set by both constructors. It is not written into this record's
 				// bytes, because StructToByte here has no request-code field.
-				RequestCode = 10;
+				TransCode = 10;
 			}
 		#endregion
 		
@@ -462,12 +462,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			int lPosition=0;
             // The wire size is 4 + CustomerIDLength + 15 × 4 + ReservedLength. For example, with
             // an ID length of 10 that is 74 + ReservedLength.
-            dataLength =DataLengthLength+CustomerIDLength+CurrentCashBalanceLength+PendingWithdrawalRequestLength+NonCashLimitLength+CashBplLength+CashMTMLength+LimitAgainstSharesLength+CashPreviousSettlementExposureLength+IntradayMarginCashLength+FnoMTMLength+FnoPremiumLength+FnoBplLength+IntradayMarginFnoLength+IntradayMarginCommLength+HoldFundsLength+TotalLength+ReservedLength;
+            dataLength =DataLengthsLength+CustomerIDLength+CurrentCashBalanceLength+PendingWithdrawalRequestLength+NonCashLimitLength+CashBplLength+CashMTMLength+LimitAgainstSharesLength+CashPreviousSettlementExposureLength+IntradayMarginCashLength+FnoMTMLength+FnoPremiumLength+FnoBplLength+IntradayMarginFnoLength+IntradayMarginCommLength+HoldFundsLength+TotalLength+ReservedLength;
            
             ExchangeStruct = new byte[dataLength];
             
-            Array.Copy(SysUtils.Int32ToByte(dataLength),0, ExchangeStruct,lPosition, DataLengthLength);            
-            lPosition = lPosition + DataLengthLength;
+            Array.Copy(BitConverter.GetBytes(dataLength),0, ExchangeStruct,lPosition, DataLengthsLength);            
+            lPosition = lPosition + DataLengthsLength;
             
             // Unlike the fields further down, the customer ID and most of the integer fields have
             // no null guard. Serializing before they are all set throws.
@@ -549,60 +549,60 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // The length prefix is stored but not checked against the buffer. Each later field is
             // sliced at a running offset, so a short buffer fails at the first field that goes
             // past its end.
-            dataLength = SysUtils.ToInt32(ByteStructure, lPosition);
-            lPosition = lPosition + DataLengthLength;
+            dataLength = BitConverter.ToInt32(ByteStructure, lPosition);
+            lPosition = lPosition + DataLengthsLength;
             
             // The slice width comes from the current CustomerIDLength, so this only lines up if
             // the caller set it the same way the sender sized the ID.
-            mCustomerID = SysUtils.SubArray(ByteStructure,lPosition,CustomerIDLength);
+            mCustomerID = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,CustomerIDLength);
             lPosition =lPosition+CustomerIDLength;
             
-            mCurrentCashBalance = SysUtils.SubArray(ByteStructure,lPosition,CurrentCashBalanceLength);
+            mCurrentCashBalance = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,CurrentCashBalanceLength);
             lPosition = lPosition + CurrentCashBalanceLength;
 		    
-		    mPendingWithdrawal = SysUtils.SubArray(ByteStructure,lPosition,PendingWithdrawalRequestLength);
+		    mPendingWithdrawal = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,PendingWithdrawalRequestLength);
             lPosition = lPosition + PendingWithdrawalRequestLength;
 		    
-		    mNonCashLimit = SysUtils.SubArray(ByteStructure,lPosition,NonCashLimitLength);
+		    mNonCashLimit = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,NonCashLimitLength);
             lPosition = lPosition + NonCashLimitLength;
 		    
-		    mCashBpl = SysUtils.SubArray(ByteStructure,lPosition,CashBplLength);
+		    mCashBpl = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,CashBplLength);
             lPosition = lPosition + CashBplLength;
 		    
-		    mCashMtm = SysUtils.SubArray(ByteStructure,lPosition,CashMTMLength);
+		    mCashMtm = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,CashMTMLength);
             lPosition = lPosition + CashMTMLength;
 		    
-		    mLimitAgainstShares = SysUtils.SubArray(ByteStructure,lPosition,LimitAgainstSharesLength);
+		    mLimitAgainstShares = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,LimitAgainstSharesLength);
             lPosition = lPosition + LimitAgainstSharesLength;
 		    
-		    mCashPreviousSettlement = SysUtils.SubArray(ByteStructure,lPosition,CashPreviousSettlementExposureLength);
+		    mCashPreviousSettlement = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,CashPreviousSettlementExposureLength);
             lPosition = lPosition + CashPreviousSettlementExposureLength;
 		    
-		    mIntraDayCash = SysUtils.SubArray(ByteStructure,lPosition,IntradayMarginCashLength);
+		    mIntraDayCash = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,IntradayMarginCashLength);
             lPosition = lPosition + IntradayMarginCashLength;
 		    
-		    mFnoMtm = SysUtils.SubArray(ByteStructure,lPosition,FnoMTMLength);
+		    mFnoMtm = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,FnoMTMLength);
             lPosition = lPosition + FnoMTMLength;
 		    
-		    mFnoPremimum = SysUtils.SubArray(ByteStructure,lPosition,FnoPremiumLength);
+		    mFnoPremimum = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,FnoPremiumLength);
             lPosition = lPosition + FnoPremiumLength;
 		    
-		    mFnoBpl = SysUtils.SubArray(ByteStructure,lPosition,FnoBplLength);
+		    mFnoBpl = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,FnoBplLength);
             lPosition = lPosition + FnoBplLength;
 		    
-		    mFnoIntraDayMargin = SysUtils.SubArray(ByteStructure,lPosition,IntradayMarginFnoLength);
+		    mFnoIntraDayMargin = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,IntradayMarginFnoLength);
             lPosition = lPosition + IntradayMarginFnoLength;
 		    
-		    mCommIntradMargin = SysUtils.SubArray(ByteStructure,lPosition,IntradayMarginCommLength);
+		    mCommIntradMargin = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,IntradayMarginCommLength);
             lPosition = lPosition + IntradayMarginCommLength;
 		    
-		    mHoldfund = SysUtils.SubArray(ByteStructure,lPosition,HoldFundsLength);
+		    mHoldfund = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,HoldFundsLength);
             lPosition = lPosition + HoldFundsLength;
 		    
-		    mTotal = SysUtils.SubArray(ByteStructure,lPosition,TotalLength);
+		    mTotal = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,TotalLength);
             lPosition = lPosition + TotalLength;
             
-            reserved = SysUtils.SubArray(ByteStructure,lPosition,ReservedLength);
+            reserved = APIConstants.GetByteArrayFromStructure(ByteStructure,lPosition,ReservedLength);
             lPosition = lPosition+ReservedLength;
             
         }
@@ -657,7 +657,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			// nothing after them.
 			StringBuilder abc = new StringBuilder();
 			abc.Append("dataLength ="+DataLength.ToString());
-			abc.Append("CashLimitReportCode ="+RequestCode.ToString());
+			abc.Append("CashLimitReportCode ="+TransCode.ToString());
 			abc.Append("RecordCount =");
 			abc.Append("CashLimitReportResponse =");
 			abc.Append("reserved =");

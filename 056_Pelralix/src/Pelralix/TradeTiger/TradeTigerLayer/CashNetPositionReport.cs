@@ -37,8 +37,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         public CashNetPositionReport()
         {
-            // The exchange slot is sized from MsftExchangeLength when serialised, so this stored
-            // value does not change the byte layout.
+            // The exchange slot is two bytes wide.
             exchangeLength = sizeof(short);
             // These widths fix the slot sizes. Changing one moves every later offset and breaks
             // compatibility with the peer.
@@ -68,8 +67,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // Padding NULs are trimmed so that short values read back without trailing zero
             // characters.
             get { return Encoding.ASCII.GetString(exchange).Trim(new char[] { '\0' }); }
-            // The exchange slot uses the shared base width and not ExchangeLength.
-            set { exchange = StringToCharArray(value, MsftExchangeLength); }
+            set { exchange = APIConstants.GetPreciseArrayForString(value, ExchangeLength); }
         }
 
         public short ScripCodeLength
@@ -83,7 +81,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(scripCode).Trim(new char[] { '\0' }); }
             // A value set before the length is changed keeps its old width, so set the length
             // first.
-            set { scripCode = StringToCharArray(value, ScripCodeLength); }
+            set { scripCode = APIConstants.GetPreciseArrayForString(value, ScripCodeLength); }
         }
 
         public short ScripNameLength
@@ -95,7 +93,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string ScripName
         {
             get { return Encoding.ASCII.GetString(scripName).Trim(new char[] { '\0' }); }
-            set { scripName = StringToCharArray(value, ScripNameLength); }
+            set { scripName = APIConstants.GetPreciseArrayForString(value, ScripNameLength); }
         }
 
         public short SegmentLength
@@ -107,7 +105,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string Segment
         {
             get { return Encoding.ASCII.GetString(segment).Trim(new char[] { '\0' }); }
-            set { segment = StringToCharArray(value, SegmentLength); }
+            set { segment = APIConstants.GetPreciseArrayForString(value, SegmentLength); }
         }
 
         public short ProductTypeLength
@@ -119,7 +117,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string ProductType
         {
             get { return Encoding.ASCII.GetString(productType).Trim(new char[] { '\0' }); }
-            set { productType = StringToCharArray(value, ProductTypeLength); }
+            set { productType = APIConstants.GetPreciseArrayForString(value, ProductTypeLength); }
         }
 
         public short NetPositionLength
@@ -261,21 +259,21 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // The total covers the length prefix, every field and the reserved tail. It is also
             // the value written into the first bytes, so a receiver can use it as the size of one
             // record.
-            dataLength = MsftDataLength + MsftExchangeLength + ScripCodeLength + ScripNameLength + SegmentLength + ProductTypeLength + NetPositionLength + AVGRateLength + MKTRateLength + MTMPLLength + BookedPLLength + BuyQtyLength + AvgBuyRateLength + BuyValueLength + SellQtyLength + AVGSellRateLength + SellValueLength + DPQtyLength + ReservedLength;
+            dataLength = DataLengthsLength + ExchangeLength + ScripCodeLength + ScripNameLength + SegmentLength + ProductTypeLength + NetPositionLength + AVGRateLength + MKTRateLength + MTMPLLength + BookedPLLength + BuyQtyLength + AvgBuyRateLength + BuyValueLength + SellQtyLength + AVGSellRateLength + SellValueLength + DPQtyLength + ReservedLength;
             this.ExchangeStruct = new byte[dataLength];
             // The length prefix is written first. The container reads this leading int as the
             // stride between records, so it must equal the full record size.
-            Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, offset, MsftDataLength);
-            offset += MsftDataLength;
+            Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, offset, DataLengthsLength);
+            offset += DataLengthsLength;
             // A field that was never set leaves its slot as zeros while the offset still advances,
             // so later fields keep fixed positions.
             if (exchange != null)
             {
                 // The copy takes a fixed slot width from the field array. An array shorter than
                 // its slot makes BlockCopy throw, so the setters size each array to its slot.
-                Buffer.BlockCopy(exchange, 0, ExchangeStruct, offset, MsftExchangeLength);
+                Buffer.BlockCopy(exchange, 0, ExchangeStruct, offset, ExchangeLength);
             }
-            offset += MsftExchangeLength;
+            offset += ExchangeLength;
             // The name is written before the code, although the properties and the length sum list
             // the code first. ByteToStruct reads in this same order, and both must stay in step.
             if (scripName != null)
@@ -376,44 +374,44 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // The declared length is stored but not used to bound the reads. Offsets come from the
             // fixed slot widths.
             dataLength = BitConverter.ToInt32(ByteStructure, offset);
-            offset += MsftDataLength;
-            exchange = GetBytes(ByteStructure, offset, MsftExchangeLength);
-            offset += MsftExchangeLength;
-            scripName = GetBytes(ByteStructure, offset, ScripNameLength);
+            offset += DataLengthsLength;
+            exchange = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ExchangeLength);
+            offset += ExchangeLength;
+            scripName = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ScripNameLength);
             offset += ScripNameLength;
-            scripCode = GetBytes(ByteStructure, offset, ScripCodeLength);
+            scripCode = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ScripCodeLength);
             offset += ScripCodeLength;
-            segment = GetBytes(ByteStructure, offset, SegmentLength);
+            segment = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, SegmentLength);
             offset += SegmentLength;
-            productType = GetBytes(ByteStructure, offset, ProductTypeLength);
+            productType = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ProductTypeLength);
             offset += ProductTypeLength;
-            netPosition = GetBytes(ByteStructure, offset, NetPositionLength);
+            netPosition = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, NetPositionLength);
             offset += NetPositionLength;
-            netRate = GetBytes(ByteStructure, offset, AVGRateLength);
+            netRate = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, AVGRateLength);
             offset += AVGRateLength;
-            mktRate = GetBytes(ByteStructure, offset, MKTRateLength);
+            mktRate = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, MKTRateLength);
             offset += MKTRateLength;
-            mtmPl = GetBytes(ByteStructure, offset, MTMPLLength);
+            mtmPl = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, MTMPLLength);
             offset += MTMPLLength;
-            bookedPl = GetBytes(ByteStructure, offset, BookedPLLength);
+            bookedPl = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, BookedPLLength);
             offset += BookedPLLength;
-            buyQty = GetBytes(ByteStructure, offset, BuyQtyLength);
+            buyQty = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, BuyQtyLength);
             offset += BuyQtyLength;
-            avgBuyRate = GetBytes(ByteStructure, offset, AvgBuyRateLength);
+            avgBuyRate = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, AvgBuyRateLength);
             offset += AvgBuyRateLength;
-            buyValue = GetBytes(ByteStructure, offset, BuyValueLength);
+            buyValue = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, BuyValueLength);
             offset += BuyValueLength;
-            sellQty = GetBytes(ByteStructure, offset, SellQtyLength);
+            sellQty = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, SellQtyLength);
             offset += SellQtyLength;
-            avgSellRate = GetBytes(ByteStructure, offset, AVGSellRateLength);
+            avgSellRate = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, AVGSellRateLength);
             offset += AVGSellRateLength;
-            sellValue = GetBytes(ByteStructure, offset, SellValueLength);
+            sellValue = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, SellValueLength);
             offset += SellValueLength;
-            dpQty = GetBytes(ByteStructure, offset, DPQtyLength);
+            dpQty = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, DPQtyLength);
             offset += DPQtyLength;
             // The reserved tail is read after the last quantity, so any field inserted above it
             // shifts the reserved bytes as well.
-            reserved = GetBytes(ByteStructure, offset, ReservedLength);
+            reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ReservedLength);
             offset += ReservedLength;
         }
 
@@ -454,9 +452,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             StringBuilder sb = new StringBuilder();
             // The copies exist because the helpers take ref arguments.
             int dataLen = dataLength;
-            sb.Append(", DataLength : " + FieldLengthMapping.GetIntString(ref dataLen));
-            short recReq = recordsRequested;
-            sb.Append(", RecordRequested : " + FieldLengthMapping.Get16BitIntString(ref recReq));
+            sb.Append(", DataLength : " + dataLen);
+            short recReq = TransCode;
+            sb.Append(", RecordRequested : " + recReq);
             sb.Append(", Exchange : " + Exchange);
             sb.Append(", Record : ");
             sb.Append(" }");

@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(exchange).TrimEnd('\0'); }
             // The byte array is sized from ExchangeCodeLength at the time of assignment. Changing
             // the width afterwards does not resize a value that is already stored.
-            set { exchange = StrToByteArray(value, ExchangeCodeLength); }
+            set { exchange = APIConstants.GetPreciseArrayForString(value, ExchangeCodeLength); }
         }
        public short OrderStatusLength
         {
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string OrderStatus
         {
             get { return Encoding.ASCII.GetString(orderStatus).TrimEnd('\0'); }
-            set { orderStatus = StrToByteArray(value, OrderStatusLength); }
+            set { orderStatus = APIConstants.GetPreciseArrayForString(value, OrderStatusLength); }
         }
        public short OrderIDLength
         {
@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string OrderID
         {
             get { return Encoding.ASCII.GetString(orderID).TrimEnd('\0'); }
-            set { orderID = StrToByteArray(value, OrderIDLength); }
+            set { orderID = APIConstants.GetPreciseArrayForString(value, OrderIDLength); }
         }
       public short ExchangeOrderIDLength
         {
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string ExchangeOrderID
         {
             get { return Encoding.ASCII.GetString(exchangeOrderID).TrimEnd('\0'); }
-            set { exchangeOrderID = StrToByteArray(value, ExchangeOrderIDLength); }
+            set { exchangeOrderID = APIConstants.GetPreciseArrayForString(value, ExchangeOrderIDLength); }
         }
        public short ExchangeAckDateTimeLength
         {
@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string ExchangeAckDateTime
         {
             get { return Encoding.ASCII.GetString(exchangeAckDateTime).TrimEnd('\0'); }
-            set { exchangeAckDateTime = StrToByteArray(value, ExchangeAckDateTimeLength); }
+            set { exchangeAckDateTime = APIConstants.GetPreciseArrayForString(value, ExchangeAckDateTimeLength); }
         }
        public short CustomerIDLength
         {
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string CustomerID
         {
             get { return Encoding.ASCII.GetString(customerID).TrimEnd('\0'); }
-            set { customerID = StrToByteArray(value, CustomerIDLength); }
+            set { customerID = APIConstants.GetPreciseArrayForString(value, CustomerIDLength); }
         }
         /// <summary>
         /// The S2KID width is 10 bytes, set in structIntialize.
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string S2KID
         {
             get { return Encoding.ASCII.GetString(s2KID).TrimEnd('\0'); }
-            set { s2KID = StrToByteArray(value, S2KIDLength); }
+            set { s2KID = APIConstants.GetPreciseArrayForString(value, S2KIDLength); }
         }
         public short ScripTokenLength
         {
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string ScripToken
         {
             get { return Encoding.ASCII.GetString(scripToken).TrimEnd('\0'); }
-            set { scripToken = StrToByteArray(value, ScripTokenLength); }
+            set { scripToken = APIConstants.GetPreciseArrayForString(value, ScripTokenLength); }
         }
         public short BuySellLength
         {
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string BuySell
         {
             get { return Encoding.ASCII.GetString(buySell).TrimEnd('\0'); }
-            set { buySell = StrToByteArray(value, BuySellLength); }
+            set { buySell = APIConstants.GetPreciseArrayForString(value, BuySellLength); }
         }
         /// <summary>
         /// This width is fixed rather than stored, because an int always takes four bytes on the
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string RequestStatus
         {
             get { return Encoding.ASCII.GetString(requestStatus).TrimEnd('\0'); }
-            set { requestStatus = StrToByteArray(value, RequestStatusLength); }
+            set { requestStatus = APIConstants.GetPreciseArrayForString(value, RequestStatusLength); }
         }
         public short DateTimeLength
         {
@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string DateTime
         {
             get { return Encoding.ASCII.GetString(dateTime).TrimEnd('\0'); }
-            set { dateTime = StrToByteArray(value, DateTimeLength); }
+            set { dateTime = APIConstants.GetPreciseArrayForString(value, DateTimeLength); }
         }
        public short AfterHourLength
         {
@@ -260,7 +260,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string AfterHour
         {
             get { return Encoding.ASCII.GetString(afterHour).TrimEnd('\0'); }
-            set { afterHour = StrToByteArray(value, AfterHourLength); }
+            set { afterHour = APIConstants.GetPreciseArrayForString(value, AfterHourLength); }
         }
         public short RMSCodeLength
         {
@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string RMSCode
         {
             get { return Encoding.ASCII.GetString(rmsCode).TrimEnd('\0'); }
-            set { rmsCode = StrToByteArray(value, RMSCodeLength); }
+            set { rmsCode = APIConstants.GetPreciseArrayForString(value, RMSCodeLength); }
         }
        public short GoodTillLength
         {
@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string GoodTill
         {
             get { return Encoding.ASCII.GetString(goodTill).TrimEnd('\0'); }
-            set { goodTill = StrToByteArray(value, GoodTillLength); }
+            set { goodTill = APIConstants.GetPreciseArrayForString(value, GoodTillLength); }
         }
       public short GoodTillDateLength
         {
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string GoodTillDate
         {
             get { return Encoding.ASCII.GetString(goodTillDate).TrimEnd('\0'); }
-            set { goodTillDate = StrToByteArray(value, GoodTillDateLength); }
+            set { goodTillDate = APIConstants.GetPreciseArrayForString(value, GoodTillDateLength); }
         }
         public short ChannelCodeLength
         {
@@ -300,7 +300,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string ChannelCode
         {
             get { return Encoding.ASCII.GetString(channelCode).TrimEnd('\0'); }
-            set { channelCode = StrToByteArray(value, ChannelCodeLength); }
+            set { channelCode = APIConstants.GetPreciseArrayForString(value, ChannelCodeLength); }
         }
        public short ChannelUserLength
         {
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string ChannelUser
         {
             get { return Encoding.ASCII.GetString(channelUser).TrimEnd('\0'); }
-            set { channelUser = StrToByteArray(value, ChannelUserLength); }
+            set { channelUser = APIConstants.GetPreciseArrayForString(value, ChannelUserLength); }
         }
         public short OrderTrailingPriceLength
         {
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string Order_Type
         {
             get { return Encoding.ASCII.GetString(orderType).TrimEnd('\0'); }
-            set { orderType = StrToByteArray(value, Order_TypeLength); }
+            set { orderType = APIConstants.GetPreciseArrayForString(value, Order_TypeLength); }
         }
         public short TrailingStatusLength
         {
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string TrailingStatus
         {
             get { return Encoding.ASCII.GetString(trailingStatus).TrimEnd('\0'); }
-            set { trailingStatus = StrToByteArray(value, TrailingStatusLength); }
+            set { trailingStatus = APIConstants.GetPreciseArrayForString(value, TrailingStatusLength); }
         }
         public short CoverOrderIDLength
         {
@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string CoverOrderID
         {
             get { return Encoding.ASCII.GetString(coverOrderID).TrimEnd('\0'); }
-            set { coverOrderID = StrToByteArray(value, CoverOrderIDLength); }
+            set { coverOrderID = APIConstants.GetPreciseArrayForString(value, CoverOrderIDLength); }
         }
         public short UpperLowerFlagLength
         {
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string UpperLowerFlag
         {
             get { return Encoding.ASCII.GetString(upperLowerFlag).TrimEnd('\0'); }
-            set { upperLowerFlag = StrToByteArray(value, UpperLowerFlagLength); }
+            set { upperLowerFlag = APIConstants.GetPreciseArrayForString(value, UpperLowerFlagLength); }
         }
         /// <summary>
         /// Struct Constructors 
@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             structIntialize();
             //Computing Struct Size//
-            dataLength = MessageCodeLength 
+            dataLength = DataLengthsLength 
                                      + ExchangeCodeLength 
                                      + OrderStatusLength 
                                      + OrderIDLength 
@@ -503,8 +503,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // ByteToStruct overwrites dataLength with the received value, and a width may have
             // changed since construction. With the widths in structIntialize, the text fields add
             // 311 bytes and the eleven 4-byte numbers add 44, so the total is 355 +
-            // MessageCodeLength + ReservedLength.
-            dataLength =  MessageCodeLength 
+            // DataLengthsLength + ReservedLength.
+            dataLength =  DataLengthsLength 
                                      + ExchangeCodeLength 
                                      + OrderStatusLength 
                                      + OrderIDLength 
@@ -545,10 +545,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             ExchangeStruct = new byte[dataLength];
 
             // The leading field is filled from dataLength, the total buffer size. The field is
-            // MessageCodeLength bytes wide, so only the first bytes of the int are kept, in the
+            // DataLengthsLength bytes wide, so only the first bytes of the int are kept, in the
             // machine's byte order.
-            Buffer.BlockCopy(BitConverter.GetBytes(dataLength),0,ExchangeStruct,structOffSet,MessageCodeLength);
-            structOffSet += MessageCodeLength;
+            Buffer.BlockCopy(BitConverter.GetBytes(dataLength),0,ExchangeStruct,structOffSet,DataLengthsLength);
+            structOffSet += DataLengthsLength;
             Buffer.BlockCopy(exchange,0,ExchangeStruct,structOffSet,ExchangeCodeLength);
             structOffSet += ExchangeCodeLength;
             Buffer.BlockCopy(orderStatus,0,ExchangeStruct,structOffSet,OrderStatusLength);
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             structOffSet += ScripTokenLength;
             Buffer.BlockCopy(buySell,0,ExchangeStruct,structOffSet,BuySellLength);
             structOffSet += BuySellLength;
-            // The number fields start at MessageCodeLength + 119: nine text fields of 2, 20, 20,
+            // The number fields start at DataLengthsLength + 119: nine text fields of 2, 20, 20,
             // 20, 25, 10, 10, 10 and 2 bytes come before them.
             Buffer.BlockCopy(orderQty,0,ExchangeStruct,structOffSet,OrderQtyLength);
             structOffSet += OrderQtyLength;
@@ -640,83 +640,83 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             int structOffSet = 0;
 
             // The first field holds the value that StructToByte writes from dataLength. The offset
-            // moves by MessageCodeLength, not by four, so reading and writing stay in step only
+            // moves by DataLengthsLength, not by four, so reading and writing stay in step only
             // while both use the same width.
             dataLength = BitConverter.ToInt32(ByteStructure,structOffSet);
-            structOffSet += MessageCodeLength;
+            structOffSet += DataLengthsLength;
             // Each field is copied out into its own array, so later changes to the received buffer
             // do not alter this message.
-            exchange  = CopyArray(ByteStructure,structOffSet,ExchangeCodeLength);
+            exchange  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,ExchangeCodeLength);
             structOffSet += ExchangeCodeLength;
-            orderStatus  = CopyArray(ByteStructure,structOffSet,OrderStatusLength);
+            orderStatus  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,OrderStatusLength);
             structOffSet += OrderStatusLength;
-            orderID  = CopyArray(ByteStructure,structOffSet,OrderIDLength);
+            orderID  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,OrderIDLength);
             structOffSet += OrderIDLength;
-            exchangeOrderID  = CopyArray(ByteStructure,structOffSet,ExchangeOrderIDLength);
+            exchangeOrderID  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,ExchangeOrderIDLength);
             structOffSet += ExchangeOrderIDLength;
-            exchangeAckDateTime  = CopyArray(ByteStructure,structOffSet,ExchangeAckDateTimeLength);
+            exchangeAckDateTime  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,ExchangeAckDateTimeLength);
             structOffSet += ExchangeAckDateTimeLength;
-            customerID  = CopyArray(ByteStructure,structOffSet,CustomerIDLength);
+            customerID  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,CustomerIDLength);
             structOffSet += CustomerIDLength;
-            s2KID  = CopyArray(ByteStructure,structOffSet,S2KIDLength);
+            s2KID  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,S2KIDLength);
             structOffSet += S2KIDLength;
-            scripToken  = CopyArray(ByteStructure,structOffSet,ScripTokenLength);
+            scripToken  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,ScripTokenLength);
             structOffSet += ScripTokenLength;
-            // The offset at this point is MessageCodeLength + 117. The two-byte side field comes
+            // The offset at this point is DataLengthsLength + 117. The two-byte side field comes
             // last before the numbers.
-            buySell  = CopyArray(ByteStructure,structOffSet,BuySellLength);
+            buySell  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,BuySellLength);
             structOffSet += BuySellLength;
-            orderQty  = CopyArray(ByteStructure,structOffSet,OrderQtyLength);
+            orderQty  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,OrderQtyLength);
             structOffSet += OrderQtyLength;
-            disclosedQty  = CopyArray(ByteStructure,structOffSet,DisclosedQtyLength);
+            disclosedQty  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,DisclosedQtyLength);
             structOffSet += DisclosedQtyLength;
-            executedQty  = CopyArray(ByteStructure,structOffSet,ExecutedQtyLength);
+            executedQty  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,ExecutedQtyLength);
             structOffSet += ExecutedQtyLength;
-            orderPrice  = CopyArray(ByteStructure,structOffSet,OrderPriceLength);
+            orderPrice  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,OrderPriceLength);
             structOffSet += OrderPriceLength;
-            executedPrice  = CopyArray(ByteStructure,structOffSet,ExecutedPriceLength);
+            executedPrice  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,ExecutedPriceLength);
             structOffSet += ExecutedPriceLength;
-            triggerPrice  = CopyArray(ByteStructure,structOffSet,TriggerPriceLength);
+            triggerPrice  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,TriggerPriceLength);
             structOffSet += TriggerPriceLength;
-            requestStatus  = CopyArray(ByteStructure,structOffSet,RequestStatusLength);
+            requestStatus  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,RequestStatusLength);
             structOffSet += RequestStatusLength;
-            dateTime  = CopyArray(ByteStructure,structOffSet,DateTimeLength);
+            dateTime  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,DateTimeLength);
             structOffSet += DateTimeLength;
-            afterHour  = CopyArray(ByteStructure,structOffSet,AfterHourLength);
+            afterHour  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,AfterHourLength);
             structOffSet += AfterHourLength;
-            rmsCode  = CopyArray(ByteStructure,structOffSet,RMSCodeLength);
+            rmsCode  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,RMSCodeLength);
             structOffSet += RMSCodeLength;
-            goodTill  = CopyArray(ByteStructure,structOffSet,GoodTillLength);
+            goodTill  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,GoodTillLength);
             structOffSet += GoodTillLength;
-            goodTillDate  = CopyArray(ByteStructure,structOffSet,GoodTillDateLength);
+            goodTillDate  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,GoodTillDateLength);
             structOffSet += GoodTillDateLength;
-            channelCode  = CopyArray(ByteStructure,structOffSet,ChannelCodeLength);
+            channelCode  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,ChannelCodeLength);
             structOffSet += ChannelCodeLength;
-            channelUser  = CopyArray(ByteStructure,structOffSet,ChannelUserLength);
+            channelUser  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,ChannelUserLength);
             structOffSet += ChannelUserLength;
-            orderTrailingPrice  = CopyArray(ByteStructure,structOffSet,OrderTrailingPriceLength);
+            orderTrailingPrice  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,OrderTrailingPriceLength);
             structOffSet += OrderTrailingPriceLength;
-            orderTargetPrice  = CopyArray(ByteStructure,structOffSet,OrderTargetPriceLength);
+            orderTargetPrice  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,OrderTargetPriceLength);
             structOffSet += OrderTargetPriceLength;
-            upperPrice  = CopyArray(ByteStructure,structOffSet,UpperPriceLength);
+            upperPrice  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,UpperPriceLength);
             structOffSet += UpperPriceLength;
-            lowerPrice  = CopyArray(ByteStructure,structOffSet,LowerPriceLength);
+            lowerPrice  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,LowerPriceLength);
             structOffSet += LowerPriceLength;
-            bracketSLPrice  = CopyArray(ByteStructure,structOffSet,BracketSLPriceLength);
+            bracketSLPrice  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,BracketSLPriceLength);
             structOffSet += BracketSLPriceLength;
-            orderType  = CopyArray(ByteStructure,structOffSet,Order_TypeLength);
+            orderType  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,Order_TypeLength);
             structOffSet += Order_TypeLength;
-            trailingStatus  = CopyArray(ByteStructure,structOffSet,TrailingStatusLength);
+            trailingStatus  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,TrailingStatusLength);
             structOffSet += TrailingStatusLength;
-            coverOrderID  = CopyArray(ByteStructure,structOffSet,CoverOrderIDLength);
+            coverOrderID  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,CoverOrderIDLength);
             structOffSet += CoverOrderIDLength;
             // A one-byte flag closes the fixed part. The reserved block begins at
-            // MessageCodeLength + 355.
-            upperLowerFlag  = CopyArray(ByteStructure,structOffSet,UpperLowerFlagLength);
+            // DataLengthsLength + 355.
+            upperLowerFlag  = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,UpperLowerFlagLength);
             structOffSet += UpperLowerFlagLength;
             // The reserved block is always copied from the buffer, so the buffer must hold
             // ReservedLength bytes after the last flag.
-            reserved = CopyArray(ByteStructure,structOffSet,ReservedLength);
+            reserved = APIConstants.GetByteArrayFromStructure(ByteStructure,structOffSet,ReservedLength);
             structOffSet += ReservedLength;
 
          }
@@ -783,7 +783,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder strInfo = new StringBuilder();
             strInfo.Append("Length(int)=" + dataLength);
-            strInfo.Append("|MessageCode(short)=" + messageCode);
+            strInfo.Append("|MessageCode(short)=" + TransCode);
             strInfo.Append("|");
             strInfo.Append("Reserved(byte[])");
             strInfo.Append("|");

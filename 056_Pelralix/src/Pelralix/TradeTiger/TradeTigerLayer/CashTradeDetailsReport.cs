@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                this.exchCode = ToByteArray(value, this.ExchangeCodeLength);
+                this.exchCode = APIConstants.GetPreciseArrayForString(value, this.ExchangeCodeLength);
             }
         }
 
@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 // The value is stored at the width OrderIDLength has at assignment time. Changing
                 // the length afterwards does not resize bytes that were already stored.
-                this.orderID = ToByteArray(value, this.OrderIDLength);
+                this.orderID = APIConstants.GetPreciseArrayForString(value, this.OrderIDLength);
             }
         }
 
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                this.exchOrderID = ToByteArray(value, this.ExchOrderIDLength);
+                this.exchOrderID = APIConstants.GetPreciseArrayForString(value, this.ExchOrderIDLength);
             }
         }
 
@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                this.exchAckDateTime = ToByteArray(value, this.ExchAckDateTimeLength);
+                this.exchAckDateTime = APIConstants.GetPreciseArrayForString(value, this.ExchAckDateTimeLength);
             }
         }
 
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                this.tradeDateTime = ToByteArray(value, this.TradeDateTimeLength);
+                this.tradeDateTime = APIConstants.GetPreciseArrayForString(value, this.TradeDateTimeLength);
             }
         }
 
@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                this.internalTradeID = ToByteArray(value, this.InternalTradeIDLength);
+                this.internalTradeID = APIConstants.GetPreciseArrayForString(value, this.InternalTradeIDLength);
             }
         }
 
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                this.tradeID = ToByteArray(value, this.TradeIDLength);
+                this.tradeID = APIConstants.GetPreciseArrayForString(value, this.TradeIDLength);
             }
         }
 
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                this.customerID = ToByteArray(value, this.CustomerIDLength);
+                this.customerID = APIConstants.GetPreciseArrayForString(value, this.CustomerIDLength);
             }
         }
 
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                this.scripToken = ToByteArray(value, this.ScripTokenLength);
+                this.scripToken = APIConstants.GetPreciseArrayForString(value, this.ScripTokenLength);
             }
         }
 
@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                this.buySell = ToByteArray(value, this.BuySellLength);
+                this.buySell = APIConstants.GetPreciseArrayForString(value, this.BuySellLength);
             }
         }
 
@@ -337,11 +337,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return ToInteger(this.tradeQty, 0);
+                return BitConverter.ToInt32(this.tradeQty, 0);
             }
             set
             {
-                this.tradeQty = IntegerToByte(value);
+                this.tradeQty = BitConverter.GetBytes(value);
             }
         }
 
@@ -357,11 +357,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return ToInteger(this.tradePrice, 0);
+                return BitConverter.ToInt32(this.tradePrice, 0);
             }
             set
             {
-                this.tradePrice = IntegerToByte(value);
+                this.tradePrice = BitConverter.GetBytes(value);
             }
         }
 
@@ -377,11 +377,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return ToInteger(this.tradeAmount, 0);
+                return BitConverter.ToInt32(this.tradeAmount, 0);
             }
             set
             {
-                this.tradeAmount = IntegerToByte(value);
+                this.tradeAmount = BitConverter.GetBytes(value);
             }
         }
 
@@ -397,11 +397,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return ToInteger(this.totalTradeAmount, 0);
+                return BitConverter.ToInt32(this.totalTradeAmount, 0);
             }
             set
             {
-                this.totalTradeAmount = IntegerToByte(value);
+                this.totalTradeAmount = BitConverter.GetBytes(value);
             }
         }
 
@@ -429,7 +429,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                this.shClientID = ToByteArray(value, this.ChannelCodeLength);
+                this.shClientID = APIConstants.GetPreciseArrayForString(value, this.ChannelCodeLength);
             }
         }
 
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                this.orsExchangeMarketCode = ToByteArray(value, this.OrsExchangeMarketCodeLength);
+                this.orsExchangeMarketCode = APIConstants.GetPreciseArrayForString(value, this.OrsExchangeMarketCodeLength);
             }
         }
 
@@ -546,41 +546,41 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             int startIndex = 0;
             dataLength = BitConverter.ToInt16(ByteStructure, startIndex);
             startIndex += sizeof(short);
-            this.exchCode = GetBytes(ByteStructure, startIndex, this.ExchangeCodeLength);
+            this.exchCode = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, this.ExchangeCodeLength);
             startIndex += this.ExchangeCodeLength;
-            this.orderID = GetBytes(ByteStructure, startIndex, this.OrderIDLength);
+            this.orderID = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, this.OrderIDLength);
             startIndex += this.OrderIDLength;
-            this.exchOrderID = GetBytes(ByteStructure, startIndex, this.ExchOrderIDLength);
+            this.exchOrderID = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, this.ExchOrderIDLength);
             startIndex += this.ExchOrderIDLength;
-            this.exchAckDateTime = GetBytes(ByteStructure, startIndex, this.ExchAckDateTimeLength);
+            this.exchAckDateTime = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, this.ExchAckDateTimeLength);
             startIndex += this.ExchAckDateTimeLength;
-            this.tradeDateTime = GetBytes(ByteStructure, startIndex, this.TradeDateTimeLength);
+            this.tradeDateTime = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, this.TradeDateTimeLength);
             startIndex += this.TradeDateTimeLength;
-            this.internalTradeID = GetBytes(ByteStructure, startIndex, this.InternalTradeIDLength);
+            this.internalTradeID = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, this.InternalTradeIDLength);
             startIndex += this.InternalTradeIDLength;
-            this.tradeID = GetBytes(ByteStructure, startIndex, this.TradeIDLength);
+            this.tradeID = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, this.TradeIDLength);
             startIndex += this.TradeIDLength;
-            this.customerID = GetBytes(ByteStructure, startIndex, this.CustomerIDLength);
+            this.customerID = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, this.CustomerIDLength);
             startIndex += this.CustomerIDLength;
-            this.scripToken = GetBytes(ByteStructure, startIndex, this.ScripTokenLength);
+            this.scripToken = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, this.ScripTokenLength);
             startIndex += this.ScripTokenLength;
-            this.buySell = GetBytes(ByteStructure, startIndex, this.BuySellLength);
+            this.buySell = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, this.BuySellLength);
             startIndex += this.BuySellLength;
-            this.tradeQty = GetBytes(ByteStructure, startIndex, this.TradeQtyLength);
+            this.tradeQty = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, this.TradeQtyLength);
             startIndex += this.TradeQtyLength;
-            this.tradePrice = GetBytes(ByteStructure, startIndex, this.TradePriceLength);
+            this.tradePrice = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, this.TradePriceLength);
             startIndex += this.TradePriceLength;
-            this.tradeAmount = GetBytes(ByteStructure, startIndex, this.TradeAmountLength);
+            this.tradeAmount = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, this.TradeAmountLength);
             startIndex += this.TradeAmountLength;
-            this.totalTradeAmount = GetBytes(ByteStructure, startIndex, this.TotalTradeAmountLength);
+            this.totalTradeAmount = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, this.TotalTradeAmountLength);
             startIndex += this.TotalTradeAmountLength;
-            this.shClientID = GetBytes(ByteStructure, startIndex, this.ChannelCodeLength);
+            this.shClientID = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, this.ChannelCodeLength);
             startIndex += this.ChannelCodeLength;
-            this.orsExchangeMarketCode = GetBytes(ByteStructure, startIndex, this.OrsExchangeMarketCodeLength);
+            this.orsExchangeMarketCode = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, this.OrsExchangeMarketCodeLength);
             startIndex += this.OrsExchangeMarketCodeLength;
             // Reserved is always read, so the input must cover the full fixed size, including
             // ReservedLength.
-            this.reserved = GetBytes(ByteStructure, startIndex, ReservedLength);
+            this.reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex, ReservedLength);
             startIndex += ReservedLength;
         }
 
@@ -590,7 +590,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             builder.Append(base.ToString());
             // The labels end in "Ln", but the values printed after them are the field contents,
             // not their widths.
-            builder.Append(string.Concat(new object[] { Environment.NewLine, Environment.NewLine, " iDataLen              : ", StructLength.GetStructLength(this) }));
+            builder.Append(string.Concat(new object[] { Environment.NewLine, Environment.NewLine, " iDataLen              : ", DataLength }));
             builder.Append(string.Concat(new object[] { Environment.NewLine, ":: iExchCodeLn            : ", this.ExchangeCode }));
             builder.Append(string.Concat(new object[] { Environment.NewLine, ":: iOrdIdLen              : ", this.OrderID }));
             builder.Append(string.Concat(new object[] { Environment.NewLine, ":: iExchOrdIdLn           : ", this.ExchOrderID }));
@@ -622,8 +622,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override string GetStructInfo()
         {
             StringBuilder builder = new StringBuilder();
-            builder.Append(Environment.NewLine + "Structure Length         : " + StructLength.GetStructLength(this));
-            builder.Append(Environment.NewLine + "Computed Data Length     : " + base.ComputeLength());
+            builder.Append(Environment.NewLine + "Structure Length         : " + DataLength);
+            builder.Append(Environment.NewLine + "Computed Data Length     : " + DataLength);
             builder.Append(Environment.NewLine);
             builder.Append(Environment.NewLine + "No of Records              : ");
             builder.Append(Environment.NewLine);

@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public CommodityLimitReport()
         {
             Initialize();
-            DataLength = SharedFunctions.Instance.SizeOf(this) + CustomerIDLength + CCBLength + WithDrawnLength
+            DataLength = DataLengthsLength + CustomerIDLength + CCBLength + WithDrawnLength
                 + NCLLength + MarginforCommLength
                 + MMTMLossLength + BplLength
                 + HoldFundsLength + NseWithdrawlBalLength
@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public CommodityLimitReport(byte[] data)
         {
             Initialize();
-            SharedFunctions.Instance.CopyStructure(this, data);
+            this.ByteToStruct(data);
         }
 
         public short CustomerIDLength
@@ -55,7 +55,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                customerID = SharedFunctions.Instance.StringToByteArray(value, CustomerIDLength);
+                customerID = APIConstants.GetPreciseArrayForString(value, CustomerIDLength);
             }
         }
 
@@ -71,11 +71,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return SharedFunctions.Instance.ByteToInteger(cCB, 0);
+                return BitConverter.ToInt32(cCB, 0);
             }
             set
             {
-                cCB = SharedFunctions.Instance.IntegerToByte(value);
+                cCB = BitConverter.GetBytes(value);
             }
         }
 
@@ -91,11 +91,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return SharedFunctions.Instance.ByteToInteger(withDrawn, 0);
+                return BitConverter.ToInt32(withDrawn, 0);
             }
             set
             {
-                withDrawn = SharedFunctions.Instance.IntegerToByte(value);
+                withDrawn = BitConverter.GetBytes(value);
             }
         }
 
@@ -111,11 +111,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return SharedFunctions.Instance.ByteToInteger(nCL, 0);
+                return BitConverter.ToInt32(nCL, 0);
             }
             set
             {
-                nCL = SharedFunctions.Instance.IntegerToByte(value);
+                nCL = BitConverter.GetBytes(value);
             }
         }
 
@@ -131,11 +131,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return SharedFunctions.Instance.ByteToInteger(marginForComm, 0);
+                return BitConverter.ToInt32(marginForComm, 0);
             }
             set
             {
-                marginForComm = SharedFunctions.Instance.IntegerToByte(value);
+                marginForComm = BitConverter.GetBytes(value);
             }
         }
 
@@ -151,11 +151,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return SharedFunctions.Instance.ByteToInteger(mMTMLoss, 0);
+                return BitConverter.ToInt32(mMTMLoss, 0);
             }
             set
             {
-                mMTMLoss = SharedFunctions.Instance.IntegerToByte(value);
+                mMTMLoss = BitConverter.GetBytes(value);
             }
         }
 
@@ -171,11 +171,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return SharedFunctions.Instance.ByteToInteger(bpl, 0);
+                return BitConverter.ToInt32(bpl, 0);
             }
             set
             {
-                bpl = SharedFunctions.Instance.IntegerToByte(value);
+                bpl = BitConverter.GetBytes(value);
             }
         }
 
@@ -191,11 +191,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return SharedFunctions.Instance.ByteToInteger(holdFunds, 0);
+                return BitConverter.ToInt32(holdFunds, 0);
             }
             set
             {
-                holdFunds = SharedFunctions.Instance.IntegerToByte(value);
+                holdFunds = BitConverter.GetBytes(value);
             }
         }
 
@@ -211,11 +211,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return SharedFunctions.Instance.ByteToInteger(nseWithdrawlBal, 0);
+                return BitConverter.ToInt32(nseWithdrawlBal, 0);
             }
             set
             {
-                nseWithdrawlBal = SharedFunctions.Instance.IntegerToByte(value);
+                nseWithdrawlBal = BitConverter.GetBytes(value);
             }
         }
 
@@ -231,23 +231,23 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return SharedFunctions.Instance.ByteToInteger(premiumForCurr, 0);
+                return BitConverter.ToInt32(premiumForCurr, 0);
             }
             set
             {
-                premiumForCurr = SharedFunctions.Instance.IntegerToByte(value);
+                premiumForCurr = BitConverter.GetBytes(value);
             }
         }
 
         private void Initialize()
         {
-            SharedFunctions.Instance.InitializeBaseSizes(this, 10);
+            TransCode = 10;
         }
 
         public override byte[] StructToByte()
         {
             int index = 0;
-            dataLength = SharedFunctions.Instance.SizeOf(this) + CustomerIDLength + CCBLength + WithDrawnLength
+            dataLength = DataLengthsLength + CustomerIDLength + CCBLength + WithDrawnLength
                 + NCLLength + MarginforCommLength
                 + MMTMLossLength + BplLength
                 + HoldFundsLength + NseWithdrawlBalLength
@@ -255,44 +255,44 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 + ReservedLength;
 
             ExchangeStruct = new byte[dataLength];
-            SharedFunctions.Instance.CopyByte(SharedFunctions.Instance.IntegerToByte(dataLength), 0, ExchangeStruct, index, SharedFunctions.Instance.SizeOf(this));
-            index += SharedFunctions.Instance.SizeOf(this);
+            Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, index, DataLengthsLength);
+            index += DataLengthsLength;
 
-            SharedFunctions.Instance.CopyByte(customerID, 0, ExchangeStruct, index, CustomerIDLength);
+            Buffer.BlockCopy(customerID, 0, ExchangeStruct, index, CustomerIDLength);
             index += CustomerIDLength;
 
-            SharedFunctions.Instance.CopyByte(cCB, 0, ExchangeStruct, index, CCBLength);
+            Buffer.BlockCopy(cCB, 0, ExchangeStruct, index, CCBLength);
             index += CCBLength;
 
-            SharedFunctions.Instance.CopyByte(withDrawn, 0, ExchangeStruct, index, WithDrawnLength);
+            Buffer.BlockCopy(withDrawn, 0, ExchangeStruct, index, WithDrawnLength);
             index += WithDrawnLength;
 
-            SharedFunctions.Instance.CopyByte(nCL, 0, ExchangeStruct, index, NCLLength);
+            Buffer.BlockCopy(nCL, 0, ExchangeStruct, index, NCLLength);
             index += NCLLength;
 
-            SharedFunctions.Instance.CopyByte(marginForComm, 0, ExchangeStruct, index, MarginforCommLength);
+            Buffer.BlockCopy(marginForComm, 0, ExchangeStruct, index, MarginforCommLength);
             index += MarginforCommLength;
 
             if (mMTMLoss != null)
-                SharedFunctions.Instance.CopyByte(mMTMLoss, 0, ExchangeStruct, index, MMTMLossLength);
+                Buffer.BlockCopy(mMTMLoss, 0, ExchangeStruct, index, MMTMLossLength);
             index += MMTMLossLength;
 
-            SharedFunctions.Instance.CopyByte(bpl, 0, ExchangeStruct, index, BplLength);
+            Buffer.BlockCopy(bpl, 0, ExchangeStruct, index, BplLength);
             index += BplLength;
 
-            SharedFunctions.Instance.CopyByte(holdFunds, 0, ExchangeStruct, index, HoldFundsLength);
+            Buffer.BlockCopy(holdFunds, 0, ExchangeStruct, index, HoldFundsLength);
             index += HoldFundsLength;
 
             if (nseWithdrawlBal != null)
-                SharedFunctions.Instance.CopyByte(nseWithdrawlBal, 0, ExchangeStruct, index, NseWithdrawlBalLength);
+                Buffer.BlockCopy(nseWithdrawlBal, 0, ExchangeStruct, index, NseWithdrawlBalLength);
             index += NseWithdrawlBalLength;
 
             if (premiumForCurr != null)
-                SharedFunctions.Instance.CopyByte(premiumForCurr, 0, ExchangeStruct, index, PremiumForCurrLength);
+                Buffer.BlockCopy(premiumForCurr, 0, ExchangeStruct, index, PremiumForCurrLength);
             index += PremiumForCurrLength;
 
             if (reserved != null)
-                SharedFunctions.Instance.CopyByte(reserved, 0, ExchangeStruct, index, ReservedLength);
+                Buffer.BlockCopy(reserved, 0, ExchangeStruct, index, ReservedLength);
             index += ReservedLength;
 
             return ExchangeStruct;
@@ -301,29 +301,29 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override void ByteToStruct(byte[] ByteStructure)
         {
             int index = 0;
-            dataLength = SharedFunctions.Instance.ByteToInteger(ByteStructure, index);
-            index += SharedFunctions.Instance.SizeOf(this);
-            customerID = SharedFunctions.Instance.CopyByte(ByteStructure, index, CustomerIDLength);
+            dataLength = BitConverter.ToInt32(ByteStructure, index);
+            index += DataLengthsLength;
+            customerID = APIConstants.GetByteArrayFromStructure(ByteStructure, index, CustomerIDLength);
             index += CustomerIDLength;
-            cCB = SharedFunctions.Instance.CopyByte(ByteStructure, index, CCBLength);
+            cCB = APIConstants.GetByteArrayFromStructure(ByteStructure, index, CCBLength);
             index += CCBLength;
-            withDrawn = SharedFunctions.Instance.CopyByte(ByteStructure, index, WithDrawnLength);
+            withDrawn = APIConstants.GetByteArrayFromStructure(ByteStructure, index, WithDrawnLength);
             index += WithDrawnLength;
-            nCL = SharedFunctions.Instance.CopyByte(ByteStructure, index, NCLLength);
+            nCL = APIConstants.GetByteArrayFromStructure(ByteStructure, index, NCLLength);
             index += NCLLength;
-            marginForComm = SharedFunctions.Instance.CopyByte(ByteStructure, index, MarginforCommLength);
+            marginForComm = APIConstants.GetByteArrayFromStructure(ByteStructure, index, MarginforCommLength);
             index += MarginforCommLength;
-            mMTMLoss = SharedFunctions.Instance.CopyByte(ByteStructure, index, MMTMLossLength);
+            mMTMLoss = APIConstants.GetByteArrayFromStructure(ByteStructure, index, MMTMLossLength);
             index += MMTMLossLength;
-            bpl = SharedFunctions.Instance.CopyByte(ByteStructure, index, BplLength);
+            bpl = APIConstants.GetByteArrayFromStructure(ByteStructure, index, BplLength);
             index += BplLength;
-            holdFunds = SharedFunctions.Instance.CopyByte(ByteStructure, index, HoldFundsLength);
+            holdFunds = APIConstants.GetByteArrayFromStructure(ByteStructure, index, HoldFundsLength);
             index += HoldFundsLength;
-            nseWithdrawlBal = SharedFunctions.Instance.CopyByte(ByteStructure, index, NseWithdrawlBalLength);
+            nseWithdrawlBal = APIConstants.GetByteArrayFromStructure(ByteStructure, index, NseWithdrawlBalLength);
             index += NseWithdrawlBalLength;
-            premiumForCurr = SharedFunctions.Instance.CopyByte(ByteStructure, index, PremiumForCurrLength);
+            premiumForCurr = APIConstants.GetByteArrayFromStructure(ByteStructure, index, PremiumForCurrLength);
             index += PremiumForCurrLength;
-            reserved = SharedFunctions.Instance.CopyByte(ByteStructure, index, ReservedLength);
+            reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, index, ReservedLength);
             index += ReservedLength;
         }
 
@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             if (premiumForCurr != null)
                 fileContent.Append(PremiumForCurr);
             fileContent.Append("\t\t" + "Value Of " + "reserved" + " : " + "\n");
-            if (reserved != null) fileContent.Append(SharedFunctions.Instance.ByteArrayToString(reserved));
+            if (reserved != null) fileContent.Append(Encoding.ASCII.GetString(reserved));
             fileContent.Append("\n");
             return fileContent.ToString();
         }
@@ -359,7 +359,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder fileContent = new StringBuilder();
             fileContent.Append("\t\t" + "Value Of " + "dataLength" + " : " + DataLength);
-            fileContent.Append("\t\t" + "Value Of " + "mode" + " : " + Mode);
+            fileContent.Append("\t\t" + "Value Of " + "mode" + " : " + TransCode);
             fileContent.Append("\n");
             fileContent.Append("\t\t" + "Value Of " + "value" + " : " + "\n");
             fileContent.Append("\n");

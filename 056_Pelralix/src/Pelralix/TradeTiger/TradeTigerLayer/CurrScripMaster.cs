@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return System.Text.Encoding.ASCII.GetString(multipler).Trim('\0'); }
             // The value is stored as a byte array of exactly MultiplerLength bytes, so the record
             // keeps its fixed width.
-            set { multipler = ToFixedLengthByteArray(value, MultiplerLength); }
+            set { multipler = APIConstants.GetPreciseArrayForString(value, MultiplerLength); }
         }
 
         ///byte[] priceTick;
@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return System.Text.Encoding.ASCII.GetString(priceTick).Trim('\0'); }
             // The value is stored at the fixed width from the constructor, so a later change to
             // PriceTickLength does not resize bytes already stored.
-            set { priceTick = ToFixedLengthByteArray(value, PriceTickLength); }
+            set { priceTick = APIConstants.GetPreciseArrayForString(value, PriceTickLength); }
         }
 
         ///byte[] OFtype;
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 return System.Text.Encoding.ASCII.GetString(oFType).Trim('\0');
             }
-            set { oFType = ToFixedLengthByteArray(value, OFTypeLength); }
+            set { oFType = APIConstants.GetPreciseArrayForString(value, OFTypeLength); }
         }
 
         ///byte[] lotType;
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 return System.Text.Encoding.ASCII.GetString(lotType).Trim('\0');
             }
-            set { lotType = ToFixedLengthByteArray(value, LotTypeLength); }
+            set { lotType = APIConstants.GetPreciseArrayForString(value, LotTypeLength); }
         }
 
         ///byte[] displayLotSize;//4 bytes
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string DisplayLotType
         {
             get { return System.Text.Encoding.ASCII.GetString(displayLotType).Trim('\0'); }
-            set { displayLotType = ToFixedLengthByteArray(value, DisplayLotTypeLength); }
+            set { displayLotType = APIConstants.GetPreciseArrayForString(value, DisplayLotTypeLength); }
         }
 
         // byte[] MinimumTradeQty;
@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 int by = 0;
                 // The total record size is the sum of every field width. The currency-only fields
                 // add 4 + 25 + 15 + 25 + 4 + 35 + 4 = 112 bytes to the base fields.
-                int tot = base.DataLengthLength + base.DerivativeTypeLength + base.ScripCodeLength + base.ScripNameLength + base.ExpiryDateLength + base.FutOptionLength
+                int tot = base.DataLengthsLength + base.DerivativeTypeLength + base.ScripCodeLength + base.ScripNameLength + base.ExpiryDateLength + base.FutOptionLength
                     + base.StrikePriceLength + base.LotSizeLength + MinimumTradeQtyLength + LotTypeLength + DisplayLotTypeLength + OFTypeLength + DisplayLotSizeLength
                     + PriceTickLength + MultiplerLength + ReservedLength;
                 // Convert.ToInt16 throws OverflowException above 32767. That is caught below and
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 this.ExchangeStruct = new Byte[tot];
 
                 // keep the structure in sequence
-                Buffer.BlockCopy(BitConverter.GetBytes(tot), 0, this.ExchangeStruct, by, DataLengthLength); by += DataLengthLength;
+                Buffer.BlockCopy(BitConverter.GetBytes(tot), 0, this.ExchangeStruct, by, DataLengthsLength); by += DataLengthsLength;
                 // A null field leaves its slot as zero bytes, but the offset still advances, so
                 // later fields stay at their fixed positions.
                 if (derivativeType != null) Buffer.BlockCopy(derivativeType, 0, this.ExchangeStruct, by, DerivativeTypeLength); by += DerivativeTypeLength;
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                Global.GeneralEvents.Reference.OnLogMessage(null, "StructToByte()\r\nError : " + ex.Source + " : " + ex.Message);
+                Global.GeneralEvents.Reference.RaiseOnLogger(null, "StructToByte()\r\nError : " + ex.Source + " : " + ex.Message);
                 return null;
             }
         }
@@ -228,30 +228,30 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 // The length is read as a 16-bit value, matching the Int16 stored in DataLength
                 // when building.
-                this.dataLength = BitConverter.ToInt16(ByteStructure, by); by += DataLengthLength;
-                derivativeType = GetByteArray(ByteStructure, by, DerivativeTypeLength); by += DerivativeTypeLength;
-                scripCode = GetByteArray(ByteStructure, by, ScripCodeLength); by += ScripCodeLength;
-                scripName = GetByteArray(ByteStructure, by, ScripNameLength); by += ScripNameLength;
-                expiryDate = GetByteArray(ByteStructure, by, ExpiryDateLength); by += ExpiryDateLength;
-                futOption = GetByteArray(ByteStructure, by, FutOptionLength); by += FutOptionLength;
-                strikePrice = GetByteArray(ByteStructure, by, StrikePriceLength); by += StrikePriceLength;
-                lotSize = GetByteArray(ByteStructure, by, LotSizeLength); by += LotSizeLength;
+                this.dataLength = BitConverter.ToInt16(ByteStructure, by); by += DataLengthsLength;
+                derivativeType = APIConstants.GetByteArrayFromStructure(ByteStructure, by, DerivativeTypeLength); by += DerivativeTypeLength;
+                scripCode = APIConstants.GetByteArrayFromStructure(ByteStructure, by, ScripCodeLength); by += ScripCodeLength;
+                scripName = APIConstants.GetByteArrayFromStructure(ByteStructure, by, ScripNameLength); by += ScripNameLength;
+                expiryDate = APIConstants.GetByteArrayFromStructure(ByteStructure, by, ExpiryDateLength); by += ExpiryDateLength;
+                futOption = APIConstants.GetByteArrayFromStructure(ByteStructure, by, FutOptionLength); by += FutOptionLength;
+                strikePrice = APIConstants.GetByteArrayFromStructure(ByteStructure, by, StrikePriceLength); by += StrikePriceLength;
+                lotSize = APIConstants.GetByteArrayFromStructure(ByteStructure, by, LotSizeLength); by += LotSizeLength;
                 // Only the raw bytes are kept here. The MinimumTradeQty int is not set by parsing.
-                minimumTradeQtyBytes = GetByteArray(ByteStructure, by, MinimumTradeQtyLength); by += MinimumTradeQtyLength;
-                lotType = GetByteArray(ByteStructure, by, LotTypeLength); by += LotTypeLength;
-                displayLotType = GetByteArray(ByteStructure, by, DisplayLotTypeLength); by += DisplayLotTypeLength;
-                oFType = GetByteArray(ByteStructure, by, OFTypeLength); by += OFTypeLength;
+                minimumTradeQtyBytes = APIConstants.GetByteArrayFromStructure(ByteStructure, by, MinimumTradeQtyLength); by += MinimumTradeQtyLength;
+                lotType = APIConstants.GetByteArrayFromStructure(ByteStructure, by, LotTypeLength); by += LotTypeLength;
+                displayLotType = APIConstants.GetByteArrayFromStructure(ByteStructure, by, DisplayLotTypeLength); by += DisplayLotTypeLength;
+                oFType = APIConstants.GetByteArrayFromStructure(ByteStructure, by, OFTypeLength); by += OFTypeLength;
                 // Only the raw bytes are kept here. The DisplayLotSize int is not set by parsing.
-                displayLotSizeBytes = GetByteArray(ByteStructure, by, DisplayLotSizeLength); by += DisplayLotSizeLength;
-                priceTick = GetByteArray(ByteStructure, by, PriceTickLength); by += PriceTickLength;
-                multipler = GetByteArray(ByteStructure, by, MultiplerLength); by += MultiplerLength;
-                reserved = GetByteArray(ByteStructure, by, ReservedLength);
+                displayLotSizeBytes = APIConstants.GetByteArrayFromStructure(ByteStructure, by, DisplayLotSizeLength); by += DisplayLotSizeLength;
+                priceTick = APIConstants.GetByteArrayFromStructure(ByteStructure, by, PriceTickLength); by += PriceTickLength;
+                multipler = APIConstants.GetByteArrayFromStructure(ByteStructure, by, MultiplerLength); by += MultiplerLength;
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, by, ReservedLength);
             }
             catch (Exception ex)
             {
                 // On a short or bad array, the exception is logged and not rethrown. Fields parsed
                 // before the failure keep their new values, and the rest keep their old ones.
-                Global.GeneralEvents.Reference.OnLogMessage(null, "ByteToStruct()\r\nError : " + ex.Source + " : " + ex.Message);
+                Global.GeneralEvents.Reference.RaiseOnLogger(null, "ByteToStruct()\r\nError : " + ex.Source + " : " + ex.Message);
             }
         }
 

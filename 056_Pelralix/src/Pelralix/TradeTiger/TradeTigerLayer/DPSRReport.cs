@@ -21,9 +21,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             this.ScripTokenLength = 10;
 
             // Fixed record size: 2 + 10 + 10 + 10 = 32 bytes of text, plus thirteen 4-byte
-            // integers making 52. That gives DataLengthLength + 84 + ReservedLength bytes in
+            // integers making 52. That gives DataLengthsLength + 84 + ReservedLength bytes in
             // total.
-            this.dataLength = this.DataLengthLength +
+            this.dataLength = this.DataLengthsLength +
                              this.ExchangeLength +
                              this.CustomerIDLength +
                              this.S2KIDLength +
@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             { 
              // The stored bytes are sized from ExchangeLength. Changing the width after setting
              // the value leaves a stale byte array that StructToByte copies using the new width.
-             exchange = Helper.SearchKeySpace(value, this.ExchangeLength); 
+             exchange = APIConstants.GetPreciseArrayForString(value, this.ExchangeLength); 
             }
 
         }
@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             { 
              // The bytes are sized from CustomerIDLength, so that width must be final before this
              // setter is used.
-             customerID = Helper.SearchKeySpace(value, this.CustomerIDLength); 
+             customerID = APIConstants.GetPreciseArrayForString(value, this.CustomerIDLength); 
             }
 
         }
@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             { 
              // The bytes are sized from S2KIDLength, so that width must be final before this
              // setter is used.
-             s2KID = Helper.SearchKeySpace(value, this.S2KIDLength); 
+             s2KID = APIConstants.GetPreciseArrayForString(value, this.S2KIDLength); 
             }
 
         }
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             { 
              // The bytes are sized from ScripTokenLength, so that width must be final before this
              // setter is used.
-             scripToken = Helper.SearchKeySpace(value, this.ScripTokenLength); 
+             scripToken = APIConstants.GetPreciseArrayForString(value, this.ScripTokenLength); 
             }
 
         }
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // Recomputed on every call, so changes made to the string widths after construction
             // are reflected. The result must match the sum in the default constructor for a round
             // trip.
-            this.dataLength = this.DataLengthLength +
+            this.dataLength = this.DataLengthsLength +
                             this.ExchangeLength +
                             this.CustomerIDLength +
                             this.S2KIDLength +
@@ -522,8 +522,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             ReservedLength;
             ExchangeStruct = new byte[this.dataLength];
 
-            Buffer.BlockCopy(BitConverter.GetBytes(this.dataLength), 0, ExchangeStruct, length, this.DataLengthLength);
-            length = length + this.DataLengthLength;
+            Buffer.BlockCopy(BitConverter.GetBytes(this.dataLength), 0, ExchangeStruct, length, this.DataLengthsLength);
+            length = length + this.DataLengthsLength;
             // Every field except the reserved bytes must be non-null. A missing field throws
             // ArgumentNullException, and this method does not catch it.
             Buffer.BlockCopy(exchange, 0, ExchangeStruct, length, this.ExchangeLength);
@@ -571,7 +571,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         /// <summary>
         /// Parses at fixed offsets using the widths currently set. The buffer must be at least
-        /// DataLengthLength + 84 + ReservedLength bytes long.
+        /// DataLengthsLength + 84 + ReservedLength bytes long.
         /// </summary>
         public override void ByteToStruct(byte[] ByteStructure)
         {
@@ -579,42 +579,42 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // The length read from the buffer is stored but never checked against the buffer size
             // or the computed size.
             this.dataLength = BitConverter.ToInt32(ByteStructure, length);
-            length = length + this.DataLengthLength;
-            this.exchange = Helper.RetrieveBytes(ByteStructure, length, this.ExchangeLength);
+            length = length + this.DataLengthsLength;
+            this.exchange = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.ExchangeLength);
             length = length + this.ExchangeLength;
-            this.customerID = Helper.RetrieveBytes(ByteStructure, length, this.CustomerIDLength);
+            this.customerID = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.CustomerIDLength);
             length = length + this.CustomerIDLength;
-            this.s2KID = Helper.RetrieveBytes(ByteStructure, length, this.S2KIDLength);
+            this.s2KID = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.S2KIDLength);
             length = length + this.S2KIDLength;
-            this.scripToken = Helper.RetrieveBytes(ByteStructure, length, this.ScripTokenLength);
+            this.scripToken = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.ScripTokenLength);
             length = length + this.ScripTokenLength;
-            this.receivable = Helper.RetrieveBytes(ByteStructure, length, this.ReceivableLength);
+            this.receivable = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.ReceivableLength);
             length = length + this.ReceivableLength;
-            this.dpMarginQty = Helper.RetrieveBytes(ByteStructure, length, this.DpMarginQtyLength);
+            this.dpMarginQty = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.DpMarginQtyLength);
             length = length + this.DpMarginQtyLength;
-            this.dp = Helper.RetrieveBytes(ByteStructure, length, this.DPLength);
+            this.dp = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.DPLength);
             length = length + this.DPLength;
-            this.pool = Helper.RetrieveBytes(ByteStructure, length, this.PoolLength);
+            this.pool = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.PoolLength);
             length = length + this.PoolLength;
-            this.mF = Helper.RetrieveBytes(ByteStructure, length, this.MFLength);
+            this.mF = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.MFLength);
             length = length + this.MFLength;
-            this.pledge = Helper.RetrieveBytes(ByteStructure, length, this.PledgeLength);
+            this.pledge = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.PledgeLength);
             length = length + this.PledgeLength;
-            this.invstQty = Helper.RetrieveBytes(ByteStructure, length, this.InvstQtyLength);
+            this.invstQty = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.InvstQtyLength);
             length = length + this.InvstQtyLength;
-            this.marginQty = Helper.RetrieveBytes(ByteStructure, length, this.MarginQtyLength);
+            this.marginQty = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.MarginQtyLength);
             length = length + this.MarginQtyLength;
-            this.available = Helper.RetrieveBytes(ByteStructure, length, this.AvalLength);
+            this.available = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.AvalLength);
             length = length + this.AvalLength;
-            this.holdPrice = Helper.RetrieveBytes(ByteStructure, length, this.HoldPriceLength);
+            this.holdPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.HoldPriceLength);
             length = length + this.HoldPriceLength;
-            this.mktPrice = Helper.RetrieveBytes(ByteStructure, length, this.MktPriceLength);
+            this.mktPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.MktPriceLength);
             length = length + this.MktPriceLength;
-            this.mktValue = Helper.RetrieveBytes(ByteStructure, length, this.MktValueLength);
+            this.mktValue = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.MktValueLength);
             length = length + this.MktValueLength;
-            this.dpMarginValue = Helper.RetrieveBytes(ByteStructure, length, this.DpMarginValueLength);
+            this.dpMarginValue = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.DpMarginValueLength);
             length = length + this.DpMarginValueLength;
-            this.reserved = Helper.RetrieveBytes(ByteStructure, length, this.ReservedLength);
+            this.reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, length, this.ReservedLength);
             length = length + this.ReservedLength;
         }
         /// <summary>
@@ -659,7 +659,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder sb = new StringBuilder();
             sb.Append("DataLength: " + this.DataLength);
-            sb.Append("StructCode: " + this.StructCode);
+            sb.Append("StructCode: " + this.TransCode);
             sb.Append("Exchange: ");
             sb.Append("RecordCount: ");
             sb.Append("Reserved:");

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Windows;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.OrdersReport;
 using System.Data;
 namespace Pelralix.TradeTiger.TradeTigerLayer
 {
@@ -203,7 +202,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String ExchangeCode
         {
             get { return Encoding.UTF8.GetString(exchangeCode).Trim('\0'); }
-            set { exchangeCode = Functions.StringToUTF8Bytes(value, ExchangeCodeLength); }
+            set { exchangeCode = APIConstants.GetPreciseArrayForString(value, ExchangeCodeLength); }
         }
         public Int16 OrderStatusLength
         {
@@ -213,7 +212,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String OrderStatus
         {
             get { return Encoding.UTF8.GetString(orderStatus).Trim('\0'); }
-            set { orderStatus = Functions.StringToUTF8Bytes(value, OrderStatusLength); }
+            set { orderStatus = APIConstants.GetPreciseArrayForString(value, OrderStatusLength); }
         }
         public Int16 OrderIDLength
         {
@@ -223,7 +222,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String OrderID
         {
             get { return Encoding.UTF8.GetString(orderID).Trim('\0'); }
-            set { orderID = Functions.StringToUTF8Bytes(value, OrderIDLength); }
+            set { orderID = APIConstants.GetPreciseArrayForString(value, OrderIDLength); }
         }
 
         public Int16 ExchangeOrderIDLength
@@ -234,7 +233,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String ExchangeOrderID
         {
             get { return Encoding.UTF8.GetString(exchangeOrderID).Trim('\0'); }
-            set { exchangeOrderID = Functions.StringToUTF8Bytes(value, ExchangeOrderIDLength); }
+            set { exchangeOrderID = APIConstants.GetPreciseArrayForString(value, ExchangeOrderIDLength); }
         }
         public Int16 OrderDateTimeLength
         {
@@ -244,7 +243,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String OrderDateTime
         {
             get { return Encoding.UTF8.GetString(orderDateTime).Trim('\0'); }
-            set { orderDateTime = Functions.StringToUTF8Bytes(value, OrderDateTimeLength); }
+            set { orderDateTime = APIConstants.GetPreciseArrayForString(value, OrderDateTimeLength); }
         }
         public Int16 CustomerIDLength
         {
@@ -254,7 +253,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String CustomerID
         {
             get { return Encoding.UTF8.GetString(customerID).Trim('\0'); }
-            set { customerID = Functions.StringToUTF8Bytes(value, CustomerIDLength); }
+            set { customerID = APIConstants.GetPreciseArrayForString(value, CustomerIDLength); }
         }
         public Int16 DpClientIdLength
         {
@@ -264,7 +263,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String DpClientId
         {
             get { return Encoding.UTF8.GetString(dpClientId).Trim('\0'); }
-            set { dpClientId = Functions.StringToUTF8Bytes(value, DpClientIdLength); }
+            set { dpClientId = APIConstants.GetPreciseArrayForString(value, DpClientIdLength); }
         }
         public Int16 OrsOrderIDLength
         {
@@ -274,7 +273,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String OrsOrderID
         {
             get { return Encoding.UTF8.GetString(orsOrderID).Trim('\0'); }
-            set { orsOrderID = Functions.StringToUTF8Bytes(value, OrsOrderIDLength); }
+            set { orsOrderID = APIConstants.GetPreciseArrayForString(value, OrsOrderIDLength); }
         }
         public Int16 ScripTokenLength
         {
@@ -284,7 +283,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String ScripToken
         {
             get { return Encoding.UTF8.GetString(scripToken).Trim('\0'); }
-            set { scripToken = Functions.StringToUTF8Bytes(value, ScripTokenLength); }
+            set { scripToken = APIConstants.GetPreciseArrayForString(value, ScripTokenLength); }
         }
         public Int16 OrderTypeLength
         {
@@ -294,7 +293,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String OrderType
         {
             get { return Encoding.UTF8.GetString(orderType).Trim('\0'); }
-            set { orderType = Functions.StringToUTF8Bytes(value, OrderTypeLength); }
+            set { orderType = APIConstants.GetPreciseArrayForString(value, OrderTypeLength); }
         }
         public Int16 BuySellLength
         {
@@ -304,7 +303,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String BuySell
         {
             get { return Encoding.UTF8.GetString(buySell).Trim('\0'); }
-            set { buySell = Functions.StringToUTF8Bytes(value, BuySellLength); }
+            set { buySell = APIConstants.GetPreciseArrayForString(value, BuySellLength); }
         }
         /// <summary>
         /// The width is fixed at 4 and has no setter. The integer slots cannot be resized the way
@@ -321,8 +320,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         /// </summary>
         public Int32 OrderQty
         {
-            get { return Functions.ByteArrayToInt(orderQty, 0); }
-            set { orderQty = Functions.IntToByteArray(value); }
+            get { return BitConverter.ToInt32(orderQty, 0); }
+            set { orderQty = BitConverter.GetBytes(value); }
         }
         public Int16 OrderExecutedQtyLength
         {
@@ -330,8 +329,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public Int32 OrderExecutedQty
         {
-            get { return Functions.ByteArrayToInt(orderExecutedQty, 0); }
-            set { orderExecutedQty = Functions.IntToByteArray(value); }
+            get { return BitConverter.ToInt32(orderExecutedQty, 0); }
+            set { orderExecutedQty = BitConverter.GetBytes(value); }
         }
         public Int16 OrderDisclosedQtyLength
         {
@@ -339,8 +338,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public Int32 OrderDisclosedQty
         {
-            get { return Functions.ByteArrayToInt(orderDisclosedQty, 0); }
-            set { orderDisclosedQty = Functions.IntToByteArray(value); }
+            get { return BitConverter.ToInt32(orderDisclosedQty, 0); }
+            set { orderDisclosedQty = BitConverter.GetBytes(value); }
         }
         public Int16 OrderMIFQtyLength
         {
@@ -348,8 +347,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public Int32 OrderMIFQty
         {
-            get { return Functions.ByteArrayToInt(orderMIFQty, 0); }
-            set { orderMIFQty = Functions.IntToByteArray(value); }
+            get { return BitConverter.ToInt32(orderMIFQty, 0); }
+            set { orderMIFQty = BitConverter.GetBytes(value); }
         }
         public Int16 OrderPriceLength
         {
@@ -357,8 +356,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public Int32 OrderPrice
         {
-            get { return Functions.ByteArrayToInt(orderPrice, 0); }
-            set { orderPrice = Functions.IntToByteArray(value); }
+            get { return BitConverter.ToInt32(orderPrice, 0); }
+            set { orderPrice = BitConverter.GetBytes(value); }
         }
         public Int16 OrderTriggerPriceLength
         {
@@ -366,8 +365,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public Int32 OrderTriggerPrice
         {
-            get { return Functions.ByteArrayToInt(orderTriggerPrice, 0); }
-            set { orderTriggerPrice = Functions.IntToByteArray(value); }
+            get { return BitConverter.ToInt32(orderTriggerPrice, 0); }
+            set { orderTriggerPrice = BitConverter.GetBytes(value); }
         }
         public Int16 RMSCodeLength
         {
@@ -377,7 +376,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String RMSCode
         {
             get { return Encoding.UTF8.GetString(rmsCode).Trim('\0'); }
-            set { rmsCode = Functions.StringToUTF8Bytes(value, RMSCodeLength); }
+            set { rmsCode = APIConstants.GetPreciseArrayForString(value, RMSCodeLength); }
         }
         public Int16 AfterHourLength
         {
@@ -387,7 +386,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String AfterHour
         {
             get { return Encoding.UTF8.GetString(afterHour).Trim('\0'); }
-            set { afterHour = Functions.StringToUTF8Bytes(value, AfterHourLength); }
+            set { afterHour = APIConstants.GetPreciseArrayForString(value, AfterHourLength); }
         }
         public Int16 BranchTraderIDLength
         {
@@ -397,7 +396,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String BranchTraderID
         {
             get { return Encoding.UTF8.GetString(branchTraderID).Trim('\0'); }
-            set { branchTraderID = Functions.StringToUTF8Bytes(value, BranchTraderIDLength); }
+            set { branchTraderID = APIConstants.GetPreciseArrayForString(value, BranchTraderIDLength); }
         }
         public Int16 AveragePriceLength
         {
@@ -405,8 +404,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public Int32 AveragePrice
         {
-            get { return Functions.ByteArrayToInt(averagePrice, 0); }
-            set { averagePrice = Functions.IntToByteArray(value); }
+            get { return BitConverter.ToInt32(averagePrice, 0); }
+            set { averagePrice = BitConverter.GetBytes(value); }
         }
         public Int16 RequestStatusLength
         {
@@ -416,7 +415,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String RequestStatus
         {
             get { return Encoding.UTF8.GetString(requestStatus).Trim('\0'); }
-            set { requestStatus = Functions.StringToUTF8Bytes(value, RequestStatusLength); }
+            set { requestStatus = APIConstants.GetPreciseArrayForString(value, RequestStatusLength); }
         }
         public Int16 GoodTillLength
         {
@@ -426,7 +425,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String GoodTill
         {
             get { return Encoding.UTF8.GetString(goodTill).Trim('\0'); }
-            set { goodTill = Functions.StringToUTF8Bytes(value, GoodTillLength); }
+            set { goodTill = APIConstants.GetPreciseArrayForString(value, GoodTillLength); }
         }
         public Int16 GoodTillDateLength
         {
@@ -436,7 +435,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String GoodTillDate
         {
             get { return Encoding.UTF8.GetString(goodTillDate).Trim('\0'); }
-            set { goodTillDate = Functions.StringToUTF8Bytes(value, GoodTillDateLength); }
+            set { goodTillDate = APIConstants.GetPreciseArrayForString(value, GoodTillDateLength); }
         }
         public Int16 DpIdLength
         {
@@ -446,7 +445,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String DpId
         {
             get { return Encoding.UTF8.GetString(dpId).Trim('\0'); }
-            set { dpId = Functions.StringToUTF8Bytes(value, DpIdLength); }
+            set { dpId = APIConstants.GetPreciseArrayForString(value, DpIdLength); }
         }
         public Int16 OrsExchangeMktCodeLength
         {
@@ -456,7 +455,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String OrsExchangeMktCode
         {
             get { return Encoding.UTF8.GetString(orsExchangeMktCode).Trim('\0'); }
-            set { orsExchangeMktCode = Functions.StringToUTF8Bytes(value, OrsExchangeMktCodeLength); }
+            set { orsExchangeMktCode = APIConstants.GetPreciseArrayForString(value, OrsExchangeMktCodeLength); }
         }
         public Int16 ChannelCodeLength
         {
@@ -466,7 +465,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String ChannelCode
         {
             get { return Encoding.UTF8.GetString(channelCode).Trim('\0'); }
-            set { channelCode = Functions.StringToUTF8Bytes(value, ChannelCodeLength); }
+            set { channelCode = APIConstants.GetPreciseArrayForString(value, ChannelCodeLength); }
         }
         public Int16 ChannelUserLength
         {
@@ -476,7 +475,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String ChannelUser
         {
             get { return Encoding.UTF8.GetString(channelUser).Trim('\0'); }
-            set { channelUser = Functions.StringToUTF8Bytes(value, ChannelUserLength); }
+            set { channelUser = APIConstants.GetPreciseArrayForString(value, ChannelUserLength); }
         }
         public Int16 LastModDateTimeLength
         {
@@ -486,7 +485,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String LastModDateTime
         {
             get { return Encoding.UTF8.GetString(lastModDateTime).Trim('\0'); }
-            set { lastModDateTime = Functions.StringToUTF8Bytes(value, LastModDateTimeLength); }
+            set { lastModDateTime = APIConstants.GetPreciseArrayForString(value, LastModDateTimeLength); }
         }
         public Int16 OpenQtyLength
         {
@@ -494,8 +493,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public Int32 OpenQty
         {
-            get { return Functions.ByteArrayToInt(openQty, 0); }
-            set { openQty = Functions.IntToByteArray(value); }
+            get { return BitConverter.ToInt32(openQty, 0); }
+            set { openQty = BitConverter.GetBytes(value); }
         }
         public Int16 PvtOrderIndLength
         {
@@ -503,8 +502,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public Int32 PvtOrderInd
         {
-            get { return Functions.ByteArrayToInt(pvtOrderInd, 0); }
-            set { pvtOrderInd = Functions.IntToByteArray(value); }
+            get { return BitConverter.ToInt32(pvtOrderInd, 0); }
+            set { pvtOrderInd = BitConverter.GetBytes(value); }
         }
         public Int16 ClientAccountLength
         {
@@ -514,7 +513,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String ClientAccount
         {
             get { return Encoding.UTF8.GetString(clientAccount).Trim('\0'); }
-            set { clientAccount = Functions.StringToUTF8Bytes(value, ClientAccountLength); }
+            set { clientAccount = APIConstants.GetPreciseArrayForString(value, ClientAccountLength); }
         }
         public Int16 ClientGroupLength
         {
@@ -524,7 +523,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String ClientGroup
         {
             get { return Encoding.UTF8.GetString(clientGroup).Trim('\0'); }
-            set { clientGroup = Functions.StringToUTF8Bytes(value, ClientGroupLength); }
+            set { clientGroup = APIConstants.GetPreciseArrayForString(value, ClientGroupLength); }
         }
         public Int16 OhEntryDateTimeLength
         {
@@ -534,7 +533,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String OhEntryDateTime
         {
             get { return Encoding.UTF8.GetString(ohEntryDateTime).Trim('\0'); }
-            set { ohEntryDateTime = Functions.StringToUTF8Bytes(value, OhEntryDateTimeLength); }
+            set { ohEntryDateTime = APIConstants.GetPreciseArrayForString(value, OhEntryDateTimeLength); }
         }
         public Int16 WebResponseTimeLength
         {
@@ -544,7 +543,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String WebResponseTime
         {
             get { return Encoding.UTF8.GetString(webResponseTime).Trim('\0'); }
-            set { webResponseTime = Functions.StringToUTF8Bytes(value, WebResponseTimeLength); }
+            set { webResponseTime = APIConstants.GetPreciseArrayForString(value, WebResponseTimeLength); }
         }
         public Int16 FohExitDateTimeLength
         {
@@ -554,7 +553,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String FohExitDateTime
         {
             get { return Encoding.UTF8.GetString(fohExitDateTime).Trim('\0'); }
-            set { fohExitDateTime = Functions.StringToUTF8Bytes(value, FohExitDateTimeLength); }
+            set { fohExitDateTime = APIConstants.GetPreciseArrayForString(value, FohExitDateTimeLength); }
         }
         public Int16 ExchangeAckDateTimeLength
         {
@@ -564,7 +563,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String ExchangeAckDateTime
         {
             get { return Encoding.UTF8.GetString(exchangeAckDateTime).Trim('\0'); }
-            set { exchangeAckDateTime = Functions.StringToUTF8Bytes(value, ExchangeAckDateTimeLength); }
+            set { exchangeAckDateTime = APIConstants.GetPreciseArrayForString(value, ExchangeAckDateTimeLength); }
         }
         public Int16 BrokerageLength
         {
@@ -572,8 +571,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public Int32 Brokerage
         {
-            get { return Functions.ByteArrayToInt(brokerage, 0); }
-            set { brokerage = Functions.IntToByteArray(value); }
+            get { return BitConverter.ToInt32(brokerage, 0); }
+            set { brokerage = BitConverter.GetBytes(value); }
         }
         public Int16 ParticipantCodeLength
         {
@@ -583,7 +582,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String ParticipantCode
         {
             get { return Encoding.UTF8.GetString(participantCode).Trim('\0'); }
-            set { participantCode = Functions.StringToUTF8Bytes(value, ParticipantCodeLength); }
+            set { participantCode = APIConstants.GetPreciseArrayForString(value, ParticipantCodeLength); }
         }
         public Int16 UpdateDateLength
         {
@@ -593,7 +592,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String UpdateDate
         {
             get { return Encoding.UTF8.GetString(updateDate).Trim('\0'); }
-            set { updateDate = Functions.StringToUTF8Bytes(value, UpdateDateLength); }
+            set { updateDate = APIConstants.GetPreciseArrayForString(value, UpdateDateLength); }
         }
         public Int16 UpdateUserLength
         {
@@ -603,7 +602,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String UpdateUser
         {
             get { return Encoding.UTF8.GetString(updateUser).Trim('\0'); }
-            set { updateUser = Functions.StringToUTF8Bytes(value, UpdateUserLength); }
+            set { updateUser = APIConstants.GetPreciseArrayForString(value, UpdateUserLength); }
         }
         public Int16 CALevelLength
         {
@@ -613,7 +612,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String CALevel
         {
             get { return Encoding.UTF8.GetString(cALevel).Trim('\0'); }
-            set { cALevel = Functions.StringToUTF8Bytes(value, CALevelLength); }
+            set { cALevel = APIConstants.GetPreciseArrayForString(value, CALevelLength); }
         }
         public Int16 AllOrNoneLength
         {
@@ -623,7 +622,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String AllOrNone
         {
             get { return Encoding.UTF8.GetString(allOrNone).Trim('\0'); }
-            set { allOrNone = Functions.StringToUTF8Bytes(value, AllOrNoneLength); }
+            set { allOrNone = APIConstants.GetPreciseArrayForString(value, AllOrNoneLength); }
         }
         public Int16 OpenOrCloseLength
         {
@@ -633,7 +632,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String OpenOrClose
         {
             get { return Encoding.UTF8.GetString(openOrClose).Trim('\0'); }
-            set { openOrClose = Functions.StringToUTF8Bytes(value, OpenOrCloseLength); }
+            set { openOrClose = APIConstants.GetPreciseArrayForString(value, OpenOrCloseLength); }
         }
         public Int16 FnoOrderTypeLength
         {
@@ -643,7 +642,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String FnoOrderType
         {
             get { return Encoding.UTF8.GetString(fnoOrderType).Trim('\0'); }
-            set { fnoOrderType = Functions.StringToUTF8Bytes(value, FnoOrderTypeLength); }
+            set { fnoOrderType = APIConstants.GetPreciseArrayForString(value, FnoOrderTypeLength); }
         }
         public Int16 FnoSquareOffLength
         {
@@ -653,7 +652,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String FnoSquareOff
         {
             get { return Encoding.UTF8.GetString(fnoSquareOff).Trim('\0'); }
-            set { fnoSquareOff = Functions.StringToUTF8Bytes(value, FnoSquareOffLength); }
+            set { fnoSquareOff = APIConstants.GetPreciseArrayForString(value, FnoSquareOffLength); }
         }
         public Int16 ProductCodeLength
         {
@@ -663,7 +662,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public String ProductCode
         {
             get { return Encoding.UTF8.GetString(productCode).Trim('\0'); }
-            set { productCode = Functions.StringToUTF8Bytes(value, ProductCodeLength); }
+            set { productCode = APIConstants.GetPreciseArrayForString(value, ProductCodeLength); }
         }
         /// <summary>
         /// Sets the width of every text slot and of the reserved tail. Both constructors call this
@@ -740,7 +739,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             ExchangeStruct = new byte[dataLength];
             // The first four bytes carry the total record length, including these four bytes
             // themselves.
-            Buffer.BlockCopy(Functions.IntToByteArray(dataLength), 0, ExchangeStruct, index, sizeof(Int32));   
+            Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, index, sizeof(Int32));   
 
             index += sizeof(Int32);
             // The copy length is the declared width, not the array's own length. A shorter array
@@ -907,164 +906,164 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // The header value is stored as-is and is not checked against the buffer size or the
             // 774 the widths imply. Parsing always uses the fixed widths, whatever the header
             // says.
-            dataLength = Functions.ByteArrayToInt(ByteStructure, index);
+            dataLength = BitConverter.ToInt32(ByteStructure, index);
             index += sizeof(Int32);
 
             // The offset starts at 4 to skip the length header.
-            exchangeCode = Functions.Get_Bytes(ByteStructure, index, ExchangeCodeLength);
+            exchangeCode = APIConstants.GetByteArrayFromStructure(ByteStructure, index, ExchangeCodeLength);
             index += ExchangeCodeLength;
 
-            orderStatus = Functions.Get_Bytes(ByteStructure, index, OrderStatusLength);
+            orderStatus = APIConstants.GetByteArrayFromStructure(ByteStructure, index, OrderStatusLength);
             index += OrderStatusLength;
 
-            orderID = Functions.Get_Bytes(ByteStructure, index, OrderIDLength);
+            orderID = APIConstants.GetByteArrayFromStructure(ByteStructure, index, OrderIDLength);
             index += OrderIDLength;
 
-            exchangeOrderID = Functions.Get_Bytes(ByteStructure, index, ExchangeOrderIDLength);
+            exchangeOrderID = APIConstants.GetByteArrayFromStructure(ByteStructure, index, ExchangeOrderIDLength);
             index += ExchangeOrderIDLength;
 
-            orderDateTime = Functions.Get_Bytes(ByteStructure, index, OrderDateTimeLength);
+            orderDateTime = APIConstants.GetByteArrayFromStructure(ByteStructure, index, OrderDateTimeLength);
             index += OrderDateTimeLength;
 
-            customerID = Functions.Get_Bytes(ByteStructure, index, CustomerIDLength);
+            customerID = APIConstants.GetByteArrayFromStructure(ByteStructure, index, CustomerIDLength);
             index += CustomerIDLength;
 
-            dpClientId = Functions.Get_Bytes(ByteStructure, index, DpClientIdLength);
+            dpClientId = APIConstants.GetByteArrayFromStructure(ByteStructure, index, DpClientIdLength);
             index += DpClientIdLength;
 
-            orsOrderID = Functions.Get_Bytes(ByteStructure, index, OrsOrderIDLength);
+            orsOrderID = APIConstants.GetByteArrayFromStructure(ByteStructure, index, OrsOrderIDLength);
             index += OrsOrderIDLength;
 
-            scripToken = Functions.Get_Bytes(ByteStructure, index, ScripTokenLength);
+            scripToken = APIConstants.GetByteArrayFromStructure(ByteStructure, index, ScripTokenLength);
             index += ScripTokenLength;
 
-            orderType = Functions.Get_Bytes(ByteStructure, index, OrderTypeLength);
+            orderType = APIConstants.GetByteArrayFromStructure(ByteStructure, index, OrderTypeLength);
             index += OrderTypeLength;
 
-            buySell = Functions.Get_Bytes(ByteStructure, index, BuySellLength);
+            buySell = APIConstants.GetByteArrayFromStructure(ByteStructure, index, BuySellLength);
             index += BuySellLength;
 
             // Four raw bytes for the integer field. They are converted to Int32 only when the
             // property is read.
-            orderQty = Functions.Get_Bytes(ByteStructure, index, OrderQtyLength);
+            orderQty = APIConstants.GetByteArrayFromStructure(ByteStructure, index, OrderQtyLength);
             index += OrderQtyLength;
 
-            orderExecutedQty = Functions.Get_Bytes(ByteStructure, index, OrderExecutedQtyLength);
+            orderExecutedQty = APIConstants.GetByteArrayFromStructure(ByteStructure, index, OrderExecutedQtyLength);
             index += OrderExecutedQtyLength;
 
-            orderDisclosedQty = Functions.Get_Bytes(ByteStructure, index, OrderDisclosedQtyLength);
+            orderDisclosedQty = APIConstants.GetByteArrayFromStructure(ByteStructure, index, OrderDisclosedQtyLength);
             index += OrderDisclosedQtyLength;
 
-            orderMIFQty = Functions.Get_Bytes(ByteStructure, index, OrderMIFQtyLength);
+            orderMIFQty = APIConstants.GetByteArrayFromStructure(ByteStructure, index, OrderMIFQtyLength);
             index += OrderMIFQtyLength;
 
-            orderPrice = Functions.Get_Bytes(ByteStructure, index, OrderPriceLength);
+            orderPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, index, OrderPriceLength);
             index += OrderPriceLength;
 
-            orderTriggerPrice = Functions.Get_Bytes(ByteStructure, index, OrderTriggerPriceLength);
+            orderTriggerPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, index, OrderTriggerPriceLength);
             index += OrderTriggerPriceLength;
 
-            rmsCode = Functions.Get_Bytes(ByteStructure, index, RMSCodeLength);
+            rmsCode = APIConstants.GetByteArrayFromStructure(ByteStructure, index, RMSCodeLength);
             index += RMSCodeLength;
 
-            afterHour = Functions.Get_Bytes(ByteStructure, index, AfterHourLength);
+            afterHour = APIConstants.GetByteArrayFromStructure(ByteStructure, index, AfterHourLength);
             index += AfterHourLength;
 
-            branchTraderID = Functions.Get_Bytes(ByteStructure, index, BranchTraderIDLength);
+            branchTraderID = APIConstants.GetByteArrayFromStructure(ByteStructure, index, BranchTraderIDLength);
             index += BranchTraderIDLength;
 
-            averagePrice = Functions.Get_Bytes(ByteStructure, index, AveragePriceLength);
+            averagePrice = APIConstants.GetByteArrayFromStructure(ByteStructure, index, AveragePriceLength);
             index += AveragePriceLength;
 
-            requestStatus = Functions.Get_Bytes(ByteStructure, index, RequestStatusLength);
+            requestStatus = APIConstants.GetByteArrayFromStructure(ByteStructure, index, RequestStatusLength);
             index += RequestStatusLength;
 
-            goodTill = Functions.Get_Bytes(ByteStructure, index, GoodTillLength);
+            goodTill = APIConstants.GetByteArrayFromStructure(ByteStructure, index, GoodTillLength);
             index += GoodTillLength;
 
-            goodTillDate = Functions.Get_Bytes(ByteStructure, index, GoodTillDateLength);
+            goodTillDate = APIConstants.GetByteArrayFromStructure(ByteStructure, index, GoodTillDateLength);
             index += GoodTillDateLength;
 
-            dpId = Functions.Get_Bytes(ByteStructure, index, DpIdLength);
+            dpId = APIConstants.GetByteArrayFromStructure(ByteStructure, index, DpIdLength);
             index += DpIdLength;
 
-            orsExchangeMktCode = Functions.Get_Bytes(ByteStructure, index, OrsExchangeMktCodeLength);
+            orsExchangeMktCode = APIConstants.GetByteArrayFromStructure(ByteStructure, index, OrsExchangeMktCodeLength);
             index += OrsExchangeMktCodeLength;
 
-            channelCode = Functions.Get_Bytes(ByteStructure, index, ChannelCodeLength);
+            channelCode = APIConstants.GetByteArrayFromStructure(ByteStructure, index, ChannelCodeLength);
             index += ChannelCodeLength;
 
-            channelUser = Functions.Get_Bytes(ByteStructure, index, ChannelUserLength);
+            channelUser = APIConstants.GetByteArrayFromStructure(ByteStructure, index, ChannelUserLength);
             index += ChannelUserLength;
 
-            lastModDateTime = Functions.Get_Bytes(ByteStructure, index, LastModDateTimeLength);
+            lastModDateTime = APIConstants.GetByteArrayFromStructure(ByteStructure, index, LastModDateTimeLength);
             index += LastModDateTimeLength;
 
-            openQty = Functions.Get_Bytes(ByteStructure, index, OpenQtyLength);
+            openQty = APIConstants.GetByteArrayFromStructure(ByteStructure, index, OpenQtyLength);
             index += OpenQtyLength;
 
-            pvtOrderInd = Functions.Get_Bytes(ByteStructure, index, PvtOrderIndLength);
+            pvtOrderInd = APIConstants.GetByteArrayFromStructure(ByteStructure, index, PvtOrderIndLength);
             index += PvtOrderIndLength;
 
-            clientAccount = Functions.Get_Bytes(ByteStructure, index, ClientAccountLength);
+            clientAccount = APIConstants.GetByteArrayFromStructure(ByteStructure, index, ClientAccountLength);
             index += ClientAccountLength;
 
-            clientGroup = Functions.Get_Bytes(ByteStructure, index, ClientGroupLength);
+            clientGroup = APIConstants.GetByteArrayFromStructure(ByteStructure, index, ClientGroupLength);
             index += ClientGroupLength;
 
-            ohEntryDateTime = Functions.Get_Bytes(ByteStructure, index, OhEntryDateTimeLength);
+            ohEntryDateTime = APIConstants.GetByteArrayFromStructure(ByteStructure, index, OhEntryDateTimeLength);
             index += OhEntryDateTimeLength;
 
-            webResponseTime = Functions.Get_Bytes(ByteStructure, index, WebResponseTimeLength);
+            webResponseTime = APIConstants.GetByteArrayFromStructure(ByteStructure, index, WebResponseTimeLength);
             index += WebResponseTimeLength;
 
-            fohExitDateTime = Functions.Get_Bytes(ByteStructure, index, FohExitDateTimeLength);
+            fohExitDateTime = APIConstants.GetByteArrayFromStructure(ByteStructure, index, FohExitDateTimeLength);
             index += FohExitDateTimeLength;
 
-            exchangeAckDateTime = Functions.Get_Bytes(ByteStructure, index, ExchangeAckDateTimeLength);
+            exchangeAckDateTime = APIConstants.GetByteArrayFromStructure(ByteStructure, index, ExchangeAckDateTimeLength);
             index += ExchangeAckDateTimeLength;
 
-            brokerage = Functions.Get_Bytes(ByteStructure, index, BrokerageLength);
+            brokerage = APIConstants.GetByteArrayFromStructure(ByteStructure, index, BrokerageLength);
             index += BrokerageLength;
 
-            participantCode = Functions.Get_Bytes(ByteStructure, index, ParticipantCodeLength);
+            participantCode = APIConstants.GetByteArrayFromStructure(ByteStructure, index, ParticipantCodeLength);
             index += ParticipantCodeLength;
 
-            updateDate = Functions.Get_Bytes(ByteStructure, index, UpdateDateLength);
+            updateDate = APIConstants.GetByteArrayFromStructure(ByteStructure, index, UpdateDateLength);
             index += UpdateDateLength;
 
-            updateUser = Functions.Get_Bytes(ByteStructure, index, UpdateUserLength);
+            updateUser = APIConstants.GetByteArrayFromStructure(ByteStructure, index, UpdateUserLength);
             index += UpdateUserLength;
 
-            cALevel = Functions.Get_Bytes(ByteStructure, index, CALevelLength);
+            cALevel = APIConstants.GetByteArrayFromStructure(ByteStructure, index, CALevelLength);
             index += CALevelLength;
 
-            allOrNone = Functions.Get_Bytes(ByteStructure, index, AllOrNoneLength);
+            allOrNone = APIConstants.GetByteArrayFromStructure(ByteStructure, index, AllOrNoneLength);
             index += AllOrNoneLength;
 
-            openOrClose = Functions.Get_Bytes(ByteStructure, index, OpenOrCloseLength);
+            openOrClose = APIConstants.GetByteArrayFromStructure(ByteStructure, index, OpenOrCloseLength);
             index += OpenOrCloseLength;
 
             // The lowercase field and the property hold the same width, so either gives the same
             // offset.
-            fnoOrderType = Functions.Get_Bytes(ByteStructure, index, fnoOrderTypeLength);
+            fnoOrderType = APIConstants.GetByteArrayFromStructure(ByteStructure, index, fnoOrderTypeLength);
             index += FnoOrderTypeLength;
 
-            fnoSquareOff = Functions.Get_Bytes(ByteStructure, index, fnoSquareOffLength);
+            fnoSquareOff = APIConstants.GetByteArrayFromStructure(ByteStructure, index, fnoSquareOffLength);
             index += FnoSquareOffLength;
 
-            productCode = Functions.Get_Bytes(ByteStructure, index, productCodeLength);
+            productCode = APIConstants.GetByteArrayFromStructure(ByteStructure, index, productCodeLength);
             index += ProductCodeLength;
 
             // The tail is always read into reserved here. After parsing, StructToByte therefore
             // writes it back rather than leaving it zero.
-            reserved = Functions.Get_Bytes(ByteStructure, index, ReservedLength);
+            reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, index, ReservedLength);
             index += ReservedLength;
   
         }
         /// <summary>
         /// A single-line dump for logs. It starts with GetStructInfo's header, then each label and
-        /// value with no separator between entries, and ends with Constants.CARET. Every getter is
+        /// value with no separator between entries, and ends with Pelralix.TradeTiger.Global.Constants.CaratSeperator[0]. Every getter is
         /// called, so each field must have been set or parsed first, or the decode throws.
         /// </summary>
         public override string ToString()
@@ -1124,9 +1123,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // A null reserved array prints as empty instead of throwing. These bytes are decoded
             // with Encoding.Default, so the text depends on the machine's code page.
             value.Append("Reserved:" + ((reserved == null) ? String.Empty : System.Text.Encoding.Default.GetString(reserved)));
-            // Constants.CARET ends one record's dump, so several dumps can be joined and later
+            // Pelralix.TradeTiger.Global.Constants.CaratSeperator[0] ends one record's dump, so several dumps can be joined and later
             // split.
-            value.Append(Constants.CARET);
+            value.Append(Pelralix.TradeTiger.Global.Constants.CaratSeperator[0]);
             return value.ToString();
         }
         /// <summary>
@@ -1137,12 +1136,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder value = new StringBuilder();
             value.Append("DataLength,Int32," + DataLength.ToString());
-            value.Append("TypeId,Int32," + TypeId.ToString());
+            value.Append("TypeId,Int32," + TransCode.ToString());
             // Constants.US separates the descriptor entries from the type name, and Constants.RS
             // closes the header before the field values.
-            value.Append(Constants.US);
+            value.Append('\u001F');
             value.Append("DerivativeOrderDetailsReport");
-            value.Append(Constants.RS);
+            value.Append('\u001E');
             return value.ToString();
         }
     }

@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         /// <summary>
         /// Default widths in bytes. At these values the text fields total 481 bytes. Adding the
-        /// seven four-byte numeric fields (28) gives 509 bytes, before TotalLengthLength and
+        /// seven four-byte numeric fields (28) gives 509 bytes, before DataLengthsLength and
         /// ReservedLength are added.
         /// </summary>
         private const short DefaultExchangeCodeLength = 2;
@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // Sets only the expected size. No buffer is allocated here; StructToByte recomputes
             // the size and allocates the buffer.
             dataLength = (int)(
-                            TotalLengthLength
+                            DataLengthsLength
                           + mExchangeCodeLength
                           + mOrderStausLength
                           + mOrderIDLength
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 // The buffer is built to ExchangeCodeLength as it stands at this moment. A later
                 // change to the width does not resize it.
-                mExchangecode = StringToByteArray(value, ExchangeCodeLength);
+                mExchangecode = APIConstants.GetPreciseArrayForString(value, ExchangeCodeLength);
             }
         }
 
@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mOrderstaus).Trim('\0'); }
             set
             {
-                mOrderstaus = StringToByteArray(value, OrderStatusLength);
+                mOrderstaus = APIConstants.GetPreciseArrayForString(value, OrderStatusLength);
             }
         }
 
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mOrderid).Trim('\0'); }
             set
             {
-                mOrderid = StringToByteArray(value, OrderIDLength);
+                mOrderid = APIConstants.GetPreciseArrayForString(value, OrderIDLength);
             }
         }
 
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mExchorderid).Trim('\0'); }
             set
             {
-                mExchorderid = StringToByteArray(value, ExchangeOrderIDLength);
+                mExchorderid = APIConstants.GetPreciseArrayForString(value, ExchangeOrderIDLength);
             }
         }
 
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mCustomerid).Trim('\0'); }
             set
             {
-                mCustomerid = StringToByteArray(value, CustomerIDLength);
+                mCustomerid = APIConstants.GetPreciseArrayForString(value, CustomerIDLength);
             }
         }
 
@@ -342,7 +342,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mS2kid).Trim('\0'); }
             set
             {
-                mS2kid = StringToByteArray(value, S2KIDLength);
+                mS2kid = APIConstants.GetPreciseArrayForString(value, S2KIDLength);
             }
         }
 
@@ -362,7 +362,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mScriptoken).Trim('\0'); }
             set
             {
-                mScriptoken = StringToByteArray(value, ScripTokenLength);
+                mScriptoken = APIConstants.GetPreciseArrayForString(value, ScripTokenLength);
             }
         }
 
@@ -382,7 +382,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mOrdertype).Trim('\0'); }
             set
             {
-                mOrdertype = StringToByteArray(value, OrderTypeLength);
+                mOrdertype = APIConstants.GetPreciseArrayForString(value, OrderTypeLength);
             }
         }
 
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mBuysell).Trim('\0'); }
             set
             {
-                mBuysell = StringToByteArray(value, BuySellLength);
+                mBuysell = APIConstants.GetPreciseArrayForString(value, BuySellLength);
             }
         }
 
@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mDatetime).Trim('\0'); }
             set
             {
-                mDatetime = StringToByteArray(value, DateTimeLength);
+                mDatetime = APIConstants.GetPreciseArrayForString(value, DateTimeLength);
             }
         }
 
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mRequeststaus).Trim('\0'); }
             set
             {
-                mRequeststaus = StringToByteArray(value, RequestStatusLength);
+                mRequeststaus = APIConstants.GetPreciseArrayForString(value, RequestStatusLength);
             }
         }
 
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mChannelCode).Trim('\0'); }
             set
             {
-                mChannelCode = StringToByteArray(value, ChannelCodeLength);
+                mChannelCode = APIConstants.GetPreciseArrayForString(value, ChannelCodeLength);
             }
         }
 
@@ -542,7 +542,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mChannelUser).Trim('\0'); }
             set
             {
-                mChannelUser = StringToByteArray(value, ChannelUserLength);
+                mChannelUser = APIConstants.GetPreciseArrayForString(value, ChannelUserLength);
             }
         }
 
@@ -559,7 +559,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mLastModTime).Trim('\0'); }
             set
             {
-                mLastModTime = StringToByteArray(value, LastModTimeLength);
+                mLastModTime = APIConstants.GetPreciseArrayForString(value, LastModTimeLength);
             }
         }
 
@@ -590,7 +590,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mPOI).Trim('\0'); }
             set
             {
-                mPOI = StringToByteArray(value, POILength);
+                mPOI = APIConstants.GetPreciseArrayForString(value, POILength);
             }
         }
 
@@ -620,7 +620,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mMIFInfo).Trim('\0'); }
             set
             {
-                mMIFInfo = StringToByteArray(value, MIFLength);
+                mMIFInfo = APIConstants.GetPreciseArrayForString(value, MIFLength);
             }
         }
 
@@ -654,7 +654,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mRmscode).Trim('\0'); }
             set
             {
-                mRmscode = StringToByteArray(value, RMSCodeLength);
+                mRmscode = APIConstants.GetPreciseArrayForString(value, RMSCodeLength);
             }
         }
 
@@ -677,7 +677,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mAfterHour).Trim('\0'); }
             set
             {
-                mAfterHour = StringToByteArray(value, AfterHourLength);
+                mAfterHour = APIConstants.GetPreciseArrayForString(value, AfterHourLength);
             }
         }
 
@@ -697,7 +697,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mGoodTill).Trim('\0'); }
             set
             {
-                mGoodTill = StringToByteArray(value, GoodTillLength);
+                mGoodTill = APIConstants.GetPreciseArrayForString(value, GoodTillLength);
             }
         }
 
@@ -717,7 +717,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mGoodTillDate).Trim('\0'); }
             set
             {
-                mGoodTillDate = StringToByteArray(value, GoodTillDateLength);
+                mGoodTillDate = APIConstants.GetPreciseArrayForString(value, GoodTillDateLength);
             }
         }
 
@@ -736,7 +736,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mUpdateDate).Trim('\0'); }
             set
             {
-                mUpdateDate = StringToByteArray(value, UpdateDateLength);
+                mUpdateDate = APIConstants.GetPreciseArrayForString(value, UpdateDateLength);
             }
         }
 
@@ -756,7 +756,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mUpdateUser).Trim('\0'); }
             set
             {
-                mUpdateUser = StringToByteArray(value, UpdateUserLength);
+                mUpdateUser = APIConstants.GetPreciseArrayForString(value, UpdateUserLength);
             }
         }
 
@@ -776,7 +776,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mCALevel).Trim('\0'); }
             set
             {
-                mCALevel = StringToByteArray(value, CALevelLength);
+                mCALevel = APIConstants.GetPreciseArrayForString(value, CALevelLength);
             }
         }
 
@@ -796,7 +796,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mAON).Trim('\0'); }
             set
             {
-                mAON = StringToByteArray(value, AONLength);
+                mAON = APIConstants.GetPreciseArrayForString(value, AONLength);
             }
         }
 
@@ -816,7 +816,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mOPOC).Trim('\0'); }
             set
             {
-                mOPOC = StringToByteArray(value, OPOCLength);
+                mOPOC = APIConstants.GetPreciseArrayForString(value, OPOCLength);
             }
         }
 
@@ -836,7 +836,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mFnoOrderType).Trim('\0'); }
             set
             {
-                mFnoOrderType = StringToByteArray(value, FnoOrderTypeLength);
+                mFnoOrderType = APIConstants.GetPreciseArrayForString(value, FnoOrderTypeLength);
             }
         }
 
@@ -856,7 +856,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(mBuySellFlag).Trim('\0'); }
             set
             {
-                mBuySellFlag = StringToByteArray(value, BuySellFlagLength);
+                mBuySellFlag = APIConstants.GetPreciseArrayForString(value, BuySellFlagLength);
             }
         }
 
@@ -878,7 +878,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // up. This must equal the sum of the copy lengths below, or a BlockCopy overruns
                 // the buffer.
                 dataLength = (int)(
-                                TotalLengthLength
+                                DataLengthsLength
                               + mExchangeCodeLength
                               + mOrderStausLength
                               + mOrderIDLength
@@ -920,9 +920,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
 
                 // The leading length header holds the whole message size, including the header
-                // itself. For example, with default widths that is 509 + TotalLengthLength +
+                // itself. For example, with default widths that is 509 + DataLengthsLength +
                 // ReservedLength.
-                Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, offset, (int)TotalLengthLength); offset += (int)TotalLengthLength;
+                Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, offset, (int)DataLengthsLength); offset += (int)DataLengthsLength;
                 // Each copy takes exactly the configured width from its buffer. The buffer must be
                 // at least that long, or BlockCopy throws and the catch above returns the partial
                 // result.
@@ -989,54 +989,54 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // input length or against the widths used below.
             int offset = 0;
             dataLength = (BitConverter.ToInt32(ByteStructure, offset));
-            offset += TotalLengthLength;
+            offset += DataLengthsLength;
 
 
 
             // Each slice begins where the previous one ended. A wrong width here shifts every
             // field that follows it.
-            mExchangecode = ToByteArrayStruct(ByteStructure, offset, ExchangeCodeLength); offset += ExchangeCodeLength;
-            mOrderstaus = ToByteArrayStruct(ByteStructure, offset, OrderStatusLength); offset += OrderStatusLength;
-            mOrderid = ToByteArrayStruct(ByteStructure, offset, OrderIDLength); offset += OrderIDLength;
-            mExchorderid = ToByteArrayStruct(ByteStructure, offset, ExchangeOrderIDLength); offset += ExchangeOrderIDLength;
-            mCustomerid = ToByteArrayStruct(ByteStructure, offset, CustomerIDLength); offset += CustomerIDLength;
-            mS2kid = ToByteArrayStruct(ByteStructure, offset, S2KIDLength); offset += S2KIDLength;
-            mScriptoken = ToByteArrayStruct(ByteStructure, offset, ScripTokenLength); offset += ScripTokenLength;
-            mOrdertype = ToByteArrayStruct(ByteStructure, offset, OrderTypeLength); offset += OrderTypeLength;
-            mBuysell = ToByteArrayStruct(ByteStructure, offset, BuySellLength); offset += BuySellLength;
+            mExchangecode = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ExchangeCodeLength); offset += ExchangeCodeLength;
+            mOrderstaus = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, OrderStatusLength); offset += OrderStatusLength;
+            mOrderid = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, OrderIDLength); offset += OrderIDLength;
+            mExchorderid = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ExchangeOrderIDLength); offset += ExchangeOrderIDLength;
+            mCustomerid = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, CustomerIDLength); offset += CustomerIDLength;
+            mS2kid = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, S2KIDLength); offset += S2KIDLength;
+            mScriptoken = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ScripTokenLength); offset += ScripTokenLength;
+            mOrdertype = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, OrderTypeLength); offset += OrderTypeLength;
+            mBuysell = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, BuySellLength); offset += BuySellLength;
 
             // The literal 4 matches OrderQtyLength. If the numeric widths ever change, the
             // properties and these literals must change together.
-            mOrderqty = ToByteArrayStruct(ByteStructure, offset, 4); offset += 4;
-            mExecQty = ToByteArrayStruct(ByteStructure, offset, 4); offset += 4;
-            mOrderprice = ToByteArrayStruct(ByteStructure, offset, 4); offset += 4;
-            mAvgPrice = ToByteArrayStruct(ByteStructure, offset, 4); offset += 4;
+            mOrderqty = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, 4); offset += 4;
+            mExecQty = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, 4); offset += 4;
+            mOrderprice = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, 4); offset += 4;
+            mAvgPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, 4); offset += 4;
 
-            mDatetime = ToByteArrayStruct(ByteStructure, offset, DateTimeLength); offset += DateTimeLength;
-            mRequeststaus = ToByteArrayStruct(ByteStructure, offset, RequestStatusLength); offset += RequestStatusLength;
-            mChannelCode = ToByteArrayStruct(ByteStructure, offset, ChannelCodeLength); offset += ChannelCodeLength;
-            mChannelUser = ToByteArrayStruct(ByteStructure, offset, ChannelUserLength); offset += ChannelUserLength;
-            mLastModTime = ToByteArrayStruct(ByteStructure, offset, LastModTimeLength); offset += LastModTimeLength;
+            mDatetime = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, DateTimeLength); offset += DateTimeLength;
+            mRequeststaus = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, RequestStatusLength); offset += RequestStatusLength;
+            mChannelCode = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ChannelCodeLength); offset += ChannelCodeLength;
+            mChannelUser = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ChannelUserLength); offset += ChannelUserLength;
+            mLastModTime = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, LastModTimeLength); offset += LastModTimeLength;
 
-            mOpenQty = ToByteArrayStruct(ByteStructure, offset, 4); offset += 4;
-            mPOI = ToByteArrayStruct(ByteStructure, offset, POILength); offset += POILength;
-            mDisclosedQty = ToByteArrayStruct(ByteStructure, offset, 4); offset += 4;
-            mMIFInfo = ToByteArrayStruct(ByteStructure, offset, MIFLength); offset += MIFLength;
-            mTriggerPrice = ToByteArrayStruct(ByteStructure, offset, 4); offset += 4;
-            mRmscode = ToByteArrayStruct(ByteStructure, offset, RMSCodeLength); offset += RMSCodeLength;
-            mAfterHour = ToByteArrayStruct(ByteStructure, offset, AfterHourLength); offset += AfterHourLength;
-            mGoodTill = ToByteArrayStruct(ByteStructure, offset, GoodTillLength); offset += GoodTillLength;
-            mGoodTillDate = ToByteArrayStruct(ByteStructure, offset, GoodTillDateLength); offset += GoodTillDateLength;
-            mUpdateDate = ToByteArrayStruct(ByteStructure, offset, UpdateDateLength); offset += UpdateDateLength;
-            mUpdateUser = ToByteArrayStruct(ByteStructure, offset, UpdateUserLength); offset += UpdateUserLength;
-            mCALevel = ToByteArrayStruct(ByteStructure, offset, CALevelLength); offset += CALevelLength;
-            mAON = ToByteArrayStruct(ByteStructure, offset, AONLength); offset += AONLength;
-            mOPOC = ToByteArrayStruct(ByteStructure, offset, OPOCLength); offset += OPOCLength;
-            mFnoOrderType = ToByteArrayStruct(ByteStructure, offset, FnoOrderTypeLength); offset += FnoOrderTypeLength;
-            mBuySellFlag = ToByteArrayStruct(ByteStructure, offset, BuySellFlagLength); offset += BuySellFlagLength;
+            mOpenQty = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, 4); offset += 4;
+            mPOI = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, POILength); offset += POILength;
+            mDisclosedQty = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, 4); offset += 4;
+            mMIFInfo = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, MIFLength); offset += MIFLength;
+            mTriggerPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, 4); offset += 4;
+            mRmscode = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, RMSCodeLength); offset += RMSCodeLength;
+            mAfterHour = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, AfterHourLength); offset += AfterHourLength;
+            mGoodTill = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, GoodTillLength); offset += GoodTillLength;
+            mGoodTillDate = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, GoodTillDateLength); offset += GoodTillDateLength;
+            mUpdateDate = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, UpdateDateLength); offset += UpdateDateLength;
+            mUpdateUser = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, UpdateUserLength); offset += UpdateUserLength;
+            mCALevel = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, CALevelLength); offset += CALevelLength;
+            mAON = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, AONLength); offset += AONLength;
+            mOPOC = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, OPOCLength); offset += OPOCLength;
+            mFnoOrderType = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, FnoOrderTypeLength); offset += FnoOrderTypeLength;
+            mBuySellFlag = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, BuySellFlagLength); offset += BuySellFlagLength;
             // The reserved area is read last, using ReservedLength from the base class. Input
             // shorter than the full layout fails somewhere within these reads.
-            reserved = ToByteArrayStruct(ByteStructure, offset, ReservedLength);
+            reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ReservedLength);
 
             offset += ReservedLength;
         }
@@ -1048,7 +1048,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder strData = new StringBuilder();
             strData.AppendLine(base.ToString());
-            strData.AppendLine("TotalLength" + totalLength);
+            strData.AppendLine("TotalLength" + DataLength);
             strData.AppendLine("Exchange =>" + this.Exchange);
             strData.AppendLine("OrderStaus =>" + this.OrderStatus);
             strData.AppendLine("OrderID =>" + this.OrderID);
@@ -1099,8 +1099,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override string GetStructInfo()
         {
             StringBuilder strInfo = new StringBuilder();
-            strInfo.AppendLine("totalLength int " + totalLength);
-            strInfo.AppendLine("ExchangeCodeLength short " + ExchangeCodeLengthLength);
+            strInfo.AppendLine("DataLength int " + DataLength);
+            strInfo.AppendLine("ExchangeCodeLength short " + ExchangeCodeLength);
             strInfo.AppendLine("Exchange  char[ExchangeCodeLength]");
             strInfo.AppendLine("OrderStaus  char[OrderStatusLength]");
             strInfo.AppendLine("OrderID  char[OrderIDLength]");

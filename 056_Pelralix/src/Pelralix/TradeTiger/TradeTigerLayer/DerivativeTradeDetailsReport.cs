@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // 20, 20, 10, 2, 10, 10, 25, 25, 10, 25, 25 and 15, plus four four-byte numbers. The
             // prefix and reserved lengths come on top of that. The cast to Int16 wraps silently if
             // the sum goes past 32767.
-            dataLength = (Int16)(GetStructLength() + ExchangeCodeLength + InternalTradeIdLength + TradeIdLength + ChannelCodeLength + ChannelUserLength + OrderIdLength + CustomerIdLength + BuySellLength + OrsExchMktCodeLength + ScripTokenLength + TradeQtyLength + TradePriceLength + TradeAmountLength + TradeDateTimeLength + ExchAckDateTimeLength + BrokerageLength + TotalTradeAmountLength + UpdateDateLength + UpdateUserLength + CALevelLength + ReservedLength);
+            dataLength = (Int16)(DataLengthsLength + ExchangeCodeLength + InternalTradeIdLength + TradeIdLength + ChannelCodeLength + ChannelUserLength + OrderIdLength + CustomerIdLength + BuySellLength + OrsExchMktCodeLength + ScripTokenLength + TradeQtyLength + TradePriceLength + TradeAmountLength + TradeDateTimeLength + ExchAckDateTimeLength + BrokerageLength + TotalTradeAmountLength + UpdateDateLength + UpdateUserLength + CALevelLength + ReservedLength);
         }
 
         public DerivativeTradeDetailsReport(byte[] data)
@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // The value is stored at the width that is current now. Change ExchangeCodeLength
                 // before assigning, not after, or StructToByte will copy a length that differs
                 // from the array. The same holds for the other string setters.
-                exchangeCode = Pelralix.TradeTiger.TradeTigerLayer.PublicMethods.StringToBytes(value, this.ExchangeCodeLength);
+                exchangeCode = APIConstants.GetPreciseArrayForString(value, this.ExchangeCodeLength);
             }
         }
 
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             set
             {
-                internalTradeId = Pelralix.TradeTiger.TradeTigerLayer.PublicMethods.StringToBytes(value, this.InternalTradeIdLength);
+                internalTradeId = APIConstants.GetPreciseArrayForString(value, this.InternalTradeIdLength);
             }
         }
 
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             set
             {
-                tradeId = Pelralix.TradeTiger.TradeTigerLayer.PublicMethods.StringToBytes(value, this.TradeIdLength);
+                tradeId = APIConstants.GetPreciseArrayForString(value, this.TradeIdLength);
             }
         }
 
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             set
             {
-                channelCode = Pelralix.TradeTiger.TradeTigerLayer.PublicMethods.StringToBytes(value, this.ChannelCodeLength);
+                channelCode = APIConstants.GetPreciseArrayForString(value, this.ChannelCodeLength);
             }
         }
 
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             set
             {
-                channelUser = Pelralix.TradeTiger.TradeTigerLayer.PublicMethods.StringToBytes(value, this.ChannelUserLength);
+                channelUser = APIConstants.GetPreciseArrayForString(value, this.ChannelUserLength);
             }
         }
 
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             set
             {
-                orderId = Pelralix.TradeTiger.TradeTigerLayer.PublicMethods.StringToBytes(value, this.OrderIdLength);
+                orderId = APIConstants.GetPreciseArrayForString(value, this.OrderIdLength);
             }
         }
 
@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             set
             {
-                customerId = Pelralix.TradeTiger.TradeTigerLayer.PublicMethods.StringToBytes(value, this.CustomerIdLength);
+                customerId = APIConstants.GetPreciseArrayForString(value, this.CustomerIdLength);
             }
         }
 
@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             set
             {
-                buySell = Pelralix.TradeTiger.TradeTigerLayer.PublicMethods.StringToBytes(value, this.BuySellLength);
+                buySell = APIConstants.GetPreciseArrayForString(value, this.BuySellLength);
             }
         }
 
@@ -385,7 +385,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             set
             {
-                orsExchMktCode = Pelralix.TradeTiger.TradeTigerLayer.PublicMethods.StringToBytes(value, this.OrsExchMktCodeLength);
+                orsExchMktCode = APIConstants.GetPreciseArrayForString(value, this.OrsExchMktCodeLength);
             }
         }
 
@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             set
             {
-                scripToken = Pelralix.TradeTiger.TradeTigerLayer.PublicMethods.StringToBytes(value, this.ScripTokenLength);
+                scripToken = APIConstants.GetPreciseArrayForString(value, this.ScripTokenLength);
             }
         }
 
@@ -535,7 +535,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             set
             {
-                tradeDateTime = Pelralix.TradeTiger.TradeTigerLayer.PublicMethods.StringToBytes(value, this.TradeDateTimeLength);
+                tradeDateTime = APIConstants.GetPreciseArrayForString(value, this.TradeDateTimeLength);
             }
         }
 
@@ -565,7 +565,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             set
             {
-                exchAckDateTime = Pelralix.TradeTiger.TradeTigerLayer.PublicMethods.StringToBytes(value, this.ExchAckDateTimeLength);
+                exchAckDateTime = APIConstants.GetPreciseArrayForString(value, this.ExchAckDateTimeLength);
             }
         }
 
@@ -595,7 +595,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             set
             {
-                brokerage = Pelralix.TradeTiger.TradeTigerLayer.PublicMethods.StringToBytes(value, this.BrokerageLength);
+                brokerage = APIConstants.GetPreciseArrayForString(value, this.BrokerageLength);
             }
         }
 
@@ -650,7 +650,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             set
             {
-                updateDate = Pelralix.TradeTiger.TradeTigerLayer.PublicMethods.StringToBytes(value, this.UpdateDateLength);
+                updateDate = APIConstants.GetPreciseArrayForString(value, this.UpdateDateLength);
             }
         }
 
@@ -680,7 +680,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             set
             {
-                updateUser = Pelralix.TradeTiger.TradeTigerLayer.PublicMethods.StringToBytes(value, this.UpdateUserLength);
+                updateUser = APIConstants.GetPreciseArrayForString(value, this.UpdateUserLength);
             }
         }
 
@@ -710,7 +710,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             set
             {
-                cALevel = Pelralix.TradeTiger.TradeTigerLayer.PublicMethods.StringToBytes(value, this.CALevelLength);
+                cALevel = APIConstants.GetPreciseArrayForString(value, this.CALevelLength);
             }
         }
 
@@ -750,13 +750,13 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override byte[] StructToByte()
         {
             int currentPos = 0;
-            dataLength = (Int16)(GetStructLength() + ExchangeCodeLength + InternalTradeIdLength + TradeIdLength + ChannelCodeLength + ChannelUserLength + OrderIdLength + CustomerIdLength + BuySellLength + OrsExchMktCodeLength + ScripTokenLength + TradeQtyLength + TradePriceLength + TradeAmountLength + TradeDateTimeLength + ExchAckDateTimeLength + BrokerageLength + TotalTradeAmountLength + UpdateDateLength + UpdateUserLength + CALevelLength + ReservedLength);
+            dataLength = (Int16)(DataLengthsLength + ExchangeCodeLength + InternalTradeIdLength + TradeIdLength + ChannelCodeLength + ChannelUserLength + OrderIdLength + CustomerIdLength + BuySellLength + OrsExchMktCodeLength + ScripTokenLength + TradeQtyLength + TradePriceLength + TradeAmountLength + TradeDateTimeLength + ExchAckDateTimeLength + BrokerageLength + TotalTradeAmountLength + UpdateDateLength + UpdateUserLength + CALevelLength + ReservedLength);
             ExchangeStruct = new byte[dataLength];
 
-            // The total length is an Int16, which gives only two bytes. A GetStructLength() above
+            // The total length is an Int16, which gives only two bytes. A DataLengthsLength above
             // two would make this copy run past the source.
-            Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, currentPos, GetStructLength());
-            currentPos += GetStructLength();
+            Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, currentPos, DataLengthsLength);
+            currentPos += DataLengthsLength;
 
             Buffer.BlockCopy(exchangeCode, 0, ExchangeStruct, currentPos, ExchangeCodeLength);
             currentPos += ExchangeCodeLength;
@@ -841,72 +841,72 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // The prefix is read as Int32 here but written as Int16 in StructToByte. Reading the
             // full four bytes only round-trips when the next two bytes are zero.
             dataLength = BitConverter.ToInt32(ByteStructure, currentPos);
-            currentPos += GetStructLength();
+            currentPos += DataLengthsLength;
 
             // Fields are sliced at the fixed widths, in the same order StructToByte writes them. A
             // buffer shorter than the full layout fails partway through, and here there is no
             // catch.
-            exchangeCode = ArrayCopy(ByteStructure, currentPos, ExchangeCodeLength);
+            exchangeCode = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, ExchangeCodeLength);
             currentPos += ExchangeCodeLength;
 
-            internalTradeId = ArrayCopy(ByteStructure, currentPos, InternalTradeIdLength);
+            internalTradeId = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, InternalTradeIdLength);
             currentPos += InternalTradeIdLength;
 
-            tradeId = ArrayCopy(ByteStructure, currentPos, TradeIdLength);
+            tradeId = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, TradeIdLength);
             currentPos += TradeIdLength;
 
-            channelCode = ArrayCopy(ByteStructure, currentPos, ChannelCodeLength);
+            channelCode = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, ChannelCodeLength);
             currentPos += ChannelCodeLength;
 
-            channelUser = ArrayCopy(ByteStructure, currentPos, ChannelUserLength);
+            channelUser = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, ChannelUserLength);
             currentPos += ChannelUserLength;
 
-            orderId = ArrayCopy(ByteStructure, currentPos, OrderIdLength);
+            orderId = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, OrderIdLength);
             currentPos += OrderIdLength;
 
-            customerId = ArrayCopy(ByteStructure, currentPos, CustomerIdLength);
+            customerId = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, CustomerIdLength);
             currentPos += CustomerIdLength;
 
-            buySell = ArrayCopy(ByteStructure, currentPos, BuySellLength);
+            buySell = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, BuySellLength);
             currentPos += BuySellLength;
 
-            orsExchMktCode = ArrayCopy(ByteStructure, currentPos, OrsExchMktCodeLength);
+            orsExchMktCode = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, OrsExchMktCodeLength);
             currentPos += OrsExchMktCodeLength;
 
-            scripToken = ArrayCopy(ByteStructure, currentPos, ScripTokenLength);
+            scripToken = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, ScripTokenLength);
             currentPos += ScripTokenLength;
 
-            tradeQty = ArrayCopy(ByteStructure, currentPos, TradeQtyLength);
+            tradeQty = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, TradeQtyLength);
             currentPos += TradeQtyLength;
 
-            tradePrice = ArrayCopy(ByteStructure, currentPos, TradePriceLength);
+            tradePrice = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, TradePriceLength);
             currentPos += TradePriceLength;
 
-            tradeAmount = ArrayCopy(ByteStructure, currentPos, TradeAmountLength);
+            tradeAmount = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, TradeAmountLength);
             currentPos += TradeAmountLength;
 
-            tradeDateTime = ArrayCopy(ByteStructure, currentPos, TradeDateTimeLength);
+            tradeDateTime = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, TradeDateTimeLength);
             currentPos += TradeDateTimeLength;
 
-            exchAckDateTime = ArrayCopy(ByteStructure, currentPos, ExchAckDateTimeLength);
+            exchAckDateTime = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, ExchAckDateTimeLength);
             currentPos += ExchAckDateTimeLength;
 
-            brokerage = ArrayCopy(ByteStructure, currentPos, BrokerageLength);
+            brokerage = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, BrokerageLength);
             currentPos += BrokerageLength;
 
-            totalTradeAmount = ArrayCopy(ByteStructure, currentPos, TotalTradeAmountLength);
+            totalTradeAmount = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, TotalTradeAmountLength);
             currentPos += TotalTradeAmountLength;
 
-            updateDate = ArrayCopy(ByteStructure, currentPos, UpdateDateLength);
+            updateDate = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, UpdateDateLength);
             currentPos += UpdateDateLength;
 
-            updateUser = ArrayCopy(ByteStructure, currentPos, UpdateUserLength);
+            updateUser = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, UpdateUserLength);
             currentPos += UpdateUserLength;
 
-            cALevel = ArrayCopy(ByteStructure, currentPos, CALevelLength);
+            cALevel = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, CALevelLength);
             currentPos += CALevelLength;
 
-            reserved = ArrayCopy(ByteStructure, currentPos, ReservedLength);
+            reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, currentPos, ReservedLength);
             currentPos += ReservedLength;
         }
 
@@ -923,7 +923,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             System.Text.StringBuilder builder = new System.Text.StringBuilder();
             // This logs the width of the prefix, not the message size. DataLength holds the
             // message size.
-            builder.Append("Length                  : ").Append(GetStructLength().ToString()).AppendLine();
+            builder.Append("Length                  : ").Append(DataLengthsLength.ToString()).AppendLine();
             builder.Append("ExchangeCode            : ").Append(ExchangeCode).AppendLine();
             builder.Append("InternalTradeId         : ").Append(InternalTradeId).AppendLine();
             builder.Append("TradeId                 : ").Append(TradeId).AppendLine();
@@ -957,7 +957,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override string GetStructInfo()
         {
             System.Text.StringBuilder builder = new System.Text.StringBuilder();
-            builder.Append("Struct Length           : ").Append(GetStructLength().ToString()).AppendLine();
+            builder.Append("Struct Length           : ").Append(DataLengthsLength.ToString()).AppendLine();
             builder.Append("Struct DataLength       : ").Append(DataLength.ToString()).AppendLine();
 
             builder.Append("Reserved                : ").AppendLine();

@@ -44,13 +44,13 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         /// <summary>
         /// Builds an empty message with the fixed widths and computes dataLength. The twenty
         /// integer fields take 20 × 4 = 80 bytes and the text fields take 72, so dataLength is 152
-        /// bytes plus DataLengthBytes plus ReservedLength.
+        /// bytes plus DataLengthsLength plus ReservedLength.
         /// </summary>
         public TurnOverReport()
         {
             this.ReserveBytes();
             //Calculate datalength field
-            dataLength = DataLengthBytes + ExchangeLength + CustomerIDLength + ScripTokenLength + S2KIDLength + OpenQtyLength
+            dataLength = DataLengthsLength + ExchangeLength + CustomerIDLength + ScripTokenLength + S2KIDLength + OpenQtyLength
                 + BuyQtyLength + SellQtyLength + NetQtyLength + OpeningRateLength + BuyRateLength + SaleRateLength + NetRateLength
                 + IntradayRateLength + IntradayQtyLength + SqOffQtyLength + PrevCloseLength + MktPriceLength + MTMLength + BplLength
                 + StatementDateLength + OpenSettMTMLength + NetSettledMTMLength + BookedSettledMTMLength + TotalMTMLength + TotalBplLength
@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // The width comes from ExchangeLength at the moment of assignment. Set the length
             // before the value, or the stored array will not match the width that StructToByte
             // copies.
-            set { this.exchange = Utility.ToByteArray(value, ExchangeLength); }
+            set { this.exchange = APIConstants.GetPreciseArrayForString(value, ExchangeLength); }
         }
         public short CustomerIDLength
         {
@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string CustomerID
         {
             get { return Encoding.ASCII.GetString(this.customerID).TrimEnd('\0'); }
-            set { this.customerID = Utility.ToByteArray(value, CustomerIDLength); }
+            set { this.customerID = APIConstants.GetPreciseArrayForString(value, CustomerIDLength); }
         }
         public short ScripTokenLength
         {
@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string ScripToken
         {
             get { return Encoding.ASCII.GetString(this.scripToken).TrimEnd('\0'); }
-            set { this.scripToken = Utility.ToByteArray(value, ScripTokenLength); }
+            set { this.scripToken = APIConstants.GetPreciseArrayForString(value, ScripTokenLength); }
         }
         public short S2KIDLength
         {
@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string S2KID
         {
             get { return Encoding.ASCII.GetString(this.s2KID).TrimEnd('\0'); }
-            set { this.s2KID = Utility.ToByteArray(value, S2KIDLength); }
+            set { this.s2KID = APIConstants.GetPreciseArrayForString(value, S2KIDLength); }
         }
         /// <summary>
         /// Each numeric field is one Int32, so its width is always 4 and cannot be set. The setters
@@ -129,8 +129,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         /// </summary>
         public int OpenQty
         {
-            get { return Utility.ToInt32(this.openQty, 0); }
-            set { this.openQty = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.openQty, 0); }
+            set { this.openQty = BitConverter.GetBytes(value); }
         }
         public short BuyQtyLength
         {
@@ -138,8 +138,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int BuyQty
         {
-            get { return Utility.ToInt32(this.buyQty, 0); }
-            set { this.buyQty = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.buyQty, 0); }
+            set { this.buyQty = BitConverter.GetBytes(value); }
         }
         public short SellQtyLength
         {
@@ -147,8 +147,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int SellQty
         {
-            get { return Utility.ToInt32(this.sellQty, 0); }
-            set { this.sellQty = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.sellQty, 0); }
+            set { this.sellQty = BitConverter.GetBytes(value); }
         }
         public short NetQtyLength
         {
@@ -156,8 +156,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int NetQty
         {
-            get { return Utility.ToInt32(this.netQty, 0); }
-            set { this.netQty = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.netQty, 0); }
+            set { this.netQty = BitConverter.GetBytes(value); }
         }
         public short OpeningRateLength
         {
@@ -165,8 +165,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int OpeningRate
         {
-            get { return Utility.ToInt32(this.openingRate, 0); }
-            set { this.openingRate = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.openingRate, 0); }
+            set { this.openingRate = BitConverter.GetBytes(value); }
         }
         public short BuyRateLength
         {
@@ -174,8 +174,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int BuyRate
         {
-            get { return Utility.ToInt32(this.buyRate, 0); }
-            set { this.buyRate = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.buyRate, 0); }
+            set { this.buyRate = BitConverter.GetBytes(value); }
         }
         public short SaleRateLength
         {
@@ -183,8 +183,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int SaleRate
         {
-            get { return Utility.ToInt32(this.saleRate, 0); }
-            set { this.saleRate = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.saleRate, 0); }
+            set { this.saleRate = BitConverter.GetBytes(value); }
         }
         public short NetRateLength
         {
@@ -192,8 +192,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int NetRate
         {
-            get { return Utility.ToInt32(this.netRate, 0); }
-            set { this.netRate = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.netRate, 0); }
+            set { this.netRate = BitConverter.GetBytes(value); }
         }
         public short IntradayRateLength
         {
@@ -201,8 +201,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int IntradayRate
         {
-            get { return Utility.ToInt32(this.intradayRate, 0); }
-            set { this.intradayRate = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.intradayRate, 0); }
+            set { this.intradayRate = BitConverter.GetBytes(value); }
         }
         public short IntradayQtyLength
         {
@@ -210,8 +210,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int IntradayQty
         {
-            get { return Utility.ToInt32(this.intradayQty, 0); }
-            set { this.intradayQty = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.intradayQty, 0); }
+            set { this.intradayQty = BitConverter.GetBytes(value); }
         }
         public short SqOffQtyLength
         {
@@ -219,8 +219,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int SqOffQty
         {
-            get { return Utility.ToInt32(this.sqOffQty, 0); }
-            set { this.sqOffQty = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.sqOffQty, 0); }
+            set { this.sqOffQty = BitConverter.GetBytes(value); }
         }
         public short PrevCloseLength
         {
@@ -228,8 +228,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int PrevClose
         {
-            get { return Utility.ToInt32(this.prevClose, 0); }
-            set { this.prevClose = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.prevClose, 0); }
+            set { this.prevClose = BitConverter.GetBytes(value); }
         }
         public short MktPriceLength
         {
@@ -237,8 +237,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int MktPrice
         {
-            get { return Utility.ToInt32(this.mktPrice, 0); }
-            set { this.mktPrice = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.mktPrice, 0); }
+            set { this.mktPrice = BitConverter.GetBytes(value); }
         }
         public short MTMLength
         {
@@ -246,8 +246,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int MTM
         {
-            get { return Utility.ToInt32(this.mtm, 0); }
-            set { this.mtm = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.mtm, 0); }
+            set { this.mtm = BitConverter.GetBytes(value); }
         }
         public short BplLength
         {
@@ -255,8 +255,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int Bpl
         {
-            get { return Utility.ToInt32(this.bpl, 0); }
-            set { this.bpl = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.bpl, 0); }
+            set { this.bpl = BitConverter.GetBytes(value); }
         }
         /// <summary>
         /// The statement date is carried as text in 25 bytes, not as a numeric date. Any format has
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string StatementDate
         {
             get { return Encoding.ASCII.GetString(this.statementDate).TrimEnd('\0'); }
-            set { this.statementDate = Utility.ToByteArray(value, StatementDateLength); }
+            set { this.statementDate = APIConstants.GetPreciseArrayForString(value, StatementDateLength); }
         }
         public short OpenSettMTMLength
         {
@@ -282,8 +282,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int OpenSettMTM
         {
-            get { return Utility.ToInt32(this.openSettMTM, 0); }
-            set { this.openSettMTM = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.openSettMTM, 0); }
+            set { this.openSettMTM = BitConverter.GetBytes(value); }
         }
         public short NetSettledMTMLength
         {
@@ -291,8 +291,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int NetSettledMTM
         {
-            get { return Utility.ToInt32(this.netSettledMTM, 0); }
-            set { this.netSettledMTM = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.netSettledMTM, 0); }
+            set { this.netSettledMTM = BitConverter.GetBytes(value); }
         }
         public short BookedSettledMTMLength
         {
@@ -300,8 +300,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int BookedSettledMTM
         {
-            get { return Utility.ToInt32(this.bookedSettledMTM, 0); }
-            set { this.bookedSettledMTM = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.bookedSettledMTM, 0); }
+            set { this.bookedSettledMTM = BitConverter.GetBytes(value); }
         }
         public short TotalMTMLength
         {
@@ -309,8 +309,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int TotalMTM
         {
-            get { return Utility.ToInt32(this.totalMTM, 0); }
-            set { this.totalMTM = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.totalMTM, 0); }
+            set { this.totalMTM = BitConverter.GetBytes(value); }
         }
         public short TotalBplLength
         {
@@ -318,8 +318,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public int TotalBpl
         {
-            get { return Utility.ToInt32(this.totalBpl, 0); }
-            set { this.totalBpl = Utility.GetBytes(value); }
+            get { return BitConverter.ToInt32(this.totalBpl, 0); }
+            set { this.totalBpl = BitConverter.GetBytes(value); }
         }
         /// <summary>
         /// The investment type is carried as 15 bytes of ASCII text.
@@ -332,7 +332,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string InvstType
         {
             get { return Encoding.ASCII.GetString(this.invstType).TrimEnd('\0'); }
-            set { this.invstType = Utility.ToByteArray(value, InvstTypeLength); }
+            set { this.invstType = APIConstants.GetPreciseArrayForString(value, InvstTypeLength); }
         }
         #endregion  Properties
         #region StructureBytes
@@ -360,146 +360,146 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             int ptrStart = 0;
             //Calculate datalength field
-            dataLength = DataLengthBytes + ExchangeLength + CustomerIDLength + ScripTokenLength + S2KIDLength + OpenQtyLength
+            dataLength = DataLengthsLength + ExchangeLength + CustomerIDLength + ScripTokenLength + S2KIDLength + OpenQtyLength
                 + BuyQtyLength + SellQtyLength + NetQtyLength + OpeningRateLength + BuyRateLength + SaleRateLength + NetRateLength
                 + IntradayRateLength + IntradayQtyLength + SqOffQtyLength + PrevCloseLength + MktPriceLength + MTMLength + BplLength
                 + StatementDateLength + OpenSettMTMLength + NetSettledMTMLength + BookedSettledMTMLength + TotalMTMLength + TotalBplLength
                 + InvstTypeLength + ReservedLength;
             ExchangeStruct = new byte[dataLength];
             //Data Length
-            Utility.BlockCopy(Utility.GetBytes(this.dataLength), 0, ExchangeStruct, ptrStart, DataLengthBytes);
-            ptrStart += DataLengthBytes;
+            Buffer.BlockCopy(BitConverter.GetBytes(this.dataLength), 0, ExchangeStruct, ptrStart, DataLengthsLength);
+            ptrStart += DataLengthsLength;
             //Exchange LENGTH
-            Utility.BlockCopy(this.exchange, 0, ExchangeStruct, ptrStart, this.ExchangeLength);
+            Buffer.BlockCopy(this.exchange, 0, ExchangeStruct, ptrStart, this.ExchangeLength);
             ptrStart += this.ExchangeLength;
             //CustomerID LENGTH
             if (this.customerID != null){
-                Utility.BlockCopy(this.customerID, 0, ExchangeStruct, ptrStart, this.CustomerIDLength);
+                Buffer.BlockCopy(this.customerID, 0, ExchangeStruct, ptrStart, this.CustomerIDLength);
             }
             ptrStart += this.CustomerIDLength;
             //ScripToken LENGTH
             if (this.scripToken != null){
-                Utility.BlockCopy(this.scripToken, 0, ExchangeStruct, ptrStart, this.ScripTokenLength);
+                Buffer.BlockCopy(this.scripToken, 0, ExchangeStruct, ptrStart, this.ScripTokenLength);
             }
             ptrStart += this.ScripTokenLength;
             //S2KID LENGTH
             if (this.s2KID != null){
-                Utility.BlockCopy(this.s2KID, 0, ExchangeStruct, ptrStart, this.S2KIDLength);
+                Buffer.BlockCopy(this.s2KID, 0, ExchangeStruct, ptrStart, this.S2KIDLength);
             }
             ptrStart += this.S2KIDLength;
             //OpenQty
             if (this.openQty != null){
-                Utility.BlockCopy(this.openQty, 0, ExchangeStruct, ptrStart, this.OpenQtyLength);
+                Buffer.BlockCopy(this.openQty, 0, ExchangeStruct, ptrStart, this.OpenQtyLength);
             }
             ptrStart += this.OpenQtyLength;
             //BuyQty
             if (this.buyQty != null){
-                Utility.BlockCopy(this.buyQty, 0, ExchangeStruct, ptrStart, this.BuyQtyLength);
+                Buffer.BlockCopy(this.buyQty, 0, ExchangeStruct, ptrStart, this.BuyQtyLength);
             }
             ptrStart += this.BuyQtyLength;
             //SellQty
             if (this.sellQty != null){
-                Utility.BlockCopy(this.sellQty, 0, ExchangeStruct, ptrStart, this.SellQtyLength);
+                Buffer.BlockCopy(this.sellQty, 0, ExchangeStruct, ptrStart, this.SellQtyLength);
             }
             ptrStart += this.SellQtyLength;
             //NetQty
             if (this.netQty != null){
-                Utility.BlockCopy(this.netQty, 0, ExchangeStruct, ptrStart, this.NetQtyLength);
+                Buffer.BlockCopy(this.netQty, 0, ExchangeStruct, ptrStart, this.NetQtyLength);
             }
             ptrStart += this.NetQtyLength;
             //OpeningRate
             if (this.openingRate != null){
-                Utility.BlockCopy(this.openingRate, 0, ExchangeStruct, ptrStart, this.OpeningRateLength);
+                Buffer.BlockCopy(this.openingRate, 0, ExchangeStruct, ptrStart, this.OpeningRateLength);
             }
             ptrStart += this.OpeningRateLength;
             //BuyRate
             if (this.buyRate != null){
-                Utility.BlockCopy(this.buyRate, 0, ExchangeStruct, ptrStart, this.BuyRateLength);
+                Buffer.BlockCopy(this.buyRate, 0, ExchangeStruct, ptrStart, this.BuyRateLength);
             }
             ptrStart += this.BuyRateLength;
             //SaleRate
             if (this.saleRate != null){
-                Utility.BlockCopy(this.saleRate, 0, ExchangeStruct, ptrStart, this.SaleRateLength);
+                Buffer.BlockCopy(this.saleRate, 0, ExchangeStruct, ptrStart, this.SaleRateLength);
             }
             ptrStart += this.SaleRateLength;
             //NetRate
             if (this.netRate != null){
-                Utility.BlockCopy(this.netRate, 0, ExchangeStruct, ptrStart, this.NetRateLength);
+                Buffer.BlockCopy(this.netRate, 0, ExchangeStruct, ptrStart, this.NetRateLength);
             }
             ptrStart += this.NetRateLength;
             //IntradayRate
             if (this.intradayRate != null){
-                Utility.BlockCopy(this.intradayRate, 0, ExchangeStruct, ptrStart, this.IntradayRateLength);
+                Buffer.BlockCopy(this.intradayRate, 0, ExchangeStruct, ptrStart, this.IntradayRateLength);
             }
             ptrStart += this.IntradayRateLength;
             //IntradayQty
             if (this.intradayQty != null){
-                Utility.BlockCopy(this.intradayQty, 0, ExchangeStruct, ptrStart, this.IntradayQtyLength);
+                Buffer.BlockCopy(this.intradayQty, 0, ExchangeStruct, ptrStart, this.IntradayQtyLength);
             }
             ptrStart += this.IntradayQtyLength;
             //SqOffQty
             if (this.sqOffQty != null){
-                Utility.BlockCopy(this.sqOffQty, 0, ExchangeStruct, ptrStart, this.SqOffQtyLength);
+                Buffer.BlockCopy(this.sqOffQty, 0, ExchangeStruct, ptrStart, this.SqOffQtyLength);
             }
             ptrStart += this.SqOffQtyLength;
             //PrevClose
             if (this.prevClose != null){
-                Utility.BlockCopy(this.prevClose, 0, ExchangeStruct, ptrStart, this.PrevCloseLength);
+                Buffer.BlockCopy(this.prevClose, 0, ExchangeStruct, ptrStart, this.PrevCloseLength);
             }
             ptrStart += this.PrevCloseLength;
             //MktPrice
             if (this.mktPrice != null){
-                Utility.BlockCopy(this.mktPrice, 0, ExchangeStruct, ptrStart, this.MktPriceLength);
+                Buffer.BlockCopy(this.mktPrice, 0, ExchangeStruct, ptrStart, this.MktPriceLength);
             }
             ptrStart += this.MktPriceLength;
             //MTM
             if (this.mtm != null){
-                Utility.BlockCopy(this.mtm, 0, ExchangeStruct, ptrStart, this.MTMLength);
+                Buffer.BlockCopy(this.mtm, 0, ExchangeStruct, ptrStart, this.MTMLength);
             }
             ptrStart += this.MTMLength;
             //Bpl
             if (this.bpl != null){
-                Utility.BlockCopy(this.bpl, 0, ExchangeStruct, ptrStart, this.BplLength);
+                Buffer.BlockCopy(this.bpl, 0, ExchangeStruct, ptrStart, this.BplLength);
             }
             ptrStart += this.BplLength;
             //StatementDate LENGTH
             if (this.statementDate != null){
-                Utility.BlockCopy(this.statementDate, 0, ExchangeStruct, ptrStart, this.StatementDateLength);
+                Buffer.BlockCopy(this.statementDate, 0, ExchangeStruct, ptrStart, this.StatementDateLength);
             }
             ptrStart += this.StatementDateLength;
             //OpenSettMTM
             if (this.openSettMTM != null){
-                Utility.BlockCopy(this.openSettMTM, 0, ExchangeStruct, ptrStart, this.OpenSettMTMLength);
+                Buffer.BlockCopy(this.openSettMTM, 0, ExchangeStruct, ptrStart, this.OpenSettMTMLength);
             }
             ptrStart += this.OpenSettMTMLength;
             //NetSettledMTM
             if (this.netSettledMTM != null){
-                Utility.BlockCopy(this.netSettledMTM, 0, ExchangeStruct, ptrStart, this.NetSettledMTMLength);
+                Buffer.BlockCopy(this.netSettledMTM, 0, ExchangeStruct, ptrStart, this.NetSettledMTMLength);
             }
             ptrStart += this.NetSettledMTMLength;
             //BookedSettledMTM
             if (this.bookedSettledMTM != null){
-                Utility.BlockCopy(this.bookedSettledMTM, 0, ExchangeStruct, ptrStart, this.BookedSettledMTMLength);
+                Buffer.BlockCopy(this.bookedSettledMTM, 0, ExchangeStruct, ptrStart, this.BookedSettledMTMLength);
             }
             ptrStart += this.BookedSettledMTMLength;
             //TotalMTM
             if (this.totalMTM != null){
-                Utility.BlockCopy(this.totalMTM, 0, ExchangeStruct, ptrStart, this.TotalMTMLength);
+                Buffer.BlockCopy(this.totalMTM, 0, ExchangeStruct, ptrStart, this.TotalMTMLength);
             }
             ptrStart += this.TotalMTMLength;
             //TotalBpl
             if (this.totalBpl != null){
-                Utility.BlockCopy(this.totalBpl, 0, ExchangeStruct, ptrStart, this.TotalBplLength);
+                Buffer.BlockCopy(this.totalBpl, 0, ExchangeStruct, ptrStart, this.TotalBplLength);
             }
             ptrStart += this.TotalBplLength;
             //InvstType LENGTH
             if (this.invstType != null){
-                Utility.BlockCopy(this.invstType, 0, ExchangeStruct, ptrStart, this.InvstTypeLength);
+                Buffer.BlockCopy(this.invstType, 0, ExchangeStruct, ptrStart, this.InvstTypeLength);
             }
             ptrStart += this.InvstTypeLength;
             //Reserved
             if (this.reserved != null){
-                Utility.BlockCopy(this.reserved, 0, ExchangeStruct, ptrStart, this.ReservedLength);
+                Buffer.BlockCopy(this.reserved, 0, ExchangeStruct, ptrStart, this.ReservedLength);
             }
             // After the last field, ptrStart equals dataLength when the sum above and the sequence
             // of writes agree. It is not used afterwards.
@@ -509,73 +509,73 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         /// <summary>
         /// Reads the fields back in the same order StructToByte writes them. Each field's offset is
         /// the sum of the widths of all the fields before it. For example, customerID starts at
-        /// DataLengthBytes + 2, and openQty starts at DataLengthBytes + 32.
+        /// DataLengthsLength + 2, and openQty starts at DataLengthsLength + 32.
         /// </summary>
         public override void ByteToStruct(byte[] ByteStructure)
         {
             int ptrStart = 0;
             // The stored length is read as a 32-bit integer from the start of the block. The
-            // pointer then skips DataLengthBytes, so the offsets of the remaining fields depend on
+            // pointer then skips DataLengthsLength, so the offsets of the remaining fields depend on
             // that constant and not on the value that was read.
-            this.dataLength = Utility.ToInt32(ByteStructure, ptrStart);
-            ptrStart += DataLengthBytes;
+            this.dataLength = BitConverter.ToInt32(ByteStructure, ptrStart);
+            ptrStart += DataLengthsLength;
             // Slices use the widths set by ReserveBytes, so a block built with different widths
             // would be split at the wrong places.
-            this.exchange = Utility.GetByteArray(ByteStructure, ptrStart, this.ExchangeLength);
+            this.exchange = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.ExchangeLength);
             ptrStart += this.ExchangeLength;
-            this.customerID = Utility.GetByteArray(ByteStructure, ptrStart, this.CustomerIDLength);
+            this.customerID = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.CustomerIDLength);
             ptrStart += this.CustomerIDLength;
-            this.scripToken = Utility.GetByteArray(ByteStructure, ptrStart, this.ScripTokenLength);
+            this.scripToken = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.ScripTokenLength);
             ptrStart += this.ScripTokenLength;
-            this.s2KID = Utility.GetByteArray(ByteStructure, ptrStart, this.S2KIDLength);
+            this.s2KID = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.S2KIDLength);
             ptrStart += this.S2KIDLength;
-            this.openQty = Utility.GetByteArray(ByteStructure, ptrStart, this.OpenQtyLength);
+            this.openQty = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.OpenQtyLength);
             ptrStart += this.OpenQtyLength;
-            this.buyQty = Utility.GetByteArray(ByteStructure, ptrStart, this.BuyQtyLength);
+            this.buyQty = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.BuyQtyLength);
             ptrStart += this.BuyQtyLength;
-            this.sellQty = Utility.GetByteArray(ByteStructure, ptrStart, this.SellQtyLength);
+            this.sellQty = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.SellQtyLength);
             ptrStart += this.SellQtyLength;
-            this.netQty = Utility.GetByteArray(ByteStructure, ptrStart, this.NetQtyLength);
+            this.netQty = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.NetQtyLength);
             ptrStart += this.NetQtyLength;
-            this.openingRate = Utility.GetByteArray(ByteStructure, ptrStart, this.OpeningRateLength);
+            this.openingRate = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.OpeningRateLength);
             ptrStart += this.OpeningRateLength;
-            this.buyRate = Utility.GetByteArray(ByteStructure, ptrStart, this.BuyRateLength);
+            this.buyRate = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.BuyRateLength);
             ptrStart += this.BuyRateLength;
-            this.saleRate = Utility.GetByteArray(ByteStructure, ptrStart, this.SaleRateLength);
+            this.saleRate = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.SaleRateLength);
             ptrStart += this.SaleRateLength;
-            this.netRate = Utility.GetByteArray(ByteStructure, ptrStart, this.NetRateLength);
+            this.netRate = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.NetRateLength);
             ptrStart += this.NetRateLength;
-            this.intradayRate = Utility.GetByteArray(ByteStructure, ptrStart, this.IntradayRateLength);
+            this.intradayRate = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.IntradayRateLength);
             ptrStart += this.IntradayRateLength;
-            this.intradayQty = Utility.GetByteArray(ByteStructure, ptrStart, this.IntradayQtyLength);
+            this.intradayQty = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.IntradayQtyLength);
             ptrStart += this.IntradayQtyLength;
-            this.sqOffQty = Utility.GetByteArray(ByteStructure, ptrStart, this.SqOffQtyLength);
+            this.sqOffQty = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.SqOffQtyLength);
             ptrStart += this.SqOffQtyLength;
-            this.prevClose = Utility.GetByteArray(ByteStructure, ptrStart, this.PrevCloseLength);
+            this.prevClose = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.PrevCloseLength);
             ptrStart += this.PrevCloseLength;
-            this.mktPrice = Utility.GetByteArray(ByteStructure, ptrStart, this.MktPriceLength);
+            this.mktPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.MktPriceLength);
             ptrStart += this.MktPriceLength;
-            this.mtm = Utility.GetByteArray(ByteStructure, ptrStart, this.MTMLength);
+            this.mtm = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.MTMLength);
             ptrStart += this.MTMLength;
-            this.bpl = Utility.GetByteArray(ByteStructure, ptrStart, this.BplLength);
+            this.bpl = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.BplLength);
             ptrStart += this.BplLength;
-            this.statementDate = Utility.GetByteArray(ByteStructure, ptrStart, this.StatementDateLength);
+            this.statementDate = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.StatementDateLength);
             ptrStart += this.StatementDateLength;
-            this.openSettMTM = Utility.GetByteArray(ByteStructure, ptrStart, this.OpenSettMTMLength);
+            this.openSettMTM = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.OpenSettMTMLength);
             ptrStart += this.OpenSettMTMLength;
-            this.netSettledMTM = Utility.GetByteArray(ByteStructure, ptrStart, this.NetSettledMTMLength);
+            this.netSettledMTM = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.NetSettledMTMLength);
             ptrStart += this.NetSettledMTMLength;
-            this.bookedSettledMTM = Utility.GetByteArray(ByteStructure, ptrStart, this.BookedSettledMTMLength);
+            this.bookedSettledMTM = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.BookedSettledMTMLength);
             ptrStart += this.BookedSettledMTMLength;
-            this.totalMTM = Utility.GetByteArray(ByteStructure, ptrStart, this.TotalMTMLength);
+            this.totalMTM = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.TotalMTMLength);
             ptrStart += this.TotalMTMLength;
-            this.totalBpl = Utility.GetByteArray(ByteStructure, ptrStart, this.TotalBplLength);
+            this.totalBpl = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.TotalBplLength);
             ptrStart += this.TotalBplLength;
-            this.invstType = Utility.GetByteArray(ByteStructure, ptrStart, this.InvstTypeLength);
+            this.invstType = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.InvstTypeLength);
             ptrStart += this.InvstTypeLength;
             // The reserved tail is kept as it was received, so that writing the message back out
             // reproduces it.
-            this.reserved = Utility.GetByteArray(ByteStructure, ptrStart, this.ReservedLength);
+            this.reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, ptrStart, this.ReservedLength);
             ptrStart += this.ReservedLength;
         }
         #endregion StructureBytes
@@ -640,11 +640,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 sb.Append(this.InvstType);
             }
-            // ReservedField and reserved are inherited from BaseStructure.
+            // Reserved and reserved are inherited from BaseStructure.
             sb.Append(" ReservedField: ");
             if (this.reserved != null)
             {
-                sb.Append(this.ReservedField);
+                sb.Append(this.Reserved);
             }
             sb.Append(" ");
             return sb.ToString();
@@ -656,7 +656,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override string GetStructInfo()
         {
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            sb.Append("Structure Length: " + Convert.ToString(this.StructLength));
+            sb.Append("Structure Length: " + Convert.ToString(this.DataLength));
             sb.Append(" Exchange Length: " + Convert.ToString(this.ExchangeLength)); 
 
             sb.Append(" Exchange");sb.Append(" CustomerID");sb.Append(" ScripToken");
