@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             TypeLength = 15;
 
             //Assigning Total Length
-            dataLength = HeaderTotalLength + DateLength + FactorLength
+            dataLength = DataLengthsLength + DateLength + FactorLength
                           + NewQuantityLength + OldQuantityLength + PremiumLength + TypeLength + ReservedLength;
         }//End of Class Contructor                                                              
 
@@ -102,16 +102,16 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 //Creating Length of the structure and initialize other parameter that required to convertion of Structure to Byte
                 int index = 0;
-                // With the fixed sizes this is HeaderTotalLength + 20 + 15 + ReservedLength.
-                int lengthOfByteArr = HeaderTotalLength + DateLength + FactorLength
+                // With the fixed sizes this is DataLengthsLength + 20 + 15 + ReservedLength.
+                int lengthOfByteArr = DataLengthsLength + DateLength + FactorLength
                                        + NewQuantityLength + OldQuantityLength + PremiumLength + TypeLength + ReservedLength;
                 dataLength = Int32.Parse(lengthOfByteArr.ToString());
 
                 ExchangeStruct = new byte[lengthOfByteArr];   //Create byte array of lenghth = data Packet length value 
 
                 /**********************************Header Fill**********************************/
-                Buffer.BlockCopy(Endian.GetBytes((Int32)lengthOfByteArr), 0, ExchangeStruct, index, HeaderTotalLength);
-                index += HeaderTotalLength;
+                Buffer.BlockCopy(Endian.GetBytes((Int32)lengthOfByteArr), 0, ExchangeStruct, index, DataLengthsLength);
+                index += DataLengthsLength;
 
                 // A null field leaves zero bytes in its slot, and the offset still moves past it.
                 if (date != null)
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             catch (Exception ex)
             {
                 // Errors are logged only, and null is returned below.
-                GeneralEvents.OnSendApplicationEventsLog(GeneralEvents.Reference, null,
+                GeneralEvents.Reference.RaiseOnLogger(null,
                   "StructToBytes -> CorporateActionDataItem : " + ex.StackTrace + ", " + ex.Message);
             }
 
@@ -189,43 +189,43 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 //Calculating data length from received byte array
                 dataLength = Endian.BigEndian.ToInt32(ByteStructure, index);
                 // The header length is recorded but not used to bound the reads that follow.
-                index += HeaderTotalLength;
+                index += DataLengthsLength;
 
 
                 //Date
-                this.date = ByteArr.ByteSubArray(ByteStructure, index, DateLength);
+                this.date = APIConstants.GetByteArrayFromStructure(ByteStructure, index, DateLength);
 
                 index += DateLength;
 
-                factor = ByteArr.ByteSubArray(ByteStructure, index, FactorLength);
+                factor = APIConstants.GetByteArrayFromStructure(ByteStructure, index, FactorLength);
 
                 index += FactorLength;
 
-                newQuantity = ByteArr.ByteSubArray(ByteStructure, index, NewQuantityLength);
+                newQuantity = APIConstants.GetByteArrayFromStructure(ByteStructure, index, NewQuantityLength);
 
                 index += NewQuantityLength;
 
-                oldQuantity = ByteArr.ByteSubArray(ByteStructure, index, OldQuantityLength);
+                oldQuantity = APIConstants.GetByteArrayFromStructure(ByteStructure, index, OldQuantityLength);
 
                 index += OldQuantityLength;
 
-                premium = ByteArr.ByteSubArray(ByteStructure, index, PremiumLength);
+                premium = APIConstants.GetByteArrayFromStructure(ByteStructure, index, PremiumLength);
 
                 index += PremiumLength;
 
                 // The type is copied raw here; padding is trimmed only when the Type property is
                 // read.
-                type = ByteArr.ByteSubArray(ByteStructure, index, TypeLength);
+                type = APIConstants.GetByteArrayFromStructure(ByteStructure, index, TypeLength);
 
                 index += TypeLength;
 
-                reserved = ByteArr.ByteSubArray(ByteStructure, index, ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, index, ReservedLength);
 
             }
             catch (Exception ex)
             {
                 // On a short or null input the fields after the failure point stay null.
-                GeneralEvents.OnSendApplicationEventsLog(GeneralEvents.Reference, null, "ByteToStruct -> CorporateActionDataItem : " + ex.StackTrace + ", " + ex.Message);
+                GeneralEvents.Reference.RaiseOnLogger(null, "ByteToStruct -> CorporateActionDataItem : " + ex.StackTrace + ", " + ex.Message);
             }
 
         }//End of ByteToStruct()
@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // still throw.
             if (date != null)
             {
-                strBuilder.Append("[DataLength : (" + MessageLength.ToString());
+                strBuilder.Append("[DataLength : (" + DataLength.ToString());
                 strBuilder.Append("), Date : (" + Date.ToString());
                 strBuilder.Append("), Factor : (" + Factor.ToString());
                 strBuilder.Append("), NewQuantity : (" + NewQuantity.ToString());

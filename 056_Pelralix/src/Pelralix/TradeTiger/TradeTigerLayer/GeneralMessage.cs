@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         public GeneralMessage(byte[] data) : this()
         {
-            StructToByte(data);
+            ByteToStruct(data);
         }
         public short RequestedTransCodeLength
         {
@@ -101,17 +101,17 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 i = 0;
 
-                dataLength = sizeOfMessageType + CustomLength + RequestedTransCodeLength + MessagecodeLength + MessageLength + ReservedLength;
+                dataLength = DataLengthsLength + sizeof(short) + RequestedTransCodeLength + MessagecodeLength + MessageLength + ReservedLength;
                 ExchangeStruct = new byte[dataLength];
 
                 //Copy Data Length as first field in exchangestruct
-                Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, i, sizeOfMessageType);
-                i += sizeOfMessageType;
+                Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, i, DataLengthsLength);
+                i += DataLengthsLength;
 
-                //Copy MessageType as second Field in exchangestruct
+                //Copy TransCode as second Field in exchangestruct
 
-                Buffer.BlockCopy(BitConverter.GetBytes(MessageType), 0, ExchangeStruct, i, CustomLength);
-                i += CustomLength;
+                Buffer.BlockCopy(BitConverter.GetBytes(TransCode), 0, ExchangeStruct, i, sizeof(short));
+                i += sizeof(short);
 
                 // When no trans code is set, -1 is sent. This also stores -1 on the object, so
                 // later reads return -1.
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 // Only the exception text is logged and null is returned, so callers have to check
                 // for null.
-                GeneralEvents.RaiseEventLog(ex.Message);
+                GeneralEvents.Reference.RaiseOnLogger(null, ex.Message);
             }
             return null;
 
@@ -160,26 +160,26 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 int i = 0;
                 dataLength = BitConverter.ToInt32(ByteStructure, i);
-                i += sizeOfMessageType;
+                i += DataLengthsLength;
 
-                MessageType = BitConverter.ToInt16(ByteStructure, i);
+                TransCode = BitConverter.ToInt16(ByteStructure, i);
                 i += 2;
-                _RequestedTransCode = ByteStructure.Extract(i, RequestedTransCodeLength);
+                _RequestedTransCode = APIConstants.GetByteArrayFromStructure(ByteStructure, i, RequestedTransCodeLength);
                 i += RequestedTransCodeLength;
 
-                _MessageCode = ByteStructure.Extract(i, MessagecodeLength);
+                _MessageCode = APIConstants.GetByteArrayFromStructure(ByteStructure, i, MessagecodeLength);
                 i += MessagecodeLength;
 
                 // The text width comes from the current MessageLength (250 by default), not from
                 // the received data length. It must be set before parsing a field of another size.
-                message = ByteStructure.Extract(i, MessageLength);
+                message = APIConstants.GetByteArrayFromStructure(ByteStructure, i, MessageLength);
                 i += MessageLength;
 
-                reserved = ByteStructure.Extract(i, ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, i, ReservedLength);
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseEventLog(ex.Message);
+                GeneralEvents.Reference.RaiseOnLogger(null, ex.Message);
             }
         }
 
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder sb = new StringBuilder();
             sb.Append("datalength:").Append(dataLength);
-            sb.Append(",MessageType:").Append(MessageType);
+            sb.Append(",TransCode:").Append(TransCode);
             sb.Append(",RequestedTransCode:");
             if (_RequestedTransCode != null)
             {
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             sb.Append(",reserved :");
             if (reserved != null)
             {
-                sb.Append(reserved.ByteArrayToHexaDecimalConverter());
+                sb.Append(BitConverter.ToString(reserved));
             }
             sb.Append("\t");
 

@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(exchangeByte).Trim('\0'); }
             // Stores exactly ExchangeLength bytes, so anything longer than two characters does not
             // reach the packet.
-            set { exchangeByte = ByteCoder.StringToByteArray(value.ToString(), ExchangeLength); }
+            set { exchangeByte = APIConstants.GetPreciseArrayForString(value.ToString(), ExchangeLength); }
         }
 
         public short ExchangeLength
@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string ScripCode
         {
             get { return Encoding.ASCII.GetString(scripCodeByte).Trim('\0'); }
-            set { scripCodeByte = ByteCoder.StringToByteArray(value, ScripCodeLength); }
+            set { scripCodeByte = APIConstants.GetPreciseArrayForString(value, ScripCodeLength); }
         }
 
         public short ScripCodeLength
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string DataType
         {
             get { return Encoding.ASCII.GetString(dataType).Trim('\0'); }
-            set { dataType = ByteCoder.StringToByteArray(value, DataTypeLength); }
+            set { dataType = APIConstants.GetPreciseArrayForString(value, DataTypeLength); }
         }
 
         public short DataTypeLength
@@ -121,16 +121,16 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 int iIndex = 0;
                 // Total size is the header plus 2 for the type plus 2 + 10 + 10 + 2 + 2 for the
                 // fields plus ReservedLength. The fixed body part alone is 28 bytes.
-                int messageSize = Utility.GetStructSize(this) + sizeof(short) + ExchangeLength + ScripCodeLength + DataTypeLength + CorpActionAdjustedLength + NoofDaysLength + ReservedLength;
+                int messageSize = DataLengthsLength + sizeof(short) + ExchangeLength + ScripCodeLength + DataTypeLength + CorpActionAdjustedLength + NoofDaysLength + ReservedLength;
 
                 dataLength = Convert.ToInt32(messageSize.ToString());
                 ExchangeStruct = new Byte[messageSize];
 
                 // The header slot holds the whole message size, itself included.
-                Buffer.BlockCopy(BitConverter.GetBytes(messageSize), 0, ExchangeStruct, iIndex, Utility.GetStructSize(this));
-                iIndex += Utility.GetStructSize(this);
+                Buffer.BlockCopy(BitConverter.GetBytes(messageSize), 0, ExchangeStruct, iIndex, DataLengthsLength);
+                iIndex += DataLengthsLength;
 
-                Buffer.BlockCopy(BitConverter.GetBytes(StructType), 0, ExchangeStruct, iIndex, 2);
+                Buffer.BlockCopy(BitConverter.GetBytes(TransCode), 0, ExchangeStruct, iIndex, 2);
                 iIndex += 2;
 
                 // A field that was never set is skipped, but its width is still counted. It goes
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception exp)
             {
-                GeneralEvents.Reference.PrintWarning(null, "BasketReport.GraphRequest  StructToByte()" + exp.Message + " " + exp.StackTrace);
+                GeneralEvents.Reference.RaiseOnLoggerWarning(null, "BasketReport.GraphRequest  StructToByte()" + exp.Message + " " + exp.StackTrace);
             }
             return null;
         }
@@ -193,33 +193,33 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // Each field is read at the same offset it was written at. Reordering here without
                 // matching StructToByte shifts every later field.
                 dataLength = BitConverter.ToInt32(ByteStructure, iIndex);
-                iIndex += Utility.GetStructSize(this);
+                iIndex += DataLengthsLength;
 
-                StructType = BitConverter.ToInt16(ByteStructure, iIndex);
+                TransCode = BitConverter.ToInt16(ByteStructure, iIndex);
 
                 iIndex += 2;
-                this.exchangeByte = Buffer.ToByte(ByteStructure, iIndex, ExchangeLength);
+                this.exchangeByte = APIConstants.GetByteArrayFromStructure(ByteStructure, iIndex, ExchangeLength);
 
                 iIndex += ExchangeLength;
-                scripCodeByte = Buffer.ToByte(ByteStructure, iIndex, ScripCodeLength);
+                scripCodeByte = APIConstants.GetByteArrayFromStructure(ByteStructure, iIndex, ScripCodeLength);
 
                 iIndex += ScripCodeLength;
-                dataType = Buffer.ToByte(ByteStructure, iIndex, DataTypeLength);
+                dataType = APIConstants.GetByteArrayFromStructure(ByteStructure, iIndex, DataTypeLength);
 
                 iIndex += DataTypeLength;
-                corpActionAdjusted = Buffer.ToByte(ByteStructure, iIndex, CorpActionAdjustedLength);
+                corpActionAdjusted = APIConstants.GetByteArrayFromStructure(ByteStructure, iIndex, CorpActionAdjustedLength);
 
                 iIndex += CorpActionAdjustedLength;
-                noofDays = Buffer.ToByte(ByteStructure, iIndex, NoofDaysLength);
+                noofDays = APIConstants.GetByteArrayFromStructure(ByteStructure, iIndex, NoofDaysLength);
 
                 iIndex += NoofDaysLength;
                 // Any exception is only logged, so fields past the failure point keep their old
                 // values.
-                reserved = Buffer.ToByte(ByteStructure, iIndex, ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, iIndex, ReservedLength);
             }
             catch (Exception expn)
             {
-                GeneralEvents.Reference.PrintWarning(null, "ByteToStruct : " + expn.Message + " " + expn.StackTrace);
+                GeneralEvents.Reference.RaiseOnLoggerWarning(null, "ByteToStruct : " + expn.Message + " " + expn.StackTrace);
             }
         }
 
@@ -227,9 +227,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder sb = new StringBuilder();
 
-            sb.AppendLine("Struct Length : " + Utility.GetStructSize(this));
+            sb.AppendLine("Struct Length : " + DataLengthsLength);
 
-            sb.AppendLine("Struct Type : " + StructType);
+            sb.AppendLine("Struct Type : " + TransCode);
 
             sb.AppendLine("Exchange : " + this.Exchange);
             sb.AppendLine("Scrip Code : " + this.ScripCode);
@@ -241,9 +241,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder sb = new StringBuilder();
 
-            sb.AppendLine("Struct Length : " + Utility.GetStructSize(this));
+            sb.AppendLine("Struct Length : " + DataLengthsLength);
 
-            sb.AppendLine("Struct Type : " + StructType);
+            sb.AppendLine("Struct Type : " + TransCode);
 
             sb.AppendLine("Exchange : " + Exchange);
             sb.AppendLine("Scrip Code : " + ScripCode);

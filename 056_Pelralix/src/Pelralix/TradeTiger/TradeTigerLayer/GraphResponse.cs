@@ -57,13 +57,13 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string ExchangeName
         {
             get { return Encoding.ASCII.GetString(exchangeName).Trim('\0'); }
-            set { exchangeName = ByteCoder.StringToByteArray(value, ExchangeNameLength); }
+            set { exchangeName = APIConstants.GetPreciseArrayForString(value, ExchangeNameLength); }
         }
 
         public string ScripCode
         {
             get { return Encoding.ASCII.GetString(scripCodeByte).Trim('\0'); }
-            set { scripCodeByte = ByteCoder.StringToByteArray(value, ScripCodeLength); }
+            set { scripCodeByte = APIConstants.GetPreciseArrayForString(value, ScripCodeLength); }
         }
 
         public short ScripCodeLength
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string DataType
         {
             get { return Encoding.ASCII.GetString(dataType).Trim('\0'); }
-            set { dataType = ByteCoder.StringToByteArray(value, DataTypeLength); }
+            set { dataType = APIConstants.GetPreciseArrayForString(value, DataTypeLength); }
         }
 
         public short DataTypeLength
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         byte[] dataItem = new byte[bytePerCorporateAction];
                         
                         Buffer.BlockCopy(corporateActionDataItemListByte, (temp * bytePerCorporateAction), dataItem, 0, bytePerCorporateAction);
-                        corporateActionDataItems[temp] = Utility.ByteArrayToStructType<CorporateActionDataItem>(dataItem);
+                        corporateActionDataItems[temp] = new CorporateActionDataItem(dataItem);
 
                         temp++;
                     }
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     for (int counter = 0; counter < value.Length; counter++)
                     {
-                        byte[] ByteFormat = Utility.ToByteArray(value[counter]);
+                        byte[] ByteFormat = value[counter].StructToByte();
                         memStream.Write(ByteFormat, 0, ByteFormat.Length);
                     }
 
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     byte[] dataItem = new byte[bytePerDataItem];
                     Buffer.BlockCopy(graphResponseDataItemListByte, (temp * bytePerDataItem), dataItem, 0, bytePerDataItem); 
-                    graphResponseDataItems[temp] = Utility.ByteArrayToStructType<GraphResponseDataItem>(dataItem);
+                    graphResponseDataItems[temp] = new GraphResponseDataItem(dataItem);
 
                     temp++;
                 }
@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     for (int counter = 0; counter < value.Length; counter++)
                     {
-                        byte[] ByteFormat = Utility.ToByteArray(value[counter]);
+                        byte[] ByteFormat = value[counter].StructToByte();
                         memStream.Write(ByteFormat, 0, ByteFormat.Length);
                     }
 
@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // Size is the header plus 2 for the type plus 2 + 10 + 10 + 4 + 4 plus both list
                 // blocks plus ReservedLength. For example, with 3 items of 40 bytes and no
                 // corporate actions, the graph block adds 120.
-                int messageSize = Utility.GetStructSize(this) 
+                int messageSize = DataLengthsLength 
                                     + sizeof(short) 
                                     + ExchangeNameLength 
                                     + ScripCodeLength 
@@ -265,10 +265,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 dataLength = Convert.ToInt32(messageSize.ToString());
                 ExchangeStruct = new Byte[messageSize];
 
-                Buffer.BlockCopy(BitConverter.GetBytes(messageSize), 0, ExchangeStruct, iIndex, Utility.GetStructSize(this));
-                iIndex += Utility.GetStructSize(this);
+                Buffer.BlockCopy(BitConverter.GetBytes(messageSize), 0, ExchangeStruct, iIndex, DataLengthsLength);
+                iIndex += DataLengthsLength;
 
-                Buffer.BlockCopy(BitConverter.GetBytes(StructType), 0, ExchangeStruct, iIndex, 2);
+                Buffer.BlockCopy(BitConverter.GetBytes(TransCode), 0, ExchangeStruct, iIndex, 2);
                 iIndex += 2;
 
                 // Unlike the request, nothing here is null-checked. Every field and both lists
@@ -305,7 +305,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception exp)
             {
-                GeneralEvents.Reference.PrintWarning(null, "BasketReport.GraphResponse StructToByte()" + exp.Message + " " + exp.StackTrace);
+                GeneralEvents.Reference.RaiseOnLoggerWarning(null, "BasketReport.GraphResponse StructToByte()" + exp.Message + " " + exp.StackTrace);
             }
             return null;
         }
@@ -319,24 +319,24 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 int iIndex = 0;
                 dataLength = BitConverter.ToInt32(ByteStructure, iIndex);
-                iIndex += Utility.GetStructSize(this);
+                iIndex += DataLengthsLength;
 
-                StructType = BitConverter.ToInt16(ByteStructure, iIndex);
+                TransCode = BitConverter.ToInt16(ByteStructure, iIndex);
 
                 iIndex += 2;
-                exchangeName = Buffer.ToByte(ByteStructure, iIndex, ExchangeNameLength);
+                exchangeName = APIConstants.GetByteArrayFromStructure(ByteStructure, iIndex, ExchangeNameLength);
 
                 iIndex += ExchangeNameLength;
-                scripCodeByte = Buffer.ToByte(ByteStructure, iIndex, ScripCodeLength);
+                scripCodeByte = APIConstants.GetByteArrayFromStructure(ByteStructure, iIndex, ScripCodeLength);
 
                 iIndex += ScripCodeLength;
-                dataType = Buffer.ToByte(ByteStructure, iIndex, DataTypeLength);
+                dataType = APIConstants.GetByteArrayFromStructure(ByteStructure, iIndex, DataTypeLength);
 
                 iIndex += DataTypeLength;
-                recordCount = Buffer.ToByte(ByteStructure, iIndex, RecordCountLength);
+                recordCount = APIConstants.GetByteArrayFromStructure(ByteStructure, iIndex, RecordCountLength);
 
                 iIndex += RecordCountLength;
-                corporateCount = Buffer.ToByte(ByteStructure, iIndex, CorporateCountLength);
+                corporateCount = APIConstants.GetByteArrayFromStructure(ByteStructure, iIndex, CorporateCountLength);
 
                 iIndex += CorporateCountLength;
 
@@ -371,11 +371,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // Moves the offset past the whole price block, which is RecordCount times the item
                 // size.
                 iIndex += GraphResponseDataItemListLength;
-                reserved = Buffer.ToByte(ByteStructure, iIndex, ReservedLength);                
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, iIndex, ReservedLength);                
             }
             catch (Exception expn)
             {
-                GeneralEvents.Reference.PrintWarning(null, "ByteToStruct : " + expn.Message + " " + expn.StackTrace);
+                GeneralEvents.Reference.RaiseOnLoggerWarning(null, "ByteToStruct : " + expn.Message + " " + expn.StackTrace);
             }
         }
 
@@ -396,9 +396,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder sb = new StringBuilder();
 
-            sb.AppendLine("Struct Length : " + Utility.GetStructSize(this));
+            sb.AppendLine("Struct Length : " + DataLengthsLength);
 
-            sb.AppendLine("Struct Type : " + StructType);
+            sb.AppendLine("Struct Type : " + TransCode);
 
             sb.AppendLine("Exchange Name : " + this.ExchangeName);
             sb.AppendLine("Row Count : " + this.RecordCount);
@@ -419,9 +419,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 StringBuilder sb = new StringBuilder();
 
-                sb.AppendLine("Struct Length : " + Utility.GetStructSize(this));
+                sb.AppendLine("Struct Length : " + DataLengthsLength);
 
-                sb.AppendLine("Struct Type2 : " + StructType);
+                sb.AppendLine("Struct Type2 : " + TransCode);
 
                 sb.AppendLine("Exchange Name : " + ExchangeName);
                 sb.AppendLine("Scrip Code : " + ScripCode);
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.PrintWarning(null, "To sring" + e.Message + " " + e.StackTrace);
+                GeneralEvents.Reference.RaiseOnLoggerWarning(null, "To sring" + e.Message + " " + e.StackTrace);
             }
             return "";
         }

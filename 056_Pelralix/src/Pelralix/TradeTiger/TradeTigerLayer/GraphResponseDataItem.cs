@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
 
             //Assigning Total Length
-            dataLength = HeaderTotalLength + DateLength + TimeLength + OpenLength + HighLength + LowLength + CloseLength + AverageLength + TrdValueLength + QuantityLength + ReservedLength;   //For Data length itself reservedLength also needs to add
+            dataLength = DataLengthsLength + DateLength + TimeLength + OpenLength + HighLength + LowLength + CloseLength + AverageLength + TrdValueLength + QuantityLength + ReservedLength;   //For Data length itself reservedLength also needs to add
 
         }//End of Class Contructor                                                              
 
@@ -146,9 +146,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 //Creating Length of the structure and initialize other parameter that required to convertion of Structure to Byte
                 int index = 0;
-                // With the fixed sizes this is HeaderTotalLength + 4 + 25 + 4*7 + ReservedLength,
-                // that is HeaderTotalLength + 57 + ReservedLength bytes.
-                int lengthOfByteArr = HeaderTotalLength + DateLength + TimeLength + OpenLength + HighLength + LowLength + CloseLength + AverageLength + TrdValueLength + QuantityLength + ReservedLength;
+                // With the fixed sizes this is DataLengthsLength + 4 + 25 + 4*7 + ReservedLength,
+                // that is DataLengthsLength + 57 + ReservedLength bytes.
+                int lengthOfByteArr = DataLengthsLength + DateLength + TimeLength + OpenLength + HighLength + LowLength + CloseLength + AverageLength + TrdValueLength + QuantityLength + ReservedLength;
                 dataLength = Convert.ToInt32(lengthOfByteArr.ToString());
 
                 // A fresh zeroed array is built on each call, so any unset field goes out as zero
@@ -156,9 +156,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 ExchangeStruct = new byte[lengthOfByteArr];   //Create byte array of lenghth = data Packet length value 
 
                 /**********************************Header Fill**********************************/
-                Buffer.BlockCopy(Endian.GetBytes((Int32)lengthOfByteArr), 0, ExchangeStruct, index, HeaderTotalLength);
+                Buffer.BlockCopy(Endian.GetBytes((Int32)lengthOfByteArr), 0, ExchangeStruct, index, DataLengthsLength);
                 // The header slot holds the total packet length, this array's own size included.
-                index += HeaderTotalLength;
+                index += DataLengthsLength;
 
                 // An unset field is skipped but its offset is still advanced, so the fields after
                 // it keep their fixed positions.
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             catch (Exception ex)
             {
                 // Errors are logged, not rethrown; the caller gets null and has to check for it.
-                GeneralEvents.OnSendApplicationEventsLog(GeneralEvents.Reference, null,
+                GeneralEvents.Reference.RaiseOnLogger(null,
                   "StructToBytes -> GraphResponseDataItem : " + ex.StackTrace + ", " + ex.Message);
             }
 
@@ -259,56 +259,56 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 dataLength = Endian.BigEndian.ToInt32(ByteStructure, index);
                 // The length read from the header is stored but not checked against the array; a
                 // short array throws partway and leaves the fields parsed so far.
-                index += HeaderTotalLength;
+                index += DataLengthsLength;
 
 
                 //Date
-                this.date = ByteArr.ByteSubArray(ByteStructure, index, DateLength);
+                this.date = APIConstants.GetByteArrayFromStructure(ByteStructure, index, DateLength);
 
                 index += DateLength;
 
-                time = ByteArr.ByteSubArray(ByteStructure, index, TimeLength);
+                time = APIConstants.GetByteArrayFromStructure(ByteStructure, index, TimeLength);
 
                 index += TimeLength;
 
-                open = ByteArr.ByteSubArray(ByteStructure, index, OpenLength);
+                open = APIConstants.GetByteArrayFromStructure(ByteStructure, index, OpenLength);
 
                 index += OpenLength;
 
-                high = ByteArr.ByteSubArray(ByteStructure, index, HighLength);
+                high = APIConstants.GetByteArrayFromStructure(ByteStructure, index, HighLength);
 
                 index += HighLength;
 
-                low = ByteArr.ByteSubArray(ByteStructure, index, LowLength);
+                low = APIConstants.GetByteArrayFromStructure(ByteStructure, index, LowLength);
 
                 index += LowLength;
 
-                close = ByteArr.ByteSubArray(ByteStructure, index, CloseLength);
+                close = APIConstants.GetByteArrayFromStructure(ByteStructure, index, CloseLength);
 
                 index += CloseLength;
 
 
-                average = ByteArr.ByteSubArray(ByteStructure, index, AverageLength);
+                average = APIConstants.GetByteArrayFromStructure(ByteStructure, index, AverageLength);
 
                 index += AverageLength;
 
 
-                trdValue = ByteArr.ByteSubArray(ByteStructure, index, TrdValueLength);
+                trdValue = APIConstants.GetByteArrayFromStructure(ByteStructure, index, TrdValueLength);
 
                 index += TrdValueLength;
 
 
-                quantity = ByteArr.ByteSubArray(ByteStructure, index, QuantityLength);
+                quantity = APIConstants.GetByteArrayFromStructure(ByteStructure, index, QuantityLength);
 
                 index += QuantityLength;
 
-                reserved = ByteArr.ByteSubArray(ByteStructure, index, ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, index, ReservedLength);
 
             }
             catch (Exception ex)
             {
                 // A parse failure is only logged, so the object can be left with some fields null.
-                GeneralEvents.OnSendApplicationEventsLog(GeneralEvents.Reference, null, "ByteToStruct -> GraphResponseDataItem : " + ex.StackTrace + ", " + ex.Message);
+                GeneralEvents.Reference.RaiseOnLogger(null, "ByteToStruct -> GraphResponseDataItem : " + ex.StackTrace + ", " + ex.Message);
             }
 
         }//End of ByteToStruct()
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             StringBuilder strBuilder = new StringBuilder();
             // MessageLength comes from the base class; it is shown here, not the dataLength worked
             // out above.
-            strBuilder.Append("[DataLength : (" + this.MessageLength.ToString());
+            strBuilder.Append("[DataLength : (" + this.DataLength.ToString());
             strBuilder.Append("), Date : (" + this.Date.ToString());
             // Time, Open and the other getters throw on null fields, so this should only be called
             // after the fields are set or parsed.

@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public IndiceRequest(byte[] data)
             : this()
         {
-            StructToByte(data);
+            ByteToStruct(data);
         }
 
         public short IsSubscribeLength
@@ -56,18 +56,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 // Layout is the 4-byte length, the message type, the 1-byte subscribe flag and the
                 // reserved block, in that order.
-                length = sizeOfMessageType + CustomLength + IsSubscribeLength + ReservedLength;
+                length = DataLengthsLength + sizeof(short) + IsSubscribeLength + ReservedLength;
                 dataLength = Convert.ToInt32(length.ToString());
                 ExchangeStruct = new byte[dataLength];
 
                 //Copy Data Length as first field in exchangestruct
                 Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, offSet, sizeof(int));
-                offSet += sizeOfMessageType;
+                offSet += DataLengthsLength;
 
-                //Copy MessageType as second Field in exchangestruct
+                //Copy TransCode as second Field in exchangestruct
 
-                Buffer.BlockCopy(BitConverter.GetBytes(MessageType), 0, ExchangeStruct, offSet, CustomLength);
-                offSet += CustomLength;
+                Buffer.BlockCopy(BitConverter.GetBytes(TransCode), 0, ExchangeStruct, offSet, sizeof(short));
+                offSet += sizeof(short);
 
                 // An unset flag leaves a zero byte, which the receiver reads as false, that is,
                 // not subscribing.
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseEventLog("IndicesRequest -> StructToByte() " + ex.Message + " " + ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(null, "IndicesRequest -> StructToByte() " + ex.Message + " " + ex.StackTrace);
             }
 
             return null;
@@ -99,19 +99,19 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 int pos = 0;
                 dataLength = BitConverter.ToInt32(ByteStructure, pos);
-                pos += sizeOfMessageType;
+                pos += DataLengthsLength;
 
-                MessageType = BitConverter.ToInt16(ByteStructure, pos);
+                TransCode = BitConverter.ToInt16(ByteStructure, pos);
                 pos += 2;
 
-                _IsSubscribe = ByteStructure.Extract(pos, IsSubscribeLength);
+                _IsSubscribe = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, IsSubscribeLength);
                 pos += IsSubscribeLength;
 
-                reserved = ByteStructure.Extract(pos, ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, ReservedLength);
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseEventLog("IndicesRequest -> ByteToStruct() " + ex.Message + " " + ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(null, "IndicesRequest -> ByteToStruct() " + ex.Message + " " + ex.StackTrace);
             }
         }
 
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder sbnew = new StringBuilder();
             sbnew.Append("Size:").Append(dataLength);
-            sbnew.Append(",MessageType:").Append(MessageType);
+            sbnew.Append(",TransCode:").Append(TransCode);
             // Reading IsSubscribe before it is set or parsed throws, because the backing array is
             // null.
             sbnew.Append(",IsSubscribe:").Append(IsSubscribe);
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 StringBuilder sb = new StringBuilder();
                 sb.Append("datalength:").Append(dataLength);
-                sb.Append(",MessageType:").Append(MessageType);
+                sb.Append(",TransCode:").Append(TransCode);
                 sb.Append(",IsSubscribe:").Append(IsSubscribe);
                 sb.Append(",RESERVED:");
 
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                GeneralEvents.RaiseEventLog("IndicesRequest -> ToString() " + ex.Message + " " + ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(null, "IndicesRequest -> ToString() " + ex.Message + " " + ex.StackTrace);
             }
             return null;
         }

@@ -1,7 +1,6 @@
 using Microsoft.Win32;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Preference;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -65,7 +64,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             set
             {
                 //args -- string, number of bytes of input to allocate as output bytes
-                indexCode = EncodingHelper.GetBytes(value, IndexCodeLength);
+                indexCode = APIConstants.GetPreciseArrayForString(value, IndexCodeLength);
             }
         }
 
@@ -87,7 +86,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             set
             {
                 //args -- string, number of bytes of input to allocate as output bytes
-                exchangeName = EncodingHelper.GetBytes(value, ExchangeNameLength);
+                exchangeName = APIConstants.GetPreciseArrayForString(value, ExchangeNameLength);
             }
         }
 
@@ -109,7 +108,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             set
             {
                 //args -- string, number of bytes of input to allocate as output bytes
-                indiceName = EncodingHelper.GetBytes(value, IndiceNameLength);
+                indiceName = APIConstants.GetPreciseArrayForString(value, IndiceNameLength);
             }
         }
 
@@ -276,7 +275,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             set
             {
                 //args -- string, number of bytes of input to allocate as output bytes
-                changeInd = EncodingHelper.GetBytes(value, ChangeIndLength);
+                changeInd = APIConstants.GetPreciseArrayForString(value, ChangeIndLength);
             }
         }
 
@@ -289,7 +288,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             set
             {
                 //args -- string, number of bytes of input to allocate as output bytes
-                lTDate = EncodingHelper.GetBytes(value, LTDateLength);
+                lTDate = APIConstants.GetPreciseArrayForString(value, LTDateLength);
             }
         }
 
@@ -350,7 +349,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // Total size counts the length prefix itself, the 2-byte TransCode and every slot.
                 // With the default sizes the body is 10 + 10 + 25 + (11 x 4 = 44) + 8 + 25 = 122
                 // bytes, so the record is Length + 124 + ReservedLength.
-                offset = (Int32)this.Length + 2 + (Int32)this.IndexCodeLength + (Int32)this.ExchangeNameLength + (Int32)this.IndiceNameLength
+                offset = (Int32)this.DataLengthsLength + 2 + (Int32)this.IndexCodeLength + (Int32)this.ExchangeNameLength + (Int32)this.IndiceNameLength
                     + (Int32)this.IndiceValueLength + (Int32)this.OpenLength + (Int32)this.HighLength + (Int32)this.LowLength
                     + (Int32)this.CloseLength + (Int32)this.PercentChangeLength + (Int32)this.YearHighLength + (Int32)this.YearLowLength
                     + (Int32)this.NoOfUpMoveLength + (Int32)this.NoOfDownMoveLength + (Int32)this.TurnOverLength + (Int32)this.ChangeIndLength + (Int32)this.LTDateLength + (Int32)this.ReservedLength;
@@ -368,7 +367,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // The cursor moves by Length, not by the number of bytes GetBytes produced. Length
                 // must equal the width of the prefix written above, or every following field lands
                 // off its slot.
-                index += (Int32)this.Length;
+                index += (Int32)this.DataLengthsLength;
 
                 // using small-Endian
                 BitConverter.GetBytes(this.TransCode).CopyTo(this.ExchangeStruct, index);
@@ -436,7 +435,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogToFileXT(this, EventLogLevel.EXCEPTION, EventLogType.TraceError, LogStringsXT.Line44 + ex.Message + LogStringsXT.cSLASH + ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnException(this, ex);
             }
 
             return output;
@@ -456,7 +455,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 // Converting from ByteArray to Class Variables
                 this.dataLength = BitConverter.ToInt32(ByteStructure, index);
-                index += (Int32)this.Length;
+                index += (Int32)this.DataLengthsLength;
 
                 this.TransCode = BitConverter.ToInt16(ByteStructure, index);
                 index += 2;
@@ -465,60 +464,60 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // Field order and sizes here must mirror StructToByte exactly, because each slot
                 // is read from where the previous one ended. Reordering or resizing one side alone
                 // shifts every later field.
-                this.indexCode = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.IndexCodeLength);
+                this.indexCode = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.IndexCodeLength);
                 index += (Int32)this.IndexCodeLength;
 
-                this.exchangeName = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.ExchangeNameLength);
+                this.exchangeName = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.ExchangeNameLength);
                 index += (Int32)this.ExchangeNameLength;
 
-                this.indiceName = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.IndiceNameLength);
+                this.indiceName = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.IndiceNameLength);
                 index += (Int32)this.IndiceNameLength;
 
-                this.indiceValue = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.IndiceValueLength);
+                this.indiceValue = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.IndiceValueLength);
                 index += (Int32)this.IndiceValueLength;
 
-                this.open = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.OpenLength);
+                this.open = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.OpenLength);
                 index += (Int32)this.OpenLength;
 
-                this.high = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.HighLength);
+                this.high = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.HighLength);
                 index += (Int32)this.HighLength;
 
-                this.low = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.LowLength);
+                this.low = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.LowLength);
                 index += (Int32)this.LowLength;
 
-                this.close = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.CloseLength);
+                this.close = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.CloseLength);
                 index += (Int32)this.CloseLength;
 
-                this.percentChange = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.PercentChangeLength);
+                this.percentChange = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.PercentChangeLength);
                 index += (Int32)this.PercentChangeLength;
 
-                this.yearHigh = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.YearHighLength);
+                this.yearHigh = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.YearHighLength);
                 index += (Int32)this.YearHighLength;
 
-                this.yearLow = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.YearLowLength);
+                this.yearLow = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.YearLowLength);
                 index += (Int32)this.YearLowLength;
 
-                this.noOfUpMove = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.NoOfUpMoveLength);
+                this.noOfUpMove = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.NoOfUpMoveLength);
                 index += (Int32)this.NoOfUpMoveLength;
 
-                this.noOfDownMove = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.NoOfDownMoveLength);
+                this.noOfDownMove = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.NoOfDownMoveLength);
                 index += (Int32)this.NoOfDownMoveLength;
 
-                this.turnOver = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.TurnOverLength);
+                this.turnOver = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.TurnOverLength);
                 index += (Int32)this.TurnOverLength;
 
-                this.changeInd = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.ChangeIndLength);
+                this.changeInd = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.ChangeIndLength);
                 index += (Int32)this.ChangeIndLength;
 
-                this.lTDate = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.LTDateLength);
+                this.lTDate = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.LTDateLength);
                 index += (Int32)this.LTDateLength;
 
                 // Reserved is the last slot, so the cursor is not advanced past it.
-                this.reserved = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.ReservedLength);
+                this.reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.ReservedLength);
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogToFileXT(this, EventLogLevel.EXCEPTION, EventLogType.TraceError, LogStringsXT.Line45 + ex.Message + LogStringsXT.cSLASH + ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnException(this, ex);
             }
         }
 
@@ -531,11 +530,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // The indice name must have been set or parsed, since its getter throws on a null
             // array and nothing here catches that.
             StringBuilder structInfo = new StringBuilder();
-            structInfo.Append(LogStrings.LogDataLength + this.dataLength.ToString());
-            structInfo.Append(LogStrings.LogTransactionCode + this.TransCode);
-            structInfo.Append(LogStrings.LogIndiceName + this.IndiceName.ToString());
+            structInfo.Append("DataLength : " + this.dataLength.ToString());
+            structInfo.Append("TransactionCode : " + this.TransCode);
+            structInfo.Append("IndiceName : " + this.IndiceName.ToString());
 
-            structInfo.Append(LogStrings.cNEG_LINE);
+            structInfo.Append(Environment.NewLine);
 
             return structInfo.ToString();
         }
@@ -552,35 +551,35 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             try
             {
                 structInfo = new StringBuilder();
-                structInfo.Append(LogStrings.LogDataLength + this.dataLength.ToString());
-                structInfo.Append(LogStrings.LogTransactionCode + this.TransCode);
-                structInfo.Append(LogStrings.LogIndexCode + this.IndexCode.ToString());
-                structInfo.Append(LogStrings.LogExchangeName + this.ExchangeName);
-                structInfo.Append(LogStrings.LogIndiceName + this.IndiceName);
-                structInfo.Append(LogStrings.LogIndiceValue + BitConverter.ToInt32(indiceValue, 0));
-                structInfo.Append(LogStrings.LogOpenValue + BitConverter.ToInt32(open, 0));
-                structInfo.Append(LogStrings.LogHighValue + BitConverter.ToInt32(high, 0));
-                structInfo.Append(LogStrings.LogLowValue + BitConverter.ToInt32(low, 0));
-                structInfo.Append(LogStrings.LogCloseValue + BitConverter.ToInt32(close, 0));
-                structInfo.Append(LogStrings.LogPercentChangeValue + BitConverter.ToInt32(percentChange, 0));
-                structInfo.Append(LogStrings.LogYearHighValue + BitConverter.ToInt32(yearHigh, 0));
-                structInfo.Append(LogStrings.LogYearLowValue + BitConverter.ToInt32(yearLow, 0));
-                structInfo.Append(LogStrings.LogNoOfUpMoveValue + BitConverter.ToInt32(noOfUpMove, 0));
-                structInfo.Append(LogStrings.LogNoOfDownMoveValue + BitConverter.ToInt32(noOfDownMove, 0));
-                structInfo.Append(LogStrings.LogTurnOverValue + BitConverter.ToInt32(turnOver, 0));
-                structInfo.Append(LogStrings.LogChangeInd + this.ChangeInd);
-                structInfo.Append(LogStrings.LogLTDateValue);
+                structInfo.Append("DataLength : " + this.dataLength.ToString());
+                structInfo.Append("TransactionCode : " + this.TransCode);
+                structInfo.Append("IndexCode : " + this.IndexCode.ToString());
+                structInfo.Append("ExchangeName : " + this.ExchangeName);
+                structInfo.Append("IndiceName : " + this.IndiceName);
+                structInfo.Append("Indice : " + BitConverter.ToInt32(indiceValue, 0));
+                structInfo.Append("Open : " + BitConverter.ToInt32(open, 0));
+                structInfo.Append("High : " + BitConverter.ToInt32(high, 0));
+                structInfo.Append("Low : " + BitConverter.ToInt32(low, 0));
+                structInfo.Append("Close : " + BitConverter.ToInt32(close, 0));
+                structInfo.Append("PercentChange : " + BitConverter.ToInt32(percentChange, 0));
+                structInfo.Append("YearHigh : " + BitConverter.ToInt32(yearHigh, 0));
+                structInfo.Append("YearLow : " + BitConverter.ToInt32(yearLow, 0));
+                structInfo.Append("NoOfUpMove : " + BitConverter.ToInt32(noOfUpMove, 0));
+                structInfo.Append("NoOfDownMove : " + BitConverter.ToInt32(noOfDownMove, 0));
+                structInfo.Append("TurnOver : " + BitConverter.ToInt32(turnOver, 0));
+                structInfo.Append("ChangeInd : " + this.ChangeInd);
+                structInfo.Append("LTDate : ");
 
                 // The date is the only field guarded against null, so an unset date is just left
                 // out of the text.
                 if (this.lTDate != null)
                     structInfo.Append(this.LTDate);
-                structInfo.Append(LogStrings.LogDTDate);
-                structInfo.Append(LogStrings.cNEG_LINE);
+                structInfo.Append("DTDate : ");
+                structInfo.Append(Environment.NewLine);
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogToFileXT(this, EventLogLevel.EXCEPTION, EventLogType.TraceError, LogStringsXT.Line46 + ex.Message + LogStringsXT.cSLASH + ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnException(this, ex);
                 return null;
             }
             return structInfo.ToString();

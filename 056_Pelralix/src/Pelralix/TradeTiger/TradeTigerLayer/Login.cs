@@ -128,16 +128,16 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 int index = 0;
 
                 // The 2 is the message code slot; with the default widths this is
-                // HeaderTotalLength + 92 + ReservedLength.
-                dataLength = HeaderTotalLength + 2 + LoginLength + MemberKadavusolLength + TradingKadavusolLength + IPLength + ReservedLength;
+                // DataLengthsLength + 92 + ReservedLength.
+                dataLength = DataLengthsLength + 2 + LoginLength + MemberKadavusolLength + TradingKadavusolLength + IPLength + ReservedLength;
 
                 ExchangeStruct = new byte[dataLength];   //Create byte array of lenghth = data Packet length value 
 
                 /***************************************Request Section *****************************/
-                Buffer.BlockCopy(Endian.GetBytes(dataLength), 0, ExchangeStruct, index, HeaderTotalLength);
-                index += HeaderTotalLength;
+                Buffer.BlockCopy(Endian.GetBytes(dataLength), 0, ExchangeStruct, index, DataLengthsLength);
+                index += DataLengthsLength;
 
-                Buffer.BlockCopy(Endian.GetBytes(this.MessageCode), 0, ExchangeStruct, index, 2);
+                Buffer.BlockCopy(Endian.GetBytes(this.TransCode), 0, ExchangeStruct, index, 2);
                 index += 2;
 
                 // Unlike the other packets, none of these fields is null-checked; an unset one
@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnSendApplicationEventsLog(GeneralEvents.Reference, null,
+                GeneralEvents.Reference.RaiseOnLogger(null,
                   "StructToBytes -> Login : " + ex.StackTrace + ", " + ex.Message);
             }
 
@@ -184,34 +184,31 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 int index = 0;
                 //Calculating data length from received byte array
                 dataLength = Endian.BigEndian.ToInt32(ByteStructure, index);
-                index += HeaderTotalLength;
+                index += DataLengthsLength;
 
                 // Read using Endian.ToInt16 rather than Endian.BigEndian, as in StructToByte, so
                 // the two stay consistent only while both use the same byte order.
-                this.MessageCode = Endian.ToInt16(ByteStructure, index);
+                this.TransCode = Endian.ToInt16(ByteStructure, index);
                 index += 2;
 
                 //Login ID
-                this.loginID = ByteArr.ByteSubArray(ByteStructure, index, LoginLength);
+                this.loginID = APIConstants.GetByteArrayFromStructure(ByteStructure, index, LoginLength);
                 index += LoginLength;
 
-                memberKadavusol = ByteArr.ByteSubArray(ByteStructure, index, MemberKadavusolLength);
+                memberKadavusol = APIConstants.GetByteArrayFromStructure(ByteStructure, index, MemberKadavusolLength);
                 index += MemberKadavusolLength;
 
-                tradingKadavusol = ByteArr.ByteSubArray(ByteStructure, index, TradingKadavusolLength);
+                tradingKadavusol = APIConstants.GetByteArrayFromStructure(ByteStructure, index, TradingKadavusolLength);
                 index += TradingKadavusolLength;
 
-                ip = ByteArr.ByteSubArray(ByteStructure, index, IPLength);
+                ip = APIConstants.GetByteArrayFromStructure(ByteStructure, index, IPLength);
                 index += IPLength;
 
-                reserved = ByteArr.ByteSubArray(ByteStructure, index, ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, index, ReservedLength);
             }
             catch (Exception ex)
             {
-                // Parse errors go to the TC error log through AppTracer, not to the application
-                // event log.
-                AppTracer.WriteAllLogs(AppTracer.LoggingModes.ERROR_LOGS, AppTracer.FeedLibrarySourceType.TC,
-                    string.Empty, 0, ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(null, ex.ToString());
             }
         }
         /// <summary>
@@ -222,7 +219,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder strBuilder = new StringBuilder();
             // Shows only the header values; the login fields are left out of the summary.
-            strBuilder.Append("[Message Length : (").Append(dataLength).Append("), Message Code : (").Append(MessageCode).Append("), ");
+            strBuilder.Append("[Message Length : (").Append(dataLength).Append("), Message Code : (").Append(TransCode).Append("), ");
             strBuilder.Append("Reserved : ()");
             strBuilder.Append("], ");
             return (strBuilder).ToString();

@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 // The two 2-byte slots are the message code and the status code; the client list
                 // is added below because its size varies.
-                dataLength =  HeaderTotalLength + 2 + 2 // Message Code length // Status Code length  
+                dataLength =  DataLengthsLength + 2 + 2 // Message Code length // Status Code length  
                                 + MessageLength + ReservedLength;
 
                 if (clientList11Byte!=null)
@@ -119,10 +119,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 ExchangeStruct = new byte[dataLength];   //Create byte array of lenghth = data Packet length value 
 
                 /***************************************Request Section *****************************/
-                Buffer.BlockCopy(Endian.GetBytes(dataLength), 0, ExchangeStruct, index, HeaderTotalLength);
-                index += HeaderTotalLength;
+                Buffer.BlockCopy(Endian.GetBytes(dataLength), 0, ExchangeStruct, index, DataLengthsLength);
+                index += DataLengthsLength;
 
-                Buffer.BlockCopy(Endian.GetBytes(this.MessageCode), 0, ExchangeStruct, index, 2);
+                Buffer.BlockCopy(Endian.GetBytes(this.TransCode), 0, ExchangeStruct, index, 2);
                 index += 2;
 
                 if (statusCode != null)
@@ -156,8 +156,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch(Exception ex)
             {
-                AppTracer.WriteAllLogs(AppTracer.LoggingModes.ERROR_LOGS, AppTracer.FeedLibrarySourceType.TC,
-                    string.Empty, 0, ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(null, ex.ToString());
             }
 
             return null;
@@ -172,31 +171,30 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 int index = 0;
                 //Calculating data length from received byte array
                 dataLength = Endian.BigEndian.ToInt32(ByteStructure, index);
-                index += HeaderTotalLength;
+                index += DataLengthsLength;
 
-                this.MessageCode = Endian.ToInt16(ByteStructure, index);
+                this.TransCode = Endian.ToInt16(ByteStructure, index);
                 index += 2;
 
                 this.StatusCode = Endian.ToInt16(ByteStructure, index);
                 index += 2;
 
-                message = ByteArr.ByteSubArray(ByteStructure, index, MessageLength );
+                message = APIConstants.GetByteArrayFromStructure(ByteStructure, index, MessageLength );
                 index += MessageLength;
 
                 // The list length is whatever the header length leaves between the message and the
                 // reserved block; with a 300-byte header value, a 4-byte header and 4 reserved
                 // bytes, that is 300 - (258 + 4) = 38 bytes.
-                clientList11Byte = ByteArr.ByteSubArray(ByteStructure, index, dataLength - (index + ReservedLength));
+                clientList11Byte = APIConstants.GetByteArrayFromStructure(ByteStructure, index, dataLength - (index + ReservedLength));
                 // If the header length is smaller than the fixed part, the slice length is
                 // negative and the catch below takes over.
                 index += clientList11Byte.Length;
 
-                reserved = ByteArr.ByteSubArray(ByteStructure, index, ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, index, ReservedLength);
             }
             catch(Exception ex)
             {
-                AppTracer.WriteAllLogs(AppTracer.LoggingModes.ERROR_LOGS, AppTracer.FeedLibrarySourceType.TC,
-                    string.Empty, 0, ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(null, ex.ToString());
             }
         } // End of ByteToStruct()
 
@@ -204,7 +202,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             string str = string.Empty;
             // The status code is shown under the label "Date".
-            str = "[Message Length : (" + this.dataLength + "), Message Code : (" + this.MessageCode + "), Date : (";
+            str = "[Message Length : (" + this.dataLength + "), Message Code : (" + this.TransCode + "), Date : (";
             if(this.statusCode!=null)
             {
                 str += StatusCode;
@@ -245,7 +243,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override string GetStructInfo()
         {
             StringBuilder strBuilder = new StringBuilder();
-            strBuilder.Append("[Message Length : (").Append(dataLength).Append("), Message Code : (").Append(MessageCode).Append("), ");
+            strBuilder.Append("[Message Length : (").Append(dataLength).Append("), Message Code : (").Append(TransCode).Append("), ");
             strBuilder.Append("Reserved : ()");
             strBuilder.Append("], ");
             return (strBuilder).ToString();

@@ -1,7 +1,6 @@
 using Microsoft.Win32;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Preference;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -57,7 +56,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             set
             {
                 //args -- string, number of bytes of input to allocate as output bytes
-                statusCode = EncodingHelper.GetBytes(value, StatusCodeLength);
+                statusCode = APIConstants.GetPreciseArrayForString(value, StatusCodeLength);
             }
         }
 
@@ -78,7 +77,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(message).Trim('\0'); }
             set
             {
-                message = EncodingHelper.GetBytes(value, MessageLength);
+                message = APIConstants.GetPreciseArrayForString(value, MessageLength);
             }
         }
 
@@ -100,7 +99,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             set
             {
                 // args -- string, number of bytes of input to allocate as output bytes
-                pelralixOrderID = EncodingHelper.GetBytes(value, PelralixOrderIDLength);
+                pelralixOrderID = APIConstants.GetPreciseArrayForString(value, PelralixOrderIDLength);
             }
         }
 
@@ -121,7 +120,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(coverOrderID).Trim('\0'); }
             set
             {
-                coverOrderID = EncodingHelper.GetBytes(value, CoverOrderIDLength);
+                coverOrderID = APIConstants.GetPreciseArrayForString(value, CoverOrderIDLength);
             }
         }
 
@@ -143,7 +142,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             set
             {
                 // args -- string, number of bytes of input to allocate as output bytes
-                exchangeDateTime = EncodingHelper.GetBytes(value, OrderDateTimeLength);
+                exchangeDateTime = APIConstants.GetPreciseArrayForString(value, OrderDateTimeLength);
             }
         }
 
@@ -165,7 +164,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             set
             {
                 // args -- string, number of bytes of input to allocate as output bytes
-                rMSCode = EncodingHelper.GetBytes(value, RMSCodeLength);
+                rMSCode = APIConstants.GetPreciseArrayForString(value, RMSCodeLength);
             }
         }
 
@@ -215,7 +214,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 // This record has no TransCode. With the defaults it is Length + 25 + 250 + 25 +
                 // 20 + 20 + 15 = Length + 355 + ReservedLength, and the sum has to fit a short.
-                dataLength = (Int16)((Int32)this.Length + (Int32)this.StatusCodeLength + (Int32)this.MessageLength + 
+                dataLength = (Int16)((Int32)this.DataLengthsLength + (Int32)this.StatusCodeLength + (Int32)this.MessageLength + 
                     (Int32)this.PelralixOrderIDLength + (Int32)this.OrderDateTimeLength +
                     (Int32)this.RMSCodeLength + (Int32)this.CoverOrderIDLength + (Int32)this.ReservedLength);
                 this.ExchangeStruct = new byte[dataLength];
@@ -224,7 +223,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 BitConverter.GetBytes(dataLength).CopyTo(this.ExchangeStruct, index);
                 // The cursor moves by Length, so Length must match the width of the prefix just
                 // written.
-                index += (Int32)this.Length;
+                index += (Int32)this.DataLengthsLength;
 
                 // Setting the byte structure in the output variable
                 if (this.statusCode != null)
@@ -256,7 +255,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogToFileXT(this, EventLogLevel.EXCEPTION, EventLogType.TraceError, LogStringsXT.Line40 + ex.Message + LogStringsXT.cSLASH + ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnException(this, ex);
             }
 
             return output;
@@ -276,31 +275,31 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 // Converting from ByteArray to Class Variables
                 dataLength = BitConverter.ToInt32(ByteStructure, index);
-                index += (Int32)this.Length;
+                index += (Int32)this.DataLengthsLength;
 
-                this.statusCode = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.StatusCodeLength);
+                this.statusCode = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.StatusCodeLength);
                 index += (Int32)this.StatusCodeLength;
 
-                this.message = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.MessageLength);
+                this.message = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.MessageLength);
                 index += (Int32)this.MessageLength;
 
-                this.pelralixOrderID = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.PelralixOrderIDLength);
+                this.pelralixOrderID = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.PelralixOrderIDLength);
                 index += (Int32)this.PelralixOrderIDLength;
 
-                this.exchangeDateTime = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.OrderDateTimeLength);
+                this.exchangeDateTime = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.OrderDateTimeLength);
                 index += (Int32)this.OrderDateTimeLength;
 
-                this.rMSCode = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.RMSCodeLength);
+                this.rMSCode = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.RMSCodeLength);
                 index += (Int32)this.RMSCodeLength;
 
-                this.coverOrderID = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.CoverOrderIDLength);
+                this.coverOrderID = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.CoverOrderIDLength);
                 index += (Int32)this.CoverOrderIDLength;
 
-                this.reserved = IndicesProcessing.GetStructNameBytes(ByteStructure, index, this.ReservedLength);
+                this.reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, index, this.ReservedLength);
             }
             catch (Exception ex)
             {
-                GeneralEvents.LogToFileXT(this, EventLogLevel.EXCEPTION, EventLogType.TraceError, LogStringsXT.Line41 + StringHelper.GetExceptionDetails(ex));
+                GeneralEvents.Reference.RaiseOnException(this, ex);
             }
         }
         /// <summary>
@@ -311,29 +310,29 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             // Every field is null-checked here, so a partly filled item still prints.
             StringBuilder structInfo = new StringBuilder();
-            structInfo.Append(LogStrings.LogDataLength + dataLength).Append(LogStrings.LogStatusCode);
+            structInfo.Append("DataLength : " + dataLength).Append("StatusCode : ");
             if (this.statusCode != null)
                 structInfo.Append(this.StatusCode);
-            structInfo.Append(LogStrings.LogMessage);
+            structInfo.Append("Message : ");
             if (this.message != null)
                 structInfo.Append(this.Message);
-            structInfo.Append(LogStrings.LogPelralixOrderID);
+            structInfo.Append("PelralixOrderID : ");
             if (this.pelralixOrderID != null)
                 structInfo.Append(this.PelralixOrderID);
-            structInfo.Append(LogStrings.LogExchDateTime);
+            structInfo.Append("ExchDateTime : ");
             if (this.exchangeDateTime != null)
                 structInfo.Append(this.ExchangeDateTime);
-            structInfo.Append(LogStrings.LogRMSCode);
+            structInfo.Append("RMSCode : ");
             if (this.rMSCode != null)
                 structInfo.Append(this.RMSCode);
-            structInfo.Append(LogStrings.LogCoverOrderID);
+            structInfo.Append("CoverOrderID : ");
             if (this.coverOrderID != null)
                 structInfo.Append(this.CoverOrderID);
-            structInfo.Append(LogStrings.LogReserved);
+            structInfo.Append("Reserved : ");
             if (this.reserved != null)
                 structInfo.Append(this.Reserved);
 
-            structInfo.Append(LogStrings.cNEG_LINE);
+            structInfo.Append(Environment.NewLine);
 
             return structInfo.ToString();
         }
@@ -346,14 +345,14 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             // This short form for logs holds only the length, status code and RMS code.
             StringBuilder structInfo = new StringBuilder();
-            structInfo.Append(LogStrings.LogDataLength).Append(dataLength).Append(LogStrings.LogStatusCode);
+            structInfo.Append("DataLength : ").Append(dataLength).Append("StatusCode : ");
             if (this.statusCode != null)
                 structInfo.Append(this.StatusCode);
-            structInfo.Append(LogStrings.LogRMSCode);
+            structInfo.Append("RMSCode : ");
             if (this.rMSCode != null)
                 structInfo.Append(this.RMSCode);
 
-            structInfo.Append(LogStrings.cNEG_LINE);
+            structInfo.Append(Environment.NewLine);
 
             return structInfo.ToString();
         }
