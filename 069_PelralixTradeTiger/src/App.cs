@@ -33,8 +33,8 @@ namespace Pelralix.TradeTiger
             {
                 logFileName = AppDomain.CurrentDomain.BaseDirectory + Constants.LogFileFolder + @"\" + Constants.LogFileNameFt + DateTime.Now.ToString("ddMMyyyy") + Constants.LogFileExtension;
             }
-            Logger.AddFileStream(AppDomain.CurrentDomain.BaseDirectory + Constants.LogFileFolder + @"\" + "Startup/StartupLogs" + DateTime.Now.ToString("ddMMyyyy") + Constants.LogFileExtension, 256);
-            Logger.AddFileStream(logFileName, 256);
+            Logger.Logger.AddFileStream(AppDomain.CurrentDomain.BaseDirectory + Constants.LogFileFolder + @"\" + "Startup/StartupLogs" + DateTime.Now.ToString("ddMMyyyy") + Constants.LogFileExtension, 256);
+            Logger.Logger.AddFileStream(logFileName, 256);
             Constants.LogFileName = logFileName;
 
             GeneralEvents.Reference.OnLogger += new GeneralEvents.OnLoggerHandler(WriteLogger);
@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger
             StrategyMasterLogger.AddFileStream(AppDomain.CurrentDomain.BaseDirectory + Constants.LogFileFolder + @"Strategy/StrategyMasterLogger" + DateTime.Now.ToString("ddMMyyyy") + Constants.LogStrategyFileExtension, 1024);
             AmiStrategyMasterLogger.AddFileStream(AppDomain.CurrentDomain.BaseDirectory + Constants.LogFileFolder + @"Strategy/AmiStrategyMasterLogger" + DateTime.Now.ToString("ddMMyyyy") + Constants.LogStrategyFileExtension, 1024);
 
-            Logger.Startup("");
+            Logger.Logger.Startup("");
 
             _ = Segregation.IsBracketEnabled;
 
@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger
 
             if (!String.IsNullOrEmpty(filename))
             {
-                Logger.AddFileStream(server, filename);
+                Logger.Logger.AddFileStream(server, filename);
             }
         }
 
@@ -84,13 +84,13 @@ namespace Pelralix.TradeTiger
         {
             e.Handled = true;
 
-            Logger.WriteLogFile(e);
+            Logger.Logger.WriteLogFile(e);
             if (e.Exception.GetType() == typeof(System.Threading.ThreadAbortException))
                 return;
 
-            Logger.WriteLogFile(e.Exception.Message + " --> Stack Trace = " + e.Exception.StackTrace);
+            Logger.Logger.WriteLogFile(e.Exception.Message + " --> Stack Trace = " + e.Exception.StackTrace);
             if (e.Exception.InnerException != null)
-                Logger.WriteLogFile(e.Exception.InnerException.Message + " --> Stack Trace = " + e.Exception.InnerException.StackTrace);
+                Logger.Logger.WriteLogFile(e.Exception.InnerException.Message + " --> Stack Trace = " + e.Exception.InnerException.StackTrace);
         }
 
         void CurrentDomain_AssemblyLoad(object sender, AssemblyLoadEventArgs args)
@@ -110,44 +110,44 @@ namespace Pelralix.TradeTiger
             }
             catch(InvalidOperationException invalidOPException)
             {
-                Logger.WriteLogFile("Exception in " + "CurrentDomain_AssemblyLoad", invalidOPException);
+                Logger.Logger.WriteLogFile("Exception in " + "CurrentDomain_AssemblyLoad", invalidOPException);
             }
             catch (Exception exp)
             {
-                Logger.WriteLogFile(exp);
+                Logger.Logger.WriteLogFile(exp);
             }
         }
 
         void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            Logger.WriteLogFile("Appdelegate Excep = " + Thread.CurrentThread.Name + " App version = "+ sender +" "+ e);
+            Logger.Logger.WriteLogFile("Appdelegate Excep = " + Thread.CurrentThread.Name + " App version = "+ sender +" "+ e);
         }
 
         void Current_Exit(object sender, ExitEventArgs e)
         {
-            Logger.StopFileStream();
-            Logger.CloseStreamWriter(Constants.logWriter);
+            Logger.Logger.StopFileStream();
+            Logger.Logger.CloseStreamWriter(Constants.logWriter);
         }
 
         void WriteLogger(object o, string message, Level logLevel)
         {
             if (logLevel == Level.Exception)
-                Logger.WriteLogFile(message);
+                Logger.Logger.WriteLogFile(message);
 
             else if (logLevel == Level.Warning)
-                Logger.WriteToLogWarning(message);
+                Logger.Logger.WriteToLogWarning(message);
 
             else if (logLevel == Level.Info)
-                Logger.WriteToLogInfo(message);
+                Logger.Logger.WriteToLogInfo(message);
 
             else if (logLevel == Level.Debug)
-                Logger.WriteToLogDebug(message);
+                Logger.Logger.WriteToLogDebug(message);
 
             else if (logLevel == Level.Verbose)
-                Logger.WriteToLogVerbose(message);
+                Logger.Logger.WriteToLogVerbose(message);
 
             else
-                Logger.WriteLogFile(message);
+                Logger.Logger.WriteLogFile(message);
 
         }
 

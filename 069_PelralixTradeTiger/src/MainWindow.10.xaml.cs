@@ -10,7 +10,6 @@ using System.Windows.Threading;
 using System.Net;
 using System.IO;
 
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;

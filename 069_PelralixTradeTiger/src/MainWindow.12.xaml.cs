@@ -5,7 +5,6 @@ namespace Pelralix.TradeTiger
     using Pelralix.TradeTiger.CustomMessageBox;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Global.UAT;
-    using Pelralix.TradeTiger.MenuContainer;
     using Pelralix.TradeTiger.MFMarketWatch;
     using Pelralix.TradeTiger.Tools;
     using System;

@@ -1,15 +1,10 @@
 using Microsoft.Win32;
 using Microsoft.Windows.Controls.Ribbon;
-using Pelralix.TradeTiger.Controls;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.MarketWatch;
-using Pelralix.TradeTiger.OrderService;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.TS.Equity;
-using Pelralix.TradeTiger.TSMiddleware;
 using Pelralix.TradeTiger.Utilities;
-using Pelralix.TradeTigerServices;
-using Pelralix.TradeTigerServices.Interface;
 using System;
 using System.Collections;
 using System.Collections.Generic;

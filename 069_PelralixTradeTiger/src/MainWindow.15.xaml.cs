@@ -7,12 +7,8 @@ using Microsoft.Windows.Controls.Ribbon;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using DevExpress.Xpf.Grid;
-using Pelralix.TraderLibrary;
-using Pelralix.TradeTiger.Login;
-using Pelralix.TradeTiger.Tool;
 using System.Windows.Controls;
 using System.Security.Cryptography;
-using WebCrypto;
 using Pelralix.TradeTiger.MarketWatch;
 
 namespace Pelralix.TradeTiger

@@ -12,21 +12,15 @@ namespace Pelralix.TradeTiger
 
     using Microsoft.Win32;
 
-    using Actipro.Docking;
-    using Actipro.Docking.Windows;
-    using Actipro.Docking.Layout;
-    using Actipro.Docking.Windows.Preview;
 
     using Microsoft.Windows.Controls.Ribbon;
 
 
     using System.Management;
     using System.Windows.Forms;
-    using OrderApp = Order.OrderWindow;
 
 
     #region NameSpace Pelralix
-    using Pelralix.TradeTiger.Login;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Tools;
     using Pelralix.TradeTiger.StockBoard;
@@ -34,17 +28,12 @@ namespace Pelralix.TradeTiger
     using Pelralix.TradeTiger.Downloader;
     using Pelralix.TradeTiger.OrderReport;
     using Pelralix.TradeTiger.UserSettings;
-    using Pelralix.TradeTiger.Links;
-    using Pelralix.TradeTiger.CashOrder;
-    using Pelralix.TradeTiger.CashLimit;
     using Pelralix.TradeTiger.AdminReport;
     using Pelralix.TradeTiger.ExchangeIndices;
-    using Pelralix.TradeTiger.NewsandEvents;
     using Pelralix.TradeTiger.MFOrderReport;
     using Pelralix.TradeTiger.TS.Equity;
     #endregion
 
-    using Debug_Logging;
     using System.Net.Http;
     using Microsoft.Web.WebView2.WinForms;
     using Microsoft.Web.WebView2.Core;
@@ -53,9 +42,7 @@ namespace Pelralix.TradeTiger
     using Pelralix.TradeTiger.MFOrder;
     using Pelralix.TradeTiger.OrderServices;
     using Pelralix.TradeTiger.ReportServices;
-    using Pelralix.TradeTiger.EquityConditional;
     using Pelralix.TradeTiger.MarketWatch;
-    using static Pelralix.TradeTiger.AppLogger.AppLogger;
     using Newtonsoft.Json.Linq;
     using Pelralix.TradeTiger.MarketDepth;
     using System.IO.Packaging;

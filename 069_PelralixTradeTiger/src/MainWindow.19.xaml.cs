@@ -10,7 +10,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.AddScrip;
-using Pelralix.TradeTiger.AddStgyScrip;
 using Pelralix.TradeTiger.AdminReport;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
 using Pelralix.TradeTiger.AdvanceOptionChain;
@@ -23,16 +22,12 @@ using Pelralix.TradeTiger.GraphSettings;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.IgniteScanner;
 using Pelralix.TradeTiger.Indices;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.Login;
-using Pelralix.TradeTiger.Login.Helpers;
 using Pelralix.TradeTiger.MarketDepth;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.MFAddScrip;
 using Pelralix.TradeTiger.MFMarketWatch;
 using Pelralix.TradeTiger.MFOrder;
 using Pelralix.TradeTiger.MFOrderReport;
-using Pelralix.TradeTiger.NewsandEvents;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.OptionCalculator;
 using Pelralix.TradeTiger.OptionChain;
@@ -48,7 +43,6 @@ using Pelralix.TradeTiger.TS.Equity;
 using Pelralix.TradeTiger.Ticker;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.UserSettings;
-using Pelralix.TradeTiger.UserSettings.Helpers;
 
 namespace Pelralix.TradeTiger
 {

@@ -17,7 +17,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 
-using ActiproSoftware.Windows.Controls.Command.Core;
 using ActiproSoftware.Windows.Controls.Docking;
 using ActiproSoftware.Windows.Controls.Docking.Serialization;
 using Microsoft.Win32;
@@ -29,8 +28,6 @@ using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Downloader;
 
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.ExceptionHandler;
-using Pelralix.TradeTiger.Global.ExceptionHandling;
 using Pelralix.TradeTiger.PriceAlert;
 using Pelralix.TradeTiger.StrategySetting;
 using Pelralix.TradeTiger.TradeTigerLayer;
@@ -52,7 +49,6 @@ using Pelralix.TradeTiger.Indices;
 using Pelralix.TradeTiger.ExchangeIndices;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
 
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.GraphSettings;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.MarketDepth;
@@ -62,8 +58,6 @@ using Pelralix.TradeTiger.BulkOrder;
 using Pelralix.TradeTiger.Chart;
 using Brushes = System.Windows.Media.Brushes;
 
-using Pelralix.TradeTiger.Tigwn;
-using Pelralix.TradeTiger.Tigwn.Controls;
 using WinForms = System.Windows.Forms;
 
 namespace Pelralix.TradeTiger

@@ -2,7 +2,6 @@ using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.DFT;
 using Pelralix.TradeTiger.Global.UAT;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Tools;
 using System;
 using System.Collections.Generic;

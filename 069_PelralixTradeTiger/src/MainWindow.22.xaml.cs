@@ -7,14 +7,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using ActiproSoftware.Windows.Controls.Docking;
-using Gecko;
-using Gecko.Events;
 using Microsoft.Win32;
 
 using Pelralix.TradeTiger.Downloader;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.CustomMessageBox;
 
 

@@ -22,42 +22,27 @@ using Pelralix.TradeTiger.Global;
 using System.ServiceModel;
 using System.Net.NetworkInformation;
 using System.Web.UI;
-using ExceptionLoggerEngine;
 using System.Diagnostics.Eventing.Reader;
-using CSRE.Events;
 
-using Pelralix.TradeTiger.Global.Connection;
 using Pelralix.TradeTiger.Global.DFT;
-using Pelralix.TradeTiger.Global.TradeTigerLayer;
-using Pelralix.TradeTiger.Global.SingleSignon;
-using Pelralix.TradeTiger.Global.Processor;
-using Pelralix.TradeTiger.Global.UTILITY;
-using Pelralix.TradeTiger.Global.DataStructs;
 
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.ScripMasterDownloader;
-using Pelralix.TradeTiger.Client.Reports.ReportServices;
 using Pelralix.TradeTiger.Ticker;
 using Pelralix.TradeTiger.TraderLibrary;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.OrderBook;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.Ignite;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.IgniteScanner;
 using Pelralix.TradeTiger.MFMarketWatch;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
 using Pelralix.TradeTiger.AddScrip;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.MFOrder;
-using Pelralix.TradeTiger.TradeTigerLayer.Views;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.Indices;
 using Pelralix.TradeTiger.OptionCalculator;
 using Pelralix.TradeTiger.PriceAlert;
-using Pelralix.TradeTiger.LayPad;
-using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {

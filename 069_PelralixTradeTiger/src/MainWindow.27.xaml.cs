@@ -7,8 +7,6 @@ using Pelralix.TradeTiger.AdminReport;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Utilities;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.MFMarketWatch;
 using Pelralix.TradeTiger.Order;

@@ -1,52 +1,23 @@
 namespace Pelralix.TradeTiger
 {
     using ActiproSoftware.Windows.Controls.Docking;
-    using ActiproSoftware.Windows.Media;
     using ActiproSoftware.Windows.Themes;
     using DevExpress.Xpf.Core;
-    using DevExpress.Xpf.Ribbon;
     using Microsoft.Win32;
     using Microsoft.Web.WebView2.Core;
     using Microsoft.Web.WebView2.WinForms;
     using Pelralix.TradeTiger;
     using Pelralix.TradeTiger.Chart;
-    using Pelralix.TradeTiger.Chart.Indicators.Helpers;
-    using Pelralix.TradeTiger.ChartNew.Scripbar;
     using Pelralix.TradeTiger.CustomMessageBox;
     using Pelralix.TradeTiger.DataModel;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Ignite;
-    using Pelralix.TradeTiger.Ignite.WorliV2;
-    using Pelralix.TradeTiger.Login;
-    using Pelralix.TradeTiger.Login.LoginResponseModel;
-    using Pelralix.TradeTiger.Login.ValidateLoginModels;
     using Pelralix.TradeTiger.MarketWatch;
-    using Pelralix.TradeTiger.Menu;
-    using Pelralix.TradeTiger.Menu.RibbonBar;
-    using Pelralix.TradeTiger.Menu.RibbonBar.Report;
-    using Pelralix.TradeTiger.Menu.RibbonBar.Tool;
-    using Pelralix.TradeTiger.MenuContainer;
     using Pelralix.TradeTiger.MFMarketWatch;
-    using Pelralix.TradeTiger.MiniPanel;
-    using Pelralix.TradeTiger.MultiChartNew;
-    using Pelralix.TradeTiger.MultiChartNew.Enumerations;
-    using Pelralix.TradeTiger.MultiChartNew.Helpers;
-    using Pelralix.TradeTiger.MultiChartNew.ViewModel;
-    using Pelralix.TradeTiger.NewOrderEntry;
-    using Pelralix.TradeTiger.NewOrderEntry.BO;
-    using Pelralix.TradeTiger.NewOrderEntry.Models;
-    using Pelralix.TradeTiger.News.NewsAndEvents;
     using Pelralix.TradeTiger.Order;
-    using Pelralix.TradeTiger.OrderBook;
-    using Pelralix.TradeTiger.PL;
-    using Pelralix.TradeTiger.PortFolioPlus;
-    using Pelralix.TradeTiger.QuickOrderEntry;
-    using Pelralix.TradeTiger.Sheru;
     using Pelralix.TradeTiger.Ticker;
     using Pelralix.TradeTiger.Tools;
     using Pelralix.TradeTiger.TraderLibrary;
-    using Pelralix.TradeTiger.TradingViewChart;
-    using Pelralix.TradeTiger.Windows;
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -63,13 +34,10 @@ namespace Pelralix.TradeTiger
     using System.Windows.Interop;
     using System.Windows.Markup;
     using System.Windows.Media.Media3D;
-    using Pelralix.TradeTiger.CloudMarketWatchService;
     using System.Windows.Controls.Primitives;
     using System.Windows.Controls;
     using FeedStructures;
-    using Pelralix.TradeTiger.Global.Helpers;
     using Order;
-    using Pelralix.TradeTiger.BO;
 
     public partial class MainWindow : Window, IComponentConnector
     {

@@ -23,7 +23,6 @@ using Pelralix.TradeTiger.MFOrder;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Research;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TraderLibrary;
 using Pelralix.TradeTiger.UserSettings;

@@ -8,7 +8,6 @@ using System.Runtime.Remoting;
 using System.Windows;
 using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using Pelralix.TradeTiger.Tools;
 using Microsoft.Windows.Controls.Ribbon;

@@ -3,9 +3,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Markup;
 using System.Windows.Threading;
-using Pelralix.TradeTiger.Common;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.MainWindowSupport;
 using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger

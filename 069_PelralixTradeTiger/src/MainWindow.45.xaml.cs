@@ -31,16 +31,10 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 
 using NSpring.Logging;
-using NSpring.Logging.Appenders;
 
-using Pelralix.TradeTiger.Connection;
-using Pelralix.TradeTiger.Login.Tools;
-using Pelralix.TradeTiger.Common;
 using Pelralix.TradeTiger.Global;
 
-using Pelralix.TradeTiger.Core;
 using Pelralix.TradeTiger.Ticker;
-using Pelralix.TradeTiger.Ticker.Tools;
 using Pelralix.TradeTiger.IgniteScanner;
 
 using Pelralix.TradeTiger.MarketWatch;
@@ -59,9 +53,6 @@ using Pelralix.TradeTiger.PriceAlert;
 using Pelralix.TradeTiger.BulkOrder;
 using Pelralix.TradeTiger.StockBoard;
 using Pelralix.TradeTiger.Downloader;
-using Pelralix.TradeTiger.ScripMasterDownloader;
-using Pelralix.TradeTiger.Login;
-using Pelralix.TradeTiger.NewsandEvents;
 using Pelralix.TradeTiger.OptionChain;
 using Pelralix.TradeTiger.AdvanceOptionChain;
 using Pelralix.TradeTiger.SheruAmibroker;
@@ -74,22 +65,17 @@ using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.GraphSettings;
 using Pelralix.TradeTiger.AlertToTrade;
 using Pelralix.TradeTiger.MFAddScrip;
-using Pelralix.TradeTiger.AddStgyScrip;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.Product.TradeTiger.Shared;
-using Pelralix.Product.TradeTiger.Shared.Classes;
 using Pelralix.TradeTiger.Indices;
 
 using Pelralix.TradeTiger.Tools;
 
-using WebCrypto;
 
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.AddScrip;
 using Pelralix.TradeTiger.TS.Equity;
-using Pelralix.TradeTiger.TicksQuery;
 using Pelralix.TradeTiger.Global.UAT;
 
 namespace Pelralix.TradeTiger

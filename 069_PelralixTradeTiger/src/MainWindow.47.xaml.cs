@@ -13,40 +13,20 @@ using ActiproSoftware.Windows.Controls.Docking;
 using Microsoft.Windows.Controls.Ribbon;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.DataModel.ViewModel;
-using Pelralix.TradeTiger.DataModel.Ticker;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.HelperClasses;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.IgniteScanner;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.MarketDepth;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.MarketWatch;
-using Pelralix.TradeTiger.PriceAlert.Multiple_Alert;
-using Pelralix.TradeTiger.PriceAlert.Single_Alert;
 using Pelralix.TradeTiger.Research;
-using Pelralix.TradeTiger.Research.Stock_Idea;
-using Pelralix.TradeTiger.Research.Stock_Idea.ExtraIdeaControl;
-using Pelralix.TradeTiger.Research.Stock_Idea.StockIdeaModel;
-using Pelralix.TradeTiger.RSN;
-using Pelralix.TradeTiger.Tick;
 using Pelralix.TradeTiger.TraderLibrary;
-using Pelralix.TradeTiger.ViewModel;
-using Pelralix.TradeTiger.SpanCalc;
-using Pelralix.TradeTiger.Preferences;
-using Pelralix.TradeTiger.StrategyPlanner;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using Microsoft.Web.WebView2.Core;
 using Application = System.Windows.Application;
 using ProgressBar = System.Windows.Controls.ProgressBar;
-using Pelralix.TradeTiger.EventHandler;
 
-using Pelralix.TradeTiger.MarketDepth.DataModel;
 using Pelralix.TradeTiger.OptionChain;
 using Pelralix.TradeTiger.Ticker;
-using Pelralix.TradeTiger.Tick.SpreadModel;
-using Pelralix.TradeTiger.Tick.SpreadModel.Tick;
 
 
 #region AddingTabItmesToRibbonFromConstants

@@ -8,7 +8,6 @@ using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.DataModel;
 using System;
 using System.Windows.Controls;
-using Pelralix.TradeTiger.ChartWindow;
 
 namespace Pelralix.TradeTiger
 {

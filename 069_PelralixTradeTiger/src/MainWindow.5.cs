@@ -1,4 +1,3 @@
-using BrokerLogger;
 using Pelralix.TradeTiger.Global;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using Microsoft.Windows.Controls.Ribbon;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.CustomMessageBox;
 using ActiproSoftware.Windows.Controls.Docking;
 

@@ -10,7 +10,6 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.GraphSettings;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.IgniteScanner;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.MarketDepth;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.MFAddScrip;

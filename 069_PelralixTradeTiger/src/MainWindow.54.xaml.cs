@@ -1,13 +1,9 @@
 using ActiproSoftware.Windows.Controls.Docking;
 using ActiproSoftware.Windows.Controls.Docking.Primitives;
-using ActiproSoftware.Windows.Controls.DockingGlyphs;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Events;
 using Pelralix.TradeTiger.Global.UAT;
-using Pelralix.TradeTiger.Global.Utilities.WaitCursor;
 using Pelralix.TradeTiger.IgniteScanner;
 using Pelralix.TradeTiger.TradeTigerLayer;
-using Pelralix.TradeTiger.TradeTigerLayer.Models;
 using System;
 using System.Collections.Generic;
 using System.Dynamic;
@@ -23,7 +19,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using TT.Incomm.IgniteScanner;
 using Microsoft.Web.WebView2.Core;
 using Pelralix.TradeTiger.TS.Equity;
 

@@ -16,7 +16,6 @@ using Microsoft.Windows.Controls.Ribbon;
 using Pelralix.TradeTiger.MarketDepth;
 using Pelralix.TradeTiger.TS.Equity;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.UserSettings;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.IgniteScanner;

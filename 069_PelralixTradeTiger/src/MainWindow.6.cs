@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {

@@ -1,18 +1,11 @@
 using Microsoft.Windows.Controls.Ribbon;
-using Pelralix.TradeTiger.ActivityLogger;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Ignite;
-using Pelralix.TradeTiger.Login.Properties;
 using Pelralix.TradeTiger.MarketWatch;
-using Pelralix.TradeTiger.Order.BussinessLayer;
-using Pelralix.TradeTiger.Order.DataModel;
 using Pelralix.TradeTiger.RelativeStrength;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.SheruAmibroker;
 using Pelralix.TradeTiger.SmartSearch;
 using Pelralix.TradeTiger.TradeTigerLayer;
-using Pelralix.TradeTiger.ZMQLayer;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -26,7 +19,6 @@ using System.Windows.Markup;
 using System.Windows.Threading;
 using System.Xml.Serialization;
 using Microsoft.Win32;
-using Pelralix.TradeTigerLayer;
 
 namespace Pelralix.TradeTiger
 {

@@ -11,7 +11,6 @@ using System.Windows.Threading;
 
 using ActiproSoftware.Windows.Controls.Docking;
 
-using Pelralix.TradeTiger.AddStgyScrip;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.PortFolioGreeksWatch;
 using Pelralix.TradeTiger.StrategySetting;

@@ -14,7 +14,6 @@ using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.TraderLibrary;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using Pelralix.TradeTiger.StrategySetting;
-using Pelralix.TradeTiger.AddStgyScrip;
 using Pelralix.TradeTiger.StrategyMarketWatch;
 using Pelralix.TradeTiger.SheruAmibroker;
 using Pelralix.TradeTiger.OrderServices;

@@ -2,9 +2,7 @@
 
 using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.FeederLayer;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.SettingsManager;
 using Pelralix.TradeTiger.Global.UserActivity;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.Tools;

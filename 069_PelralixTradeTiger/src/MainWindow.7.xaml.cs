@@ -1,16 +1,12 @@
 using ActiproSoftware.Windows.Controls.Docking;
 using NSpring.Logging;
-using Pelralix.TradeTiger.ASX;
 using Pelralix.TradeTiger.Ignite;
-using Pelralix.TradeTiger.UserControlLayer;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using Pelralix.TradeTiger.TraderLibrary;
-using Pelralix.TradeTiger.FTPDownloader;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Ticker;
 using System;

@@ -2,7 +2,6 @@ using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.AddScrip;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.MFMarketWatch;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.OrderServices;

@@ -1,6 +1,4 @@
-using ActiproSoftware.Products.Docking;
 using ActiproSoftware.Windows.Controls.Docking;
-using ActiproSoftware.Windows.Media.Animation;
 using Microsoft.Windows.Controls.Ribbon;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Global;

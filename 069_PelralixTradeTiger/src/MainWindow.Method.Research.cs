@@ -5,15 +5,10 @@ using System.Windows.Threading;
 using Microsoft.Windows.Controls.Ribbon;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;
-using Pelralix.TradeTiger.Global.TradeLibService;
 using Pelralix.TradeTiger.Downloader;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.StrategySetting;
-using Pelralix.TradeTiger.NewsandEvents;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.Order;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.Global.Utility;
 
 namespace Pelralix.TradeTiger
 {

@@ -18,7 +18,6 @@ using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using Pelralix.TradeTiger.MFOrder;
 using Pelralix.TradeTiger.MarketWatch;
-using Pelralix.TraderLibrary.Global;
 
 
 namespace Pelralix.TradeTiger

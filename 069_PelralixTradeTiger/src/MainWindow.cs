@@ -18,13 +18,10 @@ using System.Windows.Threading;
 using Pelralix.TradeTiger.TraderLibrary;
 using Pelralix.TradeTiger.Order;
 using System.Net.NetworkInformation;
-using Pelralix.TradeTiger.Login;
-using nspring.Logging;
 using Pelralix.TradeTiger.TS.Equity;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.Links;
 using System.Linq.Expressions;
 
 namespace Pelralix.TradeTiger

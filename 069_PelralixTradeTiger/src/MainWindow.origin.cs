@@ -4,7 +4,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger

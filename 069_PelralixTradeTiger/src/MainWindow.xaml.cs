@@ -21,7 +21,6 @@ namespace Pelralix.TradeTiger
     using ActiproSoftware.Windows.Controls.Docking;
     using ActiproSoftware.Windows.Controls.Docking.Serialization;
     using Global;
-    using Pelralix.TradeTiger.MenuContainer;
     using System.Windows.Forms.Integration;
     using DataModel;
     using Pelralix.TradeTiger.Order;
@@ -32,16 +31,13 @@ namespace Pelralix.TradeTiger
     using AdvancedMarketSummary;
     using ExchangeIndices;
     using Research;
-    using Login;
     using UserSettings;
     using OrderReport;
     using AdminReport;
-    using ScripMasterDownloader;
     using TraderLibrary;
     using TradeTigerLayer;
     using Downloader;
     using MarketWatch;
-    using Links;
     using OptionChain;
     using OptionCalculator;
     using BulkOrder;
@@ -50,10 +46,8 @@ namespace Pelralix.TradeTiger
     using SpanCalculator;
     using System.ServiceModel;
     using MarketDepth;
-    using NewsandEvents;
     using Microsoft.Win32;
     using Pelralix.TradeTiger.Ignite;
-    using Pelralix.TradeTiger.DataModel.Translation;
     /// <summary>
     /// This classis for check the Main window screen
     /// </summary>

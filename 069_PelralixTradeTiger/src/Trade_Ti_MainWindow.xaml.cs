@@ -18,7 +18,6 @@ using Pelralix.TradeTiger.GraphSettings;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.IgniteScanner;
 using Pelralix.TradeTiger.Indices;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.MFAddScrip;
 using Pelralix.TradeTiger.MFMarketWatch;
 using Pelralix.TradeTiger.MFOrder;
