@@ -72,7 +72,6 @@ namespace DevExpress.Xpf.Grid
         public bool IsFilterEnabled { get; set; } = true;
         public bool AllowHeaderContextMenu { get; set; } = true;
         public UnboundColumnType UnboundType { get; set; }
-        public string UnboundExpression { get; set; }
         public object AutoFilterValue { get; set; }
         public System.Type FieldType { get; set; }
         public System.Type ActualType => FieldType ?? typeof(object);
@@ -137,6 +136,11 @@ namespace DevExpress.Xpf.Grid
         public GridSortInfo(string fieldName, ListSortDirection sortOrder) { FieldName = fieldName; SortOrder = sortOrder; }
         public string FieldName { get; set; }
         public ListSortDirection SortOrder { get; set; }
+    }
+
+    public class ColumnSortInfo : GridSortInfo
+    {
+        public ColumnSortInfo(GridColumn column, ColumnSortOrder sortOrder) : base(column?.FieldName, sortOrder == ColumnSortOrder.Descending ? ListSortDirection.Descending : ListSortDirection.Ascending) { }
     }
 
     public class GridSortInfoCollection : ObservableCollection<GridSortInfo>

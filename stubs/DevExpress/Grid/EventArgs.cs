@@ -9,12 +9,10 @@ using DevExpress.Xpf.Editors;
 namespace DevExpress.Xpf.Grid
 {
     public delegate void ItemsSourceChangedEventHandler(object sender, ItemsSourceChangedEventArgs e);
-    public delegate void CurrentItemChangedEventHandler(object sender, CurrentItemChangedEventArgs e);
     public delegate void GridSelectionChangedEventHandler(object sender, GridSelectionChangedEventArgs e);
     public delegate void GridColumnDataEventHandler(object sender, GridColumnDataEventArgs e);
     public delegate void RowEventHandler(object sender, RowEventArgs e);
     public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
-    public delegate void FocusedRowHandleChangedEventHandler(object sender, FocusedRowHandleChangedEventArgs e);
     public delegate void FocusedColumnChangedEventHandler(object sender, FocusedColumnChangedEventArgs e);
     public delegate void GridMenuEventHandler(object sender, GridMenuEventArgs e);
     public delegate void ShowingEditorEventHandler(object sender, ShowingEditorEventArgs e);
@@ -25,7 +23,6 @@ namespace DevExpress.Xpf.Grid
     public delegate void RowDoubleClickEventHandler(object sender, RowDoubleClickEventArgs e);
     public delegate void GridRowValidationEventHandler(object sender, GridRowValidationEventArgs e);
     public delegate void InvalidRowExceptionEventHandler(object sender, InvalidRowExceptionEventArgs e);
-    public delegate void InitNewRowEventHandler(object sender, InitNewRowEventArgs e);
 
     public enum GridMenuType { Column, RowCell, GroupPanel, TotalSummary, Band }
 
@@ -33,17 +30,11 @@ namespace DevExpress.Xpf.Grid
 
     public class ItemsSourceChangedEventArgs : RoutedEventArgs
     {
-        public ItemsSourceChangedEventArgs(object oldSource, object newSource) { OldSource = oldSource; NewSource = newSource; }
-        public object OldSource { get; }
+        public ItemsSourceChangedEventArgs(object newSource) { NewSource = newSource; }
         public object NewSource { get; }
     }
 
-    public class CurrentItemChangedEventArgs : RoutedEventArgs
-    {
-        public CurrentItemChangedEventArgs(object oldItem, object newItem) { OldItem = oldItem; NewItem = newItem; }
-        public object OldItem { get; }
-        public object NewItem { get; }
-    }
+    public class CurrentItemChangedEventArgs : RoutedEventArgs { }
 
     public class GridSelectionChangedEventArgs : RoutedEventArgs { }
 
@@ -72,18 +63,7 @@ namespace DevExpress.Xpf.Grid
         public object NewRow { get; }
     }
 
-    public class FocusedRowHandleChangedEventArgs : RoutedEventArgs
-    {
-        public FocusedRowHandleChangedEventArgs(int rowHandle) { RowHandle = rowHandle; }
-        public int RowHandle { get; }
-    }
-
-    public class FocusedColumnChangedEventArgs : RoutedEventArgs
-    {
-        public FocusedColumnChangedEventArgs(ColumnBase oldColumn, ColumnBase newColumn) { OldColumn = oldColumn; NewColumn = newColumn; }
-        public ColumnBase OldColumn { get; }
-        public ColumnBase NewColumn { get; }
-    }
+    public class FocusedColumnChangedEventArgs : RoutedEventArgs { }
 
     public class GridMenuEventArgs : RoutedEventArgs
     {
@@ -91,8 +71,7 @@ namespace DevExpress.Xpf.Grid
         {
             View = view; MenuType = menuType; Menu = menu ?? new PopupMenu();
             MenuInfo = new GridCellMenuInfo(view, column);
-            var customizations = menuType == GridMenuType.Column ? view.ColumnMenuCustomizations : menuType == GridMenuType.TotalSummary ? view.TotalSummaryMenuCustomizations : view.RowCellMenuCustomizations;
-            Customizations = customizations.OfType<BarItem>().ToList().AsReadOnly();
+            Customizations = view.RowCellMenuCustomizations.OfType<BarItem>().ToList().AsReadOnly();
         }
 
         public DataViewBase View { get; }
@@ -171,7 +150,6 @@ namespace DevExpress.Xpf.Grid
         public int RowHandle { get; }
         public object Row { get; }
         public bool IsValid { get; set; } = true;
-        public object ErrorContent { get; set; }
     }
 
     public class InvalidRowExceptionEventArgs : RoutedEventArgs
@@ -182,11 +160,7 @@ namespace DevExpress.Xpf.Grid
         public ExceptionMode ExceptionMode { get; set; }
     }
 
-    public class InitNewRowEventArgs : RoutedEventArgs
-    {
-        public InitNewRowEventArgs(int rowHandle) { RowHandle = rowHandle; }
-        public int RowHandle { get; }
-    }
+    public class InitNewRowEventArgs : RoutedEventArgs { }
 
     public class CustomColumnSortEventArgs : EventArgs
     {

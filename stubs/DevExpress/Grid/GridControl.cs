@@ -12,6 +12,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using System.Windows.Automation.Peers;
 using System.Windows.Markup;
 using System.Xml.Linq;
 using DevExpress.Data;
@@ -25,7 +26,7 @@ namespace DevExpress.Xpf.Grid
 
     public abstract class DataControlBase : Control
     {
-        public const int InvalidRowHandle = int.MinValue;
+        internal const int InvalidRowHandle = int.MinValue;
         public const int NewItemRowHandle = -2147483647;
         public const int AutoFilterRowHandle = -2147483646;
 
@@ -64,7 +65,6 @@ namespace DevExpress.Xpf.Grid
         public DetailDescriptorBase DetailDescriptor { get; set; }
 
         public event ItemsSourceChangedEventHandler ItemsSourceChanged;
-        public event CurrentItemChangedEventHandler CurrentItemChanged;
         public event RoutedEventHandler FilterChanged;
         public event GridSelectionChangedEventHandler SelectionChanged;
 
@@ -91,7 +91,7 @@ namespace DevExpress.Xpf.Grid
         public int GetRowHandleByVisibleIndex(int visibleIndex) => GetRowHandleByListIndex(visibleIndex);
         public int GetRowVisibleIndexByHandle(int rowHandle) => GetListIndexByRowHandle(rowHandle);
         public object GetRow(int rowHandle) => IsValidRowHandle(rowHandle) ? Rows[rowHandle] : null;
-        public int FindRow(object row) => Rows.IndexOf(row);
+        internal int FindRow(object row) => Rows.IndexOf(row);
 
         public object GetCellValue(int rowHandle, string fieldName) => ReadCell(this, GetRow(rowHandle), rowHandle, fieldName);
         public object GetCellValue(int rowHandle, ColumnBase column) => column == null ? null : GetCellValue(rowHandle, column.FieldName);
@@ -117,39 +117,46 @@ namespace DevExpress.Xpf.Grid
             return handles.Length == 0 && IsValidRowHandle(FocusedRowHandle) ? new[] { FocusedRowHandle } : handles;
         }
 
-        public void SelectItem(int rowHandle) { var row = GetRow(rowHandle); if (row != null && !SelectedItems.Contains(row)) SelectedItems.Add(row); }
-        public void UnselectItem(int rowHandle) => SelectedItems.Remove(GetRow(rowHandle));
+        public void SelectItem(int rowHandle) { var row = GetRow(rowHandle); if (row != null && !SelectedItems.Contains(row)) { SelectedItems.Add(row); RaiseSelectionChanged(); } }
+        public void UnselectItem(int rowHandle) { var row = GetRow(rowHandle); if (row != null && SelectedItems.Contains(row)) { SelectedItems.Remove(row); RaiseSelectionChanged(); } }
         public void SelectRow(int rowHandle) => SelectItem(rowHandle);
         public void UnselectRow(int rowHandle) => UnselectItem(rowHandle);
-        public void UnselectAll() => SelectedItems.Clear();
-        public void BeginSelection() { }
-        public void EndSelection() { }
+        public void UnselectAll() { if (SelectedItems.Count == 0) return; SelectedItems.Clear(); RaiseSelectionChanged(); }
 
         public void RefreshData() { (ItemsSource as ICollectionView)?.Refresh(); }
         public void RefreshRow(int rowHandle) { }
         public void BeginDataUpdate() { }
         public void EndDataUpdate() { }
 
-        internal protected DataViewBase view;
+        DataViewBase view;
         public DataViewBase View
         {
             get => view;
-            set { if (view != null) view.DataControl = null; view = value; if (view != null) view.DataControl = this; AddLogicalChild(view); }
+            set
+            {
+                if (view != null) { view.DataControl = null; RemoveLogicalChild(view); }
+                view = value;
+                if (view != null) { view.DataControl = this; AddLogicalChild(view); }
+            }
         }
 
         protected virtual void OnItemsSourceChanged(object oldValue, object newValue)
         {
             SelectedItems.Clear();
-            ItemsSourceChanged?.Invoke(this, new ItemsSourceChangedEventArgs(oldValue, newValue));
+            CurrentItem = VisibleRowCount > 0 ? Rows[0] : null;
+            ItemsSourceChanged?.Invoke(this, new ItemsSourceChangedEventArgs(newValue));
         }
 
         protected virtual void OnCurrentItemChanged(object oldValue, object newValue)
         {
-            if (View != null) View.SyncFocusedRow(Rows.IndexOf(newValue));
-            CurrentItemChanged?.Invoke(this, new CurrentItemChangedEventArgs(oldValue, newValue));
+            View?.SyncFocusedRow(Rows.IndexOf(newValue));
         }
 
-        internal void RaiseSelectionChanged() => SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs());
+        void RaiseSelectionChanged()
+        {
+            SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs());
+            (View as TableView)?.RaiseSelectionChanged();
+        }
 
         bool syncingFilter;
         void OnFilterStringChanged()
@@ -197,19 +204,13 @@ namespace DevExpress.Xpf.Grid
         }
 
         public static DataControlBase GetOriginationElement(DependencyObject element) => element as DataControlBase;
-
-        public void SaveLayoutToStream(Stream stream) { var bytes = Encoding.UTF8.GetBytes(LayoutXml().ToString()); stream.Write(bytes, 0, bytes.Length); }
-        public void SaveLayoutToXml(string path) => LayoutXml().Save(path);
-        public void RestoreLayoutFromStream(Stream stream) => ApplyLayout(XElement.Load(stream));
-        public void RestoreLayoutFromXml(string path) => ApplyLayout(XElement.Load(path));
-
-        internal virtual XElement LayoutXml() => new XElement("Layout");
-        internal virtual void ApplyLayout(XElement layout) { }
     }
 
     [ContentProperty("Columns")]
     public class GridControl : DataControlBase
     {
+        protected AutomationPeer automationPeer;
+
         public GridControl()
         {
             Columns = new GridColumnCollection(this);
@@ -239,12 +240,13 @@ namespace DevExpress.Xpf.Grid
         protected override void OnItemsSourceChanged(object oldValue, object newValue)
         {
             base.OnItemsSourceChanged(oldValue, newValue);
-            if (newValue != null && (AutoPopulateColumns || Columns.Count == 0 && AutoGenerateColumns != AutoGenerateColumnsMode.None)) PopulateColumns();
+            var mode = AutoGenerateColumns;
+            if (newValue != null && (AutoPopulateColumns || mode == AutoGenerateColumnsMode.AddNew || mode == AutoGenerateColumnsMode.RemoveOld || mode == AutoGenerateColumnsMode.KeepOld && Columns.Count == 0)) PopulateColumns();
         }
 
         public void PopulateColumns()
         {
-            if (AutoGenerateColumns == AutoGenerateColumnsMode.RemoveOld || AutoPopulateColumns) Columns.Clear();
+            if (AutoGenerateColumns == AutoGenerateColumnsMode.RemoveOld) Columns.Clear();
             foreach (var name in FieldNames())
                 if (Columns[name] == null) Columns.Add(new GridColumn { FieldName = name, Header = name });
             ColumnsPopulated?.Invoke(this, new RoutedEventArgs());
@@ -274,7 +276,6 @@ namespace DevExpress.Xpf.Grid
         }
 
         public void UpdateTotalSummary() { foreach (var item in TotalSummary.Where(i => i.SummaryType == SummaryItemType.Custom)) RaiseCustomSummary(item, CustomSummaryProcess.Finalize); }
-        public void UpdateGroupSummary() { }
 
         readonly HashSet<int> expandedMasterRows = new HashSet<int>();
         public bool IsMasterRowExpanded(int rowHandle, DetailDescriptorBase descriptor = null) => expandedMasterRows.Contains(rowHandle);
@@ -287,7 +288,6 @@ namespace DevExpress.Xpf.Grid
         public void ExpandGroupRow(int rowHandle, bool? recursive = null) => collapsedGroupRows.Remove(rowHandle);
         public void CollapseGroupRow(int rowHandle, bool? recursive = null) => collapsedGroupRows.Add(rowHandle);
         public void ExpandAllGroups() => collapsedGroupRows.Clear();
-        public void CollapseAllGroups() { }
         public int GetTopLevelGroupCount()
         {
             var column = Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex).FirstOrDefault();
@@ -314,7 +314,6 @@ namespace DevExpress.Xpf.Grid
 
         public void GroupBy(string fieldName, ListSortDirection direction = ListSortDirection.Ascending) { var column = Columns[fieldName]; if (column != null) column.GroupIndex = Columns.Max(c => c.GroupIndex) + 1; }
         public void UngroupBy(string fieldName) { var column = Columns[fieldName]; if (column != null) column.GroupIndex = -1; }
-        public void ClearGrouping() { foreach (var column in Columns) column.GroupIndex = -1; }
         public void ClearColumnFilter(string fieldName) { }
         public void ClearColumnFilter(GridColumn column) { }
         public void MergeColumnFilters(CriteriaOperator filterCriteria) { FilterCriteria = FilterCriteria == null ? filterCriteria : new GroupOperator { Operands = { FilterCriteria, filterCriteria } }; }
@@ -322,12 +321,17 @@ namespace DevExpress.Xpf.Grid
         public void BestFitColumns() { }
         public void ShowColumnChooser() { }
 
-        internal override XElement LayoutXml() =>
+        public void SaveLayoutToStream(Stream stream) { var bytes = Encoding.UTF8.GetBytes(LayoutXml().ToString()); stream.Write(bytes, 0, bytes.Length); }
+        public void SaveLayoutToXml(string path) => LayoutXml().Save(path);
+        public void RestoreLayoutFromStream(Stream stream) => ApplyLayout(XElement.Load(stream));
+        public void RestoreLayoutFromXml(string path) => ApplyLayout(XElement.Load(path));
+
+        XElement LayoutXml() =>
             new XElement("Layout", new XAttribute("FilterString", FilterString ?? ""),
                 Columns.Select(c => new XElement("Column", new XAttribute("FieldName", c.FieldName ?? ""), new XAttribute("Visible", c.Visible),
                     new XAttribute("VisibleIndex", c.VisibleIndex), new XAttribute("Width", c.Width), new XAttribute("SortOrder", c.SortOrder))));
 
-        internal override void ApplyLayout(XElement layout)
+        void ApplyLayout(XElement layout)
         {
             foreach (var element in layout.Elements("Column"))
             {

@@ -35,7 +35,12 @@ namespace DevExpress.Xpf.Grid
         public GridControl Grid => DataControl as GridControl;
         public int FocusedRowHandle { get => (int)GetValue(FocusedRowHandleProperty); set => SetValue(FocusedRowHandleProperty, value); }
         public object FocusedRow { get => DataControl?.GetRow(FocusedRowHandle); set => FocusedRowHandle = DataControl?.FindRow(value) ?? DataControlBase.InvalidRowHandle; }
-        public GridColumn FocusedColumn { get; set; }
+        GridColumn focusedColumn;
+        public GridColumn FocusedColumn
+        {
+            get => focusedColumn;
+            set { if (focusedColumn == value) return; focusedColumn = value; FocusedColumnChanged?.Invoke(this, new FocusedColumnChangedEventArgs()); }
+        }
         public bool AllowEditing { get => (bool)GetValue(AllowEditingProperty); set => SetValue(AllowEditingProperty, value); }
         public bool ShowTotalSummary { get => (bool)GetValue(ShowTotalSummaryProperty); set => SetValue(ShowTotalSummaryProperty, value); }
         public bool ShowFixedTotalSummary { get; set; }
@@ -45,8 +50,6 @@ namespace DevExpress.Xpf.Grid
         public bool AllowMoving { get; set; } = true;
         public DefaultBoolean AllowFilterEditor { get; set; }
         public bool IsColumnMenuEnabled { get; set; } = true;
-        public bool IsRowCellMenuEnabled { get; set; } = true;
-        public bool ShowFilterPanel { get; set; }
         public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
         public bool AllowConditionalFormattingMenu { get; set; }
         public bool AllowPerPixelScrolling { get; set; }
@@ -56,18 +59,14 @@ namespace DevExpress.Xpf.Grid
         public BaseEdit ActiveEditor { get; internal set; }
         public bool IsEditing => ActiveEditor != null;
         public ObservableCollection<IBarManagerControllerAction> RowCellMenuCustomizations { get; } = new ObservableCollection<IBarManagerControllerAction>();
-        public ObservableCollection<IBarManagerControllerAction> ColumnMenuCustomizations { get; } = new ObservableCollection<IBarManagerControllerAction>();
-        public ObservableCollection<IBarManagerControllerAction> TotalSummaryMenuCustomizations { get; } = new ObservableCollection<IBarManagerControllerAction>();
         public ObservableCollection<IBarManagerControllerAction> CellMenuCustomizations => RowCellMenuCustomizations;
 
         public event FocusedRowChangedEventHandler FocusedRowChanged;
-        public event FocusedRowHandleChangedEventHandler FocusedRowHandleChanged;
+        public event FocusedColumnChangedEventHandler FocusedColumnChanged;
         public event GridMenuEventHandler ShowGridMenu;
         public event ShowingEditorEventHandler ShowingEditor;
         public event EditorEventHandler ShownEditor;
-        public event EditorEventHandler HiddenEditor;
         public event CellValueChangedEventHandler CellValueChanged;
-        public event CellValueChangedEventHandler CellValueChanging;
         public event ColumnHeaderClickEventHandler ColumnHeaderClick;
         public event FilterPopupEventHandler ShowFilterPopup;
 
@@ -78,7 +77,6 @@ namespace DevExpress.Xpf.Grid
             object oldRow = grid.GetRow(oldHandle), newRow = grid.GetRow(newHandle);
             if (!Equals(grid.CurrentItem, newRow)) grid.CurrentItem = newRow;
             FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(this, oldRow, newRow));
-            FocusedRowHandleChanged?.Invoke(this, new FocusedRowHandleChangedEventArgs(newHandle));
         }
 
         internal void SyncFocusedRow(int rowHandle) { if (FocusedRowHandle != rowHandle) FocusedRowHandle = rowHandle < 0 ? DataControlBase.InvalidRowHandle : rowHandle; }
@@ -87,9 +85,7 @@ namespace DevExpress.Xpf.Grid
         public void MoveNextRow() { if (DataControl != null && FocusedRowHandle + 1 < DataControl.VisibleRowCount) FocusedRowHandle++; }
         public void MovePrevRow() { if (FocusedRowHandle > 0) FocusedRowHandle--; }
         public void MoveFirstRow() { if (DataControl?.VisibleRowCount > 0) FocusedRowHandle = 0; }
-        public void MoveLastRow() { if (DataControl?.VisibleRowCount > 0) FocusedRowHandle = DataControl.VisibleRowCount - 1; }
-        public void MoveNextPage() => MoveLastRow();
-        public void MovePrevPage() => MoveFirstRow();
+        public void MoveNextPage() { if (DataControl?.VisibleRowCount > 0) FocusedRowHandle = DataControl.VisibleRowCount - 1; }
         public void ScrollIntoView(int rowHandle) { }
         public void ScrollIntoView(object row) { }
 
@@ -106,31 +102,32 @@ namespace DevExpress.Xpf.Grid
         {
             if (ActiveEditor == null || DataControl == null || FocusedColumn == null) return;
             var args = new CellValueChangedEventArgs(FocusedRowHandle, FocusedColumn, DataControl.GetRow(FocusedRowHandle), ActiveEditor.EditValue);
-            CellValueChanging?.Invoke(this, args);
             DataControl.SetCellValue(FocusedRowHandle, FocusedColumn, ActiveEditor.EditValue);
             CellValueChanged?.Invoke(this, args);
         }
 
-        public void CloseEditor() { PostEditor(); HideEditor(); }
-        public void HideEditor() { if (ActiveEditor == null) return; var editor = ActiveEditor; ActiveEditor = null; HiddenEditor?.Invoke(this, new EditorEventArgs(FocusedRowHandle, FocusedColumn, editor)); }
+        public void CloseEditor() { PostEditor(); ActiveEditor = null; }
         public bool CommitEditing() { CloseEditor(); return true; }
         public void CancelRowEdit() => ActiveEditor = null;
-
-        internal void RaiseShowGridMenu(GridMenuEventArgs e) => ShowGridMenu?.Invoke(this, e);
-        internal void RaiseColumnHeaderClick(ColumnHeaderClickEventArgs e) => ColumnHeaderClick?.Invoke(this, e);
-        internal void RaiseShowFilterPopup(FilterPopupEventArgs e) => ShowFilterPopup?.Invoke(this, e);
 
         public void ExportToXls(string filePath) { }
         public void ExportToXls(string filePath, XlsExportOptions options) { }
         public void ExportToXlsx(string filePath) { }
         public void ExportToXlsx(string filePath, XlsxExportOptionsEx options) { }
-        public void ExportToCsv(string filePath) { }
-        public void ExportToCsv(string filePath, CsvExportOptions options) { }
+        public void ExportToCsv(string filePath) => ExportText(filePath, ",");
+        public void ExportToCsv(string filePath, CsvExportOptions options) => ExportText(filePath, options.Separator);
         public void ExportToHtml(string filePath, HtmlExportOptions options) { }
-        public void ExportToText(string filePath, TextExportOptions options) { }
+        public void ExportToText(string filePath, TextExportOptions options) => ExportText(filePath, options.Separator);
+
+        void ExportText(string filePath, string separator)
+        {
+            var columns = Grid?.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList() ?? new System.Collections.Generic.List<GridColumn>();
+            var lines = new[] { string.Join(separator, columns.Select(c => Convert.ToString(c.Header ?? c.FieldName))) }
+                .Concat(Enumerable.Range(0, DataControl?.VisibleRowCount ?? 0).Select(i => string.Join(separator, columns.Select(c => Convert.ToString(DataControl.GetCellValue(i, c))))));
+            System.IO.File.WriteAllLines(filePath, lines);
+        }
         public void ExportToPdf(string filePath) { }
         public void ShowPrintPreview(FrameworkElement owner) { }
-        public void ShowPrintPreviewDialog(Window owner) { }
         public void Print() { }
     }
 
@@ -141,7 +138,6 @@ namespace DevExpress.Xpf.Grid
         public int[] GetSelectedRowHandles() => DataControl?.GetSelectedRowHandles() ?? new int[0];
         public void SelectRow(int rowHandle) => DataControl?.SelectItem(rowHandle);
         public void UnselectRow(int rowHandle) => DataControl?.UnselectItem(rowHandle);
-        public void SelectRange(int startRowHandle, int endRowHandle) { for (int i = startRowHandle; i <= endRowHandle; i++) SelectRow(i); }
         public void ClearSelection() => DataControl?.UnselectAll();
         public object GetRow(int rowHandle) => DataControl?.GetRow(rowHandle);
         public object GetFocusedRow() => FocusedRow;
@@ -175,7 +171,7 @@ namespace DevExpress.Xpf.Grid
         public bool AllowGrouping { get => (bool)GetValue(AllowGroupingProperty); set => SetValue(AllowGroupingProperty, value); }
         public bool AutoExpandGroups { get; set; }
         public bool FreezeGrouping { get; set; }
-        public void UnGroup() => Grid?.ClearGrouping();
+        public void UnGroup() { foreach (var column in Grid?.Columns ?? Enumerable.Empty<GridColumn>()) column.GroupIndex = -1; }
     }
 
     public class TableView : GridViewBase
@@ -189,7 +185,6 @@ namespace DevExpress.Xpf.Grid
         public DataTemplate ColumnHeaderTemplate { get => (DataTemplate)GetValue(ColumnHeaderTemplateProperty); set => SetValue(ColumnHeaderTemplateProperty, value); }
         public bool ShowIndicator { get; set; } = true;
         public bool ShowHorizontalLines { get; set; } = true;
-        public bool ShowVerticalLines { get; set; } = true;
         public bool ShowAutoFilterRow { get; set; }
         public bool ShowFixedRowsOnTop { get; set; }
         public bool ShowCheckBoxSelectorColumn { get; set; }
@@ -210,17 +205,15 @@ namespace DevExpress.Xpf.Grid
         public FrameworkElement ScrollElement => null;
         public FrameworkElement ScrollInfo => null;
         public FrameworkElement Panel => null;
+        public FrameworkElement GridScrollContentPresenter => null;
         public ScrollBarVisibility HorizontalScrollbarVisibility { get; set; } = ScrollBarVisibility.Auto;
 
         public event RowDoubleClickEventHandler RowDoubleClick;
         public event GridRowValidationEventHandler ValidateRow;
         public event InvalidRowExceptionEventHandler InvalidRowException;
-        public event InitNewRowEventHandler InitNewRow;
         public event GridSelectionChangedEventHandler SelectionChanged;
-        public event FocusedColumnChangedEventHandler FocusedColumnChanged;
 
         public TableViewHitInfo CalcHitInfo(DependencyObject d) => new TableViewHitInfo(this, d);
-        public TableViewHitInfo CalcHitInfo(Point point) => new TableViewHitInfo(this, null);
 
         public int GetRowHandleByMouseEventArgs(MouseEventArgs e) => CalcHitInfo(e.OriginalSource as DependencyObject).RowHandle;
         public int GetRowHandleByTreeElement(DependencyObject d) => CalcHitInfo(d).RowHandle;
@@ -228,14 +221,8 @@ namespace DevExpress.Xpf.Grid
         public FrameworkElement GetRowElementByTreeElement(DependencyObject d) => null;
         public void BestFitColumns() { }
         public void ShowColumnChooser() { }
-        public void BestFitColumn(GridColumn column) { }
 
         internal void RaiseSelectionChanged() => SelectionChanged?.Invoke(this, new GridSelectionChangedEventArgs());
-        internal void RaiseRowDoubleClick(RowDoubleClickEventArgs e) => RowDoubleClick?.Invoke(this, e);
-        internal void RaiseValidateRow(GridRowValidationEventArgs e) => ValidateRow?.Invoke(this, e);
-        internal void RaiseInvalidRowException(InvalidRowExceptionEventArgs e) => InvalidRowException?.Invoke(this, e);
-        internal void RaiseInitNewRow(InitNewRowEventArgs e) => InitNewRow?.Invoke(this, e);
-        internal void RaiseFocusedColumnChanged(FocusedColumnChangedEventArgs e) => FocusedColumnChanged?.Invoke(this, e);
     }
 
     public class CardView : GridViewBase { }
@@ -261,7 +248,6 @@ namespace DevExpress.Xpf.Grid
         public bool InColumnHeader => false;
         public bool InColumn => InColumnHeader;
         public bool InColumnPanel => false;
-        public bool IsRowCell => InRowCell;
     }
 
     public class RowControl : ContentControl { }
