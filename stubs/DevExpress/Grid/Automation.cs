@@ -60,9 +60,11 @@ namespace DevExpress.Xpf.Grid.Automation
         public int RowHandle { get; }
         public int ColumnIndex { get; }
         public ColumnBase Column => GridControl?.Columns[ColumnIndex];
+        public string Value => System.Convert.ToString(DataControl.GetCellValue(RowHandle, Column));
+        public bool IsReadOnly => Column?.ReadOnly ?? true;
 
         protected override List<AutomationPeer> GetChildrenCore() => null;
         protected override AutomationControlType GetAutomationControlTypeCore() => AutomationControlType.Custom;
-        protected override string GetNameCore() => System.Convert.ToString(DataControl.GetCellValue(RowHandle, Column));
+        protected override string GetNameCore() => Value;
     }
 }

@@ -136,7 +136,7 @@ namespace DevExpress.Xpf.Grid
             {
                 if (view != null) { view.DataControl = null; RemoveLogicalChild(view); }
                 view = value;
-                if (view != null) { view.DataControl = this; AddLogicalChild(view); }
+                if (view != null) { view.DataControl = this; AddLogicalChild(view); view.SyncFocusedRow(Rows.IndexOf(CurrentItem)); }
             }
         }
 
