@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.ExceptionLogger.WriteLog(GeneralEvents.Reference, this, "Method:ToString(). " + ex.ToString());
+                GeneralEvents.Reference.WriteLog(this, "Method:ToString(). " + ex.ToString());
             }
             return sb.ToString();
         }

@@ -476,7 +476,7 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         public override string ToString()
         {
-            System.Text.StringBuilder sb = GeneralFun.GetStringBuilder();
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
             // A failure while building the text is logged rather than thrown, and whatever was
             // appended before the failure is still returned.
@@ -500,7 +500,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralFun.ELog(GeneralEvents.Reference, this, GeneralFun.ConcatStr(Constants.ERR_TOOLTOSTRING, ex.ToString()));
+                GeneralEvents.Reference.Log(this, string.Concat(Constants.ERR_TOOLTOSTRING, ex.ToString()));
             }
 
             return sb.ToString();

@@ -257,8 +257,7 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         public void AddRetracementFibSeries(List<float> series)
         {
-            GeneralFun.CheckNull(RetacementFibSeries);
-            GeneralFun.IncludeRange(RetacementFibSeries, series);
+            RetacementFibSeries.AddRange(series);
         }
 
         /// <summary>
@@ -433,7 +432,7 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         public override string ToString()
         {
-            System.Text.StringBuilder sb = GeneralFun.GetStringBuilder();
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
             try
             {
@@ -451,7 +450,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralFun.ELog(GeneralEvents.Reference, this, GeneralFun.ConcatStr(Constants.ERR_TOOLTOSTRING, ex.ToString()));
+                GeneralEvents.Reference.Log(this, string.Concat(Constants.ERR_TOOLTOSTRING, ex.ToString()));
             }
 
             return sb.ToString();

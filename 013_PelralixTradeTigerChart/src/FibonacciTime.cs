@@ -230,8 +230,7 @@ namespace Pelralix.TradeTiger.Chart
         /// </summary>
         public void AddTimeFibSeries(List<int> series)
         {
-            GeneralFun.CheckNull(FibTimeSeries);
-            GeneralFun.IncludeRange(FibTimeSeries, series);
+            FibTimeSeries.AddRange(series);
         }
 
         #endregion
@@ -352,7 +351,7 @@ namespace Pelralix.TradeTiger.Chart
         public override string ToString()
         {
 
-            System.Text.StringBuilder sb = GeneralFun.GetStringBuilder();
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
             try
             {
@@ -372,7 +371,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralFun.ELog(GeneralEvents.Reference, this, GeneralFun.ConcatStr(Constants.ERR_TOOLTOSTRING, ex.ToString()));
+                GeneralEvents.Reference.Log(this, string.Concat(Constants.ERR_TOOLTOSTRING, ex.ToString()));
             }
             return sb.ToString();
         }

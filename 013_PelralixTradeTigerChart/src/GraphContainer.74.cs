@@ -634,7 +634,7 @@ namespace Pelralix.TradeTiger.Chart
                             }
                         }
                         break;
-                    case ToolType.PITCHFORK:
+                    case ToolType.PitchFork:
                         // A pitchfork is defined by three anchor points, each with its own index,
                         // price, date and time. It has no start and end pair.
                         PitchFork pitchFork = tool as PitchFork;

@@ -37,7 +37,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             this.horizontalLineColor = horizontalLineColor;
             this.val = val;
-            toolType = Constants.ToolType.HORIZONTALLINE;
+            toolType = Constants.ToolType.HorizontalLine;
             graphName = GraphName;
         }
         /// <summary>
@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.Chart
             this.horizontalLineStyle = horizontalLineStyle;
             this.horizontalLineThickness = horizontalLineThickness;
             this.val = val;
-            toolType = Constants.ToolType.HORIZONTALLINE;
+            toolType = Constants.ToolType.HorizontalLine;
             graphName = GraphName;
         }
 

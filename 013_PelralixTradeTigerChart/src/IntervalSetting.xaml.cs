@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                UILogger.LogCreator.DisplayError(GeneralEvents.Reference, this, "txtNewIntervel_PreviewKeyDown()<->" + ex.ToString());
+                GeneralEvents.Reference.DisplayException(this, "txtNewIntervel_PreviewKeyDown()<->" + ex.ToString());
             }
         }
 
@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                UILogger.LogCreator.DisplayError(GeneralEvents.Reference, this, "btnReplaceInterval_Click()<->" + ex.ToString());
+                GeneralEvents.Reference.DisplayException(this, "btnReplaceInterval_Click()<->" + ex.ToString());
             }
         }
 
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                UILogger.LogCreator.DisplayError(GeneralEvents.Reference, this, "btnIntervalSave_Click()<->" + ex.ToString());
+                GeneralEvents.Reference.DisplayException(this, "btnIntervalSave_Click()<->" + ex.ToString());
             }
         }
 
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                UILogger.LogCreator.DisplayError(GeneralEvents.Reference, this, "ChangeInterval_Closing()<->" + ex.ToString());
+                GeneralEvents.Reference.DisplayException(this, "ChangeInterval_Closing()<->" + ex.ToString());
             }
         }
 
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                UILogger.LogCreator.DisplayError(GeneralEvents.Reference, this, "btnDefault_Click()<->" + ex.ToString());
+                GeneralEvents.Reference.DisplayException(this, "btnDefault_Click()<->" + ex.ToString());
             }
         }
         

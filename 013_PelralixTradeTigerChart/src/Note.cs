@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger.Chart
         }
             catch(Exception ex)
         {
-            UILogger.LogCreator.DisplayError(GeneralEvents.Reference, this, ex.Message+"Note()<->" + ex.StackTrace);
+            GeneralEvents.Reference.DisplayException(this, ex.Message+"Note()<->" + ex.StackTrace);
         }
 
         }

@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger.Chart
             this.LstPFLevels.Clear();
             foreach (PFLevelData item in lstPFLevelData)
                 this.LstPFLevels.Add(item);
-            this.ToolType = Constants.ToolType.PITCHFORK;
+            this.ToolType = Constants.ToolType.PitchFork;
             this.DrawnDate = drawnDate;
             this.DrawnInterval = drawnInterval;
             this.DisplayName = DisplayName;
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.Chart
                     .Append(",thirdTime=" + ThirdTime)
                     .Append(",thirdIndex=" + Thirdindex);
             }
-            catch (Exception ex) { Globals.LogFile.Log(GeneralEvents.Reference, this, "Error in PitchFork.ToString():" + ex.ToString()); }
+            catch (Exception ex) { GeneralEvents.Reference.Log(this, "Error in PitchFork.ToString():" + ex.ToString()); }
             return msg.ToString();
         }
     }
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger.Chart
             this.StartPrice = startPrice;
             this.Endindex = endindex;
             this.EndPrice = endPrice;
-            this.ToolType = Constants.ToolType.RECTANGLEBOX;
+            this.ToolType = Constants.ToolType.RectangleBox;
             this.BackColor = backColor;
             this.IsBackColor = isBackColor;
             this.IsDisplayNameVisible = true;
@@ -434,7 +434,7 @@ namespace Pelralix.TradeTiger.Chart
             this.StartPrice = startPrice;
             this.Endindex = endindex;
             this.EndPrice = endPrice;
-            this.ToolType = Constants.ToolType.RECTANGLEBOX;
+            this.ToolType = Constants.ToolType.RectangleBox;
             this.Style = retracementLineStyle;
             this.Thickness = retracementLineThickness;
             this.StartDate = retStartDate;
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger.Chart
             this.StartPrice = startPrice;
             this.Endindex = endindex;
             this.EndPrice = endPrice;
-            this.ToolType = Constants.ToolType.RECTANGLEBOX;
+            this.ToolType = Constants.ToolType.RectangleBox;
             this.Style = retracementLineStyle;
             this.Thickness = retracementLineThickness;
             this.StartDate = retStartDate;
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.Chart
                     .Append(",endTime=" + EndTime);
                     
             }
-            catch (Exception ex) { Globals.LogFile.Log(GeneralEvents.Reference, this, "Error in RectangleBox.ToString():" + ex.ToString()); }
+            catch (Exception ex) { GeneralEvents.Reference.Log(this, "Error in RectangleBox.ToString():" + ex.ToString()); }
             return msg.ToString();
         }
      

@@ -503,7 +503,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // Passing this as a format argument calls ToString again, which goes back into
                 // this method if the failure repeats.
-                GlobalVariables.AlertLogger.ErrorFormat(GlobalErrors.Reference + "\t{0}-{1}", this, GlobalConstants.ExceptionError + e.ToString());
+                GeneralEvents.Reference.LogError(this, e.ToString());
             }
 
             return sb.ToString();
@@ -559,7 +559,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GlobalVariables.AlertLogger.ErrorFormat(GlobalErrors.Reference + "\t{0}-{1}", this, GlobalConstants.ExceptionError + ex.ToString());
+                GeneralEvents.Reference.LogError(this, ex.ToString());
                 return false;
             }
         }

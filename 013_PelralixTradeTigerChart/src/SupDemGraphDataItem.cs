@@ -81,18 +81,18 @@ namespace Pelralix.TradeTiger.Chart
                 this.DemandSupply = DSPattern.None;
                 this.BoreExcit = BEPattern.None;
                 this.BoreFactor = factor;
-                this.TrdDate = gdi.Time;
-                // A null RawTime becomes an empty string, so the time parsers below, which read
+                this.TrdDate = gdi.Date;
+                // A null Time becomes an empty string, so the time parsers below, which read
                 // Length, get a non-null value.
-                this.TrdTime = gdi.RawTime != null ? gdi.RawTime : String.Empty;
+                this.TrdTime = gdi.Time != null ? gdi.Time : String.Empty;
                 // Colons are removed before parsing, so "09:15:30" becomes 91530.
                 this.TrdITime = ParseITime(this.TrdTime.Replace(":", String.Empty));
                 // This uses the original colon form, because GetTime splits on ':'.
                 this.TimeinSec = GetTime(this.TrdTime);
-                this.Open = gdi.Open;
-                this.High = gdi.High;
-                this.Low = gdi.Low;
-                this.Close = gdi.Close;
+                this.Open = gdi.OPrice;
+                this.High = gdi.HPrice;
+                this.Low = gdi.LPrice;
+                this.Close = gdi.CPrice;
                 this.Quantity = gdi.Quantity;
                 // IsParsed is set before Consume. Consume catches its own exceptions, so a failed
                 // classification still leaves IsParsed true.
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception ex)
             {
                 this.IsParsed = false;
-                GeneralMethods.ExceptionLogger.WriteLog(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.Reference.WriteLog(this, ex.ToString());
             }
         }
 
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception ex)
             {
                 sb = new StringBuilder();
-                GeneralMethods.ExceptionLogger.WriteLog(GeneralEvents.Reference, this, ex.Message + "." + ex.StackTrace);
+                GeneralEvents.Reference.WriteLog(this, ex.Message + "." + ex.StackTrace);
             }
             return sb.ToString();
         }
@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger.Chart
                 // A failure discards the partial line, so callers get either a full record or an
                 // empty string.
                 sb = new StringBuilder();
-                GeneralMethods.ExceptionLogger.WriteLog(GeneralEvents.Reference, this, ex.Message + "." + ex.StackTrace);
+                GeneralEvents.Reference.WriteLog(this, ex.Message + "." + ex.StackTrace);
             }
 
             return sb.ToString();
@@ -408,7 +408,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.ExceptionLogger.WriteLog(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.Reference.WriteLog(this, ex.ToString());
             }
             return value;
         }
@@ -433,7 +433,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                GeneralMethods.ExceptionLogger.WriteLog(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.Reference.WriteLog(this, ex.ToString());
             }
         }
 
@@ -480,7 +480,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     catch (Exception ex)
                     {
-                        GeneralMethods.ExceptionLogger.WriteLog(GeneralEvents.Reference, this, ex.ToString());
+                        GeneralEvents.Reference.WriteLog(this, ex.ToString());
                     }
                 }
             }

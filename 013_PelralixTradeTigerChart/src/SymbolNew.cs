@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger.Chart
             StartDate = sDate;
             StartTime = sTime;
             this.val = val;
-            toolType = ToolType = Constants.ToolType.PriceSymbols;
+            toolType = ToolType = Constants.ToolType.Symbol;
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.Chart
             StartDate = sDate;
             StartTime = sTime;
             this.val = val;
-            toolType = ToolType = Constants.ToolType.PriceSymbols;
+            toolType = ToolType = Constants.ToolType.Symbol;
             Name = name;
             DrawnDate = drawnDate;
             DrawnInterval = drawnInterval;
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception e)
             {
-                GlobalVariables.AlertLogger.ErrorFormat(GlobalErrors.Reference + "\t{0}-{1}", this, GlobalConstants.ExceptionError + e.ToString());
+                GeneralEvents.Reference.LogError(this, e.ToString());
             }
             return sb.ToString();
         }

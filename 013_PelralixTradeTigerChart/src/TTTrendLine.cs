@@ -55,9 +55,9 @@ namespace Pelralix.TradeTiger.Chart
             // Only this constructor sets the tool type; the parameterless one leaves the inherited
             // default.
             if (snap2Price)
-                toolType = Constants.ToolType.TRENDLINE;
+                toolType = Constants.ToolType.TrendLine;
             else
-                toolType = Constants.ToolType.FREEHANDLINE;
+                toolType = Constants.ToolType.FreeLine;
 
             this.startDate = startDate;
             this.EndDate = endDate;

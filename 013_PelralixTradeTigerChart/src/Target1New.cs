@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception e)
             {
-                GlobalVariables.AlertLogger.ErrorFormat(GlobalErrors.Reference + "\t{0}-{1}", this, GlobalConstants.ExceptionError + e.ToString());
+                GeneralEvents.Reference.LogError(this, e.ToString());
             }
             return sb.ToString();
         }
@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception e)
             {
-                GlobalVariables.AlertLogger.ErrorFormat(GlobalErrors.Reference + "\t{0}-{1}", this, GlobalConstants.ExceptionError + e.ToString());
+                GeneralEvents.Reference.LogError(this, e.ToString());
                 return false;
             }
         }

@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception exp)
             {
                 // Failures are logged, not rethrown, and the caller gets the default Solid style.
-                Care.Reference.Error(this, "Error from ComboBoxToDashStyle:" + Global.Global.ErrorString(exp));
+                Care.Reference.Error(this, "Error from ComboBoxToDashStyle:" + exp.ToString());
             }
 
             return dStyle;
