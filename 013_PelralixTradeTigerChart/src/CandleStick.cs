@@ -92,157 +92,157 @@ namespace Pelralix.TradeTiger.Chart
 					switch (key)
 					{
 					case Pattern.BullishEngulfForTheDay:
-						if (IsBullishEngulfForTheDay(dtTick, indxOfCurrRecord, startRecord))
+						if (Bullish.EngulfForTheDay(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BullishEngulfForTheDay);
 						}
 						continue;
 					case Pattern.BullishPiercingLineForTheDay:
-						if (IsBullishPiercingLineForTheDay(dtTick, indxOfCurrRecord, startRecord))
+						if (Bullish.PiercingLineForTheDay(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BullishPiercingLineForTheDay);
 						}
 						continue;
 					case Pattern.BullishThreeInsideUp:
-						if (IsBullishThreeInsideUp(dtTick, indxOfCurrRecord, startRecord))
+						if (Bullish.ThreeInsideUp(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BullishThreeInsideUp);
 						}
 						continue;
 					case Pattern.BullishThreeOutSideUp:
-						if (IsBullishThreeOutSideUp(dtTick, indxOfCurrRecord, startRecord))
+						if (Bullish.ThreeOutSideUp(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BullishThreeOutSideUp);
 						}
 						continue;
 					case Pattern.BullishHarami:
-						if (IsBullishHarami(dtTick, indxOfCurrRecord, startRecord))
+						if (Bullish.Harami(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BullishHarami);
 						}
 						continue;
 					case Pattern.BullishThreeWhiteSoldiers:
-						if (IsBullishThreeWhiteSoldiers(dtTick, indxOfCurrRecord, startRecord))
+						if (Bullish.ThreeWhiteSoldiers(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BullishThreeWhiteSoldiers);
 						}
 						continue;
 					case Pattern.BullishAbandonedBaby:
-						if (IsBullishAbandonedBaby(dtTick, indxOfCurrRecord, startRecord))
+						if (Bullish.AbandonedBaby(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BullishAbandonedBaby);
 						}
 						continue;
 					case Pattern.BullishGapUp:
-						if (IsBullishGapUp(dtTick, indxOfCurrRecord, startRecord))
+						if (Bullish.GapUp(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BullishGapUp);
 						}
 						continue;
 					case Pattern.BullishDragonFlyDoji:
-						if (IsBullishDragonFlyDoji(dtTick, indxOfCurrRecord, startRecord))
+						if (Bullish.DragonFlyDoji(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BullishDragonFlyDoji);
 						}
 						continue;
 					case Pattern.BullishGraveStoneDoji:
-						if (IsBullishGraveStoneDoji(dtTick, indxOfCurrRecord, startRecord))
+						if (Bullish.GraveStoneDoji(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BullishGraveStoneDoji);
 						}
 						continue;
 					case Pattern.BullishMorningDojiStar:
-						if (IsBullishMorningDojiStar(dtTick, indxOfCurrRecord, startRecord))
+						if (Bullish.MorningDojiStar(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BullishMorningDojiStar);
 						}
 						continue;
 					case Pattern.BullishMorningStar:
-						if (IsBullishMorningStar(dtTick, indxOfCurrRecord, startRecord))
+						if (Bullish.MorningStar(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BullishMorningStar);
 						}
 						continue;
 					case Pattern.BullishHammer:
-						if (IsBullishHammer(dtTick, indxOfCurrRecord, startRecord))
+						if (Bullish.Hammer(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BullishHammer);
 						}
 						continue;
 					case Pattern.BearishEngulfForTheDay:
-						if (IsBearishEngulfForTheDay(dtTick, indxOfCurrRecord, startRecord))
+						if (Bearish.EngulfForTheDay(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BearishEngulfForTheDay);
 						}
 						continue;
 					case Pattern.BearishDarkCloudCoverForTheDay:
-						if (IsBearishDarkCloudCoverForTheDay(dtTick, indxOfCurrRecord, startRecord))
+						if (Bearish.DarkCloudCoverForTheDay(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BearishDarkCloudCoverForTheDay);
 						}
 						continue;
 					case Pattern.BearishThreeInsidedown:
-						if (IsBearishThreeInsidedown(dtTick, indxOfCurrRecord, startRecord))
+						if (Bearish.ThreeInsideDown(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BearishThreeInsidedown);
 						}
 						continue;
 					case Pattern.BearishThreeOutsidedown:
-						if (IsBearishThreeOutsidedown(dtTick, indxOfCurrRecord, startRecord))
+						if (Bearish.ThreeOutSideDown(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BearishThreeOutsidedown);
 						}
 						continue;
 					case Pattern.BearishHarami:
-						if (IsBearishHarami(dtTick, indxOfCurrRecord, startRecord))
+						if (Bearish.Harami(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BearishHarami);
 						}
 						continue;
 					case Pattern.BearishThreeBlackcrows:
-						if (IsBearishThreeBlackcrows(dtTick, indxOfCurrRecord, startRecord))
+						if (Bearish.ThreeBlackCrows(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BearishThreeBlackcrows);
 						}
 						continue;
 					case Pattern.BearishAbandonedBaby:
-						if (IsBearishAbandonedBaby(dtTick, indxOfCurrRecord, startRecord))
+						if (Bearish.AbandonedBaby(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BearishAbandonedBaby);
 						}
 						continue;
 					case Pattern.BearishGapDown:
-						if (IsBearishGapDown(dtTick, indxOfCurrRecord, startRecord))
+						if (Bearish.GapDown(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BearishGapDown);
 						}
 						continue;
 					case Pattern.BearishDragonFlyDoji:
-						if (IsBearishDragonFlyDoji(dtTick, indxOfCurrRecord, startRecord))
+						if (Bearish.DragonFlyDoji(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BearishDragonFlyDoji);
 						}
 						continue;
 					case Pattern.BearishGraveStoneStar:
-						if (IsBearishGraveStoneStar(dtTick, indxOfCurrRecord, startRecord))
+						if (Bearish.GraveStoneDoji(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BearishGraveStoneStar);
 						}
 						continue;
 					case Pattern.BearishEveningDojiStar:
-						if (IsBearishEveningDojiStar(dtTick, indxOfCurrRecord, startRecord))
+						if (Bearish.EveningDojiStar(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BearishEveningDojiStar);
 						}
 						continue;
 					case Pattern.BearishEveningStar:
-						if (IsBearishEveningStar(dtTick, indxOfCurrRecord, startRecord))
+						if (Bearish.EveningStar(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BearishEveningStar);
 						}
 						continue;
 					case Pattern.BearishHangingMan:
-						if (IsBearishHangingMan(dtTick, indxOfCurrRecord, startRecord))
+						if (Bearish.HangingMan(dtTick, indxOfCurrRecord, startRecord))
 						{
 							DrawPattern(dc, Pattern.BearishHangingMan);
 						}

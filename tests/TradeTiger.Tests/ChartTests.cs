@@ -1,0 +1,94 @@
+using System.Data;
+using System.Linq;
+using Xunit;
+
+namespace TradeTiger.Tests
+{
+    // The old template classes of namespace TradeTiger carry the same names.
+    using CAdx = Pelralix.TradeTiger.Chart.CAdx;
+    using CMACD = Pelralix.TradeTiger.Chart.CMACD;
+    using CMAverage = Pelralix.TradeTiger.Chart.CMAverage;
+
+    public class ChartTests
+    {
+        private static DataTable Series(params float[] closes)
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("Close", typeof(float));
+            foreach (float close in closes)
+                table.Rows.Add(close);
+            return table;
+        }
+
+        private static float[] Column(DataTable table, string name)
+        {
+            return table.Rows.Cast<DataRow>().Select(r => r[name] is System.DBNull ? float.NaN : System.Convert.ToSingle(r[name])).ToArray();
+        }
+
+        [Fact]
+        public void MacdStudyDrawsTheAverageGapAndItsSignalFromTheirStartBars()
+        {
+            // Long simple average of 4 bars, short of 2, signal averaged over 2.
+            CMACD macd = new CMACD("Close", "SMA", 2, "SMA", 2, "SMA", 4);
+            DataTable table = Series(1, 2, 3, 4, 5, 6, 7, 8);
+
+            macd.GenerateMACDData(table, "MACD", "Signal");
+
+            Assert.Equal(new float[] { -9999, -9999, -9999, -1, -1, -1, -1, -1 }, Column(table, "MACD"));
+            Assert.Equal(new float[] { -9999, -9999, -9999, -9999, -1, -1, -1, -1 }, Column(table, "Signal"));
+            Assert.False(table.Columns.Contains("TempMACD1"));
+        }
+
+        [Fact]
+        public void WeightedAverageWeighsLaterBarsMore()
+        {
+            DataTable table = Series(1, 2, 3);
+
+            CMAverage.GenerateWeightedAvgData(table, 3, "Close", "WMA", 0);
+
+            // (1*1 + 2*2 + 3*3) / (1 + 2 + 3)
+            Assert.Equal(14f / 6f, Column(table, "WMA")[2], 4);
+        }
+
+        [Fact]
+        public void SeriesShorterThanThePeriodGetsNoAverage()
+        {
+            DataTable table = Series(10, 11);
+
+            CMAverage.GenerateSimpleAvgData(table, 3, "Close", "SMA", 0);
+            CMAverage.GenerateExpAvgData(table, 3, "Close", "EMA", 0);
+
+            Assert.Equal(new float[] { -9999, -9999 }, Column(table, "SMA"));
+            Assert.All(Column(table, "EMA"), v => Assert.True(float.IsNaN(v)));
+        }
+
+        [Fact]
+        public void AverageStartBarFollowsTheAveragingType()
+        {
+            Assert.Equal(13, new CMAverage("Close", "Simple", 14).StartIndexInData);
+            Assert.Equal(4, new CMAverage("Close", "Triangular", 5).StartIndexInData);
+            Assert.Equal(20, new CMAverage("Close", "Variable", 10).StartIndexInData);
+            Assert.Equal(0, new CMAverage("Close", "Simple", 0).StartIndexInData);
+        }
+
+        [Fact]
+        public void AdxOnTooFewBarsMarksTheDirectionLinesEmpty()
+        {
+            CAdx adx = new CAdx("Close", "EMA", 3, 70f, 30f, true);
+            DataTable table = Series(10, 11, 12);
+            table.Columns.Add("HighP", typeof(float));
+            table.Columns.Add("LowP", typeof(float));
+            foreach (DataRow row in table.Rows)
+            {
+                row["HighP"] = (float)row["Close"] + 1;
+                row["LowP"] = (float)row["Close"] - 1;
+            }
+
+            adx.GenerateAdxData(table, "DIPlus", "DIMinus", "ADX");
+
+            Assert.Equal(new float[] { -9999, -9999, -9999 }, Column(table, "DIPlus"));
+            Assert.Equal(new float[] { -9999, -9999, -9999 }, Column(table, "DIMinus"));
+            Assert.False(table.Columns.Contains("TrueRange"));
+        }
+    }
+}
