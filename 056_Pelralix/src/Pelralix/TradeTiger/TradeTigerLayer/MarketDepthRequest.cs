@@ -3,8 +3,6 @@ using System.Linq;
 using System.Text;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.Data.Exchange.Trade.MarkerDepth.Response;
-using Pelralix.TradeTiger.Data.Exchange.Trade.MarkerDepth.Request;
 namespace Pelralix.TradeTiger.TradeTigerLayer
 {
     /// <summary>
@@ -37,7 +35,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // Trailing NUL padding is trimmed. Throws if no exchange has been set or parsed yet.
             get { return Encoding.ASCII.GetString(exchange).TrimEnd(new char[1]); }
             // Stored at exactly ExchangeLength bytes, so StructToByte can copy a fixed width.
-            set { exchange = MarshalUtils.GetBytes(value.ToString(), ExchangeLength); }
+            set { exchange = APIConstants.GetPreciseArrayForString(value.ToString(), ExchangeLength); }
         }
 
         public short ExchangeLength
@@ -49,7 +47,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string ScripCode
         {
             get { return Encoding.ASCII.GetString(scripCode).TrimEnd(new char[1]); }
-            set { scripCode = MarshalUtils.GetBytes(value, ScripCodeLength); }
+            set { scripCode = APIConstants.GetPreciseArrayForString(value, ScripCodeLength); }
         }
 
         public short ScripCodeLength
@@ -67,20 +65,20 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 int numBytes = 0;
                 // The 2 is the command field. For example, with a 2-byte prefix and no reserved
                 // block this is 2 + 2 + 5 + 10 = 19 before GetSize.
-                int lenth = 2 + this.DataLengthSize + this.ExchangeLength + this.ScripCodeLength + this.ReservedLength;
+                int lenth = 2 + this.DataLengthsLength + this.ExchangeLength + this.ScripCodeLength + this.ReservedLength;
 
                 // The buffer is sized from GetSize, while the sum above only feeds it, so the two
                 // can differ.
-                this.dataLength = BaseFixOrder.GetSize(lenth.ToString());
+                this.dataLength = lenth;
 
                 this.ExchangeStruct = new byte[this.dataLength];
 
                 // The prefix carries dataLength, the value GetSize returned, and is copied at
-                // DataLengthSize bytes.
-                Buffer.BlockCopy(DataConversion.Int(this.dataLength), 0, this.ExchangeStruct, numBytes, this.DataLengthSize);
-                numBytes += this.DataLengthSize;
+                // DataLengthsLength bytes.
+                Buffer.BlockCopy(BitConverter.GetBytes(this.dataLength), 0, this.ExchangeStruct, numBytes, this.DataLengthsLength);
+                numBytes += this.DataLengthsLength;
 
-                Buffer.BlockCopy(DataConversion.UInt16(this.Command), 0, this.ExchangeStruct, numBytes, 2);
+                Buffer.BlockCopy(BitConverter.GetBytes(this.TransCode), 0, this.ExchangeStruct, numBytes, 2);
                 numBytes += 2;
 
                 // An unset field is skipped, but the offset still advances, so that slot stays
@@ -102,7 +100,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             catch (Exception ex)
             {
                 // On failure this is logged and null is returned, so callers must check for null.
-                GeneralEvents.Reference.SendLogs(null, "ExceptionMessage:" + ex.Message + " " + ExceptionHandler.CreateExceptionSummary(ex));
+                GeneralEvents.Reference.RaiseOnLogger(null, "ExceptionMessage:" + ex.Message + " " + ex.ToString());
             }
             return null;
         }
@@ -113,29 +111,29 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 int numBytes = 0;
 
-                // The prefix is read as Int16 at offset 0. This assumes DataLengthSize is 2; any
+                // The prefix is read as Int16 at offset 0. This assumes DataLengthsLength is 2; any
                 // other size would shift every later field.
                 this.dataLength = BitConverter.ToInt16(ByteStructure, numBytes);
-                numBytes += this.DataLengthSize;
+                numBytes += this.DataLengthsLength;
 
-                this.Command = BitConverter.ToUInt16(ByteStructure, numBytes);
+                this.TransCode = BitConverter.ToInt16(ByteStructure, numBytes);
                 numBytes += 2;
 
                 // Offsets repeat the order StructToByte writes in. Reordering one side alone
                 // corrupts every field after it.
-                this.exchange = DataConversion.ToByte(ByteStructure, numBytes, this.ExchangeLength);
+                this.exchange = APIConstants.GetByteArrayFromStructure(ByteStructure, numBytes, this.ExchangeLength);
                 numBytes += this.ExchangeLength;
 
-                this.scripCode = DataConversion.ToByte(ByteStructure, numBytes, this.ScripCodeLength);
+                this.scripCode = APIConstants.GetByteArrayFromStructure(ByteStructure, numBytes, this.ScripCodeLength);
                 numBytes += this.ScripCodeLength;
 
-                this.reserved = DataConversion.ToByte(ByteStructure, numBytes, this.ReservedLength);
+                this.reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, numBytes, this.ReservedLength);
             }
             catch (Exception ex)
             {
                 // Short or malformed input is logged, not thrown, so fields read before the
                 // failure keep their new values.
-                GeneralEvents.Reference.SendLogs(null, "ExceptionMessage:" + ex.Message + " " + ExceptionHandler.CreateExceptionSummary(ex));
+                GeneralEvents.Reference.RaiseOnLogger(null, "ExceptionMessage:" + ex.Message + " " + ex.ToString());
             }
 
         }
@@ -147,7 +145,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 StringBuilder Out = new StringBuilder();
 
                 Out.Append("DataLength".PadRight(Constant.PRINT_PADDING) + ": " + this.DataLength.ToString());
-                Out.Append("Command".PadRight(Constant.PRINT_PADDING) + ": " + this.Command.ToString());
+                Out.Append("Command".PadRight(Constant.PRINT_PADDING) + ": " + this.TransCode.ToString());
                 Out.Append("Exchange".PadRight(Constant.PRINT_PADDING) + ": " + this.Exchange);
                 Out.Append("ScripCode".PadRight(Constant.PRINT_PADDING) + ": " + this.ScripCode);
                 Out.Append(" ");
@@ -157,7 +155,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.SendLogs(null, "ExceptionMessage:" + ex.Message + " " + ExceptionHandler.CreateExceptionSummary(ex));
+                GeneralEvents.Reference.RaiseOnLogger(null, "ExceptionMessage:" + ex.Message + " " + ex.ToString());
             }
             return null;
         }
@@ -167,7 +165,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             StringBuilder Out = new StringBuilder();
 
             Out.Append("DataLength".PadRight(Constant.PRINT_PADDING) + ": " + this.DataLength.ToString());
-            Out.Append("Command".PadRight(Constant.PRINT_PADDING) + ": " + this.Command.ToString());
+            Out.Append("Command".PadRight(Constant.PRINT_PADDING) + ": " + this.TransCode.ToString());
             Out.Append("Exchange".PadRight(Constant.PRINT_PADDING) + ": " + this.Exchange);
             Out.Append("ScripCode".PadRight(Constant.PRINT_PADDING) + ": " + this.ScripCode);
 

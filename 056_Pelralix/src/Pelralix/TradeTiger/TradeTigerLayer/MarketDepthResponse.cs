@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.TPlusOne.RepairOrder;
 
 namespace Pelralix.TradeTiger.TradeTigerLayer
 {
@@ -102,7 +101,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return Encoding.ASCII.GetString(MdExchangeCode).Trim('\0'); }
             // The bytes are sized from the current ExchangeCodeLength, so that width must already
             // be final.
-            set { MdExchangeCode = Utility.GetBytes(value, this.ExchangeCodeLength); }
+            set { MdExchangeCode = APIConstants.GetPreciseArrayForString(value, this.ExchangeCodeLength); }
         }
 
         public Int16 ExchangeLength
@@ -114,7 +113,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string Exchange
         {
             get { return Encoding.ASCII.GetString(MdExchange).Trim('\0'); }
-            set { MdExchange = Utility.GetBytes(value, this.ExchangeLength); }
+            set { MdExchange = APIConstants.GetPreciseArrayForString(value, this.ExchangeLength); }
         }
 
         public Int16 LastTrdTimeLength
@@ -126,13 +125,13 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string LastTrdTime
         {
             get { return Encoding.ASCII.GetString(MdLastTrdTime).Trim('\0'); }
-            set { MdLastTrdTime = Utility.GetBytes(value, this.LastTrdTimeLength); }
+            set { MdLastTrdTime = APIConstants.GetPreciseArrayForString(value, this.LastTrdTimeLength); }
         }
 
         public string ScripCode
         {
             get {return Encoding.ASCII.GetString(MdScripCode).Trim('\0'); }
-            set { MdScripCode = Utility.GetBytes(value, this.ScripCodeLength); }
+            set { MdScripCode = APIConstants.GetPreciseArrayForString(value, this.ScripCodeLength); }
         }
 
         /// <summary>
@@ -492,9 +491,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // The total size is the sum of every field width in wire order plus the header and
                 // reserved tail. With the constructor defaults the text fields add 5 + 10 + 25 +
                 // 10 = 50 bytes and the 32 four-byte integers add 128, so the total is 180 +
-                // StructLength + ReservedLength. Any new field must be added here and in both copy
+                // DataLengthsLength + ReservedLength. Any new field must be added here and in both copy
                 // sequences, at the same position.
-                Int32 exchangeLenth = 2 + StructLength + this.MdExchangeCodeLength + this.MdExchangeLength + this.MdLastTrdTimeLength + this.MdScripCodeLength + this.TotBuyQtyLength + this.TotSellQtyLength + this.BuyPrice1Length + this.BuyQty1Length + this.BuyNoOfOrder1Length + this.BuyPrice2Length + this.BuyQty2Length + this.BuyNoOfOrder2Length + this.BuyPrice3Length + this.BuyQty3Length + this.BuyNoOfOrder3Length + this.BuyPrice4Length + this.BuyQty4Length + this.BuyNoOfOrder4Length + this.BuyPrice5Length + this.BuyQty5Length + this.BuyNoOfOrder5Length + this.SellPrice1Length + this.SellQty1Length + this.SellNoOfOrder1Length + this.SellPrice2Length + this.SellQty2Length + this.SellNoOfOrder2Length + this.SellPrice3Length + this.SellQty3Length + this.SellNoOfOrder3Length + this.SellPrice4Length + this.SellQty4Length + this.SellNoOfOrder4Length + this.SellPrice5Length + this.SellQty5Length + this.SellNoOfOrder5Length + ReservedLength;
+                Int32 exchangeLenth = 2 + DataLengthsLength + this.MdExchangeCodeLength + this.MdExchangeLength + this.MdLastTrdTimeLength + this.MdScripCodeLength + this.TotBuyQtyLength + this.TotSellQtyLength + this.BuyPrice1Length + this.BuyQty1Length + this.BuyNoOfOrder1Length + this.BuyPrice2Length + this.BuyQty2Length + this.BuyNoOfOrder2Length + this.BuyPrice3Length + this.BuyQty3Length + this.BuyNoOfOrder3Length + this.BuyPrice4Length + this.BuyQty4Length + this.BuyNoOfOrder4Length + this.BuyPrice5Length + this.BuyQty5Length + this.BuyNoOfOrder5Length + this.SellPrice1Length + this.SellQty1Length + this.SellNoOfOrder1Length + this.SellPrice2Length + this.SellQty2Length + this.SellNoOfOrder2Length + this.SellPrice3Length + this.SellQty3Length + this.SellNoOfOrder3Length + this.SellPrice4Length + this.SellQty4Length + this.SellNoOfOrder4Length + this.SellPrice5Length + this.SellQty5Length + this.SellNoOfOrder5Length + ReservedLength;
                 // The round trip through a string leaves the value unchanged. It only converts the
                 // sum to Int32.
                 dataLength = Convert.ToInt32(exchangeLenth.ToString());
@@ -503,10 +502,10 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 // The header carries the total message length, including the header itself,
                 // followed by the two-byte identifier.
-                Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, offset, StructLength);
-                offset += StructLength;
+                Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, offset, DataLengthsLength);
+                offset += DataLengthsLength;
 
-                Buffer.BlockCopy(BitConverter.GetBytes(Identifier), 0, ExchangeStruct, offset, sizeof(UInt16));
+                Buffer.BlockCopy(BitConverter.GetBytes(TransCode), 0, ExchangeStruct, offset, sizeof(UInt16));
                 offset += sizeof(UInt16);
 
                 // A field that was never set is skipped, but the offset still advances below. Its
@@ -725,7 +724,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             catch (Exception Ex)
             {
                 // Failures are logged with the stack trace and are not rethrown.
-                TPlusOneLogging.WriteLog(GeneralEvents.Reference, null, "MarketDepthResponse.StructToByte : " + Ex.Message + " " + Ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(null, "MarketDepthResponse.StructToByte : " + Ex.Message + " " + Ex.StackTrace);
             }
 
             return null;                                                                                      
@@ -747,134 +746,134 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 this.dataLength = BitConverter.ToInt32(ByteStructure, offset);
                 offset += sizeof(Int32);
 
-                this.Identifier = BitConverter.ToInt16(ByteStructure, offset);
+                this.TransCode = BitConverter.ToInt16(ByteStructure, offset);
                 offset += sizeof(UInt16);
 
                 // Fields are read back to back with no separators, so each offset depends on every
                 // earlier width. The length fields must match what the sender used, or every later
                 // field is read from the wrong place.
-                this.MdExchangeCode = ByteStructure.SubByte(offset, this.MdExchangeCodeLength);
+                this.MdExchangeCode = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.MdExchangeCodeLength);
                 offset += this.MdExchangeCodeLength;
 
-                this.MdExchange = ByteStructure.SubByte(offset, this.MdExchangeLength);
+                this.MdExchange = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.MdExchangeLength);
                 offset += this.MdExchangeLength;
 
-                this.MdLastTrdTime = ByteStructure.SubByte(offset, this.MdLastTrdTimeLength);
+                this.MdLastTrdTime = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.MdLastTrdTimeLength);
                 offset += this.MdLastTrdTimeLength;
 
-                this.MdScripCode = ByteStructure.SubByte(offset, this.MdScripCodeLength);
+                this.MdScripCode = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.MdScripCodeLength);
                 offset += this.MdScripCodeLength;
 
 
                 // The two totals come before the five bid levels.
-                this.MdTotBuyQty = ByteStructure.SubByte(offset, this.TotBuyQtyLength);
+                this.MdTotBuyQty = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.TotBuyQtyLength);
                 offset += this.TotBuyQtyLength;
 
-                this.MdTotSellQty = ByteStructure.SubByte(offset, this.TotSellQtyLength);
+                this.MdTotSellQty = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.TotSellQtyLength);
                 offset += this.TotSellQtyLength;
 
 
-                this.MdBuyPrice1 = ByteStructure.SubByte(offset, this.BuyPrice1Length);
+                this.MdBuyPrice1 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.BuyPrice1Length);
                 offset += this.BuyPrice1Length;
 
-                this.MdBuyQty1 = ByteStructure.SubByte(offset, this.BuyQty1Length);
+                this.MdBuyQty1 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.BuyQty1Length);
                 offset += this.BuyQty1Length;
 
-                this.MdBuyNoOfOrder1 = ByteStructure.SubByte(offset, this.BuyNoOfOrder1Length);
+                this.MdBuyNoOfOrder1 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.BuyNoOfOrder1Length);
                 offset += this.BuyNoOfOrder1Length;
 
-                this.MdBuyPrice2 = ByteStructure.SubByte(offset, this.BuyPrice2Length);
+                this.MdBuyPrice2 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.BuyPrice2Length);
                 offset += this.BuyPrice2Length;
 
-                this.MdBuyQty2 = ByteStructure.SubByte(offset, this.BuyQty2Length);
+                this.MdBuyQty2 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.BuyQty2Length);
                 offset += this.BuyQty2Length;
 
-                this.MdBuyNoOfOrder2 = ByteStructure.SubByte(offset, this.BuyNoOfOrder2Length);
+                this.MdBuyNoOfOrder2 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.BuyNoOfOrder2Length);
                 offset += this.BuyNoOfOrder2Length;
 
-                this.MdBuyPrice3 = ByteStructure.SubByte(offset, this.BuyPrice3Length);
+                this.MdBuyPrice3 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.BuyPrice3Length);
                 offset += this.BuyPrice3Length;
 
-                this.MdBuyQty3 = ByteStructure.SubByte(offset, this.BuyQty3Length);
+                this.MdBuyQty3 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.BuyQty3Length);
                 offset += this.BuyQty3Length;
 
-                this.MdBuyNoOfOrder3 = ByteStructure.SubByte(offset, this.BuyNoOfOrder3Length);
+                this.MdBuyNoOfOrder3 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.BuyNoOfOrder3Length);
                 offset += this.BuyNoOfOrder3Length;
 
-                this.MdBuyPrice4 = ByteStructure.SubByte(offset, this.BuyPrice4Length);
+                this.MdBuyPrice4 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.BuyPrice4Length);
                 offset += this.BuyPrice4Length;
 
-                this.MdBuyQty4 = ByteStructure.SubByte(offset, this.BuyQty4Length);
+                this.MdBuyQty4 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.BuyQty4Length);
                 offset += this.BuyQty4Length;
 
-                this.MdBuyNoOfOrder4 = ByteStructure.SubByte(offset, this.BuyNoOfOrder4Length);
+                this.MdBuyNoOfOrder4 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.BuyNoOfOrder4Length);
                 offset += this.BuyNoOfOrder4Length;
 
-                this.MdBuyPrice5 = ByteStructure.SubByte(offset, this.BuyPrice5Length);
+                this.MdBuyPrice5 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.BuyPrice5Length);
                 offset += this.BuyPrice5Length;
 
-                this.MdBuyQty5 = ByteStructure.SubByte(offset, this.BuyQty5Length);
+                this.MdBuyQty5 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.BuyQty5Length);
                 offset += this.BuyQty5Length;
 
-                this.MdBuyNoOfOrder5 = ByteStructure.SubByte(offset, this.BuyNoOfOrder5Length);
+                this.MdBuyNoOfOrder5 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.BuyNoOfOrder5Length);
                 offset += this.BuyNoOfOrder5Length;
 
 
                 // The ask side starts only after all five bid levels, at 6 + 50 + 8 + 60 = 124
                 // bytes when a four-byte length prefix and the default widths are in use.
-                this.MdSellPrice1 = ByteStructure.SubByte(offset, this.SellPrice1Length);
+                this.MdSellPrice1 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.SellPrice1Length);
                 offset += this.SellPrice1Length;
 
-                this.MdSellQty1 = ByteStructure.SubByte(offset, this.SellQty1Length);
+                this.MdSellQty1 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.SellQty1Length);
                 offset += this.SellQty1Length;
 
-                this.MdSellNoOfOrder1 = ByteStructure.SubByte(offset, this.SellNoOfOrder1Length);
+                this.MdSellNoOfOrder1 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.SellNoOfOrder1Length);
                 offset += this.SellNoOfOrder1Length;
 
-                this.MdSellPrice2 = ByteStructure.SubByte(offset, this.SellPrice2Length);
+                this.MdSellPrice2 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.SellPrice2Length);
                 offset += this.SellPrice2Length;
 
-                this.MdSellQty2 = ByteStructure.SubByte(offset, this.SellQty2Length);
+                this.MdSellQty2 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.SellQty2Length);
                 offset += this.SellQty2Length;
 
-                this.MdSellNoOfOrder2 = ByteStructure.SubByte(offset, this.SellNoOfOrder2Length);
+                this.MdSellNoOfOrder2 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.SellNoOfOrder2Length);
                 offset += this.SellNoOfOrder2Length;
 
-                this.MdSellPrice3 = ByteStructure.SubByte(offset, this.SellPrice3Length);
+                this.MdSellPrice3 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.SellPrice3Length);
                 offset += this.SellPrice3Length;
 
-                this.MdSellQty3 = ByteStructure.SubByte(offset, this.SellQty3Length);
+                this.MdSellQty3 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.SellQty3Length);
                 offset += this.SellQty3Length;
 
-                this.MdSellNoOfOrder3 = ByteStructure.SubByte(offset, this.SellNoOfOrder3Length);
+                this.MdSellNoOfOrder3 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.SellNoOfOrder3Length);
                 offset += this.SellNoOfOrder3Length;
 
-                this.MdSellPrice4 = ByteStructure.SubByte(offset, this.SellPrice4Length);
+                this.MdSellPrice4 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.SellPrice4Length);
                 offset += this.SellPrice4Length;
 
-                this.MdSellQty4 = ByteStructure.SubByte(offset, this.SellQty4Length);
+                this.MdSellQty4 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.SellQty4Length);
                 offset += this.SellQty4Length;
 
-                this.MdSellNoOfOrder4 = ByteStructure.SubByte(offset, this.SellNoOfOrder4Length);
+                this.MdSellNoOfOrder4 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.SellNoOfOrder4Length);
                 offset += this.SellNoOfOrder4Length;
 
-                this.MdSellPrice5 = ByteStructure.SubByte(offset, this.SellPrice5Length);
+                this.MdSellPrice5 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.SellPrice5Length);
                 offset += this.SellPrice5Length;
 
-                this.MdSellQty5 = ByteStructure.SubByte(offset, this.SellQty5Length);
+                this.MdSellQty5 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.SellQty5Length);
                 offset += this.SellQty5Length;
 
-                this.MdSellNoOfOrder5 = ByteStructure.SubByte(offset, this.SellNoOfOrder5Length);
+                this.MdSellNoOfOrder5 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, this.SellNoOfOrder5Length);
                 offset += this.SellNoOfOrder5Length;
 
                 // The reserved tail is kept as raw bytes and is never interpreted.
-                this.reserved = ByteStructure.SubByte(offset, ReservedLength);
+                this.reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ReservedLength);
             }
             catch (Exception Ex)
             {
                 // The object may be left partly updated at this point. Callers cannot tell this
                 // from a successful parse.
-                TPlusOneLogging.WriteLog(GeneralEvents.Reference, null, "MarketDepthResponse.ByteToStruct : " + Ex.Message + " " + Ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(null, "MarketDepthResponse.ByteToStruct : " + Ex.Message + " " + Ex.StackTrace);
             }
            
         }
@@ -891,7 +890,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // The length shown comes from the DataLength member rather than directly from the
                 // dataLength field used during conversion.
                 Str.Append("Data Length : " + DataLength);
-                Str.Append("\r\nIdentifier : " + Identifier);
+                Str.Append("\r\nIdentifier : " + TransCode);
                 Str.Append("\r\nMdExchangeCode : " + ExchangeCode);
                 Str.Append("\r\nMdExchange : " + Exchange);
                 Str.Append("\r\nMdLastTrdTime : " + LastTrdTime);
@@ -1037,7 +1036,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception Ex)
             {
-                TPlusOneLogging.WriteLog(GeneralEvents.Reference, null, "MarketDepthResponse.ToString : " + Ex.Message + " " + Ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(null, "MarketDepthResponse.ToString : " + Ex.Message + " " + Ex.StackTrace);
             }
             return null;
         }
@@ -1051,7 +1050,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder Str = new StringBuilder();
             Str.Append("Data Length : " + DataLength);
-            Str.Append("\r\nIdentifier : " + Identifier);
+            Str.Append("\r\nIdentifier : " + TransCode);
             Str.Append("\r\nMdExchange : " + Exchange);
             Str.Append("\r\nMdScripCode : " + ScripCode);
             Str.Append("\r\n");

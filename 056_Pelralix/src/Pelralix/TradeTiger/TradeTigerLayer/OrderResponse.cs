@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 // The request id is held as exactly RequestIdLength bytes so that it fills its
                 // slot in the byte layout.
-                m_RequestId = value.ToString().Take(RequestIdLength);
+                m_RequestId = APIConstants.GetPreciseArrayForString(value.ToString(), RequestIdLength);
             }
         }
         public short RequestIdLength
@@ -69,7 +69,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 // Stored at ExchangeNameLength bytes because StructToByte copies exactly that
                 // many.
-                m_ExchangeName = value.Take(ExchangeNameLength);
+                m_ExchangeName = APIConstants.GetPreciseArrayForString(value, ExchangeNameLength);
             }
         }
         public short CountLength
@@ -148,14 +148,14 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 int i = 0;
                 // The total length is the sum of all the field widths. It is cast to short, so a
                 // large item block can overflow the length field.
-                dataLength = (short)(dataLengthLength + TransCodeLength + RequestIdLength + ExchangeNameLength + CountLength +
+                dataLength = (short)(DataLengthsLength + sizeof(short) + RequestIdLength + ExchangeNameLength + CountLength +
                     BulkOrderConfirmLength + ReservedLength);
                 ExchangeStruct = new byte[dataLength];
-                Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, i, dataLengthLength);
-                i = i + dataLengthLength;
+                Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, i, DataLengthsLength);
+                i = i + DataLengthsLength;
 
-                Buffer.BlockCopy(BitConverter.GetBytes(TransCode), 0, ExchangeStruct, i, TransCodeLength);
-                i = i + TransCodeLength;
+                Buffer.BlockCopy(BitConverter.GetBytes(TransCode), 0, ExchangeStruct, i, sizeof(short));
+                i = i + sizeof(short);
                 // A field left unset is written as zero bytes, but its width is still skipped so
                 // that later fields stay at their fixed offsets.
                 if (m_RequestId != null)
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 // Any failure while building the bytes is logged, and null is returned instead of
                 // throwing, so callers must check for null.
-                Log.WriteToLocalLogFile(Log.OrderFiltering, objException.ToString());
+                Global.GeneralEvents.Reference.RaiseOnLogger(null, objException.ToString());
                 return null;
             }
         }
@@ -205,17 +205,17 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override void ByteToStruct(byte[] ByteStructure)
         {
             int iStructTraceValue = 0;
-            // The length is read here as a four-byte int, but only dataLengthLength bytes are then
+            // The length is read here as a four-byte int, but only DataLengthsLength bytes are then
             // skipped.
             dataLength = BitConverter.ToInt32(ByteStructure, iStructTraceValue);//Length of Block
-            iStructTraceValue += dataLengthLength;
+            iStructTraceValue += DataLengthsLength;
             TransCode = BitConverter.ToInt16(ByteStructure, iStructTraceValue);//TransCode ResponseCode of Block
-            iStructTraceValue += TransCodeLength;
-            m_RequestId = ByteStructure.Skip(iStructTraceValue, RequestIdLength);//Request Id
+            iStructTraceValue += sizeof(short);
+            m_RequestId = APIConstants.GetByteArrayFromStructure(ByteStructure, iStructTraceValue, RequestIdLength);//Request Id
             iStructTraceValue += RequestIdLength;
-            m_ExchangeName = ByteStructure.Skip(iStructTraceValue, ExchangeNameLength);//Exchange Name
+            m_ExchangeName = APIConstants.GetByteArrayFromStructure(ByteStructure, iStructTraceValue, ExchangeNameLength);//Exchange Name
             iStructTraceValue += ExchangeNameLength;
-            count = ByteStructure.Skip(iStructTraceValue, CountLength);//Count
+            count = APIConstants.GetByteArrayFromStructure(ByteStructure, iStructTraceValue, CountLength);//Count
             iStructTraceValue += CountLength;
 
             // This reads the size of one item from the first four bytes of the item area, without
@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             iStructTraceValue += BulkOrderConfirmLength;
 
             // Add Reserved Length at the end
-            reserved = ByteStructure.Skip(iStructTraceValue, ReservedLength);//Extra reserved Bytes  at end of Message
+            reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, iStructTraceValue, ReservedLength);//Extra reserved Bytes  at end of Message
         }
         //Member function to display structure
         public override string ToString()

@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string LoginId
         {
             get { return Encoding.ASCII.GetString(m_LoginId).TrimEnd(new[] { '\0' }); }
-            set { m_LoginId = value.Take(LoginIdLength); }
+            set { m_LoginId = APIConstants.GetPreciseArrayForString(value, LoginIdLength); }
         }
         public short CustomerIdLength
         {
@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string CustomerId
         {
             get { return Encoding.ASCII.GetString(m_CustomerId).TrimEnd(new[] { '\0' });}
-            set {m_CustomerId = value.Take(CustomerIdLength);}
+            set {m_CustomerId = APIConstants.GetPreciseArrayForString(value, CustomerIdLength);}
         }
         public short ScripCodeLength
         {
@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string ScripCode
         {
             get  { return Encoding.ASCII.GetString(m_ScripCode).TrimEnd(new[] { '\0' }); }
-            set   {m_ScripCode = value.Take(ScripCodeLength);}
+            set   {m_ScripCode = APIConstants.GetPreciseArrayForString(value, ScripCodeLength);}
         }
         public short DateTimeLength
         {
@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get {return Encoding.ASCII.GetString(m_Date).TrimEnd(new[] { '\0' });  }
             // Stored at DateTimeLength bytes. Longer text is cut off to fit the 20-byte slot.
-            set {m_Date = value.Take(DateTimeLength);}
+            set {m_Date = APIConstants.GetPreciseArrayForString(value, DateTimeLength);}
         }
         public short OrderIDLength
         {
@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string OrderID
         {
             get  {return Encoding.ASCII.GetString(m_OrderID).TrimEnd(new[] { '\0' });}
-            set {m_OrderID = value.Take(OrderIDLength);}
+            set {m_OrderID = APIConstants.GetPreciseArrayForString(value, OrderIDLength);}
         }
         #endregion
         //Set Basic Parameters which are need at when there will created a object of the class
@@ -108,14 +108,14 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 i = 0;
                 // The fixed part is 10 + 25 + 10 + 20 + 10 = 75 bytes, added to the header and
                 // reserved lengths.
-                dataLength = (short)(dataLengthLength + TransCodeLength + LoginIdLength + CustomerIdLength + ScripCodeLength + DateTimeLength + OrderIDLength + ReservedLength);//Calculate length of Structure
+                dataLength = (short)(DataLengthsLength + sizeof(short) + LoginIdLength + CustomerIdLength + ScripCodeLength + DateTimeLength + OrderIDLength + ReservedLength);//Calculate length of Structure
                 ExchangeStruct = new byte[dataLength];//Create Byte Array of length of Ex;
                 //Preparation of structure     
-                Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, i, dataLengthLength);
-                i = i + dataLengthLength;
+                Buffer.BlockCopy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, i, DataLengthsLength);
+                i = i + DataLengthsLength;
 
-                Buffer.BlockCopy(BitConverter.GetBytes(TransCode), 0, ExchangeStruct, i, TransCodeLength);
-                i = i + TransCodeLength;
+                Buffer.BlockCopy(BitConverter.GetBytes(TransCode), 0, ExchangeStruct, i, sizeof(short));
+                i = i + sizeof(short);
                 //Buffer.BlockCopy to copy any type of byte(Array) to another byte Array
                 Buffer.BlockCopy(m_LoginId, 0, ExchangeStruct, i, LoginIdLength);
                 i = i + LoginIdLength;
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             catch (Exception objException)
             {
                 // Errors are logged and null is returned in place of a partial buffer.
-                Log.WriteToLocalLogFile(Log.OrderFiltering, objException.ToString());
+                Global.GeneralEvents.Reference.RaiseOnLogger(null, objException.ToString());
                 return null;
             }
         }
@@ -158,36 +158,36 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // The length is read here as a two-byte short, to match how StructToByte writes
                 // it.
                 dataLength = (BitConverter.ToInt16(ByteStructure, iStructTraceValue));
-                iStructTraceValue += dataLengthLength;
+                iStructTraceValue += DataLengthsLength;
 
                 TransCode = BitConverter.ToInt16(ByteStructure, iStructTraceValue);
-                iStructTraceValue += TransCodeLength;
+                iStructTraceValue += sizeof(short);
 
-                m_LoginId = ByteStructure.Skip(iStructTraceValue, LoginIdLength);
+                m_LoginId = APIConstants.GetByteArrayFromStructure(ByteStructure, iStructTraceValue, LoginIdLength);
                 iStructTraceValue += LoginIdLength;
 
-                m_CustomerId = ByteStructure.Skip(iStructTraceValue, CustomerIdLength);
+                m_CustomerId = APIConstants.GetByteArrayFromStructure(ByteStructure, iStructTraceValue, CustomerIdLength);
                 iStructTraceValue += CustomerIdLength;
 
                 // The date is read before the scrip code, mirroring the order in which
                 // StructToByte writes them.
-                m_Date = ByteStructure.Skip(iStructTraceValue, DateTimeLength);
+                m_Date = APIConstants.GetByteArrayFromStructure(ByteStructure, iStructTraceValue, DateTimeLength);
                 iStructTraceValue += DateTimeLength;
 
-                m_ScripCode = ByteStructure.Skip(iStructTraceValue, ScripCodeLength);
+                m_ScripCode = APIConstants.GetByteArrayFromStructure(ByteStructure, iStructTraceValue, ScripCodeLength);
                 iStructTraceValue += ScripCodeLength;
 
-                m_OrderID = ByteStructure.Skip(iStructTraceValue, OrderIDLength);
+                m_OrderID = APIConstants.GetByteArrayFromStructure(ByteStructure, iStructTraceValue, OrderIDLength);
                 iStructTraceValue += OrderIDLength;
 
-                reserved = ByteStructure.Skip(iStructTraceValue, ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, iStructTraceValue, ReservedLength);
                 iStructTraceValue += ReservedLength;
             }
             catch (Exception objException)
             {
                 // A parse failure is only logged, so the object can be left with some fields
                 // unset. Reading those properties would then throw.
-                Log.WriteToLocalLogFile(Log.OrderFiltering, objException.ToString());
+                Global.GeneralEvents.Reference.RaiseOnLogger(null, objException.ToString());
             }
         }
         //Member function to display structure
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             StringBuilder aStrOrderInfo = new StringBuilder();
             // Only the id and the trans code are filled in. The remaining labels are written
             // without values.
-            aStrOrderInfo.Append("{Id=[" + SIndex);
+            aStrOrderInfo.Append("{Id=[" + LoginId);
             aStrOrderInfo.Append("],TransCode=[" + TransCode);
             aStrOrderInfo.Append("],ExchangeName=[");
             aStrOrderInfo.Append("],CustomerId=[");

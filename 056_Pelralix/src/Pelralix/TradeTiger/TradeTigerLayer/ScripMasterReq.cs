@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string Exchange
         {
             get { return Encoding.ASCII.GetString(exchange).TrimEnd(new char[1]); }
-            set { exchange = MarshalUtils.GetBytes(value, ExchangeLength); }
+            set { exchange = APIConstants.GetPreciseArrayForString(value, ExchangeLength); }
         }
 
         public short ExchangeLength
@@ -47,18 +47,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 int numBytes = 0;
                 // For example, with a 2-byte prefix and no reserved block this is 2 + 2 + 2 = 6.
-                int lenth = this.DataLengthSize + 2 + this.ExchangeLength + this.ReservedLength;
+                int lenth = this.DataLengthsLength + 2 + this.ExchangeLength + this.ReservedLength;
 
-                this.dataLength = BaseFixOrder.GetSize(lenth.ToString());
+                this.dataLength = lenth;
 
                 // Unlike MarketDepthRequest, the buffer and the written prefix both use the raw
                 // sum. The GetSize result is only stored in dataLength.
                 this.ExchangeStruct = new byte[lenth];
 
-                Buffer.BlockCopy(DataConversion.Int(lenth), 0, this.ExchangeStruct, numBytes, this.DataLengthSize);
-                numBytes += this.DataLengthSize;
+                Buffer.BlockCopy(BitConverter.GetBytes(lenth), 0, this.ExchangeStruct, numBytes, this.DataLengthsLength);
+                numBytes += this.DataLengthsLength;
 
-                Buffer.BlockCopy(DataConversion.UInt16(this.Command), 0, this.ExchangeStruct, numBytes, 2);
+                Buffer.BlockCopy(BitConverter.GetBytes(this.TransCode), 0, this.ExchangeStruct, numBytes, 2);
                 numBytes += 2;
 
                 // Exchange is required here. If it is unset, the copy throws, the error is logged
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             catch (Exception ex)
             {
-                GeneralEvents.Reference.SendLogs(null, "ExceptionMessage:" + ex.Message + " " + ExceptionHandler.CreateExceptionSummary(ex));
+                GeneralEvents.Reference.RaiseOnLogger(null, "ExceptionMessage:" + ex.Message + " " + ex.ToString());
             }
             return null;
         }
@@ -88,20 +88,20 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 // Read as Int16. This assumes the prefix is 2 bytes.
                 this.dataLength = BitConverter.ToInt16(ByteStructure, numBytes);
-                numBytes += this.DataLengthSize;
+                numBytes += this.DataLengthsLength;
 
-                this.Command = BitConverter.ToUInt16(ByteStructure, numBytes);
+                this.TransCode = BitConverter.ToInt16(ByteStructure, numBytes);
                 numBytes += 2;
 
-                this.exchange = DataConversion.ToByte(ByteStructure, numBytes, this.ExchangeLength);
+                this.exchange = APIConstants.GetByteArrayFromStructure(ByteStructure, numBytes, this.ExchangeLength);
                 numBytes += this.ExchangeLength;
 
                 // Whatever follows the exchange is taken as reserved, with ReservedLength bytes.
-                this.reserved = DataConversion.ToByte(ByteStructure, numBytes, this.ReservedLength);
+                this.reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, numBytes, this.ReservedLength);
             }
             catch (Exception ex)
             {
-                GeneralEvents.Instance.SendLogs(ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(null, ex.ToString());
             }
         }
 
@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             StringBuilder Out = new StringBuilder();
 
             Out.Append("DataLength".PadRight(Constant.PRINT_PADDING) + ": " + this.DataLength.ToString());
-            Out.Append("Command".PadRight(Constant.PRINT_PADDING) + ": " + this.Command.ToString());
+            Out.Append("Command".PadRight(Constant.PRINT_PADDING) + ": " + this.TransCode.ToString());
             Out.Append("Exchange".PadRight(Constant.PRINT_PADDING) + ": " + this.Exchange);
 
             Out.Append("\n");
@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             StringBuilder Out = new StringBuilder();
 
             Out.Append("DataLength".PadRight(Constant.PRINT_PADDING) + ": " + this.DataLength.ToString());
-            Out.Append("Command".PadRight(Constant.PRINT_PADDING) + ": " + this.Command.ToString());
+            Out.Append("Command".PadRight(Constant.PRINT_PADDING) + ": " + this.TransCode.ToString());
             Out.Append("Exchange".PadRight(Constant.PRINT_PADDING) + ": " + this.Exchange);
 
             Out.Append("\n");

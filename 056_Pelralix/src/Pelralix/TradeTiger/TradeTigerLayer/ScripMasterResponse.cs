@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public string ExchangeName
         {
             get { return Encoding.ASCII.GetString(exchangeName).TrimEnd(new char[1]); }
-            set { this.exchangeName = MarshalUtils.GetBytes(value, this.ExchangeNameLength); }
+            set { this.exchangeName = APIConstants.GetPreciseArrayForString(value, this.ExchangeNameLength); }
         }
 
         /// <summary>
@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 catch (Exception ex)
                 {
-                    GeneralEvents.Reference.SendLogs(null, "ExceptionMessage:" + ex.Message + " " + ExceptionHandler.CreateExceptionSummary(ex));
+                    GeneralEvents.Reference.RaiseOnLogger(null, "ExceptionMessage:" + ex.Message + " " + ex.ToString());
                 }
                 return null;
             }
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         // boundaries only from the size stored in the first record.
                         for (int i = 0; i < value.Length; ++i)
                         {
-                            byte[] dataArray = BaseStructure.StructToBytes(value[i]);
+                            byte[] dataArray = value[i].StructToByte();
                             memoryStream.Write(dataArray, 0, dataArray.Length);
                         }
 
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 catch (Exception ex)
                 {
-                    GeneralEvents.Reference.SendLogs(null, "ExceptionMessage:" + ex.Message + " " + ExceptionHandler.CreateExceptionSummary(ex));
+                    GeneralEvents.Reference.RaiseOnLogger(null, "ExceptionMessage:" + ex.Message + " " + ex.ToString());
                 }
             }
         }
@@ -196,16 +196,16 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             try
             {
                 int numBytes = 0;
-                int lenth = this.DataLengthSize + 2 + this.ExchangeNameLength + this.ScripMasterLength + this.ReservedLength;
+                int lenth = this.DataLengthsLength + 2 + this.ExchangeNameLength + this.ScripMasterLength + this.ReservedLength;
 
-                this.dataLength = BaseFixOrder.GetSize(lenth.ToString());
+                this.dataLength = lenth;
 
                 this.ExchangeStruct = new byte[lenth];
 
-                Buffer.BlockCopy(DataConversion.Int(lenth), 0, this.ExchangeStruct, numBytes, this.DataLengthSize);
-                numBytes += this.DataLengthSize;
+                Buffer.BlockCopy(BitConverter.GetBytes(lenth), 0, this.ExchangeStruct, numBytes, this.DataLengthsLength);
+                numBytes += this.DataLengthsLength;
 
-                Buffer.BlockCopy(DataConversion.UInt16(this.Command), 0, this.ExchangeStruct, numBytes, 2);
+                Buffer.BlockCopy(BitConverter.GetBytes(this.TransCode), 0, this.ExchangeStruct, numBytes, 2);
                 numBytes += 2;
 
                 Buffer.BlockCopy(exchangeName, 0, this.ExchangeStruct, numBytes, this.ExchangeNameLength);
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             catch (Exception ex)
             {
-                GeneralEvents.Reference.SendLogs(null, "ExceptionMessage:" + ex.Message + " " + ExceptionHandler.CreateExceptionSummary(ex));
+                GeneralEvents.Reference.RaiseOnLogger(null, "ExceptionMessage:" + ex.Message + " " + ex.ToString());
             }
             return null;
         }
@@ -238,26 +238,26 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 int numBytes = 0;
 
                 this.dataLength = BitConverter.ToInt16(ByteStructure, numBytes);
-                numBytes += this.DataLengthSize;
+                numBytes += this.DataLengthsLength;
 
-                this.Command = BitConverter.ToUInt16(ByteStructure, numBytes);
+                this.TransCode = BitConverter.ToInt16(ByteStructure, numBytes);
                 numBytes += 2;
 
-                this.exchangeName = DataConversion.ToByte(ByteStructure, numBytes, this.ExchangeNameLength);
+                this.exchangeName = APIConstants.GetByteArrayFromStructure(ByteStructure, numBytes, this.ExchangeNameLength);
                 numBytes += this.ExchangeNameLength;
 
                 // The payload is everything between the header and the trailing reserved block, so
                 // the reserved block must sit at the very end of the input.
-                this.selialisedScripArray = DataConversion.ToByte(ByteStructure, numBytes, ByteStructure.Length - numBytes - this.ReservedLength);
+                this.selialisedScripArray = APIConstants.GetByteArrayFromStructure(ByteStructure, numBytes, ByteStructure.Length - numBytes - this.ReservedLength);
                 // Advances by the length just read, so reserved begins right where the payload
                 // ends.
                 numBytes += this.ScripMasterLength;
 
-                this.reserved = DataConversion.ToByte(ByteStructure, numBytes, this.ReservedLength);
+                this.reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, numBytes, this.ReservedLength);
             }
             catch (Exception ex)
             {
-                GeneralEvents.Instance.SendLogs(ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(null, ex.ToString());
             }
         }
 
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             StringBuilder Out = new StringBuilder();
 
             Out.Append("DataLength".PadRight(Constant.PRINT_PADDING) + ": " + this.DataLength.ToString());
-            Out.Append("Command".PadRight(Constant.PRINT_PADDING) + ": " + this.Command.ToString());
+            Out.Append("Command".PadRight(Constant.PRINT_PADDING) + ": " + this.TransCode.ToString());
             Out.Append("ExchangeName".PadRight(Constant.PRINT_PADDING) + ": " + this.ExchangeName);
             Out.Append("ScripMasterLength".PadRight(Constant.PRINT_PADDING) + ": " + this.ScripMasterLength.ToString());
             Out.Append("\n");
@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             StringBuilder Out = new StringBuilder();
 
             Out.Append("DataLength".PadRight(Constant.PRINT_PADDING) + ": " + this.DataLength.ToString());
-            Out.Append("Command".PadRight(Constant.PRINT_PADDING) + ": " + this.Command.ToString());
+            Out.Append("Command".PadRight(Constant.PRINT_PADDING) + ": " + this.TransCode.ToString());
             Out.Append("ExchangeName".PadRight(Constant.PRINT_PADDING) + ": " + this.ExchangeName);
             // Calling the getter here parses every record, and it is called again below. A bad
             // payload can make the getter return null, and reading Length then throws.

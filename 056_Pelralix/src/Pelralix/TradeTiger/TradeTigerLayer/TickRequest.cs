@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.TradeTigerLayer
@@ -53,7 +52,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         Array.Copy(scripList, i * Constants.TT_SCRIP_LEN, newScripArray, 0, Constants.TT_SCRIP_LEN);
                         // Slots are padded with NUL bytes, which are trimmed so a short code comes
                         // back without padding.
-                        data[i] = ResponseStructHelper.ByteArrayToNullTerminatedString(Encoding.ASCII, newScripArray).Trim(new Char[] { '\0' });
+                        data[i] = Encoding.ASCII.GetString(newScripArray).Trim(new Char[] { '\0' });
                     }
                     return data; 
                 }
@@ -71,7 +70,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     // Each code is written into its own TT_SCRIP_LEN slot at offset i *
                     // TT_SCRIP_LEN, so the order of the input array is kept.
-                    Array.Copy(ResponseStructHelper.StringToNullTerminatedByteArray(value[i], Constants.TT_SCRIP_LEN), 0, scripList, i * Constants.TT_SCRIP_LEN,Constants.TT_SCRIP_LEN);
+                    Array.Copy(APIConstants.GetPreciseArrayForString(value[i], Constants.TT_SCRIP_LEN), 0, scripList, i * Constants.TT_SCRIP_LEN,Constants.TT_SCRIP_LEN);
                 }
 
             }
@@ -95,13 +94,13 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // the 2-byte count, every fixed-width scrip slot and the reserved block.
                 // Dereferences scripList, so it throws when no scrips are set and the catch
                 // returns null.
-                this.dataLength = this.DataLengthLength + 2 + this.CountLength + this.scripList.Length + this.ReservedLength;
+                this.dataLength = this.DataLengthsLength + 2 + this.CountLength + this.scripList.Length + this.ReservedLength;
                 this.ExchangeStruct = new byte[this.dataLength];
 
-                Array.Copy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, pos, this.DataLengthLength);
-                pos += DataLengthLength;
+                Array.Copy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, pos, this.DataLengthsLength);
+                pos += DataLengthsLength;
 
-                Array.Copy(BitConverter.GetBytes(this.StructCode), 0, ExchangeStruct, pos, 2);
+                Array.Copy(BitConverter.GetBytes(this.TransCode), 0, ExchangeStruct, pos, 2);
                 pos += 2;
 
                 // A null count leaves two zero bytes in place but still advances the position,
@@ -139,24 +138,24 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // Fields are read in the same order and widths that StructToByte writes them,
                 // using BitConverter's native byte order on both sides.
                 this.dataLength = BitConverter.ToInt32(ByteStructure, pos);
-                pos += DataLengthLength;
+                pos += DataLengthsLength;
 
-                this.StructCode = BitConverter.ToInt16(ByteStructure, pos);
+                this.TransCode = BitConverter.ToInt16(ByteStructure, pos);
                  pos += 2;
 
-                count = ResponseStructHelper.SubArray(ByteStructure, pos, this.CountLength);
+                count = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, this.CountLength);
                 pos += CountLength;
 
                 // The scrip block spans whatever lies between the count and the reserved tail, as
                 // sized by the length field read from the data, not by the array length or Count.
-                scripList = ResponseStructHelper.SubArray(ByteStructure, pos, this.dataLength - pos - this.ReservedLength);
+                scripList = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, this.dataLength - pos - this.ReservedLength);
                 pos += scripList.Length;
 
-                reserved = ResponseStructHelper.SubArray(ByteStructure, pos, this.ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, pos, this.ReservedLength);
             }
             catch (Exception e)
             {
-                TTLogger.GetLogger().Log(e.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(null, e.ToString());
             }
         }
 
@@ -165,7 +164,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder sb = new System.Text.StringBuilder();
             sb.Append(" [DataLength] : " + this.dataLength)
-                .Append(" [StructCode] : " + this.StructCode)
+                .Append(" [TransCode] : " + this.TransCode)
                 .Append(" [ScripList] : ");
 
             if (scripList != null)
@@ -199,7 +198,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             StringBuilder sb = new StringBuilder();
             sb.Append(" [DataLength] : " + dataLength)
-                .Append(" [StructCode] : " + StructCode)
+                .Append(" [TransCode] : " + TransCode)
                 .Append(" [Count] : ");
 
                 if(count!=null)
