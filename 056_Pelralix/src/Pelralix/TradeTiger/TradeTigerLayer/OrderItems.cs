@@ -97,11 +97,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 // OrderCount is kept as its 2-byte encoded form. The getter decodes it on every
                 // read.
-                return DataConversion.ToShort(orderCount, 0);
+                return BitConverter.ToInt16(orderCount, 0);
             }
             set
             {
-                orderCount = DataConversion.ToBytes(value);
+                orderCount = BitConverter.GetBytes(value);
             }
         }
 
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 // The value is written into a fixed ExchangeLength-byte field. The width must be
                 // set beforehand, which the constructors do.
-                exchange = DataConversion.ToBytes(value.ToString(), ExchangeLength);
+                exchange = APIConstants.GetPreciseArrayForString(value.ToString(), ExchangeLength);
             }
         }
 
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                orderType1 = DataConversion.ToBytes(value.ToString(), OrderType1Length);
+                orderType1 = APIConstants.GetPreciseArrayForString(value.ToString(), OrderType1Length);
             }
         }
 
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // Each serialized OrderItem begins with its own total length, written first by
                 // OrderItem.StructToByte. The first record's length is therefore used as the
                 // stride for all of them. An empty or zero-led buffer yields no items.
-                int len = DataConversion.ToInt(bulkOrderItems, 0);
+                int len = BitConverter.ToInt32(bulkOrderItems, 0);
                 if (len <= 0)
                     return new OrderItem[0];
                 // Integer division drops any trailing partial record. For example, 700 bytes with
@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // removed or resized must change both this sum and the offset sequence. For
                 // example, with 2 records of 250 bytes the body adds 2 + 10 + 10 + 500 to the
                 // length prefix, reference, request id and reserved sizes.
-                dataLength = DataLength // size of the data length.
+                dataLength = DataLengthsLength // size of the data length.
                                 + 2 //  size of the message header.
                                 + RequestIdLength
                                 + OrderCountLength
@@ -269,11 +269,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
 
                 // serialize the MessageHeader.DataLength attribute to the serialized byte array.
-                Array.Copy(DataConversion.ToBytes(dataLength), 0, ExchangeStruct, offset, DataLength);
-                offset += DataLength;
+                Array.Copy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, offset, DataLengthsLength);
+                offset += DataLengthsLength;
 
                 // serialize the Order Request related values in the MessageHeader..
-                Array.Copy(DataConversion.ToBytes(MessageHeader.Reference), 0, ExchangeStruct, offset, 2);
+                Array.Copy(BitConverter.GetBytes(TransCode), 0, ExchangeStruct, offset, 2);
                 offset += 2;
 
                 // A null field leaves its slot as zero bytes, but the offset still advances, so
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                GeneralEvents.WriteErrorEvent(GeneralEvents.Reference, null, GeneralMessages.Get(9731) + ex.Message + " - " + ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(null, Strings.Get(9731) + ex.Message + " - " + ex.StackTrace);
                 return null;
             }
 
@@ -343,31 +343,31 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 int offset = 0;
 
                 // MessageHeader.DataLength
-                dataLength = DataConversion.ToInt(ByteStructure, offset);
-                offset += DataLength;
+                dataLength = BitConverter.ToInt32(ByteStructure, offset);
+                offset += DataLengthsLength;
 
                 // reference
-                MessageHeader.Reference = DataConversion.ToShort(ByteStructure, offset);
+                TransCode = BitConverter.ToInt16(ByteStructure, offset);
                 offset += 2;
 
                 // RequestId
-                requestId = DataConversion.ToBytes(ByteStructure, offset, RequestIdLength);
+                requestId = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, RequestIdLength);
                 offset += RequestIdLength;
 
                 // OrderCount
-                orderCount = DataConversion.ToBytes(ByteStructure, offset, OrderCountLength);
+                orderCount = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, OrderCountLength);
                 offset += OrderCountLength;
 
                 // Exchange
-                exchange = DataConversion.ToBytes(ByteStructure, offset, ExchangeLength);
+                exchange = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ExchangeLength);
                 offset += ExchangeLength;
 
                 // OrderType1
-                orderType1 = DataConversion.ToBytes(ByteStructure, offset, OrderType1Length);
+                orderType1 = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, OrderType1Length);
                 offset += OrderType1Length;
 
                 // BulkOrderItems
-                int itemSize = DataConversion.ToInt(ByteStructure, offset);
+                int itemSize = BitConverter.ToInt32(ByteStructure, offset);
                 // OrderCount comes from the header just read, and itemSize is the leading length
                 // of the first record, so every record is taken to be the same size. A negative
                 // count, a non-positive size with records present, or records running past the
@@ -386,12 +386,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 offset += (BulkOrderItemsLength * 1);
 
                 // Reserved
-                reserved = DataConversion.ToBytes(ByteStructure, offset, ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ReservedLength);
             }
             catch (Exception err)
             {
-                GeneralEvents.WriteErrorEvent(GeneralEvents.Reference, this, err.ToString());
-                MessageBox.Show(GeneralMessages.Get(10031), err.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, err.ToString());
+                MessageBox.Show(Strings.Get(10031), err.ToString());
             }
         }
 
@@ -404,17 +404,17 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             StringBuilder sbInfo = new StringBuilder();
             // Only the header summary is produced here: length, reference, exchange, count and
             // request id. OrderType1 and the items are left out.
-            sbInfo.Append(GeneralMessages.Get(95)).Append(dataLength).Append(GeneralMessages.Get(122)).Append(MessageHeader.Reference).Append(GeneralMessages.Get(149));
+            sbInfo.Append(Strings.Get(95)).Append(dataLength).Append(Strings.Get(122)).Append(TransCode).Append(Strings.Get(149));
             if (exchange != null)
             {
                 sbInfo.Append(Exchange);
             }
-            sbInfo.Append(GeneralMessages.Get(174));
+            sbInfo.Append(Strings.Get(174));
             if (orderCount != null)
             {
                 sbInfo.Append(OrderCount);
             }
-            sbInfo.Append(GeneralMessages.Get(193));
+            sbInfo.Append(Strings.Get(193));
             if (requestId != null)
             {
                 sbInfo.Append(RequestId);
@@ -430,32 +430,32 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override string ToString()
         {
             StringBuilder sbInfo = new StringBuilder();
-            sbInfo.Append(GeneralMessages.Get(222));
+            sbInfo.Append(Strings.Get(222));
             sbInfo.Append(dataLength);
             sbInfo.Append(")");
-            sbInfo.Append(GeneralMessages.Get(254));
-            sbInfo.Append(MessageHeader.Reference);
-            sbInfo.Append(GeneralMessages.Get(193));
+            sbInfo.Append(Strings.Get(254));
+            sbInfo.Append(TransCode);
+            sbInfo.Append(Strings.Get(193));
             if (requestId != null)
             {
                 sbInfo.Append(RequestId);
             }
-            sbInfo.Append(GeneralMessages.Get(279));
+            sbInfo.Append(Strings.Get(279));
             if (orderCount != null)
             {
                 sbInfo.Append(OrderCount);
             }
-            sbInfo.Append(GeneralMessages.Get(149));
+            sbInfo.Append(Strings.Get(149));
             if (exchange != null)
             {
                 sbInfo.Append(Exchange);
             }
-            sbInfo.Append(GeneralMessages.Get(310));
+            sbInfo.Append(Strings.Get(310));
             if (orderType1 != null)
             {
                 sbInfo.Append(OrderType1);
             }
-            sbInfo.Append(GeneralMessages.Get(339));
+            sbInfo.Append(Strings.Get(339));
             if (bulkOrderItems != null)
             {
                 // The OrderItems getter is called on each pass, so every call re-parses all
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
 
             }
-            sbInfo.Append(GeneralMessages.Get(373));
+            sbInfo.Append(Strings.Get(373));
             if (reserved != null)
             {
                 sbInfo.Append(Reserved);
@@ -647,7 +647,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             // dataLength is precomputed here, so StructToByte can allocate the record without
             // summing. It is also the leading length that OrderRequest uses as the record stride.
-            dataLength = DataLength + OrderIDLength + CustomerIDLength + S2KIDLength + ScripTokenLength + BuySellLength
+            dataLength = DataLengthsLength + OrderIDLength + CustomerIDLength + S2KIDLength + ScripTokenLength + BuySellLength
                          + OrderQtyLength + OrderPriceLength + TriggerPriceLength + DisclosedQtyLength + ExecutedQtyLength + RMSCodeLength
                          + ExecutedPriceLength + AfterHourLength + GTDFlagLength + GTDLength + SubProductIDLength + ReservedLength;
         }
@@ -680,7 +680,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                orderID = DataConversion.ToBytes(value.ToString(), OrderIDLength);
+                orderID = APIConstants.GetPreciseArrayForString(value.ToString(), OrderIDLength);
             }
         }
 
@@ -705,7 +705,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                customerID = DataConversion.ToBytes(value.ToString(), CustomerIDLength);
+                customerID = APIConstants.GetPreciseArrayForString(value.ToString(), CustomerIDLength);
             }
         }
 
@@ -730,7 +730,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                s2KID = DataConversion.ToBytes(value.ToString(), S2KIDLength);
+                s2KID = APIConstants.GetPreciseArrayForString(value.ToString(), S2KIDLength);
             }
         }
 
@@ -755,7 +755,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                scripToken = DataConversion.ToBytes(value.ToString(), ScripTokenLength);
+                scripToken = APIConstants.GetPreciseArrayForString(value.ToString(), ScripTokenLength);
             }
         }
 
@@ -780,7 +780,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                buySell = DataConversion.ToBytes(value.ToString(), BuySellLength);
+                buySell = APIConstants.GetPreciseArrayForString(value.ToString(), BuySellLength);
             }
         }
 
@@ -803,11 +803,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 // Numeric fields are stored as 4-byte encodings, matching the 4 returned by the
                 // Length properties below.
-                return DataConversion.ToInt(orderQty, 0);
+                return BitConverter.ToInt32(orderQty, 0);
             }
             set
             {
-                orderQty = DataConversion.ToBytes(value);
+                orderQty = BitConverter.GetBytes(value);
             }
         }
 
@@ -828,11 +828,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return DataConversion.ToInt(orderPrice, 0);
+                return BitConverter.ToInt32(orderPrice, 0);
             }
             set
             {
-                orderPrice = DataConversion.ToBytes(value);
+                orderPrice = BitConverter.GetBytes(value);
             }
         }
 
@@ -852,11 +852,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return DataConversion.ToInt(triggerPrice, 0);
+                return BitConverter.ToInt32(triggerPrice, 0);
             }
             set
             {
-                triggerPrice = DataConversion.ToBytes(value);
+                triggerPrice = BitConverter.GetBytes(value);
             }
         }
 
@@ -875,11 +875,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return DataConversion.ToInt(disclosedQty, 0);
+                return BitConverter.ToInt32(disclosedQty, 0);
             }
             set
             {
-                disclosedQty = DataConversion.ToBytes(value);
+                disclosedQty = BitConverter.GetBytes(value);
             }
         }
 
@@ -898,11 +898,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return DataConversion.ToInt(executedQty, 0);
+                return BitConverter.ToInt32(executedQty, 0);
             }
             set
             {
-                executedQty = DataConversion.ToBytes(value);
+                executedQty = BitConverter.GetBytes(value);
             }
         }
 
@@ -926,7 +926,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                rmsCode = DataConversion.ToBytes(value.ToString(), RMSCodeLength);
+                rmsCode = APIConstants.GetPreciseArrayForString(value.ToString(), RMSCodeLength);
             }
         }
 
@@ -947,11 +947,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             get
             {
-                return DataConversion.ToInt(executedPrice, 0);
+                return BitConverter.ToInt32(executedPrice, 0);
             }
             set
             {
-                executedPrice = DataConversion.ToBytes(value);
+                executedPrice = BitConverter.GetBytes(value);
             }
         }
 
@@ -975,7 +975,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                afterHour = DataConversion.ToBytes(value.ToString(), AfterHourLength);
+                afterHour = APIConstants.GetPreciseArrayForString(value.ToString(), AfterHourLength);
             }
         }
 
@@ -1000,7 +1000,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                gTDFlag = DataConversion.ToBytes(value.ToString(), GTDFlagLength);
+                gTDFlag = APIConstants.GetPreciseArrayForString(value.ToString(), GTDFlagLength);
             }
         }
 
@@ -1025,7 +1025,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                gTD = DataConversion.ToBytes(value.ToString(), GTDLength);
+                gTD = APIConstants.GetPreciseArrayForString(value.ToString(), GTDLength);
             }
         }
 
@@ -1050,7 +1050,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             set
             {
-                subProductID = DataConversion.ToBytes(value.ToString(), SubProductIDLength);
+                subProductID = APIConstants.GetPreciseArrayForString(value.ToString(), SubProductIDLength);
             }
         }
 
@@ -1079,8 +1079,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             ExchangeStruct = new byte[dataLength];
 
             // serialize the MessageHeader.DataLength attribute to the serialized byte array.
-            Array.Copy(DataConversion.ToBytes(dataLength), 0, ExchangeStruct, offset, DataLength);
-            offset += DataLength;
+            Array.Copy(BitConverter.GetBytes(dataLength), 0, ExchangeStruct, offset, DataLengthsLength);
+            offset += DataLengthsLength;
 
             // serialize the OrderID attribute to the serialized byte array.
             if (orderID != null)
@@ -1206,81 +1206,81 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 int offset = 0;
 
                 // MessageHeader.DataLength
-                dataLength = DataConversion.ToInt(ByteStructure, offset);
-                offset += DataLength;
+                dataLength = BitConverter.ToInt32(ByteStructure, offset);
+                offset += DataLengthsLength;
 
                 // OrderID
-                orderID = DataConversion.ToBytes(ByteStructure, offset, OrderIDLength);
+                orderID = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, OrderIDLength);
                 offset += OrderIDLength;
 
                 // CustomerID
-                customerID = DataConversion.ToBytes(ByteStructure, offset, CustomerIDLength);
+                customerID = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, CustomerIDLength);
                 offset += CustomerIDLength;
 
                 // S2KID
-                s2KID = DataConversion.ToBytes(ByteStructure, offset, S2KIDLength);
+                s2KID = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, S2KIDLength);
                 offset += S2KIDLength;
 
                 // ScripToken
-                scripToken = DataConversion.ToBytes(ByteStructure, offset, ScripTokenLength);
+                scripToken = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ScripTokenLength);
                 offset += ScripTokenLength;
 
                 // BuySell
-                buySell = DataConversion.ToBytes(ByteStructure, offset, BuySellLength);
+                buySell = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, BuySellLength);
                 offset += BuySellLength;
 
                 // OrderQty
-                orderQty = DataConversion.ToBytes(ByteStructure, offset, OrderQtyLength);
+                orderQty = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, OrderQtyLength);
                 offset += OrderQtyLength;
 
                 // OrderPrice
-                orderPrice = DataConversion.ToBytes(ByteStructure, offset, OrderPriceLength);
+                orderPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, OrderPriceLength);
                 offset += OrderPriceLength;
 
                 // TriggerPrice
-                triggerPrice = DataConversion.ToBytes(ByteStructure, offset, TriggerPriceLength);
+                triggerPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, TriggerPriceLength);
                 offset += TriggerPriceLength;
 
                 // DisclosedQty
-                disclosedQty = DataConversion.ToBytes(ByteStructure, offset, DisclosedQtyLength);
+                disclosedQty = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, DisclosedQtyLength);
                 offset += DisclosedQtyLength;
 
                 // ExecutedQty
-                executedQty = DataConversion.ToBytes(ByteStructure, offset, ExecutedQtyLength);
+                executedQty = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ExecutedQtyLength);
                 offset += ExecutedQtyLength;
 
                 // RMSCode
-                rmsCode = DataConversion.ToBytes(ByteStructure, offset, RMSCodeLength);
+                rmsCode = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, RMSCodeLength);
                 offset += RMSCodeLength;
 
                 // ExecutedPrice
-                executedPrice = DataConversion.ToBytes(ByteStructure, offset, ExecutedPriceLength);
+                executedPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ExecutedPriceLength);
                 offset += ExecutedPriceLength;
                 
                 // AfterHour
-                afterHour = DataConversion.ToBytes(ByteStructure, offset, AfterHourLength);
+                afterHour = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, AfterHourLength);
                 offset += AfterHourLength;
 
                 // GTDFlag
-                gTDFlag = DataConversion.ToBytes(ByteStructure, offset, GTDFlagLength);
+                gTDFlag = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, GTDFlagLength);
                 offset += GTDFlagLength;
 
                 // GTD
-                gTD = DataConversion.ToBytes(ByteStructure, offset, GTDLength);
+                gTD = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, GTDLength);
                 offset += GTDLength;
 
                 // SubProductID
-                subProductID = DataConversion.ToBytes(ByteStructure, offset, SubProductIDLength);
+                subProductID = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, SubProductIDLength);
                 offset += SubProductIDLength;
 
                 // Reserved
-                reserved = DataConversion.ToBytes(ByteStructure, offset, ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, offset, ReservedLength);
                 offset += ReservedLength;
 
             }
             catch (Exception err)
             {
-                GeneralEvents.WriteErrorEvent(GeneralEvents.Reference, null, GeneralMessages.Get(9812) + err.Message + " - " + err.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(null, Strings.Get(9812) + err.Message + " - " + err.StackTrace);
             }
         }
 
@@ -1291,90 +1291,90 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override string ToString()
         {
             StringBuilder sbInfo = new StringBuilder();
-            sbInfo.Append(GeneralMessages.Get(95) + dataLength.ToString() + GeneralMessages.Get(485));
+            sbInfo.Append(Strings.Get(95) + dataLength.ToString() + Strings.Get(485));
 
             if (orderID != null)
             {
                 sbInfo.Append(OrderID);
             }
-            sbInfo.Append(GeneralMessages.Get(508));
+            sbInfo.Append(Strings.Get(508));
             if (customerID != null)
             {
                 sbInfo.Append(CustomerID);
             }
-            sbInfo.Append(GeneralMessages.Get(539));
+            sbInfo.Append(Strings.Get(539));
             if (s2KID != null)
             {
                 sbInfo.Append(S2KID);
             }
-            sbInfo.Append(GeneralMessages.Get(558));
+            sbInfo.Append(Strings.Get(558));
             if (scripToken != null)
             {
                 sbInfo.Append(ScripToken);
             }
-            sbInfo.Append(GeneralMessages.Get(589));
+            sbInfo.Append(Strings.Get(589));
             // Two message fragments are appended back to back here with no value between them.
-            sbInfo.Append(GeneralMessages.Get(622));
+            sbInfo.Append(Strings.Get(622));
             if (buySell != null)
             {
                 sbInfo.Append(BuySell);
             }
-            sbInfo.Append(GeneralMessages.Get(645));
+            sbInfo.Append(Strings.Get(645));
             if (orderQty != null)
             {
                 sbInfo.Append(OrderQty);
             }
-            sbInfo.Append(GeneralMessages.Get(670));
+            sbInfo.Append(Strings.Get(670));
             if (orderPrice != null)
             {
                 sbInfo.Append(OrderPrice);
             }
-            sbInfo.Append(GeneralMessages.Get(699));
+            sbInfo.Append(Strings.Get(699));
             if (triggerPrice != null)
             {
                 sbInfo.Append(TriggerPrice);
             }
-            sbInfo.Append(GeneralMessages.Get(823));
+            sbInfo.Append(Strings.Get(823));
             if (disclosedQty != null)
             {
                 sbInfo.Append(DisclosedQty);
             }
-            sbInfo.Append(GeneralMessages.Get(856));
+            sbInfo.Append(Strings.Get(856));
             if (executedQty != null)
             {
                 sbInfo.Append(ExecutedQty);
             }
-            sbInfo.Append(GeneralMessages.Get(887));
+            sbInfo.Append(Strings.Get(887));
             if (rmsCode != null)
             {
                 sbInfo.Append(RMSCode);
             }
-            sbInfo.Append(GeneralMessages.Get(910));
+            sbInfo.Append(Strings.Get(910));
             if (executedPrice != null)
             {
                 sbInfo.Append(ExecutedPrice);
             }
-            sbInfo.Append(GeneralMessages.Get(945));
+            sbInfo.Append(Strings.Get(945));
             if (afterHour != null)
             {
                 sbInfo.Append(AfterHour);
             }
-            sbInfo.Append(GeneralMessages.Get(972));
+            sbInfo.Append(Strings.Get(972));
             if (gTDFlag != null)
             {
                 sbInfo.Append(GTDFlag);
             }
-            sbInfo.Append(GeneralMessages.Get(995));
+            sbInfo.Append(Strings.Get(995));
             if (gTD != null)
             {
                 sbInfo.Append(GTD);
             }
-            sbInfo.Append(GeneralMessages.Get(1010));
+            sbInfo.Append(Strings.Get(1010));
             if (subProductID != null)
             {
                 sbInfo.Append(SubProductID);
             }
-            sbInfo.Append(GeneralMessages.Get(373));
+            sbInfo.Append(Strings.Get(373));
             if (reserved != null)
             {
                 sbInfo.Append(Reserved);
@@ -1391,35 +1391,35 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override string GetStructInfo()
         {
             StringBuilder sbInfo = new StringBuilder();
-            // MessageHeader.Reference is included here even though an OrderItem does not serialize
+            // TransCode is included here even though an OrderItem does not serialize
             // a reference field.
-            sbInfo.Append(GeneralMessages.Get(95)).Append(dataLength).Append(GeneralMessages.Get(122)).Append(MessageHeader.Reference).Append(GeneralMessages.Get(149));
-            sbInfo.Append(GeneralMessages.Get(558));
+            sbInfo.Append(Strings.Get(95)).Append(dataLength).Append(Strings.Get(122)).Append(TransCode).Append(Strings.Get(149));
+            sbInfo.Append(Strings.Get(558));
             if (scripToken != null)
             {
                 sbInfo.Append(ScripToken);
             }
-            sbInfo.Append(GeneralMessages.Get(622));
+            sbInfo.Append(Strings.Get(622));
             if (buySell != null)
             {
                 sbInfo.Append(BuySell);
             }
-            sbInfo.Append(GeneralMessages.Get(645));
+            sbInfo.Append(Strings.Get(645));
             if (orderQty != null)
             {
                 sbInfo.Append(OrderQty);
             }
-            sbInfo.Append(GeneralMessages.Get(670));
+            sbInfo.Append(Strings.Get(670));
             if (orderPrice != null)
             {
                 sbInfo.Append(OrderPrice);
             }
-            sbInfo.Append(GeneralMessages.Get(699));
+            sbInfo.Append(Strings.Get(699));
             if (triggerPrice != null)
             {
                 sbInfo.Append(TriggerPrice);
             }
-            sbInfo.Append(GeneralMessages.Get(1043));
+            sbInfo.Append(Strings.Get(1043));
             // The field labelled by message 1043 is filled from OrderPrice.
             if (orderPrice != null)
             {

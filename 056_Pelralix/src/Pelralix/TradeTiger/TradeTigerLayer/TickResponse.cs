@@ -111,11 +111,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // The bytes are decoded with Global.encoding, and trailing '\0' padding from the
             // fixed-width field is removed. A 5-byte field holding three characters plus two zero
             // bytes reads back as those three characters.
-            get { return Global.trim(Global.encoding.GetString(exchange), new char[] { '\0' }); }
+            get { return Encoding.ASCII.GetString(exchange).Trim(new char[] { '\0' }); }
             // The value is stored at ExchangeLength bytes. Changing ExchangeLength after a value
             // is set does not resize the stored bytes. StructToByte copies ExchangeLength bytes
             // from it, so a shorter array makes BlockCopy throw, and the method then returns null.
-            set { exchange = Global.StringToByte(value, ExchangeLength); }
+            set { exchange = APIConstants.GetPreciseArrayForString(value, ExchangeLength); }
         }
 
         /// <summary>
@@ -136,8 +136,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         public string ChangeIndicator
         {
-            get { return Global.trim(Global.encoding.GetString(changeIndicator), new char[] { '\0' }); }
-            set { changeIndicator = Global.StringToByte(value, ChangeIndicatorLength); }
+            get { return Encoding.ASCII.GetString(changeIndicator).Trim(new char[] { '\0' }); }
+            set { changeIndicator = APIConstants.GetPreciseArrayForString(value, ChangeIndicatorLength); }
         }
 
         public short ChangeIndicatorLength
@@ -154,8 +154,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         public string ScripCode
         {
-            get { return Global.trim(Global.encoding.GetString(scripCode), new char[] { '\0' }); }
-            set { scripCode = Global.StringToByte(value, ScripCodeLength); }
+            get { return Encoding.ASCII.GetString(scripCode).Trim(new char[] { '\0' }); }
+            set { scripCode = APIConstants.GetPreciseArrayForString(value, ScripCodeLength); }
         }
 
         public short ScripCodeLength
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // Reads 4 bytes in the machine's byte order, which is little-endian on typical .NET
             // Framework hosts. The peer must send this field in the same order.
             get { return BitConverter.ToInt32(totalTradedQty, 0); }
-            set { totalTradedQty = Global.Int_TO_BYTE(value); }
+            set { totalTradedQty = BitConverter.GetBytes(value); }
         }
       
         public short TotalTradedQtyLength
@@ -188,7 +188,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int LTPrice
         {
             get { return BitConverter.ToInt32(ltPrice, 0); }
-            set { ltPrice = Global.Int_TO_BYTE(value); }
+            set { ltPrice = BitConverter.GetBytes(value); }
         }
 
         public short LTPriceLength
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int LTQty
         {
             get { return BitConverter.ToInt32(ltQty, 0); }
-            set { ltQty = Global.Int_TO_BYTE(value); }
+            set { ltQty = BitConverter.GetBytes(value); }
         }
 
         public short LTQtyLength
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int AvgTrdPrice
         {
             get { return BitConverter.ToInt32(avgTrdPrice, 0); }
-            set { avgTrdPrice = Global.Int_TO_BYTE(value); }
+            set { avgTrdPrice = BitConverter.GetBytes(value); }
         }
 
         public short AvgTrdPriceLength
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int BidQty
         {
             get { return BitConverter.ToInt32(bidQty, 0); }
-            set { bidQty = Global.Int_TO_BYTE(value); }
+            set { bidQty = BitConverter.GetBytes(value); }
         }
 
         public short BidQtyLength
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int BidPrice
         {
             get { return BitConverter.ToInt32(bidPrice, 0); }
-            set { bidPrice = Global.Int_TO_BYTE(value); }
+            set { bidPrice = BitConverter.GetBytes(value); }
         }
 
         public short BidPriceLength
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int OfferQty
         {
             get { return BitConverter.ToInt32(offerQty, 0); }
-            set { offerQty = Global.Int_TO_BYTE(value); }
+            set { offerQty = BitConverter.GetBytes(value); }
         }
 
         public short OfferQtyLength
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int OfferPrice
         {
             get { return BitConverter.ToInt32(offerPrice, 0); }
-            set { offerPrice = Global.Int_TO_BYTE(value); }
+            set { offerPrice = BitConverter.GetBytes(value); }
         }
 
 
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int Close
         {
             get { return BitConverter.ToInt32(close, 0); }
-            set { close = Global.Int_TO_BYTE(value); }
+            set { close = BitConverter.GetBytes(value); }
         }
 
         public short CloseLength
@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int Open
         {
             get { return BitConverter.ToInt32(open, 0); }
-            set { open = Global.Int_TO_BYTE(value); }
+            set { open = BitConverter.GetBytes(value); }
         }
 
         public short OpenLength
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int High
         {
             get { return BitConverter.ToInt32(high, 0); }
-            set { high = Global.Int_TO_BYTE(value); }
+            set { high = BitConverter.GetBytes(value); }
         }
 
         public short HighLength
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int Low
         {
             get { return BitConverter.ToInt32(low, 0); }
-            set { low = Global.Int_TO_BYTE(value); }
+            set { low = BitConverter.GetBytes(value); }
         }
 
         public short LowLength
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int YearlyHigh
         {
             get { return BitConverter.ToInt32(yearlyHigh, 0); }
-            set { yearlyHigh = Global.Int_TO_BYTE(value); }
+            set { yearlyHigh = BitConverter.GetBytes(value); }
         }
 
         public short YearlyHighLength
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int YearlyLow
         {
             get { return BitConverter.ToInt32(yearlyLow, 0); }
-            set { yearlyLow = Global.Int_TO_BYTE(value); }
+            set { yearlyLow = BitConverter.GetBytes(value); }
         }
 
         public short YearlyLowLength
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int UpperCkt
         {
             get { return BitConverter.ToInt32(upperCkt, 0); }
-            set { upperCkt = Global.Int_TO_BYTE(value); }
+            set { upperCkt = BitConverter.GetBytes(value); }
         }
 
         public short UpperCktLength
@@ -345,7 +345,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int LowerCkt
         {
             get { return BitConverter.ToInt32(lowerCkt, 0); }
-            set { lowerCkt = Global.Int_TO_BYTE(value); }
+            set { lowerCkt = BitConverter.GetBytes(value); }
         }
 
         public short LowerCktLength
@@ -355,8 +355,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         public string LTDate
         {
-            get { return Global.trim(Global.encoding.GetString(ltDate), new char[] { '\0' }); }
-            set { ltDate = Global.StringToByte(value, LTDateLength); }
+            get { return Encoding.ASCII.GetString(ltDate).Trim(new char[] { '\0' }); }
+            set { ltDate = APIConstants.GetPreciseArrayForString(value, LTDateLength); }
         }
 
         public short LTDateLength
@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int PerChange
         {
             get { return BitConverter.ToInt32(perChange, 0); }
-            set { perChange = Global.Int_TO_BYTE(value); }
+            set { perChange = BitConverter.GetBytes(value); }
         }
 
         public short PerChangeLength
@@ -385,7 +385,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int TurnOver
         {
             get { return BitConverter.ToInt32(turnOver, 0); }
-            set { turnOver = Global.Int_TO_BYTE(value); }
+            set { turnOver = BitConverter.GetBytes(value); }
         }
 
         public short TurnOverLength
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int TradedQuantity
         {
             get { return BitConverter.ToInt32(tradedQuantity, 0); }
-            set { tradedQuantity = Global.Int_TO_BYTE(value); }
+            set { tradedQuantity = BitConverter.GetBytes(value); }
         }
 
         public short TradedQuantityLength
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int Difference
         {
             get { return BitConverter.ToInt32(difference, 0); }
-            set { difference = Global.Int_TO_BYTE(value); }
+            set { difference = BitConverter.GetBytes(value); }
         }
 
         public short DifferenceLength
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int CostOfCarry1
         {
             get { return BitConverter.ToInt32(costofCarry1, 0); }
-            set { costofCarry1 = Global.Int_TO_BYTE(value); }
+            set { costofCarry1 = BitConverter.GetBytes(value); }
         }
 
         public short CostOfCarry1Length
@@ -429,7 +429,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int CostOfCarry2
         {
             get { return BitConverter.ToInt32(costOfCarry2, 0); }
-            set { costOfCarry2 = Global.Int_TO_BYTE(value); }
+            set { costOfCarry2 = BitConverter.GetBytes(value); }
         }
 
         public short CostOfCarry2Length
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int SpotPrice
         {
             get { return BitConverter.ToInt32(spotPrice, 0); }
-            set { spotPrice = Global.Int_TO_BYTE(value); }
+            set { spotPrice = BitConverter.GetBytes(value); }
         }
 
         public short SpotPriceLength
@@ -454,11 +454,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
           {
             // new char[1] holds a single '\0', so this trims the same padding as the explicit '\0'
             // arrays used by the other text getters.
-            return Global.trim(Global.encoding.GetString(this.oiTime), new char[1]);
+            return Encoding.ASCII.GetString(this.oiTime).Trim(new char[1]);
           }
           set
           {
-            this.oiTime = Global.StringToByte(value, this.OITimeLength);
+            this.oiTime = APIConstants.GetPreciseArrayForString(value, this.OITimeLength);
           }
         }
 
@@ -477,7 +477,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int OI
         {
             get { return BitConverter.ToInt32(oI, 0); }
-            set { oI = Global.Int_TO_BYTE(value); }
+            set { oI = BitConverter.GetBytes(value); }
         }
 
 
@@ -489,7 +489,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int OIHigh
         {
             get { return BitConverter.ToInt32(oiHigh, 0); }
-            set { oiHigh = Global.Int_TO_BYTE(value); }
+            set { oiHigh = BitConverter.GetBytes(value); }
         }
 
         public short OIHighLength
@@ -500,7 +500,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int OILow
         {
             get { return BitConverter.ToInt32(oiLow, 0); }
-            set { oiLow = Global.Int_TO_BYTE(value); }
+            set { oiLow = BitConverter.GetBytes(value); }
         }
 
         public short OILowLength
@@ -511,7 +511,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int TotalTrades
         {
             get { return BitConverter.ToInt32(totalTrades, 0); }
-            set { totalTrades = Global.Int_TO_BYTE(value); }
+            set { totalTrades = BitConverter.GetBytes(value); }
         }
 
         public short TotalTradesLength
@@ -523,11 +523,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
           get
           {
-            return Global.trim(Global.encoding.GetString(this.tradeValueFlag), new char[1]);
+            return Encoding.ASCII.GetString(this.tradeValueFlag).Trim(new char[1]);
           }
           set
           {
-            this.tradeValueFlag = Global.StringToByte(value, this.TradeValueFlagLength);
+            this.tradeValueFlag = APIConstants.GetPreciseArrayForString(value, this.TradeValueFlagLength);
           }
         }
 
@@ -547,11 +547,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
           get
           {
-            return Global.trim(Global.encoding.GetString(this.trend), new char[1]);
+            return Encoding.ASCII.GetString(this.trend).Trim(new char[1]);
           }
           set
           {
-            this.trend = Global.StringToByte(value, this.TrendLength);
+            this.trend = APIConstants.GetPreciseArrayForString(value, this.TrendLength);
           }
         }
 
@@ -571,11 +571,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
           get
           {
-            return Global.trim(Global.encoding.GetString(this.sunFlag), new char[1]);
+            return Encoding.ASCII.GetString(this.sunFlag).Trim(new char[1]);
           }
           set
           {
-            this.sunFlag = Global.StringToByte(value, this.SunFlagLength);
+            this.sunFlag = APIConstants.GetPreciseArrayForString(value, this.SunFlagLength);
           }
         }
 
@@ -595,11 +595,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
           get
           {
-            return Global.trim(Global.encoding.GetString(this.allnoneFlag), new char[1]);
+            return Encoding.ASCII.GetString(this.allnoneFlag).Trim(new char[1]);
           }
           set
           {
-            this.allnoneFlag = Global.StringToByte(value, this.AllnoneFlagLength);
+            this.allnoneFlag = APIConstants.GetPreciseArrayForString(value, this.AllnoneFlagLength);
           }
         }
 
@@ -618,7 +618,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int Tender
         {
             get { return BitConverter.ToInt32(tender, 0); }
-            set { tender = Global.Int_TO_BYTE(value); }
+            set { tender = BitConverter.GetBytes(value); }
         }
 
         public short TenderLength
@@ -630,11 +630,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
           get
           {
-            return Global.trim(Global.encoding.GetString(this.priceQuotation), new char[1]);
+            return Encoding.ASCII.GetString(this.priceQuotation).Trim(new char[1]);
           }
           set
           {
-            this.priceQuotation = Global.StringToByte(value, this.PriceQuotationLength);
+            this.priceQuotation = APIConstants.GetPreciseArrayForString(value, this.PriceQuotationLength);
           }
         }
 
@@ -653,7 +653,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int TotalBuyQty
         {
             get { return BitConverter.ToInt32(totalBuyQty, 0); }
-            set { totalBuyQty = Global.Int_TO_BYTE(value); }
+            set { totalBuyQty = BitConverter.GetBytes(value); }
         }
 
         public short TotalBuyQtyLength
@@ -664,7 +664,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public int TotalSellQty
         {
             get { return BitConverter.ToInt32(totalSellQty, 0); }
-            set { totalSellQty = Global.Int_TO_BYTE(value); }
+            set { totalSellQty = BitConverter.GetBytes(value); }
         }
 
         public short TotalSellQtyLength
@@ -678,11 +678,11 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
           get
           {
-            return Global.trim(Global.encoding.GetString(this.segmentId), new char[1]);
+            return Encoding.ASCII.GetString(this.segmentId).Trim(new char[1]);
           }
           set
           {
-            this.segmentId = Global.StringToByte(value, this.SegmentIdLength);
+            this.segmentId = APIConstants.GetPreciseArrayForString(value, this.SegmentIdLength);
           }
         }
 
@@ -706,7 +706,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         set
         {
-          this.oiDifference = Global.Int_TO_BYTE(value);
+          this.oiDifference = BitConverter.GetBytes(value);
         }
       }
 
@@ -726,7 +726,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         set
         {
-          this.oiDiffPercentage = Global.Int_TO_BYTE(value);
+          this.oiDiffPercentage = BitConverter.GetBytes(value);
         }
       }
 
@@ -756,16 +756,16 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
               // reserved area. With the default widths, 280 bytes plus CommonDataLength plus
               // ReservedLength. Adding a field to the layout means adding its width here too, or
               // the buffer will be too short.
-              this.dataLength = this.CommonDataLength() + 2 + this.ExchangeLength + this.ChangeIndicatorLength + this.ScripCodeLength + this.TotalTradedQtyLength + this.LTPriceLength + this.LTQtyLength + this.AvgTrdPriceLength + this.BidQtyLength + this.BidPriceLength + this.OfferQtyLength + this.OfferPriceLength + this.CloseLength + this.OpenLength + this.HighLength + this.LowLength + this.YearlyHighLength + this.YearlyLowLength + this.UpperCktLength + this.LowerCktLength + this.LTDateLength + this.PerChangeLength + this.TurnOverLength + this.TradedQuantityLength + this.DifferenceLength + this.CostOfCarry1Length + this.CostOfCarry2Length + this.SpotPriceLength + this.OITimeLength + this.OILength + this.OIHighLength + this.OILowLength + this.TotalTradesLength + this.TradeValueFlagLength + this.TrendLength + this.SunFlagLength + this.AllnoneFlagLength + this.TenderLength + this.PriceQuotationLength + this.TotalBuyQtyLength + this.TotalSellQtyLength + this.SegmentIdLength + this.OIDifferenceLength + this.OIDiffPercentageLength + this.ReservedLength;
+              this.dataLength = this.DataLengthsLength + 2 + this.ExchangeLength + this.ChangeIndicatorLength + this.ScripCodeLength + this.TotalTradedQtyLength + this.LTPriceLength + this.LTQtyLength + this.AvgTrdPriceLength + this.BidQtyLength + this.BidPriceLength + this.OfferQtyLength + this.OfferPriceLength + this.CloseLength + this.OpenLength + this.HighLength + this.LowLength + this.YearlyHighLength + this.YearlyLowLength + this.UpperCktLength + this.LowerCktLength + this.LTDateLength + this.PerChangeLength + this.TurnOverLength + this.TradedQuantityLength + this.DifferenceLength + this.CostOfCarry1Length + this.CostOfCarry2Length + this.SpotPriceLength + this.OITimeLength + this.OILength + this.OIHighLength + this.OILowLength + this.TotalTradesLength + this.TradeValueFlagLength + this.TrendLength + this.SunFlagLength + this.AllnoneFlagLength + this.TenderLength + this.PriceQuotationLength + this.TotalBuyQtyLength + this.TotalSellQtyLength + this.SegmentIdLength + this.OIDifferenceLength + this.OIDiffPercentageLength + this.ReservedLength;
               // A new byte array starts zero-filled, which is what leaves null fields as zeros.
               this.ExchangeStruct = new byte[this.dataLength];
               // The first CommonDataLength bytes of the 4-byte length integer are written as the
               // header. ByteToStruct reads them back as an Int32 at offset 0.
-              Buffer.BlockCopy((Array)Global.Int_TO_BYTE(this.dataLength), 0, (Array)this.ExchangeStruct, num, this.CommonDataLength());
-              num = num + this.CommonDataLength();
+              Buffer.BlockCopy((Array)BitConverter.GetBytes(this.dataLength), 0, (Array)this.ExchangeStruct, num, this.DataLengthsLength);
+              num = num + this.DataLengthsLength;
               // The unique id is written as 2 bytes right after the header. ByteToStruct reads it
               // back with ToInt16 at the same place.
-              Buffer.BlockCopy((Array)BitConverter.GetBytes(this.UniqueId), 0, (Array)this.ExchangeStruct, num, 2);
+              Buffer.BlockCopy((Array)BitConverter.GetBytes(this.TransCode), 0, (Array)this.ExchangeStruct, num, 2);
               num += 2;
 
               // After the unique id the wire order differs from the declaration order. Exchange is
@@ -1055,102 +1055,102 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         // The total length is read as a 4-byte integer at offset 0, even though the header span
         // skipped next is CommonDataLength bytes.
         this.dataLength = BitConverter.ToInt32(ByteStructure, startIndex);
-        int num = startIndex + this.CommonDataLength();
+        int num = startIndex + this.DataLengthsLength;
         // The unique id comes from the 2 bytes right after the header and is stored through
         // SetUniqueID.
-        this.SetUniqueID(BitConverter.ToInt16(ByteStructure, num));
+        this.TransCode = BitConverter.ToInt16(ByteStructure, num);
         int startIndex1 = num + 2;
-        this.exchange = Global.CopyData(ByteStructure, startIndex1, (int) this.ExchangeLength);
+        this.exchange = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex1, (int) this.ExchangeLength);
         int startIndex2 = startIndex1 + this.ExchangeLength;
-        this.scripCode = Global.CopyData(ByteStructure, startIndex2, (int) this.ScripCodeLength);
+        this.scripCode = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex2, (int) this.ScripCodeLength);
         int startIndex3 = startIndex2 + this.ScripCodeLength;
-        this.ltPrice = Global.CopyData(ByteStructure, startIndex3, (int) this.LTPriceLength);
+        this.ltPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex3, (int) this.LTPriceLength);
         int startIndex4 = startIndex3 + this.LTPriceLength;
-        this.ltQty = Global.CopyData(ByteStructure, startIndex4, (int) this.LTQtyLength);
+        this.ltQty = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex4, (int) this.LTQtyLength);
         int startIndex5 = startIndex4 + this.LTQtyLength;
-        this.ltDate = Global.CopyData(ByteStructure, startIndex5, (int) this.LTDateLength);
+        this.ltDate = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex5, (int) this.LTDateLength);
         int startIndex6 = startIndex5 + this.LTDateLength;
-        this.bidPrice = Global.CopyData(ByteStructure, startIndex6, (int) this.BidPriceLength);
+        this.bidPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex6, (int) this.BidPriceLength);
         int startIndex7 = startIndex6 + this.BidPriceLength;
-        this.bidQty = Global.CopyData(ByteStructure, startIndex7, (int) this.BidQtyLength);
+        this.bidQty = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex7, (int) this.BidQtyLength);
         int startIndex8 = startIndex7 + this.BidQtyLength;
-        this.offerPrice = Global.CopyData(ByteStructure, startIndex8, (int) this.OfferPriceLength);
+        this.offerPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex8, (int) this.OfferPriceLength);
         int startIndex9 = startIndex8 + this.OfferPriceLength;
-        this.offerQty = Global.CopyData(ByteStructure, startIndex9, (int) this.OfferQtyLength);
+        this.offerQty = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex9, (int) this.OfferQtyLength);
         int startIndex10 = startIndex9 + this.OfferQtyLength;
-        this.totalTradedQty = Global.CopyData(ByteStructure, startIndex10, (int) this.TotalTradedQtyLength);
+        this.totalTradedQty = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex10, (int) this.TotalTradedQtyLength);
         int startIndex11 = startIndex10 + this.TotalTradedQtyLength;
-        this.tradedQuantity = Global.CopyData(ByteStructure, startIndex11, (int) this.TradedQuantityLength);
+        this.tradedQuantity = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex11, (int) this.TradedQuantityLength);
         int startIndex12 = startIndex11 + this.TradedQuantityLength;
-        this.avgTrdPrice = Global.CopyData(ByteStructure, startIndex12, (int) this.AvgTrdPriceLength);
+        this.avgTrdPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex12, (int) this.AvgTrdPriceLength);
         int startIndex13 = startIndex12 + this.AvgTrdPriceLength;
-        this.open = Global.CopyData(ByteStructure, startIndex13, (int) this.OpenLength);
+        this.open = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex13, (int) this.OpenLength);
         int startIndex14 = startIndex13 + this.OpenLength;
-        this.high = Global.CopyData(ByteStructure, startIndex14, (int) this.HighLength);
+        this.high = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex14, (int) this.HighLength);
         int startIndex15 = startIndex14 + this.HighLength;
-        this.low = Global.CopyData(ByteStructure, startIndex15, (int) this.LowLength);
+        this.low = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex15, (int) this.LowLength);
         int startIndex16 = startIndex15 + this.LowLength;
-        this.close = Global.CopyData(ByteStructure, startIndex16, (int) this.CloseLength);
+        this.close = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex16, (int) this.CloseLength);
         int startIndex17 = startIndex16 + this.CloseLength;
-        this.perChange = Global.CopyData(ByteStructure, startIndex17, (int) this.PerChangeLength);
+        this.perChange = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex17, (int) this.PerChangeLength);
         int startIndex18 = startIndex17 + this.PerChangeLength;
-        this.turnOver = Global.CopyData(ByteStructure, startIndex18, (int) this.TurnOverLength);
+        this.turnOver = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex18, (int) this.TurnOverLength);
         int startIndex19 = startIndex18 + this.TurnOverLength;
-        this.yearlyHigh = Global.CopyData(ByteStructure, startIndex19, (int) this.YearlyHighLength);
+        this.yearlyHigh = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex19, (int) this.YearlyHighLength);
         int startIndex20 = startIndex19 + this.YearlyHighLength;
-        this.yearlyLow = Global.CopyData(ByteStructure, startIndex20, (int) this.YearlyLowLength);
+        this.yearlyLow = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex20, (int) this.YearlyLowLength);
         int startIndex21 = startIndex20 + this.YearlyLowLength;
-        this.upperCkt = Global.CopyData(ByteStructure, startIndex21, (int) this.UpperCktLength);
+        this.upperCkt = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex21, (int) this.UpperCktLength);
         int startIndex22 = startIndex21 + this.UpperCktLength;
-        this.lowerCkt = Global.CopyData(ByteStructure, startIndex22, (int) this.LowerCktLength);
+        this.lowerCkt = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex22, (int) this.LowerCktLength);
         int startIndex23 = startIndex22 + this.LowerCktLength;
-        this.difference = Global.CopyData(ByteStructure, startIndex23, (int) this.DifferenceLength);
+        this.difference = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex23, (int) this.DifferenceLength);
         int startIndex24 = startIndex23 + this.DifferenceLength;
-        this.costofCarry1 = Global.CopyData(ByteStructure, startIndex24, (int) this.CostOfCarry1Length);
+        this.costofCarry1 = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex24, (int) this.CostOfCarry1Length);
         int startIndex25 = startIndex24 + this.CostOfCarry1Length;
-        this.costOfCarry2 = Global.CopyData(ByteStructure, startIndex25, (int) this.CostOfCarry2Length);
+        this.costOfCarry2 = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex25, (int) this.CostOfCarry2Length);
         int startIndex26 = startIndex25 + this.CostOfCarry2Length;
         // changeIndicator is read here, after costOfCarry2, matching its write position in
         // StructToByte.
-        this.changeIndicator = Global.CopyData(ByteStructure, startIndex26, (int) this.ChangeIndicatorLength);
+        this.changeIndicator = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex26, (int) this.ChangeIndicatorLength);
         int startIndex27 = startIndex26 + this.ChangeIndicatorLength;
-        this.spotPrice = Global.CopyData(ByteStructure, startIndex27, (int) this.SpotPriceLength);
+        this.spotPrice = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex27, (int) this.SpotPriceLength);
         int startIndex28 = startIndex27 + this.SpotPriceLength;
-        this.oiTime = Global.CopyData(ByteStructure, startIndex28, (int) this.OITimeLength);
+        this.oiTime = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex28, (int) this.OITimeLength);
         int startIndex29 = startIndex28 + this.OITimeLength;
-        this.oI = Global.CopyData(ByteStructure, startIndex29, (int) this.OILength);
+        this.oI = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex29, (int) this.OILength);
         int startIndex30 = startIndex29 + this.OILength;
-        this.oiHigh = Global.CopyData(ByteStructure, startIndex30, (int) this.OIHighLength);
+        this.oiHigh = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex30, (int) this.OIHighLength);
         int startIndex31 = startIndex30 + this.OIHighLength;
-        this.oiLow = Global.CopyData(ByteStructure, startIndex31, (int) this.OILowLength);
+        this.oiLow = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex31, (int) this.OILowLength);
         int startIndex32 = startIndex31 + this.OILowLength;
-        this.totalTrades = Global.CopyData(ByteStructure, startIndex32, (int) this.TotalTradesLength);
+        this.totalTrades = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex32, (int) this.TotalTradesLength);
         int startIndex33 = startIndex32 + this.TotalTradesLength;
-        this.tradeValueFlag = Global.CopyData(ByteStructure, startIndex33, (int) this.TradeValueFlagLength);
+        this.tradeValueFlag = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex33, (int) this.TradeValueFlagLength);
         int startIndex34 = startIndex33 + this.TradeValueFlagLength;
-        this.trend = Global.CopyData(ByteStructure, startIndex34, (int) this.TrendLength);
+        this.trend = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex34, (int) this.TrendLength);
         int startIndex35 = startIndex34 + this.TrendLength;
-        this.sunFlag = Global.CopyData(ByteStructure, startIndex35, (int) this.SunFlagLength);
+        this.sunFlag = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex35, (int) this.SunFlagLength);
         int startIndex36 = startIndex35 + this.SunFlagLength;
-        this.allnoneFlag = Global.CopyData(ByteStructure, startIndex36, (int) this.AllnoneFlagLength);
+        this.allnoneFlag = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex36, (int) this.AllnoneFlagLength);
         int startIndex37 = startIndex36 + this.AllnoneFlagLength;
-        this.tender = Global.CopyData(ByteStructure, startIndex37, (int) this.TenderLength);
+        this.tender = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex37, (int) this.TenderLength);
         int startIndex38 = startIndex37 + this.TenderLength;
-        this.priceQuotation = Global.CopyData(ByteStructure, startIndex38, (int) this.PriceQuotationLength);
+        this.priceQuotation = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex38, (int) this.PriceQuotationLength);
         int startIndex39 = startIndex38 + this.PriceQuotationLength;
-        this.totalBuyQty = Global.CopyData(ByteStructure, startIndex39, (int) this.TotalBuyQtyLength);
+        this.totalBuyQty = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex39, (int) this.TotalBuyQtyLength);
         int startIndex40 = startIndex39 + this.TotalBuyQtyLength;
-        this.totalSellQty = Global.CopyData(ByteStructure, startIndex40, (int) this.TotalSellQtyLength);
+        this.totalSellQty = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex40, (int) this.TotalSellQtyLength);
         int startIndex41 = startIndex40 + this.TotalSellQtyLength;
-        this.segmentId = Global.CopyData(ByteStructure, startIndex41, (int) this.SegmentIdLength);
+        this.segmentId = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex41, (int) this.SegmentIdLength);
         int startIndex42 = startIndex41 + this.SegmentIdLength;
-        this.oiDifference = Global.CopyData(ByteStructure, startIndex42, (int) this.OIDifferenceLength);
+        this.oiDifference = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex42, (int) this.OIDifferenceLength);
         int startIndex43 = startIndex42 + this.OIDifferenceLength;
-        this.oiDiffPercentage = Global.CopyData(ByteStructure, startIndex43, (int) this.OIDiffPercentageLength);
+        this.oiDiffPercentage = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex43, (int) this.OIDiffPercentageLength);
         int startIndex44 = startIndex43 + this.OIDiffPercentageLength;
         // The reserved bytes are read last with ReservedLength. Its offset assumes every earlier
         // width matches the sender's.
-        this.reserved = Global.CopyData(ByteStructure, startIndex44, ReservedLength);
+        this.reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, startIndex44, ReservedLength);
       }
 
         /// <summary>
@@ -1167,7 +1167,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             // ByteToStruct. On a fresh object it keeps its default value.
             builder.Append(dataLength.ToString());
             builder.Append(")");
-            builder.Append(UniqueId);
+            builder.Append(TransCode);
             builder.Append("(5)");
             if (exchange != null)
             {
@@ -1406,7 +1406,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public override string GetStructInfo()
         {
             StringBuilder sb = new StringBuilder();
-            sb.Append("( ").Append(dataLength).Append(" )").Append(UniqueId).Append(" (5) ");
+            sb.Append("( ").Append(dataLength).Append(" )").Append(TransCode).Append(" (5) ");
             if (exchange != null)
             { sb.Append(Exchange); }
             sb.Append("_").Append(" (27) ");
