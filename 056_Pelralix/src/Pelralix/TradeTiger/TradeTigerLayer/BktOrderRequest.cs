@@ -9,15 +9,13 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 	{
 		public BktOrderRequest()
 		{
-			this.OrderCountLength=2;
 			this.ExchangeLength=10;
-			this.RequestIDLength=10;
+			this.RequestIdLength=10;
 		}
 		public BktOrderRequest(byte[] data):this()
 		{
-			this.OrderCountLength=2;
 			this.ExchangeLength=10;
-			this.RequestIDLength=10;
+			this.RequestIdLength=10;
 			this.ByteToStruct(data);
 		}
 		public BktOrderItem[] BktOrderItems
@@ -74,7 +72,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			try
 			{
 				position=0;
-				dataLength=Marshal.SizeOf(this) + 2 + this.RequestIDLength + this.OrderCountLength + this.ExchangeLength + this.OrderType1Length + this.BktBulkOrderItemsLength + ReservedLength;
+				dataLength=Marshal.SizeOf(this) + 2 + this.RequestIdLength + this.OrderCountLength + this.ExchangeLength + this.OrderType1Length + this.BktBulkOrderItemsLength + ReservedLength;
 
 				this.ExchangeStruct=new byte[dataLength];
 				Buffer.BlockCopy(BitConverter.GetBytes(dataLength),0,this.ExchangeStruct,position,Marshal.SizeOf(this));
@@ -83,9 +81,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 				position+=2;
 				if(requestId!=null)
 				{
-					Buffer.BlockCopy(requestId,0,this.ExchangeStruct,position,this.RequestIDLength);
+					Buffer.BlockCopy(requestId,0,this.ExchangeStruct,position,this.RequestIdLength);
 				}
-				position+=this.RequestIDLength;
+				position+=this.RequestIdLength;
 				if(this.orderCount!=null)
 				{
 					Buffer.BlockCopy(this.orderCount,0,this.ExchangeStruct,position,this.OrderCountLength);
@@ -115,7 +113,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			}
 			catch(Exception ex)
 			{
-				GeneralEvents.Reference.OutputDebugStringEvent(null,"  convert_hexbyte_int:127_"+ex.Message+"_"+ex.StackTrace);
+				GeneralEvents.Reference.RaiseOnDebugLogger(null,"  convert_hexbyte_int:127_"+ex.Message+"_"+ex.StackTrace);
 			}
 			return null;
 		}
@@ -128,8 +126,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 				position+=Marshal.SizeOf(this);
 				this.TransCode=BitConverter.ToInt16(ByteStructure,position);
 				position+=2;
-				this.requestId=APIConstants.GetByteArrayFromStructure(ByteStructure,position,this.RequestIDLength);
-				position+=this.RequestIDLength;
+				this.requestId=APIConstants.GetByteArrayFromStructure(ByteStructure,position,this.RequestIdLength);
+				position+=this.RequestIdLength;
 				this.orderCount=APIConstants.GetByteArrayFromStructure(ByteStructure,position,this.OrderCountLength);
 				position+=this.OrderCountLength;
 				this.exchange=APIConstants.GetByteArrayFromStructure(ByteStructure,position,this.ExchangeLength);
@@ -147,8 +145,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			}
 			catch(Exception ex)
 			{
-				GeneralEvents.Reference.OutputDebugStringEvent(this,ex.ToString());
-				GeneralEvents.Reference.LogExceptionEvent(ex.ToString());
+				GeneralEvents.Reference.RaiseOnDebugLogger(this,ex.ToString());
+				GeneralEvents.Reference.RaiseOnLogger(null, ex.ToString());
 
 			}
 		}
@@ -172,7 +170,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			sd=s.Append("RequestID: ");
 			if(requestId!=null)
 			{    
-				sd=s.Append(this.RequestID);
+				sd=s.Append(this.RequestId);
 			}
 			return s.ToString();
 		}
@@ -186,7 +184,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			sd=s.Append("RequestID: ");
 			if(requestId!=null)
 			{    
-				sd=s.Append(this.RequestID);
+				sd=s.Append(this.RequestId);
 			}
 			sd=s.Append(",");
 			sd=s.Append("OrderCount: ");
@@ -223,7 +221,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			sd=s.Append("ErrorMessage: ");
 			if(this.reserved!=null)
 			{    
-				sd=s.Append(this.ErrorMessage);
+				sd=s.Append(this.Reserved);
 			} 
 			sd=s.Append(",");
 			return s.ToString();

@@ -14,7 +14,6 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         #region Constructor
         public BktTSLOrderRequest()
         {
-            this.OrderCountLength = 2;
             this.ExchangeLength = 10;
             this.RequestIdLength = 10;
             
@@ -23,7 +22,6 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public BktTSLOrderRequest(byte[] data)
             : this()
         {
-            this.OrderCountLength = 2;
             this.ExchangeLength = 10;
             this.RequestIdLength = 10;
             this.ByteToStruct(data);
@@ -96,7 +94,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                    this.RequestIdLength +
                                    this.OrderCountLength +
                                    this.ExchangeLength +
-                                    this.orderType1Length +
+                                    this.OrderType1Length +
                                     this.BulkOrderItemsLength +
                                    this.ReservedLength;
 
@@ -131,9 +129,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 if (orderType1 != null)
                 {
-                    Buffer.BlockCopy(orderType1, 0, ExchangeStruct, intPos, this.orderType1Length);
+                    Buffer.BlockCopy(orderType1, 0, ExchangeStruct, intPos, this.OrderType1Length);
                 }
-                intPos += this.orderType1Length;
+                intPos += this.OrderType1Length;
 
                 if (bulkOrderItems != null)
                 {
@@ -151,7 +149,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             catch (Exception exception)
             {
 
-                GeneralEvents.Reference(null, "BktOrderRequest.StructToByte" + exception.Message + "-" + exception.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(null, "BktOrderRequest.StructToByte" + exception.Message + "-" + exception.StackTrace);
             }
             return null;
         }
@@ -168,39 +166,39 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 this.TransCode = BitConverter.ToInt16(ByteStructure, intPos);
                 intPos += 2;
 
-                requestId = OtherFunctions.GetByteArrayFromStructure(ByteStructure, intPos, this.RequestIdLength);
+                requestId = APIConstants.GetByteArrayFromStructure(ByteStructure, intPos, this.RequestIdLength);
                 intPos += this.RequestIdLength;
                 
-                orderCount = OtherFunctions.GetByteArrayFromStructure(ByteStructure, intPos, this.OrderCountLength);
+                orderCount = APIConstants.GetByteArrayFromStructure(ByteStructure, intPos, this.OrderCountLength);
                 intPos += this.OrderCountLength;
 
-                exchange = OtherFunctions.GetByteArrayFromStructure(ByteStructure, intPos, this.ExchangeLength);
+                exchange = APIConstants.GetByteArrayFromStructure(ByteStructure, intPos, this.ExchangeLength);
                 intPos += this.ExchangeLength;
 
-                orderType1 = OtherFunctions.GetByteArrayFromStructure(ByteStructure, intPos, this.orderType1Length);
-                intPos += this.orderType1Length;
+                orderType1 = APIConstants.GetByteArrayFromStructure(ByteStructure, intPos, this.OrderType1Length);
+                intPos += this.OrderType1Length;
 
                 int intOrderItemCount = BitConverter.ToInt32(ByteStructure, intPos);
-                long lngBulkLength = (long)this.BktOrderItemsLength * intOrderItemCount;
-                if (intOrderItemCount < 0 || this.BktOrderItemsLength < 0 || lngBulkLength > ByteStructure.Length - intPos)
+                long lngBulkLength = (long)this.OrderCount * intOrderItemCount;
+                if (intOrderItemCount < 0 || this.OrderCount < 0 || lngBulkLength > ByteStructure.Length - intPos)
                 {
                     throw new ArgumentOutOfRangeException("ByteStructure");
                 }
 
                 this.bulkOrderItems = new byte[lngBulkLength];
-                for (int iLineCount = 0; iLineCount < this.BktOrderItemsLength; iLineCount++)
+                for (int iLineCount = 0; iLineCount < this.OrderCount; iLineCount++)
                 {
                     Buffer.BlockCopy(ByteStructure, (iLineCount * intOrderItemCount) + intPos, this.bulkOrderItems, (iLineCount * intOrderItemCount), intOrderItemCount);
                 }
                 intPos += this.BulkOrderItemsLength;
 
-                reserved = OtherFunctions.GetByteArrayFromStructure(ByteStructure, intPos, this.ReservedLength);
+                reserved = APIConstants.GetByteArrayFromStructure(ByteStructure, intPos, this.ReservedLength);
 
             }
             catch (Exception exception)
             {
-                GeneralEvents.Reference(this, exception.ToString());
-                GeneralEvents.generalEvent(System.Reflection.MethodBase.GetCurrentMethod(), exception.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, exception.ToString());
+                GeneralEvents.Reference.RaiseOnException(System.Reflection.MethodBase.GetCurrentMethod(), exception);
 
             }
         }
@@ -217,7 +215,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 strTemp.Append(this.Exchange);
             strTemp.Append(" OrderCount = ");
             if (orderCount != null)
-                strTemp.Append(this.BktOrderItemsLength);
+                strTemp.Append(this.OrderCount);
             strTemp.Append(" RequestId = ");
             if (requestId != null)
                 strTemp.Append(this.RequestId);
@@ -237,7 +235,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 strTemp.Append(this.RequestId);
             strTemp.Append(" OrderCount = ");
             if (orderCount != null)
-                strTemp.Append(this.BktOrderItemsLength);
+                strTemp.Append(this.OrderCount);
             strTemp.Append(" Exchange = ");
             if (exchange != null)
                 strTemp.Append(this.Exchange);

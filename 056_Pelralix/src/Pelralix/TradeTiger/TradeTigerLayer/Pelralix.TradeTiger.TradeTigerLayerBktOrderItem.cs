@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			}
 			catch(Exception ex)
 			{
-				GeneralEvents.Reference.OutputDebugStringEvent(null,"  convert_hexbyte_int:127_"+ex.Message+"_"+ex.StackTrace);
+				GeneralEvents.Reference.RaiseOnDebugLogger(null,"  convert_hexbyte_int:127_"+ex.Message+"_"+ex.StackTrace);
 			}
 		}
 		public override string ToString()
@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 			} 
 			if(reserved!=null)
 			{    
-				sd=s.Append(this.ErrorMessage);
+				sd=s.Append(this.Reserved);
 			} 
 			return s.ToString();
 		}
