@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             ServerId = 0;
             this.ConnList = new Dictionary<int, StateObject>();
-            if (!Int32.TryParse(AppSettings.GetValue("QueueLimit"), out ServerPortNumber))
+            if (!Int32.TryParse(System.Configuration.ConfigurationManager.AppSettings["QueueLimit"], out ServerPortNumber))
             {
                 ServerPortNumber = 100;
             }
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 this.ConnList.Clear();
             }
-            APILogger.Instance.LogMessage("Socket Starting IP: " + ServerIP + " Port: " + ServerPort.ToString());
+            APILogger.Instance.Info("Socket Starting IP: " + ServerIP + " Port: " + ServerPort.ToString());
             IPEndPoint localEndPoint = new IPEndPoint(IPAddress.Parse(ServerIP), ServerPort);
 
             if (this.tProcess != null)
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 // Bind the socket to the local endpoint and listen for incoming connections.  
                 this.listenerSocket.Bind(localEndPoint);
-                APILogger.Instance.LogMessage("Socket Started Successfully IP: " + localEndPoint.Address?.ToString() + " Port: " + localEndPoint.Port.ToString());
+                APILogger.Instance.Info("Socket Started Successfully IP: " + localEndPoint.Address?.ToString() + " Port: " + localEndPoint.Port.ToString());
                 this.listenerSocket.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.Debug, 1);
                 this.listenerSocket.Listen(100);
                 try
@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         bool success1 = allDone.Reset();
 
                         // Start an asynchronous socket to listen for connections.  
-                        APILogger.Instance.LogMessage("Before Waiting ServerPort: " + ServerPort.ToString());
+                        APILogger.Instance.Info("Before Waiting ServerPort: " + ServerPort.ToString());
                         IAsyncResult result = this.listenerSocket.BeginAccept(
                             new AsyncCallback(this.AcceptCallback),
                             this.listenerSocket);
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 catch (Exception exp)
                 {
-                    GeneralLogger.WriteToLogFile(GeneralEvents.Reference, null, "Listening Error: " + exp.Message + "\n" + exp.StackTrace);
+                    GeneralEvents.Reference.RaiseOnLogger(null, "Listening Error: " + exp.Message + "\n" + exp.StackTrace);
                 }
                 // Close all sockets
 
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 catch (Exception exp)
                 {
-                    GeneralLogger.WriteToLogFile(GeneralEvents.Reference, null, "Socket Close Error: " + exp.Message + "\n" + exp.StackTrace);
+                    GeneralEvents.Reference.RaiseOnLogger(null, "Socket Close Error: " + exp.Message + "\n" + exp.StackTrace);
                 }
                 this.listenerSocket.Close();
                 if (this.tServerStart != null)
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             Socket listener = (Socket)result.AsyncState;
             IPAddress[] hostAddresses = Dns.GetHostAddresses(Dns.GetHostName());
             Socket handler = listener.EndAccept(result);
-            APILogger.Instance.LogMessage("Connected To Server: Listner: " + ServerPort.ToString() + " Client: " + ((System.Net.IPEndPoint)handler.RemoteEndPoint).Address?.ToString());
+            APILogger.Instance.Info("Connected To Server: Listner: " + ServerPort.ToString() + " Client: " + ((System.Net.IPEndPoint)handler.RemoteEndPoint).Address?.ToString());
             // Create the state object.  
             handler.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.Debug, 1);
             handler.ReceiveBufferSize = 5 * 1024;
@@ -231,9 +231,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 this.ConnList.Add(tempServerId, state);
             }
             SocketConnectionEventArgs e = new SocketConnectionEventArgs();
-            e.ConnectionID = tempServerId;
-            e.RemoteIp = state.workSocket.RemoteEndPoint.ToString();
-            e.Data = 0;
+            e.ConnectionId = tempServerId;
+            e.Description = state.workSocket.RemoteEndPoint.ToString();
+            e.StatusCode = 0;
             OnConnection(e);
             lock (this.DicPartial)
             {
@@ -259,22 +259,22 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
                 if (sError != SocketError.Success)
                 {
-                    APILogger.Instance.LogMessage(": " + sError.ToString() + " Size" + bytesRead.ToString());
+                    APILogger.Instance.Info(": " + sError.ToString() + " Size" + bytesRead.ToString());
                 }
 
-                APILogger.Instance.LogMessage("Data Received: Length:" + bytesRead.ToString() + " Content:" + ((bytesRead >= 4) ? GeneralFunction.GetOrderList(state.buffer, 0).ToString() : string.Empty) + " Thread State: " + tProcess.ThreadState.ToString() + " Queue:" + ReceivedQueue.Count.ToString());
+                APILogger.Instance.Info("Data Received: Length:" + bytesRead.ToString() + " Content:" + ((bytesRead >= 4) ? BitConverter.ToInt32(state.buffer, 0).ToString() : string.Empty) + " Thread State: " + tProcess.ThreadState.ToString() + " Queue:" + ReceivedQueue.Count.ToString());
                 if (bytesRead >= 6)
                 {
-                    if (GeneralFunction.ConvertLittleEndianToShort(new byte[2] { state.buffer[4], state.buffer[5] }, 0) == 11)
+                    if (BitConverter.ToInt16(new byte[2] { state.buffer[4], state.buffer[5] }, 0) == 11)
                     {
-                        OrderRequest req = GeneralFunction.byteArrayToOrderRequest(state.buffer);
-                        APILogger.Instance.LogMessage("OrderRequest: ClientCode:" + req.ClientCode + " TransactionCode:" + req.TransactionCode + " ExchangeCode:" + req.ExService[0].GetExchangeCode() + " SegmentCode:" + req.ExService[0].GetSegmentCode().ToString() + " OrderType:" + req.ExService[0].GetOrderTypeCode().ToString());
+                        OrderRequest req = new OrderRequest(state.buffer);
+                        APILogger.Instance.Info("OrderRequest: " + req.GetStructInfo());
                     }
                 }
                 if (this.ReceivedQueue.Count > ServerPortNumber)
                 {
                     CleanConnection();
-                    APILogger.Instance.LogMessage("Queue Exceeded:" + this.ReceivedQueue.Count.ToString());
+                    APILogger.Instance.Info("Queue Exceeded:" + this.ReceivedQueue.Count.ToString());
                 }
             }
             catch (SocketException ex)
@@ -306,9 +306,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         this.DicPartial[state.ConnectionID] = new byte[0];
                     }
                     SocketConnectionEventArgs e = new SocketConnectionEventArgs();
-                    e.ConnectionID = state.ConnectionID;
-                    e.RemoteIp = state.workSocket.RemoteEndPoint.ToString();
-                    e.Data = 0;
+                    e.ConnectionId = state.ConnectionID;
+                    e.Description = state.workSocket.RemoteEndPoint.ToString();
+                    e.StatusCode = 0;
                     this.OnDisconnection(e);
                 }
             }
@@ -332,7 +332,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                GeneralLogger.WriteToLogFile(GeneralEvents.Reference, this,ex.Message);
+                GeneralEvents.Reference.RaiseOnLogger(this,ex.Message);
             }
 
         }
@@ -353,22 +353,28 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                GeneralLogger.WriteToLogFile(GeneralEvents.Reference, null, "Send Error: " + ex.Message + "\n" + ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(null, "Send Error: " + ex.Message + "\n" + ex.StackTrace);
             }
         }
 
         public void Send(string msg)
         {
-            ResponseErrorData resData = new ResponseErrorData();
+            GeneralMessage resData = new GeneralMessage();
             resData.Message = msg;
-            resData.ExCode = "BE";
-            resData.TransactionCode = ResponseCode.Error;
-            resData.ClientCode = 1;
+            resData.TransCode = 99;
             KeyValuePair<int, StateObject> pair = ConnList.FirstOrDefault();
-            SendDataToID(pair.Key, GeneralFunction.ToBytes(resData));
+            SendDataToID(pair.Key, resData.StructToByte());
 
         }
         // Data validity Check
+        /// <summary>
+        /// Drops the packets waiting in the receive queue once it has grown past its limit.
+        /// </summary>
+        private void CleanConnection()
+        {
+            this.ReceivedQueue.Clear();
+        }
+
         public byte[] GetByteArrayFromStructure(byte[] CompleteStructure, int StartPosition, int length)
         {
             byte[] subPart = new byte[length];
@@ -384,7 +390,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             try
             {
                 int ordNo = 0;
-                ordNo = GeneralFunction.ConvertLittleEndianToShort(data, 0);
+                ordNo = BitConverter.ToInt16(data, 0);
                 if (ordNo <= data.Length)
                 {
                     return ordNo;
@@ -392,7 +398,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception exp)
             {
-                GeneralLogger.WriteToLogFile(GeneralEvents.Reference, null, "Data Completion Check Error: " + exp.Message + "\n" + exp.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(null, "Data Completion Check Error: " + exp.Message + "\n" + exp.StackTrace);
             }
             return 0;
         }
@@ -404,18 +410,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 if (data.Length > 2)
                 {
-                    ordNo = GeneralFunction.GetOrderList(data, 0);
-                    APILogger.Instance.LogMessage("Order Length: " + ordNo.ToString() + " Testing Complete Data...");
+                    ordNo = BitConverter.ToInt32(data, 0);
+                    APILogger.Instance.Info("Order Length: " + ordNo.ToString() + " Testing Complete Data...");
                     if (data.Length >= ordNo)
                     {
-                        APILogger.Instance.LogMessage("Order Length: " + ordNo.ToString() + " Data Completed.");
+                        APILogger.Instance.Info("Order Length: " + ordNo.ToString() + " Data Completed.");
                         return ordNo;
                     }
                 }
             }
             catch (Exception exp)
             {
-                GeneralLogger.WriteToLogFile(GeneralEvents.Reference, null, "Data Completion Test Error: " + exp.Message + "\n" + exp.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(null, "Data Completion Test Error: " + exp.Message + "\n" + exp.StackTrace);
             }
             return 0;
         }
@@ -437,18 +443,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     }
                     iIsDataCompleted = 0;
                     Array.Resize(ref TempCompleteData, TempPartialData.Length);
-                    GeneralFunction.CopyByteArray(TempPartialData, 0, TempCompleteData, 0, TempPartialData.Length);
+                    Buffer.BlockCopy(TempPartialData, 0, TempCompleteData, 0, TempPartialData.Length);
                     Array.Resize(ref TempCompleteData, pat.Value.Length + TempPartialData.Length);
-                    GeneralFunction.CopyByteArray(pat.Value, 0, TempCompleteData, TempPartialData.Length, pat.Value.Length);
+                    Buffer.BlockCopy(pat.Value, 0, TempCompleteData, TempPartialData.Length, pat.Value.Length);
                     iIsDataCompleted = this.isDataCompletedTest(TempCompleteData);
                     while (iIsDataCompleted > 0)
                     {
                         byte[] bComData = new byte[iIsDataCompleted];
                         Buffer.BlockCopy(TempCompleteData, 0, bComData, 0, iIsDataCompleted);
-                        APILogger.Instance.LogMessage("Data Arrived for Processing connection ID: " + pat.Key.ToString() + " Data Length:" + iIsDataCompleted.ToString());
+                        APILogger.Instance.Info("Data Arrived for Processing connection ID: " + pat.Key.ToString() + " Data Length:" + iIsDataCompleted.ToString());
                         SocketDataInEventArgs e = new SocketDataInEventArgs();
-                        e.ConnectionID = pat.Key;
-                        e.Data = bComData;
+                        e.ConnectionId = pat.Key;
+                        e.TextB = bComData;
                         OnDataIn(e);
                         int iRemainingDataLength = TempCompleteData.Length - iIsDataCompleted;
                         if (iRemainingDataLength > 0)

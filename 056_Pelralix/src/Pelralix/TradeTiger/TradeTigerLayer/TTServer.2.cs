@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 objInd.SetIndiceValue(strarrIndicesdata[6]);
                 // The quote goes to the first connection in the list only.
                 ki._SendMessage(ki.ConnList.FirstOrDefault().Key, objInd.ToString());
-                APILogger.Reference.Log("SendIndicesResponse: " + objInd.ToSimpleString());
+                APILogger.Instance.Info("SendIndicesResponse: " + objInd.ToSimpleString());
                 if (APITracker.Reference != null)
                 {
                     if (ConfigInfo.Reference != null)
@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                APILogger.Reference.Log(ex);
+                APILogger.Instance.LogException(ex);
             }
         }
         internal void OnServerDisconnected(object sender, Constants.Server e, string value)
@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             if (e == null || e.Data == null || e.Data.Length < 6)
             {
-                APILogger.Reference.Log("_socketlistener__OnOrderRaw: incomplete packet received");
+                APILogger.Instance.Info("_socketlistener__OnOrderRaw: incomplete packet received");
                 return;
             }
             // Bytes 4-5 hold the request id as a 16-bit integer in machine byte order, so on
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // below still runs.
                 Buffer.BlockCopy(e.Data, 6, bpacketsize, 0, bpacketsize.Length);
                 string startnum = APIEncoding.Reference.GetString(bpacketsize).Trim(new char[] { '\0' });
-                APILogger.Reference.Log("Sequence No: " + e.Data.Length.ToString() + " seqno: " + packetsize.ToString() + " startnum: " + startnum + " packetsize : " + Thread.CurrentThread.ManagedThreadId.ToString());
+                APILogger.Instance.Info("Sequence No: " + e.Data.Length.ToString() + " seqno: " + packetsize.ToString() + " startnum: " + startnum + " packetsize : " + Thread.CurrentThread.ManagedThreadId.ToString());
             }
             catch (Exception ex)
             {
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                APILogger.Reference.LogError(ex.ToString());
+                APILogger.Instance.Error(ex.ToString());
                 GeneralEvents.Reference.DisplayStatus(this, ex.ToString());
             }
             // This list has to match the cases in ProcessOrderType. Any id not listed here is
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     // The reply goes to the first entry in the connection list, not to whichever
                     // socket sent the request.
                     ki._SendMessage(ki.ConnList.FirstOrDefault().Key, dummylogin.ToString());//Pending Login
-                    APILogger.Reference.Log("ProcessOrderType : " + dummylogin.ToSimpleString());
+                    APILogger.Instance.Info("ProcessOrderType : " + dummylogin.ToSimpleString());
                     if (APITracker.Reference != null)
                     {
                         if (ConfigInfo.Reference != null)
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                APILogger.Reference.LogError(ex.ToString());
+                APILogger.Instance.Error(ex.ToString());
                 GeneralEvents.Reference.DisplayStatus(this, ex.ToString());
             }
         }
@@ -488,9 +488,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             GeneralEvents.Reference.DisplayStatus(this, "_socketlistener__OnServerConnected :" + (e != null ? e.connetionID : 0).ToString());
             if (sender.ToString().Equals(Constants.ListenerEventHandler))
             {
-                APILogger.Reference.Log("Listener Event Handler Caught");
+                APILogger.Instance.Info("Listener Event Handler Caught");
             }
-            APILogger.Reference.Log("_socketlistener__OnServerConnected :" + (e != null ? e.connetionID : 0).ToString());
+            APILogger.Instance.Info("_socketlistener__OnServerConnected :" + (e != null ? e.connetionID : 0).ToString());
             // On a new connection, the feeds left over from the previous session are re-requested
             // first, and only then are their lists cleared. Reversing this order would drop those
             // subscriptions.
@@ -540,7 +540,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                APILogger.Reference.LogError(ex.ToString());
+                APILogger.Instance.Error(ex.ToString());
                 GeneralEvents.Reference.DisplayStatus(this, ex.ToString());
             }
             // The grid belongs to a WPF control, so it is refreshed through its Dispatcher rather
@@ -550,7 +550,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         private void _socketlistener__OnServerDisconnected(Object sender, SocketConnectionEventArgs e)
         {
             GeneralEvents.Reference.DisplayStatus(this, "_socketlistener__OnServerDisconnected :" + e.connetionID.ToString());
-            APILogger.Reference.Log("_socketlistener__OnServerDisconnected :" + e.connetionID.ToString());
+            APILogger.Instance.Info("_socketlistener__OnServerDisconnected :" + e.connetionID.ToString());
             LoginResponse deferlogout = new LoginResponse();
             deferlogout.SetMessageType(0);
             // When more than one connection exists, the one that triggered this event is told it
@@ -564,14 +564,14 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 ki.ConnList[e.ClientID].workSocket.Shutdown(SocketShutdown.Both);
                 ki.ConnList[e.ClientID].workSocket.Disconnect(false);
                 bool removeStatus = ki.ConnList.Remove(e.ClientID);
-                APILogger.Reference.Log(Constants.OrderRouterConErr);
+                APILogger.Instance.Info(Constants.OrderRouterConErr);
                 return;
             }
             // With a single connection, the client only gets a disconnect message and stays in the
             // connection list.
             deferlogout.SetStatusCode(Constants.MultileLogin);
             deferlogout.SetMessage(Constants.DisConnectedErr);
-            APILogger.Reference.Log(Constants.DisConnectedErr);
+            APILogger.Instance.Info(Constants.DisConnectedErr);
             ki._SendMessage(e.ClientID, deferlogout.ToString());
             APISettingsControl.Reference.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() => APISettingsControl.Reference.refreshgrid()));
         }

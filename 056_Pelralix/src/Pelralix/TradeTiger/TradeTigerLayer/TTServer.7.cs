@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 OrderRequest ReplyType = APIMessageHandling.GetServerMessageType(BReply);
                 startLoop = GeneralHelper.GetCurrentIndianTime();
                 GeneralEvents.Reference.TTLogMessages(this, "POST_REPLY_MESSAGE Bytes Lenth : " + BReply.Length);
-                APILogger.Reference.WriteXmlData("POST_REPLY_MESSAGE Bytes Lenth : " + BReply.Length);
+                APILogger.Instance.Info("POST_REPLY_MESSAGE Bytes Lenth : " + BReply.Length);
                 if (APITracker.Reference != null)
                 {
                     if (Utility.EnterTradeInfo != null && Utility.EnterTradeInfo.IsOrder)
@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         else { APITracker.Reference.WriteToLog(ReplyType.ToString()); }
                     }
                 }
-                APILogger.Reference.WriteXmlData("POST_REPLY_MESSAGE Request : " + APIMessageHandling.TTBoltNewTradeHandling(ReplyType));
+                APILogger.Instance.Info("POST_REPLY_MESSAGE Request : " + APIMessageHandling.TTBoltNewTradeHandling(ReplyType));
                 for (int count = 0; count < ReplyType.TransNewData.Length; count++)
                 {
                     BulkOrderRequestCommodity BRequestComm = new BulkOrderRequestCommodity();
@@ -411,7 +411,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     }
 
                     GeneralEvents.Reference.TTLogMessages(this, "POST_REPLY_MESSAGE OrderBookOrdersList Count : " + orderItems.Count);
-                    APILogger.Reference.WriteXmlData("POST_REPLY_MESSAGE OrderBookOrdersList Count : " + orderItems.Count);
+                    APILogger.Instance.Info("POST_REPLY_MESSAGE OrderBookOrdersList Count : " + orderItems.Count);
 
                     // BuySell is set even when no item was built. A null BuySell is only logged
                     // here and does not stop the entry.
@@ -421,7 +421,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     }
                     catch (Exception ex)
                     {
-                        APILogger.Reference.WriteString(ex.ToString());
+                        APILogger.Instance.Error(ex.ToString());
                         GeneralEvents.Reference.TTErrorMessages(this, ex.ToString());
                     }
 
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         else
                             BRequestComm.RequesterType = Constants.ExchangeType;
 
-                        APILogger.Reference.WriteXmlData("POST_REPLY_MESSAGE USER NEAT : " + APIMessageHandling.TTBoltNewTradeHandling(ReplyType));
+                        APILogger.Instance.Info("POST_REPLY_MESSAGE USER NEAT : " + APIMessageHandling.TTBoltNewTradeHandling(ReplyType));
                         serverEvents.DriveByEvent(this, Constants.Server.CAP, BRequestComm.ToString());
                     }
                     else if (pendingClientCodes.Count > 0)
@@ -494,7 +494,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                APILogger.Reference.WriteString(ex.ToString());
+                APILogger.Instance.Error(ex.ToString());
                 GeneralEvents.Reference.TTErrorMessages(this, ex.ToString());
             }
         }

@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     ku = new Dictionary<int, OrderConfirmationItem>();
 
                     GeneralEvents.Reference.HandleMessage(this, "O - pBuffer " + pBuffer.Length);
-                    APILogger.Reference.WriteLog("O - pBuffer " + pBuffer.Length);
+                    APILogger.Instance.Info("O - pBuffer " + pBuffer.Length);
                     if (APITracker.Reference != null)
                     {
                         if (Utility.APISettings != null)
@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     }
 
                     GeneralEvents.Reference.HandleMessage(this, "O -> " + Utility.ToSimpleString(message));
-                    APILogger.Reference.WriteLog("O -> " + Utility.ToSimpleString(message));
+                    APILogger.Instance.Info("O -> " + Utility.ToSimpleString(message));
                     // Only the first entry of OrdList is used from here on. An empty list throws,
                     // and the outer catch swallows it after logging.
                     DerScripMaster pDerScripMaster = BroadcastConfirmation.GetDerScripMaster(message.Exchange.ToLower(), message.OrdList[0].Token);
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             return;
                         }
                     }
-                    APILogger.Reference.WriteLog("O 18 -> " + Utility.ToSimpleString(message));
+                    APILogger.Instance.Info("O 18 -> " + Utility.ToSimpleString(message));
                     km(this, Constants.Server.Order, pLogMessage);
                 }
                 else
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     // FirstOrDefault yields a pair whose Value is null.
                     ki.Send(ki.ConnList.FirstOrDefault().Value, Utility.Serialize(pAcknowledgementMessage));
                     string strLog = Utility.ToSimpleString(pAcknowledgementMessage);
-                    APILogger.Reference.WriteLog("O 19 -> " + strLog);
+                    APILogger.Instance.Info("O 19 -> " + strLog);
                     if (APITracker.Reference != null)
                     {
                         if (Utility.APISettings != null)
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                APILogger.Reference.WriteError(ex.ToString());
+                APILogger.Instance.Error(ex.ToString());
                 GeneralEvents.Reference.HandleError(this, ex.ToString());
             }
         }
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     kv = new Dictionary<int, OrderConfirmationItem>();
 
                     GeneralEvents.Reference.HandleMessage(this, "O SQR- pBuffer " + pBuffer.Length);
-                    APILogger.Reference.WriteLog("O SQR- pBuffer " + pBuffer.Length);
+                    APILogger.Instance.Info("O SQR- pBuffer " + pBuffer.Length);
                     if (APITracker.Reference != null)
                     {
                         if (Utility.APISettings != null)
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     }
 
                     GeneralEvents.Reference.HandleMessage(this, "O SQR -> " + Utility.ToSimpleString(message));
-                    APILogger.Reference.WriteLog("O SQR -> " + Utility.ToSimpleString(message));
+                    APILogger.Instance.Info("O SQR -> " + Utility.ToSimpleString(message));
                     DerScripMaster pDerScripMaster = BroadcastConfirmation.GetDerScripMaster(message.Exchange.ToLower(), message.OrdList[0].Token);
                     strMessage = string.Empty;
                     if (pDerScripMaster == null)
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             return;
                         }
                     }
-                    APILogger.Reference.WriteLog("O SQR 18 -> " + Utility.ToSimpleString(message));
+                    APILogger.Instance.Info("O SQR 18 -> " + Utility.ToSimpleString(message));
                     km(this, Constants.Server.Order, pLogMessage);
                 }
                 else
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     pAcknowledgementMessage.ErrorMsg = "Invalid SQR Request";
                     ki.Send(ki.ConnList.FirstOrDefault().Value, Utility.Serialize(pAcknowledgementMessage));
                     string strLog = Utility.ToSimpleString(pAcknowledgementMessage);
-                    APILogger.Reference.WriteLog("O 19 -> " + strLog);
+                    APILogger.Instance.Info("O 19 -> " + strLog);
                     if (APITracker.Reference != null)
                     {
                         if (Utility.APISettings != null)
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                APILogger.Reference.WriteError(ex.ToString());
+                APILogger.Instance.Error(ex.ToString());
                 GeneralEvents.Reference.HandleError(this, ex.ToString());
             }
         }
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         // Like the throttled replies, this sends to the first connection only.
                         KeyValuePair<int, StateObject> strStateObject = this.ki.ConnList.FirstOrDefault();
                         pSocketListener.Send(strStateObject.Value, orderBytes);
-                        APILogger.Reference.WriteLog("Received Reply - " + Utility.ToSimpleString(pPelraLixOrderConfirmation));
+                        APILogger.Instance.Info("Received Reply - " + Utility.ToSimpleString(pPelraLixOrderConfirmation));
                         if (APITracker.Reference != null)
                         {
                             if (Utility.APISettings != null)
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 catch (Exception ex)
                 {
-                    APILogger.Reference.WriteError(ex.ToString());
+                    APILogger.Instance.Error(ex.ToString());
                 }
             }
         }

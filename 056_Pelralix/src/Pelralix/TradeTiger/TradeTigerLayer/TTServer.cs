@@ -74,9 +74,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     // Despite its name, this key is read as a port number. If it is empty or not
                     // numeric, the default port stays in effect.
                     if (Constants.AppID == Constants.AppIDs.rabbitTT)
-                        ServerIPAdd = Config.Reference.GetKeyString("RabbitServerIPAdd");
+                        ServerIPAdd = System.Configuration.ConfigurationManager.AppSettings["RabbitServerIPAdd"];
                     else
-                        ServerIPAdd = Config.Reference.GetKeyString("ServerIPAdd");
+                        ServerIPAdd = System.Configuration.ConfigurationManager.AppSettings["ServerIPAdd"];
                     if (!String.IsNullOrEmpty(ServerIPAdd))
                     {
                         int port;
@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     GeneralEvents.Reference.SaveLog(this, "Exception while parsing port :" + ex0.ToString());
                 }
 
-                APILogger.Instance.TraceInfo(System.Reflection.Assembly.GetCallingAssembly().FullName + " , Started.. " + DateTime.Now.ToString("dd-MM-yyyy HH:mm:ss") + ".", 256);
+                APILogger.Instance.Info(System.Reflection.Assembly.GetCallingAssembly().FullName + " , Started.. " + DateTime.Now.ToString("dd-MM-yyyy HH:mm:ss") + ".");
                 ServerListener.ConnectionEstablished += ServerListener_ConnectionEstablished;
                 ServerListener.ConnectionLost += ServerListener_ConnectionLost;
                 ServerListener.DataIn += ServerListener_DataIn;
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     // A failure to bind or listen is logged without stopping construction, so the
                     // chart handlers below are still attached.
-                    APILogger.Instance.TraceError(eAdd.ToString());
+                    APILogger.Instance.Error(eAdd.ToString());
                 }
 
                 ChartBuffer.DataAddByToken += ChartBuffer_DataAddByToken;
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 MarketDepthRequest MarketDepthRequest = Tools.FromBytesToType<MarketDepthRequest>(_data);
                 // The request is logged before any tracker checks, so it is recorded even if
                 // tracking is off.
-                APILogger.Instance.TraceInfo("MarketDepthRequest = " + MarketDepthRequest.ToJson());
+                APILogger.Instance.Info("MarketDepthRequest = " + MarketDepthRequest.ToJson());
 
                 // Tracker entries are written only when a tracker and its detail exist and
                 // IsGeneral is set. IsSimple selects JSON over the plain ToString form.
@@ -194,9 +194,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         }
                         else
                         {
-                            APILogger.Instance.TraceInfo("Data Not Found For Token : " + MarketDepthRequest.ToJson());
+                            APILogger.Instance.Info("Data Not Found For Token : " + MarketDepthRequest.ToJson());
                         }
-                        APILogger.Instance.TraceInfo("Adding market depth to context : " + MarketDepthRequest.exchange + MarketDepthRequest.symbolCode + " Context : " + String.Join(",", LstRepeatCount));
+                        APILogger.Instance.Info("Adding market depth to context : " + MarketDepthRequest.exchange + MarketDepthRequest.symbolCode + " Context : " + String.Join(",", LstRepeatCount));
                     }
                 }
                 else
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         // subscription before the key leaves the context list.
                         MarketDepthVO response = OnMarketDepth(MarketDepthRequest, false);
                         bool reasponse = LstRepeatCount.Remove(strMktDepthRequest);
-                        APILogger.Instance.TraceInfo("Removing market depth from context : " + MarketDepthRequest.exchange + MarketDepthRequest.symbolCode + " Context : " + String.Join(",", LstRepeatCount));
+                        APILogger.Instance.Info("Removing market depth from context : " + MarketDepthRequest.exchange + MarketDepthRequest.symbolCode + " Context : " + String.Join(",", LstRepeatCount));
                         modata.Message = "Market Depth " + strMktDepthRequest + " removed successfully from exist-context.";
                     }
                     else
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     // Replies go to the first entry in ConnList, so the code relies on a single
                     // API client being connected.
                     ServerListener.Send(ServerListener.ConnList.FirstOrDefault().Key, modata.GetBytes());
-                    APILogger.Instance.TraceInfo(modata.Message);
+                    APILogger.Instance.Info(modata.Message);
                     if (APITracker.Reference != null)
                     {
                         if (APITracker.GetTrackDetail() != null)
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception errMarketDepth)
             {
-                APILogger.Instance.TraceError(errMarketDepth);
+                APILogger.Instance.Error(errMarketDepth);
             }
         }
 
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 SocketListener _tcpSvr = ServerListener;
                 KeyValuePair<int, StateObject> _ConnId = ServerListener.ConnList.FirstOrDefault();
                 _tcpSvr.Send(_ConnId.Key, ddresponse.GetBytes());
-                APILogger.Instance.TraceInfo("Record found while subscribing market depth: " + ddresponse.ToJson());
+                APILogger.Instance.Info("Record found while subscribing market depth: " + ddresponse.ToJson());
                 if (APITracker.Reference != null)
                 {
                     if (APITracker.GetTrackDetail() != null)
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception errMarketDepth)
             {
-                APILogger.Instance.TraceError(errMarketDepth);
+                APILogger.Instance.Error(errMarketDepth);
             }
         }
 
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             try
             {
                 IndiceRequest IndRequest = Tools.FromBytesToType<IndiceRequest>(_data);
-                APILogger.Instance.TraceInfo("IndiceRequest = " + IndRequest.ToJson());
+                APILogger.Instance.Info("IndiceRequest = " + IndRequest.ToJson());
 
                 if (APITracker.Reference != null)
                 {
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                                 // Each qualifying index is sent as its own message
                                                 // to the first connection in ConnList.
                                                 _tcpSvr.Send(_ConnId.Key, IndResponse.GetBytes());
-                                                APILogger.Instance.TraceInfo("Record found while subscribing indice: " + IndResponse.ToJson());
+                                                APILogger.Instance.Info("Record found while subscribing indice: " + IndResponse.ToJson());
                                                 if (APITracker.Reference != null)
                                                 {
                                                     if (APITracker.GetTrackDetail() != null)
@@ -474,7 +474,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 // The request is logged and tracked a second time here, after the responses have
                 // been sent, whether or not it validated.
-                APILogger.Instance.TraceInfo("Indice Request found : " + IndRequest.ToJson());
+                APILogger.Instance.Info("Indice Request found : " + IndRequest.ToJson());
                 if (APITracker.Reference != null)
                 {
                     if (APITracker.GetTrackDetail() != null)
@@ -491,7 +491,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception errIndexRq)
             {
-                APILogger.Instance.TraceError(errIndexRq);
+                APILogger.Instance.Error(errIndexRq);
             }
         }
     }
