@@ -1,4 +1,7 @@
-internal sealed class AJY
+namespace A
 {
-	internal static AJY pf;
+	internal sealed partial class AJY
+	{
+		internal static AJY pf;
+	}
 }

@@ -1,4 +1,7 @@
-internal sealed class BJY
+namespace A
 {
-	protected internal static BJY th;
+	internal sealed partial class BJY
+	{
+		protected internal static BJY th;
+	}
 }

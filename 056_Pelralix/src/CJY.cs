@@ -1,4 +1,7 @@
-internal sealed class CJY
+namespace A
 {
-	protected internal static CJY xj;
+	internal sealed partial class CJY
+	{
+		protected internal static CJY xj;
+	}
 }

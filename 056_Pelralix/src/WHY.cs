@@ -1,3 +1,5 @@
+using A;
+
 internal sealed class WHY
 {
 	/// <summary>

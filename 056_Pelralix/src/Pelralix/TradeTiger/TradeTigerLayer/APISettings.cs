@@ -19,6 +19,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         public bool IsFeed;
         public bool IsGeneral;
         public Int32 MaxValue =10;
+        public string APIBrowHistoryPath = Constants.LogFileFolder;
         
         private static APISettings obj = new APISettings();  
         public static APISettings Reference

@@ -124,9 +124,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                // Before appending, blocks beyond the configured maximum are
                                // removed starting at index MaxValue - 1. A MaxValue of 0 would
                                // make that index -1.
-                               while (Reference.rtxtboxSent.Document.Blocks.Count > APISettings.GetInstance().MaxValue)
+                               while (Reference.rtxtboxSent.Document.Blocks.Count > APISettings.Reference.MaxValue)
                                {
-                                   Reference.rtxtboxSent.Document.Blocks.Remove(Reference.rtxtboxSent.Document.Blocks.ElementAt<Block>(APISettings.GetInstance().MaxValue - 1));
+                                   Reference.rtxtboxSent.Document.Blocks.Remove(Reference.rtxtboxSent.Document.Blocks.ElementAt<Block>(APISettings.Reference.MaxValue - 1));
                                }
 
                                System.Windows.Documents.TextRange cerRange = new TextRange(Reference.rtxtboxSent.Document.ContentEnd, Reference.rtxtboxSent.Document.ContentEnd);
@@ -139,9 +139,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             else
             {
-                 while (Reference.rtxtboxSent.Document.Blocks.Count > APISettings.GetInstance().MaxValue)
+                 while (Reference.rtxtboxSent.Document.Blocks.Count > APISettings.Reference.MaxValue)
             {
-                Reference.rtxtboxSent.Document.Blocks.Remove(Reference.rtxtboxSent.Document.Blocks.ElementAt<Block>(APISettings.GetInstance().MaxValue - 1));
+                Reference.rtxtboxSent.Document.Blocks.Remove(Reference.rtxtboxSent.Document.Blocks.ElementAt<Block>(APISettings.Reference.MaxValue - 1));
             }
 
                System.Windows.Documents.TextRange cerRange = new TextRange(Reference.rtxtboxSent.Document.ContentEnd, Reference.rtxtboxSent.Document.ContentEnd);
@@ -161,9 +161,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                           new System.Threading.ThreadStart(delegate
 
                           {
-                              while (Reference.rtxtboxReceived.Document.Blocks.Count > APISettings.GetInstance().MaxValue)
+                              while (Reference.rtxtboxReceived.Document.Blocks.Count > APISettings.Reference.MaxValue)
                               {
-                                  Reference.rtxtboxReceived.Document.Blocks.Remove(Reference.rtxtboxReceived.Document.Blocks.ElementAt<Block>(APISettings.GetInstance().MaxValue - 1));
+                                  Reference.rtxtboxReceived.Document.Blocks.Remove(Reference.rtxtboxReceived.Document.Blocks.ElementAt<Block>(APISettings.Reference.MaxValue - 1));
                               }
 
                               System.Windows.Documents.TextRange cerRange = new TextRange(Reference.rtxtboxReceived.Document.ContentEnd, Reference.rtxtboxReceived.Document.ContentEnd);
@@ -174,9 +174,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             else
             {
-                while (Reference.rtxtboxReceived.Document.Blocks.Count > APISettings.GetInstance().MaxValue)
+                while (Reference.rtxtboxReceived.Document.Blocks.Count > APISettings.Reference.MaxValue)
                 {
-                    Reference.rtxtboxReceived.Document.Blocks.Remove(Reference.rtxtboxReceived.Document.Blocks.ElementAt<Block>(APISettings.GetInstance().MaxValue - 1));
+                    Reference.rtxtboxReceived.Document.Blocks.Remove(Reference.rtxtboxReceived.Document.Blocks.ElementAt<Block>(APISettings.Reference.MaxValue - 1));
                 }
 
                 System.Windows.Documents.TextRange cerRange = new TextRange(Reference.rtxtboxReceived.Document.ContentEnd, Reference.rtxtboxReceived.Document.ContentEnd);

@@ -11,7 +11,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using Microsoft.Windows.Controls.Ribbon;
 using Pelralix.TradeTiger.Links;
 
 
@@ -46,12 +45,12 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // loading throws.
                 Reference = this;
 
-                this.lRMSSettings = APISettings.GetInstance();
+                this.lRMSSettings = APISettings.Reference;
                 AssignDeserializeData();
             }
             catch (Exception e)
             {
-                GlobalErrorHandler.Logger.LogError(e);
+                Global.GeneralEvents.Reference.RaiseOnException(this, e);
             }
         }
 
@@ -60,17 +59,17 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
         private void hylnkAPIDOC_Click(object sender, RoutedEventArgs e)
         {
-            WebLinks.Launch(this, "https://api.broker.example/APISignupNew.aspx?utm_source=Website&utm_medium=Website&utm_campaign=API&C_ID=250");
+            CreateWebBrowserwindow("https://api.broker.example/APISignupNew.aspx?utm_source=Website&utm_medium=Website&utm_campaign=API&C_ID=250");
         }
 
         private void hylnkSampleCode_Click(object sender, RoutedEventArgs e)
         {
-            WebLinks.Launch(this, Pelralix.TradeTiger.Links.WebLinks.APIintegrationLink);
+            CreateWebBrowserwindow(Pelralix.TradeTiger.Links.WebLinks.APIintegrationLink);
         }
 
         private void rbngrpAPIHelpDemo_Click(object sender, RoutedEventArgs e)
         {
-            WebLinks.Launch(this, Pelralix.TradeTiger.Links.WebLinks.APIAlgoAPILink);
+            CreateWebBrowserwindow(Pelralix.TradeTiger.Links.WebLinks.APIAlgoAPILink);
         }
 
         
@@ -94,8 +93,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         {
             // The history folder is opened in the shell only when it exists. Otherwise the click
             // does nothing.
-            if (System.IO.Directory.Exists(APISettings.GetInstance().APIBrowHistoryPath))
-                System.Diagnostics.Process.Start(APISettings.GetInstance().APIBrowHistoryPath);
+            if (System.IO.Directory.Exists(APISettings.Reference.APIBrowHistoryPath))
+                System.Diagnostics.Process.Start(APISettings.Reference.APIBrowHistoryPath);
 
         }
 
@@ -147,7 +146,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                                            APITracker.Reference.rtxtboxSent.Document.Blocks.Remove(APITracker.Reference.rtxtboxSent.Document.Blocks.ElementAt<Block>(MaxValue - 1));
                                        }
 
-                                       while (APITracker.Reference.rtxtboxReceived.Document.Blocks.Count - 1 > APISettings.GetInstance().MaxValue)
+                                       while (APITracker.Reference.rtxtboxReceived.Document.Blocks.Count - 1 > APISettings.Reference.MaxValue)
                                        {
                                            APITracker.Reference.rtxtboxReceived.Document.Blocks.Remove(APITracker.Reference.rtxtboxReceived.Document.Blocks.ElementAt<Block>(MaxValue - 1));
                                        }
@@ -161,7 +160,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                             APITracker.Reference.rtxtboxSent.Document.Blocks.Remove(APITracker.Reference.rtxtboxSent.Document.Blocks.ElementAt<Block>(MaxValue - 1));
                         }
 
-                        while (APITracker.Reference.rtxtboxReceived.Document.Blocks.Count - 1 > APISettings.GetInstance().MaxValue)
+                        while (APITracker.Reference.rtxtboxReceived.Document.Blocks.Count - 1 > APISettings.Reference.MaxValue)
                         {
                             APITracker.Reference.rtxtboxReceived.Document.Blocks.Remove(APITracker.Reference.rtxtboxReceived.Document.Blocks.ElementAt<Block>(MaxValue - 1));
                         }
@@ -169,7 +168,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 }
                 catch (Exception ex)
                 {
-                    GlobalErrorHandler.Logger.LogError(ex.Message);
+                    Global.GeneralEvents.Reference.RaiseOnLogger(this, ex.Message);
                 }
             }
             // GetValueOrDefault maps an indeterminate (null) check state to false.
@@ -185,7 +184,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 
             // Settings are persisted only after the in-memory values are updated, so the file
             // matches what was just applied.
-            APISettings.Serialize();
+            APISettings.SaveTData();
             this.btnsave.IsEnabled = false;
         }
 
@@ -217,7 +216,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                     rtxtboxMaxLns.Text = "50000";
                 }
 
-                if (!String.IsNullOrEmpty(rtxtboxMaxLns.Text) && Convert.ToInt64(rtxtboxMaxLns.Text) != APISettings.GetInstance().MaxValue)
+                if (!String.IsNullOrEmpty(rtxtboxMaxLns.Text) && Convert.ToInt64(rtxtboxMaxLns.Text) != APISettings.Reference.MaxValue)
                 {
                     btnsave.IsEnabled = true;
                 }
@@ -231,9 +230,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 // The text is restored to the saved value and focus returns to the box. Setting
                 // Text here raises TextChanged again.
                 rtxtboxMaxLns.Text = "";
-                rtxtboxMaxLns.Text = Convert.ToString(APISettings.GetInstance().MaxValue);
+                rtxtboxMaxLns.Text = Convert.ToString(APISettings.Reference.MaxValue);
                 rtxtboxMaxLns.Focus();
-                GlobalErrorHandler.Logger.LogError("ERROR IN LOST FOCUS OF NUMBER OF LINES RICH TEXT BOX", ex);
+                Global.GeneralEvents.Reference.RaiseOnLogger(this, "ERROR IN LOST FOCUS OF NUMBER OF LINES RICH TEXT BOX" + ex);
             }
         }
 
@@ -243,7 +242,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             {
                 // Save is enabled only for a numeric value of at least 5 that differs from the
                 // stored maximum.
-                if (!String.IsNullOrEmpty(rtxtboxMaxLns.Text) && Convert.ToInt64(rtxtboxMaxLns.Text) != APISettings.GetInstance().MaxValue && Convert.ToInt64(rtxtboxMaxLns.Text) >= 5)
+                if (!String.IsNullOrEmpty(rtxtboxMaxLns.Text) && Convert.ToInt64(rtxtboxMaxLns.Text) != APISettings.Reference.MaxValue && Convert.ToInt64(rtxtboxMaxLns.Text) >= 5)
                 {
                     btnsave.IsEnabled = true;
                 }
@@ -255,9 +254,9 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             catch (Exception ex)
             {
                 rtxtboxMaxLns.Text = "";
-                rtxtboxMaxLns.Text = Convert.ToString(APISettings.GetInstance().MaxValue);
+                rtxtboxMaxLns.Text = Convert.ToString(APISettings.Reference.MaxValue);
                 rtxtboxMaxLns.Focus();
-                GlobalErrorHandler.Logger.LogError("ERROR IN LOST FOCUS OF NUMBER OF LINES RICH TEXT BOX", ex);
+                Global.GeneralEvents.Reference.RaiseOnLogger(this, "ERROR IN LOST FOCUS OF NUMBER OF LINES RICH TEXT BOX" + ex);
             }
         }
 
@@ -287,18 +286,18 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-               GlobalErrorHandler.Logger.LogError("ERROR IN CLEAR BUTTON OF API TRACKER SETTINGS!", ex);
+               Global.GeneralEvents.Reference.RaiseOnLogger(this, "ERROR IN CLEAR BUTTON OF API TRACKER SETTINGS!" + ex);
             }
         }
 
         private void rmnuitmAPIHelpInfo_Click(object sender, RoutedEventArgs e)
         {
-            WebLinks.Launch(this, Pelralix.TradeTiger.Links.WebLinks.APIintegrationLink);
+            CreateWebBrowserwindow(Pelralix.TradeTiger.Links.WebLinks.APIintegrationLink);
         }
 
         private void rmnuitmAPIHelpDemo_Click(object sender, RoutedEventArgs e)
         {
-            WebLinks.Launch(this, "http://203.0.113.10/RMS/");
+            CreateWebBrowserwindow("http://203.0.113.10/RMS/");
         }
 
         
