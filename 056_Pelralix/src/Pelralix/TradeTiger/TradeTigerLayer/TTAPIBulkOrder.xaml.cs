@@ -9,7 +9,6 @@ using System.Windows.Input;
 using Key = System.Windows.Input.Key;
 using TextBox = System.Windows.Controls.TextBox;
 using System.Windows.Threading;
-using Links;
 
 namespace Pelralix.TradeTiger.TradeTigerLayer
 {
@@ -68,8 +67,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                Log.DiagnosticsLogger.LogError(ex.ToString());
-                Log.ErrorLogger.Log(GeneralEvents.Reference, this, ex.ToString());
+                APILogger.Instance.Error(ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
             }
         }
 
@@ -104,8 +103,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                Log.DiagnosticsLogger.LogError(ex.ToString());
-                Log.ErrorLogger.Log(GeneralEvents.Reference, this, ex.ToString());
+                APILogger.Instance.Error(ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
             }
         }
 
@@ -172,7 +171,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         BulkOrderQueue.First().Segment = Constants.SegmentStatus.DerivSegmentStatus.ToString();
                     }
 
-                    Log.DiagnosticsLogger.Log("Pushing dequeued order to algo...");
+                    APILogger.Instance.Info("Pushing dequeued order to algo...");
                     TTServer.Reference.Send(this, Constants.Server.Algo, BulkOrderQueue.First().ToString());
 
                     Pelralix.TradeTiger.BulkOrder.BulkOrderRequestCommodity tmpValue = BulkOrderQueue.Dequeue();
@@ -203,8 +202,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                Log.DiagnosticsLogger.LogError(ex.ToString());
-                Log.ErrorLogger.Log(GeneralEvents.Reference, this, ex.ToString());
+                APILogger.Instance.Error(ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
             }
         }
 
@@ -236,23 +235,23 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                         // FirstOrDefault yields null.
                         TTServer.Reference.ki.Send(TTServer.Reference.ki.ConnList.FirstOrDefault().Value, gm.Serialize());
 
-                        Log.DiagnosticsLogger.Log("Information:" + gm.Message);
+                        APILogger.Instance.Info("Information:" + gm.Message);
 
                         if (APITracker.Reference != null)
                         {
-                            if (Constants.SelectedAccount != null)
+                            if (APISettings.Reference != null)
                             {
-                                if (Constants.SelectedAccount.IsOrder)
+                                if (APISettings.Reference.IsOrder)
                                 {
                                     // Simple accounts get the plain text. Others get the message
                                     // object's ToString form.
-                                    if (Constants.SelectedAccount.IsSimple)
+                                    if (APISettings.Reference.IsSimple)
                                     {
-                                        APITracker.Reference.Send1Click(gm.Message);
+                                        APITracker.Reference.SentData(gm.Message);
                                     }
                                     else
                                     {
-                                        APITracker.Reference.Send1Click(gm.ToString());
+                                        APITracker.Reference.SentData(gm.ToString());
                                     }
                                 }
                             }
@@ -294,8 +293,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                Log.DiagnosticsLogger.LogError(ex.ToString());
-                Log.ErrorLogger.Log(GeneralEvents.Reference, this, ex.ToString());
+                APILogger.Instance.Error(ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
             }
         }
 
@@ -324,8 +323,8 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             }
             catch (Exception ex)
             {
-                Log.DiagnosticsLogger.LogError(ex.ToString());
-                Log.ErrorLogger.Log(GeneralEvents.Reference, this, ex.ToString());
+                APILogger.Instance.Error(ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
             }
         }
 
