@@ -1,0 +1,101 @@
+using System;
+using System.Text;
+using Pelralix.TradeTiger.TradeTigerLayer;
+using Xunit;
+
+namespace TradeTiger.Tests
+{
+    public class LayerTests
+    {
+        private static CashNetPositionReport NetPositionRow()
+        {
+            return new CashNetPositionReport
+            {
+                Exchange = "NC",
+                ScripCode = "500325",
+                ScripName = "RELIANCE",
+                Segment = "CASH",
+                ProductType = "DELIVERY",
+                NetPosition = 150,
+                BuyQty = 200,
+                SellQty = 50,
+                DPQty = 10,
+            };
+        }
+
+        [Fact]
+        public void NetPositionRowTravelsThroughItsFixedLayout()
+        {
+            byte[] packet = NetPositionRow().StructToByte();
+            CashNetPositionReport row = new CashNetPositionReport(packet);
+
+            Assert.Equal(packet.Length, BitConverter.ToInt32(packet, 0));
+            Assert.Equal(packet.Length, row.DataLength);
+            Assert.Equal("NC", row.Exchange);
+            Assert.Equal("500325", row.ScripCode);
+            Assert.Equal("RELIANCE", row.ScripName);
+            Assert.Equal("CASH", row.Segment);
+            Assert.Equal("DELIVERY", row.ProductType);
+            Assert.Equal(150, row.NetPosition);
+            Assert.Equal(200, row.BuyQty);
+            Assert.Equal(50, row.SellQty);
+            Assert.Equal(10, row.DPQty);
+        }
+
+        [Fact]
+        public void TextLongerThanItsSlotIsCutAndShorterTextIsPadded()
+        {
+            CashNetPositionReport row = NetPositionRow();
+            row.Exchange = "NSE";
+            byte[] packet = row.StructToByte();
+
+            Assert.Equal("NS", new CashNetPositionReport(packet).Exchange);
+            Assert.Equal(new byte[] { (byte)'C', (byte)'A', (byte)'S', (byte)'H', 0, 0 }, APIConstants.GetPreciseArrayForString("CASH", 6));
+        }
+
+        [Fact]
+        public void FieldsNeverSetKeepTheirSlotsZeroAndLaterFieldsInPlace()
+        {
+            byte[] full = NetPositionRow().StructToByte();
+            byte[] sparse = new CashNetPositionReport { DPQty = 10 }.StructToByte();
+
+            Assert.Equal(full.Length, sparse.Length);
+            CashNetPositionReport row = new CashNetPositionReport(sparse);
+            Assert.Equal(10, row.DPQty);
+            Assert.Equal(0, row.NetPosition);
+            Assert.Equal(string.Empty, row.ScripName);
+        }
+
+        [Fact]
+        public void ABufferShorterThanTheLayoutIsRejected()
+        {
+            byte[] packet = NetPositionRow().StructToByte();
+            byte[] cut = APIConstants.GetByteArrayFromStructure(packet, 0, packet.Length / 2);
+
+            Assert.ThrowsAny<Exception>(() => new CashNetPositionReport(cut));
+        }
+
+        [Fact]
+        public void EncryptionLeavesTheHeaderAndUndoesItself()
+        {
+            byte[] plain = Encoding.ASCII.GetBytes("HEADER|order payload of the API");
+            byte[] key = Encoding.ASCII.GetBytes("k3y");
+
+            byte[] secret = APIConstants.EncryptDecrypt(plain, APIConstants.encryptStrtIndx, key);
+
+            Assert.Equal(Encoding.ASCII.GetBytes("HEADER"), APIConstants.GetByteArrayFromStructure(secret, 0, APIConstants.encryptStrtIndx));
+            Assert.NotEqual(plain, secret);
+            Assert.Equal((byte)(plain[6] ^ key[0]), secret[6]);
+            Assert.Equal(plain, APIConstants.EncryptDecrypt(secret, APIConstants.encryptStrtIndx, key));
+        }
+
+        [Fact]
+        public void NetworkOrderFieldsAreBigEndian()
+        {
+            Assert.Equal(new byte[] { 0, 0, 1, 2 }, Endian.GetBytes(258));
+            Assert.Equal(new byte[] { 1, 2 }, Endian.GetBytes((short)258));
+            Assert.Equal(258, Endian.BigEndian.ToInt32(new byte[] { 9, 0, 0, 1, 2 }, 1));
+            Assert.Equal((short)-2, Endian.ToInt16(Endian.GetBytes((short)-2), 0));
+        }
+    }
+}
