@@ -9,6 +9,10 @@ namespace Pelralix.TradeTiger.Global.DFT
         /// The array reference is stored as passed, so later changes to the caller's array show up
         /// here. ContentType starts as null and only its setter is public.
         /// </summary>
+        public FileParameter()
+        {
+        }
+
         public FileParameter(byte[] file, string filename)
         {
             File = file;
@@ -33,5 +37,15 @@ namespace Pelralix.TradeTiger.Global.DFT
             get { return contentType; }
             set { contentType = value; }
         }
+
+        //FileInfo, MemoryStream
+        /// <summary>
+        /// FileInfo is typed object so it can hold either a FileInfo or a MemoryStream; readers must
+        /// test the type.
+        /// </summary>
+        public object FileInfo { get; set; }
+        public string FullPath { get; set; }
+
+        public string FileType { get; set; }
     }
 }
