@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger.Global
     {
         #region Variable(s)
 
-        private Logger log = null;
+        private NSpring.Logging.Logger log = null;
         CQueue<string> myQueue = new CQueue<string>("CTradeLog");
         #endregion
 
@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.Global
         public void LogInitilize(string FileName, int BufferSize)
         {
 
-            log = new Logger(FileName);
+            log = new NSpring.Logging.Logger(FileName);
             log.AutoFlush = true;
             log.BufferSize = BufferSize;
 

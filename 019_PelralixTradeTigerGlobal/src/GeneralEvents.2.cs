@@ -42,6 +42,12 @@ namespace Pelralix.TradeTiger.Global
         public static string TOOLTIPETEXTBULLISHTHREEOUTSIDEUP = "TOOLTIPETEXTBULLISHTHREEOUTSIDEUP";
         public static string Vanille02C = "Vanille02C";
 
+        public bool KeyPressed(object sender, System.Windows.Forms.Keys keyData) { return RaiseOnKeyPressed(sender, keyData); }
+        public bool ExecuteFunctionKeys(object sender, System.Windows.Forms.Keys keyData) { return RaiseOnKeyPressed(sender, keyData); }
+        public bool InvokeCheckKeyDown(object sender, System.Windows.Forms.Keys keyData) { return RaiseOnKeyPressed(sender, keyData); }
+        public void AddLog(params object[] args) { Forward(Level.Info, args); }
+        public void InfoEvent(params object[] args) { Forward(Level.Info, args); }
+
         /// <summary>
         /// The first argument that is neither text nor an exception is the sender; the rest are
         /// joined into the message.

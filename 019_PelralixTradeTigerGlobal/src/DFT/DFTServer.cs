@@ -4,7 +4,6 @@ using System.Text;
 using Newtonsoft.Json;
 using System.Web.Script.Serialization;
 using System.Net.NetworkInformation;
-using static Pelralix.TradeTiger.Communication.IDFTHeader;
 
 
 namespace Pelralix.TradeTiger.Global.DFT

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using static Pelralix.TradeTiger.Communication.IDFTHeader;
 
 namespace Pelralix.TradeTiger.Global.DFT
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
-using ws = WebSocketClient;
+using ws = Pelralix.TradeTiger.Global.DFT;
 
 namespace Pelralix.TradeTiger.Global.DFT
 {

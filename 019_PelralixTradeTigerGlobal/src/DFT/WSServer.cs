@@ -6,7 +6,7 @@ using System.Windows.Media;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Pelralix.TradeTiger.Global.Common;
-using BSConverter = Pelralix.TradeTiger.Global.Common.BSConverter;
+using BSConverter = Pelralix.TradeTiger.Global.DFT.BSConverter;
 
 namespace Pelralix.TradeTiger.Global.DFT
 {

@@ -9,6 +9,8 @@ using System.Threading;
 
 using Pelralix.TradeTiger.Global;
 
+using Pelralix.TradeTiger.Global.DFT;
+
 namespace Pelralix.PridaNia.Global.DFT
 {
     public class WebServiceRequest
