@@ -6,7 +6,6 @@ namespace Pelralix.TradeTiger
 	using System.Linq;
 	using System.Text;
 	using System.Windows;
-	using System.Xml.Linq;
 	using System.Xml.Serialization;
 
 	using Pelralix.TradeTiger.Global;
@@ -40,6 +39,7 @@ namespace Pelralix.TradeTiger
 	using Pelralix.TradeTiger.AdvanceOptionChain;
 	using Pelralix.TradeTiger.OptionCalculator;
 	using Pelralix.MCastRawSocket;
+	using Pelralix.RawSocket;
 	using Pelralix.TradeTiger.PriceAlert;
 	using Pelralix.TradeTiger.Downloader;
 
@@ -895,7 +895,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                string response = Encoding.ASCII.GetString(e.Data);
+                string response = Encoding.ASCII.GetString(e.TextA);
                 // A packet shorter than 9 characters is dropped. The length prefix and the
                 // delimited message type below need at least that much text.
                 if (response == null || response.Length < 9)
