@@ -17,7 +17,7 @@ using System.Windows.Markup;
 
 namespace Pelralix.TradeTiger
 {
-	public partial class MainWindow : System.Windows.Window, IComponentConnector
+	public partial class MainWindow : System.Windows.Window
 	{
 		private void SetRecentlyOpenedMarketWatch(string mw)
 		{

@@ -48,6 +48,7 @@ using Timer = System.Timers.Timer;
 using System.CodeDom.Compiler;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.WinForms;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger
 {

@@ -29,6 +29,7 @@ using System.Windows.Input;
 using Pelralix.TradeTiger.Ticker;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.Chart;
+using IOrder = Pelralix.TradeTiger.OrderServices.IOrder;
 
 namespace Pelralix.TradeTiger
 {

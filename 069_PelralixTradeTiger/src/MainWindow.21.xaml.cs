@@ -20,7 +20,7 @@ using System.Windows.Threading;
 
 namespace Pelralix.TradeTiger
 {
-    public partial class MainWindow : Window, IComponentConnector
+    public partial class MainWindow : Window
     {
         #region "Nps Survey"
         /// <summary>

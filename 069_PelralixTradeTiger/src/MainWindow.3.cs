@@ -38,8 +38,9 @@ namespace Pelralix.TradeTiger
     using System.Windows.Controls;
     using FeedStructures;
     using Order;
+    using Constants = Pelralix.TradeTiger.Global.Constants;
 
-    public partial class MainWindow : Window, IComponentConnector
+    public partial class MainWindow : Window
     {
         #region Properties
 

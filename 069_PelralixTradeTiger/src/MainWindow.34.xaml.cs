@@ -8,7 +8,7 @@ using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger
 {
-	public partial class MainWindow : Window, IComponentConnector
+	public partial class MainWindow : Window
 	{
 		private void MFShortTerm_Click(object sender, RoutedEventArgs e)
 		{

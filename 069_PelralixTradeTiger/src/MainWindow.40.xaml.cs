@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger
     /// <summary>
     ///     Interaction logic for MainWindow.xaml
     /// </summary>
-    public partial class MainWindow : Window, IComponentConnector
+    public partial class MainWindow : Window
     {
         #region MarketWatchControl Properties and Events
 

@@ -22,6 +22,7 @@ using DockingWindowState = ActiproSoftware.Windows.Controls.Docking.DockingWindo
 using MarketWatchItem = Pelralix.TradeTiger.Global.MarketWatchItem;
 using Exchange = Pelralix.TradeTiger.Global.Exchange;
 using Tick = Pelralix.TradeTiger.DataModel.Tick;
+using IOrder = Pelralix.TradeTiger.OrderServices.IOrder;
 
 namespace Pelralix.TradeTiger
 {

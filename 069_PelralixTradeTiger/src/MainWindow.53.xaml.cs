@@ -47,7 +47,7 @@ using System.Windows.Markup;
 #nullable disable
 namespace Pelralix.TradeTiger;
 
-public partial class MainWindow : Window, IComponentConnector
+public partial class MainWindow : Window
 {
 	/// <summary>
 	/// Opens the administrator order-detail window for a cash order, or reuses the one already

@@ -30,6 +30,7 @@ using System.Windows.Threading;
 using System.Xml.Serialization;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.WinForms;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 
 
 namespace Pelralix.TradeTiger

@@ -23,7 +23,7 @@ using Pelralix.TradeTiger.XltOption;
 
 namespace Pelralix.TradeTiger
 {
-    public partial class MainWindow : Window, IComponentConnector
+    public partial class MainWindow : Window
     {
         #region "DXWindow Windows"
 

@@ -70,7 +70,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger
 {
-    public partial class MainWindow : Window, IComponentConnector
+    public partial class MainWindow : Window
     {
         public void CheckEarningsDicNDeserlz()
         {

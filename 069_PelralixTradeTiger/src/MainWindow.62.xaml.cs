@@ -9,7 +9,7 @@ using System.Windows.Markup;
 
 namespace Pelralix.TradeTiger
 {
-	public partial class MainWindow : Window, IComponentConnector
+	public partial class MainWindow : Window
 	{
 		/// <summary>
 		/// Returns the version for the general news feed of the NC cache, or 0 when nothing matches

@@ -1,7 +1,7 @@
 using System.Linq;
 
 namespace Pelralix.TradeTiger {
-    public partial class MainWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector {
+    public partial class MainWindow : System.Windows.Window {
         /// <summary>
         /// Returns the highest BrokerageRpt ID cached in NCDicNewsData, or 0 when the store holds
         /// no broker reports, which includes an empty store.

@@ -46,6 +46,7 @@ using System.Data.SqlClient;
 using Pelralix.TradeTiger.MFOrderReport;
 using Pelralix.TradeTiger.Ticker;
 using Pelralix.TradeTiger.PortFolioGreeksWatch;
+using IOrder = Pelralix.TradeTiger.OrderServices.IOrder;
 
 
 

@@ -39,10 +39,12 @@ using System.Windows.Forms.Integration;
 using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
+using ConditionCollection = Pelralix.TradeTiger.IgniteScanner.ConditionCollection;
+using Pelralix.PridaNia.Global;
 
 namespace Pelralix.TradeTiger
 {
-    public partial class MainWindow : Window, IComponentConnector
+    public partial class MainWindow : Window
     {
         private sealed class OptionStrikeFilter
         {

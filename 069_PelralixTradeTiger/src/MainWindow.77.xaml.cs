@@ -8,7 +8,7 @@ using System.Windows.Markup;
 
 namespace Pelralix.TradeTiger
 {
-	public partial class MainWindow : Window, IComponentConnector
+	public partial class MainWindow : Window
 	{
 		/// <summary>
 		/// Labels the context-menu item that matches shortcut e with text built from e. Each menu

@@ -45,7 +45,7 @@ using System.Xml.XPath;
 
 namespace Pelralix.TradeTiger
 {
-	public partial class MainWindow : Window, IComponentConnector
+	public partial class MainWindow : Window
 	{
 		internal sealed partial class c
 		{

@@ -84,6 +84,7 @@ using FeedStructures;
 using System.ServiceModel;
 using Pelralix.TradeTiger;
 using Pelralix.TradeTiger.DataModel;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger
 {

@@ -12,10 +12,11 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Markup;
+using ConditionCollection = Pelralix.TradeTiger.IgniteScanner.ConditionCollection;
 
 namespace Pelralix.TradeTiger
 {
-	public partial class MainWindow : Window, IComponentConnector
+	public partial class MainWindow : Window
 	{
 		[Serializable]
 		private sealed class ToolWindowKeyFilter<T> where T : ToolWindow

@@ -11,7 +11,7 @@ using System.Windows.Markup;
 
 namespace Pelralix.TradeTiger
 {
-    public partial class MainWindow : Window, IComponentConnector
+    public partial class MainWindow : Window
     {
         /// <summary>
         /// It is use for View scanner into ribbon

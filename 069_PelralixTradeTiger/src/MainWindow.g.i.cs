@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger {
-    public partial class MainWindow : System.Windows.Window, System.Windows.Markup.IComponentConnector {
+    public partial class MainWindow : System.Windows.Window {
         internal void CreateNewsWindow(string toolWndKey = "corpaction", string detailType = "", bool flag = false) {
             Constants.MahaRashi.CreateNewCA();
             try {
