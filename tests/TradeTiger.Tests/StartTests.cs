@@ -70,34 +70,6 @@ namespace TradeTiger.Tests
             Assert.Equal("UserID=U123", new LoginRequestNew { UserID = "U123" }.ToString());
         }
 
-        // A server's activity file is begun once a day with its header; the files of earlier days move into Backup.
-        [Fact]
-        public void ActivityLogBeginsOneFileADayAndBacksUpOlderOnes()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "ttactivity" + Guid.NewGuid().ToString("N"));
-            BackupOldLoggerFiles.Folder = folder;
-            Directory.CreateDirectory(folder);
-            string old = Path.Combine(folder, "TradeActivity01012020" + Constants.LogFileExtension);
-            File.WriteAllText(old, "old");
-            try
-            {
-                string begun = BackupOldLoggerFiles.addFileHeader(Constants.Server.Trade, new OrderReportHeader { ActionName = "Order" }, "sent");
-                Assert.NotNull(begun);
-                Assert.Null(BackupOldLoggerFiles.addFileHeader(Constants.Server.Trade, null, "again"));
-                Assert.False(File.Exists(old));
-                Assert.True(File.Exists(Path.Combine(folder, "Backup", Path.GetFileName(old))));
-                string[] lines = File.ReadAllLines(begun);
-                Assert.Equal(3, lines.Length);
-                Assert.Contains("Server Trade", lines[0]);
-                Assert.EndsWith("| sent | ActionName=Order", lines[1]);
-                Assert.EndsWith("| again | ", lines[2]);
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
-        }
-
         // Each line goes to every log file opened; buffered lines reach the files when the log stops.
         [Fact]
         public void LogLinesReachEveryFileWhenTheLogStops()

@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger.Logger
             }
         }
 
-        public static void Startup(string message) => Write(Level.Info, "Started version " + Constants.tradetigerVersion + " " + message);
+        public static void Startup(string message) => Write(Level.Info, "Startup " + message);
 
         public static void WriteLogFile(string message) => Write(Level.Exception, message);
 
