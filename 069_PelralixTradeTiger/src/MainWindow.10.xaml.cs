@@ -296,8 +296,8 @@ namespace Pelralix.TradeTiger
                      
                     ToolFundTransferWindow = new ToolWindow();
                     ToolFundTransferWindow.Title = "FundTransferWindow";
-                    akp.ToolWindows.Add(ToolFundTransferWindow);
-                    ToolFundTransferWindow.Dock(akq, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(ToolFundTransferWindow);
+                    ToolFundTransferWindow.Dock(tabbedMdiContainer, Direction.Content);
                     ToolFundTransferWindow.Key = toolWndKey;
                  
                 }
@@ -358,8 +358,8 @@ namespace Pelralix.TradeTiger
                 {
                     ToolEMFDashBoard = new ToolWindow();
                     ToolEMFDashBoard.Title = "EMFDashBoardWindow";
-                    akp.ToolWindows.Add(ToolEMFDashBoard);
-                    ToolEMFDashBoard.Dock(akq, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(ToolEMFDashBoard);
+                    ToolEMFDashBoard.Dock(tabbedMdiContainer, Direction.Content);
                     ToolEMFDashBoard.Key = toolWndKey;
                 }
                

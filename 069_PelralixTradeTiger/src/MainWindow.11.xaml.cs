@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 MarketWatchControl marketWatchControl = OpenMarketWatch(caption, toolWndKey, true);
-                akp.ToolWindows[Constants.LastFocusedMarketWatch].Title = marketWatchControl.Caption;
+                dockSiteMain.ToolWindows[Constants.LastFocusedMarketWatch].Title = marketWatchControl.Caption;
                 // The caption must be an exact BullBearNames member name, or Enum.Parse throws and
                 // the error is logged after the window has already opened.
                 switch ((Constants.BullBearNames)Enum.Parse(typeof(Constants.BullBearNames), caption))

@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (name != Constants.MFORDERBOARD)
                     {
-                        ActiproSoftware.Windows.Controls.Docking.ToolWindow oTw = akp.ToolWindows.FirstOrDefault(o => o.Key == name);
+                        ActiproSoftware.Windows.Controls.Docking.ToolWindow oTw = dockSiteMain.ToolWindows.FirstOrDefault(o => o.Key == name);
                         if (oTw != null)
                         {
                             AddWindowIntoDocWindow(name);
@@ -663,7 +663,7 @@ namespace Pelralix.TradeTiger
                 MFMarketWatchControl marketuser = ToolWindowControl.ShowMFMarketWatchControl(this, strCount, rbnMenu.Header.ToString(), true);
                 // The pane is found by substring match on the header. If one header is contained
                 // in another, the first pane whose key contains it gets the title.
-                ToolWindow filterContentPane = akp.ToolWindows.FirstOrDefault(o => o.Key.Contains(rbnMenu.Header.ToString()));
+                ToolWindow filterContentPane = dockSiteMain.ToolWindows.FirstOrDefault(o => o.Key.Contains(rbnMenu.Header.ToString()));
                 if (filterContentPane != null)
                 {
                     filterContentPane.Title = rbnMenu.Header.ToString();

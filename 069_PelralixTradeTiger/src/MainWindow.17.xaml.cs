@@ -731,13 +731,13 @@ namespace Pelralix.TradeTiger
             // Finds the window the order is placed from. It checks the selected tab first, then a
             // selected floating window, then a selected docked tool window. With more than one
             // selected, the last one found wins.
-            if (akp.SelectedTabWindow != null)
+            if (dockSiteMain.SelectedTabWindow != null)
             {
-                WindowKeyName = akp.SelectedTabWindow.GetKey();
+                WindowKeyName = dockSiteMain.SelectedTabWindow.GetKey();
             }
             if (WindowKeyName.Length == 0)
             {
-                foreach (ToolWindow nextObject in akp.FloatingWindows)
+                foreach (ToolWindow nextObject in dockSiteMain.FloatingWindows)
                 {
                     if (nextObject.IsSelected == true)
                     {
@@ -748,7 +748,7 @@ namespace Pelralix.TradeTiger
             }
             if (SelectedKey.Length == 0 && WindowKeyName.Length == 0)
             {
-                foreach (ToolWindow item in akp.ToolWindows)
+                foreach (ToolWindow item in dockSiteMain.ToolWindows)
                 {
                     if (item.IsSelected == true)
                     {

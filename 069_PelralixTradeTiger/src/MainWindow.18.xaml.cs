@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger
             {
                 // Only one pane with this title is kept: an open one is brought forward instead of
                 // opening a second browser pane.
-                foreach (ToolWindow window in MainWindow.Reference.akp.ToolWindows)
+                foreach (ToolWindow window in MainWindow.Reference.dockSiteMain.ToolWindows)
                 {
                     if (!string.IsNullOrEmpty(window.Title))
                     {
@@ -648,7 +648,7 @@ namespace Pelralix.TradeTiger
 
                 // This second pass runs after the removals so panes just dropped as closed are not
                 // added again; only open ones are re-selected.
-                foreach (ToolWindow dockMarket in akp.ToolWindows)
+                foreach (ToolWindow dockMarket in dockSiteMain.ToolWindows)
                 {
                     if (!hm.Contains(dockMarket))
                     {
@@ -699,7 +699,7 @@ namespace Pelralix.TradeTiger
                     {
                         try
                         {
-                            foreach (ToolWindow dockMarket in MainWindow.Reference.akp.ToolWindows)
+                            foreach (ToolWindow dockMarket in MainWindow.Reference.dockSiteMain.ToolWindows)
                             {
                                 if (PelralixClient.SCollection.DicMarketWatchCollection.ContainsKey(dockMarket.Name))
                                 {

@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger
             IgniteAdd.RestoreSettings(lj, yl);
             // An FNA window that is already open is brought forward instead of opening the link a
             // second time.
-            foreach (ToolWindow AP in MainWindow.Reference.akp.ToolWindows)
+            foreach (ToolWindow AP in MainWindow.Reference.dockSiteMain.ToolWindows)
             {
                 if (!string.IsNullOrEmpty(AP.Title))
                 {

@@ -334,13 +334,13 @@ namespace Pelralix.TradeTiger
                 // The title is taken from the active docked window first. Floating windows are
                 // checked only when that is empty, and MDI windows only when both are empty. In
                 // each loop, the last focused window wins.
-                if (akp.ActiveWindow != null)
+                if (dockSiteMain.ActiveWindow != null)
                 {
-                    windowTitle = akp.ActiveWindow.Title;
+                    windowTitle = dockSiteMain.ActiveWindow.Title;
                 }
                 if (windowTitle.Length == 0)
                 {
-                    foreach (ToolWindow cntrl in akp.FloatingWindows)
+                    foreach (ToolWindow cntrl in dockSiteMain.FloatingWindows)
                     {
                         if (cntrl.IsFocused)
                         {
@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (windowTitle.Length == 0)
                     {
-                        foreach (ToolWindow thisWindow in akp.MdiWindows)
+                        foreach (ToolWindow thisWindow in dockSiteMain.MdiWindows)
                         {
                             if (thisWindow.IsFocused)
                             {

@@ -517,8 +517,8 @@ namespace Pelralix.TradeTiger
                 // its helper.
                 this.BrowserWindow.Tag = browserHost.Tag;
 
-                this.akp.ToolWindows.Add(this.BrowserWindow);
-                this.BrowserWindow.Dock(this.akq, Direction.Content);
+                this.dockSiteMain.ToolWindows.Add(this.BrowserWindow);
+                this.BrowserWindow.Dock(this.tabbedMdiContainer, Direction.Content);
                 this.BrowserWindow.Activate();
                 var result = this.BrowserWindow.Focus();
             }
@@ -597,8 +597,8 @@ namespace Pelralix.TradeTiger
                         toolWindow.TabHeader = windowTitle;
 
                         //// Add the tool window to document tab.
-                        this.akp.ToolWindows.Add(toolWindow);
-                        toolWindow.Dock(this.akq, Direction.Content);
+                        this.dockSiteMain.ToolWindows.Add(toolWindow);
+                        toolWindow.Dock(this.tabbedMdiContainer, Direction.Content);
 
                         // The handler is attached after the window is docked and listed, so the
                         // first load can find its window.

@@ -46,8 +46,8 @@ namespace Pelralix.TradeTiger
                             {
                                 ToolFundTransferWindow = new ToolWindow();
                                 ToolFundTransferWindow.Title = Constants.FundTransfer;
-                                akp.ToolWindows.Add(ToolFundTransferWindow);
-                                ToolFundTransferWindow.DockTo(akq, Direction.Content);
+                                dockSiteMain.ToolWindows.Add(ToolFundTransferWindow);
+                                ToolFundTransferWindow.DockTo(tabbedMdiContainer, Direction.Content);
                                 ToolFundTransferWindow.TabText = toolWndKey;
                             }
 
@@ -79,8 +79,8 @@ namespace Pelralix.TradeTiger
                             {
                                 ToolEMFDashBoard = new ToolWindow();
                                 ToolEMFDashBoard.Title = Constants.EMF;
-                                akp.ToolWindows.Add(ToolEMFDashBoard);
-                                ToolEMFDashBoard.DockTo(akq, Direction.Content);
+                                dockSiteMain.ToolWindows.Add(ToolEMFDashBoard);
+                                ToolEMFDashBoard.DockTo(tabbedMdiContainer, Direction.Content);
                                 ToolEMFDashBoard.TabText = toolWndKey;
                             }
 
@@ -133,8 +133,8 @@ namespace Pelralix.TradeTiger
                                     {
                                         ToolMFBrowserWindow = new ToolWindow();
                                         ToolMFBrowserWindow.Title = "MF_" + title;
-                                        akp.ToolWindows.Add(ToolMFBrowserWindow);
-                                        ToolMFBrowserWindow.DockTo(akq, Direction.Content);
+                                        dockSiteMain.ToolWindows.Add(ToolMFBrowserWindow);
+                                        ToolMFBrowserWindow.DockTo(tabbedMdiContainer, Direction.Content);
                                         ToolMFBrowserWindow.Activate();
                                         ToolMFBrowserWindow.Focus();
 

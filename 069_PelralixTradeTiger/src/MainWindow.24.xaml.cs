@@ -443,9 +443,9 @@ namespace Pelralix.TradeTiger
 
         public void CreateDockManagerEvents()
         {
-            this.dockManager.DockingWindowClosed += new EventHandler<DockingWindowEventArgs>(dockManager_WindowClosed);
-            this.dockManager.DockingWindowActivated += new EventHandler<DockingWindowEventArgs>(dockManager_WindowActivated);
-            this.dockManager.GotFocus += new RoutedEventHandler(dockManager_GotFocus);
+            this.dockSiteMain.DockingWindowClosed += new EventHandler<DockingWindowEventArgs>(dockManager_WindowClosed);
+            this.dockSiteMain.DockingWindowActivated += new EventHandler<DockingWindowEventArgs>(dockManager_WindowActivated);
+            this.dockSiteMain.GotFocus += new RoutedEventHandler(dockManager_GotFocus);
         }
     }
 }

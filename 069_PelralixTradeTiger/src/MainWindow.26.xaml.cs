@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger
                             // feed-side collection count checked next therefore already reflects
                             // this close.
                             Constants.TTClient.UnSubscribeMarketDepth(depthKey[0], depthKey[1]);
-                            dockManager.ToolWindows.Remove(toolWindow);
+                            dockSiteMain.ToolWindows.Remove(toolWindow);
                             // With no depth windows left, only the focused name is cleared.
                             // RecentlyOpenedMarketDepth keeps its last value in that case.
                             if (Constants.TTClient.JFeedServerExchanges.DicMarketDepthCollection.Count == 0)
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger
                                 // The most recently added remaining depth window becomes the new
                                 // focus target. Its Tag supplies the exchange and instrument pair
                                 // for RecentlyOpenedMarketDepth.
-                                ToolWindow lastDepthWindow = dockManager.ToolWindows.LastOrDefault(depthWindow => depthWindow.Name.Split('_')[0] == Words.MARKETDEPTH);
+                                ToolWindow lastDepthWindow = dockSiteMain.ToolWindows.LastOrDefault(depthWindow => depthWindow.Name.Split('_')[0] == Words.MARKETDEPTH);
                                 Constants.RecentlyFocusedMarketDepth = lastDepthWindow != null ? lastDepthWindow.Name : string.Empty;
                                 Constants.RecentlyOpenedMarketDepth = lastDepthWindow != null ? lastDepthWindow.Tag.ToString() : string.Empty;
                             }
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger
 
                         #region DOCF Window
 
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         if (Constants.TTClient.JFeedServerExchanges.DOCFCollection.ContainsKey(toolWindow.Name))
                         {
                             // The entry is set to null and then removed. Code still holding the
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger
                             DisposeObject((WebBrowser)toolWindow.Content);
                         }
                         toolWindow.Content = null;
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
 
                         // These two window types also keep a MainWindow field reference. Nulling
                         // it lets the next open create a fresh window.
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger
                         }
 
                         toolWindow.Content = null;
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         // MF Zone windows are also tracked for lock and unlock. Dropping the entry
                         // here keeps that list in step with the open windows.
                         LstBrowserWndwWithLockUnlock.Remove(toolWindow);
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger
 
                         try
                         {
-                            dockManager.ToolWindows.Remove(toolWindow);
+                            dockSiteMain.ToolWindows.Remove(toolWindow);
                             // Up to 10 closed market watch windows are kept, presumably so they
                             // can be reopened. The 11th and later closes are simply not recorded,
                             // and the oldest entries are not evicted.
@@ -388,7 +388,7 @@ namespace Pelralix.TradeTiger
 
                         // Removing the entry before UnSubscribeRealTimeData means the collection
                         // count checked next already excludes this window.
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         if (
                             Constants.TTClient.JFeedServerExchanges.DicAdvOptionChainCollection.ContainsKey(
                                 toolWindow.Name))
@@ -421,7 +421,7 @@ namespace Pelralix.TradeTiger
 
                         #region PortfolioGreeksWatch
 
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         if (
                             Constants.TTClient.JFeedServerExchanges.DicPortFGreeksWatchCollection.ContainsKey(
                                 toolWindow.Name))
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger
                             SetOnScreenActiveMarketWatch(false);
                         }
                         toolWindow.Content = null;
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
 
                         // The market watch ribbon tab goes only when no market watch or option
                         // chain window is left.
@@ -523,14 +523,14 @@ namespace Pelralix.TradeTiger
                         {
                             UnSubscribeRealTimeData(Constants.TTClient.UCOptionChainCntrl);
                             toolWindow.Content = null;
-                            dockManager.ToolWindows.Remove(toolWindow);
+                            dockSiteMain.ToolWindows.Remove(toolWindow);
                             Constants.TTClient.UCOptionChainCntrl = null;
                         }
                         else
                         {
                             WindowHelper.ShutdownOptionSheet(Constants.TTClient.UcOptionSheet);
                             toolWindow.Content = null;
-                            dockManager.ToolWindows.Remove(toolWindow);
+                            dockSiteMain.ToolWindows.Remove(toolWindow);
                             Constants.TTClient.UcOptionSheet = null;
                         }
 
@@ -542,7 +542,7 @@ namespace Pelralix.TradeTiger
 
                         #region Strategy Window
 
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         if (
                             Constants.TTClient.JFeedServerExchanges.DicStgyMarketWatchCollection.ContainsKey(
                                 toolWindow.Name))
@@ -712,7 +712,7 @@ namespace Pelralix.TradeTiger
                         {
                             SetMFMarketWatchActive(false);
                         }
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
 
                         if (Constants.TTClient.JFeedServerExchanges.DicMFMarketWatchCollection.Count <= 0)
                         {
@@ -847,7 +847,7 @@ namespace Pelralix.TradeTiger
 
                         #region Spread Order Settings
                         Constants.TTClient.SpreadOrderFrame.DataContext = null;
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         #endregion
 
                         break;
@@ -857,7 +857,7 @@ namespace Pelralix.TradeTiger
                         #region RSI Indicator Screen
                         Constants.TTClient.RsiIndicatorScreen.DisposeObjects();
                         Constants.TTClient.RsiIndicatorScreen = null;
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         #endregion
 
                         break;
@@ -1050,7 +1050,7 @@ namespace Pelralix.TradeTiger
                             }
                             ShowChartTools(false);
                             toolWindow.DataContext = null;
-                            dockManager.ToolWindows.Remove(toolWindow);
+                            dockSiteMain.ToolWindows.Remove(toolWindow);
                             if (Constants.TTClient.JFeedServerExchanges.DicGraphCollection.Count <= 0)
                             {
                                 if (chartRibbonTab.Visibility == Visibility.Visible)
@@ -1081,7 +1081,7 @@ namespace Pelralix.TradeTiger
                                 Constants.TTClient.OrderConfirmationFrame.DeleteFromContractCache(Constants.TTClient.OrderConfirmationFrame.ContractData, Constants.TTClient.OrderConfirmationFrame.IsBasic);
                         }
                         Constants.TTClient.OrderConfirmationFrame = null;
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
 
                         #endregion
 
@@ -1090,14 +1090,14 @@ namespace Pelralix.TradeTiger
                     case Words.MARKET_LOTNO_DETAILS:
                         #region Market Details
                         Constants.TTClient.UcSymbolNoNameContainer = null;
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         break;
                     #endregion
 
                     case Words.MARKET_DETAILS:
                         #region MARKET_DETAILS
                         Constants.TTClient.UcMarketDetails = null;
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         break;
                     #endregion
 
@@ -1105,7 +1105,7 @@ namespace Pelralix.TradeTiger
                         #region Research Trader Window
                         Constants.TTClient.CleanupResearchTraders();
                         Constants.TTClient.ResearchTradersWatch = null;
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
 
                         break;
                     #endregion
@@ -1116,7 +1116,7 @@ namespace Pelralix.TradeTiger
 
                         try
                         {
-                            dockManager.ToolWindows.Remove(toolWindow);
+                            dockSiteMain.ToolWindows.Remove(toolWindow);
                             // The closed hit map's item list is read first, then thinned of
                             // instruments that any other hit map still shows. This removes from
                             // the live MarketWatchItems list of the hit map being disposed. A
@@ -1157,7 +1157,7 @@ namespace Pelralix.TradeTiger
 
                         try
                         {
-                            ((AllIndicesControl)dockManager.ToolWindows[toolWindow.Name].Content).Cleanup();
+                            ((AllIndicesControl)dockSiteMain.ToolWindows[toolWindow.Name].Content).Cleanup();
                         }
                         catch (Exception indicesException)
                         {
@@ -1178,7 +1178,7 @@ namespace Pelralix.TradeTiger
                                 Constants.TTClient.DayEndAnalysis.UnSubscribe();
                                 Constants.TTClient.DayEndAnalysis.DisposeObjects();
                                 toolWindow.Content = null;
-                                dockManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                             }
                         }
                         catch (Exception dayEndException)
@@ -1200,7 +1200,7 @@ namespace Pelralix.TradeTiger
                                 Constants.TTClient.NewEarnings.UnSubscribe();
                                 Constants.TTClient.NewEarnings.IsSubscribeEarnings = false;
                                 toolWindow.Content = null;
-                                dockManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                             }
                         }
                         catch (Exception earningsException)
@@ -1221,7 +1221,7 @@ namespace Pelralix.TradeTiger
                                 Constants.TTClient.NewCA.UnSubscribe();
                                 Constants.TTClient.NewCA.IsSubscribeCA = false;
                                 toolWindow.Content = null;
-                                dockManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                             }
                         }
                         catch (Exception corporateActionException)
@@ -1242,7 +1242,7 @@ namespace Pelralix.TradeTiger
                             if (Constants.TTClient.NewMacro != null)
                             {
                                 toolWindow.Content = null;
-                                dockManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                             }
                         }
                         catch (Exception macroException)
@@ -1263,7 +1263,7 @@ namespace Pelralix.TradeTiger
                                 Constants.TTClient.NewIpo.UnSubscribe();
                                 Constants.TTClient.NewIpo.IsSubscribeIPO = false;
                                 toolWindow.Content = null;
-                                dockManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                             }
                         }
                         catch (Exception ipoException)
@@ -1313,7 +1313,7 @@ namespace Pelralix.TradeTiger
                         // fragment.
                         if (sKey[0] == Words.CASH_SQUAREOFF_POSITION || sKey[0] == Words.CASH_ORDER_SQUAREOFF)
                         {
-                            foreach (ToolWindow window_1 in dockManager.ToolWindows)
+                            foreach (ToolWindow window_1 in dockSiteMain.ToolWindows)
                             {
                                 if (window_1.Name.Contains(Words.CASH_SQUAREOFF_DETAILS_WINDOW))
                                     window_1.Focus();
@@ -1340,7 +1340,7 @@ namespace Pelralix.TradeTiger
 
                         if (sKey[0] == Words.FNO_SQUAREOFF_POSITION || sKey[0] == Words.FNO_ORDER_SQUAREOFF)
                         {
-                            foreach (ToolWindow window_1 in dockManager.ToolWindows)
+                            foreach (ToolWindow window_1 in dockSiteMain.ToolWindows)
                             {
                                 if (window_1.Name.Contains("FNO_DetailsSquareOffWindow_"))
                                     window_1.Focus();
@@ -1365,7 +1365,7 @@ namespace Pelralix.TradeTiger
                         {
                             DisposeObject(MFWebBrowser);
                         }
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         ToolMFBrowserWindow = null;
 
                         #endregion
@@ -1392,12 +1392,12 @@ namespace Pelralix.TradeTiger
 
                         // The stock board flow needs a chart container window, so one is recreated
                         // whenever none is docked.
-                        if (!dockManager.ToolWindows.Any((item) => item.Name.Split('_')[0] == Words.CHART_CONTAINER_TT))
+                        if (!dockSiteMain.ToolWindows.Any((item) => item.Name.Split('_')[0] == Words.CHART_CONTAINER_TT))
                         {
                             WindowHelper.StockBoard_CreateChartContainerWindow(Constants.TTClient, null, typeof(StockBoard.ChartContainer));
                         }
                         toolWindow.Content = null;
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         Constants.IsStockViewDashBoardOpen = false;
                         #endregion
 
@@ -1413,12 +1413,12 @@ namespace Pelralix.TradeTiger
                             StockBoard_DisposeObject(companyDetails);
                         }
 
-                        if (!dockManager.ToolWindows.Any((item) => item.Name.Split('_')[0] == Words.CHART_CONTAINER_TT))
+                        if (!dockSiteMain.ToolWindows.Any((item) => item.Name.Split('_')[0] == Words.CHART_CONTAINER_TT))
                         {
                             WindowHelper.StockBoard_CreateChartContainerWindow(Constants.TTClient, null, typeof(StockBoard.ChartContainer));
                         }
                         toolWindow.Content = null;
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         Constants.IsCompanyDetailsViewOpen = false;
                         #endregion
 
@@ -1512,7 +1512,7 @@ namespace Pelralix.TradeTiger
 
                     case Words.MGT_DASHBOARD:
                         #region Management Dashboard
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         Constants.TTClient.mgtDashBoard.Cleanup();
                         Constants.TTClient.mgtDashBoard = null;
                         WindowHelper.MainWindowInstance.ToolMgtDashBoard = null;
@@ -1522,7 +1522,7 @@ namespace Pelralix.TradeTiger
                     case Words.TRADE_HUNTER_CALL_WATCH:
                         #region Trade Hunter Calls
                         Constants.IsTradeHunterCallWatchOpen = false;
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         TradeHunterWatch = null;
                         LinkProxyServicesToKWS.UnsubscribeSignalR(Constants.TTClient.tradehunterCalls);
 
@@ -1532,7 +1532,7 @@ namespace Pelralix.TradeTiger
                     case Words.TRADE_HUNTER_PERFORMANCE:
                         #region Trade Hunter Performance
                         Constants.IsTradeHunterPerformanceOpen = false;
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         TradeHunterPerformance = null;
                         LinkProxyServicesToKWS.UnsubscribeSignalR(Constants.TTClient.tradehunterPerformance);
 
@@ -1542,7 +1542,7 @@ namespace Pelralix.TradeTiger
                     case Words.TRADE_HUNTER_LEVELS_WINDOW:
                         #region Trade Hunter Rsistence Window
                         Constants.IsTradeHunterLevelWatchOpen = false;
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         TradeHunterLevel = null;
                         WindowHelper.CheckHunterLevelCallClosed(Constants.TTClient);
 
@@ -1551,7 +1551,7 @@ namespace Pelralix.TradeTiger
 
                     case Words.INSTR_MASTER_DOWNLOAD:
                         #region INSTR_MASTER_DOWNLOAD
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         ToolWndInstrMasterDownload = null;
                         Constants.TTClient.TotalDeletion();
                         break;
@@ -1560,7 +1560,7 @@ namespace Pelralix.TradeTiger
                     case Words.INSTR_FO_MASTER_DOWNLOAD:
 
                     #region INSTR_FO_MASTER_DOWNLOAD
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         ToolWndInstrFOMasterDownload = null;
                         Constants.TTClient.TotalDeletionFO();
                         break;
@@ -1572,7 +1572,7 @@ namespace Pelralix.TradeTiger
 
                         // Closing a square-off detail refocuses whichever cash or FNO square-off
                         // windows are open.
-                        foreach (ToolWindow window_1 in dockManager.ToolWindows)
+                        foreach (ToolWindow window_1 in dockSiteMain.ToolWindows)
                         {
                             if (window_1.Name.Contains(Words.CASH_SQUAREOFF_WINDOW))
                                 window_1.Focus();
@@ -1590,7 +1590,7 @@ namespace Pelralix.TradeTiger
 
                         #region Browser Window
 
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         WindowsFormsHost browserHost = toolWindow.Content as WindowsFormsHost;
                         if (browserHost != null)
                             DisposeGeckObject(browserHost);
@@ -1603,7 +1603,7 @@ namespace Pelralix.TradeTiger
                     case Words.ROHIT_SCANNER_CALL_WATCH:
                         #region RohitScanner
                         Constants.IsRohitScannerCallWatchOpen = false;
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         ToolWndRohitScanner = null;
 
                         Constants.TTClient.RohitScanner.CleanObjects();
@@ -1638,7 +1638,7 @@ namespace Pelralix.TradeTiger
                     case Words.AGGREGAT_OI:
 
                         #region Agregate OI
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         if (Constants.TTClient.UcAggregateOI != null)
                         {
                             Constants.TTClient.UcAggregateOI.DisposeObjects();
@@ -1654,7 +1654,7 @@ namespace Pelralix.TradeTiger
 
                         #region Browser_Window_RSI_Scanner
 
-                        dockManager.ToolWindows.Remove(toolWindow);
+                        dockSiteMain.ToolWindows.Remove(toolWindow);
                         WindowsFormsHost scannerHost = toolWindow.Content as WindowsFormsHost;
                         if (scannerHost != null)
                             DisposeGeckObject(scannerHost);
@@ -1689,18 +1689,18 @@ namespace Pelralix.TradeTiger
                         // A Contains check, not equality, so any type name embedding
                         // ORDER_TOOLWINDOW is removed.
                         if (sKey[0].Contains(Words.ORDER_TOOLWINDOW))
-                            dockManager.ToolWindows.Remove(toolWindow);
+                            dockSiteMain.ToolWindows.Remove(toolWindow);
                         break;
                 }
 
                 // With no document windows left, the ticker view takes focus. The check skips this
                 // when the ticker itself is closing. The indexer assumes the ticker window exists,
                 // and if it does not the catch logs the failure.
-                if (dockManager.DocumentWindows.Count == 0)
+                if (dockSiteMain.DocumentWindows.Count == 0)
                 {
                     if (sKey[0] != Words.TICKER_VIEW)
                     {
-                        dockManager.ToolWindows[Words.TICKER_VIEW].Activate();
+                        dockSiteMain.ToolWindows[Words.TICKER_VIEW].Activate();
                     }
                 }
 
@@ -1708,9 +1708,9 @@ namespace Pelralix.TradeTiger
                 // raised here when the newly active window floats; it is never cleared in this
                 // method.
                 IsFloatingWindowClosing = false;
-                if (dockManager.ActiveWindow != null)
+                if (dockSiteMain.ActiveWindow != null)
                 {
-                    if (dockManager.ActiveWindow.State == DockingWindowState.Floating)
+                    if (dockSiteMain.ActiveWindow.State == DockingWindowState.Floating)
                         IsFloatingWindow = true;
                 }
             }

@@ -292,7 +292,7 @@ public partial class MainWindow : Window
 			A.DSV.B(this, isLayoutLoading: true);
 			try
 			{
-				if (A.BZAB.A(A.HDV.A(akp), toolWndDynamicRepRun))
+				if (A.BZAB.A(A.HDV.A(dockSiteMain), toolWndDynamicRepRun))
 				{
 					C(false);
 				}
@@ -302,7 +302,7 @@ public partial class MainWindow : Window
 					// The first load attempt reads from the path. If it throws, the file is opened
 					// again and its content is passed to the second loader. text4 records which
 					// path succeeded, for the log.
-					A.SDCB.A(gj, text, akp);
+					A.SDCB.A(gj, text, dockSiteMain);
 				}
 				catch (Exception)
 				{
@@ -310,14 +310,14 @@ public partial class MainWindow : Window
 					using (FileStream stream = A.LKU.A(text, FileMode.Open, FileAccess.Read))
 					{
 						docLayout = (string)A.XKU.A(A.KKU.A(), stream);
-						A.RDCB.A(gj, docLayout, akp);
+						A.RDCB.A(gj, docLayout, dockSiteMain);
 					}
 				}
 				finally
 				{
 					// Runs whether or not loading succeeded, so the tab host always gets overflow
 					// behaviour 5 after a load attempt.
-					TabbedMdiHost tabbedMdiHost = A.QDCB.A(akp) as TabbedMdiHost;
+					TabbedMdiHost tabbedMdiHost = A.QDCB.A(dockSiteMain) as TabbedMdiHost;
 					if (tabbedMdiHost != null)
 					{
 						A.PDCB.A(tabbedMdiHost, (TabOverflowBehavior)5);
@@ -374,7 +374,7 @@ public partial class MainWindow : Window
 			A.VWU.A(A.WWU.B(this), DispatcherPriority.Background, new Action(delegate
 			{
 			}));
-			foreach (ToolWindow toolWindow18 in A.HDV.A(akp))
+			foreach (ToolWindow toolWindow18 in A.HDV.A(dockSiteMain))
 			{
 				if (A.ZTV.A(A.XZU.A(toolWindow18), A.ADU.A(24510)) || A.ZTV.A(A.XZU.A(toolWindow18), A.ADU.A(24638)))
 				{

@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger
         /// <summary>
         /// Rebuilds the docked windows of a saved layout folder. sReportName is the folder path;
         /// the code appends sub-folder constants to it directly, so it is expected to end with a
-        /// separator. Each tool window already in dockingManager is mapped to a window kind by its
+        /// separator. Each tool window already in dockSiteMain is mapped to a window kind by its
         /// key prefix, then reopened, retitled or queued for closing. Windows queued for closing
         /// are closed only after the loop, so the collection being walked is not changed by those
         /// closes. newWindow only changes how the research alert window is opened.
@@ -157,10 +157,10 @@ namespace Pelralix.TradeTiger
             int stgyMktLayoutCount = 0;
 
             // The loop below walks a copy of the list, because some cases remove windows from
-            // dockingManager.ToolWindows during the walk. Iterating the live collection would
+            // dockSiteMain.ToolWindows during the walk. Iterating the live collection would
             // throw on those removals.
             List<ToolWindow> toolWindows = new List<ToolWindow>();
-            foreach (ToolWindow toolWindow in dockingManager.ToolWindows)
+            foreach (ToolWindow toolWindow in dockSiteMain.ToolWindows)
             {
                 toolWindows.Add(toolWindow);
             }
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger
                 // before any window of those kinds is handled. GetWindowKey is null-checked here,
                 // but the main loop calls StartsWith on it without a check. A null key there
                 // throws, and that window is logged and skipped.
-                foreach (ToolWindow toolWindowMW in dockingManager.ToolWindows)
+                foreach (ToolWindow toolWindowMW in dockSiteMain.ToolWindows)
                 {
                     string wndKey = toolWindowMW.GetWindowKey();
                     if (wndKey != null)
@@ -457,7 +457,7 @@ namespace Pelralix.TradeTiger
                                     {
                                         ShowReport(ReportsName.Ignite);
                                     }
-                                    dockingManager.ToolWindows.Remove(toolWindow);
+                                    dockSiteMain.ToolWindows.Remove(toolWindow);
                                 }
                                 break;
 
@@ -617,7 +617,7 @@ namespace Pelralix.TradeTiger
                                     // One that has items is pinned open.
                                     if (customControl.marketWatchItems.Count == 0)
                                     {
-                                        ToolWindow existingWindow = dockingManager.ToolWindows.FirstOrDefault(window => window.GetWindowKey() == toolWindow.GetWindowKey());
+                                        ToolWindow existingWindow = dockSiteMain.ToolWindows.FirstOrDefault(window => window.GetWindowKey() == toolWindow.GetWindowKey());
                                         if (existingWindow != null)
                                         {
                                             if (ControlManager.Instance.MarketWatchHost.DicMarketWatchCollection.ContainsKey(toolWindow.GetWindowKey()))
@@ -876,7 +876,7 @@ namespace Pelralix.TradeTiger
                                 {
                                     OpenResearchAlert(Constants.CMN_TOOL_RESEARCH_ALERT, true, "");
                                 }
-                                UserPreferences.Instance.ShowResearchAlert = dockingManager.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_RESEARCH_ALERT);
+                                UserPreferences.Instance.ShowResearchAlert = dockSiteMain.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_RESEARCH_ALERT);
                                 if (ControlManager.Instance.UserSettingsWindow == null)
                                 {
                                     break;
@@ -1188,11 +1188,11 @@ namespace Pelralix.TradeTiger
                                 // Without access, the window is removed directly and not queued.
                                 // The Any check only guards that a window with this key is still
                                 // docked.
-                                if (!dockingManager.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_Stockboard))
+                                if (!dockSiteMain.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_Stockboard))
                                 {
                                     break;
                                 }
-                                dockingManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                                 break;
 
                             case Constants.CMN_TOOL_STOCKVIEW:
@@ -1214,20 +1214,20 @@ namespace Pelralix.TradeTiger
                                             OpenStockView(stockViewLayout.ScripCode, stockViewLayout.Exchange, stockViewLayout.Segment, Constants.CMN_TOOL_STOCKVIEW, true, layoutName);
                                             break;
                                         }
-                                        if (dockingManager.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_STOCKVIEW))
+                                        if (dockSiteMain.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_STOCKVIEW))
                                         {
-                                            dockingManager.ToolWindows.Remove(toolWindow);
+                                            dockSiteMain.ToolWindows.Remove(toolWindow);
                                         }
                                         string stockViewMessage = Constants.StockViewLoadFailedMsg;
                                         WriteToLogFile.GetInstance().LogInfo(stockViewMessage);
                                         MessageBoard.ShowMessage(stockViewMessage);
                                         break;
                                     }
-                                    if (!dockingManager.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_STOCKVIEW))
+                                    if (!dockSiteMain.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_STOCKVIEW))
                                     {
                                         break;
                                     }
-                                    dockingManager.ToolWindows.Remove(toolWindow);
+                                    dockSiteMain.ToolWindows.Remove(toolWindow);
                                     break;
                                 }
 
@@ -1258,11 +1258,11 @@ namespace Pelralix.TradeTiger
                                     OpenModuleWindow(Constants.CMN_TOOL_INTL_WATCH, Constants.eAccessModule.International, layoutName);
                                     break;
                                 }
-                                if (!dockingManager.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_INTL_WATCH))
+                                if (!dockSiteMain.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_INTL_WATCH))
                                 {
                                     break;
                                 }
-                                dockingManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                                 break;
 
                             case Constants.CMN_TOOL_INTL:
@@ -1271,11 +1271,11 @@ namespace Pelralix.TradeTiger
                                     OpenModuleReport(Constants.CMN_TOOL_INTL, Constants.eAccessModule.International, layoutName);
                                     break;
                                 }
-                                if (!dockingManager.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_INTL))
+                                if (!dockSiteMain.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_INTL))
                                 {
                                     break;
                                 }
-                                dockingManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                                 break;
 
                             case Constants.CMN_TOOL_MF_SIP:
@@ -1290,11 +1290,11 @@ namespace Pelralix.TradeTiger
                                         }
                                     }
                                 }
-                                if (!dockingManager.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_MF_SIP))
+                                if (!dockSiteMain.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_MF_SIP))
                                 {
                                     break;
                                 }
-                                dockingManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                                 break;
 
                             case Constants.CMN_TOOL_MF_PORTFOLIO:
@@ -1309,11 +1309,11 @@ namespace Pelralix.TradeTiger
                                         }
                                     }
                                 }
-                                if (!dockingManager.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_MF_PORTFOLIO))
+                                if (!dockSiteMain.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_MF_PORTFOLIO))
                                 {
                                     break;
                                 }
-                                dockingManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                                 break;
 
                             case Constants.CMN_TOOL_MFPLACE_ORDER:
@@ -1328,11 +1328,11 @@ namespace Pelralix.TradeTiger
                                         }
                                     }
                                 }
-                                if (!dockingManager.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_MFPLACE_ORDER))
+                                if (!dockSiteMain.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_MFPLACE_ORDER))
                                 {
                                     break;
                                 }
-                                dockingManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                                 break;
 
                             case Constants.CMN_TOOL_STRATEGY_SETTING:
@@ -1341,11 +1341,11 @@ namespace Pelralix.TradeTiger
                                     OpenStrategySetting(Constants.CMN_TOOL_STRATEGY_SETTING, Constants.eAccessModule.StrategySetting, layoutName);
                                     break;
                                 }
-                                if (!dockingManager.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_STRATEGY_SETTING))
+                                if (!dockSiteMain.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_STRATEGY_SETTING))
                                 {
                                     break;
                                 }
-                                dockingManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                                 break;
 
                             case Constants.CMN_TOOL_ADD_STGY_SCRIP:
@@ -1354,31 +1354,31 @@ namespace Pelralix.TradeTiger
                                     OpenStrategyScrip(Constants.CMN_TOOL_ADD_STGY_SCRIP, Constants.eAccessModule.AddStrategyScrip, layoutName);
                                     break;
                                 }
-                                if (!dockingManager.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_ADD_STGY_SCRIP))
+                                if (!dockSiteMain.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_ADD_STGY_SCRIP))
                                 {
                                     break;
                                 }
-                                dockingManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                                 break;
 
                             // These obsolete windows are both queued for closing and removed
                             // straight away.
                             case Constants.CMN_TOOL_BMO_LIST:
                                 windowsToRemove.Add(toolWindow);
-                                if (!dockingManager.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_BMO_LIST))
+                                if (!dockSiteMain.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_BMO_LIST))
                                 {
                                     break;
                                 }
-                                dockingManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                                 break;
 
                             case Constants.CMN_TOOL_AMO:
                                 windowsToRemove.Add(toolWindow);
-                                if (!dockingManager.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_AMO))
+                                if (!dockSiteMain.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_AMO))
                                 {
                                     break;
                                 }
-                                dockingManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                                 break;
 
                             case Constants.CMN_TOOL_ADVOPTION_ANALYZER:
@@ -1387,11 +1387,11 @@ namespace Pelralix.TradeTiger
                                     OpenAdvanceOptionAnalyzer(Constants.CMN_TOOL_ADVOPTION_ANALYZER, layoutName);
                                     break;
                                 }
-                                if (!dockingManager.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_ADVOPTION_ANALYZER))
+                                if (!dockSiteMain.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_ADVOPTION_ANALYZER))
                                 {
                                     break;
                                 }
-                                dockingManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                                 break;
 
                             case Constants.CMN_TOOL_OPTION_STRATEGY:
@@ -1400,20 +1400,20 @@ namespace Pelralix.TradeTiger
                                     OpenOptionStrategy(Constants.CMN_TOOL_OPTION_STRATEGY, layoutName);
                                     break;
                                 }
-                                if (!dockingManager.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_OPTION_STRATEGY))
+                                if (!dockSiteMain.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_OPTION_STRATEGY))
                                 {
                                     break;
                                 }
-                                dockingManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                                 break;
 
                             case Constants.CMN_TOOL_OLD_CHART:
                                 windowsToRemove.Add(toolWindow);
-                                if (!dockingManager.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_OLD_CHART))
+                                if (!dockSiteMain.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_OLD_CHART))
                                 {
                                     break;
                                 }
-                                dockingManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                                 break;
 
                             case Constants.CMN_TOOL_OPTION_GREEKS:
@@ -1422,11 +1422,11 @@ namespace Pelralix.TradeTiger
                                     OpenOptionGreeks(Constants.CMN_TOOL_OPTION_GREEKS, layoutName);
                                     break;
                                 }
-                                if (!dockingManager.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_OPTION_GREEKS))
+                                if (!dockSiteMain.ToolWindows.Any(window => window.GetWindowKey() == Constants.CMN_TOOL_OPTION_GREEKS))
                                 {
                                     break;
                                 }
-                                dockingManager.ToolWindows.Remove(toolWindow);
+                                dockSiteMain.ToolWindows.Remove(toolWindow);
                                 break;
 
                             case Constants.IgnitStockScanner:

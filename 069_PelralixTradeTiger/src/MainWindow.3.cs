@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger
                     UIUnits.Instance.InitiateIgniteHitListGenerateView();
                 }
                 /* Check whether the tool window is already open; if yes then it will not open up another window. */
-                if (!this.akp.FloatingWindows.Contains(toolWndKey))
+                if (!this.dockSiteMain.FloatingWindows.Contains(toolWndKey))
                 {
                     im = new ToolWindow();
                     im.Content = UIUnits.Instance.UcIgniteHitListGenerate;
@@ -352,12 +352,12 @@ namespace Pelralix.TradeTiger
                     // The window is added to FloatingWindows after it is activated. The sizing
                     // behaviour is set after it is added.
                     im.Activate();
-                    this.akp.FloatingWindows.Add(im);
+                    this.dockSiteMain.FloatingWindows.Add(im);
                     im.FloatSizingBehavior = FloatSizingBehavior.WidthAndHeight;
                 }
                 else
                 {
-                    im = akp.FloatingWindows[toolWndKey];
+                    im = dockSiteMain.FloatingWindows[toolWndKey];
                     im.Content = UIUnits.Instance.UcIgniteHitListGenerate;
                 }
                 switch (inParams.Item2)
@@ -632,7 +632,7 @@ namespace Pelralix.TradeTiger
                 Constants.LastFocusedMarketWatch = toolWndKey;
                 // An existing window with this key is focused and returned instead of a duplicate
                 // being created.
-                if (!this.akp.FloatingWindows.Contains(toolWndKey))
+                if (!this.dockSiteMain.FloatingWindows.Contains(toolWndKey))
                 { 
                     return WindowsFunction.Instance.CreateMarketWatch(this, toolWndKey, caption, isColumnVisibilitySet, false, null, null, false, false, false);
                 }

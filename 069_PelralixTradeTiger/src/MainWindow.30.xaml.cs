@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger
                 var dirInfo5 = Directory.CreateDirectory(Path.Combine(filename, "StockView"));
 
                 //Save Stock View
-                foreach (ToolWindow item in akp.ToolWindows)
+                foreach (ToolWindow item in dockSiteMain.ToolWindows)
                 {
                     if (item.Title != null)
                     {
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger
                     Directory.Delete(Path.Combine(filename, "Scanner"), true);
                 }
                 var dirInfo6 = Directory.CreateDirectory(Path.Combine(filename, "Scanner"));
-                foreach (ToolWindow item in akp.ToolWindows)
+                foreach (ToolWindow item in dockSiteMain.ToolWindows)
                 {
                     if (item.Title != null)
                     {
@@ -317,7 +317,7 @@ namespace Pelralix.TradeTiger
                 }
                 var dirInfo7 = Directory.CreateDirectory(Path.Combine(filename, "TodaysCall"));
 
-                foreach (ToolWindow item in akp.ToolWindows)
+                foreach (ToolWindow item in dockSiteMain.ToolWindows)
                 {
                     if (item.Title != null)
                     {
@@ -412,7 +412,7 @@ namespace Pelralix.TradeTiger
                 }
                 var dirInfo15 = Directory.CreateDirectory(Path.Combine(filename, "StockBoard"));
 
-                foreach (ToolWindow item in akp.ToolWindows)
+                foreach (ToolWindow item in dockSiteMain.ToolWindows)
                 {
                     if (item.Title != null)
                     {
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger
                     }
                 }
 
-                foreach (ToolWindow item in akp.ToolWindows)
+                foreach (ToolWindow item in dockSiteMain.ToolWindows)
                 {
                     if (item.Title != null)
                     {
@@ -471,7 +471,7 @@ namespace Pelralix.TradeTiger
 
                 string finalpath = Path.Combine(AppStartupPath, final + ".layout");
                
-                gj.SaveToFile(finalpath, akp);
+                gj.SaveToFile(finalpath, dockSiteMain);
 
 
                 File.Copy(finalpath, Path.Combine(filename, Path.GetFileName(finalpath)));

@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger
                 // If nothing under this key is open yet, a browser pane is configured and opened.
                 // Otherwise the existing one under the same key is handed to QYU.B, so a second
                 // copy is not opened.
-                if (!IDV.A(HDV.A(akp), ADU.A(115933)))
+                if (!IDV.A(HDV.A(dockSiteMain), ADU.A(115933)))
                 {
                     BrowserOptions browserOptions = EFV.A();
                     DFV.A(browserOptions, WebLinks.TrackMyTicket);

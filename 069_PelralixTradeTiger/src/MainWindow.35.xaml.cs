@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// Tool windows are looked up by key. If one already exists, only its content is replaced;
-        /// its title, tooltip and dock position are kept. A new window is docked into akq as
+        /// its title, tooltip and dock position are kept. A new window is docked into tabbedMdiContainer as
         /// content and activated.
         /// </summary>
         private void CreateMFMarketWatchWindow(MFMarketWatchControl mfMarketWatch, string key, string caption)
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger
                 {
                     mfMarketWatch = new MFMarketWatchControl();
                 }
-                if (!akp.ToolWindows.Contains(key))
+                if (!dockSiteMain.ToolWindows.Contains(key))
                 {
                     toolWndMFMarketWatch = new ToolWindow();
                     toolWndMFMarketWatch.Title = key;
@@ -206,13 +206,13 @@ namespace Pelralix.TradeTiger
                     toolWndMFMarketWatch.ToolTip = caption;
                     toolWndMFMarketWatch.Content = mfMarketWatch;
                     toolWndMFMarketWatch.GotFocus += new RoutedEventHandler(ToolWndMarketWatch_GotFocus);
-                    akp.ToolWindows.Add(toolWndMFMarketWatch);
-                    toolWndMFMarketWatch.Dock(akq, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(toolWndMFMarketWatch);
+                    toolWndMFMarketWatch.Dock(tabbedMdiContainer, Direction.Content);
                     toolWndMFMarketWatch.Activate();
                 }
                 else
                 {
-                    toolWndMFMarketWatch = akp.ToolWindows[key];
+                    toolWndMFMarketWatch = dockSiteMain.ToolWindows[key];
                     toolWndMFMarketWatch.Content = mfMarketWatch;
                 }
             }

@@ -156,20 +156,20 @@ namespace Pelralix.TradeTiger
                     // snapshot and pending-order flag.
                     if (Thread.CurrentThread == this.Dispatcher.Thread)
                     {
-                        if (akp.ToolWindows[mw.ToolWindowKey] != null)
+                        if (dockSiteMain.ToolWindows[mw.ToolWindowKey] != null)
                         {
                             // Windows whose name contains the official marker get a fixed
                             // market-watch and file prefix in front of the name. All others show
                             // the name as given.
                             if (mw.DiffMWName.Contains(Constants.TT_Official))
                             {
-                                akp.ToolWindows[mw.ToolWindowKey].Header = Constants.TT_MarketWatch + Constants.TT_Spece + Constants.TT_Hypen + Constants.TT_Spece + Constants.TT_File + currentMarketWatchName;
-                                akp.ToolWindows[mw.ToolWindowKey].Title = Constants.TT_MarketWatch + Constants.TT_Spece + Constants.TT_Hypen + Constants.TT_Spece + Constants.TT_File + currentMarketWatchName;
+                                dockSiteMain.ToolWindows[mw.ToolWindowKey].Header = Constants.TT_MarketWatch + Constants.TT_Spece + Constants.TT_Hypen + Constants.TT_Spece + Constants.TT_File + currentMarketWatchName;
+                                dockSiteMain.ToolWindows[mw.ToolWindowKey].Title = Constants.TT_MarketWatch + Constants.TT_Spece + Constants.TT_Hypen + Constants.TT_Spece + Constants.TT_File + currentMarketWatchName;
                             }
                             else
                             {
-                                akp.ToolWindows[mw.ToolWindowKey].Header = currentMarketWatchName;
-                                akp.ToolWindows[mw.ToolWindowKey].Title = currentMarketWatchName;
+                                dockSiteMain.ToolWindows[mw.ToolWindowKey].Header = currentMarketWatchName;
+                                dockSiteMain.ToolWindows[mw.ToolWindowKey].Title = currentMarketWatchName;
                             }
                         }
                         // VisibleRowCount is never negative, so this always sets the flag to true,
@@ -189,17 +189,17 @@ namespace Pelralix.TradeTiger
                         // returned.
                         System.Windows.Threading.DispatcherOperation dispatcherOperation = Application.Current.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (System.Threading.ThreadStart)delegate
                         {
-                            if (akp.ToolWindows[mw.ToolWindowKey] != null)
+                            if (dockSiteMain.ToolWindows[mw.ToolWindowKey] != null)
                             {
                                 if (mw.DiffMWName.Contains(Constants.TT_Official))
                                 {
-                                    akp.ToolWindows[mw.ToolWindowKey].Header = Constants.TT_MarketWatch + Constants.TT_Spece + Constants.TT_Hypen + Constants.TT_Spece + Constants.TT_File + currentMarketWatchName;
-                                    akp.ToolWindows[mw.ToolWindowKey].Title = Constants.TT_MarketWatch + Constants.TT_Spece + Constants.TT_Hypen + Constants.TT_Spece + Constants.TT_File + currentMarketWatchName;
+                                    dockSiteMain.ToolWindows[mw.ToolWindowKey].Header = Constants.TT_MarketWatch + Constants.TT_Spece + Constants.TT_Hypen + Constants.TT_Spece + Constants.TT_File + currentMarketWatchName;
+                                    dockSiteMain.ToolWindows[mw.ToolWindowKey].Title = Constants.TT_MarketWatch + Constants.TT_Spece + Constants.TT_Hypen + Constants.TT_Spece + Constants.TT_File + currentMarketWatchName;
                                 }
                                 else
                                 {
-                                    akp.ToolWindows[mw.ToolWindowKey].Header = currentMarketWatchName;
-                                    akp.ToolWindows[mw.ToolWindowKey].Title = currentMarketWatchName;
+                                    dockSiteMain.ToolWindows[mw.ToolWindowKey].Header = currentMarketWatchName;
+                                    dockSiteMain.ToolWindows[mw.ToolWindowKey].Title = currentMarketWatchName;
                                 }
                             }
                         });

@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger
 
                 // Tool windows are looked up by key in the main dock site's collection. A key
                 // already present means the existing window is reused, not duplicated.
-                if (!Docking.FindToolWindow(akp.ToolWindows, toolWndKey))
+                if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
                 {
                     toolwndLoginNew = Docking.CreateToolWindow();
                     toolwndLoginNew.KeyUp += ToolWindow_KeyUp;
@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger
                     toolwndLoginNew.CanPin = false;
                     toolwndLoginNew.EnableShowContextMenu = false;
                     toolwndLoginNew.AutoHideEnabled = false;
-                    akp.ToolWindows.Add(toolwndLoginNew);
+                    dockSiteMain.ToolWindows.Add(toolwndLoginNew);
                     // The window is centred on the main window: a 380 x 350 box offset by half its
                     // size. For example, a 1280 x 800 main window gives an origin of (450, 235).
                     // This must come after the window is added to the collection.
@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    toolwndLoginNew = Docking.GetToolWindow(akp.ToolWindows, toolWndKey);
+                    toolwndLoginNew = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
                     toolwndLoginNew.AutoHideEnabled = false;
                     toolwndLoginNew.Content = ucLogin;
                     toolwndLoginNew.Caption = "#LoginDetail";
@@ -88,9 +88,9 @@ namespace Pelralix.TradeTiger
 
                 // The scanner panel is closed whenever login is shown, so it cannot stay open
                 // alongside the login screen.
-                if (Docking.FindToolWindow(akp.ToolWindows, Constants.IGNITE_SCANNER_WINDOW))
+                if (Docking.FindToolWindow(dockSiteMain.ToolWindows, Constants.IGNITE_SCANNER_WINDOW))
                 {
-                    var isScanClose = Docking.CloseToolWindow(akp.ToolWindows, Docking.GetToolWindow(akp.ToolWindows, Constants.IGNITE_SCANNER_WINDOW));
+                    var isScanClose = Docking.CloseToolWindow(dockSiteMain.ToolWindows, Docking.GetToolWindow(dockSiteMain.ToolWindows, Constants.IGNITE_SCANNER_WINDOW));
                 }
                 // These steps run on both the create and reuse paths, so the control is
                 // re-initialised every time login is shown.
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger
                 if (TTWindowsUtil.GetTTWindow<MainWindow>().ucATViewConfirm == null)
                     TTWindowsUtil.GetTTWindow<MainWindow>().InitAlertTriggeringConfirmation();
 
-                if (!Docking.FindToolWindow(akp.ToolWindows, toolWndKey))
+                if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
                 {
                    
                     ToolAlertForScrip = Docking.CreateToolWindow();
@@ -140,12 +140,12 @@ namespace Pelralix.TradeTiger
                     // the layout.
                     ToolAlertForScrip.AllowDock = AnchorableDockModes.None;
                     ToolAlertForScrip.Caption = "#Triggered Alert";
-                    akp.ToolWindows.Add(ToolAlertForScrip);
+                    dockSiteMain.ToolWindows.Add(ToolAlertForScrip);
                     ToolAlertForScrip.InitializeFloatingWindow(new Point(140, 150), new Size(950, 230));
                 }
                 else
                 {
-                    ToolAlertForScrip = Docking.GetToolWindow(akp.ToolWindows, toolWndKey);
+                    ToolAlertForScrip = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
                     ToolAlertForScrip.Content = TTWindowsUtil.GetTTWindow<MainWindow>().ucATViewConfirm; 
                 }
             }
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger
                 if (TTWindowsUtil.GetTTWindow<MainWindow>().ucAlertList == null)
                     TTWindowsUtil.GetTTWindow<MainWindow>().LoadAlertList();
 
-                if (!Docking.FindToolWindow(akp.ToolWindows, toolWndKey))
+                if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
                 {
                     ToolAlertList = Docking.CreateToolWindow();
                     AlertToTrade.OpenAlertList.colAlertList.Clear();
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger
                     ToolAlertList.Name = toolWndKey;
                     ToolAlertList.AllowDock = AnchorableDockModes.None;
                     ToolAlertList.Caption = "#Alert List";
-                    akp.ToolWindows.Add(ToolAlertList);
+                    dockSiteMain.ToolWindows.Add(ToolAlertList);
                     // Roughly centred on the main window at 989 x 415. A 1280 x 800 window gives
                     // an origin of (190, 193). A main window narrower than 900 gives a negative X.
                     ToolAlertList.InitializeFloatingWindow(new Point((double)Width / 2 - 450, (double)Height / 2 - 207), new Size(989, 415));
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger
                 {
                     AlertToTrade.OpenAlertList.colAlertList.Clear();
                     AlertToTrade.OpenAlertList.colAlertArchieve.Clear();
-                    ToolAlertList = Docking.GetToolWindow(akp.ToolWindows, toolWndKey);
+                    ToolAlertList = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
                     ToolAlertList.Content = TTWindowsUtil.GetTTWindow<MainWindow>().ucAlertList;
                     AlertList.SetAlertBrushColor(TTWindowsUtil.GetTTWindow<MainWindow>().ucAlertList);
                 }
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Shows the mentor report. Unlike most panels here it is docked as a tab in akq, not
+        /// Shows the mentor report. Unlike most panels here it is docked as a tab in tabbedMdiContainer, not
         /// floated.
         /// </summary>
         public void CreateIgniteMentorWindow(string toolWndKey)
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger
                 if ((TTWindowsUtil.GetTTWindow<MainWindow>().ucIgniteMentor == null))
                     TTWindowsUtil.GetTTWindow<MainWindow>().LoadIgniteMentorReport();
 
-                if (!Docking.FindToolWindow(akp.ToolWindows, toolWndKey))
+                if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
                 {
                     ToolIgniteMentorReport = Docking.CreateToolWindow();
                     ToolIgniteMentorReport.Content = TTWindowsUtil.GetTTWindow<MainWindow>().ucIgniteMentor;
@@ -216,13 +216,13 @@ namespace Pelralix.TradeTiger
                     ToolIgniteMentorReport.Name = toolWndKey;
                     ToolIgniteMentorReport.AllowDock = AnchorableDockModes.None;
                     ToolIgniteMentorReport.Caption = "#Ignite Mentor Details";
-                    akp.ToolWindows.Add(ToolIgniteMentorReport);
-                    Docking.DockToolWindow(ToolIgniteMentorReport, akq, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(ToolIgniteMentorReport);
+                    Docking.DockToolWindow(ToolIgniteMentorReport, tabbedMdiContainer, Direction.Content);
 
                 }
                 else
                 {
-                    ToolIgniteMentorReport = Docking.GetToolWindow(akp.ToolWindows, toolWndKey);
+                    ToolIgniteMentorReport = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
                     ToolIgniteMentorReport.Content = TTWindowsUtil.GetTTWindow<MainWindow>().ucIgniteMentor;
                 }
             }
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger
                     TTWindowsUtil.GetTTWindow<MainWindow>().LoadAlertGroup();
                 TTWindowsUtil.GetTTWindow<MainWindow>().ucAlertGroup.alertListGroupedByScrip = objAlert;
 
-                if (!Docking.FindToolWindow(akp.ToolWindows, toolWndKey))
+                if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
                 {
                     ToolAlertGroup = Docking.CreateToolWindow();
                     ToolAlertGroup.Content = TTWindowsUtil.GetTTWindow<MainWindow>().ucAlertGroup;
@@ -254,12 +254,12 @@ namespace Pelralix.TradeTiger
                     ToolAlertGroup.AllowDock = AnchorableDockModes.None;
                     ToolAlertGroup.Caption = "#Alert Group View";
                     ToolAlertGroup.AutoHideEnabled = false;
-                    akp.ToolWindows.Add(ToolAlertGroup);
+                    dockSiteMain.ToolWindows.Add(ToolAlertGroup);
                     ToolAlertGroup.InitializeFloatingWindow(new Point(140, 150), new Size(325, 225));
                 }
                 else
                 {
-                    ToolAlertGroup = Docking.GetToolWindow(akp.ToolWindows, toolWndKey);
+                    ToolAlertGroup = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
                     ToolAlertGroup.Content = TTWindowsUtil.GetTTWindow<MainWindow>().ucAlertGroup;
                 }
                 // The brush colours are applied on both paths, after the content is attached.
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger
                 if (TTWindowsUtil.GetTTWindow<MainWindow>().advMarketSummary == null)
                     TTWindowsUtil.GetTTWindow<MainWindow>().LoadAdvancedMarketSummary();
 
-                if (!Docking.FindToolWindow(akp.ToolWindows, toolWndKey))
+                if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
                 {
                     ToolWndAdvMarketSummary = Docking.CreateToolWindow();
                     ToolWndAdvMarketSummary.KeyUp += ToolWindow_KeyUp;
@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger
                     ToolWndAdvMarketSummary.Name = toolWndKey;
                     ToolWndAdvMarketSummary.AllowDock = AnchorableDockModes.None;
                     ToolWndAdvMarketSummary.Caption = "#ADVANCED MARKET SUMMARY";
-                    akp.ToolWindows.Add(ToolWndAdvMarketSummary);
+                    dockSiteMain.ToolWindows.Add(ToolWndAdvMarketSummary);
                     // X is fixed at 270. Y is half the main window height minus 207. The size is
                     // 55% x 51% of the main window, so an 1800 x 1000 window gives 990 x 510.
                     ToolWndAdvMarketSummary.InitializeFloatingWindow(new System.Windows.Point((double)270,
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    ToolWndAdvMarketSummary = Docking.GetToolWindow(akp.ToolWindows, toolWndKey);
+                    ToolWndAdvMarketSummary = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
                     ToolWndAdvMarketSummary.Content = TTWindowsUtil.GetTTWindow<MainWindow>().advMarketSummary;
                 }
                 // The tab is selected after the content is attached, so it works on both the
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger
                     return ToolWndDOCF;
                 }
 
-                if (!Docking.FindToolWindow(akp.ToolWindows, toolWndKey))
+                if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
                 {
                     ToolWndDOCF = Docking.CreateToolWindow();
                     ToolWndDOCF.KeyUp += ToolWindow_KeyUp;
@@ -404,12 +404,12 @@ namespace Pelralix.TradeTiger
                     ToolWndDOCF.Tag = docfView;
                     ToolWndDOCF.Unloaded += ToolWndDOCF_Unloaded;
                     ToolWndDOCF.Loaded += ToolWndDOCF_Loaded;
-                    akp.ToolWindows.Add(ToolWndDOCF);
+                    dockSiteMain.ToolWindows.Add(ToolWndDOCF);
                     ToolWndDOCF.InitializeFloatingWindow(new System.Windows.Point((double)140, (double)150), new System.Windows.Size((double)580, (double)520));
                 }
                 else
                 {
-                    ToolWndDOCF = Docking.GetToolWindow(akp.ToolWindows, toolWndKey);
+                    ToolWndDOCF = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
                     ToolWndDOCF.Content = TTWindowsUtil.GetTTWindow<MainWindow>().DOCFManager.DOCFCollection.GetItemFromKey(toolWndKey);
                     ToolWndDOCF.Caption = "#DOCF Control";
 
@@ -522,7 +522,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!Docking.FindToolWindow(akp.ToolWindows, toolWndKey))
+                if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
                 {
                     if (TTWindowsUtil.GetTTWindow<MainWindow>().ucScanner == null)
                         TTWindowsUtil.GetTTWindow<MainWindow>().LoadIgniteScanner();
@@ -547,12 +547,12 @@ namespace Pelralix.TradeTiger
 
                     TTWindowsUtil.GetTTWindow<MainWindow>().ucScanner.MakeUATData();
 
-                    akp.ToolWindows.Add(ToolWindowScanner);
+                    dockSiteMain.ToolWindows.Add(ToolWindowScanner);
                     ToolWindowScanner.InitializeFloatingWindow(new Point(140, 150), new Size(850, 500));
                 }
                 else
                 {
-                    ToolWindowScanner = Docking.GetToolWindow(akp.ToolWindows, toolWndKey);
+                    ToolWindowScanner = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
                     if (isMentorScreen)
                     {
                         TTWindowsUtil.GetTTWindow<MainWindow>().ucScanner.ClickScheduledTime();
@@ -611,7 +611,7 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Opens or reuses a market watch tab docked in akq. If no control is given, a new one is
+        /// Opens or reuses a market watch tab docked in tabbedMdiContainer. If no control is given, a new one is
         /// created and stored on the main window. Returns null on any exception.
         /// </summary>
         public ToolWindow CreateMarketWatchToolWindow(MarketWatchControl marketWatchControl, string toolWndKey,
@@ -626,10 +626,10 @@ namespace Pelralix.TradeTiger
                     TTWindowsUtil.GetTTWindow<MainWindow>().wndMarketWatch = marketWatchControl;
                 }
                 ToolWindow toolWndMarketWatch;
-                if (!Docking.FindToolWindow(akp.ToolWindows, toolWndKey))
+                if (!Docking.FindToolWindow(dockSiteMain.ToolWindows, toolWndKey))
                 {
                     toolWndMarketWatch = Docking.CreateToolWindow();
-                    akp.ToolWindows.Add(toolWndMarketWatch);
+                    dockSiteMain.ToolWindows.Add(toolWndMarketWatch);
                     // With no caption, the key is used. The name is sanitised because a WPF
                     // element Name must be a valid identifier, while the key may contain spaces or
                     // symbols.
@@ -651,11 +651,11 @@ namespace Pelralix.TradeTiger
                     if (Keyboard.Modifiers == ModifierKeys.Control)
                     {
                         toolWndMarketWatch.Content = marketWatchControl;
-                        Docking.DockToolWindow(toolWndMarketWatch, akq, Direction.Content);
+                        Docking.DockToolWindow(toolWndMarketWatch, tabbedMdiContainer, Direction.Content);
                     }
                     else
                     {
-                        Docking.DockToolWindow(toolWndMarketWatch, akq, Direction.Content);
+                        Docking.DockToolWindow(toolWndMarketWatch, tabbedMdiContainer, Direction.Content);
                         toolWndMarketWatch.Content = marketWatchControl;
                         toolWndMarketWatch.IsSelected = true;
                     }
@@ -664,7 +664,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    toolWndMarketWatch = Docking.GetToolWindow(akp.ToolWindows, toolWndKey);
+                    toolWndMarketWatch = Docking.GetToolWindow(dockSiteMain.ToolWindows, toolWndKey);
 
                     UTLGlobal.LogWrite("In CreateMarketWatchToolWindow key matching Toolindow key"+toolWndKey+Environment.StackTrace);
 

@@ -249,9 +249,9 @@ namespace Pelralix.TradeTiger
                                     // docking window's title contains the first option chain's
                                     // request title. In every case the toggle pn is unchecked so
                                     // it does not stay on with no chain open.
-                                    if (this.akp.ActiveWindow != null)
+                                    if (this.dockSiteMain.ActiveWindow != null)
                                     {
-                                        if (this.akp.ActiveWindow.Title.Contains(StaticConstants.REQUEST_OPT_C_INFO + 1))
+                                        if (this.dockSiteMain.ActiveWindow.Title.Contains(StaticConstants.REQUEST_OPT_C_INFO + 1))
                                         {
                                             this.pn.IsChecked = false;
                                         }

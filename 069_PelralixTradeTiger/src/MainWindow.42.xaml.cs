@@ -81,11 +81,11 @@ namespace Pelralix.TradeTiger
                 {
                     // The tool window is found by its fixed search-watch Guid first, and only if
                     // that fails by the caption saved in jk before the rename.
-                    ToolWindow searchMarketWatchToolWindow = akp.ToolWindows.FirstOrDefault(tw => tw.Guid.ToString() == Constants.SearchMarketWatchId);
+                    ToolWindow searchMarketWatchToolWindow = dockSiteMain.ToolWindows.FirstOrDefault(tw => tw.Guid.ToString() == Constants.SearchMarketWatchId);
 
                     if (searchMarketWatchToolWindow == null)
                     {
-                        searchMarketWatchToolWindow = akp.ToolWindows.FirstOrDefault(tw => tw.Title == jk);
+                        searchMarketWatchToolWindow = dockSiteMain.ToolWindows.FirstOrDefault(tw => tw.Title == jk);
                     }
 
                     if (searchMarketWatchToolWindow != null)
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger
                 string filename = Path.GetFileNameWithoutExtension(loadListDailog.FileName);
                 MFMarketWatchControl newMakretWatch = ModuleCommunicationHelper.ShowOrCreateMFMarketWatchWithName(this, LastFocusedMFMarketWatch, filename, true);
                 // The window is looked up by the file name, which is also the title it is set to.
-                ToolWindow searchMarketWatchToolWindow = akp.ToolWindows.FirstOrDefault(tw => tw.Title == filename);
+                ToolWindow searchMarketWatchToolWindow = dockSiteMain.ToolWindows.FirstOrDefault(tw => tw.Title == filename);
                 if (searchMarketWatchToolWindow != null)
                 {
                     searchMarketWatchToolWindow.Title = filename;
@@ -463,7 +463,7 @@ namespace Pelralix.TradeTiger
                 string caption = Reference.TraderControlData.DicMFMarketWatchCollection[Constants.LastFocusedMFMarketWatch].Caption;
                 // The tool window is matched by its Name equalling the last-focused fund watch
                 // key; the save runs after its title and tab text are set to the caption.
-                ToolWindow searchMarketWatchToolWindow = akp.ToolWindows.FirstOrDefault(tw => tw.Name == Constants.LastFocusedMFMarketWatch);
+                ToolWindow searchMarketWatchToolWindow = dockSiteMain.ToolWindows.FirstOrDefault(tw => tw.Name == Constants.LastFocusedMFMarketWatch);
                 string SaveSchemeFileName;
                 searchMarketWatchToolWindow.Title = SaveSchemeFileName = caption;
                 searchMarketWatchToolWindow.TabText = SaveSchemeFileName;

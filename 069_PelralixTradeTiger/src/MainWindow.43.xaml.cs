@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger
                     GlobalData.Instance.CreateBulkOrderControl();
                     GlobalData.Instance.BulkOrderControl.gvBulkOrder.ShowGridMenu += new GridMenuEventHandler(gvBulkOrder_ShowGridMenu);
                 }
-                if (!DockSite.GetIsToolWindowOpened(akp, toolWndKey))
+                if (!DockSite.GetIsToolWindowOpened(dockSiteMain, toolWndKey))
                 {
                     //Create a new tool window configred to dock the tool window when it is opened.    
                     toolWndBulkOrder = XBlock.CreateToolWindow();
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger
                     toolWndBulkOrder.Name = toolWndKey;
                     KeyboardNavigation.SetTabIndex(toolWndBulkOrder, 0);
                     toolWndBulkOrder.Title = Properties.Resources.WindowHeaderBulkOrder;
-                    DockSite.GetDockedToolWindows(akp).Add(toolWndBulkOrder);
+                    DockSite.GetDockedToolWindows(dockSiteMain).Add(toolWndBulkOrder);
 
                     // Floating position and size are set only for a newly created window, so a
                     // reused window keeps where the user last placed it.
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger
                 {
                     // An already open window is reused and given the shared control again rather
                     // than a second window being created for the same key.
-                    toolWndBulkOrder = DockSite.GetToolWindow(akp, toolWndKey);
+                    toolWndBulkOrder = DockSite.GetToolWindow(dockSiteMain, toolWndKey);
                     toolWndBulkOrder.Content = GlobalData.Instance.BulkOrderControl;
                 }
                 // The column selector skin is applied once per main window lifetime, on the first
@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger
                 ToolWindow toolWndMarketDepth = null;
                 MarketDepthControl marketDepthControl = null;
                 marketDepthControl = new MarketDepthControl();
-                if (!DockSite.GetIsToolWindowOpened(akp, toolWndKey))
+                if (!DockSite.GetIsToolWindowOpened(dockSiteMain, toolWndKey))
                 {
                     ////Create a new tool window configred to dock the tool window when it is opened.    
                     toolWndMarketDepth = XBlock.CreateToolWindow();
@@ -522,12 +522,12 @@ namespace Pelralix.TradeTiger
 
                     KeyboardNavigation.SetTabIndex(toolWndMarketDepth, 0);
                     marketDepthControl.Tag = toolWndMarketDepth;
-                    DockSite.GetDockedToolWindows(akp).Add(toolWndMarketDepth);
+                    DockSite.GetDockedToolWindows(dockSiteMain).Add(toolWndMarketDepth);
 
                 }
                 else
                 {
-                    toolWndMarketDepth = DockSite.GetToolWindow(akp, toolWndKey);
+                    toolWndMarketDepth = DockSite.GetToolWindow(dockSiteMain, toolWndKey);
                     toolWndMarketDepth.Content = marketDepthControl;
                     // A reused window's tag also carries the key after a colon, unlike a new
                     // window whose tag is only exchange code plus scrip code.
@@ -636,7 +636,7 @@ namespace Pelralix.TradeTiger
                 {
                     GlobalData.Instance.CreateOptionCalculatorControl();
                 }
-                if (!DockSite.GetIsToolWindowOpened(akp, toolWndKey))
+                if (!DockSite.GetIsToolWindowOpened(dockSiteMain, toolWndKey))
                 {
                     //Create a new tool window configred to dock the tool window when it is opened.    
                     jn = XBlock.CreateToolWindow();
@@ -648,7 +648,7 @@ namespace Pelralix.TradeTiger
                     jn.Name = toolWndKey;
                     KeyboardNavigation.SetTabIndex(jn, 0);
                     jn.Title = Properties.Resources.WindowHeaderOptionCalculator;
-                    DockSite.GetDockedToolWindows(akp).Add(jn);
+                    DockSite.GetDockedToolWindows(dockSiteMain).Add(jn);
 
                     // Centres the floating window on the primary screen: the offsets are half the
                     // 700 by 210 size.
@@ -658,7 +658,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    jn = DockSite.GetToolWindow(akp, toolWndKey);
+                    jn = DockSite.GetToolWindow(dockSiteMain, toolWndKey);
                     jn.Content = GlobalData.Instance.OptionCalculatorControl;
                 }
 
@@ -688,7 +688,7 @@ namespace Pelralix.TradeTiger
                 {
                     GlobalData.Instance.CreateOrderControl();
                 }
-                if (!DockSite.GetIsToolWindowOpened(akp, toolWndKey))
+                if (!DockSite.GetIsToolWindowOpened(dockSiteMain, toolWndKey))
                 {
                     ToolWndOrder = XBlock.CreateToolWindow();
                     ToolWndOrder.KeyUp += ToolWindow_KeyUp;
@@ -708,7 +708,7 @@ namespace Pelralix.TradeTiger
                     KeyboardNavigation.SetTabIndex(ToolWndOrder, 0);
                     ToolWndOrder.Content = GlobalData.Instance.OrderControl;
                     ToolWndOrder.Title = Properties.Resources.WindowHeaderOrder;
-                    DockSite.GetDockedToolWindows(akp).Add(ToolWndOrder);
+                    DockSite.GetDockedToolWindows(dockSiteMain).Add(ToolWndOrder);
 
                     // The Loaded handler is called directly with null arguments so the shared
                     // order control initialises as soon as its window is first created.
@@ -720,7 +720,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    ToolWndOrder = DockSite.GetToolWindow(akp, toolWndKey);
+                    ToolWndOrder = DockSite.GetToolWindow(dockSiteMain, toolWndKey);
                     ToolWndOrder.Content = GlobalData.Instance.OrderControl;
                     ToolWndOrder.FloatingSizingBehavior = FloatSizingBehavior.DynamicallySizeWithContent;
                 }
@@ -747,7 +747,7 @@ namespace Pelralix.TradeTiger
                 {
                     GlobalData.Instance.CreateOrderControlNew();
                 }
-                if (!DockSite.GetIsToolWindowOpened(akp, toolWndKey))
+                if (!DockSite.GetIsToolWindowOpened(dockSiteMain, toolWndKey))
                 {
                     ToolWndOrderNew = XBlock.CreateToolWindow();
                     ToolWndOrderNew.KeyUp += ToolWindow_KeyUp;
@@ -766,14 +766,14 @@ namespace Pelralix.TradeTiger
                     KeyboardNavigation.SetTabIndex(ToolWndOrderNew, 0);
                     ToolWndOrderNew.Content = GlobalData.Instance.OrderControlNew1;
                     ToolWndOrderNew.Title = Properties.Resources.WindowHeaderOrder;
-                    DockSite.GetDockedToolWindows(akp).Add(ToolWndOrderNew);
+                    DockSite.GetDockedToolWindows(dockSiteMain).Add(ToolWndOrderNew);
                     // Places the window 20% of the screen width from the left and half the screen
                     // height from the top; on a 1920 by 1080 screen that is (384, 540).
                     ToolWndOrderNew.DockedLocation = new System.Windows.Point((SystemParameters.FullPrimaryScreenWidth - (SystemParameters.FullPrimaryScreenWidth * .8)), (SystemParameters.FullPrimaryScreenHeight - SystemParameters.FullPrimaryScreenHeight * .5));
                 }
                 else
                 {
-                    ToolWndOrderNew = DockSite.GetToolWindow(akp, toolWndKey);
+                    ToolWndOrderNew = DockSite.GetToolWindow(dockSiteMain, toolWndKey);
                     // Activation is turned off again on reuse before the window is activated
                     // below.
                     ToolWndOrderNew.AcceptsActivation = false;

@@ -177,7 +177,7 @@ TradeTigerWindow.CreatePriceAlertView();
 
 // A new panel floats centred on the primary screen at 680 x 250. On a 1920 x 1080 screen its
 // corner is (960 - 300, 540 - 125) = (660, 415).
-if (!TryGetValue(akp.ToolWindows, toolWndKey))
+if (!TryGetValue(dockSiteMain.ToolWindows, toolWndKey))
 {
 priceAlertToolWnd = new ToolWindow();
 priceAlertToolWnd.PreviewKeyDown += ToolWindow_KeyUp;
@@ -187,12 +187,12 @@ priceAlertToolWnd.Title = toolWndKey;
 priceAlertToolWnd.Name = toolWndKey;
 priceAlertToolWnd.TabIndex = 0;
 priceAlertToolWnd.Tag = "PriceAlert";
-akp.ToolWindows.Add(priceAlertToolWnd);
+dockSiteMain.ToolWindows.Add(priceAlertToolWnd);
 priceAlertToolWnd.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 300, (SystemParameters.PrimaryScreenHeight / 2) - 125), new Size(680, 250));
 }
 else
 {
-priceAlertToolWnd = GetValue(akp.ToolWindows, toolWndKey);
+priceAlertToolWnd = GetValue(dockSiteMain.ToolWindows, toolWndKey);
 
 // A reused panel gets a refresh first, so it does not show the alerts from when it was last open.
 TradeTigerWindow.PriceAlertWindow.RefreshView("Refresh", null);
@@ -241,7 +241,7 @@ if (TradeTigerWindow.SpanCalculatorWind == null)
 TradeTigerWindow.CreateSpanCalculatorView();
 }
 
-if (!TryGetValue(akp.ToolWindows, toolWndKey))
+if (!TryGetValue(dockSiteMain.ToolWindows, toolWndKey))
 {
 spanCalcToolWnd = new ToolWindow();
 spanCalcToolWnd.PreviewKeyDown += ToolWindow_KeyUp;
@@ -252,7 +252,7 @@ spanCalcToolWnd.Title = toolWndKey;
 spanCalcToolWnd.Name = toolWndKey;
 spanCalcToolWnd.TabIndex = 0;
 spanCalcToolWnd.Tag = "SpanCal";
-akp.ToolWindows.Add(spanCalcToolWnd);
+dockSiteMain.ToolWindows.Add(spanCalcToolWnd);
 // The offsets are half of 585 x 430, so the panel is centred. On 1920 x 1080 its corner is (668,
 // 325).
 spanCalcToolWnd.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 292, (SystemParameters.PrimaryScreenHeight / 2) - 215), new Size(585, 430));
@@ -260,7 +260,7 @@ spanCalcToolWnd.Activate();
 }
 else
 {
-spanCalcToolWnd = GetValue(akp.ToolWindows, toolWndKey);
+spanCalcToolWnd = GetValue(dockSiteMain.ToolWindows, toolWndKey);
 spanCalcToolWnd.Content = TradeTigerWindow.SpanCalculatorWind;
 }
 System.Windows.Controls.Primitives.ButtonBase bb = this.AddLearnIconInHeader(spanCalcToolWnd, "STT_Src_guide_02", "STT_Src_guide_title");
@@ -331,7 +331,7 @@ try
 {
 ToolWindow preorderToolWnd = null;
 TradeTigerWindow.PelraLixTradeWindow.PreOrdersViewLoad();
-if (!TryGetValue(akp.ToolWindows, toolWndKey))
+if (!TryGetValue(dockSiteMain.ToolWindows, toolWndKey))
 {
 preorderToolWnd = new ToolWindow();
 preorderToolWnd.CanClose = true;
@@ -350,14 +350,14 @@ preorderToolWnd.Title = toolWndKey;
 preorderToolWnd.Name = toolWndKey;
 preorderToolWnd.TabIndex = 0;
 preorderToolWnd.Tag = "PreOrders";
-akp.ToolWindows.Add(preorderToolWnd);
+dockSiteMain.ToolWindows.Add(preorderToolWnd);
 // The corner sits 10 px left of screen centre, so the 480 x 200 panel lies mostly to the right of
 // and below the centre.
 preorderToolWnd.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 10, (SystemParameters.PrimaryScreenHeight / 2) - 0), new Size(480, 200));
 }
 else
 {
-preorderToolWnd = GetValue(akp.ToolWindows, toolWndKey);
+preorderToolWnd = GetValue(dockSiteMain.ToolWindows, toolWndKey);
 preorderToolWnd.Content = TradeTigerWindow.PelraLixTradeWindow.PreOrders;
 }
 }
@@ -380,7 +380,7 @@ if (LoadPreOrdersView() == false)
 {
 return;
 }
-if (!TryGetValue(akp.ToolWindows, toolWndKey))
+if (!TryGetValue(dockSiteMain.ToolWindows, toolWndKey))
 {
 preorderToolWnd = new ToolWindow();
 preorderToolWnd.CanClose = true;
@@ -399,12 +399,12 @@ preorderToolWnd.Title = toolWndKey;
 preorderToolWnd.Name = toolWndKey;
 preorderToolWnd.TabIndex = 0;
 preorderToolWnd.Tag = "PreOrders";
-akp.ToolWindows.Add(preorderToolWnd);
+dockSiteMain.ToolWindows.Add(preorderToolWnd);
 preorderToolWnd.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 10, (SystemParameters.PrimaryScreenHeight / 2) - 0), new Size(480, 200));
 }
 else
 {
-preorderToolWnd = GetValue(akp.ToolWindows, toolWndKey);
+preorderToolWnd = GetValue(dockSiteMain.ToolWindows, toolWndKey);
 preorderToolWnd.Content = jo;
 }
 }
@@ -433,7 +433,7 @@ TradeTigerWindow.UserSettingsWindow.RefreshSettings();
 }
 
 TradeTigerWindow.UserSettingsWindow.LoadSettings();
-if (!TryGetValue(akp.ToolWindows, toolWndKey))
+if (!TryGetValue(dockSiteMain.ToolWindows, toolWndKey))
 {
 userSettingsToolWnd = new ToolWindow();
 userSettingsToolWnd.PreviewKeyDown += ToolWindow_KeyUp;
@@ -452,7 +452,7 @@ userSettingsToolWnd.Title = toolWndKey;
 userSettingsToolWnd.Name = toolWndKey;
 userSettingsToolWnd.TabIndex = 0;
 userSettingsToolWnd.Tag = "Settings";
-akp.ToolWindows.Add(userSettingsToolWnd);
+dockSiteMain.ToolWindows.Add(userSettingsToolWnd);
 // The offsets are not half of 650 x 700. On 1920 x 1080 the corner is (699, 263).
 userSettingsToolWnd.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 261, (SystemParameters.PrimaryScreenHeight / 2) - 277), new Size(650, 700));
 // Runs on both the new and reused paths, after the view is set as content.
@@ -460,7 +460,7 @@ GUI.WindowSetting.CheckForToolwindowSetting(TradeTigerWindow.UserSettingsWindow)
 }
 else
 {
-userSettingsToolWnd = GetValue(akp.ToolWindows, toolWndKey);
+userSettingsToolWnd = GetValue(dockSiteMain.ToolWindows, toolWndKey);
 userSettingsToolWnd.Content = TradeTigerWindow.UserSettingsWindow;
 GUI.WindowSetting.CheckForToolwindowSetting(TradeTigerWindow.UserSettingsWindow);
 }
@@ -677,7 +677,7 @@ if (TradeTigerWindow.VersionDownloaderWind == null)
 TradeTigerWindow.CreateVersionDownloaderView();
 }
 
-if (!TryGetValue(akp.ToolWindows, toolWndKey))
+if (!TryGetValue(dockSiteMain.ToolWindows, toolWndKey))
 {
 versionDownloaderToolWnd = new ToolWindow();
 versionDownloaderToolWnd.PreviewKeyDown += ToolWindow_KeyUp;
@@ -697,13 +697,13 @@ versionDownloaderToolWnd.Name = "VersionDownloader";
 versionDownloaderToolWnd.TabIndex = 0;
 versionDownloaderToolWnd.Content = TradeTigerWindow.VersionDownloaderWind;
 versionDownloaderToolWnd.Tag = "VersionDownload";
-akp.ToolWindows.Add(versionDownloaderToolWnd);
+dockSiteMain.ToolWindows.Add(versionDownloaderToolWnd);
 // The panel is centred at 350 x 280. On 1920 x 1080 its corner is (785, 400).
 versionDownloaderToolWnd.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 175, (SystemParameters.PrimaryScreenHeight / 2) - 140), new Size(350, 280));
 }
 else
 {
-versionDownloaderToolWnd = GetValue(akp.ToolWindows, toolWndKey);
+versionDownloaderToolWnd = GetValue(dockSiteMain.ToolWindows, toolWndKey);
 versionDownloaderToolWnd.Content = TradeTigerWindow.VersionDownloaderWind;
 }
 }

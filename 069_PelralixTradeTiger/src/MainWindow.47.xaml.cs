@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger
                 if (VM_MainWindow.GetInstance().UCPerformance == null)
                     VM_MainWindow.GetInstance().PuIgnitePerformance();
 
-                if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     ToolIgnitePerformanceRpt = new ToolWindow();
                     ToolIgnitePerformanceRpt.KeyUp += ToolWindow_KeyUp;
@@ -61,15 +61,15 @@ namespace Pelralix.TradeTiger
                     ToolIgnitePerformanceRpt.Key = toolWndKey;
                     ToolIgnitePerformanceRpt.Name = toolWndKey;
                     ToolIgnitePerformanceRpt.AreTabsVisible = false;
-                    DockSiteMain.ToolWindows.Add(ToolIgnitePerformanceRpt);
-                    ToolIgnitePerformanceRpt.Dock(TabbedMdiContainer, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(ToolIgnitePerformanceRpt);
+                    ToolIgnitePerformanceRpt.Dock(tabbedMdiContainer, Direction.Content);
                     ToolIgnitePerformanceRpt.Show();
                 }
                 else
                 {
                     // A panel that already exists under the key is reused and its content is set
                     // again, so no second window is created under that key.
-                    ToolIgnitePerformanceRpt = DockSiteMain.ToolWindows[toolWndKey];
+                    ToolIgnitePerformanceRpt = dockSiteMain.ToolWindows[toolWndKey];
                     ToolIgnitePerformanceRpt.Content = VM_MainWindow.GetInstance().UCPerformance;
                     ToolIgnitePerformanceRpt.Show();
                 }
@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger
                 if (VM_MainWindow.GetInstance().UCIgnitePerformanceChart == null)
                     VM_MainWindow.GetInstance().PuIgnitePerformanceChart();
 
-                if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     ToolIgnitePerformanceChart = new ToolWindow();
                     ToolIgnitePerformanceChart.KeyUp += ToolWindow_KeyUp;
@@ -122,17 +122,17 @@ namespace Pelralix.TradeTiger
                     ToolIgnitePerformanceChart.Name = toolWndKey;
                     ToolIgnitePerformanceChart.AreTabsVisible = false;
                     ToolIgnitePerformanceChart.Title = Constants.IGNITE_PERFORMANCE_CHART_TITLE;
-                    DockSiteMain.ToolWindows.Add(ToolIgnitePerformanceChart);
-                    ToolIgnitePerformanceChart.Dock(TabbedMdiContainer, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(ToolIgnitePerformanceChart);
+                    ToolIgnitePerformanceChart.Dock(tabbedMdiContainer, Direction.Content);
                 }
                 else
                 {
-                    ToolIgnitePerformanceChart = DockSiteMain.ToolWindows[toolWndKey];
+                    ToolIgnitePerformanceChart = dockSiteMain.ToolWindows[toolWndKey];
                     ToolIgnitePerformanceChart.Title = Constants.IGNITE_PERFORMANCE_CHART_TITLE;
                     ToolIgnitePerformanceChart.Content = VM_MainWindow.GetInstance().UCIgnitePerformanceChart;
                     // A reused chart panel is docked into the tabbed container again, which puts
                     // it back into the content area even if it had been floated.
-                    ToolIgnitePerformanceChart.Dock(TabbedMdiContainer, Direction.Content);
+                    ToolIgnitePerformanceChart.Dock(tabbedMdiContainer, Direction.Content);
                 }
 
                 // The chart is initialised with the requested range and customer after the panel
@@ -168,15 +168,15 @@ namespace Pelralix.TradeTiger
                 // picked up when the other key is requested. The branch also runs when the field
                 // is null even though the dock site still holds a panel, for example after the
                 // field was reset while the panel survived.
-                if ((!DockSiteMain.ToolWindows.Contains(Constants.RESEARCH_STOCK_IDEAS) && !DockSiteMain.ToolWindows.Contains(Constants.STR_Stock_Idea)) ||
+                if ((!dockSiteMain.ToolWindows.Contains(Constants.RESEARCH_STOCK_IDEAS) && !dockSiteMain.ToolWindows.Contains(Constants.STR_Stock_Idea)) ||
                     toolResearchStockIdeas == null)
                 {
                     // When the field is null but a panel already exists under the requested key,
                     // that panel is adopted rather than a second one being created, because the
                     // dock site cannot hold two windows with the same key.
-                    if (toolResearchStockIdeas == null && DockSiteMain.ToolWindows.Contains(toolWndKey))
+                    if (toolResearchStockIdeas == null && dockSiteMain.ToolWindows.Contains(toolWndKey))
                     {
-                        toolResearchStockIdeas = DockSiteMain.ToolWindows[toolWndKey];
+                        toolResearchStockIdeas = dockSiteMain.ToolWindows[toolWndKey];
                     }
                     else
                         toolResearchStockIdeas = new ToolWindow();
@@ -197,10 +197,10 @@ namespace Pelralix.TradeTiger
                     // The panel is added and docked only when its key is not registered yet. An
                     // adopted panel is already in the collection, and adding it a second time
                     // would duplicate the key.
-                    if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                    if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                     {
-                        DockSiteMain.ToolWindows.Add(toolResearchStockIdeas);
-                        toolResearchStockIdeas.Dock(TabbedMdiContainer, Direction.Content);
+                        dockSiteMain.ToolWindows.Add(toolResearchStockIdeas);
+                        toolResearchStockIdeas.Dock(tabbedMdiContainer, Direction.Content);
                     }
                 }
                 // These flags are set again outside the creation branch, so a panel reused from
@@ -221,11 +221,11 @@ namespace Pelralix.TradeTiger
                 // one.
                 if (toolResearchStockIdeas.Name != toolWndKey)
                 {
-                    bool temp = DockSiteMain.ToolWindows.Remove(toolResearchStockIdeas);
+                    bool temp = dockSiteMain.ToolWindows.Remove(toolResearchStockIdeas);
                     toolResearchStockIdeas.Key = toolWndKey;
                     toolResearchStockIdeas.Name = toolWndKey;
                     toolResearchStockIdeas.Content = VM_MainWindow.GetInstance().UCStockIdeas;
-                    DockSiteMain.ToolWindows.Add(toolResearchStockIdeas);
+                    dockSiteMain.ToolWindows.Add(toolResearchStockIdeas);
                 }
 
                 // Only the exact RESEARCH_STOCK_IDEAS key gets the stock-idea title. Any other
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger
                 if (VM_MainWindow.GetInstance().UCCallCentral == null)
                     VM_MainWindow.GetInstance().PopulateScripAddString();
 
-                if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     toolResearchCallCentral = new ToolWindow();
                     toolResearchCallCentral.KeyUp += ToolWindow_KeyUp;
@@ -282,14 +282,14 @@ namespace Pelralix.TradeTiger
                     toolResearchCallCentral.Name = toolWndKey;
                     toolResearchCallCentral.AreTabsVisible = false;
                     toolResearchCallCentral.Title = Constants.APP_ADV_RESEARCHCALL_TITLE;
-                    DockSiteMain.ToolWindows.Add(toolResearchCallCentral);
+                    dockSiteMain.ToolWindows.Add(toolResearchCallCentral);
                     // This panel is never docked or shown here. It is registered, and its float
                     // window is sized to the content.
                     toolResearchCallCentral.FloatSizingBehavior = FloatSizingBehavior.ToContent;
                 }
                 else
                 {
-                    toolResearchCallCentral = DockSiteMain.ToolWindows[toolWndKey];
+                    toolResearchCallCentral = dockSiteMain.ToolWindows[toolWndKey];
                     toolResearchCallCentral.Title = Constants.APP_ADV_RESEARCHCALL_TITLE;
                     toolResearchCallCentral.Content = VM_MainWindow.GetInstance().UCCallCentral;
                 }
@@ -327,7 +327,7 @@ namespace Pelralix.TradeTiger
                 // The hit list is attached to the order book on every call, before the panel is
                 // created or reused.
                 VM_MainWindow.GetInstance().PlugInIgniteHitListToOrderBook();
-                if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     toolIgniteHLWatch = new ToolWindow();
                     toolIgniteHLWatch.KeyUp += ToolWindow_KeyUp;
@@ -344,12 +344,12 @@ namespace Pelralix.TradeTiger
                     toolIgniteHLWatch.Name = toolWndKey;
                     toolIgniteHLWatch.AreTabsVisible = false;
                     toolIgniteHLWatch.IsMaximized = false;
-                    DockSiteMain.ToolWindows.Add(toolIgniteHLWatch);
-                    toolIgniteHLWatch.Dock(TabbedMdiContainer, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(toolIgniteHLWatch);
+                    toolIgniteHLWatch.Dock(tabbedMdiContainer, Direction.Content);
                 }
                 else
                 {
-                    toolIgniteHLWatch = DockSiteMain.ToolWindows[toolWndKey];
+                    toolIgniteHLWatch = dockSiteMain.ToolWindows[toolWndKey];
                     toolIgniteHLWatch.Content = VM_MainWindow.GetInstance().igniteHitListWatch;
                 }
                 toolIgniteHLWatch.Title = Constants.APP_IGNITE_HITLIST_TITLE;
@@ -376,7 +376,7 @@ namespace Pelralix.TradeTiger
                 // The update screen is plugged in on every call, not only when the panel is first
                 // created.
                 VM_MainWindow.GetInstance().PlugInIgniteHitListUpdateScreen();
-                if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     toolHLUpdate = new ToolWindow();
                     toolHLUpdate.KeyUp += ToolWindow_KeyUp;
@@ -392,12 +392,12 @@ namespace Pelralix.TradeTiger
                     toolHLUpdate.Key = toolWndKey;
                     toolHLUpdate.Name = toolWndKey;
                     toolHLUpdate.AreTabsVisible = false;
-                    DockSiteMain.ToolWindows.Add(toolHLUpdate);
-                    toolHLUpdate.Dock(TabbedMdiContainer, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(toolHLUpdate);
+                    toolHLUpdate.Dock(tabbedMdiContainer, Direction.Content);
                 }
                 else
                 {
-                    toolHLUpdate = DockSiteMain.ToolWindows[toolWndKey];
+                    toolHLUpdate = dockSiteMain.ToolWindows[toolWndKey];
                     toolHLUpdate.Content = VM_MainWindow.GetInstance().UcIgniteHitListUpdateVM;
                 }
                 toolHLUpdate.Title = Constants.APP_IGNITE_HITLIST_UPDATE_TITLE;
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger
                 VM_MainWindow.GetInstance().UcOptionChain.GridFOMarketWatchContainer.Children.Add(gridFOcontainer);
 
 
-                if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     toolOptionChain = new ToolWindow();
                     toolOptionChain.KeyUp += ToolWindow_KeyUp;
@@ -470,13 +470,13 @@ namespace Pelralix.TradeTiger
                     toolOptionChain.Name = toolWndKey;
                     toolOptionChain.AreTabsVisible = false;
                     toolOptionChain.Title = header;
-                    DockSiteMain.ToolWindows.Add(toolOptionChain);
-                    toolOptionChain.Dock(TabbedMdiContainer, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(toolOptionChain);
+                    toolOptionChain.Dock(tabbedMdiContainer, Direction.Content);
                     toolOptionChain.GotFocus += ToolWndMarketWatch_GotFocus;
                 }
                 else
                 {
-                    toolOptionChain = DockSiteMain.ToolWindows[toolWndKey];
+                    toolOptionChain = dockSiteMain.ToolWindows[toolWndKey];
                     toolOptionChain.Title = header;
                     toolOptionChain.Content = VM_MainWindow.GetInstance().UcOptionChain;
                     // GotFocus is subscribed on every reuse as well as on creation, so each reopen
@@ -546,7 +546,7 @@ namespace Pelralix.TradeTiger
                     Constants.TTModules.TT_StrategyPlanner);
                 VM_MainWindow.GetInstance().UcOptionChain.GridFOMarketWatchContainer.Children.Add(gridFOcontainer);
 
-                if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     toolOptionChain = new ToolWindow();
 
@@ -564,12 +564,12 @@ namespace Pelralix.TradeTiger
                     toolOptionChain.Name = toolWndKey;
                     toolOptionChain.AreTabsVisible = false;
                     toolOptionChain.Title = header;
-                    DockSiteMain.ToolWindows.Add(toolOptionChain);
-                    toolOptionChain.Dock(TabbedMdiContainer, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(toolOptionChain);
+                    toolOptionChain.Dock(tabbedMdiContainer, Direction.Content);
                 }
                 else
                 {
-                    toolOptionChain = DockSiteMain.ToolWindows[toolWndKey];
+                    toolOptionChain = dockSiteMain.ToolWindows[toolWndKey];
                     toolOptionChain.Title = header;
                     toolOptionChain.Content = VM_MainWindow.GetInstance().UcOptionChain;
                 }
@@ -617,7 +617,7 @@ namespace Pelralix.TradeTiger
                 if (VM_MainWindow.GetInstance().UcRelativeStrength == null)
                     VM_MainWindow.GetInstance().PopulateRelativeStrength();
 
-                if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     toolRsHistogram = new ToolWindow();
                     toolRsHistogram.KeyUp += ToolWindow_KeyUp;
@@ -634,7 +634,7 @@ namespace Pelralix.TradeTiger
                     toolRsHistogram.Name = toolWndKey;
                     toolRsHistogram.AreTabsVisible = false;
                     toolRsHistogram.Title = Constants.APP_TOOLBTN_RELATIVESTRENGTH_TITLE;
-                    DockSiteMain.ToolWindows.Add(toolRsHistogram);
+                    dockSiteMain.ToolWindows.Add(toolRsHistogram);
                     // A newly created relative-strength panel floats at 200,200 with a size of
                     // 1150 by 600, instead of docking into the tabbed container like the other
                     // panels.
@@ -646,7 +646,7 @@ namespace Pelralix.TradeTiger
                     // A reused panel refreshes its shared control before the panel is looked up. A
                     // reused panel is never shown explicitly here.
                     VM_MainWindow.GetInstance().UcRelativeStrength.Refresh();
-                    toolRsHistogram = DockSiteMain.ToolWindows[toolWndKey];
+                    toolRsHistogram = dockSiteMain.ToolWindows[toolWndKey];
                     toolRsHistogram.Title = Constants.APP_TOOLBTN_RELATIVESTRENGTH_TITLE;
                     toolRsHistogram.Content = VM_MainWindow.GetInstance().UcRelativeStrength;
                 }
@@ -673,7 +673,7 @@ namespace Pelralix.TradeTiger
                 if (VM_MainWindow.GetInstance().UCTradeCalculator == null)
                     VM_MainWindow.GetInstance().PopulateTradeCalculator();
 
-                if (!DockSiteMain.ToolWindows.Contains(toolWndKey))
+                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     toolTradeCalculator = new ToolWindow();
                     toolTradeCalculator.KeyUp += ToolWindow_KeyUp;
@@ -690,15 +690,15 @@ namespace Pelralix.TradeTiger
                     toolTradeCalculator.Name = toolWndKey;
                     toolTradeCalculator.AreTabsVisible = false;
                     toolTradeCalculator.Title = Constants.APP_OPTION_CALCULATOR_TITLE;
-                    DockSiteMain.ToolWindows.Add(toolTradeCalculator);
-                    toolTradeCalculator.Dock(TabbedMdiContainer, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(toolTradeCalculator);
+                    toolTradeCalculator.Dock(tabbedMdiContainer, Direction.Content);
                     // A new calculator panel is docked into the tabbed container before it is
                     // shown, and a reused panel keeps wherever it was last placed.
                     toolTradeCalculator.Show();
                 }
                 else
                 {
-                    toolTradeCalculator = DockSiteMain.ToolWindows[toolWndKey];
+                    toolTradeCalculator = dockSiteMain.ToolWindows[toolWndKey];
                     toolTradeCalculator.Title = Constants.APP_OPTION_CALCULATOR_TITLE;
                     toolTradeCalculator.Content = VM_MainWindow.GetInstance().UCTradeCalculator;
 

@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger
                             // The caption taken from the collection is replaced by the caption of
                             // the docked window, because the match below compares against the
                             // graph container's dock-site caption.
-                            markerWatch_Caption = akp.FindDockSiteChild(Constants.LastFocusedMarketWatch).Caption.ToString();
+                            markerWatch_Caption = dockSiteMain.FindDockSiteChild(Constants.LastFocusedMarketWatch).Caption.ToString();
                             int counter = 0;
                             // Only the first matching chart is used; the loop stops once it has
                             // been found.

@@ -265,9 +265,9 @@ namespace Pelralix.TradeTiger
                         // When the order report window is active, option chain is disabled
                         // regardless of the scrip. This must come after the assignment above, or
                         // it would be overwritten.
-                        if (akp.ActiveWindow != null)
+                        if (dockSiteMain.ActiveWindow != null)
                         {
-                            if (akp.ActiveWindow.Name.Equals("OrderReportControl"))
+                            if (dockSiteMain.ActiveWindow.Name.Equals("OrderReportControl"))
                             {
                                 contextMenu.mnuItemOptionChain.IsEnabled = false;
                                 pn.IsEnabled = false;

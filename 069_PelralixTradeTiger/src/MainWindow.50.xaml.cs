@@ -94,22 +94,22 @@ namespace Pelralix.TradeTiger
                 string focusedDocument = string.Empty;
                 // Only one of the two names is filled here. With a primary document, the active
                 // window is not read unless the special case below applies.
-                if (akp.PrimaryDocument != null)
+                if (dockSiteMain.PrimaryDocument != null)
                 {
-                    focusedWindow = TTHelperForDocking.GetFocusedWindowName(akp.PrimaryDocument);
+                    focusedWindow = TTHelperForDocking.GetFocusedWindowName(dockSiteMain.PrimaryDocument);
                 }
-                else if (akp.ActiveWindow != null)
+                else if (dockSiteMain.ActiveWindow != null)
                 {
-                    focusedDocument = TTHelperForDocking.GetFocusedWindowName(akp.ActiveWindow);
+                    focusedDocument = TTHelperForDocking.GetFocusedWindowName(dockSiteMain.ActiveWindow);
                 }
                 // Focus inside the info-and-charts or wide-screen message window does not count as
                 // a target. The name is cleared and the active docked window is used in its place.
                 if (focusedWindow == Constants.NAME_OF_WIN_StockInfoAndCharts || focusedWindow == Constants.NAME_OF_WIN_MF_WIDE_SCREEN_MSG)
                 {
                     focusedWindow = string.Empty;
-                    if (akp.ActiveWindow != null)
+                    if (dockSiteMain.ActiveWindow != null)
                     {
-                        focusedDocument = TTHelperForDocking.GetFocusedWindowName(akp.ActiveWindow);
+                        focusedDocument = TTHelperForDocking.GetFocusedWindowName(dockSiteMain.ActiveWindow);
                     }
                 }
                 // Settings must load before any order window opens. A failure ends the call
@@ -385,7 +385,7 @@ namespace Pelralix.TradeTiger
             {
                 // Read before any other check, because the docked-window name is needed later. An
                 // info-and-charts window that has focus stands in for the panel it belongs to.
-                string strFocusedBrokerWindow = akp.ActiveWindow != null ? TTHelperForDocking.GetFocusedWindowName(akp.ActiveWindow) : string.Empty;
+                string strFocusedBrokerWindow = dockSiteMain.ActiveWindow != null ? TTHelperForDocking.GetFocusedWindowName(dockSiteMain.ActiveWindow) : string.Empty;
 
                 if (!ObjectHolder.TTInstance.ValidateInternetConnection(0))
                 {
@@ -409,13 +409,13 @@ namespace Pelralix.TradeTiger
                 {
                     // The primary document takes precedence. Open documents are scanned only when
                     // it yields no name.
-                    if (akp.PrimaryDocument != null)
-                    { focusedWindow = TTHelperForDocking.GetFocusedWindowName(akp.PrimaryDocument); }
+                    if (dockSiteMain.PrimaryDocument != null)
+                    { focusedWindow = TTHelperForDocking.GetFocusedWindowName(dockSiteMain.PrimaryDocument); }
                     if (string.IsNullOrEmpty(focusedWindow))
                     {
                         // The loop does not stop at the first match, so if more than one document
                         // reports IsActive, the last one wins.
-                        foreach (ToolWindow window in akp.Documents)
+                        foreach (ToolWindow window in dockSiteMain.Documents)
                         {
                             if (window.IsActive)
                             { focusedDocument = TTHelperForDocking.GetFocusedWindowName(window); }
@@ -428,7 +428,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (string.IsNullOrEmpty(focusedWindow))
                         {
-                            foreach (ToolWindow activeDocument in akp.ToolWindows)
+                            foreach (ToolWindow activeDocument in dockSiteMain.ToolWindows)
                             {
                                 if (activeDocument.IsActive)
                                 { focusedWindow = TTHelperForDocking.GetFocusedWindowName(activeDocument); }

@@ -305,7 +305,7 @@ namespace Pelralix.TradeTiger
                     MarketWatchControl marketWatch = Grt.Local.Common.addNewTab(this, mwName, true, null, null, false, false, false, false);
                     // The tab caption is copied to the docked window that is now last focused, so
                     // addNewTab must have updated LastFocusedMarketWatch to the new tab.
-                    akp.ValueById(Constants.LastFocusedMarketWatch).Title = marketWatch.Caption;
+                    dockSiteMain.ValueById(Constants.LastFocusedMarketWatch).Title = marketWatch.Caption;
 
                     // The extension check is an exact, case-sensitive match on "XLS"; any other
                     // value goes to the spend-data loaders.
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger
                             {
                                 if (item.Value.isLoaded)
                                 {
-                                    mainWindowGlueObj.SetActiveToolWindow(akp.ValueById(item.Key));
+                                    mainWindowGlueObj.SetActiveToolWindow(dockSiteMain.ValueById(item.Key));
                                     return;
                                 }
                             }
@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger
                 // Marked as loaded before filling so a repeat request finds it in the loop above.
                 tempMwControl.isLoaded = true;
                 // The caption is prefixed with a localized string for global-list watches.
-                akp.ValueById(Constants.LastFocusedMarketWatch).Title = LocalStrings.ValueById(118575) + tempMwControl.Caption;
+                dockSiteMain.ValueById(Constants.LastFocusedMarketWatch).Title = LocalStrings.ValueById(118575) + tempMwControl.Caption;
 
                 Grt.Local.IO.FileIOHelper.LoadFromFile(tempMwControl, mktWatchName, false);
 
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger
 
                 // The tool window is built only when the key is not yet in the dock; otherwise the
                 // existing one gets the current control.
-                if (!akp.ContainsKey(toolWndKey))
+                if (!dockSiteMain.ContainsKey(toolWndKey))
                 {
                     kk = new ToolWindow();
                     kk.KeyUp += new System.Windows.Input.KeyEventHandler(ToolWindow_KeyUp);
@@ -525,14 +525,14 @@ namespace Pelralix.TradeTiger
                     kk.ToolTipTitle = toolWndKey;
                     kk.ToolTipIndex = 0;
                     kk.Title = LocalStrings.ValueById(143671);
-                    akp.AddToolWindow(kk);
+                    dockSiteMain.AddToolWindow(kk);
                     // Floats near the screen centre at 480x200, its left edge 10 pixels left of
                     // the midpoint.
                     kk.Float(new System.Windows.Point(Common.GetScreenWidth() / 2 - 10, Common.GetScreenHeight() / 2 - 0), new System.Windows.Size(480, 200));
                 }
                 else
                 {
-                    kk = akp.ValueById(toolWndKey);
+                    kk = dockSiteMain.ValueById(toolWndKey);
                     kk.Content = Common.GetLoginId().squareOffMaxTrade;
                 }
             }
@@ -546,7 +546,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!akp.ContainsKey(toolWndKey))
+                if (!dockSiteMain.ContainsKey(toolWndKey))
                 {
                     ToolWndAllDerivativesReport = new ToolWindow();
                     ToolWndAllDerivativesReport.KeyUp += new System.Windows.Input.KeyEventHandler(ToolWindow_KeyUp);
@@ -566,14 +566,14 @@ namespace Pelralix.TradeTiger
                     ToolWndAllDerivativesReport.Key = toolWndKey;
                     ToolWndAllDerivativesReport.ToolTipTitle = toolWndKey;
                     ToolWndAllDerivativesReport.ToolTipIndex = 0;
-                    akp.AddToolWindow(ToolWndAllDerivativesReport);
+                    dockSiteMain.AddToolWindow(ToolWndAllDerivativesReport);
                     // Floats at 987x550, offset 450 left and 207 up from the screen centre so the
                     // panel sits about centred.
                     ToolWndAllDerivativesReport.Float(new System.Windows.Point(Common.GetScreenWidth() / 2 - 450, Common.GetScreenHeight() / 2 - 207), new System.Windows.Size(987, 550));
                 }
                 else
                 {
-                    ToolWndAllDerivativesReport = akp.ValueById(toolWndKey);
+                    ToolWndAllDerivativesReport = dockSiteMain.ValueById(toolWndKey);
                     ToolWndAllDerivativesReport.CanClose = false;
                     ToolWndAllDerivativesReport.Content = Common.GetLoginId().AllDerivativesRptWindow;
                 }
@@ -604,7 +604,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!akp.ContainsKey(toolWndKey))
+                if (!dockSiteMain.ContainsKey(toolWndKey))
                 {
                     ToolWndDeriOrderReport = new ToolWindow();
                     ToolWndDeriOrderReport.KeyUp += new System.Windows.Input.KeyEventHandler(ToolWindow_KeyUp);
@@ -622,12 +622,12 @@ namespace Pelralix.TradeTiger
                     ToolWndDeriOrderReport.Key = toolWndKey;
                     ToolWndDeriOrderReport.ToolTipTitle = toolWndKey;
                     ToolWndDeriOrderReport.ToolTipIndex = 0;
-                    akp.AddToolWindow(ToolWndDeriOrderReport);
+                    dockSiteMain.AddToolWindow(ToolWndDeriOrderReport);
                     ToolWndDeriOrderReport.Float(new System.Windows.Point(Common.GetScreenWidth() / 2 - 450, Common.GetScreenHeight() / 2 - 207), new System.Windows.Size(987, 550));
                 }
                 else
                 {
-                    ToolWndDeriOrderReport = akp.ValueById(toolWndKey);
+                    ToolWndDeriOrderReport = dockSiteMain.ValueById(toolWndKey);
                     ToolWndDeriOrderReport.CanClose = false;
                     ToolWndDeriOrderReport.Content = Common.GetLoginId().FOOrderRptWindow;
                 }
@@ -652,7 +652,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!akp.ContainsKey(toolWndKey))
+                if (!dockSiteMain.ContainsKey(toolWndKey))
                 {
                     ToolWndTurnOverReport = new ToolWindow();
                     ToolWndTurnOverReport.KeyUp += new System.Windows.Input.KeyEventHandler(ToolWindow_KeyUp);
@@ -670,12 +670,12 @@ namespace Pelralix.TradeTiger
                     ToolWndTurnOverReport.Key = toolWndKey;
                     ToolWndTurnOverReport.ToolTipTitle = toolWndKey;
                     ToolWndTurnOverReport.ToolTipIndex = 0;
-                    akp.AddToolWindow(ToolWndTurnOverReport);
+                    dockSiteMain.AddToolWindow(ToolWndTurnOverReport);
                     ToolWndTurnOverReport.Float(new System.Windows.Point(Common.GetScreenWidth() / 2 - 450, Common.GetScreenHeight() / 2 - 207), new System.Windows.Size(987, 550));
                 }
                 else
                 {
-                    ToolWndTurnOverReport = akp.ValueById(toolWndKey);
+                    ToolWndTurnOverReport = dockSiteMain.ValueById(toolWndKey);
                     ToolWndTurnOverReport.CanClose = false;
                     ToolWndTurnOverReport.Content = Common.GetLoginId().TurnOverRptWindow;
                 }

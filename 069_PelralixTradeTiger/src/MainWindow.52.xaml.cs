@@ -37,7 +37,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 //if window is not already opened
-                if (!akp.IsDocumentOpen(toolWndKey))
+                if (!dockSiteMain.IsDocumentOpen(toolWndKey))
                 {
                     //set initial setting for toolwindow
                     ToolWndULWiseReport = new ToolWindow();
@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger
                     UIHelper.SetToolWindowTabID(ToolWndULWiseReport, 0);
 
                     //add toolwindow on toolwindowgrouptabcontrol
-                    UIHelper.AddToToolWindow(akp, ToolWndULWiseReport);
+                    UIHelper.AddToToolWindow(dockSiteMain, ToolWndULWiseReport);
 
                    //the below is showing window location on screen as required
                     UIHelper.SetLocationAndSize(ToolWndULWiseReport, new Point(ApiData.GetWidth() / 2 - 450, ApiData.GetHeight() / 2 - 207), new Size(987, 550));
@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger
                 else //if window already opened
                 {
                     //get toolwindow with key toolWndKey
-                    ToolWndULWiseReport = UIHelper.getToolWindow(akp, toolWndKey);
+                    ToolWndULWiseReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
                     // An existing panel also has floating switched off before its tab is selected,
                     // matching the order used for a new panel.
                     UIHelper.SetCanFloat(ToolWndULWiseReport, false);
@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 //if window is not already opened
-                if (!akp.IsDocumentOpen(toolWndKey))
+                if (!dockSiteMain.IsDocumentOpen(toolWndKey))
                 {
                     //set initial setting for toolwindow
                     ToolWndcurrencyLimitstmtReport = new ToolWindow();
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger
                     UIHelper.SetToolWindowTabID(ToolWndcurrencyLimitstmtReport, 0);
 
                     //add toolwindow on toolwindowgrouptabcontrol
-                    UIHelper.AddToToolWindow(akp, ToolWndcurrencyLimitstmtReport);
+                    UIHelper.AddToToolWindow(dockSiteMain, ToolWndcurrencyLimitstmtReport);
 
                     //the below is showing window location on screen as required
                     UIHelper.SetLocationAndSize(ToolWndcurrencyLimitstmtReport, new Point(ApiData.GetWidth() / 2 - 450, ApiData.GetHeight() / 2 - 207), new Size(987, 550));
@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger
                 else //if window already opened
                 {
                     //get toolwindow with key toolWndKey
-                    ToolWndcurrencyLimitstmtReport = UIHelper.getToolWindow(akp, toolWndKey);
+                    ToolWndcurrencyLimitstmtReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
                     UIHelper.SetCanFloat(ToolWndcurrencyLimitstmtReport, false);
                     UIHelper.SetToolTipLabel(ToolWndcurrencyLimitstmtReport, Constants.GetReportWindows().currencyLimitstmtRptWindow);
                 }
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 //if window is not already opened
-                if (!akp.IsDocumentOpen(toolWndKey))
+                if (!dockSiteMain.IsDocumentOpen(toolWndKey))
                 {
                     //set initial setting for toolwindow
                     ToolWndCommLimitReport = new ToolWindow();
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger
                     UIHelper.SetToolWindowTabID(ToolWndCommLimitReport, 0);
 
                     //add toolwindow on toolwindowgrouptabcontrol
-                    UIHelper.AddToToolWindow(akp, ToolWndCommLimitReport);
+                    UIHelper.AddToToolWindow(dockSiteMain, ToolWndCommLimitReport);
 
                     //the below is showing window location on screen as required
                     UIHelper.SetLocationAndSize(ToolWndCommLimitReport, new Point(ApiData.GetWidth() / 2 - 450, ApiData.GetHeight() / 2 - 207), new Size(987, 550));
@@ -214,7 +214,7 @@ namespace Pelralix.TradeTiger
                 else //if window already opened
                 {
                     //get toolwindow with key toolWndKey
-                    ToolWndCommLimitReport = UIHelper.getToolWindow(akp, toolWndKey);
+                    ToolWndCommLimitReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
                     UIHelper.SetCanFloat(ToolWndCommLimitReport, false);
                     UIHelper.SetToolTipLabel(ToolWndCommLimitReport, Constants.GetReportWindows().CommLimitRptWindow);
                 }
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 //if window is not already opened
-                if (!akp.IsDocumentOpen(toolWndKey))
+                if (!dockSiteMain.IsDocumentOpen(toolWndKey))
                 {
                     //set initial setting for toolwindow
                     ToolWndExcerciseAssignReport = new ToolWindow();
@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger
                     UIHelper.SetToolWindowTabID(ToolWndExcerciseAssignReport, 0);
 
                     //add toolwindow on toolwindowgrouptabcontrol
-                    UIHelper.AddToToolWindow(akp, ToolWndExcerciseAssignReport);
+                    UIHelper.AddToToolWindow(dockSiteMain, ToolWndExcerciseAssignReport);
 
                     //the below is showing window location on screen as required
                     UIHelper.SetLocationAndSize(ToolWndExcerciseAssignReport, new Point(ApiData.GetWidth() / 2 - 450, ApiData.GetHeight() / 2 - 207), new Size(987, 550));
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger
                 else //if window already opened
                 {
                     //get toolwindow with key toolWndKey
-                    ToolWndExcerciseAssignReport = UIHelper.getToolWindow(akp, toolWndKey);
+                    ToolWndExcerciseAssignReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
                     UIHelper.SetCanFloat(ToolWndExcerciseAssignReport, false);
                     UIHelper.SetToolTipLabel(ToolWndExcerciseAssignReport, Constants.GetReportWindows().ExcerciseAssignRptwindow);
                 }
@@ -319,7 +319,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 //if window is not already opened
-                if (!akp.IsDocumentOpen(toolWndKey))
+                if (!dockSiteMain.IsDocumentOpen(toolWndKey))
                 {
                     //set initial setting for toolwindow
                     ToolWndPositionAnalysisReport = new ToolWindow();
@@ -342,7 +342,7 @@ namespace Pelralix.TradeTiger
                     UIHelper.SetToolWindowTabID(ToolWndPositionAnalysisReport, 0);
 
                     //add toolwindow on toolwindowgrouptabcontrol
-                    UIHelper.AddToToolWindow(akp, ToolWndPositionAnalysisReport);
+                    UIHelper.AddToToolWindow(dockSiteMain, ToolWndPositionAnalysisReport);
 
                     //the below is showing window location on screen as required
                     UIHelper.SetLocationAndSize(ToolWndPositionAnalysisReport, new Point(ApiData.GetWidth() / 2 - 450, ApiData.GetHeight() / 2 - 207), new Size(987, 550));
@@ -351,7 +351,7 @@ namespace Pelralix.TradeTiger
                 else //if window already opened
                 {
                     //get toolwindow with key toolWndKey
-                    ToolWndPositionAnalysisReport = UIHelper.getToolWindow(akp, toolWndKey);
+                    ToolWndPositionAnalysisReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
                     UIHelper.SetCanFloat(ToolWndPositionAnalysisReport, false);
                     UIHelper.SetToolTipLabel(ToolWndPositionAnalysisReport, Constants.GetReportWindows().PositionAnalysisRptWindow);
                 }
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 //if window is not already opened
-                if (!akp.IsDocumentOpen(toolWndKey))
+                if (!dockSiteMain.IsDocumentOpen(toolWndKey))
                 {
                     //set initial setting for toolwindow
                     ToolWndAllCashReport = new ToolWindow();
@@ -411,7 +411,7 @@ namespace Pelralix.TradeTiger
                     UIHelper.SetToolWindowTabID(ToolWndAllCashReport, 0);
 
                     //add toolwindow on toolwindowgrouptabcontrol
-                    UIHelper.AddToToolWindow(akp, ToolWndAllCashReport);
+                    UIHelper.AddToToolWindow(dockSiteMain, ToolWndAllCashReport);
 
                     //the below is showing window location on screen as required
                     UIHelper.SetLocationAndSize(ToolWndAllCashReport, new Point(ApiData.GetWidth() / 2 - 450, ApiData.GetHeight() / 2 - 207), new Size(987, 600));
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger
                 else //if window already opened
                 {
                     //get toolwindow with key toolWndKey
-                    ToolWndAllCashReport = UIHelper.getToolWindow(akp, toolWndKey);
+                    ToolWndAllCashReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
                     UIHelper.SetCanFloat(ToolWndAllCashReport, false);
                     UIHelper.SetToolTipLabel(ToolWndAllCashReport, Constants.GetReportWindows().AllCashRptWindow);
                 }
@@ -455,7 +455,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 //if window is not already opened
-                if (!akp.IsDocumentOpen(toolWndKey))
+                if (!dockSiteMain.IsDocumentOpen(toolWndKey))
                 {
                     //set initial setting for toolwindow
                     ToolWndCashOrderReport = new ToolWindow();
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger
                     UIHelper.SetToolWindowTabID(ToolWndCashOrderReport, 0);
 
                     //add toolwindow on toolwindowgrouptabcontrol
-                    UIHelper.AddToToolWindow(akp, ToolWndCashOrderReport);
+                    UIHelper.AddToToolWindow(dockSiteMain, ToolWndCashOrderReport);
 
                     //the below is showing window location on screen as required
                     UIHelper.SetLocationAndSize(ToolWndCashOrderReport, new Point(ApiData.GetWidth() / 2 - 450, ApiData.GetHeight() / 2 - 207), new Size(1105, 550));
@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger
                 else //if window already opened
                 {
                     //get toolwindow with key toolWndKey
-                    ToolWndCashOrderReport = UIHelper.getToolWindow(akp, toolWndKey);
+                    ToolWndCashOrderReport = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
                     UIHelper.SetCanFloat(ToolWndCashOrderReport, false);
                     UIHelper.SetToolTipLabel(ToolWndCashOrderReport, Constants.GetReportWindows().CashOrderRptWindow);
                 }
@@ -525,7 +525,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 //if window is not already opened
-                if (!akp.IsDocumentOpen(toolWndKey))
+                if (!dockSiteMain.IsDocumentOpen(toolWndKey))
                 {
                     //set intitial setting for report details toolwindow and report details window
                     CashOrderRptDetails rptDetails = new CashOrderRptDetails();
@@ -571,7 +571,7 @@ namespace Pelralix.TradeTiger
 
                     UIHelper.SetToolWindowTabID(ToolCashOrderRptDetails, 0);
                     //add toolwindow on toolwindowgrouptabcontrol
-                    UIHelper.AddToToolWindow(akp, ToolCashOrderRptDetails);
+                    UIHelper.AddToToolWindow(dockSiteMain, ToolCashOrderRptDetails);
 
                     // The details-window cascade starts at an offset of 900 by 190 when the shared
                     // last location still holds the starting value 450, -260; every later window
@@ -602,7 +602,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    ToolCashOrderRptDetails = UIHelper.getToolWindow(akp, toolWndKey);
+                    ToolCashOrderRptDetails = UIHelper.getToolWindow(dockSiteMain, toolWndKey);
                     Object content = UIHelper.GetContent(ToolCashOrderRptDetails);
                     
                     // A reused window may hold other content. In that case the cast returns null

@@ -59,8 +59,8 @@ public partial class MainWindow : Window
 		try
 		{
 			// The dock site lookup happens on every call rather than being cached, so the check
-			// and the later AddDocWindow always use the site for the current akp.
-			if (!FuturisticPattern.CheckIfAlreadyLoaded(DtdLoggingService.GetLayoutDockSite(akp), toolWndKey))
+			// and the later AddDocWindow always use the site for the current dockSiteMain.
+			if (!FuturisticPattern.CheckIfAlreadyLoaded(DtdLoggingService.GetLayoutDockSite(dockSiteMain), toolWndKey))
 			{
 				CashOrderRptDetails cashOrderRptDetails = new CashOrderRptDetails();
 				// The view is filled before it is attached to the tool window, so it already holds
@@ -87,7 +87,7 @@ public partial class MainWindow : Window
 				MiscMethods.SetWndShowState(ToolCashOrderRptDetailsAdmin, 0);
 				// The window is registered with the dock site before its content and placement are
 				// set, so the later size and location calls act on a window the site already owns.
-				FuturisticPattern.AddDocWindow(DtdLoggingService.GetLayoutDockSite(akp), ToolCashOrderRptDetailsAdmin);
+				FuturisticPattern.AddDocWindow(DtdLoggingService.GetLayoutDockSite(dockSiteMain), ToolCashOrderRptDetailsAdmin);
 				ToolCashOrderRptDetailsAdmin.Content = cashOrderRptDetails;
 				System.Windows.Point position = default(System.Windows.Point);
 				// Constants.DetailsWndLastLocation is shared by every order-detail window, so each
@@ -117,7 +117,7 @@ public partial class MainWindow : Window
 				// When the window already exists, it is fetched from the dock site and the stored
 				// field is repointed at it. This keeps the field and GoFocus working on the live
 				// window rather than on one left over from an earlier call.
-				ToolCashOrderRptDetailsAdmin = FuturisticPattern.GetDocWindow(DtdLoggingService.GetLayoutDockSite(akp), toolWndKey);
+				ToolCashOrderRptDetailsAdmin = FuturisticPattern.GetDocWindow(DtdLoggingService.GetLayoutDockSite(dockSiteMain), toolWndKey);
 				// The pattern match skips the refresh when the content is not a
 				// CashOrderRptDetails, so a window with other content is only focused.
 				if (ToolCashOrderRptDetailsAdmin.Content is CashOrderRptDetails cashOrderRptDetails2)
@@ -145,7 +145,7 @@ public partial class MainWindow : Window
 	{
 		try
 		{
-			if (!FuturisticPattern.CheckIfAlreadyLoaded(DtdLoggingService.GetLayoutDockSite(akp), toolWndKey))
+			if (!FuturisticPattern.CheckIfAlreadyLoaded(DtdLoggingService.GetLayoutDockSite(dockSiteMain), toolWndKey))
 			{
 				DeriOrderRptDetails deriOrderRptDetails = new DeriOrderRptDetails(dr);
 				ToolDerihOrderRptDetails = new ToolWindow();
@@ -163,7 +163,7 @@ public partial class MainWindow : Window
 				MiscMethods.SetWindowId(ToolDerihOrderRptDetails, toolWndKey);
 				ToolDerihOrderRptDetails.Title = ((dr[OrderReportColumns.SsboCode] == null || dr[OrderReportColumns.SsboCode] == DBNull.Value || string.IsNullOrEmpty(dr[OrderReportColumns.SsboCode].ToString())) ? $"Order Details - {dr[OrderReportColumns.OrderNumber]}" : $"Order Details - {dr[OrderReportColumns.OrderNumber]} - {dr[OrderReportColumns.SsboCode]}");
 				MiscMethods.SetWndShowState(ToolDerihOrderRptDetails, 0);
-				FuturisticPattern.AddDocWindow(DtdLoggingService.GetLayoutDockSite(akp), ToolDerihOrderRptDetails);
+				FuturisticPattern.AddDocWindow(DtdLoggingService.GetLayoutDockSite(dockSiteMain), ToolDerihOrderRptDetails);
 				ToolDerihOrderRptDetails.Content = deriOrderRptDetails;
 				System.Windows.Point position = default(System.Windows.Point);
 				// This uses the same shared cascade as the cash detail window: a reset to (900,
@@ -184,7 +184,7 @@ public partial class MainWindow : Window
 			}
 			else
 			{
-				ToolDerihOrderRptDetails = FuturisticPattern.GetDocWindow(DtdLoggingService.GetLayoutDockSite(akp), toolWndKey);
+				ToolDerihOrderRptDetails = FuturisticPattern.GetDocWindow(DtdLoggingService.GetLayoutDockSite(dockSiteMain), toolWndKey);
 			}
 			MiscMethods.GoFocus(ToolDerihOrderRptDetails);
 		}
@@ -203,7 +203,7 @@ public partial class MainWindow : Window
 	{
 		try
 		{
-			if (!FuturisticPattern.CheckIfAlreadyLoaded(DtdLoggingService.GetLayoutDockSite(akp), toolWndKey))
+			if (!FuturisticPattern.CheckIfAlreadyLoaded(DtdLoggingService.GetLayoutDockSite(dockSiteMain), toolWndKey))
 			{
 				DeriOrderRptDetails deriOrderRptDetails = new DeriOrderRptDetails(dr);
 				ToolDerihOrderRptDetailsAdmin = new ToolWindow();
@@ -221,7 +221,7 @@ public partial class MainWindow : Window
 				MiscMethods.SetWindowId(ToolDerihOrderRptDetailsAdmin, toolWndKey);
 				ToolDerihOrderRptDetailsAdmin.Title = ((dr[OrderReportColumns.SsboCode] == null || dr[OrderReportColumns.SsboCode] == DBNull.Value || string.IsNullOrEmpty(dr[OrderReportColumns.SsboCode].ToString())) ? $"Order Details - {dr[OrderReportColumns.OrderNumber]}" : $"Order Details - {dr[OrderReportColumns.OrderNumber]} - {dr[OrderReportColumns.SsboCode]}");
 				MiscMethods.SetWndShowState(ToolDerihOrderRptDetailsAdmin, 0);
-				FuturisticPattern.AddDocWindow(DtdLoggingService.GetLayoutDockSite(akp), ToolDerihOrderRptDetailsAdmin);
+				FuturisticPattern.AddDocWindow(DtdLoggingService.GetLayoutDockSite(dockSiteMain), ToolDerihOrderRptDetailsAdmin);
 				ToolDerihOrderRptDetailsAdmin.Content = deriOrderRptDetails;
 				System.Windows.Point position = default(System.Windows.Point);
 				if (Constants.DetailsWndLastLocation == new System.Windows.Point(450.0, -260.0))
@@ -240,7 +240,7 @@ public partial class MainWindow : Window
 			}
 			else
 			{
-				ToolDerihOrderRptDetailsAdmin = FuturisticPattern.GetDocWindow(DtdLoggingService.GetLayoutDockSite(akp), toolWndKey);
+				ToolDerihOrderRptDetailsAdmin = FuturisticPattern.GetDocWindow(DtdLoggingService.GetLayoutDockSite(dockSiteMain), toolWndKey);
 			}
 			MiscMethods.GoFocus(ToolDerihOrderRptDetailsAdmin);
 		}
@@ -259,7 +259,7 @@ public partial class MainWindow : Window
 	{
 		try
 		{
-			if (!FuturisticPattern.CheckIfAlreadyLoaded(DtdLoggingService.GetLayoutDockSite(akp), toolWndKey))
+			if (!FuturisticPattern.CheckIfAlreadyLoaded(DtdLoggingService.GetLayoutDockSite(dockSiteMain), toolWndKey))
 			{
 				ToolWndCashNetPosReport = new ToolWindow();
 				ToolWndCashNetPosReport.KeyDown += ToolWindow_KeyUp;
@@ -277,14 +277,14 @@ public partial class MainWindow : Window
 				ToolWndCashNetPosReport.Key = toolWndKey;
 				MiscMethods.SetWindowId(ToolWndCashNetPosReport, toolWndKey);
 				MiscMethods.SetWndShowState(ToolWndCashNetPosReport, 0);
-				FuturisticPattern.AddDocWindow(DtdLoggingService.GetLayoutDockSite(akp), ToolWndCashNetPosReport);
+				FuturisticPattern.AddDocWindow(DtdLoggingService.GetLayoutDockSite(dockSiteMain), ToolWndCashNetPosReport);
 				// The window is 980 x 415. Its top is H/2 - 207, which centres it vertically. Its
 				// left is W/2 - 450, so on a 1920-wide area it starts at x = 510.
 				MiscMethods.SetWndLocAndSize(ToolWndCashNetPosReport, new System.Windows.Point(SystemParameters.MaximizedPrimaryScreenWidth / 2.0 - 450.0, SystemParameters.MaximizedPrimaryScreenHeight / 2.0 - 207.0), new System.Windows.Size(980.0, 415.0));
 			}
 			else
 			{
-				ToolWndCashNetPosReport = FuturisticPattern.GetDocWindow(DtdLoggingService.GetLayoutDockSite(akp), toolWndKey);
+				ToolWndCashNetPosReport = FuturisticPattern.GetDocWindow(DtdLoggingService.GetLayoutDockSite(dockSiteMain), toolWndKey);
 				// The shared report view is assigned again on an existing window, so the window
 				// shows it even if it was detached or replaced.
 				ToolWndCashNetPosReport.Content = ReportWindows.GetInstance().CashNetPosRptWindow;
@@ -321,7 +321,7 @@ public partial class MainWindow : Window
 	{
 		try
 		{
-			if (!FuturisticPattern.CheckIfAlreadyLoaded(DtdLoggingService.GetLayoutDockSite(akp), toolWndKey))
+			if (!FuturisticPattern.CheckIfAlreadyLoaded(DtdLoggingService.GetLayoutDockSite(dockSiteMain), toolWndKey))
 			{
 				ToolWndCashDPSRReport = new ToolWindow();
 				ToolWndCashDPSRReport.KeyDown += ToolWindow_KeyUp;
@@ -339,12 +339,12 @@ public partial class MainWindow : Window
 				ToolWndCashDPSRReport.Key = toolWndKey;
 				MiscMethods.SetWindowId(ToolWndCashDPSRReport, toolWndKey);
 				MiscMethods.SetWndShowState(ToolWndCashDPSRReport, 0);
-				FuturisticPattern.AddDocWindow(DtdLoggingService.GetLayoutDockSite(akp), ToolWndCashDPSRReport);
+				FuturisticPattern.AddDocWindow(DtdLoggingService.GetLayoutDockSite(dockSiteMain), ToolWndCashDPSRReport);
 				MiscMethods.SetWndLocAndSize(ToolWndCashDPSRReport, new System.Windows.Point(SystemParameters.MaximizedPrimaryScreenWidth / 2.0 - 450.0, SystemParameters.MaximizedPrimaryScreenHeight / 2.0 - 207.0), new System.Windows.Size(980.0, 415.0));
 			}
 			else
 			{
-				ToolWndCashDPSRReport = FuturisticPattern.GetDocWindow(DtdLoggingService.GetLayoutDockSite(akp), toolWndKey);
+				ToolWndCashDPSRReport = FuturisticPattern.GetDocWindow(DtdLoggingService.GetLayoutDockSite(dockSiteMain), toolWndKey);
 				ToolWndCashDPSRReport.Content = ReportWindows.GetInstance().CashDPSRRptWindow;
 			}
 			MiscMethods.GoFocus(ToolWndCashDPSRReport);
@@ -374,7 +374,7 @@ public partial class MainWindow : Window
 	{
 		try
 		{
-			if (!FuturisticPattern.CheckIfAlreadyLoaded(DtdLoggingService.GetLayoutDockSite(akp), toolWndKey))
+			if (!FuturisticPattern.CheckIfAlreadyLoaded(DtdLoggingService.GetLayoutDockSite(dockSiteMain), toolWndKey))
 			{
 				ToolWndUnsettledPosReport = new ToolWindow();
 				ToolWndUnsettledPosReport.KeyDown += ToolWindow_KeyUp;
@@ -390,14 +390,14 @@ public partial class MainWindow : Window
 				ToolWndUnsettledPosReport.Key = toolWndKey;
 				MiscMethods.SetWindowId(ToolWndUnsettledPosReport, toolWndKey);
 				MiscMethods.SetWndShowState(ToolWndUnsettledPosReport, 0);
-				FuturisticPattern.AddDocWindow(DtdLoggingService.GetLayoutDockSite(akp), ToolWndUnsettledPosReport);
+				FuturisticPattern.AddDocWindow(DtdLoggingService.GetLayoutDockSite(dockSiteMain), ToolWndUnsettledPosReport);
 				MiscMethods.SetHeader(ReportWindows.GetInstance().cashUnsettledRptwindow, toolWndKey);
 				ToolWndUnsettledPosReport.Content = ReportWindows.GetInstance().cashUnsettledRptwindow;
 				MiscMethods.SetWndLocAndSize(ToolWndUnsettledPosReport, new System.Windows.Point(SystemParameters.MaximizedPrimaryScreenWidth / 2.0 - 450.0, SystemParameters.MaximizedPrimaryScreenHeight / 2.0 - 207.0), new System.Windows.Size(980.0, 415.0));
 			}
 			else
 			{
-				ToolWndUnsettledPosReport = FuturisticPattern.GetDocWindow(DtdLoggingService.GetLayoutDockSite(akp), toolWndKey);
+				ToolWndUnsettledPosReport = FuturisticPattern.GetDocWindow(DtdLoggingService.GetLayoutDockSite(dockSiteMain), toolWndKey);
 				ToolWndUnsettledPosReport.Content = ReportWindows.GetInstance().cashUnsettledRptwindow;
 			}
 			MiscMethods.GoFocus(ToolWndUnsettledPosReport);
@@ -427,7 +427,7 @@ public partial class MainWindow : Window
 	{
 		try
 		{
-			if (!FuturisticPattern.CheckIfAlreadyLoaded(DtdLoggingService.GetLayoutDockSite(akp), toolWndKey))
+			if (!FuturisticPattern.CheckIfAlreadyLoaded(DtdLoggingService.GetLayoutDockSite(dockSiteMain), toolWndKey))
 			{
 				ToolWndLimitSmtReport = new ToolWindow();
 				ToolWndLimitSmtReport.KeyDown += ToolWindow_KeyUp;
@@ -443,14 +443,14 @@ public partial class MainWindow : Window
 				ToolWndLimitSmtReport.Key = toolWndKey;
 				MiscMethods.SetWindowId(ToolWndLimitSmtReport, toolWndKey);
 				MiscMethods.SetWndShowState(ToolWndLimitSmtReport, 0);
-				FuturisticPattern.AddDocWindow(DtdLoggingService.GetLayoutDockSite(akp), ToolWndLimitSmtReport);
+				FuturisticPattern.AddDocWindow(DtdLoggingService.GetLayoutDockSite(dockSiteMain), ToolWndLimitSmtReport);
 				MiscMethods.SetHeader(ReportWindows.GetInstance().cashLimitstmtRptWindow, toolWndKey);
 				ToolWndLimitSmtReport.Content = ReportWindows.GetInstance().cashLimitstmtRptWindow;
 				MiscMethods.SetWndLocAndSize(ToolWndLimitSmtReport, new System.Windows.Point(SystemParameters.MaximizedPrimaryScreenWidth / 2.0 - 450.0, SystemParameters.MaximizedPrimaryScreenHeight / 2.0 - 207.0), new System.Windows.Size(980.0, 510.0));
 			}
 			else
 			{
-				ToolWndLimitSmtReport = FuturisticPattern.GetDocWindow(DtdLoggingService.GetLayoutDockSite(akp), toolWndKey);
+				ToolWndLimitSmtReport = FuturisticPattern.GetDocWindow(DtdLoggingService.GetLayoutDockSite(dockSiteMain), toolWndKey);
 				ToolWndLimitSmtReport.Content = ReportWindows.GetInstance().cashLimitstmtRptWindow;
 			}
 			MiscMethods.GoFocus(ToolWndLimitSmtReport);
@@ -479,7 +479,7 @@ public partial class MainWindow : Window
 	{
 		try
 		{
-			if (!FuturisticPattern.CheckIfAlreadyLoaded(DtdLoggingService.GetLayoutDockSite(akp), toolWndKey))
+			if (!FuturisticPattern.CheckIfAlreadyLoaded(DtdLoggingService.GetLayoutDockSite(dockSiteMain), toolWndKey))
 			{
 				ToolWndCashObligationReport = new ToolWindow();
 				ToolWndCashObligationReport.KeyDown += ToolWindow_KeyUp;
@@ -495,14 +495,14 @@ public partial class MainWindow : Window
 				ToolWndCashObligationReport.Key = toolWndKey;
 				MiscMethods.SetWindowId(ToolWndCashObligationReport, toolWndKey);
 				MiscMethods.SetWndShowState(ToolWndCashObligationReport, 0);
-				FuturisticPattern.AddDocWindow(DtdLoggingService.GetLayoutDockSite(akp), ToolWndCashObligationReport);
+				FuturisticPattern.AddDocWindow(DtdLoggingService.GetLayoutDockSite(dockSiteMain), ToolWndCashObligationReport);
 				MiscMethods.SetHeader(ReportWindows.GetInstance().cashCaObligationRptWindow, toolWndKey);
 				ToolWndCashObligationReport.Content = ReportWindows.GetInstance().cashCaObligationRptWindow;
 				MiscMethods.SetWndLocAndSize(ToolWndCashObligationReport, new System.Windows.Point(SystemParameters.MaximizedPrimaryScreenWidth / 2.0 - 450.0, SystemParameters.MaximizedPrimaryScreenHeight / 2.0 - 207.0), new System.Windows.Size(980.0, 415.0));
 			}
 			else
 			{
-				ToolWndCashObligationReport = FuturisticPattern.GetDocWindow(DtdLoggingService.GetLayoutDockSite(akp), toolWndKey);
+				ToolWndCashObligationReport = FuturisticPattern.GetDocWindow(DtdLoggingService.GetLayoutDockSite(dockSiteMain), toolWndKey);
 				ToolWndCashObligationReport.Content = ReportWindows.GetInstance().cashCaObligationRptWindow;
 			}
 			MiscMethods.GoFocus(ToolWndCashObligationReport);

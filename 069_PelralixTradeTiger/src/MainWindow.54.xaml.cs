@@ -35,7 +35,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (akp.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
+                if (dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
                 {
                     ToolWndShareObligationReport = new ToolWindow();
 
@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger
                     ToolWndShareObligationReport.ConsistentDimensionToken = 0;
                     // The panel is added to the host's collection before content is set and before
                     // it is floated, so floating acts on a registered window.
-                    akp.ToolWindows.Add(ToolWndShareObligationReport);
+                    dockSiteMain.ToolWindows.Add(ToolWndShareObligationReport);
                     // The shared report view gets the key before it becomes the panel's content,
                     // so it knows which panel hosts it.
                     CHU.A().cashShareObligationRptWindow.WindowKey = toolWndKey;
@@ -69,7 +69,7 @@ namespace Pelralix.TradeTiger
                 {
                     // On reuse the existing panel is looked up by key and handed the same shared
                     // report view again, so only one instance of the view is ever shown.
-                    ToolWndShareObligationReport = akp.ToolWindows.FindToolWindow(toolWndKey);
+                    ToolWndShareObligationReport = dockSiteMain.ToolWindows.FindToolWindow(toolWndKey);
                     ToolWndShareObligationReport.Content = CHU.A().cashShareObligationRptWindow;
                 }
                 // Shown on both paths, so a hidden or auto-hidden panel is brought back into view
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (akp.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
+                if (dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
                 {
                     ToolWndIntradayLmtReport = new ToolWindow();
 
@@ -123,14 +123,14 @@ namespace Pelralix.TradeTiger
                     ToolWndIntradayLmtReport.Key = toolWndKey;
                     ToolWndIntradayLmtReport.Tag = toolWndKey;
                     ToolWndIntradayLmtReport.ConsistentDimensionToken = 0;
-                    akp.ToolWindows.Add(ToolWndIntradayLmtReport);
+                    dockSiteMain.ToolWindows.Add(ToolWndIntradayLmtReport);
                     CHU.A().CashIntradayLmtRptWindow.WindowKey = toolWndKey;
                     ToolWndIntradayLmtReport.Content = CHU.A().CashIntradayLmtRptWindow;
                     ToolWndIntradayLmtReport.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 450, (SystemParameters.PrimaryScreenHeight / 2) - 207), new Size(980, 415));
                 }
                 else
                 {
-                    ToolWndIntradayLmtReport = akp.ToolWindows.FindToolWindow(toolWndKey);
+                    ToolWndIntradayLmtReport = dockSiteMain.ToolWindows.FindToolWindow(toolWndKey);
                     ToolWndIntradayLmtReport.Content = CHU.A().CashIntradayLmtRptWindow;
                 }
                 ToolWndIntradayLmtReport.ShowToolWindow();
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (akp.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
+                if (dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
                 {
                     ToolWndSRDetailsReport = new ToolWindow();
 
@@ -174,14 +174,14 @@ namespace Pelralix.TradeTiger
                     ToolWndSRDetailsReport.Key = toolWndKey;
                     ToolWndSRDetailsReport.Tag = toolWndKey;
                     ToolWndSRDetailsReport.ConsistentDimensionToken = 0;
-                    akp.ToolWindows.Add(ToolWndSRDetailsReport);
+                    dockSiteMain.ToolWindows.Add(ToolWndSRDetailsReport);
                     CHU.A().CashSRDetailsRptWindow.WindowKey = toolWndKey;
                     ToolWndSRDetailsReport.Content = CHU.A().CashSRDetailsRptWindow;
                     ToolWndSRDetailsReport.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 450, (SystemParameters.PrimaryScreenHeight / 2) - 207), new Size(980, 415));
                 }
                 else
                 {
-                    ToolWndSRDetailsReport = akp.ToolWindows.FindToolWindow(toolWndKey);
+                    ToolWndSRDetailsReport = dockSiteMain.ToolWindows.FindToolWindow(toolWndKey);
                     ToolWndSRDetailsReport.Content = CHU.A().CashSRDetailsRptWindow;
                 }
                 ToolWndSRDetailsReport.ShowToolWindow();
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (akp.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
+                if (dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
                 {
                     ToolWndDPDetailsRepoert = new ToolWindow();
 
@@ -225,14 +225,14 @@ namespace Pelralix.TradeTiger
                     ToolWndDPDetailsRepoert.Key = toolWndKey;
                     ToolWndDPDetailsRepoert.Tag = toolWndKey;
                     ToolWndDPDetailsRepoert.ConsistentDimensionToken = 0;
-                    akp.ToolWindows.Add(ToolWndDPDetailsRepoert);
+                    dockSiteMain.ToolWindows.Add(ToolWndDPDetailsRepoert);
                     CHU.A().CashDPDetailsRptWindow.WindowKey = toolWndKey;
                     ToolWndDPDetailsRepoert.Content = CHU.A().CashDPDetailsRptWindow;
                     ToolWndDPDetailsRepoert.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 450, (SystemParameters.PrimaryScreenHeight / 2) - 207), new Size(980, 415));
                 }
                 else
                 {
-                    ToolWndDPDetailsRepoert = akp.ToolWindows.FindToolWindow(toolWndKey);
+                    ToolWndDPDetailsRepoert = dockSiteMain.ToolWindows.FindToolWindow(toolWndKey);
                     ToolWndDPDetailsRepoert.Content = CHU.A().CashDPDetailsRptWindow;
                 }
                 ToolWndDPDetailsRepoert.ShowToolWindow();
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (akp.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
+                if (dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
                 {
                     ToolWndEMFDetailsReport = new ToolWindow();
 
@@ -276,14 +276,14 @@ namespace Pelralix.TradeTiger
                     ToolWndEMFDetailsReport.Key = toolWndKey;
                     ToolWndEMFDetailsReport.Tag = toolWndKey;
                     ToolWndEMFDetailsReport.ConsistentDimensionToken = 0;
-                    akp.ToolWindows.Add(ToolWndEMFDetailsReport);
+                    dockSiteMain.ToolWindows.Add(ToolWndEMFDetailsReport);
                     CHU.A().CashEMFDetailsRptWindow.WindowKey = toolWndKey;
                     ToolWndEMFDetailsReport.Content = CHU.A().CashEMFDetailsRptWindow;
                     ToolWndEMFDetailsReport.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 450, (SystemParameters.PrimaryScreenHeight / 2) - 207), new Size(980, 415));
                 }
                 else
                 {
-                    ToolWndEMFDetailsReport = akp.ToolWindows.FindToolWindow(toolWndKey);
+                    ToolWndEMFDetailsReport = dockSiteMain.ToolWindows.FindToolWindow(toolWndKey);
                     ToolWndEMFDetailsReport.Content = CHU.A().CashEMFDetailsRptWindow;
                 }
                 ToolWndEMFDetailsReport.ShowToolWindow();
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (akp.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
+                if (dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
                 {
                     ToolWndEMFToDPDetailsReport = new ToolWindow();
 
@@ -327,14 +327,14 @@ namespace Pelralix.TradeTiger
                     ToolWndEMFToDPDetailsReport.Key = toolWndKey;
                     ToolWndEMFToDPDetailsReport.Tag = toolWndKey;
                     ToolWndEMFToDPDetailsReport.ConsistentDimensionToken = 0;
-                    akp.ToolWindows.Add(ToolWndEMFToDPDetailsReport);
+                    dockSiteMain.ToolWindows.Add(ToolWndEMFToDPDetailsReport);
                     CHU.A().CashEMFToDPDetailsRptWindow.WindowKey = toolWndKey;
                     ToolWndEMFToDPDetailsReport.Content = CHU.A().CashEMFToDPDetailsRptWindow;
                     ToolWndEMFToDPDetailsReport.Float(new Point((SystemParameters.PrimaryScreenWidth / 2) - 450, (SystemParameters.PrimaryScreenHeight / 2) - 207), new Size(980, 415));
                 }
                 else
                 {
-                    ToolWndEMFToDPDetailsReport = akp.ToolWindows.FindToolWindow(toolWndKey);
+                    ToolWndEMFToDPDetailsReport = dockSiteMain.ToolWindows.FindToolWindow(toolWndKey);
                     ToolWndEMFToDPDetailsReport.Content = CHU.A().CashEMFToDPDetailsRptWindow;
                 }
                 ToolWndEMFToDPDetailsReport.ShowToolWindow();
@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger
                 // current ResearchTab.
                 CHU.A().UCCurrFundWatch.DataContext = ResearchTab;
 
-                if (akp.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
+                if (dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
                 {
                     kl = new ToolWindow();
 
@@ -411,13 +411,13 @@ namespace Pelralix.TradeTiger
                     kl.Tag = toolWndKey;
                     kl.ConsistentDimensionToken = 0;
                     kl.Title = Constants.MNU_CurrencyFundamentalWatch;
-                    akp.ToolWindows.Add(kl);
-                    // The panel is docked into akq as content rather than floated.
-                    kl.Dock(akq, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(kl);
+                    // The panel is docked into tabbedMdiContainer as content rather than floated.
+                    kl.Dock(tabbedMdiContainer, Direction.Content);
                 }
                 else
                 {
-                    kl = akp.ToolWindows.FindToolWindow(toolWndKey);
+                    kl = dockSiteMain.ToolWindows.FindToolWindow(toolWndKey);
                     // On reuse the title and content are reapplied, so a restored panel shows the
                     // same title and view as a new one.
                     kl.Title = Constants.MNU_CurrencyFundamentalWatch;
@@ -588,7 +588,7 @@ namespace Pelralix.TradeTiger
             {
                 // Invoke is synchronous, so resultToReturn has been set before the return below
                 // reads it. If the call fails, the method returns false.
-                Application.Current.Dispatcher.Invoke(() => { if (akp.ToolWindows.IsToolWindowOpen(Pelralix.TradeTiger.Global.Constants.StockView) == true) { resultToReturn = true; } });
+                Application.Current.Dispatcher.Invoke(() => { if (dockSiteMain.ToolWindows.IsToolWindowOpen(Pelralix.TradeTiger.Global.Constants.StockView) == true) { resultToReturn = true; } });
             }
             catch (Exception ex)
             {
@@ -605,7 +605,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 CHU.A().XC();
-                if (akp.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
+                if (dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey) == false)
                 {
                     kn = new ToolWindow();
 
@@ -625,12 +625,12 @@ namespace Pelralix.TradeTiger
                     // This panel has no title bar, so AddLearnIconInHeader has no header to add a
                     // button to for it.
                     kn.HasTitleBar = false;
-                    akp.ToolWindows.Add(kn);
-                    kn.Dock(akq, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(kn);
+                    kn.Dock(tabbedMdiContainer, Direction.Content);
                 }
                 else
                 {
-                    kn = akp.ToolWindows.FindToolWindow(toolWndKey);
+                    kn = dockSiteMain.ToolWindows.FindToolWindow(toolWndKey);
                     kn.Content = CHU.A().UcStockViewDashBoard;
                 }
                 // The title is overwritten with the key on both paths.

@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger
                 Constants.IsCompanyDetailsViewOpen = true;
                 Reference.RefreshCompanyDetailsState();
 
-                if (!GeneralFunctions.ContainsToolWindow(akp.ToolWindows, toolWndKey))
+                if (!GeneralFunctions.ContainsToolWindow(dockSiteMain.ToolWindows, toolWndKey))
                 {
                     // The new window goes into the shared field ko, so that field always points at
                     // the most recently opened or reused details window.
@@ -48,16 +48,16 @@ namespace Pelralix.TradeTiger
                     ko.Tag = toolWndKey;
                     ko.TabIndex = 0;
                     ko.IsTabStop = false;
-                    akp.ToolWindows.Add(ko);
-                    // The window is docked as content of akq, so it appears in that site's tabbed
+                    dockSiteMain.ToolWindows.Add(ko);
+                    // The window is docked as content of tabbedMdiContainer, so it appears in that site's tabbed
                     // area rather than in a floating or auto-hide pane.
-                    ko.Dock(akq, Direction.Content);
+                    ko.Dock(tabbedMdiContainer, Direction.Content);
                 }
                 else
                 {
                     // The indexer is keyed by name, which matches because Name was set to
                     // toolWndKey when the window was created.
-                    ko = akp.ToolWindows[toolWndKey];
+                    ko = dockSiteMain.ToolWindows[toolWndKey];
                 }
                 ko.Content = Reference.UCStockViewCompanyDetails;
                 ko.Title = StringResources.Get(147336);
@@ -147,9 +147,9 @@ namespace Pelralix.TradeTiger
             {
                 // When the active tool window's name contains the option-chain key string, a new
                 // option chain is refused while that window has focus.
-                if (akp.ActiveWindow != null)
+                if (dockSiteMain.ActiveWindow != null)
                 {
-                    if (akp.ActiveWindow.Name.Contains(StringResources.Get(82770)))
+                    if (dockSiteMain.ActiveWindow.Name.Contains(StringResources.Get(82770)))
                     {
                         return false;
                     }

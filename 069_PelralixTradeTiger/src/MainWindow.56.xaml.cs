@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger
                 // Tool windows are keyed by toolWndKey: a second call with the same key reuses the
                 // docked window and only swaps its title and content, so at most one window exists
                 // per key.
-                if (!this.akp.ToolWindows.ToolWindowExists(toolWndKey))
+                if (!this.dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
                 {
                     this.kg = new ToolWindow();
                     this.kg.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
@@ -100,14 +100,14 @@ namespace Pelralix.TradeTiger
                     this.kg.Tag = toolWndKey;
                     this.kg.TabIndex = 0;
                     this.kg.Title = titleOS;
-                    this.akp.ToolWindows.Add(this.kg);
-                    // Docking into akq as Content places the window as a tab in the main document
+                    this.dockSiteMain.ToolWindows.Add(this.kg);
+                    // Docking into tabbedMdiContainer as Content places the window as a tab in the main document
                     // area rather than as a side pane.
-                    this.kg.Dock(this.akq, Direction.Content);
+                    this.kg.Dock(this.tabbedMdiContainer, Direction.Content);
                 }
                 else
                 {
-                    this.kg = this.akp.ToolWindows.GetToolWindow(toolWndKey);
+                    this.kg = this.dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                     this.kg.Title = titleOS;
                     if (UCOptionChain.IsIntegratedInTT)
                     {
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger
                 {
                     Pelralix.TradeTiger.Global.Constants.optionChainVM.CreateAdvanceBulkOrderWindow();
                 }
-                if (!this.akp.ToolWindows.ToolWindowExists(toolWndKey))
+                if (!this.dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
                 {
                     this.toolWndAdvanceBulkOrder = new ToolWindow();
                     this.toolWndAdvanceBulkOrder.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
@@ -202,14 +202,14 @@ namespace Pelralix.TradeTiger
                     this.toolWndAdvanceBulkOrder.Tag = toolWndKey;
                     this.toolWndAdvanceBulkOrder.TabIndex = 0;
                     this.toolWndAdvanceBulkOrder.Title = "Advance BulkOrder";
-                    this.akp.ToolWindows.Add(this.toolWndAdvanceBulkOrder);
+                    this.dockSiteMain.ToolWindows.Add(this.toolWndAdvanceBulkOrder);
                     // Unlike the other panels this one is not docked but floated and centred at a
                     // fixed 1050 by 550 size.
                     this.toolWndAdvanceBulkOrder.CenterToContainer(new System.Windows.Point(200, 200), new System.Windows.Size(1050, 550));
                 }
                 else
                 {
-                    this.toolWndAdvanceBulkOrder = this.akp.ToolWindows.GetToolWindow(toolWndKey);
+                    this.toolWndAdvanceBulkOrder = this.dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                     this.toolWndAdvanceBulkOrder.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.AdvanceBulkOrderWindow;
 
                 }
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger
                 // runs, so later scrip additions from elsewhere go to this panel.
                 Constants.LastFocusedMarketWatch = toolWndKey;
                 Pelralix.TradeTiger.Global.Constants.optionChainVM.InitializeSmartOption();
-                if (!this.akp.ToolWindows.ToolWindowExists(toolWndKey))
+                if (!this.dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
                 {
                     if (Pelralix.TradeTiger.Global.Constants.optionChainVM.UcSmartOption != null)
                     {
@@ -284,15 +284,15 @@ namespace Pelralix.TradeTiger
                     this.kg.Tag = toolWndKey;
                     this.kg.TabIndex = 0;
                     this.kg.Title = titleSO;
-                    this.akp.ToolWindows.Add(this.kg);
-                    this.kg.Dock(this.akq, Direction.Content);
+                    this.dockSiteMain.ToolWindows.Add(this.kg);
+                    this.kg.Dock(this.tabbedMdiContainer, Direction.Content);
                     // GotFocus is wired on both paths, so reopening an existing window adds
                     // another handler each time and the handler then runs once per open.
                     this.kg.GotFocus += new RoutedEventHandler(ToolWndMarketWatch_GotFocus);
                 }
                 else
                 {
-                    this.kg = this.akp.ToolWindows.GetToolWindow(toolWndKey);
+                    this.kg = this.dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                     this.kg.Title = titleSO;
                     kg.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UcSmartOption;
                     this.kg.GotFocus += new RoutedEventHandler(ToolWndMarketWatch_GotFocus);
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger
                     Pelralix.TradeTiger.Global.Constants.optionChainVM.CreateAggregateOI();
                 }
 
-                if (!this.akp.ToolWindows.ToolWindowExists(toolWndKey))
+                if (!this.dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
                 {
                     this.kq = new ToolWindow();
                     this.kq.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
@@ -347,13 +347,13 @@ namespace Pelralix.TradeTiger
                     this.kq.Tag = toolWndKey;
                     this.kq.TabIndex = 0;
                     this.kq.Title = "Aggregate OI";
-                    this.akp.ToolWindows.Add(this.kq);
-                    this.kq.Dock(this.akq, Direction.Content);
+                    this.dockSiteMain.ToolWindows.Add(this.kq);
+                    this.kq.Dock(this.tabbedMdiContainer, Direction.Content);
                     this.kq.Focus();
                 }
                 else
                 {
-                    this.kq = this.akp.ToolWindows.GetToolWindow(toolWndKey);
+                    this.kq = this.dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                     this.kq.Title = "Aggregate OI";
                     this.kq.Content = Pelralix.TradeTiger.Global.Constants.optionChainVM.UcAggregateOI;
                     this.kq.Focus();
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger
             try
             {
 
-                if (!this.akp.ToolWindows.ToolWindowExists(toolWndKey))
+                if (!this.dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
                 {
                     this.kr = new ToolWindow();
                     this.kr.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
@@ -463,12 +463,12 @@ namespace Pelralix.TradeTiger
                     this.kr.Name = toolWndKey;
                     this.kr.Tag = toolWndKey;
                     this.kr.TabIndex = 0;
-                    this.akp.ToolWindows.Add(this.kr);
-                    this.kr.Dock(this.akq, Direction.Content);
+                    this.dockSiteMain.ToolWindows.Add(this.kr);
+                    this.kr.Dock(this.tabbedMdiContainer, Direction.Content);
                 }
                 else
                 {
-                    this.kr = this.akp.ToolWindows.GetToolWindow(toolWndKey);
+                    this.kr = this.dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                 }
                 // Title, content and the open flag are set only for IgniteCalls or XLTCalls; for
                 // any other module a new window stays empty and untitled.
@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!this.akp.ToolWindows.ToolWindowExists(toolWndKey))
+                if (!this.dockSiteMain.ToolWindows.ToolWindowExists(toolWndKey))
                 {
                     this.ks = new ToolWindow();
                     this.ks.KeyUp += new KeyEventHandler(ToolWindow_KeyUp);
@@ -521,12 +521,12 @@ namespace Pelralix.TradeTiger
                     this.ks.Tag = toolWndKey;
                     this.ks.TabIndex = 0;
                     this.ks.IsPinned = false;
-                    this.akp.ToolWindows.Add(this.ks);
-                    this.ks.Dock(this.akq, Direction.Content);
+                    this.dockSiteMain.ToolWindows.Add(this.ks);
+                    this.ks.Dock(this.tabbedMdiContainer, Direction.Content);
                 }
                 else
                 {
-                    this.ks = this.akp.ToolWindows.GetToolWindow(toolWndKey);
+                    this.ks = this.dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                 }
                 if (type == Constants.eAccessModule.IgniteCalls)
                 {

@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger
             {
                 // The key check keeps a single docked panel per key; adding a second ToolWindow
                 // with the same key would duplicate the panel.
-                if (!akp.ToolWindows.ContainsKey(toolWndKey))
+                if (!dockSiteMain.ToolWindows.ContainsKey(toolWndKey))
                 {
                     // first time
 
@@ -155,13 +155,13 @@ namespace Pelralix.TradeTiger
                     this.kx.IsAutoHideAnimationSuspended = false;
                     // The window has to be in the ToolWindows collection before Open, because
                     // later calls look it up there by key.
-                    akp.ToolWindows.Add(this.kx);
-                    this.kx.Open(akq, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(this.kx);
+                    this.kx.Open(tabbedMdiContainer, Direction.Content);
                 }
                 else
                 {
                     // already exist
-                    kx = akp.ToolWindows[toolWndKey] as ToolWindow;
+                    kx = dockSiteMain.ToolWindows[toolWndKey] as ToolWindow;
                 }
 
           
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!akp.ToolWindows.ContainsKey(toolWndKey))
+                if (!dockSiteMain.ToolWindows.ContainsKey(toolWndKey))
                 {
                     // first time
                     this.ky = new ToolWindow();
@@ -225,13 +225,13 @@ namespace Pelralix.TradeTiger
                     this.ky.Key = toolWndKey;
                     this.ky.ConstraintSize = 0;
                     this.ky.IsAutoHideAnimationSuspended = false;
-                    akp.ToolWindows.Add(this.ky);
-                    this.ky.Open(akq, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(this.ky);
+                    this.ky.Open(tabbedMdiContainer, Direction.Content);
                 }
                 else
                 {
                     // already exist
-                    ky = akp.ToolWindows[toolWndKey] as ToolWindow;
+                    ky = dockSiteMain.ToolWindows[toolWndKey] as ToolWindow;
 
 
                 }
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!akp.ToolWindows.ContainsKey(toolWndKey))
+                if (!dockSiteMain.ToolWindows.ContainsKey(toolWndKey))
                 {
                     // first time
 
@@ -285,13 +285,13 @@ namespace Pelralix.TradeTiger
                     this.kz.Key = toolWndKey;
                     this.kz.ConstraintSize = 0;
                     this.kz.IsAutoHideAnimationSuspended = false;
-                    akp.ToolWindows.Add(this.kz);
-                    this.kz.Open(akq, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(this.kz);
+                    this.kz.Open(tabbedMdiContainer, Direction.Content);
                 }
                 else
                 {
                     // already exist
-                    kz = akp.ToolWindows[toolWndKey] as ToolWindow;
+                    kz = dockSiteMain.ToolWindows[toolWndKey] as ToolWindow;
 
 
 
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 string TabKey = "CALL PERFORMANCE";
-                if (!akp.ToolWindows.ContainsKey(toolWndKey))
+                if (!dockSiteMain.ToolWindows.ContainsKey(toolWndKey))
                 {
                     // first time
                     this.la = new ToolWindow();
@@ -351,8 +351,8 @@ namespace Pelralix.TradeTiger
                     this.la.Key = toolWndKey;
                     this.la.ConstraintSize = 0;
                     this.la.IsAutoHideAnimationSuspended = false;
-                    akp.ToolWindows.Add(this.la);
-                    this.la.Open(akq, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(this.la);
+                    this.la.Open(tabbedMdiContainer, Direction.Content);
                 }
 
 
@@ -362,7 +362,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     // already exist
-                    la = akp.ToolWindows[toolWndKey] as ToolWindow;
+                    la = dockSiteMain.ToolWindows[toolWndKey] as ToolWindow;
                 }
 
                 this.la.Title = "Call Performance";
@@ -397,7 +397,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 string TabKey = "PERFORMANCE";
-                if (!akp.ToolWindows.ContainsKey(toolWndKey))
+                if (!dockSiteMain.ToolWindows.ContainsKey(toolWndKey))
                 {
                     // first time
 
@@ -418,14 +418,14 @@ namespace Pelralix.TradeTiger
                     this.lb.Key = toolWndKey;
                     this.lb.ConstraintSize = 0;
                     this.lb.IsAutoHideAnimationSuspended = false;
-                    akp.ToolWindows.Add(this.lb);
-                    this.lb.Open(akq, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(this.lb);
+                    this.lb.Open(tabbedMdiContainer, Direction.Content);
                 }
 
                 else
                 {
                     // already exist
-                    lb = akp.ToolWindows[toolWndKey] as ToolWindow;
+                    lb = dockSiteMain.ToolWindows[toolWndKey] as ToolWindow;
                 }
 
                 this.lb.Title = "Performance";
@@ -471,7 +471,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!akp.ToolWindows.ContainsKey(toolWndKey))
+                if (!dockSiteMain.ToolWindows.ContainsKey(toolWndKey))
                 {
                     // first time
 
@@ -494,14 +494,14 @@ namespace Pelralix.TradeTiger
                     this.lc.Key = toolWndKey;
                     this.lc.ConstraintSize = 0;
                     this.lc.IsAutoHideAnimationSuspended = false;
-                    akp.ToolWindows.Add(this.lc);
-                    this.lc.Open(akq, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(this.lc);
+                    this.lc.Open(tabbedMdiContainer, Direction.Content);
                 }
 
                 else
                 {
                     // already exist
-                    lc = akp.ToolWindows[toolWndKey] as ToolWindow;
+                    lc = dockSiteMain.ToolWindows[toolWndKey] as ToolWindow;
                 }
                 string TabKey = "XLT CALLS";
                 // DeclareXltOptSpec runs on every open with this tab key. The content taken next
@@ -532,7 +532,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!akp.ToolWindows.ContainsKey(toolWndKey))
+                if (!dockSiteMain.ToolWindows.ContainsKey(toolWndKey))
                 {
                     // first time
 
@@ -555,14 +555,14 @@ namespace Pelralix.TradeTiger
                     this.ld.Key = toolWndKey;
                     this.ld.ConstraintSize = 0;
                     this.ld.IsAutoHideAnimationSuspended = false;
-                    akp.ToolWindows.Add(this.ld);
-                    this.ld.Open(akq, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(this.ld);
+                    this.ld.Open(tabbedMdiContainer, Direction.Content);
                 }
 
                 else
                 {
                     // already exist
-                    ld = akp.ToolWindows[toolWndKey] as ToolWindow;
+                    ld = dockSiteMain.ToolWindows[toolWndKey] as ToolWindow;
                 }
                 string TabKey = "XLT CALL PERFORMANCE";
                 TradeHunterManager.Instance().DeclareXltOptSpec(TabKey);
@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!akp.ToolWindows.ContainsKey(toolWndKey))
+                if (!dockSiteMain.ToolWindows.ContainsKey(toolWndKey))
                 {
                     // first time
 
@@ -625,14 +625,14 @@ namespace Pelralix.TradeTiger
                     this.le.Key = toolWndKey;
                     this.le.ConstraintSize = 0;
                     this.le.IsAutoHideAnimationSuspended = false;
-                    akp.ToolWindows.Add(this.le);
-                    this.le.Open(akq, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(this.le);
+                    this.le.Open(tabbedMdiContainer, Direction.Content);
                 }
 
                 else
                 {
                     // already exist
-                    le = akp.ToolWindows[toolWndKey] as ToolWindow;
+                    le = dockSiteMain.ToolWindows[toolWndKey] as ToolWindow;
                 }
 
                 // The dashboard is declared only once and is then reused on every later open.
@@ -753,7 +753,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (!akp.ToolWindows.ContainsKey(toolWndKey))
+                if (!dockSiteMain.ToolWindows.ContainsKey(toolWndKey))
                 {
                     // first time
 
@@ -774,13 +774,13 @@ namespace Pelralix.TradeTiger
                     ToolWndRohitScanner.Key = toolWndKey;
                     ToolWndRohitScanner.ConstraintSize = 0;
                     ToolWndRohitScanner.IsAutoHideAnimationSuspended = false;
-                    akp.ToolWindows.Add(this.ToolWndRohitScanner);
-                    ToolWndRohitScanner.Open(akq, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(this.ToolWndRohitScanner);
+                    ToolWndRohitScanner.Open(tabbedMdiContainer, Direction.Content);
                 }
                 else
                 {
                     // already exist
-                    this.ToolWndRohitScanner = akp.ToolWindows[toolWndKey] as ToolWindow;
+                    this.ToolWndRohitScanner = dockSiteMain.ToolWindows[toolWndKey] as ToolWindow;
                 }
 
                 // Declare runs on every open, and the title shown is "Arjun Scanner".

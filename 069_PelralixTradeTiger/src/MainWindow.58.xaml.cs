@@ -101,9 +101,9 @@ namespace Pelralix.TradeTiger
                 }
                 if (mktItems != null)
                     RL.RLogger.Debug(" HeatMapMktWatchItems:" + mktItems.Count);
-                if (!akp.ToolWindows.Contains(toolWndKey))
+                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
-                    tlWindow = CreateWindowTool(akp, toolWndKey, toolWndKey, null, hitMap);
+                    tlWindow = CreateWindowTool(dockSiteMain, toolWndKey, toolWndKey, null, hitMap);
                     tlWindow.KeyUp += ToolWindow_KeyUp;
                     // This centres a 1015 x 450 window on the primary screen, offset from the
                     // centre by 500 across and 200 down. For example, a 1920 x 1080 screen puts it
@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger
                     // An existing window with this key is reused. It is made visible again and its
                     // content is swapped for the new heatmap, so the earlier heatmap control is no
                     // longer shown in it.
-                    tlWindow = akp.ToolWindows[toolWndKey];
+                    tlWindow = dockSiteMain.ToolWindows[toolWndKey];
                     tlWindow.Visibility = System.Windows.Visibility.Visible;
                     Utilities.SetToolWindowContent(tlWindow, (UserControl)hitMap);
                     // The title and template are applied only when a template is supplied.
@@ -200,10 +200,10 @@ namespace Pelralix.TradeTiger
                 if (Constants.LastFocusedMarketWatch.Trim().Length <= 0)
                     return;
                 string toolWndKey = AppConstants.TOOLWND_KEY_HEATMAP + Constants.LastFocusedMarketWatch;
-                if (akp.ToolWindows.Contains(toolWndKey))
+                if (dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
-                    var toolWnd = akp.ToolWindows[toolWndKey];
-                    bool res = akp.ToolWindows.Remove(toolWnd);
+                    var toolWnd = dockSiteMain.ToolWindows[toolWndKey];
+                    bool res = dockSiteMain.ToolWindows.Remove(toolWnd);
                 }
                 // The indexer is used without a Contains check, so a focused name missing from the
                 // collection ends in the catch below.
@@ -593,16 +593,16 @@ namespace Pelralix.TradeTiger
                 {
                     string linkname = String.Empty;
                     string ToolWindowKey = String.Empty;
-                    if (akp.ActiveWindow != null)
+                    if (dockSiteMain.ActiveWindow != null)
                     {
 
-                        linkname = Convert.ToString(akp.ActiveWindow.Tag);
+                        linkname = Convert.ToString(dockSiteMain.ActiveWindow.Tag);
                     }
                     else
                     {
-                        if (akq.SelectedItem != null)
+                        if (tabbedMdiContainer.SelectedItem != null)
                         {
-                            ToolWindowKey = Convert.ToString(akp.ActiveWindow.Tag);
+                            ToolWindowKey = Convert.ToString(dockSiteMain.ActiveWindow.Tag);
                         }
                     }
                     // For heatmap windows the tag is moved from linkname into ToolWindowKey. The
@@ -611,9 +611,9 @@ namespace Pelralix.TradeTiger
                     if (linkname.StartsWith(AppConstants.TOOLWND_KEY_HEATMAP) || linkname.StartsWith(AppConstants.TOOLWND_KEY_MARKETWATCH_HEATMAP))
                     {
                         linkname = string.Empty;
-                        if (akp.ActiveWindow != null)
+                        if (dockSiteMain.ActiveWindow != null)
                         {
-                            ToolWindowKey = Convert.ToString(akp.ActiveWindow.Tag);
+                            ToolWindowKey = Convert.ToString(dockSiteMain.ActiveWindow.Tag);
                         }
                     }
                     // Each branch compares both linkname and ToolWindowKey, because the active tag
@@ -668,26 +668,26 @@ namespace Pelralix.TradeTiger
                 {
                     string linkname = String.Empty;
                     string ToolWindowKey = String.Empty;
-                    if (akp.ActiveWindow != null)
+                    if (dockSiteMain.ActiveWindow != null)
                     {
 
-                        linkname = Convert.ToString(akp.ActiveWindow.Tag);
+                        linkname = Convert.ToString(dockSiteMain.ActiveWindow.Tag);
                     }
                     else
                     {
 
-                        if (akq.SelectedItem != null)
+                        if (tabbedMdiContainer.SelectedItem != null)
                         {
-                            ToolWindowKey = Convert.ToString(akp.ActiveWindow.Tag);
+                            ToolWindowKey = Convert.ToString(dockSiteMain.ActiveWindow.Tag);
 
                         }
                     }
                     if (linkname.StartsWith(AppConstants.TOOLWND_KEY_HEATMAP) || linkname.StartsWith(AppConstants.TOOLWND_KEY_MARKETWATCH_HEATMAP))
                     {
                         linkname = string.Empty;
-                        if (akp.ActiveWindow != null)
+                        if (dockSiteMain.ActiveWindow != null)
                         {
-                            ToolWindowKey = Convert.ToString(akp.ActiveWindow.Tag);
+                            ToolWindowKey = Convert.ToString(dockSiteMain.ActiveWindow.Tag);
 
                         }
                     }

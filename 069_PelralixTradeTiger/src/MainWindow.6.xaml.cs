@@ -293,9 +293,9 @@ namespace Pelralix.TradeTiger
                     float ltp = tick.GetLTPF();
                     strTickString = ltp.ToString();
                 }
-                else if (this.akp.ActiveWindow != null)
+                else if (this.dockSiteMain.ActiveWindow != null)
                 {
-                    if (this.akp.ActiveWindow.Title.Equals(StringResources.optionChain))
+                    if (this.dockSiteMain.ActiveWindow.Title.Equals(StringResources.optionChain))
                     {
                         if (ApplicationViewModel().IsNewOptionChainLayout == true)
                         {

@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger
                 {
                     marketWatchSubTab = this.CreateNewMarketWatchTab(senderName);
                 }
-                ToolWindow toolWindow = akp.ToolWindows.FirstOrDefault((ToolWindow _ex) => _ex.DataContext == marketWatchSubTab);
+                ToolWindow toolWindow = dockSiteMain.ToolWindows.FirstOrDefault((ToolWindow _ex) => _ex.DataContext == marketWatchSubTab);
                 if (toolWindow != null)
                 {
                     toolWindow.RenameToolWindow(senderName);

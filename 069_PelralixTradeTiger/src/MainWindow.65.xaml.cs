@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger
                 ToolWindow toolWndStgyMarketWatch;
                 // Handlers are attached only when a window is created, so reusing a key never
                 // subscribes twice.
-                if (!akp.ToolWindows.Contains(toolWndKey))
+                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     toolWndStgyMarketWatch = new ToolWindow();
                     toolWndStgyMarketWatch.Content = stgymarketWatchControl;
@@ -267,10 +267,10 @@ namespace Pelralix.TradeTiger
                     toolWndStgyMarketWatch.KeyDown += ToolWndStgyMarketWatch_KeyDown;
                     toolWndStgyMarketWatch.GotFocus += ToolWndStgyMarketWatch_GotFocus;
                     // Add the tool window to the DockSite
-                    akp.ToolWindows.Add(toolWndStgyMarketWatch);
+                    dockSiteMain.ToolWindows.Add(toolWndStgyMarketWatch);
 
                     // Dock the tool window into the MDI container
-                    toolWndStgyMarketWatch.Dock(akq, Direction.Content);
+                    toolWndStgyMarketWatch.Dock(tabbedMdiContainer, Direction.Content);
 
                     // Set this as the selected tool tab item
                     toolWndStgyMarketWatch.Activate();
@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger
                 {
                     // On reuse only Content changes; title, caption and tooltip keep their earlier
                     // values.
-                    toolWndStgyMarketWatch = akp.ToolWindows[toolWndKey];
+                    toolWndStgyMarketWatch = dockSiteMain.ToolWindows[toolWndKey];
                     toolWndStgyMarketWatch.Content = stgymarketWatchControl;
                 }
                 return toolWndStgyMarketWatch;
@@ -341,15 +341,15 @@ namespace Pelralix.TradeTiger
                     case Key.Escape:
                         // Unlike the default branch, this line does not check ActiveWindow for
                         // null; a null throws and is caught and logged.
-                        if (akp.ActiveWindow.State == DockingWindowState.Document)
+                        if (dockSiteMain.ActiveWindow.State == DockingWindowState.Document)
                         {
-                            bool result = ControlSetFocus(akp.ActiveWindow);
+                            bool result = ControlSetFocus(dockSiteMain.ActiveWindow);
                         }
                         break;
                     default:
-                        if (akp.ActiveWindow != null)
+                        if (dockSiteMain.ActiveWindow != null)
                         {
-                            if (akp.ActiveWindow.State == DockingWindowState.Document)
+                            if (dockSiteMain.ActiveWindow.State == DockingWindowState.Document)
                             {
                                 if (Keyboard.FocusedElement != null)
                                 {
@@ -509,10 +509,10 @@ namespace Pelralix.TradeTiger
                 {
                     // The indexer is expected to give null for an unknown key, which skips the
                     // caption update.
-                    if (akp.ToolWindows[sender.ToolWindowKey] != null)
+                    if (dockSiteMain.ToolWindows[sender.ToolWindowKey] != null)
                     {
-                        akp.ToolWindows[sender.ToolWindowKey].Title = caption;
-                        akp.ToolWindows[sender.ToolWindowKey].Caption = caption;
+                        dockSiteMain.ToolWindows[sender.ToolWindowKey].Title = caption;
+                        dockSiteMain.ToolWindows[sender.ToolWindowKey].Caption = caption;
                     }
                     if (sender.gridControl.VisibleRowCount > 0)
                     {
@@ -557,7 +557,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Renames the first MarketWatch-kind tool window, which need not be the panel
                     // that saved the list.
-                    var toolWindow = akp.ToolWindows.FirstOrDefault(t => t.ToolWindowKind == ToolWindowKind.MarketWatch);
+                    var toolWindow = dockSiteMain.ToolWindows.FirstOrDefault(t => t.ToolWindowKind == ToolWindowKind.MarketWatch);
                     if (toolWindow != null)
                     {
                         toolWindow.Title = (saveFileName);
@@ -616,7 +616,7 @@ namespace Pelralix.TradeTiger
                     InstantiatePortFolioGreekWatch();
                 }
                 ToolWindow toolWndPortfolioWatch;
-                if (!akp.ToolWindows.Contains(toolWndKey))
+                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     toolWndPortfolioWatch = new ToolWindow();
                     toolWndPortfolioWatch.Content = Portfwatchcontrol;
@@ -629,10 +629,10 @@ namespace Pelralix.TradeTiger
                     toolWndPortfolioWatch.KeyDown += ToolWndPortfoliowatch_KeyDown;
                     toolWndPortfolioWatch.GotFocus += ToolWndPortfoliowatch_GotFocus;
                     // Add the tool window to the DockSite
-                    akp.ToolWindows.Add(toolWndPortfolioWatch);
+                    dockSiteMain.ToolWindows.Add(toolWndPortfolioWatch);
 
                     // Dock the tool window into the MDI container
-                    toolWndPortfolioWatch.Dock(akq, Direction.Content);
+                    toolWndPortfolioWatch.Dock(tabbedMdiContainer, Direction.Content);
 
                     // Set this as the selected tool tab item
                     toolWndPortfolioWatch.Activate();
@@ -640,7 +640,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    toolWndPortfolioWatch = akp.ToolWindows[toolWndKey];
+                    toolWndPortfolioWatch = dockSiteMain.ToolWindows[toolWndKey];
                     toolWndPortfolioWatch.Content = Portfwatchcontrol;
                 }
                 return toolWndPortfolioWatch;
@@ -682,15 +682,15 @@ namespace Pelralix.TradeTiger
                 switch (e.Key)
                 {
                     case Key.Escape:
-                        if (akp.ActiveWindow.State == DockingWindowState.Document)
+                        if (dockSiteMain.ActiveWindow.State == DockingWindowState.Document)
                         {
-                            bool result = ControlSetFocus(akp.ActiveWindow);
+                            bool result = ControlSetFocus(dockSiteMain.ActiveWindow);
                         }
                         break;
                     default:
-                        if (akp.ActiveWindow != null)
+                        if (dockSiteMain.ActiveWindow != null)
                         {
-                            if (akp.ActiveWindow.State == DockingWindowState.Document)
+                            if (dockSiteMain.ActiveWindow.State == DockingWindowState.Document)
                             {
                                 if (Keyboard.FocusedElement != null)
                                 {

@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger
                 // given out rather than that of any open watch window.
                 BulkOrderWindow bulkOrderWindow = new BulkOrderWindow(this, "PortfolioGreeksWatch" + PortfwatchIndex, true);
                 var ToolWndPortfGreekwatch =
-                    akp.ToolWindows.FirstOrDefault(i => i.Content == bulkOrderWindow);
+                    dockSiteMain.ToolWindows.FirstOrDefault(i => i.Content == bulkOrderWindow);
                 WFB.SetToolWindowCaption(ToolWndPortfGreekwatch, Constants.LastFocusedPortfGreeksWatch);
                 PortFolioGreeksWatchControl.gr = bulkOrderWindow.gridPortfolio;
 
@@ -231,20 +231,20 @@ namespace Pelralix.TradeTiger
                 // the application dispatcher instead of run inline.
                 if (Thread.CurrentThread == Dispatcher.Thread)
                 {
-                    if (akp.ToolWindows[ptwatchControl.ToolWindowKey] != null)
+                    if (dockSiteMain.ToolWindows[ptwatchControl.ToolWindowKey] != null)
                     {
-                        WFB.SetToolWindowCaption(akp.ToolWindows[ptwatchControl.ToolWindowKey], caption);
-                        WFB.SetToolWindowText(akp.ToolWindows[ptwatchControl.ToolWindowKey], caption);
+                        WFB.SetToolWindowCaption(dockSiteMain.ToolWindows[ptwatchControl.ToolWindowKey], caption);
+                        WFB.SetToolWindowText(dockSiteMain.ToolWindows[ptwatchControl.ToolWindowKey], caption);
                     }
                 }
                 else
                 {
                     DispatcherOperation operation = Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                     {
-                        if (akp.ToolWindows[ptwatchControl.ToolWindowKey] != null)
+                        if (dockSiteMain.ToolWindows[ptwatchControl.ToolWindowKey] != null)
                         {
-                            WFB.SetToolWindowCaption(akp.ToolWindows[ptwatchControl.ToolWindowKey], caption);
-                            WFB.SetToolWindowText(akp.ToolWindows[ptwatchControl.ToolWindowKey], caption);
+                            WFB.SetToolWindowCaption(dockSiteMain.ToolWindows[ptwatchControl.ToolWindowKey], caption);
+                            WFB.SetToolWindowText(dockSiteMain.ToolWindows[ptwatchControl.ToolWindowKey], caption);
                         }
                     }));
                 }
@@ -406,15 +406,15 @@ namespace Pelralix.TradeTiger
                 {
                     // ActiveWindow is read here without a null check; if no window is active, the
                     // NullReferenceException is caught and logged.
-                    if (akp.ActiveWindow.State == DockingWindowState.AutoHide)
+                    if (dockSiteMain.ActiveWindow.State == DockingWindowState.AutoHide)
                     {
-                        CollapseAutoHideWindow(akp.ActiveWindow);
+                        CollapseAutoHideWindow(dockSiteMain.ActiveWindow);
                     }
                 }
                 else
                 {
-                    if (akp.ActiveWindow != null)
-                        if (akp.ActiveWindow.State == DockingWindowState.AutoHide && Keyboard.FocusedElement != null)
+                    if (dockSiteMain.ActiveWindow != null)
+                        if (dockSiteMain.ActiveWindow.State == DockingWindowState.AutoHide && Keyboard.FocusedElement != null)
                         {
                             // Keys typed into a text box inside an auto-hidden strategy monitor
                             // are left to the box, so they do not trigger main window shortcuts.
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger
                 { CreateStgyMonitorControl(); }
 
                 ToolWindow toolWndStgyMonitor;
-                if (akp.ToolWindows[toolWndKey] == null)
+                if (dockSiteMain.ToolWindows[toolWndKey] == null)
                 {
                     toolWndStgyMonitor = new ToolWindow();
                     toolWndStgyMonitor.Content = stgyMonitor;
@@ -471,9 +471,9 @@ namespace Pelralix.TradeTiger
                     // The window is added to the dock site before Dock is called so it is
                     // registered under its key; the later lookup by key then finds it and takes
                     // the reuse branch.
-                    akp.ToolWindows.Add(toolWndStgyMonitor);
+                    dockSiteMain.ToolWindows.Add(toolWndStgyMonitor);
 
-                    toolWndStgyMonitor.Dock(this.akq, Direction.Content);
+                    toolWndStgyMonitor.Dock(this.tabbedMdiContainer, Direction.Content);
 
                     MPP.ChangeToolWindowIsActiveStatus(toolWndStgyMonitor);
 
@@ -482,8 +482,8 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    toolWndStgyMonitor = akp.ToolWindows[toolWndKey];
-                    toolWndStgyMonitor.Dock(this.akq, Direction.Content);
+                    toolWndStgyMonitor = dockSiteMain.ToolWindows[toolWndKey];
+                    toolWndStgyMonitor.Dock(this.tabbedMdiContainer, Direction.Content);
                     toolWndStgyMonitor.Content = stgyMonitor;
                     MPP.ChangeToolWindowIsActiveStatus(toolWndStgyMonitor);
                     bool val = toolWndStgyMonitor.Focus();

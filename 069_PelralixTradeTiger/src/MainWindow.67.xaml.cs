@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger
             try
             {
                 ToolWindow advOptionChainToolWindow;
-                if (!akp.ToolWindows.IsToolWindowOpen(toolWndKey))
+                if (!dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey))
                 {
                     advOptionChainToolWindow = new ToolWindow();
                     advOptionChainToolWindow.Content = AdvOptionChainControl;
@@ -153,15 +153,15 @@ namespace Pelralix.TradeTiger
                     advOptionChainToolWindow.ToolTip = toolWndKey;
                     advOptionChainToolWindow.MouseMove += ToolWndAdvOptionChain_MouseMove;
                     advOptionChainToolWindow.PreviewKeyDown += ToolWndAdvOptionChain_KeyDown;
-                    akp.ToolWindows.Add(advOptionChainToolWindow);
+                    dockSiteMain.ToolWindows.Add(advOptionChainToolWindow);
                     // The window is added to the dock site before Dock is called. Docking uses the
                     // window's Key, which is already set above.
-                    advOptionChainToolWindow.Dock(akq, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
+                    advOptionChainToolWindow.Dock(tabbedMdiContainer, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
                     advOptionChainToolWindow.Activate();
                 }
                 else
                 {
-                    advOptionChainToolWindow = akp.ToolWindows.GetToolWindow(toolWndKey);
+                    advOptionChainToolWindow = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                     advOptionChainToolWindow.Content = AdvOptionChainControl;
                 }
                 return advOptionChainToolWindow;
@@ -181,14 +181,14 @@ namespace Pelralix.TradeTiger
                 {
                     // On Escape, only a floating active window is closed, so docked chain windows
                     // are kept. The active window is not null-checked on this branch.
-                    if (akp.ActiveWindow.State == ActiproSoftware.Windows.Controls.Docking.DockingWindowState.Floating)
+                    if (dockSiteMain.ActiveWindow.State == ActiproSoftware.Windows.Controls.Docking.DockingWindowState.Floating)
                     {
-                        akp.ActiveWindow.Close();
+                        dockSiteMain.ActiveWindow.Close();
                     }
                 }
-                else if (akp.ActiveWindow != null)
+                else if (dockSiteMain.ActiveWindow != null)
                 {
-                    if (akp.ActiveWindow.State == ActiproSoftware.Windows.Controls.Docking.DockingWindowState.Floating)
+                    if (dockSiteMain.ActiveWindow.State == ActiproSoftware.Windows.Controls.Docking.DockingWindowState.Floating)
                     {
                         if (Keyboard.FocusedElement != null)
                         {
@@ -402,10 +402,10 @@ namespace Pelralix.TradeTiger
                 // can be raised from a feed or worker thread, so the thread is checked first.
                 if (Thread.CurrentThread == this.Dispatcher.Thread)
                 {
-                    if (akp.ToolWindows.GetToolWindow(advOptionChainControl.ToolWindowKey) != null)
+                    if (dockSiteMain.ToolWindows.GetToolWindow(advOptionChainControl.ToolWindowKey) != null)
                     {
-                        akp.ToolWindows.GetToolWindow(advOptionChainControl.ToolWindowKey).Caption = caption;
-                        akp.ToolWindows.GetToolWindow(advOptionChainControl.ToolWindowKey).ToolTip = caption;
+                        dockSiteMain.ToolWindows.GetToolWindow(advOptionChainControl.ToolWindowKey).Caption = caption;
+                        dockSiteMain.ToolWindows.GetToolWindow(advOptionChainControl.ToolWindowKey).ToolTip = caption;
                     }
                 }
                 else
@@ -415,10 +415,10 @@ namespace Pelralix.TradeTiger
                     // caption changes.
                     DispatcherOperation operation = Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ThreadStart(() =>
                     {
-                        if (akp.ToolWindows.GetToolWindow(advOptionChainControl.ToolWindowKey) != null)
+                        if (dockSiteMain.ToolWindows.GetToolWindow(advOptionChainControl.ToolWindowKey) != null)
                         {
-                            akp.ToolWindows.GetToolWindow(advOptionChainControl.ToolWindowKey).Caption = caption;
-                            akp.ToolWindows.GetToolWindow(advOptionChainControl.ToolWindowKey).ToolTip = caption;
+                            dockSiteMain.ToolWindows.GetToolWindow(advOptionChainControl.ToolWindowKey).Caption = caption;
+                            dockSiteMain.ToolWindows.GetToolWindow(advOptionChainControl.ToolWindowKey).ToolTip = caption;
                         }
                     }));
                 }
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger
                     DataCollection.GetInstance().AddStgyScripWindow = new AddStgyScripControl();
                     DataCollection.GetInstance().AddStgyScripWindow.PreviewKeyDown += ToolWindow_KeyUp;
                 }
-                if (!akp.ToolWindows.IsToolWindowOpen(toolWndKey))
+                if (!dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey))
                 {
                     stgyAddscripToolWindow = new ToolWindow();
 
@@ -547,7 +547,7 @@ namespace Pelralix.TradeTiger
 
                     stgyAddscripToolWindow.Caption = Constants.kAddStrategyScrip;
 
-                    akp.ToolWindows.Add(stgyAddscripToolWindow);
+                    dockSiteMain.ToolWindows.Add(stgyAddscripToolWindow);
                     // Floats the window near the screen centre. For example, on a 1920x1080 screen
                     // the top-left corner lands at (820, 380).
                     stgyAddscripToolWindow.Float(new Point(SystemParameters.PrimaryScreenWidth / 2d - 140d, SystemParameters.PrimaryScreenHeight / 2d - 160d), new Size(300d, 230d));
@@ -555,7 +555,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    stgyAddscripToolWindow = akp.ToolWindows.GetToolWindow(toolWndKey);
+                    stgyAddscripToolWindow = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                     stgyAddscripToolWindow.Content = DataCollection.GetInstance().AddStgyScripWindow;
                     stgyAddscripToolWindow.Focus();
                 }
@@ -576,7 +576,7 @@ namespace Pelralix.TradeTiger
                     DataCollection.GetInstance().StgySettingWindow = new StrategySettingControl();
                     DataCollection.GetInstance().StgySettingWindow.PreviewKeyDown += ToolWindow_KeyUp;
                 }
-                if (!akp.ToolWindows.IsToolWindowOpen(toolWndKey))
+                if (!dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey))
                 {
                     stgysettingToolWindow = new ToolWindow();
 
@@ -597,7 +597,7 @@ namespace Pelralix.TradeTiger
                     stgysettingToolWindow.SerializationKey = toolWndKey;
                     stgysettingToolWindow.ContextMenuCommandID = 0;
                     stgysettingToolWindow.Caption = Constants.kSettings;
-                    akp.ToolWindows.Add(stgysettingToolWindow);
+                    dockSiteMain.ToolWindows.Add(stgysettingToolWindow);
                     stgysettingToolWindow.Float(new Point(SystemParameters.PrimaryScreenWidth / 2d - 140d, SystemParameters.PrimaryScreenHeight / 2d - 160d), new Size(730d, 600d));
                     stgysettingToolWindow.Focus();
                     // Menus are rebuilt every time the window is shown, whether it was just
@@ -606,7 +606,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    stgysettingToolWindow = akp.ToolWindows.GetToolWindow(toolWndKey);
+                    stgysettingToolWindow = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                     stgysettingToolWindow.Content = DataCollection.GetInstance().StgySettingWindow;
                     stgysettingToolWindow.Focus();
                     DataCollection.GetInstance().StgySettingWindow.CreateMenus();
@@ -741,7 +741,7 @@ namespace Pelralix.TradeTiger
                 // The greeks window is created first. If it is then open, it is shown through
                 // OpenToolWindow; otherwise creation is tried once more.
                 CascadeToolWindowCreation(Constants.kGreeksSettings);
-                if (akp.ToolWindows.IsToolWindowOpen(Constants.kGreeksSettings))
+                if (dockSiteMain.ToolWindows.IsToolWindowOpen(Constants.kGreeksSettings))
                     OpenToolWindow(Constants.kGreeksSettings, true);
                 else
                     CascadeToolWindowCreation(Constants.kGreeksSettings);
@@ -765,7 +765,7 @@ namespace Pelralix.TradeTiger
                     DataCollection.GetInstance().greeksSettings = new GreeksSettingControl();
                     DataCollection.GetInstance().greeksSettings.OnCloseAction += GreeksSettingControlOnCloseAction;
                 }
-                if (!akp.ToolWindows.IsToolWindowOpen(toolWndKey))
+                if (!dockSiteMain.ToolWindows.IsToolWindowOpen(toolWndKey))
                 {
                     greeksSettingsToolWindow = new ToolWindow();
                     greeksSettingsToolWindow.Visibility = Visibility.Collapsed;
@@ -784,13 +784,13 @@ namespace Pelralix.TradeTiger
                     greeksSettingsToolWindow.SerializationKey = toolWndKey;
                     greeksSettingsToolWindow.ContextMenuCommandID = 0;
                     greeksSettingsToolWindow.Caption = Constants.kGreeksSettings;
-                    akp.ToolWindows.Add(greeksSettingsToolWindow);
+                    dockSiteMain.ToolWindows.Add(greeksSettingsToolWindow);
                     greeksSettingsToolWindow.Float(new Point(SystemParameters.PrimaryScreenWidth / 2d - 140d, SystemParameters.PrimaryScreenHeight / 2d - 160d), new Size(500d, 200d));
                     greeksSettingsToolWindow.Focus();
                 }
                 else
                 {
-                    greeksSettingsToolWindow = akp.ToolWindows.GetToolWindow(toolWndKey);
+                    greeksSettingsToolWindow = dockSiteMain.ToolWindows.GetToolWindow(toolWndKey);
                     greeksSettingsToolWindow.Content = DataCollection.GetInstance().greeksSettings;
                     greeksSettingsToolWindow.Focus();
                 }

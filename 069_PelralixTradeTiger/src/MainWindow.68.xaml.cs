@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger
                     string strStgyDisplayName = JiffyCam.GlobalData.DicStgyMarketWatchCollection[Constants.LastFocusedStgyMarketWatch].StrategyWatchDisplayName;
                     if (!string.IsNullOrEmpty(strStgyDisplayName))
                     {
-                        ToolWindow toolStgyMarketWatchWindow = akp.ToolWindows.FirstOrDefault(ToolwindowGUID => ToolwindowGUID.Name == Constants.LastFocusedStgyMarketWatch);
+                        ToolWindow toolStgyMarketWatchWindow = dockSiteMain.ToolWindows.FirstOrDefault(ToolwindowGUID => ToolwindowGUID.Name == Constants.LastFocusedStgyMarketWatch);
                         if (toolStgyMarketWatchWindow != null)
                         {
                             // Caption and Title both show the display name without its folder or
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (!string.IsNullOrEmpty(strStgyDisplayName))
                     {
-                        ToolWindow toolStrategySaveToWindow = akp.ToolWindows.FirstOrDefault(ToolwindowGUID => ToolwindowGUID.Name == Constants.LastFocusedStgyMarketWatch);
+                        ToolWindow toolStrategySaveToWindow = dockSiteMain.ToolWindows.FirstOrDefault(ToolwindowGUID => ToolwindowGUID.Name == Constants.LastFocusedStgyMarketWatch);
 
                         if (toolStrategySaveToWindow != null)
                         {
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger
                     // Creating the control makes it the last focused watch, so the caption is
                     // copied to the tool window registered under that key.
                     Pelralix.TradeTiger.StrategyMarketWatch.StrategyMarketWatchControl optionChainWindow = CreateStrategyMarketWatchControl(strFileName, true);
-                    akp.ToolWindows[Constants.LastFocusedStgyMarketWatch].Caption = optionChainWindow.Caption;
+                    dockSiteMain.ToolWindows[Constants.LastFocusedStgyMarketWatch].Caption = optionChainWindow.Caption;
 
                     // Files with the old extension go through the legacy reader; otherwise the
                     // second flag is true only when a sibling file with the current extension and
@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger
                 }
                 // The tool window is also built only once per key; afterwards the existing window
                 // gets the control again and reloads settings.
-                if (!akp.ToolWindows.Contains(toolWndKey))
+                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     tw = new ToolWindow();
                     tw.KeyDown += ToolWindow_KeyUp;
@@ -467,7 +467,7 @@ namespace Pelralix.TradeTiger
                     tw.Caption = Languages.GetResourceString(Localization.StringResources.SheruAmi_Strategy_Settings);
                     // The window must be in the collection before Float is called, since it floats
                     // within the docking site.
-                    akp.ToolWindows.Add(tw);
+                    dockSiteMain.ToolWindows.Add(tw);
                     // Centres a 730 by 500 window using fixed offsets of 140 and 160 from screen
                     // centre, e.g. on a 1920 by 1080 screen the top-left lands at 820, 380.
                     tw.Float(new Point(SystemParameters.PrimaryScreenWidth / 2 - 140, SystemParameters.PrimaryScreenHeight / 2 - 160), new Size(730, 500));
@@ -476,7 +476,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    tw = akp.ToolWindows[toolWndKey];
+                    tw = dockSiteMain.ToolWindows[toolWndKey];
                     tw.Content = JiffyCam.SheruAmiSettingWindow;
                     bool blnActive = tw.IsSelectedTab;
                     JiffyCam.SheruAmiSettingWindow.LoadSettings();
@@ -515,7 +515,7 @@ namespace Pelralix.TradeTiger
                     RegisterAmiControlEvents();
                 }
                 ToolWindow tw;
-                if (!akp.ToolWindows.Contains(toolWndKey))
+                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     tw = new ToolWindow();                    
                     tw.Content = sheruAmiMonitor;
@@ -527,10 +527,10 @@ namespace Pelralix.TradeTiger
                     tw.MouseMove += ToolSheruAmiMonitorr_MouseMove;
                     tw.KeyDown += ToolSheruAmiMonitorr_KeyDown;
                     tw.GotFocus += ToolSheruAmiMonitorr_GotFocus;
-                    akp.ToolWindows.Add(tw);
+                    dockSiteMain.ToolWindows.Add(tw);
                     // Docks into the content area so the monitor opens as a document tab rather
                     // than a side panel.
-                    tw.Dock(akq, Direction.Content);
+                    tw.Dock(tabbedMdiContainer, Direction.Content);
                     tw.Show();
                     // A null strategy requests positions for all clients; otherwise only that
                     // strategy's positions are requested.
@@ -548,8 +548,8 @@ namespace Pelralix.TradeTiger
                 {
                     // Reusing an existing window docks it again and refreshes positions, so
                     // reopening always reloads data.
-                    tw = akp.ToolWindows[toolWndKey];
-                    tw.Dock(akq, Direction.Content);
+                    tw = dockSiteMain.ToolWindows[toolWndKey];
+                    tw.Dock(tabbedMdiContainer, Direction.Content);
                     tw.Content = sheruAmiMonitor;
                     tw.Show();
                     bool blnActive = tw.IsSelectedTab;

@@ -45,14 +45,14 @@ namespace Pelralix.TradeTiger
             {
                 if (e.Key == System.Windows.Input.Key.Escape)
                 {
-                    if (akp.ActiveWindow != null && akp.ActiveWindow.State == DockingWindowState.Document)
+                    if (dockSiteMain.ActiveWindow != null && dockSiteMain.ActiveWindow.State == DockingWindowState.Document)
                     {
-                        bool CloseResult = DockSiteWindowCommands.CloseWindow(akp.ActiveWindow);
+                        bool CloseResult = DockSiteWindowCommands.CloseWindow(dockSiteMain.ActiveWindow);
                     }
                 }
-                else if (akp.ActiveWindow != null)
+                else if (dockSiteMain.ActiveWindow != null)
                 {
-                    if (akp.ActiveWindow.State == DockingWindowState.Document)
+                    if (dockSiteMain.ActiveWindow.State == DockingWindowState.Document)
                     {
                         if (Keyboard.FocusedElement != null)
                         {

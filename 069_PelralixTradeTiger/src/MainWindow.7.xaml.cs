@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger
           {
             // An existing "DPPledge" document is activated rather than opened a second time,
             // because the key names a single docked window.
-            if (HelperMethods.CheckAndOpenHomePage(this.akp.DocumentWindows, "DPPledge"))
+            if (HelperMethods.CheckAndOpenHomePage(this.dockSiteMain.DocumentWindows, "DPPledge"))
             {
               var result = HelperMethods.ActivateLayoutDocument(this, "DPPledge", true);
             }
@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger
     {
       try
       {
-        if (HelperMethods.CheckAndOpenHomePage(this.akp.DocumentWindows, "DPPledge"))
+        if (HelperMethods.CheckAndOpenHomePage(this.dockSiteMain.DocumentWindows, "DPPledge"))
         {
           var result = HelperMethods.ActivateLayoutDocument(this, "DPPledge", true);
         }

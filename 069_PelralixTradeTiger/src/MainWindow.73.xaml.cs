@@ -270,6 +270,8 @@ namespace Pelralix.TradeTiger
         internal ToolWindowContainer toolWindowContainer;
         internal ToolWindow toolWindowMain;
         internal DockSite dockSiteMain;
+        /// <summary>The dock site of the IPO and macro events panes, beside the tool windows.</summary>
+        internal DockSite dockSiteIPO;
         internal TabbedMdiContainer tabbedMdiContainer;
         /// <summary>
         /// MessageBoardToolwindow holds both the message board and the research message control
@@ -1377,6 +1379,7 @@ namespace Pelralix.TradeTiger
             SplitContainer splitContainer = new SplitContainer();
             splitContainer.Children.Add(new Workspace { Content = tabbedMdiContainer });
             splitContainer.Children.Add(toolWindowContainer);
+            splitContainer.Children.Add(dockSiteIPO = new DockSite());
 
             dockSiteMain = new DockSite { Child = splitContainer };
 

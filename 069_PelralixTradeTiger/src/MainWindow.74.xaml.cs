@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger
 				{
 					// Every tool window in the host is visited, not just report windows; the key
 					// check passed below is what singles out the cash report ones.
-					foreach (ToolWindow wnd in Docker.GetToolWindows(akp))
+					foreach (ToolWindow wnd in Docker.GetToolWindows(dockSiteMain))
 					{
 						CashReportWindow rptWnd = wnd.GetWindowContent() as CashReportWindow;
 						// The content cast may yield null for non-report windows, and the final
@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger
 				}
 				else
 				{
-					foreach (ToolWindow wnd in Docker.GetToolWindows(akp))
+					foreach (ToolWindow wnd in Docker.GetToolWindows(dockSiteMain))
 					{
 						// Only windows keyed "COReport" hold a CashReportWindow; the null check
 						// below still guards the cast in case the content differs.
@@ -153,7 +153,7 @@ namespace Pelralix.TradeTiger
 				}
 				else
 				{
-					foreach (ToolWindow wnd in Docker.GetToolWindows(akp))
+					foreach (ToolWindow wnd in Docker.GetToolWindows(dockSiteMain))
 					{
 						if (wnd.GetValue(KeyProperty).Equals("DEReport"))
 						{
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger
 				}
 				else
 				{
-					foreach (ToolWindow wnd in Docker.GetToolWindows(akp))
+					foreach (ToolWindow wnd in Docker.GetToolWindows(dockSiteMain))
 					{
 						if (wnd.GetValue(KeyProperty).Equals("DEReport"))
 						{

@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void CloseGraphicalWindow(String toolWindowKey)                                       
         {
-            ToolWindow toolWindow = akp.ToolWindows[toolWindowKey];
+            ToolWindow toolWindow = dockSiteMain.ToolWindows[toolWindowKey];
 
             // The flag is cleared before Close runs, so anything reacting to the close already
             // sees the pane as outside the graphical view.

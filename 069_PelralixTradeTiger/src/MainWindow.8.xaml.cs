@@ -22,7 +22,7 @@ namespace Pelralix.TradeTiger
 			{
 				// A visible login window means a login is already in progress, so a second click
 				// does nothing.
-				if (LBChild.IsVisibleDocWindow(akp, frmName.frmMdLogin.ToString()) != null && LBChild.IsVisibleDocWindow(akp, frmName.frmMdLogin.ToString()).IsVisible)
+				if (LBChild.IsVisibleDocWindow(dockSiteMain, frmName.frmMdLogin.ToString()) != null && LBChild.IsVisibleDocWindow(dockSiteMain, frmName.frmMdLogin.ToString()).IsVisible)
 				{
 					return;
 				}
@@ -65,13 +65,13 @@ namespace Pelralix.TradeTiger
 				// The login dock window is filled only while it has no content; an existing login
 				// control is first detached from its old ToolWindow parent so it can be placed
 				// again.
-				if (LBChild.IsVisibleDocWindow(akp, frmName.frmMdLogin.ToString()).Content == null)
+				if (LBChild.IsVisibleDocWindow(dockSiteMain, frmName.frmMdLogin.ToString()).Content == null)
 				{
 					if (GetfrmLoginWin(frmName.frmMdLogin.ToString()) == null)
 					{
 						KeepTSWindowActive();
 						Loadwise.LoadLayout(GetfrmLoginWin(frmName.frmMdLogin.ToString()), Loadwise.GetLayoutOwner());
-						VisibleDocWindow(LBChild.IsVisibleDocWindow(akp, frmName.frmMdLogin.ToString()), GetfrmLoginWin(frmName.frmMdLogin.ToString()));
+						VisibleDocWindow(LBChild.IsVisibleDocWindow(dockSiteMain, frmName.frmMdLogin.ToString()), GetfrmLoginWin(frmName.frmMdLogin.ToString()));
 					}
 					else
 					{
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger
 								VisibleDocWindow(parentWindow, null);
 							}
 						}
-						VisibleDocWindow(LBChild.IsVisibleDocWindow(akp, frmName.frmMdLogin.ToString()), GetfrmLoginWin(frmName.frmMdLogin.ToString()));
+						VisibleDocWindow(LBChild.IsVisibleDocWindow(dockSiteMain, frmName.frmMdLogin.ToString()), GetfrmLoginWin(frmName.frmMdLogin.ToString()));
 					}
 				}
 				bool flag3 = Extensions.VisibleWnChangePwd(this, frmName.frmMdLogin.ToString(), true);
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger
 				// On exit the selected sheet of an open Add Scrip window is stored, adding or
 				// replacing its entry, so it can be restored later; logout runs even if this step
 				// throws.
-				ToolWindow addScripWindow = LBChild.IsVisibleDocWindow(akp, ToolWindows.WnAddScrip.ToString());
+				ToolWindow addScripWindow = LBChild.IsVisibleDocWindow(dockSiteMain, ToolWindows.WnAddScrip.ToString());
 				if (addScripWindow != null)
 				{
 					AddScripControl content = (AddScripControl)addScripWindow.Content;

@@ -650,8 +650,8 @@ namespace Pelralix.TradeTiger
 					// The window is registered with the dock host before it is placed in the
 					// content area and before the two final calls act on it. Keep this order when
 					// adding steps.
-					RBW.A(HDV.A(window.akp), window.BrowserWindow);
-					RGBB.A(window.BrowserWindow, window.akq, Direction.Content);
+					RBW.A(HDV.A(window.dockSiteMain), window.BrowserWindow);
+					RGBB.A(window.BrowserWindow, window.tabbedMdiContainer, Direction.Content);
 					PCW.A(window.BrowserWindow);
 					PYU.A(window.BrowserWindow);
 				}

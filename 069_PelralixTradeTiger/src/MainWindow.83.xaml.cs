@@ -49,9 +49,9 @@ namespace Pelralix.TradeTiger
 				{
 					// The indexer is used without a key check, so a missing key throws and ends up
 					// in the log below rather than reaching the caller.
-					if (this.cdu.akp[this.cdv] != null)
+					if (this.cdu.dockSiteMain[this.cdv] != null)
 					{
-						(this.cdu.akp[this.cdv] as ToolWindow).Focus();
+						(this.cdu.dockSiteMain[this.cdv] as ToolWindow).Focus();
 					}
 				}
 				catch (Exception exception1)
@@ -80,9 +80,9 @@ namespace Pelralix.TradeTiger
 				{
 					// The as-cast yields null both when the stored window is not a market depth
 					// form and when it is null, so only a real MarketDepth_frm is refreshed.
-					if ((this.Owner.akp[this.WindowKey] as MarketDepth_frm) != null)
+					if ((this.Owner.dockSiteMain[this.WindowKey] as MarketDepth_frm) != null)
 					{
-						(this.Owner.akp[this.WindowKey] as MarketDepth_frm).FillDepthData();
+						(this.Owner.dockSiteMain[this.WindowKey] as MarketDepth_frm).FillDepthData();
 					}
 				}
 				catch (Exception exception1)
@@ -111,10 +111,10 @@ namespace Pelralix.TradeTiger
 				{
 					// ContainsKey guards only against a missing key. If the stored window is null
 					// or is not a ToolWindow, the cast yields null and the exception is logged.
-					if (this.Owner.akp.ContainsKey(this.WindowKey))
+					if (this.Owner.dockSiteMain.ContainsKey(this.WindowKey))
 					{
-						(this.Owner.akp[this.WindowKey] as ToolWindow).Title = this.HeaderText + "  ";
-						(this.Owner.akp[this.WindowKey] as ToolWindow).TabText = (this.Owner.akp[this.WindowKey] as ToolWindow).Title;
+						(this.Owner.dockSiteMain[this.WindowKey] as ToolWindow).Title = this.HeaderText + "  ";
+						(this.Owner.dockSiteMain[this.WindowKey] as ToolWindow).TabText = (this.Owner.dockSiteMain[this.WindowKey] as ToolWindow).Title;
 					}
 				}
 				catch (Exception exception1)
@@ -153,7 +153,7 @@ namespace Pelralix.TradeTiger
 					// A new window is created only when none is registered under WindowKey;
 					// otherwise the existing one is reused and given the current control, so
 					// repeated loads never add a duplicate key.
-					if (!this.Owner.akp.ContainsKey(this.WindowKey))
+					if (!this.Owner.dockSiteMain.ContainsKey(this.WindowKey))
 					{
 						ToolWindow toolWindow = new ToolWindow()
 						{
@@ -180,11 +180,11 @@ namespace Pelralix.TradeTiger
 						// The window is registered without an explicit key, so the key it is filed
 						// under must come from the window itself; the Tag and tooltip are set to
 						// WindowKey just above this.
-						this.Owner.akp.Add(this.Owner.jt);
+						this.Owner.dockSiteMain.Add(this.Owner.jt);
 					}
 					else
 					{
-						this.Owner.jt = this.Owner.akp[this.WindowKey] as ToolWindow;
+						this.Owner.jt = this.Owner.dockSiteMain[this.WindowKey] as ToolWindow;
 						(this.Owner.jt as ToolWindow).Title = "TodaysCallTextviewer";
 						(this.Owner.jt as ToolWindow).Content = TodaysCallTextviewer_frm.GetInstance().UCTodaysCallStatement;
 					}
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger
 			internal void Check()
 			{
 				// Only the literal "EQT" key is checked.
-				this.IsOpen = this.Owner.akp.ContainsKey("EQT");
+				this.IsOpen = this.Owner.dockSiteMain.ContainsKey("EQT");
 			}
 		}
 

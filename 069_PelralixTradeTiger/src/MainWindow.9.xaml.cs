@@ -552,8 +552,8 @@ namespace Pelralix.TradeTiger
                     // The description uses the key only up to its first space; for example
                     // "Research Page" gives the hyperlink text plus "Research".
                     toolWindow.Description = Global.Language.TextPageHyperlink + toolWndKey.Split(' ')[0];
-                    akp.Windows.Add(toolWindow);
-                    toolWindow.Dock(akq, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
+                    dockSiteMain.Windows.Add(toolWindow);
+                    toolWindow.Dock(tabbedMdiContainer, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
                 }
 
                 toolWindow.Activate();
@@ -625,8 +625,8 @@ namespace Pelralix.TradeTiger
                         {
                             BrowserWindow.Description = Global.Language.TextPageHyperlink + toolWndKey.Split(' ')[0];
                         }
-                        akp.Windows.Add(BrowserWindow);
-                        BrowserWindow.Dock(akq, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
+                        dockSiteMain.Windows.Add(BrowserWindow);
+                        BrowserWindow.Dock(tabbedMdiContainer, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
 
                         BrowserWindow.Activate();
                         bool isFocused = BrowserWindow.Focus();

@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger {
             Constants.MahaRashi.CreateNewCA();
             try {
                 if (!flag) {
-                    if (((ActiproSoftware.Windows.Controls.Docking.ToolWindow)(DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(akp), toolWndKey))) == null) {
+                    if (((ActiproSoftware.Windows.Controls.Docking.ToolWindow)(DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(dockSiteMain), toolWndKey))) == null) {
                         ToolWndCA = DotNetHelper.GetNewToolWindow();
                         DotNetHelper.AddToolWindowKeyUpHandler(ToolWndCA, new System.Windows.Input.KeyEventHandler(ToolWindow_KeyUp));
                         DotNetHelper.SetToolWindowContent(ToolWndCA, Constants.MahaRashi.NewCA);
@@ -27,15 +27,15 @@ namespace Pelralix.TradeTiger {
                         DotNetHelper.SetToolWindowCaptionId(ToolWndCA, toolWndKey);
                         DotNetHelper.SetKeyProperty(ToolWndCA, toolWndKey);
                         DotNetHelper.SetToolWndType(ToolWndCA, false);
-                        DotNetHelper.AddToolWindowToDockSite(DotNetHelper.GetStartPage(akp), ToolWndCA);
-                        DotNetHelper.FloatWindow(ToolWndCA, akq, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
+                        DotNetHelper.AddToolWindowToDockSite(DotNetHelper.GetStartPage(dockSiteMain), ToolWndCA);
+                        DotNetHelper.FloatWindow(ToolWndCA, tabbedMdiContainer, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
                         if (DotNetHelper.IsToolWindowVisible(ToolWndCA)) {
                             DotNetHelper.SetNewsRowsVisibleStocks(Constants.MahaRashi.NewCA);
                             DotNetHelper.SetRefreshnewsrowlbVisible(Constants.MahaRashi.NewCA);
                             Constants.MahaRashi.NewCA.IsSubscribeCA = true;
                         }
                     } else {
-                        ToolWndCA = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(akp), toolWndKey);
+                        ToolWndCA = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(dockSiteMain), toolWndKey);
                         DotNetHelper.SetToolWindowContent(ToolWndCA, Constants.MahaRashi.NewCA);
                         if (DotNetHelper.IsToolWindowVisible(ToolWndCA)) {
                             DotNetHelper.SetNewsRowsVisibleStocks(Constants.MahaRashi.NewCA);
@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger {
             Constants.MahaRashi.CreateNewCA();
             try {
                 if (!flag) {
-                    if (((ActiproSoftware.Windows.Controls.Docking.ToolWindow)(DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(akp), toolWndKey))) == null) {
+                    if (((ActiproSoftware.Windows.Controls.Docking.ToolWindow)(DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(dockSiteMain), toolWndKey))) == null) {
                         ToolWndCA = DotNetHelper.GetNewToolWindow();
                         DotNetHelper.AddToolWindowKeyUpHandler(ToolWndCA, new System.Windows.Input.KeyEventHandler(ToolWindow_KeyUp));
                         DotNetHelper.SetToolWindowContent(ToolWndCA, Constants.MahaRashi.NewCA);
@@ -71,10 +71,10 @@ namespace Pelralix.TradeTiger {
                         DotNetHelper.SetToolWindowCaptionId(ToolWndCA, toolWndKey);
                         DotNetHelper.SetKeyProperty(ToolWndCA, toolWndKey);
                         DotNetHelper.SetToolWndType(ToolWndCA, false);
-                        DotNetHelper.AddToolWindowToDockSite(DotNetHelper.GetStartPage(akp), ToolWndCA);
-                        DotNetHelper.FloatWindow(ToolWndCA, akq, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
+                        DotNetHelper.AddToolWindowToDockSite(DotNetHelper.GetStartPage(dockSiteMain), ToolWndCA);
+                        DotNetHelper.FloatWindow(ToolWndCA, tabbedMdiContainer, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
                     } else {
-                        ToolWndCA = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(akp), toolWndKey);
+                        ToolWndCA = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(dockSiteMain), toolWndKey);
                         DotNetHelper.SetToolWindowContent(ToolWndCA, Constants.MahaRashi.NewCA);
                     }
                     DotNetHelper.SetWindowCaption(ToolWndCA, Pelralix.TradeTiger.Global.Constants.Text.corporateActions);
@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger {
             Constants.MahaRashi.CreateNewEarnings();
             try {
                 if (!flag) {
-                    if (((ActiproSoftware.Windows.Controls.Docking.ToolWindow)(DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(akp), toolWndKey))) == null) {
+                    if (((ActiproSoftware.Windows.Controls.Docking.ToolWindow)(DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(dockSiteMain), toolWndKey))) == null) {
                         ToolWndEarnings = DotNetHelper.GetNewToolWindow();
                         DotNetHelper.AddToolWindowKeyUpHandler(ToolWndEarnings, new System.Windows.Input.KeyEventHandler(ToolWindow_KeyUp));
                         DotNetHelper.SetToolWindowContent(ToolWndEarnings, Constants.MahaRashi.NewEarnings);
@@ -105,8 +105,8 @@ namespace Pelralix.TradeTiger {
                         DotNetHelper.SetToolWindowCaptionId(ToolWndEarnings, toolWndKey);
                         DotNetHelper.SetKeyProperty(ToolWndEarnings, toolWndKey);
                         DotNetHelper.SetToolWndType(ToolWndEarnings, false);
-                        DotNetHelper.AddToolWindowToDockSite(DotNetHelper.GetStartPage(akp), ToolWndEarnings);
-                        DotNetHelper.FloatWindow(ToolWndEarnings, akq, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
+                        DotNetHelper.AddToolWindowToDockSite(DotNetHelper.GetStartPage(dockSiteMain), ToolWndEarnings);
+                        DotNetHelper.FloatWindow(ToolWndEarnings, tabbedMdiContainer, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
                         if (DotNetHelper.IsToolWindowVisible(ToolWndEarnings)) {
                             DotNetHelper.SetNewsRowsVisibleEarnings(Constants.MahaRashi.NewEarnings);
                             DotNetHelper.SetRefreshearningsrowlbVisible(Constants.MahaRashi.NewEarnings);
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger {
                             Constants.MahaRashi.NewEarnings.IsWndVisible = true;
                         }
                     } else {
-                        ToolWndEarnings = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(akp), toolWndKey);
+                        ToolWndEarnings = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(dockSiteMain), toolWndKey);
                         DotNetHelper.SetToolWindowContent(ToolWndEarnings, Constants.MahaRashi.NewEarnings);
                         if (DotNetHelper.IsToolWindowVisible(ToolWndEarnings)) {
                             DotNetHelper.SetNewsRowsVisibleEarnings(Constants.MahaRashi.NewEarnings);
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger {
             Constants.MahaRashi.CreateNewEarnings();
             try {
                 if (!flag) {
-                    if (((ActiproSoftware.Windows.Controls.Docking.ToolWindow)(DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(akp), toolWndKey))) == null) {
+                    if (((ActiproSoftware.Windows.Controls.Docking.ToolWindow)(DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(dockSiteMain), toolWndKey))) == null) {
                         ToolWndEarnings = DotNetHelper.GetNewToolWindow();
                         DotNetHelper.AddToolWindowKeyUpHandler(ToolWndEarnings, new System.Windows.Input.KeyEventHandler(ToolWindow_KeyUp));
                         DotNetHelper.SetToolWindowContent(ToolWndEarnings, Constants.MahaRashi.NewEarnings);
@@ -151,10 +151,10 @@ namespace Pelralix.TradeTiger {
                         DotNetHelper.SetToolWindowCaptionId(ToolWndEarnings, toolWndKey);
                         DotNetHelper.SetKeyProperty(ToolWndEarnings, toolWndKey);
                         DotNetHelper.SetToolWndType(ToolWndEarnings, false);
-                        DotNetHelper.AddToolWindowToDockSite(DotNetHelper.GetStartPage(akp), ToolWndEarnings);
-                        DotNetHelper.FloatWindow(ToolWndEarnings, akq, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
+                        DotNetHelper.AddToolWindowToDockSite(DotNetHelper.GetStartPage(dockSiteMain), ToolWndEarnings);
+                        DotNetHelper.FloatWindow(ToolWndEarnings, tabbedMdiContainer, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
                     } else {
-                        ToolWndEarnings = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(akp), toolWndKey);
+                        ToolWndEarnings = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(dockSiteMain), toolWndKey);
                         DotNetHelper.SetToolWindowContent(ToolWndEarnings, Constants.MahaRashi.NewEarnings);
                     }
                     DotNetHelper.SetWindowCaption(ToolWndEarnings, Pelralix.TradeTiger.Global.Constants.Text.earnings);
@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger {
                     Constants.MahaRashi.CreateNewNC();
                     try {
                         if (!flag) {
-                            if (((ActiproSoftware.Windows.Controls.Docking.ToolWindow)(DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(akp), toolWndKey))) == null) {
+                            if (((ActiproSoftware.Windows.Controls.Docking.ToolWindow)(DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(dockSiteMain), toolWndKey))) == null) {
                                 ToolWndNewsNEvents = DotNetHelper.GetNewToolWindow();
                                 DotNetHelper.AddToolWindowKeyUpHandler(ToolWndNewsNEvents, new System.Windows.Input.KeyEventHandler(ToolWindow_KeyUp));
                                 DotNetHelper.SetToolWindowContent(ToolWndNewsNEvents, Constants.MahaRashi.NewNC);
@@ -187,15 +187,15 @@ namespace Pelralix.TradeTiger {
                                 DotNetHelper.SetToolWindowCaptionId(ToolWndNewsNEvents, toolWndKey);
                                 DotNetHelper.SetKeyProperty(ToolWndNewsNEvents, toolWndKey);
                                 DotNetHelper.SetToolWndType(ToolWndNewsNEvents, false);
-                                DotNetHelper.AddToolWindowToDockSite(DotNetHelper.GetStartPage(akp), ToolWndNewsNEvents);
-                                DotNetHelper.FloatWindow(ToolWndNewsNEvents, akq, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
+                                DotNetHelper.AddToolWindowToDockSite(DotNetHelper.GetStartPage(dockSiteMain), ToolWndNewsNEvents);
+                                DotNetHelper.FloatWindow(ToolWndNewsNEvents, tabbedMdiContainer, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
                                 if (DotNetHelper.IsToolWindowVisible(ToolWndNewsNEvents)) {
                                     DotNetHelper.SetNewsRowsVisible(Constants.MahaRashi.NewNC);
                                     DotNetHelper.SetSocketNewsVisible(Constants.MahaRashi.NewNC);
                                     Constants.MahaRashi.NewNC.IsSubscribestockinNews = true;
                                 }
                             } else {
-                                ToolWndNewsNEvents = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(akp), toolWndKey);
+                                ToolWndNewsNEvents = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(dockSiteMain), toolWndKey);
                                 DotNetHelper.SetToolWindowContent(ToolWndNewsNEvents, Constants.MahaRashi.NewNC);
                                 if (DotNetHelper.IsToolWindowVisible(ToolWndNewsNEvents)) {
                                     DotNetHelper.SetNewsRowsVisible(Constants.MahaRashi.NewNC);
@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger {
                         Constants.MahaRashi.CreateNewNC();
                     try {
                         if (!flag) {
-                            if (((ActiproSoftware.Windows.Controls.Docking.ToolWindow)(DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(akp), toolWndKey))) == null) {
+                            if (((ActiproSoftware.Windows.Controls.Docking.ToolWindow)(DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(dockSiteMain), toolWndKey))) == null) {
                                 ToolWndNewsNEvents = DotNetHelper.GetNewToolWindow();
                                 DotNetHelper.AddToolWindowKeyUpHandler(ToolWndNewsNEvents, new System.Windows.Input.KeyEventHandler(ToolWindow_KeyUp));
                                 DotNetHelper.SetToolWindowContent(ToolWndNewsNEvents, Constants.MahaRashi.NewNC);
@@ -240,10 +240,10 @@ namespace Pelralix.TradeTiger {
                                 DotNetHelper.SetToolWindowCaptionId(ToolWndNewsNEvents, toolWndKey);
                                 DotNetHelper.SetKeyProperty(ToolWndNewsNEvents, toolWndKey);
                                 DotNetHelper.SetToolWndType(ToolWndNewsNEvents, false);
-                                DotNetHelper.AddToolWindowToDockSite(DotNetHelper.GetStartPage(akp), ToolWndNewsNEvents);
-                                DotNetHelper.FloatWindow(ToolWndNewsNEvents, akq, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
+                                DotNetHelper.AddToolWindowToDockSite(DotNetHelper.GetStartPage(dockSiteMain), ToolWndNewsNEvents);
+                                DotNetHelper.FloatWindow(ToolWndNewsNEvents, tabbedMdiContainer, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
                             } else {
-                                ToolWndNewsNEvents = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(akp), toolWndKey);
+                                ToolWndNewsNEvents = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(dockSiteMain), toolWndKey);
                                 DotNetHelper.SetToolWindowContent(ToolWndNewsNEvents, Constants.MahaRashi.NewNC);
                             }
                             DotNetHelper.SetWindowCaption(ToolWndNewsNEvents, Pelralix.TradeTiger.Global.Constants.Text.newsandevents);
@@ -315,11 +315,11 @@ namespace Pelralix.TradeTiger {
                         });
                     }
                     else {
-                        if (DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(akp), Language.BrowserWindow) != null && (UserSettings.Instance.NewsLinkInSingleBrow == true) || DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(akp), Language.BrowserWindow + captions[1]) != null) {
-                            if (DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(akp), Language.BrowserWindow) != null)
-                                toolWndNewsBrowser = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(akp), Language.BrowserWindow);
+                        if (DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(dockSiteMain), Language.BrowserWindow) != null && (UserSettings.Instance.NewsLinkInSingleBrow == true) || DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(dockSiteMain), Language.BrowserWindow + captions[1]) != null) {
+                            if (DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(dockSiteMain), Language.BrowserWindow) != null)
+                                toolWndNewsBrowser = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(dockSiteMain), Language.BrowserWindow);
                             else
-                                toolWndNewsBrowser = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(akp), Language.BrowserWindow + captions[1]);
+                                toolWndNewsBrowser = (ActiproSoftware.Windows.Controls.Docking.ToolWindow)DotNetHelper.GetToolWindowByKey(DotNetHelper.GetStartPage(dockSiteMain), Language.BrowserWindow + captions[1]);
                             System.Windows.Controls.WebBrowser wb;
                             try {
                                 if (DotNetHelper.GetContent(toolWndNewsBrowser) != null) {
@@ -353,20 +353,20 @@ namespace Pelralix.TradeTiger {
                             DotNetHelper.SetKeyProperty(toolWndNewsBrowser, ((UserSettings.Instance.NewsLinkInSingleBrow == true) ? Language.BrowserWindow : Language.BrowserWindow + captions[1]));
 
                             if (UserSettings.Instance.NewsLinkInSingleBrow == true) {
-                                DotNetHelper.AddToolWindowToDockSite(DotNetHelper.GetStartPage(akp), toolWndNewsBrowser);
+                                DotNetHelper.AddToolWindowToDockSite(DotNetHelper.GetStartPage(dockSiteMain), toolWndNewsBrowser);
                                 DotNetHelper.FloatWindow(toolWndNewsBrowser, new System.Windows.Point(600, 100), new System.Windows.Size(650, 600));
                             }
                             else {
-                                foreach (var x in DotNetHelper.GetToolWindowListFromDockSite(DotNetHelper.GetStartPage(akp))) {
+                                foreach (var x in DotNetHelper.GetToolWindowListFromDockSite(DotNetHelper.GetStartPage(dockSiteMain))) {
                                     if (DotNetHelper.EqualsStringData(DotNetHelper.GetToolWndType(x), Language.BrowserWindow)) {
-                                        DotNetHelper.AddToolWindowToDockSite(DotNetHelper.GetStartPage(akp), toolWndNewsBrowser);
+                                        DotNetHelper.AddToolWindowToDockSite(DotNetHelper.GetStartPage(dockSiteMain), toolWndNewsBrowser);
                                         DotNetHelper.FloatWindow(toolWndNewsBrowser, x, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
                                         DotNetHelper.AddDocumentWindowFromToolWindow(toolWndNewsBrowser);
                                         return;
                                     }
                                 }
 
-                                DotNetHelper.AddToolWindowToDockSite(DotNetHelper.GetStartPage(akp), toolWndNewsBrowser);
+                                DotNetHelper.AddToolWindowToDockSite(DotNetHelper.GetStartPage(dockSiteMain), toolWndNewsBrowser);
                                 DotNetHelper.FloatWindow(toolWndNewsBrowser, new System.Windows.Point(600, 100), new System.Windows.Size(650, 600));
                             }
                         }

@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger
 
                 Application.Current.Resources.MergedDictionaries.Add(resource);
                 System.Windows.Forms.Application.EnableVisualStyles();
-                // The named controls used below (lblVersion, dockManager, the theme menu items,
+                // The named controls used below (lblVersion, dockSiteMain, the theme menu items,
                 // and so on) exist only after InitializeComponent. Any code that touches them must
                 // stay below this line.
                 this.InitializeComponent();
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger
                 }
 
                 lblVersion.Content = Utility.GetClientVersion().ToString();
-                dockManager.WindowClosing += new EventHandler<DockingWindowEventArgs>(dockManager_WindowClosing);
+                dockSiteMain.WindowClosing += new EventHandler<DockingWindowEventArgs>(dockManager_WindowClosing);
                 // Reference and WPFParent point to this window only from here on. Code run earlier
                 // in the constructor must not rely on them.
                 mainWindow = this;
