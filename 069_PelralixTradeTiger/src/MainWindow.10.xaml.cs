@@ -15,6 +15,7 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;
 using ActiproSoftware.Windows.Controls.Docking;
 using Microsoft.Windows.Controls.Ribbon;
+using Pelralix.TradeTiger.Links;
 namespace Pelralix.TradeTiger
 {
     /// <summary>

@@ -46,6 +46,7 @@ namespace Pelralix.TradeTiger
     using Newtonsoft.Json.Linq;
     using Pelralix.TradeTiger.MarketDepth;
     using System.IO.Packaging;
+    using Pelralix.TradeTiger.Links;
 
 
 

@@ -49,6 +49,7 @@ using System.CodeDom.Compiler;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.WinForms;
 using Constants = Pelralix.TradeTiger.Global.Constants;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {

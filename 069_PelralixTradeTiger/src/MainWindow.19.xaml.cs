@@ -43,6 +43,7 @@ using Pelralix.TradeTiger.TS.Equity;
 using Pelralix.TradeTiger.Ticker;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.UserSettings;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {

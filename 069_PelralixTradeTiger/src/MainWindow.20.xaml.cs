@@ -29,6 +29,7 @@ using System.Windows.Threading;
 using System.Windows.Controls;
 using static Pelralix.TradeTiger.Global.Constants;
 using Image = System.Windows.Controls.Image;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {

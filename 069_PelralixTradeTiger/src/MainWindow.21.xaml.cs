@@ -17,6 +17,7 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Threading;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {

@@ -17,6 +17,7 @@ using Pelralix.TradeTiger.CustomMessageBox;
 using System.Diagnostics;
 using System.Windows.Forms.Integration;
 using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {

@@ -31,6 +31,7 @@ using Pelralix.TradeTiger.StrategySetting;
 using Pelralix.TradeTiger.SpanCalculator;
 using Pelralix.TradeTiger.TraderLibrary;
 using Pelralix.TradeTiger.AdvanceOptionChain;
+using Pelralix.TradeTiger.Links;
 
 
 namespace Pelralix.TradeTiger

@@ -43,6 +43,7 @@ using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.Indices;
 using Pelralix.TradeTiger.OptionCalculator;
 using Pelralix.TradeTiger.PriceAlert;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {

@@ -12,6 +12,7 @@ using Pelralix.TradeTiger.TradeTigerLayer;
 using Pelralix.TradeTiger.Tools;
 using Microsoft.Windows.Controls.Ribbon;
 using A;
+using Pelralix.TradeTiger.Links;
 
 
 

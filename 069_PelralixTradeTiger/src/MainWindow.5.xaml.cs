@@ -4,6 +4,7 @@ using Microsoft.Windows.Controls.Ribbon;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.CustomMessageBox;
 using ActiproSoftware.Windows.Controls.Docking;
+using Pelralix.TradeTiger.Links;
 
 
 namespace Pelralix.TradeTiger

@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {

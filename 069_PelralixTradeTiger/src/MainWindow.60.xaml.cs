@@ -45,6 +45,7 @@ using System.ServiceModel;
 using Microsoft.Windows.Controls;
 using Window = System.Windows.Window;
 using MsgBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {

@@ -17,6 +17,7 @@ using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
 using Pelralix.TradeTiger.CustomMessageBox;
 using System.Media;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {

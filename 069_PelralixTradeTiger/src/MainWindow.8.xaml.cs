@@ -11,6 +11,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {

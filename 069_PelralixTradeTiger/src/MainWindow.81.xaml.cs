@@ -85,6 +85,7 @@ using System.ServiceModel;
 using Pelralix.TradeTiger;
 using Pelralix.TradeTiger.DataModel;
 using Constants = Pelralix.TradeTiger.Global.Constants;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {

@@ -56,6 +56,7 @@ using Pelralix.TradeTiger.IgniteScanner;
 using Pelralix.TradeTiger.AdminReport;
 using Pelralix.TradeTiger.GraphSettings;
 using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.Links;
 #endregion
 
 namespace Pelralix.TradeTiger

@@ -9,6 +9,7 @@ using Pelralix.TradeTiger.Downloader;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.StrategySetting;
 using Pelralix.TradeTiger.Order;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {

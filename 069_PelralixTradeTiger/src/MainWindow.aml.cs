@@ -26,6 +26,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {

@@ -23,6 +23,7 @@ using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.Data;
 using System.Linq.Expressions;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {

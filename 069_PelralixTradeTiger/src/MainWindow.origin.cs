@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {

@@ -48,6 +48,7 @@ namespace Pelralix.TradeTiger
     using MarketDepth;
     using Microsoft.Win32;
     using Pelralix.TradeTiger.Ignite;
+    using Pelralix.TradeTiger.Links;
     /// <summary>
     /// This classis for check the Main window screen
     /// </summary>
