@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Threading;
 using Pelralix.TradeTiger.Global;
 using System.Linq;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 namespace Pelralix.TradeTiger.Indicators
 {

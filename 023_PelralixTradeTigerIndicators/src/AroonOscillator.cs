@@ -7,7 +7,8 @@ namespace Pelralix.TradeTiger.Indicators
     using System.Text;
     using System.Threading;
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Global.Constants;
+    using static Pelralix.TradeTiger.Global.Constants;
+    using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
     /// <summary>
     /// Serializable Aroon oscillator study

@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using Pelralix.TradeTiger.Global;
 using System.ComponentModel;
 using System.Linq;
-using Utilities.DataTypeConverter;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
-using Pelralix.TradeTiger.Global.Interface;
 
 namespace Pelralix.TradeTiger.Indicators
 {

@@ -7,6 +7,7 @@ namespace Pelralix.TradeTiger.Indicators
     using System.Linq;
     using System.Text;
     using Global;
+    using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
     #endregion
 
     /// <summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using System.ComponentModel;
 
 namespace Pelralix.TradeTiger.Indicators

@@ -5,8 +5,7 @@ using System.ComponentModel;
 using System.Drawing.Drawing2D;
 
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.ResourceManager;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.Indicators
 {

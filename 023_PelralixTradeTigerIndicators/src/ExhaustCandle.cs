@@ -7,6 +7,7 @@ using Pelralix.TradeTiger.Global;
 using System.Drawing;
 
 using System.ComponentModel;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 namespace Pelralix.TradeTiger.Indicators
 {

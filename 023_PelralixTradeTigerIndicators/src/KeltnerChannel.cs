@@ -5,6 +5,7 @@ namespace Pelralix.TradeTiger.Indicators
     using System.ComponentModel;
     using System.Linq;
     using Pelralix.TradeTiger.Global;
+    using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
     /// <summary>
     /// Provides KeltnerChannel Technical Indicator (KeltnerChannel)

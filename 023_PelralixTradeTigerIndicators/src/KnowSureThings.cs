@@ -5,6 +5,7 @@ using System.Text;
 using Pelralix.TradeTiger.Global;
 using System.ComponentModel;
 using System.Threading;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 
 namespace Pelralix.TradeTiger.Indicators

@@ -7,8 +7,7 @@ using System.Text;
 using System.Threading;
 using System.Xml.Serialization;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Plugin;
-using Pelralix.TradeTiger.Plugin.UITypeEditor;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 
 namespace Pelralix.TradeTiger.Indicators

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text;
 using Pelralix.TradeTiger.Global;
 using System.ComponentModel;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 #endregion
 

@@ -6,9 +6,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.AppLogging;
-using Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Global.DataStorage;
+using static Pelralix.TradeTiger.Global.Constants;
 using System.ComponentModel;
 using System.Drawing.Design;
 

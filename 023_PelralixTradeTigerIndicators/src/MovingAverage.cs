@@ -4,6 +4,7 @@ using System.ComponentModel;
 using Pelralix.TradeTiger.Global;
 using System.Linq;
 using System.Text;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 
 namespace Pelralix.TradeTiger.Indicators

@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.Indicators
     using System.Linq;
     using Pelralix.TradeTiger.Global;
     using System.Text;
-    using Pelralix.TradeTiger.Global.Constants;
+    using static Pelralix.TradeTiger.Global.Constants;
 
     /// <summary>
     /// Keeps two averages, one over bar highs and one over bar lows, each with its own period. The

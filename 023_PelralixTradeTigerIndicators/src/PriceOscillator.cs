@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using Pelralix.TradeTiger.Global;
 using System.ComponentModel;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 namespace Pelralix.TradeTiger.Indicators
 {

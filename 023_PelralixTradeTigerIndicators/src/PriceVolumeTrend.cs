@@ -5,7 +5,7 @@ using System.Text;
 using System.Threading;
 
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using System.ComponentModel;
 
 

@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading;
 using Pelralix.TradeTiger.Global;
 using Constants = Pelralix.TradeTiger.Global.Constants;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 namespace Pelralix.TradeTiger.Indicators
 {

@@ -6,9 +6,9 @@ namespace Pelralix.TradeTiger.Indicators
     using System.Linq;
     using System.Text;
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Global.Constants;
-    using Pelralix.TradeTiger.Global.ParamConversionUITypeEditors;
+    using static Pelralix.TradeTiger.Global.Constants;
     using System.Collections.Concurrent;
+    using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
     /// <summary>
     /// It is used to calculate RenkoChart Indicators Value.

@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.Indicators
 {
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Global.Constants;
+    using static Pelralix.TradeTiger.Global.Constants;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

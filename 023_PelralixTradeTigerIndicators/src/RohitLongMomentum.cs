@@ -1,4 +1,3 @@
-using Pelralix.TradeTiger.Common;
 using Pelralix.TradeTiger.Global;
 using System;
 using System.Collections.Concurrent;
@@ -7,6 +6,7 @@ using System.Linq;
 using System.Text;
 using System.ComponentModel;
 using System.Threading;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 namespace Pelralix.TradeTiger.Indicators
 {

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading;
 using Pelralix.TradeTiger.Global;
 using Point = System.Drawing.Point;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 namespace Pelralix.TradeTiger.Indicators
 {

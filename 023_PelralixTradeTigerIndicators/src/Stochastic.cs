@@ -6,6 +6,7 @@ using System.Linq;
 using System.ComponentModel;
 using System.Text;
 using System.Drawing.Design;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 #endregion
 
 namespace Pelralix.TradeTiger.Indicators

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using Pelralix.TradeTiger;
 using Pelralix.TradeTiger.Global;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 namespace Pelralix.TradeTiger.Indicators
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Indicators.Exception;
 using System.ComponentModel;
 using System.Drawing.Design;
 

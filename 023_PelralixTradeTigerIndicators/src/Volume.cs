@@ -1,12 +1,13 @@
 namespace Pelralix.TradeTiger.Indicators
 {
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Global.Constants;
+    using static Pelralix.TradeTiger.Global.Constants;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Linq;
     using System.Text;
+    using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
     /// <summary>
     /// Keeps the bars, feeds each bar's Volume into an inner moving-average study and records that

@@ -6,7 +6,6 @@ using System.Text;
 using System.Threading;
 
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Helper;
 
 #endregion...
 

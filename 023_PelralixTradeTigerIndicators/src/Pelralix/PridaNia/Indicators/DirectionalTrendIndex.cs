@@ -4,6 +4,8 @@ using System.Linq;
 using System.Text;
 using System.ComponentModel;
 using Pelralix.PridaNia.Global;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Indicators;
 
 namespace Pelralix.PridaNia.Indicators
 {
@@ -28,11 +30,11 @@ namespace Pelralix.PridaNia.Indicators
         /// identically.
         /// </summary>
         private int rPeriod;
-        private Global.Constants.AverageType rAvgType;
+        private Constants.AverageType rAvgType;
         private int sPeriod;
-        private Global.Constants.AverageType sAvgType;
+        private Constants.AverageType sAvgType;
         private int uPeriod;
-        private Global.Constants.AverageType uAvgType;
+        private Constants.AverageType uAvgType;
 
 
         /// <summary>
@@ -240,7 +242,7 @@ namespace Pelralix.PridaNia.Indicators
         #region RAvgType
 
         [Category("Parameters"), Description("R-Day Type")]
-        public Global.Constants.AverageType RAvgType
+        public Constants.AverageType RAvgType
         {
             get { return rAvgType; }
             set
@@ -275,7 +277,7 @@ namespace Pelralix.PridaNia.Indicators
         #region SAvgType
 
         [Category("Parameters"), Description("S-Day Type")]
-        public Global.Constants.AverageType SAvgType
+        public Constants.AverageType SAvgType
         {
             get { return sAvgType; }
             set
@@ -310,7 +312,7 @@ namespace Pelralix.PridaNia.Indicators
         #region UAvgType
 
         [Category("Parameters"), Description("U-Day Type")]
-        public Global.Constants.AverageType UAvgType
+        public Constants.AverageType UAvgType
         {
             get { return uAvgType; }
             set
@@ -339,7 +341,7 @@ namespace Pelralix.PridaNia.Indicators
         #region DisplayType
 
         [Browsable(false)]
-        public Global.Constants.DisplayType DisplayType
+        public Constants.DisplayType DisplayType
         {
             get { return Constants.DisplayType.Separate; }
         }
@@ -349,7 +351,7 @@ namespace Pelralix.PridaNia.Indicators
         #region StudyType
 
         [Browsable(false)]
-        public Global.Constants.StudyType Study { get; set; }
+        public Constants.StudyType Study { get; set; }
 
         #endregion
 
