@@ -11,16 +11,8 @@ namespace DevExpress.Xpf.Editors
 {
     public delegate void ClosePopupEventHandler(object sender, ClosePopupEventArgs e);
     public delegate void CustomDisplayTextEventHandler(object sender, CustomDisplayTextEventArgs e);
-    public delegate void ProcessNewValueEventHandler(DependencyObject sender, ProcessNewValueEventArgs e);
 
-    public enum PopupCloseMode { Normal, Cancel }
-
-    public class ClosePopupEventArgs : RoutedEventArgs
-    {
-        public ClosePopupEventArgs(PopupCloseMode closeMode, object editValue) { CloseMode = closeMode; EditValue = editValue; }
-        public PopupCloseMode CloseMode { get; }
-        public object EditValue { get; set; }
-    }
+    public class ClosePopupEventArgs : RoutedEventArgs { }
 
     public class CustomDisplayTextEventArgs : RoutedEventArgs
     {
@@ -29,15 +21,10 @@ namespace DevExpress.Xpf.Editors
         public string DisplayText { get; set; }
     }
 
-    public class ProcessNewValueEventArgs : RoutedEventArgs
-    {
-        public ProcessNewValueEventArgs(string displayText) { DisplayText = displayText; }
-        public string DisplayText { get; }
-    }
+    public class ProcessNewValueEventArgs : RoutedEventArgs { }
 
     public class BaseEditStyleSettings : DependencyObject { }
-    public class ComboBoxStyleSettings : BaseEditStyleSettings { }
-    public class CheckedComboBoxStyleSettings : ComboBoxStyleSettings { }
+    public class CheckedComboBoxStyleSettings : BaseEditStyleSettings { }
 
     public class ComboBoxEditItem : ContentControl
     {
@@ -48,7 +35,7 @@ namespace DevExpress.Xpf.Editors
     public class LookUpEditBase : TextEdit
     {
         public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register("ItemsSource", typeof(object), typeof(LookUpEditBase),
-            new PropertyMetadata(null, (d, e) => ((LookUpEditBase)d).SelectedItem = null));
+            new PropertyMetadata(null, (d, e) => ((LookUpEditBase)d).SelectByValue(((LookUpEditBase)d).EditValue)));
         public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register("SelectedItem", typeof(object), typeof(LookUpEditBase),
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((LookUpEditBase)d).OnSelectedItemChanged(e.NewValue)));
         public static readonly DependencyProperty SelectedIndexProperty = DependencyProperty.Register("SelectedIndex", typeof(int), typeof(LookUpEditBase),
@@ -70,26 +57,13 @@ namespace DevExpress.Xpf.Editors
         public event RoutedEventHandler SelectedIndexChanged;
         public event RoutedEventHandler PopupOpened;
         public event ClosePopupEventHandler PopupClosed;
-        public event ProcessNewValueEventHandler ProcessNewValue;
         public event CustomDisplayTextEventHandler CustomDisplayText;
 
         protected IList<object> List => ItemsSource is IEnumerable source ? source.Cast<object>().ToList() : (IList<object>)Items;
 
         public int GetIndexByKeyValue(object keyValue) => List.Select(ValueOf).ToList().IndexOf(keyValue);
 
-        public void ShowPopup()
-        {
-            if (IsPopupOpen) return;
-            IsPopupOpen = true;
-            PopupOpened?.Invoke(this, new RoutedEventArgs());
-        }
-
-        public void ClosePopup()
-        {
-            if (!IsPopupOpen) return;
-            IsPopupOpen = false;
-            PopupClosed?.Invoke(this, new ClosePopupEventArgs(PopupCloseMode.Normal, EditValue));
-        }
+        public void ClosePopup() => IsPopupOpen = false;
 
         protected object ValueOf(object item) => item is ComboBoxEditItem editItem ? editItem.Value ?? editItem.Content : Member(item, ValueMember);
         static object Member(object item, string member) => item == null || string.IsNullOrEmpty(member) ? item : item.GetType().GetProperty(member)?.GetValue(item, null);
@@ -124,14 +98,16 @@ namespace DevExpress.Xpf.Editors
 
         protected override string EditValueToText(object value) => DisplayText(SelectedItem, value);
 
+        void SelectByValue(object value)
+        {
+            selecting = true;
+            try { var list = List; var item = list.FirstOrDefault(i => Equals(ValueOf(i), value)); SelectedItem = item; SelectedIndex = item == null ? -1 : list.IndexOf(item); }
+            finally { selecting = false; }
+        }
+
         protected override void OnEditValueChanged(object oldValue, object newValue)
         {
-            if (!selecting)
-            {
-                selecting = true;
-                try { var item = List.FirstOrDefault(i => Equals(ValueOf(i), newValue)); SelectedItem = item; SelectedIndex = item == null ? -1 : List.IndexOf(item); }
-                finally { selecting = false; }
-            }
+            if (!selecting) SelectByValue(newValue);
             base.OnEditValueChanged(oldValue, newValue);
         }
     }
