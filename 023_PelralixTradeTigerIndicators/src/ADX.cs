@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.Indicators
         private int index = 1;
         public ADX()
         {
-            Study = Constants.StudyType.ADX;
+            Study = Constants.StudyType.AverageDirectionalIndex;
             key = Global.Constants.StudyKey.ADX.ToString();
             displayname = Global.Constants.StudyKey.ADX.GetEnumDescription();
             param = new Parameters();
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.Line; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         [Browsable(false)]
@@ -397,9 +397,9 @@ namespace Pelralix.TradeTiger.Indicators
                 // A new moving average is built on every validation and is given the same input,
                 // period and average type as this study.
                 MvgAvg = Indicators.Create(Constants.StudyType.MovingAverage);
-                Boolean isSucess = MvgAvg.Parameter.SetParameter(Global.Constants.StudyParameter.Input.ToString(), typeof(string), input);
-                isSucess = MvgAvg.Parameter.SetParameter(Global.Constants.StudyParameter.Period.ToString(), typeof(int), period);
-                isSucess = MvgAvg.Parameter.SetParameter(Global.Constants.StudyParameter.AvgType.ToString(), typeof(Constants.AverageType), this.AvgType);
+                Boolean isSucess = MvgAvg.Parameter.SetValue(Global.Constants.StudyParameter.Input.ToString(), typeof(string), input);
+                isSucess = MvgAvg.Parameter.SetValue(Global.Constants.StudyParameter.Period.ToString(), typeof(int), period);
+                isSucess = MvgAvg.Parameter.SetValue(Global.Constants.StudyParameter.AvgType.ToString(), typeof(Constants.AverageType), this.AvgType);
                 var isVal = MvgAvg.ValidateParamter();
                 return true;
             }
@@ -462,11 +462,11 @@ namespace Pelralix.TradeTiger.Indicators
                 if (lastPrice > 0)
                 {
 
-                    float trueRange = GetTrueRange(gridata.High, gridata.Low, lastPrice);
+                    float trueRange = GetTrueRange(gridata.HPrice, gridata.LPrice, lastPrice);
                     tempTR.Add(trueRange);
-                    float plusDM = GetPlusDirectionalIndex(gridata.High, gridata.Low, lastData);
+                    float plusDM = GetPlusDirectionalIndex(gridata.HPrice, gridata.LPrice, lastData);
                     tempPlusDM.Add(plusDM);
-                    float minusDM = GetMinusDirectionalIndex(gridata.High, gridata.Low, lastData);
+                    float minusDM = GetMinusDirectionalIndex(gridata.HPrice, gridata.LPrice, lastData);
                     tempMinusDM.Add(minusDM);
                     if (tempTR.Count >= period)
                     {
@@ -576,9 +576,9 @@ namespace Pelralix.TradeTiger.Indicators
 
                     // A live update replaces the last entries in place instead of appending, so
                     // the lists keep one entry per bar.
-                    tempTR[tempTR.Count - 1] = GetTrueRange(gridata.High, gridata.Low, previousPrice);
-                    tempPlusDM[tempPlusDM.Count - 1] = GetPlusDirectionalIndex(gridata.High, gridata.Low, previousData);
-                    tempMinusDM[tempMinusDM.Count - 1] = GetMinusDirectionalIndex(gridata.High, gridata.Low, previousData);
+                    tempTR[tempTR.Count - 1] = GetTrueRange(gridata.HPrice, gridata.LPrice, previousPrice);
+                    tempPlusDM[tempPlusDM.Count - 1] = GetPlusDirectionalIndex(gridata.HPrice, gridata.LPrice, previousData);
+                    tempMinusDM[tempMinusDM.Count - 1] = GetMinusDirectionalIndex(gridata.HPrice, gridata.LPrice, previousData);
                     if (tempTR.Count >= period)
                     {
                         if (MvgAvg.Data.Count == 0)
@@ -737,9 +737,9 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (((Convert.ToDecimal(high) - Convert.ToDecimal(lastData.High)) > (Convert.ToDecimal(lastData.Low) - Convert.ToDecimal(low))))
+                if (((Convert.ToDecimal(high) - Convert.ToDecimal(lastData.HPrice)) > (Convert.ToDecimal(lastData.LPrice) - Convert.ToDecimal(low))))
                 {
-                    return Math.Max(Convert.ToSingle(Convert.ToDecimal(high) - Convert.ToDecimal(lastData.High)), 0f);
+                    return Math.Max(Convert.ToSingle(Convert.ToDecimal(high) - Convert.ToDecimal(lastData.HPrice)), 0f);
                 }
                 return 0;
 
@@ -759,9 +759,9 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (((Convert.ToDecimal(lastData.Low) - Convert.ToDecimal(low)) > (Convert.ToDecimal(high) - Convert.ToDecimal(lastData.High))))
+                if (((Convert.ToDecimal(lastData.LPrice) - Convert.ToDecimal(low)) > (Convert.ToDecimal(high) - Convert.ToDecimal(lastData.HPrice))))
                 {
-                    return Math.Max(Convert.ToSingle(Convert.ToDecimal(lastData.Low) - Convert.ToDecimal(low)), 0f);
+                    return Math.Max(Convert.ToSingle(Convert.ToDecimal(lastData.LPrice) - Convert.ToDecimal(low)), 0f);
                 }
                 return 0;
             }

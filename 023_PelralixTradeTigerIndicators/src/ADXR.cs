@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // With value equal to Count the computed position is -1, which throws and is
                 // logged, so 0 comes back. Value 0 gives the last element.
                 if (resultData[key].Count >= value)
-                    return resultData[key].ElementAt(resultData[key].Count - (value + 1)).Value;
+                    return resultData[key].ElementAt(resultData[key].Count - (value + 1)).Result;
 
                 return 0;
             }
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 studyType = value;
-                param["studyType"] = value;
+                param.SetValue("studyType", value);
             }
         }
         Constants.AverageType studyType;
@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 period = value;
-                param["period"] = value;
+                param.SetValue("period", value);
             }
         }
         int period;
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 avgPeriod = value;
-                param["avgPeriod"] = value;
+                param.SetValue("avgPeriod", value);
             }
         }
         int avgPeriod;
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                param["input"] = value;
+                param.SetValue("input", value);
             }
         }
 
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // An unknown key throws KeyNotFoundException, which is logged, and 0 is returned.
                 if (resultData[key].Count > 0)
-                    return resultData[key].ElementAt(resultData[key].Count - 1).Value;
+                    return resultData[key].ElementAt(resultData[key].Count - 1).Result;
                 return 0;
             }
             catch (Exception ex)
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Min and Max throw on an empty list, and here there is no catch, unlike
                 // LastValue.
-                return resultData[key].Min(af => af.Value);
+                return resultData[key].Min(af => af.Result);
             }
         }
 
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return resultData[key].Max(af => af.Value);
+                return resultData[key].Max(af => af.Result);
             }
         }
 
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.Separate;
+                return Constants.DisplayType.OffChart;
             }
         }
 
@@ -388,14 +388,14 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // These casts throw when a key is missing or has the wrong type. The catch turns
                 // that into a false result.
-                input = (string)Parameter["input"];
-                period = (int)Parameter["period"];
-                studyType = (Constants.AverageType)Parameter["studyType"];
-                avgPeriod = (int)Parameter["avgPeriod"];
+                input = (string)Parameter.GetValue("input");
+                period = (int)Parameter.GetValue("period");
+                studyType = (Constants.AverageType)Parameter.GetValue("studyType");
+                avgPeriod = (int)Parameter.GetValue("avgPeriod");
 
                 // A new DMI study is created on every validation and shares this study's
                 // Parameters object, so parameter edits made later also reach it.
-                adx = InitializeStudy.GetInstance(Constants.StudyType.DMI);
+                adx = InitializeStudy.GetInstance(Constants.StudyType.ADXR);
                 adx.Parameter = param;
                 if (!adx.ValidateParamter())
                     return false;
@@ -474,10 +474,10 @@ namespace Pelralix.TradeTiger.Indicators
                     return;
                 }
 
-                highestHigh = adx.ResultData["ADX"].Last().Value;
+                highestHigh = adx.ResultData["ADX"].Last().Result;
                 // With Count - period, the older value is Period - 1 positions before the last
                 // one. Example: Period 14 and 20 ADX values gives positions 19 and 6.
-                lowestLow = adx.ResultData["ADX"].ElementAt(adx.ResultData["ADX"].Count - period).Value;
+                lowestLow = adx.ResultData["ADX"].ElementAt(adx.ResultData["ADX"].Count - period).Result;
                 // The result is the plain mean of the two ADX values, e.g. ADX 30 now and 20 back
                 // gives 25. The variable names do not describe what they hold.
                 highestHigh = (highestHigh + lowestLow) / 2;
@@ -591,8 +591,8 @@ namespace Pelralix.TradeTiger.Indicators
 
                             if (req != null && req.Count() > 0)
                             {
-                                minMaxData.Add(req.Min(af => af.Value));
-                                minMaxData.Add(req.Max(af => af.Value));
+                                minMaxData.Add(req.Min(af => af.Result));
+                                minMaxData.Add(req.Max(af => af.Result));
                             }
                         }
                     }

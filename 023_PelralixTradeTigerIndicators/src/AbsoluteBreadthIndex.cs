@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.Indicators
     [Browsable(false)]
     public Global.Constants.DisplayType DisplayType
     {
-      get { return Constants.DisplayType.Chart; }
+      get { return Constants.DisplayType.OffChart; }
     }
 
     /// <summary>
@@ -214,7 +214,7 @@ namespace Pelralix.TradeTiger.Indicators
         // A key not in the dictionary throws, and the catch turns that into 0 after logging it.
         if (this.ResultData[key].Count > 0)
         {
-          return this.ResultData[key][this.ResultData[key].Count - 1].Value;
+          return this.ResultData[key][this.ResultData[key].Count - 1].Result;
         }
         else
         {
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger.Indicators
       get
       {
         // Min and Max throw on an empty list, so these should only be read once points exist.
-        return this.ResultData[StudyKey].Min(rd => rd.Value);
+        return this.ResultData[StudyKey].Min(rd => rd.Result);
       }
     }
 
@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger.Indicators
     {
       get
       {
-        return this.ResultData[StudyKey].Max(rd => rd.Value);
+        return this.ResultData[StudyKey].Max(rd => rd.Result);
       }
     }
 
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.Indicators
       // value points, the result is 0.
       if (this.ResultData[key].Count > value)
       {
-        return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Value;
+        return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
       }
 
       return 0.0f;
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger.Indicators
                  new ResultData(
                      this.index,
                      date.ToString() + " " + data.Time,
-                     (float)Math.Abs(data.High - data.Low),
+                     (float)Math.Abs(data.HPrice - data.LPrice),
                      false,
                      0.0f));
           }
@@ -507,8 +507,8 @@ namespace Pelralix.TradeTiger.Indicators
               {
                 // The minimum and maximum of each key's list are gathered first, and the overall
                 // range is taken across all keys at the end.
-                values.Add(valuesWithinRange.Min(result => result.Value));
-                values.Add(valuesWithinRange.Max(result => result.Value));
+                values.Add(valuesWithinRange.Min(result => result.Result));
+                values.Add(valuesWithinRange.Max(result => result.Result));
               }
             }
           }

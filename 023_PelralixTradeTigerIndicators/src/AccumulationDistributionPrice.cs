@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 studyType = value;
-                this.Parameter.SaveParameter("AvgType", value);
+                this.Parameter.SetValue("AvgType", value);
             }
         }
         [DescriptionAttribute("Average Period")]
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 avgperiod = value;
-                this.Parameter.SaveParameter("Period", value);
+                this.Parameter.SetValue("Period", value);
             }
         }
         [DescriptionAttribute("Standard Deviation")]
@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 standardDeviation = value;
-                this.Parameter.SaveParameter("StdDev", value);
+                this.Parameter.SetValue("StdDev", value);
             }
         }
         [Category("Parameters")]
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                this.Parameter.SaveParameter("InputOHLC", value);
+                this.Parameter.SetValue("InputOHLC", value);
             }
         }
         #endregion Parameters
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // 0.
                 if (this.resultData[key].Count >= value)
                 {
-                    return this.resultData[key].ElementAt((this.resultData[key].Count - (value + 1))).Value;
+                    return this.resultData[key].ElementAt((this.resultData[key].Count - (value + 1))).Result;
                 }
                 return 0f;
             }
@@ -260,7 +260,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.resultData[key].Count > 0)
                 {
-                    return this.resultData[key][this.resultData[key].Count - 1].Value;
+                    return this.resultData[key][this.resultData[key].Count - 1].Result;
                 }
                 return 0f;
             }
@@ -277,19 +277,19 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // Min and Max throw on an empty list; only the percentage series is considered here,
             // unlike GetMinMaxValue which covers both.
-            get { return this.resultData[this.key].Min(a => a.Value); }
+            get { return this.resultData[this.key].Min(a => a.Result); }
         }
 
         [Browsable(false)]
         public float MaxValue
         {
-            get { return this.resultData[this.key].Max(a => a.Value); }
+            get { return this.resultData[this.key].Max(a => a.Result); }
         }
 
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.Numerical; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         public void AddData(GraphDataItem data)
@@ -331,12 +331,12 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                this.input = (string)this.Parameter.GetParameter("InputOHLC");
-                this.avgperiod = (int)this.Parameter.GetParameter("Period");
-                this.studyType = (Constants.AverageType)this.Parameter.GetParameter("AvgType");
+                this.input = (string)this.Parameter.GetValue("InputOHLC");
+                this.avgperiod = (int)this.Parameter.GetValue("Period");
+                this.studyType = (Constants.AverageType)this.Parameter.GetValue("AvgType");
                 // Goes through the property setter, which writes StdDev back into Parameters; the
                 // other three assign fields directly and do not re-save.
-                this.Deviation = (int)this.Parameter.GetParameter("StdDev");
+                this.Deviation = (int)this.Parameter.GetValue("StdDev");
                 // A fresh band study is created on every validation, discarding any bars it held;
                 // it shares this study's Parameters object, so the band reads the same Period,
                 // StdDev, AvgType and InputOHLC keys saved by the setters.
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // Position of the close between the bands as a percentage: lower 90, upper 110,
                 // close 105 gives 100 * 15 / 20 = 75. Zero band width divides by zero; float
                 // yields infinity or NaN rather than throwing.
-                lowerValue = 100 * ((item.Close - lowerBand) / (upperBand - lowerBand));
+                lowerValue = 100 * ((item.CPrice - lowerBand) / (upperBand - lowerBand));
                 // Band width relative to the band midpoint: lower 90, upper 110 gives 100 * 20 /
                 // 100 = 20. Stored under "sma" despite the local name.
                 percentB = 100 * ((upperBand - lowerBand) / ((upperBand + lowerBand) / 2));
@@ -538,8 +538,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (info.Count() > 0)
                                 {
-                                    lstMinMaxVal.Add(info.Min(a => a.Value));
-                                    lstMinMaxVal.Add(info.Max(a => a.Value));
+                                    lstMinMaxVal.Add(info.Min(a => a.Result));
+                                    lstMinMaxVal.Add(info.Max(a => a.Result));
                                 }
                             }
                         }

@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.Indicators
         /// </summary>
         public AccumulationDistributionVolume()
         {
-            Study = Constants.StudyType.ACCUMULATIONDISTRIBUTIONVOLUME;
+            Study = Constants.StudyType.AccumulationDistributionVolume;
             key = "AccumulationDistributionVolume.Value";
             DisplayName = "A/D Volume";
             param = new Parameters();
@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.SEPARATED; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         [Browsable(false)]
@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (outputData[key].Count > 0)
                 {
-                    return outputData[key][outputData[key].Count - 1].Value;
+                    return outputData[key][outputData[key].Count - 1].Result;
                 }
 
                 return 0;
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Min and Max on an empty result list throw InvalidOperationException, because
                 // nothing here catches it.
-                var minValue = outputData[key].Min(af => af.Value);
+                var minValue = outputData[key].Min(af => af.Result);
                 return minValue;
             }
         }
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                var maxValue = outputData[key].Max(af => af.Value);
+                var maxValue = outputData[key].Max(af => af.Result);
                 return maxValue;
             }
         }
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // returns 0.
                 if (outputData[key].Count >= value)
                 {
-                    return outputData[key].ElementAt(outputData[key].Count - (value + 1)).Value;
+                    return outputData[key].ElementAt(outputData[key].Count - (value + 1)).Result;
                 }
 
                 return 0;
@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The cast throws if the "Input" entry is not a string. The method returns true in
                 // every case.
-                input = (string)Parameter["Input"];
+                input = (string)Parameter.GetValue("Input");
                 return true;
             }
             catch (Exception exception)
@@ -333,9 +333,9 @@ namespace Pelralix.TradeTiger.Indicators
                 // Close 12, High 14, Low 10, Volume 1000 gives (2 - 2) / 4 * 1000 = 0. Close 13
                 // gives (3 - 1) / 4 * 1000 = 500. A zero range (High == Low) would divide by zero,
                 // so such a bar adds nothing.
-                if (((af.Close - af.Low) - (af.High - af.Close)) != 0 && (((decimal)af.High - (decimal)af.Low) != decimal.Zero))
+                if (((af.CPrice - af.LPrice) - (af.HPrice - af.CPrice)) != 0 && (((decimal)af.HPrice - (decimal)af.LPrice) != decimal.Zero))
                 {
-                    mfVal = (((((decimal)af.Close - (decimal)af.Low) - ((decimal)af.High - (decimal)af.Close)) / ((decimal)af.High - (decimal)af.Low)) * (decimal)af.Volume);
+                    mfVal = (((((decimal)af.CPrice - (decimal)af.LPrice) - ((decimal)af.HPrice - (decimal)af.CPrice)) / ((decimal)af.HPrice - (decimal)af.LPrice)) * (decimal)af.Quantity);
                 }
                 else
                 {
@@ -384,9 +384,9 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (((af.Close - af.Low) - (af.High - af.Close)) != 0 && (((decimal)af.High - (decimal)af.Low) != decimal.Zero))
+                if (((af.CPrice - af.LPrice) - (af.HPrice - af.CPrice)) != 0 && (((decimal)af.HPrice - (decimal)af.LPrice) != decimal.Zero))
                 {
-                    mfVal = (((((decimal)af.Close - (decimal)af.Low) - ((decimal)af.High - (decimal)af.Close)) / ((decimal)af.High - (decimal)af.Low)) * (decimal)af.Volume);
+                    mfVal = (((((decimal)af.CPrice - (decimal)af.LPrice) - ((decimal)af.HPrice - (decimal)af.CPrice)) / ((decimal)af.HPrice - (decimal)af.LPrice)) * (decimal)af.Quantity);
                 }
                 else
                 {
@@ -400,7 +400,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // total, so adding to it would count that bar twice. If no entry has index -
                     // 2, FirstOrDefault gives null and the .Value read throws, which the catch
                     // below only logs.
-                    adVal = (mfVal + (decimal)outputData[key].FirstOrDefault(AD).Value);
+                    adVal = (mfVal + (decimal)outputData[key].FirstOrDefault(AD).Result);
                 }
                 else
                 {
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (resultData != null)
                 {
                     resultData.Time = (af.Date.ToString() + ":" + af.Time);
-                    resultData.Value = (float)adVal;
+                    resultData.Result = (float)adVal;
                 }
 
                 // The dictionary indexer throws KeyNotFoundException when index - 1 is missing,
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (resultData != null)
                 {
                     resultData.Time = (af.Date.ToString() + ":" + af.Time);
-                    resultData.Value = (float)adVal;
+                    resultData.Result = (float)adVal;
                 }
             }
             catch (Exception exception)
@@ -535,8 +535,8 @@ namespace Pelralix.TradeTiger.Indicators
                                 {
                                     // Both the minimum and the maximum of each series go into one
                                     // list, so the final Min and Max cover every series.
-                                    minList.Add(data1.Min(i => i.Value));
-                                    minList.Add(data1.Max(i => i.Value));
+                                    minList.Add(data1.Min(i => i.Result));
+                                    minList.Add(data1.Max(i => i.Result));
                                 }
                             }
                         }

@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         public AccumulationSwingIndex()
         {
-            this.Study = Constants.StudyType.IndicatorFunc;
+            this.Study = Constants.StudyType.AccumulationSwingIndex;
             this.StudyKey = EncodedStrings.Get(0x319);
             this.DisplayName = EncodedStrings.Get(0x3ac);
             this.Parameter = new Parameters();
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.Separate;
+                return Constants.DisplayType.OffChart;
             }
         }
 
@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.ResultData[key].Count > 0)
                 {
-                    return (float)this.ResultData[key][this.ResultData[key].Count - 1];
+                    return this.ResultData[key][this.ResultData[key].Count - 1].Result;
                 }
                 return 0f;
             }
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return this.ResultData[this.StudyKey].Min<ResultData>(r => (float)r);
+                return this.ResultData[this.StudyKey].Min<ResultData>(r => r.Result);
             }
         }
 
@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return this.ResultData[this.StudyKey].Max<ResultData>(r => (float)r);
+                return this.ResultData[this.StudyKey].Max<ResultData>(r => r.Result);
             }
         }
 
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.ResultData[key].Count > value)
                 {
-                    return (float)this.ResultData[key].ElementAt<ResultData>((this.ResultData[key].Count - value) - 1);
+                    return this.ResultData[key].ElementAt<ResultData>((this.ResultData[key].Count - value) - 1).Result;
                 }
                 return 0f;
             }
@@ -337,15 +337,15 @@ namespace Pelralix.TradeTiger.Indicators
                 float asi = 0f;
                 // The R1 to R4 fields are shared with CalculateR and CalculateK. They must be
                 // assigned before those calls on the swing line.
-                this.tempR1 = Math.Abs((float)(Convert.ToSingle(prevData.High) - Convert.ToSingle(data.Close)));
-                this.tempR2 = Math.Abs((float)(Convert.ToSingle(prevData.Low) - Convert.ToSingle(data.Close)));
-                this.tempR3 = Convert.ToSingle(data.High) - Convert.ToSingle(data.Low);
-                this.tempR4 = Math.Abs((float)(Convert.ToSingle(prevData.Close) - Convert.ToSingle(prevData.Open)));
-                float num2 = Convert.ToSingle(prevData.Close) - Convert.ToSingle(prevData.Open);
-                double num3 = Math.Pow((double)(((Convert.ToSingle(prevData.Close) - Convert.ToSingle(data.Close)) + (0.5 * num2)) + (0.25 * (Convert.ToSingle(data.Close) - Convert.ToSingle(data.Open)))), 2.0);
+                this.tempR1 = Math.Abs((float)(Convert.ToSingle(prevData.HPrice) - Convert.ToSingle(data.CPrice)));
+                this.tempR2 = Math.Abs((float)(Convert.ToSingle(prevData.LPrice) - Convert.ToSingle(data.CPrice)));
+                this.tempR3 = Convert.ToSingle(data.HPrice) - Convert.ToSingle(data.LPrice);
+                this.tempR4 = Math.Abs((float)(Convert.ToSingle(prevData.CPrice) - Convert.ToSingle(prevData.OPrice)));
+                float num2 = Convert.ToSingle(prevData.CPrice) - Convert.ToSingle(prevData.OPrice);
+                double num3 = Math.Pow((double)(((Convert.ToSingle(prevData.CPrice) - Convert.ToSingle(data.CPrice)) + (0.5 * num2)) + (0.25 * (Convert.ToSingle(data.CPrice) - Convert.ToSingle(data.OPrice)))), 2.0);
                 // A zero denominator throws nothing here. A previous close of 0, or an R of 0,
                 // gives Infinity or NaN, and that value is then carried into every later ASI.
-                double swing = Math.Pow((double)((50.0 * (num3 / this.CalculateR())) * (this.CalculateK() / CalculateLimitMove(Convert.ToSingle(prevData.Close)))), 2.0);
+                double swing = Math.Pow((double)((50.0 * (num3 / this.CalculateR())) * (this.CalculateK() / CalculateLimitMove(Convert.ToSingle(prevData.CPrice)))), 2.0);
                 float num4 = Convert.ToSingle(swing.ToString());
                 // On the first bar of a run, index is 1, so the result is the previous total (0
                 // after a reset) and this bar's swing is dropped.
@@ -462,14 +462,14 @@ namespace Pelralix.TradeTiger.Indicators
                             lock (pair.Value)
                             {
                                 List<ResultData> list2 = (from s in pair.Value.ToList<ResultData>()
-                                                          where (s.Position >= startIndex) && (s.Position <= (endIndex + 1))
+                                                          where (s.Index >= startIndex) && (s.Index <= (endIndex + 1))
                                                           select s).ToList<ResultData>();
                                 if (list2 != null)
                                 {
                                     if (list2.Count<ResultData>() > 0)
                                     {
-                                        source.Add(list2.Min<ResultData>(r => (float)r));
-                                        source.Add(list2.Max<ResultData>(r => (float)r));
+                                        source.Add(list2.Min<ResultData>(r => r.Result));
+                                        source.Add(list2.Max<ResultData>(r => r.Result));
                                     }
                                 }
                             }

@@ -22,7 +22,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         public AdvanceDeclineLine()
         {
-            Study = Constants.StudyType.Widgets;
+            Study = Constants.StudyType.AdvanceDeclineLine;
             this.StudyKey = 1002.STR();
             this.DisplayName = 1117.STR();
             this.Parameter = new Parameters();
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.NonSharing; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         [Browsable(false)]
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // it is never negative: open 105 and close 98 give 7. The label joins High and
                     // Low with a separator, and bindex is the running index at the time of the
                     // call.
-                    resultData[StudyName].Add(new ResultData(index, data.High.ToString() + 60.STR() + data.Low, Math.Abs(data.Open - data.Close), false, 0f));
+                    resultData[StudyName].Add(new ResultData(index, data.HPrice.ToString() + 60.STR() + data.LPrice, Math.Abs(data.OPrice - data.CPrice), false, 0f));
                 }
                 // The index is advanced after the add, so the first bar of a full recalculation
                 // gets index 0 and the next gets 1. A bar added through AddData before any full
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger.Indicators
                             // The upper bound is endIndex + 1, so one bar past the visible range
                             // also counts toward the scale. With startIndex 10 and endIndex 20,
                             // bars 10 to 21 are used.
-                            var data = item.Value.ToList().Where(cursor => cursor.bindex >= startIndex && cursor.bindex <= endIndex + 1).ToList();
+                            var data = item.Value.ToList().Where(cursor => cursor.Index >= startIndex && cursor.Index <= endIndex + 1).ToList();
 
                             if (data != null && data.Count() > 0)
                             {

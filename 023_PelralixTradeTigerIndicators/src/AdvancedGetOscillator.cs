@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                this.Study = Constants.StudyType.AGT;
+                this.Study = Constants.StudyType.AGO;
                 param = new Parameters();
                 data = new List<GraphDataItem>();
                 resultData = new Dictionary<string, List<ResultData>>();
@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (value < 2 || value > 100000)
                     value = 2;
                 period = value;
-                param["Period"] = value;
+                param.SetValue("Period", value);
             }
         }
 
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                Parameter["Input"] = value;
+                Parameter.SetValue("Input", value);
             }
         }
 
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.Indicators
         public Constants.StudyType Study { get; set; }
 
         [Browsable(false)]
-        public Constants.DisplayType DisplayType => Constants.DisplayType.OVERLAY;
+        public Constants.DisplayType DisplayType => Constants.DisplayType.OnChart;
 
         [Browsable(false)]
         public bool HasResultData { get; private set; }
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.Indicators
                             rd = resultData[key].FirstOrDefault(p => p.Index == index - 1);
                             if (rd != null)
                             {
-                                rd.DateTime = gd.DateTime;
+                                rd.Time = gd.Date;
                                 rd.Result = val;
                             }
                         }
@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger.Indicators
                             rd = this.dicResultData[key][index - 1];
                             if (rd != null)
                             {
-                                rd.DateTime = gd.DateTime;
+                                rd.Time = gd.Date;
                                 rd.Result = val;
                             }
                         }
@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger.Indicators
                             rd = resultData[key].FirstOrDefault(p => p.Index == index - 1);
                             if (rd != null)
                             {
-                                rd.DateTime = gd.DateTime;
+                                rd.Time = gd.Date;
                                 rd.Result = 0;
                             }
                         }
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.Indicators
                             rd = this.dicResultData[key][index - 1];
                             if (rd != null)
                             {
-                                rd.DateTime = gd.DateTime;
+                                rd.Time = gd.Date;
                                 rd.Result = 0;
                             }
                         }
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 rd = resultData["SVALUE"].FirstOrDefault(p => p.Index == index - 1);
                                 if (rd != null)
                                 {
-                                    rd.DateTime = gd.DateTime;
+                                    rd.Time = gd.Date;
                                     rd.Result = svalue;
                                 }
                             }
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 rd = this.dicResultData["SVALUE"][index - 1];
                                 if (rd != null)
                                 {
-                                    rd.DateTime = gd.DateTime;
+                                    rd.Time = gd.Date;
                                     rd.Result = svalue;
                                 }
                             }
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 rd = resultData["SMA"].FirstOrDefault(p => p.Index == index - 1);
                                 if (rd != null)
                                 {
-                                    rd.DateTime = gd.DateTime;
+                                    rd.Time = gd.Date;
                                     rd.Result = 0;
                                 }
                             }
@@ -383,7 +383,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 rd = this.dicResultData["SMA"][index - 1];
                                 if (rd != null)
                                 {
-                                    rd.DateTime = gd.DateTime;
+                                    rd.Time = gd.Date;
                                     rd.Result = 0;
                                 }
                             }
@@ -395,7 +395,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 rd = resultData["SVALUE"].FirstOrDefault(p => p.Index == index - 1);
                                 if (rd != null)
                                 {
-                                    rd.DateTime = gd.DateTime;
+                                    rd.Time = gd.Date;
                                     rd.Result = 0;
                                 }
                             }
@@ -404,7 +404,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 rd = this.dicResultData["SVALUE"][index - 1];
                                 if (rd != null)
                                 {
-                                    rd.DateTime = gd.DateTime;
+                                    rd.Time = gd.Date;
                                     rd.Result = 0;
                                 }
                             }
@@ -414,7 +414,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 rd = resultData["SMA"].FirstOrDefault(p => p.Index == index - 1);
                                 if (rd != null)
                                 {
-                                    rd.DateTime = gd.DateTime;
+                                    rd.Time = gd.Date;
                                     rd.Result = svalue;
                                 }
                             }
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 rd = this.dicResultData["SMA"][index - 1];
                                 if (rd != null)
                                 {
-                                    rd.DateTime = gd.DateTime;
+                                    rd.Time = gd.Date;
                                     rd.Result = svalue;
                                 }
                             }
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger.Indicators
                             rd = resultData["SVALUE"].FirstOrDefault(p => p.Index == index - 1);
                             if (rd != null)
                             {
-                                rd.DateTime = gd.DateTime;
+                                rd.Time = gd.Date;
                                 rd.Result = svalue;
                             }
                         }
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger.Indicators
                             rd = this.dicResultData["SVALUE"][index - 1];
                             if (rd != null)
                             {
-                                rd.DateTime = gd.DateTime;
+                                rd.Time = gd.Date;
                                 rd.Result = svalue;
                             }
                         }
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger.Indicators
                             rd = resultData["SMA"].FirstOrDefault(p => p.Index == index - 1);
                             if (rd != null)
                             {
-                                rd.DateTime = gd.DateTime;
+                                rd.Time = gd.Date;
                                 rd.Result = svalue;
                             }
                         }
@@ -468,7 +468,7 @@ namespace Pelralix.TradeTiger.Indicators
                             rd = this.dicResultData["SMA"][index - 1];
                             if (rd != null)
                             {
-                                rd.DateTime = gd.DateTime;
+                                rd.Time = gd.Date;
                                 rd.Result = svalue;
                             }
                         }
@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger.Indicators
                             rd = resultData["SVALUE"].FirstOrDefault(p => p.Index == index - 1);
                             if (rd != null)
                             {
-                                rd.DateTime = gd.DateTime;
+                                rd.Time = gd.Date;
                                 rd.Result = nthPrevious;
                             }
                         }
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger.Indicators
                             rd = this.dicResultData["SVALUE"][index - 1];
                             if (rd != null)
                             {
-                                rd.DateTime = gd.DateTime;
+                                rd.Time = gd.Date;
                                 rd.Result = nthPrevious;
                             }
                         }
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger.Indicators
                             rd = resultData["SMA"].FirstOrDefault(p => p.Index == index - 1);
                             if (rd != null)
                             {
-                                rd.DateTime = gd.DateTime;
+                                rd.Time = gd.Date;
                                 rd.Result = nthPrevious;
                             }
                         }
@@ -510,7 +510,7 @@ namespace Pelralix.TradeTiger.Indicators
                             rd = this.dicResultData["SMA"][index - 1];
                             if (rd != null)
                             {
-                                rd.DateTime = gd.DateTime;
+                                rd.Time = gd.Date;
                                 rd.Result = nthPrevious;
                             }
                         }
@@ -588,7 +588,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     Input = this.input,
                     Period = this.fastPeriod,
-                    AverageType = Constants.AverageType.EMA
+                    AverageType = Constants.AverageType.Exponential
                 };
                 fastAvg.ValidateParamter();
 
@@ -596,7 +596,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     Input = this.input,
                     Period = this.slowPeriod,
-                    AverageType = Constants.AverageType.EMA
+                    AverageType = Constants.AverageType.Exponential
                 };
                 slowAvg.ValidateParamter();
 
@@ -673,22 +673,22 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         lock (resultData[key])
                         {
-                            resultData[key].Add(new ResultData(index, gd.DateTime, val, false, 0));
+                            resultData[key].Add(new ResultData(index, gd.Date, val, false, 0));
                         }
                         lock (this.dicResultData[key])
                         {
-                            this.dicResultData[key].Add(index, new ResultData(index, gd.DateTime, val, false, 0));
+                            this.dicResultData[key].Add(index, new ResultData(index, gd.Date, val, false, 0));
                         }
                     }
                     else
                     {
                         lock (resultData[key])
                         {
-                            resultData[key].Add(new ResultData(index, gd.DateTime, 0, false, 0));
+                            resultData[key].Add(new ResultData(index, gd.Date, 0, false, 0));
                         }
                         lock (this.dicResultData[key])
                         {
-                            this.dicResultData[key].Add(index, new ResultData(index, gd.DateTime, 0, false, 0));
+                            this.dicResultData[key].Add(index, new ResultData(index, gd.Date, 0, false, 0));
                         }
                     }
 
@@ -702,40 +702,40 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             lock (resultData["SVALUE"])
                             {
-                                resultData["SVALUE"].Add(new ResultData(index, gd.DateTime, svalue, false, 0));
+                                resultData["SVALUE"].Add(new ResultData(index, gd.Date, svalue, false, 0));
                             }
                             lock (this.dicResultData["SVALUE"])
                             {
-                                this.dicResultData["SVALUE"].Add(index, new ResultData(index, gd.DateTime, svalue, false, 0));
+                                this.dicResultData["SVALUE"].Add(index, new ResultData(index, gd.Date, svalue, false, 0));
                             }
 
                             lock (resultData["SMA"])
                             {
-                                resultData["SMA"].Add(new ResultData(index, gd.DateTime, 0, false, 0));
+                                resultData["SMA"].Add(new ResultData(index, gd.Date, 0, false, 0));
                             }
                             lock (this.dicResultData["SMA"])
                             {
-                                this.dicResultData["SMA"].Add(index, new ResultData(index, gd.DateTime, 0, false, 0));
+                                this.dicResultData["SMA"].Add(index, new ResultData(index, gd.Date, 0, false, 0));
                             }
                         }
                         else
                         {
                             lock (resultData["SVALUE"])
                             {
-                                resultData["SVALUE"].Add(new ResultData(index, gd.DateTime, 0, false, 0));
+                                resultData["SVALUE"].Add(new ResultData(index, gd.Date, 0, false, 0));
                             }
                             lock (this.dicResultData["SVALUE"])
                             {
-                                this.dicResultData["SVALUE"].Add(index, new ResultData(index, gd.DateTime, 0, false, 0));
+                                this.dicResultData["SVALUE"].Add(index, new ResultData(index, gd.Date, 0, false, 0));
                             }
 
                             lock (resultData["SMA"])
                             {
-                                resultData["SMA"].Add(new ResultData(index, gd.DateTime, svalue, false, 0));
+                                resultData["SMA"].Add(new ResultData(index, gd.Date, svalue, false, 0));
                             }
                             lock (this.dicResultData["SMA"])
                             {
-                                this.dicResultData["SMA"].Add(index, new ResultData(index, gd.DateTime, svalue, false, 0));
+                                this.dicResultData["SMA"].Add(index, new ResultData(index, gd.Date, svalue, false, 0));
                             }
                         }
                     }
@@ -746,11 +746,11 @@ namespace Pelralix.TradeTiger.Indicators
                         float svalue = (float)(val * pr) + (float)((1 - pr) * ResultByIndex(index - 1, 1));
                         lock (resultData["SVALUE"])
                         {
-                            resultData["SVALUE"].Add(new ResultData(index, gd.DateTime, svalue, false, 0));
+                            resultData["SVALUE"].Add(new ResultData(index, gd.Date, svalue, false, 0));
                         }
                         lock (this.dicResultData["SVALUE"])
                         {
-                            this.dicResultData["SVALUE"].Add(index, new ResultData(index, gd.DateTime, svalue, false, 0));
+                            this.dicResultData["SVALUE"].Add(index, new ResultData(index, gd.Date, svalue, false, 0));
                         }
 
                         // ResultByIndex reads by list position, so index - 1 is the previous bar
@@ -758,11 +758,11 @@ namespace Pelralix.TradeTiger.Indicators
                         svalue = ResultByIndex(index - 1, 2);
                         lock (resultData["SMA"])
                         {
-                            resultData["SMA"].Add(new ResultData(index, gd.DateTime, svalue, false, 0));
+                            resultData["SMA"].Add(new ResultData(index, gd.Date, svalue, false, 0));
                         }
                         lock (this.dicResultData["SMA"])
                         {
-                            this.dicResultData["SMA"].Add(index, new ResultData(index, gd.DateTime, svalue, false, 0));
+                            this.dicResultData["SMA"].Add(index, new ResultData(index, gd.Date, svalue, false, 0));
                         }
                     }
                     else
@@ -770,11 +770,11 @@ namespace Pelralix.TradeTiger.Indicators
                         float nthPrevious = ResultByIndex(index - 1, 1);
                         lock (resultData["SVALUE"])
                         {
-                            resultData["SVALUE"].Add(new ResultData(index, gd.DateTime, nthPrevious, false, 0));
+                            resultData["SVALUE"].Add(new ResultData(index, gd.Date, nthPrevious, false, 0));
                         }
                         lock (this.dicResultData["SVALUE"])
                         {
-                            this.dicResultData["SVALUE"].Add(index, new ResultData(index, gd.DateTime, nthPrevious, false, 0));
+                            this.dicResultData["SVALUE"].Add(index, new ResultData(index, gd.Date, nthPrevious, false, 0));
                         }
 
                         // This is the same exponential step as above, applied to SMA using its
@@ -782,11 +782,11 @@ namespace Pelralix.TradeTiger.Indicators
                         nthPrevious = (float)(val * pr) + (float)((1 - pr) * ResultByIndex(index - 1, 2));
                         lock (resultData["SMA"])
                         {
-                            resultData["SMA"].Add(new ResultData(index, gd.DateTime, nthPrevious, false, 0));
+                            resultData["SMA"].Add(new ResultData(index, gd.Date, nthPrevious, false, 0));
                         }
                         lock (this.dicResultData["SMA"])
                         {
-                            this.dicResultData["SMA"].Add(index, new ResultData(index, gd.DateTime, nthPrevious, false, 0));
+                            this.dicResultData["SMA"].Add(index, new ResultData(index, gd.Date, nthPrevious, false, 0));
                         }
                     }
                 }
@@ -794,29 +794,29 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     lock (resultData[key])
                     {
-                        resultData[key].Add(new ResultData(index, gd.DateTime, 0, false, 0));
+                        resultData[key].Add(new ResultData(index, gd.Date, 0, false, 0));
                     }
                     lock (this.dicResultData[key])
                     {
-                        this.dicResultData[key].Add(index, new ResultData(index, gd.DateTime, 0, false, 0));
+                        this.dicResultData[key].Add(index, new ResultData(index, gd.Date, 0, false, 0));
                     }
 
                     lock (resultData["SVALUE"])
                     {
-                        resultData["SVALUE"].Add(new ResultData(index, gd.DateTime, 0, false, 0));
+                        resultData["SVALUE"].Add(new ResultData(index, gd.Date, 0, false, 0));
                     }
                     lock (this.dicResultData["SVALUE"])
                     {
-                        this.dicResultData["SVALUE"].Add(index, new ResultData(index, gd.DateTime, 0, false, 0));
+                        this.dicResultData["SVALUE"].Add(index, new ResultData(index, gd.Date, 0, false, 0));
                     }
 
                     lock (resultData["SMA"])
                     {
-                        resultData["SMA"].Add(new ResultData(index, gd.DateTime, 0, false, 0));
+                        resultData["SMA"].Add(new ResultData(index, gd.Date, 0, false, 0));
                     }
                     lock (this.dicResultData["SMA"])
                     {
-                        this.dicResultData["SMA"].Add(index, new ResultData(index, gd.DateTime, 0, false, 0));
+                        this.dicResultData["SMA"].Add(index, new ResultData(index, gd.Date, 0, false, 0));
                     }
                 }
             }

@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.Indicators
         /// </summary>
         public AroonOscillator()
         {
-            this.Study = Pelralix.TradeTiger.Global.Constants.StudyType.AroonOscillatorStudy;
+            this.Study = Pelralix.TradeTiger.Global.Constants.StudyType.AroonOscillator;
             this.key = "Aroon Oscillator12";
             this.displayname = "Aroon Oscillator";
             param = new Parameters();
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger.Indicators
                 studyType = value;
                 // Each parameter setter also writes to Parameter, because ValidateParamter reads
                 // values back from there rather than from the fields.
-                this.Parameter["AvgType"] = value;
+                this.Parameter.SetValue("AvgType", value);
             }
         }
 
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 period = value;
-                this.Parameter["Period"] = value;
+                this.Parameter.SetValue("Period", value);
             }
         }
 
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 avgPeriod = value;
-                this.Parameter["AvgPeriod"] = value;
+                this.Parameter.SetValue("AvgPeriod", value);
             }
         }
 
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                this.Parameter["Input"] = value;
+                this.Parameter.SetValue("Input", value);
             }
         }
 
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.di[key].Count > 0)
                 {
-                    return this.di[key].ElementAt(this.di[key].Count - 1).Value;
+                    return this.di[key].ElementAt(this.di[key].Count - 1).Result;
                 }
 
                 return 0;
@@ -342,7 +342,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // Enumerable.Min throws on an empty list, so this is valid only after at least one
             // full window has been calculated.
-            get { return this.di[key].Min(af => af.Value); }
+            get { return this.di[key].Min(af => af.Result); }
         }
 
         /// <summary>
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger.Indicators
             get
             {
                 // Like MinValue, this throws when no result has been produced yet.
-                return this.di[key].Max(af => af.Value);
+                return this.di[key].Max(af => af.Result);
             }
         }
 
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return DisplayType.WithPrice;
+                return DisplayType.OnChart;
             }
         }
         /// <summary>
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // position is -1, ElementAt throws, and the catch returns 0.
                 if (this.di[key].Count >= value)
                 {
-                    return this.di[key].ElementAt(di[key].Count - (value + 1)).Value;
+                    return this.di[key].ElementAt(di[key].Count - (value + 1)).Result;
                 }
 
                 return 0;
@@ -455,16 +455,16 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // These casts throw if a parameter is missing or has another type. In that case
                 // the catch returns false, and the values read before the failure stay assigned.
-                input = (string)this.Parameter["Input"];
-                studyType = (AverageType)this.Parameter["AvgType"];
-                this.period = (int)this.Parameter["Period"];
-                this.avgPeriod = (int)this.Parameter["AvgPeriod"];
+                input = (string)this.Parameter.GetValue("Input");
+                studyType = (AverageType)this.Parameter.GetValue("AvgType");
+                this.period = (int)this.Parameter.GetValue("Period");
+                this.avgPeriod = (int)this.Parameter.GetValue("AvgPeriod");
                 // The moving-average study gets this study's Period, the default AvgType and a
                 // single-space Input. Its own validation result is not used for the return value.
-                MvgAvg = StudyFactory.CreateStudy(Pelralix.TradeTiger.Global.Constants.StudyType.MovingAverageStudy);
-                bool result = MvgAvg.Parameter.AddParameter("Period", new ParameterValue(typeof(int), this.period));
-                bool result1 = MvgAvg.Parameter.AddParameter("AvgType", new ParameterValue(typeof(AverageType), default(AverageType)));
-                bool result2 = MvgAvg.Parameter.AddParameter("Input", new ParameterValue(typeof(string), " "));
+                MvgAvg = StudyFactory.CreateStudy(Pelralix.TradeTiger.Global.Constants.StudyType.MovingAverage);
+                bool result = MvgAvg.Parameter.Add("Period", new Param(typeof(int), this.period));
+                bool result1 = MvgAvg.Parameter.Add("AvgType", new Param(typeof(AverageType), default(AverageType)));
+                bool result2 = MvgAvg.Parameter.Add("Input", new Param(typeof(string), " "));
                 bool proccss = MvgAvg.ValidateParamter();
                 return true;
             }
@@ -515,10 +515,10 @@ namespace Pelralix.TradeTiger.Indicators
                 // first period - 1 bars yield no result.
                 if (this.tempList.Count() == period)
                 {
-                    max = this.tempList.Max(af1 => af1.High);
+                    max = this.tempList.Max(af1 => af1.HPrice);
                     // On ties, IndexOf with the first match picks the earliest bar holding the
                     // extreme. That bar is the one furthest back in the window.
-                    List<GraphDataItem> list = this.tempList.Where(af2 => af2.High == max).ToList();
+                    List<GraphDataItem> list = this.tempList.Where(af2 => af2.HPrice == max).ToList();
                     float lastMax = this.tempList.IndexOf(list.ElementAt(0));
                     lastMax++;
                     lastMax = period - lastMax;
@@ -527,8 +527,8 @@ namespace Pelralix.TradeTiger.Indicators
                     // so this gives (5 - 2) / 5 * 100 = 60. The newest bar scores 100 and the
                     // oldest bar scores 100 / period.
                     float greatestGap = ((period - lastMax) / period) * 100;
-                    min = this.tempList.Min(af3 => af3.Low);
-                    List<GraphDataItem> list2 = this.tempList.Where(af4 => af4.Low == min).ToList();
+                    min = this.tempList.Min(af3 => af3.LPrice);
+                    List<GraphDataItem> list2 = this.tempList.Where(af4 => af4.LPrice == min).ToList();
                     lastMax = this.tempList.IndexOf(list2.ElementAt(0));
                     lastMax++;
                     lastMax = period - lastMax;
@@ -675,8 +675,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (returnData.Count() > 0)
                                 {
-                                    output.Add(returnData.Min(af => af.Value));
-                                    output.Add(returnData.Max(af => af.Value));
+                                    output.Add(returnData.Min(af => af.Result));
+                                    output.Add(returnData.Max(af => af.Result));
                                 }
                             }
                         }

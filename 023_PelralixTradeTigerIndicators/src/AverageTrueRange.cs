@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 studyType = value;
-                param.SetData("Type", value);
+                param.SetValue("Type", value);
             }
         }
 
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (value < 2 || value > 1000)
                     value = avgperiod;
                 avgperiod = value;
-                param.SetData("AvgPeriod", value);
+                param.SetValue("AvgPeriod", value);
             }
         }
 
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                param.SetData("Input", value);
+                param.SetValue("Input", value);
             }
         }
         [Browsable(false)]
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.Graph;
+                return Constants.DisplayType.OffChart;
             }
         }
 
@@ -352,11 +352,11 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // A fresh moving average is created on each validation, so any values it held are
                 // discarded; Calculate must follow before results are read.
-                MvgAvg = GeneralMethods.GetIndicator(Constants.StudyType.SimpleMovingAverage);
-                MvgAvg.Parameter.SetData("Period", avgperiod);
-                MvgAvg.Parameter.SetData("Type", Constants.AverageType.SimpleMovingAverage);
+                MvgAvg = GeneralMethods.GetIndicator(Constants.StudyType.MovingAverage);
+                MvgAvg.Parameter.SetValue("Period", avgperiod);
+                MvgAvg.Parameter.SetValue("Type", Constants.AverageType.Simple);
                 // "TR" matches the value stored through SetTRValue in CalculateBar.
-                MvgAvg.Parameter.SetData("Input", "TR");
+                MvgAvg.Parameter.SetValue("Input", "TR");
 
                 GeneralMethods.ValidateParameter(MvgAvg);
 
@@ -417,14 +417,14 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The first bar has no previous close, so its true range is just High - Low.
                 if (resultData["TempValue"].Count == 0)
-                    val = data.High - data.Low;
+                    val = data.HPrice - data.LPrice;
                 else
                 {
-                    highlow = data.High - data.Low;
+                    highlow = data.HPrice - data.LPrice;
                     tempList.Add(highlow);
-                    highclos = data.High - lastClose;
+                    highclos = data.HPrice - lastClose;
                     tempList.Add((float)Math.Abs(highclos));
-                    lowclos = data.Low - lastClose;
+                    lowclos = data.LPrice - lastClose;
                     tempList.Add((float)Math.Abs(lowclos));
                     // True range is the largest of High-Low, |High-prevClose| and |Low-prevClose|;
                     // for H=12, L=10, prevClose=9 this is max(2, 3, 1) = 3.
@@ -436,11 +436,11 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // List and dictionary copies carry the same index and value; both must be kept
                     // in step when adding or updating.
-                    resultData["TempValue"].Add(new ResultData(index, (DateTimeConvertor.ToLong(data.DateTime)), val, false, 0.0f));
+                    resultData["TempValue"].Add(new ResultData(index, (DateTimeConvertor.ToLong(data.Date)), val, false, 0.0f));
                 }
                 lock (mappedResultData["TempValue"])
                 {
-                    mappedResultData["TempValue"].Add(index, new ResultData(index, (DateTimeConvertor.ToLong(data.DateTime)), val, false, 0.0f));
+                    mappedResultData["TempValue"].Add(index, new ResultData(index, (DateTimeConvertor.ToLong(data.Date)), val, false, 0.0f));
                 }
 
                 // Stores the true range on the bar so the moving average, configured with Input
@@ -458,17 +458,17 @@ namespace Pelralix.TradeTiger.Indicators
 
                     lock (resultData[key])
                     {
-                        resultData[key].Add(new ResultData(index, (DateTimeConvertor.ToLong(data.DateTime)), atrval, false, 0.0f));
+                        resultData[key].Add(new ResultData(index, (DateTimeConvertor.ToLong(data.Date)), atrval, false, 0.0f));
                     }
 
                     lock (mappedResultData[key])
                     {
-                        mappedResultData[key].Add(index, new ResultData(index, (DateTimeConvertor.ToLong(data.DateTime)), atrval, false, 0.0f));
+                        mappedResultData[key].Add(index, new ResultData(index, (DateTimeConvertor.ToLong(data.Date)), atrval, false, 0.0f));
                     }
                 }
 
                 // Must run last so the next bar's true range uses this bar's close.
-                lastClose = data.Close;
+                lastClose = data.CPrice;
             }
             catch (Exception ee)
             {
@@ -486,19 +486,19 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 if (resultData["TempValue"].Count == 0)
-                    val = data.High - data.Low;
+                    val = data.HPrice - data.LPrice;
                 else
                 {
                     // The unclosed bar has already replaced the last element of dataList, so the
                     // previous close is read from the second-to-last bar rather than from
                     // lastClose, which CalculateBar left holding the close of the bar now being
                     // replaced.
-                    lastClose = dataList[(dataList.Count) - 2].Close;
-                    highlow = data.High - data.Low;
+                    lastClose = dataList[(dataList.Count) - 2].CPrice;
+                    highlow = data.HPrice - data.LPrice;
                     tempList.Add(highlow);
-                    highclos = data.High - lastClose;
+                    highclos = data.HPrice - lastClose;
                     tempList.Add((float)Math.Abs(highclos));
-                    lowclos = data.Low - lastClose;
+                    lowclos = data.LPrice - lastClose;
                     tempList.Add((float)Math.Abs(lowclos));
                     val = tempList.Max();
                     tempList.Clear();
@@ -513,8 +513,8 @@ namespace Pelralix.TradeTiger.Indicators
                     resTR = resultData["TempValue"].FirstOrDefault(x => x.Index == index - 1);
                     if (resTR != null)
                     {
-                        resTR.DateTime = DateTimeConvertor.ToLong(data.DateTime);
-                        resTR.Value = val;
+                        resTR.Time = DateTimeConvertor.ToLong(data.Date);
+                        resTR.Result = val;
                     }
 
                     // The dictionary indexer throws KeyNotFoundException when index - 1 was never
@@ -523,8 +523,8 @@ namespace Pelralix.TradeTiger.Indicators
                     resTR = mappedResultData["TempValue"][index - 1];
                     if (resTR != null)
                     {
-                        resTR.DateTime = DateTimeConvertor.ToLong(data.DateTime);
-                        resTR.Value = val;
+                        resTR.Time = DateTimeConvertor.ToLong(data.Date);
+                        resTR.Result = val;
                     }
                 }
 
@@ -542,20 +542,20 @@ namespace Pelralix.TradeTiger.Indicators
                         ResultData resATR = resultData[key].FirstOrDefault(x => x.Index == index - 1);
                         if (resATR != null)
                         {
-                            resATR.DateTime = DateTimeConvertor.ToLong(data.DateTime);
-                            resATR.Value = atrval;
+                            resATR.Time = DateTimeConvertor.ToLong(data.Date);
+                            resATR.Result = atrval;
                         }
 
                         resATR = mappedResultData[key][index - 1];
                         if (resATR != null)
                         {
-                            resATR.DateTime = DateTimeConvertor.ToLong(data.DateTime);
-                            resATR.Value = atrval;
+                            resATR.Time = DateTimeConvertor.ToLong(data.Date);
+                            resATR.Result = atrval;
                         }
                     }
 
                 }
-                lastClose = data.Close;
+                lastClose = data.CPrice;
             }
             catch (Exception ee)
             {

@@ -158,8 +158,8 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (tempResult != null)
                         {
-                            tempResult.DateTime = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
-                            tempResult.Value = MACD;
+                            tempResult.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                            tempResult.Result = MACD;
                         }
 
                         // The indexer throws KeyNotFoundException when the last bar has no MACD
@@ -167,8 +167,8 @@ namespace Pelralix.TradeTiger.Indicators
                         tempResult = this.dicResultData[this.key][this.index - 1];
                         if (tempResult != null)
                         {
-                            tempResult.DateTime = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
-                            tempResult.Value = MACD;
+                            tempResult.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                            tempResult.Result = MACD;
                         }
 
                         // The signal average reads its input from the MACD field of the bar,
@@ -195,15 +195,15 @@ namespace Pelralix.TradeTiger.Indicators
                             }
                             if (tempResult != null)
                             {
-                                tempResult.DateTime = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
-                                tempResult.Value = highBand;
+                                tempResult.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                                tempResult.Result = highBand;
                             }
 
                             tempResult = this.dicResultData["BandHigh"][this.index - 1];
                             if (tempResult != null)
                             {
-                                tempResult.DateTime = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
-                                tempResult.Value = highBand;
+                                tempResult.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                                tempResult.Result = highBand;
                             }
 
 
@@ -213,15 +213,15 @@ namespace Pelralix.TradeTiger.Indicators
                             }
                             if (tempResult != null)
                             {
-                                tempResult.DateTime = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
-                                tempResult.Value = lowBand;
+                                tempResult.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                                tempResult.Result = lowBand;
                             }
 
                             tempResult = this.dicResultData["BandLow"][this.index - 1];
                             if (tempResult != null)
                             {
-                                tempResult.DateTime = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
-                                tempResult.Value = lowBand;
+                                tempResult.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                                tempResult.Result = lowBand;
                             }
                         }
                     }
@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // The argument sets capacity only. The window starts empty and fills as MACD
                 // values arrive.
                 temp = new List<float>((int)this.period);
-                this.input = (string)this.param["Input"];
+                this.input = (string)this.param.GetValue("Input");
 
                 #region Period
                 // The signal period is fixed at 10 here, whatever the Period property holds.
@@ -280,14 +280,14 @@ namespace Pelralix.TradeTiger.Indicators
                 #region deviation
                 // The parameter is read through ToString, so a boxed double and a numeric string
                 // both convert.
-                this.deviation = Convert.ToDouble(this.param["StdDevBands"].ToString());
+                this.deviation = Convert.ToDouble(this.param.GetValue("StdDevBands").ToString());
                 #endregion
 
                 #region ShortIndicator
-                this.shortType = (Constants.AverageType)this.param["ShortType"];
-                this.shortPeriod = Convert.ToUInt32(this.param["ShortPeriod"].ToString());
+                this.shortType = (Constants.AverageType)this.param.GetValue("ShortType");
+                this.shortPeriod = Convert.ToUInt32(this.param.GetValue("ShortPeriod").ToString());
 
-                this.SMvgAvg = StudyHelper.GetStudyHandler(Constants.StudyType.SmaId);
+                this.SMvgAvg = StudyHelper.GetStudyHandler(Constants.StudyType.MovingAverage);
                 this.SMvgAvg.SetParameter("Input", this.input);
                 this.SMvgAvg.SetParameter("Period", this.shortPeriod);
                 this.SMvgAvg.SetParameter("AverageType", this.shortType);
@@ -295,10 +295,10 @@ namespace Pelralix.TradeTiger.Indicators
                 #endregion
 
                 #region LongIndicator
-                this.longType = (Constants.AverageType)this.param["LongType"];
-                this.longPeriod = Convert.ToUInt32(this.param["LongPeriod"].ToString());
+                this.longType = (Constants.AverageType)this.param.GetValue("LongType");
+                this.longPeriod = Convert.ToUInt32(this.param.GetValue("LongPeriod").ToString());
 
-                this.LMvgAvg = StudyHelper.GetStudyHandler(Constants.StudyType.SmaId);
+                this.LMvgAvg = StudyHelper.GetStudyHandler(Constants.StudyType.MovingAverage);
                 this.LMvgAvg.SetParameter("Input", this.input);
                 this.LMvgAvg.SetParameter("Period", this.longPeriod);
                 this.LMvgAvg.SetParameter("AverageType", this.longType);
@@ -306,9 +306,9 @@ namespace Pelralix.TradeTiger.Indicators
                 #endregion
 
                 #region SingalIndicator
-                this.AvgType = Constants.AverageType.SMA;
+                this.AvgType = Constants.AverageType.Simple;
                 this.period = 10;
-                this.MvgAvg = StudyHelper.GetStudyHandler(Constants.StudyType.SmaId);
+                this.MvgAvg = StudyHelper.GetStudyHandler(Constants.StudyType.MovingAverage);
                 // The signal average takes the MACD line as input, not the price.
                 this.MvgAvg.SetParameter("Input", "MACD");
                 this.MvgAvg.SetParameter("Period", this.period);
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 if (this.resultData[key].Count > 0)
-                    return this.resultData[key].ElementAt<ResultData>(this.resultData[key].Count - 1).Value;
+                    return this.resultData[key].ElementAt<ResultData>(this.resultData[key].Count - 1).Result;
                 else
                     return 0f;
             }
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 if (this.ResultData[key].Count >= value)
-                    return this.ResultData[key].ElementAt<ResultData>(this.ResultData[key].Count - (value + 1)).Value;
+                    return this.ResultData[key].ElementAt<ResultData>(this.ResultData[key].Count - (value + 1)).Result;
                 else
                     return 0f;
             }
@@ -468,13 +468,13 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // ToList takes a snapshot before filtering, so appends that arrive
                             // during the filter do not disturb it.
-                            List<ResultData> tempResult = item.Value.ToList().Where(p => p.DataIndex >= startIndex && p.DataIndex <= endIndex + 1).ToList();
+                            List<ResultData> tempResult = item.Value.ToList().Where(p => p.Index >= startIndex && p.Index <= endIndex + 1).ToList();
                             if (tempResult != null)
                             {
                                 if (tempResult.Count() > 0)
                                 {
-                                    minMaxVal.Add(tempResult.Min(p => p.Value));
-                                    minMaxVal.Add(tempResult.Max(p => p.Value));
+                                    minMaxVal.Add(tempResult.Min(p => p.Result));
+                                    minMaxVal.Add(tempResult.Max(p => p.Result));
                                 }
                             }
                         }
@@ -517,10 +517,10 @@ namespace Pelralix.TradeTiger.Indicators
         /// Enumerable.Min throws InvalidOperationException on an empty float sequence, so this must
         /// not be read before results exist. The same holds for MaxValue.
         /// </summary>
-        public float MinValue { get { return this.resultData[key].Min(p => p.Value); } }
+        public float MinValue { get { return this.resultData[key].Min(p => p.Result); } }
 
         [Browsable(false)]
-        public float MaxValue { get { return this.resultData[key].Max(p => p.Value); } }
+        public float MaxValue { get { return this.resultData[key].Max(p => p.Result); } }
 
         [DisplayName("Avg Type")]
         [Category("Parameters")]
@@ -533,7 +533,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.avgType = value;
-                this.param["AverageType"] = value;
+                this.param.SetValue("AverageType", value);
             }
         }
 
@@ -549,7 +549,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.deviation = value;
-                this.param["StdDevBands"] = value;
+                this.param.SetValue("StdDevBands", value);
             }
         }
 
@@ -571,7 +571,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = 2;
                 }
                 this.period = value;
-                this.param["Period"] = value;
+                this.param.SetValue("Period", value);
             }
         }
 
@@ -586,7 +586,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.shortType = value;
-                this.param["ShortType"] = value;
+                this.param.SetValue("ShortType", value);
             }
         }
 
@@ -606,7 +606,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = 2;
                 }
                 this.shortPeriod = value;
-                this.param["ShortPeriod"] = value;
+                this.param.SetValue("ShortPeriod", value);
             }
         }
 
@@ -621,7 +621,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.longType = value;
-                this.param["LongType"] = value;
+                this.param.SetValue("LongType", value);
             }
         }
 
@@ -641,7 +641,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = 2;
                 }
                 this.longPeriod = value;
-                this.param["LongPeriod"] = value;
+                this.param.SetValue("LongPeriod", value);
             }
         }
 
@@ -655,14 +655,14 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.input = value;
-                this.param["Input"] = value;
+                this.param.SetValue("Input", value);
             }
         }
 
         #region Scale to Data member
 
         [Browsable(false)]
-        public Constants.DisplayType DisplayType { get { return Constants.DisplayType.New; } }
+        public Constants.DisplayType DisplayType { get { return Constants.DisplayType.OffChart; } }
 
         [Browsable(false)]
         public Dictionary<string, List<ResultData>> LastResultData
@@ -845,7 +845,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // Every entry that equals the minimum is returned, so ties give several items. The
                 // method returns null after reporting an error, and MaxValueData follows the same
                 // rules.
-                return this.resultData[key].Where(p => p.Value == this.resultData[key].Min(q => q.Value)).ToList();
+                return this.resultData[key].Where(p => p.Result == this.resultData[key].Min(q => q.Result)).ToList();
             }
             catch (Exception ex)
             {
@@ -858,7 +858,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                return this.resultData[key].Where(p => p.Value == this.resultData[key].Max(q => q.Value)).ToList();
+                return this.resultData[key].Where(p => p.Result == this.resultData[key].Max(q => q.Result)).ToList();
             }
             catch (Exception ex)
             {
@@ -923,17 +923,17 @@ namespace Pelralix.TradeTiger.Indicators
         /// </summary>
         private bool getDataIndex(ResultData resultData)
         {
-            return resultData.DataIndex == this.index - 1;
+            return resultData.Index == this.index - 1;
         }
 
         private bool getLongDataIndex(ResultData resultData)
         {
-            return resultData.DataIndex == this.index - 1;
+            return resultData.Index == this.index - 1;
         }
 
         private bool getShortDataIndex(ResultData resultData)
         {
-            return resultData.DataIndex == this.index - 1;
+            return resultData.Index == this.index - 1;
         }
 
         private void CalculateStudyDataAndIncrement(GraphDataItem graphDataItem)

@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.results[key].Count >= value)
                 {
-                    return (this.results[key]).ElementAt(this.results[key].Count - (value + 1)).Value;
+                    return (this.results[key]).ElementAt(this.results[key].Count - (value + 1)).Result;
                 }
                 else
                     return 0;
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (results[key].Count > 0)
                 {
-                    return (results[key])[results[key].Count - 1].Value;
+                    return (results[key])[results[key].Count - 1].Result;
                 }
                 else
                     return 0;
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Covers the middle line only. Min throws on an empty list, before any average
                 // value exists.
-                return (results[key].Min(t => t.Value));
+                return (results[key].Min(t => t.Result));
             }
         }
         [Browsable(false)]
@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger.Indicators
             get
             {
                 // Same as MinValue: middle line only, and it throws when the list is empty.
-                return results[key].Max(t => t.Value);
+                return results[key].Max(t => t.Result);
             }
         }
 
@@ -322,7 +322,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.UpperIndicator;
+                return Constants.DisplayType.OnChart;
             }
 
         }
@@ -432,7 +432,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Copies Close into CloseProperty before the bar goes to the moving average.
                 // ValidateParamter sets that average's input to "Close".
-                Data.CloseProperty = Data.Close;
+                Data.CPrice = Data.CPrice;
 
 
 
@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // than dataItems.
                 if (this.MvgAvg.ResultData[this.MvgAvg.StudyName].Count > 0)
                 {
-                    MvgAvgLast = MvgAvg.ResultData[MvgAvg.StudyName].Last().Value;
+                    MvgAvgLast = MvgAvg.ResultData[MvgAvg.StudyName].Last().Result;
 
                     lock (results[key])
                     {
@@ -588,13 +588,13 @@ namespace Pelralix.TradeTiger.Indicators
                             // Takes entries whose SequenceID runs from startIndex to endIndex + 1
                             // inclusive. The list is copied under its lock before filtering. All
                             // three lines are included.
-                            List<ResultData> resultCollection = ((kvp.Value.ToList()).Where(x => x.SequenceID >= startIndex && x.SequenceID <= (endIndex + 1))).ToList();
+                            List<ResultData> resultCollection = ((kvp.Value.ToList()).Where(x => x.Index >= startIndex && x.Index <= (endIndex + 1))).ToList();
                             if (resultCollection != null)
                             {
                                 if (resultCollection.Count() > 0)
                                 {
-                                    result.Add(resultCollection.Min(t => t.Value));
-                                    result.Add(resultCollection.Max(t => t.Value));
+                                    result.Add(resultCollection.Min(t => t.Result));
+                                    result.Add(resultCollection.Max(t => t.Result));
                                 }
                             }
                         }

@@ -300,7 +300,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.Chart; }
+            get { return Constants.DisplayType.OnChart; }
         }
 
         /// <summary>
@@ -327,7 +327,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // the index becomes -1, the call throws, and 0 is returned after logging.
                 if (this.resultData[key].Count >= value)
                 {
-                    return (float)this.resultData[key].ElementAt(this.resultData[key].Count - (value + 1)).Data;
+                    return (float)this.resultData[key].ElementAt(this.resultData[key].Count - (value + 1)).Result;
                 }
 
                 return 0;
@@ -383,7 +383,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // 0 doubles as the result for an empty series, so it cannot be told apart from
                     // a real zero.
-                    return (float)this.resultData[key][this.resultData[key].Count - 1].Data;
+                    return (float)this.resultData[key][this.resultData[key].Count - 1].Result;
                 }
 
                 return 0;
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Enumerable.Min throws on an empty float sequence, so this fails before any band
                 // value exists.
-                return this.resultData[this.key].Min(o => (float)o.Data);
+                return this.resultData[this.key].Min(o => (float)o.Result);
             }
         }
 
@@ -413,7 +413,7 @@ namespace Pelralix.TradeTiger.Indicators
             get
             {
                 // Like MinValue, this throws while the series under key is empty.
-                return this.resultData[this.key].Max(o => (float)o.Data);
+                return this.resultData[this.key].Max(o => (float)o.Result);
             }
         }
 
@@ -535,7 +535,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.MvgAvg.AddData(graph);
 
                 // Bring the point value in the temporary value list
-                this.temp.Add(graph.GetValue(this.input));
+                this.temp.Add(graph.GetValueByName(this.input));
 
                 // ...if we have more values than this.period...
                 if (this.temp.Count > this.period)
@@ -616,7 +616,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // This inserts at position period - 1 instead of replacing, so temp grows by one
                 // on every update. The range below still reads only its last period values.
-                this.temp.Insert((int)this.period - 1, graph.GetValue(this.input));
+                this.temp.Insert((int)this.period - 1, graph.GetValueByName(this.input));
 
                 if (this.MvgAvg.ResultData[this.MvgAvg.StudyKey].Count > 0)
                 {
@@ -641,8 +641,8 @@ namespace Pelralix.TradeTiger.Indicators
 
                     if (item != null)
                     {
-                        item.Timestamp = graph.Date.ToString() + " " + graph.Time;
-                        item.Data = bbUpper;
+                        item.Time = graph.Date.ToString() + " " + graph.Time;
+                        item.Result = bbUpper;
                     }
 
                     // The dictionary entry is keyed by index - 1, the newest bar written by
@@ -651,8 +651,8 @@ namespace Pelralix.TradeTiger.Indicators
                     item = this.dicResultData["Upper"][this.index - 1];
                     if (item != null)
                     {
-                        item.Timestamp = graph.Date.ToString() + " " + graph.Time;
-                        item.Data = bbUpper;
+                        item.Time = graph.Date.ToString() + " " + graph.Time;
+                        item.Result = bbUpper;
                     }
 
                     lock (this.resultData[this.key])
@@ -662,15 +662,15 @@ namespace Pelralix.TradeTiger.Indicators
 
                     if (item != null)
                     {
-                        item.Timestamp = graph.Date.ToString() + " " + graph.Time;
-                        item.Data = bbLower;
+                        item.Time = graph.Date.ToString() + " " + graph.Time;
+                        item.Result = bbLower;
                     }
 
                     item = this.dicResultData[this.key][this.index - 1];
                     if (item != null)
                     {
-                        item.Timestamp = graph.Date.ToString() + " " + graph.Time;
-                        item.Data = bbLower;
+                        item.Time = graph.Date.ToString() + " " + graph.Time;
+                        item.Result = bbLower;
                     }
 
                     lock (this.resultData["Lower"])
@@ -680,15 +680,15 @@ namespace Pelralix.TradeTiger.Indicators
 
                     if (item != null)
                     {
-                        item.Timestamp = graph.Date.ToString() + " " + graph.Time;
-                        item.Data = average;
+                        item.Time = graph.Date.ToString() + " " + graph.Time;
+                        item.Result = average;
                     }
 
                     item = this.dicResultData["Lower"][this.index - 1];
                     if (item != null)
                     {
-                        item.Timestamp = graph.Date.ToString() + " " + graph.Time;
-                        item.Data = average;
+                        item.Time = graph.Date.ToString() + " " + graph.Time;
+                        item.Result = average;
                     }
                 }
             }
@@ -893,14 +893,14 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // The range includes one index past endIndex. For example, startIndex
                             // 10 and endIndex 20 read ValueIndex 10 through 21.
-                            List<ResultData> dataIndex = item.Value.ToList().Where(o => o.ValueIndex >= startIndex && o.ValueIndex <= endIndex + 1).ToList();
+                            List<ResultData> dataIndex = item.Value.ToList().Where(o => o.Index >= startIndex && o.Index <= endIndex + 1).ToList();
 
                             if (dataIndex != null)
                             {
                                 if (dataIndex.Count() > 0)
                                 {
-                                    minMaxInternalData.Add(dataIndex.Min(o => (float)o.Data));
-                                    minMaxInternalData.Add(dataIndex.Max(o => (float)o.Data));
+                                    minMaxInternalData.Add(dataIndex.Min(o => (float)o.Result));
+                                    minMaxInternalData.Add(dataIndex.Max(o => (float)o.Result));
                                 }
                             }
                         }
@@ -955,33 +955,33 @@ namespace Pelralix.TradeTiger.Indicators
 
         private bool CheckValueIndex(ResultData x)
         {
-            return x.ValueIndex == this.index - 1;
+            return x.Index == this.index - 1;
         }
 
         private bool CheckValueIndex2(ResultData x)
         {
-            return x.ValueIndex == this.index - 1;
+            return x.Index == this.index - 1;
         }
 
         private bool CheckValueIndex3(ResultData x)
         {
-            return x.ValueIndex == this.index - 1;
+            return x.Index == this.index - 1;
         }
 
         private bool IsMatchMinValue(ResultData x)
         {
             // The minimum of the whole series is recomputed for each element, so the cost grows
             // with the square of the series length.
-            float val = (float)x.Data;
-            return val == this.resultData[this.key].Min(o => (float)o.Data);
+            float val = (float)x.Result;
+            return val == this.resultData[this.key].Min(o => (float)o.Result);
         }
 
         private bool IsMatchMaxValue(ResultData x)
         {
             // An exact float comparison works here because both sides come from the same stored
             // values.
-            float val = (float)x.Data;
-            return val == this.resultData[this.key].Max(o => (float)o.Data);
+            float val = (float)x.Result;
+            return val == this.resultData[this.key].Max(o => (float)o.Result);
         }
         #endregion
     }

@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // The value is mirrored into the parameter set because ValidateParamter reads it
                 // back from there; skipping this would let validation restore an older value.
-                this.Parameter.AddOrChangeValue(DisplayNames.CandleBody, value);
+                this.Parameter.SetValue(DisplayNames.CandleBody, value);
 
             }
 

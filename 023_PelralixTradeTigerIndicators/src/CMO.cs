@@ -80,21 +80,21 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // Min and Max throw on an empty list, for example before warm-up or after
             // ClearResultData.
-            get { return resultData[key].Min(af => af.Value); }
+            get { return resultData[key].Min(af => af.Result); }
         }
 
 
         [Browsable(false)]
         public float MaxValue
         {
-            get { return resultData[key].Max(af => af.Value); }
+            get { return resultData[key].Max(af => af.Result); }
         }
 
 
         public string Input
         {
             get { return input; }
-            set { this.input = value; this.param.SetParameter(Constants.ParameterValue, value); }
+            set { this.input = value; this.param.SetValue(Constants.ParameterValue, value); }
         }
 
 
@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = 2;
                 }
                 this.period = value;
-                this.param.SetParameter(Constants.ParameterPeriod, value);
+                this.param.SetValue(Constants.ParameterPeriod, value);
             }
         }
 
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = this.overBought;
                 }
                 overBought = value;
-                this.param.SetParameter(Constants.ParameterOverBought, value);
+                this.param.SetValue(Constants.ParameterOverBought, value);
             }
         }
 
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = this.overSold;
                 }
                 this.overSold = value;
-                this.param.SetParameter(Constants.ParameterOverSold, value);
+                this.param.SetValue(Constants.ParameterOverSold, value);
             }
         }
 
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.ischecked = value;
-                this.param.SetParameter(Constants.ParameterIsChecked, value);
+                this.param.SetValue(Constants.ParameterIsChecked, value);
             }
         }
 
@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.Graph; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         [Browsable(false)]
@@ -280,8 +280,8 @@ namespace Pelralix.TradeTiger.Indicators
                 // through SetParameter take effect. Convert throws on a non-numeric value, and the
                 // method then returns false. This also resets the windows, which must exist before
                 // the first CalculateValues call.
-                this.period = Convert.ToUInt32(this.param.GetParameter(Constants.ParameterPeriod).ToString());
-                this.input = (string)this.param.GetParameter(Constants.ParameterValue);
+                this.period = Convert.ToUInt32(this.param.GetValue(Constants.ParameterPeriod).ToString());
+                this.input = (string)this.param.GetValue(Constants.ParameterValue);
                 return true;
             }
             catch (Exception ex)
@@ -449,7 +449,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 if (res != null)
                                 {
                                     res.Key = dataItem[Constants.Time].ToString();
-                                    res.Value = calc;
+                                    res.Result = calc;
                                 }
 
 
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 if (res != null)
                                 {
                                     res.Key = dataItem[Constants.Time].ToString();
-                                    res.Value = calc;
+                                    res.Result = calc;
                                 }
                             }
                         }
@@ -518,7 +518,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.resultData[key].Count > 0)
                 {
-                    return this.resultData[key][this.resultData[key].Count - 1].Value;
+                    return this.resultData[key][this.resultData[key].Count - 1].Result;
                 }
                 return 0;
             }
@@ -599,7 +599,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // equals value, the index is -1, ElementAt throws, and the catch returns 0.
                 if (this.ResultData[key].Count >= value)
                 {
-                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Value;
+                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 }
                 return 0;
             }
@@ -647,8 +647,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (temp.Count() > 0)
                                 {
-                                    tempList.Add(temp.Min(af => af.Value));
-                                    tempList.Add(temp.Max(af => af.Value));
+                                    tempList.Add(temp.Min(af => af.Result));
+                                    tempList.Add(temp.Max(af => af.Result));
                                 }
                             }
                         }

@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         public CommodityChannelIndex()
         {
-            this.Study = Constants.StudyType.CCI;
+            this.Study = Constants.StudyType.CommodityChannelIndex;
             this.key = "CCI";
             this.displayname = "Commodity Channel Index";
             param = new Parameters();
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.resultData[key].Count > 0)
                 {
-                    return this.resultData[key][this.resultData[key].Count - 1].Value;
+                    return this.resultData[key][this.resultData[key].Count - 1].Result;
                 }
                 return 0;
             }
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Min and Max throw InvalidOperationException on an empty list, e.g. before the
                 // first full window.
-                return resultData[key].Min(d => d.Value);
+                return resultData[key].Min(d => d.Result);
             }
         }
 
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return resultData[key].Max(d => d.Value);
+                return resultData[key].Max(d => d.Result);
             }
         }
 
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = period;
                 }
                 period = value;
-                Parameter.PropertyChange("Period", value);
+                Parameter.SetValue("Period", value);
             }
         }
         [Category("Parameters"), Description("Value should be Min 2 to Max 1000"), DisplayName("Avg Period")]
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = avgPeriod;
                 }
                 avgPeriod = value;
-                Parameter.PropertyChange("AvgPeriod", value);
+                Parameter.SetValue("AvgPeriod", value);
             }
         }
 
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // Returns the value that many steps before the last one; value 0 gives the
                     // last entry. When Count equals value the position is -1 and ElementAt throws,
                     // which is logged and returns 0.
-                    return resultData[key].ElementAt((resultData[key].Count - (value + 1))).Value;
+                    return resultData[key].ElementAt((resultData[key].Count - (value + 1))).Result;
                 }
                 return 0;
             }
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.INFRAGRAPH;
+                return Constants.DisplayType.OffChart;
             }
         }
         /// <summary>
@@ -431,7 +431,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Typical price is the mean of high, low and close, e.g. H=12, L=9, C=11 gives
                 // 32/3 = 10.67.
-                typicalPrice = (item.High + item.Low + item.Close) / 3;
+                typicalPrice = (item.HPrice + item.LPrice + item.CPrice) / 3;
                 tempList.Add(typicalPrice);
                 // tempList is a sliding window of at most period typical prices; the oldest is
                 // dropped first so the window keeps the most recent period bars.
@@ -452,13 +452,13 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         // Each entry is stamped with the running index, which is what the
                         // last-tick update and range queries match on.
-                        resultData[key].Add(new ResultData(index, item.LocalTimeStamp.ToString() + " " + item.Time, cci, false, 0));
+                        resultData[key].Add(new ResultData(index, item.Time.ToString() + " " + item.Time, cci, false, 0));
                     }
                     lock (dicResultData[key])
                     {
                         // Dictionary.Add throws on a duplicate index; index must advance after
                         // every call so each bar gets a distinct key.
-                        dicResultData[key].Add(index, new ResultData(index, item.LocalTimeStamp.ToString() + " " + item.Time, cci, false, 0));
+                        dicResultData[key].Add(index, new ResultData(index, item.Time.ToString() + " " + item.Time, cci, false, 0));
                     }
                     // tempList2 is a second sliding window of the last avgPeriod CCI values, which
                     // feeds the average line and the zero-deviation fallback.
@@ -471,11 +471,11 @@ namespace Pelralix.TradeTiger.Indicators
                         avgcci = tempList2.Average();
                         lock (this.resultData["AvgCCI"])
                         {
-                            resultData["AvgCCI"].Add(new ResultData(index, item.LocalTimeStamp.ToString() + " " + item.Time, avgcci, false, 0));
+                            resultData["AvgCCI"].Add(new ResultData(index, item.Time.ToString() + " " + item.Time, avgcci, false, 0));
                         }
                         lock (dicResultData["AvgCCI"])
                         {
-                            dicResultData["AvgCCI"].Add(index, new ResultData(index, item.LocalTimeStamp.ToString() + " " + item.Time, avgcci, false, 0));
+                            dicResultData["AvgCCI"].Add(index, new ResultData(index, item.Time.ToString() + " " + item.Time, avgcci, false, 0));
                         }
                     }
                 }
@@ -495,7 +495,7 @@ namespace Pelralix.TradeTiger.Indicators
             float avgcci = 0;
             try
             {
-                typicalPrice = (item.High + item.Low + item.Close) / 3;
+                typicalPrice = (item.HPrice + item.LPrice + item.CPrice) / 3;
                 // Replaces the newest window value instead of appending, so the window still holds
                 // the same bars with the last one revised. This throws if no bar has been
                 // calculated yet.
@@ -513,20 +513,20 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         // index was advanced after the last bar was calculated, so the entry for
                         // that bar is at index - 1.
-                        resultdata = resultData[key].FirstOrDefault(x => x.Timestamp == index - 1);
+                        resultdata = resultData[key].FirstOrDefault(x => x.Time == index - 1);
                     }
                     if (resultdata != null)
                     {
-                        resultdata.LocalTimeStamp = item.LocalTimeStamp.ToString() + " " + item.Time;
-                        resultdata.Value = cci;
+                        resultdata.Time = item.Time.ToString() + " " + item.Time;
+                        resultdata.Result = cci;
                     }
                     // The indexer throws KeyNotFoundException if no entry exists at index - 1; the
                     // exception is caught below and the AvgCCI update is skipped.
                     resultdata = dicResultData[key][index - 1];
                     if (resultdata != null)
                     {
-                        resultdata.LocalTimeStamp = item.LocalTimeStamp.ToString() + " " + item.Time;
-                        resultdata.Value = cci;
+                        resultdata.Time = item.Time.ToString() + " " + item.Time;
+                        resultdata.Result = cci;
                     }
                     // Overwrites the CCI stored for the last bar so the average line and the
                     // zero-deviation fallback use the revised value.
@@ -536,18 +536,18 @@ namespace Pelralix.TradeTiger.Indicators
                         avgcci = tempList2.Average();
                         lock (resultData["AvgCCI"])
                         {
-                            resultdata = resultData["AvgCCI"].FirstOrDefault(x => x.Timestamp == index - 1);
+                            resultdata = resultData["AvgCCI"].FirstOrDefault(x => x.Time == index - 1);
                         }
                         if (resultdata != null)
                         {
-                            resultdata.LocalTimeStamp = item.LocalTimeStamp.ToString() + " " + item.Time;
-                            resultdata.Value = avgcci;
+                            resultdata.Time = item.Time.ToString() + " " + item.Time;
+                            resultdata.Result = avgcci;
                         }
                         resultdata = dicResultData["AvgCCI"][index - 1];
                         if (resultdata != null)
                         {
-                            resultdata.LocalTimeStamp = item.LocalTimeStamp.ToString() + " " + item.Time;
-                            resultdata.Value = avgcci;
+                            resultdata.Time = item.Time.ToString() + " " + item.Time;
+                            resultdata.Result = avgcci;
                         }
                     }
                 }
@@ -661,13 +661,13 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // The upper bound is endIndex + 1, so one extra entry past the range
                             // is included.
-                            List<ResultData> filter = item.Value.ToList().Where(x => x.Timestamp >= startIndex && x.Timestamp <= (endIndex + 1)).ToList();
+                            List<ResultData> filter = item.Value.ToList().Where(x => x.Time >= startIndex && x.Time <= (endIndex + 1)).ToList();
                             if (filter != null)
                             {
                                 if (filter.Count() > 0)
                                 {
-                                    values.Add(filter.Min(x => x.Value));
-                                    values.Add(filter.Max(x => x.Value));
+                                    values.Add(filter.Min(x => x.Result));
+                                    values.Add(filter.Max(x => x.Result));
                                 }
                             }
                         }

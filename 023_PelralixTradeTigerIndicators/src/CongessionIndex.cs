@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // for an empty list.
                 if (ResultDatas[key].Count > 0)
                 {
-                    return ResultDatas[key][ResultDatas[key].Count - 1].Value;
+                    return ResultDatas[key][ResultDatas[key].Count - 1].Result;
                 }
             }
             catch (Exception exp)
@@ -177,13 +177,13 @@ namespace Pelralix.TradeTiger.Indicators
         public float MinValue
         {
             // Min and Max throw on an empty result list, so read these only after results exist.
-            get { return ResultDatas[key].Min(a => a.Value); }
+            get { return ResultDatas[key].Min(a => a.Result); }
         }
 
         [Browsable(false)]
         public float MaxValue
         {
-            get { return ResultDatas[key].Max(a => a.Value); }
+            get { return ResultDatas[key].Max(a => a.Result); }
         }
 
         [Browsable(false)]
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.New_Indicator_Window;
+                return Constants.DisplayType.OffChart;
             }
         }
 
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (ResultDatas[key].Count >= value)
                 {
                     // A value of 0 returns the latest result and 1 the one before it.
-                    return ResultDatas[key].ElementAt((ResultDatas[key].Count - (value + 1))).Value;
+                    return ResultDatas[key].ElementAt((ResultDatas[key].Count - (value + 1))).Result;
                 }
             }
             catch (Exception exp)
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The cast throws if the stored value is not a boxed int; the error is logged and
                 // false is returned.
-                period = (int)Parameter.Value("IndexPeriod");
+                period = (int)Parameter.GetValue("IndexPeriod");
                 return true;
             }
             catch (Exception exp)
@@ -340,9 +340,9 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // Despite its name, this variable holds the lowest close in the window, and it
                     // is the divisor below.
-                    float maximumHighValue = tempList.Min(a => a.Close);
+                    float maximumHighValue = tempList.Min(a => a.CPrice);
                     // Despite its name, this variable holds the highest close in the window.
-                    float minimumLowValue = tempList.Max(a => a.Close);
+                    float minimumLowValue = tempList.Max(a => a.CPrice);
                     // A flat window keeps the value at 0, as does any window whose closes are not
                     // all positive, so the result never divides by zero.
                     if (minimumLowValue != maximumHighValue)
@@ -462,8 +462,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (tempList.Count() > 0)
                                 {
-                                    values.Add(tempList.Min(a => a.Value));
-                                    values.Add(tempList.Max(a => a.Value));
+                                    values.Add(tempList.Min(a => a.Result));
+                                    values.Add(tempList.Max(a => a.Result));
                                 }
                             }
                         }
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger.Indicators
         #region Constructor
         public DATR()
         {
-            Study = Constants.StudyType.DailyAverageRange;
+            Study = Constants.StudyType.DATR;
             displayname = "DATR";
             param = new Parameters();
             data = new List<GraphDataItem>();
@@ -763,12 +763,12 @@ namespace Pelralix.TradeTiger.Indicators
                 // Convert.ToInt32 and Convert.ToSingle accept any convertible stored type. A
                 // failure on any key logs the error and returns false, and the fields assigned
                 // before it keep their new values.
-                datrPeriod = Convert.ToInt32(Parameter.Value("DATR_TimePeriod"));
-                datrVal1 = Convert.ToInt32(Parameter.Value("Indicator_DATR_FirstValue"));
-                datrVal2 = Convert.ToInt32(Parameter.Value("Indicator_DATR_SecondValue"));
-                datrVal = Convert.ToSingle(Parameter.Value("Indicator_DATR_Value"));
-                xDatr = Convert.ToInt32(Parameter.Value("Indicator_DATR_XDatr"));
-                yDatr = Convert.ToInt32(Parameter.Value("Indicator_DATR_YDatr"));
+                datrPeriod = Convert.ToInt32(Parameter.GetValue("DATR_TimePeriod"));
+                datrVal1 = Convert.ToInt32(Parameter.GetValue("Indicator_DATR_FirstValue"));
+                datrVal2 = Convert.ToInt32(Parameter.GetValue("Indicator_DATR_SecondValue"));
+                datrVal = Convert.ToSingle(Parameter.GetValue("Indicator_DATR_Value"));
+                xDatr = Convert.ToInt32(Parameter.GetValue("Indicator_DATR_XDatr"));
+                yDatr = Convert.ToInt32(Parameter.GetValue("Indicator_DATR_YDatr"));
 
                 return true;
             }

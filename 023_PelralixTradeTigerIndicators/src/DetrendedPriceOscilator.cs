@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // A missing key throws KeyNotFoundException, which is reported and gives 0.
                 if (this.result[key].Count > 0)
                 {
-                    return this.result[key][this.result[key].Count - 1].Value;
+                    return this.result[key][this.result[key].Count - 1].Result;
                 }
                 else
                     return 0.0f;
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Min and Max throw on an empty list, so these are only meaningful after results
                 // exist.
-                return this.result[key].Min(data => data.Value);
+                return this.result[key].Min(data => data.Result);
             }
         }
 
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return this.result[key].Max(data => data.Value);
+                return this.result[key].Max(data => data.Result);
             }
         }
 
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.InSeparateWindow;
+                return Constants.DisplayType.OffChart;
             }
         }
 
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // throws, which the catch turns into 0.
                 if (this.result[key].Count >= value)
                 {
-                    return this.result[key].ElementAt((this.result[key].Count - (value + 1))).Value;
+                    return this.result[key].ElementAt((this.result[key].Count - (value + 1))).Result;
                 }
                 else
                     return 0.0f;
@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // "close" whatever AvgType holds.
                 this.MvgAvg = new AverageFactory(Constants.StudyType.MovingAverage);
                 MvgAvg.Parameter.SetValue(value: this.period, key: "Period");
-                MvgAvg.Parameter.SetValue(value: Constants.AverageType.SimpleMovingAverage, key: "AverageType");
+                MvgAvg.Parameter.SetValue(value: Constants.AverageType.Simple, key: "AverageType");
                 MvgAvg.Parameter.SetValue(value: "close", key: "Input");
                 MvgAvg.ValidateParamter();
 
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // work starts before that.
                 if (this.MvgAvg.LastResultData[this.MvgAvg.StudyKey].Count > 0)
                 {
-                    tempList.Add(this.MvgAvg.LastResultData[this.MvgAvg.StudyKey].Last().Value);
+                    tempList.Add(this.MvgAvg.LastResultData[this.MvgAvg.StudyKey].Last().Result);
                     // tempList acts as a sliding window of the last factor averages; once full,
                     // its first element is the average from factor - 1 bars back, and it is
                     // removed after use so the count stays at factor - 1 between bars.
@@ -532,8 +532,8 @@ namespace Pelralix.TradeTiger.Indicators
                             if (objvalue != null)
                                 if (objvalue.Count > 0)
                                 {
-                                    Values.Add(objvalue.Min(data => data.Value));
-                                    Values.Add(objvalue.Max(data => data.Value));
+                                    Values.Add(objvalue.Min(data => data.Result));
+                                    Values.Add(objvalue.Max(data => data.Result));
                                 }
                         }
                     }

@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return DisplayType.Graph;
+                return DisplayType.OnChart;
             }
         }
 
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // Covers only the StudyKey series, which is the center line. Min and Max throw
                 // InvalidOperationException while that list is empty, which is the case before
                 // Period bars have arrived.
-                return ResultData[StudyKey].Min(f => f.Value);
+                return ResultData[StudyKey].Min(f => f.Result);
             }
         }
         [Browsable(false)]
@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return ResultData[StudyKey].Max(f => f.Value);
+                return ResultData[StudyKey].Max(f => f.Result);
             }
         }
 
@@ -379,8 +379,8 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // lstHigh and lstLow form a sliding window of at most Period bars. Entries are
                 // appended here, and the oldest is dropped once the window grows past Period.
-                lstHigh.Add(Convert.ToDecimal(data.High));
-                lstLow.Add(Convert.ToDecimal(data.Low));
+                lstHigh.Add(Convert.ToDecimal(data.HPrice));
+                lstLow.Add(Convert.ToDecimal(data.LPrice));
                 // No result is produced until Period bars have been seen, so the first stored key
                 // equals Period. For example, with Period 3 the first output is at index 3.
                 if (lstHigh.Count >= period)
@@ -428,8 +428,8 @@ namespace Pelralix.TradeTiger.Indicators
                 // With no window yet there is nothing to replace, so the update is skipped.
                 if (lstHigh.Count > 0)
                 {
-                    lstHigh[lstHigh.Count - 1] = Convert.ToDecimal(data.High);
-                    lstLow[lstLow.Count - 1] = Convert.ToDecimal(data.Low);
+                    lstHigh[lstHigh.Count - 1] = Convert.ToDecimal(data.HPrice);
+                    lstLow[lstLow.Count - 1] = Convert.ToDecimal(data.LPrice);
                     // Because of the trimming in CalculateSingleData, the window holds exactly
                     // Period entries once it is full. Any other count means no result exists yet
                     // for this bar.
@@ -491,7 +491,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // real zero price. An unknown key throws and is logged, and 0 is also returned.
                 if ((ResultData[key]).Count > 0)
                 {
-                    return ResultData[key][(ResultData[key]).Count - 1].Value;
+                    return ResultData[key][(ResultData[key]).Count - 1].Result;
                 }
                 return 0.0f;
             }
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // more than value entries, the result is 0.
                 if ((ResultData[key]).Count > value)
                 {
-                    return (ResultData[key][ResultData[key].Count - (value + 1)].Value);
+                    return (ResultData[key][ResultData[key].Count - (value + 1)].Result);
                 }
                 return 0.0f;
             }

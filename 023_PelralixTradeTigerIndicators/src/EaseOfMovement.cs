@@ -35,7 +35,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         public EaseOfMovement()
         {
-            this.Study = Constants.StudyType.EASEOFMOVEMENT;
+            this.Study = Constants.StudyType.EaseOfMovement;
             this.key = "Ease Of Movement";
             this.displayname = "Ease Of Movement";
             this.param = new Parameters();
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 studyType = value;
-                this.Parameter.Set("AvgType", value);
+                this.Parameter.SetValue("AvgType", value);
             }
         }
         [System.ComponentModel.Browsable(false)]
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 avgperiod = value;
-                this.Parameter.Set("AvgPeriod", value);
+                this.Parameter.SetValue("AvgPeriod", value);
             }
         }
         /// <summary>
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.Indicators
         [System.ComponentModel.Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.OutSideChart; }
+            get { return Constants.DisplayType.OffChart; }
         }
         /// <summary>
         /// True, if processed and can be draw
@@ -392,16 +392,16 @@ namespace Pelralix.TradeTiger.Indicators
                 // Both parameters must have been set beforehand; a missing or non-numeric value
                 // throws, is logged, and the method returns false. The moving average is recreated
                 // on every call, so any smoothing state built up before is lost.
-                this.studyType = (Constants.AverageType)this.Parameter.Get("AvgType");
-                this.avgperiod = Convert.ToUInt32(this.Parameter.Get("AvgPeriod").ToString());
+                this.studyType = (Constants.AverageType)this.Parameter.GetValue("AvgType");
+                this.avgperiod = Convert.ToUInt32(this.Parameter.GetValue("AvgPeriod").ToString());
                 // The smoothing study reads the raw EOM values that InternalAddData writes into
                 // each bar's Value. This field must be set before any AddData or Calculate call,
                 // or every bar fails with a logged exception.
-                this.MvgAvg = InstanceCreator.IStudy(Constants.StudyType.MOVINGAVERAGE);
+                this.MvgAvg = InstanceCreator.IStudy(Constants.StudyType.MovingAverage);
 
-                bool pass = this.MvgAvg.Parameter.Set("AvgPeriod", Convert.ToInt32(this.avgperiod));
-                pass = this.MvgAvg.Parameter.Set("AvgType", this.studyType);
-                pass = this.MvgAvg.Parameter.Set("Input", Constants.Input.Close.ToString());
+                bool pass = this.MvgAvg.Parameter.SetValue("AvgPeriod", Convert.ToInt32(this.avgperiod));
+                pass = this.MvgAvg.Parameter.SetValue("AvgType", this.studyType);
+                pass = this.MvgAvg.Parameter.SetValue("Input", Constants.Input.Close.ToString());
  
                 bool readyToCalculate = this.MvgAvg.ValidateParamter();
                 // Returns true whatever the moving average's own validation reports.
@@ -462,15 +462,15 @@ namespace Pelralix.TradeTiger.Indicators
                 // "EOMMidPoint" always hold one entry fewer than "EOMHigh".
                 if (this.gRD["EOMHigh"].Count == 0)
                 {
-                    atrbrackt = (data.High + data.Low) / 2;
+                    atrbrackt = (data.HPrice + data.LPrice) / 2;
 
                     lock (this.gRD["EOMHigh"])
                     {
-                        this.gRD["EOMHigh"].Add(Utils.StrToDataItem(index, data.CloseDateTime, atrbrackt)); //Since there is no previous value to find out
+                        this.gRD["EOMHigh"].Add(Utils.StrToDataItem(index, data.Date, atrbrackt)); //Since there is no previous value to find out
                     }
                     lock (this.dicresultData["EOMHigh"])
                     {
-                        this.dicresultData["EOMHigh"][index] = Utils.StrToDataItem(index, data.CloseDateTime, atrbrackt); //Since there is no previous value to find out
+                        this.dicresultData["EOMHigh"][index] = Utils.StrToDataItem(index, data.Date, atrbrackt); //Since there is no previous value to find out
                     }
                 }
                 else
@@ -481,24 +481,24 @@ namespace Pelralix.TradeTiger.Indicators
                     move = Convert.ToSingle(this.ResultData["EOMHigh"].Last());
                     lock (this.gRD["EOMLow"])
                     {
-                        this.gRD["EOMLow"].Add(Utils.StrToDataItem(index, data.CloseDateTime, move));
+                        this.gRD["EOMLow"].Add(Utils.StrToDataItem(index, data.Date, move));
                     }
                     lock (this.dicresultData["EOMLow"])
                     {
-                        this.dicresultData["EOMLow"][index] = Utils.StrToDataItem(index, data.CloseDateTime, move);
+                        this.dicresultData["EOMLow"][index] = Utils.StrToDataItem(index, data.Date, move);
                     }
-                    atrbrackt = (data.High + data.Low) / 2;
+                    atrbrackt = (data.HPrice + data.LPrice) / 2;
                     lock (this.gRD["EOMHigh"])
                     {
-                        this.gRD["EOMHigh"].Add(Utils.StrToDataItem(index, data.CloseDateTime, atrbrackt));
+                        this.gRD["EOMHigh"].Add(Utils.StrToDataItem(index, data.Date, atrbrackt));
                     }
                     lock (this.dicresultData["EOMHigh"])
                     {
-                        this.dicresultData["EOMHigh"][index] = Utils.StrToDataItem(index, data.CloseDateTime, atrbrackt);
+                        this.dicresultData["EOMHigh"][index] = Utils.StrToDataItem(index, data.Date, atrbrackt);
                     }
 
                     //calculate Ease of Move
-                    if (data.Volume == 0 || (data.High - data.Low) == 0)
+                    if (data.Quantity == 0 || (data.HPrice - data.LPrice) == 0)
                     {
                         EOM = lastEOM;
                     }
@@ -507,16 +507,16 @@ namespace Pelralix.TradeTiger.Indicators
                         // Example: midpoint 105 after 100 gives a move of 5. With volume 20000 and
                         // range 10, the box ratio is 20000 / 100 / 10 = 20, so EOM = 5 / 20 =
                         // 0.25.
-                        EOM = (atrbrackt - move) / (data.Volume / 100.0F / (data.High - data.Low));
+                        EOM = (atrbrackt - move) / (data.Quantity / 100.0F / (data.HPrice - data.LPrice));
                     }
 
                     lock (this.gRD["EOMMidPoint"])
                     {
-                        this.gRD["EOMMidPoint"].Add(Utils.StrToDataItem(index, data.CloseDateTime, EOM));
+                        this.gRD["EOMMidPoint"].Add(Utils.StrToDataItem(index, data.Date, EOM));
                     }
                     lock (this.dicresultData["EOMMidPoint"])
                     {
-                        this.dicresultData["EOMMidPoint"][index] = Utils.StrToDataItem(index, data.CloseDateTime, EOM);
+                        this.dicresultData["EOMMidPoint"][index] = Utils.StrToDataItem(index, data.Date, EOM);
                     }
 
 
@@ -533,11 +533,11 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         lock (this.gRD[key])
                         {
-                            this.gRD[key].Add(Utils.StrToDataItem(index, data.CloseDateTime, this.MvgAvg.LastValue(this.MvgAvg.StudyKey)));
+                            this.gRD[key].Add(Utils.StrToDataItem(index, data.Date, this.MvgAvg.LastValue(this.MvgAvg.StudyKey)));
                         }
                         lock (this.dicresultData[key])
                         {
-                            this.dicresultData[key][index] = Utils.StrToDataItem(index, data.CloseDateTime, this.MvgAvg.LastValue(this.MvgAvg.StudyKey));
+                            this.dicresultData[key][index] = Utils.StrToDataItem(index, data.Date, this.MvgAvg.LastValue(this.MvgAvg.StudyKey));
                         }
                     }
                 }
@@ -557,7 +557,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.gRD["EOMHigh"].Count == 0)
                 {
-                    atrbrackt = (data.High + data.Low) / 2;
+                    atrbrackt = (data.HPrice + data.LPrice) / 2;
 
                     ResultData highItem;
                     lock (this.gRD["EOMHigh"])
@@ -568,16 +568,16 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (highItem != null)
                     {
-                        highItem.CloseDateTime = data.CloseDateTime;
-                        highItem.Value = atrbrackt;
+                        highItem.Time = data.Date;
+                        highItem.Result = atrbrackt;
                     }
                     // The dictionary lookup throws KeyNotFoundException when no bar has been added
                     // at index - 1; that exception is caught and logged below.
                     highItem = this.dicresultData["EOMHigh"][index - 1];
                     if (highItem != null)
                     {
-                        highItem.CloseDateTime = data.CloseDateTime;
-                        highItem.Value = atrbrackt;
+                        highItem.Time = data.Date;
+                        highItem.Result = atrbrackt;
                     }
                 }
                 else
@@ -593,17 +593,17 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (lowItem != null)
                     {
-                        lowItem.CloseDateTime = data.CloseDateTime;
-                        lowItem.Value = move;
+                        lowItem.Time = data.Date;
+                        lowItem.Result = move;
                     }
                     lowItem = this.dicresultData["EOMLow"][index - 1];
                     if (lowItem != null)
                     {
-                        lowItem.CloseDateTime = data.CloseDateTime;
-                        lowItem.Value = move;
+                        lowItem.Time = data.Date;
+                        lowItem.Result = move;
                     }
 
-                    atrbrackt = (data.High + data.Low) / 2;
+                    atrbrackt = (data.HPrice + data.LPrice) / 2;
 
                     ResultData highItem;
                     lock (this.gRD["EOMHigh"])
@@ -612,24 +612,24 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (highItem != null)
                     {
-                        highItem.CloseDateTime = data.CloseDateTime;
-                        highItem.Value = atrbrackt;
+                        highItem.Time = data.Date;
+                        highItem.Result = atrbrackt;
                     }
                     highItem = this.dicresultData["EOMHigh"][index - 1];
                     if (highItem != null)
                     {
-                        highItem.CloseDateTime = data.CloseDateTime;
-                        highItem.Value = atrbrackt;
+                        highItem.Time = data.Date;
+                        highItem.Result = atrbrackt;
                     }
 
                     //calculate Ease of Move
-                    if (data.Volume == 0 || (data.High - data.Low) == 0)
+                    if (data.Quantity == 0 || (data.HPrice - data.LPrice) == 0)
                     {
                         EOM = lastEOM;
                     }
                     else
                     {
-                        EOM = (atrbrackt - move) / (data.Volume / 100.0F / (data.High - data.Low));
+                        EOM = (atrbrackt - move) / (data.Quantity / 100.0F / (data.HPrice - data.LPrice));
                     }
 
                     ResultData midPointItem;
@@ -639,14 +639,14 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (midPointItem != null)
                     {
-                        midPointItem.CloseDateTime = data.CloseDateTime;
-                        midPointItem.Value = EOM;
+                        midPointItem.Time = data.Date;
+                        midPointItem.Result = EOM;
                     }
                     midPointItem = this.dicresultData["EOMMidPoint"][index - 1];
                     if (midPointItem != null)
                     {
-                        midPointItem.CloseDateTime = data.CloseDateTime;
-                        midPointItem.Value = EOM;
+                        midPointItem.Time = data.Date;
+                        midPointItem.Result = EOM;
                     }
 
                     //Calculate 
@@ -662,14 +662,14 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (eomItem != null)
                         {
-                            eomItem.CloseDateTime = data.CloseDateTime;
-                            eomItem.Value = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
+                            eomItem.Time = data.Date;
+                            eomItem.Result = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
                         }
                         eomItem = this.dicresultData[key][index - 1];
                         if (eomItem != null)
                         {
-                            eomItem.CloseDateTime = data.CloseDateTime;
-                            eomItem.Value = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
+                            eomItem.Time = data.Date;
+                            eomItem.Result = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
                         }
                     }
                 }

@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger.Indicators
         #region constructor
         public ElderRayBearPower()
         {
-            Study = StudyType.ElderRayBearPower;
+            Study = StudyType.ElderRayBear;
             StudyKey = ERBearLine;
             Parameter = new Parameters();
             A = new List<GraphDataItem>();
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.Indicators
         public StudyType Study { get; set; }
 
         [Browsable(false)]
-        public DisplayType DisplayType { get { return DisplayType.Graph; } }
+        public DisplayType DisplayType { get { return DisplayType.OffChart; } }
 
         [Category("Parameters")]
         public string Input
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)] 
         public float MinValue
         {
-            get { return ResultData[StudyKey].Min(r => r.Value); }
+            get { return ResultData[StudyKey].Min(r => r.Result); }
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public float MaxValue
         {
-            get { return ResultData[StudyKey].Max(r => r.Value); }
+            get { return ResultData[StudyKey].Max(r => r.Result); }
         }
 
         /// <summary>
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 bool periodSet = this.ERAvg.Parameter.SetValue("Period", Convert.ChangeType(this.Period, typeof(int)));
 
-                bool averageTypeSet = this.ERAvg.Parameter.SetValue("AverageType", Convert.ChangeType(AverageType.EMA, typeof(AverageType)));
+                bool averageTypeSet = this.ERAvg.Parameter.SetValue("AverageType", Convert.ChangeType(AverageType.Exponential, typeof(AverageType)));
 
                 bool validated = this.ERAvg.ValidateParamter();
 
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // The subtraction is done in decimal and only then narrowed to float for
                     // storage.
-                    erBearVal = (decimal)data.Low - ((decimal)ERAvg.LastValue(ERAvg.StudyKey));
+                    erBearVal = (decimal)data.LPrice - ((decimal)ERAvg.LastValue(ERAvg.StudyKey));
                     lock (es[ERBearLine])
                     {
                         // Two separate ResultData objects are stored, one in the list and one in
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger.Indicators
                 ERAvg.UpdateData(data);
                 if (ERAvg.ResultData[ERAvg.StudyKey].Count > 0)
                 {
-                    erBearVal = (decimal)data.Low - ((decimal)ERAvg.LastValue(ERAvg.StudyKey));
+                    erBearVal = (decimal)data.LPrice - ((decimal)ERAvg.LastValue(ERAvg.StudyKey));
                     ResultData ll;
                     lock (es[ERBearLine])
                     {
@@ -390,14 +390,14 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (ll != null)
                     {
-                        ll.TimeStamp = data.Date.ToString() + " " + data.Time;
-                        ll.Value = (float)erBearVal;
+                        ll.Time = data.Date.ToString() + " " + data.Time;
+                        ll.Result = (float)erBearVal;
                     }
                     if (dicResultData[ERBearLine].ContainsKey(index - 1))
                     {
                         ll = dicResultData[this.StudyKey][index - 1];
-                        ll.TimeStamp = data.Date.ToString() + " " + data.Time;
-                        ll.Value = (float)erBearVal;
+                        ll.Time = data.Date.ToString() + " " + data.Time;
+                        ll.Result = (float)erBearVal;
                     }
                 }
             }
@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.ResultData[key].Count > 0)
                 {
-                    return this.ResultData[key][this.ResultData[key].Count - 1].Value;
+                    return this.ResultData[key][this.ResultData[key].Count - 1].Result;
                 }
                 else
                     return 0;
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.ResultData[key].Count >= value)
                 {
-                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Value;
+                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 }
                 else
                     return 0;

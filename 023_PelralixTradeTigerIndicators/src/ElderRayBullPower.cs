@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.Indicators
         #region Constructor
         public ElderRayBullPower()
         {
-            Study = Constants.StudyType.ELDERRAY;
+            Study = Constants.StudyType.ElderRayBull;
             // ProcessKey equals ERBullLine, which is why UpdateSingleData can index _dicResultData
             // with either key.
             ProcessKey = ERBullLine;
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 period = value;
-                this.Parameter["Period"] = value;
+                this.Parameter.SetValue("Period", value);
             }
         }
 
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.NEW_PANEL;
+                return Constants.DisplayType.OffChart;
             }
         }
 
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Enumerable.Min throws on an empty sequence, so this must only be read after at
                 // least one result exists.
-                return (from ResultData bVal in ResultData[ProcessKey] select bVal.Value).Min();
+                return (from ResultData bVal in ResultData[ProcessKey] select bVal.Result).Min();
             }
         }
 
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return (from ResultData bVal in ResultData[ProcessKey] select bVal.Value).Max();
+                return (from ResultData bVal in ResultData[ProcessKey] select bVal.Result).Max();
             }
         }
 
@@ -260,14 +260,14 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Throws if "Period" was never set or is not an int; the catch then reports the
                 // study as invalid.
-                Period = (int)this.Parameter["Period"];
-                ERAvg = StudyHelper.GetStudy(Constants.StudyType.EMA);
+                Period = (int)this.Parameter.GetValue("Period");
+                ERAvg = StudyHelper.GetStudy(Constants.StudyType.MovingAverage);
 
                 // The EMA is configured from this study's own Input and Period and always uses the
                 // exponential average type.
-                bool isValid = ERAvg.Parameter.AddParameter("Input", new ParameterValue(typeof(string), this.Parameter["Input"]));
-                isValid &= ERAvg.Parameter.AddParameter("Period", new ParameterValue(typeof(int), this.Period));
-                isValid &= ERAvg.Parameter.AddParameter("AvgType", new ParameterValue(typeof(Constants.AverageType), Constants.AverageType.EXPONENTIAL));
+                bool isValid = ERAvg.Parameter.Add("Input", new Param(typeof(string), this.Parameter["Input"]));
+                isValid &= ERAvg.Parameter.Add("Period", new Param(typeof(int), this.Period));
+                isValid &= ERAvg.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), Constants.AverageType.Exponential));
 
                 isValid &= ERAvg.ValidateParamter();
 
@@ -431,17 +431,17 @@ namespace Pelralix.TradeTiger.Indicators
                 // no bull power entry.
                 if (ERAvg.ResultData[ERAvg.ProcessKey].Count > 0)
                 {
-                    erBullVal = (decimal)data.High - (decimal)ERAvg.LastValue(ERAvg.ProcessKey);
+                    erBullVal = (decimal)data.HPrice - (decimal)ERAvg.LastValue(ERAvg.ProcessKey);
 
                     lock (resultData[ERBullLine])
                     {
-                        resultData[ERBullLine].Add(new ResultData(index, data.Index.ToString() + StudyConstants.AT + data.DateTime, (float)erBullVal, false, 0));
+                        resultData[ERBullLine].Add(new ResultData(index, data.Index.ToString() + StudyConstants.AT + data.Date, (float)erBullVal, false, 0));
                     }
                     lock (_dicResultData[ERBullLine])
                     {
                         // Dictionary.Add throws on a duplicate index; the list entry above is
                         // already added by then, so the two stores can differ in length.
-                        _dicResultData[ERBullLine].Add(index, new ResultData(index, data.Index.ToString() + StudyConstants.AT + data.DateTime, (float)erBullVal, false, 0));
+                        _dicResultData[ERBullLine].Add(index, new ResultData(index, data.Index.ToString() + StudyConstants.AT + data.Date, (float)erBullVal, false, 0));
                     }
 
                 }
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger.Indicators
                 ERAvg.UpdateData(data);
                 if (ERAvg.ResultData[ERAvg.ProcessKey].Count > 0)
                 {
-                    erBullVal = (decimal)data.High - (decimal)ERAvg.LastValue(ERAvg.ProcessKey);
+                    erBullVal = (decimal)data.HPrice - (decimal)ERAvg.LastValue(ERAvg.ProcessKey);
 
                     ResultData temp;
                     lock (resultData[ERBullLine])
@@ -470,16 +470,16 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (temp != null)
                     {
-                        temp.DateTime = data.Index.ToString() + StudyConstants.AT + data.DateTime;
-                        temp.Value = (float)erBullVal;
+                        temp.Time = data.Index.ToString() + StudyConstants.AT + data.Date;
+                        temp.Result = (float)erBullVal;
                     }
                     if (_dicResultData[ERBullLine].ContainsKey(index - 1))
                     {
                         // A separate ResultData object from the list entry, so both must be
                         // updated to keep plotting and lookup consistent.
                         temp = _dicResultData[ProcessKey][index - 1];
-                        temp.DateTime = data.Index.ToString() + StudyConstants.AT + data.DateTime;
-                        temp.Value = (float)erBullVal;
+                        temp.Time = data.Index.ToString() + StudyConstants.AT + data.Date;
+                        temp.Result = (float)erBullVal;
                     }
 
                 }
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (resultData[key].Count > 0)
                 {
-                    return resultData[key][resultData[key].Count - 1].Value;
+                    return resultData[key][resultData[key].Count - 1].Result;
                 }
                 else
                 {
@@ -525,7 +525,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (resultData[key].Count >= value)
                 {
-                    return resultData[key][resultData[key].Count - (value + 1)].Value;
+                    return resultData[key][resultData[key].Count - (value + 1)].Result;
                 }
                 else
                 {
@@ -620,8 +620,8 @@ namespace Pelralix.TradeTiger.Indicators
                                 {
                                     if (data.Count() > 0)
                                     {
-                                        temp.Add(data.Min(x => x.Value));
-                                        temp.Add(data.Max(x => x.Value));
+                                        temp.Add(data.Min(x => x.Result));
+                                        temp.Add(data.Max(x => x.Result));
                                     }
                                 }
                             }

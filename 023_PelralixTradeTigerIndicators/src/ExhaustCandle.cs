@@ -86,7 +86,7 @@ public  class ExhaustCandle:IStudy
                     value = 15;
                 }
                 this.upBandPercentage = value;
-                this.Parameter.SetParamValue("UpBandPercentage", (object)value);
+                this.Parameter.SetValue("UpBandPercentage", (object)value);
             }
         }
 
@@ -100,7 +100,7 @@ public  class ExhaustCandle:IStudy
                     value = 15;
                 }
                 this.lowerBandPercentage = value;
-                this.Parameter.SetParamValue("LowerBandPercentage", (object)value);
+                this.Parameter.SetValue("LowerBandPercentage", (object)value);
             }
         }
 
@@ -110,7 +110,7 @@ public  class ExhaustCandle:IStudy
             set
             {
                 this._IsBolingerBandVisible = value;
-                this.Parameter.SetParamValue("IsBolingerBandVisible", (object)value);
+                this.Parameter.SetValue("IsBolingerBandVisible", (object)value);
             }
         }
 
@@ -237,7 +237,7 @@ public  Parameters Parameter
 	{
 
         this.studyType = value  ;
-        this.Parameter.SetParamValue("AvgType", (object)value);
+        this.Parameter.SetValue("AvgType", (object)value);
 	}
 
 	}
@@ -260,7 +260,7 @@ public  Parameters Parameter
         }
 
 	this.period = value  ;
-	this.Parameter.SetParamValue("AvgPeriod", (object)value);
+	this.Parameter.SetValue("AvgPeriod", (object)value);
 
 	}
 	}
@@ -283,7 +283,7 @@ public  Parameters Parameter
             }
 
 		this.deviation = value ;
-		this.Parameter.SetParamValue("Deviation", (object)value);
+		this.Parameter.SetValue("Deviation", (object)value);
 		}
 	}
 
@@ -300,7 +300,7 @@ public  Parameters Parameter
 	set
 	{
 	this.input = value  ;
-	this.Parameter.SetParamValue("Input", value);
+	this.Parameter.SetValue("Input", value);
 	}
 
 
@@ -317,7 +317,7 @@ public  Parameters Parameter
         {
         get
         {
-        return Constants.DisplayType.overlay;
+        return Constants.DisplayType.OnChart;
         }
 
         }
@@ -338,7 +338,7 @@ public  Parameters Parameter
 
         if(this.resultData[key].Count >= value)
         {
-        return this.resultData[key].ElementAt<ResultData>(this.resultData[key].Count-(value+1)).Value;
+        return this.resultData[key].ElementAt<ResultData>(this.resultData[key].Count-(value+1)).Result;
         }
         return 0;
 
@@ -383,7 +383,7 @@ public  Parameters Parameter
 	{
 	if(this.resultData[key].Count > 0)
 	{
-	return this.resultData[key][this.resultData[key].Count -1].Value;
+	return this.resultData[key][this.resultData[key].Count -1].Result;
 	}
 	return 0;
 
@@ -401,7 +401,7 @@ public  Parameters Parameter
 	{
 	get
 	{
-	return this.resultData[this.key].Min(rData => rData.Value);
+	return this.resultData[this.key].Min(rData => rData.Result);
 
 	}
 	}
@@ -411,7 +411,7 @@ public  Parameters Parameter
 	{
 	get
 	{
-	return this.resultData[this.key].Max(rData => rData.Value);
+	return this.resultData[this.key].Max(rData => rData.Result);
 
 	}
 	}
@@ -454,20 +454,20 @@ try
 {
 this.temp = new List<float>((int)this.period);
 this.tempAverage = new List<float>((int)this.period);
-this.input = (string)Parameter.GetParamValue("Input");
-this.period = Convert.ToUInt32(Parameter.GetParamValue("AvgPeriod").ToString());
-this.studyType = (Constants.AverageType )Parameter.GetParamValue("AvgType");
-this.deviation = Convert.ToSingle(Parameter.GetParamValue("Deviation").ToString());
+this.input = (string)Parameter.GetValue("Input");
+this.period = Convert.ToUInt32(Parameter.GetValue("AvgPeriod").ToString());
+this.studyType = (Constants.AverageType )Parameter.GetValue("AvgType");
+this.deviation = Convert.ToSingle(Parameter.GetValue("Deviation").ToString());
 // The up band percentage is read only when it is set. LowerBandPercentage is not reloaded here.
-if (!string.IsNullOrEmpty(Parameter.GetParamValue("UpBandPercentage").ToString()))
+if (!string.IsNullOrEmpty(Parameter.GetValue("UpBandPercentage").ToString()))
 {
 this.upBandPercentage =
-Convert.ToSingle(Parameter.GetParamValue("UpBandPercentage").ToString());
+Convert.ToSingle(Parameter.GetValue("UpBandPercentage").ToString());
 }
 this.MvgAvg=ObjectFactory.Instance().CreateIndicatorObject(Constants.StudyType.MovingAverage);
-this.MvgAvg.Parameter.SetParamValue("AvgPeriod",(object)this.period);
-this.MvgAvg.Parameter.SetParamValue("AvgType",(object)this.studyType);
-this.MvgAvg.Parameter.SetParamValue("Input",(object)this.input);
+this.MvgAvg.Parameter.SetValue("AvgPeriod",(object)this.period);
+this.MvgAvg.Parameter.SetValue("AvgType",(object)this.studyType);
+this.MvgAvg.Parameter.SetValue("Input",(object)this.input);
 this.MvgAvg.ValidateParamter();
 
 }
@@ -520,7 +520,7 @@ public void Calculate()
             try
             {
                 this.MvgAvg.AddData(gItem);
-                this.temp.Add(gItem.GetNamedVariableValue(this.input));
+                this.temp.Add(gItem.GetValueByName(this.input));
                 // Keeps the price window at no more than period values. The standard deviation
                 // below then covers the same span as the moving average.
                 if (this.temp.Count > this.period)
@@ -553,13 +553,13 @@ public void Calculate()
                     float highestValue = 0.0f;
                     lock (this.resultData["UpperBand"])
                     {
-                        highestValue = this.resultData["UpperBand"].Last().Value;
+                        highestValue = this.resultData["UpperBand"].Last().Result;
                     }
 
                     // The percentage here is measured from the upper band value itself. For
                     // example, band 100 and close 116 give (116-100)/100*100 = 16, which is above
                     // 15, so the arrow is 1. Only the upper side is checked for a new bar.
-                    if ((gItem.Close - highestValue) / highestValue * 100 > this.UpBandPercentage)
+                    if ((gItem.CPrice - highestValue) / highestValue * 100 > this.UpBandPercentage)
                     {
                         // Every new bar gets exactly one Arrow point, 1 or 0, so Arrow stays in
                         // step with the band series.
@@ -597,7 +597,7 @@ public void Calculate()
                 this.MvgAvg.UpdateData(gItem);
                 // Replaces the last price slot. This assumes the window already holds period
                 // values from earlier AppendCalculate calls.
-                this.temp[(int)this.period-1] = gItem.GetNamedVariableValue(this.input);
+                this.temp[(int)this.period-1] = gItem.GetValueByName(this.input);
                 if (this.MvgAvg.ResultData[this.MvgAvg.StudyKey].Count > 0)
                 {
                     float average = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
@@ -618,16 +618,16 @@ public void Calculate()
                     }
                     if (exVal != null)
                     {
-                        exVal.tickTime = gItem.Date.ToString() + "++++>" + gItem.Time;
-                        exVal.Value = upperBandValue;
+                        exVal.Time = gItem.Date.ToString() + "++++>" + gItem.Time;
+                        exVal.Result = upperBandValue;
                     }
 
                     // The dictionary lookup uses the same index - 1 key as the list search above.
                     exVal = this.dicResultData["UpperBand"][this.index - 1];
                     if (exVal != null)
                     {
-                        exVal.tickTime = gItem.Date.ToString() + "++++>" + gItem.Time;
-                        exVal.Value = upperBandValue;
+                        exVal.Time = gItem.Date.ToString() + "++++>" + gItem.Time;
+                        exVal.Result = upperBandValue;
                     }
 
                     // lowerband
@@ -637,15 +637,15 @@ public void Calculate()
                     }
                     if (exVal != null)
                     {
-                        exVal.tickTime = gItem.Date.ToString() + "++++>" + gItem.Time;
-                        exVal.Value = lowerBandValue;
+                        exVal.Time = gItem.Date.ToString() + "++++>" + gItem.Time;
+                        exVal.Result = lowerBandValue;
                     }
 
                     exVal = this.dicResultData[key][this.index - 1];
                     if (exVal != null)
                     {
-                        exVal.tickTime = gItem.Date.ToString() + "++++>" + gItem.Time;
-                        exVal.Value = lowerBandValue;
+                        exVal.Time = gItem.Date.ToString() + "++++>" + gItem.Time;
+                        exVal.Result = lowerBandValue;
                     }
 
                     // Middle Band
@@ -655,15 +655,15 @@ public void Calculate()
                     }
                     if (exVal != null)
                     {
-                        exVal.tickTime = gItem.Date.ToString() + "++++>" + gItem.Time;
-                        exVal.Value = average;
+                        exVal.Time = gItem.Date.ToString() + "++++>" + gItem.Time;
+                        exVal.Result = average;
                     }
 
                     exVal = this.dicResultData["Middle"][this.index - 1];
                     if (exVal != null)
                     {
-                        exVal.tickTime = gItem.Date.ToString() + "++++>" + gItem.Time;
-                        exVal.Value = average;
+                        exVal.Time = gItem.Date.ToString() + "++++>" + gItem.Time;
+                        exVal.Result = average;
                     }
 
                     // arrow Value
@@ -672,8 +672,8 @@ public void Calculate()
                     float aboveBand = 0.0f;
                     float belowBand = 0.0f;
                     // Calculate above and below BandPercentage
-                    aboveBand = (gItem.Close - upperBandValue) / gItem.Close * 100;
-                    belowBand = (gItem.Close - lowerBandValue) / gItem.Close * 100;
+                    aboveBand = (gItem.CPrice - upperBandValue) / gItem.CPrice * 100;
+                    belowBand = (gItem.CPrice - lowerBandValue) / gItem.CPrice * 100;
                     if ((aboveBand > this.UpBandPercentage) || (belowBand < this.LowerBandPercentage * -1))
                     {
                         lock (this.resultData["Arrow"])
@@ -886,8 +886,8 @@ DataSet.ErrorLog(GeneralEvents.Reference, this, "ExhaustCandle.ClearResultData()
                         {
                             if (rData.Count() > 0)
                             {
-                                minMaxBands.Add(rData.Min(obj => obj.Value));
-                                minMaxBands.Add(rData.Max(obj => obj.Value));
+                                minMaxBands.Add(rData.Min(obj => obj.Result));
+                                minMaxBands.Add(rData.Max(obj => obj.Result));
                             }
                         }
                     }
@@ -964,14 +964,14 @@ catch(System.Exception exp)
 
         private bool CheckMinDateTime(ResultData rData)
         {
-           float min =  this.resultData[this.key].Min(obj => obj.Value);
-           return rData.Value == min;
+           float min =  this.resultData[this.key].Min(obj => obj.Result);
+           return rData.Result == min;
         }
 
         private bool CheckMaxDateTime(ResultData rData)
         {
-            float max = this.resultData[this.key].Max(obj => obj.Value);
-            return rData.Value == max;
+            float max = this.resultData[this.key].Max(obj => obj.Result);
+            return rData.Result == max;
         }
 
         #region Private Variables.

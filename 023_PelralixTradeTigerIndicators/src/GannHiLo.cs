@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.Indicators
         public GannHiLo()
             : base()
         {
-            this.Study = Constants.StudyType.GannHiLo;
+            this.Study = Constants.StudyType.GannHilo;
             this.key = "›\uf6bc嗗ట汢娨䀪౱౬姰沲娨缶缶爸空丼";
             this.displayname = "›\uf6bc嗗ట汢娨䀪౱౬姰沲娨袺";
             this.param = new Parameters();
@@ -97,11 +97,11 @@ namespace Pelralix.TradeTiger.Indicators
                     if (this.index > this.period && this.isUpdateStart)
                     {
                         this.gdi = this.currentData.Last<GraphDataItem>();
-                        if (Convert.ToDecimal(this.gdi.Close) > this.avgHigh)
+                        if (Convert.ToDecimal(this.gdi.CPrice) > this.avgHigh)
                         {
                             this.Hld = 1;
                         }
-                        else if (Convert.ToDecimal(this.gdi.Close) < this.avgLow)
+                        else if (Convert.ToDecimal(this.gdi.CPrice) < this.avgLow)
                         {
                             this.Hld = -1;
                         }
@@ -128,16 +128,16 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 ResultData obj2 = oResultData1;
                                 int time = gdiItem.Time;
-                                obj2.DateTime = time.ToString() + ";" + gdiItem.Date;
-                                oResultData1.Value = (float)Convert.ToDouble(this.gannHiLo);
+                                obj2.Time = time.ToString() + ";" + gdiItem.Date;
+                                oResultData1.Result = (float)Convert.ToDouble(this.gannHiLo);
                             }
                         }
                     }
                     // The previous averages are taken before the window moves, so the line plotted
                     // for this bar uses the window that ended one bar earlier. That one-bar lag is
                     // the activator offset.
-                    this.prevAvgLow = Convert.ToDecimal(this.oldData.Average<GraphDataItem>(item => item.Low));
-                    this.prevAvgHigh = Convert.ToDecimal(this.oldData.Average<GraphDataItem>(item => item.High));
+                    this.prevAvgLow = Convert.ToDecimal(this.oldData.Average<GraphDataItem>(item => item.LPrice));
+                    this.prevAvgHigh = Convert.ToDecimal(this.oldData.Average<GraphDataItem>(item => item.HPrice));
                     // oldData and currentData hold the same period-length window. Removing the
                     // oldest and adding the new bar keeps each at exactly period items. Example:
                     // period 10 keeps bars index-9 to index.
@@ -147,15 +147,15 @@ namespace Pelralix.TradeTiger.Indicators
                     this.currentData.RemoveAt(0);
                     // These are averages over the window that now includes the new bar. They
                     // decide direction here and are reused by CalculateUpdate for the live bar.
-                    this.avgLow = Convert.ToDecimal(this.currentData.Average<GraphDataItem>(item => item.Low));
-                    this.avgHigh = Convert.ToDecimal(this.currentData.Average<GraphDataItem>(item => item.High));
+                    this.avgLow = Convert.ToDecimal(this.currentData.Average<GraphDataItem>(item => item.LPrice));
+                    this.avgHigh = Convert.ToDecimal(this.currentData.Average<GraphDataItem>(item => item.HPrice));
                     // Above the average high means direction 1, below the average low means -1. A
                     // close between them gives 0, which leaves the previous direction in place.
-                    if (Convert.ToDecimal(gdiItem.Close) > this.avgHigh)
+                    if (Convert.ToDecimal(gdiItem.CPrice) > this.avgHigh)
                     {
                         this.Hld = 1;
                     }
-                    else if (Convert.ToDecimal(gdiItem.Close) < this.avgLow)
+                    else if (Convert.ToDecimal(gdiItem.CPrice) < this.avgLow)
                     {
                         this.Hld = -1;
                     }
@@ -234,26 +234,26 @@ namespace Pelralix.TradeTiger.Indicators
                     // falls and close is replaced, which builds a running OHLC for the bar still
                     // forming.
                     this.gdiUpdate = this.currentData[this.currentData.Count - 1];
-                    if (this.gdiUpdate.High < gdiItem.High)
+                    if (this.gdiUpdate.HPrice < gdiItem.HPrice)
                     {
-                        this.gdiUpdate.High = gdiItem.High;
+                        this.gdiUpdate.HPrice = gdiItem.HPrice;
                     }
-                    if (this.gdiUpdate.Low > gdiItem.Low)
+                    if (this.gdiUpdate.LPrice > gdiItem.LPrice)
                     {
-                        this.gdiUpdate.Low = gdiItem.Low;
+                        this.gdiUpdate.LPrice = gdiItem.LPrice;
                     }
-                    this.gdiUpdate.Close = gdiItem.Close;
+                    this.gdiUpdate.CPrice = gdiItem.CPrice;
                     this.currentData[this.currentData.Count - 1] = this.gdiUpdate;
                     // The last slot of oldData is overwritten too, so prevAvg values taken on the
                     // next new bar include the final high and low of this bar.
                     this.oldData[this.oldData.Count - 1] = this.gdiUpdate;
-                    this.avgLow = Convert.ToDecimal(this.currentData.Average<GraphDataItem>(item => item.Low));
-                    this.avgHigh = Convert.ToDecimal(this.currentData.Average<GraphDataItem>(item => item.High));
-                    if (Convert.ToDecimal(gdiItem.Close) > this.avgHigh)
+                    this.avgLow = Convert.ToDecimal(this.currentData.Average<GraphDataItem>(item => item.LPrice));
+                    this.avgHigh = Convert.ToDecimal(this.currentData.Average<GraphDataItem>(item => item.HPrice));
+                    if (Convert.ToDecimal(gdiItem.CPrice) > this.avgHigh)
                     {
                         this.uHld = 1;
                     }
-                    else if (Convert.ToDecimal(gdiItem.Close) < this.avgLow)
+                    else if (Convert.ToDecimal(gdiItem.CPrice) < this.avgLow)
                     {
                         this.uHld = -1;
                     }
@@ -290,8 +290,8 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             ResultData obj = oResultData2;
                             int time = gdiItem.Time;
-                            obj.DateTime = time.ToString() + ";" + gdiItem.Date;
-                            oResultData2.Value = (float)Convert.ToDouble(this.gannHiLo);
+                            obj.Time = time.ToString() + ";" + gdiItem.Date;
+                            oResultData2.Result = (float)Convert.ToDouble(this.gannHiLo);
                         }
                     }
                 }
@@ -319,7 +319,7 @@ namespace Pelralix.TradeTiger.Indicators
                 obj = this.resultData["›\uf6bc嗗ట汢娨䀪౱౬姰沲娨缶缶爸空丼"].Where<ResultData>(item => item.Time == idx).FirstOrDefault<ResultData>();
                 if (obj != null)
                 {
-                    num = obj.Value;
+                    num = obj.Result;
                 }
                 return num;
             }
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // This throws on an empty list, for example before Calculate or during warmup. Min
                 // and Max on an empty sequence of non-nullable values raise
                 // InvalidOperationException.
-                return this.resultData[this.key].Min<ResultData>(item => item.Value);
+                return this.resultData[this.key].Min<ResultData>(item => item.Result);
             }
         }
 
@@ -378,7 +378,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return this.resultData[this.key].Max<ResultData>(item => item.Value);
+                return this.resultData[this.key].Max<ResultData>(item => item.Result);
             }
         }
 
@@ -492,7 +492,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // period is read from the parameter stored under the key ",". Anything that does
                 // not parse as uint raises an error and returns false, and the windows are then
                 // left unchanged.
-                this.period = Convert.ToUInt32(this.Parameter[","].ToString());
+                this.period = Convert.ToUInt32(this.Parameter.GetValue(",").ToString());
                 this.period = this.period == 0U ? 1U : this.period;
                 // These are only capacity hints. The windows start empty and fill during warmup.
                 this.oldData = new List<GraphDataItem>((int)this.period);
@@ -583,7 +583,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // The key must be present in resultData, otherwise the lookup throws and 0 is
                     // returned through the error path.
-                    return this.resultData[key][this.resultData[key].Count - 1].Value;
+                    return this.resultData[key][this.resultData[key].Count - 1].Result;
                 }
                 return 0.0f;
             }
@@ -610,7 +610,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.Overlay;
+                return Constants.DisplayType.OnChart;
             }
         }
 
@@ -663,7 +663,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // catch.
                 if (this.resultData[key].Count >= value)
                 {
-                    return this.resultData[key].ElementAt<ResultData>(this.resultData[key].Count - (value + 1)).Value;
+                    return this.resultData[key].ElementAt<ResultData>(this.resultData[key].Count - (value + 1)).Result;
                 }
                 return 0.0f;
             }
@@ -714,8 +714,8 @@ namespace Pelralix.TradeTiger.Indicators
                             List<ResultData> list3 = keyValuePair.Value.ToList<ResultData>().Where<ResultData>(item => item.Time >= startIndex && item.Time <= endIndex + 1).ToList<ResultData>();
                             if (list3 != null && list3.Count<ResultData>() > 0)
                             {
-                                list.Add(list3.Min<ResultData>(item => item.Value));
-                                list.Add(list3.Max<ResultData>(item => item.Value));
+                                list.Add(list3.Min<ResultData>(item => item.Result));
+                                list.Add(list3.Max<ResultData>(item => item.Result));
                             }
                         }
                     }

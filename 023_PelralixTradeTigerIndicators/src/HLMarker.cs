@@ -473,13 +473,13 @@ namespace Pelralix.TradeTiger.Indicators
 					for (j = 0; j < StartPos; j++)
 					{
 						localhghlow.Add(this.data[start]);
-						if (min > this.data[start].Low)
+						if (min > this.data[start].LPrice)
 						{
-							min = this.data[start].Low;
+							min = this.data[start].LPrice;
 						}
-						if (max < this.data[start].High)
+						if (max < this.data[start].HPrice)
 						{
-							max = this.data[start].High;
+							max = this.data[start].HPrice;
 						}
 						start = start + 1;
 					}
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger.Indicators
 						// The low is kept only if the newest bar's Low sits within Deviation *
 						// TickSize of it. For example, Deviation 2 and TickSize 0.25 give 0.5, so
 						// a low of 100 survives when data[i - 1].Low is 100.5 or less.
-						double _jvalue = this.data[i - 1].Low - val;
+						double _jvalue = this.data[i - 1].LPrice - val;
 						if (_jvalue > _Deviation)
 						{
 							val = 0.0;
@@ -532,7 +532,7 @@ namespace Pelralix.TradeTiger.Indicators
 					else
 					{
 						lastHigh = val;
-						double _jvalue = val - this.data[i - 1].High;
+						double _jvalue = val - this.data[i - 1].HPrice;
 						if (_jvalue > _Deviation)
 						{
 							val = 0.0;
@@ -758,7 +758,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.Indicator; }
+            get { return Constants.DisplayType.OnChart; }
         }
 
         [Browsable(false)]
@@ -979,7 +979,7 @@ namespace Pelralix.TradeTiger.Indicators
 						{
 							// The range includes endIndex + 1, so a marker on the bar just after
 							// the visible window still counts toward the bounds.
-							List<ResultData> filteredData = item.Value.ToList().Where(res => res.BarNo >= startIndex && res.BarNo <= endIndex + 1).ToList();
+							List<ResultData> filteredData = item.Value.ToList().Where(res => res.Index >= startIndex && res.Index <= endIndex + 1).ToList();
 							if ((filteredData != null) && (filteredData.Count<ResultData>() > 0))
 							{
 								result.Add(filteredData.Min(x => x.Result));

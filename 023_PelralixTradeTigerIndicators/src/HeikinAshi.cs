@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger.Indicators
 		[ComponentModel::Browsable(false)]
 		public Constants.DisplayType DisplayType
 		{
-			get { return Constants.DisplayType.Line; }
+			get { return Constants.DisplayType.OnChart; }
 			}
 
 		[ComponentModel.Browsable(false)]
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.Indicators
 			{
 				if (resultData[key].Count > 0)
 				{
-					return resultData[key][resultData[key].Count - 1].Values;
+					return resultData[key][resultData[key].Count - 1].Result;
 				}
 				else
 				{
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.Indicators
 				if (ResultData[key].Count >= value)
 				{
 					// At int.MaxValue the + 1 is skipped so the cast sum cannot overflow.
-					return ResultData[key].ElementAt(ResultData[key].Count - (value < int.MaxValue ? (int)value + 1 : (int)value)).Values;
+					return ResultData[key].ElementAt(ResultData[key].Count - (value < int.MaxValue ? (int)value + 1 : (int)value)).Result;
 				}
 				else
 				{
@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger.Indicators
 			get
 			{
 				// Enumerable.Min and Max throw on an empty series, e.g. before Calculate has run.
-				return resultData[key].Min(x => x.Values);
+				return resultData[key].Min(x => x.Result);
 			}
 		}
 		/// <summary>
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger.Indicators
 		{
 			get
 			{
-				return resultData[key].Max(x => x.Values);
+				return resultData[key].Max(x => x.Result);
 			}
 		}
 
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger.Indicators
 				// Typical price of the bar: with Open 10, High 14, Low 8, Close 12 it is (10 + 14
 				// + 8 + 12) / 4 = 11. It is stored in the fourth series and later read back as the
 				// candle close.
-				float ClStHo = (gd.Open + gd.High + gd.Low + gd.Close) / 4;
+				float ClStHo = (gd.OPrice + gd.HPrice + gd.LPrice + gd.CPrice) / 4;
 				float HeStHo = 0.0f;
 				float C = 0.0f;
 				float O = 0.0f;
@@ -391,19 +391,19 @@ namespace Pelralix.TradeTiger.Indicators
 				// series.
 				if (index == 0)
 				{
-					HeStHo = gd.Open;
+					HeStHo = gd.OPrice;
 				}
 				else
 				{
 					HeStHo =
-						(resultData[key][index - 1].Values +
-						  resultData["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][index - 1].Values) / 2;
+						(resultData[key][index - 1].Result +
+						  resultData["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][index - 1].Result) / 2;
 				}
 				// C is the largest of High, the typical price and the averaged open, and O the
 				// smallest. So C >= O always holds, and the candle body always lies inside that
 				// range.
-				C = Math.Max(gd.High, Math.Max(ClStHo, HeStHo));
-                O = Math.Min(gd.Low, Math.Min(ClStHo, HeStHo));
+				C = Math.Max(gd.HPrice, Math.Max(ClStHo, HeStHo));
+                O = Math.Min(gd.LPrice, Math.Min(ClStHo, HeStHo));
 				// Each value goes into both the list and the index-keyed dictionary.
 				// Dictionary.Add throws on an index already present; the catch below logs it and
 				// the remaining series for that bar are then left unwritten.
@@ -497,16 +497,16 @@ namespace Pelralix.TradeTiger.Indicators
 				{
 					GraphDataItem heknGraphDataItem = new GraphDataItem();
 
-					heknGraphDataItem.Open = dicResultSet[key][i].Values;
-					heknGraphDataItem.High = dicResultSet["gMboHnQHmWxhRnFQK5AjclBMtaY2Sf3Cu8zvYunUuA0BHLbKkoy81n1cXSK6a1HqldI="][i].Values;
-					heknGraphDataItem.Low = dicResultSet["gMboHnQHmWxhRnFQK5AjcrdXEEruIiMzPCFK6qljVZr1"][i].Values;
-					heknGraphDataItem.Close = dicResultSet["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][i].Values;
+					heknGraphDataItem.OPrice = dicResultSet[key][i].Result;
+					heknGraphDataItem.HPrice = dicResultSet["gMboHnQHmWxhRnFQK5AjclBMtaY2Sf3Cu8zvYunUuA0BHLbKkoy81n1cXSK6a1HqldI="][i].Result;
+					heknGraphDataItem.LPrice = dicResultSet["gMboHnQHmWxhRnFQK5AjcrdXEEruIiMzPCFK6qljVZr1"][i].Result;
+					heknGraphDataItem.CPrice = dicResultSet["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][i].Result;
 					heknGraphDataItem.Date = go[i].Date;
 					// Date comes from go[i], so go must hold one bar per result entry, in the same
 					// order.
 					heknGraphDataItem.CandleColor = Color.FromName(dicResultSet["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][i].Color.Length <= 8 ? dicResultSet["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][i].Color : dicResultSet["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][i].Color.Split(' ')[0]);
 					heknGraphDataItem.Candle = dicResultSet["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][i].Color.Length > 8 ? dicResultSet["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][i].Color.Split(' ')[1] : "";
-					heknGraphDataItem.DateTime = Convert.ToDateTime(heknGraphDataItem.Time);
+					heknGraphDataItem.Date = Convert.ToDateTime(heknGraphDataItem.Time);
 					lstHeiknGDI.Add(heknGraphDataItem);
 
 				}
@@ -564,86 +564,86 @@ namespace Pelralix.TradeTiger.Indicators
 		{
 			try
 			{
-				float ClStHo = (gd.Open + gd.High + gd.Low + gd.Close) / 4;
+				float ClStHo = (gd.OPrice + gd.HPrice + gd.LPrice + gd.CPrice) / 4;
 				float HeStHo = 0.0f;
 				float C = 0.0f;
 				float O = 0.0f;
 				if (index == 0)
 				{
-					HeStHo = gd.Open;
+					HeStHo = gd.OPrice;
 				}
 				else
 				{
 						// The bar being replaced sits at index - 1, so its predecessor is at index
 						// - 2. This matches Calculate(GraphDataItem) only because index was
 						// incremented after the last append.
-						HeStHo = (resultData[key][index - 2].Values +
-											resultData["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][index - 2].Values) / 2.0f;
+						HeStHo = (resultData[key][index - 2].Result +
+											resultData["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][index - 2].Result) / 2.0f;
 
 				}
-                C = Math.Max(gd.High, Math.Max(ClStHo, HeStHo));
-                O = Math.Min(gd.Low, Math.Min(ClStHo, HeStHo));
+                C = Math.Max(gd.HPrice, Math.Max(ClStHo, HeStHo));
+                O = Math.Min(gd.LPrice, Math.Min(ClStHo, HeStHo));
 				ResultData tempHeStHoResultData = null;
 				lock (resultData[key])
 				{
 					// Entries are updated in place, not re-added, so list and dictionary keep
 					// their counts and indices. Both lookups must find the entry at index - 1.
-					tempHeStHoResultData = resultData[key].FirstOrDefault(x => (x.X == (index - 1)));
+					tempHeStHoResultData = resultData[key].FirstOrDefault(x => (x.Index == (index - 1)));
 					if (tempHeStHoResultData != null)
 					{
-						tempHeStHoResultData.Y = gd.Date.ToString() + " " + gd.Time;
-						tempHeStHoResultData.Values = HeStHo;
+						tempHeStHoResultData.Result = gd.Date.ToString() + " " + gd.Time;
+						tempHeStHoResultData.Result = HeStHo;
 					}
 					tempHeStHoResultData = this.dicResultData[key][index - 1];
 					if (tempHeStHoResultData != null)
 					{
-						tempHeStHoResultData.Y = gd.Date.ToString() + " " + gd.Time;
-						tempHeStHoResultData.Values = HeStHo;
+						tempHeStHoResultData.Result = gd.Date.ToString() + " " + gd.Time;
+						tempHeStHoResultData.Result = HeStHo;
 					}
 				}
 				lock (resultData["gMboHnQHmWxhRnFQK5AjclBMtaY2Sf3Cu8zvYunUuA0BHLbKkoy81n1cXSK6a1HqldI="])
 				{
-					tempHeStHoResultData = resultData["gMboHnQHmWxhRnFQK5AjclBMtaY2Sf3Cu8zvYunUuA0BHLbKkoy81n1cXSK6a1HqldI="].FirstOrDefault(x => (x.X == (index - 1)));
+					tempHeStHoResultData = resultData["gMboHnQHmWxhRnFQK5AjclBMtaY2Sf3Cu8zvYunUuA0BHLbKkoy81n1cXSK6a1HqldI="].FirstOrDefault(x => (x.Index == (index - 1)));
 					if (tempHeStHoResultData != null)
 					{
-						tempHeStHoResultData.Y = gd.Date.ToString() + " " + gd.Time;
-						tempHeStHoResultData.Values = C;
+						tempHeStHoResultData.Result = gd.Date.ToString() + " " + gd.Time;
+						tempHeStHoResultData.Result = C;
 					}
 					tempHeStHoResultData = this.dicResultData["gMboHnQHmWxhRnFQK5AjclBMtaY2Sf3Cu8zvYunUuA0BHLbKkoy81n1cXSK6a1HqldI="][index - 1];
 					if (tempHeStHoResultData != null)
 					{
-						tempHeStHoResultData.Y = gd.Date.ToString() + " " + gd.Time;
-						tempHeStHoResultData.Values = C;
+						tempHeStHoResultData.Result = gd.Date.ToString() + " " + gd.Time;
+						tempHeStHoResultData.Result = C;
 					}
 				}
 				lock (resultData["gMboHnQHmWxhRnFQK5AjcrdXEEruIiMzPCFK6qljVZr1"])
 				{
-					tempHeStHoResultData = resultData["gMboHnQHmWxhRnFQK5AjcrdXEEruIiMzPCFK6qljVZr1"].FirstOrDefault(x => (x.X == (index - 1)));
+					tempHeStHoResultData = resultData["gMboHnQHmWxhRnFQK5AjcrdXEEruIiMzPCFK6qljVZr1"].FirstOrDefault(x => (x.Index == (index - 1)));
 					if (tempHeStHoResultData != null)
 					{
-						tempHeStHoResultData.Y = gd.Date.ToString() + " " + gd.Time;
-						tempHeStHoResultData.Values = O;
+						tempHeStHoResultData.Result = gd.Date.ToString() + " " + gd.Time;
+						tempHeStHoResultData.Result = O;
 					}
 					tempHeStHoResultData = this.dicResultData["gMboHnQHmWxhRnFQK5AjcrdXEEruIiMzPCFK6qljVZr1"][index - 1];
 					if (tempHeStHoResultData != null)
 					{
-						tempHeStHoResultData.Y = gd.Date.ToString() + " " + gd.Time;
-						tempHeStHoResultData.Values = O;
+						tempHeStHoResultData.Result = gd.Date.ToString() + " " + gd.Time;
+						tempHeStHoResultData.Result = O;
 					}
 				}
 				lock (resultData["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="])
 				{
-					tempHeStHoResultData = resultData["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="].FirstOrDefault(x => (x.X == (index - 1)));
+					tempHeStHoResultData = resultData["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="].FirstOrDefault(x => (x.Index == (index - 1)));
 					if (tempHeStHoResultData != null)
 					{
-						tempHeStHoResultData.Y = gd.Date.ToString() + " " + gd.Time;
-						tempHeStHoResultData.Values = ClStHo;
+						tempHeStHoResultData.Result = gd.Date.ToString() + " " + gd.Time;
+						tempHeStHoResultData.Result = ClStHo;
 					}
 					tempHeStHoResultData = this.dicResultData["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][index - 1];
 					if (tempHeStHoResultData != null)
 					{
-						tempHeStHoResultData.Y = gd.Date.ToString() + " " + gd.Time;
-						tempHeStHoResultData.Values = ClStHo;
+						tempHeStHoResultData.Result = gd.Date.ToString() + " " + gd.Time;
+						tempHeStHoResultData.Result = ClStHo;
 					}
 				}
 				lock (lstHeiknGDI)
@@ -653,10 +653,10 @@ namespace Pelralix.TradeTiger.Indicators
 					GraphDataItem lastHeiknGDI = lstHeiknGDI.Last();
 					if (lastHeiknGDI != null)
 					{
-						lastHeiknGDI.Open = resultData[key][index - 1].Values;
-						lastHeiknGDI.High = resultData["gMboHnQHmWxhRnFQK5AjclBMtaY2Sf3Cu8zvYunUuA0BHLbKkoy81n1cXSK6a1HqldI="][index - 1].Values;
-						lastHeiknGDI.Low = resultData["gMboHnQHmWxhRnFQK5AjcrdXEEruIiMzPCFK6qljVZr1"][index - 1].Values;
-						lastHeiknGDI.Close = resultData["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][index - 1].Values;
+						lastHeiknGDI.OPrice = resultData[key][index - 1].Result;
+						lastHeiknGDI.HPrice = resultData["gMboHnQHmWxhRnFQK5AjclBMtaY2Sf3Cu8zvYunUuA0BHLbKkoy81n1cXSK6a1HqldI="][index - 1].Result;
+						lastHeiknGDI.LPrice = resultData["gMboHnQHmWxhRnFQK5AjcrdXEEruIiMzPCFK6qljVZr1"][index - 1].Result;
+						lastHeiknGDI.CPrice = resultData["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][index - 1].Result;
 						// A colour string longer than 8 characters is read as "colour pattern",
 						// split on a space. The first word goes through Color.FromName and the
 						// second becomes the candle pattern. Shorter strings are a plain colour
@@ -712,7 +712,7 @@ namespace Pelralix.TradeTiger.Indicators
 				{
 					// Same rule as the uint overload. A negative value passes the count check and
 					// lands past the end, which throws and returns 0.
-					return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Values;
+					return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result;
 				}
 				else
 				{
@@ -761,18 +761,18 @@ namespace Pelralix.TradeTiger.Indicators
 							List<ResultData> firstFilteredResultSet = items.Value.ToList();
 							// The window is inclusive and reaches one bar past endIndex. With
 							// startIndex 3 and endIndex 5, X from 3 to 6 counts.
-							List<ResultData> finalFilteredResultSet = firstFilteredResultSet.Where(x => (x.X >= startIndex) &&
-								(x.X <= (endIndex + 1))).ToList();
+							List<ResultData> finalFilteredResultSet = firstFilteredResultSet.Where(x => (x.Index >= startIndex) &&
+								(x.Index <= (endIndex + 1))).ToList();
 							if (finalFilteredResultSet != null)
 							{
 								if ((finalFilteredResultSet.Count()) > 0)
 								{
-									limits.Add((float)finalFilteredResultSet.Min(x => x.Values));
-									limits.Add((float)finalFilteredResultSet.Max(x => x.Values));
+									limits.Add((float)finalFilteredResultSet.Min(x => x.Result));
+									limits.Add((float)finalFilteredResultSet.Max(x => x.Result));
 								}
 								else if (items.Value.Count > 0)
 								{
-									limits.Add((float)(items.Value.Last().Values));
+									limits.Add((float)(items.Value.Last().Result));
 								}
 							}
 						}

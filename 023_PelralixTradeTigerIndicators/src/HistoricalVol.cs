@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         public HistoricalVol()
         {
-            Study = Constants.StudyType.HISTORICAL_VOLATILITY;
+            Study = Constants.StudyType.Volatility;
             param = new Parameters();
             Dataitems = new List<GraphDataItem>();
             _resultData = new Dictionary<string, List<ResultData>>();
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.Indicators
                 shortPeriod = value;
                 // The value is mirrored into param because ValidateParamter reads the periods back
                 // from there.
-                param["ShortPeriod"] = value;
+                param.SetValue("ShortPeriod", value);
             }
         }
         [Category("Parameters")]
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = 200;
 
                 longPeriod = value;
-                param["LongPeriod"] = value;
+                param.SetValue("LongPeriod", value);
             }
         }
 
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                param["Input"] = value;
+                param.SetValue("Input", value);
             }
         }
 
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.LINESTUDY;
+                return Constants.DisplayType.OffChart;
             }
         }
         [Browsable(false)]
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 if (_resultData[key].Count > 0)
-                    return _resultData[key][_resultData[key].Count - 1].value;
+                    return _resultData[key][_resultData[key].Count - 1].Result;
 
                 return 0.0f;
             }
@@ -254,12 +254,12 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // Enumerable.Min throws InvalidOperationException on an empty series, so only call
             // this once results exist.
-            get { return  _resultData[key].Min(q => q.value); }
+            get { return  _resultData[key].Min(q => q.Result); }
         }
         [Browsable(false)]
         public float MaxValue
         {
-            get { return _resultData[key].Max(q => q.value); }
+            get { return _resultData[key].Max(q => q.Result); }
         }
         [Browsable(false)]
         public Dictionary<string, List<ResultData>> ResultData
@@ -305,7 +305,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 if (_resultData[key].Count >= value)
-                    return _resultData[key].ElementAt(_resultData[key].Count - (value + 1)).value;
+                    return _resultData[key].ElementAt(_resultData[key].Count - (value + 1)).Result;
 
                 return 0.0f;
             }
@@ -357,9 +357,9 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                input = (string)param["Input"];
-                shortPeriod = uint.Parse(param["ShortPeriod"].ToString());
-                longPeriod = uint.Parse(param["LongPeriod"].ToString());
+                input = (string)param.GetValue("Input");
+                shortPeriod = uint.Parse(param.GetValue("ShortPeriod").ToString());
+                longPeriod = uint.Parse(param.GetValue("LongPeriod").ToString());
 
                 temp = new List<float>((int)shortPeriod);
                 tempHL = new List<float>((int)longPeriod);
@@ -502,7 +502,7 @@ namespace Pelralix.TradeTiger.Indicators
                         float STD_SHORT_PERIOD = StandardDeviation(temp) * factor * 100;
                         lock (_resultData[key])
                         {
-                            _resultData[key].Add(new ResultData(index, dataItem.Day.ToString() + ":" + dataItem.Time, STD_SHORT_PERIOD, false, 0));
+                            _resultData[key].Add(new ResultData(index, dataItem.Date.ToString() + ":" + dataItem.Time, STD_SHORT_PERIOD, false, 0));
                         }
 
                         #region LongPeriod
@@ -528,27 +528,27 @@ namespace Pelralix.TradeTiger.Indicators
                                 // range. Example: min 10, max 30 gives 30, 10, 14, 18, 22, 26.
                                 lock (_resultData["HISTVOL_EQUALLN_0"])
                                 {
-                                    _resultData["HISTVOL_EQUALLN_0"].Add(new ResultData(index, dataItem.Day.ToString() + ":" + dataItem.Time, maxValueAfterRemoving_STD_SHORT_PERIOD, false, 0));
+                                    _resultData["HISTVOL_EQUALLN_0"].Add(new ResultData(index, dataItem.Date.ToString() + ":" + dataItem.Time, maxValueAfterRemoving_STD_SHORT_PERIOD, false, 0));
                                 }
                                 lock (_resultData["HISTVOL_EQUALLN_20"])
                                 {
-                                    _resultData["HISTVOL_EQUALLN_20"].Add(new ResultData(index, dataItem.Day.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD, false, 0));
+                                    _resultData["HISTVOL_EQUALLN_20"].Add(new ResultData(index, dataItem.Date.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD, false, 0));
                                 }
                                 lock (_resultData["HISTVOL_EQUALLN_40"])
                                 {
-                                    _resultData["HISTVOL_EQUALLN_40"].Add(new ResultData(index, dataItem.Day.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.2f, false, 0));
+                                    _resultData["HISTVOL_EQUALLN_40"].Add(new ResultData(index, dataItem.Date.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.2f, false, 0));
                                 }
                                 lock (_resultData["HISTVOL_EQUALLN_60"])
                                 {
-                                    _resultData["HISTVOL_EQUALLN_60"].Add(new ResultData(index, dataItem.Day.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.4f, false, 0));
+                                    _resultData["HISTVOL_EQUALLN_60"].Add(new ResultData(index, dataItem.Date.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.4f, false, 0));
                                 }
                                 lock (_resultData["HISTVOL_EQUALLN_80"])
                                 {
-                                    _resultData["HISTVOL_EQUALLN_80"].Add(new ResultData(index, dataItem.Day.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.6f, false, 0));
+                                    _resultData["HISTVOL_EQUALLN_80"].Add(new ResultData(index, dataItem.Date.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.6f, false, 0));
                                 }
                                 lock (_resultData["HISTVOL_EQUALLN_100"])
                                 {
-                                    _resultData["HISTVOL_EQUALLN_100"].Add(new ResultData(index, dataItem.Day.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.8f, false, 0));
+                                    _resultData["HISTVOL_EQUALLN_100"].Add(new ResultData(index, dataItem.Date.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.8f, false, 0));
                                 }
 
 
@@ -557,27 +557,27 @@ namespace Pelralix.TradeTiger.Indicators
                                 // which the catch below records in ErrorLog.
                                 lock (dicResultData["HISTVOL_EQUALLN_0"])
                                 {
-                                    dicResultData["HISTVOL_EQUALLN_0"].Add(index, new ResultData(index, dataItem.Day.ToString() + ":" + dataItem.Time, maxValueAfterRemoving_STD_SHORT_PERIOD, false, 0));
+                                    dicResultData["HISTVOL_EQUALLN_0"].Add(index, new ResultData(index, dataItem.Date.ToString() + ":" + dataItem.Time, maxValueAfterRemoving_STD_SHORT_PERIOD, false, 0));
                                 }
                                 lock (dicResultData["HISTVOL_EQUALLN_20"])
                                 {
-                                    dicResultData["HISTVOL_EQUALLN_20"].Add(index, new ResultData(index, dataItem.Day.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD, false, 0));
+                                    dicResultData["HISTVOL_EQUALLN_20"].Add(index, new ResultData(index, dataItem.Date.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD, false, 0));
                                 }
                                 lock (dicResultData["HISTVOL_EQUALLN_40"])
                                 {
-                                    dicResultData["HISTVOL_EQUALLN_40"].Add(index, new ResultData(index, dataItem.Day.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.2f, false, 0));
+                                    dicResultData["HISTVOL_EQUALLN_40"].Add(index, new ResultData(index, dataItem.Date.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.2f, false, 0));
                                 }
                                 lock (dicResultData["HISTVOL_EQUALLN_60"])
                                 {
-                                    dicResultData["HISTVOL_EQUALLN_60"].Add(index, new ResultData(index, dataItem.Day.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.4f, false, 0));
+                                    dicResultData["HISTVOL_EQUALLN_60"].Add(index, new ResultData(index, dataItem.Date.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.4f, false, 0));
                                 }
                                 lock (dicResultData["HISTVOL_EQUALLN_80"])
                                 {
-                                    dicResultData["HISTVOL_EQUALLN_80"].Add(index, new ResultData(index, dataItem.Day.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.6f, false, 0));
+                                    dicResultData["HISTVOL_EQUALLN_80"].Add(index, new ResultData(index, dataItem.Date.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.6f, false, 0));
                                 }
                                 lock (dicResultData["HISTVOL_EQUALLN_100"])
                                 {
-                                    dicResultData["HISTVOL_EQUALLN_100"].Add(index, new ResultData(index, dataItem.Day.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.8f, false, 0));
+                                    dicResultData["HISTVOL_EQUALLN_100"].Add(index, new ResultData(index, dataItem.Date.ToString() + ":" + dataItem.Time, minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.8f, false, 0));
                                 }
 
                                 #endregion
@@ -627,12 +627,12 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // index was incremented after the bar was first calculated, so its
                             // result carries index - 1.
-                            result = _resultData[key].FirstOrDefault(q => q.value0 == index - 1);
+                            result = _resultData[key].FirstOrDefault(q => q.Result == index - 1);
                         }
                         if (result != null)
                         {
-                            result.dateTime = dataItem.Day.ToString() + ":" + dataItem.Time;
-                            result.value = STD_SHORT_PERIOD;
+                            result.Time = dataItem.Date.ToString() + ":" + dataItem.Time;
+                            result.Result = STD_SHORT_PERIOD;
                         }
 
 
@@ -654,67 +654,67 @@ namespace Pelralix.TradeTiger.Indicators
                                     ResultData HISTVOLEQUALLN0;
                                     lock (_resultData["HISTVOL_EQUALLN_0"])
                                     {
-                                        HISTVOLEQUALLN0 = _resultData["HISTVOL_EQUALLN_0"].FirstOrDefault(q => q.value0 == index - 1);
+                                        HISTVOLEQUALLN0 = _resultData["HISTVOL_EQUALLN_0"].FirstOrDefault(q => q.Result == index - 1);
                                     }
                                     if (HISTVOLEQUALLN0 != null)
                                     {
-                                        HISTVOLEQUALLN0.dateTime = dataItem.Day.ToString() + ":" + dataItem.Time;
-                                        HISTVOLEQUALLN0.value = maxValueAfterRemoving_STD_SHORT_PERIOD;
+                                        HISTVOLEQUALLN0.Time = dataItem.Date.ToString() + ":" + dataItem.Time;
+                                        HISTVOLEQUALLN0.Result = maxValueAfterRemoving_STD_SHORT_PERIOD;
                                     }
 
                                     ResultData HISTVOLEQUALLN100;
                                     lock (_resultData["HISTVOL_EQUALLN_20"])
                                     {
-                                        HISTVOLEQUALLN100 = _resultData["HISTVOL_EQUALLN_20"].FirstOrDefault(q => q.value0 == index - 1);
+                                        HISTVOLEQUALLN100 = _resultData["HISTVOL_EQUALLN_20"].FirstOrDefault(q => q.Result == index - 1);
                                     }
                                     if (HISTVOLEQUALLN100 != null)
                                     {
-                                        HISTVOLEQUALLN100.dateTime = dataItem.Day.ToString() + ":" + dataItem.Time;
-                                        HISTVOLEQUALLN100.value = minValueAfterRemoving_STD_SHORT_PERIOD;
+                                        HISTVOLEQUALLN100.Time = dataItem.Date.ToString() + ":" + dataItem.Time;
+                                        HISTVOLEQUALLN100.Result = minValueAfterRemoving_STD_SHORT_PERIOD;
                                     }
 
                                     ResultData HISTVOLEQUALLN80;
                                     lock (_resultData["HISTVOL_EQUALLN_40"])
                                     {
-                                        HISTVOLEQUALLN80 = _resultData["HISTVOL_EQUALLN_40"].FirstOrDefault(q => q.value0 == index - 1);
+                                        HISTVOLEQUALLN80 = _resultData["HISTVOL_EQUALLN_40"].FirstOrDefault(q => q.Result == index - 1);
                                     }
                                     if (HISTVOLEQUALLN80 != null)
                                     {
-                                        HISTVOLEQUALLN80.dateTime = dataItem.Day.ToString() + ":" + dataItem.Time;
-                                        HISTVOLEQUALLN80.value = minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.2f;
+                                        HISTVOLEQUALLN80.Time = dataItem.Date.ToString() + ":" + dataItem.Time;
+                                        HISTVOLEQUALLN80.Result = minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.2f;
                                     }
 
                                     ResultData HISTVOLEQUALLN60;
                                     lock (_resultData["HISTVOL_EQUALLN_60"])
                                     {
-                                        HISTVOLEQUALLN60 = _resultData["HISTVOL_EQUALLN_60"].FirstOrDefault(q => q.value0 == index - 1);
+                                        HISTVOLEQUALLN60 = _resultData["HISTVOL_EQUALLN_60"].FirstOrDefault(q => q.Result == index - 1);
                                     }
                                     if (HISTVOLEQUALLN60 != null)
                                     {
-                                        HISTVOLEQUALLN60.dateTime = dataItem.Day.ToString() + ":" + dataItem.Time;
-                                        HISTVOLEQUALLN60.value = minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.4f;
+                                        HISTVOLEQUALLN60.Time = dataItem.Date.ToString() + ":" + dataItem.Time;
+                                        HISTVOLEQUALLN60.Result = minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.4f;
                                     }
 
                                     ResultData HISTVOLEQUALLN40;
                                     lock (_resultData["HISTVOL_EQUALLN_80"])
                                     {
-                                        HISTVOLEQUALLN40 = _resultData["HISTVOL_EQUALLN_80"].FirstOrDefault(q => q.value0 == index - 1);
+                                        HISTVOLEQUALLN40 = _resultData["HISTVOL_EQUALLN_80"].FirstOrDefault(q => q.Result == index - 1);
                                     }
                                     if (HISTVOLEQUALLN40 != null)
                                     {
-                                        HISTVOLEQUALLN40.dateTime = dataItem.Day.ToString() + ":" + dataItem.Time;
-                                        HISTVOLEQUALLN40.value = minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.6f;
+                                        HISTVOLEQUALLN40.Time = dataItem.Date.ToString() + ":" + dataItem.Time;
+                                        HISTVOLEQUALLN40.Result = minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.6f;
                                     }
 
                                     ResultData HISTVOLEQUALLN20;
                                     lock (_resultData["HISTVOL_EQUALLN_100"])
                                     {
-                                        HISTVOLEQUALLN20 = _resultData["HISTVOL_EQUALLN_100"].FirstOrDefault(q => q.value0 == index - 1);
+                                        HISTVOLEQUALLN20 = _resultData["HISTVOL_EQUALLN_100"].FirstOrDefault(q => q.Result == index - 1);
                                     }
                                     if (HISTVOLEQUALLN20 != null)
                                     {
-                                        HISTVOLEQUALLN20.dateTime = dataItem.Day.ToString() + ":" + dataItem.Time;
-                                        HISTVOLEQUALLN20.value = minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.8f;
+                                        HISTVOLEQUALLN20.Time = dataItem.Date.ToString() + ":" + dataItem.Time;
+                                        HISTVOLEQUALLN20.Result = minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.8f;
                                     }
 
                                     #region For contribution
@@ -723,38 +723,38 @@ namespace Pelralix.TradeTiger.Indicators
                                     ResultData value0 = dicResultData["HISTVOL_EQUALLN_0"][index - 1];
                                     if (value0 != null)
                                     {
-                                        value0.dateTime = dataItem.Day.ToString() + ":" + dataItem.Time;
-                                        value0.value = maxValueAfterRemoving_STD_SHORT_PERIOD;
+                                        value0.Time = dataItem.Date.ToString() + ":" + dataItem.Time;
+                                        value0.Result = maxValueAfterRemoving_STD_SHORT_PERIOD;
                                     }
                                     ResultData value100 = dicResultData["HISTVOL_EQUALLN_20"][index - 1];
                                     if (value100 != null)
                                     {
-                                        value100.dateTime = dataItem.Day.ToString() + ":" + dataItem.Time;
-                                        value100.value = minValueAfterRemoving_STD_SHORT_PERIOD;
+                                        value100.Time = dataItem.Date.ToString() + ":" + dataItem.Time;
+                                        value100.Result = minValueAfterRemoving_STD_SHORT_PERIOD;
                                     }
                                     ResultData value80 = dicResultData["HISTVOL_EQUALLN_40"][index - 1];
                                     if (value80 != null)
                                     {
-                                        value80.dateTime = dataItem.Day.ToString() + ":" + dataItem.Time;
-                                        value80.value = (minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.2f);
+                                        value80.Time = dataItem.Date.ToString() + ":" + dataItem.Time;
+                                        value80.Result = (minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.2f);
                                     }
                                     ResultData value60 = dicResultData["HISTVOL_EQUALLN_60"][index - 1];
                                     if (value60 != null)
                                     {
-                                        value60.dateTime = dataItem.Day.ToString() + ":" + dataItem.Time;
-                                        value60.value = (minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.4f);
+                                        value60.Time = dataItem.Date.ToString() + ":" + dataItem.Time;
+                                        value60.Result = (minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.4f);
                                     }
                                     ResultData value40 = dicResultData["HISTVOL_EQUALLN_80"][index - 1];
                                     if (value40 != null)
                                     {
-                                        value40.dateTime = dataItem.Day.ToString() + ":" + dataItem.Time;
-                                        value40.value = (minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.6f);
+                                        value40.Time = dataItem.Date.ToString() + ":" + dataItem.Time;
+                                        value40.Result = (minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.6f);
                                     }
                                     ResultData value20 = dicResultData["HISTVOL_EQUALLN_100"][index - 1];
                                     if (value20 != null)
                                     {
-                                        value20.dateTime = dataItem.Day.ToString() + ":" + dataItem.Time;
-                                        value20.value = (minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.8f);
+                                        value20.Time = dataItem.Date.ToString() + ":" + dataItem.Time;
+                                        value20.Result = (minValueAfterRemoving_STD_SHORT_PERIOD + spaceValueOnMaxMin_STD_SHORT_PERIOD * 0.8f);
                                     }
 
                                     #endregion
@@ -907,14 +907,14 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // The upper bound is inclusive and extended by one, so results stamped
                             // endIndex + 1 are also counted.
-                            var resultsEntryWithinIndex = entry.Value.ToList().Where(q => q.value0 >= startIndex && q.value0 <= endIndex + 1).ToList();
+                            var resultsEntryWithinIndex = entry.Value.ToList().Where(q => q.Result >= startIndex && q.Result <= endIndex + 1).ToList();
 
                             if (resultsEntryWithinIndex != null)
                             {
                                 if (resultsEntryWithinIndex.Count() > 0)
                                 {
-                                    minMaxVal.Add(resultsEntryWithinIndex.Min(q => q.value));
-                                    minMaxVal.Add(resultsEntryWithinIndex.Max(q => q.value));
+                                    minMaxVal.Add(resultsEntryWithinIndex.Min(q => q.Result));
+                                    minMaxVal.Add(resultsEntryWithinIndex.Max(q => q.Result));
                                 }
                             }
                         }

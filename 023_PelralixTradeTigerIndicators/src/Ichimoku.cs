@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // The study type is set before any data arrives so callers can identify this study
             // even when no bars are loaded.
-            this.Study = Constants.StudyType.ICHIMOKU;
+            this.Study = Constants.StudyType.Ichimoku;
             this._param = new Parameters();
             this._dataItem = new List<GraphDataItem>();
             this._dataResult = new Dictionary<string, List<ResultData>>();
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger.Indicators
         /// Gets the Period
         /// </summary>
         [Browsable(false)]
-        public uint Period { get { return this._period; } set { if (value < 2 || value > 100000) { value = 2; } this._period = value; this.Parameter.UpdateParams(Constants.PARAM_PERIOD, value); } }
+        public uint Period { get { return this._period; } set { if (value < 2 || value > 100000) { value = 2; } this._period = value; this.Parameter.SetValue(Constants.PARAM_PERIOD, value); } }
         #endregion Properties        
 
         #region IStudy Members
@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Category("Parameters")]
         [Description("Value should be Min 2 to Max 765")]
         [DisplayName("Tenken-sen")]
-        public uint Conperiod { get { return this._conperiod; } set { if (value < 2 || value > 765) { value = this._conperiod; } this._conperiod = value; this.Parameter.UpdateParams(Constants.PARAM_CONVERSION, value); } }
+        public uint Conperiod { get { return this._conperiod; } set { if (value < 2 || value > 765) { value = this._conperiod; } this._conperiod = value; this.Parameter.SetValue(Constants.PARAM_CONVERSION, value); } }
 
         /// <summary>
         /// Gets or Sets Baseperiod
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Description("Value should be Min 2 to Max 765")]
         [Category("Parameters")]
         [DisplayName("Kijun-sen")]
-        public uint Baseperiod { get { return this._baseperiod; } set { if (value < 2 || value > 765) { value = this._baseperiod; } this._baseperiod = value; this.Parameter.UpdateParams(Constants.PARAM_BASE, value); } }
+        public uint Baseperiod { get { return this._baseperiod; } set { if (value < 2 || value > 765) { value = this._baseperiod; } this._baseperiod = value; this.Parameter.SetValue(Constants.PARAM_BASE, value); } }
 
         /// <summary>
         /// Gets or Sets SpanB Period
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Category("Parameters")]
         [Description("Value should be Min 2 to Max is value set in base line")]
         [DisplayName("Span-B")]
-        public uint SpanBperiod { get { return this._spanBperiod; } set { if (value < 2 || value > this._baseperiod) { value = this._spanBperiod; } this._spanBperiod = value; this.Parameter.UpdateParams(Constants.PARAM_SPANB, value); } }
+        public uint SpanBperiod { get { return this._spanBperiod; } set { if (value < 2 || value > this._baseperiod) { value = this._spanBperiod; } this._spanBperiod = value; this.Parameter.SetValue(Constants.PARAM_SPANB, value); } }
 
         /// <summary>
         /// Gets or Sets Displacement
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Category("Parameters")]
         [Description("Value should be Min 2 to Max is value set in base line")]
         [DisplayName("Displacement")]
-        public uint Displacement { get { return this._displacement; } set { if (value < 2 || value > this._baseperiod) { value = this._displacement; } this._displacement = value; this.Parameter.UpdateParams(Constants.PARAM_DISPLACEMENT, value); } }
+        public uint Displacement { get { return this._displacement; } set { if (value < 2 || value > this._baseperiod) { value = this._displacement; } this._displacement = value; this.Parameter.SetValue(Constants.PARAM_DISPLACEMENT, value); } }
 
         /// <summary>
         /// Gets the GraphDataItem
@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // This covers only the conversion line and throws when that line is empty.
                 // GetMinMaxValue gives the range across all five lines.
-                return this._dataResult[this._key].Min(x => x.Value);
+                return this._dataResult[this._key].Min(x => x.Result);
             }
         }
 
@@ -338,14 +338,14 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return this._dataResult[this._key].Max(x => x.Value);
+                return this._dataResult[this._key].Max(x => x.Result);
             }
         }
 
         /// <summary>
         /// Gets or Sets Input
         /// </summary>
-        public string Input { get { return this._input; } set { this._input = value; this.Parameter.UpdateParams(Constants.PARAM_INPUT, value); } }
+        public string Input { get { return this._input; } set { this._input = value; this.Parameter.SetValue(Constants.PARAM_INPUT, value); } }
 
         /// <summary>
         /// Gets or Sets Process Key
@@ -395,7 +395,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.FULLWINDOW;
+                return Constants.DisplayType.OnChart;
             }
         }
 
@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // A bar with all four prices zero is skipped. GetDummyData builds placeholder
                     // bars with exactly these zero prices, so placeholders never enter the
                     // windows.
-                    if (graphDataItem.Close == 0 && graphDataItem.High == 0 && graphDataItem.Low == 0 && graphDataItem.Open == 0)
+                    if (graphDataItem.CPrice == 0 && graphDataItem.HPrice == 0 && graphDataItem.LPrice == 0 && graphDataItem.OPrice == 0)
                     {
                         return;
                     }
@@ -607,7 +607,7 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (this._tempConLine.Count == this._conperiod)
                     {
-                        this._resConv = (this._tempConLine.Max(x => x.High) + this._tempConLine.Min(x => x.Low)) / 2;
+                        this._resConv = (this._tempConLine.Max(x => x.HPrice) + this._tempConLine.Min(x => x.LPrice)) / 2;
                         lock (this._dataResult[this._key])
                         {
                             this._dataResult[this._key].Add(new ResultData(this._index, Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time, this._resConv, false, 0));
@@ -627,7 +627,7 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (this._tempBaseLine.Count == this._baseperiod)
                     {
-                        this._resBase = (this._tempBaseLine.Max(x => x.High) + this._tempBaseLine.Min(x => x.Low)) / 2;
+                        this._resBase = (this._tempBaseLine.Max(x => x.HPrice) + this._tempBaseLine.Min(x => x.LPrice)) / 2;
                         lock (this._dataResult[Constants.KEY_LINE2])
                         {
                             this._dataResult[Constants.KEY_LINE2].Add(new ResultData(this._index, Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time, this._resBase, false, 0));
@@ -643,7 +643,7 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         if (this._dataResult[this._key].Count > 0 && this._dataResult[Constants.KEY_LINE2].Count > 0)
                         {
-                            this._resSpanA = (this._dataResult[this._key].ElementAt(this._dataResult[this._key].Count - 1).Value + this._dataResult[Constants.KEY_LINE2].ElementAt(this._dataResult[Constants.KEY_LINE2].Count - 1).Value) / 2;                            
+                            this._resSpanA = (this._dataResult[this._key].ElementAt(this._dataResult[this._key].Count - 1).Result + this._dataResult[Constants.KEY_LINE2].ElementAt(this._dataResult[Constants.KEY_LINE2].Count - 1).Value) / 2;                            
                             // Span A is plotted displacement bars ahead. With _index 10 and
                             // displacement 26, it goes to index 36 and takes its date from
                             // _dataItem[35], the 36th bar, when that bar exists.
@@ -666,7 +666,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 // successive dates.
                                 switch (this._graphKey.SubTypeValue)
                                 {
-                                    case Constants.GraphDataType.Intraday:
+                                    case Constants.GraphDataType.IntraDay:
 
                                         // Intraday step-forward gives a date only, so the time is
                                         // left null.
@@ -704,7 +704,7 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (this._tempSpanBLine.Count == this._spanBperiod)
                     {
-                        this._resSpanB = (this._tempSpanBLine.Max(x => x.High) + this._tempSpanBLine.Min(x => x.Low)) / 2;
+                        this._resSpanB = (this._tempSpanBLine.Max(x => x.HPrice) + this._tempSpanBLine.Min(x => x.LPrice)) / 2;
                        
                         // The cloud colour flag comes from comparing this bar's span B with the
                         // most recent span A. Equal values count as not positive.
@@ -741,7 +741,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 {
                                     switch (this._graphKey.SubTypeValue)
                                     {
-                                        case Constants.GraphDataType.Intraday:
+                                        case Constants.GraphDataType.IntraDay:
 
                                             this._time = null;
                                             this._date = this._intradayDataTransformation();
@@ -777,11 +777,11 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // The lagging line also starts only once the base window is full, so
                             // it has no point until baseperiod bars have arrived.
-                            this._dataResult[Constants.KEY_LINE5].Add(new ResultData(this._index - (int)this._displacement, Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time, graphDataItem.Close, false, 0));
+                            this._dataResult[Constants.KEY_LINE5].Add(new ResultData(this._index - (int)this._displacement, Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time, graphDataItem.CPrice, false, 0));
                         }
                         lock (this._dicResultData[Constants.KEY_LINE5])
                         {
-                            this._dicResultData[Constants.KEY_LINE5].Add(this._index - (int)this._displacement, new ResultData(this._index - (int)this._displacement, Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time, graphDataItem.Close, false, 0));
+                            this._dicResultData[Constants.KEY_LINE5].Add(this._index - (int)this._displacement, new ResultData(this._index - (int)this._displacement, Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time, graphDataItem.CPrice, false, 0));
                         }
                     } 
                 }
@@ -808,7 +808,7 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         return;
                     }
-                    if (graphDataItem.Close == 0 && graphDataItem.High == 0 && graphDataItem.Low == 0 && graphDataItem.Open == 0)
+                    if (graphDataItem.CPrice == 0 && graphDataItem.HPrice == 0 && graphDataItem.LPrice == 0 && graphDataItem.OPrice == 0)
                     {
                         return;
                     }
@@ -825,7 +825,7 @@ namespace Pelralix.TradeTiger.Indicators
                         // so the forming bar replaces the newest slot and the window is not
                         // shifted.
                         this._tempConLine[this._tempConLine.Count - (this._tempConLine.Count - (this._tempConLine.Count - 1))] = graphDataItem;
-                        this._resConv = (this._tempConLine.Max(x => x.High) + this._tempConLine.Min(x => x.Low)) / 2;
+                        this._resConv = (this._tempConLine.Max(x => x.HPrice) + this._tempConLine.Min(x => x.LPrice)) / 2;
                         ResultData userPlot;
                         lock (this._dataResult[this._key])
                         {
@@ -835,16 +835,16 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (userPlot != null)
                         {
-                            userPlot.Date = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
-                            userPlot.Value = this._resConv;
+                            userPlot.Time = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
+                            userPlot.Result = this._resConv;
                         }
                         // The indexer throws when that index has no entry. The exception is caught
                         // and logged, and the remaining lines are not updated for this tick.
                         userPlot = this._dicResultData[this._key][this._index - 1];
                         if (userPlot != null)
                         {
-                            userPlot.Date = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
-                            userPlot.Value = this._resConv;
+                            userPlot.Time = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
+                            userPlot.Result = this._resConv;
                         }
                     }
                     
@@ -855,7 +855,7 @@ namespace Pelralix.TradeTiger.Indicators
                     if (this._tempBaseLine.Count == this._baseperiod)
                     {
                         this._tempBaseLine[this._tempBaseLine.Count - (this._tempBaseLine.Count - (this._tempBaseLine.Count - 1))] = graphDataItem;
-                        this._resBase = (this._tempBaseLine.Max(x => x.High) + this._tempBaseLine.Min(x => x.Low)) / 2;
+                        this._resBase = (this._tempBaseLine.Max(x => x.HPrice) + this._tempBaseLine.Min(x => x.LPrice)) / 2;
                         ResultData userPlot;
                         lock (this._dataResult[Constants.KEY_LINE2])
                         {
@@ -863,14 +863,14 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (userPlot != null)
                         {
-                            userPlot.Date = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
-                            userPlot.Value = this._resBase;
+                            userPlot.Time = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
+                            userPlot.Result = this._resBase;
                         }
                         userPlot = this._dicResultData[Constants.KEY_LINE2][this._index - 1];
                         if (userPlot != null)
                         {
-                            userPlot.Date = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
-                            userPlot.Value = this._resBase;
+                            userPlot.Time = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
+                            userPlot.Result = this._resBase;
                         }
                     }
                     if(this._tempBaseLine.Count == this._baseperiod)
@@ -887,14 +887,14 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (userPlot != null)
                         {
-                            userPlot.Date = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
-                            userPlot.Value = this._resSpanA;
+                            userPlot.Time = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
+                            userPlot.Result = this._resSpanA;
                         }
                         userPlot = this._dicResultData[Constants.KEY_LINE3][this._index - 1 + (int)this._displacement];
                         if (userPlot != null)
                         {
-                            userPlot.Date = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
-                            userPlot.Value = this._resSpanA;
+                            userPlot.Time = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
+                            userPlot.Result = this._resSpanA;
                         }
                     }
                     if (this._tempSpanBLine.Count > this._spanBperiod)
@@ -906,7 +906,7 @@ namespace Pelralix.TradeTiger.Indicators
                         // As above, this writes to index Count - 1, the newest slot in the span B
                         // window.
                         this._tempSpanBLine[this._tempSpanBLine.Count - (this._tempSpanBLine.Count - (this._tempSpanBLine.Count - 1))] = graphDataItem;
-                        this._resSpanB = (this._tempSpanBLine.Max(x => x.High) + this._tempSpanBLine.Min(x => x.Low)) / 2;
+                        this._resSpanB = (this._tempSpanBLine.Max(x => x.HPrice) + this._tempSpanBLine.Min(x => x.LPrice)) / 2;
                         ResultData userPlot;
                         lock (this._dataResult[Constants.KEY_LINE4])
                         {
@@ -914,14 +914,14 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (userPlot != null)
                         {
-                            userPlot.Date = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
-                            userPlot.Value = this._resSpanB;
+                            userPlot.Time = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
+                            userPlot.Result = this._resSpanB;
                         }
                         userPlot = this._dicResultData[Constants.KEY_LINE4][this._index - 1 + (int)this._displacement];
                         if (userPlot != null)
                         {
-                            userPlot.Date = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
-                            userPlot.Value = this._resSpanB;
+                            userPlot.Time = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
+                            userPlot.Result = this._resSpanB;
                         }
                     }
                     if(this._tempBaseLine.Count == this._baseperiod)
@@ -935,14 +935,14 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (userPlot != null)
                         {
-                            userPlot.Date = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
-                            userPlot.Value = graphDataItem.Close;
+                            userPlot.Time = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
+                            userPlot.Result = graphDataItem.CPrice;
                         }
                         userPlot = this._dicResultData[Constants.KEY_LINE5][this._index - 1 - (int)this._displacement];
                         if (userPlot != null)
                         {
-                            userPlot.Date = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
-                            userPlot.Value = graphDataItem.Close;
+                            userPlot.Time = Convert.ToInt32(graphDataItem.Date) + Constants.T + graphDataItem.Time;
+                            userPlot.Result = graphDataItem.CPrice;
                         }
                     }
                 }
@@ -1004,7 +1004,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // The last element is the newest point of that line. For span A and span B
                     // that point lies displacement bars ahead of the data.
-                    return this._dataResult[key].ElementAt(this._dataResult[key].Count - 1).Value;
+                    return this._dataResult[key].ElementAt(this._dataResult[key].Count - 1).Result;
                 }
                 else
                 {
@@ -1117,7 +1117,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // it. When value equals Count, the element lookup fails, and the catch returns 0.
                 if (this.ResultData[key].Count >= value)
                 {
-                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Value;
+                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 }
                 else
                 {
@@ -1186,8 +1186,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (filteredData.Count() > 0)
                                 {
-                                    list.Add(filteredData.Min(x => x.Value));
-                                    list.Add(filteredData.Max(x => x.Value));
+                                    list.Add(filteredData.Min(x => x.Result));
+                                    list.Add(filteredData.Max(x => x.Result));
                                 }
                             }
                         }
@@ -1287,7 +1287,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // without advancing.
                 switch (this._graphKey.SubTypeValue)
                 {
-                    case Constants.GraphDataType.Intraday:
+                    case Constants.GraphDataType.IntraDay:
                         this._intradayDataTransformation();
                         return this._nextDate;
 
@@ -1470,7 +1470,7 @@ namespace Pelralix.TradeTiger.Indicators
                         this._drawingTime = this._nextTime;
                         // Each market group has its own closing cutoff. A stepped time past that
                         // cutoff rolls over to the next trading date in resetDate.
-                        if (this._graphKey.SubTypeValue.Equals(Constants.GraphDataType.Intraday) || this._graphKey.SubTypeValue.Equals(Constants.GraphDataType.LiveStreaming))
+                        if (this._graphKey.SubTypeValue.Equals(Constants.GraphDataType.IntraDay) || this._graphKey.SubTypeValue.Equals(Constants.GraphDataType.LiveStreaming))
                         {
                             if (this._graphKey.Exchange.Equals(Constants.EXCHANGE_LSE) || this._graphKey.Exchange.Equals(Constants.EXCHANGE_MCX))
                             {
@@ -1515,7 +1515,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this._newDate = this._newDate.AddMinutes(im);
                 this._nextTime = this._newDate.TimeOfDay.ToString();
                 this._drawingTime = this._nextTime;
-                if (this._graphKey.SubTypeValue.Equals(Constants.GraphDataType.Intraday) || this._graphKey.SubTypeValue.Equals(Constants.GraphDataType.LiveStreaming))
+                if (this._graphKey.SubTypeValue.Equals(Constants.GraphDataType.IntraDay) || this._graphKey.SubTypeValue.Equals(Constants.GraphDataType.LiveStreaming))
                 {
                     if (this._graphKey.Exchange.Equals(Constants.EXCHANGE_LSE) || this._graphKey.Exchange.Equals(Constants.EXCHANGE_MCX))
                     {
@@ -1634,21 +1634,21 @@ namespace Pelralix.TradeTiger.Indicators
                         GraphDataItem dummyItem = new GraphDataItem();
                         // All prices are zero, so AddInternal skips these bars if they are ever
                         // fed back as input.
-                        dummyItem.Close = 0;
-                        dummyItem.High = 0;
-                        dummyItem.Low = 0;
-                        dummyItem.Open = 0;
+                        dummyItem.CPrice = 0;
+                        dummyItem.HPrice = 0;
+                        dummyItem.LPrice = 0;
+                        dummyItem.OPrice = 0;
                         // Only dates holding a '$' separator are split into date and time parts.
                         // Other entries are passed over without a placeholder.
-                        if (latestResultData[index1].Date.Contains('$'))
+                        if (latestResultData[index1].Time.Contains('$'))
                         {
-                            str = latestResultData[index1].Date.Split(new char[] { '$' });
+                            str = latestResultData[index1].Time.Split(new char[] { '$' });
                             dummyItem.Date = Convert.ToInt32(str[0]);
                             dummyItem.Time = str[1];
                             dummyItem.IsDummy = true;
                             // The span A value is carried in Trend so the projected cloud can be
                             // drawn over the placeholder bar.
-                            dummyItem.Trend = latestResultData[index1].Value;
+                            dummyItem.Trend = latestResultData[index1].Result;
                             AddDummyData(dummyItem);
                         }
                     }

@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger.Indicators
         private string upperLine = "Upper-Line";
         private string lowerLine = "Lower-Line";
         private string studyMode = "TRADITIONAL";
-        private Constants.AverageType avgType = Constants.AverageType.EMA;
+        private Constants.AverageType avgType = Constants.AverageType.Exponential;
         private IStudy mvgAvgStudy1;
         private IStudy mvgAvgStudy2;
         private IStudy atrStudy;
@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.studyMode = value;
-                this.Parameter.Set("StudyMode", value);
+                this.Parameter.SetValue("StudyMode", value);
             }
         }
 
@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
 
                 this.period = value;
-                this.Parameter.Set("Period", value);
+                this.Parameter.SetValue("Period", value);
             }
         }
 
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.atrPeriod = value;
-                this.Parameter.Set("ATRPeriod", value);
+                this.Parameter.SetValue("ATRPeriod", value);
             }
         }
 
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.atrMultiple = value;
-                this.Parameter.Set("ATRMultiple", value);
+                this.Parameter.SetValue("ATRMultiple", value);
             }
         }
         
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.input = value;
-                this.Parameter.Set("Input", value);
+                this.Parameter.SetValue("Input", value);
             }
         }
 
@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.avgType = value;
-                this.Parameter.Set("AvgType", value);
+                this.Parameter.SetValue("AvgType", value);
             }
         }
 
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.SingleCurve;
+                return Constants.DisplayType.OnChart;
             }
         }
 
@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Only the middle line is considered. Min throws on an empty list, so this needs
                 // at least one result.
-                return this.ResultData[this.StudyKey].Min(valueOb => valueOb.Value);
+                return this.ResultData[this.StudyKey].Min(valueOb => valueOb.Result);
             }
         }
 
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger.Indicators
             get
             {
                 // Like MinValue, this covers only the middle line and needs a non-empty result.
-                return this.ResultData[this.StudyKey].Max(valueOb => valueOb.Value);
+                return this.ResultData[this.StudyKey].Max(valueOb => valueOb.Result);
             }
         }
 
@@ -436,25 +436,25 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 // User defined
-                this.StudyMode = (string)this.Parameter.Get("StudyMode");
-                this.input = (string)this.Parameter.Get("Input");
-                this.period = (int)this.Parameter.Get("Period").ToString().ToInt();
+                this.StudyMode = (string)this.Parameter.GetValue("StudyMode");
+                this.input = (string)this.Parameter.GetValue("Input");
+                this.period = (int)this.Parameter.GetValue("Period").ToString().ToInt();
                 // A period of 0, which can come from an unparsable value, is raised to 1 before it
                 // reaches the averages.
                 this.period = (this.period == 0) ? 1 : this.period;
-                this.atrPeriod = (int)this.Parameter.Get("ATRPeriod").ToString().ToInt();
-                this.atrMultiple = (int)this.Parameter.Get("ATRMultiple").ToString().ToInt();
-                this.avgType = (Constants.AverageType)this.Parameter.Get("AvgType");
+                this.atrPeriod = (int)this.Parameter.GetValue("ATRPeriod").ToString().ToInt();
+                this.atrMultiple = (int)this.Parameter.GetValue("ATRMultiple").ToString().ToInt();
+                this.avgType = (Constants.AverageType)this.Parameter.GetValue("AvgType");
                 // The child studies are rebuilt on every validation, so their earlier state and
                 // results are discarded.
-                this.mvgAvgStudy1 = UtilityFunctions.CreateInstance(Constants.StudyType.EMA);
+                this.mvgAvgStudy1 = UtilityFunctions.CreateInstance(Constants.StudyType.MovingAverage);
 
                 bool result1 = UtilityFunctions.SetParameter(this.mvgAvgStudy1, "Input", typeof(string), this.input);
                 bool result2 = UtilityFunctions.SetParameter(this.mvgAvgStudy1, "Period", typeof(int), this.period);
                 bool result3 = UtilityFunctions.SetParameter(this.mvgAvgStudy1, "Type", typeof(Constants.AverageType), this.avgType);
                 bool result4 = this.mvgAvgStudy1.ValidateParamter();
 
-                this.mvgAvgStudy2 = UtilityFunctions.CreateInstance(Constants.StudyType.EMA);
+                this.mvgAvgStudy2 = UtilityFunctions.CreateInstance(Constants.StudyType.MovingAverage);
                 // The range average takes its input from the synthetic items built in
                 // TraditionalCalculation, not from the chart input.
                 bool result5 = UtilityFunctions.SetParameter(this.mvgAvgStudy2, "Input", typeof(string), "IndicatorInput");
@@ -462,7 +462,7 @@ namespace Pelralix.TradeTiger.Indicators
                 bool result7 = UtilityFunctions.SetParameter(this.mvgAvgStudy2, "Type", typeof(Constants.AverageType), this.avgType);
                 bool result8 = this.mvgAvgStudy2.ValidateParamter();
 
-                this.atrStudy = UtilityFunctions.CreateInstance(Constants.StudyType.ATR);
+                this.atrStudy = UtilityFunctions.CreateInstance(Constants.StudyType.AverageTrueRange);
                 bool result9 = UtilityFunctions.SetParameter(this.atrStudy, "Period", typeof(int), this.atrPeriod);
                 bool result10 = UtilityFunctions.SetParameter(this.atrStudy, "Input", typeof(string), this.input);
                 bool result11 = this.atrStudy.ValidateParamter();
@@ -679,7 +679,7 @@ namespace Pelralix.TradeTiger.Indicators
                 GraphDataItem std = new GraphDataItem();
                 // The band half-width in this mode is the bar range, High minus Low, wrapped in a
                 // new item as its Close so the second average can smooth it like a price series.
-                std.Close = af.High - af.Low;
+                std.CPrice = af.HPrice - af.LPrice;
                 std.Recalculate = true;
                 GraphDataItem di = std;
                 // The second average reads the "IndicatorInput" series set in ValidateParamter, so
@@ -813,7 +813,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // than given a new point, which would shift them by one bar.
                 this.mvgAvgStudy1.UpdateData(af);
                 GraphDataItem std = new GraphDataItem();
-                std.Close = af.High - af.Low;
+                std.CPrice = af.HPrice - af.LPrice;
                 std.Recalculate = true;
                 GraphDataItem di = std;
                 this.mvgAvgStudy2.UpdateData(di);
@@ -835,8 +835,8 @@ namespace Pelralix.TradeTiger.Indicators
 
                     if (middleBand != null)
                     {
-                        middleBand.Value = (float)this.middleVal;
-                        middleBand.DateTime = af.Date + "-" + af.Time;
+                        middleBand.Result = (float)this.middleVal;
+                        middleBand.Time = af.Date + "-" + af.Time;
                     }
 
                     // The same index - 1 key reaches the indexed copy. If the last bar produced no
@@ -844,8 +844,8 @@ namespace Pelralix.TradeTiger.Indicators
                     middleBand = this.dicResultData[this.middleLine].GetValueOrDefault(this.index - 1);
                     if (middleBand != null)
                     {
-                        middleBand.Value = (float)this.middleVal;
-                        middleBand.DateTime = af.Date + "-" + af.Time;
+                        middleBand.Result = (float)this.middleVal;
+                        middleBand.Time = af.Date + "-" + af.Time;
                     }
 
                     //// Upper Band
@@ -857,15 +857,15 @@ namespace Pelralix.TradeTiger.Indicators
 
                     if (upperBand != null)
                     {
-                        upperBand.Value = (float)this.upperVal;
-                        upperBand.DateTime = af.Date + "-" + af.Time;
+                        upperBand.Result = (float)this.upperVal;
+                        upperBand.Time = af.Date + "-" + af.Time;
                     }
 
                     upperBand = this.dicResultData[this.upperLine].GetValueOrDefault(this.index - 1);
                     if (upperBand != null)
                     {
-                        upperBand.Value = (float)this.upperVal;
-                        upperBand.DateTime = af.Date + "-" + af.Time;
+                        upperBand.Result = (float)this.upperVal;
+                        upperBand.Time = af.Date + "-" + af.Time;
                     }
 
                     //// Lower Band
@@ -877,15 +877,15 @@ namespace Pelralix.TradeTiger.Indicators
 
                     if (lowerBand != null)
                     {
-                        lowerBand.Value = (float)this.lowerVal;
-                        lowerBand.DateTime = af.Date + "-" + af.Time;
+                        lowerBand.Result = (float)this.lowerVal;
+                        lowerBand.Time = af.Date + "-" + af.Time;
                     }
 
                     lowerBand = this.dicResultData[this.lowerLine].GetValueOrDefault(this.index - 1);
                     if (lowerBand != null)
                     {
-                        lowerBand.Value = (float)this.lowerVal;
-                        lowerBand.DateTime = af.Date + "-" + af.Time;
+                        lowerBand.Result = (float)this.lowerVal;
+                        lowerBand.Time = af.Date + "-" + af.Time;
                     }
                 }
             }
@@ -921,15 +921,15 @@ namespace Pelralix.TradeTiger.Indicators
 
                     if (middleBand != null)
                     {
-                        middleBand.Value = (float)this.middleVal;
-                        middleBand.DateTime = af.Date + "-" + af.Time;
+                        middleBand.Result = (float)this.middleVal;
+                        middleBand.Time = af.Date + "-" + af.Time;
                     }
 
                     middleBand = this.dicResultData[this.middleLine].GetValueOrDefault(this.index - 1);
                     if (middleBand != null)
                     {
-                        middleBand.Value = (float)this.middleVal;
-                        middleBand.DateTime = af.Date + "-" + af.Time;
+                        middleBand.Result = (float)this.middleVal;
+                        middleBand.Time = af.Date + "-" + af.Time;
                     }
 
                     //// Upper Band
@@ -941,15 +941,15 @@ namespace Pelralix.TradeTiger.Indicators
 
                     if (upperBand != null)
                     {
-                        upperBand.Value = (float)this.upperVal;
-                        upperBand.DateTime = af.Date + "-" + af.Time;
+                        upperBand.Result = (float)this.upperVal;
+                        upperBand.Time = af.Date + "-" + af.Time;
                     }
 
                     upperBand = this.dicResultData[this.upperLine].GetValueOrDefault(this.index - 1);
                     if (upperBand != null)
                     {
-                        upperBand.Value = (float)this.upperVal;
-                        upperBand.DateTime = af.Date + "-" + af.Time;
+                        upperBand.Result = (float)this.upperVal;
+                        upperBand.Time = af.Date + "-" + af.Time;
                     }
 
                     //// Lower Band
@@ -961,15 +961,15 @@ namespace Pelralix.TradeTiger.Indicators
 
                     if (lowerBand != null)
                     {
-                        lowerBand.Value = (float)this.lowerVal;
-                        lowerBand.DateTime = af.Date + "-" + af.Time;
+                        lowerBand.Result = (float)this.lowerVal;
+                        lowerBand.Time = af.Date + "-" + af.Time;
                     }
 
                     lowerBand = this.dicResultData[this.lowerLine].GetValueOrDefault(this.index - 1);
                     if (lowerBand != null)
                     {
-                        lowerBand.Value = (float)this.lowerVal;
-                        lowerBand.DateTime = af.Date + "-" + af.Time;
+                        lowerBand.Result = (float)this.lowerVal;
+                        lowerBand.Time = af.Date + "-" + af.Time;
                     }
                 }
             }
@@ -1002,7 +1002,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // The key must be one of the three line names. Any other key throws inside the
                     // try, which is logged, and the method returns 0.
-                    return this.dicResult[key][this.dicResult[key].Count - 1].Value;
+                    return this.dicResult[key][this.dicResult[key].Count - 1].Result;
                 }
                 else
                 {
@@ -1037,7 +1037,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // A value of 0 gives the last point and 1 the one before it. Any out-of-range
                     // access is caught and returns 0.
-                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Value;
+                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 }
                 else
                 {
@@ -1099,13 +1099,13 @@ namespace Pelralix.TradeTiger.Indicators
                             // Ids from startIndex through endIndex + 1 are taken, so one point
                             // past the end is included. All three lines are scanned, so the range
                             // covers both bands.
-                            var values = col.Value.ToList().Where(rd => rd.Id >= startIndex && rd.Id <= endIndex + 1).ToList();
+                            var values = col.Value.ToList().Where(rd => rd.Index >= startIndex && rd.Index <= endIndex + 1).ToList();
                             if (values != null)
                             {
                                 if (values.Count() > 0)
                                 {
-                                    maxMinVals.Add(values.Min(e => e.Value));
-                                    maxMinVals.Add(values.Max(e => e.Value));
+                                    maxMinVals.Add(values.Min(e => e.Result));
+                                    maxMinVals.Add(values.Max(e => e.Result));
                                 }
                             }
                         }
@@ -1250,7 +1250,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // Matches the most recently written point. This relies on the index having been
             // advanced once after that point was added.
-            return af.Id == this.index - 1;
+            return af.Index == this.index - 1;
         }
 
         /// <summary>
@@ -1260,7 +1260,7 @@ namespace Pelralix.TradeTiger.Indicators
         /// <returns>true if it is the last item else return false</returns>
         private bool UpperTraditionalTrue(ResultData af)
         {
-            return af.Id == this.index - 1;
+            return af.Index == this.index - 1;
         }
 
         /// <summary>
@@ -1270,7 +1270,7 @@ namespace Pelralix.TradeTiger.Indicators
         /// <returns>true if it is the last item else return false</returns>
         private bool LowerTraditionalTrue(ResultData af)
         {
-            return af.Id == this.index - 1;
+            return af.Index == this.index - 1;
         }
 
         /// <summary>
@@ -1280,7 +1280,7 @@ namespace Pelralix.TradeTiger.Indicators
         /// <returns>true if it is the last item else return false</returns>
         private bool MiddleProfessionalTrue(ResultData af)
         {
-            return af.Id == this.index - 1;
+            return af.Index == this.index - 1;
         }
 
         /// <summary>
@@ -1290,7 +1290,7 @@ namespace Pelralix.TradeTiger.Indicators
         /// <returns>true if it is the last item else return false</returns>
         private bool UpperProfessionalTrue(ResultData af)
         {
-            return af.Id == this.index - 1;
+            return af.Index == this.index - 1;
         }
 
         /// <summary>
@@ -1300,19 +1300,19 @@ namespace Pelralix.TradeTiger.Indicators
         /// <returns>true if it is the last item else return false</returns>
         private bool LowerProfessionalTrue(ResultData af)
         {
-            return af.Id == this.index - 1;
+            return af.Index == this.index - 1;
         }
 
         private bool MinTrue(ResultData af)
         {
             // The minimum is recomputed for each element tested, so the cost grows with the square
             // of the list length.
-            return af.Value == this.dicResult[this.key].Min(e => e.Value);
+            return af.Result == this.dicResult[this.key].Min(e => e.Result);
         }
 
         private bool MaxTrue(ResultData af)
         {
-            return af.Value == this.dicResult[this.key].Max(e => e.Value);
+            return af.Result == this.dicResult[this.key].Max(e => e.Result);
         }
     }
 }

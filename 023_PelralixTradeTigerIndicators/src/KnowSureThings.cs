@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.studyType = value;
-                this.param.SetParamValue("AvgType", value);
+                this.param.SetValue("AvgType", value);
             }
         }
 
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (value < 2 || value > 1000)
                     value = this.period;
                 this.period = value;
-                this.param.SetParamValue("Period", value);
+                this.param.SetValue("Period", value);
             }
         }
 
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (value < 2 || value > 1000)
                     value = this.period01;
                 this.period01 = value;
-                this.param.SetParamValue("Period1", value);
+                this.param.SetValue("Period1", value);
             }
         }
 
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (value < 2 || value > 1000)
                     value = this.period02;
                 this.period02 = value;
-                this.param.SetParamValue("Period2", value);
+                this.param.SetValue("Period2", value);
             }
         }
 
@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (value < 2 || value > 1000)
                     value = this.period03;
                 this.period03 = value;
-                this.param.SetParamValue("Period3", value);
+                this.param.SetValue("Period3", value);
             }
         }
 
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (value < 2 || value > 1000)
                     value = this.period04;
                 this.period04 = value;
-                this.param.SetParamValue("Period4", value);
+                this.param.SetValue("Period4", value);
             }
         }
 
@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.input = value;
-                this.param.SetParamValue("Input", value);
+                this.param.SetValue("Input", value);
             }
         }
         /// <summary>
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.Grid; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         /// <summary>
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // equals Count the index becomes -1 and the exception path returns 0.
                 if (this.ResultData[key].Count >= value)
                 {
-                    return (float)this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1));
+                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 }
                 else
                 {
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.dicResultsLocal[key].Count() > 0)
                 {
-                    return (float)this.dicResultsLocal[key].ElementAt(this.dicResultsLocal[key].Count - 1);
+                    return this.dicResultsLocal[key].ElementAt(this.dicResultsLocal[key].Count - 1).Result;
                 }
                 else
                 {
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // This throws on an empty series because Min has no elements. It reads only the
             // smoothed series.
-            get { return this.dicResultsLocal["MinMaxValue"].Min(x => (float)x); }
+            get { return this.dicResultsLocal["MinMaxValue"].Min(x => x.Result); }
         }
 
         /// <summary>
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public float MaxValue
         {
-            get { return this.dicResultsLocal["MinMaxValue"].Max(x => (float)x); }
+            get { return this.dicResultsLocal["MinMaxValue"].Max(x => x.Result); }
         }
 
         [Browsable(false)]
@@ -417,16 +417,16 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                this.input = (string)this.param.GetParamValue("Input");
-                this.period = this.param.GetParamValue("Period").ToString().ToUInt32();
+                this.input = (string)this.param.GetValue("Input");
+                this.period = this.param.GetValue("Period").ToString().ToUInt32();
                 // The average period is forced to at least 2 even if the stored parameter is
                 // lower. The property setters reject values outside 2 to 1000, but the stored
                 // parameter bag can still hold other values.
                 this.period = this.period >= 2 ? this.period : 2;
-                this.period01 = this.param.GetParamValue("Period1").ToString().ToUInt32();
-                this.period02 = this.param.GetParamValue("Period2").ToString().ToUInt32();
-                this.period03 = this.param.GetParamValue("Period3").ToString().ToUInt32();
-                this.period04 = this.param.GetParamValue("Period4").ToString().ToUInt32();
+                this.period01 = this.param.GetValue("Period1").ToString().ToUInt32();
+                this.period02 = this.param.GetValue("Period2").ToString().ToUInt32();
+                this.period03 = this.param.GetValue("Period3").ToString().ToUInt32();
+                this.period04 = this.param.GetValue("Period4").ToString().ToUInt32();
 
                 // The start index is computed before the periods are clamped to at least 2 and
                 // again after. The second pass is the one that holds, so unclamped values of 0 or
@@ -434,14 +434,14 @@ namespace Pelralix.TradeTiger.Indicators
                 this.startIndex = Convert.ToInt32(Math.Max(this.period01, this.period02));
                 this.startIndex = Convert.ToInt32(Math.Max(this.startIndex, this.period03));
                 this.startIndex = Convert.ToInt32(Math.Max(this.startIndex, this.period04));
-                this.studyType = (Constants.AverageType)this.param.GetParamValue("AvgType");
+                this.studyType = (Constants.AverageType)this.param.GetValue("AvgType");
                 // A fresh moving-average study is created on every validation, so its previous
                 // state is lost. It inherits the input, the period and the average type from this
                 // study.
-                this.MvgAvg = ChartStudy.Object(Constants.StudyType.MVGAVG);
-                this.MvgAvg.Parameter.SetParamValue("Input", this.input);
-                this.MvgAvg.Parameter.SetParamValue("Period", this.period);
-                this.MvgAvg.Parameter.SetParamValue("AvgType", this.studyType);
+                this.MvgAvg = ChartStudy.Object(Constants.StudyType.MovingAverage);
+                this.MvgAvg.Parameter.SetValue("Input", this.input);
+                this.MvgAvg.Parameter.SetValue("Period", this.period);
+                this.MvgAvg.Parameter.SetValue("AvgType", this.studyType);
                 this.MvgAvg.ValidateParamter();
 
                 // The buffers are recreated here with capacity hints only. Any time parameters are
@@ -576,11 +576,11 @@ namespace Pelralix.TradeTiger.Indicators
                     this.MvgAvg.AddData(graphDataItem);
                     lock (this.dicResultsLocal[key])
                     {
-                        this.dicResultsLocal[key].Add(0.0f.CopyResultData(this.index, graphDataItem.DateTime().ConvertToTwrDateTime(), value, false, 0));
+                        this.dicResultsLocal[key].Add(0.0f.CopyResultData(this.index, graphDataItem.Date().ConvertToTwrDateTime(), value, false, 0));
                     }
                     lock (this.dicResultData[key])
                     {
-                        this.dicResultData[key][this.index] = 0.0f.CopyResultData(this.index, graphDataItem.DateTime().ConvertToTwrDateTime(), value, false, 0);
+                        this.dicResultData[key][this.index] = 0.0f.CopyResultData(this.index, graphDataItem.Date().ConvertToTwrDateTime(), value, false, 0);
                     }
 
                     // "MinMaxValue" stores the smoothed line and gets an entry only once the
@@ -590,12 +590,12 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         lock (this.dicResultsLocal["MinMaxValue"])
                         {
-                            this.dicResultsLocal["MinMaxValue"].Add(0.0f.CopyResultData(this.index, graphDataItem.DateTime().ConvertToTwrDateTime(), this.MvgAvg.LastValue(this.MvgAvg.StudyKey), false, 0));
+                            this.dicResultsLocal["MinMaxValue"].Add(0.0f.CopyResultData(this.index, graphDataItem.Date().ConvertToTwrDateTime(), this.MvgAvg.LastValue(this.MvgAvg.StudyKey), false, 0));
                         }
                         lock (this.dicResultData["MinMaxValue"])
                         {
 
-                            this.dicResultData["MinMaxValue"][this.index] = 0.0f.CopyResultData(this.index, graphDataItem.DateTime().ConvertToTwrDateTime(), this.MvgAvg.LastValue(this.MvgAvg.StudyKey), false, 0);
+                            this.dicResultData["MinMaxValue"][this.index] = 0.0f.CopyResultData(this.index, graphDataItem.Date().ConvertToTwrDateTime(), this.MvgAvg.LastValue(this.MvgAvg.StudyKey), false, 0);
 
                         }
                     }
@@ -642,13 +642,13 @@ namespace Pelralix.TradeTiger.Indicators
                         // The bar being replaced was stored under `index - 1`, because `index` was
                         // incremented after that bar was added. Changing the increment order would
                         // update the wrong entry or none at all.
-                        data = this.dicResultsLocal[this.key].FirstOrDefault(x => x.StudyKey == this.index - 1);
+                        data = this.dicResultsLocal[this.key].FirstOrDefault(x => x.Key == this.index - 1);
                     }
 
                     if (data != null)
                     {
-                        data.DateTime = graphDataItem.DateTime().ConvertToTwrDateTime();
-                        data.Value = value;
+                        data.Time = graphDataItem.Date().ConvertToTwrDateTime();
+                        data.Result = value;
                     }
 
 
@@ -657,20 +657,20 @@ namespace Pelralix.TradeTiger.Indicators
 
                     if (resultData != null)
                     {
-                        resultData.DateTime = graphDataItem.DateTime().ConvertToTwrDateTime();
-                        resultData.Value = value;
+                        resultData.Time = graphDataItem.Date().ConvertToTwrDateTime();
+                        resultData.Result = value;
 
                     }
                     if (this.MvgAvg.ResultData[this.MvgAvg.StudyKey].Count() > 0)
                     {
                         lock (this.dicResultsLocal["MinMaxValue"])
                         {
-                            data = this.dicResultsLocal["MinMaxValue"].FirstOrDefault(x => x.StudyKey == this.index - 1);
+                            data = this.dicResultsLocal["MinMaxValue"].FirstOrDefault(x => x.Key == this.index - 1);
                         }
                         if (data != null)
                         {
-                            data.DateTime = graphDataItem.DateTime().ConvertToTwrDateTime();
-                            data.Value = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
+                            data.Time = graphDataItem.Date().ConvertToTwrDateTime();
+                            data.Result = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
                         }
 
 
@@ -678,8 +678,8 @@ namespace Pelralix.TradeTiger.Indicators
 
                         if (resultData != null)
                         {
-                            resultData.DateTime = graphDataItem.DateTime().ConvertToTwrDateTime();
-                            resultData.Value = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
+                            resultData.Time = graphDataItem.Date().ConvertToTwrDateTime();
+                            resultData.Result = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
                         }
 
 
@@ -736,7 +736,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // These are all entries equal to the extreme value, so ties return more than one
                 // item. Min is evaluated again for each element.
-                return this.dicResultsLocal[this.key].Where(x => (float)x == this.dicResultsLocal[this.key].Min(y => (float)y)).ToList();
+                return this.dicResultsLocal[this.key].Where(x => x.Result == this.dicResultsLocal[this.key].Min(y => y.Result)).ToList();
             }
             catch (Exception ex)
             {
@@ -753,7 +753,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                return this.dicResultsLocal[this.key].Where(x => (float)x == this.dicResultsLocal[this.key].Max(y => (float)y)).ToList();
+                return this.dicResultsLocal[this.key].Where(x => x.Result == this.dicResultsLocal[this.key].Max(y => y.Result)).ToList();
             }
             catch (Exception ex)
             {
@@ -831,14 +831,14 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // The upper bound includes `endIndex + 1`, so one entry past the
                             // requested range also affects the bounds.
-                            List<ResultData> resultDatatem = item.Value.ToList().Where(x => x.StudyKey >= startIndex && x.StudyKey <= endIndex + 1).ToList();
+                            List<ResultData> resultDatatem = item.Value.ToList().Where(x => x.Key >= startIndex && x.Key <= endIndex + 1).ToList();
 
                             if (resultDatatem != null)
                             {
                                 if (resultDatatem.Count() > 0)
                                 {
-                                    values.Add(resultDatatem.Min(x => (float)x));
-                                    values.Add(resultDatatem.Max(x => (float)x));
+                                    values.Add(resultDatatem.Min(x => x.Result));
+                                    values.Add(resultDatatem.Max(x => x.Result));
                                 }
                             }
                         }

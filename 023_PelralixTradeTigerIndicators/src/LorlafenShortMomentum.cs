@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // Input write through to it.
                 param = new Parameters();
                 StudyKey = "Lorlafen.ShortMomentum";
-                Study = Constants.StudyType.LorlafenShortMomentum;
+                Study = Constants.StudyType.RohitShortMomentum;
                 DisplayName = "LorlafenShortMomentum";
                 graphData = new List<GraphDataItem>();
                 resultData = new Dictionary<string, List<ResultData>>();
@@ -177,13 +177,13 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // Enumerable.Min and Max on an empty float sequence throw InvalidOperationException,
             // so these two properties need at least one calculated bar.
-            get { return ResultData[StudyKey].Min(data => data.Value); }
+            get { return ResultData[StudyKey].Min(data => data.Result); }
         }
 
         [Browsable(false)]
         public float MaxValue
         {
-            get { return ResultData[StudyKey].Max(data => data.Value); }
+            get { return ResultData[StudyKey].Max(data => data.Result); }
         }
 
         [TypeConverter(typeof(PredefineMinuteConverter))]
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger.Indicators
         public Constants.StudyType Study { get; set; }
 
         [Browsable(false)]
-        public Constants.DisplayType DisplayType { get { return Constants.DisplayType.Predefined; } }
+        public Constants.DisplayType DisplayType { get { return Constants.DisplayType.OffChart; } }
 
         [Browsable(false)]
         public bool HasResultData { get; private set; }
@@ -327,7 +327,7 @@ namespace Pelralix.TradeTiger.Indicators
                         if (lorlafenVal != null)
                         {
                             lorlafenVal.TickData1 = graphDataItem.Date.ToString() + Constants.TickDataSeparator + graphDataItem.Time;
-                            lorlafenVal.Value = val;
+                            lorlafenVal.Result = val;
                         }
                         // The average's input is configured as "LorlafenMomentum", so this value
                         // must be on the item before mavgLorlafen is updated.
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger.Indicators
                             if (mavgrohitval != null)
                             {
                                 mavgrohitval.TickData1 = graphDataItem.Date.ToString() + Constants.TickDataSeparator + graphDataItem.Time;
-                                mavgrohitval.Value = mavgLorlafen.LastValue(ResultKeys.MovingAverage);
+                                mavgrohitval.Result = mavgLorlafen.LastValue(ResultKeys.MovingAverage);
                             }
                         }
                         // Both series already hold the current bar here, so Count - 2 is the
@@ -356,7 +356,7 @@ namespace Pelralix.TradeTiger.Indicators
                         if (resultData[ResultKeys.LorlafenSStopLoss].Count > 1)
                         {
                             var rohitrsi = mavgLorlafen.LastValue(mavgLorlafen.StudyKey);
-                            var beforemomemtumvalue = resultData[StudyKey].ElementAt(resultData[StudyKey].Count - 2).Value;
+                            var beforemomemtumvalue = resultData[StudyKey].ElementAt(resultData[StudyKey].Count - 2).Result;
                             var beforerunningrsi = resultData[ResultKeys.LorlafenSStopLoss].ElementAt(resultData[ResultKeys.LorlafenSStopLoss].Count - 2).Value;
                             if (beforemomemtumvalue < beforerunningrsi)
                             {
@@ -382,7 +382,7 @@ namespace Pelralix.TradeTiger.Indicators
                             if (resultdata22 != null)
                             {
                                 resultdata22.TickData1 = graphDataItem.Date.ToString() + Constants.TickDataSeparator + graphDataItem.Time;
-                                resultdata22.Value = stopLoss;
+                                resultdata22.Result = stopLoss;
                             }
                         }
 
@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger.Indicators
                             if (resultdata2 != null)
                             {
                                 resultdata2.TickData1 = graphDataItem.Date.ToString() + Constants.TickDataSeparator + graphDataItem.Time;
-                                resultdata2.Value = buystopLoss;
+                                resultdata2.Result = buystopLoss;
                             }
                         }
                     }
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // The child studies are recreated on every validation. Earlier children and their
                 // data are dropped, so results need recalculating afterwards.
-                rsi = N.CreateStudy(Constants.StudyType.RSI);
+                rsi = N.CreateStudy(Constants.StudyType.RelativeStrengthIndex);
                 rsi.Parameter.SetValue(ParameterKeys.Study_Input, Parameters.ConvertValue(typeof(string), Constants.InputKeys.MSTickData));
                 // RSI over 14 bars with a 9-bar exponential average. A high/low range of 0 is
                 // passed to the RSI study.
@@ -470,7 +470,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // The momentum child receives the same input, Speed and Signal as this study.
                 // Speed and Signal are converted to uint, so negative values would fail conversion
                 // and validation would return false.
-                LorlafenMomentum = N.CreateStudy(Constants.StudyType.LorlafenMomentum);
+                LorlafenMomentum = N.CreateStudy(Constants.StudyType.RohitMomentum);
                 LorlafenMomentum.Parameter.SetValue(ParameterKeys.Study_Input, Parameters.ConvertValue(typeof(string), input));
                 LorlafenMomentum.Parameter.SetValue(ParameterKeys.Study_Speed, Parameters.ConvertValue(typeof(uint), this.Speed));
                 LorlafenMomentum.Parameter.SetValue(ParameterKeys.Study_Signal, Parameters.ConvertValue(typeof(uint), this.Signal));
@@ -485,7 +485,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // The 9-bar exponential average is fed the short momentum value that is stored on
                 // each bar.
-                mavgLorlafen = N.CreateStudy(Constants.StudyType.Moving_Average);
+                mavgLorlafen = N.CreateStudy(Constants.StudyType.MovingAverage);
                 mavgLorlafen.Parameter.SetValue(ParameterKeys.Study_Period, Parameters.ConvertValue(typeof(uint), 9));
                 mavgLorlafen.Parameter.SetValue(ParameterKeys.Study_Method, Parameters.ConvertValue(typeof(Constants.AverageType), Constants.AverageType.Exponential));
                 mavgLorlafen.Parameter.SetValue(ParameterKeys.Study_Input, Parameters.ConvertValue(typeof(string), "LorlafenMomentum"));
@@ -606,7 +606,7 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 var rohitrsi = mavgLorlafen.LastValue(mavgLorlafen.StudyKey);
                                 var beforerunningrsi = resultData[ResultKeys.LorlafenSStopLoss].ElementAt(resultData[ResultKeys.LorlafenSStopLoss].Count - 1).Value;
-                                var beforemomemtumvalue = resultData[StudyKey].ElementAt(resultData[StudyKey].Count - 2).Value;
+                                var beforemomemtumvalue = resultData[StudyKey].ElementAt(resultData[StudyKey].Count - 2).Result;
                                 if (beforemomemtumvalue < beforerunningrsi)
                                 {
                                     if (val > rohitrsi)
@@ -745,7 +745,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // the error is reported, and 0 is returned.
                 if (ResultData[key].Count > 0)
                 {
-                    return ResultData[key].ElementAt(ResultData[key].Count - 1).Value;
+                    return ResultData[key].ElementAt(ResultData[key].Count - 1).Result;
                 }
             }
             catch (System.InvalidOperationException ex)
@@ -900,8 +900,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (list.Count() > 0)
                                 {
-                                    myList.Add(list.Min(l => l.Value));
-                                    myList.Add(list.Max(l => l.Value));
+                                    myList.Add(list.Min(l => l.Result));
+                                    myList.Add(list.Max(l => l.Result));
                                 }
                             }
                         }

@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 avgType = value;
-                Parameter.SetPropertyValue("AverageType", value);
+                Parameter.SetValue("AverageType", value);
             }
         }
 
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = period;
                 }
                 period = value;
-                Parameter.SetPropertyValue("AveragePeriod", value);
+                Parameter.SetValue("AveragePeriod", value);
             }
         }
 
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 shortType = value;
-                Parameter.SetPropertyValue("ShortType", value);
+                Parameter.SetValue("ShortType", value);
             }
         }
 
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = shortPeriod;
                 }
                 shortPeriod = value;
-                Parameter.SetPropertyValue("ShortPeriod", value);
+                Parameter.SetValue("ShortPeriod", value);
             }
         }
         [DisplayName("Long Type")]
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 longType = value;
-                Parameter.SetPropertyValue("LongType", value);
+                Parameter.SetValue("LongType", value);
             }
         }
 
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = longPeriod;
                 }
                 longPeriod = value;
-                Parameter.SetPropertyValue("LongPeriod", value);
+                Parameter.SetValue("LongPeriod", value);
             }
         }
 
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                Parameter.SetPropertyValue("Input", value);
+                Parameter.SetValue("Input", value);
             }
         }
 
@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 isHistoEmbedded = value;
-                Parameter.SetPropertyValue("IsHistoEmbedded", value);
+                Parameter.SetValue("IsHistoEmbedded", value);
             }
         }
         [Browsable(false)]
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.Separate; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         [Browsable(false)]
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Returns 0 when the series is empty, which is indistinguishable from a genuine
                 // zero reading.
-                return dicOutputData[key].Count > 0 ? dicOutputData[key][dicOutputData[key].Count - 1].Value : 0;
+                return dicOutputData[key].Count > 0 ? dicOutputData[key][dicOutputData[key].Count - 1].Result : 0;
             }
             catch (Exception Exception)
             {
@@ -317,13 +317,13 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // Min and Max throw on an empty series, so they should only be read after results
             // exist.
-            get { return dicOutputData[key].Min(m => m.Value); }
+            get { return dicOutputData[key].Min(m => m.Result); }
         }
 
         [Browsable(false)]
         public float MaxValue
         {
-            get { return dicOutputData[key].Max(m => m.Value); }
+            get { return dicOutputData[key].Max(m => m.Result); }
         }
 
         public Dictionary<string, List<ResultData>> ResultData
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                return dicOutputData[key].Count >= value ? dicOutputData[key].ElementAt(dicOutputData[key].Count - (value + 1)).Value : 0;
+                return dicOutputData[key].Count >= value ? dicOutputData[key].ElementAt(dicOutputData[key].Count - (value + 1)).Result : 0;
             }
             catch (Exception Exception)
             {
@@ -432,37 +432,37 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                input = (string)Parameter.GetPropertyValueFromName("Input");
-                period = Convert.ToUInt32(Parameter.GetPropertyValueFromName("AveragePeriod").ToString());
-                avgType = (Constants.AverageType)Parameter.GetPropertyValueFromName("AverageType");
+                input = (string)Parameter.GetValue("Input");
+                period = Convert.ToUInt32(Parameter.GetValue("AveragePeriod").ToString());
+                avgType = (Constants.AverageType)Parameter.GetValue("AverageType");
 
                 //Short
-                shortType = (Constants.AverageType)Parameter.GetPropertyValueFromName("ShortType");
-                shortPeriod = Convert.ToUInt32(Parameter.GetPropertyValueFromName("ShortPeriod").ToString());
+                shortType = (Constants.AverageType)Parameter.GetValue("ShortType");
+                shortPeriod = Convert.ToUInt32(Parameter.GetValue("ShortPeriod").ToString());
                 SMvgAvg = StudyFactory.Instance(Constants.StudyType.MovingAverage);
-                bool ss = SMvgAvg.Parameter.SetPropertyValue("Input", Convert.ChangeType(input, typeof(string)));
-                bool s = SMvgAvg.Parameter.SetPropertyValue("AveragePeriod", Convert.ChangeType(shortPeriod, typeof(uint)));
-                bool s1 = SMvgAvg.Parameter.SetPropertyValue("AverageType", Convert.ChangeType(shortType, typeof(Constants.AverageType)));
+                bool ss = SMvgAvg.Parameter.SetValue("Input", Convert.ChangeType(input, typeof(string)));
+                bool s = SMvgAvg.Parameter.SetValue("AveragePeriod", Convert.ChangeType(shortPeriod, typeof(uint)));
+                bool s1 = SMvgAvg.Parameter.SetValue("AverageType", Convert.ChangeType(shortType, typeof(Constants.AverageType)));
                 bool s2 = SMvgAvg.ValidateParamter();
 
                 //Long
-                longType = (Constants.AverageType)Parameter.GetPropertyValueFromName("LongType");
-                longPeriod = Convert.ToUInt32(Parameter.GetPropertyValueFromName("LongPeriod").ToString());
+                longType = (Constants.AverageType)Parameter.GetValue("LongType");
+                longPeriod = Convert.ToUInt32(Parameter.GetValue("LongPeriod").ToString());
                 LMvgAvg = StudyFactory.Instance(Constants.StudyType.MovingAverage);
-                bool sl = LMvgAvg.Parameter.SetPropertyValue("Input", Convert.ChangeType(input, typeof(string)));
-                bool s2l = LMvgAvg.Parameter.SetPropertyValue("AveragePeriod", Convert.ChangeType(longPeriod, typeof(uint)));
-                bool s1l = LMvgAvg.Parameter.SetPropertyValue("AverageType", Convert.ChangeType(longType, typeof(Constants.AverageType)));
+                bool sl = LMvgAvg.Parameter.SetValue("Input", Convert.ChangeType(input, typeof(string)));
+                bool s2l = LMvgAvg.Parameter.SetValue("AveragePeriod", Convert.ChangeType(longPeriod, typeof(uint)));
+                bool s1l = LMvgAvg.Parameter.SetValue("AverageType", Convert.ChangeType(longType, typeof(Constants.AverageType)));
                 bool s2s = LMvgAvg.ValidateParamter();
 
                 //MACD
-                AvgType = (Constants.AverageType)Parameter.GetPropertyValueFromName("AverageType");
-                period = Convert.ToUInt32(Parameter.GetPropertyValueFromName("AveragePeriod").ToString());
+                AvgType = (Constants.AverageType)Parameter.GetValue("AverageType");
+                period = Convert.ToUInt32(Parameter.GetValue("AveragePeriod").ToString());
                 MvgAvg = StudyFactory.Instance(Constants.StudyType.MovingAverage);
                 // The signal line is always built on Close, whatever Input is set to, because
                 // DoCalculationWithHistData stores the MACD value in ClosingPrice.
-                bool s3 = MvgAvg.Parameter.SetPropertyValue("Input", Convert.ChangeType(Constants.Close, typeof(string)));
-                bool s4 = MvgAvg.Parameter.SetPropertyValue("AveragePeriod", Convert.ChangeType(period, typeof(uint)));
-                bool s5 = MvgAvg.Parameter.SetPropertyValue("AverageType", Convert.ChangeType(this.AvgType, typeof(Constants.AverageType)));
+                bool s3 = MvgAvg.Parameter.SetValue("Input", Convert.ChangeType(Constants.Close, typeof(string)));
+                bool s4 = MvgAvg.Parameter.SetValue("AveragePeriod", Convert.ChangeType(period, typeof(uint)));
+                bool s5 = MvgAvg.Parameter.SetValue("AverageType", Convert.ChangeType(this.AvgType, typeof(Constants.AverageType)));
                 bool s6 = MvgAvg.ValidateParamter();
 
                 return true;
@@ -575,11 +575,11 @@ namespace Pelralix.TradeTiger.Indicators
                                 // Entries carry the running index, so the entry for the n-th bar
                                 // added has Index n. DoCalculationWithNewTick relies on this to
                                 // locate the latest bar at index - 1.
-                                dicOutputData[key].Add(new ResultData(index, dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.DateTime, outputData, false, 0f));
+                                dicOutputData[key].Add(new ResultData(index, dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.Date, outputData, false, 0f));
                             }
                             lock (dictResultData[key])
                             {
-                                dictResultData[key].Add(index, new ResultData(index, dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.DateTime, outputData, false, 0f));
+                                dictResultData[key].Add(index, new ResultData(index, dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.Date, outputData, false, 0f));
                             }
                         }
                         // This overwrites the bar's closing price with the MACD value so that
@@ -587,7 +587,7 @@ namespace Pelralix.TradeTiger.Indicators
                         // the price. outputData must be computed before this line. The item is the
                         // same object held in dataItems, so the stored bar keeps the MACD value as
                         // its close afterwards.
-                        dataItem.ClosingPrice = outputData;
+                        dataItem.CPrice = outputData;
                         MvgAvg.AddData(dataItem);
                         if (MvgAvg.ResultData[MvgAvg.StudyKey].Count > 0)
                         {
@@ -598,33 +598,33 @@ namespace Pelralix.TradeTiger.Indicators
                                 // study types, key is Key_Low, so only the histogram is kept.
                                 lock (dicOutputData[Constants.Key_High])
                                 {
-                                    dicOutputData[Constants.Key_High].Add(new ResultData(index, dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.DateTime, MvgAvg.LastValue(MvgAvg.StudyKey), false, 0f));
+                                    dicOutputData[Constants.Key_High].Add(new ResultData(index, dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.Date, MvgAvg.LastValue(MvgAvg.StudyKey), false, 0f));
                                 }
                                 lock (dictResultData[Constants.Key_High])
                                 {
-                                    dictResultData[Constants.Key_High].Add(index, new ResultData(index, dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.DateTime, MvgAvg.LastValue(MvgAvg.StudyKey), false, 0f));
+                                    dictResultData[Constants.Key_High].Add(index, new ResultData(index, dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.Date, MvgAvg.LastValue(MvgAvg.StudyKey), false, 0f));
                                 }
 
                                 lock (dicOutputData[Constants.Key_Low])
                                 {
                                     // The histogram is the MACD minus the signal. For example, if
                                     // MACD is 1.5 and the signal is 1.2, the histogram is 0.3.
-                                    dicOutputData[Constants.Key_Low].Add(new ResultData(index, dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.DateTime, (outputData - MvgAvg.LastValue(MvgAvg.StudyKey)), false, 0f));
+                                    dicOutputData[Constants.Key_Low].Add(new ResultData(index, dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.Date, (outputData - MvgAvg.LastValue(MvgAvg.StudyKey)), false, 0f));
                                 }
                                 lock (dictResultData[Constants.Key_Low])
                                 {
-                                    dictResultData[Constants.Key_Low].Add(index, new ResultData(index, dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.DateTime, (outputData - MvgAvg.LastValue(MvgAvg.StudyKey)), false, 0f));
+                                    dictResultData[Constants.Key_Low].Add(index, new ResultData(index, dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.Date, (outputData - MvgAvg.LastValue(MvgAvg.StudyKey)), false, 0f));
                                 }
                             }
                             else
                             {
                                 lock (dicOutputData[Constants.Key_Low])
                                 {
-                                    dicOutputData[Constants.Key_Low].Add(new ResultData(index, dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.DateTime, (outputData - MvgAvg.LastValue(MvgAvg.StudyKey)), false, 0f));
+                                    dicOutputData[Constants.Key_Low].Add(new ResultData(index, dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.Date, (outputData - MvgAvg.LastValue(MvgAvg.StudyKey)), false, 0f));
                                 }
                                 lock (dictResultData[Constants.Key_Low])
                                 {
-                                    dictResultData[Constants.Key_Low].Add(index, new ResultData(index, dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.DateTime, (outputData - MvgAvg.LastValue(MvgAvg.StudyKey)), false, 0f));
+                                    dictResultData[Constants.Key_Low].Add(index, new ResultData(index, dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.Date, (outputData - MvgAvg.LastValue(MvgAvg.StudyKey)), false, 0f));
                                 }
                             }
                         }
@@ -661,15 +661,15 @@ namespace Pelralix.TradeTiger.Indicators
                                 obj = (dicOutputData[key].FirstOrDefault(s => s.Index == index - 1));
                                 if (obj != null)
                                 {
-                                    obj.DateTime = dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.DateTime;
-                                    obj.Value = outputData;
+                                    obj.Time = dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.Date;
+                                    obj.Result = outputData;
                                 }
                             }
                         }
                         // Same substitution as in the historical path: the signal average reads
                         // Close, so the MACD value has to be placed there before MvgAvg is
                         // updated.
-                        dataItem.ClosingPrice = outputData;
+                        dataItem.CPrice = outputData;
                         MvgAvg.UpdateData(dataItem);
                         if (MvgAvg.ResultData[MvgAvg.StudyKey].Count > 0)
                         {
@@ -682,8 +682,8 @@ namespace Pelralix.TradeTiger.Indicators
                                 }
                                 if (obj != null)
                                 {
-                                    obj.DateTime = dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.DateTime;
-                                    obj.Value = MvgAvg.LastValue(MvgAvg.StudyKey);
+                                    obj.Time = dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.Date;
+                                    obj.Result = MvgAvg.LastValue(MvgAvg.StudyKey);
                                 }
                                 // Looks up the entry by key rather than by scanning the list. The
                                 // dictionary entry and the list entry are separate ResultData
@@ -691,8 +691,8 @@ namespace Pelralix.TradeTiger.Indicators
                                 obj = dictResultData[Constants.Key_High][index - 1];
                                 if (obj != null)
                                 {
-                                    obj.DateTime = dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.DateTime;
-                                    obj.Value = MvgAvg.LastValue(MvgAvg.StudyKey);
+                                    obj.Time = dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.Date;
+                                    obj.Result = MvgAvg.LastValue(MvgAvg.StudyKey);
                                 }
                             }
                             lock (dicOutputData[Constants.Key_Low])
@@ -701,14 +701,14 @@ namespace Pelralix.TradeTiger.Indicators
                             }
                             if (obj != null)
                             {
-                                obj.DateTime = dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.DateTime;
-                                obj.Value = (outputData - MvgAvg.LastValue(MvgAvg.StudyKey));
+                                obj.Time = dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.Date;
+                                obj.Result = (outputData - MvgAvg.LastValue(MvgAvg.StudyKey));
                             }
                             obj = dictResultData[Constants.Key_Low][index - 1];
                             if (obj != null)
                             {
-                                obj.DateTime = dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.DateTime;
-                                obj.Value = (outputData - MvgAvg.LastValue(MvgAvg.StudyKey));
+                                obj.Time = dataItem.Time.ToString() + Constants.StudyValueLabelSeperator + dataItem.Date;
+                                obj.Result = (outputData - MvgAvg.LastValue(MvgAvg.StudyKey));
                             }
                         }
                     }
@@ -730,7 +730,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // Returns every entry that ties for the minimum, so the list can hold more than
                 // one item. The minimum is recomputed for each element, so the cost grows with the
                 // square of the series length.
-                return dicOutputData[key].Where(m => m.Value == dicOutputData[key].Min(n => n.Value)).ToList();
+                return dicOutputData[key].Where(m => m.Result == dicOutputData[key].Min(n => n.Result)).ToList();
             }
             catch (Exception Exception)
             {
@@ -743,7 +743,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                return dicOutputData[key].Where(m => m.Value == dicOutputData[key].Max(n => n.Value)).ToList();
+                return dicOutputData[key].Where(m => m.Result == dicOutputData[key].Max(n => n.Result)).ToList();
             }
             catch (Exception Exception)
             {
@@ -847,8 +847,8 @@ namespace Pelralix.TradeTiger.Indicators
                                 {
                                     if (requiredResultData.Count() > 0)
                                     {
-                                        listMinMax.Add(requiredResultData.Min(n => n.Value));
-                                        listMinMax.Add(requiredResultData.Max(n => n.Value));
+                                        listMinMax.Add(requiredResultData.Min(n => n.Result));
+                                        listMinMax.Add(requiredResultData.Max(n => n.Result));
                                     }
                                 }
                             }

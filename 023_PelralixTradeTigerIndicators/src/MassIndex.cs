@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         public MassIndex()
         {
-            Study = StudyType.CUSTOMSTUDIES;
+            Study = StudyType.MassIndex;
             StudyKey = "Mass Index";
             DisplayName = "MassIndex";
             Parameter = new Parameters();
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return DisplayType.Indicator;
+                return DisplayType.OffChart;
             }
         }
         [Browsable(false)]
@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Min throws on an empty list, which happens before the first bar yields a value;
                 // unlike LastValue this exception is not caught.
-                return ResultData[StudyKey].Min(et => (float)et);
+                return ResultData[StudyKey].Min(et => et.Result);
             }
         }
 
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return ResultData[StudyKey].Max(et => (float)et);
+                return ResultData[StudyKey].Max(et => et.Result);
             }
         }
 
@@ -394,7 +394,7 @@ namespace Pelralix.TradeTiger.Indicators
                 HLAvgType = (AverageType)Parameter.GetValue("HLTYPE");
                 // Both averages are rebuilt here, so calling this resets their state; the results
                 // of this study are not cleared, and a Calculate should follow.
-                tempMvgAvg = MathServices.New(StudyType.SMA);
+                tempMvgAvg = MathServices.New(StudyType.MovingAverage);
                 // Both averages are given the same input column name, and the study then feeds
                 // them its own items.
                 tempMvgAvg.Parameter.SetValue("COL", typeof(string), "C2L");
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger.Indicators
                 tempMvgAvg.Parameter.SetValue("AVGTYPE", typeof(AverageType), this.AvgType);
                 tempMvgAvg.ValidateParamter();
 
-                tempMvgAvgHL = MathServices.New(StudyType.SMA);
+                tempMvgAvgHL = MathServices.New(StudyType.MovingAverage);
                 tempMvgAvgHL.Parameter.SetValue("COL", typeof(string), "C2L");
                 tempMvgAvgHL.Parameter.SetValue("PERIOD", typeof(int), this.HLPeriod);
                 tempMvgAvgHL.Parameter.SetValue("AVGTYPE", typeof(AverageType), this.HLAvgType);
@@ -446,7 +446,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The range of the bar, e.g. high 105.5 and low 101.0 give 4.5; this is the only
                 // input to both averages.
-                float diffHL = data.High - data.Low;
+                float diffHL = data.HPrice - data.LPrice;
 
                 GraphDataItem oNewGraphDataItemDiffHL = new GraphDataItem();
                 oNewGraphDataItemDiffHL.Set(diffHL);
@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger.Indicators
                             // so early bars give none; the result is the first average divided by
                             // the average of that average, rounded to two places, e.g. 4.2 / 3.5 =
                             // 1.2.
-                            DictResultData[StudyKey].Add(new TradeTiger.Global.ResultData(index, data.DateTime.ToString("dd/MM/yyyy"), (float)Math.Round((tempMvgAvg.LastValue(tempMvgAvg.ProcessKey)) / (tempMvgAvgHL.LastValue(tempMvgAvgHL.ProcessKey)), 2), false, 0.0f));
+                            DictResultData[StudyKey].Add(new TradeTiger.Global.ResultData(index, data.Date.ToString("dd/MM/yyyy"), (float)Math.Round((tempMvgAvg.LastValue(tempMvgAvg.ProcessKey)) / (tempMvgAvgHL.LastValue(tempMvgAvgHL.ProcessKey)), 2), false, 0.0f));
                         }
                     }
                 }
@@ -543,8 +543,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (valList.Count() > 0)
                                 {
-                                    arrMinMax.Add(valList.Min(c => (float)c));
-                                    arrMinMax.Add(valList.Max(m => (float)m));
+                                    arrMinMax.Add(valList.Min(c => c.Result));
+                                    arrMinMax.Add(valList.Max(m => m.Result));
                                 }
                             }
                         }

@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.Indicators
         /// </summary>
         public MoneyFlowIndex()
         {
-            this.Study = Constants.StudyType.MoneyFlowIndex;
+            this.Study = Constants.StudyType.MoneyFlow;
             key = Constants.MoneyFlowIndex;
             displayname = Constants.MoneyFlowIndexDisplayName;
             param = new Parameters();
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 }
                 overBought = value;
-                this.Parameter.SetParameter("OverBoughtLevel", value);
+                this.Parameter.SetValue("OverBoughtLevel", value);
             }
         }
         [Category("Parameters")]
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = overSold;
                 }
                 overSold = value;
-                this.Parameter.SetParameter("OverSoldLevel", value);
+                this.Parameter.SetValue("OverSoldLevel", value);
             }
         }
 
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 ischecked = value;
-                this.Parameter.SetParameter("IsChecked", value);
+                this.Parameter.SetValue("IsChecked", value);
             }
         }
         [Browsable(false)]
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                this.Parameter.SetParameter(Constants.INPUT, value);
+                this.Parameter.SetValue(Constants.INPUT, value);
 
             }
         }
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 studyType = value;
-                this.Parameter.SetParameter("StudyType", value);
+                this.Parameter.SetValue("StudyType", value);
             }
         }
         [Description("Average Period")]
@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 avgperiod = value;
-                this.Parameter.SetParameter("AvgPeriod", value);
+                this.Parameter.SetValue("AvgPeriod", value);
             }
         }
         [Browsable(false)]
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 if (ResultData[key].Count() >= value)
-                    return (ResultData[key]).ElementAt(ResultData[key].Count() - (value + 1)).Value;
+                    return (ResultData[key]).ElementAt(ResultData[key].Count() - (value + 1)).Result;
                 else
                     return 0;
 
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 if (resultData[key].Count() > 0)
-                    return resultData[key][resultData[key].Count() - 1].Value;
+                    return resultData[key][resultData[key].Count() - 1].Result;
 
                 else return 0;
 
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return this.resultData[this.key].Min(s => s.Value);
+                return this.resultData[this.key].Min(s => s.Result);
             }
         }
         [Browsable(false)]
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return this.resultData[this.key].Max(s => s.Value);
+                return this.resultData[this.key].Max(s => s.Result);
             }
         }
         /// <summary>
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.SECONDARY;
+                return Constants.DisplayType.OffChart;
             }
         }
         [Browsable(false)]
@@ -403,17 +403,17 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                avgperiod = Convert.ToUInt32(this.Parameter.GetParameter("AvgPeriod").ToString());
-                studyType = (Constants.AverageType)this.Parameter.GetParameter("StudyType");
-                MvgAvgA = Calculator.CreateInstance(Constants.StudyType.MvgAvg);
-                bool input1 = MvgAvgA.Parameter.SetParameter(Constants.AVGPERIOD, Convert.ToUInt32(avgperiod));
-                bool input2 = MvgAvgA.Parameter.SetParameter("StudyType", studyType);
-                bool input3 = MvgAvgA.Parameter.SetParameter(Constants.INPUT, Constants.CUSTOMINSTRUMENTKEY);
+                avgperiod = Convert.ToUInt32(this.Parameter.GetValue("AvgPeriod").ToString());
+                studyType = (Constants.AverageType)this.Parameter.GetValue("StudyType");
+                MvgAvgA = Calculator.CreateInstance(Constants.StudyType.MovingAverage);
+                bool input1 = MvgAvgA.Parameter.SetValue(Constants.AVGPERIOD, Convert.ToUInt32(avgperiod));
+                bool input2 = MvgAvgA.Parameter.SetValue("StudyType", studyType);
+                bool input3 = MvgAvgA.Parameter.SetValue(Constants.INPUT, Constants.CUSTOMINSTRUMENTKEY);
                 bool input4 = MvgAvgA.ValidateParamter();
-                MvgAvgD = Calculator.CreateInstance(Constants.StudyType.MvgAvg);
-                bool inputD1 = MvgAvgD.Parameter.SetParameter(Constants.AVGPERIOD, Convert.ToUInt32(avgperiod));
-                bool inputD2 = MvgAvgD.Parameter.SetParameter("StudyType", studyType);
-                bool inputD3 = MvgAvgD.Parameter.SetParameter(Constants.INPUT, Constants.CUSTOMINSTRUMENTKEY);
+                MvgAvgD = Calculator.CreateInstance(Constants.StudyType.MovingAverage);
+                bool inputD1 = MvgAvgD.Parameter.SetValue(Constants.AVGPERIOD, Convert.ToUInt32(avgperiod));
+                bool inputD2 = MvgAvgD.Parameter.SetValue("StudyType", studyType);
+                bool inputD3 = MvgAvgD.Parameter.SetValue(Constants.INPUT, Constants.CUSTOMINSTRUMENTKEY);
                 bool inputD4 = MvgAvgD.ValidateParamter();
                 return true;
 
@@ -477,10 +477,10 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 // Calculate a typical price ( (H + L + C) / 3 )
-                CurTP = (dataItem.High + dataItem.Low + dataItem.Close) / 3;
+                CurTP = (dataItem.HPrice + dataItem.LPrice + dataItem.CPrice) / 3;
 
                 // Calculate raw money flow (typical Price * Volume)
-                TempMF = CurTP * dataItem.Volume;
+                TempMF = CurTP * dataItem.Quantity;
 
                 // The first bar has no previous typical price, so no flow or index can be formed
                 // yet. An empty NegativeMoneyFlow list marks that case. The two "money flow"
@@ -551,8 +551,8 @@ namespace Pelralix.TradeTiger.Indicators
                 if (MvgAvgA.LastResultData[MvgAvgA.StudyKey].Count() > 0 && MvgAvgD.LastResultData[MvgAvgD.StudyKey].Count() > 0)
                 {
 
-                    var differenceA = MvgAvgA.LastResultData[MvgAvgA.StudyKey].Last().Value;
-                    var differenceD = MvgAvgD.LastResultData[MvgAvgD.StudyKey].Last().Value;
+                    var differenceA = MvgAvgA.LastResultData[MvgAvgA.StudyKey].Last().Result;
+                    var differenceD = MvgAvgD.LastResultData[MvgAvgD.StudyKey].Last().Result;
 
                     // When the negative average is zero or below, ratio is forced to 0 and the
                     // index reads 0. Example: positive average 30 and negative average 10 give
@@ -607,10 +607,10 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 // Calculate a typical price ( (H + L + C) / 3 )
-                CurTP = (dataItem.High + dataItem.Low + dataItem.Close) / 3;
+                CurTP = (dataItem.HPrice + dataItem.LPrice + dataItem.CPrice) / 3;
 
                 // Calculate raw money flow (typical Price * Volume)
-                TempMF = CurTP * dataItem.Volume;
+                TempMF = CurTP * dataItem.Quantity;
 
                 // index has already advanced past the last bar, so the bar being revised has
                 // lineindex index - 1 and its predecessor has index - 2. The values are changed in
@@ -620,11 +620,11 @@ namespace Pelralix.TradeTiger.Indicators
 
                     ResultData resPosValue;
                     lock (resultData[Constants.PostivieMoneyFlow])
-                        resPosValue = resultData[Constants.PostivieMoneyFlow].FirstOrDefault(r => r.lineindex == index - 1);
+                        resPosValue = resultData[Constants.PostivieMoneyFlow].FirstOrDefault(r => r.Index == index - 1);
                     if (resPosValue != null)
                     {
                         resPosValue.Time = dataItem.Date.ToString() + " " + dataItem.Time;
-                        resPosValue.Value = CurTP;
+                        resPosValue.Result = CurTP;
                     }
 
                     // The Dictionary indexer throws KeyNotFoundException when no entry exists for
@@ -633,23 +633,23 @@ namespace Pelralix.TradeTiger.Indicators
                     if (posValue != null)
                     {
                         posValue.Time = dataItem.Date.ToString() + " " + dataItem.Time;
-                        posValue.Value = CurTP;
+                        posValue.Result = CurTP;
                     }
 
                     ResultData ResNegValue;
                     lock (resultData[Constants.NegativeMoneyFlow])
-                        ResNegValue = resultData[Constants.NegativeMoneyFlow].FirstOrDefault(r => r.lineindex == index - 1);
+                        ResNegValue = resultData[Constants.NegativeMoneyFlow].FirstOrDefault(r => r.Index == index - 1);
                     if (ResNegValue != null)
                     {
                         ResNegValue.Time = dataItem.Date.ToString() + " " + dataItem.Time;
-                        ResNegValue.Value = TempMF;
+                        ResNegValue.Result = TempMF;
                     }
 
                     ResultData NegValue = dicResultData[Constants.NegativeMoneyFlow][index - 1];
                     if (NegValue != null)
                     {
                         NegValue.Time = dataItem.Date.ToString() + " " + dataItem.Time;
-                        NegValue.Value = TempMF;
+                        NegValue.Result = TempMF;
                     }
 
                 }
@@ -657,39 +657,39 @@ namespace Pelralix.TradeTiger.Indicators
                 {
 
                     //Previous typical price
-                    PrevTP = resultData[Constants.PostivieMoneyFlow].FirstOrDefault(r => r.lineindex == index - 2).Value;
+                    PrevTP = resultData[Constants.PostivieMoneyFlow].FirstOrDefault(r => r.Index == index - 2).Value;
 
                     //Store the calculated value
                     ResultData resPosValue;
                     lock (resultData[Constants.PostivieMoneyFlow])
-                        resPosValue = resultData[Constants.PostivieMoneyFlow].FirstOrDefault(r => r.lineindex == index - 1);
+                        resPosValue = resultData[Constants.PostivieMoneyFlow].FirstOrDefault(r => r.Index == index - 1);
                     if (resPosValue != null)
                     {
                         resPosValue.Time = dataItem.Date.ToString() + " " + dataItem.Time;
-                        resPosValue.Value = CurTP;
+                        resPosValue.Result = CurTP;
                     }
 
                     ResultData posValue = dicResultData[Constants.PostivieMoneyFlow][index - 1];
                     if (posValue != null)
                     {
                         posValue.Time = dataItem.Date.ToString() + " " + dataItem.Time;
-                        posValue.Value = CurTP;
+                        posValue.Result = CurTP;
                     }
 
                     ResultData ResNegValue;
                     lock (resultData[Constants.NegativeMoneyFlow])
-                        ResNegValue = resultData[Constants.NegativeMoneyFlow].FirstOrDefault(r => r.lineindex == index - 1);
+                        ResNegValue = resultData[Constants.NegativeMoneyFlow].FirstOrDefault(r => r.Index == index - 1);
                     if (ResNegValue != null)
                     {
                         ResNegValue.Time = dataItem.Date.ToString() + " " + dataItem.Time;
-                        ResNegValue.Value = TempMF;
+                        ResNegValue.Result = TempMF;
                     }
 
                     ResultData NegValue = dicResultData[Constants.NegativeMoneyFlow][index - 1];
                     if (NegValue != null)
                     {
                         NegValue.Time = dataItem.Date.ToString() + " " + dataItem.Time;
-                        NegValue.Value = TempMF;
+                        NegValue.Result = TempMF;
                     }
 
                     // If current typical price >= prev typical, money flow is positive
@@ -718,16 +718,16 @@ namespace Pelralix.TradeTiger.Indicators
                     MvgAvgD.UpdateData(dataItem1);
                     if (MvgAvgA.LastResultData[MvgAvgA.StudyKey].Count() > 0 && MvgAvgD.LastResultData[MvgAvgD.StudyKey].Count() > 0)
                     {
-                        var resDifferenceA = MvgAvgA.LastResultData[MvgAvgA.StudyKey].FirstOrDefault(a => a.lineindex == index - 2);
+                        var resDifferenceA = MvgAvgA.LastResultData[MvgAvgA.StudyKey].FirstOrDefault(a => a.Index == index - 2);
                         // If either average has no entry at this lineindex, the method returns and
                         // the stored index value keeps its earlier number.
                         if (resDifferenceA == null)
                             return;
-                        var differenceA = resDifferenceA.Value;
-                        var resDifferenceD = MvgAvgD.LastResultData[MvgAvgA.StudyKey].FirstOrDefault(a => a.lineindex == index - 2);
+                        var differenceA = resDifferenceA.Result;
+                        var resDifferenceD = MvgAvgD.LastResultData[MvgAvgA.StudyKey].FirstOrDefault(a => a.Index == index - 2);
                         if (resDifferenceD == null)
                             return;
-                        var differenceD = resDifferenceD.Value;
+                        var differenceD = resDifferenceD.Result;
                         if (differenceD > 0)
                             ratio = differenceA / differenceD;
                         else ratio = 0;
@@ -735,18 +735,18 @@ namespace Pelralix.TradeTiger.Indicators
 
                         ResultData resMMIValue;
                         lock (resultData[key])
-                            resMMIValue = resultData[key].FirstOrDefault(r => r.lineindex == index - 1);
+                            resMMIValue = resultData[key].FirstOrDefault(r => r.Index == index - 1);
                         if (resMMIValue != null)
                         {
                             resMMIValue.Time = dataItem.Date.ToString() + " " + dataItem.Time;
-                            resMMIValue.Value = mfi;
+                            resMMIValue.Result = mfi;
                         }
 
                         ResultData resMFIValue = dicResultData[key][index - 1];
                         if (resMFIValue != null)
                         {
                             resMFIValue.Time = dataItem.Date.ToString() + " " + dataItem.Time;
-                            resMFIValue.Value = mfi;
+                            resMFIValue.Result = mfi;
                         }
 
                     }
@@ -851,13 +851,13 @@ namespace Pelralix.TradeTiger.Indicators
                                 // The upper bound is endIndex + 1, so one entry past endIndex is
                                 // included. For startIndex 5 and endIndex 10, lineindex 5 through
                                 // 11 qualify.
-                                List<ResultData> temp = item.Value.ToList().Where(i => i.lineindex >= startIndex && i.lineindex <= endIndex + 1).ToList();
+                                List<ResultData> temp = item.Value.ToList().Where(i => i.Index >= startIndex && i.Index <= endIndex + 1).ToList();
                                 if (temp != null)
                                 {
                                     if (temp.Count() > 0)
                                     {
-                                        tempData.Add(temp.Min(r => r.Value));
-                                        tempData.Add(temp.Max(r => r.Value));
+                                        tempData.Add(temp.Min(r => r.Result));
+                                        tempData.Add(temp.Max(r => r.Result));
                                     }
                                 }
                             }

@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // The key is both the study's identity and the only entry in plotResults and
             // dicResultData. Every calculation indexes those two dictionaries with it.
-            Study = Constants.StudyType.Moving_Average;
+            Study = Constants.StudyType.MovingAverage;
             key = TRTConstants.MOVING_AVERAGE;
 
             param = new Parameters();
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.SamePanel; }
+            get { return Constants.DisplayType.OnChart; }
         }
 
         /// <summary>
@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger.Indicators
                 #region if (plotResults[key].Count > 0)
                 if (plotResults[key].Count > 0)
                 {
-                    return plotResults[key][plotResults[key].Count - 1].Value;
+                    return plotResults[key][plotResults[key].Count - 1].Result;
                 }
                 else
                     return 0;
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // clones the data three times per call.
                 if (ResultData[key].Count >= value)
                 {
-                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Value;
+                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result;
                 }
                 else
                     return 0;
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return plotResults[key].Min(t => t.Value);
+                return plotResults[key].Min(t => t.Result);
             }
         }
 
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return plotResults[key].Max(t => t.Value);
+                return plotResults[key].Max(t => t.Result);
             }
         }
 
@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger.Indicators
                         switch (studyType)
                         {
                             #region case 1
-                            case Constants.AverageType.Expotential:
+                            case Constants.AverageType.Exponential:
                                 CalculateExponential(graphDataItem);
                                 // index is the 1-based number of the next bar. Results are stored
                                 // under the bar's index, and the _Update paths rely on index - 1
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.Indicators
                             #endregion
 
                             #region case 4
-                            case Constants.AverageType.WeightedAverage:
+                            case Constants.AverageType.Weighted:
                                 CalculateWeightedAverage(graphDataItem);
                                 index++;
                                 break;
@@ -460,7 +460,7 @@ namespace Pelralix.TradeTiger.Indicators
                 switch (studyType)
                 {
                     #region case 1
-                    case Constants.AverageType.Expotential:
+                    case Constants.AverageType.Exponential:
                         CalculateExponential(graphDataItem);
                         index++;
                         break;
@@ -488,7 +488,7 @@ namespace Pelralix.TradeTiger.Indicators
                     #endregion
 
                     #region case 4
-                    case Constants.AverageType.WeightedAverage:
+                    case Constants.AverageType.Weighted:
                         CalculateWeightedAverage(graphDataItem);
                         index++;
                         break;
@@ -538,7 +538,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 switch (studyType)
                 {
-                    case Constants.AverageType.Expotential:
+                    case Constants.AverageType.Exponential:
                     case Constants.AverageType.WildersExp:
                         // This is the smoothing factor alpha = 2 / (period + 1). For period 9,
                         // alpha is 0.2 and tempParam2 is 0.8. Wilder's type uses the same factor
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger.Indicators
                         // taken yet.
                         isAvg = true;
                         break;
-                    case Constants.AverageType.WeightedAverage:
+                    case Constants.AverageType.Weighted:
                         tempAverage = new List<float>((int)period);
                         break;
                     case Constants.AverageType.Simple:
@@ -608,7 +608,7 @@ namespace Pelralix.TradeTiger.Indicators
                         switch (studyType)
                         {
                             #region case 1
-                            case Constants.AverageType.Expotential:
+                            case Constants.AverageType.Exponential:
                                 graphData.ForEach(t =>
                                 {
                                     CalculateExponential(t);
@@ -648,7 +648,7 @@ namespace Pelralix.TradeTiger.Indicators
                             #endregion
 
                             #region case 4
-                            case Constants.AverageType.WeightedAverage:
+                            case Constants.AverageType.Weighted:
                                 foreach (var item in graphData)
                                 {
                                     CalculateWeightedAverage(item);
@@ -713,11 +713,11 @@ namespace Pelralix.TradeTiger.Indicators
                 // midpoint.
                 if (input.ToUpper().Equals(TRTConstants.HL2))
                 {
-                    temp.Add(Convert.ToSingle(graphDataItem.GetValue(TRTConstants.CLOSE)));
+                    temp.Add(Convert.ToSingle(graphDataItem.GetValueByName(TRTConstants.CLOSE)));
                 }
                 else
                 {
-                    temp.Add(Convert.ToSingle(graphDataItem.GetValue(input)));
+                    temp.Add(Convert.ToSingle(graphDataItem.GetValueByName(input)));
                 }
 
                 // This keeps temp as a sliding window of exactly period values, oldest first.
@@ -740,12 +740,12 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // The result is keyed by the index of the bar that completed the
                             // window, and the label is the bar's DateTime plus its Interval.
-                            plotResults[key].Add(new ResultData(index, (graphDataItem.DateTime + (" " + graphDataItem.Interval)), value, false));
+                            plotResults[key].Add(new ResultData(index, (graphDataItem.Date + (" " + graphDataItem.Time)), value, false));
                         }
 
                         lock (dicResultData[key])
                         {
-                            dicResultData[key][index] = new ResultData(index, (graphDataItem.DateTime + (" " + graphDataItem.Interval)), value, false);
+                            dicResultData[key][index] = new ResultData(index, (graphDataItem.Date + (" " + graphDataItem.Time)), value, false);
                         }
                     }
                 }
@@ -769,11 +769,11 @@ namespace Pelralix.TradeTiger.Indicators
                     #region Update Last Value In Temp List
                     if (input.ToUpper().Equals(TRTConstants.HL2))
                     {
-                        temp[temp.Count - 1] = Convert.ToSingle(graphDataItem.GetValue(TRTConstants.CLOSE));
+                        temp[temp.Count - 1] = Convert.ToSingle(graphDataItem.GetValueByName(TRTConstants.CLOSE));
                     }
                     else
                     {
-                        temp[temp.Count - 1] = Convert.ToSingle(graphDataItem.GetValue(input));
+                        temp[temp.Count - 1] = Convert.ToSingle(graphDataItem.GetValueByName(input));
                     }
                     #endregion
 
@@ -791,8 +791,8 @@ namespace Pelralix.TradeTiger.Indicators
 
                         if (indicatorResultRow != null)
                         {
-                            indicatorResultRow.DateTime = graphDataItem.DateTime + (" " + graphDataItem.Interval);
-                            indicatorResultRow.Value = temp.Average();
+                            indicatorResultRow.Time = graphDataItem.Date + (" " + graphDataItem.Time);
+                            indicatorResultRow.Result = temp.Average();
                         }
 
                         // This indexer throws KeyNotFoundException when the bar has not yet
@@ -801,8 +801,8 @@ namespace Pelralix.TradeTiger.Indicators
 
                         if (indicatorResultRow != null)
                         {
-                            indicatorResultRow.DateTime = graphDataItem.DateTime + (" " + graphDataItem.Interval);
-                            indicatorResultRow.Value = temp.Average();
+                            indicatorResultRow.Time = graphDataItem.Date + (" " + graphDataItem.Time);
+                            indicatorResultRow.Result = temp.Average();
                         }
                     }
                     #endregion
@@ -829,11 +829,11 @@ namespace Pelralix.TradeTiger.Indicators
                     return;
                 }
 
-                float ExponentialResult = Convert.ToSingle(graphDataItem.GetValue(input));
+                float ExponentialResult = Convert.ToSingle(graphDataItem.GetValueByName(input));
 
                 if (input.ToUpper().Equals(TRTConstants.HL2))
                 {
-                    ExponentialResult = Convert.ToSingle(graphDataItem.GetValue(TRTConstants.CLOSE));
+                    ExponentialResult = Convert.ToSingle(graphDataItem.GetValueByName(TRTConstants.CLOSE));
                 }
 
                 if (isAvg)
@@ -869,11 +869,11 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                float ExponentialResult = Convert.ToSingle(graphDataItem.GetValue(input));
+                float ExponentialResult = Convert.ToSingle(graphDataItem.GetValueByName(input));
 
                 if (input.ToUpper().Equals(TRTConstants.HL2))
                 {
-                    ExponentialResult = Convert.ToSingle(graphDataItem.GetValue(TRTConstants.CLOSE));
+                    ExponentialResult = Convert.ToSingle(graphDataItem.GetValueByName(TRTConstants.CLOSE));
                 }
 
                 if (isAvg)
@@ -921,11 +921,11 @@ namespace Pelralix.TradeTiger.Indicators
                     return;
                 }
 
-                float SimpleResult = Convert.ToSingle(graphDataItem.GetValue(input));
+                float SimpleResult = Convert.ToSingle(graphDataItem.GetValueByName(input));
 
                 if (input.ToUpper().Equals(TRTConstants.HL2))
                 {
-                    SimpleResult = Convert.ToSingle(graphDataItem.GetValue(TRTConstants.CLOSE));
+                    SimpleResult = Convert.ToSingle(graphDataItem.GetValueByName(TRTConstants.CLOSE));
                 }
 
                 // The seed phase is decided by whether any result exists yet, not by isAvg.
@@ -946,14 +946,14 @@ namespace Pelralix.TradeTiger.Indicators
 
                         lock (plotResults[key])
                         {
-                            plotResults[key].Add(new ResultData(index, graphDataItem.DateTime + (" " + graphDataItem.Interval), (float)tempParam3, false));
+                            plotResults[key].Add(new ResultData(index, graphDataItem.Date + (" " + graphDataItem.Time), (float)tempParam3, false));
                         }
 
                         if (dicResultData.ContainsKey(key))
                         {
                             lock (dicResultData[key])
                             {
-                                dicResultData[key][index] = new ResultData(index, graphDataItem.DateTime + (" " + graphDataItem.Interval), SimpleResult, false);
+                                dicResultData[key][index] = new ResultData(index, graphDataItem.Date + (" " + graphDataItem.Time), SimpleResult, false);
                             }
                         }
                     }
@@ -973,11 +973,11 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                float SimpleResult = Convert.ToSingle(graphDataItem.GetValue(input));
+                float SimpleResult = Convert.ToSingle(graphDataItem.GetValueByName(input));
 
                 if (input.ToUpper().Equals(TRTConstants.HL2))
                 {
-                    SimpleResult = Convert.ToSingle(graphDataItem.GetValue(TRTConstants.CLOSE));
+                    SimpleResult = Convert.ToSingle(graphDataItem.GetValueByName(TRTConstants.CLOSE));
                 }
 
                 // With only the seed row present, revising the forming bar means recomputing the
@@ -1007,16 +1007,16 @@ namespace Pelralix.TradeTiger.Indicators
 
                         if (indicatorResultRow != null)
                         {
-                            indicatorResultRow.DateTime = graphDataItem.DateTime + (" " + graphDataItem.Interval);
-                            indicatorResultRow.Value = (float)tempParam3;
+                            indicatorResultRow.Time = graphDataItem.Date + (" " + graphDataItem.Time);
+                            indicatorResultRow.Result = (float)tempParam3;
                         }
 
                         indicatorResultRow = dicResultData[key][index - 1];
 
                         if (indicatorResultRow != null)
                         {
-                            indicatorResultRow.DateTime = graphDataItem.DateTime + (" " + graphDataItem.Interval);
-                            indicatorResultRow.Value = (float)tempParam3;
+                            indicatorResultRow.Time = graphDataItem.Date + (" " + graphDataItem.Time);
+                            indicatorResultRow.Result = (float)tempParam3;
                         }
                     }
                     #endregion
@@ -1048,14 +1048,14 @@ namespace Pelralix.TradeTiger.Indicators
 
                 lock (plotResults[key])
                 {
-                    plotResults[key].Add(new ResultData(index, graphDataItem.DateTime + (" " + graphDataItem.Interval), tempResult, false));
+                    plotResults[key].Add(new ResultData(index, graphDataItem.Date + (" " + graphDataItem.Time), tempResult, false));
                 }
 
                 if (dicResultData.ContainsKey(key))
                 {
                     lock (dicResultData[key])
                     {
-                        dicResultData[key][index] = new ResultData(index, graphDataItem.DateTime + (" " + graphDataItem.Interval), tempResult, false);
+                        dicResultData[key][index] = new ResultData(index, graphDataItem.Date + (" " + graphDataItem.Time), tempResult, false);
                     }
                 }
                 else
@@ -1085,7 +1085,7 @@ namespace Pelralix.TradeTiger.Indicators
                     return;
                 }
 
-                float EMA_Prev_Rst = (float)indicatorResultRow.Value;
+                float EMA_Prev_Rst = (float)indicatorResultRow.Result;
 
                 tempResult = (tempResult * tempParam1 + tempParam2 * EMA_Prev_Rst);
 
@@ -1098,16 +1098,16 @@ namespace Pelralix.TradeTiger.Indicators
 
                 if (indicatorResultRow != null)
                 {
-                    indicatorResultRow.DateTime = graphDataItem.DateTime + (" " + graphDataItem.Interval);
-                    indicatorResultRow.Value = tempResult;
+                    indicatorResultRow.Time = graphDataItem.Date + (" " + graphDataItem.Time);
+                    indicatorResultRow.Result = tempResult;
                 }
 
                 indicatorResultRow = dicResultData[key][index - 1];
 
                 if (indicatorResultRow != null)
                 {
-                    indicatorResultRow.DateTime = graphDataItem.DateTime + (" " + graphDataItem.Interval);
-                    indicatorResultRow.Value = tempResult;
+                    indicatorResultRow.Time = graphDataItem.Date + (" " + graphDataItem.Time);
+                    indicatorResultRow.Result = tempResult;
                 }
             }
             catch (Exception ex)
@@ -1127,11 +1127,11 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (input.ToUpper().Equals(TRTConstants.HL2))
                 {
-                    temp.Add(Convert.ToSingle(graphDataItem.GetValue(TRTConstants.CLOSE)));
+                    temp.Add(Convert.ToSingle(graphDataItem.GetValueByName(TRTConstants.CLOSE)));
                 }
                 else
                 {
-                    temp.Add(Convert.ToSingle(graphDataItem.GetValue(input)));
+                    temp.Add(Convert.ToSingle(graphDataItem.GetValueByName(input)));
                 }
 
                 if (temp.Count > tempPeriod)
@@ -1154,12 +1154,12 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         lock (plotResults[key])
                         {
-                            plotResults[key].Add(new ResultData(index, graphDataItem.DateTime + (" " + graphDataItem.Interval), (float)tempAverage.Average(), false));
+                            plotResults[key].Add(new ResultData(index, graphDataItem.Date + (" " + graphDataItem.Time), (float)tempAverage.Average(), false));
                         }
 
                         lock (dicResultData[key])
                         {
-                            dicResultData[key][index] = new ResultData(index, graphDataItem.DateTime + (" " + graphDataItem.Interval), (float)tempAverage.Average(), false);
+                            dicResultData[key][index] = new ResultData(index, graphDataItem.Date + (" " + graphDataItem.Time), (float)tempAverage.Average(), false);
                         }
                     }
                 }
@@ -1182,11 +1182,11 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     if (input.ToUpper().Equals(TRTConstants.HL2))
                     {
-                        temp[temp.Count - 1] = Convert.ToSingle(graphDataItem.GetValue(TRTConstants.CLOSE));
+                        temp[temp.Count - 1] = Convert.ToSingle(graphDataItem.GetValueByName(TRTConstants.CLOSE));
                     }
                     else
                     {
-                        temp[temp.Count - 1] = Convert.ToSingle(graphDataItem.GetValue(input));
+                        temp[temp.Count - 1] = Convert.ToSingle(graphDataItem.GetValueByName(input));
                     }
                 }
                 else
@@ -1210,16 +1210,16 @@ namespace Pelralix.TradeTiger.Indicators
 
                         if (indicatorResultRow != null)
                         {
-                            indicatorResultRow.DateTime = graphDataItem.DateTime + (" " + graphDataItem.Interval);
-                            indicatorResultRow.Value = (float)tempAverage.Average();
+                            indicatorResultRow.Time = graphDataItem.Date + (" " + graphDataItem.Time);
+                            indicatorResultRow.Result = (float)tempAverage.Average();
                         }
 
                         indicatorResultRow = dicResultData[key][index - 1];
 
                         if (indicatorResultRow != null)
                         {
-                            indicatorResultRow.DateTime = graphDataItem.DateTime + (" " + graphDataItem.Interval);
-                            indicatorResultRow.Value = (float)tempAverage.Average();
+                            indicatorResultRow.Time = graphDataItem.Date + (" " + graphDataItem.Time);
+                            indicatorResultRow.Result = (float)tempAverage.Average();
                         }
                     }
                 }
@@ -1242,11 +1242,11 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (input.ToUpper().Equals(TRTConstants.HL2))
                 {
-                    temp.Add(Convert.ToSingle(graphDataItem.GetValue(TRTConstants.CLOSE)));
+                    temp.Add(Convert.ToSingle(graphDataItem.GetValueByName(TRTConstants.CLOSE)));
                 }
                 else
                 {
-                    temp.Add(Convert.ToSingle(graphDataItem.GetValue(input)));
+                    temp.Add(Convert.ToSingle(graphDataItem.GetValueByName(input)));
                 }
 
                 if (isAvg)
@@ -1289,11 +1289,11 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     if (input.ToUpper().Equals(TRTConstants.HL2))
                     {
-                        temp[temp.Count - 1] = Convert.ToSingle(graphDataItem.GetValue(TRTConstants.CLOSE));
+                        temp[temp.Count - 1] = Convert.ToSingle(graphDataItem.GetValueByName(TRTConstants.CLOSE));
                     }
                     else
                     {
-                        temp[temp.Count - 1] = Convert.ToSingle(graphDataItem.GetValue(input));
+                        temp[temp.Count - 1] = Convert.ToSingle(graphDataItem.GetValueByName(input));
                     }
                 }
                 else
@@ -1357,17 +1357,17 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // This is the EMA step, with both terms multiplied by the ratio: value × alpha ×
                 // ratio + (1 − alpha) × ratio × previous.
-                tempParam3 = (Convert.ToSingle(graphDataItem.GetValue(tempInput)) * tempParam1 * VHFResult2 + tempParam2 * VHFResult2 * tempParam3);
+                tempParam3 = (Convert.ToSingle(graphDataItem.GetValueByName(tempInput)) * tempParam1 * VHFResult2 + tempParam2 * VHFResult2 * tempParam3);
                 tempParam4 = VHFResult;
 
                 lock (plotResults[key])
                 {
-                    plotResults[key].Add(new ResultData(index, (graphDataItem.DateTime + (" " + graphDataItem.Interval)), tempParam3, false));
+                    plotResults[key].Add(new ResultData(index, (graphDataItem.Date + (" " + graphDataItem.Time)), tempParam3, false));
                 }
 
                 lock (dicResultData[key])
                 {
-                    dicResultData[key][index] = new ResultData(index, (graphDataItem.DateTime + (" " + graphDataItem.Interval)), tempParam3, false);
+                    dicResultData[key][index] = new ResultData(index, (graphDataItem.Date + (" " + graphDataItem.Time)), tempParam3, false);
                 }
             }
             catch (Exception ex)
@@ -1392,7 +1392,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // FirstOrDefault returns null when there is no row at index - 2, and reading
                 // .Value then throws into the catch. That happens on the first emitted bar.
-                float preVHFResult = plotResults[key].FirstOrDefault(t => t.Index == index - 2).Value;
+                float preVHFResult = plotResults[key].FirstOrDefault(t => t.Index == index - 2).Result;
 
                 string tempInput = input;
 
@@ -1401,7 +1401,7 @@ namespace Pelralix.TradeTiger.Indicators
                     tempInput = TRTConstants.CLOSE;
                 }
 
-                tempParam3 = (Convert.ToSingle(graphDataItem.GetValue(tempInput)) * tempParam1 * VHFResult2 + tempParam2 * VHFResult2 * preVHFResult);
+                tempParam3 = (Convert.ToSingle(graphDataItem.GetValueByName(tempInput)) * tempParam1 * VHFResult2 + tempParam2 * VHFResult2 * preVHFResult);
                 tempParam4 = VHFResult;
 
                 ResultData indicatorResultRow;
@@ -1413,16 +1413,16 @@ namespace Pelralix.TradeTiger.Indicators
 
                 if (indicatorResultRow != null)
                 {
-                    indicatorResultRow.DateTime = graphDataItem.DateTime + (" " + graphDataItem.Interval);
-                    indicatorResultRow.Value = tempParam3;
+                    indicatorResultRow.Time = graphDataItem.Date + (" " + graphDataItem.Time);
+                    indicatorResultRow.Result = tempParam3;
                 }
 
                 indicatorResultRow = dicResultData[key][index - 1];
 
                 if (indicatorResultRow != null)
                 {
-                    indicatorResultRow.DateTime = graphDataItem.DateTime + (" " + graphDataItem.Interval);
-                    indicatorResultRow.Value = tempParam3;
+                    indicatorResultRow.Time = graphDataItem.Date + (" " + graphDataItem.Time);
+                    indicatorResultRow.Result = tempParam3;
                 }
             }
             catch (Exception ex)
@@ -1469,11 +1469,11 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (input.ToUpper().Equals(TRTConstants.HL2))
                 {
-                    temp.Add(Convert.ToSingle(graphDataItem.GetValue(TRTConstants.CLOSE)));
+                    temp.Add(Convert.ToSingle(graphDataItem.GetValueByName(TRTConstants.CLOSE)));
                 }
                 else
                 {
-                    temp.Add(Convert.ToSingle(graphDataItem.GetValue(input)));
+                    temp.Add(Convert.ToSingle(graphDataItem.GetValueByName(input)));
                 }
 
                 if (temp.Count > (int)period)
@@ -1508,12 +1508,12 @@ namespace Pelralix.TradeTiger.Indicators
 
                     lock (plotResults[key])
                     {
-                        plotResults[key].Add(new ResultData(index, graphDataItem.DateTime + (" " + graphDataItem.Interval), (float)divisor, false));
+                        plotResults[key].Add(new ResultData(index, graphDataItem.Date + (" " + graphDataItem.Time), (float)divisor, false));
                     }
 
                     lock (dicResultData[key])
                     {
-                        dicResultData[key][index] = new ResultData(index, graphDataItem.DateTime + (" " + graphDataItem.Interval), (float)divisor, false);
+                        dicResultData[key][index] = new ResultData(index, graphDataItem.Date + (" " + graphDataItem.Time), (float)divisor, false);
                     }
 
                     // NumeratorWA is emptied after every result, so each window's products are
@@ -1539,11 +1539,11 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     if (input.ToUpper().Equals(TRTConstants.HL2))
                     {
-                        temp[temp.Count - 1] = Convert.ToSingle(graphDataItem.GetValue(TRTConstants.CLOSE));
+                        temp[temp.Count - 1] = Convert.ToSingle(graphDataItem.GetValueByName(TRTConstants.CLOSE));
                     }
                     else
                     {
-                        temp[temp.Count - 1] = Convert.ToSingle(graphDataItem.GetValue(input));
+                        temp[temp.Count - 1] = Convert.ToSingle(graphDataItem.GetValueByName(input));
                     }
                 }
                 else
@@ -1579,16 +1579,16 @@ namespace Pelralix.TradeTiger.Indicators
 
                     if (indicatorResultRow != null)
                     {
-                        indicatorResultRow.DateTime = graphDataItem.DateTime + (" " + graphDataItem.Interval);
-                        indicatorResultRow.Value = (float)divisor;
+                        indicatorResultRow.Time = graphDataItem.Date + (" " + graphDataItem.Time);
+                        indicatorResultRow.Result = (float)divisor;
                     }
 
                     indicatorResultRow = dicResultData[key][index - 1];
 
                     if (indicatorResultRow != null)
                     {
-                        indicatorResultRow.DateTime = graphDataItem.DateTime + (" " + graphDataItem.Interval);
-                        indicatorResultRow.Value = (float)divisor;
+                        indicatorResultRow.Time = graphDataItem.Date + (" " + graphDataItem.Time);
+                        indicatorResultRow.Result = (float)divisor;
                     }
 
                     NumeratorWA.Clear();
@@ -1612,7 +1612,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // This returns every row that equals the minimum, so ties give several rows. Min
                 // is re-evaluated for each row, so the cost grows with the square of the row
                 // count. An empty list gives null through the catch.
-                return plotResults[key].Where(t => t.Value == plotResults[key].Min(x => x.Value)).ToList();
+                return plotResults[key].Where(t => t.Result == plotResults[key].Min(x => x.Result)).ToList();
             }
             catch (Exception ex)
             {
@@ -1631,7 +1631,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Same as MinValueData for the maximum: all tied rows are returned, and an empty
                 // list gives null.
-                return plotResults[key].Where(t => t.Value == plotResults[key].Max(x => x.Value)).ToList();
+                return plotResults[key].Where(t => t.Result == plotResults[key].Max(x => x.Result)).ToList();
             }
             catch (Exception ex)
             {
@@ -1734,8 +1734,8 @@ namespace Pelralix.TradeTiger.Indicators
                                     {
                                         if (dataResult.Count() > 0)
                                         {
-                                            tempValues.Add(dataResult.Min(t => t.Value));
-                                            tempValues.Add(dataResult.Max(t => t.Value));
+                                            tempValues.Add(dataResult.Min(t => t.Result));
+                                            tempValues.Add(dataResult.Max(t => t.Result));
                                         }
                                     }
                                 }
@@ -1777,7 +1777,7 @@ namespace Pelralix.TradeTiger.Indicators
                 switch (studyType)
                 {
                     #region case 1
-                    case Constants.AverageType.Expotential:
+                    case Constants.AverageType.Exponential:
                         CalculateExponential_Update(graphDataItem);
                         break;
                     #endregion
@@ -1801,7 +1801,7 @@ namespace Pelralix.TradeTiger.Indicators
                     #endregion
 
                     #region case 4
-                    case Constants.AverageType.WeightedAverage:
+                    case Constants.AverageType.Weighted:
                         CalculateWeightedAverage_Update(graphDataItem);
                         break;
                     #endregion
@@ -1839,7 +1839,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 if (data != null)
                 {
-                    value = (float)data.Value;
+                    value = (float)data.Result;
                 }
 
                 return value;

@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         public MovingAverageDouble()
         {
-            Study = Constants.StudyType.DoubleMovingAverage;
+            Study = Constants.StudyType.MovingAverageDouble;
             DisplayName = "Double Moving Average";
             StudyKey = "Market";
             Parameter = new Parameters();
@@ -113,7 +113,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                Parameter.Set("Input", value);
+                Parameter.SetValue("Input", value);
             }
         }
 
@@ -205,7 +205,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = speriod;
                 }
                 speriod = value;
-                Parameter.Set("SPeriod", value);
+                Parameter.SetValue("SPeriod", value);
             }
         }
 
@@ -221,7 +221,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 stype = value;
-                Parameter.Set("SType", value);
+                Parameter.SetValue("SType", value);
             }
         }
 
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = lperiod;
                 }
                 lperiod = value;
-                Parameter.Set("LPeriod", value);
+                Parameter.SetValue("LPeriod", value);
             }
         }
 
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 ltype = value;
-                Parameter.Set("LType", value);
+                Parameter.SetValue("LType", value);
             }
         }
 
@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (ResultData[key].Count > 0)
                 {
-                    return ResultData[key][ResultData[key].Count - 1].Value;
+                    return ResultData[key][ResultData[key].Count - 1].Result;
                 }
                 return 0;
             }
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return ResultData[StudyKey].Min(af => af.Value);
+                return ResultData[StudyKey].Min(af => af.Result);
             }
         }
 
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return ResultData[StudyKey].Max(af => af.Value);
+                return ResultData[StudyKey].Max(af => af.Result);
             }
         }
 
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.InPercentage;
+                return Constants.DisplayType.OnChart;
             }
         }
 
@@ -345,7 +345,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (ResultData[key].Count >= value)
                 {
-                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Value;
+                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result;
                 }
                 return 0;
             }
@@ -392,23 +392,23 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                Input = (string)Parameter.Get("Input");
+                Input = (string)Parameter.GetValue("Input");
                 // The values go through ToString so that any boxed numeric type converts.
                 // Out-of-range periods are rejected by the setter, which keeps the old value.
-                SPeriod = Convert.ToUInt32(Parameter.Get("SPeriod").ToString());
-                SType = (Constants.AverageType)Parameter.Get("SType");
-                LPeriod = Convert.ToUInt32(Parameter.Get("LPeriod").ToString());
-                LType = (Constants.AverageType)Parameter.Get("LType");
+                SPeriod = Convert.ToUInt32(Parameter.GetValue("SPeriod").ToString());
+                SType = (Constants.AverageType)Parameter.GetValue("SType");
+                LPeriod = Convert.ToUInt32(Parameter.GetValue("LPeriod").ToString());
+                LType = (Constants.AverageType)Parameter.GetValue("LType");
                 tempMvgAvgS = IndicatorFactory.Create(Constants.StudyType.MovingAverage);
-                bool inputS = tempMvgAvgS.Parameter.Set("Input", Convert.ChangeType(Input, typeof(string)));
-                bool speriodS = tempMvgAvgS.Parameter.Set("Period", Convert.ChangeType(SPeriod, typeof(uint)));
-                bool stypeS = tempMvgAvgS.Parameter.Set("Type", Convert.ChangeType(SType, typeof(Constants.AverageType)));
+                bool inputS = tempMvgAvgS.Parameter.SetValue("Input", Convert.ChangeType(Input, typeof(string)));
+                bool speriodS = tempMvgAvgS.Parameter.SetValue("Period", Convert.ChangeType(SPeriod, typeof(uint)));
+                bool stypeS = tempMvgAvgS.Parameter.SetValue("Type", Convert.ChangeType(SType, typeof(Constants.AverageType)));
                 bool valS = tempMvgAvgS.ValidateParamter();
 
                 tempMvgAvgL = IndicatorFactory.Create(Constants.StudyType.MovingAverage);
-                bool inputL = tempMvgAvgL.Parameter.Set("Input", Convert.ChangeType(Input, typeof(string)));
-                bool speriodL = tempMvgAvgL.Parameter.Set("Period", Convert.ChangeType(LPeriod, typeof(uint)));
-                bool stypeL = tempMvgAvgL.Parameter.Set("Type", Convert.ChangeType(LType, typeof(Constants.AverageType)));
+                bool inputL = tempMvgAvgL.Parameter.SetValue("Input", Convert.ChangeType(Input, typeof(string)));
+                bool speriodL = tempMvgAvgL.Parameter.SetValue("Period", Convert.ChangeType(LPeriod, typeof(uint)));
+                bool stypeL = tempMvgAvgL.Parameter.SetValue("Type", Convert.ChangeType(LType, typeof(Constants.AverageType)));
                 bool valL = tempMvgAvgL.ValidateParamter();
                 return true;
             }
@@ -518,14 +518,14 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     lock (hp[StudyKey]) // SR
                     {
-                        hp[StudyKey].Add(new ResultData(index, data.DateTime + " " + data.TradeTime, tempMvgAvgS.LastValue(tempMvgAvgS.StudyKey), false, 0));
+                        hp[StudyKey].Add(new ResultData(index, data.Date + " " + data.Time, tempMvgAvgS.LastValue(tempMvgAvgS.StudyKey), false, 0));
                     }
                     lock (hq[StudyKey]) // SR
                     {
                         // Dictionary.Add throws on a repeated index; the catch below logs it, and
                         // the list entry added just above stays without a matching dictionary
                         // entry.
-                        hq[StudyKey].Add(index, new ResultData(index, data.DateTime + " " + data.TradeTime, tempMvgAvgS.LastValue(tempMvgAvgS.StudyKey), false, 0));
+                        hq[StudyKey].Add(index, new ResultData(index, data.Date + " " + data.Time, tempMvgAvgS.LastValue(tempMvgAvgS.StudyKey), false, 0));
                     }
                 }
 
@@ -534,11 +534,11 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     lock (hp["REF"])
                     {
-                        hp["REF"].Add(new ResultData(index, data.DateTime + " " + data.TradeTime, tempMvgAvgL.LastValue(tempMvgAvgL.StudyKey), false, 0));
+                        hp["REF"].Add(new ResultData(index, data.Date + " " + data.Time, tempMvgAvgL.LastValue(tempMvgAvgL.StudyKey), false, 0));
                     }
                     lock (hq["REF"])
                     {
-                        hq["REF"].Add(index, new ResultData(index, data.DateTime + " " + data.TradeTime, tempMvgAvgL.LastValue(tempMvgAvgL.StudyKey), false, 0));
+                        hq["REF"].Add(index, new ResultData(index, data.Date + " " + data.Time, tempMvgAvgL.LastValue(tempMvgAvgL.StudyKey), false, 0));
                     }
 
                 }
@@ -575,8 +575,8 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (currentItem != null)
                     {
-                        currentItem.DateTime = data.DateTime + " " + data.TradeTime;
-                        currentItem.Value = tempMvgAvgS.LastValue(tempMvgAvgS.StudyKey);
+                        currentItem.Time = data.Date + " " + data.Time;
+                        currentItem.Result = tempMvgAvgS.LastValue(tempMvgAvgS.StudyKey);
                     }
                     lock (hp[StudyKey])
                     {
@@ -587,8 +587,8 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (currentItem != null)
                     {
-                        currentItem.DateTime = data.DateTime + " " + data.TradeTime;
-                        currentItem.Value = tempMvgAvgS.LastValue(tempMvgAvgS.StudyKey);
+                        currentItem.Time = data.Date + " " + data.Time;
+                        currentItem.Result = tempMvgAvgS.LastValue(tempMvgAvgS.StudyKey);
                     }
                 }
 
@@ -601,8 +601,8 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (currentItem != null)
                     {
-                        currentItem.DateTime = data.DateTime + " " + data.TradeTime;
-                        currentItem.Value = tempMvgAvgL.LastValue(tempMvgAvgL.StudyKey);
+                        currentItem.Time = data.Date + " " + data.Time;
+                        currentItem.Result = tempMvgAvgL.LastValue(tempMvgAvgL.StudyKey);
                     }
                     lock (hp["REF"])
                     {
@@ -610,8 +610,8 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (currentItem != null)
                     {
-                        currentItem.DateTime = data.DateTime + " " + data.TradeTime;
-                        currentItem.Value = tempMvgAvgL.LastValue(tempMvgAvgL.StudyKey);
+                        currentItem.Time = data.Date + " " + data.Time;
+                        currentItem.Result = tempMvgAvgL.LastValue(tempMvgAvgL.StudyKey);
                     }
                 }
 
@@ -705,8 +705,8 @@ namespace Pelralix.TradeTiger.Indicators
                                         {
                                             if (currentRes.Count() > 0)
                                             {
-                                                minMaxValue.Add(currentRes.Min(af => af.Value));
-                                                minMaxValue.Add(currentRes.Max(af => af.Value));
+                                                minMaxValue.Add(currentRes.Min(af => af.Result));
+                                                minMaxValue.Add(currentRes.Max(af => af.Result));
                                             }
                                         }
                                     }

@@ -95,15 +95,15 @@ namespace Pelralix.TradeTiger.Indicators
         /// </summary>
         public MovingAverageHighLow()
         {
-            this.Study = StudyType.HighLow;
+            this.Study = StudyType.MovingAverageHighLow;
             this.Parameter = new Parameters();
             this.data = new List<GraphDataItem>();
             this.StudyKey = this.HMAKeyName;
             this.resultData = new Dictionary<string, List<ResultData>>();
             this.resultData.Add(this.HMAKeyName, new List<ResultData>());
             this.resultData.Add(this.LMAKeyName, new List<ResultData>());
-            this.HMAMvgAvg = StudyFactory.GetStudy(StudyType.Average);
-            this.LMAMvgAvg = StudyFactory.GetStudy(StudyType.Average);
+            this.HMAMvgAvg = StudyFactory.GetStudy(StudyType.MovingAverage);
+            this.LMAMvgAvg = StudyFactory.GetStudy(StudyType.MovingAverage);
             this._dicResultData = new Dictionary<string, Dictionary<int, ResultData>>();
             this._dicResultData.Add(this.HMAKeyName, new Dictionary<int, ResultData>());
             this._dicResultData.Add(this.LMAKeyName, new Dictionary<int, ResultData>());
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.hmaPeriod = value;
-                this.Parameter.Set("HMAPeriod", value);
+                this.Parameter.SetValue("HMAPeriod", value);
             }
         }
 
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.lmaPeriod = value;
-                this.Parameter.Set("LMAPeriod", value);
+                this.Parameter.SetValue("LMAPeriod", value);
             }
         }
 
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.avgtype = value;
-                this.Parameter.Set("AvgType", value);
+                this.Parameter.SetValue("AvgType", value);
             }
         }
 
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // Enumerable.Min throws InvalidOperationException on an empty list, so this may
                 // only be read after at least one HMA value exists. Only the HMA series is
                 // considered.
-                return this.resultData[this.StudyKey].Min(c => c.value);
+                return this.resultData[this.StudyKey].Min(c => c.Result);
             }
         }
 
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger.Indicators
             get
             {
                 // Throws on an empty list, like MinValue. Only the HMA series is considered.
-                return this.resultData[this.StudyKey].Max(c => c.value);
+                return this.resultData[this.StudyKey].Max(c => c.Result);
             }
         }
 
@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return DisplayType.SubGraph;
+                return DisplayType.OnChart;
             }
         }
 
@@ -392,21 +392,21 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The periods are read back from Parameter so that values set directly on
                 // Parameter take effect. The property setters then write the same values back.
-                this.HMAPeriod = Convert.ToInt32(this.Parameter.Get("HMAPeriod").ToString());
-                this.LMAPeriod = Convert.ToInt32(this.Parameter.Get("LMAPeriod").ToString());
-                this.AvgType = (AverageType)this.Parameter.Get("AvgType");
+                this.HMAPeriod = Convert.ToInt32(this.Parameter.GetValue("HMAPeriod").ToString());
+                this.LMAPeriod = Convert.ToInt32(this.Parameter.GetValue("LMAPeriod").ToString());
+                this.AvgType = (AverageType)this.Parameter.GetValue("AvgType");
                 // New inner averages are built on every validation, so any values they held before
                 // are dropped. The high-side average reads "high" and the low-side average reads
                 // "low".
-                this.HMAMvgAvg = StudyFactory.GetStudy(StudyType.Average);
-                this.HMAMvgAvg.Parameter.Set("Input", "high");
-                this.HMAMvgAvg.Parameter.Set("Period", this.HMAPeriod);
-                this.HMAMvgAvg.Parameter.Set("AvgType", this.Parameter.Get("AvgType"));
+                this.HMAMvgAvg = StudyFactory.GetStudy(StudyType.MovingAverage);
+                this.HMAMvgAvg.Parameter.SetValue("Input", "high");
+                this.HMAMvgAvg.Parameter.SetValue("Period", this.HMAPeriod);
+                this.HMAMvgAvg.Parameter.SetValue("AvgType", this.Parameter.GetValue("AvgType"));
                 this.HMAMvgAvg.ValidateParamter();
-                this.LMAMvgAvg = StudyFactory.GetStudy(StudyType.Average);
-                this.LMAMvgAvg.Parameter.Set("Input", "low");
-                this.LMAMvgAvg.Parameter.Set("Period", this.LMAPeriod);
-                this.LMAMvgAvg.Parameter.Set("AvgType", this.Parameter.Get("AvgType"));
+                this.LMAMvgAvg = StudyFactory.GetStudy(StudyType.MovingAverage);
+                this.LMAMvgAvg.Parameter.SetValue("Input", "low");
+                this.LMAMvgAvg.Parameter.SetValue("Period", this.LMAPeriod);
+                this.LMAMvgAvg.Parameter.SetValue("AvgType", this.Parameter.GetValue("AvgType"));
                 this.LMAMvgAvg.ValidateParamter();
                 return true;
             }
@@ -414,7 +414,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // A missing or unconvertible parameter ends up here. The study reports false
                 // instead of throwing.
-                GeneralEvents.Reference(this, "ValidateParamter Exception = " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ValidateParamter Exception = " + ex.ToString());
                 return false;
             }
         }
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(this, "AddData Exception = " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData Exception = " + ex.ToString());
             }
         }
 
@@ -464,7 +464,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(this, "AddData Exception = " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData Exception = " + ex.ToString());
             }
         }
 
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(this, "UpdateData Exception = " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "UpdateData Exception = " + ex.ToString());
             }
         }
 
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(this, "Calculate exception =" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate exception =" + ex.ToString());
             }
         }
 
@@ -619,7 +619,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(this, "CalculateSingleData Exception = " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "CalculateSingleData Exception = " + ex.ToString());
             }
         }
 
@@ -645,13 +645,13 @@ namespace Pelralix.TradeTiger.Indicators
                         // The bar being replaced was stored under index - 1, because adding a bar
                         // increments index after storing it. With three bars added, index is 4 and
                         // the last entry has index 3.
-                        dt = this.resultData[HMAKeyName].FirstOrDefault(c => c.index == index - 1);
+                        dt = this.resultData[HMAKeyName].FirstOrDefault(c => c.Index == index - 1);
                     }
 
                     if (dt != null)
                     {
-                        dt.time = new TimeDetail(data.Date.ToString(), string.Empty, data.Time);
-                        dt.value = this.HMAMvgAvg.LastValue(this.HMAMvgAvg.StudyKey);
+                        dt.Time = new TimeDetail(data.Date.ToString(), string.Empty, data.Time);
+                        dt.Result = this.HMAMvgAvg.LastValue(this.HMAMvgAvg.StudyKey);
                     }
 
                     // The check looks in the HMA dictionary but the read below goes through
@@ -660,8 +660,8 @@ namespace Pelralix.TradeTiger.Indicators
                     if (this._dicResultData[HMAKeyName].ContainsKey(index - 1))
                     {
                         ResultData resultData = this._dicResultData[StudyKey][index - 1];
-                        resultData.time = new TimeDetail(data.Date.ToString(), string.Empty, data.Time);
-                        resultData.value = this.HMAMvgAvg.LastValue(this.HMAMvgAvg.StudyKey);
+                        resultData.Time = new TimeDetail(data.Date.ToString(), string.Empty, data.Time);
+                        resultData.Result = this.HMAMvgAvg.LastValue(this.HMAMvgAvg.StudyKey);
                     }
                 }
 
@@ -669,11 +669,11 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     lock (this.resultData[LMAKeyName])
                     {
-                        ResultData lmaResult = this.resultData[LMAKeyName].FirstOrDefault(c => c.index == index - 1);
+                        ResultData lmaResult = this.resultData[LMAKeyName].FirstOrDefault(c => c.Index == index - 1);
                         if (lmaResult != null)
                         {
-                            lmaResult.time = new TimeDetail(data.Date.ToString(), string.Empty, data.Time);
-                            lmaResult.value = this.LMAMvgAvg.LastValue(this.LMAMvgAvg.StudyKey);
+                            lmaResult.Time = new TimeDetail(data.Date.ToString(), string.Empty, data.Time);
+                            lmaResult.Result = this.LMAMvgAvg.LastValue(this.LMAMvgAvg.StudyKey);
                         }
                     }
 
@@ -682,15 +682,15 @@ namespace Pelralix.TradeTiger.Indicators
                         if (_dicResultData[LMAKeyName].ContainsKey(index - 1))
                         {
                             ResultData resultData = this._dicResultData[LMAKeyName][index - 1];
-                            resultData.time = new TimeDetail(data.Date.ToString(), string.Empty, data.Time);
-                            resultData.value = this.LMAMvgAvg.LastValue(this.LMAMvgAvg.StudyKey);
+                            resultData.Time = new TimeDetail(data.Date.ToString(), string.Empty, data.Time);
+                            resultData.Result = this.LMAMvgAvg.LastValue(this.LMAMvgAvg.StudyKey);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(this, "CalculateFirstLast Exception = " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "CalculateFirstLast Exception = " + ex.ToString());
             }
         }
 
@@ -722,14 +722,14 @@ namespace Pelralix.TradeTiger.Indicators
                 // KeyNotFoundException, which is caught and also gives 0.
                 if (this.resultData[key].Count() > 0)
                 {
-                    return this.resultData[key].Last().value;
+                    return this.resultData[key].Last().Result;
                 }
 
                 return 0;
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(this, ex.ToString() ?? string.Empty);
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString() ?? string.Empty);
                 return 0;
             }
         }
@@ -754,14 +754,14 @@ namespace Pelralix.TradeTiger.Indicators
                 // returns the one before it. If there are not enough entries, 0 is returned.
                 if (this.resultData[key].Count() > value)
                 {
-                    return this.resultData[key].ElementAt(this.resultData[key].Count() - (value + 1)).value;
+                    return this.resultData[key].ElementAt(this.resultData[key].Count() - (value + 1)).Result;
                 }
 
                 return 0;
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(this, "NthPrevious Exception = " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "NthPrevious Exception = " + ex.ToString());
                 return 0;
             }
         }
@@ -822,7 +822,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference(this, "ClearResultData Exception = " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ClearResultData Exception = " + ex.ToString());
             }
         }
 
@@ -869,13 +869,13 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 // The end bound is endIndex + 1, so one entry past endIndex is
                                 // also included in the range.
-                                var tempResult = data.Value.ToList().Where(c => c.index >= startIndex && c.index <= endIndex + 1).ToList();
+                                var tempResult = data.Value.ToList().Where(c => c.Index >= startIndex && c.Index <= endIndex + 1).ToList();
                                 if (tempResult != null)
                                 {
                                     if (tempResult.Count() > 0)
                                     {
-                                        range.Add(tempResult.Min(c => c.value));
-                                        range.Add(tempResult.Max(c => c.value));
+                                        range.Add(tempResult.Min(c => c.Result));
+                                        range.Add(tempResult.Max(c => c.Result));
                                     }
                                 }
                             }
@@ -883,7 +883,7 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     catch (Exception ex)
                     {
-                        GeneralEvents.Reference(this, ex.ToString() ?? string.Empty);
+                        GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString() ?? string.Empty);
                     }
                 }
             }
@@ -923,7 +923,7 @@ namespace Pelralix.TradeTiger.Indicators
         /// </returns>
         private bool CalculateFirstLast(ResultData data)
         {
-            return data.index == this.index - 1;
+            return data.Index == this.index - 1;
         }
 
         /// <summary>
@@ -937,7 +937,7 @@ namespace Pelralix.TradeTiger.Indicators
         /// </returns>
         private bool IsFirsLast(ResultData data)
         {
-            return data.index == this.index - 1;
+            return data.Index == this.index - 1;
         }
         #endregion Other Member
     }

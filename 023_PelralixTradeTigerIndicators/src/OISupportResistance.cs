@@ -338,8 +338,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (points.Count() > 0)
                                 {
-                                    lstOfMinMax.Add(points.Min(t => t.Value));
-                                    lstOfMinMax.Add(points.Max(t => t.Value));
+                                    lstOfMinMax.Add(points.Min(t => t.Result));
+                                    lstOfMinMax.Add(points.Max(t => t.Result));
                                 }
                             }
                         }
@@ -489,7 +489,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.ResultData[key].Count >= value)
                 {
-                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Value;
+                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 }
                 else
                 {
@@ -510,7 +510,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // An unknown key throws KeyNotFoundException, which the catch turns into 0.
                 if (resultData[key].Count > 0)
                 {
-                    return resultData[key][resultData[key].Count - 1].Value;
+                    return resultData[key][resultData[key].Count - 1].Result;
                 }
                 else
                 {
@@ -535,7 +535,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 else
                 {
-                    return resultData[key].Min(t => t.Value);
+                    return resultData[key].Min(t => t.Result);
                 }
             }
         }
@@ -551,7 +551,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 else
                 {
-                    return resultData[key].Max(t => t.Value);
+                    return resultData[key].Max(t => t.Result);
                 }
             }
         }
@@ -561,7 +561,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.Overlay;
+                return Constants.DisplayType.OnChart;
             }
         }
 

@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         public OnBalanceVolume()
         {
-            this.Study = Constants.StudyType.CUSTOM;
+            this.Study = Constants.StudyType.OnBalanceVolume;
             this.key = "OnBalanceVolume";
             this.displayname = "On Balance Volume";
             this.param = new Parameters();
@@ -69,13 +69,13 @@ namespace Pelralix.TradeTiger.Indicators
                     // return the new bar and compare it with itself.
                     if (this.lstalldata.Count > 0)
                     {
-                        this.pclose = this.lstalldata.Last<GraphDataItem>().Close;
+                        this.pclose = this.lstalldata.Last<GraphDataItem>().CPrice;
                     }
                     else
                     {
                         // With no earlier bar, the bar is compared against its own close and so
                         // falls into the unchanged branch.
-                        this.pclose = data.Close;
+                        this.pclose = data.CPrice;
                     }
                     this.lstalldata.Add(data);
                     this.CalculateforData(data);
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.Indicators
                             // it recalculates the last bar against its predecessor.
                             if (i != (this.lstalldata.Count - 1))
                             {
-                                this.pclose = this.lstalldata[i].Close;
+                                this.pclose = this.lstalldata[i].CPrice;
                             }
                         }
                     }
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // The first bar becomes the reference close and gets a total of 0 whatever its
                     // volume.
-                    this.pclose = data.Close;
+                    this.pclose = data.CPrice;
                     List<ResultData> list = this.dicall["OnBalanceVolume"];
                     lockTaken = false;
                     try
@@ -246,10 +246,10 @@ namespace Pelralix.TradeTiger.Indicators
                 else
                 {
                     // Last() is read without locking the list, unlike the writes below.
-                    num2 = this.dicall["OnBalanceVolume"].Last<ResultData>().Value;
-                    if (data.Close > this.pclose)
+                    num2 = this.dicall["OnBalanceVolume"].Last<ResultData>().Result;
+                    if (data.CPrice > this.pclose)
                     {
-                        num = num2 + data.Volume;
+                        num = num2 + data.Quantity;
                         List<ResultData> list2 = this.dicall["OnBalanceVolume"];
                         lockTaken = false;
                         try
@@ -279,9 +279,9 @@ namespace Pelralix.TradeTiger.Indicators
                             }
                         }
                     }
-                    else if (data.Close < this.pclose)
+                    else if (data.CPrice < this.pclose)
                     {
-                        num = num2 - data.Volume;
+                        num = num2 - data.Quantity;
                         List<ResultData> list3 = this.dicall["OnBalanceVolume"];
                         lockTaken = false;
                         try
@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // index - 1 throws KeyNotFoundException, which is caught and logged.
                 if (this.dicall["OnBalanceVolume"].Count == 0)
                 {
-                    this.pclose = data.Close;
+                    this.pclose = data.CPrice;
                     List<ResultData> list = this.dicall["OnBalanceVolume"];
                     ResultData data2;
                     lockTaken = false;
@@ -462,7 +462,7 @@ namespace Pelralix.TradeTiger.Indicators
                     if (data2 != null)
                     {
                         data2.BarCount = data.Date.ToString() + " " + data.Time;
-                        data2.Value = num;
+                        data2.Result = num;
                     }
                     // The dictionary indexer throws on a missing key rather than returning null,
                     // so the null check below only covers a stored null value.
@@ -470,7 +470,7 @@ namespace Pelralix.TradeTiger.Indicators
                     if (data3 != null)
                     {
                         data3.BarCount = data.Date.ToString() + " " + data.Time;
-                        data3.Value = num;
+                        data3.Result = num;
                     }
                 }
                 else
@@ -478,10 +478,10 @@ namespace Pelralix.TradeTiger.Indicators
                     // With only one result there is no index - 2, so FirstOrDefault returns null
                     // and reading Value throws; the exception is caught and logged and nothing is
                     // changed.
-                    num2 = this.dicall["OnBalanceVolume"].FirstOrDefault<ResultData>(x => x.Index == (this.index - 2)).Value;
-                    if (data.Close > this.pclose)
+                    num2 = this.dicall["OnBalanceVolume"].FirstOrDefault<ResultData>(x => x.Index == (this.index - 2)).Result;
+                    if (data.CPrice > this.pclose)
                     {
-                        num = num2 + data.Volume;
+                        num = num2 + data.Quantity;
                         List<ResultData> list2 = this.dicall["OnBalanceVolume"];
                         ResultData data4;
                         lockTaken = false;
@@ -500,7 +500,7 @@ namespace Pelralix.TradeTiger.Indicators
                         if (data4 != null)
                         {
                             data4.BarCount = data.Date.ToString() + " " + data.Time;
-                            data4.Value = num;
+                            data4.Result = num;
                         }
                         // The entry is changed in place; both containers are written separately,
                         // so the same value is set here and in the list above.
@@ -508,12 +508,12 @@ namespace Pelralix.TradeTiger.Indicators
                         if (data5 != null)
                         {
                             data5.BarCount = data.Date.ToString() + " " + data.Time;
-                            data5.Value = num;
+                            data5.Result = num;
                         }
                     }
-                    else if (data.Close < this.pclose)
+                    else if (data.CPrice < this.pclose)
                     {
-                        num = num2 - data.Volume;
+                        num = num2 - data.Quantity;
                         List<ResultData> list3 = this.dicall["OnBalanceVolume"];
                         ResultData data6;
                         lockTaken = false;
@@ -532,13 +532,13 @@ namespace Pelralix.TradeTiger.Indicators
                         if (data6 != null)
                         {
                             data6.BarCount = data.Date.ToString() + " " + data.Time;
-                            data6.Value = num;
+                            data6.Result = num;
                         }
                         ResultData data7 = this._dicResultData["OnBalanceVolume"][this.index - 1];
                         if (data7 != null)
                         {
                             data7.BarCount = data.Date.ToString() + " " + data.Time;
-                            data7.Value = num;
+                            data7.Result = num;
                         }
                     }
                     else
@@ -562,13 +562,13 @@ namespace Pelralix.TradeTiger.Indicators
                         if (data8 != null)
                         {
                             data8.BarCount = data.Date.ToString() + " " + data.Time;
-                            data8.Value = num;
+                            data8.Result = num;
                         }
                         ResultData data9 = this._dicResultData["OnBalanceVolume"][this.index - 1];
                         if (data9 != null)
                         {
                             data9.BarCount = data.Date.ToString() + " " + data.Time;
-                            data9.Value = num;
+                            data9.Result = num;
                         }
                     }
                 }
@@ -665,8 +665,8 @@ namespace Pelralix.TradeTiger.Indicators
                                 {
                                     if (data.Count<ResultData>() > 0)
                                     {
-                                        list.Add(data.Min(m => m.Value));
-                                        list.Add(data.Max(m => m.Value));
+                                        list.Add(data.Min(m => m.Result));
+                                        list.Add(data.Max(m => m.Result));
                                     }
                                 }
                             }
@@ -711,7 +711,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.ResultData[key].Count >= value)
                 {
-                    return this.ResultData[key].ElementAt<ResultData>(this.ResultData[key].Count - (value + 1)).Value;
+                    return this.ResultData[key].ElementAt<ResultData>(this.ResultData[key].Count - (value + 1)).Result;
                 }
                 return 0f;
             }
@@ -732,7 +732,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.dicall[key].Count > 0)
                 {
-                    return this.dicall[key][this.dicall[key].Count - 1].Value;
+                    return this.dicall[key][this.dicall[key].Count - 1].Result;
                 }
                 return 0f;
             }
@@ -756,7 +756,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                this.input = (string) this.Parameter["input"];
+                this.input = (string) this.Parameter.GetValue("input");
                 return true;
             }
             catch (Exception exception)
@@ -837,7 +837,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.input = value;
-                this.Parameter["input"] = value;
+                this.Parameter.SetValue("input", value);
             }
         }
 
@@ -848,7 +848,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Enumerable.Max throws InvalidOperationException when there are no results;
                 // MinValue does the same.
-                return this.dicall[this.key].Max<ResultData>(x => x.Value);
+                return this.dicall[this.key].Max<ResultData>(x => x.Result);
             }
         }
 
@@ -857,7 +857,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return this.dicall[this.key].Min<ResultData>(x => x.Value);
+                return this.dicall[this.key].Min<ResultData>(x => x.Result);
             }
         }
 
@@ -891,7 +891,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.ALONE;
+                return Constants.DisplayType.OffChart;
             }
         }
 

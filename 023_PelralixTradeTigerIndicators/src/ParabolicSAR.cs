@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.Indicators
         public string Input
         {
             get { return input; }
-            set { input = value; Parameter.Update("input", value); }
+            set { input = value; Parameter.SetValue("input", value); }
         }
 
         [Browsable(false)]
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.Indicators
         public double AF
         {
             get { return af; }
-            set { af = value; Parameter.Update("input", value); }
+            set { af = value; Parameter.SetValue("input", value); }
         }
 
         [Category("Parameters")]
@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger.Indicators
         public double MAF
         {
             get { return maf; }
-            set { maf = value; Parameter.Update("input", value); }
+            set { maf = value; Parameter.SetValue("input", value); }
         }
 
         public void CalculateSingleData(GraphDataItem data)
@@ -199,10 +199,10 @@ namespace Pelralix.TradeTiger.Indicators
                 GraphDataItem graph = Data.ElementAt(index - 3);
                 GraphDataItem graph1 = Data.ElementAt(index - 2);
 
-                float MaxH = Math.Max(graph.High, graph1.High);
-                float MinL = Math.Min(graph.Low, graph1.Low);
+                float MaxH = Math.Max(graph.HPrice, graph1.HPrice);
+                float MinL = Math.Min(graph.LPrice, graph1.LPrice);
                 int tempPrevDRLas2 = tempPrevDR.Last();
-                float tmpPrevSAR = (GetSar(tempPrevDRLas2, graph1.High, graph1.Low));
+                float tmpPrevSAR = (GetSar(tempPrevDRLas2, graph1.HPrice, graph1.LPrice));
 
                 // If the projected SAR falls within the prior two bars' range, it is pushed to
                 // their low in an up trend or to their high in a down trend.
@@ -228,13 +228,13 @@ namespace Pelralix.TradeTiger.Indicators
                     dicResultData["XPR"].Add(index, new ResultData(index, data.Date.ToString() + "/" + data.Time, tmpPrevSAR, false, 0));
                 }
 
-                TR = GetExtremePoint(tempPrevDRLas2, data.High, data.Low);
+                TR = GetExtremePoint(tempPrevDRLas2, data.HPrice, data.LPrice);
                 // The distance is rounded to 2 decimals. For example, an extreme point of 105.37
                 // and a SAR of 101.2 give 4.17.
                 float TRDiff = (float)Math.Round(TR - tmpPrevSAR, 2);
                 // The direction is added before the acceleration factor is computed, because
                 // GetAccelerationFactor compares the previous direction with this new last entry.
-                tempPrevDR.Add(GetDirection(data.High, data.Low, tmpPrevSAR));
+                tempPrevDR.Add(GetDirection(data.HPrice, data.LPrice, tmpPrevSAR));
                 float AF = GetAccelerationFactor(tempPrevDRLas2, TR);
 
                 // This is the next bar's SAR step. With AF 0.02 and a distance of 4.17, 0.0834
@@ -275,8 +275,8 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 if (resultData != null)
                 {
-                    resultData.Label = data.Date.ToString() + "/" + data.Time;
-                    t = resultData.Value;
+                    resultData.Key = data.Date.ToString() + "/" + data.Time;
+                    t = resultData.Result;
                 }
                 ResultData tempresultData;
                 lock (dicResultData["XPR"])
@@ -286,8 +286,8 @@ namespace Pelralix.TradeTiger.Indicators
                     tempresultData = dicResultData["XPR"].Last().Value;
                     if (tempresultData != null)
                     {
-                        tempresultData.Label = data.Date.ToString() + "/" + data.Time;
-                        t = tempresultData.Value;
+                        tempresultData.Key = data.Date.ToString() + "/" + data.Time;
+                        t = tempresultData.Result;
                     }
                 }
 
@@ -298,9 +298,9 @@ namespace Pelralix.TradeTiger.Indicators
                     // This uses the direction before the latest one. At least two entries must
                     // exist, which holds once GetDefault has run.
                     int tempPrevDRLast2 = tempPrevDR.ElementAt(tempPrevDR.Count - 2);
-                    float xpr = GetLastExtremePoint(tempPrevDRLast2, data.High, data.Low);
+                    float xpr = GetLastExtremePoint(tempPrevDRLast2, data.HPrice, data.LPrice);
                     float TRDiff = (float)Math.Round(xpr - t, 2);
-                    tempPrevDRLast2 = GetDirection(data.High, data.Low, t);
+                    tempPrevDRLast2 = GetDirection(data.HPrice, data.LPrice, t);
                     float AF = GetLastAccelerationFactor(tempPrevDRLast2, xpr);
                     float AFDiff = (float)Math.Round(AF * TRDiff, 2);
 
@@ -536,11 +536,11 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                tempPrevSAR = Data.Take(5).Min(graphVal => graphVal.Low);
-                tempPrevXPR = Data.Take(5).Max(graphVal => graphVal.High);
+                tempPrevSAR = Data.Take(5).Min(graphVal => graphVal.LPrice);
+                tempPrevXPR = Data.Take(5).Max(graphVal => graphVal.HPrice);
                 tempPrevEPSAR = tempPrevXPR - tempPrevSAR;
                 GraphDataItem graph = Data.ElementAt(4);
-                tempPrevDR.Add(GetDirection(graph.High, graph.Low, tempPrevSAR));
+                tempPrevDR.Add(GetDirection(graph.HPrice, graph.LPrice, tempPrevSAR));
                 tempPrevAF = this.AF;
                 tempPrevAFDiff = tempPrevAF * tempPrevEPSAR;
 
@@ -560,7 +560,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.DataPlot; }
+            get { return Constants.DisplayType.OnChart; }
         }
         [Browsable(false)]
         public Constants.StudyType Study { get; set; }
@@ -571,7 +571,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // An empty series reports 0, which cannot be told apart from a real zero value.
                 if (ResultData[key].Count > 0)
-                    return ResultData[key][ResultData[key].Count - 1].Value;
+                    return ResultData[key][ResultData[key].Count - 1].Result;
                 else
                     return 0.0f;
             }
@@ -586,12 +586,12 @@ namespace Pelralix.TradeTiger.Indicators
         public float MinValue
         {
             // Min and Max throw on an empty series.
-            get { return ResultData[ProcessKey].Min(y => y.Value); }
+            get { return ResultData[ProcessKey].Min(y => y.Result); }
         }
         [Browsable(false)]
         public float MaxValue
         {
-            get { return ResultData[ProcessKey].Max(y => y.Value); }
+            get { return ResultData[ProcessKey].Max(y => y.Result); }
         }
 
         public float GetValueAt(string dateTime)
@@ -613,8 +613,8 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                AF = Convert.ToDouble(Parameter.PValue("AF").ToString());
-                MAF = Convert.ToDouble(Parameter.PValue("MAF").ToString());
+                AF = Convert.ToDouble(Parameter.GetValue("AF").ToString());
+                MAF = Convert.ToDouble(Parameter.GetValue("MAF").ToString());
                 return true;
             }
             catch (Exception ex)
@@ -637,7 +637,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 if (ResultData[key].Count >= value)
-                    return (ResultData[key].ElementAt(ResultData[key].Count - (value + 1))).Value;
+                    return (ResultData[key].ElementAt(ResultData[key].Count - (value + 1))).Result;
 
                 return 0.0f;
 
@@ -825,8 +825,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (xdat.Count() > 0)
                                 {
-                                    ylist.Add(xdat.Min(yaxis => yaxis.Value));
-                                    ylist.Add(xdat.Max(yaxis => yaxis.Value));
+                                    ylist.Add(xdat.Min(yaxis => yaxis.Result));
+                                    ylist.Add(xdat.Max(yaxis => yaxis.Result));
                                 }
                             }
                         }

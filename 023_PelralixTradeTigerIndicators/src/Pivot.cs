@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.Separate; }
+            get { return Constants.DisplayType.OffChart; }
         }
         [Browsable(false)]
         public Constants.StudyType Study
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // real zero level.
                 if (ResultData[key].Count > 0)
                 {
-                    return (float)ResultData[key][ResultData[key].Count - 1];
+                    return ResultData[key][ResultData[key].Count - 1].Result;
                 }
                 else
                 {
@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Only the pivot line is considered, not R1 to S3. Min and Max throw on an empty
                 // sequence, which means before any bar has been calculated.
-                return ResultData[ProcessKey].Min(T => (float)T);
+                return ResultData[ProcessKey].Min(T => T.Result);
             }
         }
 
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return ResultData[ProcessKey].Max(T => (float)T);
+                return ResultData[ProcessKey].Max(T => T.Result);
             }
         }
 
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.Indicators
             // returned, which is the third from the end. Anything at or beyond the count gives 0.
             if (ResultData[key].Count > value)
             {
-                return (float)ResultData[key].ElementAt(ResultData[key].Count - (value + 1));
+                return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result;
             }
             else
             {
@@ -364,13 +364,13 @@ namespace Pelralix.TradeTiger.Indicators
                 // Each bar yields a pivot of the typical price and six levels derived from it. For
                 // example, High 110, Low 90, Close 100 gives pivot 100, R1 110, S1 90, R2 120, S2
                 // 80, R3 130 and S3 70.
-                float pivotValue = (data.High + data.Low + data.Close) / 3;
+                float pivotValue = (data.HPrice + data.LPrice + data.CPrice) / 3;
                 lock (_dictionaryResultdatas[ProcessKey])
                 {
                     // Every line is stored twice: appended to a list for plotting and keyed by
                     // index for lookup. Both entries carry the same index and the same
                     // "IntegerData + Separator + Date" label.
-                    _dictionaryResultdatas[ProcessKey].Add(new ResultData(index, data.IntegerData.ToString() + Constants.Separator + data.Date, pivotValue, false, 0));
+                    _dictionaryResultdatas[ProcessKey].Add(new ResultData(index, data.Date.ToString() + Constants.Separator + data.Date, pivotValue, false, 0));
                 }
                 lock (dicResultData[ProcessKey])
                 {
@@ -378,73 +378,73 @@ namespace Pelralix.TradeTiger.Indicators
                     // caught at the end of this method and logged, and the lines after it are not
                     // written for this bar. A full recalculation therefore needs empty
                     // dictionaries first, which AddData(list) provides through ClearResultData.
-                    dicResultData[ProcessKey].Add(index, new ResultData(index, data.IntegerData.ToString() + Constants.Separator + data.Date, pivotValue, false, 0));
+                    dicResultData[ProcessKey].Add(index, new ResultData(index, data.Date.ToString() + Constants.Separator + data.Date, pivotValue, false, 0));
                 }
                 
                 //1st res
-                float r1Level = (2 * pivotValue) - data.Low;
+                float r1Level = (2 * pivotValue) - data.LPrice;
                 lock (_dictionaryResultdatas[Constants.R1])
                 {
-                    _dictionaryResultdatas[Constants.R1].Add(new ResultData(index, data.IntegerData.ToString() + Constants.Separator + data.Date, r1Level, false, 0));
+                    _dictionaryResultdatas[Constants.R1].Add(new ResultData(index, data.Date.ToString() + Constants.Separator + data.Date, r1Level, false, 0));
                 }
                 lock (dicResultData[Constants.R1])
                 {
-                    dicResultData[Constants.R1].Add(index, new ResultData(index, data.IntegerData.ToString() + Constants.Separator + data.Date, r1Level, false, 0));
+                    dicResultData[Constants.R1].Add(index, new ResultData(index, data.Date.ToString() + Constants.Separator + data.Date, r1Level, false, 0));
                 }
 
                 //1st suppport
-                float s1Level = (2 * pivotValue) - data.High;
+                float s1Level = (2 * pivotValue) - data.HPrice;
                 lock (_dictionaryResultdatas[Constants.S1])
                 {
-                    _dictionaryResultdatas[Constants.S1].Add(new ResultData(index, data.IntegerData.ToString() + Constants.Separator + data.Date, s1Level, false, 0));
+                    _dictionaryResultdatas[Constants.S1].Add(new ResultData(index, data.Date.ToString() + Constants.Separator + data.Date, s1Level, false, 0));
                 }
                 lock (dicResultData[Constants.R1])
                 {
-                    dicResultData[Constants.S1].Add(index, new ResultData(index, data.IntegerData.ToString() + Constants.Separator + data.Date, s1Level, false, 0));
+                    dicResultData[Constants.S1].Add(index, new ResultData(index, data.Date.ToString() + Constants.Separator + data.Date, s1Level, false, 0));
                 }
                 
                 //2nd res
                 float r2Level = pivotValue + (r1Level - s1Level);
                 lock (_dictionaryResultdatas[Constants.R2])
                 {
-                    _dictionaryResultdatas[Constants.R2].Add(new ResultData(index, data.IntegerData.ToString() + Constants.Separator + data.Date, r2Level, false, 0));
+                    _dictionaryResultdatas[Constants.R2].Add(new ResultData(index, data.Date.ToString() + Constants.Separator + data.Date, r2Level, false, 0));
                 }
                 lock (dicResultData[Constants.R2])
                 {
-                    dicResultData[Constants.R2].Add(index, new ResultData(index, data.IntegerData.ToString() + Constants.Separator + data.Date, r2Level, false, 0));
+                    dicResultData[Constants.R2].Add(index, new ResultData(index, data.Date.ToString() + Constants.Separator + data.Date, r2Level, false, 0));
                 }
 
                 //For 2nd Support
                 float s2Level = pivotValue - (r1Level - s1Level);
                 lock (_dictionaryResultdatas[Constants.S2])
                 {
-                    _dictionaryResultdatas[Constants.S2].Add(new ResultData(index, data.IntegerData.ToString() + Constants.Separator + data.Date, s2Level, false, 0));
+                    _dictionaryResultdatas[Constants.S2].Add(new ResultData(index, data.Date.ToString() + Constants.Separator + data.Date, s2Level, false, 0));
                 }
                 lock (dicResultData[Constants.S2])
                 {
-                    dicResultData[Constants.S2].Add(index, new ResultData(index, data.IntegerData.ToString() + Constants.Separator + data.Date, s2Level, false, 0));
+                    dicResultData[Constants.S2].Add(index, new ResultData(index, data.Date.ToString() + Constants.Separator + data.Date, s2Level, false, 0));
                 }
 
                 //3rd Resistance
-                float r3Level = data.High + 2.0f * (pivotValue - data.Low);
+                float r3Level = data.HPrice + 2.0f * (pivotValue - data.LPrice);
                 lock (_dictionaryResultdatas[Constants.R3])
                 {
-                    _dictionaryResultdatas[Constants.R3].Add(new ResultData(index, data.IntegerData.ToString() + Constants.Separator + data.Date, r3Level, false, 0));
+                    _dictionaryResultdatas[Constants.R3].Add(new ResultData(index, data.Date.ToString() + Constants.Separator + data.Date, r3Level, false, 0));
                 }
                 lock (dicResultData[Constants.R3])
                 {
-                    dicResultData[Constants.R3].Add(index, new ResultData(index, data.IntegerData.ToString() + Constants.Separator + data.Date, r3Level, false, 0));
+                    dicResultData[Constants.R3].Add(index, new ResultData(index, data.Date.ToString() + Constants.Separator + data.Date, r3Level, false, 0));
                 }
 
                 //3rd Support
-                float s3Level = data.Low - 2.0f * (data.High - pivotValue);
+                float s3Level = data.LPrice - 2.0f * (data.HPrice - pivotValue);
                 lock (_dictionaryResultdatas[Constants.S3])
                 {
-                    _dictionaryResultdatas[Constants.S3].Add(new ResultData(index, data.IntegerData.ToString() + Constants.Separator + data.Date, s3Level, false, 0));
+                    _dictionaryResultdatas[Constants.S3].Add(new ResultData(index, data.Date.ToString() + Constants.Separator + data.Date, s3Level, false, 0));
                 }
                 lock (dicResultData[Constants.S3])
                 {
-                    dicResultData[Constants.S3].Add(index, new ResultData(index, data.IntegerData.ToString() + Constants.Separator + data.Date, s3Level, false, 0));
+                    dicResultData[Constants.S3].Add(index, new ResultData(index, data.Date.ToString() + Constants.Separator + data.Date, s3Level, false, 0));
                 }
                 // The index advances only when every line for this bar was written. A failure
                 // above leaves it unchanged, so the next bar reuses it.

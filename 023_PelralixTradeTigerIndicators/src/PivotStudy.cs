@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger.Indicators
         [System.ComponentModel.Browsable(false)]
         public DisplayType DisplayType
         {
-            get { return DisplayType.Overlay; }
+            get { return DisplayType.OnChart; }
         }
         [System.ComponentModel.Browsable(false)]
         public StudyType Study { get; set; } 
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger.Indicators
          {
              try
              {
-                 return this.ResultData[key].Count <= 0 ? 0 : (float)this.ResultData[key].ElementAt(this.ResultData[key].Count - 1);
+                 return this.ResultData[key].Count <= 0 ? 0 : this.ResultData[key].ElementAt(this.ResultData[key].Count - 1).Result;
              }
              catch (Exception ex)
              {
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // Enumerable.Min and Max throw on an empty list, so callers must make sure data
                 // exists first.
                 List<ResultData> tempList = this.ResultData[this.StudyKey];
-                return tempList.Min(a => (float)a);
+                return tempList.Min(a => a.Result);
             }
         }  
 
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger.Indicators
             get 
             {
                 List<ResultData> tempList = this.ResultData[this.StudyKey];
-                return tempList.Max(a => (float)a);
+                return tempList.Max(a => a.Result);
             }
         } 
 
@@ -384,7 +384,7 @@ namespace Pelralix.TradeTiger.Indicators
         public float NthPrevious(string key, int value)
         {
             if(this.ResultData[key].Count > value)
-            return (float)ResultData[key].ElementAt(ResultData[key].Count - (value+1));
+            return ResultData[key].ElementAt(ResultData[key].Count - (value+1)).Result;
             else
                 return 0;
         }
@@ -531,14 +531,14 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // Example: H=110, L=90, C=100 gives PP=100, R1=110, S1=90, R2=120,
                             // S2=80, R3=130, S3=70.
-                            float pr=(data.High + data.Low + data.Close) / 3;
+                            float pr=(data.HPrice + data.LPrice + data.CPrice) / 3;
                             this.SetPivotValue("PP", pr, data);
                             PP.Add(pr);
 
-                            float r1 =  2 * pr - data.Low;
+                            float r1 =  2 * pr - data.LPrice;
                             this.SetPivotValue("R1", r1, data);
                             R1.Add(r1);
-                            float s1 = 2 * pr - data.High;
+                            float s1 = 2 * pr - data.HPrice;
                             this.SetPivotValue("S1", s1, data);
                             S1.Add(s1);
                             // r1 - s1 equals High - Low, so R2 and S2 sit one bar range away from
@@ -549,10 +549,10 @@ namespace Pelralix.TradeTiger.Indicators
                             float s2 = pr - (r1 - s1);
                             this.SetPivotValue("S2", s2, data);
                             S2.Add(s2);
-                            float r3 = data.High + 2 * (pr - data.Low);
+                            float r3 = data.HPrice + 2 * (pr - data.LPrice);
                             this.SetPivotValue("R3", r3, data);
                             R3.Add(r3);
-                            float s3 = data.Low - 2 * (data.High - pr);
+                            float s3 = data.LPrice - 2 * (data.HPrice - pr);
                             this.SetPivotValue("S3", s3, data);
                             S3.Add(s3);
                             // Incremented only after every level is set, so all levels of one bar
@@ -570,37 +570,37 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // The pivot is stored as CP. The levels below are built from Close,
                             // not from the pivot.
-                            float pr = (data.High + data.Low + data.Close) / 3;
+                            float pr = (data.HPrice + data.LPrice + data.CPrice) / 3;
                             this.SetPivotValue("CP", pr, data);
                             this.CP.Add(pr);
-                            float range = data.High - data.Low;
+                            float range = data.HPrice - data.LPrice;
                             this.SetPivotValue(this.StudyKey, range, data);
 
                             // These factors are 1.1/12, 1.1/6, 1.1/4 and 1.1/2 of the range.
                             // Example: range 20, Close 100 gives H1≈101.83, H2≈103.67, H3=105.5
                             // and H4=111.
-                            float h1 = data.Close + range * 0.09166667f;
+                            float h1 = data.CPrice + range * 0.09166667f;
                             this.SetPivotValue("H1", h1, data);
                             this.H1.Add(h1);
-                            float l1 = data.Close - range * 0.09166667f;
+                            float l1 = data.CPrice - range * 0.09166667f;
                             this.SetPivotValue("L1", l1, data);
                             this.L1.Add(l1);
-                            float h2 = data.Close + range * 0.18333334f;
+                            float h2 = data.CPrice + range * 0.18333334f;
                             this.SetPivotValue("H2", h2, data);
                             this.H2.Add(h2);
-                            float l2 = data.Close - range * 0.18333334f;
+                            float l2 = data.CPrice - range * 0.18333334f;
                             this.SetPivotValue("L2", l2, data);
                             this.L2.Add(l2);
-                            float h3 = data.Close + range * 0.275f;
+                            float h3 = data.CPrice + range * 0.275f;
                             this.SetPivotValue("H3", h3, data);
                             this.H3.Add(h3);
-                            float l3 = data.Close - range * 0.275f;
+                            float l3 = data.CPrice - range * 0.275f;
                             this.SetPivotValue("L3", l3, data);
                             this.L3.Add(l3);
-                            float h4 = data.Close + range * 0.55f;
+                            float h4 = data.CPrice + range * 0.55f;
                             this.SetPivotValue("H4", h4, data);
                             this.H4.Add(h4);
-                            float l4 = data.Close - range * 0.55f;
+                            float l4 = data.CPrice - range * 0.55f;
                             this.SetPivotValue("L4", l4, data);
                             this.L4.Add(l4);
                             // H5 extends H4 by 1.168 times the H3-H4 gap. Example: 111 + 1.168 ×
@@ -614,10 +614,10 @@ namespace Pelralix.TradeTiger.Indicators
                             // Scales Close by the High/Low ratio. Example: 110/90 × 100 ≈ 122.22,
                             // which gives L6 ≈ 77.78 by reflecting about Close. A Low of 0 makes
                             // the float result infinite, not an exception.
-                            float h6 = data.High / data.Low * data.Close;
+                            float h6 = data.HPrice / data.LPrice * data.CPrice;
                             this.SetPivotValue("H6", h6, data);
                             this.H6.Add(h6);
-                            float l6 = data.Close - (h6 - data.Close);
+                            float l6 = data.CPrice - (h6 - data.CPrice);
                             this.SetPivotValue("L6", l6, data);
                             this.L6.Add(l6);
                             Interlocked.Increment(ref this.index);
@@ -633,30 +633,30 @@ namespace Pelralix.TradeTiger.Indicators
                             // Works in decimal so the level × range products keep the ratio
                             // exactly, then converts to float for storage. Convert.ToDecimal
                             // throws OverflowException for NaN or an out-of-range float.
-                            decimal pr1 = Convert.ToDecimal(data.High + data.Low + data.Close) / 3;
+                            decimal pr1 = Convert.ToDecimal(data.HPrice + data.LPrice + data.CPrice) / 3;
                             this.SetPivotValue("FPP", (float)Convert.ToDouble(pr1), data);
                             this.FPP.Add((float)Convert.ToDouble(pr1));
                             // Example: pivot 100, range 20, FirstLevel 0.23 gives FR1=104.6 and
                             // FS1=95.4. With FourthLevel 1.0, FR4 and FS4 are the pivot ± the full
                             // range.
-                            decimal r1 = pr1 + this.FirstLevel * Convert.ToDecimal(data.High - data.Low);
-                            decimal s1 = pr1 - this.FirstLevel * Convert.ToDecimal(data.High - data.Low);
+                            decimal r1 = pr1 + this.FirstLevel * Convert.ToDecimal(data.HPrice - data.LPrice);
+                            decimal s1 = pr1 - this.FirstLevel * Convert.ToDecimal(data.HPrice - data.LPrice);
                             this.SetPivotValue("FR1", (float)Convert.ToDouble(r1), data);
                             this.SetPivotValue("FS1", (float)Convert.ToDouble(s1), data);
                             this.FR1.Add((float)Convert.ToDouble(r1));
                             this.FS1.Add((float)Convert.ToDouble(s1));
-                            decimal r2 = pr1 + this.SecondLevel * Convert.ToDecimal(data.High - data.Low);
-                            decimal s2 = pr1 - this.SecondLevel * Convert.ToDecimal(data.High - data.Low);
+                            decimal r2 = pr1 + this.SecondLevel * Convert.ToDecimal(data.HPrice - data.LPrice);
+                            decimal s2 = pr1 - this.SecondLevel * Convert.ToDecimal(data.HPrice - data.LPrice);
                             this.SetPivotValue("FR2", (float)Convert.ToDouble(r2), data);
                             this.SetPivotValue("FS2", (float)Convert.ToDouble(s2), data);
                             this.FR2.Add((float)Convert.ToDouble(r2)); this.FS2.Add((float)Convert.ToDouble(s2));
-                            decimal r3 = pr1 + this.ThirdLevel * Convert.ToDecimal(data.High - data.Low);
-                            decimal s3 = pr1 - this.ThirdLevel * Convert.ToDecimal(data.High - data.Low);
+                            decimal r3 = pr1 + this.ThirdLevel * Convert.ToDecimal(data.HPrice - data.LPrice);
+                            decimal s3 = pr1 - this.ThirdLevel * Convert.ToDecimal(data.HPrice - data.LPrice);
                             this.SetPivotValue("FR3", (float)Convert.ToDouble(r3), data);
                             this.SetPivotValue("FS3", (float)Convert.ToDouble(s3), data);
                             this.FR3.Add((float)Convert.ToDouble(r3)); this.FS3.Add((float)Convert.ToDouble(s3));
-                            decimal r4 = pr1 + this.FourthLevel * Convert.ToDecimal(data.High - data.Low);
-                            decimal s4 = pr1 - this.FourthLevel * Convert.ToDecimal(data.High - data.Low);
+                            decimal r4 = pr1 + this.FourthLevel * Convert.ToDecimal(data.HPrice - data.LPrice);
+                            decimal s4 = pr1 - this.FourthLevel * Convert.ToDecimal(data.HPrice - data.LPrice);
                             this.SetPivotValue("FR4", (float)Convert.ToDouble(r4), data);
                             this.SetPivotValue("FS4", (float)Convert.ToDouble(s4), data);
                             this.FR4.Add((float)Convert.ToDouble(r4)); this.FS4.Add((float)Convert.ToDouble(s4));
@@ -673,10 +673,10 @@ namespace Pelralix.TradeTiger.Indicators
                             // Example: H=110, L=90, C=106 gives pivot 102, BC=100 and TC=104. TC
                             // is BC mirrored about the pivot, so it can lie below BC when Close is
                             // under the midpoint.
-                            float pr = (data.High + data.Low + data.Close) / 3;
+                            float pr = (data.HPrice + data.LPrice + data.CPrice) / 3;
                             this.SetPivotValue("CPR", pr, data);
                             this.CPR.Add(pr);
-                            float bc = (data.High + data.Low) / 2;
+                            float bc = (data.HPrice + data.LPrice) / 2;
 
                             this.SetPivotValue("BC", bc, data);
                             // BC goes into the LB line and TC into the UB line, under different
@@ -826,8 +826,8 @@ namespace Pelralix.TradeTiger.Indicators
                                 {
                                     if (data.Count() > 0)
                                     {
-                                        vals.Add(data.Min(a => (float)a));
-                                        vals.Add(data.Max(a => (float)a));
+                                        vals.Add(data.Min(a => a.Result));
+                                        vals.Add(data.Max(a => a.Result));
                                     }
                                 }
                             }

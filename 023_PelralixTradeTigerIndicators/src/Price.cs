@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                Parameter.Save("Input", value);
+                Parameter.SetValue("Input", value);
 
             }
         }
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public DisplayType DisplayType
         {
-            get { return DisplayType.Overlay; }
+            get { return DisplayType.OnChart; }
         }
         [Browsable(false)]
         public StudyType Study { get; set; }
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // An empty list yields 0. A missing key throws, which is reported, and 0 is
                 // returned.
-                return (_resultData[key].Count > 0) ? _resultData[key][_resultData[key].Count - 1].Value : 0;
+                return (_resultData[key].Count > 0) ? _resultData[key][_resultData[key].Count - 1].Result : 0;
             }
             catch (Exception ex)
             {
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // LINQ Min and Max throw on an empty list, so MinValue and MaxValue need at least
                 // one result.
-                return _resultData[StudyKey].Min(t => t.Value);
+                return _resultData[StudyKey].Min(t => t.Result);
             }
         }
         [Browsable(false)]
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return _resultData[StudyKey].Max(t => t.Value);
+                return _resultData[StudyKey].Max(t => t.Result);
             }
         }
         public float GetValueAt(String dateTime)
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 avgType = value;
-                Parameter.Save("AvgType", value);
+                Parameter.SetValue("AvgType", value);
 
             }
         }
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if ((value < 2 || value > 100000)) 
                     value = period;
                 period = value;
-                Parameter.Save("AvgPeriod", value);
+                Parameter.SetValue("AvgPeriod", value);
 
             }
         }
@@ -251,16 +251,16 @@ namespace Pelralix.TradeTiger.Indicators
                 // This must run before any bar is added, because MvgAvg is created here and every
                 // calculation goes through it. Each run replaces it with a new moving average that
                 // has no results.
-                input = (String)Parameter.Load("Input");
-                period = Convert.ToUInt32(Parameter.Load("AvgPeriod").ToString());
-                avgType = (AverageType)Parameter.Load("AvgType");
+                input = (String)Parameter.GetValue("Input");
+                period = Convert.ToUInt32(Parameter.GetValue("AvgPeriod").ToString());
+                avgType = (AverageType)Parameter.GetValue("AvgType");
                 MvgAvg = Studies.GetStudy(StudyType.MovingAverage);
 
                 // This passes the three settings to the inner moving average and then lets it load
                 // them.
-                bool avgPeriod = MvgAvg.Parameter.Save("AvgPeriod", Convert.ChangeType(AvgPeriod, typeof(UInt32)));
-                bool AvgType = MvgAvg.Parameter.Save("AvgType", Convert.ChangeType(avgType, typeof(AverageType)));
-                bool Input = MvgAvg.Parameter.Save("Input", Convert.ChangeType(input, typeof(String)));
+                bool avgPeriod = MvgAvg.Parameter.SetValue("AvgPeriod", Convert.ChangeType(AvgPeriod, typeof(UInt32)));
+                bool AvgType = MvgAvg.Parameter.SetValue("AvgType", Convert.ChangeType(avgType, typeof(AverageType)));
+                bool Input = MvgAvg.Parameter.SetValue("Input", Convert.ChangeType(input, typeof(String)));
                 bool Userinput = MvgAvg.ValidateParamter();
             }
             catch (Exception ex)
@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // A value of 0 returns the latest result and 1 returns the one before it. When
                 // fewer than value results exist, 0 is returned.
-                return (_resultData[key].Count >= value) ? _resultData[key].ElementAt(_resultData[key].Count - (value + 1)).Value : 0;
+                return (_resultData[key].Count >= value) ? _resultData[key].ElementAt(_resultData[key].Count - (value + 1)).Result : 0;
             }
             catch (Exception ex)
             {
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                         // The label is the bar's own Index and DateTime joined by a comma. The
                         // stored value is the newest moving-average value.
-                        _resultData[StudyKey].Add(new ResultData(index, dataItem.Index.ToString() + "," + dataItem.DateTime,
+                        _resultData[StudyKey].Add(new ResultData(index, dataItem.Index.ToString() + "," + dataItem.Date,
                             MvgAvg.LastValue(MvgAvg.StudyKey), false, 0));
                     }
                 }
@@ -475,8 +475,8 @@ namespace Pelralix.TradeTiger.Indicators
                                 {
                                     // The minimum and maximum of every key are pooled, so the
                                     // output spans all series together.
-                                    _minMax.Add(list.Min(t => t.Value));
-                                    _minMax.Add(list.Max(t => t.Value));
+                                    _minMax.Add(list.Min(t => t.Result));
+                                    _minMax.Add(list.Max(t => t.Result));
                                 }
                             }
                         }

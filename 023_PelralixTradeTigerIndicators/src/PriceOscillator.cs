@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return DisplayType.DistinctWindow;
+                return DisplayType.OffChart;
             }
         }
 
@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // same value returned for an empty list.
                 if (this.ResultData[key].Count > 0)
                 {
-                    return (float)this.ResultData[key][this.ResultData[key].Count - 1];
+                    return this.ResultData[key][this.ResultData[key].Count - 1].Result;
                 }
                 return 0;
             }
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Enumerable.Min throws InvalidOperationException on an empty list and
                 // KeyNotFoundException if ProcessKey is null or not a key; neither is caught here.
-                return this.ResultData[this.ProcessKey].Min(m => (float)m);
+                return this.ResultData[this.ProcessKey].Min(m => m.Result);
             }
         }
 
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return this.ResultData[this.ProcessKey].Max(m => (float)m);
+                return this.ResultData[this.ProcessKey].Max(m => m.Result);
             }
         }
 
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // With Count equal to value, the position is -1 and ElementAt throws; the
                     // catch then returns 0. Example: Count 5, value 2 gives position 2.
-                    return (float)this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1));
+                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 }
                 return 0;
             }
@@ -409,25 +409,25 @@ namespace Pelralix.TradeTiger.Indicators
                 // Requires Parameter to already hold all five keys with matching types; a missing
                 // key or a wrong type lands in the catch and returns false, leaving the child
                 // averages unset.
-                this.Input = (string)this.Parameter["Input"];
-                this.APeriod = (int)this.Parameter["APeriod"];
-                this.AType = (AverageType)this.Parameter["AType"];
-                this.PPeriod = (int)this.Parameter["PPeriod"];
-                this.PType = (AverageType)this.Parameter["PType"];
+                this.Input = (string)this.Parameter.GetValue("Input");
+                this.APeriod = (int)this.Parameter.GetValue("APeriod");
+                this.AType = (AverageType)this.Parameter.GetValue("AType");
+                this.PPeriod = (int)this.Parameter.GetValue("PPeriod");
+                this.PType = (AverageType)this.Parameter.GetValue("PType");
 
                 //validate child study
-                this.tempMvgAvgA = StuddyFactory.GetStudy(StudyType.SimpleMovingAverage);
+                this.tempMvgAvgA = StuddyFactory.GetStudy(StudyType.MovingAverage);
                 // Values are handed over with Update on the child's Parameter, then the child's
                 // own ValidateParamter reads them back into its properties.
-                this.tempMvgAvgA.Parameter.Update("Input", Convert.ChangeType(this.Input, typeof(string)));
-                this.tempMvgAvgA.Parameter.Update("Period", Convert.ChangeType(this.APeriod, typeof(int)));
-                this.tempMvgAvgA.Parameter.Update("Type", Convert.ChangeType(this.AType, typeof(AverageType)));
+                this.tempMvgAvgA.Parameter.SetValue("Input", Convert.ChangeType(this.Input, typeof(string)));
+                this.tempMvgAvgA.Parameter.SetValue("Period", Convert.ChangeType(this.APeriod, typeof(int)));
+                this.tempMvgAvgA.Parameter.SetValue("Type", Convert.ChangeType(this.AType, typeof(AverageType)));
                 this.tempMvgAvgA.ValidateParamter();
 
-                this.tempMvgAvgP = StuddyFactory.GetStudy(StudyType.SimpleMovingAverage);
-                this.tempMvgAvgP.Parameter.Update("Input", Convert.ChangeType(this.Input, typeof(string)));
-                this.tempMvgAvgP.Parameter.Update("Period", Convert.ChangeType(this.PPeriod, typeof(int)));
-                this.tempMvgAvgP.Parameter.Update("Type", Convert.ChangeType(this.PType, typeof(AverageType)));
+                this.tempMvgAvgP = StuddyFactory.GetStudy(StudyType.MovingAverage);
+                this.tempMvgAvgP.Parameter.SetValue("Input", Convert.ChangeType(this.Input, typeof(string)));
+                this.tempMvgAvgP.Parameter.SetValue("Period", Convert.ChangeType(this.PPeriod, typeof(int)));
+                this.tempMvgAvgP.Parameter.SetValue("Type", Convert.ChangeType(this.PType, typeof(AverageType)));
                 this.tempMvgAvgP.ValidateParamter();
 
                 return true;
@@ -462,23 +462,23 @@ namespace Pelralix.TradeTiger.Indicators
                     //for PriceOscillator
                     lock (this.dataA["PriceOscillator"])
                     {
-                        this.dataA["PriceOscillator"].Add(new ResultData(this.index, data.TickDate.ToString() + " " + data.TickTime, resA, false, 0f));
+                        this.dataA["PriceOscillator"].Add(new ResultData(this.index, data.Date.ToString() + " " + data.Time, resA, false, 0f));
                     }
                     lock (this.dicResultData["PriceOscillator"])
                     {
                         // Dictionary.Add throws on a repeated index, and the catch below then
                         // skips the Signal entries for this bar, leaving the two keys out of step.
-                        this.dicResultData["PriceOscillator"].Add(this.index, new ResultData(this.index, data.TickDate.ToString() + " " + data.TickTime, resA, false, 0f));
+                        this.dicResultData["PriceOscillator"].Add(this.index, new ResultData(this.index, data.Date.ToString() + " " + data.Time, resA, false, 0f));
                     }
 
                     //for Signal
                     lock (this.dataA["Signal"])
                     {
-                        this.dataA["Signal"].Add(new ResultData(this.index, data.TickDate.ToString() + " " + data.TickTime, buffer, false, 0f));
+                        this.dataA["Signal"].Add(new ResultData(this.index, data.Date.ToString() + " " + data.Time, buffer, false, 0f));
                     }
                     lock (this.dicResultData["Signal"])
                     {
-                        this.dicResultData["Signal"].Add(this.index, new ResultData(this.index, data.TickDate.ToString() + " " + data.TickTime, buffer, false, 0f));
+                        this.dicResultData["Signal"].Add(this.index, new ResultData(this.index, data.Date.ToString() + " " + data.Time, buffer, false, 0f));
                     }
                 }
                 // Index advances for every bar, including bars that produced no result, which
@@ -555,8 +555,8 @@ namespace Pelralix.TradeTiger.Indicators
                                     // Minimum and maximum are taken over both keys together, so
                                     // the chart window covers the absolute difference and the
                                     // percentage in one scale.
-                                    minMaxList.Add(res.Min(r => (float)r));
-                                    minMaxList.Add(res.Max(r => (float)r));
+                                    minMaxList.Add(res.Min(r => r.Result));
+                                    minMaxList.Add(res.Max(r => r.Result));
                                 }
                             }
                         }

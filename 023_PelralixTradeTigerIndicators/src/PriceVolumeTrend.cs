@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         public PriceVolumeTrend()
         {
-            Study = StudyType.PRICEVOLUMETREND;
+            Study = StudyType.PriceVolumeTrend;
             key = "PRICEVOLTREND";
             displayname = "PriceVolumeTrend";
             param = new Parameters();
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Min and Max over an empty list throw InvalidOperationException, which is not
                 // caught here.
-                return Convert.ToSingle(resultData[key].Min(f => (Single)f));
+                return Convert.ToSingle(resultData[key].Min(f => f.Result));
             }
         }
 
@@ -199,12 +199,12 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Convert.ToSingle(resultData[key].Max(f => (Single)f));
+                return Convert.ToSingle(resultData[key].Max(f => f.Result));
             }
         }
 
         [Browsable(false)]
-        public DisplayType DisplayType { get { return DisplayType.SECONDARY; } }
+        public DisplayType DisplayType { get { return DisplayType.OffChart; } }
 
         public void AddData(GraphDataItem data)
         {
@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                input = (string)Parameter.GetParameterValue("input");
+                input = (string)Parameter.GetValue("input");
                 return true;
             }
             catch (Exception exp)
@@ -325,14 +325,14 @@ namespace Pelralix.TradeTiger.Indicators
                 // zero and only seeds pclose for the next bar.
                 if (resultData[key].Count == 0)
                 {
-                    pclose = graphDataItem.Close;
+                    pclose = graphDataItem.CPrice;
                     lock (resultData[key])
                     {
-                        resultData[key].Add(new IndicatorResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.TimeInterval, pvt, false, 0));
+                        resultData[key].Add(new IndicatorResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, pvt, false, 0));
                     }
                     lock (dicResultData[key])
                     {
-                        dicResultData[key].Add(index, new IndicatorResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.TimeInterval, pvt, false, 0));
+                        dicResultData[key].Add(index, new IndicatorResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, pvt, false, 0));
                     }
                 }
                 else
@@ -342,18 +342,18 @@ namespace Pelralix.TradeTiger.Indicators
                     // times the relative close change. For example, 1000 + 5000 * ((105 - 100) /
                     // 100) = 1250. The division is in float, so a previous close of zero gives
                     // infinity or NaN, not an exception.
-                    float pvt_calc = (pvt + (graphDataItem.VolumeTradedToday * ((graphDataItem.Close - pclose) / pclose)));
+                    float pvt_calc = (pvt + (graphDataItem.Quantity * ((graphDataItem.CPrice - pclose) / pclose)));
                     lock (resultData[key])
                     {
-                        resultData[key].Add(new IndicatorResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.TimeInterval, pvt_calc, false, 0));
+                        resultData[key].Add(new IndicatorResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, pvt_calc, false, 0));
                     }
                     lock (dicResultData[key])
                     {
-                        dicResultData[key].Add(index, new IndicatorResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.TimeInterval, pvt_calc, false, 0));
+                        dicResultData[key].Add(index, new IndicatorResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, pvt_calc, false, 0));
                     }
                     // pclose must advance only after this bar's value is computed, because the
                     // formula above reads the previous bar's close.
-                    pclose = graphDataItem.Close;
+                    pclose = graphDataItem.CPrice;
                 }
             }
             catch (Exception exp)
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (resultData[key].Count == 0)
                 {
-                    pclose = graphDataItem.Close;
+                    pclose = graphDataItem.CPrice;
                     ResultData r;
                     lock (resultData[key])
                     {
@@ -377,8 +377,8 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (r != null)
                     {
-                        r.TimeInterval = graphDataItem.Date.ToString() + " " + graphDataItem.TimeInterval;
-                        r.value = pvt;
+                        r.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                        r.Result = pvt;
                     }
                     // Until AddData bumps index, the newest bar is stored under key index - 1.
                     // This lookup throws KeyNotFoundException if that key is absent, and the catch
@@ -386,8 +386,8 @@ namespace Pelralix.TradeTiger.Indicators
                     ResultData r1 = dicResultData[key][index - 1];
                     if (r1 != null)
                     {
-                        r1.TimeInterval = graphDataItem.Date.ToString() + " " + graphDataItem.TimeInterval;
-                        r1.value = pvt;
+                        r1.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                        r1.Result = pvt;
                     }
                 }
                 else
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // matched through index - 2, and not from the newest value. Otherwise each
                     // tick would stack its change on top of the last tick.
                     pvt = Convert.ToSingle(resultData[key].FirstOrDefault(ValidateStudyDataIndex));
-                    float pvt_calc = (pvt + (graphDataItem.VolumeTradedToday * ((graphDataItem.Close - pclose) / pclose)));
+                    float pvt_calc = (pvt + (graphDataItem.Quantity * ((graphDataItem.CPrice - pclose) / pclose)));
                     ResultData r;
                     lock (resultData[key])
                     {
@@ -404,20 +404,20 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (r != null)
                     {
-                        r.TimeInterval = graphDataItem.Date.ToString() + " " + graphDataItem.TimeInterval;
-                        r.value = pvt_calc;
+                        r.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                        r.Result = pvt_calc;
                     }
                     ResultData r1 = dicResultData[key][index - 1];
                     if (r1 != null)
                     {
-                        r1.TimeInterval = graphDataItem.Date.ToString() + " " + graphDataItem.TimeInterval;
-                        r1.value = pvt_calc;
+                        r1.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                        r1.Result = pvt_calc;
                     }
                     // pclose already holds the newest bar's close from when that bar was added, so
                     // the update above uses that close as its base. Setting it to the updated
                     // close here means the next update or the next new bar measures change from
                     // the latest tick.
-                    pclose = graphDataItem.Close;
+                    pclose = graphDataItem.CPrice;
                 }
             }
             catch (Exception exp)
@@ -524,8 +524,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (lst.Count() > 0)
                                 {
-                                    minmaxValues.Add(Convert.ToSingle(lst.Min(m => (Single)m)));
-                                    minmaxValues.Add(Convert.ToSingle(lst.Max(m => (Single)m)));
+                                    minmaxValues.Add(Convert.ToSingle(lst.Min(m => m.Result)));
+                                    minmaxValues.Add(Convert.ToSingle(lst.Max(m => m.Result)));
                                 }
                             }
                         }

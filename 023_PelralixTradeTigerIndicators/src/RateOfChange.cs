@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.Indicators
         /// </summary>
         public RateOfChange()
         {
-            this.Study = Constants.StudyType.ROC;
+            this.Study = Constants.StudyType.RateOfChange;
             this.key = "ROC";
             this.displayname = "ROC";
             this.param = new Parameters();
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.Indicators
                     if (int.TryParse(value.ToString(), out count))
                     {
                         count++;
-                        return this.ResultData[key].ElementAt(this.ResultData[key].Count() - count).Value;
+                        return this.ResultData[key].ElementAt(this.ResultData[key].Count() - count).Result;
                     }
                     else
                     {
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.EOD; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         /// <summary>
@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.dictResultData[key].Count > 0)
                 {
-                    return this.dictResultData[key].ElementAt(this.dictResultData[key].Count - 1).Value;
+                    return this.dictResultData[key].ElementAt(this.dictResultData[key].Count - 1).Result;
                 }
                 else
                 {
@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // This reads the ROC series only, and Min throws on an empty list, which is not
                 // caught here.
                 var lst = this.dictResultData[key];
-                return lst.Min(o => o.Value);
+                return lst.Min(o => o.Result);
             }
         }
 
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.Indicators
             get
             {
                 var lst = this.dictResultData[key];
-                return lst.Max(o => o.Value);
+                return lst.Max(o => o.Result);
             }
         }
 
@@ -464,7 +464,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.studyType = (Constants.AverageType)this.param.GetValue("Type");
 
                 //Creating study parameter
-                this.MvgAvg = StudyFactory.GetStudy(Constants.StudyType.EMA);
+                this.MvgAvg = StudyFactory.GetStudy(Constants.StudyType.MovingAverage);
                 // The moving average reads each item's "Value" field, the one SetItemData fills,
                 // and is set to this study's average period and type.
                 bool isInput = this.MvgAvg.Parameter.SetValue("Input", new KeyValuePair<Type, object>(typeof(string), "Value"));
@@ -702,8 +702,8 @@ namespace Pelralix.TradeTiger.Indicators
                     var resultData = this.dicResultData[this.key][this.index - 1];
                     if (resultData != null)
                     {
-                        resultData.DateTimeString = graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time;
-                        resultData.Value = value;
+                        resultData.Time = graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time;
+                        resultData.Result = value;
                     }
 
                     if (this.MvgAvg.ResultData[this.MvgAvg.StudyKey].Count > 0)
@@ -713,8 +713,8 @@ namespace Pelralix.TradeTiger.Indicators
                             var resultMA = this.dicResultData["MA"][this.index - 1];
                             if (resultMA != null)
                             {
-                                resultMA.DateTimeString = graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time;
-                                resultMA.Value = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
+                                resultMA.Time = graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time;
+                                resultMA.Result = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
                             }
                         }
                     }
@@ -851,8 +851,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (rd.Count() > 0)
                                 {
-                                    lst.Add(rd.Min(o => o.Value));
-                                    lst.Add(rd.Max(o => o.Value));
+                                    lst.Add(rd.Min(o => o.Result));
+                                    lst.Add(rd.Max(o => o.Result));
                                 }
                             }
                         }
@@ -925,11 +925,11 @@ namespace Pelralix.TradeTiger.Indicators
         /// <param name="o">The object.</param>
         private bool NMin(ResultData o)
         {
-            float val = o.Value;
+            float val = o.Result;
             var lst = this.dictResultData[key];
             // The minimum is recomputed for every element, so MinValueData takes quadratic time.
             // Ties return every matching entry.
-            return val == lst.Min(o1 => o1.Value);
+            return val == lst.Min(o1 => o1.Result);
         }
 
         /// <summary>
@@ -938,10 +938,10 @@ namespace Pelralix.TradeTiger.Indicators
         /// <param name="o">The object.</param>
         private bool NMax(ResultData o)
         {
-            float val = o.Value;
+            float val = o.Result;
             var lst = this.dictResultData[key];
             // Same as NMin: every entry equal to the maximum is returned.
-            return val == lst.Max(o1 => o1.Value);
+            return val == lst.Max(o1 => o1.Result);
         }
     }
 }

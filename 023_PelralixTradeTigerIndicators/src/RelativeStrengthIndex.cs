@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         public RelativeStrengthIndex()
         {
-            Study = Constants.StudyType.RelativeStrengthIndexType;
+            Study = Constants.StudyType.RelativeStrengthIndex;
             key = "RelativeStrengthIndex";
             displayname = "Relative StrengthIndex";
             param = new Parameters();
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger.Indicators
         [System.ComponentModel.Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.SubChart; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         [System.ComponentModel.Browsable(false)]
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (ResultData[key].Count >= value)
                 {
                     var result = ResultData[key].ElementAt(ResultData[key].Count - (value + 1));
-                    return result.Value;
+                    return result.Result;
                 }
                 return 0;
             }
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (dicResultList[key].Count > 0)
                 {
-                    return dicResultList[key][dicResultList[key].Count - 1].Value;
+                    return dicResultList[key][dicResultList[key].Count - 1].Result;
                 }
                 return 0;
             }
@@ -342,13 +342,13 @@ namespace Pelralix.TradeTiger.Indicators
         [System.ComponentModel.Browsable(false)]
         public float MinValue
         {
-            get { return dicResultList[key].Min(t => t.Value); }
+            get { return dicResultList[key].Min(t => t.Result); }
         }
 
         [System.ComponentModel.Browsable(false)]
         public float MaxValue
         {
-            get { return dicResultList[key].Max(t => t.Value); }
+            get { return dicResultList[key].Max(t => t.Result); }
         }
 
         /// <summary>
@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger.Indicators
                     ischecked = Convert.ToBoolean(param.GetValue("IsChecked").ToString());
                 }
 
-                MvgAvg = StudyFactory.CreateStudy(Constants.StudyType.MovingAverageType);
+                MvgAvg = StudyFactory.CreateStudy(Constants.StudyType.MovingAverage);
                 MvgAvg.Parameter.SetValue("RSIPeriod", (uint)avgPeriod);
                 MvgAvg.Parameter.SetValue("StudyType", (Pelralix.TradeTiger.Global.Constants.AverageType)studyType);
                 MvgAvg.Parameter.SetValue("InputParam", "RelativeStrengthIndex");
@@ -521,9 +521,9 @@ namespace Pelralix.TradeTiger.Indicators
                         // bar.
                         af.RelativeStrengthIndex = rsi;
                         lock (dicResultList[key])
-                            dicResultList[key].Add(new ResultData(index, af.Date.ToString() + "|" + af.TimeString, rsi));
+                            dicResultList[key].Add(new ResultData(index, af.Date.ToString() + "|" + af.Time, rsi));
                         lock (dicIndexResultData[key])
-                            dicIndexResultData[key].Add(index, new ResultData(index, af.Date.ToString() + "|" + af.TimeString, rsi));
+                            dicIndexResultData[key].Add(index, new ResultData(index, af.Date.ToString() + "|" + af.Time, rsi));
 
                         // The average only receives bars that already have an RSI, so its first
                         // value appears only after both periods have filled.
@@ -533,9 +533,9 @@ namespace Pelralix.TradeTiger.Indicators
                         if (MvgAvg.ResultData[MvgAvg.StudyKey].Count > 0)
                         {
                             lock (dicResultList["MovingAverage"])
-                                dicResultList["MovingAverage"].Add(new ResultData(index, af.Date.ToString() + "|" + af.TimeString, MvgAvg.LastValue(MvgAvg.StudyKey)));
+                                dicResultList["MovingAverage"].Add(new ResultData(index, af.Date.ToString() + "|" + af.Time, MvgAvg.LastValue(MvgAvg.StudyKey)));
                             lock (dicIndexResultData["MovingAverage"])
-                                dicIndexResultData["MovingAverage"].Add(index, new ResultData(index, af.Date.ToString() + "|" + af.TimeString, MvgAvg.LastValue(MvgAvg.StudyKey)));
+                                dicIndexResultData["MovingAverage"].Add(index, new ResultData(index, af.Date.ToString() + "|" + af.Time, MvgAvg.LastValue(MvgAvg.StudyKey)));
                         }
 
                     }
@@ -615,8 +615,8 @@ namespace Pelralix.TradeTiger.Indicators
                                 data = dicResultList[key].FirstOrDefault(t => t.Time == index - 1);
                             if (data != null)
                             {
-                                data.Key = af.Date.ToString() + "|" + af.TimeString;
-                                data.Value = rsi;
+                                data.Key = af.Date.ToString() + "|" + af.Time;
+                                data.Result = rsi;
                             }
 
                             // The indexer throws if no result exists for that bar, for example
@@ -625,8 +625,8 @@ namespace Pelralix.TradeTiger.Indicators
                             var data1 = dicIndexResultData[key][index - 1];
                             if (data1 != null)
                             {
-                                data1.Key = af.Date.ToString() + "|" + af.TimeString;
-                                data1.Value = rsi;
+                                data1.Key = af.Date.ToString() + "|" + af.Time;
+                                data1.Result = rsi;
                             }
 
                             // The average study recomputes its own last value from the RSI just
@@ -639,15 +639,15 @@ namespace Pelralix.TradeTiger.Indicators
                                     data2 = dicResultList["MovingAverage"].FirstOrDefault(t => t.Time == index - 1);
                                 if (data2 != null)
                                 {
-                                    data2.Key = af.Date.ToString() + "|" + af.TimeString;
-                                    data2.Value = MvgAvg.LastValue(MvgAvg.StudyKey);
+                                    data2.Key = af.Date.ToString() + "|" + af.Time;
+                                    data2.Result = MvgAvg.LastValue(MvgAvg.StudyKey);
                                 }
 
                                 var data3 = dicIndexResultData["MovingAverage"][index - 1];
                                 if (data3 != null)
                                 {
-                                    data3.Key = af.Date.ToString() + "|" + af.TimeString;
-                                    data3.Value = MvgAvg.LastValue(MvgAvg.StudyKey);
+                                    data3.Key = af.Date.ToString() + "|" + af.Time;
+                                    data3.Result = MvgAvg.LastValue(MvgAvg.StudyKey);
                                 }
                             }
 

@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public DisplayType DisplayType
         {
-            get { return DisplayType.NewIndexWindow; }
+            get { return DisplayType.OffChart; }
         }
 
         /// <summary>
@@ -345,7 +345,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // Enumerable.Min throws on an empty sequence, so this fails before the first brick
             // exists.
-            get { return this.resultData[this.ROPEN].Min(resultData => resultData.DataValue); }
+            get { return this.resultData[this.ROPEN].Min(resultData => resultData.Result); }
         }
 
         /// <summary>
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Single MaxValue
         {
-            get { return this.resultData[this.ROPEN].Max(resultData => resultData.DataValue); }
+            get { return this.resultData[this.ROPEN].Max(resultData => resultData.Result); }
         }
 
         /// <summary>
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                     // Measured from the last remaining close, which is a complete brick because
                     // the live bricks were just removed.
-                    this.updatingResultData = this.FormRenkoCandle(this.resultData[RCLOSE].Last().DataValue,lstLastData, false);
+                    this.updatingResultData = this.FormRenkoCandle(this.resultData[RCLOSE].Last().Result,lstLastData, false);
                     // The direction after the completed bar becomes the starting point for the
                     // following live ticks.
                     preTrend = isUptrend;
@@ -608,7 +608,7 @@ namespace Pelralix.TradeTiger.Indicators
                                     {
                                         foreach (ResultData resultDt in fixedResultData[key])
                                         {
-                                            this.dicResultData[key].Add(resultDt.Index, new ResultData(resultDt.Index, resultDt.Time, resultDt.DataValue));
+                                            this.dicResultData[key].Add(resultDt.Index, new ResultData(resultDt.Index, resultDt.Time, resultDt.Result));
                                         }
                                     }
                                 }
@@ -626,7 +626,7 @@ namespace Pelralix.TradeTiger.Indicators
                                     {
                                         foreach (ResultData resultDt in this.updatingResultData[key])
                                         {
-                                            this.dicResultData[key].Add(resultDt.Index, new ResultData(resultDt.Index, resultDt.Time, resultDt.DataValue));
+                                            this.dicResultData[key].Add(resultDt.Index, new ResultData(resultDt.Index, resultDt.Time, resultDt.Result));
                                         }
                                     }
                                 }
@@ -959,7 +959,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.lstLastData.Add(gd);
                 // Measured from the last close after the removal, which is the close of the last
                 // fixed brick.
-                this.updatingResultData = this.FormRenkoCandle(this.resultData[RCLOSE].Last().DataValue,lstLastData, true);
+                this.updatingResultData = this.FormRenkoCandle(this.resultData[RCLOSE].Last().Result,lstLastData, true);
 
                 foreach (string key in this.updatingResultData.Keys)
                 {
@@ -1338,15 +1338,15 @@ namespace Pelralix.TradeTiger.Indicators
                     try
                     {
                         GraphDataItem gdi = new GraphDataItem();
-                        gdi.RenkoOpen =  resultData1[ROPEN][i].DataValue;
-                        gdi.RenkoHigh = resultData1[RHIGH][i].DataValue;
-                        gdi.RenkoLow = resultData1[RLOW][i].DataValue;
-                        gdi.RenkoClose = resultData1[RCLOSE][i].DataValue;
+                        gdi.OPrice =  resultData1[ROPEN][i].Result;
+                        gdi.HPrice = resultData1[RHIGH][i].Result;
+                        gdi.LPrice = resultData1[RLOW][i].Result;
+                        gdi.CPrice = resultData1[RCLOSE][i].Result;
                         // The brick's time ticks are stored in Volume so every brick has a
                         // distinct value.
-                        gdi.Volume = resultData1[RCLOSE][i].Time.Ticks;  //Time is passed for unique identification in backtesting   
+                        gdi.Quantity = resultData1[RCLOSE][i].Time.Ticks;  //Time is passed for unique identification in backtesting   
                         //RenkoTime is set as a same Open time initially for identification
-                        gdi.RenkoTime = resultData1[RCLOSE][i].Time.Ticks.ToString("000000000000000000");
+                        gdi.Time = resultData1[RCLOSE][i].Time.Ticks.ToString("000000000000000000");
 
                         this.lstRenkoGDI.Add(gdi);
                     }
@@ -1389,7 +1389,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.resultData[key].Count >= value)
                 {
-                    return this.resultData[key].ElementAt(this.resultData[key].Count - (value + 1)).DataValue;
+                    return this.resultData[key].ElementAt(this.resultData[key].Count - (value + 1)).Result;
                 }
 
                 return 0;
@@ -1448,8 +1448,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (lstResultData.Count() > 0)
                                 {
-                                    maxminList.Add(lstResultData.Min(rd => rd.DataValue));
-                                    maxminList.Add(lstResultData.Max(rd => rd.DataValue));
+                                    maxminList.Add(lstResultData.Min(rd => rd.Result));
+                                    maxminList.Add(lstResultData.Max(rd => rd.Result));
                                 }
                             }
                         }
@@ -1489,7 +1489,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.resultData[key].Count > 0)
                 {
-                    return this.resultData[key].ElementAt(this.resultData[key].Count - 1).DataValue;
+                    return this.resultData[key].ElementAt(this.resultData[key].Count - 1).Result;
                 }
 
                 return 0;
@@ -1523,7 +1523,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.resultData[key].Count >= value)
                 {
-                    return this.resultData[key].ElementAt(this.resultData[key].Count - ((value < int.MaxValue) ? (int)(value + 1) : (int)value)).DataValue;
+                    return this.resultData[key].ElementAt(this.resultData[key].Count - ((value < int.MaxValue) ? (int)(value + 1) : (int)value)).Result;
                 }
 
                 return 0;

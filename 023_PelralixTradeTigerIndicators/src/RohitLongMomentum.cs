@@ -55,7 +55,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             this.param = new Parameters();
             this.StudyKey = "RLMOM";
-            this.Study = Constants.StudyType.ROHITLONGMOMENTUM;
+            this.Study = Constants.StudyType.RohitLongMomentum;
             this.DisplayName = "RLMomentum";
             this.graphData = new List<GraphDataItem>();
 
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 speed = value;
-                this.Parameter.Set("speed", value);
+                this.Parameter.SetValue("speed", value);
             }
         }
 
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 signal = value;
-                this.Parameter.Set("signal", value);
+                this.Parameter.SetValue("signal", value);
             }
         }
 
@@ -157,13 +157,13 @@ namespace Pelralix.TradeTiger.Indicators
         public float MinValue
         {
             // Throws InvalidOperationException when the main series is empty.
-            get { return this.resultData[key].Min(o => o.Value); }
+            get { return this.resultData[key].Min(o => o.Result); }
         }
 
         [Browsable(false)]
         public float MaxValue
         {
-            get { return this.resultData[key].Max(o => o.Value); }
+            get { return this.resultData[key].Max(o => o.Result); }
         }
 
         [TypeConverter(typeof(PredefineMinuteConverter))]
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 this.input = value;
                 // Storing the value in Parameter keeps it when a template is saved.
-                Parameter.Set("input", value); //required for save template
+                Parameter.SetValue("input", value); //required for save template
             }
         }
 
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.Chart; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         [Browsable(false)]
@@ -310,14 +310,14 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (result != null)
                         {
-                            result.Date = Commons.UnixTimeStampToDateTime(graphDataItem.Date);
-                            result.Value = Momvalue;
+                            result.Time = Commons.UnixTimeStampToDateTime(graphDataItem.Date);
+                            result.Result = Momvalue;
                         }
 
                         float mavgMomvalue = Momvalue;
                         // The same Close overwrite as in Calculate, so that the SMA update sees
                         // the weighted momentum.
-                        graphDataItem.Close = mavgMomvalue;
+                        graphDataItem.CPrice = mavgMomvalue;
                         this.mavgRohit.UpdateData(graphDataItem);
 
                         if (this.mavgRohit.ResultData[this.mavgRohit.StudyKey].Count > 0)
@@ -328,8 +328,8 @@ namespace Pelralix.TradeTiger.Indicators
                             }
                             if (result != null)
                             {
-                                result.Date = Commons.UnixTimeStampToDateTime(graphDataItem.Date);
-                                result.Value = this.mavgRohit.LastValue("result");
+                                result.Time = Commons.UnixTimeStampToDateTime(graphDataItem.Date);
+                                result.Result = this.mavgRohit.LastValue("result");
                             }
 
 
@@ -342,8 +342,8 @@ namespace Pelralix.TradeTiger.Indicators
                             // These read the second-to-last entries, which are the bar before the
                             // one being updated. Here the signal line is compared from the list,
                             // while Calculate uses its last entry.
-                            float curval = this.resultData[key].ElementAt(this.resultData[key].Count - 2).Value; //Unigraph
-                            float curvalSt = this.resultData["SIGNALLINE"].ElementAt(this.resultData["SIGNALLINE"].Count - 2).Value; //sigline
+                            float curval = this.resultData[key].ElementAt(this.resultData[key].Count - 2).Result; //Unigraph
+                            float curvalSt = this.resultData["SIGNALLINE"].ElementAt(this.resultData["SIGNALLINE"].Count - 2).Result; //sigline
                             if (curval < curvalSt)
                             {
                                 if (mavgMomvalue > MavgMH)
@@ -358,8 +358,8 @@ namespace Pelralix.TradeTiger.Indicators
                             result = this.resultData["BUY"].FirstOrDefault(o => o.Index == this.index - 1);
                             if (result != null)
                             {
-                                result.Date = Commons.UnixTimeStampToDateTime(graphDataItem.Date);
-                                result.Value = mainvalue;
+                                result.Time = Commons.UnixTimeStampToDateTime(graphDataItem.Date);
+                                result.Result = mainvalue;
                             }
                         }
 
@@ -368,8 +368,8 @@ namespace Pelralix.TradeTiger.Indicators
                             result = this.resultData["SELL"].FirstOrDefault(o => o.Index == this.index - 1);
                             if (result != null)
                             {
-                                result.Date = Commons.UnixTimeStampToDateTime(graphDataItem.Date);
-                                result.Value = Mainvalue;
+                                result.Time = Commons.UnixTimeStampToDateTime(graphDataItem.Date);
+                                result.Result = Mainvalue;
                             }
                         }
 
@@ -400,7 +400,7 @@ namespace Pelralix.TradeTiger.Indicators
                     List<ResultData> rsiData = this.rsi.ResultData["result"];
                     // This uses the inner studies' lists by position. It assumes they are at least
                     // i + 1 long, otherwise ElementAt throws and the catch logs it.
-                    float Momvalue = momentumData.ElementAt(momentumData.Count - (i + 1)).Value * rsiData.ElementAt(rsiData.Count - (i + 1)).Value / 10;
+                    float Momvalue = momentumData.ElementAt(momentumData.Count - (i + 1)).Result * rsiData.ElementAt(rsiData.Count - (i + 1)).Result / 10;
 
                     if (!this.resultData.ContainsKey("SIGNALLINE") || this.resultData["SIGNALLINE"].Count <= i + 1)
                     {
@@ -410,11 +410,11 @@ namespace Pelralix.TradeTiger.Indicators
                     if (this.resultData["SIGNALLINE"].Count > i)
                     {
                         List<ResultData> mavgData = this.mavgRohit.ResultData[this.mavgRohit.StudyKey];
-                        float mavgMomvalue = mavgData.ElementAt(mavgData.Count - (i + 1)).Value;
+                        float mavgMomvalue = mavgData.ElementAt(mavgData.Count - (i + 1)).Result;
 
-                        float curval = this.resultData[key].ElementAt(this.resultData[key].Count - (i + 2)).Value;
+                        float curval = this.resultData[key].ElementAt(this.resultData[key].Count - (i + 2)).Result;
                         float curvalSt = this.resultData["SIGNALLINE"].ElementAt(this.resultData["SIGNALLINE"].Count - (i + 2)
-                            ).Value;
+                            ).Result;
                         if (curval < curvalSt)
                         {
                             if (Momvalue > mavgMomvalue)
@@ -431,7 +431,7 @@ namespace Pelralix.TradeTiger.Indicators
                         ResultData result1 = this.resultData["BUY"].FirstOrDefault(o => o.Index == this.index - i);
                         if (result1 != null)
                         {
-                            result1.Value = mainvalue;
+                            result1.Result = mainvalue;
                         }
                     }
                     //Sell points SIGNALLINE
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger.Indicators
                         ResultData result2 = this.resultData["SELL"].FirstOrDefault(o => o.Index == this.index - i);
                         if (result2 != null)
                         {
-                            result2.Value = Mainvalue;
+                            result2.Result = Mainvalue;
                         }
                     }
                 }
@@ -494,37 +494,37 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                this.input = (string)this.Parameter.Get("input");
-                this.Speed = Convert.ToInt32(this.Parameter.Get("speed").ToString());
-                this.Signal = Convert.ToInt32(this.Parameter.Get("signal").ToString());
+                this.input = (string)this.Parameter.GetValue("input");
+                this.Speed = Convert.ToInt32(this.Parameter.GetValue("speed").ToString());
+                this.Signal = Convert.ToInt32(this.Parameter.GetValue("signal").ToString());
 
-                this.rsi = Studies.GetInstance((Constants.StudyType)Constants.StudyType.RSI);
+                this.rsi = Studies.GetInstance((Constants.StudyType)Constants.StudyType.RelativeStrengthIndex);
                 // The RSI is taken on volume, so the weight comes from volume strength, not price.
-                rsi.Parameter.Set("input", "Volume");
-                rsi.Parameter.Set("Period", (uint)14);
-                rsi.Parameter.Set("Previous", (uint)9);
-                rsi.Parameter.Set("MoveType", Constants.AverageType.EMA);
-                rsi.Parameter.Set("HLine", (float)0);
-                rsi.Parameter.Set("LLine", (float)0);
+                rsi.Parameter.SetValue("input", "Volume");
+                rsi.Parameter.SetValue("Period", (uint)14);
+                rsi.Parameter.SetValue("Previous", (uint)9);
+                rsi.Parameter.SetValue("MoveType", Constants.AverageType.Exponential);
+                rsi.Parameter.SetValue("HLine", (float)0);
+                rsi.Parameter.SetValue("LLine", (float)0);
                 rsi.ValidateParamter();
 
 
-                this.RohitMomentum = Studies.GetInstance(Constants.StudyType.MOMENTUM);
-                this.RohitMomentum.Parameter.Set("input", input);
+                this.RohitMomentum = Studies.GetInstance(Constants.StudyType.RohitMomentum);
+                this.RohitMomentum.Parameter.SetValue("input", input);
 
-                this.RohitMomentum.Parameter.Set("speed", (uint)Speed);
-                this.RohitMomentum.Parameter.Set("signal", (uint)Signal);
+                this.RohitMomentum.Parameter.SetValue("speed", (uint)Speed);
+                this.RohitMomentum.Parameter.SetValue("signal", (uint)Signal);
 
                 this.RohitMomentum.ValidateParamter();
 
                 temp = new List<float>((int)this.period);
 
-                this.mavgRohit = Studies.GetInstance(Constants.StudyType.SMA);
-                this.mavgRohit.Parameter.Set("Period", (uint)9);
-                this.mavgRohit.Parameter.Set("MoveType", (Constants.AverageType)Constants.AverageType.SMA);
+                this.mavgRohit = Studies.GetInstance(Constants.StudyType.MovingAverage);
+                this.mavgRohit.Parameter.SetValue("Period", (uint)9);
+                this.mavgRohit.Parameter.SetValue("MoveType", (Constants.AverageType)Constants.AverageType.Simple);
                 // Fed through Close values that hold the weighted momentum, not the raw input
                 // series.
-                this.mavgRohit.Parameter.Set("input", "ResultData");
+                this.mavgRohit.Parameter.SetValue("input", "ResultData");
                 this.mavgRohit.ValidateParamter();
 
 
@@ -612,7 +612,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                         // This overwrites Close on the caller's bar object. From here on, that
                         // item's Close holds the weighted momentum, not the price.
-                        graphDataItem.Close = Momvalue;//passed to mavgRohit
+                        graphDataItem.CPrice = Momvalue;//passed to mavgRohit
                         this.mavgRohit.AddData(graphDataItem);
                         if (this.mavgRohit.ResultData[this.mavgRohit.StudyKey].Count > 0)
                         {
@@ -622,8 +622,8 @@ namespace Pelralix.TradeTiger.Indicators
                             // appended, so Count - 1 is still the prior bar.
                             if (this.resultData["SIGNALLINE"].Count > 1)
                             {
-                                float curval = this.resultData["SIGNALLINE"].ElementAt(this.resultData["SIGNALLINE"].Count - 1).Value;
-                                float curvalAct = this.resultData[key].ElementAt(this.resultData[key].Count - 2).Value;
+                                float curval = this.resultData["SIGNALLINE"].ElementAt(this.resultData["SIGNALLINE"].Count - 1).Result;
+                                float curvalAct = this.resultData[key].ElementAt(this.resultData[key].Count - 2).Result;
                                 float MavgMH = mavgRohit.LastValue(mavgRohit.StudyKey);
                                 // If the main line was below the signal line and has now risen
                                 // above the average, that is a buy crossing. It is stored in
@@ -755,7 +755,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (this.resultData[key].Count > 0)
                 {
 
-                    return this.resultData[key].ElementAt(this.resultData[key].Count - 1).Value;
+                    return this.resultData[key].ElementAt(this.resultData[key].Count - 1).Result;
 
                 }
 
@@ -858,7 +858,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (this.ResultData[key].Count() >= value)
                 {
 
-                    return this.ResultData[key].ElementAt(this.ResultData[key].Count() - (value + 1)).Value;
+                    return this.ResultData[key].ElementAt(this.ResultData[key].Count() - (value + 1)).Result;
 
                 }
                 return 0;
@@ -909,8 +909,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (listdata.Count() > 0)
                                 {
-                                    tempList.Add(listdata.Min(o => o.Value));
-                                    tempList.Add(listdata.Max(o => o.Value));
+                                    tempList.Add(listdata.Min(o => o.Result));
+                                    tempList.Add(listdata.Max(o => o.Result));
                                 }
                             }
                         }

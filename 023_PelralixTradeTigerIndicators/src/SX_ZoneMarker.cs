@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.Indicators
         #region Constructor
         public XLTZoneMarker()
         {
-            Study = StudyType.ZoneMarker;
+            Study = StudyType.XLTZoneAnalysis;
             displayname = "S&X_ZoneMarker";
             param = new Parameters();
             data = new List<GraphDataItem>();
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isOE1;
                 this.isOE1 = value;
-                this.param.SetParameter("IsOE1", value);
+                this.param.SetValue("IsOE1", value);
             }
         }
 
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isOE2;
                 this.isOE2 = value;
-                this.param.SetParameter("IsOE2", value);
+                this.param.SetValue("IsOE2", value);
             }
         }
 
@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isOE3;
                 this.isOE3 = value;
-                this.param.SetParameter("IsOE3", value);
+                this.param.SetValue("IsOE3", value);
             }
         }
 
@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isOE4;
                 this.isOE4 = value;
-                this.param.SetParameter("IsOE4", value);
+                this.param.SetValue("IsOE4", value);
             }
         }
 
@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isConditionNameVisible;
                 this.isConditionNameVisible = value;
-                this.param.SetParameter("isConditionNameVisible", value);
+                this.param.SetValue("isConditionNameVisible", value);
             }
         }
 
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.Indicators
         public DisplayType DisplayType
         {
             // None is returned always, whatever the options are.
-            get { return DisplayType.None; }
+            get { return DisplayType.OnChart; }
         }
 
         public List<GraphDataItem> Data
@@ -394,13 +394,13 @@ namespace Pelralix.TradeTiger.Indicators
             // "true", throws InvalidCastException rather than being converted.
             try
             {
-                isOE1 = (bool)this.param.GetParameter("IsOE1");
-                isOE2 = (bool)this.param.GetParameter("IsOE2");
-                isOE3 = (bool)this.param.GetParameter("IsOE3");
-                isOE4 = (bool)this.param.GetParameter("IsOE4");
+                isOE1 = (bool)this.param.GetValue("IsOE1");
+                isOE2 = (bool)this.param.GetValue("IsOE2");
+                isOE3 = (bool)this.param.GetValue("IsOE3");
+                isOE4 = (bool)this.param.GetValue("IsOE4");
                 // The key here starts with a lower-case "i", unlike the other four. It must stay
                 // spelled exactly as in the IsConditionNameVisible setter, or the lookup misses.
-                isConditionNameVisible = (bool)this.param.GetParameter("isConditionNameVisible");
+                isConditionNameVisible = (bool)this.param.GetValue("isConditionNameVisible");
 
                 return true;
             }

@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.Indicators
         #endregion
         public StochRSI()
         {
-            Study = Constants.StudyType.STOCHRSI;
+            Study = Constants.StudyType.StockRSI;
             key = StochRSIlLine;
             _data = new List<GraphDataItem>();
             this.Parameter = new Parameters();
@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.Indicators
             _resultData.Add(StochRSIlLine, new List<ResultData>());
             dicResultData = new Dictionary<string, Dictionary<int, ResultData>>();
             dicResultData.Add(StochRSIlLine, new Dictionary<int, ResultData>());
-            rsiStudy = IStudyHelper.CreateInstance(Constants.StudyType.RSI);
+            rsiStudy = IStudyHelper.CreateInstance(Constants.StudyType.RelativeStrengthIndex);
             
         }
 
@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                Parameter.SetParameterValue("TimeFrames", value);
+                Parameter.SetValue("TimeFrames", value);
             }
         }
         [DisplayName("Study Type")]
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 avgType = value;
-                Parameter.SetParameterValue("StudyType", value);
+                Parameter.SetValue("StudyType", value);
             }
         }
         [Description("WillRPeriod Period")]
@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 period = value;
-                Parameter.SetParameterValue("Period", value);
+                Parameter.SetValue("Period", value);
             }
         }
 
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.Indicators
         public decimal OverSold { get { return oversold; } set
         {
             oversold = value;
-            Parameter.SetParameterValue("OverSold", value);
+            Parameter.SetValue("OverSold", value);
         }
         }
         [Description("Middle")]
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 middle = value;
-                Parameter.SetParameterValue("Middle", value);
+                Parameter.SetValue("Middle", value);
             }
         }
         [Description("Over Bought")]
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.Indicators
         public decimal OverBought { get { return overBought; } set
         {
             overBought = value;
-            Parameter.SetParameterValue("OverBought", value);
+            Parameter.SetValue("OverBought", value);
         } }
         [DisplayName("IsChecked")]
         [Category("Parameters")]
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 ischecked = value;
-                Parameter.SetParameterValue("IsChecked", value);
+                Parameter.SetValue("IsChecked", value);
             }
         }
         #endregion
@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger.Indicators
         public Constants.StudyType Study { get; set; }
 
         [Browsable(false)]
-        public Constants.DisplayType DisplayType => Constants.DisplayType.SEPARATED;
+        public Constants.DisplayType DisplayType => Constants.DisplayType.OffChart;
 
         [Browsable(false)]
         public string ProcessKey { get; set; }
@@ -175,9 +175,9 @@ namespace Pelralix.TradeTiger.Indicators
         /// reached.
         /// </summary>
         [Browsable(false)]
-        public  float MinValue => ResultData[StochRSIlLine].Min(x => x.Value);
+        public  float MinValue => ResultData[StochRSIlLine].Min(x => x.Result);
         [Browsable(false)]
-        public float MaxValue => ResultData[StochRSIlLine].Max(x => x.Value);
+        public float MaxValue => ResultData[StochRSIlLine].Max(x => x.Result);
         [Browsable(false)]
         public List<GraphDataItem> Data => _data;
         [Browsable(false)]
@@ -216,17 +216,17 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
 
-                Input = (string)Parameter.GetParamterValue("TimeFrames");
-                StockRSIPeriod = Convert.ToInt32(Parameter.GetParamterValue("Period").ToString());
-                AvgType = (Constants.AverageType)Parameter.GetParamterValue("StudyType");
-                OverBought = Convert.ToDecimal(Parameter.GetParamterValue("OverBought").ToString());
-                OverSold = Convert.ToDecimal(Parameter.GetParamterValue("OverSold").ToString());
-                Middle = Convert.ToDecimal(Parameter.GetParamterValue("Middle").ToString());
+                Input = (string)Parameter.GetValue("TimeFrames");
+                StockRSIPeriod = Convert.ToInt32(Parameter.GetValue("Period").ToString());
+                AvgType = (Constants.AverageType)Parameter.GetValue("StudyType");
+                OverBought = Convert.ToDecimal(Parameter.GetValue("OverBought").ToString());
+                OverSold = Convert.ToDecimal(Parameter.GetValue("OverSold").ToString());
+                Middle = Convert.ToDecimal(Parameter.GetValue("Middle").ToString());
                 
                 // A missing IsChecked parameter defaults to true.
-                if (Parameter.GetParamterValue("IsChecked") != null)
+                if (Parameter.GetValue("IsChecked") != null)
                 {
-                    ischecked = Convert.ToBoolean(Parameter.GetParamterValue("IsChecked").ToString());
+                    ischecked = Convert.ToBoolean(Parameter.GetValue("IsChecked").ToString());
                 }
                 else
                 {
@@ -235,16 +235,16 @@ namespace Pelralix.TradeTiger.Indicators
                 #region RSI Properties
                 // A fresh RSI study is created so that it starts with no bars and picks up the
                 // current period, average type and levels.
-                rsiStudy = IStudyHelper.CreateInstance(Constants.StudyType.RSI);
+                rsiStudy = IStudyHelper.CreateInstance(Constants.StudyType.RelativeStrengthIndex);
                 // The RSI period is the same value as the stochastic window length.
-                bool success = rsiStudy.Parameter.SetParameterValue("Period", Convert.ToInt32(Parameter.GetParamterValue("Period")));
-                success = rsiStudy.Parameter.SetParameterValue("OVERSOLD", 9);
-                success = rsiStudy.Parameter.SetParameterValue("StudyType", avgType);
-                success = rsiStudy.Parameter.SetParameterValue("TimeFrames", input);
-                success = rsiStudy.Parameter.SetParameterValue("OverBought", (float)overBought);
-                success = rsiStudy.Parameter.SetParameterValue("OverSold", (float)oversold);
-                success = rsiStudy.Parameter.SetParameterValue("Middle", (float)middle);
-                success = rsiStudy.Parameter.SetParameterValue("IsChecked", ischecked);
+                bool success = rsiStudy.Parameter.SetValue("Period", Convert.ToInt32(Parameter.GetValue("Period")));
+                success = rsiStudy.Parameter.SetValue("OVERSOLD", 9);
+                success = rsiStudy.Parameter.SetValue("StudyType", avgType);
+                success = rsiStudy.Parameter.SetValue("TimeFrames", input);
+                success = rsiStudy.Parameter.SetValue("OverBought", (float)overBought);
+                success = rsiStudy.Parameter.SetValue("OverSold", (float)oversold);
+                success = rsiStudy.Parameter.SetValue("Middle", (float)middle);
+                success = rsiStudy.Parameter.SetValue("IsChecked", ischecked);
                 return rsiStudy.ValidateParamter();
                 #endregion
 
@@ -452,14 +452,14 @@ namespace Pelralix.TradeTiger.Indicators
                                 resultData = _resultData[StochRSIlLine].FirstOrDefault(i => i.Index == index - 1);
                             if (resultData != null)
                             {
-                                resultData.DateTime = data.Date + " " + data.Time;
-                                resultData.Value = (float)stockRVal;
+                                resultData.Time = data.Date + " " + data.Time;
+                                resultData.Result = (float)stockRVal;
                             }
                             if (dicResultData[StochRSIlLine].ContainsKey(index - 1))
                             {
                                 resultData = dicResultData[StochRSIlLine][index - 1];
-                                resultData.DateTime = data.Date + " " + data.Time;
-                                resultData.Value = (float)stockRVal;
+                                resultData.Time = data.Date + " " + data.Time;
+                                resultData.Result = (float)stockRVal;
                             }
                         }
                     }
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // An unknown key throws KeyNotFoundException, which is logged and turned into 0.
                 if (ResultData[key].Count > 0)
-                    return ResultData[key][ResultData[key].Count - 1].Value;
+                    return ResultData[key][ResultData[key].Count - 1].Result;
                 else
                     return 0f;
             }
@@ -500,7 +500,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // value 0 gives the last entry and value 1 the one before it. Anything at or past
                 // the count returns 0.
                 if (ResultData[key].Count > value)
-                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Value;
+                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result;
                 else
                     return 0f;
             }
@@ -577,8 +577,8 @@ namespace Pelralix.TradeTiger.Indicators
                                 {
                                     if (temp.Count() > 0)
                                     {
-                                        tempList.Add(temp.Min(x => x.Value));
-                                        tempList.Add(temp.Max(x => x.Value));
+                                        tempList.Add(temp.Min(x => x.Result));
+                                        tempList.Add(temp.Max(x => x.Result));
                                     }
                                 }
 

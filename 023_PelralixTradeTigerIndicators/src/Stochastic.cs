@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 studyType = value;
-                this.Parameter.SetParameterValue("studytype", value);
+                this.Parameter.SetValue("studytype", value);
             }
         }
 
@@ -298,7 +298,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = this.avgPeriod;
                 }
                 this.avgPeriod = value;
-                this.Parameter.SetParameterValue("averageperiod", value);
+                this.Parameter.SetValue("averageperiod", value);
             }
         }
 
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = this.fastPeriod;
                 }
                 this.fastPeriod = value;
-                this.Parameter.SetParameterValue("fastperiod", value);
+                this.Parameter.SetValue("fastperiod", value);
             }
         }
 
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = this.slowPeriod;
                 }
                 this.slowPeriod = value;
-                this.Parameter.SetParameterValue("slowperiod", value);
+                this.Parameter.SetValue("slowperiod", value);
             }
         }
 
@@ -362,7 +362,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                this.Parameter.SetParameterValue("input", value);
+                this.Parameter.SetValue("input", value);
             }
         }
 
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = this.overBought;
                 }
                 overBought = value;
-                this.Parameter.SetParameterValue("overbought", value);
+                this.Parameter.SetValue("overbought", value);
             }
         }
 
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = this.overSold;
                 }
                 overSold = value;
-                this.Parameter.SetParameterValue("oversold", value);
+                this.Parameter.SetValue("oversold", value);
             }
         }
 
@@ -428,7 +428,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 ischecked = value;
-                this.Parameter.SetParameterValue("ischecked", value);
+                this.Parameter.SetValue("ischecked", value);
             }
         }
 
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.Line;
+                return Constants.DisplayType.OffChart;
             }
         }
 
@@ -639,33 +639,33 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Reads the settings back from param. A missing or unconvertible value throws, and
                 // the method then reports it and returns false. slowPeriod is not read here.
-                input = (string)param.GetParameterValue("input");
-                avgPeriod = Convert.ToUInt32(param.GetParameterValue("averageperiod").ToString());
-                studyType = (Constants.AverageType)param.GetParameterValue("studytype");
-                fastPeriod = Convert.ToUInt32(param.GetParameterValue("fastperiod").ToString());
-                overBought = Convert.ToSingle(param.GetParameterValue("overbought").ToString());
-                overSold = Convert.ToSingle(param.GetParameterValue("oversold").ToString());
+                input = (string)param.GetValue("input");
+                avgPeriod = Convert.ToUInt32(param.GetValue("averageperiod").ToString());
+                studyType = (Constants.AverageType)param.GetValue("studytype");
+                fastPeriod = Convert.ToUInt32(param.GetValue("fastperiod").ToString());
+                overBought = Convert.ToSingle(param.GetValue("overbought").ToString());
+                overSold = Convert.ToSingle(param.GetValue("oversold").ToString());
                 // A missing "ischecked" parameter defaults to true.
-                if (param.GetParameterValue("ischecked") == null)
+                if (param.GetValue("ischecked") == null)
                 {
                     ischecked = true;
                 }
                 else
                 {
-                    ischecked = Convert.ToBoolean(param.GetParameterValue("ischecked").ToString());
+                    ischecked = Convert.ToBoolean(param.GetValue("ischecked").ToString());
                 }
                 // Both averages are rebuilt from scratch, discarding any state they held. Both use
                 // avgPeriod and read the "K" value that addMinuteData places on each item, so
                 // Calculate must follow before results exist again.
                 MvgAvg1 = new Pelralix.TradeTiger.Indicators.MovingAverage();
-                bool dataset = MvgAvg1.Parameter.SetParameterValue("averageperiod", avgPeriod);
-                dataset = MvgAvg1.Parameter.SetParameterValue("studytype", studyType);
-                dataset = MvgAvg1.Parameter.SetParameterValue("input", "K");
+                bool dataset = MvgAvg1.Parameter.SetValue("averageperiod", avgPeriod);
+                dataset = MvgAvg1.Parameter.SetValue("studytype", studyType);
+                dataset = MvgAvg1.Parameter.SetValue("input", "K");
                 bool validate = MvgAvg1.ValidateParamter();
                 MvgAvg2 = new Pelralix.TradeTiger.Indicators.MovingAverage();
-                dataset = MvgAvg2.Parameter.SetParameterValue("averageperiod", avgPeriod);
-                dataset = MvgAvg2.Parameter.SetParameterValue("studytype", studyType);
-                dataset = MvgAvg2.Parameter.SetParameterValue("input", "K");
+                dataset = MvgAvg2.Parameter.SetValue("averageperiod", avgPeriod);
+                dataset = MvgAvg2.Parameter.SetValue("studytype", studyType);
+                dataset = MvgAvg2.Parameter.SetValue("input", "K");
                 validate = MvgAvg2.ValidateParamter();
 
                 // The windows are reset together with the averages so raw %K and its smoothing
@@ -771,11 +771,11 @@ namespace Pelralix.TradeTiger.Indicators
                             // matches the bar's position in data. This lets GetMinMaxValue select
                             // by chart index and lets updates find the last entry through index -
                             // 1.
-                            resultData[key].Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.DisplayDateTime, MvgAvg1.LastValue(MvgAvg1.StudyKey), false, 0));
+                            resultData[key].Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, MvgAvg1.LastValue(MvgAvg1.StudyKey), false, 0));
                         }
                         lock (_dicResultData[key])
                         {
-                            _dicResultData[key][index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.DisplayDateTime, MvgAvg1.LastValue(MvgAvg1.StudyKey), false, 0);
+                            _dicResultData[key][index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, MvgAvg1.LastValue(MvgAvg1.StudyKey), false, 0);
                         }
                         graphDataItem.SetData(MvgAvg1.LastValue(MvgAvg1.StudyKey));
                         MvgAvg2.AddData(graphDataItem);
@@ -785,11 +785,11 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             lock (resultData["MvgAvg"])
                             {
-                                resultData["MvgAvg"].Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.DisplayDateTime, MvgAvg2.LastValue(MvgAvg2.StudyKey), false, 0));
+                                resultData["MvgAvg"].Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, MvgAvg2.LastValue(MvgAvg2.StudyKey), false, 0));
                             }
                             lock (_dicResultData["MvgAvg"])
                             {
-                                _dicResultData["MvgAvg"][index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.DisplayDateTime, MvgAvg2.LastValue(MvgAvg2.StudyKey), false, 0);
+                                _dicResultData["MvgAvg"][index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, MvgAvg2.LastValue(MvgAvg2.StudyKey), false, 0);
                             }
                         }
                     }
@@ -838,8 +838,8 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (resultDate != null)
                         {
-                            resultDate.DateTime = graphDataItem.Date.ToString() + " " + graphDataItem.DisplayDateTime;
-                            resultDate.Value = MvgAvg1.LastValue(MvgAvg1.StudyKey);
+                            resultDate.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                            resultDate.Result = MvgAvg1.LastValue(MvgAvg1.StudyKey);
                         }
                         // This lookup throws when bar index - 1 produced no entry, for example
                         // while the window is still filling. The catch below reports it, and the
@@ -847,8 +847,8 @@ namespace Pelralix.TradeTiger.Indicators
                         resultDate = _dicResultData[key][index - 1];
                         if (resultDate != null)
                         {
-                            resultDate.DateTime = graphDataItem.Date.ToString() + " " + graphDataItem.DisplayDateTime;
-                            resultDate.Value = MvgAvg1.LastValue(MvgAvg1.StudyKey);
+                            resultDate.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                            resultDate.Result = MvgAvg1.LastValue(MvgAvg1.StudyKey);
                         }
                         graphDataItem.SetData(MvgAvg1.LastValue(MvgAvg1.StudyKey));
                         MvgAvg2.UpdateData(graphDataItem);
@@ -860,14 +860,14 @@ namespace Pelralix.TradeTiger.Indicators
                             }
                             if (resultDate != null)
                             {
-                                resultDate.DateTime = graphDataItem.Date.ToString() + " " + graphDataItem.DisplayDateTime;
-                                resultDate.Value = MvgAvg2.LastValue(MvgAvg2.StudyKey);
+                                resultDate.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                                resultDate.Result = MvgAvg2.LastValue(MvgAvg2.StudyKey);
                             }
                             resultDate = _dicResultData["MvgAvg"][index - 1];
                             if (resultDate != null)
                             {
-                                resultDate.DateTime = graphDataItem.Date.ToString() + " " + graphDataItem.DisplayDateTime;
-                                resultDate.Value = MvgAvg2.LastValue(MvgAvg2.StudyKey);
+                                resultDate.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                                resultDate.Result = MvgAvg2.LastValue(MvgAvg2.StudyKey);
                             }
                         }
                     }

@@ -294,336 +294,336 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     case StudyType.MovingAverage:
                         param = new Parameters();
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.PERIOD_MA, (int) 10);
-                        param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 10);
+                        param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
 
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.MovingAverageDouble:
                         param = new Parameters();
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.AVERAGE_VOLUME, (int) 10);
-                        param.Set(PARAM.AVERAGE_VOULME_TYPE, AverageType.SIMPLE);
-                        param.Set(PARAM.MAXIMUM, (int) 13);
-                        param.Set(PARAM.MAXIMUMTYOE, AverageType.EXPONENTIAL);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.AVERAGE_VOLUME, (int) 10);
+                        param.SetValue(PARAM.AVERAGE_VOULME_TYPE, AverageType.Simple);
+                        param.SetValue(PARAM.MAXIMUM, (int) 13);
+                        param.SetValue(PARAM.MAXIMUMTYOE, AverageType.Exponential);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.BollingerBand:
                         param = new Parameters();
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.PERIOD_MA, (int) 20);
-                        param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
-                        param.Set(PARAM.MULTIPLIER, (int) 2);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 20);
+                        param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
+                        param.SetValue(PARAM.MULTIPLIER, (int) 2);
 
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.KnowSureThings:
                         param = new Parameters();
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.PERIOD_RATE_BY, (int) 9);
-                        param.Set(PARAM.TYPE_RATE_BY, AverageType.EXPONENTIAL);
-                        param.Set(PARAM.PERIOD_ONE, (int) 6);
-                        param.Set(PARAM.PERIOD_TWO, (int) 12);
-                        param.Set(PARAM.PERIOD_THREE, (int) 18);
-                        param.Set(PARAM.PERIOD_FOUR, (int) 24);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_RATE_BY, (int) 9);
+                        param.SetValue(PARAM.TYPE_RATE_BY, AverageType.Exponential);
+                        param.SetValue(PARAM.PERIOD_ONE, (int) 6);
+                        param.SetValue(PARAM.PERIOD_TWO, (int) 12);
+                        param.SetValue(PARAM.PERIOD_THREE, (int) 18);
+                        param.SetValue(PARAM.PERIOD_FOUR, (int) 24);
                         stud = GetStudy(type, param);
                         break;
                 case StudyType.MovingAverageConvergenceDivergence:
                 case StudyType.MovingAverageConvergenceDivergenceH:
                     param = new Parameters();
-                    param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.PERIOD_MA, (int) 9);
-                        param.Set(PARAM.PERIOD_FAST, (int) 9);
-                        param.Set(PARAM.TYPE_FAST, AverageType.SIMPLE);
-                        param.Set(PARAM.PERIOD_SLOW, (int) 24);
-                        param.Set(PARAM.TYPE_SLOW, AverageType.SIMPLE);
+                    param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 9);
+                        param.SetValue(PARAM.PERIOD_FAST, (int) 9);
+                        param.SetValue(PARAM.TYPE_FAST, AverageType.Simple);
+                        param.SetValue(PARAM.PERIOD_SLOW, (int) 24);
+                        param.SetValue(PARAM.TYPE_SLOW, AverageType.Simple);
                         // This is the only difference between the two MACD variants. TYPE_RATE_BY
                         // is SIMPLE for the plain one and EXPONENTIAL for the H variant, and the
                         // rest is shared.
                         if (type == StudyType.MovingAverageConvergenceDivergence)
-                            param.Set(PARAM.TYPE_RATE_BY, AverageType.SIMPLE);
+                            param.SetValue(PARAM.TYPE_RATE_BY, AverageType.Simple);
                         else
-                            param.Set(PARAM.TYPE_RATE_BY, AverageType.EXPONENTIAL);
+                            param.SetValue(PARAM.TYPE_RATE_BY, AverageType.Exponential);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.RateOfChange:
                         param = new Parameters();
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.PERIOD_RATE_BY, (int) 9);
-                        param.Set(PARAM.TYPE_RATE_BY, AverageType.EXPONENTIAL);
-                        param.Set(PARAM.PERIOD_MA, (int) 10);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_RATE_BY, (int) 9);
+                        param.SetValue(PARAM.TYPE_RATE_BY, AverageType.Exponential);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 10);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.RelativeStrengthIndex:
                         param = new Parameters();
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.PERIOD_MA, (int) 14);
-                        param.Set(PARAM.PERIOD_RATE_BY, (int) 9);
-                        param.Set(PARAM.FIT_TOP, (float) 70);
-                        param.Set(PARAM.BOT_LEVEL, (float) 30);
-                        param.Set(PARAM.TYPE_RATE_BY, AverageType.EXPONENTIAL);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 14);
+                        param.SetValue(PARAM.PERIOD_RATE_BY, (int) 9);
+                        param.SetValue(PARAM.FIT_TOP, (float) 70);
+                        param.SetValue(PARAM.BOT_LEVEL, (float) 30);
+                        param.SetValue(PARAM.TYPE_RATE_BY, AverageType.Exponential);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.Stochastic:
                         param = new Parameters();
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.PERIOD_MA, (int) 3);
-                        param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
-                            param.Set(PARAM.PERIOD_STOCH_D, (int) 5);
-                            param.Set(PARAM.PERIOD_STOCH_KS, (int) 3);
-                        param.Set(PARAM.FIT_TOP, (float) 80);
-                        param.Set(PARAM.BOT_LEVEL, (float) 20);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 3);
+                        param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
+                            param.SetValue(PARAM.PERIOD_STOCH_D, (int) 5);
+                            param.SetValue(PARAM.PERIOD_STOCH_KS, (int) 3);
+                        param.SetValue(PARAM.FIT_TOP, (float) 80);
+                        param.SetValue(PARAM.BOT_LEVEL, (float) 20);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.ADX:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_MA, (int) 14);
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
-                        param.Set(PARAM.FIT_TOP, (float) 40);
-                        param.Set(PARAM.BOT_LEVEL, (float) 20);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 14);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
+                        param.SetValue(PARAM.FIT_TOP, (float) 40);
+                        param.SetValue(PARAM.BOT_LEVEL, (float) 20);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.HistoricalVol:
                         param = new Parameters();
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.PERIOD_FAST, (int) 20);
-                        param.Set(PARAM.PERIOD_SLOW, (int) 200);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_FAST, (int) 20);
+                        param.SetValue(PARAM.PERIOD_SLOW, (int) 200);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.Price:
                         param = new Parameters();
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.PERIOD_MA, (int) 10);
-                        param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 10);
+                        param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.Volume:
                         param = new Parameters();
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.PERIOD_MA, (int) 10);
-                        param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 10);
+                        param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.DirectionalTrendIndex:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_DI, (int) 14);
-                        param.Set(PARAM.TYPE_DI, AverageType.EXPONENTIAL);
-                        param.Set(PARAM.AVERAGE_VOLUME, (int) 10);
-                        param.Set(PARAM.AVERAGE_VOULME_TYPE, AverageType.EXPONENTIAL);
-                        param.Set(PARAM.PERIOD_ADX, (int) 5);
-                        param.Set(PARAM.TYPE_ADX, AverageType.EXPONENTIAL);
+                        param.SetValue(PARAM.PERIOD_DI, (int) 14);
+                        param.SetValue(PARAM.TYPE_DI, AverageType.Exponential);
+                        param.SetValue(PARAM.AVERAGE_VOLUME, (int) 10);
+                        param.SetValue(PARAM.AVERAGE_VOULME_TYPE, AverageType.Exponential);
+                        param.SetValue(PARAM.PERIOD_ADX, (int) 5);
+                        param.SetValue(PARAM.TYPE_ADX, AverageType.Exponential);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.MassIndex:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_MA, (int) 9);
-                        param.Set(PARAM.TYPE_MA, AverageType.EXPONENTIAL);
-                        param.Set(PARAM.PERIOD_EMA_TWO, (int) 9);
-                        param.Set(PARAM.TYPE_EMA_TWO, AverageType.EXPONENTIAL);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 9);
+                        param.SetValue(PARAM.TYPE_MA, AverageType.Exponential);
+                        param.SetValue(PARAM.PERIOD_EMA_TWO, (int) 9);
+                        param.SetValue(PARAM.TYPE_EMA_TWO, AverageType.Exponential);
                         stud = GetStudy(type, param);
                         break;
                         case StudyType.PriceOscillator:
                         param = new Parameters();
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.PERIOD_POSCI_FAST, (int) 12);
-                        param.Set(PARAM.TYPE_POSCI_FAST, AverageType.EXPONENTIAL);
-                        param.Set(PARAM.PERIOD_POSCI_SLOW, (int) 26);
-                        param.Set(PARAM.TYPE_POSCI_SLOW, AverageType.EXPONENTIAL);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_POSCI_FAST, (int) 12);
+                        param.SetValue(PARAM.TYPE_POSCI_FAST, AverageType.Exponential);
+                        param.SetValue(PARAM.PERIOD_POSCI_SLOW, (int) 26);
+                        param.SetValue(PARAM.TYPE_POSCI_SLOW, AverageType.Exponential);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.TrueStrengthIndex:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_TSI_FAST, (int) 13);
-                        param.Set(PARAM.TYPE_TSI_FAST, AverageType.EXPONENTIAL);
-                        param.Set(PARAM.PERIOD_TSI_SLOW, (int) 23);
-                        param.Set(PARAM.TYPE_TSI_SLOW, AverageType.EXPONENTIAL);
+                        param.SetValue(PARAM.PERIOD_TSI_FAST, (int) 13);
+                        param.SetValue(PARAM.TYPE_TSI_FAST, AverageType.Exponential);
+                        param.SetValue(PARAM.PERIOD_TSI_SLOW, (int) 23);
+                        param.SetValue(PARAM.TYPE_TSI_SLOW, AverageType.Exponential);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.ParabolicSAR:
                         param = new Parameters();
                         // The SAR step values are stored as double. Their reset counterparts in
                         // SetDefaultParam use the same 0.02 and 0.2.
-                        param.Set(PARAM.PARAM_SAR_STEP, (double) 0.02);
-                        param.Set(PARAM.PARAM_SAR_MAXSTEP, (double) 0.2);
+                        param.SetValue(PARAM.PARAM_SAR_STEP, (double) 0.02);
+                        param.SetValue(PARAM.PARAM_SAR_MAXSTEP, (double) 0.2);
                         stud = GetStudy(type, param);
                         break;
                         case StudyType.McClellanOscillator:
                         param = new Parameters();
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.AVERAGE_VOLUME, (int) 19);
-                        param.Set(PARAM.AVERAGE_VOULME_TYPE, AverageType.EXPONENTIAL);
-                        param.Set(PARAM.MAXIMUM, (int) 39);
-                        param.Set(PARAM.MAXIMUMTYOE, AverageType.EXPONENTIAL);
-                        param.Set(PARAM.PERIOD_RATE_BY, (int) 5);
-                        param.Set(PARAM.TYPE_RATE_BY, AverageType.EXPONENTIAL);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.AVERAGE_VOLUME, (int) 19);
+                        param.SetValue(PARAM.AVERAGE_VOULME_TYPE, AverageType.Exponential);
+                        param.SetValue(PARAM.MAXIMUM, (int) 39);
+                        param.SetValue(PARAM.MAXIMUMTYOE, AverageType.Exponential);
+                        param.SetValue(PARAM.PERIOD_RATE_BY, (int) 5);
+                        param.SetValue(PARAM.TYPE_RATE_BY, AverageType.Exponential);
                         stud = GetStudy(type, param);
                         break;
                         case StudyType.UlcerIndex:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_MA, (int) 14);
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 14);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
                         stud = GetStudy(type, param);
                         break;
                         case StudyType.EaseOfMovement:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_RATE_BY, (int) 14);
-                        param.Set(PARAM.TYPE_MA, AverageType.EXPONENTIAL);
+                        param.SetValue(PARAM.PERIOD_RATE_BY, (int) 14);
+                        param.SetValue(PARAM.TYPE_MA, AverageType.Exponential);
                         stud = GetStudy(type, param);
                         break;
                    case StudyType.DonchainChannels:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_MA, (int) 20);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 20);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.CongessionIndex:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_MA, (int) 20);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 20);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.BandEnvelope:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_RATE_BY, (int) 10);
-                        param.Set(PARAM.PARAM_BE_PERCENT_OFFSET, (int) 2);
-                        param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_RATE_BY, (int) 10);
+                        param.SetValue(PARAM.PARAM_BE_PERCENT_OFFSET, (int) 2);
+                        param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.AverageTrueRange:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_RATE_BY, (int) 14);
-                        param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_RATE_BY, (int) 14);
+                        param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.AroonOscillator:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_MA, (int) 10);
-                        param.Set(PARAM.PERIOD_RATE_BY, (int) 5);
-                        param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 10);
+                        param.SetValue(PARAM.PERIOD_RATE_BY, (int) 5);
+                        param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
                         stud = GetStudy(type, param);
                         break;
                         case StudyType.ADXR:
                         param = new Parameters();
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.PERIOD_MA, (int) 10);
-                        param.Set(PARAM.PERIOD_RATE_BY, (int) 20);
-                        param.Set(PARAM.TYPE_MA, AverageType.EXPONENTIAL);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 10);
+                        param.SetValue(PARAM.PERIOD_RATE_BY, (int) 20);
+                        param.SetValue(PARAM.TYPE_MA, AverageType.Exponential);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.AccumulationDistributionPrice:
                         param = new Parameters();
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.PERIOD_RATE_BY, (int) 20);
-                        param.Set(PARAM.TYPE_MA, AverageType.EXPONENTIAL);
-                        param.Set(PARAM.MULTIPLIER, (int) 2);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_RATE_BY, (int) 20);
+                        param.SetValue(PARAM.TYPE_MA, AverageType.Exponential);
+                        param.SetValue(PARAM.MULTIPLIER, (int) 2);
                         stud = GetStudy(type, param);
                         break;
                         case StudyType.DetrendedPriceOscilator:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_MA, (int) 20);
-                        param.Set(PARAM.PERIOD_RATE_BY, (int) 5);
-                        param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 20);
+                        param.SetValue(PARAM.PERIOD_RATE_BY, (int) 5);
+                        param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.MoneyFlowIndex:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_RATE_BY, (int) 14);
-                        param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
+                        param.SetValue(PARAM.PERIOD_RATE_BY, (int) 14);
+                        param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
                         stud = GetStudy(type, param);
                         break;
                         case StudyType.CommodityChannelIndex:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_MA, (int) 20);
-                        param.Set(PARAM.PERIOD_RATE_BY, (int) 9);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 20);
+                        param.SetValue(PARAM.PERIOD_RATE_BY, (int) 9);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.Envelop:
                         param = new Parameters();
-                        param.Set(PARAM.SMOOTHING_LOOKBACK_PERIOD, (int) 10);
-                        param.Set(PARAM.PARAM_MUlTIPLIER, (float) 3);
-                        param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.SMOOTHING_LOOKBACK_PERIOD, (int) 10);
+                        param.SetValue(PARAM.PARAM_MUlTIPLIER, (float) 3);
+                        param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.MovingAverageConvergenceDivergenceOfHistograms:
                         param = new Parameters();
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.PERIOD_MA, (int) 21);
-                        param.Set(PARAM.PERIOD_FAST, (int) 144);
-                        param.Set(PARAM.TYPE_FAST, AverageType.EXPONENTIAL);
-                        param.Set(PARAM.PERIOD_SLOW, (int) 233);
-                        param.Set(PARAM.TYPE_SLOW, AverageType.EXPONENTIAL);
-                        param.Set(PARAM.TYPE_RATE_BY, AverageType.EXPONENTIAL);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 21);
+                        param.SetValue(PARAM.PERIOD_FAST, (int) 144);
+                        param.SetValue(PARAM.TYPE_FAST, AverageType.Exponential);
+                        param.SetValue(PARAM.PERIOD_SLOW, (int) 233);
+                        param.SetValue(PARAM.TYPE_SLOW, AverageType.Exponential);
+                        param.SetValue(PARAM.TYPE_RATE_BY, AverageType.Exponential);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.KeltnerChannel:
                         param = new Parameters();
                         // Keltner is the only study here that also receives its type name as a
                         // parameter. It uses PRICE_KELTNER instead of the close price.
-                        param.Set(PARAM.TYPE, StudyType.KeltnerChannel.ToString());
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_KELTNER);
-                        param.Set(PARAM.PERIOD_MA, (int) 10);
-                        param.Set(PARAM.TYPE_RATE_BY, AverageType.SIMPLE);
-                        param.Set(PARAM.SMOOTHING_LOOKBACK_PERIOD, (int) 10);
-                        param.Set(PARAM.PER_BUY_FOR_TRADE, (int) 2);
+                        param.SetValue(PARAM.TYPE, StudyType.KeltnerChannel.ToString());
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_KELTNER);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 10);
+                        param.SetValue(PARAM.TYPE_RATE_BY, AverageType.Simple);
+                        param.SetValue(PARAM.SMOOTHING_LOOKBACK_PERIOD, (int) 10);
+                        param.SetValue(PARAM.PER_BUY_FOR_TRADE, (int) 2);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.TripleExponentialMovingAvrgOscillator:
                         param = new Parameters();
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.PERIOD_MA, (int) 15);
-                        param.Set(PARAM.PERIOD_RATE_BY, (int) 9);
-                        param.Set(PARAM.TYPE_RATE_BY, AverageType.SIMPLE);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 15);
+                        param.SetValue(PARAM.PERIOD_RATE_BY, (int) 9);
+                        param.SetValue(PARAM.TYPE_RATE_BY, AverageType.Simple);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.SimpleMovingAvrgHighLow:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_SIGNLE, (int) 10);
-                        param.Set(PARAM.PERIOD_HL, (int) 8);
-                        param.Set(PARAM.TYPE_RATE_BY, AverageType.SIMPLE);
+                        param.SetValue(PARAM.PERIOD_SIGNLE, (int) 10);
+                        param.SetValue(PARAM.PERIOD_HL, (int) 8);
+                        param.SetValue(PARAM.TYPE_RATE_BY, AverageType.Simple);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.ElderRayBullPower:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_MA, (int) 13);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 13);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.ElderRayBearPower:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_MA, (int) 13);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 13);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.VortexIndicator:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_MA, (int) 13);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 13);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.WilliamR:
                         param = new Parameters();
-                        param.Set(PARAM.PERIOD_MA, (int) 14);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 14);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.UltimateOscillator:
                         param = new Parameters();
-                        param.Set(PARAM.AVERAGE_VOLUME, (int) 7);
-                        param.Set(PARAM.PERIOD_SIGNAL_SECOND, (int) 14);
-                        param.Set(PARAM.MAXIMUM, (int) 28);
+                        param.SetValue(PARAM.AVERAGE_VOLUME, (int) 7);
+                        param.SetValue(PARAM.PERIOD_SIGNAL_SECOND, (int) 14);
+                        param.SetValue(PARAM.MAXIMUM, (int) 28);
                         stud = GetStudy(type, param);
                         break;
                     case StudyType.StochRSI:
                         param = new Parameters();
-                        param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                        param.Set(PARAM.PERIOD_MA, (int) 14);
+                        param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                        param.SetValue(PARAM.PERIOD_MA, (int) 14);
                         // StochRSI levels are decimal fractions (0.8, 0.5, 0.2), while RSI and
                         // Stochastic use float levels on a 0-100 scale (70/30, 80/20).
-                        param.Set(PARAM.FIT_TOP, 0.8M);
-                        param.Set(PARAM.MID_TOP, 0.5M);
-                        param.Set(PARAM.BOT_LEVEL, 0.2M);
-                        param.Set(PARAM.VAB, true);
+                        param.SetValue(PARAM.FIT_TOP, 0.8M);
+                        param.SetValue(PARAM.MID_TOP, 0.5M);
+                        param.SetValue(PARAM.BOT_LEVEL, 0.2M);
+                        param.SetValue(PARAM.VAB, true);
                         stud = GetStudy(type, param);
                         break;
                     // These studies are created with an empty Parameters set, so they run on
@@ -711,28 +711,28 @@ namespace Pelralix.TradeTiger.Indicators
                         var mast = (MovingAverage) stud;
                         mast.Mprice = PRICE.PRICE_CLOSE;
                         mast.MaVolume = 10;
-                        mast.Ma = AverageType.SIMPLE;
+                        mast.Ma = AverageType.Simple;
                         break;
                     case StudyType.MovingAverageDouble:
                         var mast2 = (MovingAverageDouble)stud;
                         mast2.Mprice = PRICE.PRICE_CLOSE;
                         mast2.MaVolume = 10;
-                        mast2.MaAvgType = AverageType.SIMPLE;
+                        mast2.MaAvgType = AverageType.Simple;
                         mast2.Maximum = 13;
-                        mast2.MaAvgType2 = AverageType.EXPONENTIAL;
+                        mast2.MaAvgType2 = AverageType.Exponential;
                         break;
                     case StudyType.BollingerBand:
                         var bbt = (BollingerBand) stud;
                         bbt.BBPrice = PRICE.PRICE_CLOSE;
                         bbt.BBVolume = 20;
-                        bbt.BBType = AverageType.SIMPLE;
+                        bbt.BBType = AverageType.Simple;
                         bbt.Multiplier = 2;
                         break;
                     case StudyType.KnowSureThings:
                         var ksTt = (KnowSureThings) stud;
                         ksTt.KSTPrice = PRICE.PRICE_CLOSE;
                         ksTt.PeriodRateBy = 9;
-                        ksTt.RateBytype = AverageType.EXPONENTIAL;
+                        ksTt.RateBytype = AverageType.Exponential;
                         ksTt.PeriodOne = 6;
                         ksTt.PeriodTwo = 12;
                         ksTt.PeriodThree = 18;
@@ -747,19 +747,19 @@ namespace Pelralix.TradeTiger.Indicators
                         // type: SIMPLE for the plain one, EXPONENTIAL for the H variant. This
                         // matches GetStudyWithParam.
                         if (stud.StuType == StudyType.MovingAverageConvergenceDivergence)
-                            maCDt.SignalType = AverageType.SIMPLE;
+                            maCDt.SignalType = AverageType.Simple;
                         else
-                            maCDt.SignalType = AverageType.EXPONENTIAL;
+                            maCDt.SignalType = AverageType.Exponential;
                         maCDt.PeriodFast = 9;
-                        maCDt.FastType = AverageType.SIMPLE;
+                        maCDt.FastType = AverageType.Simple;
                         maCDt.PeriodSlow = 24;
-                        maCDt.SlowType = AverageType.SIMPLE;
+                        maCDt.SlowType = AverageType.Simple;
                         break;
                     case StudyType.RateOfChange:
                         var roct = (RateOfChange) stud;
                         roct.ROCPrice = PRICE.PRICE_CLOSE;
                         roct.PeriodRoc = 9;
-                        roct.RateBytype = AverageType.EXPONENTIAL;
+                        roct.RateBytype = AverageType.Exponential;
                         roct.Perc = 10;
                         break;
                     case StudyType.RelativeStrengthIndex:
@@ -768,14 +768,14 @@ namespace Pelralix.TradeTiger.Indicators
                         // The smoothing period is 9 and the RSI period is 14, matching
                         // PERIOD_RATE_BY and PERIOD_MA in GetStudyWithParam.
                         rsit.PeriodRsi = 9;
-                        rsit.RateBytype = AverageType.EXPONENTIAL;
+                        rsit.RateBytype = AverageType.Exponential;
                         rsit.PeriodInitRsi = 14;
                         break;
                     case StudyType.Stochastic:
                         var stocht = (Stochastic) stud;
                         stocht.OHLCPrice = PRICE.PRICE_CLOSE;
                         stocht.Smooth = 3;
-                        stocht.SignleAvgType = AverageType.SIMPLE;
+                        stocht.SignleAvgType = AverageType.Simple;
                         stocht.KSlowing = 5;
                         stocht.PeriodStochKs = 3;
                         break;
@@ -783,7 +783,7 @@ namespace Pelralix.TradeTiger.Indicators
                         var adxt = (ADX) stud;
                         adxt.Pdx = PRICE.PRICE_CLOSE;
                         adxt.PeriodAdx = 14;
-                        adxt.SmoothType = AverageType.SIMPLE;
+                        adxt.SmoothType = AverageType.Simple;
                         break;
                     case StudyType.HistoricalVol:
                         var hvt = (HistoricalVol) stud;
@@ -795,47 +795,47 @@ namespace Pelralix.TradeTiger.Indicators
                         var pt = (Price) stud;
                         pt.PPrice = PRICE.PRICE_CLOSE;
                         pt.PAvgVolume = 10;
-                        pt.PAvgVolumeType = AverageType.SIMPLE;
+                        pt.PAvgVolumeType = AverageType.Simple;
                         break;
                     case StudyType.Volume:
                         var ci = (Volume) stud;
                         ci.VPrice = PRICE.PRICE_CLOSE;
                         ci.VAvgVolume = 10;
-                        ci.VAvgVolumeType = AverageType.SIMPLE;
+                        ci.VAvgVolumeType = AverageType.Simple;
                         break;
                     case StudyType.DirectionalTrendIndex:
                         var dit = (DirectionalTrendIndex) stud;
                         dit.DIPrice = PRICE.PRICE_CLOSE;
                         dit.PDi = 14;
-                        dit.DiAvgType = AverageType.EXPONENTIAL;
+                        dit.DiAvgType = AverageType.Exponential;
                         dit.PDx = 10;
-                        dit.DxavgType = AverageType.EXPONENTIAL;
+                        dit.DxavgType = AverageType.Exponential;
                         dit.PAdx = 5;
-                        dit.AdxAvgType = AverageType.EXPONENTIAL;
+                        dit.AdxAvgType = AverageType.Exponential;
                         break;
                     case StudyType.MassIndex:
                         var msIt = (MassIndex) stud;
                         msIt.MiPrice = PRICE.PRICE_CLOSE;
                         msIt.Pema1 = 9;
-                        msIt.Avg1 = AverageType.EXPONENTIAL;
+                        msIt.Avg1 = AverageType.Exponential;
                         msIt.Pema2 = 9;
-                        msIt.Avg2 = AverageType.EXPONENTIAL;
+                        msIt.Avg2 = AverageType.Exponential;
                         break;
                     case StudyType.PriceOscillator:
                         var poscIt = (PriceOscillator) stud;
                         poscIt.OsciPrice = PRICE.PRICE_CLOSE;
                         poscIt.PosciFast = 12;
-                        poscIt.FastType = AverageType.EXPONENTIAL;
+                        poscIt.FastType = AverageType.Exponential;
                         poscIt.PosciSlow = 26;
-                        poscIt.SlowType = AverageType.EXPONENTIAL;
+                        poscIt.SlowType = AverageType.Exponential;
                         break;
                     case StudyType.TrueStrengthIndex:
                         var tstiT = (TrueStrengthIndex) stud;
                         tstiT.TSIPrice = PRICE.PRICE_CLOSE;
                         tstiT.TsiFast = 13;
-                        tstiT.fastType = AverageType.EXPONENTIAL;
+                        tstiT.fastType = AverageType.Exponential;
                         tstiT.TsiSlow = 23;
-                        tstiT.slType = AverageType.EXPONENTIAL;
+                        tstiT.slType = AverageType.Exponential;
                         break;
                     case StudyType.ParabolicSAR:
                         var parbst = (ParabolicSAR) stud;
@@ -847,17 +847,17 @@ namespace Pelralix.TradeTiger.Indicators
                         var mcOsT = (McClellanOscillator) stud;
                         mcOsT.SmoPrice = PRICE.PRICE_CLOSE;
                         mcOsT.DmiFast = 19;
-                        mcOsT.fastType = AverageType.EXPONENTIAL;
+                        mcOsT.fastType = AverageType.Exponential;
                         mcOsT.DmiSlow = 39;
-                        mcOsT.slType = AverageType.EXPONENTIAL;
+                        mcOsT.slType = AverageType.Exponential;
                         mcOsT.DmiAvg = 5;
-                        mcOsT.DmiAvgType = AverageType.EXPONENTIAL;
+                        mcOsT.DmiAvgType = AverageType.Exponential;
                         break;
                     case StudyType.UlcerIndex:
                         var uiT = (UlcerIndex) stud;
                         uiT.PriceUlc = PRICE.PRICE_CLOSE;
                         uiT.UlcPeriod = 14;
-                        uiT.AvgType = AverageType.SIMPLE;
+                        uiT.AvgType = AverageType.Simple;
                         break;
                     case StudyType.EaseOfMovement:
                         // The lookback here is 20, while GetStudyWithParam supplies 14 for this
@@ -865,7 +865,7 @@ namespace Pelralix.TradeTiger.Indicators
                         var eomT = (EaseOfMovement) stud;
                         eomT.EomPrice = PRICE.PRICE_CLOSE;
                         eomT.EomMaPeriod = 20;
-                        eomT.EomAvType = AverageType.EXPONENTIAL;
+                        eomT.EomAvType = AverageType.Exponential;
                         break;
                     case StudyType.DonchainChannels:
                         var donT = (DonchianChannel) stud;
@@ -880,34 +880,34 @@ namespace Pelralix.TradeTiger.Indicators
                         var ebT = (BandEnvelope) stud;
                         ebT.BePrice = PRICE.PRICE_CLOSE;
                         ebT.BeLookback = 10;
-                        ebT.BeAvType = AverageType.SIMPLE;
+                        ebT.BeAvType = AverageType.Simple;
                         ebT.BePcOfset = 2;
                         break;
                     case StudyType.AverageTrueRange:
                         var atR = (AverageTrueRange) stud;
                         atR.AtrPrice = PRICE.PRICE_CLOSE;
                         atR.AtrLookback = 14;
-                        atR.AtrAvType = AverageType.SIMPLE;
+                        atR.AtrAvType = AverageType.Simple;
                         break;
                     case StudyType.AroonOscillator:
                         var arnT = (AroonOscillator) stud;
                         arnT.ArnPrice = PRICE.PRICE_CLOSE;
                         arnT.ArnLookback = 10;
                         arnT.ArnInterval = 5;
-                        arnT.ArnAvType = AverageType.SIMPLE;
+                        arnT.ArnAvType = AverageType.Simple;
                         break;
                     case StudyType.ADXR:
                         var adxR = (ADXR) stud;
                         adxR.AdxrPrice = PRICE.PRICE_CLOSE;
                         adxR.AdxrInterval = 10;
                         adxR.AdxrLookback = 20;
-                        adxR.AdxrAvType = AverageType.EXPONENTIAL;
+                        adxR.AdxrAvType = AverageType.Exponential;
                         break;
                     case StudyType.AccumulationDistributionPrice:
                         var addP = (AccumulationDistributionPrice) stud;
                         addP.AddpPrice = PRICE.PRICE_CLOSE;
                         addP.AddPAvgVolume = 20;
-                        addP.AddPAvType = AverageType.EXPONENTIAL;
+                        addP.AddPAvType = AverageType.Exponential;
                         addP.PERCENT_DIFF = 2;
                         break;
                     case StudyType.DetrendedPriceOscilator:
@@ -915,13 +915,13 @@ namespace Pelralix.TradeTiger.Indicators
                         dpOsT.DpoPrice = PRICE.PRICE_CLOSE;
                         dpOsT.DpolookBack = 20;
                         dpOsT.DposFperiod = 5;
-                        dpOsT.DpoAvType = AverageType.SIMPLE;
+                        dpOsT.DpoAvType = AverageType.Simple;
                         break;
                     case StudyType.MoneyFlowIndex:
                         var mfiT = (MoneyFlowIndex) stud;
                         mfiT.MfiPrice = PRICE.PRICE_CLOSE;
                         mfiT.MfiLookback = 14;
-                        mfiT.MfiAvType = AverageType.SIMPLE;
+                        mfiT.MfiAvType = AverageType.Simple;
                         break;
                     case StudyType.CommodityChannelIndex:
                         var ccT = (CommodityChannelIndex) stud;
@@ -935,11 +935,11 @@ namespace Pelralix.TradeTiger.Indicators
                         // 21 / 144 / 233 EXPONENTIAL for the same type.
                         maCdt.BbMacdPeriod = 10;
                         maCdt.BbMacdPrice = PRICE.PRICE_CLOSE;
-                        maCdt.BbMacdMaType = AverageType.SIMPLE;
+                        maCdt.BbMacdMaType = AverageType.Simple;
                         maCdt.PeriodSmoth = 9;
-                        maCdt.SmothType = AverageType.SIMPLE;
+                        maCdt.SmothType = AverageType.Simple;
                         maCdt.PeriodFast = 24;
-                        maCdt.FastType = AverageType.SIMPLE;
+                        maCdt.FastType = AverageType.Simple;
                         break;
                     case StudyType.KeltnerChannel:
                         var kct = (KeltnerChannel) stud;
@@ -953,13 +953,13 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             kct.KcPeriod = 10;
                             kct.KcPrice = PRICE.PRICE_KELTNER;
-                            kct.KcAvType = AverageType.SIMPLE;
+                            kct.KcAvType = AverageType.Simple;
                         }
                         else
                         {
                             kct.KcPeriod = 20;
                             kct.KcPrice = PRICE.PRICE_CLOSE;
-                            kct.KcAvType = AverageType.EXPONENTIAL;
+                            kct.KcAvType = AverageType.Exponential;
                         }
                         // These two values apply whichever branch ran above.
                         kct.KcSmothAvg = 10;
@@ -970,13 +970,13 @@ namespace Pelralix.TradeTiger.Indicators
                         TRIXt.TRIXPrice = PRICE.PRICE_CLOSE;
                         TRIXt.Trixsign = 15;
                         TRIXt.TriSign = 9;
-                        TRIXt.TrisignType = AverageType.SIMPLE;
+                        TRIXt.TrisignType = AverageType.Simple;
                         break;
                     case StudyType.SimpleMovingAvrgHighLow:
                         var mavt = (MovingAverageHighLow) stud;
                         mavt.Msignal = 10;
                         mavt.Hl = 8;
-                        mavt.MaType = AverageType.SIMPLE;
+                        mavt.MaType = AverageType.Simple;
                         break;
                     case StudyType.ElderRayBullPower:
                         var elrB = (ElderRayBullPower) stud;
@@ -1062,158 +1062,158 @@ namespace Pelralix.TradeTiger.Indicators
                 // study it lists.
                 List<IStudy> stud = new List<IStudy>();
                 Parameters param = new Parameters();
-                param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
                 // Periods in several entries are stored as uint while GetStudyWithParam stores int
                 // for the same keys. A study reading the value back must accept whichever type it
                 // is given.
-                param.Set(PARAM.PERIOD_MA, (uint) 10);
-                param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
+                param.SetValue(PARAM.PERIOD_MA, (uint) 10);
+                param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
                 stud.Add(GetStudy(StudyType.MovingAverage, param));
 
                 param = new Parameters();
-                param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                param.Set(PARAM.AVERAGE_VOLUME, (uint) 10);
-                param.Set(PARAM.AVERAGE_VOULME_TYPE, AverageType.SIMPLE);
-                param.Set(PARAM.MAXIMUM, (uint) 13);
-                param.Set(PARAM.MAXIMUMTYOE, AverageType.EXPONENTIAL);
+                param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                param.SetValue(PARAM.AVERAGE_VOLUME, (uint) 10);
+                param.SetValue(PARAM.AVERAGE_VOULME_TYPE, AverageType.Simple);
+                param.SetValue(PARAM.MAXIMUM, (uint) 13);
+                param.SetValue(PARAM.MAXIMUMTYOE, AverageType.Exponential);
                 stud.Add(GetStudy(StudyType.MovingAverageDouble, param));
 
                 param = new Parameters();
-                param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                param.Set(PARAM.PERIOD_MA, (uint) 20);
-                param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
+                param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                param.SetValue(PARAM.PERIOD_MA, (uint) 20);
+                param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
                 // The multiplier here is a float, while GetStudyWithParam stores it as an int.
-                param.Set(PARAM.MULTIPLIER, (float) 2);
+                param.SetValue(PARAM.MULTIPLIER, (float) 2);
                 stud.Add(GetStudy(StudyType.BollingerBand, param));
 
                 param = new Parameters();
-                param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                param.Set(PARAM.PERIOD_RATE_BY, (uint) 9);
-                param.Set(PARAM.TYPE_RATE_BY, AverageType.EXPONENTIAL);
-                param.Set(PARAM.PERIOD_ONE, (uint) 6);
-                param.Set(PARAM.PERIOD_TWO, (uint) 12);
-                param.Set(PARAM.PERIOD_THREE, (uint) 18);
-                param.Set(PARAM.PERIOD_FOUR, (uint) 24);
+                param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                param.SetValue(PARAM.PERIOD_RATE_BY, (uint) 9);
+                param.SetValue(PARAM.TYPE_RATE_BY, AverageType.Exponential);
+                param.SetValue(PARAM.PERIOD_ONE, (uint) 6);
+                param.SetValue(PARAM.PERIOD_TWO, (uint) 12);
+                param.SetValue(PARAM.PERIOD_THREE, (uint) 18);
+                param.SetValue(PARAM.PERIOD_FOUR, (uint) 24);
                 stud.Add(GetStudy(StudyType.KnowSureThings, param));
 
                 param = new Parameters();
-                param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                param.Set(PARAM.PERIOD_MA, (uint) 9);
+                param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                param.SetValue(PARAM.PERIOD_MA, (uint) 9);
                 // Like GetStudyWithParam, the two MACD entries differ only in TYPE_RATE_BY: SIMPLE
                 // for the plain variant and EXPONENTIAL for the H variant below.
-                param.Set(PARAM.TYPE_RATE_BY, AverageType.SIMPLE);
-                param.Set(PARAM.PERIOD_FAST, (uint) 9);
-                param.Set(PARAM.TYPE_FAST, AverageType.SIMPLE);
-                param.Set(PARAM.PERIOD_SLOW, (uint) 24);
-                param.Set(PARAM.TYPE_SLOW, AverageType.SIMPLE);
+                param.SetValue(PARAM.TYPE_RATE_BY, AverageType.Simple);
+                param.SetValue(PARAM.PERIOD_FAST, (uint) 9);
+                param.SetValue(PARAM.TYPE_FAST, AverageType.Simple);
+                param.SetValue(PARAM.PERIOD_SLOW, (uint) 24);
+                param.SetValue(PARAM.TYPE_SLOW, AverageType.Simple);
                 stud.Add(GetStudy(StudyType.MovingAverageConvergenceDivergence, param));
                 param = new Parameters();
-                param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                param.Set(PARAM.PERIOD_MA, (uint) 9);
-                param.Set(PARAM.TYPE_RATE_BY, AverageType.EXPONENTIAL);
-                param.Set(PARAM.PERIOD_FAST, (uint) 9);
-                param.Set(PARAM.TYPE_FAST, AverageType.SIMPLE);
-                param.Set(PARAM.PERIOD_SLOW, (uint) 24);
-                param.Set(PARAM.TYPE_SLOW, AverageType.SIMPLE);
+                param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                param.SetValue(PARAM.PERIOD_MA, (uint) 9);
+                param.SetValue(PARAM.TYPE_RATE_BY, AverageType.Exponential);
+                param.SetValue(PARAM.PERIOD_FAST, (uint) 9);
+                param.SetValue(PARAM.TYPE_FAST, AverageType.Simple);
+                param.SetValue(PARAM.PERIOD_SLOW, (uint) 24);
+                param.SetValue(PARAM.TYPE_SLOW, AverageType.Simple);
                 stud.Add(GetStudy(StudyType.MovingAverageConvergenceDivergenceH, param));
 
                 param = new Parameters();
-                param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                param.Set(PARAM.PERIOD_RATE_BY, (uint) 9);
-                param.Set(PARAM.TYPE_RATE_BY, AverageType.EXPONENTIAL);
-                param.Set(PARAM.PERIOD_MA, (uint) 10);
+                param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                param.SetValue(PARAM.PERIOD_RATE_BY, (uint) 9);
+                param.SetValue(PARAM.TYPE_RATE_BY, AverageType.Exponential);
+                param.SetValue(PARAM.PERIOD_MA, (uint) 10);
                 stud.Add(GetStudy(StudyType.RateOfChange, param));
 
                 param = new Parameters();
-                param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                param.Set(PARAM.PERIOD_MA, (uint) 14);
-                param.Set(PARAM.PERIOD_RATE_BY, (uint) 9);
-                param.Set(PARAM.TYPE_RATE_BY, AverageType.EXPONENTIAL);
-                param.Set(PARAM.FIT_TOP, (float) 70);
-                param.Set(PARAM.BOT_LEVEL, (float) 30);
+                param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                param.SetValue(PARAM.PERIOD_MA, (uint) 14);
+                param.SetValue(PARAM.PERIOD_RATE_BY, (uint) 9);
+                param.SetValue(PARAM.TYPE_RATE_BY, AverageType.Exponential);
+                param.SetValue(PARAM.FIT_TOP, (float) 70);
+                param.SetValue(PARAM.BOT_LEVEL, (float) 30);
                 stud.Add(GetStudy(StudyType.RelativeStrengthIndex, param));
 
                 param = new Parameters();
-                param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                param.Set(PARAM.PERIOD_MA, (int) 3);
-                param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
-                param.Set(PARAM.PERIOD_STOCH_D, (int) 5);
-                param.Set(PARAM.PERIOD_STOCH_KS, (int) 3);
-                param.Set(PARAM.FIT_TOP, (float) 80);
-                param.Set(PARAM.BOT_LEVEL, (float) 20);
+                param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                param.SetValue(PARAM.PERIOD_MA, (int) 3);
+                param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
+                param.SetValue(PARAM.PERIOD_STOCH_D, (int) 5);
+                param.SetValue(PARAM.PERIOD_STOCH_KS, (int) 3);
+                param.SetValue(PARAM.FIT_TOP, (float) 80);
+                param.SetValue(PARAM.BOT_LEVEL, (float) 20);
                 stud.Add(GetStudy(StudyType.Stochastic, param));
 
                 param = new Parameters();
-                param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                param.Set(PARAM.PERIOD_MA, (int) 14);
-                param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
-                param.Set(PARAM.FIT_TOP, (float) 40);
-                param.Set(PARAM.BOT_LEVEL, (float) 20);
+                param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                param.SetValue(PARAM.PERIOD_MA, (int) 14);
+                param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
+                param.SetValue(PARAM.FIT_TOP, (float) 40);
+                param.SetValue(PARAM.BOT_LEVEL, (float) 20);
                 stud.Add(GetStudy(StudyType.ADX, param));
 
                 param = new Parameters();
-                param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                param.Set(PARAM.PERIOD_FAST, (int) 20);
-                param.Set(PARAM.PERIOD_SLOW, (int) 200);
+                param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                param.SetValue(PARAM.PERIOD_FAST, (int) 20);
+                param.SetValue(PARAM.PERIOD_SLOW, (int) 200);
                 stud.Add(GetStudy(StudyType.HistoricalVol, param));
 
                 param = new Parameters();
-                param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                param.Set(PARAM.PERIOD_MA, (uint) 10);
-                param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
+                param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                param.SetValue(PARAM.PERIOD_MA, (uint) 10);
+                param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
                 stud.Add(GetStudy(StudyType.Price, param));
 
                 param = new Parameters();
-                param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                param.Set(PARAM.PERIOD_MA, (int) 10);
-                param.Set(PARAM.TYPE_MA, AverageType.SIMPLE);
+                param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                param.SetValue(PARAM.PERIOD_MA, (int) 10);
+                param.SetValue(PARAM.TYPE_MA, AverageType.Simple);
                 stud.Add(GetStudy(StudyType.Volume, param));
 
                 param = new Parameters();
-                param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
-                param.Set(PARAM.PERIOD_MA, (int) 15);
-                param.Set(PARAM.PERIOD_RATE_BY, (int) 9);
-                param.Set(PARAM.TYPE_RATE_BY, AverageType.SIMPLE);
+                param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                param.SetValue(PARAM.PERIOD_MA, (int) 15);
+                param.SetValue(PARAM.PERIOD_RATE_BY, (int) 9);
+                param.SetValue(PARAM.TYPE_RATE_BY, AverageType.Simple);
                 stud.Add(GetStudy(StudyType.TripleExponentialMovingAvrgOscillator, param));
 
                 param = new Parameters();
-                param.Set(PARAM.PERIOD_SIGNLE, (int) 10);
-                param.Set(PARAM.PERIOD_HL, (int) 8);
-                param.Set(PARAM.TYPE_RATE_BY, AverageType.SIMPLE);
+                param.SetValue(PARAM.PERIOD_SIGNLE, (int) 10);
+                param.SetValue(PARAM.PERIOD_HL, (int) 8);
+                param.SetValue(PARAM.TYPE_RATE_BY, AverageType.Simple);
                 stud.Add(GetStudy(StudyType.SimpleMovingAvrgHighLow, param));
                 param = new Parameters();
-                param.Set(PARAM.PERIOD_MA, (int) 13);
+                param.SetValue(PARAM.PERIOD_MA, (int) 13);
                 stud.Add(GetStudy(StudyType.ElderRayBullPower, param));
                 param = new Parameters();
-                param.Set(PARAM.PERIOD_MA, (int) 13);
+                param.SetValue(PARAM.PERIOD_MA, (int) 13);
                 stud.Add(GetStudy(StudyType.ElderRayBearPower, param));
                 param = new Parameters();
-                param.Set(PARAM.PERIOD_MA, (int) 13);
+                param.SetValue(PARAM.PERIOD_MA, (int) 13);
                 stud.Add(GetStudy(StudyType.VortexIndicator, param));
 
                 param = new Parameters();
-                param.Set(PARAM.PERIOD_MA, (int) 14);
+                param.SetValue(PARAM.PERIOD_MA, (int) 14);
                 stud.Add(GetStudy(StudyType.WilliamR, param));
 
                 param = new Parameters();
-                param.Set(PARAM.AVERAGE_VOLUME, (int) 7);
-                param.Set(PARAM.PERIOD_SIGNAL_SECOND, (int) 14);
-                param.Set(PARAM.MAXIMUM, (int) 28);
+                param.SetValue(PARAM.AVERAGE_VOLUME, (int) 7);
+                param.SetValue(PARAM.PERIOD_SIGNAL_SECOND, (int) 14);
+                param.SetValue(PARAM.MAXIMUM, (int) 28);
                 stud.Add(GetStudy(StudyType.UltimateOscillator, param));
 
                 param = new Parameters();
-                param.Set(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
+                param.SetValue(PARAM.PRICE_CLOSE, PRICE.PRICE_CLOSE);
                 // This StochRSI entry uses period 7 and integer level values 14/28/28, unlike the
                 // decimal 0.8/0.5/0.2 levels in GetStudyWithParam.
-                param.Set(PARAM.PERIOD_MA, (int) 7);
-                param.Set(PARAM.FIT_TOP, (int) 14);
-                param.Set(PARAM.MID_TOP, (int) 28);
-                param.Set(PARAM.BOT_LEVEL, (int) 28);
-                param.Set(PARAM.VAB, true);
+                param.SetValue(PARAM.PERIOD_MA, (int) 7);
+                param.SetValue(PARAM.FIT_TOP, (int) 14);
+                param.SetValue(PARAM.MID_TOP, (int) 28);
+                param.SetValue(PARAM.BOT_LEVEL, (int) 28);
+                param.SetValue(PARAM.VAB, true);
                 stud.Add(GetStudy(StudyType.StochRSI, param));
 
                 param = new Parameters();
-                param.Set(PARAM.PERIOD_MA, (int) 20);
+                param.SetValue(PARAM.PERIOD_MA, (int) 20);
                 stud.Add(GetStudy(StudyType.DonchainChannels, param));
 
                 // Coppock and Fosc are added with empty parameter sets and rely on their own

@@ -55,12 +55,12 @@ namespace Pelralix.TradeTiger.Indicators
             this._isParsed = false;
             try
             {
-                this._trdDate = gdi.TrdDate;
+                this._trdDate = gdi.Date;
                 this._time = gdi.Time;
-                this._open = gdi.Open;
-                this._high = gdi.High;
-                this._low = gdi.Low;
-                this._close = gdi.Close;
+                this._open = gdi.OPrice;
+                this._high = gdi.HPrice;
+                this._low = gdi.LPrice;
+                this._close = gdi.CPrice;
                 this._quantity = gdi.Quantity;
                 this._ITime = gdi.ITime;
                 this._iSecTime = gdi.TimeInSec;

@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 studyType = value;
-                this.param.Set("AvgType", value);
+                this.param.SetValue("AvgType", value);
             }
         }
 
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (value < 2 || value > 1000)
                     value = atrperiod;
                 atrperiod = value;
-                this.param.Set("ATRPeriod", value);
+                this.param.SetValue("ATRPeriod", value);
             }
         }
         [Description("Value should be Min 2 to Max 1000"), DisplayName("Multiplier"), Category("Parameters")]
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (value < 2 || value > 1000)
                     value = multiplier;
                 multiplier = value;
-                this.param.Set("Multiplier", value);
+                this.param.SetValue("Multiplier", value);
             }
         }
         [TypeConverter(typeof(PredefineMinuteConverter)), Category("Parameters"), Description("OHLC Input")]
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                this.param.Set("Input", value);
+                this.param.SetValue("Input", value);
             }
         }
         [Browsable(false)]
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // A value of 0 means the latest result and 1 means the one before it. With
                     // fewer results than value + 1, the method returns 0 rather than throwing.
-                    return _dicResultData[key].ElementAt(_dicResultData[key].Count - (value + 1)).value;
+                    return _dicResultData[key].ElementAt(_dicResultData[key].Count - (value + 1)).Result;
                 }
                 return 0;
             }
@@ -300,7 +300,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (_dicResultData[key].Count > 0)
                 {
-                    return _dicResultData[key][_dicResultData[key].Count - 1].value;
+                    return _dicResultData[key][_dicResultData[key].Count - 1].Result;
                 }
                 return 0;
             }
@@ -319,7 +319,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // callers should check HasResultData first. MaxValue has the same rule.
                 return _dicResultData[key].Min(delegate(ResultData item)
                 {
-                    return item.value;
+                    return item.Result;
                 });
             }
         }
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 return _dicResultData[key].Max(delegate(ResultData item)
                 {
-                    return item.value;
+                    return item.Result;
                 });
             }
         }
@@ -356,7 +356,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return DisplayType.StockChart;
+                return DisplayType.OnChart;
             }
         }
         public float GetValueAt(string dateTime)
@@ -372,15 +372,15 @@ namespace Pelralix.TradeTiger.Indicators
                 // The casts throw if a parameter is missing or has another type; the method then
                 // returns false. A new averaging study is built on every call, so its previous
                 // state is discarded.
-                this.input = (string)this.param.Get("Input");
-                this.atrperiod = (int)this.param.Get("ATRPeriod");
-                this.multiplier = (float)this.param.Get("Multiplier");
+                this.input = (string)this.param.GetValue("Input");
+                this.atrperiod = (int)this.param.GetValue("ATRPeriod");
+                this.multiplier = (float)this.param.GetValue("Multiplier");
                 MvgAvg = Default.CreateStudy(Constants.StudyType.MovingAverage);
                 // The average always uses the Simple type over ATRPeriod bars and reads
                 // GraphDataItem.Range, which CalculateST fills with the true range.
-                MvgAvg.Parameter.Set("DataPeriod", atrperiod);
-                MvgAvg.Parameter.Set("AvgType", Constants.AverageType.Simple);
-                MvgAvg.Parameter.Set("Input", "CandleStick");
+                MvgAvg.Parameter.SetValue("DataPeriod", atrperiod);
+                MvgAvg.Parameter.SetValue("AvgType", Constants.AverageType.Simple);
+                MvgAvg.Parameter.SetValue("Input", "CandleStick");
 
                 bool flag = MvgAvg.ValidateParamter();
                 return true;
@@ -428,19 +428,19 @@ namespace Pelralix.TradeTiger.Indicators
                 // The first bar has no previous close, so its true range is just High - Low.
                 if (MvgAvg.Data.Count == 0)
                 {
-                    fCurrentTr = data.High - data.Low;
+                    fCurrentTr = data.HPrice - data.LPrice;
                 }
                 else
                 {
 
-                    fCurrentTr = data.High - data.Low;
+                    fCurrentTr = data.HPrice - data.LPrice;
                     tempList.Add(fCurrentTr);
                     // The last entry in lstprevVal is still the previous bar here, because this
                     // bar's close is only appended at the end. Example: H=105, L=100 and a
                     // previous close of 98 give 5, 7 and 2, so the true range is 7.
-                    fH = data.High - lstprevVal.Last().value;
+                    fH = data.HPrice - lstprevVal.Last().Result;
                     tempList.Add(Math.Abs(fH));
-                    fL = (data.Low - lstprevVal.Last().value);
+                    fL = (data.LPrice - lstprevVal.Last().Result);
                     tempList.Add(Math.Abs(fL));
                     fCurrentTr = tempList.Max();
                     tempList.Clear();
@@ -455,7 +455,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 if (MvgAvg.ResultData[MvgAvg.StudyKey].Count > 0)
                 {
-                    float aRange = MvgAvg.ResultData[MvgAvg.StudyKey].Last().value;
+                    float aRange = MvgAvg.ResultData[MvgAvg.StudyKey].Last().Result;
 
                     // The first available average only seeds the trend as up with this bar's low
                     // and high. No result point is added, so results start one bar after the
@@ -463,8 +463,8 @@ namespace Pelralix.TradeTiger.Indicators
                     if (MvgAvg.ResultData[MvgAvg.StudyKey].Count < 2)
                     {
                         Trend = 1;
-                        low = data.Low;
-                        high = data.High;
+                        low = data.LPrice;
+                        high = data.HPrice;
                     }
                     else
                     {
@@ -473,9 +473,9 @@ namespace Pelralix.TradeTiger.Indicators
                             // While the close stays above the support line, the line can only
                             // ratchet up. Example: midpoint 105, multiplier 3 and average 2 give
                             // 99; with lowLast at 100 the line stays at 100.
-                            if (data.Close > low)
+                            if (data.CPrice > low)
                             {
-                                low = Math.Max(lowLast, ((data.High + data.Low) / 2) - (multiplier * aRange));
+                                low = Math.Max(lowLast, ((data.HPrice + data.LPrice) / 2) - (multiplier * aRange));
                                 ST = low;
                             }
                             else
@@ -483,21 +483,21 @@ namespace Pelralix.TradeTiger.Indicators
                                 // A close at or below support flips the trend to down and starts a
                                 // fresh resistance line above the midpoint, with no clamp to the
                                 // old line.
-                                high = ((data.High + data.Low) / 2) + (multiplier * aRange);
+                                high = ((data.HPrice + data.LPrice) / 2) + (multiplier * aRange);
                                 ST = high;
                                 Trend = -1;
                             }
                         }
-                        else if (data.Close < high)
+                        else if (data.CPrice < high)
                         {
                             // In a downtrend the resistance line can only move down, because Min
                             // keeps the lower of the old and new values.
-                            high = Math.Min(highLast, ((data.High + data.Low) / 2) + (multiplier * aRange));
+                            high = Math.Min(highLast, ((data.HPrice + data.LPrice) / 2) + (multiplier * aRange));
                             ST = high;
                         }
                         else
                         {
-                            low = ((data.High + data.Low) / 2) - (multiplier * aRange);
+                            low = ((data.HPrice + data.LPrice) / 2) - (multiplier * aRange);
                             ST = low;
                             Trend =  1;
                         }
@@ -514,7 +514,7 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                     }
                 }
-                lstprevVal.Add(new ResultData(index, data.Date + " " + data.Time, data.Close, false));
+                lstprevVal.Add(new ResultData(index, data.Date + " " + data.Time, data.CPrice, false));
             }
             catch (Exception ex)
             {
@@ -532,18 +532,18 @@ namespace Pelralix.TradeTiger.Indicators
                 // bars there is no earlier close to use.
                 if (MvgAvg.Data.Count < 2)
                 {
-                    fCurrentTr = data.High - data.Low;
+                    fCurrentTr = data.HPrice - data.LPrice;
                 }
                 else
                 {
 
-                    fCurrentTr = data.High - data.Low;
+                    fCurrentTr = data.HPrice - data.LPrice;
                     tempList.Add(fCurrentTr);
                     // The last entry belongs to the bar being revised, so the previous close is
                     // the second-to-last entry.
-                    fH = data.High - lstprevVal[lstprevVal.Count - 2].value;
+                    fH = data.HPrice - lstprevVal[lstprevVal.Count - 2].Result;
                     tempList.Add(Math.Abs(fH));
-                    fL = (data.Low - lstprevVal[lstprevVal.Count - 2].value);
+                    fL = (data.LPrice - lstprevVal[lstprevVal.Count - 2].Result);
                     tempList.Add(Math.Abs(fL));
                     fCurrentTr = tempList.Max();
                     tempList.Clear();
@@ -556,13 +556,13 @@ namespace Pelralix.TradeTiger.Indicators
                 var lstMovingAvg = MvgAvg.ResultData[MvgAvg.StudyKey];
                 if (lstMovingAvg.Count > 0)
                 {
-                    aRange = lstMovingAvg.Last().value;
+                    aRange = lstMovingAvg.Last().Result;
 
                     if (lstMovingAvg.Count < 2)
                     {
                         Trend = 1;
-                        low = data.Low;
-                        high = data.High;
+                        low = data.LPrice;
+                        high = data.HPrice;
                     }
                     else
                     {
@@ -572,28 +572,28 @@ namespace Pelralix.TradeTiger.Indicators
                         // set on every branch so that it reflects only the revised outcome.
                         if (TrendLast == 1)
                         {
-                            if (data.Close > lowLast)
+                            if (data.CPrice > lowLast)
                             {
-                                low = Math.Max(lowLast, ((data.High + data.Low) / 2) - (multiplier * aRange));
+                                low = Math.Max(lowLast, ((data.HPrice + data.LPrice) / 2) - (multiplier * aRange));
                                 ST = low;
                                 Trend = TrendLast;
                             }
                             else
                             {
-                                high = ((data.High + data.Low) / 2) + (multiplier * aRange);
+                                high = ((data.HPrice + data.LPrice) / 2) + (multiplier * aRange);
                                 ST = high;
                                 Trend = -1;
                             }
                         }
-                        else if (data.Close < highLast)
+                        else if (data.CPrice < highLast)
                         {
-                            high = Math.Min(highLast, ((data.High + data.Low) / 2) + (multiplier * aRange));
+                            high = Math.Min(highLast, ((data.HPrice + data.LPrice) / 2) + (multiplier * aRange));
                             ST = high;
                             Trend = TrendLast;
                         }
                         else
                         {
-                            low = ((data.High + data.Low) / 2) - (multiplier * aRange);
+                            low = ((data.HPrice + data.LPrice) / 2) - (multiplier * aRange);
                             ST = low;
                             Trend = 1;
                         }
@@ -605,8 +605,8 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (variable != null)
                         {
-                            variable.valuedate = Convert.ToDateTime(data.Date + " " + data.Time);
-                            variable.value = ST;
+                            variable.Time = Convert.ToDateTime(data.Date + " " + data.Time);
+                            variable.Result = ST;
                         }
                         // The indexer throws KeyNotFoundException when the latest bar has no
                         // result, for example during the seeding bar. The catch below then skips
@@ -614,8 +614,8 @@ namespace Pelralix.TradeTiger.Indicators
                         variable = dicResultData[key][index - 1];
                         if (variable != null)
                         {
-                            variable.valuedate = Convert.ToDateTime(data.Date + " " + data.Time);
-                            variable.value = ST;
+                            variable.Time = Convert.ToDateTime(data.Date + " " + data.Time);
+                            variable.Result = ST;
                         }
                     }
                 }
@@ -626,8 +626,8 @@ namespace Pelralix.TradeTiger.Indicators
                     var LastPrevValue = lstprevVal.FirstOrDefault(prePredicated);
                     if (LastPrevValue != null)
                     {
-                        LastPrevValue.valuedate = Convert.ToDateTime(data.Date + " " + data.Time);
-                        LastPrevValue.value = data.Close;
+                        LastPrevValue.Time = Convert.ToDateTime(data.Date + " " + data.Time);
+                        LastPrevValue.Result = data.CPrice;
                     }
                 }
             }
@@ -731,11 +731,11 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // The upper bound is endIndex + 1, so one point past the visible range
                             // is also included.
-                            var newRes = keyValue.Value.ToList().Where(t => t.index >= startIndex && t.index <= (endIndex + 1)).ToList();
+                            var newRes = keyValue.Value.ToList().Where(t => t.Index >= startIndex && t.Index <= (endIndex + 1)).ToList();
                             if (newRes != null && newRes.Count() > 0)
                             {
-                                lstValue.Add(newRes.Min(x => x.value));
-                                lstValue.Add(newRes.Max(x => x.value));
+                                lstValue.Add(newRes.Min(x => x.Result));
+                                lstValue.Add(newRes.Max(x => x.Result));
                             }
                         }
                     }
@@ -790,11 +790,11 @@ namespace Pelralix.TradeTiger.Indicators
         /// </summary>
         private bool StPredicate(ResultData rs)
         {
-            return rs.index == index - 1;
+            return rs.Index == index - 1;
         }
         private bool prePredicated(ResultData rs)
         {
-            return rs.index == index - 1;
+            return rs.Index == index - 1;
         }
     }
 }

@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.Indicators
 				// ElementAt then throws. The catch turns that into 0.
 				if (resultData[key].Count >= value)
 				{
-					return resultData[key].ElementAt((resultData[key].Count - 1) - value).Value;
+					return resultData[key].ElementAt((resultData[key].Count - 1) - value).Result;
 				}
 				else
 				{
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger.Indicators
 		{
 			get
 			{
-				return DisplayType.Both;
+				return DisplayType.OffChart;
 			}
 
 
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger.Indicators
 			{
 				if (resultData[key].Count > 0)
 				{
-					return resultData[key][resultData[key].Count - 1].Value;
+					return resultData[key][resultData[key].Count - 1].Result;
 				}
 				else
 				{
@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger.Indicators
 			{
 			   // Only the TRIX line is used for the range, not the signal line. Min throws on an
 			   // empty list.
-			   return resultData[StudyKey].Min(x => x.Value);
+			   return resultData[StudyKey].Min(x => x.Result);
 			}
 		}
 		[Browsable(false)]
@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger.Indicators
 		{
 			get
 			{
-			  return resultData[StudyKey].Max(x => x.Value);
+			  return resultData[StudyKey].Max(x => x.Result);
 			}
 		}
 		public float GetValueAt(string dateTime)
@@ -335,35 +335,35 @@ namespace Pelralix.TradeTiger.Indicators
         {                                    
             try
                 {
-                Input = (string)Parameter["Input"];
-                Period = (int)Parameter["Period"];
-                AvgPeriod = (int)Parameter["AVGperiod"];
-                AvgType = (AverageType)Parameter["AverageType"];
+                Input = (string)Parameter.GetValue("Input");
+                Period = (int)Parameter.GetValue("Period");
+                AvgPeriod = (int)Parameter.GetValue("AVGperiod");
+                AvgType = (AverageType)Parameter.GetValue("AverageType");
                 // The three smoothing stages are created here with the same Period and a fixed
                 // exponential type. The second and third stages, and the signal line, read
                 // "STUDY_RESULT_DATA", so they take the values pushed to them rather than a price
                 // field.
                 singleMvgAvg = FactoryIndicator.CreateIndicator(StudyType.MovingAverage);
-                bool x1 = singleMvgAvg.Parameter.ValidateAndSetValue("Input", Convert.ChangeType(Input, typeof(string)));
-                bool x2 = singleMvgAvg.Parameter.ValidateAndSetValue("Period", Convert.ChangeType(Period, typeof(int)));
-                bool x3 = singleMvgAvg.Parameter.ValidateAndSetValue("AvgType", Convert.ChangeType(AverageType.Exponential, typeof(AverageType)));
+                bool x1 = singleMvgAvg.Parameter.SetValue("Input", Convert.ChangeType(Input, typeof(string)));
+                bool x2 = singleMvgAvg.Parameter.SetValue("Period", Convert.ChangeType(Period, typeof(int)));
+                bool x3 = singleMvgAvg.Parameter.SetValue("AvgType", Convert.ChangeType(AverageType.Exponential, typeof(AverageType)));
                 bool x4 = singleMvgAvg.ValidateParamter();
                 doubleMvgAvg = FactoryIndicator.CreateIndicator(StudyType.MovingAverage);
-                bool x5 = doubleMvgAvg.Parameter.ValidateAndSetValue("Input", Convert.ChangeType("STUDY_RESULT_DATA", typeof(string)));
-                bool x6 = doubleMvgAvg.Parameter.ValidateAndSetValue("Period", Convert.ChangeType(Period, typeof(int)));
-                bool x7 = doubleMvgAvg.Parameter.ValidateAndSetValue("AvgType", Convert.ChangeType(AverageType.Exponential, typeof(AverageType)));
+                bool x5 = doubleMvgAvg.Parameter.SetValue("Input", Convert.ChangeType("STUDY_RESULT_DATA", typeof(string)));
+                bool x6 = doubleMvgAvg.Parameter.SetValue("Period", Convert.ChangeType(Period, typeof(int)));
+                bool x7 = doubleMvgAvg.Parameter.SetValue("AvgType", Convert.ChangeType(AverageType.Exponential, typeof(AverageType)));
                 bool x8 = doubleMvgAvg.ValidateParamter();
 
                 tripleMvgAvg = FactoryIndicator.CreateIndicator(StudyType.MovingAverage);
-                bool x9 = tripleMvgAvg.Parameter.ValidateAndSetValue("Input", Convert.ChangeType("STUDY_RESULT_DATA", typeof(string)));
-                bool x10 = tripleMvgAvg.Parameter.ValidateAndSetValue("Period", Convert.ChangeType(Period, typeof(int)));
-                bool x11 = tripleMvgAvg.Parameter.ValidateAndSetValue("AvgType", Convert.ChangeType(AverageType.Exponential, typeof(AverageType)));
+                bool x9 = tripleMvgAvg.Parameter.SetValue("Input", Convert.ChangeType("STUDY_RESULT_DATA", typeof(string)));
+                bool x10 = tripleMvgAvg.Parameter.SetValue("Period", Convert.ChangeType(Period, typeof(int)));
+                bool x11 = tripleMvgAvg.Parameter.SetValue("AvgType", Convert.ChangeType(AverageType.Exponential, typeof(AverageType)));
                 bool x12 = tripleMvgAvg.ValidateParamter();
 
                 AvgTRIX = FactoryIndicator.CreateIndicator(StudyType.MovingAverage);
-                bool x13 = AvgTRIX.Parameter.ValidateAndSetValue("Input", Convert.ChangeType("STUDY_RESULT_DATA", typeof(string)));
-                bool x14 = AvgTRIX.Parameter.ValidateAndSetValue("Period", Convert.ChangeType(AvgPeriod, typeof(int)));
-                bool x15 = AvgTRIX.Parameter.ValidateAndSetValue("AvgType", Convert.ChangeType(AvgType, typeof(AverageType)));
+                bool x13 = AvgTRIX.Parameter.SetValue("Input", Convert.ChangeType("STUDY_RESULT_DATA", typeof(string)));
+                bool x14 = AvgTRIX.Parameter.SetValue("Period", Convert.ChangeType(AvgPeriod, typeof(int)));
+                bool x15 = AvgTRIX.Parameter.SetValue("AvgType", Convert.ChangeType(AvgType, typeof(AverageType)));
                 bool x16 = AvgTRIX.ValidateParamter();
                 // This returns true whether or not the individual ValidateAndSetValue calls
                 // succeeded. Only an exception gives false.
@@ -450,13 +450,13 @@ namespace Pelralix.TradeTiger.Indicators
 				if (singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count > 0)
 				{
 					GraphDataItem x = new GraphDataItem();
-					x.Value = singleMvgAvg.ResultData[singleMvgAvg.StudyKey][singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count - 1].Value;
+					x.Value = singleMvgAvg.ResultData[singleMvgAvg.StudyKey][singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count - 1].Result;
 					x.Calculated = true;
 					doubleMvgAvg.AddData(x);
 					if (doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count > 0)
 					{
 						GraphDataItem y = new GraphDataItem();
-						y.Value = doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey][doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count - 1].Value;
+						y.Value = doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey][doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count - 1].Result;
 						y.Calculated = true;
 						tripleMvgAvg.AddData(y);
 						// At least two triple-smoothed values are needed, because the TRIX value
@@ -464,7 +464,7 @@ namespace Pelralix.TradeTiger.Indicators
 						// history therefore produce no TRIX point.
 						if (tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey].Count > 1)
 						{
-							triMvgAvgRes = Convert.ToDecimal(tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey][tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey].Count - 1].Value);
+							triMvgAvgRes = Convert.ToDecimal(tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey][tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey].Count - 1].Result);
 							// NthPrevious(key, 1) reads the element at Count - 2, which is the
 							// value just before the latest one.
 							prevTripleRes = Convert.ToDecimal(tripleMvgAvg.NthPrevious(tripleMvgAvg.StudyKey, 1));
@@ -498,11 +498,11 @@ namespace Pelralix.TradeTiger.Indicators
 							{
 								lock (resultData[TrixAvgLine])
 								{
-									resultData[TrixAvgLine].Add(new ResultData(index, data.Key(Input), AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Value, false, 0));
+									resultData[TrixAvgLine].Add(new ResultData(index, data.Key(Input), AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Result, false, 0));
 								}
 								lock (dicResultData[TrixAvgLine])
 								{
-									dicResultData[TrixAvgLine].Add(index, new ResultData(index, data.Key(Input), AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Value, false, 0));
+									dicResultData[TrixAvgLine].Add(index, new ResultData(index, data.Key(Input), AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Result, false, 0));
 								}
 							}
 							
@@ -523,13 +523,13 @@ namespace Pelralix.TradeTiger.Indicators
 				if (singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count > 0)
 				{
 					GraphDataItem x = new GraphDataItem();
-					x.Value = singleMvgAvg.ResultData[singleMvgAvg.StudyKey][singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count - 1].Value;
+					x.Value = singleMvgAvg.ResultData[singleMvgAvg.StudyKey][singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count - 1].Result;
 					x.Calculated = true;
 					doubleMvgAvg.UpdateData(x);    
 					if (doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count > 0)
 					{
 						GraphDataItem y = new GraphDataItem();
-						y.Value = doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey][doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count - 1].Value;
+						y.Value = doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey][doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count - 1].Result;
 						y.Calculated = true;
 						tripleMvgAvg.UpdateData(y);
 						if (tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey].Count > 1)
@@ -537,7 +537,7 @@ namespace Pelralix.TradeTiger.Indicators
 							// This mirrors the TRIX formula in CalculateSingleData. The last bar
 							// is recomputed in place, so no new point is added and the index is
 							// not advanced.
-							triMvgAvgRes = Convert.ToDecimal(tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey][tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey].Count - 1].Value);
+							triMvgAvgRes = Convert.ToDecimal(tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey][tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey].Count - 1].Result);
 							prevTripleRes = Convert.ToDecimal(tripleMvgAvg.NthPrevious(tripleMvgAvg.StudyKey, 1));
 							TrixVal = (((((triMvgAvgRes - prevTripleRes) / prevTripleRes) * 100)) * 100);
 							ResultData rd;
@@ -549,14 +549,14 @@ namespace Pelralix.TradeTiger.Indicators
 							}
 							if (rd != null)
 							{
-								rd.Skey = data.Key(Input);
-								rd.Value =  Convert.ToSingle(TrixVal);
+								rd.Key = data.Key(Input);
+								rd.Result =  Convert.ToSingle(TrixVal);
 							}
 							if (dicResultData[StudyKey].ContainsKey(index - 1))
 							{
 							rd=dicResultData[StudyKey][index - 1];
-							rd.Skey = data.Key(Input);
-							rd.Value = Convert.ToSingle(TrixVal);
+							rd.Key = data.Key(Input);
+							rd.Result = Convert.ToSingle(TrixVal);
 							}
 
 							GraphDataItem z = new GraphDataItem();
@@ -572,14 +572,14 @@ namespace Pelralix.TradeTiger.Indicators
 								}
 								if (rd != null)
 								{
-									rd.Skey = data.Key(Input);
-									rd.Value = AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Value;
+									rd.Key = data.Key(Input);
+									rd.Result = AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Result;
 								}
 								if (dicResultData[TrixAvgLine].ContainsKey(index - 1))
 								{
 									rd = dicResultData[TrixAvgLine][index - 1];
-									rd.Skey = data.Key(Input);
-									rd.Value = AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Value;
+									rd.Key = data.Key(Input);
+									rd.Result = AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Result;
 								}
 							}                           
 						}
@@ -655,8 +655,8 @@ namespace Pelralix.TradeTiger.Indicators
 							{
 								if (lstValues.Count() > 0)
 								{
-									lstAllValue.Add(lstValues.Min(x => x.Value));
-									lstAllValue.Add(lstValues.Max(x => x.Value));
+									lstAllValue.Add(lstValues.Min(x => x.Result));
+									lstAllValue.Add(lstValues.Max(x => x.Result));
 								}
 							}
 						}

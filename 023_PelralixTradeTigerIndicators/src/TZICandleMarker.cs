@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
 
-                Study = Constants.StudyType.CandleMarker;
+                Study = Constants.StudyType.TZICandle;
                 displayname = "TZI CandleMarker";
                 param = new Parameters();
                 this.historicalData = new List<GraphDataItem>();
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.dicResultDataCandleMarker.Add(iLDSlugC, new Dictionary<int, ResultData>());
                 this.dicResultDataCandleMarker.Add(iBaseC, new Dictionary<int, ResultData>());
 
-                ATRStudy = TA.GetStudyRef(Constants.StudyType.ATR);
+                ATRStudy = TA.GetStudyRef(Constants.StudyType.AverageTrueRange);
             }
             catch (Exception ex)
             {
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // setters.
                 value = isPattern;
                 isPattern = value;
-                this.Parameter["IsPattern"] = value;
+                this.Parameter.SetValue("IsPattern", value);
             }
         }
 
@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isLegRallyStrongCandle;
                 isLegRallyStrongCandle = value;
-                this.Parameter["IsLegRallyStrongCandle"] = value;
+                this.Parameter.SetValue("IsLegRallyStrongCandle", value);
             }
         }
 
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isLegRallySluggishCandle;
                 isLegRallySluggishCandle = value;
-                this.Parameter["IsLegRallySluggishCandle"] = value;
+                this.Parameter.SetValue("IsLegRallySluggishCandle", value);
             }
         }
         [Category("Parameters"), Description("Is Leg Drop Strong Candle Condition applied"), DisplayName("IsLegDropStrongCandle")]
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isLegDropStrongCandle;
                 isLegDropStrongCandle = value;
-                this.Parameter["IsLegDropStrongCandle"] = value;
+                this.Parameter.SetValue("IsLegDropStrongCandle", value);
             }
         }
         [Category("Parameters"), Description("Is Leg Drop Sluggish Candle Condition applied"), DisplayName("IsLegDropSluggishCandle")]
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isLegDropSluggishCandle;
                 isLegDropSluggishCandle = value;
-                this.Parameter["IsLegDropSluggishCandle"] = value;
+                this.Parameter.SetValue("IsLegDropSluggishCandle", value);
             }
         }
         [Category("Parameters"), Description("Is Base Candle Condition applied"), DisplayName("IsBaseCandle")]
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isBaseCandle;
                 isBaseCandle = value;
-                this.Parameter["IsBaseCandle"] = value;
+                this.Parameter.SetValue("IsBaseCandle", value);
             }
         }
 
@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isLegRallyStrongCandleVisible;
                 isLegRallyStrongCandleVisible = value;
-                this.Parameter["IsLegRallyStrongCandleVisible"] = value;
+                this.Parameter.SetValue("IsLegRallyStrongCandleVisible", value);
             }
         }
         [Category("Parameters"), Description("Is Leg Rally Sluggish CandleVisible Condition applied"), DisplayName("IsLegRallySluggishCandleVisible")]
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isLegRallySluggishCandleVisible;
                 isLegRallySluggishCandleVisible = value;
-                this.Parameter["IsLegRallySluggishCandleVisible"] = value;
+                this.Parameter.SetValue("IsLegRallySluggishCandleVisible", value);
             }
         }
         [Category("Parameters"), Description("Is Leg Drop Strong CandleVisible Condition applied"), DisplayName("IsLegDropStrongCandleVisible")]
@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isLegDropStrongCandleVisible;
                 isLegDropStrongCandleVisible = value;
-                this.Parameter["IsLegDropStrongCandleVisible"] = value;
+                this.Parameter.SetValue("IsLegDropStrongCandleVisible", value);
             }
         }
         [Category("Parameters"), Description("Is Leg Drop Sluggish CandleVisible Condition applied"), DisplayName("IsLegDropSluggishCandleVisible")]
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isLegDropSluggishCandleVisible;
                 isLegDropSluggishCandleVisible = value;
-                this.Parameter["IsLegDropSluggishCandleVisible"] = value;
+                this.Parameter.SetValue("IsLegDropSluggishCandleVisible", value);
             }
         }
         [Category("Parameters"), Description("Is Base CandleVisible Condition applied"), DisplayName("IsBaseCandleVisible")]
@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isBaseCandleVisible;
                 isBaseCandleVisible = value;
-                this.Parameter["IsBaseCandleVisible"] = value;
+                this.Parameter.SetValue("IsBaseCandleVisible", value);
             }
         }
 
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = 50;
                 }
                 hlPercentage = value;
-                this.Parameter["HLPercentage"] = value;
+                this.Parameter.SetValue("HLPercentage", value);
             }
         }
         [Category("Parameters"), Description("Is Zone Extension applied"), DisplayName("IsExtension")]
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isExtension;
                 isExtension = value;
-                this.Parameter["IsExtension"] = value;
+                this.Parameter.SetValue("IsExtension", value);
             }
         }
         public int NumberOfDZ
@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger.Indicators
 
             // The getter reads the Parameters collection, not the backing field, so it throws if
             // the key was never set.
-            get { return (int)Parameter["NumberOfDZ"]; }
+            get { return (int)Parameter.GetValue("NumberOfDZ"); }
             set
             {
                 if (value < 0)
@@ -319,13 +319,13 @@ namespace Pelralix.TradeTiger.Indicators
                     value = 2;
                 }
                 numberOfDZ = value;
-                this.Parameter["NumberOfDZ"] = value;
+                this.Parameter.SetValue("NumberOfDZ", value);
             }
         }
         public int NumberOfSZ
         {
 
-            get { return (int)Parameter["NumberOfSZ"]; }
+            get { return (int)Parameter.GetValue("NumberOfSZ"); }
             set
             {
                 if (value < 0)
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = 2;
                 }
                 numberOfSZ = value;
-                this.Parameter["NumberOfSZ"] = value;
+                this.Parameter.SetValue("NumberOfSZ", value);
             }
         }
 
@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return (decimal)Parameter["Multiplier"];
+                return (decimal)Parameter.GetValue("Multiplier");
             }
             set
             {
@@ -352,14 +352,14 @@ namespace Pelralix.TradeTiger.Indicators
                     value = 2;
                 }
                 multiplier = value;
-                this.Parameter["Multiplier"] = value;
+                this.Parameter.SetValue("Multiplier", value);
             }
         }
 
         public int MinNoBaseCandles
         {
 
-            get { return (int)Parameter["MinNoBaseCandles"]; }
+            get { return (int)Parameter.GetValue("MinNoBaseCandles"); }
             set
             {
                 // The valid range is 0..6, and out-of-range values fall back to 1. Nothing
@@ -369,13 +369,13 @@ namespace Pelralix.TradeTiger.Indicators
                     value = 1;
                 }
                 minNoBaseCandles = value;
-                this.Parameter["MinNoBaseCandles"] = value;
+                this.Parameter.SetValue("MinNoBaseCandles", value);
             }
         }
         public int MaxNoBaseCandles
         {
 
-            get { return (int)Parameter["MaxNoBaseCandles"]; }
+            get { return (int)Parameter.GetValue("MaxNoBaseCandles"); }
             set
             {
                 if (value < 0 || value > 6)
@@ -383,67 +383,67 @@ namespace Pelralix.TradeTiger.Indicators
                     value = 6;
                 }
                 maxNoBaseCandles = value;
-                this.Parameter["MaxNoBaseCandles"] = value;
+                this.Parameter.SetValue("MaxNoBaseCandles", value);
             }
         }
 
         [Category("Parameters"), Description("Is Strong Rally Zone applied"), DisplayName("IsStrongRallyZone")]
         public bool IsStrongRallyZone
         {
-            get { return (bool)this.Parameter["IsStrongRallyZone"]; }
+            get { return (bool)this.Parameter.GetValue("IsStrongRallyZone"); }
             set
             {
                 value = isStrongRallyZone;
                 isStrongRallyZone = value;
-                this.Parameter["IsStrongRallyZone"] = value;
+                this.Parameter.SetValue("IsStrongRallyZone", value);
             }
         }
 
         [Category("Parameters"), Description("Is Strong Drop Zone applied"), DisplayName("IsStrongDropZone")]
         public bool IsStrongDropZone
         {
-            get { return (bool)this.Parameter["IsStrongDropZone"]; }
+            get { return (bool)this.Parameter.GetValue("IsStrongDropZone"); }
             set
             {
                 value = isStrongDropZone;
                 isStrongDropZone = value;
-                this.Parameter["IsStrongDropZone"] = value;
+                this.Parameter.SetValue("IsStrongDropZone", value);
             }
         }
 
         [Category("Parameters"), Description("Is Sluggish Rally Zone applied"), DisplayName("IsSluggishRallyZone")]
         public bool IsSluggishRallyZone
         {
-            get { return (bool)this.Parameter["IsSluggishRallyZone"]; }
+            get { return (bool)this.Parameter.GetValue("IsSluggishRallyZone"); }
             set
             {
                 value = isSluggishRallyZone;
                 isSluggishRallyZone = value;
-                this.Parameter["IsSluggishRallyZone"] = value;
+                this.Parameter.SetValue("IsSluggishRallyZone", value);
             }
         }
 
         [Category("Parameters"), Description("Is Sluggish Drop Zone applied"), DisplayName("IsSluggishDropZone")]
         public bool IsSluggishDropZone
         {
-            get { return (bool)this.Parameter["IsSluggishDropZone"]; }
+            get { return (bool)this.Parameter.GetValue("IsSluggishDropZone"); }
             set
             {
                 value = isSluggishDropZone;
                 isSluggishDropZone = value;
-                this.Parameter["IsSluggishDropZone"] = value;
+                this.Parameter.SetValue("IsSluggishDropZone", value);
             }
         }
 
         [Category("Parameters"), Description("Is Strong Zone applied"), DisplayName("IsStrongZone")]
         public bool IsStrongZone
         {
-            get { return (bool)this.Parameter["IsStrongZone"]; }
+            get { return (bool)this.Parameter.GetValue("IsStrongZone"); }
             set
             {
                 value = isStrongZone;
                 isStrongZone = value;
-                this.Parameter["IsStrongZone"] = value;
+                this.Parameter.SetValue("IsStrongZone", value);
             }
         }
 
@@ -530,7 +530,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 studyType = value;
-                this.Parameter["AverageType"] = value;
+                this.Parameter.SetValue("AverageType", value);
             }
         }
 
@@ -547,7 +547,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (value < 2 || value > 1000)
                     value = this.avgperiod;
                 avgperiod = value;
-                this.Parameter["AverageLength"] = value;
+                this.Parameter.SetValue("AverageLength", value);
             }
         }
 
@@ -561,7 +561,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                this.Parameter["InputType"] = value;
+                this.Parameter.SetValue("InputType", value);
             }
         }
         [Browsable(false)]
@@ -604,7 +604,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // With value 0 this returns the last entry, and with value 1 the one before
                     // it. If value equals Count the index is -1, which throws and is caught,
                     // returning 0.
-                    return (float)dicresultData[key].ElementAt(dicresultData[key].Count - (value + 1)).Value;
+                    return (float)dicresultData[key].ElementAt(dicresultData[key].Count - (value + 1)).Result;
                 }
                 return 0;
             }
@@ -624,7 +624,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (dicresultData[key].Count > 0)
                 {
-                    return (float)dicresultData[key][dicresultData[key].Count - 1].Value;
+                    return (float)dicresultData[key][dicresultData[key].Count - 1].Result;
                 }
                 return 0;
             }
@@ -642,7 +642,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 List<ResultData> data = dicresultData[key];
                 // This throws when key is null or missing, or when the series is empty.
-                return data.Min(x => (float)x.Value);
+                return data.Min(x => (float)x.Result);
             }
         }
 
@@ -652,7 +652,7 @@ namespace Pelralix.TradeTiger.Indicators
             get
             {
                 List<ResultData> data = dicresultData[key];
-                return data.Max(x => (float)x.Value);
+                return data.Max(x => (float)x.Result);
             }
         }
 
@@ -701,24 +701,24 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
 
-                if (!string.IsNullOrEmpty(this.Parameter["HLPercentage"].ToString()))
+                if (!string.IsNullOrEmpty(this.Parameter.GetValue("HLPercentage").ToString()))
                 {
 
                     //Retrieve HLPercentage value from Parameter collection.
                     hlPercentage = Convert.ToSingle(this.Parameter["HLPercentage"]);
                 }
 
-                input = (string)this.Parameter["InputType"];
+                input = (string)this.Parameter.GetValue("InputType");
 
                 avgperiod = Convert.ToInt32(this.Parameter["AverageLength"]);
                 this.NumberOfDZ = Convert.ToInt32(this.Parameter["NumberOfDZ"]);
                 this.NumberOfSZ = Convert.ToInt32(this.Parameter["NumberOfSZ"]);
                 this.Multiplier = Convert.ToDecimal(this.Parameter["Multiplier"]);
-                this.AvgType = (Constants.AverageType)this.Parameter["AverageType"];
-                ATRStudy = TA.GetStudyRef(Constants.StudyType.ATR);
+                this.AvgType = (Constants.AverageType)this.Parameter.GetValue("AverageType");
+                ATRStudy = TA.GetStudyRef(Constants.StudyType.AverageTrueRange);
                 var lblAvgLen = object.Equals(this.ATRStudy.Parameter["AverageLength"], avgperiod);
                 var lblAvgType = object.Equals(this.ATRStudy.Parameter["AverageType"], AvgType);
-                var lblInptTyp = this.ATRStudy.Parameter["InputType"] == input;
+                var lblInptTyp = this.ATRStudy.Parameter.GetValue("InputType") == input;
                 var lblStudyKey = this.ATRStudy.StudyKey == Constants.TA_ATR;
 
 
@@ -804,9 +804,9 @@ namespace Pelralix.TradeTiger.Indicators
                         }
 
                         if (ourResultData[isLRStrongC][i] != null &&
-                            (ourResultData[isLRStrongC][i].Value == 1 || ourResultData[iLRSlugC][i].Value == 1))//first condition LegRally
+                            (ourResultData[isLRStrongC][i].Result == 1 || ourResultData[iLRSlugC][i].Result == 1))//first condition LegRally
                         {
-                            if (ourResultData[isLRStrongC][i].Value == 1)
+                            if (ourResultData[isLRStrongC][i].Result == 1)
                                 flagLRStrong = true;
                             else
                                 flagLRSluggish = true;
@@ -821,12 +821,12 @@ namespace Pelralix.TradeTiger.Indicators
                                 // The body only advances j when the candle is non-null, so a null
                                 // candle inside a run of base candles would keep the loop on the
                                 // same position.
-                                while (j < this.historicalData.Count && ourResultData[iBaseC].Count > j && ourResultData[iBaseC][j].Value == 1)
+                                while (j < this.historicalData.Count && ourResultData[iBaseC].Count > j && ourResultData[iBaseC][j].Result == 1)
                                 {
                                     if (this.historicalData[j] != null)
                                     {
-                                        listHigh.Add(this.historicalData[j].High);
-                                        listLow.Add(this.historicalData[j].Low);
+                                        listHigh.Add(this.historicalData[j].HPrice);
+                                        listLow.Add(this.historicalData[j].LPrice);
                                         listBaseCandleDate.Add(this.historicalData[j].Date);
                                         listBaseCandleIndex.Add(this.historicalData[j].Index);
                                         countBaseCandle++;
@@ -869,9 +869,9 @@ namespace Pelralix.TradeTiger.Indicators
                             // A rally out of the base makes a demand zone whatever the leg in was.
                             // A drop out makes a supply zone.
                             if ((ourResultData[isLRStrongC] != null && ourResultData[isLRStrongC].Count >= j &&
-                                ourResultData[isLRStrongC][j] != null && ourResultData[isLRStrongC][j].Value == 1) ||
+                                ourResultData[isLRStrongC][j] != null && ourResultData[isLRStrongC][j].Result == 1) ||
                                 (ourResultData[iLRSlugC] != null && ourResultData[iLRSlugC].Count >= j &&
-                                ourResultData[iLRSlugC][j] != null && ourResultData[iLRSlugC][j].Value == 1))
+                                ourResultData[iLRSlugC][j] != null && ourResultData[iLRSlugC][j].Result == 1))
                             {
                                 // Zones require a dated, positive-high base whose length lies
                                 // within MinNoBaseCandles..MaxNoBaseCandles.
@@ -880,7 +880,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 {
                                     continue;
                                 }
-                                if (ourResultData[isLRStrongC][j].Value == 1)
+                                if (ourResultData[isLRStrongC][j].Result == 1)
                                     flagOutLRStrong = true;
                                 else
                                     flagOutLRSluggish = true;
@@ -911,7 +911,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 }
                                 continue;
                             }
-                            if (ourResultData[iLDStrongC][j].Value != 1 && ourResultData[iLDSlugC][j].Value != 1)
+                            if (ourResultData[iLDStrongC][j].Result != 1 && ourResultData[iLDSlugC][j].Result != 1)
                             {
                                 continue;
                             }
@@ -920,7 +920,7 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 continue;
                             }
-                            if (ourResultData[iLDStrongC][j].Value == 1)
+                            if (ourResultData[iLDStrongC][j].Result == 1)
                                 flagOutLDStrong = true;
                             else
                                 flagOutLDSluggish = true;
@@ -949,11 +949,11 @@ namespace Pelralix.TradeTiger.Indicators
                             }
                         }
                         else if ((ourResultData.ContainsKey(iLDStrongC) && ourResultData[iLDStrongC] != null &&
-                            ourResultData[iLDStrongC].Count > i && ourResultData[iLDStrongC][i].Value == 1) ||
+                            ourResultData[iLDStrongC].Count > i && ourResultData[iLDStrongC][i].Result == 1) ||
                             (ourResultData.ContainsKey(iLDSlugC) && ourResultData[iLDSlugC].Count > i &&
-                            ourResultData[iLDSlugC][i].Value == 1))//second condition LegDrop
+                            ourResultData[iLDSlugC][i].Result == 1))//second condition LegDrop
                         {
-                            if (ourResultData[iLDStrongC][i].Value == 1)
+                            if (ourResultData[iLDStrongC][i].Result == 1)
                                 flagLDStrong = true;
                             else
                                 flagLDSluggish = true;
@@ -964,14 +964,14 @@ namespace Pelralix.TradeTiger.Indicators
                             List<int> listBaseCandleDate = new List<int>(), listBaseCandleIndex = new List<int>();
                             lock (this.historicalData)
                             {
-                                while (k < this.historicalData.Count && ourResultData[iBaseC].Count > k && ourResultData[iBaseC][k].Value == 1)
+                                while (k < this.historicalData.Count && ourResultData[iBaseC].Count > k && ourResultData[iBaseC][k].Result == 1)
                                 {
                                     try
                                     {
                                         if (this.historicalData[k] != null)
                                         {
-                                            listHigh.Add(this.historicalData[k].High);
-                                            listLow.Add(this.historicalData[k].Low);
+                                            listHigh.Add(this.historicalData[k].HPrice);
+                                            listLow.Add(this.historicalData[k].LPrice);
                                             listBaseCandleDate.Add(this.historicalData[k].Date);
                                             listBaseCandleIndex.Add(this.historicalData[k].Index);
                                             countBaseCandle++;
@@ -1022,15 +1022,15 @@ namespace Pelralix.TradeTiger.Indicators
                             }
                             if ((ourResultData.ContainsKey(isLRStrongC) && ourResultData[isLRStrongC] != null &&
                                 ourResultData[isLRStrongC].Count > 0 && ourResultData[isLRStrongC].Count > k &&
-                                ourResultData[iLRSlugC].Count > 0 && ourResultData[isLRStrongC][k].Value == 1) ||
-                                ourResultData[iLRSlugC][k].Value == 1)
+                                ourResultData[iLRSlugC].Count > 0 && ourResultData[isLRStrongC][k].Result == 1) ||
+                                ourResultData[iLRSlugC][k].Result == 1)
                             {
                                 if (firstBaseDate <= 0 || !(maxBaseCandleHigh > 0) ||
                                     countBaseCandle < MinNoBaseCandles || countBaseCandle > MaxNoBaseCandles)
                                 {
                                     continue;
                                 }
-                                if (ourResultData[isLRStrongC][k].Value == 1)
+                                if (ourResultData[isLRStrongC][k].Result == 1)
                                     flagOutLRStrong = true;
                                 else
                                     flagOutLRSluggish = true;
@@ -1059,7 +1059,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 }
                                 continue;
                             }
-                            if (ourResultData[iLDStrongC][k].Value != 1 && ourResultData[iLDSlugC][k].Value != 1)
+                            if (ourResultData[iLDStrongC][k].Result != 1 && ourResultData[iLDSlugC][k].Result != 1)
                             {
                                 continue;
                             }
@@ -1068,7 +1068,7 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 continue;
                             }
-                            if (ourResultData[iLDStrongC][k].Value == 1)
+                            if (ourResultData[iLDStrongC][k].Result == 1)
                                 flagOutLDStrong = true;
                             else
                                 flagOutLDSluggish = true;
@@ -1128,7 +1128,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // Demand target price is the base top plus Multiplier times the base height. For
                 // example, a base from 100 to 104 with Multiplier 2 gives 104 + 2*4 = 112.
                 float closePrice = (float)(double)Multiplier * (baseMaxHigh - baseMinLow) + baseMaxHigh; //candle extension percentage
-                float lastClosePrice = this.historicalData[i].Close;
+                float lastClosePrice = this.historicalData[i].CPrice;
                 int k = i + 1;
 
                 // ExtendZone, CheckBaseViolation and CheckLegMomentum each receive j or k by ref
@@ -1164,20 +1164,20 @@ namespace Pelralix.TradeTiger.Indicators
                     if (isDemandZone)
                     {
                         j = k;
-                        if (this.historicalData[k].High > basePrice)
+                        if (this.historicalData[k].HPrice > basePrice)
                         {
-                            lastClosePrice = this.historicalData[k - 1].Close;
+                            lastClosePrice = this.historicalData[k - 1].CPrice;
                             // The leg must make a higher close on every candle until a high
                             // reaches the target. The first close that fails to rise clears the
                             // momentum flag.
-                            while (j < this.historicalData.Count && this.historicalData[j].High < closePrice)
+                            while (j < this.historicalData.Count && this.historicalData[j].HPrice < closePrice)
                             {
-                                if (this.historicalData[j].Close <= lastClosePrice)
+                                if (this.historicalData[j].CPrice <= lastClosePrice)
                                 {
                                     isCandleVoilated = false;
                                     break;
                                 }
-                                lastClosePrice = this.historicalData[j].Close;
+                                lastClosePrice = this.historicalData[j].CPrice;
                                 j = j + 1;
                             }
                         }
@@ -1187,17 +1187,17 @@ namespace Pelralix.TradeTiger.Indicators
                         j = k;
                         if (this.historicalData.ElementAt(j) != null)
                         {
-                            if (this.historicalData[k].Low <= basePrice)
+                            if (this.historicalData[k].LPrice <= basePrice)
                             {
-                                lastClosePrice = this.historicalData[k - 1].Close;
-                                while (j < this.historicalData.Count && this.historicalData[j].Low > closePrice)
+                                lastClosePrice = this.historicalData[k - 1].CPrice;
+                                while (j < this.historicalData.Count && this.historicalData[j].LPrice > closePrice)
                                 {
-                                    if (this.historicalData[j].Close >= lastClosePrice)
+                                    if (this.historicalData[j].CPrice >= lastClosePrice)
                                     {
                                         isCandleVoilated = false;
                                         break;
                                     }
-                                    lastClosePrice = this.historicalData[j].Close;
+                                    lastClosePrice = this.historicalData[j].CPrice;
                                     j = j + 1;
                                 }
                             }
@@ -1227,7 +1227,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // This skips candles that have not yet traded above the base. Any later candle
                     // whose open, high, low or close touches the base level clears the flag.
-                    while (this.historicalData[j].High <= basePrice)
+                    while (this.historicalData[j].HPrice <= basePrice)
                     {
                         j = j + 1;
                         if (this.historicalData.Count <= j)
@@ -1239,8 +1239,8 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         if (this.historicalData[l] != null)
                         {
-                            if (this.historicalData[l].Open <= basePrice || this.historicalData[l].High <= basePrice
-                                || this.historicalData[l].Low <= basePrice || this.historicalData[l].Close <= basePrice)
+                            if (this.historicalData[l].OPrice <= basePrice || this.historicalData[l].HPrice <= basePrice
+                                || this.historicalData[l].LPrice <= basePrice || this.historicalData[l].CPrice <= basePrice)
                             {
                                 isCandleVoilated = false;
                                 break;
@@ -1250,7 +1250,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 else
                 {
-                    while (this.historicalData[j].Low >= basePrice)
+                    while (this.historicalData[j].LPrice >= basePrice)
                     {
                         j = j + 1;
                         if (this.historicalData.Count <= j)
@@ -1262,7 +1262,7 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         if (this.historicalData[m] != null)
                         {
-                            if (this.historicalData[m].High >= basePrice)
+                            if (this.historicalData[m].HPrice >= basePrice)
                             {
                                 isCandleVoilated = false;
                                 break;
@@ -1298,15 +1298,15 @@ namespace Pelralix.TradeTiger.Indicators
                             // The scan stops at the first drop candle and extends only if that
                             // candle itself reached the target. Otherwise it stops at the first
                             // candle of any kind that reaches the target.
-                            if (ourResultData[iLDSlugC][j].Value == 1 || ourResultData[iLDStrongC][j].Value == 1)
+                            if (ourResultData[iLDSlugC][j].Result == 1 || ourResultData[iLDStrongC][j].Result == 1)
                             {
-                                if (this.historicalData[j].High >= closePrice)
+                                if (this.historicalData[j].HPrice >= closePrice)
                                 {
                                     isCandleExtend = true;
                                 }
                                 break;
                             }
-                            if (this.historicalData[j].High >= closePrice)
+                            if (this.historicalData[j].HPrice >= closePrice)
                             {
                                 isCandleExtend = true;
                                 break;
@@ -1318,15 +1318,15 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         while (j < this.historicalData.Count)
                         {
-                            if (ourResultData[iLRSlugC][j].Value == 1 || ourResultData[isLRStrongC][j].Value == 1)
+                            if (ourResultData[iLRSlugC][j].Result == 1 || ourResultData[isLRStrongC][j].Result == 1)
                             {
-                                if (this.historicalData[j].Low <= closePrice)
+                                if (this.historicalData[j].LPrice <= closePrice)
                                 {
                                     isCandleExtend = true;
                                 }
                                 break;
                             }
-                            if (this.historicalData[j].Low <= closePrice)
+                            if (this.historicalData[j].LPrice <= closePrice)
                             {
                                 isCandleExtend = true;
                                 break;
@@ -1357,7 +1357,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // Supply target price is mirrored below the base. For example, a base from 100 to
                 // 104 with Multiplier 2 gives 100 - 8 = 92.
                 float closePrice = baseMinLow - (float)(double)Multiplier * (baseMaxHigh - baseMinLow); //candle extension percentage
-                float lastClosePrice = this.historicalData[i].Close;
+                float lastClosePrice = this.historicalData[i].CPrice;
 
                 ExtendZone(ourResultData, ref isCandleExtend, ref k, closePrice, false);
                 CheckBaseViolation(baseMinLow, ref isCandleVoilatedLow, ref j, false);
@@ -1396,14 +1396,14 @@ namespace Pelralix.TradeTiger.Indicators
                 if (this.ATRStudy.ResultData[Constants.TA_ATRStudyField].Count > 0)
                 {
                     atrPrevValue = (float)this.ATRStudy.ResultData[Constants.TA_ATRStudyField].Last().Value;
-                    bool lblLClosGtArLClos = dataItem.Close > lastClose;
+                    bool lblLClosGtArLClos = dataItem.CPrice > lastClose;
                     bool lblATRGtArATRGt1 = atrValue > atrPrevValue;
 
                     // Body-size test: for example, with High 110, Low 100 and HLPercentage 60, the
                     // body |Close - Open| must be at least 6 to count.
-                    bool lblCloseCondition = Math.Abs(dataItem.Close - dataItem.Open) >= ((dataItem.High - dataItem.Low) * this.HLPercentage) / 100f;
+                    bool lblCloseCondition = Math.Abs(dataItem.CPrice - dataItem.OPrice) >= ((dataItem.HPrice - dataItem.LPrice) * this.HLPercentage) / 100f;
 
-                    bool lblCloseHighGtLHigh = dataItem.Close > lastHigh; // close>prev high
+                    bool lblCloseHighGtLHigh = dataItem.CPrice > lastHigh; // close>prev high
 
                     
                     // count scores a rally candle out of three tests: ATR rising, a large enough
@@ -1426,8 +1426,8 @@ namespace Pelralix.TradeTiger.Indicators
 
                     // A drop candle needs a close below the previous close; countUp scores it with
                     // the same ATR and body tests plus a close below the previous low.
-                    bool lblCloseGtRClose= dataItem.Close < lastClose;// close < prev close
-                    bool lblCloseRCloseGtLClose = dataItem.Close < lastLow; 
+                    bool lblCloseGtRClose= dataItem.CPrice < lastClose;// close < prev close
+                    bool lblCloseRCloseGtLClose = dataItem.CPrice < lastLow; 
                     countUp = 0;
                     if (lblATRGtArATRGt1)
                     {
@@ -1592,14 +1592,14 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         lock (dicresultData[isLRStrongC])
                         {
-                            dicresultData[isLRStrongC].Last().Value = strongRallyOccurrenceIndex;
+                            dicresultData[isLRStrongC].Last().Result = strongRallyOccurrenceIndex;
                         }
                     }
                     if (this.dicResultDataCandleMarker[isLRStrongC] != null && this.dicResultDataCandleMarker[isLRStrongC].Last().Value != null)
                     {
                         lock (this.dicResultDataCandleMarker[isLRStrongC])
                         {
-                            this.dicResultDataCandleMarker[isLRStrongC].Last().Value.Value = strongRallyOccurrenceIndex;
+                            this.dicResultDataCandleMarker[isLRStrongC].Last().Value.Result = strongRallyOccurrenceIndex;
                         }
                     }
 
@@ -1607,14 +1607,14 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         lock (dicresultData[iLDStrongC])
                         {
-                            dicresultData[iLDStrongC].Last().Value = strongDropOccurrenceIndex;
+                            dicresultData[iLDStrongC].Last().Result = strongDropOccurrenceIndex;
                         }
                     }
                     if (this.dicResultDataCandleMarker[iLDStrongC] != null && this.dicResultDataCandleMarker[iLDStrongC].Last().Value != null)
                     {
                         lock (this.dicResultDataCandleMarker[iLDStrongC])
                         {
-                            this.dicResultDataCandleMarker[iLDStrongC].Last().Value.Value = strongDropOccurrenceIndex;
+                            this.dicResultDataCandleMarker[iLDStrongC].Last().Value.Result = strongDropOccurrenceIndex;
                         }
                     }
 
@@ -1622,14 +1622,14 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         lock (dicresultData[iLRSlugC])
                         {
-                            dicresultData[iLRSlugC].Last().Value = sluggishRallyOccurrenceIndex;
+                            dicresultData[iLRSlugC].Last().Result = sluggishRallyOccurrenceIndex;
                         }
                     }
                     if (this.dicResultDataCandleMarker[iLRSlugC] != null && this.dicResultDataCandleMarker[iLRSlugC].Last().Value != null)
                     {
                         lock (this.dicResultDataCandleMarker[iLRSlugC])
                         {
-                            this.dicResultDataCandleMarker[iLRSlugC].Last().Value.Value = sluggishRallyOccurrenceIndex;
+                            this.dicResultDataCandleMarker[iLRSlugC].Last().Value.Result = sluggishRallyOccurrenceIndex;
                         }
                     }
 
@@ -1637,14 +1637,14 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         lock (dicresultData[iLDSlugC])
                         {
-                            dicresultData[iLDSlugC].Last().Value = sluggishDropOccurrenceIndex;
+                            dicresultData[iLDSlugC].Last().Result = sluggishDropOccurrenceIndex;
                         }
                     }
                     if (this.dicResultDataCandleMarker[iLDSlugC] != null && this.dicResultDataCandleMarker[iLDSlugC].Last().Value != null)
                     {
                         lock (this.dicResultDataCandleMarker[iLDSlugC])
                         {
-                            this.dicResultDataCandleMarker[iLDSlugC].Last().Value.Value = sluggishDropOccurrenceIndex;
+                            this.dicResultDataCandleMarker[iLDSlugC].Last().Value.Result = sluggishDropOccurrenceIndex;
                         }
                     }
 
@@ -1652,14 +1652,14 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         lock (dicresultData[iBaseC])
                         {
-                            dicresultData[iBaseC].Last().Value = baseCandleOccurrenceIndex;
+                            dicresultData[iBaseC].Last().Result = baseCandleOccurrenceIndex;
                         }
                     }
                     if (this.dicResultDataCandleMarker[iBaseC] != null && this.dicResultDataCandleMarker[iBaseC].Last().Value != null)
                     {
                         lock (this.dicResultDataCandleMarker[iBaseC])
                         {
-                            this.dicResultDataCandleMarker[iBaseC].Last().Value.Value = baseCandleOccurrenceIndex;
+                            this.dicResultDataCandleMarker[iBaseC].Last().Value.Result = baseCandleOccurrenceIndex;
                         }
                     }
                 }
@@ -1668,9 +1668,9 @@ namespace Pelralix.TradeTiger.Indicators
                 // The previous-candle values are stored only after classification, so the next
                 // candle compares itself with this one. They start at zero, which affects how the
                 // first candle is scored.
-                lastClose = dataItem.Close;
-                lastHigh = dataItem.High;
-                lastLow = dataItem.Low;
+                lastClose = dataItem.CPrice;
+                lastHigh = dataItem.HPrice;
+                lastLow = dataItem.LPrice;
 
             }
             catch (Exception ex)
@@ -1853,8 +1853,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (lstResult.Count() > 0)
                                 {
-                                    temp.Add(lstResult.Min(x => (float)x.Value));
-                                    temp.Add(lstResult.Max(x => (float)x.Value));
+                                    temp.Add(lstResult.Min(x => (float)x.Result));
+                                    temp.Add(lstResult.Max(x => (float)x.Result));
                                 }
                             }
                         }

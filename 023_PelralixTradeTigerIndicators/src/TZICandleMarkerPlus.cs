@@ -129,27 +129,27 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                Study = Constants.StudyType.CandleMarkerPlus;
+                Study = Constants.StudyType.TZICandlePlus;
                 displayname = "Cnd Mkr+";
                 param = new Parameters();
                 displaydp = new List<GraphDataItem>();
                 tempList = new List<float>();
                 dicResultDataList = new Dictionary<string, List<ResultData>>();
                 dicLastResultData = new Dictionary<string, List<ResultData>>();
-                dicResultDataList.Set(isLRStrongC, new List<ResultData>());
-                dicResultDataList.Set(iLDStrongC, new List<ResultData>());
-                dicResultDataList.Set(iLRSlugC, new List<ResultData>());
-                dicResultDataList.Set(iLDSlugC, new List<ResultData>());
-                dicResultDataList.Set(iBaseC, new List<ResultData>());
+                dicResultDataList[isLRStrongC] = new List<ResultData>();
+                dicResultDataList[iLDStrongC] = new List<ResultData>();
+                dicResultDataList[iLRSlugC] = new List<ResultData>();
+                dicResultDataList[iLDSlugC] = new List<ResultData>();
+                dicResultDataList[iBaseC] = new List<ResultData>();
 
                 dicResultData = new Dictionary<string, Dictionary<int, ResultData>>();
-                dicResultData.Set(isLRStrongC, new Dictionary<int, ResultData>());
-                dicResultData.Set(iLDStrongC, new Dictionary<int, ResultData>());
-                dicResultData.Set(iLRSlugC, new Dictionary<int, ResultData>());
-                dicResultData.Set(iLDSlugC, new Dictionary<int, ResultData>());
-                dicResultData.Set(iBaseC, new Dictionary<int, ResultData>());
+                dicResultData[isLRStrongC] = new Dictionary<int, ResultData>();
+                dicResultData[iLDStrongC] = new Dictionary<int, ResultData>();
+                dicResultData[iLRSlugC] = new Dictionary<int, ResultData>();
+                dicResultData[iLDSlugC] = new Dictionary<int, ResultData>();
+                dicResultData[iBaseC] = new Dictionary<int, ResultData>();
 
-                ATRStudy = GlobalCollections.CreateStudy(Constants.StudyType.ATR);
+                ATRStudy = GlobalCollections.CreateStudy(Constants.StudyType.AverageTrueRange);
             }
             catch (Exception ex)
             {
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 isTestingZoneVisible = value;
-                Parameter.Set("IsTestingZoneVisible", value);
+                Parameter.SetValue("IsTestingZoneVisible", value);
             }
         }
 
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 isCurveVisible = value;
-                Parameter.Set("IsCurveVisible", value);
+                Parameter.SetValue("IsCurveVisible", value);
             }
         }
 
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 isFollowThroughVisible = value;
-                Parameter.Set("IsFollowThroughVisible", value);
+                Parameter.SetValue("IsFollowThroughVisible", value);
             }
         }
         [DisplayName("IsStrongZoneVisile")]
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 isStrongZoneVisile = value;
-                Parameter.Set("IsStrongZoneVisile", value);
+                Parameter.SetValue("IsStrongZoneVisile", value);
             }
         }
 
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // value; only the parameter entry is rewritten.
                 value = isLegRallyStrongCandle;
                 isLegRallyStrongCandle = value;
-                Parameter.Set("IsLegRallyStrongCandle", value);
+                Parameter.SetValue("IsLegRallyStrongCandle", value);
             }
         }
         [DisplayName("IsLegRallySluggishCandle")]
@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isLegRallySluggishCandle;
                 isLegRallySluggishCandle = value;
-                Parameter.Set("IsLegRallySluggishCandle", value);
+                Parameter.SetValue("IsLegRallySluggishCandle", value);
             }
         }
 
@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isLegDropStrongCandle;
                 isLegDropStrongCandle = value;
-                Parameter.Set("IsLegDropStrongCandle", value);
+                Parameter.SetValue("IsLegDropStrongCandle", value);
             }
         }
 
@@ -287,7 +287,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isLegDropSluggishCandle;
                 isLegDropSluggishCandle = value;
-                Parameter.Set("IsLegDropSluggishCandle", value);
+                Parameter.SetValue("IsLegDropSluggishCandle", value);
             }
         }
 
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isBaseCandle;
                 isBaseCandle = value;
-                Parameter.Set("IsBaseCandle", value);
+                Parameter.SetValue("IsBaseCandle", value);
             }
         }
 
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isLegRallyStrongCandleVisible;
                 isLegRallyStrongCandleVisible = value;
-                Parameter.Set("IsLegRallyStrongCandleVisible", value);
+                Parameter.SetValue("IsLegRallyStrongCandleVisible", value);
             }
         }
 
@@ -332,7 +332,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isLegRallySluggishCandleVisible;
                 isLegRallySluggishCandleVisible = value;
-                Parameter.Set("IsLegRallySluggishCandleVisible", value);
+                Parameter.SetValue("IsLegRallySluggishCandleVisible", value);
             }
         }
 
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isLegDropStrongCandleVisible;
                 isLegDropStrongCandleVisible = value;
-                Parameter.Set("IsLegDropStrongCandleVisible", value);
+                Parameter.SetValue("IsLegDropStrongCandleVisible", value);
             }
         }
 
@@ -360,7 +360,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isLegDropSluggishCandleVisible;
                 isLegDropSluggishCandleVisible = value;
-                Parameter.Set("IsLegDropSluggishCandleVisible", value);
+                Parameter.SetValue("IsLegDropSluggishCandleVisible", value);
             }
         }
 
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isBaseCandleVisible;
                 isBaseCandleVisible = value;
-                Parameter.Set("IsBaseCandleVisible", value);
+                Parameter.SetValue("IsBaseCandleVisible", value);
             }
         }
 
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (value < 0 || value > 100)
                     value = 50;
                 hlPercentage = value;
-                Parameter.Set("HLPercentage", value);
+                Parameter.SetValue("HLPercentage", value);
             }
         }
 
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 value = isExtension;
                 isExtension = value;
-                Parameter.Set("Extension", value);
+                Parameter.SetValue("Extension", value);
             }
         }
 
@@ -418,43 +418,43 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // Reads from Parameter, not the backing field, so Parameter must already hold this key
             // or the cast throws.
-            get { return (int)Parameter.Get("NumberOfDZ"); }
+            get { return (int)Parameter.GetValue("NumberOfDZ"); }
             set
             {
                 if (value < 0)
                     value = 2;
                 numberOfDZ = value;
-                Parameter.Set("NumberOfDZ", value);
+                Parameter.SetValue("NumberOfDZ", value);
             }
         }
 
         public int NumberOfSZ
         {
-            get { return (int)Parameter.Get("NumberOfSZ"); }
+            get { return (int)Parameter.GetValue("NumberOfSZ"); }
             set
             {
                 if (value < 0)
                     value = 2;
                 numberOfSZ = value;
-                Parameter.Set("NumberOfSZ", value);
+                Parameter.SetValue("NumberOfSZ", value);
             }
         }
 
         public decimal Multiplier
         {
-            get { return (decimal)Parameter.Get("Multiplier"); }
+            get { return (decimal)Parameter.GetValue("Multiplier"); }
             set
             {
                 if (value == 0)
                     value = 2;
                 multiplier = value;
-                Parameter.Set("Multiplier", value);
+                Parameter.SetValue("Multiplier", value);
             }
         }
 
         public int MinNoBaseCandles
         {
-            get { return (int)Parameter.Get("MinNoBaseCandles"); }
+            get { return (int)Parameter.GetValue("MinNoBaseCandles"); }
             set
             {
                 // The allowed range is 0 to 6. Out-of-range values reset to 1 for the minimum and
@@ -462,20 +462,20 @@ namespace Pelralix.TradeTiger.Indicators
                 if (value < 0 || value > 6)
                     value = 1;
                 minNoBaseCandles = value;
-                Parameter.Set("MinNoBaseCandles", value);
+                Parameter.SetValue("MinNoBaseCandles", value);
             }
         }
 
 
         public int MaxNoBaseCandles
         {
-            get { return (int)Parameter.Get("MaxNoBaseCandles"); }
+            get { return (int)Parameter.GetValue("MaxNoBaseCandles"); }
             set
             {
                 if (value < 0 || value > 6)
                     value = 6;
                 maxNoBaseCandles = value;
-                Parameter.Set("MaxNoBaseCandles", value);
+                Parameter.SetValue("MaxNoBaseCandles", value);
             }
         }
 
@@ -484,12 +484,12 @@ namespace Pelralix.TradeTiger.Indicators
         [Description("Is Strong Rally Zone applied")]
         public bool IsStrongRallyZone
         {
-            get { return (bool)Parameter.Get("IsStrongRallyZone"); }
+            get { return (bool)Parameter.GetValue("IsStrongRallyZone"); }
             set
             {
                 value = isStrongRallyZone;
                 isStrongRallyZone = value;
-                Parameter.Set("IsStrongRallyZone", value);
+                Parameter.SetValue("IsStrongRallyZone", value);
             }
         }
         [DisplayName("IsStrongDropZone")]
@@ -497,12 +497,12 @@ namespace Pelralix.TradeTiger.Indicators
         [Description("Is Strong Drop Zone applied")]
         public bool IsStrongDropZone
         {
-            get { return (bool)Parameter.Get("IsStrongDropZone"); }
+            get { return (bool)Parameter.GetValue("IsStrongDropZone"); }
             set
             {
                 value = isStrongDropZone;
                 isStrongDropZone = value;
-                Parameter.Set("IsStrongDropZone", value);
+                Parameter.SetValue("IsStrongDropZone", value);
             }
         }
         [DisplayName("IsSluggishRallyZone")]
@@ -510,12 +510,12 @@ namespace Pelralix.TradeTiger.Indicators
         [Description("Is Sluggish Rally Zone applied")]
         public bool IsSluggishRallyZone
         {
-            get { return (bool)Parameter.Get("IsSluggishRallyZone"); }
+            get { return (bool)Parameter.GetValue("IsSluggishRallyZone"); }
             set
             {
                 value = isSluggishRallyZone;
                 isSluggishRallyZone = value;
-                Parameter.Set("IsSluggishRallyZone", value);
+                Parameter.SetValue("IsSluggishRallyZone", value);
             }
         }
         [DisplayName("IsSluggishDropZone")]
@@ -523,12 +523,12 @@ namespace Pelralix.TradeTiger.Indicators
         [Description("Is Sluggish Drop Zone applied")]
         public bool IsSluggishDropZone
         {
-            get { return (bool)Parameter.Get("IsSluggishDropZone"); }
+            get { return (bool)Parameter.GetValue("IsSluggishDropZone"); }
             set
             {
                 value = isSluggishDropZone;
                 isSluggishDropZone = value;
-                Parameter.Set("IsSluggishDropZone", value);
+                Parameter.SetValue("IsSluggishDropZone", value);
             }
         }
 
@@ -537,11 +537,11 @@ namespace Pelralix.TradeTiger.Indicators
         [Description("Is Strong Zone visible")]
         public bool IsStrongZoneVisible
         {
-            get { return (bool)Parameter.Get("IsStrongZoneVisible"); }
+            get { return (bool)Parameter.GetValue("IsStrongZoneVisible"); }
             set
             {
                 isStrongZoneVisible = value;
-                Parameter.Set("IsStrongZoneVisible", value);
+                Parameter.SetValue("IsStrongZoneVisible", value);
             }
         }
 
@@ -631,7 +631,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 studyType = value;
-                Parameter.Set(Constants.CPropAvgType, value);
+                Parameter.SetValue(Constants.CPropAvgType, value);
             }
         }
 
@@ -649,7 +649,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (value < 2 || value > 1000)
                     value = avgperiod;
                 avgperiod = value;
-                Parameter.Set(Constants.CPropAvgPeriod, value);
+                Parameter.SetValue(Constants.CPropAvgPeriod, value);
             }
         }
 
@@ -663,7 +663,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                Parameter.Set(Constants.CPropInput, value);
+                Parameter.SetValue(Constants.CPropInput, value);
             }
         }
 
@@ -701,9 +701,9 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // With Count equal to value, the index is -1 and ElementAt throws; the catch
                 // returns 0.
-                if (dicResultDataList.Get(key).Count >= value)
+                if (dicResultDataList[key].Count >= value)
                 {
-                    return dicResultDataList.Get(key).ElementAt(dicResultDataList.Get(key).Count - (value + 1)).Value;
+                    return dicResultDataList[key].ElementAt(dicResultDataList[key].Count - (value + 1)).Result;
                 }
                 return 0;
             }
@@ -718,9 +718,9 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (dicResultDataList.Get(key).Count > 0)
+                if (dicResultDataList[key].Count > 0)
                 {
-                    return dicResultDataList.Get(key)[dicResultDataList.Get(key).Count - 1].Value;
+                    return dicResultDataList[key][dicResultDataList[key].Count - 1].Result;
                 }
                 return 0;
             }
@@ -733,12 +733,12 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public float MinValue
         {
-            get { return dicResultDataList.Get(key).Min(s => s.Value); }
+            get { return dicResultDataList[key].Min(s => s.Result); }
         }
         [Browsable(false)]
         public float MaxValue
         {
-            get { return dicResultDataList.Get(key).Max(s => s.Value); }
+            get { return dicResultDataList[key].Max(s => s.Result); }
         }
         [Browsable(false)]
         public void AddData(GraphDataItem data)
@@ -760,7 +760,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.PlotOMeter; }
+            get { return Constants.DisplayType.OnChart; }
         }
         public float GetValueAt(string dateTime)
         {
@@ -773,26 +773,26 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (string.IsNullOrEmpty(Parameter.Get("HLPercentage").ToString()) == false)
-                    hlPercentage = Convert.ToSingle(Parameter.Get("HLPercentage").ToString());
+                if (string.IsNullOrEmpty(Parameter.GetValue("HLPercentage").ToString()) == false)
+                    hlPercentage = Convert.ToSingle(Parameter.GetValue("HLPercentage").ToString());
 
-                input = (string)Parameter.Get(Constants.CPropInput);
-                avgperiod = Convert.ToInt32(Parameter.Get(Constants.CPropAvgPeriod));
-                NumberOfDZ = Convert.ToInt32(Parameter.Get("NumberOfDZ"));
-                NumberOfSZ = Convert.ToInt32(Parameter.Get("NumberOfSZ"));
+                input = (string)Parameter.GetValue(Constants.CPropInput);
+                avgperiod = Convert.ToInt32(Parameter.GetValue(Constants.CPropAvgPeriod));
+                NumberOfDZ = Convert.ToInt32(Parameter.GetValue("NumberOfDZ"));
+                NumberOfSZ = Convert.ToInt32(Parameter.GetValue("NumberOfSZ"));
 
-                Multiplier = Convert.ToDecimal(Parameter.Get("Multiplier"));
-                IsTestingZoneVisible = Convert.ToBoolean(Parameter.Get("IsTestingZoneVisible"));
-                IsFollowThroughVisible = Convert.ToBoolean(Parameter.Get("IsFollowThroughVisible"));
+                Multiplier = Convert.ToDecimal(Parameter.GetValue("Multiplier"));
+                IsTestingZoneVisible = Convert.ToBoolean(Parameter.GetValue("IsTestingZoneVisible"));
+                IsFollowThroughVisible = Convert.ToBoolean(Parameter.GetValue("IsFollowThroughVisible"));
 
-                IsStrongZoneVisible = Convert.ToBoolean(Parameter.Get("IsStrongZoneVisible"));
-                AvgType = (Constants.AverageType)Parameter.Get(Constants.CPropAvgType);
-                ATRStudy = GlobalCollections.CreateStudy(Constants.StudyType.ATR);
+                IsStrongZoneVisible = Convert.ToBoolean(Parameter.GetValue("IsStrongZoneVisible"));
+                AvgType = (Constants.AverageType)Parameter.GetValue(Constants.CPropAvgType);
+                ATRStudy = GlobalCollections.CreateStudy(Constants.StudyType.AverageTrueRange);
                 // A fresh ATR study is created on each validation so its period, type and input
                 // match this study's settings.
-                ATRStudy.Parameter.Set(Constants.CPropAvgPeriod, typeof(int), avgperiod);
-                ATRStudy.Parameter.Set(Constants.CPropAvgType, typeof(Constants.AverageType), AvgType);
-                ATRStudy.Parameter.Set(Constants.CPropInput, typeof(string), input);
+                ATRStudy.Parameter.SetValue(Constants.CPropAvgPeriod, typeof(int), avgperiod);
+                ATRStudy.Parameter.SetValue(Constants.CPropAvgType, typeof(Constants.AverageType), AvgType);
+                ATRStudy.Parameter.SetValue(Constants.CPropInput, typeof(string), input);
 
                 bool success = ATRStudy.ValidateParamter();
 
@@ -864,39 +864,39 @@ namespace Pelralix.TradeTiger.Indicators
                         // Stops the whole scan, not just this bar, once any series is shorter than
                         // i. This is what ends the loop when the series lag displaydp.
                         if (!(lastCopyResultDataSet != null &&
-                              lastCopyResultDataSet.Get(isLRStrongC) != null &&
-                              lastCopyResultDataSet.Get(isLRStrongC).Count > 0 &&
-                              lastCopyResultDataSet.Get(isLRStrongC).Count > i &&
-                              lastCopyResultDataSet.Get(isLRStrongC)[i] != null &&
+                              lastCopyResultDataSet[isLRStrongC] != null &&
+                              lastCopyResultDataSet[isLRStrongC].Count > 0 &&
+                              lastCopyResultDataSet[isLRStrongC].Count > i &&
+                              lastCopyResultDataSet[isLRStrongC][i] != null &&
                               lastCopyResultDataSet.ContainsKey(iLRSlugC) &&
-                              lastCopyResultDataSet.Get(iLRSlugC).Count > 0 &&
-                              lastCopyResultDataSet.Get(iLRSlugC).Count > i &&
+                              lastCopyResultDataSet[iLRSlugC].Count > 0 &&
+                              lastCopyResultDataSet[iLRSlugC].Count > i &&
                               lastCopyResultDataSet.ContainsKey(iLDStrongC) &&
-                              lastCopyResultDataSet.Get(iLDStrongC) != null &&
-                              lastCopyResultDataSet.Get(iLDStrongC).Count > i &&
+                              lastCopyResultDataSet[iLDStrongC] != null &&
+                              lastCopyResultDataSet[iLDStrongC].Count > i &&
                               lastCopyResultDataSet.ContainsKey(iLDSlugC) &&
-                              lastCopyResultDataSet.Get(iLDSlugC).Count > i))
+                              lastCopyResultDataSet[iLDSlugC].Count > i))
                             return;
 
                         // An empty series also ends the scan, so no zones are produced until every
                         // category has at least one entry.
-                        if (lastCopyResultDataSet.Get(isLRStrongC).Count == 0 ||
-                            lastCopyResultDataSet.Get(iLRSlugC).Count == 0 ||
-                            lastCopyResultDataSet.Get(iLDStrongC).Count == 0 ||
-                            lastCopyResultDataSet.Get(iLDSlugC).Count == 0 ||
-                            lastCopyResultDataSet.Get(iBaseC).Count == 0)
+                        if (lastCopyResultDataSet[isLRStrongC].Count == 0 ||
+                            lastCopyResultDataSet[iLRSlugC].Count == 0 ||
+                            lastCopyResultDataSet[iLDStrongC].Count == 0 ||
+                            lastCopyResultDataSet[iLDSlugC].Count == 0 ||
+                            lastCopyResultDataSet[iBaseC].Count == 0)
                             return;
 
                         if (lastCopyResultDataSet != null &&
-                            lastCopyResultDataSet.Get(isLRStrongC).Count > 0 &&
-                            lastCopyResultDataSet.Get(iLRSlugC).Count > 0)
+                            lastCopyResultDataSet[isLRStrongC].Count > 0 &&
+                            lastCopyResultDataSet[iLRSlugC].Count > 0)
                         {
-                            if (lastCopyResultDataSet.Get(isLRStrongC).ElementAt(i) != null &&
-                                (lastCopyResultDataSet.Get(isLRStrongC)[i].Value == 1f ||
-                                 (lastCopyResultDataSet.Get(iLRSlugC)[i].Value == 1f && lastCopyResultDataSet.Get(iBaseC)[i].Value != 1f)))
+                            if (lastCopyResultDataSet[isLRStrongC].ElementAt(i) != null &&
+                                (lastCopyResultDataSet[isLRStrongC][i].Result == 1f ||
+                                 (lastCopyResultDataSet[iLRSlugC][i].Result == 1f && lastCopyResultDataSet[iBaseC][i].Result != 1f)))
                             {
                                 //Zone starting with a leg rally candle.
-                                if (lastCopyResultDataSet.Get(isLRStrongC)[i].Value == 1f)
+                                if (lastCopyResultDataSet[isLRStrongC][i].Result == 1f)
                                     isFirstLegRallyStrong = true;
                                 else
                                     isFirstLegRallySluggish = true;
@@ -913,14 +913,14 @@ namespace Pelralix.TradeTiger.Indicators
                                     // Collects consecutive base candles after the leg. The zone
                                     // high is the maximum high and the zone low is the minimum low
                                     // across this run.
-                                    while (j < displaydp.Count && lastCopyResultDataSet.Get(iBaseC).Count > j && lastCopyResultDataSet.Get(iBaseC)[j].Value == 1f)
+                                    while (j < displaydp.Count && lastCopyResultDataSet[iBaseC].Count > j && lastCopyResultDataSet[iBaseC][j].Result == 1f)
                                     {
                                         // A null candle does not advance j, so this loop would
                                         // spin forever on a null entry.
                                         if (displaydp[j] != null)
                                         {
-                                            arrHigh.Add(displaydp[j].HighPrice);
-                                            arrLow.Add(displaydp[j].LowPrice);
+                                            arrHigh.Add(displaydp[j].HPrice);
+                                            arrLow.Add(displaydp[j].LPrice);
                                             arrDateIndex.Add(displaydp[j].Date);
                                             arrTimestampIndex.Add(displaydp[j].Time);
                                             noofBaseC++;
@@ -948,17 +948,17 @@ namespace Pelralix.TradeTiger.Indicators
                                 if (arrLow.Count > 0)
                                     BaseCandleLow = arrLow.Min();
 
-                                if (j < lastCopyResultDataSet.Get(isLRStrongC).Count)
+                                if (j < lastCopyResultDataSet[isLRStrongC].Count)
                                 {
                                     bool isNextRally =
-                                        (lastCopyResultDataSet.Get(isLRStrongC) != null &&
-                                         lastCopyResultDataSet.Get(isLRStrongC).Count >= j &&
-                                         lastCopyResultDataSet.Get(isLRStrongC)[j] != null &&
-                                         lastCopyResultDataSet.Get(isLRStrongC)[j].Value == 1f) ||
-                                        (lastCopyResultDataSet.Get(iLRSlugC) != null &&
-                                         lastCopyResultDataSet.Get(iLRSlugC).Count >= j &&
-                                         lastCopyResultDataSet.Get(iLRSlugC)[j] != null &&
-                                         lastCopyResultDataSet.Get(iLRSlugC)[j].Value == 1f);
+                                        (lastCopyResultDataSet[isLRStrongC] != null &&
+                                         lastCopyResultDataSet[isLRStrongC].Count >= j &&
+                                         lastCopyResultDataSet[isLRStrongC][j] != null &&
+                                         lastCopyResultDataSet[isLRStrongC][j].Result == 1f) ||
+                                        (lastCopyResultDataSet[iLRSlugC] != null &&
+                                         lastCopyResultDataSet[iLRSlugC].Count >= j &&
+                                         lastCopyResultDataSet[iLRSlugC][j] != null &&
+                                         lastCopyResultDataSet[iLRSlugC][j].Result == 1f);
 
                                     if (isNextRally)
                                     {
@@ -966,7 +966,7 @@ namespace Pelralix.TradeTiger.Indicators
                                         if (FirstBaseCandleDateIndex > 0 && BaseCandleHigh > 0 &&
                                             noofBaseC >= MinNoBaseCandles && noofBaseC <= MaxNoBaseCandles)
                                         {
-                                            if (lastCopyResultDataSet.Get(isLRStrongC)[j].Value == 1f)
+                                            if (lastCopyResultDataSet[isLRStrongC][j].Result == 1f)
                                                 isNextLegRallyStrong = true;
                                             else
                                                 isNextLegRallySluggish = true;
@@ -992,12 +992,12 @@ namespace Pelralix.TradeTiger.Indicators
                                             }
                                         }
                                     }
-                                    else if ((lastCopyResultDataSet.Get(iLDStrongC)[j].Value == 1f || lastCopyResultDataSet.Get(iLDSlugC)[j].Value == 1f) &&
+                                    else if ((lastCopyResultDataSet[iLDStrongC][j].Result == 1f || lastCopyResultDataSet[iLDSlugC][j].Result == 1f) &&
                                              FirstBaseCandleDateIndex > 0 && BaseCandleHigh > 0 &&
                                              noofBaseC >= MinNoBaseCandles && noofBaseC <= MaxNoBaseCandles)
                                     {
                                         //Rally - Base - Drop : Supply Zone.
-                                        if (lastCopyResultDataSet.Get(iLDStrongC)[j].Value == 1f)
+                                        if (lastCopyResultDataSet[iLDStrongC][j].Result == 1f)
                                             isNextLegDropStrong = true;
                                         else
                                             isNextLegDropSluggish = true;
@@ -1026,18 +1026,18 @@ namespace Pelralix.TradeTiger.Indicators
                                 bool isDropStart =
                                     (lastCopyResultDataSet != null &&
                                      lastCopyResultDataSet.ContainsKey(iLDStrongC) &&
-                                     lastCopyResultDataSet.Get(iLDStrongC) != null &&
-                                     lastCopyResultDataSet.Get(iLDStrongC).Count > i &&
-                                     lastCopyResultDataSet.Get(iLDStrongC)[i].Value == 1f) ||
+                                     lastCopyResultDataSet[iLDStrongC] != null &&
+                                     lastCopyResultDataSet[iLDStrongC].Count > i &&
+                                     lastCopyResultDataSet[iLDStrongC][i].Result == 1f) ||
                                     (lastCopyResultDataSet.ContainsKey(iLDSlugC) &&
-                                     lastCopyResultDataSet.Get(iLDSlugC).Count > i &&
-                                     lastCopyResultDataSet.Get(iLDSlugC)[i].Value == 1f &&
-                                     lastCopyResultDataSet.Get(iBaseC)[i].Value != 1f);
+                                     lastCopyResultDataSet[iLDSlugC].Count > i &&
+                                     lastCopyResultDataSet[iLDSlugC][i].Result == 1f &&
+                                     lastCopyResultDataSet[iBaseC][i].Result != 1f);
 
                                 if (isDropStart)
                                 {
                                     //Zone starting with a leg drop candle.
-                                    if (lastCopyResultDataSet.Get(iLDStrongC)[i].Value == 1f)
+                                    if (lastCopyResultDataSet[iLDStrongC][i].Result == 1f)
                                         isFirstLegDropStrong = true;
                                     else
                                         isFirstLegDropSluggish = true;
@@ -1051,14 +1051,14 @@ namespace Pelralix.TradeTiger.Indicators
 
                                     lock (displaydp)
                                     {
-                                        while (j < displaydp.Count && lastCopyResultDataSet.Get(iBaseC).Count > j && lastCopyResultDataSet.Get(iBaseC)[j].Value == 1f)
+                                        while (j < displaydp.Count && lastCopyResultDataSet[iBaseC].Count > j && lastCopyResultDataSet[iBaseC][j].Result == 1f)
                                         {
                                             try
                                             {
                                                 if (displaydp[j] != null)
                                                 {
-                                                    arrHigh.Add(displaydp[j].HighPrice);
-                                                    arrLow.Add(displaydp[j].LowPrice);
+                                                    arrHigh.Add(displaydp[j].HPrice);
+                                                    arrLow.Add(displaydp[j].LPrice);
                                                     arrDateIndex.Add(displaydp[j].Date);
                                                     arrTimestampIndex.Add(displaydp[j].Time);
                                                     noofBaseC++;
@@ -1095,17 +1095,17 @@ namespace Pelralix.TradeTiger.Indicators
                                     if (arrLow.Count > 0)
                                         BaseCandleLow = arrLow.Min();
 
-                                    if (j < lastCopyResultDataSet.Get(isLRStrongC).Count)
+                                    if (j < lastCopyResultDataSet[isLRStrongC].Count)
                                     {
                                         bool isNextRally =
                                             (lastCopyResultDataSet != null &&
                                              lastCopyResultDataSet.ContainsKey(isLRStrongC) &&
-                                             lastCopyResultDataSet.Get(isLRStrongC) != null &&
-                                             lastCopyResultDataSet.Get(isLRStrongC).Count > 0 &&
-                                             lastCopyResultDataSet.Get(isLRStrongC).Count > j &&
-                                             lastCopyResultDataSet.Get(iLRSlugC).Count > 0 &&
-                                             lastCopyResultDataSet.Get(isLRStrongC)[j].Value == 1f) ||
-                                            lastCopyResultDataSet.Get(iLRSlugC)[j].Value == 1f;
+                                             lastCopyResultDataSet[isLRStrongC] != null &&
+                                             lastCopyResultDataSet[isLRStrongC].Count > 0 &&
+                                             lastCopyResultDataSet[isLRStrongC].Count > j &&
+                                             lastCopyResultDataSet[iLRSlugC].Count > 0 &&
+                                             lastCopyResultDataSet[isLRStrongC][j].Result == 1f) ||
+                                            lastCopyResultDataSet[iLRSlugC][j].Result == 1f;
 
                                         if (isNextRally)
                                         {
@@ -1113,7 +1113,7 @@ namespace Pelralix.TradeTiger.Indicators
                                             if (FirstBaseCandleDateIndex > 0 && BaseCandleHigh > 0 &&
                                                 noofBaseC >= MinNoBaseCandles && noofBaseC <= MaxNoBaseCandles)
                                             {
-                                                if (lastCopyResultDataSet.Get(isLRStrongC)[j].Value == 1f)
+                                                if (lastCopyResultDataSet[isLRStrongC][j].Result == 1f)
                                                     isNextLegRallyStrong = true;
                                                 else
                                                     isNextLegRallySluggish = true;
@@ -1136,13 +1136,13 @@ namespace Pelralix.TradeTiger.Indicators
                                                 }
                                             }
                                         }
-                                        else if (lastCopyResultDataSet.Get(iLDStrongC)[j].Value == 1f || lastCopyResultDataSet.Get(iLDSlugC)[j].Value == 1f)
+                                        else if (lastCopyResultDataSet[iLDStrongC][j].Result == 1f || lastCopyResultDataSet[iLDSlugC][j].Result == 1f)
                                         {
                                             //Drop - Base - Drop : Supply Zone.
                                             if (FirstBaseCandleDateIndex > 0 && BaseCandleHigh > 0 &&
                                                 noofBaseC >= MinNoBaseCandles && noofBaseC <= MaxNoBaseCandles)
                                             {
-                                                if (lastCopyResultDataSet.Get(iLDStrongC)[j].Value == 1f)
+                                                if (lastCopyResultDataSet[iLDStrongC][j].Result == 1f)
                                                     isNextLegDropStrong = true;
                                                 else
                                                     isNextLegDropSluggish = true;
@@ -1232,7 +1232,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 hlBodyValue = DZPrice - hlBodyValue;
 
                             if (dicFloatFibValue.ContainsKey(item))
-                                dicFloatFibValue.Set(item, hlBodyValue.ToString());
+                                dicFloatFibValue[item] = hlBodyValue.ToString();
                             else
                                 dicFloatFibValue.Add(item, hlBodyValue.ToString());
                         }
@@ -1306,17 +1306,17 @@ namespace Pelralix.TradeTiger.Indicators
                 if (!isRally)
                     legKey = iLDStrongC;
 
-                if (dataSet.Get(legKey).Count > index)
+                if (dataSet[legKey].Count > index)
                 {
                     // Scans forward to the next strong leg of the same direction. If none exists,
                     // the index runs past the end and throws, and the catch returns the start
                     // index.
-                    while (dataSet.Get(legKey)[index].Value == 0f)
+                    while (dataSet[legKey][index].Result == 0f)
                     {
                         index++;
                     }
                 }
-                if (dataSet.Get(legKey).Count > index)
+                if (dataSet[legKey].Count > index)
                     legIndex = index;
             }
             catch (Exception ex)
@@ -1335,16 +1335,16 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 int position = index + 1;
-                if (!(dataSet.Get(iBaseC).Count > position && displaydp.Count > index))
+                if (!(dataSet[iBaseC].Count > position && displaydp.Count > index))
                     return isLegReached;
 
                 // Demand target is the zone high plus Multiplier zone heights. Example: high 110,
                 // low 100, Multiplier 2 gives 130.
                 float target = (float)Convert.ToDouble(Multiplier) * (zoneHigh - zoneLow) + zoneHigh;
-                float previousClose = displaydp[index].ClosePrice;
+                float previousClose = displaydp[index].CPrice;
                 int start = index + 1;
                 // A leg end whose low reaches the zone low invalidates the zone.
-                if (legIndex != -1 && displaydp[legIndex].LowPrice <= zoneLow)
+                if (legIndex != -1 && displaydp[legIndex].LPrice <= zoneLow)
                     return false;
 
                 CheckLegReach(dataSet, ref isLegReached, ref position, target, true);
@@ -1376,13 +1376,13 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 int position = index + 1;
-                if (!(dataSet.Get(iBaseC).Count > position && displaydp.Count > index))
+                if (!(dataSet[iBaseC].Count > position && displaydp.Count > index))
                     return isLegReached;
 
                 float target = (float)Convert.ToDouble(Multiplier) * (zoneHigh - zoneLow) + zoneHigh;
-                float previousClose = displaydp[index].ClosePrice;
+                float previousClose = displaydp[index].CPrice;
                 int start = index + 1;
-                if (legIndex != -1 && displaydp[legIndex].LowPrice <= zoneLow)
+                if (legIndex != -1 && displaydp[legIndex].LPrice <= zoneLow)
                     return false;
 
                 CheckLegReach(dataSet, ref isLegReached, ref position, target, true);
@@ -1415,20 +1415,20 @@ namespace Pelralix.TradeTiger.Indicators
                     if (isDemand)
                     {
                         position = start;
-                        if (displaydp[start].HighPrice > level)
+                        if (displaydp[start].HPrice > level)
                         {
-                            previousClose = displaydp[start - 1].ClosePrice;
+                            previousClose = displaydp[start - 1].CPrice;
                             // The trend is broken by any close at or below the prior close before
                             // a high reaches the target. Running past the end throws, and the
                             // exception is logged.
-                            while (displaydp[position].HighPrice < target)
+                            while (displaydp[position].HPrice < target)
                             {
-                                if (displaydp[position].ClosePrice <= previousClose)
+                                if (displaydp[position].CPrice <= previousClose)
                                 {
                                     isTrendIntact = false;
                                     break;
                                 }
-                                previousClose = displaydp[position].ClosePrice;
+                                previousClose = displaydp[position].CPrice;
                                 position = position + 1;
                             }
                         }
@@ -1442,17 +1442,17 @@ namespace Pelralix.TradeTiger.Indicators
                             // above, so the supply trend check never clears isTrendIntact.
                             if (displaydp.Count < position)
                             {
-                                if (displaydp[start].LowPrice <= level)
+                                if (displaydp[start].LPrice <= level)
                                 {
-                                    previousClose = displaydp[start - 1].ClosePrice;
-                                    while (displaydp[position].LowPrice > target)
+                                    previousClose = displaydp[start - 1].CPrice;
+                                    while (displaydp[position].LPrice > target)
                                     {
-                                        if (displaydp[position].ClosePrice >= previousClose)
+                                        if (displaydp[position].CPrice >= previousClose)
                                         {
                                             isTrendIntact = false;
                                             break;
                                         }
-                                        previousClose = displaydp[position].ClosePrice;
+                                        previousClose = displaydp[position].CPrice;
                                         position = position + 1;
                                     }
                                 }
@@ -1489,7 +1489,7 @@ namespace Pelralix.TradeTiger.Indicators
                         // First skips to the first candle that breaks above the level. Any later
                         // candle whose open, high, low or close is at or below the level counts as
                         // a retest.
-                        while (displaydp[position].HighPrice <= level)
+                        while (displaydp[position].HPrice <= level)
                         {
                             position = position + 1;
                             if (displaydp.Count <= position)
@@ -1499,8 +1499,8 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             if (displaydp.ElementAt(next) != null && displaydp[next] != null)
                             {
-                                if (displaydp[next].OpenPrice <= level || displaydp[next].HighPrice <= level ||
-                                    displaydp[next].LowPrice <= level || displaydp[next].ClosePrice <= level)
+                                if (displaydp[next].OPrice <= level || displaydp[next].HPrice <= level ||
+                                    displaydp[next].LPrice <= level || displaydp[next].CPrice <= level)
                                 {
                                     isNotRetested = false;
                                     break;
@@ -1510,7 +1510,7 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     else
                     {
-                        while (displaydp[position].LowPrice >= level)
+                        while (displaydp[position].LPrice >= level)
                         {
                             position = position + 1;
                             if (displaydp.Count <= position)
@@ -1518,7 +1518,7 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         for (int next = position + 1; next < displaydp.Count; next++)
                         {
-                            if (displaydp[next] != null && displaydp[next].HighPrice >= level)
+                            if (displaydp[next] != null && displaydp[next].HPrice >= level)
                             {
                                 isNotRetested = false;
                                 break;
@@ -1548,7 +1548,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                     if (isDemand)
                     {
-                        while (displaydp[position].HighPrice <= level)
+                        while (displaydp[position].HPrice <= level)
                         {
                             position = position + 1;
                             if (displaydp.Count <= position)
@@ -1560,12 +1560,12 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             if (displaydp.ElementAt(next) != null && displaydp[next] != null)
                             {
-                                if (displaydp[next].LowPrice <= level)
+                                if (displaydp[next].LPrice <= level)
                                 {
                                     isTouched = true;
                                     // Example: level 110 and range 10 give a depth threshold of
                                     // 105; a low at or below it fails the zone.
-                                    if (displaydp[next].LowPrice <= level - range * 0.5)
+                                    if (displaydp[next].LPrice <= level - range * 0.5)
                                     {
                                         deepCount++;
                                         break;
@@ -1580,7 +1580,7 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     else
                     {
-                        while (displaydp[position].LowPrice >= level)
+                        while (displaydp[position].LPrice >= level)
                         {
                             position = position + 1;
                             if (displaydp.Count <= position)
@@ -1592,10 +1592,10 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             if (displaydp[next] != null)
                             {
-                                if (displaydp[next].HighPrice >= level)
+                                if (displaydp[next].HPrice >= level)
                                 {
                                     isTouched = true;
-                                    if (displaydp[next].HighPrice >= level + range * 0.5)
+                                    if (displaydp[next].HPrice >= level + range * 0.5)
                                     {
                                         deepCount++;
                                         break;
@@ -1626,19 +1626,19 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The demand walk stops at the first strong drop candle and succeeds only if that
                 // candle or an earlier one reaches the target high.
-                if (dataSet.Get(iLDSlugC).Count > position)
+                if (dataSet[iLDSlugC].Count > position)
                 {
                     if (isDemand)
                     {
                         while (position < displaydp.Count)
                         {
-                            if (dataSet.Get(iLDStrongC)[position].Value == 1f)
+                            if (dataSet[iLDStrongC][position].Result == 1f)
                             {
-                                if (displaydp[position].HighPrice >= target)
+                                if (displaydp[position].HPrice >= target)
                                     isLegReached = true;
                                 break;
                             }
-                            if (displaydp[position].HighPrice >= target)
+                            if (displaydp[position].HPrice >= target)
                             {
                                 isLegReached = true;
                                 break;
@@ -1650,11 +1650,11 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         while (position < displaydp.Count)
                         {
-                            if (dataSet.Get(isLRStrongC)[position].Value == 1f)
+                            if (dataSet[isLRStrongC][position].Result == 1f)
                             {
                                 lock (displaydp)
                                 {
-                                    if (displaydp[position].LowPrice <= target)
+                                    if (displaydp[position].LPrice <= target)
                                         isLegReached = true;
                                 }
                                 break;
@@ -1662,7 +1662,7 @@ namespace Pelralix.TradeTiger.Indicators
                             bool isReached = false;
                             lock (displaydp)
                             {
-                                if (displaydp[position].LowPrice <= target)
+                                if (displaydp[position].LPrice <= target)
                                 {
                                     isLegReached = true;
                                     isReached = true;
@@ -1692,16 +1692,16 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // This guard compares with != rather than >, so baseIndex may still lie beyond the
                 // base series.
-                if (!(dataSet != null && dataSet.Get(iBaseC).Count != baseIndex && displaydp.Count > position))
+                if (!(dataSet != null && dataSet[iBaseC].Count != baseIndex && displaydp.Count > position))
                     return isLegReached;
 
-                if (legIndex != -1 && displaydp[legIndex].HighPrice >= zoneHigh)
+                if (legIndex != -1 && displaydp[legIndex].HPrice >= zoneHigh)
                     return false;
 
                 // Supply target lies Multiplier zone heights below the zone low. Example: high
                 // 110, low 100, Multiplier 2 gives 80.
                 float target = zoneLow - (float)Convert.ToDouble(Multiplier) * (zoneHigh - zoneLow);
-                float previousClose = displaydp[index].ClosePrice;
+                float previousClose = displaydp[index].CPrice;
                 CheckLegReach(dataSet, ref isLegReached, ref baseIndex, target, false);
                 CheckRetest(zoneLow, ref isNotRetested, ref position, false);
                 CheckTrend(zoneLow, ref isTrendIntact, ref baseIndex, target, ref previousClose, position, false);
@@ -1712,7 +1712,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (ArgumentOutOfRangeException ex)
             {
-                GeneralEvents.Reference.WriteLog(this, string.Concat("Error in TZICandleMarkerPlus.CheckSupplyZone  - Index : ", baseIndex.ToString(), " BaseC Count : ", dataSet.Get(iBaseC).Count.ToString(), " ", ex.ToString()));
+                GeneralEvents.Reference.WriteLog(this, string.Concat("Error in TZICandleMarkerPlus.CheckSupplyZone  - Index : ", baseIndex.ToString(), " BaseC Count : ", dataSet[iBaseC].Count.ToString(), " ", ex.ToString()));
             }
             catch (Exception ex)
             {
@@ -1727,10 +1727,10 @@ namespace Pelralix.TradeTiger.Indicators
             int position = index + 1;
             try
             {
-                if (!(dataSet != null && dataSet.Get(iBaseC).Count != position && displaydp.Count > legIndex))
+                if (!(dataSet != null && dataSet[iBaseC].Count != position && displaydp.Count > legIndex))
                     return isFollowThrough;
 
-                if (legIndex != -1 && displaydp[legIndex].HighPrice >= zoneHigh)
+                if (legIndex != -1 && displaydp[legIndex].HPrice >= zoneHigh)
                     return false;
 
                 while (position < displaydp.Count)
@@ -1738,8 +1738,8 @@ namespace Pelralix.TradeTiger.Indicators
                     // Follow-through means some later candle has both a lower low and a lower
                     // close than the leg-end candle. The demand check mirrors this with a higher
                     // high and a higher close.
-                    if (displaydp[position].LowPrice < displaydp[legIndex].LowPrice &&
-                        displaydp[position].ClosePrice < displaydp[legIndex].ClosePrice)
+                    if (displaydp[position].LPrice < displaydp[legIndex].LPrice &&
+                        displaydp[position].CPrice < displaydp[legIndex].CPrice)
                     {
                         isFollowThrough = true;
                         break;
@@ -1753,7 +1753,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (ArgumentOutOfRangeException ex)
             {
-                GeneralEvents.Reference.WriteLog(this, string.Concat("Error in TZICandleMarkerPlus.IsFollowThroughSupplyZone  - Index : ", position.ToString(), " BaseC Count : ", dataSet.Get(iBaseC).Count.ToString(), " ", ex.ToString()));
+                GeneralEvents.Reference.WriteLog(this, string.Concat("Error in TZICandleMarkerPlus.IsFollowThroughSupplyZone  - Index : ", position.ToString(), " BaseC Count : ", dataSet[iBaseC].Count.ToString(), " ", ex.ToString()));
             }
             catch (Exception ex)
             {
@@ -1771,14 +1771,14 @@ namespace Pelralix.TradeTiger.Indicators
             int baseIndex = index + 1;
             try
             {
-                if (!(dataSet != null && dataSet.Get(iBaseC).Count != baseIndex && displaydp.Count > position))
+                if (!(dataSet != null && dataSet[iBaseC].Count != baseIndex && displaydp.Count > position))
                     return isLegReached;
 
-                if (legIndex != -1 && displaydp[legIndex].HighPrice >= zoneHigh)
+                if (legIndex != -1 && displaydp[legIndex].HPrice >= zoneHigh)
                     return false;
 
                 float target = zoneLow - (float)Convert.ToDouble(Multiplier) * (zoneHigh - zoneLow);
-                float previousClose = displaydp[index].ClosePrice;
+                float previousClose = displaydp[index].CPrice;
                 CheckLegReach(dataSet, ref isLegReached, ref baseIndex, target, false);
                 CheckRetestDepth(zoneLow, ref isNotRetested, ref position, false, zoneHigh - zoneLow);
                 if (baseIndex < displaydp.Count)
@@ -1790,7 +1790,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (ArgumentOutOfRangeException ex)
             {
-                GeneralEvents.Reference.WriteLog(this, string.Concat("Error in TZICandleMarkerPlus.CheckSupplyZone  - Index : ", baseIndex.ToString(), " BaseC Count : ", dataSet.Get(iBaseC).Count.ToString(), " ", ex.ToString()));
+                GeneralEvents.Reference.WriteLog(this, string.Concat("Error in TZICandleMarkerPlus.CheckSupplyZone  - Index : ", baseIndex.ToString(), " BaseC Count : ", dataSet[iBaseC].Count.ToString(), " ", ex.ToString()));
             }
             catch (Exception ex)
             {
@@ -1805,16 +1805,16 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 int position = index + 1;
-                if (!(dataSet.Get(iBaseC).Count > position && displaydp.Count > index))
+                if (!(dataSet[iBaseC].Count > position && displaydp.Count > index))
                     return isFollowThrough;
 
-                if (legIndex != -1 && displaydp[legIndex].LowPrice <= zoneLow)
+                if (legIndex != -1 && displaydp[legIndex].LPrice <= zoneLow)
                     return false;
 
                 while (position < displaydp.Count)
                 {
-                    if (displaydp[position].HighPrice > displaydp[legIndex].HighPrice &&
-                        displaydp[position].ClosePrice > displaydp[legIndex].ClosePrice)
+                    if (displaydp[position].HPrice > displaydp[legIndex].HPrice &&
+                        displaydp[position].CPrice > displaydp[legIndex].CPrice)
                     {
                         isFollowThrough = true;
                         break;
@@ -1858,21 +1858,21 @@ namespace Pelralix.TradeTiger.Indicators
                 // Atr and LastAtr both read the last ATR value, so Atr > LastAtr is never true and
                 // isAtrRising adds nothing to the score. Last() is called before the Count check
                 // on the next line, so an empty ATR list throws here and the bar is skipped.
-                float Atr = ATRStudy.ResultData.Get("ATRValues").Last().Value;
+                float Atr = ATRStudy.ResultData["ATRValues"].Last().Result;
                 float LastAtr = 0;
-                if (ATRStudy.ResultData.Get("ATRValues").Count > 0)
+                if (ATRStudy.ResultData["ATRValues"].Count > 0)
                 {
-                    LastAtr = ATRStudy.ResultData.Get("ATRValues").Last().Value;
+                    LastAtr = ATRStudy.ResultData["ATRValues"].Last().Result;
                     // last3Close.Last() throws on the first bar because the rolling windows are
                     // filled only after classification. That exception is caught below, so the
                     // first bar gets no result rows in any series and the series fall one entry
                     // behind displaydp.
-                    bool isUp = graphDataItem.ClosePrice > last3Close.Last();
+                    bool isUp = graphDataItem.CPrice > last3Close.Last();
                     bool isAtrRising = Atr > LastAtr;
                     // Body must be at least HLPercentage percent of the range. Example: high 110,
                     // low 100, HLPercentage 50 means a body of at least 5 is needed.
-                    bool isBodyPercentageOk = Math.Abs(graphDataItem.ClosePrice - graphDataItem.OpenPrice) >= (graphDataItem.HighPrice - graphDataItem.LowPrice) * HLPercentage / 100f;
-                    bool isClosePriceGreaterThanHigh = graphDataItem.ClosePrice > last3High.Last();
+                    bool isBodyPercentageOk = Math.Abs(graphDataItem.CPrice - graphDataItem.OPrice) >= (graphDataItem.HPrice - graphDataItem.LPrice) * HLPercentage / 100f;
+                    bool isClosePriceGreaterThanHigh = graphDataItem.CPrice > last3High.Last();
                     int value = 0;
                     if (isAtrRising)
                         value++;
@@ -1881,10 +1881,10 @@ namespace Pelralix.TradeTiger.Indicators
                     if (isClosePriceGreaterThanHigh)
                         value++;
 
-                    bool isDown = graphDataItem.ClosePrice < lastClose;
+                    bool isDown = graphDataItem.CPrice < lastClose;
                     bool isAtrRising1 = Atr > LastAtr;
-                    bool isBodyPercentageOk1 = Math.Abs(graphDataItem.ClosePrice - graphDataItem.OpenPrice) >= (graphDataItem.HighPrice - graphDataItem.LowPrice) * HLPercentage / 100f;
-                    bool isClosePriceLesserThanLow = graphDataItem.ClosePrice < lastLow;
+                    bool isBodyPercentageOk1 = Math.Abs(graphDataItem.CPrice - graphDataItem.OPrice) >= (graphDataItem.HPrice - graphDataItem.LPrice) * HLPercentage / 100f;
+                    bool isClosePriceLesserThanLow = graphDataItem.CPrice < lastLow;
                     int value1 = 0;
                     if (isAtrRising1)
                         value1++;
@@ -1912,7 +1912,7 @@ namespace Pelralix.TradeTiger.Indicators
                         // buffered and the close reaches their maximum. Otherwise the bar is
                         // counted as a base and as a sluggish rally at once, which is why zone
                         // detection rejects sluggish starts that are also base.
-                        if (last3High.Count == minBase && graphDataItem.ClosePrice >= last3High.Max())
+                        if (last3High.Count == minBase && graphDataItem.CPrice >= last3High.Max())
                         {
                             LstLegRallyStrong.Add(index);
                             countLRStrong = 1;
@@ -1940,7 +1940,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                         // Same promotion rule for drops: the close must fall below the minimum of
                         // the last three lows, otherwise the bar is base as well as sluggish drop.
-                        if (last3Low.Count == minBase && graphDataItem.ClosePrice < last3Low.Min())
+                        if (last3Low.Count == minBase && graphDataItem.CPrice < last3Low.Min())
                         {
                             LstLegDropStrong.Add(index);
                             countDLStrong = 1;
@@ -1956,12 +1956,12 @@ namespace Pelralix.TradeTiger.Indicators
                         // An unclassified bar becomes a strong leg only on a ten-bar breakout.
                         // Example: lows 100..109 with a close of 99 gives a strong drop. Until ten
                         // bars are buffered, every such bar is a base.
-                        if (last10Low.Count == 10 && graphDataItem.ClosePrice < last10Low.Min())
+                        if (last10Low.Count == 10 && graphDataItem.CPrice < last10Low.Min())
                         {
                             LstLegDropStrong.Add(index);
                             countDLStrong = 1;
                         }
-                        else if (last10High.Count == 10 && graphDataItem.ClosePrice > last10High.Max())
+                        else if (last10High.Count == 10 && graphDataItem.CPrice > last10High.Max())
                         {
                             LstLegRallyStrong.Add(index);
                             countLRStrong = 1;
@@ -1983,164 +1983,164 @@ namespace Pelralix.TradeTiger.Indicators
                 // index-aligned.
                 if (isNowTicking == false)
                 {
-                    if (dicResultDataList.Get(isLRStrongC) != null)
+                    if (dicResultDataList[isLRStrongC] != null)
                     {
-                        lock (dicResultDataList.Get(isLRStrongC))
+                        lock (dicResultDataList[isLRStrongC])
                         {
-                            dicResultDataList.Get(isLRStrongC).Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.TimeStamp, countLRStrong, false, 0f));
+                            dicResultDataList[isLRStrongC].Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, countLRStrong, false, 0f));
                         }
                     }
-                    if (dicResultData.Get(isLRStrongC) != null)
+                    if (dicResultData[isLRStrongC] != null)
                     {
-                        lock (dicResultData.Get(isLRStrongC))
+                        lock (dicResultData[isLRStrongC])
                         {
-                            dicResultData.Get(isLRStrongC)[index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.TimeStamp, countLRStrong, false, 0f);
+                            dicResultData[isLRStrongC][index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, countLRStrong, false, 0f);
                         }
                     }
-                    if (dicResultDataList.Get(iLDStrongC) != null)
+                    if (dicResultDataList[iLDStrongC] != null)
                     {
-                        lock (dicResultDataList.Get(iLDStrongC))
+                        lock (dicResultDataList[iLDStrongC])
                         {
-                            dicResultDataList.Get(iLDStrongC).Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.TimeStamp, countDLStrong, false, 0f));
+                            dicResultDataList[iLDStrongC].Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, countDLStrong, false, 0f));
                         }
                     }
-                    if (dicResultData.Get(iLDStrongC) != null)
+                    if (dicResultData[iLDStrongC] != null)
                     {
-                        lock (dicResultData.Get(iLDStrongC))
+                        lock (dicResultData[iLDStrongC])
                         {
-                            dicResultData.Get(iLDStrongC)[index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.TimeStamp, countDLStrong, false, 0f);
+                            dicResultData[iLDStrongC][index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, countDLStrong, false, 0f);
                         }
                     }
-                    if (dicResultDataList.Get(iLRSlugC) != null)
+                    if (dicResultDataList[iLRSlugC] != null)
                     {
-                        lock (dicResultDataList.Get(iLRSlugC))
+                        lock (dicResultDataList[iLRSlugC])
                         {
-                            dicResultDataList.Get(iLRSlugC).Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.TimeStamp, countLRSluggish, false, 0f));
+                            dicResultDataList[iLRSlugC].Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, countLRSluggish, false, 0f));
                         }
                     }
-                    if (dicResultData.Get(iLRSlugC) != null)
+                    if (dicResultData[iLRSlugC] != null)
                     {
-                        lock (dicResultData.Get(iLRSlugC))
+                        lock (dicResultData[iLRSlugC])
                         {
-                            dicResultData.Get(iLRSlugC)[index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.TimeStamp, countLRSluggish, false, 0f);
+                            dicResultData[iLRSlugC][index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, countLRSluggish, false, 0f);
                         }
                     }
-                    if (dicResultDataList.Get(iLDSlugC) != null)
+                    if (dicResultDataList[iLDSlugC] != null)
                     {
-                        lock (dicResultDataList.Get(iLDSlugC))
+                        lock (dicResultDataList[iLDSlugC])
                         {
-                            dicResultDataList.Get(iLDSlugC).Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.TimeStamp, countDLSunggish, false, 0f));
+                            dicResultDataList[iLDSlugC].Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, countDLSunggish, false, 0f));
                         }
                     }
-                    if (dicResultData.Get(iLDSlugC) != null)
+                    if (dicResultData[iLDSlugC] != null)
                     {
-                        lock (dicResultData.Get(iLDSlugC))
+                        lock (dicResultData[iLDSlugC])
                         {
-                            dicResultData.Get(iLDSlugC)[index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.TimeStamp, countDLSunggish, false, 0f);
+                            dicResultData[iLDSlugC][index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, countDLSunggish, false, 0f);
                         }
                     }
-                    if (dicResultDataList.Get(iBaseC) != null)
+                    if (dicResultDataList[iBaseC] != null)
                     {
-                        lock (dicResultDataList.Get(iBaseC))
+                        lock (dicResultDataList[iBaseC])
                         {
-                            dicResultDataList.Get(iBaseC).Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.TimeStamp, countBase, false, 0f));
+                            dicResultDataList[iBaseC].Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, countBase, false, 0f));
                         }
                     }
-                    if (dicResultData.Get(iBaseC) != null)
+                    if (dicResultData[iBaseC] != null)
                     {
-                        lock (dicResultData.Get(iBaseC))
+                        lock (dicResultData[iBaseC])
                         {
-                            dicResultData.Get(iBaseC)[index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.TimeStamp, countBase, false, 0f);
+                            dicResultData[iBaseC][index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, countBase, false, 0f);
                         }
                     }
                 }
                 else
                 {
-                    if (dicResultDataList.Get(isLRStrongC) != null && dicResultDataList.Get(isLRStrongC).Last() != null)
+                    if (dicResultDataList[isLRStrongC] != null && dicResultDataList[isLRStrongC].Last() != null)
                     {
-                        lock (dicResultDataList.Get(isLRStrongC))
+                        lock (dicResultDataList[isLRStrongC])
                         {
-                            dicResultDataList.Get(isLRStrongC).Last().Value = countLRStrong;
+                            dicResultDataList[isLRStrongC].Last().Result = countLRStrong;
                         }
                     }
-                    if (dicResultData.Get(isLRStrongC) != null && dicResultData.Get(isLRStrongC).Last().Value != null)
+                    if (dicResultData[isLRStrongC] != null && dicResultData[isLRStrongC].Last().Value != null)
                     {
-                        lock (dicResultData.Get(isLRStrongC))
+                        lock (dicResultData[isLRStrongC])
                         {
-                            var valu = dicResultData.Get(isLRStrongC).Last();
-                            valu.Value.Value = countLRStrong;
+                            var valu = dicResultData[isLRStrongC].Last();
+                            valu.Value.Result = countLRStrong;
                         }
                     }
-                    if (dicResultDataList.Get(iLDStrongC) != null && dicResultDataList.Get(iLDStrongC).Last() != null)
+                    if (dicResultDataList[iLDStrongC] != null && dicResultDataList[iLDStrongC].Last() != null)
                     {
-                        lock (dicResultDataList.Get(iLDStrongC))
+                        lock (dicResultDataList[iLDStrongC])
                         {
-                            dicResultDataList.Get(iLDStrongC).Last().Value = countDLStrong;
+                            dicResultDataList[iLDStrongC].Last().Result = countDLStrong;
                         }
                     }
-                    if (dicResultData.Get(iLDStrongC) != null && dicResultData.Get(iLDStrongC).Last().Value != null)
+                    if (dicResultData[iLDStrongC] != null && dicResultData[iLDStrongC].Last().Value != null)
                     {
-                        lock (dicResultData.Get(iLDStrongC))
+                        lock (dicResultData[iLDStrongC])
                         {
-                            var valu = dicResultData.Get(iLDStrongC).Last();
-                            valu.Value.Value = countDLStrong;
+                            var valu = dicResultData[iLDStrongC].Last();
+                            valu.Value.Result = countDLStrong;
                         }
                     }
 
-                    if (dicResultDataList.Get(iLRSlugC) != null && dicResultDataList.Get(iLRSlugC).Last() != null)
+                    if (dicResultDataList[iLRSlugC] != null && dicResultDataList[iLRSlugC].Last() != null)
                     {
-                        lock (dicResultDataList.Get(iLRSlugC))
+                        lock (dicResultDataList[iLRSlugC])
                         {
-                            dicResultDataList.Get(iLRSlugC).Last().Value = countLRSluggish;
+                            dicResultDataList[iLRSlugC].Last().Result = countLRSluggish;
                         }
                     }
-                    if (dicResultData.Get(iLRSlugC) != null && dicResultData.Get(iLRSlugC).Last().Value != null)
+                    if (dicResultData[iLRSlugC] != null && dicResultData[iLRSlugC].Last().Value != null)
                     {
-                        lock (dicResultData.Get(iLRSlugC))
+                        lock (dicResultData[iLRSlugC])
                         {
-                            var valu = dicResultData.Get(iLRSlugC).Last();
-                            valu.Value.Value = countLRSluggish;
+                            var valu = dicResultData[iLRSlugC].Last();
+                            valu.Value.Result = countLRSluggish;
                         }
                     }
-                    if (dicResultDataList.Get(iLDSlugC) != null && dicResultDataList.Get(iLDSlugC).Last() != null)
+                    if (dicResultDataList[iLDSlugC] != null && dicResultDataList[iLDSlugC].Last() != null)
                     {
-                        lock (dicResultDataList.Get(iLDSlugC))
+                        lock (dicResultDataList[iLDSlugC])
                         {
-                            dicResultDataList.Get(iLDSlugC).Last().Value = countDLSunggish;
+                            dicResultDataList[iLDSlugC].Last().Result = countDLSunggish;
                         }
                     }
-                    if (dicResultData.Get(iLDSlugC) != null && dicResultData.Get(iLDSlugC).Last().Value != null)
+                    if (dicResultData[iLDSlugC] != null && dicResultData[iLDSlugC].Last().Value != null)
                     {
-                        lock (dicResultData.Get(iLDSlugC))
+                        lock (dicResultData[iLDSlugC])
                         {
-                            var valu = dicResultData.Get(iLDSlugC).Last();
-                            valu.Value.Value = countDLSunggish;
+                            var valu = dicResultData[iLDSlugC].Last();
+                            valu.Value.Result = countDLSunggish;
                         }
                     }
-                    if (dicResultDataList.Get(iBaseC) != null && dicResultDataList.Get(iBaseC).Last() != null)
+                    if (dicResultDataList[iBaseC] != null && dicResultDataList[iBaseC].Last() != null)
                     {
-                        lock (dicResultDataList.Get(iBaseC))
+                        lock (dicResultDataList[iBaseC])
                         {
-                            dicResultDataList.Get(iBaseC).Last().Value = countBase;
+                            dicResultDataList[iBaseC].Last().Result = countBase;
                         }
                     }
-                    if (dicResultData.Get(iBaseC) != null && dicResultData.Get(iBaseC).Last().Value != null)
+                    if (dicResultData[iBaseC] != null && dicResultData[iBaseC].Last().Value != null)
                     {
-                        lock (dicResultData.Get(iBaseC))
+                        lock (dicResultData[iBaseC])
                         {
-                            var valu = dicResultData.Get(iBaseC).Last();
-                            valu.Value.Value = countBase;
+                            var valu = dicResultData[iBaseC].Last();
+                            valu.Value.Result = countBase;
                         }
                     }
                 }
                 // The rolling windows are updated after classification so the tests above compare
                 // against prior bars only. Each list is capped by removing its oldest entry.
-                last3Low.Add(graphDataItem.LowPrice);
-                last3High.Add(graphDataItem.HighPrice);
-                last3Close.Add(graphDataItem.ClosePrice);
-                last10Low.Add(graphDataItem.LowPrice);
-                last10High.Add(graphDataItem.HighPrice);
-                last10Close.Add(graphDataItem.ClosePrice);
+                last3Low.Add(graphDataItem.LPrice);
+                last3High.Add(graphDataItem.HPrice);
+                last3Close.Add(graphDataItem.CPrice);
+                last10Low.Add(graphDataItem.LPrice);
+                last10High.Add(graphDataItem.HPrice);
+                last10Close.Add(graphDataItem.CPrice);
                 if (last10Low.Count > 10)
                 {
                     last10Low.RemoveAt(0);
@@ -2166,9 +2166,9 @@ namespace Pelralix.TradeTiger.Indicators
                     last3Close.RemoveAt(0);
                 }
 
-                lastClose = graphDataItem.ClosePrice;
-                lastHigh = graphDataItem.HighPrice;
-                lastLow = graphDataItem.LowPrice;
+                lastClose = graphDataItem.CPrice;
+                lastHigh = graphDataItem.HPrice;
+                lastLow = graphDataItem.LPrice;
             }
             catch (Exception ex)
             {
@@ -2244,37 +2244,37 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 tempList = new List<float>();
                 if (!dicResultDataList.ContainsKey(isLRStrongC))
-                    dicResultDataList.Set(isLRStrongC, new List<ResultData>());
+                    dicResultDataList[isLRStrongC] = new List<ResultData>();
                 else
                     dicResultDataList.ConCurrentOperation(isLRStrongC, new List<ResultData>());
 
                 if (!dicResultDataList.ContainsKey(iLDStrongC))
-                    dicResultDataList.Set(iLDStrongC, new List<ResultData>());
+                    dicResultDataList[iLDStrongC] = new List<ResultData>();
                 else
                     dicResultDataList.ConCurrentOperation(iLDStrongC, new List<ResultData>());
 
                 if (!dicResultDataList.ContainsKey(iLRSlugC))
-                    dicResultDataList.Set(iLRSlugC, new List<ResultData>());
+                    dicResultDataList[iLRSlugC] = new List<ResultData>();
                 else
                     dicResultDataList.ConCurrentOperation(iLRSlugC, new List<ResultData>());
 
                 if (!dicResultDataList.ContainsKey(iLDSlugC))
-                    dicResultDataList.Set(iLDSlugC, new List<ResultData>());
+                    dicResultDataList[iLDSlugC] = new List<ResultData>();
                 else
                     dicResultDataList.ConCurrentOperation(iLDSlugC, new List<ResultData>());
 
 
                 if (!dicResultDataList.ContainsKey(iBaseC))
-                    dicResultDataList.Set(iBaseC, new List<ResultData>());
+                    dicResultDataList[iBaseC] = new List<ResultData>();
                 else
                     dicResultDataList.ConCurrentOperation(iBaseC, new List<ResultData>());
 
                 dicResultData = new Dictionary<string, Dictionary<int, ResultData>>();
-                dicResultData.Set(isLRStrongC, new Dictionary<int, ResultData>());
-                dicResultData.Set(iLDStrongC, new Dictionary<int, ResultData>());
-                dicResultData.Set(iLRSlugC, new Dictionary<int, ResultData>());
-                dicResultData.Set(iLDSlugC, new Dictionary<int, ResultData>());
-                dicResultData.Set(iBaseC, new Dictionary<int, ResultData>());
+                dicResultData[isLRStrongC] = new Dictionary<int, ResultData>();
+                dicResultData[iLDStrongC] = new Dictionary<int, ResultData>();
+                dicResultData[iLRSlugC] = new Dictionary<int, ResultData>();
+                dicResultData[iLDSlugC] = new Dictionary<int, ResultData>();
+                dicResultData[iBaseC] = new Dictionary<int, ResultData>();
 
                 LstBase = new List<int>();
                 LstLegDropSluggish = new List<int>();
@@ -2316,11 +2316,11 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // endIndex + 1 includes one bar past the requested range. When no data
                             // is present, both outputs stay at -9999.
-                            var subHistory = kvPair.Value.ToList().Where(x => x.XIndex >= startIndex && x.XIndex <= endIndex + 1).ToList();
+                            var subHistory = kvPair.Value.ToList().Where(x => x.Index >= startIndex && x.Index <= endIndex + 1).ToList();
                             if (subHistory != null && subHistory.Count() > 0)
                             {
-                                lstMinMaxVal.Add(subHistory.Min(y => y.Value));
-                                lstMinMaxVal.Add(subHistory.Max(y => y.Value));
+                                lstMinMaxVal.Add(subHistory.Min(y => y.Result));
+                                lstMinMaxVal.Add(subHistory.Max(y => y.Result));
                             }
                         }
                     }

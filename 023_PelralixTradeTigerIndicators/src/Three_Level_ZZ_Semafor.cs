@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.Indicators
 
 		public Three_Level_ZZ_Semafor()
 		{
-            Common.SetParamDefaultValues(this, Constants.StudyType.THREE_LEVEL_ZZ_SEMAFOR);
+            Common.SetParamDefaultValues(this, Constants.StudyType.ThreeLevelZZSemafor);
 
 			key = "Three_Level_ZZ_Semafor";
             displayname = "Three Level Zigzag Semafor";
@@ -94,10 +94,10 @@ namespace Pelralix.TradeTiger.Indicators
 		public Parameters Parameter { get { return param; } set { param = value; } }
 
 		[Browsable(false)]
-		public float MinValue { get { return resultData[key].Min(a => a.Value); } }
+		public float MinValue { get { return resultData[key].Min(a => a.Result); } }
 
 		[Browsable(false)]
-		public float MaxValue { get { return resultData[key].Max(a => a.Value); } }
+		public float MaxValue { get { return resultData[key].Max(a => a.Result); } }
 
         public string Input
         {
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.Indicators
 		public Constants.StudyType Study { get; set; }
 
 		[Browsable(false)]
-		public Constants.DisplayType DisplayType { get { return Constants.DisplayType.MAIN; } }
+		public Constants.DisplayType DisplayType { get { return Constants.DisplayType.OnChart; } }
 
 		[Browsable(false)]
 		public bool HasResultData { get; private set; }
@@ -291,19 +291,19 @@ namespace Pelralix.TradeTiger.Indicators
 					GraphDataItem data_GraphDataItem = Utils.ElementAt(data, utmp.Key);
 
 					List<ResultData> rd = Utils.Get(resultData, strDataBufferKey);
-					int graphDate = data_GraphDataItem.GraphDate;
+					int graphDate = data_GraphDataItem.Date;
 					rd.Add(Utils.AddResultData(
 						utmp.Key,
-						graphDate.ToString() + " " + data_GraphDataItem.GraphTime,
+						graphDate.ToString() + " " + data_GraphDataItem.Time,
 						(float)utmp.Value,
 						false, 0));
 
 
 					var rd1 = Utils.GetValue(dicResultData, strDataBufferKey);
-					graphDate = data_GraphDataItem.GraphDate;
+					graphDate = data_GraphDataItem.Date;
 					// ForceAdd keys the keyed copy by bar position, so plotting the same position
 					// twice keeps one entry there, while the list keeps both.
-					Utils.ForceAdd(rd1, utmp.Key, Utils.AddResultData(utmp.Key, graphDate.ToString() + " " + data_GraphDataItem.GraphTime, (float)utmp.Value, false, 0));
+					Utils.ForceAdd(rd1, utmp.Key, Utils.AddResultData(utmp.Key, graphDate.ToString() + " " + data_GraphDataItem.Time, (float)utmp.Value, false, 0));
 				}
 			}
 			catch (System.Exception ex)
@@ -824,7 +824,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 if (Utils.Count(Utils.Get(ResultData, key)) > value)
-                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Value;
+                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result;
                 else return 0f;
             }
             catch (System.Exception ex)
@@ -872,12 +872,12 @@ namespace Pelralix.TradeTiger.Indicators
 						{
 							// Points whose Id lies from startIndex to endIndex+1 inclusive are
 							// taken, one bar past endIndex.
-							var updResult = res.Value.ToList().Where(a => a.Id >= startIndex && a.Id <= (endIndex) + 1).ToList();
+							var updResult = res.Value.ToList().Where(a => a.Index >= startIndex && a.Index <= (endIndex) + 1).ToList();
 							if (updResult != null && updResult.Count() > 0)
 							{
 
-								lstValue.Add(updResult.Min(a => a.Value));
-								lstValue.Add(updResult.Max(a => a.Value));
+								lstValue.Add(updResult.Min(a => a.Result));
+								lstValue.Add(updResult.Max(a => a.Result));
 
 							}
 						}

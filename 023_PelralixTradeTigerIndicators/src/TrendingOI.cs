@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.Indicators
             get
             {
 
-                return Pelralix.TradeTiger.Global.Constants.DisplayType.Pane;
+                return Pelralix.TradeTiger.Global.Constants.DisplayType.OffChart;
             }
         }
 
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 {
                                     string time = graphData[dataIndex].Time;
 
-                                    int hhmm = graphData[dataIndex].HHmm;
+                                    int hhmm = graphData[dataIndex].Time;
 
                                     // HHmm of zero means the bar carries only its Time text. The
                                     // colons are stripped and the digits parsed, so "09:15"
@@ -528,7 +528,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 string time = graphData.Time;
-                int hhmm = graphData.HHmm;
+                int hhmm = graphData.Time;
 
                 if (hhmm == 0)
                 {
@@ -586,7 +586,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 string time = graphData.Time;
-                int hhmm = graphData.HHmm;
+                int hhmm = graphData.Time;
 
                 if (hhmm == 0)
                 {

@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.Indicators
         }
 
         [Browsable(false)]
-        public string Input { get { return input; } set { input = value; Parameter.Set("Input", value); } }
+        public string Input { get { return input; } set { input = value; Parameter.SetValue("Input", value); } }
 
         /// <summary>
         /// Callers get a copy made under GetNonLockableCopy, so changes they make to the returned
@@ -116,16 +116,16 @@ namespace Pelralix.TradeTiger.Indicators
         public string ProcessKey { get; set; }
 
         [Description("Price change period"), Category("Parameters")]
-        public int PCPeriod { get { return pcperiod; } set { pcperiod = value; Parameter.Set("PCPeriod", value); } }
+        public int PCPeriod { get { return pcperiod; } set { pcperiod = value; Parameter.SetValue("PCPeriod", value); } }
 
         [Description("Price change type"), Category("Parameters")]
-        public AverageType PCType { get { return pctype; } set { pctype = value; Parameter.Set("PCType", value); } }
+        public AverageType PCType { get { return pctype; } set { pctype = value; Parameter.SetValue("PCType", value); } }
 
         [Category("Parameters"), Description("Moving average of price change period")]
-        public int AvgPCPeriod { get { return avgpcperiod; } set { avgpcperiod = value; Parameter.Set("AvgPCPeriod", value); } }
+        public int AvgPCPeriod { get { return avgpcperiod; } set { avgpcperiod = value; Parameter.SetValue("AvgPCPeriod", value); } }
 
         [Description("Moving average of price change type"), Category("Parameters")]
-        public AverageType AvgPCType { get { return avgpctype; } set { avgpctype = value; Parameter.Set("AvgPCType", value); } }
+        public AverageType AvgPCType { get { return avgpctype; } set { avgpctype = value; Parameter.SetValue("AvgPCType", value); } }
 
         [Browsable(false)]
         public Dictionary<string, Dictionary<int, ResultData>> dicResultData { get { return previousResults; } set { previousResults = value; } }
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // value 0 returns the last result, and value n returns the result n bars back.
                 // When value equals Count, the index becomes -1 and ElementAt throws, so the catch
                 // returns 0.
-                if (this.ResultData[key].Count >= value) { return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Data; }
+                if (this.ResultData[key].Count >= value) { return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result; }
                 return 0;
             }
             catch (Exception ex)
@@ -154,28 +154,28 @@ namespace Pelralix.TradeTiger.Indicators
         }
 
         [Browsable(false)]
-        public DisplayType DisplayType { get { return DisplayType.Over; } }
+        public DisplayType DisplayType { get { return DisplayType.OnChart; } }
 
         public bool ValidateParamter()
         {
             try
             {
-                this.PCPeriod = (int)this.Parameter.Get("PCPeriod");
-                this.PCType = (AverageType)this.Parameter.Get("PCType");
-                this.AvgPCPeriod = (int)this.Parameter.Get("AvgPCPeriod");
-                this.AvgPCType = (AverageType)this.Parameter.Get("AvgPCType");
+                this.PCPeriod = (int)this.Parameter.GetValue("PCPeriod");
+                this.PCType = (AverageType)this.Parameter.GetValue("PCType");
+                this.AvgPCPeriod = (int)this.Parameter.GetValue("AvgPCPeriod");
+                this.AvgPCType = (AverageType)this.Parameter.GetValue("AvgPCType");
                 // Four helper averages are rebuilt from scratch each time parameters are
                 // validated. Any smoothing state from earlier data is discarded, so Calculate()
                 // must run over the full data afterwards. The helpers are given an empty Input,
                 // and this study feeds them directly through AddData.
-                this.tempMvgAvgLT = StudyFactory.CreateStudy(StudyType.IndicatorLibraryComponent);
+                this.tempMvgAvgLT = StudyFactory.CreateStudy(StudyType.MovingAverage);
                 bool secondMAInput = this.tempMvgAvgLT.Parameter.Add("Input", Tuple.Create(typeof(string), (object)""));
                 bool secondMAPeriod = this.tempMvgAvgLT.Parameter.Add("Period", Tuple.Create(typeof(int), (object)this.AvgPCPeriod));
                 bool secondMAType = this.tempMvgAvgLT.Parameter.Add("Type", Tuple.Create(typeof(AverageType), (object)this.AvgPCType));
                 bool secondMAValidity = this.tempMvgAvgLT.ValidateParamter();
 
 
-                this.tempAbsMvgAvgLT = StudyFactory.CreateStudy(StudyType.IndicatorLibraryComponent);
+                this.tempAbsMvgAvgLT = StudyFactory.CreateStudy(StudyType.MovingAverage);
 
                 bool firstMAInput = this.tempAbsMvgAvgLT.Parameter.Add("Input", Tuple.Create(typeof(string), (object)""));
                 bool firstMAPeriod = this.tempAbsMvgAvgLT.Parameter.Add("Period", Tuple.Create(typeof(int), (object)this.AvgPCPeriod));
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.Indicators
                 bool firstMAValidity = this.tempAbsMvgAvgLT.ValidateParamter();
 
 
-                this.tempMvgAvgST = StudyFactory.CreateStudy(StudyType.IndicatorLibraryComponent);
+                this.tempMvgAvgST = StudyFactory.CreateStudy(StudyType.MovingAverage);
 
 
                 bool tempMvgAvgSTInput = this.tempMvgAvgST.Parameter.Add("Input", Tuple.Create(typeof(string), (object)""));
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.Indicators
                 bool tempMvgAvgSTValidity = this.tempMvgAvgST.ValidateParamter();
                  
 
-                this.tempAbsMvgAvgST = StudyFactory.CreateStudy(StudyType.IndicatorLibraryComponent);
+                this.tempAbsMvgAvgST = StudyFactory.CreateStudy(StudyType.MovingAverage);
 
                 bool tempAbsMvgAvgSTInput = this.tempAbsMvgAvgST.Parameter.Add("Input", Tuple.Create(typeof(string), (object)""));
                 bool tempAbsMvgAvgSTPeriod = this.tempAbsMvgAvgST.Parameter.Add("Period", Tuple.Create(typeof(int), (object)this.PCPeriod));
@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (this.ResultData[key].Count > 0) { return this.ResultData[key][this.ResultData[key].Count - 1].Data; }
+                if (this.ResultData[key].Count > 0) { return this.ResultData[key][this.ResultData[key].Count - 1].Result; }
                 return 0;
             }
             catch (Exception ex)
@@ -232,10 +232,10 @@ namespace Pelralix.TradeTiger.Indicators
         /// result exists. MaxValue below has the same requirement.
         /// </summary>
         [Browsable(false)]
-        public float MinValue { get { return this.ResultData[StudyKey].Min(res => res.Data); } }
+        public float MinValue { get { return this.ResultData[StudyKey].Min(res => res.Result); } }
 
         [Browsable(false)]
-        public float MaxValue { get { return this.ResultData[StudyKey].Max(res => res.Data); } }
+        public float MaxValue { get { return this.ResultData[StudyKey].Max(res => res.Result); } }
 
         public float GetValueAt(string dateTime)
         {
@@ -412,7 +412,7 @@ namespace Pelralix.TradeTiger.Indicators
                             List<ResultData> fe = pair.Value.ToList().Where(result => (result.Index >= startIndex && result.Index <= endIndex + 1)).ToList();
                             if (fe != null)
                             {
-                                if (fe.Count() > 0) { diffVal.Add(fe.Min(res => res.Data)); diffVal.Add(fe.Max(res => res.Data)); }
+                                if (fe.Count() > 0) { diffVal.Add(fe.Min(res => res.Result)); diffVal.Add(fe.Max(res => res.Result)); }
                             }
                         }
                     }

@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.Indicators
         public Constants.AverageType Studytype
         {
             get { return studyType; }
-            set { studyType = value; this.Parameter.Write("Studytype", value); }
+            set { studyType = value; this.Parameter.SetValue("Studytype", value); }
         }
 
         [Description("Index Period")]
@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 period = value;
-                this.Parameter.Write("Period", value);
+                this.Parameter.SetValue("Period", value);
             }
         }
 
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                this.Parameter.Write("Input", value);
+                this.Parameter.SetValue("Input", value);
             }
         }
 
@@ -260,7 +260,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.Separate;
+                return Constants.DisplayType.OffChart;
             }
         }
 
@@ -303,8 +303,8 @@ namespace Pelralix.TradeTiger.Indicators
                 // Period is assigned to the field directly, so unlike Input it is not written back
                 // to Parameter here. A stored value that is not a boxed int throws, and the method
                 // returns false.
-                period = (int)this.Parameter.Read("Period");
-                this.Input = (string)this.Parameter.Read("Input");
+                period = (int)this.Parameter.GetValue("Period");
+                this.Input = (string)this.Parameter.GetValue("Input");
                 return true;
             }
             catch (Exception ex)
@@ -357,13 +357,13 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
      
-                float intClose = graphItem.GetValue(input);
+                float intClose = graphItem.GetValueByName(input);
 
                 // The first item seeds the running high with its own price. It returns before
                 // adding a drawdown, so the first item never enters the window.
                 if (this.dicResults["HighestPriceKey"].Count == 0)
                 {
-                    highestprice = graphItem.GetValue(input);
+                    highestprice = graphItem.GetValueByName(input);
                     lock (this.dicResults["HighestPriceKey"]) this.dicResults["HighestPriceKey"].Add(Extensions.CreateResultDataInstance(index, graphItem.ItemID.ToString() + ":" + graphItem.Time, highestprice, false, 0F));
                     // This value is computed for the seed item but never used, because the method
                     // returns before it reaches the window.

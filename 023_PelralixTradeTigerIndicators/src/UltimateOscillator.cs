@@ -37,7 +37,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         public UltimateOscillator()
         {
-            StudyKey = Constants.StudyType.ULO.ToString();
+            StudyKey = Constants.StudyType.UltimateOscillator.ToString();
             ProcessKey = "DATATIME";
             Parameter = new Parameters();
 
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                Parameter.SetParameter("Input", value);
+                Parameter.SetValue("Input", value);
             }
         }
 
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.WINDOW; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         [Browsable(false)]
@@ -164,13 +164,13 @@ namespace Pelralix.TradeTiger.Indicators
         public float MinValue
         {
             // Min and Max throw on an empty list, which happens before the long window has filled.
-            get { return ResultData[ProcessKey].Min(r => r.Value); }
+            get { return ResultData[ProcessKey].Min(r => r.Result); }
         }
 
         [Browsable(false)]
         public float MaxValue
         {
-            get { return ResultData[ProcessKey].Max(r => r.Value); }
+            get { return ResultData[ProcessKey].Max(r => r.Result); }
         }
 
         [Browsable(false)]
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 speriod = value;
-                Parameter.SetParameter("SPeriod", value);
+                Parameter.SetValue("SPeriod", value);
             }
         }
         [Description("Medium period")]
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 mperiod = value;
-                Parameter.SetParameter("MPeriod", value);
+                Parameter.SetValue("MPeriod", value);
             }
         }
         [Description("Long period")]
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 lperiod = value;
-                Parameter.SetParameter("LPeriod", value);
+                Parameter.SetValue("LPeriod", value);
             }
         }
 
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // up to three times.
                 if (ResultData[key].Count() > 0)
                 {
-                    return ResultData[key].ElementAt(ResultData[key].Count() - 1).Value;
+                    return ResultData[key].ElementAt(ResultData[key].Count() - 1).Result;
                 }
                 else
                 {
@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // -1, so ElementAt throws and the catch returns 0.
                 if (ResultData[key].Count() >= value)
                 {
-                    return ResultData[key].ElementAt((int)(ResultData[key].Count() - (value + 1))).Value;
+                    return ResultData[key].ElementAt((int)(ResultData[key].Count() - (value + 1))).Result;
                 }
                 else
                 {
@@ -367,9 +367,9 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The casts throw if a parameter is missing or not an int. The catch then returns
                 // false and leaves the earlier periods in place.
-                SPeriod = (int)Parameter.GetParameter("SPeriod");
-                MPeriod = (int)Parameter.GetParameter("MPeriod");
-                LPeriod = (int)Parameter.GetParameter("LPeriod");
+                SPeriod = (int)Parameter.GetValue("SPeriod");
+                MPeriod = (int)Parameter.GetValue("MPeriod");
+                LPeriod = (int)Parameter.GetValue("LPeriod");
                 return true;
             }
             catch (Exception ex)
@@ -389,11 +389,11 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 //Formula =(close - (min(low, PREVIOUSCLOSE)))/((max(high, PREVIOUSCLOSE))-(min(low, PREVIOUSCLOSE))).
-                decimal BP = (decimal)data.Close - (decimal)(prevData.Close < data.Low ? prevData.Close : data.Low);
+                decimal BP = (decimal)data.CPrice - (decimal)(prevData.CPrice < data.LPrice ? prevData.CPrice : data.LPrice);
                 // True range is max(high, previous close) minus min(low, previous close). Example:
                 // high 105, low 98, previous close 100 gives 105 - 98 = 7. With a previous close
                 // of 110 it gives 110 - 98 = 12.
-                decimal TR = ((decimal)data.High > (decimal)prevData.Close ? (decimal)data.High : (decimal)prevData.Close) - ((decimal)data.Low < (decimal)prevData.Close ? (decimal)data.Low : (decimal)prevData.Close);
+                decimal TR = ((decimal)data.HPrice > (decimal)prevData.CPrice ? (decimal)data.HPrice : (decimal)prevData.CPrice) - ((decimal)data.LPrice < (decimal)prevData.CPrice ? (decimal)data.LPrice : (decimal)prevData.CPrice);
                 // The same BP and TR go into all three window pairs. Each pair is trimmed to its
                 // own period below, so after the first bars the long lists hold more entries than
                 // the short ones.
@@ -560,12 +560,12 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // The range is inclusive and reaches endIndex + 1, so one result
                             // beyond endIndex is also taken into account.
-                            List<ResultData> tempVol = oKVP.Value.ToList().Where(x => x.index >= startIndex && x.index <= endIndex + 1).ToList();
+                            List<ResultData> tempVol = oKVP.Value.ToList().Where(x => x.Index >= startIndex && x.Index <= endIndex + 1).ToList();
                             if (tempVol != null)
                                 if (tempVol.Count() > 0)
                                 {
-                                    minMax.Add(tempVol.Min(t => t.Value));
-                                    minMax.Add(tempVol.Max(t => t.Value));
+                                    minMax.Add(tempVol.Min(t => t.Result));
+                                    minMax.Add(tempVol.Max(t => t.Result));
                                 }
                         }
                     }
@@ -615,8 +615,8 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 //Formula =(close - (min(low, PREVIOUSCLOSE)))/((max(high, PREVIOUSCLOSE))-(min(low, PREVIOUSCLOSE))).
-                decimal BP = (decimal)data.Close - (decimal)(prevData.Close < data.Low ? prevData.Close : data.Low);
-                decimal TR = ((decimal)data.High > (decimal)prevData.Close ? (decimal)data.High : (decimal)prevData.Close) - ((decimal)data.Low < (decimal)prevData.Close ? (decimal)data.Low : (decimal)prevData.Close);
+                decimal BP = (decimal)data.CPrice - (decimal)(prevData.CPrice < data.LPrice ? prevData.CPrice : data.LPrice);
+                decimal TR = ((decimal)data.HPrice > (decimal)prevData.CPrice ? (decimal)data.HPrice : (decimal)prevData.CPrice) - ((decimal)data.LPrice < (decimal)prevData.CPrice ? (decimal)data.LPrice : (decimal)prevData.CPrice);
                 // The newest window entry is overwritten rather than appended, so the window
                 // lengths do not change.
                 tempBPS[tempBPS.Count - 1] = BP;
@@ -662,14 +662,14 @@ namespace Pelralix.TradeTiger.Indicators
                             }
                             if (temp != null)
                             {
-                                temp.date = data.Date.ToString() + " " + data.Time;
-                                temp.Value = (float)UO;
+                                temp.Time = data.Date.ToString() + " " + data.Time;
+                                temp.Result = (float)UO;
                             }
                             if (dicResultData[ProcessKey].ContainsKey(index - 1))
                             {
                                 temp = dicResultData[ProcessKey][index - 1];
-                                temp.date = data.Date.ToString() + " " + data.Time;
-                                temp.Value = (float)UO;
+                                temp.Time = data.Date.ToString() + " " + data.Time;
+                                temp.Result = (float)UO;
                             }
                         }
                     }
@@ -685,7 +685,7 @@ namespace Pelralix.TradeTiger.Indicators
         /// </summary>
         private bool CheckIndex(ResultData x)
         {
-            return x.index == index - 1;
+            return x.Index == index - 1;
         }
         #endregion
     }

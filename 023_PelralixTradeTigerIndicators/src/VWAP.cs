@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.MAIN_CHART; }
+            get { return Constants.DisplayType.OnChart; }
         }
 
         [Category("Parameters")]
@@ -101,13 +101,13 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // Min and Max throw InvalidOperationException on an empty sequence, so these need at
             // least one stored point.
-            get { return ResultData[this.StudyKey].Min(r => r.vwapVal); }
+            get { return ResultData[this.StudyKey].Min(r => r.Result); }
         }
 
         [Browsable(false)]
         public float MaxValue
         {
-            get { return ResultData[this.StudyKey].Max(r => r.vwapVal); }
+            get { return ResultData[this.StudyKey].Max(r => r.Result); }
         }
 
         [Browsable(false)]
@@ -311,10 +311,10 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The running totals depend on the order of calls, so items must arrive oldest
                 // first. Each call counts the item's volume once more.
-                tpVolVal = ((decimal)data.GetPrice(this.Input) * data.Volume);
+                tpVolVal = ((decimal)data.GetValueByName(this.Input) * data.Quantity);
                 cumTpVolVal = cumTpVolVal + tpVolVal;
-                volVal = data.Volume;
-                cumVolVal = cumVolVal + (data.Volume);
+                volVal = data.Quantity;
+                cumVolVal = cumVolVal + (data.Quantity);
 
                 // With no volume so far nothing is stored and vwapVal keeps its old value. Callers
                 // still advance index, so stored indices can skip numbers.
@@ -326,11 +326,11 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // Each point is written to the list and to the index-keyed dictionary. Readers
                     // use either, so both must receive it.
-                    resultData[vWAPLine].Add(new ResultData(index, GeneralFunctions.GetBarStartTime(data.DateTime.ToString(), "BarPeriod", data.ScripData), (float)vwapVal, false, 0));
+                    resultData[vWAPLine].Add(new ResultData(index, GeneralFunctions.GetBarStartTime(data.Date.ToString(), "BarPeriod", data.ScripData), (float)vwapVal, false, 0));
                 }
                 lock (this.dicResultData[vWAPLine])
                 {
-                    this.dicResultData[vWAPLine].Add(index, new ResultData(index, GeneralFunctions.GetBarStartTime(data.DateTime.ToString(), "BarPeriod", data.ScripData), (float)vwapVal, false, 0));
+                    this.dicResultData[vWAPLine].Add(index, new ResultData(index, GeneralFunctions.GetBarStartTime(data.Date.ToString(), "BarPeriod", data.ScripData), (float)vwapVal, false, 0));
                 }
             }
             catch (Exception e)
@@ -345,14 +345,14 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // A different timestamp starts a fresh accumulation, so the average counts only
                 // from this item on.
-                if (data.DateTime != oldData.DateTime)
+                if (data.Date != oldData.Date)
                 {
                     tpVolVal = updatingTpVolVal = cumTpVolVal = cumVolVal = vwapVal = 0;
                 }
-                tpVolVal = ((decimal)data.GetPrice(this.Input) * data.Volume);
+                tpVolVal = ((decimal)data.GetValueByName(this.Input) * data.Quantity);
                 cumTpVolVal = cumTpVolVal + tpVolVal;
-                volVal = data.Volume;
-                cumVolVal = cumVolVal + (data.Volume);
+                volVal = data.Quantity;
+                cumVolVal = cumVolVal + (data.Quantity);
 
                 if (cumVolVal == 0)
                     return;
@@ -361,11 +361,11 @@ namespace Pelralix.TradeTiger.Indicators
 
                 lock (resultData[vWAPLine])
                 {
-                    resultData[vWAPLine].Add(new ResultData(index, GeneralFunctions.GetBarStartTime(data.DateTime.ToString(), "BarPeriod", data.ScripData), (float)vwapVal, false, 0));
+                    resultData[vWAPLine].Add(new ResultData(index, GeneralFunctions.GetBarStartTime(data.Date.ToString(), "BarPeriod", data.ScripData), (float)vwapVal, false, 0));
                 }
                 lock (this.dicResultData[vWAPLine])
                 {
-                    this.dicResultData[vWAPLine].Add(index, new ResultData(index, GeneralFunctions.GetBarStartTime(data.DateTime.ToString(), "BarPeriod", data.ScripData), (float)vwapVal, false, 0));
+                    this.dicResultData[vWAPLine].Add(index, new ResultData(index, GeneralFunctions.GetBarStartTime(data.Date.ToString(), "BarPeriod", data.ScripData), (float)vwapVal, false, 0));
                 }
             }
             catch (Exception e)
@@ -378,12 +378,12 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                updatingTpVolVal = ((decimal)data.GetPrice(this.Input) * data.Volume);
+                updatingTpVolVal = ((decimal)data.GetValueByName(this.Input) * data.Quantity);
                 // This swaps the current bar's earlier volume for its latest volume without
                 // replaying history. For example, a cumulative 1000 whose last bar had 100 becomes
                 // 1050 when a tick reports 150 for that bar.
-                cumVolVal = cumVolVal + ((data.Volume) - volVal);
-                volVal = data.Volume;
+                cumVolVal = cumVolVal + ((data.Quantity) - volVal);
+                volVal = data.Quantity;
 
                 if (cumVolVal == 0)
                     return;
@@ -406,10 +406,10 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // AddData advances index after adding a point, so the bar still being revised
                     // is stored under index - 1.
-                    var val = resultData[vWAPLine].FirstOrDefault(r => r.startDate == (index - 1));
+                    var val = resultData[vWAPLine].FirstOrDefault(r => r.Time == (index - 1));
                     if (val != null)
                     {
-                        val.startTime = GeneralFunctions.GetBarStartTime(data.DateTime.ToString(), "BarPeriod", data.ScripData);
+                        val.startTime = GeneralFunctions.GetBarStartTime(data.Date.ToString(), "BarPeriod", data.ScripData);
                         val.vwapVal = (float)vwapVal;
                     }
                 }
@@ -419,8 +419,8 @@ namespace Pelralix.TradeTiger.Indicators
                 if (this.dicResultData[vWAPLine].ContainsKey(index - 1))
                 {
                     var tmpResultData = this.dicResultData[vWAPLine][index - 1];
-                    tmpResultData.startTime = GeneralFunctions.GetBarStartTime(data.DateTime.ToString(), "BarPeriod", data.ScripData);
-                    tmpResultData.vwapVal = (float)vwapVal;
+                    tmpResultData.Time = GeneralFunctions.GetBarStartTime(data.Date.ToString(), "BarPeriod", data.ScripData);
+                    tmpResultData.Result = (float)vwapVal;
                 }
             }
             catch (Exception e)
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // An empty line reads as 0, the same as a missing value, so callers cannot tell
                 // the two apart.
                 if (ResultData[key].Count > 0)
-                    return (float)ResultData[key][ResultData[key].Count - 1].vwapVal;
+                    return (float)ResultData[key][ResultData[key].Count - 1].Result;
                 return 0;
             }
             catch (Exception ex)
@@ -458,7 +458,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // A value of 0 gives the newest point. For example, with Count 5 and value 2 this
                 // returns element 2, the third newest. If value is not below Count, it returns 0.
                 if (ResultData[key].Count > value)
-                    return (float)ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).vwapVal;
+                    return (float)ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result;
                 return 0;
             }
             catch (Exception e)
@@ -529,7 +529,7 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // The range is inclusive at both ends and reaches one index past
                             // endIndex.
-                            var lstTmpResultDataVal = x.Value.ToList().Where(xx => xx.startDate >= startIndex && xx.startDate <= endIndex + 1).ToList();
+                            var lstTmpResultDataVal = x.Value.ToList().Where(xx => xx.Time >= startIndex && xx.Time <= endIndex + 1).ToList();
                             if (lstTmpResultDataVal != null && lstTmpResultDataVal.Count() > 0)
                             {
                                 // The per-line extremes are collected so the final min and max

@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.Indicators {
 
         [Browsable(false)]
         public DisplayType DisplayType {
-            get { return DisplayType.MainChart; }
+            get { return DisplayType.OnChart; }
         }
 
         [Category("Parameters")]
@@ -104,14 +104,14 @@ namespace Pelralix.TradeTiger.Indicators {
         public float MinValue {
             // LINQ Min throws InvalidOperationException on an empty list, so this is only usable
             // after results exist.
-            get { return resultData[vWAPLine].Min(p => p.Value); }
+            get { return resultData[vWAPLine].Min(p => p.Result); }
         }
 
         [Browsable(false)]
         public float MaxValue {
             // LINQ Max throws InvalidOperationException on an empty list, so this is only usable
             // after results exist.
-            get { return resultData[vWAPLine].Max(p => p.Value); }
+            get { return resultData[vWAPLine].Max(p => p.Result); }
         }
 
         [Browsable(false)]
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger.Indicators {
                 return true;
             }
             catch (Exception exp) {
-                GeneralEvents.Reference(this, String.Intern("Exception : " + exp.Message));
+                GeneralEvents.Reference.RaiseOnLogger(this, String.Intern("Exception : " + exp.Message));
                 return false;
             }
         }
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.Indicators {
                 }
             }
             catch (Exception exp) {
-                GeneralEvents.Reference(this, String.Intern("AddData() : " + exp.Message));
+                GeneralEvents.Reference.RaiseOnLogger(this, String.Intern("AddData() : " + exp.Message));
             }
         }
 
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger.Indicators {
                 }
             }
             catch (Exception exp) {
-                GeneralEvents.Reference(this, String.Intern("AddData() : " + exp.Message));
+                GeneralEvents.Reference.RaiseOnLogger(this, String.Intern("AddData() : " + exp.Message));
             }
         }
 
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.Indicators {
                 }
             }
             catch (Exception exp) {
-                GeneralEvents.Reference(this, String.Intern("UpdateData() : " + exp.Message));
+                GeneralEvents.Reference.RaiseOnLogger(this, String.Intern("UpdateData() : " + exp.Message));
             }
         }
 
@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger.Indicators {
                 }
             }
             catch (Exception exp) {
-                GeneralEvents.Reference(this, String.Intern("Calculate() : " + exp.Message));
+                GeneralEvents.Reference.RaiseOnLogger(this, String.Intern("Calculate() : " + exp.Message));
             }
         }
 
@@ -272,17 +272,17 @@ namespace Pelralix.TradeTiger.Indicators {
                 }
             }
             catch (Exception exp) {
-                GeneralEvents.Reference(this, String.Intern("Calculate() : " + exp.Message));
+                GeneralEvents.Reference.RaiseOnLogger(this, String.Intern("Calculate() : " + exp.Message));
             }
         }
 
         public void CalculateSingleData(GraphDataItem data) {
 
             try {
-                tpVolVal = (Convert.ToDecimal(data[this.input]) * Convert.ToDecimal(data.Volume));
+                tpVolVal = (Convert.ToDecimal(data[this.input]) * Convert.ToDecimal(data.Quantity));
                 cumTpVolVal = cumTpVolVal + tpVolVal;
-                volVal = Convert.ToDecimal(data.Volume);
-                cumVolVal = cumVolVal + Convert.ToDecimal(data.Volume);
+                volVal = Convert.ToDecimal(data.Quantity);
+                cumVolVal = cumVolVal + Convert.ToDecimal(data.Quantity);
                 // When there is no volume so far in the day, the bar writes no entry, to avoid
                 // dividing by zero. The caller still advances index, so the result indices have a
                 // gap there.
@@ -292,16 +292,16 @@ namespace Pelralix.TradeTiger.Indicators {
                 vwapVal = cumTpVolVal / cumVolVal;
 
                 lock (resultData[vWAPLine]) {
-                    this.resultData[vWAPLine].Add(new ResultData(index, (data.DateTime.ToString() + "" + data.Time), (float)(vwapVal), false, 0));
+                    this.resultData[vWAPLine].Add(new ResultData(index, (data.Date.ToString() + "" + data.Time), (float)(vwapVal), false, 0));
                 }
                 lock (dicResultDataCol[vWAPLine]) {
                     // Dictionary.Add throws on an index that is already present. That exception is
                     // caught and logged below, after the list entry above has been added.
-                    this.dicResultDataCol[vWAPLine].Add(index, new ResultData(index, (data.DateTime.ToString() + "" + data.Time), (float)(vwapVal), false, 0));
+                    this.dicResultDataCol[vWAPLine].Add(index, new ResultData(index, (data.Date.ToString() + "" + data.Time), (float)(vwapVal), false, 0));
                 }
             }
             catch (Exception exp) {
-                GeneralEvents.Reference(this, String.Intern("CalculateSingleData() : " + exp.Message));
+                GeneralEvents.Reference.RaiseOnLogger(this, String.Intern("CalculateSingleData() : " + exp.Message));
             }
         }
 
@@ -311,13 +311,13 @@ namespace Pelralix.TradeTiger.Indicators {
                 // A new trading day starts the running sums from zero, so the line restarts at
                 // each change of DateTime between the two bars. Bars on the same DateTime keep
                 // adding to the sums.
-                if (data.DateTime != oldData.DateTime) {
+                if (data.Date != oldData.Date) {
                     tpVolVal = updatingTpVolVal = cumTpVolVal = cumVolVal = vwapVal = 0;
                 }
-                tpVolVal = (Convert.ToDecimal(data[this.input]) * Convert.ToDecimal(data.Volume));
+                tpVolVal = (Convert.ToDecimal(data[this.input]) * Convert.ToDecimal(data.Quantity));
                 cumTpVolVal = cumTpVolVal + tpVolVal;
-                volVal = Convert.ToDecimal(data.Volume);
-                cumVolVal = cumVolVal + Convert.ToDecimal(data.Volume);
+                volVal = Convert.ToDecimal(data.Quantity);
+                cumVolVal = cumVolVal + Convert.ToDecimal(data.Quantity);
                 // When there is no volume so far in the day, the bar writes no entry, to avoid
                 // dividing by zero. The caller still advances index, so the result indices have a
                 // gap there.
@@ -327,16 +327,16 @@ namespace Pelralix.TradeTiger.Indicators {
                 vwapVal = cumTpVolVal / cumVolVal;
 
                 lock (resultData[vWAPLine]) {
-                    resultData[vWAPLine].Add(new ResultData(index, (data.DateTime.ToString() + "" + data.Time), (float)(vwapVal), false, 0));
+                    resultData[vWAPLine].Add(new ResultData(index, (data.Date.ToString() + "" + data.Time), (float)(vwapVal), false, 0));
                 }
                 lock (dicResultDataCol[vWAPLine]) {
                     // Dictionary.Add throws on an index that is already present. That exception is
                     // caught and logged below, after the list entry above has been added.
-                    dicResultDataCol[vWAPLine].Add(index, new ResultData(index, (data.DateTime.ToString() + "" + data.Time), (float)(vwapVal), false, 0));
+                    dicResultDataCol[vWAPLine].Add(index, new ResultData(index, (data.Date.ToString() + "" + data.Time), (float)(vwapVal), false, 0));
                 }
             }
             catch (Exception exp) {
-                GeneralEvents.Reference(this, String.Intern("CalculateSingleData() : " + exp.Message));
+                GeneralEvents.Reference.RaiseOnLogger(this, String.Intern("CalculateSingleData() : " + exp.Message));
             }
         }
 
@@ -349,11 +349,11 @@ namespace Pelralix.TradeTiger.Indicators {
         private void CalculateLastData(GraphDataItem data) {
 
             try {
-                updatingTpVolVal = (Convert.ToDecimal(data[this.input]) * Convert.ToDecimal(data.Volume));
+                updatingTpVolVal = (Convert.ToDecimal(data[this.input]) * Convert.ToDecimal(data.Quantity));
                 // volVal still holds the live bar's previous volume here, so this line must run
                 // before volVal is overwritten below.
-                cumVolVal = cumVolVal + (Convert.ToDecimal(data.Volume) - volVal);
-                volVal = Convert.ToDecimal(data.Volume);
+                cumVolVal = cumVolVal + (Convert.ToDecimal(data.Quantity) - volVal);
+                volVal = Convert.ToDecimal(data.Quantity);
                 if (cumVolVal.Equals(0)) {
                     return;
                 }
@@ -374,20 +374,20 @@ namespace Pelralix.TradeTiger.Indicators {
                     // index has already been advanced past the live bar when it was added, so
                     // index - 1 is the entry that bar wrote. If that bar was skipped for zero
                     // cumulative volume, no entry matches and nothing is changed.
-                    ResultData analysisData = this.resultData[vWAPLine].FirstOrDefault(p => p.index == index - 1);
+                    ResultData analysisData = this.resultData[vWAPLine].FirstOrDefault(p => p.Index == index - 1);
                     if (analysisData != null) {
-                        analysisData.DateTime = (data.DateTime.ToString() + "" + data.Time);
-                        analysisData.Value = (float)(vwapVal);
+                        analysisData.Time = (data.Date.ToString() + "" + data.Time);
+                        analysisData.Result = (float)(vwapVal);
                     }
                 }
                 if (dicResultDataCol[vWAPLine].ContainsKey(index - 1)) {
                     ResultData dicanalysisData = dicResultDataCol[vWAPLine][index - 1];
-                    dicanalysisData.DateTime = (data.DateTime.ToString() + "" + data.Time);
-                    dicanalysisData.Value = (float)(vwapVal);
+                    dicanalysisData.Time = (data.Date.ToString() + "" + data.Time);
+                    dicanalysisData.Result = (float)(vwapVal);
                 }
             }
             catch (Exception exp) {
-                GeneralEvents.Reference(this, String.Intern("CalculateLastData() : " + exp.Message));
+                GeneralEvents.Reference.RaiseOnLogger(this, String.Intern("CalculateLastData() : " + exp.Message));
             }
         }
 
@@ -401,12 +401,12 @@ namespace Pelralix.TradeTiger.Indicators {
                 // A key that is not present throws KeyNotFoundException. It is caught below, and 0
                 // is returned.
                 if (this.resultData[key].Count > 0) {
-                    return this.resultData[key][this.resultData[key].Count - 1].Value;
+                    return this.resultData[key][this.resultData[key].Count - 1].Result;
                 }
                 return 0;
             }
             catch (Exception exp) {
-                GeneralEvents.Reference(this, exp.Message ?? "");
+                GeneralEvents.Reference.RaiseOnLogger(this, exp.Message ?? "");
                 return 0;
             }
         }
@@ -418,12 +418,12 @@ namespace Pelralix.TradeTiger.Indicators {
                 // gives the one before it. Example: with 5 entries and value 2, this reads the
                 // entry at position 2.
                 if (this.resultData[key].Count >= value) {
-                    return this.resultData[key].ElementAt<ResultData>(this.resultData[key].Count - (value + 1)).Value;
+                    return this.resultData[key].ElementAt<ResultData>(this.resultData[key].Count - (value + 1)).Result;
                 }
                 return 0;
             }
             catch (Exception exp) {
-                GeneralEvents.Reference(this, String.Intern("NthPrevious() : " + exp.Message));
+                GeneralEvents.Reference.RaiseOnLogger(this, String.Intern("NthPrevious() : " + exp.Message));
                 return 0;
             }
         }
@@ -456,7 +456,7 @@ namespace Pelralix.TradeTiger.Indicators {
                 index = 1;
             }
             catch (Exception exp) {
-                GeneralEvents.Reference(this, String.Intern("ClearResultData() : " + exp.Message + ""));
+                GeneralEvents.Reference.RaiseOnLogger(this, String.Intern("ClearResultData() : " + exp.Message + ""));
             }
         }
 
@@ -480,18 +480,18 @@ namespace Pelralix.TradeTiger.Indicators {
                 try {
                     if (pair.Value.Count > 0) {
                         lock (pair.Value) {
-                            List<ResultData> filteredData = ((((List<ResultData>)(pair.Value).ToList<ResultData>()).ToList<ResultData>()).Where(p => ((int)p.index >= startIndex) && ((int)p.index <= (endIndex + 1)))).ToList<ResultData>();
+                            List<ResultData> filteredData = ((((List<ResultData>)(pair.Value).ToList<ResultData>()).ToList<ResultData>()).Where(p => ((int)p.Index >= startIndex) && ((int)p.Index <= (endIndex + 1)))).ToList<ResultData>();
                             if (filteredData != null) {
                                 if (filteredData.Count() > 0) {
-                                    minMaxVal.Add(filteredData.Min(p => p.Value));
-                                    minMaxVal.Add(filteredData.Max(p => p.Value));
+                                    minMaxVal.Add(filteredData.Min(p => p.Result));
+                                    minMaxVal.Add(filteredData.Max(p => p.Result));
                                 }
                             }
                         }
                     }
                 }
                 catch (Exception exp) {
-                    GeneralEvents.Reference(this, exp.Message ?? "");
+                    GeneralEvents.Reference.RaiseOnLogger(this, exp.Message ?? "");
                 }
             if (minMaxVal.Count() > 0) {
                 minVal = minMaxVal.Min();

@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Overwrites the bar's Value with its Volume, because the inner average is set to
                 // read "Volume" and the bar object is shared with the caller.
-                data.Value = data.Volume;
+                data.Value = data.Quantity;
                 // MvgAvg is created in ValidateParamter; before that call this throws and the
                 // catch only logs it.
                 this.MvgAvg.AddData(data);
@@ -158,11 +158,11 @@ namespace Pelralix.TradeTiger.Indicators
                     lock (this.resultData[this.StudyKey])
                     {
                         // The date text uses the current culture, for example "05Mar 14:30".
-                        this.resultData[this.StudyKey].Add(new ResultData(this.index, data.DateTime.ToString("ddMMM HH:mm"), this.MvgAvg.LastValue(this.MvgAvg.StudyKey), false, 0f));
+                        this.resultData[this.StudyKey].Add(new ResultData(this.index, data.Date.ToString("ddMMM HH:mm"), this.MvgAvg.LastValue(this.MvgAvg.StudyKey), false, 0f));
                     }
                     lock (this.dicResultData[this.StudyKey])
                     {
-                        this.dicResultData[this.StudyKey][this.index] = new ResultData(this.index, data.DateTime.ToString("ddMMM HH:mm"), this.MvgAvg.LastValue(this.MvgAvg.StudyKey), false, 0f);
+                        this.dicResultData[this.StudyKey][this.index] = new ResultData(this.index, data.Date.ToString("ddMMM HH:mm"), this.MvgAvg.LastValue(this.MvgAvg.StudyKey), false, 0f);
                     }
                 }
             }
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return DisplayType.Indicator;
+                return DisplayType.OffChart;
             }
         }
 
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.ResultData[key].Count > 0)
                 {
-                    return this.ResultData[key][this.ResultData[key].Count - 1].Value;
+                    return this.ResultData[key][this.ResultData[key].Count - 1].Result;
                 }
                 return 0f;
             }
@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger.Indicators
                 List<ResultData> list = this.ResultData[this.StudyKey];
                 // Throws when the result list is empty, because Min has no elements to work on;
                 // MaxValue does the same.
-                return list.Min<ResultData>(item => item.Value);
+                return list.Min<ResultData>(item => item.Result);
             }
         }
 
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.Indicators
             get
             {
                 List<ResultData> list = this.ResultData[this.StudyKey];
-                return list.Max<ResultData>(item => item.Value);
+                return list.Max<ResultData>(item => item.Result);
             }
         }
 
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.avgType = value;
-                this.Parameter["AvgType"] = value;
+                this.Parameter.SetValue("AvgType", value);
             }
         }
 
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = this.period;
                 }
                 this.period = value;
-                this.Parameter["AvgPeriod"] = value;
+                this.Parameter.SetValue("AvgPeriod", value);
             }
         }
 
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.input = value;
-                this.Parameter["Input"] = value;
+                this.Parameter.SetValue("Input", value);
             }
         }
 
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // ElementAt throws and 0 is returned through the catch.
                 if (this.ResultData[key].Count >= value)
                 {
-                    return Enumerable.ElementAt<ResultData>(this.ResultData[key], (this.ResultData[key].Count - (value + 1))).Value;
+                    return Enumerable.ElementAt<ResultData>(this.ResultData[key], (this.ResultData[key].Count - (value + 1))).Result;
                 }
                 return 0f;
             }
@@ -459,11 +459,11 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Reads period and type straight from Parameter, skipping the range check in
                 // AvgPeriod.
-                this.period = Convert.ToUInt32(this.Parameter["AvgPeriod"].ToString());
-                this.avgType = (AverageType)this.Parameter["AvgType"];
+                this.period = Convert.ToUInt32(this.Parameter.GetValue("AvgPeriod").ToString());
+                this.avgType = (AverageType)this.Parameter.GetValue("AvgType");
                 // A new inner average is made on every call, so earlier averaged state is dropped
                 // and Calculate must be run again.
-                this.MvgAvg = StudyFactory.GetStudy(StudyType.Average);
+                this.MvgAvg = StudyFactory.GetStudy(StudyType.MovingAverage);
                 this.MvgAvg.Parameter.SetValue("AvgPeriod", Convert.ChangeType(this.AvgPeriod, typeof(uint)));
                 this.MvgAvg.Parameter.SetValue("AvgType", Convert.ChangeType(this.avgType, typeof(AverageType)));
                 this.MvgAvg.Parameter.SetValue("Input", Convert.ChangeType("Volume", typeof(string)));
@@ -510,8 +510,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (collection.Count<ResultData>() > 0)
                                 {
-                                    list.Add(collection.Min<ResultData>(item => item.Value));
-                                    list.Add(collection.Max<ResultData>(item => item.Value));
+                                    list.Add(collection.Min<ResultData>(item => item.Result));
+                                    list.Add(collection.Max<ResultData>(item => item.Result));
                                 }
                             }
                         }

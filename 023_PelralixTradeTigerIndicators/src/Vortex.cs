@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.Indicators
         [System.ComponentModel.Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.Output; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         /// <summary>
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.Indicators
         public float MinValue
         {
             // Only the StudyKey line is used here, not -VI or the reference line.
-            get { return this.ResultData[this.StudyKey].Min(v => v.Value); }
+            get { return this.ResultData[this.StudyKey].Min(v => v.Result); }
         }
 
         /// <summary>
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.Indicators
         [System.ComponentModel.Browsable(false)]
         public float MaxValue
         {
-            get { return this.ResultData[this.StudyKey].Max(v => v.Value); }
+            get { return this.ResultData[this.StudyKey].Max(v => v.Result); }
         }
 
         /// <summary>
@@ -426,14 +426,14 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         // Positive movement is |High - previous Low|. Negative movement on the
                         // next line is |Low - previous High|.
-                        lstPVM.Add(Math.Abs((decimal)data.High - (decimal)this.chartData[index - 2].Low));
-                        lstNVM.Add(Math.Abs((decimal)data.Low - (decimal)this.chartData[index - 2].High));
+                        lstPVM.Add(Math.Abs((decimal)data.HPrice - (decimal)this.chartData[index - 2].LPrice));
+                        lstNVM.Add(Math.Abs((decimal)data.LPrice - (decimal)this.chartData[index - 2].HPrice));
                         // True range is the largest of High - Low, |High - previous Close| and
                         // |Low - previous Close|. lstTRTemp is only scratch space and is emptied
                         // right after taking the maximum.
-                        lstTRTemp.Add((decimal)data.High - (decimal)data.Low);
-                        lstTRTemp.Add(Math.Abs((decimal)data.High - (decimal)this.chartData[index - 2].Close));
-                        lstTRTemp.Add(Math.Abs((decimal)data.Low - (decimal)this.chartData[index - 2].Close));
+                        lstTRTemp.Add((decimal)data.HPrice - (decimal)data.LPrice);
+                        lstTRTemp.Add(Math.Abs((decimal)data.HPrice - (decimal)this.chartData[index - 2].CPrice));
+                        lstTRTemp.Add(Math.Abs((decimal)data.LPrice - (decimal)this.chartData[index - 2].CPrice));
                         lstTR.Add(lstTRTemp.Max());
                         lstTRTemp.Clear();
                         // lstPVM holds index - 1 movements, because the first bar has no
@@ -465,27 +465,27 @@ namespace Pelralix.TradeTiger.Indicators
                                 // Each line gets its point in both the ordered list and the
                                 // dictionary keyed by index. These are separate ResultData
                                 // instances, so a later change to the last bar must update both.
-                                resultLines[PVILine].Add(new ResultData(index, data.Minutes.ToString() + " " + data.ExchangeTime, (float)Convert.ToDouble(vortPVal), false, 0f));
+                                resultLines[PVILine].Add(new ResultData(index, data.Date.ToString() + " " + data.Time, (float)Convert.ToDouble(vortPVal), false, 0f));
                             }
                             lock (this.dicResultData[PVILine])
                             {
-                                dicResultData[PVILine][index] = new ResultData(index, data.Minutes.ToString() + " " + data.ExchangeTime, (float)Convert.ToDouble(vortPVal), false, 0f);
+                                dicResultData[PVILine][index] = new ResultData(index, data.Date.ToString() + " " + data.Time, (float)Convert.ToDouble(vortPVal), false, 0f);
                             }
                             lock (this.resultLines[NVILine])
                             {
-                                resultLines[NVILine].Add(new ResultData(index, data.Minutes.ToString() + " " + data.ExchangeTime, (float)Convert.ToDouble(vortNVal), false, 0f));
+                                resultLines[NVILine].Add(new ResultData(index, data.Date.ToString() + " " + data.Time, (float)Convert.ToDouble(vortNVal), false, 0f));
                             }
                             lock (this.dicResultData[NVILine])
                             {
-                                dicResultData[NVILine][index] = new ResultData(index, data.Minutes.ToString() + " " + data.ExchangeTime, (float)Convert.ToDouble(vortNVal), false, 0f);
+                                dicResultData[NVILine][index] = new ResultData(index, data.Date.ToString() + " " + data.Time, (float)Convert.ToDouble(vortNVal), false, 0f);
                             }
                             lock (this.resultLines[HrzLine])
                             {
-                                resultLines[HrzLine].Add(new ResultData(index, data.Minutes.ToString() + " " + data.ExchangeTime, (float)this.HrzVal, false, 0f));
+                                resultLines[HrzLine].Add(new ResultData(index, data.Date.ToString() + " " + data.Time, (float)this.HrzVal, false, 0f));
                             }
                             lock (this.dicResultData[HrzLine])
                             {
-                                dicResultData[HrzLine][index] = new ResultData(index, data.Minutes.ToString() + " " + data.ExchangeTime, (float)this.HrzVal, false, 0f);
+                                dicResultData[HrzLine][index] = new ResultData(index, data.Date.ToString() + " " + data.Time, (float)this.HrzVal, false, 0f);
                             }
                         }
                     }
@@ -507,8 +507,8 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (chartData.Count > 1)
                 {
-                    lstPVM[lstPVM.Count - 1] = Math.Abs((decimal)data.High - (decimal)this.chartData[this.chartData.Count - 2].Low);
-                    lstNVM[lstNVM.Count - 1] = Math.Abs((decimal)data.Low - (decimal)this.chartData[this.chartData.Count - 2].High);
+                    lstPVM[lstPVM.Count - 1] = Math.Abs((decimal)data.HPrice - (decimal)this.chartData[this.chartData.Count - 2].LPrice);
+                    lstNVM[lstNVM.Count - 1] = Math.Abs((decimal)data.LPrice - (decimal)this.chartData[this.chartData.Count - 2].HPrice);
                     // After trimming, lstPVM.Count equals Period whenever the window is full.
                     // Before that, no sums or plotted points exist to overwrite. The movement
                     // values above are still replaced, so the window stays current.
@@ -517,9 +517,9 @@ namespace Pelralix.TradeTiger.Indicators
                         lstPVMSum[lstPVMSum.Count - 1] = lstPVM.Sum();
                         lstNVMSum[lstNVMSum.Count - 1] = lstNVM.Sum();
                         lstTRTemp.Clear();
-                        lstTRTemp.Add((decimal)data.High - (decimal)data.Low);
-                        lstTRTemp.Add(Math.Abs((decimal)data.High - (decimal)this.chartData[this.chartData.Count - 2].Close));
-                        lstTRTemp.Add(Math.Abs((decimal)data.Low - (decimal)this.chartData[this.chartData.Count - 2].Close));
+                        lstTRTemp.Add((decimal)data.HPrice - (decimal)data.LPrice);
+                        lstTRTemp.Add(Math.Abs((decimal)data.HPrice - (decimal)this.chartData[this.chartData.Count - 2].CPrice));
+                        lstTRTemp.Add(Math.Abs((decimal)data.LPrice - (decimal)this.chartData[this.chartData.Count - 2].CPrice));
                         lstTR[lstTR.Count - 1] = lstTRTemp.Max();
                         lstTRSum[lstTRSum.Count - 1] = lstTR.Sum();
                         
@@ -537,15 +537,15 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (result != null)
                         {
-                            result.Time = data.Minutes.ToString() + " " + data.ExchangeTime;
-                            result.Value = (float)Convert.ToDouble(vortPVal);
+                            result.Time = data.Date.ToString() + " " + data.Time;
+                            result.Result = (float)Convert.ToDouble(vortPVal);
                         }
                         // The dictionary holds its own ResultData objects, so they are updated
                         // separately from the list entries.
                         if (this.dicResultData[PVILine].ContainsKey(index - 1)) {
                             result = this.dicResultData[PVILine][index - 1];
-                            result.Time = data.Minutes.ToString() + " " + data.ExchangeTime;
-                            result.Value = (float)Convert.ToDouble(vortPVal);
+                            result.Time = data.Date.ToString() + " " + data.Time;
+                            result.Result = (float)Convert.ToDouble(vortPVal);
                         }
 
                         lock (this.resultLines[NVILine])
@@ -554,13 +554,13 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (results != null)
                         {
-                            results.Time = data.Minutes.ToString() + " " + data.ExchangeTime;
-                            results.Value = (float)Convert.ToDouble(vortNVal);
+                            results.Time = data.Date.ToString() + " " + data.Time;
+                            results.Result = (float)Convert.ToDouble(vortNVal);
                         }
                         if (this.dicResultData[NVILine].ContainsKey(index - 1)) {
                             results = this.dicResultData[NVILine][index - 1];
-                            results.Time = data.Minutes.ToString() + " " + data.ExchangeTime;
-                            results.Value = (float)Convert.ToDouble(vortNVal);
+                            results.Time = data.Date.ToString() + " " + data.Time;
+                            results.Result = (float)Convert.ToDouble(vortNVal);
                         }
                     }
                 }
@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 if (this.ResultData[key].Count > 0)
-                    return this.ResultData[key][this.ResultData[key].Count - 1].Value;
+                    return this.ResultData[key][this.ResultData[key].Count - 1].Result;
                 else
                     return 0;
             }
@@ -615,7 +615,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // A value of 0 gives the last entry and a value of 1 the one before it, counting
                 // from the end.
                 if (this.ResultData[key].Count >= value)
-                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Value;
+                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 else
                     return 0;
             }
@@ -719,8 +719,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (results.Count() > 0)
                                 {
-                                    minMaxTemp.Add(results.Min(x => x.Value));
-                                    minMaxTemp.Add(results.Max(x => x.Value));
+                                    minMaxTemp.Add(results.Min(x => x.Result));
+                                    minMaxTemp.Add(results.Max(x => x.Result));
                                 }
                             }
                         }

@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // which is also what an empty list returns.
                 if (dicResult[key].Count > 0)
                 {
-                    val = dicResult[key][dicResult[key].Count - 1].value;
+                    val = dicResult[key][dicResult[key].Count - 1].Result;
                     return val;
                 }
                 return 0;
@@ -193,18 +193,18 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // Min and Max throw InvalidOperationException when the result list is empty, because
             // there is no default value here.
-            get { return dicResult[key].Min(s => s.value); }
+            get { return dicResult[key].Min(s => s.Result); }
         }
         [Browsable(false)]
         public float MaxValue
         {
-            get { return dicResult[key].Max(s => s.value); }
+            get { return dicResult[key].Max(s => s.Result); }
         }
 
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.PanelStudy; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         [Browsable(false)]
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // This returns the element value + 1 places back from the end, so 0 gives the
                     // last result. When Count equals value the position is -1, ElementAt throws,
                     // and the catch returns 0.
-                    return dicResult[key].ElementAt(dicResult[key].Count - (value + 1)).value;
+                    return dicResult[key].ElementAt(dicResult[key].Count - (value + 1)).Result;
                 }
                 return 0;
             }
@@ -306,13 +306,13 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Weighted close is (2*close + high + low) / 4, so the close counts twice. For
                 // example, close 100, high 104 and low 96 give (200 + 104 + 96) / 4 = 100.
-                float val = (itemdata.close * 2 + itemdata.high + itemdata.low) / 4;
+                float val = (itemdata.CPrice * 2 + itemdata.HPrice + itemdata.LPrice) / 4;
                 lock (dicResult[key])
                 {
                     // The result index runs from 1 upward and is never reset, not even by
                     // ClearResultData. A second Calculate run keeps numbering on from where the
                     // first one stopped.
-                    dicResult[key].Add(new ResultData(index, itemdata.date.ToString() + " " + itemdata.time, val, false, 0f));
+                    dicResult[key].Add(new ResultData(index, itemdata.Date.ToString() + " " + itemdata.Time, val, false, 0f));
                 }
                 // The index is bumped only after the result has been added. If the formula or the
                 // add throws, the catch skips this line and the next bar reuses the same index.
@@ -405,13 +405,13 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // The upper bound is endIndex + 1, so one result past endIndex is also
                             // taken into the range.
-                            List<ResultData> filteredval = kp.Value.ToList().Where(ad => ad.index >= startIndex && ad.index <= endIndex + 1).ToList();
+                            List<ResultData> filteredval = kp.Value.ToList().Where(ad => ad.Index >= startIndex && ad.Index <= endIndex + 1).ToList();
                             if (filteredval != null)
                             {
                                 if (filteredval.Count() > 0)
                                 {
-                                    a_ValueList.Add(filteredval.Min(x => (float)x.value));
-                                    a_ValueList.Add(filteredval.Max(x => (float)x.value));
+                                    a_ValueList.Add(filteredval.Min(x => (float)x.Result));
+                                    a_ValueList.Add(filteredval.Max(x => (float)x.Result));
                                 }
                             }
                         }

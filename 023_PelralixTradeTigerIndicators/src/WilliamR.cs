@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         public WilliamR()
         {
-            Study = Constants.StudyType.WilliamR;
+            Study = Constants.StudyType.WilliamsR;
             StudyKey = williRLine;
 
             this.dataItems = new List<GraphDataItem>();
@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger.Indicators
         [System.ComponentModel.Browsable(false)]
         public Constants.StudyType Study { get; set; }
         [System.ComponentModel.Browsable(false)]
-        public Constants.DisplayType DisplayType { get { return Constants.DisplayType.Both; } }
+        public Constants.DisplayType DisplayType { get { return Constants.DisplayType.OffChart; } }
 
         [System.ComponentModel.Category("Parameters")]
         public String Input
@@ -341,8 +341,8 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                lstHigh.Add(Convert.ToDecimal(data.High));
-                lstLow.Add(Convert.ToDecimal(data.Low));
+                lstHigh.Add(Convert.ToDecimal(data.HPrice));
+                lstLow.Add(Convert.ToDecimal(data.LPrice));
                 // Runs only once exactly `period` highs are buffered; the oldest entry is dropped
                 // after each output (lines 345-346), so the window stays at `period` and the check
                 // is hit again on every later bar. A period of 0 or less never matches, so nothing
@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger.Indicators
                         // Example: window high 110, low 100, close 104 gives (110 - 104) / (110 -
                         // 100) * -100 = -60. Results always lie between -100 (close at the low)
                         // and 0 (close at the high).
-                        willRVal = ((lstHigh.Max() - Convert.ToDecimal(data.Close)) /
+                        willRVal = ((lstHigh.Max() - Convert.ToDecimal(data.CPrice)) /
                                      (lstHigh.Max() - lstLow.Min())) * -100;
                     }
                     lock (resultLines[williRLine])
@@ -388,8 +388,8 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (lstHigh.Count > 0)
                 {
-                    lstHigh[lstHigh.Count - 1] = Convert.ToDecimal(data.High);
-                    lstLow[lstLow.Count - 1] = Convert.ToDecimal(data.Low);
+                    lstHigh[lstHigh.Count - 1] = Convert.ToDecimal(data.HPrice);
+                    lstLow[lstLow.Count - 1] = Convert.ToDecimal(data.LPrice);
                     // After CalculateSingleData the buffer holds `period - 1` bars, so this is
                     // true only once a value exists for the live bar. The live bar's high and low
                     // replace the last buffered entry.
@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger.Indicators
                         ResultData resultDateTime;
                         if ((((lstHigh.Max() - lstLow.Min()) * -100) != 0))
                         {
-                            willRVal = ((lstHigh.Max() - Convert.ToDecimal(data.Close)) /
+                            willRVal = ((lstHigh.Max() - Convert.ToDecimal(data.CPrice)) /
                                          (lstHigh.Max() - lstLow.Min())) * -100;
 
                             lock (resultLines[williRLine])
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.Indicators
                         if (resultDateTime != null)
                         {
 
-                            resultDateTime.DateTimeStamp = data.Date.ToString() + " " + data.Time;
+                            resultDateTime.Time = data.Date.ToString() + " " + data.Time;
                             resultDateTime.Maximum = (float)willRVal;
                         }
 
@@ -429,7 +429,7 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             resultDateTime = dicResultData[williRLine][index - 1];
 
-                            resultDateTime.DateTimeStamp = data.Date.ToString() + " " + data.Time;
+                            resultDateTime.Time = data.Date.ToString() + " " + data.Time;
                             resultDateTime.Maximum = (float)willRVal;
                         }
                     }

@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.Data
                     endDate = endDate.AddDays(-1);
                     EndPeriod = endDate.ToString(Constants.DateFormat);
                     break;
-                case Constants.GraphDataType.Intraday:
+                case Constants.GraphDataType.IntraDay:
                     StartPeriod = "1";
                     EndPeriod = "1";
                     break;
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger.Data
                 {
                     startPeriod = value;
                 }
-                else if (GraphKey.DataType == Constants.GraphDataType.IntradayPivot || GraphKey.DataType == Constants.GraphDataType.Intraday)
+                else if (GraphKey.DataType == Constants.GraphDataType.IntradayPivot || GraphKey.DataType == Constants.GraphDataType.IntraDay)
                 {
                     if (startPeriod == "1")
                     {
@@ -361,7 +361,7 @@ namespace Pelralix.TradeTiger.Data
                 if (this.GraphKey.DataType == Constants.GraphDataType.IntradayPivot)
                 {
                     GraphKey chartCorporateAction = new GraphKey();
-                    chartCorporateAction.DataType = Constants.GraphDataType.Intraday;
+                    chartCorporateAction.DataType = Constants.GraphDataType.IntraDay;
                     chartCorporateAction.Market = this.GraphKey.Market;
                     chartCorporateAction.ScripCode = this.GraphKey.ScripCode;
                     chartCorporateAction.PeriodicityResolution = chartCorporateAction.PeriodicityResolution;
@@ -413,7 +413,7 @@ namespace Pelralix.TradeTiger.Data
                         gdata.CorporateActions = CorporateActionHolder.GetByMarket(this.BaseKey.ScripCode, this.BaseKey.Market);
                     }
 
-                    if (this.GraphKey.DataType == Constants.GraphDataType.Intraday)
+                    if (this.GraphKey.DataType == Constants.GraphDataType.IntraDay)
                     {
                         if (GeneralLogic.Reference.IsDataForIntraday() && GeneralLogic.Reference.IsTickCalsIntraday())
                         {
@@ -445,7 +445,7 @@ namespace Pelralix.TradeTiger.Data
                     {
                         gdata = CorporateActionCalculation.Calculate(gdata, null);
                     }
-                    else if (this.GraphKey.DataType == Constants.GraphDataType.Intraday || this.GraphKey.DataType == Constants.GraphDataType.IntradayPivot)
+                    else if (this.GraphKey.DataType == Constants.GraphDataType.IntraDay || this.GraphKey.DataType == Constants.GraphDataType.IntradayPivot)
                     {
                         gdata = CorporateActionCalculation.Calculate(gdata, this.GraphKey);
                     }
@@ -498,10 +498,10 @@ namespace Pelralix.TradeTiger.Data
                                     if (GraphKey.Periodicity == "38" && PivotLevels.DicPivotValues.Count > 0 && PivotLevels.DicPivotValues.ContainsKey(endOfDayKey))
                                     {
                                         GraphDataItem gdi = new GraphDataItem();
-                                        gdi.C = PivotLevels.DicPivotValues[endOfDayKey].Close;
-                                        gdi.H = PivotLevels.DicPivotValues[endOfDayKey].High;
-                                        gdi.L = PivotLevels.DicPivotValues[endOfDayKey].Low;
-                                        gdi.O = PivotLevels.DicPivotValues[endOfDayKey].Open;
+                                        gdi.CPrice = PivotLevels.DicPivotValues[endOfDayKey].Close;
+                                        gdi.HPrice = PivotLevels.DicPivotValues[endOfDayKey].High;
+                                        gdi.LPrice = PivotLevels.DicPivotValues[endOfDayKey].Low;
+                                        gdi.OPrice = PivotLevels.DicPivotValues[endOfDayKey].Open;
 
                                         Constants.dicChartPivotData[this.GraphKey] = gdi;
 
@@ -517,10 +517,10 @@ namespace Pelralix.TradeTiger.Data
                                     if (GraphKey.Periodicity == "38" && PivotLevels.DicPivotValues.Count > 0 && PivotLevels.DicPivotValues.ContainsKey(endOfDayKey))
                                     {
                                         GraphDataItem gdi = new GraphDataItem();
-                                        gdi.C = PivotLevels.DicPivotValues[endOfDayKey].Close;
-                                        gdi.H = PivotLevels.DicPivotValues[endOfDayKey].High;
-                                        gdi.L = PivotLevels.DicPivotValues[endOfDayKey].Low;
-                                        gdi.O = PivotLevels.DicPivotValues[endOfDayKey].Open;
+                                        gdi.CPrice = PivotLevels.DicPivotValues[endOfDayKey].Close;
+                                        gdi.HPrice = PivotLevels.DicPivotValues[endOfDayKey].High;
+                                        gdi.LPrice = PivotLevels.DicPivotValues[endOfDayKey].Low;
+                                        gdi.OPrice = PivotLevels.DicPivotValues[endOfDayKey].Open;
 
                                         Constants.dicChartPivotData[gkEOD] = gdi;
 
@@ -692,11 +692,11 @@ namespace Pelralix.TradeTiger.Data
                             {
                                 GraphDataItem gp = gData[i - 1];
                                 GraphDataItem current = gData[i];
-                                current.O = gp.C;
-                                if (gp.C > current.H)
-                                    current.H = gp.C;
-                                if (gp.C < current.L)
-                                    current.L = gp.C;
+                                current.OPrice = gp.CPrice;
+                                if (gp.CPrice > current.HPrice)
+                                    current.HPrice = gp.CPrice;
+                                if (gp.CPrice < current.LPrice)
+                                    current.LPrice = gp.CPrice;
                                 chartDataList.Add(current);
                                 nodeps.Add(gData[i].LTT);
                                 continue;
@@ -726,11 +726,11 @@ namespace Pelralix.TradeTiger.Data
                                         {
                                             if (!gMegaPage.ContainsKey(gData[i + 1].LTT))
                                             {
-                                                gMegaPage[previousKey].C = gData[i].C;
-                                                if (gMegaPage[previousKey].C > gData[i].H)
-                                                    gMegaPage[previousKey].H = gData[i].C;
-                                                if (gMegaPage[previousKey].C < gData[i].L)
-                                                    gMegaPage[previousKey].L = gData[i].C;
+                                                gMegaPage[previousKey].CPrice = gData[i].CPrice;
+                                                if (gMegaPage[previousKey].CPrice > gData[i].HPrice)
+                                                    gMegaPage[previousKey].HPrice = gData[i].CPrice;
+                                                if (gMegaPage[previousKey].CPrice < gData[i].LPrice)
+                                                    gMegaPage[previousKey].LPrice = gData[i].CPrice;
                                                 gMegaPage.Clear();
                                             }
                                         }
@@ -739,11 +739,11 @@ namespace Pelralix.TradeTiger.Data
                                     {
                                         if (gMegaPage.ContainsKey(previousKey))
                                         {
-                                            gMegaPage[previousKey].C = gData[i].C;
-                                            if (gMegaPage[previousKey].C > gData[i].H)
-                                                gMegaPage[previousKey].H = gData[i].C;
-                                            if (gMegaPage[previousKey].C < gData[i].L)
-                                                gMegaPage[previousKey].L = gData[i].C;
+                                            gMegaPage[previousKey].CPrice = gData[i].CPrice;
+                                            if (gMegaPage[previousKey].CPrice > gData[i].HPrice)
+                                                gMegaPage[previousKey].HPrice = gData[i].CPrice;
+                                            if (gMegaPage[previousKey].CPrice < gData[i].LPrice)
+                                                gMegaPage[previousKey].LPrice = gData[i].CPrice;
                                         }
                                         else
                                         {
@@ -793,7 +793,7 @@ namespace Pelralix.TradeTiger.Data
                         if (this.GraphData.Data.Count(d => d.LTT == gp.LTT) == 0)
                         {
                             this.GraphData.Add(gp);
-                            this.lastQuantity = gp.Volume;
+                            this.lastQuantity = gp.Quantity;
                             this.OnDataAdded();
                         }
                     }
@@ -808,7 +808,7 @@ namespace Pelralix.TradeTiger.Data
                         this.GraphData.Add(gd);
                         if (Constants.IsDataLogEnabled)
                         {
-                            GeneralEvents.Reference.RaiseDataLog(this, string.Concat(new string[] { "[Tick Added] Market: ", this.GraphKey.Market, " Scrip: ", this.GraphKey.ScripCode, " Close: ", gd.C.ToString() }));
+                            GeneralEvents.Reference.RaiseDataLog(this, string.Concat(new string[] { "[Tick Added] Market: ", this.GraphKey.Market, " Scrip: ", this.GraphKey.ScripCode, " Close: ", gd.CPrice.ToString() }));
                         }
                         this.OnDataAdded();
                     }
@@ -817,7 +817,7 @@ namespace Pelralix.TradeTiger.Data
                 {
                     if (Constants.IsDataLogEnabled)
                     {
-                        GeneralEvents.Reference.RaiseDataLog(this, string.Concat(new string[] { "[Tick Merged] Market: ", this.GraphKey.Market, " Scrip: ", this.GraphKey.ScripCode, " Close: ", gd.C.ToString() }));
+                        GeneralEvents.Reference.RaiseDataLog(this, string.Concat(new string[] { "[Tick Merged] Market: ", this.GraphKey.Market, " Scrip: ", this.GraphKey.ScripCode, " Close: ", gd.CPrice.ToString() }));
                     }
                     this.CalculateIntradayInMinuteFromRangeOrMinute(gd, gp);
                 }
@@ -853,7 +853,7 @@ namespace Pelralix.TradeTiger.Data
                                 this.GraphData.Add(gp);
                             }
                             break;
-                        case Constants.GraphDataType.Intraday:
+                        case Constants.GraphDataType.IntraDay:
                             gr = this.GraphData.Data.Find(d => d.I == gd.I);
                             if (gr != null)
                             {
@@ -875,7 +875,7 @@ namespace Pelralix.TradeTiger.Data
                 {
                     switch (this.GraphKey.DataType)
                     {
-                        case Constants.GraphDataType.Intraday:
+                        case Constants.GraphDataType.IntraDay:
                         case Constants.GraphDataType.IntradayPivot:
                             // Ticks are merged into resampled intraday bars only after Update has
                             // built the history and set IsInterValCalculated. Until then, incoming
@@ -894,19 +894,19 @@ namespace Pelralix.TradeTiger.Data
                                             return;
                                         }
                                         GraphDataItem grdi = this.GraphData.Data.Last();
-                                        grdi.H = Math.Max(gd.H, grdi.H);
-                                        grdi.L = Math.Min(gd.L, grdi.L);
-                                        grdi.C = gd.C;
+                                        grdi.HPrice = Math.Max(gd.HPrice, grdi.HPrice);
+                                        grdi.LPrice = Math.Min(gd.LPrice, grdi.LPrice);
+                                        grdi.CPrice = gd.CPrice;
                                         grdi.Time = this.LastDuration - 1;
-                                        grdi.V = gd.V;
+                                        grdi.Quantity = gd.Quantity;
                                         grdi.I = gd.I;
-                                        grdi.Volume = grdi.Volume + gd.Volume;
-                                        grdi.ATP = gd.ATP;
+                                        grdi.Quantity = grdi.Quantity + gd.Quantity;
+                                        grdi.AvgPrice = gd.AvgPrice;
                                         // Turnover is rebuilt from the accumulated volume times
                                         // the latest ATP, going through string parsing into
                                         // decimal. For example, a volume of 1500 at an ATP of
                                         // 101.5 gives 152250.
-                                        grdi.Turnover = decimal.Parse(grdi.Volume.ToString()) * decimal.Parse(grdi.ATP.ToString());
+                                        grdi.TrdValue = decimal.Parse(grdi.Quantity.ToString()) * decimal.Parse(grdi.AvgPrice.ToString());
                                         grdi.PIG = true;
                                     }
                                     else
@@ -962,8 +962,8 @@ namespace Pelralix.TradeTiger.Data
                                 // added to the running period bar. lastQuantity is updated before
                                 // the period lookup, so a tick that starts a new period still
                                 // resets the baseline.
-                                long lastQ = gp.Volume - this.lastQuantity;
-                                this.lastQuantity = gp.Volume;
+                                long lastQ = gp.Quantity - this.lastQuantity;
+                                this.lastQuantity = gp.Quantity;
                                 switch (this.GraphKey.Periodicity)
                                 {
                                     case "53"://Annually
@@ -1064,12 +1064,12 @@ namespace Pelralix.TradeTiger.Data
                 this.OnDataAdded();
                 return false;
             }
-            period.C = tick.C;
-            period.H = Math.Max(tick.H, period.H);
-            period.L = Math.Min(tick.L, period.L);
-            period.ATP = tick.ATP;
+            period.CPrice = tick.CPrice;
+            period.HPrice = Math.Max(tick.HPrice, period.HPrice);
+            period.LPrice = Math.Min(tick.LPrice, period.LPrice);
+            period.AvgPrice = tick.AvgPrice;
             period.LTT = tick.LTT;
-            period.Volume = period.Volume + lastQ;
+            period.Quantity = period.Quantity + lastQ;
             return true;
         }
 
@@ -1156,7 +1156,7 @@ namespace Pelralix.TradeTiger.Data
                                 }
                             }
                             break;
-                        case Constants.GraphDataType.Intraday:
+                        case Constants.GraphDataType.IntraDay:
                         case Constants.GraphDataType.IntradayPivot:
                             cached = CommonLogic.Reference.GetCachedHistoryDataForIntraday(this.GraphKey, gd);
                             if (cached != null)

@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.Data
                     if (graphKey.GraphDataType == Pelralix.TradeTiger.Global.Constants.GraphDataType.RealTime)
                     {
                         var symbol = Pelralix.TradeTiger.Global.GraphKey.Clone(key.ToString());
-                        symbol.GraphDataType = Constants.GraphDataType.Intraday;
+                        symbol.GraphDataType = Constants.GraphDataType.IntraDay;
                         symbol.FromDate = 0;
                         symbol.ToDate = 0;
                         var lstCDB = Data.Keys.Where(a => a.GraphDataType == symbol.GraphDataType && a.Exchange == symbol.Exchange && a.Symbol == symbol.Symbol).ToList();

@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger.Data
 						formatter.WriteObject(memoryBank, dicGraphData);
 						memoryBank.Close();
 					}
-					if (chartType != GraphDataType.INTRADAY || type == StudyType.MARKET_DEPTH)
+					if (chartType != GraphDataType.IntraDay || type == StudyType.MARKET_DEPTH)
 					{
 						if (File.Exists(fileName))
 						{
@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.Data
 						formatter.WriteObject(memoryBank, lstDP);
 						memoryBank.Close();
 					}
-					if (chartType != GraphDataType.INTRADAY)
+					if (chartType != GraphDataType.IntraDay)
 					{
 						if (File.Exists(fileName))
 						{
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.Data
 					directoryBank.Append("\\GraphsMonthly");
 					break;
 
-				case GraphDataType.INTRADAY:
+				case GraphDataType.IntraDay:
 					// The date comes from exchange time, not the local clock, so the folder
 					// follows the exchange's day.
 					directoryBank.Append("\\Graphs_").Append(Constants.ExchangeTime.ToString("yyyyMMdd"));
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger.Data
 
 				if (File.Exists(fileName.Replace(".dat", ".zip")))
 				{
-					if (chartType != GraphDataType.INTRADAY)
+					if (chartType != GraphDataType.IntraDay)
 					{
 						try
 						{
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger.Data
                 {
                     // The unzip condition mirrors the zip condition in SaveData. Keep the two in
                     // step, or saved files will not be found on load.
-                    if (chartType != GraphDataType.INTRADAY || type == StudyType.MARKET_DEPTH)
+                    if (chartType != GraphDataType.IntraDay || type == StudyType.MARKET_DEPTH)
                     {
                         try
                         {

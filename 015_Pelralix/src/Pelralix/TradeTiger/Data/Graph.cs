@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.Data
 			// characters long or Substring throws.
 			this.GraphKey.Exchange = scripCode.Substring(0, 2);
 			this.GraphKey.ScripCode = scripCode.Substring(2);
-			this.GraphKey.Type = Constants.GraphDataType.INTRADAY;
+			this.GraphKey.Type = Constants.GraphDataType.IntraDay;
 			this.GraphKey.TickInterval = LocalizedData.GetString(1332);
 			this._mergedHistoricalData = new List<GraphDataItem>();
 			this._studies = new Dictionary<string, IStudy>();
@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.Data
 			this.GraphKey = new GraphKey();
 			this.GraphKey.Exchange = exchange;
 			this.GraphKey.ScripCode = scripCode;
-			this.GraphKey.Type = Constants.GraphDataType.INTRADAY;
+			this.GraphKey.Type = Constants.GraphDataType.IntraDay;
 			this.GraphKey.TickInterval = LocalizedData.GetString(1332);
 			this._mergedHistoricalData = new List<GraphDataItem>();
 			this._studies = new Dictionary<string, IStudy>();

@@ -78,11 +78,11 @@ namespace Pelralix.TradeTiger.Data
             }
             catch (ArgumentNullException exception)
             {
-                GeneralEvents.Reference(this, exception.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, exception.ToString());
             }
             catch (Exception exception)
             {
-                GeneralEvents.Reference(this, exception.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, exception.ToString());
             }
         }
 
@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger.Data
 						}
 
 						// Checking sorting out the TimeStamp
-						if (this.Data.Count > 0 && this.Data.Min(e => e.TimeStamp) > paramData.Max(e => e.TimeStamp))
+						if (this.Data.Count > 0 && this.Data.Min(e => e.Time) > paramData.Max(e => e.Time))
 						{
 							this.Data.InsertRange(0, paramData);
 						}
@@ -131,11 +131,11 @@ namespace Pelralix.TradeTiger.Data
             }
             catch (ArgumentNullException exception)
             {
-                GeneralEvents.Reference(this, AppError.ParseException("Data is null on fill data", exception.ToString()));
+                GeneralEvents.Reference.RaiseOnLogger(this, AppError.ParseException("Data is null on fill data", exception.ToString()));
             }
             catch (Exception exception)
             {
-                GeneralEvents.Reference(this, AppError.ParseException("FillData : Reason :", exception.ToString()));
+                GeneralEvents.Reference.RaiseOnLogger(this, AppError.ParseException("FillData : Reason :", exception.ToString()));
             }
         }
 
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger.Data
                     }
                     lock (this.Data)
                     {
-                        int indexValue = this.Data.FindIndex(minGd => minGd.TimeStamp >= paramData);
+                        int indexValue = this.Data.FindIndex(minGd => minGd.Time >= paramData);
                     }
                 }
             }
@@ -200,15 +200,15 @@ namespace Pelralix.TradeTiger.Data
             StringBuilder sb = new StringBuilder();
             for (int item = 0; item < this.Data.Count; item++)
             {
-                sb.Append(this.Data[item].TimeStamp).Append("|");
+                sb.Append(this.Data[item].Time).Append("|");
                 sb.Append(this.Data[item].DailyBuyValue).Append("|");
                 sb.Append(this.Data[item].DailySellValue).Append("|");
                 sb.Append(this.Data[item].DailyTotalBuyQty).Append("|");
                 sb.Append(this.Data[item].DailyTotalSellQty).Append("|");
                 sb.Append(this.Data[item].DailyVolume).Append("|");
                 sb.Append(this.Data[item].DailyNoOfRecords).Append("|");
-                sb.Append(this.Data[item].HighValue).Append("|");
-                sb.Append(this.Data[item].LowValue).Append("|");
+                sb.Append(this.Data[item].HPrice).Append("|");
+                sb.Append(this.Data[item].LPrice).Append("|");
                 sb.Append("|");
             }
 

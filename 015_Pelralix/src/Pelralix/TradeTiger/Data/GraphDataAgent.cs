@@ -221,7 +221,7 @@ namespace Pelralix.TradeTiger.Data
         /// </summary>
         public static int GetPreviousHourFile(string exchange, string scripCode, string hour, int hourdone)
         {
-            var path = GetPath(GraphDataType.Intraday, exchange);
+            var path = GetPath(GraphDataType.IntraDay, exchange);
             var str = string.Concat(path, Def.UNDER_SCORE, exchange, scripCode, Def.FILE_BIN);
             var str2 = string.Concat(new[] { path, Def.UNDER_SCORE, exchange, scripCode, Def.FOLDER_HOLIDAY, hourdone.ToString(), Def.FILE_BIN });
             // With an empty hour no files are listed, so the result can only be 0.
@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger.Data
                         Monitor.Enter(dataToSave, ref isDone);
                         // Intraday data is split into one encrypted file per day and period; other
                         // types are written as a single file.
-                        if (chartType == GraphDataType.Intraday)
+                        if (chartType == GraphDataType.IntraDay)
                         {
                             var arraysFile = PrepareFiles(fileToSave, sessionData);
                             for (var i = 0; i < arraysFile.Item1.Length; i++)
@@ -561,23 +561,23 @@ namespace Pelralix.TradeTiger.Data
             var builder = new StringBuilder();
             for (int i = 0; i < itemsToSave.Count; i++)
             {
-                builder.Append(itemsToSave[i].ServerTime);
+                builder.Append(itemsToSave[i].Time);
                 builder.Append(Def.COMMA_STRING);
-                builder.Append(itemsToSave[i].Open);
+                builder.Append(itemsToSave[i].OPrice);
                 builder.Append(Def.COMMA_STRING);
-                builder.Append(itemsToSave[i].High);
+                builder.Append(itemsToSave[i].HPrice);
                 builder.Append(Def.COMMA_STRING);
-                builder.Append(itemsToSave[i].Low);
+                builder.Append(itemsToSave[i].LPrice);
                 builder.Append(Def.COMMA_STRING);
-                builder.Append(itemsToSave[i].Close);
+                builder.Append(itemsToSave[i].CPrice);
                 builder.Append(Def.COMMA_STRING);
-                builder.Append(itemsToSave[i].AveragePrice);
+                builder.Append(itemsToSave[i].AvgPrice);
                 builder.Append(Def.COMMA_STRING);
-                builder.Append(itemsToSave[i].TradedQty);
+                builder.Append(itemsToSave[i].Quantity);
                 builder.Append(Def.COMMA_STRING);
-                builder.Append(itemsToSave[i].OpenInterest);
+                builder.Append(itemsToSave[i].Interest);
                 builder.Append(Def.COMMA_STRING);
-                builder.Append(itemsToSave[i].TurnOver);
+                builder.Append(itemsToSave[i].TrdValue);
                 builder.Append(Def.COMMA_STRING);
                 builder.Append(Def.PIPE_STRING);
             }
@@ -621,7 +621,7 @@ namespace Pelralix.TradeTiger.Data
                 case GraphDataType.Minimum:
                     strV.Append(Def.GRAPH_DIR + Def.SLASH).Append(FoldersPath.GraphDirPath(exchange));
                     break;
-                case GraphDataType.Intraday:
+                case GraphDataType.IntraDay:
                     strV.Append(Def.FOLDER_HOURS);
                     break;
                 case GraphDataType.Daily:
@@ -676,7 +676,7 @@ namespace Pelralix.TradeTiger.Data
                     case Def.SEGMENT_DERIVATIVE_C:
                     case Def.SEGMENT_DERIVATIVE_D:
                         {
-                            if (chartType == GraphDataType.Daily || chartType == GraphDataType.Intraday)
+                            if (chartType == GraphDataType.Daily || chartType == GraphDataType.IntraDay)
                             {
                                 DerScripMaster theScrip = null;
                                 theScrip = (DerScripMaster)MyTools.GetScrip(exchange, scripCode);
@@ -717,7 +717,7 @@ namespace Pelralix.TradeTiger.Data
 
                     case Def.SEGMENT_COMMODITY_NX:
                         {
-                            if (chartType == GraphDataType.Daily || chartType == GraphDataType.Intraday)
+                            if (chartType == GraphDataType.Daily || chartType == GraphDataType.IntraDay)
                             {
                                 CommScripMaster theScrip = null;
                                 theScrip = (CommScripMaster)MyTools.GetScrip(exchange, scripCode);
@@ -768,7 +768,7 @@ namespace Pelralix.TradeTiger.Data
                             // empty name, so nothing is read or saved.
                             try
                             {
-                                if (chartType == GraphDataType.Daily || chartType == GraphDataType.Intraday)
+                                if (chartType == GraphDataType.Daily || chartType == GraphDataType.IntraDay)
                                 {
                                     CommScripMaster theScrip = null;
                                     theScrip = (CommScripMaster)MyTools.GetScrip(exchange, scripCode);

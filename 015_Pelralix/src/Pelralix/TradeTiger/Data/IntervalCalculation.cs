@@ -20,15 +20,15 @@ namespace Pelralix.TradeTiger.Data
                 List<GraphDataItem> data = new List<GraphDataItem>();
                 List<GraphDataItem> graphDataItems = graphData.Items.OrderBy(gd => gd.Day).ThenBy(gd => gd.Time).ToList();
                 
-                foreach (int day in graphDataItems.OrderBy(gd => gd.Day).Select(gd => gd.Day).Distinct().ToList())
+                foreach (int day in graphDataItems.OrderBy(gd => gd.Date).Select(gd => gd.Date).Distinct().ToList())
                 {
-                    List<GraphDataItem> graphDataItemsByDay = graphDataItems.Where(gd => gd.Day == day).OrderBy(gd => gd.Sequence).ToList();
+                    List<GraphDataItem> graphDataItemsByDay = graphDataItems.Where(gd => gd.Date == day).OrderBy(gd => gd.Sequence).ToList();
 
                     List<GraphDataItem> graphDataItemsBetweenMarketTimes = graphDataItemsByDay.Where(gd =>
                     {
                         int openingTime = ChartSettings.Current.ShowPreMarketData
                                               ? 0
-                                              : graphKey.Exchange.GetOpeningTime(gd.Day.ToString(), true);
+                                              : graphKey.Exchange.GetOpeningTime(gd.Date.ToString(), true);
 
                         if (gd.Time < openingTime)
                         {
@@ -37,7 +37,7 @@ namespace Pelralix.TradeTiger.Data
 
                         int closingTime = (graphKey.Exchange == Constants.StringConstants.ExchangeOne || graphKey.Exchange == Constants.StringConstants.ExchangeTwo)
                                           && !ChartSettings.Current.ShowPostMarketData
-                                              ? graphKey.Exchange.GetClosingTime(gd.Day.ToString(), true)
+                                              ? graphKey.Exchange.GetClosingTime(gd.Date.ToString(), true)
                                               : int.MaxValue;
 
                         return gd.Time <= closingTime;
@@ -113,21 +113,21 @@ namespace Pelralix.TradeTiger.Data
 
                             // set OHLC
                             GraphDataItem graphDataItem = new GraphDataItem();
-                            graphDataItem.Open = graphDataItemsBetweenIAndJ.ElementAt(0).Open;
-                            graphDataItem.High = graphDataItemsBetweenIAndJ.Max(gd => gd.High);
-                            graphDataItem.Low = graphDataItemsBetweenIAndJ.Min(gd => gd.Low);
-                            graphDataItem.Close = graphDataItemsBetweenIAndJ.ElementAt(counter).Close;
-                            graphDataItem.Day = graphDataItemsBetweenIAndJ.ElementAt(counter).Day;
+                            graphDataItem.OPrice = graphDataItemsBetweenIAndJ.ElementAt(0).OPrice;
+                            graphDataItem.HPrice = graphDataItemsBetweenIAndJ.Max(gd => gd.HPrice);
+                            graphDataItem.LPrice = graphDataItemsBetweenIAndJ.Min(gd => gd.LPrice);
+                            graphDataItem.CPrice = graphDataItemsBetweenIAndJ.ElementAt(counter).CPrice;
+                            graphDataItem.Date = graphDataItemsBetweenIAndJ.ElementAt(counter).Date;
                             graphDataItem.Time = j - 1;
-                            graphDataItem.TimeStamp = graphDataItemsBetweenIAndJ.ElementAt(counter).TimeStamp;
+                            graphDataItem.Time = graphDataItemsBetweenIAndJ.ElementAt(counter).Time;
                             graphDataItem.Sequence = graphDataItemsBetweenIAndJ.ElementAt(counter).Sequence;
-                            graphDataItem.Volume = graphDataItemsBetweenIAndJ.Sum(gd => gd.Volume);
-                            graphDataItem.AveragePrice = graphDataItemsBetweenIAndJ.ElementAt(counter).AveragePrice;
+                            graphDataItem.Quantity = graphDataItemsBetweenIAndJ.Sum(gd => gd.Quantity);
+                            graphDataItem.AvgPrice = graphDataItemsBetweenIAndJ.ElementAt(counter).AvgPrice;
 
                             // turnover from volume and average price
-                            long volume = graphDataItem.Volume;
-                            float averagePrice = graphDataItem.AveragePrice;
-                            graphDataItem.Turnover = Convert.ToDecimal(volume.ToString()) * Convert.ToDecimal(averagePrice.ToString());
+                            long volume = graphDataItem.Quantity;
+                            float averagePrice = graphDataItem.AvgPrice;
+                            graphDataItem.TrdValue = Convert.ToDecimal(volume.ToString()) * Convert.ToDecimal(averagePrice.ToString());
 
                             graphDataItem.IsAggregated = true;
 
@@ -198,18 +198,18 @@ namespace Pelralix.TradeTiger.Data
                             {
                                 // set OHLC
                                 GraphDataItem graphDataItem = new GraphDataItem();
-                                graphDataItem.Open = graphDataItems.ElementAt(0).Open;
-                                graphDataItem.High = graphDataItems.Max(gd => gd.High);
-                                graphDataItem.Low = graphDataItems.Min(gd => gd.Low);
-                                graphDataItem.Close = graphDataItems.Last().Close;
-                                graphDataItem.Day = graphDataItems.Last().Day;
-                                graphDataItem.Volume = graphDataItems.Sum(gd => gd.Volume);
-                                graphDataItem.AveragePrice = graphDataItems.Last().AveragePrice;
+                                graphDataItem.OPrice = graphDataItems.ElementAt(0).OPrice;
+                                graphDataItem.HPrice = graphDataItems.Max(gd => gd.HPrice);
+                                graphDataItem.LPrice = graphDataItems.Min(gd => gd.LPrice);
+                                graphDataItem.CPrice = graphDataItems.Last().CPrice;
+                                graphDataItem.Date = graphDataItems.Last().Date;
+                                graphDataItem.Quantity = graphDataItems.Sum(gd => gd.Quantity);
+                                graphDataItem.AvgPrice = graphDataItems.Last().AvgPrice;
 
                                 // turnover from volume and average price
-                                long volume = graphDataItem.Volume;
-                                float averagePrice = graphDataItem.AveragePrice;
-                                graphDataItem.Turnover = Convert.ToDecimal(volume.ToString()) * Convert.ToDecimal(averagePrice.ToString());
+                                long volume = graphDataItem.Quantity;
+                                float averagePrice = graphDataItem.AvgPrice;
+                                graphDataItem.TrdValue = Convert.ToDecimal(volume.ToString()) * Convert.ToDecimal(averagePrice.ToString());
 
                                 graphDataItem.IsAggregated = true;
 
@@ -335,24 +335,24 @@ namespace Pelralix.TradeTiger.Data
                 // set OHLC
                 GraphDataItem graphDataItem = new GraphDataItem();
 
-                graphDataItem.Open = graphDataItems.ElementAt(0).Open;
+                graphDataItem.OPrice = graphDataItems.ElementAt(0).OPrice;
 
-                graphDataItem.High = graphDataItems.Max(gd => gd.High);
+                graphDataItem.HPrice = graphDataItems.Max(gd => gd.HPrice);
 
-                graphDataItem.Low = graphDataItems.Min(gd => gd.Low);
+                graphDataItem.LPrice = graphDataItems.Min(gd => gd.LPrice);
 
-                graphDataItem.Close = graphDataItems.Last().Close;
+                graphDataItem.CPrice = graphDataItems.Last().CPrice;
 
-                graphDataItem.Day = graphDataItems.Last().Day;
+                graphDataItem.Date = graphDataItems.Last().Date;
 
-                graphDataItem.Volume = graphDataItems.Sum(gd => gd.Volume);
+                graphDataItem.Quantity = graphDataItems.Sum(gd => gd.Quantity);
 
-                graphDataItem.AveragePrice = graphDataItems.Last().AveragePrice;
+                graphDataItem.AvgPrice = graphDataItems.Last().AvgPrice;
 
                 // turnover from volume and average price
-                long volume = graphDataItem.Volume;
-                float averagePrice = graphDataItem.AveragePrice;
-                graphDataItem.Turnover = Convert.ToDecimal(volume.ToString()) * Convert.ToDecimal(averagePrice.ToString());
+                long volume = graphDataItem.Quantity;
+                float averagePrice = graphDataItem.AvgPrice;
+                graphDataItem.TrdValue = Convert.ToDecimal(volume.ToString()) * Convert.ToDecimal(averagePrice.ToString());
 
                 graphDataItem.IsAggregated = true;
 
@@ -411,7 +411,7 @@ namespace Pelralix.TradeTiger.Data
                             date = new DateTime(date.Year, date.Month, date.Day, (int)Math.Floor(to / 3600.0), (int)Math.Floor((to / 60.0) % 60), (int)Math.Floor(to % 60.0));
 
                             GraphDataItem graphDataItem = new GraphDataItem(date, decimal.Zero, true);
-                            graphDataItem.Time = Convert.ToInt32(graphDataItem.TimeStamp.ToSecondsOfDay());
+                            graphDataItem.Time = Convert.ToInt32(graphDataItem.Time.ToSecondsOfDay());
                             data.Add(graphDataItem);
 
                             to += interval * 60;

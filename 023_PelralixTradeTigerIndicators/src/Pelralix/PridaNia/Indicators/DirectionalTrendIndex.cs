@@ -66,7 +66,7 @@ namespace Pelralix.PridaNia.Indicators
         /// </summary>
         public DirectionalTrendIndex()
         {
-            Study = Constants.StudyType.DTI;
+            Study = Constants.StudyType.DirectionalTrendIndex;
             StudyKey = "DTI";
             DisplayName = "Directional Trend Index";
             Parameter = new Global.Parameters();
@@ -343,7 +343,7 @@ namespace Pelralix.PridaNia.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.Separate; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         #endregion
@@ -364,7 +364,7 @@ namespace Pelralix.PridaNia.Indicators
                 // A key that is not present throws, and the catch returns 0.
                 if (dicResultDataList[key].Count() > 0)
                 {
-                    return dicResultDataList[key][(dicResultDataList[key].Count()) - 1].Data;
+                    return dicResultDataList[key][(dicResultDataList[key].Count()) - 1].Result;
                 }
                 return 0.0F;
             }
@@ -385,7 +385,7 @@ namespace Pelralix.PridaNia.Indicators
             {
                 // Enumerable.Min and Max throw on an empty list, so these must only be read after
                 // results exist.
-                return dicResultDataList[StudyName].Min(m => m.Data);
+                return dicResultDataList[StudyName].Min(m => m.Result);
             }
         }
         [Browsable(false)]
@@ -393,7 +393,7 @@ namespace Pelralix.PridaNia.Indicators
         {
             get
             {
-                return dicResultDataList[StudyName].Max(m => m.Data);
+                return dicResultDataList[StudyName].Max(m => m.Result);
             }
         }
 
@@ -418,7 +418,7 @@ namespace Pelralix.PridaNia.Indicators
                 // returning 0.
                 if (dicResultDataList[key].Count() >= value)
                 {
-                    return dicResultDataList[key].ElementAt((dicResultDataList[key].Count()) - (value + 1)).Data;
+                    return dicResultDataList[key].ElementAt((dicResultDataList[key].Count()) - (value + 1)).Result;
                 }
                 return 0.0F;
             }
@@ -449,40 +449,40 @@ namespace Pelralix.PridaNia.Indicators
 
                 // Each averager takes DEFAULT_ADED as its input. The values passed to it are
                 // carried in the Close field of the synthetic items built in CalculateSingleData.
-                tempRHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MVG_AVG);
-                tempRHMLMvgAvgE.Parameter.SetParameter(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
-                tempRHMLMvgAvgE.Parameter.SetParameter(Constants.Period, typeof(Int32), RPeriod);
-                tempRHMLMvgAvgE.Parameter.SetParameter(Constants.AvgType, typeof(Constants.AverageType), RAvgType);
+                tempRHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MovingAverage);
+                tempRHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
+                tempRHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), RPeriod);
+                tempRHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), RAvgType);
                 tempRHMLMvgAvgE.ValidateParamter();
 
-                tempSHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MVG_AVG);
-                tempSHMLMvgAvgE.Parameter.SetParameter(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
-                tempSHMLMvgAvgE.Parameter.SetParameter(Constants.Period, typeof(Int32), SPeriod);
-                tempSHMLMvgAvgE.Parameter.SetParameter(Constants.AvgType, typeof(Constants.AverageType), SAvgType);
+                tempSHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MovingAverage);
+                tempSHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
+                tempSHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), SPeriod);
+                tempSHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), SAvgType);
                 tempSHMLMvgAvgE.ValidateParamter();
 
-                tempUHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MVG_AVG);
-                tempUHMLMvgAvgE.Parameter.SetParameter(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
-                tempUHMLMvgAvgE.Parameter.SetParameter(Constants.Period, typeof(Int32), UPeriod);
-                tempUHMLMvgAvgE.Parameter.SetParameter(Constants.AvgType, typeof(Constants.AverageType), UAvgType);
+                tempUHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MovingAverage);
+                tempUHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
+                tempUHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), UPeriod);
+                tempUHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), UAvgType);
                 tempUHMLMvgAvgE.ValidateParamter();
 
-                tempRAbsHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MVG_AVG);
-                tempRAbsHMLMvgAvgE.Parameter.SetParameter(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
-                tempRAbsHMLMvgAvgE.Parameter.SetParameter(Constants.Period, typeof(Int32), RPeriod);
-                tempRAbsHMLMvgAvgE.Parameter.SetParameter(Constants.AvgType, typeof(Constants.AverageType), RAvgType);
+                tempRAbsHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MovingAverage);
+                tempRAbsHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
+                tempRAbsHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), RPeriod);
+                tempRAbsHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), RAvgType);
                 tempRAbsHMLMvgAvgE.ValidateParamter();
 
-                tempSAbsHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MVG_AVG);
-                tempSAbsHMLMvgAvgE.Parameter.SetParameter(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
-                tempSAbsHMLMvgAvgE.Parameter.SetParameter(Constants.Period, typeof(Int32), SPeriod);
-                tempSAbsHMLMvgAvgE.Parameter.SetParameter(Constants.AvgType, typeof(Constants.AverageType), SAvgType);
+                tempSAbsHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MovingAverage);
+                tempSAbsHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
+                tempSAbsHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), SPeriod);
+                tempSAbsHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), SAvgType);
                 tempSAbsHMLMvgAvgE.ValidateParamter();
 
-                tempUAbsHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MVG_AVG);
-                tempUAbsHMLMvgAvgE.Parameter.SetParameter(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
-                tempUAbsHMLMvgAvgE.Parameter.SetParameter(Constants.Period, typeof(Int32), UPeriod);
-                tempUAbsHMLMvgAvgE.Parameter.SetParameter(Constants.AvgType, typeof(Constants.AverageType), UAvgType);
+                tempUAbsHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MovingAverage);
+                tempUAbsHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
+                tempUAbsHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), UPeriod);
+                tempUAbsHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), UAvgType);
                 tempUAbsHMLMvgAvgE.ValidateParamter();
 
                 return true;
@@ -585,11 +585,11 @@ namespace Pelralix.PridaNia.Indicators
 
                 // Example: high 10.5 after 10.0 gives an up move of 0.5. Low 9.8 after 10.0 gives
                 // a down move of 0.2. The momentum is 0.5 - 0.2 = 0.3.
-                float HMLH = CalcH(data.High, prevData.High, data.Low, prevData.Low);
+                float HMLH = CalcH(data.HPrice, prevData.HPrice, data.LPrice, prevData.LPrice);
 
                 GraphDataItem hml = new GraphDataItem();
 
-                hml.Close = HMLH;
+                hml.CPrice = HMLH;
                 // Marking the synthetic item as non-trading distinguishes it from a real bar for
                 // the averagers.
                 hml.IsDataNonTrading = true;
@@ -597,7 +597,7 @@ namespace Pelralix.PridaNia.Indicators
                 tempRHMLMvgAvgE.AddData(hml);
 
                 GraphDataItem absHMLH = new GraphDataItem();
-                absHMLH.Close = Math.Abs(HMLH);
+                absHMLH.CPrice = Math.Abs(HMLH);
                 absHMLH.IsDataNonTrading = true;
 
                 tempRAbsHMLMvgAvgE.AddData(absHMLH);
@@ -606,18 +606,18 @@ namespace Pelralix.PridaNia.Indicators
                 // a result, output starts only after the R, S and U warm-ups have all passed.
                 if (tempRHMLMvgAvgE.ResultData[tempRHMLMvgAvgE.StudyName].Count() > 0)
                 {
-                    hml.Close = tempRHMLMvgAvgE.LastValue(tempRHMLMvgAvgE.StudyName);
+                    hml.CPrice = tempRHMLMvgAvgE.LastValue(tempRHMLMvgAvgE.StudyName);
                     tempSHMLMvgAvgE.AddData(hml);
 
-                    absHMLH.Close = tempRAbsHMLMvgAvgE.LastValue(tempRAbsHMLMvgAvgE.StudyName);
+                    absHMLH.CPrice = tempRAbsHMLMvgAvgE.LastValue(tempRAbsHMLMvgAvgE.StudyName);
                     tempSAbsHMLMvgAvgE.AddData(absHMLH);
 
                     if (tempSHMLMvgAvgE.ResultData[tempSHMLMvgAvgE.StudyName].Count() > 0)
                     {
-                        hml.Close = tempSHMLMvgAvgE.LastValue(tempSHMLMvgAvgE.StudyName);
+                        hml.CPrice = tempSHMLMvgAvgE.LastValue(tempSHMLMvgAvgE.StudyName);
                         tempUHMLMvgAvgE.AddData(hml);
 
-                        absHMLH.Close = tempSAbsHMLMvgAvgE.LastValue(tempSAbsHMLMvgAvgE.StudyName);
+                        absHMLH.CPrice = tempSAbsHMLMvgAvgE.LastValue(tempSAbsHMLMvgAvgE.StudyName);
                         tempUAbsHMLMvgAvgE.AddData(absHMLH);
                         if (tempUHMLMvgAvgE.ResultData[tempUHMLMvgAvgE.StudyName].Count() > 0)
                         {
@@ -634,7 +634,7 @@ namespace Pelralix.PridaNia.Indicators
                                 // 0 makes the double division yield infinity or NaN rather than
                                 // throw. The key is the bar's DateTime text with 330 appended.
                                 dicResultDataList[StudyName].Add(
-                                    DifferentLevelIndIndicators.GeneralUtility.CreateResultData(index, data.DateTime.ToString() + 330, (float)Math.Round(100 * (up / down), 2)));
+                                    DifferentLevelIndIndicators.GeneralUtility.CreateResultData(index, data.Date.ToString() + 330, (float)Math.Round(100 * (up / down), 2)));
                             }
                         }
                     }
@@ -768,8 +768,8 @@ namespace Pelralix.PridaNia.Indicators
                                 {
                                     if (tempData.Count() > 0)
                                     {
-                                        lstMinMaxValue.Add(tempData.Min(m => m.Data));
-                                        lstMinMaxValue.Add(tempData.Max(m => m.Data));
+                                        lstMinMaxValue.Add(tempData.Min(m => m.Result));
+                                        lstMinMaxValue.Add(tempData.Max(m => m.Result));
 
                                     }
                                 }
