@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "AddData - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData - " + ex);
             }
         }
 
@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "NthPrevious - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "NthPrevious - " + ex);
                 return 0;
             }
 
@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Utility.DoLog(GeneralEvents.Reference, this, "StudyNae - " + ex);
+                    GeneralEvents.Reference.RaiseOnLogger(this, "StudyNae - " + ex);
                 }
                 return sb.ToString();
             }
@@ -331,7 +331,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "LastData - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "LastData - " + ex);
                 return 0;
             }
         }
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "AddData - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData - " + ex);
             }
         }
 
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "ValidateParamter - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "ValidateParamter - " + ex);
                 // Unlike the other members, a failure here is rethrown to the caller after
                 // logging.
                 throw;
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "Calculate - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate - " + ex);
                 HasResultData = false;
             }
         }
@@ -552,7 +552,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "Calculate1 - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate1 - " + ex);
             }
 
         }
@@ -667,7 +667,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "Calculate2 - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate2 - " + ex);
             }
         }
 
@@ -702,7 +702,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "Calculate - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate - " + ex);
             }
 
         }
@@ -724,7 +724,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, null, "GetTrueRange - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(null, "GetTrueRange - " + ex);
                 return 0;
             }
         }
@@ -746,7 +746,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, null, "GetPlusDirectionalIndex - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(null, "GetPlusDirectionalIndex - " + ex);
                 return 0;
             }
         }
@@ -767,7 +767,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, null, "GetMinusDirectionalIndex GetMinusDirectionalIndex - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(null, "GetMinusDirectionalIndex GetMinusDirectionalIndex - " + ex);
                 return 0;
             }
         }
@@ -822,7 +822,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "ClearResultData - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "ClearResultData - " + ex);
             }
         }
 
@@ -868,7 +868,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Utility.DoLog(GeneralEvents.Reference, this, " getResultMinMax1 - " + ex);
+                    GeneralEvents.Reference.RaiseOnLogger(this, " getResultMinMax1 - " + ex);
                 }
             }
             // Overall bounds come from the per-key minimums and maximums, so they cover every
@@ -902,7 +902,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "UpdateData - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "UpdateData - " + ex);
                 HasResultData = false;
             }
         }

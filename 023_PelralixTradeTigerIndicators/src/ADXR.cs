@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> dicData = new Dictionary<string, List<ResultData>>();
 
                 if (resultData != null)
-                    dicData = GeneralMethods.DicCopy(resultData);
+                    dicData = StudyHelper.CloneResults(resultData);
 
                 return dicData;
             }
@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 Dictionary<string, List<ResultData>> dicData = new Dictionary<string, List<ResultData>>();
                 if (dicResult != null)
-                    dicData = GeneralMethods.DicCopy(dicResult);
+                    dicData = StudyHelper.CloneResults(dicResult);
 
                 return dicData;
             }
@@ -573,7 +573,7 @@ namespace Pelralix.TradeTiger.Indicators
 
             lock (resultData)
             {
-                dicResultTemp = GeneralMethods.DicCopy(resultData);
+                dicResultTemp = StudyHelper.CloneResults(resultData);
             }
 
             foreach (KeyValuePair<string, List<ResultData>> dicKvp in dicResultTemp)

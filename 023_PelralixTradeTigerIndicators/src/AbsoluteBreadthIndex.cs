@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.Indicators
         // A copy is returned, so callers cannot add to or remove from the study's own lists
         // through this property.
         if (Results != null)
-          result = Results.CloneItem();
+          result = StudyHelper.CloneResults(Results);
 
         return result;
       }
@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.Indicators
       {
         var result = new Dictionary<string, List<ResultData>>();
         if (LastResults != null)
-          result = LastResults.CloneItem();
+          result = StudyHelper.CloneResults(LastResults);
 
         return result;
       }
@@ -486,7 +486,7 @@ namespace Pelralix.TradeTiger.Indicators
       {
         // Keys are walked on a copy taken under the lock, so a rebuild running meanwhile cannot
         // change the dictionary during the loop.
-        temp = Results.CloneItem();
+        temp = StudyHelper.CloneResults(Results);
       }
       foreach (KeyValuePair<String, List<ResultData>> kvResult in temp)
       {

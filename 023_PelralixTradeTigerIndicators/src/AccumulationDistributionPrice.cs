@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "AccumulationDistributionPrice Constructor" + ex.Message);
             }
         }
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "AddData" + ex.Message);
             }
         }
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    ErrorLogger.Log(GeneralEvents.Reference, this,
+                    GeneralEvents.Reference.RaiseOnLogger(this,
                         "StudyName" + ex.Message);
                 }
                 return sb.ToString();
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "NthPrevious" + ex.Message);
                 return 0f;
             }
@@ -266,7 +266,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "LastValue" + ex.Message);
                 return 0f;
             }
@@ -317,7 +317,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "AddData" + ex.Message);
             }
         }
@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "ValidateParamter" + ex.Message);
                 return false;
             }
@@ -382,7 +382,7 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     catch (Exception ex)
                     {
-                        ErrorLogger.Log(GeneralEvents.Reference, this,
+                        GeneralEvents.Reference.RaiseOnLogger(this,
                             "Calculate" + ex.Message);
                     }
                 }
@@ -400,7 +400,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "Calculate" + ex.Message);
             }
         }
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "CalculateValue" + ex.Message);
             }
         }
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "Calculate" + ex.Message);
             }
         }
@@ -495,7 +495,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "ClearResultData" + ex.Message);
             }
         }
@@ -547,7 +547,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    ErrorLogger.Log(GeneralEvents.Reference, this,
+                    GeneralEvents.Reference.RaiseOnLogger(this,
                         "GetMinMaxValue" + ex.Message);
                 }
             }

@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         // Resets the state so the full pass below starts again at index 1.
                         // Otherwise re-adding the same indexes would throw in dicResultData.
-                        Initialize();
+                        ClearResultData();
                         data.ForEach(PerformCalculations);
                     }
                     catch (Exception exception)

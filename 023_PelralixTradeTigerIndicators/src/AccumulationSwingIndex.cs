@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.index = 1;
                 lock (this.Data)
                 {
-                    this.ResetResultData();
+                    this.ClearResultData();
                     foreach (GraphDataItem item in this.Data.Skip<GraphDataItem>(1))
                     {
                         this.CalculateSingleData(item, this.Data.ElementAt<GraphDataItem>(this.index - 1));

@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, "AddData." + ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData." + ee.ToString());
             }
         }
 
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> result = new Dictionary<string, List<ResultData>>();
 
                 if (resultData != null)
-                    result = CommonModule.CloneObject(resultData);
+                    result = StudyHelper.CloneResults(resultData);
 
                 return result;
             }
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> result = new Dictionary<string, List<ResultData>>();
 
                 if (lastresultData != null)
-                    result = CommonModule.CloneObject(lastresultData);
+                    result = StudyHelper.CloneResults(lastresultData);
 
                 return result;
             }
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ee)
                 {
-                    CommonModule.LogWriter(GeneralEvents.Reference, this, ee.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, ee.ToString());
                 }
                 return name.ToString();
             }
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, "NthPrevious." + ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "NthPrevious." + ee.ToString());
                 return 0;
             }
         }
@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, "LastValue." + ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "LastValue." + ee.ToString());
                 return 0;
             }
         }
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ee.ToString());
             }
         }
 
@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, "ValidateParamter." + ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ValidateParamter." + ee.ToString());
                 return false;
             }
         }
@@ -401,7 +401,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ee.ToString());
                 HasResultData = false;
             }
         }
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, "AddData." + ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData." + ee.ToString());
             }
         }
 
@@ -559,7 +559,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ee.ToString());
             }
         }
 
@@ -590,7 +590,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, "Calculate." + ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate." + ee.ToString());
             }
         }
         public void Plot()
@@ -630,7 +630,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception e)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, "ClearResultData" + e.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ClearResultData" + e.ToString());
             }
         }
 
@@ -652,7 +652,7 @@ namespace Pelralix.TradeTiger.Indicators
 
             lock (resultData)
             {
-                tempResultData = CommonModule.CloneObject(resultData);
+                tempResultData = StudyHelper.CloneResults(resultData);
             }
 
             foreach (KeyValuePair<string, List<ResultData>> result in tempResultData)
@@ -681,7 +681,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ee)
                 {
-                    CommonModule.LogWriter(GeneralEvents.Reference, this, "GetMinMaxValue." + ee.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "GetMinMaxValue." + ee.ToString());
                 }
             }
             if (val.Count > 0)
@@ -715,7 +715,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ee.ToString());
                 HasResultData = false;
             }
         }

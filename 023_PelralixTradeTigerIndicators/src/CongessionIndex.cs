@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (ResultDatas != null)
                 {
                     // Callers get a copy, so changing it never touches the stored results.
-                    result = HelperMemory.CopyMemory(ResultDatas);
+                    result = StudyHelper.CloneResults(ResultDatas);
                 }
                 return result;
             }
@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> result = new Dictionary<string, List<ResultData>>();
                 if (lastResultData != null)
                 {
-                    result = HelperMemory.CopyMemory(lastResultData);
+                    result = StudyHelper.CloneResults(lastResultData);
                 }
                 return result;
             }
@@ -445,7 +445,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The results are copied under the lock, so the scan below runs without holding
                 // ResultDatas.
-                result = HelperMemory.CopyMemory(ResultDatas);
+                result = StudyHelper.CloneResults(ResultDatas);
             }
 
             foreach (KeyValuePair<string, List<ResultData>> kvp in result)

@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> temp = new Dictionary<string, List<ResultData>>();
 
                 if (this.result != null)
-                    temp = ApplicationHelper.CloneDictionary(result);
+                    temp = StudyHelper.CloneResults(result);
 
                 return temp;
             }
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> temp = new Dictionary<string, List<ResultData>>();
 
                 if (this.lastResult != null)
-                    temp = ApplicationHelper.CloneDictionary(lastResult);
+                    temp = StudyHelper.CloneResults(lastResult);
 
                 return temp;
             }
@@ -516,7 +516,7 @@ namespace Pelralix.TradeTiger.Indicators
             // Iteration runs over a clone so new results added during the scan cannot break the
             // enumeration.
             lock (this.result)
-                lastResult = ApplicationHelper.CloneDictionary(this.result);
+                lastResult = StudyHelper.CloneResults(this.result);
 
             foreach (KeyValuePair<string, List<ResultData>> objKVP in lastResult)
             {

@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_VALIFATLERROR_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_VALIFATLERROR_EXCEPTION + GetMessage(err));
                 return false;
             }
         }
@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_ADDDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_ADDDATA_EXCEPTION + GetMessage(err));
             }
         }
         public void AddData(List<GraphDataItem> data)
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_ADDDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_ADDDATA_EXCEPTION + GetMessage(err));
             }
         }
 
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_UPDATEDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_UPDATEDATA_EXCEPTION + GetMessage(err));
             }
         }
         /// <summary>
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_CALCULATE_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATE_EXCEPTION + GetMessage(err));
             }
         }
 
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_CALCULATE_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATE_EXCEPTION + GetMessage(err));
             }
         }
 
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_CALCULATESINGLEDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATESINGLEDATA_EXCEPTION + GetMessage(err));
             }
         }
         private void Calculate(GraphDataItem data)
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_CALCULATELASTDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATELASTDATA_EXCEPTION + GetMessage(err));
             }
         }
 
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, GetMessage(err) ?? "");
+                GeneralEvents.Reference.RaiseOnLogger(this, GetMessage(err) ?? "");
                 return 0.0f;
             }
         }
@@ -518,7 +518,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_NTHPREVIOUS_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_NTHPREVIOUS_EXCEPTION + GetMessage(err));
                 return 0.0f;
             }
         }
@@ -555,7 +555,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_CLEARRESULTDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CLEARRESULTDATA_EXCEPTION + GetMessage(err));
             }
         }
         /// <summary>
@@ -609,7 +609,7 @@ namespace Pelralix.TradeTiger.Indicators
                 catch (Exception err)
                 {
                     // A failure on one line is logged and the remaining lines are still scanned.
-                    FormulaError(GeneralEvents.Reference, this, GetMessage(err) ?? "");
+                    GeneralEvents.Reference.RaiseOnLogger(this, GetMessage(err) ?? "");
                 }
             }
             if (maxMin.Count > 0)

@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> dic = ObjectsCreator.CreateDictionaryListObject();
                 if (gRD != null)
                 {
-                    dic = RDCloner.Clone(gRD);
+                    dic = StudyHelper.CloneResults(gRD);
                 }
 
                 return dic;
@@ -134,7 +134,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> dic = ObjectsCreator.CreateDictionaryListObject();
                 if (gLRD != null)
                 {
-                    dic = RDCloner.Clone(gLRD);
+                    dic = StudyHelper.CloneResults(gLRD);
                 }
 
                 return dic;
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger.Indicators
 
             lock (this.gRD)
             {
-                this.gLRD = RDCloner.Clone(gRD);
+                this.gLRD = StudyHelper.CloneResults(gRD);
             }
 
         }
@@ -776,7 +776,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 lock (this.gRD)
                 {
-                    tempResultData = RDCloner.Clone(gRD);
+                    tempResultData = StudyHelper.CloneResults(gRD);
                 }
 
 

@@ -44,7 +44,7 @@ public  class ExhaustCandle:IStudy
 
 	catch(System.Exception exp)
         {
-            DataSet.ErrorLog(GeneralEvents.Reference, this, "ExhaustCandle.ExhaustCandle()"+"Exception=>"+exp.ToString());
+            GeneralEvents.Reference.RaiseOnLogger(this, "ExhaustCandle.ExhaustCandle()"+"Exception=>"+exp.ToString());
         }
 	}
 #endregion
@@ -176,7 +176,7 @@ public  Parameters Parameter
 	}
       catch(System.Exception exp)
 	{
-	 DataSet.ErrorLog(GeneralEvents.Reference, this, "ExhaustCandle.AddData()"+"Exception=>"+exp.ToString());
+	 GeneralEvents.Reference.RaiseOnLogger(this, "ExhaustCandle.AddData()"+"Exception=>"+exp.ToString());
 	}
 	}
 
@@ -345,7 +345,7 @@ public  Parameters Parameter
         }
         catch(System.Exception exp)
         {
-        DataSet.ErrorLog(GeneralEvents.Reference, this, exp.ToString() ?? "");
+        GeneralEvents.Reference.RaiseOnLogger(this, exp.ToString() ?? "");
 
         return 0;
         }
@@ -367,7 +367,7 @@ public  Parameters Parameter
 	}
 	catch(System.Exception exp)
         {
-        DataSet.ErrorLog(GeneralEvents.Reference, this, "ExhaustCandle.StudyName" + exp.ToString());
+        GeneralEvents.Reference.RaiseOnLogger(this, "ExhaustCandle.StudyName" + exp.ToString());
 
         }
 	return strStudyName.ToString();
@@ -390,7 +390,7 @@ public  Parameters Parameter
 	}
 	catch(System.Exception exp)
         {
-                DataSet.ErrorLog(GeneralEvents.Reference, this, "ExhaustCandle.LastValue()" + exp.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ExhaustCandle.LastValue()" + exp.ToString());
         return 0;
         }
 	}
@@ -435,7 +435,7 @@ public  Parameters Parameter
         }
         catch(System.Exception exp)
         {
-                DataSet.ErrorLog(GeneralEvents.Reference, this, "ExhaustCandle.AddData()"+"Exception=>"+exp.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ExhaustCandle.AddData()"+"Exception=>"+exp.ToString());
         }
         }
 
@@ -473,7 +473,7 @@ this.MvgAvg.ValidateParamter();
 }
 catch(System.Exception exp)
 {
-	DataSet.ErrorLog(GeneralEvents.Reference,this,"ExhaustCandle.ValidateParameter"+"Exception=>"+exp.ToString());
+	GeneralEvents.Reference.RaiseOnLogger(this,"ExhaustCandle.ValidateParameter"+"Exception=>"+exp.ToString());
 
 }
 return true;
@@ -505,7 +505,7 @@ public void Calculate()
   }
   catch(System.Exception exp)
   {
-        DataSet.ErrorLog(GeneralEvents.Reference, this, "ExhaustCandle.Calculate()"+"Exception=>"+exp.ToString());
+        GeneralEvents.Reference.RaiseOnLogger(this, "ExhaustCandle.Calculate()"+"Exception=>"+exp.ToString());
         this.HasResultData=false;
   }
 }
@@ -580,7 +580,7 @@ public void Calculate()
             }
             catch (Exception ex)
             {
-                DataSet.ErrorLog(GeneralEvents.Reference, this, "ExhaustCandle.AppendCalculate()" + "Exception=>" + ex.StackTrace + "++++>" + ex.Message);
+                GeneralEvents.Reference.RaiseOnLogger(this, "ExhaustCandle.AppendCalculate()" + "Exception=>" + ex.StackTrace + "++++>" + ex.Message);
             }
         }
 
@@ -705,7 +705,7 @@ public void Calculate()
             }
             catch (System.Exception exp)
             {
-                DataSet.ErrorLog(GeneralEvents.Reference, this, "ExhaustCandle.CustomAppendCalculate()" + "Exception=>" + exp.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ExhaustCandle.CustomAppendCalculate()" + "Exception=>" + exp.ToString());
             }
         }
 
@@ -727,7 +727,7 @@ public void Calculate()
             }
             catch (Exception ex)
             {
-                DataSet.ErrorLog(GeneralEvents.Reference, this, "ExhaustCandle.CalculateStdDev()" + "Exception=>" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ExhaustCandle.CalculateStdDev()" + "Exception=>" + ex.ToString());
                 return 0;
             }
         }
@@ -775,7 +775,7 @@ this.lastResultData = this.ResultData;
 }
 catch(System.Exception exp)
 {
-DataSet.ErrorLog(GeneralEvents.Reference, this, "ExhaustCandle.Calculate()"+"Exception=>"+exp.ToString());
+GeneralEvents.Reference.RaiseOnLogger(this, "ExhaustCandle.Calculate()"+"Exception=>"+exp.ToString());
 }
 
 }
@@ -789,7 +789,7 @@ try
 }
 catch(System.Exception exp)
 {
-	DataSet.ErrorLog(GeneralEvents.Reference, this, "ExhaustCandle.MinValueData()" + exp.ToString());
+	GeneralEvents.Reference.RaiseOnLogger(this, "ExhaustCandle.MinValueData()" + exp.ToString());
 	return null;
 }
 }
@@ -803,7 +803,7 @@ try
 }
 catch(System.Exception exp)
 {
-	DataSet.ErrorLog(GeneralEvents.Reference, this, "ExhaustCandle.MinValueData()" + exp.ToString());
+	GeneralEvents.Reference.RaiseOnLogger(this, "ExhaustCandle.MinValueData()" + exp.ToString());
 	return null;
 }
 }
@@ -847,7 +847,7 @@ try
 }
 catch(System.Exception exp)
 {
-DataSet.ErrorLog(GeneralEvents.Reference, this, "ExhaustCandle.ClearResultData()" + exp.ToString());
+GeneralEvents.Reference.RaiseOnLogger(this, "ExhaustCandle.ClearResultData()" + exp.ToString());
 }
 }
 
@@ -896,7 +896,7 @@ DataSet.ErrorLog(GeneralEvents.Reference, this, "ExhaustCandle.ClearResultData()
 			}
 			catch (System.Exception exp)
 			{
-				DataSet.ErrorLog(GeneralEvents.Reference, this, "ExhaustCandle.GetMinMaxValue()" + exp.ToString());
+				GeneralEvents.Reference.RaiseOnLogger(this, "ExhaustCandle.GetMinMaxValue()" + exp.ToString());
 			}
 
 		}
@@ -931,7 +931,7 @@ try
 }
 catch(System.Exception exp)
 {
-	DataSet.ErrorLog(GeneralEvents.Reference, this, "ExhaustCandle.UpdateData()"+"Exception=>"+exp.ToString());
+	GeneralEvents.Reference.RaiseOnLogger(this, "ExhaustCandle.UpdateData()"+"Exception=>"+exp.ToString());
 	this.HasResultData= false;
 }
 

@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger.Indicators
 				}
 				catch (Exception ex)
 				{
-					GeneralLog.Log(GeneralEvents.Reference, this, "HeikinAshi.StudyName : " + ex.ToString());
+					GeneralEvents.Reference.RaiseOnLogger(this, "HeikinAshi.StudyName : " + ex.ToString());
 				}
 				return study.ToString();
 			}
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (Exception ex)
 			{
-				GeneralLog.Log(GeneralEvents.Reference, this, "HeikinAshi.LastValue : " + ex.ToString());
+				GeneralEvents.Reference.RaiseOnLogger(this, "HeikinAshi.LastValue : " + ex.ToString());
 				return 0.0f;
 			}
 
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.Indicators
 
 			catch (Exception ex)
 			{
-				GeneralLog.Log(GeneralEvents.Reference, this, "HeikinAshi.NthPrevious : " + ex.ToString());
+				GeneralEvents.Reference.RaiseOnLogger(this, "HeikinAshi.NthPrevious : " + ex.ToString());
 				return 0.0f;
 
 			}
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger.Indicators
 
 			catch (Exception ex)
 			{
-				GeneralLog.Log(GeneralEvents.Reference, this, "HeikinAshi.Calculate(bool) : " + ex.ToString());
+				GeneralEvents.Reference.RaiseOnLogger(this, "HeikinAshi.Calculate(bool) : " + ex.ToString());
 			}
 		}
 
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (Exception ex)
 			{
-				GeneralLog.Log(GeneralEvents.Reference, this, "HeikinAshi.AddData : " + ex.ToString());
+				GeneralEvents.Reference.RaiseOnLogger(this, "HeikinAshi.AddData : " + ex.ToString());
 			}
 		}
 
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.Indicators
 
 			catch (Exception ex)
 			{
-				GeneralLog.Log(GeneralEvents.Reference, this, "HeikinAshi.Calculate : " + ex.ToString());
+				GeneralEvents.Reference.RaiseOnLogger(this, "HeikinAshi.Calculate : " + ex.ToString());
 			}
 
 		}
@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger.Indicators
 
 			catch (Exception ex)
 			{
-				GeneralLog.Log(GeneralEvents.Reference, this, "HeikinAshi.Calculate(GraphDataItem) : " + ex.ToString());
+				GeneralEvents.Reference.RaiseOnLogger(this, "HeikinAshi.Calculate(GraphDataItem) : " + ex.ToString());
 			}
 		}
 
@@ -473,7 +473,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (Exception ex)
 			{
-				GeneralLog.Log(GeneralEvents.Reference, this, "HeikinAshi.ClearResultData : " + ex.ToString());
+				GeneralEvents.Reference.RaiseOnLogger(this, "HeikinAshi.ClearResultData : " + ex.ToString());
 			}
 
 		}
@@ -556,7 +556,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (Exception ex)
 			{
-				GeneralLog.Log(GeneralEvents.Reference, this, "HeikinAshi.UpdateData : " + ex.ToString());
+				GeneralEvents.Reference.RaiseOnLogger(this, "HeikinAshi.UpdateData : " + ex.ToString());
 			}
 		}
 
@@ -669,7 +669,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (Exception ex)
 			{
-				GeneralLog.Log(GeneralEvents.Reference, this, "HeikinAshi.CalculateUpdate : " + ex.ToString());
+				GeneralEvents.Reference.RaiseOnLogger(this, "HeikinAshi.CalculateUpdate : " + ex.ToString());
 			}
 		}
 		public void AddData(List<GraphDataItem> dataItems)
@@ -691,7 +691,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (Exception ex)
 			{
-				GeneralLog.Log(GeneralEvents.Reference, this, "HeikinAshi.AddData : " + ex.ToString());
+				GeneralEvents.Reference.RaiseOnLogger(this, "HeikinAshi.AddData : " + ex.ToString());
 			}
 
 		}
@@ -722,7 +722,7 @@ namespace Pelralix.TradeTiger.Indicators
 
 			catch (Exception ex)
 			{
-				GeneralLog.Log(GeneralEvents.Reference, this, "HeikinAshi.NthPrevious : " + ex.ToString());
+				GeneralEvents.Reference.RaiseOnLogger(this, "HeikinAshi.NthPrevious : " + ex.ToString());
 				return 0.0f;
 
 			}
@@ -781,7 +781,7 @@ namespace Pelralix.TradeTiger.Indicators
 
 				catch (Exception ex)
 				{
-					GeneralLog.Log(GeneralEvents.Reference, this, "HeikinAshi.GetMinMaxValue : " + ex.ToString());
+					GeneralEvents.Reference.RaiseOnLogger(this, "HeikinAshi.GetMinMaxValue : " + ex.ToString());
 				}
 
 			}

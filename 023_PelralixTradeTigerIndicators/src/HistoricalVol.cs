@@ -221,7 +221,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Logging.LogError(GeneralEvents.Reference, this, "StudyName-" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "StudyName-" + ex.ToString());
                 }
                 return calculationString.ToString();
 
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logging.LogError(GeneralEvents.Reference, this, "LastValue-" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "LastValue-" + ex.ToString());
                 return 0.0f;
             }
         }
@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logging.LogError(GeneralEvents.Reference, this, "NthPrevious-" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "NthPrevious-" + ex.ToString());
                 return 0.0f;
             }
         }
@@ -340,7 +340,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logging.LogError(GeneralEvents.Reference, this, "AddData-" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData-" + ex.ToString());
             }
         }
 
@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logging.LogError(GeneralEvents.Reference, this, "ValidateParamter-" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ValidateParamter-" + ex.ToString());
                 return false;
 
             }
@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logging.LogError(GeneralEvents.Reference, this, "Calculate-" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate-" + ex.ToString());
 
             }
         }
@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logging.LogError(GeneralEvents.Reference, this, "Calculate-" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate-" + ex.ToString());
 
             }
         }
@@ -774,7 +774,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception Ex)
             {
-                Logging.LogError(GeneralEvents.Reference, this, "ReCalculate-" + Ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ReCalculate-" + Ex.ToString());
 
             }
         }
@@ -798,7 +798,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception Ex)
             {
-                Logging.LogError(GeneralEvents.Reference, null, "StandardDeviation-" + Ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(null, "StandardDeviation-" + Ex.ToString());
                 return 0;
             }
 
@@ -868,7 +868,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logging.LogError(GeneralEvents.Reference, this, "AddData-" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData-" + ex.ToString());
             }
         }
 
@@ -922,7 +922,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception Ex)
                 {
-                    Logging.LogError(GeneralEvents.Reference, this, "GetMinMaxValue-" + Ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "GetMinMaxValue-" + Ex.ToString());
                 }
             }
             if (minMaxVal.Count > 0)
@@ -956,7 +956,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logging.LogError(GeneralEvents.Reference, this, ex.ToString() ?? "");
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString() ?? "");
             }
         }
     }

@@ -434,7 +434,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, "AddData" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData" + ex.ToString());
             }
         }
 
@@ -468,7 +468,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, "UpdateData" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "UpdateData" + ex.ToString());
             }
         }
 
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, "AddData" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData" + ex.ToString());
             }
         }
         /// <summary>
@@ -527,7 +527,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, "ValidateParameter" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ValidateParameter" + ex.ToString());
                 return false;
             }
         }
@@ -568,7 +568,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, "Calculate" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate" + ex.ToString());
             }
         }
 
@@ -788,7 +788,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, "AddInternal" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddInternal" + ex.ToString());
             }
         }
 
@@ -949,7 +949,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, "UpdateInternal" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "UpdateInternal" + ex.ToString());
             }
         }
 
@@ -987,7 +987,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, "Calculate" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate" + ex.ToString());
             }
         }
 
@@ -1014,7 +1014,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, "LastValues" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "LastValues" + ex.ToString());
                 return 0.0f;
             }
         }
@@ -1048,7 +1048,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, "StudyName" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "StudyName" + ex.ToString());
                 }
                 return sb.ToString();
             }
@@ -1099,7 +1099,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, "ClearResultData" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ClearResultData" + ex.ToString());
             }
         }
 
@@ -1126,7 +1126,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, "NthPrevious" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "NthPrevious" + ex.ToString());
                 return 0.0f;
             }
         }
@@ -1196,7 +1196,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, "GetMinMaxValue" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "GetMinMaxValue" + ex.ToString());
                     continue;
                 }
             }
@@ -1228,7 +1228,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
             }
         }
 
@@ -1305,7 +1305,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, "GetNextDate" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "GetNextDate" + ex.ToString());
                 return 0;
             }
         }
@@ -1438,7 +1438,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, "get_NextDate" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "get_NextDate" + ex.ToString());
                 return 0;
             }
         }
@@ -1553,7 +1553,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, "dataTransformation" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "dataTransformation" + ex.ToString());
                 time = this._newDate;
             }
             return time;
@@ -1584,7 +1584,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, "resetDate" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "resetDate" + ex.ToString());
             }
         }
 
@@ -1620,7 +1620,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (InvalidOperationException ex)
                 {
-                    GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
                 }
 
                 // The first span A point beyond the data marks where the placeholders begin. Every
@@ -1667,7 +1667,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GlobalLogger.Instance.Framework.LogMessage(GeneralEvents.Reference, this, "GetDummyData" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "GetDummyData" + ex.ToString());
                 return null;
             }
         }

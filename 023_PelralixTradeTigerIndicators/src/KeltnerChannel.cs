@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> result = new Dictionary<string, List<ResultData>>();
                 if (this.dicResult != null)
                 {
-                    result = UtilityExtension.CloneReferenceData(this.dicResult);
+                    result = StudyHelper.CloneResults(this.dicResult);
                 }
 
                 return result;
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> result = new Dictionary<string, List<ResultData>>();
                 if (this.lastDicResult != null)
                 {
-                    result = UtilityExtension.CloneReferenceData(this.lastDicResult);
+                    result = StudyHelper.CloneResults(this.lastDicResult);
                 }
 
                 return result;

@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenShortMomentum: LorlafenShortMomentum: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenShortMomentum: LorlafenShortMomentum: " + ex.ToString());
             }
 
         }
@@ -285,12 +285,12 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (IndexOutOfRangeException ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     " LorlafenMomentum: UpdateData: " + ex.ToString());
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenMomentum: UpdateData: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenMomentum: UpdateData: " + ex.ToString());
             }
         }
 
@@ -400,7 +400,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenShortMomentum: UpdateLastResult: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenShortMomentum: UpdateLastResult: " + ex.ToString());
             }
         }
 
@@ -428,7 +428,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenShortMomentum: LorlafenShortMomentum: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenShortMomentum: LorlafenShortMomentum: " + ex.ToString());
             }
         }
 
@@ -500,7 +500,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenMomentum: ValidateParamter: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenMomentum: ValidateParamter: " + ex.ToString());
                 return false;
             }
 
@@ -543,7 +543,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this,  ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this,  ex.ToString());
             }
 
         }
@@ -701,7 +701,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenMomentum: CalculateIndicatorData: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenMomentum: CalculateIndicatorData: " + ex.ToString());
             }
         }
 
@@ -727,7 +727,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenMomentum: Calculate(bool lastData): " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenMomentum: Calculate(bool lastData): " + ex.ToString());
             }
 
         }
@@ -750,11 +750,11 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.InvalidOperationException ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenMomentum: LastValue(string key): " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenMomentum: LastValue(string key): " + ex.ToString());
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenMomentum: LastValue(string key): " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenMomentum: LastValue(string key): " + ex.ToString());
             }
             return 0;
         }
@@ -782,7 +782,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
                 }
                 return name.ToString();
             }
@@ -832,7 +832,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenMomentum: ClearResultData: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenMomentum: ClearResultData: " + ex.ToString());
             }
         }
 
@@ -856,7 +856,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenMomentum: NthPrevious: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenMomentum: NthPrevious: " + ex.ToString());
                 return 0;
             }
         }
@@ -910,7 +910,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this,
+                    GeneralEvents.Reference.RaiseOnLogger(this,
                         " Indicator: GetMinMaxValue(int startIndex, int endIndex, out float minVal, out float maxVal): " + ex.ToString());
                 }
             }

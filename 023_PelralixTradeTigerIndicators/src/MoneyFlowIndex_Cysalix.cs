@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> newDict = new Dictionary<string, List<ResultData>>();
                 if (resultData != null)
                 {
-                    newDict = CopyObject.DeepCopyHelper.Clone<Dictionary<string, List<ResultData>>>(this.resultData);
+                    newDict = StudyHelper.CloneResults(this.resultData);
                 }
                 return newDict;
             }
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> newDict = new Dictionary<string, List<ResultData>>();
                 if (lastresultdata != null)
                 {
-                    newDict = CopyObject.DeepCopyHelper.Clone<Dictionary<string, List<ResultData>>>(lastresultdata);
+                    newDict = StudyHelper.CloneResults(lastresultdata);
                 }
                 return newDict;
             }
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    TTLogger.Log(GeneralEvents.Reference, this, "Error  While executing MoneyFlowIndex.StudyName => " + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "Error  While executing MoneyFlowIndex.StudyName => " + ex.ToString());
                 }
 
                 return sb.ToString();
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTLogger.Log(GeneralEvents.Reference, this, "Error while Executing MoneyFlowIndex.NthPrevious => " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error while Executing MoneyFlowIndex.NthPrevious => " + ex.ToString());
                 return 0;
 
             }
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTLogger.Log(GeneralEvents.Reference, this, "Error while Executing MoneyFlowIndex.LastValue => " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error while Executing MoneyFlowIndex.LastValue => " + ex.ToString());
                 return 0;
             }
         }
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTLogger.Log(GeneralEvents.Reference, this, "Error while Executing MoneyFlowIndex.AddData => " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error while Executing MoneyFlowIndex.AddData => " + ex.ToString());
             }
 
         }
@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTLogger.Log(GeneralEvents.Reference, this, "Error while Executing MoneyFlowIndex.UpdateData => " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error while Executing MoneyFlowIndex.UpdateData => " + ex.ToString());
             }
         }
         /// <summary>
@@ -385,7 +385,7 @@ namespace Pelralix.TradeTiger.Indicators
 
             catch (Exception ex)
             {
-                TTLogger.Log(GeneralEvents.Reference, this, "Error while Executing MoneyFlowIndex.AddData => " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error while Executing MoneyFlowIndex.AddData => " + ex.ToString());
             }
         }
 
@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTLogger.Log(GeneralEvents.Reference, this, "Error while Executing MoneyFlowIndex.ValidateParamter => " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error while Executing MoneyFlowIndex.ValidateParamter => " + ex.ToString());
                 return false;
 
             }
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     catch (Exception ex)
                     {
-                        TTLogger.Log(GeneralEvents.Reference, this, "Error while Executing MoneyFlowIndex.Calculate => " + ex.ToString());
+                        GeneralEvents.Reference.RaiseOnLogger(this, "Error while Executing MoneyFlowIndex.Calculate => " + ex.ToString());
                     }
                 }
                 HasResultData = true;
@@ -455,7 +455,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTLogger.Log(GeneralEvents.Reference, this, "Error while Executing MoneyFlowIndex.Calculate => " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error while Executing MoneyFlowIndex.Calculate => " + ex.ToString());
             }
         }
         /// <summary>
@@ -573,7 +573,7 @@ namespace Pelralix.TradeTiger.Indicators
 
             catch (Exception ex)
             {
-                TTLogger.Log(GeneralEvents.Reference, this, "Error while Executing MoneyFlowIndex.CalculateItem => " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error while Executing MoneyFlowIndex.CalculateItem => " + ex.ToString());
             }
 
         }
@@ -754,7 +754,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTLogger.Log(GeneralEvents.Reference, this, "Error while Executing MoneyFlowIndex.UpdateCalculate => " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error while Executing MoneyFlowIndex.UpdateCalculate => " + ex.ToString());
             }
 
         }
@@ -780,7 +780,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTLogger.Log(GeneralEvents.Reference, this, "Error while Executing MoneyFlowIndex.Calculate => " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error while Executing MoneyFlowIndex.Calculate => " + ex.ToString());
             }
         }
         public void Plot()
@@ -818,7 +818,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTLogger.Log(GeneralEvents.Reference, this, "Error while Executing MoneyFlowIndex.ClearResultData => " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error while Executing MoneyFlowIndex.ClearResultData => " + ex.ToString());
             }
 
         }
@@ -866,7 +866,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    TTLogger.Log(GeneralEvents.Reference, this, "Error while Executing MoneyFlowIndex.GetMinMaxValue => " + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "Error while Executing MoneyFlowIndex.GetMinMaxValue => " + ex.ToString());
                 }
             }
             if (tempData.Count > 0)

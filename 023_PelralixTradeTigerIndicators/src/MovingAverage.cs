@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.Indicators
         }
 
         /// <summary>
-        /// This returns a copy made by Helper.CloneList, so callers cannot change the live result
+        /// This returns a copy made by StudyHelper.CloneResults, so callers cannot change the live result
         /// lists through it.
         /// </summary>
         [Browsable(false)]
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> resultdata = new Dictionary<string, List<ResultData>>();
                 if (this.plotResults != null)
                 {
-                    resultdata = Helper.CloneList(this.plotResults);
+                    resultdata = StudyHelper.CloneResults(this.plotResults);
                 }
                 return resultdata;
             }
@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> resultdata = new Dictionary<string, List<ResultData>>();
                 if (lastPlotResults != null)
                 {
-                    resultdata = Helper.CloneList(lastPlotResults);
+                    resultdata = StudyHelper.CloneResults(lastPlotResults);
                 }
                 return resultdata;
             }
@@ -1709,7 +1709,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The lists are cloned under the lock, and the scan runs on the copy so that live
                 // updates can continue.
-                tempResult = Helper.CloneList(plotResults);
+                tempResult = StudyHelper.CloneResults(plotResults);
             }
 
             foreach (var plots in tempResult)

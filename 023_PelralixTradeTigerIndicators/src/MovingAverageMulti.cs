@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (m_clResultData != null)
                 {
                     // Callers receive a clone, so changes they make never reach the stored series.
-                    dicTempResultData = (Dictionary<string, List<ResultData>>)GeneralFunction.GetClone(m_clResultData);
+                    dicTempResultData = StudyHelper.CloneResults(m_clResultData);
                 }
 
                 return dicTempResultData;
@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 if (m_clLastResultData != null)
                 {
-                    dicTempLastResultData = (Dictionary<string, List<ResultData>>)GeneralFunction.GetClone(m_clLastResultData);
+                    dicTempLastResultData = StudyHelper.CloneResults(m_clLastResultData);
                 }
 
                 return dicTempLastResultData;
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The scan runs on a clone, so the lock on m_clResultData is held only while
                 // copying, not during the LINQ work below.
-                dicResultDataList = (Dictionary<string, List<ResultData>>)GeneralFunction.GetClone(m_clResultData);
+                dicResultDataList = StudyHelper.CloneResults(m_clResultData);
             }
             foreach (KeyValuePair<string, List<ResultData>> objItem in dicResultDataList)
             {

@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> dictTemp = new Dictionary<string, List<ResultData>>();
                 if (this.dictResultData != null)
                 {
-                    dictTemp = Helper.DeepClone(this.dictResultData);
+                    dictTemp = StudyHelper.CloneResults(this.dictResultData);
                 }
 
                 return dictTemp;
@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> dictTemp = new Dictionary<string, List<ResultData>>();
                 if (lastResultData != null)
                 {
-                    dictTemp = Helper.DeepClone(this.lastResultData);
+                    dictTemp = StudyHelper.CloneResults(this.lastResultData);
                 }
 
                 return dictTemp;
@@ -833,7 +833,7 @@ namespace Pelralix.TradeTiger.Indicators
             lock (this.dictResultData)
             {
                 // The work is done on a clone so the lists are not locked while they are filtered.
-                dictTemp = Helper.DeepClone(this.dictResultData);
+                dictTemp = StudyHelper.CloneResults(this.dictResultData);
             }
 
             foreach (var keyVal in dictTemp)

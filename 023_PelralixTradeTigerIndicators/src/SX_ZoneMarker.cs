@@ -406,7 +406,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                Log.Print(GeneralEvents.Reference, this, "XLTZoneMarker.ValidateParamter : " + exception.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "XLTZoneMarker.ValidateParamter : " + exception.ToString());
                 return false;
             }
         }
@@ -445,7 +445,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception exception)
                 {
-                    Log.Print(GeneralEvents.Reference, this, "XLTZoneMarker.StudyName : " + exception.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "XLTZoneMarker.StudyName : " + exception.ToString());
                 }
                 return parameters.ToString();
             }

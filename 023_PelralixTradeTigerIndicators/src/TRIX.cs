@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.Indicators
 				}
 			}
 			catch (Exception ex)
-			{ TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, Convert.ToString("Error in AddData:") + ex.ToString()); }
+			{ GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString("Error in AddData:") + ex.ToString()); }
 		}
 		[NonSerialized]
 		private Dictionary<string, List<ResultData>> resultData;
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.Indicators
 				}
 			}
 			catch (Exception ex)
-			{ TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, Convert.ToString("Error in NthPrevious: ") + ex.ToString()); return 0; }
+			{ GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString("Error in NthPrevious: ") + ex.ToString()); return 0; }
 		}
 		[Browsable(false)]
 		public DisplayType DisplayType
@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger.Indicators
 				}
 			}
 			catch (Exception ex)
-			{ TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, Convert.ToString(ex) ?? ""); return 0; }
+			{ GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString(ex) ?? ""); return 0; }
 		}
 		[Browsable(false)]
 		public float MinValue
@@ -326,7 +326,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, "Error in Calculate: " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error in Calculate: " + ex);
             }
         }
 
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
              {
-                TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, "Error occurred while validating parameter for MACD" + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error occurred while validating parameter for MACD" + ex);
                 return false;
              }
         }
@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger.Indicators
 				}
 			}
 			catch (Exception ex)
-			{ TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, Convert.ToString("Error in AddData:") + ex.ToString()); }
+			{ GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString("Error in AddData:") + ex.ToString()); }
 		}
 		public void UpdateData(GraphDataItem data)
 		{
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger.Indicators
 
 				}
 			catch (Exception ex)
-			{ TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, Convert.ToString("Error in UpdateData:")  + ex.ToString()); HasResultData =false; }
+			{ GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString("Error in UpdateData:")  + ex.ToString()); HasResultData =false; }
 		}
 		public void Plot()
 		{
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger.Indicators
 			   
 			}
 			catch (Exception ex)
-			{ TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, Convert.ToString("Error in CalculateSingleData:") + ex.ToString()); }
+			{ GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString("Error in CalculateSingleData:") + ex.ToString()); }
 
 		}
 		public void UpdateSingleData(GraphDataItem data)
@@ -587,7 +587,7 @@ namespace Pelralix.TradeTiger.Indicators
 				}
 			}
 			catch (Exception ex)
-			{ TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, Convert.ToString("Error in UpdateSingleData:") + ex.ToString()); }
+			{ GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString("Error in UpdateSingleData:") + ex.ToString()); }
 		}
 		public void ClearResultData()
 		{
@@ -622,7 +622,7 @@ namespace Pelralix.TradeTiger.Indicators
 				}
 			}
 			catch (Exception ex)
-			{ TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, Convert.ToString("Error in ClearResultData:") + ex.ToString()); }
+			{ GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString("Error in ClearResultData:") + ex.ToString()); }
 		}
 		[Browsable(false)]
 		public void GetMinMaxValue(int startIndex, int endIndex, out float minVal, out float maxVal)
@@ -663,7 +663,7 @@ namespace Pelralix.TradeTiger.Indicators
 					}
 				}
 				catch (Exception ex)
-				{ TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, Convert.ToString(ex) ?? ""); }
+				{ GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString(ex) ?? ""); }
 			}
 			if (lstAllValue.Count > 0)
 			{

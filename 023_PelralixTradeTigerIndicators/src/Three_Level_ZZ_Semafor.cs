@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "SetParameters :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "SetParameters :" + ex.ToString());
 			}
 		}
 
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "ClearResultData :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "ClearResultData :" + ex.ToString());
 			}
 		}
 
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "InitBuffers :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "InitBuffers :" + ex.ToString());
 			}
 		}
 
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "PlotData :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "PlotData :" + ex.ToString());
 			}
 		}
 
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger.Indicators
 					}
 					catch (System.Exception ex)
 					{
-						Common.Show(GeneralEvents.Reference, this, "PlotData :" + Common.ToString(ex));
+						GeneralEvents.Reference.RaiseOnLogger(this, "PlotData :" + ex.ToString());
 						HasResultData = false;
 					}
 
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "PlotData :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "PlotData :" + ex.ToString());
 			}
 		}
 
@@ -388,7 +388,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "CalculateSingleData :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "CalculateSingleData :" + ex.ToString());
 			}
 		}
 
@@ -608,7 +608,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "InitBuffers :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "InitBuffers :" + ex.ToString());
 			}
 			return 0;
 		}
@@ -664,7 +664,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                Common.Show(GeneralEvents.Reference, this, "ResultByIndex :" + Common.ToString(ex));
+                GeneralEvents.Reference.RaiseOnLogger(this, "ResultByIndex :" + ex.ToString());
                 return 0.0f;
             }
         }
@@ -686,7 +686,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                Common.Show(GeneralEvents.Reference, this, "AddData :" + Common.ToString(ex));
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData :" + ex.ToString());
             }
         }
 
@@ -719,7 +719,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "AddData :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "AddData :" + ex.ToString());
 			}
 		}
 
@@ -739,7 +739,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "ValidateParameter :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "ValidateParameter :" + ex.ToString());
 			}
 			return false;
 		}
@@ -769,7 +769,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "Calculate :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "Calculate :" + ex.ToString());
 			}
 		}
 
@@ -784,7 +784,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "LastValue :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "LastValue :" + ex.ToString());
 			}
 			return 0f;
 		}
@@ -806,9 +806,9 @@ namespace Pelralix.TradeTiger.Indicators
 				}
                 catch (System.Exception ex)
                 {
-                    Common.Show(GeneralEvents.Reference, this, "Study Name :" + Common.ToString(ex));
+                    GeneralEvents.Reference.RaiseOnLogger(this, "Study Name :" + ex.ToString());
                 }
-                return Common.ToString(str);
+                return str.ToString();
             }
         }
 
@@ -829,7 +829,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                Common.Show(GeneralEvents.Reference, this, "Nthepreeious Study Name :" + Common.ToString(ex));
+                GeneralEvents.Reference.RaiseOnLogger(this, "Nthepreeious Study Name :" + ex.ToString());
             }
             return 0f;
         }
@@ -885,7 +885,7 @@ namespace Pelralix.TradeTiger.Indicators
 				}
 				catch (System.Exception ex)
 				{
-					Common.Show(GeneralEvents.Reference, this, "GetMinMaxValue :" + Common.ToString(ex));
+					GeneralEvents.Reference.RaiseOnLogger(this, "GetMinMaxValue :" + ex.ToString());
 				}
 			}
 			if (Utils.Count(lstValue) > 0)

@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "Exception in SetSelectedStrikePiceCaption" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Exception in SetSelectedStrikePiceCaption" + ex.ToString());
 
             }
 
@@ -214,7 +214,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this,"TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this,"TradeTigerException:" + ex.ToString());
             }
         }
         [Browsable(false)]
@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
 
                 return 0;
             }
@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (System.Exception ex)
                 {
-                    GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
                 }
                 return sb.ToString();
             }
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
 
                 return 0;
             }
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this,"TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this,"TradeTigerException:" + ex.ToString());
             }
         }
 
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this,"TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this,"TradeTigerException:" + ex.ToString());
                 throw;
             }
         }
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger.Indicators
                             }
                             catch (System.Exception ex)
                             {
-                                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
                             }
                         }
 
@@ -515,7 +515,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
                 this.HasResultData = false;
             }
         }
@@ -578,7 +578,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
             }
         }
         private void LastOIUpdate(GraphDataItem graphData)
@@ -665,7 +665,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
             }
         }
         public void AddDatatoTotalPutCallOI(TotalOIData toiData)
@@ -682,7 +682,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
             }
         }
         public void AddData(Object data)
@@ -697,7 +697,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
             }
         }
 
@@ -734,7 +734,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
             }
         }
         [Browsable(false)]
@@ -779,7 +779,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (System.Exception ex)
                 {
-                    GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
 
                 }
 
@@ -807,7 +807,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this,ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this,ex.ToString());
             }
         }
         public void UpdateData(GraphDataItem graphDataItem)
@@ -834,7 +834,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
                 this.HasResultData = false;
             }
         }
@@ -870,7 +870,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
             }
         }
     }

@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Reference(GeneralEvents.Reference, this, "Error : AddData()" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error : AddData()" + ex.ToString());
             }
         }
 
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Reference(GeneralEvents.Reference, this, "Error : NthPrevious()" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error : NthPrevious()" + ex.ToString());
                 return 0F;
             }
         }
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Reference(GeneralEvents.Reference, this, "Error : StudyName()" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "Error : StudyName()" + ex.ToString());
                 }
                 return sbAttribute.ToString();
             }
@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Reference(GeneralEvents.Reference, this, "Error : LastValue()" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error : LastValue()" + ex.ToString());
                 return 0F;
             }
         }
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Reference(GeneralEvents.Reference, this, "Error : AddData" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error : AddData" + ex.ToString());
             }
 
 
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Reference(GeneralEvents.Reference, this, "Error : ValidateParamter" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error : ValidateParamter" + ex.ToString());
                 return false;
             }
         }
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Reference(GeneralEvents.Reference, this, "Error : Calculate(GraphDataItem)" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "Error : Calculate(GraphDataItem)" + ex.ToString());
                 }
             }
             this.isStudyDisplayeAsOverlay = true; 
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Reference(GeneralEvents.Reference, this, "Error : AddDataAndCalculate(GraphDataItem)" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error : AddDataAndCalculate(GraphDataItem)" + ex.ToString());
             }
         }
 
@@ -446,7 +446,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Reference(GeneralEvents.Reference, this, "Error : Calculate(lastData)" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error : Calculate(lastData)" + ex.ToString());
             }
         }
 
@@ -471,7 +471,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Reference(GeneralEvents.Reference, this, "Error : ClearResultData()" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error : ClearResultData()" + ex.ToString());
             }
 
         }
@@ -527,7 +527,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Reference(GeneralEvents.Reference, this, "Error : GetMinMaxValue()" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "Error : GetMinMaxValue()" + ex.ToString());
                 }
             }
 

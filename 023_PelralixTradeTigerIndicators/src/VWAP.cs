@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 var tmpResultData = new Dictionary<string, List<ResultData>>();
                 if (resultData != null)
-                    tmpResultData = GeneralFunctions.DupResultData(resultData);
+                    tmpResultData = StudyHelper.CloneResults(resultData);
                 return tmpResultData;
             }
         }
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 var tmpResultData = new Dictionary<string, List<ResultData>>();
                 if (lastResultData != null)
-                    tmpResultData = GeneralFunctions.DupResultData(lastResultData);
+                    tmpResultData = StudyHelper.CloneResults(lastResultData);
                 return tmpResultData;
             }
         }

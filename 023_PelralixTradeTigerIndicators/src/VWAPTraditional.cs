@@ -121,12 +121,12 @@ namespace Pelralix.TradeTiger.Indicators {
 
         [Browsable(false)]
         public Dictionary<string, List<ResultData>> ResultData {
-            // Returns a copy made by Utility.CopyDictionary. When the field is null, it returns an
+            // Returns a copy made by StudyHelper.CloneResults. When the field is null, it returns an
             // empty dictionary instead.
             get {
                 Dictionary<string, List<ResultData>> result = new Dictionary<string, List<ResultData>>();
                 if (resultData != null) {
-                    result = Utility.CopyDictionary(resultData);
+                    result = StudyHelper.CloneResults(resultData);
                 }
                 return result;
             }
@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger.Indicators {
             get {
                 Dictionary<string, List<ResultData>> result = new Dictionary<string, List<ResultData>>();
                 if (lastresultData != null) {
-                    result = Utility.CopyDictionary(lastresultData);
+                    result = StudyHelper.CloneResults(lastresultData);
                 }
                 return result;
             }
@@ -474,7 +474,7 @@ namespace Pelralix.TradeTiger.Indicators {
             }
             lock (resultData) {
                 // Works on a copy, so the min/max scan does not hold the result lock.
-                result = Utility.CopyDictionary(resultData);
+                result = StudyHelper.CloneResults(resultData);
             }
             foreach (KeyValuePair<string, List<ResultData>> pair in result)
                 try {

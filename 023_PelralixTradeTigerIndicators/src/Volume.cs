@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                General.Log(GeneralEvents.Reference, this, ("Add Volume Input: " + exception));
+                GeneralEvents.Reference.RaiseOnLogger(this, ("Add Volume Input: " + exception));
             }
         }
 
@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                General.Log(GeneralEvents.Reference, this, ("In Addata Volume Error: " + exception));
+                GeneralEvents.Reference.RaiseOnLogger(this, ("In Addata Volume Error: " + exception));
             }
         }
 
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                General.Log(GeneralEvents.Reference, this, ("In Calculate Volume Error: " + exception));
+                GeneralEvents.Reference.RaiseOnLogger(this, ("In Calculate Volume Error: " + exception));
                 this.HasResultData = false;
             }
             // ResultData returns a shallow copy of the map, so the saved last results still share
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                General.Log(GeneralEvents.Reference, this, ("In CalculateResult Volume Error: " + exception));
+                GeneralEvents.Reference.RaiseOnLogger(this, ("In CalculateResult Volume Error: " + exception));
             }
         }
 
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                General.Log(GeneralEvents.Reference, this, ("Calculate Volume Error: " + exception));
+                GeneralEvents.Reference.RaiseOnLogger(this, ("Calculate Volume Error: " + exception));
             }
         }
 
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                General.Log(GeneralEvents.Reference, this, ("Clear Result Data Volume Error: " + exception));
+                GeneralEvents.Reference.RaiseOnLogger(this, ("Clear Result Data Volume Error: " + exception));
             }
         }
 
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception exception)
                 {
-                    General.Log(GeneralEvents.Reference, this, ("Study Name of Volume Error: " + exception));
+                    GeneralEvents.Reference.RaiseOnLogger(this, ("Study Name of Volume Error: " + exception));
                 }
                 return builder.ToString();
             }
@@ -298,7 +298,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                General.Log(GeneralEvents.Reference, this, ("Last Value of Volume Error: " + exception));
+                GeneralEvents.Reference.RaiseOnLogger(this, ("Last Value of Volume Error: " + exception));
                 return 0f;
             }
         }
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                General.Log(GeneralEvents.Reference, this, ("NthPrevious Volume Error: " + exception));
+                GeneralEvents.Reference.RaiseOnLogger(this, ("NthPrevious Volume Error: " + exception));
                 return 0f;
             }
         }
@@ -471,7 +471,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                General.Log(GeneralEvents.Reference, this, ("Validate the Parameter of Volume Error: " + exception));
+                GeneralEvents.Reference.RaiseOnLogger(this, ("Validate the Parameter of Volume Error: " + exception));
             }
             // Returns true even when the parameters failed to load and the error was only logged.
             return true;
@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception exception)
                 {
-                    General.Log(GeneralEvents.Reference, this, ("In Layout MinMax Calculate: " + exception));
+                    GeneralEvents.Reference.RaiseOnLogger(this, ("In Layout MinMax Calculate: " + exception));
                 }
             }
             if (list.Count > 0)

@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "ValidateParamter_Vortex" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ValidateParamter_Vortex" + ex.ToString());
 
                 return false;
             }
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "AddData_Vortex " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData_Vortex " + ex.ToString());
             }
         }
 
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "AddData_Vortex " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData_Vortex " + ex.ToString());
             }
         }
 
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "UpdateData_Vortex " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "UpdateData_Vortex " + ex.ToString());
             }
         }
 
@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "StudyCalculate_Vortex " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "StudyCalculate_Vortex " + ex.ToString());
             }
         }
 
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "StudyCalculate_Vortex " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "StudyCalculate_Vortex " + ex.ToString());
             }
         }
 
@@ -493,7 +493,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "CalculateSingleData_Vortex " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "CalculateSingleData_Vortex " + ex.ToString());
             }
         }
 
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "CalculateLastData_Vortex " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "CalculateLastData_Vortex " + ex.ToString());
             }
         }
 
@@ -597,7 +597,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, ex.ToString() ?? "");
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString() ?? "");
                 return 0;
             }
         }
@@ -621,7 +621,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "NthPrevious_Vortex " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "NthPrevious_Vortex " + ex.ToString());
                 return 0;
             }
         }
@@ -677,7 +677,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "ClearResultData_Vortex " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ClearResultData_Vortex " + ex.ToString());
             }
         }
         
@@ -728,7 +728,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, ex.ToString() ?? "");
+                    GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString() ?? "");
                 }
             }
 

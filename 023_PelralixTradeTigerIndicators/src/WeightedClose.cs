@@ -126,7 +126,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // Callers get a deep copy, so changing the returned lists does not touch the
                     // stored results. An empty dictionary comes back when there are no results.
-                    res = DataHelper.DeepClone(dicResult);
+                    res = StudyHelper.CloneResults(dicResult);
                 }
                 return res;
             }
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> res = new Dictionary<string, List<ResultData>>();
                 if (dicLastResultData != null)
                 {
-                    res = DataHelper.DeepClone(dicLastResultData);
+                    res = StudyHelper.CloneResults(dicLastResultData);
                 }
                 return res;
             }
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.Indicators
             // keep growing while the min and max are worked out.
             lock (dicResult)
             {
-                resCln = DataHelper.DeepClone(dicResult);
+                resCln = StudyHelper.CloneResults(dicResult);
             }
             foreach (KeyValuePair<string, List<ResultData>> kp in resCln)
             {

@@ -55,7 +55,7 @@ namespace Pelralix.TradeTiger.Data
             }
             catch (Exception ex)
             {
-                PelralixLog.WriteError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "ChartDataBuffer-" + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "ChartDataBuffer-" + ex);
             }
         }
 
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.Data
             }
             catch (Exception ex)
             {
-                PelralixLog.WriteError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "ChartDataServer_DataUpdate-" + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "ChartDataServer_DataUpdate-" + ex);
             }
         }
 
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger.Data
             }
             catch (Exception ex)
             {
-                PelralixLog.WriteError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "ChartDataServer_DataUpdate-" + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "ChartDataServer_DataUpdate-" + ex);
             }
         }
 
@@ -152,11 +152,11 @@ namespace Pelralix.TradeTiger.Data
             }
             catch (System.ArgumentNullException ex)
             {
-                PelralixLog.WriteError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "ChartDataServer_InsertProgress-" + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "ChartDataServer_InsertProgress-" + ex);
             }
             catch (Exception ex)
             {
-                PelralixLog.WriteError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "ChartDataServer_InsertProgress-" + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "ChartDataServer_InsertProgress-" + ex);
             }
         }
 
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger.Data
             }
             catch (Exception ex)
             {
-                PelralixLog.WriteError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "ChartDataBuffer_DataAdd-" + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "ChartDataBuffer_DataAdd-" + ex);
             }
         }
 
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.Data
                         // the completed key's data type.
                         if (lstRequestComp.Count > 0)
                         {
-                            PelralixLog.Write(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "Before Remove Item");
+                            GeneralEvents.Reference.RaiseOnLogger(this, "Before Remove Item");
                             var item = lstRequestComp.FirstOrDefault(a => a.Exchange == graphKey.Exchange && a.Symbol == graphKey.Symbol && a.GraphDataType == graphKey.GraphDataType && a.GraphPeriod == graphKey.GraphPeriod);
                             if (lstRequestComp.Contains(item))
                             {
@@ -230,11 +230,11 @@ namespace Pelralix.TradeTiger.Data
             }
             catch (System.Collections.Generic.KeyNotFoundException ex)
             {
-                PelralixLog.WriteError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "ChartDataBuffer_DataRequestComplete-" + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "ChartDataBuffer_DataRequestComplete-" + ex);
             }
             catch (Exception ex)
             {
-                PelralixLog.WriteError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "ChartDataBuffer_DataRequestComplete-" + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "ChartDataBuffer_DataRequestComplete-" + ex);
             }
         }
 
@@ -262,11 +262,11 @@ namespace Pelralix.TradeTiger.Data
             }
             catch (System.InvalidOperationException ex)
             {
-                PelralixLog.WriteError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "NonPrimaryList-" + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "NonPrimaryList-" + ex);
             }
             catch (Exception ex)
             {
-                PelralixLog.WriteError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "NonPrimaryList-" + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "NonPrimaryList-" + ex);
             }
             return lstNPKeys;
         }
@@ -300,11 +300,11 @@ namespace Pelralix.TradeTiger.Data
                     key = lstnew.ElementAt(0);
                     Data[key].AddRef(sender);
                     Data[key].InitialRequest = true;
-                    PelralixLog.Write(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "Data Exists in ChartDataBuffer - " + graphKey + " Symbol " + key);
+                    GeneralEvents.Reference.RaiseOnLogger(this, "Data Exists in ChartDataBuffer - " + graphKey + " Symbol " + key);
                 }
                 else
                 {
-                    PelralixLog.Write(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "NewCharDataBuffer() - Data Doesnt Exist in ChartDataBuffer - " + graphKey + " Symbol " + key);
+                    GeneralEvents.Reference.RaiseOnLogger(this, "NewCharDataBuffer() - Data Doesnt Exist in ChartDataBuffer - " + graphKey + " Symbol " + key);
                     ChartBuffer chartBuffer = new ChartBuffer(key);
                     m_DataBag.TryAdd(key, chartBuffer);
                     Global.Tools.Logging.Write(chartBuffer, "NewCharDataBuffer()");
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger.Data
                         var lstCDB = Data.Keys.Where(a => a.GraphDataType == symbol.GraphDataType && a.Exchange == symbol.Exchange && a.Symbol == symbol.Symbol).ToList();
                         if (lstCDB.Count == 0)
                         {
-                            PelralixLog.Write(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "Historical data doesnt Exist in ChartDataBuffer " + graphKey + " Symbol " + symbol);
+                            GeneralEvents.Reference.RaiseOnLogger(this, "Historical data doesnt Exist in ChartDataBuffer " + graphKey + " Symbol " + symbol);
                             var cbuffer = new ChartBuffer(symbol);
                             m_DataBag.TryAdd(symbol, cbuffer);
                             Data[symbol].AddRef(sender);
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger.Data
                         else if (!Data[lstCDB.ElementAt(0)].Expressions.Contains(sender))
                         {
                             Data[lstCDB.ElementAt(0)].AddRef(sender);
-                            PelralixLog.Write(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "historical data Exists in ChartDataBuffer Adding sender " + graphKey + " Symbol " + lstCDB.ElementAt(0));
+                            GeneralEvents.Reference.RaiseOnLogger(this, "historical data Exists in ChartDataBuffer Adding sender " + graphKey + " Symbol " + lstCDB.ElementAt(0));
                         }
 
                         // The intraday key gets its own sender entry so that RemoveSubscription
@@ -362,7 +362,7 @@ namespace Pelralix.TradeTiger.Data
             }
             catch (System.Collections.Generic.KeyNotFoundException ex)
             {
-                PelralixLog.WriteError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "AddSubscription-" + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddSubscription-" + ex);
                 if (Data.TryGetValue(key, out ChartBuffer dbuffer))
                 {
                     return dbuffer;
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger.Data
             }
             catch (Exception ex)
             {
-                PelralixLog.WriteError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "AddSubscription-" + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddSubscription-" + ex);
                 if (Data.TryGetValue(key, out ChartBuffer dbuffer))
                 {
                     return dbuffer;
@@ -453,7 +453,7 @@ namespace Pelralix.TradeTiger.Data
                                             keytoremove.ForEach(k =>
                                             {
                                                 Data[k].RemoveRef(sender);
-                                                PelralixLog.Write(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "RemoveSubscription-" + k);
+                                                GeneralEvents.Reference.RaiseOnLogger(this, "RemoveSubscription-" + k);
                                             });
                                         }
                                     }
@@ -468,7 +468,7 @@ namespace Pelralix.TradeTiger.Data
                                             {
                                                 ChartBuffer cdb;
                                                 var isdone1 = Data.TryRemove(k, out cdb);
-                                                PelralixLog.Write(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "RemoveSubscription-" + k);
+                                                GeneralEvents.Reference.RaiseOnLogger(this, "RemoveSubscription-" + k);
                                             });
                                         }
                                     }
@@ -476,19 +476,19 @@ namespace Pelralix.TradeTiger.Data
                             }
                             catch (System.Exception ex)
                             {
-                                PelralixLog.WriteError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "RemoveSubscription-" + ex);
+                                GeneralEvents.Reference.RaiseOnLogger(this, "RemoveSubscription-" + ex);
                             }
                         });
                     }
                 }
                 catch (Exception ex)
                 {
-                    PelralixLog.WriteError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "RemoveSubscription-" + ex);
+                    GeneralEvents.Reference.RaiseOnLogger(this, "RemoveSubscription-" + ex);
                 }
             }
             catch (Exception ex)
             {
-                PelralixLog.WriteError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "RemoveSubscription-" + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "RemoveSubscription-" + ex);
             }
         }
 
@@ -511,7 +511,7 @@ namespace Pelralix.TradeTiger.Data
             }
             catch (Exception ex)
             {
-                PelralixLog.WriteError(Pelralix.TradeTiger.Global.GeneralEvents.Reference, "GetFutureData", ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger("GetFutureData", ex.ToString());
             }
             return graphDataItems;
         }

@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.Data
                 }
                 catch (Exception Ex)
                 {
-                    Errors.LogError(GeneralEvents.Reference, null, StringTable.Get(3762) + Ex.Message);
+                    GeneralEvents.Reference.RaiseOnLogger(null, StringTable.Get(3762) + Ex.Message);
                 }
             }
             return graphData;

@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger.Data
             }
             catch (Exception ex)
             {
-                LogError.WriteToFile(GeneralEvents.Reference, this, Constants.StringConstants.CalculationException + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, Constants.StringConstants.CalculationException + ex);
                 return graphData.Items;
             }
         }
@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger.Data
                     }
                     catch (Exception ex)
                     {
-                        LogError.WriteToFile(GeneralEvents.Reference, null, Constants.StringConstants.CalculationException + ex);
+                        GeneralEvents.Reference.RaiseOnLogger(null, Constants.StringConstants.CalculationException + ex);
                     }
                 }
 
@@ -157,12 +157,12 @@ namespace Pelralix.TradeTiger.Data
             }
             catch (InvalidOperationException ex)
             {
-                LogError.WriteToFile(GeneralEvents.Reference, null, Constants.StringConstants.CalculationException + ex);
+                GeneralEvents.Reference.RaiseOnLogger(null, Constants.StringConstants.CalculationException + ex);
                 return null;
             }
             catch (Exception ex)
             {
-                LogError.WriteToFile(GeneralEvents.Reference, null, Constants.StringConstants.CalculationException + ex);
+                GeneralEvents.Reference.RaiseOnLogger(null, Constants.StringConstants.CalculationException + ex);
                 return null;
             }
         }
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger.Data
                         }
                         catch (Exception ex)
                         {
-                            LogError.WriteToFile(GeneralEvents.Reference, null, Constants.StringConstants.CalculationException + ex);
+                            GeneralEvents.Reference.RaiseOnLogger(null, Constants.StringConstants.CalculationException + ex);
                         }
                     }
 
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger.Data
                             }
                             catch (Exception ex)
                             {
-                                LogError.WriteToFile(GeneralEvents.Reference, null, Constants.StringConstants.CalculationException + ex);
+                                GeneralEvents.Reference.RaiseOnLogger(null, Constants.StringConstants.CalculationException + ex);
                             }
                         });
 
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.Data
                         }
                         catch (Exception ex)
                         {
-                            LogError.WriteToFile(GeneralEvents.Reference, null, Constants.StringConstants.CalculationException + ex);
+                            GeneralEvents.Reference.RaiseOnLogger(null, Constants.StringConstants.CalculationException + ex);
                         }
                     });
 
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.Data
                             }
                             catch (Exception ex)
                             {
-                                LogError.WriteToFile(GeneralEvents.Reference, null, Constants.StringConstants.CalculationException + ex);
+                                GeneralEvents.Reference.RaiseOnLogger(null, Constants.StringConstants.CalculationException + ex);
                             }
                         });
 
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger.Data
                         }
                         catch (Exception ex)
                         {
-                            LogError.WriteToFile(GeneralEvents.Reference, null, Constants.StringConstants.CalculationException + ex);
+                            GeneralEvents.Reference.RaiseOnLogger(null, Constants.StringConstants.CalculationException + ex);
                         }
                     });
 
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger.Data
                                     }
                                     catch (Exception ex)
                                     {
-                                        LogError.WriteToFile(GeneralEvents.Reference, Constants.StringConstants.EXCEPTION, ex.ToString());
+                                        GeneralEvents.Reference.RaiseOnLogger(Constants.StringConstants.EXCEPTION, ex.ToString());
                                     }
                                 }
 
@@ -525,7 +525,7 @@ namespace Pelralix.TradeTiger.Data
                                     }
                                     catch (Exception ex)
                                     {
-                                        LogError.WriteToFile(GeneralEvents.Reference, Constants.StringConstants.EXCEPTION, ex.ToString());
+                                        GeneralEvents.Reference.RaiseOnLogger(Constants.StringConstants.EXCEPTION, ex.ToString());
                                     }
                                 }
 
@@ -569,7 +569,7 @@ namespace Pelralix.TradeTiger.Data
                                     }
                                     catch (Exception ex)
                                     {
-                                        LogError.WriteToFile(GeneralEvents.Reference, Constants.StringConstants.EXCEPTION, ex.ToString());
+                                        GeneralEvents.Reference.RaiseOnLogger(Constants.StringConstants.EXCEPTION, ex.ToString());
                                     }
                                 }
 
@@ -613,7 +613,7 @@ namespace Pelralix.TradeTiger.Data
                                     }
                                     catch (Exception ex)
                                     {
-                                        LogError.WriteToFile(GeneralEvents.Reference, Constants.StringConstants.EXCEPTION, ex.ToString());
+                                        GeneralEvents.Reference.RaiseOnLogger(Constants.StringConstants.EXCEPTION, ex.ToString());
                                     }
                                 }
 
@@ -652,7 +652,7 @@ namespace Pelralix.TradeTiger.Data
                                     }
                                     catch (Exception ex)
                                     {
-                                        LogError.WriteToFile(GeneralEvents.Reference, Constants.StringConstants.EXCEPTION, ex.ToString());
+                                        GeneralEvents.Reference.RaiseOnLogger(Constants.StringConstants.EXCEPTION, ex.ToString());
                                     }
                                 }
 
@@ -668,7 +668,7 @@ namespace Pelralix.TradeTiger.Data
             }
             catch (Exception ex)
             {
-                LogError.WriteToFile(GeneralEvents.Reference, Constants.StringConstants.EXCEPTION, ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(Constants.StringConstants.EXCEPTION, ex.ToString());
             }
             return data;
         }

@@ -150,7 +150,7 @@ namespace Pelralix.PridaNia.Indicators
 
                     // Callers get a deep copy, so changes they make never reach the internal
                     // lists.
-                    dicData = DifferentLevelIndIndicators.DeepCopyClass.CloneDictionaryCloningList(dicResultDataList);
+                    dicData = StudyHelper.CloneResults(dicResultDataList);
                 }
                 return dicData;
             }
@@ -167,7 +167,7 @@ namespace Pelralix.PridaNia.Indicators
 
                     // dicLastResultData is the same dictionary object as dicResultDataList (see
                     // Calculate), so this copy also reflects the live results.
-                    dicData = DifferentLevelIndIndicators.DeepCopyClass.CloneDictionaryCloningList(dicLastResultData);
+                    dicData = StudyHelper.CloneResults(dicLastResultData);
                 }
                 return dicData;
             }
@@ -751,7 +751,7 @@ namespace Pelralix.PridaNia.Indicators
             if (this.HasResultData)
             {
                 lock (dicResultDataList)
-                    lstDicResultData = DifferentLevelIndIndicators.DeepCopyClass.CloneDictionaryCloningList(dicResultDataList);
+                    lstDicResultData = StudyHelper.CloneResults(dicResultDataList);
 
                 foreach (KeyValuePair<string, List<ResultData>> dataset in lstDicResultData)
                 {
