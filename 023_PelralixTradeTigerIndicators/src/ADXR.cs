@@ -395,7 +395,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // A new DMI study is created on every validation and shares this study's
                 // Parameters object, so parameter edits made later also reach it.
-                adx = InitializeStudy.GetInstance(Constants.StudyType.ADXR);
+                adx = new ADX();
                 adx.Parameter = param;
                 if (!adx.ValidateParamter())
                     return false;
@@ -435,7 +435,7 @@ namespace Pelralix.TradeTiger.Indicators
             // Results are copied under the resultData lock. Calculate itself locks each list, not
             // this dictionary.
             lock (resultData)
-                dicResult = GetLastResultData();
+                dicResult = StudyHelper.CloneResults(resultData);
         }
 
         /// <summary>
@@ -513,12 +513,46 @@ namespace Pelralix.TradeTiger.Indicators
                     Calculate();
 
                 lock (resultData)
-                    dicResult = GetLastResultData();
+                    dicResult = StudyHelper.CloneResults(resultData);
             }
             catch (Exception ex)
             {
                 GeneralEvents.Reference.RaisedErrorLog(this, "Failed to Calculate Last Data:" + ex.ToString());
             }
+        }
+
+        /// <summary>
+        /// The newest bar was revised: the DMI study takes the revision, the bar replaces the last
+        /// stored one and its result is computed again in place of the old one.
+        /// </summary>
+        public void UpdateData(GraphDataItem data)
+        {
+            try
+            {
+                lock (this.data)
+                {
+                    if (this.data.Count == 0)
+                        return;
+                    adx.UpdateData(data);
+                    this.data[this.data.Count - 1] = data;
+                }
+                lock (resultData[key])
+                    if (resultData[key].Count > 0)
+                        resultData[key].RemoveAt(resultData[key].Count - 1);
+                lock (dicResultData[key])
+                    dicResultData[key].Remove(index - 1);
+                Interlocked.Decrement(ref index);
+                Calculate(data);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.RaisedErrorLog(this, "Failed to Update Data:" + ex.ToString());
+            }
+        }
+
+        public float GetValueAt(string dateTime)
+        {
+            return 0;
         }
 
         /// <summary>

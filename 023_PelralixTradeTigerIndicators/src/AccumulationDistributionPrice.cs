@@ -340,7 +340,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // A fresh band study is created on every validation, discarding any bars it held;
                 // it shares this study's Parameters object, so the band reads the same Period,
                 // StdDev, AvgType and InputOHLC keys saved by the setters.
-                bollingerBand = Helper.CreateStudy(Constants.StudyType.BollingerBand);
+                bollingerBand = new BollingerBand();
                 this.bollingerBand.Parameter = param;
                 if (!this.bollingerBand.ValidateParamter())
                 {

@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.avgPeriod = (int)this.Parameter.GetValue("AvgPeriod");
                 // The moving-average study gets this study's Period, the default AvgType and a
                 // single-space Input. Its own validation result is not used for the return value.
-                MvgAvg = StudyFactory.CreateStudy(Pelralix.TradeTiger.Global.Constants.StudyType.MovingAverage);
+                MvgAvg = new MovingAverage();
                 bool result = MvgAvg.Parameter.Add("Period", new Param(typeof(int), this.period));
                 bool result1 = MvgAvg.Parameter.Add("AvgType", new Param(typeof(AverageType), default(AverageType)));
                 bool result2 = MvgAvg.Parameter.Add("Input", new Param(typeof(string), " "));

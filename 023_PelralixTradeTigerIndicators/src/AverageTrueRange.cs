@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // A fresh moving average is created on each validation, so any values it held are
                 // discarded; Calculate must follow before results are read.
-                MvgAvg = GeneralMethods.GetIndicator(Constants.StudyType.MovingAverage);
+                MvgAvg = new MovingAverage();
                 MvgAvg.Parameter.SetValue("Period", avgperiod);
                 MvgAvg.Parameter.SetValue("Type", Constants.AverageType.Simple);
                 // "TR" matches the value stored through SetTRValue in CalculateBar.

@@ -287,7 +287,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.shortType = (Constants.AverageType)this.param.GetValue("ShortType");
                 this.shortPeriod = Convert.ToUInt32(this.param.GetValue("ShortPeriod").ToString());
 
-                this.SMvgAvg = StudyHelper.GetStudyHandler(Constants.StudyType.MovingAverage);
+                this.SMvgAvg = new MovingAverage();
                 this.SMvgAvg.SetParameter("Input", this.input);
                 this.SMvgAvg.SetParameter("Period", this.shortPeriod);
                 this.SMvgAvg.SetParameter("AverageType", this.shortType);
@@ -298,7 +298,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.longType = (Constants.AverageType)this.param.GetValue("LongType");
                 this.longPeriod = Convert.ToUInt32(this.param.GetValue("LongPeriod").ToString());
 
-                this.LMvgAvg = StudyHelper.GetStudyHandler(Constants.StudyType.MovingAverage);
+                this.LMvgAvg = new MovingAverage();
                 this.LMvgAvg.SetParameter("Input", this.input);
                 this.LMvgAvg.SetParameter("Period", this.longPeriod);
                 this.LMvgAvg.SetParameter("AverageType", this.longType);
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger.Indicators
                 #region SingalIndicator
                 this.AvgType = Constants.AverageType.Simple;
                 this.period = 10;
-                this.MvgAvg = StudyHelper.GetStudyHandler(Constants.StudyType.MovingAverage);
+                this.MvgAvg = new MovingAverage();
                 // The signal average takes the MACD line as input, not the price.
                 this.MvgAvg.SetParameter("Input", "MACD");
                 this.MvgAvg.SetParameter("Period", this.period);

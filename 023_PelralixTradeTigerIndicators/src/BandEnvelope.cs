@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // MvgAvg is created only here. Until this has run, txtCal fails on the null
                 // reference, and the catch logs it.
-                this.MvgAvg = StudiesManager.GetStudy(Constants.StudyType.MovingAverage);
+                this.MvgAvg = new MovingAverage();
                 bool Check_Meth = this.MvgAvg.GetType().UpdatePropertyValue("AvgType", typeof(Constants.AverageType).ConvertValue((Constants.AverageType)this.GetType().GetPropertyValue("AvgType")));
                 bool Check_Lookback = this.MvgAvg.GetType().UpdatePropertyValue("AvgPeriod", typeof(int).ConvertValue(this.avgperiod));
                 // The average always reads "Close", whatever Input is set to.

@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.Indicators
         #region --Constructor--
         public BollingerBand()
         {
-            this.Study = Constants.StudyType.Overlay;
+            this.Study = Constants.StudyType.BollingerBand;
             this.key = "BBAND";
             this.displayname = "Bollinger Band";
             this.param = new Parameters();
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> backupRes = new Dictionary<string, List<ResultData>>();
                 if (this.resultData != null)
                 {
-                    backupRes = this.resultData.GetMap();
+                    backupRes = StudyHelper.CloneResults(this.resultData);
                 }
 
                 return backupRes;
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> backupRes = new Dictionary<string, List<ResultData>>();
                 if (this.backupResultData != null)
                 {
-                    backupRes = this.backupResultData.GetMap();
+                    backupRes = StudyHelper.CloneResults(this.backupResultData);
                 }
 
                 return backupRes;
@@ -469,11 +469,11 @@ namespace Pelralix.TradeTiger.Indicators
                 this.deviation = Utility.FloatTryParse(this.param.GetValue("DEVIATION").ToString());
 
                 // Initalize Study
-                this.MvgAvg = StudyFactory.CreateStudy(Constants.StudyType.MovingAverage);
+                this.MvgAvg = new MovingAverage();
 
-                bool periodParam = this.MvgAvg.Parameter.SetValue("PERIOD", this.period);
-                bool typeParam = this.MvgAvg.Parameter.SetValue("AVGTYPE", this.studyType);
-                bool inputParam = this.MvgAvg.Parameter.SetValue("INPUT", this.input);
+                bool periodParam = this.MvgAvg.Parameter.Add("PERIOD", new Param(typeof(object), this.period));
+                bool typeParam = this.MvgAvg.Parameter.Add("AVGTYPE", new Param(typeof(object), this.studyType));
+                bool inputParam = this.MvgAvg.Parameter.Add("INPUT", new Param(typeof(object), this.input));
                 bool result = this.MvgAvg.ValidateParamter();
             }
             catch (Exception ex)
@@ -878,7 +878,7 @@ namespace Pelralix.TradeTiger.Indicators
 
             lock (this.resultData)
             {
-                backupRes = this.resultData.GetMap();
+                backupRes = StudyHelper.CloneResults(this.resultData);
             }
 
             // The minimum and maximum are taken across all three series together, so the scale

@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Failures are logged and reported as false rather than rethrown, so callers must
                 // check the return value.
-                GeneralEventsHelper.DumpException(GeneralEvents.Reference, this, (DisplayNames.ValidateParameter + ex.ToString()));
+                GeneralEvents.Reference.RaiseOnLogger(this, (DisplayNames.ValidateParameter + ex.ToString()));
 
                 return false;
             }
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    GeneralEventsHelper.DumpException(GeneralEvents.Reference, this, (DisplayNames.StudyName + ex.ToString()));
+                    GeneralEvents.Reference.RaiseOnLogger(this, (DisplayNames.StudyName + ex.ToString()));
                 }
 
                 return studyName.ToString();

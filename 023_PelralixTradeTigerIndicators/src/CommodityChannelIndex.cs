@@ -372,8 +372,8 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Parameter values are held as double and are truncated to int here. This bypasses
                 // the 2..1000 range check in the setters.
-                period = (int)Parameter.GetValue<double>("Period");
-                avgPeriod = (int)Parameter.GetValue<double>("AvgPeriod");
+                period = (int)Convert.ToDouble(Parameter.GetValue("Period"));
+                avgPeriod = (int)Convert.ToDouble(Parameter.GetValue("AvgPeriod"));
                 return true;
             }
             catch (Exception ex)
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // tempList is a sliding window of at most period typical prices; the oldest is
                 // dropped first so the window keeps the most recent period bars.
                 if (tempList.Count > period) tempList.RemoveAt(0);
-                item.SetValue(typicalPrice);
+                item.Result = typicalPrice;
                 // No CCI is produced until the window is full, so the first period-1 bars have no
                 // result entry and result indices start at period.
                 if (tempList.Count == period)
@@ -500,7 +500,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // the same bars with the last one revised. This throws if no bar has been
                 // calculated yet.
                 tempList[tempList.Count - 1] = typicalPrice;
-                item.SetValue(typicalPrice);
+                item.Result = typicalPrice;
                 // The window holds fewer than period values only before the first CCI, so there is
                 // nothing to revise then.
                 if (tempList.Count == period)
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         // index was advanced after the last bar was calculated, so the entry for
                         // that bar is at index - 1.
-                        resultdata = resultData[key].FirstOrDefault(x => x.Time == index - 1);
+                        resultdata = resultData[key].FirstOrDefault(x => x.Index == index - 1);
                     }
                     if (resultdata != null)
                     {
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger.Indicators
                         avgcci = tempList2.Average();
                         lock (resultData["AvgCCI"])
                         {
-                            resultdata = resultData["AvgCCI"].FirstOrDefault(x => x.Time == index - 1);
+                            resultdata = resultData["AvgCCI"].FirstOrDefault(x => x.Index == index - 1);
                         }
                         if (resultdata != null)
                         {
@@ -661,7 +661,7 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // The upper bound is endIndex + 1, so one extra entry past the range
                             // is included.
-                            List<ResultData> filter = item.Value.ToList().Where(x => x.Time >= startIndex && x.Time <= (endIndex + 1)).ToList();
+                            List<ResultData> filter = item.Value.ToList().Where(x => x.Index >= startIndex && x.Index <= (endIndex + 1)).ToList();
                             if (filter != null)
                             {
                                 if (filter.Count() > 0)

@@ -399,8 +399,8 @@ namespace Pelralix.TradeTiger.Indicators
                 // or every bar fails with a logged exception.
                 this.MvgAvg = InstanceCreator.IStudy(Constants.StudyType.MovingAverage);
 
-                bool pass = this.MvgAvg.Parameter.SetValue("AvgPeriod", Convert.ToInt32(this.avgperiod));
-                pass = this.MvgAvg.Parameter.SetValue("AvgType", this.studyType);
+                bool pass = this.MvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(object), Convert.ToInt32(this.avgperiod)));
+                pass = this.MvgAvg.Parameter.Add("AvgType", new Param(typeof(object), this.studyType));
                 pass = this.MvgAvg.Parameter.SetValue("Input", Constants.Input.Close.ToString());
  
                 bool readyToCalculate = this.MvgAvg.ValidateParamter();

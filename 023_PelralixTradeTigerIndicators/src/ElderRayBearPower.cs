@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.Indicators
             set 
             { 
                 period = value;
-                this.Parameter.Fields["Period"] = value;
+                this.Parameter.SetValue("Period", value);
             }
         }
 
@@ -187,14 +187,14 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Goes through the Period setter so the field value and the backing field stay in
                 // sync.
-                Period = (int)Parameter.Fields["Period"];
+                Period = (int)Parameter.GetValue("Period");
 
-                this.ERAvg = IndicatorHelper.GetStudyInstance(StudyType.MovingAverage);
-                bool inputSet = this.ERAvg.Parameter.SetValue("Input", Convert.ChangeType(this.Parameter.Fields["Input"], typeof(string)));
+                this.ERAvg = new MovingAverage();
+                bool inputSet = this.ERAvg.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType(this.Parameter.GetValue("Input"), typeof(string))));
 
-                bool periodSet = this.ERAvg.Parameter.SetValue("Period", Convert.ChangeType(this.Period, typeof(int)));
+                bool periodSet = this.ERAvg.Parameter.Add("Period", new Param(typeof(int), Convert.ChangeType(this.Period, typeof(int))));
 
-                bool averageTypeSet = this.ERAvg.Parameter.SetValue("AverageType", Convert.ChangeType(AverageType.Exponential, typeof(AverageType)));
+                bool averageTypeSet = this.ERAvg.Parameter.Add("AverageType", new Param(typeof(AverageType), Convert.ChangeType(AverageType.Exponential, typeof(AverageType))));
 
                 bool validated = this.ERAvg.ValidateParamter();
 
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         // A missing entry, for example while the average is still warming up,
                         // leaves ll null and the update is skipped.
-                        ll = es[ERBearLine].FirstOrDefault(l => l.Key == index - 1);
+                        ll = es[ERBearLine].FirstOrDefault(l => l.Index == index - 1);
                     }
                     if (ll != null)
                     {
@@ -495,7 +495,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (this.ERAvg != null)
                 {
                     this.ERAvg.ClearResultData();
-                    this.ERAvg.ErrorLog = null;
+                    ((MovingAverage)this.ERAvg).ErrorLog = null;
                 }
                 #endregion
             }
@@ -534,7 +534,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 // Filtering works on a copy of the list so the lock does not cover
                                 // the enumeration of the live collection.
                                 var mMinMax = pair.Value.ToList()
-                                    .Where(v => v.Key >= startIndex && v.Key <= endIndex + 1)
+                                    .Where(v => v.Index >= startIndex && v.Index <= endIndex + 1)
                                     .ToList();
 
                                 if (mMinMax != null)

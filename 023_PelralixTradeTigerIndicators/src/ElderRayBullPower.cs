@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // Throws if "Period" was never set or is not an int; the catch then reports the
                 // study as invalid.
                 Period = (int)this.Parameter.GetValue("Period");
-                ERAvg = StudyHelper.GetStudy(Constants.StudyType.MovingAverage);
+                ERAvg = new MovingAverage();
 
                 // The EMA is configured from this study's own Input and Period and always uses the
                 // exponential average type.
@@ -435,13 +435,13 @@ namespace Pelralix.TradeTiger.Indicators
 
                     lock (resultData[ERBullLine])
                     {
-                        resultData[ERBullLine].Add(new ResultData(index, data.Index.ToString() + StudyConstants.AT + data.Date, (float)erBullVal, false, 0));
+                        resultData[ERBullLine].Add(new ResultData(index, data.Date.ToString() + StudyConstants.AT + data.Time, (float)erBullVal, false, 0));
                     }
                     lock (_dicResultData[ERBullLine])
                     {
                         // Dictionary.Add throws on a duplicate index; the list entry above is
                         // already added by then, so the two stores can differ in length.
-                        _dicResultData[ERBullLine].Add(index, new ResultData(index, data.Index.ToString() + StudyConstants.AT + data.Date, (float)erBullVal, false, 0));
+                        _dicResultData[ERBullLine].Add(index, new ResultData(index, data.Date.ToString() + StudyConstants.AT + data.Time, (float)erBullVal, false, 0));
                     }
 
                 }
@@ -470,7 +470,7 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (temp != null)
                     {
-                        temp.Time = data.Index.ToString() + StudyConstants.AT + data.Date;
+                        temp.Time = data.Date.ToString() + StudyConstants.AT + data.Time;
                         temp.Result = (float)erBullVal;
                     }
                     if (_dicResultData[ERBullLine].ContainsKey(index - 1))
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger.Indicators
                         // A separate ResultData object from the list entry, so both must be
                         // updated to keep plotting and lookup consistent.
                         temp = _dicResultData[ProcessKey][index - 1];
-                        temp.Time = data.Index.ToString() + StudyConstants.AT + data.Date;
+                        temp.Time = data.Date.ToString() + StudyConstants.AT + data.Time;
                         temp.Result = (float)erBullVal;
                     }
 

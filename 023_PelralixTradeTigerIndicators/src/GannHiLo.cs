@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.Indicators
                             if (oResultData1 != null)
                             {
                                 ResultData obj2 = oResultData1;
-                                int time = gdiItem.Time;
+                                int time = gdiItem.ITime;
                                 obj2.Time = time.ToString() + ";" + gdiItem.Date;
                                 oResultData1.Result = (float)Convert.ToDouble(this.gannHiLo);
                             }
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     lock (this.resultData["›\uf6bc嗗ట汢娨䀪౱౬姰沲娨缶缶爸空丼"])
                     {
-                        int time = gdiItem.Time;
+                        int time = gdiItem.ITime;
                         // The same value goes into the list and the index-keyed dictionary. Both
                         // are keyed by index, so index must go up by exactly one per bar through
                         // the callers.
@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     lock (this.dicResultData["›\uf6bc嗗ట汢娨䀪౱౬姰沲娨缶缶爸空丼"])
                     {
-                        int time = gdiItem.Time;
+                        int time = gdiItem.ITime;
                         this.dicResultData["›\uf6bc嗗ట汢娨䀪౱౬姰沲娨缶缶爸空丼"].Add(this.index, new ResultData(this.index, time.ToString() + ";" + gdiItem.Date, (float)Convert.ToDouble(this.gannHiLo), false, 0.0f));
                     }
                 }
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.Indicators
                         if (oResultData2 != null)
                         {
                             ResultData obj = oResultData2;
-                            int time = gdiItem.Time;
+                            int time = gdiItem.ITime;
                             obj.Time = time.ToString() + ";" + gdiItem.Date;
                             oResultData2.Result = (float)Convert.ToDouble(this.gannHiLo);
                         }
@@ -316,7 +316,7 @@ namespace Pelralix.TradeTiger.Indicators
                 ResultData obj = null;
                 // idx is matched against the bar index stored in Time. When no entry matches, for
                 // example a warmup bar, 0 is returned.
-                obj = this.resultData["›\uf6bc嗗ట汢娨䀪౱౬姰沲娨缶缶爸空丼"].Where<ResultData>(item => item.Time == idx).FirstOrDefault<ResultData>();
+                obj = this.resultData["›\uf6bc嗗ట汢娨䀪౱౬姰沲娨缶缶爸空丼"].Where<ResultData>(item => item.Index == idx).FirstOrDefault<ResultData>();
                 if (obj != null)
                 {
                     num = obj.Result;
@@ -711,7 +711,7 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // The upper bound includes endIndex+1. This takes in one entry past
                             // the visible range, for example a range of 5..20 covers Time 5..21.
-                            List<ResultData> list3 = keyValuePair.Value.ToList<ResultData>().Where<ResultData>(item => item.Time >= startIndex && item.Time <= endIndex + 1).ToList<ResultData>();
+                            List<ResultData> list3 = keyValuePair.Value.ToList<ResultData>().Where<ResultData>(item => item.Index >= startIndex && item.Index <= endIndex + 1).ToList<ResultData>();
                             if (list3 != null && list3.Count<ResultData>() > 0)
                             {
                                 list.Add(list3.Min<ResultData>(item => item.Result));
@@ -738,12 +738,12 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // This selects the result of the most recent bar. By the time it runs, index has
             // already passed that bar.
-            return resultData.Time == this.index - 1;
+            return resultData.Index == this.index - 1;
         }
 
         private bool CalculateUpdate(ResultData resultData)
         {
-            return resultData.Time == this.index - 1;
+            return resultData.Index == this.index - 1;
         }
 
         private void OnCalculate(GraphDataItem gdiItem)

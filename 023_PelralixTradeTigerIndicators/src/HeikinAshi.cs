@@ -171,6 +171,9 @@ namespace Pelralix.TradeTiger.Indicators
 		}
 
 		[ComponentModel::Browsable(false)]
+		public string Input { get; set; }
+
+		[ComponentModel::Browsable(false)]
 		public string ProcessKey
 		{
 			get;

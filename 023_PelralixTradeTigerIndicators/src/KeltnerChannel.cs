@@ -447,14 +447,14 @@ namespace Pelralix.TradeTiger.Indicators
                 this.avgType = (Constants.AverageType)this.Parameter.GetValue("AvgType");
                 // The child studies are rebuilt on every validation, so their earlier state and
                 // results are discarded.
-                this.mvgAvgStudy1 = UtilityFunctions.CreateInstance(Constants.StudyType.MovingAverage);
+                this.mvgAvgStudy1 = new MovingAverage();
 
                 bool result1 = UtilityFunctions.SetParameter(this.mvgAvgStudy1, "Input", typeof(string), this.input);
                 bool result2 = UtilityFunctions.SetParameter(this.mvgAvgStudy1, "Period", typeof(int), this.period);
                 bool result3 = UtilityFunctions.SetParameter(this.mvgAvgStudy1, "Type", typeof(Constants.AverageType), this.avgType);
                 bool result4 = this.mvgAvgStudy1.ValidateParamter();
 
-                this.mvgAvgStudy2 = UtilityFunctions.CreateInstance(Constants.StudyType.MovingAverage);
+                this.mvgAvgStudy2 = new MovingAverage();
                 // The range average takes its input from the synthetic items built in
                 // TraditionalCalculation, not from the chart input.
                 bool result5 = UtilityFunctions.SetParameter(this.mvgAvgStudy2, "Input", typeof(string), "IndicatorInput");
@@ -462,7 +462,7 @@ namespace Pelralix.TradeTiger.Indicators
                 bool result7 = UtilityFunctions.SetParameter(this.mvgAvgStudy2, "Type", typeof(Constants.AverageType), this.avgType);
                 bool result8 = this.mvgAvgStudy2.ValidateParamter();
 
-                this.atrStudy = UtilityFunctions.CreateInstance(Constants.StudyType.AverageTrueRange);
+                this.atrStudy = new AverageTrueRange();
                 bool result9 = UtilityFunctions.SetParameter(this.atrStudy, "Period", typeof(int), this.atrPeriod);
                 bool result10 = UtilityFunctions.SetParameter(this.atrStudy, "Input", typeof(string), this.input);
                 bool result11 = this.atrStudy.ValidateParamter();

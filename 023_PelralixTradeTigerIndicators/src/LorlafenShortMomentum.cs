@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger.Indicators
         private int speed;
 
         private int signal;
-        private Constants.LorlafenBuySellSignals prevSignal;
+        private Constants.RohitBuySellSignals prevSignal;
         IStudy LorlafenMomentum = null;
         IStudy rsi = null;
         IStudy mavgLorlafen = null;
@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
         }
 
-        public Constants.LorlafenBuySellSignals PrevSignal
+        public Constants.RohitBuySellSignals PrevSignal
         {
             get { return prevSignal; }
             set { prevSignal = value; }
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // The child studies are recreated on every validation. Earlier children and their
                 // data are dropped, so results need recalculating afterwards.
-                rsi = N.CreateStudy(Constants.StudyType.RelativeStrengthIndex);
+                rsi = new RelativeStrengthIndex();
                 rsi.Parameter.SetValue(ParameterKeys.Study_Input, Parameters.ConvertValue(typeof(string), Constants.InputKeys.MSTickData));
                 // RSI over 14 bars with a 9-bar exponential average. A high/low range of 0 is
                 // passed to the RSI study.
@@ -485,7 +485,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // The 9-bar exponential average is fed the short momentum value that is stored on
                 // each bar.
-                mavgLorlafen = N.CreateStudy(Constants.StudyType.MovingAverage);
+                mavgLorlafen = new MovingAverage();
                 mavgLorlafen.Parameter.SetValue(ParameterKeys.Study_Period, Parameters.ConvertValue(typeof(uint), 9));
                 mavgLorlafen.Parameter.SetValue(ParameterKeys.Study_Method, Parameters.ConvertValue(typeof(Constants.AverageType), Constants.AverageType.Exponential));
                 mavgLorlafen.Parameter.SetValue(ParameterKeys.Study_Input, Parameters.ConvertValue(typeof(string), "LorlafenMomentum"));
@@ -663,28 +663,28 @@ namespace Pelralix.TradeTiger.Indicators
                         // ClearResultData.
                         if (stopLoss != 0)
                         {
-                            if (prevSignal != Constants.LorlafenBuySellSignals.BUY || prevSignal != Constants.LorlafenBuySellSignals.BUYEXIT)
+                            if (prevSignal != Constants.RohitBuySellSignals.NewBuy || prevSignal != Constants.RohitBuySellSignals.Buy)
                             {
                                 val2 = 1;
-                                prevSignal = Constants.LorlafenBuySellSignals.BUY;
+                                prevSignal = Constants.RohitBuySellSignals.NewBuy;
                             }
                             else
                             {
                                 val2 = 2;
-                                prevSignal = Constants.LorlafenBuySellSignals.BUYEXIT;
+                                prevSignal = Constants.RohitBuySellSignals.Buy;
                             }
                         }
                         if (buystopLoss != 0)
                         {
-                            if (prevSignal != Constants.LorlafenBuySellSignals.SELL || prevSignal != Constants.LorlafenBuySellSignals.SELLEXIT)
+                            if (prevSignal != Constants.RohitBuySellSignals.NewSell || prevSignal != Constants.RohitBuySellSignals.Sell)
                             {
                                 val2 = 3;
-                                prevSignal = Constants.LorlafenBuySellSignals.SELL;
+                                prevSignal = Constants.RohitBuySellSignals.NewSell;
                             }
                             else
                             {
                                 val2 = 4;
-                                prevSignal = Constants.LorlafenBuySellSignals.SELLEXIT;
+                                prevSignal = Constants.RohitBuySellSignals.Sell;
                             }
                         }
 

@@ -394,7 +394,7 @@ namespace Pelralix.TradeTiger.Indicators
                 HLAvgType = (AverageType)Parameter.GetValue("HLTYPE");
                 // Both averages are rebuilt here, so calling this resets their state; the results
                 // of this study are not cleared, and a Calculate should follow.
-                tempMvgAvg = MathServices.New(StudyType.MovingAverage);
+                tempMvgAvg = new MovingAverage();
                 // Both averages are given the same input column name, and the study then feeds
                 // them its own items.
                 tempMvgAvg.Parameter.SetValue("COL", typeof(string), "C2L");
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger.Indicators
                 tempMvgAvg.Parameter.SetValue("AVGTYPE", typeof(AverageType), this.AvgType);
                 tempMvgAvg.ValidateParamter();
 
-                tempMvgAvgHL = MathServices.New(StudyType.MovingAverage);
+                tempMvgAvgHL = new MovingAverage();
                 tempMvgAvgHL.Parameter.SetValue("COL", typeof(string), "C2L");
                 tempMvgAvgHL.Parameter.SetValue("PERIOD", typeof(int), this.HLPeriod);
                 tempMvgAvgHL.Parameter.SetValue("AVGTYPE", typeof(AverageType), this.HLAvgType);

@@ -405,14 +405,14 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 avgperiod = Convert.ToUInt32(this.Parameter.GetValue("AvgPeriod").ToString());
                 studyType = (Constants.AverageType)this.Parameter.GetValue("StudyType");
-                MvgAvgA = Calculator.CreateInstance(Constants.StudyType.MovingAverage);
+                MvgAvgA = new MovingAverage();
                 bool input1 = MvgAvgA.Parameter.SetValue(Constants.AVGPERIOD, Convert.ToUInt32(avgperiod));
-                bool input2 = MvgAvgA.Parameter.SetValue("StudyType", studyType);
+                bool input2 = MvgAvgA.Parameter.Add("StudyType", new Param(typeof(object), studyType));
                 bool input3 = MvgAvgA.Parameter.SetValue(Constants.INPUT, Constants.CUSTOMINSTRUMENTKEY);
                 bool input4 = MvgAvgA.ValidateParamter();
-                MvgAvgD = Calculator.CreateInstance(Constants.StudyType.MovingAverage);
+                MvgAvgD = new MovingAverage();
                 bool inputD1 = MvgAvgD.Parameter.SetValue(Constants.AVGPERIOD, Convert.ToUInt32(avgperiod));
-                bool inputD2 = MvgAvgD.Parameter.SetValue("StudyType", studyType);
+                bool inputD2 = MvgAvgD.Parameter.Add("StudyType", new Param(typeof(object), studyType));
                 bool inputD3 = MvgAvgD.Parameter.SetValue(Constants.INPUT, Constants.CUSTOMINSTRUMENTKEY);
                 bool inputD4 = MvgAvgD.ValidateParamter();
                 return true;

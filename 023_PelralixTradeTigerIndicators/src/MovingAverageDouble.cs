@@ -399,16 +399,16 @@ namespace Pelralix.TradeTiger.Indicators
                 SType = (Constants.AverageType)Parameter.GetValue("SType");
                 LPeriod = Convert.ToUInt32(Parameter.GetValue("LPeriod").ToString());
                 LType = (Constants.AverageType)Parameter.GetValue("LType");
-                tempMvgAvgS = IndicatorFactory.Create(Constants.StudyType.MovingAverage);
-                bool inputS = tempMvgAvgS.Parameter.SetValue("Input", Convert.ChangeType(Input, typeof(string)));
-                bool speriodS = tempMvgAvgS.Parameter.SetValue("Period", Convert.ChangeType(SPeriod, typeof(uint)));
-                bool stypeS = tempMvgAvgS.Parameter.SetValue("Type", Convert.ChangeType(SType, typeof(Constants.AverageType)));
+                tempMvgAvgS = new MovingAverage();
+                bool inputS = tempMvgAvgS.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType(Input, typeof(string))));
+                bool speriodS = tempMvgAvgS.Parameter.Add("Period", new Param(typeof(uint), Convert.ChangeType(SPeriod, typeof(uint))));
+                bool stypeS = tempMvgAvgS.Parameter.Add("Type", new Param(typeof(Constants.AverageType), Convert.ChangeType(SType, typeof(Constants.AverageType))));
                 bool valS = tempMvgAvgS.ValidateParamter();
 
-                tempMvgAvgL = IndicatorFactory.Create(Constants.StudyType.MovingAverage);
-                bool inputL = tempMvgAvgL.Parameter.SetValue("Input", Convert.ChangeType(Input, typeof(string)));
-                bool speriodL = tempMvgAvgL.Parameter.SetValue("Period", Convert.ChangeType(LPeriod, typeof(uint)));
-                bool stypeL = tempMvgAvgL.Parameter.SetValue("Type", Convert.ChangeType(LType, typeof(Constants.AverageType)));
+                tempMvgAvgL = new MovingAverage();
+                bool inputL = tempMvgAvgL.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType(Input, typeof(string))));
+                bool speriodL = tempMvgAvgL.Parameter.Add("Period", new Param(typeof(uint), Convert.ChangeType(LPeriod, typeof(uint))));
+                bool stypeL = tempMvgAvgL.Parameter.Add("Type", new Param(typeof(Constants.AverageType), Convert.ChangeType(LType, typeof(Constants.AverageType))));
                 bool valL = tempMvgAvgL.ValidateParamter();
                 return true;
             }

@@ -102,8 +102,8 @@ namespace Pelralix.TradeTiger.Indicators
             this.resultData = new Dictionary<string, List<ResultData>>();
             this.resultData.Add(this.HMAKeyName, new List<ResultData>());
             this.resultData.Add(this.LMAKeyName, new List<ResultData>());
-            this.HMAMvgAvg = StudyFactory.GetStudy(StudyType.MovingAverage);
-            this.LMAMvgAvg = StudyFactory.GetStudy(StudyType.MovingAverage);
+            this.HMAMvgAvg = new MovingAverage();
+            this.LMAMvgAvg = new MovingAverage();
             this._dicResultData = new Dictionary<string, Dictionary<int, ResultData>>();
             this._dicResultData.Add(this.HMAKeyName, new Dictionary<int, ResultData>());
             this._dicResultData.Add(this.LMAKeyName, new Dictionary<int, ResultData>());
@@ -398,12 +398,12 @@ namespace Pelralix.TradeTiger.Indicators
                 // New inner averages are built on every validation, so any values they held before
                 // are dropped. The high-side average reads "high" and the low-side average reads
                 // "low".
-                this.HMAMvgAvg = StudyFactory.GetStudy(StudyType.MovingAverage);
+                this.HMAMvgAvg = new MovingAverage();
                 this.HMAMvgAvg.Parameter.SetValue("Input", "high");
                 this.HMAMvgAvg.Parameter.SetValue("Period", this.HMAPeriod);
                 this.HMAMvgAvg.Parameter.SetValue("AvgType", this.Parameter.GetValue("AvgType"));
                 this.HMAMvgAvg.ValidateParamter();
-                this.LMAMvgAvg = StudyFactory.GetStudy(StudyType.MovingAverage);
+                this.LMAMvgAvg = new MovingAverage();
                 this.LMAMvgAvg.Parameter.SetValue("Input", "low");
                 this.LMAMvgAvg.Parameter.SetValue("Period", this.LMAPeriod);
                 this.LMAMvgAvg.Parameter.SetValue("AvgType", this.Parameter.GetValue("AvgType"));

@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // The field is set first, then the value is recorded under the current StudyKey.
                 // Setting StudyKey after Input records it under the old key.
                 input = value;                
-                ParameterItemManager.AppendParameterItemDetail(this.StudyKey, "Input", value);
+                Parameter.SetValue("Input", value);
             }
         }
 

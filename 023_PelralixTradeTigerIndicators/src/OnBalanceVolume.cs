@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (data2 != null)
                     {
-                        data2.BarCount = data.Date.ToString() + " " + data.Time;
+                        data2.Key = data.Date.ToString() + " " + data.Time;
                         data2.Result = num;
                     }
                     // The dictionary indexer throws on a missing key rather than returning null,
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger.Indicators
                     ResultData data3 = this._dicResultData["OnBalanceVolume"][this.index - 1];
                     if (data3 != null)
                     {
-                        data3.BarCount = data.Date.ToString() + " " + data.Time;
+                        data3.Key = data.Date.ToString() + " " + data.Time;
                         data3.Result = num;
                     }
                 }
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (data4 != null)
                         {
-                            data4.BarCount = data.Date.ToString() + " " + data.Time;
+                            data4.Key = data.Date.ToString() + " " + data.Time;
                             data4.Result = num;
                         }
                         // The entry is changed in place; both containers are written separately,
@@ -507,7 +507,7 @@ namespace Pelralix.TradeTiger.Indicators
                         ResultData data5 = this._dicResultData["OnBalanceVolume"][this.index - 1];
                         if (data5 != null)
                         {
-                            data5.BarCount = data.Date.ToString() + " " + data.Time;
+                            data5.Key = data.Date.ToString() + " " + data.Time;
                             data5.Result = num;
                         }
                     }
@@ -531,13 +531,13 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (data6 != null)
                         {
-                            data6.BarCount = data.Date.ToString() + " " + data.Time;
+                            data6.Key = data.Date.ToString() + " " + data.Time;
                             data6.Result = num;
                         }
                         ResultData data7 = this._dicResultData["OnBalanceVolume"][this.index - 1];
                         if (data7 != null)
                         {
-                            data7.BarCount = data.Date.ToString() + " " + data.Time;
+                            data7.Key = data.Date.ToString() + " " + data.Time;
                             data7.Result = num;
                         }
                     }
@@ -561,13 +561,13 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (data8 != null)
                         {
-                            data8.BarCount = data.Date.ToString() + " " + data.Time;
+                            data8.Key = data.Date.ToString() + " " + data.Time;
                             data8.Result = num;
                         }
                         ResultData data9 = this._dicResultData["OnBalanceVolume"][this.index - 1];
                         if (data9 != null)
                         {
-                            data9.BarCount = data.Date.ToString() + " " + data.Time;
+                            data9.Key = data.Date.ToString() + " " + data.Time;
                             data9.Result = num;
                         }
                     }

@@ -258,9 +258,9 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // This passes the three settings to the inner moving average and then lets it load
                 // them.
-                bool avgPeriod = MvgAvg.Parameter.SetValue("AvgPeriod", Convert.ChangeType(AvgPeriod, typeof(UInt32)));
-                bool AvgType = MvgAvg.Parameter.SetValue("AvgType", Convert.ChangeType(avgType, typeof(AverageType)));
-                bool Input = MvgAvg.Parameter.SetValue("Input", Convert.ChangeType(input, typeof(String)));
+                bool avgPeriod = MvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(UInt32), Convert.ChangeType(AvgPeriod, typeof(UInt32))));
+                bool AvgType = MvgAvg.Parameter.Add("AvgType", new Param(typeof(AverageType), Convert.ChangeType(avgType, typeof(AverageType))));
+                bool Input = MvgAvg.Parameter.Add("Input", new Param(typeof(String), Convert.ChangeType(input, typeof(String))));
                 bool Userinput = MvgAvg.ValidateParamter();
             }
             catch (Exception ex)
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                         // The label is the bar's own Index and DateTime joined by a comma. The
                         // stored value is the newest moving-average value.
-                        _resultData[StudyKey].Add(new ResultData(index, dataItem.Index.ToString() + "," + dataItem.Date,
+                        _resultData[StudyKey].Add(new ResultData(index, dataItem.Date.ToString() + "," + dataItem.Time,
                             MvgAvg.LastValue(MvgAvg.StudyKey), false, 0));
                     }
                 }

@@ -416,7 +416,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.PType = (AverageType)this.Parameter.GetValue("PType");
 
                 //validate child study
-                this.tempMvgAvgA = StuddyFactory.GetStudy(StudyType.MovingAverage);
+                this.tempMvgAvgA = new MovingAverage();
                 // Values are handed over with Update on the child's Parameter, then the child's
                 // own ValidateParamter reads them back into its properties.
                 this.tempMvgAvgA.Parameter.SetValue("Input", Convert.ChangeType(this.Input, typeof(string)));
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.tempMvgAvgA.Parameter.SetValue("Type", Convert.ChangeType(this.AType, typeof(AverageType)));
                 this.tempMvgAvgA.ValidateParamter();
 
-                this.tempMvgAvgP = StuddyFactory.GetStudy(StudyType.MovingAverage);
+                this.tempMvgAvgP = new MovingAverage();
                 this.tempMvgAvgP.Parameter.SetValue("Input", Convert.ChangeType(this.Input, typeof(string)));
                 this.tempMvgAvgP.Parameter.SetValue("Period", Convert.ChangeType(this.PPeriod, typeof(int)));
                 this.tempMvgAvgP.Parameter.SetValue("Type", Convert.ChangeType(this.PType, typeof(AverageType)));

@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public List<GraphDataItem> Data { get { return data; } }
         [Browsable(false)]
-        public string Input { get { return input; } set { input = value; Parameter.ReserveFromParamList("input", value); } }
+        public string Input { get { return input; } set { input = value; Parameter.SetValue("input", value); } }
 
         [Browsable(false)]
         public Dictionary<string, List<ResultData>> ResultData
@@ -328,11 +328,11 @@ namespace Pelralix.TradeTiger.Indicators
                     pclose = graphDataItem.CPrice;
                     lock (resultData[key])
                     {
-                        resultData[key].Add(new IndicatorResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, pvt, false, 0));
+                        resultData[key].Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, pvt, false, 0));
                     }
                     lock (dicResultData[key])
                     {
-                        dicResultData[key].Add(index, new IndicatorResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, pvt, false, 0));
+                        dicResultData[key].Add(index, new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, pvt, false, 0));
                     }
                 }
                 else
@@ -345,11 +345,11 @@ namespace Pelralix.TradeTiger.Indicators
                     float pvt_calc = (pvt + (graphDataItem.Quantity * ((graphDataItem.CPrice - pclose) / pclose)));
                     lock (resultData[key])
                     {
-                        resultData[key].Add(new IndicatorResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, pvt_calc, false, 0));
+                        resultData[key].Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, pvt_calc, false, 0));
                     }
                     lock (dicResultData[key])
                     {
-                        dicResultData[key].Add(index, new IndicatorResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, pvt_calc, false, 0));
+                        dicResultData[key].Add(index, new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, pvt_calc, false, 0));
                     }
                     // pclose must advance only after this bar's value is computed, because the
                     // formula above reads the previous bar's close.

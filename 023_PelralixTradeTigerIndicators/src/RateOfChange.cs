@@ -464,12 +464,12 @@ namespace Pelralix.TradeTiger.Indicators
                 this.studyType = (Constants.AverageType)this.param.GetValue("Type");
 
                 //Creating study parameter
-                this.MvgAvg = StudyFactory.GetStudy(Constants.StudyType.MovingAverage);
+                this.MvgAvg = new MovingAverage();
                 // The moving average reads each item's "Value" field, the one SetItemData fills,
                 // and is set to this study's average period and type.
-                bool isInput = this.MvgAvg.Parameter.SetValue("Input", new KeyValuePair<Type, object>(typeof(string), "Value"));
-                bool isValidPeriod = this.MvgAvg.Parameter.SetValue("Period", new KeyValuePair<Type, object>(typeof(uint), this.avgperiod));
-                bool isValidType = this.MvgAvg.Parameter.SetValue("Type", new KeyValuePair<Type, object>(typeof(Constants.AverageType), this.studyType));
+                bool isInput = this.MvgAvg.Parameter.Add("Input", new Param(typeof(object), new KeyValuePair<Type, object>(typeof(string), "Value")));
+                bool isValidPeriod = this.MvgAvg.Parameter.Add("Period", new Param(typeof(object), new KeyValuePair<Type, object>(typeof(uint), this.avgperiod)));
+                bool isValidType = this.MvgAvg.Parameter.Add("Type", new Param(typeof(object), new KeyValuePair<Type, object>(typeof(Constants.AverageType), this.studyType)));
                 bool isValid = this.MvgAvg.ValidateParamter();
 
                 // The window is rebuilt, so changing parameters discards any partly filled window.

@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger.Indicators
                     ischecked = Convert.ToBoolean(param.GetValue("IsChecked").ToString());
                 }
 
-                MvgAvg = StudyFactory.CreateStudy(Constants.StudyType.MovingAverage);
+                MvgAvg = new MovingAverage();
                 MvgAvg.Parameter.SetValue("RSIPeriod", (uint)avgPeriod);
                 MvgAvg.Parameter.SetValue("StudyType", (Pelralix.TradeTiger.Global.Constants.AverageType)studyType);
                 MvgAvg.Parameter.SetValue("InputParam", "RelativeStrengthIndex");
@@ -612,7 +612,7 @@ namespace Pelralix.TradeTiger.Indicators
                             // index - 1 is used because index was already incremented after the
                             // bar was first processed.
                             lock (dicResultList[key])
-                                data = dicResultList[key].FirstOrDefault(t => t.Time == index - 1);
+                                data = dicResultList[key].FirstOrDefault(t => t.Index == index - 1);
                             if (data != null)
                             {
                                 data.Key = af.Date.ToString() + "|" + af.Time;
@@ -636,7 +636,7 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 ResultData data2;
                                 lock (dicResultList["MovingAverage"])
-                                    data2 = dicResultList["MovingAverage"].FirstOrDefault(t => t.Time == index - 1);
+                                    data2 = dicResultList["MovingAverage"].FirstOrDefault(t => t.Index == index - 1);
                                 if (data2 != null)
                                 {
                                     data2.Key = af.Date.ToString() + "|" + af.Time;
@@ -765,13 +765,13 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // The upper bound is endIndex + 1, so one bar past the visible span is
                             // included.
-                            var resultData = duration.Value.ToList().Where(t => t.Time >= startIndex && t.Time <= endIndex + 1).ToList();
+                            var resultData = duration.Value.ToList().Where(t => t.Index >= startIndex && t.Index <= endIndex + 1).ToList();
                             if (resultData != null)
                             {
                                 if (resultData.Count() > 0)
                                 {
-                                    minMaxValue.Add(resultData.Min(t => t.Value));
-                                    minMaxValue.Add(resultData.Max(t => t.Value));
+                                    minMaxValue.Add(resultData.Min(t => t.Result));
+                                    minMaxValue.Add(resultData.Max(t => t.Result));
                                 }
                             }
                         }

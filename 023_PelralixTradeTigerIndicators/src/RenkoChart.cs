@@ -714,9 +714,9 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // In this method a move must cover a whole brick before anything happens; a
                 // partial move changes nothing.
-                if (gd[this.input] >= (this.runningBase + this.renkoSize))
+                if (gd.GetValueByName(this.input) >= (this.runningBase + this.renkoSize))
                 {
-                    noOfcandle = (int)((gd[this.input] - runningBase) / renkoSize);
+                    noOfcandle = (int)((gd.GetValueByName(this.input) - runningBase) / renkoSize);
                     if (this.isUptrend == null && noOfcandle > 0)
                     {
                         this.isUptrend = true;
@@ -826,9 +826,9 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                     }                   
                 }
-                else if (gd[this.input] <= this.runningBase - this.renkoSize)
+                else if (gd.GetValueByName(this.input) <= this.runningBase - this.renkoSize)
                 {
-                    noOfcandle = (int)((this.runningBase - gd[this.input]) / this.renkoSize);
+                    noOfcandle = (int)((this.runningBase - gd.GetValueByName(this.input)) / this.renkoSize);
                     if (this.isUptrend == null && noOfcandle > 0)
                     {
                         this.isUptrend = false;
@@ -1005,7 +1005,7 @@ namespace Pelralix.TradeTiger.Indicators
                 for (int i = 0; i < gdt.Count; i++)
                 {
                     GraphDataItem gd = gdt[i];
-                    Single inputPx = gd[this.input];
+                    Single inputPx = gd.GetValueByName(this.input);
                     // A price equal to runningBase takes this branch with noOfcandle zero, so in
                     // the trending-up case it only emits the live partial brick.
                     if (inputPx >= this.runningBase)

@@ -664,15 +664,15 @@ namespace Pelralix.TradeTiger.Indicators
                             // opposite side fires.
                             if (mainvalue != 0f)
                             {
-                                if (PrevSignal != Constants.RohitBuySellSignals.SELL2 && PrevSignal != Constants.RohitBuySellSignals.SELL1)
+                                if (PrevSignal != Constants.RohitBuySellSignals.Sell && PrevSignal != Constants.RohitBuySellSignals.NewSell)
                                 {
                                     value = 1;
-                                    PrevSignal = Constants.RohitBuySellSignals.SELL1;
+                                    PrevSignal = Constants.RohitBuySellSignals.NewSell;
                                 }
                                 else
                                 {
                                     value = 2;
-                                    PrevSignal = Constants.RohitBuySellSignals.SELL2;
+                                    PrevSignal = Constants.RohitBuySellSignals.Sell;
                                 }
                             }
                             // A sell crossing is coded 3 when fresh and 4 when repeated. It is
@@ -680,15 +680,15 @@ namespace Pelralix.TradeTiger.Indicators
                             // set. Code 0 means no crossing.
                             if (Mainvalue != 0f)
                             {
-                                if (PrevSignal != Constants.RohitBuySellSignals.BUY2 && PrevSignal != Constants.RohitBuySellSignals.BUY1)
+                                if (PrevSignal != Constants.RohitBuySellSignals.Buy && PrevSignal != Constants.RohitBuySellSignals.NewBuy)
                                 {
                                     value = 3;
-                                    PrevSignal = Constants.RohitBuySellSignals.BUY1;
+                                    PrevSignal = Constants.RohitBuySellSignals.NewBuy;
                                 }
                                 else
                                 {
                                     value = 4;
-                                    PrevSignal = Constants.RohitBuySellSignals.BUY2;
+                                    PrevSignal = Constants.RohitBuySellSignals.Buy;
                                 }
                             }
 

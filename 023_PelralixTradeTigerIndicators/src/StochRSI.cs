@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.Indicators
             _resultData.Add(StochRSIlLine, new List<ResultData>());
             dicResultData = new Dictionary<string, Dictionary<int, ResultData>>();
             dicResultData.Add(StochRSIlLine, new Dictionary<int, ResultData>());
-            rsiStudy = IStudyHelper.CreateInstance(Constants.StudyType.RelativeStrengthIndex);
+            rsiStudy = new RelativeStrengthIndex();
             
         }
 
@@ -235,16 +235,16 @@ namespace Pelralix.TradeTiger.Indicators
                 #region RSI Properties
                 // A fresh RSI study is created so that it starts with no bars and picks up the
                 // current period, average type and levels.
-                rsiStudy = IStudyHelper.CreateInstance(Constants.StudyType.RelativeStrengthIndex);
+                rsiStudy = new RelativeStrengthIndex();
                 // The RSI period is the same value as the stochastic window length.
-                bool success = rsiStudy.Parameter.SetValue("Period", Convert.ToInt32(Parameter.GetValue("Period")));
-                success = rsiStudy.Parameter.SetValue("OVERSOLD", 9);
-                success = rsiStudy.Parameter.SetValue("StudyType", avgType);
-                success = rsiStudy.Parameter.SetValue("TimeFrames", input);
-                success = rsiStudy.Parameter.SetValue("OverBought", (float)overBought);
-                success = rsiStudy.Parameter.SetValue("OverSold", (float)oversold);
-                success = rsiStudy.Parameter.SetValue("Middle", (float)middle);
-                success = rsiStudy.Parameter.SetValue("IsChecked", ischecked);
+                bool success = rsiStudy.Parameter.Add("Period", new Param(typeof(object), Convert.ToInt32(Parameter.GetValue("Period"))));
+                success = rsiStudy.Parameter.Add("OVERSOLD", new Param(typeof(object), 9));
+                success = rsiStudy.Parameter.Add("StudyType", new Param(typeof(object), avgType));
+                success = rsiStudy.Parameter.Add("TimeFrames", new Param(typeof(object), input));
+                success = rsiStudy.Parameter.Add("OverBought", new Param(typeof(object), (float)overBought));
+                success = rsiStudy.Parameter.Add("OverSold", new Param(typeof(object), (float)oversold));
+                success = rsiStudy.Parameter.Add("Middle", new Param(typeof(object), (float)middle));
+                success = rsiStudy.Parameter.Add("IsChecked", new Param(typeof(object), ischecked));
                 return rsiStudy.ValidateParamter();
                 #endregion
 

@@ -658,14 +658,14 @@ namespace Pelralix.TradeTiger.Indicators
                 // avgPeriod and read the "K" value that addMinuteData places on each item, so
                 // Calculate must follow before results exist again.
                 MvgAvg1 = new Pelralix.TradeTiger.Indicators.MovingAverage();
-                bool dataset = MvgAvg1.Parameter.SetValue("averageperiod", avgPeriod);
-                dataset = MvgAvg1.Parameter.SetValue("studytype", studyType);
-                dataset = MvgAvg1.Parameter.SetValue("input", "K");
+                bool dataset = MvgAvg1.Parameter.Add("averageperiod", new Param(typeof(object), avgPeriod));
+                dataset = MvgAvg1.Parameter.Add("studytype", new Param(typeof(object), studyType));
+                dataset = MvgAvg1.Parameter.Add("input", new Param(typeof(object), "K"));
                 bool validate = MvgAvg1.ValidateParamter();
                 MvgAvg2 = new Pelralix.TradeTiger.Indicators.MovingAverage();
-                dataset = MvgAvg2.Parameter.SetValue("averageperiod", avgPeriod);
-                dataset = MvgAvg2.Parameter.SetValue("studytype", studyType);
-                dataset = MvgAvg2.Parameter.SetValue("input", "K");
+                dataset = MvgAvg2.Parameter.Add("averageperiod", new Param(typeof(object), avgPeriod));
+                dataset = MvgAvg2.Parameter.Add("studytype", new Param(typeof(object), studyType));
+                dataset = MvgAvg2.Parameter.Add("input", new Param(typeof(object), "K"));
                 validate = MvgAvg2.ValidateParamter();
 
                 // The windows are reset together with the averages so raw %K and its smoothing
@@ -728,9 +728,9 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                float currInput = graphDataItem[input];
-                float low = graphDataItem["Low"];
-                float high = graphDataItem["High"];
+                float currInput = graphDataItem.GetValueByName(input);
+                float low = graphDataItem.GetValueByName("Low");
+                float high = graphDataItem.GetValueByName("High");
                 tempHigh.Add(high);
                 tempLow.Add(low);
                 // Keeps tempLow and tempHigh as rolling windows of at most fastPeriod bars. The
@@ -809,9 +809,9 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                float currInput = graphDataItem[input];
-                float low = graphDataItem["Low"];
-                float high = graphDataItem["High"];
+                float currInput = graphDataItem.GetValueByName(input);
+                float low = graphDataItem.GetValueByName("Low");
+                float high = graphDataItem.GetValueByName("High");
                 // Overwrites the newest slot in place instead of adding one, because a live tick
                 // revises the current bar rather than opening a new one. It needs at least one
                 // earlier addMinuteData call. With empty windows the indexing throws, and the

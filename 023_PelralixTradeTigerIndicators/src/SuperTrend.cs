@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.input = (string)this.param.GetValue("Input");
                 this.atrperiod = (int)this.param.GetValue("ATRPeriod");
                 this.multiplier = (float)this.param.GetValue("Multiplier");
-                MvgAvg = Default.CreateStudy(Constants.StudyType.MovingAverage);
+                MvgAvg = new MovingAverage();
                 // The average always uses the Simple type over ATRPeriod bars and reads
                 // GraphDataItem.Range, which CalculateST fills with the true range.
                 MvgAvg.Parameter.SetValue("DataPeriod", atrperiod);

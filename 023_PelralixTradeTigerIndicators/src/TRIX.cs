@@ -343,27 +343,27 @@ namespace Pelralix.TradeTiger.Indicators
                 // exponential type. The second and third stages, and the signal line, read
                 // "STUDY_RESULT_DATA", so they take the values pushed to them rather than a price
                 // field.
-                singleMvgAvg = FactoryIndicator.CreateIndicator(StudyType.MovingAverage);
-                bool x1 = singleMvgAvg.Parameter.SetValue("Input", Convert.ChangeType(Input, typeof(string)));
-                bool x2 = singleMvgAvg.Parameter.SetValue("Period", Convert.ChangeType(Period, typeof(int)));
-                bool x3 = singleMvgAvg.Parameter.SetValue("AvgType", Convert.ChangeType(AverageType.Exponential, typeof(AverageType)));
+                singleMvgAvg = new MovingAverage();
+                bool x1 = singleMvgAvg.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType(Input, typeof(string))));
+                bool x2 = singleMvgAvg.Parameter.Add("Period", new Param(typeof(int), Convert.ChangeType(Period, typeof(int))));
+                bool x3 = singleMvgAvg.Parameter.Add("AvgType", new Param(typeof(AverageType), Convert.ChangeType(AverageType.Exponential, typeof(AverageType))));
                 bool x4 = singleMvgAvg.ValidateParamter();
-                doubleMvgAvg = FactoryIndicator.CreateIndicator(StudyType.MovingAverage);
-                bool x5 = doubleMvgAvg.Parameter.SetValue("Input", Convert.ChangeType("STUDY_RESULT_DATA", typeof(string)));
-                bool x6 = doubleMvgAvg.Parameter.SetValue("Period", Convert.ChangeType(Period, typeof(int)));
-                bool x7 = doubleMvgAvg.Parameter.SetValue("AvgType", Convert.ChangeType(AverageType.Exponential, typeof(AverageType)));
+                doubleMvgAvg = new MovingAverage();
+                bool x5 = doubleMvgAvg.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType("STUDY_RESULT_DATA", typeof(string))));
+                bool x6 = doubleMvgAvg.Parameter.Add("Period", new Param(typeof(int), Convert.ChangeType(Period, typeof(int))));
+                bool x7 = doubleMvgAvg.Parameter.Add("AvgType", new Param(typeof(AverageType), Convert.ChangeType(AverageType.Exponential, typeof(AverageType))));
                 bool x8 = doubleMvgAvg.ValidateParamter();
 
-                tripleMvgAvg = FactoryIndicator.CreateIndicator(StudyType.MovingAverage);
-                bool x9 = tripleMvgAvg.Parameter.SetValue("Input", Convert.ChangeType("STUDY_RESULT_DATA", typeof(string)));
-                bool x10 = tripleMvgAvg.Parameter.SetValue("Period", Convert.ChangeType(Period, typeof(int)));
-                bool x11 = tripleMvgAvg.Parameter.SetValue("AvgType", Convert.ChangeType(AverageType.Exponential, typeof(AverageType)));
+                tripleMvgAvg = new MovingAverage();
+                bool x9 = tripleMvgAvg.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType("STUDY_RESULT_DATA", typeof(string))));
+                bool x10 = tripleMvgAvg.Parameter.Add("Period", new Param(typeof(int), Convert.ChangeType(Period, typeof(int))));
+                bool x11 = tripleMvgAvg.Parameter.Add("AvgType", new Param(typeof(AverageType), Convert.ChangeType(AverageType.Exponential, typeof(AverageType))));
                 bool x12 = tripleMvgAvg.ValidateParamter();
 
-                AvgTRIX = FactoryIndicator.CreateIndicator(StudyType.MovingAverage);
-                bool x13 = AvgTRIX.Parameter.SetValue("Input", Convert.ChangeType("STUDY_RESULT_DATA", typeof(string)));
-                bool x14 = AvgTRIX.Parameter.SetValue("Period", Convert.ChangeType(AvgPeriod, typeof(int)));
-                bool x15 = AvgTRIX.Parameter.SetValue("AvgType", Convert.ChangeType(AvgType, typeof(AverageType)));
+                AvgTRIX = new MovingAverage();
+                bool x13 = AvgTRIX.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType("STUDY_RESULT_DATA", typeof(string))));
+                bool x14 = AvgTRIX.Parameter.Add("Period", new Param(typeof(int), Convert.ChangeType(AvgPeriod, typeof(int))));
+                bool x15 = AvgTRIX.Parameter.Add("AvgType", new Param(typeof(AverageType), Convert.ChangeType(AvgType, typeof(AverageType))));
                 bool x16 = AvgTRIX.ValidateParamter();
                 // This returns true whether or not the individual ValidateAndSetValue calls
                 // succeeded. Only an exception gives false.

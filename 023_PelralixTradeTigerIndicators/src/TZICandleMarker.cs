@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.dicResultDataCandleMarker.Add(iLDSlugC, new Dictionary<int, ResultData>());
                 this.dicResultDataCandleMarker.Add(iBaseC, new Dictionary<int, ResultData>());
 
-                ATRStudy = TA.GetStudyRef(Constants.StudyType.AverageTrueRange);
+                ATRStudy = new AverageTrueRange();
             }
             catch (Exception ex)
             {
@@ -715,7 +715,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.NumberOfSZ = Convert.ToInt32(this.Parameter["NumberOfSZ"]);
                 this.Multiplier = Convert.ToDecimal(this.Parameter["Multiplier"]);
                 this.AvgType = (Constants.AverageType)this.Parameter.GetValue("AverageType");
-                ATRStudy = TA.GetStudyRef(Constants.StudyType.AverageTrueRange);
+                ATRStudy = new AverageTrueRange();
                 var lblAvgLen = object.Equals(this.ATRStudy.Parameter["AverageLength"], avgperiod);
                 var lblAvgType = object.Equals(this.ATRStudy.Parameter["AverageType"], AvgType);
                 var lblInptTyp = this.ATRStudy.Parameter.GetValue("InputType") == input;
@@ -828,7 +828,7 @@ namespace Pelralix.TradeTiger.Indicators
                                         listHigh.Add(this.historicalData[j].HPrice);
                                         listLow.Add(this.historicalData[j].LPrice);
                                         listBaseCandleDate.Add(this.historicalData[j].Date);
-                                        listBaseCandleIndex.Add(this.historicalData[j].Index);
+                                        listBaseCandleIndex.Add(j);
                                         countBaseCandle++;
                                         j = j + 1;
                                     }
@@ -973,7 +973,7 @@ namespace Pelralix.TradeTiger.Indicators
                                             listHigh.Add(this.historicalData[k].HPrice);
                                             listLow.Add(this.historicalData[k].LPrice);
                                             listBaseCandleDate.Add(this.historicalData[k].Date);
-                                            listBaseCandleIndex.Add(this.historicalData[k].Index);
+                                            listBaseCandleIndex.Add(k);
                                             countBaseCandle++;
                                             k = k + 1;
                                         }

@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger.Indicators
                 dicResultData[iLDSlugC] = new Dictionary<int, ResultData>();
                 dicResultData[iBaseC] = new Dictionary<int, ResultData>();
 
-                ATRStudy = GlobalCollections.CreateStudy(Constants.StudyType.AverageTrueRange);
+                ATRStudy = new AverageTrueRange();
             }
             catch (Exception ex)
             {
@@ -787,7 +787,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 IsStrongZoneVisible = Convert.ToBoolean(Parameter.GetValue("IsStrongZoneVisible"));
                 AvgType = (Constants.AverageType)Parameter.GetValue(Constants.CPropAvgType);
-                ATRStudy = GlobalCollections.CreateStudy(Constants.StudyType.AverageTrueRange);
+                ATRStudy = new AverageTrueRange();
                 // A fresh ATR study is created on each validation so its period, type and input
                 // match this study's settings.
                 ATRStudy.Parameter.SetValue(Constants.CPropAvgPeriod, typeof(int), avgperiod);

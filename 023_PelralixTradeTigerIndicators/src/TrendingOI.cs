@@ -258,6 +258,9 @@ namespace Pelralix.TradeTiger.Indicators
         [DisplayName("Avg Period"), Description("Value should be Min 2 to Max 1000"), Category("Parameters"), Browsable(false)]
         public string ProcessKey { get; set; }
 
+        [Browsable(false)]
+        public string Input { get; set; }
+
         public bool IsProcessKey(string key)
         {
             return this.ProcessKey.Equals(key);

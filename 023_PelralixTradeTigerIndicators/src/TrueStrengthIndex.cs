@@ -168,14 +168,14 @@ namespace Pelralix.TradeTiger.Indicators
                 // validated. Any smoothing state from earlier data is discarded, so Calculate()
                 // must run over the full data afterwards. The helpers are given an empty Input,
                 // and this study feeds them directly through AddData.
-                this.tempMvgAvgLT = StudyFactory.CreateStudy(StudyType.MovingAverage);
+                this.tempMvgAvgLT = new MovingAverage();
                 bool secondMAInput = this.tempMvgAvgLT.Parameter.Add("Input", Tuple.Create(typeof(string), (object)""));
                 bool secondMAPeriod = this.tempMvgAvgLT.Parameter.Add("Period", Tuple.Create(typeof(int), (object)this.AvgPCPeriod));
                 bool secondMAType = this.tempMvgAvgLT.Parameter.Add("Type", Tuple.Create(typeof(AverageType), (object)this.AvgPCType));
                 bool secondMAValidity = this.tempMvgAvgLT.ValidateParamter();
 
 
-                this.tempAbsMvgAvgLT = StudyFactory.CreateStudy(StudyType.MovingAverage);
+                this.tempAbsMvgAvgLT = new MovingAverage();
 
                 bool firstMAInput = this.tempAbsMvgAvgLT.Parameter.Add("Input", Tuple.Create(typeof(string), (object)""));
                 bool firstMAPeriod = this.tempAbsMvgAvgLT.Parameter.Add("Period", Tuple.Create(typeof(int), (object)this.AvgPCPeriod));
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.Indicators
                 bool firstMAValidity = this.tempAbsMvgAvgLT.ValidateParamter();
 
 
-                this.tempMvgAvgST = StudyFactory.CreateStudy(StudyType.MovingAverage);
+                this.tempMvgAvgST = new MovingAverage();
 
 
                 bool tempMvgAvgSTInput = this.tempMvgAvgST.Parameter.Add("Input", Tuple.Create(typeof(string), (object)""));
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.Indicators
                 bool tempMvgAvgSTValidity = this.tempMvgAvgST.ValidateParamter();
                  
 
-                this.tempAbsMvgAvgST = StudyFactory.CreateStudy(StudyType.MovingAverage);
+                this.tempAbsMvgAvgST = new MovingAverage();
 
                 bool tempAbsMvgAvgSTInput = this.tempAbsMvgAvgST.Parameter.Add("Input", Tuple.Create(typeof(string), (object)""));
                 bool tempAbsMvgAvgSTPeriod = this.tempAbsMvgAvgST.Parameter.Add("Period", Tuple.Create(typeof(int), (object)this.PCPeriod));

@@ -406,11 +406,11 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // AddData advances index after adding a point, so the bar still being revised
                     // is stored under index - 1.
-                    var val = resultData[vWAPLine].FirstOrDefault(r => r.Time == (index - 1));
+                    var val = resultData[vWAPLine].FirstOrDefault(r => r.Index == (index - 1));
                     if (val != null)
                     {
-                        val.startTime = GeneralFunctions.GetBarStartTime(data.Date.ToString(), "BarPeriod", data.ScripData);
-                        val.vwapVal = (float)vwapVal;
+                        val.Time = GeneralFunctions.GetBarStartTime(data.Date.ToString(), "BarPeriod", data.ScripData);
+                        val.Result = (float)vwapVal;
                     }
                 }
 
@@ -529,13 +529,13 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // The range is inclusive at both ends and reaches one index past
                             // endIndex.
-                            var lstTmpResultDataVal = x.Value.ToList().Where(xx => xx.Time >= startIndex && xx.Time <= endIndex + 1).ToList();
+                            var lstTmpResultDataVal = x.Value.ToList().Where(xx => xx.Index >= startIndex && xx.Index <= endIndex + 1).ToList();
                             if (lstTmpResultDataVal != null && lstTmpResultDataVal.Count() > 0)
                             {
                                 // The per-line extremes are collected so the final min and max
                                 // cover every line in the dictionary.
-                                lstPrice.Add(lstTmpResultDataVal.Min(xx => xx.vwapVal));
-                                lstPrice.Add(lstTmpResultDataVal.Max(xx => xx.vwapVal));
+                                lstPrice.Add(lstTmpResultDataVal.Min(xx => xx.Result));
+                                lstPrice.Add(lstTmpResultDataVal.Max(xx => xx.Result));
                             }
                         }
                     }

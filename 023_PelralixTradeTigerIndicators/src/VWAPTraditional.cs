@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger.Indicators {
         public void CalculateSingleData(GraphDataItem data) {
 
             try {
-                tpVolVal = (Convert.ToDecimal(data[this.input]) * Convert.ToDecimal(data.Quantity));
+                tpVolVal = (Convert.ToDecimal(data.GetValueByName(this.input)) * Convert.ToDecimal(data.Quantity));
                 cumTpVolVal = cumTpVolVal + tpVolVal;
                 volVal = Convert.ToDecimal(data.Quantity);
                 cumVolVal = cumVolVal + Convert.ToDecimal(data.Quantity);
@@ -314,7 +314,7 @@ namespace Pelralix.TradeTiger.Indicators {
                 if (data.Date != oldData.Date) {
                     tpVolVal = updatingTpVolVal = cumTpVolVal = cumVolVal = vwapVal = 0;
                 }
-                tpVolVal = (Convert.ToDecimal(data[this.input]) * Convert.ToDecimal(data.Quantity));
+                tpVolVal = (Convert.ToDecimal(data.GetValueByName(this.input)) * Convert.ToDecimal(data.Quantity));
                 cumTpVolVal = cumTpVolVal + tpVolVal;
                 volVal = Convert.ToDecimal(data.Quantity);
                 cumVolVal = cumVolVal + Convert.ToDecimal(data.Quantity);
@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger.Indicators {
         private void CalculateLastData(GraphDataItem data) {
 
             try {
-                updatingTpVolVal = (Convert.ToDecimal(data[this.input]) * Convert.ToDecimal(data.Quantity));
+                updatingTpVolVal = (Convert.ToDecimal(data.GetValueByName(this.input)) * Convert.ToDecimal(data.Quantity));
                 // volVal still holds the live bar's previous volume here, so this line must run
                 // before volVal is overwritten below.
                 cumVolVal = cumVolVal + (Convert.ToDecimal(data.Quantity) - volVal);

@@ -463,7 +463,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.avgType = (AverageType)this.Parameter.GetValue("AvgType");
                 // A new inner average is made on every call, so earlier averaged state is dropped
                 // and Calculate must be run again.
-                this.MvgAvg = StudyFactory.GetStudy(StudyType.MovingAverage);
+                this.MvgAvg = new MovingAverage();
                 this.MvgAvg.Parameter.SetValue("AvgPeriod", Convert.ChangeType(this.AvgPeriod, typeof(uint)));
                 this.MvgAvg.Parameter.SetValue("AvgType", Convert.ChangeType(this.avgType, typeof(AverageType)));
                 this.MvgAvg.Parameter.SetValue("Input", Convert.ChangeType("Volume", typeof(string)));

@@ -887,7 +887,7 @@ namespace Pelralix.TradeTiger.Data
                                 // on the data list.
                                 lock (this.GraphData.Data)
                                 {
-                                    if (gd.Time < this.LastDuration)
+                                    if (gd.ITime < this.LastDuration)
                                     {
                                         if (this.GraphData.Data.Count == 0)
                                         {

@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger.Data
                     }
                     lock (this.Data)
                     {
-                        int indexValue = this.Data.FindIndex(minGd => minGd.Time >= paramData);
+                        int indexValue = this.Data.FindIndex(minGd => minGd.ITime >= paramData);
                     }
                 }
             }

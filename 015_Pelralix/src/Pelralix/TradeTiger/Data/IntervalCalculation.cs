@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger.Data
                                               ? 0
                                               : graphKey.Exchange.GetOpeningTime(gd.Date.ToString(), true);
 
-                        if (gd.Time < openingTime)
+                        if (gd.ITime < openingTime)
                         {
                             return false;
                         }
@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.Data
                                               ? graphKey.Exchange.GetClosingTime(gd.Date.ToString(), true)
                                               : int.MaxValue;
 
-                        return gd.Time <= closingTime;
+                        return gd.ITime <= closingTime;
                     }).OrderBy(gd => gd.Sequence).ToList();
 
                     if (graphDataItemsBetweenMarketTimes.Count() > 0)
@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.Data
                     try
                     {
                         // get data between "i" and "j"
-                        List<GraphDataItem> graphDataItemsBetweenIAndJ = graphDataItems.Where(gd => gd.Time >= i && gd.Time < j).ToList();
+                        List<GraphDataItem> graphDataItemsBetweenIAndJ = graphDataItems.Where(gd => gd.ITime >= i && gd.ITime < j).ToList();
 
                         if (graphDataItemsBetweenIAndJ.Count() > 0)
                         {

@@ -449,37 +449,37 @@ namespace Pelralix.PridaNia.Indicators
 
                 // Each averager takes DEFAULT_ADED as its input. The values passed to it are
                 // carried in the Close field of the synthetic items built in CalculateSingleData.
-                tempRHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MovingAverage);
+                tempRHMLMvgAvgE = new MovingAverage();
                 tempRHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
                 tempRHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), RPeriod);
                 tempRHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), RAvgType);
                 tempRHMLMvgAvgE.ValidateParamter();
 
-                tempSHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MovingAverage);
+                tempSHMLMvgAvgE = new MovingAverage();
                 tempSHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
                 tempSHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), SPeriod);
                 tempSHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), SAvgType);
                 tempSHMLMvgAvgE.ValidateParamter();
 
-                tempUHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MovingAverage);
+                tempUHMLMvgAvgE = new MovingAverage();
                 tempUHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
                 tempUHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), UPeriod);
                 tempUHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), UAvgType);
                 tempUHMLMvgAvgE.ValidateParamter();
 
-                tempRAbsHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MovingAverage);
+                tempRAbsHMLMvgAvgE = new MovingAverage();
                 tempRAbsHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
                 tempRAbsHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), RPeriod);
                 tempRAbsHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), RAvgType);
                 tempRAbsHMLMvgAvgE.ValidateParamter();
 
-                tempSAbsHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MovingAverage);
+                tempSAbsHMLMvgAvgE = new MovingAverage();
                 tempSAbsHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
                 tempSAbsHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), SPeriod);
                 tempSAbsHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), SAvgType);
                 tempSAbsHMLMvgAvgE.ValidateParamter();
 
-                tempUAbsHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MovingAverage);
+                tempUAbsHMLMvgAvgE = new MovingAverage();
                 tempUAbsHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
                 tempUAbsHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), UPeriod);
                 tempUAbsHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), UAvgType);
