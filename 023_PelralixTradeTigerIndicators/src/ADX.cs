@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 // A new moving average is built on every validation and is given the same input,
                 // period and average type as this study.
-                MvgAvg = Indicators.Create(Constants.StudyType.MovingAverage);
+                MvgAvg = new MovingAverage();
                 Boolean isSucess = MvgAvg.Parameter.SetValue(Global.Constants.StudyParameter.Input.ToString(), typeof(string), input);
                 isSucess = MvgAvg.Parameter.SetValue(Global.Constants.StudyParameter.Period.ToString(), typeof(int), period);
                 isSucess = MvgAvg.Parameter.SetValue(Global.Constants.StudyParameter.AvgType.ToString(), typeof(Constants.AverageType), this.AvgType);

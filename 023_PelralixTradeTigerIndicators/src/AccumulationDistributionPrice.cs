@@ -307,9 +307,9 @@ namespace Pelralix.TradeTiger.Indicators
                 // Bars that arrive before the bands have output are fed to the band study but
                 // produce no result here, so this study's index lags the bar count by the band
                 // warm-up.
-                if ((this.bollingerBand.LastResultData[Constants.BollingerBands.LowerBand]).Count > 0)
+                if ((this.bollingerBand.LastResultData["Lower"]).Count > 0)
                 {
-                    if ((this.bollingerBand.LastResultData[Constants.BollingerBands.UpperBand]).Count > 0)
+                    if ((this.bollingerBand.LastResultData["Upper"]).Count > 0)
                     {
                         this.CalculateValue(data);
                     }
@@ -371,9 +371,9 @@ namespace Pelralix.TradeTiger.Indicators
                         data.ForEach(item =>
                         {
                             this.bollingerBand.AddData(item);
-                            if ((this.bollingerBand.LastResultData[Constants.BollingerBands.LowerBand]).Count > 0)
+                            if ((this.bollingerBand.LastResultData["Lower"]).Count > 0)
                             {
-                                if ((this.bollingerBand.LastResultData[Constants.BollingerBands.UpperBand]).Count > 0)
+                                if ((this.bollingerBand.LastResultData["Upper"]).Count > 0)
                                 {
                                     this.CalculateValue(item);
                                 }
@@ -413,8 +413,8 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Reads the last value the inner Bollinger study produced, so the bands must have
                 // been updated for this same bar before this runs.
-                float lowerBand = this.bollingerBand.LastResultData[Constants.BollingerBands.LowerBand].Last().Value; ;
-                float upperBand = this.bollingerBand.LastResultData[Constants.BollingerBands.UpperBand].Last().Value;
+                float lowerBand = this.bollingerBand.LastResultData["Lower"].Last().Result; ;
+                float upperBand = this.bollingerBand.LastResultData["Upper"].Last().Result;
 
                 // Position of the close between the bands as a percentage: lower 90, upper 110,
                 // close 105 gives 100 * 15 / 20 = 75. Zero band width divides by zero; float
@@ -429,11 +429,11 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // Both series get the same index and timestamp so a bar lines up across the
                     // two lists; index advances only when a value was actually added.
-                    resultData[key].Add(new ResultData(this.index, item.StartTime.ToString("yyyyMMdd HH:mm:ss"), lowerValue, false, 00f));
+                    resultData[key].Add(new ResultData(this.index, item.Date + " " + item.Time, lowerValue, false, 00f));
                 }
                 lock (resultData["sma"])
                 {
-                    resultData["sma"].Add(new ResultData(this.index, item.StartTime.ToString("yyyyMMdd HH:mm:ss"), percentB, false, 00f));
+                    resultData["sma"].Add(new ResultData(this.index, item.Date + " " + item.Time, percentB, false, 00f));
                 }
                 // Incremented only after both adds succeed; if an add throws, the index is not
                 // advanced for that bar.

@@ -347,8 +347,8 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                input = (string)param.GetData("Input");
-                avgperiod = DataTypeConvert.ToInt32(param.GetData("AvgPeriod"));
+                input = (string)param.GetValue("Input");
+                avgperiod = Convert.ToInt32(param.GetValue("AvgPeriod"));
 
                 // A fresh moving average is created on each validation, so any values it held are
                 // discarded; Calculate must follow before results are read.
@@ -358,7 +358,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // "TR" matches the value stored through SetTRValue in CalculateBar.
                 MvgAvg.Parameter.SetValue("Input", "TR");
 
-                GeneralMethods.ValidateParameter(MvgAvg);
+                MvgAvg.ValidateParamter();
 
                 return true;
             }
@@ -378,7 +378,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // Index and result lists are expected to be empty here, normally via
                     // ClearResultData; otherwise indices continue and the dictionary Add calls
                     // throw on duplicate keys.
-                    this.GenerateInput();
+                    this.ClearResultData();
 
                     if (dataList.Count > 0)
                     {
@@ -436,16 +436,16 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // List and dictionary copies carry the same index and value; both must be kept
                     // in step when adding or updating.
-                    resultData["TempValue"].Add(new ResultData(index, (DateTimeConvertor.ToLong(data.Date)), val, false, 0.0f));
+                    resultData["TempValue"].Add(new ResultData(index, data.Date.ToString(), val, false, 0.0f));
                 }
                 lock (mappedResultData["TempValue"])
                 {
-                    mappedResultData["TempValue"].Add(index, new ResultData(index, (DateTimeConvertor.ToLong(data.Date)), val, false, 0.0f));
+                    mappedResultData["TempValue"].Add(index, new ResultData(index, data.Date.ToString(), val, false, 0.0f));
                 }
 
                 // Stores the true range on the bar so the moving average, configured with Input
                 // "TR", can read it.
-                CommonModule.SetTRValue(data, val);
+                data.Result = val;
 
                 MvgAvg.AddData(data);
 
@@ -458,12 +458,12 @@ namespace Pelralix.TradeTiger.Indicators
 
                     lock (resultData[key])
                     {
-                        resultData[key].Add(new ResultData(index, (DateTimeConvertor.ToLong(data.Date)), atrval, false, 0.0f));
+                        resultData[key].Add(new ResultData(index, data.Date.ToString(), atrval, false, 0.0f));
                     }
 
                     lock (mappedResultData[key])
                     {
-                        mappedResultData[key].Add(index, new ResultData(index, (DateTimeConvertor.ToLong(data.Date)), atrval, false, 0.0f));
+                        mappedResultData[key].Add(index, new ResultData(index, data.Date.ToString(), atrval, false, 0.0f));
                     }
                 }
 
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.Indicators
                     resTR = resultData["TempValue"].FirstOrDefault(x => x.Index == index - 1);
                     if (resTR != null)
                     {
-                        resTR.Time = DateTimeConvertor.ToLong(data.Date);
+                        resTR.Time = data.Date.ToString();
                         resTR.Result = val;
                     }
 
@@ -523,12 +523,12 @@ namespace Pelralix.TradeTiger.Indicators
                     resTR = mappedResultData["TempValue"][index - 1];
                     if (resTR != null)
                     {
-                        resTR.Time = DateTimeConvertor.ToLong(data.Date);
+                        resTR.Time = data.Date.ToString();
                         resTR.Result = val;
                     }
                 }
 
-                CommonModule.SetTRValue(data, val);
+                data.Result = val;
 
                 // UpdateData, not AddData, so the moving average recomputes its last point instead
                 // of treating the tick as a new bar.
@@ -542,14 +542,14 @@ namespace Pelralix.TradeTiger.Indicators
                         ResultData resATR = resultData[key].FirstOrDefault(x => x.Index == index - 1);
                         if (resATR != null)
                         {
-                            resATR.Time = DateTimeConvertor.ToLong(data.Date);
+                            resATR.Time = data.Date.ToString();
                             resATR.Result = atrval;
                         }
 
                         resATR = mappedResultData[key][index - 1];
                         if (resATR != null)
                         {
-                            resATR.Time = DateTimeConvertor.ToLong(data.Date);
+                            resATR.Time = data.Date.ToString();
                             resATR.Result = atrval;
                         }
                     }
@@ -610,7 +610,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // Clears state held by the moving average so a full recalculation starts its
                     // window from scratch.
                     if (MvgAvg != null)
-                        MvgAvg.MiscValue = null;
+                        MvgAvg.ClearResultData();
 
                     tempList = new List<float>();
                 }

@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                         // The signal average reads its input from the MACD field of the bar,
                         // because its "Input" parameter is set to "MACD".
-                        graphDataItem.MACD = MACD;
+                        graphDataItem.Result = MACD;
                         this.MvgAvg.UpdateData(graphDataItem);
                         // The newest MACD in the deviation window belongs to the bar being
                         // updated, so it is swapped for the new value and the window length stays
@@ -288,9 +288,9 @@ namespace Pelralix.TradeTiger.Indicators
                 this.shortPeriod = Convert.ToUInt32(this.param.GetValue("ShortPeriod").ToString());
 
                 this.SMvgAvg = new MovingAverage();
-                this.SMvgAvg.SetParameter("Input", this.input);
-                this.SMvgAvg.SetParameter("Period", this.shortPeriod);
-                this.SMvgAvg.SetParameter("AverageType", this.shortType);
+                this.SMvgAvg.Parameter.SetValue("Input", this.input);
+                this.SMvgAvg.Parameter.SetValue("Period", this.shortPeriod);
+                this.SMvgAvg.Parameter.SetValue("AverageType", this.shortType);
                 this.SMvgAvg.ValidateParamter();
                 #endregion
 
@@ -299,9 +299,9 @@ namespace Pelralix.TradeTiger.Indicators
                 this.longPeriod = Convert.ToUInt32(this.param.GetValue("LongPeriod").ToString());
 
                 this.LMvgAvg = new MovingAverage();
-                this.LMvgAvg.SetParameter("Input", this.input);
-                this.LMvgAvg.SetParameter("Period", this.longPeriod);
-                this.LMvgAvg.SetParameter("AverageType", this.longType);
+                this.LMvgAvg.Parameter.SetValue("Input", this.input);
+                this.LMvgAvg.Parameter.SetValue("Period", this.longPeriod);
+                this.LMvgAvg.Parameter.SetValue("AverageType", this.longType);
                 this.LMvgAvg.ValidateParamter();
                 #endregion
 
@@ -310,9 +310,9 @@ namespace Pelralix.TradeTiger.Indicators
                 this.period = 10;
                 this.MvgAvg = new MovingAverage();
                 // The signal average takes the MACD line as input, not the price.
-                this.MvgAvg.SetParameter("Input", "MACD");
-                this.MvgAvg.SetParameter("Period", this.period);
-                this.MvgAvg.SetParameter("AverageType", this.AvgType);
+                this.MvgAvg.Parameter.SetValue("Input", "MACD");
+                this.MvgAvg.Parameter.SetValue("Period", this.period);
+                this.MvgAvg.Parameter.SetValue("AverageType", this.AvgType);
                 this.MvgAvg.ValidateParamter();
                 #endregion
 
@@ -766,7 +766,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 new ResultData(this.index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, MACD, false, 0f));
                         }
 
-                        graphDataItem.MACD = MACD;
+                        graphDataItem.Result = MACD;
                         this.MvgAvg.AddData(graphDataItem);
                         // The window takes every MACD value, starting before the signal average
                         // has a value, so it already holds earlier values when the first band is
@@ -893,19 +893,16 @@ namespace Pelralix.TradeTiger.Indicators
                     this.index = 1;
                     if (this.SMvgAvg != null)
                     {
-                        this.SMvgAvg.ErrorReported -= null;
                         this.SMvgAvg.ClearResultData();
                     }
 
                     if (this.LMvgAvg != null)
                     {
-                        this.LMvgAvg.ErrorReported -= null;
                         this.LMvgAvg.ClearResultData();
                     }
 
                     if (this.MvgAvg != null)
                     {
-                        this.MvgAvg.ErrorReported -= null;
                         this.MvgAvg.ClearResultData();
                     }
                 }

@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.studyType = value;
                 // Each setter also stores its value through SetPropertyValue. ValidateParamter
                 // reads the stored value back into the field.
-                this.GetType().SetPropertyValue("AvgType", value);
+                this.Parameter.SetValue("AvgType", value);
             }
         }
 
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.avgperiod = value;
-                this.GetType().SetPropertyValue("AvgPeriod", value);
+                this.Parameter.SetValue("AvgPeriod", value);
             }
         }
 
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.factor = value;
-                this.GetType().SetPropertyValue("Factor", value);
+                this.Parameter.SetValue("Factor", value);
             }
         }
 
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.input = value;
-                this.GetType().SetPropertyValue("Input", value);
+                this.Parameter.SetValue("Input", value);
             }
         }
 
@@ -364,18 +364,18 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Reloads the four settings from the stored property values. This overwrites the
                 // fields before they are copied to the moving average.
-                this.input = (string)this.GetType().GetPropertyValue("Input");
-                this.avgperiod = (int)this.GetType().GetPropertyValue("AvgPeriod");
-                this.factor = (int)this.GetType().GetPropertyValue("Factor");
-                this.studyType = (Constants.AverageType)this.GetType().GetPropertyValue("AvgType");
+                this.input = (string)this.Parameter.GetValue("Input");
+                this.avgperiod = (int)this.Parameter.GetValue("AvgPeriod");
+                this.factor = (int)this.Parameter.GetValue("Factor");
+                this.studyType = (Constants.AverageType)this.Parameter.GetValue("AvgType");
 
                 // MvgAvg is created only here. Until this has run, txtCal fails on the null
                 // reference, and the catch logs it.
                 this.MvgAvg = new MovingAverage();
-                bool Check_Meth = this.MvgAvg.GetType().UpdatePropertyValue("AvgType", typeof(Constants.AverageType).ConvertValue((Constants.AverageType)this.GetType().GetPropertyValue("AvgType")));
-                bool Check_Lookback = this.MvgAvg.GetType().UpdatePropertyValue("AvgPeriod", typeof(int).ConvertValue(this.avgperiod));
+                bool Check_Meth = this.MvgAvg.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), (Constants.AverageType)this.Parameter.GetValue("AvgType")));
+                bool Check_Lookback = this.MvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(int), this.avgperiod));
                 // The average always reads "Close", whatever Input is set to.
-                bool Check_Input = this.MvgAvg.GetType().UpdatePropertyValue("Input", typeof(string).ConvertValue("Close"));
+                bool Check_Input = this.MvgAvg.Parameter.Add("Input", new Param(typeof(string), "Close"));
                 bool Check_MinDataRequired = this.MvgAvg.ValidateParamter();
                 return true;
             }

@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger.Indicators
                 period = value;
                 // The value is mirrored into Parameter under "IndexPeriod", which ValidateParamter
                 // reads back.
-                Parameter.Add("IndexPeriod", value);
+                Parameter.SetValue("IndexPeriod", value);
             }
         }
 
@@ -550,7 +550,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 datrPeriod = value;
                 // The key must match the one ValidateParamter reads, "DATR_TimePeriod".
-                Parameter.Add("DATR_TimePeriod", value);
+                Parameter.SetValue("DATR_TimePeriod", value);
             }
         }
 
@@ -570,7 +570,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = datrVal1;
 
                 datrVal1 = value;
-                Parameter.Add("Indicator_DATR_FirstValue", value);
+                Parameter.SetValue("Indicator_DATR_FirstValue", value);
             }
         }
 
@@ -590,7 +590,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = datrVal2;
 
                 datrVal2 = value;
-                Parameter.Add("Indicator_DATR_SecondValue", value);
+                Parameter.SetValue("Indicator_DATR_SecondValue", value);
             }
         }
 
@@ -608,7 +608,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = datrVal;
 
                 datrVal = value;
-                Parameter.Add("Indicator_DATR_Value", value);
+                Parameter.SetValue("Indicator_DATR_Value", value);
             }
         }
 
@@ -625,7 +625,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = xDatr;
 
                 xDatr = value;
-                Parameter.Add("Indicator_DATR_XDatr", value);
+                Parameter.SetValue("Indicator_DATR_XDatr", value);
             }
         }
 
@@ -642,7 +642,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = yDatr;
 
                 yDatr = value;
-                Parameter.Add("Indicator_DATR_YDatr", value);
+                Parameter.SetValue("Indicator_DATR_YDatr", value);
             }
         }
         #endregion

@@ -523,7 +523,7 @@ namespace Pelralix.TradeTiger.Indicators
                     lastEOM = EOM;
 
                     //Calculate 
-                    data.Value = EOM;
+                    data.Result = EOM;
                     this.MvgAvg.AddData(data);
 
                     // The average yields nothing until its period is filled, so the smoothed
@@ -650,7 +650,7 @@ namespace Pelralix.TradeTiger.Indicators
                     }
 
                     //Calculate 
-                    data.Value = EOM;
+                    data.Result = EOM;
                     this.MvgAvg.UpdateData(data);
 
                     if (this.MvgAvg.ResultData[this.MvgAvg.StudyKey].Count > 0)

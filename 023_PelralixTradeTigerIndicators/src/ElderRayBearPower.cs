@@ -541,8 +541,8 @@ namespace Pelralix.TradeTiger.Indicators
                                 {
                                     if (mMinMax.Count() > 0)
                                     {
-                                        mMinMaxVals.Add(mMinMax.Min(z => z.Value));
-                                        mMinMaxVals.Add(mMinMax.Max(z => z.Value));
+                                        mMinMaxVals.Add(mMinMax.Min(z => z.Result));
+                                        mMinMaxVals.Add(mMinMax.Max(z => z.Result));
                                     }
                                 }
                             }

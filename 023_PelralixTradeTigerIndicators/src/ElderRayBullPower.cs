@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // The EMA is configured from this study's own Input and Period and always uses the
                 // exponential average type.
-                bool isValid = ERAvg.Parameter.Add("Input", new Param(typeof(string), this.Parameter["Input"]));
+                bool isValid = ERAvg.Parameter.Add("Input", new Param(typeof(string), this.Parameter.GetValue("Input")));
                 isValid &= ERAvg.Parameter.Add("Period", new Param(typeof(int), this.Period));
                 isValid &= ERAvg.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), Constants.AverageType.Exponential));
 
@@ -316,7 +316,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // Replaces the bar history but computes nothing; Calculate must be called
                     // afterwards to rebuild results.
-                    this.data.ClearAll();
+                    this.data.Clear();
                     this.data.AddRange(data);
                 }
             }
@@ -556,7 +556,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (resultData != null)
                 {
                     foreach (List<Pelralix.TradeTiger.Global.ResultData> rd in resultData.Values)
-                        rd.ClearAll();
+                        rd.Clear();
                 }
 
                 foreach (var item in _dicResultData.Values)

@@ -19,7 +19,7 @@ public  class ExhaustCandle:IStudy
 	{
 	try
         {
-            this.Study = Constants.StudyType.None;
+            this.Study = Constants.StudyType.ExhaustionCandle;
 	this.key = "ExhaustCandle";
 	this.displayname = "Exhaust Candle";
 
@@ -191,7 +191,7 @@ public  Parameters Parameter
 		Dictionary<string, List<ResultData>> retData = new  Dictionary<string, List<ResultData>>();
 		if(this.resultData !=null)
 		{
-		retData= this.resultData.CloneAll<string,List<ResultData>>();
+		retData= StudyHelper.CloneResults(this.resultData);
 		}
 		return retData;
 	}
@@ -205,7 +205,7 @@ public  Parameters Parameter
                 Dictionary<string, List<ResultData>> retData = new Dictionary<string, List<ResultData>>();
                 if (this.lastResultData != null)
                 {
-                    retData = this.lastResultData.CloneAll<string, List<ResultData>>();
+                    retData = StudyHelper.CloneResults(this.lastResultData);
                 }
                 return retData;
             }
@@ -464,7 +464,7 @@ if (!string.IsNullOrEmpty(Parameter.GetValue("UpBandPercentage").ToString()))
 this.upBandPercentage =
 Convert.ToSingle(Parameter.GetValue("UpBandPercentage").ToString());
 }
-this.MvgAvg=ObjectFactory.Instance().CreateIndicatorObject(Constants.StudyType.MovingAverage);
+this.MvgAvg=new MovingAverage();
 this.MvgAvg.Parameter.SetValue("AvgPeriod",(object)this.period);
 this.MvgAvg.Parameter.SetValue("AvgType",(object)this.studyType);
 this.MvgAvg.Parameter.SetValue("Input",(object)this.input);
@@ -867,7 +867,7 @@ GeneralEvents.Reference.RaiseOnLogger(this, "ExhaustCandle.ClearResultData()" + 
 			return;
         lock (this.resultData)
         {
-            lData = this.resultData.CloneAll<string, List<ResultData>>();
+            lData = StudyHelper.CloneResults(this.resultData);
         }
         foreach (KeyValuePair<string, List<ResultData>> resultData in lData)
 		{

@@ -479,7 +479,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                float currentval = Utility.GetCurrentValue(dataItem, input);
+                float currentval = dataItem.GetValueByName(input);
                 #region ShortPeriod
                 // Skips the first bar, when index is 1, because there is no previous value for a
                 // return yet.
@@ -608,13 +608,13 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                float currentval = Utility.GetCurrentValue(dataItem, input);
+                float currentval = dataItem.GetValueByName(input);
                 #region ShortPeriod
                 if (index - 1 > 0)
                 {
                     // The previous bar is read from Dataitems, not prevVal, because prevVal
                     // already holds the earlier version of the bar being replaced.
-                    float lastvalue = Utility.GetCurrentValue(Dataitems[Dataitems.Count - 2], input);
+                    float lastvalue = Dataitems[Dataitems.Count - 2].GetValueByName(input);
                     float ITEMS_LOG_RESULT = (float)Math.Log(currentval / lastvalue);
                     // Assumes at least one return is in the window. An empty list throws, which is
                     // caught and logged below.

@@ -572,7 +572,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // The blended value is written into the bar itself before it is passed on, so
                     // the moving average smooths the indicator rather than the raw price. Note
                     // that this overwrites the bar object's Value.
-                    graphDataItem.Value = value;
+                    graphDataItem.Result = value;
                     this.MvgAvg.AddData(graphDataItem);
                     lock (this.dicResultsLocal[key])
                     {
@@ -631,7 +631,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     float value = ((roc1 * 4) + (roc2 * 3) + (roc3 * 2) + (roc4 * 1)) / 10;
 
-                    graphDataItem.Value = value;
+                    graphDataItem.Result = value;
                     // UpdateData on the moving average replaces its last input instead of adding
                     // one, which keeps its window aligned with the replaced bar.
                     this.MvgAvg.UpdateData(graphDataItem);

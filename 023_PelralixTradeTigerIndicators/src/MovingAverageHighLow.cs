@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger.Indicators
                     lock (this.resultData[HMAKeyName])
                     {
                         this.resultData[HMAKeyName].Add(
-                            new ResultData(index, new TimeDetail(data.Date.ToString(), string.Empty, data.Time), this.HMAMvgAvg.LastValue(this.HMAMvgAvg.StudyKey), false, 0f));
+                            new ResultData(index, data.Date.ToString() + " " + data.Time, this.HMAMvgAvg.LastValue(this.HMAMvgAvg.StudyKey), false, 0f));
                     }
 
                     lock (this._dicResultData[HMAKeyName])
@@ -599,7 +599,7 @@ namespace Pelralix.TradeTiger.Indicators
                         // Dictionary.Add throws if this index is already present. The exception is
                         // caught below, so the LMA entries for this bar are skipped while the HMA
                         // list entry has already been added.
-                        _dicResultData[HMAKeyName].Add(index, new ResultData(index, new TimeDetail(data.Date.ToString(), string.Empty, data.Time), this.HMAMvgAvg.LastValue(this.HMAMvgAvg.StudyKey), false, 0f));
+                        _dicResultData[HMAKeyName].Add(index, new ResultData(index, data.Date.ToString() + " " + data.Time, this.HMAMvgAvg.LastValue(this.HMAMvgAvg.StudyKey), false, 0f));
                     }
                 }
 
@@ -608,12 +608,12 @@ namespace Pelralix.TradeTiger.Indicators
                     lock (this.resultData[LMAKeyName])
                     {
                         this.resultData[LMAKeyName].Add(
-                            new ResultData(index, new TimeDetail(data.Date.ToString(), string.Empty, data.Time), this.LMAMvgAvg.LastValue(this.LMAMvgAvg.StudyKey), false, 0f));
+                            new ResultData(index, data.Date.ToString() + " " + data.Time, this.LMAMvgAvg.LastValue(this.LMAMvgAvg.StudyKey), false, 0f));
                     }
 
                     lock (this._dicResultData[LMAKeyName])
                     {
-                        _dicResultData[LMAKeyName].Add(index, new ResultData(index, new TimeDetail(data.Date.ToString(), string.Empty, data.Time), this.LMAMvgAvg.LastValue(this.LMAMvgAvg.StudyKey), false, 0f));
+                        _dicResultData[LMAKeyName].Add(index, new ResultData(index, data.Date.ToString() + " " + data.Time, this.LMAMvgAvg.LastValue(this.LMAMvgAvg.StudyKey), false, 0f));
                     }
                 }
             }
@@ -650,7 +650,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                     if (dt != null)
                     {
-                        dt.Time = new TimeDetail(data.Date.ToString(), string.Empty, data.Time);
+                        dt.Time = data.Date.ToString() + " " + data.Time;
                         dt.Result = this.HMAMvgAvg.LastValue(this.HMAMvgAvg.StudyKey);
                     }
 
@@ -660,7 +660,7 @@ namespace Pelralix.TradeTiger.Indicators
                     if (this._dicResultData[HMAKeyName].ContainsKey(index - 1))
                     {
                         ResultData resultData = this._dicResultData[StudyKey][index - 1];
-                        resultData.Time = new TimeDetail(data.Date.ToString(), string.Empty, data.Time);
+                        resultData.Time = data.Date.ToString() + " " + data.Time;
                         resultData.Result = this.HMAMvgAvg.LastValue(this.HMAMvgAvg.StudyKey);
                     }
                 }
@@ -672,7 +672,7 @@ namespace Pelralix.TradeTiger.Indicators
                         ResultData lmaResult = this.resultData[LMAKeyName].FirstOrDefault(c => c.Index == index - 1);
                         if (lmaResult != null)
                         {
-                            lmaResult.Time = new TimeDetail(data.Date.ToString(), string.Empty, data.Time);
+                            lmaResult.Time = data.Date.ToString() + " " + data.Time;
                             lmaResult.Result = this.LMAMvgAvg.LastValue(this.LMAMvgAvg.StudyKey);
                         }
                     }
@@ -682,7 +682,7 @@ namespace Pelralix.TradeTiger.Indicators
                         if (_dicResultData[LMAKeyName].ContainsKey(index - 1))
                         {
                             ResultData resultData = this._dicResultData[LMAKeyName][index - 1];
-                            resultData.Time = new TimeDetail(data.Date.ToString(), string.Empty, data.Time);
+                            resultData.Time = data.Date.ToString() + " " + data.Time;
                             resultData.Result = this.LMAMvgAvg.LastValue(this.LMAMvgAvg.StudyKey);
                         }
                     }

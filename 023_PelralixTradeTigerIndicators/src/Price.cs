@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.Indicators
                 input = (String)Parameter.GetValue("Input");
                 period = Convert.ToUInt32(Parameter.GetValue("AvgPeriod").ToString());
                 avgType = (AverageType)Parameter.GetValue("AvgType");
-                MvgAvg = Studies.GetStudy(StudyType.MovingAverage);
+                MvgAvg = new MovingAverage();
 
                 // This passes the three settings to the inner moving average and then lets it load
                 // them.

@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // Callers always get a copy, so changes to the returned lists do not reach
                     // dataA. Every access pays for the copy, which matters in LastValue and
                     // NthPrevious, where ResultData is read several times per call.
-                    res = Utilities.CopyObject(this.dataA);
+                    res = StudyHelper.CloneResults(this.dataA);
                 }
                 return res;
             }
@@ -134,7 +134,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> result = new Dictionary<string, List<ResultData>>();
                 if (this.dataC != null)
                 {
-                    result = Utilities.CopyObject(this.dataC);
+                    result = StudyHelper.CloneResults(this.dataC);
                 }
                 return result;
             }
@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.input = value;
                 // Each setter writes the value back into Parameter, so the property and Parameter
                 // stay equal after any assignment.
-                this.Parameter.Add("Input", value);
+                this.Parameter.SetValue("Input", value);
             }
         }
 
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.aperiod = value;
-                this.Parameter.Add("APeriod", value);
+                this.Parameter.SetValue("APeriod", value);
             }
         }
 
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.atype = value;
-                this.Parameter.Add("AType", value);
+                this.Parameter.SetValue("AType", value);
             }
         }
 
@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.pperiod = value;
-                this.Parameter.Add("PPeriod", value);
+                this.Parameter.SetValue("PPeriod", value);
             }
         }
 
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.ptype = value;
-                this.Parameter.Add("PType", value);
+                this.Parameter.SetValue("PType", value);
             }
         }
 
@@ -534,7 +534,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             lock (this.dataA)
             {
-                dicPlotData = Utilities.CopyObject(this.dataA);
+                dicPlotData = StudyHelper.CloneResults(this.dataA);
             }
 
             foreach (var item in dicPlotData)

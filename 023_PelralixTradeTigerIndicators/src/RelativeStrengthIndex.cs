@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 if (af == null) return;
-                float currentCal = af.Option<float>(input);
+                float currentCal = af.GetValueByName(input);
                 // A lastPrice of 0 means there is no previous price yet. The first bar after a
                 // reset only stores its price and adds no up or down entry, so N bars give N-1
                 // changes.
@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger.Indicators
                         // This must be set before MvgAvg.AddData below, because the average study
                         // is configured with input "RelativeStrengthIndex" and reads it from the
                         // bar.
-                        af.RelativeStrengthIndex = rsi;
+                        af.Result = rsi;
                         lock (dicResultList[key])
                             dicResultList[key].Add(new ResultData(index, af.Date.ToString() + "|" + af.Time, rsi));
                         lock (dicIndexResultData[key])
@@ -555,7 +555,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                float currentCal = af.Option<float>(input);
+                float currentCal = af.GetValueByName(input);
                 if (currentTimeRangeData != null)
                 {
                     // With fewer than two bars there is no earlier price to diff against, so
@@ -565,7 +565,7 @@ namespace Pelralix.TradeTiger.Indicators
                         // The earlier price comes from the second-to-last bar in the list, not
                         // from lastPrice. lastPrice already holds the newest bar's price from its
                         // first pass.
-                        float lastcal = currentTimeRangeData[currentTimeRangeData.Count - 2].Option<float>(input);
+                        float lastcal = currentTimeRangeData[currentTimeRangeData.Count - 2].GetValueByName(input);
                         if (lastcal == 0)
                         {
                             lastcal = currentCal;
@@ -606,7 +606,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                             var rs = (downAvg == 0) ? 0 : (upAvg) / (downAvg);
                             rsi = 100 - (100 / (1 + rs));
-                            af.RelativeStrengthIndex = rsi;
+                            af.Result = rsi;
 
                             ResultData data;
                             // index - 1 is used because index was already incremented after the

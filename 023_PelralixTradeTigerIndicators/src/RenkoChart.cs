@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.Indicators
             set 
             { 
                 this.period = value;
-                InstrumentIdentifier.IndicatorToken(this.StudyName, "Period", value);
+                this.Parameter.SetValue("Period", value);
             }
         }
 
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.renkoSize = value;
-                InstrumentIdentifier.IndicatorToken(this.StudyName, "RenkoSize", value);
+                this.Parameter.SetValue("RenkoSize", value);
             }
         }
       
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.Indicators
             set 
             {
                 this.percentage = value;
-                InstrumentIdentifier.IndicatorToken(this.StudyName, "Atr", value);
+                this.Parameter.SetValue("Atr", value);
             }
         }
 
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger.Indicators
             set 
             { 
                 this.input = value;
-                InstrumentIdentifier.IndicatorToken(this.StudyName, "Input", value);
+                this.Parameter.SetValue("Input", value);
             }
         }
 
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.Indicators
             set 
             { 
                 this.type = value;
-                InstrumentIdentifier.IndicatorToken(this.StudyName, "Type", value);
+                this.Parameter.SetValue("Type", value);
             }
         }
 
@@ -409,7 +409,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (this.lastResultData != null)
                 {
                     // The caller gets a copy, so changes made to it do not reach the live series.
-                    lastResultData = this.lastResultData.CloneRenko();
+                    lastResultData = StudyHelper.CloneResults(this.lastResultData);
                 }
 
                 return lastResultData;
@@ -424,12 +424,12 @@ namespace Pelralix.TradeTiger.Indicators
         public bool ValidateParamter()
         {
 
-            this.type = (string)InstrumentIdentifier.ReqInstIndicator(this.StudyName, "Type");
-            this.input = (string)InstrumentIdentifier.ReqInstIndicator(this.StudyName, "Input");
+            this.type = (string)this.Parameter.GetValue("Type");
+            this.input = (string)this.Parameter.GetValue("Input");
 
-            this.period = Convert.ToUInt32(Convert.ToString(InstrumentIdentifier.ReqInstIndicator(this.StudyName, "Period")));
+            this.period = Convert.ToUInt32(Convert.ToString(this.Parameter.GetValue("Period")));
             this.period = (this.period == 0) ? 1 : this.period;
-            this.renkoSize = Convert.ToSingle(Convert.ToString(InstrumentIdentifier.ReqInstIndicator(this.StudyName, "RenkoSize")));
+            this.renkoSize = Convert.ToSingle(Convert.ToString(this.Parameter.GetValue("RenkoSize")));
            
             return true;
         }
@@ -600,7 +600,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 // Every bar except the last becomes a fixed brick, measured from
                                 // the first bar's price. Bars at the start that do not move a
                                 // whole brick produce nothing.
-                                fixedResultData = this.FormRenkoCandle(this.data.First()[this.input], this.data.Take(this.data.Count - 1).ToList(), false);
+                                fixedResultData = this.FormRenkoCandle(this.data.First().GetValueByName(this.input), this.data.Take(this.data.Count - 1).ToList(), false);
                                 foreach (string key in fixedResultData.Keys)
                                 {
                                     this.resultData[key].AddRange(fixedResultData[key]);
@@ -662,7 +662,7 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 // Only the open series is checked. The other three are assumed to
                                 // end with the same live brick and lose their last entry as well.
-                                if (this.resultData[ROPEN][this.resultData[ROPEN].Count - 1].IsUpdated)
+                                if (this.resultData[ROPEN][this.resultData[ROPEN].Count - 1].Tempdata)
                                 {
                                     lock (this.resultData[ROPEN])
                                     {
@@ -1328,7 +1328,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Works on a copy so the loop is not affected if the passed lists change while it
                 // runs.
-                Dictionary<string, List<ResultData>> resultData1 = updatingResultData.CloneRenko();
+                Dictionary<string, List<ResultData>> resultData1 = StudyHelper.CloneResults(updatingResultData);
 
                 // Assumes the four series have the same length; an index past the end of any other
                 // series throws ArgumentOutOfRangeException, which is an ArgumentException and is
@@ -1344,9 +1344,9 @@ namespace Pelralix.TradeTiger.Indicators
                         gdi.CPrice = resultData1[RCLOSE][i].Result;
                         // The brick's time ticks are stored in Volume so every brick has a
                         // distinct value.
-                        gdi.Quantity = resultData1[RCLOSE][i].Time.Ticks;  //Time is passed for unique identification in backtesting   
+                        gdi.Quantity = resultData1[RCLOSE][i].Index;  //Time is passed for unique identification in backtesting   
                         //RenkoTime is set as a same Open time initially for identification
-                        gdi.Time = resultData1[RCLOSE][i].Time.Ticks.ToString("000000000000000000");
+                        gdi.Time = resultData1[RCLOSE][i].Index.ToString("000000000000000000");
 
                         this.lstRenkoGDI.Add(gdi);
                     }
@@ -1426,7 +1426,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Works on a copy taken under the lock so the scan does not hold resultData while
                 // new bricks are added.
-                resultData = this.resultData.CloneRenko();
+                resultData = StudyHelper.CloneResults(this.resultData);
             }
 
          

@@ -498,7 +498,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.Speed = Convert.ToInt32(this.Parameter.GetValue("speed").ToString());
                 this.Signal = Convert.ToInt32(this.Parameter.GetValue("signal").ToString());
 
-                this.rsi = Studies.GetInstance((Constants.StudyType)Constants.StudyType.RelativeStrengthIndex);
+                this.rsi = new RelativeStrengthIndex();
                 // The RSI is taken on volume, so the weight comes from volume strength, not price.
                 rsi.Parameter.SetValue("input", "Volume");
                 rsi.Parameter.SetValue("Period", (uint)14);
@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 temp = new List<float>((int)this.period);
 
-                this.mavgRohit = Studies.GetInstance(Constants.StudyType.MovingAverage);
+                this.mavgRohit = new MovingAverage();
                 this.mavgRohit.Parameter.SetValue("Period", (uint)9);
                 this.mavgRohit.Parameter.SetValue("MoveType", (Constants.AverageType)Constants.AverageType.Simple);
                 // Fed through Close values that hold the weighted momentum, not the raw input

@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.Indicators
         /// </summary>   
         public Stochastic()
         {
-            Study = Constants.StudyType.Indicator;
+            Study = Constants.StudyType.Stochastic;
             key = "Pelralix.TradeTiger.Indicators.Stochastic";
             displayname = "Stochastic";
             param = new Parameters();
@@ -759,7 +759,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // set to raw %K before MvgAvg1 sees it and then to the smoothed %K before
                     // MvgAvg2 sees it, so after this method the item holds the first average, not
                     // its original reading.
-                    graphDataItem.SetData(finalValue);
+                    graphDataItem.Result = (finalValue);
                     MvgAvg1.AddData(graphDataItem);
                     // Entries are recorded only once the first average has output, so the key
                     // series starts later than raw %K by the averaging period.
@@ -777,7 +777,7 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             _dicResultData[key][index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, MvgAvg1.LastValue(MvgAvg1.StudyKey), false, 0);
                         }
-                        graphDataItem.SetData(MvgAvg1.LastValue(MvgAvg1.StudyKey));
+                        graphDataItem.Result = (MvgAvg1.LastValue(MvgAvg1.StudyKey));
                         MvgAvg2.AddData(graphDataItem);
                         // The second series, stored under "MvgAvg", is an average of the first
                         // average and so starts later again.
@@ -823,7 +823,7 @@ namespace Pelralix.TradeTiger.Indicators
                     float temp1 = currInput - tempLow.Min();
                     float temp2 = tempHigh.Max() - tempLow.Min();
                     float finalValue = (temp2 == 0) ? 0 : 100 * (temp1 / temp2);
-                    graphDataItem.SetData(finalValue);
+                    graphDataItem.Result = (finalValue);
                     // UpdateData on the averages replaces their last input, so the averaged values
                     // are revised without advancing either series.
                     MvgAvg1.UpdateData(graphDataItem);
@@ -850,7 +850,7 @@ namespace Pelralix.TradeTiger.Indicators
                             resultDate.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
                             resultDate.Result = MvgAvg1.LastValue(MvgAvg1.StudyKey);
                         }
-                        graphDataItem.SetData(MvgAvg1.LastValue(MvgAvg1.StudyKey));
+                        graphDataItem.Result = (MvgAvg1.LastValue(MvgAvg1.StudyKey));
                         MvgAvg2.UpdateData(graphDataItem);
                         if (MvgAvg2.ResultData[MvgAvg2.StudyKey].Count > 0)
                         {

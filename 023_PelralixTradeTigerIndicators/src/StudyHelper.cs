@@ -9,6 +9,11 @@ namespace Pelralix.TradeTiger.Indicators
     /// </summary>
     internal static class StudyHelper
     {
+        /// <summary>Separates the parameters in a study name.</summary>
+        internal const string UnderScore = "_";
+        /// <summary>Closes a study name.</summary>
+        internal const string Bracket = ")";
+
         /// <summary>
         /// Copy of a study's result series: new dictionary, new lists and new items, so a caller
         /// changing the copy leaves the study's own results untouched. Null gives null.

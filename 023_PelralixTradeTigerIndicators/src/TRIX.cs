@@ -450,13 +450,13 @@ namespace Pelralix.TradeTiger.Indicators
 				if (singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count > 0)
 				{
 					GraphDataItem x = new GraphDataItem();
-					x.Value = singleMvgAvg.ResultData[singleMvgAvg.StudyKey][singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count - 1].Result;
+					x.Result = singleMvgAvg.ResultData[singleMvgAvg.StudyKey][singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count - 1].Result;
 					x.Calculated = true;
 					doubleMvgAvg.AddData(x);
 					if (doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count > 0)
 					{
 						GraphDataItem y = new GraphDataItem();
-						y.Value = doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey][doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count - 1].Result;
+						y.Result = doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey][doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count - 1].Result;
 						y.Calculated = true;
 						tripleMvgAvg.AddData(y);
 						// At least two triple-smoothed values are needed, because the TRIX value
@@ -486,7 +486,7 @@ namespace Pelralix.TradeTiger.Indicators
 								dicResultData[StudyKey].Add(index, new ResultData(index, data.Key(Input), Convert.ToSingle(TrixVal),false, 0));
 							}
 							GraphDataItem z = new GraphDataItem();
-							z.Value = Convert.ToSingle(TrixVal);
+							z.Result = Convert.ToSingle(TrixVal);
 							z.Calculated = true;
 
 							// The signal line averages the TRIX values themselves, using the
@@ -523,13 +523,13 @@ namespace Pelralix.TradeTiger.Indicators
 				if (singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count > 0)
 				{
 					GraphDataItem x = new GraphDataItem();
-					x.Value = singleMvgAvg.ResultData[singleMvgAvg.StudyKey][singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count - 1].Result;
+					x.Result = singleMvgAvg.ResultData[singleMvgAvg.StudyKey][singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count - 1].Result;
 					x.Calculated = true;
 					doubleMvgAvg.UpdateData(x);    
 					if (doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count > 0)
 					{
 						GraphDataItem y = new GraphDataItem();
-						y.Value = doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey][doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count - 1].Result;
+						y.Result = doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey][doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count - 1].Result;
 						y.Calculated = true;
 						tripleMvgAvg.UpdateData(y);
 						if (tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey].Count > 1)
@@ -560,7 +560,7 @@ namespace Pelralix.TradeTiger.Indicators
 							}
 
 							GraphDataItem z = new GraphDataItem();
-							z.Value = Convert.ToSingle(TrixVal);
+							z.Result = Convert.ToSingle(TrixVal);
 							z.Calculated = true;
 
 							AvgTRIX.UpdateData(z);

@@ -31,11 +31,12 @@ namespace Pelralix.TradeTiger.Indicators
         [NonSerialized()]
         private Dictionary<string, List<ResultData>> dicLastResults;
         private int index = 1;
+        private bool isStudyDisplayeAsOverlay;
         List<float> DDSList = new List<float>();
 
         public UlcerIndex()
         {
-            Study = Constants.StudyType.Line;
+            Study = Constants.StudyType.UlcerIndex;
             key = "Ulcer Index";
             displayname = "Ulcer Index";
             param = new Parameters();
@@ -364,13 +365,13 @@ namespace Pelralix.TradeTiger.Indicators
                 if (this.dicResults["HighestPriceKey"].Count == 0)
                 {
                     highestprice = graphItem.GetValueByName(input);
-                    lock (this.dicResults["HighestPriceKey"]) this.dicResults["HighestPriceKey"].Add(Extensions.CreateResultDataInstance(index, graphItem.ItemID.ToString() + ":" + graphItem.Time, highestprice, false, 0F));
+                    lock (this.dicResults["HighestPriceKey"]) this.dicResults["HighestPriceKey"].Add(new ResultData(index, graphItem.Date.ToString() + ":" + graphItem.Time, highestprice, false, 0F));
                     // This value is computed for the seed item but never used, because the method
                     // returns before it reaches the window.
                     ReturnDD = 100 * ((intClose / highestprice) - 1);
                     ReturnDD = ReturnDD * ReturnDD;
 
-                    lock (this.dicResults["LowPriceKey"]) this.dicResults["LowPriceKey"].Add(Extensions.CreateResultDataInstance(index, graphItem.ItemID.ToString() + ":" + graphItem.Time, highestprice, false, 0F));
+                    lock (this.dicResults["LowPriceKey"]) this.dicResults["LowPriceKey"].Add(new ResultData(index, graphItem.Date.ToString() + ":" + graphItem.Time, highestprice, false, 0F));
                     // With period P, the first Ulcer Index value therefore appears on the (P+1)th
                     // item.
                     return;
@@ -385,7 +386,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // otherwise the old high carries forward.
                     if (intClose > lowestprice) highestprice = intClose;
                     else highestprice = lowestprice;
-                    lock (this.dicResults["HighestPriceKey"]) this.dicResults["HighestPriceKey"].Add(Extensions.CreateResultDataInstance(index, graphItem.ItemID.ToString() + ":" + graphItem.Time, highestprice, false, 0F));
+                    lock (this.dicResults["HighestPriceKey"]) this.dicResults["HighestPriceKey"].Add(new ResultData(index, graphItem.Date.ToString() + ":" + graphItem.Time, highestprice, false, 0F));
                     // The drawdown is a percentage of the running high and is never positive. For
                     // example, a high of 50 and a close of 45 give 100 * (0.9 - 1) = -10, which
                     // squares to 100. A running high of zero would divide by zero.
@@ -394,7 +395,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                     // LowPriceKey receives the same running high as HighestPriceKey, so both
                     // series always match.
-                    lock (this.dicResults["LowPriceKey"]) this.dicResults["LowPriceKey"].Add(Extensions.CreateResultDataInstance(index, graphItem.ItemID.ToString() + ":" + graphItem.Time, highestprice, false, 0F));
+                    lock (this.dicResults["LowPriceKey"]) this.dicResults["LowPriceKey"].Add(new ResultData(index, graphItem.Date.ToString() + ":" + graphItem.Time, highestprice, false, 0F));
                 }
 
                 // Squaring makes every entry non-negative, so the sum and its root are never
@@ -410,7 +411,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // This is the square root of the summed squared drawdowns, not of their mean.
                     // For example, squared drawdowns 0, 100 and 25 give sqrt(125), about 11.18.
                     AvgDD = Convert.ToSingle(Math.Pow(this.DDSList.Sum(), 0.5));
-                    lock (this.dicResults[key]) this.dicResults[key].Add(Extensions.CreateResultDataInstance(index, graphItem.ItemID.ToString() + ":" + graphItem.Time, AvgDD, false, 0F));
+                    lock (this.dicResults[key]) this.dicResults[key].Add(new ResultData(index, graphItem.Date.ToString() + ":" + graphItem.Time, AvgDD, false, 0F));
                     // The oldest squared drawdown is removed after the value is written, which
                     // keeps a rolling window of period - 1 entries between calls.
                     this.DDSList.RemoveAt(0);
@@ -484,9 +485,9 @@ namespace Pelralix.TradeTiger.Indicators
             maxVal = -9999F;
             List<float> objResult = new List<float>();
             Dictionary<string, List<ResultData>> result = new Dictionary<string, List<ResultData>>();
-            // While IsOverlayed is false, the -9999 sentinels are returned unchanged to the
+            // While isStudyDisplayeAsOverlay is false, the -9999 sentinels are returned unchanged to the
             // caller.
-            if (IsOverlayed == false) return;
+            if (isStudyDisplayeAsOverlay == false) return;
             lock (this.dicResults)
             {
 

@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Overwrites the bar's Value with its Volume, because the inner average is set to
                 // read "Volume" and the bar object is shared with the caller.
-                data.Value = data.Quantity;
+                data.Result = data.Quantity;
                 // MvgAvg is created in ValidateParamter; before that call this throws and the
                 // catch only logs it.
                 this.MvgAvg.AddData(data);

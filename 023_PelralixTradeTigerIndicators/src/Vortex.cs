@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 this.period = value;
                 // Stores the value under "Periods", the key ValidateParamter reads back.
-                this.Parameter.ParameterCollection("Periods", value);
+                this.Parameter.SetValue("Periods", value);
             }
         }
 
@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.hrzVal = value;
                 // The reference line plots this constant value at every bar where +VI and -VI
                 // exist.
-                this.Parameter.ParameterCollection("HrzLine", value);
+                this.Parameter.SetValue("HrzLine", value);
             }
         }
 
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 // Reads the "Periods" key that the Period setter writes.
-                this.ValidateParameter((int)this.Parameter.GetParameterInt("Periods"));
+                this.period = (int)this.Parameter.GetValue("Periods");
                 return true;
             }
             catch (Exception ex)

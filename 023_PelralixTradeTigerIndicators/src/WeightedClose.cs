@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Global.General.GeneralEventHandlers.FireGeneralEvents(GeneralEvents.Reference, this, "WEIGHTED_CLOSE_Study AddData Function Exception : " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "WEIGHTED_CLOSE_Study AddData Function Exception : " + ex.ToString());
             }
         }
         [Browsable(false)]
@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger.Indicators
                 input = value;
                 // Setting Input also pushes the value into the shared parameter store under this
                 // study's key.
-                DataHelper.UpdateParameterValue(StudyKey, "Input", value);
+                Parameter.SetValue("Input", value);
             }
         }
 
@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Global.General.GeneralEventHandlers.FireGeneralEvents(GeneralEvents.Reference, this, "WEIGHTED_CLOSE_Study ProcssKey Function Exception : " + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "WEIGHTED_CLOSE_Study ProcssKey Function Exception : " + ex.ToString());
                 }
                 return name.ToString();
             }
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Global.General.GeneralEventHandlers.FireGeneralEvents(GeneralEvents.Reference, this, "WEIGHTED_CLOSE_Study LastValue Function Exception : " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "WEIGHTED_CLOSE_Study LastValue Function Exception : " + ex.ToString());
                 return 0;
             }
         }
@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Global.General.GeneralEventHandlers.FireGeneralEvents(GeneralEvents.Reference, this, "WEIGHTED_CLOSE_Study AddData Function Exception : " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "WEIGHTED_CLOSE_Study AddData Function Exception : " + ex.ToString());
             }
         }
 
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Global.General.GeneralEventHandlers.FireGeneralEvents(GeneralEvents.Reference, this, "WEIGHTED_CLOSE_Study NthPrevious Function Exception : " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "WEIGHTED_CLOSE_Study NthPrevious Function Exception : " + ex.ToString());
                 return 0;
             }
         }
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Global.General.GeneralEventHandlers.FireGeneralEvents(GeneralEvents.Reference, this, "WEIGHTED_CLOSE_Study Calculate Function Exception : " + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "WEIGHTED_CLOSE_Study Calculate Function Exception : " + ex.ToString());
                 }
             }
             HasResultData = true;
@@ -320,7 +320,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Global.General.GeneralEventHandlers.FireGeneralEvents(GeneralEvents.Reference, this, "WEIGHTED_CLOSE_Study AddDataToStudy Function Exception : " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "WEIGHTED_CLOSE_Study AddDataToStudy Function Exception : " + ex.ToString());
             }
         }
 
@@ -345,7 +345,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Global.General.GeneralEventHandlers.FireGeneralEvents(GeneralEvents.Reference, this, "WEIGHTED_CLOSE_Study Calculate with lastdata Function Exception : " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "WEIGHTED_CLOSE_Study Calculate with lastdata Function Exception : " + ex.ToString());
             }
         }
         public void Plot()
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Global.General.GeneralEventHandlers.FireGeneralEvents(GeneralEvents.Reference, this, "WEIGHTED_CLOSE_Study ClearResultData Function Exception : " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "WEIGHTED_CLOSE_Study ClearResultData Function Exception : " + ex.ToString());
             }
         }
 
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Global.General.GeneralEventHandlers.FireGeneralEvents(GeneralEvents.Reference, this, "WEIGHTED_CLOSE_Study GetMinMaxValue Function Exception : " + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "WEIGHTED_CLOSE_Study GetMinMaxValue Function Exception : " + ex.ToString());
                 }
             }
 

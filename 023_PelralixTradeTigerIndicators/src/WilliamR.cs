@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Reads the plotted value stored in `Maximum`. On an empty series Min and Max
                 // throw.
-                return this.ResultData[this.StudyKey].Min(I => I.Maximum);
+                return this.ResultData[this.StudyKey].Min(I => I.Result);
             }
         }
         [System.ComponentModel.Browsable(false)]
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return this.ResultData[this.StudyKey].Max(I => I.Maximum);
+                return this.ResultData[this.StudyKey].Max(I => I.Result);
             }
         }
         [System.ComponentModel.Browsable(false)]
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<String, List<ResultData>> lrd = new Dictionary<string, List<ResultData>>();
                 if (resultLines != null)
                 {
-                    lrd = resultLines.CloneDictionaryCloningValues();
+                    lrd = StudyHelper.CloneResults(resultLines);
                 }
                 return lrd;
             }
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<String, List<ResultData>> llrd = new Dictionary<string, List<ResultData>>();
                 if (lastResultLines != null)
                 {
-                    llrd = lastResultLines.CloneDictionaryCloningValues();
+                    llrd = StudyHelper.CloneResults(lastResultLines);
                 }
                 return llrd;
             }
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger.Indicators
                         {
 
                             resultDateTime.Time = data.Date.ToString() + " " + data.Time;
-                            resultDateTime.Maximum = (float)willRVal;
+                            resultDateTime.Result = (float)willRVal;
                         }
 
 
@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger.Indicators
                             resultDateTime = dicResultData[williRLine][index - 1];
 
                             resultDateTime.Time = data.Date.ToString() + " " + data.Time;
-                            resultDateTime.Maximum = (float)willRVal;
+                            resultDateTime.Result = (float)willRVal;
                         }
                     }
                 }
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (ResultData[key].Count > 0)
                 {
-                    return ResultData[key][ResultData[key].Count - 1].Maximum;
+                    return ResultData[key][ResultData[key].Count - 1].Result;
                 }
                 return 0;
             }
@@ -486,7 +486,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // the exception is reported and 0 is returned. A value of 0 gives the last point.
                 if (ResultData[key].Count >= value)
                 {
-                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Maximum;
+                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result;
                 }
                 return 0;
             }
@@ -565,7 +565,7 @@ namespace Pelralix.TradeTiger.Indicators
             // being added.
             lock (resultLines)
             {
-                tempResultData = resultLines.CloneDictionaryCloningValues();
+                tempResultData = StudyHelper.CloneResults(resultLines);
             }
             foreach (var resultListP in tempResultData)
             {
@@ -583,8 +583,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (plotValues.Count() > 0)
                                 {
-                                    temPValues.Add(plotValues.Min(i => i.Maximum));
-                                    temPValues.Add(plotValues.Max(i => i.Maximum));
+                                    temPValues.Add(plotValues.Min(i => i.Result));
+                                    temPValues.Add(plotValues.Max(i => i.Result));
                                 }
                             }
                         }

@@ -1,3 +1,4 @@
+using A;
 using System.Collections.Generic;
 using Pelralix.TradeTiger.Global;
 using System;
@@ -42,8 +43,8 @@ namespace Pelralix.TradeTiger.Data
 			// characters long or Substring throws.
 			this.GraphKey.Exchange = scripCode.Substring(0, 2);
 			this.GraphKey.ScripCode = scripCode.Substring(2);
-			this.GraphKey.Type = Constants.GraphDataType.IntraDay;
-			this.GraphKey.TickInterval = LocalizedData.GetString(1332);
+			this.GraphKey.DataType = Constants.GraphDataType.IntraDay;
+			this.GraphKey.Interval = StringTable.Get(1332);
 			this._mergedHistoricalData = new List<GraphDataItem>();
 			this._studies = new Dictionary<string, IStudy>();
 			this.CA = new List<CorporateAction>();
@@ -54,8 +55,8 @@ namespace Pelralix.TradeTiger.Data
 			this.GraphKey = new GraphKey();
 			this.GraphKey.Exchange = exchange;
 			this.GraphKey.ScripCode = scripCode;
-			this.GraphKey.Type = Constants.GraphDataType.IntraDay;
-			this.GraphKey.TickInterval = LocalizedData.GetString(1332);
+			this.GraphKey.DataType = Constants.GraphDataType.IntraDay;
+			this.GraphKey.Interval = StringTable.Get(1332);
 			this._mergedHistoricalData = new List<GraphDataItem>();
 			this._studies = new Dictionary<string, IStudy>();
 			this.CA = new List<CorporateAction>();
@@ -80,20 +81,20 @@ namespace Pelralix.TradeTiger.Data
 					return;
 				this._mergedHistoricalData.Add(paramData);
 				foreach (KeyValuePair<string, IStudy> study in this._studies)
-					study.Value.Update(paramData);
+					study.Value.AddData(paramData);
 			}
 		}
 
 		public void AddStudy(string caption, Constants.StudyType type, Pelralix.TradeTiger.Global.Parameters param)
 		{
-			IStudy study = Factory.Create(type);
+			IStudy study = StudyLookUp.GetStudy(type);
 			if (study == null)
 				return;
-			study.InitValues(param);
-			// The study is handed the live list rather than a copy, so it sees later points added
-			// through AddData as well as the Update call.
-			study.SetBaseGraphData(this._mergedHistoricalData);
-			study.Initialise();
+			study.Parameter = param;
+			// The study gets the points gathered so far; later points reach it through AddData.
+			study.AddData(this._mergedHistoricalData);
+			study.ValidateParamter();
+			study.Calculate();
 			lock (this._studies)
 				this._studies.Add(string.Concat(caption, this._studies.Count, 1), study);
 		}

@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger.Data
 						}
 
 						// Checking sorting out the TimeStamp
-						if (this.Data.Count > 0 && this.Data.Min(e => e.Time) > paramData.Max(e => e.Time))
+						if (this.Data.Count > 0 && this.Data.Min(e => e.Date) > paramData.Max(e => e.Date))
 						{
 							this.Data.InsertRange(0, paramData);
 						}
@@ -131,11 +131,11 @@ namespace Pelralix.TradeTiger.Data
             }
             catch (ArgumentNullException exception)
             {
-                GeneralEvents.Reference.RaiseOnLogger(this, AppError.ParseException("Data is null on fill data", exception.ToString()));
+                GeneralEvents.Reference.RaiseOnLogger(this, "Data is null on fill data" + exception.ToString());
             }
             catch (Exception exception)
             {
-                GeneralEvents.Reference.RaiseOnLogger(this, AppError.ParseException("FillData : Reason :", exception.ToString()));
+                GeneralEvents.Reference.RaiseOnLogger(this, "FillData : Reason :" + exception.ToString());
             }
         }
 
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.Data
         /// </summary>
         public void AddData(GlobalGraph.GraphDataItem paramData)
         {
-            if (paramData.IsValid())
+            if (paramData.IsParsed)
             {
                 if (this.Data == null)
                 {
@@ -200,13 +200,13 @@ namespace Pelralix.TradeTiger.Data
             StringBuilder sb = new StringBuilder();
             for (int item = 0; item < this.Data.Count; item++)
             {
-                sb.Append(this.Data[item].Time).Append("|");
-                sb.Append(this.Data[item].DailyBuyValue).Append("|");
-                sb.Append(this.Data[item].DailySellValue).Append("|");
-                sb.Append(this.Data[item].DailyTotalBuyQty).Append("|");
-                sb.Append(this.Data[item].DailyTotalSellQty).Append("|");
-                sb.Append(this.Data[item].DailyVolume).Append("|");
-                sb.Append(this.Data[item].DailyNoOfRecords).Append("|");
+                sb.Append(this.Data[item].Date).Append("|");
+                sb.Append(this.Data[item].OPrice).Append("|");
+                sb.Append(this.Data[item].HPrice).Append("|");
+                sb.Append(this.Data[item].LPrice).Append("|");
+                sb.Append(this.Data[item].CPrice).Append("|");
+                sb.Append(this.Data[item].Quantity).Append("|");
+                sb.Append(this.Data[item].TrdValue).Append("|");
                 sb.Append(this.Data[item].HPrice).Append("|");
                 sb.Append(this.Data[item].LPrice).Append("|");
                 sb.Append("|");
