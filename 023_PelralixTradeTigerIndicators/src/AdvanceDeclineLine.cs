@@ -28,8 +28,8 @@ namespace Pelralix.TradeTiger.Indicators
             this.Parameter = new Parameters();
             this.data = new List<GraphDataItem>();
             resultData = new Dictionary<string, List<ResultData>>();
-            resultData.Update(StudyName, new List<ResultData>());
-            resultData.Update(1154.STR(), new List<ResultData>());
+            resultData[StudyName] = new List<ResultData>();
+            resultData[1154.STR()] = new List<ResultData>();
         }
 
         #region Implementation of IStudy
@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 if (resultData != null)
                 {
-                    result = resultData.Clone();
+                    result = StudyHelper.CloneResults(resultData);
                 }
 
                 return result;
@@ -97,7 +97,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 if (LastResultDataDic != null)
                 {
-                    result = LastResultDataDic.Clone();
+                    result = StudyHelper.CloneResults(LastResultDataDic);
                 }
 
                 return result;
@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger.Indicators
 
             lock (resultData)
             {
-                result = resultData.Clone();
+                result = StudyHelper.CloneResults(resultData);
             }
 
             // Every list in the dictionary is scanned, including the second key added in the

@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "AddData: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData: " + ex.ToString());
             }
         }
         /// <summary>
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "StudyName" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "StudyName" + ex.ToString());
                 }
 
                 return str2.ToString();
@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, ex.ToString() ?? "");
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString() ?? "");
                 return 0;
             }
         }
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "NthPrevious:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "NthPrevious:" + ex.ToString());
                 return 0;
             }
         }
@@ -431,7 +431,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "AddData: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData: " + ex.ToString());
             }
         }
 
@@ -470,7 +470,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "ValidateParameter:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ValidateParameter:" + ex.ToString());
                 return false;
             }
         }
@@ -491,7 +491,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "Calculate" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "Calculate" + ex.ToString());
                 }
             }
 
@@ -558,7 +558,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "Calculate_Data" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate_Data" + ex.ToString());
             }
         }
 
@@ -589,7 +589,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "Calculate" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate" + ex.ToString());
             }
         }
 
@@ -625,7 +625,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "ClearResultData" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ClearResultData" + ex.ToString());
             }
         }
 
@@ -684,7 +684,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "GetMinMaxValue" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "GetMinMaxValue" + ex.ToString());
                 }
             }
 

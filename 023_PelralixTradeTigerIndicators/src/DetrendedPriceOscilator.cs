@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.studyType = value;
-                Utility.SetValueInCollection(this.Parameter, "AverageType", value);
+                this.Parameter.SetValue("AverageType", value);
             }
         }
         [System.ComponentModel.Description("Trend Period")]
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.period = value;
-                Utility.SetValueInCollection(this.Parameter, "Period", value);
+                this.Parameter.SetValue("Period", value);
             }
         }
         [System.ComponentModel.Description("Average Period")]
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.avgPeriod = value;
-                Utility.SetValueInCollection(this.Parameter, "AvgPeriod", value);
+                this.Parameter.SetValue("AvgPeriod", value);
             }
         }
         [System.ComponentModel.Browsable(false)]
@@ -335,10 +335,10 @@ namespace Pelralix.TradeTiger.Indicators
 
             try
             {
-                this.studyType = (Constants.AverageType)Utility.GetValueFromCollection(this.Parameter, key: "AverageType");
-                this.input = (string)Utility.GetValueFromCollection(this.Parameter, key: "Input");
-                this.period = (int)Utility.GetValueFromCollection(this.Parameter, key: "Period");
-                this.avgPeriod = (int)Utility.GetValueFromCollection(this.Parameter, key: "AvgPeriod");
+                this.studyType = (Constants.AverageType)this.Parameter.GetValue("AverageType");
+                this.input = (string)this.Parameter.GetValue("Input");
+                this.period = (int)this.Parameter.GetValue("Period");
+                this.avgPeriod = (int)this.Parameter.GetValue("AvgPeriod");
                 // factor = period / 2 + 1, so with period 20 it is 11; each detrended figure
                 // subtracts the average from factor - 1 bars earlier (10 here), the centred
                 // look-back of the oscillator.
@@ -347,10 +347,10 @@ namespace Pelralix.TradeTiger.Indicators
                 // A fresh inner average is built on every validation, so its history restarts and
                 // its settings come only from the values set below, always a simple average of
                 // "close" whatever AvgType holds.
-                this.MvgAvg = new AverageFactory(Constants.StudyType.MovingAverage);
-                MvgAvg.Parameter.SetValue(value: this.period, key: "Period");
-                MvgAvg.Parameter.SetValue(value: Constants.AverageType.Simple, key: "AverageType");
-                MvgAvg.Parameter.SetValue(value: "close", key: "Input");
+                this.MvgAvg = new MovingAverage();
+                MvgAvg.Parameter.SetValue("Period", this.period);
+                MvgAvg.Parameter.SetValue("AverageType", Constants.AverageType.Simple);
+                MvgAvg.Parameter.SetValue("Input", "close");
                 MvgAvg.ValidateParamter();
 
             }
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // The item's value is set from its keyed price before it reaches the inner
                 // average, so both see the same figure.
-                gdata.SetDataItem(ApplicationHelper.GetValueFromKey(gdata));
+                gdata.Result = gdata.GetValueByName(this.input);
                 MvgAvg.AddData(gdata);
 
                 // The inner average produces nothing until it has enough bars, and no detrended
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         // Detrended figure = current price minus that older average, e.g. price
                         // 105 and an old average of 100 give 5.
-                        tempList1.Add(ApplicationHelper.GetValueFromKey(gdata) - tempList.ElementAt(0));
+                        tempList1.Add(gdata.GetValueByName(this.input) - tempList.ElementAt(0));
                         tempList.RemoveAt(0);
                         // Nothing is emitted until avgPeriod detrended figures exist; then each
                         // bar yields their mean and drops the oldest, keeping a window of
@@ -435,7 +435,7 @@ namespace Pelralix.TradeTiger.Indicators
                             // Only the "DPO" list is filled here; the "MVG" list added in the
                             // constructor stays empty.
                             lock (this.result["DPO"])
-                                this.result["DPO"].Add(item: new ResultData(index, gdata.Date.ToString() + Constants.SPACE + gdata.Time, tempList1.Average(), isCumulative: false, value: 0.0f));
+                                this.result["DPO"].Add(new ResultData(index, gdata.Date.ToString() + Constants.SPACE + gdata.Time, tempList1.Average(), false, 0.0f));
                             tempList1.RemoveAt(0);
                         }
                     }

@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Activity.Error(GeneralEvents.Reference, this, "AddData:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData:" + ex.ToString());
             }
         }
 
@@ -246,13 +246,13 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // Each access to ResultData builds a new dictionary copy, so this line makes
                     // three copies.
-                    return ResultData[key][ResultData[key].Count - 1];
+                    return ResultData[key][ResultData[key].Count - 1].Result;
                 }
                 return 0.0f;
             }
             catch (Exception ex)
             {
-                Logger.Activity.Error(GeneralEvents.Reference, this, "LastValue:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "LastValue:" + ex.ToString());
                 return 0.0f;
             }
         }
@@ -306,13 +306,13 @@ namespace Pelralix.TradeTiger.Indicators
                     // With value 0 this returns the last result and with value 1 the one before
                     // it; when value equals the count the computed position is -1, which throws
                     // and is caught, giving 0.
-                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1));
+                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result;
                 }
                 return 0.0f;
             }
             catch (Exception ex)
             {
-                Logger.Activity.Error(GeneralEvents.Reference, this, "NthPrevious:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "NthPrevious:" + ex.ToString());
                 return 0.0f;
             }
         }
@@ -345,7 +345,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Activity.Error(GeneralEvents.Reference, this, "Calculate:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate:" + ex.ToString());
             }
         }
 
@@ -378,7 +378,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Activity.Error(GeneralEvents.Reference, this, "Calculate(lastData):" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate(lastData):" + ex.ToString());
             }
         }
 
@@ -397,22 +397,22 @@ namespace Pelralix.TradeTiger.Indicators
                 tempMvgAvg = new MovingAverage();
                 // Both averages are given the same input column name, and the study then feeds
                 // them its own items.
-                tempMvgAvg.Parameter.SetValue("COL", typeof(string), "C2L");
-                tempMvgAvg.Parameter.SetValue("PERIOD", typeof(int), this.Period);
-                tempMvgAvg.Parameter.SetValue("AVGTYPE", typeof(AverageType), this.AvgType);
+                tempMvgAvg.Parameter.Add("COL", new Param(typeof(string), "C2L"));
+                tempMvgAvg.Parameter.Add("PERIOD", new Param(typeof(int), this.Period));
+                tempMvgAvg.Parameter.Add("AVGTYPE", new Param(typeof(AverageType), this.AvgType));
                 tempMvgAvg.ValidateParamter();
 
                 tempMvgAvgHL = new MovingAverage();
-                tempMvgAvgHL.Parameter.SetValue("COL", typeof(string), "C2L");
-                tempMvgAvgHL.Parameter.SetValue("PERIOD", typeof(int), this.HLPeriod);
-                tempMvgAvgHL.Parameter.SetValue("AVGTYPE", typeof(AverageType), this.HLAvgType);
+                tempMvgAvgHL.Parameter.Add("COL", new Param(typeof(string), "C2L"));
+                tempMvgAvgHL.Parameter.Add("PERIOD", new Param(typeof(int), this.HLPeriod));
+                tempMvgAvgHL.Parameter.Add("AVGTYPE", new Param(typeof(AverageType), this.HLAvgType));
                 tempMvgAvgHL.ValidateParamter();
 
                 return true;
             }
             catch (Exception ex)
             {
-                Logger.Activity.Error(GeneralEvents.Reference, this, "ValidateParamter:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ValidateParamter:" + ex.ToString());
                 return false;
             }
         }
@@ -431,7 +431,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Activity.Error(GeneralEvents.Reference, this, "AddData:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData:" + ex.ToString());
             }
         }
 
@@ -449,8 +449,7 @@ namespace Pelralix.TradeTiger.Indicators
                 float diffHL = data.HPrice - data.LPrice;
 
                 GraphDataItem oNewGraphDataItemDiffHL = new GraphDataItem();
-                oNewGraphDataItemDiffHL.Set(diffHL);
-                oNewGraphDataItemDiffHL.Flag = true;
+                oNewGraphDataItemDiffHL.Result = diffHL;
 
                 #region UI Code
                 GraphDataItem tempData = oNewGraphDataItemDiffHL;
@@ -463,8 +462,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (tempMvgAvg.ResultData[tempMvgAvg.ProcessKey].Count > 0)
                 {
                     GraphDataItem oNewGraphDataItem = new GraphDataItem();
-                    oNewGraphDataItem.Set(tempMvgAvg.LastValue(tempMvgAvg.ProcessKey));
-                    oNewGraphDataItem.Flag = true;
+                    oNewGraphDataItem.Result = tempMvgAvg.LastValue(tempMvgAvg.ProcessKey);
                     GraphDataItem tempDataHL = oNewGraphDataItem;
                     tempMvgAvgHL.AddData(tempDataHL);
                     if (tempMvgAvgHL.ResultData[tempMvgAvgHL.ProcessKey].Count > 0)
@@ -487,7 +485,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Activity.Error(GeneralEvents.Reference, this, "CalculateSingleData:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "CalculateSingleData:" + ex.ToString());
             }
         }
 
@@ -506,7 +504,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Activity.Error(GeneralEvents.Reference, this, "ClearResultData:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ClearResultData:" + ex.ToString());
             }
         }
 
@@ -552,7 +550,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception oException)
                 {
-                    Logger.Activity.Error(GeneralEvents.Reference, this, "GetMinMaxValue:" + oException.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "GetMinMaxValue:" + oException.ToString());
                 }
             }
             if (arrMinMax.Count() > 0)

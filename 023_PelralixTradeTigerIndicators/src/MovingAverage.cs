@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 studyType = value;
-                DevHelper.SetProperty(param, "AvgType", value);
+                param.SetValue("AvgType", value);
             }
         }
 
@@ -219,7 +219,7 @@ namespace Pelralix.TradeTiger.Indicators
                 #endregion
 
                 period = value;
-                DevHelper.SetProperty(param, "AvgPeriod", value);
+                param.SetValue("AvgPeriod", value);
             }
         }
 
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                DevHelper.SetProperty(param, "Input", value);
+                param.SetValue("Input", value);
             }
         }
 
@@ -412,7 +412,7 @@ namespace Pelralix.TradeTiger.Indicators
                             #endregion
 
                             #region case 5
-                            case Constants.AverageType.WildersExp:
+                            case Constants.AverageType.ExponentialR:
                                 CalculateWildersExponential(graphDataItem);
                                 index++;
                                 break;
@@ -495,7 +495,7 @@ namespace Pelralix.TradeTiger.Indicators
                     #endregion
 
                     #region case 5
-                    case Constants.AverageType.WildersExp:
+                    case Constants.AverageType.ExponentialR:
                         CalculateWildersExponential(graphDataItem);
                         index++;
                         break;
@@ -525,21 +525,21 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                input = (string)DevHelper.GetProperty(param, "Input");
+                input = (string)param.GetValue("Input");
 
-                period = Convert.ToUInt32(DevHelper.GetProperty(param, "AvgPeriod").ToString());
+                period = Convert.ToUInt32(param.GetValue("AvgPeriod").ToString());
                 // Period 0 is raised to 1, so the list capacities and the 2 / (period + 1) factor
                 // below always have a usable value.
                 period = period > 0 ? period : 1;
 
-                studyType = (Constants.AverageType)DevHelper.GetProperty(param, "AvgType");
+                studyType = (Constants.AverageType)param.GetValue("AvgType");
 
                 temp = new List<float>((int)period);
 
                 switch (studyType)
                 {
                     case Constants.AverageType.Exponential:
-                    case Constants.AverageType.WildersExp:
+                    case Constants.AverageType.ExponentialR:
                         // This is the smoothing factor alpha = 2 / (period + 1). For period 9,
                         // alpha is 0.2 and tempParam2 is 0.8. Wilder's type uses the same factor
                         // here.
@@ -658,7 +658,7 @@ namespace Pelralix.TradeTiger.Indicators
                             #endregion
 
                             #region case 5
-                            case Constants.AverageType.WildersExp:
+                            case Constants.AverageType.ExponentialR:
                                 graphData.ForEach(t =>
                                 {
                                     CalculateWildersExponential(t);
@@ -1807,7 +1807,7 @@ namespace Pelralix.TradeTiger.Indicators
                     #endregion
 
                     #region case 5
-                    case Constants.AverageType.WildersExp:
+                    case Constants.AverageType.ExponentialR:
                         CalculateWildersExponential_Update(graphDataItem);
                         break;
                         #endregion

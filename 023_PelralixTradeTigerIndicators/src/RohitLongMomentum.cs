@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> llstResultData = new Dictionary<string, List<ResultData>>();
                 if (this.resultData != null)
                 {
-                    llstResultData = this.resultData.CloneObject();
+                    llstResultData = StudyHelper.CloneResults(this.resultData);
                 }
                 return llstResultData;
             }
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> llstResultData = new Dictionary<string, List<ResultData>>();
                 if (lastResultData != null)
                 {
-                    llstResultData = this.lastResultData.CloneObject();
+                    llstResultData = StudyHelper.CloneResults(this.lastResultData);
                 }
                 return llstResultData;
             }
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (result != null)
                         {
-                            result.Time = Commons.UnixTimeStampToDateTime(graphDataItem.Date);
+                            result.Time = graphDataItem.Date.ToString();
                             result.Result = Momvalue;
                         }
 
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger.Indicators
                             }
                             if (result != null)
                             {
-                                result.Time = Commons.UnixTimeStampToDateTime(graphDataItem.Date);
+                                result.Time = graphDataItem.Date.ToString();
                                 result.Result = this.mavgRohit.LastValue("result");
                             }
 
@@ -358,7 +358,7 @@ namespace Pelralix.TradeTiger.Indicators
                             result = this.resultData["BUY"].FirstOrDefault(o => o.Index == this.index - 1);
                             if (result != null)
                             {
-                                result.Time = Commons.UnixTimeStampToDateTime(graphDataItem.Date);
+                                result.Time = graphDataItem.Date.ToString();
                                 result.Result = mainvalue;
                             }
                         }
@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger.Indicators
                             result = this.resultData["SELL"].FirstOrDefault(o => o.Index == this.index - 1);
                             if (result != null)
                             {
-                                result.Time = Commons.UnixTimeStampToDateTime(graphDataItem.Date);
+                                result.Time = graphDataItem.Date.ToString();
                                 result.Result = Mainvalue;
                             }
                         }
@@ -603,11 +603,11 @@ namespace Pelralix.TradeTiger.Indicators
                         float Momvalue = this.RohitMomentum.LastValue(this.RohitMomentum.StudyKey) * this.rsi.LastValue("result") / 10;
                         lock (this.resultData[key])
                         {
-                            this.resultData[key].Add(new ResultData(this.index, Commons.UnixTimeStampToDateTime(graphDataItem.Date), Momvalue, false, 0));
+                            this.resultData[key].Add(new ResultData(this.index, graphDataItem.Date.ToString(), Momvalue, false, 0));
                         }
                         lock (this.dictResultData[key])
                         {
-                            this.dictResultData[key].Add(this.index, new ResultData(this.index, Commons.UnixTimeStampToDateTime(graphDataItem.Date), Momvalue, false, 0));
+                            this.dictResultData[key].Add(this.index, new ResultData(this.index, graphDataItem.Date.ToString(), Momvalue, false, 0));
                         }
 
                         // This overwrites Close on the caller's bar object. From here on, that
@@ -640,22 +640,22 @@ namespace Pelralix.TradeTiger.Indicators
 
                             lock (this.resultData["SIGNALLINE"])
                             {
-                                this.resultData["SIGNALLINE"].Add(new ResultData(this.index, Commons.UnixTimeStampToDateTime(graphDataItem.Date), this.mavgRohit.LastValue(this.mavgRohit.StudyKey), false, 0));
+                                this.resultData["SIGNALLINE"].Add(new ResultData(this.index, graphDataItem.Date.ToString(), this.mavgRohit.LastValue(this.mavgRohit.StudyKey), false, 0));
                             }
                             lock (this.dictResultData["SIGNALLINE"])
                             {
-                                this.dictResultData["SIGNALLINE"].Add(this.index, new ResultData(this.index, Commons.UnixTimeStampToDateTime(graphDataItem.Date), mavgRohit.LastValue(mavgRohit.StudyKey), false, 0));
+                                this.dictResultData["SIGNALLINE"].Add(this.index, new ResultData(this.index, graphDataItem.Date.ToString(), mavgRohit.LastValue(mavgRohit.StudyKey), false, 0));
                             }
 
                             //Buy points SIGNALLINE
                             lock (this.resultData["BUY"])
                             {
-                                this.resultData["BUY"].Add(new ResultData(this.index, Commons.UnixTimeStampToDateTime(graphDataItem.Date), mainvalue, false, 0));
+                                this.resultData["BUY"].Add(new ResultData(this.index, graphDataItem.Date.ToString(), mainvalue, false, 0));
                             }
                             //Sell points SIGNALLINE
                             lock (this.resultData["SELL"])
                             {
-                                this.resultData["SELL"].Add(new ResultData(this.index, Commons.UnixTimeStampToDateTime(graphDataItem.Date), Mainvalue, false, 0));
+                                this.resultData["SELL"].Add(new ResultData(this.index, graphDataItem.Date.ToString(), Mainvalue, false, 0));
                             }
 
                             // A nonzero buy crossing is coded 1 when it is the first in a run and
@@ -698,7 +698,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 // "SIGNALS" is written only into the dictionary, never into the
                                 // resultData list. So it does not appear in ResultData or in the
                                 // min/max scaling.
-                                this.dictResultData["SIGNALS"].Add(this.index, new ResultData(this.index, Commons.UnixTimeStampToDateTime(graphDataItem.Date), value, false, 0));
+                                this.dictResultData["SIGNALS"].Add(this.index, new ResultData(this.index, graphDataItem.Date.ToString(), value, false, 0));
                             }
                         }
                     }
@@ -788,7 +788,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     studyName.Append("RohitLongMomentum")
                         .Append(this.Speed)
-                        .Append(StringConstants.SPACE)
+                        .Append(Constants.StringConstants.SPACE)
                         .Append(this.Signal);
                 }
                 catch (Exception ex)

@@ -18,6 +18,14 @@ namespace Pelralix.TradeTiger.Indicators
         /// Copy of a study's result series: new dictionary, new lists and new items, so a caller
         /// changing the copy leaves the study's own results untouched. Null gives null.
         /// </summary>
+        /// <summary>
+        /// The study's text at the given offset of its string table.
+        /// </summary>
+        internal static string STR(this int offset)
+        {
+            return EncodedStrings.Get(offset);
+        }
+
         internal static Dictionary<string, List<ResultData>> CloneResults(Dictionary<string, List<ResultData>> results)
         {
             if (results == null) return null;

@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Publish(GeneralEvents.Reference, this, "[ " + key + " ] AddData() >> " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "[ " + key + " ] AddData() >> " + ex.ToString());
             }
         }
         [Browsable(false)]
@@ -254,12 +254,12 @@ namespace Pelralix.TradeTiger.Indicators
                     sb.Append(this.ATRPeriod);
                     sb.Append(",");
                     float fmultiplier = this.Multiplier;
-                     sb.Append(Default.GetFloatToString(ref fmultiplier, "#,#0.00"));
+                     sb.Append(fmultiplier.ToString("#,#0.00"));
                     sb.Append(")");
                 }
                 catch (Exception ex)
                 {
-                    GeneralEvents.Publish(GeneralEvents.Reference, this, "[ " + key + " ] StudyName() >> " + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "[ " + key + " ] StudyName() >> " + ex.ToString());
                 }
                 return sb.ToString();
             }
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Publish(GeneralEvents.Reference, this, "[ " + this.key + " ] NthPrevious() >> " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "[ " + this.key + " ] NthPrevious() >> " + ex.ToString());
                 return 0;
             }
         }
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Publish(GeneralEvents.Reference, this, "[ " + this.key + " ] LastValue() >> " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "[ " + this.key + " ] LastValue() >> " + ex.ToString());
                 return 0;
             }
         }
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Publish(GeneralEvents.Reference, this, "[ " + key + " ] AddData() >> " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "[ " + key + " ] AddData() >> " + ex.ToString());
             }
         }
         [Browsable(false)]
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Publish(GeneralEvents.Reference, this, "[ " + key + " ] ValidateParamter() >> " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "[ " + key + " ] ValidateParamter() >> " + ex.ToString());
                 return false;
             }
         }
@@ -416,7 +416,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Publish(GeneralEvents.Reference, this, "[ " + key + " ] Calculate() >> " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "[ " + key + " ] Calculate() >> " + ex.ToString());
                 this.HasResultData = false;
             }
         }
@@ -445,7 +445,7 @@ namespace Pelralix.TradeTiger.Indicators
                     fCurrentTr = tempList.Max();
                     tempList.Clear();
                 }
-                data.Range = fCurrentTr;
+                data.Result = fCurrentTr;
                 MvgAvg.AddData(data);
                 // Saves the pre-bar state before any of it changes. RecalculateST later uses it to
                 // redo this same bar.
@@ -518,7 +518,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Publish(GeneralEvents.Reference, this, "[ " + key + " ] CalculateST() >> " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "[ " + key + " ] CalculateST() >> " + ex.ToString());
             }
         }
 
@@ -548,7 +548,7 @@ namespace Pelralix.TradeTiger.Indicators
                     fCurrentTr = tempList.Max();
                     tempList.Clear();
                 }
-                data.Range = fCurrentTr;
+                data.Result = fCurrentTr;
                 // The average replaces its latest input instead of adding one, so the bar count
                 // does not change.
                 MvgAvg.UpdateData(data);
@@ -605,7 +605,7 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (variable != null)
                         {
-                            variable.Time = Convert.ToDateTime(data.Date + " " + data.Time);
+                            variable.Time = data.Date + " " + data.Time;
                             variable.Result = ST;
                         }
                         // The indexer throws KeyNotFoundException when the latest bar has no
@@ -614,7 +614,7 @@ namespace Pelralix.TradeTiger.Indicators
                         variable = dicResultData[key][index - 1];
                         if (variable != null)
                         {
-                            variable.Time = Convert.ToDateTime(data.Date + " " + data.Time);
+                            variable.Time = data.Date + " " + data.Time;
                             variable.Result = ST;
                         }
                     }
@@ -626,14 +626,14 @@ namespace Pelralix.TradeTiger.Indicators
                     var LastPrevValue = lstprevVal.FirstOrDefault(prePredicated);
                     if (LastPrevValue != null)
                     {
-                        LastPrevValue.Time = Convert.ToDateTime(data.Date + " " + data.Time);
+                        LastPrevValue.Time = data.Date + " " + data.Time;
                         LastPrevValue.Result = data.CPrice;
                     }
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.Publish(GeneralEvents.Reference, this, "[ " + key + " ] CalculateST() >> " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "[ " + key + " ] CalculateST() >> " + ex.ToString());
             }
 
         }
@@ -664,7 +664,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Publish(GeneralEvents.Reference, this, "[ " + key + " ] Calculate() >> " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "[ " + key + " ] Calculate() >> " + ex.ToString());
             }
         }
 
@@ -702,7 +702,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Publish(GeneralEvents.Reference, this, "[ " + key + " ] ClearResultData() >> " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "[ " + key + " ] ClearResultData() >> " + ex.ToString());
             }
         }
 
@@ -742,7 +742,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    GeneralEvents.Publish(GeneralEvents.Reference, this, "[ " + key + " ] GetMinMaxValue() >> " + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "[ " + key + " ] GetMinMaxValue() >> " + ex.ToString());
                 }
 
             };
@@ -776,7 +776,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Publish(GeneralEvents.Reference, this, "[ " + key + " ] UpdateData() >> " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "[ " + key + " ] UpdateData() >> " + ex.ToString());
                 this.HasResultData = false;
             }
         }

@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.Indicators
 				if (resultData != null)
 				{
 					//It may cause issue on graph calculation if there is two result data object so keep clone of that before send to graph
-					ret = resultData.Clone();
+					ret = StudyHelper.CloneResults(resultData);
 				}
 				return ret;
 			}
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.Indicators
 				if (lastResultData != null)
 				{
 					//It may cause issue on graph calculation if there is two result data object so keep clone of that before send to graph
-					ret = lastResultData.Clone();
+					ret = StudyHelper.CloneResults(lastResultData);
 				}
 				return ret;
 			}
@@ -451,13 +451,11 @@ namespace Pelralix.TradeTiger.Indicators
 				{
 					GraphDataItem x = new GraphDataItem();
 					x.Result = singleMvgAvg.ResultData[singleMvgAvg.StudyKey][singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count - 1].Result;
-					x.Calculated = true;
 					doubleMvgAvg.AddData(x);
 					if (doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count > 0)
 					{
 						GraphDataItem y = new GraphDataItem();
 						y.Result = doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey][doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count - 1].Result;
-						y.Calculated = true;
 						tripleMvgAvg.AddData(y);
 						// At least two triple-smoothed values are needed, because the TRIX value
 						// compares the latest one with the one before it. The first items of a
@@ -479,15 +477,14 @@ namespace Pelralix.TradeTiger.Indicators
 								// Each point is stored twice, in the list and in the dictionary
 								// keyed by index, so both stay in step. Only the dictionary throws
 								// on a duplicate index.
-								resultData[StudyKey].Add(new ResultData(index, data.Key(Input), Convert.ToSingle(TrixVal),false, 0));
+								resultData[StudyKey].Add(new ResultData(index, data.Date + " " + data.Time, Convert.ToSingle(TrixVal),false, 0));
 							}
 							lock (dicResultData[StudyKey])
 							{
-								dicResultData[StudyKey].Add(index, new ResultData(index, data.Key(Input), Convert.ToSingle(TrixVal),false, 0));
+								dicResultData[StudyKey].Add(index, new ResultData(index, data.Date + " " + data.Time, Convert.ToSingle(TrixVal),false, 0));
 							}
 							GraphDataItem z = new GraphDataItem();
 							z.Result = Convert.ToSingle(TrixVal);
-							z.Calculated = true;
 
 							// The signal line averages the TRIX values themselves, using the
 							// user's AvgPeriod and AvgType. The three smoothing stages are always
@@ -498,11 +495,11 @@ namespace Pelralix.TradeTiger.Indicators
 							{
 								lock (resultData[TrixAvgLine])
 								{
-									resultData[TrixAvgLine].Add(new ResultData(index, data.Key(Input), AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Result, false, 0));
+									resultData[TrixAvgLine].Add(new ResultData(index, data.Date + " " + data.Time, AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Result, false, 0));
 								}
 								lock (dicResultData[TrixAvgLine])
 								{
-									dicResultData[TrixAvgLine].Add(index, new ResultData(index, data.Key(Input), AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Result, false, 0));
+									dicResultData[TrixAvgLine].Add(index, new ResultData(index, data.Date + " " + data.Time, AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Result, false, 0));
 								}
 							}
 							
@@ -524,13 +521,11 @@ namespace Pelralix.TradeTiger.Indicators
 				{
 					GraphDataItem x = new GraphDataItem();
 					x.Result = singleMvgAvg.ResultData[singleMvgAvg.StudyKey][singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count - 1].Result;
-					x.Calculated = true;
 					doubleMvgAvg.UpdateData(x);    
 					if (doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count > 0)
 					{
 						GraphDataItem y = new GraphDataItem();
 						y.Result = doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey][doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count - 1].Result;
-						y.Calculated = true;
 						tripleMvgAvg.UpdateData(y);
 						if (tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey].Count > 1)
 						{
@@ -549,19 +544,18 @@ namespace Pelralix.TradeTiger.Indicators
 							}
 							if (rd != null)
 							{
-								rd.Key = data.Key(Input);
+								rd.Key = data.Date + " " + data.Time;
 								rd.Result =  Convert.ToSingle(TrixVal);
 							}
 							if (dicResultData[StudyKey].ContainsKey(index - 1))
 							{
 							rd=dicResultData[StudyKey][index - 1];
-							rd.Key = data.Key(Input);
+							rd.Key = data.Date + " " + data.Time;
 							rd.Result = Convert.ToSingle(TrixVal);
 							}
 
 							GraphDataItem z = new GraphDataItem();
 							z.Result = Convert.ToSingle(TrixVal);
-							z.Calculated = true;
 
 							AvgTRIX.UpdateData(z);
 							if (AvgTRIX.ResultData[AvgTRIX.StudyKey].Count > 0)
@@ -572,13 +566,13 @@ namespace Pelralix.TradeTiger.Indicators
 								}
 								if (rd != null)
 								{
-									rd.Key = data.Key(Input);
+									rd.Key = data.Date + " " + data.Time;
 									rd.Result = AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Result;
 								}
 								if (dicResultData[TrixAvgLine].ContainsKey(index - 1))
 								{
 									rd = dicResultData[TrixAvgLine][index - 1];
-									rd.Key = data.Key(Input);
+									rd.Key = data.Date + " " + data.Time;
 									rd.Result = AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Result;
 								}
 							}                           
