@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Threading;
 using Pelralix.TradeTiger.Global;
 using System.Linq;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 namespace Pelralix.TradeTiger.Indicators
 {
@@ -113,7 +114,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> dicData = new Dictionary<string, List<ResultData>>();
 
                 if (resultData != null)
-                    dicData = GeneralMethods.DicCopy(resultData);
+                    dicData = StudyHelper.CloneResults(resultData);
 
                 return dicData;
             }
@@ -131,7 +132,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 Dictionary<string, List<ResultData>> dicData = new Dictionary<string, List<ResultData>>();
                 if (dicResult != null)
-                    dicData = GeneralMethods.DicCopy(dicResult);
+                    dicData = StudyHelper.CloneResults(dicResult);
 
                 return dicData;
             }
@@ -168,7 +169,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // With value equal to Count the computed position is -1, which throws and is
                 // logged, so 0 comes back. Value 0 gives the last element.
                 if (resultData[key].Count >= value)
-                    return resultData[key].ElementAt(resultData[key].Count - (value + 1)).Value;
+                    return resultData[key].ElementAt(resultData[key].Count - (value + 1)).Result;
 
                 return 0;
             }
@@ -193,7 +194,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 studyType = value;
-                param["studyType"] = value;
+                param.SetValue("studyType", value);
             }
         }
         Constants.AverageType studyType;
@@ -212,7 +213,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 period = value;
-                param["period"] = value;
+                param.SetValue("period", value);
             }
         }
         int period;
@@ -231,7 +232,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 avgPeriod = value;
-                param["avgPeriod"] = value;
+                param.SetValue("avgPeriod", value);
             }
         }
         int avgPeriod;
@@ -251,7 +252,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                param["input"] = value;
+                param.SetValue("input", value);
             }
         }
 
@@ -294,7 +295,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // An unknown key throws KeyNotFoundException, which is logged, and 0 is returned.
                 if (resultData[key].Count > 0)
-                    return resultData[key].ElementAt(resultData[key].Count - 1).Value;
+                    return resultData[key].ElementAt(resultData[key].Count - 1).Result;
                 return 0;
             }
             catch (Exception ex)
@@ -311,7 +312,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Min and Max throw on an empty list, and here there is no catch, unlike
                 // LastValue.
-                return resultData[key].Min(af => af.Value);
+                return resultData[key].Min(af => af.Result);
             }
         }
 
@@ -320,7 +321,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return resultData[key].Max(af => af.Value);
+                return resultData[key].Max(af => af.Result);
             }
         }
 
@@ -332,7 +333,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.Separate;
+                return Constants.DisplayType.OffChart;
             }
         }
 
@@ -387,14 +388,14 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // These casts throw when a key is missing or has the wrong type. The catch turns
                 // that into a false result.
-                input = (string)Parameter["input"];
-                period = (int)Parameter["period"];
-                studyType = (Constants.AverageType)Parameter["studyType"];
-                avgPeriod = (int)Parameter["avgPeriod"];
+                input = (string)Parameter.GetValue("input");
+                period = (int)Parameter.GetValue("period");
+                studyType = (Constants.AverageType)Parameter.GetValue("studyType");
+                avgPeriod = (int)Parameter.GetValue("avgPeriod");
 
                 // A new DMI study is created on every validation and shares this study's
                 // Parameters object, so parameter edits made later also reach it.
-                adx = InitializeStudy.GetInstance(Constants.StudyType.DMI);
+                adx = new ADX();
                 adx.Parameter = param;
                 if (!adx.ValidateParamter())
                     return false;
@@ -434,7 +435,7 @@ namespace Pelralix.TradeTiger.Indicators
             // Results are copied under the resultData lock. Calculate itself locks each list, not
             // this dictionary.
             lock (resultData)
-                dicResult = GetLastResultData();
+                dicResult = StudyHelper.CloneResults(resultData);
         }
 
         /// <summary>
@@ -473,10 +474,10 @@ namespace Pelralix.TradeTiger.Indicators
                     return;
                 }
 
-                highestHigh = adx.ResultData["ADX"].Last().Value;
+                highestHigh = adx.ResultData["ADX"].Last().Result;
                 // With Count - period, the older value is Period - 1 positions before the last
                 // one. Example: Period 14 and 20 ADX values gives positions 19 and 6.
-                lowestLow = adx.ResultData["ADX"].ElementAt(adx.ResultData["ADX"].Count - period).Value;
+                lowestLow = adx.ResultData["ADX"].ElementAt(adx.ResultData["ADX"].Count - period).Result;
                 // The result is the plain mean of the two ADX values, e.g. ADX 30 now and 20 back
                 // gives 25. The variable names do not describe what they hold.
                 highestHigh = (highestHigh + lowestLow) / 2;
@@ -512,12 +513,46 @@ namespace Pelralix.TradeTiger.Indicators
                     Calculate();
 
                 lock (resultData)
-                    dicResult = GetLastResultData();
+                    dicResult = StudyHelper.CloneResults(resultData);
             }
             catch (Exception ex)
             {
                 GeneralEvents.Reference.RaisedErrorLog(this, "Failed to Calculate Last Data:" + ex.ToString());
             }
+        }
+
+        /// <summary>
+        /// The newest bar was revised: the DMI study takes the revision, the bar replaces the last
+        /// stored one and its result is computed again in place of the old one.
+        /// </summary>
+        public void UpdateData(GraphDataItem data)
+        {
+            try
+            {
+                lock (this.data)
+                {
+                    if (this.data.Count == 0)
+                        return;
+                    adx.UpdateData(data);
+                    this.data[this.data.Count - 1] = data;
+                }
+                lock (resultData[key])
+                    if (resultData[key].Count > 0)
+                        resultData[key].RemoveAt(resultData[key].Count - 1);
+                lock (dicResultData[key])
+                    dicResultData[key].Remove(index - 1);
+                Interlocked.Decrement(ref index);
+                Calculate(data);
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Reference.RaisedErrorLog(this, "Failed to Update Data:" + ex.ToString());
+            }
+        }
+
+        public float GetValueAt(string dateTime)
+        {
+            return 0;
         }
 
         /// <summary>
@@ -572,7 +607,7 @@ namespace Pelralix.TradeTiger.Indicators
 
             lock (resultData)
             {
-                dicResultTemp = GeneralMethods.DicCopy(resultData);
+                dicResultTemp = StudyHelper.CloneResults(resultData);
             }
 
             foreach (KeyValuePair<string, List<ResultData>> dicKvp in dicResultTemp)
@@ -590,8 +625,8 @@ namespace Pelralix.TradeTiger.Indicators
 
                             if (req != null && req.Count() > 0)
                             {
-                                minMaxData.Add(req.Min(af => af.Value));
-                                minMaxData.Add(req.Max(af => af.Value));
+                                minMaxData.Add(req.Min(af => af.Result));
+                                minMaxData.Add(req.Max(af => af.Result));
                             }
                         }
                     }

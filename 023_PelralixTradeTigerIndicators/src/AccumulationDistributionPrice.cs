@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Helper;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 
 
@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "AccumulationDistributionPrice Constructor" + ex.Message);
             }
         }
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "AddData" + ex.Message);
             }
         }
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 studyType = value;
-                this.Parameter.SaveParameter("AvgType", value);
+                this.Parameter.SetValue("AvgType", value);
             }
         }
         [DescriptionAttribute("Average Period")]
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 avgperiod = value;
-                this.Parameter.SaveParameter("Period", value);
+                this.Parameter.SetValue("Period", value);
             }
         }
         [DescriptionAttribute("Standard Deviation")]
@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 standardDeviation = value;
-                this.Parameter.SaveParameter("StdDev", value);
+                this.Parameter.SetValue("StdDev", value);
             }
         }
         [Category("Parameters")]
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                this.Parameter.SaveParameter("InputOHLC", value);
+                this.Parameter.SetValue("InputOHLC", value);
             }
         }
         #endregion Parameters
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    ErrorLogger.Log(GeneralEvents.Reference, this,
+                    GeneralEvents.Reference.RaiseOnLogger(this,
                         "StudyName" + ex.Message);
                 }
                 return sb.ToString();
@@ -243,13 +243,13 @@ namespace Pelralix.TradeTiger.Indicators
                 // 0.
                 if (this.resultData[key].Count >= value)
                 {
-                    return this.resultData[key].ElementAt((this.resultData[key].Count - (value + 1))).Value;
+                    return this.resultData[key].ElementAt((this.resultData[key].Count - (value + 1))).Result;
                 }
                 return 0f;
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "NthPrevious" + ex.Message);
                 return 0f;
             }
@@ -260,13 +260,13 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.resultData[key].Count > 0)
                 {
-                    return this.resultData[key][this.resultData[key].Count - 1].Value;
+                    return this.resultData[key][this.resultData[key].Count - 1].Result;
                 }
                 return 0f;
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "LastValue" + ex.Message);
                 return 0f;
             }
@@ -277,19 +277,19 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // Min and Max throw on an empty list; only the percentage series is considered here,
             // unlike GetMinMaxValue which covers both.
-            get { return this.resultData[this.key].Min(a => a.Value); }
+            get { return this.resultData[this.key].Min(a => a.Result); }
         }
 
         [Browsable(false)]
         public float MaxValue
         {
-            get { return this.resultData[this.key].Max(a => a.Value); }
+            get { return this.resultData[this.key].Max(a => a.Result); }
         }
 
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.Numerical; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         public void AddData(GraphDataItem data)
@@ -307,9 +307,9 @@ namespace Pelralix.TradeTiger.Indicators
                 // Bars that arrive before the bands have output are fed to the band study but
                 // produce no result here, so this study's index lags the bar count by the band
                 // warm-up.
-                if ((this.bollingerBand.LastResultData[Constants.BollingerBands.LowerBand]).Count > 0)
+                if ((this.bollingerBand.LastResultData["Lower"]).Count > 0)
                 {
-                    if ((this.bollingerBand.LastResultData[Constants.BollingerBands.UpperBand]).Count > 0)
+                    if ((this.bollingerBand.LastResultData["Upper"]).Count > 0)
                     {
                         this.CalculateValue(data);
                     }
@@ -317,7 +317,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "AddData" + ex.Message);
             }
         }
@@ -331,16 +331,16 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                this.input = (string)this.Parameter.GetParameter("InputOHLC");
-                this.avgperiod = (int)this.Parameter.GetParameter("Period");
-                this.studyType = (Constants.AverageType)this.Parameter.GetParameter("AvgType");
+                this.input = (string)this.Parameter.GetValue("InputOHLC");
+                this.avgperiod = (int)this.Parameter.GetValue("Period");
+                this.studyType = (Constants.AverageType)this.Parameter.GetValue("AvgType");
                 // Goes through the property setter, which writes StdDev back into Parameters; the
                 // other three assign fields directly and do not re-save.
-                this.Deviation = (int)this.Parameter.GetParameter("StdDev");
+                this.Deviation = (int)this.Parameter.GetValue("StdDev");
                 // A fresh band study is created on every validation, discarding any bars it held;
                 // it shares this study's Parameters object, so the band reads the same Period,
                 // StdDev, AvgType and InputOHLC keys saved by the setters.
-                bollingerBand = Helper.CreateStudy(Constants.StudyType.BollingerBand);
+                bollingerBand = new BollingerBand();
                 this.bollingerBand.Parameter = param;
                 if (!this.bollingerBand.ValidateParamter())
                 {
@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "ValidateParamter" + ex.Message);
                 return false;
             }
@@ -371,9 +371,9 @@ namespace Pelralix.TradeTiger.Indicators
                         data.ForEach(item =>
                         {
                             this.bollingerBand.AddData(item);
-                            if ((this.bollingerBand.LastResultData[Constants.BollingerBands.LowerBand]).Count > 0)
+                            if ((this.bollingerBand.LastResultData["Lower"]).Count > 0)
                             {
-                                if ((this.bollingerBand.LastResultData[Constants.BollingerBands.UpperBand]).Count > 0)
+                                if ((this.bollingerBand.LastResultData["Upper"]).Count > 0)
                                 {
                                     this.CalculateValue(item);
                                 }
@@ -382,7 +382,7 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     catch (Exception ex)
                     {
-                        ErrorLogger.Log(GeneralEvents.Reference, this,
+                        GeneralEvents.Reference.RaiseOnLogger(this,
                             "Calculate" + ex.Message);
                     }
                 }
@@ -400,7 +400,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "Calculate" + ex.Message);
             }
         }
@@ -413,13 +413,13 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Reads the last value the inner Bollinger study produced, so the bands must have
                 // been updated for this same bar before this runs.
-                float lowerBand = this.bollingerBand.LastResultData[Constants.BollingerBands.LowerBand].Last().Value; ;
-                float upperBand = this.bollingerBand.LastResultData[Constants.BollingerBands.UpperBand].Last().Value;
+                float lowerBand = this.bollingerBand.LastResultData["Lower"].Last().Result; ;
+                float upperBand = this.bollingerBand.LastResultData["Upper"].Last().Result;
 
                 // Position of the close between the bands as a percentage: lower 90, upper 110,
                 // close 105 gives 100 * 15 / 20 = 75. Zero band width divides by zero; float
                 // yields infinity or NaN rather than throwing.
-                lowerValue = 100 * ((item.Close - lowerBand) / (upperBand - lowerBand));
+                lowerValue = 100 * ((item.CPrice - lowerBand) / (upperBand - lowerBand));
                 // Band width relative to the band midpoint: lower 90, upper 110 gives 100 * 20 /
                 // 100 = 20. Stored under "sma" despite the local name.
                 percentB = 100 * ((upperBand - lowerBand) / ((upperBand + lowerBand) / 2));
@@ -429,11 +429,11 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // Both series get the same index and timestamp so a bar lines up across the
                     // two lists; index advances only when a value was actually added.
-                    resultData[key].Add(new ResultData(this.index, item.StartTime.ToString("yyyyMMdd HH:mm:ss"), lowerValue, false, 00f));
+                    resultData[key].Add(new ResultData(this.index, item.Date + " " + item.Time, lowerValue, false, 00f));
                 }
                 lock (resultData["sma"])
                 {
-                    resultData["sma"].Add(new ResultData(this.index, item.StartTime.ToString("yyyyMMdd HH:mm:ss"), percentB, false, 00f));
+                    resultData["sma"].Add(new ResultData(this.index, item.Date + " " + item.Time, percentB, false, 00f));
                 }
                 // Incremented only after both adds succeed; if an add throws, the index is not
                 // advanced for that bar.
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "CalculateValue" + ex.Message);
             }
         }
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "Calculate" + ex.Message);
             }
         }
@@ -495,7 +495,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                ErrorLogger.Log(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     "ClearResultData" + ex.Message);
             }
         }
@@ -538,8 +538,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (info.Count() > 0)
                                 {
-                                    lstMinMaxVal.Add(info.Min(a => a.Value));
-                                    lstMinMaxVal.Add(info.Max(a => a.Value));
+                                    lstMinMaxVal.Add(info.Min(a => a.Result));
+                                    lstMinMaxVal.Add(info.Max(a => a.Result));
                                 }
                             }
                         }
@@ -547,7 +547,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    ErrorLogger.Log(GeneralEvents.Reference, this,
+                    GeneralEvents.Reference.RaiseOnLogger(this,
                         "GetMinMaxValue" + ex.Message);
                 }
             }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using Pelralix.TradeTiger.Global;
 using System.ComponentModel;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 namespace Pelralix.TradeTiger.Indicators
 {
@@ -184,7 +185,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.studyType = value;
                 // Each setter also stores its value through SetPropertyValue. ValidateParamter
                 // reads the stored value back into the field.
-                this.GetType().SetPropertyValue("AvgType", value);
+                this.Parameter.SetValue("AvgType", value);
             }
         }
 
@@ -196,7 +197,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.avgperiod = value;
-                this.GetType().SetPropertyValue("AvgPeriod", value);
+                this.Parameter.SetValue("AvgPeriod", value);
             }
         }
 
@@ -209,7 +210,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.factor = value;
-                this.GetType().SetPropertyValue("Factor", value);
+                this.Parameter.SetValue("Factor", value);
             }
         }
 
@@ -223,7 +224,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.input = value;
-                this.GetType().SetPropertyValue("Input", value);
+                this.Parameter.SetValue("Input", value);
             }
         }
 
@@ -245,7 +246,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.results[key].Count >= value)
                 {
-                    return (this.results[key]).ElementAt(this.results[key].Count - (value + 1)).Value;
+                    return (this.results[key]).ElementAt(this.results[key].Count - (value + 1)).Result;
                 }
                 else
                     return 0;
@@ -285,7 +286,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (results[key].Count > 0)
                 {
-                    return (results[key])[results[key].Count - 1].Value;
+                    return (results[key])[results[key].Count - 1].Result;
                 }
                 else
                     return 0;
@@ -303,7 +304,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Covers the middle line only. Min throws on an empty list, before any average
                 // value exists.
-                return (results[key].Min(t => t.Value));
+                return (results[key].Min(t => t.Result));
             }
         }
         [Browsable(false)]
@@ -312,7 +313,7 @@ namespace Pelralix.TradeTiger.Indicators
             get
             {
                 // Same as MinValue: middle line only, and it throws when the list is empty.
-                return results[key].Max(t => t.Value);
+                return results[key].Max(t => t.Result);
             }
         }
 
@@ -321,7 +322,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.UpperIndicator;
+                return Constants.DisplayType.OnChart;
             }
 
         }
@@ -363,18 +364,18 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Reloads the four settings from the stored property values. This overwrites the
                 // fields before they are copied to the moving average.
-                this.input = (string)this.GetType().GetPropertyValue("Input");
-                this.avgperiod = (int)this.GetType().GetPropertyValue("AvgPeriod");
-                this.factor = (int)this.GetType().GetPropertyValue("Factor");
-                this.studyType = (Constants.AverageType)this.GetType().GetPropertyValue("AvgType");
+                this.input = (string)this.Parameter.GetValue("Input");
+                this.avgperiod = (int)this.Parameter.GetValue("AvgPeriod");
+                this.factor = (int)this.Parameter.GetValue("Factor");
+                this.studyType = (Constants.AverageType)this.Parameter.GetValue("AvgType");
 
                 // MvgAvg is created only here. Until this has run, txtCal fails on the null
                 // reference, and the catch logs it.
-                this.MvgAvg = StudiesManager.GetStudy(Constants.StudyType.MovingAverage);
-                bool Check_Meth = this.MvgAvg.GetType().UpdatePropertyValue("AvgType", typeof(Constants.AverageType).ConvertValue((Constants.AverageType)this.GetType().GetPropertyValue("AvgType")));
-                bool Check_Lookback = this.MvgAvg.GetType().UpdatePropertyValue("AvgPeriod", typeof(int).ConvertValue(this.avgperiod));
+                this.MvgAvg = new MovingAverage();
+                bool Check_Meth = this.MvgAvg.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), (Constants.AverageType)this.Parameter.GetValue("AvgType")));
+                bool Check_Lookback = this.MvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(int), this.avgperiod));
                 // The average always reads "Close", whatever Input is set to.
-                bool Check_Input = this.MvgAvg.GetType().UpdatePropertyValue("Input", typeof(string).ConvertValue("Close"));
+                bool Check_Input = this.MvgAvg.Parameter.Add("Input", new Param(typeof(string), "Close"));
                 bool Check_MinDataRequired = this.MvgAvg.ValidateParamter();
                 return true;
             }
@@ -431,7 +432,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Copies Close into CloseProperty before the bar goes to the moving average.
                 // ValidateParamter sets that average's input to "Close".
-                Data.CloseProperty = Data.Close;
+                Data.CPrice = Data.CPrice;
 
 
 
@@ -442,7 +443,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // than dataItems.
                 if (this.MvgAvg.ResultData[this.MvgAvg.StudyName].Count > 0)
                 {
-                    MvgAvgLast = MvgAvg.ResultData[MvgAvg.StudyName].Last().Value;
+                    MvgAvgLast = MvgAvg.ResultData[MvgAvg.StudyName].Last().Result;
 
                     lock (results[key])
                     {
@@ -587,13 +588,13 @@ namespace Pelralix.TradeTiger.Indicators
                             // Takes entries whose SequenceID runs from startIndex to endIndex + 1
                             // inclusive. The list is copied under its lock before filtering. All
                             // three lines are included.
-                            List<ResultData> resultCollection = ((kvp.Value.ToList()).Where(x => x.SequenceID >= startIndex && x.SequenceID <= (endIndex + 1))).ToList();
+                            List<ResultData> resultCollection = ((kvp.Value.ToList()).Where(x => x.Index >= startIndex && x.Index <= (endIndex + 1))).ToList();
                             if (resultCollection != null)
                             {
                                 if (resultCollection.Count() > 0)
                                 {
-                                    result.Add(resultCollection.Min(t => t.Value));
-                                    result.Add(resultCollection.Max(t => t.Value));
+                                    result.Add(resultCollection.Min(t => t.Result));
+                                    result.Add(resultCollection.Max(t => t.Result));
                                 }
                             }
                         }

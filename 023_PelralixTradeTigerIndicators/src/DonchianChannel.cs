@@ -5,8 +5,7 @@ using System.ComponentModel;
 using System.Drawing.Drawing2D;
 
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.ResourceManager;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.Indicators
 {
@@ -118,7 +117,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return DisplayType.Graph;
+                return DisplayType.OnChart;
             }
         }
 
@@ -156,7 +155,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // Covers only the StudyKey series, which is the center line. Min and Max throw
                 // InvalidOperationException while that list is empty, which is the case before
                 // Period bars have arrived.
-                return ResultData[StudyKey].Min(f => f.Value);
+                return ResultData[StudyKey].Min(f => f.Result);
             }
         }
         [Browsable(false)]
@@ -164,7 +163,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return ResultData[StudyKey].Max(f => f.Value);
+                return ResultData[StudyKey].Max(f => f.Result);
             }
         }
 
@@ -247,7 +246,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_VALIFATLERROR_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_VALIFATLERROR_EXCEPTION + GetMessage(err));
                 return false;
             }
         }
@@ -265,7 +264,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_ADDDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_ADDDATA_EXCEPTION + GetMessage(err));
             }
         }
         public void AddData(List<GraphDataItem> data)
@@ -282,7 +281,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_ADDDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_ADDDATA_EXCEPTION + GetMessage(err));
             }
         }
 
@@ -310,7 +309,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_UPDATEDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_UPDATEDATA_EXCEPTION + GetMessage(err));
             }
         }
         /// <summary>
@@ -336,7 +335,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_CALCULATE_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATE_EXCEPTION + GetMessage(err));
             }
         }
 
@@ -366,7 +365,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_CALCULATE_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATE_EXCEPTION + GetMessage(err));
             }
         }
 
@@ -380,8 +379,8 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // lstHigh and lstLow form a sliding window of at most Period bars. Entries are
                 // appended here, and the oldest is dropped once the window grows past Period.
-                lstHigh.Add(Convert.ToDecimal(data.High));
-                lstLow.Add(Convert.ToDecimal(data.Low));
+                lstHigh.Add(Convert.ToDecimal(data.HPrice));
+                lstLow.Add(Convert.ToDecimal(data.LPrice));
                 // No result is produced until Period bars have been seen, so the first stored key
                 // equals Period. For example, with Period 3 the first output is at index 3.
                 if (lstHigh.Count >= period)
@@ -419,7 +418,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_CALCULATESINGLEDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATESINGLEDATA_EXCEPTION + GetMessage(err));
             }
         }
         private void Calculate(GraphDataItem data)
@@ -429,8 +428,8 @@ namespace Pelralix.TradeTiger.Indicators
                 // With no window yet there is nothing to replace, so the update is skipped.
                 if (lstHigh.Count > 0)
                 {
-                    lstHigh[lstHigh.Count - 1] = Convert.ToDecimal(data.High);
-                    lstLow[lstLow.Count - 1] = Convert.ToDecimal(data.Low);
+                    lstHigh[lstHigh.Count - 1] = Convert.ToDecimal(data.HPrice);
+                    lstLow[lstLow.Count - 1] = Convert.ToDecimal(data.LPrice);
                     // Because of the trimming in CalculateSingleData, the window holds exactly
                     // Period entries once it is full. Any other count means no result exists yet
                     // for this bar.
@@ -473,7 +472,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_CALCULATELASTDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATELASTDATA_EXCEPTION + GetMessage(err));
             }
         }
 
@@ -492,13 +491,13 @@ namespace Pelralix.TradeTiger.Indicators
                 // real zero price. An unknown key throws and is logged, and 0 is also returned.
                 if ((ResultData[key]).Count > 0)
                 {
-                    return ResultData[key][(ResultData[key]).Count - 1].Value;
+                    return ResultData[key][(ResultData[key]).Count - 1].Result;
                 }
                 return 0.0f;
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, GetMessage(err) ?? "");
+                GeneralEvents.Reference.RaiseOnLogger(this, GetMessage(err) ?? "");
                 return 0.0f;
             }
         }
@@ -513,13 +512,13 @@ namespace Pelralix.TradeTiger.Indicators
                 // more than value entries, the result is 0.
                 if ((ResultData[key]).Count > value)
                 {
-                    return (ResultData[key][ResultData[key].Count - (value + 1)].Value);
+                    return (ResultData[key][ResultData[key].Count - (value + 1)].Result);
                 }
                 return 0.0f;
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_NTHPREVIOUS_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_NTHPREVIOUS_EXCEPTION + GetMessage(err));
                 return 0.0f;
             }
         }
@@ -556,7 +555,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_CLEARRESULTDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CLEARRESULTDATA_EXCEPTION + GetMessage(err));
             }
         }
         /// <summary>
@@ -610,7 +609,7 @@ namespace Pelralix.TradeTiger.Indicators
                 catch (Exception err)
                 {
                     // A failure on one line is logged and the remaining lines are still scanned.
-                    FormulaError(GeneralEvents.Reference, this, GetMessage(err) ?? "");
+                    GeneralEvents.Reference.RaiseOnLogger(this, GetMessage(err) ?? "");
                 }
             }
             if (maxMin.Count > 0)

@@ -7,8 +7,7 @@ using System.Text;
 using System.Threading;
 using System.Xml.Serialization;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Plugin;
-using Pelralix.TradeTiger.Plugin.UITypeEditor;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 
 namespace Pelralix.TradeTiger.Indicators
@@ -39,7 +38,7 @@ namespace Pelralix.TradeTiger.Indicators
         private int speed;
 
         private int signal;
-        private Constants.LorlafenBuySellSignals prevSignal;
+        private Constants.RohitBuySellSignals prevSignal;
         IStudy LorlafenMomentum = null;
         IStudy rsi = null;
         IStudy mavgLorlafen = null;
@@ -77,7 +76,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // Input write through to it.
                 param = new Parameters();
                 StudyKey = "Lorlafen.ShortMomentum";
-                Study = Constants.StudyType.LorlafenShortMomentum;
+                Study = Constants.StudyType.RohitShortMomentum;
                 DisplayName = "LorlafenShortMomentum";
                 graphData = new List<GraphDataItem>();
                 resultData = new Dictionary<string, List<ResultData>>();
@@ -133,7 +132,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
         }
 
-        public Constants.LorlafenBuySellSignals PrevSignal
+        public Constants.RohitBuySellSignals PrevSignal
         {
             get { return prevSignal; }
             set { prevSignal = value; }
@@ -178,13 +177,13 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // Enumerable.Min and Max on an empty float sequence throw InvalidOperationException,
             // so these two properties need at least one calculated bar.
-            get { return ResultData[StudyKey].Min(data => data.Value); }
+            get { return ResultData[StudyKey].Min(data => data.Result); }
         }
 
         [Browsable(false)]
         public float MaxValue
         {
-            get { return ResultData[StudyKey].Max(data => data.Value); }
+            get { return ResultData[StudyKey].Max(data => data.Result); }
         }
 
         [TypeConverter(typeof(PredefineMinuteConverter))]
@@ -238,7 +237,7 @@ namespace Pelralix.TradeTiger.Indicators
         public Constants.StudyType Study { get; set; }
 
         [Browsable(false)]
-        public Constants.DisplayType DisplayType { get { return Constants.DisplayType.Predefined; } }
+        public Constants.DisplayType DisplayType { get { return Constants.DisplayType.OffChart; } }
 
         [Browsable(false)]
         public bool HasResultData { get; private set; }
@@ -263,7 +262,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenShortMomentum: LorlafenShortMomentum: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenShortMomentum: LorlafenShortMomentum: " + ex.ToString());
             }
 
         }
@@ -286,12 +285,12 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (IndexOutOfRangeException ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this,
+                GeneralEvents.Reference.RaiseOnLogger(this,
                     " LorlafenMomentum: UpdateData: " + ex.ToString());
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenMomentum: UpdateData: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenMomentum: UpdateData: " + ex.ToString());
             }
         }
 
@@ -328,7 +327,7 @@ namespace Pelralix.TradeTiger.Indicators
                         if (lorlafenVal != null)
                         {
                             lorlafenVal.TickData1 = graphDataItem.Date.ToString() + Constants.TickDataSeparator + graphDataItem.Time;
-                            lorlafenVal.Value = val;
+                            lorlafenVal.Result = val;
                         }
                         // The average's input is configured as "LorlafenMomentum", so this value
                         // must be on the item before mavgLorlafen is updated.
@@ -347,7 +346,7 @@ namespace Pelralix.TradeTiger.Indicators
                             if (mavgrohitval != null)
                             {
                                 mavgrohitval.TickData1 = graphDataItem.Date.ToString() + Constants.TickDataSeparator + graphDataItem.Time;
-                                mavgrohitval.Value = mavgLorlafen.LastValue(ResultKeys.MovingAverage);
+                                mavgrohitval.Result = mavgLorlafen.LastValue(ResultKeys.MovingAverage);
                             }
                         }
                         // Both series already hold the current bar here, so Count - 2 is the
@@ -357,7 +356,7 @@ namespace Pelralix.TradeTiger.Indicators
                         if (resultData[ResultKeys.LorlafenSStopLoss].Count > 1)
                         {
                             var rohitrsi = mavgLorlafen.LastValue(mavgLorlafen.StudyKey);
-                            var beforemomemtumvalue = resultData[StudyKey].ElementAt(resultData[StudyKey].Count - 2).Value;
+                            var beforemomemtumvalue = resultData[StudyKey].ElementAt(resultData[StudyKey].Count - 2).Result;
                             var beforerunningrsi = resultData[ResultKeys.LorlafenSStopLoss].ElementAt(resultData[ResultKeys.LorlafenSStopLoss].Count - 2).Value;
                             if (beforemomemtumvalue < beforerunningrsi)
                             {
@@ -383,7 +382,7 @@ namespace Pelralix.TradeTiger.Indicators
                             if (resultdata22 != null)
                             {
                                 resultdata22.TickData1 = graphDataItem.Date.ToString() + Constants.TickDataSeparator + graphDataItem.Time;
-                                resultdata22.Value = stopLoss;
+                                resultdata22.Result = stopLoss;
                             }
                         }
 
@@ -393,7 +392,7 @@ namespace Pelralix.TradeTiger.Indicators
                             if (resultdata2 != null)
                             {
                                 resultdata2.TickData1 = graphDataItem.Date.ToString() + Constants.TickDataSeparator + graphDataItem.Time;
-                                resultdata2.Value = buystopLoss;
+                                resultdata2.Result = buystopLoss;
                             }
                         }
                     }
@@ -401,7 +400,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenShortMomentum: UpdateLastResult: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenShortMomentum: UpdateLastResult: " + ex.ToString());
             }
         }
 
@@ -429,7 +428,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenShortMomentum: LorlafenShortMomentum: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenShortMomentum: LorlafenShortMomentum: " + ex.ToString());
             }
         }
 
@@ -455,7 +454,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // The child studies are recreated on every validation. Earlier children and their
                 // data are dropped, so results need recalculating afterwards.
-                rsi = N.CreateStudy(Constants.StudyType.RSI);
+                rsi = new RelativeStrengthIndex();
                 rsi.Parameter.SetValue(ParameterKeys.Study_Input, Parameters.ConvertValue(typeof(string), Constants.InputKeys.MSTickData));
                 // RSI over 14 bars with a 9-bar exponential average. A high/low range of 0 is
                 // passed to the RSI study.
@@ -471,7 +470,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // The momentum child receives the same input, Speed and Signal as this study.
                 // Speed and Signal are converted to uint, so negative values would fail conversion
                 // and validation would return false.
-                LorlafenMomentum = N.CreateStudy(Constants.StudyType.LorlafenMomentum);
+                LorlafenMomentum = N.CreateStudy(Constants.StudyType.RohitMomentum);
                 LorlafenMomentum.Parameter.SetValue(ParameterKeys.Study_Input, Parameters.ConvertValue(typeof(string), input));
                 LorlafenMomentum.Parameter.SetValue(ParameterKeys.Study_Speed, Parameters.ConvertValue(typeof(uint), this.Speed));
                 LorlafenMomentum.Parameter.SetValue(ParameterKeys.Study_Signal, Parameters.ConvertValue(typeof(uint), this.Signal));
@@ -486,7 +485,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // The 9-bar exponential average is fed the short momentum value that is stored on
                 // each bar.
-                mavgLorlafen = N.CreateStudy(Constants.StudyType.Moving_Average);
+                mavgLorlafen = new MovingAverage();
                 mavgLorlafen.Parameter.SetValue(ParameterKeys.Study_Period, Parameters.ConvertValue(typeof(uint), 9));
                 mavgLorlafen.Parameter.SetValue(ParameterKeys.Study_Method, Parameters.ConvertValue(typeof(Constants.AverageType), Constants.AverageType.Exponential));
                 mavgLorlafen.Parameter.SetValue(ParameterKeys.Study_Input, Parameters.ConvertValue(typeof(string), "LorlafenMomentum"));
@@ -501,7 +500,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenMomentum: ValidateParamter: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenMomentum: ValidateParamter: " + ex.ToString());
                 return false;
             }
 
@@ -544,7 +543,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this,  ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this,  ex.ToString());
             }
 
         }
@@ -607,7 +606,7 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 var rohitrsi = mavgLorlafen.LastValue(mavgLorlafen.StudyKey);
                                 var beforerunningrsi = resultData[ResultKeys.LorlafenSStopLoss].ElementAt(resultData[ResultKeys.LorlafenSStopLoss].Count - 1).Value;
-                                var beforemomemtumvalue = resultData[StudyKey].ElementAt(resultData[StudyKey].Count - 2).Value;
+                                var beforemomemtumvalue = resultData[StudyKey].ElementAt(resultData[StudyKey].Count - 2).Result;
                                 if (beforemomemtumvalue < beforerunningrsi)
                                 {
                                     if (val > rohitrsi)
@@ -664,28 +663,28 @@ namespace Pelralix.TradeTiger.Indicators
                         // ClearResultData.
                         if (stopLoss != 0)
                         {
-                            if (prevSignal != Constants.LorlafenBuySellSignals.BUY || prevSignal != Constants.LorlafenBuySellSignals.BUYEXIT)
+                            if (prevSignal != Constants.RohitBuySellSignals.NewBuy || prevSignal != Constants.RohitBuySellSignals.Buy)
                             {
                                 val2 = 1;
-                                prevSignal = Constants.LorlafenBuySellSignals.BUY;
+                                prevSignal = Constants.RohitBuySellSignals.NewBuy;
                             }
                             else
                             {
                                 val2 = 2;
-                                prevSignal = Constants.LorlafenBuySellSignals.BUYEXIT;
+                                prevSignal = Constants.RohitBuySellSignals.Buy;
                             }
                         }
                         if (buystopLoss != 0)
                         {
-                            if (prevSignal != Constants.LorlafenBuySellSignals.SELL || prevSignal != Constants.LorlafenBuySellSignals.SELLEXIT)
+                            if (prevSignal != Constants.RohitBuySellSignals.NewSell || prevSignal != Constants.RohitBuySellSignals.Sell)
                             {
                                 val2 = 3;
-                                prevSignal = Constants.LorlafenBuySellSignals.SELL;
+                                prevSignal = Constants.RohitBuySellSignals.NewSell;
                             }
                             else
                             {
                                 val2 = 4;
-                                prevSignal = Constants.LorlafenBuySellSignals.SELLEXIT;
+                                prevSignal = Constants.RohitBuySellSignals.Sell;
                             }
                         }
 
@@ -702,7 +701,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenMomentum: CalculateIndicatorData: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenMomentum: CalculateIndicatorData: " + ex.ToString());
             }
         }
 
@@ -728,7 +727,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenMomentum: Calculate(bool lastData): " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenMomentum: Calculate(bool lastData): " + ex.ToString());
             }
 
         }
@@ -746,16 +745,16 @@ namespace Pelralix.TradeTiger.Indicators
                 // the error is reported, and 0 is returned.
                 if (ResultData[key].Count > 0)
                 {
-                    return ResultData[key].ElementAt(ResultData[key].Count - 1).Value;
+                    return ResultData[key].ElementAt(ResultData[key].Count - 1).Result;
                 }
             }
             catch (System.InvalidOperationException ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenMomentum: LastValue(string key): " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenMomentum: LastValue(string key): " + ex.ToString());
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenMomentum: LastValue(string key): " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenMomentum: LastValue(string key): " + ex.ToString());
             }
             return 0;
         }
@@ -783,7 +782,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString());
                 }
                 return name.ToString();
             }
@@ -833,7 +832,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenMomentum: ClearResultData: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenMomentum: ClearResultData: " + ex.ToString());
             }
         }
 
@@ -857,7 +856,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this, " LorlafenMomentum: NthPrevious: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, " LorlafenMomentum: NthPrevious: " + ex.ToString());
                 return 0;
             }
         }
@@ -901,8 +900,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (list.Count() > 0)
                                 {
-                                    myList.Add(list.Min(l => l.Value));
-                                    myList.Add(list.Max(l => l.Value));
+                                    myList.Add(list.Min(l => l.Result));
+                                    myList.Add(list.Max(l => l.Result));
                                 }
                             }
                         }
@@ -911,7 +910,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    NotificationEvents.RaiseGeneralException(GeneralEvents.Reference, this,
+                    GeneralEvents.Reference.RaiseOnLogger(this,
                         " Indicator: GetMinMaxValue(int startIndex, int endIndex, out float minVal, out float maxVal): " + ex.ToString());
                 }
             }

@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading;
 using Pelralix.TradeTiger.Global;
 using Constants = Pelralix.TradeTiger.Global.Constants;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 namespace Pelralix.TradeTiger.Indicators
 {
@@ -60,7 +61,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         public RelativeStrengthIndex()
         {
-            Study = Constants.StudyType.RelativeStrengthIndexType;
+            Study = Constants.StudyType.RelativeStrengthIndex;
             key = "RelativeStrengthIndex";
             displayname = "Relative StrengthIndex";
             param = new Parameters();
@@ -258,7 +259,7 @@ namespace Pelralix.TradeTiger.Indicators
         [System.ComponentModel.Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.SubChart; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         [System.ComponentModel.Browsable(false)]
@@ -288,7 +289,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (ResultData[key].Count >= value)
                 {
                     var result = ResultData[key].ElementAt(ResultData[key].Count - (value + 1));
-                    return result.Value;
+                    return result.Result;
                 }
                 return 0;
             }
@@ -327,7 +328,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (dicResultList[key].Count > 0)
                 {
-                    return dicResultList[key][dicResultList[key].Count - 1].Value;
+                    return dicResultList[key][dicResultList[key].Count - 1].Result;
                 }
                 return 0;
             }
@@ -341,13 +342,13 @@ namespace Pelralix.TradeTiger.Indicators
         [System.ComponentModel.Browsable(false)]
         public float MinValue
         {
-            get { return dicResultList[key].Min(t => t.Value); }
+            get { return dicResultList[key].Min(t => t.Result); }
         }
 
         [System.ComponentModel.Browsable(false)]
         public float MaxValue
         {
-            get { return dicResultList[key].Max(t => t.Value); }
+            get { return dicResultList[key].Max(t => t.Result); }
         }
 
         /// <summary>
@@ -402,7 +403,7 @@ namespace Pelralix.TradeTiger.Indicators
                     ischecked = Convert.ToBoolean(param.GetValue("IsChecked").ToString());
                 }
 
-                MvgAvg = StudyFactory.CreateStudy(Constants.StudyType.MovingAverageType);
+                MvgAvg = new MovingAverage();
                 MvgAvg.Parameter.SetValue("RSIPeriod", (uint)avgPeriod);
                 MvgAvg.Parameter.SetValue("StudyType", (Pelralix.TradeTiger.Global.Constants.AverageType)studyType);
                 MvgAvg.Parameter.SetValue("InputParam", "RelativeStrengthIndex");
@@ -458,7 +459,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 if (af == null) return;
-                float currentCal = af.Option<float>(input);
+                float currentCal = af.GetValueByName(input);
                 // A lastPrice of 0 means there is no previous price yet. The first bar after a
                 // reset only stores its price and adds no up or down entry, so N bars give N-1
                 // changes.
@@ -518,11 +519,11 @@ namespace Pelralix.TradeTiger.Indicators
                         // This must be set before MvgAvg.AddData below, because the average study
                         // is configured with input "RelativeStrengthIndex" and reads it from the
                         // bar.
-                        af.RelativeStrengthIndex = rsi;
+                        af.Result = rsi;
                         lock (dicResultList[key])
-                            dicResultList[key].Add(new ResultData(index, af.Date.ToString() + "|" + af.TimeString, rsi));
+                            dicResultList[key].Add(new ResultData(index, af.Date.ToString() + "|" + af.Time, rsi));
                         lock (dicIndexResultData[key])
-                            dicIndexResultData[key].Add(index, new ResultData(index, af.Date.ToString() + "|" + af.TimeString, rsi));
+                            dicIndexResultData[key].Add(index, new ResultData(index, af.Date.ToString() + "|" + af.Time, rsi));
 
                         // The average only receives bars that already have an RSI, so its first
                         // value appears only after both periods have filled.
@@ -532,9 +533,9 @@ namespace Pelralix.TradeTiger.Indicators
                         if (MvgAvg.ResultData[MvgAvg.StudyKey].Count > 0)
                         {
                             lock (dicResultList["MovingAverage"])
-                                dicResultList["MovingAverage"].Add(new ResultData(index, af.Date.ToString() + "|" + af.TimeString, MvgAvg.LastValue(MvgAvg.StudyKey)));
+                                dicResultList["MovingAverage"].Add(new ResultData(index, af.Date.ToString() + "|" + af.Time, MvgAvg.LastValue(MvgAvg.StudyKey)));
                             lock (dicIndexResultData["MovingAverage"])
-                                dicIndexResultData["MovingAverage"].Add(index, new ResultData(index, af.Date.ToString() + "|" + af.TimeString, MvgAvg.LastValue(MvgAvg.StudyKey)));
+                                dicIndexResultData["MovingAverage"].Add(index, new ResultData(index, af.Date.ToString() + "|" + af.Time, MvgAvg.LastValue(MvgAvg.StudyKey)));
                         }
 
                     }
@@ -554,7 +555,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                float currentCal = af.Option<float>(input);
+                float currentCal = af.GetValueByName(input);
                 if (currentTimeRangeData != null)
                 {
                     // With fewer than two bars there is no earlier price to diff against, so
@@ -564,7 +565,7 @@ namespace Pelralix.TradeTiger.Indicators
                         // The earlier price comes from the second-to-last bar in the list, not
                         // from lastPrice. lastPrice already holds the newest bar's price from its
                         // first pass.
-                        float lastcal = currentTimeRangeData[currentTimeRangeData.Count - 2].Option<float>(input);
+                        float lastcal = currentTimeRangeData[currentTimeRangeData.Count - 2].GetValueByName(input);
                         if (lastcal == 0)
                         {
                             lastcal = currentCal;
@@ -605,17 +606,17 @@ namespace Pelralix.TradeTiger.Indicators
 
                             var rs = (downAvg == 0) ? 0 : (upAvg) / (downAvg);
                             rsi = 100 - (100 / (1 + rs));
-                            af.RelativeStrengthIndex = rsi;
+                            af.Result = rsi;
 
                             ResultData data;
                             // index - 1 is used because index was already incremented after the
                             // bar was first processed.
                             lock (dicResultList[key])
-                                data = dicResultList[key].FirstOrDefault(t => t.Time == index - 1);
+                                data = dicResultList[key].FirstOrDefault(t => t.Index == index - 1);
                             if (data != null)
                             {
-                                data.Key = af.Date.ToString() + "|" + af.TimeString;
-                                data.Value = rsi;
+                                data.Key = af.Date.ToString() + "|" + af.Time;
+                                data.Result = rsi;
                             }
 
                             // The indexer throws if no result exists for that bar, for example
@@ -624,8 +625,8 @@ namespace Pelralix.TradeTiger.Indicators
                             var data1 = dicIndexResultData[key][index - 1];
                             if (data1 != null)
                             {
-                                data1.Key = af.Date.ToString() + "|" + af.TimeString;
-                                data1.Value = rsi;
+                                data1.Key = af.Date.ToString() + "|" + af.Time;
+                                data1.Result = rsi;
                             }
 
                             // The average study recomputes its own last value from the RSI just
@@ -635,18 +636,18 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 ResultData data2;
                                 lock (dicResultList["MovingAverage"])
-                                    data2 = dicResultList["MovingAverage"].FirstOrDefault(t => t.Time == index - 1);
+                                    data2 = dicResultList["MovingAverage"].FirstOrDefault(t => t.Index == index - 1);
                                 if (data2 != null)
                                 {
-                                    data2.Key = af.Date.ToString() + "|" + af.TimeString;
-                                    data2.Value = MvgAvg.LastValue(MvgAvg.StudyKey);
+                                    data2.Key = af.Date.ToString() + "|" + af.Time;
+                                    data2.Result = MvgAvg.LastValue(MvgAvg.StudyKey);
                                 }
 
                                 var data3 = dicIndexResultData["MovingAverage"][index - 1];
                                 if (data3 != null)
                                 {
-                                    data3.Key = af.Date.ToString() + "|" + af.TimeString;
-                                    data3.Value = MvgAvg.LastValue(MvgAvg.StudyKey);
+                                    data3.Key = af.Date.ToString() + "|" + af.Time;
+                                    data3.Result = MvgAvg.LastValue(MvgAvg.StudyKey);
                                 }
                             }
 
@@ -764,13 +765,13 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // The upper bound is endIndex + 1, so one bar past the visible span is
                             // included.
-                            var resultData = duration.Value.ToList().Where(t => t.Time >= startIndex && t.Time <= endIndex + 1).ToList();
+                            var resultData = duration.Value.ToList().Where(t => t.Index >= startIndex && t.Index <= endIndex + 1).ToList();
                             if (resultData != null)
                             {
                                 if (resultData.Count() > 0)
                                 {
-                                    minMaxValue.Add(resultData.Min(t => t.Value));
-                                    minMaxValue.Add(resultData.Max(t => t.Value));
+                                    minMaxValue.Add(resultData.Min(t => t.Result));
+                                    minMaxValue.Add(resultData.Max(t => t.Result));
                                 }
                             }
                         }

@@ -6,9 +6,9 @@ namespace Pelralix.TradeTiger.Indicators
     using System.Linq;
     using System.Text;
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Global.Constants;
-    using Pelralix.TradeTiger.Global.ParamConversionUITypeEditors;
+    using static Pelralix.TradeTiger.Global.Constants;
     using System.Collections.Concurrent;
+    using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
     /// <summary>
     /// It is used to calculate RenkoChart Indicators Value.
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.Indicators
             set 
             { 
                 this.period = value;
-                InstrumentIdentifier.IndicatorToken(this.StudyName, "Period", value);
+                this.Parameter.SetValue("Period", value);
             }
         }
 
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.renkoSize = value;
-                InstrumentIdentifier.IndicatorToken(this.StudyName, "RenkoSize", value);
+                this.Parameter.SetValue("RenkoSize", value);
             }
         }
       
@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.Indicators
             set 
             {
                 this.percentage = value;
-                InstrumentIdentifier.IndicatorToken(this.StudyName, "Atr", value);
+                this.Parameter.SetValue("Atr", value);
             }
         }
 
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger.Indicators
             set 
             { 
                 this.input = value;
-                InstrumentIdentifier.IndicatorToken(this.StudyName, "Input", value);
+                this.Parameter.SetValue("Input", value);
             }
         }
 
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.Indicators
             set 
             { 
                 this.type = value;
-                InstrumentIdentifier.IndicatorToken(this.StudyName, "Type", value);
+                this.Parameter.SetValue("Type", value);
             }
         }
 
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public DisplayType DisplayType
         {
-            get { return DisplayType.NewIndexWindow; }
+            get { return DisplayType.OffChart; }
         }
 
         /// <summary>
@@ -345,7 +345,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // Enumerable.Min throws on an empty sequence, so this fails before the first brick
             // exists.
-            get { return this.resultData[this.ROPEN].Min(resultData => resultData.DataValue); }
+            get { return this.resultData[this.ROPEN].Min(resultData => resultData.Result); }
         }
 
         /// <summary>
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Single MaxValue
         {
-            get { return this.resultData[this.ROPEN].Max(resultData => resultData.DataValue); }
+            get { return this.resultData[this.ROPEN].Max(resultData => resultData.Result); }
         }
 
         /// <summary>
@@ -409,7 +409,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (this.lastResultData != null)
                 {
                     // The caller gets a copy, so changes made to it do not reach the live series.
-                    lastResultData = this.lastResultData.CloneRenko();
+                    lastResultData = StudyHelper.CloneResults(this.lastResultData);
                 }
 
                 return lastResultData;
@@ -424,12 +424,12 @@ namespace Pelralix.TradeTiger.Indicators
         public bool ValidateParamter()
         {
 
-            this.type = (string)InstrumentIdentifier.ReqInstIndicator(this.StudyName, "Type");
-            this.input = (string)InstrumentIdentifier.ReqInstIndicator(this.StudyName, "Input");
+            this.type = (string)this.Parameter.GetValue("Type");
+            this.input = (string)this.Parameter.GetValue("Input");
 
-            this.period = Convert.ToUInt32(Convert.ToString(InstrumentIdentifier.ReqInstIndicator(this.StudyName, "Period")));
+            this.period = Convert.ToUInt32(Convert.ToString(this.Parameter.GetValue("Period")));
             this.period = (this.period == 0) ? 1 : this.period;
-            this.renkoSize = Convert.ToSingle(Convert.ToString(InstrumentIdentifier.ReqInstIndicator(this.StudyName, "RenkoSize")));
+            this.renkoSize = Convert.ToSingle(Convert.ToString(this.Parameter.GetValue("RenkoSize")));
            
             return true;
         }
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                     // Measured from the last remaining close, which is a complete brick because
                     // the live bricks were just removed.
-                    this.updatingResultData = this.FormRenkoCandle(this.resultData[RCLOSE].Last().DataValue,lstLastData, false);
+                    this.updatingResultData = this.FormRenkoCandle(this.resultData[RCLOSE].Last().Result,lstLastData, false);
                     // The direction after the completed bar becomes the starting point for the
                     // following live ticks.
                     preTrend = isUptrend;
@@ -600,7 +600,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 // Every bar except the last becomes a fixed brick, measured from
                                 // the first bar's price. Bars at the start that do not move a
                                 // whole brick produce nothing.
-                                fixedResultData = this.FormRenkoCandle(this.data.First()[this.input], this.data.Take(this.data.Count - 1).ToList(), false);
+                                fixedResultData = this.FormRenkoCandle(this.data.First().GetValueByName(this.input), this.data.Take(this.data.Count - 1).ToList(), false);
                                 foreach (string key in fixedResultData.Keys)
                                 {
                                     this.resultData[key].AddRange(fixedResultData[key]);
@@ -608,7 +608,7 @@ namespace Pelralix.TradeTiger.Indicators
                                     {
                                         foreach (ResultData resultDt in fixedResultData[key])
                                         {
-                                            this.dicResultData[key].Add(resultDt.Index, new ResultData(resultDt.Index, resultDt.Time, resultDt.DataValue));
+                                            this.dicResultData[key].Add(resultDt.Index, new ResultData(resultDt.Index, resultDt.Time, resultDt.Result));
                                         }
                                     }
                                 }
@@ -626,7 +626,7 @@ namespace Pelralix.TradeTiger.Indicators
                                     {
                                         foreach (ResultData resultDt in this.updatingResultData[key])
                                         {
-                                            this.dicResultData[key].Add(resultDt.Index, new ResultData(resultDt.Index, resultDt.Time, resultDt.DataValue));
+                                            this.dicResultData[key].Add(resultDt.Index, new ResultData(resultDt.Index, resultDt.Time, resultDt.Result));
                                         }
                                     }
                                 }
@@ -662,7 +662,7 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 // Only the open series is checked. The other three are assumed to
                                 // end with the same live brick and lose their last entry as well.
-                                if (this.resultData[ROPEN][this.resultData[ROPEN].Count - 1].IsUpdated)
+                                if (this.resultData[ROPEN][this.resultData[ROPEN].Count - 1].Tempdata)
                                 {
                                     lock (this.resultData[ROPEN])
                                     {
@@ -714,9 +714,9 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // In this method a move must cover a whole brick before anything happens; a
                 // partial move changes nothing.
-                if (gd[this.input] >= (this.runningBase + this.renkoSize))
+                if (gd.GetValueByName(this.input) >= (this.runningBase + this.renkoSize))
                 {
-                    noOfcandle = (int)((gd[this.input] - runningBase) / renkoSize);
+                    noOfcandle = (int)((gd.GetValueByName(this.input) - runningBase) / renkoSize);
                     if (this.isUptrend == null && noOfcandle > 0)
                     {
                         this.isUptrend = true;
@@ -826,9 +826,9 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                     }                   
                 }
-                else if (gd[this.input] <= this.runningBase - this.renkoSize)
+                else if (gd.GetValueByName(this.input) <= this.runningBase - this.renkoSize)
                 {
-                    noOfcandle = (int)((this.runningBase - gd[this.input]) / this.renkoSize);
+                    noOfcandle = (int)((this.runningBase - gd.GetValueByName(this.input)) / this.renkoSize);
                     if (this.isUptrend == null && noOfcandle > 0)
                     {
                         this.isUptrend = false;
@@ -959,7 +959,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.lstLastData.Add(gd);
                 // Measured from the last close after the removal, which is the close of the last
                 // fixed brick.
-                this.updatingResultData = this.FormRenkoCandle(this.resultData[RCLOSE].Last().DataValue,lstLastData, true);
+                this.updatingResultData = this.FormRenkoCandle(this.resultData[RCLOSE].Last().Result,lstLastData, true);
 
                 foreach (string key in this.updatingResultData.Keys)
                 {
@@ -1005,7 +1005,7 @@ namespace Pelralix.TradeTiger.Indicators
                 for (int i = 0; i < gdt.Count; i++)
                 {
                     GraphDataItem gd = gdt[i];
-                    Single inputPx = gd[this.input];
+                    Single inputPx = gd.GetValueByName(this.input);
                     // A price equal to runningBase takes this branch with noOfcandle zero, so in
                     // the trending-up case it only emits the live partial brick.
                     if (inputPx >= this.runningBase)
@@ -1328,7 +1328,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Works on a copy so the loop is not affected if the passed lists change while it
                 // runs.
-                Dictionary<string, List<ResultData>> resultData1 = updatingResultData.CloneRenko();
+                Dictionary<string, List<ResultData>> resultData1 = StudyHelper.CloneResults(updatingResultData);
 
                 // Assumes the four series have the same length; an index past the end of any other
                 // series throws ArgumentOutOfRangeException, which is an ArgumentException and is
@@ -1338,15 +1338,15 @@ namespace Pelralix.TradeTiger.Indicators
                     try
                     {
                         GraphDataItem gdi = new GraphDataItem();
-                        gdi.RenkoOpen =  resultData1[ROPEN][i].DataValue;
-                        gdi.RenkoHigh = resultData1[RHIGH][i].DataValue;
-                        gdi.RenkoLow = resultData1[RLOW][i].DataValue;
-                        gdi.RenkoClose = resultData1[RCLOSE][i].DataValue;
+                        gdi.OPrice =  resultData1[ROPEN][i].Result;
+                        gdi.HPrice = resultData1[RHIGH][i].Result;
+                        gdi.LPrice = resultData1[RLOW][i].Result;
+                        gdi.CPrice = resultData1[RCLOSE][i].Result;
                         // The brick's time ticks are stored in Volume so every brick has a
                         // distinct value.
-                        gdi.Volume = resultData1[RCLOSE][i].Time.Ticks;  //Time is passed for unique identification in backtesting   
+                        gdi.Quantity = resultData1[RCLOSE][i].Index;  //Time is passed for unique identification in backtesting   
                         //RenkoTime is set as a same Open time initially for identification
-                        gdi.RenkoTime = resultData1[RCLOSE][i].Time.Ticks.ToString("000000000000000000");
+                        gdi.Time = resultData1[RCLOSE][i].Index.ToString("000000000000000000");
 
                         this.lstRenkoGDI.Add(gdi);
                     }
@@ -1389,7 +1389,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.resultData[key].Count >= value)
                 {
-                    return this.resultData[key].ElementAt(this.resultData[key].Count - (value + 1)).DataValue;
+                    return this.resultData[key].ElementAt(this.resultData[key].Count - (value + 1)).Result;
                 }
 
                 return 0;
@@ -1426,7 +1426,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Works on a copy taken under the lock so the scan does not hold resultData while
                 // new bricks are added.
-                resultData = this.resultData.CloneRenko();
+                resultData = StudyHelper.CloneResults(this.resultData);
             }
 
          
@@ -1448,8 +1448,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (lstResultData.Count() > 0)
                                 {
-                                    maxminList.Add(lstResultData.Min(rd => rd.DataValue));
-                                    maxminList.Add(lstResultData.Max(rd => rd.DataValue));
+                                    maxminList.Add(lstResultData.Min(rd => rd.Result));
+                                    maxminList.Add(lstResultData.Max(rd => rd.Result));
                                 }
                             }
                         }
@@ -1489,7 +1489,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.resultData[key].Count > 0)
                 {
-                    return this.resultData[key].ElementAt(this.resultData[key].Count - 1).DataValue;
+                    return this.resultData[key].ElementAt(this.resultData[key].Count - 1).Result;
                 }
 
                 return 0;
@@ -1523,7 +1523,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.resultData[key].Count >= value)
                 {
-                    return this.resultData[key].ElementAt(this.resultData[key].Count - ((value < int.MaxValue) ? (int)(value + 1) : (int)value)).DataValue;
+                    return this.resultData[key].ElementAt(this.resultData[key].Count - ((value < int.MaxValue) ? (int)(value + 1) : (int)value)).Result;
                 }
 
                 return 0;

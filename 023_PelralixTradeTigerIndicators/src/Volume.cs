@@ -1,12 +1,13 @@
 namespace Pelralix.TradeTiger.Indicators
 {
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Global.Constants;
+    using static Pelralix.TradeTiger.Global.Constants;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Linq;
     using System.Text;
+    using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
     /// <summary>
     /// Keeps the bars, feeds each bar's Volume into an inner moving-average study and records that
@@ -88,7 +89,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                General.Log(GeneralEvents.Reference, this, ("Add Volume Input: " + exception));
+                GeneralEvents.Reference.RaiseOnLogger(this, ("Add Volume Input: " + exception));
             }
         }
 
@@ -107,7 +108,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                General.Log(GeneralEvents.Reference, this, ("In Addata Volume Error: " + exception));
+                GeneralEvents.Reference.RaiseOnLogger(this, ("In Addata Volume Error: " + exception));
             }
         }
 
@@ -129,7 +130,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                General.Log(GeneralEvents.Reference, this, ("In Calculate Volume Error: " + exception));
+                GeneralEvents.Reference.RaiseOnLogger(this, ("In Calculate Volume Error: " + exception));
                 this.HasResultData = false;
             }
             // ResultData returns a shallow copy of the map, so the saved last results still share
@@ -146,7 +147,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Overwrites the bar's Value with its Volume, because the inner average is set to
                 // read "Volume" and the bar object is shared with the caller.
-                data.Value = data.Volume;
+                data.Result = data.Quantity;
                 // MvgAvg is created in ValidateParamter; before that call this throws and the
                 // catch only logs it.
                 this.MvgAvg.AddData(data);
@@ -157,17 +158,17 @@ namespace Pelralix.TradeTiger.Indicators
                     lock (this.resultData[this.StudyKey])
                     {
                         // The date text uses the current culture, for example "05Mar 14:30".
-                        this.resultData[this.StudyKey].Add(new ResultData(this.index, data.DateTime.ToString("ddMMM HH:mm"), this.MvgAvg.LastValue(this.MvgAvg.StudyKey), false, 0f));
+                        this.resultData[this.StudyKey].Add(new ResultData(this.index, data.Date.ToString("ddMMM HH:mm"), this.MvgAvg.LastValue(this.MvgAvg.StudyKey), false, 0f));
                     }
                     lock (this.dicResultData[this.StudyKey])
                     {
-                        this.dicResultData[this.StudyKey][this.index] = new ResultData(this.index, data.DateTime.ToString("ddMMM HH:mm"), this.MvgAvg.LastValue(this.MvgAvg.StudyKey), false, 0f);
+                        this.dicResultData[this.StudyKey][this.index] = new ResultData(this.index, data.Date.ToString("ddMMM HH:mm"), this.MvgAvg.LastValue(this.MvgAvg.StudyKey), false, 0f);
                     }
                 }
             }
             catch (Exception exception)
             {
-                General.Log(GeneralEvents.Reference, this, ("In CalculateResult Volume Error: " + exception));
+                GeneralEvents.Reference.RaiseOnLogger(this, ("In CalculateResult Volume Error: " + exception));
             }
         }
 
@@ -203,7 +204,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                General.Log(GeneralEvents.Reference, this, ("Calculate Volume Error: " + exception));
+                GeneralEvents.Reference.RaiseOnLogger(this, ("Calculate Volume Error: " + exception));
             }
         }
 
@@ -234,7 +235,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                General.Log(GeneralEvents.Reference, this, ("Clear Result Data Volume Error: " + exception));
+                GeneralEvents.Reference.RaiseOnLogger(this, ("Clear Result Data Volume Error: " + exception));
             }
         }
 
@@ -258,7 +259,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception exception)
                 {
-                    General.Log(GeneralEvents.Reference, this, ("Study Name of Volume Error: " + exception));
+                    GeneralEvents.Reference.RaiseOnLogger(this, ("Study Name of Volume Error: " + exception));
                 }
                 return builder.ToString();
             }
@@ -275,7 +276,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return DisplayType.Indicator;
+                return DisplayType.OffChart;
             }
         }
 
@@ -291,13 +292,13 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.ResultData[key].Count > 0)
                 {
-                    return this.ResultData[key][this.ResultData[key].Count - 1].Value;
+                    return this.ResultData[key][this.ResultData[key].Count - 1].Result;
                 }
                 return 0f;
             }
             catch (Exception exception)
             {
-                General.Log(GeneralEvents.Reference, this, ("Last Value of Volume Error: " + exception));
+                GeneralEvents.Reference.RaiseOnLogger(this, ("Last Value of Volume Error: " + exception));
                 return 0f;
             }
         }
@@ -310,7 +311,7 @@ namespace Pelralix.TradeTiger.Indicators
                 List<ResultData> list = this.ResultData[this.StudyKey];
                 // Throws when the result list is empty, because Min has no elements to work on;
                 // MaxValue does the same.
-                return list.Min<ResultData>(item => item.Value);
+                return list.Min<ResultData>(item => item.Result);
             }
         }
 
@@ -320,7 +321,7 @@ namespace Pelralix.TradeTiger.Indicators
             get
             {
                 List<ResultData> list = this.ResultData[this.StudyKey];
-                return list.Max<ResultData>(item => item.Value);
+                return list.Max<ResultData>(item => item.Result);
             }
         }
 
@@ -343,7 +344,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.avgType = value;
-                this.Parameter["AvgType"] = value;
+                this.Parameter.SetValue("AvgType", value);
             }
         }
 
@@ -364,7 +365,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = this.period;
                 }
                 this.period = value;
-                this.Parameter["AvgPeriod"] = value;
+                this.Parameter.SetValue("AvgPeriod", value);
             }
         }
 
@@ -378,7 +379,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.input = value;
-                this.Parameter["Input"] = value;
+                this.Parameter.SetValue("Input", value);
             }
         }
 
@@ -437,13 +438,13 @@ namespace Pelralix.TradeTiger.Indicators
                 // ElementAt throws and 0 is returned through the catch.
                 if (this.ResultData[key].Count >= value)
                 {
-                    return Enumerable.ElementAt<ResultData>(this.ResultData[key], (this.ResultData[key].Count - (value + 1))).Value;
+                    return Enumerable.ElementAt<ResultData>(this.ResultData[key], (this.ResultData[key].Count - (value + 1))).Result;
                 }
                 return 0f;
             }
             catch (Exception exception)
             {
-                General.Log(GeneralEvents.Reference, this, ("NthPrevious Volume Error: " + exception));
+                GeneralEvents.Reference.RaiseOnLogger(this, ("NthPrevious Volume Error: " + exception));
                 return 0f;
             }
         }
@@ -458,11 +459,11 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Reads period and type straight from Parameter, skipping the range check in
                 // AvgPeriod.
-                this.period = Convert.ToUInt32(this.Parameter["AvgPeriod"].ToString());
-                this.avgType = (AverageType)this.Parameter["AvgType"];
+                this.period = Convert.ToUInt32(this.Parameter.GetValue("AvgPeriod").ToString());
+                this.avgType = (AverageType)this.Parameter.GetValue("AvgType");
                 // A new inner average is made on every call, so earlier averaged state is dropped
                 // and Calculate must be run again.
-                this.MvgAvg = StudyFactory.GetStudy(StudyType.Average);
+                this.MvgAvg = new MovingAverage();
                 this.MvgAvg.Parameter.SetValue("AvgPeriod", Convert.ChangeType(this.AvgPeriod, typeof(uint)));
                 this.MvgAvg.Parameter.SetValue("AvgType", Convert.ChangeType(this.avgType, typeof(AverageType)));
                 this.MvgAvg.Parameter.SetValue("Input", Convert.ChangeType("Volume", typeof(string)));
@@ -470,7 +471,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                General.Log(GeneralEvents.Reference, this, ("Validate the Parameter of Volume Error: " + exception));
+                GeneralEvents.Reference.RaiseOnLogger(this, ("Validate the Parameter of Volume Error: " + exception));
             }
             // Returns true even when the parameters failed to load and the error was only logged.
             return true;
@@ -509,8 +510,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (collection.Count<ResultData>() > 0)
                                 {
-                                    list.Add(collection.Min<ResultData>(item => item.Value));
-                                    list.Add(collection.Max<ResultData>(item => item.Value));
+                                    list.Add(collection.Min<ResultData>(item => item.Result));
+                                    list.Add(collection.Max<ResultData>(item => item.Result));
                                 }
                             }
                         }
@@ -518,7 +519,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception exception)
                 {
-                    General.Log(GeneralEvents.Reference, this, ("In Layout MinMax Calculate: " + exception));
+                    GeneralEvents.Reference.RaiseOnLogger(this, ("In Layout MinMax Calculate: " + exception));
                 }
             }
             if (list.Count > 0)

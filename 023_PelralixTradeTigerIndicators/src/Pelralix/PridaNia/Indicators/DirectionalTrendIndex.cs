@@ -4,6 +4,8 @@ using System.Linq;
 using System.Text;
 using System.ComponentModel;
 using Pelralix.PridaNia.Global;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Indicators;
 
 namespace Pelralix.PridaNia.Indicators
 {
@@ -28,11 +30,11 @@ namespace Pelralix.PridaNia.Indicators
         /// identically.
         /// </summary>
         private int rPeriod;
-        private Global.Constants.AverageType rAvgType;
+        private Constants.AverageType rAvgType;
         private int sPeriod;
-        private Global.Constants.AverageType sAvgType;
+        private Constants.AverageType sAvgType;
         private int uPeriod;
-        private Global.Constants.AverageType uAvgType;
+        private Constants.AverageType uAvgType;
 
 
         /// <summary>
@@ -64,7 +66,7 @@ namespace Pelralix.PridaNia.Indicators
         /// </summary>
         public DirectionalTrendIndex()
         {
-            Study = Constants.StudyType.DTI;
+            Study = Constants.StudyType.DirectionalTrendIndex;
             StudyKey = "DTI";
             DisplayName = "Directional Trend Index";
             Parameter = new Global.Parameters();
@@ -148,7 +150,7 @@ namespace Pelralix.PridaNia.Indicators
 
                     // Callers get a deep copy, so changes they make never reach the internal
                     // lists.
-                    dicData = DifferentLevelIndIndicators.DeepCopyClass.CloneDictionaryCloningList(dicResultDataList);
+                    dicData = StudyHelper.CloneResults(dicResultDataList);
                 }
                 return dicData;
             }
@@ -165,7 +167,7 @@ namespace Pelralix.PridaNia.Indicators
 
                     // dicLastResultData is the same dictionary object as dicResultDataList (see
                     // Calculate), so this copy also reflects the live results.
-                    dicData = DifferentLevelIndIndicators.DeepCopyClass.CloneDictionaryCloningList(dicLastResultData);
+                    dicData = StudyHelper.CloneResults(dicLastResultData);
                 }
                 return dicData;
             }
@@ -240,7 +242,7 @@ namespace Pelralix.PridaNia.Indicators
         #region RAvgType
 
         [Category("Parameters"), Description("R-Day Type")]
-        public Global.Constants.AverageType RAvgType
+        public Constants.AverageType RAvgType
         {
             get { return rAvgType; }
             set
@@ -275,7 +277,7 @@ namespace Pelralix.PridaNia.Indicators
         #region SAvgType
 
         [Category("Parameters"), Description("S-Day Type")]
-        public Global.Constants.AverageType SAvgType
+        public Constants.AverageType SAvgType
         {
             get { return sAvgType; }
             set
@@ -310,7 +312,7 @@ namespace Pelralix.PridaNia.Indicators
         #region UAvgType
 
         [Category("Parameters"), Description("U-Day Type")]
-        public Global.Constants.AverageType UAvgType
+        public Constants.AverageType UAvgType
         {
             get { return uAvgType; }
             set
@@ -339,9 +341,9 @@ namespace Pelralix.PridaNia.Indicators
         #region DisplayType
 
         [Browsable(false)]
-        public Global.Constants.DisplayType DisplayType
+        public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.Separate; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         #endregion
@@ -349,7 +351,7 @@ namespace Pelralix.PridaNia.Indicators
         #region StudyType
 
         [Browsable(false)]
-        public Global.Constants.StudyType Study { get; set; }
+        public Constants.StudyType Study { get; set; }
 
         #endregion
 
@@ -362,7 +364,7 @@ namespace Pelralix.PridaNia.Indicators
                 // A key that is not present throws, and the catch returns 0.
                 if (dicResultDataList[key].Count() > 0)
                 {
-                    return dicResultDataList[key][(dicResultDataList[key].Count()) - 1].Data;
+                    return dicResultDataList[key][(dicResultDataList[key].Count()) - 1].Result;
                 }
                 return 0.0F;
             }
@@ -383,7 +385,7 @@ namespace Pelralix.PridaNia.Indicators
             {
                 // Enumerable.Min and Max throw on an empty list, so these must only be read after
                 // results exist.
-                return dicResultDataList[StudyName].Min(m => m.Data);
+                return dicResultDataList[StudyName].Min(m => m.Result);
             }
         }
         [Browsable(false)]
@@ -391,7 +393,7 @@ namespace Pelralix.PridaNia.Indicators
         {
             get
             {
-                return dicResultDataList[StudyName].Max(m => m.Data);
+                return dicResultDataList[StudyName].Max(m => m.Result);
             }
         }
 
@@ -416,7 +418,7 @@ namespace Pelralix.PridaNia.Indicators
                 // returning 0.
                 if (dicResultDataList[key].Count() >= value)
                 {
-                    return dicResultDataList[key].ElementAt((dicResultDataList[key].Count()) - (value + 1)).Data;
+                    return dicResultDataList[key].ElementAt((dicResultDataList[key].Count()) - (value + 1)).Result;
                 }
                 return 0.0F;
             }
@@ -447,40 +449,40 @@ namespace Pelralix.PridaNia.Indicators
 
                 // Each averager takes DEFAULT_ADED as its input. The values passed to it are
                 // carried in the Close field of the synthetic items built in CalculateSingleData.
-                tempRHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MVG_AVG);
-                tempRHMLMvgAvgE.Parameter.SetParameter(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
-                tempRHMLMvgAvgE.Parameter.SetParameter(Constants.Period, typeof(Int32), RPeriod);
-                tempRHMLMvgAvgE.Parameter.SetParameter(Constants.AvgType, typeof(Constants.AverageType), RAvgType);
+                tempRHMLMvgAvgE = new MovingAverage();
+                tempRHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
+                tempRHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), RPeriod);
+                tempRHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), RAvgType);
                 tempRHMLMvgAvgE.ValidateParamter();
 
-                tempSHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MVG_AVG);
-                tempSHMLMvgAvgE.Parameter.SetParameter(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
-                tempSHMLMvgAvgE.Parameter.SetParameter(Constants.Period, typeof(Int32), SPeriod);
-                tempSHMLMvgAvgE.Parameter.SetParameter(Constants.AvgType, typeof(Constants.AverageType), SAvgType);
+                tempSHMLMvgAvgE = new MovingAverage();
+                tempSHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
+                tempSHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), SPeriod);
+                tempSHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), SAvgType);
                 tempSHMLMvgAvgE.ValidateParamter();
 
-                tempUHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MVG_AVG);
-                tempUHMLMvgAvgE.Parameter.SetParameter(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
-                tempUHMLMvgAvgE.Parameter.SetParameter(Constants.Period, typeof(Int32), UPeriod);
-                tempUHMLMvgAvgE.Parameter.SetParameter(Constants.AvgType, typeof(Constants.AverageType), UAvgType);
+                tempUHMLMvgAvgE = new MovingAverage();
+                tempUHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
+                tempUHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), UPeriod);
+                tempUHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), UAvgType);
                 tempUHMLMvgAvgE.ValidateParamter();
 
-                tempRAbsHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MVG_AVG);
-                tempRAbsHMLMvgAvgE.Parameter.SetParameter(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
-                tempRAbsHMLMvgAvgE.Parameter.SetParameter(Constants.Period, typeof(Int32), RPeriod);
-                tempRAbsHMLMvgAvgE.Parameter.SetParameter(Constants.AvgType, typeof(Constants.AverageType), RAvgType);
+                tempRAbsHMLMvgAvgE = new MovingAverage();
+                tempRAbsHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
+                tempRAbsHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), RPeriod);
+                tempRAbsHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), RAvgType);
                 tempRAbsHMLMvgAvgE.ValidateParamter();
 
-                tempSAbsHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MVG_AVG);
-                tempSAbsHMLMvgAvgE.Parameter.SetParameter(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
-                tempSAbsHMLMvgAvgE.Parameter.SetParameter(Constants.Period, typeof(Int32), SPeriod);
-                tempSAbsHMLMvgAvgE.Parameter.SetParameter(Constants.AvgType, typeof(Constants.AverageType), SAvgType);
+                tempSAbsHMLMvgAvgE = new MovingAverage();
+                tempSAbsHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
+                tempSAbsHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), SPeriod);
+                tempSAbsHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), SAvgType);
                 tempSAbsHMLMvgAvgE.ValidateParamter();
 
-                tempUAbsHMLMvgAvgE = DynamicCalculator.Create(Constants.StudyType.MVG_AVG);
-                tempUAbsHMLMvgAvgE.Parameter.SetParameter(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
-                tempUAbsHMLMvgAvgE.Parameter.SetParameter(Constants.Period, typeof(Int32), UPeriod);
-                tempUAbsHMLMvgAvgE.Parameter.SetParameter(Constants.AvgType, typeof(Constants.AverageType), UAvgType);
+                tempUAbsHMLMvgAvgE = new MovingAverage();
+                tempUAbsHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
+                tempUAbsHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), UPeriod);
+                tempUAbsHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), UAvgType);
                 tempUAbsHMLMvgAvgE.ValidateParamter();
 
                 return true;
@@ -583,11 +585,11 @@ namespace Pelralix.PridaNia.Indicators
 
                 // Example: high 10.5 after 10.0 gives an up move of 0.5. Low 9.8 after 10.0 gives
                 // a down move of 0.2. The momentum is 0.5 - 0.2 = 0.3.
-                float HMLH = CalcH(data.High, prevData.High, data.Low, prevData.Low);
+                float HMLH = CalcH(data.HPrice, prevData.HPrice, data.LPrice, prevData.LPrice);
 
                 GraphDataItem hml = new GraphDataItem();
 
-                hml.Close = HMLH;
+                hml.CPrice = HMLH;
                 // Marking the synthetic item as non-trading distinguishes it from a real bar for
                 // the averagers.
                 hml.IsDataNonTrading = true;
@@ -595,7 +597,7 @@ namespace Pelralix.PridaNia.Indicators
                 tempRHMLMvgAvgE.AddData(hml);
 
                 GraphDataItem absHMLH = new GraphDataItem();
-                absHMLH.Close = Math.Abs(HMLH);
+                absHMLH.CPrice = Math.Abs(HMLH);
                 absHMLH.IsDataNonTrading = true;
 
                 tempRAbsHMLMvgAvgE.AddData(absHMLH);
@@ -604,18 +606,18 @@ namespace Pelralix.PridaNia.Indicators
                 // a result, output starts only after the R, S and U warm-ups have all passed.
                 if (tempRHMLMvgAvgE.ResultData[tempRHMLMvgAvgE.StudyName].Count() > 0)
                 {
-                    hml.Close = tempRHMLMvgAvgE.LastValue(tempRHMLMvgAvgE.StudyName);
+                    hml.CPrice = tempRHMLMvgAvgE.LastValue(tempRHMLMvgAvgE.StudyName);
                     tempSHMLMvgAvgE.AddData(hml);
 
-                    absHMLH.Close = tempRAbsHMLMvgAvgE.LastValue(tempRAbsHMLMvgAvgE.StudyName);
+                    absHMLH.CPrice = tempRAbsHMLMvgAvgE.LastValue(tempRAbsHMLMvgAvgE.StudyName);
                     tempSAbsHMLMvgAvgE.AddData(absHMLH);
 
                     if (tempSHMLMvgAvgE.ResultData[tempSHMLMvgAvgE.StudyName].Count() > 0)
                     {
-                        hml.Close = tempSHMLMvgAvgE.LastValue(tempSHMLMvgAvgE.StudyName);
+                        hml.CPrice = tempSHMLMvgAvgE.LastValue(tempSHMLMvgAvgE.StudyName);
                         tempUHMLMvgAvgE.AddData(hml);
 
-                        absHMLH.Close = tempSAbsHMLMvgAvgE.LastValue(tempSAbsHMLMvgAvgE.StudyName);
+                        absHMLH.CPrice = tempSAbsHMLMvgAvgE.LastValue(tempSAbsHMLMvgAvgE.StudyName);
                         tempUAbsHMLMvgAvgE.AddData(absHMLH);
                         if (tempUHMLMvgAvgE.ResultData[tempUHMLMvgAvgE.StudyName].Count() > 0)
                         {
@@ -632,7 +634,7 @@ namespace Pelralix.PridaNia.Indicators
                                 // 0 makes the double division yield infinity or NaN rather than
                                 // throw. The key is the bar's DateTime text with 330 appended.
                                 dicResultDataList[StudyName].Add(
-                                    DifferentLevelIndIndicators.GeneralUtility.CreateResultData(index, data.DateTime.ToString() + 330, (float)Math.Round(100 * (up / down), 2)));
+                                    DifferentLevelIndIndicators.GeneralUtility.CreateResultData(index, data.Date.ToString() + 330, (float)Math.Round(100 * (up / down), 2)));
                             }
                         }
                     }
@@ -749,7 +751,7 @@ namespace Pelralix.PridaNia.Indicators
             if (this.HasResultData)
             {
                 lock (dicResultDataList)
-                    lstDicResultData = DifferentLevelIndIndicators.DeepCopyClass.CloneDictionaryCloningList(dicResultDataList);
+                    lstDicResultData = StudyHelper.CloneResults(dicResultDataList);
 
                 foreach (KeyValuePair<string, List<ResultData>> dataset in lstDicResultData)
                 {
@@ -766,8 +768,8 @@ namespace Pelralix.PridaNia.Indicators
                                 {
                                     if (tempData.Count() > 0)
                                     {
-                                        lstMinMaxValue.Add(tempData.Min(m => m.Data));
-                                        lstMinMaxValue.Add(tempData.Max(m => m.Data));
+                                        lstMinMaxValue.Add(tempData.Min(m => m.Result));
+                                        lstMinMaxValue.Add(tempData.Max(m => m.Result));
 
                                     }
                                 }
