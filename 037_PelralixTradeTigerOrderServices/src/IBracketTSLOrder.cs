@@ -1,0 +1,9 @@
+namespace Pelralix.TradeTiger.OrderServices
+{
+    /// <summary>
+    /// A bracket order whose stop loss trails: the order, its bracket legs and its trailing values in one contract.
+    /// </summary>
+    public interface IBracketTSLOrder : IOrder, IBracketOrder, ITSLOrder
+    {
+    }
+}
