@@ -1,9 +1,7 @@
 using System;
-using Pelralix.TradeTiger.DataModel.Operations.UATForm;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Global.UAT;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Tools;
 using A;
 

@@ -1,5 +1,4 @@
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 using System;
 using System.Collections.Generic;
 using System.Linq;

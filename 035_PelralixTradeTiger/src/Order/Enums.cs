@@ -39,4 +39,18 @@ namespace Pelralix.TradeTiger.Order
         ClearAllData
 
     }
+
+    /// <summary>
+    /// How building a new order treats the form's time stamp: None and Reset clear it.
+    /// </summary>
+    public enum TimeStampMode
+    {
+        None,
+        Reset
+    }
+
+    /// <summary>
+    /// Called back once the orders sent in the background have gone out.
+    /// </summary>
+    public delegate void GlobalEventHandlers();
 }

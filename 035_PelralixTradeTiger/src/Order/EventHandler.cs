@@ -1,7 +1,6 @@
 using System.Windows.Media;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
 using Constants = Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.Order
@@ -23,7 +22,7 @@ namespace Pelralix.TradeTiger.Order
     /// The brush carries the colour used to show the confirmation text.
     /// </summary>
     public delegate void OnOrderTradeConfirmationHandler(string s, Brush e);
-    public delegate void OnOpenLinkHander(LinkName url, BrowserOption e);
+    public delegate void OnOpenLinkHander(Constants.LinkName url, Constants.BrowserOption e);
     public delegate void OnBigTradeReqForOrderHandler(string exchange, string scripCode, TTModules ttmodule);
     /// <summary>
     /// The request ID is passed together with the scrip name, code and exchange for the square-off

@@ -387,6 +387,14 @@ namespace Pelralix.TradeTiger.Order
             return reportHeader.ToString();
         }
 
+        /// <summary>
+        /// Bulk lists of orders are not supported for this segment. Calling this always throws.
+        /// </summary>
+        public string PopulateAdvanceBulklstOrder(List<OrderInfo> lstOrderInfo)
+        {
+            throw new NotSupportedException();
+        }
+
         #endregion
 
     }

@@ -3,7 +3,6 @@
 namespace Pelralix.TradeTiger.Order
 {
     using Global;
-    using Links;
     using System.Windows;
 
     public partial class OTDisclaimerWin : Window

@@ -7,9 +7,7 @@ using System.Windows.Input;
 using System.Windows.Navigation;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.Global.Util;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.Order
 {

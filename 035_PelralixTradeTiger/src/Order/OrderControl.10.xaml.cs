@@ -3,35 +3,21 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Pelralix.TradeTiger.GUITools;
 using System.Runtime.CompilerServices;
 using Pelralix.TradeTiger.Global;
 using System.Windows.Media.Animation;
 using Microsoft.Win32;
-using Pelralix.TradeTiger.SearchInForm;
 using System.Timers;
 using System.Windows.Controls.Primitives;
 using Pelralix.TradeTiger.CustomMessageBox;
-using Pelralix.TradeTiger.Common;
 using DevExpress.Xpf.Grid;
 using Constants = Pelralix.TradeTiger.Global.Constants;
 using CustomMsgBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
-using Pelralix.TradeTiger.ErrorNotification;
 using DevExpress.Xpf.Grid.LookUp;
-using Pelralix.TradeTiger.SingleQuoteCtrl;
 using DevExpress.Xpf.Editors;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.ScripsInformation;
 using System.Windows.Threading;
-using Pelralix.TradeTiger.Orders;
 using Pelralix.TradeTiger.Logger;
-using Pelralix.TradeTiger.ConfigImport;
-using Pelralix.TradeTiger.StyleLoader;
-using Pelralix.TradeTiger.Formatters;
-using Pelralix.TradeTiger.SystemTray;
-using Pelralix.TradeTiger.StatusInfo;
 using System.Resources;
-using DevExpress.Xpf.Grid.TreeList;
 
 namespace Pelralix.TradeTiger.Order
 {

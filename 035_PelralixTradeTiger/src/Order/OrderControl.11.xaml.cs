@@ -1,9 +1,7 @@
 using DevExpress.Xpf.Editors;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.ServicePath;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

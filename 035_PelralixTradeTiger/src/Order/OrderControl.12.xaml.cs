@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using DataAccess;
 using DataM = Pelralix.TradeTiger.DataModel;
 using OrderServices = Pelralix.TradeTiger.OrderServices;
 using Service = Pelralix.TradeTiger.OrderServices;

@@ -1,15 +1,10 @@
-using Pelralix.TradeTiger.Control;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.MIS;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.OrderServices.Equity;
-using Pelralix.TradeTiger.OrderServices.Order;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TS.Commodity;
 using Pelralix.TradeTiger.TS.Derivatives;
 using Pelralix.TradeTiger.TS.Equity;
-using SKTraceEvents.TraceHelper;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -21,7 +16,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Markup;
-using Pelralix.TradeTiger.Links;
 namespace Pelralix.TradeTiger.Order
 {
     /// <summary>

@@ -5,12 +5,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using Pelralix.TradeTiger.CustomMessageBox;
-using Pelralix.TradeTiger.FrameworkInitializer;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.Order.ExchangeServices;
 using Pelralix.TradeTiger.OrderReport;
-using Pelralix.TradeTiger.Tools.Graph;
 using Pelralix.TradeTiger.TS.Commodity;
 using Pelralix.TradeTiger.TS.Derivatives;
 using Pelralix.TradeTiger.TS.Equity;
@@ -24,17 +20,6 @@ namespace Pelralix.TradeTiger.Order
     public partial class OrderControl
     {
         #region Events
-
-        /// <summary>
-        /// PropertyChangedEventHandler instance for Notifying property changes to UI
-        /// </summary>
-        public event PropertyChangedEventHandler PropertyChanged
-        {
-            // The public PropertyChanged event forwards to the io delegate, so
-            // RaisePropertyChanged and outside subscribers share the same handler list.
-            add { io += value; }
-            remove { io -= value; }
-        }
 
         private void txthide_LostFocus(object sender, RoutedEventArgs e)
         {
@@ -168,8 +153,8 @@ namespace Pelralix.TradeTiger.Order
         {
             // The null check avoids invoking an event that has no subscribers. The same pattern is
             // used for every Raise helper below.
-            if (io != null)
-                io(this, new PropertyChangedEventArgs(info));
+            if (PropertyChanged != null)
+                PropertyChanged(this, new PropertyChangedEventArgs(info));
         }
 
         /// <summary>

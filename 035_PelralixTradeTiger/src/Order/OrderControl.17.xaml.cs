@@ -11,15 +11,10 @@ using System.Windows.Resources;
 using Pelralix.TradeTiger.OrderServices;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Grid.LookUp;
-using Pelralix.TradeTiger.Global.CustomException;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Global.MessageServiceWCFService;
 using Pelralix.TradeTiger.DataModel;
 
-using Pelralix.TradeTiger.Global.SettingService;
-using Pelralix.TradeTiger.Global.ControlsFX;
 using System.Windows.Threading;
-using Pelralix.TradeTiger.Global.OrderBookService;
 
 namespace Pelralix.TradeTiger.Order
 {

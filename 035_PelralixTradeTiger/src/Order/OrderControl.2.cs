@@ -7,7 +7,6 @@ namespace Pelralix.TradeTiger.Order
     using System.Collections.Generic;
 
     using Global;
-    using Links;
     using DataModel;
     using Tools;
     using OrderServices;
@@ -15,17 +14,9 @@ namespace Pelralix.TradeTiger.Order
     using ReportServices;
     using Equity = TS.Equity;
     using static Global.Constants;
-    using static Global.NDConstants;
-    using static Global.OTConstants;
     using Commodity = TS.Commodity;
     using Derivatives = TS.Derivatives;
-    using static Tools.ConnectionManager;
-    using static Global.PreferenceManager;
-    using static Tools.RichTextBoxExtension;
-    using static Tools.MessageControlAccess;
-    using static Tools.ProductSettingsManager;
     using static System.Environment;
-    using static OrderServices.OrderValidationService;
 
     /// <summary>
     /// This control used to place order for EQ/DR/CM/NF/BF. 

@@ -7,7 +7,6 @@ using System.Windows.Threading;
 
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.Order
 {

@@ -5,8 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.Order
 {

@@ -12,7 +12,6 @@ using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TS.Equity;
 using Pelralix.TradeTiger.TS.Commodity;
 using System.ComponentModel;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.TS.Derivatives;
 using System.Windows.Threading;

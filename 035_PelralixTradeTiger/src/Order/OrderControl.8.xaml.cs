@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.DataModel;
 using System.ComponentModel;
 using Pelralix.TradeTiger.OrderReport;
@@ -13,7 +12,6 @@ using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.TS.Equity;
 using Pelralix.TradeTiger.TS.Derivatives;
 using Pelralix.TradeTiger.TS.Commodity;
-using ut = Pelralix.TradeTiger.Global.Utilities;
 
 namespace Pelralix.TradeTiger.Order
 {

@@ -3,7 +3,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Grid.LookUp;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Order.Helper;
 using Pelralix.TradeTiger.TS.Equity;
 using System;
 using System.Collections;

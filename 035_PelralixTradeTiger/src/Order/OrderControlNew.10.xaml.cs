@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Editors;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.Tools;

@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger.Order
 	using System.Windows.Controls;
 	using System.Windows.Markup;
 
-	public partial class OrderControlNew : UserControl, INotifyPropertyChanged, IComponentConnector, IStyleConnector
+	public partial class OrderControlNew : UserControl, INotifyPropertyChanged, IComponentConnector
 	{
 		private bool MarginCheck()
 		{

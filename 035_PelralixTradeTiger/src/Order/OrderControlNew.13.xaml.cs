@@ -19,7 +19,7 @@ namespace Pelralix.TradeTiger.Order
 	using System.Windows.Threading;
 	using Tools;
 
-	public partial class OrderControlNew : UserControl, INotifyPropertyChanged, IComponentConnector, IStyleConnector
+	public partial class OrderControlNew : UserControl, INotifyPropertyChanged, IComponentConnector
 	{
 		/// <summary>
 		/// The set current lot size.

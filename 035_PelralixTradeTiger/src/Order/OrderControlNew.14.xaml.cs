@@ -15,7 +15,7 @@ namespace Pelralix.TradeTiger.Order
     using System.Windows.Input;
     using System.Windows.Markup;
 
-    public partial class OrderControlNew : UserControl, INotifyPropertyChanged, IComponentConnector, IStyleConnector
+    public partial class OrderControlNew : UserControl, INotifyPropertyChanged, IComponentConnector
     {
         private void SetForeColor()
         {

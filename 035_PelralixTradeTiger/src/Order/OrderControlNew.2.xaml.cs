@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger.Order
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.OrderServices;
 
-    public partial class OrderControlNew : UserControl, INotifyPropertyChanged, IComponentConnector, IStyleConnector
+    public partial class OrderControlNew : UserControl, INotifyPropertyChanged, IComponentConnector
     {
         private void C(Exchange e, AdvOrderType s, OrderInvoke @as = OrderInvoke.None)
         {

@@ -15,7 +15,7 @@ namespace Pelralix.TradeTiger.Order
     using System.Windows.Controls;
     using System.Windows.Markup;
 
-    public partial class OrderControlNew : UserControl, INotifyPropertyChanged, IComponentConnector, IStyleConnector
+    public partial class OrderControlNew : UserControl, INotifyPropertyChanged, IComponentConnector
     {
         /// <summary>
         /// This runs whenever a bound property changes. It is wrapped in a catch-all, so a failure

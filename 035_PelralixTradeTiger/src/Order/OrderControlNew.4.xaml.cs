@@ -1,8 +1,6 @@
 using DevExpress.Xpf.Editors;
-using Pelralix.TradeTiger.Authenticate;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Order.Models;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.ReportServices;

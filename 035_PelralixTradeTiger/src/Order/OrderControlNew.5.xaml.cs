@@ -14,17 +14,12 @@ using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.CustomMessageBox;
-using Pelralix.TradeTiger.Order.Common;
-using Pelralix.TradeTiger.TS.Equity.Controls;
-using Pelralix.TradeTiger.TS.Commodity.Controls;
-using Pelralix.TradeTiger.TS.Derivatives.Controls;
 using System.Diagnostics;
 using System.Windows.Documents;
 using System.Windows.Controls.Ribbon;
 using DevExpress.Xpf.Core;
 using Pelralix.TradeTiger.DataModel;
 using System.Media;
-using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.Order
 {

@@ -2,14 +2,12 @@ using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.Order.Resource;
 using Pelralix.TradeTiger.TS.Commodity;
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.Order
 {

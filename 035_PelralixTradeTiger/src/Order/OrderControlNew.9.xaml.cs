@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger.Order
 {
     using CustomMessageBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
 
-    public partial class OrderControlNew : UserControl, INotifyPropertyChanged, global::System.Windows.Markup.IComponentConnector, global::System.Windows.Markup.IStyleConnector
+    public partial class OrderControlNew : UserControl, INotifyPropertyChanged, global::System.Windows.Markup.IComponentConnector
     {
         /// <summary>
         /// Returns true to accept the order and false to send the trader back to the price field.

@@ -6,37 +6,17 @@ using System.Windows.Input;
 using System.Windows.Automation.Peers;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using BRAVOFENControlLibrary.User_controls;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Tools;
 using System.Windows.Forms.Integration;
 using System.ComponentModel;
-using SM = Pelralix.TradeTiger.Symbol;
-using Pelralix.TradeTiger.Symbol;
 using Pelralix.TradeTiger.ReportServices;
 using System.Windows.Markup;
 using System.Windows.Controls.Primitives;
-using Pelralix.TradeTiger.Global.Helpers;
-using Pelralix.TradeTiger.Orders.Response;
-using Obnovel.Client.Tools;
-using PelralixDataModel;
 using Pelralix.TradeTiger.CustomMessageBox;
-using Pelralix.TradeTiger.Trace;
 using System.Windows.Threading;
-using Pelralix.TradeTiger.Global.Settings;
-using Pelralix.TradeTiger.Global.Settings.FromServices;
-using Pelralix.TradeTiger.Global.Settings.FromServices.TSEquity;
-using Pelralix.TradeTiger.Global.Settings.FromServices.TSDerivatives;
-using Pelralix.TradeTiger.Global.Settings.FromServices.TSCommodity;
-using Pelralix.TradeTiger.Global.Settings.TSEquityMapping;
-using Pelralix.TradeTiger.Global.Settings.TSDerivativesMapping;
-using Pelralix.TradeTiger.Global.Settings.TSCommodityMapping;
-using Pelralix.TradeTiger.Links.ViewModels;
-using Pelralix.TradeTiger.Menus.Views;
 using DevExpress.Xpf.Core;
-using Pelralix.TradeTiger.Global.TeachUs;
-using Pelralix.TradeTiger.Global.Helpers.BindingConverters;
 using SSMessageBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
 
 namespace Pelralix.TradeTiger.Order
@@ -44,7 +24,7 @@ namespace Pelralix.TradeTiger.Order
     /// <summary>
     /// Interaction logic for OrderControlNew.xaml
     /// </summary>
-    public partial class OrderControlNew : UserControl, INotifyPropertyChanged, IComponentConnector, IStyleConnector
+    public partial class OrderControlNew : UserControl, INotifyPropertyChanged, IComponentConnector
     {
         private void OpenBigTrade()
         {
