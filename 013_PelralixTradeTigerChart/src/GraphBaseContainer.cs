@@ -4,14 +4,10 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.DataManager;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.DataManager;
 using System.Windows.Data;
-using Pelralix.TradeTiger.DataModel.ChartData;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Ignite;
-using Pelralix.TradeTiger.Links;
 using System.Timers;
 using Pelralix.TradeTiger.XltOption;
 using Pelralix.TradeTiger.TradeHunter;
@@ -146,13 +142,10 @@ namespace Pelralix.TradeTiger.Chart
             }
         }
 
-        public delegate void OnATCReportWindowOpenHandler();
         public event OnATCReportWindowOpenHandler OnATCReportWindowOpen;
 
-        public delegate void OnChangeScripForChartBookHandler(Scrip newScrip);
-        public event OnChangeScripForChartBookHandler OnChangeScripForCB;
+        public event OnChangeScripForChartBookHandler OnChangeScripForChartBook;
 
-        public delegate void OnChangeScripForIgniteHandler();
         public event OnChangeScripForIgniteHandler OnChangeScripForIgnite;
 
         public DateTime sDate, eDate;
@@ -302,7 +295,7 @@ namespace Pelralix.TradeTiger.Chart
             }
         }
 
-        private void tsUpdate_Click(object sender, EventArgs e)
+        private void toolStripButtonUpdate_Click(object sender, EventArgs e)
         {
             try
             {
