@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.ReportServices;
-using Pelralix.TradeTiger.ReportServices.Interface;
 using Pelralix.TradeTiger.Tools;
 #endregion
 

@@ -1,6 +1,4 @@
-using Pelralix.TradeTiger.Commodity.Utils;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.OrderReportService;
 using Pelralix.TradeTiger.TS.Commodity;
 using Pelralix.TradeTiger.Tools;
 using System;

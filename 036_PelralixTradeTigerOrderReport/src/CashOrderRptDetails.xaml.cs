@@ -8,7 +8,6 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.Tools;

@@ -12,14 +12,9 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TS.Equity;
 using Pelralix.TradeTiger.OrderServices;
 using System.Data.SqlClient;
-using Pelralix.TradeTiger.UI.Shuffle;
-using Pelralix.TradeTiger.Links;
-using DevExpress.Xpf.Grid.HitInfo;
 using DevExpress.Xpf.Grid;
 using DevExpress.Data.Filtering;
-using Pelralix.TradeTiger.UI.OrderWindow;
 using Pelralix.TradeTiger.ReportServices;
-using DevExpress.XtraPrinting.Export.Xls;
 using DevExpress.Xpf.Editors;
 
 namespace Pelralix.TradeTiger.OrderReport

@@ -11,8 +11,6 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.UIControls;
-using Pelralix.TradeTiger.OrderReport.ReportSession;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Tools;
 

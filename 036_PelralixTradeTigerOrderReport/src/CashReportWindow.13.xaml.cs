@@ -5,21 +5,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.View.Common;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpf.Grid;
-using DevExpress.XtraReports;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.TradeLibrary;
 using Pelralix.TradeTiger.Tools;
 using Timer = System.Timers.Timer;
-using Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.DataModel.ViewModel.User;
-using Pelralix.TradeTiger.ViewModel.Order_Report;
-using Pelralix.TradeTiger.ViewModel.Report;
-using Pelralix.TradeTiger.ViewModel.User;
+using static Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.OrderReport
 {

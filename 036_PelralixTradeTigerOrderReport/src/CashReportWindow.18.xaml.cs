@@ -12,7 +12,6 @@ using System.Windows.Interop;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Global;
 using static Pelralix.TradeTiger.Global.Constants;
-using DevExpress.Xpf.Bars.Native;
 
 namespace Pelralix.TradeTiger.OrderReport
 {

@@ -12,7 +12,6 @@ namespace Pelralix.TradeTiger.OrderReport
     using DevExpress.Xpf.Editors;
     using DevExpress.Xpf.Grid;
 
-    using Pelralix.BetaLive.Model;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.OrderServices;
     using Pelralix.TradeTiger.ReportServices;

@@ -1,12 +1,9 @@
 #region Using Directives
 
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.PrintingRoot;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.OrderReport.Helper;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.TS.Equity;
-using PelralixFramework;
 using System;
 using System.Data;
 using System.Linq;

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Tools;
 using Constants = Pelralix.TradeTiger.Global.Constants;

@@ -13,7 +13,6 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using DevExpress.Data;
-using Pelralix.TradeTiger.Links;
 using System.Windows.Media.Effects;
 
 namespace Pelralix.TradeTiger.OrderReport

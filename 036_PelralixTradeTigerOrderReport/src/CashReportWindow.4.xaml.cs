@@ -2,13 +2,7 @@ namespace Pelralix.TradeTiger.OrderReport
 {
     using Pelralix.TradeTiger.DataModel;
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Global.Entities;
-    using Pelralix.TradeTiger.Global.ViewModel;
-    using Pelralix.TradeTiger.Global.ViewModel.TickerServices;
-    using Pelralix.TradeTiger.Links;
     using Pelralix.TradeTiger.ReportServices;
-    using Pelralix.TradeTiger.ReportServices.View;
-    using Pelralix.TradeTiger.TradeTigerService;
     using Pelralix.TradeTiger.TS.Commodity;
     using Pelralix.TradeTiger.TS.Equity;
     using System;

@@ -1,13 +1,7 @@
-using Pelralix.TradeTiger.DataModel.Model;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.ReportServices;
-using Pelralix.TradeTiger.ReportServices.Cash;
-using Pelralix.TradeTiger.ReportServices.Equity;
-using Pelralix.TradeTiger.ReportServices.Future;
-using Pelralix.TradeTiger.ReportServices.Option;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Tools.WPF;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -17,7 +17,6 @@ using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.ReportServices;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.TS.Equity;
 
 using DevExpress.Xpf.Grid;

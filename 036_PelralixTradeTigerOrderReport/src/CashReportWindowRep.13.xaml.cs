@@ -6,7 +6,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using Pelralix.TradeTiger.StrategyRepository;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.CustomMessageBox;
 using services = Pelralix.TradeTiger.OrderServices;

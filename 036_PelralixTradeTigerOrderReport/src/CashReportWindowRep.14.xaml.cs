@@ -2,7 +2,6 @@ namespace Pelralix.TradeTiger.OrderReport
 {
     using Pelralix.TradeTiger.CustomMessageBox;
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Global.Interfaces;
     using Pelralix.TradeTiger.OrderServices;
     using Pelralix.TradeTiger.Tools;
     using System;

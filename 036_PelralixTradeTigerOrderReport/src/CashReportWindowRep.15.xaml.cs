@@ -9,7 +9,6 @@ using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
 using System.Windows;
-using Pelralix.TradeTiger.Links;
 using System.Collections.Generic;
 using System.Windows.Documents;
 using Microsoft.Win32;

@@ -14,12 +14,10 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using Constants = Pelralix.TradeTiger.Global.Constants;
 using MessageBoxDialog = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
-using DevExpress.Xpf.Grid.Printing;
 using System.Xml.Serialization;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.Tools;
 using System.Windows.Controls.Primitives;
-using DevExpress.Xpf.Grid.Themes;
 using Pelralix.TradeTiger.DataModel;
 
 namespace Pelralix.TradeTiger.OrderReport

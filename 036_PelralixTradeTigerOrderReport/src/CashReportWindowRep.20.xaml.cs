@@ -7,7 +7,6 @@ using DevExpress.Xpf.Grid;
 using System.IO;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
-using DevExpress.Xpf.Grid.Printing;
 using System.Drawing.Printing;
 
 namespace Pelralix.TradeTiger.OrderReport

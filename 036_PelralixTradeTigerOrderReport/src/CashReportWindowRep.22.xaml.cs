@@ -8,7 +8,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;
-using Pelralix.TradeTiger.MasterInfo;
 using Pelralix.TradeTiger.CustomMessageBox;
 using System.Runtime.InteropServices;
 using Pelralix.TradeTiger.OrderServices;

@@ -17,9 +17,6 @@ using DevExpress.Data;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.BusinessEntity.Abstract;
-using Pelralix.TradeTiger.Global.Resources;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.OrderReport;
 
 namespace Pelralix.TradeTiger.OrderReport {

@@ -19,7 +19,6 @@ using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.TS.Equity;
 using DevExpress.Xpf.Editors;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Tools;
 using System.Windows.Forms.Integration;    
 using Pelralix.TradeTiger.StrategyRepository;

@@ -6,16 +6,7 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.OrderReport.Resources.Language;
-using Pelralix.TradeTiger.OrderServices.TradeServices;
-using Pelralix.TradeTiger.OrderServices.TradeServices.TradeManager;
 using MessageBox = System.Windows.MessageBox;
-using Pelralix.TradeTiger.DataModel.Entities;
-using Pelralix.TradeTiger.OrderServices.TsLogManager;
-using LinkServices;
-using StrategyRep.StrategyModel.Dto;
-using Pelralix.TradeTiger.TS.Equity.Commands.MessageCommands.Incoming;
-using Pelralix.TradeTiger.TS.TOCSTOT.DataModel.Entities;
 
 namespace Pelralix.TradeTiger.OrderReport
 {

@@ -9,21 +9,13 @@ using Pelralix.TradeTiger.TS.Derivatives;
 using Pelralix.TradeTiger.TS.Equity;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.CustomMessageBox;
-using Pelralix.TradeTiger.OrderServices.ReportOrder;
 using Pelralix.TradeTiger.Tools;
 using DevExpress.Xpf.Grid;
-using Pelralix.TradeTiger.TS.Commodity.OutputConf;
 using DevExpress.Data;
 using DevExpress.Xpf.Printing;
-using DevExpress.XtraPrintingLinks;
 using Pelralix.TradeTiger.ReportServices;
-using Pelralix.TradeTiger.TS.Derivatives.OutputConf;
-using Pelralix.TradeTiger.TS.Equity.TradeBook;
-using Pelralix.TradeTiger.TS.Equity.OutputConf;
 using System.Linq;
 using DevExpress.Xpf.Core;
-using Pelralix.TradeTiger.TS.Derivatives.Links;
-using DevExpress.Xpf.Core.DataSources;
 
 namespace Pelralix.TradeTiger.OrderReport
 {

@@ -3,7 +3,6 @@ using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.ReportServices;
-using Pelralix.TradeTiger.ReportServices.TreeListCollection.LandingPageHandler;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TS.Derivatives;
 using Pelralix.TradeTiger.TS.Equity;
@@ -18,8 +17,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.Global.ExtensionMethods;
 using Pelralix.TradeTiger.StrategyRepository;
 
 

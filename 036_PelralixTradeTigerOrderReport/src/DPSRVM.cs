@@ -7,7 +7,6 @@ namespace Pelralix.TradeTiger.OrderReport
     using System.Linq;
     using System.Windows.Data;
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Links;
     using Pelralix.TradeTiger.ReportServices;
     using Pelralix.TradeTiger.Tools;
 

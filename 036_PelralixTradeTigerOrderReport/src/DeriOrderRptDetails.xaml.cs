@@ -10,7 +10,6 @@ using Pelralix.TradeTiger.CustomMessageBox;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.TS.Commodity;

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.ReportServices;
-using Pelralix.TradeTiger.ReportServices.Interface;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TS.Equity;
 #endregion

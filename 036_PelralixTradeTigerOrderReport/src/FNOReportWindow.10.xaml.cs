@@ -1,4 +1,3 @@
-using DevExpress.Xpf.Core.ServerMode;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using Pelralix.TradeTiger.Global;
@@ -19,7 +18,6 @@ using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.TS.Equity;
 using Pelralix.TradeTiger.TS.Commodity;
 using System.Windows.Threading;
-using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.OrderReport
 {

@@ -11,7 +11,6 @@ using System.Data;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 

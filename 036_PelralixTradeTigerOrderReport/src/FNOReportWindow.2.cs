@@ -2,8 +2,6 @@ namespace Pelralix.TradeTiger.OrderReport
 {
     using DevExpress.Xpf.Grid;
     using DevExpress.Xpf.Printing;
-    using Pelralix.TradeTiger.Borders;
-    using Pelralix.TradeTiger.Client;
     using Pelralix.TradeTiger.CustomMessageBox;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Global.UAT;

@@ -5,7 +5,6 @@ using DevExpress.Xpf.Grid;
 
 #region using_decl
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.ReportServices;
 using System;
 using System.Collections;

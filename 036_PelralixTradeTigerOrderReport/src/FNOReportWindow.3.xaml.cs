@@ -4,29 +4,18 @@ using System.Windows;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.Global;
 using DevExpress.Xpf.Grid;
-using Pelralix.TradeTiger.Global.Helpers;
-using Pelralix.TradeTiger.Global.Network;
-using Pelralix.TradeTiger.Global.VertexHostLib;
-using Pelralix.TradeTiger.Global.Enums;
-using Pelralix.TradeTiger.Global.Configuration;
 using MessageBox = Pelralix.TradeTiger.TS.Equity.MessageBoxTT;
 using Pelralix.TradeTiger.OrderServices;
 using System.Data.SqlClient;
-using Pelralix.TradeTiger.Global.Json;
-using Pelralix.TradeTiger.Tools.AutoOs;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.Global.ParsedPackets;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TS.Commodity;
-using Pelralix.TradeTiger.Links;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Bars;
-using DevExpress.Xpf.Grid.Native;
 using System.Windows.Forms;
 using System.Windows.Controls.Primitives;
-using DevExpress.Xpf.Printing.Native;
 
 namespace Pelralix.TradeTiger.OrderReport
 {

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Global;
-using DevExpress.Printing;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.ReportServices;
 using DevExpress.Xpf.Printing;
@@ -11,7 +10,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Utils;
 using Pelralix.TradeTiger.Tools;
 using DevExpress.Xpf.Bars;
-using Pelralix.TradeTiger.Links;
 using DevExpress.Xpf.Editors;
 using System.Windows;
 

@@ -8,10 +8,8 @@ using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.ReportServices;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Core.Serialization;
 using Pelralix.TradeTiger.OrderServices;
 using DevExpress.XtraPrinting;
-using Pelralix.TradeTiger.Links;
 using DevExpress.Xpf.Bars;
 
 

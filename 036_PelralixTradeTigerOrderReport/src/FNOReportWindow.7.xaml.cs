@@ -13,7 +13,6 @@ using DevExpress.Data.Filtering;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.TS.Equity;
 using Pelralix.TradeTiger.TS.Commodity;
-using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.OrderReport
 {

@@ -1,7 +1,5 @@
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Grid;
-using Pelralix.TradeTiger.Core;
-using Pelralix.TradeTiger.Customs;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.ReportServices;

@@ -10,7 +10,6 @@ using System.IO;
 using Pelralix.TradeTiger.TS.Derivatives;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TS.Equity;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.ReportServices;
 using DevExpress.Data;

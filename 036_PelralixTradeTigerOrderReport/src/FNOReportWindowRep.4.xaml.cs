@@ -12,7 +12,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.TS.Derivatives;
 namespace Pelralix.TradeTiger.OrderReport

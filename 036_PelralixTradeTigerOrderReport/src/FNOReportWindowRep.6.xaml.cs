@@ -7,20 +7,14 @@ using System.Windows.Input;
 using DevExpress.Xpf.Grid;
 using System.Diagnostics;
 using System.Windows.Threading;
-using Pelralix.TradeTiger.OrderTicket;
-using Pelralix.TradeTiger.Resource;
-using DevExpress.Data.Linq;
 using DevExpress.XtraPrinting;
 using System.Linq;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Global;
-using Pelralix.ExceptionHandler;
 using Pelralix.TradeTiger.CustomMessageBox;
-using Pelralix.TradeTiger.Services;
 using Pelralix.TradeTiger.DataModel;
 using DevExpress.Xpf.Editors;
 using Pelralix.TradeTiger.TS.Derivatives;
-using Pelralix.TradeTiger.Transport;
 using DevExpress.Xpf.Editors.Settings;
 #pragma warning disable 1634, 1691
 namespace Pelralix.TradeTiger.OrderReport

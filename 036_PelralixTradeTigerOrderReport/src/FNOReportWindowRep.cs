@@ -7,7 +7,6 @@ using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.DataModel.OrderModel;
 
 namespace Pelralix.TradeTiger.OrderReport
 {

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.ReportServices;
-using Pelralix.TradeTiger.ReportServices.Interface;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using Pelralix.TradeTiger.CustomMessageBox;

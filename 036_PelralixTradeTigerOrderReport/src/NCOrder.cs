@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Pelralix.TradeTiger.OrderReport.Properties;
 using System.Data;
 using Pelralix.TradeTiger.Global;
 using System.Windows;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.Global.Converters;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.DataModel;
 
 namespace Pelralix.TradeTiger.OrderReport

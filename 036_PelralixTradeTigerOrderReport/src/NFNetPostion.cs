@@ -5,7 +5,6 @@ using System.Linq;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Links;
 
 
 namespace Pelralix.TradeTiger.OrderReport

@@ -4,15 +4,9 @@ using System.Windows.Controls;
 using System.Windows;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Models;
-using Pelralix.TradeTiger.Global.FinancePermission;
 using System.Windows.Threading;
 using DevExpress.Data.Filtering;
 using Pelralix.TradeTiger.ReportServices;
-using Pelralix.TradeTiger.OrderReport.ExtractedGlobals;
-using Pelralix.TradeTiger.Global.Models.ServerModels;
-using Pelralix.TradeTiger.OrderReport.BackgroundTasks;
-using Pelralix.TradeTiger.OrderReport.Models.Workspace;
 namespace Pelralix.TradeTiger.OrderReport
 {
     public partial class NewReportColumns

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.ReportServices;
-using Pelralix.TradeTiger.ReportServices.Interface;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.CustomMessageBox;
 #endregion

@@ -7,10 +7,8 @@ using System.Windows;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.ReportServices;
-using Pelralix.TradeTiger.ReportServices.Interface;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.OrderServices.Interface;
 using Pelralix.TradeTiger.TS.Equity;
 using Pelralix.TradeTiger.CustomMessageBox;
 

@@ -3,7 +3,6 @@ namespace Pelralix.TradeTiger.OrderReport
     using System;
     using System.Collections.Generic;
     using System.Data;
-    using Pelralix.TradeTiger.Controls;
     using Pelralix.TradeTiger.CustomMessageBox;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.OrderServices;

@@ -10,17 +10,10 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.MarginOrderServices;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.Pages;
 using Pelralix.TradeTiger.ReportServices;
-using Pelralix.TradeTiger.Shortcuts;
-using Pelralix.TradeTiger.Splitter;
-using Pelralix.TradeTiger.TerminalPage;
 using Pelralix.TradeTiger.TS.Derivatives;
 using Pelralix.TradeTiger.TS.Equity;
-using Pelralix.TradeTiger.Views.Reports.MarginReports;
-using Pelralix.TradeTiger.Windows;
 using PrintingService = Pelralix.TradeTiger.Printing.PrintingService;
 
 namespace Pelralix.TradeTiger.OrderReport
