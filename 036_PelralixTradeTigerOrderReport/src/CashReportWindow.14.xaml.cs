@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger.OrderReport
     using System.Windows.Markup;
     using Keys = System.Windows.Forms.Keys;
 
-    public partial class CashReportWindow : UserControl, IComponentConnector, IStyleConnector
+    public partial class CashReportWindow : UserControl, IComponentConnector
     {
         /// <summary>
         /// Narrows the grid to rows matching the fields of the order view model. Existing filters

@@ -25,7 +25,7 @@ using DevExpress.Xpf.Printing;
 
 namespace Pelralix.TradeTiger.OrderReport
 {
-    public partial class CashReportWindow : UserControl, IComponentConnector, IStyleConnector
+    public partial class CashReportWindow : UserControl, IComponentConnector
     {
         /// <summary>
         /// Pushes smart-search terms into the view model of the active report, then reapplies the

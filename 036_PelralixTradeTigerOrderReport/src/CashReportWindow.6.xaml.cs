@@ -15,7 +15,7 @@ using UserControl = System.Windows.Controls.UserControl;
 
 namespace Pelralix.TradeTiger.OrderReport
 {
-	public partial class CashReportWindow : UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+	public partial class CashReportWindow : UserControl, System.Windows.Markup.IComponentConnector
 	{
 		/// <summary>
 		/// Applies headers, grouping and filter rules to the short-term holdings summary grid, and

@@ -9,7 +9,7 @@ using System.Windows.Markup;
 
 namespace Pelralix.TradeTiger.OrderReport
 {
-	public partial class CashReportWindow : UserControl, IComponentConnector, IStyleConnector
+	public partial class CashReportWindow : UserControl, IComponentConnector
 	{
 		/// <summary>
 		/// Lays out the cash summary grid: column order, visibility, widths, captions, templates

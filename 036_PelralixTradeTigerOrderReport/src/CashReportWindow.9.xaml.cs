@@ -5,7 +5,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.OrderReport
 {
-    public partial class CashReportWindow : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class CashReportWindow : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector
     {
         /// <summary>
         /// Lays out the cash book grid by column field name. The DevExpress indexer returns null

@@ -14,7 +14,7 @@ using System.Windows.Markup;
 
 namespace Pelralix.TradeTiger.OrderReport
 {
-	public partial class CashReportWindow : UserControl, IComponentConnector, IStyleConnector
+	public partial class CashReportWindow : UserControl, IComponentConnector
 	{
 		/// <summary>
 		/// Dispatches a report menu choice. Most cases fill in the pop-up object from

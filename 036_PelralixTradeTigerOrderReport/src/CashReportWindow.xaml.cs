@@ -10,7 +10,7 @@ using System.Windows;
 
 namespace Pelralix.TradeTiger.OrderReport
 {
-    public partial class CashReportWindow : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class CashReportWindow : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector
     {
 
         GeneralVM objGeneralVM;

@@ -129,12 +129,8 @@ namespace Pelralix.TradeTiger.OrderReport {
 
 		#endregion OnLoadCurrReportWindow
 		public Action<string, FundTransferType> OnFundTrasfer;
-		public Action<List<MarketWatchItem>> OnAddInPortFolioGreeksWatch;
-		public Action<ReportsName, AdminUserInfo> OnChangeReportHeader;
 		public Action<ReportsName> OnInsideRptCustChanged;
 		public Action<ReportsName, String, String> OnLimitMouseUp;
-		public Action<MarketWatchItem> OnPriceAlert;
-		public Action<MarketWatchItem> OnMarketDepth;
 		public Action<string> OnShowKYCMsg;
 
 		private string xToolKeyValue;
