@@ -1,0 +1,99 @@
+using System;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.OrderReport;
+using Xunit;
+
+namespace TradeTiger.Tests
+{
+    public class OrderReportTests
+    {
+        // An F&O bracket order row of the order report, 58 fields wide, with the fields the
+        // report reads at their columns.
+        private static object[] BracketOrderRow()
+        {
+            var row = new object[58];
+            for (int i = 0; i < row.Length; i++)
+                row[i] = string.Empty;
+            row[1] = "ord-1001";
+            row[5] = "1";
+            row[7] = "market";
+            row[10] = "opn";
+            row[22] = "0";
+            row[44] = "par-77";
+            row[47] = "10250";
+            row[48] = "9950";
+            row[49] = "9900";
+            row[51] = "active";
+            row[57] = "n";
+            return row;
+        }
+
+        [Fact]
+        public void AnOrderReportRowIsReadFromItsColumns()
+        {
+            var columns = new FOColumns(BracketOrderRow());
+
+            Assert.Equal("ord-1001", columns.orderId);
+            Assert.Equal("par-77", columns.parentOrderId);
+            Assert.Equal("1", columns.buySellType);
+            Assert.Equal("10250", columns.upperPrice);
+            Assert.Equal("9950", columns.lowerPrice);
+            Assert.Equal("9900", columns.childSLPrice);
+            // Status, price and flags are compared upper-case by the report; ids keep their case.
+            Assert.Equal("MARKET", columns.orderPrice);
+            Assert.Equal("OPN", columns.orderStatus);
+            Assert.Equal("ACTIVE", columns.trackStatus);
+            Assert.Equal("N", columns.isSLExecuted);
+        }
+
+        [Fact]
+        public void ARowShorterThanTheReportLayoutIsRefused()
+        {
+            var row = new object[50];
+            Array.Copy(BracketOrderRow(), row, row.Length);
+
+            Assert.Throws<IndexOutOfRangeException>(() => new FOColumns(row));
+        }
+
+        [Fact]
+        public void ARowWithAnEmptyReadColumnIsRefused()
+        {
+            var row = BracketOrderRow();
+            row[10] = null;
+
+            Assert.Throws<NullReferenceException>(() => new FOColumns(row));
+        }
+
+        [Fact]
+        public void TheDefaultLayoutCommandRestoresThroughItsHandlerOnly()
+        {
+            var command = new DefaultLayout();
+            Assert.Equal(ReportOptions.DefaultLayout, command.rptCommand);
+
+            command.Execute();
+
+            int restored = 0;
+            command.OnDefaultLayout = () => restored++;
+            command.Execute();
+            Assert.Equal(1, restored);
+        }
+
+        [Fact]
+        public void AReportCommandRunsItsActionWithoutAParameterAndItsDelegateWithOne()
+        {
+            int actions = 0;
+            object passed = null;
+            var plain = new RelayCommand(() => actions++, () => false);
+            var withParameter = new RelayCommand(p => passed = p, null);
+
+            // The can-execute function is not consulted: every report command can run.
+            Assert.True(plain.CanExecute(null));
+            plain.Execute(null);
+            withParameter.Execute("row-3");
+
+            Assert.Equal(1, actions);
+            Assert.Equal("row-3", passed);
+            Assert.Throws<ArgumentNullException>(() => new RelayCommand((Action)null, null));
+        }
+    }
+}
