@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using Pelralix.TradeTiger.Global;
     
-    public partial class FNOReportWindow : UserControl, IComponentConnector, IStyleConnector
+    public partial class FNOReportWindow : UserControl, IComponentConnector
     {
         private sealed partial class LDGB
         {

@@ -17,7 +17,7 @@ namespace Pelralix.TradeTiger.OrderReport
     /// <summary>
     /// Interaction logic for FNOReportWindow.xaml
     /// </summary>
-    public partial class FNOReportWindow : UserControl, IComponentConnector, IStyleConnector
+    public partial class FNOReportWindow : UserControl, IComponentConnector
     {
 
         private GeneralVM _VM;
@@ -31,12 +31,6 @@ namespace Pelralix.TradeTiger.OrderReport
         public Action<MarketWatchItem> OnPriceAlert;
 
         public Action<MarketWatchItem> OnMarketDepth;
-
-        internal XComboBox CBAdminUserInfo;
-
-        internal GridControl GCFNOOrderGS;
-
-        internal GridControl GCFNOGS;
 
         /// <summary>
         /// Single dispatcher for every report menu action. The command object comes from
