@@ -1,0 +1,24 @@
+using System;
+
+namespace Pelralix.TradeTiger.MarketWatch
+{
+    /// <summary>
+    /// Carries the scrip a market watch row or linked chart stands for: its exchange name (ScripName)
+    /// and its token.
+    /// </summary>
+    public class MarketDepthEventArgs : EventArgs
+    {
+        public MarketDepthEventArgs(string scripName, string token, bool isNew)
+        {
+            ScripName = scripName;
+            Token = token;
+            IsNew = isNew;
+        }
+
+        public string ScripName { get; set; }
+
+        public string Token { get; set; }
+
+        public bool IsNew { get; set; }
+    }
+}
