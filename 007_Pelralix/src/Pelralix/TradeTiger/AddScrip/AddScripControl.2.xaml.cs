@@ -83,14 +83,14 @@ namespace Pelralix.TradeTiger.AddScrip
             {
                 string strChar = string.Empty;
                 strChar = "Inside OnPreviewKeyDown of Add Mutiple Scrip  \nKey=  " + e.Key.ToString() + " ,\tCurrent Keyboard Layout ID=  " + InputLanguageManager.Current.CurrentInputLanguage.KeyboardLayoutId.ToString() + "   ,\tIsTooggled=  " + e.IsToggled.ToString();
-                // Input is forwarded to ag only while the add-scrip box has focus and a handler is
+                // Input is forwarded to OnAddScripMB only while the add-scrip box has focus and a handler is
                 // attached.
                 if (isAddScripFocused)
                 {
-                    if (ag != null)
+                    if (OnAddScripMB != null)
                     {
                         var txtBox = sender as TextBox;
-                        if (txtBox != null) ag(title, txtBox.Text.Replace("_", strChar));
+                        if (txtBox != null) OnAddScripMB(title, txtBox.Text.Replace("_", strChar));
                     }
                 }
             }
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.AddScrip
             try
             {
                 string strSegment = string.Empty;
-                if (ac != null)
+                if (OnAddScrip != null)
                 {
                     var toReturnList = new List<MarketWatchItem>();
                     int token;
@@ -198,10 +198,10 @@ namespace Pelralix.TradeTiger.AddScrip
                             // Index 0 means NSE and any other index means BSE. Under index 2 the
                             // segment is then chosen per item from its series. An item with
                             // another series keeps the segment of the item before it.
-                            strSegment = ai.SelectedIndex == 0 ? "NSE" : "BSE";
-                            foreach (ScripMaster ScripItemMstr in aj.SelectedItems)
+                            strSegment = cmbExchange.SelectedIndex == 0 ? "NSE" : "BSE";
+                            foreach (ScripMaster ScripItemMstr in lvEquity.SelectedItems)
                             {
-                                if (ai.SelectedIndex == 2)
+                                if (cmbExchange.SelectedIndex == 2)
                                 {
                                     if (ScripItemMstr.SCRIP_SERIES == "BE")
                                     {
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.AddScrip
                             // MarketWatchItem entries, which are passed through unchanged.
                             if (cliSTPIndex.Visibility == Visibility.Collapsed)
                             {
-                                foreach (ScripMaster item in aw.SelectedItems)
+                                foreach (ScripMaster item in lvwDerivativeScrips.SelectedItems)
                                 {
                                     toReturnList.Add(new MarketWatchItem { Segment = "NFO", Token = item.TOKEN, Symbol = item.SCRIPNAME_SYMBOL });
                                     // The symbol must have at least four underscore-separated
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger.AddScrip
                             }
                             else
                             {
-                                foreach (MarketWatchItem item in aw.SelectedItems)
+                                foreach (MarketWatchItem item in lvwDerivativeScrips.SelectedItems)
                                 {
                                     toReturnList.Add(item);
                                 }
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger.AddScrip
                     }
                     // The handler receives only a non-empty list, but the search box is cleared
                     // and refocused either way.
-                    if (toReturnList.Count > 0) ac(this, toReturnList);
+                    if (toReturnList.Count > 0) OnAddScrip(OpenFrom, toReturnList);
 
                     ///Do cleanup after search and add
                     txtScrNameEq.Clear();
@@ -462,13 +462,13 @@ namespace Pelralix.TradeTiger.AddScrip
             try
             {
                 // An empty list cannot hold the symbol, so the check stops early.
-                if (aw.Items.Count == 0)
+                if (lvwDerivativeScrips.Items.Count == 0)
                 { return false; }
 
                 else
                 {
                     // Only the selected rows are compared, by exact, case-sensitive symbol match.
-                    foreach (MarketWatchItem item in aw.SelectedItems)
+                    foreach (MarketWatchItem item in lvwDerivativeScrips.SelectedItems)
                     {
                         if (item.Symbol == e.Symbol.ToString())
                         {

@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.AddScrip
                     }
                 }
                 // The add button is on while any of these lists has a selection.
-                if (aj.SelectedItems.Count > 0 || aw.SelectedItems.Count > 0
+                if (lvEquity.SelectedItems.Count > 0 || lvwDerivativeScrips.SelectedItems.Count > 0
                     || bh.SelectedItems.Count > 0 || bm.SelectedItems.Count > 0
                     || bt.SelectedItems.Count > 0)
                 {
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger.AddScrip
                         k = false;
                     }
                 }
-                if (aj.SelectedItems.Count > 0 || aw.SelectedItems.Count > 0
+                if (lvEquity.SelectedItems.Count > 0 || lvwDerivativeScrips.SelectedItems.Count > 0
                     || bm.SelectedItems.Count > 0 || bt.SelectedItems.Count > 0
                     || bx.SelectedItems.Count > 0)
                 {
@@ -318,18 +318,18 @@ namespace Pelralix.TradeTiger.AddScrip
         #region Cash-Options-bothexch radiobutton
         private void ncExch_Checked(object sender, RoutedEventArgs e)
         {
-            // Checked can fire while the XAML is still loading, before ai exists, so the handler
+            // Checked can fire while the XAML is still loading, before cmbExchange exists, so the handler
             // does nothing then.
-            if (ai != null)
+            if (cmbExchange != null)
             {
-                // Mapping for ai: 0 is NSE, 1 is BSE, 2 is both, matching the instrument value
+                // Mapping for cmbExchange: 0 is NSE, 1 is BSE, 2 is both, matching the instrument value
                 // raised next.
-                ai.SelectedIndex = 0;
+                cmbExchange.SelectedIndex = 0;
 
                 GeneralEvents.OnInstrumentChange(this, Constants.NSE);
                 // Re-sync select-all after the instrument change, because the list contents may
                 // have changed.
-                if (aj.SelectedItems.Count == aj.Items.Count)
+                if (lvEquity.SelectedItems.Count == lvEquity.Items.Count)
                 {
                     ak.IsChecked = true;
                 }
@@ -342,12 +342,12 @@ namespace Pelralix.TradeTiger.AddScrip
 
         private void bcExch_Checked(object sender, RoutedEventArgs e)
         {
-            if (ai != null)
+            if (cmbExchange != null)
             {
-                ai.SelectedIndex = 1;
+                cmbExchange.SelectedIndex = 1;
 
                 GeneralEvents.OnInstrumentChange(this, Constants.BSE);
-                if (aj.SelectedItems.Count == aj.Items.Count)
+                if (lvEquity.SelectedItems.Count == lvEquity.Items.Count)
                 {
                     ak.IsChecked = true;
                 }
@@ -360,12 +360,12 @@ namespace Pelralix.TradeTiger.AddScrip
 
         private void bothExch_Checked(object sender, RoutedEventArgs e)
         {
-            if (ai != null)
+            if (cmbExchange != null)
             {
-                ai.SelectedIndex = 2;
+                cmbExchange.SelectedIndex = 2;
 
                 GeneralEvents.OnInstrumentChange(this, Constants.BOTH);
-                if (aj.SelectedItems.Count == aj.Items.Count)
+                if (lvEquity.SelectedItems.Count == lvEquity.Items.Count)
                 {
                     ak.IsChecked = true;
                 }
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger.AddScrip
                     o.IsChecked = false;
                     l = false;
                 }
-                if (aj.SelectedItems.Count > 0 || aw.SelectedItems.Count > 0
+                if (lvEquity.SelectedItems.Count > 0 || lvwDerivativeScrips.SelectedItems.Count > 0
                     || bm.SelectedItems.Count > 0 || bt.SelectedItems.Count > 0
                     || bx.SelectedItems.Count > 0)
                 {

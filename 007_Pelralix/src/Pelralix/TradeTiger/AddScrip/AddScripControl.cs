@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.AddScrip
         private void ClearDerivative()
         {
             cmbScripDerivative.ItemsSource = null;
-            aw.ItemsSource = null;
+            lvwDerivativeScrips.ItemsSource = null;
         }
 
         private void ClearEquity()

@@ -37,7 +37,6 @@ namespace Pelralix.TradeTiger.AddScrip
         public List<CashScripMaster> GlobalListWithoutBond = new List<CashScripMaster>();
         public List<CashScripMaster> AliasName = new List<CashScripMaster>();
 
-        public delegate void OnCloseAddScripHandler();
         public event OnCloseAddScripHandler OnCloseAddScrip;
         string openFrom;
         public string OpenFrom
@@ -63,22 +62,18 @@ namespace Pelralix.TradeTiger.AddScrip
                 selectedExchange = value;
             }
         }
-        public delegate void OnAddScripHandler();
         public event OnAddScripHandler OnAddScrip;
 
 
-        public delegate void OnRefreshAddScripHandler(string scripName);
         public event OnRefreshAddScripHandler OnRefreshAddScrip;
 
         public event Action OnShowMsg;
 
-        public delegate void OnLoggerHandler(Exception exception);
         public event OnLoggerHandler OnLogger;
 
         public string text;
         public string tempText;
 
-        public delegate void OnAddScripMBHandler(string scripCode, string scripName);
         public event OnAddScripMBHandler OnAddScripMB;
         #endregion
 

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
 using Pelralix.TradeTiger.Global;
-using MarketWatch;
 
 namespace Pelralix.TradeTiger.MarketWatch
 {

@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.TreeList;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
@@ -12,7 +11,6 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
-using DevExpress.Xpf.Grid.Native;
 using System.Timers;
 using Pelralix.TradeTiger.Ticker;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using Pelralix.TradeTiger.TickerSchema;
 
 using System.Windows;
 using System.Windows.Threading;
@@ -14,7 +13,6 @@ using Pelralix.TradeTiger.DataModel;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Global;
 using DevExpress.Data;
-using Pelralix.TradeTiger.Tools.PackUnpack;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Ticker;
 

@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using System.Windows.Baml2006;
 using System.ComponentModel;
 using System.Windows;
-using Pelralix.TradeTiger.Global.BOUtility;
 using DevExpress.Data;
 using System.Windows.Markup;
 using System.Windows.Media;

@@ -9,7 +9,6 @@ using DevExpress.Data;
 using DevExpress.Xpf.Editors;
 using Pelralix.TradeTiger.Tools;
 using DevExpress.Xpf.Bars;
-using DevExpress.Xpf.Editors.DateNavigator;
 using Pelralix.TradeTiger.DataModel;
 using System.ComponentModel;
 using System.Collections.Concurrent;

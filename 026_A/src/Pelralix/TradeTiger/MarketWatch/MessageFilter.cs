@@ -57,4 +57,18 @@ namespace Pelralix.TradeTiger.MarketWatch
             return 2;
         }
     }
+
+    /// <summary>The OLE message filter interface that CoRegisterMessageFilter takes.</summary>
+    [ComImport, Guid("00000016-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    interface IOleMessageFilter
+    {
+        [PreserveSig]
+        int HandleInComingCall(int dwCallType, System.IntPtr hTaskCaller, int dwTickCount, System.IntPtr lpInterfaceInfo);
+
+        [PreserveSig]
+        int RetryRejectedCall(System.IntPtr hTaskCallee, int dwTickCount, int dwRejectType);
+
+        [PreserveSig]
+        int MessagePending(System.IntPtr hTaskCallee, int dwTickCount, int dwPendingType);
+    }
 }

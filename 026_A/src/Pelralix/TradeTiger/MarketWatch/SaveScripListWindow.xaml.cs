@@ -11,8 +11,6 @@ using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.DFT;
-using Pelralix.TradeTiger.MarketWatch.Presenter;
-using Pelralix.TradeTiger.OrderServices.Services.AdminServices;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Global.UAT;
 using MsgBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;

@@ -10,14 +10,10 @@ using System.Data.SqlClient;
 using Pelralix.TradeTiger.Ticker;
 using System.Windows;
 using System.Windows.Controls;
-using Pelralix.TradeTiger.Global.Utils;
 using Pelralix.TradeTiger.Global;
 using System.Timers;
-using DevExpress.Xpf.Grid.TreeList;
 using System.Runtime.Serialization;
 using Excel = Microsoft.Office.Interop.Excel;  // Excel object
-using Pelralix.TradeTiger.MarketWatch.MarketWatchHelper;
-using Pelralix.TradeTiger.MarketWatch.MarketWatchDataModel;
 #endregion
 
 namespace Pelralix.TradeTiger.MarketWatch

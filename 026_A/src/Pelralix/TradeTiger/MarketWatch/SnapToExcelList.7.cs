@@ -1,13 +1,7 @@
 using Microsoft.Office.Core;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;
-using Pelralix.TradeTiger.GUI;
-using Pelralix.TradeTiger.Master;
-using Pelralix.TradeTiger.MasterControl;
-using Pelralix.TradeTiger.PriceTicker;
-using Pelralix.TradeTiger.Script.OrderService;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeWatchGlobal;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -42,12 +42,12 @@ namespace Pelralix.TradeTiger.MarketWatch
         public System.Data.DataTable dtTemp;
         public CQueue<Tick> excelQueue;
         public static Dictionary<string, OrderFormat> dicExcelSheruidvsOrderFormat = new Dictionary<string, OrderFormat>();
-        public static CQueuee<CObject> OrderRespQueue = new CQueuee<CObject>();
+        public static CQueue<CObject> OrderRespQueue = new CQueue<CObject>();
         public static Dictionary<int, int> dicExcelidVsTTSheruid = new Dictionary<int, int>();
         public static Dictionary<string, int> dicTTSheruIDvsSheruID2L = new Dictionary<string, int>();
         public static Dictionary<long, string> dicExchgIDvsTTSheruID = new Dictionary<long, string>();
-        public static CQueuee<string> UpdateOrdRespQueue = new CQueuee<string>();
-        public static CQueuee<List<string>> OrderQueue = new CQueuee<List<string>>();
+        public static CQueue<string> UpdateOrdRespQueue = new CQueue<string>();
+        public static CQueue<List<string>> OrderQueue = new CQueue<List<string>>();
         List<string> displayColumnNameList = new List<string>();
         List<string> displayHeaderList = new List<string>();
         List<string> snappedScripCodes = new List<string>();
