@@ -216,63 +216,63 @@ namespace Pelralix.TradeTiger.MarketDepth
         {
             try
             {
-                Binding bindOne = new Binding("Offer_Q_1");
+                Binding bindOne = new Binding("Sell1Qty");
                 bindOne.StringFormat = symbol;
                 this.txtOfferQtyFirst.SetBinding(TextBlock.TextProperty, bindOne);
 
-                Binding bindTwo = new Binding("Offer_Q_2");
+                Binding bindTwo = new Binding("Sell2Qty");
                 bindTwo.StringFormat = symbol;
                 txtOfferQtySecond.SetBinding(TextBlock.TextProperty, bindTwo);
 
-                Binding bindThree = new Binding("Offer_Q_3");
+                Binding bindThree = new Binding("Sell3Qty");
                 bindThree.StringFormat = symbol;
                 txtOfferQtyThird.SetBinding(TextBlock.TextProperty, bindThree);
 
-                Binding bindFour = new Binding("Offer_Q_4");
+                Binding bindFour = new Binding("Sell4Qty");
                 bindFour.StringFormat = symbol;
                 txtOfferQtyFourth.SetBinding(TextBlock.TextProperty, bindFour);
 
-                Binding bindFive = new Binding("Offer_Q_5");
+                Binding bindFive = new Binding("Sell5Qty");
                 bindFive.StringFormat = symbol;
                 txtOfferQtyFifth.SetBinding(TextBlock.TextProperty, bindFive);
 
-                Binding bindSix = new Binding("Offer_R_1");
+                Binding bindSix = new Binding("Sell1");
                 bindSix.StringFormat = symbol;
                 txtOfferRateFirst.SetBinding(TextBlock.TextProperty, bindSix);
 
-                Binding bindSeven = new Binding("Offer_R_2");
+                Binding bindSeven = new Binding("Sell2");
                 bindSeven.StringFormat = symbol;
                 txtOfferRateSecond.SetBinding(TextBlock.TextProperty, bindSeven);
 
-                Binding bindEight = new Binding("Offer_R_3");
+                Binding bindEight = new Binding("Sell3");
                 bindEight.StringFormat = symbol;
                 txtOfferRateThird.SetBinding(TextBlock.TextProperty, bindEight);
 
-                Binding bindNine = new Binding("Offer_R_4");
+                Binding bindNine = new Binding("Sell4");
                 bindNine.StringFormat = symbol;
                 txtOfferRateFourth.SetBinding(TextBlock.TextProperty, bindNine);
 
-                Binding bindTen = new Binding("Offer_R_5");
+                Binding bindTen = new Binding("Sell5");
                 bindTen.StringFormat = symbol;
                 txtOfferRateFifth.SetBinding(TextBlock.TextProperty, bindTen);
 
-                Binding bindEleven = new Binding("Bid_Q_1");
+                Binding bindEleven = new Binding("Buy1Qty");
                 bindEleven.StringFormat = symbol;
                 txtBidQtyFirst.SetBinding(TextBlock.TextProperty, bindEleven);
 
-                Binding bindTwelve = new Binding("Bid_Q_2");
+                Binding bindTwelve = new Binding("Buy2Qty");
                 bindTwelve.StringFormat = symbol;
                 txtBidQtySecond.SetBinding(TextBlock.TextProperty, bindTwelve);
 
-                Binding bindThirteen = new Binding("Bid_Q_3");
+                Binding bindThirteen = new Binding("Buy3Qty");
                 bindThirteen.StringFormat = symbol;
                 txtBidQtyThird.SetBinding(TextBlock.TextProperty, bindThirteen);
 
-                Binding bindFourteen = new Binding("Bid_Q_4");
+                Binding bindFourteen = new Binding("Buy4Qty");
                 bindFourteen.StringFormat = symbol;
                 txtBidQtyFourth.SetBinding(TextBlock.TextProperty, bindFourteen);
 
-                Binding bindFifteen = new Binding("Bid_Q_5");
+                Binding bindFifteen = new Binding("Buy5Qty");
                 bindFifteen.StringFormat = symbol;
                 txtBidQtyFifth.SetBinding(TextBlock.TextProperty, bindFifteen);
             }

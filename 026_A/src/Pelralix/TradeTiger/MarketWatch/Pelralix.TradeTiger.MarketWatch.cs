@@ -179,8 +179,6 @@ namespace Pelralix.TradeTiger.MarketWatch
 
 		private TableViewHitInfo lastHitInfo;
 
-		private OnExportToExcelGraphHeadReqtHandler onExportToExcelGraphHeadReqt;
-
 		public List<MarketWatchItem> lstExistingMWItems = new List<MarketWatchItem>();
 
 		public static readonly DependencyProperty IsColumnCheckedProperty = DependencyProperty.Register("", typeof(bool?), typeof(UserControl), new PropertyMetadata(false));

@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
-using DataObject = Pelralix.TradeTiger.DataModel.DataObject;
 using Excel = Microsoft.Office.Interop.Excel;
 using System.Linq;
 using Pelralix.TradeTiger.Global;
