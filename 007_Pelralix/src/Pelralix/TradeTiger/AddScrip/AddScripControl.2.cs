@@ -15,16 +15,6 @@ namespace Pelralix.TradeTiger.AddScrip
     public partial class AddScripControl : UserControl
     {
 
-        #region EventHandler Delegates
-
-        public delegate void OnLoggerHandler(Object sender, String s);
-        public delegate void OnAddScripHandler( string sender, List<MarketWatchItem> e );
-        public delegate void OnAddScripMBHandler(string eventName, string text);
-
-        public delegate void OnCloseAddScripHandler();
-        public delegate void OnRefreshAddScripHandler(Constants.ExCode Exchange);
-
-        #endregion
         private sealed partial class DS
         {
             /// <summary>

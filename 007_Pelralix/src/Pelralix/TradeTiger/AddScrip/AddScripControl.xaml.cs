@@ -37,6 +37,7 @@ namespace Pelralix.TradeTiger.AddScrip
         public List<CashScripMaster> GlobalListWithoutBond = new List<CashScripMaster>();
         public List<CashScripMaster> AliasName = new List<CashScripMaster>();
 
+        public delegate void OnCloseAddScripHandler();
         public event OnCloseAddScripHandler OnCloseAddScrip;
         string openFrom;
         public string OpenFrom
@@ -62,18 +63,22 @@ namespace Pelralix.TradeTiger.AddScrip
                 selectedExchange = value;
             }
         }
+        public delegate void OnAddScripHandler(string sender, List<MarketWatchItem> e);
         public event OnAddScripHandler OnAddScrip;
 
 
+        public delegate void OnRefreshAddScripHandler(Constants.ExCode Exchange);
         public event OnRefreshAddScripHandler OnRefreshAddScrip;
 
         public event Action OnShowMsg;
 
+        public delegate void OnLoggerHandler(Object sender, String s);
         public event OnLoggerHandler OnLogger;
 
         public string text;
         public string tempText;
 
+        public delegate void OnAddScripMBHandler(string eventName, string text);
         public event OnAddScripMBHandler OnAddScripMB;
         #endregion
 

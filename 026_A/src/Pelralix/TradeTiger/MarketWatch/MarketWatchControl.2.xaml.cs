@@ -421,8 +421,8 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     // The matching items are hidden, not removed, so the menu keeps its item count
                     // and the loop indices stay valid.
-                    if (e.Items[i].Name == GridMenu.ChooseColumns || e.Items[i].Name == GridMenu.GroupByThisColumnCommand
-                        || e.Items[i].Name == GridMenu.SortAscending || e.Items[i].Name == GridMenu.SortDescending || e.Items[i].Name == GridMenu.ResetAllColumns)
+                    if (e.Items[i].Name == "ChooseColumns" || e.Items[i].Name == "GroupByThisColumnCommand"
+                        || e.Items[i].Name == "SortAscending" || e.Items[i].Name == "SortDescending" || e.Items[i].Name == "ResetAllColumns")
                     {
                         e.Items[i].Visible = false;
                     }

@@ -269,12 +269,12 @@ namespace Pelralix.TradeTiger.MarketWatch
             {
               grdColSector.Visible = false;
               grdColNewsSymbol.Visible = false;
-              grdColNewsSymbol.AllowEditing = false;
-              grdColSector.AllowEditing = false;
+              grdColNewsSymbol.AllowEditing = DevExpress.Utils.DefaultBoolean.False;
+              grdColSector.AllowEditing = DevExpress.Utils.DefaultBoolean.False;
               X.Visible = true;
               Y.Visible = true;
               ht.Visible = false;
-              ht.AllowEditing = false;
+              ht.AllowEditing = DevExpress.Utils.DefaultBoolean.False;
             }
           }
           catch (Exception ex)
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.MarketWatch
           }
         }
         if (!MarketWatchSettings.LayoutIsFilled)
-          this.EC.AllowEditing = this.EC.Visible = false;
+          { this.EC.Visible = false; this.EC.AllowEditing = DevExpress.Utils.DefaultBoolean.False; }
       }
       catch (Exception ex)
       {

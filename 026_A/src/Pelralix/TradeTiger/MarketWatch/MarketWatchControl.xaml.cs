@@ -125,7 +125,6 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     gridControl.SortBy(col, ColumnSortOrder.Ascending);
                 }
-                gridControl.EndSort();
 
                 List<Tick> ticks = new List<Tick>();
                 // Reads the rows in the grid's sorted order, so the underlying collection can be
@@ -148,7 +147,6 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     marketWatchItems.Add(tick);
                 }
-                gridControl.EndSorting();
             }
 
             if (gridControl.VisibleRowCount > 0)

@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             {
-                return TwoDSubscribe.dynamicSolidColorBrush;
+                return MWClipboard.dynamicSolidColorBrush;
             }
         }
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         {
             if (System.Convert.ToInt32(value.ToString()) < 0)
             {
-                return TwoDSubscribe.dynamicSolidColorBrush;
+                return MWClipboard.dynamicSolidColorBrush;
             }
             return Brushes.Black;
         }

@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         public Brush BGColor
         {
             // Computed on every read from the fixed TrendValue; nothing is cached.
-            get { return NewHitMap.C(TrendValue); }
+            get { return NewHitMap.ColorSet(TrendValue); }
         }
 
         public readonly float TrendValue;
