@@ -63,22 +63,22 @@ namespace Pelralix.TradeTiger.AddScrip
                 selectedExchange = value;
             }
         }
-        public delegate void OnAddScripHandler();
+        public delegate void OnAddScripHandler(string sender, List<MarketWatchItem> e);
         public event OnAddScripHandler OnAddScrip;
 
 
-        public delegate void OnRefreshAddScripHandler(string scripName);
+        public delegate void OnRefreshAddScripHandler(Constants.ExCode Exchange);
         public event OnRefreshAddScripHandler OnRefreshAddScrip;
 
         public event Action OnShowMsg;
 
-        public delegate void OnLoggerHandler(Exception exception);
+        public delegate void OnLoggerHandler(Object sender, String s);
         public event OnLoggerHandler OnLogger;
 
         public string text;
         public string tempText;
 
-        public delegate void OnAddScripMBHandler(string scripCode, string scripName);
+        public delegate void OnAddScripMBHandler(string eventName, string text);
         public event OnAddScripMBHandler OnAddScripMB;
         #endregion
 
