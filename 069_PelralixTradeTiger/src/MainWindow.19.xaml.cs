@@ -44,6 +44,7 @@ using Pelralix.TradeTiger.Ticker;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.UserSettings;
 using Pelralix.TradeTiger.Links;
+using Pelralix.TradeTiger.Login;
 
 namespace Pelralix.TradeTiger
 {

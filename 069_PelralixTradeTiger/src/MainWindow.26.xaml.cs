@@ -66,7 +66,6 @@ using ToolBar = System.Windows.Controls.ToolBar;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
 using Pelralix.TradeTiger.AdvanceOptionChain;
 using Pelralix.TradeTiger.StockBoard;
-using TradeTiger.FeedServer;
 using Attribute = System.Attribute;
 using DrawingContext = System.Windows.Media.DrawingContext;
 using Exception = System.Exception;

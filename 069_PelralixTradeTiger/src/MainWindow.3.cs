@@ -39,6 +39,7 @@ namespace Pelralix.TradeTiger
     using FeedStructures;
     using Order;
     using Constants = Pelralix.TradeTiger.Global.Constants;
+    using Pelralix.TradeTiger.Login;
 
     public partial class MainWindow : Window
     {

@@ -23,7 +23,6 @@ using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.OptionChain;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Ticker;
-using Pelralix.TradeTiger.ExchangeData;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.MFOrderReport;
 using System;
@@ -50,7 +49,6 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using ErrorDialog = Pelralix.TradeTiger.ExchangeData.ErrorDialog;
 using SaveFileDialog = Microsoft.Win32.SaveFileDialog;
 using System.Security;
 #if BANKNIFTY

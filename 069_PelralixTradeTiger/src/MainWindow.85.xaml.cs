@@ -18,7 +18,6 @@ using Pelralix.TradeTiger.AdvanceOptionChain;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Downloader;
-using Pelralix.TradeTiger.Exchangeindices.View;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.GraphSettings;
 using Pelralix.TradeTiger.Ignite.View;

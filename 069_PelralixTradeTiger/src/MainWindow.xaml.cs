@@ -49,6 +49,7 @@ namespace Pelralix.TradeTiger
     using Microsoft.Win32;
     using Pelralix.TradeTiger.Ignite;
     using Pelralix.TradeTiger.Links;
+    using Pelralix.TradeTiger.MenuContainer;
     /// <summary>
     /// This classis for check the Main window screen
     /// </summary>
