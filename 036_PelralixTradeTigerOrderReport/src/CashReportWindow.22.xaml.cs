@@ -3,6 +3,7 @@ using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.TS.Equity;
