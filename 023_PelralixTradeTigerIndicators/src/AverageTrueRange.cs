@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using Pelralix.TradeTiger.Global;
 using System.ComponentModel;
 using System.Linq;
-using Utilities.DataTypeConverter;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
-using Pelralix.TradeTiger.Global.Interface;
 
 namespace Pelralix.TradeTiger.Indicators
 {
@@ -120,7 +119,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, "AddData." + ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData." + ee.ToString());
             }
         }
 
@@ -134,7 +133,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> result = new Dictionary<string, List<ResultData>>();
 
                 if (resultData != null)
-                    result = CommonModule.CloneObject(resultData);
+                    result = StudyHelper.CloneResults(resultData);
 
                 return result;
             }
@@ -161,7 +160,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> result = new Dictionary<string, List<ResultData>>();
 
                 if (lastresultData != null)
-                    result = CommonModule.CloneObject(lastresultData);
+                    result = StudyHelper.CloneResults(lastresultData);
 
                 return result;
             }
@@ -184,7 +183,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 studyType = value;
-                param.SetData("Type", value);
+                param.SetValue("Type", value);
             }
         }
 
@@ -203,7 +202,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (value < 2 || value > 1000)
                     value = avgperiod;
                 avgperiod = value;
-                param.SetData("AvgPeriod", value);
+                param.SetValue("AvgPeriod", value);
             }
         }
 
@@ -219,7 +218,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                param.SetData("Input", value);
+                param.SetValue("Input", value);
             }
         }
         [Browsable(false)]
@@ -236,7 +235,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ee)
                 {
-                    CommonModule.LogWriter(GeneralEvents.Reference, this, ee.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, ee.ToString());
                 }
                 return name.ToString();
             }
@@ -262,7 +261,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, "NthPrevious." + ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "NthPrevious." + ee.ToString());
                 return 0;
             }
         }
@@ -278,7 +277,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, "LastValue." + ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "LastValue." + ee.ToString());
                 return 0;
             }
         }
@@ -322,7 +321,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ee.ToString());
             }
         }
 
@@ -331,7 +330,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.Graph;
+                return Constants.DisplayType.OffChart;
             }
         }
 
@@ -348,24 +347,24 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                input = (string)param.GetData("Input");
-                avgperiod = DataTypeConvert.ToInt32(param.GetData("AvgPeriod"));
+                input = (string)param.GetValue("Input");
+                avgperiod = Convert.ToInt32(param.GetValue("AvgPeriod"));
 
                 // A fresh moving average is created on each validation, so any values it held are
                 // discarded; Calculate must follow before results are read.
-                MvgAvg = GeneralMethods.GetIndicator(Constants.StudyType.SimpleMovingAverage);
-                MvgAvg.Parameter.SetData("Period", avgperiod);
-                MvgAvg.Parameter.SetData("Type", Constants.AverageType.SimpleMovingAverage);
+                MvgAvg = new MovingAverage();
+                MvgAvg.Parameter.SetValue("Period", avgperiod);
+                MvgAvg.Parameter.SetValue("Type", Constants.AverageType.Simple);
                 // "TR" matches the value stored through SetTRValue in CalculateBar.
-                MvgAvg.Parameter.SetData("Input", "TR");
+                MvgAvg.Parameter.SetValue("Input", "TR");
 
-                GeneralMethods.ValidateParameter(MvgAvg);
+                MvgAvg.ValidateParamter();
 
                 return true;
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, "ValidateParamter." + ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ValidateParamter." + ee.ToString());
                 return false;
             }
         }
@@ -379,7 +378,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // Index and result lists are expected to be empty here, normally via
                     // ClearResultData; otherwise indices continue and the dictionary Add calls
                     // throw on duplicate keys.
-                    this.GenerateInput();
+                    this.ClearResultData();
 
                     if (dataList.Count > 0)
                     {
@@ -402,7 +401,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ee.ToString());
                 HasResultData = false;
             }
         }
@@ -418,14 +417,14 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The first bar has no previous close, so its true range is just High - Low.
                 if (resultData["TempValue"].Count == 0)
-                    val = data.High - data.Low;
+                    val = data.HPrice - data.LPrice;
                 else
                 {
-                    highlow = data.High - data.Low;
+                    highlow = data.HPrice - data.LPrice;
                     tempList.Add(highlow);
-                    highclos = data.High - lastClose;
+                    highclos = data.HPrice - lastClose;
                     tempList.Add((float)Math.Abs(highclos));
-                    lowclos = data.Low - lastClose;
+                    lowclos = data.LPrice - lastClose;
                     tempList.Add((float)Math.Abs(lowclos));
                     // True range is the largest of High-Low, |High-prevClose| and |Low-prevClose|;
                     // for H=12, L=10, prevClose=9 this is max(2, 3, 1) = 3.
@@ -437,16 +436,16 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // List and dictionary copies carry the same index and value; both must be kept
                     // in step when adding or updating.
-                    resultData["TempValue"].Add(new ResultData(index, (DateTimeConvertor.ToLong(data.DateTime)), val, false, 0.0f));
+                    resultData["TempValue"].Add(new ResultData(index, data.Date.ToString(), val, false, 0.0f));
                 }
                 lock (mappedResultData["TempValue"])
                 {
-                    mappedResultData["TempValue"].Add(index, new ResultData(index, (DateTimeConvertor.ToLong(data.DateTime)), val, false, 0.0f));
+                    mappedResultData["TempValue"].Add(index, new ResultData(index, data.Date.ToString(), val, false, 0.0f));
                 }
 
                 // Stores the true range on the bar so the moving average, configured with Input
                 // "TR", can read it.
-                CommonModule.SetTRValue(data, val);
+                data.Result = val;
 
                 MvgAvg.AddData(data);
 
@@ -459,21 +458,21 @@ namespace Pelralix.TradeTiger.Indicators
 
                     lock (resultData[key])
                     {
-                        resultData[key].Add(new ResultData(index, (DateTimeConvertor.ToLong(data.DateTime)), atrval, false, 0.0f));
+                        resultData[key].Add(new ResultData(index, data.Date.ToString(), atrval, false, 0.0f));
                     }
 
                     lock (mappedResultData[key])
                     {
-                        mappedResultData[key].Add(index, new ResultData(index, (DateTimeConvertor.ToLong(data.DateTime)), atrval, false, 0.0f));
+                        mappedResultData[key].Add(index, new ResultData(index, data.Date.ToString(), atrval, false, 0.0f));
                     }
                 }
 
                 // Must run last so the next bar's true range uses this bar's close.
-                lastClose = data.Close;
+                lastClose = data.CPrice;
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, "AddData." + ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData." + ee.ToString());
             }
         }
 
@@ -487,19 +486,19 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 if (resultData["TempValue"].Count == 0)
-                    val = data.High - data.Low;
+                    val = data.HPrice - data.LPrice;
                 else
                 {
                     // The unclosed bar has already replaced the last element of dataList, so the
                     // previous close is read from the second-to-last bar rather than from
                     // lastClose, which CalculateBar left holding the close of the bar now being
                     // replaced.
-                    lastClose = dataList[(dataList.Count) - 2].Close;
-                    highlow = data.High - data.Low;
+                    lastClose = dataList[(dataList.Count) - 2].CPrice;
+                    highlow = data.HPrice - data.LPrice;
                     tempList.Add(highlow);
-                    highclos = data.High - lastClose;
+                    highclos = data.HPrice - lastClose;
                     tempList.Add((float)Math.Abs(highclos));
-                    lowclos = data.Low - lastClose;
+                    lowclos = data.LPrice - lastClose;
                     tempList.Add((float)Math.Abs(lowclos));
                     val = tempList.Max();
                     tempList.Clear();
@@ -514,8 +513,8 @@ namespace Pelralix.TradeTiger.Indicators
                     resTR = resultData["TempValue"].FirstOrDefault(x => x.Index == index - 1);
                     if (resTR != null)
                     {
-                        resTR.DateTime = DateTimeConvertor.ToLong(data.DateTime);
-                        resTR.Value = val;
+                        resTR.Time = data.Date.ToString();
+                        resTR.Result = val;
                     }
 
                     // The dictionary indexer throws KeyNotFoundException when index - 1 was never
@@ -524,12 +523,12 @@ namespace Pelralix.TradeTiger.Indicators
                     resTR = mappedResultData["TempValue"][index - 1];
                     if (resTR != null)
                     {
-                        resTR.DateTime = DateTimeConvertor.ToLong(data.DateTime);
-                        resTR.Value = val;
+                        resTR.Time = data.Date.ToString();
+                        resTR.Result = val;
                     }
                 }
 
-                CommonModule.SetTRValue(data, val);
+                data.Result = val;
 
                 // UpdateData, not AddData, so the moving average recomputes its last point instead
                 // of treating the tick as a new bar.
@@ -543,24 +542,24 @@ namespace Pelralix.TradeTiger.Indicators
                         ResultData resATR = resultData[key].FirstOrDefault(x => x.Index == index - 1);
                         if (resATR != null)
                         {
-                            resATR.DateTime = DateTimeConvertor.ToLong(data.DateTime);
-                            resATR.Value = atrval;
+                            resATR.Time = data.Date.ToString();
+                            resATR.Result = atrval;
                         }
 
                         resATR = mappedResultData[key][index - 1];
                         if (resATR != null)
                         {
-                            resATR.DateTime = DateTimeConvertor.ToLong(data.DateTime);
-                            resATR.Value = atrval;
+                            resATR.Time = data.Date.ToString();
+                            resATR.Result = atrval;
                         }
                     }
 
                 }
-                lastClose = data.Close;
+                lastClose = data.CPrice;
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ee.ToString());
             }
         }
 
@@ -591,7 +590,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, "Calculate." + ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate." + ee.ToString());
             }
         }
         public void Plot()
@@ -611,7 +610,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // Clears state held by the moving average so a full recalculation starts its
                     // window from scratch.
                     if (MvgAvg != null)
-                        MvgAvg.MiscValue = null;
+                        MvgAvg.ClearResultData();
 
                     tempList = new List<float>();
                 }
@@ -631,7 +630,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception e)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, "ClearResultData" + e.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ClearResultData" + e.ToString());
             }
         }
 
@@ -653,7 +652,7 @@ namespace Pelralix.TradeTiger.Indicators
 
             lock (resultData)
             {
-                tempResultData = CommonModule.CloneObject(resultData);
+                tempResultData = StudyHelper.CloneResults(resultData);
             }
 
             foreach (KeyValuePair<string, List<ResultData>> result in tempResultData)
@@ -682,7 +681,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ee)
                 {
-                    CommonModule.LogWriter(GeneralEvents.Reference, this, "GetMinMaxValue." + ee.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "GetMinMaxValue." + ee.ToString());
                 }
             }
             if (val.Count > 0)
@@ -716,7 +715,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ee)
             {
-                CommonModule.LogWriter(GeneralEvents.Reference, this, ee.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, ee.ToString());
                 HasResultData = false;
             }
         }

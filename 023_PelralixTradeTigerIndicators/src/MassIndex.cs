@@ -6,9 +6,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.AppLogging;
-using Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Global.DataStorage;
+using static Pelralix.TradeTiger.Global.Constants;
 using System.ComponentModel;
 using System.Drawing.Design;
 
@@ -45,7 +43,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         public MassIndex()
         {
-            Study = StudyType.CUSTOMSTUDIES;
+            Study = StudyType.MassIndex;
             StudyKey = "Mass Index";
             DisplayName = "MassIndex";
             Parameter = new Parameters();
@@ -98,7 +96,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Activity.Error(GeneralEvents.Reference, this, "AddData:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData:" + ex.ToString());
             }
         }
 
@@ -233,7 +231,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return DisplayType.Indicator;
+                return DisplayType.OffChart;
             }
         }
         [Browsable(false)]
@@ -248,13 +246,13 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // Each access to ResultData builds a new dictionary copy, so this line makes
                     // three copies.
-                    return ResultData[key][ResultData[key].Count - 1];
+                    return ResultData[key][ResultData[key].Count - 1].Result;
                 }
                 return 0.0f;
             }
             catch (Exception ex)
             {
-                Logger.Activity.Error(GeneralEvents.Reference, this, "LastValue:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "LastValue:" + ex.ToString());
                 return 0.0f;
             }
         }
@@ -266,7 +264,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Min throws on an empty list, which happens before the first bar yields a value;
                 // unlike LastValue this exception is not caught.
-                return ResultData[StudyKey].Min(et => (float)et);
+                return ResultData[StudyKey].Min(et => et.Result);
             }
         }
 
@@ -275,7 +273,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return ResultData[StudyKey].Max(et => (float)et);
+                return ResultData[StudyKey].Max(et => et.Result);
             }
         }
 
@@ -308,13 +306,13 @@ namespace Pelralix.TradeTiger.Indicators
                     // With value 0 this returns the last result and with value 1 the one before
                     // it; when value equals the count the computed position is -1, which throws
                     // and is caught, giving 0.
-                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1));
+                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result;
                 }
                 return 0.0f;
             }
             catch (Exception ex)
             {
-                Logger.Activity.Error(GeneralEvents.Reference, this, "NthPrevious:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "NthPrevious:" + ex.ToString());
                 return 0.0f;
             }
         }
@@ -347,7 +345,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Activity.Error(GeneralEvents.Reference, this, "Calculate:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate:" + ex.ToString());
             }
         }
 
@@ -380,7 +378,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Activity.Error(GeneralEvents.Reference, this, "Calculate(lastData):" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate(lastData):" + ex.ToString());
             }
         }
 
@@ -396,25 +394,25 @@ namespace Pelralix.TradeTiger.Indicators
                 HLAvgType = (AverageType)Parameter.GetValue("HLTYPE");
                 // Both averages are rebuilt here, so calling this resets their state; the results
                 // of this study are not cleared, and a Calculate should follow.
-                tempMvgAvg = MathServices.New(StudyType.SMA);
+                tempMvgAvg = new MovingAverage();
                 // Both averages are given the same input column name, and the study then feeds
                 // them its own items.
-                tempMvgAvg.Parameter.SetValue("COL", typeof(string), "C2L");
-                tempMvgAvg.Parameter.SetValue("PERIOD", typeof(int), this.Period);
-                tempMvgAvg.Parameter.SetValue("AVGTYPE", typeof(AverageType), this.AvgType);
+                tempMvgAvg.Parameter.Add("COL", new Param(typeof(string), "C2L"));
+                tempMvgAvg.Parameter.Add("PERIOD", new Param(typeof(int), this.Period));
+                tempMvgAvg.Parameter.Add("AVGTYPE", new Param(typeof(AverageType), this.AvgType));
                 tempMvgAvg.ValidateParamter();
 
-                tempMvgAvgHL = MathServices.New(StudyType.SMA);
-                tempMvgAvgHL.Parameter.SetValue("COL", typeof(string), "C2L");
-                tempMvgAvgHL.Parameter.SetValue("PERIOD", typeof(int), this.HLPeriod);
-                tempMvgAvgHL.Parameter.SetValue("AVGTYPE", typeof(AverageType), this.HLAvgType);
+                tempMvgAvgHL = new MovingAverage();
+                tempMvgAvgHL.Parameter.Add("COL", new Param(typeof(string), "C2L"));
+                tempMvgAvgHL.Parameter.Add("PERIOD", new Param(typeof(int), this.HLPeriod));
+                tempMvgAvgHL.Parameter.Add("AVGTYPE", new Param(typeof(AverageType), this.HLAvgType));
                 tempMvgAvgHL.ValidateParamter();
 
                 return true;
             }
             catch (Exception ex)
             {
-                Logger.Activity.Error(GeneralEvents.Reference, this, "ValidateParamter:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ValidateParamter:" + ex.ToString());
                 return false;
             }
         }
@@ -433,7 +431,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Activity.Error(GeneralEvents.Reference, this, "AddData:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData:" + ex.ToString());
             }
         }
 
@@ -448,11 +446,10 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The range of the bar, e.g. high 105.5 and low 101.0 give 4.5; this is the only
                 // input to both averages.
-                float diffHL = data.High - data.Low;
+                float diffHL = data.HPrice - data.LPrice;
 
                 GraphDataItem oNewGraphDataItemDiffHL = new GraphDataItem();
-                oNewGraphDataItemDiffHL.Set(diffHL);
-                oNewGraphDataItemDiffHL.Flag = true;
+                oNewGraphDataItemDiffHL.Result = diffHL;
 
                 #region UI Code
                 GraphDataItem tempData = oNewGraphDataItemDiffHL;
@@ -465,8 +462,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (tempMvgAvg.ResultData[tempMvgAvg.ProcessKey].Count > 0)
                 {
                     GraphDataItem oNewGraphDataItem = new GraphDataItem();
-                    oNewGraphDataItem.Set(tempMvgAvg.LastValue(tempMvgAvg.ProcessKey));
-                    oNewGraphDataItem.Flag = true;
+                    oNewGraphDataItem.Result = tempMvgAvg.LastValue(tempMvgAvg.ProcessKey);
                     GraphDataItem tempDataHL = oNewGraphDataItem;
                     tempMvgAvgHL.AddData(tempDataHL);
                     if (tempMvgAvgHL.ResultData[tempMvgAvgHL.ProcessKey].Count > 0)
@@ -477,7 +473,7 @@ namespace Pelralix.TradeTiger.Indicators
                             // so early bars give none; the result is the first average divided by
                             // the average of that average, rounded to two places, e.g. 4.2 / 3.5 =
                             // 1.2.
-                            DictResultData[StudyKey].Add(new TradeTiger.Global.ResultData(index, data.DateTime.ToString("dd/MM/yyyy"), (float)Math.Round((tempMvgAvg.LastValue(tempMvgAvg.ProcessKey)) / (tempMvgAvgHL.LastValue(tempMvgAvgHL.ProcessKey)), 2), false, 0.0f));
+                            DictResultData[StudyKey].Add(new TradeTiger.Global.ResultData(index, data.Date.ToString("dd/MM/yyyy"), (float)Math.Round((tempMvgAvg.LastValue(tempMvgAvg.ProcessKey)) / (tempMvgAvgHL.LastValue(tempMvgAvgHL.ProcessKey)), 2), false, 0.0f));
                         }
                     }
                 }
@@ -489,7 +485,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Activity.Error(GeneralEvents.Reference, this, "CalculateSingleData:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "CalculateSingleData:" + ex.ToString());
             }
         }
 
@@ -508,7 +504,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Activity.Error(GeneralEvents.Reference, this, "ClearResultData:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ClearResultData:" + ex.ToString());
             }
         }
 
@@ -545,8 +541,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (valList.Count() > 0)
                                 {
-                                    arrMinMax.Add(valList.Min(c => (float)c));
-                                    arrMinMax.Add(valList.Max(m => (float)m));
+                                    arrMinMax.Add(valList.Min(c => c.Result));
+                                    arrMinMax.Add(valList.Max(m => m.Result));
                                 }
                             }
                         }
@@ -554,7 +550,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception oException)
                 {
-                    Logger.Activity.Error(GeneralEvents.Reference, this, "GetMinMaxValue:" + oException.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "GetMinMaxValue:" + oException.ToString());
                 }
             }
             if (arrMinMax.Count() > 0)

@@ -6,7 +6,6 @@ using System.Text;
 using System.Threading;
 
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Helper;
 
 #endregion...
 
@@ -43,7 +42,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         public WilliamR()
         {
-            Study = Constants.StudyType.WilliamR;
+            Study = Constants.StudyType.WilliamsR;
             StudyKey = williRLine;
 
             this.dataItems = new List<GraphDataItem>();
@@ -98,7 +97,7 @@ namespace Pelralix.TradeTiger.Indicators
         [System.ComponentModel.Browsable(false)]
         public Constants.StudyType Study { get; set; }
         [System.ComponentModel.Browsable(false)]
-        public Constants.DisplayType DisplayType { get { return Constants.DisplayType.Both; } }
+        public Constants.DisplayType DisplayType { get { return Constants.DisplayType.OffChart; } }
 
         [System.ComponentModel.Category("Parameters")]
         public String Input
@@ -126,7 +125,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Reads the plotted value stored in `Maximum`. On an empty series Min and Max
                 // throw.
-                return this.ResultData[this.StudyKey].Min(I => I.Maximum);
+                return this.ResultData[this.StudyKey].Min(I => I.Result);
             }
         }
         [System.ComponentModel.Browsable(false)]
@@ -134,7 +133,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return this.ResultData[this.StudyKey].Max(I => I.Maximum);
+                return this.ResultData[this.StudyKey].Max(I => I.Result);
             }
         }
         [System.ComponentModel.Browsable(false)]
@@ -149,7 +148,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<String, List<ResultData>> lrd = new Dictionary<string, List<ResultData>>();
                 if (resultLines != null)
                 {
-                    lrd = resultLines.CloneDictionaryCloningValues();
+                    lrd = StudyHelper.CloneResults(resultLines);
                 }
                 return lrd;
             }
@@ -162,7 +161,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<String, List<ResultData>> llrd = new Dictionary<string, List<ResultData>>();
                 if (lastResultLines != null)
                 {
-                    llrd = lastResultLines.CloneDictionaryCloningValues();
+                    llrd = StudyHelper.CloneResults(lastResultLines);
                 }
                 return llrd;
             }
@@ -342,8 +341,8 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                lstHigh.Add(Convert.ToDecimal(data.High));
-                lstLow.Add(Convert.ToDecimal(data.Low));
+                lstHigh.Add(Convert.ToDecimal(data.HPrice));
+                lstLow.Add(Convert.ToDecimal(data.LPrice));
                 // Runs only once exactly `period` highs are buffered; the oldest entry is dropped
                 // after each output (lines 345-346), so the window stays at `period` and the check
                 // is hit again on every later bar. A period of 0 or less never matches, so nothing
@@ -358,7 +357,7 @@ namespace Pelralix.TradeTiger.Indicators
                         // Example: window high 110, low 100, close 104 gives (110 - 104) / (110 -
                         // 100) * -100 = -60. Results always lie between -100 (close at the low)
                         // and 0 (close at the high).
-                        willRVal = ((lstHigh.Max() - Convert.ToDecimal(data.Close)) /
+                        willRVal = ((lstHigh.Max() - Convert.ToDecimal(data.CPrice)) /
                                      (lstHigh.Max() - lstLow.Min())) * -100;
                     }
                     lock (resultLines[williRLine])
@@ -389,8 +388,8 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (lstHigh.Count > 0)
                 {
-                    lstHigh[lstHigh.Count - 1] = Convert.ToDecimal(data.High);
-                    lstLow[lstLow.Count - 1] = Convert.ToDecimal(data.Low);
+                    lstHigh[lstHigh.Count - 1] = Convert.ToDecimal(data.HPrice);
+                    lstLow[lstLow.Count - 1] = Convert.ToDecimal(data.LPrice);
                     // After CalculateSingleData the buffer holds `period - 1` bars, so this is
                     // true only once a value exists for the live bar. The live bar's high and low
                     // replace the last buffered entry.
@@ -399,7 +398,7 @@ namespace Pelralix.TradeTiger.Indicators
                         ResultData resultDateTime;
                         if ((((lstHigh.Max() - lstLow.Min()) * -100) != 0))
                         {
-                            willRVal = ((lstHigh.Max() - Convert.ToDecimal(data.Close)) /
+                            willRVal = ((lstHigh.Max() - Convert.ToDecimal(data.CPrice)) /
                                          (lstHigh.Max() - lstLow.Min())) * -100;
 
                             lock (resultLines[williRLine])
@@ -419,8 +418,8 @@ namespace Pelralix.TradeTiger.Indicators
                         if (resultDateTime != null)
                         {
 
-                            resultDateTime.DateTimeStamp = data.Date.ToString() + " " + data.Time;
-                            resultDateTime.Maximum = (float)willRVal;
+                            resultDateTime.Time = data.Date.ToString() + " " + data.Time;
+                            resultDateTime.Result = (float)willRVal;
                         }
 
 
@@ -430,8 +429,8 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             resultDateTime = dicResultData[williRLine][index - 1];
 
-                            resultDateTime.DateTimeStamp = data.Date.ToString() + " " + data.Time;
-                            resultDateTime.Maximum = (float)willRVal;
+                            resultDateTime.Time = data.Date.ToString() + " " + data.Time;
+                            resultDateTime.Result = (float)willRVal;
                         }
                     }
                 }
@@ -462,7 +461,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (ResultData[key].Count > 0)
                 {
-                    return ResultData[key][ResultData[key].Count - 1].Maximum;
+                    return ResultData[key][ResultData[key].Count - 1].Result;
                 }
                 return 0;
             }
@@ -487,7 +486,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // the exception is reported and 0 is returned. A value of 0 gives the last point.
                 if (ResultData[key].Count >= value)
                 {
-                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Maximum;
+                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result;
                 }
                 return 0;
             }
@@ -566,7 +565,7 @@ namespace Pelralix.TradeTiger.Indicators
             // being added.
             lock (resultLines)
             {
-                tempResultData = resultLines.CloneDictionaryCloningValues();
+                tempResultData = StudyHelper.CloneResults(resultLines);
             }
             foreach (var resultListP in tempResultData)
             {
@@ -584,8 +583,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (plotValues.Count() > 0)
                                 {
-                                    temPValues.Add(plotValues.Min(i => i.Maximum));
-                                    temPValues.Add(plotValues.Max(i => i.Maximum));
+                                    temPValues.Add(plotValues.Min(i => i.Result));
+                                    temPValues.Add(plotValues.Max(i => i.Result));
                                 }
                             }
                         }

@@ -19,7 +19,7 @@ using DevExpress.Utils;
 
 namespace Pelralix.TradeTiger.MarketWatch
 {
-	public partial class MarketWatchControl : UserControl, INotifyPropertyChanged, IComponentConnector, IStyleConnector
+	public partial class MarketWatchControl : UserControl, INotifyPropertyChanged
 	{
 		public delegate void OnExcelOrder(Constants.OrderInstruction orderInstruction, Constants.OrderType orderType, string orderSide, string dataGridName, int quantity, double price, double triggerPrice, double discQty, long orderNumber, string algoName, bool isPortfolioSquareOff);
 
@@ -179,8 +179,6 @@ namespace Pelralix.TradeTiger.MarketWatch
 
 		private TableViewHitInfo lastHitInfo;
 
-		private OnExportToExcelGraphHeadReqtHandler onExportToExcelGraphHeadReqt;
-
 		public List<MarketWatchItem> lstExistingMWItems = new List<MarketWatchItem>();
 
 		public static readonly DependencyProperty IsColumnCheckedProperty = DependencyProperty.Register("", typeof(bool?), typeof(UserControl), new PropertyMetadata(false));
@@ -203,165 +201,6 @@ namespace Pelralix.TradeTiger.MarketWatch
 
 		private PropertyChangedEventHandler propertyChanged;
 
-		internal MarketWatchControl ucMarketWatch;
-
-		public Grid grdMenu;
-
-		internal StackPanel stkMenuButtons;
-
-		internal Button btnMenu1;
-
-		internal Button btnMenu2;
-
-		internal Button btnSAM;
-
-		internal Button btnMenu3;
-
-		internal Button btnMenu4;
-
-		internal Button btnMenu5;
-
-		internal Button btnEquityReport1;
-
-		internal Button btnEquityReport2;
-
-		internal Button btnCommodityReport;
-
-		internal Button btnEquityReport3;
-
-		internal Button btnMenu6;
-
-		internal Button btnMenu7;
-
-		public GridControl gridControl;
-
-		public TableView grdView;
-
-		internal GridColumn grdCol1;
-
-		internal GridColumn grdCol2;
-
-		internal GridColumn grdCol3;
-
-		public GridColumn grdColNewsSymbol;
-
-		internal GridColumn grdCol4;
-
-		internal GridColumn grdCol5;
-
-		public GridColumn grdColSector;
-
-		internal GridColumn grdCol6;
-
-		internal GridColumn grdCol7;
-
-		internal GridColumn grdCol8;
-
-		internal GridColumn grdCol9;
-
-		internal GridColumn grdCol10;
-
-		internal GridColumn grdCol11;
-
-		internal GridColumn grdCol12;
-
-		internal GridColumn grdCol13;
-
-		internal GridColumn grdCol14;
-
-		internal GridColumn grdCol15;
-
-		internal GridColumn grdCol16;
-
-		internal GridColumn grdCol17;
-
-		internal GridColumn grdCol18;
-
-		internal GridColumn grdCol19;
-
-		internal GridColumn grdCol20;
-
-		internal GridColumn grdCol21;
-
-		internal GridColumn grdCol22;
-
-		internal GridColumn grdCol23;
-
-		internal GridColumn grdCol24;
-
-		internal GridColumn grdCol25;
-
-		internal GridColumn grdCol26;
-
-		internal GridColumn grdCol27;
-
-		internal GridColumn grdCol28;
-
-		internal GridColumn grdCol29;
-
-		internal GridColumn grdCol30;
-
-		internal GridColumn grdCol31;
-
-		internal GridColumn grdCol32;
-
-		internal GridColumn grdCol33;
-
-		internal GridColumn grdCol34;
-
-		internal GridColumn grdCol35;
-
-		internal GridColumn grdCol36;
-
-		internal GridColumn grdCol37;
-
-		internal GridColumn grdCol38;
-
-		internal GridColumn grdCol39;
-
-		internal GridColumn grdCol40;
-
-		internal GridColumn grdCol41;
-
-		internal GridColumn grdCol42;
-
-		internal GridColumn grdCol43;
-
-		internal GridColumn grdCol44;
-
-		internal GridColumn grdCol45;
-
-		internal GridColumn grdCol46;
-
-		internal GridColumn grdCol47;
-
-		internal GridColumn grdCol48;
-
-		internal GridColumn grdCol49;
-
-		internal GridColumn grdCol50;
-
-		internal GridColumn grdCol51;
-
-		internal GridColumn grdCol52;
-
-		internal GridColumn grdCol53;
-
-		internal GridColumn grdCol54;
-
-		internal GridColumn grdCol55;
-
-		internal GridColumn grdCol56;
-
-		internal GridColumn grdCol57;
-
-		internal Label lblDisclaimer;
-
-		internal UCScroller ucScroller;
-
-		internal TextBlock txtMessage;
-
-		private bool _contentLoaded;
 
 		/// <summary>
 		/// Builds only the markup: no column settings, menu setup, grid binding or event hooks.
