@@ -499,8 +499,8 @@ namespace Pelralix.TradeTiger.Chart
                 AppEvents.NotifyAllToolsWindows(ApplicationConstants.AdvanceToolsActiveWindow, WindowState.Seleted.ToString());
 
                 // The parent tool window is activated so that it holds focus while the user draws.
-                // The window is only present when this control is hosted directly in a ToolWindow.
-                ToolWindow m_toolWindow = this.Parent as ToolWindow;
+                // The chart's Tag holds the tool window that hosts it.
+                ToolWindow m_toolWindow = this.Tag as ToolWindow;
                 if (m_toolWindow != null)
                 {
                     m_toolWindow.Activate();
