@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
 				get
 				{ 	
 					// Reading any of these integer properties before its bytes are set or parsed
-					// passes a null array to SysUtils.ToInt32.
+					// passes a null array to BitConverter.ToInt32.
 					return   BitConverter.ToInt32(mCurrentCashBalance,0);
 				}
 			

@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     throw new ArgumentOutOfRangeException("ByteStructure", "Record count exceeds the message length.");
                 }
-                // The record size comes from GetStructLength on an empty item, not from the prefix
+                // The record size comes from the DataLength of an empty item, not from the prefix
                 // inside each record.
                 _cashOrder = new byte[RecordCount * cashOrderReport.DataLength];
                 for (int i = 0; i < RecordCount; i++)

@@ -314,7 +314,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
             get { return sizeof(Int32); }
         }
         /// <summary>
-        /// The four bytes are converted by Functions.ByteArrayToInt and Functions.IntToByteArray.
+        /// The four bytes are converted by BitConverter.ToInt32 and BitConverter.GetBytes.
         /// Both ends must use the same byte order. Reading before the field is set or parsed passes
         /// a null array to the converter.
         /// </summary>
@@ -897,7 +897,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         /// <summary>
         /// Reads the record back in exactly the order StructToByte writes it. The widths must
-        /// already be assigned. Every slot is copied out of the buffer by Functions.Get_Bytes, so
+        /// already be assigned. Every slot is copied out of the buffer by APIConstants.GetByteArrayFromStructure, so
         /// each field owns its own array.
         /// </summary>
         public override void ByteToStruct(byte[] ByteStructure)

@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
                 {
                     throw new ArgumentOutOfRangeException("ByteStructure", "Record count exceeds the message length.");
                 }
-                // The record size comes from an empty item's GetStructLength, not from the record
+                // The record size comes from an empty item's DataLength, not from the record
                 // prefixes.
                 _derOrdrRpt = new byte[RecordCount * derOrdrRpt.DataLength];
                 for (int i = 0; i < RecordCount; i++)

@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         private byte[] mBuySellFlag;
 
         /// <summary>
-        /// Runs before any field value is set or parsed. Both StringToByteArray in the setters and
+        /// Runs before any field value is set or parsed. Both GetPreciseArrayForString in the setters and
         /// the offsets in ByteToStruct use these lengths, so they must be in place first.
         /// </summary>
         private void LengthSetting()
@@ -670,7 +670,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         }
         /// <summary>
         /// A single byte wide by default. A longer string is cut down or padded to this width by
-        /// StringToByteArray.
+        /// APIConstants.GetPreciseArrayForString.
         /// </summary>
         public string AfterHour
         {

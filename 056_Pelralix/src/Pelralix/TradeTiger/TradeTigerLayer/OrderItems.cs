@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         /// </summary>
         public Int16 OrderCountLength
         {
-            // This must match the 2-byte size produced by DataConversion.ToBytes for an Int16.
+            // This must match the 2-byte size produced by BitConverter.GetBytes for an Int16.
             get { return 2; }
         }
         /// <summary>
@@ -816,7 +816,7 @@ namespace Pelralix.TradeTiger.TradeTigerLayer
         /// </summary>
         public Int16 OrderQtyLength
         {
-            // This width must equal the size that DataConversion.ToBytes produces for an Int32, or
+            // This width must equal the size that BitConverter.GetBytes produces for an Int32, or
             // the record offsets shift.
             get { return 4; }
         }
