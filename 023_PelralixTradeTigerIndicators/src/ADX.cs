@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> dic = new Dictionary<string, List<ResultData>>();
                 if (resultData != null)
                 {
-                    dic = Utility.CloneResultData(resultData);
+                    dic = StudyHelper.CloneResults(resultData);
                 }
                 return dic;
             }
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> dic = new Dictionary<string, List<ResultData>>();
                 if (lastResultData != null)
                 {
-                    dic = Utility.CloneResultData(lastResultData);
+                    dic = StudyHelper.CloneResults(lastResultData);
                 }
                 return dic;
             }
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // value 0 means the latest entry. With 10 entries and value 2, element 7 is
                     // returned.
-                    return Utility.ToTypeFloat(this.resultData[key].ElementAt(this.resultData[key].Count - (value + 1)));
+                    return this.resultData[key].ElementAt(this.resultData[key].Count - (value + 1)).Result;
                 }
                 return 0;
             }
@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.resultData[key].Count > 0)
                 {
-                    return Utility.ToTypeFloat(this.resultData[key].ElementAt(this.resultData[key].Count - 1));
+                    return this.resultData[key].ElementAt(this.resultData[key].Count - 1).Result;
                 }
                 return 0;
             }
@@ -339,9 +339,9 @@ namespace Pelralix.TradeTiger.Indicators
 
 
         [Browsable(false)]
-        public float MinValue { get { return this.resultData[key].Min(a => Utility.ToTypeFloat(a)); } }
+        public float MinValue { get { return this.resultData[key].Min(a => a.Result); } }
         [Browsable(false)]
-        public float MaxValue { get { return this.resultData[key].Max(a => Utility.ToTypeFloat(a)); } }
+        public float MaxValue { get { return this.resultData[key].Max(a => a.Result); } }
         #endregion
         [Browsable(false)]
         public bool HasResultData { get; private set; }
@@ -381,10 +381,10 @@ namespace Pelralix.TradeTiger.Indicators
                 input = (string)param[Global.Constants.StudyParameter.Input.ToString()];
                 // Values are read straight into the fields, so the range checks in the property
                 // setters are not applied here.
-                period = Utility.ToTypeUInt(param[Global.Constants.StudyParameter.Period.ToString()].ToString());
+                period = Convert.ToUInt32(param[Global.Constants.StudyParameter.Period.ToString()].ToString());
                 AvgType = (Constants.AverageType)param[Global.Constants.StudyParameter.AvgType.ToString()];
-                overBought = Utility.ToTypeFloat(param[Global.Constants.StudyParameter.OverBought.ToString()].ToString());
-                overSold = Utility.ToTypeFloat(param[Global.Constants.StudyParameter.OverSold.ToString()].ToString());
+                overBought = Convert.ToSingle(param[Global.Constants.StudyParameter.OverBought.ToString()].ToString());
+                overSold = Convert.ToSingle(param[Global.Constants.StudyParameter.OverSold.ToString()].ToString());
                 // A missing IsChecked entry defaults to true.
                 if (param[Global.Constants.StudyParameter.IsChecked.ToString()] == null)
                 {
@@ -397,9 +397,9 @@ namespace Pelralix.TradeTiger.Indicators
                 // A new moving average is built on every validation and is given the same input,
                 // period and average type as this study.
                 MvgAvg = new MovingAverage();
-                Boolean isSucess = MvgAvg.Parameter.SetValue(Global.Constants.StudyParameter.Input.ToString(), typeof(string), input);
-                isSucess = MvgAvg.Parameter.SetValue(Global.Constants.StudyParameter.Period.ToString(), typeof(int), period);
-                isSucess = MvgAvg.Parameter.SetValue(Global.Constants.StudyParameter.AvgType.ToString(), typeof(Constants.AverageType), this.AvgType);
+                Boolean isSucess = MvgAvg.Parameter.Add(Global.Constants.StudyParameter.Input.ToString(), new Param(typeof(string), input));
+                isSucess = MvgAvg.Parameter.Add(Global.Constants.StudyParameter.Period.ToString(), new Param(typeof(int), period));
+                isSucess = MvgAvg.Parameter.Add(Global.Constants.StudyParameter.AvgType.ToString(), new Param(typeof(Constants.AverageType), this.AvgType));
                 var isVal = MvgAvg.ValidateParamter();
                 return true;
             }
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // snapshot.
                 lock (this.resultData)
                 {
-                    lastResultData = this.Paint();
+                    lastResultData = StudyHelper.CloneResults(this.resultData);
                 }
             }
             catch (Exception ex)
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         private void Calculate(GraphDataItem gridata)
         {
-            float dataStream = Utility.GetValueFrom(gridata, input);
+            float dataStream = gridata.GetValueByName(input);
             try
             {
                 // A lastPrice of 0 means there is no previous bar yet. The first bar, or any bar
@@ -505,19 +505,19 @@ namespace Pelralix.TradeTiger.Indicators
 
                         lock (this.resultData[key])
                         {
-                            this.resultData[key].Add(new ResultData(index, Utility.GetResultName(gridata, key), tempPDI, false, 0f));
+                            this.resultData[key].Add(new ResultData(index, gridata.Date + " " + gridata.Time, tempPDI, false, 0f));
                         }
                         lock (dicResultData[key])
                         {
-                            dicResultData[key].Add(index, new ResultData(index, Utility.GetResultName(gridata, key), tempPDI, false, 0f));
+                            dicResultData[key].Add(index, new ResultData(index, gridata.Date + " " + gridata.Time, tempPDI, false, 0f));
                         }
                         lock (this.resultData[Global.Constants.StudyKey.PDI.ToString()])
                         {
-                            this.resultData[Global.Constants.StudyKey.PDI.ToString()].Add(new ResultData(index, Utility.GetResultName(gridata, key), tempMDI, false, 0f));
+                            this.resultData[Global.Constants.StudyKey.PDI.ToString()].Add(new ResultData(index, gridata.Date + " " + gridata.Time, tempMDI, false, 0f));
                         }
                         lock (dicResultData[Global.Constants.StudyKey.PDI.ToString()])
                         {
-                            dicResultData[Global.Constants.StudyKey.PDI.ToString()].Add(index, new ResultData(index, Utility.GetResultName(gridata, key), tempMDI, false, 0f));
+                            dicResultData[Global.Constants.StudyKey.PDI.ToString()].Add(index, new ResultData(index, gridata.Date + " " + gridata.Time, tempMDI, false, 0f));
                         }
 
                         decimal numa = Convert.ToDecimal(Math.Abs(tempPDI - tempMDI));
@@ -528,17 +528,17 @@ namespace Pelralix.TradeTiger.Indicators
                         float dx = Convert.ToSingle(denom == decimal.Zero ? decimal.Zero : (new decimal(100) * (numa / denom)));
                         // The bar object itself gets DX as its value, so the moving average fed
                         // next averages DX rather than price.
-                        gridata.SetValue(dx);
+                        gridata.Result = dx;
                         MvgAvg.AddData(gridata);
                         if (MvgAvg.ResultData[MvgAvg.StudyKey].Count > 0)
                         {
                             lock (this.resultData[Global.Constants.StudyKey.MDI.ToString()])
                             {
-                                this.resultData[Global.Constants.StudyKey.MDI.ToString()].Add(new ResultData(index, Utility.GetResultName(gridata, key), MvgAvg.LastValue(MvgAvg.StudyKey), false, 0f));
+                                this.resultData[Global.Constants.StudyKey.MDI.ToString()].Add(new ResultData(index, gridata.Date + " " + gridata.Time, MvgAvg.LastValue(MvgAvg.StudyKey), false, 0f));
                             }
                             lock (dicResultData[Global.Constants.StudyKey.MDI.ToString()])
                             {
-                                dicResultData[Global.Constants.StudyKey.MDI.ToString()].Add(index, new ResultData(index, Utility.GetResultName(gridata, key), MvgAvg.LastValue(MvgAvg.StudyKey), false, 0f));
+                                dicResultData[Global.Constants.StudyKey.MDI.ToString()].Add(index, new ResultData(index, gridata.Date + " " + gridata.Time, MvgAvg.LastValue(MvgAvg.StudyKey), false, 0f));
                             }
                         }
 
@@ -559,7 +559,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         private void Recalculate(GraphDataItem gridata)
         {
-            float dataStream = Utility.GetValueFrom(gridata, input);
+            float dataStream = gridata.GetValueByName(input);
             try
             {
                 // A previous bar is needed to measure range and movement against it.
@@ -569,7 +569,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 // The previous bar comes from Data, not lastData, because lastData already points
                 // at the bar being updated.
-                float previousPrice = Utility.GetValueFrom(Data.ElementAt(Data.Count - 2), input);
+                float previousPrice = Data.ElementAt(Data.Count - 2).GetValueByName(input);
                 GraphDataItem previousData = Data.ElementAt(Data.Count - 2);
                 if (lastPrice > 0)
                 {
@@ -591,9 +591,9 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // Rebuild from the saved pre-bar sums rather than the current ones, so
                             // repeated live updates of the same bar do not smooth it twice.
-                            tempTRSum = Convert.ToSingle(tempTRSumLast - tempTRSumLast / (float)period + tempTR[tempTR.Count - 1]).FloatDecimal(2);
-                            tempPDMSum = Convert.ToSingle(tempPDMSumLast - tempPDMSumLast / (float)period + tempPlusDM[tempPlusDM.Count - 1]).FloatDecimal(2);
-                            tempMDMSum = Convert.ToSingle(tempMDMSumLast - tempMDMSumLast / (float)period + tempMinusDM[tempMinusDM.Count - 1]).FloatDecimal(2);
+                            tempTRSum = (float)Math.Round(tempTRSumLast - tempTRSumLast / (float)period + tempTR[tempTR.Count - 1], 2);
+                            tempPDMSum = (float)Math.Round(tempPDMSumLast - tempPDMSumLast / (float)period + tempPlusDM[tempPlusDM.Count - 1], 2);
+                            tempMDMSum = (float)Math.Round(tempMDMSumLast - tempMDMSumLast / (float)period + tempMinusDM[tempMinusDM.Count - 1], 2);
                         }
                         tempPDI = Convert.ToSingle(new decimal(100) * (tempTRSum == 0 ? decimal.Zero : (Convert.ToDecimal(tempPDMSum) / Convert.ToDecimal(tempTRSum))));
                         tempMDI = Convert.ToSingle(new decimal(100) * (tempTRSum == 0 ? decimal.Zero : (Convert.ToDecimal(tempMDMSum) / Convert.ToDecimal(tempTRSum))));
@@ -602,40 +602,40 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // index has already moved past the latest bar, so that bar's entry is
                             // tracked as index - 1.
-                            ResultData r = this.resultData[key].FirstOrDefault(i => (Utility.GetTrackInfo(i) == index - 1));
+                            ResultData r = this.resultData[key].FirstOrDefault(i => (i.Index == index - 1));
                             if (r != null)
                             {
-                                Utility.SetResult(r, (Utility.GetResultName(gridata, key)));
-                                Utility.SetValue(r, tempPDI);
+                                r.Key = gridata.Date + " " + gridata.Time;
+                                r.Result = tempPDI;
                             }
-                            r = dicResultData[key].Value(index - 1);
+                            dicResultData[key].TryGetValue(index - 1, out r);
                             if (r != null)
                             {
-                                Utility.SetResult(r, (Utility.GetResultName(gridata, key)));
-                                Utility.SetValue(r, tempPDI);
+                                r.Key = gridata.Date + " " + gridata.Time;
+                                r.Result = tempPDI;
                             }
                         }
 
                         lock (this.resultData[Global.Constants.StudyKey.PDI.ToString()])
                         {
-                            ResultData r = this.resultData[Global.Constants.StudyKey.PDI.ToString()].FirstOrDefault(c => (Utility.GetTrackInfo(c) == index - 1));
+                            ResultData r = this.resultData[Global.Constants.StudyKey.PDI.ToString()].FirstOrDefault(c => (c.Index == index - 1));
                             if (r != null)
                             {
-                                Utility.SetResult(r, (Utility.GetResultName(gridata, key)));
-                                Utility.SetValue(r, tempMDI);
+                                r.Key = gridata.Date + " " + gridata.Time;
+                                r.Result = tempMDI;
                             }
-                            r = dicResultData[Global.Constants.StudyKey.PDI.ToString()].Value(index - 1);
+                            dicResultData[Global.Constants.StudyKey.PDI.ToString()].TryGetValue(index - 1, out r);
                             if (r != null)
                             {
-                                Utility.SetResult(r, (Utility.GetResultName(gridata, key)));
-                                Utility.SetValue(r, tempMDI);
+                                r.Key = gridata.Date + " " + gridata.Time;
+                                r.Result = tempMDI;
                             }
                         }
                         decimal numa = Convert.ToDecimal(Math.Abs(tempPDI - tempMDI));
                         decimal denom = Convert.ToDecimal(tempPDI) + Convert.ToDecimal(tempMDI);
 
                         float dx = Convert.ToSingle(denom == decimal.Zero ? decimal.Zero : (new decimal(100) * (numa / denom)));
-                        gridata.SetValue(dx);
+                        gridata.Result = dx;
                         // UpdateData rather than AddData, so the moving average revises its last
                         // point instead of gaining a new one.
                         MvgAvg.UpdateData(gridata);
@@ -644,18 +644,18 @@ namespace Pelralix.TradeTiger.Indicators
                             ResultData r;
                             lock (this.resultData[Global.Constants.StudyKey.MDI.ToString()])
                             {
-                                r = this.resultData[Global.Constants.StudyKey.MDI.ToString()].FirstOrDefault(c => (Utility.GetTrackInfo(c) == index - 1));
+                                r = this.resultData[Global.Constants.StudyKey.MDI.ToString()].FirstOrDefault(c => (c.Index == index - 1));
                             }
                             if (r != null)
                             {
-                                Utility.SetResult(r, (Utility.GetResultName(gridata, key)));
-                                Utility.SetValue(r, MvgAvg.LastValue(MvgAvg.StudyKey));
+                                r.Key = gridata.Date + " " + gridata.Time;
+                                r.Result = MvgAvg.LastValue(MvgAvg.StudyKey);
                             }
-                            r = dicResultData[Global.Constants.StudyKey.MDI.ToString()].Value(index - 1);
+                            dicResultData[Global.Constants.StudyKey.MDI.ToString()].TryGetValue(index - 1, out r);
                             if (r != null)
                             {
-                                Utility.SetResult(r, (Utility.GetResultName(gridata, key)));
-                                Utility.SetValue(r, MvgAvg.LastValue(MvgAvg.StudyKey));
+                                r.Key = gridata.Date + " " + gridata.Time;
+                                r.Result = MvgAvg.LastValue(MvgAvg.StudyKey);
                             }
                         }
 
@@ -697,7 +697,7 @@ namespace Pelralix.TradeTiger.Indicators
                     ClearResultData();
                 lock (this.resultData)
                 {
-                    lastResultData = this.Paint();
+                    lastResultData = StudyHelper.CloneResults(this.resultData);
                 }
             }
             catch (Exception ex)
@@ -841,7 +841,7 @@ namespace Pelralix.TradeTiger.Indicators
             lock (resultData)
             {
                 // Work on a clone so the range scan does not hold the result lock.
-                cloned = Utility.CloneResultData(resultData);
+                cloned = StudyHelper.CloneResults(resultData);
             }
             foreach (KeyValuePair<string, List<ResultData>> item in cloned)
             {
@@ -853,14 +853,14 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             List<ResultData> tempItems =
                                 (from data in item.Value.ToList()
-                                 where Utility.GetTrackInfo(data) >= startIndex && Utility.GetTrackInfo(data) <= endIndex + 1
+                                 where data.Index >= startIndex && data.Index <= endIndex + 1
                                  select data).ToList();
                             if (tempItems != null)
                             {
                                 if (tempItems.Count() > 0)
                                 {
-                                    tempValues.Add(tempItems.Min(a => Utility.ToTypeFloat(a)));
-                                    tempValues.Add(tempItems.Max(a => Utility.ToTypeFloat(a)));
+                                    tempValues.Add(tempItems.Min(a => a.Result));
+                                    tempValues.Add(tempItems.Max(a => a.Result));
                                 }
                             }
                         }
@@ -897,7 +897,7 @@ namespace Pelralix.TradeTiger.Indicators
                 
                 lock (this.resultData)
                 {
-                    lastResultData = this.Paint();
+                    lastResultData = StudyHelper.CloneResults(this.resultData);
                 }
             }
             catch (Exception ex)

@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.Indicators
             // For Cross, three series are kept: the MACD line, the signal line (Key_High) and the
             // histogram (Key_Low). Otherwise only the histogram is kept, and it is stored under
             // Key_Low.
-            if (Study == Constants.StudyType.Cross)
+            if (Study == Constants.StudyType.MACD)
             {
                 key = Constants.Key_Cross;
                 displayname = Constants.DisplayName_Cross;
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger.Indicators
                 //Short
                 shortType = (Constants.AverageType)Parameter.GetValue("ShortType");
                 shortPeriod = Convert.ToUInt32(Parameter.GetValue("ShortPeriod").ToString());
-                SMvgAvg = StudyFactory.Instance(Constants.StudyType.MovingAverage);
+                SMvgAvg = new MovingAverage();
                 bool ss = SMvgAvg.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType(input, typeof(string))));
                 bool s = SMvgAvg.Parameter.Add("AveragePeriod", new Param(typeof(uint), Convert.ChangeType(shortPeriod, typeof(uint))));
                 bool s1 = SMvgAvg.Parameter.Add("AverageType", new Param(typeof(Constants.AverageType), Convert.ChangeType(shortType, typeof(Constants.AverageType))));
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger.Indicators
                 //Long
                 longType = (Constants.AverageType)Parameter.GetValue("LongType");
                 longPeriod = Convert.ToUInt32(Parameter.GetValue("LongPeriod").ToString());
-                LMvgAvg = StudyFactory.Instance(Constants.StudyType.MovingAverage);
+                LMvgAvg = new MovingAverage();
                 bool sl = LMvgAvg.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType(input, typeof(string))));
                 bool s2l = LMvgAvg.Parameter.Add("AveragePeriod", new Param(typeof(uint), Convert.ChangeType(longPeriod, typeof(uint))));
                 bool s1l = LMvgAvg.Parameter.Add("AverageType", new Param(typeof(Constants.AverageType), Convert.ChangeType(longType, typeof(Constants.AverageType))));
@@ -457,10 +457,10 @@ namespace Pelralix.TradeTiger.Indicators
                 //MACD
                 AvgType = (Constants.AverageType)Parameter.GetValue("AverageType");
                 period = Convert.ToUInt32(Parameter.GetValue("AveragePeriod").ToString());
-                MvgAvg = StudyFactory.Instance(Constants.StudyType.MovingAverage);
+                MvgAvg = new MovingAverage();
                 // The signal line is always built on Close, whatever Input is set to, because
                 // DoCalculationWithHistData stores the MACD value in ClosingPrice.
-                bool s3 = MvgAvg.Parameter.SetValue("Input", Convert.ChangeType(Constants.Close, typeof(string)));
+                bool s3 = MvgAvg.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType(Constants.Close, typeof(string))));
                 bool s4 = MvgAvg.Parameter.Add("AveragePeriod", new Param(typeof(uint), Convert.ChangeType(period, typeof(uint))));
                 bool s5 = MvgAvg.Parameter.Add("AverageType", new Param(typeof(Constants.AverageType), Convert.ChangeType(this.AvgType, typeof(Constants.AverageType))));
                 bool s6 = MvgAvg.ValidateParamter();
@@ -568,7 +568,7 @@ namespace Pelralix.TradeTiger.Indicators
                     if (LMvgAvg.ResultData[LMvgAvg.StudyKey].Count > 0)
                     {
                         float outputData = SMvgAvg.LastValue(SMvgAvg.StudyKey) - LMvgAvg.LastValue(LMvgAvg.StudyKey);
-                        if (Study == Constants.StudyType.Cross)
+                        if (Study == Constants.StudyType.MACD)
                         {
                             lock (dicOutputData[key])
                             {
@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger.Indicators
                         MvgAvg.AddData(dataItem);
                         if (MvgAvg.ResultData[MvgAvg.StudyKey].Count > 0)
                         {
-                            if (Study == Constants.StudyType.Cross)
+                            if (Study == Constants.StudyType.MACD)
                             {
                                 // For Cross, Key_High holds the signal line and Key_Low holds the
                                 // histogram, while key (Key_Cross) holds the MACD line. For other
@@ -653,7 +653,7 @@ namespace Pelralix.TradeTiger.Indicators
                     if (LMvgAvg.ResultData[LMvgAvg.StudyKey].Count > 0)
                     {
                         float outputData = SMvgAvg.LastValue(SMvgAvg.StudyKey) - LMvgAvg.LastValue(LMvgAvg.StudyKey);
-                        if (Study == Constants.StudyType.Cross)
+                        if (Study == Constants.StudyType.MACD)
                         {
                             ResultData obj;
                             lock (dicOutputData[key])
@@ -674,7 +674,7 @@ namespace Pelralix.TradeTiger.Indicators
                         if (MvgAvg.ResultData[MvgAvg.StudyKey].Count > 0)
                         {
                             ResultData obj;
-                            if (Study == Constants.StudyType.Cross)
+                            if (Study == Constants.StudyType.MACD)
                             {
                                 lock (dicOutputData[Constants.Key_Low])
                                 {
@@ -776,7 +776,7 @@ namespace Pelralix.TradeTiger.Indicators
                     longPeriod = (longPeriod == 0) ? 1 : longPeriod;
                     shortPeriod = (shortPeriod == 0) ? 1 : shortPeriod;
                     period = (period == 0) ? 1 : period;
-                    if (Study == Constants.StudyType.Cross)
+                    if (Study == Constants.StudyType.MACD)
                     {
                         ResultData[key] = new List<ResultData>();
                         ResultData[Constants.Key_High] = new List<ResultData>();

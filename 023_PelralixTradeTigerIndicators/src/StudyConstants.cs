@@ -14,4 +14,15 @@ namespace Pelralix.TradeTiger.Indicators
         internal const string _OISR_OIC_SUPPORT_2 = "OISR_S2";
         internal const string _OISR_OIC_SUPPORT_3 = "OISR_S3";
     }
+
+    /// <summary>
+    /// Names the moving average reads: its own key and the input names it treats apart.
+    /// </summary>
+    internal static class TRTConstants
+    {
+        internal const string MOVING_AVERAGE = "MovingAverage";
+        internal const string HL2 = "HL2";
+        internal const string CLOSE = "CLOSE";
+        internal const string IS_EXPONENTIAL_WARNING_KEY_304570 = "CalculateExponential: no previous result to smooth from";
+    }
 }

@@ -403,4 +403,18 @@ namespace A
     {
         internal static MUQ qt;
     }
+    /// <summary>
+    /// Length of the text FCQ hashes.
+    /// </summary>
+    internal sealed class EFQ
+    {
+        internal static int A(string value) { return value.Length; }
+    }
+    /// <summary>
+    /// Character of the text FCQ hashes at the given position.
+    /// </summary>
+    internal sealed class ASQ
+    {
+        internal static char A(string value, int index) { return value[index]; }
+    }
 }

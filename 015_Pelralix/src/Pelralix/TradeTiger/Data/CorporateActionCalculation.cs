@@ -14,18 +14,18 @@ namespace Pelralix.TradeTiger.Data
         /// </summary>
         internal static GraphData Reflect(GraphData graphData, GraphKey graphKey = null)
         {
-            if (graphData.GetGraphData().Count != 0)
+            if (graphData.Data.Count != 0)
             {
                 GraphData adjustedData = new GraphData();
                 try
                 {
-                    // PositionX is used as the date index, so the actions and the exchange date
+                    // The bar date is used as the index, so the actions and the exchange date
                     // are compared against it on the same scale.
-                    Int32 endIndex = graphData.GetGraphData().Max((GraphDataItem item) => item.PositionX);//index till which ca needs to reflect
-                    Int32 startIndex = graphData.GetGraphData().Min((GraphDataItem item) => item.PositionX);
+                    Int32 endIndex = graphData.Data.Max((GraphDataItem item) => item.Date);//index till which ca needs to reflect
+                    Int32 startIndex = graphData.Data.Min((GraphDataItem item) => item.Date);
                     Single ratio = 1; //actual ratio
 
-                    if (graphData.GetCorpActions().Count > 0)
+                    if (graphData.CorporateAction.Count > 0)
                     {
                         Int32 exchangeDate = Convert.ToInt32(Constants.ExchangeTime.Date.ToString(StringTable.Get(21)));
                         lock (graphData)
@@ -34,9 +34,9 @@ namespace Pelralix.TradeTiger.Data
                             // A corporate action dated on the current exchange date is not yet in
                             // the series, so its ratio seeds the running ratio and every stored
                             // bar gets adjusted by it.
-                            if (exchangeDate > graphData.GetGraphData().Last().PositionX)
+                            if (exchangeDate > graphData.Data.Last().Date)
                             {
-                                List<Single> currentRatios = graphData.GetCorpActions()
+                                List<Single> currentRatios = graphData.CorporateAction
                                     .Where(action => action.Index() == exchangeDate)
                                     .Select(action => action.Ratio()).ToList();
                                 if (currentRatios != null)
@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger.Data
                             #region Calculate CA value
                             // Actions are walked newest first so that each older segment picks up
                             // the product of every later action.
-                            IOrderedEnumerable<CorporateAction> actions = graphData.GetCorpActions().Where(action => action.Index() <= endIndex).OrderByDescending(action => action.Index());
+                            IOrderedEnumerable<CorporateAction> actions = graphData.CorporateAction.Where(action => action.Index() <= endIndex).OrderByDescending(action => action.Index());
 
                             foreach (CorporateAction corporateAction in actions.ToList())
                             {
@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.Data
                             {
                                 ReflectRange(graphData, adjustedData, startIndex, endIndex, ratio, graphKey);
                             }
-                            adjustedData.SetCorpActions(graphData.GetCorpActions());
+                            adjustedData.AddCorporateAction(graphData.CorporateAction);
                             // Without corporate actions, or if anything throws, the original data
                             // is returned unchanged.
                             return adjustedData;
@@ -89,19 +89,19 @@ namespace Pelralix.TradeTiger.Data
 
         private static void ReflectRange(GraphData sourceData, GraphData targetData, Int32 startIndex, Int32 endIndex, Single ratio, GraphKey graphKey)
         {
-            Func<GraphDataItem, bool> isInRange = (GraphDataItem item) => (item.PositionX >= startIndex && item.PositionX <= endIndex);
+            Func<GraphDataItem, bool> isInRange = (GraphDataItem item) => (item.Date >= startIndex && item.Date <= endIndex);
 
             if (ReferenceEquals(graphKey, null))
             {
                 // Segments arrive newest first, so each is inserted at the front to keep the
                 // series in date order; volume is divided as a decimal and then truncated.
-                targetData.GetGraphData().InsertRange(0, sourceData.GetGraphData().Where(isInRange).Select(item => new GraphDataItem(item.PositionX, item.LocationScaleX * ratio, item.PositionY * ratio, item.Handlegraphclick * ratio, item.PositionIndicatorY * ratio, Convert.ToInt64(Convert.ToDecimal(item.ChangeLocationX().ToString()) / Convert.ToDecimal(ratio.ToString())), item.LocationType(), item.CategoryChangeLocation())));
+                targetData.Data.InsertRange(0, sourceData.Data.Where(isInRange).Select(item => new GraphDataItem(item.Date, item.OPrice * ratio, item.HPrice * ratio, item.LPrice * ratio, item.CPrice * ratio, Convert.ToInt64(Convert.ToDecimal(item.Quantity.ToString()) / Convert.ToDecimal(ratio.ToString())), item.TrdValue, item.AvgPrice)));
             }
             else
             {
                 // In this branch segments are appended rather than prepended, and volume is
                 // divided as a Single and truncated.
-                targetData.GetGraphData().AddRange(sourceData.GetGraphData().Where(isInRange).Select(item => new GraphDataItem(item.PositionX, item.Date, item.LocationScaleX * ratio, item.PositionY * ratio, item.Handlegraphclick * ratio, item.PositionIndicatorY * ratio, (Int64)(item.ChangeLocationX() / ratio), item.LocationType(), item.CategoryChangeLocation())));
+                targetData.Data.AddRange(sourceData.Data.Where(isInRange).Select(item => new GraphDataItem(item.Date, item.Time, item.OPrice * ratio, item.HPrice * ratio, item.LPrice * ratio, item.CPrice * ratio, (Int64)(item.Quantity / ratio), item.TrdValue, item.AvgPrice)));
             }
         }
         #endregion
