@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 Dictionary<string, List<ResultData>> dicLastResult = new Dictionary<string, List<ResultData>>();
                 if (lastResultData != null)
-                    dicLastResult = lastResultData.CloneData();
+                    dicLastResult = StudyHelper.CloneResults(lastResultData);
                 return dicLastResult;
             }
         }
@@ -980,7 +980,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The dictionary is cloned under the lock so the scan below does not hold it while
                 // live updates write.
-                tempResult = resultData.CloneData();
+                tempResult = StudyHelper.CloneResults(resultData);
             }
             foreach (var res in tempResult)
             {

@@ -296,7 +296,6 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                this.param.Changed = false;
                 this.period = this.period != 0 ? this.period : 1;
                 // Full recalculation rebuilds only the list. index, the windows and dicResultData
                 // are not reset here, so callers are expected to reset through Calculate(false) or
@@ -337,7 +336,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // the bar just appended and data[index - 2] the one before it. This assumes
                     // data holds exactly index - 1 items, which AddData(List) breaks because it
                     // replaces data without touching index.
-                    float diff = Convert.ToSingle(this.data[index - 1].Get(this.input)) - Convert.ToSingle(data[index - 2].Get(input));
+                    float diff = Convert.ToSingle(this.data[index - 1].GetValueByName(this.input)) - Convert.ToSingle(data[index - 2].GetValueByName(input));
                     // The oldest change is dropped before the new one is appended, so after
                     // warm-up both windows hold exactly period entries. Both lists always grow and
                     // shrink together, so checking both is only a guard.
@@ -416,7 +415,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // data[index - 3], which needs at least two bars.
                     if (index == this.data.Count + 1)
                     {
-                        float diff = Convert.ToSingle(this.data[index - 2].Get(this.input)) - Convert.ToSingle(data[index - 3].Get(input));
+                        float diff = Convert.ToSingle(this.data[index - 2].GetValueByName(this.input)) - Convert.ToSingle(data[index - 3].GetValueByName(input));
                         if (diff > 0)
                         {
                             // Overwrites the last window slot, which holds the change for the bar
@@ -491,7 +490,6 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 else
                 {
-                    this.param.Changed = false;
                     // Only resets the rolling state. Results are not cleared here, so a follow-up
                     // replay of bars appends to the existing results unless ClearResultData ran
                     // first.
@@ -620,13 +618,13 @@ namespace Pelralix.TradeTiger.Indicators
 
         public void GetMinMaxValue(int startIndex, int endIndex, out float minVal, out float maxVal)
         {
-            // -9999 is returned when no results fall in the range or IsValid fails. Callers must
+            // -9999 is returned when no results fall in the range or there is no result data yet. Callers must
             // treat it as "no value", because it is outside the -100 to 100 range.
             minVal = -9999;
             maxVal = -9999;
             List<float> tempList = new List<float>();
             Dictionary<string, List<ResultData>> resultData = new Dictionary<string, List<ResultData>>();
-            if (!this.IsValid())
+            if (!this.HasResultData)
                 return;
             lock (this.resultData)
             {

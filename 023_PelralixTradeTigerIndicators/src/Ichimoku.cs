@@ -1648,7 +1648,7 @@ namespace Pelralix.TradeTiger.Indicators
                             dummyItem.IsDummy = true;
                             // The span A value is carried in Trend so the projected cloud can be
                             // drawn over the placeholder bar.
-                            dummyItem.Trend = latestResultData[index1].Result;
+                            dummyItem.Result = latestResultData[index1].Result;
                             AddDummyData(dummyItem);
                         }
                     }

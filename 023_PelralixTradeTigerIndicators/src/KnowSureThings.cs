@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.Indicators
         #region Constructor
         public KnowSureThings()
         {
-            this.Study = Constants.StudyType.Calculated;
+            this.Study = Constants.StudyType.KnowSureThings;
             this.key = "KST";
             this.displayname = "KnowSureThings";
             this.param = new Parameters();
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> dicTemp = new Dictionary<string, List<ResultData>>();
 
                 if (this.dicResultsLocal != null)
-                    dicTemp = this.dicResultsLocal.CloneJson();
+                    dicTemp = StudyHelper.CloneResults(this.dicResultsLocal);
                 return dicTemp;
             }
         }
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> dicTemp = new Dictionary<string, List<ResultData>>();
 
                 if (this.dicResultDataLastLocal != null)
-                    dicTemp = this.dicResultDataLastLocal.CloneJson();
+                    dicTemp = StudyHelper.CloneResults(this.dicResultDataLastLocal);
                 return dicTemp;
             }
         }
@@ -418,15 +418,15 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 this.input = (string)this.param.GetValue("Input");
-                this.period = this.param.GetValue("Period").ToString().ToUInt32();
+                this.period = Convert.ToUInt32(this.param.GetValue("Period").ToString());
                 // The average period is forced to at least 2 even if the stored parameter is
                 // lower. The property setters reject values outside 2 to 1000, but the stored
                 // parameter bag can still hold other values.
                 this.period = this.period >= 2 ? this.period : 2;
-                this.period01 = this.param.GetValue("Period1").ToString().ToUInt32();
-                this.period02 = this.param.GetValue("Period2").ToString().ToUInt32();
-                this.period03 = this.param.GetValue("Period3").ToString().ToUInt32();
-                this.period04 = this.param.GetValue("Period4").ToString().ToUInt32();
+                this.period01 = Convert.ToUInt32(this.param.GetValue("Period1").ToString());
+                this.period02 = Convert.ToUInt32(this.param.GetValue("Period2").ToString());
+                this.period03 = Convert.ToUInt32(this.param.GetValue("Period3").ToString());
+                this.period04 = Convert.ToUInt32(this.param.GetValue("Period4").ToString());
 
                 // The start index is computed before the periods are clamped to at least 2 and
                 // again after. The second pass is the one that holds, so unclamped values of 0 or
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // A fresh moving-average study is created on every validation, so its previous
                 // state is lost. It inherits the input, the period and the average type from this
                 // study.
-                this.MvgAvg = ChartStudy.Object(Constants.StudyType.MovingAverage);
+                this.MvgAvg = new MovingAverage();
                 this.MvgAvg.Parameter.SetValue("Input", this.input);
                 this.MvgAvg.Parameter.SetValue("Period", this.period);
                 this.MvgAvg.Parameter.SetValue("AvgType", this.studyType);
@@ -548,7 +548,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                float sourceValue = ChartStudy.GetSourceValue(graphDataItem, this.input);
+                float sourceValue = graphDataItem.GetValueByName(this.input);
                 this.temp01.Add(sourceValue);
                 this.temp02.Add(sourceValue);
                 this.temp03.Add(sourceValue);
@@ -576,11 +576,11 @@ namespace Pelralix.TradeTiger.Indicators
                     this.MvgAvg.AddData(graphDataItem);
                     lock (this.dicResultsLocal[key])
                     {
-                        this.dicResultsLocal[key].Add(0.0f.CopyResultData(this.index, graphDataItem.Date().ConvertToTwrDateTime(), value, false, 0));
+                        this.dicResultsLocal[key].Add(new ResultData(this.index, graphDataItem.Date + " " + graphDataItem.Time, value, false, 0));
                     }
                     lock (this.dicResultData[key])
                     {
-                        this.dicResultData[key][this.index] = 0.0f.CopyResultData(this.index, graphDataItem.Date().ConvertToTwrDateTime(), value, false, 0);
+                        this.dicResultData[key][this.index] = new ResultData(this.index, graphDataItem.Date + " " + graphDataItem.Time, value, false, 0);
                     }
 
                     // "MinMaxValue" stores the smoothed line and gets an entry only once the
@@ -590,12 +590,12 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         lock (this.dicResultsLocal["MinMaxValue"])
                         {
-                            this.dicResultsLocal["MinMaxValue"].Add(0.0f.CopyResultData(this.index, graphDataItem.Date().ConvertToTwrDateTime(), this.MvgAvg.LastValue(this.MvgAvg.StudyKey), false, 0));
+                            this.dicResultsLocal["MinMaxValue"].Add(new ResultData(this.index, graphDataItem.Date + " " + graphDataItem.Time, this.MvgAvg.LastValue(this.MvgAvg.StudyKey), false, 0));
                         }
                         lock (this.dicResultData["MinMaxValue"])
                         {
 
-                            this.dicResultData["MinMaxValue"][this.index] = 0.0f.CopyResultData(this.index, graphDataItem.Date().ConvertToTwrDateTime(), this.MvgAvg.LastValue(this.MvgAvg.StudyKey), false, 0);
+                            this.dicResultData["MinMaxValue"][this.index] = new ResultData(this.index, graphDataItem.Date + " " + graphDataItem.Time, this.MvgAvg.LastValue(this.MvgAvg.StudyKey), false, 0);
 
                         }
                     }
@@ -612,7 +612,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                float sourceValue = ChartStudy.GetSourceValue(graphDataItem, this.input);
+                float sourceValue = graphDataItem.GetValueByName(this.input);
                 // This overwrites the newest buffer entry in place instead of appending, so a
                 // changed last bar does not advance any rate-of-change window. Every buffer must
                 // already hold at least one value, or the index is -1.
@@ -642,12 +642,12 @@ namespace Pelralix.TradeTiger.Indicators
                         // The bar being replaced was stored under `index - 1`, because `index` was
                         // incremented after that bar was added. Changing the increment order would
                         // update the wrong entry or none at all.
-                        data = this.dicResultsLocal[this.key].FirstOrDefault(x => x.Key == this.index - 1);
+                        data = this.dicResultsLocal[this.key].FirstOrDefault(x => x.Index == this.index - 1);
                     }
 
                     if (data != null)
                     {
-                        data.Time = graphDataItem.Date().ConvertToTwrDateTime();
+                        data.Time = graphDataItem.Date + " " + graphDataItem.Time;
                         data.Result = value;
                     }
 
@@ -657,7 +657,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                     if (resultData != null)
                     {
-                        resultData.Time = graphDataItem.Date().ConvertToTwrDateTime();
+                        resultData.Time = graphDataItem.Date + " " + graphDataItem.Time;
                         resultData.Result = value;
 
                     }
@@ -665,11 +665,11 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         lock (this.dicResultsLocal["MinMaxValue"])
                         {
-                            data = this.dicResultsLocal["MinMaxValue"].FirstOrDefault(x => x.Key == this.index - 1);
+                            data = this.dicResultsLocal["MinMaxValue"].FirstOrDefault(x => x.Index == this.index - 1);
                         }
                         if (data != null)
                         {
-                            data.Time = graphDataItem.Date().ConvertToTwrDateTime();
+                            data.Time = graphDataItem.Date + " " + graphDataItem.Time;
                             data.Result = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
                         }
 
@@ -678,7 +678,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                         if (resultData != null)
                         {
-                            resultData.Time = graphDataItem.Date().ConvertToTwrDateTime();
+                            resultData.Time = graphDataItem.Date + " " + graphDataItem.Time;
                             resultData.Result = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
                         }
 
@@ -818,7 +818,7 @@ namespace Pelralix.TradeTiger.Indicators
             Dictionary<string, List<ResultData>> resultData;
             lock (this.dicResultsLocal)
             {
-                resultData = this.dicResultsLocal.CloneJson();
+                resultData = StudyHelper.CloneResults(this.dicResultsLocal);
             }
 
             foreach (KeyValuePair<string, List<ResultData>> item in resultData)
@@ -831,7 +831,7 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // The upper bound includes `endIndex + 1`, so one entry past the
                             // requested range also affects the bounds.
-                            List<ResultData> resultDatatem = item.Value.ToList().Where(x => x.Key >= startIndex && x.Key <= endIndex + 1).ToList();
+                            List<ResultData> resultDatatem = item.Value.ToList().Where(x => x.Index >= startIndex && x.Index <= endIndex + 1).ToList();
 
                             if (resultDatatem != null)
                             {

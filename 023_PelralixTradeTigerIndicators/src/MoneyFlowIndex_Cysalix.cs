@@ -473,7 +473,7 @@ namespace Pelralix.TradeTiger.Indicators
             Single NegMF = 0;
             float ratio = 0;
             float mfi = 0;
-            GraphDataItem dataItem1 = dataItem.Clone();
+            GraphDataItem dataItem1 = new GraphDataItem(dataItem);
             try
             {
                 // Calculate a typical price ( (H + L + C) / 3 )
@@ -528,8 +528,8 @@ namespace Pelralix.TradeTiger.Indicators
                     NegMF = Difference * TempMF;
 
                     //Store the raw calculated data
-                    dataItem.BalanceVolume = 0;
-                    dataItem1.BalanceVolume = Math.Abs(NegMF);
+                    dataItem.Result = 0;
+                    dataItem1.Result = Math.Abs(NegMF);
                 }
                 else
                 {
@@ -537,8 +537,8 @@ namespace Pelralix.TradeTiger.Indicators
                     PosMF = Difference * TempMF;
 
                     //Store the raw calculated data
-                    dataItem.BalanceVolume = PosMF;
-                    dataItem1.BalanceVolume = 0;
+                    dataItem.Result = PosMF;
+                    dataItem1.Result = 0;
                 }
                 // The caller's bar goes to the positive average and the clone to the negative one.
                 // The caller's bar keeps the BalanceVolume written here, and it is the same object
@@ -603,7 +603,7 @@ namespace Pelralix.TradeTiger.Indicators
             Single NegMF = 0;
             float ratio = 0;
             float mfi = 0;
-            GraphDataItem dataItem1 = dataItem.Clone();
+            GraphDataItem dataItem1 = new GraphDataItem(dataItem);
             try
             {
                 // Calculate a typical price ( (H + L + C) / 3 )
@@ -700,8 +700,8 @@ namespace Pelralix.TradeTiger.Indicators
                         NegMF = Difference * TempMF;
 
                         //Store the raw calculated data
-                        dataItem.BalanceVolume = 0;
-                        dataItem1.BalanceVolume = Math.Abs(NegMF);
+                        dataItem.Result = 0;
+                        dataItem1.Result = Math.Abs(NegMF);
                     }
                     else
                     {
@@ -709,8 +709,8 @@ namespace Pelralix.TradeTiger.Indicators
                         PosMF = Difference * TempMF;
 
                         //Store the raw calculated data
-                        dataItem.BalanceVolume = PosMF;
-                        dataItem1.BalanceVolume = 0;
+                        dataItem.Result = PosMF;
+                        dataItem1.Result = 0;
                     }
                     // UpdateData replaces the last bar in each average, so each average's count
                     // stays the same as after AddData.
@@ -834,7 +834,7 @@ namespace Pelralix.TradeTiger.Indicators
             maxVal = -9999;
             List<float> tempData = new List<float>();
             Dictionary<string, List<ResultData>> tempResultData = new Dictionary<string, List<ResultData>>();
-            if (!IsindicatorAdded)
+            if (!HasResultData)
                 return;
             lock (resultData)
                 tempResultData = ResultData;

@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.Indicators
                 var spiltResultData = Constants.CreateResultDictionary();
                 if (_dictionaryResultdatas != null)
                 {
-                    spiltResultData = _dictionaryResultdatas.Clone();
+                    spiltResultData = StudyHelper.CloneResults(_dictionaryResultdatas);
                 }
                 return spiltResultData;
             }
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.Indicators
                 var spiltResultData = Constants.CreateResultDictionary();
                 if (lastResultData != null)
                 {
-                    spiltResultData = lastResultData.Clone();
+                    spiltResultData = StudyHelper.CloneResults(lastResultData);
                 }
                 return spiltResultData;
             }
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The clone is taken under the outer lock so that the range scan works on a stable
                 // set of lines while calculation continues.
-                localResult = _dictionaryResultdatas.Clone();
+                localResult = StudyHelper.CloneResults(_dictionaryResultdatas);
             }
             foreach (var N in localResult)
             {

@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "AddData " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData " + ex.ToString());
             }
         }
 
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "NthPrevious " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "NthPrevious " + ex.ToString());
                 return 0;
             }
         }
@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Logger.Log(GeneralEvents.Reference, this, "StudyName " + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "StudyName " + ex.ToString());
                 }
 
                 return sb.ToString();
@@ -376,7 +376,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "LastValue " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "LastValue " + ex.ToString());
                 return 0;
             }
         }
@@ -432,7 +432,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "AddData " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData " + ex.ToString());
             }
         }
 
@@ -473,12 +473,12 @@ namespace Pelralix.TradeTiger.Indicators
                 bool isValid = this.MvgAvg.ValidateParamter();
 
                 // The window is rebuilt, so changing parameters discards any partly filled window.
-                this.temp = Helper.CreateList<float>((int)this.periodROC);
+                this.temp = new List<float>((int)this.periodROC);
                 return true;
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "ValidateParamter " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ValidateParamter " + ex.ToString());
                 return false;
             }
         }
@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "Calculate " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate " + ex.ToString());
                 this.HasResultData = false;
             }
 
@@ -558,7 +558,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // Calculate(false) resets and does not recalculate. The snapshot below then
                     // reflects whatever state is left after the reset.
-                    this.Reset();
+                    this.ClearResultData();
                 }
 
                 lock (this.dictResultData)
@@ -568,7 +568,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "Calculate " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate " + ex.ToString());
             }
         }
 
@@ -582,7 +582,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.temp != null && graphDataItem != null)
                 {
-                    temp.Add(graphDataItem.Item(this.input));
+                    temp.Add(graphDataItem.GetValueByName(this.input));
 
                     // The window holds at most periodROC + 1 values, the current value plus
                     // periodROC earlier ones. Dropping the oldest keeps it sliding by one bar per
@@ -605,7 +605,7 @@ namespace Pelralix.TradeTiger.Indicators
                         // The ROC value is written into the item before it is passed to the moving
                         // average. That average reads its input as "Value", so this order decides
                         // what it averages.
-                        graphDataItem.SetItemData(value);
+                        graphDataItem.Result = value;
                         // The moving average is fed ROC values only, never raw prices. Its result
                         // list can stay empty until it has seen enough ROC points, and the check
                         // below then skips the MA entry.
@@ -618,7 +618,7 @@ namespace Pelralix.TradeTiger.Indicators
                             // returns.
                             this.dictResultData[this.key].Add(new ResultData(
                                 this.index,
-                                graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time,
+                                graphDataItem.Date.ToString() + " " + graphDataItem.Time,
                                 value,
                                 false,
                                 0f));
@@ -631,7 +631,7 @@ namespace Pelralix.TradeTiger.Indicators
                             // leave the list and the dictionary out of step.
                             this.dicResultData[this.key].Add(this.index, new ResultData(
                                 this.index,
-                                graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time,
+                                graphDataItem.Date.ToString() + " " + graphDataItem.Time,
                                 value,
                                 false,
                                 0f));
@@ -645,7 +645,7 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 this.dictResultData["MA"].Add(new ResultData(
                                     this.index,
-                                    graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time,
+                                    graphDataItem.Date.ToString() + " " + graphDataItem.Time,
                                     this.MvgAvg.LastValue(this.MvgAvg.StudyKey),
                                     false,
                                     0f));
@@ -655,7 +655,7 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 this.dicResultData["MA"].Add(this.index, new ResultData(
                                     this.index,
-                                    graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time,
+                                    graphDataItem.Date.ToString() + " " + graphDataItem.Time,
                                     this.MvgAvg.LastValue(this.MvgAvg.StudyKey),
                                     false,
                                     0f));
@@ -666,7 +666,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "AddAndCalculate " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddAndCalculate " + ex.ToString());
             }
         }
 
@@ -687,11 +687,11 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // This replaces the newest window value instead of adding one, so the live bar is
                 // recalculated without sliding the window.
-                this.temp[(int)periodROC] = graphDataItem.Item(this.input);
+                this.temp[(int)periodROC] = graphDataItem.GetValueByName(this.input);
                 if (this.temp.Count == this.periodROC + 1)
                 {
                     float value = (this.temp[0] == 0 ? 0 : ((this.temp[(int)this.periodROC] - this.temp[0]) / this.temp[0]) * 100);
-                    graphDataItem.SetItemData(value);
+                    graphDataItem.Result = value;
                     // The moving average also revises its last value instead of adding one, which
                     // keeps both series aligned on the same bar.
                     this.MvgAvg.UpdateData(graphDataItem);
@@ -702,7 +702,7 @@ namespace Pelralix.TradeTiger.Indicators
                     var resultData = this.dicResultData[this.key][this.index - 1];
                     if (resultData != null)
                     {
-                        resultData.Time = graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time;
+                        resultData.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
                         resultData.Result = value;
                     }
 
@@ -713,7 +713,7 @@ namespace Pelralix.TradeTiger.Indicators
                             var resultMA = this.dicResultData["MA"][this.index - 1];
                             if (resultMA != null)
                             {
-                                resultMA.Time = graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time;
+                                resultMA.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
                                 resultMA.Result = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
                             }
                         }
@@ -722,7 +722,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "UpdateAndCalculate " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "UpdateAndCalculate " + ex.ToString());
             }
         }
 
@@ -738,7 +738,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "MinValueData " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "MinValueData " + ex.ToString());
                 return null;
             }
         }
@@ -755,7 +755,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "MaxValueData " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "MaxValueData " + ex.ToString());
                 return null;
             }
         }
@@ -782,7 +782,7 @@ namespace Pelralix.TradeTiger.Indicators
                     this.dictResultData = new Dictionary<string, List<ResultData>>();
                     this.dictResultData.Add(this.key, new List<ResultData>());
                     this.dictResultData.Add("MA", new List<ResultData>());
-                    this.temp = Helper.CreateList<float>((int)this.periodROC);
+                    this.temp = new List<float>((int)this.periodROC);
 
                     if (this.MvgAvg != null)
                     {
@@ -805,7 +805,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "ClearResultData " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ClearResultData " + ex.ToString());
             }
         }
 
@@ -860,7 +860,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Logger.Log(GeneralEvents.Reference, this, "GetMinMaxValue " + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "GetMinMaxValue " + ex.ToString());
                 }
             }
 
@@ -896,7 +896,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "UpdateData " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "UpdateData " + ex.ToString());
                 this.HasResultData = false;
             }
 

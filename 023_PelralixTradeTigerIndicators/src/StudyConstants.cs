@@ -25,4 +25,18 @@ namespace Pelralix.TradeTiger.Indicators
         internal const string CLOSE = "CLOSE";
         internal const string IS_EXPONENTIAL_WARNING_KEY_304570 = "CalculateExponential: no previous result to smooth from";
     }
+
+    /// <summary>
+    /// Error texts of the ultimate oscillator, by the step that failed.
+    /// </summary>
+    internal static class SPError
+    {
+        internal const string ANERR0002 = "UltimateOscillator.Calculate(lastData):";
+        internal const string ANERR0004 = "UltimateOscillator.AddData:";
+        internal const string ANERR0005 = "UltimateOscillator.LastValue:";
+        internal const string ANERR0006 = "UltimateOscillator.NthPrevious:";
+        internal const string ANERR0007 = "UltimateOscillator.Calculate:";
+        internal const string ANERR0008 = "UltimateOscillator.ValidateParamter:";
+        internal const string ANERR0009 = "UltimateOscillator.ClearResultData:";
+    }
 }

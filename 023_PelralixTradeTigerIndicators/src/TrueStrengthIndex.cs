@@ -94,10 +94,10 @@ namespace Pelralix.TradeTiger.Indicators
         /// dictionary do not affect this study's stored results.
         /// </summary>
         [Browsable(false)]
-        public Dictionary<string, List<ResultData>> ResultData { get { Dictionary<string, List<ResultData>> sd = new Dictionary<string, List<ResultData>>(); if (this.resultData != null) { sd = resultData.GetNonLockableCopy(); } return sd; } }
+        public Dictionary<string, List<ResultData>> ResultData { get { Dictionary<string, List<ResultData>> sd = new Dictionary<string, List<ResultData>>(); if (this.resultData != null) { sd = StudyHelper.CloneResults(resultData); } return sd; } }
 
         [Browsable(false)]
-        public Dictionary<string, List<ResultData>> LastResultData { get { Dictionary<string, List<ResultData>> sd = new Dictionary<string, List<ResultData>>(); if (this.lastResultData != null) { sd = lastResultData.GetNonLockableCopy(); } return sd; } }
+        public Dictionary<string, List<ResultData>> LastResultData { get { Dictionary<string, List<ResultData>> sd = new Dictionary<string, List<ResultData>>(); if (this.lastResultData != null) { sd = StudyHelper.CloneResults(lastResultData); } return sd; } }
 
         [Browsable(false)]
         public string ErrorLog { get; set; }
@@ -169,34 +169,34 @@ namespace Pelralix.TradeTiger.Indicators
                 // must run over the full data afterwards. The helpers are given an empty Input,
                 // and this study feeds them directly through AddData.
                 this.tempMvgAvgLT = new MovingAverage();
-                bool secondMAInput = this.tempMvgAvgLT.Parameter.Add("Input", Tuple.Create(typeof(string), (object)""));
-                bool secondMAPeriod = this.tempMvgAvgLT.Parameter.Add("Period", Tuple.Create(typeof(int), (object)this.AvgPCPeriod));
-                bool secondMAType = this.tempMvgAvgLT.Parameter.Add("Type", Tuple.Create(typeof(AverageType), (object)this.AvgPCType));
+                bool secondMAInput = this.tempMvgAvgLT.Parameter.Add("Input", new Param(typeof(string), ""));
+                bool secondMAPeriod = this.tempMvgAvgLT.Parameter.Add("Period", new Param(typeof(int), this.AvgPCPeriod));
+                bool secondMAType = this.tempMvgAvgLT.Parameter.Add("Type", new Param(typeof(AverageType), this.AvgPCType));
                 bool secondMAValidity = this.tempMvgAvgLT.ValidateParamter();
 
 
                 this.tempAbsMvgAvgLT = new MovingAverage();
 
-                bool firstMAInput = this.tempAbsMvgAvgLT.Parameter.Add("Input", Tuple.Create(typeof(string), (object)""));
-                bool firstMAPeriod = this.tempAbsMvgAvgLT.Parameter.Add("Period", Tuple.Create(typeof(int), (object)this.AvgPCPeriod));
-                bool firstMAType = this.tempAbsMvgAvgLT.Parameter.Add("Type", Tuple.Create(typeof(AverageType), (object)this.AvgPCType));
+                bool firstMAInput = this.tempAbsMvgAvgLT.Parameter.Add("Input", new Param(typeof(string), ""));
+                bool firstMAPeriod = this.tempAbsMvgAvgLT.Parameter.Add("Period", new Param(typeof(int), this.AvgPCPeriod));
+                bool firstMAType = this.tempAbsMvgAvgLT.Parameter.Add("Type", new Param(typeof(AverageType), this.AvgPCType));
                 bool firstMAValidity = this.tempAbsMvgAvgLT.ValidateParamter();
 
 
                 this.tempMvgAvgST = new MovingAverage();
 
 
-                bool tempMvgAvgSTInput = this.tempMvgAvgST.Parameter.Add("Input", Tuple.Create(typeof(string), (object)""));
-                bool tempMvgAvgSTPeriod = this.tempMvgAvgST.Parameter.Add("Period", Tuple.Create(typeof(int), (object)this.PCPeriod));
-                bool tempMvgAvgSTType = this.tempMvgAvgST.Parameter.Add("Type", Tuple.Create(typeof(AverageType), (object)this.PCType));
+                bool tempMvgAvgSTInput = this.tempMvgAvgST.Parameter.Add("Input", new Param(typeof(string), ""));
+                bool tempMvgAvgSTPeriod = this.tempMvgAvgST.Parameter.Add("Period", new Param(typeof(int), this.PCPeriod));
+                bool tempMvgAvgSTType = this.tempMvgAvgST.Parameter.Add("Type", new Param(typeof(AverageType), this.PCType));
                 bool tempMvgAvgSTValidity = this.tempMvgAvgST.ValidateParamter();
                  
 
                 this.tempAbsMvgAvgST = new MovingAverage();
 
-                bool tempAbsMvgAvgSTInput = this.tempAbsMvgAvgST.Parameter.Add("Input", Tuple.Create(typeof(string), (object)""));
-                bool tempAbsMvgAvgSTPeriod = this.tempAbsMvgAvgST.Parameter.Add("Period", Tuple.Create(typeof(int), (object)this.PCPeriod));
-                bool tempAbsMvgAvgSTType = this.tempAbsMvgAvgST.Parameter.Add("Type", Tuple.Create(typeof(AverageType), (object)this.PCType));
+                bool tempAbsMvgAvgSTInput = this.tempAbsMvgAvgST.Parameter.Add("Input", new Param(typeof(string), ""));
+                bool tempAbsMvgAvgSTPeriod = this.tempAbsMvgAvgST.Parameter.Add("Period", new Param(typeof(int), this.PCPeriod));
+                bool tempAbsMvgAvgSTType = this.tempAbsMvgAvgST.Parameter.Add("Type", new Param(typeof(AverageType), this.PCType));
                 bool tempAbsMvgAvgSTValidity = this.tempAbsMvgAvgST.ValidateParamter();
 
                 return true;
@@ -263,7 +263,7 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                     }
                 }
-                else { this.RemoveLastResultData(); }
+                else { this.ClearResultData(); }
                 // The snapshot is taken through the ResultData property, which returns a copy, so
                 // later additions do not change lastResultData.
                 lock (this.resultData) { this.lastResultData = this.ResultData; }
@@ -327,27 +327,27 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Each value is the change from the previous bar, so the first bar of the series
                 // never produces a result on its own.
-                float diff = data.Data - prevData.Data;
+                float diff = data.Result - prevData.Result;
                 float absDiff = Math.Abs(diff);
 
                 // The change and its absolute size are fed into two parallel average pipelines.
                 // The AvgPCPeriod/AvgPCType averages come first and the PCPeriod/PCType averages
                 // second, so the second stage smooths the output of the first.
-                GraphDataItem grapAddDiff = new GraphDataItem() { Data = diff, IsFinal = true };
+                GraphDataItem grapAddDiff = new GraphDataItem() { Result = diff };
                 this.tempMvgAvgLT.AddData(grapAddDiff);
-                GraphDataItem grpAbsDiff = new GraphDataItem() { Data = absDiff, IsFinal = true };
+                GraphDataItem grpAbsDiff = new GraphDataItem() { Result = absDiff };
                 this.tempAbsMvgAvgLT.AddData(grpAbsDiff);
                 // A value is passed on to the second stage only once the first-stage average has
                 // produced a result. Until both stages have warmed up, no value is stored for the
                 // bar, so the result list is shorter than the price data.
                 if (this.tempMvgAvgLT.ResultData[this.tempMvgAvgLT.StudyKey].Count > 0)
                 {
-                    GraphDataItem grpDiff = new GraphDataItem() { Data = this.tempMvgAvgLT.LastValue(this.tempMvgAvgLT.StudyKey), IsFinal = true };
+                    GraphDataItem grpDiff = new GraphDataItem() { Result = this.tempMvgAvgLT.LastValue(this.tempMvgAvgLT.StudyKey) };
                     this.tempMvgAvgST.AddData(grpDiff);
                     // This reads the last value of the absolute-change average using the change
                     // average's StudyKey. Both averages are created by the same factory call, so
                     // the key is expected to be the same.
-                    GraphDataItem grpAbsDiff1 = new GraphDataItem() { Data = this.tempAbsMvgAvgLT.LastValue(this.tempMvgAvgLT.StudyKey), IsFinal = true };
+                    GraphDataItem grpAbsDiff1 = new GraphDataItem() { Result = this.tempAbsMvgAvgLT.LastValue(this.tempMvgAvgLT.StudyKey) };
                     this.tempAbsMvgAvgST.AddData(grpAbsDiff1);
                     if (this.tempMvgAvgST.ResultData[this.tempMvgAvgST.StudyKey].Count > 0)
                     {
@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger.Indicators
                         // the change itself, the ratio normally stays within -100 to 100. The bar
                         // is stored under the running index, which GetMinMaxValue later filters
                         // on.
-                        lock (this.resultData[StudyKey]) { this.resultData[StudyKey].Add(new ResultData(index, data.Date + "-" + data.Time, (float)((100 * (this.tempMvgAvgST.LastValue(this.tempMvgAvgST.StudyKey) / this.tempAbsMvgAvgST.LastValue(this.tempAbsMvgAvgST.StudyKey))).RoundTill(2)), false, 0f)); }
+                        lock (this.resultData[StudyKey]) { this.resultData[StudyKey].Add(new ResultData(index, data.Date + "-" + data.Time, (float)Math.Round(100 * (this.tempMvgAvgST.LastValue(this.tempMvgAvgST.StudyKey) / this.tempAbsMvgAvgST.LastValue(this.tempAbsMvgAvgST.StudyKey)), 2), false, 0f)); }
                     }
                 }
             }

@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> temp = new Dictionary<string, List<ResultData>>();
                 if (resultData != null)
                 {
-                    temp = resultData.CloneData();
+                    temp = StudyHelper.CloneResults(resultData);
                 }
                 return temp;
             }
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 if (lastResultData != null)
                 {
-                    temp = lastResultData.CloneData();
+                    temp = StudyHelper.CloneResults(lastResultData);
                 }
                 return temp;
             }
@@ -548,7 +548,7 @@ namespace Pelralix.TradeTiger.Indicators
                 return;
             lock (resultData)
             {
-                tempResultData = resultData.CloneData();
+                tempResultData = StudyHelper.CloneResults(resultData);
             }
             foreach (KeyValuePair<string, List<ResultData>> oKVP in tempResultData)
             {

@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseErrorLog(this, "Parameter has invalid value: " + GeneralFunctions.GetAllExceptions(ex));
+                GeneralEvents.Reference.RaiseErrorLog(this, "Parameter has invalid value: " + ex.ToString());
                 return false;
             }
         }
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.RaiseErrorLog(this, "AddData Error: " + GeneralFunctions.GetAllExceptions(e));
+                GeneralEvents.Reference.RaiseErrorLog(this, "AddData Error: " + e.ToString());
             }
         }
 
@@ -214,7 +214,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.RaiseErrorLog(this, "AddData Error: " + GeneralFunctions.GetAllExceptions(e));
+                GeneralEvents.Reference.RaiseErrorLog(this, "AddData Error: " + e.ToString());
             }
         }
 
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.RaiseErrorLog(this, "UpdateData Error: " + GeneralFunctions.GetAllExceptions(e));
+                GeneralEvents.Reference.RaiseErrorLog(this, "UpdateData Error: " + e.ToString());
             }
         }
 
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.RaiseErrorLog(this, "Calculate Error: " + GeneralFunctions.GetAllExceptions(e));
+                GeneralEvents.Reference.RaiseErrorLog(this, "Calculate Error: " + e.ToString());
             }
         }
 
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.RaiseErrorLog(this, "Calculate Error: " + GeneralFunctions.GetAllExceptions(e));
+                GeneralEvents.Reference.RaiseErrorLog(this, "Calculate Error: " + e.ToString());
             }
         }
 
@@ -326,16 +326,16 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // Each point is written to the list and to the index-keyed dictionary. Readers
                     // use either, so both must receive it.
-                    resultData[vWAPLine].Add(new ResultData(index, GeneralFunctions.GetBarStartTime(data.Date.ToString(), "BarPeriod", data.ScripData), (float)vwapVal, false, 0));
+                    resultData[vWAPLine].Add(new ResultData(index, data.Date + " " + data.Time, (float)vwapVal, false, 0));
                 }
                 lock (this.dicResultData[vWAPLine])
                 {
-                    this.dicResultData[vWAPLine].Add(index, new ResultData(index, GeneralFunctions.GetBarStartTime(data.Date.ToString(), "BarPeriod", data.ScripData), (float)vwapVal, false, 0));
+                    this.dicResultData[vWAPLine].Add(index, new ResultData(index, data.Date + " " + data.Time, (float)vwapVal, false, 0));
                 }
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.RaiseErrorLog(this, "CalculateSingleData Error: " + GeneralFunctions.GetAllExceptions(e));
+                GeneralEvents.Reference.RaiseErrorLog(this, "CalculateSingleData Error: " + e.ToString());
             }
         }
 
@@ -361,16 +361,16 @@ namespace Pelralix.TradeTiger.Indicators
 
                 lock (resultData[vWAPLine])
                 {
-                    resultData[vWAPLine].Add(new ResultData(index, GeneralFunctions.GetBarStartTime(data.Date.ToString(), "BarPeriod", data.ScripData), (float)vwapVal, false, 0));
+                    resultData[vWAPLine].Add(new ResultData(index, data.Date + " " + data.Time, (float)vwapVal, false, 0));
                 }
                 lock (this.dicResultData[vWAPLine])
                 {
-                    this.dicResultData[vWAPLine].Add(index, new ResultData(index, GeneralFunctions.GetBarStartTime(data.Date.ToString(), "BarPeriod", data.ScripData), (float)vwapVal, false, 0));
+                    this.dicResultData[vWAPLine].Add(index, new ResultData(index, data.Date + " " + data.Time, (float)vwapVal, false, 0));
                 }
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.RaiseErrorLog(this, "CalculateSingleData Error: " + GeneralFunctions.GetAllExceptions(e));
+                GeneralEvents.Reference.RaiseErrorLog(this, "CalculateSingleData Error: " + e.ToString());
             }
         }
 
@@ -409,7 +409,7 @@ namespace Pelralix.TradeTiger.Indicators
                     var val = resultData[vWAPLine].FirstOrDefault(r => r.Index == (index - 1));
                     if (val != null)
                     {
-                        val.Time = GeneralFunctions.GetBarStartTime(data.Date.ToString(), "BarPeriod", data.ScripData);
+                        val.Time = data.Date + " " + data.Time;
                         val.Result = (float)vwapVal;
                     }
                 }
@@ -419,13 +419,13 @@ namespace Pelralix.TradeTiger.Indicators
                 if (this.dicResultData[vWAPLine].ContainsKey(index - 1))
                 {
                     var tmpResultData = this.dicResultData[vWAPLine][index - 1];
-                    tmpResultData.Time = GeneralFunctions.GetBarStartTime(data.Date.ToString(), "BarPeriod", data.ScripData);
+                    tmpResultData.Time = data.Date + " " + data.Time;
                     tmpResultData.Result = (float)vwapVal;
                 }
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.RaiseErrorLog(this, "UpdateSingleData Error: " + GeneralFunctions.GetAllExceptions(e));
+                GeneralEvents.Reference.RaiseErrorLog(this, "UpdateSingleData Error: " + e.ToString());
             }
         }
 
@@ -446,7 +446,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.RaiseErrorLog(this, GeneralFunctions.GetAllExceptions(ex) ?? "");
+                GeneralEvents.Reference.RaiseErrorLog(this, ex.ToString() ?? "");
                 return 0;
             }
         }
@@ -463,7 +463,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.RaiseErrorLog(this, "NthPrevious Error: " + GeneralFunctions.GetAllExceptions(e));
+                GeneralEvents.Reference.RaiseErrorLog(this, "NthPrevious Error: " + e.ToString());
                 return 0;
             }
         }
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception e)
             {
-                GeneralEvents.Reference.RaiseErrorLog(this, "ClearResultData Error: " + GeneralFunctions.GetAllExceptions(e));
+                GeneralEvents.Reference.RaiseErrorLog(this, "ClearResultData Error: " + e.ToString());
             }
         }
 
@@ -542,7 +542,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    GeneralEvents.Reference.RaiseErrorLog(this, GeneralFunctions.GetAllExceptions(ex) ?? "");
+                    GeneralEvents.Reference.RaiseErrorLog(this, ex.ToString() ?? "");
                 }
             }
             if (lstPrice.Count > 0)
