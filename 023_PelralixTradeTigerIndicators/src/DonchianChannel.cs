@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The value is mirrored into Parameter under the period key, so ValidateParamter
                 // reads back what was set here.
-                period = value; Parameter[Resource.General.STRING_PERIOD] = value;
+                period = value; Parameter.SetValue(Resource.General.STRING_PERIOD, value);
                              
             }
         }
@@ -241,12 +241,12 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The cast throws if the parameter is missing or not a boxed int. In that case the
                 // error is logged and false is returned instead of the exception propagating.
-                Period = (int)(Parameter[Resource.General.STRING_PERIOD]);
+                Period = (int)(Parameter.GetValue(Resource.General.STRING_PERIOD));
                 return true;
             }
             catch (Exception err)
             {
-                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_VALIFATLERROR_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_VALIFATLERROR_EXCEPTION + err.ToString());
                 return false;
             }
         }
@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_ADDDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_ADDDATA_EXCEPTION + err.ToString());
             }
         }
         public void AddData(List<GraphDataItem> data)
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_ADDDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_ADDDATA_EXCEPTION + err.ToString());
             }
         }
 
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_UPDATEDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_UPDATEDATA_EXCEPTION + err.ToString());
             }
         }
         /// <summary>
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATE_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATE_EXCEPTION + err.ToString());
             }
         }
 
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATE_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATE_EXCEPTION + err.ToString());
             }
         }
 
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATESINGLEDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATESINGLEDATA_EXCEPTION + err.ToString());
             }
         }
         private void Calculate(GraphDataItem data)
@@ -446,25 +446,25 @@ namespace Pelralix.TradeTiger.Indicators
                             // that key, the line is left unchanged. Only the list entries are
                             // mutated here; the entries keyed by index in dicResultData are not
                             // touched.
-                            var resultval = resultData[centerline].FirstOrDefault(f => f.Key == index - 1);
+                            var resultval = resultData[centerline].FirstOrDefault(f => f.Index == index - 1);
                             if (resultval != null)
                             {
-                                resultval.DateTime = data.Date.ToString() + Resource.General.STRING_SPACE + data.Time;
-                                resultval.Value = (float)(donCVal);
+                                resultval.Time = data.Date.ToString() + Resource.General.STRING_SPACE + data.Time;
+                                resultval.Result = (float)(donCVal);
                             }
 
-                            resultval = resultData[upperline].FirstOrDefault(f => f.Key == index - 1);
+                            resultval = resultData[upperline].FirstOrDefault(f => f.Index == index - 1);
                             if (resultval != null)
                             {
-                                resultval.DateTime = data.Date.ToString() + Resource.General.STRING_SPACE + data.Time;
-                                resultval.Value = (float)maxVal;
+                                resultval.Time = data.Date.ToString() + Resource.General.STRING_SPACE + data.Time;
+                                resultval.Result = (float)maxVal;
                             }
 
-                            resultval = resultData[lowerline].FirstOrDefault(f => f.Key == index - 1);
+                            resultval = resultData[lowerline].FirstOrDefault(f => f.Index == index - 1);
                             if (resultval != null)
                             {
-                                resultval.DateTime = data.Date.ToString() + Resource.General.STRING_SPACE + data.Time;
-                                resultval.Value = (float)(minVal);
+                                resultval.Time = data.Date.ToString() + Resource.General.STRING_SPACE + data.Time;
+                                resultval.Result = (float)(minVal);
                             }
                         }
                     }
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATELASTDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATELASTDATA_EXCEPTION + err.ToString());
             }
         }
 
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                GeneralEvents.Reference.RaiseOnLogger(this, GetMessage(err) ?? "");
+                GeneralEvents.Reference.RaiseOnLogger(this, err.ToString() ?? "");
                 return 0.0f;
             }
         }
@@ -518,7 +518,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_NTHPREVIOUS_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_NTHPREVIOUS_EXCEPTION + err.ToString());
                 return 0.0f;
             }
         }
@@ -555,7 +555,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CLEARRESULTDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CLEARRESULTDATA_EXCEPTION + err.ToString());
             }
         }
         /// <summary>
@@ -592,15 +592,15 @@ namespace Pelralix.TradeTiger.Indicators
                             // The range runs from startIndex through endIndex + 1 inclusive, one
                             // key past endIndex. For example, startIndex 10 and endIndex 20 take
                             // keys 10 to 21.
-                            var tempResultData = lstr.Value.ToList().Where(p => p.Key >= startIndex && p.Key <= endIndex + 1).ToList();
+                            var tempResultData = lstr.Value.ToList().Where(p => p.Index >= startIndex && p.Index <= endIndex + 1).ToList();
                             if (tempResultData != null)
                             {
                                 if (tempResultData.Count() > 0)
                                 {
                                     // The min and max of every line are pooled, so the result
                                     // spans the whole channel and not a single line.
-                                    maxMin.Add(tempResultData.Min(p => p.Value));
-                                    maxMin.Add(tempResultData.Max(p => p.Value));
+                                    maxMin.Add(tempResultData.Min(p => p.Result));
+                                    maxMin.Add(tempResultData.Max(p => p.Result));
                                 }
                             }
                         }
@@ -609,7 +609,7 @@ namespace Pelralix.TradeTiger.Indicators
                 catch (Exception err)
                 {
                     // A failure on one line is logged and the remaining lines are still scanned.
-                    GeneralEvents.Reference.RaiseOnLogger(this, GetMessage(err) ?? "");
+                    GeneralEvents.Reference.RaiseOnLogger(this, err.ToString() ?? "");
                 }
             }
             if (maxMin.Count > 0)

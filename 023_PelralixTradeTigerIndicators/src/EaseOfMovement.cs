@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                Dictionary<string, List<ResultData>> dic = ObjectsCreator.CreateDictionaryListObject();
+                Dictionary<string, List<ResultData>> dic = new Dictionary<string, List<ResultData>>();
                 if (gRD != null)
                 {
                     dic = StudyHelper.CloneResults(gRD);
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                Dictionary<string, List<ResultData>> dic = ObjectsCreator.CreateDictionaryListObject();
+                Dictionary<string, List<ResultData>> dic = new Dictionary<string, List<ResultData>>();
                 if (gLRD != null)
                 {
                     dic = StudyHelper.CloneResults(gLRD);
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                StringBuilder strBuilder = ObjectsCreator.CreateStringBuilderObject();
+                StringBuilder strBuilder = new StringBuilder();
                 try
                 {
                     // Yields the display name with the first letter of the average type in
@@ -195,14 +195,14 @@ namespace Pelralix.TradeTiger.Indicators
                     StringBuilder strName = strBuilder.Append(string.Concat(this.displayname, "("))
                                               .Append(this.studyType.ToString().Substring(0, 1))
                                               .Append(")")
-                                              .Append(Utils.GetStringOf(this)).Append(")");
+                                              .Append(this.AvgPeriod + "," + this.Input).Append(")");
                 }
                 catch (Exception ex)
                 {
                     GeneralEvents.Reference.LogComponentProblem(this, "ADD::StudyName::Problem::" + ex.ToString());
                 }
  
-                return ObjectsCreator.ConvertToString(strBuilder);
+                return strBuilder.ToString();
             }
         }
         /// <summary>
@@ -397,7 +397,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // The smoothing study reads the raw EOM values that InternalAddData writes into
                 // each bar's Value. This field must be set before any AddData or Calculate call,
                 // or every bar fails with a logged exception.
-                this.MvgAvg = InstanceCreator.IStudy(Constants.StudyType.MovingAverage);
+                this.MvgAvg = new MovingAverage();
 
                 bool pass = this.MvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(object), Convert.ToInt32(this.avgperiod)));
                 pass = this.MvgAvg.Parameter.Add("AvgType", new Param(typeof(object), this.studyType));
@@ -466,11 +466,11 @@ namespace Pelralix.TradeTiger.Indicators
 
                     lock (this.gRD["EOMHigh"])
                     {
-                        this.gRD["EOMHigh"].Add(Utils.StrToDataItem(index, data.Date, atrbrackt)); //Since there is no previous value to find out
+                        this.gRD["EOMHigh"].Add(new ResultData(index, data.Date.ToString(), atrbrackt)); //Since there is no previous value to find out
                     }
                     lock (this.dicresultData["EOMHigh"])
                     {
-                        this.dicresultData["EOMHigh"][index] = Utils.StrToDataItem(index, data.Date, atrbrackt); //Since there is no previous value to find out
+                        this.dicresultData["EOMHigh"][index] = new ResultData(index, data.Date.ToString(), atrbrackt); //Since there is no previous value to find out
                     }
                 }
                 else
@@ -481,20 +481,20 @@ namespace Pelralix.TradeTiger.Indicators
                     move = Convert.ToSingle(this.ResultData["EOMHigh"].Last());
                     lock (this.gRD["EOMLow"])
                     {
-                        this.gRD["EOMLow"].Add(Utils.StrToDataItem(index, data.Date, move));
+                        this.gRD["EOMLow"].Add(new ResultData(index, data.Date.ToString(), move));
                     }
                     lock (this.dicresultData["EOMLow"])
                     {
-                        this.dicresultData["EOMLow"][index] = Utils.StrToDataItem(index, data.Date, move);
+                        this.dicresultData["EOMLow"][index] = new ResultData(index, data.Date.ToString(), move);
                     }
                     atrbrackt = (data.HPrice + data.LPrice) / 2;
                     lock (this.gRD["EOMHigh"])
                     {
-                        this.gRD["EOMHigh"].Add(Utils.StrToDataItem(index, data.Date, atrbrackt));
+                        this.gRD["EOMHigh"].Add(new ResultData(index, data.Date.ToString(), atrbrackt));
                     }
                     lock (this.dicresultData["EOMHigh"])
                     {
-                        this.dicresultData["EOMHigh"][index] = Utils.StrToDataItem(index, data.Date, atrbrackt);
+                        this.dicresultData["EOMHigh"][index] = new ResultData(index, data.Date.ToString(), atrbrackt);
                     }
 
                     //calculate Ease of Move
@@ -512,11 +512,11 @@ namespace Pelralix.TradeTiger.Indicators
 
                     lock (this.gRD["EOMMidPoint"])
                     {
-                        this.gRD["EOMMidPoint"].Add(Utils.StrToDataItem(index, data.Date, EOM));
+                        this.gRD["EOMMidPoint"].Add(new ResultData(index, data.Date.ToString(), EOM));
                     }
                     lock (this.dicresultData["EOMMidPoint"])
                     {
-                        this.dicresultData["EOMMidPoint"][index] = Utils.StrToDataItem(index, data.Date, EOM);
+                        this.dicresultData["EOMMidPoint"][index] = new ResultData(index, data.Date.ToString(), EOM);
                     }
 
 
@@ -533,11 +533,11 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         lock (this.gRD[key])
                         {
-                            this.gRD[key].Add(Utils.StrToDataItem(index, data.Date, this.MvgAvg.LastValue(this.MvgAvg.StudyKey)));
+                            this.gRD[key].Add(new ResultData(index, data.Date.ToString(), this.MvgAvg.LastValue(this.MvgAvg.StudyKey)));
                         }
                         lock (this.dicresultData[key])
                         {
-                            this.dicresultData[key][index] = Utils.StrToDataItem(index, data.Date, this.MvgAvg.LastValue(this.MvgAvg.StudyKey));
+                            this.dicresultData[key][index] = new ResultData(index, data.Date.ToString(), this.MvgAvg.LastValue(this.MvgAvg.StudyKey));
                         }
                     }
                 }
@@ -568,7 +568,7 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (highItem != null)
                     {
-                        highItem.Time = data.Date;
+                        highItem.Time = data.Date.ToString();
                         highItem.Result = atrbrackt;
                     }
                     // The dictionary lookup throws KeyNotFoundException when no bar has been added
@@ -576,7 +576,7 @@ namespace Pelralix.TradeTiger.Indicators
                     highItem = this.dicresultData["EOMHigh"][index - 1];
                     if (highItem != null)
                     {
-                        highItem.Time = data.Date;
+                        highItem.Time = data.Date.ToString();
                         highItem.Result = atrbrackt;
                     }
                 }
@@ -593,13 +593,13 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (lowItem != null)
                     {
-                        lowItem.Time = data.Date;
+                        lowItem.Time = data.Date.ToString();
                         lowItem.Result = move;
                     }
                     lowItem = this.dicresultData["EOMLow"][index - 1];
                     if (lowItem != null)
                     {
-                        lowItem.Time = data.Date;
+                        lowItem.Time = data.Date.ToString();
                         lowItem.Result = move;
                     }
 
@@ -612,13 +612,13 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (highItem != null)
                     {
-                        highItem.Time = data.Date;
+                        highItem.Time = data.Date.ToString();
                         highItem.Result = atrbrackt;
                     }
                     highItem = this.dicresultData["EOMHigh"][index - 1];
                     if (highItem != null)
                     {
-                        highItem.Time = data.Date;
+                        highItem.Time = data.Date.ToString();
                         highItem.Result = atrbrackt;
                     }
 
@@ -639,13 +639,13 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (midPointItem != null)
                     {
-                        midPointItem.Time = data.Date;
+                        midPointItem.Time = data.Date.ToString();
                         midPointItem.Result = EOM;
                     }
                     midPointItem = this.dicresultData["EOMMidPoint"][index - 1];
                     if (midPointItem != null)
                     {
-                        midPointItem.Time = data.Date;
+                        midPointItem.Time = data.Date.ToString();
                         midPointItem.Result = EOM;
                     }
 
@@ -662,13 +662,13 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (eomItem != null)
                         {
-                            eomItem.Time = data.Date;
+                            eomItem.Time = data.Date.ToString();
                             eomItem.Result = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
                         }
                         eomItem = this.dicresultData[key][index - 1];
                         if (eomItem != null)
                         {
-                            eomItem.Time = data.Date;
+                            eomItem.Time = data.Date.ToString();
                             eomItem.Result = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
                         }
                     }
@@ -728,18 +728,18 @@ namespace Pelralix.TradeTiger.Indicators
                 // The lists are cleared first, so any earlier clones that still share them also
                 // become empty. Fresh containers are then created so that later writes go to new
                 // lists.
-                this.gRD = ObjectsCreator.CreateDictionaryListObject();
-                this.gRD["EOMMidPoint"] = InstanceCreator.List<ResultData>();
-                this.gRD["EOMHigh"] = InstanceCreator.List<ResultData>();
-                this.gRD["EOMLow"] = InstanceCreator.List<ResultData>();
-                this.gRD[key] = InstanceCreator.List<ResultData>();
+                this.gRD = new Dictionary<string, List<ResultData>>();
+                this.gRD["EOMMidPoint"] = new List<ResultData>();
+                this.gRD["EOMHigh"] = new List<ResultData>();
+                this.gRD["EOMLow"] = new List<ResultData>();
+                this.gRD[key] = new List<ResultData>();
 
-                this.dicResultData = ObjectsCreator.CreateDictionaryDataObject();
-                this.dicresultData[key] = InstanceCreator.Dictionary<int, ResultData>();
-                this.dicresultData["EOMMidPoint"] = InstanceCreator.Dictionary<int, ResultData>();
-                this.dicresultData["EOMHigh"] = InstanceCreator.Dictionary<int, ResultData>();
-                this.dicresultData["EOMLow"] = InstanceCreator.Dictionary<int, ResultData>();
-                this.dicresultData[key] = InstanceCreator.Dictionary<int, ResultData>();
+                this.dicResultData = new Dictionary<string, Dictionary<int, ResultData>>();
+                this.dicresultData[key] = new Dictionary<int, ResultData>();
+                this.dicresultData["EOMMidPoint"] = new Dictionary<int, ResultData>();
+                this.dicresultData["EOMHigh"] = new Dictionary<int, ResultData>();
+                this.dicresultData["EOMLow"] = new Dictionary<int, ResultData>();
+                this.dicresultData[key] = new Dictionary<int, ResultData>();
 
                 // Numbering restarts at 1 to match Calculate's replay of every bar.
                 index = 1;
@@ -768,8 +768,8 @@ namespace Pelralix.TradeTiger.Indicators
             minVal = -9999.0f;
             maxVal = -9999.0f;
 
-            List<float> dic = InstanceCreator.List<float>();
-            Dictionary<string, List<ResultData>> tempResultData = ObjectsCreator.CreateDictionaryListObject();
+            List<float> dic = new List<float>();
+            Dictionary<string, List<ResultData>> tempResultData = new Dictionary<string, List<ResultData>>();
             // Works on a clone, so a concurrent calculation cannot change the lists while they are
             // scanned.
             if (this.HasResultData)

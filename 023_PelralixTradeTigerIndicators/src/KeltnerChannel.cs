@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return this.GetDisplayName();
+                return this.StudyName;
             }
         }
 
@@ -438,33 +438,33 @@ namespace Pelralix.TradeTiger.Indicators
                 // User defined
                 this.StudyMode = (string)this.Parameter.GetValue("StudyMode");
                 this.input = (string)this.Parameter.GetValue("Input");
-                this.period = (int)this.Parameter.GetValue("Period").ToString().ToInt();
+                this.period = Convert.ToInt32(this.Parameter.GetValue("Period").ToString());
                 // A period of 0, which can come from an unparsable value, is raised to 1 before it
                 // reaches the averages.
                 this.period = (this.period == 0) ? 1 : this.period;
-                this.atrPeriod = (int)this.Parameter.GetValue("ATRPeriod").ToString().ToInt();
-                this.atrMultiple = (int)this.Parameter.GetValue("ATRMultiple").ToString().ToInt();
+                this.atrPeriod = Convert.ToInt32(this.Parameter.GetValue("ATRPeriod").ToString());
+                this.atrMultiple = Convert.ToInt32(this.Parameter.GetValue("ATRMultiple").ToString());
                 this.avgType = (Constants.AverageType)this.Parameter.GetValue("AvgType");
                 // The child studies are rebuilt on every validation, so their earlier state and
                 // results are discarded.
                 this.mvgAvgStudy1 = new MovingAverage();
 
-                bool result1 = UtilityFunctions.SetParameter(this.mvgAvgStudy1, "Input", typeof(string), this.input);
-                bool result2 = UtilityFunctions.SetParameter(this.mvgAvgStudy1, "Period", typeof(int), this.period);
-                bool result3 = UtilityFunctions.SetParameter(this.mvgAvgStudy1, "Type", typeof(Constants.AverageType), this.avgType);
+                bool result1 = this.mvgAvgStudy1.Parameter.Add("Input", new Param(typeof(string), this.input));
+                bool result2 = this.mvgAvgStudy1.Parameter.Add("Period", new Param(typeof(int), this.period));
+                bool result3 = this.mvgAvgStudy1.Parameter.Add("Type", new Param(typeof(Constants.AverageType), this.avgType));
                 bool result4 = this.mvgAvgStudy1.ValidateParamter();
 
                 this.mvgAvgStudy2 = new MovingAverage();
                 // The range average takes its input from the synthetic items built in
                 // TraditionalCalculation, not from the chart input.
-                bool result5 = UtilityFunctions.SetParameter(this.mvgAvgStudy2, "Input", typeof(string), "IndicatorInput");
-                bool result6 = UtilityFunctions.SetParameter(this.mvgAvgStudy2, "Period", typeof(int), this.period);
-                bool result7 = UtilityFunctions.SetParameter(this.mvgAvgStudy2, "Type", typeof(Constants.AverageType), this.avgType);
+                bool result5 = this.mvgAvgStudy2.Parameter.Add("Input", new Param(typeof(string), "IndicatorInput"));
+                bool result6 = this.mvgAvgStudy2.Parameter.Add("Period", new Param(typeof(int), this.period));
+                bool result7 = this.mvgAvgStudy2.Parameter.Add("Type", new Param(typeof(Constants.AverageType), this.avgType));
                 bool result8 = this.mvgAvgStudy2.ValidateParamter();
 
                 this.atrStudy = new AverageTrueRange();
-                bool result9 = UtilityFunctions.SetParameter(this.atrStudy, "Period", typeof(int), this.atrPeriod);
-                bool result10 = UtilityFunctions.SetParameter(this.atrStudy, "Input", typeof(string), this.input);
+                bool result9 = this.atrStudy.Parameter.Add("Period", new Param(typeof(int), this.atrPeriod));
+                bool result10 = this.atrStudy.Parameter.Add("Input", new Param(typeof(string), this.input));
                 bool result11 = this.atrStudy.ValidateParamter();
 
                 // Returns true regardless of the child studies' own results. Only an exception
@@ -530,8 +530,8 @@ namespace Pelralix.TradeTiger.Indicators
                         // A whole new series replaces the old one. Results are then reset to match
                         // it rather than being extended.
                         this.graphDataItems.Clear();
-                        this.graphDataItems.AddItemsToBaseGraphDataItems(dataItems);
-                        this.ResetAtSettingChange();
+                        this.graphDataItems.AddRange(dataItems);
+                        this.ClearResultData();
                     }
                 }
             }
@@ -593,7 +593,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     lock (this.graphDataItems)
                     {
-                        this.ResetAtSettingChange();
+                        this.ClearResultData();
                         // Ids restart at 1 so a full replay numbers points in step with
                         // graphDataItems.
                         this.index = 1;
@@ -680,7 +680,6 @@ namespace Pelralix.TradeTiger.Indicators
                 // The band half-width in this mode is the bar range, High minus Low, wrapped in a
                 // new item as its Close so the second average can smooth it like a price series.
                 std.CPrice = af.HPrice - af.LPrice;
-                std.Recalculate = true;
                 GraphDataItem di = std;
                 // The second average reads the "IndicatorInput" series set in ValidateParamter, so
                 // it averages the range held in Close rather than a field of the real bar.
@@ -703,34 +702,34 @@ namespace Pelralix.TradeTiger.Indicators
                         // Each line is stored twice, once as an ordered list for scaling and
                         // lookups and once keyed by index for direct access. Both copies must
                         // receive the same point.
-                        this.dicResult[this.middleLine].Add(UtilityFunctions.CreateResultData(this.index, af.Date + "-" + af.Time, (float)this.middleVal, line: 0));
+                        this.dicResult[this.middleLine].Add(new ResultData(this.index, af.Date + "-" + af.Time, (float)this.middleVal));
                     }
 
                     lock (this.dicResultData[this.middleLine])
                     {
-                        this.dicResultData[this.middleLine].Add(this.index, UtilityFunctions.CreateResultData(this.index, af.Date + "-" + af.Time, (float)this.middleVal, line: 0));
+                        this.dicResultData[this.middleLine].Add(this.index, new ResultData(this.index, af.Date + "-" + af.Time, (float)this.middleVal));
                     }
 
                     // Upper Band
                     lock (this.dicResult[this.upperLine])
                     {
-                        this.dicResult[this.upperLine].Add(UtilityFunctions.CreateResultData(this.index, af.Date + "-" + af.Time, (float)this.upperVal, line: 0));
+                        this.dicResult[this.upperLine].Add(new ResultData(this.index, af.Date + "-" + af.Time, (float)this.upperVal));
                     }
 
                     lock (this.dicResultData[this.upperLine])
                     {
-                        this.dicResultData[this.upperLine].Add(this.index, UtilityFunctions.CreateResultData(this.index, af.Date + "-" + af.Time, (float)this.upperVal, line: 0));
+                        this.dicResultData[this.upperLine].Add(this.index, new ResultData(this.index, af.Date + "-" + af.Time, (float)this.upperVal));
                     }
 
                     // Lower Band
                     lock (this.dicResult[this.lowerLine])
                     {
-                        this.dicResult[this.lowerLine].Add(UtilityFunctions.CreateResultData(this.index, af.Date + "-" + af.Time, (float)this.lowerVal, line: 0));
+                        this.dicResult[this.lowerLine].Add(new ResultData(this.index, af.Date + "-" + af.Time, (float)this.lowerVal));
                     }
 
                     lock (this.dicResultData[this.lowerLine])
                     {
-                        this.dicResultData[this.lowerLine].Add(this.index, UtilityFunctions.CreateResultData(this.index, af.Date + "-" + af.Time, (float)this.lowerVal, line: 0));
+                        this.dicResultData[this.lowerLine].Add(this.index, new ResultData(this.index, af.Date + "-" + af.Time, (float)this.lowerVal));
                     }
                 }
             }
@@ -763,34 +762,34 @@ namespace Pelralix.TradeTiger.Indicators
                     // Middle Band
                     lock (this.dicResult[this.middleLine])
                     {
-                        this.dicResult[this.middleLine].Add(UtilityFunctions.CreateResultData(this.index, af.Date + "-" + af.Time, (float)this.middleVal, line: 0));
+                        this.dicResult[this.middleLine].Add(new ResultData(this.index, af.Date + "-" + af.Time, (float)this.middleVal));
                     }
 
                     lock (this.dicResultData[this.middleLine])
                     {
-                        this.dicResultData[this.middleLine].Add(this.index, UtilityFunctions.CreateResultData(this.index, af.Date + "-" + af.Time, (float)this.middleVal, line: 0));
+                        this.dicResultData[this.middleLine].Add(this.index, new ResultData(this.index, af.Date + "-" + af.Time, (float)this.middleVal));
                     }
 
                     // Upper Band
                     lock (this.dicResult[this.upperLine])
                     {
-                        this.dicResult[this.upperLine].Add(UtilityFunctions.CreateResultData(this.index, af.Date + "-" + af.Time, (float)this.upperVal, line: 0));
+                        this.dicResult[this.upperLine].Add(new ResultData(this.index, af.Date + "-" + af.Time, (float)this.upperVal));
                     }
 
                     lock (this.dicResultData[this.upperLine])
                     {
-                        this.dicResultData[this.upperLine].Add(this.index, UtilityFunctions.CreateResultData(this.index, af.Date + "-" + af.Time, (float)this.upperVal, line: 0));
+                        this.dicResultData[this.upperLine].Add(this.index, new ResultData(this.index, af.Date + "-" + af.Time, (float)this.upperVal));
                     }
 
                     // Lower Band
                     lock (this.dicResult[this.lowerLine])
                     {
-                        this.dicResult[this.lowerLine].Add(UtilityFunctions.CreateResultData(this.index, af.Date + "-" + af.Time, (float)this.lowerVal, line: 0));
+                        this.dicResult[this.lowerLine].Add(new ResultData(this.index, af.Date + "-" + af.Time, (float)this.lowerVal));
                     }
 
                     lock (this.dicResultData[this.lowerLine])
                     {
-                        this.dicResultData[this.lowerLine].Add(this.index, UtilityFunctions.CreateResultData(this.index, af.Date + "-" + af.Time, (float)this.lowerVal, line: 0));
+                        this.dicResultData[this.lowerLine].Add(this.index, new ResultData(this.index, af.Date + "-" + af.Time, (float)this.lowerVal));
                     }
                 }
             }
@@ -814,7 +813,6 @@ namespace Pelralix.TradeTiger.Indicators
                 this.mvgAvgStudy1.UpdateData(af);
                 GraphDataItem std = new GraphDataItem();
                 std.CPrice = af.HPrice - af.LPrice;
-                std.Recalculate = true;
                 GraphDataItem di = std;
                 this.mvgAvgStudy2.UpdateData(di);
 
@@ -841,7 +839,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                     // The same index - 1 key reaches the indexed copy. If the last bar produced no
                     // point yet, nothing is found and nothing changes.
-                    middleBand = this.dicResultData[this.middleLine].GetValueOrDefault(this.index - 1);
+                    this.dicResultData[this.middleLine].TryGetValue(this.index - 1, out middleBand);
                     if (middleBand != null)
                     {
                         middleBand.Result = (float)this.middleVal;
@@ -861,7 +859,7 @@ namespace Pelralix.TradeTiger.Indicators
                         upperBand.Time = af.Date + "-" + af.Time;
                     }
 
-                    upperBand = this.dicResultData[this.upperLine].GetValueOrDefault(this.index - 1);
+                    this.dicResultData[this.upperLine].TryGetValue(this.index - 1, out upperBand);
                     if (upperBand != null)
                     {
                         upperBand.Result = (float)this.upperVal;
@@ -881,7 +879,7 @@ namespace Pelralix.TradeTiger.Indicators
                         lowerBand.Time = af.Date + "-" + af.Time;
                     }
 
-                    lowerBand = this.dicResultData[this.lowerLine].GetValueOrDefault(this.index - 1);
+                    this.dicResultData[this.lowerLine].TryGetValue(this.index - 1, out lowerBand);
                     if (lowerBand != null)
                     {
                         lowerBand.Result = (float)this.lowerVal;
@@ -925,7 +923,7 @@ namespace Pelralix.TradeTiger.Indicators
                         middleBand.Time = af.Date + "-" + af.Time;
                     }
 
-                    middleBand = this.dicResultData[this.middleLine].GetValueOrDefault(this.index - 1);
+                    this.dicResultData[this.middleLine].TryGetValue(this.index - 1, out middleBand);
                     if (middleBand != null)
                     {
                         middleBand.Result = (float)this.middleVal;
@@ -945,7 +943,7 @@ namespace Pelralix.TradeTiger.Indicators
                         upperBand.Time = af.Date + "-" + af.Time;
                     }
 
-                    upperBand = this.dicResultData[this.upperLine].GetValueOrDefault(this.index - 1);
+                    this.dicResultData[this.upperLine].TryGetValue(this.index - 1, out upperBand);
                     if (upperBand != null)
                     {
                         upperBand.Result = (float)this.upperVal;
@@ -965,7 +963,7 @@ namespace Pelralix.TradeTiger.Indicators
                         lowerBand.Time = af.Date + "-" + af.Time;
                     }
 
-                    lowerBand = this.dicResultData[this.lowerLine].GetValueOrDefault(this.index - 1);
+                    this.dicResultData[this.lowerLine].TryGetValue(this.index - 1, out lowerBand);
                     if (lowerBand != null)
                     {
                         lowerBand.Result = (float)this.lowerVal;
@@ -1085,7 +1083,7 @@ namespace Pelralix.TradeTiger.Indicators
             
             lock (this.dicResult)
             {
-                allIndi = this.dicResult.CloneReferenceData();
+                allIndi = StudyHelper.CloneResults(this.dicResult);
             }
 
             foreach (KeyValuePair<string, List<ResultData>> col in allIndi)

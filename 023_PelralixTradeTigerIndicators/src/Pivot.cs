@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger.Indicators
             catch (Exception ex)
             {
 
-                TradeTigerHelper.DataStore.LogData(GeneralEvents.Reference, this, ErrorEvents.StudyAddData + ex.GetErrorMessage());
+                GeneralEvents.Reference.RaiseOnLogger(this, "StudyAddData: " + ex.ToString());
             }
         }
         [Browsable(false)]
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TradeTigerHelper.DataStore.LogData(GeneralEvents.Reference, this, ErrorEvents.StudyLastValue + ex.GetErrorMessage());
+                GeneralEvents.Reference.RaiseOnLogger(this, "StudyLastValue: " + ex.ToString());
                 return 0;
             }
         }
@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TradeTigerHelper.DataStore.LogData(GeneralEvents.Reference, this, ErrorEvents.StudyAddData + ex.GetErrorMessage());
+                GeneralEvents.Reference.RaiseOnLogger(this, "StudyAddData: " + ex.ToString());
             }
         }
         public void Calculate(bool lastData)
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TradeTigerHelper.DataStore.LogData(GeneralEvents.Reference, this, ErrorEvents.StudyCaluclateLast + ex.GetErrorMessage());
+                GeneralEvents.Reference.RaiseOnLogger(this, "StudyCaluclateLast: " + ex.ToString());
             }
         }
         public void Calculate()
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TradeTigerHelper.DataStore.LogData(GeneralEvents.Reference, this, ErrorEvents.StudyCalculate + ex.GetErrorMessage());
+                GeneralEvents.Reference.RaiseOnLogger(this, "StudyCalculate: " + ex.ToString());
             }
         }
         public void Plot()
@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TradeTigerHelper.DataStore.LogData(GeneralEvents.Reference, this, ErrorEvents.StudyCalculateSingleData + ex.GetErrorMessage());
+                GeneralEvents.Reference.RaiseOnLogger(this, "StudyCalculateSingleData: " + ex.ToString());
             }
         }
 
@@ -477,7 +477,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TradeTigerHelper.DataStore.LogData(GeneralEvents.Reference, this, ErrorEvents.StudyClearResultData + ex.GetErrorMessage());
+                GeneralEvents.Reference.RaiseOnLogger(this, "StudyClearResultData: " + ex.ToString());
             }
         }
         [Browsable(false)]
@@ -488,7 +488,7 @@ namespace Pelralix.TradeTiger.Indicators
             minVal = -9999f;
             maxVal = -9999f;
             var maxList = new List<float>();
-            var localResult = Constants.CreateResultDictionary();
+            var localResult = new Dictionary<string, List<ResultData>>();
             if (!HasResultData)
             {
                 return;
@@ -528,7 +528,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // A failure in one line is logged and skipped, and the remaining lines still
                     // contribute.
-                    TradeTigerHelper.DataStore.LogData(GeneralEvents.Reference, this, ErrorEvents.StudyGetMinMax + ex.GetErrorMessage());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "StudyGetMinMax: " + ex.ToString());
                 }
             }
 

@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     this.dataitems.Clear();
                     this.dataitems.AddRange(dataItems);
-                    this.NotifyData();
+                    this.ClearResultData();
                 }
             }
             catch (Exception ex)
@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> dic = new Dictionary<string, List<ResultData>>();
                 if (dicResultdata != null)
                 {
-                   dic = dicResultdata.ToSerializableDictionary();
+                   dic = StudyHelper.CloneResults(dicResultdata);
                 }
                 return dic;
             }
@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, ResultData> pivotdic = new Dictionary<string, ResultData>();
                 if (this.pivotdic != null)
                 {
-                    pivotdic = this.pivotdic.ToSerializableDictionary();
+                    pivotdic = new Dictionary<string, ResultData>(this.pivotdic);
                 }
                 return pivotdic;
             }
@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> dic = new Dictionary<string, List<ResultData>>();
                 if (lastsessionResultdata != null)
                 {
-                    dic = lastsessionResultdata.ToSerializableDictionary();
+                    dic = StudyHelper.CloneResults(lastsessionResultdata);
                 }
                 return dic;
             }
@@ -533,28 +533,28 @@ namespace Pelralix.TradeTiger.Indicators
                             // S2=80, R3=130, S3=70.
                             float pr=(data.HPrice + data.LPrice + data.CPrice) / 3;
                             this.SetPivotValue("PP", pr, data);
-                            PP.Add(pr);
+                            PP.PivValue = pr;
 
                             float r1 =  2 * pr - data.LPrice;
                             this.SetPivotValue("R1", r1, data);
-                            R1.Add(r1);
+                            R1.PivValue = r1;
                             float s1 = 2 * pr - data.HPrice;
                             this.SetPivotValue("S1", s1, data);
-                            S1.Add(s1);
+                            S1.PivValue = s1;
                             // r1 - s1 equals High - Low, so R2 and S2 sit one bar range away from
                             // PP.
                             float r2 = pr + (r1 - s1);
                             this.SetPivotValue("R2", r2, data);
-                            R2.Add(r2);
+                            R2.PivValue = r2;
                             float s2 = pr - (r1 - s1);
                             this.SetPivotValue("S2", s2, data);
-                            S2.Add(s2);
+                            S2.PivValue = s2;
                             float r3 = data.HPrice + 2 * (pr - data.LPrice);
                             this.SetPivotValue("R3", r3, data);
-                            R3.Add(r3);
+                            R3.PivValue = r3;
                             float s3 = data.LPrice - 2 * (data.HPrice - pr);
                             this.SetPivotValue("S3", s3, data);
-                            S3.Add(s3);
+                            S3.PivValue = s3;
                             // Incremented only after every level is set, so all levels of one bar
                             // share the same index. Moving this line above a SetPivotValue call
                             // would split one bar across two indexes.
@@ -572,7 +572,7 @@ namespace Pelralix.TradeTiger.Indicators
                             // not from the pivot.
                             float pr = (data.HPrice + data.LPrice + data.CPrice) / 3;
                             this.SetPivotValue("CP", pr, data);
-                            this.CP.Add(pr);
+                            this.CP.CamValue = pr;
                             float range = data.HPrice - data.LPrice;
                             this.SetPivotValue(this.StudyKey, range, data);
 
@@ -581,45 +581,45 @@ namespace Pelralix.TradeTiger.Indicators
                             // and H4=111.
                             float h1 = data.CPrice + range * 0.09166667f;
                             this.SetPivotValue("H1", h1, data);
-                            this.H1.Add(h1);
+                            this.H1.CamValue = h1;
                             float l1 = data.CPrice - range * 0.09166667f;
                             this.SetPivotValue("L1", l1, data);
-                            this.L1.Add(l1);
+                            this.L1.CamValue = l1;
                             float h2 = data.CPrice + range * 0.18333334f;
                             this.SetPivotValue("H2", h2, data);
-                            this.H2.Add(h2);
+                            this.H2.CamValue = h2;
                             float l2 = data.CPrice - range * 0.18333334f;
                             this.SetPivotValue("L2", l2, data);
-                            this.L2.Add(l2);
+                            this.L2.CamValue = l2;
                             float h3 = data.CPrice + range * 0.275f;
                             this.SetPivotValue("H3", h3, data);
-                            this.H3.Add(h3);
+                            this.H3.CamValue = h3;
                             float l3 = data.CPrice - range * 0.275f;
                             this.SetPivotValue("L3", l3, data);
-                            this.L3.Add(l3);
+                            this.L3.CamValue = l3;
                             float h4 = data.CPrice + range * 0.55f;
                             this.SetPivotValue("H4", h4, data);
-                            this.H4.Add(h4);
+                            this.H4.CamValue = h4;
                             float l4 = data.CPrice - range * 0.55f;
                             this.SetPivotValue("L4", l4, data);
-                            this.L4.Add(l4);
+                            this.L4.CamValue = l4;
                             // H5 extends H4 by 1.168 times the H3-H4 gap. Example: 111 + 1.168 ×
                             // 5.5 ≈ 117.42. L5 mirrors this below L4.
                             float h5 = h4 + 1.168f * (h4 - h3);
                             this.SetPivotValue("H5", h5, data);
-                            this.H5.Add(h5);
+                            this.H5.CamValue = h5;
                             float l5 = l4 - 1.168f * (l3 - l4);
                             this.SetPivotValue("L5", l5, data);
-                            this.L5.Add(l5);
+                            this.L5.CamValue = l5;
                             // Scales Close by the High/Low ratio. Example: 110/90 × 100 ≈ 122.22,
                             // which gives L6 ≈ 77.78 by reflecting about Close. A Low of 0 makes
                             // the float result infinite, not an exception.
                             float h6 = data.HPrice / data.LPrice * data.CPrice;
                             this.SetPivotValue("H6", h6, data);
-                            this.H6.Add(h6);
+                            this.H6.CamValue = h6;
                             float l6 = data.CPrice - (h6 - data.CPrice);
                             this.SetPivotValue("L6", l6, data);
-                            this.L6.Add(l6);
+                            this.L6.CamValue = l6;
                             Interlocked.Increment(ref this.index);
                         }
                         catch (Exception ex)
@@ -635,7 +635,7 @@ namespace Pelralix.TradeTiger.Indicators
                             // throws OverflowException for NaN or an out-of-range float.
                             decimal pr1 = Convert.ToDecimal(data.HPrice + data.LPrice + data.CPrice) / 3;
                             this.SetPivotValue("FPP", (float)Convert.ToDouble(pr1), data);
-                            this.FPP.Add((float)Convert.ToDouble(pr1));
+                            this.FPP.PivValue = (float)Convert.ToDouble(pr1);
                             // Example: pivot 100, range 20, FirstLevel 0.23 gives FR1=104.6 and
                             // FS1=95.4. With FourthLevel 1.0, FR4 and FS4 are the pivot ± the full
                             // range.
@@ -643,23 +643,23 @@ namespace Pelralix.TradeTiger.Indicators
                             decimal s1 = pr1 - this.FirstLevel * Convert.ToDecimal(data.HPrice - data.LPrice);
                             this.SetPivotValue("FR1", (float)Convert.ToDouble(r1), data);
                             this.SetPivotValue("FS1", (float)Convert.ToDouble(s1), data);
-                            this.FR1.Add((float)Convert.ToDouble(r1));
-                            this.FS1.Add((float)Convert.ToDouble(s1));
+                            this.FR1.PivValue = (float)Convert.ToDouble(r1);
+                            this.FS1.PivValue = (float)Convert.ToDouble(s1);
                             decimal r2 = pr1 + this.SecondLevel * Convert.ToDecimal(data.HPrice - data.LPrice);
                             decimal s2 = pr1 - this.SecondLevel * Convert.ToDecimal(data.HPrice - data.LPrice);
                             this.SetPivotValue("FR2", (float)Convert.ToDouble(r2), data);
                             this.SetPivotValue("FS2", (float)Convert.ToDouble(s2), data);
-                            this.FR2.Add((float)Convert.ToDouble(r2)); this.FS2.Add((float)Convert.ToDouble(s2));
+                            this.FR2.PivValue = (float)Convert.ToDouble(r2); this.FS2.PivValue = (float)Convert.ToDouble(s2);
                             decimal r3 = pr1 + this.ThirdLevel * Convert.ToDecimal(data.HPrice - data.LPrice);
                             decimal s3 = pr1 - this.ThirdLevel * Convert.ToDecimal(data.HPrice - data.LPrice);
                             this.SetPivotValue("FR3", (float)Convert.ToDouble(r3), data);
                             this.SetPivotValue("FS3", (float)Convert.ToDouble(s3), data);
-                            this.FR3.Add((float)Convert.ToDouble(r3)); this.FS3.Add((float)Convert.ToDouble(s3));
+                            this.FR3.PivValue = (float)Convert.ToDouble(r3); this.FS3.PivValue = (float)Convert.ToDouble(s3);
                             decimal r4 = pr1 + this.FourthLevel * Convert.ToDecimal(data.HPrice - data.LPrice);
                             decimal s4 = pr1 - this.FourthLevel * Convert.ToDecimal(data.HPrice - data.LPrice);
                             this.SetPivotValue("FR4", (float)Convert.ToDouble(r4), data);
                             this.SetPivotValue("FS4", (float)Convert.ToDouble(s4), data);
-                            this.FR4.Add((float)Convert.ToDouble(r4)); this.FS4.Add((float)Convert.ToDouble(s4));
+                            this.FR4.PivValue = (float)Convert.ToDouble(r4); this.FS4.PivValue = (float)Convert.ToDouble(s4);
                             Interlocked.Increment(ref this.index);
                         }
                         catch (Exception ex)
@@ -675,17 +675,17 @@ namespace Pelralix.TradeTiger.Indicators
                             // under the midpoint.
                             float pr = (data.HPrice + data.LPrice + data.CPrice) / 3;
                             this.SetPivotValue("CPR", pr, data);
-                            this.CPR.Add(pr);
+                            this.CPR.PivValue = pr;
                             float bc = (data.HPrice + data.LPrice) / 2;
 
                             this.SetPivotValue("BC", bc, data);
                             // BC goes into the LB line and TC into the UB line, under different
                             // names than their pivotdic keys.
-                            this.LB.Add(bc);
+                            this.LB.PivValue = bc;
                             
                             float tc = pr - bc + pr;
                             this.SetPivotValue("TC", tc, data);
-                            this.UB.Add(tc);
+                            this.UB.PivValue = tc;
                             Interlocked.Increment(ref this.index);
                         }
                         catch (Exception ex)
