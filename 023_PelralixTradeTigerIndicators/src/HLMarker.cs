@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                this.param.Add("Input", value);
+                this.param.SetValue("Input", value);
             }
         }
 
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 isSupDemEnabled = value;
-                this.param.Add("IsSupDemEnabled", value);
+                this.param.SetValue("IsSupDemEnabled", value);
             }
         }
 
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.Indicators
 					List<ResultData> rs = resultData[_Buffername];
 					lock (rs)
 					{
-						resultData[_Buffername].Add(new ResultData(bufidx.Key, curbar.UniqueRecordNumber + ":" + curbar.GetDateTime(), (float)bufidx.Value, false, 0f));
+						resultData[_Buffername].Add(new ResultData(bufidx.Key, curbar.Date + ":" + curbar.Time, (float)bufidx.Value, false, 0f));
 					}
 
 					Dictionary<int, ResultData> nr = dicResultData[_Buffername];
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.Indicators
 					{
 						// Dictionary.Add throws on a duplicate key. The caller must clear
 						// dicResultData first, which ClearResultData does inside InitVariables.
-						dicResultData[_Buffername].Add(bufidx.Key, new ResultData(bufidx.Key, curbar.UniqueRecordNumber + ":" + curbar.GetDateTime(), (float)bufidx.Value, false, 0f));
+						dicResultData[_Buffername].Add(bufidx.Key, new ResultData(bufidx.Key, curbar.Date + ":" + curbar.Time, (float)bufidx.Value, false, 0f));
 					}
 				}
 			}
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // Each supply/demand item is built from its bar and the item before
                             // it, with 50 passed as a fixed argument.
-                            SupDemDataItem calSupDemItem = SupDemDataItem.CalSupDemItem(data[i], prevSupDemItem, 50);
+                            SupDemDataItem calSupDemItem = new SupDemDataItem(data[i], prevSupDemItem, 50);
 
                             if (calSupDemItem != null)
                                 this.supdemDatas.Add(calSupDemItem);
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.Indicators
             // iterate the live lists.
             lock (resultData)
             {
-                lastResultData = this.CloneResultData();
+                lastResultData = StudyHelper.CloneResults(this.resultData);
             }
         }
 
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.Indicators
                     float highimpvalue = 0;
                     float lowimpvalue = 0;
                     List<SupDemDataItem> m_Weakdemand = new List<SupDemDataItem>();
-                    supdemDatas[iBar].supplyDemand = DSPattern.None;
+                    supdemDatas[iBar].DemandSupply = DSPattern.None;
                     var curbar = iBar;
 
                     ////////Calculate Supply zone and breach logic////////
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         lowimpvalue = Math.Max(lowimpvalue, Math.Min(supdemDatas[curbar + 1].Close, supdemDatas[curbar + 1].Open));
 
-                        supdemDatas[curbar].supplyDemand = DSPattern.Supply;
+                        supdemDatas[curbar].DemandSupply = DSPattern.Supply;
                         m_Weakdemand = new List<SupDemDataItem>();
                         // Only the bars from curbar + 2 onward are tested against the zone. If no
                         // later bars exist, the zone stays Supply with no power or range set.
@@ -338,29 +338,29 @@ namespace Pelralix.TradeTiger.Indicators
                         // the zone is Strong.
                         if (highimpvalue < m_Weakdemand.Max(x => x.High))
                         {
-                            supdemDatas[curbar].mpower = ZonePower.Breached;
-                            supdemDatas[curbar].minImpvalue = lowimpvalue;
-                            supdemDatas[curbar].maxImpvalue = highimpvalue;
+                            supdemDatas[curbar].ZoneStrength = ZonePower.Breached;
+                            supdemDatas[curbar].Proximal = lowimpvalue;
+                            supdemDatas[curbar].Distal = highimpvalue;
                         }
                         else
                         {
                             if (lowimpvalue <= m_Weakdemand.Max(x => x.High) || highimpvalue == m_Weakdemand.Max(x => x.High))
                             {
-                                if (supdemDatas.Where(xy => xy.BaseBarIndex > curbar + 1 && xy.High <= highimpvalue && xy.Low >= lowimpvalue).Count() > 5)
+                                if (supdemDatas.Where(xy => xy.Index > curbar + 1 && xy.High <= highimpvalue && xy.Low >= lowimpvalue).Count() > 5)
                                 {
-                                    supdemDatas[curbar].mpower = ZonePower.Weak;
+                                    supdemDatas[curbar].ZoneStrength = ZonePower.Weak;
                                 }
                                 else
                                 {
-                                    supdemDatas[curbar].mpower = ZonePower.Retouch;
+                                    supdemDatas[curbar].ZoneStrength = ZonePower.Retouch;
                                 }
                             }
                             else
                             {
-                                supdemDatas[curbar].mpower = ZonePower.Strong;
+                                supdemDatas[curbar].ZoneStrength = ZonePower.Strong;
                             }
-                            supdemDatas[curbar].minImpvalue = lowimpvalue;
-                            supdemDatas[curbar].maxImpvalue = highimpvalue;
+                            supdemDatas[curbar].Proximal = lowimpvalue;
+                            supdemDatas[curbar].Distal = highimpvalue;
                         }
                     }
 
@@ -383,14 +383,14 @@ namespace Pelralix.TradeTiger.Indicators
 
                         // A bar that is both a high and a low mark is treated as neither, so it
                         // gets no zone and no power.
-                        if (supdemDatas[curbar].supplyDemand == DSPattern.Supply)
+                        if (supdemDatas[curbar].DemandSupply == DSPattern.Supply)
                         {
-                            supdemDatas[curbar].supplyDemand = DSPattern.None;
-                            supdemDatas[curbar].mpower = ZonePower.None;
+                            supdemDatas[curbar].DemandSupply = DSPattern.None;
+                            supdemDatas[curbar].ZoneStrength = ZonePower.None;
                         }
                         else
                         {
-                            supdemDatas[curbar].supplyDemand = DSPattern.Demand;
+                            supdemDatas[curbar].DemandSupply = DSPattern.Demand;
                             m_Weakdemand = new List<SupDemDataItem>();
                             m_Weakdemand = supdemDatas.Skip(curbar + 2).ToList();
 
@@ -402,34 +402,34 @@ namespace Pelralix.TradeTiger.Indicators
                             // Retouch or Weak.
                             if (highimpvalue > m_Weakdemand.Min(x => x.Low))
                             {
-                                supdemDatas[curbar].mpower = ZonePower.Breached;
-                                supdemDatas[curbar].minImpvalue = lowimpvalue;
-                                supdemDatas[curbar].maxImpvalue = highimpvalue;
+                                supdemDatas[curbar].ZoneStrength = ZonePower.Breached;
+                                supdemDatas[curbar].Proximal = lowimpvalue;
+                                supdemDatas[curbar].Distal = highimpvalue;
                             }
                             else
                             {
                                 if (lowimpvalue >= m_Weakdemand.Min(x => x.Low) || highimpvalue == m_Weakdemand.Min(x => x.Low))
                                 {
-                                    if (supdemDatas.Where(xy => xy.BaseBarIndex > curbar + 1 && xy.Low >= highimpvalue && xy.High <= lowimpvalue).Count() > 5)
+                                    if (supdemDatas.Where(xy => xy.Index > curbar + 1 && xy.Low >= highimpvalue && xy.High <= lowimpvalue).Count() > 5)
                                     {
-                                        supdemDatas[curbar].mpower = ZonePower.Weak;
+                                        supdemDatas[curbar].ZoneStrength = ZonePower.Weak;
                                     }
                                     else
-                                        supdemDatas[curbar].mpower = ZonePower.Retouch;
+                                        supdemDatas[curbar].ZoneStrength = ZonePower.Retouch;
                                 }
                                 else
                                 {
-                                    supdemDatas[curbar].mpower = ZonePower.Strong;
+                                    supdemDatas[curbar].ZoneStrength = ZonePower.Strong;
                                 }
 
-                                supdemDatas[curbar].minImpvalue = lowimpvalue;
-                                supdemDatas[curbar].maxImpvalue = highimpvalue;
+                                supdemDatas[curbar].Proximal = lowimpvalue;
+                                supdemDatas[curbar].Distal = highimpvalue;
                             }
                         }
                     }
-                    if(supdemDatas[curbar].supplyDemand != DSPattern.None)
+                    if(supdemDatas[curbar].DemandSupply != DSPattern.None)
                     {
-                        supdemDatas[curbar].BaseBarDateTime = data[curbar].GetDateTime() ;
+                        supdemDatas[curbar].PxlDate = data[curbar].Date;
                     }
                 }
             }
@@ -743,7 +743,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> list = new Dictionary<string, List<ResultData>>();
                 if (lastResultData != null)
                 {
-                    list = this.lastResultData.DeepClone<Dictionary<string, List<ResultData>>>();
+                    list = StudyHelper.CloneResults(this.lastResultData);
                 }
                 return list;
             }
@@ -809,7 +809,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             lock (resultData)
             {
-                lastResultData = this.CloneResultData();
+                lastResultData = StudyHelper.CloneResults(this.resultData);
             }
         }
 
@@ -876,7 +876,7 @@ namespace Pelralix.TradeTiger.Indicators
 
             lock (resultData)
             {
-                lastResultData = this.CloneResultData();
+                lastResultData = StudyHelper.CloneResults(this.resultData);
             }
         }
 
@@ -932,9 +932,9 @@ namespace Pelralix.TradeTiger.Indicators
 			{
 				// With value n, this returns the item n + 1 places back from the end, so n = 0
 				// gives the last item.
-				if (this.CloneResultData()[key].Count >= value)
+				if (StudyHelper.CloneResults(this.resultData)[key].Count >= value)
 				{
-					return (float)this.CloneResultData()[key].ElementAt(this.CloneResultData()[key].Count - (value + 1)).Result;
+					return (float)StudyHelper.CloneResults(this.resultData)[key].ElementAt(StudyHelper.CloneResults(this.resultData)[key].Count - (value + 1)).Result;
 				}
 				return 0f;
 			}
@@ -966,7 +966,7 @@ namespace Pelralix.TradeTiger.Indicators
 			// concurrent Calculate cannot change.
 			lock (this.resultData)
 			{
-				tempResultData = this.resultData.DeepClone<Dictionary<string, List<ResultData>>>();
+				tempResultData = StudyHelper.CloneResults(this.resultData);
 			}
 			foreach (KeyValuePair<string, List<ResultData>> item in tempResultData)
 			{

@@ -507,9 +507,6 @@ namespace Pelralix.TradeTiger.Indicators
 					heknGraphDataItem.Date = go[i].Date;
 					// Date comes from go[i], so go must hold one bar per result entry, in the same
 					// order.
-					heknGraphDataItem.CandleColor = Color.FromName(dicResultSet["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][i].Color.Length <= 8 ? dicResultSet["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][i].Color : dicResultSet["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][i].Color.Split(' ')[0]);
-					heknGraphDataItem.Candle = dicResultSet["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][i].Color.Length > 8 ? dicResultSet["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][i].Color.Split(' ')[1] : "";
-					heknGraphDataItem.Date = Convert.ToDateTime(heknGraphDataItem.Time);
 					lstHeiknGDI.Add(heknGraphDataItem);
 
 				}
@@ -594,13 +591,13 @@ namespace Pelralix.TradeTiger.Indicators
 					tempHeStHoResultData = resultData[key].FirstOrDefault(x => (x.Index == (index - 1)));
 					if (tempHeStHoResultData != null)
 					{
-						tempHeStHoResultData.Result = gd.Date.ToString() + " " + gd.Time;
+						tempHeStHoResultData.Time = gd.Date.ToString() + " " + gd.Time;
 						tempHeStHoResultData.Result = HeStHo;
 					}
 					tempHeStHoResultData = this.dicResultData[key][index - 1];
 					if (tempHeStHoResultData != null)
 					{
-						tempHeStHoResultData.Result = gd.Date.ToString() + " " + gd.Time;
+						tempHeStHoResultData.Time = gd.Date.ToString() + " " + gd.Time;
 						tempHeStHoResultData.Result = HeStHo;
 					}
 				}
@@ -609,13 +606,13 @@ namespace Pelralix.TradeTiger.Indicators
 					tempHeStHoResultData = resultData["gMboHnQHmWxhRnFQK5AjclBMtaY2Sf3Cu8zvYunUuA0BHLbKkoy81n1cXSK6a1HqldI="].FirstOrDefault(x => (x.Index == (index - 1)));
 					if (tempHeStHoResultData != null)
 					{
-						tempHeStHoResultData.Result = gd.Date.ToString() + " " + gd.Time;
+						tempHeStHoResultData.Time = gd.Date.ToString() + " " + gd.Time;
 						tempHeStHoResultData.Result = C;
 					}
 					tempHeStHoResultData = this.dicResultData["gMboHnQHmWxhRnFQK5AjclBMtaY2Sf3Cu8zvYunUuA0BHLbKkoy81n1cXSK6a1HqldI="][index - 1];
 					if (tempHeStHoResultData != null)
 					{
-						tempHeStHoResultData.Result = gd.Date.ToString() + " " + gd.Time;
+						tempHeStHoResultData.Time = gd.Date.ToString() + " " + gd.Time;
 						tempHeStHoResultData.Result = C;
 					}
 				}
@@ -624,13 +621,13 @@ namespace Pelralix.TradeTiger.Indicators
 					tempHeStHoResultData = resultData["gMboHnQHmWxhRnFQK5AjcrdXEEruIiMzPCFK6qljVZr1"].FirstOrDefault(x => (x.Index == (index - 1)));
 					if (tempHeStHoResultData != null)
 					{
-						tempHeStHoResultData.Result = gd.Date.ToString() + " " + gd.Time;
+						tempHeStHoResultData.Time = gd.Date.ToString() + " " + gd.Time;
 						tempHeStHoResultData.Result = O;
 					}
 					tempHeStHoResultData = this.dicResultData["gMboHnQHmWxhRnFQK5AjcrdXEEruIiMzPCFK6qljVZr1"][index - 1];
 					if (tempHeStHoResultData != null)
 					{
-						tempHeStHoResultData.Result = gd.Date.ToString() + " " + gd.Time;
+						tempHeStHoResultData.Time = gd.Date.ToString() + " " + gd.Time;
 						tempHeStHoResultData.Result = O;
 					}
 				}
@@ -639,13 +636,13 @@ namespace Pelralix.TradeTiger.Indicators
 					tempHeStHoResultData = resultData["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="].FirstOrDefault(x => (x.Index == (index - 1)));
 					if (tempHeStHoResultData != null)
 					{
-						tempHeStHoResultData.Result = gd.Date.ToString() + " " + gd.Time;
+						tempHeStHoResultData.Time = gd.Date.ToString() + " " + gd.Time;
 						tempHeStHoResultData.Result = ClStHo;
 					}
 					tempHeStHoResultData = this.dicResultData["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][index - 1];
 					if (tempHeStHoResultData != null)
 					{
-						tempHeStHoResultData.Result = gd.Date.ToString() + " " + gd.Time;
+						tempHeStHoResultData.Time = gd.Date.ToString() + " " + gd.Time;
 						tempHeStHoResultData.Result = ClStHo;
 					}
 				}
@@ -664,8 +661,6 @@ namespace Pelralix.TradeTiger.Indicators
 						// split on a space. The first word goes through Color.FromName and the
 						// second becomes the candle pattern. Shorter strings are a plain colour
 						// name with no pattern.
-						lastHeiknGDI.CandleColor = Color.FromName(resultData["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][index - 1].Color.Length > 8 ? resultData["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][index - 1].Color.Split(' ')[0] : resultData["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][index - 1].Color);
-						lastHeiknGDI.Candle = resultData["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][index - 1].Color.Length > 8 ? resultData["gMboHnQHmWxhRnFQK5AjcqlYg7gQs9fiZoBcsf0ozK1Q="][index - 1].Color.Split(' ')[1] : "";
 					}
 				}
 

@@ -121,39 +121,39 @@ namespace Pelralix.TradeTiger.Indicators
                         // A row counts as a call if its OptionType is "CE" or its scrip code
                         // contains " CE" in any case. Calls are tested first, so a row that
                         // matches both sides is a call. Rows that match neither side are ignored.
-                        if (item.OptionType == OptionTypeCode.CE.ToString() || item.ScripCode.ToUpper().Contains(" " + OptionTypeCode.CE.ToString()))
+                        if (item.OptionType == OptionTypeCode.CE.ToString() || item.ScripData.ScripName.ToUpper().Contains(" " + OptionTypeCode.CE.ToString()))
                         {
-                            if (lstCallData.ContainsKey(item.Strike))
+                            if (lstCallData.ContainsKey(item.StrikePrice))
                             {
                                 //We need to take max value for highest open interest
-                                var existingData = lst.Where(t => (t.ScripCode.ToUpper() == item.ScripCode.ToUpper() && t.ScripCode.Trim() == item.ScripCode.Trim())).ToArray();
+                                var existingData = lst.Where(t => (t.ScripData.ScripName.ToUpper() == item.ScripData.ScripName.ToUpper() && t.ScripData.ScripName.Trim() == item.ScripData.ScripName.Trim())).ToArray();
                                 // Only the first two rows with this scrip code are compared, and
                                 // the second wins only if it is larger. For example, with 500 then
                                 // 800 the strike keeps 800, and with 800 then 500 it keeps 800.
-                                if (existingData.Count() > 1 && existingData[1].OpenInterest > existingData[0].OpenInterest)
+                                if (existingData.Count() > 1 && existingData[1].CurrentOI > existingData[0].CurrentOI)
                                 {
-                                    lstCallData[item.Strike] = existingData[1].OpenInterest;
+                                    lstCallData[item.StrikePrice] = existingData[1].CurrentOI;
                                 }
                             }
                             else
                             {
-                                lstCallData.Add(item.Strike, item.OpenInterest);
+                                lstCallData.Add(item.StrikePrice, item.CurrentOI);
                             }
                         }
-                        else if (item.OptionType == OptionTypeCode.PE.ToString() || item.ScripCode.ToUpper().Contains(" " + OptionTypeCode.PE.ToString()))
+                        else if (item.OptionType == OptionTypeCode.PE.ToString() || item.ScripData.ScripName.ToUpper().Contains(" " + OptionTypeCode.PE.ToString()))
                         {
-                            if (lstPutData.ContainsKey(item.Strike))
+                            if (lstPutData.ContainsKey(item.StrikePrice))
                             {
                                 //We need to take max value for highest open interest
-                                var existingData = lst.Where(t => (t.ScripCode.ToUpper() == item.ScripCode.ToUpper() && t.ScripCode.Trim() == item.ScripCode.Trim())).ToArray();
-                                if (existingData.Count() > 1 && existingData[1].OpenInterest > existingData[0].OpenInterest)
+                                var existingData = lst.Where(t => (t.ScripData.ScripName.ToUpper() == item.ScripData.ScripName.ToUpper() && t.ScripData.ScripName.Trim() == item.ScripData.ScripName.Trim())).ToArray();
+                                if (existingData.Count() > 1 && existingData[1].CurrentOI > existingData[0].CurrentOI)
                                 {
-                                    lstPutData[item.Strike] = existingData[1].OpenInterest;
+                                    lstPutData[item.StrikePrice] = existingData[1].CurrentOI;
                                 }
                             }
                             else
                             {
-                                lstPutData.Add(item.Strike, item.OpenInterest);
+                                lstPutData.Add(item.StrikePrice, item.CurrentOI);
                             }
                         }
 

@@ -508,7 +508,7 @@ namespace Pelralix.TradeTiger.Indicators
                         lock (N.Value)
                         {
                             //Fetch the custom resultdata which are within the visible range
-                            var innerList = N.Value.ToList().Where(k => k.IntegerData >= startIndex && k.IntegerData <= (endIndex + 1)).ToList();
+                            var innerList = N.Value.ToList().Where(k => k.Index >= startIndex && k.Index <= (endIndex + 1)).ToList();
 
                             //Compute Min and Max.
                             if (innerList!=null)

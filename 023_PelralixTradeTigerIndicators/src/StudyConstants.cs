@@ -39,4 +39,12 @@ namespace Pelralix.TradeTiger.Indicators
         internal const string ANERR0008 = "UltimateOscillator.ValidateParamter:";
         internal const string ANERR0009 = "UltimateOscillator.ClearResultData:";
     }
+
+    /// <summary>
+    /// Parameter names of the open-interest studies.
+    /// </summary>
+    internal static class StudyParameterConstants
+    {
+        internal const string INPUT = "Input";
+    }
 }

@@ -26,6 +26,14 @@ namespace Pelralix.TradeTiger.Indicators
             return EncodedStrings.Get(offset);
         }
 
+        /// <summary>
+        /// A bar's date and time as the label of its result.
+        /// </summary>
+        internal static string GetSessionDateTime(GraphDataItem item)
+        {
+            return item.Date + " " + item.Time;
+        }
+
         internal static Dictionary<string, List<ResultData>> CloneResults(Dictionary<string, List<ResultData>> results)
         {
             if (results == null) return null;

@@ -113,7 +113,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                Messenger.Default.Send<Logger>(new Logger(GeneralEvents.Reference, this, GeneralHelper.AppendBSlash(Constants.CLASS_SUPDEM, exception.ToString())), GeneralHelper.GetEventMessage(GeneralEvents.Reference));
+                GeneralEvents.Reference.RaiseOnLogger(this, Constants.CLASS_SUPDEM + "\\" + exception.ToString());
                 this._isParsed = false;
             }
         }
@@ -125,41 +125,41 @@ namespace Pelralix.TradeTiger.Indicators
         /// </summary>
         public override string ToString()
         {
-            StringBuilder strBuff = GeneralHelper.GetStringBuilder();
+            StringBuilder strBuff = new StringBuilder();
             try
             {
-                StringBuilder builder = GeneralHelper.Append(GeneralHelper.Append(strBuff, this.TrdDate), Constants.TAB);
-                StringBuilder builder2 = GeneralHelper.Append(GeneralHelper.Append(strBuff, this.Open), Constants.TAB);
-                StringBuilder builder3 = GeneralHelper.Append(GeneralHelper.Append(strBuff, this.High), Constants.TAB);
-                StringBuilder builder4 = GeneralHelper.Append(GeneralHelper.Append(strBuff, this.Low), Constants.TAB);
-                StringBuilder builder5 = GeneralHelper.Append(GeneralHelper.Append(strBuff, this.Close), Constants.TAB);
-                StringBuilder builder6 = GeneralHelper.Append(GeneralHelper.Append(strBuff, this.Quantity), Constants.TAB);
-                StringBuilder builder7 = GeneralHelper.Append(GeneralHelper.Append(strBuff, (object) this.Direct), Constants.TAB);
-                StringBuilder builder8 = GeneralHelper.Append(GeneralHelper.Append(strBuff, (object) this.BoreExcit), Constants.TAB);
-                StringBuilder builder9 = GeneralHelper.Append(GeneralHelper.Append(strBuff, this.Gaps), Constants.TAB);
-                StringBuilder builder10 = GeneralHelper.Append(GeneralHelper.Append(strBuff, this.LegIn), Constants.TAB);
-                StringBuilder builder11 = GeneralHelper.Append(GeneralHelper.Append(strBuff, this.LegOut), Constants.TAB);
-                StringBuilder builder12 = GeneralHelper.Append(GeneralHelper.Append(strBuff, this.IsBase), Constants.TAB);
-                StringBuilder builder13 = GeneralHelper.Append(strBuff, (object) this.Formation);
+                StringBuilder builder = strBuff.Append(this.TrdDate).Append(Constants.TAB);
+                StringBuilder builder2 = strBuff.Append(this.Open).Append(Constants.TAB);
+                StringBuilder builder3 = strBuff.Append(this.High).Append(Constants.TAB);
+                StringBuilder builder4 = strBuff.Append(this.Low).Append(Constants.TAB);
+                StringBuilder builder5 = strBuff.Append(this.Close).Append(Constants.TAB);
+                StringBuilder builder6 = strBuff.Append(this.Quantity).Append(Constants.TAB);
+                StringBuilder builder7 = strBuff.Append((object) this.Direct).Append(Constants.TAB);
+                StringBuilder builder8 = strBuff.Append((object) this.BoreExcit).Append(Constants.TAB);
+                StringBuilder builder9 = strBuff.Append(this.Gaps).Append(Constants.TAB);
+                StringBuilder builder10 = strBuff.Append(this.LegIn).Append(Constants.TAB);
+                StringBuilder builder11 = strBuff.Append(this.LegOut).Append(Constants.TAB);
+                StringBuilder builder12 = strBuff.Append(this.IsBase).Append(Constants.TAB);
+                StringBuilder builder13 = strBuff.Append((object) this.Formation);
                 // A Proximal of 0 or below means no zone is set, so the six zone columns are left
                 // off and the row ends at Formation.
                 if (this.Proximal > 0f)
                 {
                     // Formation was written without a trailing tab, so the zone block starts with
                     // its own separator.
-                    StringBuilder builder14 = GeneralHelper.Append(GeneralHelper.Append(GeneralHelper.Append(strBuff, Constants.TAB), this.IsSpeedBumps), Constants.TAB);
-                    StringBuilder builder15 = GeneralHelper.Append(GeneralHelper.Append(strBuff, (object) this.ZoneStrength), Constants.TAB);
-                    StringBuilder builder16 = GeneralHelper.Append(GeneralHelper.Append(strBuff, this.PxlDate), Constants.TAB);
-                    StringBuilder builder17 = GeneralHelper.Append(GeneralHelper.Append(strBuff, this.DslDate), Constants.TAB);
-                    StringBuilder builder18 = GeneralHelper.Append(GeneralHelper.Append(strBuff, this.Proximal), Constants.TAB);
-                    StringBuilder builder19 = GeneralHelper.Append(strBuff, this.Distal);
+                    StringBuilder builder14 = strBuff.Append(Constants.TAB).Append(this.IsSpeedBumps).Append(Constants.TAB);
+                    StringBuilder builder15 = strBuff.Append((object) this.ZoneStrength).Append(Constants.TAB);
+                    StringBuilder builder16 = strBuff.Append(this.PxlDate).Append(Constants.TAB);
+                    StringBuilder builder17 = strBuff.Append(this.DslDate).Append(Constants.TAB);
+                    StringBuilder builder18 = strBuff.Append(this.Proximal).Append(Constants.TAB);
+                    StringBuilder builder19 = strBuff.Append(this.Distal);
                 }
             }
             catch (Exception exception)
             {
-                Messenger.Default.Send<Logger>(new Logger(GeneralEvents.Reference, this, GeneralHelper.AppendBSlash(Constants.CLASS_SUPDEM, exception.ToString())), GeneralHelper.GetEventMessage(GeneralEvents.Reference));
+                GeneralEvents.Reference.RaiseOnLogger(this, Constants.CLASS_SUPDEM + "\\" + exception.ToString());
                 // A fresh builder discards any partly written row.
-                strBuff = GeneralHelper.GetStringBuilder();
+                strBuff = new StringBuilder();
             }
             return strBuff.ToString();
         }
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                Messenger.Default.Send<Logger>(new Logger(GeneralEvents.Reference, this, GeneralHelper.AppendBSlash(Constants.CLASS_SUPDEM, exception.ToString())), GeneralHelper.GetEventMessage(GeneralEvents.Reference));
+                GeneralEvents.Reference.RaiseOnLogger(this, Constants.CLASS_SUPDEM + "\\" + exception.ToString());
             }
             return num;
         }
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception exception)
             {
-                Messenger.Default.Send<Logger>(new Logger(GeneralEvents.Reference, this, GeneralHelper.AppendBSlash(Constants.CLASS_SUPDEM, exception.ToString())), GeneralHelper.GetEventMessage(GeneralEvents.Reference));
+                GeneralEvents.Reference.RaiseOnLogger(this, Constants.CLASS_SUPDEM + "\\" + exception.ToString());
             }
         }
 

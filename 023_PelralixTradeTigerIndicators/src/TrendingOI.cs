@@ -64,6 +64,7 @@ namespace Pelralix.TradeTiger.Indicators
         public bool IsSelectedScrip { get; set; }
         public bool IsNearATMSrikeFixed { get; set; }
         public bool IsNearATM { get; set; }
+        public bool IsExpiresToday { get; set; }
         public string SelectedStrikePice { get; set; }
         public List<string> lstStrikeScrips { get; set; }
         public List<StrikePriceDetails> lstFilteredStrikeScripDetails { get; set; }
@@ -171,13 +172,13 @@ namespace Pelralix.TradeTiger.Indicators
                                     // contract expires today. The scrip code list gains one for
                                     // every item not already covered, so the two lists can differ
                                     // in length.
-                                    if (item.OptionType == "CE" || this.IsExpiresToday)
+                                    if (item.FutOption == "CE" || this.IsExpiresToday)
                                         this.selectedStrikePiceCaption = item.StrikePrice.ToString();
                                     this.SelectedStrikePiceScripCode = item.ScripCode;
                                 }
                                 else
                                 {
-                                    if (item.OptionType == "CE" || this.IsExpiresToday)
+                                    if (item.FutOption == "CE" || this.IsExpiresToday)
                                         this.selectedStrikePiceCaption = this.selectedStrikePiceCaption + "," + item.StrikePrice;
                                     this.SelectedStrikePiceScripCode = this.SelectedStrikePiceScripCode + "," + item.ScripCode;
                                 }
@@ -274,7 +275,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // equals value, the position is -1, which throws and is turned into 0 by the
                 // catch.
                 if (dicStudyResultData[key].Count() >= value)
-                    return dicStudyResultData[key].ElementAt(dicStudyResultData[key].Count() - (value + 1)).Ohlc;
+                    return dicStudyResultData[key].ElementAt(dicStudyResultData[key].Count() - (value + 1)).Result;
                 else return 0;
 
             }
@@ -321,7 +322,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 if (dicStudyResultData[key].Count > 0)
-                    return dicStudyResultData[key][dicStudyResultData[key].Count - 1].Ohlc;
+                    return dicStudyResultData[key][dicStudyResultData[key].Count - 1].Result;
                 else return 0;
 
             }
@@ -340,7 +341,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Min throws on an empty series because no entry exists to compare. The same
                 // applies to MaxValue.
-                return dicStudyResultData[key].Min(O => O.Ohlc);
+                return dicStudyResultData[key].Min(O => O.Result);
 
             }
         }
@@ -350,7 +351,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return dicStudyResultData[key].Max(O => O.Ohlc);
+                return dicStudyResultData[key].Max(O => O.Result);
             }
         }
 
@@ -426,11 +427,11 @@ namespace Pelralix.TradeTiger.Indicators
                                 // Only bars whose scrip matches the first snapshot's scrip get an
                                 // entry. Other bars leave gaps in both the lists and the
                                 // index-keyed maps.
-                                if (this.graphData[dataIndex].ScripCode == lstTotalPutCallOI[0].ScripCode)
+                                if (this.graphData[dataIndex].ScripCode == lstTotalPutCallOI[0].ScripData.ScripCode)
                                 {
                                     string time = graphData[dataIndex].Time;
 
-                                    int hhmm = graphData[dataIndex].Time;
+                                    int hhmm = graphData[dataIndex].ITime;
 
                                     // HHmm of zero means the bar carries only its Time text. The
                                     // colons are stripped and the digits parsed, so "09:15"
@@ -450,7 +451,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                                     TotalOIData tdata = null;
                                     lock (this.lstTotalPutCallOI)
-                                        tdata = this.lstTotalPutCallOI.LastOrDefault(w => w.ScripCode == graphData[dataIndex].ScripCode && w.Index <= hhmm);
+                                        tdata = this.lstTotalPutCallOI.LastOrDefault(w => w.ScripData.ScripCode == graphData[dataIndex].ScripCode && w.Index <= hhmm);
 
                                     if (tdata != null)
                                     {
@@ -459,8 +460,8 @@ namespace Pelralix.TradeTiger.Indicators
                                         // entry is missing, FirstOrDefault returns null, the
                                         // property access throws, and the per-bar catch skips that
                                         // bar in all three series.
-                                        TotalPutOINumber = tdata.ToiPutCallData.FirstOrDefault(w => w.PutorCall == "CE").OrderbyImbalance;
-                                        TotalCallOINumber = tdata.ToiPutCallData.FirstOrDefault(w => w.PutorCall == "Put").OrderbyImbalance;
+                                        TotalPutOINumber = tdata.LstPutCallOI.FirstOrDefault(w => w.OptionType == "CE").CurrentOI;
+                                        TotalCallOINumber = tdata.LstPutCallOI.FirstOrDefault(w => w.OptionType == "Put").CurrentOI;
                                         // The difference is Step1 minus key. For example, 1200 and
                                         // 900 give 300.
                                         diffValue = TotalPutOINumber - TotalCallOINumber;
@@ -531,7 +532,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 string time = graphData.Time;
-                int hhmm = graphData.Time;
+                int hhmm = graphData.ITime;
 
                 if (hhmm == 0)
                 {
@@ -551,14 +552,14 @@ namespace Pelralix.TradeTiger.Indicators
                 int position = this.graphData.IndexOf(graphData);
                 // No sort happens here. The lookup relies on the snapshot order left by
                 // Calculate() or by the order the snapshots were added.
-                TotalOIData toiData = lstTotalPutCallOI.LastOrDefault(w => w.ScripCode == graphData.ScripCode && w.Index <= hhmm);
+                TotalOIData toiData = lstTotalPutCallOI.LastOrDefault(w => w.ScripData.ScripCode == graphData.ScripCode && w.Index <= hhmm);
 
                 // When no snapshot exists yet for this bar, nothing is added, so the series lists
                 // can be shorter than the bar list.
                 if (toiData != null)
                 {
-                    float TotalPutOINumber = toiData.ToiPutCallData.FirstOrDefault(w => w.PutorCall == "CE").OrderbyImbalance;
-                    float TotalCallOINumber = toiData.ToiPutCallData.FirstOrDefault(w => w.PutorCall == "Put").OrderbyImbalance;
+                    float TotalPutOINumber = toiData.LstPutCallOI.FirstOrDefault(w => w.OptionType == "CE").CurrentOI;
+                    float TotalCallOINumber = toiData.LstPutCallOI.FirstOrDefault(w => w.OptionType == "Put").CurrentOI;
                     float diffValue = TotalPutOINumber - TotalCallOINumber;
 
                     // On this path the lists and the maps both use position, with no + 1, unlike
@@ -589,7 +590,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 string time = graphData.Time;
-                int hhmm = graphData.Time;
+                int hhmm = graphData.ITime;
 
                 if (hhmm == 0)
                 {
@@ -601,13 +602,13 @@ namespace Pelralix.TradeTiger.Indicators
                     hhmm = Int32.Parse(time);
                 }
 
-                TotalOIData toiData = lstTotalPutCallOI.LastOrDefault(w => w.ScripCode == graphData.ScripCode && w.Index <= hhmm);
+                TotalOIData toiData = lstTotalPutCallOI.LastOrDefault(w => w.ScripData.ScripCode == graphData.ScripCode && w.Index <= hhmm);
 
                 if (toiData != null)
                 {
 
-                    float TotalPutOINumber = toiData.ToiPutCallData.FirstOrDefault(w => w.PutorCall == "CE").OrderbyImbalance;
-                    float TotalCallOINumber = toiData.ToiPutCallData.FirstOrDefault(w => w.PutorCall == "Put").OrderbyImbalance;
+                    float TotalPutOINumber = toiData.LstPutCallOI.FirstOrDefault(w => w.OptionType == "CE").CurrentOI;
+                    float TotalCallOINumber = toiData.LstPutCallOI.FirstOrDefault(w => w.OptionType == "Put").CurrentOI;
                     float diffValue = TotalPutOINumber - TotalCallOINumber;
 
                     // Live updates always target the last bar, whatever bar was passed in; the
@@ -616,7 +617,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                     // The update applies only when the newest snapshot belongs to the same scrip
                     // as the last bar.
-                    if (lstTotalPutCallOI.Last().ScripCode == this.graphData[lastIndex].ScripCode)
+                    if (lstTotalPutCallOI.Last().ScripData.ScripCode == this.graphData[lastIndex].ScripCode)
                     {
                         // If the series already holds an entry beyond the last bar, nothing
                         // changes. Last() on an empty list throws, and the catch below swallows
@@ -772,8 +773,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (Out.Count() > 0)
                                 {
-                                    rawOHLCValues.Add(Out.Min(O => O.Ohlc));
-                                    rawOHLCValues.Add(Out.Max(O => O.Ohlc));
+                                    rawOHLCValues.Add(Out.Min(O => O.Result));
+                                    rawOHLCValues.Add(Out.Max(O => O.Result));
                                 }
 
                             }
