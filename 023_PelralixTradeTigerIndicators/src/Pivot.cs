@@ -517,8 +517,8 @@ namespace Pelralix.TradeTiger.Indicators
                                 {
                                     // The minimum and maximum of every line, R1 to S3 included,
                                     // are pooled, so the range covers all seven plotted lines.
-                                    maxList.Add(innerList.Min(M => (float)M));
-                                    maxList.Add(innerList.Max(M => (float)M));
+                                    maxList.Add(innerList.Min(M => M.Result));
+                                    maxList.Add(innerList.Max(M => M.Result));
                                 }
                             }
                         }

@@ -705,19 +705,19 @@ namespace Pelralix.TradeTiger.Indicators
                 {
 
                     //Retrieve HLPercentage value from Parameter collection.
-                    hlPercentage = Convert.ToSingle(this.Parameter["HLPercentage"]);
+                    hlPercentage = Convert.ToSingle(this.Parameter.GetValue("HLPercentage"));
                 }
 
                 input = (string)this.Parameter.GetValue("InputType");
 
-                avgperiod = Convert.ToInt32(this.Parameter["AverageLength"]);
-                this.NumberOfDZ = Convert.ToInt32(this.Parameter["NumberOfDZ"]);
-                this.NumberOfSZ = Convert.ToInt32(this.Parameter["NumberOfSZ"]);
-                this.Multiplier = Convert.ToDecimal(this.Parameter["Multiplier"]);
+                avgperiod = Convert.ToInt32(this.Parameter.GetValue("AverageLength"));
+                this.NumberOfDZ = Convert.ToInt32(this.Parameter.GetValue("NumberOfDZ"));
+                this.NumberOfSZ = Convert.ToInt32(this.Parameter.GetValue("NumberOfSZ"));
+                this.Multiplier = Convert.ToDecimal(this.Parameter.GetValue("Multiplier"));
                 this.AvgType = (Constants.AverageType)this.Parameter.GetValue("AverageType");
                 ATRStudy = new AverageTrueRange();
-                var lblAvgLen = object.Equals(this.ATRStudy.Parameter["AverageLength"], avgperiod);
-                var lblAvgType = object.Equals(this.ATRStudy.Parameter["AverageType"], AvgType);
+                var lblAvgLen = object.Equals(this.ATRStudy.Parameter.GetValue("AverageLength"), avgperiod);
+                var lblAvgType = object.Equals(this.ATRStudy.Parameter.GetValue("AverageType"), AvgType);
                 var lblInptTyp = this.ATRStudy.Parameter.GetValue("InputType") == input;
                 var lblStudyKey = this.ATRStudy.StudyKey == Constants.TA_ATR;
 
@@ -891,21 +891,21 @@ namespace Pelralix.TradeTiger.Indicators
                                     // last base date and LowTime receives the first base index.
                                     LstDemandZones.Add(new ZoneDetails
                                     {
-                                        BaseCandleHighTime = firstBaseDate,
-                                        BaseCandleHighIndex = lastBaseDate,
-                                        BaseCandleLowTime = firstBaseIndex,
-                                        BaseCandleLowIndex = lastBaseIndex,
-                                        High = maxBaseCandleHigh,
-                                        Low = minBaseCandleLow,
-                                        Name = "DZ",
-                                        IsLegOutDropSluggish = flagOutLDSluggish,
-                                        IsLegOutRallySluggish = flagOutLRSluggish,
-                                        IsLegOutDropStrong = flagOutLDStrong,
-                                        IsLegOutRallyStrong = flagOutLRStrong,
-                                        IsLDSluggish = flagLDSluggish,
-                                        IsLRSluggish = flagLRSluggish,
-                                        IsLDStrong = flagLDStrong,
-                                        IsLRStrong = flagLRStrong,
+                                        StartDate = firstBaseDate,
+                                        EndDate = lastBaseDate,
+                                        StartTime = firstBaseIndex,
+                                        EndTime = lastBaseIndex,
+                                        StartPrice = maxBaseCandleHigh,
+                                        EndPrice = minBaseCandleLow,
+                                        ZoneType = "DZ",
+                                        IsSluggishDropEnd = flagOutLDSluggish,
+                                        IsSluggishRallyEnd = flagOutLRSluggish,
+                                        IsStrongDropEnd = flagOutLDStrong,
+                                        IsStrongRallyEnd = flagOutLRStrong,
+                                        IsSluggishDropStart = flagLDSluggish,
+                                        IsSluggishRallyStart = flagLRSluggish,
+                                        IsStrongDropStart = flagLDStrong,
+                                        IsStrongRallyStart = flagLRStrong,
                                         IsStrongZone = isExtended
                                     });
                                 }
@@ -929,21 +929,21 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 LstSupplyZones.Add(new ZoneDetails
                                 {
-                                    BaseCandleHighTime = firstBaseDate,
-                                    BaseCandleHighIndex = lastBaseDate,
-                                    BaseCandleLowTime = firstBaseIndex,
-                                    BaseCandleLowIndex = lastBaseIndex,
-                                    High = maxBaseCandleHigh,
-                                    Low = minBaseCandleLow,
-                                    Name = "SZ",
-                                    IsLegOutDropSluggish = flagOutLDSluggish,
-                                    IsLegOutRallySluggish = flagOutLRSluggish,
-                                    IsLegOutDropStrong = flagOutLDStrong,
-                                    IsLegOutRallyStrong = flagOutLRStrong,
-                                    IsLDSluggish = flagLDSluggish,
-                                    IsLRSluggish = flagLRSluggish,
-                                    IsLDStrong = flagLDStrong,
-                                    IsLRStrong = flagLRStrong,
+                                    StartDate = firstBaseDate,
+                                    EndDate = lastBaseDate,
+                                    StartTime = firstBaseIndex,
+                                    EndTime = lastBaseIndex,
+                                    StartPrice = maxBaseCandleHigh,
+                                    EndPrice = minBaseCandleLow,
+                                    ZoneType = "SZ",
+                                    IsSluggishDropEnd = flagOutLDSluggish,
+                                    IsSluggishRallyEnd = flagOutLRSluggish,
+                                    IsStrongDropEnd = flagOutLDStrong,
+                                    IsStrongRallyEnd = flagOutLRStrong,
+                                    IsSluggishDropStart = flagLDSluggish,
+                                    IsSluggishRallyStart = flagLRSluggish,
+                                    IsStrongDropStart = flagLDStrong,
+                                    IsStrongRallyStart = flagLRStrong,
                                     IsStrongZone = isSupplyExtended
                                 });
                             }
@@ -1039,21 +1039,21 @@ namespace Pelralix.TradeTiger.Indicators
                                 {
                                     LstDemandZones.Add(new ZoneDetails
                                     {
-                                        BaseCandleHighTime = firstBaseDate,
-                                        BaseCandleHighIndex = lastBaseDate,
-                                        BaseCandleLowTime = firstBaseIndex,
-                                        BaseCandleLowIndex = lastBaseIndex,
-                                        High = maxBaseCandleHigh,
-                                        Low = minBaseCandleLow,
-                                        Name = "DZ",
-                                        IsLegOutDropSluggish = flagOutLDSluggish,
-                                        IsLegOutRallySluggish = flagOutLRSluggish,
-                                        IsLegOutDropStrong = flagOutLDStrong,
-                                        IsLegOutRallyStrong = flagOutLRStrong,
-                                        IsLDSluggish = flagLDSluggish,
-                                        IsLRSluggish = flagLRSluggish,
-                                        IsLDStrong = flagLDStrong,
-                                        IsLRStrong = flagLRStrong,
+                                        StartDate = firstBaseDate,
+                                        EndDate = lastBaseDate,
+                                        StartTime = firstBaseIndex,
+                                        EndTime = lastBaseIndex,
+                                        StartPrice = maxBaseCandleHigh,
+                                        EndPrice = minBaseCandleLow,
+                                        ZoneType = "DZ",
+                                        IsSluggishDropEnd = flagOutLDSluggish,
+                                        IsSluggishRallyEnd = flagOutLRSluggish,
+                                        IsStrongDropEnd = flagOutLDStrong,
+                                        IsStrongRallyEnd = flagOutLRStrong,
+                                        IsSluggishDropStart = flagLDSluggish,
+                                        IsSluggishRallyStart = flagLRSluggish,
+                                        IsStrongDropStart = flagLDStrong,
+                                        IsStrongRallyStart = flagLRStrong,
                                         IsStrongZone = isExtended
                                     });
                                 }
@@ -1077,21 +1077,21 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 LstSupplyZones.Add(new ZoneDetails
                                 {
-                                    BaseCandleHighTime = firstBaseDate,
-                                    BaseCandleHighIndex = lastBaseDate,
-                                    BaseCandleLowTime = firstBaseIndex,
-                                    BaseCandleLowIndex = lastBaseIndex,
-                                    High = maxBaseCandleHigh,
-                                    Low = minBaseCandleLow,
-                                    Name = "SZ",
-                                    IsLegOutDropSluggish = flagOutLDSluggish,
-                                    IsLegOutRallySluggish = flagOutLRSluggish,
-                                    IsLegOutDropStrong = flagOutLDStrong,
-                                    IsLegOutRallyStrong = flagOutLRStrong,
-                                    IsLDSluggish = flagLDSluggish,
-                                    IsLRSluggish = flagLRSluggish,
-                                    IsLDStrong = flagLDStrong,
-                                    IsLRStrong = flagLRStrong,
+                                    StartDate = firstBaseDate,
+                                    EndDate = lastBaseDate,
+                                    StartTime = firstBaseIndex,
+                                    EndTime = lastBaseIndex,
+                                    StartPrice = maxBaseCandleHigh,
+                                    EndPrice = minBaseCandleLow,
+                                    ZoneType = "SZ",
+                                    IsSluggishDropEnd = flagOutLDSluggish,
+                                    IsSluggishRallyEnd = flagOutLRSluggish,
+                                    IsStrongDropEnd = flagOutLDStrong,
+                                    IsStrongRallyEnd = flagOutLRStrong,
+                                    IsSluggishDropStart = flagLDSluggish,
+                                    IsSluggishRallyStart = flagLRSluggish,
+                                    IsStrongDropStart = flagLDStrong,
+                                    IsStrongRallyStart = flagLRStrong,
                                     IsStrongZone = isSupplyExtended
                                 });
                             }
@@ -1749,7 +1749,6 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 if (ATRStudy != null)
                 {
-                    ATRStudy.CalculationComplete = null;
                 }
 
                 tempList = new List<float>();

@@ -582,7 +582,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> result = new Dictionary<string, List<ResultData>>();
                 if (dicResultDataList != null)
                 {
-                    result = dicResultDataList.CopyData();
+                    result = StudyHelper.CloneResults(dicResultDataList);
                 }
                 return result;
             }
@@ -608,7 +608,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 if (dicLastResultData != null)
                 {
-                    result = dicLastResultData.CopyData();
+                    result = StudyHelper.CloneResults(dicLastResultData);
                 }
                 return result;
             }
@@ -841,7 +841,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     lock (dicResultDataList)
                     {
-                        lastCopyResultDataSet = dicResultDataList.CopyData();
+                        lastCopyResultDataSet = StudyHelper.CloneResults(dicResultDataList);
                     }
 
                     LstDemandZones = new List<ZoneDetails>();
@@ -922,7 +922,7 @@ namespace Pelralix.TradeTiger.Indicators
                                             arrHigh.Add(displaydp[j].HPrice);
                                             arrLow.Add(displaydp[j].LPrice);
                                             arrDateIndex.Add(displaydp[j].Date);
-                                            arrTimestampIndex.Add(displaydp[j].Time);
+                                            arrTimestampIndex.Add(displaydp[j].ITime);
                                             noofBaseC++;
                                             j++;
                                         }
@@ -1060,7 +1060,7 @@ namespace Pelralix.TradeTiger.Indicators
                                                     arrHigh.Add(displaydp[j].HPrice);
                                                     arrLow.Add(displaydp[j].LPrice);
                                                     arrDateIndex.Add(displaydp[j].Date);
-                                                    arrTimestampIndex.Add(displaydp[j].Time);
+                                                    arrTimestampIndex.Add(displaydp[j].ITime);
                                                     noofBaseC++;
                                                     j++;
                                                 }
@@ -1203,12 +1203,12 @@ namespace Pelralix.TradeTiger.Indicators
 
                     if (objDZ != null && objSZ != null)
                     {
-                        long DZDateIndex = objDZ.FirstDateIndex;
-                        long DZTimeStampIndex = objDZ.FirstTimestampIndex;
-                        float DZPrice = objDZ.ZoneHigh;
-                        long SZDateIndex = objSZ.LastDateIndex;
-                        long SZTimeStampIndex = objSZ.LastTimestampIndex;
-                        float SZPrice = objSZ.ZoneLow;
+                        long DZDateIndex = objDZ.StartDate;
+                        long DZTimeStampIndex = objDZ.StartTime;
+                        float DZPrice = objDZ.StartPrice;
+                        long SZDateIndex = objSZ.EndDate;
+                        long SZTimeStampIndex = objSZ.EndTime;
+                        float SZPrice = objSZ.EndPrice;
                         Dictionary<float, string> dicFloatFibValue = new Dictionary<float, string>();
                         // Each Fibonacci level is a percent of the gap between the zones, measured
                         // back from whichever zone is later by date. Example: DZ 100, SZ 120,
@@ -1274,24 +1274,24 @@ namespace Pelralix.TradeTiger.Indicators
             bool isStrongZone, bool isTestingZone, bool isFollowThroughZone)
         {
             ZoneDetails zone = new ZoneDetails();
-            zone.FirstDateIndex = firstDateIndex;
-            zone.LastDateIndex = lastDateIndex;
-            zone.FirstTimestampIndex = firstTimestampIndex;
-            zone.LastTimestampIndex = lastTimestampIndex;
-            zone.ZoneHigh = zoneHigh;
-            zone.ZoneLow = zoneLow;
+            zone.StartDate = firstDateIndex;
+            zone.EndDate = lastDateIndex;
+            zone.StartTime = firstTimestampIndex;
+            zone.EndTime = lastTimestampIndex;
+            zone.StartPrice = zoneHigh;
+            zone.EndPrice = zoneLow;
             zone.ZoneType = zoneType;
-            zone.IsNextLegDropSluggish = isNextLegDropSluggish;
-            zone.IsNextLegRallySluggish = isNextLegRallySluggish;
-            zone.IsNextLegDropStrong = isNextLegDropStrong;
-            zone.IsNextLegRallyStrong = isNextLegRallyStrong;
-            zone.IsFirstLegDropSluggish = isFirstLegDropSluggish;
-            zone.IsFirstLegRallySluggish = isFirstLegRallySluggish;
-            zone.IsFirstLegDropStrong = isFirstLegDropStrong;
-            zone.IsFirstLegRallyStrong = isFirstLegRallyStrong;
+            zone.IsSluggishDropEnd = isNextLegDropSluggish;
+            zone.IsSluggishRallyEnd = isNextLegRallySluggish;
+            zone.IsStrongDropEnd = isNextLegDropStrong;
+            zone.IsStrongRallyEnd = isNextLegRallyStrong;
+            zone.IsSluggishDropStart = isFirstLegDropSluggish;
+            zone.IsSluggishRallyStart = isFirstLegRallySluggish;
+            zone.IsStrongDropStart = isFirstLegDropStrong;
+            zone.IsStrongRallyStart = isFirstLegRallyStrong;
             zone.IsStrongZone = isStrongZone;
-            zone.IsTestingZone = isTestingZone;
-            zone.IsFollowThroughZone = isFollowThroughZone;
+            zone.IsTestedZone = isTestingZone;
+            zone.IsFollowThroghZone = isFollowThroughZone;
             return zone;
         }
 
@@ -2246,28 +2246,28 @@ namespace Pelralix.TradeTiger.Indicators
                 if (!dicResultDataList.ContainsKey(isLRStrongC))
                     dicResultDataList[isLRStrongC] = new List<ResultData>();
                 else
-                    dicResultDataList.ConCurrentOperation(isLRStrongC, new List<ResultData>());
+                    dicResultDataList[isLRStrongC] = new List<ResultData>();
 
                 if (!dicResultDataList.ContainsKey(iLDStrongC))
                     dicResultDataList[iLDStrongC] = new List<ResultData>();
                 else
-                    dicResultDataList.ConCurrentOperation(iLDStrongC, new List<ResultData>());
+                    dicResultDataList[iLDStrongC] = new List<ResultData>();
 
                 if (!dicResultDataList.ContainsKey(iLRSlugC))
                     dicResultDataList[iLRSlugC] = new List<ResultData>();
                 else
-                    dicResultDataList.ConCurrentOperation(iLRSlugC, new List<ResultData>());
+                    dicResultDataList[iLRSlugC] = new List<ResultData>();
 
                 if (!dicResultDataList.ContainsKey(iLDSlugC))
                     dicResultDataList[iLDSlugC] = new List<ResultData>();
                 else
-                    dicResultDataList.ConCurrentOperation(iLDSlugC, new List<ResultData>());
+                    dicResultDataList[iLDSlugC] = new List<ResultData>();
 
 
                 if (!dicResultDataList.ContainsKey(iBaseC))
                     dicResultDataList[iBaseC] = new List<ResultData>();
                 else
-                    dicResultDataList.ConCurrentOperation(iBaseC, new List<ResultData>());
+                    dicResultDataList[iBaseC] = new List<ResultData>();
 
                 dicResultData = new Dictionary<string, Dictionary<int, ResultData>>();
                 dicResultData[isLRStrongC] = new Dictionary<int, ResultData>();
@@ -2303,7 +2303,7 @@ namespace Pelralix.TradeTiger.Indicators
 
             lock (dicResultDataList)
             {
-                resultData = dicResultDataList.CopyData();
+                resultData = StudyHelper.CloneResults(dicResultDataList);
             }
 
             foreach (KeyValuePair<string, List<ResultData>> kvPair in resultData)
@@ -2378,9 +2378,9 @@ namespace Pelralix.TradeTiger.Indicators
         /// </summary>
         private bool IsVisibleFollowThroughDemand(ZoneDetails x)
         {
-            if ((x.IsStrongZone && isStrongZoneVisible) || (x.IsTestingZone && isTestingZoneVisible))
+            if ((x.IsStrongZone && isStrongZoneVisible) || (x.IsTestedZone && isTestingZoneVisible))
             {
-                return x.IsFollowThroughZone;
+                return x.IsFollowThroghZone;
             }
             return false;
         }
@@ -2389,16 +2389,16 @@ namespace Pelralix.TradeTiger.Indicators
         {
             if (!x.IsStrongZone || !isStrongZoneVisible)
             {
-                return x.IsTestingZone && isTestingZoneVisible;
+                return x.IsTestedZone && isTestingZoneVisible;
             }
             return true;
         }
 
         private bool IsVisibleFollowThroughSupply(ZoneDetails x)
         {
-            if ((x.IsStrongZone && isStrongZoneVisible) || (x.IsTestingZone && isTestingZoneVisible))
+            if ((x.IsStrongZone && isStrongZoneVisible) || (x.IsTestedZone && isTestingZoneVisible))
             {
-                return x.IsFollowThroughZone;
+                return x.IsFollowThroghZone;
             }
             return false;
         }
@@ -2407,7 +2407,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             if (!x.IsStrongZone || !isStrongZoneVisible)
             {
-                return x.IsTestingZone && isTestingZoneVisible;
+                return x.IsTestedZone && isTestingZoneVisible;
             }
             return true;
         }
