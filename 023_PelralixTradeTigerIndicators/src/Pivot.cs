@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger.Indicators
             catch (Exception ex)
             {
 
-                TradeTigerHelper.DataStore.LogData(GeneralEvents.Reference, this, ErrorEvents.StudyAddData + ex.GetErrorMessage());
+                GeneralEvents.Reference.RaiseOnLogger(this, "StudyAddData: " + ex.ToString());
             }
         }
         [Browsable(false)]
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.Indicators
                 var spiltResultData = Constants.CreateResultDictionary();
                 if (_dictionaryResultdatas != null)
                 {
-                    spiltResultData = _dictionaryResultdatas.Clone();
+                    spiltResultData = StudyHelper.CloneResults(_dictionaryResultdatas);
                 }
                 return spiltResultData;
             }
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.Indicators
                 var spiltResultData = Constants.CreateResultDictionary();
                 if (lastResultData != null)
                 {
-                    spiltResultData = lastResultData.Clone();
+                    spiltResultData = StudyHelper.CloneResults(lastResultData);
                 }
                 return spiltResultData;
             }
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TradeTigerHelper.DataStore.LogData(GeneralEvents.Reference, this, ErrorEvents.StudyLastValue + ex.GetErrorMessage());
+                GeneralEvents.Reference.RaiseOnLogger(this, "StudyLastValue: " + ex.ToString());
                 return 0;
             }
         }
@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TradeTigerHelper.DataStore.LogData(GeneralEvents.Reference, this, ErrorEvents.StudyAddData + ex.GetErrorMessage());
+                GeneralEvents.Reference.RaiseOnLogger(this, "StudyAddData: " + ex.ToString());
             }
         }
         public void Calculate(bool lastData)
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TradeTigerHelper.DataStore.LogData(GeneralEvents.Reference, this, ErrorEvents.StudyCaluclateLast + ex.GetErrorMessage());
+                GeneralEvents.Reference.RaiseOnLogger(this, "StudyCaluclateLast: " + ex.ToString());
             }
         }
         public void Calculate()
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TradeTigerHelper.DataStore.LogData(GeneralEvents.Reference, this, ErrorEvents.StudyCalculate + ex.GetErrorMessage());
+                GeneralEvents.Reference.RaiseOnLogger(this, "StudyCalculate: " + ex.ToString());
             }
         }
         public void Plot()
@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TradeTigerHelper.DataStore.LogData(GeneralEvents.Reference, this, ErrorEvents.StudyCalculateSingleData + ex.GetErrorMessage());
+                GeneralEvents.Reference.RaiseOnLogger(this, "StudyCalculateSingleData: " + ex.ToString());
             }
         }
 
@@ -477,7 +477,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TradeTigerHelper.DataStore.LogData(GeneralEvents.Reference, this, ErrorEvents.StudyClearResultData + ex.GetErrorMessage());
+                GeneralEvents.Reference.RaiseOnLogger(this, "StudyClearResultData: " + ex.ToString());
             }
         }
         [Browsable(false)]
@@ -488,7 +488,7 @@ namespace Pelralix.TradeTiger.Indicators
             minVal = -9999f;
             maxVal = -9999f;
             var maxList = new List<float>();
-            var localResult = Constants.CreateResultDictionary();
+            var localResult = new Dictionary<string, List<ResultData>>();
             if (!HasResultData)
             {
                 return;
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The clone is taken under the outer lock so that the range scan works on a stable
                 // set of lines while calculation continues.
-                localResult = _dictionaryResultdatas.Clone();
+                localResult = StudyHelper.CloneResults(_dictionaryResultdatas);
             }
             foreach (var N in localResult)
             {
@@ -508,7 +508,7 @@ namespace Pelralix.TradeTiger.Indicators
                         lock (N.Value)
                         {
                             //Fetch the custom resultdata which are within the visible range
-                            var innerList = N.Value.ToList().Where(k => k.IntegerData >= startIndex && k.IntegerData <= (endIndex + 1)).ToList();
+                            var innerList = N.Value.ToList().Where(k => k.Index >= startIndex && k.Index <= (endIndex + 1)).ToList();
 
                             //Compute Min and Max.
                             if (innerList!=null)
@@ -517,8 +517,8 @@ namespace Pelralix.TradeTiger.Indicators
                                 {
                                     // The minimum and maximum of every line, R1 to S3 included,
                                     // are pooled, so the range covers all seven plotted lines.
-                                    maxList.Add(innerList.Min(M => (float)M));
-                                    maxList.Add(innerList.Max(M => (float)M));
+                                    maxList.Add(innerList.Min(M => M.Result));
+                                    maxList.Add(innerList.Max(M => M.Result));
                                 }
                             }
                         }
@@ -528,7 +528,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // A failure in one line is logged and skipped, and the remaining lines still
                     // contribute.
-                    TradeTigerHelper.DataStore.LogData(GeneralEvents.Reference, this, ErrorEvents.StudyGetMinMax + ex.GetErrorMessage());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "StudyGetMinMax: " + ex.ToString());
                 }
             }
 
