@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger.OrderServices
                 // The description is refreshed from the new product type before its change is
                 // raised. Any listener that reads it on the second event therefore already sees
                 // the new text.
-                ProductTypeDescription = Utilities.GetString(_productType);
+                ProductTypeDescription = _productType.GetDescription();
 
                 OnPropertyChanged(MessageConstants.PropProductTypeDescription);
             }

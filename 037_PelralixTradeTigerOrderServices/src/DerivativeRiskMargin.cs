@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.OrderServices
 
                 OnPropertyChanged(MessageConstants.PropProductType);
 
-                ProductTypeDescription = Utilities.GetString(_productType);
+                ProductTypeDescription = _productType.GetDescription();
 
                 OnPropertyChanged(MessageConstants.PropProductTypeDescription);
             }
