@@ -3,12 +3,12 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Global;
+using GraphKey = Pelralix.TradeTiger.Global.GraphKey;
 #endregion
 namespace Pelralix.TradeTiger.Chart
 {
-    [Serializable()]
     public partial class LatestToolHolder : System.Collections.Generic.List<ITool>
     {
 

@@ -7,6 +7,7 @@ namespace Pelralix.TradeTiger.Indicators
     using System.Linq;
     using System.Text;
     using Global;
+    using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
     #endregion
 
     /// <summary>
@@ -53,7 +54,7 @@ namespace Pelralix.TradeTiger.Indicators
         #region --Constructor--
         public BollingerBand()
         {
-            this.Study = Constants.StudyType.Overlay;
+            this.Study = Constants.StudyType.BollingerBand;
             this.key = "BBAND";
             this.displayname = "Bollinger Band";
             this.param = new Parameters();
@@ -161,7 +162,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> backupRes = new Dictionary<string, List<ResultData>>();
                 if (this.resultData != null)
                 {
-                    backupRes = this.resultData.GetMap();
+                    backupRes = StudyHelper.CloneResults(this.resultData);
                 }
 
                 return backupRes;
@@ -179,7 +180,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> backupRes = new Dictionary<string, List<ResultData>>();
                 if (this.backupResultData != null)
                 {
-                    backupRes = this.backupResultData.GetMap();
+                    backupRes = StudyHelper.CloneResults(this.backupResultData);
                 }
 
                 return backupRes;
@@ -299,7 +300,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.Chart; }
+            get { return Constants.DisplayType.OnChart; }
         }
 
         /// <summary>
@@ -326,7 +327,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // the index becomes -1, the call throws, and 0 is returned after logging.
                 if (this.resultData[key].Count >= value)
                 {
-                    return (float)this.resultData[key].ElementAt(this.resultData[key].Count - (value + 1)).Data;
+                    return (float)this.resultData[key].ElementAt(this.resultData[key].Count - (value + 1)).Result;
                 }
 
                 return 0;
@@ -382,7 +383,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // 0 doubles as the result for an empty series, so it cannot be told apart from
                     // a real zero.
-                    return (float)this.resultData[key][this.resultData[key].Count - 1].Data;
+                    return (float)this.resultData[key][this.resultData[key].Count - 1].Result;
                 }
 
                 return 0;
@@ -401,7 +402,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Enumerable.Min throws on an empty float sequence, so this fails before any band
                 // value exists.
-                return this.resultData[this.key].Min(o => (float)o.Data);
+                return this.resultData[this.key].Min(o => (float)o.Result);
             }
         }
 
@@ -412,7 +413,7 @@ namespace Pelralix.TradeTiger.Indicators
             get
             {
                 // Like MinValue, this throws while the series under key is empty.
-                return this.resultData[this.key].Max(o => (float)o.Data);
+                return this.resultData[this.key].Max(o => (float)o.Result);
             }
         }
 
@@ -468,11 +469,11 @@ namespace Pelralix.TradeTiger.Indicators
                 this.deviation = Utility.FloatTryParse(this.param.GetValue("DEVIATION").ToString());
 
                 // Initalize Study
-                this.MvgAvg = StudyFactory.CreateStudy(Constants.StudyType.MovingAverage);
+                this.MvgAvg = new MovingAverage();
 
-                bool periodParam = this.MvgAvg.Parameter.SetValue("PERIOD", this.period);
-                bool typeParam = this.MvgAvg.Parameter.SetValue("AVGTYPE", this.studyType);
-                bool inputParam = this.MvgAvg.Parameter.SetValue("INPUT", this.input);
+                bool periodParam = this.MvgAvg.Parameter.Add("PERIOD", new Param(typeof(object), this.period));
+                bool typeParam = this.MvgAvg.Parameter.Add("AVGTYPE", new Param(typeof(object), this.studyType));
+                bool inputParam = this.MvgAvg.Parameter.Add("INPUT", new Param(typeof(object), this.input));
                 bool result = this.MvgAvg.ValidateParamter();
             }
             catch (Exception ex)
@@ -534,7 +535,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.MvgAvg.AddData(graph);
 
                 // Bring the point value in the temporary value list
-                this.temp.Add(graph.GetValue(this.input));
+                this.temp.Add(graph.GetValueByName(this.input));
 
                 // ...if we have more values than this.period...
                 if (this.temp.Count > this.period)
@@ -615,7 +616,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // This inserts at position period - 1 instead of replacing, so temp grows by one
                 // on every update. The range below still reads only its last period values.
-                this.temp.Insert((int)this.period - 1, graph.GetValue(this.input));
+                this.temp.Insert((int)this.period - 1, graph.GetValueByName(this.input));
 
                 if (this.MvgAvg.ResultData[this.MvgAvg.StudyKey].Count > 0)
                 {
@@ -640,8 +641,8 @@ namespace Pelralix.TradeTiger.Indicators
 
                     if (item != null)
                     {
-                        item.Timestamp = graph.Date.ToString() + " " + graph.Time;
-                        item.Data = bbUpper;
+                        item.Time = graph.Date.ToString() + " " + graph.Time;
+                        item.Result = bbUpper;
                     }
 
                     // The dictionary entry is keyed by index - 1, the newest bar written by
@@ -650,8 +651,8 @@ namespace Pelralix.TradeTiger.Indicators
                     item = this.dicResultData["Upper"][this.index - 1];
                     if (item != null)
                     {
-                        item.Timestamp = graph.Date.ToString() + " " + graph.Time;
-                        item.Data = bbUpper;
+                        item.Time = graph.Date.ToString() + " " + graph.Time;
+                        item.Result = bbUpper;
                     }
 
                     lock (this.resultData[this.key])
@@ -661,15 +662,15 @@ namespace Pelralix.TradeTiger.Indicators
 
                     if (item != null)
                     {
-                        item.Timestamp = graph.Date.ToString() + " " + graph.Time;
-                        item.Data = bbLower;
+                        item.Time = graph.Date.ToString() + " " + graph.Time;
+                        item.Result = bbLower;
                     }
 
                     item = this.dicResultData[this.key][this.index - 1];
                     if (item != null)
                     {
-                        item.Timestamp = graph.Date.ToString() + " " + graph.Time;
-                        item.Data = bbLower;
+                        item.Time = graph.Date.ToString() + " " + graph.Time;
+                        item.Result = bbLower;
                     }
 
                     lock (this.resultData["Lower"])
@@ -679,15 +680,15 @@ namespace Pelralix.TradeTiger.Indicators
 
                     if (item != null)
                     {
-                        item.Timestamp = graph.Date.ToString() + " " + graph.Time;
-                        item.Data = average;
+                        item.Time = graph.Date.ToString() + " " + graph.Time;
+                        item.Result = average;
                     }
 
                     item = this.dicResultData["Lower"][this.index - 1];
                     if (item != null)
                     {
-                        item.Timestamp = graph.Date.ToString() + " " + graph.Time;
-                        item.Data = average;
+                        item.Time = graph.Date.ToString() + " " + graph.Time;
+                        item.Result = average;
                     }
                 }
             }
@@ -877,7 +878,7 @@ namespace Pelralix.TradeTiger.Indicators
 
             lock (this.resultData)
             {
-                backupRes = this.resultData.GetMap();
+                backupRes = StudyHelper.CloneResults(this.resultData);
             }
 
             // The minimum and maximum are taken across all three series together, so the scale
@@ -892,14 +893,14 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // The range includes one index past endIndex. For example, startIndex
                             // 10 and endIndex 20 read ValueIndex 10 through 21.
-                            List<ResultData> dataIndex = item.Value.ToList().Where(o => o.ValueIndex >= startIndex && o.ValueIndex <= endIndex + 1).ToList();
+                            List<ResultData> dataIndex = item.Value.ToList().Where(o => o.Index >= startIndex && o.Index <= endIndex + 1).ToList();
 
                             if (dataIndex != null)
                             {
                                 if (dataIndex.Count() > 0)
                                 {
-                                    minMaxInternalData.Add(dataIndex.Min(o => (float)o.Data));
-                                    minMaxInternalData.Add(dataIndex.Max(o => (float)o.Data));
+                                    minMaxInternalData.Add(dataIndex.Min(o => (float)o.Result));
+                                    minMaxInternalData.Add(dataIndex.Max(o => (float)o.Result));
                                 }
                             }
                         }
@@ -954,33 +955,33 @@ namespace Pelralix.TradeTiger.Indicators
 
         private bool CheckValueIndex(ResultData x)
         {
-            return x.ValueIndex == this.index - 1;
+            return x.Index == this.index - 1;
         }
 
         private bool CheckValueIndex2(ResultData x)
         {
-            return x.ValueIndex == this.index - 1;
+            return x.Index == this.index - 1;
         }
 
         private bool CheckValueIndex3(ResultData x)
         {
-            return x.ValueIndex == this.index - 1;
+            return x.Index == this.index - 1;
         }
 
         private bool IsMatchMinValue(ResultData x)
         {
             // The minimum of the whole series is recomputed for each element, so the cost grows
             // with the square of the series length.
-            float val = (float)x.Data;
-            return val == this.resultData[this.key].Min(o => (float)o.Data);
+            float val = (float)x.Result;
+            return val == this.resultData[this.key].Min(o => (float)o.Result);
         }
 
         private bool IsMatchMaxValue(ResultData x)
         {
             // An exact float comparison works here because both sides come from the same stored
             // values.
-            float val = (float)x.Data;
-            return val == this.resultData[this.key].Max(o => (float)o.Data);
+            float val = (float)x.Result;
+            return val == this.resultData[this.key].Max(o => (float)o.Result);
         }
         #endregion
     }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using System.ComponentModel;
 
 namespace Pelralix.TradeTiger.Indicators
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // The value is mirrored into the parameter set because ValidateParamter reads it
                 // back from there; skipping this would let validation restore an older value.
-                this.Parameter.AddOrChangeValue(DisplayNames.CandleBody, value);
+                this.Parameter.SetValue(DisplayNames.CandleBody, value);
 
             }
 
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Failures are logged and reported as false rather than rethrown, so callers must
                 // check the return value.
-                GeneralEventsHelper.DumpException(GeneralEvents.Reference, this, (DisplayNames.ValidateParameter + ex.ToString()));
+                GeneralEvents.Reference.RaiseOnLogger(this, (DisplayNames.ValidateParameter + ex.ToString()));
 
                 return false;
             }
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    GeneralEventsHelper.DumpException(GeneralEvents.Reference, this, (DisplayNames.StudyName + ex.ToString()));
+                    GeneralEvents.Reference.RaiseOnLogger(this, (DisplayNames.StudyName + ex.ToString()));
                 }
 
                 return studyName.ToString();

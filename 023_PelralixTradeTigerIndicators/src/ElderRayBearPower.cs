@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.Indicators
 {
@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger.Indicators
         #region constructor
         public ElderRayBearPower()
         {
-            Study = StudyType.ElderRayBearPower;
+            Study = StudyType.ElderRayBear;
             StudyKey = ERBearLine;
             Parameter = new Parameters();
             A = new List<GraphDataItem>();
@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.Indicators
             set 
             { 
                 period = value;
-                this.Parameter.Fields["Period"] = value;
+                this.Parameter.SetValue("Period", value);
             }
         }
 
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.Indicators
         public StudyType Study { get; set; }
 
         [Browsable(false)]
-        public DisplayType DisplayType { get { return DisplayType.Graph; } }
+        public DisplayType DisplayType { get { return DisplayType.OffChart; } }
 
         [Category("Parameters")]
         public string Input
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)] 
         public float MinValue
         {
-            get { return ResultData[StudyKey].Min(r => r.Value); }
+            get { return ResultData[StudyKey].Min(r => r.Result); }
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public float MaxValue
         {
-            get { return ResultData[StudyKey].Max(r => r.Value); }
+            get { return ResultData[StudyKey].Max(r => r.Result); }
         }
 
         /// <summary>
@@ -187,14 +187,14 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Goes through the Period setter so the field value and the backing field stay in
                 // sync.
-                Period = (int)Parameter.Fields["Period"];
+                Period = (int)Parameter.GetValue("Period");
 
-                this.ERAvg = IndicatorHelper.GetStudyInstance(StudyType.MovingAverage);
-                bool inputSet = this.ERAvg.Parameter.SetValue("Input", Convert.ChangeType(this.Parameter.Fields["Input"], typeof(string)));
+                this.ERAvg = new MovingAverage();
+                bool inputSet = this.ERAvg.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType(this.Parameter.GetValue("Input"), typeof(string))));
 
-                bool periodSet = this.ERAvg.Parameter.SetValue("Period", Convert.ChangeType(this.Period, typeof(int)));
+                bool periodSet = this.ERAvg.Parameter.Add("Period", new Param(typeof(int), Convert.ChangeType(this.Period, typeof(int))));
 
-                bool averageTypeSet = this.ERAvg.Parameter.SetValue("AverageType", Convert.ChangeType(AverageType.EMA, typeof(AverageType)));
+                bool averageTypeSet = this.ERAvg.Parameter.Add("AverageType", new Param(typeof(AverageType), Convert.ChangeType(AverageType.Exponential, typeof(AverageType))));
 
                 bool validated = this.ERAvg.ValidateParamter();
 
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // The subtraction is done in decimal and only then narrowed to float for
                     // storage.
-                    erBearVal = (decimal)data.Low - ((decimal)ERAvg.LastValue(ERAvg.StudyKey));
+                    erBearVal = (decimal)data.LPrice - ((decimal)ERAvg.LastValue(ERAvg.StudyKey));
                     lock (es[ERBearLine])
                     {
                         // Two separate ResultData objects are stored, one in the list and one in
@@ -380,24 +380,24 @@ namespace Pelralix.TradeTiger.Indicators
                 ERAvg.UpdateData(data);
                 if (ERAvg.ResultData[ERAvg.StudyKey].Count > 0)
                 {
-                    erBearVal = (decimal)data.Low - ((decimal)ERAvg.LastValue(ERAvg.StudyKey));
+                    erBearVal = (decimal)data.LPrice - ((decimal)ERAvg.LastValue(ERAvg.StudyKey));
                     ResultData ll;
                     lock (es[ERBearLine])
                     {
                         // A missing entry, for example while the average is still warming up,
                         // leaves ll null and the update is skipped.
-                        ll = es[ERBearLine].FirstOrDefault(l => l.Key == index - 1);
+                        ll = es[ERBearLine].FirstOrDefault(l => l.Index == index - 1);
                     }
                     if (ll != null)
                     {
-                        ll.TimeStamp = data.Date.ToString() + " " + data.Time;
-                        ll.Value = (float)erBearVal;
+                        ll.Time = data.Date.ToString() + " " + data.Time;
+                        ll.Result = (float)erBearVal;
                     }
                     if (dicResultData[ERBearLine].ContainsKey(index - 1))
                     {
                         ll = dicResultData[this.StudyKey][index - 1];
-                        ll.TimeStamp = data.Date.ToString() + " " + data.Time;
-                        ll.Value = (float)erBearVal;
+                        ll.Time = data.Date.ToString() + " " + data.Time;
+                        ll.Result = (float)erBearVal;
                     }
                 }
             }
@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.ResultData[key].Count > 0)
                 {
-                    return this.ResultData[key][this.ResultData[key].Count - 1].Value;
+                    return this.ResultData[key][this.ResultData[key].Count - 1].Result;
                 }
                 else
                     return 0;
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.ResultData[key].Count >= value)
                 {
-                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Value;
+                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 }
                 else
                     return 0;
@@ -495,7 +495,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (this.ERAvg != null)
                 {
                     this.ERAvg.ClearResultData();
-                    this.ERAvg.ErrorLog = null;
+                    ((MovingAverage)this.ERAvg).ErrorLog = null;
                 }
                 #endregion
             }
@@ -534,15 +534,15 @@ namespace Pelralix.TradeTiger.Indicators
                                 // Filtering works on a copy of the list so the lock does not cover
                                 // the enumeration of the live collection.
                                 var mMinMax = pair.Value.ToList()
-                                    .Where(v => v.Key >= startIndex && v.Key <= endIndex + 1)
+                                    .Where(v => v.Index >= startIndex && v.Index <= endIndex + 1)
                                     .ToList();
 
                                 if (mMinMax != null)
                                 {
                                     if (mMinMax.Count() > 0)
                                     {
-                                        mMinMaxVals.Add(mMinMax.Min(z => z.Value));
-                                        mMinMaxVals.Add(mMinMax.Max(z => z.Value));
+                                        mMinMaxVals.Add(mMinMax.Min(z => z.Result));
+                                        mMinMaxVals.Add(mMinMax.Max(z => z.Result));
                                     }
                                 }
                             }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Pelralix.TradeTiger.Global;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 namespace Pelralix.TradeTiger.Indicators
 {
@@ -42,7 +43,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         public MovingAverageDouble()
         {
-            Study = Constants.StudyType.DoubleMovingAverage;
+            Study = Constants.StudyType.MovingAverageDouble;
             DisplayName = "Double Moving Average";
             StudyKey = "Market";
             Parameter = new Parameters();
@@ -112,7 +113,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                Parameter.Set("Input", value);
+                Parameter.SetValue("Input", value);
             }
         }
 
@@ -204,7 +205,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = speriod;
                 }
                 speriod = value;
-                Parameter.Set("SPeriod", value);
+                Parameter.SetValue("SPeriod", value);
             }
         }
 
@@ -220,7 +221,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 stype = value;
-                Parameter.Set("SType", value);
+                Parameter.SetValue("SType", value);
             }
         }
 
@@ -241,7 +242,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = lperiod;
                 }
                 lperiod = value;
-                Parameter.Set("LPeriod", value);
+                Parameter.SetValue("LPeriod", value);
             }
         }
 
@@ -257,7 +258,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 ltype = value;
-                Parameter.Set("LType", value);
+                Parameter.SetValue("LType", value);
             }
         }
 
@@ -271,7 +272,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (ResultData[key].Count > 0)
                 {
-                    return ResultData[key][ResultData[key].Count - 1].Value;
+                    return ResultData[key][ResultData[key].Count - 1].Result;
                 }
                 return 0;
             }
@@ -291,7 +292,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return ResultData[StudyKey].Min(af => af.Value);
+                return ResultData[StudyKey].Min(af => af.Result);
             }
         }
 
@@ -300,7 +301,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return ResultData[StudyKey].Max(af => af.Value);
+                return ResultData[StudyKey].Max(af => af.Result);
             }
         }
 
@@ -322,7 +323,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.InPercentage;
+                return Constants.DisplayType.OnChart;
             }
         }
 
@@ -344,7 +345,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (ResultData[key].Count >= value)
                 {
-                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Value;
+                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result;
                 }
                 return 0;
             }
@@ -391,23 +392,23 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                Input = (string)Parameter.Get("Input");
+                Input = (string)Parameter.GetValue("Input");
                 // The values go through ToString so that any boxed numeric type converts.
                 // Out-of-range periods are rejected by the setter, which keeps the old value.
-                SPeriod = Convert.ToUInt32(Parameter.Get("SPeriod").ToString());
-                SType = (Constants.AverageType)Parameter.Get("SType");
-                LPeriod = Convert.ToUInt32(Parameter.Get("LPeriod").ToString());
-                LType = (Constants.AverageType)Parameter.Get("LType");
-                tempMvgAvgS = IndicatorFactory.Create(Constants.StudyType.MovingAverage);
-                bool inputS = tempMvgAvgS.Parameter.Set("Input", Convert.ChangeType(Input, typeof(string)));
-                bool speriodS = tempMvgAvgS.Parameter.Set("Period", Convert.ChangeType(SPeriod, typeof(uint)));
-                bool stypeS = tempMvgAvgS.Parameter.Set("Type", Convert.ChangeType(SType, typeof(Constants.AverageType)));
+                SPeriod = Convert.ToUInt32(Parameter.GetValue("SPeriod").ToString());
+                SType = (Constants.AverageType)Parameter.GetValue("SType");
+                LPeriod = Convert.ToUInt32(Parameter.GetValue("LPeriod").ToString());
+                LType = (Constants.AverageType)Parameter.GetValue("LType");
+                tempMvgAvgS = new MovingAverage();
+                bool inputS = tempMvgAvgS.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType(Input, typeof(string))));
+                bool speriodS = tempMvgAvgS.Parameter.Add("Period", new Param(typeof(uint), Convert.ChangeType(SPeriod, typeof(uint))));
+                bool stypeS = tempMvgAvgS.Parameter.Add("Type", new Param(typeof(Constants.AverageType), Convert.ChangeType(SType, typeof(Constants.AverageType))));
                 bool valS = tempMvgAvgS.ValidateParamter();
 
-                tempMvgAvgL = IndicatorFactory.Create(Constants.StudyType.MovingAverage);
-                bool inputL = tempMvgAvgL.Parameter.Set("Input", Convert.ChangeType(Input, typeof(string)));
-                bool speriodL = tempMvgAvgL.Parameter.Set("Period", Convert.ChangeType(LPeriod, typeof(uint)));
-                bool stypeL = tempMvgAvgL.Parameter.Set("Type", Convert.ChangeType(LType, typeof(Constants.AverageType)));
+                tempMvgAvgL = new MovingAverage();
+                bool inputL = tempMvgAvgL.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType(Input, typeof(string))));
+                bool speriodL = tempMvgAvgL.Parameter.Add("Period", new Param(typeof(uint), Convert.ChangeType(LPeriod, typeof(uint))));
+                bool stypeL = tempMvgAvgL.Parameter.Add("Type", new Param(typeof(Constants.AverageType), Convert.ChangeType(LType, typeof(Constants.AverageType))));
                 bool valL = tempMvgAvgL.ValidateParamter();
                 return true;
             }
@@ -517,14 +518,14 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     lock (hp[StudyKey]) // SR
                     {
-                        hp[StudyKey].Add(new ResultData(index, data.DateTime + " " + data.TradeTime, tempMvgAvgS.LastValue(tempMvgAvgS.StudyKey), false, 0));
+                        hp[StudyKey].Add(new ResultData(index, data.Date + " " + data.Time, tempMvgAvgS.LastValue(tempMvgAvgS.StudyKey), false, 0));
                     }
                     lock (hq[StudyKey]) // SR
                     {
                         // Dictionary.Add throws on a repeated index; the catch below logs it, and
                         // the list entry added just above stays without a matching dictionary
                         // entry.
-                        hq[StudyKey].Add(index, new ResultData(index, data.DateTime + " " + data.TradeTime, tempMvgAvgS.LastValue(tempMvgAvgS.StudyKey), false, 0));
+                        hq[StudyKey].Add(index, new ResultData(index, data.Date + " " + data.Time, tempMvgAvgS.LastValue(tempMvgAvgS.StudyKey), false, 0));
                     }
                 }
 
@@ -533,11 +534,11 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     lock (hp["REF"])
                     {
-                        hp["REF"].Add(new ResultData(index, data.DateTime + " " + data.TradeTime, tempMvgAvgL.LastValue(tempMvgAvgL.StudyKey), false, 0));
+                        hp["REF"].Add(new ResultData(index, data.Date + " " + data.Time, tempMvgAvgL.LastValue(tempMvgAvgL.StudyKey), false, 0));
                     }
                     lock (hq["REF"])
                     {
-                        hq["REF"].Add(index, new ResultData(index, data.DateTime + " " + data.TradeTime, tempMvgAvgL.LastValue(tempMvgAvgL.StudyKey), false, 0));
+                        hq["REF"].Add(index, new ResultData(index, data.Date + " " + data.Time, tempMvgAvgL.LastValue(tempMvgAvgL.StudyKey), false, 0));
                     }
 
                 }
@@ -574,8 +575,8 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (currentItem != null)
                     {
-                        currentItem.DateTime = data.DateTime + " " + data.TradeTime;
-                        currentItem.Value = tempMvgAvgS.LastValue(tempMvgAvgS.StudyKey);
+                        currentItem.Time = data.Date + " " + data.Time;
+                        currentItem.Result = tempMvgAvgS.LastValue(tempMvgAvgS.StudyKey);
                     }
                     lock (hp[StudyKey])
                     {
@@ -586,8 +587,8 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (currentItem != null)
                     {
-                        currentItem.DateTime = data.DateTime + " " + data.TradeTime;
-                        currentItem.Value = tempMvgAvgS.LastValue(tempMvgAvgS.StudyKey);
+                        currentItem.Time = data.Date + " " + data.Time;
+                        currentItem.Result = tempMvgAvgS.LastValue(tempMvgAvgS.StudyKey);
                     }
                 }
 
@@ -600,8 +601,8 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (currentItem != null)
                     {
-                        currentItem.DateTime = data.DateTime + " " + data.TradeTime;
-                        currentItem.Value = tempMvgAvgL.LastValue(tempMvgAvgL.StudyKey);
+                        currentItem.Time = data.Date + " " + data.Time;
+                        currentItem.Result = tempMvgAvgL.LastValue(tempMvgAvgL.StudyKey);
                     }
                     lock (hp["REF"])
                     {
@@ -609,8 +610,8 @@ namespace Pelralix.TradeTiger.Indicators
                     }
                     if (currentItem != null)
                     {
-                        currentItem.DateTime = data.DateTime + " " + data.TradeTime;
-                        currentItem.Value = tempMvgAvgL.LastValue(tempMvgAvgL.StudyKey);
+                        currentItem.Time = data.Date + " " + data.Time;
+                        currentItem.Result = tempMvgAvgL.LastValue(tempMvgAvgL.StudyKey);
                     }
                 }
 
@@ -704,8 +705,8 @@ namespace Pelralix.TradeTiger.Indicators
                                         {
                                             if (currentRes.Count() > 0)
                                             {
-                                                minMaxValue.Add(currentRes.Min(af => af.Value));
-                                                minMaxValue.Add(currentRes.Max(af => af.Value));
+                                                minMaxValue.Add(currentRes.Min(af => af.Result));
+                                                minMaxValue.Add(currentRes.Max(af => af.Result));
                                             }
                                         }
                                     }

@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 this.period = value;
                 // Stores the value under "Periods", the key ValidateParamter reads back.
-                this.Parameter.ParameterCollection("Periods", value);
+                this.Parameter.SetValue("Periods", value);
             }
         }
 
@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.Indicators
                 this.hrzVal = value;
                 // The reference line plots this constant value at every bar where +VI and -VI
                 // exist.
-                this.Parameter.ParameterCollection("HrzLine", value);
+                this.Parameter.SetValue("HrzLine", value);
             }
         }
 
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.Indicators
         [System.ComponentModel.Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.Output; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         /// <summary>
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.Indicators
         public float MinValue
         {
             // Only the StudyKey line is used here, not -VI or the reference line.
-            get { return this.ResultData[this.StudyKey].Min(v => v.Value); }
+            get { return this.ResultData[this.StudyKey].Min(v => v.Result); }
         }
 
         /// <summary>
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.Indicators
         [System.ComponentModel.Browsable(false)]
         public float MaxValue
         {
-            get { return this.ResultData[this.StudyKey].Max(v => v.Value); }
+            get { return this.ResultData[this.StudyKey].Max(v => v.Result); }
         }
 
         /// <summary>
@@ -262,12 +262,12 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 // Reads the "Periods" key that the Period setter writes.
-                this.ValidateParameter((int)this.Parameter.GetParameterInt("Periods"));
+                this.period = (int)this.Parameter.GetValue("Periods");
                 return true;
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "ValidateParamter_Vortex" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ValidateParamter_Vortex" + ex.ToString());
 
                 return false;
             }
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "AddData_Vortex " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData_Vortex " + ex.ToString());
             }
         }
 
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "AddData_Vortex " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData_Vortex " + ex.ToString());
             }
         }
 
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "UpdateData_Vortex " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "UpdateData_Vortex " + ex.ToString());
             }
         }
 
@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "StudyCalculate_Vortex " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "StudyCalculate_Vortex " + ex.ToString());
             }
         }
 
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "StudyCalculate_Vortex " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "StudyCalculate_Vortex " + ex.ToString());
             }
         }
 
@@ -426,14 +426,14 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         // Positive movement is |High - previous Low|. Negative movement on the
                         // next line is |Low - previous High|.
-                        lstPVM.Add(Math.Abs((decimal)data.High - (decimal)this.chartData[index - 2].Low));
-                        lstNVM.Add(Math.Abs((decimal)data.Low - (decimal)this.chartData[index - 2].High));
+                        lstPVM.Add(Math.Abs((decimal)data.HPrice - (decimal)this.chartData[index - 2].LPrice));
+                        lstNVM.Add(Math.Abs((decimal)data.LPrice - (decimal)this.chartData[index - 2].HPrice));
                         // True range is the largest of High - Low, |High - previous Close| and
                         // |Low - previous Close|. lstTRTemp is only scratch space and is emptied
                         // right after taking the maximum.
-                        lstTRTemp.Add((decimal)data.High - (decimal)data.Low);
-                        lstTRTemp.Add(Math.Abs((decimal)data.High - (decimal)this.chartData[index - 2].Close));
-                        lstTRTemp.Add(Math.Abs((decimal)data.Low - (decimal)this.chartData[index - 2].Close));
+                        lstTRTemp.Add((decimal)data.HPrice - (decimal)data.LPrice);
+                        lstTRTemp.Add(Math.Abs((decimal)data.HPrice - (decimal)this.chartData[index - 2].CPrice));
+                        lstTRTemp.Add(Math.Abs((decimal)data.LPrice - (decimal)this.chartData[index - 2].CPrice));
                         lstTR.Add(lstTRTemp.Max());
                         lstTRTemp.Clear();
                         // lstPVM holds index - 1 movements, because the first bar has no
@@ -465,27 +465,27 @@ namespace Pelralix.TradeTiger.Indicators
                                 // Each line gets its point in both the ordered list and the
                                 // dictionary keyed by index. These are separate ResultData
                                 // instances, so a later change to the last bar must update both.
-                                resultLines[PVILine].Add(new ResultData(index, data.Minutes.ToString() + " " + data.ExchangeTime, (float)Convert.ToDouble(vortPVal), false, 0f));
+                                resultLines[PVILine].Add(new ResultData(index, data.Date.ToString() + " " + data.Time, (float)Convert.ToDouble(vortPVal), false, 0f));
                             }
                             lock (this.dicResultData[PVILine])
                             {
-                                dicResultData[PVILine][index] = new ResultData(index, data.Minutes.ToString() + " " + data.ExchangeTime, (float)Convert.ToDouble(vortPVal), false, 0f);
+                                dicResultData[PVILine][index] = new ResultData(index, data.Date.ToString() + " " + data.Time, (float)Convert.ToDouble(vortPVal), false, 0f);
                             }
                             lock (this.resultLines[NVILine])
                             {
-                                resultLines[NVILine].Add(new ResultData(index, data.Minutes.ToString() + " " + data.ExchangeTime, (float)Convert.ToDouble(vortNVal), false, 0f));
+                                resultLines[NVILine].Add(new ResultData(index, data.Date.ToString() + " " + data.Time, (float)Convert.ToDouble(vortNVal), false, 0f));
                             }
                             lock (this.dicResultData[NVILine])
                             {
-                                dicResultData[NVILine][index] = new ResultData(index, data.Minutes.ToString() + " " + data.ExchangeTime, (float)Convert.ToDouble(vortNVal), false, 0f);
+                                dicResultData[NVILine][index] = new ResultData(index, data.Date.ToString() + " " + data.Time, (float)Convert.ToDouble(vortNVal), false, 0f);
                             }
                             lock (this.resultLines[HrzLine])
                             {
-                                resultLines[HrzLine].Add(new ResultData(index, data.Minutes.ToString() + " " + data.ExchangeTime, (float)this.HrzVal, false, 0f));
+                                resultLines[HrzLine].Add(new ResultData(index, data.Date.ToString() + " " + data.Time, (float)this.HrzVal, false, 0f));
                             }
                             lock (this.dicResultData[HrzLine])
                             {
-                                dicResultData[HrzLine][index] = new ResultData(index, data.Minutes.ToString() + " " + data.ExchangeTime, (float)this.HrzVal, false, 0f);
+                                dicResultData[HrzLine][index] = new ResultData(index, data.Date.ToString() + " " + data.Time, (float)this.HrzVal, false, 0f);
                             }
                         }
                     }
@@ -493,7 +493,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "CalculateSingleData_Vortex " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "CalculateSingleData_Vortex " + ex.ToString());
             }
         }
 
@@ -507,8 +507,8 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (chartData.Count > 1)
                 {
-                    lstPVM[lstPVM.Count - 1] = Math.Abs((decimal)data.High - (decimal)this.chartData[this.chartData.Count - 2].Low);
-                    lstNVM[lstNVM.Count - 1] = Math.Abs((decimal)data.Low - (decimal)this.chartData[this.chartData.Count - 2].High);
+                    lstPVM[lstPVM.Count - 1] = Math.Abs((decimal)data.HPrice - (decimal)this.chartData[this.chartData.Count - 2].LPrice);
+                    lstNVM[lstNVM.Count - 1] = Math.Abs((decimal)data.LPrice - (decimal)this.chartData[this.chartData.Count - 2].HPrice);
                     // After trimming, lstPVM.Count equals Period whenever the window is full.
                     // Before that, no sums or plotted points exist to overwrite. The movement
                     // values above are still replaced, so the window stays current.
@@ -517,9 +517,9 @@ namespace Pelralix.TradeTiger.Indicators
                         lstPVMSum[lstPVMSum.Count - 1] = lstPVM.Sum();
                         lstNVMSum[lstNVMSum.Count - 1] = lstNVM.Sum();
                         lstTRTemp.Clear();
-                        lstTRTemp.Add((decimal)data.High - (decimal)data.Low);
-                        lstTRTemp.Add(Math.Abs((decimal)data.High - (decimal)this.chartData[this.chartData.Count - 2].Close));
-                        lstTRTemp.Add(Math.Abs((decimal)data.Low - (decimal)this.chartData[this.chartData.Count - 2].Close));
+                        lstTRTemp.Add((decimal)data.HPrice - (decimal)data.LPrice);
+                        lstTRTemp.Add(Math.Abs((decimal)data.HPrice - (decimal)this.chartData[this.chartData.Count - 2].CPrice));
+                        lstTRTemp.Add(Math.Abs((decimal)data.LPrice - (decimal)this.chartData[this.chartData.Count - 2].CPrice));
                         lstTR[lstTR.Count - 1] = lstTRTemp.Max();
                         lstTRSum[lstTRSum.Count - 1] = lstTR.Sum();
                         
@@ -537,15 +537,15 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (result != null)
                         {
-                            result.Time = data.Minutes.ToString() + " " + data.ExchangeTime;
-                            result.Value = (float)Convert.ToDouble(vortPVal);
+                            result.Time = data.Date.ToString() + " " + data.Time;
+                            result.Result = (float)Convert.ToDouble(vortPVal);
                         }
                         // The dictionary holds its own ResultData objects, so they are updated
                         // separately from the list entries.
                         if (this.dicResultData[PVILine].ContainsKey(index - 1)) {
                             result = this.dicResultData[PVILine][index - 1];
-                            result.Time = data.Minutes.ToString() + " " + data.ExchangeTime;
-                            result.Value = (float)Convert.ToDouble(vortPVal);
+                            result.Time = data.Date.ToString() + " " + data.Time;
+                            result.Result = (float)Convert.ToDouble(vortPVal);
                         }
 
                         lock (this.resultLines[NVILine])
@@ -554,20 +554,20 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (results != null)
                         {
-                            results.Time = data.Minutes.ToString() + " " + data.ExchangeTime;
-                            results.Value = (float)Convert.ToDouble(vortNVal);
+                            results.Time = data.Date.ToString() + " " + data.Time;
+                            results.Result = (float)Convert.ToDouble(vortNVal);
                         }
                         if (this.dicResultData[NVILine].ContainsKey(index - 1)) {
                             results = this.dicResultData[NVILine][index - 1];
-                            results.Time = data.Minutes.ToString() + " " + data.ExchangeTime;
-                            results.Value = (float)Convert.ToDouble(vortNVal);
+                            results.Time = data.Date.ToString() + " " + data.Time;
+                            results.Result = (float)Convert.ToDouble(vortNVal);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "CalculateLastData_Vortex " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "CalculateLastData_Vortex " + ex.ToString());
             }
         }
 
@@ -591,13 +591,13 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 if (this.ResultData[key].Count > 0)
-                    return this.ResultData[key][this.ResultData[key].Count - 1].Value;
+                    return this.ResultData[key][this.ResultData[key].Count - 1].Result;
                 else
                     return 0;
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, ex.ToString() ?? "");
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString() ?? "");
                 return 0;
             }
         }
@@ -615,13 +615,13 @@ namespace Pelralix.TradeTiger.Indicators
                 // A value of 0 gives the last entry and a value of 1 the one before it, counting
                 // from the end.
                 if (this.ResultData[key].Count >= value)
-                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Value;
+                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 else
                     return 0;
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "NthPrevious_Vortex " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "NthPrevious_Vortex " + ex.ToString());
                 return 0;
             }
         }
@@ -677,7 +677,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, "ClearResultData_Vortex " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ClearResultData_Vortex " + ex.ToString());
             }
         }
         
@@ -719,8 +719,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (results.Count() > 0)
                                 {
-                                    minMaxTemp.Add(results.Min(x => x.Value));
-                                    minMaxTemp.Add(results.Max(x => x.Value));
+                                    minMaxTemp.Add(results.Min(x => x.Result));
+                                    minMaxTemp.Add(results.Max(x => x.Result));
                                 }
                             }
                         }
@@ -728,7 +728,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    TTGlobalHost.GlobalExceptionLog<Vortex>(GeneralEvents.Reference, this, ex.ToString() ?? "");
+                    GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString() ?? "");
                 }
             }
 

@@ -10,12 +10,12 @@ using System.Windows.Threading;
 using System.Net;
 using System.IO;
 
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;
 using ActiproSoftware.Windows.Controls.Docking;
 using Microsoft.Windows.Controls.Ribbon;
+using Pelralix.TradeTiger.Links;
 namespace Pelralix.TradeTiger
 {
     /// <summary>
@@ -297,8 +297,8 @@ namespace Pelralix.TradeTiger
                      
                     ToolFundTransferWindow = new ToolWindow();
                     ToolFundTransferWindow.Title = "FundTransferWindow";
-                    akp.ToolWindows.Add(ToolFundTransferWindow);
-                    ToolFundTransferWindow.Dock(akq, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(ToolFundTransferWindow);
+                    ToolFundTransferWindow.Dock(tabbedMdiContainer, Direction.Content);
                     ToolFundTransferWindow.Key = toolWndKey;
                  
                 }
@@ -359,8 +359,8 @@ namespace Pelralix.TradeTiger
                 {
                     ToolEMFDashBoard = new ToolWindow();
                     ToolEMFDashBoard.Title = "EMFDashBoardWindow";
-                    akp.ToolWindows.Add(ToolEMFDashBoard);
-                    ToolEMFDashBoard.Dock(akq, Direction.Content);
+                    dockSiteMain.ToolWindows.Add(ToolEMFDashBoard);
+                    ToolEMFDashBoard.Dock(tabbedMdiContainer, Direction.Content);
                     ToolEMFDashBoard.Key = toolWndKey;
                 }
                

@@ -1,93 +1,31 @@
-using ActiproSoftware.Text;
 using ActiproSoftware.Windows.Controls.Docking;
-using ActiproSoftware.Windows.Controls.Ribbon;
-using ActiproSoftware.Windows.Controls.Ribbon.Controls;
-using DevExpress.XtraPrinting.Shape.Native;
 using FeedStructures;
 using Microsoft.Windows.Controls.Ribbon;
-using Pelralix.TradeTiger.AboutUs;
-using Pelralix.TradeTiger.AdminChart;
-using Pelralix.TradeTiger.AdminChart.Admin;
 using Pelralix.TradeTiger.AdvanceOptionChain;
-using Pelralix.TradeTiger.AdvanceOrder;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
 using Pelralix.TradeTiger.AlertToTrade;
-using Pelralix.TradeTiger.Authentict;
-using Pelralix.TradeTiger.AutoMessage;
 using Pelralix.TradeTiger.BulkOrder;
-using Pelralix.TradeTiger.BulkShare;
-using Pelralix.TradeTiger.BulkTransactionWindow;
-using Pelralix.TradeTiger.BulkTransactionWindow.View;
 using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.Chart.Enum;
-using Pelralix.TradeTiger.CoveredCallStrategy;
 using Pelralix.TradeTiger.CustomMessageBox;
-using Pelralix.TradeTiger.CustomWindow;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.DataModel.Model;
-using Pelralix.TradeTiger.Equity;
-using Pelralix.TradeTiger.Equity.Controls.ATOController;
-using Pelralix.TradeTiger.Equity.ViewModel.Controls;
-using Pelralix.TradeTiger.FrontLineFunctions;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Models;
-using Pelralix.TradeTiger.GreekCalculator;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.Ignite.ViewModel;
 using Pelralix.TradeTiger.IgniteScanner;
-using Pelralix.TradeTiger.IgniteMarketWatch;
-using Pelralix.TradeTiger.IndeChart;
-using Pelralix.TradeTiger.IndicesWatch;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.LogReport;
-using Pelralix.TradeTiger.MarginCalculator.Calculator;
-using Pelralix.TradeTiger.MarketIndices;
 using Pelralix.TradeTiger.MFAddScrip;
 using Pelralix.TradeTiger.MFOrderReport;
-using Pelralix.TradeTiger.MutualFund;
-using Pelralix.TradeTiger.MutualFund.View;
-using Pelralix.TradeTiger.NewsAndEvents;
 using Pelralix.TradeTiger.OptionChain;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.OrderReport;
-using Pelralix.TradeTiger.PositionWindowFile;
 using Pelralix.TradeTiger.PriceAlert;
 using Pelralix.TradeTiger.Properties;
-using Pelralix.TradeTiger.Registration;
 using Pelralix.TradeTiger.Research;
-using Pelralix.TradeTiger.ScripMasterDownloader;
-using Pelralix.TradeTiger.PelralixChatRoom;
 using Pelralix.TradeTiger.StockBoard;
-using Pelralix.TradeTiger.StockWindow;
-using Pelralix.TradeTiger.StrategyBuilderNew;
 using Pelralix.TradeTiger.StrategySetting;
-using Pelralix.TradeTiger.TickWindow;
-using Pelralix.TradeTiger.Tick;
-using Pelralix.TradeTiger.TimeSaleWindow;
-using Pelralix.TradeTiger.Equity;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TraderLibrary;
 using Pelralix.TradeTiger.TradeTigerLayer;
-using Pelralix.TradeTiger.Order.ViewModels;
-using Pelralix.TradeTiger.TradingLevelWindow;
-using Pelralix.TradeTiger.TradingLevelWindow.View;
-using Pelralix.TradeTiger.TradingTools;
-using Pelralix.TradeTiger.TradingTools.Controller;
-using Pelralix.TradeTiger.TradingTools.Enum;
-using Pelralix.TradeTiger.BulkShare;
-using Pelralix.TradeTiger.TradingTools.Store;
-using Pelralix.TradeTiger.TradingTools.View.Buy_Sell.Entry;
 using Pelralix.TradeTiger.UserSettings;
-using Pelralix.TradeTiger.WatchListFolder;
-using Pelralix.TradeTiger.WatchListStore.WatchList;
-using Pelralix.TradeTiger.WatchListWindow;
-using Pelralix.TradeTiger.WebBrowserWindow;
-using Pelralix.WLSToolbox;
-using Pelralix.WLSToolbox.Functions;
-using Pelralix.WLSToolbox.Store;
-using Pelralix.WLSToolbox.View;
-using PelralixRMS;
-using PelralixRMS.View;
 using Pelralix.TradeTiger.MarketDepth;
 using System;
 using System.Collections.Generic;
@@ -110,9 +48,8 @@ using Timer = System.Timers.Timer;
 using System.CodeDom.Compiler;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.WinForms;
-using Pelralix.TradeTiger.IgniteMarketWatch.ViewModels;
-using Pelralix.TradeTiger.Global.Models;
-using PelralixCrypto;
+using Constants = Pelralix.TradeTiger.Global.Constants;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {
@@ -795,13 +732,13 @@ namespace Pelralix.TradeTiger
             // Finds the window the order is placed from. It checks the selected tab first, then a
             // selected floating window, then a selected docked tool window. With more than one
             // selected, the last one found wins.
-            if (akp.SelectedTabWindow != null)
+            if (dockSiteMain.SelectedTabWindow != null)
             {
-                WindowKeyName = akp.SelectedTabWindow.GetKey();
+                WindowKeyName = dockSiteMain.SelectedTabWindow.GetKey();
             }
             if (WindowKeyName.Length == 0)
             {
-                foreach (ToolWindow nextObject in akp.FloatingWindows)
+                foreach (ToolWindow nextObject in dockSiteMain.FloatingWindows)
                 {
                     if (nextObject.IsSelected == true)
                     {
@@ -812,7 +749,7 @@ namespace Pelralix.TradeTiger
             }
             if (SelectedKey.Length == 0 && WindowKeyName.Length == 0)
             {
-                foreach (ToolWindow item in akp.ToolWindows)
+                foreach (ToolWindow item in dockSiteMain.ToolWindows)
                 {
                     if (item.IsSelected == true)
                     {

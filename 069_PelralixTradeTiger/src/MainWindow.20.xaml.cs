@@ -1,34 +1,19 @@
 using ActiproSoftware.Windows.Controls.Docking;
 using Microsoft.Windows.Controls.Ribbon;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
-using Pelralix.TradeTiger.AdvancedMarketSummary.Initialization;
-using Pelralix.TradeTiger.AdvanceOptionChain.Helpers;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.IgniteScanner;
-using Pelralix.TradeTiger.IgniteScanner.Helpers;
-using Pelralix.TradeTiger.IgniteScanner.Models;
 using Pelralix.TradeTiger.Indices;
-using Pelralix.TradeTiger.IntroDesktop;
-using Pelralix.TradeTiger.LiveWatch;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.MarketWatch;
-using Pelralix.TradeTiger.NewsandEvents;
-using Pelralix.TradeTiger.OldIntroScreen;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.OrderReport;
-using Pelralix.TradeTiger.OrderReport.DynamicView;
-using Pelralix.TradeTiger.OrderReport.DynamicView.DynamicReport;
-using Pelralix.TradeTiger.OrderReport.DynamicView.DynamicReport.Helpers;
-using Pelralix.TradeTiger.OrderReport.DynamicView.DynamicReport.IgMarginCalculation;
 using Pelralix.TradeTiger.PriceAlert;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.Research;
-using Pelralix.TradeTiger.RightGrids;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.TS.Equity.Helpers;
 using Pelralix.TradeTiger.UserSettings;
 using System;
 using System.Collections.Generic;
@@ -43,9 +28,8 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using System.Windows.Controls;
 using static Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.TradingStrategyReport;
-using Pelralix.TradeTiger.NuggetsST;
 using Image = System.Windows.Controls.Image;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {
@@ -351,13 +335,13 @@ namespace Pelralix.TradeTiger
                 // The title is taken from the active docked window first. Floating windows are
                 // checked only when that is empty, and MDI windows only when both are empty. In
                 // each loop, the last focused window wins.
-                if (akp.ActiveWindow != null)
+                if (dockSiteMain.ActiveWindow != null)
                 {
-                    windowTitle = akp.ActiveWindow.Title;
+                    windowTitle = dockSiteMain.ActiveWindow.Title;
                 }
                 if (windowTitle.Length == 0)
                 {
-                    foreach (ToolWindow cntrl in akp.FloatingWindows)
+                    foreach (ToolWindow cntrl in dockSiteMain.FloatingWindows)
                     {
                         if (cntrl.IsFocused)
                         {
@@ -369,7 +353,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (windowTitle.Length == 0)
                     {
-                        foreach (ToolWindow thisWindow in akp.MdiWindows)
+                        foreach (ToolWindow thisWindow in dockSiteMain.MdiWindows)
                         {
                             if (thisWindow.IsFocused)
                             {

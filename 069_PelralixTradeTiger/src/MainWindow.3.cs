@@ -1,52 +1,23 @@
 namespace Pelralix.TradeTiger
 {
     using ActiproSoftware.Windows.Controls.Docking;
-    using ActiproSoftware.Windows.Media;
     using ActiproSoftware.Windows.Themes;
     using DevExpress.Xpf.Core;
-    using DevExpress.Xpf.Ribbon;
     using Microsoft.Win32;
     using Microsoft.Web.WebView2.Core;
     using Microsoft.Web.WebView2.WinForms;
     using Pelralix.TradeTiger;
     using Pelralix.TradeTiger.Chart;
-    using Pelralix.TradeTiger.Chart.Indicators.Helpers;
-    using Pelralix.TradeTiger.ChartNew.Scripbar;
     using Pelralix.TradeTiger.CustomMessageBox;
     using Pelralix.TradeTiger.DataModel;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Ignite;
-    using Pelralix.TradeTiger.Ignite.WorliV2;
-    using Pelralix.TradeTiger.Login;
-    using Pelralix.TradeTiger.Login.LoginResponseModel;
-    using Pelralix.TradeTiger.Login.ValidateLoginModels;
     using Pelralix.TradeTiger.MarketWatch;
-    using Pelralix.TradeTiger.Menu;
-    using Pelralix.TradeTiger.Menu.RibbonBar;
-    using Pelralix.TradeTiger.Menu.RibbonBar.Report;
-    using Pelralix.TradeTiger.Menu.RibbonBar.Tool;
-    using Pelralix.TradeTiger.MenuContainer;
     using Pelralix.TradeTiger.MFMarketWatch;
-    using Pelralix.TradeTiger.MiniPanel;
-    using Pelralix.TradeTiger.MultiChartNew;
-    using Pelralix.TradeTiger.MultiChartNew.Enumerations;
-    using Pelralix.TradeTiger.MultiChartNew.Helpers;
-    using Pelralix.TradeTiger.MultiChartNew.ViewModel;
-    using Pelralix.TradeTiger.NewOrderEntry;
-    using Pelralix.TradeTiger.NewOrderEntry.BO;
-    using Pelralix.TradeTiger.NewOrderEntry.Models;
-    using Pelralix.TradeTiger.News.NewsAndEvents;
     using Pelralix.TradeTiger.Order;
-    using Pelralix.TradeTiger.OrderBook;
-    using Pelralix.TradeTiger.PL;
-    using Pelralix.TradeTiger.PortFolioPlus;
-    using Pelralix.TradeTiger.QuickOrderEntry;
-    using Pelralix.TradeTiger.Sheru;
     using Pelralix.TradeTiger.Ticker;
     using Pelralix.TradeTiger.Tools;
     using Pelralix.TradeTiger.TraderLibrary;
-    using Pelralix.TradeTiger.TradingViewChart;
-    using Pelralix.TradeTiger.Windows;
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -63,15 +34,13 @@ namespace Pelralix.TradeTiger
     using System.Windows.Interop;
     using System.Windows.Markup;
     using System.Windows.Media.Media3D;
-    using Pelralix.TradeTiger.CloudMarketWatchService;
     using System.Windows.Controls.Primitives;
     using System.Windows.Controls;
     using FeedStructures;
-    using Pelralix.TradeTiger.Global.Helpers;
     using Order;
-    using Pelralix.TradeTiger.BO;
+    using Constants = Pelralix.TradeTiger.Global.Constants;
 
-    public partial class MainWindow : Window, IComponentConnector
+    public partial class MainWindow : Window
     {
         #region Properties
 
@@ -366,7 +335,7 @@ namespace Pelralix.TradeTiger
                     UIUnits.Instance.InitiateIgniteHitListGenerateView();
                 }
                 /* Check whether the tool window is already open; if yes then it will not open up another window. */
-                if (!this.akp.FloatingWindows.Contains(toolWndKey))
+                if (!this.dockSiteMain.FloatingWindows.Contains(toolWndKey))
                 {
                     im = new ToolWindow();
                     im.Content = UIUnits.Instance.UcIgniteHitListGenerate;
@@ -383,12 +352,12 @@ namespace Pelralix.TradeTiger
                     // The window is added to FloatingWindows after it is activated. The sizing
                     // behaviour is set after it is added.
                     im.Activate();
-                    this.akp.FloatingWindows.Add(im);
+                    this.dockSiteMain.FloatingWindows.Add(im);
                     im.FloatSizingBehavior = FloatSizingBehavior.WidthAndHeight;
                 }
                 else
                 {
-                    im = akp.FloatingWindows[toolWndKey];
+                    im = dockSiteMain.FloatingWindows[toolWndKey];
                     im.Content = UIUnits.Instance.UcIgniteHitListGenerate;
                 }
                 switch (inParams.Item2)
@@ -663,7 +632,7 @@ namespace Pelralix.TradeTiger
                 Constants.LastFocusedMarketWatch = toolWndKey;
                 // An existing window with this key is focused and returned instead of a duplicate
                 // being created.
-                if (!this.akp.FloatingWindows.Contains(toolWndKey))
+                if (!this.dockSiteMain.FloatingWindows.Contains(toolWndKey))
                 { 
                     return WindowsFunction.Instance.CreateMarketWatch(this, toolWndKey, caption, isColumnVisibilitySet, false, null, null, false, false, false);
                 }

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.IO;
 using System.Xml.Serialization;
-using Pelralix.TradeTiger.Helper;
 using Pelralix.TradeTiger.MarketWatch;
 using System.Windows.Forms.Integration;
 using System.Windows.Media.Effects;
@@ -23,18 +22,14 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 using ActiproSoftware.Windows.Controls.Docking;
-using ActiproSoftware.Windows.Controls.Docking.Layout;
-using Pelralix.TradeTiger.Calc;
 using System.Drawing.Imaging;
 using Pelralix.TradeTiger.SheruAmibroker;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.AlertToTrade;
-using Pelralix.WindowAppender;
 using Pelralix.TradeTiger.AddScrip;
 using Pelralix.TradeTiger.Ticker;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.StrategyMarketWatch;
 using System.ServiceModel;
 
@@ -286,7 +281,7 @@ namespace Pelralix.TradeTiger
                 var dirInfo5 = Directory.CreateDirectory(Path.Combine(filename, "StockView"));
 
                 //Save Stock View
-                foreach (ToolWindow item in akp.ToolWindows)
+                foreach (ToolWindow item in dockSiteMain.ToolWindows)
                 {
                     if (item.Title != null)
                     {
@@ -304,7 +299,7 @@ namespace Pelralix.TradeTiger
                     Directory.Delete(Path.Combine(filename, "Scanner"), true);
                 }
                 var dirInfo6 = Directory.CreateDirectory(Path.Combine(filename, "Scanner"));
-                foreach (ToolWindow item in akp.ToolWindows)
+                foreach (ToolWindow item in dockSiteMain.ToolWindows)
                 {
                     if (item.Title != null)
                     {
@@ -322,7 +317,7 @@ namespace Pelralix.TradeTiger
                 }
                 var dirInfo7 = Directory.CreateDirectory(Path.Combine(filename, "TodaysCall"));
 
-                foreach (ToolWindow item in akp.ToolWindows)
+                foreach (ToolWindow item in dockSiteMain.ToolWindows)
                 {
                     if (item.Title != null)
                     {
@@ -417,7 +412,7 @@ namespace Pelralix.TradeTiger
                 }
                 var dirInfo15 = Directory.CreateDirectory(Path.Combine(filename, "StockBoard"));
 
-                foreach (ToolWindow item in akp.ToolWindows)
+                foreach (ToolWindow item in dockSiteMain.ToolWindows)
                 {
                     if (item.Title != null)
                     {
@@ -428,7 +423,7 @@ namespace Pelralix.TradeTiger
                     }
                 }
 
-                foreach (ToolWindow item in akp.ToolWindows)
+                foreach (ToolWindow item in dockSiteMain.ToolWindows)
                 {
                     if (item.Title != null)
                     {
@@ -476,7 +471,7 @@ namespace Pelralix.TradeTiger
 
                 string finalpath = Path.Combine(AppStartupPath, final + ".layout");
                
-                gj.SaveToFile(finalpath, akp);
+                gj.SaveToFile(finalpath, dockSiteMain);
 
 
                 File.Copy(finalpath, Path.Combine(filename, Path.GetFileName(finalpath)));

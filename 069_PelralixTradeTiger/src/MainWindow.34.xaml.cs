@@ -3,14 +3,12 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Markup;
 using System.Windows.Threading;
-using Pelralix.TradeTiger.Common;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.MainWindowSupport;
 using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger
 {
-	public partial class MainWindow : Window, IComponentConnector
+	public partial class MainWindow : Window
 	{
 		private void MFShortTerm_Click(object sender, RoutedEventArgs e)
 		{

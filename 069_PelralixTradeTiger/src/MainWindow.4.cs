@@ -12,43 +12,25 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using System.Windows.Threading;
-using Pelralix.TradeTiger.AdminReport.Events;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.ExceptionManager.Execption;
-using Pelralix.TradeTiger.Login.ViewModel;
 using Pelralix.TradeTiger.MarketWatch;
-using Pelralix.TradeTiger.MarketWatch.Events;
-using Pelralix.TradeTiger.MenuContainer;
 using Pelralix.TradeTiger.OptionChain;
-using Pelralix.TradeTiger.OptionChain.ViewModel;
-using Pelralix.TradeTiger.Order.View;
-using Pelralix.TradeTiger.Order.ViewModel;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.PriceAlert;
-using Pelralix.TradeTiger.ProcessData;
-using Pelralix.TradeTiger.RawSocket;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.Research;
-using Pelralix.TradeTiger.RKService;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Ticker;
 using ActiproSoftware.Windows.Controls.Docking;
-using Pelralix.TradeTiger.RelativeStrengthIndicator;
 using Pelralix.TradeTiger.SpanCalculator;
-using Pelralix.TradeTiger.Login;
 using System.Timers;
 using System.Xml.Serialization;
 using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.AdvancedMarketSummary.Events;
-using Pelralix.TradeTiger.MenuContainer.ContextMenu.ViewModel;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using System.IO.Compression;
-using Pelralix.TradeTiger.TradeTigerLayer.View.UIInterface;
 using Pelralix.TradeTiger.StrategySetting;
 using Pelralix.TradeTiger.SheruAmibroker;
 using Pelralix.TradeTiger.TraderLibrary;
-using Pelralix.TradeTiger.Tools.ViewModel.Port;
 using Pelralix.TradeTiger.Downloader;
 using Pelralix.TradeTiger.OptionCalculator;
 using Pelralix.TradeTiger.Indices;
@@ -56,14 +38,10 @@ using Pelralix.TradeTiger.ExchangeIndices;
 using Pelralix.TradeTiger.MFOrderReport;
 using Pelralix.TradeTiger.UserSettings;
 using Pelralix.TradeTiger.StockBoard;
-using Pelralix.TradeTiger.TisLibrary;
 using Pelralix.TradeTiger.GraphSettings;
-using Pelralix.TradeTiger.RelativeStrength.View;
 using Pelralix.TradeTiger.BulkOrder;
 using Microsoft.Windows.Controls.Ribbon;
-using Pelralix.TradeTiger.AdvanceOptionChain.ViewModel;
 using Pelralix.TradeTiger.MarketDepth;
-using Pelralix.TradeTiger.NewsandEvents;
 using DataGrid = System.Windows.Controls.DataGrid;
 using MessageBox = System.Windows.MessageBox;
 namespace Pelralix.TradeTiger
@@ -271,9 +249,9 @@ namespace Pelralix.TradeTiger
                                     // docking window's title contains the first option chain's
                                     // request title. In every case the toggle pn is unchecked so
                                     // it does not stay on with no chain open.
-                                    if (this.akp.ActiveWindow != null)
+                                    if (this.dockSiteMain.ActiveWindow != null)
                                     {
-                                        if (this.akp.ActiveWindow.Title.Contains(StaticConstants.REQUEST_OPT_C_INFO + 1))
+                                        if (this.dockSiteMain.ActiveWindow.Title.Contains(StaticConstants.REQUEST_OPT_C_INFO + 1))
                                         {
                                             this.pn.IsChecked = false;
                                         }

@@ -6,19 +6,15 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using ActiproSoftware.Windows;
-using ActiproSoftware.Windows.Controls.Ribbon.Controls;
 using ActiproSoftware.Windows.Controls.Docking;
-using ActiproSoftware.Windows.Controls.Ribbon;
 using ActiproSoftware.Windows.Themes;
 using System.Net.Sockets;
 using Pelralix.RawSocket;
 using Pelralix.TradeTiger.AddScrip;
-using Pelralix.TradeTiger.AddStgyScrip;
 using Pelralix.TradeTiger.AdminReport;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
 using Pelralix.TradeTiger.AdvanceOptionChain;
 using Pelralix.TradeTiger.AlertToTrade;
-using Pelralix.TradeTiger.Bond;
 using Pelralix.TradeTiger.BulkOrder;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.CustomMessageBox;
@@ -30,21 +26,17 @@ using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.IgniteScanner;
 using Pelralix.TradeTiger.Indices;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.MarketDepth;
 using Pelralix.TradeTiger.MarketWatch;
-using Pelralix.TradeTiger.MarketWatch.HeatMap;
 using Pelralix.TradeTiger.MFAddScrip;
 using Pelralix.TradeTiger.MFMarketWatch;
 using Pelralix.TradeTiger.MFOrder;
 using Pelralix.TradeTiger.MFOrderReport;
-using Pelralix.TradeTiger.NewsandEvents;
 using Pelralix.TradeTiger.OptionCalculator;
 using Pelralix.TradeTiger.OptionChain;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.Research;
-using Pelralix.TradeTiger.Registration;
 using Pelralix.TradeTiger.RelativeStrength;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.SheruAmibroker;
@@ -55,16 +47,11 @@ using Pelralix.TradeTiger.Ticker;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TraderLibrary;
 using Pelralix.TradeTiger.TradeTigerLayer;
-using Pelralix.TradeTiger.UserControls;
 using Pelralix.TradeTiger.UserSettings;
 using System.Windows.Input;
 using Microsoft.Web.WebView2;
 using Microsoft.Web.WebView2.Core;
-using ScripMasterDownloader;
 using System.Security.Cryptography;
-using TradeTiger.ClientAppUsageTracking;
-using nspring.Logging;
-using Pelralix.TradeTiger.Common.ExceptionLogging;
 using Microsoft.Win32;
 using MessageBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
 using Pelralix.TradeTiger.PriceAlert;
@@ -114,9 +101,9 @@ namespace Pelralix.TradeTiger
                 }
                 if (mktItems != null)
                     RL.RLogger.Debug(" HeatMapMktWatchItems:" + mktItems.Count);
-                if (!akp.ToolWindows.Contains(toolWndKey))
+                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
-                    tlWindow = CreateWindowTool(akp, toolWndKey, toolWndKey, null, hitMap);
+                    tlWindow = CreateWindowTool(dockSiteMain, toolWndKey, toolWndKey, null, hitMap);
                     tlWindow.KeyUp += ToolWindow_KeyUp;
                     // This centres a 1015 x 450 window on the primary screen, offset from the
                     // centre by 500 across and 200 down. For example, a 1920 x 1080 screen puts it
@@ -137,7 +124,7 @@ namespace Pelralix.TradeTiger
                     // An existing window with this key is reused. It is made visible again and its
                     // content is swapped for the new heatmap, so the earlier heatmap control is no
                     // longer shown in it.
-                    tlWindow = akp.ToolWindows[toolWndKey];
+                    tlWindow = dockSiteMain.ToolWindows[toolWndKey];
                     tlWindow.Visibility = System.Windows.Visibility.Visible;
                     Utilities.SetToolWindowContent(tlWindow, (UserControl)hitMap);
                     // The title and template are applied only when a template is supplied.
@@ -213,10 +200,10 @@ namespace Pelralix.TradeTiger
                 if (Constants.LastFocusedMarketWatch.Trim().Length <= 0)
                     return;
                 string toolWndKey = AppConstants.TOOLWND_KEY_HEATMAP + Constants.LastFocusedMarketWatch;
-                if (akp.ToolWindows.Contains(toolWndKey))
+                if (dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
-                    var toolWnd = akp.ToolWindows[toolWndKey];
-                    bool res = akp.ToolWindows.Remove(toolWnd);
+                    var toolWnd = dockSiteMain.ToolWindows[toolWndKey];
+                    bool res = dockSiteMain.ToolWindows.Remove(toolWnd);
                 }
                 // The indexer is used without a Contains check, so a focused name missing from the
                 // collection ends in the catch below.
@@ -606,16 +593,16 @@ namespace Pelralix.TradeTiger
                 {
                     string linkname = String.Empty;
                     string ToolWindowKey = String.Empty;
-                    if (akp.ActiveWindow != null)
+                    if (dockSiteMain.ActiveWindow != null)
                     {
 
-                        linkname = Convert.ToString(akp.ActiveWindow.Tag);
+                        linkname = Convert.ToString(dockSiteMain.ActiveWindow.Tag);
                     }
                     else
                     {
-                        if (akq.SelectedItem != null)
+                        if (tabbedMdiContainer.SelectedItem != null)
                         {
-                            ToolWindowKey = Convert.ToString(akp.ActiveWindow.Tag);
+                            ToolWindowKey = Convert.ToString(dockSiteMain.ActiveWindow.Tag);
                         }
                     }
                     // For heatmap windows the tag is moved from linkname into ToolWindowKey. The
@@ -624,9 +611,9 @@ namespace Pelralix.TradeTiger
                     if (linkname.StartsWith(AppConstants.TOOLWND_KEY_HEATMAP) || linkname.StartsWith(AppConstants.TOOLWND_KEY_MARKETWATCH_HEATMAP))
                     {
                         linkname = string.Empty;
-                        if (akp.ActiveWindow != null)
+                        if (dockSiteMain.ActiveWindow != null)
                         {
-                            ToolWindowKey = Convert.ToString(akp.ActiveWindow.Tag);
+                            ToolWindowKey = Convert.ToString(dockSiteMain.ActiveWindow.Tag);
                         }
                     }
                     // Each branch compares both linkname and ToolWindowKey, because the active tag
@@ -681,26 +668,26 @@ namespace Pelralix.TradeTiger
                 {
                     string linkname = String.Empty;
                     string ToolWindowKey = String.Empty;
-                    if (akp.ActiveWindow != null)
+                    if (dockSiteMain.ActiveWindow != null)
                     {
 
-                        linkname = Convert.ToString(akp.ActiveWindow.Tag);
+                        linkname = Convert.ToString(dockSiteMain.ActiveWindow.Tag);
                     }
                     else
                     {
 
-                        if (akq.SelectedItem != null)
+                        if (tabbedMdiContainer.SelectedItem != null)
                         {
-                            ToolWindowKey = Convert.ToString(akp.ActiveWindow.Tag);
+                            ToolWindowKey = Convert.ToString(dockSiteMain.ActiveWindow.Tag);
 
                         }
                     }
                     if (linkname.StartsWith(AppConstants.TOOLWND_KEY_HEATMAP) || linkname.StartsWith(AppConstants.TOOLWND_KEY_MARKETWATCH_HEATMAP))
                     {
                         linkname = string.Empty;
-                        if (akp.ActiveWindow != null)
+                        if (dockSiteMain.ActiveWindow != null)
                         {
-                            ToolWindowKey = Convert.ToString(akp.ActiveWindow.Tag);
+                            ToolWindowKey = Convert.ToString(dockSiteMain.ActiveWindow.Tag);
 
                         }
                     }

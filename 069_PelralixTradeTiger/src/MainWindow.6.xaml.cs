@@ -8,22 +8,15 @@ using System;
 using System.Windows;
 using System.Collections.Generic;
 using System.Windows.Controls;
-using Util;
 using Pelralix.TradeTiger.OptionChain;
 using Pelralix.TradeTiger.PriceAlert;
 using Pelralix.TradeTiger.SpanCalculator;
 using Pelralix.TradeTiger.TickQuery;
-using Pelralix.TradeTiger.ScripMasterDownloader;
-using WebCrypto;
 using System.Windows.Controls.Primitives;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.OptionCalculator;
-using Pelralix.TradeTiger.StockBoardWindow;
-using Pelralix.TradeTiger.BulkOrderWindow;
 using Pelralix.TradeTiger.ExchangeIndices;
 using Pelralix.TradeTiger.Downloader;
-using Pelralix.TradeTiger.NewsandEventsWindow;
-using Pelralix.TradeTiger.CashOrderRpt;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.StrategySetting;
 using NSpring.Logging;
@@ -300,9 +293,9 @@ namespace Pelralix.TradeTiger
                     float ltp = tick.GetLTPF();
                     strTickString = ltp.ToString();
                 }
-                else if (this.akp.ActiveWindow != null)
+                else if (this.dockSiteMain.ActiveWindow != null)
                 {
-                    if (this.akp.ActiveWindow.Title.Equals(StringResources.optionChain))
+                    if (this.dockSiteMain.ActiveWindow.Title.Equals(StringResources.optionChain))
                     {
                         if (ApplicationViewModel().IsNewOptionChainLayout == true)
                         {

@@ -1,12 +1,10 @@
 #region USE
-using DevExpress.CodeParser;
 using Newtonsoft.Json;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.TraderLibrary;
 using System.Collections.Concurrent;
 using Timer = System.Windows.Forms.Timer;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.Tools;
 using System;
 using System.Collections.Generic;
@@ -32,37 +30,25 @@ using Microsoft.Windows.Controls.Ribbon;
 using Microsoft.Win32;
 using Pelralix.TradeTiger.AddScrip;
 using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.Tools.Controls;
-using Pelralix.TradeTiger.ScripMasterDownloader.Scrip;
 using Newtonsoft.Json.Linq;
 using Pelralix.TradeTiger.AdvanceOptionChain;
-using PelralixERD.Contract;
-using Pelralix.TradeTiger.MarketDepth.Level2;
-using Pelralix.TradeTiger.Ticker.DockControl;
-using Pelralix.TradeTiger.StrategySetting.Util;
 using Pelralix.TradeTiger.OptionChain;
 using System.Security.Policy;
-using Pelralix.TradeTiger.Login;
 using Microsoft.Web.WebView2.WinForms;
 using Microsoft.Web.WebView2.Core;
 using System.Resources;
 using System.Web.ModelBinding;
-using Pelralix.TradeTiger.Chart.Utils.Collections;
 using Pelralix.TradeTiger.TraderLibrary;
 using Colors = System.Windows.Media.Colors;
 using Control = System.Windows.Controls.Control;
 using Point = System.Windows.Point;
-using Pelralix.TradeTiger.OrdServices;
 using Pelralix.TradeTiger.MarketWatch;
 using System.Collections.Specialized;
 
 using Pelralix.TradeTiger.Ignite;
-using RawSocket;
 using DevExpress.XtraPrinting;
 using static System.Collections.Specialized.BitVector32;
 using System.Windows.Controls;
-using DevExpress.Xpf.Core.ServerMode;
-using Pelralix.TradeTiger.MFOrder.Contracts;
 using CheckBox = System.Windows.Controls.CheckBox;
 using ComboBox = System.Windows.Controls.ComboBox;
 using TextBox = System.Windows.Controls.TextBox;
@@ -84,7 +70,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger
 {
-    public partial class MainWindow : Window, IComponentConnector
+    public partial class MainWindow : Window
     {
         public void CheckEarningsDicNDeserlz()
         {
@@ -473,7 +459,7 @@ namespace Pelralix.TradeTiger
                 {
                     marketWatchSubTab = this.CreateNewMarketWatchTab(senderName);
                 }
-                ToolWindow toolWindow = akp.ToolWindows.FirstOrDefault((ToolWindow _ex) => _ex.DataContext == marketWatchSubTab);
+                ToolWindow toolWindow = dockSiteMain.ToolWindows.FirstOrDefault((ToolWindow _ex) => _ex.DataContext == marketWatchSubTab);
                 if (toolWindow != null)
                 {
                     toolWindow.RenameToolWindow(senderName);

@@ -2,77 +2,31 @@ using ActiproSoftware.Windows.Controls.Docking;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.WinForms;
 using Pelralix.TradeTiger.AddScrip;
-using Pelralix.TradeTiger.AddStgyScrip;
-using Pelralix.TradeTiger.Admin;
-using Pelralix.TradeTiger.Admin.AdminWrkbnch;
-using Pelralix.TradeTiger.Algo;
-using Pelralix.TradeTiger.AlgoFunctions;
-using Pelralix.TradeTiger.AlgoMarketWatch;
-using Pelralix.TradeTiger.AlgoUserName;
-using Pelralix.TradeTiger.AlgoWorkBench;
-using Pelralix.TradeTiger.AlgoWorkBench.AlgoCompiler;
-using Pelralix.TradeTiger.AlgoWorkBench.AlgoTabpanel;
-using Pelralix.TradeTiger.AlgoWorkBench.AlgoTemplate;
 using Pelralix.TradeTiger.AlertToTrade;
-using Pelralix.TradeTiger.AlphaDashboard;
-using Pelralix.TradeTiger.BasketDashBoard;
-using Pelralix.TradeTiger.BasketOrder;
 using Pelralix.TradeTiger.BulkOrder;
-using Pelralix.TradeTiger.ChartDashboard;
-using Pelralix.TradeTiger.ChartDashboard.VpGrid;
-using Pelralix.TradeTiger.Chart.Controls.View;
-using Pelralix.TradeTiger.Chart.DrawingTools;
-using Pelralix.TradeTiger.Chart.GraphData;
 
-using Pelralix.TradeTiger.Chart.Objects;
-using Pelralix.TradeTiger.Chart.Window;
 using Pelralix.TradeTiger.CustomMessageBox;
-using Pelralix.TradeTiger.DailyStrategyView;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.DataModel.Model.Tick;
-using Pelralix.TradeTiger.FilterGridcontrol;
-using Pelralix.TradeTiger.FundTransfer;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.FunctionClasses;
-using Pelralix.TradeTiger.GlobalSnapquote;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.IgniteScanner;
-using Pelralix.TradeTiger.IVScanner;
-using Pelralix.TradeTiger.IVScanner.IVPanel;
-using Pelralix.TradeTiger.LockTerminal;
-using Pelralix.TradeTiger.LongShortStockArr;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.MarketDepth;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.MFMarketWatch;
 using Pelralix.TradeTiger.MFOrder;
 using Pelralix.TradeTiger.MFOrderReport;
-using Pelralix.TradeTiger.MFScanner;
-using Pelralix.TradeTiger.MugnalStockArr;
-using Pelralix.TradeTiger.News_and_Events;
-using Pelralix.TradeTiger.OpenInterestView;
 using Pelralix.TradeTiger.OptionChain;
 using Pelralix.TradeTiger.Order;
-using Pelralix.TradeTiger.PortFolioGreeks;
 using Pelralix.TradeTiger.PortFolioGreeksWatch;
 using Pelralix.TradeTiger.PriceAlert;
-using Pelralix.TradeTiger.ReportScanner;
 using Pelralix.TradeTiger.Research;
-using Pelralix.TradeTiger.Scanner;
-using Pelralix.TradeTiger.OptionScreener;
 using Pelralix.TradeTiger.SmartSearch;
 using Pelralix.TradeTiger.StockBoard;
-using Pelralix.TradeTiger.StockBoard.LiveScanner;
-using Pelralix.TradeTiger.StockScreener;
 using Pelralix.TradeTiger.StrategyMarketWatch;
-using Pelralix.TradeTiger.Symbology;
-using Pelralix.TradeTiger.Terminal;
 using Pelralix.TradeTiger.Ticker;
 using Pelralix.TradeTiger.TraderLibrary;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using Pelralix.TradeTiger.UserSettings;
-using Pelralix.TradeTiger.WebCrypto;
-using Pelralix.TradeTiger.WebViewBrowser;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -85,12 +39,9 @@ using System.Windows.Threading;
 using System.ServiceModel;
 using System.Windows.Media.TextFormatting;
 using Microsoft.Windows.Controls.Ribbon;
-using Pelralix.TradeTiger.Chart.Popup;
 using Pelralix.TradeTiger.GraphSettings;
-using Pelralix.TradeTiger.SettingsXmlParsing;
 using Pelralix.TradeTiger.StrategySetting;
 using Window = System.Windows.Window;
-using Pelralix.TradeTiger.Startup;
 
 namespace Pelralix.TradeTiger
 {
@@ -301,7 +252,7 @@ namespace Pelralix.TradeTiger
                 ToolWindow toolWndStgyMarketWatch;
                 // Handlers are attached only when a window is created, so reusing a key never
                 // subscribes twice.
-                if (!akp.ToolWindows.Contains(toolWndKey))
+                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     toolWndStgyMarketWatch = new ToolWindow();
                     toolWndStgyMarketWatch.Content = stgymarketWatchControl;
@@ -316,10 +267,10 @@ namespace Pelralix.TradeTiger
                     toolWndStgyMarketWatch.KeyDown += ToolWndStgyMarketWatch_KeyDown;
                     toolWndStgyMarketWatch.GotFocus += ToolWndStgyMarketWatch_GotFocus;
                     // Add the tool window to the DockSite
-                    akp.ToolWindows.Add(toolWndStgyMarketWatch);
+                    dockSiteMain.ToolWindows.Add(toolWndStgyMarketWatch);
 
                     // Dock the tool window into the MDI container
-                    toolWndStgyMarketWatch.Dock(akq, Direction.Content);
+                    toolWndStgyMarketWatch.Dock(tabbedMdiContainer, Direction.Content);
 
                     // Set this as the selected tool tab item
                     toolWndStgyMarketWatch.Activate();
@@ -329,7 +280,7 @@ namespace Pelralix.TradeTiger
                 {
                     // On reuse only Content changes; title, caption and tooltip keep their earlier
                     // values.
-                    toolWndStgyMarketWatch = akp.ToolWindows[toolWndKey];
+                    toolWndStgyMarketWatch = dockSiteMain.ToolWindows[toolWndKey];
                     toolWndStgyMarketWatch.Content = stgymarketWatchControl;
                 }
                 return toolWndStgyMarketWatch;
@@ -390,15 +341,15 @@ namespace Pelralix.TradeTiger
                     case Key.Escape:
                         // Unlike the default branch, this line does not check ActiveWindow for
                         // null; a null throws and is caught and logged.
-                        if (akp.ActiveWindow.State == DockingWindowState.Document)
+                        if (dockSiteMain.ActiveWindow.State == DockingWindowState.Document)
                         {
-                            bool result = ControlSetFocus(akp.ActiveWindow);
+                            bool result = ControlSetFocus(dockSiteMain.ActiveWindow);
                         }
                         break;
                     default:
-                        if (akp.ActiveWindow != null)
+                        if (dockSiteMain.ActiveWindow != null)
                         {
-                            if (akp.ActiveWindow.State == DockingWindowState.Document)
+                            if (dockSiteMain.ActiveWindow.State == DockingWindowState.Document)
                             {
                                 if (Keyboard.FocusedElement != null)
                                 {
@@ -558,10 +509,10 @@ namespace Pelralix.TradeTiger
                 {
                     // The indexer is expected to give null for an unknown key, which skips the
                     // caption update.
-                    if (akp.ToolWindows[sender.ToolWindowKey] != null)
+                    if (dockSiteMain.ToolWindows[sender.ToolWindowKey] != null)
                     {
-                        akp.ToolWindows[sender.ToolWindowKey].Title = caption;
-                        akp.ToolWindows[sender.ToolWindowKey].Caption = caption;
+                        dockSiteMain.ToolWindows[sender.ToolWindowKey].Title = caption;
+                        dockSiteMain.ToolWindows[sender.ToolWindowKey].Caption = caption;
                     }
                     if (sender.gridControl.VisibleRowCount > 0)
                     {
@@ -606,7 +557,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Renames the first MarketWatch-kind tool window, which need not be the panel
                     // that saved the list.
-                    var toolWindow = akp.ToolWindows.FirstOrDefault(t => t.ToolWindowKind == ToolWindowKind.MarketWatch);
+                    var toolWindow = dockSiteMain.ToolWindows.FirstOrDefault(t => t.ToolWindowKind == ToolWindowKind.MarketWatch);
                     if (toolWindow != null)
                     {
                         toolWindow.Title = (saveFileName);
@@ -665,7 +616,7 @@ namespace Pelralix.TradeTiger
                     InstantiatePortFolioGreekWatch();
                 }
                 ToolWindow toolWndPortfolioWatch;
-                if (!akp.ToolWindows.Contains(toolWndKey))
+                if (!dockSiteMain.ToolWindows.Contains(toolWndKey))
                 {
                     toolWndPortfolioWatch = new ToolWindow();
                     toolWndPortfolioWatch.Content = Portfwatchcontrol;
@@ -678,10 +629,10 @@ namespace Pelralix.TradeTiger
                     toolWndPortfolioWatch.KeyDown += ToolWndPortfoliowatch_KeyDown;
                     toolWndPortfolioWatch.GotFocus += ToolWndPortfoliowatch_GotFocus;
                     // Add the tool window to the DockSite
-                    akp.ToolWindows.Add(toolWndPortfolioWatch);
+                    dockSiteMain.ToolWindows.Add(toolWndPortfolioWatch);
 
                     // Dock the tool window into the MDI container
-                    toolWndPortfolioWatch.Dock(akq, Direction.Content);
+                    toolWndPortfolioWatch.Dock(tabbedMdiContainer, Direction.Content);
 
                     // Set this as the selected tool tab item
                     toolWndPortfolioWatch.Activate();
@@ -689,7 +640,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    toolWndPortfolioWatch = akp.ToolWindows[toolWndKey];
+                    toolWndPortfolioWatch = dockSiteMain.ToolWindows[toolWndKey];
                     toolWndPortfolioWatch.Content = Portfwatchcontrol;
                 }
                 return toolWndPortfolioWatch;
@@ -731,15 +682,15 @@ namespace Pelralix.TradeTiger
                 switch (e.Key)
                 {
                     case Key.Escape:
-                        if (akp.ActiveWindow.State == DockingWindowState.Document)
+                        if (dockSiteMain.ActiveWindow.State == DockingWindowState.Document)
                         {
-                            bool result = ControlSetFocus(akp.ActiveWindow);
+                            bool result = ControlSetFocus(dockSiteMain.ActiveWindow);
                         }
                         break;
                     default:
-                        if (akp.ActiveWindow != null)
+                        if (dockSiteMain.ActiveWindow != null)
                         {
-                            if (akp.ActiveWindow.State == DockingWindowState.Document)
+                            if (dockSiteMain.ActiveWindow.State == DockingWindowState.Document)
                             {
                                 if (Keyboard.FocusedElement != null)
                                 {

@@ -2,31 +2,21 @@ using A;
 using ActiproSoftware.Windows.Controls.Docking;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
-using LoginModule;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using RawSocket;
-using Pelralix.APIHelper;
 using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.Dashboard;
-using Pelralix.TradeTiger.DataAccess;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.DataModel.Test;
 using Pelralix.TradeTiger.Downloader;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.IgniteScanner;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.MFMarketWatch;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.Ticker;
 using Pelralix.TradeTiger.TraderLibrary;
 using Pelralix.TradeTiger.UserSettings;
-using Pelralix.TradeTigerLayer;
-using nspring.Queues;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -49,12 +39,12 @@ using System.Windows.Forms.Integration;
 using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
-using Pelralix.TradeTigerApiForExe;
-using Pelralix.TradeTigerApiHelper;
+using ConditionCollection = Pelralix.TradeTiger.IgniteScanner.ConditionCollection;
+using Pelralix.PridaNia.Global;
 
 namespace Pelralix.TradeTiger
 {
-    public partial class MainWindow : Window, IComponentConnector
+    public partial class MainWindow : Window
     {
         private sealed class OptionStrikeFilter
         {

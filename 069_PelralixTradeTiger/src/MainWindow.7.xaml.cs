@@ -1,16 +1,12 @@
 using ActiproSoftware.Windows.Controls.Docking;
 using NSpring.Logging;
-using Pelralix.TradeTiger.ASX;
 using Pelralix.TradeTiger.Ignite;
-using Pelralix.TradeTiger.UserControlLayer;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using Pelralix.TradeTiger.TraderLibrary;
-using Pelralix.TradeTiger.FTPDownloader;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Ticker;
 using System;
@@ -21,6 +17,7 @@ using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
 using Pelralix.TradeTiger.CustomMessageBox;
 using System.Media;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {
@@ -274,7 +271,7 @@ namespace Pelralix.TradeTiger
           {
             // An existing "DPPledge" document is activated rather than opened a second time,
             // because the key names a single docked window.
-            if (HelperMethods.CheckAndOpenHomePage(this.akp.DocumentWindows, "DPPledge"))
+            if (HelperMethods.CheckAndOpenHomePage(this.dockSiteMain.DocumentWindows, "DPPledge"))
             {
               var result = HelperMethods.ActivateLayoutDocument(this, "DPPledge", true);
             }
@@ -353,7 +350,7 @@ namespace Pelralix.TradeTiger
     {
       try
       {
-        if (HelperMethods.CheckAndOpenHomePage(this.akp.DocumentWindows, "DPPledge"))
+        if (HelperMethods.CheckAndOpenHomePage(this.dockSiteMain.DocumentWindows, "DPPledge"))
         {
           var result = HelperMethods.ActivateLayoutDocument(this, "DPPledge", true);
         }

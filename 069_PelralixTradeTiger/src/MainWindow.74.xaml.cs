@@ -6,13 +6,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using ActiproSoftware.Windows;
-using ActiproSoftware.Windows.Controls.Bars;
 using ActiproSoftware.Windows.Controls.Docking;
-using ActiproSoftware.Windows.Controls.Ribbon.Controls;
-using ActiproSoftware.Windows.Controls.Ribbon.Windows;
 using ActiproSoftware.Windows.Themes;
 using Microsoft.Windows.Controls.Ribbon;
-using Pelralix.TradeTiger.BulkOrder.Impl;
 using Pelralix.TradeTiger.ExchangeIndices;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.SheruAmibroker;
@@ -21,63 +17,30 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ticker;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.PriceAlert;
-using Pelralix.TradeTiger.OrderPanel.Impl;
-using Pelralix.TradeTiger.DataModel.Impl;
 using Pelralix.TradeTiger.MFMarketWatch;
 using Pelralix.TradeTiger.UserSettings;
 using Pelralix.TradeTiger.MarketDepth;
-using Pelralix.TradeTiger.Indices.UI;
-using Pelralix.TradeTiger.TS.Equity.MobileFirst;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.StockBoard.Impl;
-using Pelralix.TradeTiger.Login;
-using System.Configuration.Install;
 using Application = System.Windows.Application;
 using Microsoft.Win32;
 using System.Diagnostics;
 using System.ServiceModel;
-using Pelralix.TradeTiger.StrategySetting.Impl;
-using Pelralix.TradeTiger.Order.Impl;
-using Pelralix.TradeTiger.MFOrder.Impl;
-using Pelralix.TradeTiger.Research.Impl;
-using PriceAlertProcess;
-using SherUpdate;
-using Pelralix.TradeTiger.LeftPanelWindows;
-using Pelralix.TradeTiger.GlobusUpdate;
-using Pelralix.TradeTiger.LatestFeedUpdate;
-using Pelralix.TradeTiger.ScripMasterDownloader;
-using Pelralix.TradeTiger.SectorRotation;
 using Pelralix.TradeTiger.OptionChain;
 using FeedStructures;
-using Pelralix.TradeTiger.Watchlist.Impl;
-using Pelralix.TradeTiger.Watchlist.Impl.Helpers;
-using Pelralix.TradeTiger.GraphSettings.Impl;
 using KeyValue = System.Collections.Generic.KeyValuePair<string, string>;
 using Color = System.Windows.Media.Color;
 using Brushes = System.Windows.Media.Brushes;
 using System.Windows.Media;
-using Pelralix.TradeTiger.ReportServices.TradeApp;
 using DevExpress.Xpf.Grid;
-using Pelralix.TradeTiger.OrderPanel.Impl.WCFServices;
-using Pelralix.TradeTiger.SharedBroadcast.Impl;
 using System.Windows.Forms;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using System.Net.NetworkInformation;
-using Pelralix.TradeTiger.Tools.XmlLogger;
 using Pelralix.TradeTiger.TS.Equity;
-using Pelralix.TradeTiger.AdminReport.Impl;
-using Pelralix.TradeTiger.AddScrip.Impl;
-using Datarouters = Pelralix.TradeTiger.TradeTigerLayer.Datarouters;
 using Constants = Pelralix.TradeTiger.Global.Constants;
-using Orders = Pelralix.TradeTiger.Global.Orders;
 using PrimaryParams = Pelralix.TradeTiger.Global.PrimaryParams;
-using Pelralix.TradeTiger.Global.Controls;
 using Pelralix.TradeTiger.StockBoard;
-using Pelralix.TradeTiger.UserSettings.multipleOrder;
-using Pelralix.TradeTiger.Tools.Impl;
 using DevExpress.Xpf.Bars;
 using MessageBox = System.Windows.MessageBox;
-using BarAddItem = DevExpress.Xpf.Bars.BarAddItem;
 using System.Windows.Resources;
 using Pelralix.TradeTiger.SpanCalculator;
 using System.Windows.Interop;
@@ -86,29 +49,12 @@ using System.Windows.Input;
 using Window = System.Windows.Window;
 using MenuItem = System.Windows.Controls.MenuItem;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
-using WebCrypto;
-using ProcessInfo = Pelralix.TradeTiger.Global.Helpers.ProcessInfo;
-using ProcessManager = Pelralix.TradeTiger.Global.Helpers.ProcessManager;
 using ToolTip = System.Windows.Controls.ToolTip;
 using MessageBoxOptions = System.Windows.MessageBoxOptions;
 using TextBox = System.Windows.Controls.TextBox;
-using Pelralix.TradeTiger.PriceAlert.Global;
-using RawSocket;
 using System.Management;
-using Pelralix.TradeTiger.OptionchainMonitor;
-using Pelralix.TradeTiger.SmartSymbols;
-using Pelralix.TradeTiger.Global.UI;
-using Pelralix.TradeTiger.Sounds;
-using Pelralix.TradeTiger.Research.Impl.StockNodes;
-using Pelralix.TradeTiger.AddStgyScrip.Impl;
 using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.MF.StrategyChart;
-using Pelralix.TradeTiger.TradeTigerLayer.Impl;
-using Pelralix.TradeTiger.Library.ReportsChartNew;
-using Pelralix.TradeTiger.Alert;
-using Pelralix.TradeTiger.MFOrderReport.Impl;
 using System.Windows.Controls.Primitives;
-using Pelralix.TradeTiger.Global.BuySell;
 
 namespace Pelralix.TradeTiger
 {
@@ -133,7 +79,7 @@ namespace Pelralix.TradeTiger
 				{
 					// Every tool window in the host is visited, not just report windows; the key
 					// check passed below is what singles out the cash report ones.
-					foreach (ToolWindow wnd in Docker.GetToolWindows(akp))
+					foreach (ToolWindow wnd in Docker.GetToolWindows(dockSiteMain))
 					{
 						CashReportWindow rptWnd = wnd.GetWindowContent() as CashReportWindow;
 						// The content cast may yield null for non-report windows, and the final
@@ -163,7 +109,7 @@ namespace Pelralix.TradeTiger
 				}
 				else
 				{
-					foreach (ToolWindow wnd in Docker.GetToolWindows(akp))
+					foreach (ToolWindow wnd in Docker.GetToolWindows(dockSiteMain))
 					{
 						// Only windows keyed "COReport" hold a CashReportWindow; the null check
 						// below still guards the cast in case the content differs.
@@ -207,7 +153,7 @@ namespace Pelralix.TradeTiger
 				}
 				else
 				{
-					foreach (ToolWindow wnd in Docker.GetToolWindows(akp))
+					foreach (ToolWindow wnd in Docker.GetToolWindows(dockSiteMain))
 					{
 						if (wnd.GetValue(KeyProperty).Equals("DEReport"))
 						{
@@ -244,7 +190,7 @@ namespace Pelralix.TradeTiger
 				}
 				else
 				{
-					foreach (ToolWindow wnd in Docker.GetToolWindows(akp))
+					foreach (ToolWindow wnd in Docker.GetToolWindows(dockSiteMain))
 					{
 						if (wnd.GetValue(KeyProperty).Equals("DEReport"))
 						{

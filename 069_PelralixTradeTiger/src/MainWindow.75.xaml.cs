@@ -5,34 +5,21 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
-using ActiproSoftware.Products;
 using ActiproSoftware.Windows.Controls.Docking;
-using Colors=ActiproSoftware.Products.Shared.Colors;
 using ActiproSoftware.Windows.Controls.Docking.Serialization;
-using DevComponents.WpfWindowFlatStyle;
-using Microsoft.Samples.Kinect.WpfViewers;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Windows.Controls.Ribbon;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Downloader;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Global.Factory;
-using Pelralix.TradeTiger.Global.Grid;
-using Pelralix.TradeTiger.Global.Grid.Export;
-using Pelralix.TradeTiger.Global.WindowCollection;
 using Pelralix.TradeTiger.IgniteScanner;
-using Pelralix.TradeTiger.MenuContainer;
 using Pelralix.TradeTiger.ReportServices;
-using Pelralix.TradeTiger.ReportServices.Model;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using Pelralix.TradeTiger.TraderLibrary;
 using Pelralix.TradeTiger.TS;
 using Pelralix.TradeTiger.TS.Equity;
-using Pelralix.TradeTiger.Xml;
 using MessageBox=System.Windows.MessageBox;
 using Window=System.Windows.Window;
-using ControlzEx;
 using Path=System.IO.Path;
 using Point=System.Windows.Point;
 
@@ -150,7 +137,7 @@ namespace Pelralix.TradeTiger
         /// </summary>
         private void CloseGraphicalWindow(String toolWindowKey)                                       
         {
-            ToolWindow toolWindow = akp.ToolWindows[toolWindowKey];
+            ToolWindow toolWindow = dockSiteMain.ToolWindows[toolWindowKey];
 
             // The flag is cleared before Close runs, so anything reacting to the close already
             // sees the pane as outside the graphical view.

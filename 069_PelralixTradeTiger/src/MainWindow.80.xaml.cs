@@ -6,33 +6,23 @@ using ActiproSoftware.Windows.Controls.Docking.Serialization;
 using Microsoft.Windows.Controls.Ribbon;
 using NSpring.Logging;
 using Pelralix.TradeTiger.AddScrip;
-using Pelralix.TradeTiger.AddStgyScrip;
 using Pelralix.TradeTiger.Chart;
-using Pelralix.TradeTiger.Client.Properties;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Controls;
 using Pelralix.TradeTiger.Global.DFT;
 using Pelralix.TradeTiger.IgniteScanner;
-using Pelralix.TradeTiger.IgniteView;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.MarketDepth;
 using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.MFMarketWatch;
-using Pelralix.TradeTiger.NewsandEvents;
 using Pelralix.TradeTiger.OptionChain;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.PortFolioGreeksWatch;
 using Pelralix.TradeTiger.PriceAlert;
-using Pelralix.TradeTiger.PriceAlertMail;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.SmartSearch;
-using Pelralix.TradeTiger.StrategyCreation;
 using Pelralix.TradeTiger.StrategySetting;
-using Pelralix.TradeTiger.StrategyTrader;
 using Pelralix.TradeTiger.Ticker;
-using Pelralix.TradeTiger.TradeSetting;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TraderLibrary;
 using Pelralix.TradeTiger.UserSettings;
@@ -55,7 +45,7 @@ using System.Xml.XPath;
 
 namespace Pelralix.TradeTiger
 {
-	public partial class MainWindow : Window, IComponentConnector
+	public partial class MainWindow : Window
 	{
 		internal sealed partial class c
 		{
@@ -660,8 +650,8 @@ namespace Pelralix.TradeTiger
 					// The window is registered with the dock host before it is placed in the
 					// content area and before the two final calls act on it. Keep this order when
 					// adding steps.
-					RBW.A(HDV.A(window.akp), window.BrowserWindow);
-					RGBB.A(window.BrowserWindow, window.akq, Direction.Content);
+					RBW.A(HDV.A(window.dockSiteMain), window.BrowserWindow);
+					RGBB.A(window.BrowserWindow, window.tabbedMdiContainer, Direction.Content);
 					PCW.A(window.BrowserWindow);
 					PYU.A(window.BrowserWindow);
 				}

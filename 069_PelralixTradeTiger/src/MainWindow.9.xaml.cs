@@ -24,7 +24,6 @@ using System.Xml.Xsl;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.CustomMessageBox;
-using Pelralix.TradeTiger.Login;
 using Pelralix.TradeTiger.AlertToTrade;
 using Pelralix.TradeTiger.UserSettings;
 using Pelralix.TradeTiger.TraderLibrary;
@@ -32,7 +31,6 @@ using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.Chart;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.StockBoard;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.BulkOrder;
 using Pelralix.TradeTiger.MarketDepth;
 using Pelralix.TradeTiger.MarketWatch;
@@ -42,10 +40,7 @@ using Pelralix.TradeTiger.Indices;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
 using System.ServiceProcess;
 using Pelralix.TradeTiger.RelativeStrength;
-using Pelralix.TradeTiger.BestBuy_BestSell;
-using Pelralix.TradeTiger.News_and_Events;
 using Pelralix.TradeTiger.AddScrip;
-using Pelralix.TradeTiger.AddStrategyScrip;
 using Pelralix.TradeTiger.SpanCalculator;
 using Pelralix.TradeTiger.OptionCalculator;
 using Pelralix.TradeTiger.StrategySetting;
@@ -54,21 +49,14 @@ using Pelralix.TradeTiger.AdvanceOptionChain;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.PriceAlert;
 using Pelralix.TradeTiger.ExchangeIndices;
-using Pelralix.TradeTiger.AmiBroker;
 using Pelralix.TradeTiger.SheruAmibroker;
 using Pelralix.TradeTiger.Downloader;
 using Pelralix.TradeTiger.Ignite;
 using Pelralix.TradeTiger.IgniteScanner;
-using Pelralix.TradeTiger.Monitors;
 using Pelralix.TradeTiger.AdminReport;
-using Pelralix.TradeTiger.SkOB;
-using Pelralix.TradeTiger.GraphSetting;
 using Pelralix.TradeTiger.GraphSettings;
-using Pelralix.TradeTiger.Favorites;
-using Pelralix.TradeTiger.TradingJournal;
-using Pelralix.TradeTiger.OrderPreview;
-using Pelralix.TradeTiger.OrderRequest;
 using Pelralix.TradeTiger.OrderReport;
+using Pelralix.TradeTiger.Links;
 #endregion
 
 namespace Pelralix.TradeTiger
@@ -565,8 +553,8 @@ namespace Pelralix.TradeTiger
                     // The description uses the key only up to its first space; for example
                     // "Research Page" gives the hyperlink text plus "Research".
                     toolWindow.Description = Global.Language.TextPageHyperlink + toolWndKey.Split(' ')[0];
-                    akp.Windows.Add(toolWindow);
-                    toolWindow.Dock(akq, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
+                    dockSiteMain.Windows.Add(toolWindow);
+                    toolWindow.Dock(tabbedMdiContainer, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
                 }
 
                 toolWindow.Activate();
@@ -638,8 +626,8 @@ namespace Pelralix.TradeTiger
                         {
                             BrowserWindow.Description = Global.Language.TextPageHyperlink + toolWndKey.Split(' ')[0];
                         }
-                        akp.Windows.Add(BrowserWindow);
-                        BrowserWindow.Dock(akq, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
+                        dockSiteMain.Windows.Add(BrowserWindow);
+                        BrowserWindow.Dock(tabbedMdiContainer, ActiproSoftware.Windows.Controls.Docking.Direction.Content);
 
                         BrowserWindow.Activate();
                         bool isFocused = BrowserWindow.Focus();

@@ -4,8 +4,8 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {

@@ -21,7 +21,6 @@ namespace Pelralix.TradeTiger
     using ActiproSoftware.Windows.Controls.Docking;
     using ActiproSoftware.Windows.Controls.Docking.Serialization;
     using Global;
-    using Pelralix.TradeTiger.MenuContainer;
     using System.Windows.Forms.Integration;
     using DataModel;
     using Pelralix.TradeTiger.Order;
@@ -32,16 +31,13 @@ namespace Pelralix.TradeTiger
     using AdvancedMarketSummary;
     using ExchangeIndices;
     using Research;
-    using Login;
     using UserSettings;
     using OrderReport;
     using AdminReport;
-    using ScripMasterDownloader;
     using TraderLibrary;
     using TradeTigerLayer;
     using Downloader;
     using MarketWatch;
-    using Links;
     using OptionChain;
     using OptionCalculator;
     using BulkOrder;
@@ -50,10 +46,9 @@ namespace Pelralix.TradeTiger
     using SpanCalculator;
     using System.ServiceModel;
     using MarketDepth;
-    using NewsandEvents;
     using Microsoft.Win32;
     using Pelralix.TradeTiger.Ignite;
-    using Pelralix.TradeTiger.DataModel.Translation;
+    using Pelralix.TradeTiger.Links;
     /// <summary>
     /// This classis for check the Main window screen
     /// </summary>
@@ -151,7 +146,7 @@ namespace Pelralix.TradeTiger
 
                 Application.Current.Resources.MergedDictionaries.Add(resource);
                 System.Windows.Forms.Application.EnableVisualStyles();
-                // The named controls used below (lblVersion, dockManager, the theme menu items,
+                // The named controls used below (lblVersion, dockSiteMain, the theme menu items,
                 // and so on) exist only after InitializeComponent. Any code that touches them must
                 // stay below this line.
                 this.InitializeComponent();
@@ -173,7 +168,7 @@ namespace Pelralix.TradeTiger
                 }
 
                 lblVersion.Content = Utility.GetClientVersion().ToString();
-                dockManager.WindowClosing += new EventHandler<DockingWindowEventArgs>(dockManager_WindowClosing);
+                dockSiteMain.WindowClosing += new EventHandler<DockingWindowEventArgs>(dockManager_WindowClosing);
                 // Reference and WPFParent point to this window only from here on. Code run earlier
                 // in the constructor must not rely on them.
                 mainWindow = this;

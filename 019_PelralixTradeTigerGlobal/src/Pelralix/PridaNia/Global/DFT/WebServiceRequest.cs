@@ -7,6 +7,10 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 
+using Pelralix.TradeTiger.Global;
+
+using Pelralix.TradeTiger.Global.DFT;
+
 namespace Pelralix.PridaNia.Global.DFT
 {
     public class WebServiceRequest
