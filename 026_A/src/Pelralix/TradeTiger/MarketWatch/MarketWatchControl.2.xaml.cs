@@ -390,9 +390,9 @@ namespace Pelralix.TradeTiger.MarketWatch
                         grdView.FocusedRowHandle = (marketWatchItems.Count - 1);
                 }
 
-                // Any text in id is cleared after a wheel move.
-                if (id.Text.Length > 0)
-                    id.Text = string.Empty;
+                // Any text in txtMessage is cleared after a wheel move.
+                if (txtMessage.Text.Length > 0)
+                    txtMessage.Text = string.Empty;
 
             }
             catch (Exception ex)

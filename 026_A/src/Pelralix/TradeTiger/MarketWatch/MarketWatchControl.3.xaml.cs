@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         }
         /// <summary>
         /// Shows or hides the side-menu column. A width of 20 shows it and 0 collapses it, together
-        /// with hd.
+        /// with stkMenuButtons.
         /// </summary>
         public void IsMenuVisible(bool value)
         {
@@ -272,19 +272,19 @@ namespace Pelralix.TradeTiger.MarketWatch
             if (value == true)
             {
                 grdMenu.ColumnDefinitions[0].Width = new GridLength(20);
-                hd.Visibility = Visibility.Visible;
+                stkMenuButtons.Visibility = Visibility.Visible;
             }
             else
             {
                 grdMenu.ColumnDefinitions[0].Width = new GridLength(0);
-                hd.Visibility = Visibility.Collapsed;
+                stkMenuButtons.Visibility = Visibility.Collapsed;
             }
 
-            // This is checked after the show/hide step, so for this app ID L stays collapsed even
+            // This is checked after the show/hide step, so for this app ID btnMenu7 stays collapsed even
             // when the menu is shown.
             if (Constants.AppID == Constants.AppIDs.TTPlus)
             {
-                L.Visibility = Visibility.Collapsed;//for TTplus disabled company info are
+                btnMenu7.Visibility = Visibility.Collapsed;//for TTplus disabled company info are
             }
         }
 
@@ -302,18 +302,18 @@ namespace Pelralix.TradeTiger.MarketWatch
         /// </summary>
         private void HookupEvents()
         {
-            he.Click += new RoutedEventHandler(mnuItemBuy_Click);
-            hi.Click += new RoutedEventHandler(mnuItemCancel_Click);
-            hm.Click += new RoutedEventHandler(mnuItemCOMMTurnOver_Click);
-            L.Click += new RoutedEventHandler(mnuItemCompanyInfo_Click);
-            hl.Click += new RoutedEventHandler(mnuItemFOTurnOver_Click);
-            hn.Click += new RoutedEventHandler(mnuItemCurrTurnOver_Click);
-            hh.Click += new RoutedEventHandler(mnuItemModify_Click);
-            hk.Click += new RoutedEventHandler(mnuItemNetPosition_Click);
-            hj.Click += new RoutedEventHandler(mnuItemPending_Click);
-            ho.Click += new RoutedEventHandler(mnuItemScripMargin_Click);
-            hf.Click += new RoutedEventHandler(mnuItemSell_Click);
-            hg.Click += new RoutedEventHandler(mnuItemShortSell_Click);
+            btnMenu1.Click += new RoutedEventHandler(mnuItemBuy_Click);
+            btnMenu4.Click += new RoutedEventHandler(mnuItemCancel_Click);
+            btnCommodityReport.Click += new RoutedEventHandler(mnuItemCOMMTurnOver_Click);
+            btnMenu7.Click += new RoutedEventHandler(mnuItemCompanyInfo_Click);
+            btnEquityReport2.Click += new RoutedEventHandler(mnuItemFOTurnOver_Click);
+            btnEquityReport3.Click += new RoutedEventHandler(mnuItemCurrTurnOver_Click);
+            btnMenu3.Click += new RoutedEventHandler(mnuItemModify_Click);
+            btnEquityReport1.Click += new RoutedEventHandler(mnuItemNetPosition_Click);
+            btnMenu5.Click += new RoutedEventHandler(mnuItemPending_Click);
+            btnMenu6.Click += new RoutedEventHandler(mnuItemScripMargin_Click);
+            btnMenu2.Click += new RoutedEventHandler(mnuItemSell_Click);
+            btnSAM.Click += new RoutedEventHandler(mnuItemShortSell_Click);
         }
 
         private void mnuItemCurrTurnOver_Click(object sender, RoutedEventArgs e)

@@ -538,7 +538,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     Selector.ClearAll();
                 }
-                ic.CleanUp();
+                ucScroller.CleanUp();
             }
             catch (Exception ex)
             {
