@@ -8,26 +8,18 @@ using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.LogControl;
 using Pelralix.TradeTiger.CustomMessageBox;
 using System.Threading;
 using System.IO;
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
-        public bool iscurrency;
 
-        public List<GraphDataItem> PriceRelVal;
 
-        public bool IsPaused = false;
 
-        public System.Timers.Timer aTimer;
 
-        public List<GraphDataItem> ChartBaseData;
 
-        public Dictionary<string, GraphDesigner> graphInstContainer = null;
 
         public void ApplyChartBookChanges()
         {

@@ -1,18 +1,14 @@
 namespace Pelralix.TradeTiger.Chart
 {
-	using ActiproSoftware.UI.Xaml.Controls.Navigation;
 	using DevExpress.Xpf.Core;
 	using DevExpress.Xpf.Core.Native;
 	using DevExpress.Xpf.Grid;
-	using Pelralix.TradeTiger.Chart.Manipulation;
-	using Pelralix.TradeTiger.Chart.Theme;
 	using Pelralix.TradeTiger.DataModel;
 	using Pelralix.TradeTiger.Global;
-	using Pelralix.TradeTiger.Global.Constants;
+	using static Pelralix.TradeTiger.Global.Constants;
 	using Pelralix.TradeTiger.Global.UserActivity;
 	using Pelralix.TradeTiger.OrderServices;
 	using Pelralix.TradeTiger.Research;
-	using Pelralix.TradeTiger.Research.ResearchModel;
 	using Pelralix.TradeTiger.Tools;
 	using System;
 	using System.ComponentModel;
@@ -638,7 +634,7 @@ namespace Pelralix.TradeTiger.Chart
                             }
                         }
                         break;
-                    case ToolType.PITCHFORK:
+                    case ToolType.PitchFork:
                         // A pitchfork is defined by three anchor points, each with its own index,
                         // price, date and time. It has no start and end pair.
                         PitchFork pitchFork = tool as PitchFork;

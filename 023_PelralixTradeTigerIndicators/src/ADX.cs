@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 namespace Pelralix.TradeTiger.Indicators
 {
@@ -60,7 +61,7 @@ namespace Pelralix.TradeTiger.Indicators
         private int index = 1;
         public ADX()
         {
-            Study = Constants.StudyType.ADX;
+            Study = Constants.StudyType.AverageDirectionalIndex;
             key = Global.Constants.StudyKey.ADX.ToString();
             displayname = Global.Constants.StudyKey.ADX.GetEnumDescription();
             param = new Parameters();
@@ -125,7 +126,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "AddData - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData - " + ex);
             }
         }
 
@@ -279,7 +280,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "NthPrevious - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "NthPrevious - " + ex);
                 return 0;
             }
 
@@ -290,7 +291,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.Line; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         [Browsable(false)]
@@ -312,7 +313,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Utility.DoLog(GeneralEvents.Reference, this, "StudyNae - " + ex);
+                    GeneralEvents.Reference.RaiseOnLogger(this, "StudyNae - " + ex);
                 }
                 return sb.ToString();
             }
@@ -330,7 +331,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "LastData - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "LastData - " + ex);
                 return 0;
             }
         }
@@ -364,7 +365,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "AddData - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData - " + ex);
             }
         }
 
@@ -395,16 +396,16 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 // A new moving average is built on every validation and is given the same input,
                 // period and average type as this study.
-                MvgAvg = Indicators.Create(Constants.StudyType.MovingAverage);
-                Boolean isSucess = MvgAvg.Parameter.SetParameter(Global.Constants.StudyParameter.Input.ToString(), typeof(string), input);
-                isSucess = MvgAvg.Parameter.SetParameter(Global.Constants.StudyParameter.Period.ToString(), typeof(int), period);
-                isSucess = MvgAvg.Parameter.SetParameter(Global.Constants.StudyParameter.AvgType.ToString(), typeof(Constants.AverageType), this.AvgType);
+                MvgAvg = new MovingAverage();
+                Boolean isSucess = MvgAvg.Parameter.SetValue(Global.Constants.StudyParameter.Input.ToString(), typeof(string), input);
+                isSucess = MvgAvg.Parameter.SetValue(Global.Constants.StudyParameter.Period.ToString(), typeof(int), period);
+                isSucess = MvgAvg.Parameter.SetValue(Global.Constants.StudyParameter.AvgType.ToString(), typeof(Constants.AverageType), this.AvgType);
                 var isVal = MvgAvg.ValidateParamter();
                 return true;
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "ValidateParamter - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "ValidateParamter - " + ex);
                 // Unlike the other members, a failure here is rethrown to the caller after
                 // logging.
                 throw;
@@ -440,7 +441,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "Calculate - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate - " + ex);
                 HasResultData = false;
             }
         }
@@ -461,11 +462,11 @@ namespace Pelralix.TradeTiger.Indicators
                 if (lastPrice > 0)
                 {
 
-                    float trueRange = GetTrueRange(gridata.High, gridata.Low, lastPrice);
+                    float trueRange = GetTrueRange(gridata.HPrice, gridata.LPrice, lastPrice);
                     tempTR.Add(trueRange);
-                    float plusDM = GetPlusDirectionalIndex(gridata.High, gridata.Low, lastData);
+                    float plusDM = GetPlusDirectionalIndex(gridata.HPrice, gridata.LPrice, lastData);
                     tempPlusDM.Add(plusDM);
-                    float minusDM = GetMinusDirectionalIndex(gridata.High, gridata.Low, lastData);
+                    float minusDM = GetMinusDirectionalIndex(gridata.HPrice, gridata.LPrice, lastData);
                     tempMinusDM.Add(minusDM);
                     if (tempTR.Count >= period)
                     {
@@ -551,7 +552,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "Calculate1 - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate1 - " + ex);
             }
 
         }
@@ -575,9 +576,9 @@ namespace Pelralix.TradeTiger.Indicators
 
                     // A live update replaces the last entries in place instead of appending, so
                     // the lists keep one entry per bar.
-                    tempTR[tempTR.Count - 1] = GetTrueRange(gridata.High, gridata.Low, previousPrice);
-                    tempPlusDM[tempPlusDM.Count - 1] = GetPlusDirectionalIndex(gridata.High, gridata.Low, previousData);
-                    tempMinusDM[tempMinusDM.Count - 1] = GetMinusDirectionalIndex(gridata.High, gridata.Low, previousData);
+                    tempTR[tempTR.Count - 1] = GetTrueRange(gridata.HPrice, gridata.LPrice, previousPrice);
+                    tempPlusDM[tempPlusDM.Count - 1] = GetPlusDirectionalIndex(gridata.HPrice, gridata.LPrice, previousData);
+                    tempMinusDM[tempMinusDM.Count - 1] = GetMinusDirectionalIndex(gridata.HPrice, gridata.LPrice, previousData);
                     if (tempTR.Count >= period)
                     {
                         if (MvgAvg.Data.Count == 0)
@@ -666,7 +667,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "Calculate2 - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate2 - " + ex);
             }
         }
 
@@ -701,7 +702,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "Calculate - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate - " + ex);
             }
 
         }
@@ -723,7 +724,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, null, "GetTrueRange - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(null, "GetTrueRange - " + ex);
                 return 0;
             }
         }
@@ -736,16 +737,16 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (((Convert.ToDecimal(high) - Convert.ToDecimal(lastData.High)) > (Convert.ToDecimal(lastData.Low) - Convert.ToDecimal(low))))
+                if (((Convert.ToDecimal(high) - Convert.ToDecimal(lastData.HPrice)) > (Convert.ToDecimal(lastData.LPrice) - Convert.ToDecimal(low))))
                 {
-                    return Math.Max(Convert.ToSingle(Convert.ToDecimal(high) - Convert.ToDecimal(lastData.High)), 0f);
+                    return Math.Max(Convert.ToSingle(Convert.ToDecimal(high) - Convert.ToDecimal(lastData.HPrice)), 0f);
                 }
                 return 0;
 
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, null, "GetPlusDirectionalIndex - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(null, "GetPlusDirectionalIndex - " + ex);
                 return 0;
             }
         }
@@ -758,15 +759,15 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (((Convert.ToDecimal(lastData.Low) - Convert.ToDecimal(low)) > (Convert.ToDecimal(high) - Convert.ToDecimal(lastData.High))))
+                if (((Convert.ToDecimal(lastData.LPrice) - Convert.ToDecimal(low)) > (Convert.ToDecimal(high) - Convert.ToDecimal(lastData.HPrice))))
                 {
-                    return Math.Max(Convert.ToSingle(Convert.ToDecimal(lastData.Low) - Convert.ToDecimal(low)), 0f);
+                    return Math.Max(Convert.ToSingle(Convert.ToDecimal(lastData.LPrice) - Convert.ToDecimal(low)), 0f);
                 }
                 return 0;
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, null, "GetMinusDirectionalIndex GetMinusDirectionalIndex - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(null, "GetMinusDirectionalIndex GetMinusDirectionalIndex - " + ex);
                 return 0;
             }
         }
@@ -821,7 +822,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "ClearResultData - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "ClearResultData - " + ex);
             }
         }
 
@@ -867,7 +868,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Utility.DoLog(GeneralEvents.Reference, this, " getResultMinMax1 - " + ex);
+                    GeneralEvents.Reference.RaiseOnLogger(this, " getResultMinMax1 - " + ex);
                 }
             }
             // Overall bounds come from the per-key minimums and maximums, so they cover every
@@ -901,7 +902,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "UpdateData - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "UpdateData - " + ex);
                 HasResultData = false;
             }
         }

@@ -7,7 +7,8 @@ namespace Pelralix.TradeTiger.Indicators
     using System.Text;
     using System.Threading;
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Global.Constants;
+    using static Pelralix.TradeTiger.Global.Constants;
+    using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
     /// <summary>
     /// Serializable Aroon oscillator study
@@ -60,7 +61,7 @@ namespace Pelralix.TradeTiger.Indicators
         /// </summary>
         public AroonOscillator()
         {
-            this.Study = Pelralix.TradeTiger.Global.Constants.StudyType.AroonOscillatorStudy;
+            this.Study = Pelralix.TradeTiger.Global.Constants.StudyType.AroonOscillator;
             this.key = "Aroon Oscillator12";
             this.displayname = "Aroon Oscillator";
             param = new Parameters();
@@ -146,7 +147,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "AddData: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData: " + ex.ToString());
             }
         }
         /// <summary>
@@ -222,7 +223,7 @@ namespace Pelralix.TradeTiger.Indicators
                 studyType = value;
                 // Each parameter setter also writes to Parameter, because ValidateParamter reads
                 // values back from there rather than from the fields.
-                this.Parameter["AvgType"] = value;
+                this.Parameter.SetValue("AvgType", value);
             }
         }
 
@@ -241,7 +242,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 period = value;
-                this.Parameter["Period"] = value;
+                this.Parameter.SetValue("Period", value);
             }
         }
 
@@ -260,7 +261,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 avgPeriod = value;
-                this.Parameter["AvgPeriod"] = value;
+                this.Parameter.SetValue("AvgPeriod", value);
             }
         }
 
@@ -280,7 +281,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                this.Parameter["Input"] = value;
+                this.Parameter.SetValue("Input", value);
             }
         }
 
@@ -302,7 +303,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "StudyName" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "StudyName" + ex.ToString());
                 }
 
                 return str2.ToString();
@@ -320,7 +321,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.di[key].Count > 0)
                 {
-                    return this.di[key].ElementAt(this.di[key].Count - 1).Value;
+                    return this.di[key].ElementAt(this.di[key].Count - 1).Result;
                 }
 
                 return 0;
@@ -328,7 +329,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, ex.ToString() ?? "");
+                GeneralEvents.Reference.RaiseOnLogger(this, ex.ToString() ?? "");
                 return 0;
             }
         }
@@ -341,7 +342,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // Enumerable.Min throws on an empty list, so this is valid only after at least one
             // full window has been calculated.
-            get { return this.di[key].Min(af => af.Value); }
+            get { return this.di[key].Min(af => af.Result); }
         }
 
         /// <summary>
@@ -353,7 +354,7 @@ namespace Pelralix.TradeTiger.Indicators
             get
             {
                 // Like MinValue, this throws when no result has been produced yet.
-                return this.di[key].Max(af => af.Value);
+                return this.di[key].Max(af => af.Result);
             }
         }
 
@@ -365,7 +366,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return DisplayType.WithPrice;
+                return DisplayType.OnChart;
             }
         }
         /// <summary>
@@ -398,7 +399,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // position is -1, ElementAt throws, and the catch returns 0.
                 if (this.di[key].Count >= value)
                 {
-                    return this.di[key].ElementAt(di[key].Count - (value + 1)).Value;
+                    return this.di[key].ElementAt(di[key].Count - (value + 1)).Result;
                 }
 
                 return 0;
@@ -406,7 +407,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "NthPrevious:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "NthPrevious:" + ex.ToString());
                 return 0;
             }
         }
@@ -430,7 +431,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "AddData: " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData: " + ex.ToString());
             }
         }
 
@@ -454,22 +455,22 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // These casts throw if a parameter is missing or has another type. In that case
                 // the catch returns false, and the values read before the failure stay assigned.
-                input = (string)this.Parameter["Input"];
-                studyType = (AverageType)this.Parameter["AvgType"];
-                this.period = (int)this.Parameter["Period"];
-                this.avgPeriod = (int)this.Parameter["AvgPeriod"];
+                input = (string)this.Parameter.GetValue("Input");
+                studyType = (AverageType)this.Parameter.GetValue("AvgType");
+                this.period = (int)this.Parameter.GetValue("Period");
+                this.avgPeriod = (int)this.Parameter.GetValue("AvgPeriod");
                 // The moving-average study gets this study's Period, the default AvgType and a
                 // single-space Input. Its own validation result is not used for the return value.
-                MvgAvg = StudyFactory.CreateStudy(Pelralix.TradeTiger.Global.Constants.StudyType.MovingAverageStudy);
-                bool result = MvgAvg.Parameter.AddParameter("Period", new ParameterValue(typeof(int), this.period));
-                bool result1 = MvgAvg.Parameter.AddParameter("AvgType", new ParameterValue(typeof(AverageType), default(AverageType)));
-                bool result2 = MvgAvg.Parameter.AddParameter("Input", new ParameterValue(typeof(string), " "));
+                MvgAvg = new MovingAverage();
+                bool result = MvgAvg.Parameter.Add("Period", new Param(typeof(int), this.period));
+                bool result1 = MvgAvg.Parameter.Add("AvgType", new Param(typeof(AverageType), default(AverageType)));
+                bool result2 = MvgAvg.Parameter.Add("Input", new Param(typeof(string), " "));
                 bool proccss = MvgAvg.ValidateParamter();
                 return true;
             }
             catch (Exception ex)
             {
-                GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "ValidateParameter:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ValidateParameter:" + ex.ToString());
                 return false;
             }
         }
@@ -490,7 +491,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "Calculate" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "Calculate" + ex.ToString());
                 }
             }
 
@@ -514,10 +515,10 @@ namespace Pelralix.TradeTiger.Indicators
                 // first period - 1 bars yield no result.
                 if (this.tempList.Count() == period)
                 {
-                    max = this.tempList.Max(af1 => af1.High);
+                    max = this.tempList.Max(af1 => af1.HPrice);
                     // On ties, IndexOf with the first match picks the earliest bar holding the
                     // extreme. That bar is the one furthest back in the window.
-                    List<GraphDataItem> list = this.tempList.Where(af2 => af2.High == max).ToList();
+                    List<GraphDataItem> list = this.tempList.Where(af2 => af2.HPrice == max).ToList();
                     float lastMax = this.tempList.IndexOf(list.ElementAt(0));
                     lastMax++;
                     lastMax = period - lastMax;
@@ -526,8 +527,8 @@ namespace Pelralix.TradeTiger.Indicators
                     // so this gives (5 - 2) / 5 * 100 = 60. The newest bar scores 100 and the
                     // oldest bar scores 100 / period.
                     float greatestGap = ((period - lastMax) / period) * 100;
-                    min = this.tempList.Min(af3 => af3.Low);
-                    List<GraphDataItem> list2 = this.tempList.Where(af4 => af4.Low == min).ToList();
+                    min = this.tempList.Min(af3 => af3.LPrice);
+                    List<GraphDataItem> list2 = this.tempList.Where(af4 => af4.LPrice == min).ToList();
                     lastMax = this.tempList.IndexOf(list2.ElementAt(0));
                     lastMax++;
                     lastMax = period - lastMax;
@@ -557,7 +558,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "Calculate_Data" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate_Data" + ex.ToString());
             }
         }
 
@@ -588,7 +589,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "Calculate" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate" + ex.ToString());
             }
         }
 
@@ -624,7 +625,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "ClearResultData" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ClearResultData" + ex.ToString());
             }
         }
 
@@ -674,8 +675,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (returnData.Count() > 0)
                                 {
-                                    output.Add(returnData.Min(af => af.Value));
-                                    output.Add(returnData.Max(af => af.Value));
+                                    output.Add(returnData.Min(af => af.Result));
+                                    output.Add(returnData.Max(af => af.Result));
                                 }
                             }
                         }
@@ -683,7 +684,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    GeneralEventArgs args = new GeneralEventArgs(GeneralEvents.Reference, this, "GetMinMaxValue" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "GetMinMaxValue" + ex.ToString());
                 }
             }
 

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using Pelralix.TradeTiger.Global;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 namespace Pelralix.TradeTiger.Indicators
 {
@@ -33,7 +34,7 @@ namespace Pelralix.TradeTiger.Indicators
         /// </summary>
         public RateOfChange()
         {
-            this.Study = Constants.StudyType.ROC;
+            this.Study = Constants.StudyType.RateOfChange;
             this.key = "ROC";
             this.displayname = "ROC";
             this.param = new Parameters();
@@ -131,7 +132,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> dictTemp = new Dictionary<string, List<ResultData>>();
                 if (this.dictResultData != null)
                 {
-                    dictTemp = Helper.DeepClone(this.dictResultData);
+                    dictTemp = StudyHelper.CloneResults(this.dictResultData);
                 }
 
                 return dictTemp;
@@ -150,7 +151,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> dictTemp = new Dictionary<string, List<ResultData>>();
                 if (lastResultData != null)
                 {
-                    dictTemp = Helper.DeepClone(this.lastResultData);
+                    dictTemp = StudyHelper.CloneResults(this.lastResultData);
                 }
 
                 return dictTemp;
@@ -291,7 +292,7 @@ namespace Pelralix.TradeTiger.Indicators
                     if (int.TryParse(value.ToString(), out count))
                     {
                         count++;
-                        return this.ResultData[key].ElementAt(this.ResultData[key].Count() - count).Value;
+                        return this.ResultData[key].ElementAt(this.ResultData[key].Count() - count).Result;
                     }
                     else
                     {
@@ -317,7 +318,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.EOD; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         /// <summary>
@@ -366,7 +367,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.dictResultData[key].Count > 0)
                 {
-                    return this.dictResultData[key].ElementAt(this.dictResultData[key].Count - 1).Value;
+                    return this.dictResultData[key].ElementAt(this.dictResultData[key].Count - 1).Result;
                 }
                 else
                 {
@@ -391,7 +392,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // This reads the ROC series only, and Min throws on an empty list, which is not
                 // caught here.
                 var lst = this.dictResultData[key];
-                return lst.Min(o => o.Value);
+                return lst.Min(o => o.Result);
             }
         }
 
@@ -404,7 +405,7 @@ namespace Pelralix.TradeTiger.Indicators
             get
             {
                 var lst = this.dictResultData[key];
-                return lst.Max(o => o.Value);
+                return lst.Max(o => o.Result);
             }
         }
 
@@ -463,12 +464,12 @@ namespace Pelralix.TradeTiger.Indicators
                 this.studyType = (Constants.AverageType)this.param.GetValue("Type");
 
                 //Creating study parameter
-                this.MvgAvg = StudyFactory.GetStudy(Constants.StudyType.EMA);
+                this.MvgAvg = new MovingAverage();
                 // The moving average reads each item's "Value" field, the one SetItemData fills,
                 // and is set to this study's average period and type.
-                bool isInput = this.MvgAvg.Parameter.SetValue("Input", new KeyValuePair<Type, object>(typeof(string), "Value"));
-                bool isValidPeriod = this.MvgAvg.Parameter.SetValue("Period", new KeyValuePair<Type, object>(typeof(uint), this.avgperiod));
-                bool isValidType = this.MvgAvg.Parameter.SetValue("Type", new KeyValuePair<Type, object>(typeof(Constants.AverageType), this.studyType));
+                bool isInput = this.MvgAvg.Parameter.Add("Input", new Param(typeof(object), new KeyValuePair<Type, object>(typeof(string), "Value")));
+                bool isValidPeriod = this.MvgAvg.Parameter.Add("Period", new Param(typeof(object), new KeyValuePair<Type, object>(typeof(uint), this.avgperiod)));
+                bool isValidType = this.MvgAvg.Parameter.Add("Type", new Param(typeof(object), new KeyValuePair<Type, object>(typeof(Constants.AverageType), this.studyType)));
                 bool isValid = this.MvgAvg.ValidateParamter();
 
                 // The window is rebuilt, so changing parameters discards any partly filled window.
@@ -701,8 +702,8 @@ namespace Pelralix.TradeTiger.Indicators
                     var resultData = this.dicResultData[this.key][this.index - 1];
                     if (resultData != null)
                     {
-                        resultData.DateTimeString = graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time;
-                        resultData.Value = value;
+                        resultData.Time = graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time;
+                        resultData.Result = value;
                     }
 
                     if (this.MvgAvg.ResultData[this.MvgAvg.StudyKey].Count > 0)
@@ -712,8 +713,8 @@ namespace Pelralix.TradeTiger.Indicators
                             var resultMA = this.dicResultData["MA"][this.index - 1];
                             if (resultMA != null)
                             {
-                                resultMA.DateTimeString = graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time;
-                                resultMA.Value = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
+                                resultMA.Time = graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time;
+                                resultMA.Result = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
                             }
                         }
                     }
@@ -832,7 +833,7 @@ namespace Pelralix.TradeTiger.Indicators
             lock (this.dictResultData)
             {
                 // The work is done on a clone so the lists are not locked while they are filtered.
-                dictTemp = Helper.DeepClone(this.dictResultData);
+                dictTemp = StudyHelper.CloneResults(this.dictResultData);
             }
 
             foreach (var keyVal in dictTemp)
@@ -850,8 +851,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (rd.Count() > 0)
                                 {
-                                    lst.Add(rd.Min(o => o.Value));
-                                    lst.Add(rd.Max(o => o.Value));
+                                    lst.Add(rd.Min(o => o.Result));
+                                    lst.Add(rd.Max(o => o.Result));
                                 }
                             }
                         }
@@ -924,11 +925,11 @@ namespace Pelralix.TradeTiger.Indicators
         /// <param name="o">The object.</param>
         private bool NMin(ResultData o)
         {
-            float val = o.Value;
+            float val = o.Result;
             var lst = this.dictResultData[key];
             // The minimum is recomputed for every element, so MinValueData takes quadratic time.
             // Ties return every matching entry.
-            return val == lst.Min(o1 => o1.Value);
+            return val == lst.Min(o1 => o1.Result);
         }
 
         /// <summary>
@@ -937,10 +938,10 @@ namespace Pelralix.TradeTiger.Indicators
         /// <param name="o">The object.</param>
         private bool NMax(ResultData o)
         {
-            float val = o.Value;
+            float val = o.Result;
             var lst = this.dictResultData[key];
             // Same as NMin: every entry equal to the maximum is returned.
-            return val == lst.Max(o1 => o1.Value);
+            return val == lst.Max(o1 => o1.Result);
         }
     }
 }

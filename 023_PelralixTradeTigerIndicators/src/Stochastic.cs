@@ -6,6 +6,7 @@ using System.Linq;
 using System.ComponentModel;
 using System.Text;
 using System.Drawing.Design;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 #endregion
 
 namespace Pelralix.TradeTiger.Indicators
@@ -107,7 +108,7 @@ namespace Pelralix.TradeTiger.Indicators
         /// </summary>   
         public Stochastic()
         {
-            Study = Constants.StudyType.Indicator;
+            Study = Constants.StudyType.Stochastic;
             key = "Pelralix.TradeTiger.Indicators.Stochastic";
             displayname = "Stochastic";
             param = new Parameters();
@@ -272,7 +273,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 studyType = value;
-                this.Parameter.SetParameterValue("studytype", value);
+                this.Parameter.SetValue("studytype", value);
             }
         }
 
@@ -297,7 +298,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = this.avgPeriod;
                 }
                 this.avgPeriod = value;
-                this.Parameter.SetParameterValue("averageperiod", value);
+                this.Parameter.SetValue("averageperiod", value);
             }
         }
 
@@ -320,7 +321,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = this.fastPeriod;
                 }
                 this.fastPeriod = value;
-                this.Parameter.SetParameterValue("fastperiod", value);
+                this.Parameter.SetValue("fastperiod", value);
             }
         }
 
@@ -343,7 +344,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = this.slowPeriod;
                 }
                 this.slowPeriod = value;
-                this.Parameter.SetParameterValue("slowperiod", value);
+                this.Parameter.SetValue("slowperiod", value);
             }
         }
 
@@ -361,7 +362,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                this.Parameter.SetParameterValue("input", value);
+                this.Parameter.SetValue("input", value);
             }
         }
 
@@ -386,7 +387,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = this.overBought;
                 }
                 overBought = value;
-                this.Parameter.SetParameterValue("overbought", value);
+                this.Parameter.SetValue("overbought", value);
             }
         }
 
@@ -409,7 +410,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = this.overSold;
                 }
                 overSold = value;
-                this.Parameter.SetParameterValue("oversold", value);
+                this.Parameter.SetValue("oversold", value);
             }
         }
 
@@ -427,7 +428,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 ischecked = value;
-                this.Parameter.SetParameterValue("ischecked", value);
+                this.Parameter.SetValue("ischecked", value);
             }
         }
 
@@ -439,7 +440,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.Line;
+                return Constants.DisplayType.OffChart;
             }
         }
 
@@ -638,33 +639,33 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Reads the settings back from param. A missing or unconvertible value throws, and
                 // the method then reports it and returns false. slowPeriod is not read here.
-                input = (string)param.GetParameterValue("input");
-                avgPeriod = Convert.ToUInt32(param.GetParameterValue("averageperiod").ToString());
-                studyType = (Constants.AverageType)param.GetParameterValue("studytype");
-                fastPeriod = Convert.ToUInt32(param.GetParameterValue("fastperiod").ToString());
-                overBought = Convert.ToSingle(param.GetParameterValue("overbought").ToString());
-                overSold = Convert.ToSingle(param.GetParameterValue("oversold").ToString());
+                input = (string)param.GetValue("input");
+                avgPeriod = Convert.ToUInt32(param.GetValue("averageperiod").ToString());
+                studyType = (Constants.AverageType)param.GetValue("studytype");
+                fastPeriod = Convert.ToUInt32(param.GetValue("fastperiod").ToString());
+                overBought = Convert.ToSingle(param.GetValue("overbought").ToString());
+                overSold = Convert.ToSingle(param.GetValue("oversold").ToString());
                 // A missing "ischecked" parameter defaults to true.
-                if (param.GetParameterValue("ischecked") == null)
+                if (param.GetValue("ischecked") == null)
                 {
                     ischecked = true;
                 }
                 else
                 {
-                    ischecked = Convert.ToBoolean(param.GetParameterValue("ischecked").ToString());
+                    ischecked = Convert.ToBoolean(param.GetValue("ischecked").ToString());
                 }
                 // Both averages are rebuilt from scratch, discarding any state they held. Both use
                 // avgPeriod and read the "K" value that addMinuteData places on each item, so
                 // Calculate must follow before results exist again.
                 MvgAvg1 = new Pelralix.TradeTiger.Indicators.MovingAverage();
-                bool dataset = MvgAvg1.Parameter.SetParameterValue("averageperiod", avgPeriod);
-                dataset = MvgAvg1.Parameter.SetParameterValue("studytype", studyType);
-                dataset = MvgAvg1.Parameter.SetParameterValue("input", "K");
+                bool dataset = MvgAvg1.Parameter.Add("averageperiod", new Param(typeof(object), avgPeriod));
+                dataset = MvgAvg1.Parameter.Add("studytype", new Param(typeof(object), studyType));
+                dataset = MvgAvg1.Parameter.Add("input", new Param(typeof(object), "K"));
                 bool validate = MvgAvg1.ValidateParamter();
                 MvgAvg2 = new Pelralix.TradeTiger.Indicators.MovingAverage();
-                dataset = MvgAvg2.Parameter.SetParameterValue("averageperiod", avgPeriod);
-                dataset = MvgAvg2.Parameter.SetParameterValue("studytype", studyType);
-                dataset = MvgAvg2.Parameter.SetParameterValue("input", "K");
+                dataset = MvgAvg2.Parameter.Add("averageperiod", new Param(typeof(object), avgPeriod));
+                dataset = MvgAvg2.Parameter.Add("studytype", new Param(typeof(object), studyType));
+                dataset = MvgAvg2.Parameter.Add("input", new Param(typeof(object), "K"));
                 validate = MvgAvg2.ValidateParamter();
 
                 // The windows are reset together with the averages so raw %K and its smoothing
@@ -727,9 +728,9 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                float currInput = graphDataItem[input];
-                float low = graphDataItem["Low"];
-                float high = graphDataItem["High"];
+                float currInput = graphDataItem.GetValueByName(input);
+                float low = graphDataItem.GetValueByName("Low");
+                float high = graphDataItem.GetValueByName("High");
                 tempHigh.Add(high);
                 tempLow.Add(low);
                 // Keeps tempLow and tempHigh as rolling windows of at most fastPeriod bars. The
@@ -758,7 +759,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // set to raw %K before MvgAvg1 sees it and then to the smoothed %K before
                     // MvgAvg2 sees it, so after this method the item holds the first average, not
                     // its original reading.
-                    graphDataItem.SetData(finalValue);
+                    graphDataItem.Result = (finalValue);
                     MvgAvg1.AddData(graphDataItem);
                     // Entries are recorded only once the first average has output, so the key
                     // series starts later than raw %K by the averaging period.
@@ -770,13 +771,13 @@ namespace Pelralix.TradeTiger.Indicators
                             // matches the bar's position in data. This lets GetMinMaxValue select
                             // by chart index and lets updates find the last entry through index -
                             // 1.
-                            resultData[key].Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.DisplayDateTime, MvgAvg1.LastValue(MvgAvg1.StudyKey), false, 0));
+                            resultData[key].Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, MvgAvg1.LastValue(MvgAvg1.StudyKey), false, 0));
                         }
                         lock (_dicResultData[key])
                         {
-                            _dicResultData[key][index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.DisplayDateTime, MvgAvg1.LastValue(MvgAvg1.StudyKey), false, 0);
+                            _dicResultData[key][index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, MvgAvg1.LastValue(MvgAvg1.StudyKey), false, 0);
                         }
-                        graphDataItem.SetData(MvgAvg1.LastValue(MvgAvg1.StudyKey));
+                        graphDataItem.Result = (MvgAvg1.LastValue(MvgAvg1.StudyKey));
                         MvgAvg2.AddData(graphDataItem);
                         // The second series, stored under "MvgAvg", is an average of the first
                         // average and so starts later again.
@@ -784,11 +785,11 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             lock (resultData["MvgAvg"])
                             {
-                                resultData["MvgAvg"].Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.DisplayDateTime, MvgAvg2.LastValue(MvgAvg2.StudyKey), false, 0));
+                                resultData["MvgAvg"].Add(new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, MvgAvg2.LastValue(MvgAvg2.StudyKey), false, 0));
                             }
                             lock (_dicResultData["MvgAvg"])
                             {
-                                _dicResultData["MvgAvg"][index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.DisplayDateTime, MvgAvg2.LastValue(MvgAvg2.StudyKey), false, 0);
+                                _dicResultData["MvgAvg"][index] = new ResultData(index, graphDataItem.Date.ToString() + " " + graphDataItem.Time, MvgAvg2.LastValue(MvgAvg2.StudyKey), false, 0);
                             }
                         }
                     }
@@ -808,9 +809,9 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                float currInput = graphDataItem[input];
-                float low = graphDataItem["Low"];
-                float high = graphDataItem["High"];
+                float currInput = graphDataItem.GetValueByName(input);
+                float low = graphDataItem.GetValueByName("Low");
+                float high = graphDataItem.GetValueByName("High");
                 // Overwrites the newest slot in place instead of adding one, because a live tick
                 // revises the current bar rather than opening a new one. It needs at least one
                 // earlier addMinuteData call. With empty windows the indexing throws, and the
@@ -822,7 +823,7 @@ namespace Pelralix.TradeTiger.Indicators
                     float temp1 = currInput - tempLow.Min();
                     float temp2 = tempHigh.Max() - tempLow.Min();
                     float finalValue = (temp2 == 0) ? 0 : 100 * (temp1 / temp2);
-                    graphDataItem.SetData(finalValue);
+                    graphDataItem.Result = (finalValue);
                     // UpdateData on the averages replaces their last input, so the averaged values
                     // are revised without advancing either series.
                     MvgAvg1.UpdateData(graphDataItem);
@@ -837,8 +838,8 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                         if (resultDate != null)
                         {
-                            resultDate.DateTime = graphDataItem.Date.ToString() + " " + graphDataItem.DisplayDateTime;
-                            resultDate.Value = MvgAvg1.LastValue(MvgAvg1.StudyKey);
+                            resultDate.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                            resultDate.Result = MvgAvg1.LastValue(MvgAvg1.StudyKey);
                         }
                         // This lookup throws when bar index - 1 produced no entry, for example
                         // while the window is still filling. The catch below reports it, and the
@@ -846,10 +847,10 @@ namespace Pelralix.TradeTiger.Indicators
                         resultDate = _dicResultData[key][index - 1];
                         if (resultDate != null)
                         {
-                            resultDate.DateTime = graphDataItem.Date.ToString() + " " + graphDataItem.DisplayDateTime;
-                            resultDate.Value = MvgAvg1.LastValue(MvgAvg1.StudyKey);
+                            resultDate.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                            resultDate.Result = MvgAvg1.LastValue(MvgAvg1.StudyKey);
                         }
-                        graphDataItem.SetData(MvgAvg1.LastValue(MvgAvg1.StudyKey));
+                        graphDataItem.Result = (MvgAvg1.LastValue(MvgAvg1.StudyKey));
                         MvgAvg2.UpdateData(graphDataItem);
                         if (MvgAvg2.ResultData[MvgAvg2.StudyKey].Count > 0)
                         {
@@ -859,14 +860,14 @@ namespace Pelralix.TradeTiger.Indicators
                             }
                             if (resultDate != null)
                             {
-                                resultDate.DateTime = graphDataItem.Date.ToString() + " " + graphDataItem.DisplayDateTime;
-                                resultDate.Value = MvgAvg2.LastValue(MvgAvg2.StudyKey);
+                                resultDate.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                                resultDate.Result = MvgAvg2.LastValue(MvgAvg2.StudyKey);
                             }
                             resultDate = _dicResultData["MvgAvg"][index - 1];
                             if (resultDate != null)
                             {
-                                resultDate.DateTime = graphDataItem.Date.ToString() + " " + graphDataItem.DisplayDateTime;
-                                resultDate.Value = MvgAvg2.LastValue(MvgAvg2.StudyKey);
+                                resultDate.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                                resultDate.Result = MvgAvg2.LastValue(MvgAvg2.StudyKey);
                             }
                         }
                     }

@@ -4,7 +4,8 @@ using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 namespace Pelralix.TradeTiger.Indicators
 {
@@ -58,7 +59,7 @@ namespace Pelralix.TradeTiger.Indicators
 				}
 			}
 			catch (Exception ex)
-			{ TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, Convert.ToString("Error in AddData:") + ex.ToString()); }
+			{ GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString("Error in AddData:") + ex.ToString()); }
 		}
 		[NonSerialized]
 		private Dictionary<string, List<ResultData>> resultData;
@@ -71,7 +72,7 @@ namespace Pelralix.TradeTiger.Indicators
 				if (resultData != null)
 				{
 					//It may cause issue on graph calculation if there is two result data object so keep clone of that before send to graph
-					ret = resultData.Clone();
+					ret = StudyHelper.CloneResults(resultData);
 				}
 				return ret;
 			}
@@ -87,7 +88,7 @@ namespace Pelralix.TradeTiger.Indicators
 				if (lastResultData != null)
 				{
 					//It may cause issue on graph calculation if there is two result data object so keep clone of that before send to graph
-					ret = lastResultData.Clone();
+					ret = StudyHelper.CloneResults(lastResultData);
 				}
 				return ret;
 			}
@@ -206,7 +207,7 @@ namespace Pelralix.TradeTiger.Indicators
 				// ElementAt then throws. The catch turns that into 0.
 				if (resultData[key].Count >= value)
 				{
-					return resultData[key].ElementAt((resultData[key].Count - 1) - value).Value;
+					return resultData[key].ElementAt((resultData[key].Count - 1) - value).Result;
 				}
 				else
 				{
@@ -214,14 +215,14 @@ namespace Pelralix.TradeTiger.Indicators
 				}
 			}
 			catch (Exception ex)
-			{ TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, Convert.ToString("Error in NthPrevious: ") + ex.ToString()); return 0; }
+			{ GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString("Error in NthPrevious: ") + ex.ToString()); return 0; }
 		}
 		[Browsable(false)]
 		public DisplayType DisplayType
 		{
 			get
 			{
-				return DisplayType.Both;
+				return DisplayType.OffChart;
 			}
 
 
@@ -238,7 +239,7 @@ namespace Pelralix.TradeTiger.Indicators
 			{
 				if (resultData[key].Count > 0)
 				{
-					return resultData[key][resultData[key].Count - 1].Value;
+					return resultData[key][resultData[key].Count - 1].Result;
 				}
 				else
 				{
@@ -246,7 +247,7 @@ namespace Pelralix.TradeTiger.Indicators
 				}
 			}
 			catch (Exception ex)
-			{ TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, Convert.ToString(ex) ?? ""); return 0; }
+			{ GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString(ex) ?? ""); return 0; }
 		}
 		[Browsable(false)]
 		public float MinValue
@@ -255,7 +256,7 @@ namespace Pelralix.TradeTiger.Indicators
 			{
 			   // Only the TRIX line is used for the range, not the signal line. Min throws on an
 			   // empty list.
-			   return resultData[StudyKey].Min(x => x.Value);
+			   return resultData[StudyKey].Min(x => x.Result);
 			}
 		}
 		[Browsable(false)]
@@ -263,7 +264,7 @@ namespace Pelralix.TradeTiger.Indicators
 		{
 			get
 			{
-			  return resultData[StudyKey].Max(x => x.Value);
+			  return resultData[StudyKey].Max(x => x.Result);
 			}
 		}
 		public float GetValueAt(string dateTime)
@@ -325,7 +326,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, "Error in Calculate: " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error in Calculate: " + ex);
             }
         }
 
@@ -334,35 +335,35 @@ namespace Pelralix.TradeTiger.Indicators
         {                                    
             try
                 {
-                Input = (string)Parameter["Input"];
-                Period = (int)Parameter["Period"];
-                AvgPeriod = (int)Parameter["AVGperiod"];
-                AvgType = (AverageType)Parameter["AverageType"];
+                Input = (string)Parameter.GetValue("Input");
+                Period = (int)Parameter.GetValue("Period");
+                AvgPeriod = (int)Parameter.GetValue("AVGperiod");
+                AvgType = (AverageType)Parameter.GetValue("AverageType");
                 // The three smoothing stages are created here with the same Period and a fixed
                 // exponential type. The second and third stages, and the signal line, read
                 // "STUDY_RESULT_DATA", so they take the values pushed to them rather than a price
                 // field.
-                singleMvgAvg = FactoryIndicator.CreateIndicator(StudyType.MovingAverage);
-                bool x1 = singleMvgAvg.Parameter.ValidateAndSetValue("Input", Convert.ChangeType(Input, typeof(string)));
-                bool x2 = singleMvgAvg.Parameter.ValidateAndSetValue("Period", Convert.ChangeType(Period, typeof(int)));
-                bool x3 = singleMvgAvg.Parameter.ValidateAndSetValue("AvgType", Convert.ChangeType(AverageType.Exponential, typeof(AverageType)));
+                singleMvgAvg = new MovingAverage();
+                bool x1 = singleMvgAvg.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType(Input, typeof(string))));
+                bool x2 = singleMvgAvg.Parameter.Add("Period", new Param(typeof(int), Convert.ChangeType(Period, typeof(int))));
+                bool x3 = singleMvgAvg.Parameter.Add("AvgType", new Param(typeof(AverageType), Convert.ChangeType(AverageType.Exponential, typeof(AverageType))));
                 bool x4 = singleMvgAvg.ValidateParamter();
-                doubleMvgAvg = FactoryIndicator.CreateIndicator(StudyType.MovingAverage);
-                bool x5 = doubleMvgAvg.Parameter.ValidateAndSetValue("Input", Convert.ChangeType("STUDY_RESULT_DATA", typeof(string)));
-                bool x6 = doubleMvgAvg.Parameter.ValidateAndSetValue("Period", Convert.ChangeType(Period, typeof(int)));
-                bool x7 = doubleMvgAvg.Parameter.ValidateAndSetValue("AvgType", Convert.ChangeType(AverageType.Exponential, typeof(AverageType)));
+                doubleMvgAvg = new MovingAverage();
+                bool x5 = doubleMvgAvg.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType("STUDY_RESULT_DATA", typeof(string))));
+                bool x6 = doubleMvgAvg.Parameter.Add("Period", new Param(typeof(int), Convert.ChangeType(Period, typeof(int))));
+                bool x7 = doubleMvgAvg.Parameter.Add("AvgType", new Param(typeof(AverageType), Convert.ChangeType(AverageType.Exponential, typeof(AverageType))));
                 bool x8 = doubleMvgAvg.ValidateParamter();
 
-                tripleMvgAvg = FactoryIndicator.CreateIndicator(StudyType.MovingAverage);
-                bool x9 = tripleMvgAvg.Parameter.ValidateAndSetValue("Input", Convert.ChangeType("STUDY_RESULT_DATA", typeof(string)));
-                bool x10 = tripleMvgAvg.Parameter.ValidateAndSetValue("Period", Convert.ChangeType(Period, typeof(int)));
-                bool x11 = tripleMvgAvg.Parameter.ValidateAndSetValue("AvgType", Convert.ChangeType(AverageType.Exponential, typeof(AverageType)));
+                tripleMvgAvg = new MovingAverage();
+                bool x9 = tripleMvgAvg.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType("STUDY_RESULT_DATA", typeof(string))));
+                bool x10 = tripleMvgAvg.Parameter.Add("Period", new Param(typeof(int), Convert.ChangeType(Period, typeof(int))));
+                bool x11 = tripleMvgAvg.Parameter.Add("AvgType", new Param(typeof(AverageType), Convert.ChangeType(AverageType.Exponential, typeof(AverageType))));
                 bool x12 = tripleMvgAvg.ValidateParamter();
 
-                AvgTRIX = FactoryIndicator.CreateIndicator(StudyType.MovingAverage);
-                bool x13 = AvgTRIX.Parameter.ValidateAndSetValue("Input", Convert.ChangeType("STUDY_RESULT_DATA", typeof(string)));
-                bool x14 = AvgTRIX.Parameter.ValidateAndSetValue("Period", Convert.ChangeType(AvgPeriod, typeof(int)));
-                bool x15 = AvgTRIX.Parameter.ValidateAndSetValue("AvgType", Convert.ChangeType(AvgType, typeof(AverageType)));
+                AvgTRIX = new MovingAverage();
+                bool x13 = AvgTRIX.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType("STUDY_RESULT_DATA", typeof(string))));
+                bool x14 = AvgTRIX.Parameter.Add("Period", new Param(typeof(int), Convert.ChangeType(AvgPeriod, typeof(int))));
+                bool x15 = AvgTRIX.Parameter.Add("AvgType", new Param(typeof(AverageType), Convert.ChangeType(AvgType, typeof(AverageType))));
                 bool x16 = AvgTRIX.ValidateParamter();
                 // This returns true whether or not the individual ValidateAndSetValue calls
                 // succeeded. Only an exception gives false.
@@ -370,7 +371,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
              {
-                TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, "Error occurred while validating parameter for MACD" + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error occurred while validating parameter for MACD" + ex);
                 return false;
              }
         }
@@ -391,7 +392,7 @@ namespace Pelralix.TradeTiger.Indicators
 				}
 			}
 			catch (Exception ex)
-			{ TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, Convert.ToString("Error in AddData:") + ex.ToString()); }
+			{ GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString("Error in AddData:") + ex.ToString()); }
 		}
 		public void UpdateData(GraphDataItem data)
 		{
@@ -418,7 +419,7 @@ namespace Pelralix.TradeTiger.Indicators
 
 				}
 			catch (Exception ex)
-			{ TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, Convert.ToString("Error in UpdateData:")  + ex.ToString()); HasResultData =false; }
+			{ GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString("Error in UpdateData:")  + ex.ToString()); HasResultData =false; }
 		}
 		public void Plot()
 		{
@@ -449,21 +450,19 @@ namespace Pelralix.TradeTiger.Indicators
 				if (singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count > 0)
 				{
 					GraphDataItem x = new GraphDataItem();
-					x.Value = singleMvgAvg.ResultData[singleMvgAvg.StudyKey][singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count - 1].Value;
-					x.Calculated = true;
+					x.Result = singleMvgAvg.ResultData[singleMvgAvg.StudyKey][singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count - 1].Result;
 					doubleMvgAvg.AddData(x);
 					if (doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count > 0)
 					{
 						GraphDataItem y = new GraphDataItem();
-						y.Value = doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey][doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count - 1].Value;
-						y.Calculated = true;
+						y.Result = doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey][doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count - 1].Result;
 						tripleMvgAvg.AddData(y);
 						// At least two triple-smoothed values are needed, because the TRIX value
 						// compares the latest one with the one before it. The first items of a
 						// history therefore produce no TRIX point.
 						if (tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey].Count > 1)
 						{
-							triMvgAvgRes = Convert.ToDecimal(tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey][tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey].Count - 1].Value);
+							triMvgAvgRes = Convert.ToDecimal(tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey][tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey].Count - 1].Result);
 							// NthPrevious(key, 1) reads the element at Count - 2, which is the
 							// value just before the latest one.
 							prevTripleRes = Convert.ToDecimal(tripleMvgAvg.NthPrevious(tripleMvgAvg.StudyKey, 1));
@@ -478,15 +477,14 @@ namespace Pelralix.TradeTiger.Indicators
 								// Each point is stored twice, in the list and in the dictionary
 								// keyed by index, so both stay in step. Only the dictionary throws
 								// on a duplicate index.
-								resultData[StudyKey].Add(new ResultData(index, data.Key(Input), Convert.ToSingle(TrixVal),false, 0));
+								resultData[StudyKey].Add(new ResultData(index, data.Date + " " + data.Time, Convert.ToSingle(TrixVal),false, 0));
 							}
 							lock (dicResultData[StudyKey])
 							{
-								dicResultData[StudyKey].Add(index, new ResultData(index, data.Key(Input), Convert.ToSingle(TrixVal),false, 0));
+								dicResultData[StudyKey].Add(index, new ResultData(index, data.Date + " " + data.Time, Convert.ToSingle(TrixVal),false, 0));
 							}
 							GraphDataItem z = new GraphDataItem();
-							z.Value = Convert.ToSingle(TrixVal);
-							z.Calculated = true;
+							z.Result = Convert.ToSingle(TrixVal);
 
 							// The signal line averages the TRIX values themselves, using the
 							// user's AvgPeriod and AvgType. The three smoothing stages are always
@@ -497,11 +495,11 @@ namespace Pelralix.TradeTiger.Indicators
 							{
 								lock (resultData[TrixAvgLine])
 								{
-									resultData[TrixAvgLine].Add(new ResultData(index, data.Key(Input), AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Value, false, 0));
+									resultData[TrixAvgLine].Add(new ResultData(index, data.Date + " " + data.Time, AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Result, false, 0));
 								}
 								lock (dicResultData[TrixAvgLine])
 								{
-									dicResultData[TrixAvgLine].Add(index, new ResultData(index, data.Key(Input), AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Value, false, 0));
+									dicResultData[TrixAvgLine].Add(index, new ResultData(index, data.Date + " " + data.Time, AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Result, false, 0));
 								}
 							}
 							
@@ -511,7 +509,7 @@ namespace Pelralix.TradeTiger.Indicators
 			   
 			}
 			catch (Exception ex)
-			{ TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, Convert.ToString("Error in CalculateSingleData:") + ex.ToString()); }
+			{ GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString("Error in CalculateSingleData:") + ex.ToString()); }
 
 		}
 		public void UpdateSingleData(GraphDataItem data)
@@ -522,21 +520,19 @@ namespace Pelralix.TradeTiger.Indicators
 				if (singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count > 0)
 				{
 					GraphDataItem x = new GraphDataItem();
-					x.Value = singleMvgAvg.ResultData[singleMvgAvg.StudyKey][singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count - 1].Value;
-					x.Calculated = true;
+					x.Result = singleMvgAvg.ResultData[singleMvgAvg.StudyKey][singleMvgAvg.ResultData[singleMvgAvg.StudyKey].Count - 1].Result;
 					doubleMvgAvg.UpdateData(x);    
 					if (doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count > 0)
 					{
 						GraphDataItem y = new GraphDataItem();
-						y.Value = doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey][doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count - 1].Value;
-						y.Calculated = true;
+						y.Result = doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey][doubleMvgAvg.ResultData[doubleMvgAvg.StudyKey].Count - 1].Result;
 						tripleMvgAvg.UpdateData(y);
 						if (tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey].Count > 1)
 						{
 							// This mirrors the TRIX formula in CalculateSingleData. The last bar
 							// is recomputed in place, so no new point is added and the index is
 							// not advanced.
-							triMvgAvgRes = Convert.ToDecimal(tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey][tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey].Count - 1].Value);
+							triMvgAvgRes = Convert.ToDecimal(tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey][tripleMvgAvg.ResultData[tripleMvgAvg.StudyKey].Count - 1].Result);
 							prevTripleRes = Convert.ToDecimal(tripleMvgAvg.NthPrevious(tripleMvgAvg.StudyKey, 1));
 							TrixVal = (((((triMvgAvgRes - prevTripleRes) / prevTripleRes) * 100)) * 100);
 							ResultData rd;
@@ -548,19 +544,18 @@ namespace Pelralix.TradeTiger.Indicators
 							}
 							if (rd != null)
 							{
-								rd.Skey = data.Key(Input);
-								rd.Value =  Convert.ToSingle(TrixVal);
+								rd.Key = data.Date + " " + data.Time;
+								rd.Result =  Convert.ToSingle(TrixVal);
 							}
 							if (dicResultData[StudyKey].ContainsKey(index - 1))
 							{
 							rd=dicResultData[StudyKey][index - 1];
-							rd.Skey = data.Key(Input);
-							rd.Value = Convert.ToSingle(TrixVal);
+							rd.Key = data.Date + " " + data.Time;
+							rd.Result = Convert.ToSingle(TrixVal);
 							}
 
 							GraphDataItem z = new GraphDataItem();
-							z.Value = Convert.ToSingle(TrixVal);
-							z.Calculated = true;
+							z.Result = Convert.ToSingle(TrixVal);
 
 							AvgTRIX.UpdateData(z);
 							if (AvgTRIX.ResultData[AvgTRIX.StudyKey].Count > 0)
@@ -571,14 +566,14 @@ namespace Pelralix.TradeTiger.Indicators
 								}
 								if (rd != null)
 								{
-									rd.Skey = data.Key(Input);
-									rd.Value = AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Value;
+									rd.Key = data.Date + " " + data.Time;
+									rd.Result = AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Result;
 								}
 								if (dicResultData[TrixAvgLine].ContainsKey(index - 1))
 								{
 									rd = dicResultData[TrixAvgLine][index - 1];
-									rd.Skey = data.Key(Input);
-									rd.Value = AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Value;
+									rd.Key = data.Date + " " + data.Time;
+									rd.Result = AvgTRIX.ResultData[AvgTRIX.StudyKey][AvgTRIX.ResultData[AvgTRIX.StudyKey].Count - 1].Result;
 								}
 							}                           
 						}
@@ -586,7 +581,7 @@ namespace Pelralix.TradeTiger.Indicators
 				}
 			}
 			catch (Exception ex)
-			{ TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, Convert.ToString("Error in UpdateSingleData:") + ex.ToString()); }
+			{ GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString("Error in UpdateSingleData:") + ex.ToString()); }
 		}
 		public void ClearResultData()
 		{
@@ -621,7 +616,7 @@ namespace Pelralix.TradeTiger.Indicators
 				}
 			}
 			catch (Exception ex)
-			{ TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, Convert.ToString("Error in ClearResultData:") + ex.ToString()); }
+			{ GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString("Error in ClearResultData:") + ex.ToString()); }
 		}
 		[Browsable(false)]
 		public void GetMinMaxValue(int startIndex, int endIndex, out float minVal, out float maxVal)
@@ -654,15 +649,15 @@ namespace Pelralix.TradeTiger.Indicators
 							{
 								if (lstValues.Count() > 0)
 								{
-									lstAllValue.Add(lstValues.Min(x => x.Value));
-									lstAllValue.Add(lstValues.Max(x => x.Value));
+									lstAllValue.Add(lstValues.Min(x => x.Result));
+									lstAllValue.Add(lstValues.Max(x => x.Result));
 								}
 							}
 						}
 					}
 				}
 				catch (Exception ex)
-				{ TETMasterClient.GeneralEvents(GeneralEvents.Reference, this, Convert.ToString(ex) ?? ""); }
+				{ GeneralEvents.Reference.RaiseOnLogger(this, Convert.ToString(ex) ?? ""); }
 			}
 			if (lstAllValue.Count > 0)
 			{

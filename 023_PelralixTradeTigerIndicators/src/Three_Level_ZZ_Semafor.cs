@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.Indicators
 
 		public Three_Level_ZZ_Semafor()
 		{
-            Common.SetParamDefaultValues(this, Constants.StudyType.THREE_LEVEL_ZZ_SEMAFOR);
+            Common.SetParamDefaultValues(this, Constants.StudyType.ThreeLevelZZSemafor);
 
 			key = "Three_Level_ZZ_Semafor";
             displayname = "Three Level Zigzag Semafor";
@@ -94,10 +94,10 @@ namespace Pelralix.TradeTiger.Indicators
 		public Parameters Parameter { get { return param; } set { param = value; } }
 
 		[Browsable(false)]
-		public float MinValue { get { return resultData[key].Min(a => a.Value); } }
+		public float MinValue { get { return resultData[key].Min(a => a.Result); } }
 
 		[Browsable(false)]
-		public float MaxValue { get { return resultData[key].Max(a => a.Value); } }
+		public float MaxValue { get { return resultData[key].Max(a => a.Result); } }
 
         public string Input
         {
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.Indicators
 		public Constants.StudyType Study { get; set; }
 
 		[Browsable(false)]
-		public Constants.DisplayType DisplayType { get { return Constants.DisplayType.MAIN; } }
+		public Constants.DisplayType DisplayType { get { return Constants.DisplayType.OnChart; } }
 
 		[Browsable(false)]
 		public bool HasResultData { get; private set; }
@@ -225,7 +225,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "SetParameters :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "SetParameters :" + ex.ToString());
 			}
 		}
 
@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "ClearResultData :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "ClearResultData :" + ex.ToString());
 			}
 		}
 
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "InitBuffers :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "InitBuffers :" + ex.ToString());
 			}
 		}
 
@@ -291,24 +291,24 @@ namespace Pelralix.TradeTiger.Indicators
 					GraphDataItem data_GraphDataItem = Utils.ElementAt(data, utmp.Key);
 
 					List<ResultData> rd = Utils.Get(resultData, strDataBufferKey);
-					int graphDate = data_GraphDataItem.GraphDate;
+					int graphDate = data_GraphDataItem.Date;
 					rd.Add(Utils.AddResultData(
 						utmp.Key,
-						graphDate.ToString() + " " + data_GraphDataItem.GraphTime,
+						graphDate.ToString() + " " + data_GraphDataItem.Time,
 						(float)utmp.Value,
 						false, 0));
 
 
 					var rd1 = Utils.GetValue(dicResultData, strDataBufferKey);
-					graphDate = data_GraphDataItem.GraphDate;
+					graphDate = data_GraphDataItem.Date;
 					// ForceAdd keys the keyed copy by bar position, so plotting the same position
 					// twice keeps one entry there, while the list keeps both.
-					Utils.ForceAdd(rd1, utmp.Key, Utils.AddResultData(utmp.Key, graphDate.ToString() + " " + data_GraphDataItem.GraphTime, (float)utmp.Value, false, 0));
+					Utils.ForceAdd(rd1, utmp.Key, Utils.AddResultData(utmp.Key, graphDate.ToString() + " " + data_GraphDataItem.Time, (float)utmp.Value, false, 0));
 				}
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "PlotData :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "PlotData :" + ex.ToString());
 			}
 		}
 
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger.Indicators
 					}
 					catch (System.Exception ex)
 					{
-						Common.Show(GeneralEvents.Reference, this, "PlotData :" + Common.ToString(ex));
+						GeneralEvents.Reference.RaiseOnLogger(this, "PlotData :" + ex.ToString());
 						HasResultData = false;
 					}
 
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "PlotData :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "PlotData :" + ex.ToString());
 			}
 		}
 
@@ -388,7 +388,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "CalculateSingleData :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "CalculateSingleData :" + ex.ToString());
 			}
 		}
 
@@ -608,7 +608,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "InitBuffers :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "InitBuffers :" + ex.ToString());
 			}
 			return 0;
 		}
@@ -664,7 +664,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                Common.Show(GeneralEvents.Reference, this, "ResultByIndex :" + Common.ToString(ex));
+                GeneralEvents.Reference.RaiseOnLogger(this, "ResultByIndex :" + ex.ToString());
                 return 0.0f;
             }
         }
@@ -686,7 +686,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                Common.Show(GeneralEvents.Reference, this, "AddData :" + Common.ToString(ex));
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData :" + ex.ToString());
             }
         }
 
@@ -719,7 +719,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "AddData :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "AddData :" + ex.ToString());
 			}
 		}
 
@@ -739,7 +739,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "ValidateParameter :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "ValidateParameter :" + ex.ToString());
 			}
 			return false;
 		}
@@ -769,7 +769,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "Calculate :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "Calculate :" + ex.ToString());
 			}
 		}
 
@@ -784,7 +784,7 @@ namespace Pelralix.TradeTiger.Indicators
 			}
 			catch (System.Exception ex)
 			{
-				Common.Show(GeneralEvents.Reference, this, "LastValue :" + Common.ToString(ex));
+				GeneralEvents.Reference.RaiseOnLogger(this, "LastValue :" + ex.ToString());
 			}
 			return 0f;
 		}
@@ -806,9 +806,9 @@ namespace Pelralix.TradeTiger.Indicators
 				}
                 catch (System.Exception ex)
                 {
-                    Common.Show(GeneralEvents.Reference, this, "Study Name :" + Common.ToString(ex));
+                    GeneralEvents.Reference.RaiseOnLogger(this, "Study Name :" + ex.ToString());
                 }
-                return Common.ToString(str);
+                return str.ToString();
             }
         }
 
@@ -824,12 +824,12 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 if (Utils.Count(Utils.Get(ResultData, key)) > value)
-                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Value;
+                    return ResultData[key].ElementAt(ResultData[key].Count - (value + 1)).Result;
                 else return 0f;
             }
             catch (System.Exception ex)
             {
-                Common.Show(GeneralEvents.Reference, this, "Nthepreeious Study Name :" + Common.ToString(ex));
+                GeneralEvents.Reference.RaiseOnLogger(this, "Nthepreeious Study Name :" + ex.ToString());
             }
             return 0f;
         }
@@ -872,12 +872,12 @@ namespace Pelralix.TradeTiger.Indicators
 						{
 							// Points whose Id lies from startIndex to endIndex+1 inclusive are
 							// taken, one bar past endIndex.
-							var updResult = res.Value.ToList().Where(a => a.Id >= startIndex && a.Id <= (endIndex) + 1).ToList();
+							var updResult = res.Value.ToList().Where(a => a.Index >= startIndex && a.Index <= (endIndex) + 1).ToList();
 							if (updResult != null && updResult.Count() > 0)
 							{
 
-								lstValue.Add(updResult.Min(a => a.Value));
-								lstValue.Add(updResult.Max(a => a.Value));
+								lstValue.Add(updResult.Min(a => a.Result));
+								lstValue.Add(updResult.Max(a => a.Result));
 
 							}
 						}
@@ -885,7 +885,7 @@ namespace Pelralix.TradeTiger.Indicators
 				}
 				catch (System.Exception ex)
 				{
-					Common.Show(GeneralEvents.Reference, this, "GetMinMaxValue :" + Common.ToString(ex));
+					GeneralEvents.Reference.RaiseOnLogger(this, "GetMinMaxValue :" + ex.ToString());
 				}
 			}
 			if (Utils.Count(lstValue) > 0)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Indicators.Exception;
 using System.ComponentModel;
 using System.Drawing.Design;
 
@@ -195,7 +194,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "Exception in SetSelectedStrikePiceCaption" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Exception in SetSelectedStrikePiceCaption" + ex.ToString());
 
             }
 
@@ -215,7 +214,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this,"TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this,"TradeTigerException:" + ex.ToString());
             }
         }
         [Browsable(false)]
@@ -259,6 +258,9 @@ namespace Pelralix.TradeTiger.Indicators
         [DisplayName("Avg Period"), Description("Value should be Min 2 to Max 1000"), Category("Parameters"), Browsable(false)]
         public string ProcessKey { get; set; }
 
+        [Browsable(false)]
+        public string Input { get; set; }
+
         public bool IsProcessKey(string key)
         {
             return this.ProcessKey.Equals(key);
@@ -278,7 +280,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
 
                 return 0;
             }
@@ -291,7 +293,7 @@ namespace Pelralix.TradeTiger.Indicators
             get
             {
 
-                return Pelralix.TradeTiger.Global.Constants.DisplayType.Pane;
+                return Pelralix.TradeTiger.Global.Constants.DisplayType.OffChart;
             }
         }
 
@@ -308,7 +310,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (System.Exception ex)
                 {
-                    GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
                 }
                 return sb.ToString();
             }
@@ -325,7 +327,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
 
                 return 0;
             }
@@ -370,7 +372,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this,"TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this,"TradeTigerException:" + ex.ToString());
             }
         }
 
@@ -387,7 +389,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this,"TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this,"TradeTigerException:" + ex.ToString());
                 throw;
             }
         }
@@ -428,7 +430,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 {
                                     string time = graphData[dataIndex].Time;
 
-                                    int hhmm = graphData[dataIndex].HHmm;
+                                    int hhmm = graphData[dataIndex].Time;
 
                                     // HHmm of zero means the bar carries only its Time text. The
                                     // colons are stripped and the digits parsed, so "09:15"
@@ -500,7 +502,7 @@ namespace Pelralix.TradeTiger.Indicators
                             }
                             catch (System.Exception ex)
                             {
-                                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
                             }
                         }
 
@@ -516,7 +518,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
                 this.HasResultData = false;
             }
         }
@@ -529,7 +531,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 string time = graphData.Time;
-                int hhmm = graphData.HHmm;
+                int hhmm = graphData.Time;
 
                 if (hhmm == 0)
                 {
@@ -579,7 +581,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
             }
         }
         private void LastOIUpdate(GraphDataItem graphData)
@@ -587,7 +589,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 string time = graphData.Time;
-                int hhmm = graphData.HHmm;
+                int hhmm = graphData.Time;
 
                 if (hhmm == 0)
                 {
@@ -666,7 +668,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
             }
         }
         public void AddDatatoTotalPutCallOI(TotalOIData toiData)
@@ -683,7 +685,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
             }
         }
         public void AddData(Object data)
@@ -698,7 +700,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
             }
         }
 
@@ -735,7 +737,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
             }
         }
         [Browsable(false)]
@@ -780,7 +782,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (System.Exception ex)
                 {
-                    GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
 
                 }
 
@@ -808,7 +810,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this,ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this,ex.ToString());
             }
         }
         public void UpdateData(GraphDataItem graphDataItem)
@@ -835,7 +837,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
                 this.HasResultData = false;
             }
         }
@@ -871,7 +873,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
             }
         }
     }

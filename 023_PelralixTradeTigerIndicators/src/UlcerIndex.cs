@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using Constants=Pelralix.TradeTiger.Global.Constants;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 namespace Pelralix.TradeTiger.Indicators
 {
@@ -30,11 +31,12 @@ namespace Pelralix.TradeTiger.Indicators
         [NonSerialized()]
         private Dictionary<string, List<ResultData>> dicLastResults;
         private int index = 1;
+        private bool isStudyDisplayeAsOverlay;
         List<float> DDSList = new List<float>();
 
         public UlcerIndex()
         {
-            Study = Constants.StudyType.Line;
+            Study = Constants.StudyType.UlcerIndex;
             key = "Ulcer Index";
             displayname = "Ulcer Index";
             param = new Parameters();
@@ -94,7 +96,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Reference(GeneralEvents.Reference, this, "Error : AddData()" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error : AddData()" + ex.ToString());
             }
         }
 
@@ -140,7 +142,7 @@ namespace Pelralix.TradeTiger.Indicators
         public Constants.AverageType Studytype
         {
             get { return studyType; }
-            set { studyType = value; this.Parameter.Write("Studytype", value); }
+            set { studyType = value; this.Parameter.SetValue("Studytype", value); }
         }
 
         [Description("Index Period")]
@@ -151,7 +153,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 period = value;
-                this.Parameter.Write("Period", value);
+                this.Parameter.SetValue("Period", value);
             }
         }
 
@@ -164,7 +166,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                this.Parameter.Write("Input", value);
+                this.Parameter.SetValue("Input", value);
             }
         }
 
@@ -193,7 +195,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Reference(GeneralEvents.Reference, this, "Error : NthPrevious()" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error : NthPrevious()" + ex.ToString());
                 return 0F;
             }
         }
@@ -210,7 +212,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Reference(GeneralEvents.Reference, this, "Error : StudyName()" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "Error : StudyName()" + ex.ToString());
                 }
                 return sbAttribute.ToString();
             }
@@ -228,7 +230,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Reference(GeneralEvents.Reference, this, "Error : LastValue()" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error : LastValue()" + ex.ToString());
                 return 0F;
             }
         }
@@ -259,7 +261,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.Separate;
+                return Constants.DisplayType.OffChart;
             }
         }
 
@@ -284,7 +286,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Reference(GeneralEvents.Reference, this, "Error : AddData" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error : AddData" + ex.ToString());
             }
 
 
@@ -302,13 +304,13 @@ namespace Pelralix.TradeTiger.Indicators
                 // Period is assigned to the field directly, so unlike Input it is not written back
                 // to Parameter here. A stored value that is not a boxed int throws, and the method
                 // returns false.
-                period = (int)this.Parameter.Read("Period");
-                this.Input = (string)this.Parameter.Read("Input");
+                period = (int)this.Parameter.GetValue("Period");
+                this.Input = (string)this.Parameter.GetValue("Input");
                 return true;
             }
             catch (Exception ex)
             {
-                Reference(GeneralEvents.Reference, this, "Error : ValidateParamter" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error : ValidateParamter" + ex.ToString());
                 return false;
             }
         }
@@ -338,7 +340,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Reference(GeneralEvents.Reference, this, "Error : Calculate(GraphDataItem)" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "Error : Calculate(GraphDataItem)" + ex.ToString());
                 }
             }
             this.isStudyDisplayeAsOverlay = true; 
@@ -356,20 +358,20 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
      
-                float intClose = graphItem.GetValue(input);
+                float intClose = graphItem.GetValueByName(input);
 
                 // The first item seeds the running high with its own price. It returns before
                 // adding a drawdown, so the first item never enters the window.
                 if (this.dicResults["HighestPriceKey"].Count == 0)
                 {
-                    highestprice = graphItem.GetValue(input);
-                    lock (this.dicResults["HighestPriceKey"]) this.dicResults["HighestPriceKey"].Add(Extensions.CreateResultDataInstance(index, graphItem.ItemID.ToString() + ":" + graphItem.Time, highestprice, false, 0F));
+                    highestprice = graphItem.GetValueByName(input);
+                    lock (this.dicResults["HighestPriceKey"]) this.dicResults["HighestPriceKey"].Add(new ResultData(index, graphItem.Date.ToString() + ":" + graphItem.Time, highestprice, false, 0F));
                     // This value is computed for the seed item but never used, because the method
                     // returns before it reaches the window.
                     ReturnDD = 100 * ((intClose / highestprice) - 1);
                     ReturnDD = ReturnDD * ReturnDD;
 
-                    lock (this.dicResults["LowPriceKey"]) this.dicResults["LowPriceKey"].Add(Extensions.CreateResultDataInstance(index, graphItem.ItemID.ToString() + ":" + graphItem.Time, highestprice, false, 0F));
+                    lock (this.dicResults["LowPriceKey"]) this.dicResults["LowPriceKey"].Add(new ResultData(index, graphItem.Date.ToString() + ":" + graphItem.Time, highestprice, false, 0F));
                     // With period P, the first Ulcer Index value therefore appears on the (P+1)th
                     // item.
                     return;
@@ -384,7 +386,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // otherwise the old high carries forward.
                     if (intClose > lowestprice) highestprice = intClose;
                     else highestprice = lowestprice;
-                    lock (this.dicResults["HighestPriceKey"]) this.dicResults["HighestPriceKey"].Add(Extensions.CreateResultDataInstance(index, graphItem.ItemID.ToString() + ":" + graphItem.Time, highestprice, false, 0F));
+                    lock (this.dicResults["HighestPriceKey"]) this.dicResults["HighestPriceKey"].Add(new ResultData(index, graphItem.Date.ToString() + ":" + graphItem.Time, highestprice, false, 0F));
                     // The drawdown is a percentage of the running high and is never positive. For
                     // example, a high of 50 and a close of 45 give 100 * (0.9 - 1) = -10, which
                     // squares to 100. A running high of zero would divide by zero.
@@ -393,7 +395,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                     // LowPriceKey receives the same running high as HighestPriceKey, so both
                     // series always match.
-                    lock (this.dicResults["LowPriceKey"]) this.dicResults["LowPriceKey"].Add(Extensions.CreateResultDataInstance(index, graphItem.ItemID.ToString() + ":" + graphItem.Time, highestprice, false, 0F));
+                    lock (this.dicResults["LowPriceKey"]) this.dicResults["LowPriceKey"].Add(new ResultData(index, graphItem.Date.ToString() + ":" + graphItem.Time, highestprice, false, 0F));
                 }
 
                 // Squaring makes every entry non-negative, so the sum and its root are never
@@ -409,7 +411,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // This is the square root of the summed squared drawdowns, not of their mean.
                     // For example, squared drawdowns 0, 100 and 25 give sqrt(125), about 11.18.
                     AvgDD = Convert.ToSingle(Math.Pow(this.DDSList.Sum(), 0.5));
-                    lock (this.dicResults[key]) this.dicResults[key].Add(Extensions.CreateResultDataInstance(index, graphItem.ItemID.ToString() + ":" + graphItem.Time, AvgDD, false, 0F));
+                    lock (this.dicResults[key]) this.dicResults[key].Add(new ResultData(index, graphItem.Date.ToString() + ":" + graphItem.Time, AvgDD, false, 0F));
                     // The oldest squared drawdown is removed after the value is written, which
                     // keeps a rolling window of period - 1 entries between calls.
                     this.DDSList.RemoveAt(0);
@@ -418,7 +420,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Reference(GeneralEvents.Reference, this, "Error : AddDataAndCalculate(GraphDataItem)" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error : AddDataAndCalculate(GraphDataItem)" + ex.ToString());
             }
         }
 
@@ -445,7 +447,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Reference(GeneralEvents.Reference, this, "Error : Calculate(lastData)" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error : Calculate(lastData)" + ex.ToString());
             }
         }
 
@@ -470,7 +472,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Reference(GeneralEvents.Reference, this, "Error : ClearResultData()" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Error : ClearResultData()" + ex.ToString());
             }
 
         }
@@ -483,9 +485,9 @@ namespace Pelralix.TradeTiger.Indicators
             maxVal = -9999F;
             List<float> objResult = new List<float>();
             Dictionary<string, List<ResultData>> result = new Dictionary<string, List<ResultData>>();
-            // While IsOverlayed is false, the -9999 sentinels are returned unchanged to the
+            // While isStudyDisplayeAsOverlay is false, the -9999 sentinels are returned unchanged to the
             // caller.
-            if (IsOverlayed == false) return;
+            if (isStudyDisplayeAsOverlay == false) return;
             lock (this.dicResults)
             {
 
@@ -526,7 +528,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Reference(GeneralEvents.Reference, this, "Error : GetMinMaxValue()" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "Error : GetMinMaxValue()" + ex.ToString());
                 }
             }
 

@@ -17,6 +17,7 @@ using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.AdvancedMarketSummary;
 using Pelralix.TradeTiger.CustomMessageBox;
 using System.Media;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {
@@ -270,7 +271,7 @@ namespace Pelralix.TradeTiger
           {
             // An existing "DPPledge" document is activated rather than opened a second time,
             // because the key names a single docked window.
-            if (HelperMethods.CheckAndOpenHomePage(this.akp.DocumentWindows, "DPPledge"))
+            if (HelperMethods.CheckAndOpenHomePage(this.dockSiteMain.DocumentWindows, "DPPledge"))
             {
               var result = HelperMethods.ActivateLayoutDocument(this, "DPPledge", true);
             }
@@ -349,7 +350,7 @@ namespace Pelralix.TradeTiger
     {
       try
       {
-        if (HelperMethods.CheckAndOpenHomePage(this.akp.DocumentWindows, "DPPledge"))
+        if (HelperMethods.CheckAndOpenHomePage(this.dockSiteMain.DocumentWindows, "DPPledge"))
         {
           var result = HelperMethods.ActivateLayoutDocument(this, "DPPledge", true);
         }
