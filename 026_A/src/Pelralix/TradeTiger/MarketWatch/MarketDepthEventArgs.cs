@@ -20,5 +20,15 @@ namespace Pelralix.TradeTiger.MarketWatch
         public string Token { get; set; }
 
         public bool IsNew { get; set; }
+
+        /// <summary>The exchange, under the name the chart and depth launchers read it by.</summary>
+        public string Exchange { get { return ScripName; } set { ScripName = value; } }
+
+        public string Symbol { get; set; }
+
+        public bool IsDoubleClick { get; set; }
+
+        /// <summary>Whether the click landed on the row's best-five area.</summary>
+        public bool IsBest5Clicked { get; set; }
     }
 }
