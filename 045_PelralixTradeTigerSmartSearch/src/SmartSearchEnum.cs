@@ -1035,4 +1035,38 @@ namespace Pelralix.TradeTiger.SmartSearch
         [Description("Indices")]
         INDICES
     }
+
+    /// <summary>
+    /// Kind of a typed word. Values follow the older keyword kinds (4 was the scrip code).
+    /// </summary>
+    public enum KeyWordType
+    {
+        NONE = 0,
+        MODULENAME = 1,
+        ACTION = 2,
+        EXCHANGE = 3,
+        SCRIPNAME = 5,
+        UTEXT = 6,
+        EXPIRYTYPE = 7,
+        OPTIONTYPE = 8,
+        EXPIRYDATE = 9,
+        STRIKEPRICE = 10,
+        MONEYTYPE = 11
+    }
+
+    /// <summary>
+    /// What picked the module for a word; None while nothing has.
+    /// </summary>
+    public enum ModuleSelectedBy
+    {
+        None,
+        Index,
+        MarketWatch,
+        Research,
+        OptionChain,
+        StockBoard,
+        ChartDaily,
+        ChartIntraday,
+        FAQ
+    }
 }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Pelralix.PridaNia.SmartSearch {
+namespace Pelralix.TradeTiger.SmartSearch {
     public class SeacrhComparer : IEqualityComparer<SearchKeyWord> {
         
         /// <summary>

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Pelralix.PridaNia.SmartSearch {
+namespace Pelralix.TradeTiger.SmartSearch {
     /// <summary>
     /// A command word with its alias list, text, parameters and owning module.
     /// </summary>

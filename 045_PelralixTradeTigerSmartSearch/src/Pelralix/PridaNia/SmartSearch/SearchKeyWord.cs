@@ -1,8 +1,8 @@
-using Pelralix.PridaNia.Tools;
+using Pelralix.TradeTiger.Global;
 using System.Collections.Generic;
 using System.Text;
 
-namespace Pelralix.PridaNia.SmartSearch {
+namespace Pelralix.TradeTiger.SmartSearch {
     /// <summary>
     /// One searchable keyword with its alias, parameters, target module and region, and any child
     /// modules when it is a parent module.
@@ -33,9 +33,9 @@ namespace Pelralix.PridaNia.SmartSearch {
         public override string ToString() {
             StringBuilder builder = new StringBuilder();
             builder.Append(Keyword);
-            builder.Append(tslenv.newline);
+            builder.Append(Constants.newline);
             builder.Append(AliasName);
-            builder.Append(tslenv.newline);
+            builder.Append(Constants.newline);
 
             if (Params != null) {
                 if (Params.Count > 0) {
@@ -45,7 +45,7 @@ namespace Pelralix.PridaNia.SmartSearch {
                             // Relies on each CommandDetails' own ToString for the parameter's
                             // text.
                             builder.Append(Params[i]);
-                            builder.Append(tslenv.newline);
+                            builder.Append(Constants.newline);
                         }
                     }
                 }

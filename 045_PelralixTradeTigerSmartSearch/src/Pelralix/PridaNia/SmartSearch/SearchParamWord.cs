@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Pelralix.PridaNia.SmartSearch {
+namespace Pelralix.TradeTiger.SmartSearch {
     /// <summary>
     /// A parameter word with its alias list and display text, tied to one module.
     /// </summary>

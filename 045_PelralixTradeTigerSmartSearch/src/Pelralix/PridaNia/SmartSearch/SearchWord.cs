@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Pelralix.PridaNia.SmartSearch {
+namespace Pelralix.TradeTiger.SmartSearch {
     /// <summary>
     /// One word of the typed query, with its position, its kind and a flag that it has been
     /// handled.
@@ -12,18 +12,27 @@ namespace Pelralix.PridaNia.SmartSearch {
         private bool _isProcessed;
         private List<int> _indexes;
         private ModuleSelectedBy _modSelectionBy;
+        private bool _isPerfectWordRecognised;
 
-        public int Index { get => _index; set => _index = value; }
-        public string Text { get => _text; set => _text = value; }
-        public KeyWordType SearchType { get => _searchType; set => _searchType = value; }
+        public int WordNumber { get => _index; set => _index = value; }
+        public string Word { get => _text; set => _text = value; }
+        /// <summary>
+        /// The word as the modules that look it up read it: the same text as Word.
+        /// </summary>
+        public string SearchScriptName { get => _text; set => _text = value; }
+        public KeyWordType KeyWordType { get => _searchType; set => _searchType = value; }
         public bool IsProcessed { get => _isProcessed; set => _isProcessed = value; }
         /// <summary>
-        /// Holds several positions alongside the single Index.
+        /// Set once the word is matched to a keyword, scrip or value.
         /// </summary>
-        public List<int> Indexes { get => _indexes; set => _indexes = value; }
+        public bool IsPerfectWordRecognised { get => _isPerfectWordRecognised; set => _isPerfectWordRecognised = value; }
+        /// <summary>
+        /// Holds several positions alongside the single WordNumber.
+        /// </summary>
+        public List<int> WordCount { get => _indexes; set => _indexes = value; }
         /// <summary>
         /// Records how the module was chosen for this word.
         /// </summary>
-        public ModuleSelectedBy ModSelectionBy { get => _modSelectionBy; set => _modSelectionBy = value; }
+        public ModuleSelectedBy SelectedBy { get => _modSelectionBy; set => _modSelectionBy = value; }
     }
 }
