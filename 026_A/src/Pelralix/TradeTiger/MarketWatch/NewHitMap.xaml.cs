@@ -325,11 +325,11 @@ namespace Pelralix.TradeTiger.MarketWatch
                 lstTotalIndices = (from m in MarketData.NCIndexMaster.Values
                                    join i in lstComboIndices
                                    on m.IndexToken equals i
-                                   select new IndexCodeName { Code = m.IndexToken, Name = m.ExchListIndexCode }).Distinct().ToList();
+                                   select new IndexCodeName { IndexCode = m.IndexToken, IndexName = m.ExchListIndexCode }).Distinct().ToList();
 
                 /// Getting Indices from BC Exchanges.
                 List<IndexCodeName> lstBCIndices = (from m in MarketData.BCIndexMaster.Values
-                                                    select new IndexCodeName { Code = m.IndexToken, Name = m.ExchListIndexCode }).Distinct().ToList();
+                                                    select new IndexCodeName { IndexCode = m.IndexToken, IndexName = m.ExchListIndexCode }).Distinct().ToList();
 
                 /// Merging indices
                 if (lstTotalIndices != null)
@@ -1542,7 +1542,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     IndexCodeName icodename = lstTotalIndices.FirstOrDefault(IsIndexFound);
                     if (icodename != null)
                     {
-                        mktItemClicked.Description = icodename.Name;
+                        mktItemClicked.Description = icodename.IndexName;
                     }
                     else
                     {
@@ -1559,12 +1559,12 @@ namespace Pelralix.TradeTiger.MarketWatch
 
         private bool IsIndexFound(IndexCodeName index)
         {
-            return index.Code == mktItemClicked.ScripToken;
+            return index.IndexCode == mktItemClicked.ScripToken;
         }
 
         private bool IsItemFound(IndexCodeName index)
         {
-            return index.Code == mktWatchItem.ScripToken;
+            return index.IndexCode == mktWatchItem.ScripToken;
         }
 
         private void Border_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
