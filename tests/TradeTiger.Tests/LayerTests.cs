@@ -72,7 +72,7 @@ namespace TradeTiger.Tests
             byte[] packet = NetPositionRow().StructToByte();
             byte[] cut = APIConstants.GetByteArrayFromStructure(packet, 0, packet.Length / 2);
 
-            Assert.ThrowsAny<Exception>(() => new CashNetPositionReport(cut));
+            Assert.Throws<IndexOutOfRangeException>(() => new CashNetPositionReport(cut));
         }
 
         [Fact]
