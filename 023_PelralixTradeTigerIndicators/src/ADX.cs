@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             Study = Constants.StudyType.AverageDirectionalIndex;
             key = Global.Constants.StudyKey.ADX.ToString();
-            displayname = Global.Constants.StudyKey.ADX.GetEnumDescription();
+            displayname = Global.Constants.StudyKey.ADX.ToString();
             param = new Parameters();
             data = new List<GraphDataItem>();
             resultData = new Dictionary<string, List<ResultData>>();
@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 avgtype = value;
-                param[Global.Constants.StudyParameter.AvgType.ToString()] = value;
+                param.SetValue(Global.Constants.StudyParameter.AvgType.ToString(), value);
             }
         }
 
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (value < 2 || value > 1000)
                     value = period;
                 period = value;
-                param[Global.Constants.StudyParameter.Period.ToString()] = value;
+                param.SetValue(Global.Constants.StudyParameter.Period.ToString(), value);
             }
         }
 
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 input = value;
-                param[Global.Constants.StudyParameter.Input.ToString()] = value;
+                param.SetValue(Global.Constants.StudyParameter.Input.ToString(), value);
             }
         }
 
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (value < 0 || value > 100)
                     value = overBought;
                 overBought = value;
-                param[Global.Constants.StudyParameter.OverBought.ToString()] = value;
+                param.SetValue(Global.Constants.StudyParameter.OverBought.ToString(), value);
             }
         }
 
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger.Indicators
                 if (value < 0 || value > 100)
                     value = overSold;
                 overSold = value;
-                param[Global.Constants.StudyParameter.OverSold.ToString()] = value;
+                param.SetValue(Global.Constants.StudyParameter.OverSold.ToString(), value);
             }
 
         }
@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 ischecked = value;
-                param[Global.Constants.StudyParameter.IsChecked.ToString()] = value;
+                param.SetValue(Global.Constants.StudyParameter.IsChecked.ToString(), value);
             }
 
         }
@@ -378,21 +378,21 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                input = (string)param[Global.Constants.StudyParameter.Input.ToString()];
+                input = (string)param.GetValue(Global.Constants.StudyParameter.Input.ToString());
                 // Values are read straight into the fields, so the range checks in the property
                 // setters are not applied here.
-                period = Convert.ToUInt32(param[Global.Constants.StudyParameter.Period.ToString()].ToString());
-                AvgType = (Constants.AverageType)param[Global.Constants.StudyParameter.AvgType.ToString()];
-                overBought = Convert.ToSingle(param[Global.Constants.StudyParameter.OverBought.ToString()].ToString());
-                overSold = Convert.ToSingle(param[Global.Constants.StudyParameter.OverSold.ToString()].ToString());
+                period = Convert.ToUInt32(param.GetValue(Global.Constants.StudyParameter.Period.ToString()).ToString());
+                AvgType = (Constants.AverageType)param.GetValue(Global.Constants.StudyParameter.AvgType.ToString());
+                overBought = Convert.ToSingle(param.GetValue(Global.Constants.StudyParameter.OverBought.ToString()).ToString());
+                overSold = Convert.ToSingle(param.GetValue(Global.Constants.StudyParameter.OverSold.ToString()).ToString());
                 // A missing IsChecked entry defaults to true.
-                if (param[Global.Constants.StudyParameter.IsChecked.ToString()] == null)
+                if (param.GetValue(Global.Constants.StudyParameter.IsChecked.ToString()) == null)
                 {
                     ischecked = true;
                 }
                 else
                 {
-                    ischecked = Boolean.Parse((param[Global.Constants.StudyParameter.IsChecked.ToString()]).ToString());
+                    ischecked = Boolean.Parse((param.GetValue(Global.Constants.StudyParameter.IsChecked.ToString())).ToString());
                 }
                 // A new moving average is built on every validation and is given the same input,
                 // period and average type as this study.

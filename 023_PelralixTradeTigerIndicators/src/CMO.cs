@@ -381,14 +381,14 @@ namespace Pelralix.TradeTiger.Indicators
                                 // The first result appears only once period changes are buffered,
                                 // which takes period + 1 bars, so result indexes start at period +
                                 // 1 and there are no entries for earlier bars.
-                                this.resultData[key].Add(new ResultData(index, dataItem[Constants.Time].ToString(), calc, false, 0));
+                                this.resultData[key].Add(new ResultData(index, dataItem.Time, calc, false, 0));
                             }
                             lock (this.dicResultData[key])
                             {
                                 // Dictionary.Add throws on a duplicate index. That happens if
                                 // index is not reset before a full recalculation, and the catch
                                 // below then swallows it after the list entry was already added.
-                                this.dicResultData[key].Add(index, new ResultData(index, dataItem[Constants.Time].ToString(), calc, false, 0));
+                                this.dicResultData[key].Add(index, new ResultData(index, dataItem.Time, calc, false, 0));
                             }
                         }
                     }
@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 }
                                 if (res != null)
                                 {
-                                    res.Key = dataItem[Constants.Time].ToString();
+                                    res.Key = dataItem.Time;
                                     res.Result = calc;
                                 }
 
@@ -457,7 +457,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 res = this.dicResultData[key][index - 1];
                                 if (res != null)
                                 {
-                                    res.Key = dataItem[Constants.Time].ToString();
+                                    res.Key = dataItem.Time;
                                     res.Result = calc;
                                 }
                             }

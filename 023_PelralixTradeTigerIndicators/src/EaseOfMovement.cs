@@ -401,7 +401,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                 bool pass = this.MvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(object), Convert.ToInt32(this.avgperiod)));
                 pass = this.MvgAvg.Parameter.Add("AvgType", new Param(typeof(object), this.studyType));
-                pass = this.MvgAvg.Parameter.SetValue("Input", Constants.Input.Close.ToString());
+                pass = this.MvgAvg.Parameter.Add("Input", new Param(typeof(string), TRTConstants.CLOSE));
  
                 bool readyToCalculate = this.MvgAvg.ValidateParamter();
                 // Returns true whatever the moving average's own validation reports.

@@ -643,7 +643,7 @@ namespace Pelralix.TradeTiger.Indicators
                     {
                         if (this._dataResult[this._key].Count > 0 && this._dataResult[Constants.KEY_LINE2].Count > 0)
                         {
-                            this._resSpanA = (this._dataResult[this._key].ElementAt(this._dataResult[this._key].Count - 1).Result + this._dataResult[Constants.KEY_LINE2].ElementAt(this._dataResult[Constants.KEY_LINE2].Count - 1).Value) / 2;                            
+                            this._resSpanA = (this._dataResult[this._key].ElementAt(this._dataResult[this._key].Count - 1).Result + this._dataResult[Constants.KEY_LINE2].ElementAt(this._dataResult[Constants.KEY_LINE2].Count - 1).Result) / 2;                            
                             // Span A is plotted displacement bars ahead. With _index 10 and
                             // displacement 26, it goes to index 36 and takes its date from
                             // _dataItem[35], the 36th bar, when that bar exists.

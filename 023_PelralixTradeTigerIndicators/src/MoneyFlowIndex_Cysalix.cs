@@ -406,14 +406,14 @@ namespace Pelralix.TradeTiger.Indicators
                 avgperiod = Convert.ToUInt32(this.Parameter.GetValue("AvgPeriod").ToString());
                 studyType = (Constants.AverageType)this.Parameter.GetValue("StudyType");
                 MvgAvgA = new MovingAverage();
-                bool input1 = MvgAvgA.Parameter.SetValue(Constants.AVGPERIOD, Convert.ToUInt32(avgperiod));
+                bool input1 = MvgAvgA.Parameter.Add(Constants.AVGPERIOD, new Param(typeof(object), Convert.ToUInt32(avgperiod)));
                 bool input2 = MvgAvgA.Parameter.Add("StudyType", new Param(typeof(object), studyType));
-                bool input3 = MvgAvgA.Parameter.SetValue(Constants.INPUT, Constants.CUSTOMINSTRUMENTKEY);
+                bool input3 = MvgAvgA.Parameter.Add(Constants.INPUT, new Param(typeof(object), Constants.CUSTOMINSTRUMENTKEY));
                 bool input4 = MvgAvgA.ValidateParamter();
                 MvgAvgD = new MovingAverage();
-                bool inputD1 = MvgAvgD.Parameter.SetValue(Constants.AVGPERIOD, Convert.ToUInt32(avgperiod));
+                bool inputD1 = MvgAvgD.Parameter.Add(Constants.AVGPERIOD, new Param(typeof(object), Convert.ToUInt32(avgperiod)));
                 bool inputD2 = MvgAvgD.Parameter.Add("StudyType", new Param(typeof(object), studyType));
-                bool inputD3 = MvgAvgD.Parameter.SetValue(Constants.INPUT, Constants.CUSTOMINSTRUMENTKEY);
+                bool inputD3 = MvgAvgD.Parameter.Add(Constants.INPUT, new Param(typeof(object), Constants.CUSTOMINSTRUMENTKEY));
                 bool inputD4 = MvgAvgD.ValidateParamter();
                 return true;
 
@@ -504,7 +504,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
 
                 //Previous typical price
-                PrevTP = ResultData[Constants.PostivieMoneyFlow].Last().Value;
+                PrevTP = ResultData[Constants.PostivieMoneyFlow].Last().Result;
 
                 //Store the calculated value
                 lock (resultData[Constants.PostivieMoneyFlow])
@@ -657,7 +657,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
 
                     //Previous typical price
-                    PrevTP = resultData[Constants.PostivieMoneyFlow].FirstOrDefault(r => r.Index == index - 2).Value;
+                    PrevTP = resultData[Constants.PostivieMoneyFlow].FirstOrDefault(r => r.Index == index - 2).Result;
 
                     //Store the calculated value
                     ResultData resPosValue;

@@ -1391,11 +1391,11 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // ATR is fed this candle first, so its last result already includes the current
                 // bar; atrValue and atrPrevValue are both read from that same last entry.
-                var atrValue = (float)this.ATRStudy.ResultData[Constants.TA_ATRStudyField].Last().Value;
+                var atrValue = (float)this.ATRStudy.ResultData[Constants.TA_ATRStudyField].Last().Result;
                 float atrPrevValue = 0;
                 if (this.ATRStudy.ResultData[Constants.TA_ATRStudyField].Count > 0)
                 {
-                    atrPrevValue = (float)this.ATRStudy.ResultData[Constants.TA_ATRStudyField].Last().Value;
+                    atrPrevValue = (float)this.ATRStudy.ResultData[Constants.TA_ATRStudyField].Last().Result;
                     bool lblLClosGtArLClos = dataItem.CPrice > lastClose;
                     bool lblATRGtArATRGt1 = atrValue > atrPrevValue;
 

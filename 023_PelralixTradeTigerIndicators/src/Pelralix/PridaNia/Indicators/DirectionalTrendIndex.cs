@@ -69,7 +69,7 @@ namespace Pelralix.PridaNia.Indicators
             Study = Constants.StudyType.DirectionalTrendIndex;
             StudyKey = "DTI";
             DisplayName = "Directional Trend Index";
-            Parameter = new Global.Parameters();
+            Parameter = new Parameters();
             data = new List<GraphDataItem>();
             dicResultDataList = new Dictionary<string, List<ResultData>>();
             dicResultDataList.Add(StudyName, new List<ResultData>());
@@ -121,7 +121,7 @@ namespace Pelralix.PridaNia.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnErrorLogEvent(this, "DirectionalTrendIndex - AddData()" + " : " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "DirectionalTrendIndex - AddData()" + " : " + ex.ToString());
             }
         }
 
@@ -233,7 +233,7 @@ namespace Pelralix.PridaNia.Indicators
                 // reads back the same values.
                 rPeriod = value;
 
-                Parameter[Constants.RPeriod] = value;
+                Parameter.SetValue(Constants.RPeriod, value);
             }
         }
 
@@ -248,7 +248,7 @@ namespace Pelralix.PridaNia.Indicators
             set
             {
                 rAvgType = value;
-                Parameter[Constants.RAvgType] = value;
+                Parameter.SetValue(Constants.RAvgType, value);
             }
         }
 
@@ -267,7 +267,7 @@ namespace Pelralix.PridaNia.Indicators
             {
                 sPeriod = value;
 
-                Parameter[Constants.SPeriod] = value;
+                Parameter.SetValue(Constants.SPeriod, value);
             }
 
         }
@@ -283,7 +283,7 @@ namespace Pelralix.PridaNia.Indicators
             set
             {
                 sAvgType = value;
-                Parameter[Constants.SAvgType] = value;
+                Parameter.SetValue(Constants.SAvgType, value);
             }
         }
 
@@ -302,7 +302,7 @@ namespace Pelralix.PridaNia.Indicators
             {
                 uPeriod = value;
 
-                Parameter[Constants.UPeriod] = value;
+                Parameter.SetValue(Constants.UPeriod, value);
             }
 
         }
@@ -318,7 +318,7 @@ namespace Pelralix.PridaNia.Indicators
             set
             {
                 uAvgType = value;
-                Parameter[Constants.UAvgType] = value;
+                Parameter.SetValue(Constants.UAvgType, value);
             }
         }
 
@@ -370,7 +370,7 @@ namespace Pelralix.PridaNia.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnErrorLogEvent(this, "DirectionalTrendIndex - LastValue" + " : " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "DirectionalTrendIndex - LastValue" + " : " + ex.ToString());
                 return 0.0F;
             }
         }
@@ -424,7 +424,7 @@ namespace Pelralix.PridaNia.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnErrorLogEvent(this, "DirectionalTrendIndex - NthPrevious" + " : " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "DirectionalTrendIndex - NthPrevious" + " : " + ex.ToString());
                 return 0.0F;
             }
         }
@@ -438,58 +438,58 @@ namespace Pelralix.PridaNia.Indicators
         {
             try
             {
-                RPeriod = (int)Parameter[Constants.RPeriod];
-                RAvgType = (Constants.AverageType)(Parameter[Constants.RAvgType]);
+                RPeriod = (int)Parameter.GetValue(Constants.RPeriod);
+                RAvgType = (Constants.AverageType)(Parameter.GetValue(Constants.RAvgType));
 
-                SPeriod = (int)Parameter[Constants.SPeriod];
-                SAvgType = (Constants.AverageType)(Parameter[Constants.SAvgType]);
+                SPeriod = (int)Parameter.GetValue(Constants.SPeriod);
+                SAvgType = (Constants.AverageType)(Parameter.GetValue(Constants.SAvgType));
 
-                UPeriod = (int)Parameter[Constants.UPeriod];
-                UAvgType = (Constants.AverageType)(Parameter[Constants.UAvgType]);
+                UPeriod = (int)Parameter.GetValue(Constants.UPeriod);
+                UAvgType = (Constants.AverageType)(Parameter.GetValue(Constants.UAvgType));
 
                 // Each averager takes DEFAULT_ADED as its input. The values passed to it are
                 // carried in the Close field of the synthetic items built in CalculateSingleData.
                 tempRHMLMvgAvgE = new MovingAverage();
-                tempRHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
-                tempRHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), RPeriod);
-                tempRHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), RAvgType);
+                tempRHMLMvgAvgE.Parameter.Add(Constants.Input, new Param(typeof(string), Constants.DEFAULT_ADED));
+                tempRHMLMvgAvgE.Parameter.Add(Constants.Period, new Param(typeof(Int32), RPeriod));
+                tempRHMLMvgAvgE.Parameter.Add(Constants.AvgType, new Param(typeof(Constants.AverageType), RAvgType));
                 tempRHMLMvgAvgE.ValidateParamter();
 
                 tempSHMLMvgAvgE = new MovingAverage();
-                tempSHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
-                tempSHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), SPeriod);
-                tempSHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), SAvgType);
+                tempSHMLMvgAvgE.Parameter.Add(Constants.Input, new Param(typeof(string), Constants.DEFAULT_ADED));
+                tempSHMLMvgAvgE.Parameter.Add(Constants.Period, new Param(typeof(Int32), SPeriod));
+                tempSHMLMvgAvgE.Parameter.Add(Constants.AvgType, new Param(typeof(Constants.AverageType), SAvgType));
                 tempSHMLMvgAvgE.ValidateParamter();
 
                 tempUHMLMvgAvgE = new MovingAverage();
-                tempUHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
-                tempUHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), UPeriod);
-                tempUHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), UAvgType);
+                tempUHMLMvgAvgE.Parameter.Add(Constants.Input, new Param(typeof(string), Constants.DEFAULT_ADED));
+                tempUHMLMvgAvgE.Parameter.Add(Constants.Period, new Param(typeof(Int32), UPeriod));
+                tempUHMLMvgAvgE.Parameter.Add(Constants.AvgType, new Param(typeof(Constants.AverageType), UAvgType));
                 tempUHMLMvgAvgE.ValidateParamter();
 
                 tempRAbsHMLMvgAvgE = new MovingAverage();
-                tempRAbsHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
-                tempRAbsHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), RPeriod);
-                tempRAbsHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), RAvgType);
+                tempRAbsHMLMvgAvgE.Parameter.Add(Constants.Input, new Param(typeof(string), Constants.DEFAULT_ADED));
+                tempRAbsHMLMvgAvgE.Parameter.Add(Constants.Period, new Param(typeof(Int32), RPeriod));
+                tempRAbsHMLMvgAvgE.Parameter.Add(Constants.AvgType, new Param(typeof(Constants.AverageType), RAvgType));
                 tempRAbsHMLMvgAvgE.ValidateParamter();
 
                 tempSAbsHMLMvgAvgE = new MovingAverage();
-                tempSAbsHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
-                tempSAbsHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), SPeriod);
-                tempSAbsHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), SAvgType);
+                tempSAbsHMLMvgAvgE.Parameter.Add(Constants.Input, new Param(typeof(string), Constants.DEFAULT_ADED));
+                tempSAbsHMLMvgAvgE.Parameter.Add(Constants.Period, new Param(typeof(Int32), SPeriod));
+                tempSAbsHMLMvgAvgE.Parameter.Add(Constants.AvgType, new Param(typeof(Constants.AverageType), SAvgType));
                 tempSAbsHMLMvgAvgE.ValidateParamter();
 
                 tempUAbsHMLMvgAvgE = new MovingAverage();
-                tempUAbsHMLMvgAvgE.Parameter.SetValue(Constants.Input, typeof(string), Constants.DEFAULT_ADED);
-                tempUAbsHMLMvgAvgE.Parameter.SetValue(Constants.Period, typeof(Int32), UPeriod);
-                tempUAbsHMLMvgAvgE.Parameter.SetValue(Constants.AvgType, typeof(Constants.AverageType), UAvgType);
+                tempUAbsHMLMvgAvgE.Parameter.Add(Constants.Input, new Param(typeof(string), Constants.DEFAULT_ADED));
+                tempUAbsHMLMvgAvgE.Parameter.Add(Constants.Period, new Param(typeof(Int32), UPeriod));
+                tempUAbsHMLMvgAvgE.Parameter.Add(Constants.AvgType, new Param(typeof(Constants.AverageType), UAvgType));
                 tempUAbsHMLMvgAvgE.ValidateParamter();
 
                 return true;
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnErrorLogEvent(this, "ErroandUtility.cs - ValidateParamter" + " : " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ErroandUtility.cs - ValidateParamter" + " : " + ex.ToString());
                 return false;
             }
         }
@@ -519,7 +519,7 @@ namespace Pelralix.PridaNia.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnErrorLogEvent(this, "DirectionalTrendIndex - Calculate(bool)" + " : " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "DirectionalTrendIndex - Calculate(bool)" + " : " + ex.ToString());
             }
         }
 
@@ -538,7 +538,7 @@ namespace Pelralix.PridaNia.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnErrorLogEvent(this, "DirectionalTrendIndex - AddData()" + " : " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "DirectionalTrendIndex - AddData()" + " : " + ex.ToString());
             }
         }
 
@@ -566,7 +566,7 @@ namespace Pelralix.PridaNia.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnErrorLogEvent(this, "DirectionalTrendIndex - Calculate()" + " : " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "DirectionalTrendIndex - Calculate()" + " : " + ex.ToString());
             }
         }
 
@@ -590,15 +590,11 @@ namespace Pelralix.PridaNia.Indicators
                 GraphDataItem hml = new GraphDataItem();
 
                 hml.CPrice = HMLH;
-                // Marking the synthetic item as non-trading distinguishes it from a real bar for
-                // the averagers.
-                hml.IsDataNonTrading = true;
 
                 tempRHMLMvgAvgE.AddData(hml);
 
                 GraphDataItem absHMLH = new GraphDataItem();
                 absHMLH.CPrice = Math.Abs(HMLH);
-                absHMLH.IsDataNonTrading = true;
 
                 tempRAbsHMLMvgAvgE.AddData(absHMLH);
 
@@ -634,7 +630,7 @@ namespace Pelralix.PridaNia.Indicators
                                 // 0 makes the double division yield infinity or NaN rather than
                                 // throw. The key is the bar's DateTime text with 330 appended.
                                 dicResultDataList[StudyName].Add(
-                                    DifferentLevelIndIndicators.GeneralUtility.CreateResultData(index, data.Date.ToString() + 330, (float)Math.Round(100 * (up / down), 2)));
+                                    new ResultData(index, data.Date.ToString() + 330, (float)Math.Round(100 * (up / down), 2)));
                             }
                         }
                     }
@@ -642,7 +638,7 @@ namespace Pelralix.PridaNia.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnErrorLogEvent(this, "DirectionalTrendIndex - CalculateSingleData()" + " : " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "DirectionalTrendIndex - CalculateSingleData()" + " : " + ex.ToString());
             }
         }
 
@@ -666,7 +662,7 @@ namespace Pelralix.PridaNia.Indicators
 
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnErrorLogEvent(null, "TrueMomentumOscillator - PDMH()" + " : " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(null, "TrueMomentumOscillator - PDMH()" + " : " + ex.ToString());
                 return 0.0F;
             }
         }
@@ -691,7 +687,7 @@ namespace Pelralix.PridaNia.Indicators
 
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnErrorLogEvent(null, "TrueMomentumOscillator - MDMH()" + " : " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(null, "TrueMomentumOscillator - MDMH()" + " : " + ex.ToString());
                 return 0.0F;
             }
         }
@@ -731,7 +727,7 @@ namespace Pelralix.PridaNia.Indicators
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnErrorLogEvent(this, "DirectionalTrendIndex - ClearResultData()" + " : " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "DirectionalTrendIndex - ClearResultData()" + " : " + ex.ToString());
             }
         }
 
@@ -778,7 +774,7 @@ namespace Pelralix.PridaNia.Indicators
                     }
                     catch (Exception ex)
                     {
-                        GeneralEvents.Reference.OnErrorLogEvent(this, "DirectionalTrendIndex - GetMinMaxValue()" + " : " + ex.ToString());
+                        GeneralEvents.Reference.RaiseOnLogger(this, "DirectionalTrendIndex - GetMinMaxValue()" + " : " + ex.ToString());
                     }
                 }
 
