@@ -397,9 +397,9 @@ namespace Pelralix.TradeTiger.Indicators
                 // A new moving average is built on every validation and is given the same input,
                 // period and average type as this study.
                 MvgAvg = new MovingAverage();
-                Boolean isSucess = MvgAvg.Parameter.Add(Global.Constants.StudyParameter.Input.ToString(), new Param(typeof(string), input));
-                isSucess = MvgAvg.Parameter.Add(Global.Constants.StudyParameter.Period.ToString(), new Param(typeof(int), period));
-                isSucess = MvgAvg.Parameter.Add(Global.Constants.StudyParameter.AvgType.ToString(), new Param(typeof(Constants.AverageType), this.AvgType));
+                Boolean isSucess = MvgAvg.Parameter.Add("Input", new Param(typeof(string), input));
+                isSucess = MvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(int), period));
+                isSucess = MvgAvg.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), this.AvgType));
                 var isVal = MvgAvg.ValidateParamter();
                 return true;
             }

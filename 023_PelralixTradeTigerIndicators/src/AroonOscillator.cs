@@ -462,7 +462,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // The moving-average study gets this study's Period, the default AvgType and a
                 // single-space Input. Its own validation result is not used for the return value.
                 MvgAvg = new MovingAverage();
-                bool result = MvgAvg.Parameter.Add("Period", new Param(typeof(int), this.period));
+                bool result = MvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(int), this.period));
                 bool result1 = MvgAvg.Parameter.Add("AvgType", new Param(typeof(AverageType), default(AverageType)));
                 bool result2 = MvgAvg.Parameter.Add("Input", new Param(typeof(string), " "));
                 bool proccss = MvgAvg.ValidateParamter();

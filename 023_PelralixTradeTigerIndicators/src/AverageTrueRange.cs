@@ -353,10 +353,10 @@ namespace Pelralix.TradeTiger.Indicators
                 // A fresh moving average is created on each validation, so any values it held are
                 // discarded; Calculate must follow before results are read.
                 MvgAvg = new MovingAverage();
-                MvgAvg.Parameter.SetValue("Period", avgperiod);
-                MvgAvg.Parameter.SetValue("Type", Constants.AverageType.Simple);
+                MvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(object), avgperiod));
+                MvgAvg.Parameter.Add("AvgType", new Param(typeof(object), Constants.AverageType.Simple));
                 // "TR" matches the value stored through SetTRValue in CalculateBar.
-                MvgAvg.Parameter.SetValue("Input", "TR");
+                MvgAvg.Parameter.Add("Input", new Param(typeof(object), "TR"));
 
                 MvgAvg.ValidateParamter();
 

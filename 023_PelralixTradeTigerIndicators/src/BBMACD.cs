@@ -288,9 +288,9 @@ namespace Pelralix.TradeTiger.Indicators
                 this.shortPeriod = Convert.ToUInt32(this.param.GetValue("ShortPeriod").ToString());
 
                 this.SMvgAvg = new MovingAverage();
-                this.SMvgAvg.Parameter.SetValue("Input", this.input);
-                this.SMvgAvg.Parameter.SetValue("Period", this.shortPeriod);
-                this.SMvgAvg.Parameter.SetValue("AverageType", this.shortType);
+                this.SMvgAvg.Parameter.Add("Input", new Param(typeof(object), this.input));
+                this.SMvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(object), this.shortPeriod));
+                this.SMvgAvg.Parameter.Add("AvgType", new Param(typeof(object), this.shortType));
                 this.SMvgAvg.ValidateParamter();
                 #endregion
 
@@ -299,9 +299,9 @@ namespace Pelralix.TradeTiger.Indicators
                 this.longPeriod = Convert.ToUInt32(this.param.GetValue("LongPeriod").ToString());
 
                 this.LMvgAvg = new MovingAverage();
-                this.LMvgAvg.Parameter.SetValue("Input", this.input);
-                this.LMvgAvg.Parameter.SetValue("Period", this.longPeriod);
-                this.LMvgAvg.Parameter.SetValue("AverageType", this.longType);
+                this.LMvgAvg.Parameter.Add("Input", new Param(typeof(object), this.input));
+                this.LMvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(object), this.longPeriod));
+                this.LMvgAvg.Parameter.Add("AvgType", new Param(typeof(object), this.longType));
                 this.LMvgAvg.ValidateParamter();
                 #endregion
 
@@ -310,9 +310,9 @@ namespace Pelralix.TradeTiger.Indicators
                 this.period = 10;
                 this.MvgAvg = new MovingAverage();
                 // The signal average takes the MACD line as input, not the price.
-                this.MvgAvg.Parameter.SetValue("Input", "MACD");
-                this.MvgAvg.Parameter.SetValue("Period", this.period);
-                this.MvgAvg.Parameter.SetValue("AverageType", this.AvgType);
+                this.MvgAvg.Parameter.Add("Input", new Param(typeof(object), "MACD"));
+                this.MvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(object), this.period));
+                this.MvgAvg.Parameter.Add("AvgType", new Param(typeof(object), this.AvgType));
                 this.MvgAvg.ValidateParamter();
                 #endregion
 

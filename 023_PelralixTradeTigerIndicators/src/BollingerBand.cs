@@ -471,9 +471,9 @@ namespace Pelralix.TradeTiger.Indicators
                 // Initalize Study
                 this.MvgAvg = new MovingAverage();
 
-                bool periodParam = this.MvgAvg.Parameter.Add("PERIOD", new Param(typeof(object), this.period));
-                bool typeParam = this.MvgAvg.Parameter.Add("AVGTYPE", new Param(typeof(object), this.studyType));
-                bool inputParam = this.MvgAvg.Parameter.Add("INPUT", new Param(typeof(object), this.input));
+                bool periodParam = this.MvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(object), this.period));
+                bool typeParam = this.MvgAvg.Parameter.Add("AvgType", new Param(typeof(object), this.studyType));
+                bool inputParam = this.MvgAvg.Parameter.Add("Input", new Param(typeof(object), this.input));
                 bool result = this.MvgAvg.ValidateParamter();
             }
             catch (Exception ex)

@@ -192,9 +192,9 @@ namespace Pelralix.TradeTiger.Indicators
                 this.ERAvg = new MovingAverage();
                 bool inputSet = this.ERAvg.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType(this.Parameter.GetValue("Input"), typeof(string))));
 
-                bool periodSet = this.ERAvg.Parameter.Add("Period", new Param(typeof(int), Convert.ChangeType(this.Period, typeof(int))));
+                bool periodSet = this.ERAvg.Parameter.Add("AvgPeriod", new Param(typeof(int), Convert.ChangeType(this.Period, typeof(int))));
 
-                bool averageTypeSet = this.ERAvg.Parameter.Add("AverageType", new Param(typeof(AverageType), Convert.ChangeType(AverageType.Exponential, typeof(AverageType))));
+                bool averageTypeSet = this.ERAvg.Parameter.Add("AvgType", new Param(typeof(AverageType), Convert.ChangeType(AverageType.Exponential, typeof(AverageType))));
 
                 bool validated = this.ERAvg.ValidateParamter();
 

@@ -266,7 +266,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // The EMA is configured from this study's own Input and Period and always uses the
                 // exponential average type.
                 bool isValid = ERAvg.Parameter.Add("Input", new Param(typeof(string), this.Parameter.GetValue("Input")));
-                isValid &= ERAvg.Parameter.Add("Period", new Param(typeof(int), this.Period));
+                isValid &= ERAvg.Parameter.Add("AvgPeriod", new Param(typeof(int), this.Period));
                 isValid &= ERAvg.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), Constants.AverageType.Exponential));
 
                 isValid &= ERAvg.ValidateParamter();

@@ -450,16 +450,16 @@ namespace Pelralix.TradeTiger.Indicators
                 this.mvgAvgStudy1 = new MovingAverage();
 
                 bool result1 = this.mvgAvgStudy1.Parameter.Add("Input", new Param(typeof(string), this.input));
-                bool result2 = this.mvgAvgStudy1.Parameter.Add("Period", new Param(typeof(int), this.period));
-                bool result3 = this.mvgAvgStudy1.Parameter.Add("Type", new Param(typeof(Constants.AverageType), this.avgType));
+                bool result2 = this.mvgAvgStudy1.Parameter.Add("AvgPeriod", new Param(typeof(int), this.period));
+                bool result3 = this.mvgAvgStudy1.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), this.avgType));
                 bool result4 = this.mvgAvgStudy1.ValidateParamter();
 
                 this.mvgAvgStudy2 = new MovingAverage();
                 // The range average takes its input from the synthetic items built in
                 // TraditionalCalculation, not from the chart input.
                 bool result5 = this.mvgAvgStudy2.Parameter.Add("Input", new Param(typeof(string), "IndicatorInput"));
-                bool result6 = this.mvgAvgStudy2.Parameter.Add("Period", new Param(typeof(int), this.period));
-                bool result7 = this.mvgAvgStudy2.Parameter.Add("Type", new Param(typeof(Constants.AverageType), this.avgType));
+                bool result6 = this.mvgAvgStudy2.Parameter.Add("AvgPeriod", new Param(typeof(int), this.period));
+                bool result7 = this.mvgAvgStudy2.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), this.avgType));
                 bool result8 = this.mvgAvgStudy2.ValidateParamter();
 
                 this.atrStudy = new AverageTrueRange();

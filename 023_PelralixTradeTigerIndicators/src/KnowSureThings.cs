@@ -439,9 +439,9 @@ namespace Pelralix.TradeTiger.Indicators
                 // state is lost. It inherits the input, the period and the average type from this
                 // study.
                 this.MvgAvg = new MovingAverage();
-                this.MvgAvg.Parameter.SetValue("Input", this.input);
-                this.MvgAvg.Parameter.SetValue("Period", this.period);
-                this.MvgAvg.Parameter.SetValue("AvgType", this.studyType);
+                this.MvgAvg.Parameter.Add("Input", new Param(typeof(object), this.input));
+                this.MvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(object), this.period));
+                this.MvgAvg.Parameter.Add("AvgType", new Param(typeof(object), this.studyType));
                 this.MvgAvg.ValidateParamter();
 
                 // The buffers are recreated here with capacity hints only. Any time parameters are

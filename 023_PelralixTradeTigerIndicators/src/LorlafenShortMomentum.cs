@@ -486,9 +486,9 @@ namespace Pelralix.TradeTiger.Indicators
                 // The 9-bar exponential average is fed the short momentum value that is stored on
                 // each bar.
                 mavgLorlafen = new MovingAverage();
-                mavgLorlafen.Parameter.SetValue(ParameterKeys.Study_Period, Parameters.ConvertValue(typeof(uint), 9));
-                mavgLorlafen.Parameter.SetValue(ParameterKeys.Study_Method, Parameters.ConvertValue(typeof(Constants.AverageType), Constants.AverageType.Exponential));
-                mavgLorlafen.Parameter.SetValue(ParameterKeys.Study_Input, Parameters.ConvertValue(typeof(string), "LorlafenMomentum"));
+                mavgLorlafen.Parameter.Add("AvgPeriod", new Param(typeof(object), Parameters.ConvertValue(typeof(uint), 9)));
+                mavgLorlafen.Parameter.Add("AvgType", new Param(typeof(object), Parameters.ConvertValue(typeof(Constants.AverageType), Constants.AverageType.Exponential)));
+                mavgLorlafen.Parameter.Add("Input", new Param(typeof(object), Parameters.ConvertValue(typeof(string), "LorlafenMomentum")));
                 var MAVGValidated = mavgLorlafen.ValidateParamter();
 
                 #endregion

@@ -441,8 +441,8 @@ namespace Pelralix.TradeTiger.Indicators
                 shortPeriod = Convert.ToUInt32(Parameter.GetValue("ShortPeriod").ToString());
                 SMvgAvg = new MovingAverage();
                 bool ss = SMvgAvg.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType(input, typeof(string))));
-                bool s = SMvgAvg.Parameter.Add("AveragePeriod", new Param(typeof(uint), Convert.ChangeType(shortPeriod, typeof(uint))));
-                bool s1 = SMvgAvg.Parameter.Add("AverageType", new Param(typeof(Constants.AverageType), Convert.ChangeType(shortType, typeof(Constants.AverageType))));
+                bool s = SMvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(uint), Convert.ChangeType(shortPeriod, typeof(uint))));
+                bool s1 = SMvgAvg.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), Convert.ChangeType(shortType, typeof(Constants.AverageType))));
                 bool s2 = SMvgAvg.ValidateParamter();
 
                 //Long
@@ -450,8 +450,8 @@ namespace Pelralix.TradeTiger.Indicators
                 longPeriod = Convert.ToUInt32(Parameter.GetValue("LongPeriod").ToString());
                 LMvgAvg = new MovingAverage();
                 bool sl = LMvgAvg.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType(input, typeof(string))));
-                bool s2l = LMvgAvg.Parameter.Add("AveragePeriod", new Param(typeof(uint), Convert.ChangeType(longPeriod, typeof(uint))));
-                bool s1l = LMvgAvg.Parameter.Add("AverageType", new Param(typeof(Constants.AverageType), Convert.ChangeType(longType, typeof(Constants.AverageType))));
+                bool s2l = LMvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(uint), Convert.ChangeType(longPeriod, typeof(uint))));
+                bool s1l = LMvgAvg.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), Convert.ChangeType(longType, typeof(Constants.AverageType))));
                 bool s2s = LMvgAvg.ValidateParamter();
 
                 //MACD
@@ -461,8 +461,8 @@ namespace Pelralix.TradeTiger.Indicators
                 // The signal line is always built on Close, whatever Input is set to, because
                 // DoCalculationWithHistData stores the MACD value in ClosingPrice.
                 bool s3 = MvgAvg.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType(Constants.Close, typeof(string))));
-                bool s4 = MvgAvg.Parameter.Add("AveragePeriod", new Param(typeof(uint), Convert.ChangeType(period, typeof(uint))));
-                bool s5 = MvgAvg.Parameter.Add("AverageType", new Param(typeof(Constants.AverageType), Convert.ChangeType(this.AvgType, typeof(Constants.AverageType))));
+                bool s4 = MvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(uint), Convert.ChangeType(period, typeof(uint))));
+                bool s5 = MvgAvg.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), Convert.ChangeType(this.AvgType, typeof(Constants.AverageType))));
                 bool s6 = MvgAvg.ValidateParamter();
 
                 return true;

@@ -397,15 +397,15 @@ namespace Pelralix.TradeTiger.Indicators
                 tempMvgAvg = new MovingAverage();
                 // Both averages are given the same input column name, and the study then feeds
                 // them its own items.
-                tempMvgAvg.Parameter.Add("COL", new Param(typeof(string), "C2L"));
-                tempMvgAvg.Parameter.Add("PERIOD", new Param(typeof(int), this.Period));
-                tempMvgAvg.Parameter.Add("AVGTYPE", new Param(typeof(AverageType), this.AvgType));
+                tempMvgAvg.Parameter.Add("Input", new Param(typeof(string), "C2L"));
+                tempMvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(int), this.Period));
+                tempMvgAvg.Parameter.Add("AvgType", new Param(typeof(AverageType), this.AvgType));
                 tempMvgAvg.ValidateParamter();
 
                 tempMvgAvgHL = new MovingAverage();
-                tempMvgAvgHL.Parameter.Add("COL", new Param(typeof(string), "C2L"));
-                tempMvgAvgHL.Parameter.Add("PERIOD", new Param(typeof(int), this.HLPeriod));
-                tempMvgAvgHL.Parameter.Add("AVGTYPE", new Param(typeof(AverageType), this.HLAvgType));
+                tempMvgAvgHL.Parameter.Add("Input", new Param(typeof(string), "C2L"));
+                tempMvgAvgHL.Parameter.Add("AvgPeriod", new Param(typeof(int), this.HLPeriod));
+                tempMvgAvgHL.Parameter.Add("AvgType", new Param(typeof(AverageType), this.HLAvgType));
                 tempMvgAvgHL.ValidateParamter();
 
                 return true;

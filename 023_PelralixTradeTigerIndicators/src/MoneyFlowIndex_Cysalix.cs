@@ -406,14 +406,14 @@ namespace Pelralix.TradeTiger.Indicators
                 avgperiod = Convert.ToUInt32(this.Parameter.GetValue("AvgPeriod").ToString());
                 studyType = (Constants.AverageType)this.Parameter.GetValue("StudyType");
                 MvgAvgA = new MovingAverage();
-                bool input1 = MvgAvgA.Parameter.Add(Constants.AVGPERIOD, new Param(typeof(object), Convert.ToUInt32(avgperiod)));
-                bool input2 = MvgAvgA.Parameter.Add("StudyType", new Param(typeof(object), studyType));
-                bool input3 = MvgAvgA.Parameter.Add(Constants.INPUT, new Param(typeof(object), Constants.CUSTOMINSTRUMENTKEY));
+                bool input1 = MvgAvgA.Parameter.Add("AvgPeriod", new Param(typeof(object), Convert.ToUInt32(avgperiod)));
+                bool input2 = MvgAvgA.Parameter.Add("AvgType", new Param(typeof(object), studyType));
+                bool input3 = MvgAvgA.Parameter.Add("Input", new Param(typeof(object), Constants.CUSTOMINSTRUMENTKEY));
                 bool input4 = MvgAvgA.ValidateParamter();
                 MvgAvgD = new MovingAverage();
-                bool inputD1 = MvgAvgD.Parameter.Add(Constants.AVGPERIOD, new Param(typeof(object), Convert.ToUInt32(avgperiod)));
-                bool inputD2 = MvgAvgD.Parameter.Add("StudyType", new Param(typeof(object), studyType));
-                bool inputD3 = MvgAvgD.Parameter.Add(Constants.INPUT, new Param(typeof(object), Constants.CUSTOMINSTRUMENTKEY));
+                bool inputD1 = MvgAvgD.Parameter.Add("AvgPeriod", new Param(typeof(object), Convert.ToUInt32(avgperiod)));
+                bool inputD2 = MvgAvgD.Parameter.Add("AvgType", new Param(typeof(object), studyType));
+                bool inputD3 = MvgAvgD.Parameter.Add("Input", new Param(typeof(object), Constants.CUSTOMINSTRUMENTKEY));
                 bool inputD4 = MvgAvgD.ValidateParamter();
                 return true;
 

@@ -401,14 +401,14 @@ namespace Pelralix.TradeTiger.Indicators
                 LType = (Constants.AverageType)Parameter.GetValue("LType");
                 tempMvgAvgS = new MovingAverage();
                 bool inputS = tempMvgAvgS.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType(Input, typeof(string))));
-                bool speriodS = tempMvgAvgS.Parameter.Add("Period", new Param(typeof(uint), Convert.ChangeType(SPeriod, typeof(uint))));
-                bool stypeS = tempMvgAvgS.Parameter.Add("Type", new Param(typeof(Constants.AverageType), Convert.ChangeType(SType, typeof(Constants.AverageType))));
+                bool speriodS = tempMvgAvgS.Parameter.Add("AvgPeriod", new Param(typeof(uint), Convert.ChangeType(SPeriod, typeof(uint))));
+                bool stypeS = tempMvgAvgS.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), Convert.ChangeType(SType, typeof(Constants.AverageType))));
                 bool valS = tempMvgAvgS.ValidateParamter();
 
                 tempMvgAvgL = new MovingAverage();
                 bool inputL = tempMvgAvgL.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType(Input, typeof(string))));
-                bool speriodL = tempMvgAvgL.Parameter.Add("Period", new Param(typeof(uint), Convert.ChangeType(LPeriod, typeof(uint))));
-                bool stypeL = tempMvgAvgL.Parameter.Add("Type", new Param(typeof(Constants.AverageType), Convert.ChangeType(LType, typeof(Constants.AverageType))));
+                bool speriodL = tempMvgAvgL.Parameter.Add("AvgPeriod", new Param(typeof(uint), Convert.ChangeType(LPeriod, typeof(uint))));
+                bool stypeL = tempMvgAvgL.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), Convert.ChangeType(LType, typeof(Constants.AverageType))));
                 bool valL = tempMvgAvgL.ValidateParamter();
                 return true;
             }

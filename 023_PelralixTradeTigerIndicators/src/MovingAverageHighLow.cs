@@ -399,14 +399,14 @@ namespace Pelralix.TradeTiger.Indicators
                 // are dropped. The high-side average reads "high" and the low-side average reads
                 // "low".
                 this.HMAMvgAvg = new MovingAverage();
-                this.HMAMvgAvg.Parameter.SetValue("Input", "high");
-                this.HMAMvgAvg.Parameter.SetValue("Period", this.HMAPeriod);
-                this.HMAMvgAvg.Parameter.SetValue("AvgType", this.Parameter.GetValue("AvgType"));
+                this.HMAMvgAvg.Parameter.Add("Input", new Param(typeof(object), "high"));
+                this.HMAMvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(object), this.HMAPeriod));
+                this.HMAMvgAvg.Parameter.Add("AvgType", new Param(typeof(object), this.Parameter.GetValue("AvgType")));
                 this.HMAMvgAvg.ValidateParamter();
                 this.LMAMvgAvg = new MovingAverage();
-                this.LMAMvgAvg.Parameter.SetValue("Input", "low");
-                this.LMAMvgAvg.Parameter.SetValue("Period", this.LMAPeriod);
-                this.LMAMvgAvg.Parameter.SetValue("AvgType", this.Parameter.GetValue("AvgType"));
+                this.LMAMvgAvg.Parameter.Add("Input", new Param(typeof(object), "low"));
+                this.LMAMvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(object), this.LMAPeriod));
+                this.LMAMvgAvg.Parameter.Add("AvgType", new Param(typeof(object), this.Parameter.GetValue("AvgType")));
                 this.LMAMvgAvg.ValidateParamter();
                 return true;
             }

@@ -419,15 +419,15 @@ namespace Pelralix.TradeTiger.Indicators
                 this.tempMvgAvgA = new MovingAverage();
                 // Values are handed over with Update on the child's Parameter, then the child's
                 // own ValidateParamter reads them back into its properties.
-                this.tempMvgAvgA.Parameter.SetValue("Input", Convert.ChangeType(this.Input, typeof(string)));
-                this.tempMvgAvgA.Parameter.SetValue("Period", Convert.ChangeType(this.APeriod, typeof(int)));
-                this.tempMvgAvgA.Parameter.SetValue("Type", Convert.ChangeType(this.AType, typeof(AverageType)));
+                this.tempMvgAvgA.Parameter.Add("Input", new Param(typeof(object), Convert.ChangeType(this.Input, typeof(string))));
+                this.tempMvgAvgA.Parameter.Add("AvgPeriod", new Param(typeof(object), Convert.ChangeType(this.APeriod, typeof(int))));
+                this.tempMvgAvgA.Parameter.Add("AvgType", new Param(typeof(object), Convert.ChangeType(this.AType, typeof(AverageType))));
                 this.tempMvgAvgA.ValidateParamter();
 
                 this.tempMvgAvgP = new MovingAverage();
-                this.tempMvgAvgP.Parameter.SetValue("Input", Convert.ChangeType(this.Input, typeof(string)));
-                this.tempMvgAvgP.Parameter.SetValue("Period", Convert.ChangeType(this.PPeriod, typeof(int)));
-                this.tempMvgAvgP.Parameter.SetValue("Type", Convert.ChangeType(this.PType, typeof(AverageType)));
+                this.tempMvgAvgP.Parameter.Add("Input", new Param(typeof(object), Convert.ChangeType(this.Input, typeof(string))));
+                this.tempMvgAvgP.Parameter.Add("AvgPeriod", new Param(typeof(object), Convert.ChangeType(this.PPeriod, typeof(int))));
+                this.tempMvgAvgP.Parameter.Add("AvgType", new Param(typeof(object), Convert.ChangeType(this.PType, typeof(AverageType))));
                 this.tempMvgAvgP.ValidateParamter();
 
                 return true;

@@ -468,8 +468,8 @@ namespace Pelralix.TradeTiger.Indicators
                 // The moving average reads each item's "Value" field, the one SetItemData fills,
                 // and is set to this study's average period and type.
                 bool isInput = this.MvgAvg.Parameter.Add("Input", new Param(typeof(object), new KeyValuePair<Type, object>(typeof(string), "Value")));
-                bool isValidPeriod = this.MvgAvg.Parameter.Add("Period", new Param(typeof(object), new KeyValuePair<Type, object>(typeof(uint), this.avgperiod)));
-                bool isValidType = this.MvgAvg.Parameter.Add("Type", new Param(typeof(object), new KeyValuePair<Type, object>(typeof(Constants.AverageType), this.studyType)));
+                bool isValidPeriod = this.MvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(object), new KeyValuePair<Type, object>(typeof(uint), this.avgperiod)));
+                bool isValidType = this.MvgAvg.Parameter.Add("AvgType", new Param(typeof(object), new KeyValuePair<Type, object>(typeof(Constants.AverageType), this.studyType)));
                 bool isValid = this.MvgAvg.ValidateParamter();
 
                 // The window is rebuilt, so changing parameters discards any partly filled window.

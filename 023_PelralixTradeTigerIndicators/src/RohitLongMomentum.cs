@@ -520,11 +520,11 @@ namespace Pelralix.TradeTiger.Indicators
                 temp = new List<float>((int)this.period);
 
                 this.mavgRohit = new MovingAverage();
-                this.mavgRohit.Parameter.SetValue("Period", (uint)9);
-                this.mavgRohit.Parameter.SetValue("MoveType", (Constants.AverageType)Constants.AverageType.Simple);
+                this.mavgRohit.Parameter.Add("AvgPeriod", new Param(typeof(object), (uint)9));
+                this.mavgRohit.Parameter.Add("AvgType", new Param(typeof(object), (Constants.AverageType)Constants.AverageType.Simple));
                 // Fed through Close values that hold the weighted momentum, not the raw input
                 // series.
-                this.mavgRohit.Parameter.SetValue("input", "ResultData");
+                this.mavgRohit.Parameter.Add("Input", new Param(typeof(object), "ResultData"));
                 this.mavgRohit.ValidateParamter();
 
 

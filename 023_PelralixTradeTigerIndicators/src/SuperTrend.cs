@@ -378,9 +378,9 @@ namespace Pelralix.TradeTiger.Indicators
                 MvgAvg = new MovingAverage();
                 // The average always uses the Simple type over ATRPeriod bars and reads
                 // GraphDataItem.Range, which CalculateST fills with the true range.
-                MvgAvg.Parameter.SetValue("DataPeriod", atrperiod);
-                MvgAvg.Parameter.SetValue("AvgType", Constants.AverageType.Simple);
-                MvgAvg.Parameter.SetValue("Input", "CandleStick");
+                MvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(object), atrperiod));
+                MvgAvg.Parameter.Add("AvgType", new Param(typeof(object), Constants.AverageType.Simple));
+                MvgAvg.Parameter.Add("Input", new Param(typeof(object), "CandleStick"));
 
                 bool flag = MvgAvg.ValidateParamter();
                 return true;

@@ -345,24 +345,24 @@ namespace Pelralix.TradeTiger.Indicators
                 // field.
                 singleMvgAvg = new MovingAverage();
                 bool x1 = singleMvgAvg.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType(Input, typeof(string))));
-                bool x2 = singleMvgAvg.Parameter.Add("Period", new Param(typeof(int), Convert.ChangeType(Period, typeof(int))));
+                bool x2 = singleMvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(int), Convert.ChangeType(Period, typeof(int))));
                 bool x3 = singleMvgAvg.Parameter.Add("AvgType", new Param(typeof(AverageType), Convert.ChangeType(AverageType.Exponential, typeof(AverageType))));
                 bool x4 = singleMvgAvg.ValidateParamter();
                 doubleMvgAvg = new MovingAverage();
                 bool x5 = doubleMvgAvg.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType("STUDY_RESULT_DATA", typeof(string))));
-                bool x6 = doubleMvgAvg.Parameter.Add("Period", new Param(typeof(int), Convert.ChangeType(Period, typeof(int))));
+                bool x6 = doubleMvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(int), Convert.ChangeType(Period, typeof(int))));
                 bool x7 = doubleMvgAvg.Parameter.Add("AvgType", new Param(typeof(AverageType), Convert.ChangeType(AverageType.Exponential, typeof(AverageType))));
                 bool x8 = doubleMvgAvg.ValidateParamter();
 
                 tripleMvgAvg = new MovingAverage();
                 bool x9 = tripleMvgAvg.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType("STUDY_RESULT_DATA", typeof(string))));
-                bool x10 = tripleMvgAvg.Parameter.Add("Period", new Param(typeof(int), Convert.ChangeType(Period, typeof(int))));
+                bool x10 = tripleMvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(int), Convert.ChangeType(Period, typeof(int))));
                 bool x11 = tripleMvgAvg.Parameter.Add("AvgType", new Param(typeof(AverageType), Convert.ChangeType(AverageType.Exponential, typeof(AverageType))));
                 bool x12 = tripleMvgAvg.ValidateParamter();
 
                 AvgTRIX = new MovingAverage();
                 bool x13 = AvgTRIX.Parameter.Add("Input", new Param(typeof(string), Convert.ChangeType("STUDY_RESULT_DATA", typeof(string))));
-                bool x14 = AvgTRIX.Parameter.Add("Period", new Param(typeof(int), Convert.ChangeType(AvgPeriod, typeof(int))));
+                bool x14 = AvgTRIX.Parameter.Add("AvgPeriod", new Param(typeof(int), Convert.ChangeType(AvgPeriod, typeof(int))));
                 bool x15 = AvgTRIX.Parameter.Add("AvgType", new Param(typeof(AverageType), Convert.ChangeType(AvgType, typeof(AverageType))));
                 bool x16 = AvgTRIX.ValidateParamter();
                 // This returns true whether or not the individual ValidateAndSetValue calls

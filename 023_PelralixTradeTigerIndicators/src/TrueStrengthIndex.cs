@@ -170,16 +170,16 @@ namespace Pelralix.TradeTiger.Indicators
                 // and this study feeds them directly through AddData.
                 this.tempMvgAvgLT = new MovingAverage();
                 bool secondMAInput = this.tempMvgAvgLT.Parameter.Add("Input", new Param(typeof(string), ""));
-                bool secondMAPeriod = this.tempMvgAvgLT.Parameter.Add("Period", new Param(typeof(int), this.AvgPCPeriod));
-                bool secondMAType = this.tempMvgAvgLT.Parameter.Add("Type", new Param(typeof(AverageType), this.AvgPCType));
+                bool secondMAPeriod = this.tempMvgAvgLT.Parameter.Add("AvgPeriod", new Param(typeof(int), this.AvgPCPeriod));
+                bool secondMAType = this.tempMvgAvgLT.Parameter.Add("AvgType", new Param(typeof(AverageType), this.AvgPCType));
                 bool secondMAValidity = this.tempMvgAvgLT.ValidateParamter();
 
 
                 this.tempAbsMvgAvgLT = new MovingAverage();
 
                 bool firstMAInput = this.tempAbsMvgAvgLT.Parameter.Add("Input", new Param(typeof(string), ""));
-                bool firstMAPeriod = this.tempAbsMvgAvgLT.Parameter.Add("Period", new Param(typeof(int), this.AvgPCPeriod));
-                bool firstMAType = this.tempAbsMvgAvgLT.Parameter.Add("Type", new Param(typeof(AverageType), this.AvgPCType));
+                bool firstMAPeriod = this.tempAbsMvgAvgLT.Parameter.Add("AvgPeriod", new Param(typeof(int), this.AvgPCPeriod));
+                bool firstMAType = this.tempAbsMvgAvgLT.Parameter.Add("AvgType", new Param(typeof(AverageType), this.AvgPCType));
                 bool firstMAValidity = this.tempAbsMvgAvgLT.ValidateParamter();
 
 
@@ -187,16 +187,16 @@ namespace Pelralix.TradeTiger.Indicators
 
 
                 bool tempMvgAvgSTInput = this.tempMvgAvgST.Parameter.Add("Input", new Param(typeof(string), ""));
-                bool tempMvgAvgSTPeriod = this.tempMvgAvgST.Parameter.Add("Period", new Param(typeof(int), this.PCPeriod));
-                bool tempMvgAvgSTType = this.tempMvgAvgST.Parameter.Add("Type", new Param(typeof(AverageType), this.PCType));
+                bool tempMvgAvgSTPeriod = this.tempMvgAvgST.Parameter.Add("AvgPeriod", new Param(typeof(int), this.PCPeriod));
+                bool tempMvgAvgSTType = this.tempMvgAvgST.Parameter.Add("AvgType", new Param(typeof(AverageType), this.PCType));
                 bool tempMvgAvgSTValidity = this.tempMvgAvgST.ValidateParamter();
                  
 
                 this.tempAbsMvgAvgST = new MovingAverage();
 
                 bool tempAbsMvgAvgSTInput = this.tempAbsMvgAvgST.Parameter.Add("Input", new Param(typeof(string), ""));
-                bool tempAbsMvgAvgSTPeriod = this.tempAbsMvgAvgST.Parameter.Add("Period", new Param(typeof(int), this.PCPeriod));
-                bool tempAbsMvgAvgSTType = this.tempAbsMvgAvgST.Parameter.Add("Type", new Param(typeof(AverageType), this.PCType));
+                bool tempAbsMvgAvgSTPeriod = this.tempAbsMvgAvgST.Parameter.Add("AvgPeriod", new Param(typeof(int), this.PCPeriod));
+                bool tempAbsMvgAvgSTType = this.tempAbsMvgAvgST.Parameter.Add("AvgType", new Param(typeof(AverageType), this.PCType));
                 bool tempAbsMvgAvgSTValidity = this.tempAbsMvgAvgST.ValidateParamter();
 
                 return true;

@@ -464,9 +464,9 @@ namespace Pelralix.TradeTiger.Indicators
                 // A new inner average is made on every call, so earlier averaged state is dropped
                 // and Calculate must be run again.
                 this.MvgAvg = new MovingAverage();
-                this.MvgAvg.Parameter.SetValue("AvgPeriod", Convert.ChangeType(this.AvgPeriod, typeof(uint)));
-                this.MvgAvg.Parameter.SetValue("AvgType", Convert.ChangeType(this.avgType, typeof(AverageType)));
-                this.MvgAvg.Parameter.SetValue("Input", Convert.ChangeType("Volume", typeof(string)));
+                this.MvgAvg.Parameter.Add("AvgPeriod", new Param(typeof(object), Convert.ChangeType(this.AvgPeriod, typeof(uint))));
+                this.MvgAvg.Parameter.Add("AvgType", new Param(typeof(object), Convert.ChangeType(this.avgType, typeof(AverageType))));
+                this.MvgAvg.Parameter.Add("Input", new Param(typeof(object), Convert.ChangeType("Volume", typeof(string))));
                 this.MvgAvg.ValidateParamter();
             }
             catch (Exception exception)

@@ -450,39 +450,39 @@ namespace Pelralix.PridaNia.Indicators
                 // Each averager takes DEFAULT_ADED as its input. The values passed to it are
                 // carried in the Close field of the synthetic items built in CalculateSingleData.
                 tempRHMLMvgAvgE = new MovingAverage();
-                tempRHMLMvgAvgE.Parameter.Add(Constants.Input, new Param(typeof(string), Constants.DEFAULT_ADED));
-                tempRHMLMvgAvgE.Parameter.Add(Constants.Period, new Param(typeof(Int32), RPeriod));
-                tempRHMLMvgAvgE.Parameter.Add(Constants.AvgType, new Param(typeof(Constants.AverageType), RAvgType));
+                tempRHMLMvgAvgE.Parameter.Add("Input", new Param(typeof(string), Constants.DEFAULT_ADED));
+                tempRHMLMvgAvgE.Parameter.Add("AvgPeriod", new Param(typeof(Int32), RPeriod));
+                tempRHMLMvgAvgE.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), RAvgType));
                 tempRHMLMvgAvgE.ValidateParamter();
 
                 tempSHMLMvgAvgE = new MovingAverage();
-                tempSHMLMvgAvgE.Parameter.Add(Constants.Input, new Param(typeof(string), Constants.DEFAULT_ADED));
-                tempSHMLMvgAvgE.Parameter.Add(Constants.Period, new Param(typeof(Int32), SPeriod));
-                tempSHMLMvgAvgE.Parameter.Add(Constants.AvgType, new Param(typeof(Constants.AverageType), SAvgType));
+                tempSHMLMvgAvgE.Parameter.Add("Input", new Param(typeof(string), Constants.DEFAULT_ADED));
+                tempSHMLMvgAvgE.Parameter.Add("AvgPeriod", new Param(typeof(Int32), SPeriod));
+                tempSHMLMvgAvgE.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), SAvgType));
                 tempSHMLMvgAvgE.ValidateParamter();
 
                 tempUHMLMvgAvgE = new MovingAverage();
-                tempUHMLMvgAvgE.Parameter.Add(Constants.Input, new Param(typeof(string), Constants.DEFAULT_ADED));
-                tempUHMLMvgAvgE.Parameter.Add(Constants.Period, new Param(typeof(Int32), UPeriod));
-                tempUHMLMvgAvgE.Parameter.Add(Constants.AvgType, new Param(typeof(Constants.AverageType), UAvgType));
+                tempUHMLMvgAvgE.Parameter.Add("Input", new Param(typeof(string), Constants.DEFAULT_ADED));
+                tempUHMLMvgAvgE.Parameter.Add("AvgPeriod", new Param(typeof(Int32), UPeriod));
+                tempUHMLMvgAvgE.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), UAvgType));
                 tempUHMLMvgAvgE.ValidateParamter();
 
                 tempRAbsHMLMvgAvgE = new MovingAverage();
-                tempRAbsHMLMvgAvgE.Parameter.Add(Constants.Input, new Param(typeof(string), Constants.DEFAULT_ADED));
-                tempRAbsHMLMvgAvgE.Parameter.Add(Constants.Period, new Param(typeof(Int32), RPeriod));
-                tempRAbsHMLMvgAvgE.Parameter.Add(Constants.AvgType, new Param(typeof(Constants.AverageType), RAvgType));
+                tempRAbsHMLMvgAvgE.Parameter.Add("Input", new Param(typeof(string), Constants.DEFAULT_ADED));
+                tempRAbsHMLMvgAvgE.Parameter.Add("AvgPeriod", new Param(typeof(Int32), RPeriod));
+                tempRAbsHMLMvgAvgE.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), RAvgType));
                 tempRAbsHMLMvgAvgE.ValidateParamter();
 
                 tempSAbsHMLMvgAvgE = new MovingAverage();
-                tempSAbsHMLMvgAvgE.Parameter.Add(Constants.Input, new Param(typeof(string), Constants.DEFAULT_ADED));
-                tempSAbsHMLMvgAvgE.Parameter.Add(Constants.Period, new Param(typeof(Int32), SPeriod));
-                tempSAbsHMLMvgAvgE.Parameter.Add(Constants.AvgType, new Param(typeof(Constants.AverageType), SAvgType));
+                tempSAbsHMLMvgAvgE.Parameter.Add("Input", new Param(typeof(string), Constants.DEFAULT_ADED));
+                tempSAbsHMLMvgAvgE.Parameter.Add("AvgPeriod", new Param(typeof(Int32), SPeriod));
+                tempSAbsHMLMvgAvgE.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), SAvgType));
                 tempSAbsHMLMvgAvgE.ValidateParamter();
 
                 tempUAbsHMLMvgAvgE = new MovingAverage();
-                tempUAbsHMLMvgAvgE.Parameter.Add(Constants.Input, new Param(typeof(string), Constants.DEFAULT_ADED));
-                tempUAbsHMLMvgAvgE.Parameter.Add(Constants.Period, new Param(typeof(Int32), UPeriod));
-                tempUAbsHMLMvgAvgE.Parameter.Add(Constants.AvgType, new Param(typeof(Constants.AverageType), UAvgType));
+                tempUAbsHMLMvgAvgE.Parameter.Add("Input", new Param(typeof(string), Constants.DEFAULT_ADED));
+                tempUAbsHMLMvgAvgE.Parameter.Add("AvgPeriod", new Param(typeof(Int32), UPeriod));
+                tempUAbsHMLMvgAvgE.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), UAvgType));
                 tempUAbsHMLMvgAvgE.ValidateParamter();
 
                 return true;
