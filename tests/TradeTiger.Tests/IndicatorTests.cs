@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Pelralix.TradeTiger.Data;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Indicators;
+using Xunit;
+
+namespace TradeTiger.Tests
+{
+    public class IndicatorTests
+    {
+        private static GraphDataItem Bar(int date, float close, long quantity = 100)
+        {
+            return new GraphDataItem(date, close, close + 1, close - 1, close, quantity, 0m);
+        }
+
+        private static MovingAverage SimpleAverage(uint period)
+        {
+            var average = new MovingAverage();
+            average.Parameter.Add("Input", new Param(typeof(string), "CLOSE"));
+            average.Parameter.Add("AvgPeriod", new Param(typeof(uint), period));
+            average.Parameter.Add("AvgType", new Param(typeof(Constants.AverageType), Constants.AverageType.Simple));
+            Assert.True(average.ValidateParamter());
+            return average;
+        }
+
+        private static RelativeStrengthIndex Rsi(uint period)
+        {
+            var rsi = new RelativeStrengthIndex();
+            rsi.Parameter.Add("InputParam", new Param(typeof(string), "CLOSE"));
+            rsi.Parameter.Add("RSIPeriod", new Param(typeof(uint), period));
+            rsi.Parameter.Add("AvgPeriod", new Param(typeof(uint), 2u));
+            rsi.Parameter.Add("StudyType", new Param(typeof(Constants.AverageType), Constants.AverageType.Simple));
+            rsi.Parameter.Add("OverBought", new Param(typeof(float), 70f));
+            rsi.Parameter.Add("OverSold", new Param(typeof(float), 30f));
+            Assert.True(rsi.ValidateParamter());
+            return rsi;
+        }
+
+        [Fact]
+        public void ASimpleMovingAverageAveragesEachWindowOfCloses()
+        {
+            var average = SimpleAverage(3);
+            float[] closes = { 10, 11, 12, 13, 15 };
+            for (int i = 0; i < closes.Length; i++)
+                average.AddData(Bar(20240102 + i, closes[i]));
+
+            List<ResultData> results = average.ResultData[average.StudyKey];
+
+            Assert.Equal(new[] { 3, 4, 5 }, results.Select(r => r.Index));
+            Assert.Equal(11f, results[0].Result, 4);
+            Assert.Equal(12f, results[1].Result, 4);
+            Assert.Equal(40f / 3, results[2].Result, 4);
+            Assert.Equal(40f / 3, average.LastValue(average.StudyKey), 4);
+        }
+
+        [Fact]
+        public void RsiWaitsForAFullWindowOfChangesThenSmoothsTheWilderWay()
+        {
+            var rsi = Rsi(3);
+            float[] closes = { 10, 11, 10, 12, 11 };
+            for (int i = 0; i < 3; i++)
+                rsi.AddData(Bar(20240102 + i, closes[i]));
+            Assert.Empty(rsi.ResultData[rsi.StudyKey]);
+
+            rsi.AddData(Bar(20240105, closes[3]));
+            rsi.AddData(Bar(20240106, closes[4]));
+            List<ResultData> results = rsi.ResultData[rsi.StudyKey];
+
+            // Changes +1, -1, +2: up 1, down 1/3, RS 3, RSI 75. Then -1: up 2/3, down 5/9, RS 1.2.
+            Assert.Equal(2, results.Count);
+            Assert.Equal(75f, results[0].Result, 3);
+            Assert.Equal(100f - 100f / 2.2f, results[1].Result, 3);
+        }
+
+        [Fact]
+        public void AnAverageOverTooFewBarsOrNoneGivesNoValue()
+        {
+            var average = SimpleAverage(5);
+            average.Calculate();
+            Assert.Empty(average.ResultData[average.StudyKey]);
+            Assert.False(average.HasResultData);
+
+            average.AddData(new List<GraphDataItem> { Bar(20240102, 10), Bar(20240103, 11) });
+            average.Calculate();
+            Assert.Empty(average.ResultData[average.StudyKey]);
+            Assert.Equal(0f, average.LastValue(average.StudyKey));
+        }
+
+        [Fact]
+        public void BarsBeforeACorporateActionTakeItsRatioOnPricesAndTheInverseOnVolume()
+        {
+            var source = new GraphData();
+            source.SetData(new List<GraphDataItem> { Bar(20240102, 100, 1000), Bar(20240103, 110, 1000), Bar(20240104, 55, 2000) });
+            var target = new GraphData();
+            MethodInfo reflectRange = typeof(CorporateActionCalculation).GetMethod("ReflectRange", BindingFlags.NonPublic | BindingFlags.Static);
+
+            reflectRange.Invoke(null, new object[] { source, target, 20240102, 20240103, 0.5f, null });
+
+            Assert.Equal(new[] { 20240102, 20240103 }, target.Data.Select(b => b.Date));
+            Assert.Equal(new[] { 50f, 55f }, target.Data.Select(b => b.CPrice));
+            Assert.Equal(new[] { 50.5f, 55.5f }, target.Data.Select(b => b.HPrice));
+            Assert.Equal(new[] { 2000L, 2000L }, target.Data.Select(b => b.Quantity));
+        }
+
+        [Fact]
+        public void WithoutCorporateActionsTheDataComesBackAsItWas()
+        {
+            var data = new GraphData();
+            data.SetData(new List<GraphDataItem> { Bar(20240102, 100), Bar(20240103, 110) });
+
+            MethodInfo reflect = typeof(CorporateActionCalculation).GetMethod("Reflect", BindingFlags.NonPublic | BindingFlags.Static);
+            var result = (GraphData)reflect.Invoke(null, new object[] { data, null });
+
+            Assert.Same(data, result);
+            Assert.Equal(new[] { 100f, 110f }, result.Data.Select(b => b.CPrice));
+        }
+    }
+}
