@@ -6,7 +6,7 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TradeHunter;
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphBaseContainer : UserControl, IDisposable
+    public partial class GraphBaseContainer : System.Windows.Forms.UserControl, IDisposable
     {
         public void TradeHunterLevelMenus()
         {
@@ -285,18 +285,6 @@ namespace Pelralix.TradeTiger.Chart
             {
                 GeneralEvents.Reference.OnExceptionOccured(this, new ExceptionMessage("", UserInfo.ShowExceptionDetail(ex)));
             }
-        }
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                // Only aoi is disposed here; other components are left to the base class.
-                if (aoi != null)
-                {
-                    aoi.Dispose();
-                }
-            }
-            base.Dispose(disposing);
         }
     }
 }

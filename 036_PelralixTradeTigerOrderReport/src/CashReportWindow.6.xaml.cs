@@ -1,13 +1,7 @@
-using Pelralix.TradeTiger.DataModel.Model;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.ReportServices;
-using Pelralix.TradeTiger.ReportServices.Cash;
-using Pelralix.TradeTiger.ReportServices.Equity;
-using Pelralix.TradeTiger.ReportServices.Future;
-using Pelralix.TradeTiger.ReportServices.Option;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Tools.WPF;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -21,7 +15,7 @@ using UserControl = System.Windows.Controls.UserControl;
 
 namespace Pelralix.TradeTiger.OrderReport
 {
-	public partial class CashReportWindow : UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+	public partial class CashReportWindow : UserControl, System.Windows.Markup.IComponentConnector
 	{
 		/// <summary>
 		/// Applies headers, grouping and filter rules to the short-term holdings summary grid, and

@@ -17,10 +17,11 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Threading;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {
-    public partial class MainWindow : Window, IComponentConnector
+    public partial class MainWindow : Window
     {
         #region "Nps Survey"
         /// <summary>
@@ -517,8 +518,8 @@ namespace Pelralix.TradeTiger
                 // its helper.
                 this.BrowserWindow.Tag = browserHost.Tag;
 
-                this.akp.ToolWindows.Add(this.BrowserWindow);
-                this.BrowserWindow.Dock(this.akq, Direction.Content);
+                this.dockSiteMain.ToolWindows.Add(this.BrowserWindow);
+                this.BrowserWindow.Dock(this.tabbedMdiContainer, Direction.Content);
                 this.BrowserWindow.Activate();
                 var result = this.BrowserWindow.Focus();
             }
@@ -597,8 +598,8 @@ namespace Pelralix.TradeTiger
                         toolWindow.TabHeader = windowTitle;
 
                         //// Add the tool window to document tab.
-                        this.akp.ToolWindows.Add(toolWindow);
-                        toolWindow.Dock(this.akq, Direction.Content);
+                        this.dockSiteMain.ToolWindows.Add(toolWindow);
+                        toolWindow.Dock(this.tabbedMdiContainer, Direction.Content);
 
                         // The handler is attached after the window is docked and listed, so the
                         // first load can find its window.

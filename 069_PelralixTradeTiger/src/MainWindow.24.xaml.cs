@@ -43,6 +43,7 @@ using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.Indices;
 using Pelralix.TradeTiger.OptionCalculator;
 using Pelralix.TradeTiger.PriceAlert;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {
@@ -443,9 +444,9 @@ namespace Pelralix.TradeTiger
 
         public void CreateDockManagerEvents()
         {
-            this.dockManager.DockingWindowClosed += new EventHandler<DockingWindowEventArgs>(dockManager_WindowClosed);
-            this.dockManager.DockingWindowActivated += new EventHandler<DockingWindowEventArgs>(dockManager_WindowActivated);
-            this.dockManager.GotFocus += new RoutedEventHandler(dockManager_GotFocus);
+            this.dockSiteMain.DockingWindowClosed += new EventHandler<DockingWindowEventArgs>(dockManager_WindowClosed);
+            this.dockSiteMain.DockingWindowActivated += new EventHandler<DockingWindowEventArgs>(dockManager_WindowActivated);
+            this.dockSiteMain.GotFocus += new RoutedEventHandler(dockManager_GotFocus);
         }
     }
 }

@@ -7,13 +7,14 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {
     /// <summary>
     /// Interaction logic for MainWindow.xaml
     /// </summary>
-    public partial class MainWindow : Window, IComponentConnector
+    public partial class MainWindow : Window
     {
         private void CloseOnCallback(object state)
         {

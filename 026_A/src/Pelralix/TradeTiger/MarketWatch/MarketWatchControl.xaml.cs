@@ -9,7 +9,6 @@ using DevExpress.Data;
 using DevExpress.Xpf.Editors;
 using Pelralix.TradeTiger.Tools;
 using DevExpress.Xpf.Bars;
-using DevExpress.Xpf.Editors.DateNavigator;
 using Pelralix.TradeTiger.DataModel;
 using System.ComponentModel;
 using System.Collections.Concurrent;
@@ -126,7 +125,6 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     gridControl.SortBy(col, ColumnSortOrder.Ascending);
                 }
-                gridControl.EndSort();
 
                 List<Tick> ticks = new List<Tick>();
                 // Reads the rows in the grid's sorted order, so the underlying collection can be
@@ -149,7 +147,6 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     marketWatchItems.Add(tick);
                 }
-                gridControl.EndSorting();
             }
 
             if (gridControl.VisibleRowCount > 0)
