@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger.OrderServices
             this.IgPlan = plan;
             this.Exchange = exchange;
             this.ProductType = productType;
-            this.AdvOrderType = AdvOrderType.PriceBand;
+            this.AdvOrderType = AdvOrderType.Bracket;
             this.ProductID = 0;
             // The productType argument is overwritten here, so every new order starts as
             // DematDelivery and fires ProductType change notices; the argument still feeds the
@@ -280,17 +280,15 @@ namespace Pelralix.TradeTiger.OrderServices
                     {
                         if (this.RiskMargin != null)
                         {
-                            // Margin and TotalMargin are both set to zero in one chained
-                            // assignment.
-                            this.RiskMargin.Margin = this.RiskMargin.TotalMargin = default(decimal);
-                            // Only derivative margin calculators carry a percentage and turnover,
-                            // so these are reset only when the margin supports
-                            // IDerivativeMarginCalc.
+                            // The margin required and its display value are both set to zero in
+                            // one chained assignment.
+                            this.RiskMargin.DisplayBuyMarginReq = this.RiskMargin.BuyMarginReq = default(decimal);
+                            // Only derivative margin calculators carry a span value, so it is
+                            // reset only when the margin supports IDerivativeMarginCalc.
                             IDerivativeMarginCalc derivMarginCalc = this.RiskMargin as IDerivativeMarginCalc;
                             if (derivMarginCalc != null)
                             {
-                                derivMarginCalc.MarginPercentage = 0;
-                                derivMarginCalc.Turnover = decimal.Zero;
+                                derivMarginCalc.SpanValue = decimal.Zero;
                             }
                         }
                     }
@@ -1090,12 +1088,12 @@ namespace Pelralix.TradeTiger.OrderServices
                 // mapping.
                 switch (this.exchangeName)
                 {
-                    case Exchange.NF:
-                        return ResourceHelper.GetScripCode(this.exchangeName.ToString(), this.scripNameNF);
-                    case Exchange.BF:
-                        return ResourceHelper.GetScripCode(this.exchangeName.ToString(), this.scripNameBF);
+                    case Exchange.NSEFO:
+                        return Utility.GetScripCode(this.exchangeName, this.scripNameNF);
+                    case Exchange.BSEFO:
+                        return Utility.GetScripCode(this.exchangeName, this.scripNameBF);
                     default:
-                        return ResourceHelper.GetScripCode(this.exchangeName.ToString(), this.scripName);
+                        return Utility.GetScripCode(this.exchangeName, this.scripName);
                 }
             }
 
@@ -1103,7 +1101,7 @@ namespace Pelralix.TradeTiger.OrderServices
             {
                 // A lookup failure is logged and turned into an empty code, so callers have to
                 // check for an empty string rather than catch.
-                GlobalTrace.TraceException(GeneralEvents.Reference, null, ex);
+                GeneralEvents.Reference.RaiseOnException(null, ex);
                 return string.Empty;
             }
         }
@@ -1118,9 +1116,9 @@ namespace Pelralix.TradeTiger.OrderServices
             {
                 switch (this.exchangeName)
                 {
-                    case Exchange.NF:
+                    case Exchange.NSEFO:
                         return this.scripNameNF;
-                    case Exchange.BF:
+                    case Exchange.BSEFO:
                         return this.scripNameBF;
                     default:
                         return this.scripName;
@@ -1129,7 +1127,7 @@ namespace Pelralix.TradeTiger.OrderServices
 
             catch (Exception ex)
             {
-                GlobalTrace.TraceException(GeneralEvents.Reference, null, ex);
+                GeneralEvents.Reference.RaiseOnException(null, ex);
                 return string.Empty;
             }
         }
@@ -1143,10 +1141,10 @@ namespace Pelralix.TradeTiger.OrderServices
             // This writes the fields directly, so no change notice is raised for the scrip name.
             switch (this.exchangeName)
             {
-                case Exchange.NF:
+                case Exchange.NSEFO:
                     this.scripNameNF = scrpName;
                     break;
-                case Exchange.BF:
+                case Exchange.BSEFO:
                     this.scripNameBF = scrpName;
                     break;
                 default:
@@ -1328,8 +1326,7 @@ namespace Pelralix.TradeTiger.OrderServices
         /// <returns>Retruns the cloned order</returns>
         public object Clone()
         {
-            // Cloning is handed off to StandardProductOrder.CloneOrder.
-            return StandardProductOrder.CloneOrder(this);
+            return this.MemberwiseClone();
         }
 
         /// <summary>
@@ -1520,6 +1517,8 @@ namespace Pelralix.TradeTiger.OrderServices
             }
         }
 
+        public string CTCLID { get; set; }
+        public string OriginalPlatform { get; set; }
         /// <summary>
         /// Gets or sets EDIS refernce number.
         /// </summary>

@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger.OrderServices
                     }
                     catch (Exception exception1)
                     {
-                        GeneralEvents.Reference.Invoke(this, exception1.ToErrorString());
+                        GeneralEvents.Reference.Invoke(this, exception1.ToString());
                     }
                 }
             }

@@ -47,8 +47,8 @@ namespace Pelralix.TradeTiger.OrderServices
     }
 
     /// <summary>
-    /// Holds one margin calculator per product, filled from a delimited message row; any product
-    /// without a registered instance stays null.
+    /// Holds one margin calculator per product, filled from a delimited message row; the
+    /// calculators are the shared ones GlobalDataDic keeps per exchange and product.
     /// </summary>
     public class CashMarginScripData
     {
@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.OrderServices
 
                 // The "as CashRiskMargin" cast yields null for any other ICashMarginCalc type, and
                 // that product is then skipped.
-                EMF = GlobalDataDic.GetCashMarginInstance(Exchange.NSEX, ProductType.EMF) as CashRiskMargin;
+                EMF = GlobalDataDic.GetCashMarginInstance(Exchange.NSE, ProductType.EMF) as CashRiskMargin;
                 if (EMF != null)
                 {
                     // Percent fields become fractions, e.g. a field of "20" gives 0.20.
@@ -81,21 +81,21 @@ namespace Pelralix.TradeTiger.OrderServices
                     EMF.NSETMCashMarginSpecialPer = Convert.ToDecimal(arrMargin[9]) / 100m;
                 }
 
-                DLV = GlobalDataDic.GetCashMarginInstance(Exchange.NSEX, ProductType.DLV) as CashRiskMargin;
+                DLV = GlobalDataDic.GetCashMarginInstance(Exchange.NSE, ProductType.DLV) as CashRiskMargin;
                 if (DLV != null)
                 {
                     DLV.CashMarginPer = Convert.ToDecimal(arrMargin[10]) / 100m;
                     DLV.NSETMCashMarginSpecialPer = Convert.ToDecimal(arrMargin[16]) / 100m;
                 }
 
-                ESGM = GlobalDataDic.GetCashMarginInstance(Exchange.NSEX, ProductType.ESGM) as CashRiskMargin;
+                ESGM = GlobalDataDic.GetCashMarginInstance(Exchange.NSE, ProductType.ESGM) as CashRiskMargin;
                 if (ESGM != null)
                 {
                     ESGM.CashMarginPer = Convert.ToDecimal(arrMargin[19]) / 100m;
                     ESGM.NSETMCashMarginSpecialPer = Convert.ToDecimal(arrMargin[20]) / 100m;
                 }
 
-                MTF = GlobalDataDic.GetCashMarginInstance(Exchange.NSEX, ProductType.MTF) as CashRiskMargin;
+                MTF = GlobalDataDic.GetCashMarginInstance(Exchange.NSE, ProductType.MTF) as CashRiskMargin;
                 if (MTF != null)
                 {
                     MTF.CashMarginPer = Convert.ToDecimal(arrMargin[21]) / 100m;

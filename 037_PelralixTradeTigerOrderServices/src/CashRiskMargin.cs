@@ -287,6 +287,15 @@ namespace Pelralix.TradeTiger.OrderServices
             }
         }
 
+        /// <summary>
+        /// The scrip's margin percentages (fractions, e.g. 0.20) as the cash margin message gives them.
+        /// </summary>
+        public decimal CashMarginPer { get; set; }
+        public decimal NSETMCashMarginSpecialPer { get; set; }
+        public decimal RiskMarginPer { get; set; }
+        public decimal MarginCheck { get; set; }
+        public decimal MarginCheckWithExPos { get; set; }
+
         #region Equals, GetHashCode implementation
 
         /// <summary>

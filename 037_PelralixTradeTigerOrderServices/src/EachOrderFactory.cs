@@ -3,7 +3,7 @@ using Pelralix.TradeTiger.Global;
 namespace Pelralix.TradeTiger.OrderServices
 {
     /// <summary>
-    /// NSEX cash orders: OCO and PO both become normal orders, and unknown types give null.
+    /// NSE cash orders: Normal and Cover both become normal orders, and unknown types give null.
     /// </summary>
     public class NCOrderFactory : AbstractOrderFactory
     {
@@ -13,44 +13,44 @@ namespace Pelralix.TradeTiger.OrderServices
 
             switch (orderType)
             {
-                case AdvOrderType.OCO:
+                case AdvOrderType.Normal:
                     {
-                        order = OrderFactoryUtility.GetNormalOrder(Exchange.NSEX, productType, plan);
+                        order = OrderFactoryUtility.GetNormalOrder(Exchange.NSE, productType, plan);
                     }
                     break;
 
-                case AdvOrderType.OST:
+                case AdvOrderType.TSL:
                     {
                         // MTF uses the plain stop order; every other product takes the cash
                         // variant plus a CTCL id.
                         if (productType == ProductType.MTF)
-                            order = OrderFactoryUtility.GetOnStopOrder(Exchange.NSEX, productType, plan);
+                            order = OrderFactoryUtility.GetOnStopOrder(Exchange.NSE, productType, plan);
                         else
                         {
-                            order = OrderFactoryUtility.GetCashOnStopOrder(Exchange.NSEX, productType, plan);
+                            order = OrderFactoryUtility.GetCashOnStopOrder(Exchange.NSE, productType, plan);
                             OrderFactoryUtility.SetCTCLID(order, productType);
                         }
                     }
                     break;
 
-                case AdvOrderType.OTO:
+                case AdvOrderType.Bracket:
                     {
-                        order = OrderFactoryUtility.GetOnTriggerOrder(Exchange.NSEX, productType, plan);
+                        order = OrderFactoryUtility.GetOnTriggerOrder(Exchange.NSE, productType, plan);
                     }
                     break;
 
-                case AdvOrderType.OTS:
+                case AdvOrderType.BracketTSL:
                     {
                         if (productType == ProductType.MTF)
-                            order = OrderFactoryUtility.GetOnTriggerStopOrder(Exchange.NSEX, productType, plan);
+                            order = OrderFactoryUtility.GetOnTriggerStopOrder(Exchange.NSE, productType, plan);
                         else
-                            order = OrderFactoryUtility.GetCashOnTriggerStopOrder(Exchange.NSEX, productType, plan);
+                            order = OrderFactoryUtility.GetCashOnTriggerStopOrder(Exchange.NSE, productType, plan);
                     }
                     break;
 
-                case AdvOrderType.PO:
+                case AdvOrderType.Cover:
                     {
-                        order = OrderFactoryUtility.GetNormalOrder(Exchange.NSEX, productType, plan);
+                        order = OrderFactoryUtility.GetNormalOrder(Exchange.NSE, productType, plan);
                     }
                     break;
 
@@ -78,13 +78,13 @@ namespace Pelralix.TradeTiger.OrderServices
 
             switch (orderType)
             {
-                case AdvOrderType.OCO:
+                case AdvOrderType.Normal:
                     {
                         order = OrderFactoryUtility.GetNormalOrder(Exchange.BSE, productType, plan);
                     }
                     break;
 
-                case AdvOrderType.OST:
+                case AdvOrderType.TSL:
                     {
                         if (productType == ProductType.MTF)
                             order = OrderFactoryUtility.GetOnStopOrder(Exchange.BSE, productType, plan);
@@ -96,13 +96,13 @@ namespace Pelralix.TradeTiger.OrderServices
                     }
                     break;
 
-                case AdvOrderType.OTO:
+                case AdvOrderType.Bracket:
                     {
                         order = OrderFactoryUtility.GetOnTriggerOrder(Exchange.BSE, productType, plan);
                     }
                     break;
 
-                case AdvOrderType.OTS:
+                case AdvOrderType.BracketTSL:
                     {
                         if (productType == ProductType.MTF)
                             order = OrderFactoryUtility.GetOnTriggerStopOrder(Exchange.BSE, productType, plan);
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.OrderServices
                     }
                     break;
 
-                case AdvOrderType.PO:
+                case AdvOrderType.Cover:
                     {
                         order = OrderFactoryUtility.GetNormalOrder(Exchange.BSE, productType, plan);
                     }
@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.OrderServices
     }
 
     /// <summary>
-    /// NSEFO ignores the given productType and forces EMF, except OST, which always uses MTF.
+    /// NSEFO ignores the given productType and forces EMF, except TSL, which always uses MTF.
     /// </summary>
     public class NFOrderFactory : AbstractOrderFactory
     {
@@ -139,27 +139,27 @@ namespace Pelralix.TradeTiger.OrderServices
 
             switch (orderType)
             {
-                case AdvOrderType.OCO:
+                case AdvOrderType.Normal:
                     {
                         order = OrderFactoryUtility.GetNormalOrder(Exchange.NSEFO, ProductType.EMF, plan);
                     }
                     break;
 
-                case AdvOrderType.OST:
+                case AdvOrderType.TSL:
                     {
                         order = OrderFactoryUtility.GetOnStopOrder(Exchange.NSEFO, ProductType.MTF, plan);
                     }
                     break;
 
-                case AdvOrderType.OTO:
+                case AdvOrderType.Bracket:
                     {
                         order = OrderFactoryUtility.GetOnTriggerOrder(Exchange.NSEFO, ProductType.EMF, plan);
                     }
                     break;
 
-                case AdvOrderType.PO:
+                case AdvOrderType.Cover:
                     {
-                        // PO here builds a basket order, unlike the cash factories.
+                        // Cover here builds the NSEFO cover order, unlike the cash factories.
                         order = OrderFactoryUtility.GetShareesBasketOrder(Exchange.NSEFO, ProductType.EMF, plan);
                     }
                     break;
@@ -185,10 +185,10 @@ namespace Pelralix.TradeTiger.OrderServices
         {
             IOrder order = null;
 
-            if (orderType == AdvOrderType.OCO)
-                order = OrderFactoryUtility.GetNormalOrder(Exchange.NSXFO, ProductType.EMF, plan);
+            if (orderType == AdvOrderType.Normal)
+                order = OrderFactoryUtility.GetNormalOrder(Exchange.BSEFO, ProductType.EMF, plan);
             else
-                order = OrderFactoryUtility.GetNormalOrder(Exchange.NSXFO, ProductType.EMF, plan);
+                order = OrderFactoryUtility.GetNormalOrder(Exchange.BSEFO, ProductType.EMF, plan);
 
             OrderFactoryUtility.SetOriginalPlatForm(order, GeneralParameters.iTC64Id);
             return order;
@@ -202,14 +202,14 @@ namespace Pelralix.TradeTiger.OrderServices
     {
         public override IOrder GetOrder(AdvOrderType orderType, IPlan plan, ProductType productType)
         {
-            NormalOrder order = OrderFactoryUtility.GetNormalOrder(Exchange.NSENCDX, productType, plan);
+            NormalOrder order = OrderFactoryUtility.GetNormalOrder(Exchange.NCDEX, productType, plan);
             OrderFactoryUtility.SetOriginalPlatForm(order, GeneralParameters.iTC64Id);
             return order;
         }
     }
 
     /// <summary>
-    /// Only OST differs here; every other type, including OTO and OTS, gives a normal order.
+    /// Only TSL differs here; every other type, including Bracket and BracketTSL, gives a normal order.
     /// </summary>
     public class MXOrderFactory : AbstractOrderFactory
     {
@@ -219,16 +219,16 @@ namespace Pelralix.TradeTiger.OrderServices
 
             switch (orderType)
             {
-                case AdvOrderType.OCO:
-                    order = OrderFactoryUtility.GetNormalOrder(Exchange.BSECX, productType, plan);
+                case AdvOrderType.Normal:
+                    order = OrderFactoryUtility.GetNormalOrder(Exchange.MCX, productType, plan);
                     break;
 
-                case AdvOrderType.OST:
-                    order = OrderFactoryUtility.GetOnStopOrder(Exchange.BSECX, productType, plan);
+                case AdvOrderType.TSL:
+                    order = OrderFactoryUtility.GetOnStopOrder(Exchange.MCX, productType, plan);
                     break;
 
                 default:
-                    order = OrderFactoryUtility.GetNormalOrder(Exchange.BSECX, productType, plan);
+                    order = OrderFactoryUtility.GetNormalOrder(Exchange.MCX, productType, plan);
                     break;
             }
 
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger.OrderServices
     {
         public override IOrder GetOrder(AdvOrderType orderType, IPlan plan, ProductType productType)
         {
-            NormalOrder order = OrderFactoryUtility.GetNormalOrder(Exchange.NSECD, ProductType.EMF, plan);
+            NormalOrder order = OrderFactoryUtility.GetNormalOrder(Exchange.NSECURR, ProductType.EMF, plan);
             OrderFactoryUtility.SetOriginalPlatForm(order, GeneralParameters.iTC64Id);
             return order;
         }
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger.OrderServices
     {
         public override IOrder GetOrder(AdvOrderType orderType, IPlan plan, ProductType productType)
         {
-            NormalOrder order = OrderFactoryUtility.GetNormalOrder(Exchange.NSEMX, ProductType.EMF, plan);
+            NormalOrder order = OrderFactoryUtility.GetNormalOrder(Exchange.MCXCURR, ProductType.EMF, plan);
             OrderFactoryUtility.SetOriginalPlatForm(order, GeneralParameters.iTC64Id);
             return order;
         }

@@ -20,5 +20,10 @@ namespace Pelralix.TradeTiger.OrderServices
         /// Separate from RiskMarginReq, which carries no such suffix.
         /// </summary>
         decimal RiskMarginReqSM { get; set; }
+        decimal CashMarginPer { get; set; }
+        decimal NSETMCashMarginSpecialPer { get; set; }
+        decimal RiskMarginPer { get; set; }
+        decimal MarginCheck { get; set; }
+        decimal MarginCheckWithExPos { get; set; }
     }
 }

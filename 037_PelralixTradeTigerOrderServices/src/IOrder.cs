@@ -64,5 +64,10 @@ namespace Pelralix.TradeTiger.OrderServices
         ProductCode ProductID { get; set; }
         string ProductSubCode { get; set; }
         string EDISRefNo { get; set; }
+        /// <summary>
+        /// The terminal (CTCL) id and the platform the order factories stamp on each order.
+        /// </summary>
+        string CTCLID { get; set; }
+        string OriginalPlatform { get; set; }
     }
 }

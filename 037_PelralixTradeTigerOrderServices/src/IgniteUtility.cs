@@ -182,8 +182,8 @@ namespace Pelralix.TradeTiger.OrderServices
                                 }
                             }
                             break;
-                        case Exchange.BFO:
-                        case Exchange.NFO:
+                        case Exchange.BSEFO:
+                        case Exchange.NSEFO:
                             if (IgniteUtility.Reference.DicIgniteValues.ContainsKey("OPT_INST_IN"))
                             {
                                 if (IgniteUtility.Reference.DicIgniteValues["OPT_INST_IN"].Count > 0)
@@ -586,8 +586,8 @@ namespace Pelralix.TradeTiger.OrderServices
                 case Exchange.MCX:
                 case Exchange.NCX:
                     return "SCO_INST_IN";
-                case Exchange.BFO:
-                case Exchange.NFO:
+                case Exchange.BSEFO:
+                case Exchange.NSEFO:
                     return "OPT_INST_IN";
                 case Exchange.NSE_FUTCUR:
                 case Exchange.NSE_FUTIDX:
@@ -853,8 +853,8 @@ namespace Pelralix.TradeTiger.OrderServices
                             flag = new bool?(false);
                         }
                         break;
-                    case Global.Exchange.BFO:
-                    case Global.Exchange.NFO:
+                    case Global.Exchange.BSEFO:
+                    case Global.Exchange.NSEFO:
                         if (UserInfo.IsFnoAccessible())
                         {
                             flag = true;

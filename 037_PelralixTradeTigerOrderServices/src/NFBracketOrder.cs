@@ -145,24 +145,23 @@ namespace Pelralix.TradeTiger.OrderServices
                     // Segment depends on both exchange and product type, so this runs in both
                     // setters. Assigning SegmentName raises its own event only if the name
                     // actually changes.
-                    SegmentName = CommonFuctions.GetSegmentName(_exchange, _productType);
-                    // Switching exchange invalidates any margin already worked out, so margin,
-                    // original margin, span and exposure are reset to zero on the attached plan.
-                    // Span and exposure are only cleared when the plan also implements
+                    SegmentName = ExchangeSegments.GetExchangeSegment(_exchange, _productType);
+                    // Switching exchange invalidates any margin already worked out, so the margin
+                    // required, its display value and the span are reset to zero on the order's
+                    // risk margin. The span is only cleared when it implements
                     // IDerivativeMarginCalc.
                     if (this.IsPlanExists)
                     {
-                        if (this.IgPlan != null)
+                        if (this.RiskMargin != null)
                         {
-                            IMargin rm = this.IgPlan;
+                            IMargin rm = this.RiskMargin;
                             decimal zero = decimal.Zero;
-                            rm.MarginAmount = zero;
-                            rm.OrgMarginAmt = zero;
-                            IDerivativeMarginCalc derivativeMarginCalc = this.IgPlan as IDerivativeMarginCalc;
+                            rm.BuyMarginReq = zero;
+                            rm.DisplayBuyMarginReq = zero;
+                            IDerivativeMarginCalc derivativeMarginCalc = this.RiskMargin as IDerivativeMarginCalc;
                             if (derivativeMarginCalc != null)
                             {
-                                derivativeMarginCalc.Span = 0;
-                                derivativeMarginCalc.Exposure = decimal.Zero;
+                                derivativeMarginCalc.SpanValue = decimal.Zero;
                             }
                         }
                     }
@@ -301,7 +300,7 @@ namespace Pelralix.TradeTiger.OrderServices
                 {
                     _productType = value;
                     NotifyPropertyChanged("ProductType");
-                    SegmentName = CommonFuctions.GetSegmentName(_exchange, _productType);
+                    SegmentName = ExchangeSegments.GetExchangeSegment(_exchange, _productType);
                     NotifyPropertyChanged("Plan");
                 }
             }
@@ -506,7 +505,7 @@ namespace Pelralix.TradeTiger.OrderServices
             // change events.
             Exchange = exchange;
             ProductType = productType;
-            AdvOrderType = AdvOrderType.None;
+            AdvOrderType = AdvOrderType.Bracket;
             ProductID = ProductCode.BO_BracketOrder;
             ProductType = ProductType.TimeTrigger;
             Validity = OrderValidity.GFD;
@@ -525,7 +524,7 @@ namespace Pelralix.TradeTiger.OrderServices
             // The segment is computed from the constructor arguments, not the stored fields, so
             // SegmentName reflects the passed productType even though _productType now holds
             // TimeTrigger. Any later Exchange or ProductType change recomputes it from the fields.
-            SegmentName = CommonFuctions.GetSegmentName(exchange, productType);
+            SegmentName = ExchangeSegments.GetExchangeSegment(exchange, productType);
         }
 
         private string _customerName;
@@ -633,12 +632,12 @@ namespace Pelralix.TradeTiger.OrderServices
                 switch (_exchange)
                 {
                     case Exchange.NSEFO:
-                        return CommonFuctions.GetScripCode(_exchange.ToString(), _scripNameNF);
+                        return Utility.GetScripCode(_exchange, _scripNameNF);
 
                     case Exchange.BSEFO:
-                        return CommonFuctions.GetScripCode(_exchange.ToString(), _scripNameBF);
+                        return Utility.GetScripCode(_exchange, _scripNameBF);
                     default:
-                        return CommonFuctions.GetScripCode(_exchange.ToString(), _scripName);
+                        return Utility.GetScripCode(_exchange, _scripName);
                 }
             }
             catch (Exception ex)
@@ -894,6 +893,8 @@ namespace Pelralix.TradeTiger.OrderServices
         }
 
         private string _EDISRefNo;
+        public string CTCLID { get; set; }
+        public string OriginalPlatform { get; set; }
         public string EDISRefNo
         {
             get { return _EDISRefNo; }

@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger.OrderServices
             // no effect during construction.
             this.Exchange = exchange;
             this.ProductType = productType;
-            this.AdvOrderType = AdvOrderType.NFBRACTSLORDER;
+            this.AdvOrderType = AdvOrderType.BracketTSL;
             this.ProductID = ProductCode.CNC;
             // ProductType ends up as PNCA whatever value was passed in. The InstrType assignment
             // below still uses the productType argument, not the stored value.
@@ -194,14 +194,13 @@ namespace Pelralix.TradeTiger.OrderServices
                             // Margin figures are zeroed on an exchange change so values held from
                             // before the change are not kept. This happens only for group orders
                             // and only when a RiskMargin object is set.
-                            RiskMargin.RiskMargin = RiskMargin.TotalMargin = 0.0M;
-                            // Only derivative margin objects carry initial and extreme-loss
-                            // margins; any other IMargin gets just the two totals cleared.
+                            RiskMargin.DisplayBuyMarginReq = RiskMargin.BuyMarginReq = 0.0M;
+                            // Only derivative margin objects carry a span value; any other IMargin
+                            // gets just the two totals cleared.
                             IDerivativeMarginCalc _idemc = RiskMargin as IDerivativeMarginCalc;
                             if (_idemc != null)
                             {
-                                _idemc.InitialMargin = 0;
-                                _idemc.ExtremeLossMargin = 0.0M;
+                                _idemc.SpanValue = 0.0M;
                             }
                         }
                     }
@@ -808,12 +807,12 @@ namespace Pelralix.TradeTiger.OrderServices
                 switch (_exchange)
                 {
                     case Exchange.BSE:
-                        return GeneralExtension.GetScripCode(_exchange.ToString(), _scripNameNF);
+                        return Utility.GetScripCode(_exchange, _scripNameNF);
 
                     case Exchange.MCX:
-                        return GeneralExtension.GetScripCode(_exchange.ToString(), _scripNameBF);
+                        return Utility.GetScripCode(_exchange, _scripNameBF);
                     default:
-                        return GeneralExtension.GetScripCode(_exchange.ToString(), _scripName);
+                        return Utility.GetScripCode(_exchange, _scripName);
                 }
             }
             catch (Exception ex)
@@ -1195,6 +1194,8 @@ namespace Pelralix.TradeTiger.OrderServices
                 }
             }
         }
+        public string CTCLID { get; set; }
+        public string OriginalPlatform { get; set; }
         /// <summary>
         /// Gets or sets the EDIS reference no
         /// </summary>

@@ -226,13 +226,13 @@ namespace Pelralix.TradeTiger.OrderServices
 				{
 					if (this.RiskMargin != null)
 					{
-						this.RiskMargin.MarginAmount = 0m;
-						this.RiskMargin.MarginRequired = new decimal?(0m);
-						// Lots exists only on derivative margin calculators; other IMargin kinds
+						this.RiskMargin.BuyMarginReq = 0m;
+						this.RiskMargin.DisplayBuyMarginReq = new decimal?(0m);
+						// LotQty exists only on derivative margin calculators; other IMargin kinds
 						// keep their lot count.
 						if (this.RiskMargin is IDerivativeMarginCalc)
 						{
-							(this.RiskMargin as IDerivativeMarginCalc).Lots = new int?(0);
+							(this.RiskMargin as IDerivativeMarginCalc).LotQty = new int?(0);
 						}
 					}
 				}
@@ -913,9 +913,9 @@ namespace Pelralix.TradeTiger.OrderServices
 			{
 				switch (this.exchange)
 				{
-					case Exchange.NF:
+					case Exchange.NSEFO:
 						return string.Concat(this.exchange.ToString(), this.scripNameNF);
-					case Exchange.BF:
+					case Exchange.BSEFO:
 						return string.Concat(this.exchange.ToString(), this.scripNameBF);
 					default:
 						return string.Concat(this.exchange.ToString(), this.scripName);
@@ -923,7 +923,7 @@ namespace Pelralix.TradeTiger.OrderServices
 			}
 			catch (Exception ex)
 			{
-				Logger.Log(GeneralEvents.Reference, null, ex);
+				GeneralEvents.Reference.RaiseOnException(null, ex);
 				return string.Empty;
 			}
 		}
@@ -934,9 +934,9 @@ namespace Pelralix.TradeTiger.OrderServices
 			{
 				switch (this.exchange)
 				{
-					case Exchange.NF:
+					case Exchange.NSEFO:
 						return this.scripNameNF;
-					case Exchange.BF:
+					case Exchange.BSEFO:
 						return this.scripNameBF;
 					default:
 						return this.scripName;
@@ -944,7 +944,7 @@ namespace Pelralix.TradeTiger.OrderServices
 			}
 			catch (Exception ex)
 			{
-				Logger.Log(GeneralEvents.Reference, null, ex);
+				GeneralEvents.Reference.RaiseOnException(null, ex);
 				return string.Empty;
 			}
 		}
@@ -957,10 +957,10 @@ namespace Pelralix.TradeTiger.OrderServices
 		{
 			switch (this.exchange)
 			{
-				case Exchange.NF:
+				case Exchange.NSEFO:
 					this.scripNameNF = scrpName;
 					break;
-				case Exchange.BF:
+				case Exchange.BSEFO:
 					this.scripNameBF = scrpName;
 					break;
 				default:
@@ -1250,6 +1250,8 @@ namespace Pelralix.TradeTiger.OrderServices
 			}
 		}
 
+		public string CTCLID { get; set; }
+		public string OriginalPlatform { get; set; }
 		public string EDISRefNo
 		{
 			get
@@ -1288,7 +1290,7 @@ namespace Pelralix.TradeTiger.OrderServices
 			// figures.
 			this.Exchange = exchange;
 			this.ProductType = productType;
-			this.AdvOrderType = AdvOrderType.BRACKET;
+			this.AdvOrderType = AdvOrderType.Cover;
 			this.ProductID = 0;
 			// This overrides the productType argument, so every instance ends up INTRADAY. The
 			// argument is still used for the RMS code computed below.

@@ -145,20 +145,19 @@ namespace Pelralix.TradeTiger.OrderServices
                     // here and again when ProductType changes. Its setter raises no event, which
                     // is why the change event is raised explicitly below.
                     this.EDISPlacedQty = GetEDISApprovalAppliedStatus(exchange, productType);
-                    // A new exchange makes the margin worked out so far stale. Totals, exposure
-                    // and premium are zeroed so that old figures are not shown before the next
+                    // A new exchange makes the margin worked out so far stale. The margin required
+                    // and the span are zeroed so that old figures are not shown before the next
                     // calculation. The zeroing happens only when margin applies to the current
                     // ScripInfo and a RiskMargin instance is present.
                     if (OrderHelper.IsMarginApplicable(this.ScripInfo))
                     {
                         if (RiskMargin != null)
                         {
-                            RiskMargin.TotalMargin = RiskMargin.AdditionalMargin = 0;
+                            RiskMargin.DisplayBuyMarginReq = RiskMargin.BuyMarginReq = 0;
                             IDerivativeMarginCalc marginCalc = RiskMargin as IDerivativeMarginCalc;
                             if (marginCalc != null)
                             {
-                                marginCalc.ExposureApplied = 0;
-                                marginCalc.PremiumApplied = 0;
+                                marginCalc.SpanValue = 0;
                             }
                         }
                     }
@@ -644,23 +643,23 @@ namespace Pelralix.TradeTiger.OrderServices
             {
                 switch (exchange)
                 {
-                    case Exchange.NFO:
+                    case Exchange.NSEFO:
                         {
-                            return Core.ScripCodeHelper.GetScripCode(exchange.ToString(), this.scripNameNF);
+                            return Utility.GetScripCode(exchange, this.scripNameNF);
                         }
-                    case Exchange.BFO:
+                    case Exchange.BSEFO:
                         {
-                            return Core.ScripCodeHelper.GetScripCode(exchange.ToString(), this.scripNameBF);
+                            return Utility.GetScripCode(exchange, this.scripNameBF);
                         }
                     default:
                         {
-                            return Core.ScripCodeHelper.GetScripCode(exchange.ToString(), this.scripName);
+                            return Utility.GetScripCode(exchange, this.scripName);
                         }
                 }
             }
             catch (Exception ex)
             {
-                Pelralix.TradeTiger.Global.GeneralErrorsEH.LogGeneralAppError(GeneralEvents.Reference, null, ex);
+                GeneralEvents.Reference.RaiseOnException(null, ex);
                 return "";
             }
         }
@@ -675,11 +674,11 @@ namespace Pelralix.TradeTiger.OrderServices
             {
                 switch (exchange)
                 {
-                    case Exchange.NFO:
+                    case Exchange.NSEFO:
                         {
                             return this.scripNameNF;
                         }
-                    case Exchange.BFO:
+                    case Exchange.BSEFO:
                         {
                             return this.scripNameBF;
                         }
@@ -691,7 +690,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                Pelralix.TradeTiger.Global.GeneralErrorsEH.LogGeneralAppError(GeneralEvents.Reference, null, ex);
+                GeneralEvents.Reference.RaiseOnException(null, ex);
                 return "";
             }
         }
@@ -703,12 +702,12 @@ namespace Pelralix.TradeTiger.OrderServices
         {
             switch (exchange)
             {
-                case Exchange.NFO:
+                case Exchange.NSEFO:
                     {
                         this.ScripNameNF = scrpName; 
                         break;
                     }
-                case Exchange.BFO:
+                case Exchange.BSEFO:
                     {
                         this.ScripNameBF = scrpName;
                         break;
@@ -840,7 +839,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                Pelralix.TradeTiger.Global.GeneralErrorsEH.LogGeneralAppError(GeneralEvents.Reference, this, "Reference - " + ex.Message + "\r\n" + ex.StackTrace);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Reference - " + ex.Message + "\r\n" + ex.StackTrace);
                 strMsgOrderInfo = string.Empty;
             }
             return strMsgOrderInfo;
@@ -1055,6 +1054,8 @@ namespace Pelralix.TradeTiger.OrderServices
         }
 
         private string ediSRefNo = null;
+        public string CTCLID { get; set; }
+        public string OriginalPlatform { get; set; }
         public string EDISRefNo
         {
             get

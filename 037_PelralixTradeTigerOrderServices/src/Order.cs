@@ -37,6 +37,11 @@ namespace Pelralix.TradeTiger.OrderServices
 
         #region Properties
 
+        /// <summary>
+        /// A spread order: changing its exchange clears the margin worked out so far.
+        /// </summary>
+        public bool IsSpready { get; set; }
+
         private bool isPlanExists;
 
         public bool IsPlanExists
@@ -108,20 +113,19 @@ namespace Pelralix.TradeTiger.OrderServices
                     // its last line.
                     this.SegmentName = ExchangeSegments.GetExchangeSegment(this.exchange, this.productType);
                      // For a spread order, any margin worked out for the previous exchange is
-                     // cleared. Otherwise the old VaR, ELM and derivative margin figures would
-                     // stay on the order after the exchange changes.
+                     // cleared. Otherwise the old margin required and span figures would stay on
+                     // the order after the exchange changes.
                      if(IsSpready)
                     {
                         if ( this.RiskMargin != null)
                         {
-                           RiskMargin.Var = RiskMargin.Elm = 0;
-                           // Only derivative margin objects carry MarginSource and InstrVar, so
-                           // other IMargin types keep just the Var and Elm reset.
+                           RiskMargin.DisplayBuyMarginReq = RiskMargin.BuyMarginReq = 0;
+                           // Only derivative margin objects carry a span value, so other IMargin
+                           // types keep just the margin required reset.
                            IDerivativeMarginCalc marginCalc = RiskMargin as IDerivativeMarginCalc;
                            if(marginCalc!=null)
                            {
-                               marginCalc.MarginSource = 0;
-                              marginCalc.InstrVar = 0;
+                               marginCalc.SpanValue = 0;
                            }
                         }
                     }
@@ -683,20 +687,20 @@ namespace Pelralix.TradeTiger.OrderServices
             {
                 if (exchange == Exchange.BSE)
                 {
-                    return ScripsMap.GetScripCode(exchange.ToString(), this.scripNameBF);
+                    return Utility.GetScripCode(exchange, this.scripNameBF);
                 }
                 else if (exchange == Exchange.MCX)
                 {
-                    return ScripsMap.GetScripCode(exchange.ToString(), this.scripNameNF);
+                    return Utility.GetScripCode(exchange, this.scripNameNF);
                 }
                 else
                 {
-                    return ScripsMap.GetScripCode(exchange.ToString(), this.scripName);
+                    return Utility.GetScripCode(exchange, this.scripName);
                 }
             }
             catch (Exception ex)
             {
-                SystemEvents.WriteException(GeneralEvents.Reference,null,ex);
+                GeneralEvents.Reference.RaiseOnException(null, ex);
                 return String.Empty;
             }
         }
@@ -724,7 +728,7 @@ namespace Pelralix.TradeTiger.OrderServices
             }
             catch (Exception ex)
             {
-                SystemEvents.WriteException(GeneralEvents.Reference, null, ex);
+                GeneralEvents.Reference.RaiseOnException(null, ex);
                 return String.Empty;
             }
         }
@@ -1011,6 +1015,8 @@ namespace Pelralix.TradeTiger.OrderServices
             }
         }
         #endregion
+        public string CTCLID { get; set; }
+        public string OriginalPlatform { get; set; }
         public string EDISRefNo { get; set; }
         public int EDISPlacedQty { get; set; }
     }

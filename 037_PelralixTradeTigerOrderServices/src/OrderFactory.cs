@@ -21,13 +21,13 @@ namespace Pelralix.TradeTiger.OrderServices
             switch (exchange)
             {
                 case Exchange.BSE: orderFactory = new BCOrderFactory(); break;
-                case Exchange.BSECX: orderFactory = new MXOrderFactory(); break;
-                case Exchange.NSECD: orderFactory = new RNOrderFactory(); break;
+                case Exchange.MCX: orderFactory = new MXOrderFactory(); break;
+                case Exchange.NSECURR: orderFactory = new RNOrderFactory(); break;
                 case Exchange.NSEFO: orderFactory = new NFOrderFactory(); break;
-                case Exchange.NSEMX: orderFactory = new RMOrderFactory(); break;
-                case Exchange.NSENCDX: orderFactory = new NXOrderFactory(); break;
-                case Exchange.NSEX: orderFactory = new NCOrderFactory(); break;
-                case Exchange.NSXFO: orderFactory = new BFOrderFactory(); break;
+                case Exchange.MCXCURR: orderFactory = new RMOrderFactory(); break;
+                case Exchange.NCDEX: orderFactory = new NXOrderFactory(); break;
+                case Exchange.NSE: orderFactory = new NCOrderFactory(); break;
+                case Exchange.BSEFO: orderFactory = new BFOrderFactory(); break;
             }
 
             if (orderFactory == null) return null;

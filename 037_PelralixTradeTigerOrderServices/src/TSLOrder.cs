@@ -148,26 +148,25 @@ namespace Pelralix.TradeTiger.OrderServices
                     this.OnPropertyChanged("Exchange");
                     this.MarginType = Global.Globals.GetMarginType( this.m_Exchange, this.m_ProductType);
                     // When the new exchange gives a derivative margin type, any earlier margin
-                    // figures belong to the old exchange, so required and estimated margin are
-                    // zeroed and the derivative calculator's old net quantity and old order value
-                    // are reset to 0 before a fresh calculation.
+                    // figures belong to the old exchange, so the margin required and its display
+                    // value are zeroed and the derivative calculator's span value is reset to 0
+                    // before a fresh calculation.
                     if (Globals.IsDerivativeOrder(this.MarginType))
                     {
                         if (this.RiskMargin != null)
                         {
                             IMargin derivativeMargin = this.RiskMargin;
 
-                            // Both RequiredMargin and EstimatedMargin are set to 0 through the
-                            // same RiskMargin object in one chained assignment.
-                            derivativeMargin.RequiredMargin = this.RiskMargin.EstimatedMargin = 0M;
+                            // Both are set to 0 through the same RiskMargin object in one chained
+                            // assignment.
+                            derivativeMargin.DisplayBuyMarginReq = this.RiskMargin.BuyMarginReq = 0M;
                             // The cast uses "as", so a margin object that does not implement
                             // IDerivativeMarginCalc gives null and only the two margin totals are
                             // reset.
                             IDerivativeMarginCalc derivObject = this.RiskMargin as IDerivativeMarginCalc;
                             if (derivObject != null)
                             {
-                                derivObject.OldNetQty = 0;
-                                derivObject.OldOrderValue = 0;
+                                derivObject.SpanValue = 0;
                             }
                         }
                     }
@@ -685,14 +684,14 @@ namespace Pelralix.TradeTiger.OrderServices
                 switch (Exchange)
                 {
                     case Exchange.NSEFO:
-                        return Global.TokenManager.GetToken(Exchange.ToString(), ScripNameNF);
+                        return Utility.GetScripCode(Exchange, ScripNameNF);
                     case Exchange.BSEFO:
-                        return Global.TokenManager.GetToken(Exchange.ToString(), ScripNameBF);
+                        return Utility.GetScripCode(Exchange, ScripNameBF);
                     default:
-                        return Global.TokenManager.GetToken(Exchange.ToString(), ScripName);
+                        return Utility.GetScripCode(Exchange, ScripName);
                 }
             }
-            catch (Exception ex) { Global.GeneralExceptionHandler.HandleException(Global.GeneralEvents.Reference, null, ex);
+            catch (Exception ex) { GeneralEvents.Reference.RaiseOnException(null, ex);
             return string.Empty;
             }
         }
@@ -712,7 +711,7 @@ namespace Pelralix.TradeTiger.OrderServices
                         return ScripName;
                 }
             }
-            catch (Exception ex) { Global.GeneralExceptionHandler.HandleException(Global.GeneralEvents.Reference, null, ex);
+            catch (Exception ex) { GeneralEvents.Reference.RaiseOnException(null, ex);
             return string.Empty;
             }
         }
@@ -815,11 +814,11 @@ namespace Pelralix.TradeTiger.OrderServices
 
 
         /// <summary>
-        /// The copy is made by Globals.CreateClone, so how deep the copy goes is decided there.
+        /// A shallow copy: references are shared with the original.
         /// </summary>
         public object Clone()
         {
-            return Globals.CreateClone(this);
+            return this.MemberwiseClone();
         }
 
 
@@ -938,6 +937,8 @@ namespace Pelralix.TradeTiger.OrderServices
         #region Properties Added for EDIS
 
         private string eDISRefNo;
+        public string CTCLID { get; set; }
+        public string OriginalPlatform { get; set; }
         public string EDISRefNo
         {
             get
