@@ -18,6 +18,7 @@ namespace Pelralix.TradeTiger.Global
     /// </summary>
     public enum APIAction
     {
-        CKYCKRA
+        CKYCKRA,
+        ITR_Summary, PanDetailsCkycKRA
     }
 }

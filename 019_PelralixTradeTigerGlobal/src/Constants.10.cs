@@ -13,7 +13,15 @@ namespace Pelralix.TradeTiger.Global
     {
         New,
         Modify,
-        Cancel
+        Cancel,
+        AMENDED, AMO, AdminSquareOff, Advance, All, AtMarket, Automatic, BO,
+        Bracket, BracketOrder, Buy, CANCEL = Cancel, CO, COMPLETE, Cancellation, Conditional,
+        DEFAULT, ForceCancel, FourLeggStrategy, GTD, GTT, GTTOrder, GoodTillMet, LIMIT,
+        LIMIT_MKT_PROTECT, Limit = LIMIT, MARKET, MODIFY = Modify, MTF, Market = MARKET, MarketOrder, MarketProtection,
+        Modification, ModifyOrder, Net_Position, NewOrder, None, Normal, NormalMarket, Online,
+        Open, OrderModify, OrderPlan, Others, Partial, Pending, REGULAR, Regular = REGULAR,
+        SENT, SL, SQOFF_LIMIT, STOPLOSS, Sell, SingleOrderCancel, SquareOff, SquareoffAll,
+        StopLimit, StopLoss = STOPLOSS, StopLossLimit, StopLossOrder, TRADED, TSL_MODIFY, TrailingSL, TrailingStopLoss
     }
 
     /// <summary>
@@ -26,7 +34,10 @@ namespace Pelralix.TradeTiger.Global
         MyGTD,
         IOC
         ,GTD
-        ,GTC
+        ,GTC,
+        AON, BI, DAY, Date, Day = DAY, DayOrder, FOK, GTCNEW,
+        GTDate, GoodTillDate, GoodTillDays, GoodTillTrigger, IFF, IMMEDIATE, ImmediateOrCancel, IntraDay,
+        NR, NoCheck
     }
 
     /// <summary>
@@ -167,7 +178,54 @@ namespace Pelralix.TradeTiger.Global
         SquareOffAllSelected,
         SquareOffNSESelected,
         SquareOffBSESelected,
-        AddToBulkOrder
+        AddToBulkOrder,
+        ACCEPTBUY, ACCEPTSELL, ADPFTransfer, Add, AddAdvToStox, AddMTF, AddOrder, AddPosition_CF,
+        AddToMW, AddToMarketWatch, AdvanceOrder, Alert, All, AllOrders_Detailed, AllOrders_Detailed_WithoutCompanyName, AllOrders_Record,
+        AllRefresh, ApproveOrReject, AuditTrail, AutoFit, AutoSqOff, BC_ModifyBoth, BC_Square_Off, BSEBUY,
+        BSELIQUIDATION, BSESELL, BUY, BUYMF, BackEncashment, BackFundTransferVC, BackOfficeTradeView, BackToAlert,
+        BackToCMSell, BackToCashBuy, BackToDPSR = BacktoDPSR, BackToDay, BackToDayCash, BackToDayLimit, BackToFAC, BackToLimitBuy,
+        BackToLimitSell, BackToLimitSpread, BackToMarketBuy, BackToMarketSell, BackToPOSOL, BackToPOSOM, BackToPending, BackToRMS,
+        BackToRMSCash, BackToRMSCommodity, BackToRMSCurrency, BackToRMSDerivative, BackToRMSDiff, BackToRMSOption, BacktoBracketOrder, BacktoCalc,
+        BacktoCoverOrder, BacktoRD, BacktoRDHeatMontory, BacktoSmf, BacktoSpread, BatchCloseOR, BigtoinvestExport, BookProfit,
+        BracketLegExit, BranchMargin, BulkCancel, BulkCancelAll, BulkModify, BulkModifyAll, BulkOrderCancellation, BulkOrderModification,
+        ButtonDay, Buy = BUY, COUNTEROFFER, CSPnLExp, CSPnLTax, CancelAllBSE, CancelAllModifyByClient, CancelAllNSE,
+        CancelAllOrder, CancelBCOrder, CancelBSE, CancelCOLOrder, CancelCOPOrder, CancelMulti, CancelMultiBSE, CancelNSE,
+        CancelNormal, CancelNormalBSE, CancelOrder, CancelOrderList, CancelPendingOrder, CancelSelected, CashAll, CashBook,
+        CashCompleted, CashInquiry, CashPnd, CashPosition, Chart, ChildOrders, ClearSortingNetPosition, ClientInfo,
+        ClientMargin, ClientSummary, CloseOR, CollapseAll, CollapseDetail, ColumBuildUp, ColumnChooser, ContractTradingLedger,
+        Convert, ConvertAll, ConvertFromMenu, ConvertPartial, ConvertPosition, ConvertSelected, Copy, CorporateAction,
+        CtrlB, CtrlS, CustomFilter, DMM_Price_Modify, DMM_Qty_Modify, DPToMarginExport, DecreaseQty, Default,
+        Delete, DeliveryOD, DematJournalRightAddPosition, Design, DetailedTradeList, DetailsWithOption, DirectIpo, DownloadSecurityReport,
+        DpToPledge, DpTransaction, DuplicateOrder, DynamicReport, EODSummary, EditWatch, Esc, ExcelView,
+        ExchillaStats, ExecuteAll, ExitBO, ExitOffMarket, ExpandAll, ExpandCollapse, ExpandCollapseDetail, ExpandDetail,
+        Export, ExportCSV, ExportToExcel, FNO_ButtonCancel, FNO_ButtonDelete, FNO_ButtonModify, FNO_ButtonTrade, Hide,
+        HideAll, HideToShow, HistoricalOrderBook, ICO_DefaultReport, ICO_ExitPrint, ICO_ShowDetails, IncreaseQty, Insert,
+        Instance, InvestmentToMargin, LIQUIDATION, Ledger, LimitStatement, LimitStatementProduct, LimitStmt, MULTISELECT,
+        MarginToDPExport, MarginToInvestment, MarketPicture, ModifyAdvToStox, ModifyAll, ModifyAllOrder, ModifyBCOrder, ModifyBKTOrder,
+        ModifyBoth, ModifyCancelNetPositionBuySell, ModifyCancelNetPositionRow, ModifyGtd, ModifyGtdBSE, ModifyGtdFromMenu, ModifyGtdNSE, ModifyKeep_Original,
+        ModifyLimit_SL, ModifyOCOOrder, ModifyOR, ModifyOrder, ModifyOrderEO, ModifyTarget, ModifyToMarketOrder, More,
+        MultiSellCredit, MultiSellOrder, NFCancelAllOrders, NFLoadModifyOrder, NFPortfolioGreeks, NFSquareOff, NFSquareOffAll, NFSquareOffBKT,
+        NFSquareOffOnSelected, NFSquareOffOnSelectedBKT, NFSquareOffOnSwiped, NetPosition, NetPositionBSE, NetPositionReport, NetPositionSegment, NewOrder,
+        NewRtd, NewSL, NotAllowedOrder, Open, OpenTradeBSE, OrderGroupToogleChecked, OrderHistory, OrderRightClickAddPosition,
+        Orders, PageSetup, PayIn, PayOut, PendingCollateral, PendingOrder, PendingOrderList, PlaceStpFromRLV,
+        PlaceStpFromTrading, PopUpOrder, PopUpOrderBKT, PortfolioGreeks, Position, Preview, PreviousDayNetPosition, PreviousDayPosition,
+        PriceAlert, Print, PrintPreview, Printer, QuickExportToExcel, R, RENEGOBUY, RENEGOSELL,
+        RMSReport1, RMSReport2, Refesh, Refresh, RefreshReport, Rejection, RepeatPosition, ReportHistory,
+        ReportVisable, ResetCurrentReport, ResetLayout, ResetToDefault, RestoreLayout, ReverseOrder, RptNFOrderDetails, RptTRLDetails,
+        RptTradeDetails, SELL = Sell, Save, SaveBracketReport, SaveConfigBracket, SaveReportSettings, SaveTheGrid, ScripDetails,
+        ScripInfo, ScripWise, Search_Customer, SecurityLedger, SellCredit, SellFromHolding, SellFromRLV, SellFromTrading,
+        SellOrder, ShortFall, Show, ShowAll, ShowCriteria, ShowCustomReport, ShowGraphs, SqOffAtLimit,
+        SqOffExCash, SqOffExFAC, SqOffGroup, SqOffPartial, SqOffSelected, SquareOffAllBKT = SquareOffAllBkt, SquareOffAllOffMarket, SquareOffAll_BFO,
+        SquareOffBKTOrder, SquareOffBSECM, SquareOffNSECM, SquareOffOffMarket, SquareOffOne, SquareOffTrailSL, SquareOff_All_BFO = SquareOffAll_BFO, SquareOff_All_BSX,
+        SquareOff_NF, SquareOff_NF_BFO, SquareUpBSE, Square_Off = SquareOff, Squreup, StagedCancelledOrderList, StagedFilledOrderList, StagedFilledVoidOrderList,
+        SubChildAmendOrderList, SubChildPendingOrderList, SummarizedPendingAmendedOrderList, Summary, SwapOrderReport, Synchronize, TOA, TOQ,
+        TradeAllocationList, TradeStats, TrailingStopLoss, Trailinghistory, TranscoLeadger, TreeViewCollapseAll, TreeViewExpand, TreeViewExpandAll,
+        TreeViewRebind, TurnOver, VerifyDPtoMargin, ViewDetail, ViewDetails, ViewInformation, ViewLog, ViewNews,
+        ViewOptionChain, ViewOrderDetails, ViewTokenPrice, ViewTradeDetails, VirtualCommodity, WindowCancel, WindowModify, Withdrawl,
+        addposition = AddPosition, allorderstatus, alltrades, btn_DownloadReport, cancel = Cancel, cancelAll = CancelAll, changelimit, changetoinvestment,
+        changetriggerprice, changetrltrigger, details, dptomargin = DPtoMargin, exitorder, lesstomargin, margintodp = MargintoDP, margintodptransaction,
+        modify = Modify, modifyStopLossQuantity, modifyorder = ModifyOrder, rptOptBSECashToNSE, rptOptChange_Token, rptOptNSECashToBSE, rptOptNewOrderNotification, sqatmarket,
+        squareoff = SquareOff, squareoff_Cnc, squareoff_Mis, squareoff_Normal, squareoffall = SquareOffAll, squareoffselected, squareoffselected_Mis, trailingCnc
     }
 
     /// <summary>
@@ -254,6 +312,74 @@ namespace Pelralix.TradeTiger.Global
         EMFHolding,
         [Description("EMF Colateral")]
         EMFColateral,
+        AccountPosition, AccountView, AdminDetailedFill, AdminRep, AdminReport, AdvanceD, Advanced_OC, Advanced_Orders,
+        AllCashDetailRepot, AllCashEMF, AllCashEMFToDP, AllCashOrderHistory, AllCashOrderList, AllCashSummaryReport, AllFNOOrderHistory, AllOrderStatus,
+        AllOrders, AllOrdersLog, AllocatedReport, AtYourBestEquity, AuditTrailHistory, AuditTrailRealtime, BCNetPosition, BOAmended,
+        BOBillSummary, BONDREPORT, BOPending, BOSOSAck, BackOfficeMessages, BankAccountLog, BasketFile, Bigtoinvest = BigtoInvest,
+        BillReport, Broker, Brokerage, CAH, CASHREPORT, CASH_DPSR, CASH_NET_POSITION, CASH_OBLIGATION,
+        CASH_ORDER_BOOK, CDetails, CFSingleOrder, CLIENTCODEMASTER, COMMODITYREPORT, COMMODITY_LIMIT_STATEMENT, CO_Bracket_Order_List, CO_Bracket_Trade_List,
+        CPnLSummary, CURRENCYREPORT, CURRENCY_LIMIT_STATEMENT, CallOptionturnover, Cancelled, Cash, CashAlertReport, CashCAReport,
+        CashDPDetailsRptWindow, CashDPSRReport, CashDPSRRptWindow, CashDetailReport, CashEMFDetailsRptWindow, CashEMFToDpDetailsRptWindow, CashHoldingReport, CashIntradayLmtRptWindow,
+        CashLedgerrptWindow, CashLimitSmtReport, CashLimitStatement, CashMTMReport, CashNetPosReport, CashNetPosition = CASH_NET_POSITION, CashNetPositionReport, CashNetPositions,
+        CashObligation = CASH_OBLIGATION, CashObligationDate, CashObligationReport, CashOrderHistory, CashOrderList, CashOrderReport, CashOrderRptWindow, CashOrders,
+        CashPosition, CashSRDetailsRptWindow, CashShareObligationReport, CashShareReport, CashSpeculativeReport, CashSpeculativeResultReport, CashSummaryReport, CashTradeReport,
+        CashUnsettledRptwindow, Cashledger, ClientCashBankMissmatch, ClientMargin, ClientPositionMargin, ClientavalLimit, ClientavalLmt, ClosedOrderSummary,
+        Collateral, CollateralLimit, ComLimitReport, CommLimitReport, Commodity, CommodityOrders, CommodityQuickTrade, ConvertAdvanceReport,
+        ConvertEquityReport, CoverOrderReport, Currency, CurrencyLimitStatement = CURRENCY_LIMIT_STATEMENT, CurrencyLimitStmtReport, DER, DERIVATIVEREPORT, DERIVATIVES_ORDER,
+        DISPLAY, DP, DPDetail, DPDetailReport, DPDetailsReport, DPHoldingReport, DPHoldings, DPReceivable,
+        DPRpt, DPSR_ShareTrf_Report, DPSlipReport, DPStatus, DPToMarginStatus, DPTransferRequest, DP_DETAILS_REPORT = DPDetailsReport, DP_InOut_Report,
+        DPtoMargin, DailyLimitStatement, DealerBook, Deliveries, DeliveryInstruction, DematHistoryReport, DematHolding, DeriOrderReport,
+        Derivative, DerivativeDetailReport, DerivativeMTMSummRpt, DerivativeNonExpPositionReport, DerivativeOrderBook, DerivativeOrderDetail, DerivativeReport = DERIVATIVEREPORT, DerivativeTradeDetail,
+        DerivativeTurnOver, DerivativeTurnOverReport, DerivativeULSummary, DerivativesNetPosition, DetailObligation, DpDetails = DPDetails, DpReport, DpSummary,
+        DpToPledge, DpsrReport, DrawDownReport, DuplicateConfirmation, DuplicateSTT, DutyAndTaxes, EDIS2Details, EDISDetails,
+        EDPSR, EMF, EMFCdslReport, EMFColateralReport, EMFColateralRpt, EMFCollateral, EMFDPTransaction, EMFDetail,
+        EMFDetails, EMFDetailsReport, EMFDpReport, EMFHoldingReport, EMFHoldingRpt, EMFRpt, EMFToDP, EMFToDPDetail,
+        EMFToDPDetails, EMFToDPRpt, EMFToDPTransferReport, EMFToDP_Report, EMFTransaction, EMF_DETAILS_REPORT = EMFDetailsReport, EMF_Settle_Report, EMF_TO_DP_DETAILS_REPORT,
+        ENet, ENewOrder, EOrder, ETradeConfirm, ETradeConfirmReport, ETradeOrderLog, ETwoLeg, EUnSet,
+        EmfReport, EquityBackupDetails, EquityBondsNetPosition, EquityBondsQuickTrade, EquityCommodityLimit, EquityDPSR, EquityDerivativesLimit, EquityIntraday,
+        EquityIntradayLimits, EquityNetPosition, EquityOrders, EquityPledge, EquityQuickTrades, EquityTradeBook, EquityUnsettledPos, ExcerciseAssignReport,
+        ExcersieAssignment, FDNet, FNO, FNOOrderHistory, FOBackUpRestoreReport, FODetailsViewReport, FOFillsViewReport, FOMarginCalcRpt,
+        FONetPositionReport, FOOpenPositionRptWindow, FOOrder, FOOrderReport, FOOrderRptWindow, FOULWiseMarginRpt, FO_SETTLEMENT_OBLIGATION, FO_TRADEDETAILS,
+        FOrder, FOrderDetails, FTradeDetails, FUNDS, FUlTotMarginInUl, ForceCloseRpt, FundOrderLog, GOLDBONDREPORT,
+        GainersNR, HeatMap, HistoricalOrderReport, HistoricalOrderTrailReport, Holding, ICORDrawDownReport, INTRADAY_SQUAREOFF_LIMIT, IPOBIDREPORT,
+        IPOREPORT, ITWTriggered, Ignite, InSettlReport, IndicesGainersNR, IndicesLoserNR, Inquiry, InterTransferreport,
+        IntraDayLimit = IntradayLimit, IntraDayTrustLimitReport, IntradayLimitReport, IntradayLmt, IntradayLmtReport, Invalid, LIMIT_STATEMENT, Ledger,
+        LimitReport, LimitStatement = LIMIT_STATEMENT, LimitSummaryReport, LimitUtilized, Limits, Login_LCT_Error, LoserNR, MCasting,
+        MCastingCancel, MCastingCrossTrade, MCastingExercise, MCastingModifyCancel, MFREPORT, MF_NETPOSITION, MF_TRADEDETAILS, MODIFIED,
+        MULTIPLEUSER, MXLimitstatement, MarginLedger, MarginPosition, MarginSold, MarginStatement, MarginSummary, MarginToDPReport,
+        MarginToDPStatus, MarginToDPTransaction, MarginUtilization, Market, MarketPictureDerivativeReport, MarketPictureEquityReport, MgntPriceBooking, MocLimitStatement,
+        MultipleOrderCash, NCCurrencyLimitRpt, NCDREPORT, NCFODerivativeOrderReport, NCFODerivativeTradeReport, NCFONetPositionRpt, NCFOOptExePosRpt, NCFOOrderReport,
+        NCFORealisedPL, NCFOUnRealisedPL, NCFnoDrawDownReport, NCIntradayLimit, NCOrder, NCPartTradeReport, NCTrailReport, NC_COMMODITYCLOSEDPOS,
+        NC_SETTLEMENT_OBLIGATION, NC_TRADEDETAILS, NETPOSITION, NETWORTH, NET_POSITION_REPORTS, NFNetPosition, NFOrder, NFOrderReport,
+        NONE = None, NRqNewOrderBook, NRqNewTradeBook, NSE_DerivativeReport, NULL, NcCAPriceReport, NcCurLimit = NCCurLimit, NetLedgerReport,
+        NetPosition = NETPOSITION, NetPosition4, NetPosition5, NetPositionCNC, NetPositionConversion_BOD, NetPositionDetail, NetPositionNF, NetPositionReport,
+        NetPositionResultReport, NetPositionWithCharges, NetTradeRpt, NetTradeRptNF, NetTurnOverCash, Net_Position = NETPOSITION, NewOrderDetails, NfCOHLCReport,
+        NoOfCustRptWindow, NoncoverorderReport, NormalLimit, OPENBO, ORDERREPORT, Obiligation, ObligatiRpt, Obligation,
+        Obligationreport, Obligations, Old_PrivilegeConfig, OpenOrder, OrderBatchReport, OrderBook, OrderBookReports, OrderDetailsReport,
+        OrderNewandAmend, OrderReport = ORDERREPORT, OrderStatus, OrderStatusFO, OrderValueSummary, Orders, PERIODICREPORT, POSITIONS,
+        PRO_Adviser2, PelralixClientCompeteOrderReport, PelralixClientMonthWiseBackOfficeReport, PelralixClientMonthWiseFrontOfficeReport, PelralixClientOrderBook, PendingOrder, PendingOrderRequestResponse, PendingOrders,
+        PhysicalDematDetails, PlaceOrder, PlaceOrderEMFDeleteReport, PlaceOrderEMFInsertReport, PlaceOrderMultipleEquityReport, PledgeDepositHistory, PledgePoolAccounts, PledgeSummaryNew,
+        Portfolio, PosAnalysisRpt, Position, PositionAnalysisReport, PositionMargin, PositionReport, PositionReportNF, PositionSummary,
+        PositionSummaryReportSP, Positions = POSITIONS, PostionAnalysisReport, PriceBooking, ProCashBankMissmatch, ProCorporateAction, ProMargin, ProStatement,
+        ProforaOrderReport, RLV, RMSHolding, ReportHistoryWindow, Report_Bracket_Order_List, Report_Bracket_Trade_List, Report_Order_List, Report_Trade_List,
+        ReportsRS, RnCACCLimitReport, RnCDPSR, RnCIntradayLimit, RnCMarginUtilisationReport, RnCNetCashPositionRpt, RnCNetTurnoverReport, RnCOUnSettledPos,
+        RnCOrder, RnCOrderDetail, RnCTradeDetail, RnCTradeReport, RnCTrailDetails, RnfMarginUtilisationReport, RnfNFULWiseMarginReport, RnfNetPositionSummary,
+        RnfNetPostionDetail, RnfNetTurnoverReport, RnfOrderDetail, RnfOrderSummary, RnfTMMargin, RnfULWiseMarginReport, RptFOrdUserReportBKTWindow, RptFOrdUserReportWindow,
+        RqNewOrderBook, RqNewTradeBook, RqTradeHistory, RunningLedger, SCRIPALLOPRTION, SECURITYWISEINQ, SHARE_OBLIGATION, SLBMREPORT,
+        SLTP, SLTP_Triggered, SRCdslReport, SRDetailsReport, SRRpt, SR_DETAILS_REPORT = SRDetailsReport, SR_Details_Report = SRDetailsReport, SameORCashSalesReport,
+        Sauda, ScripInfoDerivativeReport, ScripInfoEquityReport, Security, SecurityReport, SettPosition4, SettPosition5, Settlementamount,
+        SettlementamountFO, ShareError, ShareMovementReport, ShareOblig, ShareObligatiRpt, ShareObligation = SHARE_OBLIGATION, ShareObligationReport, ShareObligations,
+        Shareholding, SheruFunds, SingleOrderCash, Slump, SquareOffDetails, SquareOffReport, StatementOfAccount, Statement_of_Account = StatementOfAccount,
+        StatusOn, SummaryReport, Surveillance, SwapOrderReport, TICKER_TURNOVER, TICKER_TURNOVERNF, TODAYTRADES, TRLDetails,
+        TSLCancelOrders, TURNOVER_REPORT, TickByTick, TickerTurnOver = TICKER_TURNOVER, Title, Top_Gainer, Trade, TradeAccBook,
+        TradeBook, TradeBookDetailed, TradeBookNet, TradeBookSharewise, TradeBookSpn, TradeDetails, TradeDetailsReport, TradeHistory,
+        TradeList, TradeReport, Tradebook = TradeBook, Trading, TrailingOrderDetails, TransferToClient, TransferToDefaultDPA, TriggerOrder,
+        TurnOver, TurnOverDetail, TurnOverReport = TURNOVER_REPORT, Turnover = TurnOver, UL, ULWiseMargin, ULWiseReport, UL_WISE_QTY_REPORT,
+        UNSETTLED_POSITION, UlMargin, UlWise, UlWiseMargin = ULWiseMargin, UnSettledPos = UnsettledPos, UnSettledPosReport, Undefined, Unknown,
+        UnsettledPosition = UNSETTLED_POSITION, UnsettledPositionReport, UtilizeDetail, Value, cDPHoldingWindow, cEMFDPWindow, cEMFWindow, cHoldingWindow,
+        currencyLimitSmtReport, currencyTradeReport, eMFUnitReport, rptAddFundsReport, rptCashBidAsk, rptCashBidAskMF, rptCommodityLimitAccount, rptCurrencyLimitAccount,
+        rptDisableTradingReport, rptExcAssignRpt, rptNETPositionReport, rptNetPosition, rptOpenFDPos, rptOrderBook, rptPositionAnalysis, rptPositionReport,
+        rptSquareOffFDPos, rptTodayTrdFDPos, rptTradeBook, rptTradeBookCash, rptTradeBookMF, undefined = Undefined
 
     }
 
@@ -271,7 +397,8 @@ namespace Pelralix.TradeTiger.Global
         [Description("ATC")]
         ATC,
         [Description("TTAPI")]
-        TTAPI
+        TTAPI,
+        BO_BracketOrder, CNC, DELIVERY, NONE, None = NONE
     }
 
     public enum OrderInvoke
@@ -289,7 +416,21 @@ namespace Pelralix.TradeTiger.Global
        ,AddToBulkOrder
         ,SquareoffAllSelect
         , SquareOffSelectPos
-        , SquareOffSelectTurn
+        , SquareOffSelectTurn,
+        ADMIN_REPORT, ActualInvoke, Add, AddToPosition, Admin, AdvanceModifyFromReport, AlertToTrade, BUY,
+        Basket, BracketEdit, BtnLoad, Bulk, CD_OrderSM, CONFIRM, CallByNormal, Cancel,
+        CancelAll, CancelAllAfter, CancelAllBefore, CancelByOrderComboBox, CancelOrder, CancelReplace, Click, ClickAction,
+        CloseOrder, Combo, Convert, CopyOrder, Currency, DPSR, Default, DirectMode,
+        EquityDerivative, EquityModify, ExchangeResponseCallBack, ExecuteFromReport, Fresh, FromChart, FromSmartSearch, FromSmartSearchForAddToPosition,
+        FromSmartSearchForSquareOff, GridOrder, Group, GroupBuyOrder, GuiReport, Launch, LocalOrder, MODAMO,
+        MODIFY, MTOrderPlacing, MainApp, Manual, MarginModify, MarketWatch, MassPopupSquareOff, MassSquareOff,
+        Modify = MODIFY, ModifyFromReport, ModifyImageOrder, ModifyOrder, ModifyOrderFromPendingRpt, ModifyOrderFromScrip, ModifyOrderMenu, ModifySwiped,
+        ModifyWindow, MultpleOrder, NONE = None, NORMAL, NSE, NetPosition, New, NewOrder,
+        NewToExecution, Normal = NORMAL, OCOEdit, ORDERDETAILS, OnlyDerivative, Order, OrderBook, PALForm,
+        PerformAction, PlaceOrder, PlaceTimerOrder, PopupOrder, PrintForm, ProcessAll, ProcessAllSequence, RefreshOrderReportOrder,
+        RefreshPendingOrder, Registration, RepeatOrder, Revise, SELL, ScripDetailWindow, Sell = SELL, SeriesToExecution,
+        Server, Square, SquareOFF = SquareOff, Squareoff = SquareOff, Strategy, Tick, TopBar, UpdatePrice,
+        UserInvocked, atEngine, nTextBox, pAddButton
         
     }
 
@@ -303,14 +444,24 @@ namespace Pelralix.TradeTiger.Global
         [Description("Big Trade+")]
         BigTradePlus,
         [Description("EMF")]
-        EMF
+        EMF,
+        AFTER_MARKET, BO, BOE, BSL, BTPlus, BTST, Bracket, BracketForward,
+        BracketOrder, BtPosition, CASH, CD, CNC, CO, COMMODITYOPTION, CS,
+        CarryForward, Cash = CASH, Commodities, Commodity, CurrencyMargin, D, DELIVERY, DLV,
+        DS, Delivery = DELIVERY, Derivative, EDIS, ESGM, Equity, FUTOPT, Future,
+        Futures, GTD, H, I, INTRADAY, Intraday = INTRADAY, LE, MARGIN,
+        MAXCT, MIS, MTF, MTFCNC, MTFMIS, Margin = MARGIN, Mtf = MTF, NORMAL,
+        NRML, Normal = NORMAL, NormalFutureBuy, NormalFutureSell, NormalOptionBuy, NormalOptionSell, NormalShares, NormalWithoutTrigger,
+        OH, OPT, OT, Options, Positional, PowerTrader, ROBO, SHO,
+        SMARTF1, SPL, STBT, Simple, VAIBHAV, termininfo
     }
 
     public enum OrderReportGrids
     {
         gridOrderReport
         , grdFullyExecuted
-        ,grdOthers
+        ,grdOthers,
+        ChildOrderExecuted, ChildOrderPending, Executed, gridBracketInOrder, gridBracketPending, gridBracketTraded
     }
 
     public enum OrderPriceType
@@ -321,7 +472,9 @@ namespace Pelralix.TradeTiger.Global
     public enum ReportRequest
     {
         IsRequestPending = 0,
-        IsRequested
+        IsRequested,
+        Completed = 2, DOWNLOADING = 3, Downloaded = 4, Exists = 5, Generated = 6, GetReferences = 7, InProgress = 8, Instance = 9,
+        NBFC_SuperUser = 10, NO = 11, No = NO, YES = 12, Yes = YES
     }
 
     /// <summary>
@@ -361,7 +514,17 @@ namespace Pelralix.TradeTiger.Global
         Expired,
         Rejected,
         Afterhour,
-        NotSentToExch
+        NotSentToExch,
+        AllOrders, AmoPending, AtTrigger, Awaited, Booked, CANCELPENDING, COMPLETE, CancellationPending,
+        CancelledByExchange, CancelledFromBackoffice, Complete = COMPLETE, Completed, Confirmed, Deleted, ExchangeSuccess, Executed,
+        Executed_Closed, ExecutionPending, GTCGTD, HoldWaitAck, MODIFYPENDING, MODIFY_CONFIRMED, ModificationPending, Modified,
+        NearlyExecuted, New, None, OPEN, OPENPENDING, ORDERTOBESENT, ORDER_ACCEPTED, ORDER_FREEZE,
+        Open = OPEN, OpenNotTraded, OrderCancelledAtExchange, OrderConfirmAtExchange, OrderConfirmPutOnHold, OrderPendingAtExchange, OrderSuspendedInsufficientBalance, OrderSuspendedInsufficientQuantity,
+        Orderconfirmation, PARTIALLY_CHANGED, PARTIALLY_TRADED, PartFilled, PartialBuy, PartialComplete, PartialExecuted, PartialExecutedPendingInOrderbook,
+        PartialExecution, PartialFilled, PartialSell, PartiallyComplete, PartiallyConfirmed, PartiallyExecuted, PartiallyExecuting, PartiallyTraded = PARTIALLY_TRADED,
+        PartiallyTradedPending, Partially_Executed = PartiallyExecuted, PendingReleased, Placed, Queued, QueuedInOrderbook, Received, RejectedByExchange,
+        RejectedFromBackoffice, Requested, RevNew, Sent, SentToExchange, Sqr_Off, StoplossModify, TRADE_CONFIRMED,
+        TRIGGERPENDING, TradeConfirmed = TRADE_CONFIRMED, Traded, TradedCancelled, TriggerPending = TRIGGERPENDING, WaitModifyAck, WaitingForOpen, WaitingForUser
     }
 
     #region New Additions
@@ -370,13 +533,15 @@ namespace Pelralix.TradeTiger.Global
     {
         eNotRequested
 , eAccepted
-, eNotAccepted
+, eNotAccepted,
+        Accepted, Failure, PendingTurn, True
     }
 
     public enum MFAccessInvoke
     {
         eMFMarketWatchWindow,
-        eMFReport
+        eMFReport,
+        CreateOrder, MFReports, OrderMFItem, Report
     }
 
     #endregion New Additions
@@ -398,7 +563,15 @@ namespace Pelralix.TradeTiger.Global
         /// Declaration order fixes each value's number; OrderTradeTypeNew keeps the same first
         /// seven and adds EMFB and EMFS after them.
         /// </summary>
-        B, BM, S, SM, SS, BMP, SMP
+        B, BM, S, SM, SS, BMP, SMP,
+        Auction, Auto, BNormal, BO, BSE, BSEFO_OPT, BUY, Buy = BUY,
+        C, CashBuy, CashSale, Confirm, D, Delivery, DeliveryBuy, DeliverySale,
+        ExitPosition, Intraday, M, MISBuy, MISCoverOrderBuy, MISCoverOrderSell, MISSell, NEW,
+        NFBRACBUYCNC, NFBRACBUYCURRENCYPNCA, NFBRACBUYNCNC, NFBRACSELLCNC, NFBRACSELLCURRENCYPNCA, NFBRACSELLNCNC, NFBRACSELLSAM, NSE,
+        NSEFO_FUT_Spread, NSEFO_OPT, None, NormalBuy, NormalBuyForCvrOrder, NormalSell, NormalSellForCvrOrder, P,
+        PlanBuy, PlanSale, Pledge, R, RolledOver, SAM, SAMBuy, SAMSale,
+        SAMSell, SAMSellCM, SCO, SELL, SNormal, Sell = SELL, ShortSell, SquareOff,
+        StopLossBuy, StopLossOrderBuy, StopLossOrderSell, StopLossSell, W, X, Z
     }
     public enum OrderTradeTypeNew
     {
@@ -414,7 +587,10 @@ namespace Pelralix.TradeTiger.Global
         OS = 4,
         FUTIRF = 5,
         FUTCUR = 6,
-        OPTCUR = 7
+        OPTCUR = 7,
+        CM = 8, CUR = 9, Currency = 10, Derivative = 11, EQ = 12, FUTCOM = 13, FUTIDX = 14, FUTSTK = 15,
+        Futures = 16, INDEX = 17, Instrument = 18, ToUpper = 19, cFUTCUR = 20, cFUTIDX = 21, cFUTSTK = 22, cOPTCUR = 23,
+        cOPTIDX = 24, cOPTSTK = 25
     }
 
     /// <summary>
@@ -426,7 +602,12 @@ namespace Pelralix.TradeTiger.Global
         Messenger,
         Research,
         Ignite = 3,
-        ATC = 4
+        ATC = 4,
+        ADQ = 5, APIOrder = 6, Advisor = 7, Advisory = 8, BestIndia = 9, CONDITIONAL = 10, CashTrader = 11, ChartTrading = 12,
+        Client = 13, ClientExe = 14, Customer = 15, Default = 16, Direct = 17, GTD = 18, GlobalMarketWatch = 19, GlobalMarketWatchBOPlaceFresh = 20,
+        IGNITE = Ignite, Iclick = 21, IgniteBuy = 22, MISReports = 23, MarketToday = 24, NA = 25, OCOSOrder = 26, ORDER_SOURCE_TEAM = 27,
+        PDS = 28, PelralixAppSpecific = 29, PelralixIgnite = 30, Plan = 31, RAState = 32, RECO = 33, RemoteTrading = 34, ResearchIgnite = 35,
+        SMS = 36, Screener = 37, Self = 38, TH = 39, UNKNOWN = 40, Web = 41
     }
 
     public enum OrderGroup
@@ -438,7 +619,9 @@ namespace Pelralix.TradeTiger.Global
         [Description("Others")]
         Others,
         [Description("None")]
-        None
+        None,
+        ALL_ORDER = 4, All = 5, CLOSED_ORDER = 6, Client = 7, Closed = 8, Company = 9, Equity = 10, Executed = 11,
+        Group = 12, NotSet = 13, OPEN_ORDER = 14, Open = 15
     }
 
     /// <summary>
@@ -471,7 +654,10 @@ namespace Pelralix.TradeTiger.Global
     {
         TrackInProcess,
         TrackCompleted,
-        TrackCancelled
+        TrackCancelled,
+        Acknowledged, Delivered, Forward, Invalid, Modify, ModifyPending, None, Open,
+        Pending, PendingCancel, PendingModify, RMS_OrderId_Generated, RebookPending, RegularOrder, Rejected, Sent,
+        SquareOff, Track, TrackStatusClosed, TrackStatusLocked, Trigger
     }
 
     /// <summary>
@@ -483,7 +669,8 @@ namespace Pelralix.TradeTiger.Global
         Win32_Processor,
         Win32_PhysicalMemory,
         Win32_VideoController,
-        Win32_LogicalDisk
+        Win32_LogicalDisk,
+        ACMAINTFILENO
     }
 
     /// <summary>
@@ -491,7 +678,8 @@ namespace Pelralix.TradeTiger.Global
     /// </summary>
     public enum ReqStatus
     {
-        NEW, MODIFY, CANCEL, None
+        NEW, MODIFY, CANCEL, None,
+        Failed, Rejected, Released, Releasing, Sent, Success
     }
 
     public enum TSLStatergy
@@ -499,14 +687,20 @@ namespace Pelralix.TradeTiger.Global
         [Description("Market Price")]
         Market,
         [Description("When Price Reach")]
-        PriceReach
+        PriceReach,
+        Case1, Fixed, GreaterThan, LesserThan, NTSL, None, NotApplicable, PERCENTAGE,
+        POINTS, Percentage = PERCENTAGE, PercentageTSL, Point, Regular, TSL, Trailing, Value,
+        WithOrder
     }
 
     public enum PlanWindow
     {
         OpenBracketOrder,
         CreatePlan,
-        Cancel
+        Cancel,
+        AMO, BothOpen, Break, CLOSE, CPFailed, CPNotInstalled, CPOpened, Create,
+        EtOrMtf, FO, False, Mtf, NotSet, Null, Open1, Open2,
+        OrderPlan, PRE, PlaceOrder, Save, Selected, True, UnSelected, UpdateOrder
     }
 
     /// <summary>
@@ -518,7 +712,8 @@ namespace Pelralix.TradeTiger.Global
          OTP,
          TOTP,
          Trade,
-         ActivateOTP
+         ActivateOTP,
+        ClassicOrNormalLogin
     }
     /// <summary>
     /// 0-generate otp / securitycode

@@ -244,7 +244,8 @@ namespace Pelralix.TradeTiger.Global
         public static Dictionary<string, string> dicMultipleScripReq = new Dictionary<string, string>();
         public static string DftCustInfo = "XXXXXX";
         public static NpsPortfolioResponse NpsData = null;
-        public enum FeedDataTypes { String, Snap };
+        public enum FeedDataTypes { String, Snap,
+            Byte, JIFFY, LIVE, Request };
         public static FeedDataTypes CurrentFeedDataType = FeedDataTypes.String;
         public static string FeedDataValue = string.Empty;
         public static string LastFocusedMarketWatch = string.Empty;

@@ -311,7 +311,44 @@ namespace Pelralix.TradeTiger.Global
             MeasureTool,
             FibTime,
             Enhanced_CandleStick,
-            RectangleBox
+            RectangleBox,
+            ABCDTrendline, ACTION_14, ACTION_15, AddIndicator, AddLineExtensionIndicator, AddPriceAlert, AddScrip, AddStudytoChart,
+            AdvOrder_BuySidebar, AdvOrder_BuySidebar3, AdvOrder_SellSidebar, AdvOrder_SellSidebar3, AdvancedMarketSummary, Annotation, ApplyMultipleStudy, ArrowTrendline,
+            AutomaticSave, BSEFO_VIEWCHART, BasketOrder, BoSl, Buy1, BuyMarket, BuyQuantiyDisclose, BuySell1,
+            Buy_Order, CandlestickCharttype, CandlestickTimeframe, CashBracketOrderBuy, CashBracketOrderBuy_Trailing, CashPendingReport = Cash_Pending_Report, ChangeFirstBoardSettings, ChangeGraphview,
+            ChangeSymbol, ChartCenterScroll, ChartScrollBackward, ChartScrollForward, ChartZoomBearishCandle, ChartZoomBullishCandle, ClearGraph, ClearStudies,
+            CloneTrendline, Close, CloseChart, ColorPreferences, CompareChart, ContractfromRightverticalaxis, ConvertOrAlgo, ConvertToChart,
+            ConvertToRealtimeChart, CoordinateRangeCalculationTooltip, CorporateAction, Cover, CrossHair, CustomTimeframe, D3PopUp, DailyTimeFrame,
+            DecreaseVolumeStyle, DecrementQuantity, DecrementTimeFrame, DeleteTool, DownArrow, DownloadReport, DrawLTPBreakLine, DummyDefaultAction,
+            EnhancedCandlestickCharttype, EntryToolbox, Exit, FibonacciArc, FibonacciFan, FibonacciTime, FontSetting, FreeDrawing,
+            FreezeBuyOrder, FreezeSellOrder, FullScreenchart, Fundamentals, GlobalChartSetting, GraphOrdersShowHide, GraphPropertiesbox, HalfYearlytimeFrame,
+            Heikin_Ashi = HeikinAshi, Heikin_AshiCharttype, HideGraph, HideShowDataValue, HideShowDotsLine, HideShowToolbar, HistoricalData, Holdings,
+            HorizontalTrendLine, HourTimeframe, INTERVAL10MINTIMEFRAME, INTERVAL15MINTIMEFRAME, INTERVAL30MINTIMEFRAME, IgniteSettings, IgniteSettingsLevels, IncreaseVolumeStyle,
+            IncrementQuantity, IncrementTimeFrame, Indicator, IntraWeek5min, Intraday1min, Intraday5min, IntradayTimeframe, LTPDEPTHBROADCAST,
+            LastMonthCharttype, LayOutSetting, LeftRightwithLTP, LineCharttype, MFMainStockBoard, MFOrderReport, MarketDepth = Market_Depth, MarketView,
+            MinuteTimeframe, MonthandYear, Monthlytimeframe, MoveLeft = Move_Left, MoveRight = Move_Right, MoveScripDown, MoveScripToBottom, MoveScripToTop,
+            MoveScripUp, MoveToEnd, MoveToStart, NEW, NONE = None, NetPosition, Neutral, New = NEW,
+            NewBuyAdvanceOrder, NewBuyAdvanceOrder_2L, NewBuyAdvanceOrder_GTD, NewBuyAdvanceOrder_GTD_Limit, NewBuyAdvanceOrder_STP, NewBuyOrder, NewBuyOrderAfterMarket, NewBuyOrder_Bracket,
+            NewExitAdvanceOrderDepth, NewExitNormalOrder, NewOrderStatus, NewSellAdvanceOrder, NewSellAdvanceOrder_2L, NewSellAdvanceOrder_GTD, NewSellAdvanceOrder_GTD_Limit, NewSellAdvanceOrder_STP,
+            NewSellOrder, NewSellOrderAfterMarket, NewSellOrder_Bracket, News, NoAction, ObjectTreeHideShow, Open, OpenAlertToTrade,
+            OpenChart, OpenMarketDepthWindow, OpenNormalGraph, OpenPriceAlert, OpenStockBoard, OptionCalculator, OptionChain = Option_Chain, OrderBook,
+            OrderReport, Order_Entry, OtherChart, PAPopUp, PaintBrush, PaintStudy_BracketBuy, PaintStudy_BracketSell, PaintStudy_BracketTrailingBuy,
+            PaintStudy_BracketTrailingSell, PaintStudy_Cash_FullyExecuted_Report, PaintStudy_Cash_Pending_Report, PaintStudy_Comm_Billwise_Pnl_Report, PaintStudy_Comm_MTM_Report, PaintStudy_Comm_Trade_Summary_Report, PaintStudy_Commodity_FullyExecuted_Report, PaintStudy_Commodity_Pending_Report,
+            PaintStudy_CopyToMyAnalysis, PaintStudy_Display_ToolBar, PaintStudy_DsblOrdwnd, PaintStudy_FibonacciExtenssion, PaintStudy_FnO_FullyExecuted_Report, PaintStudy_FnO_Pending_Report, PaintStudy_Hide_UnHide_Studies, PaintStudy_Hide_Unhide_Tools,
+            PaintStudy_IgniteBuy, PaintStudy_IgniteSell, PaintStudy_LoadOptionChain, PaintStudy_Ops_BPL_Summary, PaintStudy_Ops_MTM_Summary, PaintStudy_Ops_Trade_Summary, PaintStudy_Pencil, PaintStudy_Pending_Rejected_Request_Report,
+            PaintStudy_Pitch_Fork, PaintStudy_SAM, PatternCandle, PeerComparison, PlaceBuyOrder, PlaceOrder, PlaceSellOrder, PriceAlert = Price_Alert,
+            Properties, QtyMarketOrder, Quarterlytimeframe, Quote, RECENTLY_OPENED_GRAPH_RSI_SERVER_ON, ReconnectClientData, RedrawChart, Refresh,
+            ReloadChart, RemoveAllTrendLine, RemoveIndicator, RemoveToolBox, RemoveTrendLine, Research, Reset, ResetZoom,
+            RetracementTrendline, RightClickDelete, SLToolbox, STRATEGY_FIB_2X, STRATEGY_FIB_3X, SaveAnalysis, ScanPriceAlert, ScripInfo,
+            ScripOrderStatus, ScrollToRightByOneCandle, ScrollToRightByOneScreen, Search, SearchClient, SellMarket, SellQuantiyDisclose, Sell_Order,
+            SetbarGraphCharttype, SettingWindow, Share, ShowAdvancedOrderReport, ShowAlertToTrade, ShowAllTrendline, ShowBasketOrder, ShowBulkOrder,
+            ShowConstantInterval, ShowContextMenu, ShowDPHolding, ShowDataValue, ShowFundTransfer, ShowGTTOrderReport, ShowHelp, ShowLimitStatement,
+            ShowMFOrder, ShowMapwithStudy, ShowMarginReport, ShowMarketDepth, ShowMutualFundReport, ShowNetPosition, ShowNotifications, ShowOrderReport,
+            ShowPortfolio, ShowPriceAlert, ShowQuantiyDisclosure, ShowScripInfo, ShowTopToolbar, ShowTradeReport, ShowTurnOverReport, SmtSearch,
+            SnapOrder, SnapQuote, SoundOnTrade, SpreadOrder, SpreadOverlay, Symbol, TargetToolbox, TestPrint,
+            Ticker, TileHorizontally, TileVertically, TimeAndSales, Timer, ToolTipSetting, TradeBook, TradeReport,
+            TrendLine = Trend_Line, TrendLineToolbox, UnmapStudy, UpArrow, VerticalTrendLine, ViewStockBoard, VolumebarDisplay, WatchListClose,
+            WatchListOpen, WeeklyTimeframe, WindowLayoutSettings, Yearlytimeframe, ZoomIn = Zoom_In, ZoomOut = Zoom_Out
         }
         public enum ActionType
         {
@@ -339,7 +376,8 @@ namespace Pelralix.TradeTiger.Global
             [Description("Price Touch Proximal Line")]
             Price_Touch_Proximal_Line = 5,
             [Description("Alert Before Price Touch Proximal Line")]
-            AlertBeforePriceTouchProximalLine
+            AlertBeforePriceTouchProximalLine,
+            Crossing = 7, Inside = 8, Outside = 9
         }
         /// <summary>
         /// Starts at 1, so SetAlert is 1 and DeleteAll is 14. The value 0 has no name.
@@ -359,19 +397,23 @@ namespace Pelralix.TradeTiger.Global
             DeleteInfo,
             ModifyInfo,
             TriggerInfo,
-            DeleteAll
+            DeleteAll,
+            AlertSubscriptionRequest = 15, CURRENT = 16, Cancelled = 17, Combined_Breakout = 18, Combined_Zone_Trigger = 19, Feed = 20, Forming = 21, InZone = 22,
+            Inactivation = 23, Notification = 24, OHLC = 25, Signal = 26, Strategy_Signal = 27, TriggeredFeed = 28
         }
         public enum Alert2ZoneCondition
         {
             [Description("Candle Form  Inside Zone")]
-            CandleCloseInsideZone = 7
+            CandleCloseInsideZone = 7,
+            EqualTo = 8, GreaterThan = 9, GreaterThanOrEqualTo = 10, LessThan = 11, LessThanOrEqualsTo = 12
         }
         public enum Alert3ZoneCondition
         {
             [Description("Price Leaving The Zone")]
             PriceLeavingTheZone = 8,
             [Description("Price Close Below The Zone")]
-            PriceCloseBelowTheZone
+            PriceCloseBelowTheZone,
+            Entry1Percentage = 10, Entry2Percentage = 11, Entry3Percentage = 12
         }
         /// <summary>
         /// The values are explicit and not in ascending order. NoofRec follows TotalRec, so it is
@@ -398,7 +440,8 @@ namespace Pelralix.TradeTiger.Global
             D,
             E,
             S,
-            T
+            T,
+            Fixed, NONE
         }
         /// <summary>
         /// The positions have gaps. UniqueId to ToolCondition are 0 to 4, GroupName is 9,
@@ -429,7 +472,8 @@ namespace Pelralix.TradeTiger.Global
         {
             StockScanner,
             HideRibbonMenu,
-            Topbar
+            Topbar,
+            NewScanner, None
         }
         public enum AppIDs
         {
@@ -438,7 +482,22 @@ namespace Pelralix.TradeTiger.Global
             Cash_FO,
             COMM,
             FT,
-            TradeTigerPro
+            TradeTigerPro,
+            AD, AL, ANDROID, APEX, ATT, AdvisorialOn, Analyser, Apex = APEX,
+            AppTradeTiger3, BankingMonk, Beta, BlackGoldCommodity, CA, CD, CMR, ClientLayer,
+            ComTigerNew, Combined_TradeTiger, Commodity, DT, Dealer, Default, Desktop, EDELWEISS,
+            EDELWEISS_DONGLE, EDELWEISS_WEB, EQ_TradeTiger, Elite, EliteWeb, Equity, Evolution, FO_TradeTiger,
+            HeatMap, IGNITE_Excel_App, IGNITE_SCANNER_APP, IT, Ignite, IndiaBulls, Jalnera, KitePlus,
+            LOTUS, Lite, MCX, MCXTerminal, MF_IOB, MTWAG, MTrader, MobileTiger,
+            MobileWeb2_AdvanceMarketSummuryFlow, MultiTerminal, NSEFUTURES, NSESLBSELB, NewHome, Nimble, NotAssigned, ODIN,
+            PELRALIX, PelraLix = PELRALIX, PelralixBB, ProfessionalForOtherBroker, RIA, RichBlue, RollOver, SBWTool,
+            SFSBullion, SKCOMMODITY, SKLIVE, SKUAT, SPEOD, SPR_Local, SPR_Web, ScripMasterDownloader,
+            Sherukhan, SolvetixTigerTrader, StockTiger, SwingTraderPro, TRADETIGER, TS_IOB, TT, TT2,
+            TT9, TTCommodity, TTDT, TTIJL, TTIgniteNext, TTLight, TTLite, TTPRO_Create,
+            TTPlus, TTRM, TTSecurities, TTTrader, TTWEBHTML5, TTX, Tiger, TigerTrade,
+            TradeTiger = TRADETIGER, TradeTigerBranch, TradeTigerCurrency, TradeTigerExchanges, TradeTigerFNO, TradeTigerFilllInformation, TradeTigerForBanking, TradeTigerIsec,
+            TradeTigerLayer, TradeTigerLite, TradeTigerMobile, TradeTigerTS, TradeTigerUAT, TradeTigerV3, TradeTouch, Trader,
+            TradermentorObbezo, WEB, WINDOWS, WT, Win, XTS, Xpresstrader, rabbitTT
         }
         public enum AverageType
         {
@@ -447,7 +506,9 @@ namespace Pelralix.TradeTiger.Global
             Triangular,
             Variable,
             Weighted,
-            ExponentialR
+            ExponentialR,
+            EMA, EXPONENTIAL = Exponential, ExponentialAverage, Expotential, MMA, RMA, SMA, SimpleAverage,
+            SimpleMovingAverage, Time, V, VMA, WMA, WeightedAverage, WilderSmoothing, WildersExp
         }
         /// <summary>
         /// These four uint enums all start at 1, so a zero value, which is also default(T), matches
@@ -537,7 +598,8 @@ namespace Pelralix.TradeTiger.Global
         public enum BestServer
         {
             Feed = 1,
-            Trade
+            Trade,
+            LiveServer = 3, PrimaryServer = 4
         }
         /// <summary>
         /// Transcode sits at position 7 and the rest follow on, so OfferPrice is 12 and
@@ -557,7 +619,9 @@ namespace Pelralix.TradeTiger.Global
         public enum BrowserOption
         {
             OpenSecure,
-            OpenNewWindow
+            OpenNewWindow,
+            Browser, CLIENT, ContentFrame, Default, DirectURL, IndipendentOption, None, Normal,
+            OnHyperLinkClick, OpenSecureView, SAME, Web
         }
         /// <summary>
         /// Implicit ordinals from OrderID 0. The second and third legs repeat the same field block,
@@ -628,7 +692,8 @@ namespace Pelralix.TradeTiger.Global
             Bullish,
             Bearish,
             BullishReversal,
-            BearishReversal
+            BearishReversal,
+            BEAR, BEARHV_BEARFV, BULL, BULLHV_BULLFV, ScripMasteD_Bear_CE_ITM_15_20, ScripMasteD_Bear_CE_OTM_5_10, ScripMasteD_Bull_PE_ITM_20, ScripMasteD_Bull_PE_OTM_10_15
         }
         /// <summary>
         /// Runs from SegmentId 8 to PerChange 42, which makes 35 consecutive fields.
@@ -883,17 +948,43 @@ namespace Pelralix.TradeTiger.Global
             IntraDay,
             OpenInterest,
             Average,
-            MissingTick
+            MissingTick,
+            All, BUFFERSCROLLED, Bar, BarChart, Basic, ByDate, ByTimeInterval, CASH,
+            CHART, Candle, CandleData, CandleStick, Cash = CASH, Currency, DAILY = Daily, DATABUFFER,
+            DATA_EOD, DATA_INTRADAY, DATA_TICK, DAY, DEFAULT, DEL, Day = DAY, Days,
+            Default = DEFAULT, Derivative, DownLoadedData, EOD, ETInt, ETrade, ETrade1, EVENT_BAR,
+            EVENT_VOLUME, EndOfDay, Eod = EOD, EodData, Equity, EquityCash, EquityFutures, EquityOptions,
+            Exchange, Exclusively, FHTTT, FIELD, FIN1, FINO2, FUTSTK, FilteredData,
+            Fixed, Full, FutureChart, Futures, FuturesAndOption, GeneralCandle, HISTORIC, HISTORY,
+            HLCAvgHLC, Historical, HistoricalContinuous, HistoricalData, HistoricalExchange, History = HISTORY, Hod, INDEX,
+            INTRADAY = IntraDay, Index = INDEX, IndexChart, IndicatorData, Intraday = IntraDay, IntradayPivot, LTStokal, LTT,
+            Last, LineChart, Line_Only, Live, LiveData, LiveExchange, LiveStreaming, Livedata = LiveData,
+            LoadPastData, LongArrayEntity, Ltp, MARKET, MIN, MONTHLY, MULTIDAY_INTRADAY, Minimum,
+            Minute, MonetaryMovement, Monthly = MONTHLY, NSECurrent, NSECurrent1, NSEIndices, Normal, NormalChart,
+            OFFDAY, OI, ONLINE, OidTOI, Optical, Oscillator, Other, R,
+            Range, RealTime, RealTimeAfterFetch, Realtime = RealTime, Renko, ReplayData, SEC, SELECTEDDATE,
+            SETK, STR, STokal, Scrip, ScriptValue, Seconds, Segment, Simple,
+            Simulation, Stockdata, T, TICK, TICK_DATA, TIGGRAPH_COMPARE, TIME_GRAPH, TS_CLOSING,
+            TS_PREVCLOSING, Tick = TICK, TickChart, TickData = TICK_DATA, TicksWise, TimeBased, TimeFrame, TimeLine,
+            TimeWise, Trade, TrendIntraday, V, WEEKLY, Weekly = WEEKLY, XYGRAPHDATA, XYRange,
+            candle = Candle, category, line, pivotintraday, rectangle, speed, volume
         }
         public enum DownloadType
         {
             FirstTime,
-            Updated
+            Updated,
+            Full, Incremental, NDLdt
         }
         public enum DisplayType
         {
             OnChart,
-            OffChart
+            OffChart,
+            ALONE, Both, Chart, DataPlot, EOD, FULLWINDOW, Graph, Grid,
+            INFRAGRAPH, InPercentage, InSeparateWindow, Indicator, LINESTUDY, Line, MAIN, MAIN_CHART,
+            NEW_PANEL, New, New_Indicator_Window, NonSharing, Numerical, OVERLAY, OutSideChart, Output,
+            Overlay = OVERLAY, Overlayed, Pane, PanelStudy, PlotOMeter, Predefined, SECONDARY, SEPARATED,
+            SParate, SamePanel, Separate, SeperateWindow, SingleCurve, SubChart, UpperIndicator, WINDOW,
+            overlap, overlay = OVERLAY
         }
         /// <summary>
         /// RequestId is 3 and TranCode jumps to 7, so TotalRecord is 8 and ScripCode is 11. Count
@@ -997,7 +1088,26 @@ namespace Pelralix.TradeTiger.Global
             NCDEX,
             NSECURR,
             MCXCURR,
-            MF
+            MF,
+            AB = 11, AN = 12, B = 13, BC = 14, BCD = 15, BCM = 16, BCT = 17, BF = 18,
+            BFO = 19, BFT = 20, BO = 21, BSE = 22, BSECM = 23, BSECapital = 24, BSECommodity = 25, BSECurr = 26,
+            BSECurrency = 27, BSEDerivatives = 28, BSEEQ = 29, BSEEquity = 30, BSEFO = 31, BSEFuture = 32, BSE_CASH = BseCash, BSE_CM = BSECM,
+            BSE_CUR = 33, BSE_EQ = BSEEQ, BSE_FO = BSEFO, BSE_FUTURE = BSEFuture, BSE_F_O = BSEFO, C = 34, CD = 35, CDS = 36,
+            CDSEFO = 37, CDX = 38, CF = 39, CO = 40, COM = 41, CapitalMarket = 42, Cash = 43, D = 44,
+            DGCX = 45, Der = 46, ETG = 47, Equity = 48, FNO = 49, GEN = 50, ICD = 51, Ignite = 52,
+            M = 53, MCD = 54, MCXCurrency = 55, MCXE = 56, MCXEQ = 57, MCXFO = 58, MCXFUT = 59, MCXOPT = 60,
+            MCXSX = 61, MCX_CURR = MCXCURR, MCX_SX = MCXSX, MCX_SX_CUR = 62, MFC = 63, MFILL = 64, MFT = 65, MFX = 66,
+            MX = 67, MXCURRT = 68, MXT = 69, Mx = MX, N = 70, NBFO = 71, NC = 72, NCCURRT = 73,
+            NCD = 74, NCDEXFO = 75, NCDEXFutures = 76, NCDEX_CURR = 77, NCDX = 78, NCE_CDS_FUTURES = 79, NCE_CDS_OPTIONS = 80, NCFO = 81,
+            NCM = 82, NCO = 83, NCOMFutures = 84, NCOPR = 85, NCRMCD = 86, NCT = 87, NCX = 88, NDM = 89,
+            NDX = 90, NF = 91, NFE = 92, NFO = 93, NFT = 94, NFUFutures = 95, NO = 96, NSE = 97,
+            NSECM = 98, NSECOMDEX = 99, NSECapital = 100, NSECommodity = 101, NSECurr = NSECURR, NSECurrency = 102, NSEEquity = 103, NSEFO = 104,
+            NSEFuture = 105, NSEOPT = 106, NSE_C = 107, NSE_CASH = NseCash, NSE_CD = 108, NSE_CM = NSECM, NSE_CUR = NseCUR, NSE_CURR = NSECURR,
+            NSE_CURRENCY = NSECurrency, NSE_EQ = 109, NSE_FNO = NseFNO, NSE_FO = NSEFO, NSE_FUTIDX = 110, NSE_FUTURE = NSEFuture, NSE_FUTURES = 111, NSE_F_O_CURRENCY = 112,
+            NSE_MIBEX = 113, NSE_OPTIONS = 114, NSX = 115, NX = 116, None = 117, Others = 118, PO = 119, Q = 120,
+            RB = 121, RM = 122, RN = 123, RQ = 124, Rm = RM, SLBM = 125, U = 126, W = 127,
+            Z = 128, bse = BSE, bseCUR = BSE_CUR, bseFO = BSEFO, bsecm = BSECM, mcx = MCX, mcxsx = MCXSX, ncdex = NCDEX,
+            ndx = NDX, nse = NSE, nseFO = NSEFO, nsecm = NSECM, nsefo = NSEFO
         }
         public enum ExchMessageData
         {
@@ -1085,7 +1195,14 @@ namespace Pelralix.TradeTiger.Global
             FONewOrderRejection3 = 2332,
             FOModifyRejection2 = 2142,
             FOCancelOrderRejection2 = 2172,
-            FOOrderExpiry = 9002
+            FOOrderExpiry = 9002,
+            ACCEPTED = 9003, ALREADY_ACTIVE = 9004, ALREADY_CANCELLED = 9005, ALREADY_TRIGGERED = 9006, AMENDED = 9007, AP_ACCEPTED = 9008, AP_AMENDED = 9009, AP_REJECTED = 9010,
+            AR_REJECTED = 9011, BATCH_ORDER_CANCEL = 9012, BSE_EQUITY_PLACEMENT_REJECTED = 9013, CANCELED = 9014, DELETED = 9015, EXCHANGE_REJECTED = 9016, EXECUTED = 9017, ExchangeOrderCancelConfAwaited = 9018,
+            ExchangeOrderCancelled = 9019, ExchangeOrderEntryConfAwaited = 9020, ExchangeOrderModifyConfAwaited = 9021, ExchangePendingAck = 9022, ExchangePendingCancellation = 9023, ExchangePendingModification = 9024, ExchangeRejected = EXCHANGE_REJECTED, ExchangeTriggerPending = 9025,
+            FREEZE_REJECTED = 9026, FREEZE_TO_CONTROL = 9027, MOD_REJECTED = 9028, ORDER_CANCEL_CONFIRMATION = 9029, ORDER_CANCEL_LEG1 = 9030, ORDER_CANCEL_REJECTED = 9031, ORDER_CONFIRMATION = 9032, ORDER_CONFIRMATION_LEG1 = 9033,
+            ORDER_ERROR = 9034, ORDER_MOD_CONFIRMATION = 9035, ORDER_MOD_REJECTED = 9036, ORDER_REJECTED = 9037, Open = 9038, OrderiCEROrderEntryConfAwaited = 9039, PART_CANCELED = 9040, PART_DELETED = 9041,
+            PART_TRADED = 9042, PRICE_CONFIRMATION = 9043, Part_EXECUTED = 9044, REJECTED = 9045, STOP_LOSS_TRIGGERED = 9046, TRADED = 9047, TRADE_CONFIRMATION = 9048, iCERExchangeOrderCancelConfAwaited = 9049,
+            iCERExchangeOrderCancelConfirmed = 9050, iCERExchangeOrderModifyConfAwaited = 9051, iCEROrderEntryConfirmed = 9052
         }
         public enum FOTurnOverUpdation
         {
@@ -1098,7 +1215,8 @@ namespace Pelralix.TradeTiger.Global
             Cash = 1,
             FUT,
             CE,
-            PE
+            PE,
+            CallOption = 5, Future = 6, PutOption = 7
         }
         public enum FibToolKey
         {
@@ -1143,7 +1261,9 @@ namespace Pelralix.TradeTiger.Global
             EconomicCalendar,
             BulkDelas,
             Earnings,
-            UpcomingIPO
+            UpcomingIPO,
+            Announcement = 15, BoardMeeting = 16, Bonus = 17, DayHigh = 18, DayLow = 19, Dividend = 20, Iceberg = 21, MonthHigh = 22,
+            MonthLow = 23, Results = 24, Sweeping = 25, VolumeShocker = 26, WeekHigh = 27, WeekLow = 28
         }
         /// <summary>
         /// Positions 8 to 12 form the same header block used by HeckylBulkDealDataStruct. The
@@ -1236,7 +1356,8 @@ namespace Pelralix.TradeTiger.Global
         {
             FeedServerPrimConn,
             FeedServerPrimReq,
-            FeedServerSeconReq
+            FeedServerSeconReq,
+            Connect, MARKET_DEPTH_SUBSCRIBE_UNSUBSCRIBE, MarketResumeFeed, REQUEST_SNAPSHOT, Signin
         }
     }
 }

@@ -113,7 +113,10 @@ namespace Pelralix.TradeTiger.Global
             NewsEvents = 4,
             NewsCorp = 5,
             NEC = 6,
-            EventsCorp = 7
+            EventsCorp = 7,
+            All = 8, AllHeckylAvailable = 9, BseEarnings = 10, BseNContest = 11, BseNews = 12, BseNewsnNseNews = 13, Earning = 14, EarningnGreenNews = 15,
+            EarningnRedNews = 16, EarningnRednnGreenNews = 17, GreenNews = 18, Iceberg = 19, Normal = 20, NormalIceberg = 21, NormalSweeping = 22, NseNContest = 23,
+            NseNews = 24, RednGreenNews = 25, Sweeping = 26, SweepingIceberg = 27
         }
 
         /// <summary>
@@ -156,7 +159,27 @@ namespace Pelralix.TradeTiger.Global
             BBTPlus,
             SBTPlus,
             BBTPlusTsl,
-            SBTPlusTsl
+            SBTPlusTsl,
+            BUYMax, BUY_AFTER_MARKET, BUY_BIGTRADEPLUS, BUY_BIGTRADEPLUSTSL, BUY_BRACKET, BUY_EMF, BUY_GTD, BUY_GTD_LIMIT,
+            BUY_IgniteON, BUY_MAX = BUYMax, BUY_VAIBHAV, BUY_VAIBHAV_2L, BUY_VAIBHAV_STP, BigTradePlusBuy, BigTradePlusSell, BigTradePlusWithTSLBuy,
+            BigTradePlusWithTSLSell, Bracket, BracketBuy, BracketOrderBuy, BracketOrderLimit, BracketOrderLimitOS, BracketOrderSell, BracketOrderStopLoss,
+            BracketOrderStopLossOS, BracketQuick, BracketSell, BracketTSLBuy, BracketTSLSell, BracketTrailingSlOrderBuy, BracketTrailingSlOrderSell, BracketWithTSLBuy,
+            BracketWithTSLSell, BreakoutBuy, BreakoutBuyTT, BreakoutSell, BreakoutSellTT, BtBuy, BtSell, Buy,
+            BuyBtSpread, BuyBto, BuyEmf = BUY_EMF, BuyNews, BuyTSLBtSpread, CLBO, CLSO, CRBO,
+            Call_BTST_BUY, Call_BTST_SELL, Call_Good, Call_Good_SELL, Call_Intraday, Call_Intraday_SELL, Call_Scalping, Call_Scalping_SELL,
+            Cover, CoverOrderBuy, CoverOrderLimit, CoverOrderSell, CoverOrderStopLoss, CoverQuick, E, EGBO,
+            EGSO, IgAdd0, IgAdd2, IgCancelBreakEven, IgExecuteAfterSqOff, IgExecuteBeforeSqOff, IgExit100, IgExit50,
+            IgNewBreakEven, IgNone, IgReBuy, IgReSell, IgniteBuy, IgniteSell, L, LB,
+            LS, M, MAXpBuy, MAXpSell, Market, MarketOrder, NEW, NEW_BUY,
+            NEW_SELL, NONE = None, Normal, NormalBuy, NormalOrderLimit, NormalOrderStopLoss, NormalQuick, NormalSell,
+            OCOOrderBuy, OCOOrderSell, OTAOTC, OTC, OneCancelsOther, OneCancelsOtherLimit, OneCancelsOtherStopLoss, Order,
+            Plan, PlanQuick, Put_BTST_BUY, Put_BTST_SELL, Put_Good, Put_Good_SELL, Put_Intraday, Put_Intraday_SELL,
+            Put_Scalping, Put_Scalping_SELL, REGULARLIMIT, REGULAR_LIMIT_ORDER, REGULAR_MARKET_ORDER, Regular, RegularBuy, RegularSell,
+            SBO, SELLMax, SELL_AFTER_MARKET, SELL_BIGTRADEPLUS, SELL_BIGTRADEPLUSTSL, SELL_BRACKET, SELL_EMF, SELL_GTD,
+            SELL_GTD_LIMIT, SELL_IgniteON, SELL_MAX = SELLMax, SELL_VAIBHAV, SELL_VAIBHAV_2L, SELL_VAIBHAV_STP, SHORTKEY, SLBO,
+            SLLIMIT, SLSO, Sell, SellBtSpread, SellBto, SellEmf = SELL_EMF, SellNews, SellTSLBtSpread,
+            SimpleBuy, SimpleBuyCnc, SimpleBuyMis, SimpleBuyNrml, SimpleOrder, SimpleSell, SimpleSellCnc, SimpleSellMis,
+            SimpleSellNrml, SlQuick, SlmQuick, StopLoss, TgtStoplossOrderBuy, TgtStoplossOrderSell
         }
 
         /// <summary>
@@ -217,7 +240,12 @@ namespace Pelralix.TradeTiger.Global
 
             [Description("Weekly")] Weekly,
 
-            [Description("Monthly")] Monthly
+            [Description("Monthly")] Monthly,
+            ANNUALLY, DAILY = Daily, DailyTimeFrame, EodBody, EodLite, EodStyle, Ever, FIFTEEN_MINUTE,
+            FIVE_MINUTE, FOREVER, FifteenMinutes, FifteenMinutesTimeFrame, FiveMinutes, FiveMinutesTimeFrame, HALFYEARLY, INTRADAY,
+            Interday, Intraday = INTRADAY, MonthlyTimeFrame, NONE, None = NONE, ONE_MINUTE, OneMinutes, OneMinutesTimeFrame,
+            QUARTELY, SixtyMinutesTimeFrame, TenMinutesTimeFrame, ThirtyMinutes, ThirtyMinutesTimeFrame, ThreeMinutesTimeFrame, TwentyfiveMinutes, WEEKLY = Weekly,
+            WeeklyTimeFrame
         }
 
         public enum IgniteStyle
@@ -238,7 +266,9 @@ namespace Pelralix.TradeTiger.Global
             FO,
             CM,
             CC,
-            MM
+            MM,
+            COM = 6, COMMODITY = 7, CURRENCY = 8, FUTIDX = 9, FUTSTK = 10, Future = 11, OPTCUR = 12, OPTFUT = 13,
+            OPTIDX = 14, OPTSTK = 15, Options = 16
         }
 
         public enum KYCDormantRevoke
@@ -246,7 +276,8 @@ namespace Pelralix.TradeTiger.Global
             NA,
             ACCOUNTOPENED,
             LOCKED,
-            SUSPENDED
+            SUSPENDED,
+            REVOKE_INPROCESS, SUCCESSFULLY_REVOKED
         }
 
         public enum KYCDormantStatus
@@ -254,7 +285,8 @@ namespace Pelralix.TradeTiger.Global
             NA,
             DORMANT,
             DORMANTLOCKED,
-            DORMANTSUSPENDED
+            DORMANTSUSPENDED,
+            ACCOUNT_ESIGN_PENDING, KYC_RECORD_NOT_FOUND, NRI_MANUAL_UPDATION
         }
 
         /// <summary>
@@ -281,7 +313,8 @@ namespace Pelralix.TradeTiger.Global
 
             [Description("50")] Fifty,
 
-            [Description("51")] FiftyOne
+            [Description("51")] FiftyOne,
+            Pending, Received, X
         }
 
         public enum KYCRefreshStatus
@@ -307,7 +340,9 @@ namespace Pelralix.TradeTiger.Global
             MyGTD,
             BKT,
             BKTTSL,
-            DPToPledge
+            DPToPledge,
+            AlgoTradeing, BKTCALLS, BKTOrder, BKTTSLPage, BracketOrder, CancelAll, CndOrderwithBracketDemo, ESBLink,
+            Explanation, GTDWebPage, TSLArticle, TSLOrder, TrailingSL, TrailingStopLossOrder, VTDArticle, ValueToday
         }
 
         /// <summary>
@@ -388,7 +423,9 @@ namespace Pelralix.TradeTiger.Global
             MSOP,
             CSIP,
             CSOP,
-            CN
+            CN,
+            Cancel, FSIPCancel, FSIPModify, FSIPPurchase, Purchase, Redeem, SIPCancel, SIPPurchase,
+            Switch
         }
 
         public enum MFOrderType
@@ -403,7 +440,12 @@ namespace Pelralix.TradeTiger.Global
             ModifySOP,
             CancelSIP,
             CancelSOP,
-            Cancel
+            Cancel,
+            AddToWatch, AdditionalPurchaseOrder, AfterMarketOrder, Buy, CancelSTP, CancelSWP, FSIPCancel, FSIPModify,
+            FSIPPurchase, ISPSB, LimitOrder, Lumpsum, MarketOrder, NewOrder, None, Pause,
+            PurchaseOrder, RedeemOrder, RedeemSWPOrder, Redemption, SIPCancel, SIPModify, SIPOrder, SIPPurchase,
+            SUB, SWITCH = Switch, SWP, Sell, SellMax, SellSelect, StopLossLimit, StopLossMarketOrder,
+            SwitchBetweenOrder
         }
 
         /// <summary>
@@ -525,7 +567,8 @@ namespace Pelralix.TradeTiger.Global
         {
             TopTraded,
             BestTraded,
-            WorstTraded
+            WorstTraded,
+            CornerEvent, ExcEvent, MarketEvent, OPTNTHOITransaction, Oicrossing, Oiwiseheat, VolumeWiseHeat
         }
 
         // To identify content in Market watch action
@@ -542,7 +585,13 @@ namespace Pelralix.TradeTiger.Global
             NCCurrTurnOver,
             Netposition,
             ScripMargin,
-            CompanyInfo
+            CompanyInfo,
+            AdvanceBuyOrderToolBarAction, AdvanceSellOrderToolBarAction, AitView, BSMenuStatus, BUY = Buy, BuyAction, BuyMWOrder, BuyStarted,
+            CashPositionBookAction, CommodityTurnover, CurrencyTurnover, EXIT, EvtStartMarketWatch, FinalReport, FnO, History,
+            ModifyMWOrder, NONE, NetPosition = Netposition, Newclicked, OrderBookAction, POSITIONLOOKUP, PRICEINQUIRY, PositionBookAction,
+            Proceed, ReversalPlaceOrderToolBarAction, SellAction, SellMWOrder, SellStarted, ShortSellStarted, Split, SquareOff,
+            SquareOffAction, TradeInformationAction, TurnOverSummaryAction, Turnover, WS_ALERTTOTRADE, WS_BUY, WS_CALLAUCTION, WS_CALLNPUT,
+            WS_ONLYBUY, WS_ONLYSELL, WS_OPTIONCHAIN, WS_PREOPEN, WS_PRICEALERT, WS_SELL, WS_SHTS, WS_SPANCALCULATOR
         }
 
         /// <summary>
@@ -702,7 +751,19 @@ namespace Pelralix.TradeTiger.Global
             TSL,
             ATC,
             ATCSquareOff,
-            ATCNormal
+            ATCNormal,
+            AMO_PENDING, AWAITING, Active, BasketOrder, BasketOrderIceberg, BasketOrderNormal, BuyToHalt, CANCELLED,
+            COMMODITY_MODIFY_PENDING, Cancel, Cancelled = CANCELLED, CboTriggerReceived, ClosingPending, Completed, ConvertedInNewOrder, Default,
+            EXECUTED, Edit, ErrorMsg, ExpandedFast, Expired, ExpiredPMT, Fill, Fresh,
+            GTTNew, Generate, Halt, INIT, IgniteOrder, Initiated, InsufficientFund, IsNew,
+            LeverageInitialAction, MARKET_PENDING, MODIFY, MODIFY_PENDING, Modify = MODIFY, ModifyError, ModifyPending = MODIFY_PENDING, ModifyProcessing,
+            NEW, New = NEW, NewAdvanceTriggerPending, OFFLINE_PENDING, OPEN, OPERATION, Oco, Open = OPEN,
+            Opo, OrderTemplateBuy, OrderTemplateSell, Orderbook, PARTFPENDING, PB_PENDING, PENDING, PartialTraded,
+            PartiallyExecutedExpired, Pending = PENDING, PendingApproval, PendingFinalAction, PendingInitialAction, PendingMFOrderStatus, PendingModify, PendingVerification,
+            Place, Product_Bracket, Product_NormalOrder, Product_Vaibhav, Product_Vaibhav_TwoLeg, Queued, REJECTED, RERB,
+            Registered, Rejected = REJECTED, Reorder, RequestReceivedAtServerOrIacpt, Requested, Resubmit, Revise, SLMGenerate,
+            SLOPEN, SLPARTFPENDING, SLPENDING, SLTriggerPending, STRATEGY_PENDING, SellToHalt, SqOffToHalt, TRADE,
+            TRIGGERPENDING, TradeConfirmed, Traded, TriggerReceived, UserInitiatedRecall
         }
 
         /// <summary>
@@ -742,7 +803,13 @@ namespace Pelralix.TradeTiger.Global
             NETODAYSEVENTS = 18,
 
             //19	EARNINGS - BY COMPANY
-            EARNINGSQUARTER = 19
+            EARNINGSQUARTER = 19,
+            Alert = 20, AllNews = 21, BoardMeetWindow = 22, CA_NEWS_RELEVANT = 23, Cash = 24, CorpActionWindow = 25, EARNINGS_NEWS_RELEVANT = 26, EDPWindow = 27,
+            EarningsWindow = 28, Events = 29, Factbooks = 30, GLOBAL_EVENTS_NEWS_RELEVANT = 31, HotStockWindow = 32, IPOWindow = 33, IPO_NEWS_RELEVANT = 34, MWEvents = 35,
+            MWNews = 36, MacroWindow = 37, Market_Watch = 38, NEWLISTINGIPO = 39, NEWS_Snapquote_Cash = 40, NEWS_Snapquote_Commodity = 41, NEWS_Snapquote_Currency = 42, NEWS_Snapquote_FO = 43,
+            NSEWBEXCCorporateNews = 44, NSEWBEXCDividendNews = 45, NSEWBEXCGeneralNews = 46, NSEWBEXCResultNews = 47, NewListings = 48, News = NEWS, OPENNOWIPO = 49, OpenIPO = 50,
+            Reports = 51, ResearchWindow = 52, TOBELISTEDIPO = 53, TobeListed = 54, UPCOMINGIPO = 55, UpcomingIPO = UPCOMINGIPO, highLow = 56, mKTnEWS = 57,
+            priceFreeze = 58, valueAtRiskPFCircuit = 59
         }
 
         /// <summary>
@@ -755,7 +822,9 @@ namespace Pelralix.TradeTiger.Global
             CE,
             Nw,
             I,
-            FE
+            FE,
+            Announcement = 7, BLOCKDEALS = 8, BONUS = 9, BoardMeeting = 10, CompanyResults = 11, CorporateAction = 12, DIVIDEND = 13, Events = 14,
+            ExMessage = 15, ExMessageXml = 16, ExchangeAnnouncement = 17, NEWS = 18, News = NEWS, RESULT = 19, Results = 20, StarStock = 21
         }
 
         /// <summary>
@@ -869,7 +938,9 @@ namespace Pelralix.TradeTiger.Global
         public enum OrderPriceType
         {
             Limit,
-            Market
+            Market,
+            CL, DEPTH, EXCH_QUOTE_LMT, LIMIT = Limit, LMT, Limitorder, Ltt, MARKET = Market,
+            MKT, MarketBuySell, MarketWithProtection, Marketprice, Normal, NormalDayOrder, QUICK
         }
 
         /// <summary>
@@ -879,7 +950,8 @@ namespace Pelralix.TradeTiger.Global
         {
             Normal,
             OneLeg,
-            TwoLeg
+            TwoLeg,
+            AmiBroker, INTERNET, OneClick, Strategy
         }
 
         public enum OrderSettingsType
@@ -901,7 +973,9 @@ namespace Pelralix.TradeTiger.Global
             FullyExecuted,
             Triggered,
             Cancelled,
-            InProcess
+            InProcess,
+            Amended = 7, CANCELLED_AFTER_MARKET = 8, COMPLETED = 9, Matched = 10, NewOrder = 11, OPEN = 12, OPEN_AFTER_MARKET = 13, REJECTED = 14,
+            Reject = 15, Rejected = REJECTED, Submitted = 16, partial = 17
         }
 
         public enum OrderTradeType
@@ -916,7 +990,23 @@ namespace Pelralix.TradeTiger.Global
             IgControl,
             None,
             BMP,
-            SMP
+            SMP,
+            ADVANCE_BUY, ADVANCE_SELL, AMO, AO, AfterMarket, Algo, Amobuy, Auction,
+            Auto, BO, BOSELL, BOTH, BRACKET, BUY, BUYCOVER, BUYLIQUIDATE,
+            BUYLORDER, BUYMIS, BY, BlockDealRightsSubscriptionBuy, BlockDealRightsSubscriptionSell, BookProfitBookLoss, Both = BOTH, Bracket = BRACKET,
+            BracketOrder, BracketSLTP, Btbuy, Btsell, Buy = BUY, BuyBack, BuyFreshSingle, BuyMkt,
+            BuySquareOff, BuySquear, CO, COVER, Cash, CashIntraday, Confirm, Cover = COVER,
+            Delivery, DisclosedQty, ETBuy, EndOfSession, FREEZBUY, FREEZSELL, FS, FnO,
+            ForcedExit, GoodTillCancel, GoodTillDate, HO, HS, IOC, Intraday, LONG,
+            LONGEXIT, MFEx365_360Sell, MFEx90Sell, MF_BOTH, MF_BUY, MF_SELL, MIS, MTF,
+            Margin, MarginBuy, MarginIntraday, MarginPlus, MarginSell, Market, Modify, NA,
+            NONE = None, NORMAL, NoneSelected, Normal = NORMAL, NormalOrder, OCO, OTAOTC, OTC,
+            Ordinary, OverNightOrder, PerProSquareOff, Pledge, Proceed, REST_MODIFY_EXECUTED, RSS, RefOrder,
+            Regular, RolledOver, SAM, SAMBUY, SAMSELL, SBYT, SELL, SELLCONDORDER,
+            SELLCOVER, SELLLIQUIDATE, SELLMARGIN, SELLMIS, SELLMORDER, SHORT, SHORTEXIT, SHORTSELL,
+            SIP, SL, SQF, SQUAREOFF, SQUAREOFFSELL, SQUARE_OFF = SQUAREOFF, STOPLOSS, Sell = SELL,
+            SellFreshSingle, SellMkt, SellPerProSquareOff, SellSquareOff, SellSquear, Short = SHORT, Square, StopLoss = STOPLOSS,
+            StopLossBuy, StopLossSell, TSLADVORDER, TrailingStopLossOrder, UPDATE
         }
 
         public enum OrderType
@@ -930,7 +1020,24 @@ namespace Pelralix.TradeTiger.Global
             Sell,
             SellFromDpsr,
             IgniteOrder,
-            BKTSqrOff
+            BKTSqrOff,
+            ADVANCE, AddOrder, AddToBasket, AdminSquareOff, Advanced, Auto, BTBorMT, BULK_FUTURE,
+            BUY, BUY_AT_MARKET, BUY_LIMIT, Basket, BestLimit, BracketForCommodity, BracketForEquity, BracketOrder,
+            Buy = BUY, BuyOrder, CANCEL = Cancel, CANCELED, CF, COMPLETE, CancelAll, CancelAllOrders,
+            CancelOrder, CancelReplace, ClosePosition, CommoditySPOT, ConversionBuy, Convert, Cover, CoverForCommodity,
+            CoverForEquity, CoverOrder, Delivery, ExchangeOption, Execute, ExitAll, FNOCLOSEOUTORDER, GOOD_TILL_TRIGERED,
+            GTD, L, LEAN_FAST, LIMIT, Launch, Limit = LIMIT, LimitOnOpen, M,
+            MARKET, MF, MF1, MFConversionSwitch, MFPhysicalRedemption, MFPurchase, MFRebalance, MFRedemption,
+            MIT, MITCO, MMLOrder, MODIFIED, MODIFY = Modify, MODIFYPENDING, Market = MARKET, MarketOnClose,
+            MarketOnOpen, ModifyOrder, ModifyRMSOrder, N, NEW = New, NORMAL, NewOrder, None,
+            Normal = NORMAL, NormalOrder, OCO, OCOSUCCESSFULATICEBERG, OF, OPTIONLIMIT, ORDERDETAILS, Online,
+            OrderBook, PlaceOrder, Position, QUICK_MODIFY, QUICK_NEW, QuickMarket, REGULAR, REJECTED,
+            RMSOrder, Regular = REGULAR, RegularLmt, RegularLotExpiryClosingOrder, RegularLotOrder, RegularLotOvernightProOrder, RegularOrder, SAVE,
+            SELL = Sell, SELL_AT_MARKET, SELL_LIMIT, SENT, SH_BUY, SL, SLFalse, SLL,
+            SLM, SLTOM, SLTrue, SPAverageOrder, SQ_OFF, STOPLOSS, STOP_LOSS = STOPLOSS, SellOrder,
+            ShortOrder, SingleOrderCancel, Sor, Spread, Standard, StandardOrder, StopLoss = STOPLOSS, StopLossExpiryClosingOrder,
+            StopLossOrder, StopLossOvernightProOrder, StoplossBuy, StoplossSell, TRADED, TRADEINFO, TRIGGERPENDING, TRIGGERTRIGGERED,
+            TSL, TTOrder, TrailingSL, UPDATE, Undefined
         }
 
         public enum Order_Type
@@ -938,7 +1045,8 @@ namespace Pelralix.TradeTiger.Global
             Normal,
             TSL,
             BKT,
-            None
+            None,
+            Buy, BuyOrSell, Sell, XA
         }
 
         /// <summary>
@@ -963,7 +1071,8 @@ namespace Pelralix.TradeTiger.Global
         {
             TradeTiger,
             TradeTigerPro,
-            TradeTigerStreamer
+            TradeTigerStreamer,
+            Complete, Ignite, KC, MCX, PointToPoint, Scalper, SingleClient, Standard
         }
 
         // To identify content in message queue
@@ -974,7 +1083,9 @@ namespace Pelralix.TradeTiger.Global
             Graph,
             Others,
             Thread,
-            Reserved
+            Reserved,
+            Big, HistoryBar, MarketWatcher, Medium, MessageDispatchCARQueue, MessageDispatchQueue, MessageDispatchScripQueue, Queue,
+            Small
         }
 
         public enum RecChannelTypes
@@ -990,7 +1101,8 @@ namespace Pelralix.TradeTiger.Global
             DNT,
             PB,
 
-            HNI
+            HNI,
+            System = 5
         }
 
         public enum ReportStatus
@@ -998,7 +1110,9 @@ namespace Pelralix.TradeTiger.Global
             None,
             IsRequested,
             IsCompleted,
-            IsError
+            IsError,
+            Completed, DONE, ERROR, Error = ERROR, ErrorOccured, Failed, NotSent, ON,
+            Requested, SearchCompleted, Successful
         }
 
         public enum ReportType
@@ -1009,7 +1123,8 @@ namespace Pelralix.TradeTiger.Global
             /// </summary>
             [Description("Net Position")]NetPosition,
             [Description("Demat / Receivable")]Demat,
-            [Description("Net Position")]TurnOver
+            [Description("Net Position")]TurnOver,
+            DEMAT = Demat, DERIVATIVES, DP, DematSummary, EMF, EQUITY
         }
 
 
@@ -1163,7 +1278,25 @@ namespace Pelralix.TradeTiger.Global
             TrendingOIData = 3082,
             TrendingOIUnSub = 3081,
             TrendingOISub = 3080,
-            TrendingOISubResp = 7260
+            TrendingOISubResp = 7260,
+            ADAPTERS_BTDISCONNECT = 3047102, ADAPTERS_GTDISCONNECT = 3047103, ALERTMESSAGERESPONSE = 3047104, AddRemoveAlert = 3047105, AdvanceMarketSummary = 3047106, Alert = 3047107, AlertMessage = 3047108, AnnualReport = 3047109,
+            BL = 3047110, BL1 = 3047111, BULKSPANMARGINRESPONSE = 3047112, BestFive = 3047113, BestFiveMessage = 3047114, BestFiveSnap = 3047115, BigTradeQuote = 3047116, CC = 3047117,
+            CancelAllLongTermMessageRequest = 3047118, CancelLongTermMessageRequest = 3047119, DEPTH_MULTIPLESNAPQUOTE = 3047120, DOCFRequest = 3047121, DOL = 3047122, DataLogRequest = 3047123, DataLogResponse = 3047124, EXCHSTATUS = 3047125,
+            EXCHSTATUS_DisconnectxID = 3047126, EXCH_MESSAGERESPONSE = 3047127, EXPORTOMMONSPEEDLIST = 3047128, EXPORTTOEXCELFEEDINFO = 3047129, EquityBackUpDetails = 3047130, EquityBackUpDetailsTS = 3047131, EventsNews = 3047132, ExcelConvertedDataDownload = 3047133,
+            ExchangeIndices = 3047134, ExchangeMessage = 3047135, ExposureCOM = 3047136, ExposureCVT = 3047137, FeedDepthData = 3047138, FeedDepthDataAsynchronous = 3047139, FeedInformationFunda = 3047140, FeedMarketSummaryIndex = 3047141,
+            FeedMarketVolatility = 3047142, FeedPCRMarketWatch = 3047143, FeedPnFParameter = 3047144, FeedTickerForRealTrade = 3047145, FnaNews = 3047146, GETNEWS_BY_SEQ = 3047147, GET_GRAPH_DATA = 3047148, GET_MARKETDEPTH_DATA = 3047149,
+            GET_QUOTE_ARGS = 3047150, GTTOrder = 3047151, GetGroupingFeed_3010 = 3047152, GetRelativeStrengthData = 3047153, HomeEquityPositionTS = 3047154, HomeEquityPositions = 3047155, IndexData = 3047156, LTP = 3047157,
+            LerSlpr = 3047158, LongTermOrderStatus = 3047159, LongtermMessage = 3047160, MARKETDEPTH = MarketDepth, MD = 3047161, MFOrderRequest = 3047162, MINIMUM_MULTIPLESNAPQUOTE = 3047163, MULTIPLESNAPQUOTE = 3047164,
+            MarginPledgeScripDetail = 3047165, MarginPledgeScripDetailForMetroScripAvailable = 3047166, MarginPledgeScripDetailForMetroScripNotAvailable = 3047167, MarginResult = 3047168, MarketPrice = 3047169, ModifyLongTermMessageRequest = 3047170, ModifyLongTermRequest = 3047171, ModifyLongTermRequestTS = 3047172,
+            ModifyRequestTranCode = 3047173, NEWSINFO_DATA = 3047174, None = 3047175, NonsuspendListCTCL = 3047176, NwsNEvents = 3047177, OATIGetMarketDepth = 3047178, OATIUnsubscribeMarketDepth = 3047179, O_1_DELIVERYQTY_RESPONSE = 3047180,
+            O_1_STUDY_DELIVERYPERCENTAGE_DATA_RESPONSE = 3047181, O_1_STUDY_DOWNVOLUME_DATA_RESPONSE = 3047182, O_1_STUDY_FOREIGNINVESTORSSHAREHOLDING_DATA_RESPONSE = 3047183, O_1_STUDY_OISR_DATA_RESPONSE = 3047184, O_1_STUDY_TREND_DATA_RESPONSE = 3047185, O_1_STUDY_TURNOVER_DATA_RESPONSE = 3047186, O_1_STUDY_UPVOLUME_DATA_RESPONSE = 3047187, O_1_TOTALBUY_RESPONSE = 3047188,
+            O_1_TOTALOI_RESPONSE = 3047189, O_1_TOTALSELL_RESPONSE = 3047190, O_1_TREND_RESPONSE = 3047191, O_1_TREND_RESPONSE1 = 3047192, O_1_TREND_RESPONSE2 = 3047193, O_1_TREND_RESPONSE4 = 3047194, O_1_TREND_RESPONSE5 = 3047195, O_1_TREND_SNAPSHOT_RESPONSE = 3047196,
+            OhlcDownload_OrderProcessorHistorical = 3047197, OneCancxlsUploadRequestTranCode = 3047198, OrderPad = 3047199, OrderPadConfirmation = 3047200, OrderUpdate = 3047201, PEAKMARGINRESPONSE = 3047202, PlaceLongTermMessageRequest = 3047203, Price_Alert = 3047204,
+            QueryRequest = 3047205, RMSPanRemarkWD = 3047206, RMSPanRemarkWSFC = 3047207, RMSfaPanChangeEntRequest = 3047208, RTExchangeMessage = 3047209, RTExchangeRateFeed = 3047210, RTFeed = 3047211, RTLoginResponse = 3047212,
+            RTMarketMessage = 3047213, RTMessage = 3047214, ReqBegin = 3047215, ReqSubscribe = 3047216, ReqSubscribeBegin = 3047217, ReqSubscribeStop = 3047218, ResearchMarketPrice = 3047219, ResponseForTickerSubscriptionRequest = 3047220,
+            ResponseToTickerSubscriptionRequestWithoutUserID = 3047221, SCANNERRESULTRESPONSE = 3047222, SECONDARYFEED = 3047223, SPANMARGINRESPONSE = 3047224, SUBSCRIBE_MARKET_DEPTH = 3047225, ScannerRequest = 3047226, ScripDetails = 3047227, ScripDetailsFeasy = 3047228,
+            SheruResponse = 3047229, Subscribe = 3047230, SubscribeData = 3047231, SubscribeMarketDepthReq = 3047232, TERMINALNEWSID = 3047233, TR_CK = 3047234, Tick_Subscription = 3047235, Ticker = 3047236,
+            TickerData = 3047237, TouchLine = 3047238, UNSUBSCRIBE_MARKET_DEPTH = 3047239, UnSubscribeMarketDepthReq = 3047240, WORLDINDEXRESPONSE = 3047241
         }
 
         /// <summary>
@@ -1302,7 +1435,9 @@ namespace Pelralix.TradeTiger.Global
             ResearchMID,
             ResearchCTFT,
             ResearchIntraday,
-            ResearchPremiumTechnicalView
+            ResearchPremiumTechnicalView,
+            ALL = 12, BOOKED = 13, CALLWATCH = 14, Intraday = 15, NEW = 16, RecomendationHistory = 17, Reports = 18, ResearchPriceUpdate = 19,
+            ResearchStockIdeas = 20, RsrcTerminalResearch = 21, StockIdea = 22, StockIdeas = 23, StrategyScanner = 24, TechnicalReports = 25, WebTerminal = 26
         }
 
         public enum RohitBuySellSignals
@@ -1311,7 +1446,8 @@ namespace Pelralix.TradeTiger.Global
             NewBuy,
             Buy,
             NewSell,
-            Sell
+            Sell,
+            BUY1, BUY2, SELL1, SELL2
         }
 
         public enum RptLmtStatememtFrom
@@ -1321,13 +1457,16 @@ namespace Pelralix.TradeTiger.Global
             /// </summary>
             CASH, //Remember CASH is case sensitive
             CURR,
-            COMM
+            COMM,
+            Archive, ExchillaBuy, ExchillaSell, FO, Realtime, RealtimeBSE
         }
 
         public enum ScanUserType
         {
             Normal = 1,
-            Admin = 2
+            Admin = 2,
+            APP = 3, Default = 4, Enhanced = 5, IGNITE_MENTEE = 6, IGNITE_MENTOR = 7, Mentor = 8, RMS = 9, RohitScanner = 10,
+            User = 11
         }
         //Scanner Responses STarts Here
 
@@ -1417,14 +1556,17 @@ namespace Pelralix.TradeTiger.Global
         {
             NotRequested,
             InProcess,
-            Completed
+            Completed,
+            COMPLETED = Completed, DOWNLOAD_FALIURE, Downloaded, Downloading, DownloadingMaster, INPROGRESS, InProgress = INPROGRESS, LocalMasterCompleted,
+            NotLatest, NotSelected, Processing, Ready, Success, ToDownload
         }
 
         public enum Segement
         {
             Equity,
             Derivative,
-            Commodity
+            Commodity,
+            CASH, COMMODITY = Commodity, Cash = CASH, FNO, FUTURE, MCX
         }
 
         public enum SegmentType
@@ -1432,7 +1574,10 @@ namespace Pelralix.TradeTiger.Global
             Cash = 0, // seg_nature
             Derivatives = 1,
             Currency = 2,
-            Commodity = 3
+            Commodity = 3,
+            BSEFO = 4, CASH = Cash, CURR = 5, CURRENCY = Currency, Equity = 6, FNO = 7, FO = 8, FUTIDX = 9,
+            FUTSTK = 10, MCX = 11, NC = 12, NCCOM = 13, NCCUR = 14, NCEMF = 15, NSECM = 16, NSEFO = 17,
+            None = 18
         }
 
         /// <summary>

@@ -7,7 +7,9 @@ namespace Pelralix.TradeTiger.Global
     {
         public enum Server
         {
-            Feed, Trade
+            Feed, Trade,
+            Algo, CAP, FO, MCX, MCX_SX, MainServer, NSE_MCX, ORDER,
+            Order = ORDER, Primary, RISKSERVER, TRADETIGER, TTServer0, UnLocking
         }
         /// <summary>
         /// No is 0, so default(ServerResponseStatus) is No.
@@ -44,6 +46,7 @@ namespace Pelralix.TradeTiger.Global
             CurrencyOptions = 5,
             [System.ComponentModel.Description("IncrementValue")]
             IncrementValue=6,
+            Commodity = 7, Internal = 8
         }
 
         /// <summary>
@@ -63,7 +66,10 @@ namespace Pelralix.TradeTiger.Global
             Messsenger = 8,
             Shorcuts = 9,
             LayOut = 10,
-            NewsAndEvents = 11
+            NewsAndEvents = 11,
+            ADD_DELETE_OVERALLBAR = 12, AdminSetting = 13, DynamicReportSettings = 14, GeneralSettings = 15, LayoutConfig = 16, MarketSettings = 17, MarketWatchSorted = 18, NewsnEvents = 19,
+            ResearchSetting = 20, ResearchSettings = 21, SHOW_RESEARCH_MODULE = 22, SaveMarketWatchSettings = 23, ShortcutSettings = 24, Style = 25, TOGGLE_OVERALLMARKETBARVISIBILITY = 26, WindowClosed = 27,
+            WindowLoaded = 28
         }
 
         /// <summary>
@@ -79,7 +85,8 @@ namespace Pelralix.TradeTiger.Global
         /// </summary>
         public enum SnapXL : short
         {
-            ROWDELETED, COLUMNDELETED, ROWCOPIED, COLUMNCOPIED, CELLCOPIED, CELLPASTED, NONE
+            ROWDELETED, COLUMNDELETED, ROWCOPIED, COLUMNCOPIED, CELLCOPIED, CELLPASTED, NONE,
+            Symbol
         }
         /// <summary>
         /// 10054, 10060, 10061 and 10065 are the standard Windows Sockets error numbers for
@@ -94,6 +101,7 @@ namespace Pelralix.TradeTiger.Global
             ConnectionRefused = 10061,
             ConnectionResetByPeer = 10054,
             NoRouteToHost = 10065,
+            NOERROR = 10066, SOCKERRFSSERVERERROR = 10067, WSAECONNREFUSED = 10068, WSAECONNRESET = 10069, WSAEHOSTUNREACH = 10070, WSAETIMEDOUT = 10071
  
         }
 
@@ -108,6 +116,8 @@ namespace Pelralix.TradeTiger.Global
             Open = 1,
             Closed = 2,
             AHOpen = 3,
+            Blank = 4, CLOSE = 5, CLOSED = Closed, Close = CLOSE, HOLIDAY = 6, HalfDayOpen = 7, None = 8, NormalMarket = 9,
+            O = 10, OPEN = Open, OffLine = 11, Online = 12, Pre_Open = PreOpen, Regular = 13, Undefined = 14, WEEKEND = 15
         }
 
         /// <summary>
@@ -121,7 +131,8 @@ namespace Pelralix.TradeTiger.Global
             AccountLocked,
             PasswordExpired,
             AccountDeactivated,
-            Authorization
+            Authorization,
+            CA, DuplicateLogin, PasswordMissMatch, RSA, RegionNotDetected, Success
         }
 
         /// <summary>
@@ -237,6 +248,41 @@ namespace Pelralix.TradeTiger.Global
             TrendIndicator = 88,
             OISupportResistance = 89,
             TrendingOI = 90,
+            ABI = 91, ACCUMULATIONDISTRIBUTIONVOLUME = AccumulationDistributionVolume, ADV = 92, ADX = 93, AGT = 94, ATR = 95, AccelerationBands = 96, Adx = ADX,
+            Agri = 97, ArcLine = 98, Aroon = 99, AroonOscillatorStudy = 100, ArrowLine = 101, Average = 102, AverageDirectionalMovementIndex = 103, AverageSimple1 = 104,
+            AverageVolume = 105, AvgTrueRange = 106, BAR = 107, BB_MACD = BBMACD, BEARISHENGULFING = 108, BULLISHENGULFING = 109, Bandwidth = 110, BarGraph = 111,
+            Boilinger = 112, Bollingar = 113, BollingarBand = 114, BollingerBands = 115, BoringCandleType = 116, Broker = 117, CCI = 118, CLOSE = 119,
+            CMA = 120, CMF = 121, CUSTOM = 122, Calculated = 123, CandleMarker = 124, CandleMarkerPlus = 125, CandlePattern = 126, CandleStick = 127,
+            CandleStickGraph = 128, ChaikinVolatility = 129, ClusterBars = 130, CommCash = 131, CompareChartType = 132, Comparision = 133, Cross = 134, Currency = 135,
+            CustomInput = 136, DC = 137, DELIVERY_NTD = 138, DMA = 139, DMI = 140, DaChart = 141, DailyATR = 142, DailyAverageRange = 143,
+            DailyAverageTrueRange = 144, Datr = DATR, DaysHistory = 145, DeliveryQtyTradedQty = 146, Delivery_Percentage = DeliveryPercentage, Dema = 147, DetrendedOscillator = 148, DifMACD = 149,
+            DifRSI = 150, DifStochastic = 151, DonChian = 152, DoubleAverage = 153, DoubleAverage1 = 154, DoubleMovingAverage = 155, DownVolume = 156, EASEOFMOVEMENT = EaseOfMovement,
+            ELDERRAY = 157, EMA = 158, EOM = 159, Elder_Ray_Bear = ElderRayBear, Elder_Ray_Bull = ElderRayBull, Envelopes = 160, EquityDelivery = 161, ExhaustBollinger = 162,
+            ExhaustCandleType = 163, ExhaustionCandleCalculation = 164, Exponential = 165, FNO = 166, FUTURE_OI = 167, FairValueCurrency = 168, FastStochastic = 169, FibosRetracements = 170,
+            ForceIndex = 171, ForeignInvestorsParticipation = 172, FullSTO = 173, FullStochastic = 174, Fundamental = 175, FundamentalFreeFloatPlot = 176, FundamentalPBPlot = 177, FundamentalPequityPlot = 178,
+            FundamentalROCEPlot = 179, FundamentalROEPlot = 180, FutToSpotPriceDiff = 181, GannHiLo = GannHilo, Gann_Hilo = GannHilo, GetBankNifty = 182, GetSensex = 183, Graph = 184,
+            GraphMaster = 185, HISTORICAL_VOLATILITY = 186, HLMarkerType = 187, HOLDING = 188, HeikenAshi = 189, HeikinAshiChart = 190, History = 191, HorizontalWeightPlot = 192,
+            ICHIMOKU = Ichimoku, IIndia50Plot = 193, INDEX_MOVERS = 194, IV_MOVERS = 195, I_SMA = 196, Index = 197, Indicator = 198, IndicatorFunc = 199,
+            InterestPlot = 200, KST = 201, KSTStudy = 202, Kagi = 203, KappaStick = 204, LINE = 205, Line = LINE, LinearPolynomial = 206,
+            LinearRegreesion = 207, LinearRegression = 208, LinkMA_VWAP = 209, LorlafenLongMomentum = 210, LorlafenMomentum = 211, LorlafenShortMomentum = 212, MA = 213, MACDHistogram = 214,
+            MACD_Histogram = MACDHistogram, MARKET_DEPTH = 215, MARKET_DEPTH_HORZ = 216, MFI = 217, MOMENTUM = 218, MOVINGAVERAGE = MovingAverage, MOVING_AVERAGE = MovingAverage, MTF_ZigZagSemaphore = 219,
+            MUTUALF = 220, MVGAVG = 221, Ma = MA, MaRibbon = 222, Macd = MACD, MacdHistogram = MACDHistogram, MarketProfile = 223, Momentum = MOMENTUM,
+            MomentumIndicator = 224, MomentumPro = 225, MoneyFlowIndex = 226, MovingAverageOfHighLow = 227, MovingAverageStudy = 228, MovingAverageType = 229, Moving_Average = MovingAverage, MvgAvg = MVGAVG,
+            None = 230, OBV = 231, OIKeyValue = 232, OISupportresistance = OISupportResistance, OI_PROFILE = 233, OPTION_GREEKS = 234, OpenInterest = 235, OpenInterestChange = 236,
+            Open_Interest = OpenInterest, OpeningRange = 237, OverLayAverage = 238, Overlay = 239, PCR = 240, PCR_OI = 241, PCR_VOLUME = 242, PEBands = 243,
+            PE_Band = PEBand, PF_OPRateofChangeBubble = 244, PF_OPRateofChangeSphere = 245, PR = 246, PSAR = 247, PVT = 248, ParabolicSar = ParabolicSAR, Parabolic_SAR = ParabolicSAR,
+            PastTicks = 249, PatternFinder = 250, Pcr = PCR, PeBandType = 251, PieLine = 252, Predictor = 253, PriceChannel = 254, PriceChannelTrend = 255,
+            PriceLevels = 256, PseudoColouredDarvas = 257, RBIPlot = 258, RBIRepoPlot = 259, RMI = 260, ROC = 261, ROHITLONGMOMENTUM = RohitLongMomentum, RSI = 262,
+            Range = 263, RangedPLine = 264, RankFunc = 265, RankFunc2 = 266, RawSelectValues = 267, Real_Mean = 268, RelativeStrengthIndexType = 269, Renco = 270,
+            Renko = 271, Representative_Line = 272, RevisedKeltnerChannel = 273, Roc = ROC, Rsi = RSI, SHARE_PRICE = 274, SMA = 275, SMI = 276,
+            SRLinesCalculation = 277, STOCHASTIC = Stochastic, STOCHRSI = 278, Sd = 279, Seed = 280, ServiceCharges = 281, SimpleMovingAverage = 282, SlowStochastic = 283,
+            SmaId = 284, SpecialRequest = 285, StandardDeviation = 286, StfVsma = 287, StochRSI = STOCHRSI, StochasticRSI = 288, StochasticStudy = 289, StockBar = 290,
+            StockPrice = 291, Sub_Chart_Indicator = 292, Subscription = 293, THREE_LEVEL_ZZ_SEMAFOR = ThreeLevelZZSemafor, TSI = 294, TSIOI = 295, TSIVolume = 296, TURNOVER_MASS_DEPLOYMENT = 297,
+            TZIChartTypes = 298, Target_Study = 299, Ticks = 300, TnS = 301, TotalOI = 302, Total_OI = TotalOI, TradeViewPrice = 303, TradersDynamicIndex = 304,
+            Trend = 305, TrendingOICalculation = 306, TrendingOIDataTableKey = 307, TrendingOpenInterest = 308, Trending_OI = TrendingOI, Tri = 309, Trix = TRIX, TrueRangeType = 310,
+            TurnOver = 311, ULO = 312, UnSubscription = 313, UpVolume = 314, UserStudy = 315, VOLUME_MASS_DEPLOYMENT = 316, VSMA = 317, Vix = 318,
+            Volume2 = 319, VolumeBars = 320, VolumeOsillator = 321, VolumeProfile = 322, VolumeStore = 323, WILLIAMS = 324, Widgets = 325, WilliamR = 326,
+            XLTIVolatile = 327, XlDataSeriesHighLow = 328, YesterDay_Price = 329, candleSticks = 330, pivot = Pivot, volume = Volume
         }
 
         /// <summary>
@@ -245,14 +291,16 @@ namespace Pelralix.TradeTiger.Global
         public enum SubProduct
         {
             Normal = 0, Scalping = 1, PMS = 2, AmiBrokerBridge = 3, 
-            StrategyMarketWatch = 4,AdvanceOptionChain=5,ExcelWithOrder=6 
+            StrategyMarketWatch = 4,AdvanceOptionChain=5,ExcelWithOrder=6, 
+            AO = 7, DayTrading = 8, Equity = 9, MIS = 10, None = 11, SnapToExcel = 12
         }
         /// <summary>
         /// Implicit values 0 to 3. None is the default.
         /// </summary>
         public enum TOTPRegistration
         {
-            None, NotRegister, RegisteredOnMode, RegisteredOffMode
+            None, NotRegister, RegisteredOnMode, RegisteredOffMode,
+            Registered, UnSubscribed
         }
         /// <summary>
         /// Values are implicit and run from 0 in declaration order. Inserting or reordering a
@@ -265,7 +313,15 @@ namespace Pelralix.TradeTiger.Global
             MFOrder, MFOrderReport, OptionCalculator, OptionStationAnalysis, Order, OrderReport, PriceAlert, PingUtility, ResearchMessage, Scanner,
             ScripMasterDownloader, SpanCalculator, Graph, GraphStudies, Ticker, TickQuery, ReportCash, ReportCommodity, ReportFNO, ReportMF, UserSettings,
             VersionDownloader, Research, General, Messenger, TTAPI, OptionChain, RelativeStrength, TradeCalculator, PortFolioGreeksWatch, AdvanceOptionChain,
-            StrategyMonitor, Ignite, Strategy, Ribbon, HeatMap, AmiBrokerBridge, NewsNevents, StockInvestor, SmartSearch, DOCF, StockView, UserAPI, XLT, XLTOption, TradeHunter, AggregateOI, EzyOption,CeveatScanner,DATRScanner
+            StrategyMonitor, Ignite, Strategy, Ribbon, HeatMap, AmiBrokerBridge, NewsNevents, StockInvestor, SmartSearch, DOCF, StockView, UserAPI, XLT, XLTOption, TradeHunter, AggregateOI, EzyOption,CeveatScanner,DATRScanner,
+            AMIBROKER_SETTING, APIServer, ActionChartHotkeys, ActionHotKeySetting, ActionMarketWatchHotkeys, AdvanceOptioChain, Alerts, All,
+            Connection, DefaultView, DerivativeReport, Excel, GraphModule, HistoryTrade, HitMap, HoldingsWindow,
+            IgniteHitlist, IgniteScanner, MARKETWATCH = MarketWatch, MARKET_WATCH = MarketWatch, MDReq, MW, MarketDepthControl, MarketStatistics,
+            Module11, Module43, ModuleCMS, NF_SHERUAMBROKER_CONTROL, New, NewsAndEvents, OPTION_CHAIN = OptionChain, PLTPolyLine,
+            QuickMultiLeg, RS, ResearchCall, SLOrder, STRATEGY_MARKETWATCH = StrategyMarketWatch, STRATEGY_SETTING, ScripDetails, SignedInClientGraph,
+            SmartOption, SpreadOrder, Startup, StgyMarketWatch, StockBoardAnalyser, Stockview = StockView, StrategyChart, TBT,
+            TT_ADVANCE_OC, TT_StrategyPlanner, The_Bulk_Order_Control, TickePriceTicker, TopBar, TopBarSetting, TradeHunterCaveatScanner, TradeHunterCvrScanner,
+            TradeTigerClient, TradeTigerIgnite, TradeTigerRestServices, WATCH, WatchListIndiceModule, WatchListModule
         }
         /// <summary>
         /// Starts at 8, so Rate is 9, Diff is 10 and Quantity is 11 by implicit increment.
@@ -301,7 +357,40 @@ namespace Pelralix.TradeTiger.Global
             /// member before FreeLine shifts only 11 to 16. Inserting after it renumbers everything
             /// that follows.
             /// </summary>
-            FibonacciExtension, FreeLine = 17, DemandZone, SupplyZone, Entry, Target1, Target2, Stoploss, Entry2, PitchFork, ChartBook, NewsSymbol, ChartToolBar,ChartData,FreeHand,FibFan,FibArc,MeasureTool,FibTime,RectangleBox
+            FibonacciExtension, FreeLine = 17, DemandZone, SupplyZone, Entry, Target1, Target2, Stoploss, Entry2, PitchFork, ChartBook, NewsSymbol, ChartToolBar,ChartData,FreeHand,FibFan,FibArc,MeasureTool,FibTime,RectangleBox,
+            ARROW_MARKER = 36, Alert = 37, AlertArrow = 38, AlertPriceAbove = 39, AlertPriceAboveBelow = 40, Alert_1_New = 41, Arc = 42, Arcs = 43,
+            Arrow = 44, ArrowUp = 45, BUYTARGET = 46, BUYZONE = 47, BidAskDepth = 48, BollingerBands = 49, Box = 50, BuyZone = BUYZONE,
+            CamarrilaPivot = 51, CentralPivotRange = 52, Channel = 53, CircleZone = 54, CommonAlert = 55, CrossCurrenceTool = 56, Cursor = 57, Cycle = 58,
+            DSZone = 59, DarvasBox = 60, DeliveryStop = 61, DeliveryTarget = 62, Demand = 63, DownTargetZone = 64, Dz_Latest_Rectangle = 65, EXPLICITNEWS = 66,
+            EnterToolId = 67, Entry1 = 68, EntryLine = 69, EntryStopTargetLong = 70, EntryStopTargetShort = 71, EquallySpacedPriceChannel = 72, EquiChannel = 73, ExitToolId = 74,
+            ExtendLine = 75, ExtendedLine = 76, FIB_EXTENSION = 77, FLINE = 78, FREEHANDLINE = 79, Fans = 80, FibExtension = FIB_EXTENSION, FibRetracement = 81,
+            Fibonacci = 82, FibonacciArc = 83, FibonacciChannelLine = 84, FibonacciCircle = 85, FibonacciExpansionLine = 86, FibonacciExtensionLine = 87, FibonacciExtensionLineNew = 88, FibonacciFan = 89,
+            FibonacciRetracement = 90, FibonacciRetracementNew = 91, FibonacciTime = 92, FibonacciTimeZone = 93, FibunicciCircle = 94, FibunicciProjection = 95, FibunicciSpeedFans = 96, FibunicciWedge = 97,
+            FixedRangeVolume = 98, GannFan = 99, GannSquare = 100, GannWindow = 101, GreenZone = 102, HLine = 103, HORIZONTALLINE = HorizontalLine, HORIZONTAL_LINE = HorizontalLine,
+            HitZone = 104, HorizontalLineNew = 105, HorzLine = 106, HorzResistanceLine = 107, HorzSupportline = 108, INSTRUMENT_SEARCH = 109, Ignite = 110, IgnitePreferences = 111,
+            InstrumentComparisonTool = 112, LatestAlert = 113, LatestStandardAlert = 114, LetterLine = 115, LetterTool = 116, Letters = 117, Line = 118, Line_FibonacciExtension = 119,
+            Line_HorizontalRay = 120, Line_ParallelChannel = 121, Line_Retracement = 122, Line_TTTrendLine = 123, LinearRegressionChannel = 124, LinearRegressionCurve = 125, LinkWindow = 126, MEASURE_PX_PRICE = 127,
+            MEASURE_PX_TIME = 128, MENDZ = 129, MIRROR_1 = 130, MIRROR_10 = 131, MIRROR_2 = 132, MIRROR_3 = 133, MIRROR_HORIZ = 134, Marker = 135,
+            MarketStatus = 136, Measure = 137, News = 138, None = 139, Note = 140, OHLCAlert = 141, OPPOSITEVALUECONVERTOR = 142, OffMarket = 143,
+            OpenStart = 144, Option = 145, OutSideFibonanchiTime = 146, PITCHFORK = PitchFork, PartialBookProfit = 147, PositionSize = 148, PriceSymbols = 149, PriceTimePersist = 150,
+            ProfitStop = 151, RECTANGLE = 152, RECTANGLEBOX = RectangleBox, RETRACEMENTLINE = 153, RETRACEMENT_LINE = RETRACEMENTLINE, RLine = 154, ROUNDEDRECTANGLE = 155, RSI = 156,
+            RSZone = 157, RangeZoneReactDown = 158, RangeZoneReactUp = 159, Ray = 160, RayLine = 161, RayLineNew = 162, RayTrendLine = 163, ReTracement = Retracement,
+            ReTracementLine = RETRACEMENTLINE, Recommended = 164, RectBox = 165, RectTrendLine = 166, RectZone = 167, Rectangle = RECTANGLE, RectangleTool = 168, RedZone = 169,
+            RegressionChannel = 170, ResistancZone = 171, ResistanceLine = 172, ResistanceZone = 173, Ret = 174, RetraceLine = 175, RetraceMentTrendLine = 176, RetracementLine = RETRACEMENTLINE,
+            Rtl = 177, SELLZONE = 178, SQUARESHAPE = 179, STOPLOSS = Stoploss, SellZone = SELLZONE, Shape_Ellipse = 180, Shape_Rectangle = 181, SimpleChannel = 182,
+            StdDevChannel = 183, StopLoss = Stoploss, StopLossToolId = 184, Supply = 185, SupportLine = 186, SupportZone = 187, SymbolLine = 188, Symbols = 189,
+            Sz_Latest_Rectangle = 190, TARGET1NEW = 191, TARGET1_PATTERN = 192, TARGET2_PATTERN = 193, THIndicativeZoneRectangle = 194, THStoplossLine = 195, THTarget1Line = 196, THTarget2Line = 197,
+            THZoneRectangle = 198, TLine = 199, TRENDLINE = TrendLine, TREND_LINE = TrendLine, TRIANGLEDOWNSHAPE = 200, TTClear = 201, TTLINE = 202, TTTrendLine = 203,
+            TTTrendLineAlert = 204, TT_TOOL_ZONE_RECTANGLE_UNLIMITED = 205, Target = 206, Target1Long = 207, Target1Short = 208, Target1ToolId = 209, Target2Long = 210, Target3 = 211,
+            Target4 = 212, Target5 = 213, TargetFibonacciExpansionLine = 214, TargetHorizontalLine = 215, TargetPriceandVolume1 = 216, TargetPriceandVolume2 = 217, TargetPriceandVolume3 = 218, TargetRetraceLine = 219,
+            TargetZone1 = 220, TargetZone2 = 221, Text = 222, TextFut = 223, TickPersist = 224, TiggerLetter = 225, TiggerSymbol = 226, TiggerVerticalLine = 227,
+            Time = 228, TimeCycle = 229, TimeVolumePeristence = 230, TradeAlert = 231, TradeAlertLevel = 232, TradeLineBidPrice = 233, TradeLineProfit = 234, TradeLineStopLoss = 235,
+            TradingView7 = 236, TrailingStopLoss = 237, Trend = 238, TrendByStore = 239, TrendLineFut = 240, TrendLineNew = 241, TrendRectangle = 242, Trendline = TrendLine,
+            TrendlineTool = 243, Triangle = 244, USER_DEFINED_PARALLEL_TOOL = 245, Undo = 246, Unknown = 247, UpTargetZone = 248, VLine = 249, VerticalLineNew = 250,
+            XltDSMaxDate = 251, XltDSMinDate = 252, XltDSMinDate1 = 253, XltDSTgtDate = 254, ZOMEN = 255, ZONE_RECTANGLE = 256, Zone = 257, ZoneEntryLine = 258,
+            ZoneRectangle = ZONE_RECTANGLE, ZoneRectangleFut = 259, ZoneRectangleNEW = 260, ZoneRectangleNew = ZoneRectangleNEW, ZoneStopLossLine = 261, ZoneTargetLine = 262, ZoneTriangleNew = 263, continousalert = 264,
+            pricealert = 265, range = 266, retracementline = RETRACEMENTLINE, target = Target, targethigh = 267, targetlow = 268, textvalue = 269, timebasedtrendline = 270,
+            trendline = TrendLine, zonerectangle = ZONE_RECTANGLE, zonerectanglealert = 271
         }
         /// <summary>
         /// Values 1, 2 and 4 are powers of two, but the enum has no [Flags]. An OR such as
@@ -345,7 +434,8 @@ namespace Pelralix.TradeTiger.Global
         /// </summary>
         public enum TradeRequest
         {
-            TradeServerPrimConn, TradeServerPrimReq, TradeServerSeconReq
+            TradeServerPrimConn, TradeServerPrimReq, TradeServerSeconReq,
+            AutoLogin, LoginInfo, SignIn
         }
 
         /// <summary>
@@ -552,7 +642,79 @@ namespace Pelralix.TradeTiger.Global
             TTTradeHunterStrategyNewCall = 20111, TTTradeHunterStrategyCallDeltaDownload = 20112,
             TTTradeHunterDatrScan = 20113, TTTradeHunterDatrScanDeltaDownload = 20114,
 
-            LoginNewResponse = 1052, OTPGenrate =1053, OTPTOTPValid= 1054, OTPActivate= 1055, TwoFASUCCESS= 1056, UnLockOTPTOTPValid= 1058,UnLockOTA=1059, APRestrictionMessage = 11011
+            LoginNewResponse = 1052, OTPGenrate =1053, OTPTOTPValid= 1054, OTPActivate= 1055, TwoFASUCCESS= 1056, UnLockOTPTOTPValid= 1058,UnLockOTA=1059, APRestrictionMessage = 11011,
+            ABOUT_TO_ADDCONTACT_REQ = 20115, ABOUT_TO_CHANGE_CLIENT_STATUS_REQ = 20116, ABOUT_TO_CHANGE_STATUS_REQ = 20117, ABOUT_TO_CONFIRM_FRIEND = 20118, ABOUT_TO_CONTACTACCEPT_REQ = 20119, ABOUT_TO_EXIT_CONFERENCE = 20120, ABOUT_TO_FRIENDSLIST_REQ = 20121, ABOUT_TO_INVITE_CONFERENCE = 20122,
+            ABOUT_TO_INVITE_CONFERENCE_ACCEPT_DENIED = 20123, ABOUT_TO_OFFLINEMESSAGES_REQ = 20124, ABOUT_TO_OFFLINEORDERMSGS_REQ = 20125, ABOUT_TO_OFFLINESQROFFORDERMESSAGE_REQ = 20126, ABOUT_TO_ORDERMESSAGE_REQ = 20127, ABOUT_TO_ORDERSQROFF_SQDMSG_REQ = 20128, ABOUT_TO_ORDER_SQUAREOFF_RECIEVED = 20129, ABOUT_TO_RECEIVEDORDER_REQ = 20130,
+            ABOUT_TO_SENDMESSAGE_REQ = 20131, ABOUT_TO_SEND_MSG_TO_CONFERENCE = 20132, ABOUT_TO_SENTORDERMSG_REQ = 20133, ABOUT_TO_SQROFFORDERMSG_REQ = 20134, ADMINALLUSERSREQUEST = 20135, ADMINUSERINFOREQ = 20136, ADMIN_BSE_TRADE_BOOK = 20137, ADMIN_CLICK_BROADCAST = 20138,
+            ADMIN_CLICK_DEALER_USER_REPORT = 20139, ADMIN_CLICK_USER_BROADCAST = 20140, ADMIN_COMMON_ORDER_BOOK = 20141, ADMIN_DPSR = 20142, ADMIN_FNO_ORDER_BOOK = 20143, ADMIN_FNO_POSITION = 20144, ADMIN_FNO_TRADE_BOOK = 20145, ADMIN_LIMIT_STATEMENT = 20146,
+            ADMIN_MCX_TRADE_BOOK = 20147, ADMIN_NCT_TRADE_BOOK = 20148, ADMIN_NET_POSITION = 20149, ADMIN_ORDER_BOOK = 20150, ADMIN_POSITION = 20151, ADMIN_SHARE_OBLIGATIONS = 20152, ADMIN_TRADE_BOOK = 20153, ADMIN_UNSETTLED_POSITION = 20154,
+            ADMIN_USER_LIST = 20155, AccountLogon = 20156, Acknow = 20157, Add = 20158, AddOrder = 20159, AddPortfolio = 20160, AdminAllDetailFilledOrder = 20161, AdminAllOrderDetailsTxCodeRequestCode = 20162,
+            AdminAuditTrailRequestCode = 20163, AdminDealerReportRequestCode = 20164, AdminHelpLogRequestCode = 20165, AdminHelpLogRequestCodeDR1 = 20166, AdminHelpLogRequestCodeDR2 = 20167, AdminHelpLogRequestCodeDR3 = 20168, AdminNetPositionRequestCode = 20169, AdminPendingUserOrderRequestCode = 20170,
+            AdminRptFOOrderDetail = 20171, AdminRptFOPositionDetail = 20172, AdminRptFOTradeDetail = 20173, AdminSecondaryLogRequestCode = 20174, AdminSysTrailRequestCode = 20175, AdminUserDetailOrderRequestCode = 20176, AllScripMasters = 20177, AttemptLoginStatus = 20178,
+            AuditTrailHistory = 20179, AuditTrailTradeInqRq = 20180, BASKETLIST = 20181, BCNetPosition = 20182, BOSessionTermAdvice = 20183, BRODCASTFNOPREOPEN = 20184, BSE_TRADE_DETAIL = 20185, BackOfficeLedgerReport = 20186,
+            BasicToDpCollateral = 20187, BcNcFoMfServReq = 20188, BigtoInvest = 20189, BulkOrder = 20190, BulkOrderRequest = 20191, BulkOrderResponse = 20192, BulkOrderStatusRequest = 20193, Buy = 20194,
+            CFODetail = 20195, COLLECTIONPRICEARRAY = 20196, CUTSTPMIS = 20197, CallTradeStrategy = 20198, CallWatchRequest = 20199, CancelOrderFo = 20200, CashOrderReportRequest = 20201, ClientOrderRequest = 20202,
+            CodeDeltaDownload = 20203, CollectionCDSResult = 20204, CollectionCMResult = 20205, CollectionFONSEResult = 20206, CommPerformanceUpdate = 20207, CompanyChart = 20208, CptlPerformanceUpdate = 20209, CptlPublishFullTkData = 20210,
+            CreateOrder = 20211, CreateToken = 20212, CurrPerformanceUpdate = 20213, CustomerCnfsdHoldingRequest = 20214, CustomerFndLogin = 20215, CustomerInformationJava = 20216, CustomerNetPositionRequest = 20217, CustomerOrder = 20218,
+            CustomerScndLogin = 20219, CustomerTrade = 20220, CustomerUnsettledHoldingRequest = 20221, CustomerVrfblHoldingRequest = 20222, DEALER_CLOSE = 20223, DPDetail = 20224, DPDetailRequest = 20225, DPDetails = 20226,
+            DPSRResponse = 20227, DPpwithoutRq = 20228, DataUpdationTimeStamp = 20229, DealerDealerEnquiryStatus_Notify = 20230, DealerOrderlogin = 20231, DealerPriceFeedLogin = 20232, DelPortfolioScrip2Req = 20233, DelTurnOver = 20234,
+            DeletePortfolio = 20235, DeletePortfolioList = 20236, DeletePortfolioScrip = 20237, DeletePortfolioScripList = 20238, DeliveryInstructionReport = 20239, DematHolding = 20240, DematSummary = 20241, DerDataPopulation = 20242,
+            DpSrPopulation = 20243, DpsrDetailRptRequestTL = 20244, DynaPreRequest = 20245, DynamicComLimitConf = 20246, DynamicCurrencyLimitConf = 20247, DynamicDPSRConf = 20248, DynamicFOMarginConf = 20249, DynamicFOOrderConf = 20250,
+            DynamicFOTradeConf = 20251, DynamicLimitConf = 20252, DynamicOrderConf = 20253, DynamicTradeConf = 20254, DynamicULWiseMarginConf = 20255, DynamicUnsettledPosConf = 20256, EQUITY_DP_EMF_DETAILS = 20257, EQUITY_DP_HOLDING_BY_BANKERS = 20258,
+            EQUITY_DP_HOLDING_BY_DP = 20259, EquityBackUpDetails = 20260, EquityMFSummary = 20261, EquityPortFolio = 20262, EquityScripsInfo = 20263, ErrorResponse = 20264, EtiFutureChain = 20265, EtiOptionChain = 20266,
+            ExcerAssign = 20267, ExecutedOrder = 20268, ExerciseAssignmentReportRequest = 20269, FEED_REQ_FOR_FOTURNOVERWINDOW_SUMMARY = 20270, FOTurnOver = 20271, FO_CashDynaOrderHeaderReport = 20272, FO_CashPositionRiskSubResp = 20273, FO_ContractDetails = 20274,
+            FO_DynaOrderHeaderReport = 20275, FO_LoginSubResp = 20276, FO_PositionRiskSubResp = 20277, FloodIntercept = 20278, FnoReportErrorResponse = 20279, FnoSpanMargin = 20280, FnoSqOffRequest = 20281, FoPerformanceUpdate = 20282,
+            FoSetlObligation = 20283, FoTurnOver = FOTurnOver, ForwardingDATRRequest = 20284, Frm5paisaBseFnoOB = 20285, Frm5paisaNseFnoOB = 20286, FundTransferReport = 20287, GetBulkOrderDetailRequest = 20288, GetNetWorthDetails = 20289,
+            GetOrderReport = 20290, GetScripWiseBranchBearDt = 20291, GetScripWiseBranchBullDt = 20292, GetScripWiseSecBearDt = 20293, HeartBeatRequestTransaction = 20294, HitsReport = 20295, Holiday = 20296, HomeEquityPositionTS = 20297,
+            HomeEquityPositions = 20298, INDEXMASTERARRAY = 20299, INTERACTIVECONTROLEXECUTION = 20300, INTERACTIVECONTROLPENDING = 20301, INVITATION = 20302, IggniteDSZoneDetails = 20303, IggniteTradeLogDelta = 20304, IggniteTradeLogDetail = 20305,
+            IgniteCallChangeResponse_TranCode = 20306, IgniteCalls = 20307, IgniteDelAlert = 20308, IgniteEnrichmentRequest = 20309, IgniteHLDelAlert = 20310, IgniteHLSaveAlert = 20311, IgniteLiveUpdated = 20312, IgniteTradeLogDelta = 20313,
+            IgniteTradeLogDelta_DS_Zone_Data = 20314, IndexChart = 20315, IndexViewExchange = 20316, Index_Symbol = 20317, IndustryPerfResponse = 20318, InformationBroadcast = 20319, IntradayLimtResponse = 20320, LOGQUOTATION = 20321,
+            LimitStatmentRequest = 20322, LimitUtilized = 20323, LimitUtilzedMF = 20324, Login = 20325, LogoutRequest = 20326, LowLevelOrderReport = 20327, MARKET_STATUS = 20328, MCDEXpredefinedupdate = 20329,
+            MFCashStatementRequest = 20330, MFCustomerProfileRequest = 20331, MFFundTransferRequest = 20332, MFLastReportRequest = 20333, MFNomineeDetailsRequest = 20334, MFOrderReportRequest = 20335, MFPortfolioRequest = 20336, MFPositionReportRequest = 20337,
+            MFSIPReportRequest = 20338, MIRMsg = 20339, MISSIONINFORMATION = 20340, MODIFYFUTCALLS = 20341, MOSTBOUGHT = 20342, MOSTBOUGHT_DERIVETIVE = 20343, MOSTBOUGHT_DERIVETIVE_SCRIP = 20344, MOSTBOUGHT_EQUITY_SCRIP = 20345,
+            MOSTSOLD = 20346, MOSTSOLD_DERIVETIVE = 20347, MOSTSOLD_DERIVETIVE_SCRIP = 20348, MOSTSOLD_EQUITY_SCRIP = 20349, MarginDetailsArray = 20350, MarginResponse = 20351, MarginResult = 20352, ModifiedOrder = 20353,
+            Modify = 20354, ModifyOrderFo = 20355, NCT_TRADE_DETAIL = 20356, NFNetPosition = 20357, NORMALORDERPLACE = 20358, NOTAGGREMENTSTRING = 20359, NRMLPROFITLOSS = 20360, NcSetlObligation = 20361,
+            NcfoMfDetRpt = 20362, NetLedgerReport = 20363, NetPosition = 20364, NetPositionReport = 20365, NewOption = 20366, NewOrderFo = 20367, NewUserInformation = 20368, NewsEventCallback_Subscribe = 20369,
+            NewsEventCallback_UnSubscribe = 20370, NormalLimit = 20371, NormalOrderAdminExecutedReportRequest = 20372, NormalOrderAdminPendingReportRequest = 20373, NormalOrderAdminReportRequest = 20374, NormalOrderAdvice = 20375, Nosgenerate = 20376, NotificationMsg = 20377,
+            OPENORDER = 20378, OPTION_Stock = 20379, ORDERUPDATED = 20380, ORDER_UPDATE = 20381, ObligationReport = 20382, ObligationReportRequest = 20383, OptGetAllHitlistDetails = 20384, OptGetAllHitlists = 20385,
+            OptGetBulkCallAlerts = 20386, OptGetBulkHLAlertSymbols = 20387, OptGetBulkHitlistSymbols = 20388, OptGetBulkHitlists = 20389, OptGetCallAlerts = 20390, OptGetHLAlerts = 20391, OptGetHitlist = 20392, OptGetHitlistDetail = 20393,
+            OptGetHitlistdelta = 20394, OptGetSingleCallDetails = 20395, OptGetSummaryWithDSZones = 20396, OptGetSummaryWithDSZonesDelta = 20397, OptionChain = 20398, OrderAndTradeBook = 20399, OrderBook = 20400, OrderCancel = 20401,
+            OrderDetail = 20402, OrderHistory = 20403, OrderHistoryRequest = 20404, OrderModify = 20405, OrderReport = 20406, OrderReportRequest = 20407, OrderSimulationResponse = 20408, OrderValueSummaryRpt = 20409,
+            OrdersWithCharges = 20410, PBDNTActivationTranCode = 20411, PendingOrder = 20412, PerformanceResponseIndices = 20413, PortFolioRespond = 20414, PosAna = 20415, PositionAnalysisRequest = 20416, PositionMISEQAPI = 20417,
+            PositionMISOTHERAPI = 20418, ProfilePerfResponse = 20419, RCV_CODE_CANCELGTD_ORDER = 20420, RCV_CODE_CANCEL_ALL_ORDER = 20421, RCV_CODE_CANCEL_CLICKNGO_ORDER = 20422, RCV_CODE_CANCEL_GTT_ORDER = 20423, RCV_CODE_CANCEL_PENDING_ORDER = 20424, RCV_CODE_CANCEL_ROBO_PULLING_ORDER = 20425,
+            RCV_CODE_CANCEL_SELECTED_ORDER = 20426, RCV_CODE_CURRENCY_F0_TR_RMS_BOOKRES_ACK = 20427, RCV_CODE_FO_TRM_RMS_BOOKRES_ACK = 20428, RCV_CODE_FO_TR_RMS_BOOKRES_ACK = 20429, RCV_CODE_HOLD_GTD_ORDER = 20430, RCV_CODE_HOLD_GTT_ORDER = 20431, RCV_CODE_HOLD_PENDING_ORDER = 20432, RCV_CODE_MAKER_MODIFIER_CPTOTT = 20433,
+            RCV_CODE_MODIFY_GTD_ORDER = 20434, RCV_CODE_MODIFY_GTT_ORDER = 20435, RCV_CODE_MODIFY_PENDING_ORDER = 20436, RCV_CODE_MODIFY_ROBO_PULLING_ORDER = 20437, RCV_CODE_MODIFY_ROBO_TRAILING_ORDER = 20438, RCV_CODE_MOFIDY_CLICKNGO_ORDER = 20439, RCV_CODE_NEW_ORDER_INTER_COMMODITYSPREAD = 20440, RCV_CODE_NEW_ORDER_INTER_CURRENCYSPREAD = 20441,
+            RCV_CODE_NEW_ORDER_INTRA_COMMODITYSPREAD = 20442, RCV_CODE_NEW_ORDER_INTRA_CURRENCYSPREAD = 20443, RCV_CODE_NEW_ORDER_NEAR_CURRENCYSPREAD = 20444, RCV_CODE_NEW_ORDER_NORMAL = 20445, RCV_CODE_NEW_ORDER_OPTIONSPREAD = 20446, RCV_CODE_REPEAT_ORDER = 20447, RCV_CODE_REPEAT_ORDER_WITH_MODIFIED_PRICE = 20448, RCV_CODE_REPEAT_ORDER_WITH_MODIFIED_QUANTITY = 20449,
+            RCV_CODE_REPORT_BOOK_ACK = 20450, RCV_CODE_REPORT_REQUEST_TRAIL_ACK = 20451, RCV_CODE_RESPONSE_CP_TO_TT = 20452, RCV_CODE_TRADE_EXIT_ALL_GTD_ORDER = 20453, RCV_CODE_TRADE_EXIT_ALL_ORDER = 20454, RCV_CODE_TRADE_EXIT_ALL_REPEAT_ORDER = 20455, RCV_CODE_TRADE_EXIT_NORMAL_ORDER = 20456, RCV_CODE_TRADE_EXIT_ONSELECTED_ORDER = 20457,
+            RCV_CODE_TRADE_RMS_BOOKRES_ACK = 20458, RCV_CODE_TRADE_RMS_FEEDRES = 20459, RCV_CODE_TRADE_RMS_LOGIN_ACK = 20460, RCV_CODE_TRADE_RMS_LOGOUT_ACK = 20461, REPORTSDONE = 20462, REQUIREDSCRIPSARE = 20463, RESEARCHREQ = 20464, RMAlert = 20465,
+            RMLimitReport = 20466, RMMessage = 20467, RMSHolding = 20468, ReloadBrokerConfiguration = 20469, Report = 20470, ReportWCF = 20471, ReqRes_Alert = 20472, ReqRes_ApplySchemaIgniteSummary = 20473,
+            ReqRes_CustFileDownload = 20474, ReqRes_DWBankDet = 20475, ReqRes_DoExecuteIgnSchema = 20476, ReqRes_DoExecuteIgnSummary = 20477, ReqRes_EquityEquityHoldingData = 20478, ReqRes_EquityLevel2 = 20479, ReqRes_FommClosePosn = 20480, ReqRes_FommClosePosnConf = 20481,
+            ReqRes_For117QuoteScripList = 20482, ReqRes_ForAllExchCliBill = 20483, ReqRes_ForEvery1minCDSQuote = 20484, ReqRes_ForEvery1minF11FONSEQuote = 20485, ReqRes_ForEvery1minF11SecurityQuote = 20486, ReqRes_ForEvery1minFNOQuote = 20487, ReqRes_ForEvery5minManualSecuQuote = 20488, ReqRes_GeneralMessage = 20489,
+            ReqRes_IgnitePerformanceUpdate = 20490, ReqRes_Ignite_PerformanceUpdate = ReqRes_IgnitePerformanceUpdate, ReqRes_InitiateLogin = 20491, ReqRes_LevelTwoDataReqById = 20492, ReqRes_MFClientLedger = 20493, ReqRes_MFHoldingData = 20494, ReqRes_MessengerReceiveBroadcast = 20495, ReqRes_MessengerReceiveText = 20496,
+            ReqRes_MessengerSendBroadcast = 20497, ReqRes_MessengerSendText = 20498, ReqRes_SaveEConfigRData = 20499, ReqRes_SaveSegmentConfigRData = 20500, ReqRes_ScripWiseCDSQuote = 20501, ReqRes_ScripWiseFONSEQuote = 20502, ReqRes_ServerNotification = 20503, ReqRes_SwtchODoBuyNow = 20504,
+            Reqres_ForContEvery1minCDSQuote = 20505, Reqres_ForIndicesQuote = 20506, Reqres_ManualSecuLimitQuote = 20507, Reqres_ManualSecuQuote = 20508, Reqres_ScripWiseFONSEQuoteAdTime = 20509, ResearchBookedLiveDataResponsCode = 20510, ResearchCallSqOffData = 20511, ResearchHistoricalDataResponsCode = 20512,
+            ResearchIdeaListResp = 20513, ResearchIdeaListResp_SquareOff = 20514, ResearchListResponse_6340 = 20515, ResearchListResponse_6341 = 20516, ResearchListResponse_6342 = 20517, ResearchLiveDataResponsCode = 20518, RiskMgmtCancelAdvice = 20519, SCRIPGROUPDATA = 20520,
+            SCRIPGROUPMASTERARRAY = 20521, SCRIPMASTER = 20522, SCRIP_CASH_LIMIT = 20523, SECTIONTIME = 20524, SEGMENTFLAGSARRAY = 20525, SENT_RESEARCH_TODAYS_ALERT_REQUEST = 20526, SETFUTCALLS = 20527, SET_RMS_SIMULATOR_UPD_DP_SETTLEMENT = 20528,
+            SHERU_SignalAlert = 20529, SIMULATEDIRSMISSIONFAILED = 20530, SIPORDERPLACE = 20531, SPANINFORMATION = 20532, SPTHStrategyCall = 20533, SPTradeHunterDeltaDownload = 20534, SP_XLT_GET_MANAGEMENT_DASHBOARD = 20535, SRDetailRequest = 20536,
+            SRDetails = 20537, SRResponse = 20538, STATUS_DATA = 20539, STOCK_VIEW_DPSR = 20540, STOCK_VIEW_FNO_POSITION = 20541, STOCK_VIEW_LIMIT = 20542, STOCK_VIEW_POSITION = 20543, STPORDERPLACE = 20544,
+            SV_CM_SEGMENT = 20545, SV_MAX_QUOTE_PGR_DOWNLOAD = 20546, SV_NSE_FO_SEGMENT = 20547, SV_TOP_ORDERS = 20548, SV_USER_LOGIN = 20549, SWPORDERPLACE = 20550, SaveIgniteAdminAlert = 20551, ScripAttributesTranCode = 20552,
+            ScripMarginDetail = 20553, ScripwiseOrder = 20554, SecurityTurnOver = 20555, SecurityTurnOverAdmin = 20556, Sell = 20557, SessionTerminated = 20558, ShareObligationReport = 20559, ShareObligationReportRequest = 20560,
+            SimulatorAddCCB = 20561, SimulatorAddCCBRequest = 20562, SimulatorResetCCBRequest = 20563, SimulatorUpdateDPSR = 20564, SmartOrderListStop = 20565, SmartOrderNotification = 20566, SpanCalc = 20567, SpanCalcCommodity = 20568,
+            SpanCalcCurrency = 20569, SpanCalcEquity = 20570, SpanCalcFund = 20571, SpanCalcFutureOption = 20572, SpanCalculator = 20573, SpanCalculatorHistory = 20574, SpanCalculatorTS = 20575, SpanMarginResult = 20576,
+            StatoffReport = 20577, StatonReport = 20578, StockPeers = 20579, StockViewDelta = 20580, StockViewDeltaFileRequest = 20581, StockViewFinancialDetail = 20582, StockViewFinancialHighlights = 20583, StockViewNews = 20584,
+            StockViewScripMaster = 20585, StopLoss = 20586, StopLossModified = 20587, StopLossTrigger = 20588, SurveillanceAdmin = 20589, T2E = 20590, TC_RDALERT_BROADCAST = 20591, TC_RDTIPS_BROADCAST = 20592,
+            TC_RID_BROADCAST = 20593, TH_CAVEAT_SCANNER = 20594, TORequest = 20595, TRADE_REQUEST_TRAN_CODE_20053 = 20596, TRADE_REQUEST_TRAN_CODE_20054 = 20597, TRADE_UPDATE = 20598, TRADE_VWMAXTIMESTAMP = 20599, TRT_Xlt_Performance_Calls_Filtered = 20600,
+            TT_SWITCOVER_START_REQUEST = 20601, TechnicalView = 20602, TickerSelectedIgniteCallRecord_Response = 20603, TradeBook = 20604, TradeConfirmFo = 20605, TradeDataRequest = 20606, TradeDetails = 20607, TradeHunterCallWatch = 20608,
+            TradeHunterDATRResult = 20609, TradeHunterLevelWatch = 20610, TradeHunterStrategyCallDeltaDownload = 20611, TradePreAckMsgOut = 20612, TradeReport = 20613, TradeReportRequest = 20614, TradeRequestCommonResponse = 20615, TradeRequestCreateSessionResponse = 20616,
+            TradeRequestGetOneTimeSessionResponse = 20617, TradeRequestLoginMessageResponse = 20618, TradeRequestLoginRequest = 20619, TradeRequestSendOTP = 20620, TradeRpt = 20621, Trade_Report = TradeReport, TranCodeGetCashStatement = 20622, TranCodeGetCustomerProfile = 20623,
+            TranCodeGetCustomerProfileDetails = 20624, TranCodeGetHoldingList = 20625, TranCodeGetNamineeList = 20626, TranCodeGetOrderHistory = 20627, TranCodeGetOrderReport = 20628, TranCodeGetPositionDetails = 20629, TranCodeGetPositionReport = 20630, TranCodeGetSIPOrderReport = 20631,
+            TurnOver = 20632, TurnoverRequest = 20633, TurnoverUpdate = 20634, TwoStepOTPGenerationTranCode = 20635, TwoStepValidationTranCode = 20636, ULWiseMarginReport = 20637, UlMargin = 20638, UnSettledPositionResponse = 20639,
+            UnlockMF = 20640, UnlockOTPTranCode = 20641, UserAddChannel = 20642, UserLogOff = 20643, Verifaction_CLientIDWise = 20644, Verifaction_ClientIdBankBranchWise = 20645, Verifaction_ClientIdBankBranchWisePOA = 20646, Verifaction_DpIdClientIdWise = 20647,
+            Verifaction_DpIdClientIdWisePOA = 20648, Verifaction_ExistingClientBankBranchWise = 20649, VirtualEquityAllPositionRequest = 20650, XLT = 20651, XLTOptDeleteCall = 20652, XLTOptGetCallData = 20653, XLTOptGetDSZones = 20654, XLTOptGetLogs = 20655,
+            XLTOptGetSimpleCall = 20656, XLTOptGetStrategies = 20657, XLTOptGetSummary = 20658, XLTOptGetTHCallData = 20659, XLTOptGetTHInstantCallData = 20660, XLTOptGetTHPerfData = 20661, XLTOptSimpleUpdateCall = 20662, XLTOptUpdateCall = 20663,
+            XPMMoney = 20664, XPMRISKINPUT = 20665, XPMRISKPOSITIONS = 20666, XPM_SPANHOLD = 20667, XPM_SPANREQUIRE = 20668, XltOptCallEntry = 20669, XltOptCallUpload = 20670, XltOptionCallRequest = 20671,
+            XltOptionCoreRequest = 20672, XltOptionCoreUpdate = 20673, XltOptionMgtDashboard = 20674, tCurrencyLimitReport = 20675, tDPSRReport = 20676, tFOrderCancel = 20677, tFOrderConfirmation = 20678, tIndexLimitReport = 20679,
+            tLimitReport = 20680, tNFULMarginReport = 20681, tOrderCancel = 20682, tUnSettledPosReport = 20683, tcOrderconfirm = 20684
         }
         /// <summary>
         /// SessionId is 1 and the others follow implicitly, so TranCode is 2 and Count is 9. There
@@ -568,14 +730,23 @@ namespace Pelralix.TradeTiger.Global
         /// </summary>
         public enum TradeStatus
         {
-            Unknown = -1, Restricted, FeedTrade, FeedOnly
+            Unknown = -1, Restricted, FeedTrade, FeedOnly,
+            AMOEntry = 3, Active = 4, Allowed = 5, CannotOpen = 6, Checked = 7, Close = 8, Closed = 9, Connecting = 10,
+            DISABLED = 11, Default = 12, Disable = 13, Disconnected = 14, EQ = 15, Enabled = 16, ExceptionalForDeposit = 17, HalfHolidayOpen = 18,
+            Hidden = 19, INACTIVE = 20, LogOut = 21, Logout = LogOut, MarketWatchView = 22, NONE = 23, NOT_ALLOWED = 24, NRI = 25,
+            NonTradeable = 26, None = NONE, Normal = 27, NotAllowed = NOT_ALLOWED, NotAvailable = 28, NotLoggedIn = 29, NotSpecified = 30, NotStarted = 31,
+            NotTraded = 32, Nscreener = 33, OBRITIA = 34, OPEN = 35, OPEN_MKT = 36, Off = 37, Offline = 38, OnLine = 39,
+            Online = OnLine, Open = OPEN, OpenMarket = 40, OpenNet = 41, Pending = 42, PreOpen = 43, PreOpenContinue = 44, Room = 45,
+            SHIFTING = 46, STOP = 47, SemiOnline = 48, Started = 49, SwingTrader = 50, Trade = 51, TradingStop = 52, UnAvailable = 53,
+            UnLocked = 54, Undefined = 55, ViewMode = 56, ViewOnly = 57, tsCash = 58
         }
         /// <summary>
         /// Values start at 1, so 0 has no name.
         /// </summary>
         public enum TransferType
         {
-            mti = 1, itm = 2
+            mti = 1, itm = 2,
+            DP = 3, GroupTrasfer = 4, MARGIN_TO_DP = 5
         }
 
         /// <summary>
@@ -626,7 +797,37 @@ namespace Pelralix.TradeTiger.Global
             /// <summary>
             /// Unknown gets the implicit value 0, which is also default(User).
             /// </summary>
-            Unknown, Normal = 1, PowerBroker = 5, DNTExecutive = 16 
+            Unknown, Normal = 1, PowerBroker = 5, DNTExecutive = 16, 
+            ACCO = 17, ACE = 18, ADMIN = 19, APPL = 20, ASP = 21, Active = 22, Admin = ADMIN, AdminLogin = 23,
+            AdminUser = 24, Administrator = 25, Advance = 26, AdvancedLoginUser = 27, Advisor = 28, Advisory = 29, AdvisoryUser = 30, Apex = 31,
+            AsBroker = 32, Azure = 33, BACKOFFICE = 34, BDMUsr = 35, BO = 36, BOSetup = 37, BRANCH = 38, BROKER = 39,
+            BackOffice = BACKOFFICE, BackOfficeOnly = 40, Basic = 41, Bdhead = 42, Blank = 43, Books = 44, Branch = BRANCH, BranchHead = 45,
+            BranchManager = 46, BranchTrader = 47, BranchUser = 48, Broker = BROKER, BrokerCommonlogin = 49, BrokerDealer = 50, Browser = 51, C = 52,
+            CHILDHEAD = 53, CL5 = 54, CLIENT = 55, CLIENT_VIP = 56, CLWS = 57, CM = 58, CO = 59, CONN = 60,
+            CallAndTradeUser = 61, CentralAdmin = 62, ChannelB = 63, ChannelD = 64, ChannelPartner = 65, Classic = 66, Client = CLIENT, CoBroker = 67,
+            CommonReport = 68, CpToFnO = 69, CurrencyPRO = 70, Customer = 71, DEALER = 72, DEMO = 73, DIRECT = 74, DP = 75,
+            Dealer = DEALER, DealerA = 76, DealerHouse = 77, DealerRole = 78, Dealers = 79, Default = 80, Demat = 81, DemoSetup = 82,
+            DemoUser = 83, DirectInstitutional = 84, Disctrade = 85, EBroker = 86, EMPLOYEE = 87, ENABLERESTRICT = 88, EQ = 89, EQWithBulkOrder = 90,
+            Employee = EMPLOYEE, End = 91, External = 92, FIREFOX = 93, FME = 94, FX = 95, FamilyUser = 96, FastTrackUser = 97,
+            Fortune = 98, Franchise = 99, Franchisee = 100, FranchiseeFnO = 101, Freedom = 102, GalvetroModel = 103, GalvetroSecurities = 104, HEADBRANCH = 105,
+            HYPERTT = 106, IBT = 107, IIFL = 108, IIFLCMS = 109, INA = 110, INSTITUTIONAL = 111, ITS_PLUS = 112, Ignite = 113,
+            InhouseAdmin = 114, InquiryUser = 115, Institutional = INSTITUTIONAL, InstitutionalAux = 116, Intermediary = 117, Intern = 118, Investor = 119, KYC = 120,
+            KnowledgeBase = 121, LIVE = 122, Landedor = 123, LeT = 124, Live = LIVE, MCXPRO = 125, MCXSXKarvy = 126, MT = 127,
+            MainCTCL = 128, Manager = 129, Master = 130, MobileDP = 131, Mobileclient = 132, NBFC = 133, NONE = 134, NORMAL = Normal,
+            NSEROAM = 135, NSE_CM_API = 136, NSE_FO_API = 137, New = 138, NonPoaClient = 139, None = NONE, ON_LINE = 140, Observer = 141,
+            Offline = 142, OfflineUser = 143, Online = ON_LINE, OnlineInvestor = 144, OnlineTradeX = 145, OnlineTradingPortal = 146, Operations = 147, OptionFut = 148,
+            Owner = 149, PARENT_USER = 150, PARTNER = 151, PELRALIX_CALL = 152, PRIME = 153, PRIYAM = 154, ParticipantFnO = 155, Partner = PARTNER,
+            PartnerBranch = 156, Pelralix = 157, PelralixPlus = 158, PelralixReactiveMobile = 159, PelralixUser = 160, Portal = 161, PortfolioManager = 162, Preferred_Broker = 163,
+            Private = 164, ProfessionalClient = 165, ProfessionalTrader = 166, Pronto = 167, Provider = 168, RBI = 169, RE = 170, RESEARCHACCOUNT = 171,
+            RETAIL = 172, RM = 173, RMS = 174, RWealth = 175, RealCashUser = 176, ReferenceUser = 177, RegisteredClient = 178, Remisier = 179,
+            RemoteUser = 180, Reporting = 181, Retail = RETAIL, RiskRandomise = 182, SALES_BROKER = 183, SB = 184, SBTrader = 185, SFSBullion = 186,
+            SIMULATOR = 187, SIUDLCL01MF = 188, SIUDRET01MF = 189, SKS = 190, SL = 191, SS5 = 192, STAFF = 193, SUPER = 194,
+            SUPERVISOR = 195, SWAYAM = 196, Sb = SB, Self = 197, Sh = 198, Smart_Trader = 199, Smart_Trader_NRI = 200, Stl = 201,
+            StlLite = 202, SubBroker = 203, SubDealer = 204, Super = SUPER, SuperUser = 205, Support = 206, Switchover = 207, Syndicate = 208,
+            TRADER_PRO_USER = 209, TS = 210, TSS = 211, TT = 212, TTWEB = 213, TT_PLUS = 214, TWS = 215, TailSell = 216,
+            Terminal = 217, Test = 218, TommyClient_User = 219, TradeTiger = 220, TradeTigerPlus = 221, Trader = 222, TryModeUser = 223, User = 224,
+            VERXLUser = 225, ValleNo = 226, Valtavo = 227, VendorUser = 228, VersalTrader = 229, ViewOnlyUser = 230, WWI = 231, WithStockAccount = 232,
+            client = CLIENT, dealer = DEALER, iWebB2B = 233, pelralix = Pelralix
         }
 
         public enum UserType
@@ -634,7 +835,23 @@ namespace Pelralix.TradeTiger.Global
             /// <summary>
             /// Unknown is 0, and the remaining members run 1 to 3.
             /// </summary>
-            Unknown, Normal = 1, PowerBroker = 2, DNTExecutive = 3
+            Unknown, Normal = 1, PowerBroker = 2, DNTExecutive = 3,
+            ADMIN = 4, ADVISOR = 5, ANDROID_USER = 6, APIDealer = 7, APP = 8, Admin = ADMIN, AdminUser = 9, Advisor = ADVISOR,
+            Advisory = 10, AdvisoryUser = 11, AdvisoryUser_Client = 12, Associate = 13, Association = 14, B2B = 15, B2CUser = 16, B3Commodity = 17,
+            B3Trade = 18, BH = 19, BLADE_BO = 20, BRANCH = 21, BROKER = 22, BackOffice = 23, BackOfficeAgent = 24, Branch = BRANCH,
+            BranchAdmin = 25, BranchUser = 26, Broker = BROKER, BrokerUser = 27, BronzeUser = 28, CASH = 29, CIL = 30, CLIENT = 31,
+            CMI = 32, CO = 33, COMMODITIES_ONLINE_TRADING_USER = 34, COUser = 35, CURRENCY = 36, Client = CLIENT, Corporate = 37, Customer = 38,
+            CustomerLogin = 39, DEALER = 40, DEALER_USER = 41, DP = 42, Dealer = DEALER, Demo = 43, Distributor = 44, Drv = 45,
+            DrvMgr = 46, EQUITY_OFFLINE_TRADING_USER = 47, EQUITY_ONLINE_TRADING_USER = 48, EXCHG = 49, EXPERT = 50, Employee = 51, Exchange = 52, G = 53,
+            General = 54, Guest = 55, HNI = 56, HO = 57, HT = 58, IB = 59, IBT = 60, Institutional = 61,
+            Invester = 62, Investor = 63, Live = 64, LocationUI = 65, MASTER = 66, MFADMIN = 67, MT = 68, MTAG = 69,
+            MTWAG = 70, MULTI = 71, Management = 72, Mini = 73, NORMAL = Normal, None = 74, NormalClient = 75, PAMM = 76,
+            PB = 77, ParentFranchisee = 78, ParentPartner = 79, Partner = 80, Pelralix_Dotcom = 81, PlanUser = 82, Prime = 83, Pro = 84,
+            RESEARCH_USER = 85, RETAIL = 86, RETAIL_USER = 87, RM = 88, RMS = 89, RegisteredClient = 90, RemoteTrading = 91, Retail = RETAIL,
+            RetailClient = 92, RightUser = 93, SEBI_POA = 94, SIL = 95, SUBADMIN = 96, SUBBROKER = 97, Sdealer = 98, SemiB2CUser = 99,
+            SilverUser = 100, StockBroker = 101, Sub = 102, SubAdmin = SUBADMIN, SubBroker = SUBBROKER, Sub_Broker = SUBBROKER, TERMINAL = 103, TLUser = 104,
+            TRADER = 105, Tiger = 106, TigerEasy = 107, TradeVillageUser = 108, Trader = TRADER, USER_TYPE_APP = 109, USER_TYPE_DIRECT = 110, User = 111,
+            Viewer = 112, WCLIENT = 113, Worker = 114, WriteUser = 115
         }
         /// <summary>
         /// Implicit values 0 to 4. None, at 0, is the default.
@@ -649,7 +866,8 @@ namespace Pelralix.TradeTiger.Global
         /// </summary>
         public enum ViewDetail
         {
-            Chart = 0, Confirmation = 1
+            Chart = 0, Confirmation = 1,
+            OpenChart = 2
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.Global
             string Name { get; set; }
             string DisplayName { get; set; }
 
-            PrivoLin.Constants.ToolType ToolType { get; set; }
+            Constants.ToolType ToolType { get; set; }
             long DrawnDate { get; set; }
             string DrawnInterval { get; set; }
             string GraphName { get; set; }
@@ -55,7 +55,7 @@ namespace Pelralix.TradeTiger.Global
             bool IsAlertSet { get; }
             void AddAlert(AlertList alert);
             ObservableCollectionEx<AlertList> Alerts { get; }
-            PrivoLin.Constants.ToolType ToolType { get; }
+            Constants.ToolType ToolType { get; }
             string Mode { get; set; }
         }
     }

@@ -45,7 +45,9 @@ namespace Pelralix.TradeTiger.Global
         IV = 15,
         DailyContract = 16,
         IntradayContract = 17,
-        CustomerOIChart = 18
+        CustomerOIChart = 18,
+        Form1 = 19, Form12 = 20, Form14 = 21, Form15 = 22, Form16 = 23, Form18 = 24, Form2 = 25, Form3 = 26,
+        Form7 = 27, Form8 = 28, Form9 = 29
     }
 
     /// <summary>
@@ -89,6 +91,7 @@ namespace Pelralix.TradeTiger.Global
         /// </summary>
         Quaterly = 129600,
         HalfYearly = 259200,
-        Yearly = 525600
+        Yearly = 525600,
+        Day = 525601, Minute = 525602, Tick = 525603
     }
 }

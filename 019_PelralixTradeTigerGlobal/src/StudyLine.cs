@@ -92,11 +92,11 @@ namespace Pelralix.TradeTiger.Global
             }
         }
 
-        public PrivoLin.Constants.ToolType ToolType
+        public Constants.ToolType ToolType
         {
             get
             {
-                return PrivoLin.Constants.ToolType.Line;
+                return Constants.ToolType.Line;
             }
         }
         public string Mode
@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger.Global
         /// Explicit ITool implementation: the type is fixed to Line and the setter deliberately
         /// ignores any value.
         /// </summary>
-        PrivoLin.Constants.ToolType StudyTool.ITool.ToolType
+        Constants.ToolType StudyTool.ITool.ToolType
         {
             get { return ToolType; }
             set { }

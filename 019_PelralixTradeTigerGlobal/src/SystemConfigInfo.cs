@@ -25,7 +25,7 @@ namespace Pelralix.TradeTiger.Global
         /// </summary>
         public static SystemConfigInfo Reference = new SystemConfigInfo();
         [NonSerialized]
-        FeedServer.RemoteServer feedServer;
+        global::FeedServer.RemoteServer feedServer;
         [NonSerialized]
         Thread systemThread = null;
         [NonSerialized]
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.Global
                         {
                             string methodName = "SendSystemInfo";
                             string serverIP = GlobalVariables.FCMFeedServerIP;
-                            feedServer = (FeedServer.RemoteServer)Activator.GetObject(typeof(FeedServer.RemoteServer), string.Concat("tcp://", serverIP, ":8085/FeedServer"));
+                            feedServer = (global::FeedServer.RemoteServer)Activator.GetObject(typeof(global::FeedServer.RemoteServer), string.Concat("tcp://", serverIP, ":8085/FeedServer"));
                             // On a first run there is no saved state, so this instance is saved.
                             // Its updatedDate is the time it was constructed.
                             if (sysInfo == null)

@@ -423,7 +423,14 @@ namespace Pelralix.TradeTiger.Global
         [TTModule(Level = ModuleLevel.Level1)]
         RohitScannerDetail = 12611,
 
-        #endregion
+        #endregion,
+        AdvanceChartWindow = 12612, BULKORDER = 12613, Basket_Window = 12614, BulkOrder = BULKORDER, BulkOrderComposerControl = 12615, CurrencyFundamentalWatch = 12616, EQUITY_TIMESHARE_CHART = 12617, Excel = 12618,
+        Graph = 12619, IGNITE = 12620, IgniteCallsIdeas = 12621, IgniteCallsPerformance = 12622, Ignite_Alert = 12623, Ignite_Performance = ignite_performance, LTP = 12624, MAINWINDOW = 12625,
+        MIS = 12626, MarketWatch = 12627, OPTION_CHAIN = 12628, OrderEntry = 12629, OrderThroughOC = 12630, PopCandleStick = 12631, RESEARCH = 12632, ROHITSCANNER = 12633,
+        ResearchData = 12634, RestoreLayout = 12635, RohitScanner = ROHITSCANNER, SquareOffMaxTrade = 12636, StockView = 12637, Stock_Call = 12638, Stock_Call_Details_CFWatch = 12639, Stock_Call_Details_Research_call_watch = 12640,
+        Stock_Call_Details_Research_commudity_watch = 12641, Stock_Call_Details_Research_stratergy_watch = 12642, Stock_Call_Details_Today_call_statement = 12643, Stock_Call_Details_Todays_call = 12644, T26 = 12645, T28 = 12646, T35 = 12647, T39 = 12648,
+        TTCompanyDetails = 12649, TT_IGNITE_CALL_EXPORT = 12650, TT_IGNITE_CALL_PERFORMANCE_EXPORT = 12651, TT_IgniteHitListReport = 12652, TT_StockIdeaReport = 12653, TopGainerTopLoser = 12654, TradeHunter = 12655, UTSResearch = 12656,
+        WatchListModule = 12657, XLT_CALL_RESEARCH = 12658, eTurnOverHitse = 12659
 
     }
 }

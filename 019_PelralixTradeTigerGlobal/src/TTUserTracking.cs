@@ -486,5 +486,13 @@ namespace Pelralix.TradeTiger.Global
         SplitOrders = 11902,
         ReversalScanner = 11903,
         RangeRadar = 11904,
+        ATC_MyActivity_Data = ATCMyActivityData, ATC_Settings_Data = ATCSettingsData, ATC_Watch_Data = ATCWatchData, ActionWatch_Data = ActionWatchData, Alerts_Order = 17102, AmibrokerSheruPlugin = 17103, BrokerageCalculator = 17104, BulkOrderStopEMF = 17105,
+        BulkOrder_Data = BulkOrderData, DyMarketSummary = 17106, ExclusiveScanner = 17107, ExclusiveScannerDetail = 17108, Global_NewTopBarClicked = 17109, InstructionSize = 17110, Log_ChartOpen = 17111, Log_DyMarketSummaryData = 17112,
+        Log_ScripMaster = 17113, LoginSession = 17114, MFPlace_Order = 17115, MarketSummary_Advance = 17116, News_Calendar = 17117, News_Economy_Indicators = 17118, News_RBI = 17119, News_RSS_Feed = 17120,
+        News_Report = 17121, News_Results = 17122, Normal_Order_Entry = 17123, OpenAPI = 17124, OptionCalc_Data = OptionCalcData, OrderNotPossible = 17125, Order_Data = OrderData, Order_Open = 17126,
+        PriceAlert_Data = PriceAlertData, RSData = RS_Data, RSOpen = 17127, Research_Charts = 17128, Research_Charts_Data = 17129, Research_Charts_Trading = 17130, Research_Report_Fundamental = 17131, Research_Report_Others = 17132,
+        Research_Report_POA = 17133, Research_Report_Regulatory = 17134, Research_Reports = 17135, Research_ReportsNDealSlips = 17136, Research_Reports_Data = 17137, SMARTSEARCH_COMMAND = 17138, SmartOrderSearch = 17139, SmartSearchDetail = 17140,
+        SnapToExcel = 17141, SnapToExcelEvent = 17142, SpanCalc_Data = SpanCalcData, SplitOrder = 17143, StopEMFActivate = 17144, StrategySetting = 17145, TRADEHUNTERBACKTEST = 17146, TRADEHUNTERCALLWATCH = TradeHunterCallWatch,
+        TRADEHUNTERFORWRAD = 17147, TRADEHUNTERLEVELWATCH = TradeHunterLevelWatch, TRADEHUNTERPERFORMANCEWATCH = 17148, TellAFriend = 17149
     }
 }

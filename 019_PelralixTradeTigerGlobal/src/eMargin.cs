@@ -32,6 +32,7 @@ namespace Pelralix.TradeTiger.Global
         EMFBuyMarginPercent = 19,
         DPEMFHaircutPercent = 20,
         MarketMPPadPercent = 21,
-        MinMPRiskPercent = 22
+        MinMPRiskPercent = 22,
+        NetAvailable = 23
     }
 }

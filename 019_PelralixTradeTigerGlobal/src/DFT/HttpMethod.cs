@@ -8,6 +8,7 @@ namespace Pelralix.TradeTiger.Global.DFT
         GET,
         POST,
         PUT,
-        DELETE
+        DELETE,
+        Post = POST
     }
 }

@@ -236,6 +236,11 @@ namespace Pelralix.TradeTiger.Global.DFT
         /// <summary>
         /// Five digits, unlike the six-digit NormalAdmin codes beside it.
         /// </summary>
-        NormalAdminScanSubscribe = 30594
+        NormalAdminScanSubscribe = 30594,
+        BestFiveInquiry = 3008014, BigToInvest = 3008015, CancelLongTermOrder = 3008016, DoPosPrintWithoutQuality = 3008017, DpCollateralDetails = 3008018, EquityBackUpDetails = 3008019, EquityLimitsAndMargins = 3008020, EquityOneCxlMsgRq = 3008021,
+        EquityOrderDetails = 3008022, EquityOrderUpdate = 3008023, ExchangeMessage = 3008024, ExposureCommVarDetails = 3008025, FutureOptionLerSlpr = 3008026, GTTOrderPlace = 3008027, HomeEquityPositions = 3008028, LOGIN_WITH_OTP = 3008029,
+        LOGIN_WITH_TOTP = 3008030, LongTermOrderStatus = 3008031, LongtermHolding = 3008032, MarginPledgeDoPosPrintRequest = 3008033, ModifyLongTermOrder = 3008034, ModifyOrder = 3008035, NonSurveillanceScripCTCLFlagListWithAlgoId = 3008036, OrderPadOrderConfirmation = 3008037,
+        PanAssetClassAssociation = 3008038, PanwiseDpPendingWithdrawal = 3008039, PlaceLongTermOrderWithoutBO = 3008040, PlaceOrder = 3008041, ReportqueueResult = 3008042, SPECIFIC_DAILY_CHART = 3008043, SPECIFIC_HISTORY_CHART = 3008044, ScripMarginDetails = 3008045,
+        SpanCalculatorHistory = 3008046, UCCPanAssetClassAssociationWithAPID = 3008047, VALIDATE_LOGIN_OTP = 3008048, VALIDATE_LOGIN_TOTP = 3008049
     }
 }

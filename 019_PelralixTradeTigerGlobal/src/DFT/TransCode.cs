@@ -69,6 +69,8 @@ namespace Pelralix.TradeTiger.Global.DFT
         UserExperience = 5021,
         BidOffer = 4007,
         DPR=4008,
-        StockScanner = 5022
+        StockScanner = 5022,
+        BestFiveNTouchlineHistory = 5023, EquityDetails = 5024, ExchangeMessage = 5025, FutureOptionSpreadplan = 5026, GTTOrder = 5027, LimitsAndMargins = 5028, LongTermOrder = 5029, Master = 5030,
+        OrderDetails = 5031, PlaceOrder = 5032, Reports = 5033
     }
 }

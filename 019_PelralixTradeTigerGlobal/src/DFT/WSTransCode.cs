@@ -29,6 +29,7 @@ namespace Pelralix.TradeTiger.Global.DFT
         CASH_ORDERACK = 6001,
         FO_ORDERACK = 6002,
         FO_TRADE_CONFIRMATION = 6003,
-        FO_ADV_TRADE_CONFIRMATION = 6004
+        FO_ADV_TRADE_CONFIRMATION = 6004,
+        GRAPH_DATA = 6005, GRAPH_DETAIL = 6006
     }
 }

@@ -73,7 +73,9 @@ namespace Pelralix.TradeTiger.Global.Subcription
         AdvanceWatchList=64,
         ChartSaveDatatoFile=65,
         ChartDays = 66,
-        TradeHunter=67
+        TradeHunter=67,
+        ADVANCE_TRADER = 68, CHART = Chart, ChartBasicHistoryDays = 69, Charts_SaveToExcel = 70, DataAnalysis = 71, GUERILLA_TRADER = 72, STSCAN = 73, Shareplus = 74,
+        StockWatch = 75, before_market_time = 76
 
     }
 
