@@ -9,6 +9,80 @@ namespace Pelralix.TradeTiger.Global
     /// </summary>
     public partial class Constants
     {
+        /// <summary>
+        /// The host the server addresses below are built on; this machine unless set otherwise.
+        /// </summary>
+        public static string ServerHost = "localhost";
+        public static Pelralix.TradeTiger.TradeTigerClient TTClient { get { return Pelralix.TradeTiger.TradeTigerClient.Reference; } }
+        public static Pelralix.TradeTiger.TradeTigerClient GlobalData { get { return Pelralix.TradeTiger.TradeTigerClient.Reference; } }
+        public static Pelralix.TradeTiger.TradeTigerClient optionChainVM { get { return Pelralix.TradeTiger.TradeTigerClient.Reference; } }
+        public static Pelralix.TradeTiger.FeedServerExchanges ApplicationDetails { get { return Pelralix.TradeTiger.TradeTigerClient.Reference.FeedServerExchanges; } }
+        public static Pelralix.TradeTiger.ReportServices.RequestUtilityNew PortfolioData { get { return Pelralix.TradeTiger.ReportServices.RequestUtilityNew.ObjRequestUtilityNew; } }
+        public static Pelralix.TradeTiger.ReportServices.RequestUtilityNew Clone { get { return Pelralix.TradeTiger.ReportServices.RequestUtilityNew.ObjRequestUtilityNew; } }
+        public static GeneralEvents logger { get { return GeneralEvents.Reference; } }
+        public static GeneralEvents Logger { get { return GeneralEvents.Reference; } }
+        public static GeneralEvents AppLogger { get { return GeneralEvents.Reference; } }
+        public static GeneralEvents LogObj { get { return GeneralEvents.Reference; } }
+        public static MktRequest lastMKTRequest;
+        public static string Zero = "0";
+        public enum StudyKey { ADX, CMO, MDI, PDI }
+        public static class ErrorMessages
+        {
+            public static class MsgCaption
+            {
+                public static string VALIDATION_ERROR = "Validation error";
+            }
+            public static class Price
+            {
+                public static string BUY_COVER_LIMIT_GREATER_THAN_LTP = "Buy cover limit greater than LTP";
+                public static string BUY_COVER_LIMIT_LESS_THAN_TRIGGER = "Buy cover limit less than trigger";
+                public static string BUY_COVER_TRIGGER_GREATER_THAN_LTP = "Buy cover trigger greater than LTP";
+                public static string BUY_STOPLOSS_GREATER_THAN_LIMIT_PRICE = "Buy stoploss greater than limit price";
+                public static string BUY_STOPLOSS_GREATER_THAN_LTP = "Buy stoploss greater than LTP";
+                public static string BUY_STOPLOSS_GREATER_THAN_TRIGGER_PRICE = "Buy stoploss greater than trigger price";
+                public static string BUY_STOPLOSS_LIMIT_ABOVE_LIMIT_PRICE = "Buy stoploss limit above limit price";
+                public static string BUY_STOPLOSS_LIMIT_ABOVE_LTP = "Buy stoploss limit above LTP";
+                public static string BUY_STOPLOSS_LIMIT_ABOVE_STOPLOSS = "Buy stoploss limit above stoploss";
+                public static string BUY_STOPLOSS_LIMIT_ABOVE_TRIGGER_PRICE = "Buy stoploss limit above trigger price";
+                public static string BUY_STOPLOSS_SHOULD_BE_GREATER_THAN_ZERO = "Buy stoploss should be greater than zero";
+                public static string BUY_TARGET_LESS_THAN_LIMIT_PRICE = "Buy target less than limit price";
+                public static string BUY_TARGET_LESS_THAN_LTP = "Buy target less than LTP";
+                public static string BUY_TARGET_LESS_THAN_STOPLOSS = "Buy target less than stoploss";
+                public static string BUY_TARGET_LESS_THAN_TRIGGER_PRICE = "Buy target less than trigger price";
+                public static string BUY_TARGET_STOPLOSS_DIFFERENCE = "Buy target stoploss difference";
+                public static string BUY_TRAILING_GREATER_THAN_STOPLOSS = "Buy trailing greater than stoploss";
+                public static string COVER_LIMIT_PRICE_SHOULD_BE_GREATER_THAN_ZERO = "Cover limit price should be greater than zero";
+                public static string COVER_ORDER_MODE_NOT_ALLOWED = "Cover order mode not allowed";
+                public static string LIMIT_PRICE_SAME_AS_TARGET_OR_STOPLOSS = "Limit price same as target or stoploss";
+                public static string LTP_SAME_AS_TARGET_OR_STOPLOSS = "LTP same as target or stoploss";
+                public static string MODIFY_BUY_STOPLOSS_PRICE = "Modify buy stoploss price";
+                public static string MODIFY_SELL_STOPLOSS_PRICE = "Modify sell stoploss price";
+                public static string OCO_PRICE_SHOULD_NOT_BE_ZERO = "OCO price should not be zero";
+                public static string SELL_COVER_LIMIT_GREATER_THAN_TRIGGER = "Sell cover limit greater than trigger";
+                public static string SELL_COVER_LIMIT_LESS_THAN_LTP = "Sell cover limit less than LTP";
+                public static string SELL_COVER_TRIGGER_LESS_THAN_LTP = "Sell cover trigger less than LTP";
+                public static string SELL_STOPLOSS_GREATER_THAN_TRAILING = "Sell stoploss greater than trailing";
+                public static string SELL_STOPLOSS_LESS_THAN_LIMIT_PRICE = "Sell stoploss less than limit price";
+                public static string SELL_STOPLOSS_LESS_THAN_LTP = "Sell stoploss less than LTP";
+                public static string SELL_STOPLOSS_LESS_THAN_TRIGGER_PRICE = "Sell stoploss less than trigger price";
+                public static string SELL_STOPLOSS_LIMIT_BELOW_LIMIT_PRICE = "Sell stoploss limit below limit price";
+                public static string SELL_STOPLOSS_LIMIT_BELOW_LTP = "Sell stoploss limit below LTP";
+                public static string SELL_STOPLOSS_LIMIT_BELOW_STOPLOSS = "Sell stoploss limit below stoploss";
+                public static string SELL_STOPLOSS_LIMIT_BELOW_TRIGGER_PRICE = "Sell stoploss limit below trigger price";
+                public static string SELL_STOPLOSS_SHOULD_BE_GREATER_THAN_ZERO = "Sell stoploss should be greater than zero";
+                public static string SELL_TARGET_GREATER_THAN_LIMIT_PRICE = "Sell target greater than limit price";
+                public static string SELL_TARGET_GREATER_THAN_LTP = "Sell target greater than LTP";
+                public static string SELL_TARGET_GREATER_THAN_STOPLOSS = "Sell target greater than stoploss";
+                public static string SELL_TARGET_GREATER_THAN_TRIGGER_PRICE = "Sell target greater than trigger price";
+                public static string SELL_TARGET_SHOULD_NOT_BE_NEGATIVE = "Sell target should not be negative";
+                public static string SELL_TARGET_SHOULD_NOT_BE_ZERO = "Sell target should not be zero";
+                public static string SELL_TARGET_STOPLOSS_DIFFERENCE = "Sell target stoploss difference";
+                public static string STOPLOSS_LIMIT_PRICE_PREFIX = "Stoploss limit price prefix";
+                public static string TRAILING_STOPLOSS_SHOULD_NOT_BE_NEGATIVE = "Trailing stoploss should not be negative";
+                public static string TRAILING_STOPLOSS_SHOULD_NOT_BE_ZERO = "Trailing stoploss should not be zero";
+                public static string TRIGGER_PRICE_SAME_AS_TARGET_OR_STOPLOSS = "Trigger price same as target or stoploss";
+            }
+        }
         public static string Blank { get { return blank; } set { blank = value; } }
         public static string CURRENCY { get { return Currency; } set { Currency = value; } }
         public static string DATE_FORMAT { get { return DateFormat; } set { DateFormat = value; } }
@@ -153,7 +227,7 @@ namespace Pelralix.TradeTiger.Global
         public static int ApplicationCount = 0;
         public static string ApplicationDataPath = "ApplicationDataPath";
         public static string ApplicationDataStnfileUrL = "ApplicationDataStnfileUrL";
-        public static string ApplicationHost = "ApplicationHost";
+        public static string ApplicationHost = ServerHost;
         public static string ApplicationName = "ApplicationName";
         public static string ApplicationPath = "ApplicationPath";
         public static string ApplicationTimeFormat = TimeFormat;
@@ -1026,7 +1100,7 @@ namespace Pelralix.TradeTiger.Global
         public static string DERIVATIVE_SERIES = "DERIVATIVE_SERIES";
         public static string DETAILS = "DETAILS";
         public const string DEVIATION_KEY = "DEVIATION_KEY";
-        public static string DFTBaseUrl = "DFTBaseUrl";
+        public static string DFTBaseUrl = "https://" + ServerHost + "/";
         public static string DFTSourceApp = "DFTSourceApp";
         public static string DFTURLERRORMESSAGE = "DFTURLERRORMESSAGE";
         public static string DFTWebAPIRestKey = "DFTWebAPIRestKey";
@@ -1148,7 +1222,7 @@ namespace Pelralix.TradeTiger.Global
         public static string DocfLayoutFolder = "DocfLayoutFolder";
         public static string DocfPathToReplace = "DocfPathToReplace";
         public static string DocfTitlePrefix = "DocfTitlePrefix";
-        public static string DomainName = "DomainName";
+        public static string DomainName = ServerHost;
         public const string DonchianChannelAlias = "DonchianChannelAlias";
         public static string Dot = ".";
         public static string DotcomOrderCode = ".";
@@ -1515,7 +1589,7 @@ namespace Pelralix.TradeTiger.Global
         public const string FWPEBand = "FWPEBand";
         public static string F_AddScrip = "F_AddScrip";
         public static string Failed = "Failed";
-        public static int FailoverHeartBeatTime = 0;
+        public static int FailoverHeartBeatTime = 60;
         public static string False = "False";
         public const string Farhan = "Farhan";
         public static string FeedConnectionFlag = "FeedConnectionFlag";
@@ -1818,7 +1892,7 @@ namespace Pelralix.TradeTiger.Global
         public static string InsertRowInGridError = "InsertRowInGridError";
         public static string InstanceId = "InstanceId";
         public static string IntOne = "IntOne";
-        public static string IntZero = "IntZero";
+        public static string IntZero = "0";
         public static string InterestPlot = "InterestPlot";
         public static string InternetSettingRegistryPath = "InternetSettingRegistryPath";
         public static string Intraday = "Intraday";
@@ -2036,7 +2110,7 @@ namespace Pelralix.TradeTiger.Global
         public static string LoggedUser = "LoggedUser";
         public static string LoginBox = "LoginBox";
         public static string LoginDetails = "LoginDetails";
-        public static string LoginIPAddress = "LoginIPAddress";
+        public static string LoginIPAddress = ServerHost;
         public static string LoginPending = "LoginPending";
         public static string LoginPerson = "LoginPerson";
         public static string LoginUser = "LoginUser";
@@ -2081,7 +2155,7 @@ namespace Pelralix.TradeTiger.Global
         public static string MATCH_ON_BID = "MATCH_ON_BID";
         public static string MATCH_ON_OFFER = "MATCH_ON_OFFER";
         public static string MAX_KEY = "MAX_KEY";
-        public static int MAX_LENGHT_ONE = 0;
+        public static int MAX_LENGHT_ONE = 1;
         public static string MAX_LENGHT_ZERO = "MAX_LENGHT_ZERO";
         public static int MAX_MW_SCRIP_ROWS = 0;
         public static string MCDEXExchange = "MCDEXExchange";
@@ -2182,7 +2256,7 @@ namespace Pelralix.TradeTiger.Global
         public static string MarantMsg_OpenTTWideScreen = "MarantMsg_OpenTTWideScreen";
         public static string MarketActionWatch = "MarketActionWatch";
         public static string MarketClosed = "MarketClosed";
-        public static int MarketDataTime = 0;
+        public static int MarketDataTime = 60;
         public const string MarketDepth = "MarketDepth";
         public static string MarketDepthFooterSeparator = "|";
         public static string MarketDepthInfo = "MarketDepthInfo";
@@ -2199,15 +2273,15 @@ namespace Pelralix.TradeTiger.Global
         public static string MarketWatchOptionChain = "MarketWatchOptionChain";
         public static string MarketWatchPopupHeatMap = "MarketWatchPopupHeatMap";
         public static string MarketWatchPrefix = "MarketWatchPrefix";
-        public static int MarketWatchScripLimit = 0;
-        public static int MasterDataTime = 0;
+        public static int MarketWatchScripLimit = 505;
+        public static int MasterDataTime = 60;
         public static string MasterWriteLine = "MasterWriteLine";
         public static string Max20ChangeTitle = "Max20ChangeTitle";
         public static string Max20Title = "Max20Title";
         public static string MaxAvgChangeTitle = "MaxAvgChangeTitle";
         public static string MaxAvgTitle = "MaxAvgTitle";
-        public static int MaxFeedScrip = 0;
-        public static int MaxScripsinSMW = 0;
+        public static int MaxFeedScrip = 505;
+        public static int MaxScripsinSMW = 505;
         public static double MaximumMDCntPerWindow = 0;
         public static string McxCommodityExchangeTrans = "McxCommodityExchangeTrans";
         public static string McxCurrencyExchangeTrans = "McxCurrencyExchangeTrans";
@@ -3372,7 +3446,7 @@ namespace Pelralix.TradeTiger.Global
         public static string SaveResCommLayoutPath = "SaveResCommLayoutPath";
         public static string ScripCode = "ScripCode";
         public static string ScripInfoTitle = "ScripInfoTitle";
-        public static int ScripListLimit = 0;
+        public static int ScripListLimit = 505;
         public static string ScripListSeparator = "|";
         public static string ScripMasterCount = "ScripMasterCount";
         public static string ScripMasterDownloadCompleted = "ScripMasterDownloadCompleted";
@@ -3387,7 +3461,7 @@ namespace Pelralix.TradeTiger.Global
         public static string SearchText = "SearchText";
         public const string Second = "Second";
         public static string Sector = "Sector";
-        public static string SecureUrl = "SecureUrl";
+        public static string SecureUrl = "https://" + ServerHost + "/";
         public const string Seg_CORP = "Seg_CORP";
         public const string Seg_CUR = "Seg_CUR";
         public const string Seg_CUR2L = "Seg_CUR2L";
@@ -3432,7 +3506,7 @@ namespace Pelralix.TradeTiger.Global
         public static string Series = "Series";
         public static string SeriesRequiringSuffix = "SeriesRequiringSuffix";
         public static string SeriesSuffix = "SeriesSuffix";
-        public static string ServerAddress = "ServerAddress";
+        public static string ServerAddress = ServerHost;
         public static string ServerDisconn = "ServerDisconn";
         public static string ServerHeartBeatMsg = "ServerHeartBeatMsg";
         public static string SessionId = "SessionId";
@@ -3777,7 +3851,7 @@ namespace Pelralix.TradeTiger.Global
         public static string TT_NAME = "TT_NAME";
         public static string TT_NEXT_100_MARKET_FEEDS_REQUEST = "TT_NEXT_100_MARKET_FEEDS_REQUEST";
         public static string TT_Official = "TT_Official";
-        public static int TT_SCRIP_LEN = 0;
+        public static int TT_SCRIP_LEN = 10;
         public static string TT_Spece = "TT_Spece";
         public static string TT_UNDERSCORE = "_";
         public static string TT_USER_NAME = "TT_USER_NAME";
@@ -4103,7 +4177,7 @@ namespace Pelralix.TradeTiger.Global
         public static string ZERO = "0";
         public static string ZERO_RATE = "ZERO_RATE";
         public static string ZERO_STRIKE = "ZERO_STRIKE";
-        public static string ZERO_ZERO = "ZERO_ZERO";
+        public static string ZERO_ZERO = "0";
         public static string ZONERECTANGLE = "ZONERECTANGLE";
         public static int ZeroInt = 0;
         public static string ZeroPrice = "ZeroPrice";
@@ -4185,7 +4259,7 @@ namespace Pelralix.TradeTiger.Global
         public static string constGraphContainerSaveData2FileError = "constGraphContainerSaveData2FileError";
         public static string constOPenFile_SaveMessage = "constOPenFile_SaveMessage";
         public static string constSaveFile = "constSaveFile";
-        public static string constZero = "constZero";
+        public static string constZero = "0";
         public static string csSpecialChars = "csSpecialChars";
         public static string cst_group = "cst_group";
         public static string cstrFNO = "cstrFNO";

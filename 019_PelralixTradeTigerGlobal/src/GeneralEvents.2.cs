@@ -87,6 +87,7 @@ namespace Pelralix.TradeTiger.Global
         public void CreateTradeTigerLog(params object[] args) { Forward(Level.Info, args); }
         public void CriticalErrors(params object[] args) { Forward(Level.Exception, args); }
         public void Debug(params object[] args) { Forward(Level.Debug, args); }
+        public void DebugCS(params object[] args) { Forward(Level.Debug, args); }
         public void DebugMsg(params object[] args) { Forward(Level.Debug, args); }
         public void DispatchErrorMessage(params object[] args) { Forward(Level.Exception, args); }
         public void DisplayException(params object[] args) { Forward(Level.Exception, args); }
