@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Global
     /// Process-wide drawing-tool state: every member is static, so all charts and sub-graphs share
     /// one set of values and the last tool used overwrites them.
     /// </summary>
-    public class ChartConstants
+    public partial class ChartConstants
     {
         /// <summary>
         /// These structs are never instantiated for state; they only group static fields, so a

@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.Global
         public static string API_USERNAME = "API_USERNAME";
         public static string APPLICATION_PATH = "APPLICATION_PATH";
         public static string APP_ADV_RESEARCHCALL_TITLE = "APP_ADV_RESEARCHCALL_TITLE";
-        public static string APP_DATABASE_PATH = "\t";
+        public static string APP_DATABASE_PATH = "APP_DATABASE_PATH";
         public static string APP_EXTRA_IDEA_TITLE = "APP_EXTRA_IDEA_TITLE";
         public static string APP_IGNITE_ADV_REPORT_TITLE = "APP_IGNITE_ADV_REPORT_TITLE";
         public static string APP_IGNITE_HITLIST_TITLE = "APP_IGNITE_HITLIST_TITLE";
@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger.Global
         public static string AUTHENTICATION_TYPE_DEALER = "AUTHENTICATION_TYPE_DEALER";
         public static string AUTOINCREMENTORDERID = "AUTOINCREMENTORDERID";
         public static string AVERAGE_TYPE = "AVERAGE_TYPE";
-        public static string AVGPERIOD = ".";
+        public static string AVGPERIOD = "AVGPERIOD";
         public static string AVGPRICE = "AVGPRICE";
         public static string AVLQTY = "AVLQTY";
         public static string AWFT = "AWFT";
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.Global
         public static string AppData_DirectoryPath = "AppData_DirectoryPath";
         public static string AppMode = "AppMode";
         public static string AppPlatform = "AppPlatform";
-        public static string AppStartDate = "*";
+        public static string AppStartDate = "AppStartDate";
         public static string AppTitle = "AppTitle";
         public static string AppUser = "AppUser";
         public static string AppVersion = "AppVersion";
@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger.Global
         public const string BestBidPrice = "BestBidPrice";
         public const string BestBidQty = "BestBidQty";
         public static string BestFiveDataResponsePacketHandler = "BestFiveDataResponsePacketHandler";
-        public static string Beyondpipe = "|";
+        public static string Beyondpipe = "Beyondpipe";
         public const string Bid = "Bid";
         public const string BidQty = "BidQty";
         public static string BinDeSerSettingXmlFile = "BinDeSerSettingXmlFile";
@@ -361,7 +361,7 @@ namespace Pelralix.TradeTiger.Global
         public static string BourseExchangeForDbExcTrade = "BourseExchangeForDbExcTrade";
         public static string BraceBegin = "BraceBegin";
         public static string BraceEnd = "BraceEnd";
-        public static string BracketClose = "BracketClose";
+        public static string BracketClose = ")";
         public static string BracketOrder = "BracketOrder";
         public static string Branch = "Branch";
         public static string BranchCode = "BranchCode";
@@ -620,7 +620,7 @@ namespace Pelralix.TradeTiger.Global
         public static string CONST_FILTER_STATUS = "CONST_FILTER_STATUS";
         public static string CONST_FOOTER_VALUE = "CONST_FOOTER_VALUE";
         public static string CONST_FSIP_MODIFY_MESSAGE = "CONST_FSIP_MODIFY_MESSAGE";
-        public static string CONST_FY_START_DAY = "*";
+        public static string CONST_FY_START_DAY = "CONST_FY_START_DAY";
         public static string CONST_FY_START_MONTH = "CONST_FY_START_MONTH";
         public static string CONST_GROWTH_OPTION = "CONST_GROWTH_OPTION";
         public static string CONST_INVALID_AMOUNT_MESSAGE = "CONST_INVALID_AMOUNT_MESSAGE";
@@ -724,11 +724,11 @@ namespace Pelralix.TradeTiger.Global
         public static string CORPORATECLIENTCODE = "CORPORATECLIENTCODE";
         public static string COTradeStatus = "COTradeStatus";
         public static string COption = "COption";
-        public static string CPropAvgPeriod = ".";
+        public static string CPropAvgPeriod = "CPropAvgPeriod";
         public static string CPropAvgType = "CPropAvgType";
         public static string CPropInput = "CPropInput";
         public static string CRCD = "CRCD";
-        public static string CRawClient_Abort = "\t";
+        public static string CRawClient_Abort = "CRawClient_Abort";
         public static string CRawClient_AutoLI = "CRawClient_AutoLI";
         public static string CRawClient_ClearQAfterLogOff = "CRawClient_ClearQAfterLogOff";
         public static string CRawClient_CompressRequest = "CRawClient_CompressRequest";
@@ -844,8 +844,8 @@ namespace Pelralix.TradeTiger.Global
         public static string C_NEW_LINE = Environment.NewLine;
         public static string C_NEXT = "C_NEXT";
         public static string C_OEDERENTRY = "C_OEDERENTRY";
-        public static string C_PERIODICITY = ".";
-        public static string C_PERIODICITYMENU = ".";
+        public static string C_PERIODICITY = "C_PERIODICITY";
+        public static string C_PERIODICITYMENU = "C_PERIODICITYMENU";
         public static string C_PF = "C_PF";
         public static string C_PFHEDGE = "C_PFHEDGE";
         public static string C_PLAYLASTMINUTE = "C_PLAYLASTMINUTE";
@@ -859,7 +859,7 @@ namespace Pelralix.TradeTiger.Global
         public static string C_TempFO = "C_TempFO";
         public static string C_UPDATE = "C_UPDATE";
         public static string C_XX = "C_XX";
-        public static string CallEnterID = "\n";
+        public static string CallEnterID = "CallEnterID";
         public static string CallExitID = "CallExitID";
         public static string CallStopLossID = "CallStopLossID";
         public static string CallTarget1ID = "CallTarget1ID";
@@ -891,7 +891,7 @@ namespace Pelralix.TradeTiger.Global
         public const string ChangeInOI = "ChangeInOI";
         public const string ChangePer = "ChangePer";
         public static string Characters = "Characters";
-        public static string ChartBottomSpacer = " ";
+        public static string ChartBottomSpacer = "ChartBottomSpacer";
         public const string ChartControl = "ChartControl";
         public static string ChartDataString = "ChartDataString";
         public static string ChartDateFormat = DateFormat;
@@ -935,7 +935,7 @@ namespace Pelralix.TradeTiger.Global
         public static string ColMarginShortfall = "ColMarginShortfall";
         public static string ColMtm = "ColMtm";
         public static string ColNetValue = "ColNetValue";
-        public static string ColPercentChange = "%";
+        public static string ColPercentChange = "ColPercentChange";
         public static string ColRealizedPL = "ColRealizedPL";
         public static string ColSellQty = "ColSellQty";
         public static string ColSellValue = "ColSellValue";
@@ -944,7 +944,7 @@ namespace Pelralix.TradeTiger.Global
         public static string ColUnSettledValue = "ColUnSettledValue";
         public static string ColUnrealizedPL = "ColUnrealizedPL";
         public static string CollapseNewsArticles = "CollapseNewsArticles";
-        public static string ColonWithSpace = ":";
+        public static string ColonWithSpace = ": ";
         public static string ColumnChooser = "ColumnChooser";
         public static string ColumnSortSuffix = "ColumnSortSuffix";
         public static string ColuumnsDocking = "ColuumnsDocking";
@@ -1115,7 +1115,7 @@ namespace Pelralix.TradeTiger.Global
         public static string DOCNameDiffMWName = "DOCNameDiffMWName";
         public static string DOCNameWatchList = "DOCNameWatchList";
         public static string DOID = "DOID";
-        public static string DOT_REPLACE = ".";
+        public static string DOT_REPLACE = "DOT_REPLACE";
         public static System.Collections.Generic.List<Pelralix.TradeTiger.TS.Equity.DPDetail> DPBalance = new System.Collections.Generic.List<Pelralix.TradeTiger.TS.Equity.DPDetail>();
         public static string DPClientId1 = "DPClientId1";
         public static string DPClientId2 = "DPClientId2";
@@ -1138,14 +1138,14 @@ namespace Pelralix.TradeTiger.Global
         public static string DataSeperator = "|";
         public static string DataWindowSeparator = "|";
         public static string Date = "Date";
-        public static string DateFieldSeparator = "|";
+        public static string DateFieldSeparator = "-";
         public static string DateFormat3 = DateFormat;
-        public static string DateSeparator = "|";
-        public static string DateSeperator = "|";
+        public static string DateSeparator = "-";
+        public static string DateSeperator = "-";
         public static string DateString = "DateString";
         public static string DateTimeFormat = "dd-MM-yyyy HH:mm:ss";
         public static string DateTimeNetFormat = "DateTimeNetFormat";
-        public static string DateTimeSeparator = "|";
+        public static string DateTimeSeparator = " ";
         public const string DayTimeFrame = "DayTimeFrame";
         public static string DayTradingCF = "DayTradingCF";
         public static string DealerClientList = "DealerClientList";
@@ -1225,7 +1225,7 @@ namespace Pelralix.TradeTiger.Global
         public static string DomainName = ServerHost;
         public const string DonchianChannelAlias = "DonchianChannelAlias";
         public static string Dot = ".";
-        public static string DotcomOrderCode = ".";
+        public static string DotcomOrderCode = "DotcomOrderCode";
         public static string DownArrowStatus = "DownArrowStatus";
         public static string DownColor = "DownColor";
         public static string DownloaderTitle = "DownloaderTitle";
@@ -1289,11 +1289,11 @@ namespace Pelralix.TradeTiger.Global
         public static bool EMF = false;
         public static System.Collections.Generic.List<Pelralix.TradeTiger.TS.Equity.EMFDetail> EMFBalance = new System.Collections.Generic.List<Pelralix.TradeTiger.TS.Equity.EMFDetail>();
         public static string EMPTY = "";
-        public static string EMPTY_COUNT = "";
+        public static string EMPTY_COUNT = "EMPTY_COUNT";
         public static string EMPTY_MTM_POSITION_VALUE = "EMPTY_MTM_POSITION_VALUE";
         public static string EMPTY_POSITION_VALUE = "EMPTY_POSITION_VALUE";
-        public static string EMPTY_PRICE = "";
-        public static string EMPTY_QUANTITY = "";
+        public static string EMPTY_PRICE = "EMPTY_PRICE";
+        public static string EMPTY_QUANTITY = "EMPTY_QUANTITY";
         public static string EOT = "EOT";
         public static string EOTReplacement = "EOTReplacement";
         public const string EQ = "EQ";
@@ -1400,15 +1400,15 @@ namespace Pelralix.TradeTiger.Global
         public static string EmfStatus = "EmfStatus";
         public static string EmfUtility = "EmfUtility";
         public static string Empty = "";
-        public static string EmptyDate = "";
-        public static string EmptySell = "";
+        public static string EmptyDate = "EmptyDate";
+        public static string EmptySell = "EmptySell";
         public static string EmptyStr = "";
-        public static string EmptyStrikePrice = "";
+        public static string EmptyStrikePrice = "EmptyStrikePrice";
         public static bool EnableDynamicRepresentation = false;
         public static bool EnableReportPreDate = false;
         public static string EncryptedCoreNameExtn = "EncryptedCoreNameExtn";
         public static string EncryptedSuffix = "EncryptedSuffix";
-        public static string Enter_Order_By_User = "\n";
+        public static string Enter_Order_By_User = "Enter_Order_By_User";
         public static string Equity = "Equity";
         public static string EquityAll = "EquityAll";
         public static string EquityFormat = "EquityFormat";
@@ -1710,7 +1710,7 @@ namespace Pelralix.TradeTiger.Global
         public static System.Windows.Media.Brush GreenBrush;
         public static string GreenColor = "GreenColor";
         public static string GridLayoutPath = "GridLayoutPath";
-        public static string GridReportEmpty = "";
+        public static string GridReportEmpty = "GridReportEmpty";
         public static string GrossorAveragePrice = "GrossorAveragePrice";
         public static string GroupCode = "GroupCode";
         public static string H = "H";
@@ -1760,7 +1760,7 @@ namespace Pelralix.TradeTiger.Global
         public const string HistoryReport = "HistoryReport";
         public static string HistoryTradeTag = "HistoryTradeTag";
         public static string HitTarget = "HitTarget";
-        public static string HitTargetNoComma = ",";
+        public static string HitTargetNoComma = "HitTargetNoComma";
         public static string HolidayBinFileName = "HolidayBinFileName";
         public static string HolidayDateFormat = DateFormat;
         public static string HorizontalLineStatus = "HorizontalLineStatus";
@@ -1768,7 +1768,7 @@ namespace Pelralix.TradeTiger.Global
         public static string HorizontalWeightPlot = "HorizontalWeightPlot";
         public const string Hour = "Hour";
         public static string Hyphen = "-";
-        public static string HyphenWithSpace = "-";
+        public static string HyphenWithSpace = "- ";
         public static string I = "I";
         public static string ICHIMAKU_KEY = "ICHIMAKU_KEY";
         public static string ICHSTTYPE = "ICHSTTYPE";
@@ -1839,7 +1839,7 @@ namespace Pelralix.TradeTiger.Global
         public static string INVALID_QUANTITY = "INVALID_QUANTITY";
         public static string INVALID_QUANTITY_LTZ = "INVALID_QUANTITY_LTZ";
         public static string INVALID_SESSION_ID = "INVALID_SESSION_ID";
-        public static string INVERTED_COMMA = ",";
+        public static string INVERTED_COMMA = "'";
         public static string INVQTY = "INVQTY";
         public static string IS_BINARY_FALSE = "IS_BINARY_FALSE";
         public static string IS_BINARY_TRUE = "IS_BINARY_TRUE";
@@ -1891,7 +1891,7 @@ namespace Pelralix.TradeTiger.Global
         public static string InitiateConnectMarket = "InitiateConnectMarket";
         public static string InsertRowInGridError = "InsertRowInGridError";
         public static string InstanceId = "InstanceId";
-        public static string IntOne = "IntOne";
+        public static string IntOne = "1";
         public static string IntZero = "0";
         public static string InterestPlot = "InterestPlot";
         public static string InternetSettingRegistryPath = "InternetSettingRegistryPath";
@@ -2000,7 +2000,7 @@ namespace Pelralix.TradeTiger.Global
         public static string KeyClientCodeFilter = "KeyClientCodeFilter";
         public static string KeyClientCodeOptionFilter = "KeyClientCodeOptionFilter";
         public static string KeyCloseSeries = "KeyCloseSeries";
-        public static string KeyComman1003 = ",";
+        public static string KeyComman1003 = "KeyComman1003";
         public static string KeyCouMatchedQty = "KeyCouMatchedQty";
         public static string KeyCouUnmatchedQty = "KeyCouUnmatchedQty";
         public static string KeyDealerReportError = "KeyDealerReportError";
@@ -2134,7 +2134,7 @@ namespace Pelralix.TradeTiger.Global
         public static string MACDSignalLabel = "MACDSignalLabel";
         public static string MACD_LONG_STUDY = "MACD_LONG_STUDY";
         public static string MACD_SHORT_STUDY = "MACD_SHORT_STUDY";
-        public static string MANUALTABSTRIP = "\t";
+        public static string MANUALTABSTRIP = "MANUALTABSTRIP";
         public static string MARKETRATE = "MARKETRATE";
         public static string MARKETWATCH = "MARKETWATCH";
         public static string MARKETWATCHWINDOWTITLEPREFIX = "MARKETWATCHWINDOWTITLEPREFIX";
@@ -2211,7 +2211,7 @@ namespace Pelralix.TradeTiger.Global
         public static string MIGRATING_FE = "MIGRATING_FE";
         public static string MIGRATING_HL = "MIGRATING_HL";
         public static string MIGRATING_RT = "MIGRATING_RT";
-        public static string MINUSWITHSPACE = "-";
+        public static string MINUSWITHSPACE = "MINUSWITHSPACE";
         public const string MINUS_DIRECTIONAL_INDEX_KEY = "MINUS_DIRECTIONAL_INDEX_KEY";
         public static string MINUTE = "MINUTE";
         public static string MIN_KEY = "MIN_KEY";
@@ -2247,7 +2247,7 @@ namespace Pelralix.TradeTiger.Global
         public static string M_NULLAT = "M_NULLAT";
         public static string M_NoRecordsMessage = "M_NoRecordsMessage";
         public static string M_OPENFILE = "M_OPENFILE";
-        public static string M_SKTraderPlus = "+";
+        public static string M_SKTraderPlus = "M_SKTraderPlus";
         public static string M_STACK_FOR_ERROR_WHILE_SAVING = "M_STACK_FOR_ERROR_WHILE_SAVING";
         public static string M_STACK_TRACE_AT = "M_STACK_TRACE_AT";
         public static string M_TradeFileAlreadyOpen = "M_TradeFileAlreadyOpen";
@@ -2317,7 +2317,7 @@ namespace Pelralix.TradeTiger.Global
         public const string MiddleBand = "MiddleBand";
         public static double MinRequiredRows = 0;
         public static string MinimumAmount = "MinimumAmount";
-        public const string MinusDI = "-";
+        public const string MinusDI = "MinusDI";
         public const string Minute = "Minute";
         public const string MiscellaneousReport = "MiscellaneousReport";
         public static string ModuleName = "ModuleName";
@@ -2448,7 +2448,7 @@ namespace Pelralix.TradeTiger.Global
         public static string NEW_INT = "NEW_INT";
         public static string NEW_INT_SPACE = " ";
         public static string NEW_LINE = Environment.NewLine;
-        public static string NEW_LINE_SEPARATER = "\n";
+        public static string NEW_LINE_SEPARATER = Environment.NewLine;
         public static string NEW_ON_BID = "NEW_ON_BID";
         public static string NEW_ON_OFFER = "NEW_ON_OFFER";
         public static string NEW_ORDER_ID_LABEL = "NEW_ORDER_ID_LABEL";
@@ -2765,9 +2765,9 @@ namespace Pelralix.TradeTiger.Global
         public static string PARAM_DISPLACEMENT = "PARAM_DISPLACEMENT";
         public static string PARAM_INPUT = "PARAM_INPUT";
         public static string PARAM_MAXREC = "PARAM_MAXREC";
-        public static string PARAM_PERIOD = ".";
+        public static string PARAM_PERIOD = "PARAM_PERIOD";
         public static string PARAM_SIGNAL_AVERAGE_TYPE = "PARAM_SIGNAL_AVERAGE_TYPE";
-        public static string PARAM_SIGNAL_PERIOD = ".";
+        public static string PARAM_SIGNAL_PERIOD = "PARAM_SIGNAL_PERIOD";
         public static string PARAM_SPANB = "PARAM_SPANB";
         public static string PARENTORDER = "PARENTORDER";
         public static string PARENT_CMEVIEW_EXPIRYDATE_APRIL = "PARENT_CMEVIEW_EXPIRYDATE_APRIL";
@@ -2791,7 +2791,7 @@ namespace Pelralix.TradeTiger.Global
         public static int PE = 0;
         public const string PEBandAlias = "PEBandAlias";
         public static string PEBandStaticMaxString = "PEBandStaticMaxString";
-        public static string PEKeyMinus = "-";
+        public static string PEKeyMinus = "PEKeyMinus";
         public static string PEKeyPrefix = "PEKeyPrefix";
         public static string PELRALIX_USER_TYPE = "PELRALIX_USER_TYPE";
         public static string PELabel = "PELabel";
@@ -2800,9 +2800,9 @@ namespace Pelralix.TradeTiger.Global
         public static string PENDING_QUANTITY = "PENDING_QUANTITY";
         public static string PENDING_QUANTITY_CAPTION = "PENDING_QUANTITY_CAPTION";
         public const string PENDING_STATUS = "PENDING_STATUS";
-        public const string PERIOD_TAG_CUSTOM = ".";
+        public const string PERIOD_TAG_CUSTOM = "PERIOD_TAG_CUSTOM";
         public const string PERIOD_TAG_FIVE_SECONDS = "PERIOD_TAG_FIVE_SECONDS";
-        public const string PERIOD_TAG_SECONDS = ".";
+        public const string PERIOD_TAG_SECONDS = "PERIOD_TAG_SECONDS";
         public const string PERIOD_TAG_SECONDS_ALT = "PERIOD_TAG_SECONDS_ALT";
         public static string PIVOT = "PIVOT";
         public static string PK_LEAD = "PK_LEAD";
@@ -2856,7 +2856,7 @@ namespace Pelralix.TradeTiger.Global
         public static string ParameterIsChecked = "ParameterIsChecked";
         public static string ParameterOverBought = "ParameterOverBought";
         public static string ParameterOverSold = "ParameterOverSold";
-        public static string ParameterPeriod = ".";
+        public static string ParameterPeriod = "ParameterPeriod";
         public static string ParameterValue = "ParameterValue";
         public static string PartExcuted = "PartExcuted";
         public static string PartIsFnOAdvanceOrderMCX = "PartIsFnOAdvanceOrderMCX";
@@ -2889,7 +2889,7 @@ namespace Pelralix.TradeTiger.Global
         public const string PivotResistance2 = "PivotResistance2";
         public const string PivotSupport1 = "PivotSupport1";
         public const string PivotSupport2 = "PivotSupport2";
-        public const string PlusDI = "+";
+        public const string PlusDI = "PlusDI";
         public const string PortColumnEdit = "PortColumnEdit";
         public const string PortfGreeksWatch = "PortfGreeksWatch";
         public static string PortfolioWatchNamePrefix = "PortfolioWatchNamePrefix";
@@ -2959,7 +2959,7 @@ namespace Pelralix.TradeTiger.Global
         public static string RENKO_BRICK_SIZE = "RENKO_BRICK_SIZE";
         public static string RENKO_DEFAULT_TYPE = "RENKO_DEFAULT_TYPE";
         public static string RENKO_FIXED = "RENKO_FIXED";
-        public static string RENKO_PERCENTAGE = "%";
+        public static string RENKO_PERCENTAGE = "RENKO_PERCENTAGE";
         public static string RENKO_TYPE = "RENKO_TYPE";
         public const string REPORT_CANCEL_PENDING_QUEUE = "REPORT_CANCEL_PENDING_QUEUE";
         public static string REPORT_CASH_CANCEL_ERROR = "REPORT_CASH_CANCEL_ERROR";
@@ -3005,7 +3005,7 @@ namespace Pelralix.TradeTiger.Global
         public static string REQUEST_END = "REQUEST_END";
         public static string REQUEST_NUMBER = "REQUEST_NUMBER";
         public static string REQUEST_NUMBER_CAPTION = "REQUEST_NUMBER_CAPTION";
-        public static string REQUEST_START = "*";
+        public static string REQUEST_START = "REQUEST_START";
         public static string REQUEST_TYPE = "REQUEST_TYPE";
         public static string REQUEST_TYPE_BRACKET = "REQUEST_TYPE_BRACKET";
         public static string REQUEST_TYPE_MODIFY = "REQUEST_TYPE_MODIFY";
@@ -3135,7 +3135,7 @@ namespace Pelralix.TradeTiger.Global
         public static string RequestTerminator = "RequestTerminator";
         public static string RequestTime = "RequestTime";
         public static string RequestTrimChars = "RequestTrimChars";
-        public static string Request_Start = "*";
+        public static string Request_Start = "Request_Start";
         public static string Required = "Required";
         public static string RequstSeperator = "|";
         public static string ResCommodity = "ResCommodity";
@@ -3191,11 +3191,11 @@ namespace Pelralix.TradeTiger.Global
         public static string SCRIPTOKEN = "SCRIPTOKEN";
         public static string SCRIPTYPE = "SCRIPTYPE";
         public static string SCRIP_SEPARATOR = "|";
-        public static string SC_EMPTY = "";
-        public const string SDMinusOne = "-";
-        public const string SDMinusTwo = "-";
-        public const string SDPlusOne = "+";
-        public const string SDPlusTwo = "+";
+        public static string SC_EMPTY = "SC_EMPTY";
+        public const string SDMinusOne = "SDMinusOne";
+        public const string SDMinusTwo = "SDMinusTwo";
+        public const string SDPlusOne = "SDPlusOne";
+        public const string SDPlusTwo = "SDPlusTwo";
         public static string SECONDARYTRIGGERPRICE = "SECONDARYTRIGGERPRICE";
         public static string SECURITY_TYPE_OF = "SECURITY_TYPE_OF";
         public static string SEGMENT10_DELIMITER = "|";
@@ -3252,7 +3252,7 @@ namespace Pelralix.TradeTiger.Global
         public static string SEPRATOR = "SEPRATOR";
         public static Pelralix.TradeTiger.Global.AdminUserInfo SERVER_OR_CLIENT_USER;
         public static string SERVER_REQUEST_MSG_END_CHAR = "SERVER_REQUEST_MSG_END_CHAR";
-        public static string SERVER_REQUEST_MSG_START_CHAR = "*";
+        public static string SERVER_REQUEST_MSG_START_CHAR = "SERVER_REQUEST_MSG_START_CHAR";
         public static string SERVER_TIME_FORMAT = TimeFormat;
         public static string SESSION_REQUEST = "SESSION_REQUEST";
         public static string SETTINGS_FILE_REPORTS = "SETTINGS_FILE_REPORTS";
@@ -3265,7 +3265,7 @@ namespace Pelralix.TradeTiger.Global
         public static string SG_LINE = "SG_LINE";
         public static string SG_RENKO = "SG_RENKO";
         public static string SHORTNAME = "SHORTNAME";
-        public static string SHORT_PERIOD = ".";
+        public static string SHORT_PERIOD = "SHORT_PERIOD";
         public static string SHOW_GRID_LINES = "SHOW_GRID_LINES";
         public static string SHOW_USER_SETTING_TAB = "SHOW_USER_SETTING_TAB";
         public static string SIGNAL_AVERAGE_TYPE = "SIGNAL_AVERAGE_TYPE";
@@ -3273,7 +3273,7 @@ namespace Pelralix.TradeTiger.Global
         public static string SINGLE_QUOTE = "'";
         public static string SL = "SL";
         public static string SLASH = "/";
-        public static string SLASH_WITH_SPACE = "/";
+        public static string SLASH_WITH_SPACE = "/ ";
         public const string SLBMLMT = "SLBMLMT";
         public static string SLOPEN = "SLOPEN";
         public static string SL_STOPLOSS = "SL_STOPLOSS";
@@ -3290,7 +3290,7 @@ namespace Pelralix.TradeTiger.Global
         public static string SQUAREOFF_SINGLE_ORDER = "SQUAREOFF_SINGLE_ORDER";
         public static string SSTChannelCode = "SSTChannelCode";
         public static string STACKTRACE = "STACKTRACE";
-        public static string STARTING_PERIOD = "*";
+        public static string STARTING_PERIOD = "STARTING_PERIOD";
         public static string STATUS = "STATUS";
         public static string STATUSINFORMATION = "STATUSINFORMATION";
         public static string STATUS_COLUMN = "STATUS_COLUMN";
@@ -3374,8 +3374,8 @@ namespace Pelralix.TradeTiger.Global
         public static string STR_ZERO = "0";
         public static string STUDY = "STUDY";
         public static string STUDY_ADX = "STUDY_ADX";
-        public static string STUDY_ADX_MINUS_DI = "-";
-        public static string STUDY_ADX_PLUS_DI = "+";
+        public static string STUDY_ADX_MINUS_DI = "STUDY_ADX_MINUS_DI";
+        public static string STUDY_ADX_PLUS_DI = "STUDY_ADX_PLUS_DI";
         public static string STUDY_HIDE_UNHIDE_PREFIX = "STUDY_HIDE_UNHIDE_PREFIX";
         public static string STUDY_ID_CDP = "STUDY_ID_CDP";
         public static string STUDY_ID_DELIVERY_PERCENTAGE = "STUDY_ID_DELIVERY_PERCENTAGE";
@@ -3409,7 +3409,7 @@ namespace Pelralix.TradeTiger.Global
         public static string SWNSEEquity = "SWNSEEquity";
         public static string SYMBOL = "SYMBOL";
         public static string SYMBOL_AMOUNT = "SYMBOL_AMOUNT";
-        public static string SYMBOL_CHANGE_PERCENT = "%";
+        public static string SYMBOL_CHANGE_PERCENT = "SYMBOL_CHANGE_PERCENT";
         public static string SYMBOL_COLUMN = "SYMBOL_COLUMN";
         public static string S_STUDY_ATR_STRING = "S_STUDY_ATR_STRING";
         public static string S_STUDY_ATR_TRAILING_STOP_STRING = "S_STUDY_ATR_TRAILING_STOP_STRING";
@@ -3517,7 +3517,7 @@ namespace Pelralix.TradeTiger.Global
         public static string ShareObligation = "ShareObligation";
         public static string SharePubClientID = "SharePubClientID";
         public const string SheruAmibroker = "SheruAmibroker";
-        public static string ShootingStar = "*";
+        public static string ShootingStar = "ShootingStar";
         public static string ShorUp = "ShorUp";
         public static string ShortCutKey = "ShortCutKey";
         public static string ShortDateFormat = DateFormat;
@@ -3543,7 +3543,7 @@ namespace Pelralix.TradeTiger.Global
         public static string SockExceptionConnect_1 = "SockExceptionConnect_1";
         public static string SomeThingWrong = "SomeThingWrong";
         public static string Space = " ";
-        public static string SpaceConstant = " ";
+        public static string SpaceConstant = "SpaceConstant";
         public static string SpanCalcRequestID = "SpanCalcRequestID";
         public static string SpanCalcSettingKey = "SpanCalcSettingKey";
         public static string SpanCalculatorRequest = "SpanCalculatorRequest";
@@ -3559,7 +3559,7 @@ namespace Pelralix.TradeTiger.Global
         public static string SpotlightTag = "SpotlightTag";
         public static string StackTrace = "StackTrace";
         public static string StarSeperator = "*";
-        public static string StartPosition = "*";
+        public static string StartPosition = "StartPosition";
         public static string StatisticsDetails = "StatisticsDetails";
         public static string StgyAddScrip = "StgyAddScrip";
         public static string StgyMWExtension = "StgyMWExtension";
@@ -3705,8 +3705,8 @@ namespace Pelralix.TradeTiger.Global
         public static string SymbolCashMarket = "SymbolCashMarket";
         public static string Symbol_Plus = "+";
         public static string Symbol_Space = " ";
-        public static string SysData_BSECash = "\t";
-        public static string SysData_Buy = "\t";
+        public static string SysData_BSECash = "SysData_BSECash";
+        public static string SysData_Buy = "SysData_Buy";
         public static string SysData_MFCash = "SysData_MFCash";
         public static string SysData_NO = "SysData_NO";
         public static string SysData_NSECash = "SysData_NSECash";
@@ -3728,12 +3728,12 @@ namespace Pelralix.TradeTiger.Global
         public static string T4 = "T4";
         public static string T5M = "T5M";
         public static string TAB = "\t";
-        public static string TAB_CHART = "\t";
+        public static string TAB_CHART = "TAB_CHART";
         public const string TAKE_ONLY_ON_OFFER = "TAKE_ONLY_ON_OFFER";
         public static string TAKE_ON_BID = "TAKE_ON_BID";
-        public static string TAKE_ON_BID_SPACE = " ";
+        public static string TAKE_ON_BID_SPACE = "TAKE_ON_BID_SPACE";
         public static string TAKE_ON_OFFER = "TAKE_ON_OFFER";
-        public static string TAKE_ON_OFFER_SPACE = " ";
+        public static string TAKE_ON_OFFER_SPACE = "TAKE_ON_OFFER_SPACE";
         public const string TAKE_OPTION_OR_BH = "TAKE_OPTION_OR_BH";
         public static string TA_ATR = "TA_ATR";
         public static string TA_ATRStudyField = "TA_ATRStudyField";
@@ -3857,7 +3857,7 @@ namespace Pelralix.TradeTiger.Global
         public static string TT_USER_NAME = "TT_USER_NAME";
         public static string TT_UnlockedTerminalToMoving = "TT_UnlockedTerminalToMoving";
         public static string TT_VALIDITY_DAY = "TT_VALIDITY_DAY";
-        public static string TT_starterMsg = "*";
+        public static string TT_starterMsg = "TT_starterMsg";
         public static string TToutputStreamingStarted = "TToutputStreamingStarted";
         public static string TURNOVER_WINDOW = "TURNOVER_WINDOW";
         public static int TWDOCF = 0;
@@ -3880,7 +3880,7 @@ namespace Pelralix.TradeTiger.Global
         public static string Techinicals = "Techinicals";
         public static string TelnetApp = "TelnetApp";
         public static string TempGraphId = "TempGraphId";
-        public static string TempSpace = " ";
+        public static string TempSpace = "TempSpace";
         public static string TempStr1 = "TempStr1";
         public static string TempStr2 = "TempStr2";
         public static string TempStr3 = "TempStr3";
@@ -4013,14 +4013,14 @@ namespace Pelralix.TradeTiger.Global
         public const string Turnover = "Turnover";
         public static string TurnoverLabel = "TurnoverLabel";
         public static string TurnoverReportName = "TurnoverReportName";
-        public static string TwoSpace = " ";
+        public static string TwoSpace = "TwoSpace";
         public static string TwseIndicesBrowser = "TwseIndicesBrowser";
         public const string TypeBool = "TypeBool";
         public const string TypeCharDate = "TypeCharDate";
         public const string TypeDouble = "TypeDouble";
         public const string TypeInt = "TypeInt";
         public const string TypeTime = "TypeTime";
-        public static string TziPlus = "+";
+        public static string TziPlus = "TziPlus";
         public static string UAT = "UAT";
         public static string UATNewsDetail = "UATNewsDetail";
         public static string UAT_GridColumnWidthError = "UAT_GridColumnWidthError";
@@ -4125,7 +4125,7 @@ namespace Pelralix.TradeTiger.Global
         public const string Volume = "Volume";
         public const string VolumeControl = "VolumeControl";
         public static string VolumeHistoryFileName = "VolumeHistoryFileName";
-        public static string VolumePlus = "+";
+        public static string VolumePlus = "VolumePlus";
         public const string VolumePlusControl = "VolumePlusControl";
         public static string VolumeSetup = "VolumeSetup";
         public static string WARNING = "WARNING";
@@ -4147,7 +4147,7 @@ namespace Pelralix.TradeTiger.Global
         public const string Weekly = "Weekly";
         public static string WeeklyExpiry = "WeeklyExpiry";
         public const string WeightedAvgPrice = "WeightedAvgPrice";
-        public static string WhiteSpace = " ";
+        public static string WhiteSpace = "WhiteSpace";
         public static string WholesaleIndexScripCodeStraight = "WholesaleIndexScripCodeStraight";
         public static string WholesaleIndexScripCodeTadger = "WholesaleIndexScripCodeTadger";
         public const string WilliamRAlias = "WilliamRAlias";
@@ -4238,7 +4238,7 @@ namespace Pelralix.TradeTiger.Global
         public static string cOrderStatusTraded = "cOrderStatusTraded";
         public static string cPervYearToAvgVolume = "cPervYearToAvgVolume";
         public static string cPervYearToAvgVolumeUpper = "cPervYearToAvgVolumeUpper";
-        public static string cStrExchModNaDot = ".";
+        public static string cStrExchModNaDot = "cStrExchModNaDot";
         public static string cStrNA = "cStrNA";
         public static string call = "call";
         public static char chrComma = ',';
@@ -4263,7 +4263,7 @@ namespace Pelralix.TradeTiger.Global
         public static string csSpecialChars = "csSpecialChars";
         public static string cst_group = "cst_group";
         public static string cstrFNO = "cstrFNO";
-        public static string curentWorkspace = " ";
+        public static string curentWorkspace = "curentWorkspace";
         public static string currentUserType = "currentUserType";
         public static string d3 = "d3";
         public static string dealerCode = "dealerCode";
@@ -4336,7 +4336,7 @@ namespace Pelralix.TradeTiger.Global
         public static string kGreeksSettings = "kGreeksSettings";
         public static string kNewAdvOptionChainItem = "kNewAdvOptionChainItem";
         public static string kNewStgyMarketWatch = "kNewStgyMarketWatch";
-        public static string kPortFwatchTab = "\t";
+        public static string kPortFwatchTab = "kPortFwatchTab";
         public static string kSettings = "kSettings";
         public static string kSpanCalculator = "kSpanCalculator";
         public static string kq = "kq";
@@ -4365,7 +4365,7 @@ namespace Pelralix.TradeTiger.Global
         public static string openLoadscripMsg = "openLoadscripMsg";
         public static string optionConditionForNew = "optionConditionForNew";
         public static string orderCurrentStatus = "orderCurrentStatus";
-        public static string orderIncrementer = "\n";
+        public static string orderIncrementer = "orderIncrementer";
         public static string owner = "owner";
         public static string peer = "peer";
         public static string put = "put";
@@ -4433,7 +4433,7 @@ namespace Pelralix.TradeTiger.Global
         public static string strChangeStdName = "strChangeStdName";
         public static string strChangeStdNameKey = "strChangeStdNameKey";
         public static string strClientName = "strClientName";
-        public const string strDPHoldingTab = "\t";
+        public const string strDPHoldingTab = "strDPHoldingTab";
         public static string strDerivativeExchange1 = "strDerivativeExchange1";
         public static string strDerivativeExchange2 = "strDerivativeExchange2";
         public static string strDouble_OrderNumber = "strDouble_OrderNumber";
@@ -4472,7 +4472,7 @@ namespace Pelralix.TradeTiger.Global
         public static string strTOT_MR = "strTOT_MR";
         public static string strTarget = "strTarget";
         public static string strTotal = "strTotal";
-        public const string strTradeTab = "\t";
+        public const string strTradeTab = "strTradeTab";
         public static string strTransferamount = "strTransferamount";
         public static string strTunOver = "strTunOver";
         public static string strVisibility = "strVisibility";
@@ -4558,7 +4558,7 @@ namespace Pelralix.TradeTiger.Global
         public static string todayCuetext = "todayCuetext";
         public static string trackingID = "trackingID";
         public static string tradeStatus = "tradeStatus";
-        public static string vbNewLine = Environment.NewLine;
+        public static string vbNewLine = "vbNewLine";
         public static string vbca_name = "vbca_name";
         public static string xINDICATOR_MODIFY_WINDOW_POS = "xINDICATOR_MODIFY_WINDOW_POS";
         public static string zeroORNarobj = "zeroORNarobj";
@@ -4709,9 +4709,9 @@ namespace Pelralix.TradeTiger.Global
         public static class Config
         {
             public const string Admin = "Admin";
-            public const string BlankOptionType = "";
+            public const string BlankOptionType = "BlankOptionType";
             public const string BlankSpace = " ";
-            public const string BlankVauleZero = "";
+            public const string BlankVauleZero = "BlankVauleZero";
             public const string Channel = "Channel";
             public const string Client = "Client";
             public const string DayEndTime = "DayEndTime";
@@ -4719,7 +4719,7 @@ namespace Pelralix.TradeTiger.Global
             public const string LimitOrder = "LimitOrder";
             public const string NoOptionType = "NoOptionType";
             public const string OrderSource = "OrderSource";
-            public const string ServerPipe = "|";
+            public const string ServerPipe = "ServerPipe";
             public const string StopLossLimitOrder = "StopLossLimitOrder";
             public const string TrueorFalse = "TrueorFalse";
             public const string limitProductSubType = "limitProductSubType";
@@ -4739,8 +4739,8 @@ namespace Pelralix.TradeTiger.Global
         {
             public static string AlertExpiryFormat = "AlertExpiryFormat";
             public static string BuySellGroupTwo = "BuySellGroupTwo";
-            public static string CommaSeparated = ",";
-            public static string DateSeparator = "|";
+            public static string CommaSeparated = "CommaSeparated";
+            public static string DateSeparator = "-";
             public static string ExchangeNameNSECurrency = "ExchangeNameNSECurrency";
             public static string InvalidData = "InvalidData";
             public static string Item3980 = "Item3980";
@@ -5292,7 +5292,7 @@ namespace Pelralix.TradeTiger.Global
             public static string IsChecked = "IsChecked";
             public static string OverBought = "OverBought";
             public static string OverSold = "OverSold";
-            public static string Period = ".";
+            public static string Period = "Period";
         }
         public static class SubGraphType
         {
@@ -5373,7 +5373,7 @@ namespace Pelralix.TradeTiger.Global
         {
             public static string AssetID = "AssetID";
             public static string StatusID = "StatusID";
-            public static string TabType = "\t";
+            public static string TabType = "TabType";
         }
         public static class eAppMode
         {

@@ -10,6 +10,15 @@ namespace Pelralix.TradeTiger.Global
     /// </summary>
     public static class EnumUtility
     {
+        /// <summary>
+        /// The text a member's Description attribute gives, or its name where it has none.
+        /// </summary>
+        public static string GetValue(Enum value)
+        {
+            var attribute = value.GetType().GetField(value.ToString())?.GetCustomAttributes(typeof(DescriptionAttribute), false).OfType<DescriptionAttribute>().FirstOrDefault();
+            return attribute != null ? attribute.Description : value.ToString();
+        }
+
         public static object[] GetValuesAndDescriptions(Type enumType)
         {
             // First() throws unless every member has a DescriptionAttribute.

@@ -22,6 +22,7 @@ namespace Pelralix.TradeTiger.Global
                 return generalRef;
             }
         }
+        public static GeneralSettings Instance { get { return generalRef; } }
 
         #region Member Variables
         public string DefaultLay = string.Empty;

@@ -28,6 +28,7 @@ namespace Pelralix.TradeTiger.Global
         /// </summary>
         private static IgniteSettings igniteRef = TradeTiger.Pool.AppSettingsRepo.GIgniteSettings();
         public static IgniteSettings Reference { get { return igniteRef; } }
+        public static IgniteSettings Instance { get { return igniteRef; } }
 
     }
 }

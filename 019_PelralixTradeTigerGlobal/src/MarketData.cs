@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.Global
     /// Process-wide caches shared by every screen, held in plain static Dictionary and List fields
     /// with no locking, so writes from more than one thread need outside synchronisation.
     /// </summary>
-    public static class MarketData
+    public static partial class MarketData
     {
         public static Dictionary<string, MarketIndex> IndexValues = new Dictionary<string, MarketIndex>();
         public static Dictionary<Constants.ExCode, MarketADS> ADS = new Dictionary<Constants.ExCode, MarketADS>();

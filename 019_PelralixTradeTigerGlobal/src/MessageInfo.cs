@@ -10,7 +10,7 @@ namespace Pelralix.TradeTiger.Global
     /// This class is introduced to generalize the version number
     /// Title of the application, so wrote one class to have property.
     /// </summary>
-    public class MessageInfo
+    public partial class MessageInfo
     {
         #region Static Property for App version Number
 

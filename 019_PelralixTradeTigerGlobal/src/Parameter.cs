@@ -121,7 +121,7 @@ namespace Pelralix.TradeTiger.Global
 
 
    [Serializable]
-    public class Param
+    public partial class Param
     {
 
         public Param(Type paramType, object paramValue)

@@ -5,7 +5,7 @@ namespace Pelralix.TradeTiger.Global
     /// <summary>
     /// Static flags, request-ID slots and display labels shared by the report screens.
     /// </summary>
-    public class ReportData
+    public partial class ReportData
     {       
         public static bool isAdminRptFocus = false;
         public static bool isAdminRptUnsettledPos = false;

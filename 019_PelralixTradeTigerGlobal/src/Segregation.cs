@@ -2,7 +2,7 @@ using System;
 
 namespace Pelralix.TradeTiger.Global
 {
-    public class Segregation
+    public partial class Segregation
     {
         public static bool IsAllResearchEnabled = false;
         public static bool IsOptionChainEnabled = false;

@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.Global
     /// serialization.
     /// </summary>
     [Serializable]
-    public class SessionData
+    public partial class SessionData
     {
         public SessionData()
         {

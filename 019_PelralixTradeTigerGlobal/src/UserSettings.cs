@@ -473,6 +473,9 @@ namespace Pelralix.TradeTiger.Global
                 return reference;
             }
         }
+        public static UserSettings Instance { get { return reference; } }
+        public static UserSettings GetInstance() { return reference; }
+        public static UserSettings GetInstances() { return reference; }
 
         /// <summary>
         /// Resets every settings section in a fixed order, then returns the shared static instance
