@@ -3,8 +3,6 @@ namespace Pelralix.TradeTiger.Chart
     using Pelralix.TradeTiger.Data;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Indicators;
-    using Pelralix.TradeTiger.Global.Properties;
-    using Pelralix.TradeTiger.OrderServices.Data;
     using Pelralix.TradeTiger.Research;
     using System;
     using System.Data;
@@ -14,8 +12,7 @@ namespace Pelralix.TradeTiger.Chart
     using System.Windows.Threading;
     using System.Collections.Concurrent;
     using System.Collections.Generic;
-    using Pelralix.TradeTiger.Links.Data;
-    using WinFormChartConstant;
+    using static Pelralix.TradeTiger.Chart.WinFormChartConstant;
 
     public partial class GraphContainer
     {
@@ -393,7 +390,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 // Notifies subscribers before the container is made visible and its axes
                 // recomputed.
-                if (beh != null)
+                if (OnChangeScrip != null)
                 {
                     OnChangeScrip(GraphKey);
                 }
@@ -414,18 +411,6 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception ex)
             {
                 WriteLog.LogErrorToFile(GeneralEvents.Reference, this, "ChangeScripForChartBook()" + ex.Message);
-            }
-        }
-
-        /// <summary>
-        /// Raises the scrip-change callback with the updated key; a null handler is skipped.
-        /// </summary>
-        private void OnChangeScrip(GraphKey key)
-        {
-
-            if (beh != null)
-            {
-                beh(this, key);
             }
         }
 

@@ -17,17 +17,13 @@ using Timer = System.Threading.Timer;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.CustomMessageBox;
-using static Pelralix.TradeTiger.Data.FileOperation;
-using static Pelralix.TradeTiger.OrderServices.OrderHelper;
 using static Pelralix.TradeTiger.Chart.WinFormChartConstant;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.Indicators.CrossHair;
 using Pelralix.TradeTiger.Research;
-using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.Chart
 {
-    public partial class GraphContainer : UserControl, IDisposable
+    public partial class GraphContainer : System.Windows.Forms.UserControl, IDisposable
     {
         #region Public_Methods
 
@@ -503,8 +499,8 @@ namespace Pelralix.TradeTiger.Chart
                 AppEvents.NotifyAllToolsWindows(ApplicationConstants.AdvanceToolsActiveWindow, WindowState.Seleted.ToString());
 
                 // The parent tool window is activated so that it holds focus while the user draws.
-                // The window is only present when this control is hosted directly in a ToolWindow.
-                ToolWindow m_toolWindow = this.Parent as ToolWindow;
+                // The chart's Tag holds the tool window that hosts it.
+                ToolWindow m_toolWindow = this.Tag as ToolWindow;
                 if (m_toolWindow != null)
                 {
                     m_toolWindow.Activate();

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Resource;
 using Pelralix.TradeTiger.CustomMessageBox;
 namespace Pelralix.TradeTiger.Chart
 {
@@ -55,7 +54,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                UILogger.LogCreator.DisplayError(GeneralEvents.Reference, this, "txtNewIntervel_PreviewKeyDown()<->" + ex.ToString());
+                GeneralEvents.Reference.DisplayException(this, "txtNewIntervel_PreviewKeyDown()<->" + ex.ToString());
             }
         }
 
@@ -73,7 +72,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                UILogger.LogCreator.DisplayError(GeneralEvents.Reference, this, "btnReplaceInterval_Click()<->" + ex.ToString());
+                GeneralEvents.Reference.DisplayException(this, "btnReplaceInterval_Click()<->" + ex.ToString());
             }
         }
 
@@ -120,7 +119,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                UILogger.LogCreator.DisplayError(GeneralEvents.Reference, this, "btnIntervalSave_Click()<->" + ex.ToString());
+                GeneralEvents.Reference.DisplayException(this, "btnIntervalSave_Click()<->" + ex.ToString());
             }
         }
 
@@ -158,7 +157,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                UILogger.LogCreator.DisplayError(GeneralEvents.Reference, this, "ChangeInterval_Closing()<->" + ex.ToString());
+                GeneralEvents.Reference.DisplayException(this, "ChangeInterval_Closing()<->" + ex.ToString());
             }
         }
 
@@ -187,7 +186,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                UILogger.LogCreator.DisplayError(GeneralEvents.Reference, this, "btnDefault_Click()<->" + ex.ToString());
+                GeneralEvents.Reference.DisplayException(this, "btnDefault_Click()<->" + ex.ToString());
             }
         }
         

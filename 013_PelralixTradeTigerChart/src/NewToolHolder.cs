@@ -1,8 +1,7 @@
 namespace Pelralix.TradeTiger.Chart
 {
-    using Pelralix.TradeTiger.Data.Model;
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Global.Constants;
+    using static Pelralix.TradeTiger.Global.Constants;
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -12,6 +11,7 @@ namespace Pelralix.TradeTiger.Chart
     using System.Runtime.Serialization;
     using System.Runtime.Serialization.Formatters.Binary;
     using System.Security;
+    using GraphKey = Pelralix.TradeTiger.Global.GraphKey;
 
     /// <summary>
     /// Per-chart store of drawing-tool data keyed by string, each value a Hashtable. The binary

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 namespace Pelralix.TradeTiger.Indicators
 {
@@ -60,7 +61,7 @@ namespace Pelralix.TradeTiger.Indicators
         private int index = 1;
         public ADX()
         {
-            Study = Constants.StudyType.ADX;
+            Study = Constants.StudyType.AverageDirectionalIndex;
             key = Global.Constants.StudyKey.ADX.ToString();
             displayname = Global.Constants.StudyKey.ADX.GetEnumDescription();
             param = new Parameters();
@@ -125,7 +126,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "AddData - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData - " + ex);
             }
         }
 
@@ -140,7 +141,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> dic = new Dictionary<string, List<ResultData>>();
                 if (resultData != null)
                 {
-                    dic = Utility.CloneResultData(resultData);
+                    dic = StudyHelper.CloneResults(resultData);
                 }
                 return dic;
             }
@@ -157,7 +158,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> dic = new Dictionary<string, List<ResultData>>();
                 if (lastResultData != null)
                 {
-                    dic = Utility.CloneResultData(lastResultData);
+                    dic = StudyHelper.CloneResults(lastResultData);
                 }
                 return dic;
             }
@@ -273,13 +274,13 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // value 0 means the latest entry. With 10 entries and value 2, element 7 is
                     // returned.
-                    return Utility.ToTypeFloat(this.resultData[key].ElementAt(this.resultData[key].Count - (value + 1)));
+                    return this.resultData[key].ElementAt(this.resultData[key].Count - (value + 1)).Result;
                 }
                 return 0;
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "NthPrevious - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "NthPrevious - " + ex);
                 return 0;
             }
 
@@ -290,7 +291,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.Line; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         [Browsable(false)]
@@ -312,7 +313,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Utility.DoLog(GeneralEvents.Reference, this, "StudyNae - " + ex);
+                    GeneralEvents.Reference.RaiseOnLogger(this, "StudyNae - " + ex);
                 }
                 return sb.ToString();
             }
@@ -324,13 +325,13 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.resultData[key].Count > 0)
                 {
-                    return Utility.ToTypeFloat(this.resultData[key].ElementAt(this.resultData[key].Count - 1));
+                    return this.resultData[key].ElementAt(this.resultData[key].Count - 1).Result;
                 }
                 return 0;
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "LastData - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "LastData - " + ex);
                 return 0;
             }
         }
@@ -338,9 +339,9 @@ namespace Pelralix.TradeTiger.Indicators
 
 
         [Browsable(false)]
-        public float MinValue { get { return this.resultData[key].Min(a => Utility.ToTypeFloat(a)); } }
+        public float MinValue { get { return this.resultData[key].Min(a => a.Result); } }
         [Browsable(false)]
-        public float MaxValue { get { return this.resultData[key].Max(a => Utility.ToTypeFloat(a)); } }
+        public float MaxValue { get { return this.resultData[key].Max(a => a.Result); } }
         #endregion
         [Browsable(false)]
         public bool HasResultData { get; private set; }
@@ -364,7 +365,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "AddData - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData - " + ex);
             }
         }
 
@@ -380,10 +381,10 @@ namespace Pelralix.TradeTiger.Indicators
                 input = (string)param[Global.Constants.StudyParameter.Input.ToString()];
                 // Values are read straight into the fields, so the range checks in the property
                 // setters are not applied here.
-                period = Utility.ToTypeUInt(param[Global.Constants.StudyParameter.Period.ToString()].ToString());
+                period = Convert.ToUInt32(param[Global.Constants.StudyParameter.Period.ToString()].ToString());
                 AvgType = (Constants.AverageType)param[Global.Constants.StudyParameter.AvgType.ToString()];
-                overBought = Utility.ToTypeFloat(param[Global.Constants.StudyParameter.OverBought.ToString()].ToString());
-                overSold = Utility.ToTypeFloat(param[Global.Constants.StudyParameter.OverSold.ToString()].ToString());
+                overBought = Convert.ToSingle(param[Global.Constants.StudyParameter.OverBought.ToString()].ToString());
+                overSold = Convert.ToSingle(param[Global.Constants.StudyParameter.OverSold.ToString()].ToString());
                 // A missing IsChecked entry defaults to true.
                 if (param[Global.Constants.StudyParameter.IsChecked.ToString()] == null)
                 {
@@ -395,16 +396,16 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 // A new moving average is built on every validation and is given the same input,
                 // period and average type as this study.
-                MvgAvg = Indicators.Create(Constants.StudyType.MovingAverage);
-                Boolean isSucess = MvgAvg.Parameter.SetParameter(Global.Constants.StudyParameter.Input.ToString(), typeof(string), input);
-                isSucess = MvgAvg.Parameter.SetParameter(Global.Constants.StudyParameter.Period.ToString(), typeof(int), period);
-                isSucess = MvgAvg.Parameter.SetParameter(Global.Constants.StudyParameter.AvgType.ToString(), typeof(Constants.AverageType), this.AvgType);
+                MvgAvg = new MovingAverage();
+                Boolean isSucess = MvgAvg.Parameter.Add(Global.Constants.StudyParameter.Input.ToString(), new Param(typeof(string), input));
+                isSucess = MvgAvg.Parameter.Add(Global.Constants.StudyParameter.Period.ToString(), new Param(typeof(int), period));
+                isSucess = MvgAvg.Parameter.Add(Global.Constants.StudyParameter.AvgType.ToString(), new Param(typeof(Constants.AverageType), this.AvgType));
                 var isVal = MvgAvg.ValidateParamter();
                 return true;
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "ValidateParamter - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "ValidateParamter - " + ex);
                 // Unlike the other members, a failure here is rethrown to the caller after
                 // logging.
                 throw;
@@ -435,12 +436,12 @@ namespace Pelralix.TradeTiger.Indicators
                 // snapshot.
                 lock (this.resultData)
                 {
-                    lastResultData = this.Paint();
+                    lastResultData = StudyHelper.CloneResults(this.resultData);
                 }
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "Calculate - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate - " + ex);
                 HasResultData = false;
             }
         }
@@ -453,7 +454,7 @@ namespace Pelralix.TradeTiger.Indicators
 
         private void Calculate(GraphDataItem gridata)
         {
-            float dataStream = Utility.GetValueFrom(gridata, input);
+            float dataStream = gridata.GetValueByName(input);
             try
             {
                 // A lastPrice of 0 means there is no previous bar yet. The first bar, or any bar
@@ -461,11 +462,11 @@ namespace Pelralix.TradeTiger.Indicators
                 if (lastPrice > 0)
                 {
 
-                    float trueRange = GetTrueRange(gridata.High, gridata.Low, lastPrice);
+                    float trueRange = GetTrueRange(gridata.HPrice, gridata.LPrice, lastPrice);
                     tempTR.Add(trueRange);
-                    float plusDM = GetPlusDirectionalIndex(gridata.High, gridata.Low, lastData);
+                    float plusDM = GetPlusDirectionalIndex(gridata.HPrice, gridata.LPrice, lastData);
                     tempPlusDM.Add(plusDM);
-                    float minusDM = GetMinusDirectionalIndex(gridata.High, gridata.Low, lastData);
+                    float minusDM = GetMinusDirectionalIndex(gridata.HPrice, gridata.LPrice, lastData);
                     tempMinusDM.Add(minusDM);
                     if (tempTR.Count >= period)
                     {
@@ -504,19 +505,19 @@ namespace Pelralix.TradeTiger.Indicators
 
                         lock (this.resultData[key])
                         {
-                            this.resultData[key].Add(new ResultData(index, Utility.GetResultName(gridata, key), tempPDI, false, 0f));
+                            this.resultData[key].Add(new ResultData(index, gridata.Date + " " + gridata.Time, tempPDI, false, 0f));
                         }
                         lock (dicResultData[key])
                         {
-                            dicResultData[key].Add(index, new ResultData(index, Utility.GetResultName(gridata, key), tempPDI, false, 0f));
+                            dicResultData[key].Add(index, new ResultData(index, gridata.Date + " " + gridata.Time, tempPDI, false, 0f));
                         }
                         lock (this.resultData[Global.Constants.StudyKey.PDI.ToString()])
                         {
-                            this.resultData[Global.Constants.StudyKey.PDI.ToString()].Add(new ResultData(index, Utility.GetResultName(gridata, key), tempMDI, false, 0f));
+                            this.resultData[Global.Constants.StudyKey.PDI.ToString()].Add(new ResultData(index, gridata.Date + " " + gridata.Time, tempMDI, false, 0f));
                         }
                         lock (dicResultData[Global.Constants.StudyKey.PDI.ToString()])
                         {
-                            dicResultData[Global.Constants.StudyKey.PDI.ToString()].Add(index, new ResultData(index, Utility.GetResultName(gridata, key), tempMDI, false, 0f));
+                            dicResultData[Global.Constants.StudyKey.PDI.ToString()].Add(index, new ResultData(index, gridata.Date + " " + gridata.Time, tempMDI, false, 0f));
                         }
 
                         decimal numa = Convert.ToDecimal(Math.Abs(tempPDI - tempMDI));
@@ -527,17 +528,17 @@ namespace Pelralix.TradeTiger.Indicators
                         float dx = Convert.ToSingle(denom == decimal.Zero ? decimal.Zero : (new decimal(100) * (numa / denom)));
                         // The bar object itself gets DX as its value, so the moving average fed
                         // next averages DX rather than price.
-                        gridata.SetValue(dx);
+                        gridata.Result = dx;
                         MvgAvg.AddData(gridata);
                         if (MvgAvg.ResultData[MvgAvg.StudyKey].Count > 0)
                         {
                             lock (this.resultData[Global.Constants.StudyKey.MDI.ToString()])
                             {
-                                this.resultData[Global.Constants.StudyKey.MDI.ToString()].Add(new ResultData(index, Utility.GetResultName(gridata, key), MvgAvg.LastValue(MvgAvg.StudyKey), false, 0f));
+                                this.resultData[Global.Constants.StudyKey.MDI.ToString()].Add(new ResultData(index, gridata.Date + " " + gridata.Time, MvgAvg.LastValue(MvgAvg.StudyKey), false, 0f));
                             }
                             lock (dicResultData[Global.Constants.StudyKey.MDI.ToString()])
                             {
-                                dicResultData[Global.Constants.StudyKey.MDI.ToString()].Add(index, new ResultData(index, Utility.GetResultName(gridata, key), MvgAvg.LastValue(MvgAvg.StudyKey), false, 0f));
+                                dicResultData[Global.Constants.StudyKey.MDI.ToString()].Add(index, new ResultData(index, gridata.Date + " " + gridata.Time, MvgAvg.LastValue(MvgAvg.StudyKey), false, 0f));
                             }
                         }
 
@@ -551,14 +552,14 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "Calculate1 - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate1 - " + ex);
             }
 
         }
 
         private void Recalculate(GraphDataItem gridata)
         {
-            float dataStream = Utility.GetValueFrom(gridata, input);
+            float dataStream = gridata.GetValueByName(input);
             try
             {
                 // A previous bar is needed to measure range and movement against it.
@@ -568,16 +569,16 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 // The previous bar comes from Data, not lastData, because lastData already points
                 // at the bar being updated.
-                float previousPrice = Utility.GetValueFrom(Data.ElementAt(Data.Count - 2), input);
+                float previousPrice = Data.ElementAt(Data.Count - 2).GetValueByName(input);
                 GraphDataItem previousData = Data.ElementAt(Data.Count - 2);
                 if (lastPrice > 0)
                 {
 
                     // A live update replaces the last entries in place instead of appending, so
                     // the lists keep one entry per bar.
-                    tempTR[tempTR.Count - 1] = GetTrueRange(gridata.High, gridata.Low, previousPrice);
-                    tempPlusDM[tempPlusDM.Count - 1] = GetPlusDirectionalIndex(gridata.High, gridata.Low, previousData);
-                    tempMinusDM[tempMinusDM.Count - 1] = GetMinusDirectionalIndex(gridata.High, gridata.Low, previousData);
+                    tempTR[tempTR.Count - 1] = GetTrueRange(gridata.HPrice, gridata.LPrice, previousPrice);
+                    tempPlusDM[tempPlusDM.Count - 1] = GetPlusDirectionalIndex(gridata.HPrice, gridata.LPrice, previousData);
+                    tempMinusDM[tempMinusDM.Count - 1] = GetMinusDirectionalIndex(gridata.HPrice, gridata.LPrice, previousData);
                     if (tempTR.Count >= period)
                     {
                         if (MvgAvg.Data.Count == 0)
@@ -590,9 +591,9 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // Rebuild from the saved pre-bar sums rather than the current ones, so
                             // repeated live updates of the same bar do not smooth it twice.
-                            tempTRSum = Convert.ToSingle(tempTRSumLast - tempTRSumLast / (float)period + tempTR[tempTR.Count - 1]).FloatDecimal(2);
-                            tempPDMSum = Convert.ToSingle(tempPDMSumLast - tempPDMSumLast / (float)period + tempPlusDM[tempPlusDM.Count - 1]).FloatDecimal(2);
-                            tempMDMSum = Convert.ToSingle(tempMDMSumLast - tempMDMSumLast / (float)period + tempMinusDM[tempMinusDM.Count - 1]).FloatDecimal(2);
+                            tempTRSum = (float)Math.Round(tempTRSumLast - tempTRSumLast / (float)period + tempTR[tempTR.Count - 1], 2);
+                            tempPDMSum = (float)Math.Round(tempPDMSumLast - tempPDMSumLast / (float)period + tempPlusDM[tempPlusDM.Count - 1], 2);
+                            tempMDMSum = (float)Math.Round(tempMDMSumLast - tempMDMSumLast / (float)period + tempMinusDM[tempMinusDM.Count - 1], 2);
                         }
                         tempPDI = Convert.ToSingle(new decimal(100) * (tempTRSum == 0 ? decimal.Zero : (Convert.ToDecimal(tempPDMSum) / Convert.ToDecimal(tempTRSum))));
                         tempMDI = Convert.ToSingle(new decimal(100) * (tempTRSum == 0 ? decimal.Zero : (Convert.ToDecimal(tempMDMSum) / Convert.ToDecimal(tempTRSum))));
@@ -601,40 +602,40 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             // index has already moved past the latest bar, so that bar's entry is
                             // tracked as index - 1.
-                            ResultData r = this.resultData[key].FirstOrDefault(i => (Utility.GetTrackInfo(i) == index - 1));
+                            ResultData r = this.resultData[key].FirstOrDefault(i => (i.Index == index - 1));
                             if (r != null)
                             {
-                                Utility.SetResult(r, (Utility.GetResultName(gridata, key)));
-                                Utility.SetValue(r, tempPDI);
+                                r.Key = gridata.Date + " " + gridata.Time;
+                                r.Result = tempPDI;
                             }
-                            r = dicResultData[key].Value(index - 1);
+                            dicResultData[key].TryGetValue(index - 1, out r);
                             if (r != null)
                             {
-                                Utility.SetResult(r, (Utility.GetResultName(gridata, key)));
-                                Utility.SetValue(r, tempPDI);
+                                r.Key = gridata.Date + " " + gridata.Time;
+                                r.Result = tempPDI;
                             }
                         }
 
                         lock (this.resultData[Global.Constants.StudyKey.PDI.ToString()])
                         {
-                            ResultData r = this.resultData[Global.Constants.StudyKey.PDI.ToString()].FirstOrDefault(c => (Utility.GetTrackInfo(c) == index - 1));
+                            ResultData r = this.resultData[Global.Constants.StudyKey.PDI.ToString()].FirstOrDefault(c => (c.Index == index - 1));
                             if (r != null)
                             {
-                                Utility.SetResult(r, (Utility.GetResultName(gridata, key)));
-                                Utility.SetValue(r, tempMDI);
+                                r.Key = gridata.Date + " " + gridata.Time;
+                                r.Result = tempMDI;
                             }
-                            r = dicResultData[Global.Constants.StudyKey.PDI.ToString()].Value(index - 1);
+                            dicResultData[Global.Constants.StudyKey.PDI.ToString()].TryGetValue(index - 1, out r);
                             if (r != null)
                             {
-                                Utility.SetResult(r, (Utility.GetResultName(gridata, key)));
-                                Utility.SetValue(r, tempMDI);
+                                r.Key = gridata.Date + " " + gridata.Time;
+                                r.Result = tempMDI;
                             }
                         }
                         decimal numa = Convert.ToDecimal(Math.Abs(tempPDI - tempMDI));
                         decimal denom = Convert.ToDecimal(tempPDI) + Convert.ToDecimal(tempMDI);
 
                         float dx = Convert.ToSingle(denom == decimal.Zero ? decimal.Zero : (new decimal(100) * (numa / denom)));
-                        gridata.SetValue(dx);
+                        gridata.Result = dx;
                         // UpdateData rather than AddData, so the moving average revises its last
                         // point instead of gaining a new one.
                         MvgAvg.UpdateData(gridata);
@@ -643,18 +644,18 @@ namespace Pelralix.TradeTiger.Indicators
                             ResultData r;
                             lock (this.resultData[Global.Constants.StudyKey.MDI.ToString()])
                             {
-                                r = this.resultData[Global.Constants.StudyKey.MDI.ToString()].FirstOrDefault(c => (Utility.GetTrackInfo(c) == index - 1));
+                                r = this.resultData[Global.Constants.StudyKey.MDI.ToString()].FirstOrDefault(c => (c.Index == index - 1));
                             }
                             if (r != null)
                             {
-                                Utility.SetResult(r, (Utility.GetResultName(gridata, key)));
-                                Utility.SetValue(r, MvgAvg.LastValue(MvgAvg.StudyKey));
+                                r.Key = gridata.Date + " " + gridata.Time;
+                                r.Result = MvgAvg.LastValue(MvgAvg.StudyKey);
                             }
-                            r = dicResultData[Global.Constants.StudyKey.MDI.ToString()].Value(index - 1);
+                            dicResultData[Global.Constants.StudyKey.MDI.ToString()].TryGetValue(index - 1, out r);
                             if (r != null)
                             {
-                                Utility.SetResult(r, (Utility.GetResultName(gridata, key)));
-                                Utility.SetValue(r, MvgAvg.LastValue(MvgAvg.StudyKey));
+                                r.Key = gridata.Date + " " + gridata.Time;
+                                r.Result = MvgAvg.LastValue(MvgAvg.StudyKey);
                             }
                         }
 
@@ -666,7 +667,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "Calculate2 - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate2 - " + ex);
             }
         }
 
@@ -696,12 +697,12 @@ namespace Pelralix.TradeTiger.Indicators
                     ClearResultData();
                 lock (this.resultData)
                 {
-                    lastResultData = this.Paint();
+                    lastResultData = StudyHelper.CloneResults(this.resultData);
                 }
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "Calculate - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate - " + ex);
             }
 
         }
@@ -723,7 +724,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, null, "GetTrueRange - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(null, "GetTrueRange - " + ex);
                 return 0;
             }
         }
@@ -736,16 +737,16 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (((Convert.ToDecimal(high) - Convert.ToDecimal(lastData.High)) > (Convert.ToDecimal(lastData.Low) - Convert.ToDecimal(low))))
+                if (((Convert.ToDecimal(high) - Convert.ToDecimal(lastData.HPrice)) > (Convert.ToDecimal(lastData.LPrice) - Convert.ToDecimal(low))))
                 {
-                    return Math.Max(Convert.ToSingle(Convert.ToDecimal(high) - Convert.ToDecimal(lastData.High)), 0f);
+                    return Math.Max(Convert.ToSingle(Convert.ToDecimal(high) - Convert.ToDecimal(lastData.HPrice)), 0f);
                 }
                 return 0;
 
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, null, "GetPlusDirectionalIndex - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(null, "GetPlusDirectionalIndex - " + ex);
                 return 0;
             }
         }
@@ -758,15 +759,15 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (((Convert.ToDecimal(lastData.Low) - Convert.ToDecimal(low)) > (Convert.ToDecimal(high) - Convert.ToDecimal(lastData.High))))
+                if (((Convert.ToDecimal(lastData.LPrice) - Convert.ToDecimal(low)) > (Convert.ToDecimal(high) - Convert.ToDecimal(lastData.HPrice))))
                 {
-                    return Math.Max(Convert.ToSingle(Convert.ToDecimal(lastData.Low) - Convert.ToDecimal(low)), 0f);
+                    return Math.Max(Convert.ToSingle(Convert.ToDecimal(lastData.LPrice) - Convert.ToDecimal(low)), 0f);
                 }
                 return 0;
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, null, "GetMinusDirectionalIndex GetMinusDirectionalIndex - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(null, "GetMinusDirectionalIndex GetMinusDirectionalIndex - " + ex);
                 return 0;
             }
         }
@@ -821,7 +822,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "ClearResultData - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "ClearResultData - " + ex);
             }
         }
 
@@ -840,7 +841,7 @@ namespace Pelralix.TradeTiger.Indicators
             lock (resultData)
             {
                 // Work on a clone so the range scan does not hold the result lock.
-                cloned = Utility.CloneResultData(resultData);
+                cloned = StudyHelper.CloneResults(resultData);
             }
             foreach (KeyValuePair<string, List<ResultData>> item in cloned)
             {
@@ -852,14 +853,14 @@ namespace Pelralix.TradeTiger.Indicators
                         {
                             List<ResultData> tempItems =
                                 (from data in item.Value.ToList()
-                                 where Utility.GetTrackInfo(data) >= startIndex && Utility.GetTrackInfo(data) <= endIndex + 1
+                                 where data.Index >= startIndex && data.Index <= endIndex + 1
                                  select data).ToList();
                             if (tempItems != null)
                             {
                                 if (tempItems.Count() > 0)
                                 {
-                                    tempValues.Add(tempItems.Min(a => Utility.ToTypeFloat(a)));
-                                    tempValues.Add(tempItems.Max(a => Utility.ToTypeFloat(a)));
+                                    tempValues.Add(tempItems.Min(a => a.Result));
+                                    tempValues.Add(tempItems.Max(a => a.Result));
                                 }
                             }
                         }
@@ -867,7 +868,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Utility.DoLog(GeneralEvents.Reference, this, " getResultMinMax1 - " + ex);
+                    GeneralEvents.Reference.RaiseOnLogger(this, " getResultMinMax1 - " + ex);
                 }
             }
             // Overall bounds come from the per-key minimums and maximums, so they cover every
@@ -896,12 +897,12 @@ namespace Pelralix.TradeTiger.Indicators
                 
                 lock (this.resultData)
                 {
-                    lastResultData = this.Paint();
+                    lastResultData = StudyHelper.CloneResults(this.resultData);
                 }
             }
             catch (Exception ex)
             {
-                Utility.DoLog(GeneralEvents.Reference, this, "UpdateData - " + ex);
+                GeneralEvents.Reference.RaiseOnLogger(this, "UpdateData - " + ex);
                 HasResultData = false;
             }
         }

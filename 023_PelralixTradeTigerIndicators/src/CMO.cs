@@ -80,21 +80,21 @@ namespace Pelralix.TradeTiger.Indicators
         {
             // Min and Max throw on an empty list, for example before warm-up or after
             // ClearResultData.
-            get { return resultData[key].Min(af => af.Value); }
+            get { return resultData[key].Min(af => af.Result); }
         }
 
 
         [Browsable(false)]
         public float MaxValue
         {
-            get { return resultData[key].Max(af => af.Value); }
+            get { return resultData[key].Max(af => af.Result); }
         }
 
 
         public string Input
         {
             get { return input; }
-            set { this.input = value; this.param.SetParameter(Constants.ParameterValue, value); }
+            set { this.input = value; this.param.SetValue(Constants.ParameterValue, value); }
         }
 
 
@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = 2;
                 }
                 this.period = value;
-                this.param.SetParameter(Constants.ParameterPeriod, value);
+                this.param.SetValue(Constants.ParameterPeriod, value);
             }
         }
 
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = this.overBought;
                 }
                 overBought = value;
-                this.param.SetParameter(Constants.ParameterOverBought, value);
+                this.param.SetValue(Constants.ParameterOverBought, value);
             }
         }
 
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.Indicators
                     value = this.overSold;
                 }
                 this.overSold = value;
-                this.param.SetParameter(Constants.ParameterOverSold, value);
+                this.param.SetValue(Constants.ParameterOverSold, value);
             }
         }
 
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.Indicators
             set
             {
                 this.ischecked = value;
-                this.param.SetParameter(Constants.ParameterIsChecked, value);
+                this.param.SetValue(Constants.ParameterIsChecked, value);
             }
         }
 
@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.Graph; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         [Browsable(false)]
@@ -280,8 +280,8 @@ namespace Pelralix.TradeTiger.Indicators
                 // through SetParameter take effect. Convert throws on a non-numeric value, and the
                 // method then returns false. This also resets the windows, which must exist before
                 // the first CalculateValues call.
-                this.period = Convert.ToUInt32(this.param.GetParameter(Constants.ParameterPeriod).ToString());
-                this.input = (string)this.param.GetParameter(Constants.ParameterValue);
+                this.period = Convert.ToUInt32(this.param.GetValue(Constants.ParameterPeriod).ToString());
+                this.input = (string)this.param.GetValue(Constants.ParameterValue);
                 return true;
             }
             catch (Exception ex)
@@ -296,7 +296,6 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                this.param.Changed = false;
                 this.period = this.period != 0 ? this.period : 1;
                 // Full recalculation rebuilds only the list. index, the windows and dicResultData
                 // are not reset here, so callers are expected to reset through Calculate(false) or
@@ -337,7 +336,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // the bar just appended and data[index - 2] the one before it. This assumes
                     // data holds exactly index - 1 items, which AddData(List) breaks because it
                     // replaces data without touching index.
-                    float diff = Convert.ToSingle(this.data[index - 1].Get(this.input)) - Convert.ToSingle(data[index - 2].Get(input));
+                    float diff = Convert.ToSingle(this.data[index - 1].GetValueByName(this.input)) - Convert.ToSingle(data[index - 2].GetValueByName(input));
                     // The oldest change is dropped before the new one is appended, so after
                     // warm-up both windows hold exactly period entries. Both lists always grow and
                     // shrink together, so checking both is only a guard.
@@ -416,7 +415,7 @@ namespace Pelralix.TradeTiger.Indicators
                     // data[index - 3], which needs at least two bars.
                     if (index == this.data.Count + 1)
                     {
-                        float diff = Convert.ToSingle(this.data[index - 2].Get(this.input)) - Convert.ToSingle(data[index - 3].Get(input));
+                        float diff = Convert.ToSingle(this.data[index - 2].GetValueByName(this.input)) - Convert.ToSingle(data[index - 3].GetValueByName(input));
                         if (diff > 0)
                         {
                             // Overwrites the last window slot, which holds the change for the bar
@@ -449,7 +448,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 if (res != null)
                                 {
                                     res.Key = dataItem[Constants.Time].ToString();
-                                    res.Value = calc;
+                                    res.Result = calc;
                                 }
 
 
@@ -459,7 +458,7 @@ namespace Pelralix.TradeTiger.Indicators
                                 if (res != null)
                                 {
                                     res.Key = dataItem[Constants.Time].ToString();
-                                    res.Value = calc;
+                                    res.Result = calc;
                                 }
                             }
                         }
@@ -491,7 +490,6 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 else
                 {
-                    this.param.Changed = false;
                     // Only resets the rolling state. Results are not cleared here, so a follow-up
                     // replay of bars appends to the existing results unless ClearResultData ran
                     // first.
@@ -518,7 +516,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.resultData[key].Count > 0)
                 {
-                    return this.resultData[key][this.resultData[key].Count - 1].Value;
+                    return this.resultData[key][this.resultData[key].Count - 1].Result;
                 }
                 return 0;
             }
@@ -599,7 +597,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // equals value, the index is -1, ElementAt throws, and the catch returns 0.
                 if (this.ResultData[key].Count >= value)
                 {
-                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Value;
+                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 }
                 return 0;
             }
@@ -620,13 +618,13 @@ namespace Pelralix.TradeTiger.Indicators
 
         public void GetMinMaxValue(int startIndex, int endIndex, out float minVal, out float maxVal)
         {
-            // -9999 is returned when no results fall in the range or IsValid fails. Callers must
+            // -9999 is returned when no results fall in the range or there is no result data yet. Callers must
             // treat it as "no value", because it is outside the -100 to 100 range.
             minVal = -9999;
             maxVal = -9999;
             List<float> tempList = new List<float>();
             Dictionary<string, List<ResultData>> resultData = new Dictionary<string, List<ResultData>>();
-            if (!this.IsValid())
+            if (!this.HasResultData)
                 return;
             lock (this.resultData)
             {
@@ -647,8 +645,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (temp.Count() > 0)
                                 {
-                                    tempList.Add(temp.Min(af => af.Value));
-                                    tempList.Add(temp.Max(af => af.Value));
+                                    tempList.Add(temp.Min(af => af.Result));
+                                    tempList.Add(temp.Max(af => af.Result));
                                 }
                             }
                         }

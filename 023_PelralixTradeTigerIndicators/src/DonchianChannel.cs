@@ -5,8 +5,7 @@ using System.ComponentModel;
 using System.Drawing.Drawing2D;
 
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.ResourceManager;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.Indicators
 {
@@ -37,7 +36,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The value is mirrored into Parameter under the period key, so ValidateParamter
                 // reads back what was set here.
-                period = value; Parameter[Resource.General.STRING_PERIOD] = value;
+                period = value; Parameter.SetValue(Resource.General.STRING_PERIOD, value);
                              
             }
         }
@@ -118,7 +117,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return DisplayType.Graph;
+                return DisplayType.OnChart;
             }
         }
 
@@ -156,7 +155,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // Covers only the StudyKey series, which is the center line. Min and Max throw
                 // InvalidOperationException while that list is empty, which is the case before
                 // Period bars have arrived.
-                return ResultData[StudyKey].Min(f => f.Value);
+                return ResultData[StudyKey].Min(f => f.Result);
             }
         }
         [Browsable(false)]
@@ -164,7 +163,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return ResultData[StudyKey].Max(f => f.Value);
+                return ResultData[StudyKey].Max(f => f.Result);
             }
         }
 
@@ -242,12 +241,12 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // The cast throws if the parameter is missing or not a boxed int. In that case the
                 // error is logged and false is returned instead of the exception propagating.
-                Period = (int)(Parameter[Resource.General.STRING_PERIOD]);
+                Period = (int)(Parameter.GetValue(Resource.General.STRING_PERIOD));
                 return true;
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_VALIFATLERROR_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_VALIFATLERROR_EXCEPTION + err.ToString());
                 return false;
             }
         }
@@ -265,7 +264,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_ADDDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_ADDDATA_EXCEPTION + err.ToString());
             }
         }
         public void AddData(List<GraphDataItem> data)
@@ -282,7 +281,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_ADDDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_ADDDATA_EXCEPTION + err.ToString());
             }
         }
 
@@ -310,7 +309,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_UPDATEDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_UPDATEDATA_EXCEPTION + err.ToString());
             }
         }
         /// <summary>
@@ -336,7 +335,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_CALCULATE_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATE_EXCEPTION + err.ToString());
             }
         }
 
@@ -366,7 +365,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_CALCULATE_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATE_EXCEPTION + err.ToString());
             }
         }
 
@@ -380,8 +379,8 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // lstHigh and lstLow form a sliding window of at most Period bars. Entries are
                 // appended here, and the oldest is dropped once the window grows past Period.
-                lstHigh.Add(Convert.ToDecimal(data.High));
-                lstLow.Add(Convert.ToDecimal(data.Low));
+                lstHigh.Add(Convert.ToDecimal(data.HPrice));
+                lstLow.Add(Convert.ToDecimal(data.LPrice));
                 // No result is produced until Period bars have been seen, so the first stored key
                 // equals Period. For example, with Period 3 the first output is at index 3.
                 if (lstHigh.Count >= period)
@@ -419,7 +418,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_CALCULATESINGLEDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATESINGLEDATA_EXCEPTION + err.ToString());
             }
         }
         private void Calculate(GraphDataItem data)
@@ -429,8 +428,8 @@ namespace Pelralix.TradeTiger.Indicators
                 // With no window yet there is nothing to replace, so the update is skipped.
                 if (lstHigh.Count > 0)
                 {
-                    lstHigh[lstHigh.Count - 1] = Convert.ToDecimal(data.High);
-                    lstLow[lstLow.Count - 1] = Convert.ToDecimal(data.Low);
+                    lstHigh[lstHigh.Count - 1] = Convert.ToDecimal(data.HPrice);
+                    lstLow[lstLow.Count - 1] = Convert.ToDecimal(data.LPrice);
                     // Because of the trimming in CalculateSingleData, the window holds exactly
                     // Period entries once it is full. Any other count means no result exists yet
                     // for this bar.
@@ -447,25 +446,25 @@ namespace Pelralix.TradeTiger.Indicators
                             // that key, the line is left unchanged. Only the list entries are
                             // mutated here; the entries keyed by index in dicResultData are not
                             // touched.
-                            var resultval = resultData[centerline].FirstOrDefault(f => f.Key == index - 1);
+                            var resultval = resultData[centerline].FirstOrDefault(f => f.Index == index - 1);
                             if (resultval != null)
                             {
-                                resultval.DateTime = data.Date.ToString() + Resource.General.STRING_SPACE + data.Time;
-                                resultval.Value = (float)(donCVal);
+                                resultval.Time = data.Date.ToString() + Resource.General.STRING_SPACE + data.Time;
+                                resultval.Result = (float)(donCVal);
                             }
 
-                            resultval = resultData[upperline].FirstOrDefault(f => f.Key == index - 1);
+                            resultval = resultData[upperline].FirstOrDefault(f => f.Index == index - 1);
                             if (resultval != null)
                             {
-                                resultval.DateTime = data.Date.ToString() + Resource.General.STRING_SPACE + data.Time;
-                                resultval.Value = (float)maxVal;
+                                resultval.Time = data.Date.ToString() + Resource.General.STRING_SPACE + data.Time;
+                                resultval.Result = (float)maxVal;
                             }
 
-                            resultval = resultData[lowerline].FirstOrDefault(f => f.Key == index - 1);
+                            resultval = resultData[lowerline].FirstOrDefault(f => f.Index == index - 1);
                             if (resultval != null)
                             {
-                                resultval.DateTime = data.Date.ToString() + Resource.General.STRING_SPACE + data.Time;
-                                resultval.Value = (float)(minVal);
+                                resultval.Time = data.Date.ToString() + Resource.General.STRING_SPACE + data.Time;
+                                resultval.Result = (float)(minVal);
                             }
                         }
                     }
@@ -473,7 +472,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_CALCULATELASTDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CALCULATELASTDATA_EXCEPTION + err.ToString());
             }
         }
 
@@ -492,13 +491,13 @@ namespace Pelralix.TradeTiger.Indicators
                 // real zero price. An unknown key throws and is logged, and 0 is also returned.
                 if ((ResultData[key]).Count > 0)
                 {
-                    return ResultData[key][(ResultData[key]).Count - 1].Value;
+                    return ResultData[key][(ResultData[key]).Count - 1].Result;
                 }
                 return 0.0f;
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, GetMessage(err) ?? "");
+                GeneralEvents.Reference.RaiseOnLogger(this, err.ToString() ?? "");
                 return 0.0f;
             }
         }
@@ -513,13 +512,13 @@ namespace Pelralix.TradeTiger.Indicators
                 // more than value entries, the result is 0.
                 if ((ResultData[key]).Count > value)
                 {
-                    return (ResultData[key][ResultData[key].Count - (value + 1)].Value);
+                    return (ResultData[key][ResultData[key].Count - (value + 1)].Result);
                 }
                 return 0.0f;
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_NTHPREVIOUS_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_NTHPREVIOUS_EXCEPTION + err.ToString());
                 return 0.0f;
             }
         }
@@ -556,7 +555,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception err)
             {
-                FormulaError(GeneralEvents.Reference, this, Resource.Log.STRING_CLEARRESULTDATA_EXCEPTION + GetMessage(err));
+                GeneralEvents.Reference.RaiseOnLogger(this, Resource.Log.STRING_CLEARRESULTDATA_EXCEPTION + err.ToString());
             }
         }
         /// <summary>
@@ -593,15 +592,15 @@ namespace Pelralix.TradeTiger.Indicators
                             // The range runs from startIndex through endIndex + 1 inclusive, one
                             // key past endIndex. For example, startIndex 10 and endIndex 20 take
                             // keys 10 to 21.
-                            var tempResultData = lstr.Value.ToList().Where(p => p.Key >= startIndex && p.Key <= endIndex + 1).ToList();
+                            var tempResultData = lstr.Value.ToList().Where(p => p.Index >= startIndex && p.Index <= endIndex + 1).ToList();
                             if (tempResultData != null)
                             {
                                 if (tempResultData.Count() > 0)
                                 {
                                     // The min and max of every line are pooled, so the result
                                     // spans the whole channel and not a single line.
-                                    maxMin.Add(tempResultData.Min(p => p.Value));
-                                    maxMin.Add(tempResultData.Max(p => p.Value));
+                                    maxMin.Add(tempResultData.Min(p => p.Result));
+                                    maxMin.Add(tempResultData.Max(p => p.Result));
                                 }
                             }
                         }
@@ -610,7 +609,7 @@ namespace Pelralix.TradeTiger.Indicators
                 catch (Exception err)
                 {
                     // A failure on one line is logged and the remaining lines are still scanned.
-                    FormulaError(GeneralEvents.Reference, this, GetMessage(err) ?? "");
+                    GeneralEvents.Reference.RaiseOnLogger(this, err.ToString() ?? "");
                 }
             }
             if (maxMin.Count > 0)

@@ -121,39 +121,39 @@ namespace Pelralix.TradeTiger.Indicators
                         // A row counts as a call if its OptionType is "CE" or its scrip code
                         // contains " CE" in any case. Calls are tested first, so a row that
                         // matches both sides is a call. Rows that match neither side are ignored.
-                        if (item.OptionType == OptionTypeCode.CE.ToString() || item.ScripCode.ToUpper().Contains(" " + OptionTypeCode.CE.ToString()))
+                        if (item.OptionType == OptionTypeCode.CE.ToString() || item.ScripData.ScripName.ToUpper().Contains(" " + OptionTypeCode.CE.ToString()))
                         {
-                            if (lstCallData.ContainsKey(item.Strike))
+                            if (lstCallData.ContainsKey(item.StrikePrice))
                             {
                                 //We need to take max value for highest open interest
-                                var existingData = lst.Where(t => (t.ScripCode.ToUpper() == item.ScripCode.ToUpper() && t.ScripCode.Trim() == item.ScripCode.Trim())).ToArray();
+                                var existingData = lst.Where(t => (t.ScripData.ScripName.ToUpper() == item.ScripData.ScripName.ToUpper() && t.ScripData.ScripName.Trim() == item.ScripData.ScripName.Trim())).ToArray();
                                 // Only the first two rows with this scrip code are compared, and
                                 // the second wins only if it is larger. For example, with 500 then
                                 // 800 the strike keeps 800, and with 800 then 500 it keeps 800.
-                                if (existingData.Count() > 1 && existingData[1].OpenInterest > existingData[0].OpenInterest)
+                                if (existingData.Count() > 1 && existingData[1].CurrentOI > existingData[0].CurrentOI)
                                 {
-                                    lstCallData[item.Strike] = existingData[1].OpenInterest;
+                                    lstCallData[item.StrikePrice] = existingData[1].CurrentOI;
                                 }
                             }
                             else
                             {
-                                lstCallData.Add(item.Strike, item.OpenInterest);
+                                lstCallData.Add(item.StrikePrice, item.CurrentOI);
                             }
                         }
-                        else if (item.OptionType == OptionTypeCode.PE.ToString() || item.ScripCode.ToUpper().Contains(" " + OptionTypeCode.PE.ToString()))
+                        else if (item.OptionType == OptionTypeCode.PE.ToString() || item.ScripData.ScripName.ToUpper().Contains(" " + OptionTypeCode.PE.ToString()))
                         {
-                            if (lstPutData.ContainsKey(item.Strike))
+                            if (lstPutData.ContainsKey(item.StrikePrice))
                             {
                                 //We need to take max value for highest open interest
-                                var existingData = lst.Where(t => (t.ScripCode.ToUpper() == item.ScripCode.ToUpper() && t.ScripCode.Trim() == item.ScripCode.Trim())).ToArray();
-                                if (existingData.Count() > 1 && existingData[1].OpenInterest > existingData[0].OpenInterest)
+                                var existingData = lst.Where(t => (t.ScripData.ScripName.ToUpper() == item.ScripData.ScripName.ToUpper() && t.ScripData.ScripName.Trim() == item.ScripData.ScripName.Trim())).ToArray();
+                                if (existingData.Count() > 1 && existingData[1].CurrentOI > existingData[0].CurrentOI)
                                 {
-                                    lstPutData[item.Strike] = existingData[1].OpenInterest;
+                                    lstPutData[item.StrikePrice] = existingData[1].CurrentOI;
                                 }
                             }
                             else
                             {
-                                lstPutData.Add(item.Strike, item.OpenInterest);
+                                lstPutData.Add(item.StrikePrice, item.CurrentOI);
                             }
                         }
 
@@ -338,8 +338,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (points.Count() > 0)
                                 {
-                                    lstOfMinMax.Add(points.Min(t => t.Value));
-                                    lstOfMinMax.Add(points.Max(t => t.Value));
+                                    lstOfMinMax.Add(points.Min(t => t.Result));
+                                    lstOfMinMax.Add(points.Max(t => t.Result));
                                 }
                             }
                         }
@@ -489,7 +489,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.ResultData[key].Count >= value)
                 {
-                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Value;
+                    return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result;
                 }
                 else
                 {
@@ -510,7 +510,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // An unknown key throws KeyNotFoundException, which the catch turns into 0.
                 if (resultData[key].Count > 0)
                 {
-                    return resultData[key][resultData[key].Count - 1].Value;
+                    return resultData[key][resultData[key].Count - 1].Result;
                 }
                 else
                 {
@@ -535,7 +535,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 else
                 {
-                    return resultData[key].Min(t => t.Value);
+                    return resultData[key].Min(t => t.Result);
                 }
             }
         }
@@ -551,7 +551,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 else
                 {
-                    return resultData[key].Max(t => t.Value);
+                    return resultData[key].Max(t => t.Result);
                 }
             }
         }
@@ -561,7 +561,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return Constants.DisplayType.Overlay;
+                return Constants.DisplayType.OnChart;
             }
         }
 

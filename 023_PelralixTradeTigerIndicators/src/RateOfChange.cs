@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using Pelralix.TradeTiger.Global;
+using PredefineMinuteConverter = Pelralix.TradeTiger.WpfChart.Tools.ToolConstants.PredefineMinuteConverter;
 
 namespace Pelralix.TradeTiger.Indicators
 {
@@ -33,7 +34,7 @@ namespace Pelralix.TradeTiger.Indicators
         /// </summary>
         public RateOfChange()
         {
-            this.Study = Constants.StudyType.ROC;
+            this.Study = Constants.StudyType.RateOfChange;
             this.key = "ROC";
             this.displayname = "ROC";
             this.param = new Parameters();
@@ -115,7 +116,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "AddData " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData " + ex.ToString());
             }
         }
 
@@ -131,7 +132,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> dictTemp = new Dictionary<string, List<ResultData>>();
                 if (this.dictResultData != null)
                 {
-                    dictTemp = Helper.DeepClone(this.dictResultData);
+                    dictTemp = StudyHelper.CloneResults(this.dictResultData);
                 }
 
                 return dictTemp;
@@ -150,7 +151,7 @@ namespace Pelralix.TradeTiger.Indicators
                 Dictionary<string, List<ResultData>> dictTemp = new Dictionary<string, List<ResultData>>();
                 if (lastResultData != null)
                 {
-                    dictTemp = Helper.DeepClone(this.lastResultData);
+                    dictTemp = StudyHelper.CloneResults(this.lastResultData);
                 }
 
                 return dictTemp;
@@ -291,7 +292,7 @@ namespace Pelralix.TradeTiger.Indicators
                     if (int.TryParse(value.ToString(), out count))
                     {
                         count++;
-                        return this.ResultData[key].ElementAt(this.ResultData[key].Count() - count).Value;
+                        return this.ResultData[key].ElementAt(this.ResultData[key].Count() - count).Result;
                     }
                     else
                     {
@@ -305,7 +306,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "NthPrevious " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "NthPrevious " + ex.ToString());
                 return 0;
             }
         }
@@ -317,7 +318,7 @@ namespace Pelralix.TradeTiger.Indicators
         [Browsable(false)]
         public Constants.DisplayType DisplayType
         {
-            get { return Constants.DisplayType.EOD; }
+            get { return Constants.DisplayType.OffChart; }
         }
 
         /// <summary>
@@ -348,7 +349,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Logger.Log(GeneralEvents.Reference, this, "StudyName " + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "StudyName " + ex.ToString());
                 }
 
                 return sb.ToString();
@@ -366,7 +367,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.dictResultData[key].Count > 0)
                 {
-                    return this.dictResultData[key].ElementAt(this.dictResultData[key].Count - 1).Value;
+                    return this.dictResultData[key].ElementAt(this.dictResultData[key].Count - 1).Result;
                 }
                 else
                 {
@@ -375,7 +376,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "LastValue " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "LastValue " + ex.ToString());
                 return 0;
             }
         }
@@ -391,7 +392,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // This reads the ROC series only, and Min throws on an empty list, which is not
                 // caught here.
                 var lst = this.dictResultData[key];
-                return lst.Min(o => o.Value);
+                return lst.Min(o => o.Result);
             }
         }
 
@@ -404,7 +405,7 @@ namespace Pelralix.TradeTiger.Indicators
             get
             {
                 var lst = this.dictResultData[key];
-                return lst.Max(o => o.Value);
+                return lst.Max(o => o.Result);
             }
         }
 
@@ -431,7 +432,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "AddData " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddData " + ex.ToString());
             }
         }
 
@@ -463,21 +464,21 @@ namespace Pelralix.TradeTiger.Indicators
                 this.studyType = (Constants.AverageType)this.param.GetValue("Type");
 
                 //Creating study parameter
-                this.MvgAvg = StudyFactory.GetStudy(Constants.StudyType.EMA);
+                this.MvgAvg = new MovingAverage();
                 // The moving average reads each item's "Value" field, the one SetItemData fills,
                 // and is set to this study's average period and type.
-                bool isInput = this.MvgAvg.Parameter.SetValue("Input", new KeyValuePair<Type, object>(typeof(string), "Value"));
-                bool isValidPeriod = this.MvgAvg.Parameter.SetValue("Period", new KeyValuePair<Type, object>(typeof(uint), this.avgperiod));
-                bool isValidType = this.MvgAvg.Parameter.SetValue("Type", new KeyValuePair<Type, object>(typeof(Constants.AverageType), this.studyType));
+                bool isInput = this.MvgAvg.Parameter.Add("Input", new Param(typeof(object), new KeyValuePair<Type, object>(typeof(string), "Value")));
+                bool isValidPeriod = this.MvgAvg.Parameter.Add("Period", new Param(typeof(object), new KeyValuePair<Type, object>(typeof(uint), this.avgperiod)));
+                bool isValidType = this.MvgAvg.Parameter.Add("Type", new Param(typeof(object), new KeyValuePair<Type, object>(typeof(Constants.AverageType), this.studyType)));
                 bool isValid = this.MvgAvg.ValidateParamter();
 
                 // The window is rebuilt, so changing parameters discards any partly filled window.
-                this.temp = Helper.CreateList<float>((int)this.periodROC);
+                this.temp = new List<float>((int)this.periodROC);
                 return true;
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "ValidateParamter " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ValidateParamter " + ex.ToString());
                 return false;
             }
         }
@@ -504,7 +505,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "Calculate " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate " + ex.ToString());
                 this.HasResultData = false;
             }
 
@@ -557,7 +558,7 @@ namespace Pelralix.TradeTiger.Indicators
                 {
                     // Calculate(false) resets and does not recalculate. The snapshot below then
                     // reflects whatever state is left after the reset.
-                    this.Reset();
+                    this.ClearResultData();
                 }
 
                 lock (this.dictResultData)
@@ -567,7 +568,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "Calculate " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Calculate " + ex.ToString());
             }
         }
 
@@ -581,7 +582,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 if (this.temp != null && graphDataItem != null)
                 {
-                    temp.Add(graphDataItem.Item(this.input));
+                    temp.Add(graphDataItem.GetValueByName(this.input));
 
                     // The window holds at most periodROC + 1 values, the current value plus
                     // periodROC earlier ones. Dropping the oldest keeps it sliding by one bar per
@@ -604,7 +605,7 @@ namespace Pelralix.TradeTiger.Indicators
                         // The ROC value is written into the item before it is passed to the moving
                         // average. That average reads its input as "Value", so this order decides
                         // what it averages.
-                        graphDataItem.SetItemData(value);
+                        graphDataItem.Result = value;
                         // The moving average is fed ROC values only, never raw prices. Its result
                         // list can stay empty until it has seen enough ROC points, and the check
                         // below then skips the MA entry.
@@ -617,7 +618,7 @@ namespace Pelralix.TradeTiger.Indicators
                             // returns.
                             this.dictResultData[this.key].Add(new ResultData(
                                 this.index,
-                                graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time,
+                                graphDataItem.Date.ToString() + " " + graphDataItem.Time,
                                 value,
                                 false,
                                 0f));
@@ -630,7 +631,7 @@ namespace Pelralix.TradeTiger.Indicators
                             // leave the list and the dictionary out of step.
                             this.dicResultData[this.key].Add(this.index, new ResultData(
                                 this.index,
-                                graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time,
+                                graphDataItem.Date.ToString() + " " + graphDataItem.Time,
                                 value,
                                 false,
                                 0f));
@@ -644,7 +645,7 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 this.dictResultData["MA"].Add(new ResultData(
                                     this.index,
-                                    graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time,
+                                    graphDataItem.Date.ToString() + " " + graphDataItem.Time,
                                     this.MvgAvg.LastValue(this.MvgAvg.StudyKey),
                                     false,
                                     0f));
@@ -654,7 +655,7 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 this.dicResultData["MA"].Add(this.index, new ResultData(
                                     this.index,
-                                    graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time,
+                                    graphDataItem.Date.ToString() + " " + graphDataItem.Time,
                                     this.MvgAvg.LastValue(this.MvgAvg.StudyKey),
                                     false,
                                     0f));
@@ -665,7 +666,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "AddAndCalculate " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "AddAndCalculate " + ex.ToString());
             }
         }
 
@@ -686,11 +687,11 @@ namespace Pelralix.TradeTiger.Indicators
 
                 // This replaces the newest window value instead of adding one, so the live bar is
                 // recalculated without sliding the window.
-                this.temp[(int)periodROC] = graphDataItem.Item(this.input);
+                this.temp[(int)periodROC] = graphDataItem.GetValueByName(this.input);
                 if (this.temp.Count == this.periodROC + 1)
                 {
                     float value = (this.temp[0] == 0 ? 0 : ((this.temp[(int)this.periodROC] - this.temp[0]) / this.temp[0]) * 100);
-                    graphDataItem.SetItemData(value);
+                    graphDataItem.Result = value;
                     // The moving average also revises its last value instead of adding one, which
                     // keeps both series aligned on the same bar.
                     this.MvgAvg.UpdateData(graphDataItem);
@@ -701,8 +702,8 @@ namespace Pelralix.TradeTiger.Indicators
                     var resultData = this.dicResultData[this.key][this.index - 1];
                     if (resultData != null)
                     {
-                        resultData.DateTimeString = graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time;
-                        resultData.Value = value;
+                        resultData.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                        resultData.Result = value;
                     }
 
                     if (this.MvgAvg.ResultData[this.MvgAvg.StudyKey].Count > 0)
@@ -712,8 +713,8 @@ namespace Pelralix.TradeTiger.Indicators
                             var resultMA = this.dicResultData["MA"][this.index - 1];
                             if (resultMA != null)
                             {
-                                resultMA.DateTimeString = graphDataItem.TickDateTime.ToString() + " " + graphDataItem.Time;
-                                resultMA.Value = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
+                                resultMA.Time = graphDataItem.Date.ToString() + " " + graphDataItem.Time;
+                                resultMA.Result = this.MvgAvg.LastValue(this.MvgAvg.StudyKey);
                             }
                         }
                     }
@@ -721,7 +722,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "UpdateAndCalculate " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "UpdateAndCalculate " + ex.ToString());
             }
         }
 
@@ -737,7 +738,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "MinValueData " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "MinValueData " + ex.ToString());
                 return null;
             }
         }
@@ -754,7 +755,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "MaxValueData " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "MaxValueData " + ex.ToString());
                 return null;
             }
         }
@@ -781,7 +782,7 @@ namespace Pelralix.TradeTiger.Indicators
                     this.dictResultData = new Dictionary<string, List<ResultData>>();
                     this.dictResultData.Add(this.key, new List<ResultData>());
                     this.dictResultData.Add("MA", new List<ResultData>());
-                    this.temp = Helper.CreateList<float>((int)this.periodROC);
+                    this.temp = new List<float>((int)this.periodROC);
 
                     if (this.MvgAvg != null)
                     {
@@ -804,7 +805,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "ClearResultData " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "ClearResultData " + ex.ToString());
             }
         }
 
@@ -832,7 +833,7 @@ namespace Pelralix.TradeTiger.Indicators
             lock (this.dictResultData)
             {
                 // The work is done on a clone so the lists are not locked while they are filtered.
-                dictTemp = Helper.DeepClone(this.dictResultData);
+                dictTemp = StudyHelper.CloneResults(this.dictResultData);
             }
 
             foreach (var keyVal in dictTemp)
@@ -850,8 +851,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (rd.Count() > 0)
                                 {
-                                    lst.Add(rd.Min(o => o.Value));
-                                    lst.Add(rd.Max(o => o.Value));
+                                    lst.Add(rd.Min(o => o.Result));
+                                    lst.Add(rd.Max(o => o.Result));
                                 }
                             }
                         }
@@ -859,7 +860,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (Exception ex)
                 {
-                    Logger.Log(GeneralEvents.Reference, this, "GetMinMaxValue " + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "GetMinMaxValue " + ex.ToString());
                 }
             }
 
@@ -895,7 +896,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, "UpdateData " + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "UpdateData " + ex.ToString());
                 this.HasResultData = false;
             }
 
@@ -924,11 +925,11 @@ namespace Pelralix.TradeTiger.Indicators
         /// <param name="o">The object.</param>
         private bool NMin(ResultData o)
         {
-            float val = o.Value;
+            float val = o.Result;
             var lst = this.dictResultData[key];
             // The minimum is recomputed for every element, so MinValueData takes quadratic time.
             // Ties return every matching entry.
-            return val == lst.Min(o1 => o1.Value);
+            return val == lst.Min(o1 => o1.Result);
         }
 
         /// <summary>
@@ -937,10 +938,10 @@ namespace Pelralix.TradeTiger.Indicators
         /// <param name="o">The object.</param>
         private bool NMax(ResultData o)
         {
-            float val = o.Value;
+            float val = o.Result;
             var lst = this.dictResultData[key];
             // Same as NMin: every entry equal to the maximum is returned.
-            return val == lst.Max(o1 => o1.Value);
+            return val == lst.Max(o1 => o1.Result);
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Indicators.Exception;
 using System.ComponentModel;
 using System.Drawing.Design;
 
@@ -65,6 +64,7 @@ namespace Pelralix.TradeTiger.Indicators
         public bool IsSelectedScrip { get; set; }
         public bool IsNearATMSrikeFixed { get; set; }
         public bool IsNearATM { get; set; }
+        public bool IsExpiresToday { get; set; }
         public string SelectedStrikePice { get; set; }
         public List<string> lstStrikeScrips { get; set; }
         public List<StrikePriceDetails> lstFilteredStrikeScripDetails { get; set; }
@@ -172,13 +172,13 @@ namespace Pelralix.TradeTiger.Indicators
                                     // contract expires today. The scrip code list gains one for
                                     // every item not already covered, so the two lists can differ
                                     // in length.
-                                    if (item.OptionType == "CE" || this.IsExpiresToday)
+                                    if (item.FutOption == "CE" || this.IsExpiresToday)
                                         this.selectedStrikePiceCaption = item.StrikePrice.ToString();
                                     this.SelectedStrikePiceScripCode = item.ScripCode;
                                 }
                                 else
                                 {
-                                    if (item.OptionType == "CE" || this.IsExpiresToday)
+                                    if (item.FutOption == "CE" || this.IsExpiresToday)
                                         this.selectedStrikePiceCaption = this.selectedStrikePiceCaption + "," + item.StrikePrice;
                                     this.SelectedStrikePiceScripCode = this.SelectedStrikePiceScripCode + "," + item.ScripCode;
                                 }
@@ -195,7 +195,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "Exception in SetSelectedStrikePiceCaption" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "Exception in SetSelectedStrikePiceCaption" + ex.ToString());
 
             }
 
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this,"TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this,"TradeTigerException:" + ex.ToString());
             }
         }
         [Browsable(false)]
@@ -259,6 +259,9 @@ namespace Pelralix.TradeTiger.Indicators
         [DisplayName("Avg Period"), Description("Value should be Min 2 to Max 1000"), Category("Parameters"), Browsable(false)]
         public string ProcessKey { get; set; }
 
+        [Browsable(false)]
+        public string Input { get; set; }
+
         public bool IsProcessKey(string key)
         {
             return this.ProcessKey.Equals(key);
@@ -272,13 +275,13 @@ namespace Pelralix.TradeTiger.Indicators
                 // equals value, the position is -1, which throws and is turned into 0 by the
                 // catch.
                 if (dicStudyResultData[key].Count() >= value)
-                    return dicStudyResultData[key].ElementAt(dicStudyResultData[key].Count() - (value + 1)).Ohlc;
+                    return dicStudyResultData[key].ElementAt(dicStudyResultData[key].Count() - (value + 1)).Result;
                 else return 0;
 
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
 
                 return 0;
             }
@@ -291,7 +294,7 @@ namespace Pelralix.TradeTiger.Indicators
             get
             {
 
-                return Pelralix.TradeTiger.Global.Constants.DisplayType.Pane;
+                return Pelralix.TradeTiger.Global.Constants.DisplayType.OffChart;
             }
         }
 
@@ -308,7 +311,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (System.Exception ex)
                 {
-                    GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
                 }
                 return sb.ToString();
             }
@@ -319,13 +322,13 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 if (dicStudyResultData[key].Count > 0)
-                    return dicStudyResultData[key][dicStudyResultData[key].Count - 1].Ohlc;
+                    return dicStudyResultData[key][dicStudyResultData[key].Count - 1].Result;
                 else return 0;
 
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
 
                 return 0;
             }
@@ -338,7 +341,7 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Min throws on an empty series because no entry exists to compare. The same
                 // applies to MaxValue.
-                return dicStudyResultData[key].Min(O => O.Ohlc);
+                return dicStudyResultData[key].Min(O => O.Result);
 
             }
         }
@@ -348,7 +351,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             get
             {
-                return dicStudyResultData[key].Max(O => O.Ohlc);
+                return dicStudyResultData[key].Max(O => O.Result);
             }
         }
 
@@ -370,7 +373,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this,"TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this,"TradeTigerException:" + ex.ToString());
             }
         }
 
@@ -387,7 +390,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this,"TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this,"TradeTigerException:" + ex.ToString());
                 throw;
             }
         }
@@ -424,11 +427,11 @@ namespace Pelralix.TradeTiger.Indicators
                                 // Only bars whose scrip matches the first snapshot's scrip get an
                                 // entry. Other bars leave gaps in both the lists and the
                                 // index-keyed maps.
-                                if (this.graphData[dataIndex].ScripCode == lstTotalPutCallOI[0].ScripCode)
+                                if (this.graphData[dataIndex].ScripCode == lstTotalPutCallOI[0].ScripData.ScripCode)
                                 {
                                     string time = graphData[dataIndex].Time;
 
-                                    int hhmm = graphData[dataIndex].HHmm;
+                                    int hhmm = graphData[dataIndex].ITime;
 
                                     // HHmm of zero means the bar carries only its Time text. The
                                     // colons are stripped and the digits parsed, so "09:15"
@@ -448,7 +451,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                                     TotalOIData tdata = null;
                                     lock (this.lstTotalPutCallOI)
-                                        tdata = this.lstTotalPutCallOI.LastOrDefault(w => w.ScripCode == graphData[dataIndex].ScripCode && w.Index <= hhmm);
+                                        tdata = this.lstTotalPutCallOI.LastOrDefault(w => w.ScripData.ScripCode == graphData[dataIndex].ScripCode && w.Index <= hhmm);
 
                                     if (tdata != null)
                                     {
@@ -457,8 +460,8 @@ namespace Pelralix.TradeTiger.Indicators
                                         // entry is missing, FirstOrDefault returns null, the
                                         // property access throws, and the per-bar catch skips that
                                         // bar in all three series.
-                                        TotalPutOINumber = tdata.ToiPutCallData.FirstOrDefault(w => w.PutorCall == "CE").OrderbyImbalance;
-                                        TotalCallOINumber = tdata.ToiPutCallData.FirstOrDefault(w => w.PutorCall == "Put").OrderbyImbalance;
+                                        TotalPutOINumber = tdata.LstPutCallOI.FirstOrDefault(w => w.OptionType == "CE").CurrentOI;
+                                        TotalCallOINumber = tdata.LstPutCallOI.FirstOrDefault(w => w.OptionType == "Put").CurrentOI;
                                         // The difference is Step1 minus key. For example, 1200 and
                                         // 900 give 300.
                                         diffValue = TotalPutOINumber - TotalCallOINumber;
@@ -500,7 +503,7 @@ namespace Pelralix.TradeTiger.Indicators
                             }
                             catch (System.Exception ex)
                             {
-                                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
                             }
                         }
 
@@ -516,7 +519,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
                 this.HasResultData = false;
             }
         }
@@ -529,7 +532,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 string time = graphData.Time;
-                int hhmm = graphData.HHmm;
+                int hhmm = graphData.ITime;
 
                 if (hhmm == 0)
                 {
@@ -549,14 +552,14 @@ namespace Pelralix.TradeTiger.Indicators
                 int position = this.graphData.IndexOf(graphData);
                 // No sort happens here. The lookup relies on the snapshot order left by
                 // Calculate() or by the order the snapshots were added.
-                TotalOIData toiData = lstTotalPutCallOI.LastOrDefault(w => w.ScripCode == graphData.ScripCode && w.Index <= hhmm);
+                TotalOIData toiData = lstTotalPutCallOI.LastOrDefault(w => w.ScripData.ScripCode == graphData.ScripCode && w.Index <= hhmm);
 
                 // When no snapshot exists yet for this bar, nothing is added, so the series lists
                 // can be shorter than the bar list.
                 if (toiData != null)
                 {
-                    float TotalPutOINumber = toiData.ToiPutCallData.FirstOrDefault(w => w.PutorCall == "CE").OrderbyImbalance;
-                    float TotalCallOINumber = toiData.ToiPutCallData.FirstOrDefault(w => w.PutorCall == "Put").OrderbyImbalance;
+                    float TotalPutOINumber = toiData.LstPutCallOI.FirstOrDefault(w => w.OptionType == "CE").CurrentOI;
+                    float TotalCallOINumber = toiData.LstPutCallOI.FirstOrDefault(w => w.OptionType == "Put").CurrentOI;
                     float diffValue = TotalPutOINumber - TotalCallOINumber;
 
                     // On this path the lists and the maps both use position, with no + 1, unlike
@@ -579,7 +582,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
             }
         }
         private void LastOIUpdate(GraphDataItem graphData)
@@ -587,7 +590,7 @@ namespace Pelralix.TradeTiger.Indicators
             try
             {
                 string time = graphData.Time;
-                int hhmm = graphData.HHmm;
+                int hhmm = graphData.ITime;
 
                 if (hhmm == 0)
                 {
@@ -599,13 +602,13 @@ namespace Pelralix.TradeTiger.Indicators
                     hhmm = Int32.Parse(time);
                 }
 
-                TotalOIData toiData = lstTotalPutCallOI.LastOrDefault(w => w.ScripCode == graphData.ScripCode && w.Index <= hhmm);
+                TotalOIData toiData = lstTotalPutCallOI.LastOrDefault(w => w.ScripData.ScripCode == graphData.ScripCode && w.Index <= hhmm);
 
                 if (toiData != null)
                 {
 
-                    float TotalPutOINumber = toiData.ToiPutCallData.FirstOrDefault(w => w.PutorCall == "CE").OrderbyImbalance;
-                    float TotalCallOINumber = toiData.ToiPutCallData.FirstOrDefault(w => w.PutorCall == "Put").OrderbyImbalance;
+                    float TotalPutOINumber = toiData.LstPutCallOI.FirstOrDefault(w => w.OptionType == "CE").CurrentOI;
+                    float TotalCallOINumber = toiData.LstPutCallOI.FirstOrDefault(w => w.OptionType == "Put").CurrentOI;
                     float diffValue = TotalPutOINumber - TotalCallOINumber;
 
                     // Live updates always target the last bar, whatever bar was passed in; the
@@ -614,7 +617,7 @@ namespace Pelralix.TradeTiger.Indicators
 
                     // The update applies only when the newest snapshot belongs to the same scrip
                     // as the last bar.
-                    if (lstTotalPutCallOI.Last().ScripCode == this.graphData[lastIndex].ScripCode)
+                    if (lstTotalPutCallOI.Last().ScripData.ScripCode == this.graphData[lastIndex].ScripCode)
                     {
                         // If the series already holds an entry beyond the last bar, nothing
                         // changes. Last() on an empty list throws, and the catch below swallows
@@ -666,7 +669,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
             }
         }
         public void AddDatatoTotalPutCallOI(TotalOIData toiData)
@@ -683,7 +686,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
             }
         }
         public void AddData(Object data)
@@ -698,7 +701,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
             }
         }
 
@@ -735,7 +738,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
             }
         }
         [Browsable(false)]
@@ -770,8 +773,8 @@ namespace Pelralix.TradeTiger.Indicators
                             {
                                 if (Out.Count() > 0)
                                 {
-                                    rawOHLCValues.Add(Out.Min(O => O.Ohlc));
-                                    rawOHLCValues.Add(Out.Max(O => O.Ohlc));
+                                    rawOHLCValues.Add(Out.Min(O => O.Result));
+                                    rawOHLCValues.Add(Out.Max(O => O.Result));
                                 }
 
                             }
@@ -780,7 +783,7 @@ namespace Pelralix.TradeTiger.Indicators
                 }
                 catch (System.Exception ex)
                 {
-                    GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                    GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
 
                 }
 
@@ -808,7 +811,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this,ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this,ex.ToString());
             }
         }
         public void UpdateData(GraphDataItem graphDataItem)
@@ -835,7 +838,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
                 this.HasResultData = false;
             }
         }
@@ -871,7 +874,7 @@ namespace Pelralix.TradeTiger.Indicators
             }
             catch (System.Exception ex)
             {
-                GeneralException.Process(Pelralix.TradeTiger.Global.GeneralEvents.Reference, this, "TradeTigerException:" + ex.ToString());
+                GeneralEvents.Reference.RaiseOnLogger(this, "TradeTigerException:" + ex.ToString());
             }
         }
     }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.Indicators
 {
@@ -87,17 +87,17 @@ namespace Pelralix.TradeTiger.Indicators
         }
 
         [Browsable(false)]
-        public string Input { get { return input; } set { input = value; Parameter.Set("Input", value); } }
+        public string Input { get { return input; } set { input = value; Parameter.SetValue("Input", value); } }
 
         /// <summary>
         /// Callers get a copy made under GetNonLockableCopy, so changes they make to the returned
         /// dictionary do not affect this study's stored results.
         /// </summary>
         [Browsable(false)]
-        public Dictionary<string, List<ResultData>> ResultData { get { Dictionary<string, List<ResultData>> sd = new Dictionary<string, List<ResultData>>(); if (this.resultData != null) { sd = resultData.GetNonLockableCopy(); } return sd; } }
+        public Dictionary<string, List<ResultData>> ResultData { get { Dictionary<string, List<ResultData>> sd = new Dictionary<string, List<ResultData>>(); if (this.resultData != null) { sd = StudyHelper.CloneResults(resultData); } return sd; } }
 
         [Browsable(false)]
-        public Dictionary<string, List<ResultData>> LastResultData { get { Dictionary<string, List<ResultData>> sd = new Dictionary<string, List<ResultData>>(); if (this.lastResultData != null) { sd = lastResultData.GetNonLockableCopy(); } return sd; } }
+        public Dictionary<string, List<ResultData>> LastResultData { get { Dictionary<string, List<ResultData>> sd = new Dictionary<string, List<ResultData>>(); if (this.lastResultData != null) { sd = StudyHelper.CloneResults(lastResultData); } return sd; } }
 
         [Browsable(false)]
         public string ErrorLog { get; set; }
@@ -116,16 +116,16 @@ namespace Pelralix.TradeTiger.Indicators
         public string ProcessKey { get; set; }
 
         [Description("Price change period"), Category("Parameters")]
-        public int PCPeriod { get { return pcperiod; } set { pcperiod = value; Parameter.Set("PCPeriod", value); } }
+        public int PCPeriod { get { return pcperiod; } set { pcperiod = value; Parameter.SetValue("PCPeriod", value); } }
 
         [Description("Price change type"), Category("Parameters")]
-        public AverageType PCType { get { return pctype; } set { pctype = value; Parameter.Set("PCType", value); } }
+        public AverageType PCType { get { return pctype; } set { pctype = value; Parameter.SetValue("PCType", value); } }
 
         [Category("Parameters"), Description("Moving average of price change period")]
-        public int AvgPCPeriod { get { return avgpcperiod; } set { avgpcperiod = value; Parameter.Set("AvgPCPeriod", value); } }
+        public int AvgPCPeriod { get { return avgpcperiod; } set { avgpcperiod = value; Parameter.SetValue("AvgPCPeriod", value); } }
 
         [Description("Moving average of price change type"), Category("Parameters")]
-        public AverageType AvgPCType { get { return avgpctype; } set { avgpctype = value; Parameter.Set("AvgPCType", value); } }
+        public AverageType AvgPCType { get { return avgpctype; } set { avgpctype = value; Parameter.SetValue("AvgPCType", value); } }
 
         [Browsable(false)]
         public Dictionary<string, Dictionary<int, ResultData>> dicResultData { get { return previousResults; } set { previousResults = value; } }
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.Indicators
                 // value 0 returns the last result, and value n returns the result n bars back.
                 // When value equals Count, the index becomes -1 and ElementAt throws, so the catch
                 // returns 0.
-                if (this.ResultData[key].Count >= value) { return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Data; }
+                if (this.ResultData[key].Count >= value) { return this.ResultData[key].ElementAt(this.ResultData[key].Count - (value + 1)).Result; }
                 return 0;
             }
             catch (Exception ex)
@@ -154,49 +154,49 @@ namespace Pelralix.TradeTiger.Indicators
         }
 
         [Browsable(false)]
-        public DisplayType DisplayType { get { return DisplayType.Over; } }
+        public DisplayType DisplayType { get { return DisplayType.OnChart; } }
 
         public bool ValidateParamter()
         {
             try
             {
-                this.PCPeriod = (int)this.Parameter.Get("PCPeriod");
-                this.PCType = (AverageType)this.Parameter.Get("PCType");
-                this.AvgPCPeriod = (int)this.Parameter.Get("AvgPCPeriod");
-                this.AvgPCType = (AverageType)this.Parameter.Get("AvgPCType");
+                this.PCPeriod = (int)this.Parameter.GetValue("PCPeriod");
+                this.PCType = (AverageType)this.Parameter.GetValue("PCType");
+                this.AvgPCPeriod = (int)this.Parameter.GetValue("AvgPCPeriod");
+                this.AvgPCType = (AverageType)this.Parameter.GetValue("AvgPCType");
                 // Four helper averages are rebuilt from scratch each time parameters are
                 // validated. Any smoothing state from earlier data is discarded, so Calculate()
                 // must run over the full data afterwards. The helpers are given an empty Input,
                 // and this study feeds them directly through AddData.
-                this.tempMvgAvgLT = StudyFactory.CreateStudy(StudyType.IndicatorLibraryComponent);
-                bool secondMAInput = this.tempMvgAvgLT.Parameter.Add("Input", Tuple.Create(typeof(string), (object)""));
-                bool secondMAPeriod = this.tempMvgAvgLT.Parameter.Add("Period", Tuple.Create(typeof(int), (object)this.AvgPCPeriod));
-                bool secondMAType = this.tempMvgAvgLT.Parameter.Add("Type", Tuple.Create(typeof(AverageType), (object)this.AvgPCType));
+                this.tempMvgAvgLT = new MovingAverage();
+                bool secondMAInput = this.tempMvgAvgLT.Parameter.Add("Input", new Param(typeof(string), ""));
+                bool secondMAPeriod = this.tempMvgAvgLT.Parameter.Add("Period", new Param(typeof(int), this.AvgPCPeriod));
+                bool secondMAType = this.tempMvgAvgLT.Parameter.Add("Type", new Param(typeof(AverageType), this.AvgPCType));
                 bool secondMAValidity = this.tempMvgAvgLT.ValidateParamter();
 
 
-                this.tempAbsMvgAvgLT = StudyFactory.CreateStudy(StudyType.IndicatorLibraryComponent);
+                this.tempAbsMvgAvgLT = new MovingAverage();
 
-                bool firstMAInput = this.tempAbsMvgAvgLT.Parameter.Add("Input", Tuple.Create(typeof(string), (object)""));
-                bool firstMAPeriod = this.tempAbsMvgAvgLT.Parameter.Add("Period", Tuple.Create(typeof(int), (object)this.AvgPCPeriod));
-                bool firstMAType = this.tempAbsMvgAvgLT.Parameter.Add("Type", Tuple.Create(typeof(AverageType), (object)this.AvgPCType));
+                bool firstMAInput = this.tempAbsMvgAvgLT.Parameter.Add("Input", new Param(typeof(string), ""));
+                bool firstMAPeriod = this.tempAbsMvgAvgLT.Parameter.Add("Period", new Param(typeof(int), this.AvgPCPeriod));
+                bool firstMAType = this.tempAbsMvgAvgLT.Parameter.Add("Type", new Param(typeof(AverageType), this.AvgPCType));
                 bool firstMAValidity = this.tempAbsMvgAvgLT.ValidateParamter();
 
 
-                this.tempMvgAvgST = StudyFactory.CreateStudy(StudyType.IndicatorLibraryComponent);
+                this.tempMvgAvgST = new MovingAverage();
 
 
-                bool tempMvgAvgSTInput = this.tempMvgAvgST.Parameter.Add("Input", Tuple.Create(typeof(string), (object)""));
-                bool tempMvgAvgSTPeriod = this.tempMvgAvgST.Parameter.Add("Period", Tuple.Create(typeof(int), (object)this.PCPeriod));
-                bool tempMvgAvgSTType = this.tempMvgAvgST.Parameter.Add("Type", Tuple.Create(typeof(AverageType), (object)this.PCType));
+                bool tempMvgAvgSTInput = this.tempMvgAvgST.Parameter.Add("Input", new Param(typeof(string), ""));
+                bool tempMvgAvgSTPeriod = this.tempMvgAvgST.Parameter.Add("Period", new Param(typeof(int), this.PCPeriod));
+                bool tempMvgAvgSTType = this.tempMvgAvgST.Parameter.Add("Type", new Param(typeof(AverageType), this.PCType));
                 bool tempMvgAvgSTValidity = this.tempMvgAvgST.ValidateParamter();
                  
 
-                this.tempAbsMvgAvgST = StudyFactory.CreateStudy(StudyType.IndicatorLibraryComponent);
+                this.tempAbsMvgAvgST = new MovingAverage();
 
-                bool tempAbsMvgAvgSTInput = this.tempAbsMvgAvgST.Parameter.Add("Input", Tuple.Create(typeof(string), (object)""));
-                bool tempAbsMvgAvgSTPeriod = this.tempAbsMvgAvgST.Parameter.Add("Period", Tuple.Create(typeof(int), (object)this.PCPeriod));
-                bool tempAbsMvgAvgSTType = this.tempAbsMvgAvgST.Parameter.Add("Type", Tuple.Create(typeof(AverageType), (object)this.PCType));
+                bool tempAbsMvgAvgSTInput = this.tempAbsMvgAvgST.Parameter.Add("Input", new Param(typeof(string), ""));
+                bool tempAbsMvgAvgSTPeriod = this.tempAbsMvgAvgST.Parameter.Add("Period", new Param(typeof(int), this.PCPeriod));
+                bool tempAbsMvgAvgSTType = this.tempAbsMvgAvgST.Parameter.Add("Type", new Param(typeof(AverageType), this.PCType));
                 bool tempAbsMvgAvgSTValidity = this.tempAbsMvgAvgST.ValidateParamter();
 
                 return true;
@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger.Indicators
         {
             try
             {
-                if (this.ResultData[key].Count > 0) { return this.ResultData[key][this.ResultData[key].Count - 1].Data; }
+                if (this.ResultData[key].Count > 0) { return this.ResultData[key][this.ResultData[key].Count - 1].Result; }
                 return 0;
             }
             catch (Exception ex)
@@ -232,10 +232,10 @@ namespace Pelralix.TradeTiger.Indicators
         /// result exists. MaxValue below has the same requirement.
         /// </summary>
         [Browsable(false)]
-        public float MinValue { get { return this.ResultData[StudyKey].Min(res => res.Data); } }
+        public float MinValue { get { return this.ResultData[StudyKey].Min(res => res.Result); } }
 
         [Browsable(false)]
-        public float MaxValue { get { return this.ResultData[StudyKey].Max(res => res.Data); } }
+        public float MaxValue { get { return this.ResultData[StudyKey].Max(res => res.Result); } }
 
         public float GetValueAt(string dateTime)
         {
@@ -263,7 +263,7 @@ namespace Pelralix.TradeTiger.Indicators
                         }
                     }
                 }
-                else { this.RemoveLastResultData(); }
+                else { this.ClearResultData(); }
                 // The snapshot is taken through the ResultData property, which returns a copy, so
                 // later additions do not change lastResultData.
                 lock (this.resultData) { this.lastResultData = this.ResultData; }
@@ -327,27 +327,27 @@ namespace Pelralix.TradeTiger.Indicators
             {
                 // Each value is the change from the previous bar, so the first bar of the series
                 // never produces a result on its own.
-                float diff = data.Data - prevData.Data;
+                float diff = data.Result - prevData.Result;
                 float absDiff = Math.Abs(diff);
 
                 // The change and its absolute size are fed into two parallel average pipelines.
                 // The AvgPCPeriod/AvgPCType averages come first and the PCPeriod/PCType averages
                 // second, so the second stage smooths the output of the first.
-                GraphDataItem grapAddDiff = new GraphDataItem() { Data = diff, IsFinal = true };
+                GraphDataItem grapAddDiff = new GraphDataItem() { Result = diff };
                 this.tempMvgAvgLT.AddData(grapAddDiff);
-                GraphDataItem grpAbsDiff = new GraphDataItem() { Data = absDiff, IsFinal = true };
+                GraphDataItem grpAbsDiff = new GraphDataItem() { Result = absDiff };
                 this.tempAbsMvgAvgLT.AddData(grpAbsDiff);
                 // A value is passed on to the second stage only once the first-stage average has
                 // produced a result. Until both stages have warmed up, no value is stored for the
                 // bar, so the result list is shorter than the price data.
                 if (this.tempMvgAvgLT.ResultData[this.tempMvgAvgLT.StudyKey].Count > 0)
                 {
-                    GraphDataItem grpDiff = new GraphDataItem() { Data = this.tempMvgAvgLT.LastValue(this.tempMvgAvgLT.StudyKey), IsFinal = true };
+                    GraphDataItem grpDiff = new GraphDataItem() { Result = this.tempMvgAvgLT.LastValue(this.tempMvgAvgLT.StudyKey) };
                     this.tempMvgAvgST.AddData(grpDiff);
                     // This reads the last value of the absolute-change average using the change
                     // average's StudyKey. Both averages are created by the same factory call, so
                     // the key is expected to be the same.
-                    GraphDataItem grpAbsDiff1 = new GraphDataItem() { Data = this.tempAbsMvgAvgLT.LastValue(this.tempMvgAvgLT.StudyKey), IsFinal = true };
+                    GraphDataItem grpAbsDiff1 = new GraphDataItem() { Result = this.tempAbsMvgAvgLT.LastValue(this.tempMvgAvgLT.StudyKey) };
                     this.tempAbsMvgAvgST.AddData(grpAbsDiff1);
                     if (this.tempMvgAvgST.ResultData[this.tempMvgAvgST.StudyKey].Count > 0)
                     {
@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger.Indicators
                         // the change itself, the ratio normally stays within -100 to 100. The bar
                         // is stored under the running index, which GetMinMaxValue later filters
                         // on.
-                        lock (this.resultData[StudyKey]) { this.resultData[StudyKey].Add(new ResultData(index, data.Date + "-" + data.Time, (float)((100 * (this.tempMvgAvgST.LastValue(this.tempMvgAvgST.StudyKey) / this.tempAbsMvgAvgST.LastValue(this.tempAbsMvgAvgST.StudyKey))).RoundTill(2)), false, 0f)); }
+                        lock (this.resultData[StudyKey]) { this.resultData[StudyKey].Add(new ResultData(index, data.Date + "-" + data.Time, (float)Math.Round(100 * (this.tempMvgAvgST.LastValue(this.tempMvgAvgST.StudyKey) / this.tempAbsMvgAvgST.LastValue(this.tempAbsMvgAvgST.StudyKey)), 2), false, 0f)); }
                     }
                 }
             }
@@ -412,7 +412,7 @@ namespace Pelralix.TradeTiger.Indicators
                             List<ResultData> fe = pair.Value.ToList().Where(result => (result.Index >= startIndex && result.Index <= endIndex + 1)).ToList();
                             if (fe != null)
                             {
-                                if (fe.Count() > 0) { diffVal.Add(fe.Min(res => res.Data)); diffVal.Add(fe.Max(res => res.Data)); }
+                                if (fe.Count() > 0) { diffVal.Add(fe.Min(res => res.Result)); diffVal.Add(fe.Max(res => res.Result)); }
                             }
                         }
                     }

@@ -48,6 +48,8 @@ using Timer = System.Timers.Timer;
 using System.CodeDom.Compiler;
 using Microsoft.Web.WebView2.Core;
 using Microsoft.Web.WebView2.WinForms;
+using Constants = Pelralix.TradeTiger.Global.Constants;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger
 {
@@ -730,13 +732,13 @@ namespace Pelralix.TradeTiger
             // Finds the window the order is placed from. It checks the selected tab first, then a
             // selected floating window, then a selected docked tool window. With more than one
             // selected, the last one found wins.
-            if (akp.SelectedTabWindow != null)
+            if (dockSiteMain.SelectedTabWindow != null)
             {
-                WindowKeyName = akp.SelectedTabWindow.GetKey();
+                WindowKeyName = dockSiteMain.SelectedTabWindow.GetKey();
             }
             if (WindowKeyName.Length == 0)
             {
-                foreach (ToolWindow nextObject in akp.FloatingWindows)
+                foreach (ToolWindow nextObject in dockSiteMain.FloatingWindows)
                 {
                     if (nextObject.IsSelected == true)
                     {
@@ -747,7 +749,7 @@ namespace Pelralix.TradeTiger
             }
             if (SelectedKey.Length == 0 && WindowKeyName.Length == 0)
             {
-                foreach (ToolWindow item in akp.ToolWindows)
+                foreach (ToolWindow item in dockSiteMain.ToolWindows)
                 {
                     if (item.IsSelected == true)
                     {

@@ -43,6 +43,8 @@ using Pelralix.TradeTiger.TS.Equity;
 using Pelralix.TradeTiger.Ticker;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.UserSettings;
+using Pelralix.TradeTiger.Links;
+using Pelralix.TradeTiger.Login;
 
 namespace Pelralix.TradeTiger
 {
@@ -239,7 +241,7 @@ namespace Pelralix.TradeTiger
             IgniteAdd.RestoreSettings(lj, yl);
             // An FNA window that is already open is brought forward instead of opening the link a
             // second time.
-            foreach (ToolWindow AP in MainWindow.Reference.akp.ToolWindows)
+            foreach (ToolWindow AP in MainWindow.Reference.dockSiteMain.ToolWindows)
             {
                 if (!string.IsNullOrEmpty(AP.Title))
                 {

@@ -70,7 +70,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger
 {
-    public partial class MainWindow : Window, IComponentConnector
+    public partial class MainWindow : Window
     {
         public void CheckEarningsDicNDeserlz()
         {
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger
                 {
                     marketWatchSubTab = this.CreateNewMarketWatchTab(senderName);
                 }
-                ToolWindow toolWindow = akp.ToolWindows.FirstOrDefault((ToolWindow _ex) => _ex.DataContext == marketWatchSubTab);
+                ToolWindow toolWindow = dockSiteMain.ToolWindows.FirstOrDefault((ToolWindow _ex) => _ex.DataContext == marketWatchSubTab);
                 if (toolWindow != null)
                 {
                     toolWindow.RenameToolWindow(senderName);
