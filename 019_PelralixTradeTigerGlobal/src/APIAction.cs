@@ -1,6 +1,5 @@
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger;
-using DevExpress.Mvvm.UI.Interactivity;
 
 
 

@@ -362,11 +362,11 @@ namespace Pelralix.TradeTiger.Global
         public static string LastFocusedToolWindow = String.Empty;
         public static int LastFocusedOptionChainNumber = 0;
         public static int LastFocusedSmartOptionNumber = 0;
-        public static Dictionary<int, BookOrder> DicOrderHistory = new Dictionary<int, BookOrder>();
-        public static Dictionary<int, BookOrder> pushedOrders = new Dictionary<int, BookOrder>();
-        public static Dictionary<int, BookOrder> pushedOrdersComm = new Dictionary<int, BookOrder>();
-        public static Dictionary<int, MFOrder> DicMFOrderHistory = new Dictionary<int, MFOrder>();
-        public static Dictionary<string, IgniteLogin> IgniteLoginData = new Dictionary<string, IgniteLogin>();
+        public static Dictionary<string, OrderInfo> DicOrderHistory = new Dictionary<string, OrderInfo>();
+        public static Dictionary<string, List<BulkorderItemComm>> pushedOrders = new Dictionary<string, List<BulkorderItemComm>>();
+        public static Dictionary<string, List<BulkorderItemComm>> pushedOrdersComm = new Dictionary<string, List<BulkorderItemComm>>();
+        public static Dictionary<string, MFOrderInfo> DicMFOrderHistory = new Dictionary<string, MFOrderInfo>();
+        public static List<IgnitecontrolOrderResponce> IgniteLoginData = new List<IgnitecontrolOrderResponce>();
         public static Dictionary<string, string> DicMCDEXPredefinedScrips = new Dictionary<string, string>();
         public static bool IsNewOrderControl = true;
         /// <summary>

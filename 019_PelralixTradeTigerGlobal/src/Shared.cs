@@ -1,6 +1,3 @@
-using DevExpress.Mvvm.DataAnnotations;
-using DevExpress.Mvvm.ModuleInjection;
-using DevExpress.Mvvm.POCO;
 using Pelralix.TradeTiger.Global;
 using System.Collections.Concurrent;
 using System.ComponentModel;
@@ -10,7 +7,6 @@ using System.Windows;
 using DevExpress.Xpf.Core;
 using System.Security.Cryptography;
 using DevExpress.Xpf.Grid;
-using DevExpress.Data.Helpers;
 using DevExpress.Data;
 
 

@@ -1,4 +1,3 @@
-using DevExpress.XtraPrinting.Native;
 using System;
 using System.Diagnostics.Eventing.Reader;
 using System.Diagnostics.Tracing;

@@ -9,7 +9,6 @@ using System.Text;
 using System.Threading;
 using System.Windows;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.TreeList;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
