@@ -7,9 +7,9 @@ namespace Pelralix.TradeTiger.Global
 	{
 		private BlowfishCBC cipher;
 
-		private static RandomNumberGenerator randomGenerator;
+		private static RandomNumberGenerator randomGenerator = RandomNumberGenerator.Create();
 
-		private static readonly char[] hexDigits;
+		private static readonly char[] hexDigits = "0123456789abcdef".ToCharArray();
 
 		public BlowfishEasy(string sPassword)
 		{

@@ -83,6 +83,15 @@ namespace Pelralix.TradeTiger.Global
                 public static string TRIGGER_PRICE_SAME_AS_TARGET_OR_STOPLOSS = "Trigger price same as target or stoploss";
             }
         }
+        public static string GenerateRequestID(string tranCode, string exchange) { return RequestIDGen.RequestID(tranCode, exchange); }
+        public static AverageType GetAverageTypeEnum(string name) { return (AverageType)Enum.Parse(typeof(AverageType), name, true); }
+        public static double GetDouble(object value) { return Utility.StringToDouble(Utility.KillNull(value)); }
+        public static string MacAddress() { return Utility.MacAddress(); }
+        public static string GetCurrentMethod()
+        {
+            var method = new System.Diagnostics.StackFrame(1).GetMethod();
+            return method == null ? string.Empty : method.Name;
+        }
         public static string Blank { get { return blank; } set { blank = value; } }
         public static string CURRENCY { get { return Currency; } set { Currency = value; } }
         public static string DATE_FORMAT { get { return DateFormat; } set { DateFormat = value; } }

@@ -26,6 +26,19 @@ namespace Pelralix.TradeTiger.Global
             set { this.visibleIndex = value; this.NotifyPropertyChanged("VisibleIndex"); }
         }
         public string FieldName { get; set; }
+        public int Index { get; set; }
+        public string Caption { get; set; }
+        public string Header { get { return Caption; } set { Caption = value; } }
+        public string ColumnHeaders { get { return Caption; } set { Caption = value; } }
+        public bool Visible { get { return IsVisible; } set { IsVisible = value; } }
+        public string MWFields { get; set; }
+        public int Width { get; set; }
+        public bool IsBlankColumn { get; set; }
+        public bool IsToAdd { get; set; }
+        /// <summary>
+        /// Whether the column shows in the market-watch window itself.
+        /// </summary>
+        public bool Window { get; set; }
         [field:NonSerialized()]
         public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>

@@ -71,5 +71,33 @@ namespace TradeTiger.Tests
             Assert.Throws<CryptographicException>(() => new CXceed("key-2").Decrypt(Encoding.UTF8.GetBytes(secret)));
             Assert.Equal("2450.50", CXceed.RightStr(text, 7));
         }
+
+        [Fact]
+        public void TextEncryptedWithAPasswordComesBackOnlyWithThatPassword()
+        {
+            string text = "NC|RELIANCE|2450.50";
+            string secret = new BlowfishEasy("pass-1").EncryptString(text);
+
+            Assert.NotEqual(secret, new BlowfishEasy("pass-1").EncryptString(text));
+            Assert.Equal(text, new BlowfishEasy("pass-1").DecryptString(secret));
+            Assert.NotEqual(text, new BlowfishEasy("pass-2").DecryptString(secret));
+            Assert.Null(new BlowfishEasy("pass-1").DecryptString(secret.Substring(1)));
+
+            // Blowfish CBC reference vector: key 0123456789ABCDEFF0E1D2C3B4A59687, IV FEDCBA9876543210.
+            byte[] key = Hex("0123456789ABCDEFF0E1D2C3B4A59687");
+            byte[] plain = new byte[32];
+            Encoding.ASCII.GetBytes("7654321 Now is the time for ").CopyTo(plain, 0);
+            var cbc = new BlowfishCBC(key, 0, key.Length) { IV = Hex("FEDCBA9876543210") };
+            byte[] output = new byte[32];
+            Assert.Equal(32, cbc.Encrypt(plain, 0, output, 0, 32));
+            Assert.Equal("6B77B4D63006DEE605B156E27403979358DEB9E7154616D959F1652BD5FF92CC", BitConverter.ToString(output).Replace("-", ""));
+        }
+
+        private static byte[] Hex(string hex)
+        {
+            byte[] bytes = new byte[hex.Length / 2];
+            for (int i = 0; i < bytes.Length; i++) bytes[i] = Convert.ToByte(hex.Substring(i * 2, 2), 16);
+            return bytes;
+        }
     }
 }
