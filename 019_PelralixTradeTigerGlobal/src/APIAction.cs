@@ -1,6 +1,5 @@
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger;
-using DevExpress.Mvvm.UI.Interactivity;
 
 
 
@@ -18,6 +17,7 @@ namespace Pelralix.TradeTiger.Global
     /// </summary>
     public enum APIAction
     {
-        CKYCKRA
+        CKYCKRA,
+        ITR_Summary, PanDetailsCkycKRA
     }
 }
