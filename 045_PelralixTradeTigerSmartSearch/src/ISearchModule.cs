@@ -1,5 +1,4 @@
 using A;
-using Pelralix.TradeTiger.DataModel.Model;
 using Pelralix.TradeTiger.Global;
 using System;
 

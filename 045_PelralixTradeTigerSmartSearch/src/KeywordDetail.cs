@@ -1,9 +1,7 @@
 using System;
 
 using A;
-using Pelralix.TradeTiger.DataModel.Model;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Model;
 
 namespace Pelralix.TradeTiger.SmartSearch
 {

@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // Errors are logged and swallowed, so Params may hold only the values gathered
                 // before the failure.
-                Log.Instance.Write("SSHeatMap.SearchParams " + ex.SSMessage() + "\t" + ex.SSException(), LogType.Exception);
+                SSUtility.Log("SSHeatMap.SearchParams " + ex.SSMessage() + "\t" + ex.SSException(), LogType.Exception);
                 return this;
             }
         }

@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception e)
             {
-                Logger.Instance().LogString(e.Message + " : " + e.StackTrace, LogType.Exception);
+                SSUtility.Log(e.Message + " : " + e.StackTrace, LogType.Exception);
                 return this;
             }
         }
@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.Instance().LogString(ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log(ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }
 

@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Log.Instance.Write("SSLayout.SearchParams " + ex.SSMessage() + "\t" + ex.SSException(), LogType.Exception);
+                SSUtility.Log("SSLayout.SearchParams " + ex.SSMessage() + "\t" + ex.SSException(), LogType.Exception);
                 // Any failure is logged and swallowed, so Params may be partly filled when this
                 // returns.
                 return this;
@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Log.Instance.Write("SearchParams " + ex.SSMessage() + "\t" + ex.SSException(), LogType.Exception);
+                SSUtility.Log("SearchParams " + ex.SSMessage() + "\t" + ex.SSException(), LogType.Exception);
             }
         }
         /// <summary>

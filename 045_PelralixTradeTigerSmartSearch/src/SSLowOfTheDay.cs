@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Pelralix.TradeTiger.Global.Controller;
 
 namespace Pelralix.TradeTiger.SmartSearch
 {

@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception e)
             {
-                Logger.Instance().LogString(e.Message + " : " + e.StackTrace, LogType.Exception);
+                SSUtility.Log(e.Message + " : " + e.StackTrace, LogType.Exception);
                 return this;
             }
         }
@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.Instance().LogString(ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log(ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Pelralix.TradeTiger.Global.Controller;
 
 namespace Pelralix.TradeTiger.SmartSearch
 {

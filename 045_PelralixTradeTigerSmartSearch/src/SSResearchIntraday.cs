@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             catch (Exception ex)
             {
                 // Errors are logged and not rethrown, so partial parameters may remain.
-                Log.CreateLog(ex.Message + "-" + ex.StackTrace, LogType.Exception);
+                SSUtility.Log(ex.Message + "-" + ex.StackTrace, LogType.Exception);
             }
         }
 

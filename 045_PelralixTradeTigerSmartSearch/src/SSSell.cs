@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Log.Instance.Write("SearchParams " + ex.SSMessage() + "\t" + ex.SSException(), LogType.Exception);
+                SSUtility.Log("SearchParams " + ex.SSMessage() + "\t" + ex.SSException(), LogType.Exception);
             }
         }
         /// <summary>

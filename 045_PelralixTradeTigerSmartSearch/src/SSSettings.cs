@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception e)
             {
-                Logger.LogWrite("SSSettings : " + e.Message, LogType.Exception);
+                SSUtility.Log("SSSettings : " + e.Message, LogType.Exception);
             }
         }
 
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // A failure, such as a word whose Word is null, is only logged. The method still
                 // returns this, with whatever was stored before the failure.
-                Logger.LogWrite(e.Message, LogType.Exception);
+                SSUtility.Log(e.Message, LogType.Exception);
             }
             return this;
         }

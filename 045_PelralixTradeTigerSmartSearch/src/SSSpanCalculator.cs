@@ -1,5 +1,4 @@
 using System;
-using Pelralix.TradeTiger.Global.Controller;
 using System.Collections.Generic;
 
 namespace Pelralix.TradeTiger.SmartSearch

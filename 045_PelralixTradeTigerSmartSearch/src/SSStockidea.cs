@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // Any failure is logged and swallowed, so Params keeps whatever was set before the
                 // exception.
-                Log.CreateLog(ex.Message + "-" + ex.StackTrace, LogType.Exception);
+                SSUtility.Log(ex.Message + "-" + ex.StackTrace, LogType.Exception);
             }
         }
 

@@ -13,11 +13,11 @@ namespace Pelralix.TradeTiger.SmartSearch
     using Pelralix.TradeTiger.CustomMessageBox;
     using Pelralix.TradeTiger.DataModel;
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Global.Constants;
+    using static Pelralix.TradeTiger.Global.Constants;
     using Pelralix.TradeTiger.Global.DFT;
     using Pelralix.TradeTiger.OrderServices;
 
-    public class SSUtility
+    public partial class SSUtility
     { 
 
         public SSUtility()
@@ -58,6 +58,18 @@ namespace Pelralix.TradeTiger.SmartSearch
         public static List<SearchWord> SearchWordsList = new List<SearchWord>();
 
         /// <summary>
+        /// Writes a smart search log line: an exception at the error level, anything else as
+        /// information.
+        /// </summary>
+        public static void Log(string message, LogType logType)
+        {
+            if (logType == LogType.Exception)
+                GeneralEvents.Reference.PublishLogAnException(null, message);
+            else
+                GeneralEvents.Reference.PublishLogInfo(null, message);
+        }
+
+        /// <summary>
         /// Forwards the request only when the list has at least one entry and a handler is
         /// attached. A null list throws, and the exception is logged.
         /// </summary>
@@ -75,7 +87,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception exception)
             {
-                Logger.Write("Gen->" + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
+                SSUtility.Log("Gen->" + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
             }
         }
 
@@ -94,33 +106,8 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception exception)
             {
-                Logger.Write("Gen->" + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
+                SSUtility.Log("Gen->" + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
             }
-        }
-
-        /// <summary>
-        /// BOOKED maps to DAILY and NEW maps to WEEKLY. Every other idea type maps to ALL. NONE is
-        /// returned only when an exception is logged.
-        /// </summary>
-        public static ResearchType GetReserachType(SS_StockIdeaType stockIdeaType)
-        {
-            try
-            {
-                switch (stockIdeaType)
-                {
-                    case SS_StockIdeaType.BOOKED:
-                        return ResearchType.DAILY;
-
-                    case SS_StockIdeaType.NEW:
-                        return ResearchType.WEEKLY;
-                }
-                return ResearchType.ALL;
-            }
-            catch (Exception exception)
-            {
-                Logger.Write("Gen->" + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
-            }
-            return ResearchType.NONE;
         }
 
         /// <summary>
@@ -275,109 +262,10 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception exception)
             {
-                Logger.Write("Gen->" + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
+                SSUtility.Log("Gen->" + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
                 return false;
             }
             return flag;
-        }
-
-        /// <summary>
-        /// Builds a new watch-list entry from scrip details. A missing display name becomes
-        /// "&lt;code&gt; EQ", for example "500325 EQ". Returns null if anything throws, including
-        /// when scripDetails is null.
-        /// </summary>
-        public static MarketWatchItem GetMarketWatchItem(ScripDetail scripDetails)
-        {
-            try
-            {
-                MarketWatchItem item = new MarketWatchItem();
-                item.ScripCode = scripDetails.ScripCode;
-                item.ScripName = (scripDetails.ShortName != null) ? scripDetails.ShortName : string.Empty;
-                item.DisplayName = (scripDetails.DisplayName == null) ? string.Format("{0} EQ", scripDetails.ScripCode) : scripDetails.DisplayName;
-                if (item.CompanyName == null)
-                {
-                    item.DisplayName = string.Format("{0} EQ", scripDetails.ScripCode);
-                    item.ScripName = "EQ";
-                }
-                item.ExchangeName = item.ExchangeName;
-                return item;
-            }
-            catch (Exception exception)
-            {
-                Logger.Write("GetMarketWatchItem() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
-                return null;
-            }
-        }
-
-        /// <summary>
-        /// Posts one smart-search suggestion (category, keyword and expected result) to the
-        /// search-log endpoint. Returns true only when the server's message confirms receipt.
-        /// Network and parsing failures are logged and return false, apart from the null-response
-        /// case, which also shows a message box.
-        /// </summary>
-        public static bool DFTSubmitSmartSearchSuggestion(string category, string keyWord, string expResult)
-        {
-            try
-            {
-                string message = string.Empty;
-                string requestUrl = HttpsWebURLs.UpdateTTSearchLog;
-                DFTTTSearchLogRequest logRequest = new DFTTTSearchLogRequest();
-                logRequest.category = category;
-                logRequest.id = keyWord;
-                logRequest.expresult = expResult;
-                byte[] transBytes = UTF8Encoding.UTF8.GetBytes("TS");
-                UTF8Encoding.UTF8.GetString(transBytes);
-                string transCode = UTF8Encoding.UTF8.GetString(transBytes);
-                TTWebRequest webRequest = new TTWebRequest();
-                // The request struct is converted to bytes and then decoded as UTF-8 text, so
-                // reqData travels as a string inside the JSON envelope.
-                string logData = UTF8Encoding.UTF8.GetString(BSConverter.ConvertToByteArray(logRequest, true, true, true));
-                webRequest.AppRequest = new AppRequest
-                {
-                    transCode = transCode,
-                    apiKey = "",
-                    reqData = logData
-                };
-                string jsonData = webRequest.Serialize<TTWebRequest>();
-                TTWebResponse jsonObject = JsonParser.ConverToObject<TTWebResponse>(HttpsWebClient.RequestWEBData(new WebData(), requestUrl, HttpMethod.POST, jsonData));
-                // A null parse result means no usable reply came back. The user sees a modal error
-                // box, which blocks the calling thread until it is dismissed.
-                if (jsonObject == null)
-                {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show(StringTable.DFTConnectionNotEsatablish, StringTable.TradeTigerTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
-                    return false;
-                }
-                int position = 0;
-                // The response payload is decoded into an array of log responses, and only the
-                // first entry's Message is read. An empty array throws here and is caught below,
-                // so the method returns false.
-                DFTTTSearchLogResponse[] logResponse = BSConverter.ConvertToStruct<DFTTTSearchLogResponse[]>(jsonObject.ResData, ref position, null, false, 4, 2, true, true);
-                message = logResponse[0].Message;
-                if (logResponse == null)
-                {
-                    // A ReferenceError response code raises the global reference event before
-                    // returning false. Every other code returns false silently.
-                    if (Pelralix.TradeTiger.Tools.Utility.StringToEnum<GeneralResponseCodes>(jsonObject.ResCode.ToString()) == GeneralResponseCodes.ReferenceError)
-                    {
-                        GeneralEvents.Reference.SafeInvoke<ReferenceType>(null, StringTable.DftReference);
-                        return false;
-                    }
-                    return false;
-                }
-                // Success is decided by matching this exact text inside the server's message. Any
-                // change to the server wording makes the method return false even when the
-                // suggestion was accepted.
-                if (message.Trim().Contains("Suggesion recevied"))
-                {
-                    return true;
-                }
-                return false;
-            }
-            catch (Exception exception)
-            {
-                Logger.Write("DFTSubmitSmartSearchSuggestion() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
-                return false;
-            }
         }
 
         /// <summary>
@@ -402,7 +290,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception exception)
             {
-                Logger.Write("IsExistCurrencyScripMaster() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
+                SSUtility.Log("IsExistCurrencyScripMaster() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
                 return false;
             }
         }
@@ -421,7 +309,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 switch (filterType)
                 {
                     case SS_Params.OrderStatus:
-                        switch (value.SSTrim())
+                        switch (value.Trim())
                         {
                             case "Pending":
                                 returnValue = "P";
@@ -477,7 +365,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         break;
 
                     case SS_Params.BuySellType:
-                        switch (value.SSTrim())
+                        switch (value.Trim())
                         {
                             // Upper-case and mixed-case labels map to different words ("BUY" gives
                             // "Purchase", "Buy" gives "Buy"), so the case of the incoming text
@@ -509,7 +397,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         // only Normal and Advance and returns an empty string for everything else.
                         if (Segment == default(SegmentType))
                         {
-                            switch (value.SSTrim())
+                            switch (value.Trim())
                             {
                                 case "Normal":
                                     returnValue = "NORMAL";
@@ -524,7 +412,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         }
                         else
                         {
-                            switch (value.SSTrim())
+                            switch (value.Trim())
                             {
                                 case "Normal":
                                     returnValue = "NORMAL";
@@ -539,7 +427,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception exception)
             {
-                Logger.Write("GetReportFilterParameter() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
+                SSUtility.Log("GetReportFilterParameter() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
                 returnValue = "P";
             }
             return returnValue;
@@ -560,32 +448,8 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception exception)
             {
-                Logger.Write("GetReportFilterParameter() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
+                SSUtility.Log("GetReportFilterParameter() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
                 return false;
-            }
-        }
-
-        /// <summary>
-        /// Returns the cash-market display name that exactly matches the first MODULENAME search
-        /// word. The match is case-sensitive. Returns null when there is no such word or no match,
-        /// and an empty string on an exception, so callers must handle both.
-        /// </summary>
-        public static string CheckModuleMatchedWithScripname()
-        {
-            try
-            {
-                SearchWord keyWord = SearchWordsList.Where<SearchWord>(x => x.KeywordType == KeyWordType.MODULENAME).FirstOrDefault<SearchWord>();
-                string scripName = null;
-                if (keyWord != null)
-                {
-                    scripName = MarketData.NCScripmaster.Where<KeyValuePair<string, CashScripMaster>>(x => x.Value.DisplayName == keyWord.Value).Select<KeyValuePair<string, CashScripMaster>, string>(x => x.Value.DisplayName).FirstOrDefault<string>();
-                }
-                return scripName;
-            }
-            catch (Exception exception)
-            {
-                Logger.Write("CheckModuleMatchedWithScripname() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
-                return string.Empty;
             }
         }
 
@@ -597,7 +461,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                string trimmedText = text.SSTrim();
+                string trimmedText = text.Trim();
                 if ((trimmedText == "Y") || (trimmedText == "1"))
                 {
                     return true;
@@ -610,7 +474,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception exception)
             {
-                Logger.Write("GetBoolean() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
+                SSUtility.Log("GetBoolean() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
                 return false;
             }
         }
@@ -646,7 +510,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception exception)
             {
-                Logger.Write("ChildVisualIntersectsWithPoint() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
+                SSUtility.Log("ChildVisualIntersectsWithPoint() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
             }
             return false;
         }
@@ -698,7 +562,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception exception)
             {
-                Logger.Write("GetVisibleItems() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
+                SSUtility.Log("GetVisibleItems() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
             }
             return returnValue;
         }
@@ -733,7 +597,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception exception)
             {
-                Logger.Write("GetVisualChild() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
+                SSUtility.Log("GetVisualChild() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
             }
             return child;
         }

@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                LogFile.WriteLog("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
+                SSUtility.Log("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
             }
         }
 
@@ -217,7 +217,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                LogFile.WriteLog("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
+                SSUtility.Log("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
             }
         }
 
@@ -230,24 +230,24 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // The first entry for a module is stored under the module name. Later entries for
                 // the same module are stored under the upper-cased keyword instead.
-                if (!DicSearchModules.ContainsKey(searchKeyWord.moduleName.ToString()))
+                if (!DicSearchModules.ContainsKey(searchKeyWord.ModuleName.ToString()))
                 {
-                    DicSearchModules.Add(searchKeyWord.moduleName.ToString(), searchKeyWord);
+                    DicSearchModules.Add(searchKeyWord.ModuleName.ToString(), searchKeyWord);
                 }
                 else
                 {
                     // The existence check uses the keyword as given, but the add uses its
                     // upper-cased form. A mixed-case keyword that is already stored upper-cased
                     // makes Add throw, and the exception is logged and swallowed.
-                    if (!DicSearchModules.ContainsKey(searchKeyWord.keyword))
+                    if (!DicSearchModules.ContainsKey(searchKeyWord.Keyword))
                     {
-                        DicSearchModules.Add(searchKeyWord.keyword.ToUpper(), searchKeyWord);
+                        DicSearchModules.Add(searchKeyWord.Keyword.ToUpper(), searchKeyWord);
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogFile.WriteLog("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
+                SSUtility.Log("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
             }
         }
 
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                LogFile.WriteLog("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
+                SSUtility.Log("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
                 return null;
             }
         }
@@ -286,11 +286,11 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // Only the stored keyword is upper-cased and trimmed, so text must already be
                 // upper-case and trimmed to match. Inactive modules are left out.
-                list = DicSearchModules.Where(t => t.Value.keyword.ToUpper().Trim() == text && t.Value.isActive).Select(t => t.Value).ToList();
+                list = DicSearchModules.Where(t => t.Value.Keyword.ToUpper().Trim() == text && t.Value.IsActive).Select(t => t.Value).ToList();
             }
             catch (Exception ex)
             {
-                LogFile.WriteLog("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
+                SSUtility.Log("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
             }
             return list;
         }
@@ -304,12 +304,12 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // When nothing matches, FirstOrDefault returns a default pair whose Value is null,
                 // so null is returned. A null keyword throws and is also logged as null.
-                var item = DicSearchModules.FirstOrDefault(t => t.Value.keyword.ToUpper().Trim() == keyword.ToUpper());
+                var item = DicSearchModules.FirstOrDefault(t => t.Value.Keyword.ToUpper().Trim() == keyword.ToUpper());
                 return item.Value;
             }
             catch (Exception ex)
             {
-                LogFile.WriteLog("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
+                SSUtility.Log("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
                 return null;
             }
         }
@@ -324,11 +324,11 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // The prefix match ignores case using the current culture. Inactive modules are
                 // included, unlike in GetModuleListByAliceName.
-                list = DicSearchModules.Where(t => t.Value.keyword.StartsWith(searchText, true, CultureInfo.CurrentCulture)).Select(t => t.Value).ToList();
+                list = DicSearchModules.Where(t => t.Value.Keyword.StartsWith(searchText, true, CultureInfo.CurrentCulture)).Select(t => t.Value).ToList();
             }
             catch (Exception ex)
             {
-                LogFile.WriteLog("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
+                SSUtility.Log("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
             }
             return list;
         }
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                LogFile.WriteLog("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
+                SSUtility.Log("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
                 return null;
             }
         }
@@ -382,7 +382,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     FAQ faqItem = DicSearchFAQs.ElementAt(i).Value;
                     // Several keys can point to FAQs with the same question text; only the first
                     // one met in dictionary order is kept.
-                    if (!faqlist.Any(t => t.faq == faqItem.faq))
+                    if (!faqlist.Any(t => t.Question == faqItem.Question))
                     {
                         faqlist.Add(faqItem);
                     }
@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                LogFile.WriteLog("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
+                SSUtility.Log("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
                 return null;
             }
 
@@ -426,12 +426,12 @@ namespace Pelralix.TradeTiger.SmartSearch
                     if (IsBreak)
                         break;
                     SearchParamWord param = DicSearchParams.ElementAt(i).Value;
-                    for (int j = 0; j < param.arrayOfAliasName.Count(); j++)
+                    for (int j = 0; j < param.ParamAlias.Count(); j++)
                     {
                         // Only the stored alias is upper-cased, so the alias argument must already
                         // be upper-case. The first parameter whose alias matches, in dictionary
                         // order, is returned, or null when none does.
-                        if (param.arrayOfAliasName[j].ToUpper() == alias)
+                        if (param.ParamAlias[j].ToUpper() == alias)
                         {
                             paramWord = param;
                             IsBreak = true;
@@ -442,7 +442,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                LogFile.WriteLog("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
+                SSUtility.Log("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
             }
             return paramWord;
         }
@@ -457,7 +457,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 // parameter word shadows an alias with the same text.
                 if (DicSearchParams.ContainsKey(text))
                 {
-                    paramWord = DicSearchParams[text].paramName;
+                    paramWord = DicSearchParams[text].ParamWord;
                     return paramWord;
                 }
                 else
@@ -467,11 +467,11 @@ namespace Pelralix.TradeTiger.SmartSearch
                         if (IsBreak)
                             break;
                         SearchParamWord param = DicSearchParams.ElementAt(i).Value;
-                        for (int j = 0; j < param.arrayOfAliasName.Count(); j++)
+                        for (int j = 0; j < param.ParamAlias.Count(); j++)
                         {
-                            if (param.arrayOfAliasName[j].ToUpper() == text)
+                            if (param.ParamAlias[j].ToUpper() == text)
                             {
-                                paramWord = param.paramName;
+                                paramWord = param.ParamWord;
                                 IsBreak = true;
                                 break;
                             }
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                LogFile.WriteLog("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
+                SSUtility.Log("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
             }
             return paramWord;
         }
@@ -500,11 +500,11 @@ namespace Pelralix.TradeTiger.SmartSearch
                     if (IsBreak)
                         break;
                     SearchParamWord param = DicSearchParams.ElementAt(i).Value;
-                    for (int j = 0; j < param.arrayOfAliasName.Count(); j++)
+                    for (int j = 0; j < param.ParamAlias.Count(); j++)
                     {
-                        if (param.arrayOfAliasName[j].ToUpper() == text)
+                        if (param.ParamAlias[j].ToUpper() == text)
                         {
-                            paramWord = param.paramName;
+                            paramWord = param.ParamWord;
                             IsBreak = true;
                             break;
                         }
@@ -514,7 +514,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                LogFile.WriteLog("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
+                SSUtility.Log("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
             }
             return paramWord;
         }
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                LogFile.WriteLog("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
+                SSUtility.Log("SmartSearch: " + ex.Message + " ex message: " + ex.InnerException, LogType.Exception);
             }
             return list;
         }

@@ -1069,4 +1069,25 @@ namespace Pelralix.TradeTiger.SmartSearch
         ChartIntraday,
         FAQ
     }
+
+    /// <summary>
+    /// Level of a smart search log line.
+    /// </summary>
+    public enum LogType
+    {
+        Exception,
+        Informatiom
+    }
+
+    /// <summary>
+    /// Buy/sell words of the report filters: buy, sell, buy and sell market, short sell.
+    /// </summary>
+    public enum SS_BuySellType
+    {
+        B = 1,
+        S = 2,
+        BM = 3,
+        SM = 4,
+        SS = 5
+    }
 }

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 
-using Pelralix.TradeTiger.DataModel.Model;
-using Pelralix.TradeTiger.Global.Model;
 
 namespace Pelralix.TradeTiger.SmartSearch
 {

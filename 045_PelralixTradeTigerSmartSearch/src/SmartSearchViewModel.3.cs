@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.LogWriter(this, "OnRegionPropertyChanged" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("OnRegionPropertyChanged" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.LogWriter(this, "UpdateWpfAllRegion" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("UpdateWpfAllRegion" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.LogWriter(this, "LoadWPFFreezerRegion" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("LoadWPFFreezerRegion" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -236,7 +236,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.LogWriter(this, "IsModuleSelected" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("IsModuleSelected" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
                 return false;
             }
         }
@@ -300,7 +300,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.LogWriter(this, "IsModuleSelected" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("IsModuleSelected" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
                 return SS_RegionType.NONE;
             }
         }
@@ -327,7 +327,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.LogWriter(this, "SaveModuleVisibility" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("SaveModuleVisibility" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.LogWriter(this, "IsRefFolderAvaiable" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("IsRefFolderAvaiable" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
                 return false;
             }
         }
@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.LogWriter(this, "OnSavingModuleVisibility" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("OnSavingModuleVisibility" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -395,7 +395,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.LogWriter(this, "SaveRegionList" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("SaveRegionList" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -573,7 +573,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.LogWriter(this, "OnSearchAction" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("OnSearchAction" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -597,7 +597,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.LogWriter(this, "OnSelectionChanged" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("OnSelectionChanged" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -623,7 +623,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.LogWriter(this, "IsSmartModuleAction" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("IsSmartModuleAction" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
                 return false;
             }
         }
@@ -657,7 +657,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.LogWriter(this, "OnMinimize" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("OnMinimize" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -676,7 +676,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.LogWriter(this, "SuggestionWindow_Closed" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("SuggestionWindow_Closed" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -736,7 +736,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.LogWriter(this, "UpdateModuleVisibility" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("UpdateModuleVisibility" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -780,14 +780,14 @@ namespace Pelralix.TradeTiger.SmartSearch
                         }
                         catch (Exception ex)
                         {
-                            Logger.LogWriter(this, "SaveRecentScripList" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                            SSUtility.Log("SaveRecentScripList" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logger.LogWriter(this, "SaveRecentScripList" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("SaveRecentScripList" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -917,7 +917,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.LogWriter(this, "OnSmartModuleAction" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("OnSmartModuleAction" + ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }
     }

@@ -383,12 +383,12 @@ namespace Pelralix.TradeTiger.SmartSearch
                 }
                 catch (Exception ex)
                 {
-                    Logger.NLogError(this, $"{nameof(getOrderOrValidate)}{Strings.DOLLAR}{ex.Message}{Strings.DOLLAR}{ex.StackTrace}", LogType.Exception);
+                    SSUtility.Log($"{nameof(getOrderOrValidate)}{Strings.DOLLAR}{ex.Message}{Strings.DOLLAR}{ex.StackTrace}", LogType.Exception);
                 }
             }
             catch (Exception ex)
             {
-                Logger.NLogError(this, $"{nameof(getOrderOrValidate)}{Strings.DOLLAR}{ex.Message}{Strings.DOLLAR}{ex.StackTrace}", LogType.Exception);
+                SSUtility.Log($"{nameof(getOrderOrValidate)}{Strings.DOLLAR}{ex.Message}{Strings.DOLLAR}{ex.StackTrace}", LogType.Exception);
                 return null;
             }
 
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.NLogError(this, $"{nameof(getOrderOrValidate)}{Strings.DOLLAR}{ex.Message}{Strings.DOLLAR}{ex.StackTrace}", LogType.Exception);
+                SSUtility.Log($"{nameof(getOrderOrValidate)}{Strings.DOLLAR}{ex.Message}{Strings.DOLLAR}{ex.StackTrace}", LogType.Exception);
                 return null;
             }
 
@@ -531,7 +531,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.NLogError(this, $"{nameof(GetActionType)}{Strings.DOLLAR}{ex.Message}{Strings.DOLLAR}{ex.StackTrace}", LogType.Exception);
+                SSUtility.Log($"{nameof(GetActionType)}{Strings.DOLLAR}{ex.Message}{Strings.DOLLAR}{ex.StackTrace}", LogType.Exception);
                 return SS_ActionType.None;
             }
         }
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.NLogError(this, $"{Strings.OnEnterSearch}{Strings.DOLLAR}{ex.ToString()}", LogType.Exception);
+                SSUtility.Log($"{Strings.OnEnterSearch}{Strings.DOLLAR}{ex.ToString()}", LogType.Exception);
             }
         }
 
@@ -590,7 +590,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.NLogError(this, $"{nameof(SetOtherModuleNull)}{Strings.DOLLAR}{ex.Message}{Strings.DOLLAR}{ex.StackTrace}", LogType.Exception);
+                SSUtility.Log($"{nameof(SetOtherModuleNull)}{Strings.DOLLAR}{ex.Message}{Strings.DOLLAR}{ex.StackTrace}", LogType.Exception);
             }
         }
     }

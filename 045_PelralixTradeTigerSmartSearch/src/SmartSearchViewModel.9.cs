@@ -33,14 +33,14 @@ namespace Pelralix.TradeTiger.SmartSearch
                 }
                 else
                 {
-                    Logger.Log(this, SmartSearchConstants.strKeyDSFileNotFound, LogType.Exception);
+                    SSUtility.Log(SmartSearchConstants.strKeyDSFileNotFound, LogType.Exception);
                 }
 
                 // A missing file leaves the text empty, so it ends here too. The file-not-found
                 // log above is followed by this empty-file log.
                 if (strSearchKeyWords.Trim().Length == 0)
                 {
-                    Logger.Log(this, SmartSearchConstants.strKeyFileEmpty, LogType.Informatiom);
+                    SSUtility.Log(SmartSearchConstants.strKeyFileEmpty, LogType.Informatiom);
                     return;
                 }
 
@@ -622,7 +622,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.Log(this, SmartSearchConstants.strError + ex.Message + SmartSearchConstants.strSpacing + ex.ToString(), LogType.Exception);
+                SSUtility.Log(SmartSearchConstants.strError + ex.Message + SmartSearchConstants.strSpacing + ex.ToString(), LogType.Exception);
             }
         }
 
@@ -689,7 +689,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             catch (Exception ex)
             {
 
-                Logger.Log(this, SmartSearchConstants.strError + ex.Message + SmartSearchConstants.strSpacing + ex.ToString(), LogType.Exception);
+                SSUtility.Log(SmartSearchConstants.strError + ex.Message + SmartSearchConstants.strSpacing + ex.ToString(), LogType.Exception);
                 return lstSearchWords;
             }
         }
@@ -835,7 +835,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.Log(this, SmartSearchConstants.strError + ex.Message + SmartSearchConstants.strSpacing + ex.ToString(), LogType.Exception);
+                SSUtility.Log(SmartSearchConstants.strError + ex.Message + SmartSearchConstants.strSpacing + ex.ToString(), LogType.Exception);
             }
         }
 
@@ -858,7 +858,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                Logger.Log(this, SmartSearchConstants.strError + ex.Message + SmartSearchConstants.strSpacing + ex.ToString(), LogType.Exception);
+                SSUtility.Log(SmartSearchConstants.strError + ex.Message + SmartSearchConstants.strSpacing + ex.ToString(), LogType.Exception);
                 return false;
             }
         }

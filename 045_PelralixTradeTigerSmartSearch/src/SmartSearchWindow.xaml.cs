@@ -118,7 +118,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[btnPrev_Click] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[btnPrev_Click] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
       }
     }
 
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[btnNext_Click] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[btnNext_Click] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
       }
     }
 
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[ApplyAnimation] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[ApplyAnimation] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
       }
     }
 
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[GetActiveModule] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[GetActiveModule] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
         return (IModule) null;
       }
     }
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[SearchControl_OpenModuleClick] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[SearchControl_OpenModuleClick] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
       }
     }
 
@@ -221,7 +221,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         }
         catch (Exception ex)
         {
-          Logger.LogToFile("[ProcessPriceQ] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+          SSUtility.Log("[ProcessPriceQ] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
         }
       }
     }
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[ProcessSearchQ] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[ProcessSearchQ] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
       }
     }
 
@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[ProcessSearchQ] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[ProcessSearchQ] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
       }
     }
 
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[UpdateSearchLatestScrip] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[UpdateSearchLatestScrip] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
       }
     }
 
@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[SetCommonScripTypeSelection] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[SetCommonScripTypeSelection] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
         return SS_Modules.NONE;
       }
     }
@@ -384,7 +384,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[GetModuleTypeFromModuleName] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[GetModuleTypeFromModuleName] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
         return SS_ModuleType.None;
       }
     }
@@ -435,7 +435,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[GetMarketWatchItem] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[GetMarketWatchItem] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
         return (MarketWatchItem) null;
       }
     }
@@ -605,7 +605,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[GetMarketWatchItem] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[GetMarketWatchItem] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
         return (MarketWatchItem) null;
       }
     }
@@ -642,7 +642,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[SetPopupLocation]" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[SetPopupLocation]" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
       }
     }
 
@@ -689,7 +689,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[Update News] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[Update News] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
       }
     }
 
@@ -718,7 +718,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[get_CanMoveLeft]\n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[get_CanMoveLeft]\n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
         return false;
       }
     }
@@ -736,7 +736,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[UpdateSearchModuleVisibility] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[UpdateSearchModuleVisibility] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
       }
     }
 
@@ -748,7 +748,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[UpdateRecentSearchScripList] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[UpdateRecentSearchScripList] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
       }
     }
 
@@ -777,7 +777,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[KeyDown] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[KeyDown] \n" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
       }
     }
 
@@ -789,7 +789,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[SetFocusOnSearchBox()]" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[SetFocusOnSearchBox()]" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
       }
     }
 
@@ -801,7 +801,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[SetSearchFocusFromShortcuts()]" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[SetSearchFocusFromShortcuts()]" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
       }
     }
 
@@ -815,7 +815,7 @@ namespace Pelralix.TradeTiger.SmartSearch
       }
       catch (Exception ex)
       {
-        Logger.LogToFile("[SetFocusedModule()]" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
+        SSUtility.Log("[SetFocusedModule()]" + ex.Message + "\n" + ex.StackTrace, LogType.Exception);
       }
     }
 

@@ -5,9 +5,6 @@ using System.Linq;
 using System.ComponentModel;
 using System.Windows;
 using System.Threading;
-using Pelralix.TradeTiger.SmartSearch.Engine;
-using Pelralix.TradeTiger.SmartSearch.Engine.LocalSearchEngine;
-using Pelralix.TradeTiger.SmartSearch.Engine.MicroSearch;
 
 namespace Pelralix.TradeTiger.SmartSearch.Chart
 {

@@ -6,9 +6,6 @@ using Pelralix.TradeTiger.Global;
 using System.ComponentModel;
 using System.Windows;
 using System.Threading;
-using Pelralix.TradeTiger.SmartSearch.Engine;
-using Pelralix.TradeTiger.SmartSearch.Engine.LocalSearchEngine;
-using Pelralix.TradeTiger.SmartSearch.Engine.MicroSearch;
 
 namespace Pelralix.TradeTiger.SmartSearch.Chart
 {

@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger.SmartSearch.MID
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(string.Concat("SmartSearch - Exception in SmartSearch SS_MIDVM.cs, FetchSearchModule() : ", ex.Message, " ", ex.StackTrace), LogType.Exception);
+                SSUtility.Log(string.Concat("SmartSearch - Exception in SmartSearch SS_MIDVM.cs, FetchSearchModule() : ", ex.Message, " ", ex.StackTrace), LogType.Exception);
                 return null;
             }
         }

@@ -16,6 +16,7 @@ namespace Pelralix.TradeTiger.SmartSearch {
         private string _moduleHeader;
         private bool _isParentmodule;
         private List<SS_Modules> _childModuleList;
+        private bool _isActive;
 
         public string Keyword { get => _keyword; set => _keyword = value; }
         public string AliasName { get => _aliasName; set => _aliasName = value; }
@@ -25,6 +26,10 @@ namespace Pelralix.TradeTiger.SmartSearch {
         public string ModuleHeader { get => _moduleHeader; set => _moduleHeader = value; }
         public bool IsParentmodule { get => _isParentmodule; set => _isParentmodule = value; }
         public List<SS_Modules> ChildModuleList { get => _childModuleList; set => _childModuleList = value; }
+        /// <summary>
+        /// Only active keywords are offered by the module lookups.
+        /// </summary>
+        public bool IsActive { get => _isActive; set => _isActive = value; }
 
         /// <summary>
         /// Lists the keyword, then the alias, then each parameter, each followed by a newline. Null
