@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     }
 
                     // Only the first scrip is searched, with no interval or status.
-                    arrParams[0] = data.Scrips.First().Scrip_name;
+                    arrParams[0] = data.Scrips.First().ScripName;
                     arrParams[1] = string.Empty;
                     SendRequest();
                 }
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                SSUtility.SendLog("Earnings OnSearchChange " + ex.StackTrace + " : " + ex.Message, LogType.Exception);
+                SSUtility.Log("Earnings OnSearchChange " + ex.StackTrace + " : " + ex.Message, LogType.Exception);
             }
         }
 
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // This list is replaced by the handler's reply. When there is no handler, no rows
                 // are added.
-                List<ISearchResult> lstSymbolData = SmartSearchUtility.GetTempList();
+                List<ISearchResult> lstSymbolData = SSUtility.GetTempList();
                 if (SSUtility.OnSearchInNews != null)
                 {
                     lstSymbolData = SSUtility.OnSearchInNews(canShowMoreClick, IsMoreClick, SS_Modules.EARNINGS, arrParams);
@@ -242,12 +242,12 @@ namespace Pelralix.TradeTiger.SmartSearch
                 if (!string.IsNullOrWhiteSpace(Convert.ToString(arrParams[1])))
                 {
                     if (!InputData.Params.ContainsKey(SS_Params.EarningsInterval))
-                        InputData.Params.SetValue(SS_Params.EarningsInterval, Enum.Parse(typeof(SS_EarningInterval), Convert.ToString(arrParams[1])));
+                        InputData.Params[SS_Params.EarningsInterval] = Enum.Parse(typeof(SS_EarningInterval), Convert.ToString(arrParams[1]));
                 }
             }
             catch (Exception ex)
             {
-                SSUtility.SendLog("Earnings SearchResult " + ex.StackTrace + " : " + ex.Message, LogType.Exception);
+                SSUtility.Log("Earnings SearchResult " + ex.StackTrace + " : " + ex.Message, LogType.Exception);
             }
         }
 
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 }
                 catch (Exception ex)
                 {
-                    SSUtility.SendLog("Earnings ModulePermission " + ex.StackTrace + " : " + ex.Message, LogType.Exception);
+                    SSUtility.Log("Earnings ModulePermission " + ex.StackTrace + " : " + ex.Message, LogType.Exception);
                     return null;
                 }              
             }

@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     }
 
                     // The first scrip is the only one searched, and no interval is passed.
-                    arrParams[0] = data.Scrips.First().Scrip_name;
+                    arrParams[0] = data.Scrips.First().ScripName;
                     arrParams[1] = string.Empty;
                     SendRequest();
                 }
@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                SSUtility.SendLog("MacroEvents OnSearchChange " + ex.StackTrace + " : " + ex.Message, LogType.Exception);
+                SSUtility.Log("MacroEvents OnSearchChange " + ex.StackTrace + " : " + ex.Message, LogType.Exception);
             }
         }
 
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // This list is replaced by the handler's reply. When there is no handler, nothing
                 // is added.
-                List<ISearchResult> lstSymbolData = SmartSearchUtility.GetTempList();
+                List<ISearchResult> lstSymbolData = SSUtility.GetTempList();
                 if (SSUtility.OnSearchInNews != null)
                 {
                     lstSymbolData = SSUtility.OnSearchInNews(canShowMoreClick, IsMoreClick, SS_Modules.MACROEVENTS, arrParams);
@@ -246,12 +246,12 @@ namespace Pelralix.TradeTiger.SmartSearch
                 if (!string.IsNullOrWhiteSpace(Convert.ToString(arrParams[1])))
                 {
                     if (!InputData.Params.ContainsKey(SS_Params.MacroInterval))
-                        InputData.Params.SetValue(SS_Params.MacroInterval, Enum.Parse(typeof(SS_MacroInterval), Convert.ToString(arrParams[1])));
+                        InputData.Params[SS_Params.MacroInterval] = Enum.Parse(typeof(SS_MacroInterval), Convert.ToString(arrParams[1]));
                 }
             }
             catch (Exception ex)
             {
-                SSUtility.SendLog("MacroEvents SearchResult " + ex.StackTrace + " : " + ex.Message, LogType.Exception);
+                SSUtility.Log("MacroEvents SearchResult " + ex.StackTrace + " : " + ex.Message, LogType.Exception);
             }
         }
 
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 }
                 catch (Exception ex)
                 {
-                    SSUtility.SendLog("MacroEvents ModulePermission " + ex.StackTrace + " : " + ex.Message, LogType.Exception);
+                    SSUtility.Log("MacroEvents ModulePermission " + ex.StackTrace + " : " + ex.Message, LogType.Exception);
                     return null;
                 }              
             }

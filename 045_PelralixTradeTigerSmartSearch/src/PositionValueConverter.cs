@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                GlobalMethods.WriteToLogFile("ProfLoss : " + ex.Message + TTApiConstants.Delimeter + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("ProfLoss : " + ex.Message + TTApiConstants.Delimeter + ex.StackTrace, LogType.Exception);
                 // If a named brush is missing, FindResource throws again here and the exception
                 // leaves the converter.
                 return (SolidColorBrush)Application.Current.FindResource("Green");
@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                GlobalMethods.WriteToLogFile("OrderTypeConvert : " + ex.Message + TTApiConstants.Delimeter + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("OrderTypeConvert : " + ex.Message + TTApiConstants.Delimeter + ex.StackTrace, LogType.Exception);
                 return (SolidColorBrush)Application.Current.FindResource("Green");
             }
         }
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                GlobalMethods.WriteToLogFile("NAConvert : " + ex.Message + TTApiConstants.Delimeter + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("NAConvert : " + ex.Message + TTApiConstants.Delimeter + ex.StackTrace, LogType.Exception);
                 return string.Empty;
             }
         }
@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // The compare is case-sensitive against the upper-cased BUY name, so "Buy" or
                 // "buy" gets the Red brush.
-                if (string.Equals(((string)(value)), BuySellType.BUY.ToString().ToUpperInvariant()))
+                if (string.Equals(((string)(value)), BuySellType.Buy.ToString().ToUpperInvariant()))
                 {
                     return new SolidColorBrush(Colors.Green);
                 }
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                GlobalMethods.WriteToLogFile("Spot : " + ex.Message + TTApiConstants.Delimeter + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("Spot : " + ex.Message + TTApiConstants.Delimeter + ex.StackTrace, LogType.Exception);
                 return string.Empty;
             }
         }       
@@ -385,7 +385,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                GlobalMethods.WriteToLogFile("ColumnVisblity : " + ex.Message + TTApiConstants.Delimeter + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("ColumnVisblity : " + ex.Message + TTApiConstants.Delimeter + ex.StackTrace, LogType.Exception);
                 return 0;
             }
         }
@@ -499,7 +499,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                GlobalMethods.WriteToLogFile("ColumnHeader : " + ex.Message + TTApiConstants.Delimeter + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("ColumnHeader : " + ex.Message + TTApiConstants.Delimeter + ex.StackTrace, LogType.Exception);
                 return string.Empty;
             }
 
@@ -583,7 +583,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                GlobalMethods.WriteToLogFile("InvestorImage : " + ex.Message + TTApiConstants.Delimeter + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("InvestorImage : " + ex.Message + TTApiConstants.Delimeter + ex.StackTrace, LogType.Exception);
             }
             return image;
         }
@@ -625,7 +625,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                GlobalMethods.WriteToLogFile("Visibility : " + ex.Message + TTApiConstants.Delimeter + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("Visibility : " + ex.Message + TTApiConstants.Delimeter + ex.StackTrace, LogType.Exception);
             }
             return visibility;
         }

@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // Exceptions are logged and swallowed, so a failure leaves the section cleared
                 // rather than reaching the caller.
-                Logging.LogData("" + ex.Message + "" + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("" + ex.Message + "" + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (System.Exception ex)
             {
-                Logging.LogData("" + ex.Message + "" + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("" + ex.Message + "" + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (System.Exception ex)
             {
-                Logging.LogData("" + ex.Message + "" + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("" + ex.Message + "" + ex.StackTrace, LogType.Exception);
                 return null;
             }
         }

@@ -37,18 +37,18 @@ namespace Pelralix.TradeTiger.SmartSearch
             _BuyType = new Dictionary<string, BuySellType>();
             // Only the exact text "BUY" sets the side; with no such word BuySell keeps the
             // PriceDetails default.
-            _BuyType.SSAdd("BUY", BuySellType.Buy);
+            _BuyType.Add("BUY", BuySellType.Buy);
             _ProductType = new Dictionary<string, SS_ProductType>();
-            _ProductType.SSAdd("SEC OPTION", SS_ProductType.BIGTRADE);
-            _ProductType.SSAdd("SEC_OPTION", SS_ProductType.BIGTRADE);
-            _ProductType.SSAdd("PRIORITY", SS_ProductType.INVESTMENT);
+            _ProductType.Add("SEC OPTION", SS_ProductType.BIGTRADE);
+            _ProductType.Add("SEC_OPTION", SS_ProductType.BIGTRADE);
+            _ProductType.Add("PRIORITY", SS_ProductType.INVESTMENT);
             _OrderValidity = new Dictionary<string, OrderValidity>();
             // Keys must match the search text exactly, so lower-case forms do not set a validity.
-            _OrderValidity.SSAdd("DAY", OrderValidity.Day);
-            _OrderValidity.SSAdd("IOC", OrderValidity.IOC);
-            _OrderValidity.SSAdd("FOK", OrderValidity.FOK);
-            _OrderValidity.SSAdd("AON", OrderValidity.AON);
-            _OrderValidity.SSAdd("GTD", OrderValidity.GTD);
+            _OrderValidity.Add("DAY", OrderValidity.Day);
+            _OrderValidity.Add("IOC", OrderValidity.IOC);
+            _OrderValidity.Add("FOK", OrderValidity.FOK);
+            _OrderValidity.Add("AON", OrderValidity.AON);
+            _OrderValidity.Add("GTD", OrderValidity.GTD);
         }
         /// <summary>
         /// OrderQuantity
@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 
             // Cleared before parsing so an exception in the parser leaves no PriceDetails from an
             // earlier search.
-            _Params.SSClear();
+            _Params.Clear();
             SearchParams(sender as SmartSearchViewModel, SsInput.Scrips, SearchWords);
             return this;
         }
@@ -93,36 +93,36 @@ namespace Pelralix.TradeTiger.SmartSearch
                 // A fresh PriceDetails per search; fields not found in the words keep their
                 // defaults.
                 var r = new PriceDetails();
-                if (searchVM.lstSearchWords.SSGetCount() > 0)
+                if (searchVM.lstSearchWords.Count > 0)
                 {
                     // An explicit exchange word wins; Enum.Parse throws on text that is not an
                     // Exchange member, and the catch then leaves Params empty.
-                    var btype = searchVM.lstSearchWords.FirstOrDefault(p => p.SSKeyType() == KeyWordType.EXCHANGE);
+                    var btype = searchVM.lstSearchWords.FirstOrDefault(p => p.KeyWordType == KeyWordType.EXCHANGE);
                     if (btype != null)
-                        r.Exchange = Enum.Parse(typeof(Exchange), btype.SSSearchText().ToString()).ToString();
+                        r.Exchange = Enum.Parse(typeof(Exchange), btype.Word.ToString()).ToString();
                     // Falls back to the scrip's exchange only when exactly one scrip matched,
                     // because with several the choice would be ambiguous.
                     if (btype == null)
-                        if (scrips.SSGetCount() == 1)
+                        if (scrips.Count == 1)
                         {
-                            if (scrips.First().SSExchange() != null)
-                                r.Exchange = scrips.First().SSExchange();
+                            if (scrips.First().Exchange != null)
+                                r.Exchange = scrips.First().Exchange;
                         }
                 }
-                if (scrips.SSGetCount() > 0)
+                if (scrips.Count > 0)
                 {
                     // With several scrips the first one's contract is used.
-                    r.ContractDescriptor = scrips.First().SSContractDescriptor();
+                    r.ContractDescriptor = scrips.First().ContractDescriptor;
                 }
-                if (searchWords.SSGetCount() > 0)
+                if (searchWords.Count > 0)
                 {
-                    for (int ii = 0; ii < searchWords.SSGetCount(); ii++)
+                    for (int ii = 0; ii < searchWords.Count; ii++)
                     {
-                        if (this._BuyType.SSContainsKey(searchWords.SSItemAt(ii).SSSearchText().ToString()) == true)
-                            r.BuySell = r.BuySellType = this._BuyType.SSItemAt(searchWords.SSItemAt(ii).SSSearchText().ToString());
-                        if (searchWords.SSItemAt(ii).SSSearchText().Contains('@') == true)
+                        if (this._BuyType.ContainsKey(searchWords[ii].Word.ToString()) == true)
+                            r.BuySell = r.BuySellType = this._BuyType[searchWords[ii].Word.ToString()];
+                        if (searchWords[ii].Word.Contains('@') == true)
                         {
-                            var strGetArry = (searchWords.SSItemAt(ii).SSSearchText()).Split('@');
+                            var strGetArry = (searchWords[ii].Word).Split('@');
                             if (strGetArry.Length > 1)
                             {
                                 int QuaValue = 0;
@@ -142,18 +142,18 @@ namespace Pelralix.TradeTiger.SmartSearch
                         }
                         // A later validity word overwrites an earlier one; the last match in the
                         // list wins.
-                        if (this._OrderValidity.SSContainsKey(searchWords.SSItemAt(ii).SSSearchText().ToString()) == true)
-                            r.OrderValidity = this._OrderValidity.SSItemAt(searchWords.SSItemAt(ii).SSSearchText().ToString());
+                        if (this._OrderValidity.ContainsKey(searchWords[ii].Word.ToString()) == true)
+                            r.OrderValidity = this._OrderValidity[searchWords[ii].Word.ToString()];
                     }
                     r.IsPendingOrder = false;
                     // Added only when at least one search word exists; with none, Params stays
                     // empty and IsCommandParamExists returns false.
-                    _Params.SSAdd(SS_Params.PriceDetails, r);
+                    _Params.Add(SS_Params.PriceDetails, r);
                 }
             }
             catch (Exception ex)
             {
-                SSUtility.Log("SearchParams " + ex.SSMessage() + "\t" + ex.SSException(), LogType.Exception);
+                SSUtility.Log("SearchParams " + ex.Message + "\t" + ex.StackTrace, LogType.Exception);
             }
 
         }
@@ -166,18 +166,18 @@ namespace Pelralix.TradeTiger.SmartSearch
         public bool IsCommandParamExists(CommandDetails commandDetails)
         {
             // Only the ADD_SCRIP command is answered; every other command returns false.
-            if (commandDetails.SSCommand().SSEquals("ADD_SCRIP"))
+            if (commandDetails.Command.Equals("ADD_SCRIP"))
             {
-                if (Params.SSContainsKey(SS_Params.PriceDetails))
+                if (Params.ContainsKey(SS_Params.PriceDetails))
                 {
-                    var priceDetails = Params.SSItemAt(SS_Params.PriceDetails) as PriceDetails;
+                    var priceDetails = Params[SS_Params.PriceDetails] as PriceDetails;
                     if (priceDetails != null)
                     {
                         // A usable order needs both a contract and a price above zero; a quantity
                         // alone is not enough.
-                        if (priceDetails.SSContractDescriptor() > 0)
+                        if (priceDetails.ContractDescriptor > 0)
                         {
-                            if (priceDetails.SSOrderPrice().SSGreaterThan(decimal.Zero))
+                            if (priceDetails.OrderPrice > decimal.Zero)
                             {
                                 return true;
                             }
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         #region DISPOSE
         public void Dispose()
         {
-            _Params.SSClear();
+            _Params.Clear();
         }
         #endregion
     }

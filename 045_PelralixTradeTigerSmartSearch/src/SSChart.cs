@@ -841,7 +841,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // Any exception is logged and swallowed. Params may then hold whatever was parsed
                 // before the failure, and the instance is still returned.
-                SSHelper.LogMessageToFile(SSHelper.AppendStackTrace(Ex), LogType.Exception);
+                SSUtility.Log(SSHelper.AppendStackTrace(Ex), LogType.Exception);
             }
             return this;
         }

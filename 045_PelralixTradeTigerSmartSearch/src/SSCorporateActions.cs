@@ -109,18 +109,18 @@ namespace Pelralix.TradeTiger.SmartSearch
                     for (int f1 = 0; f1 < searchWords.Count; f1++)
                     {
                         //CorporateActionsPeriod
-                        if (_period.ContainsKey(searchWords[f1].Name))
+                        if (_period.ContainsKey(searchWords[f1].Word))
                         {
                             // A second interval word makes Add throw and ends the scan, so "today
                             // 1month" keeps today.
-                            _params.Add(SS_Params.CorporateActionInterval, _period[searchWords[f1].Name]);
+                            _params.Add(SS_Params.CorporateActionInterval, _period[searchWords[f1].Word]);
                         }
 
                         //CorporateActionsType
-                        if (_CAType.ContainsKey(searchWords[f1].Name))
+                        if (_CAType.ContainsKey(searchWords[f1].Word))
                         {
                             // "all" sets only the type here, because _period has no "all" key.
-                            _params.Add(SS_Params.CorporateActionType, _CAType[searchWords[f1].Name]);
+                            _params.Add(SS_Params.CorporateActionType, _CAType[searchWords[f1].Word]);
                         }
                     }
                 }

@@ -35,7 +35,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                LogData.Instance.Write(ex.ToTTExceptionBuilder(), LogType.Exception);
+                SSUtility.Log(ex.ToString(), LogType.Exception);
                 return this;
             }
         }
@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 // handler.
                 if (smartSearchVeiwModel != null)
                 {
-                    if (smartSearchVeiwModel.SearchModuleList.Contains(SS_Modules.DYNAMICONECLICKFILTER) == true)
+                    if (smartSearchVeiwModel.SearchModuleList.ContainsKey(SS_Modules.DYNAMICONECLICKFILTER) == true)
                     {
                         // An entry that is not a SearchWord gives null and adds no Docf key.
                         var isDynaClk = smartSearchVeiwModel.SearchModuleList[SS_Modules.DYNAMICONECLICKFILTER] as SearchWord;
@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                LogData.Instance.Write(ex.ToTTExceptionBuilder(), LogType.Exception);
+                SSUtility.Log(ex.ToString(), LogType.Exception);
             }
         }
 

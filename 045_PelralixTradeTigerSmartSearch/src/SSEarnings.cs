@@ -87,19 +87,19 @@ namespace Pelralix.TradeTiger.SmartSearch
                     for (int f1 = 0; f1 < searchWords.Count; f1++)
                     {
                         //EarningsInterval
-                        if (_period.ContainsKey(searchWords[f1].Name))
+                        if (_period.ContainsKey(searchWords[f1].Word))
                         {
                             // A second interval word makes Add throw; the catch ends the loop, so
                             // the first match is kept.
-                            _params.Add(SS_Params.EarningsInterval, _period[searchWords[f1].Name]);
+                            _params.Add(SS_Params.EarningsInterval, _period[searchWords[f1].Word]);
                         }
 
                         //EarningStatus
-                        if (_earningType.ContainsKey(searchWords[f1].Name))
+                        if (_earningType.ContainsKey(searchWords[f1].Word))
                         {
                             // "all" is both a period key and absent here, so it sets only the
                             // interval; a repeated status word throws as above.
-                            _params.Add(SS_Params.EarningStatus, _earningType[searchWords[f1].Name]);
+                            _params.Add(SS_Params.EarningStatus, _earningType[searchWords[f1].Word]);
                         }
                     }
                 }

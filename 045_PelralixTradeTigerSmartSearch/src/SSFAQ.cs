@@ -46,18 +46,18 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             // Cleared before the sender check, so a sender that is not a SmartSearchViewModel
             // leaves an empty result rather than stale values.
-            _Params.SSClear();
+            _Params.Clear();
 
             var tmpSearchVM = sender as SmartSearchViewModel;
             if (tmpSearchVM != null)
             {
-                if (tmpSearchVM.SearchModuleList.SSContains(SS_Modules.FAQ))
+                if (tmpSearchVM.SearchModuleList.ContainsKey(SS_Modules.FAQ))
                 {
                     // Only the first word tagged as FAQ becomes the keyword; any further FAQ words
                     // are ignored.
-                    var tmpSearchWord = tmpSearchVM.SearchModuleList.SSFirstOrDefault(SS_Modules.FAQ) as SearchWord;
+                    var tmpSearchWord = tmpSearchVM.SearchModuleList[SS_Modules.FAQ] as SearchWord;
                     if (tmpSearchWord != null)
-                        _Params.SSAdd(SS_Params.FAQKeyword, tmpSearchWord.SSSearchText());
+                        _Params.Add(SS_Params.FAQKeyword, tmpSearchWord.Word);
                 }
             }
 
@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             // Only empties the parameter map; the instance stays usable and a later search will
             // refill it.
-            _Params.SSClear();
+            _Params.Clear();
         }
         #endregion
     }

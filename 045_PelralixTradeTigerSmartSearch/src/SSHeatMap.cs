@@ -33,18 +33,18 @@ namespace Pelralix.TradeTiger.SmartSearch
             _HeatMapName = new Dictionary<string, SS_HeapMapName>();
             // Several spellings map to the same value so spaced, hyphenated and joined forms of
             // the keyword all match.
-            _DPStocksName.SSAdd("MFARR", SS_HeapMapName.MYDPSTOCKS);
-            _DPStocksName.SSAdd("MY DPSTOCKS", SS_HeapMapName.MYDPSTOCKS);
-            _DPStocksName.SSAdd("DPSTOCKS", SS_HeapMapName.MYDPSTOCKS);
-            _DPStocksName.SSAdd("MY-DPSTOCKS", SS_HeapMapName.MYDPSTOCKS);
+            _DPStocksName.Add("MFARR", SS_HeapMapName.MYDPSTOCKS);
+            _DPStocksName.Add("MY DPSTOCKS", SS_HeapMapName.MYDPSTOCKS);
+            _DPStocksName.Add("DPSTOCKS", SS_HeapMapName.MYDPSTOCKS);
+            _DPStocksName.Add("MY-DPSTOCKS", SS_HeapMapName.MYDPSTOCKS);
             _HeatMapExchange = new Dictionary<string, SS_HeatMapExch>();
             // Keys are matched exactly against the search text, so any other spelling or case is
             // not recognised.
-            _HeatMapExchange.SSAdd("NSEHEATMAP", SS_HeatMapExch.NSE);
-            _HeatMapExchange.SSAdd("NSE HEATMAP", SS_HeatMapExch.NSE);
-            _HeatMapExchange.SSAdd("NSE-HEATMAP", SS_HeatMapExch.NSE);
-            _HeatMapExchange.SSAdd("BSEHEATMAP", SS_HeatMapExch.BSE);
-            _HeatMapExchange.SSAdd("BSE HEATMAP", SS_HeatMapExch.BSE);
+            _HeatMapExchange.Add("NSEHEATMAP", SS_HeatMapExch.NSE);
+            _HeatMapExchange.Add("NSE HEATMAP", SS_HeatMapExch.NSE);
+            _HeatMapExchange.Add("NSE-HEATMAP", SS_HeatMapExch.NSE);
+            _HeatMapExchange.Add("BSEHEATMAP", SS_HeatMapExch.BSE);
+            _HeatMapExchange.Add("BSE HEATMAP", SS_HeatMapExch.BSE);
         }
         /// <summary>
         /// IsCommandParamExists
@@ -66,47 +66,47 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                _Params.SSClear();
+                _Params.Clear();
 
                 var tmpSearchVM = sender as SmartSearchViewModel;
                 if (tmpSearchVM != null)
                 {
-                    if (tmpSearchVM.SearchModuleList.SSContains(SS_Modules.HEATMAP))
+                    if (tmpSearchVM.SearchModuleList.ContainsKey(SS_Modules.HEATMAP))
                     {
-                        var tmpSearchWord = tmpSearchVM.SearchModuleList.SSFirstOrDefault(SS_Modules.HEATMAP) as SearchWord;
+                        var tmpSearchWord = tmpSearchVM.SearchModuleList[SS_Modules.HEATMAP] as SearchWord;
                         if (tmpSearchWord != null)
-                            _Params.SSAdd(SS_Params.HeatmapName, tmpSearchWord.SSSearchText());
+                            _Params.Add(SS_Params.HeatmapName, tmpSearchWord.Word);
                     }
                 }
 
                 // Only the first word typed as an exchange is used; Enum.Parse throws if its text
                 // is not an Exchange member, and the catch below then returns with only the
                 // parameters found before it.
-                var exchangeWord = SearchWords.FirstOrDefault(word => word.SSKeyType() == KeyWordType.EXCHANGE);
+                var exchangeWord = SearchWords.FirstOrDefault(word => word.KeyWordType == KeyWordType.EXCHANGE);
                 if (exchangeWord != null)
                 {
                     // Exchange is set once per search, since the map was cleared at the start.
-                    if (!this._Params.SSContainsKey(SS_Params.Exchange))
-                        this._Params.SSAdd(SS_Params.Exchange, Enum.Parse(typeof(Exchange), exchangeWord.SSSearchText().ToString()));
+                    if (!this._Params.ContainsKey(SS_Params.Exchange))
+                        this._Params.Add(SS_Params.Exchange, Enum.Parse(typeof(Exchange), exchangeWord.Word.ToString()));
                 }
 
-                if (SearchWords.SSGetCount() > 0)
+                if (SearchWords.Count > 0)
                 {
-                    for (int i = 0; i < SearchWords.SSGetCount(); i++)
+                    for (int i = 0; i < SearchWords.Count; i++)
                     {
                         // HeatmapName may already hold the raw search text from the module word
                         // above; a second add under the same key depends on how SSAdd treats
                         // existing keys.
-                        if (_HeatMapName.SSContainsKey(SearchWords.SSItemAt(i).SSSearchText().ToString()) == true)
-                            _Params.SSAdd(SS_Params.HeatmapName, (int)_HeatMapName.SSItemAt(SearchWords.SSItemAt(i).SSSearchText().ToString()));
-                        if (_HeatMapExchange.SSContainsKey(SearchWords.SSItemAt(i).SSSearchText().ToString()) == true)
-                            _Params.SSAdd(SS_Params.HeatmapExch, (int)_HeatMapExchange.SSItemAt(SearchWords.SSItemAt(i).SSSearchText().ToString()));
+                        if (_HeatMapName.ContainsKey(SearchWords[i].Word.ToString()) == true)
+                            _Params.Add(SS_Params.HeatmapName, (int)_HeatMapName[SearchWords[i].Word.ToString()]);
+                        if (_HeatMapExchange.ContainsKey(SearchWords[i].Word.ToString()) == true)
+                            _Params.Add(SS_Params.HeatmapExch, (int)_HeatMapExchange[SearchWords[i].Word.ToString()]);
                         // When more than one word names the holdings map, only the first one is
                         // kept.
-                        if (_DPStocksName.SSContainsKey(SearchWords.SSItemAt(i).SSSearchText().ToString()) == true)
+                        if (_DPStocksName.ContainsKey(SearchWords[i].Word.ToString()) == true)
                         {
-                            if (!this._Params.SSContainsKey(SS_Params.HeatmapDpStocks))
-                                _Params.SSAdd(SS_Params.HeatmapDpStocks, _DPStocksName.SSItemAt(SearchWords.SSItemAt(i).SSSearchText().ToString()));
+                            if (!this._Params.ContainsKey(SS_Params.HeatmapDpStocks))
+                                _Params.Add(SS_Params.HeatmapDpStocks, _DPStocksName[SearchWords[i].Word.ToString()]);
                         }
                     }
                 }
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // Errors are logged and swallowed, so Params may hold only the values gathered
                 // before the failure.
-                SSUtility.Log("SSHeatMap.SearchParams " + ex.SSMessage() + "\t" + ex.SSException(), LogType.Exception);
+                SSUtility.Log("SSHeatMap.SearchParams " + ex.Message + "\t" + ex.StackTrace, LogType.Exception);
                 return this;
             }
         }
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         #region DISPOSE
         public void Dispose()
         {
-            _Params.SSClear();
+            _Params.Clear();
         }
         #endregion
     }

@@ -75,11 +75,11 @@ namespace Pelralix.TradeTiger.SmartSearch
                     for (int f1 = 0; f1 < searchWords.Count; f1++)
                     {
                         //IPO
-                        if (_IPOType.ContainsKey(searchWords[f1].Name))
+                        if (_IPOType.ContainsKey(searchWords[f1].Word))
                         {
                             // Two IPO words, such as "open now", both match; the second Add throws
                             // and the first match is kept.
-                            _params.Add(SS_Params.IPOType, _IPOType[searchWords[f1].Name]);
+                            _params.Add(SS_Params.IPOType, _IPOType[searchWords[f1].Word]);
                         }
                     }
                 }

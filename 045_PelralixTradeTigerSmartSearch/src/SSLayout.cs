@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                _Params.SSClear();
+                _Params.Clear();
 
                 var tmpSearchVM = sender as SmartSearchViewModel;
                 if (tmpSearchVM != null)
@@ -49,15 +49,15 @@ namespace Pelralix.TradeTiger.SmartSearch
                     // The private overload already adds LayouttName when a LAYOUT word exists, so
                     // the check below finds the key present and does not add it a second time.
                     SearchParams(tmpSearchVM, SsInput.Scrips, SearchWords);
-                    if (tmpSearchVM.SearchModuleList.SSContains(SS_Modules.LAYOUT))
+                    if (tmpSearchVM.SearchModuleList.ContainsKey(SS_Modules.LAYOUT))
                     {
-                        var tmpSearchWord = tmpSearchVM.SearchModuleList.SSFirstOrDefault(SS_Modules.LAYOUT) as SearchWord;
+                        var tmpSearchWord = tmpSearchVM.SearchModuleList[SS_Modules.LAYOUT] as SearchWord;
                         if (tmpSearchWord != null)
                         {
                             // Guards against a duplicate key, since the overload above may have
                             // added LayouttName already.
-                            if (!this._Params.SSContainsKey(SS_Params.LayouttName))
-                                this._Params.SSAdd(SS_Params.LayouttName, tmpSearchWord.SSSearchText());
+                            if (!this._Params.ContainsKey(SS_Params.LayouttName))
+                                this._Params.Add(SS_Params.LayouttName, tmpSearchWord.Word);
                         }
                     }
                 }
@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                SSUtility.Log("SSLayout.SearchParams " + ex.SSMessage() + "\t" + ex.SSException(), LogType.Exception);
+                SSUtility.Log("SSLayout.SearchParams " + ex.Message + "\t" + ex.StackTrace, LogType.Exception);
                 // Any failure is logged and swallowed, so Params may be partly filled when this
                 // returns.
                 return this;
@@ -83,16 +83,16 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                if (searchVM.SearchModuleList.SSContains(SS_Modules.LAYOUT))
+                if (searchVM.SearchModuleList.ContainsKey(SS_Modules.LAYOUT))
                 {
-                    var tmpSearchWord = searchVM.SearchModuleList.SSFirstOrDefault(SS_Modules.LAYOUT) as SearchWord;
+                    var tmpSearchWord = searchVM.SearchModuleList[SS_Modules.LAYOUT] as SearchWord;
                     if (tmpSearchWord != null)
-                        _Params.SSAdd(SS_Params.LayouttName, tmpSearchWord.SSSearchText());
+                        _Params.Add(SS_Params.LayouttName, tmpSearchWord.Word);
                 }
             }
             catch (Exception ex)
             {
-                SSUtility.Log("SearchParams " + ex.SSMessage() + "\t" + ex.SSException(), LogType.Exception);
+                SSUtility.Log("SearchParams " + ex.Message + "\t" + ex.StackTrace, LogType.Exception);
             }
         }
         /// <summary>
@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         #region DISPOSE
         public void Dispose()
         {
-            _Params.SSClear();
+            _Params.Clear();
         }
         #endregion
     }

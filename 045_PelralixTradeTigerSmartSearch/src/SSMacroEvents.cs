@@ -67,11 +67,11 @@ namespace Pelralix.TradeTiger.SmartSearch
                     for (int f1 = 0; f1 < searchWords.Count; f1++)
                     {
                         //MacroInterval
-                        if (_macroInterval.ContainsKey(searchWords[f1].Name))
+                        if (_macroInterval.ContainsKey(searchWords[f1].Word))
                         {
                             // A second interval word, such as "next past", throws and ends the
                             // scan with the first match kept.
-                            _params.Add(SS_Params.MacroInterval, _macroInterval[searchWords[f1].Name]);
+                            _params.Add(SS_Params.MacroInterval, _macroInterval[searchWords[f1].Word]);
                         }
                     }
                 }

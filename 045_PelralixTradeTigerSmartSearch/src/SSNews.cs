@@ -94,20 +94,20 @@ namespace Pelralix.TradeTiger.SmartSearch
                     for (int f1 = 0; f1 < searchWords.Count; f1++)
                     {
                         //NewsPeriod
-                        if (_period.ContainsKey(searchWords[f1].Name))
+                        if (_period.ContainsKey(searchWords[f1].Word))
                         {
                             // Dictionary.Add throws on a second period word, such as "today week";
                             // the catch below then stops the loop, so the first match wins and
                             // later words, including type words, are dropped.
-                            _params.Add(SS_Params.NewsPeriod, _period[searchWords[f1].Name]);
+                            _params.Add(SS_Params.NewsPeriod, _period[searchWords[f1].Word]);
                         }
 
                         //NewsType
-                        if (_newsType.ContainsKey(searchWords[f1].Name))
+                        if (_newsType.ContainsKey(searchWords[f1].Word))
                         {
                             // A second type word, such as "general my", throws in the same way and
                             // ends parsing at that word.
-                            _params.Add(SS_Params.NewsType, _newsType[searchWords[f1].Name]);
+                            _params.Add(SS_Params.NewsType, _newsType[searchWords[f1].Word]);
                         }
                     }
                 }

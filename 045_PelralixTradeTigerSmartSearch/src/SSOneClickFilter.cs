@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             for (int n = 0; n < SearchWord.Count; n++)
             {
-                bool exist = Enum.GetNames(typeof(SS_OneClkCondName)).Contains(SearchWord[n].Name.ToUpper().Trim());
+                bool exist = Enum.GetNames(typeof(SS_OneClkCondName)).Contains(SearchWord[n].Word.ToUpper().Trim());
 
                 if (exist == true)
                 {
@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                LogData.Instance.Write(ex.ToTTExceptionBuilder(), LogType.Exception);
+                SSUtility.Log(ex.ToString(), LogType.Exception);
                 // Failures are logged and the handler still returns itself, so the caller receives
                 // whatever was collected before the exception.
                 return this;
@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     {
                         // Upper-casing before title-casing means "nifty " becomes "Nifty"; the
                         // enum lookup then upper-cases it again to "NIFTY".
-                        var Name = searchWords[pp].Name.ToUpper().Trim().ToTitleCase();
+                        var Name = searchWords[pp].Word.ToUpper().Trim().ToTitleCase();
                         var exist = Enum.GetNames(typeof(SS_OneClkCondName)).Contains(Name.ToUpper());
                         if (!String.IsNullOrEmpty(Name))
                         {
@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                 LogData.Instance.Write(ex.ToTTExceptionBuilder(), LogType.Exception);
+                 SSUtility.Log(ex.ToString(), LogType.Exception);
             }
         }
 

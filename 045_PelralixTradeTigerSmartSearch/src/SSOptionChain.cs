@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (System.Exception ex)
             {
-                Utils.WritToLog("SSOptionChain" + StringConstant.METHOD + "-Search" + ex.Message + " " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("SSOptionChain" + StringConstant.METHOD + "-Search" + ex.Message + " " + ex.StackTrace, LogType.Exception);
                 return this;
             }
 

@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                LogData.Instance.Write(ex.ToTTExceptionBuilder(), LogType.Exception);
+                SSUtility.Log(ex.ToString(), LogType.Exception);
                 return this;
             }
         }
@@ -43,19 +43,19 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                if (smartSearchVeiwModel.SearchModuleList.Contains(SS_Modules.SCANNER) == true)
+                if (smartSearchVeiwModel.SearchModuleList.ContainsKey(SS_Modules.SCANNER) == true)
                 {
                     // Only a SearchWord entry yields a name; any other type leaves the map empty.
                     var ScannerResult = smartSearchVeiwModel.SearchModuleList[SS_Modules.SCANNER] as SearchWord;
                     if (ScannerResult != null)
                     {
-                        _paramGroup[SS_Params.ScannerName] = ScannerResult.Name;
+                        _paramGroup[SS_Params.ScannerName] = ScannerResult.Word;
                     }
                 }
             }
             catch (Exception ex)
             {
-                LogData.Instance.Write(ex.ToTTExceptionBuilder(), LogType.Exception);
+                SSUtility.Log(ex.ToString(), LogType.Exception);
             }
         }
 

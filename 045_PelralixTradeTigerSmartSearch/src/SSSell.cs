@@ -31,19 +31,19 @@ namespace Pelralix.TradeTiger.SmartSearch
             _BuyType = new Dictionary<string, BuySellType>();
             // Only the exact text "SELL" sets the side; otherwise BuySell keeps the PriceDetails
             // default.
-            _BuyType.SSAdd("SELL", BuySellType.Sell);
+            _BuyType.Add("SELL", BuySellType.Sell);
             // Filled here but not read by any method in this class.
             _ProductType = new Dictionary<string, SS_ProductType>();
-            _ProductType.SSAdd("SEC OPTION", SS_ProductType.BIGTRADE);
-            _ProductType.SSAdd("SEC_OPTION", SS_ProductType.BIGTRADE);
-            _ProductType.SSAdd("PRIORITY", SS_ProductType.INVESTMENT);
+            _ProductType.Add("SEC OPTION", SS_ProductType.BIGTRADE);
+            _ProductType.Add("SEC_OPTION", SS_ProductType.BIGTRADE);
+            _ProductType.Add("PRIORITY", SS_ProductType.INVESTMENT);
             _OrderValidity = new Dictionary<string, OrderValidity>();
             // Keys are matched exactly, so only these upper-case codes set a validity.
-            _OrderValidity.SSAdd("DAY", OrderValidity.Day);
-            _OrderValidity.SSAdd("IOC", OrderValidity.IOC);
-            _OrderValidity.SSAdd("FOK", OrderValidity.FOK);
-            _OrderValidity.SSAdd("AON", OrderValidity.AON);
-            _OrderValidity.SSAdd("GTD", OrderValidity.GTD);
+            _OrderValidity.Add("DAY", OrderValidity.Day);
+            _OrderValidity.Add("IOC", OrderValidity.IOC);
+            _OrderValidity.Add("FOK", OrderValidity.FOK);
+            _OrderValidity.Add("AON", OrderValidity.AON);
+            _OrderValidity.Add("GTD", OrderValidity.GTD);
         }
         /// <summary>
         /// OrderQuantity
@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             _SearchWords = SearchWords;
 
             // Cleared first so a parse failure leaves no PriceDetails from the previous search.
-            _Params.SSClear();
+            _Params.Clear();
             SearchParams(sender as SmartSearchViewModel, SsInput.Scrips, SearchWords);
             return this;
         }
@@ -86,36 +86,36 @@ namespace Pelralix.TradeTiger.SmartSearch
                 // A new PriceDetails per search; anything not found in the words keeps its
                 // default.
                 var r = new PriceDetails();
-                if (searchVM.lstSearchWords.SSGetCount() > 0)
+                if (searchVM.lstSearchWords.Count > 0)
                 {
                     // An exchange word takes priority; Enum.Parse throws on unknown text, the
                     // catch logs it and Params stays empty.
-                    var btype = searchVM.lstSearchWords.FirstOrDefault(p => p.SSKeyType() == KeyWordType.EXCHANGE);
+                    var btype = searchVM.lstSearchWords.FirstOrDefault(p => p.KeyWordType == KeyWordType.EXCHANGE);
                     if (btype != null)
-                        r.Exchange = Enum.Parse(typeof(Exchange), btype.SSSearchText().ToString()).ToString();
+                        r.Exchange = Enum.Parse(typeof(Exchange), btype.Word.ToString()).ToString();
                     // Uses the scrip's exchange only when exactly one scrip matched, since several
                     // would leave the exchange ambiguous.
                     if (btype == null)
-                        if (scrips.SSGetCount() == 1)
+                        if (scrips.Count == 1)
                         {
-                            if (scrips.First().SSExchange() != null)
-                                r.Exchange = scrips.First().SSExchange();
+                            if (scrips.First().Exchange != null)
+                                r.Exchange = scrips.First().Exchange;
                         }
                 }
-                if (scrips.SSGetCount() > 0)
+                if (scrips.Count > 0)
                 {
                     // When several scrips match, the first one supplies the contract.
-                    r.ContractDescriptor = scrips.First().SSContractDescriptor();
+                    r.ContractDescriptor = scrips.First().ContractDescriptor;
                 }
-                if (searchWords.SSGetCount() > 0)
+                if (searchWords.Count > 0)
                 {
-                    for (int ii = 0; ii < searchWords.SSGetCount(); ii++)
+                    for (int ii = 0; ii < searchWords.Count; ii++)
                     {
-                        if (this._BuyType.SSContainsKey(searchWords.SSItemAt(ii).SSSearchText().ToString()) == true)
-                            r.BuySell = r.BuySellType = this._BuyType.SSItemAt(searchWords.SSItemAt(ii).SSSearchText().ToString());
-                        if (searchWords.SSItemAt(ii).SSSearchText().Contains('@') == true)
+                        if (this._BuyType.ContainsKey(searchWords[ii].Word.ToString()) == true)
+                            r.BuySell = r.BuySellType = this._BuyType[searchWords[ii].Word.ToString()];
+                        if (searchWords[ii].Word.Contains('@') == true)
                         {
-                            var strGetArry = (searchWords.SSItemAt(ii).SSSearchText()).Split('@');
+                            var strGetArry = (searchWords[ii].Word).Split('@');
                             if (strGetArry.Length > 1)
                             {
                                 int QuaValue = 0;
@@ -134,18 +134,18 @@ namespace Pelralix.TradeTiger.SmartSearch
                             }
                         }
                         // The last validity word in the list overrides any earlier one.
-                        if (this._OrderValidity.SSContainsKey(searchWords.SSItemAt(ii).SSSearchText().ToString()) == true)
-                            r.OrderValidity = this._OrderValidity.SSItemAt(searchWords.SSItemAt(ii).SSSearchText().ToString());
+                        if (this._OrderValidity.ContainsKey(searchWords[ii].Word.ToString()) == true)
+                            r.OrderValidity = this._OrderValidity[searchWords[ii].Word.ToString()];
                     }
                     r.IsPendingOrder = false;
                     // Added only if there was at least one search word; otherwise Params stays
                     // empty.
-                    _Params.SSAdd(SS_Params.PriceDetails, r);
+                    _Params.Add(SS_Params.PriceDetails, r);
                 }
             }
             catch (Exception ex)
             {
-                SSUtility.Log("SearchParams " + ex.SSMessage() + "\t" + ex.SSException(), LogType.Exception);
+                SSUtility.Log("SearchParams " + ex.Message + "\t" + ex.StackTrace, LogType.Exception);
             }
         }
         /// <summary>
@@ -156,18 +156,18 @@ namespace Pelralix.TradeTiger.SmartSearch
         public bool IsCommandParamExists(CommandDetails commandDetails)
         {
             // Only ADD_SCRIP is recognised; all other commands return false.
-            if (commandDetails.SSCommand().SSEquals("ADD_SCRIP"))
+            if (commandDetails.Command.Equals("ADD_SCRIP"))
             {
-                if (Params.SSContainsKey(SS_Params.PriceDetails))
+                if (Params.ContainsKey(SS_Params.PriceDetails))
                 {
-                    var priceDetails = Params.SSItemAt(SS_Params.PriceDetails) as PriceDetails;
+                    var priceDetails = Params[SS_Params.PriceDetails] as PriceDetails;
                     if (priceDetails != null)
                     {
                         // Requires a contract and a price above zero before the parameters count
                         // as present.
-                        if (priceDetails.SSContractDescriptor() > 0)
+                        if (priceDetails.ContractDescriptor > 0)
                         {
-                            if (priceDetails.SSOrderPrice().SSGreaterThan(decimal.Zero))
+                            if (priceDetails.OrderPrice > decimal.Zero)
                             {
                                 return true;
                             }
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         #region DISPOSE
         public void Dispose()
         {
-            _Params.SSClear();
+            _Params.Clear();
         }
         #endregion
     }

@@ -70,6 +70,14 @@ namespace Pelralix.TradeTiger.SmartSearch
         }
 
         /// <summary>
+        /// A new empty result list, filled by the caller.
+        /// </summary>
+        public static List<ISearchResult> GetTempList()
+        {
+            return new List<ISearchResult>();
+        }
+
+        /// <summary>
         /// Forwards the request only when the list has at least one entry and a handler is
         /// attached. A null list throws, and the exception is logged.
         /// </summary>

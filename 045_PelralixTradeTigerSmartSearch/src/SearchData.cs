@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Global.DFT;
 using System.IO;
 
 namespace Pelralix.TradeTiger.SmartSearch
@@ -15,7 +16,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         public static Dictionary<string, string> dicExchanges = new Dictionary<string, string>();
         public static Dictionary<string, SS_OrderStatus> dicOrderStatus = new Dictionary<string, SS_OrderStatus>();
         public static Dictionary<string, SS_OrderType> dicOrderType = new Dictionary<string, SS_OrderType>();
-        public static Dictionary<string, SS_BuySellType> dicBuySellType = new Dictionary<string, SS_BuySellType>();
+        public static Dictionary<string, BuySellTypeCode> dicBuySellType = new Dictionary<string, BuySellTypeCode>();
         public static Dictionary<string, SS_ProductType> dicProductType = new Dictionary<string, SS_ProductType>();
 
         static Dictionary<string, SearchKeyWord> DicSearchModules = new Dictionary<string, SearchKeyWord>();
@@ -203,15 +204,15 @@ namespace Pelralix.TradeTiger.SmartSearch
                     dicOrderType.Add("tslp", SS_OrderType.TRAILING_SL);
 
                     dicBuySellType.Clear();
-                    dicBuySellType.Add("b", SS_BuySellType.B);
-                    dicBuySellType.Add("s", SS_BuySellType.S);
-                    dicBuySellType.Add("sell", SS_BuySellType.S);
-                    dicBuySellType.Add("bm", SS_BuySellType.BM);
-                    dicBuySellType.Add("buym", SS_BuySellType.BM);
-                    dicBuySellType.Add("sm", SS_BuySellType.SM);
-                    dicBuySellType.Add("sellm", SS_BuySellType.SM);
-                    dicBuySellType.Add("ss", SS_BuySellType.SS);
-                    dicBuySellType.Add("shs", SS_BuySellType.SS);
+                    dicBuySellType.Add("b", BuySellTypeCode.B);
+                    dicBuySellType.Add("s", BuySellTypeCode.S);
+                    dicBuySellType.Add("sell", BuySellTypeCode.S);
+                    dicBuySellType.Add("bm", BuySellTypeCode.BM);
+                    dicBuySellType.Add("buym", BuySellTypeCode.BM);
+                    dicBuySellType.Add("sm", BuySellTypeCode.SM);
+                    dicBuySellType.Add("sellm", BuySellTypeCode.SM);
+                    dicBuySellType.Add("ss", BuySellTypeCode.SS);
+                    dicBuySellType.Add("shs", BuySellTypeCode.SS);
                 }
 
             }

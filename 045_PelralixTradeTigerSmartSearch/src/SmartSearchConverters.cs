@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 int.TryParse(values[1].ToString(), out position);
                 if (source != null)
                 {
-                    rect = source.GetLineRectangle(position, true);
+                    rect = source.GetRectFromCharacterIndex(position, true);
                 }
             }
             return rect;

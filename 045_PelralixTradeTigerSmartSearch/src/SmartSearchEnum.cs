@@ -1078,16 +1078,4 @@ namespace Pelralix.TradeTiger.SmartSearch
         Exception,
         Informatiom
     }
-
-    /// <summary>
-    /// Buy/sell words of the report filters: buy, sell, buy and sell market, short sell.
-    /// </summary>
-    public enum SS_BuySellType
-    {
-        B = 1,
-        S = 2,
-        BM = 3,
-        SM = 4,
-        SS = 5
-    }
 }

@@ -788,7 +788,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // Exceptions are logged and swallowed, so a failure in the selection handler never
                 // reaches the UI.
-                Utility.LogData("Issue in OnSelectionChange" + excp.Message + "\n" + excp.StackTrace, LogType.Exception);
+                SSUtility.Log("Issue in OnSelectionChange" + excp.Message + "\n" + excp.StackTrace, LogType.Exception);
             }
         }
 

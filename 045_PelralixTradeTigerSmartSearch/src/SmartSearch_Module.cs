@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             {
                 // A failure here is logged and treated as "not selected", so the search goes on
                 // without world indices.
-                LogHelper.WriteLog("Error occured : " + ex.Message + Environment.NewLine + Environment.NewLine + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("Error occured : " + ex.Message + Environment.NewLine + Environment.NewLine + ex.StackTrace, LogType.Exception);
                 return false;
             }
         }
@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             catch (Exception ex)
             {
                 // A failure here is logged and gives null, which hides the "no records" state.
-                LogHelper.WriteLog("Error occured : " + ex.Message + Environment.NewLine + Environment.NewLine + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("Error occured : " + ex.Message + Environment.NewLine + Environment.NewLine + ex.StackTrace, LogType.Exception);
                 return null;
             }
         }
@@ -599,7 +599,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception ex)
             {
-                LogHelper.WriteLog("Error occured : " + ex.Message + Environment.NewLine + Environment.NewLine + ex.StackTrace, LogType.Exception);
+                SSUtility.Log("Error occured : " + ex.Message + Environment.NewLine + Environment.NewLine + ex.StackTrace, LogType.Exception);
                 return null;
             }
         }

@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                 }
                 catch (Exception ex)
                 {
-                    SSLogger.LogError(ex + StringResources.DotStackTrace + ex.StackTrace, LogType.Exception);
+                    SSUtility.Log(ex + StringResources.DotStackTrace + ex.StackTrace, LogType.Exception);
                     return null;
                 }
             }

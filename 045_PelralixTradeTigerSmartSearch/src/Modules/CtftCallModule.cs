@@ -252,7 +252,7 @@ namespace Pelralix.TradeTiger.SmartSearch.Modules
             }
             catch (Exception ex)
             {
-                SSUtility.WriteLog(string.Concat("At: ", ex.StackTrace, " Msg: ", ex.Message), LogType.Exception);
+                SSUtility.Log(string.Concat("At: ", ex.StackTrace, " Msg: ", ex.Message), LogType.Exception);
                 return null;
             }
         }

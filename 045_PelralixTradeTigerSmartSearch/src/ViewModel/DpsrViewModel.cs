@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.SmartSearch.ViewModel
             {
                 // Errors are logged and swallowed, so UpdateVisibility may not run and the view
                 // can keep its previous visibility.
-                SSUtility.WriteToTraceFile("[" + ModuleName.ToString() + "]" + (char)34 + er.Message + (char)34 + ", " + er.StackTrace, LogType.Exception);
+                SSUtility.Log("[" + ModuleName.ToString() + "]" + (char)34 + er.Message + (char)34 + ", " + er.StackTrace, LogType.Exception);
             }
         }
 
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger.SmartSearch.ViewModel
             }
             catch (Exception er)
             {
-                SSUtility.WriteToTraceFile("[" + ModuleName.ToString() + "]" + (char)34 + er.Message + (char)34 + ", " + er.StackTrace, LogType.Exception);
+                SSUtility.Log("[" + ModuleName.ToString() + "]" + (char)34 + er.Message + (char)34 + ", " + er.StackTrace, LogType.Exception);
             }
         }
 
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.SmartSearch.ViewModel
             }
             catch (Exception er)
             {
-                SSUtility.WriteToTraceFile("[" + ModuleName.ToString() + "]" + (char)34 + er.Message + (char)34 + ", " + er.StackTrace, LogType.Exception);
+                SSUtility.Log("[" + ModuleName.ToString() + "]" + (char)34 + er.Message + (char)34 + ", " + er.StackTrace, LogType.Exception);
                 return null;
             }
         }
