@@ -1069,4 +1069,13 @@ namespace Pelralix.TradeTiger.SmartSearch
         ChartIntraday,
         FAQ
     }
+
+    /// <summary>
+    /// Level of a smart search log line.
+    /// </summary>
+    public enum LogType
+    {
+        Exception,
+        Informatiom
+    }
 }
