@@ -114,6 +114,11 @@ namespace Pelralix.TradeTiger.TS.MutualFund
             set { _IsParsed = value; }
         }
 
+        /// <summary>
+        /// A reply row that carried no key=value pair holds no record.
+        /// </summary>
+        public bool IsCustomerProfileAvailable { get { return IsParsed; } }
+
         #region Data getter/setter
 
         /// <summary>

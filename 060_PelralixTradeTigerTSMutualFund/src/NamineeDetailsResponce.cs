@@ -114,6 +114,11 @@ namespace Pelralix.TradeTiger.TS.MutualFund
         }
 
         /// <summary>
+        /// A reply row that carried no key=value pair holds no record.
+        /// </summary>
+        public bool IsNomineeAvailble { get { return IsParsed; } }
+
+        /// <summary>
         /// Response Created Date
         /// </summary>
         public string CreatedDate

@@ -154,6 +154,11 @@ namespace Pelralix.TradeTiger.TS.MutualFund
 			set { _IsParsed = value; }
 		}
 
+		/// <summary>
+		/// A reply row that carried no key=value pair holds no record.
+		/// </summary>
+		public bool IsOrderAvailable { get { return IsParsed; } }
+
 		public string RequestStatus
 		{
 			get { return m_orderResponce["RequestStatus"]; }

@@ -25,6 +25,11 @@ namespace Pelralix.TradeTiger.TS.MutualFund
             }
         }
 
+        /// <summary>
+        /// A reply row that carried no key=value pair holds no record.
+        /// </summary>
+        public bool IsPortfolioAvailable { get { return IsParsed; } }
+
         public PortfolioResponce()
         {
             ht_ProtfolioDetails = new Dictionary<string, string>();

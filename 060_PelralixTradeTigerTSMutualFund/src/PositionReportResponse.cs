@@ -123,6 +123,11 @@ namespace Pelralix.TradeTiger.TS.MutualFund
             get { return _isParsed; }
             set { _isParsed = value; }
         }
+
+        /// <summary>
+        /// A reply row that carried no key=value pair holds no record.
+        /// </summary>
+        public bool IsPositionReportAvailable { get { return IsParsed; } }
         #region Public Properties
         public string SchName
         {

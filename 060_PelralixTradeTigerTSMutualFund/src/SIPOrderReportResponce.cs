@@ -116,6 +116,11 @@ namespace Pelralix.TradeTiger.TS.MutualFund
                 isParsed = value;
             }
         }
+
+        /// <summary>
+        /// A reply row that carried no key=value pair holds no record.
+        /// </summary>
+        public bool IsOrderAvailable { get { return IsParsed; } }
         /// <summary>
         /// Every string property below is a thin view over the dictionary. Getters and setters must
         /// use the same key, or a value written through the property will not read back.

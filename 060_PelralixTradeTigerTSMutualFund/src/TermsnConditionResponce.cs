@@ -71,6 +71,11 @@ namespace Pelralix.TradeTiger.TS.MutualFund
                 isParsed = value;
             }
         }
+
+        /// <summary>
+        /// A reply row that carried no key=value pair holds no record.
+        /// </summary>
+        public bool IsTermsnConditionAvailable { get { return IsParsed; } }
         public string CustomerId
         {
             get
