@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.TS.Commodity
 {
@@ -150,7 +151,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
         {
             get
             {
-                return Utility.Reference.ToInt64(OrderDetails.AddOrGet("ORDER_QTY"));
+                return Utility.ConvertToLong(OrderDetails.AddOrGet("ORDER_QTY"));
             }
             set
             {
@@ -164,7 +165,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
         {
             get
             {
-                return Utility.Reference.ToFloat(OrderDetails.AddOrGet("ORDER_PRICE"));
+                return Utility.ConvertToSingle(OrderDetails.AddOrGet("ORDER_PRICE"));
             }
             set
             {
@@ -587,7 +588,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
         {
             get
             {
-                return Utility.Reference.ToInt64(OrderDetails.AddOrGet("ORDER_QTY_2"));
+                return Utility.ConvertToLong(OrderDetails.AddOrGet("ORDER_QTY_2"));
             }
             set
             {
@@ -601,7 +602,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
             {
                 // The key is spelled "ORDER_PR1CE_2" with a digit one, in both the constructor and
                 // here. Parsed replies fill this property only if they use the same spelling.
-                return Utility.Reference.ToFloat(OrderDetails.AddOrGet("ORDER_PR1CE_2"));
+                return Utility.ConvertToSingle(OrderDetails.AddOrGet("ORDER_PR1CE_2"));
             }
             set
             {
@@ -613,7 +614,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
         {
             get
             {
-                return Utility.Reference.ToInt64(OrderDetails.AddOrGet("ORDER_EXEC_QTY_2"));
+                return Utility.ConvertToLong(OrderDetails.AddOrGet("ORDER_EXEC_QTY_2"));
             }
             set
             {
@@ -625,7 +626,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
         {
             get
             {
-                return Utility.Reference.ToFloat(OrderDetails.AddOrGet("ORDER_AVGPRICE_2"));
+                return Utility.ConvertToSingle(OrderDetails.AddOrGet("ORDER_AVGPRICE_2"));
             }
             set
             {
@@ -701,7 +702,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
         {
             get
             {
-                return Utility.Reference.ToFloat(OrderDetails.AddOrGet("STRIKE_PRICE_3"));
+                return Utility.ConvertToSingle(OrderDetails.AddOrGet("STRIKE_PRICE_3"));
             }
             set
             {
@@ -761,7 +762,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
         {
             get
             {
-                return Utility.Reference.ToInt64(OrderDetails.AddOrGet("ORDER_QTY_3"));
+                return Utility.ConvertToLong(OrderDetails.AddOrGet("ORDER_QTY_3"));
             }
             set
             {
@@ -773,7 +774,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
         {
             get
             {
-                return Utility.Reference.ToFloat(OrderDetails.AddOrGet("ORDER_PRICE_3"));
+                return Utility.ConvertToSingle(OrderDetails.AddOrGet("ORDER_PRICE_3"));
             }
             set
             {
@@ -785,7 +786,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
         {
             get
             {
-                return Utility.Reference.ToInt64(OrderDetails.AddOrGet("ORDER_EXEC_QTY_3"));
+                return Utility.ConvertToLong(OrderDetails.AddOrGet("ORDER_EXEC_QTY_3"));
             }
             set
             {
@@ -797,7 +798,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
         {
             get
             {
-                return Utility.Reference.ToFloat(OrderDetails.AddOrGet("ORDER_AVGPRICE_3"));
+                return Utility.ConvertToSingle(OrderDetails.AddOrGet("ORDER_AVGPRICE_3"));
             }
             set
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.TS.Commodity
 {
@@ -72,7 +73,7 @@ namespace Pelralix.TradeTiger.TS.Commodity
         {
             get
             {
-                return Utility.Reference.ToFloat(Response.AddOrGet("AMOUNT"));
+                return Utility.ConvertToSingle(Response.AddOrGet("AMOUNT"));
             }
             set
             {

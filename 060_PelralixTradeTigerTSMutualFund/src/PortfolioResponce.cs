@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
                     // One bad token stops parsing; pairs already stored are kept, but IsParsed
                     // reports failure.
                     IsParsed = false;
-                    GeneralEvents.Raise(GeneralEvents.Reference, this, "Error during ProtfolioDetails response" + Convert.ToString(fex) + "\n" + fex.StackTrace);
+                    GeneralEvents.Reference.Raise(this, "Error during ProtfolioDetails response" + Convert.ToString(fex) + "\n" + fex.StackTrace);
                     break;
                 }
             }
@@ -464,7 +464,7 @@ namespace Pelralix.TradeTiger.TS.MutualFund
             }
             catch (Exception fex)
             {
-                GeneralEvents.Raise(GeneralEvents.Reference, this, fex.ToString());
+                GeneralEvents.Reference.Raise(this, fex.ToString());
             }
             // Reached only when building the string threw; the error is raised as an event and an
             // empty string is returned instead of a partial result.

@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+
+namespace Pelralix.TradeTiger.TS.MutualFund
+{
+    /// <summary>
+    /// Reads and writes the text fields of a mutual-fund reply.
+    /// </summary>
+    internal static class Common
+    {
+        /// <summary>
+        /// The value stored under key, or an empty string when the reply did not carry it.
+        /// </summary>
+        internal static string getValueByKeyFromHashtable(Dictionary<string, string> values, string key)
+        {
+            string value;
+            return values.TryGetValue(key, out value) ? value : string.Empty;
+        }
+
+        /// <summary>
+        /// The number written with four decimals.
+        /// </summary>
+        internal static string DoubleToratindot4String(ref double value)
+        {
+            return value.ToString("0.0000");
+        }
+
+        /// <summary>
+        /// Text that is empty or no number reads as zero.
+        /// </summary>
+        internal static double parseDouble(string text)
+        {
+            double value;
+            return double.TryParse(text, out value) ? value : 0;
+        }
+    }
+}
