@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Pelralix.TradeTiger.Log;
 using System.Data;
 using System.Diagnostics;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.TS.Derivatives;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.DataManager;
 
 namespace Pelralix.TradeTiger.ReportServices
 {
@@ -28,7 +26,20 @@ namespace Pelralix.TradeTiger.ReportServices
 
         public ClientavailLimit() { }
 
-        protected override void ProcessReport(string[] fetchData, ReportsName reportsName = ReportsName.Undefined)
+        protected override void ProcessConfirmation(string[] fetchData, ReportsName reportsName = ReportsName.None)
+        {
+        }
+
+        protected override void ProcessUpdatePrice(Tick tick)
+        {
+        }
+
+        public override DataTable GetReport(ReportsName reportName)
+        {
+            return this.dtClientavalLmtReport;
+        }
+
+        protected override void ProcessReport(string[] fetchData, ReportsName reportsName = ReportsName.None)
         {
             ReportsName reportsCurName = ReportsName.PlaceOrder;
             try

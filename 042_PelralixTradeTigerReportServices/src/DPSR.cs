@@ -9,7 +9,6 @@ using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.TS.Equity;
-using WebCrypto;
 
 
 namespace Pelralix.TradeTiger.ReportServices

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Pelralix.TradeTiger.TS.Equity;
 using System.ComponentModel;
-using Pelralix.TradeTiger.Log;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.DataModel;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Pelralix.TradeTiger.TS.Equity;
-using Pelralix.TradeTiger.Log;
 using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.ReportServices

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Pelralix.TradeTiger.Log;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.TS.Derivatives;
 using System.Windows;

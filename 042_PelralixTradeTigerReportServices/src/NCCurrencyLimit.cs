@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.DataModel;
-using WebCrypto;
 using System.Data;
 namespace Pelralix.TradeTiger.ReportServices
 {
@@ -18,7 +17,7 @@ namespace Pelralix.TradeTiger.ReportServices
         {
 
         }
-        protected override void ProcessReport(string[] inData, ReportsName reportsName = ReportsName.Unknown)
+        protected override void ProcessReport(string[] inData, ReportsName reportsName = ReportsName.None)
         {
             try
             {
@@ -331,7 +330,7 @@ namespace Pelralix.TradeTiger.ReportServices
         {
         }
 
-        protected override void ProcessConfirmation(string[] fetchData, ReportsName reportsName = ReportsName.Unknown)
+        protected override void ProcessConfirmation(string[] fetchData, ReportsName reportsName = ReportsName.None)
         {
 
         }

@@ -6,6 +6,14 @@ namespace Pelralix.TradeTiger.ReportServices
 {
     public class NewOrderDetails : PreRequest
     {
+
+        protected override void ProcessConfirmation(string[] fetchData, ReportsName reportsName = ReportsName.None)
+        {
+        }
+
+        protected override void ProcessUpdatePrice(Tick tick)
+        {
+        }
         public NewOrderDetails()
         {
         }
@@ -13,7 +21,7 @@ namespace Pelralix.TradeTiger.ReportServices
         /// Handles one batch of a new-order-details report, counted in totalCrntRecdCountNCOrdDet
         /// in the same way as the trail report.
         /// </summary>
-        protected override void ProcessReport(string[] fetchData, ReportsName reportsName = ReportsName.TradeBookSpn)
+        protected override void ProcessReport(string[] fetchData, ReportsName reportsName = ReportsName.None)
         {
             try
             {

@@ -1,4 +1,3 @@
-using Def.Specialized.CS2CilAng;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Links;
@@ -11,7 +10,7 @@ namespace Pelralix.TradeTiger.ReportServices
     public class NewTradeDetails : PreRequest
     {
         public NewTradeDetails() { }
-        protected override void ProcessConfirmation(string[] fetchData, ReportsName reportsName = ReportsName.undefined)
+        protected override void ProcessConfirmation(string[] fetchData, ReportsName reportsName = ReportsName.None)
         {
             throw new NotSupportedException();
         }
@@ -19,7 +18,7 @@ namespace Pelralix.TradeTiger.ReportServices
         {
             throw new NotSupportedException();
         }
-        protected override void ProcessReport(string[] fetchData, ReportsName reportsName = ReportsName.undefined)
+        protected override void ProcessReport(string[] fetchData, ReportsName reportsName = ReportsName.None)
         {
             try
             {

@@ -4,8 +4,7 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
 using System.Threading;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Global.Constants.ReportServices;
+using static Pelralix.TradeTiger.Global.Constants;
 namespace Pelralix.TradeTiger.ReportServices
 {
     /// <summary>

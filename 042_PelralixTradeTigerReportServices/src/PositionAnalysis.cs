@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Pelralix.TradeTiger.Log;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.DataManager;
 using Pelralix.TradeTiger.TS.Derivatives;
 using System.Windows;
 using Pelralix.TradeTiger.DataModel;

@@ -1,6 +1,7 @@
 namespace Pelralix.TradeTiger.ReportServices
 {
     using Pelralix.TradeTiger.Global;
+    using Pelralix.TradeTiger.Global.DFT;
     using System;
     using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Pelralix.TradeTiger.Log;
 using Pelralix.TradeTiger.TS.Equity;
 using Pelralix.TradeTiger.Global;
 using System.ComponentModel;

@@ -6,6 +6,19 @@ namespace Pelralix.TradeTiger.ReportServices
 {
     public class TrailDetails : PreRequest
     {
+
+        protected override void ProcessConfirmation(string[] fetchData, ReportsName reportsName = ReportsName.None)
+        {
+        }
+
+        protected override void ProcessUpdatePrice(Tick tick)
+        {
+        }
+
+        public override DataTable GetReport(ReportsName reportName)
+        {
+            return this.dtTrlDetails;
+        }
         public TrailDetails()
         {
         }
@@ -14,7 +27,7 @@ namespace Pelralix.TradeTiger.ReportServices
         /// running total in totalCrntRecdCountNCTrailDet carries over between them until the
         /// server's total record count is reached.
         /// </summary>
-        protected override void ProcessReport(string[] fetchData, ReportsName reportsName = ReportsName.TradeBookSpn)
+        protected override void ProcessReport(string[] fetchData, ReportsName reportsName = ReportsName.None)
         {
             try
             {

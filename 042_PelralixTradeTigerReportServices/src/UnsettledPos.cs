@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger.ReportServices
 
         protected override void ProcessReport(string[] fetchData,
                                                 ReportsName reportsName =
-                                                    ReportsName.BackOfficeMessages)
+                                                    ReportsName.None)
         {
             try
             {
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.ReportServices
         }
         protected override void ProcessConfirmation(string[] fetchData,
                                                      ReportsName reportsName =
-                                                         ReportsName.BackOfficeMessages)
+                                                         ReportsName.None)
         {
 
         }

@@ -379,11 +379,11 @@ namespace Pelralix.TradeTiger.ReportServices
         }
 
 
-        protected override void ProcessReport(string[] Data, ReportsName reportsName = ReportsName.NULL)
+        protected override void ProcessReport(string[] Data, ReportsName reportsName = ReportsName.None)
         {
         }
 
-        protected override void ProcessConfirmation(string[] Data, ReportsName reportsName = ReportsName.NULL)
+        protected override void ProcessConfirmation(string[] Data, ReportsName reportsName = ReportsName.None)
         {
         }
 
