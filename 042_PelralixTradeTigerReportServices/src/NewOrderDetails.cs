@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger.ReportServices
         {
         }
 
-        protected override void ProcessUpdatePrice(Tick tick)
+        protected override void ProcessUpdatePrice(DataModel.Tick tick)
         {
         }
         public NewOrderDetails()
