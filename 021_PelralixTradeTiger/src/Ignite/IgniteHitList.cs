@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+
+namespace Pelralix.TradeTiger.Ignite
+{
+    /// <summary>
+    /// One Ignite hit list (price level) record as shown in the hit list watch, its popup and the
+    /// chart; its shape is IIgniteHitList, with the fields its screens read beside it.
+    /// </summary>
+    public class IgniteHitList : IIgniteHitList
+    {
+        public int HitListID { get; set; }
+        public byte TradeID { get; set; }
+        public byte AssetID { get; set; }
+        public byte StatusID { get; set; }
+        public string Exchange { get; set; }
+        public int ScripCode { get; set; }
+        public string ScripName { get; set; }
+        public string ChartType { get; set; }
+        public string UserName { get; set; }
+        public string Msg { get; set; }
+        public string Remarks { get; set; }
+        public DateTime InitDateTime { get; set; }
+        public DateTime UpdDateTime { get; set; }
+        public int InitDate { get; set; }
+        public int UpdDate { get; set; }
+        public string InitBy { get; set; }
+        public string UpdBy { get; set; }
+        public byte UpdateFlag { get; set; }
+        public float CMP { get; set; }
+        public float PreviousCMP { get; set; }
+
+        // Read beside the level by the hit list screens, the alerts and the chart.
+        public List<Model.IgniteHitListDetail> LstHitListDetail { get; set; } = new List<Model.IgniteHitListDetail>();
+        public int IgniteCallId { get; set; }
+        public int HitsId { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public string CreatedBy { get; set; }
+        public string ModifiedBy { get; set; }
+        public string ActionType { get; set; }
+        public string QueryRequest { get; set; }
+        public int IsModified { get; set; }
+        public int TransType { get; set; }
+        public int HitListType { get; set; }
+        public int HLTypeId { get; set; }
+        public DateTime HitListDate { get; set; }
+        public string SymbolOcc { get; set; }
+        public string ExchangeCode { get; set; }
+        public string ExchangeSegment { get; set; }
+        public string Symbol { get; set; }
+        public string Token { get; set; }
+        public byte FeedToken { get; set; }
+        public string Interval { get; set; }
+        public string Signal { get; set; }
+        public double SpotDelta { get; set; }
+        public string StrikeDateTime { get; set; }
+        public string StrGroupName { get; set; }
+        public string StrStockName { get; set; }
+        public string LoginId { get; set; }
+        public string nCallNumber { get; set; }
+        public DateTime nTimeOfCall { get; set; }
+    }
+}

@@ -1,0 +1,27 @@
+namespace Pelralix.TradeTiger.Ignite.ViewModel
+{
+    /// <summary>
+    /// One row of the Ignite hit list watch, made from the hit list record it shows.
+    /// </summary>
+    public class IgniteHitListVM : IgniteHitList
+    {
+        public IgniteHitListVM() { }
+
+        public IgniteHitListVM(IIgniteHitList hitList)
+        {
+            HitListID = hitList.HitListID; TradeID = hitList.TradeID; AssetID = hitList.AssetID; StatusID = hitList.StatusID;
+            Exchange = hitList.Exchange; ScripCode = hitList.ScripCode; ScripName = hitList.ScripName; ChartType = hitList.ChartType;
+            UserName = hitList.UserName; Msg = hitList.Msg; Remarks = hitList.Remarks; InitDateTime = hitList.InitDateTime;
+            UpdDateTime = hitList.UpdDateTime; InitDate = hitList.InitDate; UpdDate = hitList.UpdDate; InitBy = hitList.InitBy;
+            UpdBy = hitList.UpdBy; UpdateFlag = hitList.UpdateFlag; CMP = hitList.CMP; PreviousCMP = hitList.PreviousCMP;
+        }
+    }
+
+    /// <summary>
+    /// One entry of an XLT call's log, as the call log window lists it.
+    /// </summary>
+    public class XltCallLogs
+    {
+        public int XltCallID { get; set; }
+    }
+}
