@@ -103,29 +103,29 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 SignalType = new List<Signal>();
 
                 Signal strengthSignal = new Signal();
-                strengthSignal.ID = 1;
+                strengthSignal.Id = 1;
                 strengthSignal.SType = Common.Resource.Reference.GetString("SignalStrengthtxt");
                 SignalType.Add(strengthSignal);
 
                 Signal reversalSignal = new Signal();
-                reversalSignal.ID = 2;
+                reversalSignal.Id = 2;
                 reversalSignal.SType = Common.Resource.Reference.GetString("MediumReversaltxt");
                 SignalType.Add(reversalSignal);
 
                 IndicatorType = new List<Indicator>();
 
                 Indicator phenomenonIndicator = new Indicator();
-                phenomenonIndicator.ID = 1;
+                phenomenonIndicator.Id = 1;
                 phenomenonIndicator.IndicatorName = Common.Resource.Reference.GetString("riPhenominontxt");
                 IndicatorType.Add(phenomenonIndicator);
 
                 Indicator heikenAshiIndicator = new Indicator();
-                heikenAshiIndicator.ID = 2;
+                heikenAshiIndicator.Id = 2;
                 heikenAshiIndicator.IndicatorName = Common.Resource.Reference.GetString("HeikenashiCanditxt");
                 IndicatorType.Add(heikenAshiIndicator);
 
                 Indicator kaguyaIndicator = new Indicator();
-                kaguyaIndicator.ID = 3;
+                kaguyaIndicator.Id = 3;
                 kaguyaIndicator.IndicatorName = Common.Resource.Reference.GetString("KaguyaTenkantxt");
                 IndicatorType.Add(kaguyaIndicator);
 
