@@ -1,12 +1,10 @@
 using System;
 using Pelralix.TradeTiger.Global;
-using RohitScannerBusinessObjects;
 using System.Collections.ObjectModel;
 using Pelralix.TradeTiger.Tools;
 using DevExpress.Xpf.Bars;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Pelralix.com.ClientUtility;
 using System.Linq;
 using System.Threading;
 using System.Windows.Threading;

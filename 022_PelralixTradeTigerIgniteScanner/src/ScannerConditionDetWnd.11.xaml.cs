@@ -6,8 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using MB = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
-using Pelralix.TradeTiger.DataModel.Abstracts;
-using Pelralix.TradeTiger.DataModel.Concretes;
 using Pelralix.TradeTiger.Global;
 
 #endregion

@@ -1,13 +1,7 @@
 using A;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
-using Pelralix.TradeTiger.DBProcess;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.IgniteScanner.CustomViewProvider;
-using Pelralix.TradeTiger.IgniteScanner.GridColumns;
-using Pelralix.TradeTiger.IgniteScanner.Import_Backtest;
-using Pelralix.TradeTiger.IgniteScanner.SubViews;
-using Pelralix.TradeTiger.Tools.Tools;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

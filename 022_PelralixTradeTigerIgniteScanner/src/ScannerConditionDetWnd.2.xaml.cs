@@ -1,10 +1,8 @@
 using Pelralix.TradeTiger.CustomMessageBox;
-using Pelralix.TradeTiger.DataModel.CRDataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Logger;
-using Pelralix.TradeTiger.Methods;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Tools;
 using System;

@@ -8,12 +8,10 @@ using System.Windows.Input;
 using System.Collections.ObjectModel;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.GlobalDataModel;
 using System.Windows.Threading;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.APILoginLogout;
 
 namespace Pelralix.TradeTiger.IgniteScanner
 {

@@ -1,12 +1,9 @@
 #region Using namespaces.
 using DevExpress.Xpf.Grid;
-using Pelralix.TradeTiger.Application.Resource;
-using Pelralix.TradeTiger.Communication.Interface;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Global.Events;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Indicators;
 using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.OrderServices;

@@ -10,7 +10,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using static Pelralix.TradeTiger.Global.Common;
+using Pelralix.TradeTiger.Global.Common;
 
 namespace Pelralix.TradeTiger.IgniteScanner
 {

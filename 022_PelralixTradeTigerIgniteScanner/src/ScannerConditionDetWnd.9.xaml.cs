@@ -16,7 +16,6 @@ using Pelralix.TradeTiger.OrderServices;
 using EquityCode = Pelralix.TradeTiger.Global.Constants.EquityCode;
 using Constants = Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.IgniteTrades.ModernClient;
 namespace Pelralix.TradeTiger.IgniteScanner
 {
     /// <summary>

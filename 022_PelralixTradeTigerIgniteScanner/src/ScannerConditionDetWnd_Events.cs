@@ -1,8 +1,6 @@
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.MSTSScipMasterData;
-using Pelralix.TradeTiger.Global.Scanner;
 using Pelralix.TradeTiger.Global.UAT;
 using System;
 using System.Collections.Generic;
@@ -19,7 +17,6 @@ using System.Windows.Data;
 using System.Windows.Threading;
 using Xceed.FileSystem;
 using Xceed.Zip;
-using Pelralix.TradeTiger.Global.Enums;
 
 namespace Pelralix.TradeTiger.IgniteScanner
 {

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using Pelralix.TradeTiger.GlobalConstants;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
 using System.Windows.Threading;

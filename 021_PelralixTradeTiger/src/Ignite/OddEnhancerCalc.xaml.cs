@@ -7,8 +7,6 @@ using DevExpress.Utils;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ignite.Model;
-using Pelralix.TradeTiger.OrderServices.ExceptionManagement;
-using ControlProperties = Pelralix.TradeTiger.Global.ControlProperties;
 using Pelralix.TradeTiger.CustomMessageBox;
 using System.Threading;
 using System.Windows.Threading;

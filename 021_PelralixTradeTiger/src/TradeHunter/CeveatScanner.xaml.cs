@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Tools.GeneralOperations;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -12,7 +11,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using TradeHunterBusinessObjects;
 
 namespace Pelralix.TradeTiger.TradeHunter
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using Pelralix.TradeTiger.Global;
+using WPFTaskBar_Library;
 
 namespace Pelralix.TradeTiger.TradeHunter
 {
@@ -40,11 +41,11 @@ namespace Pelralix.TradeTiger.TradeHunter
                     // runs.
                     Show();
 
-                    bool isShow = IsShowing;
+                    bool isShow = IsVisible;
 
                     WpfAlertNotifier();
 
-                    OnShowWindow();
+                    ShowPopUp();
 
                     obj_LevelWatchPopupInstance.SelectedZone = current;
                     UpdateButtonSection(obj_LevelWatchPopupInstance.SelectedZone);
@@ -60,7 +61,7 @@ namespace Pelralix.TradeTiger.TradeHunter
 
                     // Beeps at 500 Hz for 500 ms, only when the zone was found and the setting is
                     // on.
-                    if (ConfigurationManagerHelper.Instance.IsBeepOnIgAlert) Console.Beep(500, 500);
+                    if (IgniteSettings.Reference.IsBeepOnIgAlert) Console.Beep(500, 500);
                 }
                 DataContext = obj_LevelWatchPopupInstance;
             }
@@ -151,7 +152,7 @@ namespace Pelralix.TradeTiger.TradeHunter
         private void btnClose_MouseDown(object sender, MouseButtonEventArgs e)
         {
             // Closes now instead of running the fade-out animation.
-            ForceClose();
+            ForceHidden();
         }
 
         private void btnChart_MouseDown(object sender, MouseButtonEventArgs e)
@@ -167,8 +168,8 @@ namespace Pelralix.TradeTiger.TradeHunter
         {
             try
             {
-                int o_dAlertDuration = ConfigurationManagerHelper.Instance.IgAlertDuration;
-                double o_dAlertOpacity = ConfigurationManagerHelper.Instance.IgAlertOpacity;
+                int o_dAlertDuration = IgniteSettings.Reference.IgAlertDuration;
+                double o_dAlertOpacity = IgniteSettings.Reference.IgAlertOpacity;
 
                 // Opacity is raised to at least 0.5 and duration to at least 5 seconds; with a
                 // setting of 3 the popup stays 5000 ms.
@@ -181,12 +182,10 @@ namespace Pelralix.TradeTiger.TradeHunter
                     o_dAlertDuration = 5;
                 }
                 // Fade-in and fade-out each take 2000 ms, in addition to the display time.
-                this.AnimationInDuration = 2000;
-                this.AnimationOutDuration = 2000;
+                this.AnimationDuration = 2000;
 
-                this.DisplayDurationInMS = o_dAlertDuration * 1000;
-                this.BackgroundOpacity = o_dAlertOpacity;
-                this.ShowNotification = true;
+                this.HideAfter = o_dAlertDuration * 1000;
+                this.Opacity = o_dAlertOpacity;
             }
             catch (Exception ex)
             { GeneralEvents.Reference.OnSendErrorLog(System.Reflection.MethodInfo.GetCurrentMethod().Name, ex); }

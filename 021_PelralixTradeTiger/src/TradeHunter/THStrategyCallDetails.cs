@@ -4,7 +4,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using A;
-using PelralixLogger;
 
 namespace Pelralix.TradeTiger.TradeHunter
 {

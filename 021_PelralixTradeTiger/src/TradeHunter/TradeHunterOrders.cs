@@ -4,7 +4,6 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.OrderServices;
 using A;
-using PelralixLogger;
 using static Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.TradeHunter

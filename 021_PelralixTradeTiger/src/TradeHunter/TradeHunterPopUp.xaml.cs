@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.TradeHunter
 				this.btnPrev.IsEnabled = num != 0;
 				this.btnNext.IsEnabled = num != this._THPopUp.CallItems.Count<THCallDetails>() - 1;
 				// The beep is 500 Hz for 500 ms and blocks this thread until it ends.
-				if (SettingsRegistry.Instance.IsBeepOnIgAlert)
+				if (IgniteSettings.Reference.IsBeepOnIgAlert)
 				{
 					Console.Beep(500, 500);
 				}
@@ -125,8 +125,8 @@ namespace Pelralix.TradeTiger.TradeHunter
 		{
 			try
 			{
-				int isAlertDuration = SettingsRegistry.Instance.IgAlertDuration;
-				double igAlertOpacity = SettingsRegistry.Instance.IgAlertOpacity;
+				int isAlertDuration = IgniteSettings.Reference.IgAlertDuration;
+				double igAlertOpacity = IgniteSettings.Reference.IgAlertOpacity;
 				// Opacity is raised to at least 0.5 and duration to at least 5 seconds, so a low
 				// setting still leaves the alert visible.
 				if (igAlertOpacity < 0.5)

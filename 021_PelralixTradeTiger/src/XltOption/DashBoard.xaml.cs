@@ -1,6 +1,5 @@
 namespace Pelralix.TradeTiger.XltOption
 {
-    using Pelralix.TradeTiger.AppTheme;
     using Pelralix.TradeTiger.CustomMessageBox;
     using Pelralix.TradeTiger.DataModel;
     using Pelralix.TradeTiger.Global;

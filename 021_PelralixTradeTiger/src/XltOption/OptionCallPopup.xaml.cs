@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.TaskBarNotifier;
+using WPFTaskBar_Library;
 namespace Pelralix.TradeTiger.XltOption
 {
     /// <summary>
@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.XltOption
                 // Reset runs before the new list and selection are set, so no state from an
                 // earlier popup is carried over.
                 m_xltpopupdistributer.Reset();
-                Notify();
+                ShowPopUp();
                 m_xltpopupdistributer.XltOptCalls = obj;
                 m_observablecollectionexobject = obj;
                 m_CallId = callId;

@@ -9,8 +9,6 @@ using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.Tools.General;
-using XltOptBusinessObjects;
 
 namespace Pelralix.TradeTiger.XltOption
 {

@@ -15,7 +15,6 @@ namespace Pelralix.TradeTiger.XltOption
     using Tools;
     using static Global.Constants;
     using static Global.GeneralEvents;
-    using static Global.MessageEvents;
     using static Global.Serializer;
     using static Global.Utility;
 

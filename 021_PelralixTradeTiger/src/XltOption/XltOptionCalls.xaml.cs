@@ -1,5 +1,4 @@
 using System;
-using Pelralix.TradeTiger.TimerGlobal;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -8,12 +7,10 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Text;
 using DevExpress.Xpf.Grid;
-using Pelralix.TradeTiger.CustomSearchKeywords;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Global.Utility;
+using static Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Utility;
 using Pelralix.TradeTiger.CustomMessageBox;
-using Pelralix.TradeTiger.Equity;
 using Pelralix.TradeTiger.OrderServices;
 
 namespace Pelralix.TradeTiger.XltOption

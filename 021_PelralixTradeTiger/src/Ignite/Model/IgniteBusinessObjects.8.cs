@@ -1,8 +1,6 @@
 using DevExpress.Xpf.Core;
-using Pelralix.TradeTiger.CustomLoader;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.DataServices;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
 using System;

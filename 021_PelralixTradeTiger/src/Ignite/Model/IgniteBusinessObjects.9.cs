@@ -6,9 +6,6 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ignite.ViewModel;
 using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.Global.BussinessLogicHelper;
-using static Pelralix.TradeTiger.OrderServices.OrderBL;
-using static Pelralix.TradeTiger.OrderServices.LostConnectionResolver;
 using Pelralix.TradeTiger.CustomMessageBox;
 
 namespace Pelralix.TradeTiger.Ignite.Model

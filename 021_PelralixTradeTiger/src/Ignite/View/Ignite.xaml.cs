@@ -6,7 +6,7 @@ using System.Media;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using DevExpress.Xpf.Bars;
 using System.IO.Compression;
 using DevExpress.Mvvm.UI;

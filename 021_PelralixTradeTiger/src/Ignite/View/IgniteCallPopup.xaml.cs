@@ -1,4 +1,5 @@
 using System;
+using WPFTaskBar_Library;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading;
@@ -8,7 +9,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Ignite.ViewModel;
 using Pelralix.TradeTiger.Tools;
 

@@ -8,7 +8,7 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Ignite.Model;
-using Pelralix.TradeTiger.Ignite.Model.IgniteBusinessObjects;
+using static Pelralix.TradeTiger.Ignite.Model.IgniteBusinessObjects;
 using Pelralix.TradeTiger.Ignite.ViewModel;
 
 namespace Pelralix.TradeTiger.Ignite.View

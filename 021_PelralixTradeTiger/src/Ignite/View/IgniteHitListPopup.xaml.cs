@@ -1,15 +1,14 @@
 using System;
+using WPFTaskBar_Library;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.Ignite.ViewModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.ZConvert;
 using System.Windows.Controls;
 using System.Linq;
 using System.ComponentModel;
-using Pelralix.TradeTiger.OrderServices.DataStore;
 
 namespace Pelralix.TradeTiger.Ignite.View
 {

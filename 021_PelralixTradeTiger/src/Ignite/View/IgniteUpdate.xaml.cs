@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ignite.ViewModel;
 using Pelralix.TradeTiger.Ignite;
-using Pelralix.TradeTiger.Ignite.Services;
 using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.CustomMessageBox;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Windows;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.DataModel;

@@ -1,7 +1,6 @@
 namespace Pelralix.TradeTiger.Ignite.ViewModel
 {
     using Pelralix.TradeTiger.DataModel;
-    using Pelralix.TradeTiger.DataModel.StaticDataModel;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Ignite.Model;
     using System;

@@ -13,7 +13,6 @@ using System.Windows.Threading;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Ignite.BAL;
 using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.OrderServices;
 

@@ -3,7 +3,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
     using DevExpress.Mvvm.DataAnnotations;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Ignite.Model;
-    using Pelralix.TradeTiger.Ignite.Model.IgniteBusinessObjects;
+    using static Pelralix.TradeTiger.Ignite.Model.IgniteBusinessObjects;
     using Pelralix.TradeTiger.Tools;
     using System;
     using System.Collections.Generic;

@@ -7,7 +7,7 @@ using System.Windows.Controls;
 using System.Threading;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.Ignite.Model.IgniteBusinessObjects;
+using static Pelralix.TradeTiger.Ignite.Model.IgniteBusinessObjects;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Printing;
 using Pelralix.TradeTiger.Ignite.ViewModel;
