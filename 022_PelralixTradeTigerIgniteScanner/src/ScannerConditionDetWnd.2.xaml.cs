@@ -22,9 +22,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
     {
         #region Events
 
-        public delegate void OnMarketWatchBuySellHanlder(Pelralix.TradeTiger.Global.OrderInfo obj);
 
-        public delegate void OnMarketWatchBuySellHanlderNew(IOrder obj);
 
         #endregion Events
 

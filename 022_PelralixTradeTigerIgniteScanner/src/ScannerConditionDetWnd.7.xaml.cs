@@ -1,4 +1,3 @@
-using DevExpress.Printing;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.CustomMessageBox;
@@ -17,7 +16,6 @@ namespace Pelralix.TradeTiger.IgniteScanner
     public partial class ScannerConditionDetWnd : UserControl
     {
         #region "Events."
-        public delegate void OnScanDeleteRequestHandler(string scanID, string code, int noOfFields, Constants.ScanUserType _scanUserType);
         #endregion
 
         /// <summary>

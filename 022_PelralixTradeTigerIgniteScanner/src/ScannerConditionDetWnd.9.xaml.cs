@@ -11,7 +11,6 @@ using System.Windows.Input;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.CustomMessageBox;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.HitInfo;
 using Pelralix.TradeTiger.OrderServices;
 using EquityCode = Pelralix.TradeTiger.Global.Constants.EquityCode;
 using Constants = Pelralix.TradeTiger.Global.Constants;

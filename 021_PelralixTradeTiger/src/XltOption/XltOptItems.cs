@@ -55,3 +55,14 @@ namespace Pelralix.TradeTiger.XltOption
         public string ActualRemark { get; set; }
     }
 }
+
+namespace Pelralix.TradeTiger.XltOption
+{
+    /// <summary>
+    /// The data context the add-remark window's markup sets on itself; the window reads nothing
+    /// from it.
+    /// </summary>
+    public class DummyData
+    {
+    }
+}

@@ -5,12 +5,10 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows;
 using System.Linq;
-using DevExpress.Data.Helpers;
 using DevExpress.Mvvm;
 using Pelralix.TradeTiger.Tools;
 using System.Windows.Controls;
 using Pelralix.TradeTiger.ReportServices;
-using DevExpress.Xpf.Grid.Printing;
 
 namespace Pelralix.TradeTiger.XltOption
 {

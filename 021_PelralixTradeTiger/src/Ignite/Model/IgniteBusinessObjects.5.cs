@@ -1,4 +1,3 @@
-using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Ignite.ViewModel;

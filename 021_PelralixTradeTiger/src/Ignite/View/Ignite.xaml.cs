@@ -9,7 +9,6 @@ using Pelralix.TradeTiger.Global;
 using static Pelralix.TradeTiger.Global.Constants;
 using DevExpress.Xpf.Bars;
 using System.IO.Compression;
-using DevExpress.Mvvm.UI;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Ignite.Model;
 using Pelralix.TradeTiger.Ignite.ViewModel;

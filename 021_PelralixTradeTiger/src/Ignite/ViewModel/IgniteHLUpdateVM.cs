@@ -1,6 +1,5 @@
 namespace Pelralix.TradeTiger.Ignite.ViewModel
 {
-    using DevExpress.Mvvm.DataAnnotations;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Ignite.Model;
     using static Pelralix.TradeTiger.Ignite.Model.IgniteBusinessObjects;
