@@ -6,7 +6,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using Pelralix.TradeTiger.CMSRepository.Objects;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.CMSRepository.ExceptionSystem;
-using Pelralix.TradeTiger.Global.Objects;
 
 namespace Pelralix.TradeTiger.CMSRepository
 {

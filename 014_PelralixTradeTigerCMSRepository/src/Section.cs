@@ -1,5 +1,6 @@
 namespace Pelralix.TradeTiger.CMSRepository
 {
+    [System.Serializable]
     public class Section
     {
         #region Members

@@ -83,33 +83,33 @@ namespace Socks4Proxy
             {
                 throw new ArgumentException();
             }
-            int sent = base.Server.Send(request);
+            int sent = base.Socket.Send(request);
             // The SOCKS4 reply is 8 bytes, and reply code 90 in byte 1 means the request was
             // granted. On any other code, the connection is closed before the throw.
             if (base.ReceiveExactly(8)[1] != 90)
             {
-                base.Server.Close();
+                base.Socket.Close();
                 throw ProxyExceptionFactory.A(StringTable.ReadString(1850));
             }
         }
 
-        public override CompletedAsyncResult BeginConnect(string host, int port, ConnectCompletionHandler callback, IPEndPoint proxyEndPoint)
+        public override SocketAsyncResult BeginConnect(string host, int port, ConnectCompletionHandler callback, IPEndPoint proxyEndPoint)
         {
-            this.connectCallback = callback;
+            this.connectCallback2 = callback;
             // The request is stored in Buffer before connecting, so OnConnect can send it once the
             // proxy accepts the connection.
             base.Buffer = this.GetRequestBytes(host, port);
-            base.Server.BeginConnect(proxyEndPoint, new AsyncCallback(this.OnConnect), base.Server);
-            base.AsyncResult = new CompletedAsyncResult();
+            base.Socket.BeginConnect(proxyEndPoint, new AsyncCallback(this.OnConnect), base.Socket);
+            base.AsyncResult = new SocketAsyncResult();
             return base.AsyncResult;
         }
 
-        public override CompletedAsyncResult BeginConnect(IPEndPoint remoteEP, ConnectCompletionHandler callback, IPEndPoint proxyEndPoint)
+        public override SocketAsyncResult BeginConnect(IPEndPoint remoteEP, ConnectCompletionHandler callback, IPEndPoint proxyEndPoint)
         {
-            this.connectCallback = callback;
+            this.connectCallback2 = callback;
             base.Buffer = this.GetRequestBytes(remoteEP);
-            base.Server.BeginConnect(proxyEndPoint, new AsyncCallback(this.OnConnect), base.Server);
-            base.AsyncResult = new CompletedAsyncResult();
+            base.Socket.BeginConnect(proxyEndPoint, new AsyncCallback(this.OnConnect), base.Socket);
+            base.AsyncResult = new SocketAsyncResult();
             return base.AsyncResult;
         }
 
@@ -117,20 +117,20 @@ namespace Socks4Proxy
         {
             try
             {
-                base.Server.EndConnect(ar);
+                base.Socket.EndConnect(ar);
             }
             catch (Exception exception)
             {
-                this.connectCallback(exception);
+                this.connectCallback2(exception);
                 return;
             }
             try
             {
-                base.Server.BeginSend(base.Buffer, 0, base.Buffer.Length, SocketFlags.None, new AsyncCallback(this.OnSent), base.Server);
+                base.Socket.BeginSend(base.Buffer, 0, base.Buffer.Length, SocketFlags.None, new AsyncCallback(this.OnSent), base.Socket);
             }
             catch (Exception exception2)
             {
-                this.connectCallback(exception2);
+                this.connectCallback2(exception2);
             }
         }
 
@@ -140,15 +140,15 @@ namespace Socks4Proxy
             {
                 // A short send is reported as a closed connection, and the rest of the request is
                 // not sent.
-                if (base.Server.EndSend(ar) < base.Buffer.Length)
+                if (base.Socket.EndSend(ar) < base.Buffer.Length)
                 {
-                    this.connectCallback(ConnectionClosedExceptionFactory.A());
+                    this.connectCallback2(ConnectionClosedExceptionFactory.A());
                     return;
                 }
             }
             catch (Exception exception)
             {
-                this.connectCallback(exception);
+                this.connectCallback2(exception);
                 return;
             }
             try
@@ -156,11 +156,11 @@ namespace Socks4Proxy
                 // Buffer now becomes the 8-byte reply buffer, replacing the request bytes.
                 base.Buffer = new byte[8];
                 base.Received = 0;
-                base.Server.BeginReceive(base.Buffer, 0, base.Buffer.Length, SocketFlags.None, new AsyncCallback(this.OnReceive), base.Server);
+                base.Socket.BeginReceive(base.Buffer, 0, base.Buffer.Length, SocketFlags.None, new AsyncCallback(this.OnReceive), base.Socket);
             }
             catch (Exception exception2)
             {
-                this.connectCallback(exception2);
+                this.connectCallback2(exception2);
             }
         }
 
@@ -168,11 +168,11 @@ namespace Socks4Proxy
         {
             try
             {
-                int num = base.Server.EndReceive(ar);
+                int num = base.Socket.EndReceive(ar);
                 // A read of zero bytes means the proxy closed the connection.
                 if (num <= 0)
                 {
-                    this.connectCallback(ConnectionClosedExceptionFactory.A());
+                    this.connectCallback2(ConnectionClosedExceptionFactory.A());
                 }
                 else
                 {
@@ -181,25 +181,25 @@ namespace Socks4Proxy
                     {
                         if (base.Buffer[1] == 90)
                         {
-                            this.connectCallback(null);
+                            this.connectCallback2(null);
                         }
                         else
                         {
-                            base.Server.Close();
-                            this.connectCallback(ProxyExceptionFactory.A(StringTable.ReadString(1850)));
+                            base.Socket.Close();
+                            this.connectCallback2(ProxyExceptionFactory.A(StringTable.ReadString(1850)));
                         }
                     }
                     else
                     {
                         // A partial reply is completed by reading into the unfilled tail at offset
                         // Received until all 8 bytes have arrived.
-                        base.Server.BeginReceive(base.Buffer, base.Received, base.Buffer.Length - base.Received, SocketFlags.None, new AsyncCallback(this.OnReceive), base.Server);
+                        base.Socket.BeginReceive(base.Buffer, base.Received, base.Buffer.Length - base.Received, SocketFlags.None, new AsyncCallback(this.OnReceive), base.Socket);
                     }
                 }
             }
             catch (Exception exception)
             {
-                this.connectCallback(exception);
+                this.connectCallback2(exception);
             }
         }
     }

@@ -13,7 +13,7 @@ namespace Socks4Proxy {
     internal abstract class SocksProxyBase {
         private System.Net.Sockets.Socket socket;
         private string username;
-        private CompletedAsyncResult asyncResult;
+        private SocketAsyncResult asyncResult;
         private byte[] buffer;
         private int received;
         protected ConnectCompletionHandler connectCallback2;
@@ -21,9 +21,9 @@ namespace Socks4Proxy {
 
         public abstract void Connect(System.Net.IPEndPoint remoteEndPoint);
 
-        public abstract CompletedAsyncResult BeginConnect(System.Net.IPEndPoint remoteEndPoint, ConnectCompletionHandler callback, System.Net.IPEndPoint proxyEndPoint);
+        public abstract SocketAsyncResult BeginConnect(System.Net.IPEndPoint remoteEndPoint, ConnectCompletionHandler callback, System.Net.IPEndPoint proxyEndPoint);
 
-        public abstract CompletedAsyncResult BeginConnect(string host, int port, ConnectCompletionHandler callback, System.Net.IPEndPoint proxyEndPoint);
+        public abstract SocketAsyncResult BeginConnect(string host, int port, ConnectCompletionHandler callback, System.Net.IPEndPoint proxyEndPoint);
 
         public SocksProxyBase(System.Net.Sockets.Socket socket, string username)
         {
@@ -94,7 +94,7 @@ namespace Socks4Proxy {
             }
         }
 
-        protected CompletedAsyncResult AsyncResult
+        protected SocketAsyncResult AsyncResult
         {
             get
             {

@@ -114,21 +114,68 @@ namespace Socks4Proxy
             }
         }
 
-        public override CompletedAsyncResult BeginConnect(string host, int port, ConnectCompletionHandler callback, System.Net.IPEndPoint proxyEndPoint)
+        /// <summary>
+        /// The SOCKS5 greeting offers two methods: 0 (no authentication) and 2 (user name and password).
+        /// </summary>
+        private static readonly byte[] Greeting = new byte[] { 5, 2, 0, 2 };
+
+        private void Negotiate()
+        {
+            SocketSender.A(this.Socket, Greeting);
+            byte[] reply = base.ReceiveExactly(2);
+            SocksAuthenticator authenticator;
+            switch (reply[1])
+            {
+                case 0:
+                {
+                    authenticator = new NoAuthenticator(this.Socket);
+                    break;
+                }
+
+                case 2:
+                {
+                    authenticator = new UsernamePasswordAuthenticator(this.Socket, this.Username, this.Password);
+                    break;
+                }
+
+                default:
+                {
+                    SocketCloser.A(this.Socket);
+                    throw ConnectionClosedExceptionFactory.A();
+                }
+            }
+
+            authenticator.Authenticate();
+        }
+
+        private void OnProxyConnected(System.IAsyncResult result)
+        {
+            try
+            {
+                this.Socket.EndConnect(result);
+                SocketSendStarter.A(this.Socket, Greeting, 0, Greeting.Length, System.Net.Sockets.SocketFlags.None, new System.AsyncCallback(this.OnGreetingSent), this.Socket);
+            }
+            catch (System.Exception ex)
+            {
+                ErrorNotifier.A(connectCallback2, ex);
+            }
+        }
+
+        public override SocketAsyncResult BeginConnect(string host, int port, ConnectCompletionHandler callback, System.Net.IPEndPoint proxyEndPoint)
         {
             connectCallback2 = callback;
             this.Request = BuildRequest(host, port);
             SocketConnectStarter.B(this.Socket, proxyEndPoint, new System.AsyncCallback(this.OnProxyConnected), this.Socket);
-            this.AsyncResult = new CompletedAsyncResult();
+            this.AsyncResult = new SocketAsyncResult();
             return this.AsyncResult;
         }
 
-        public override CompletedAsyncResult BeginConnect(System.Net.IPEndPoint remoteEndPoint, ConnectCompletionHandler callback, System.Net.IPEndPoint proxyEndPoint)
+        public override SocketAsyncResult BeginConnect(System.Net.IPEndPoint remoteEndPoint, ConnectCompletionHandler callback, System.Net.IPEndPoint proxyEndPoint)
         {
             connectCallback2 = callback;
             this.Request = BuildRequest(remoteEndPoint);
             SocketConnectStarter.B(this.Socket, proxyEndPoint, new System.AsyncCallback(this.OnProxyConnected), this.Socket);
-            this.AsyncResult = new CompletedAsyncResult();
+            this.AsyncResult = new SocketAsyncResult();
             return this.AsyncResult;
         }
 
@@ -180,18 +227,18 @@ namespace Socks4Proxy
                 }
                 else
                 {
-                    ProxyConnectionBase handshake;
+                    SocksAuthenticator handshake;
                     switch (this.Buffer[1])
                     {
                         case 0:
                         {
-                            handshake = new DirectConnector(this.Socket);
+                            handshake = new NoAuthenticator(this.Socket);
                             break;
                         }
 
                         case 2:
                         {
-                            handshake = new Socks5Connection(this.Socket, this.Username, this.Password);
+                            handshake = new UsernamePasswordAuthenticator(this.Socket, this.Username, this.Password);
                             break;
                         }
 
@@ -202,7 +249,7 @@ namespace Socks4Proxy
                         }
                     }
 
-                    handshake.BeginHandshake(new ConnectCompletionHandler(this.OnHandshakeCompleted));
+                    handshake.BeginAuthenticate(new AuthCompletionCallback(this.OnHandshakeCompleted));
                 }
             }
             catch (System.Exception ex)

@@ -82,13 +82,13 @@ namespace Pelralix.RawSocket
             m_StatusCode = StatusCode;
         }
 
-        public string Description
+        public string ErrMsg
         {
             get { return m_Description; }
             set { m_Description = value; }
         }
 
-        public int StatusCode
+        public int ErrCode
         {
             get { return m_StatusCode; }
             set { m_StatusCode = value; }
@@ -109,13 +109,13 @@ namespace Pelralix.RawSocket
             m_StatusCode = StatusCode;
         }
 
-        public string Description
+        public string ErrMsg
         {
             get { return m_Description; }
             set { m_Description = value; }
         }
 
-        public int StatusCode
+        public int ErrCode
         {
             get { return m_StatusCode; }
             set { m_StatusCode = value; }
@@ -198,13 +198,13 @@ namespace Pelralix.RawSocket
             m_StatusCode = StatusCode;
         }
 
-        public string Description
+        public string ErrorMessage
         {
             get { return m_Description; }
             set { m_Description = value; }
         }
 
-        public int StatusCode
+        public int ErrorCode
         {
             get { return m_StatusCode; }
             set { m_StatusCode = value; }

@@ -263,10 +263,10 @@ namespace Pelralix.MCastRawSocket
 					// The string is already copied out of state.buffer, so reusing that buffer for
 					// the next receive cannot change the queued text. A zero-length datagram takes
 					// the else branch, and then no further receive is posted.
-					queue.Enqueue(strBuffer);
+					queue.EnQueue(strBuffer);
 
 					// Get the rest of the data.
-					IAsyncResult Receive = _socket.BeginReceiveFrom(state.buffer, 0, state.bufferSize, SocketFlags.None, ref remoteEndPoint, new AsyncCallback(ReceiveCallback), state);
+					IAsyncResult Receive = _socket.BeginReceiveFrom(state.buffer, 0, state.BufferSize, SocketFlags.None, ref remoteEndPoint, new AsyncCallback(ReceiveCallback), state);
 				}
 				else
 				{
@@ -352,7 +352,7 @@ namespace Pelralix.MCastRawSocket
 					try
 					{
 						// Get data from queue
-						object o=queue.Dequeue();
+						object o=queue.DeQueue();
 						string data=(string)o;
 
 						// With EOL "\r\n", the string "A\r\nB\r\nC" raises "A" (EOL true), then
@@ -439,6 +439,24 @@ namespace Pelralix.MCastRawSocket
 		}
 		#endregion
 
+		/// <summary>
+		/// Adds a multicast group that Connect joins besides MulticastGroup; a group added twice is
+		/// joined once.
+		/// </summary>
+		public void AddMCastGroup(string group)
+		{
+			if (!_mcastGroups.Contains(group))
+				_mcastGroups.Add(group);
+		}
+
+		/// <summary>
+		/// Connects to the group on the RemotePort already set.
+		/// </summary>
+		public void Connect(string serverIP)
+		{
+			Connect(serverIP, RemotePort);
+		}
+
 		public void Connect(string serverIP, int serverPort)
 		{
 			try
@@ -497,6 +515,9 @@ namespace Pelralix.MCastRawSocket
 						_socket.Bind(localEndPoint);
 						_socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.MulticastTimeToLive, TimeToLive);
 						_socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(ipRel));
+						// The groups added through AddMCastGroup are joined on the same socket.
+						foreach (string group in _mcastGroups)
+							_socket.SetSocketOption(SocketOptionLevel.IP, SocketOptionName.AddMembership, new MulticastOption(IPAddress.Parse(group)));
 						_Connected = true;
 						// This path reports status 1 with "Connecting", not 0.
 						this.RaiseOnConnected("Connecting", 1);
@@ -594,14 +615,13 @@ namespace Pelralix.MCastRawSocket
 				// Initiate socket object    
 				StateObject state = new StateObject();
 				// InBufferSize is read here, so a Config change applies from the next Receive.
-				// bufferSize caps each read, and BeginReceiveFrom throws if state.buffer is
-				// shorter than bufferSize.
-				state.bufferSize = _InBufferSize;
+				// Setting BufferSize sizes state.buffer to match, and it caps each read.
+				state.BufferSize = _InBufferSize;
 				state.workSocket = _socket;
 
 				// Ready to receive data
 				EndPoint remoteEndPoint = new IPEndPoint(IPAddress.Any, _remotePort);
-				IAsyncResult Receive = this._socket.BeginReceiveFrom(state.buffer, 0, state.bufferSize, SocketFlags.None,ref remoteEndPoint, new AsyncCallback(ReceiveCallback), state);
+				IAsyncResult Receive = this._socket.BeginReceiveFrom(state.buffer, 0, state.BufferSize, SocketFlags.None,ref remoteEndPoint, new AsyncCallback(ReceiveCallback), state);
 			}
 			catch (ThreadAbortException exp)
 			{
@@ -709,6 +729,7 @@ namespace Pelralix.MCastRawSocket
         internal int _FirewallPort;
         internal string _EOL = "\r\n";
 		private MyQueue<string> queue = null;
+		private readonly System.Collections.Generic.List<string> _mcastGroups = new System.Collections.Generic.List<string>();
         #endregion
 
         // Event dispatchers
@@ -721,4 +742,18 @@ namespace Pelralix.MCastRawSocket
 	}
 	#endregion
 	#endregion
+}
+
+namespace Pelralix.MCastRawSocket
+{
+	/// <summary>
+	/// The firewall a McRawSocketClient reaches its group through.
+	/// </summary>
+	public enum McProxyTypes
+	{
+		None,
+		HTTP,
+		Socks4,
+		Socks5
+	}
 }
