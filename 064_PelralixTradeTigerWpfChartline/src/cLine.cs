@@ -162,12 +162,12 @@ namespace Pelralix.TradeTiger.WpfChart.line
 
                 // With no data series nothing is scaled. dataMin, dataMax and areaPerPoint then
                 // keep their values from the previous call.
-                if (oIStudy.lstDataSeries == null || oIStudy.lstDataSeries.Count < 1)
+                if (oIStudy.Data == null || oIStudy.Data.Count < 1)
                 {
                     return;
                 }
 
-                switch (oIStudy.StudyType)
+                switch (oIStudy.Study)
                 {
                     case Constants.StudyType.Line:
 
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.WpfChart.line
 
                         this.tickSpace = tickSpace;
 
-                        foreach (KeyValuePair<string, List<ResultData>> xmlData in oIStudy.dicPlotSeries)
+                        foreach (KeyValuePair<string, List<ResultData>> xmlData in oIStudy.ResultData)
                         {
                             PlotDrawingContext(drawingContext, generalChartSettings, canvasInfo, xmlData.Key, xmlData.Value, startRecord, endRecord);
                         }
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger.WpfChart.line
             {
                 // The window includes endRecord + 1 so that the segment leading into the next
                 // point is also drawn.
-                lstCanvasResult = lstResult.Where(r => r.NSequence >= startRecord && r.NSequence <= endRecord + 1).ToList();
+                lstCanvasResult = lstResult.Where(r => r.Index >= startRecord && r.Index <= endRecord + 1).ToList();
 
                 if (lstCanvasResult == null || lstCanvasResult.Count < 1)
                 {
@@ -230,13 +230,13 @@ namespace Pelralix.TradeTiger.WpfChart.line
                 // Points sit in the middle of their tick slot. With tickSpace 10 the first point
                 // is at x = 5, the next at 15.
                 double drawingLocation = tickSpace / 2;
-                double first = isLogScale ? Math.Log(((ResultData)lstResult.First()).fValue) : ((ResultData)lstResult.First()).fValue;
-                startPointContent = lstResult.First().fValue.ToString(ValueFormat);
+                double first = isLogScale ? Math.Log(((ResultData)lstResult.First()).Result) : ((ResultData)lstResult.First()).Result;
+                startPointContent = lstResult.First().Result.ToString(ValueFormat);
                 // Screen Y grows downward, so a higher value gives a smaller Y. Example: areaMax
                 // 200, dataMin 100, areaPerPoint 4, value 125 gives 200 - 25 * 4 = 100.
                 startPointLocation = new Point(drawingLocation, areaMax - (first - dataMin) * areaPerPoint);
-                double last = isLogScale ? Math.Log(((ResultData)lstResult.Last()).fValue) : ((ResultData)lstResult.Last()).fValue;
-                endPointContent = lstResult.Last().fValue.ToString(ValueFormat);
+                double last = isLogScale ? Math.Log(((ResultData)lstResult.Last()).Result) : ((ResultData)lstResult.Last()).Result;
+                endPointContent = lstResult.Last().Result.ToString(ValueFormat);
                 endPointLocation = new Point(drawingLocation, areaMax - (last - dataMin) * areaPerPoint);
 
                 Point lastPt = new Point();
@@ -258,14 +258,14 @@ namespace Pelralix.TradeTiger.WpfChart.line
                         GlobalChart.Lastpoint1.X = drawingLocation;
                         // This indexes the full list, not the filtered window, so startRecord must
                         // be a valid index into lstResult.
-                        GlobalChart.Lastpoint1.Y = areaMax - (Math.Log(lstResult[startRecord].fValue) - dataMin) * areaPerPoint;
+                        GlobalChart.Lastpoint1.Y = areaMax - (Math.Log(lstResult[startRecord].Result) - dataMin) * areaPerPoint;
                         // Draws a stroke in the background colour along the baseline, from the
                         // left edge to the first point.
                         drawingContext.DrawLine(new Pen(canvasInfo.ChartCanvas.Background, 1), new Point(0, areaMax),
                                            new Point(drawingLocation, areaMax));
                         foreach (ResultData item in lstCanvasResult)
                         {
-                            double nextValue = Math.Log(item.fValue);
+                            double nextValue = Math.Log(item.Result);
                             lastPt = new Point(drawingLocation, areaMax - (nextValue - dataMin) * areaPerPoint);
                             // A smaller Y means a higher price, so pen1 marks a rise and pen2 a
                             // fall. When Y is equal the colour of the previous segment is kept.
@@ -290,12 +290,12 @@ namespace Pelralix.TradeTiger.WpfChart.line
                     using (drawingContext = drawingVisual.Append())
                     {
                         GlobalChart.Lastpoint1.X = drawingLocation;
-                        GlobalChart.Lastpoint1.Y = areaMax - (lstResult[startRecord].fValue - dataMin) * areaPerPoint;
+                        GlobalChart.Lastpoint1.Y = areaMax - (lstResult[startRecord].Result - dataMin) * areaPerPoint;
                         drawingContext.DrawLine(new Pen(canvasInfo.ChartCanvas.Background, 1), new Point(0, areaMax),
                                              new Point(drawingLocation, areaMax));
                         foreach (ResultData item in lstCanvasResult)
                         {
-                            double nextValue = item.fValue;
+                            double nextValue = item.Result;
                             lastPt = new Point(drawingLocation, areaMax - (nextValue - dataMin) * areaPerPoint);
                             if (GlobalChart.Lastpoint1.Y > lastPt.Y)
                             {
@@ -342,12 +342,12 @@ namespace Pelralix.TradeTiger.WpfChart.line
 
                 #endregion
 
-                if (oIStudy.lstDataSeries == null || oIStudy.lstDataSeries.Count < 1)
+                if (oIStudy.Data == null || oIStudy.Data.Count < 1)
                 {
                     return;
                 }
 
-                switch (oIStudy.StudyType)
+                switch (oIStudy.Study)
                 {
                     case Constants.StudyType.Line:
 
@@ -362,7 +362,7 @@ namespace Pelralix.TradeTiger.WpfChart.line
 
                         this.tickSpace = tickSpace;
 
-                        foreach (KeyValuePair<string, List<ResultData>> xmlData in oIStudy.dicPlotSeries)
+                        foreach (KeyValuePair<string, List<ResultData>> xmlData in oIStudy.ResultData)
                         {
                             Plot(xmlData.Key, xmlData.Value, startRecord, endRecord);
                         }
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger.WpfChart.line
 
             #region "Drawing Left and right labels"
 
-            if (oIStudy.lstDataSeries == null || oIStudy.lstDataSeries.Count < 1)
+            if (oIStudy.Data == null || oIStudy.Data.Count < 1)
             {
                 return;
             }
@@ -404,7 +404,7 @@ namespace Pelralix.TradeTiger.WpfChart.line
             try
             {
 
-                foreach (var xmlData in oIStudy.dicPlotSeries)
+                foreach (var xmlData in oIStudy.ResultData)
                 {
                     Line leftLabelLine = null;
                     TextBlock leftLabelText = null;
@@ -615,7 +615,7 @@ namespace Pelralix.TradeTiger.WpfChart.line
                         GlobalChart.LastColor.Freeze();
                     }
                     double drawingLocation = prevPt.X;
-                    List<ResultData> lstCanvasResult = study.dicPlotSeries.Values.First();
+                    List<ResultData> lstCanvasResult = study.ResultData.Values.First();
                     if (lstCanvasResult.Count < 1)
                     {
                         return;
@@ -632,11 +632,11 @@ namespace Pelralix.TradeTiger.WpfChart.line
                     }
                     double rangeDiff = Math.Abs(rangeMax - rangeMin);
                     double pointArea = drawingArea / rangeDiff;
-                    double startDataPoint = isLogScale ? Math.Log(((ResultData)lstCanvasResult.First()).fValue) : ((ResultData)lstCanvasResult.First()).fValue;
-                    startPointContent = lstCanvasResult.First().fValue.ToString(ValueFormat);
+                    double startDataPoint = isLogScale ? Math.Log(((ResultData)lstCanvasResult.First()).Result) : ((ResultData)lstCanvasResult.First()).Result;
+                    startPointContent = lstCanvasResult.First().Result.ToString(ValueFormat);
                     startPointLocation = new Point(drawingLocation, areaMax - (startDataPoint - rangeMin) * pointArea);
-                    double endDataPoint = isLogScale ? Math.Log(((ResultData)lstCanvasResult.Last()).fValue) : ((ResultData)lstCanvasResult.Last()).fValue;
-                    endPointContent = lstCanvasResult.Last().fValue.ToString(ValueFormat);
+                    double endDataPoint = isLogScale ? Math.Log(((ResultData)lstCanvasResult.Last()).Result) : ((ResultData)lstCanvasResult.Last()).Result;
+                    endPointContent = lstCanvasResult.Last().Result.ToString(ValueFormat);
                     endPointLocation = new Point(drawingLocation, areaMax - (endDataPoint - rangeMin) * pointArea);
 
 
@@ -654,9 +654,9 @@ namespace Pelralix.TradeTiger.WpfChart.line
                     {
                         // Only the X of prevPt comes from the last segment. Y is recomputed from
                         // the value at endRecord - 1.
-                        prevPt.Y = areaMax - (Math.Log(lstCanvasResult[endRecord - 1].fValue) - rangeMin) * pointArea;
+                        prevPt.Y = areaMax - (Math.Log(lstCanvasResult[endRecord - 1].Result) - rangeMin) * pointArea;
                         currPt.X = prevPt.X + tickSpace;
-                        currPt.Y = areaMax - (Math.Log(lstCanvasResult[endRecord].fValue) - rangeMin) * pointArea;
+                        currPt.Y = areaMax - (Math.Log(lstCanvasResult[endRecord].Result) - rangeMin) * pointArea;
                         if (prevPt.Y > currPt.Y)
                         {
                             GlobalChart.LastColor = pen1;
@@ -671,9 +671,9 @@ namespace Pelralix.TradeTiger.WpfChart.line
                     }
                     else
                     {
-                        prevPt.Y = areaMax - (lstCanvasResult[endRecord - 1].fValue - rangeMin) * pointArea;
+                        prevPt.Y = areaMax - (lstCanvasResult[endRecord - 1].Result - rangeMin) * pointArea;
                         currPt.X = prevPt.X + tickSpace;
-                        currPt.Y = areaMax - (lstCanvasResult[endRecord].fValue - rangeMin) * pointArea;
+                        currPt.Y = areaMax - (lstCanvasResult[endRecord].Result - rangeMin) * pointArea;
                         if (prevPt.Y > currPt.Y)
                         {
                             GlobalChart.LastColor = pen1;
@@ -689,7 +689,7 @@ namespace Pelralix.TradeTiger.WpfChart.line
                     #endregion
 
                     endPointLocation = currPt;
-                    endPointContent = lstCanvasResult[endRecord].fValue.ToString(ValueFormat);
+                    endPointContent = lstCanvasResult[endRecord].Result.ToString(ValueFormat);
 
                     // Redraws the margins so the value labels follow the new end point.
                     RefreshChart.RefreshCanvasDisplayWithNewOrientation(drawLocation, this);
@@ -719,7 +719,7 @@ namespace Pelralix.TradeTiger.WpfChart.line
                     // With n segments drawn, the redrawn one starts at slot n - 1. Example: 5
                     // children and tickSpace 10 give x = 40, and the new end lands at 50.
                     double drawingLocation = (drawingVisual.Children.Count - 1) * tickSpace;
-                    List<ResultData> lstCanvasResult = study.dicPlotSeries.Values.First();
+                    List<ResultData> lstCanvasResult = study.ResultData.Values.First();
 
                     if (lstCanvasResult.Count < 1)
                     {
@@ -736,11 +736,11 @@ namespace Pelralix.TradeTiger.WpfChart.line
                     }
                     double rangeDiff = Math.Abs(rangeMax - rangeMin);
                     double pointArea = drawingArea / rangeDiff;
-                    double startDataPoint = isLogScale ? Math.Log(((ResultData)lstCanvasResult.First()).fValue) : ((ResultData)lstCanvasResult.First()).fValue;
-                    startPointContent = lstCanvasResult.First().fValue.ToString(ValueFormat);
+                    double startDataPoint = isLogScale ? Math.Log(((ResultData)lstCanvasResult.First()).Result) : ((ResultData)lstCanvasResult.First()).Result;
+                    startPointContent = lstCanvasResult.First().Result.ToString(ValueFormat);
                     startPointLocation = new Point(drawingLocation, areaMax - (startDataPoint - rangeMin) * pointArea);
-                    double endDataPoint = isLogScale ? Math.Log(((ResultData)lstCanvasResult.Last()).fValue) : ((ResultData)lstCanvasResult.Last()).fValue;
-                    endPointContent = lstCanvasResult.Last().fValue.ToString(ValueFormat);
+                    double endDataPoint = isLogScale ? Math.Log(((ResultData)lstCanvasResult.Last()).Result) : ((ResultData)lstCanvasResult.Last()).Result;
+                    endPointContent = lstCanvasResult.Last().Result.ToString(ValueFormat);
                     endPointLocation = new Point(drawingLocation, areaMax - (endDataPoint - rangeMin) * pointArea);
 
                     Point prevPt = new Point();
@@ -778,7 +778,7 @@ namespace Pelralix.TradeTiger.WpfChart.line
                         }
 
                         currPt.X = drawingLocation + tickSpace;
-                        currPt.Y = areaMax - (Math.Log(lstCanvasResult[endRecord].fValue) - rangeMin) * pointArea;
+                        currPt.Y = areaMax - (Math.Log(lstCanvasResult[endRecord].Result) - rangeMin) * pointArea;
                         if (prevPt.Y > currPt.Y)
                         {
                             GlobalChart.LastColor = pen1;
@@ -811,7 +811,7 @@ namespace Pelralix.TradeTiger.WpfChart.line
                         }
 
                         currPt.X = drawingLocation + tickSpace;
-                        currPt.Y = areaMax - (lstCanvasResult[endRecord].fValue - rangeMin) * pointArea;
+                        currPt.Y = areaMax - (lstCanvasResult[endRecord].Result - rangeMin) * pointArea;
                         if (prevPt.Y > currPt.Y)
                         {
                             GlobalChart.LastColor = pen1;
@@ -827,7 +827,7 @@ namespace Pelralix.TradeTiger.WpfChart.line
                     #endregion
 
                     endPointLocation = currPt;
-                    endPointContent = lstCanvasResult[endRecord].fValue.ToString(ValueFormat);
+                    endPointContent = lstCanvasResult[endRecord].Result.ToString(ValueFormat);
 
                     #region "Need to work with Linechart dynamically"
 
@@ -859,9 +859,9 @@ namespace Pelralix.TradeTiger.WpfChart.line
 
                 Line lineLocation = new Line();
                 lineLocation.X1 = drawLocation;
-                lineLocation.Y1 = areaMax - (lstgdi.Last().dblValue - dataMin) * areaPerPoint;
+                lineLocation.Y1 = areaMax - (lstgdi.Last().CPrice - dataMin) * areaPerPoint;
                 lineLocation.X2 = drawLocation + tickSpace;
-                lineLocation.Y2 = areaMax - (gdi.dblValue - dataMin) * areaPerPoint;
+                lineLocation.Y2 = areaMax - (gdi.CPrice - dataMin) * areaPerPoint;
                 if (lineLocation.Y1 > lineLocation.Y2)
                 {
                     lineLocation.Stroke = GlobalChart.cbreakupcolor;
@@ -894,9 +894,9 @@ namespace Pelralix.TradeTiger.WpfChart.line
                 {
                     Line lineLocation = new Line();
                     lineLocation.X1 = drawLocation;
-                    lineLocation.Y1 = areaMax - (lstResult[i].fValue - dataMin) * areaPerPoint;
+                    lineLocation.Y1 = areaMax - (lstResult[i].Result - dataMin) * areaPerPoint;
                     lineLocation.X2 = drawLocation + tickSpace;
-                    lineLocation.Y2 = areaMax - (lstResult[i + 1].fValue - dataMin) * areaPerPoint;
+                    lineLocation.Y2 = areaMax - (lstResult[i + 1].Result - dataMin) * areaPerPoint;
                     drawLocation += tickSpace;
                     // Y1 greater than Y2 means the second point is higher on screen, so the price
                     // rose.
@@ -982,12 +982,12 @@ namespace Pelralix.TradeTiger.WpfChart.line
                 double rangeDiff = Math.Abs(rangeMax - rangeMin);
                 double pointArea = drawingArea / rangeDiff;
 
-                double first = isLogScale ? Math.Log(((ResultData)lstResult.First()).fValue) : ((ResultData)lstResult.First()).fValue;
-                startPointContent = lstResult.First().fValue.ToString(ValueFormat);
+                double first = isLogScale ? Math.Log(((ResultData)lstResult.First()).Result) : ((ResultData)lstResult.First()).Result;
+                startPointContent = lstResult.First().Result.ToString(ValueFormat);
                 startPointLocation = new Point(drawLocation, areaMax - (first - rangeMin) * pointArea);
 
-                double last = isLogScale ? Math.Log(((ResultData)lstResult.Last()).fValue) : ((ResultData)lstResult.Last()).fValue;
-                endPointContent = lstResult.Last().fValue.ToString(ValueFormat);
+                double last = isLogScale ? Math.Log(((ResultData)lstResult.Last()).Result) : ((ResultData)lstResult.Last()).Result;
+                endPointContent = lstResult.Last().Result.ToString(ValueFormat);
                 endPointLocation = new Point(drawLocation, areaMax - (last - rangeMin) * pointArea);
 
                 // The mask starts on the baseline at x = 0 and is closed on the baseline at the
@@ -1006,8 +1006,8 @@ namespace Pelralix.TradeTiger.WpfChart.line
                     {
                         try
                         {
-                            double startRecordPoint = Math.Log(((ResultData)lstResult[i]).fValue);
-                            double finalRecordPoint = Math.Log(((ResultData)lstResult[i + 1]).fValue);
+                            double startRecordPoint = Math.Log(((ResultData)lstResult[i]).Result);
+                            double finalRecordPoint = Math.Log(((ResultData)lstResult[i + 1]).Result);
                             // pt1 and pt4 are on the baseline and pt2 and pt3 are the prices, so
                             // each step is a trapezoid under one segment.
                             Point pt1 = new Point(drawLocation, areaMax);
@@ -1083,8 +1083,8 @@ namespace Pelralix.TradeTiger.WpfChart.line
                     {
                         try
                         {
-                            double startRecordPoint = ((ResultData)lstResult[i]).fValue;
-                            double finalRecordPoint = ((ResultData)lstResult[i + 1]).fValue;
+                            double startRecordPoint = ((ResultData)lstResult[i]).Result;
+                            double finalRecordPoint = ((ResultData)lstResult[i + 1]).Result;
                             Point pt1 = new Point(drawLocation, areaMax);
                             Point pt2 = new Point(drawLocation, areaMax - (startRecordPoint - rangeMin) * pointArea);
                             Point pt3 = new Point(drawLocation + tickSpace, areaMax - (finalRecordPoint - rangeMin) * pointArea);

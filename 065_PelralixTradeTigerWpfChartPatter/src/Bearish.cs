@@ -28,14 +28,14 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < startRecord + 3 || objTick.Count < 3)
                     return false;
 
-                float fltOpenDayA = objTick[indxOfCurrRecord - 3].open;
-                float fltOpenDayB = objTick[indxOfCurrRecord - 2].open;
-                float fltOpenDayB1 = objTick[indxOfCurrRecord - 1].open;
-                float fltOpenDayB2 = objTick[indxOfCurrRecord].open;
-                float fltCloseDayA = objTick[indxOfCurrRecord - 3].close;
-                float fltCloseDayB = objTick[indxOfCurrRecord - 2].close;
-                float fltCloseDayB1 = objTick[indxOfCurrRecord - 1].close;
-                float fltCloseDayB2 = objTick[indxOfCurrRecord].close;
+                float fltOpenDayA = objTick[indxOfCurrRecord - 3].OPrice;
+                float fltOpenDayB = objTick[indxOfCurrRecord - 2].OPrice;
+                float fltOpenDayB1 = objTick[indxOfCurrRecord - 1].OPrice;
+                float fltOpenDayB2 = objTick[indxOfCurrRecord].OPrice;
+                float fltCloseDayA = objTick[indxOfCurrRecord - 3].CPrice;
+                float fltCloseDayB = objTick[indxOfCurrRecord - 2].CPrice;
+                float fltCloseDayB1 = objTick[indxOfCurrRecord - 1].CPrice;
+                float fltCloseDayB2 = objTick[indxOfCurrRecord].CPrice;
 
                 // The first three candles are bullish and each opens above the previous close. The
                 // last candle is bearish, opens above the close of i - 1 and closes below the open
@@ -69,15 +69,15 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < startRecord + 2 || objTick.Count < 2)
                     return false;
 
-                float fltOpenDayA = objTick[indxOfCurrRecord - 2].open;
-                float fltOpenDayB = objTick[indxOfCurrRecord - 1].open;
-                float fltOpenDayC = objTick[indxOfCurrRecord].open;
-                float fltCloseDayA = objTick[indxOfCurrRecord - 2].close;
-                float fltCloseDayB = objTick[indxOfCurrRecord - 1].close;
-                float fltCloseDayC = objTick[indxOfCurrRecord].close;
-                float fltHighDayB = objTick[indxOfCurrRecord - 1].High;
-                float fltLowDayB = objTick[indxOfCurrRecord - 1].Low;
-                float fltLowDayC = objTick[indxOfCurrRecord].Low;
+                float fltOpenDayA = objTick[indxOfCurrRecord - 2].OPrice;
+                float fltOpenDayB = objTick[indxOfCurrRecord - 1].OPrice;
+                float fltOpenDayC = objTick[indxOfCurrRecord].OPrice;
+                float fltCloseDayA = objTick[indxOfCurrRecord - 2].CPrice;
+                float fltCloseDayB = objTick[indxOfCurrRecord - 1].CPrice;
+                float fltCloseDayC = objTick[indxOfCurrRecord].CPrice;
+                float fltHighDayB = objTick[indxOfCurrRecord - 1].HPrice;
+                float fltLowDayB = objTick[indxOfCurrRecord - 1].LPrice;
+                float fltLowDayC = objTick[indxOfCurrRecord].LPrice;
 
                 // Float arithmetic: if the High equals the Low on the middle candle, the division
                 // gives NaN or infinity instead of throwing, so the body-ratio test simply fails.
@@ -112,18 +112,18 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < startRecord + 3 || objTick.Count < 3)
                     return false;
 
-                float fltOpenDayA = objTick[indxOfCurrRecord - 3].open;
-                float fltOpenDayB = objTick[indxOfCurrRecord - 2].open;
-                float fltOpenDayB1 = objTick[indxOfCurrRecord - 1].open;
-                float fltOpenDayB2 = objTick[indxOfCurrRecord].open;
-                float fltCloseDayA = objTick[indxOfCurrRecord - 3].close;
-                float fltCloseDayB = objTick[indxOfCurrRecord - 2].close;
-                float fltCloseDayB1 = objTick[indxOfCurrRecord - 1].close;
-                float fltCloseDayB2 = objTick[indxOfCurrRecord].close;
-                float fltHighDayB = objTick[indxOfCurrRecord - 2].High;
-                float fltHighDayB1 = objTick[indxOfCurrRecord - 1].High;
-                float fltLowDayB = objTick[indxOfCurrRecord - 2].Low;
-                float fltLowDayB1 = objTick[indxOfCurrRecord - 1].Low;
+                float fltOpenDayA = objTick[indxOfCurrRecord - 3].OPrice;
+                float fltOpenDayB = objTick[indxOfCurrRecord - 2].OPrice;
+                float fltOpenDayB1 = objTick[indxOfCurrRecord - 1].OPrice;
+                float fltOpenDayB2 = objTick[indxOfCurrRecord].OPrice;
+                float fltCloseDayA = objTick[indxOfCurrRecord - 3].CPrice;
+                float fltCloseDayB = objTick[indxOfCurrRecord - 2].CPrice;
+                float fltCloseDayB1 = objTick[indxOfCurrRecord - 1].CPrice;
+                float fltCloseDayB2 = objTick[indxOfCurrRecord].CPrice;
+                float fltHighDayB = objTick[indxOfCurrRecord - 2].HPrice;
+                float fltHighDayB1 = objTick[indxOfCurrRecord - 1].HPrice;
+                float fltLowDayB = objTick[indxOfCurrRecord - 2].LPrice;
+                float fltLowDayB1 = objTick[indxOfCurrRecord - 1].LPrice;
 
                 // The candle at i - 1 must sit inside i - 2: its body lies within the i - 2 body,
                 // its High is lower and its Low is higher. The last candle opens below the open of
@@ -159,18 +159,18 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < startRecord + 3 || objTick.Count < 3)
                     return false;
 
-                float fltOpenDayA = objTick[indxOfCurrRecord - 3].open;
-                float fltOpenDayB = objTick[indxOfCurrRecord - 2].open;
-                float fltOpenDayB1 = objTick[indxOfCurrRecord - 1].open;
-                float fltOpenDayB2 = objTick[indxOfCurrRecord].open;
-                float fltCloseDayA = objTick[indxOfCurrRecord - 3].close;
-                float fltCloseDayB = objTick[indxOfCurrRecord - 2].close;
-                float fltCloseDayB1 = objTick[indxOfCurrRecord - 1].close;
-                float fltCloseDayB2 = objTick[indxOfCurrRecord].close;
-                float fltHighDayB = objTick[indxOfCurrRecord - 2].High;
-                float fltHighDayB1 = objTick[indxOfCurrRecord - 1].High;
-                float fltLowDayB = objTick[indxOfCurrRecord - 2].Low;
-                float fltLowDayB1 = objTick[indxOfCurrRecord - 1].Low;
+                float fltOpenDayA = objTick[indxOfCurrRecord - 3].OPrice;
+                float fltOpenDayB = objTick[indxOfCurrRecord - 2].OPrice;
+                float fltOpenDayB1 = objTick[indxOfCurrRecord - 1].OPrice;
+                float fltOpenDayB2 = objTick[indxOfCurrRecord].OPrice;
+                float fltCloseDayA = objTick[indxOfCurrRecord - 3].CPrice;
+                float fltCloseDayB = objTick[indxOfCurrRecord - 2].CPrice;
+                float fltCloseDayB1 = objTick[indxOfCurrRecord - 1].CPrice;
+                float fltCloseDayB2 = objTick[indxOfCurrRecord].CPrice;
+                float fltHighDayB = objTick[indxOfCurrRecord - 2].HPrice;
+                float fltHighDayB1 = objTick[indxOfCurrRecord - 1].HPrice;
+                float fltLowDayB = objTick[indxOfCurrRecord - 2].LPrice;
+                float fltLowDayB1 = objTick[indxOfCurrRecord - 1].LPrice;
 
                 // Unlike ThreeInsideDown, the candle at i - 1 engulfs i - 2, with a higher High
                 // and a lower Low.
@@ -205,18 +205,18 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < startRecord + 2 || objTick.Count < 2)
                     return false;
 
-                float fltOpenDayA = objTick[indxOfCurrRecord - 2].open;
-                float fltOpenDayB = objTick[indxOfCurrRecord - 1].open;
-                float fltOpenDayC = objTick[indxOfCurrRecord].open;
-                float fltCloseDayA = objTick[indxOfCurrRecord - 2].close;
-                float fltCloseDayB = objTick[indxOfCurrRecord - 1].close;
-                float fltCloseDayC = objTick[indxOfCurrRecord].close;
+                float fltOpenDayA = objTick[indxOfCurrRecord - 2].OPrice;
+                float fltOpenDayB = objTick[indxOfCurrRecord - 1].OPrice;
+                float fltOpenDayC = objTick[indxOfCurrRecord].OPrice;
+                float fltCloseDayA = objTick[indxOfCurrRecord - 2].CPrice;
+                float fltCloseDayB = objTick[indxOfCurrRecord - 1].CPrice;
+                float fltCloseDayC = objTick[indxOfCurrRecord].CPrice;
                 // The name says day A, but this is the High of i - 1, so the test compares the
                 // High of the last candle against the previous candle.
-                float fltHighDayA = objTick[indxOfCurrRecord - 1].High;
-                float fltHighDayB = objTick[indxOfCurrRecord].High;
-                float fltLowDayB = objTick[indxOfCurrRecord - 1].Low;
-                float fltLowDayC = objTick[indxOfCurrRecord].Low;
+                float fltHighDayA = objTick[indxOfCurrRecord - 1].HPrice;
+                float fltHighDayB = objTick[indxOfCurrRecord].HPrice;
+                float fltLowDayB = objTick[indxOfCurrRecord - 1].LPrice;
+                float fltLowDayC = objTick[indxOfCurrRecord].LPrice;
 
                 // The last term is negative or zero on its left side, because i - 1 is bullish,
                 // and positive on its right side, because i is bearish, so in practice it never
@@ -248,12 +248,12 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < startRecord + 2 || objTick.Count < 2)
                     return false;
 
-                float fltOpenDayA = objTick[indxOfCurrRecord - 2].open;
-                float fltOpenDayB = objTick[indxOfCurrRecord - 1].open;
-                float fltOpenDayB1 = objTick[indxOfCurrRecord].open;
-                float fltCloseDayA = objTick[indxOfCurrRecord - 2].close;
-                float fltCloseDayB = objTick[indxOfCurrRecord - 1].close;
-                float fltCloseDayB1 = objTick[indxOfCurrRecord].close;
+                float fltOpenDayA = objTick[indxOfCurrRecord - 2].OPrice;
+                float fltOpenDayB = objTick[indxOfCurrRecord - 1].OPrice;
+                float fltOpenDayB1 = objTick[indxOfCurrRecord].OPrice;
+                float fltCloseDayA = objTick[indxOfCurrRecord - 2].CPrice;
+                float fltCloseDayB = objTick[indxOfCurrRecord - 1].CPrice;
+                float fltCloseDayB1 = objTick[indxOfCurrRecord].CPrice;
 
                 // Each candle opens below the previous open but above the previous close, and
                 // closes below the previous close.
@@ -287,18 +287,18 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < startRecord + 2 || objTick.Count < 2)
                     return false;
 
-                float fltOpenDayA = objTick[indxOfCurrRecord - 2].open;
-                float fltOpenDayB = objTick[indxOfCurrRecord - 1].open;
-                float fltOpenDayB1 = objTick[indxOfCurrRecord].open;
-                float fltCloseDayA = objTick[indxOfCurrRecord - 2].close;
-                float fltCloseDayB = objTick[indxOfCurrRecord - 1].close;
-                float fltCloseDayB1 = objTick[indxOfCurrRecord].close;
-                float fltHighDayA = objTick[indxOfCurrRecord - 2].High;
-                float fltHighDayB = objTick[indxOfCurrRecord - 1].High;
-                float fltHighDayB1 = objTick[indxOfCurrRecord].High;
-                float fltLowDayA = objTick[indxOfCurrRecord - 2].Low;
-                float fltLowDayB = objTick[indxOfCurrRecord - 1].Low;
-                float fltLowDayB1 = objTick[indxOfCurrRecord].Low;
+                float fltOpenDayA = objTick[indxOfCurrRecord - 2].OPrice;
+                float fltOpenDayB = objTick[indxOfCurrRecord - 1].OPrice;
+                float fltOpenDayB1 = objTick[indxOfCurrRecord].OPrice;
+                float fltCloseDayA = objTick[indxOfCurrRecord - 2].CPrice;
+                float fltCloseDayB = objTick[indxOfCurrRecord - 1].CPrice;
+                float fltCloseDayB1 = objTick[indxOfCurrRecord].CPrice;
+                float fltHighDayA = objTick[indxOfCurrRecord - 2].HPrice;
+                float fltHighDayB = objTick[indxOfCurrRecord - 1].HPrice;
+                float fltHighDayB1 = objTick[indxOfCurrRecord].HPrice;
+                float fltLowDayA = objTick[indxOfCurrRecord - 2].LPrice;
+                float fltLowDayB = objTick[indxOfCurrRecord - 1].LPrice;
+                float fltLowDayB1 = objTick[indxOfCurrRecord].LPrice;
 
                 // Exact float equality: the middle candle matches only when open and close are
                 // identical values.
@@ -332,12 +332,12 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < startRecord + 1 || objTick.Count < 1)
                     return false;
 
-                float fltOpenDayA = objTick[indxOfCurrRecord - 1].open;
-                float fltOpenDayB = objTick[indxOfCurrRecord].open;
-                float fltCloseDayA = objTick[indxOfCurrRecord - 1].close;
-                float fltCloseDayB = objTick[indxOfCurrRecord].close;
-                float fltLowDayA = objTick[indxOfCurrRecord - 1].Low;
-                float fltHighDayB = objTick[indxOfCurrRecord].High;
+                float fltOpenDayA = objTick[indxOfCurrRecord - 1].OPrice;
+                float fltOpenDayB = objTick[indxOfCurrRecord].OPrice;
+                float fltCloseDayA = objTick[indxOfCurrRecord - 1].CPrice;
+                float fltCloseDayB = objTick[indxOfCurrRecord].CPrice;
+                float fltLowDayA = objTick[indxOfCurrRecord - 1].LPrice;
+                float fltHighDayB = objTick[indxOfCurrRecord].HPrice;
 
                 if (fltOpenDayA > fltCloseDayA && fltOpenDayB > fltCloseDayB && fltLowDayA > fltHighDayB)
                 {
@@ -364,14 +364,14 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < startRecord + 2 || objTick.Count < 2)
                     return false;
 
-                float fltOpenDayA = objTick[indxOfCurrRecord - 2].open;
-                float fltOpenDayB = objTick[indxOfCurrRecord - 1].open;
-                float fltOpenDayB1 = objTick[indxOfCurrRecord].open;
-                float fltCloseDayA = objTick[indxOfCurrRecord - 2].close;
-                float fltCloseDayB = objTick[indxOfCurrRecord - 1].close;
-                float fltCloseDayB1 = objTick[indxOfCurrRecord].close;
-                float fltHighDayB = objTick[indxOfCurrRecord].High;
-                float fltLowDayB1 = objTick[indxOfCurrRecord].Low;
+                float fltOpenDayA = objTick[indxOfCurrRecord - 2].OPrice;
+                float fltOpenDayB = objTick[indxOfCurrRecord - 1].OPrice;
+                float fltOpenDayB1 = objTick[indxOfCurrRecord].OPrice;
+                float fltCloseDayA = objTick[indxOfCurrRecord - 2].CPrice;
+                float fltCloseDayB = objTick[indxOfCurrRecord - 1].CPrice;
+                float fltCloseDayB1 = objTick[indxOfCurrRecord].CPrice;
+                float fltHighDayB = objTick[indxOfCurrRecord].HPrice;
+                float fltLowDayB1 = objTick[indxOfCurrRecord].LPrice;
 
                 if (fltOpenDayA < fltCloseDayA && fltOpenDayB < fltCloseDayB && fltOpenDayB > fltOpenDayA && fltCloseDayA < fltCloseDayB
                     && fltCloseDayB < fltLowDayB1 && (fltHighDayB - (fltHighDayB * .2 / 100.0)) <= fltLowDayB1
@@ -400,14 +400,14 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < startRecord + 2 || objTick.Count < 2)
                     return false;
 
-                float fltOpenDayC = objTick[indxOfCurrRecord - 2].open;
-                float fltOpenDayC1 = objTick[indxOfCurrRecord - 1].open;
-                float fltOpenDayC2 = objTick[indxOfCurrRecord].open;
-                float fltCloseDayC = objTick[indxOfCurrRecord - 2].close;
-                float fltCloseDayC1 = objTick[indxOfCurrRecord - 1].close;
-                float fltCloseDayC2 = objTick[indxOfCurrRecord].close;
-                float fltHighDayC2 = objTick[indxOfCurrRecord].High;
-                float fltLowDayC2 = objTick[indxOfCurrRecord].Low;
+                float fltOpenDayC = objTick[indxOfCurrRecord - 2].OPrice;
+                float fltOpenDayC1 = objTick[indxOfCurrRecord - 1].OPrice;
+                float fltOpenDayC2 = objTick[indxOfCurrRecord].OPrice;
+                float fltCloseDayC = objTick[indxOfCurrRecord - 2].CPrice;
+                float fltCloseDayC1 = objTick[indxOfCurrRecord - 1].CPrice;
+                float fltCloseDayC2 = objTick[indxOfCurrRecord].CPrice;
+                float fltHighDayC2 = objTick[indxOfCurrRecord].HPrice;
+                float fltLowDayC2 = objTick[indxOfCurrRecord].LPrice;
 
                 // Requires the close to be above the open, yet also at or below the open minus
                 // 0.025%; with positive prices both cannot hold.
@@ -445,17 +445,17 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < startRecord + 3 || objTick.Count < 3)
                     return false;
 
-                float fltOpenDayD = objTick[indxOfCurrRecord - 3].open;
-                float fltOpenDayD1 = objTick[indxOfCurrRecord - 2].open;
-                float fltOpenDayD2 = objTick[indxOfCurrRecord - 1].open;
-                float fltOpenDayD3 = objTick[indxOfCurrRecord].open;
-                float fltCloseDayD1 = objTick[indxOfCurrRecord - 2].close;
-                float fltCloseDayD2 = objTick[indxOfCurrRecord - 1].close;
-                float fltCloseDayD3 = objTick[indxOfCurrRecord].close;
-                float fltHighDayD1 = objTick[indxOfCurrRecord - 2].High;
-                float fltHighDayD3 = objTick[indxOfCurrRecord].High;
-                float fltLowDayD1 = objTick[indxOfCurrRecord - 2].Low;
-                float fltLowDayD3 = objTick[indxOfCurrRecord].Low;
+                float fltOpenDayD = objTick[indxOfCurrRecord - 3].OPrice;
+                float fltOpenDayD1 = objTick[indxOfCurrRecord - 2].OPrice;
+                float fltOpenDayD2 = objTick[indxOfCurrRecord - 1].OPrice;
+                float fltOpenDayD3 = objTick[indxOfCurrRecord].OPrice;
+                float fltCloseDayD1 = objTick[indxOfCurrRecord - 2].CPrice;
+                float fltCloseDayD2 = objTick[indxOfCurrRecord - 1].CPrice;
+                float fltCloseDayD3 = objTick[indxOfCurrRecord].CPrice;
+                float fltHighDayD1 = objTick[indxOfCurrRecord - 2].HPrice;
+                float fltHighDayD3 = objTick[indxOfCurrRecord].HPrice;
+                float fltLowDayD1 = objTick[indxOfCurrRecord - 2].LPrice;
+                float fltLowDayD3 = objTick[indxOfCurrRecord].LPrice;
 
                 // fltOpenDayD is taken from i - 3, but the close of that candle is not read. The
                 // middle star must have its open equal its close exactly.
@@ -491,14 +491,14 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < startRecord + 3 || objTick.Count < 3)
                     return false;
 
-                float fltOpenDayD = objTick[indxOfCurrRecord - 3].open;
-                float fltOpenDayD1 = objTick[indxOfCurrRecord - 2].open;
-                float fltOpenDayD2 = objTick[indxOfCurrRecord - 1].open;
-                float fltOpenDayD3 = objTick[indxOfCurrRecord].open;
-                float fltCloseDayD = objTick[indxOfCurrRecord - 3].close;
-                float fltCloseDayD1 = objTick[indxOfCurrRecord - 2].close;
-                float fltCloseDayD2 = objTick[indxOfCurrRecord - 1].close;
-                float fltCloseDayD3 = objTick[indxOfCurrRecord].close;
+                float fltOpenDayD = objTick[indxOfCurrRecord - 3].OPrice;
+                float fltOpenDayD1 = objTick[indxOfCurrRecord - 2].OPrice;
+                float fltOpenDayD2 = objTick[indxOfCurrRecord - 1].OPrice;
+                float fltOpenDayD3 = objTick[indxOfCurrRecord].OPrice;
+                float fltCloseDayD = objTick[indxOfCurrRecord - 3].CPrice;
+                float fltCloseDayD1 = objTick[indxOfCurrRecord - 2].CPrice;
+                float fltCloseDayD2 = objTick[indxOfCurrRecord - 1].CPrice;
+                float fltCloseDayD3 = objTick[indxOfCurrRecord].CPrice;
 
                 // The checks read only opens and closes; the Highs and Lows are not read.
                 if (fltOpenDayD < fltCloseDayD && fltOpenDayD < fltCloseDayD1 && fltOpenDayD1 < fltCloseDayD1 && fltCloseDayD3 < fltOpenDayD3
@@ -530,14 +530,14 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < startRecord + 2 || objTick.Count < 2)
                     return false;
 
-                float fltOpenDayD = objTick[indxOfCurrRecord - 2].open;
-                float fltOpenDayD1 = objTick[indxOfCurrRecord - 1].open;
-                float fltOpenDayD2 = objTick[indxOfCurrRecord].open;
-                float fltCloseDayD = objTick[indxOfCurrRecord - 2].close;
-                float fltCloseDayD1 = objTick[indxOfCurrRecord - 1].close;
-                float fltCloseDayD2 = objTick[indxOfCurrRecord].close;
-                float fltHighDayD2 = objTick[indxOfCurrRecord].High;
-                float fltLowDayD2 = objTick[indxOfCurrRecord].Low;
+                float fltOpenDayD = objTick[indxOfCurrRecord - 2].OPrice;
+                float fltOpenDayD1 = objTick[indxOfCurrRecord - 1].OPrice;
+                float fltOpenDayD2 = objTick[indxOfCurrRecord].OPrice;
+                float fltCloseDayD = objTick[indxOfCurrRecord - 2].CPrice;
+                float fltCloseDayD1 = objTick[indxOfCurrRecord - 1].CPrice;
+                float fltCloseDayD2 = objTick[indxOfCurrRecord].CPrice;
+                float fltHighDayD2 = objTick[indxOfCurrRecord].HPrice;
+                float fltLowDayD2 = objTick[indxOfCurrRecord].LPrice;
 
                 // Two rising bullish candles, then a last candle that opens and closes above the
                 // close of the second.

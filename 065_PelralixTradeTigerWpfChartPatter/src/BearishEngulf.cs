@@ -54,15 +54,13 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 {
                     List<PatternList> lstRes = ResultPatternList;
                     PatternList pattern = new PatternList();
-                    pattern.PatternName = PatternCollection.PatternTypes.Bearish.ToString() + "_" + PatternCollection.Bearish.Engulf;
-                    // HoverText must parse as a date. If it does not, the exception is not caught
-                    // inside Find.
-                    pattern.PatternBarFirstX = Convert.ToDateTime(Data[i - 1].HoverText);
-                    pattern.PatternBarSecondX = Convert.ToDateTime(Data[i].HoverText);
-                    pattern.PatternBarFirstY = Data[i - 1].High;
-                    pattern.PatternBarSecondY = Data[i].High;
-                    pattern.IndexFirst = i - 1;
-                    pattern.IndexSecond = i;
+                    pattern.DisplayText = PatternCollection.PatternTypes.Bearish.ToString() + "_" + PatternCollection.Bearish.Engulf;
+                    pattern.StartDate = Data[i - 1].Date;
+                    pattern.EndDate = Data[i].Date;
+                    pattern.StartPrice = Data[i - 1].HPrice;
+                    pattern.EndPrice = Data[i].HPrice;
+                    pattern.StartIndex = i - 1;
+                    pattern.EndIndex = i;
 
                     lstRes.Add(pattern);
                 }
@@ -85,14 +83,14 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 }
 
                 double x1, x2, x3;
-                x1 = Data[indxOfCurrRecord - 2].Open;
-                x2 = Data[indxOfCurrRecord - 1].Open;
-                x3 = Data[indxOfCurrRecord].Open;
+                x1 = Data[indxOfCurrRecord - 2].OPrice;
+                x2 = Data[indxOfCurrRecord - 1].OPrice;
+                x3 = Data[indxOfCurrRecord].OPrice;
 
                 double y1, y2, y3;
-                y1 = Data[indxOfCurrRecord - 2].Close;
-                y2 = Data[indxOfCurrRecord - 1].Close;
-                y3 = Data[indxOfCurrRecord].Close;
+                y1 = Data[indxOfCurrRecord - 2].CPrice;
+                y2 = Data[indxOfCurrRecord - 1].CPrice;
+                y3 = Data[indxOfCurrRecord].CPrice;
                 if (x1 < y1 && x2 < y2 && y3 < x3 && y1 < y2 && y2 < x3 && x2 > y3)
                 {
                     return true;

@@ -53,15 +53,15 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 {
                     List<PatternList> lst = ResultPatternList;
                     PatternList item = new PatternList();
-                    item.Pattern = PatternCollection.DescriptionAttr(PatternCollection.PatternTypes.Bearish) + "-" + 1 + "-" + PatternCollection.DescriptionAttr(PatternCollection.Bearish.GapDown);
+                    item.DisplayText = PatternCollection.DescriptionAttr(PatternCollection.PatternTypes.Bearish) + "-" + 1 + "-" + PatternCollection.DescriptionAttr(PatternCollection.Bearish.GapDown);
                     // The previous bar is stored as the current bar and the tested bar as the
                     // forward bar.
-                    item.CurrentDate = OHLC.Date(Data[ii - 1]);
-                    item.CurrentClosePrice = OHLC.Close(Data[ii - 1]);
-                    item.ForwardDate = OHLC.Date(Data[ii]);
-                    item.ForwardClosePrice = OHLC.Close(Data[ii]);
-                    item.CurrentCandleIndex = ii - 1;
-                    item.CandleIndex = ii;
+                    item.StartDate = OHLC.Date(Data[ii - 1]);
+                    item.StartPrice = OHLC.Close(Data[ii - 1]);
+                    item.EndDate = OHLC.Date(Data[ii]);
+                    item.EndPrice = OHLC.Close(Data[ii]);
+                    item.StartIndex = ii - 1;
+                    item.EndIndex = ii;
                     ResultPatternList.Add(item);
                 }
 
@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
             }
             catch (Exception Exp)
             {
-                GeneralEvents.LogErr(GeneralEvents.Reference, GeneralEvents.GetCurrentMethod(), Exp);
+                GeneralEvents.LogErr(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), Exp);
                 return false;
             }
         }

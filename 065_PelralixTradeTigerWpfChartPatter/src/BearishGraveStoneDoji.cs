@@ -66,16 +66,16 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     List<PatternList> res = ResultPatternList;
                     PatternList pl = new PatternList();
 
-                    pl.CaptionString = PatternCollection.PatternTypes.Bearish.ToString() + PatternManager.PatternDelimiter + PatternCollection.Bearish.GraveStoneDoji.ToString();
+                    pl.DisplayText = PatternCollection.PatternTypes.Bearish.ToString() + PatternManager.PatternDelimiter + PatternCollection.Bearish.GraveStoneDoji.ToString();
                     // The guard requires i of at least 2, so i - 1 is always a valid index here.
-                    pl.StartDate = Convert.ToSingle((Data[i - 1] as GraphDataItem).DT);
-                    pl.EndDate = Convert.ToSingle((Data[i] as GraphDataItem).DT);
+                    pl.StartDate = (Data[i - 1] as GraphDataItem).Date;
+                    pl.EndDate = (Data[i] as GraphDataItem).Date;
 
-                    pl.StartPrice = Convert.ToSingle((Data[i - 1] as GraphDataItem).Close);
-                    pl.EndPrice = Convert.ToSingle((Data[i] as GraphDataItem).Close);
+                    pl.StartPrice = Convert.ToSingle((Data[i - 1] as GraphDataItem).CPrice);
+                    pl.EndPrice = Convert.ToSingle((Data[i] as GraphDataItem).CPrice);
 
-                    pl.StartPos = i - 1;
-                    pl.EndPos = i;
+                    pl.StartIndex = i - 1;
+                    pl.EndIndex = i;
 
                     res.Add(pl);
                 }
@@ -97,22 +97,22 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 }
 
                 //three candles where found and assigned
-                float Hi0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).Close);
+                float Hi0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).CPrice);
 
-                float Hi1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).Close);
+                float Hi1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).CPrice);
 
-                float Hi2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).Close);
+                float Hi2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).CPrice);
 
-                float Lo0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).Open);
+                float Lo0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).OPrice);
 
-                float Lo1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).Open);
+                float Lo1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).OPrice);
 
-                float Lo2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).Open);
+                float Lo2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).OPrice);
 
                 // High and low are taken only from the current candle, to measure its shadows.
-                float Hi = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).High);
+                float Hi = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).HPrice);
 
-                float Lo = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).Low);
+                float Lo = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).LPrice);
 
                 // Candles 0, 1 and 2 must all close below their opens, each closing lower than the
                 // one before. Candle 1 must also close below the current high.

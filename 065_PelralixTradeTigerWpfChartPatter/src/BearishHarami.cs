@@ -67,17 +67,17 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     List<PatternList> res = ResultPatternList;
                     PatternList pl = new PatternList();
 
-                    pl.CaptionString = PatternCollection.PatternTypes.Bearish.ToString() + PatternManager.PatternDelimiter + PatternCollection.Bearish.Harami.ToString();
+                    pl.DisplayText = PatternCollection.PatternTypes.Bearish.ToString() + PatternManager.PatternDelimiter + PatternCollection.Bearish.Harami.ToString();
                     // Because the guard needs i of at least 2, i - 1 is always in range when this
                     // runs.
-                    pl.StartDate = Convert.ToSingle((Data[i - 1] as GraphDataItem).DT);
-                    pl.EndDate = Convert.ToSingle((Data[i] as GraphDataItem).DT);
+                    pl.StartDate = (Data[i - 1] as GraphDataItem).Date;
+                    pl.EndDate = (Data[i] as GraphDataItem).Date;
 
-                    pl.StartPrice = Convert.ToSingle((Data[i - 1] as GraphDataItem).Close);
-                    pl.EndPrice = Convert.ToSingle((Data[i] as GraphDataItem).Close);
+                    pl.StartPrice = Convert.ToSingle((Data[i - 1] as GraphDataItem).CPrice);
+                    pl.EndPrice = Convert.ToSingle((Data[i] as GraphDataItem).CPrice);
 
-                    pl.StartPos = i - 1;
-                    pl.EndPos = i;
+                    pl.StartIndex = i - 1;
+                    pl.EndIndex = i;
 
                     res.Add(pl);
                 }
@@ -98,27 +98,27 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 }
 
                 //Three candles where found and assigned
-                float Hi0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).Close);
+                float Hi0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).CPrice);
 
-                float Hi1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).Close);
+                float Hi1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).CPrice);
 
-                float Hi2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).Close);
+                float Hi2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).CPrice);
 
-                float Lo0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).Open);
+                float Lo0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).OPrice);
 
-                float Lo1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).Open);
+                float Lo1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).OPrice);
 
-                float Lo2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).Open);
+                float Lo2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).OPrice);
 
                 // The 1 and 2 suffixes here refer to candles i - 1 and i, unlike Hi0 to Hi2, which
                 // start at i - 2.
-                float high1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).High);
+                float high1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).HPrice);
 
-                float high2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).High);
+                float high2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).HPrice);
 
-                float low1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).Low);
+                float low1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).LPrice);
 
-                float low2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).Low);
+                float low2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).LPrice);
 
                 // Candles 0 and 1 must both be falling, with candle 1 closing higher than candle
                 // 0. Candle 2 must be rising, with its body inside candle 1's body.

@@ -71,17 +71,17 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     List<PatternList> res = ResultPatternList;
                     PatternList pl = new PatternList();
 
-                    pl.CaptionString = PatternCollection.PatternTypes.Bearish.ToString() + PatternManager.PatternDelimiter + PatternCollection.Bearish.ThreeOutSideDown.ToString();
+                    pl.DisplayText = PatternCollection.PatternTypes.Bearish.ToString() + PatternManager.PatternDelimiter + PatternCollection.Bearish.ThreeOutSideDown.ToString();
                     // The start is i - 2 even though the check also reads i - 3, so the first
                     // candle of the window is never marked.
-                    pl.StartDate = Convert.ToSingle((Data[i - 2] as GraphDataItem).DT);
-                    pl.EndDate = Convert.ToSingle((Data[i] as GraphDataItem).DT);
+                    pl.StartDate = (Data[i - 2] as GraphDataItem).Date;
+                    pl.EndDate = (Data[i] as GraphDataItem).Date;
 
-                    pl.StartPrice = Convert.ToSingle((Data[i - 2] as GraphDataItem).Close);
-                    pl.EndPrice = Convert.ToSingle((Data[i] as GraphDataItem).Close);
+                    pl.StartPrice = Convert.ToSingle((Data[i - 2] as GraphDataItem).CPrice);
+                    pl.EndPrice = Convert.ToSingle((Data[i] as GraphDataItem).CPrice);
 
-                    pl.StartPos = i - 2;
-                    pl.EndPos = i;
+                    pl.StartIndex = i - 2;
+                    pl.EndIndex = i;
 
                     res.Add(pl);
                 }
@@ -103,30 +103,30 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 }
 
                 //Four candles where found and assigned
-                float Hi0 = Convert.ToSingle((Data[indxOfCurrRecord - 3] as GraphDataItem).Close);
+                float Hi0 = Convert.ToSingle((Data[indxOfCurrRecord - 3] as GraphDataItem).CPrice);
 
-                float Hi1 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).Close);
+                float Hi1 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).CPrice);
 
-                float Hi2 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).Close);
+                float Hi2 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).CPrice);
 
-                float Hi3 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).Close);
+                float Hi3 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).CPrice);
 
-                float Lo0 = Convert.ToSingle((Data[indxOfCurrRecord - 3] as GraphDataItem).Open);
+                float Lo0 = Convert.ToSingle((Data[indxOfCurrRecord - 3] as GraphDataItem).OPrice);
 
-                float Lo1 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).Open);
+                float Lo1 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).OPrice);
 
-                float Lo2 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).Open);
+                float Lo2 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).OPrice);
 
-                float Lo3 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).Open);
+                float Lo3 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).OPrice);
 
                 // High and low are read only for the two middle candles, to compare their ranges.
-                float high1 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).High);
+                float high1 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).HPrice);
 
-                float high2 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).High);
+                float high2 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).HPrice);
 
-                float low1 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).Low);
+                float low1 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).LPrice);
 
-                float low2 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).Low);
+                float low2 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).LPrice);
 
                 // Candle 0 must be falling and close below candle 1. Candle 1 must be falling, and
                 // candles 2 and 3 must be rising. Candle 2's range must sit above candle 1's

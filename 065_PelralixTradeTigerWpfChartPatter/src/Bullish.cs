@@ -27,12 +27,12 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 // is never below startRecord. The count check alone does not protect against an
                 // index past the end of the list; that case is caught below as an exception.
                 if (indxOfCurrRecord < (startRecord + 3) || objTick.Count < 3) return false;
-                var x1Open = objTick[indxOfCurrRecord - 2].Open;
-                var x1Close = objTick[indxOfCurrRecord - 2].Close;
-                var x2Open = objTick[indxOfCurrRecord - 1].Open;
-                var x2Close = objTick[indxOfCurrRecord - 1].Close;
-                var x3Open = objTick[indxOfCurrRecord].Open;
-                var x3Close = objTick[indxOfCurrRecord].Close;
+                var x1Open = objTick[indxOfCurrRecord - 2].OPrice;
+                var x1Close = objTick[indxOfCurrRecord - 2].CPrice;
+                var x2Open = objTick[indxOfCurrRecord - 1].OPrice;
+                var x2Close = objTick[indxOfCurrRecord - 1].CPrice;
+                var x3Open = objTick[indxOfCurrRecord].OPrice;
+                var x3Close = objTick[indxOfCurrRecord].CPrice;
 
                 // The closes must fall from the first bar to the second, and the third bar must
                 // open under the second close. Equal prices fail every comparison here because all
@@ -67,13 +67,13 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < (startRecord + 2) || objTick.Count < 2)
                     return false;
 
-                var x1Open = objTick[indxOfCurrRecord - 2].Open;
-                var x1Close = objTick[indxOfCurrRecord - 2].Close;
-                var x2Open = objTick[indxOfCurrRecord - 1].Open;
-                var x2Close = objTick[indxOfCurrRecord - 1].Close;
-                var x2Low = objTick[indxOfCurrRecord - 1].Low;
-                var x3Open = objTick[indxOfCurrRecord].Open;
-                var x3Close = objTick[indxOfCurrRecord].Close;
+                var x1Open = objTick[indxOfCurrRecord - 2].OPrice;
+                var x1Close = objTick[indxOfCurrRecord - 2].CPrice;
+                var x2Open = objTick[indxOfCurrRecord - 1].OPrice;
+                var x2Close = objTick[indxOfCurrRecord - 1].CPrice;
+                var x2Low = objTick[indxOfCurrRecord - 1].LPrice;
+                var x3Open = objTick[indxOfCurrRecord].OPrice;
+                var x3Close = objTick[indxOfCurrRecord].CPrice;
 
                 // The last term needs the second body to be at least 0.5% of its close. Example: a
                 // close of 200 needs an open of 201 or higher.
@@ -110,14 +110,14 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < (startRecord + 3) || objTick.Count < 3)
                     return false;
 
-                var x1Open = objTick[indxOfCurrRecord - 3].Open;
-                var x1Close = objTick[indxOfCurrRecord - 3].Close;
-                var x2Open = objTick[indxOfCurrRecord - 2].Open;
-                var x2Close = objTick[indxOfCurrRecord - 2].Close;
-                var x3Open = objTick[indxOfCurrRecord - 1].Open;
-                var x3Close = objTick[indxOfCurrRecord - 1].Close;
-                var x4Open = objTick[indxOfCurrRecord].Open;
-                var x4Close = objTick[indxOfCurrRecord].Close;
+                var x1Open = objTick[indxOfCurrRecord - 3].OPrice;
+                var x1Close = objTick[indxOfCurrRecord - 3].CPrice;
+                var x2Open = objTick[indxOfCurrRecord - 2].OPrice;
+                var x2Close = objTick[indxOfCurrRecord - 2].CPrice;
+                var x3Open = objTick[indxOfCurrRecord - 1].OPrice;
+                var x3Close = objTick[indxOfCurrRecord - 1].CPrice;
+                var x4Open = objTick[indxOfCurrRecord].OPrice;
+                var x4Close = objTick[indxOfCurrRecord].CPrice;
 
                 // The third bar is an up bar whose body lies inside the down body of the second
                 // bar. The fourth bar is an up bar that opens and closes above the third and
@@ -159,14 +159,14 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < (startRecord + 3) || objTick.Count < 3)
                     return false;
 
-                var x1Open = objTick[indxOfCurrRecord - 3].Open;
-                var x1Close = objTick[indxOfCurrRecord - 3].Close;
-                var x2Open = objTick[indxOfCurrRecord - 2].Open;
-                var x2Close = objTick[indxOfCurrRecord - 2].Close;
-                var x3Open = objTick[indxOfCurrRecord - 1].Open;
-                var x3Close = objTick[indxOfCurrRecord - 1].Close;
-                var x4Open = objTick[indxOfCurrRecord].Open;
-                var x4Close = objTick[indxOfCurrRecord].Close;
+                var x1Open = objTick[indxOfCurrRecord - 3].OPrice;
+                var x1Close = objTick[indxOfCurrRecord - 3].CPrice;
+                var x2Open = objTick[indxOfCurrRecord - 2].OPrice;
+                var x2Close = objTick[indxOfCurrRecord - 2].CPrice;
+                var x3Open = objTick[indxOfCurrRecord - 1].OPrice;
+                var x3Close = objTick[indxOfCurrRecord - 1].CPrice;
+                var x4Open = objTick[indxOfCurrRecord].OPrice;
+                var x4Close = objTick[indxOfCurrRecord].CPrice;
 
                 // The check that the second close is above the third open appears twice. Removing
                 // one copy does not change the result.
@@ -208,16 +208,16 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < (startRecord + 2) || objTick.Count < 2)
                     return false;
 
-                var x1Open = objTick[indxOfCurrRecord - 2].Open;
-                var x1Close = objTick[indxOfCurrRecord - 2].Close;
-                var x2Open = objTick[indxOfCurrRecord - 1].Open;
-                var x2Close = objTick[indxOfCurrRecord - 1].Close;
-                var x2High = objTick[indxOfCurrRecord - 1].High;
-                var x2Low = objTick[indxOfCurrRecord - 1].Low;
-                var x3Open = objTick[indxOfCurrRecord].Open;
-                var x3Close = objTick[indxOfCurrRecord].Close;
-                var x3High = objTick[indxOfCurrRecord].High;
-                var x3Low = objTick[indxOfCurrRecord].Low;
+                var x1Open = objTick[indxOfCurrRecord - 2].OPrice;
+                var x1Close = objTick[indxOfCurrRecord - 2].CPrice;
+                var x2Open = objTick[indxOfCurrRecord - 1].OPrice;
+                var x2Close = objTick[indxOfCurrRecord - 1].CPrice;
+                var x2High = objTick[indxOfCurrRecord - 1].HPrice;
+                var x2Low = objTick[indxOfCurrRecord - 1].LPrice;
+                var x3Open = objTick[indxOfCurrRecord].OPrice;
+                var x3Close = objTick[indxOfCurrRecord].CPrice;
+                var x3High = objTick[indxOfCurrRecord].HPrice;
+                var x3Low = objTick[indxOfCurrRecord].LPrice;
 
                 // The last term needs the third body to be at least 25% of the second body.
                 // Example: with a second body of 8, the third body must be at least 2.
@@ -256,12 +256,12 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < (startRecord + 2) || objTick.Count < 2)
                     return false;
 
-                var x1Open = objTick[indxOfCurrRecord - 2].Open;
-                var x1Close = objTick[indxOfCurrRecord - 2].Close;
-                var x2Open = objTick[indxOfCurrRecord - 1].Open;
-                var x2Close = objTick[indxOfCurrRecord - 1].Close;
-                var x3Open = objTick[indxOfCurrRecord].Open;
-                var x3Close = objTick[indxOfCurrRecord].Close;
+                var x1Open = objTick[indxOfCurrRecord - 2].OPrice;
+                var x1Close = objTick[indxOfCurrRecord - 2].CPrice;
+                var x2Open = objTick[indxOfCurrRecord - 1].OPrice;
+                var x2Close = objTick[indxOfCurrRecord - 1].CPrice;
+                var x3Open = objTick[indxOfCurrRecord].OPrice;
+                var x3Close = objTick[indxOfCurrRecord].CPrice;
 
                 // Only the second bar's open is checked against the first close. The third bar's
                 // open is checked against the second close.
@@ -302,18 +302,18 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < (startRecord + 2) || objTick.Count < 2)
                     return false;
 
-                var x1Open = objTick[indxOfCurrRecord - 2].Open;
-                var x1Close = objTick[indxOfCurrRecord - 2].Close;
-                var x1High = objTick[indxOfCurrRecord - 2].High;
-                var x1Low = objTick[indxOfCurrRecord - 2].Low;
-                var x2Open = objTick[indxOfCurrRecord - 1].Open;
-                var x2Close = objTick[indxOfCurrRecord - 1].Close;
-                var x2High = objTick[indxOfCurrRecord - 1].High;
-                var x2Low = objTick[indxOfCurrRecord - 1].Low;
-                var x3Open = objTick[indxOfCurrRecord].Open;
-                var x3Close = objTick[indxOfCurrRecord].Close;
-                var x3High = objTick[indxOfCurrRecord].High;
-                var x3Low = objTick[indxOfCurrRecord].Low;
+                var x1Open = objTick[indxOfCurrRecord - 2].OPrice;
+                var x1Close = objTick[indxOfCurrRecord - 2].CPrice;
+                var x1High = objTick[indxOfCurrRecord - 2].HPrice;
+                var x1Low = objTick[indxOfCurrRecord - 2].LPrice;
+                var x2Open = objTick[indxOfCurrRecord - 1].OPrice;
+                var x2Close = objTick[indxOfCurrRecord - 1].CPrice;
+                var x2High = objTick[indxOfCurrRecord - 1].HPrice;
+                var x2Low = objTick[indxOfCurrRecord - 1].LPrice;
+                var x3Open = objTick[indxOfCurrRecord].OPrice;
+                var x3Close = objTick[indxOfCurrRecord].CPrice;
+                var x3High = objTick[indxOfCurrRecord].HPrice;
+                var x3Low = objTick[indxOfCurrRecord].LPrice;
 
                 // The ratios are body as a percentage of range. Example: a body of 6 over a range
                 // of 10 gives 60, which passes. For an up third bar, open minus close is negative,
@@ -349,12 +349,12 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < (startRecord + 1) || objTick.Count < 1)
                     return false;
 
-                var x1Open = objTick[indxOfCurrRecord - 1].Open;
-                var x1Close = objTick[indxOfCurrRecord - 1].Close;
-                var x1High = objTick[indxOfCurrRecord - 1].High;
-                var x2Open = objTick[indxOfCurrRecord].Open;
-                var x2Close = objTick[indxOfCurrRecord].Close;
-                var x2Low = objTick[indxOfCurrRecord].Low;
+                var x1Open = objTick[indxOfCurrRecord - 1].OPrice;
+                var x1Close = objTick[indxOfCurrRecord - 1].CPrice;
+                var x1High = objTick[indxOfCurrRecord - 1].HPrice;
+                var x2Open = objTick[indxOfCurrRecord].OPrice;
+                var x2Close = objTick[indxOfCurrRecord].CPrice;
+                var x2Low = objTick[indxOfCurrRecord].LPrice;
 
                 if (x1Open < x1Close && x2Open < x2Close && x1High < x2Low)
                 {
@@ -384,14 +384,14 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < (startRecord + 2) || objTick.Count < 2)
                     return false;
 
-                var x1Open = objTick[indxOfCurrRecord - 2].Open;
-                var x1Close = objTick[indxOfCurrRecord - 2].Close;
-                var x2Open = objTick[indxOfCurrRecord - 1].Open;
-                var x2Close = objTick[indxOfCurrRecord - 1].Close;
-                var x3Open = objTick[indxOfCurrRecord].Open;
-                var x3Close = objTick[indxOfCurrRecord].Close;
-                var x3High = objTick[indxOfCurrRecord].High;
-                var x3Low = objTick[indxOfCurrRecord].Low;
+                var x1Open = objTick[indxOfCurrRecord - 2].OPrice;
+                var x1Close = objTick[indxOfCurrRecord - 2].CPrice;
+                var x2Open = objTick[indxOfCurrRecord - 1].OPrice;
+                var x2Close = objTick[indxOfCurrRecord - 1].CPrice;
+                var x3Open = objTick[indxOfCurrRecord].OPrice;
+                var x3Close = objTick[indxOfCurrRecord].CPrice;
+                var x3High = objTick[indxOfCurrRecord].HPrice;
+                var x3Low = objTick[indxOfCurrRecord].LPrice;
 
                 // The low must be at least 0.35% below the close. Example: a close of 200 needs a
                 // low of 199.3 or lower.
@@ -425,14 +425,14 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < (startRecord + 2) || objTick.Count < 2)
                     return false;
 
-                var x1Open = objTick[indxOfCurrRecord - 2].Open;
-                var x1Close = objTick[indxOfCurrRecord - 2].Close;
-                var x2Open = objTick[indxOfCurrRecord - 1].Open;
-                var x2Close = objTick[indxOfCurrRecord - 1].Close;
-                var x3Open = objTick[indxOfCurrRecord].Open;
-                var x3Close = objTick[indxOfCurrRecord].Close;
-                var x3High = objTick[indxOfCurrRecord].High;
-                var x3Low = objTick[indxOfCurrRecord].Low;
+                var x1Open = objTick[indxOfCurrRecord - 2].OPrice;
+                var x1Close = objTick[indxOfCurrRecord - 2].CPrice;
+                var x2Open = objTick[indxOfCurrRecord - 1].OPrice;
+                var x2Close = objTick[indxOfCurrRecord - 1].CPrice;
+                var x3Open = objTick[indxOfCurrRecord].OPrice;
+                var x3Close = objTick[indxOfCurrRecord].CPrice;
+                var x3High = objTick[indxOfCurrRecord].HPrice;
+                var x3Low = objTick[indxOfCurrRecord].LPrice;
 
                 // The close may be at most 0.025% below the open. The low must be within 0.025% of
                 // the close. The high must be at least 0.05% above the open. Example: with an open
@@ -467,17 +467,17 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < (startRecord + 3) || objTick.Count < 3)
                     return false;
 
-                var x1Open = objTick[indxOfCurrRecord - 3].Open;
-                var x2Open = objTick[indxOfCurrRecord - 1].Open;
-                var x2Close = objTick[indxOfCurrRecord - 1].Close;
-                var x2High = objTick[indxOfCurrRecord - 1].High;
-                var x2Low = objTick[indxOfCurrRecord - 1].Low;
-                var dojiOpen = objTick[indxOfCurrRecord - 1].Open;
-                var dojiClose = objTick[indxOfCurrRecord - 1].Close;
-                var x3Open = objTick[indxOfCurrRecord].Open;
-                var x3Close = objTick[indxOfCurrRecord].Close;
-                var x3High = objTick[indxOfCurrRecord].High;
-                var x3Low = objTick[indxOfCurrRecord].Low;
+                var x1Open = objTick[indxOfCurrRecord - 3].OPrice;
+                var x2Open = objTick[indxOfCurrRecord - 1].OPrice;
+                var x2Close = objTick[indxOfCurrRecord - 1].CPrice;
+                var x2High = objTick[indxOfCurrRecord - 1].HPrice;
+                var x2Low = objTick[indxOfCurrRecord - 1].LPrice;
+                var dojiOpen = objTick[indxOfCurrRecord - 1].OPrice;
+                var dojiClose = objTick[indxOfCurrRecord - 1].CPrice;
+                var x3Open = objTick[indxOfCurrRecord].OPrice;
+                var x3Close = objTick[indxOfCurrRecord].CPrice;
+                var x3High = objTick[indxOfCurrRecord].HPrice;
+                var x3Low = objTick[indxOfCurrRecord].LPrice;
                 // Because x2 and the doji share a bar, the doji test requires x2Open to equal
                 // x2Close, while the next test requires x2Open to exceed x2Close.
                 if (x1Open > x2Open && x2Open > x2Close && dojiOpen == dojiClose && x3Close > x3Open &&
@@ -509,14 +509,14 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < (startRecord + 3) || objTick.Count < 3)
                     return false;
 
-                var x1Open = objTick[indxOfCurrRecord - 3].Open;
-                var x1Close = objTick[indxOfCurrRecord - 3].Close;
-                var x2Open = objTick[indxOfCurrRecord - 1].Open;
-                var x2Close = objTick[indxOfCurrRecord - 1].Close;
-                var x2Low = objTick[indxOfCurrRecord - 1].Low;
-                var x2High = objTick[indxOfCurrRecord - 1].High;
-                var x3Open = objTick[indxOfCurrRecord].Open;
-                var x3Close = objTick[indxOfCurrRecord].Close;
+                var x1Open = objTick[indxOfCurrRecord - 3].OPrice;
+                var x1Close = objTick[indxOfCurrRecord - 3].CPrice;
+                var x2Open = objTick[indxOfCurrRecord - 1].OPrice;
+                var x2Close = objTick[indxOfCurrRecord - 1].CPrice;
+                var x2Low = objTick[indxOfCurrRecord - 1].LPrice;
+                var x2High = objTick[indxOfCurrRecord - 1].HPrice;
+                var x3Open = objTick[indxOfCurrRecord].OPrice;
+                var x3Close = objTick[indxOfCurrRecord].CPrice;
 
                 // These conditions include a low above the high on the same bar.
                 if (x1Open > x1Close && x2Open > x2Close && x3Close > x3Open &&
@@ -547,14 +547,14 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 if (indxOfCurrRecord < (startRecord + 2) || objTick.Count < 2)
                     return false;
 
-                var x1Open = objTick[indxOfCurrRecord - 2].Open;
-                var x1Close = objTick[indxOfCurrRecord - 2].Close;
-                var x1High = objTick[indxOfCurrRecord - 2].High;
-                var x1Low = objTick[indxOfCurrRecord - 2].Low;
-                var x2Open = objTick[indxOfCurrRecord - 2].Open;
-                var x2Close = objTick[indxOfCurrRecord - 2].Close;
-                var x3Open = objTick[indxOfCurrRecord].Open;
-                var x3Close = objTick[indxOfCurrRecord].Close;
+                var x1Open = objTick[indxOfCurrRecord - 2].OPrice;
+                var x1Close = objTick[indxOfCurrRecord - 2].CPrice;
+                var x1High = objTick[indxOfCurrRecord - 2].HPrice;
+                var x1Low = objTick[indxOfCurrRecord - 2].LPrice;
+                var x2Open = objTick[indxOfCurrRecord - 2].OPrice;
+                var x2Close = objTick[indxOfCurrRecord - 2].CPrice;
+                var x3Open = objTick[indxOfCurrRecord].OPrice;
+                var x3Close = objTick[indxOfCurrRecord].CPrice;
 
                 // The current bar must be a down bar. The earlier bar must then show a lower
                 // shadow more than twice its upper shadow, measured from the close or the open

@@ -67,16 +67,16 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     List<PatternList> res = ResultPatternList;
                     PatternList pl = new PatternList();
 
-                    pl.CaptionString = PatternCollection.PatternTypes.Bullish.ToString() + PatternManager.PatternDelimiter + PatternCollection.Bullish.Engulf.ToString();
+                    pl.DisplayText = PatternCollection.PatternTypes.Bullish.ToString() + PatternManager.PatternDelimiter + PatternCollection.Bullish.Engulf.ToString();
                     // The guard rejects i below 2, so i - 1 is always in range here.
-                    pl.StartDate = Convert.ToSingle((Data[i - 1] as GraphDataItem).DT);
-                    pl.EndDate = Convert.ToSingle((Data[i] as GraphDataItem).DT);
+                    pl.StartDate = (Data[i - 1] as GraphDataItem).Date;
+                    pl.EndDate = (Data[i] as GraphDataItem).Date;
 
-                    pl.StartPrice = Convert.ToSingle((Data[i - 1] as GraphDataItem).Close);
-                    pl.EndPrice = Convert.ToSingle((Data[i] as GraphDataItem).Close);
+                    pl.StartPrice = Convert.ToSingle((Data[i - 1] as GraphDataItem).CPrice);
+                    pl.EndPrice = Convert.ToSingle((Data[i] as GraphDataItem).CPrice);
 
-                    pl.StartPos = i - 1;
-                    pl.EndPos = i;
+                    pl.StartIndex = i - 1;
+                    pl.EndIndex = i;
 
                     res.Add(pl);
                 }
@@ -97,31 +97,31 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 }
 
                 //Three candles where found and assigned
-                float Hi0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).Close);
+                float Hi0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).CPrice);
 
-                float Lo0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).Open);
+                float Lo0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).OPrice);
 
                 // high1 and low1 belong to candle i - 2; the numbering is one ahead of the Hi and
                 // Lo names.
-                float high1 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).High);
+                float high1 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).HPrice);
 
-                float low1 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).Low);
+                float low1 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).LPrice);
 
-                float Hi1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).Close);
+                float Hi1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).CPrice);
 
-                float Lo1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).Open);
+                float Lo1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).OPrice);
 
-                float high2 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).High);
+                float high2 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).HPrice);
 
-                float low2 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).Low);
+                float low2 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).LPrice);
 
-                float Hi2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).Close);
+                float Hi2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).CPrice);
 
-                float Lo2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).Open);
+                float Lo2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).OPrice);
 
-                float high3 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).High);
+                float high3 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).HPrice);
 
-                float low3 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).Low);
+                float low3 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).LPrice);
 
                 // Candles 0 and 1 must be rising, with candle 1 closing below candle 0. The
                 // current candle must be falling, with its body covering candle 1's body and its

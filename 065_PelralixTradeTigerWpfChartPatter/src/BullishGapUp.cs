@@ -51,15 +51,13 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 {
                     List<PatternList> lstRes = ResultPatternList;
                     PatternList pattern = new PatternList();
-                    pattern.PatternName = PatternCollection.PatternTypes.Bullish.ToString() + "_" + PatternCollection.Bullish.GapUp;
-                    // HoverText must parse as a date. If it does not, the exception is not caught
-                    // inside Find.
-                    pattern.PatternBarFirstX = Convert.ToDateTime(Data[i - 1].HoverText);
-                    pattern.PatternBarSecondX = Convert.ToDateTime(Data[i].HoverText);
-                    pattern.PatternBarFirstY = Data[i - 1].High;
-                    pattern.PatternBarSecondY = Data[i].High;
-                    pattern.IndexFirst = i - 1;
-                    pattern.IndexSecond = i;
+                    pattern.DisplayText = PatternCollection.PatternTypes.Bullish.ToString() + "_" + PatternCollection.Bullish.GapUp;
+                    pattern.StartDate = Data[i - 1].Date;
+                    pattern.EndDate = Data[i].Date;
+                    pattern.StartPrice = Data[i - 1].HPrice;
+                    pattern.EndPrice = Data[i].HPrice;
+                    pattern.StartIndex = i - 1;
+                    pattern.EndIndex = i;
 
                     lstRes.Add(pattern);
                 }
@@ -83,12 +81,12 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     return false;
                 }
 
-                double x1O = Data[indxOfCurrRecord - 1].Open;
-                double x1C = Data[indxOfCurrRecord - 1].Close;
-                double x1H = Data[indxOfCurrRecord - 1].High;
-                double x2O = Data[indxOfCurrRecord].Open;
-                double x2C = Data[indxOfCurrRecord].Close;
-                double x2L = Data[indxOfCurrRecord].Low;
+                double x1O = Data[indxOfCurrRecord - 1].OPrice;
+                double x1C = Data[indxOfCurrRecord - 1].CPrice;
+                double x1H = Data[indxOfCurrRecord - 1].HPrice;
+                double x2O = Data[indxOfCurrRecord].OPrice;
+                double x2C = Data[indxOfCurrRecord].CPrice;
+                double x2L = Data[indxOfCurrRecord].LPrice;
 
                 if (x1O < x1C && x2O < x2C && x1H < x2L)
                 {

@@ -67,16 +67,16 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     List<PatternList> res = ResultPatternList;
                     PatternList pl = new PatternList();
 
-                    pl.CaptionString = PatternCollection.PatternTypes.Bullish.ToString() + PatternManager.PatternDelimiter + PatternCollection.Bullish.GraveStoneDoji.ToString();
+                    pl.DisplayText = PatternCollection.PatternTypes.Bullish.ToString() + PatternManager.PatternDelimiter + PatternCollection.Bullish.GraveStoneDoji.ToString();
                     // i - 1 is always a valid index here, because the guard rejects i below 2.
-                    pl.StartDate = Convert.ToSingle((Data[i - 1] as GraphDataItem).DT);
-                    pl.EndDate = Convert.ToSingle((Data[i] as GraphDataItem).DT);
+                    pl.StartDate = (Data[i - 1] as GraphDataItem).Date;
+                    pl.EndDate = (Data[i] as GraphDataItem).Date;
 
-                    pl.StartPrice = Convert.ToSingle((Data[i - 1] as GraphDataItem).Close);
-                    pl.EndPrice = Convert.ToSingle((Data[i] as GraphDataItem).Close);
+                    pl.StartPrice = Convert.ToSingle((Data[i - 1] as GraphDataItem).CPrice);
+                    pl.EndPrice = Convert.ToSingle((Data[i] as GraphDataItem).CPrice);
 
-                    pl.StartPos = i - 1;
-                    pl.EndPos = i;
+                    pl.StartIndex = i - 1;
+                    pl.EndIndex = i;
 
                     res.Add(pl);
                 }
@@ -97,22 +97,22 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 }
 
                 //three candles where found and assigned
-                float Hi0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).Close);
+                float Hi0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).CPrice);
 
-                float Lo0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).Open);
+                float Lo0 = Convert.ToSingle((Data[indxOfCurrRecord - 2] as GraphDataItem).OPrice);
 
-                float Hi1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).Close);
+                float Hi1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).CPrice);
 
-                float Lo1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).Open);
+                float Lo1 = Convert.ToSingle((Data[indxOfCurrRecord - 1] as GraphDataItem).OPrice);
 
-                float Hi2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).Close);
+                float Hi2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).CPrice);
 
-                float Lo2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).Open);
+                float Lo2 = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).OPrice);
 
                 // The current candle's high and low are compared with its own open and close.
-                float Hi = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).High);
+                float Hi = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).HPrice);
 
-                float Lo = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).Low);
+                float Lo = Convert.ToSingle((Data[indxOfCurrRecord] as GraphDataItem).LPrice);
 
                 // All three candles must be rising, each closing higher than the one before.
                 // Candle 1 must also close above the current high.

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.WPFChartConstants;
+using static Pelralix.TradeTiger.Global.WPFChartConstants;
 
 namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 {
@@ -16,14 +16,14 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
         public BullishHammer()
         {
             // Each instance keeps its own result list, which Find only appends to.
-            this.PatternStyle = PatternCollection.PatternTypes.Bullish + "" + PatternCollection.Bullish.Hammer;
+            this.Caption = PatternCollection.PatternTypes.Bullish + "" + PatternCollection.Bullish.Hammer;
             this.Color = Color.Blue;
             this.CalculatedIndex = 0;
             this.ResultPatternList = new List<PatternList>();
         }
         public BullishHammer(List<GraphDataItem> data)
         {
-            this.PatternStyle = PatternCollection.PatternTypes.Bullish + "" + PatternCollection.Bullish.Hammer;
+            this.Caption = PatternCollection.PatternTypes.Bullish + "" + PatternCollection.Bullish.Hammer;
             this.Color = Color.Blue;
             this.CalculatedIndex = 0;
             this.Data = data;
@@ -61,10 +61,10 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     record.DisplayText = PatternCollection.PatternTypes.Bullish + "" + PatternCollection.Bullish.Hammer;
                     // A hammer is one bar, so start and end fields are the same bar even though
                     // two earlier bars feed the check.
-                    record.StartIndex = Convert.ToInt32(this.Data[s].index);
-                    record.EndIndex = Convert.ToInt32(this.Data[s].index);
-                    record.StartDate = Convert.ToInt32(this.Data[s].date);
-                    record.EndDate = Convert.ToInt32(this.Data[s].date);
+                    record.StartIndex = s;
+                    record.EndIndex = s;
+                    record.StartDate = Convert.ToInt32(this.Data[s].Date);
+                    record.EndDate = Convert.ToInt32(this.Data[s].Date);
                     record.StartTime = s;
                     record.EndTime = s;
                     list.Add(record);
@@ -98,16 +98,16 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     return false;
                 }
                 //Previous day graph data items
-                firstDayOpenrate = GraphDataItem.GetOpen(this.Data[indxOfCurrRecord - 2]);
-                firstDayCloserate = GraphDataItem.GetClose(this.Data[indxOfCurrRecord - 2]);
+                firstDayOpenrate = OHLC.Open(this.Data[indxOfCurrRecord - 2]);
+                firstDayCloserate = OHLC.Close(this.Data[indxOfCurrRecord - 2]);
                 //Any particular day graph data items
-                secondDayOpenrate = GraphDataItem.GetOpen(this.Data[indxOfCurrRecord - 1]);
-                secondDayCloserate = GraphDataItem.GetClose(this.Data[indxOfCurrRecord - 1]);
+                secondDayOpenrate = OHLC.Open(this.Data[indxOfCurrRecord - 1]);
+                secondDayCloserate = OHLC.Close(this.Data[indxOfCurrRecord - 1]);
                 //next day graph data items
-                thirdDayOpenrate = GraphDataItem.GetOpen(this.Data[indxOfCurrRecord]);
-                thirdDayCloserate = GraphDataItem.GetClose(this.Data[indxOfCurrRecord]);
-                thirdDayHigh = GraphDataItem.GetHigh(this.Data[indxOfCurrRecord]);
-                thirdDayLow = GraphDataItem.GetLow(this.Data[indxOfCurrRecord]);
+                thirdDayOpenrate = OHLC.Open(this.Data[indxOfCurrRecord]);
+                thirdDayCloserate = OHLC.Close(this.Data[indxOfCurrRecord]);
+                thirdDayHigh = OHLC.High(this.Data[indxOfCurrRecord]);
+                thirdDayLow = OHLC.Low(this.Data[indxOfCurrRecord]);
 
                 // && binds tighter than ||, so any rising last bar passes this gate by the last
                 // term alone; a falling last bar passes only with the falling-trend terms or when

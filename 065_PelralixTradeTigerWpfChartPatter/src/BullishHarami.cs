@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.WPFChartConstants;
+using static Pelralix.TradeTiger.Global.WPFChartConstants;
 
 namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 {
@@ -16,14 +16,14 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
         #region Constructor
         public BullishHarami()
         {
-            this.PatternStyle = PatternCollection.PatternTypes.Bullish + "" + PatternCollection.Bullish.Harami;
+            this.Caption = PatternCollection.PatternTypes.Bullish + "" + PatternCollection.Bullish.Harami;
             this.Color = Color.Blue;
             this.CalculatedIndex = 0;
             this.ResultPatternList = new List<PatternList>();
         }
         public BullishHarami(List<GraphDataItem> data)
         {
-            this.PatternStyle = PatternCollection.PatternTypes.Bullish + "" + PatternCollection.Bullish.Harami;
+            this.Caption = PatternCollection.PatternTypes.Bullish + "" + PatternCollection.Bullish.Harami;
             this.Color = Color.Blue;
             this.CalculatedIndex = 0;
             this.Data = data;
@@ -61,10 +61,10 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     record.DisplayText = PatternCollection.PatternTypes.Bullish + "" + PatternCollection.Bullish.Harami;
                     // Records only the last two bars, although the first bar is also checked; s -
                     // 1 is valid because matches need s of 2 or more.
-                    record.StartIndex = Convert.ToInt32(this.Data[s - 1].index);
-                    record.EndIndex = Convert.ToInt32(this.Data[s].index);
-                    record.StartDate = Convert.ToInt32(this.Data[s - 1].date);
-                    record.EndDate = Convert.ToInt32(this.Data[s].date);
+                    record.StartIndex = s - 1;
+                    record.EndIndex = s;
+                    record.StartDate = Convert.ToInt32(this.Data[s - 1].Date);
+                    record.EndDate = Convert.ToInt32(this.Data[s].Date);
                     record.StartTime = s - 1;
                     record.EndTime = s;
                     list.Add(record);
@@ -98,18 +98,18 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     return false;
                 }
                 //Previous day graph data items
-                firstDayOpenrate = GraphDataItem.GetOpen(this.Data[indxOfCurrRecord - 2]);
-                firstDayCloserate = GraphDataItem.GetClose(this.Data[indxOfCurrRecord - 2]);
+                firstDayOpenrate = OHLC.Open(this.Data[indxOfCurrRecord - 2]);
+                firstDayCloserate = OHLC.Close(this.Data[indxOfCurrRecord - 2]);
                 //Any particular day graph data items
-                secondDayOpenrate = GraphDataItem.GetOpen(this.Data[indxOfCurrRecord - 1]);
-                secondDayCloserate = GraphDataItem.GetClose(this.Data[indxOfCurrRecord - 1]);
-                secondDayHigh = GraphDataItem.GetHigh(this.Data[indxOfCurrRecord - 1]);
-                secondDayLow = GraphDataItem.GetLow(this.Data[indxOfCurrRecord - 1]);
+                secondDayOpenrate = OHLC.Open(this.Data[indxOfCurrRecord - 1]);
+                secondDayCloserate = OHLC.Close(this.Data[indxOfCurrRecord - 1]);
+                secondDayHigh = OHLC.High(this.Data[indxOfCurrRecord - 1]);
+                secondDayLow = OHLC.Low(this.Data[indxOfCurrRecord - 1]);
                 //next day graph data items
-                thirdDayOpenrate = GraphDataItem.GetOpen(this.Data[indxOfCurrRecord]);
-                thirdDayCloserate = GraphDataItem.GetClose(this.Data[indxOfCurrRecord]);
-                thirdDayHigh = GraphDataItem.GetHigh(this.Data[indxOfCurrRecord]);
-                thirdDayLow = GraphDataItem.GetLow(this.Data[indxOfCurrRecord]);
+                thirdDayOpenrate = OHLC.Open(this.Data[indxOfCurrRecord]);
+                thirdDayCloserate = OHLC.Close(this.Data[indxOfCurrRecord]);
+                thirdDayHigh = OHLC.High(this.Data[indxOfCurrRecord]);
+                thirdDayLow = OHLC.Low(this.Data[indxOfCurrRecord]);
 
                 // Only the first bar's open is compared, not its close.
                 if (firstDayOpenrate > firstDayCloserate && firstDayOpenrate > secondDayOpenrate

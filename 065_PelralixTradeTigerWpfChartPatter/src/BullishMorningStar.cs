@@ -69,17 +69,17 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     // calls to Find and are never cleared here.
                     List<PatternList> ResultPatternListLocal = ResultPatternList;
                     PatternList objPatternList = new PatternList();
-                    objPatternList.PatternName = PatternCollection.PatternTypes.Bullish + "_" + PatternCollection.Bullish.MorningStar;
+                    objPatternList.DisplayText = PatternCollection.PatternTypes.Bullish + "_" + PatternCollection.Bullish.MorningStar;
                     // Only the last two candles of the four read by the check are marked:
                     // ItemIndexStart is i - 1, even though the check reaches back to i - 3.
-                    objPatternList.High = Data[i - 1].Hi;
+                    objPatternList.StartPrice = Data[i - 1].HPrice;
                     // Low takes the Hi of the current candle, not a low value; the chart receives
                     // that High and Low pair as shown.
-                    objPatternList.Low = Data[i].Hi;
-                    objPatternList.TimeHigh = Data[i - 1].Tm;
-                    objPatternList.TimeLow = Data[i].Tm;
-                    objPatternList.ItemIndexStart = i - 1;
-                    objPatternList.ItemIndexEnd = i;
+                    objPatternList.EndPrice = Data[i].HPrice;
+                    objPatternList.StartTime = Data[i - 1].ITime;
+                    objPatternList.EndTime = Data[i].ITime;
+                    objPatternList.StartIndex = i - 1;
+                    objPatternList.EndIndex = i;
                     ResultPatternListLocal.Add(objPatternList);
                 }
             }
@@ -99,16 +99,16 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     CalculatedIndex = indxOfCurrRecord;
                     return false;
                 }
-                float fltOpenDayB = Data[indxOfCurrRecord - 3].open;
-                float fltCloseDayB = Data[indxOfCurrRecord - 3].close;
-                float fltOpenDayA = Data[indxOfCurrRecord - 2].open;
-                float fltCloseDayA = Data[indxOfCurrRecord - 2].close;
-                float fltLowDayA = Data[indxOfCurrRecord - 2].Low;
+                float fltOpenDayB = Data[indxOfCurrRecord - 3].OPrice;
+                float fltCloseDayB = Data[indxOfCurrRecord - 3].CPrice;
+                float fltOpenDayA = Data[indxOfCurrRecord - 2].OPrice;
+                float fltCloseDayA = Data[indxOfCurrRecord - 2].CPrice;
+                float fltLowDayA = Data[indxOfCurrRecord - 2].LPrice;
                 // The name says open, but the value is the High of candle i - 1; the gap rule
                 // below compares against this High.
-                float fltOpenDayB1 = Data[indxOfCurrRecord - 1].High;
-                float fltCloseDayB1 = Data[indxOfCurrRecord].open;
-                float fltCloseDayB2 = Data[indxOfCurrRecord].close;
+                float fltOpenDayB1 = Data[indxOfCurrRecord - 1].HPrice;
+                float fltCloseDayB1 = Data[indxOfCurrRecord].OPrice;
+                float fltCloseDayB2 = Data[indxOfCurrRecord].CPrice;
                 // All seven conditions must hold: i - 3 and i - 2 are bearish, i is bullish, the
                 // Low of i - 2 and the open of i sit above the High of i - 1, and the close of i
                 // lies between the close and open of i - 2.

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.WPFChartConstants;
+using static Pelralix.TradeTiger.Global.WPFChartConstants;
 
 namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 {
@@ -20,14 +20,14 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
         /// </summary>
         public BullishPiercingLine()
         {
-            this.PatternStyle = PatternCollection.PatternTypes.Bullish + "" + PatternCollection.Bullish.PiercingLine;
+            this.Caption = PatternCollection.PatternTypes.Bullish + "" + PatternCollection.Bullish.PiercingLine;
             this.Color = Color.Blue;
             this.CalculatedIndex = 0;
             this.ResultPatternList = new List<PatternList>();
         }
         public BullishPiercingLine(List<GraphDataItem> data)
         {
-            this.PatternStyle = PatternCollection.PatternTypes.Bullish + "" + PatternCollection.Bullish.PiercingLine;
+            this.Caption = PatternCollection.PatternTypes.Bullish + "" + PatternCollection.Bullish.PiercingLine;
             this.Color = Color.Blue;
             this.CalculatedIndex = 0;
             this.Data = data;
@@ -65,10 +65,10 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     record.DisplayText = PatternCollection.PatternTypes.Bullish + "" + PatternCollection.Bullish.PiercingLine;
                     // Only the last two bars are recorded, although the check reads three; s is at
                     // least 2 whenever this runs, so s - 1 is in range.
-                    record.StartIndex = Convert.ToInt32(this.Data[s - 1].index);
-                    record.EndIndex = Convert.ToInt32(this.Data[s].index);
-                    record.StartDate = Convert.ToInt32(this.Data[s - 1].date);
-                    record.EndDate = Convert.ToInt32(this.Data[s].date);
+                    record.StartIndex = s - 1;
+                    record.EndIndex = s;
+                    record.StartDate = Convert.ToInt32(this.Data[s - 1].Date);
+                    record.EndDate = Convert.ToInt32(this.Data[s].Date);
                     // StartTime and EndTime hold list positions, not times.
                     record.StartTime = s - 1;
                     record.EndTime = s;
@@ -105,20 +105,20 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                     return false;
                 }
                 //Previous day graph data items
-                firstDayOpenrate = GraphDataItem.GetOpen(this.Data[indxOfCurrRecord - 2]);
-                firstDayCloserate = GraphDataItem.GetClose(this.Data[indxOfCurrRecord - 2]);
-                firstDayHigh = GraphDataItem.GetHigh(this.Data[indxOfCurrRecord - 2]);
-                firstDayLow = GraphDataItem.GetLow(this.Data[indxOfCurrRecord - 2]);
+                firstDayOpenrate = OHLC.Open(this.Data[indxOfCurrRecord - 2]);
+                firstDayCloserate = OHLC.Close(this.Data[indxOfCurrRecord - 2]);
+                firstDayHigh = OHLC.High(this.Data[indxOfCurrRecord - 2]);
+                firstDayLow = OHLC.Low(this.Data[indxOfCurrRecord - 2]);
                 //Any particular day graph data items
-                secondDayOpenrate = GraphDataItem.GetOpen(this.Data[indxOfCurrRecord - 1]);
-                secondDayCloserate = GraphDataItem.GetClose(this.Data[indxOfCurrRecord - 1]);
-                secondDayHigh = GraphDataItem.GetHigh(this.Data[indxOfCurrRecord - 1]);
-                secondDayLow = GraphDataItem.GetLow(this.Data[indxOfCurrRecord - 1]);
+                secondDayOpenrate = OHLC.Open(this.Data[indxOfCurrRecord - 1]);
+                secondDayCloserate = OHLC.Close(this.Data[indxOfCurrRecord - 1]);
+                secondDayHigh = OHLC.High(this.Data[indxOfCurrRecord - 1]);
+                secondDayLow = OHLC.Low(this.Data[indxOfCurrRecord - 1]);
                 //next day graph data items
-                thirdDayOpenrate = GraphDataItem.GetOpen(this.Data[indxOfCurrRecord]);
-                thirdDayCloserate = GraphDataItem.GetClose(this.Data[indxOfCurrRecord]);
-                thirdDayHigh = GraphDataItem.GetHigh(this.Data[indxOfCurrRecord]);
-                thirdDayLow = GraphDataItem.GetLow(this.Data[indxOfCurrRecord]);
+                thirdDayOpenrate = OHLC.Open(this.Data[indxOfCurrRecord]);
+                thirdDayCloserate = OHLC.Close(this.Data[indxOfCurrRecord]);
+                thirdDayHigh = OHLC.High(this.Data[indxOfCurrRecord]);
+                thirdDayLow = OHLC.Low(this.Data[indxOfCurrRecord]);
 
                 // The last term lets the rising bar open up to 0.5% above the middle close; for a
                 // close of 100 the open may be at most 100.5.

@@ -53,15 +53,15 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
                 {
                     List<PatternList> lst = ResultPatternList;
                     PatternList item = new PatternList();
-                    item.Pattern = PatternCollection.DescriptionAttr(PatternCollection.PatternTypes.Bullish) + "-" + 1 + "-" + PatternCollection.DescriptionAttr(PatternCollection.Bullish.ThreeOutSideUp);
+                    item.DisplayText = PatternCollection.DescriptionAttr(PatternCollection.PatternTypes.Bullish) + "-" + 1 + "-" + PatternCollection.DescriptionAttr(PatternCollection.Bullish.ThreeOutSideUp);
                     // Unlike the bearish finders, the signal bar is two bars back, not one;
                     // CurrentCandleIndex follows the same offset.
-                    item.CurrentDate = OHLC.Date(Data[ii - 2]);
-                    item.CurrentClosePrice = OHLC.Close(Data[ii - 2]);
-                    item.ForwardDate = OHLC.Date(Data[ii]);
-                    item.ForwardClosePrice = OHLC.Close(Data[ii]);
-                    item.CurrentCandleIndex = ii - 2;
-                    item.CandleIndex = ii;
+                    item.StartDate = OHLC.Date(Data[ii - 2]);
+                    item.StartPrice = OHLC.Close(Data[ii - 2]);
+                    item.EndDate = OHLC.Date(Data[ii]);
+                    item.EndPrice = OHLC.Close(Data[ii]);
+                    item.StartIndex = ii - 2;
+                    item.EndIndex = ii;
                     ResultPatternList.Add(item);
                 }
 
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
             catch (Exception Exp)
             {
                 // Any exception is logged and counts as no match.
-                GeneralEvents.LogErr(GeneralEvents.Reference, GeneralEvents.GetCurrentMethod(), Exp);
+                GeneralEvents.LogErr(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), Exp);
                 return false;
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 
 namespace Pelralix.TradeTiger.WpfChart.PatternFinder
 {
@@ -30,6 +31,15 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
         public enum PatternStyle
         {
             Rectangle, Ellipse, DottedRectangle, Fill, GradientFill, GapLines
+        }
+
+        /// <summary>
+        /// The text of a pattern enum value: its Description attribute where it has one, else its name.
+        /// </summary>
+        public static string DescriptionAttr(Enum value)
+        {
+            DescriptionAttribute[] attributes = (DescriptionAttribute[])value.GetType().GetField(value.ToString()).GetCustomAttributes(typeof(DescriptionAttribute), false);
+            return attributes.Length > 0 ? attributes[0].Description : value.ToString();
         }
     }
 }

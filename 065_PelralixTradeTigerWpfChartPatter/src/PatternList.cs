@@ -25,6 +25,8 @@ namespace Pelralix.TradeTiger.WpfChart.PatternFinder
         /// </summary>
         public Int32 StartTime { get; set; }
         public Int32 EndTime { get; set; }
+        public Single StartPrice { get; set; }
+        public Single EndPrice { get; set; }
         #endregion
     }
 

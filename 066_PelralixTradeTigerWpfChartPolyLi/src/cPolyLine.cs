@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
             //
             // Create polylines for the study
             //
-            foreach (KeyValuePair<string, List<ResultData>> ele in study.ResultDict)
+            foreach (KeyValuePair<string, List<ResultData>> ele in study.ResultData)
             {
                 polyLine = new Polyline();
                 DicPlottedLines[ele.Key] = new List<object>();
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
 
 
         /// <summary>
-        /// Draws every series of the study into canvasInfo.canvas and, for some indicator types,
+        /// Draws every series of the study into canvasInfo.ChartCanvas and, for some indicator types,
         /// adds dashed reference lines. The y scale comes from areaMin and areaMax, which must
         /// already be set, because this method only reads them.
         /// </summary>
@@ -131,19 +131,19 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
             //
             // If there is no data in study then nothing to do.
             //
-            if (oIStudy.ResultDict == null || oIStudy.ResultDict.Count < 1)
+            if (oIStudy.ResultData == null || oIStudy.ResultData.Count < 1)
                 return;
             
             this.startRecord = startRecord;
             this.endRecord = endRecord;
-            switch (oIStudy.StudyId)
+            switch (oIStudy.Study)
             {
                 case Constants.StudyType.Volume:
                 case Constants.StudyType.Volume2:
-                case Constants.StudyType.MACD_Histogram:
+                case Constants.StudyType.MACDH:
                 case Constants.StudyType.MACD:
-                case Constants.StudyType.STOCHASTIC:
-                case Constants.StudyType.WILLIAMS:
+                case Constants.StudyType.Stochastic:
+                case Constants.StudyType.WilliamsR:
                 case Constants.StudyType.DifMACD:
                 case Constants.StudyType.DifRSI:
                 case Constants.StudyType.DifStochastic:
@@ -151,11 +151,11 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
                 case Constants.StudyType.RMI:
                 case Constants.StudyType.RelativeStrengthIndex:
                 case Constants.StudyType.FullStochastic:
-                case Constants.StudyType.AvgTrueRange:
+                case Constants.StudyType.AverageTrueRange:
                 case Constants.StudyType.RankFunc:
                 case Constants.StudyType.RankFunc2:
                     {
-                        canvas = canvasInfo.canvas;
+                        canvas = canvasInfo.ChartCanvas;
                         isLogScale = canvasInfo.isLog;
                         dataMin = 0;
                         dataMax = canvas.ActualHeight;
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
                         this.tickSpace = tickSpace;
                         int createLineIndex = 0;
                         int countIndex = 0;
-                        foreach (KeyValuePair<string, List<ResultData>> ele in oIStudy.ResultDict)
+                        foreach (KeyValuePair<string, List<ResultData>> ele in oIStudy.ResultData)
                         {
                             // The constructor stored one Polyline per result key as the first item
                             // in DicPlottedLines, so every key in ResultDict must also have been
@@ -188,8 +188,8 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
                             }
                         }
                         //Draw zero level line
-                        if (oIStudy.StudyId == Constants.StudyType.MACD || oIStudy.StudyId == Constants.StudyType.STOCHASTIC ||
-                            oIStudy.StudyId == Constants.StudyType.RSI || oIStudy.StudyId == Constants.StudyType.WILLIAMS || oIStudy.StudyId == Constants.StudyType.Momentum)
+                        if (oIStudy.Study == Constants.StudyType.MACD || oIStudy.Study == Constants.StudyType.Stochastic ||
+                            oIStudy.Study == Constants.StudyType.RelativeStrengthIndex || oIStudy.Study == Constants.StudyType.WilliamsR || oIStudy.Study == Constants.StudyType.Momentum)
                         {
                             // This maps value 0 to canvas y. For example, areaMin -20, areaMax 80
                             // and height 200 give areaPerPoint 2, so the zero line sits at 200 -
@@ -214,10 +214,10 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
                             }
                         }
                         //Draw buy and sell level lines
-                        if (oIStudy.StudyId == Constants.StudyType.DifMACD || oIStudy.StudyId == Constants.StudyType.DifRSI || oIStudy.StudyId == Constants.StudyType.DifStochastic)
+                        if (oIStudy.Study == Constants.StudyType.DifMACD || oIStudy.Study == Constants.StudyType.DifRSI || oIStudy.Study == Constants.StudyType.DifStochastic)
                         {
-                            double firstBSvalue = Convert.ToDouble(oIStudy.Parameters["BuyLevel"]);
-                            double secondBSvalue = Convert.ToDouble(oIStudy.Parameters["SellLevel"]);
+                            double firstBSvalue = Convert.ToDouble(oIStudy.Parameter.GetValue("BuyLevel"));
+                            double secondBSvalue = Convert.ToDouble(oIStudy.Parameter.GetValue("SellLevel"));
                             Line levelLine = null;
                             // A level line is drawn only when the level lies strictly between
                             // areaMin and areaMax. Levels on or outside the edges get no line.
@@ -256,9 +256,9 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
                         }
                         break;
                     }
-                case Constants.StudyType.StockPrice:
+                case Constants.StudyType.Price:
                     {
-                        canvas = canvasInfo.canvas;
+                        canvas = canvasInfo.ChartCanvas;
                         isLogScale = canvasInfo.isLog;
                         dataMin = 0;
                         dataMax = canvas.ActualHeight;
@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
                         areaPerPoint = drawingArea / diffPoints;
                         this.tickSpace = tickSpace;
 
-                        foreach (KeyValuePair<string, List<ResultData>> ele in oIStudy.ResultDict)
+                        foreach (KeyValuePair<string, List<ResultData>> ele in oIStudy.ResultData)
                         {
                             // PlotPrice adds to the existing Polyline and does not clear its
                             // points. The caller has to reset it before a full redraw.
@@ -298,7 +298,7 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
             {
                 case "Growthrate":
                     {
-                        canvas = canvasInfo.canvas;
+                        canvas = canvasInfo.ChartCanvas;
                         isLogScale = canvasInfo.isLog;
                         dataMin = 0;
                         dataMax = canvas.ActualHeight;
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
                         this.tickSpace = tickSpace;
 
                         //Create polyLine
-                        Polyline polyline = PlotFundamental(oIStudy.ResultDict[oIStudy.ResultDict.Keys.First()], startRecord, endRecord, canvasInfo.elps);
+                        Polyline polyline = PlotFundamental(oIStudy.ResultData[oIStudy.ResultData.Keys.First()], startRecord, endRecord, canvasInfo.elps);
                         // The stored list is replaced with the new polyline. If PlotFundamental
                         // returns null, the list ends up holding null.
                         DicPlottedLines[oIStudy.StudyName].Clear();
@@ -333,23 +333,23 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
         /// </summary>
         public void DrawLabels(IStudy oIStudy, Canvas cnvsLeft, Canvas cnvsRight, double topHeight, cCanvasInfo canvasInfo, int startRecord, int endRecord)
         {
-            Visibility leftMargin = canvasInfo.yAxesVisibility;
-            Visibility rightMargin = canvasInfo.yAxesVisibility;
-            Brush lblForeColor = canvasInfo.YaxisColor;
+            Visibility leftMargin = canvasInfo.CanvasLeftLabelViewability;
+            Visibility rightMargin = canvasInfo.CanvasRightLabelViewability;
+            Brush lblForeColor = canvasInfo.LabelsColor;
             Brush foreColor = canvasInfo.XaxisColor;
             Brush yAxisLineStrokeColor = canvasInfo.YAxisLineStrokeColor;
-            Boolean IsPlotLogScale = (oIStudy.StudyId == Constants.StudyType.StockPrice ? true : false);
+            Boolean IsPlotLogScale = (oIStudy.Study == Constants.StudyType.Price ? true : false);
 
             //clear
             lstDrawLabelHeights.Clear();
             
-            if (oIStudy.ResultDict == null || oIStudy.ResultDict.Count < 1)
+            if (oIStudy.ResultData == null || oIStudy.ResultData.Count < 1)
                 return;
 
             try
             {
                 int no = 0;
-                foreach (KeyValuePair<string, List<ResultData>> ele in oIStudy.ResultDict)
+                foreach (KeyValuePair<string, List<ResultData>> ele in oIStudy.ResultData)
                 {
                     if (ele.Value.Count >= 1 && no <= 0)
                     {
@@ -362,7 +362,7 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
 
                         // drawLocation is the bottom of the plot in margin-canvas coordinates.
                         // Label y positions are measured upward from it.
-                        drawLocation = canvasInfo.GetDrawLocation(topHeight);
+                        drawLocation = canvasInfo.GetCanvasDrawingLocation(topHeight);
                         double dataCondidtate = Math.Abs(dataMin - dataMax);
 
                         // This is the number of label bands. It is at least 1, so the division
@@ -550,10 +550,10 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
         /// <param name="rightMargin"></param>
         public void DrawBSLabels(IStudy study, Canvas cnvsLeft, Canvas cnvsRight, Brush lblForeColor, Visibility leftMargin, Visibility rightMargin)
         {
-            if (study.StudyId == Constants.StudyType.DifMACD || study.StudyId == Constants.StudyType.DifRSI || study.StudyId == Constants.StudyType.DifStochastic)
+            if (study.Study == Constants.StudyType.DifMACD || study.Study == Constants.StudyType.DifRSI || study.Study == Constants.StudyType.DifStochastic)
             {
-                double firstBSvalue = Convert.ToDouble(study.Parameters["BuyLevel"]);
-                double secondBSvalue = Convert.ToDouble(study.Parameters["SellLevel"]);
+                double firstBSvalue = Convert.ToDouble(study.Parameter.GetValue("BuyLevel"));
+                double secondBSvalue = Convert.ToDouble(study.Parameter.GetValue("SellLevel"));
                 
                 // As with the level lines in DrawChart, a level gets labels only when it lies
                 // strictly inside the area range.
@@ -693,9 +693,9 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
         {
             try
             {
-                // The visible window is DataDate in (startRecord, endRecord + 1]. For example,
+                // The visible window is Index in (startRecord, endRecord + 1]. For example,
                 // start 10 and end 19 keep dates 11 to 20.
-                var lstData = lstResultData.Where(r => r.DataDate > startRecord && r.DataDate <= endRecord + 1).ToList();
+                var lstData = lstResultData.Where(r => r.Index > startRecord && r.Index <= endRecord + 1).ToList();
 
                 if ((lstData == null) || (lstData.Count < 1))
                 {
@@ -710,11 +710,11 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
                 
                 lstData.ForEach(t =>
                 {
-                    Point p = new Point(x, dataMax - ((t.Data - areaMin) * areaPerPoint));
+                    Point p = new Point(x, dataMax - ((t.Result - areaMin) * areaPerPoint));
                     polyLine.Points.Add(p);
                     // The last visited item becomes the end point, so the end label always shows
                     // the final visible value.
-                    endPointContent = t.Data.ToString("f2");
+                    endPointContent = t.Result.ToString("f2");
                     endPointLocation = p;
                     x += tickSpace;
                 });
@@ -742,7 +742,7 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
         {
             try
             {
-                var lstData = lstResult.Where(r => r.DataDate > startRecord && r.DataDate <= endRecord +1).ToList();
+                var lstData = lstResult.Where(r => r.Index > startRecord && r.Index <= endRecord +1).ToList();
                 if ((lstData == null) || (lstData.Count < 1))
                 {
                     return;
@@ -762,16 +762,16 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
                 double chartAreaPerPoint = drawingArea / chartDiffPoints;
                 // The start and end labels come from the whole list, not only the visible window.
                 // Both locations use the first x, half a tick in.
-                double value = isLogScale ? Math.Log10(lstResult.First().Data) : lstResult.First().Data;
-                startPointContent = lstResult.First().Data.ToString("f2");
+                double value = isLogScale ? Math.Log10(lstResult.First().Result) : lstResult.First().Result;
+                startPointContent = lstResult.First().Result.ToString("f2");
                 startPointLocation = new Point(x, dataMax - ((value - chartMin) * chartAreaPerPoint));
-                value = isLogScale ? Math.Log10(lstResult.Last().Data) : lstResult.Last().Data;
-                endPointContent = lstResult.Last().Data.ToString("f2");
+                value = isLogScale ? Math.Log10(lstResult.Last().Result) : lstResult.Last().Result;
+                endPointContent = lstResult.Last().Result.ToString("f2");
                 endPointLocation = new Point(x, dataMax - ((value - chartMin) * chartAreaPerPoint));
                 prevColor = this.UpColor;
                 lstData.ForEach(svCasVCV =>
                 {
-                    double dataLog = isLogScale ? Math.Log10(svCasVCV.Data) : svCasVCV.Data;
+                    double dataLog = isLogScale ? Math.Log10(svCasVCV.Result) : svCasVCV.Result;
                     Point p = new Point(x, dataMax - ((dataLog - chartMin) * chartAreaPerPoint));
                     polyLine.Points.Add(p);
                     x = x + tickSpace;
@@ -851,7 +851,7 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
                 polyLine.Stroke = color;
                 // Subtracting 1 matches the exclusive lower bound of the filter below, so the
                 // first value is kept.
-                int first = lstResult.First().DataDate - 1;
+                int first = lstResult.First().Index - 1;
                 int startIndex = 0;
                 if (startRecord >= first)
                 {
@@ -861,34 +861,34 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
                 {
                     startIndex = first;
                 }
-                var lstData = lstResult.Where(r => r.DataDate > startIndex && r.DataDate <= endRecord +1).ToList();
+                var lstData = lstResult.Where(r => r.Index > startIndex && r.Index <= endRecord +1).ToList();
 
                 if ((lstData == null) || (lstData.Count < 1))
                 {
                     return;
                 }
 
-                // For example, startRecord 10 and a first DataDate of 15 give startIndex 14 and x
+                // For example, startRecord 10 and a first Index of 15 give startIndex 14 and x
                 // = 5 * tickSpace - tickSpace / 2, which is the centre of the fifth visible slot,
                 // where record 15 falls. When the series covers the window, x is half a tick.
                 double x = (startIndex - startRecord + 1) * tickSpace - tickSpace / 2;
 
-                startPointContent = lstResult.First().Data.ToString("f2");
+                startPointContent = lstResult.First().Result.ToString("f2");
                 // Like PlotPrice, the start and end labels use the first and last values of the
                 // full list.
-                startPointLocation = new Point(x, dataMax - ((lstResult.First().Data - areaMin) * areaPerPoint));
+                startPointLocation = new Point(x, dataMax - ((lstResult.First().Result - areaMin) * areaPerPoint));
 
                 lstData.ForEach(svCasVCV =>
                 {
-                    Point p = new Point(x, dataMax - ((svCasVCV.Data - areaMin) * areaPerPoint));
+                    Point p = new Point(x, dataMax - ((svCasVCV.Result - areaMin) * areaPerPoint));
                     polyLine.Points.Add(p);
                     x = x + tickSpace;
                 });
 
-                endPointContent = lstResult.Last().Data.ToString("f2");
+                endPointContent = lstResult.Last().Result.ToString("f2");
                 // Here x is already one tick past the last drawn point, so the end location sits
                 // one slot to the right of the line's end.
-                endPointLocation = new Point(x, dataMax - ((lstResult.Last().Data - areaMin) * areaPerPoint));
+                endPointLocation = new Point(x, dataMax - ((lstResult.Last().Result - areaMin) * areaPerPoint));
 
                 canvas.Children.Add(polyLine);
                 canvas.Children.Remove(elps);
@@ -919,13 +919,13 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
 
                 double x = 0;
                 Polyline polyline = null;
-                foreach (KeyValuePair<string, List<ResultData>> ele in study.ResultDict)
+                foreach (KeyValuePair<string, List<ResultData>> ele in study.ResultData)
                 {
                     polyline = DicPlottedLines[ele.Key].First() as Polyline;
                     // This is the centre of the slot at index endRecord - startRecord. It uses the
                     // stored tickSpace, not the tickSpace argument.
                     x = (endRecord - startRecord) * this.tickSpace + this.tickSpace / 2;
-                    bool stockPrice = (study.StudyId == Constants.StudyType.StockPrice ? true : false);
+                    bool stockPrice = (study.Study == Constants.StudyType.Price ? true : false);
                     double chartMin = isLogScale && stockPrice ? Math.Log10(areaMin) : areaMin;
                     double chartMax = isLogScale && stockPrice ? Math.Log10(areaMax) : areaMax;
                     // The zero floor applies for every study. It only replaces a Log10 value when
@@ -937,7 +937,7 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
                     // This uses the price drawingArea for every study, so the mapping matches
                     // PlotPrice.
                     double yAxisChartArea = drawingArea / chartDiffPoints;
-                    double conditionyAxisChart = isLogScale && stockPrice ? Math.Log10(ele.Value.Last().Data) : ele.Value.Last().Data;
+                    double conditionyAxisChart = isLogScale && stockPrice ? Math.Log10(ele.Value.Last().Result) : ele.Value.Last().Result;
                     Point tickPoint = new Point(x, dataMax - ((conditionyAxisChart - chartMin) * yAxisChartArea));
                     if (this.Fill)
                     {
@@ -964,7 +964,7 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
                     // Without Fill, no point is added, and only the end label location and text
                     // follow the tick.
                     endPointLocation = tickPoint;
-                    endPointContent = ele.Value.Last().Data.ToString("f2");
+                    endPointContent = ele.Value.Last().Result.ToString("f2");
                 }
             }
             catch (Exception ex)
@@ -989,11 +989,11 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
                 double x = 0;
                 Polyline polyline = null;
                 int countNumber = 0;
-                foreach (KeyValuePair<string, List<ResultData>> ele in study.ResultDict)
+                foreach (KeyValuePair<string, List<ResultData>> ele in study.ResultData)
                 {
                     polyline = (Polyline)DicPlottedLines[ele.Key].First();
                     x = (endRecord - startRecord) * this.tickSpace + tickSpace / 2;
-                    bool stockPrice =(study.StudyId == Constants.StudyType.StockPrice ? true : false);
+                    bool stockPrice =(study.Study == Constants.StudyType.Price ? true : false);
                     double chartMin = isLogScale && stockPrice ? Math.Log10(areaMin) : areaMin;
                     double chartMax = isLogScale && stockPrice ? Math.Log10(areaMax) : areaMax;
                     if (areaMin <= 0) {
@@ -1001,7 +1001,7 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
                     }
                     double chartDiffPoints = Math.Abs(chartMax - chartMin);
                     double yAxisChartArea = drawingArea / chartDiffPoints;
-                    double conditionyAxisChart = isLogScale && stockPrice ? Math.Log10(ele.Value.Last().Data) : ele.Value.Last().Data;
+                    double conditionyAxisChart = isLogScale && stockPrice ? Math.Log10(ele.Value.Last().Result) : ele.Value.Last().Result;
                     Point tickPoint = new Point(x, dataMax - ((conditionyAxisChart - chartMin) * yAxisChartArea));
                     if (this.Fill)
                     {
@@ -1033,7 +1033,7 @@ namespace Pelralix.TradeTiger.WpfChart.PolyLine
                     }
                     countNumber++;
                     endPointLocation = tickPoint;
-                    endPointContent = ele.Value.Last().Data.ToString("f2");
+                    endPointContent = ele.Value.Last().Result.ToString("f2");
                 }
             }
             catch (Exception ex)

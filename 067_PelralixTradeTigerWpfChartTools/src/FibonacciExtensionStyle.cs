@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Drawing;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.WpfChart.Tools;
-using Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.WpfChart.Tools
 {

@@ -1,4 +1,4 @@
-using Pelralix.TradeTiger.Global.WPFChartConstants;
+using static Pelralix.TradeTiger.Global.WPFChartConstants;
 using System.Drawing;
 
 namespace Pelralix.TradeTiger.WpfChart.Tools

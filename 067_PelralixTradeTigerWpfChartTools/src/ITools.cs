@@ -1,7 +1,7 @@
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using Pelralix.TradeTiger.Global.WPFChartConstants;
+using static Pelralix.TradeTiger.Global.WPFChartConstants;
 
 
 using System;

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using Pelralix.TradeTiger.Global;
 using System.Windows.Shapes;
 using System.Windows.Media;
-using Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.WpfChart.Tools
 {

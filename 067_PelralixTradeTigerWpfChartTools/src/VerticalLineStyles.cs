@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.ComponentModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.WpfChart.Tools
 {
