@@ -1111,16 +1111,16 @@ namespace Pelralix.TradeTiger.GraphSettings
         }
 
         /// <summary>
-        /// Both level inputs pass key filtering to Fiboinput with their own text box.
+        /// Both level inputs filter their keys to a decimal number.
         /// </summary>
         private void txtRetSeries_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            Fiboinput(txtRetSeries, e);
+            txtRetSeries.IsNumericKey(e, true);
         }
 
         private void txtFibSeries_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            Fiboinput(txtFibSeries, e);
+            txtFibSeries.IsNumericKey(e, true);
         }
 
         /// <summary>

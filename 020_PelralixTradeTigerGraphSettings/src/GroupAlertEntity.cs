@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.GraphSettings
       {
         // Any failure is reported here and turned into an empty message rather than thrown to the
         // caller.
-        GeneralEvents.Reference(null, exp.ToString());
+        GeneralEvents.Reference.OnExceptionOccured(null, exp.ToString());
         return string.Empty;
       }
       return returnString;

@@ -31,6 +31,14 @@ namespace Pelralix.TradeTiger.GraphSettings
         /// Any brush that is not a SolidColorBrush (or a null one) falls back to near-white
         /// 250,250,250 and logs the cast error.
         /// </summary>
+        /// <summary>
+        /// The level this row shows (its data context).
+        /// </summary>
+        public object GetPFForThisControl()
+        {
+            return this.DataContext;
+        }
+
         private static Color BrushToColor(Brush _brush)
         {
             Color _ClosetMatch_Color = Color.FromRgb(250, 250, 250);

@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         {
             try
             {
-                string path = Path.Combine(DataStorage.Instance.UserPath, "GeneralChartSettings");
+                string path = Path.Combine(Constants.SpecificUserPath, "GeneralChartSettings");
                 if (File.Exists(path))
                 {
                     using (Stream SettingStream = File.Open(path, FileMode.Open, FileAccess.Read))
@@ -891,7 +891,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         #region txtFiboSeries_PreviewKeyDown
         private void txtFiboSeries_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            Utility.optionNumeric(txtFiboSeries, e);
+            txtFiboSeries.IsNumericKey(e, true);
         }
 
         #endregion
@@ -899,7 +899,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         #region TxtRightSpace_PreviewKeyDown
         private void TxtRightSpace_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            Utility.optionNumeric(txtFiboSeries, e);
+            txtFiboSeries.IsNumericKey(e, true);
         }
 
         #endregion
@@ -907,7 +907,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         #region TxtMinChart_PreviewKeyDown
         private void TxtMinChart_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            Utility.optionNumeric(txtFiboSeries, e);
+            txtFiboSeries.IsNumericKey(e, true);
         }
 
         #endregion
@@ -915,7 +915,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         #region TxtMaxChart_PreviewKeyDown
         private void TxtMaxChart_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            Utility.optionNumeric(txtFiboSeries, e);
+            txtFiboSeries.IsNumericKey(e, true);
         }
 
         #endregion
@@ -1604,19 +1604,28 @@ namespace Pelralix.TradeTiger.GraphSettings
         }
         #endregion
 
+        /// <summary>
+        /// Puts the settings back to those of a new WPFGeneralChartSettings and shows them.
+        /// </summary>
+        public void SetDefaultChartSettings()
+        {
+            gc = new WPFGeneralChartSettings();
+            InitilizeGraphSettings();
+        }
+
         #region SaveSettings
         /// <summary>
         /// SaveSettings pethodis used to serialize the chart setting object
         /// </summary>
         public void SaveSettings()
         {
-            DirectoryInfo directoryInfo = new DirectoryInfo(Path.Combine(DataStorage.Instance.UserPath, "Personalization"));
+            DirectoryInfo directoryInfo = new DirectoryInfo(Path.Combine(Constants.SpecificUserPath, "Personalization"));
             if (!directoryInfo.Exists)
             {
                 directoryInfo.Create();
             }
 
-            string path = Path.Combine(DataStorage.Instance.UserPath, "GeneralChartSettings");
+            string path = Path.Combine(Constants.SpecificUserPath, "GeneralChartSettings");
 
             try
             {
