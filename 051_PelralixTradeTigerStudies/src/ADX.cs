@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Indicators;
 
 namespace Pelralix.TradeTiger.Studies
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Indicators;
 
 namespace Pelralix.TradeTiger.Studies
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Indicators;
 
 namespace Pelralix.TradeTiger.Studies
 {
