@@ -1,4 +1,3 @@
-using DevExpress.Printing;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.CustomMessageBox;
@@ -10,14 +9,13 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using static Pelralix.TradeTiger.Global.Common;
+using Pelralix.TradeTiger.Global.Common;
 
 namespace Pelralix.TradeTiger.IgniteScanner
 {
     public partial class ScannerConditionDetWnd : UserControl
     {
         #region "Events."
-        public delegate void OnScanDeleteRequestHandler(string scanID, string code, int noOfFields, Constants.ScanUserType _scanUserType);
         #endregion
 
         /// <summary>

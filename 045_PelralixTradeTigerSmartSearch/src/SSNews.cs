@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception e)
             {
-                Logger.Instance().LogString(e.Message + " : " + e.StackTrace, LogType.Exception);
+                SSUtility.Log(e.Message + " : " + e.StackTrace, LogType.Exception);
                 return this;
             }
         }
@@ -94,27 +94,27 @@ namespace Pelralix.TradeTiger.SmartSearch
                     for (int f1 = 0; f1 < searchWords.Count; f1++)
                     {
                         //NewsPeriod
-                        if (_period.ContainsKey(searchWords[f1].Name))
+                        if (_period.ContainsKey(searchWords[f1].Word))
                         {
                             // Dictionary.Add throws on a second period word, such as "today week";
                             // the catch below then stops the loop, so the first match wins and
                             // later words, including type words, are dropped.
-                            _params.Add(SS_Params.NewsPeriod, _period[searchWords[f1].Name]);
+                            _params.Add(SS_Params.NewsPeriod, _period[searchWords[f1].Word]);
                         }
 
                         //NewsType
-                        if (_newsType.ContainsKey(searchWords[f1].Name))
+                        if (_newsType.ContainsKey(searchWords[f1].Word))
                         {
                             // A second type word, such as "general my", throws in the same way and
                             // ends parsing at that word.
-                            _params.Add(SS_Params.NewsType, _newsType[searchWords[f1].Name]);
+                            _params.Add(SS_Params.NewsType, _newsType[searchWords[f1].Word]);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logger.Instance().LogString(ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log(ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }     
 

@@ -1,5 +1,5 @@
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.SmartSearch;
 using System;
 using System.Collections.Generic;
@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger.SmartSearch.Modules
             }
             catch (Exception ex)
             {
-                SSUtility.WriteLog(string.Concat("At: ", ex.StackTrace, " Msg: ", ex.Message), LogType.Exception);
+                SSUtility.Log(string.Concat("At: ", ex.StackTrace, " Msg: ", ex.Message), LogType.Exception);
                 return null;
             }
         }
