@@ -3,6 +3,7 @@ using Pelralix.TradeTiger.Global;
 using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.Links;
 using A;
 
 namespace Pelralix.TradeTiger.AdvanceAndComplex

@@ -3,6 +3,7 @@ using OT = Pelralix.TradeTiger.Global.OTDisclaimer;
 using System;
 using Pelralix.TradeTiger.Tools;
 using System.Diagnostics;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.Order
 {

@@ -1,4 +1,5 @@
 using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.Links;
 using System;
 using System.Collections.Generic;
 using System.Linq;

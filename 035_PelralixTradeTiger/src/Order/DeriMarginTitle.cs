@@ -31,11 +31,11 @@ namespace Pelralix.TradeTiger.Order
             {
                 // Each value is parsed from its string form, so enum values or their names both
                 // work; an unknown name lands in the catch.
-                Exchange exchange = (Exchange)Enum.Parse(typeof(Exchange), (values[0].String()));
-                BuySellType buysell = (BuySellType)Enum.Parse(typeof(BuySellType), (values[1].String()));
-                ProductType producttype = (ProductType)Enum.Parse(typeof(ProductType), (values[2].String()));
+                Exchange exchange = (Exchange)Enum.Parse(typeof(Exchange), (values[0].ToString()));
+                BuySellType buysell = (BuySellType)Enum.Parse(typeof(BuySellType), (values[1].ToString()));
+                ProductType producttype = (ProductType)Enum.Parse(typeof(ProductType), (values[2].ToString()));
                 // A null scrip group counts as empty, so the option titles are skipped.
-                string scripGroup = values[3] != null ? values[3].String() : "";
+                string scripGroup = values[3] != null ? values[3].ToString() : "";
 
                 // Only NFO and MCX get side- and product-specific titles; every other exchange
                 // shows PremiumDelivery.
@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exe)
             {
-                GeneralLogging.WriteLogLine(GeneralEvents.Reference, "Deri-Margin-Title", exe.Message + " in " + exe.Source);
+                GeneralEvents.Reference.RaiseOnLogger("Deri-Margin-Title", exe.Message + " in " + exe.Source);
                 // Failures show the same title as non-derivative exchanges.
                 return Constants.PremiumDelivery;
             }

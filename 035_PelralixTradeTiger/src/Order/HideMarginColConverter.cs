@@ -26,8 +26,8 @@ namespace Pelralix.TradeTiger.Order
         {
             // A hidden product counts as 1 and a hidden side as Buy, so hidden inputs always give
             // 125.
-            int productType = values[0].String() == Constants.HIDDEN ? 1 : (int)(ProductType)values[0];
-            BuySellType buySell = values[1].String() == Constants.HIDDEN ? BuySellType.Buy : (BuySellType)values[1];
+            int productType = values[0].ToString() == Constants.HIDDEN ? 1 : (int)(ProductType)values[0];
+            BuySellType buySell = values[1].ToString() == Constants.HIDDEN ? BuySellType.Buy : (BuySellType)values[1];
 
             // Returns 0 only when the product's numeric value is 4 and the side is Sell. Any other
             // type in either slot throws on the cast, uncaught here.

@@ -32,7 +32,7 @@ namespace Pelralix.TradeTiger.Order
 
             // The exchange is parsed by name; an unrecognised value makes Enum.Parse throw, and
             // nothing here catches it.
-            if (((Exchange)Enum.Parse(typeof(Exchange), value.String())).CommodityDerivative())
+            if (((Exchange)Enum.Parse(typeof(Exchange), value.ToString())).CommodityDerivative())
             {
                 return Visibility.Collapsed;
             }

@@ -9,6 +9,7 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Tools;
 
+using Pelralix.TradeTiger.Links;
 namespace Pelralix.TradeTiger.Order
 {
     /// <summary>

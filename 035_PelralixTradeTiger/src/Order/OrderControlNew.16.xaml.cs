@@ -10,6 +10,7 @@ using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.OrderServices;
 using System.IO;
 using Pelralix.TradeTiger.TS.Equity;
+using Pelralix.TradeTiger.Links;
 
 using TTCustomLinks = Pelralix.TradeTiger.Global.CustomLinks.TTCustomLinks;
 

@@ -24,6 +24,7 @@ using System.Media;
 namespace Pelralix.TradeTiger.Order
 {
     public partial class OrderControlNew : UserControl, INotifyPropertyChanged
+using Pelralix.TradeTiger.Links;
     {
         private void OnOrder(object sender, RoutedEventArgs e)
         {

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Globalization;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.CustomMessageBox;
+using Pelralix.TradeTiger.Links;
 using System.Text;
 using System.Windows.Threading;
 using System.Threading;

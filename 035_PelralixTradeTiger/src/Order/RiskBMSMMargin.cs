@@ -33,13 +33,13 @@ namespace Pelralix.TradeTiger.Order
             {
                 // Product type is parsed from its string form; an unknown name ends in the catch
                 // and shows zero.
-                ProductType marginType = (ProductType)Enum.Parse(typeof(ProductType), (values[0].String()));
+                ProductType marginType = (ProductType)Enum.Parse(typeof(ProductType), (values[0].ToString()));
                 if (marginType == ProductType.MIS)
                 {
                     // Convert.ToDecimal(string) uses the thread's current culture, not the culture
                     // argument.
-                    margin = System.Convert.ToDecimal(values[1].String());
-                    totalmargin = System.Convert.ToDecimal(values[2].String());
+                    margin = System.Convert.ToDecimal(values[1].ToString());
+                    totalmargin = System.Convert.ToDecimal(values[2].ToString());
                     // MIS shows both amounts joined by Constants.Ampersand, e.g. margin 1500 and
                     // total 3000 give both in Amp format around it.
                     return margin.ToString(Constants.Amp) + Constants.Ampersand + totalmargin.ToString(Constants.Amp);
@@ -48,17 +48,17 @@ namespace Pelralix.TradeTiger.Order
                 // NRML shows only the total with the NormalOrder suffix; values[1] is not read.
                 if (marginType == ProductType.NRML)
                 {
-                    totalmargin = System.Convert.ToDecimal(values[2].String());
+                    totalmargin = System.Convert.ToDecimal(values[2].ToString());
                     return totalmargin.ToString(Constants.Amp) + Constants.NormalOrder;
                 }
 
                 // Every other product type shows values[1] alone.
-                margin = System.Convert.ToDecimal(values[1].String());
+                margin = System.Convert.ToDecimal(values[1].ToString());
                 return margin.ToString(Constants.Amp);
             }
             catch (Exception exe)
             {
-                GeneralLogging.WriteLogLine(GeneralEvents.Reference, "Risk-Margin", exe.Message + " in " + exe.Source);
+                GeneralEvents.Reference.RaiseOnLogger("Risk-Margin", exe.Message + " in " + exe.Source);
                 return margin.ToString(Constants.Amp);
             }
         }

@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger.Order
             {
                 // values[1] is read before the length check, so an empty array throws here and the
                 // catch still returns a zero-height row.
-                if (AppID == AppIDs.Win || values[1].String() == Constants.HIDDEN)
+                if (AppID == AppIDs.Win || values[1].ToString() == Constants.HIDDEN)
                 {
                     return new GridLength(0);
                 }
@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exe)
             {
-                GeneralLogging.WriteLogLine(GeneralEvents.Reference, "ROW-VISIBILITY", exe.Message + " in " + exe.Source);
+                GeneralEvents.Reference.RaiseOnLogger("ROW-VISIBILITY", exe.Message + " in " + exe.Source);
                 return new GridLength(0);
             }
         }

@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.Order
                 AdvOrderType advOrderType = (AdvOrderType) values[1];
                 // Validity is parsed from its string form, so either the enum itself or its name
                 // is accepted.
-                OrderValidity orderValidity = (OrderValidity)((int)Enum.Parse(typeof(OrderValidity), values[2].String()));
+                OrderValidity orderValidity = (OrderValidity)((int)Enum.Parse(typeof(OrderValidity), values[2].ToString()));
                 TextBlock txtblk = (TextBlock)values[3];
                 // NSE or BSE alert orders with GoodTillTrigger hide the TextBlock, overriding the
                 // rule below that would show it.
@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.Order
             {
                 // On failure the result is a boxed false, not a caption, and the TextBlock keeps
                 // its previous visibility.
-                GeneralLogging.WriteLogLine(GeneralEvents.Reference, "Set-Caption", exe.String());
+                GeneralEvents.Reference.RaiseOnLogger("Set-Caption", exe.ToString());
                 isEnable = false;
             }
             return isEnable;

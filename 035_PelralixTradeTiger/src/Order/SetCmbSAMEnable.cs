@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger.Order
             catch (Exception exe)
             {
                 // Any exception leaves the control disabled.
-                GeneralLogging.WriteLogLine(GeneralEvents.Reference, "cmb-sam-enable", exe.String());
+                GeneralEvents.Reference.RaiseOnLogger("cmb-sam-enable", exe.ToString());
                 isEnable = false;
             }
             return isEnable;

@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.Order
                         if (this.IsLoaded)
                         {
                             this.DialogResult = false;
-                            GeneralEvents.InvokeClosePopup(this);
+                            GeneralEvents.Reference.InvokeClosePopup(this);
                         }
                         break;
                 }
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger.Order
                 if (this.IsLoaded)
                 {
                     this.DialogResult = false;
-                    GeneralEvents.InvokeClosePopup(this);
+                    GeneralEvents.Reference.InvokeClosePopup(this);
                 }
             }
             catch (Exception ex)

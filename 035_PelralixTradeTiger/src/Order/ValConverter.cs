@@ -25,11 +25,11 @@ namespace Pelralix.TradeTiger.Order
             string rupeeIsland = Constants.Hyphen;
             // HIDDEN gives a hyphen and T4 passes through unchanged; anything else is formatted as
             // a decimal amount.
-            if (values[1].String() == Constants.HIDDEN)
+            if (values[1].ToString() == Constants.HIDDEN)
             {
                 rupeeIsland = Constants.Hyphen;
             }
-            else if (values[1].String() == Constants.T4)
+            else if (values[1].ToString() == Constants.T4)
             {
                 rupeeIsland = Constants.T4;
             }
@@ -39,17 +39,17 @@ namespace Pelralix.TradeTiger.Order
                 rupeeIsland = tIME.ToString(Constants.Amp);
             }
 
-            string parameterText = parameter == null ? string.Empty : parameter.String();
+            string parameterText = parameter == null ? string.Empty : parameter.ToString();
 
             // A hidden side counts as Buy and a hidden product as CNC, so a hidden product returns
             // the percent text.
-            BuySellType buySell = values[3].String() == Constants.HIDDEN ? BuySellType.Buy : (BuySellType)values[3];
-            ProductType productType = values[2].String() == Constants.HIDDEN ? ProductType.CNC : (ProductType)values[2];
+            BuySellType buySell = values[3].ToString() == Constants.HIDDEN ? BuySellType.Buy : (BuySellType)values[3];
+            ProductType productType = values[2].ToString() == Constants.HIDDEN ? ProductType.CNC : (ProductType)values[2];
 
             // This user always sees the percentage, bypassing the SPL rule.
             if (Constants.CurrentUser == Constants.User.NSEROAM)
             {
-                percentValue = values[0].String() == Constants.HIDDEN ? Constants.Hyphen : values[0].String();
+                percentValue = values[0].ToString() == Constants.HIDDEN ? Constants.Hyphen : values[0].ToString();
             }
             else if (productType == ProductType.SPL)
             {
@@ -61,12 +61,12 @@ namespace Pelralix.TradeTiger.Order
                 }
                 else
                 {
-                    percentValue = values[0].String() == Constants.HIDDEN ? Constants.Hyphen : values[0].String();
+                    percentValue = values[0].ToString() == Constants.HIDDEN ? Constants.Hyphen : values[0].ToString();
                 }
             }
             else
             {
-                percentValue = values[0].String() == Constants.HIDDEN ? Constants.Hyphen : values[0].String();
+                percentValue = values[0].ToString() == Constants.HIDDEN ? Constants.Hyphen : values[0].ToString();
             }
 
             // Only NRML returns the rupee amount; every other product returns the percent text.
