@@ -3,8 +3,8 @@ using Pelralix.TradeTiger.Global;
 using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Links;
 using A;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.AdvanceAndComplex
 {

@@ -1,11 +1,11 @@
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Links;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.Order
 {

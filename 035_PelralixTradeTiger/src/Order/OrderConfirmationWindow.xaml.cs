@@ -8,8 +8,8 @@ using System.Windows.Navigation;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Tools;
-
 using Pelralix.TradeTiger.Links;
+
 namespace Pelralix.TradeTiger.Order
 {
     /// <summary>

@@ -10,7 +10,6 @@ using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.OrderServices;
 using System.IO;
 using Pelralix.TradeTiger.TS.Equity;
-using Pelralix.TradeTiger.Links;
 
 using TTCustomLinks = Pelralix.TradeTiger.Global.CustomLinks.TTCustomLinks;
 
@@ -20,6 +19,7 @@ using Pelralix.TradeTiger.DataModel;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Media.Animation;
+using Pelralix.TradeTiger.Links;
 
 
 namespace Pelralix.TradeTiger.Order

@@ -20,11 +20,11 @@ using System.Windows.Controls.Ribbon;
 using DevExpress.Xpf.Core;
 using Pelralix.TradeTiger.DataModel;
 using System.Media;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.Order
 {
     public partial class OrderControlNew : UserControl, INotifyPropertyChanged
-using Pelralix.TradeTiger.Links;
     {
         private void OnOrder(object sender, RoutedEventArgs e)
         {

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Globalization;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.CustomMessageBox;
-using Pelralix.TradeTiger.Links;
 using System.Text;
 using System.Windows.Threading;
 using System.Threading;
@@ -14,6 +13,7 @@ using Exchange = Pelralix.TradeTiger.Global.Exchange;
 using OrderType = Pelralix.TradeTiger.Global.OrderType;
 using OrderValidity = Pelralix.TradeTiger.Global.OrderValidity;
 using BuySellType = Pelralix.TradeTiger.Global.BuySellType;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.Order
 {
