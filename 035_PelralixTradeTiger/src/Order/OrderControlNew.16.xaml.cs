@@ -19,6 +19,7 @@ using Pelralix.TradeTiger.DataModel;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Media.Animation;
+using Pelralix.TradeTiger.Links;
 
 
 namespace Pelralix.TradeTiger.Order
