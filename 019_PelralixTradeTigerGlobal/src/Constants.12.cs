@@ -13,6 +13,11 @@ namespace Pelralix.TradeTiger.Global
         /// The host the server addresses below are built on; this machine unless set otherwise.
         /// </summary>
         public static string ServerHost = "localhost";
+        /// <summary>
+        /// The trade and feed ports the server ports start from; SSL is required, so both are 443.
+        /// </summary>
+        public const int TradePrimaryPort = 443;
+        public const int FeedSecondaryPort = 443;
         public static Pelralix.TradeTiger.TradeTigerClient TTClient { get { return Pelralix.TradeTiger.TradeTigerClient.Reference; } }
         public static Pelralix.TradeTiger.TradeTigerClient GlobalData { get { return Pelralix.TradeTiger.TradeTigerClient.Reference; } }
         public static Pelralix.TradeTiger.TradeTigerClient optionChainVM { get { return Pelralix.TradeTiger.TradeTigerClient.Reference; } }
@@ -232,14 +237,13 @@ namespace Pelralix.TradeTiger.Global
         public static string AppUser = "AppUser";
         public static string AppVersion = "AppVersion";
         public static string AppVersionNumber = "AppVersionNumber";
-        public static string Application = "Application";
         public static int ApplicationCount = 0;
         public static string ApplicationDataPath = "ApplicationDataPath";
         public static string ApplicationDataStnfileUrL = "ApplicationDataStnfileUrL";
         public static string ApplicationHost = ServerHost;
         public static string ApplicationName = "ApplicationName";
         public static string ApplicationPath = "ApplicationPath";
-        public static string ApplicationTimeFormat = TimeFormat;
+        public static string ApplicationTimeFormat = "HH:mm:ss";
         public static string ApplicationTitle = "ApplicationTitle";
         public static string ApplicationUser = "ApplicationUser";
         public static string ApplicationVersion = "ApplicationVersion";
@@ -568,7 +572,7 @@ namespace Pelralix.TradeTiger.Global
         public static string COMMODITY = "COMMODITY";
         public static string COMMODITY_INSTRUMENT_TYPE = "COMMODITY_INSTRUMENT_TYPE";
         public static string COMMODITY_SERIES = "COMMODITY_SERIES";
-        public static string COMM_EXPIRY_DATE_FORMAT = DateFormat;
+        public static string COMM_EXPIRY_DATE_FORMAT = "dd-MM-yyyy";
         public static string COMPARE_STUDY_ID = "COMPARE_STUDY_ID";
         public static string CONFIRM_VALIDATION_CAPTION = "CONFIRM_VALIDATION_CAPTION";
         public static string CONFIRM_VALIDATION_MSG_AFTER_MARKET = "CONFIRM_VALIDATION_MSG_AFTER_MARKET";
@@ -696,7 +700,7 @@ namespace Pelralix.TradeTiger.Global
         public static string CONST_SINGLE_QUOTATION = "CONST_SINGLE_QUOTATION";
         public static string CONST_SIP_ADDITION = "CONST_SIP_ADDITION";
         public static string CONST_SIP_CANCEL_MESSAGE = "CONST_SIP_CANCEL_MESSAGE";
-        public static string CONST_SIP_DATE_FORMAT = DateFormat;
+        public static string CONST_SIP_DATE_FORMAT = "dd-MM-yyyy";
         public static string CONST_SIP_HISTORY_RES = "CONST_SIP_HISTORY_RES";
         public static string CONST_SIP_MODIFY_MESSAGE = "CONST_SIP_MODIFY_MESSAGE";
         public static string CONST_SIP_NO_RECORDS = "CONST_SIP_NO_RECORDS";
@@ -903,7 +907,7 @@ namespace Pelralix.TradeTiger.Global
         public static string ChartBottomSpacer = "ChartBottomSpacer";
         public const string ChartControl = "ChartControl";
         public static string ChartDataString = "ChartDataString";
-        public static string ChartDateFormat = DateFormat;
+        public static string ChartDateFormat = "dd-MM-yyyy";
         public static string ChartLoadingMessage = "ChartLoadingMessage";
         public static string ChartNewsTitle = "ChartNewsTitle";
         public static string ChartPrefetching = "ChartPrefetching";
@@ -1060,10 +1064,10 @@ namespace Pelralix.TradeTiger.Global
         public static string CustomiseGrid = "CustomiseGrid";
         public static string DATA_SEPARATOR = "|";
         public static string DATA_VENDORSCRIPSFILE = "DATA_VENDORSCRIPSFILE";
-        public static string DATEFORMAT_yyyy_MM_d = DateFormat;
+        public static string DATEFORMAT_yyyy_MM_d = "dd-MM-yyyy";
         public static string DATETIME_DATESTRING = "DATETIME_DATESTRING";
         public static string DATETIME_FORMAT = "dd-MM-yyyy HH:mm:ss";
-        public static string DATE_FORMAT_STRING = DateFormat;
+        public static string DATE_FORMAT_STRING = "dd-MM-yyyy";
         public static string DATE_TIME = "DATE_TIME";
         public static string DAY_CONSTANT = "DAY_CONSTANT";
         public const string DC180 = "DC180";
@@ -1148,7 +1152,7 @@ namespace Pelralix.TradeTiger.Global
         public static string DataWindowSeparator = "|";
         public static string Date = "Date";
         public static string DateFieldSeparator = "-";
-        public static string DateFormat3 = DateFormat;
+        public static string DateFormat3 = "dd-MM-yyyy";
         public static string DateSeparator = "-";
         public static string DateSeperator = "-";
         public static string DateString = "DateString";
@@ -1291,7 +1295,7 @@ namespace Pelralix.TradeTiger.Global
         public static bool DummyEXCOrderExecution = false;
         public static string DynaColor = "DynaColor";
         public static string DynamicReportTitle = "DynamicReportTitle";
-        public static string ECHANGE_DATE_FORMAT = DateFormat;
+        public static string ECHANGE_DATE_FORMAT = "dd-MM-yyyy";
         public const string EDISMW = "EDISMW";
         public static string EDIT_STRATEGY = "EDIT_STRATEGY";
         public static string EMD_DV = "EMD_DV";
@@ -1327,7 +1331,7 @@ namespace Pelralix.TradeTiger.Global
         public static string EXCEL_FILES = "EXCEL_FILES";
         public static string EXCH = "EXCH";
         public static string EXCHANGE = "EXCHANGE";
-        public static string EXCHANGETIMEFORMATE_ALERT = TimeFormat;
+        public static string EXCHANGETIMEFORMATE_ALERT = "HH:mm:ss";
         public const string EXCHANGE_BSE = "EXCHANGE_BSE";
         public const string EXCHANGE_BSEFO = "EXCHANGE_BSEFO";
         public static string EXCHANGE_BSE_PRECLOSE = "EXCHANGE_BSE_PRECLOSE";
@@ -1388,7 +1392,7 @@ namespace Pelralix.TradeTiger.Global
         public static string EXPAZOKA = "EXPAZOKA";
         public static string EXPIRED = "EXPIRED";
         public static string EXPIRYDATE = "EXPIRYDATE";
-        public static string EXPIRY_DATE_FORMAT = DateFormat;
+        public static string EXPIRY_DATE_FORMAT = "dd-MM-yyyy";
         public static string EXPIRY_FORMAT = "EXPIRY_FORMAT";
         public const string EX_BFO_NAME = "EX_BFO_NAME";
         public const string EX_BSE = "EX_BSE";
@@ -1473,7 +1477,7 @@ namespace Pelralix.TradeTiger.Global
         public static string ExeLocation = "ExeLocation";
         public const string Executed = "Executed";
         public static string ExpandNewsArticles = "ExpandNewsArticles";
-        public static string ExpiryDateFormat = DateFormat;
+        public static string ExpiryDateFormat = "dd-MM-yyyy";
         public static string ExpiryDateTimeFormat = "dd-MM-yyyy HH:mm:ss";
         public static string ExpiryDaySuffix = "ExpiryDaySuffix";
         public static string ExpiryTimeSuffix = "ExpiryTimeSuffix";
@@ -1684,7 +1688,7 @@ namespace Pelralix.TradeTiger.Global
         public static string GRIDTOTALSUMMARYDECIMALFORMAT = "GRIDTOTALSUMMARYDECIMALFORMAT";
         public static string GRIDTOTALSUMMARYFORMAT = "GRIDTOTALSUMMARYFORMAT";
         public static string GTD = "GTD";
-        public static string GTDDateFormat = DateFormat;
+        public static string GTDDateFormat = "dd-MM-yyyy";
         public static string GTDOptionBSECurr = "GTDOptionBSECurr";
         public static string GTDOptionBSEFNO = "GTDOptionBSEFNO";
         public static string GTDOptionMCX = "GTDOptionMCX";
@@ -1771,7 +1775,7 @@ namespace Pelralix.TradeTiger.Global
         public static string HitTarget = "HitTarget";
         public static string HitTargetNoComma = "HitTargetNoComma";
         public static string HolidayBinFileName = "HolidayBinFileName";
-        public static string HolidayDateFormat = DateFormat;
+        public static string HolidayDateFormat = "dd-MM-yyyy";
         public static string HorizontalLineStatus = "HorizontalLineStatus";
         public static string HorizontalLineSuffix = "HorizontalLineSuffix";
         public static string HorizontalWeightPlot = "HorizontalWeightPlot";
@@ -2060,7 +2064,7 @@ namespace Pelralix.TradeTiger.Global
         public static string LOGIN = "LOGIN";
         public static string LOGIN_FIRST_A_LITTLE = "LOGIN_FIRST_A_LITTLE";
         public static string LOGIN_USER = "LOGIN_USER";
-        public static string LONG_DATE_FORMAT = DateFormat;
+        public static string LONG_DATE_FORMAT = "dd-MM-yyyy";
         public static string LT = "LT";
         public const string LTD = "LTD";
         public static string LTP = "LTP";
@@ -2575,7 +2579,7 @@ namespace Pelralix.TradeTiger.Global
         public static string NewsHeaderCaption = "NewsHeaderCaption";
         public static string NewsSmartSearchEngine = "NewsSmartSearchEngine";
         public static string NewsString = "NewsString";
-        public static string NewsTimeFormat = TimeFormat;
+        public static string NewsTimeFormat = "HH:mm:ss";
         public const string NewsandEvents = "NewsandEvents";
         public static string NextRequestId = "NextRequestId";
         public static string Nifty = "Nifty";
@@ -3180,7 +3184,7 @@ namespace Pelralix.TradeTiger.Global
         public static string ResourcePath = "ResourcePath";
         public static string Resources_TradeTiger_Intraday = "Resources_TradeTiger_Intraday";
         public static string Response = "Response";
-        public static string ResponseDateFormat = DateFormat;
+        public static string ResponseDateFormat = "dd-MM-yyyy";
         public static string Right = "Right";
         public static string Rows = "Rows";
         public static string RuntimeNetGreeksError = "RuntimeNetGreeksError";
@@ -3262,7 +3266,7 @@ namespace Pelralix.TradeTiger.Global
         public static Pelralix.TradeTiger.Global.AdminUserInfo SERVER_OR_CLIENT_USER;
         public static string SERVER_REQUEST_MSG_END_CHAR = "SERVER_REQUEST_MSG_END_CHAR";
         public static string SERVER_REQUEST_MSG_START_CHAR = "SERVER_REQUEST_MSG_START_CHAR";
-        public static string SERVER_TIME_FORMAT = TimeFormat;
+        public static string SERVER_TIME_FORMAT = "HH:mm:ss";
         public static string SESSION_REQUEST = "SESSION_REQUEST";
         public static string SETTINGS_FILE_REPORTS = "SETTINGS_FILE_REPORTS";
         public static string SETTLEMENT_NUMBER = "SETTLEMENT_NUMBER";
@@ -3529,7 +3533,7 @@ namespace Pelralix.TradeTiger.Global
         public static string ShootingStar = "ShootingStar";
         public static string ShorUp = "ShorUp";
         public static string ShortCutKey = "ShortCutKey";
-        public static string ShortDateFormat = DateFormat;
+        public static string ShortDateFormat = "dd-MM-yyyy";
         public static string Show = "Show";
         public const int ShowCancelled = 0;
         public static string ShowDepth = "ShowDepth";
@@ -3617,7 +3621,7 @@ namespace Pelralix.TradeTiger.Global
         public static string StrBuy = "StrBuy";
         public const string StrCancelledPending = "StrCancelledPending";
         public const string StrCashBalance = "StrCashBalance";
-        public static string StrDateFormat = DateFormat;
+        public static string StrDateFormat = "dd-MM-yyyy";
         public static string StrDateTimeFormat = "dd-MM-yyyy HH:mm:ss";
         public static string StrDelimiterBtwnMesAndSTack = "|";
         public const string StrDeliveryHistory = "StrDeliveryHistory";
@@ -3765,7 +3769,7 @@ namespace Pelralix.TradeTiger.Global
         public static string TICK = "TICK";
         public static string TIME = "TIME";
         public static string TIMESTAMP_FORMAT = "TIMESTAMP_FORMAT";
-        public static string TIME_FORMAT_HHMM = TimeFormat;
+        public static string TIME_FORMAT_HHMM = "HH:mm:ss";
         public static string TITLE_LINECHART = "TITLE_LINECHART";
         public static string TLMFPath = "TLMFPath";
         public static string TMGRIDVIEW = "TMGRIDVIEW";
@@ -4051,7 +4055,7 @@ namespace Pelralix.TradeTiger.Global
         public static string UNTITLED = "UNTITLED";
         public static string UPDATE_CONSOLE_LOG_MSG = "UPDATE_CONSOLE_LOG_MSG";
         public static string UPDATE_CONSOLE_Stack_TRACE = "UPDATE_CONSOLE_Stack_TRACE";
-        public static string USDateFormat = DateFormat;
+        public static string USDateFormat = "dd-MM-yyyy";
         public static string USER = "USER";
         public static string USERTYPE = "USERTYPE";
         public static string USER_DEFINED_FILE_EXISTS = "USER_DEFINED_FILE_EXISTS";
@@ -4182,7 +4186,7 @@ namespace Pelralix.TradeTiger.Global
         public const string Y30 = "Y30";
         public const string Y360 = "Y360";
         public const string Y90 = "Y90";
-        public static string YORDateFormat = DateFormat;
+        public static string YORDateFormat = "dd-MM-yyyy";
         public static string ZERO = "0";
         public static string ZERO_RATE = "ZERO_RATE";
         public static string ZERO_STRIKE = "ZERO_STRIKE";
@@ -5269,7 +5273,7 @@ namespace Pelralix.TradeTiger.Global
         public static class StringConstants
         {
             public const string CalculationException = "CalculationException";
-            public const string DateFormat = "DateFormat";
+            public const string DateFormat = "dd-MM-yyyy";
             public const string EXCEPTION = "EXCEPTION";
             public const string ExchangeOne = "ExchangeOne";
             public const string ExchangeTwo = "ExchangeTwo";
@@ -5279,10 +5283,6 @@ namespace Pelralix.TradeTiger.Global
             public const string Three = "Three";
             public const string Two = "Two";
             public const string Zero = "0";
-        }
-        public static class Strings
-        {
-            public static string Space = " ";
         }
         public static class StudyDisplayName
         {

@@ -391,9 +391,9 @@ namespace Pelralix.TradeTiger.Global
         public static List<string[]> lstNSECUR = new List<string[]>();
         public static List<string[]> lstMCXCURR = new List<string[]>();
 
-        public static List<string[]> lstDpIDNormal = new List<string[]>();
+        public static List<string> lstDpIDNormal = new List<string>();
 
-        public static List<string[]> lstPB = new List<string[]>();
+        public static List<AdminUserInfo> lstPB = new List<AdminUserInfo>();
 
         public static string LinkManipulator = "&<EXCODE>;OREnd";
         public static string PelralixLinkManipulator = "<ECD>ORI";

@@ -11,6 +11,16 @@ namespace Pelralix.TradeTiger.Global
     public sealed partial class GeneralEvents
     {
         public bool IsLog { get; set; }
+        public static GeneralEvents Instance { get { return Reference; } }
+        public static GeneralEvents ObjEventLog { get { return Reference; } }
+        public void LogServiceException(params object[] args) { Forward(Level.Exception, args); }
+        /// <summary>
+        /// The log that event results are generated into.
+        /// </summary>
+        public static class EventResults
+        {
+            public static GeneralEvents Reference { get { return GeneralEvents.Reference; } }
+        }
         public event OnFeedSubsUnsubscriptionReqHandler OnFeedRequest { add { OnFeedSubsUnsubscriptionReq += value; } remove { OnFeedSubsUnsubscriptionReq -= value; } }
         public event OnMarketDepthHandler OnMarketDepth { add { OnMarketDepthEvents += value; } remove { OnMarketDepthEvents -= value; } }
         public event OnOrderHandler OnOrder { add { OnOrderHandlerEvents += value; } remove { OnOrderHandlerEvents -= value; } }

@@ -306,12 +306,12 @@ namespace Pelralix.TradeTiger.Global
             MethodBase methodInfo = Method as MethodBase;
             if (null != methodInfo)
             {
-                CommFun.LogInternally(this, null, "Message" + methodInfo.DeclaringType.FullName + "| Method:" + methodInfo.Name +
-                                                  "|| ex.Message =" + ex.Message + ex.ToString());
+                RaiseOnLogger(null, "Message" + methodInfo.DeclaringType.FullName + "| Method:" + methodInfo.Name +
+                                                  "|| ex.Message =" + ex.Message + ex.ToString(), Level.Exception);
             }
             else
-                CommFun.LogInternally(this, Method,
-                    ex.Message + ex.ToString());
+                RaiseOnLogger(Method,
+                    ex.Message + ex.ToString(), Level.Exception);
         }
 
         public delegate void OnServerDataTypeChangedHanlder(Constants.FeedDataTypes serverDataType);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Pelralix.TradeTiger.Global
 {
@@ -7,6 +8,23 @@ namespace Pelralix.TradeTiger.Global
         public static T CloneDeep<T>(this Object source)
         {
             return Activator.CreateInstance<T>();
+        }
+
+        /// <summary>
+        /// Whether the user's module list names the module at all.
+        /// </summary>
+        public static bool CheckModuleNameDefined(this Dictionary<Constants.eAccessModule, bool> modules, Constants.eAccessModule module)
+        {
+            return modules != null && modules.ContainsKey(module);
+        }
+
+        /// <summary>
+        /// Whether the module is in the user's module list and switched on there.
+        /// </summary>
+        public static bool CheckModuleStatusActive(this Dictionary<Constants.eAccessModule, bool> modules, Constants.eAccessModule module)
+        {
+            bool active;
+            return modules != null && modules.TryGetValue(module, out active) && active;
         }
 
     }

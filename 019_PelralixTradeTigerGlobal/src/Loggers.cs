@@ -1,0 +1,52 @@
+using System;
+
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// Log entry points the modules call under other names. Each hands its arguments to
+    /// GeneralEvents' log at the level its name tells; the Instance forms are GeneralEvents itself.
+    /// </summary>
+    public static class ErrorLogger
+    {
+        public static GeneralEvents Instance { get { return GeneralEvents.Reference; } }
+        public static GeneralEvents GeneralLogger { get { return GeneralEvents.Reference; } }
+        public static GeneralEvents GetInstance() { return GeneralEvents.Reference; }
+        public static void Log(params object[] args) { GeneralEvents.Reference.Error(args); }
+        public static void Error(params object[] args) { GeneralEvents.Reference.Error(args); }
+        public static void LogError(params object[] args) { GeneralEvents.Reference.Error(args); }
+        public static void LogDebug(params object[] args) { GeneralEvents.Reference.Debug(args); }
+        public static void W(params object[] args) { GeneralEvents.Reference.Info(args); }
+    }
+
+    public static class GlobalLogger
+    {
+        public static GeneralEvents Instance { get { return GeneralEvents.Reference; } }
+        public static GeneralEvents GetInstance() { return GeneralEvents.Reference; }
+        public static void LogMessage(params object[] args) { GeneralEvents.Reference.Info(args); }
+        public static void LogWrite(params object[] args) { GeneralEvents.Reference.Info(args); }
+        public static void LogWriter(params object[] args) { GeneralEvents.Reference.Info(args); }
+        public static void LogStatus(params object[] args) { GeneralEvents.Reference.Info(args); }
+        public static void LogUAT(params object[] args) { GeneralEvents.Reference.Info(args); }
+        public static void LogFiles(params object[] args) { GeneralEvents.Reference.Info(args); }
+        public static void LogException(params object[] args) { GeneralEvents.Reference.Error(args); }
+        public static void LogExeption(params object[] args) { GeneralEvents.Reference.Error(args); }
+        public static void LogError(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class GlobalLoggers
+    {
+        public static void Logger(params object[] args) { GeneralEvents.Reference.Info(args); }
+    }
+
+    public static class ExceptionUtility
+    {
+        public static GeneralEvents Instance { get { return GeneralEvents.Reference; } }
+        public static void LogError(params object[] args) { GeneralEvents.Reference.Error(args); }
+        public static void LogException(params object[] args) { GeneralEvents.Reference.Error(args); }
+        public static void LogMessage(params object[] args) { GeneralEvents.Reference.Info(args); }
+        public static void WriteLog(params object[] args) { GeneralEvents.Reference.Info(args); }
+        public static string FormatException(Exception ex) { return ex == null ? string.Empty : ex.Message + Environment.NewLine + ex.StackTrace; }
+        public static string FormatExceptionMessage(Exception ex) { return ex == null ? string.Empty : ex.Message; }
+        public static string FormatExceptionStackTrace(Exception ex) { return ex == null ? string.Empty : ex.StackTrace; }
+    }
+}
