@@ -11,12 +11,10 @@ using System.Windows.Input;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.CustomMessageBox;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.HitInfo;
 using Pelralix.TradeTiger.OrderServices;
 using EquityCode = Pelralix.TradeTiger.Global.Constants.EquityCode;
 using Constants = Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Indicators;
-using Pelralix.TradeTiger.IgniteTrades.ModernClient;
 namespace Pelralix.TradeTiger.IgniteScanner
 {
     /// <summary>
