@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         var isDynaClk = smartSearchVeiwModel.SearchModuleList[SS_Modules.DYNAMICONECLICKFILTER] as SearchWord;
                         if (isDynaClk != null)
                         {
-                            _paramGroup[SS_Params.Docf] = isDynaClk.Name;
+                            _paramGroup[SS_Params.Docf] = isDynaClk.Word;
                         }
                     }
                 }

@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     for (int j = 0; j < searchWord.Count(); j++)
                     {
                         SS_StockIdeaType status = stockideaStatus.Where(x => searchWord[j].Word == x.Key.ToString()).Select(x => x.Value).FirstOrDefault();
-                        if (status != SS_StockIdeaType.None)
+                        if (status != SS_StockIdeaType.NONE)
                         {
                             if (!_params.ContainsKey(SS_Params.StockIdeaType))
                             {

@@ -10,9 +10,39 @@ namespace Pelralix.TradeTiger.SmartSearch
     using Pelralix.TradeTiger.Global;
     using static Pelralix.TradeTiger.Global.Constants;
     using Pelralix.TradeTiger.Global.DFT;
+    using Pelralix.TradeTiger.OrderServices;
 
     public partial class SSUtility
     {
+        public static Action<IOrder, OrderInvoke> OnPopupOrder;
+
+        /// <summary>
+        /// Case-insensitive display-name lookup that checks NRScripmaster first and then
+        /// RMScripmaster. It returns false when neither contains the name or when either lookup
+        /// throws.
+        /// </summary>
+        public static bool IsExistCurrencyScripMaster(string scripName)
+        {
+            try
+            {
+                bool flag = false;
+                if (MarketData.NRScripmaster.Values.Where<CurrencyScripMaster>(x => string.Equals(x.DisplayName, scripName, StringComparison.OrdinalIgnoreCase)).FirstOrDefault<CurrencyScripMaster>() != null)
+                {
+                    flag = true;
+                }
+                else if (MarketData.RMScripmaster.Values.Where<CurrencyScripMaster>(x => string.Equals(x.DisplayName, scripName, StringComparison.OrdinalIgnoreCase)).FirstOrDefault<CurrencyScripMaster>() != null)
+                {
+                    flag = true;
+                }
+                return flag;
+            }
+            catch (Exception exception)
+            {
+                SSUtility.Log("IsExistCurrencyScripMaster() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
+                return false;
+            }
+        }
+
         /// <summary>
         /// BOOKED maps to DAILY and NEW maps to WEEKLY. Every other idea type maps to ALL. NONE is
         /// returned only when an exception is logged.

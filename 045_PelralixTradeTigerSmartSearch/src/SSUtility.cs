@@ -32,7 +32,6 @@ namespace Pelralix.TradeTiger.SmartSearch
         public static Func<object[], Tuple<DataTable, bool>> OnSearchInReports;
         public static Action<List<MarketWatchItem>> OnFutureTick;
         public static Action<List<MarketWatchItem>> OnAddToMarketWatch;
-        public static Action<IOrder, OrderInvoke> OnPopupOrder;
         public static Action<MarketWatchItem> OnOpenChart;
         public static Action<MarketWatchItem> OnSetAlert;
         public static Action<ReportsName, bool, string[]> OnOpenReports;
@@ -58,15 +57,15 @@ namespace Pelralix.TradeTiger.SmartSearch
         public static List<SearchWord> SearchWordsList = new List<SearchWord>();
 
         /// <summary>
-        /// Writes a smart search log line: an exception at the error level, anything else as
-        /// information.
+        /// Writes a smart search line to the program's log: an exception at the error level,
+        /// anything else as information.
         /// </summary>
         public static void Log(string message, LogType logType)
         {
             if (logType == LogType.Exception)
-                GeneralEvents.Reference.PublishLogAnException(null, message);
+                Logger.Logger.WriteLogFile(message);
             else
-                GeneralEvents.Reference.PublishLogInfo(null, message);
+                Logger.Logger.WriteToLogInfo(message);
         }
 
         /// <summary>
@@ -274,33 +273,6 @@ namespace Pelralix.TradeTiger.SmartSearch
                 return false;
             }
             return flag;
-        }
-
-        /// <summary>
-        /// Case-insensitive display-name lookup that checks NRScripmaster first and then
-        /// RMScripmaster. It returns false when neither contains the name or when either lookup
-        /// throws.
-        /// </summary>
-        public static bool IsExistCurrencyScripMaster(string scripName)
-        {
-            try
-            {
-                bool flag = false;
-                if (MarketData.NRScripmaster.Values.Where<CurrencyScripMaster>(x => string.Equals(x.DisplayName, scripName, StringComparison.OrdinalIgnoreCase)).FirstOrDefault<CurrencyScripMaster>() != null)
-                {
-                    flag = true;
-                }
-                else if (MarketData.RMScripmaster.Values.Where<CurrencyScripMaster>(x => string.Equals(x.DisplayName, scripName, StringComparison.OrdinalIgnoreCase)).FirstOrDefault<CurrencyScripMaster>() != null)
-                {
-                    flag = true;
-                }
-                return flag;
-            }
-            catch (Exception exception)
-            {
-                SSUtility.Log("IsExistCurrencyScripMaster() => " + exception.Message + " StackTrace=> " + exception.StackTrace, LogType.Exception);
-                return false;
-            }
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-using Pelralix.TradeTiger.Global;
+using System;
 using System.Collections.Generic;
 using System.Text;
 
@@ -38,9 +38,9 @@ namespace Pelralix.TradeTiger.SmartSearch {
         public override string ToString() {
             StringBuilder builder = new StringBuilder();
             builder.Append(Keyword);
-            builder.Append(Constants.newline);
+            builder.Append(Environment.NewLine);
             builder.Append(AliasName);
-            builder.Append(Constants.newline);
+            builder.Append(Environment.NewLine);
 
             if (Params != null) {
                 if (Params.Count > 0) {
@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.SmartSearch {
                             // Relies on each CommandDetails' own ToString for the parameter's
                             // text.
                             builder.Append(Params[i]);
-                            builder.Append(Constants.newline);
+                            builder.Append(Environment.NewLine);
                         }
                     }
                 }
