@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             catch (Exception ex)
             {
                 if (ProviderFactory.Logger != null)
-                    ProviderFactory.SSUtility.Log("Exception: " + ex.Message + " StackTrace: " + ex.StackTrace, LogType.Exception);
+                    SSUtility.Log("Exception: " + ex.Message + " StackTrace: " + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             catch (Exception ex)
             {
                 if (ProviderFactory.Logger != null)
-                    ProviderFactory.SSUtility.Log("Exception: " + ex.Message + " StackTrace: " + ex.StackTrace, LogType.Exception);
+                    SSUtility.Log("Exception: " + ex.Message + " StackTrace: " + ex.StackTrace, LogType.Exception);
             }
         }
 
@@ -383,7 +383,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             catch (Exception ex)
             {
                 if (ProviderFactory.Logger != null)
-                    ProviderFactory.SSUtility.Log("Exception: " + ex.Message + " StackTrace: " + ex.StackTrace, LogType.Exception);
+                    SSUtility.Log("Exception: " + ex.Message + " StackTrace: " + ex.StackTrace, LogType.Exception);
                 return null;
             }
         }
@@ -699,7 +699,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             catch (Exception ex)
             {
                 if (ProviderFactory.Logger != null)
-                    ProviderFactory.SSUtility.Log("Exception: " + ex.Message + " StackTrace: " + ex.StackTrace, LogType.Exception);
+                    SSUtility.Log("Exception: " + ex.Message + " StackTrace: " + ex.StackTrace, LogType.Exception);
                 return null;
             }
         }
