@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception e)
             {
-                Logger.Instance().LogString(e.Message + " : " + e.StackTrace, LogType.Exception);
+                SSUtility.Log(e.Message + " : " + e.StackTrace, LogType.Exception);
                 return this;
             }
         }
@@ -109,25 +109,25 @@ namespace Pelralix.TradeTiger.SmartSearch
                     for (int f1 = 0; f1 < searchWords.Count; f1++)
                     {
                         //CorporateActionsPeriod
-                        if (_period.ContainsKey(searchWords[f1].Name))
+                        if (_period.ContainsKey(searchWords[f1].Word))
                         {
                             // A second interval word makes Add throw and ends the scan, so "today
                             // 1month" keeps today.
-                            _params.Add(SS_Params.CorporateActionInterval, _period[searchWords[f1].Name]);
+                            _params.Add(SS_Params.CorporateActionInterval, _period[searchWords[f1].Word]);
                         }
 
                         //CorporateActionsType
-                        if (_CAType.ContainsKey(searchWords[f1].Name))
+                        if (_CAType.ContainsKey(searchWords[f1].Word))
                         {
                             // "all" sets only the type here, because _period has no "all" key.
-                            _params.Add(SS_Params.CorporateActionType, _CAType[searchWords[f1].Name]);
+                            _params.Add(SS_Params.CorporateActionType, _CAType[searchWords[f1].Word]);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logger.Instance().LogString(ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log(ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }
 
