@@ -21,7 +21,7 @@ public static class DownloadFile {
 		private static List < DownloadInfo > lsDownloadFileInfo = new List < DownloadInfo > ( );
 		private static string DownloadFilePath {
 			get {
-				return Path.Combine (FoldersPath.Reference.OTAFolderPath, GeneralMessages.IndexDotTxt);
+				return Path.Combine (FoldersPath.Reference.OtaDownloadFileListFolderPath, GeneralMessages.IndexDotTxt);
 			}
 		}
 
@@ -38,14 +38,14 @@ public static class DownloadFile {
 				ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 				using (WebClient wc = new WebClient ( )) {
 					wc.Credentials = CredentialCache.DefaultNetworkCredentials;
-					wc.DownloadFile (new Uri (downloadfileinfolink), FoldersPath.Reference.OTADownloadFileInfoPath);
+					wc.DownloadFile (new Uri (downloadfileinfolink), FoldersPath.Reference.OtaDownloadFileListPath);
 					GeneralEvents.Reference.InvokeEvents (null, GeneralMessages.DownloadFile_DownloadOTAFileInfo__DownloadFileInfoFileDownload);
 				}
 				lsDownloadFileInfo = ReadDownloadFileInfoFromFile ( );
 				// Pruning runs after the new list is read, so it compares local files against the
 				// current server list. A failed fetch throws before this point and leaves local
 				// files untouched.
-				RemoveFilesFromIndexNotAvailableOnServer (FoldersPath.Reference.OTAFolderPath, FoldersPath.Reference.OTADownloadFileInfoPath);
+				RemoveFilesFromIndexNotAvailableOnServer (FoldersPath.Reference.OtaDownloadFileListFolderPath, FoldersPath.Reference.OtaDownloadFileListPath);
 				if (lsDownloadFileInfo.Count > 0) {
 					// The thread-pool state is read as an optional bool. Anything other than a
 					// boxed true behaves as false.
@@ -64,7 +64,7 @@ public static class DownloadFile {
 		private static List < DownloadInfo > ReadDownloadFileInfoFromFile ( ) {
 			List < DownloadInfo > lsDownloadInfoInFiles = new List < DownloadInfo > ( );
 			try {
-				string filepath = FoldersPath.Reference.OTADownloadFileInfoPath;
+				string filepath = FoldersPath.Reference.OtaDownloadFileListPath;
 				if (!File.Exists (filepath))
 					return lsDownloadInfoInFiles;
 				using (StreamReader sr = File.OpenText (filepath)) {
@@ -85,7 +85,7 @@ public static class DownloadFile {
 										int fileNameIndexEnd = fileURL.IndexOf ('>');
 										string specialPathName = fileURL.Substring (fileNameIndexStart, fileNameIndexEnd - fileNameIndexStart);
 										if (string.Compare (specialPathName, eOTASpecialPath.loginid.ToString ( ), true) == 0) {
-											fileURL = fileURL.Replace (GeneralMessages.polhashtagSlash + specialPathName + GeneralMessages.polhashtagSlashClose, ModelPelralixClient.appUserLoginID);
+											fileURL = fileURL.Replace (GeneralMessages.polhashtagSlash + specialPathName + GeneralMessages.polhashtagSlashClose, Convert.ToString (Constants.LoginID));
 										}
 									}
 								}
@@ -95,7 +95,7 @@ public static class DownloadFile {
 								downloadInfoFromFile.DownloadFileListtype = eDownloadFileListType.OTA;
 								downloadInfoFromFile.DisplayFileInformation = arrayLine[0];
 								downloadInfoFromFile.DownloadFileURL = fileURL;
-								downloadInfoFromFile.LocalSaveFileDirectory = FoldersPath.Reference.OTAFolderPath;
+								downloadInfoFromFile.LocalSaveFileDirectory = FoldersPath.Reference.OtaDownloadFileListFolderPath;
 								downloadInfoFromFile.DownloadFileHashCode = arrayLine[2];
 								lsDownloadInfoInFiles.Add (downloadInfoFromFile);
 								GeneralEvents.Reference.InvokeEvents (null, GeneralMessages.DownloadFile_ReadDownloadFileInfoFromFile + downloadInfoFromFile.LocalSavedLocation);

@@ -13,10 +13,10 @@ namespace Socks4Proxy
     /// <summary>Reports the end of a SOCKS5 authentication: null on success, else the error.</summary>
     internal delegate void AuthCompletionCallback(Exception error);
 
-    /// <summary>The proxy's name for the program's encoded string table.</summary>
+    /// <summary>The proxy's name for the program's encoded string table (read as the downloader reads it).</summary>
     internal static class StringTable
     {
-        internal static string ReadString(int offset) { return global::TradeTiger.StringTable.Get(offset); }
+        internal static string ReadString(int offset) { return Pelralix.TradeTiger.Downloader.StringTable.Get(offset); }
     }
 
     // The calls the proxy classes make through these named helpers.
