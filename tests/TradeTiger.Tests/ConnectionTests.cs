@@ -205,6 +205,14 @@ namespace TradeTiger.Tests
         }
 
         [Fact]
+        public void ReportRequestCarriesItsFiltersInAFixedOrder()
+        {
+            ReportServices.ReportRequest request = new ReportServices.ReportRequest { PADMIN_ID = "A1", PSCRIP = "500325" };
+
+            Assert.Equal("PADMIN_ID=A1|PLOGIN_ID=|PCUST_ID=|PEXCHANGE_CODE=|PDATETIME=|PSCRIP=500325|PTYPE=|PORDERID=|", request.ActualData);
+        }
+
+        [Fact]
         public void LoadBalancerRequestAndReplyTravelAsJson()
         {
             string request = JsonParser.GetJsonString(new ServerRequest { ISPType = "BB", LoginId = "U1" });
