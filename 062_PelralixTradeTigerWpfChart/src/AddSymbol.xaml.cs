@@ -39,6 +39,17 @@ namespace Pelralix.TradeTiger.WpfChart
             }
         }
 
+        /// <summary>
+        /// One button for every printable character of the symbol font.
+        /// </summary>
+        private void LoadSymbolButtons()
+        {
+            for (char symbol = '!'; symbol <= '~'; symbol++)
+            {
+                AddSymbolButton(symbol);
+            }
+        }
+
         private void AddSymbolButton(char symbol)
         {
             Button button = new Button()

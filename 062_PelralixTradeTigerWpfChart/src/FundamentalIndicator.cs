@@ -103,6 +103,42 @@ namespace Pelralix.TradeTiger.WpfChart
         {
         }
 
+        public void AddData(List<GraphDataItem> data = null)
+        {
+        }
+
+        public void UpdateData(GraphDataItem data)
+        {
+        }
+
+        /// <summary>
+        /// The values are supplied whole, so the last results are the results.
+        /// </summary>
+        public Dictionary<string, List<ResultData>> LastResultData
+        {
+            get
+            {
+                return this.resultData;
+            }
+        }
+
+        public Dictionary<string, Dictionary<int, ResultData>> dicResultData
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// The lowest and highest value of every series between the two indexes; both are 0 when
+        /// the range holds no value.
+        /// </summary>
+        public void GetMinMaxValue(int startIndex, int endIndex, out float minVal, out float maxVal)
+        {
+            List<float> values = this.resultData.Values.SelectMany(series => series).Where(item => item.Index >= startIndex && item.Index <= endIndex).Select(item => item.Result).ToList();
+            minVal = values.Count > 0 ? values.Min() : 0;
+            maxVal = values.Count > 0 ? values.Max() : 0;
+        }
+
         /// <summary>
         /// Calculate indicator based data indicator parameters.
         /// </summary>
@@ -205,7 +241,7 @@ namespace Pelralix.TradeTiger.WpfChart
             // An unknown key throws KeyNotFoundException; an empty series gives 0.
             if (this.resultData[key].Count > 0)
             {
-                return (float)this.resultData[key].ElementAt(this.resultData[key].Count - 1).Value;
+                return (float)this.resultData[key].ElementAt(this.resultData[key].Count - 1).Result;
             }
 
             return 0;
@@ -237,13 +273,13 @@ namespace Pelralix.TradeTiger.WpfChart
         /// <param name="key">The key.</param>
         /// <param name="value">The value.</param>
         /// <returns></returns>
-        public float NthPrevious(string key, uint value)
+        public float NthPrevious(string key, int value)
         {
             // The value 0 gives the last point. For example, with 5 points and value 1, the index
             // is 5 - 2 = 3. When value is not less than the count, the result is 0.
             if (this.resultData[key].Count > value)
             {
-                return (float)this.resultData[key].ElementAt(this.resultData[key].Count - (int)(value + 1)).Value;
+                return (float)this.resultData[key].ElementAt(this.resultData[key].Count - (int)(value + 1)).Result;
             }
 
             return 0;
@@ -336,7 +372,7 @@ namespace Pelralix.TradeTiger.WpfChart
             get
             {
                 // Always drawn in its own pane, whatever Study is set to.
-                return Constants.DisplayType.SeperateWindow;
+                return Constants.DisplayType.OffChart;
             }
         }
         #endregion
