@@ -4,6 +4,7 @@ using Pelralix.TradeTiger.Global;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Text;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
@@ -22,13 +23,26 @@ namespace Pelralix.TradeTiger.GraphSettings
     /// </summary>
     public partial class ChartSettingsNew : Window
     {
-        public delegate void GraphObjectAppearenceHandler(object param);
+        public delegate void DeleteAlertHandler(object sender, string objEntity);
 
-        public delegate void GraphSettingsSavedHandler(object param);
+        public delegate void GraphObjectAppearenceHandler(object sender, GraphContainer graphContainer);
 
-        public delegate void PivotLineHandler(object param);
+        public delegate void GraphSettingsSavedHandler();
 
-        public delegate void HLineModifyAlert(object header);
+        /// <summary>
+        /// sb and flagHor are passed by ref, so a handler can replace the builder and report back
+        /// through the flag.
+        /// </summary>
+        public delegate void HLineModifyAlert(System.Drawing.Point e, ref StringBuilder sb, int itIme, float value, ref bool flagHor, HorizontalLineNew oHorizontalLine, HorizontalLineNew oldHor, GraphContainer graphContainer);
+
+        public delegate void OnAlertToTradeHandler(object sender, string[] data, string reqId, string transCode);
+
+        public delegate void PivotLineHandler(GraphContainer graphContainer);
+
+        /// <summary>
+        /// The handler's result is returned to the caller as a bool.
+        /// </summary>
+        public delegate bool SaveAlertHandler(object sender, List<AlertList> liAlerts, object senderobj, object graphKey, GraphContainer gc);
 
         private bool userModified;
 

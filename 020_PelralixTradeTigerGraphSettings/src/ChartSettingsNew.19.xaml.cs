@@ -10,29 +10,6 @@ using System.Windows.Data;
 
 namespace Pelralix.TradeTiger.GraphSettings
 {
-    public partial class ChartSettingsNew : Window
-    {
-		public delegate void DeleteAlertHandler(object sender, string objEntity);
-
-		public delegate void GraphObjectAppearenceHandler(object sender, GraphContainer graphContainer);
-
-		public delegate void GraphSettingsSavedHandler();
-
-		/// <summary>
-		/// sb and flagHor are passed by ref, so a handler can replace the builder and report back
-		/// through the flag.
-		/// </summary>
-		public delegate void HLineModifyAlert(System.Drawing.Point e, ref StringBuilder sb, int itIme, float value, ref bool flagHor, HorizontalLineNew oHorizontalLine, HorizontalLineNew oldHor, GraphContainer graphContainer);
-
-		public delegate void OnAlertToTradeHandler(object sender, string[] data, string reqId, string transCode);
-
-		public delegate void PivotLineHandler(GraphContainer graphContainer);
-
-		/// <summary>
-		/// The handler's result is returned to the caller as a bool.
-		/// </summary>
-		public delegate bool SaveAlertHandler(object sender, List<AlertList> liAlerts, object senderobj, object graphKey, GraphContainer gc);
-	}
 	public class ConvertToStrikeThrough : IMultiValueConverter
 	{
 		public ConvertToStrikeThrough()
