@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using Pelralix.TradeTiger.Global;
+using Pelralix.TradeTiger.WpfChart.PatternFinder;
+using Xunit;
+
+namespace TradeTiger.Tests
+{
+    public class WpfChartTests
+    {
+        // A daily bar: date, open, high, low, close.
+        private static GraphDataItem Bar(int date, float open, float high, float low, float close)
+        {
+            return new GraphDataItem(date, open, high, low, close, 100, 0m);
+        }
+
+        [Fact]
+        public void PatternScanRecordsEachBearishEngulfWithItsTwoBars()
+        {
+            List<GraphDataItem> series = new List<GraphDataItem>
+            {
+                Bar(20240102, 10f, 11.2f, 9.8f, 11f),
+                Bar(20240103, 11.5f, 12.8f, 11.4f, 12.5f),
+                Bar(20240104, 13f, 13.4f, 10.6f, 11f),
+                Bar(20240105, 11f, 11.5f, 10.5f, 11.2f)
+            };
+            BearishEngulf finder = new BearishEngulf(series);
+
+            finder.Find();
+
+            PatternList match = Assert.Single(finder.ResultPatternList);
+            Assert.Equal("Bearish_Engulf", match.DisplayText);
+            Assert.Equal(1, match.StartIndex);
+            Assert.Equal(2, match.EndIndex);
+            Assert.Equal(20240103, match.StartDate);
+            Assert.Equal(20240104, match.EndDate);
+            Assert.Equal(12.8f, match.StartPrice);
+            Assert.Equal(13.4f, match.EndPrice);
+        }
+
+        [Fact]
+        public void EngulfCheckNeedsThreeBarsInsideTheShownWindow()
+        {
+            List<GraphDataItem> series = new List<GraphDataItem>
+            {
+                Bar(20240101, 15f, 15f, 14f, 14.5f),
+                Bar(20240102, 14f, 14.2f, 12.8f, 13f),
+                Bar(20240103, 12.5f, 12.6f, 11.9f, 12f),
+                Bar(20240104, 11.5f, 13.1f, 11.4f, 13f)
+            };
+
+            Assert.True(Bullish.EngulfForTheDay(series, 3, 0));
+            Assert.False(Bullish.EngulfForTheDay(series, 3, 1));
+        }
+
+        [Fact]
+        public void GapUpNeedsTheLowAboveThePreviousHigh()
+        {
+            List<GraphDataItem> gap = new List<GraphDataItem> { Bar(20240102, 10f, 11f, 9.5f, 10.8f), Bar(20240103, 11.2f, 12f, 11.1f, 11.9f) };
+            List<GraphDataItem> touching = new List<GraphDataItem> { Bar(20240102, 10f, 11f, 9.5f, 10.8f), Bar(20240103, 11.2f, 12f, 11f, 11.9f) };
+
+            Assert.True(Bullish.GapUp(gap, 1, 0));
+            Assert.False(Bullish.GapUp(touching, 1, 0));
+        }
+
+        [Fact]
+        public void GapUpScanLooksFromTheThirdBarOn()
+        {
+            List<GraphDataItem> series = new List<GraphDataItem>
+            {
+                Bar(20240102, 10f, 11f, 9.5f, 10.8f),
+                Bar(20240103, 11.2f, 12f, 11.1f, 11.9f),
+                Bar(20240104, 11.9f, 12.2f, 11.5f, 12.1f)
+            };
+            BullishGapUp finder = new BullishGapUp(series);
+
+            finder.Find();
+
+            Assert.True(Bullish.GapUp(series, 1, 0));
+            Assert.Empty(finder.ResultPatternList);
+        }
+    }
+}
