@@ -18,12 +18,6 @@ namespace Pelralix.TradeTiger.Global
         /// </summary>
         public const int TradePrimaryPort = 443;
         public const int FeedSecondaryPort = 443;
-        public static Pelralix.TradeTiger.TradeTigerClient TTClient { get { return Pelralix.TradeTiger.TradeTigerClient.Reference; } }
-        public static Pelralix.TradeTiger.TradeTigerClient GlobalData { get { return Pelralix.TradeTiger.TradeTigerClient.Reference; } }
-        public static Pelralix.TradeTiger.TradeTigerClient optionChainVM { get { return Pelralix.TradeTiger.TradeTigerClient.Reference; } }
-        public static Pelralix.TradeTiger.FeedServerExchanges ApplicationDetails { get { return Pelralix.TradeTiger.TradeTigerClient.Reference.FeedServerExchanges; } }
-        public static Pelralix.TradeTiger.ReportServices.RequestUtilityNew PortfolioData { get { return Pelralix.TradeTiger.ReportServices.RequestUtilityNew.ObjRequestUtilityNew; } }
-        public static Pelralix.TradeTiger.ReportServices.RequestUtilityNew Clone { get { return Pelralix.TradeTiger.ReportServices.RequestUtilityNew.ObjRequestUtilityNew; } }
         public static GeneralEvents logger { get { return GeneralEvents.Reference; } }
         public static GeneralEvents Logger { get { return GeneralEvents.Reference; } }
         public static GeneralEvents AppLogger { get { return GeneralEvents.Reference; } }
@@ -31,6 +25,7 @@ namespace Pelralix.TradeTiger.Global
         public static MktRequest lastMKTRequest;
         public static string Zero = "0";
         public enum StudyKey { ADX, CMO, MDI, PDI }
+        public enum Events { TodaysEvents, NextWeekEvents, LastWeekEvents, Report_Mismatch_Count }
         public static class ErrorMessages
         {
             public static class MsgCaption
@@ -113,6 +108,10 @@ namespace Pelralix.TradeTiger.Global
         public static string _NSE { get { return NSE; } set { NSE = value; } }
         public static string appName { get { return AppName; } set { AppName = value; } }
         public static string productName { get { return ProductName; } set { ProductName = value; } }
+        public static string Colon { get { return colon; } set { colon = value; } }
+        public static string Input { get { return INPUT; } set { INPUT = value; } }
+        public static string underscore { get { return UnderScore; } set { UnderScore = value; } }
+        public static string userType { get { return User_Type; } set { User_Type = value; } }
         public static string ACTION_CANCEL = "ACTION_CANCEL";
         public static string ACTION_MODIFY = "ACTION_MODIFY";
         public static string ADD_EQT_PRODUCT_TYPE = "ADD_EQT_PRODUCT_TYPE";
@@ -1129,7 +1128,6 @@ namespace Pelralix.TradeTiger.Global
         public static string DOCNameWatchList = "DOCNameWatchList";
         public static string DOID = "DOID";
         public static string DOT_REPLACE = "DOT_REPLACE";
-        public static System.Collections.Generic.List<Pelralix.TradeTiger.TS.Equity.DPDetail> DPBalance = new System.Collections.Generic.List<Pelralix.TradeTiger.TS.Equity.DPDetail>();
         public static string DPClientId1 = "DPClientId1";
         public static string DPClientId2 = "DPClientId2";
         public static string DPClientId3 = "DPClientId3";
@@ -1300,7 +1298,6 @@ namespace Pelralix.TradeTiger.Global
         public static string EDIT_STRATEGY = "EDIT_STRATEGY";
         public static string EMD_DV = "EMD_DV";
         public static bool EMF = false;
-        public static System.Collections.Generic.List<Pelralix.TradeTiger.TS.Equity.EMFDetail> EMFBalance = new System.Collections.Generic.List<Pelralix.TradeTiger.TS.Equity.EMFDetail>();
         public static string EMPTY = "";
         public static string EMPTY_COUNT = "EMPTY_COUNT";
         public static string EMPTY_MTM_POSITION_VALUE = "EMPTY_MTM_POSITION_VALUE";
@@ -3819,7 +3816,6 @@ namespace Pelralix.TradeTiger.Global
         public static string TRIGGER_PRICE_CAPTION = "TRIGGER_PRICE_CAPTION";
         public static string TR_OI_Or_Last_Vp = "TR_OI_Or_Last_Vp";
         public static string TSBrokerCode = "TSBrokerCode";
-        public static Pelralix.TradeTiger.DataModel.Tick TSCHEAD_NULL;
         public const string TSK07 = "TSK07";
         public const string TSK08 = "TSK08";
         public const string TSK10 = "TSK10";
@@ -4575,6 +4571,24 @@ namespace Pelralix.TradeTiger.Global
         public static string vbca_name = "vbca_name";
         public static string xINDICATOR_MODIFY_WINDOW_POS = "xINDICATOR_MODIFY_WINDOW_POS";
         public static string zeroORNarobj = "zeroORNarobj";
+        public static string AudioFeedConnect = "AudioFeedConnect";
+        public static string CLIENT_VERSION = "CLIENT_VERSION";
+        public static string ClientKey = "ClientKey";
+        public static string CustID = "CustID";
+        public static string DEFAULT_ADED = "DEFAULT_ADED";
+        public static string ErrorOccurred = "ErrorOccurred";
+        public static string FolderPath = "FolderPath";
+        public static string IndexExchNSE = "IndexExchNSE";
+        public static bool IsTSSessionConnected = false;
+        public static string RAvgType = "RAvgType";
+        public static string RPeriod = "RPeriod";
+        public static string SAvgType = "SAvgType";
+        public static string SPeriod = "SPeriod";
+        public static string TT2019pro = "TT2019pro";
+        public static string TTLVersion = "TTLVersion";
+        public static string UAvgType = "UAvgType";
+        public static string UPeriod = "UPeriod";
+        public static string WelcomeMessage = "WelcomeMessage";
         public enum APIResponseMessage { RequestLogin }
         public enum APIooRequest { LoginRequest }
         public static class AbbrDataFields
@@ -4794,13 +4808,6 @@ namespace Pelralix.TradeTiger.Global
             public static string PerTimeTransaction = "PerTimeTransaction";
         }
         public enum DynamicHeaderText { Bpl_Fno, C_Limits, Com_Limits, Curr_Limits }
-        public static class Events
-        {
-            public static Pelralix.TradeTiger.NewsandEventsNew.Events LastWeekEvents = default(Pelralix.TradeTiger.NewsandEventsNew.Events);
-            public static Pelralix.TradeTiger.NewsandEventsNew.Events NextWeekEvents = default(Pelralix.TradeTiger.NewsandEventsNew.Events);
-            public static Pelralix.TradeTiger.NewsandEventsNew.Events Report_Mismatch_Count = default(Pelralix.TradeTiger.NewsandEventsNew.Events);
-            public static Pelralix.TradeTiger.NewsandEventsNew.Events TodaysEvents = default(Pelralix.TradeTiger.NewsandEventsNew.Events);
-        }
         public static class EventsManagerConstants
         {
             public static string AlertPopup = "AlertPopup";
@@ -5479,6 +5486,21 @@ namespace Pelralix.TradeTiger.Global
         public static class tVars
         {
             public static string tickQueue = "tickQueue";
+        }
+        public static class GraphColorCode
+        {
+            public static string LongInSyncWithRSIRSV = "LongInSyncWithRSIRSV";
+            public static string LongOutOfSyncWithRSIRSV = "LongOutOfSyncWithRSIRSV";
+            public static string RSINeutralInSyncWithRSIRSV = "RSINeutralInSyncWithRSIRSV";
+            public static string RSINeutralOutOfSyncWithRSIRSV = "RSINeutralOutOfSyncWithRSIRSV";
+            public static string RSVNeutralInSyncWithRSIRSV = "RSVNeutralInSyncWithRSIRSV";
+            public static string RSVNeutralOutOfSyncWithRSIRSV = "RSVNeutralOutOfSyncWithRSIRSV";
+            public static string ShortInSyncWithRSIRSV = "ShortInSyncWithRSIRSV";
+            public static string ShortOutOfSyncWithRSIRSV = "ShortOutOfSyncWithRSIRSV";
+        }
+        public static class Resources
+        {
+            public static string CROSSHAIR = "CROSSHAIR";
         }
     }
 }
