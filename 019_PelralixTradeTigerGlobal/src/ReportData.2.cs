@@ -15,7 +15,6 @@ namespace Pelralix.TradeTiger.Global
         public static int LiveOrderCount = 0;
         public static string LoginId = string.Empty;
         public static string Payin = string.Empty;
-        public static System.Collections.Generic.Dictionary<string, Pelralix.TradeTiger.ReportServices.PreRequest> PreRequestDictionary = new System.Collections.Generic.Dictionary<string, Pelralix.TradeTiger.ReportServices.PreRequest>();
         public static string UserLoginId = string.Empty;
         public static class BrokerConfig
         {
