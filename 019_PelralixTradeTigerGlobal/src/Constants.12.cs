@@ -4335,7 +4335,6 @@ namespace Pelralix.TradeTiger.Global
         public static bool isPlacedFromRep = false;
         public static bool isPlanarOpen = false;
         public static string itchAcVer = "itchAcVer";
-        public static string jq = "jq";
         public static string kAddStrategyScrip = "kAddStrategyScrip";
         public static string kAdvOptionChainKey = "kAdvOptionChainKey";
         public static string kAdvOptionChainWindow = "kAdvOptionChainWindow";

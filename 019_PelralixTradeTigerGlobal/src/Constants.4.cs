@@ -11,6 +11,14 @@ namespace Pelralix.TradeTiger.Global
 {
     public partial class Constants
     {
+        // Backing fields of the properties below.
+        private static FeedDataTypes je;
+        private static string jf;
+        private static string jg;
+        private static int ji, jj, jk;
+        private static bool jl;
+        private static NewOrderStatus jm;
+
         #region Propoerties
 
         public static bool IsIgniteVisible

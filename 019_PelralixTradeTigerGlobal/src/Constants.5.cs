@@ -16,6 +16,13 @@ namespace Pelralix.TradeTiger.Global
     /// </summary>
     public partial class Constants
     {
+        // Backing fields of the event and properties below.
+        private static OnInactiveLockHandler jn;
+        private static int jo;
+        private static AdminUserInfo jp;
+        private static List<string> jq = new List<string>();
+        private static SolidColorBrush jr, js;
+
         /// <summary>
         /// Main class for log kind
         /// </summary>
