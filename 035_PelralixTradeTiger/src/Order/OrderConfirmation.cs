@@ -275,29 +275,29 @@ namespace Pelralix.TradeTiger.Order
         /// text as given, and trailStartPrice stands in whenever the order's own trailing start is
         /// zero.
         /// </summary>
-        public OrderConfirmation(IOrder order, decimal trailStartPrice, string splitOrderDetails)
+        public OrderConfirmation(OrderServices.IOrder order, decimal trailStartPrice, string splitOrderDetails)
         {
             try
             {
-                // Only the BuySell and Sell cases set BuySellLongName; any other side leaves it
+                // Only the Buy and Sell cases set BuySellLongName; any other side leaves it
                 // null.
-                switch (order.BuySellType())
+                switch (order.BuySell)
                 {
-                    case Global.BuySellType.BuySell:
+                    case Global.BuySellType.Buy:
                         {
-                            if (order.ProductType() == ProductType.Normal)
+                            if (order.ProductType == ProductType.Normal)
                             {
-                                this.BuySellLongName = order.BuySellType().ToString();
+                                this.BuySellLongName = order.BuySell.ToString();
                             }
-                            else if (order.ProductType() == ProductType.BTST)
+                            else if (order.ProductType == ProductType.BTST)
                             {
                                 // The BTST and STBT products append the product description to the
                                 // side name.
-                                this.BuySellLongName = order.BuySellType().ToString() + "-" + ProductType.BTST.GetDescription();
+                                this.BuySellLongName = order.BuySell.ToString() + "-" + ProductType.BTST.GetDescription();
                             }
-                            else if (order.ProductType() == ProductType.STBT)
+                            else if (order.ProductType == ProductType.STBT)
                             {
-                                this.BuySellLongName = order.BuySellType().ToString() + "-" + ProductType.STBT.GetDescription();
+                                this.BuySellLongName = order.BuySell.ToString() + "-" + ProductType.STBT.GetDescription();
                             }
                             else
                             {
@@ -309,24 +309,24 @@ namespace Pelralix.TradeTiger.Order
 
                     case Global.BuySellType.Sell:
                         {
-                            if (order.ProductType() == ProductType.Normal)
+                            if (order.ProductType == ProductType.Normal)
                             {
-                                if (order.IsShortSell())
+                                if (order.IsSAM)
                                 {
                                     this.BuySellLongName = "BUY";
                                 }
                                 else
                                 {
-                                    this.BuySellLongName = order.BuySellType().ToString();
+                                    this.BuySellLongName = order.BuySell.ToString();
                                 }
                             }
-                            else if (order.ProductType() == ProductType.BTST)
+                            else if (order.ProductType == ProductType.BTST)
                             {
-                                this.BuySellLongName = order.BuySellType().ToString() + "-" + ProductType.BTST.GetDescription();
+                                this.BuySellLongName = order.BuySell.ToString() + "-" + ProductType.BTST.GetDescription();
                             }
-                            else if (order.ProductType() == ProductType.STBT)
+                            else if (order.ProductType == ProductType.STBT)
                             {
-                                this.BuySellLongName = order.BuySellType().ToString() + "-" + ProductType.STBT.GetDescription();
+                                this.BuySellLongName = order.BuySell.ToString() + "-" + ProductType.STBT.GetDescription();
                             }
                             else
                             {
@@ -337,24 +337,24 @@ namespace Pelralix.TradeTiger.Order
                         }
                 }
 
-                this.OrderType = order.OrderType();
+                this.OrderType = order.AdvOrderType;
 
-                this.Exchange = order.Exchange();
+                this.Exchange = order.Exchange;
 
-                this.BuySellType = order.BuySellType().ToString();
+                this.BuySellType = order.BuySell.ToString();
 
-                this.ScripName = order.ScripName();
+                this.ScripName = order.ScripName;
 
                 // The quantity comes from splitOrderDetails, not from the order.
                 this.Quantity = splitOrderDetails;
 
-                int disQty = order.DisclosedQty();
+                int disQty = order.DisclosedQty;
 
                 this.DisclosedQty = Convert.ToString(disQty);
 
                 // A zero rate shows both fields as the market text. Otherwise the order is
                 // labelled Limit with its rate.
-                if (order.Rate() == 0)
+                if (order.OrderPrice == 0)
                 {
                     this.MarketType = Constants.MarketTypeMarket;
                     this.OrderPrice = Constants.MarketTypeMarket;
@@ -362,14 +362,14 @@ namespace Pelralix.TradeTiger.Order
                 else
                 {
                     this.MarketType = OrderPriceType.Limit.ToString();
-                    this.OrderPrice = order.Rate().ToString();
+                    this.OrderPrice = order.OrderPrice.ToString();
                 }
 
-                this.TriggerPrice = order.TriggerPrice().ToString();
+                this.TriggerPrice = order.TriggerPrice.ToString();
 
                 switch (this.OrderType)
                 {
-                    case AdvOrderType.BracketOrder:
+                    case AdvOrderType.Bracket:
                     case AdvOrderType.BracketTSL:
 
                         // Bracket and BracketTSL orders share this branch. The price fields are
@@ -377,22 +377,22 @@ namespace Pelralix.TradeTiger.Order
                         // targets fall back to the zero constant.
                         if (order is IBracketOrder bracketOrder)
                         {
-                            this.BKTSLPrice = bracketOrder.BracketTSLPrice().ToString();
+                            this.BKTSLPrice = bracketOrder.ChildSLPrice.ToString();
 
-                            string targetPriceStr = bracketOrder.HighTargetPrice() != null ? Convert.ToString(bracketOrder.HighTargetPrice()) : Constants.Zero;
-                            string lowerPriceStr = bracketOrder.LowTargetPrice() != null ? Convert.ToString(bracketOrder.LowTargetPrice()) : Constants.Zero;
+                            string targetPriceStr = bracketOrder.UpperPrice != null ? Convert.ToString(bracketOrder.UpperPrice) : Constants.Zero;
+                            string lowerPriceStr = bracketOrder.LowerPrice != null ? Convert.ToString(bracketOrder.LowerPrice) : Constants.Zero;
 
-                            // For BuySell the high target is the upper price and the low target
+                            // For a buy the high target is the upper price and the low target
                             // the lower price. Every other side swaps them. A target of zero on
                             // the lower side shows as the market text, while a null target shows
                             // the zero constant.
-                            if (order.BuySellType() == Global.BuySellType.BuySell)
+                            if (order.BuySell == Global.BuySellType.Buy)
                             {
                                 this.UpperPrice = targetPriceStr;
 
-                                if (bracketOrder.LowTargetPrice() != null)
+                                if (bracketOrder.LowerPrice != null)
                                 {
-                                    this.LowerPrice = bracketOrder.LowTargetPrice() == 0 ? Constants.MarketTypeMarket : lowerPriceStr;
+                                    this.LowerPrice = bracketOrder.LowerPrice == 0 ? Constants.MarketTypeMarket : lowerPriceStr;
                                 }
                                 else
                                 {
@@ -403,9 +403,9 @@ namespace Pelralix.TradeTiger.Order
                             {
                                 this.UpperPrice = lowerPriceStr;
 
-                                if (bracketOrder.HighTargetPrice() != null)
+                                if (bracketOrder.UpperPrice != null)
                                 {
-                                    this.LowerPrice = bracketOrder.HighTargetPrice() == 0 ? Constants.MarketTypeMarket : targetPriceStr;
+                                    this.LowerPrice = bracketOrder.UpperPrice == 0 ? Constants.MarketTypeMarket : targetPriceStr;
                                 }
                                 else
                                 {
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger.Order
                         // constant.
                         if (order is IBracketTSLOrder trailingOrder)
                         {
-                            this.TrailingStart = (trailingOrder.TrailingStart() == 0 ? trailStartPrice : trailingOrder.TrailingStart()).ToString();
+                            this.TrailingStart = (trailingOrder.DisplayTrailingStartPrice == 0 ? trailStartPrice : trailingOrder.DisplayTrailingStartPrice).ToString();
                         }
                         else
                         {
@@ -428,73 +428,73 @@ namespace Pelralix.TradeTiger.Order
 
                         break;
 
-                    // An OCO order fills only BKTSLPrice, and only when it implements
+                    // A cover order fills only BKTSLPrice, and only when it implements
                     // IBracketOrder.
-                    case AdvOrderType.OCO:
+                    case AdvOrderType.Cover:
 
                         if (order is IBracketOrder ocoOrder)
                         {
-                            this.BKTSLPrice = ocoOrder.BracketTSLPrice().ToString();
+                            this.BKTSLPrice = ocoOrder.ChildSLPrice.ToString();
                         }
 
                         break;
 
-                    case AdvOrderType.TrailingStopLoss:
+                    case AdvOrderType.TSL:
 
                         // A stop-loss order that is not an ITSLOrder leaves BookProfitPrice and
                         // TrailingStart null.
                         if (order is ITSLOrder tSLOrder)
                         {
-                            if (tSLOrder.TargetPrice() == 0)
+                            if (tSLOrder.TargetPrice == 0)
                             {
                                 this.BookProfitPrice = Constants.OrderTitleNotSet;
                             }
                             else
                             {
-                                this.BookProfitPrice = tSLOrder.TargetPrice().ToString();
+                                this.BookProfitPrice = tSLOrder.TargetPrice.ToString();
                             }
 
                             // For example, with a TrailingStart of 0 and a trailStartPrice of
                             // 1.25, the text shown is "1.25".
-                            this.TrailingStart = (tSLOrder.TrailingStart() == 0 ? trailStartPrice : tSLOrder.TrailingStart()).ToString();
+                            this.TrailingStart = (tSLOrder.DisplayTrailingStartPrice == 0 ? trailStartPrice : tSLOrder.DisplayTrailingStartPrice).ToString();
                         }
 
                         break;
                 }
-                // Without a client id only the CA level is shown; otherwise the display is "level
-                // | client id".
-                if (string.IsNullOrEmpty(order.ClientId()))
+                // Without a client id only the channel code is shown; otherwise the display is
+                // "channel | client id".
+                if (string.IsNullOrEmpty(order.CustomerID))
                 {
-                    this.CustID = order.CALevel();
+                    this.CustID = order.ChannelCode;
                 }
                 else
                 {
-                    this.CustID = order.CALevel() + " | " + order.ClientId();
+                    this.CustID = order.ChannelCode + " | " + order.CustomerID;
                 }
 
-                this.ScripCode = order.ScripCode();
+                this.ScripCode = order.GetScripCode();
 
-                this.Validity = order.Validity().ToString();
+                this.Validity = order.Validity.ToString();
 
-                this.CustName = order.ClientName();
+                this.CustName = order.CustomerName;
 
-                // ValidityDate is set only when the order's date is non-empty and contains the
+                // ValidityDate is set only when the order's GTD date is non-empty and contains the
                 // zero constant; in every other case it stays null.
-                if (!string.IsNullOrEmpty(order.ValidityDate()))
+                if (!string.IsNullOrEmpty(order.GTDDate))
                 {
-                    if (order.ValidityDate().Contains(Constants.Zero))
+                    if (order.GTDDate.Contains(Constants.Zero))
                     {
                         // assign validity date as same in case of MCX exchange
-                        if (order.Exchange() == Exchange.MCXCommodity)
+                        if (order.Exchange == Exchange.MCX)
                         {
-                            this.ValidityDate = order.ValidityDate();
+                            this.ValidityDate = order.GTDDate;
                         }
                         else
                         {
                             // Dates on other exchanges are parsed with the current culture and
                             // reformatted, so a date that cannot be parsed throws and is logged by
                             // the catch below.
-                            this.ValidityDate = Convert.ToDateTime(order.ValidityDate()).ToString(Constants.DateFormat3);
+                            this.ValidityDate = Convert.ToDateTime(order.GTDDate).ToString(Constants.DateFormat3);
                         }
                     }
                 }

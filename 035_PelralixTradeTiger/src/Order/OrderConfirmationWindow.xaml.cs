@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger.Order
         /// Write-only from outside. Window_Loaded dereferences Order for the title and the mandate
         /// checks without a null test, so callers must set it before the window loads.
         /// </summary>
-        public IOrder Order { private get; set; }
+        public OrderServices.IOrder Order { private get; set; }
 
         /// <summary>
         /// Used as the stop-loss fallback when a BracketSLTP order has a zero trailing trigger
@@ -471,7 +471,7 @@ namespace Pelralix.TradeTiger.Order
         /// To update visibility of the line
         /// </summary>
         /// <param name="e"></param>
-        private void SetLabelVisibility(IOrder e)
+        private void SetLabelVisibility(OrderServices.IOrder e)
         {
             // A null order leaves every row as the XAML or UpdateVisibility left it.
             if (e == null)

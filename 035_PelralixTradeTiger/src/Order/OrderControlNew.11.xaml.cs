@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.Order
 			return uIElement;
 		}
 
-		private void SetAdvanceOrderComponent(IOrder order)
+		private void SetAdvanceOrderComponent(OrderServices.IOrder order)
 		{
 			try
 			{

@@ -197,8 +197,8 @@ namespace Pelralix.TradeTiger.Order
 						if (cashScripMaster != null)
 						{
 							
-							IOrder cix = this.Order;
-							IOrder ciy = this.Order;
+							OrderServices.IOrder cix = this.Order;
+							OrderServices.IOrder ciy = this.Order;
 							// An empty instrument falls back to "MIS", and that one value is
 							// written to both Series and DisplaySeries.
 							string text = string.IsNullOrWhiteSpace(cashScripMaster.Instrument) ? "MIS" : cashScripMaster.Instrument;
@@ -479,7 +479,7 @@ namespace Pelralix.TradeTiger.Order
 		/// <summary>
 		/// Gets or sets the order.
 		/// </summary>
-		public IOrder Order
+		public OrderServices.IOrder Order
 		{
 			get
 			{

@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.Order
             }
         }
 
-        public void PopulateOrder(IOrder orderDetails, Tick tick = null, OrderInvoke orderInvokeInfo = OrderInvoke.None, int rowId = 0)
+        public void PopulateOrder(OrderServices.IOrder orderDetails, Tick tick = null, OrderInvoke orderInvokeInfo = OrderInvoke.None, int rowId = 0)
         {
             try
             {

@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.Order
                     Orderx.ExposureFlag = isExposureFlag.Item3;
                     if (InvokeType == OrderInvoke.RepeatOrder)
                     {
-                        Tuple<List<IOrder>, List<string>, string> repeatOrder = GetSplitOrders(Orderx, orderValue, ax, false);
+                        Tuple<List<OrderServices.IOrder>, List<string>, string> repeatOrder = GetSplitOrders(Orderx, orderValue, ax, false);
                         // After a repeat order the control goes back to timer-order mode and the
                         // repeat flag is cleared, so the next click is handled as a normal order.
                         // This happens whether or not the repeat succeeded.
@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.Order
                     }
                     else
                     {
-                        Tuple<List<IOrder>, List<string>, string> orders = GetSplitOrders(Orderx, orderValue, ax, true);
+                        Tuple<List<OrderServices.IOrder>, List<string>, string> orders = GetSplitOrders(Orderx, orderValue, ax, true);
                         // A non-zero bq sends the split orders to the bulk-order handler instead
                         // of the confirmation flow. The entry is then reset and the backup order
                         // control is reloaded.
@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.Order
             }
         }
 
-        public void ShowConfirm(bool sendServiceDetail, Tuple<List<IOrder>, List<string>, string> splitOrders)
+        public void ShowConfirm(bool sendServiceDetail, Tuple<List<OrderServices.IOrder>, List<string>, string> splitOrders)
         {
             try
             {
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger.Order
             }
         }
 
-        private void ConfirmBulkOrders(List<IOrder> splitOrders, GlobalEventHandlers callBackRef, bool enableTimer)
+        private void ConfirmBulkOrders(List<OrderServices.IOrder> splitOrders, GlobalEventHandlers callBackRef, bool enableTimer)
         {
             // The worker receives the order list, this control, the timer flag and the callback as
             // fields, because QueueUserWorkItem passes only a single state object, and here that

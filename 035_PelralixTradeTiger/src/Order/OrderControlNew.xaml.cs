@@ -673,7 +673,7 @@ namespace Pelralix.TradeTiger.Order
             }
         }
 
-        public void SquareOffBKTCOVOrder(IOrder ord)
+        public void SquareOffBKTCOVOrder(OrderServices.IOrder ord)
         {
             try
             {

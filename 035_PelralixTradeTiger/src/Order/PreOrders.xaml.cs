@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger.Order
         /// Raised with a cloned IOrder and the trigger kind when a pre-order is loaded through the
         /// newer order-entry path.
         /// </summary>
-        public delegate void PreWindowLoadNewHandler(IOrder oOrderInfo,OrderInvoke orderInvoke);
+        public delegate void PreWindowLoadNewHandler(OrderServices.IOrder oOrderInfo,OrderInvoke orderInvoke);
         public event PreWindowLoadNewHandler PreWindowLoadNew;
 
 
@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.Order
         /// Stores a PrevOrder snapshot rather than the caller's order, so later edits to the
         /// caller's object do not change the listed row.
         /// </summary>
-        public void SetData(IOrder order)
+        public void SetData(OrderServices.IOrder order)
         {
             try
             {
@@ -155,11 +155,11 @@ namespace Pelralix.TradeTiger.Order
         /// Clones the stored order a second time, so each load hands out an independent copy.
         /// Assumes the selected item is a PrevOrder.
         /// </summary>
-        internal IOrder GetSelectedOrder()
+        internal OrderServices.IOrder GetSelectedOrder()
         {
             if (lvwPreOrders.SelectedItem != null)
             {
-                return (IOrder)(((PrevOrder)lvwPreOrders.SelectedItem).Order).Clone();
+                return (OrderServices.IOrder)(((PrevOrder)lvwPreOrders.SelectedItem).Order).Clone();
             }
             return null;
         }
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.Order
                     return;
                 }
 
-                IOrder oOrderinfo = GetSelectedOrder();
+                OrderServices.IOrder oOrderinfo = GetSelectedOrder();
 
                 if (oOrderinfo != null)
                 {
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.Order
             }
         }
 
-        private PrevOrder GetPreOrder(IOrder oOrderinfo)
+        private PrevOrder GetPreOrder(OrderServices.IOrder oOrderinfo)
         {
             PrevOrder oPrevOrder = new PrevOrder();
 
@@ -383,7 +383,7 @@ namespace Pelralix.TradeTiger.Order
             oPrevOrder.AdvOrderType = oOrderinfo.AdvOrderType;
             // Only the stored Order is cloned; the display fields are copied from the caller's
             // order at the time of the call.
-            oPrevOrder.Order = (IOrder)oOrderinfo.Clone();
+            oPrevOrder.Order = (OrderServices.IOrder)oOrderinfo.Clone();
 
             return oPrevOrder;
         }

@@ -59,8 +59,8 @@ namespace Pelralix.TradeTiger.Order
             get { return _AdvOrderType; }
         }
 
-        IOrder _oOrder;
-        public IOrder Order
+        OrderServices.IOrder _oOrder;
+        public OrderServices.IOrder Order
         {
             set { _oOrder = value; }
             get { return _oOrder; }

@@ -26,7 +26,7 @@ namespace Pelralix.TradeTiger.Order
             {
                 // If values[0] is not an IOrder the result stays false; values[1] is cast straight
                 // to OrderInvoke, so any other type throws and is caught below.
-                IOrder order = values[0] as IOrder;
+                OrderServices.IOrder order = values[0] as OrderServices.IOrder;
                 if(order !=null)
                 {
                     Exchange exchange = order.Exchange();

@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.Order
     /// </summary>
     public partial class UCPlan : UserControl
     {
-        private IOrder order;
+        private OrderServices.IOrder order;
         private OrderControlNew orderControl;
         public UCPlan()
         {
@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.Order
 
         private void cmbIgnitePlanType_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            order = (IOrder)this.DataContext;
+            order = (OrderServices.IOrder)this.DataContext;
 
             orderControl = (OrderControlNew)this.Parent;
 
@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger.Order
                     if (order.OrderType == OrderType.MARKET)
                     {
                         order.ProductType = ProductType.NORMAL;
-                        order = (IOrder)this.DataContext;
+                        order = (OrderServices.IOrder)this.DataContext;
                         order.Validity = OrderValidity.DAY;
                     }
                 }
@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.Order
                     if (order.OrderType == OrderType.MARKET)
                     {
                         order.ProductType = ProductType.INTRADAY;
-                        order = (IOrder)this.DataContext;
+                        order = (OrderServices.IOrder)this.DataContext;
                         order.Validity = OrderValidity.IMMEDIATE;
                     }
                 }
