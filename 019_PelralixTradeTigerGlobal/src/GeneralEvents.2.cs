@@ -11,6 +11,16 @@ namespace Pelralix.TradeTiger.Global
     public sealed partial class GeneralEvents
     {
         public bool IsLog { get; set; }
+        public static GeneralEvents Instance { get { return Reference; } }
+        public static GeneralEvents ObjEventLog { get { return Reference; } }
+        public void LogServiceException(params object[] args) { Forward(Level.Exception, args); }
+        /// <summary>
+        /// The log that event results are generated into.
+        /// </summary>
+        public static class EventResults
+        {
+            public static GeneralEvents Reference { get { return GeneralEvents.Reference; } }
+        }
         public event OnFeedSubsUnsubscriptionReqHandler OnFeedRequest { add { OnFeedSubsUnsubscriptionReq += value; } remove { OnFeedSubsUnsubscriptionReq -= value; } }
         public event OnMarketDepthHandler OnMarketDepth { add { OnMarketDepthEvents += value; } remove { OnMarketDepthEvents -= value; } }
         public event OnOrderHandler OnOrder { add { OnOrderHandlerEvents += value; } remove { OnOrderHandlerEvents -= value; } }
@@ -87,6 +97,7 @@ namespace Pelralix.TradeTiger.Global
         public void CreateTradeTigerLog(params object[] args) { Forward(Level.Info, args); }
         public void CriticalErrors(params object[] args) { Forward(Level.Exception, args); }
         public void Debug(params object[] args) { Forward(Level.Debug, args); }
+        public void DebugCS(params object[] args) { Forward(Level.Debug, args); }
         public void DebugMsg(params object[] args) { Forward(Level.Debug, args); }
         public void DispatchErrorMessage(params object[] args) { Forward(Level.Exception, args); }
         public void DisplayException(params object[] args) { Forward(Level.Exception, args); }

@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception e)
             {
-                Logger.Instance().LogString(e.Message + " : " + e.StackTrace, LogType.Exception);
+                SSUtility.Log(e.Message + " : " + e.StackTrace, LogType.Exception);
                 return this;
             }
         }
@@ -87,26 +87,26 @@ namespace Pelralix.TradeTiger.SmartSearch
                     for (int f1 = 0; f1 < searchWords.Count; f1++)
                     {
                         //EarningsInterval
-                        if (_period.ContainsKey(searchWords[f1].Name))
+                        if (_period.ContainsKey(searchWords[f1].Word))
                         {
                             // A second interval word makes Add throw; the catch ends the loop, so
                             // the first match is kept.
-                            _params.Add(SS_Params.EarningsInterval, _period[searchWords[f1].Name]);
+                            _params.Add(SS_Params.EarningsInterval, _period[searchWords[f1].Word]);
                         }
 
                         //EarningStatus
-                        if (_earningType.ContainsKey(searchWords[f1].Name))
+                        if (_earningType.ContainsKey(searchWords[f1].Word))
                         {
                             // "all" is both a period key and absent here, so it sets only the
                             // interval; a repeated status word throws as above.
-                            _params.Add(SS_Params.EarningStatus, _earningType[searchWords[f1].Name]);
+                            _params.Add(SS_Params.EarningStatus, _earningType[searchWords[f1].Word]);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logger.Instance().LogString(ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log(ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }
 

@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
             catch (Exception e)
             {
-                Logger.Instance().LogString(e.Message + " : " + e.StackTrace, LogType.Exception);
+                SSUtility.Log(e.Message + " : " + e.StackTrace, LogType.Exception);
                 return this;
             }
         }
@@ -67,18 +67,18 @@ namespace Pelralix.TradeTiger.SmartSearch
                     for (int f1 = 0; f1 < searchWords.Count; f1++)
                     {
                         //MacroInterval
-                        if (_macroInterval.ContainsKey(searchWords[f1].Name))
+                        if (_macroInterval.ContainsKey(searchWords[f1].Word))
                         {
                             // A second interval word, such as "next past", throws and ends the
                             // scan with the first match kept.
-                            _params.Add(SS_Params.MacroInterval, _macroInterval[searchWords[f1].Name]);
+                            _params.Add(SS_Params.MacroInterval, _macroInterval[searchWords[f1].Word]);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logger.Instance().LogString(ex.Message + " : " + ex.StackTrace, LogType.Exception);
+                SSUtility.Log(ex.Message + " : " + ex.StackTrace, LogType.Exception);
             }
         }
 

@@ -1,4 +1,4 @@
-using Pelralix.TradeTiger.Global;
+using System;
 using System.Collections.Generic;
 using System.Text;
 
@@ -16,6 +16,7 @@ namespace Pelralix.TradeTiger.SmartSearch {
         private string _moduleHeader;
         private bool _isParentmodule;
         private List<SS_Modules> _childModuleList;
+        private bool _isActive;
 
         public string Keyword { get => _keyword; set => _keyword = value; }
         public string AliasName { get => _aliasName; set => _aliasName = value; }
@@ -25,6 +26,10 @@ namespace Pelralix.TradeTiger.SmartSearch {
         public string ModuleHeader { get => _moduleHeader; set => _moduleHeader = value; }
         public bool IsParentmodule { get => _isParentmodule; set => _isParentmodule = value; }
         public List<SS_Modules> ChildModuleList { get => _childModuleList; set => _childModuleList = value; }
+        /// <summary>
+        /// Only active keywords are offered by the module lookups.
+        /// </summary>
+        public bool IsActive { get => _isActive; set => _isActive = value; }
 
         /// <summary>
         /// Lists the keyword, then the alias, then each parameter, each followed by a newline. Null
@@ -33,9 +38,9 @@ namespace Pelralix.TradeTiger.SmartSearch {
         public override string ToString() {
             StringBuilder builder = new StringBuilder();
             builder.Append(Keyword);
-            builder.Append(Constants.newline);
+            builder.Append(Environment.NewLine);
             builder.Append(AliasName);
-            builder.Append(Constants.newline);
+            builder.Append(Environment.NewLine);
 
             if (Params != null) {
                 if (Params.Count > 0) {
@@ -45,7 +50,7 @@ namespace Pelralix.TradeTiger.SmartSearch {
                             // Relies on each CommandDetails' own ToString for the parameter's
                             // text.
                             builder.Append(Params[i]);
-                            builder.Append(Constants.newline);
+                            builder.Append(Environment.NewLine);
                         }
                     }
                 }
