@@ -380,9 +380,9 @@ namespace Pelralix.TradeTiger.OrderServices
                 // reported as a limit order.
                 if (this.OrderPrice == 0M)
                 {
-                    return OrderPriceType.MARKET;
+                    return OrderPriceType.Market;
                 }
-                return OrderPriceType.LIMIT;
+                return OrderPriceType.Limit;
             }
         }
         /// <summary>

@@ -824,9 +824,9 @@ namespace Pelralix.TradeTiger.OrderServices
 			{
 				if (this.OrderPrice != new decimal(0))
 				{
-					return OrderPriceType.LIMIT;
+					return OrderPriceType.Limit;
 				}
-				return OrderPriceType.MARKET;
+				return OrderPriceType.Market;
 			}
 		}
 

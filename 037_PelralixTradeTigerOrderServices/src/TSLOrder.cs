@@ -588,11 +588,11 @@ namespace Pelralix.TradeTiger.OrderServices
                 //0 Market
                 if (this.OrderPrice == 0)
                 {
-                    return OrderPriceType.MARKET;
+                    return OrderPriceType.Market;
                 }
                 else
                 {
-                    return OrderPriceType.LIMIT;
+                    return OrderPriceType.Limit;
                 }
 
             }
