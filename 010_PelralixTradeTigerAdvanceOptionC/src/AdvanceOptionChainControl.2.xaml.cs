@@ -8,7 +8,7 @@ using Pelralix.TradeTiger;
 using Pelralix.TradeTiger.Global;
 using System.Windows;
 using System.Windows.Input;
-using CCOmmon;
+using static Pelralix.TradeTiger.AdvanceOptionChain.CCOmmon;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Tools;
 using System.Linq;

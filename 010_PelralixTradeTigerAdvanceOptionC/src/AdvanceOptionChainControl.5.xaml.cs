@@ -1,10 +1,8 @@
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.TreeList;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Utilities;
 using Pelralix.TradeTiger.Tools;
 using System;
 using System.Collections.Generic;

@@ -449,9 +449,8 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 // contract.
                 if (grdView1.FocusedRowHandle >= 0)
                 {
-                    if (grdView1.GetRowHandleByMouseEventArgs(e) != null)
                     {
-                        string mySelectedTransaction = grdView1.GetRowHandleByMouseEventArgs(e).Value.ToString();
+                        string mySelectedTransaction = grdView1.GetRowHandleByMouseEventArgs(e).ToString();
                         string strColumn = BinderObject.StrategyId.ToString();
                         string strScripCode = string.Empty;
                         // A strategy id containing "777" reads from the equity option master and

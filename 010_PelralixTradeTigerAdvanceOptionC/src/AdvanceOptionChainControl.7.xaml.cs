@@ -1,12 +1,8 @@
 using DevExpress.Xpf.Grid;
 using Microsoft.Win32;
-using Pelralix.TradeTiger.AdvanceOptionChain.Services;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.BaseClasses;
-using Pelralix.TradeTiger.Global.Security;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Tools.Base;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -24,11 +20,8 @@ using System.Windows.Markup;
 using static Pelralix.TradeTiger.AdvanceOptionChain.CCOmmon;
 using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.AdvanceOptionChain.Model;
-using Pelralix.TradeTiger.AdvanceOptionChain.Messages;
 using System.Xml.Serialization;
 using System.Windows.Threading;
-using Pelralix.TradeTiger.AdvanceOptionChain.Objects;
 namespace Pelralix.TradeTiger.AdvanceOptionChain
 {
     /// <summary>

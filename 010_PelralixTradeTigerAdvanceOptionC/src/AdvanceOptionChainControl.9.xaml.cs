@@ -5,8 +5,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
     using System;
     using System.Linq;
     using System.Windows.Controls;
-    using CCOmmon;
-    using Pelralix.TradeTiger.Common;
+    using static CCOmmon;
     using Pelralix.TradeTiger.Global;
 
     /// <summary>

@@ -4,14 +4,10 @@ using System.Reflection;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using DevExpress.Xpf.Grid;
-using Pelralix.AppEvents;
-using Pelralix.TradeTiger.Common;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Logger;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.Utility;
-using Pelralix.Utility.ArithmeticOpration;
 
 namespace Pelralix.TradeTiger.AdvanceOptionChain
 {

@@ -9,14 +9,23 @@ using System.Threading;
 using System.Windows.Threading;
 namespace Pelralix.TradeTiger.AdvanceOptionChain
 {
-	public partial class AdvanceOptionChainControl : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+	public partial class AdvanceOptionChainControl : System.Windows.Controls.UserControl
 	{
+		public delegate void OnFillExchangeComboEventHandler(System.Windows.Controls.ComboBox cmb, string exchange);
+		public delegate void OnSingleScripAddedEventHanlder(object sender, string exchName, string scripCode);
+		public delegate void OnMultipleScripRemovedEventHanlder(object sender, string toolWindowKey, List<MarketWatchItem> marketWatchItems);
+		public delegate void OnAddInAdvanceOptionChainEventHandler(AdvanceOptionChainControl control, List<MarketWatchItem> marketWatchItems, string toolWindowKey);
+		public delegate void OnLoadScripShortCutEventHandler(object sender);
+		public delegate void OnLoadAddscripEventHandler(object sender);
+		public delegate void OnSendOrderEventHandler(List<OrderInfo> orders, bool isBasket);
+		public delegate void OnMnuClickSendSingleOrderEventHandler(IOrder order);
+
 		/// <summary>
 		/// Each accessor swaps the handler list with Interlocked.CompareExchange in a retry loop,
 		/// so concurrent subscribe and unsubscribe calls on different threads never lose a handler
 		/// and need no lock.
 		/// </summary>
-		public event OnFillExchangeComboEventHandler OnFillExcahnge
+		public event OnFillExchangeComboEventHandler OnFillExchangeCombo
 		{
 			add
 			{
@@ -49,7 +58,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 		}
 
 		/// <summary>
-		/// This uses the same lock-free add/remove pattern as OnFillExcahnge.
+		/// This uses the same lock-free add/remove pattern as OnFillExchangeCombo.
 		/// </summary>
 		public event OnSingleScripAddedEventHanlder OnSingleScripAdded
 		{
@@ -80,7 +89,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 		}
 
 		/// <summary>
-		/// This uses the same lock-free add/remove pattern as OnFillExcahnge.
+		/// This uses the same lock-free add/remove pattern as OnFillExchangeCombo.
 		/// </summary>
 		public event OnMultipleScripRemovedEventHanlder OnMultipleScripRemoved
 		{
@@ -111,7 +120,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 		}
 
 		/// <summary>
-		/// This uses the same lock-free add/remove pattern as OnFillExcahnge.
+		/// This uses the same lock-free add/remove pattern as OnFillExchangeCombo.
 		/// </summary>
 		public event OnAddInAdvanceOptionChainEventHandler OnAddInAdvanceOptionChain
 		{
@@ -142,7 +151,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 		}
 
 		/// <summary>
-		/// This uses the same lock-free add/remove pattern as OnFillExcahnge.
+		/// This uses the same lock-free add/remove pattern as OnFillExchangeCombo.
 		/// </summary>
 		public event OnLoadScripShortCutEventHandler OnLoadScripShortCut
 		{
@@ -173,7 +182,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 		}
 
 		/// <summary>
-		/// This uses the same lock-free add/remove pattern as OnFillExcahnge.
+		/// This uses the same lock-free add/remove pattern as OnFillExchangeCombo.
 		/// </summary>
 		public event OnLoadAddscripEventHandler OnLoadAddscrip
 		{
@@ -204,7 +213,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 		}
 
 		/// <summary>
-		/// This uses the same lock-free add/remove pattern as OnFillExcahnge.
+		/// This uses the same lock-free add/remove pattern as OnFillExchangeCombo.
 		/// </summary>
 		public event OnSendOrderEventHandler OnSendOrder
 		{
@@ -235,9 +244,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 		}
 
 		/// <summary>
-		/// This uses the same lock-free add/remove pattern as OnFillExcahnge.
+		/// This uses the same lock-free add/remove pattern as OnFillExchangeCombo.
 		/// </summary>
-		public event OnMnuClickSendSingleOrderEventHandler OnMnuClickSendSingleOrderEvent
+		public event OnMnuClickSendSingleOrderEventHandler OnMnuClickSendSingleOrder
 		{
 			add
 			{

@@ -13,7 +13,6 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using DevExpress.Xpf.Grid;
-using nspring;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
@@ -82,14 +81,6 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         private Dictionary<string, string> dictArrangeTable = new Dictionary<string, string>();
         private List<MarketWatchItem> lstMarketWatchItems1 = new List<MarketWatchItem>();
 
-        private OnFillExchangeComboEventHandler OnFillExchangeCombo;
-        private OnSingleScripAddedEventHanlder OnAddSingleScrip;
-        private OnMultipleScripRemovedEventHanlder OnMultipleScripRemoved;
-        private OnAddInAdvanceOptionChainEventHandler OnAddInAdvanceOptionChain;
-        private OnLoadScripShortCutEventHandler OnLoadScripShortCut;
-        private OnLoadAddscripEventHandler OnAddScrip;
-        private OnSendOrderEventHandler OnsendOrder;
-        private OnMnuClickSendSingleOrderEventHandler OnMnuClickSendSingleOrder;
         public Pelralix.TradeTiger.DataModel.MarketWatchVO TickSource { set { DataContext = value; } }
         public AdvanceOptionChainControl()
         {

@@ -13,13 +13,8 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.DataModel.Singleton;
-using Pelralix.TradeTiger.DataModel.TradeTigerEntities;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
-using DevExpress.Xpf.Editors.Settings.Native;
-using Pelralix.TradeTiger.AdvanceOptionChain.ViewModel;
-using Pelralix.TradeTiger.DataModel.Enums;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Editors;
 namespace Pelralix.TradeTiger.AdvanceOptionChain

@@ -1,5 +1,4 @@
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Order.Services;
 using System;
 using System.Collections.Generic;
 using System.Windows;

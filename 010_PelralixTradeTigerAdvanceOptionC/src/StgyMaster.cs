@@ -1,7 +1,6 @@
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Tools;
 using System.Windows;
-using Pelralix.TradeTiger.Global.MarketDataGateway;
 
 namespace Pelralix.TradeTiger.AdvanceOptionChain
 {

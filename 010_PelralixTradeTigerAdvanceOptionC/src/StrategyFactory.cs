@@ -1,13 +1,9 @@
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.MarketDataGateway;
 using Pelralix.TradeTiger.Tools;
 using System.Windows;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.Tools.MarketUi;
-using DMIMarketData;
 using System.Windows.Threading;
-using Pelralix.TradeTiger.AdvanceOptionChain.UI;
 
 namespace Pelralix.TradeTiger.AdvanceOptionChain
 {               
@@ -33,155 +29,155 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 // The condor and butterfly classes take a flag after the strike count. It is false
                 // for the plain call and put kinds and true only for the iron kinds below.
                 case Strategy.OneStrikeCallCondor:
-                    strategyobj = new ClsCallCondor(1, false, token, objccommon);
+                    strategyobj = new Condor(1, false, token, objccommon);
                     break;
                 case Strategy.TwoStrikeCallCondor:
-                    strategyobj = new ClsCallCondor(2, false, token, objccommon);
+                    strategyobj = new Condor(2, false, token, objccommon);
                     break;
                 case Strategy.ThreeStrikeCallCondor:
-                    strategyobj = new ClsCallCondor(3, false, token, objccommon);
+                    strategyobj = new Condor(3, false, token, objccommon);
                     break;
                 case Strategy.OneStrikePutCondor:
-                    strategyobj = new ClsCallCondor(1, false, token, objccommon);
+                    strategyobj = new Condor(1, false, token, objccommon);
                     break;
                 case Strategy.TwoStrikePutCondor:
-                    strategyobj = new ClsCallCondor(2, false, token, objccommon);
+                    strategyobj = new Condor(2, false, token, objccommon);
                     break;
                 case Strategy.ThreeStrikePutCondor:
-                    strategyobj = new ClsCallCondor(3, false, token, objccommon);
+                    strategyobj = new Condor(3, false, token, objccommon);
                     break;
 
                 case Strategy.OneStrikeCallButterfly:
-                    strategyobj = new ClsCallButterfly(1, false, token, objccommon);
+                    strategyobj = new Butterfly(1, false, token, objccommon);
                     break;
                 case Strategy.TwoStrikeCallButterfly:
-                    strategyobj = new ClsCallButterfly(2, false, token, objccommon);
+                    strategyobj = new Butterfly(2, false, token, objccommon);
                     break;
                 case Strategy.ThreeStrikeCallButterfly:
-                    strategyobj = new ClsCallButterfly(3, false, token, objccommon);
+                    strategyobj = new Butterfly(3, false, token, objccommon);
                     break;
                 case Strategy.OneStrikePutButterfly:
-                    strategyobj = new ClsCallButterfly(1, false, token, objccommon);
+                    strategyobj = new Butterfly(1, false, token, objccommon);
                     break;
                 case Strategy.TwoStrikePutButterfly:
-                    strategyobj = new ClsCallButterfly(2, false, token, objccommon);
+                    strategyobj = new Butterfly(2, false, token, objccommon);
                     break;
                 case Strategy.ThreeStrikePutButterfly:
-                    strategyobj = new ClsCallButterfly(3, false, token, objccommon);
+                    strategyobj = new Butterfly(3, false, token, objccommon);
                     break;
-                // Iron condor reuses ClsCallCondor with the flag set to true.
+                // Iron condor reuses Condor with the flag set to true.
                 case Strategy.OneStrikeIronCondor:
-                    strategyobj = new ClsCallCondor(1, true, token, objccommon);
+                    strategyobj = new Condor(1, true, token, objccommon);
                     break;
                 case Strategy.TwoStrikeIronCondor:
-                    strategyobj = new ClsCallCondor(2, true, token, objccommon);
+                    strategyobj = new Condor(2, true, token, objccommon);
                     break;
                 case Strategy.ThreeStrikeIronCondor:
-                    strategyobj = new ClsCallCondor(3, true, token, objccommon);
+                    strategyobj = new Condor(3, true, token, objccommon);
                     break;
-                // Iron butterfly reuses ClsCallButterfly with the flag set to true.
+                // Iron butterfly reuses Butterfly with the flag set to true.
                 case Strategy.OneStrikeIronButterfly:
-                    strategyobj = new ClsCallButterfly(1, true, token, objccommon);
+                    strategyobj = new Butterfly(1, true, token, objccommon);
                     break;
                 case Strategy.TwoStrikeIronButterfly:
-                    strategyobj = new ClsCallButterfly(2, true, token, objccommon);
+                    strategyobj = new Butterfly(2, true, token, objccommon);
                     break;
                 case Strategy.ThreeStrikeIronButterfly:
-                    strategyobj = new ClsCallButterfly(3, true, token, objccommon);
+                    strategyobj = new Butterfly(3, true, token, objccommon);
                     break;
 
                 case Strategy.OneStrikeGuts:
-                    strategyobj = new ClsGuts(1, token, objccommon);
+                    strategyobj = new Guts(1, token, objccommon);
                     break;
                 case Strategy.TwoStrikeGuts:
-                    strategyobj = new ClsGuts(2, token, objccommon);
+                    strategyobj = new Guts(2, token, objccommon);
                     break;
                 case Strategy.ThreeStrikeGuts:
-                    strategyobj = new ClsGuts(3, token, objccommon);
+                    strategyobj = new Guts(3, token, objccommon);
                     break;
-                // CLsStraddle's first argument selects the variant: 0 here for the straddle, 1 for
+                // Straddle's first argument selects the variant: 0 here for the straddle, 1 for
                 // strap and 2 for strip further down. Reordering these numbers changes which
                 // variant is built.
                 case Strategy.Straddle:
-                    strategyobj = new CLsStraddle(0, token, objccommon);
+                    strategyobj = new Straddle(0, token, objccommon);
                     break;
                 case Strategy.OneStrikeStrangle:
-                    strategyobj = new CLsStrangle(1, token, objccommon);
+                    strategyobj = new Strangle(1, token, objccommon);
                     break;
                 case Strategy.TwoStrikeStrangle:
-                    strategyobj = new CLsStrangle(2, token, objccommon);
+                    strategyobj = new Strangle(2, token, objccommon);
                     break;
                 case Strategy.ThreeStrikeStrangle:
-                    strategyobj = new CLsStrangle(3, token, objccommon);
+                    strategyobj = new Strangle(3, token, objccommon);
                     break;
                 // Box, synthetic, ladder and conversion/reversal classes take no strike count,
                 // only the token and the common object.
                 case Strategy.Box:
-                    strategyobj = new ClsBox(token, objccommon);
+                    strategyobj = new BOX(token, objccommon);
                     break;
                 case Strategy.SyntheticCall:
-                    strategyobj = new ClsSyntheticCall(token, objccommon);
+                    strategyobj = new Synthetic(token, objccommon);
                     break;
                 case Strategy.SyntheticPut:
-                    strategyobj = new ClsSyntheticCall(token, objccommon);
+                    strategyobj = new Synthetic(token, objccommon);
                     break;
-                // ClsVerticalSpread receives only the strike count, with no separate argument for
+                // Spread receives only the strike count, with no separate argument for
                 // call or put.
                 case Strategy.OneStrikeCallSpread:                    
-                    strategyobj = new ClsVerticalSpread(1, token, objccommon);                   
+                    strategyobj = new Spread(1, token, objccommon);                   
                     break;
                 case Strategy.TwoStrikeCallSpread:
-                    strategyobj = new ClsVerticalSpread(2, token, objccommon);
+                    strategyobj = new Spread(2, token, objccommon);
                     break;
                 case Strategy.ThreeStrikeCallSpread:
-                    strategyobj = new ClsVerticalSpread(3, token, objccommon);
+                    strategyobj = new Spread(3, token, objccommon);
                     break;
                 case Strategy.OneStrikePutSpread:
-                    strategyobj = new ClsVerticalSpread(1, token, objccommon);
+                    strategyobj = new Spread(1, token, objccommon);
                     break;
                 case Strategy.TwoStrikePutSpread:
-                    strategyobj = new ClsVerticalSpread(2, token, objccommon);
+                    strategyobj = new Spread(2, token, objccommon);
                     break;
                 case Strategy.ThreeStrikePutSpread:
-                    strategyobj = new ClsVerticalSpread(3, token, objccommon);
+                    strategyobj = new Spread(3, token, objccommon);
                     break;                
                 // The ratio-spread argument is a code for the ratio, not a strike count: 1 for
                 // 1by2, 2 for 1by3 and 3 for 2by3. Adding a ratio means choosing a new code rather
                 // than reusing the leg counts.
                 case Strategy.CallSpread1by2:
-                    strategyobj = new ClsRatioSpread(1, token, objccommon);
+                    strategyobj = new RatioSpread(1, token, objccommon);
                     break;
                 case Strategy.CallSpread1by3:
-                    strategyobj = new ClsRatioSpread(2, token, objccommon);
+                    strategyobj = new RatioSpread(2, token, objccommon);
                     break;
                 case Strategy.CallSpread2by3:
-                    strategyobj = new ClsRatioSpread(3, token, objccommon);
+                    strategyobj = new RatioSpread(3, token, objccommon);
                     break;        
                 case Strategy.PutSpread1by2:
-                    strategyobj = new ClsRatioSpread(1, token, objccommon);
+                    strategyobj = new RatioSpread(1, token, objccommon);
                     break;
                 case Strategy.PutSpread1by3:
-                    strategyobj = new ClsRatioSpread(2, token, objccommon);
+                    strategyobj = new RatioSpread(2, token, objccommon);
                     break;
                 case Strategy.PutSpread2by3:
-                    strategyobj = new ClsRatioSpread(3, token, objccommon);
+                    strategyobj = new RatioSpread(3, token, objccommon);
                     break;
                 // This case name is lower case in the enum and must match it exactly.
                 case Strategy.strap:
-                    strategyobj = new CLsStraddle(1, token, objccommon);
+                    strategyobj = new Straddle(1, token, objccommon);
                     break;
                 case Strategy.strip:
-                    strategyobj = new CLsStraddle(2, token, objccommon);
+                    strategyobj = new Straddle(2, token, objccommon);
                     break;
-                // Both ladder kinds build ClsLynx from the token and the common object alone.
+                // Both ladder kinds build Ladder from the token and the common object alone.
                 case Strategy.CallLadder:
-                    strategyobj = new ClsLynx(token, objccommon);
+                    strategyobj = new Ladder(token, objccommon);
                     break;
                 case Strategy.PutLadder:
-                    strategyobj = new ClsLynx(token, objccommon);
+                    strategyobj = new Ladder(token, objccommon);
                     break;
                 case Strategy.ConversionReversal:
-                    strategyobj = new ClsConversionReversal(token, objccommon);
+                    strategyobj = new ConvReversal(token, objccommon);
                     break;
 
             }

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
-using Pelralix.TradeTiger.Common;
 using A;
 
 namespace Pelralix.TradeTiger.OptionChain

@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger.OptionChain
             set
             {
                 exchange = value;
-                base.RaiseOnPropertyChange("Exchange");
+                base.NotifyPropertyChanged("Exchange");
             }
         }
         /// <summary>
@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger.OptionChain
             set
             {
                 calls = value;
-                base.RaiseOnPropertyChange("Calls");
+                base.NotifyPropertyChanged("Calls");
             }
         }
 
@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.OptionChain
             set
             {
                 puts = value;
-                base.RaiseOnPropertyChange("Puts");
+                base.NotifyPropertyChanged("Puts");
             }
         }
 
@@ -55,7 +55,7 @@ namespace Pelralix.TradeTiger.OptionChain
             set
             {
                 spotPrice = value;
-                base.RaiseOnPropertyChange("SpotPrice");
+                base.NotifyPropertyChanged("SpotPrice");
             }
         }
 
@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.OptionChain
             set
             {
                 prevSpotPrice = value;
-                base.RaiseOnPropertyChange("PrevSpotPrice");
+                base.NotifyPropertyChanged("PrevSpotPrice");
             }
         }
 
@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger.OptionChain
             set
             {
                 fUT = value;
-                base.RaiseOnPropertyChange("FUT");
+                base.NotifyPropertyChanged("FUT");
             }
         }
 
@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.OptionChain
             set
             {
                 pCRVolume = value;
-                base.RaiseOnPropertyChange("PCRVolume");
+                base.NotifyPropertyChanged("PCRVolume");
             }
         }
 
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger.OptionChain
             set
             {
                 pCROI = value;
-                base.RaiseOnPropertyChange("PCROI");
+                base.NotifyPropertyChanged("PCROI");
             }
         }
 
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger.OptionChain
         /// </summary>
         public void RaiseOnPropertyChange(string propertyName)
         {
-            base.RaiseOnPropertyChange(propertyName);
+            base.NotifyPropertyChanged(propertyName);
         }
     }
 }

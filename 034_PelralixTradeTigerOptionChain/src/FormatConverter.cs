@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Data;
 using System;
-using Pelralix.TradeTiger.Common;
 using A;
 
 namespace Pelralix.TradeTiger.OptionChain

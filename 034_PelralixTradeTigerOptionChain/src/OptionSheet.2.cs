@@ -227,10 +227,10 @@ namespace Pelralix.TradeTiger.OptionChain
                         switch (derScripMaster.OptionType.ToUpper())
                         {
                             case "CE":
-                                derivativeOptionChain.CallsValue = callsNPuts;
+                                derivativeOptionChain.Calls = callsNPuts;
                                 break;
                             case "PE":
-                                derivativeOptionChain.PutsValue = callsNPuts;
+                                derivativeOptionChain.Puts = callsNPuts;
                                 break;
                         }
 
@@ -289,10 +289,10 @@ namespace Pelralix.TradeTiger.OptionChain
                         switch (curScripMaster.OptionType.ToUpper())
                         {
                             case "CE":
-                                derivativeOptionChain.CallsValue = callsNPuts;
+                                derivativeOptionChain.Calls = callsNPuts;
                                 break;
                             case "PE":
-                                derivativeOptionChain.PutsValue = callsNPuts;
+                                derivativeOptionChain.Puts = callsNPuts;
                                 break;
                         }
 
@@ -349,10 +349,10 @@ namespace Pelralix.TradeTiger.OptionChain
                         switch (commScripMaster.OptionType.ToUpper())
                         {
                             case "CE":
-                                derivativeOptionChain.CallsValue = callsNPuts;
+                                derivativeOptionChain.Calls = callsNPuts;
                                 break;
                             case "PE":
-                                derivativeOptionChain.PutsValue = callsNPuts;
+                                derivativeOptionChain.Puts = callsNPuts;
                                 break;
                         }
 
@@ -427,9 +427,9 @@ namespace Pelralix.TradeTiger.OptionChain
                             {
                                 // Calls are listed before puts, so market watch order follows that
                                 // grouping.
-                                marketWatchItems = derivativeOptionChainIsAddedInMw.Where(derFilter => derFilter.CallsValue != null).Select(derOption => derOption.CallsValue).ToList();
+                                marketWatchItems = derivativeOptionChainIsAddedInMw.Where(derFilter => derFilter.Calls != null).Select(derOption => derOption.Calls).ToList();
 
-                                marketWatchItems.AddRange(derivativeOptionChainIsAddedInMw.Where(derFilter => derFilter.PutsValue != null).Select(derOption => derOption.PutsValue).ToList());
+                                marketWatchItems.AddRange(derivativeOptionChainIsAddedInMw.Where(derFilter => derFilter.Puts != null).Select(derOption => derOption.Puts).ToList());
                             }
                         }
 

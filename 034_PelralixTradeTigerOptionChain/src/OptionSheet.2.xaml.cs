@@ -182,11 +182,11 @@ namespace Pelralix.TradeTiger.OptionChain
                 if (es.Count > 0)
                 {
                     List<MarketWatchItem> optionWatchlist =
-                        es.Where(optionContract => optionContract.CallsOptionChain != null)
-                            .Select(optionContract => optionContract.CallsOptionChain.ToMarketWatchItem()).ToList();
+                        es.Where(optionContract => optionContract.Calls != null)
+                            .Select(optionContract => optionContract.Calls.ToMarketWatchItem()).ToList();
                     optionWatchlist.AddRange(
-                        es.Where(optionContract => optionContract.PutsOptionChain != null)
-                            .Select(optionContract => optionContract.PutsOptionChain.ToMarketWatchItem()));
+                        es.Where(optionContract => optionContract.Puts != null)
+                            .Select(optionContract => optionContract.Puts.ToMarketWatchItem()));
 
                     // The selected exchange name is mapped to the index exchange codes the feed
                     // uses; OpenMarketDepth maps them back the other way.
@@ -520,7 +520,7 @@ namespace Pelralix.TradeTiger.OptionChain
                     var derivativeOptionChain = ha.GetFocusedRow() as DerivativeOptionChain;
                     if (derivativeOptionChain != null)
                     {
-                        return derivativeOptionChain.CallsOptionChain;
+                        return derivativeOptionChain.Calls;
                     }
                 }
                 else if (hx.SelectedItem != null)
@@ -528,7 +528,7 @@ namespace Pelralix.TradeTiger.OptionChain
                     var derivativeOptionChain = hx.GetFocusedRow() as DerivativeOptionChain;
                     if (derivativeOptionChain != null)
                     {
-                        return derivativeOptionChain.PutsOptionChain;
+                        return derivativeOptionChain.Puts;
                     }
                 }
             }
@@ -658,7 +658,7 @@ namespace Pelralix.TradeTiger.OptionChain
             {
                 // Greeks are skipped once the selected expiry is before the exchange date, since
                 // the time to expiry would be negative.
-                if (optionChain == null || optionChain.CallsOptionChain == null ||
+                if (optionChain == null || optionChain.Calls == null ||
                     DateTime.Parse(GetSelectedExpiryDate()) < Constants.ExchangeTime.Date)
                 {
                     return;
@@ -675,12 +675,12 @@ namespace Pelralix.TradeTiger.OptionChain
 
                 // The volatility of the ATM strike is applied to every strike in the chain. fx is
                 // cached on first use, so the ATM row is not looked up again while fx is set.
-                double atmVolatility = (double)Convert.ToDecimal(fx.CallsOptionChain.ImpliedVolatility);
+                double atmVolatility = (double)Convert.ToDecimal(fx.Calls.ImpliedVolatility);
                 DeltaImpliedVolatilityNew(optionChain.StrikePrice, atmVolatility);
 
                 // Unnormalised normal density at d1; each Greek below divides by √(2π) itself.
                 double densityD1 = Math.Exp(-1 * Math.Pow(K, 2) / 2);
-                CallsNPuts calls = optionChain.CallsOptionChain;
+                CallsNPuts calls = optionChain.Calls;
                 calls.Delta = O * Math.Exp(-1 * fk * fm);
                 // Theta is computed per year and divided by 365 to give a per-day figure.
                 calls.Theta = (-1 * (underlyingPrice * densityD1 / Math.Sqrt(2 * Math.PI) * (atmVolatility / 100) * Math.Exp(-1 * fk * fm) / (2 * Math.Sqrt(fm)))
@@ -702,7 +702,7 @@ namespace Pelralix.TradeTiger.OptionChain
         {
             try
             {
-                if (optionChain == null || optionChain.PutsOptionChain == null ||
+                if (optionChain == null || optionChain.Puts == null ||
                     DateTime.Parse(GetSelectedExpiryDate()) < Constants.ExchangeTime.Date)
                 {
                     return;
@@ -717,7 +717,7 @@ namespace Pelralix.TradeTiger.OptionChain
 
                 // A zero ATM put volatility would make deviation zero and Gamma divide by zero, so
                 // the put Greeks are left unchanged.
-                double atmVolatility = (double)Convert.ToDecimal(fx.PutsOptionChain.ImpliedVolatility);
+                double atmVolatility = (double)Convert.ToDecimal(fx.Puts.ImpliedVolatility);
                 if (atmVolatility == 0)
                 {
                     return;
@@ -726,7 +726,7 @@ namespace Pelralix.TradeTiger.OptionChain
                 DeltaImpliedVolatilityNew(optionChain.StrikePrice, atmVolatility);
 
                 double densityD1 = Math.Exp(-1 * Math.Pow(K, 2) / 2);
-                CallsNPuts puts = optionChain.PutsOptionChain;
+                CallsNPuts puts = optionChain.Puts;
                 puts.Delta = Math.Exp(-fk * fm) * (O - 1);
                 puts.Theta = (-1 * (underlyingPrice * densityD1 / Math.Sqrt(2 * Math.PI) * (atmVolatility / 100) * Math.Exp(-1 * fk * fm) / (2 * Math.Sqrt(fm)))
                               + fo * (strikePrice * Math.Exp(-fk * fm)) * R

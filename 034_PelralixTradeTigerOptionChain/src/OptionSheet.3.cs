@@ -76,8 +76,8 @@ namespace Pelralix.TradeTiger.OptionChain
                             {
                                 // Only the first row whose call or put leg carries this code is
                                 // taken.
-                                var optionToRemove = es.Where(c => (c.CallOption != null && c.CallOption.ScripCode == tokenNo) ||
-                                    (c.PutOption != null && c.PutOption.ScripCode == tokenNo)).FirstOrDefault();
+                                var optionToRemove = es.Where(c => (c.Calls != null && c.Calls.ScripCode == tokenNo) ||
+                                    (c.Puts != null && c.Puts.ScripCode == tokenNo)).FirstOrDefault();
                                 // Remove from subscription. (Only remove those which are being left out after the filter criteria,
                                 // otherwise they would be resubscribed below.
                                 if (optionToRemove != null)
@@ -90,10 +90,10 @@ namespace Pelralix.TradeTiger.OptionChain
                             {
                                 // Both legs of each removed row are unsubscribed, even when only
                                 // one of them caused the match.
-                                repoList = leftOutTokensToRemove.Where(c => c.CallOption != null).
-                                    Select(c => new MarketWatchItem { ScripCode = c.CallOption.ScripCode }).ToList();
-                                repoList.AddRange(leftOutTokensToRemove.Where(c => c.PutOption != null).
-                                    Select(c => new MarketWatchItem { ScripCode = c.PutOption.ScripCode }));
+                                repoList = leftOutTokensToRemove.Where(c => c.Calls != null).
+                                    Select(c => new MarketWatchItem { ScripCode = c.Calls.ScripCode }).ToList();
+                                repoList.AddRange(leftOutTokensToRemove.Where(c => c.Puts != null).
+                                    Select(c => new MarketWatchItem { ScripCode = c.Puts.ScripCode }));
                             }
                         }
                     }
@@ -192,8 +192,8 @@ namespace Pelralix.TradeTiger.OptionChain
                             }
                             foreach (var tokenNo in newTokens.Where(t => !filteredScrips.Contains(t)))
                             {
-                                var optionToRemove = es.Where(c => (c.CallOption != null && c.CallOption.ScripCode == tokenNo) ||
-                                    (c.PutOption != null && c.PutOption.ScripCode == tokenNo)).FirstOrDefault();
+                                var optionToRemove = es.Where(c => (c.Calls != null && c.Calls.ScripCode == tokenNo) ||
+                                    (c.Puts != null && c.Puts.ScripCode == tokenNo)).FirstOrDefault();
                                 // Remove from subscription. (Only remove those which are being left out after the filter criteria,
                                 // otherwise they would be resubscribed below.
                                 if (optionToRemove != null)
@@ -204,10 +204,10 @@ namespace Pelralix.TradeTiger.OptionChain
                             }
                             if (leftOutTokensToRemove.Count > 0)
                             {
-                                repoList = leftOutTokensToRemove.Where(c => c.CallOption != null).
-                                    Select(c => new MarketWatchItem { ScripCode = c.CallOption.ScripCode }).ToList();
-                                repoList.AddRange(leftOutTokensToRemove.Where(c => c.PutOption != null).
-                                    Select(c => new MarketWatchItem { ScripCode = c.PutOption.ScripCode }));
+                                repoList = leftOutTokensToRemove.Where(c => c.Calls != null).
+                                    Select(c => new MarketWatchItem { ScripCode = c.Calls.ScripCode }).ToList();
+                                repoList.AddRange(leftOutTokensToRemove.Where(c => c.Puts != null).
+                                    Select(c => new MarketWatchItem { ScripCode = c.Puts.ScripCode }));
                             }
                         }
                     }
@@ -266,14 +266,14 @@ namespace Pelralix.TradeTiger.OptionChain
                 foreach (var option in es)
                 {
                     if (option==null) continue;
-                    if (option.CallOption != null)
+                    if (option.Calls != null)
                     {
-                        tokenList.Add(option.CallOption.ScripCode);
+                        tokenList.Add(option.Calls.ScripCode);
                     }
 
-                    if (option.PutOption != null)
+                    if (option.Puts != null)
                     {
-                        tokenList.Add(option.PutOption.ScripCode);
+                        tokenList.Add(option.Puts.ScripCode);
                     }
                 }
 
@@ -516,8 +516,8 @@ namespace Pelralix.TradeTiger.OptionChain
                                 continue;
                             }
 
-                            if ((option.CallOption != null && option.CallOption.ScripCode.ToString() == tick.ScripCode) ||
-                                (option.PutOption != null && option.PutOption.ScripCode.ToString() == tick.ScripCode))
+                            if ((option.Calls != null && option.Calls.ScripCode.ToString() == tick.ScripCode) ||
+                                (option.Puts != null && option.Puts.ScripCode.ToString() == tick.ScripCode))
                             {
                                 matchedOption = option;
                                 optionIndex = i;
@@ -537,11 +537,11 @@ namespace Pelralix.TradeTiger.OptionChain
                             var optionType = tick.Instrument.OptionType;
                             if (optionType == "Call")
                             {
-                                callOrPut = matchedOption.CallOption;
+                                callOrPut = matchedOption.Calls;
                             }
                             else if (optionType == "Put")
                             {
-                                callOrPut = matchedOption.PutOption;
+                                callOrPut = matchedOption.Puts;
                             }
 
                             // The previous open interest and volume are kept to find out whether
@@ -606,13 +606,13 @@ namespace Pelralix.TradeTiger.OptionChain
 
                                 // The leg is written back to whichever side it came from, so the
                                 // row sees the change.
-                                if (es[optionIndex].CallOption == callOrPut)
+                                if (es[optionIndex].Calls == callOrPut)
                                 {
-                                    es[optionIndex].CallOption = callOrPut;
+                                    es[optionIndex].Calls = callOrPut;
                                 }
                                 else
                                 {
-                                    es[optionIndex].PutOption = callOrPut;
+                                    es[optionIndex].Puts = callOrPut;
                                 }
 
                                 // gc is raised only when open interest or volume actually moved,
@@ -640,16 +640,16 @@ namespace Pelralix.TradeTiger.OptionChain
 
                 foreach (var option in es)
                 {
-                    if (option.CallOption != null)
+                    if (option.Calls != null)
                     {
-                        totalCallsOpenInterest = totalCallsOpenInterest + option.CallOption.OpenInterest;
-                        totalCallsVolume = totalCallsVolume + (decimal)option.CallOption.TotalQtyTraded;
+                        totalCallsOpenInterest = totalCallsOpenInterest + option.Calls.OpenInterest;
+                        totalCallsVolume = totalCallsVolume + (decimal)option.Calls.TotalQtyTraded;
                     }
 
-                    if (option.PutOption != null)
+                    if (option.Puts != null)
                     {
-                        totalPutsOpenInterest = totalPutsOpenInterest + option.PutOption.OpenInterest;
-                        totalPutsVolume = totalPutsVolume + (decimal)option.PutOption.TotalQtyTraded;
+                        totalPutsOpenInterest = totalPutsOpenInterest + option.Puts.OpenInterest;
+                        totalPutsVolume = totalPutsVolume + (decimal)option.Puts.TotalQtyTraded;
                     }
                 }
 

@@ -2,9 +2,7 @@ namespace Pelralix.TradeTiger.OptionChain
 {
     using Pelralix.TradeTiger.CustomMessageBox;
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.OrderCommon;
     using Pelralix.TradeTiger.Tools;
-    using DevExpress.Data.Extensions;
     using DevExpress.Xpf.Bars;
     using DevExpress.Xpf.Core;
     using DevExpress.Xpf.Grid;

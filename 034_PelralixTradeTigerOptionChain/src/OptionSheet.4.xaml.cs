@@ -18,7 +18,6 @@ using System.Windows.Threading;
 using DevExpress.Xpf.Grid;
 using DevExpress.XtraPrinting;
 using System.Windows.Shell;
-using DevExpress.Xpf.Grid.Printing;
 using System.Drawing.Printing;
 
 using System.Text;

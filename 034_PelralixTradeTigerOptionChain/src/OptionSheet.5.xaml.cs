@@ -8,15 +8,11 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Windows.Threading;
-using DevExpress.Printing;
-using DevExpress.Xpf.Core.Serialization;
 using DevExpress.Xpf.Grid;
-using DevExpress.Data.ChartDataSources;
 using DevExpress.Data.Filtering;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.MarketWatch;
-using OrderWindow = Pelralix.TradeTiger.OrderServices.OrderWindow;
 using Colors = System.Windows.Media.Colors;
 using Color = System.Windows.Media.Color;
 
@@ -36,6 +32,17 @@ namespace Pelralix.TradeTiger.OptionChain
         /// </summary>
         public delegate void OnLtpRequestHandler(bool isSubscribe, List<MarketWatchItem> lstMarketWatchItem);
         public delegate void OnTickUpdateOptionChainHandler(Tick tick);
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Raises PropertyChanged for the named property.
+        /// </summary>
+        private void bfx(string propertyName)
+        {
+            if (this.PropertyChanged != null)
+                this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+        }
     }
 
     /// <summary>

@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Windows;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using API;
 using System.Data;
 
 namespace Pelralix.TradeTiger.PortFolioGreeksWatch

@@ -1,13 +1,10 @@
 using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Grid;
-using nspring.AppTrading;
-using nspring.TradingAppModel;
 using Pelralix.TradeTiger.AdvanceOptionChain;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.Tools;
-using Swiss.DMA.Trading.Ors.Services;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Xml.Linq;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.DXBinding;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid;
@@ -49,72 +48,6 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
         
         #endregion
 
-        private sealed partial class X
-        {
-            /// <summary>
-            /// Columns given kj use that mask, and the rest share fixedMask. The ones set through
-            /// DisplayFormat only change how values are shown, without a numeric edit mask.
-            /// </summary>
-            internal void ApplyNumericMasks()
-            {
-                string fixedMask = global::A.JB.A(11764);
-
-                SetNumericMask(ki.fl, kj);
-                SetNumericMask(ki.fk, kj);
-                SetNumericMask(ki.M, fixedMask);
-                SetNumericMask(ki.N, fixedMask);
-                SetNumericMask(ki.P, fixedMask);
-                SetNumericMask(ki.O, fixedMask);
-                SetNumericMask(ki.fo, fixedMask);
-                SetNumericMask(ki.Q, fixedMask);
-                SetNumericMask(ki.R, fixedMask);
-                SetNumericMask(ki.fp, fixedMask);
-                SetNumericMask(ki.L, kj);
-                SetNumericMask(ki.fs, kj);
-
-                // These columns get a display format only, so their existing EditSettings are
-                // kept.
-                ki.dz.DisplayFormat = fixedMask;
-                ki.ed.DisplayFormat = fixedMask;
-                ki.ea.DisplayFormat = fixedMask;
-                ki.eb.DisplayFormat = fixedMask;
-                ki.ec.DisplayFormat = fixedMask;
-
-                SetNumericMask(ki.EB, kj);
-                SetNumericMask(ki.FB, kj);
-                SetNumericMask(ki.KB, fixedMask);
-                SetNumericMask(ki.LB, fixedMask);
-                SetNumericMask(ki.NB, fixedMask);
-                SetNumericMask(ki.MB, fixedMask);
-                SetNumericMask(ki.OB, fixedMask);
-                SetNumericMask(ki.QB, fixedMask);
-                SetNumericMask(ki.PB, fixedMask);
-                SetNumericMask(ki.RB, fixedMask);
-                SetNumericMask(ki.JB, kj);
-
-                ki.ee.DisplayFormat = fixedMask;
-                ki.J.DisplayFormat = fixedMask;
-                ki.G.DisplayFormat = fixedMask;
-                ki.H.DisplayFormat = fixedMask;
-                ki.I.DisplayFormat = fixedMask;
-            }
-
-            /// <summary>
-            /// Each call replaces the column's EditSettings outright, dropping any settings set
-            /// before.
-            /// </summary>
-            private static void SetNumericMask(GridColumn column, string mask)
-            {
-                // MaskUseAsDisplayFormat makes the mask also format the value shown when the cell
-                // is not being edited, so edit and display match.
-                column.EditSettings = new TextEditSettings
-                {
-                    Mask = mask,
-                    MaskType = MaskType.Numeric,
-                    MaskUseAsDisplayFormat = true
-                };
-            }
-        }
     }
 }
 namespace Pelralix.TradeTiger.PortFolioGreeksWatch
@@ -220,7 +153,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
     }
     public class PortfolioLogger
     {
-        private Logger _gLogger;
+        private NSpring.Logging.Logger _gLogger;
         public PortfolioLogger()
         {
         }
@@ -236,14 +169,14 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
         
         public void InitializeLog(string fileName, int bufferSize)
         {
-            _gLogger = Logger.GetLogger(fileName);
+            _gLogger = NSpring.Logging.Logger.GetLogger(fileName);
             _gLogger.SetBufferSize(bufferSize);
             // Repeated identical lines, such as the same conversion failure on every refresh, are
             // not written twice.
             _gLogger.CheckForDuplicateLines = true;
             // Registers this logger with NSpring after it is configured, so the buffer size and
             // duplicate check are set before any write.
-            Logger.InitLogger(_gLogger);
+            NSpring.Logging.Logger.InitLogger(_gLogger);
             
         }
 

@@ -9,13 +9,10 @@ using System.Windows.Input;
 using System.Threading;
 using System.Windows.Threading;
 using DevExpress.Xpf.Grid;
-using Pelralix.TradeTiger.Message;
 
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.PortFolioWatch;
 using Pelralix.TradeTiger.Order;
-using Pelralix.TradeTiger.Order.Converter;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.AdvanceOptionChain;
 using DevExpress.Xpf.Grid.LookUp;

@@ -5,19 +5,11 @@
 
 #region USING DIRECTIVES
 
-using Pelralix.TradeTiger.ApplicationConstants;
-using Pelralix.TradeTiger.Common;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.ApplicationConstants;
 using Pelralix.TradeTiger.Global.Common;
-using Pelralix.TradeTiger.Global.Enumerator;
-using Pelralix.TradeTiger.Global.ValueObjects;
-using Pelralix.TradeTiger.OrderClient;
-using Pelralix.TradeTiger.OrderManagement.Common;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.OrderServices;
-using PelralixExceptionHandler;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -27,12 +19,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
-using CustomControl;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.AdvanceOptionChain;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Charts;
-using Pelralix.TradeTiger.EventHandlers;
 
 #endregion USING DIRECTIVES
 

@@ -1,13 +1,8 @@
 namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 {
     using Global;
-    using OneMoneyCalcLib;
-    using OptionChainDAO;
-    using ORLib;
     using Pelralix.TradeTiger.AdvanceOptionChain;
     using Pelralix.TradeTiger.DataModel;
-    using Pelralix.TradeTiger.Global.Controls;
-    using Pelralix.TradeTiger.Global.DataModel;
     using Pelralix.TradeTiger.OrderReport;
     using System;
     using System.Collections.Concurrent;
@@ -20,11 +15,9 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
     using System.Windows.Markup;
     using DevExpress.Xpf.Grid;
     using Timer = System.Timers.Timer;
-    using Pelralix.TradeTiger.Tools.Delta;
     using Pelralix.TradeTiger.Tools;
     using System.IO.Pipes;
-    using DevExpress.Xpf.Grid.Native;
-    public partial class PortFolioGreeksWatchControl : UserControl, IComponentConnector, IStyleConnector
+    public partial class PortFolioGreeksWatchControl : UserControl
     {
         public struct greeks
         {

@@ -21,7 +21,6 @@ using System.Data;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.OrderServices;
 using System.Windows.Forms;
-using nspring.Queues;
 using Brush = System.Windows.Media.Brush;
 using Pelralix.TradeTiger.Tools;
 

@@ -8,21 +8,15 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Pelralix.PridaNia.Global;
-using Pelralix.PridaNia.OrderServices;
+using Pelralix.TradeTiger.Global;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.TreeList;
 using System.Collections.ObjectModel;
-using Pelralix.PridaNia.DataModel;
 
 using DevExpress.Xpf.Core;
-using Nspring.Queuing;
-using Nspring.Queuing.Service;
-using Pelralix.PridaNia.Tools;
 
 #endregion
 
-namespace Pelralix.PridaNia.AdvanceOptionChain
+namespace Pelralix.TradeTiger.AdvanceOptionChain
 {
     public partial class AdvanceOptionChainControl : UserControl
     {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Pelralix.PridaNia.Global;
 
-namespace Pelralix.PridaNia.AdvanceOptionChain
+namespace Pelralix.TradeTiger.AdvanceOptionChain
 {
     /// <summary>
     /// Strategies a chain screen can build; the member names are the only contract shown here, so
@@ -57,19 +57,12 @@ namespace Pelralix.PridaNia.AdvanceOptionChain
     }
 
     /// <summary>
-    /// Each strategy gives long and short price differences and the matching order lists for each
-    /// side.
+    /// Each strategy gives long and short price differences and the leg text of each side.
     /// </summary>
     public interface IStrategy
     {
         double LongDiff();
         double ShortDiff();
-
-        /// <summary>
-        /// Pass 0 in mkt0lmt1 for market orders and 1 for limit orders.
-        /// </summary>
-        List<OrderInfo> LongOrders(int mkt0lmt1, bool CurrencyFlag);
-        List<OrderInfo> ShortOrders(int mkt0lmt1, bool CurrencyFlag);
 
         /// <summary>
         /// StrategyTT and StrategyLTT hold the tooltip lines shown for the strategy.
