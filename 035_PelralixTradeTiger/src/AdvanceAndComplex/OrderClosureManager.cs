@@ -4,6 +4,7 @@ using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.Tools;
 using A;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.AdvanceAndComplex
 {

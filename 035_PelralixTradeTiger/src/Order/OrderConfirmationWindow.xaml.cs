@@ -8,6 +8,7 @@ using System.Windows.Navigation;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Tools;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.Order
 {

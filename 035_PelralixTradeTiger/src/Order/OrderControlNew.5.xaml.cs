@@ -20,6 +20,7 @@ using System.Windows.Controls.Ribbon;
 using DevExpress.Xpf.Core;
 using Pelralix.TradeTiger.DataModel;
 using System.Media;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.Order
 {

@@ -13,6 +13,7 @@ using Exchange = Pelralix.TradeTiger.Global.Exchange;
 using OrderType = Pelralix.TradeTiger.Global.OrderType;
 using OrderValidity = Pelralix.TradeTiger.Global.OrderValidity;
 using BuySellType = Pelralix.TradeTiger.Global.BuySellType;
+using Pelralix.TradeTiger.Links;
 
 namespace Pelralix.TradeTiger.Order
 {
