@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception err)
             {
-                Logger.LogError(Logger.RMSLogFile, objFunctions.GetCurrentMethod(), err);
+                GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, err);
             }
             return (Longdiff);
         }
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception err)
             {
-                Logger.LogError(Logger.RMSLogFile, objFunctions.GetCurrentMethod(), err);
+                GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, err);
             }
             return (Shortdiff);
         }

@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                Log.Instance.LogError(AdvanceOptionChainConstants.GetMethodName(), LOGConstant.GetClassName(this), ex);
+                GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
             // A failure returns whatever value was stored before, not 0.
             return Longdiff;
@@ -437,7 +437,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch(Exception ex)
             {
-                Log.Instance.LogError(AdvanceOptionChainConstants.GetMethodName(), LOGConstant.GetClassName(this), ex);
+                GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
             // This returns the last good Shortdiff if the checks fail or an exception is logged.
             return Shortdiff;

@@ -1,4 +1,5 @@
 using DevExpress.Xpf.Editors;
+using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
 using System;
 using System.Collections.Generic;
@@ -138,9 +139,10 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             try
             {
                 //Load it from disk
-                if (File.Exists(FoldersPath.Reference))
+                string settingsFile = Path.Combine(FoldersPath.Reference.GreeksSettingsFolderPath, "CustomGreeksSetting.dat");
+                if (File.Exists(settingsFile))
                 {
-                    using (Stream stream = File.Open(FoldersPath.Reference, FileMode.Open))
+                    using (Stream stream = File.Open(settingsFile, FileMode.Open))
                     {
                         var bformatter = new BinaryFormatter();
                         // The binder limits deserialization to CustomGreeksSetting, so a file
@@ -152,7 +154,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                TraceLogger.logger.LogError(TraceLogger._logUniqueCode, Convert.ToString(TraceLogger.pushAdvOption), ex);
+                GeneralEvents.Reference.Exception(typeof(CCOmmon).Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -172,6 +174,22 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         }
         #endregion
         #region "Custom Calculation"
+        /// <summary>
+        /// The strike, in hundredths, as the int key of the strike tables: 24150.5 × 100 gives 2415050.
+        /// </summary>
+        public static int GetStrikeNo(double strikeInHundredths)
+        {
+            return Convert.ToInt32(strikeInHundredths);
+        }
+
+        /// <summary>
+        /// The strike, in hundredths, that a strike-table key stands for.
+        /// </summary>
+        public static double GetStrikePrice(int strikeNo)
+        {
+            return strikeNo;
+        }
+
         //count of week days from today up to the expiry date
         public static int CalculateBussinessDays(string ExpiryDate)
         {
@@ -267,7 +285,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 // Every strategy is evaluated for the strike pair that owns the ticking token, not
                 // for the whole chain; a tick for a token that is neither a call nor a put leaves
                 // strikeid at 0.
-                int currentOptiontoken = Convert.ToInt32(currTick.token);         //current token
+                int currentOptiontoken = Convert.ToInt32(currTick.ScripCode);         //current token
                 foreach(KeyValuePair<string, CustomStgyHolder> csh in KcustomstgyidVCustomstgyholder)
                 {
                     CustomStgyHolder cshtemp = csh.Value;
@@ -554,7 +572,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                TraceLogger.logger.LogError(TraceLogger._logUniqueCode, Convert.ToString(TraceLogger.pushAdvOption), ex);
+                GeneralEvents.Reference.Exception(typeof(CCOmmon).Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -697,7 +715,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                TraceLogger.logger.LogError(TraceLogger._logUniqueCode, Convert.ToString(TraceLogger.pushAdvOption), ex);
+                GeneralEvents.Reference.Exception(typeof(CCOmmon).Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
             
         }

@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             catch (Exception ex)
             {
                 // Errors are logged and swallowed, and the caller receives the last cached value.
-                Log4NetLogger.Log.Error(GF.GetAB(System.Reflection.MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
             return Longdiff;
         }
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             catch (Exception ex)
             {
                 // Logged and swallowed, and the cached Shortdiff is returned.
-                Log4NetLogger.Log.Error(GF.GetAB(System.Reflection.MethodInfo.GetCurrentMethod()), ex);
+                GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
             return Shortdiff;
         }

@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception err)
             {
-                Logger.LogError(Logger.RMSLogFile, objFunctions.GetCurrentMethod(), err);
+                GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, err);
             }
 
 
@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception err)
             {
-                Logger.LogError(Logger.RMSLogFile, objFunctions.GetCurrentMethod(), err);
+                GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, err);
             }
             return (Shortdiff);
         }

@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                cLogger.LOGErr(cSettings.LOGPath, Clsvariables.Logfilename, ex);
+                GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
 
             return Longdiff;
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                cLogger.LOGErr(cSettings.LOGPath, Clsvariables.Logfilename, ex);
+                GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
 
             return Shortdiff;

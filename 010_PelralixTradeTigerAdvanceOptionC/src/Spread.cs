@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                cLogger.LOGErr(cSettings.LOGPath, Clsvariables.Logfilename, ex);
+                GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
 
             return Longdiff;
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                cLogger.LOGErr(cSettings.LOGPath, Clsvariables.Logfilename, ex);
+                GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
 
             return Shortdiff;

@@ -1,3 +1,4 @@
+using Pelralix.TradeTiger.Global;
 using System;
 using System.Collections.Generic;
 
@@ -139,7 +140,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception Ex)
             {
-                loger.LogError(Console.ReadLine(), System.Reflection.MethodBase.GetCurrentMethod().Name, Ex);
+                GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, Ex);
             }
 
             return Longdiff;
@@ -188,7 +189,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception Ex)
             {
-                loger.LogError(Console.ReadLine(), System.Reflection.MethodBase.GetCurrentMethod().Name, Ex);
+                GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, Ex);
             }
             return Shortdiff;
         }

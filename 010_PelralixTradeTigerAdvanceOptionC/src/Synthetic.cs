@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                cLogger.LOGErr(cSettings.LOGPath, Clsvariables.Logfilename, ex);
+                GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
             return Longdiff;
         }
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                cLogger.LOGErr(cSettings.LOGPath, Clsvariables.Logfilename, ex);
+                GeneralEvents.Reference.Exception(this, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
 
             return Shortdiff;

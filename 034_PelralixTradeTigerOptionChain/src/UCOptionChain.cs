@@ -75,8 +75,8 @@ namespace Pelralix.TradeTiger.OptionChain
                     if (leg != null && leg.ScripCode == tick.ScripCode)
                     {
                         leg.LTP = tick.LTPrice;
-                        leg.BidPrice = tick.BidPrice;
-                        leg.AskPrice = tick.OfferPrice;
+                        leg.BidPrice = tick.BidPrice1;
+                        leg.AskPrice = tick.OfferPrice1;
                     }
         }
 

@@ -1174,12 +1174,12 @@ namespace Pelralix.TradeTiger.SpanCalculator
         public void SetData(string scanRisk, string spread, string avgNetPositionValue, string shortOptionMargin, string total, string geMargin)
         {
             SpanCalcResult spanCalcResult = new SpanCalcResult();
-            spanCalcResult.HedgeScanRiskMargin = scanRisk;
-            spanCalcResult.MarginForSpreads = spread;
-            spanCalcResult.AvgMarginTotalNetValue = avgNetPositionValue;
-            spanCalcResult.MarginForShortOptions = shortOptionMargin;
-            spanCalcResult.TotalMargin = total;
-            spanCalcResult.EMargin = geMargin;
+            spanCalcResult.ScanRisk = scanRisk;
+            spanCalcResult.Spread = spread;
+            spanCalcResult.AvgNetPositionValue = avgNetPositionValue;
+            spanCalcResult.ShortOptionMargin = shortOptionMargin;
+            spanCalcResult.Total = total;
+            spanCalcResult.GEMargin = geMargin;
             SetData(spanCalcResult);
 
 
