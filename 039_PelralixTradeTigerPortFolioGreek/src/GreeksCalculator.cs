@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                 demi = Math.Pow(r, .5);
 
                 // d1 and d2 use the shared statics as set by calculate: T is loaded from
-                // s.impVolatlty, r is days to expiry divided by 365, D1 is the rate and D2 is
+                // s.volatility, r is days to expiry divided by 365, D1 is the rate and D2 is
                 // zero. r must be above zero, because Math.Sqrt(r) sits in the denominator.
                 d1 = (Ln + (D1 - D2 + vSquare / 2) * r) / (T * demi);
                 d2 = (Ln + (D1 - D2 - vSquare / 2) * r) / (T * demi);
@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception ex)
             {
-                Logger.LogError(StaticInfos.Clientcode, Logger.CreateExceptionString(ex));
+                GeneralEvents.Reference.Exception(typeof(GreeksCalculator).Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception ex)
             {
-                Logger.LogError(StaticInfos.Clientcode, Logger.CreateExceptionString(ex));
+                GeneralEvents.Reference.Exception(typeof(GreeksCalculator).Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception ex)
             {
-                Logger.LogError(StaticInfos.Clientcode, Logger.CreateExceptionString(ex));
+                GeneralEvents.Reference.Exception(typeof(GreeksCalculator).Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception ex)
             {
-                Logger.LogError(StaticInfos.Clientcode, Logger.CreateExceptionString(ex));
+                GeneralEvents.Reference.Exception(typeof(GreeksCalculator).Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception ex)
             {
-                Logger.LogError(StaticInfos.Clientcode, Logger.CreateExceptionString(ex));
+                GeneralEvents.Reference.Exception(typeof(GreeksCalculator).Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
                 return 0;
             }
         }
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception ex)
             {
-                Logger.LogError(StaticInfos.Clientcode, Logger.CreateExceptionString(ex));
+                GeneralEvents.Reference.Exception(typeof(GreeksCalculator).Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
                 return 0;
             }
         }
@@ -247,19 +247,19 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             double forwardPrice = 0;
             try
             {
-                S = s.spotPrice;
-                X = s.strikePrice;
+                S = s.spotprice;
+                X = s.strikeprice;
                 D2 = 0;
-                D1 = s.intrateValue;
+                D1 = s.interestrate;
 
-                // When holidays are excluded, the day count comes from CCOmmon.DaysCalculation.
-                // Otherwise the stored daystoExpiry is used.
+                // When holidays are excluded, the day count comes from CCOmmon.CalculateBussinessDays.
+                // Otherwise the stored daysrem is used.
                 if (CCOmmon.customGreeksSetting.DaysToExpire == CCOmmon.DontIncludeHolidays)
                 {
-                    r = CCOmmon.DaysCalculation(s.expiryDate);
+                    r = CCOmmon.CalculateBussinessDays(s.expiry);
                 }
                 else
-                    r = Convert.ToDouble(s.daystoExpiry);
+                    r = Convert.ToDouble(s.daysrem);
 
                 if (r > 0)
                 {
@@ -269,13 +269,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                 {
                     // A zero day count falls back to this class's DaysCalculation, which gives a
                     // fraction of the trading session on expiry day.
-                    r = DaysCalculation(s.expiryDate) / 365;
+                    r = DaysCalculation(s.expiry) / 365;
                 }
                 // The rate is implied from the future: ln(fut/spot) divided by years to the
                 // future's expiry. For example, fut 101, spot 100 and 30 days gives 0.00995 /
                 // 0.0822 ≈ 0.121.
-                s.intrateValue = Math.Log(o.futPrice / S) / (DaysCalculation1(o.futExpiry) / 365);
-                D1 = s.intrateValue;
+                s.interestrate = Math.Log(o.futPrice / S) / (DaysCalculation1(o.futExpiry) / 365);
+                D1 = s.interestrate;
 
                 double fairPrice = 0;
                 double diff = 0;
@@ -284,21 +284,21 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                 double x3 = 0;
                 double lowerBound = 0;
                 double upperBound = 0;
-                T = s.impVolatlty;
+                T = s.volatility;
                 double x1 = step;
                 x2 = x1;
                 // Forward at the option's expiry. For example, S = 100, rate 0.07 and 30 days
                 // gives 100·e^(0.07·30/365) ≈ 100.58.
-                forwardPrice = S * Math.Exp(D1 * (DaysCalculation1(s.expiryDate) / 365));
+                forwardPrice = S * Math.Exp(D1 * (DaysCalculation1(s.expiry) / 365));
 
                 //Condition checks for tenuity of option at the current instance and terminate the calculation if tenuity is lost
-                if ((s.lastTradePrice < Math.Abs(X - forwardPrice) && (s.optionType == "CE" && X < forwardPrice)) || (s.lastTradePrice < Math.Abs(X - forwardPrice) && (s.optionType == "PE" && X > forwardPrice) || s.lastTradePrice == 0))
+                if ((s.Ltp < Math.Abs(X - forwardPrice) && (s.optiontype == "CE" && X < forwardPrice)) || (s.Ltp < Math.Abs(X - forwardPrice) && (s.optiontype == "PE" && X > forwardPrice) || s.Ltp == 0))
                 {
-                    s.impVolatlty = 0;
-                    if (s.lastTradePrice == 0)
+                    s.volatility = 0;
+                    if (s.Ltp == 0)
                         s.delta = 0;
                     else
-                        if (s.optionType == "CE")
+                        if (s.optiontype == "CE")
                             s.delta = 1;
                         else
                             s.delta = -1;
@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     s.theta = 0;
                     s.vega = 0;
                     s.vegaPut = 0;
-                    s.lastTradePrice = 0;
+                    s.Ltp = 0;
                     s.thetaPut = 0;
                     s.deltaPut = 0;
                     s.gammaPut = 0;
@@ -318,33 +318,33 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         if ((o.dt != null && o.dt.Rows.Count > 0) || (o.dthedge != null && o.dthedge.Rows.Count > 0))
                         {
                             DataRow[] drindex = new DataRow[1];
-                            drindex = o.dt.Select("token=" + s.kToken.ToString());
+                            drindex = o.dt.Select("token=" + s.token.ToString());
                             if (drindex.Length > 0)
                             {
                                 // An empty AvailableInventory is stored as lot size 0 instead of
                                 // being converted, which would throw.
-                                s.lotSize = string.IsNullOrEmpty(Convert.ToString(drindex[0]["AvailableInventory"])) ? 0 : Convert.ToInt32(drindex[0]["AvailableInventory"]);
-                                if (o.kTokenvGreeks.ContainsKey("P" + s.kToken.ToString()))
+                                s.qty = string.IsNullOrEmpty(Convert.ToString(drindex[0]["AvailableInventory"])) ? 0 : Convert.ToInt32(drindex[0]["AvailableInventory"]);
+                                if (o.kTokenvGreeks.ContainsKey("P" + s.token.ToString()))
                                 {
-                                    o.kTokenvGreeks["P" + s.kToken.ToString()] = s;
+                                    o.kTokenvGreeks["P" + s.token.ToString()] = s;
                                 }
                                 else
                                 {
-                                    o.kTokenvGreeks.Add("P" + s.kToken.ToString(), s);
+                                    o.kTokenvGreeks.Add("P" + s.token.ToString(), s);
                                 }
                             }
                             drindex = new DataRow[1];
-                            drindex = o.dthedge.Select("token=" + s.kToken.ToString());
+                            drindex = o.dthedge.Select("token=" + s.token.ToString());
                             if (drindex.Length > 0)
                             {
-                                s.lotSize = Convert.ToInt32(drindex[0]["OpenPosition"]);
-                                if (o.kTokenvGreeks.ContainsKey("H" + s.kToken.ToString()))
+                                s.qty = Convert.ToInt32(drindex[0]["OpenPosition"]);
+                                if (o.kTokenvGreeks.ContainsKey("H" + s.token.ToString()))
                                 {
-                                    o.kTokenvGreeks["H" + s.kToken.ToString()] = s;
+                                    o.kTokenvGreeks["H" + s.token.ToString()] = s;
                                 }
                                 else
                                 {
-                                    o.kTokenvGreeks.Add("H" + s.kToken.ToString(), s);
+                                    o.kTokenvGreeks.Add("H" + s.token.ToString(), s);
                                 }
                             }
                         }
@@ -353,11 +353,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                 }
 
                 // In IV mode the volatility is searched for. In the other mode the greeks are
-                // computed directly from s.impVolatlty.
+                // computed directly from s.volatility.
                 if (CCOmmon.customGreeksSetting.Volatility == CCOmmon.BasedOnIV)
                 {
                     Boolean pcrexists = false;
-                    var drow1 = o.dt.Select("token=" + s.kToken.ToString(CultureInfo.InvariantCulture));
+                    var drow1 = o.dt.Select("token=" + s.token.ToString(CultureInfo.InvariantCulture));
                     if (drow1.Length > 0)
                     {
                         // When indexROW is not "1", the row's greeks are stored as zeros. A token
@@ -378,7 +378,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         double val3 = 0;
                         bool flag = false;
 
-                        if (s.optionType == "CE")                 //Checks for Call Option and checks converges it til LP is obtain
+                        if (s.optiontype == "CE")                 //Checks for Call Option and checks converges it til LP is obtain
                         {
                             OptionPricing();
                             // The flag marks calls deep in the money, with strike more than 5%
@@ -404,11 +404,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 
                         fairPrice = this.callPrice;
 
-                        diff = s.lastTradePrice - fairPrice;
+                        diff = s.Ltp - fairPrice;
 
                         if (flag)
                         {
-                            if (Math.Abs(Math.Round(diff / s.lastTradePrice * 100.0, 2)) <= 0.02)
+                            if (Math.Abs(Math.Round(diff / s.Ltp * 100.0, 2)) <= 0.02)
                             {
                                 flag = true;
                             }
@@ -421,7 +421,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         {
                             if (pcrexists)
                             {
-                                s.impVolatlty = x1;
+                                s.volatility = x1;
                                 // Infinite greeks are shown as 0 and everything else is rounded to
                                 // four places. The premium itself is stored unrounded.
                                 s.delta = double.IsInfinity(delta) ? 0 : Math.Round((delta), 4);
@@ -429,30 +429,30 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                 s.theta = double.IsInfinity(theta) ? 0 : Math.Round((theta), 4);
                                 s.vega = double.IsInfinity(vega) ? 0 : Math.Round((vega), 4);
                                 s.vegaPut = double.IsInfinity(vegaPut) ? 0 : Math.Round((vegaPut), 4);
-                                s.lastTradePrice = double.IsInfinity(callPrice) ? 0 : callPrice;
+                                s.Ltp = double.IsInfinity(callPrice) ? 0 : callPrice;
                                 s.thetaPut = double.IsInfinity(thetaPut) ? 0 : Math.Round((thetaPut), 4);
                                 s.deltaPut = double.IsInfinity(deltaPut) ? 0 : Math.Round((deltaPut), 4);
                                 s.gammaPut = double.IsInfinity(gammaPut) ? 0 : Math.Round((gammaPut), 4);
                             }
                             else
                             {
-                                s.impVolatlty = 0;
+                                s.volatility = 0;
                                 s.delta = 0;
                                 s.gamma = 0;
                                 s.theta = 0;
                                 s.vega = 0;
                                 s.vegaPut = 0;
-                                s.lastTradePrice = 0;
+                                s.Ltp = 0;
                                 s.thetaPut = 0;
                                 s.deltaPut = 0;
                                 s.gammaPut = 0;
                             }
-                            if (s.lotSize == 0)
+                            if (s.qty == 0)
                             {
                                 // This is the lot size fallback. It throws KeyNotFoundException if
                                 // the token is missing from ktokenvLotSize, and the outer catch
                                 // then logs that.
-                                s.lotSize = PortFolioGreeksWatchControl.ktokenvLotSize[s.kToken];
+                                s.qty = PortFolioGreeksWatchControl.ktokenvLotSize[s.token];
                             }
 
                             lock (o.kTokenvGreeks)
@@ -461,46 +461,46 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                                 {
                                     DataRow[] drindex = new DataRow[1];
 
-                                    drindex = o.dt.Select("token=" + s.kToken.ToString());
+                                    drindex = o.dt.Select("token=" + s.token.ToString());
                                     if (drindex.Length > 0)
                                     {
                                         // The portfolio table provides the lot size from
                                         // AvailableInventory. A hedge row found below replaces it
                                         // with OpenPosition.
-                                        s.lotSize = string.IsNullOrEmpty(Convert.ToString(drindex[0]["AvailableInventory"])) ? 0 : Convert.ToInt32(drindex[0]["AvailableInventory"]);
-                                        if (o.kTokenvGreeks.ContainsKey("P" + s.kToken.ToString()))
+                                        s.qty = string.IsNullOrEmpty(Convert.ToString(drindex[0]["AvailableInventory"])) ? 0 : Convert.ToInt32(drindex[0]["AvailableInventory"]);
+                                        if (o.kTokenvGreeks.ContainsKey("P" + s.token.ToString()))
                                         {
-                                            o.kTokenvGreeks["P" + s.kToken.ToString()] = s;
+                                            o.kTokenvGreeks["P" + s.token.ToString()] = s;
                                         }
                                         else
                                         {
-                                            o.kTokenvGreeks.Add("P" + s.kToken.ToString(), s);
+                                            o.kTokenvGreeks.Add("P" + s.token.ToString(), s);
                                         }
                                     }
                                     drindex = new DataRow[1];
-                                    drindex = o.dthedge.Select("token=" + s.kToken.ToString());
+                                    drindex = o.dthedge.Select("token=" + s.token.ToString());
                                     if (drindex.Length > 0)
                                     {
-                                        s.lotSize = Convert.ToInt32(drindex[0]["OpenPosition"]);
-                                        if (o.kTokenvGreeks.ContainsKey("H" + s.kToken.ToString()))
+                                        s.qty = Convert.ToInt32(drindex[0]["OpenPosition"]);
+                                        if (o.kTokenvGreeks.ContainsKey("H" + s.token.ToString()))
                                         {
-                                            o.kTokenvGreeks["H" + s.kToken.ToString()] = s;
+                                            o.kTokenvGreeks["H" + s.token.ToString()] = s;
                                         }
                                         else
                                         {
-                                            o.kTokenvGreeks.Add("H" + s.kToken.ToString(), s);
+                                            o.kTokenvGreeks.Add("H" + s.token.ToString(), s);
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    if (o.kTokenvGreeks.ContainsKey(s.kToken.ToString()))
+                                    if (o.kTokenvGreeks.ContainsKey(s.token.ToString()))
                                     {
-                                        o.kTokenvGreeks[s.kToken.ToString()] = s;
+                                        o.kTokenvGreeks[s.token.ToString()] = s;
                                     }
                                     else
                                     {
-                                        o.kTokenvGreeks.Add(s.kToken.ToString(), s);
+                                        o.kTokenvGreeks.Add(s.token.ToString(), s);
                                     }
                                 }
 
@@ -512,13 +512,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 
                         // The market price is above the model price, so volatility has to go up.
                         // Inside the bracket it moves to the midpoint; otherwise it steps up by 2.
-                        if (s.lastTradePrice > fairPrice)           // Checks Last traded price is greater than fair premium price, To maintain the convergance
+                        if (s.Ltp > fairPrice)           // Checks Last traded price is greater than fair premium price, To maintain the convergance
                         {
                             x3 = x1;
                             upperBound = x2;
                             if (x1 < x2)
                             {
-                                if (fairPrice < s.lastTradePrice)
+                                if (fairPrice < s.Ltp)
                                 {
                                     x1 = (x1 + upperBound) / 2;
                                     continue;
@@ -526,7 +526,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                             }
                             x1 += step;
                         }
-                        else if (s.lastTradePrice < fairPrice)       // if LP < FP then decrease the val
+                        else if (s.Ltp < fairPrice)       // if LP < FP then decrease the val
                         {
                             // The market price is below the model price, so volatility has to go
                             // down. It moves halfway toward the last lower value, and x2 becomes
@@ -534,7 +534,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                             lowerBound = x3;
                             if (x1 > x3)
                             {
-                                if (fairPrice > s.lastTradePrice)
+                                if (fairPrice > s.Ltp)
                                 {
                                     x2 = x1;
                                     x1 = (x1 + lowerBound) / 2;
@@ -550,7 +550,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                 }
                 else
                 {
-                    if (s.optionType == "CE")                //Conditional Part dealing with Option Type based on CE and PE
+                    if (s.optiontype == "CE")                //Conditional Part dealing with Option Type based on CE and PE
                     {
                         OptionPricing();
                     }
@@ -560,10 +560,10 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                     }
 
                     fairPrice = this.callPrice;
-                    diff = s.lastTradePrice - fairPrice;
+                    diff = s.Ltp - fairPrice;
 
                     Boolean pcrexists = false;
-                    var drow1 = o.dt.Select("token=" + s.kToken.ToString(CultureInfo.InvariantCulture));
+                    var drow1 = o.dt.Select("token=" + s.token.ToString(CultureInfo.InvariantCulture));
                     if (drow1.Length > 0)
                     {
                         pcrexists = (Convert.ToString(drow1[0]["indexROW"]) == "1") ? true : false;
@@ -580,7 +580,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         s.theta = double.IsInfinity(theta) ? 0 : Math.Round((theta), 4);
                         s.vega = double.IsInfinity(vega) ? 0 : Math.Round((vega), 4);
                         s.vegaPut = double.IsInfinity(vegaPut) ? 0 : Math.Round((vegaPut), 4);
-                        s.lastTradePrice = double.IsInfinity(callPrice) ? 0 : callPrice;
+                        s.Ltp = double.IsInfinity(callPrice) ? 0 : callPrice;
                         s.thetaPut = double.IsInfinity(thetaPut) ? 0 : Math.Round((thetaPut), 4);
                         s.deltaPut = double.IsInfinity(deltaPut) ? 0 : Math.Round((deltaPut), 4);
                         s.gammaPut = double.IsInfinity(gammaPut) ? 0 : Math.Round((gammaPut), 4);
@@ -592,59 +592,59 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                         s.theta = 0;
                         s.vega = 0;
                         s.vegaPut = 0;
-                        s.lastTradePrice = 0;
+                        s.Ltp = 0;
                         s.thetaPut = 0;
                         s.deltaPut = 0;
                         s.gammaPut = 0;
                     }
                         
-                    if (s.lotSize == 0)
+                    if (s.qty == 0)
                     {
-                        s.lotSize = PortFolioGreeksWatchControl.ktokenvLotSize[s.kToken];
+                        s.qty = PortFolioGreeksWatchControl.ktokenvLotSize[s.token];
                     }
                     lock (o.kTokenvGreeks)
                     {
                         if ((o.dt != null && o.dt.Rows.Count > 0) || (o.dthedge != null && o.dthedge.Rows.Count > 0))
                         {
                             DataRow[] drindex = new DataRow[1];
-                            drindex = o.dt.Select("token=" + s.kToken.ToString());
+                            drindex = o.dt.Select("token=" + s.token.ToString());
                             // In non-IV mode the lot size is not read from the tables. It keeps
                             // whatever value was set earlier or came from the fallback above.
                             if ( drindex.Length > 0)
                             {
 
-                                if (o.kTokenvGreeks.ContainsKey("P" + s.kToken.ToString()))
+                                if (o.kTokenvGreeks.ContainsKey("P" + s.token.ToString()))
                                 {
-                                    o.kTokenvGreeks["P" + s.kToken.ToString()] = s;
+                                    o.kTokenvGreeks["P" + s.token.ToString()] = s;
                                 }
                                 else
                                 {
-                                    o.kTokenvGreeks.Add("P" + s.kToken.ToString(), s);
+                                    o.kTokenvGreeks.Add("P" + s.token.ToString(), s);
                                 }
                             }
                             drindex = new DataRow[1];
-                            drindex = o.dthedge.Select("token=" + s.kToken.ToString());
+                            drindex = o.dthedge.Select("token=" + s.token.ToString());
                             if ( drindex.Length > 0)
                             {
-                                if (o.kTokenvGreeks.ContainsKey("H" + s.kToken.ToString()))
+                                if (o.kTokenvGreeks.ContainsKey("H" + s.token.ToString()))
                                 {
-                                    o.kTokenvGreeks["H" + s.kToken.ToString()] = s;
+                                    o.kTokenvGreeks["H" + s.token.ToString()] = s;
                                 }
                                 else
                                 {
-                                    o.kTokenvGreeks.Add("H" + s.kToken.ToString(), s);
+                                    o.kTokenvGreeks.Add("H" + s.token.ToString(), s);
                                 }
                             }
                         }
                         else
                         {
-                            if (o.kTokenvGreeks.ContainsKey(s.kToken.ToString()))
+                            if (o.kTokenvGreeks.ContainsKey(s.token.ToString()))
                             {
-                                o.kTokenvGreeks[s.kToken.ToString()] = s;
+                                o.kTokenvGreeks[s.token.ToString()] = s;
                             }
                             else
                             {
-                                o.kTokenvGreeks.Add(s.kToken.ToString(), s);
+                                o.kTokenvGreeks.Add(s.token.ToString(), s);
                             }
                         }
                     }
@@ -652,11 +652,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (InvalidCastException excep)
             {
-                Logger.LogError(StaticInfos.Clientcode, Logger.CreateExceptionString(excep));
+                GeneralEvents.Reference.Exception(typeof(GreeksCalculator).Name, System.Reflection.MethodBase.GetCurrentMethod().Name, excep);
             }
             catch (Exception ex)
             {
-                Logger.LogError(StaticInfos.Clientcode, Logger.CreateExceptionString(ex));
+                GeneralEvents.Reference.Exception(typeof(GreeksCalculator).Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
             }
         }
 
@@ -664,16 +664,16 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
         {
             try
             {
-                S = s.spotPrice;
-                X = s.strikePrice;
-                T = s.impVolatlty;
+                S = s.spotprice;
+                X = s.strikeprice;
+                T = s.volatility;
                 D2 = 0;
-                D1 = s.intrateValue;
+                D1 = s.interestrate;
                 // The day count here is always the stored daystoExpiry, whatever the holiday
                 // setting.
-                r = Convert.ToDouble(s.daystoExpiry) / 365;
+                r = Convert.ToDouble(s.daysrem) / 365;
 
-                if (s.optionType == "CE")
+                if (s.optiontype == "CE")
                 {
 
                     OptionPricingCall();
@@ -685,13 +685,13 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 
                 // Infinite and NaN premiums become 0, and the result is rounded to two places for
                 // display.
-                s.lastTradePrice = double.IsInfinity(callPrice) ? 0 : double.IsNaN(callPrice) ? 0 : Math.Round((callPrice), 2);
+                s.Ltp = double.IsInfinity(callPrice) ? 0 : double.IsNaN(callPrice) ? 0 : Math.Round((callPrice), 2);
 
                 return s;
             }
             catch (Exception ex)
             {
-                Logger.LogError(StaticInfos.Clientcode, Logger.CreateExceptionString(ex));
+                GeneralEvents.Reference.Exception(typeof(GreeksCalculator).Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
                 return s;
             }
         }
@@ -716,7 +716,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception ex)
             {
-                Logger.LogError(StaticInfos.Clientcode, Logger.CreateExceptionString(ex));
+                GeneralEvents.Reference.Exception(typeof(GreeksCalculator).Name, System.Reflection.MethodBase.GetCurrentMethod().Name, ex);
                 return 0;
             }
         }
@@ -736,7 +736,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             else
             {
-                temp = CCOmmon.DaysCalculation(expStr);
+                temp = CCOmmon.CalculateBussinessDays(expStr);
             }
 
             // A zero or negative calendar count falls back to the session fraction on expiry day,

@@ -55,6 +55,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             public  double offerPrice     { get; set; }
             public  double bidPrice     { get; set; }
             public  double preLTP     { get; set; }
+            public  double vegaPut     { get; set; }
+            public  double thetaPut     { get; set; }
+            public  double deltaPut     { get; set; }
+            public  double gammaPut     { get; set; }
+            public  string currency     { get; set; }
         }
 
         [Serializable]
