@@ -33,6 +33,12 @@ namespace Pelralix.TradeTiger.OptionChain
         public delegate void OnLtpRequestHandler(bool isSubscribe, List<MarketWatchItem> lstMarketWatchItem);
         public delegate void OnTickUpdateOptionChainHandler(Tick tick);
 
+        public event OnOpenUserSettingsHandler OnOpenUserSettings;
+        public event OnSetAsTopBarHandler OnSetAsTopBar;
+        public event OnMarketPriceRequestHandler OnMarketPriceRequest;
+        public event OnLtpRequestHandler OnLtpRequest;
+        public static OnTickUpdateOptionChainHandler OnTickUpdateOptionChain;
+
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
@@ -42,6 +48,15 @@ namespace Pelralix.TradeTiger.OptionChain
         {
             if (this.PropertyChanged != null)
                 this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        /// <summary>
+        /// Hands the host the contracts to subscribe (true) or unsubscribe (false).
+        /// </summary>
+        private void WatchCompletelist(bool isSubscribe, List<MarketWatchItem> lstMarketWatchItem)
+        {
+            if (this.OnLtpRequest != null)
+                this.OnLtpRequest(isSubscribe, lstMarketWatchItem);
         }
     }
 
