@@ -6,6 +6,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Pelralix.TradeTiger;
+using Pelralix.TradeTiger.Global;
 using System.Reflection;
 
 
@@ -172,15 +173,15 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 			}
 			catch (InvalidCastException convertException)
 			{
-				Logger.LogWrite(System.Reflection.MethodBase.GetCurrentMethod().Name, convertException);
+				GlobalLogger.LogWrite(System.Reflection.MethodBase.GetCurrentMethod().Name, convertException);
 			}
 			catch (FileNotFoundException fileNotFoundExeption)
 			{
-				Logger.LogWrite(System.Reflection.MethodBase.GetCurrentMethod().Name, fileNotFoundExeption);
+				GlobalLogger.LogWrite(System.Reflection.MethodBase.GetCurrentMethod().Name, fileNotFoundExeption);
 			}
 			catch (Exception exceptionObj)
 			{
-				Logger.LogWrite(System.Reflection.MethodBase.GetCurrentMethod().Name, exceptionObj);
+				GlobalLogger.LogWrite(System.Reflection.MethodBase.GetCurrentMethod().Name, exceptionObj);
 			}
         }
 
@@ -259,11 +260,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 			}
 			catch (InvalidCastException convertException)
 			{
-				Logger.LogWrite(System.Reflection.MethodBase.GetCurrentMethod().Name, convertException);
+				GlobalLogger.LogWrite(System.Reflection.MethodBase.GetCurrentMethod().Name, convertException);
 			}
 			catch (Exception exceptionObj)
 			{
-				Logger.LogWrite(System.Reflection.MethodBase.GetCurrentMethod().Name, exceptionObj);
+				GlobalLogger.LogWrite(System.Reflection.MethodBase.GetCurrentMethod().Name, exceptionObj);
 			}
 			return dataSet;
         }
@@ -303,11 +304,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
 			}
 			catch (InvalidCastException convertException)
 			{
-				Logger.LogWrite(System.Reflection.MethodBase.GetCurrentMethod().Name, convertException);
+				GlobalLogger.LogWrite(System.Reflection.MethodBase.GetCurrentMethod().Name, convertException);
 			}
 			catch (Exception exceptionObj)
 			{
-				Logger.LogWrite(System.Reflection.MethodBase.GetCurrentMethod().Name, exceptionObj);
+				GlobalLogger.LogWrite(System.Reflection.MethodBase.GetCurrentMethod().Name, exceptionObj);
 			}
 			return new string(array, 0, arrayIndex);
 		}

@@ -222,6 +222,22 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch.Properties
                 return defaultInstance;
             }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Green")]
+        public global::System.Windows.Media.Brush UpColorBrush {
+            get {
+                return ((global::System.Windows.Media.Brush)(this["UpColorBrush"]));
+            }
+        }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Red")]
+        public global::System.Windows.Media.Brush DownColorBrush {
+            get {
+                return ((global::System.Windows.Media.Brush)(this["DownColorBrush"]));
+            }
+        }
     }
 }
 namespace Pelralix.TradeTiger.PortFolioGreeksWatch.Properties {
