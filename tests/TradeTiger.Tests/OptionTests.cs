@@ -1,0 +1,90 @@
+using System;
+using System.Globalization;
+using Pelralix.TradeTiger.AdvanceOptionChain;
+using Xunit;
+
+namespace TradeTiger.Tests
+{
+    public class OptionTests
+    {
+        // One strike of 100 (call 101, put 201, lot 50) and the call at 105 (token 102), strikes 5.00 apart.
+        private static CCOmmon Chain()
+        {
+            var chain = new CCOmmon();
+            chain.kcalltokenVcallputpair[101] = new CCOmmon.CallPutPair { CallToken = 101, PutToken = 201, StrikePrice = 100, Lotsize = 50, strikeDiff = 500 };
+            chain.kputtokenVcallputpair[201] = chain.kcalltokenVcallputpair[101];
+            chain.kcallStrikevsToken[10500] = 102;
+            Quote(chain, 101, 10, 11);
+            Quote(chain, 201, 8, 9);
+            Quote(chain, 102, 3, 4);
+            return chain;
+        }
+
+        private static void Quote(CCOmmon chain, int token, double buyerPrice, double sellerPrice)
+        {
+            chain.KtokenVPricestruct[token] = new CCOmmon.pricestruct { token = token, buyerprice = buyerPrice, sellerprice = sellerPrice };
+        }
+
+        [Fact]
+        public void StraddleFromTheFactoryPricesBothLegsOfTheStrike()
+        {
+            IStrategy straddle = StrategyFactory.GetStgyObject(Strategy.Straddle, 101, Chain());
+
+            Assert.Equal(18, straddle.LongDiff());
+            Assert.Equal(20, straddle.ShortDiff());
+            Assert.Equal(new[] { "1:1_TT", ":C:100:50", ":P:100:50" }, straddle.StrategyTT);
+        }
+
+        [Fact]
+        public void StrapCountsTheCallTwiceAndStripThePut()
+        {
+            CCOmmon chain = Chain();
+            IStrategy strap = StrategyFactory.GetStgyObject(Strategy.strap, 101, chain);
+            IStrategy strip = StrategyFactory.GetStgyObject(Strategy.strip, 101, chain);
+
+            Assert.Equal(2 * 10 + 8, strap.LongDiff());
+            Assert.Equal(":C:100:100", strap.StrategyTT[1]);
+            Assert.Equal(11 + 2 * 9, strip.ShortDiff());
+            Assert.Equal(":P:100:100", strip.StrategyLTT[2]);
+        }
+
+        [Fact]
+        public void CallSpreadBuysTheStrikeAndSellsTheNextOne()
+        {
+            IStrategy spread = StrategyFactory.GetStgyObject(Strategy.OneStrikeCallSpread, 101, Chain());
+
+            Assert.Equal(10 - 4, spread.LongDiff());
+            Assert.Equal(new[] { "1 C MKT", "C 100 B 50", "C 105 S 50" }, spread.StrategyTT);
+        }
+
+        [Fact]
+        public void AStraddleKeepsItsLastValueWhileALegHasNoQuote()
+        {
+            CCOmmon chain = Chain();
+            Quote(chain, 201, 0, 9);
+            IStrategy straddle = StrategyFactory.GetStgyObject(Strategy.Straddle, 101, chain);
+
+            Assert.Equal(0, straddle.LongDiff());
+            Quote(chain, 201, 7, 9);
+            Assert.Equal(17, straddle.LongDiff());
+            Quote(chain, 201, 0, 9);
+            Assert.Equal(17, straddle.LongDiff());
+        }
+
+        [Fact]
+        public void TheFactoryBuildsNothingForAnUnknownStrategy()
+        {
+            Assert.Null(StrategyFactory.GetStgyObject((Strategy)999, 101, Chain()));
+        }
+
+        [Fact]
+        public void BusinessDaysCountWeekdaysUpToTheExpiry()
+        {
+            string inAWeek = DateTime.Today.AddDays(7).ToString("ddMMMyyyy", CultureInfo.InvariantCulture);
+            string lastWeek = DateTime.Today.AddDays(-7).ToString("ddMMMyyyy", CultureInfo.InvariantCulture);
+
+            Assert.Equal(5, CCOmmon.CalculateBussinessDays(inAWeek));
+            Assert.Equal(0, CCOmmon.CalculateBussinessDays(lastWeek));
+        }
+    }
+}
