@@ -1495,23 +1495,23 @@ namespace Pelralix.TradeTiger.SpanCalculator
 
                     Dispatcher.BeginInvoke((ThreadStart)delegate
                     {
-                        txtScanRisk.Text = spanCalcResult.HedgeScanRiskMargin;
-                        txtSpread.Text = spanCalcResult.MarginForSpreads;
-                        txtAvgNetPos.Text = spanCalcResult.AvgMarginTotalNetValue;
-                        txtShortOption.Text = spanCalcResult.MarginForShortOptions;
-                        txtTotalMargin.Text = spanCalcResult.TotalMargin;
-                        txtExpMargin.Text = spanCalcResult.EMargin;
+                        txtScanRisk.Text = spanCalcResult.ScanRisk;
+                        txtSpread.Text = spanCalcResult.Spread;
+                        txtAvgNetPos.Text = spanCalcResult.AvgNetPositionValue;
+                        txtShortOption.Text = spanCalcResult.ShortOptionMargin;
+                        txtTotalMargin.Text = spanCalcResult.Total;
+                        txtExpMargin.Text = spanCalcResult.GEMargin;
                     });
 
                 }
                 else
                 {
-                    txtScanRisk.Text = spanCalcResult.HedgeScanRiskMargin;
-                    txtSpread.Text = spanCalcResult.MarginForSpreads;
-                    txtAvgNetPos.Text = spanCalcResult.AvgMarginTotalNetValue;
-                    txtShortOption.Text = spanCalcResult.MarginForShortOptions;
-                    txtTotalMargin.Text = spanCalcResult.TotalMargin;
-                    txtExpMargin.Text = spanCalcResult.EMargin;
+                    txtScanRisk.Text = spanCalcResult.ScanRisk;
+                    txtSpread.Text = spanCalcResult.Spread;
+                    txtAvgNetPos.Text = spanCalcResult.AvgNetPositionValue;
+                    txtShortOption.Text = spanCalcResult.ShortOptionMargin;
+                    txtTotalMargin.Text = spanCalcResult.Total;
+                    txtExpMargin.Text = spanCalcResult.GEMargin;
 
                 }
 
