@@ -8,18 +8,19 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Menu;
 
 namespace Pelralix.TradeTiger.Research
 {
     /// <summary>
     /// Interaction logic for AlertPopUp.xaml
     /// </summary>
-    internal partial class MainForm : Pelralix.TradeTiger.Research.WPFTaskBarNotifier.WPFTaskBarNotifier, INotifyPropertyChanged
+    internal partial class MainForm : WPFTaskBar_Library.WPFTaskBarNotifier, INotifyPropertyChanged
     {
         public delegate void BOnEditPopUpSettings();
 
         public event BOnEditPopUpSettings OnEditPopUpSettings;
+
+        public event PropertyChangedEventHandler PropertyChanged;
 
         private static Dictionary<string, int> statusBrushMap;
 

@@ -10,7 +10,7 @@ using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.Research
 {
-    internal partial class ClosedCallPopup : WPFTaskBarNotifier.WPFTaskBarNotifier
+    internal partial class ClosedCallPopup : WPFTaskBar_Library.WPFTaskBarNotifier
     {
         private ClosePopUpItem currentPopupItem;
         public delegate void OrderHandler(OrderInfo orderInfo, Pelralix.TradeTiger.Global.Constants.MarketWatchAction mktAction);

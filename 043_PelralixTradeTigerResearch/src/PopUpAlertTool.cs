@@ -4,7 +4,7 @@ using Pelralix.TradeTiger.Global;
 using System.Threading;
 using Pelralix.TradeTiger.DataModel;
 using System.Windows.Threading;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using System.Windows.Controls;
 using System.Collections.ObjectModel;
 

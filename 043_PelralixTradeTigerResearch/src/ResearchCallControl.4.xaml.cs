@@ -1,11 +1,8 @@
 namespace Pelralix.TradeTiger.Research
 {
 	using Pelralix.TradeTiger;
-	using Pelralix.TradeTiger.Assets.Window;
 	using Pelralix.TradeTiger.Global;
-	using Pelralix.TradeTiger.Global.Constants;
-	using Pelralix.TradeTiger.Models.Interface;
-	using Pelralix.TradeTiger.Models.ViewModel;
+	using static Pelralix.TradeTiger.Global.Constants;
 	using Pelralix.TradeTiger.Research.Classes.Core;
 	using System;
 	using System.Collections.Generic;

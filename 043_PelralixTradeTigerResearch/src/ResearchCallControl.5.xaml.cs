@@ -6,9 +6,6 @@ namespace Pelralix.TradeTiger.Research
     using DevExpress.Xpf.Grid;
     using Global;
     using OrderReport;
-    using OrderServices.DataAccess;
-    using OrderServices.Helpers;
-    using OrderServices.Interfaces;
     using System;
     using System.Collections.Generic;
     using System.Linq;

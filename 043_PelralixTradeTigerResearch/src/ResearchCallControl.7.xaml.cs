@@ -1,9 +1,6 @@
-using Pelralix.Intraday.Tools.Logger;
-using Pelralix.Intraday.Tools.ValidationRules;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Research.Properties;
 using Pelralix.TradeTiger.Tools;
 using System;
 using System.Windows;

@@ -1,9 +1,7 @@
 using A;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.OrderReport.AdvancedOrderReport;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Tools.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -18,15 +16,6 @@ namespace Pelralix.TradeTiger.Research
     public partial class ResearchCallControl : UserControl
     {
        
-        #region Delegates and Events
-        public delegate void OnActionHandler(object sender, OrderEventArgs e);
-        public delegate void OnResearchCallHandler(object sender, List<string> e);
-        public delegate void OnUnlockHandler();
-        public delegate void OnOpenAddScripHandler();
-        public delegate void OnMarketPriceRequestHandler(object sender, string exchange, string scripCode);
-        public delegate void OnResearchWindowSizeHandler(object sender,int height,int indx);
-
-        #endregion
         private sealed partial class SPE
         {
             /// <summary>
@@ -231,52 +220,4 @@ namespace Pelralix.TradeTiger.Research
         }
     }
 
-    /// <summary>
-    /// Carries the exchange and scrip of an order request; values are set only through the
-    /// constructors.
-    /// </summary>
-    public class OrderEventArgs : EventArgs
-    {
-        #region Properties
-
-        private string A;
-        public string ScripCode
-        {
-            get { return A; }
-            private set { A = value; }
-        }
-
-        private string B;
-        public string ExchangeName
-        {
-            get { return B; }
-            private set { B = value; }
-        }
-
-        private string C;
-        public string ToHandle
-        {
-            get { return C; }
-            private set { C = value; }
-        }
-
-        #endregion
-
-        #region Constructors
-        /// <summary>
-        /// ToHandle stays null when this overload is used.
-        /// </summary>
-        public OrderEventArgs(string exchangeName, string scripCode)
-        {
-            this.ExchangeName = exchangeName;
-            this.ScripCode = scripCode;
-        }
-        public OrderEventArgs(string exchangeName, string scripCode,String toHandle)
-        {
-            this.ExchangeName = exchangeName;
-            this.ScripCode = scripCode;
-            this.ToHandle = toHandle;
-        }
-        #endregion
-    }
 }

@@ -6,15 +6,23 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Research.Classes.Core;
-using Pelralix.TradeTiger.Research.Classes.Services;
 using Pelralix.TradeTiger.DataModel;
 
 namespace Pelralix.TradeTiger.Research
 {
     public partial class ResearchCallControl : UserControl
     {
+        #region Delegates and Events
+        public delegate void OnActionHandler(object sender, OrderEventArgs e);
+        public delegate void OnResearchCallHandler(object sender, List<string> e);
+        public delegate void OnUnlockHandler();
+        public delegate void OnOpenAddScripHandler();
+        public delegate void OnMarketPriceRequestHandler(object sender, string exchange, string scripCode);
+        public delegate void OnResearchWindowSizeHandler(object sender,int height,int indx);
+
+        #endregion
         private bool mouseDown;
         private bool isResizing;
         private const int heightOn = 248;

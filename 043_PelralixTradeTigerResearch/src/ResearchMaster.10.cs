@@ -1,12 +1,6 @@
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.DataModels;
-using Pelralix.TradeTiger.Global.New32Bit;
-using Pelralix.TradeTiger.Global.Security;
 using Pelralix.TradeTiger.Links;
-using Pelralix.TradeTiger.Tools.FileHandling;
-using Pelralix.TradeTiger.Tools.GeneralHandlers;
-using PelralixTradeTigerResearch;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

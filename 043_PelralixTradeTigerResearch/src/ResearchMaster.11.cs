@@ -1,12 +1,8 @@
 using DevExpress.XtraPrinting;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.MenuContainer;
-using Pelralix.TradeTiger.MenuContainer.StatusUpdation;
-using Pelralix.TradeTiger.MenuContainer.ViewModel;
-using Pelralix.TradeTiger.OrderServices.Dask.D2D;
-using Pelralix.TradeTiger.OrderServices.Dask.ResearchCalls;
 using Pelralix.TradeTiger.ReportServices;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using System;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using System.Linq;
 using Pelralix.TradeTiger.ReportServices;
 using System.Collections.Generic;

@@ -1,10 +1,9 @@
 namespace Pelralix.TradeTiger.Research
 {
     using Global;
-    using Global.Constants;
+    using static Pelralix.TradeTiger.Global.Constants;
     using OrderServices;
     using System;
-    using Tool;
     public partial class ResearchMaster
     {
         /// <summary>

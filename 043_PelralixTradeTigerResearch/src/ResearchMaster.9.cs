@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Pelralix.TradeTiger.Global;
 using System.Collections.ObjectModel;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.OrderServices;
 
 namespace Pelralix.TradeTiger.Research

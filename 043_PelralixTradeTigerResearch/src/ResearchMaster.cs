@@ -3,16 +3,14 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Global.Interfaces;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.OrderServices;
 using System.Linq;
-using Pelralix.TradeTiger.ResxButtons;
 using Pelralix.TradeTiger.DataModel;
 
 namespace Pelralix.TradeTiger.Research
 {
-    public class ResearchMaster
+    public partial class ResearchMaster
     {
         #region Global Variables
         private string placeTheOrder = ControlMessages.PlaceTheOrder;
@@ -77,38 +75,24 @@ namespace Pelralix.TradeTiger.Research
         #endregion
 
         #region Delegates
-        public delegate void OnScripReqHandler(string pScrip);
         public event OnScripReqHandler OnScripReq;
 
-        public delegate void OnPopulateAlertHandler(string pScrip);
         public event OnPopulateAlertHandler OnPopulateAlert;
 
-        public delegate void OnAddAlertHandler(string pScrip);
         public event OnAddAlertHandler OnAddAlert;
 
-        public delegate void OnMasterLoadCompletedHandler();
         public event OnMasterLoadCompletedHandler OnMasterLoadCompletd;
 
-        /// <summary>
-        /// Raised with the batch orders built together with margin and portfolio values for the
-        /// subscriber.
-        /// </summary>
-        public delegate void OnOrderHandler(List<BatchOrderHolder> ordersCreated, double margin, double portfolio);
         public event OnOrderHandler OnOrder;
 
-        public delegate void OnBulkOrderHandler(List<BaseCallHolder> pScrips);
         public event OnBulkOrderHandler OnBulkOrder;
 
-        public delegate void OnHighlightCallHandler(string pContract);
         public event OnHighlightCallHandler OnHighlightCall;
 
-        public delegate void OnOrderHandlerNew(string pExchange, int pExchangeToken, double pMargin, double portfolio);
         public event OnOrderHandlerNew OnOrderNew;
 
-        public delegate void OnScripinMWHandler(Pelralix.TradeTiger.Global.Interfaces.MarketWatch marategWatch, ScripDetail scripDetail, bool stateOfSyncMW);
         public event OnScripinMWHandler OnScripinMW;
 
-        public delegate void OnScripinMWAdvCallHandler(Pelralix.TradeTiger.Global.Interfaces.MarketWatch marategWatch, List<ScripDetail> scripDetails, bool stateOfSyncMW);
         public event OnScripinMWAdvCallHandler OnScripinMWAdvCall;
 
         #endregion

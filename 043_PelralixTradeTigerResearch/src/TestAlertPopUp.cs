@@ -2,7 +2,7 @@ using System;
 using System.Threading;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.Research
 {

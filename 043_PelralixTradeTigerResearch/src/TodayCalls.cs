@@ -1,8 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
-using Pelralix.TradeTiger.DataModel.ResearchCalls;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.Research
 {

@@ -12,11 +12,10 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Research.WPFTaskBarNotifier;
 
 namespace Pelralix.TradeTiger.Research
 {
-    internal partial class WPFSqrOffPopUp : WPFTaskBarNotifier.WPFTaskBarNotifier
+    internal partial class WPFSqrOffPopUp : WPFTaskBar_Library.WPFTaskBarNotifier
     {
         #region EventHandlersAndObject
 

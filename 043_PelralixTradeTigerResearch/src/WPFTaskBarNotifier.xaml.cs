@@ -1,6 +1,5 @@
-using Pelralix.TradeTiger.AppUtility;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Research.ResearchUtility;
+using static Pelralix.TradeTiger.Research.ResearchUtility;
 using System;
 using System.Diagnostics;
 using System.Threading;
@@ -14,7 +13,7 @@ namespace Pelralix.TradeTiger.Research
     /// <summary>
     /// Interaction logic for WPFTaskBarNotifier.xaml
     /// </summary>
-    partial class ResearchTaskBarNotifier : WPFTaskBarNotifier.WPFTaskBarNotifier
+    partial class ResearchTaskBarNotifier : WPFTaskBar_Library.WPFTaskBarNotifier
     {
         string _symbol = string.Empty;
         string _resultCode = string.Empty;

@@ -2515,7 +2515,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
         public void HightlightCall(string reportName)
         {
-            cmnControlSelector.HightlightCall(reportName);
+            cmnControlSelector.HighlightCall(reportName);
         }
 
         private void gridControl_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

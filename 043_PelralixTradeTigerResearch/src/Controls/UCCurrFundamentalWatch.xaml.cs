@@ -2353,7 +2353,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
         public void HightlightCall(string reportName)
         {
-            ucCurrFundSelector.HightlightCall(reportName);
+            ucCurrFundSelector.HighlightCall(reportName);
         }
 
         /// <summary>

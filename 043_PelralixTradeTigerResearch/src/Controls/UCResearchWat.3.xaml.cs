@@ -5,16 +5,12 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using Evranor;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
-using RibbonControlsLibrary;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.Tools;
-using DevExpress.Printing.Native;
 using System.Collections.Generic;
-using Pelralix.TradeTiger.Global.LinkManager;
 
 namespace Pelralix.TradeTiger.Research.Controls
 {

@@ -1,4 +1,3 @@
-using Pelralix.TradeTiger.DataModel.Screen;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
 using System;
@@ -7,7 +6,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
-using Pelralix.TradeTiger.Research.Services;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.Research.Classes;
 using System.Windows.Resources;

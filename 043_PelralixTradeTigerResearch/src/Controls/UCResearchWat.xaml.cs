@@ -1,6 +1,5 @@
 using DevExpress.Utils;
 using DevExpress.Xpf.Grid;
-using RibbonControlsLibrary;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.MenuContainer;
@@ -26,6 +25,14 @@ namespace Pelralix.TradeTiger.Research.Controls
         private bool isTabDataDirty;
         private bool isUpdating;
         public string currentProductType = string.Empty;
+        public delegate void OnUnLockHandler(string url);
+        public delegate void OnAddScripHandler(string sender, List<MarketWatchItem> e);
+        public delegate void OnAddScripAdvMktSummaryHandler(string sender, List<MarketWatchItem> e);
+        public delegate void OnMarketDepthHandler(object sender, OrderEventArgs e);
+        public delegate void OnGraphViewHandler(object sender, OrderEventArgs e);
+        public delegate void OnUpdateCallHandler(AdvancedResearchCall e);
+        public delegate void OnCloseCallHandler(AdvancedResearchCall e, List<string> lstResUnqID);
+        public delegate void OnOpenLinkHandler();
 #pragma warning disable IDE1006 // Naming Styles
         public event OnUnLockHandler OnUnLock;
         public event OnAddScripHandler OnAddScrip;

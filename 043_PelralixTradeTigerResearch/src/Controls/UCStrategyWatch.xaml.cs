@@ -308,13 +308,13 @@ namespace Pelralix.TradeTiger.Research.Controls
         {
             try
             {
-                if (productType == Convert.ToString(ucStrategySelector.firstTabItem.Header))
+                if (productType == Convert.ToString(ucStrategySelector.tbItem.Header))
                 {
-                    ucStrategySelector.firstTabItem.Focus();
+                    ucStrategySelector.tbItem.Focus();
                 }
-                else if (productType == Convert.ToString(ucStrategySelector.thirdTabItem.Header))
+                else if (productType == Convert.ToString(ucStrategySelector.tbItemDynamic.Header))
                 {
-                    ucStrategySelector.thirdTabItem.Focus();
+                    ucStrategySelector.tbItemDynamic.Focus();
                 }
             }
             catch (Exception ex)
@@ -2463,7 +2463,7 @@ namespace Pelralix.TradeTiger.Research.Controls
         /// </summary>
         public void HightlightCall(string reportName)
         {
-            ucStrategySelector.HightlightCall(reportName);
+            ucStrategySelector.HighlightCall(reportName);
         }
 
         private void gridControl_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

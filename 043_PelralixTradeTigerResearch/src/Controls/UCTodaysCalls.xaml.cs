@@ -17,7 +17,6 @@ namespace Pelralix.TradeTiger.Research.Controls
     using Pelralix.TradeTiger.Tools;
     using Pelralix.TradeTiger.DataModel;
     using System.Windows.Threading;
-    using Pelralix.TradeTiger.OrderReport.Printing;
     using System.IO;
     using DevExpress.Xpf.Grid;
     using DevExpress.XtraPrinting;

@@ -6,7 +6,7 @@ using System.Windows.Input;
 
 namespace Pelralix.TradeTiger.Research.ResearchCalls
 {
-    internal partial class ResearchCallNotifier : Pelralix.TradeTiger.Research.WPFTaskBarNotifier.WPFTaskBarNotifier
+    internal partial class ResearchCallNotifier : WPFTaskBar_Library.WPFTaskBarNotifier
     {
         /// <summary>
         /// Adds the click border and hooks the dispatcher's unhandled-exception event for this
