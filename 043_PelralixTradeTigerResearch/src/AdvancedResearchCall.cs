@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger.Research
                 // Convert.ToDateTime returns DateTime.MinValue for null and throws FormatException
                 // for text it cannot parse. The pattern gives day, month abbreviation, two-digit
                 // year and a 12-hour time with an AM/PM marker.
-                DateTime varUpdatedDateTime = Convert.ToDateTime(UpdatedDateTime); return Global.GetInstance().FillDateTime(ref varUpdatedDateTime, "dd-MMM-yy hh:mm tt"); 
+                DateTime varUpdatedDateTime = Convert.ToDateTime(UpdatedDateTime); return Global.Helper.FormatDate(ref varUpdatedDateTime, "dd-MMM-yy hh:mm tt"); 
             }
         }
 
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.Research
             get
             {
                 // Same conversion rules as DisplayUpdatedDateTime, applied to CreatedDateTime.
-                DateTime varCreatedDateTime = Convert.ToDateTime(CreatedDateTime); return Global.GetInstance().FillDateTime(ref varCreatedDateTime, "dd-MMM-yy hh:mm tt");
+                DateTime varCreatedDateTime = Convert.ToDateTime(CreatedDateTime); return Global.Helper.FormatDate(ref varCreatedDateTime, "dd-MMM-yy hh:mm tt");
             }
         }
 

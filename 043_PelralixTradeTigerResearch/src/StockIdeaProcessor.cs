@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.Research
                 string FilePath = Constants.AllUsersPath + "\\Research\\" + researchSubdirectory.Trim() + "\\" + stockIdea + "_" + Constants.ExchangeTime.ToString("ddMMyyyy") + ".dat";
                 if (File.Exists(FilePath.Replace(".dat", ".zip")) == false) return;
 
-                bool isExtracted = ZipUtility.Reference.ExtractFile(Path.GetFileNameWithoutExtension(FilePath) + ".zip", Path.GetDirectoryName(FilePath), String.Empty, "StockIdea");
+                ZipUtility.Ref.UnZip(Path.GetFileNameWithoutExtension(FilePath) + ".zip", Path.GetDirectoryName(FilePath), String.Empty, "StockIdea");
 
                 if (File.Exists(FilePath))
                 {
@@ -280,13 +280,13 @@ namespace Pelralix.TradeTiger.Research
 
                     }
                     researchStockIdeaAll = StockIdeaAllCalls.Where(item => (item != null && item.TokenNo != null && (item.TokenNo.ToUpper() == scripToken.ToUpper())
-                        && (item.ExchangeName != null && Utility.GetProto(item.ExchangeName.Trim()) == dequeuedTick.Exchange.Trim()))).ToList();
+                        && (item.ExchangeName != null && Utility.GetProto(item.ExchangeName.Trim()) == dequeuedTick.Exchange.ToString().Trim()))).ToList();
 
                     researchStockIdeaExited = StockIdeaUpdates.Where(item => (item != null && item.TokenNo != null && (item.TokenNo.ToUpper() == scripToken.ToUpper())
-                        && (item.ExchangeName != null && Utility.GetProto(item.ExchangeName.Trim()) == dequeuedTick.Exchange.Trim()))).ToList();
+                        && (item.ExchangeName != null && Utility.GetProto(item.ExchangeName.Trim()) == dequeuedTick.Exchange.ToString().Trim()))).ToList();
 
                     researchStockIdeaBooked = StockIdeaBooked.Where(item => (item != null && item.TokenNo != null && (item.TokenNo.ToUpper() == scripToken.ToUpper())
-                        && (item.ExchangeName != null && Utility.GetProto(item.ExchangeName.Trim()) == dequeuedTick.Exchange.Trim()))).ToList();
+                        && (item.ExchangeName != null && Utility.GetProto(item.ExchangeName.Trim()) == dequeuedTick.Exchange.ToString().Trim()))).ToList();
 
                     if (researchStockIdeaAll != null && researchStockIdeaAll.Count > 0)
                     {
@@ -473,7 +473,7 @@ namespace Pelralix.TradeTiger.Research
 
         public static void RaiseScripRequest(ObservableCollection<MarketWatchItem> marketwatchitems)
         {
-            Messanger.Default.Send("OutboundMessage", marketwatchitems.ToList());
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Send("OutboundMessage", marketwatchitems.ToList());
         }
     }
 }
