@@ -1,5 +1,3 @@
-using Constants = Pelralix.TradeTiger.Global.Constants;
-
 namespace Pelralix.TradeTiger.Research
 {
     public static partial class ResearchUtility

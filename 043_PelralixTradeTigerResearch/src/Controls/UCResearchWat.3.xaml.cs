@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 							// In table view each selected row is an AdvancedResearchCall that
 							// expands into several ResearchCallBaseData items; 2 selected rows
 							// with 3 legs each add 6 items.
-							if (parentView.CurrentViewType.Equals("TableView"))
+							if (parentView.View is DevExpress.Xpf.Grid.TableView)
 							{
 								foreach (int i in ((DevExpress.Xpf.Grid.TableView)(parentView.View)).GetSelectedRowHandles())
 								{
@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 					{
 						try
 						{
-							if (parentView.CurrentViewType.Equals("TableView"))
+							if (parentView.View is DevExpress.Xpf.Grid.TableView)
 							{
 								foreach (int i in ((DevExpress.Xpf.Grid.TableView)(parentView.View)).GetSelectedRowHandles())
 								{
