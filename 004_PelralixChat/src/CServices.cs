@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Windows.Threading;
 
 using Pelralix.HTMLParser;
-using TradeTiger.Global;
 
 
 namespace Pelralix.Chat

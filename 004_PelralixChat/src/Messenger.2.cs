@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Pelralix.TradeTiger.Global;
 using System.Windows.Threading;
-using VisualizationLib.SWF;
 using System.Media;
 using System.IO;
 using System.Threading;

@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Threading;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Global;
-using Pelralix.Animation;
 using System.Windows.Data;
 using System.Windows.Controls.Primitives;
 using System.Windows.Interop;
@@ -18,7 +17,6 @@ using System.Data;
 using System.Diagnostics;
 using System.Xml.Serialization;
 using Pelralix.HTMLParser;
-using Pelralix.TradeTiger.ViewModel;
 using System.Linq;
 
 
@@ -54,6 +52,11 @@ namespace Pelralix.Chat
         }
 
         bool IsMsgrClicked = true;
+
+        /// <summary>
+        /// The signed-in user's state, set by the messenger window through SetLogin.
+        /// </summary>
+        private CLogin login = null;
 
         public CLogin SetLogin
         {

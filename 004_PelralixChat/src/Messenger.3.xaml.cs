@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Data;
 using Microsoft.Win32;
 using System.Threading;
-using DataCore;
 using System.Windows.Threading;
 
 namespace Pelralix.Chat

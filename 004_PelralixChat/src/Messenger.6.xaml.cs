@@ -19,8 +19,6 @@ using Pelralix.Chat;
 
 using System.Data.OleDb;
 
-using ra.DataBinding;
-using TradeTiger.MainFrame;
 using DevExpress.Xpf.Core;
 using System.Printing;
 

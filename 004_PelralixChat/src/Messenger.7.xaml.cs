@@ -25,41 +25,6 @@ namespace Pelralix.Chat
 {
     public partial class Messenger : UserControl
     {
-        #region RoutedCommands defined in the class and attached to the XAML objects
-        public static RoutedCommand AddContactRoutedCommand = new RoutedCommand();
-
-        public static RoutedCommand ShowOfflineRoutedCommand = new RoutedCommand();
-
-        public static RoutedCommand BuyRoutedCommand = new RoutedCommand();
-        public static RoutedCommand SellRoutedCommand = new RoutedCommand();
-
-        #endregion
-
-        public class GroupDetails
-        {
-            private string _groupName;
-            private string _serviceShortName;
-            private string _serviceName;
-
-            public string GroupName
-            {
-                get { return _groupName; }
-                set { _groupName = value; }
-            }
-
-            public string ServiceShortName
-            {
-                get { return _serviceShortName; }
-                set { _serviceShortName = value; }
-            }
-
-            public string ServiceName
-            {
-                get { return _serviceName; }
-                set { _serviceName = value; }
-            }
-        }
-
         List<ServiceStatus> lstMessenger;
         bool _failedLoginIM;
         private void UserControl_Loaded(object sender, RoutedEventArgs e)

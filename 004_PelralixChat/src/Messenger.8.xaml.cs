@@ -12,13 +12,47 @@ using DevExpress.Xpf.Grid;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Interop;
-using Pelralix.Animation;
 using System.Windows.Threading;
 
 namespace Pelralix.Chat
 {
     public partial class Messenger : UserControl
     {
+        #region RoutedCommands defined in the class and attached to the XAML objects
+        public static RoutedCommand AddContactRoutedCommand = new RoutedCommand();
+
+        public static RoutedCommand ShowOfflineRoutedCommand = new RoutedCommand();
+
+        public static RoutedCommand BuyRoutedCommand = new RoutedCommand();
+        public static RoutedCommand SellRoutedCommand = new RoutedCommand();
+
+        #endregion
+
+        public class GroupDetails
+        {
+            private string _groupName;
+            private string _serviceShortName;
+            private string _serviceName;
+
+            public string GroupName
+            {
+                get { return _groupName; }
+                set { _groupName = value; }
+            }
+
+            public string ServiceShortName
+            {
+                get { return _serviceShortName; }
+                set { _serviceShortName = value; }
+            }
+
+            public string ServiceName
+            {
+                get { return _serviceName; }
+                set { _serviceName = value; }
+            }
+        }
+
         #region "Event Hnadler"
 
         public delegate void OnSendEmailHandler(string e);

@@ -164,12 +164,6 @@ namespace Pelralix.Chat
 
         ObservableCollectionEx<CNews> myList = new ObservableCollectionEx<CNews>();
 
-        /// <summary>
-        /// The login whose chat state every menu and button handler reads and changes. Every
-        /// handler dereferences it without a null check, so it must be set before any menu or
-        /// button can be used.
-        /// </summary>
-        private CLogin login = null;
         List<CStatus> lstStatus;
         /// <summary>
         /// The build order matters. The tables are created before the grids are bound to them, and

@@ -1,0 +1,33 @@
+using System.ComponentModel;
+
+namespace Pelralix.Chat
+{
+    /// <summary>
+    /// One messenger service the user is signed in to (the house service "ralbeno"/"sski", Yahoo,
+    /// MSN, GTalk), as ServiceData keeps it: its groups of contacts and the user's status there.
+    /// The contact tree shows the services in DisplayNo order.
+    /// </summary>
+    public class IMService : INotifyPropertyChanged
+    {
+        string onlineStatus;
+
+        public int DisplayNo { get; set; }
+        public string ServiceName { get; set; }
+        public string ServiceShortName { get; set; }
+        public string LoginName { get; set; }
+        public ObservableCollectionEx<CGroup> ServiceGroup { get; set; }
+
+        public string OnlineStatus
+        {
+            get { return onlineStatus; }
+            set
+            {
+                onlineStatus = value;
+                if (PropertyChanged != null)
+                    PropertyChanged(this, new PropertyChangedEventArgs("OnlineStatus"));
+            }
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+    }
+}
