@@ -32,6 +32,18 @@ namespace Pelralix.Chat
             get { return string.IsNullOrEmpty(nickName) || nickName.Trim().Length == 0 ? contactName : nickName; }
         }
 
+        /// <summary>Whether the contact is signed in and visible (any status but "3", offline).</summary>
+        public bool IsIMVisible
+        {
+            get { return status != "3"; }
+        }
+
+        /// <summary>The short code of the contact's service ("sski", "yah", ...), looked up from IM.</summary>
+        public string IMShortName
+        {
+            get { return ServiceData.Reference.FetchIMCode(im); }
+        }
+
         public object Clone()
         {
             CContact contact = (CContact)MemberwiseClone();

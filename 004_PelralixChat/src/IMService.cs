@@ -10,6 +10,7 @@ namespace Pelralix.Chat
     public class IMService : INotifyPropertyChanged
     {
         string onlineStatus;
+        bool isSelected, isExpanded;
 
         public int DisplayNo { get; set; }
         public string ServiceName { get; set; }
@@ -23,9 +24,17 @@ namespace Pelralix.Chat
             set
             {
                 onlineStatus = value;
-                if (PropertyChanged != null)
-                    PropertyChanged(this, new PropertyChangedEventArgs("OnlineStatus"));
+                Notify("OnlineStatus");
             }
+        }
+
+        public bool IsSelected { get { return isSelected; } set { isSelected = value; Notify("IsSelected"); } }
+        public bool IsExpanded { get { return isExpanded; } set { isExpanded = value; Notify("IsExpanded"); } }
+
+        void Notify(string propertyName)
+        {
+            if (PropertyChanged != null)
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

@@ -18,6 +18,7 @@ using System.Diagnostics;
 using System.Xml.Serialization;
 using Pelralix.HTMLParser;
 using System.Linq;
+using System.Collections.Generic;
 
 
 namespace Pelralix.Chat
@@ -57,6 +58,11 @@ namespace Pelralix.Chat
         /// The signed-in user's state, set by the messenger window through SetLogin.
         /// </summary>
         private CLogin login = null;
+
+        DataTable dtCallSent, dtCallReceived, dtSqrOffSent, dtSqrOffReceived;
+        ObservableCollectionEx<CNews> myList;
+        List<string> lstStatus;
+        FlashAxControl flashPlayer;
 
         public CLogin SetLogin
         {
@@ -682,7 +688,7 @@ namespace Pelralix.Chat
                 // IM short names match case-insensitively. If no IM matches, ElementAt(0) throws;
                 // the error is reported and the method falls through to return the raw contact
                 // name.
-                var lstIM = from im in ServiceData.Reference.lstServicegrp where im.IMShortName.ToLower().Equals(IM.ToLower()) select im;
+                var lstIM = from im in ServiceData.Reference.lstServicegrp where im.ServiceShortName.ToLower().Equals(IM.ToLower()) select im;
                 foreach (CGroup grp in lstIM.ElementAt(0).ServiceGroup)
                 {
                     var lstCnt = from cnt in grp.Contacts where cnt.ContactName.ToLower().Equals(contactName.ToLower()) select cnt;
@@ -766,6 +772,63 @@ namespace Pelralix.Chat
                 return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// Plays an animation file in the login panel, the way the IM login window plays its own.
+        /// </summary>
+        public void PlayFlash(string path)
+        {
+            try
+            {
+                if (flashPlayer == null) flashPlayer = new FlashAxControl();
+                flashPlayer.Menu = false;
+                flashHost.Content = new WindowsFormsHost { Child = flashPlayer };
+                flashPlayer.LoadMovie(path);
+                flashPlayer.Play();
+            }
+            catch (Exception ex)
+            {
+                this.RaiseError("PlayFlash: " + ex.Message + "-->" + ex.StackTrace);
+            }
+        }
+
+        public void StopFlash()
+        {
+            if (flashPlayer != null) flashPlayer.Stop();
+            flashPlayer = null;
+            flashHost.Content = null;
+        }
+
+        /// <summary>
+        /// Empties the call and square-off tables before a new research-calls request fills them.
+        /// </summary>
+        public void ClearResearchCalls()
+        {
+            foreach (DataTable table in new[] { dtCallSent, dtCallReceived, dtSqrOffSent, dtSqrOffReceived })
+                if (table != null) table.Rows.Clear();
+        }
+
+        /// <summary>
+        /// Writes the call table named by source (CallSent, CallReceived, SqrOffSent or
+        /// SqrOffReceived) to the file as tab-separated rows under a header row, which Excel opens.
+        /// </summary>
+        public void ExporttoExcel(string fileName, string source)
+        {
+            try
+            {
+                DataTable table = new[] { dtCallSent, dtCallReceived, dtSqrOffSent, dtSqrOffReceived }.FirstOrDefault(x => x != null && x.TableName == source);
+                if (table == null) return;
+                System.Text.StringBuilder sb = new System.Text.StringBuilder();
+                sb.AppendLine(string.Join("\t", table.Columns.Cast<DataColumn>().Select(x => x.ColumnName).ToArray()));
+                foreach (DataRow row in table.Rows)
+                    sb.AppendLine(string.Join("\t", row.ItemArray.Select(x => Convert.ToString(x)).ToArray()));
+                System.IO.File.WriteAllText(fileName, sb.ToString());
+            }
+            catch (Exception ex)
+            {
+                this.RaiseError("ExporttoExcel: " + ex.Message + "-->" + ex.StackTrace);
+            }
         }
 
         public bool AddContactintoGroup(string grp, CContact contact)

@@ -414,14 +414,14 @@ namespace Pelralix.Chat
                 // exists" message is not raised.
                 if (defaultGroupString == true)
                 {
-                    if (OnCopyContactExceed != null)
-                        OnCopyContactExceed("You cannot copy the contacts from Default RM Group.");
+                    if (da != null)
+                        da("You cannot copy the contacts from Default RM Group.");
                 }
                 else if (sameContactGroup == true)
                 {
 
-                    if (OnCopyContactExceed != null)
-                        OnCopyContactExceed("Contacts already exists in the Group.");
+                    if (da != null)
+                        da("Contacts already exists in the Group.");
                 }
                 // When nothing was added, no event is raised beyond the warnings above.
                 if (lstcontactsChunk.Count == 0) return;
@@ -429,7 +429,7 @@ namespace Pelralix.Chat
                 if (lstcontactsChunk.Count <= 10)
                 {
                     strTemp = string.Join(",", lstcontactsChunk.ToArray(), 0, lstcontactsChunk.Count);
-                    if (OnCopyContact != null) OnCopyContact(im, strTemp, togroupName, selectedsitemcount);
+                    if (cw != null) cw(im, strTemp, togroupName, selectedsitemcount);
                 }
                 else
                 {
@@ -455,11 +455,11 @@ namespace Pelralix.Chat
 
                         // Batches of more than ten raise OnCopy once per batch, without the
                         // selected-item count. Only the ten-or-fewer path raises OnCopyContact.
-                        if (OnCopy != null) OnCopy(im, strTemp, togroupName);
+                        if (cy != null) cy(im, strTemp, togroupName);
                         j = j + 10;
                     }
-                    if (OnCopyContactExceed != null)
-                        OnCopyContactExceed("You can copy only 20 contacts at a time.");
+                    if (da != null)
+                        da("You can copy only 20 contacts at a time.");
                 }
             }
             catch (Exception ex)
@@ -597,15 +597,15 @@ namespace Pelralix.Chat
                 }
                 if (defaultGroupString == true)
                 {
-                    if (OnCopyContactExceed != null)
-                        OnCopyContactExceed("You cannot copy the contacts from Default RM Group.");
+                    if (da != null)
+                        da("You cannot copy the contacts from Default RM Group.");
                 }
                 // Unlike the list-view copy, both warnings can be raised in the same action.
                 if (sameContactGroup == true)
                 {
 
-                    if (OnCopyContactExceed != null)
-                        OnCopyContactExceed("Contacts already exists in the Group.");
+                    if (da != null)
+                        da("Contacts already exists in the Group.");
                 }
                 if (lstcontactsChunk.Count == 0) return;
 
@@ -619,7 +619,7 @@ namespace Pelralix.Chat
                 if (lstcontactsChunks.Count <= 10)
                 {
                     strTemp = string.Join(",", lstcontactsChunks.ToArray(), 0, lstcontactsChunks.Count);
-                    if (OnCopyContact != null) OnCopyContact(im, strTemp, togroupName, selectedsitemcount);
+                    if (cw != null) cw(im, strTemp, togroupName, selectedsitemcount);
                 }
                 else
                 {
@@ -638,11 +638,11 @@ namespace Pelralix.Chat
                             strTemp = string.Join(",", lstcontactsChunks.ToArray(), i, (lastchunk <= 10) ? lastchunk : 10);
                         }
 
-                        if (OnCopy != null) OnCopy(im, strTemp, togroupName);
+                        if (cy != null) cy(im, strTemp, togroupName);
                         j = j + 10;
                     }
-                    if (OnCopyContactExceed != null)
-                        OnCopyContactExceed("You can copy only 20 contacts at a time.");
+                    if (da != null)
+                        da("You can copy only 20 contacts at a time.");
                 }
             }
             catch (Exception ex)
@@ -742,19 +742,19 @@ namespace Pelralix.Chat
                 }
                 if (defaultGroupString == true)
                 {
-                    if (OnCopyContactExceed != null)
-                        OnCopyContactExceed("You cannot move the contacts from Default RM Group.");
+                    if (da != null)
+                        da("You cannot move the contacts from Default RM Group.");
                 }
                 if (allClientsGroupString == true)
                 {
-                    if (OnCopyContactExceed != null)
-                        OnCopyContactExceed("You cannot move the contacts from All Clients Group.");
+                    if (da != null)
+                        da("You cannot move the contacts from All Clients Group.");
                 }
                 if (sameContactGroup == true)
                 {
 
-                    if (OnCopyContactExceed != null)
-                        OnCopyContactExceed("Contacts already exists in the Group.");
+                    if (da != null)
+                        da("Contacts already exists in the Group.");
                 }
                 if (lstcontactsChunk.Count == 0) return;
 
@@ -766,7 +766,7 @@ namespace Pelralix.Chat
                 {
                     strToTemp = string.Join(",", lstcontactsChunk.ToArray(), 0, lstcontactsChunk.Count);
                     strFromTemp = string.Join(",", lstcontactsChunk2.ToArray(), 0, lstcontactsChunk2.Count);
-                    if (OnMoveContact != null) OnMoveContact(im, strToTemp, strFromTemp, togroupName, selectedsitemcount);
+                    if (cx != null) cx(im, strToTemp, strFromTemp, togroupName, selectedsitemcount);
                 }
                 else
                 {
@@ -788,11 +788,11 @@ namespace Pelralix.Chat
                             strToTemp = string.Join(",", lstcontactsChunk.ToArray(), i, (lastchunk <= 10) ? lastchunk : 10);
                             strFromTemp = string.Join(",", lstcontactsChunk2.ToArray(), i, (lastchunk <= 10) ? lastchunk : 10);
                         }
-                        if (OnMove != null) OnMove(im, strToTemp, strFromTemp, togroupName);
+                        if (cz != null) cz(im, strToTemp, strFromTemp, togroupName);
                         j = j + 10;
                     }
-                    if (OnCopyContactExceed != null)
-                        OnCopyContactExceed("You can move only 20 contacts at a time.");
+                    if (da != null)
+                        da("You can move only 20 contacts at a time.");
                 }
                 // Called with null arguments so the contact list re-reads the current group after
                 // the moves.

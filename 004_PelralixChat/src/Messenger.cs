@@ -5,10 +5,88 @@ namespace Pelralix.Chat
 
     public partial class Messenger : UserControl, IComponentConnector
     {
+        // The handler lists behind the events below and in Messenger.2.xaml.cs, in their order.
+        private OnRaiseErrorHandler ca;
+        private OnLoginClickHandler cb;
+        private OnLoginOffClickHandler cc;
+        private OnSendMsgHandler cd;
+        private OnSendEmailHandler ce;
+        private OnSendOrderHandler cf;
+        private OnSendMsgGroupHandler cg;
+        private OnDeleteContactHandler ch;
+        private OnAddGroupHandler ci;
+        private OnAddContactHandler cj;
+        private OnEditContactHandler ck;
+        private OnSendReqEditContacthandler cl;
+        private OnSendReqDeleteContacthandler cm;
+        private OnAddContactGroupHandler cn;
+        private OnRenameGroupHandler co;
+        private OnDeleteGroupHandler cp;
+        private OnSendMsgtoListHandler cq;
+        private OnStatusChangedHandler cr;
+        private OnCloseHandler cs;
+        private OnMsgArchiveHandler ct;
+        private OnContactNodeDoubleClickHandler cu;
+        private OnGroupNodeDoubleClickHandler cv;
+        private OnCopyContactHandler cw;
+        private OnMoveContactHandler cx;
+        private OnCopyHandler cy;
+        private OnMoveHandler cz;
+        private OnCopyContactExceedHandler da;
+        private OnShowCallHandler db;
+        private OnSquareOffClickHandler dc;
+        private OnThemeChangedHandler dd;
+        private OnInviteConferenceHandler de;
+        private OnExportHandler df;
+        private OnAllClientDownloadHandler dg;
+        private OnMessengerClickHandler dh;
+        private OnIMStatusChangeHandler di;
+        private OnLogOutIMHandler dj;
+        private OnConnectionHandler dk;
+        private OnArchiveSettingsHandler dl;
+        private OnBlockUnBlockContactHandler dm;
+        private OnSendSMSHandler dn;
+
         /// <summary>
         /// Each event below keeps its handlers in its own delegate field, reached only through
         /// explicit add and remove accessors. The same rules hold for every pair.
         /// </summary>
+        public event OnRaiseErrorHandler OnRaiseError
+        {
+            add { ca += value; }
+            remove { ca -= value; }
+        }
+
+        public event OnLoginClickHandler OnLoginClick
+        {
+            add { cb += value; }
+            remove { cb -= value; }
+        }
+
+        public event OnLoginOffClickHandler OnLoginOffClick
+        {
+            add { cc += value; }
+            remove { cc -= value; }
+        }
+
+        public event OnSendMsgHandler OnSendMessageClick
+        {
+            add { cd += value; }
+            remove { cd -= value; }
+        }
+
+        public event OnSendEmailHandler OnSendEmailClick
+        {
+            add { ce += value; }
+            remove { ce -= value; }
+        }
+
+        public event OnSendOrderHandler OnSendOrderClick
+        {
+            add { cf += value; }
+            remove { cf -= value; }
+        }
+
         public event OnSendMsgGroupHandler OnSendGroupMessageClick
         {
             // Adding to a field that is still null yields a delegate holding only this handler.
