@@ -21,6 +21,16 @@ namespace Pelralix.TradeTiger.MessageBoard
         {
 
         }
+        // The fields of a DP alert record as the message board fills them, and its description.
+        public string scriptname { get; set; }
+        public string exchange { get; set; }
+        public string Type { get; set; }
+        public string date { get; set; }
+        public string strike { get; set; }
+        public string trgprice { get; set; }
+        public string premiumtype { get; set; }
+        public string quantity { get; set; }
+        public string Value { get; set; }
         public string Exchange
         {
             get

@@ -2,9 +2,10 @@ using System.Windows.Media;
 namespace Pelralix.TradeTiger.MessageBoard
 {
     /// <summary>
-    /// Acknowledgement text paired with the brush used to draw it.
+    /// Acknowledgement text paired with the brush used to draw it. The text starts with its
+    /// exchange time, so messages sort by text into time order.
     /// </summary>
-    public class ExchAckMsgString
+    public class ExchAckMsgString : System.IComparable<ExchAckMsgString>
     {
         private string _AckInfo;
         public string AckInfo
@@ -20,6 +21,11 @@ namespace Pelralix.TradeTiger.MessageBoard
         {
             get { return _forColor; }
             set { _forColor = value; }
+        }
+
+        public int CompareTo(ExchAckMsgString other)
+        {
+            return string.CompareOrdinal(_AckInfo, other == null ? null : other._AckInfo);
         }
     }
 }

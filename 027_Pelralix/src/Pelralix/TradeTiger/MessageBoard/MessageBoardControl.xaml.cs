@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.MessageBoard
         private ObservableCollectionEx<MessageAlertTrade> _alerts = new ObservableCollectionEx<MessageAlertTrade>();
         CQueue<string[]> _queueAlertData = new CQueue<string[]>("Queue .. AlertData");
         CollectionView _alertView;
-        private DPAlertDetail DPResponse = new DPAlertDetail();
+        private DPAlertDetail DPResponse = DPAlertDetail.Refferance;
 
         public CQueue<ExchMessage> msgQueue;
         Thread _threadUpdateExchMsg;
@@ -219,6 +219,51 @@ namespace Pelralix.TradeTiger.MessageBoard
             catch (Exception ex)
             {
                 GeneralEvents.Reference.Log("Thrown exception Outside @Playsound", ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// The alert dispatch thread: takes each queued tool-alert record, its fields in the order
+        /// MessageAlertTrade declares them (scrip, condition, tool condition, count, tool key,
+        /// remind-me, interval, event, scrip code, exchange, sound file), shows it in the tool
+        /// alerts and plays its sound on a thread of its own. It ends when the queue is disposed.
+        /// </summary>
+        private void dispatch()
+        {
+            while (true)
+            {
+                try
+                {
+                    string[] data = _queueAlertData.DeQueue();
+                    if (data == null) return;
+                    Func<int, string> field = i => i < data.Length ? data[i] : null;
+                    int count, remindMe;
+                    int.TryParse(field(3), out count);
+                    int.TryParse(field(5), out remindMe);
+                    MessageAlertTrade alert = new MessageAlertTrade
+                    {
+                        ScripName = field(0), Condition = field(1), ToolCondition = field(2), Count = count, Toolkey = field(4),
+                        RemindMe = remindMe, DisplayInterval = field(6), AlertEvent = field(7), ScripCode = field(8),
+                        ExchangeShortName = field(9), SoundFileName = field(10), AlertDate = DateTime.Now
+                    };
+                    Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate
+                    {
+                        _alerts.Add(alert);
+                        tbToolAlert.Visibility = Visibility.Visible;
+                    });
+                    MessageAlert = alert;
+                    Thread player = new Thread(PlayAlertSound);
+                    player.IsBackground = true;
+                    player.Start(alert);
+                }
+                catch (ThreadAbortException)
+                {
+                    return;
+                }
+                catch (Exception ex)
+                {
+                    GeneralEvents.Reference.Log(null, "MessageBoardControl[dispatch]: " + ex.Message + ex.StackTrace);
+                }
             }
         }
 
@@ -1371,8 +1416,8 @@ namespace Pelralix.TradeTiger.MessageBoard
                         {
                             for (int i = 0; i < lisrtExMsg.Count; i++)
                             {
-                                Run obj1 = new Run(lisrtExMsg[i].Time);
-                                obj1.Foreground = lisrtExMsg[i].foreColor;
+                                Run obj1 = new Run(lisrtExMsg[i].AckInfo);
+                                obj1.Foreground = lisrtExMsg[i].ForColor;
                                 if (obj1 != null)
                                 {
                                     obj1.Text = obj1.Text + Environment.NewLine;
@@ -1434,8 +1479,8 @@ namespace Pelralix.TradeTiger.MessageBoard
                     lock (locker)
                     {
                         ExchAckMsgString newAckMsg = new ExchAckMsgString();
-                        newAckMsg.Time = Constants.ExchangeTime.ToString("HH:mm:ss") + " - " + text;
-                        newAckMsg.foreColor = foreColor;
+                        newAckMsg.AckInfo = Constants.ExchangeTime.ToString("HH:mm:ss") + " - " + text;
+                        newAckMsg.ForColor = foreColor;
                         ExchAckMsgString tmpMsg = newAckMsg;
                         lisrtExMsg.Add(tmpMsg);
 
