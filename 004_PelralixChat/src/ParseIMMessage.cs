@@ -167,7 +167,7 @@ namespace Pelralix.Chat
         /// font???size???style???weight???decorations???color???KIND???text&gt;&gt;&gt;.
         /// ConstractHTML reads the fields by these positions 0 to 7.
         /// </summary>
-        private static void ParseInlineNew(StringBuilder sb, Inline inline)
+        internal static void ParseInlineNew(StringBuilder sb, Inline inline)
         {
             try
             {

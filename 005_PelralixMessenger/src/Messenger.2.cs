@@ -11,7 +11,6 @@ namespace Pelralix.Messenger
     using System.Windows.Media.Effects;
     using Chat;
     using Pelralix.AllInOneMessenger;
-    using Pelralix.Animation;
     using Pelralix.TradeTiger.Global;
     using TradeTiger;
 

@@ -8,11 +8,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Forms.Integration;
 using Pelralix.Chat;
-using Pelralix.Messenger.ContactDetails;
-using Pelralix.MessengerGrid;
 using System.Linq.Expressions;
 using System.Windows.Interop;
-using Pelralix.TradeTiger.Global.BaseEntities;
 using Pelralix.TradeTiger.Global;
 using System.Collections;
 

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using Pelralix.TradeTiger.Global;
 using Pelralix.Chat;
-using MsgLib.Service;
 using System.Threading;
 using System.ComponentModel;
 using System.Text.RegularExpressions;

@@ -10,7 +10,6 @@ using System.Windows.Controls;
 using System.Windows.Forms.Integration;
 using System.Windows.Media;
 using System.Windows.Threading;
-using Pelralix.Animation;
 using Pelralix.Chat;
 using Pelralix.TradeTiger.Global;
 
@@ -726,7 +725,7 @@ namespace Pelralix.Messenger
                     // The notice appears only if the contact was actually in the conference.
                     if (dicConfMessage[conferenceId].RemoveContacts(@from) == true)
                     {
-                        dicConfMessage[conferenceId].Message = @"Trebuchet MS|12|I|Normal|0|FF000000|RUN|" + from +
+                        dicConfMessage[conferenceId].Message = @"Trebuchet MS???12???I???Normal???0???FF000000???RUN???" + from +
                                                          "  exit the conference>>>";
                     }
                 }
@@ -755,7 +754,7 @@ namespace Pelralix.Messenger
                     if (dicConfMessage[conferenceId].AddContacts(@from, displayname))
                     {
                         dicConfMessage[conferenceId].ToDisplayName = "";
-                        dicConfMessage[conferenceId].Message = "Trebuchet MS|12|I|Normal|0|FF000000|RUN|" + writtenStatus +
+                        dicConfMessage[conferenceId].Message = "Trebuchet MS???12???I???Normal???0???FF000000???RUN???" + writtenStatus +
                                                          " >>>";
                     }
                 }
@@ -765,7 +764,7 @@ namespace Pelralix.Messenger
                     dicConfMessage[conferenceId].ToDisplayName = "";
                     if (dicConfMessage[conferenceId].RemoveContacts(@from) == true)
                     {
-                        dicConfMessage[conferenceId].Message = "Trebuchet MS|12|I|Normal|0|FF000000|RUN|" + writtenStatus +
+                        dicConfMessage[conferenceId].Message = "Trebuchet MS???12???I???Normal???0???FF000000???RUN???" + writtenStatus +
                                                            ">>>";
                     }
                 }
@@ -876,9 +875,9 @@ namespace Pelralix.Messenger
             try
             {
                 // Requests from child windows are passed on only if something has subscribed to
-                // objRequest; otherwise they are silently dropped.
-                if (objRequest != null)
-                    objRequest(request);
+                // bt; otherwise they are silently dropped.
+                if (bt != null)
+                    bt(request);
             }
             catch (Exception ex)
             {
@@ -894,8 +893,8 @@ namespace Pelralix.Messenger
         {
             try
             {
-                if (objRequest != null)
-                    objRequest(message);
+                if (bt != null)
+                    bt(message);
             }
             catch (Exception ex)
             {

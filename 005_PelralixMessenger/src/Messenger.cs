@@ -4,14 +4,13 @@ using System.Windows.Forms.Integration;
 using System.Windows;
 using Pelralix.AllInOneMessenger;
 using Pelralix.Chat;
+using static Pelralix.Chat.ServiceData;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using Pelralix.Chat.ServiceData;
 using Pelralix.TradeTiger.Global;
 using System.Text;
 using System.IO;
-using Pelralix.Chat.ListViewGroup;
 
 namespace Pelralix.Messenger
 {
@@ -110,8 +109,8 @@ namespace Pelralix.Messenger
                                     // Status "3" makes the window open with a notice that the
                                     // contact is offline.
                                     if (status == "3")
-                                        frmSendMsg.OfflineMessage = "Trebuchet MS‚‚‚12‚‚‚N‚‚‚Bold‚‚‚0‚‚‚FF000000‚‚‚RUN‚‚‚" + DisplayName
-                                            + " appears to be offline>>>Trebuchet MS‚‚‚12‚‚‚I‚‚‚Normal‚‚‚0‚‚‚FF000000‚‚‚RUN‚‚‚ and will receive " +
+                                        frmSendMsg.OfflineMessage = "Trebuchet MS???12???N???Bold???0???FF000000???RUN???" + DisplayName
+                                            + " appears to be offline>>>Trebuchet MS???12???I???Normal???0???FF000000???RUN??? and will receive " +
                                             "your messages after signing in.>>>";
                                 }
                                 if (!String.IsNullOrEmpty(message))
@@ -160,8 +159,8 @@ namespace Pelralix.Messenger
                                   == fromloginId.ToLower())).Select(x => x.Status);
                                 string status = currCont.ElementAt(0);
                                 if (status == "3")
-                                    frmSendMsg.OfflineMessage = "Trebuchet MS‚‚‚12‚‚‚N‚‚‚Bold‚‚‚0‚‚‚FF000000‚‚‚RUN‚‚‚" + DisplayName
-                                        + " appears to be offline>>>Trebuchet MS‚‚‚12‚‚‚I‚‚‚Normal‚‚‚0‚‚‚FF000000‚‚‚RUN‚‚‚ and will receive " +
+                                    frmSendMsg.OfflineMessage = "Trebuchet MS???12???N???Bold???0???FF000000???RUN???" + DisplayName
+                                        + " appears to be offline>>>Trebuchet MS???12???I???Normal???0???FF000000???RUN??? and will receive " +
                                         "your messages after signing in.>>>";
                             }
                             if (!String.IsNullOrEmpty(message))
@@ -295,7 +294,7 @@ namespace Pelralix.Messenger
                     {
                         // These are also split per character. Empty pieces are removed, so an
                         // empty field shifts the later field indexes.
-                        mainData = str.Split("‚‚‚".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                        mainData = str.Split("???".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                         if (mainData.Length >= 8)
                             if (mainData[6] == "RUN")
                                 strMessage.Append(mainData[7]);

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using Pelralix.AllInOneMessenger;
-using Pelralix.Animation;
 using Pelralix.Chat;
 using Pelralix.Messenger.Properties;
 using Pelralix.TradeTiger.Global;

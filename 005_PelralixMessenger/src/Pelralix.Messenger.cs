@@ -9,7 +9,6 @@ using System.Threading;
 
 using Pelralix.Chat;
 using Pelralix.AllInOneMessenger;
-using Pelralix.Animation;
 using Pelralix.TradeTiger.Global;
 using System.Drawing.Imaging;
 
@@ -25,43 +24,37 @@ namespace Pelralix.Messenger
         #region Private Variable
         CLogin login;
 
-        public delegate void OnStatusChangedHandler(int i);
-        public new event OnStatusChangedHandler OnStatusChanged;
+        // The handler lists behind the events below, in their order; the handler shapes stand
+        // in Messenger.2.cs.
+        private OnStatusChangedHandler bp;
+        private OnLoginOffClickHandler bq;
+        private OnRaiseErrorHandler br;
+        private OnRaiseLogInfoHandler bs;
+        private OnSendRequestHandler bt;
+        private OnOpenAddScripHandler bu;
+        private OnCloseAddScripHandler bv;
+        private OnHyperLinkHandler bw;
+        private OnShowMsgInTTHandler bx;
+        private OnMarketDepthHandler bz;
 
-        public delegate void OnLoginOffClickHandler(CLogin lg, int isset);
-        public new event OnLoginOffClickHandler OnLoginOffClick;
+        public new event OnStatusChangedHandler OnStatusChanged { add { bp += value; } remove { bp -= value; } }
+        public new event OnLoginOffClickHandler OnLoginOffClick { add { bq += value; } remove { bq -= value; } }
+        public new event OnRaiseErrorHandler OnRaiseError { add { br += value; } remove { br -= value; } }
+        public new event OnRaiseLogInfoHandler OnRaiseLogInfo { add { bs += value; } remove { bs -= value; } }
+        public new event OnSendRequestHandler OnSendRequest { add { bt += value; } remove { bt -= value; } }
+        public new event OnOpenAddScripHandler OnOpenAddScrip { add { bu += value; } remove { bu -= value; } }
+        public new event OnCloseAddScripHandler OnCloseAddScrip { add { bv += value; } remove { bv -= value; } }
+        public new event OnHyperLinkHandler OnHyperLinkClick { add { bw += value; } remove { bw -= value; } }
+        public new event OnShowMsgInTTHandler OnShowMsgTT { add { bx += value; } remove { bx -= value; } }
+        public new event OnMarketDepthHandler OnMarketDepthClick { add { bz += value; } remove { bz -= value; } }
 
-        public delegate void OnRaiseErrorHandler(string er);
-        public new event OnRaiseErrorHandler OnRaiseError;
-
-        public delegate void OnRaiseLogInfoHandler(string er);
-        public new event OnRaiseLogInfoHandler OnRaiseLogInfo;
-
-        public delegate void OnSendRequestHandler(string MsgFrom, string MsgTo);
-        public new event OnSendRequestHandler OnSendRequest;
-
-        public delegate void OnOpenAddScripHandler();
-        public new event OnOpenAddScripHandler OnOpenAddScrip;
-
-        public delegate void OnCloseAddScripHandler();
-        public new event OnCloseAddScripHandler OnCloseAddScrip;
-
-        public delegate void OnHyperLinkHandler(string symbol);
-        public new event OnHyperLinkHandler OnHyperLinkClick;
-
-        public delegate void OnShowMsgInTTHandler(string message);
-        public new event OnShowMsgInTTHandler OnShowMsgTT;
-
-        public delegate void OnMarketDepthHandler(Watch.WatchInfo watchInfo);
-        public new event OnMarketDepthHandler OnMarketDepthClick;
-        
         /// <summary>
         /// Lists and dictionaries are created here, before the constructor body runs, so handlers
         /// attached there never see them null. The three COfflineMsgs lists are not created here
         /// and stay null until assigned.
         /// </summary>
         private List<string> lstResearchReq = new List<string>();
-        List<BuddyApprove> lstBuddyApprove = new List<BuddyApprove>();
+        List<Pelralix.Chat.BuddyApprove> lstBuddyApprove = new List<Pelralix.Chat.BuddyApprove>();
         private WndOfflineMessages frmOffliemmsg;
         private WndChatConference frmConfMessage;
         public Dictionary<string, LoginCompress> dicLoginIM = new Dictionary<string, LoginCompress>();
@@ -76,7 +69,7 @@ namespace Pelralix.Messenger
         private CloseReason closeReason;
         CXceed xceed = new CXceed();
         private WndBuySellOrder frmBuySellOrder;
-        Pelralix.AllInOneMessenger.Messenger msgrProc = new Pelralix.AllInOneMessenger.Messenger();
+        internal Pelralix.AllInOneMessenger.Messenger msgrProc = new Pelralix.AllInOneMessenger.Messenger();
         private WndAddContact frmAddContact;
         private WndInviteConference wndInviteConference;
         public CContact confirmContact;
@@ -100,7 +93,6 @@ namespace Pelralix.Messenger
         private bool closeMessenger;
         private bool isFriendsListCompleted;
         private bool isAllClientListCompleted;
-        public Pelralix.Chat.Messenger messenger1;
 
         private string ArcSettingfileName = string.Empty;
         /// <summary>

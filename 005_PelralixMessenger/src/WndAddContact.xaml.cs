@@ -326,7 +326,7 @@ RegexOptions.IgnorePatternWhitespace);
         try
         {
             // The same transaction code goes into both the order header and the messenger header.
-            string tranCode = ((int)Pelralix.Chat.Constants.TransactionCode.AddFreind).ToString();
+            string tranCode = ((int)Pelralix.TradeTiger.Global.Constants.TradeRequestTranCode.ABOUT_TO_ADDCONTACT_REQ).ToString();
 
             string msgUniqueId = Pelralix.TradeTiger.Global.RequestIDMsgr.RequestID(Pelralix.TradeTiger.Global.UserInfo.LoginID);
 

@@ -11,7 +11,6 @@ using Microsoft.Win32;
 
 using Pelralix.Chat;
 using Pelralix.TradeTiger.Global;
-using Pelralix.Animation;
 using Pelralix.AllInOneMessenger;
 using Pelralix.Messenger.Properties;
 using MessageBox = System.Windows.MessageBox;
