@@ -76,6 +76,15 @@ namespace Pelralix.Chat
             }
         }
 
+        /// <summary>
+        /// The groups the messenger keeps for itself (All Clients, Default RM), which the user
+        /// cannot add contacts to or take them from.
+        /// </summary>
+        public bool IsDefaultGroup
+        {
+            get { return groupName != null && (groupName.Trim().ToLower() == "all clients" || groupName.Trim().ToLower() == "default rm"); }
+        }
+
         public String CntGroupName
         {
             get

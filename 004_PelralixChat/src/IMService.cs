@@ -3,7 +3,7 @@ using System.ComponentModel;
 namespace Pelralix.Chat
 {
     /// <summary>
-    /// One messenger service the user is signed in to (the house service "ralbeno"/"sski", Yahoo,
+    /// One messenger service the user is signed in to (the house service "sski", Yahoo,
     /// MSN, GTalk), as ServiceData keeps it: its groups of contacts and the user's status there.
     /// The contact tree shows the services in DisplayNo order.
     /// </summary>

@@ -300,20 +300,20 @@ namespace Pelralix.Chat
             try
             {
 
-                ServiceData.Reference.AddService("Pelralix", "ralbeno", UserInfo.LoginID, "1");
+                ServiceData.Reference.AddService("Pelralix", "sski", UserInfo.LoginID, "1");
 
                 // Advisors get five client groups; every other user type gets a single "Friends"
                 // group.
                 if (UserInfo.UserType == Constants.UserType.Advisor)
                 {
-                    ServiceData.Reference.AddGroupInIM("Pelralix", "ralbeno", "All Clients");
-                    ServiceData.Reference.AddGroupInIM("Pelralix", "ralbeno", "Intraday");
-                    ServiceData.Reference.AddGroupInIM("Pelralix", "ralbeno", "Long-Term");
-                    ServiceData.Reference.AddGroupInIM("Pelralix", "ralbeno", "Mid-Term");
-                    ServiceData.Reference.AddGroupInIM("Pelralix", "ralbeno", "Short-Term");
+                    ServiceData.Reference.AddGroupInIM("Pelralix", "sski", "All Clients");
+                    ServiceData.Reference.AddGroupInIM("Pelralix", "sski", "Intraday");
+                    ServiceData.Reference.AddGroupInIM("Pelralix", "sski", "Long-Term");
+                    ServiceData.Reference.AddGroupInIM("Pelralix", "sski", "Mid-Term");
+                    ServiceData.Reference.AddGroupInIM("Pelralix", "sski", "Short-Term");
                 }
                 else
-                    ServiceData.Reference.AddGroupInIM("Pelralix", "ralbeno", "Friends");
+                    ServiceData.Reference.AddGroupInIM("Pelralix", "sski", "Friends");
                 
              
 
@@ -560,7 +560,7 @@ namespace Pelralix.Chat
             {
                 // The group name is lowercased before the insert. Stored group names may therefore
                 // differ in case from the names used by the other overload.
-                ServiceData.Reference.AddContactinGroup("Pelralix", "ralbeno", e.GroupName.ToLower(), e);
+                ServiceData.Reference.AddContactinGroup("Pelralix", "sski", e.GroupName.ToLower(), e);
             }
             catch (Exception ex)
             {
@@ -607,7 +607,7 @@ namespace Pelralix.Chat
                         {//Create own group
                             ServiceData.Reference.AddContactinGroup(
                                                                     "Pelralix",
-                                                                    "ralbeno",
+                                                                    "sski",
                                                                     newContact.GroupName.Trim(),
                                                                     newContact
                                                                     );
@@ -763,7 +763,7 @@ namespace Pelralix.Chat
         {
             try
             {
-                ServiceData.Reference.AddGroupInIM("Pelralix", "ralbeno", group);
+                ServiceData.Reference.AddGroupInIM("Pelralix", "sski", group);
             }
             catch (Exception ex)
             {
@@ -810,6 +810,32 @@ namespace Pelralix.Chat
         }
 
         /// <summary>
+        /// Adds the server's call records to the table named (CallSent, CallReceived, SqrOffSent
+        /// or SqrOffReceived): each field goes to the column of its name; a number column left
+        /// empty or unreadable stays empty.
+        /// </summary>
+        public void AddResearchCalls(string tableName, string[] records)
+        {
+            DataTable table = new[] { dtCallSent, dtCallReceived, dtSqrOffSent, dtSqrOffReceived }.FirstOrDefault(x => x != null && x.TableName == tableName);
+            if (table == null) return;
+            Dispatcher.Invoke(new Action(() =>
+            {
+                foreach (string record in records)
+                {
+                    DataRow row = table.NewRow();
+                    foreach (KeyValuePair<string, string> field in MessengerRequest.ParseRecord(record))
+                    {
+                        decimal number;
+                        if (!table.Columns.Contains(field.Key)) continue;
+                        if (table.Columns[field.Key].DataType != typeof(decimal)) row[field.Key] = field.Value;
+                        else if (decimal.TryParse(field.Value, out number)) row[field.Key] = number;
+                    }
+                    table.Rows.Add(row);
+                }
+            }));
+        }
+
+        /// <summary>
         /// Writes the call table named by source (CallSent, CallReceived, SqrOffSent or
         /// SqrOffReceived) to the file as tab-separated rows under a header row, which Excel opens.
         /// </summary>
@@ -837,7 +863,7 @@ namespace Pelralix.Chat
             {
                 // The lowercasing is applied to the literal service key argument, not to the group
                 // name.
-                ServiceData.Reference.AddContactinGroup("Pelralix", "ralbeno".ToLower(), grp, contact);
+                ServiceData.Reference.AddContactinGroup("Pelralix", "sski".ToLower(), grp, contact);
             }
             catch (Exception ex)
             {

@@ -48,6 +48,21 @@ namespace Pelralix.Chat
             };
         }
 
+        /// <summary>
+        /// The fields of one record the server sends, by name: Key=Value pairs joined by "|", as
+        /// the requests are written.
+        /// </summary>
+        public static Dictionary<string, string> ParseRecord(string record)
+        {
+            Dictionary<string, string> fields = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (string pair in (record ?? string.Empty).Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                int equals = pair.IndexOf('=');
+                if (equals > 0) fields[pair.Substring(0, equals).Trim()] = pair.Substring(equals + 1);
+            }
+            return fields;
+        }
+
         protected string Get(string key) { string value; return data.TryGetValue(key, out value) ? value : string.Empty; }
         protected void Set(string key, string value) { data[key] = value ?? string.Empty; }
 
@@ -115,5 +130,51 @@ namespace Pelralix.Chat
         public string LoginId { get { return Get("LoginId"); } set { Set("LoginId", value); } }
         public string FriendId { get { return Get("FriendId"); } set { Set("FriendId", value); } }
         public string Accepted { get { return Get("Accepted"); } set { Set("Accepted", value); } }
+    }
+
+    /// <summary>Takes a contact out of one of the user's groups.</summary>
+    public class MessengerDeleteContact : MessengerRequest
+    {
+        public MessengerDeleteContact() { LoginId = FriendId = GroupName = string.Empty; }
+        public string LoginId { get { return Get("LoginId"); } set { Set("LoginId", value); } }
+        public string FriendId { get { return Get("FriendId"); } set { Set("FriendId", value); } }
+        public string GroupName { get { return Get("GroupName"); } set { Set("GroupName", value); } }
+    }
+
+    /// <summary>Changes the nick name of a contact in one of the user's groups.</summary>
+    public class MessengerEditContact : MessengerRequest
+    {
+        public MessengerEditContact() { LoginId = FriendId = GroupName = NickName = string.Empty; }
+        public string LoginId { get { return Get("LoginId"); } set { Set("LoginId", value); } }
+        public string FriendId { get { return Get("FriendId"); } set { Set("FriendId", value); } }
+        public string GroupName { get { return Get("GroupName"); } set { Set("GroupName", value); } }
+        public string NickName { get { return Get("NickName"); } set { Set("NickName", value); } }
+    }
+
+    /// <summary>Copies a contact into another of the user's groups.</summary>
+    public class MessengerCopyContact : MessengerRequest
+    {
+        public MessengerCopyContact() { LoginId = FriendId = NewGroupName = string.Empty; }
+        public string LoginId { get { return Get("LoginId"); } set { Set("LoginId", value); } }
+        public string FriendId { get { return Get("FriendId"); } set { Set("FriendId", value); } }
+        public string NewGroupName { get { return Get("NewGroupName"); } set { Set("NewGroupName", value); } }
+    }
+
+    /// <summary>Moves a contact from one of the user's groups to another.</summary>
+    public class MessengerMoveContact : MessengerRequest
+    {
+        public MessengerMoveContact() { LoginId = FriendId = OldGroupName = NewGroupName = string.Empty; }
+        public string LoginId { get { return Get("LoginId"); } set { Set("LoginId", value); } }
+        public string FriendId { get { return Get("FriendId"); } set { Set("FriendId", value); } }
+        public string OldGroupName { get { return Get("OldGroupName"); } set { Set("OldGroupName", value); } }
+        public string NewGroupName { get { return Get("NewGroupName"); } set { Set("NewGroupName", value); } }
+    }
+
+    /// <summary>Leaves a conference.</summary>
+    public class MessangerExitConference : MessengerRequest
+    {
+        public MessangerExitConference() { User = ConfID = string.Empty; }
+        public string User { get { return Get("User"); } set { Set("User", value); } }
+        public string ConfID { get { return Get("ConfID"); } set { Set("ConfID", value); } }
     }
 }

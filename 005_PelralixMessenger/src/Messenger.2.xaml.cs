@@ -548,7 +548,7 @@ namespace Pelralix.Messenger
                 // ends up holding the members of the last non-empty group, not the union of all
                 // groups.
                 var x = GetGroup(IM).Select(z => z.Contacts);
-                foreach (ObservableCollectionEx<CContact> c in x)
+                foreach (Pelralix.Chat.ObservableCollectionEx<CContact> c in x)
                 {
                     BindingList<CContact> allcnt = new BindingList<CContact>(c);
                     if (c.Count > 0)

@@ -11,6 +11,7 @@ using System.ComponentModel;
 using System.Text.RegularExpressions;
 using System.Net.Sockets;
 using Pelralix.AllInOneMessenger;
+using Utility = Pelralix.AllInOneMessenger.Utility;
 using System.Xml.Serialization;
 
 
@@ -414,9 +415,9 @@ namespace Pelralix.Messenger
                             // existing text unchanged, although the window is still brought
                             // forward.
                             if (_status == "1")
-                                window.OfflineMessage = "Trebuchet MS;12;N;Bold;0;FF000000;RUN;" + displayName + " has signed back in (" + DateTime.Now.ToString() + ")>>>";
+                                window.OfflineMessage = "Trebuchet MS???12???N???Bold???0???FF000000???RUN???" + displayName + " has signed back in (" + DateTime.Now.ToString() + ")>>>";
                             else if (_status == "3" || _status == "4")
-                                window.OfflineMessage = "Trebuchet MS;12;N;Bold;0;FF000000;RUN;" + displayName + " appears to be offline>>>Trebuchet MS;12;I;Normal;0;FF000000;RUN; and will receive your messages after signing in.>>>";
+                                window.OfflineMessage = "Trebuchet MS???12???N???Bold???0???FF000000???RUN???" + displayName + " appears to be offline>>>Trebuchet MS???12???I???Normal???0???FF000000???RUN??? and will receive your messages after signing in.>>>";
 
                             window.Activate();
                             if (window.WindowState == System.Windows.WindowState.Minimized)
@@ -426,9 +427,9 @@ namespace Pelralix.Messenger
                     else
                     {
                         if (_status == "1")
-                            window.OfflineMessage = "Trebuchet MS;12;N;Bold;0;FF000000;RUN;" + displayName + " has signed back in (" + DateTime.Now.ToString() + ")>>>";
+                            window.OfflineMessage = "Trebuchet MS???12???N???Bold???0???FF000000???RUN???" + displayName + " has signed back in (" + DateTime.Now.ToString() + ")>>>";
                         else if (_status == "3" || _status == "4")
-                            window.OfflineMessage = "Trebuchet MS;12;N;Bold;0;FF000000;RUN;" + displayName + " appears to be offline>>>Trebuchet MS;12;I;Normal;0;FF000000;RUN; and will receive your messages after signing in.>>>";
+                            window.OfflineMessage = "Trebuchet MS???12???N???Bold???0???FF000000???RUN???" + displayName + " appears to be offline>>>Trebuchet MS???12???I???Normal???0???FF000000???RUN??? and will receive your messages after signing in.>>>";
 
                         window.Activate();
                         if (window.WindowState == System.Windows.WindowState.Minimized)
@@ -706,10 +707,10 @@ namespace Pelralix.Messenger
                             if (cresult.Count() > 0)
                             {
                                 var _contacts = cresult.ElementAt(0).Contacts;
-                                var statusResult = from status in _contacts where status.CloginId == fromloginId select status.Status;
+                                var statusResult = from status in _contacts where status.ContactName == fromloginId select status.Status;
                                 string statusvalue = statusResult.FirstOrDefault();
                                 if (statusvalue == "3")
-                                    window.OfflineMessage="Trebuchet MS;12;N;Bold;0;FF000000;RUN;" + displayName + " appears to be offline>>>Trebuchet MS;12;I;Normal;0;FF000000;RUN; and will receive your messages after signing in.>>>";
+                                    window.OfflineMessage="Trebuchet MS???12???N???Bold???0???FF000000???RUN???" + displayName + " appears to be offline>>>Trebuchet MS???12???I???Normal???0???FF000000???RUN??? and will receive your messages after signing in.>>>";
                             }
 
                             if (!string.IsNullOrEmpty(message))
@@ -763,10 +764,10 @@ namespace Pelralix.Messenger
                         if (cresult.Count() > 0)
                         {
                             var _contacts = cresult.ElementAt(0).Contacts;
-                            var statusResult = from status in _contacts where status.CloginId == fromloginId select status.Status;
+                            var statusResult = from status in _contacts where status.ContactName == fromloginId select status.Status;
                             string statusvalue = statusResult.FirstOrDefault();
                             if (statusvalue == "3")
-                                window.OfflineMessage = "Trebuchet MS;12;N;Bold;0;FF000000;RUN;" + displayName + " appears to be offline>>>Trebuchet MS;12;I;Normal;0;FF000000;RUN; and will receive your messages after signing in.>>>";
+                                window.OfflineMessage = "Trebuchet MS???12???N???Bold???0???FF000000???RUN???" + displayName + " appears to be offline>>>Trebuchet MS???12???I???Normal???0???FF000000???RUN??? and will receive your messages after signing in.>>>";
                         }
 
                         if (!string.IsNullOrEmpty(message))

@@ -3,6 +3,7 @@ using System.Threading;
 using System.Windows.Forms.Integration;
 using System.Windows;
 using Pelralix.AllInOneMessenger;
+using Utility = Pelralix.AllInOneMessenger.Utility;
 using Pelralix.Chat;
 using static Pelralix.Chat.ServiceData;
 using System.Collections.Generic;
@@ -97,10 +98,10 @@ namespace Pelralix.Messenger
                                 ElementHost.EnableModelessKeyboardInterop(frmSendMsg);
                                 // The condgrp and condCont lambdas are built once and cached for
                                 // reuse in this call.
-                                var currGroup = GetGroup(msgText.IM).Where(condgrp ?? (condgrp = x => x.Name == "Contact"));
+                                var currGroup = GetGroup(msgText.IM).Where(condgrp ?? (condgrp = x => x.GroupName == "Contact"));
                                 if (currGroup.Count() > 0)
                                 {
-                                    var currCont = currGroup.ElementAt(0).Contacts.Where(condCont ?? (condCont = x => x.LoginName.ToLower()
+                                    var currCont = currGroup.ElementAt(0).Contacts.Where(condCont ?? (condCont = x => x.ContactName.ToLower()
                                       == fromloginId.ToLower())).Select(x => x.Status);
                                     // ElementAt(0) throws if the sender is not in the "Contact"
                                     // group. The outer catch then logs it, and the new window is
@@ -152,10 +153,10 @@ namespace Pelralix.Messenger
 
                             System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = true;
                             ElementHost.EnableModelessKeyboardInterop(frmSendMsg);
-                            var currGroup = GetGroup(msgText.IM).Where(condgrp ?? (condgrp = x => x.Name == "Contact"));
+                            var currGroup = GetGroup(msgText.IM).Where(condgrp ?? (condgrp = x => x.GroupName == "Contact"));
                             if (currGroup.Count() > 0)
                             {
-                                var currCont = currGroup.ElementAt(0).Contacts.Where(condCont ?? (condCont = x => x.LoginName.ToLower()
+                                var currCont = currGroup.ElementAt(0).Contacts.Where(condCont ?? (condCont = x => x.ContactName.ToLower()
                                   == fromloginId.ToLower())).Select(x => x.Status);
                                 string status = currCont.ElementAt(0);
                                 if (status == "3")
@@ -332,7 +333,7 @@ namespace Pelralix.Messenger
                         frmOffliemmsg.OnMouseClick += new WndOfflineMessages.OnMouseClickHandler(frmOffliemmsg_OnMouseClick);
 
                         frmOffliemmsg.lstOffmsg = lstmsgs;
-                        frmOffliemmsg.IMCode = "ralbeno";
+                        frmOffliemmsg.IMCode = "sski";
                         frmOffliemmsg.Owner = this;
                         ElementHost.EnableModelessKeyboardInterop(frmOffliemmsg);
                         frmOffliemmsg.Title = title;
@@ -351,7 +352,7 @@ namespace Pelralix.Messenger
                     frmOffliemmsg.OnMouseClick += new WndOfflineMessages.OnMouseClickHandler(frmOffliemmsg_OnMouseClick);
 
                     frmOffliemmsg.lstOffmsg = lstmsgs;
-                    frmOffliemmsg.IMCode = "ralbeno";
+                    frmOffliemmsg.IMCode = "sski";
                     frmOffliemmsg.Owner = this;
                     ElementHost.EnableModelessKeyboardInterop(frmOffliemmsg);
                     frmOffliemmsg.Title = title;
@@ -390,7 +391,7 @@ namespace Pelralix.Messenger
                         bw(message);
 
                     // A research-call request is sent only for this service's offline messages.
-                    if (IM.ToLower() == "ralbeno")
+                    if (IM.ToLower() == "sski")
                         CallReqSent();
                 }
             }
@@ -521,9 +522,9 @@ namespace Pelralix.Messenger
         {
             try
             {
-                // The "ralbeno" service is never logged out here. The method returns early when
+                // The "sski" service is never logged out here. The method returns early when
                 // it is the only one in the list.
-                int count = Reference.lstServicegrp.Count(x => x.ServiceShortName.Trim().ToLower() != "ralbeno".ToLower());
+                int count = Reference.lstServicegrp.Count(x => x.ServiceShortName.Trim().ToLower() != "sski".ToLower());
                 if (count == 0)
                 {
                     return;
@@ -533,7 +534,7 @@ namespace Pelralix.Messenger
                 {
                     try
                     {
-                        if (service.ServiceShortName.ToLower() == "ralbeno".ToLower())
+                        if (service.ServiceShortName.ToLower() == "sski".ToLower())
                         {
                             continue;
                         }
@@ -630,8 +631,8 @@ namespace Pelralix.Messenger
                 // Each service is pruned only when archiving is enabled for it and its retention
                 // is not "never". The folder names passed here must match the names used when
                 // archives are written.
-                if (ArchiveSetting.GetRef().IsPelralix && ArchiveSetting.GetRef().RALBENODays.ToLower() != "never")
-                    DeleteMsgArchiveFiles("ralbeno".ToLower(), ArchiveSetting.GetRef().RALBENODays);
+                if (ArchiveSetting.GetRef().IsPelralix && ArchiveSetting.GetRef().SSKIDays.ToLower() != "never")
+                    DeleteMsgArchiveFiles("sski".ToLower(), ArchiveSetting.GetRef().SSKIDays);
                 if (ArchiveSetting.GetRef().IsYahoo && ArchiveSetting.GetRef().YahDays.ToLower() != "never")
                     DeleteMsgArchiveFiles("yah".ToLower(), ArchiveSetting.GetRef().YahDays);
                 if (ArchiveSetting.GetRef().IsMSN && ArchiveSetting.GetRef().MsnDays.ToLower() != "never")

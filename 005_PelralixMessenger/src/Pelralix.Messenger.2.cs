@@ -766,13 +766,10 @@ namespace Pelralix.Messenger {
 
         private void popAlert_OnClick(string im, string loginName) {
 
-            WndSendMessage wndSendMessage = null;
-
             try {
 
                 // Invoke is always used here, because the alert click may arrive from a non-UI
-                // thread. The callback runs synchronously, so wndSendMessage is set before the try
-                // block ends.
+                // thread.
                 this.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Send, new System.Threading.ThreadStart(() => {
 
                     var selectedObject = new Pelralix.Chat.CContact();
@@ -785,39 +782,8 @@ namespace Pelralix.Messenger {
 
                     selectedObject.GroupName = Pelralix.Chat.ServiceData.Reference.FetchGroupFromService(im.ToLower())[0].GroupName;
 
-                    // This lookup matches the exact loginName, while the typing handler looks up
-                    // lower-cased names.
-                    var m_message = dicMessage.Where(x => x.Key == loginName);
-
-                    if (m_message.Count() == 0) {
-                        wndSendMessage = new WndSendMessage(selectedObject, this);
-                        wndSendMessage.OnRaiseError += new WndSendMessage.OnRaiseErrorHandler(frmBuySellOrder_OnRaiseError);
-                        wndSendMessage.OnSendReguest += new WndSendMessage.OnSendReguesteHandler(frmBuySellOrder_OnSendReguest);
-                        wndSendMessage.OnIMTextMessageBlink += new WndSendMessage.OnIMTextMessageBlinkHandler(OnIMTextMessageBlinkHandler);
-                        wndSendMessage.OnStartChat += new WndSendMessage.OnStartChatHandler(wndSendMessage_OnStartChat);
-                        wndSendMessage.WindowStartupLocation = System.Windows.WindowStartupLocation.Manual;
-                        wndSendMessage.WindowState = System.Windows.WindowState.Normal;
-                        // The window is first shown fully transparent, and InitializePopup then
-                        // decides whether it is shown again.
-                        wndSendMessage.Opacity = 0;
-                        wndSendMessage.Show();
-                        // The setting is read in seconds and converted to milliseconds, so a value
-                        // of 3 becomes 3000. Convert.ToInt32 throws on non-numeric text.
-                        wndSendMessage.BetweenSlidingTime = Convert.ToInt32(Pelralix.Chat.ServiceData.Reference.VarStgSettings.NotificationBetweentimeSlidingSpeed) * 1000;
-
-
-                        if (wndSendMessage.InitializePopup(new PopupItem() { IM = im, ContactName = loginName, Status = "1" }))
-                            wndSendMessage.Show();
-
-                        // The window is registered only after setup, so a later click reuses it
-                        // instead of opening a second one.
-                        dicMessage.Add(loginName, wndSendMessage);
-                    }
-                    else {
-                        wndSendMessage = m_message.FirstOrDefault().Value;
-                        wndSendMessage.Activate();
-                        wndSendMessage.WindowState = System.Windows.WindowState.Normal;
-                    }
+                    // The conversation opens, or comes forward, as from the contact list.
+                    messenger1_OnContactNodeDoubleClick(im, selectedObject);
                 }));
 
 
