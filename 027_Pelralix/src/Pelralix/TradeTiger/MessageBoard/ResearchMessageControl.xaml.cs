@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger.MessageBoard
                     var url = isVisible ? WebLinks.LinkResearchAfterLogin : WebLinks.LinkResearchBeforeLogin;
                     // Each call creates a new hosted browser and adds it to the grid. The earlier
                     // one is not removed, so repeated calls stack hosts.
-                    webBrowBanner = GetBrowser(new BrowserOptions() { URL = url });
+                    webBrowBanner = GetBrowser(new BrowserOptions() { Url = url });
                     Utilities.SetVisibility(webBrowBanner, Visibility.Visible);
                     ((Grid)Content).Children.Add(webBrowBanner);
                 }
@@ -147,12 +147,12 @@ namespace Pelralix.TradeTiger.MessageBoard
                     if (Constants.AppID == Constants.AppIDs.TradeTigerBranch)
                     {
                         var url = WebLinks.LinkResearchComm;
-                        webBrowBanner = GetBrowser(new BrowserOptions() { URL = url });
+                        webBrowBanner = GetBrowser(new BrowserOptions() { Url = url });
                     }
                     else
                     {
                         var url = WebLinks.LinkResearchBannerComm;
-                        webBrowBanner = GetBrowser(new BrowserOptions() { URL = url });
+                        webBrowBanner = GetBrowser(new BrowserOptions() { Url = url });
                     }
 
                     ((Grid)Content).Children.Add(webBrowBanner);
