@@ -1,5 +1,5 @@
 using System;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.DataModel;
 using System.Collections.Generic;
 using Pelralix.TradeTiger.OrderServices;

@@ -255,8 +255,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
         public DisplaySettings StrategyDisplaySettingsBackUp
         {
-            get { return lf; }
-            private set { lf = value; }
+            get { return originalDisplaySettings; }
+            private set { originalDisplaySettings = value; }
         }
 
         #region  SquareOff
@@ -290,8 +290,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 if (!returnVal)
                     ActedStrategyCalls.Add(strategyCall);
 
-                if (la != null)
-                    la(Constants.eCRUD.ADDED, strategyCall);
+                if (OnActedCalls != null)
+                    OnActedCalls(Constants.eCRUD.ADDED, strategyCall);
 
             }
             catch (Exception ex)

@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 // unlike below.
                 if (data == null)
                 {
-                    kx();
+                    OnStrategyCoreCompleted();
                     return;
                 }
 
@@ -154,9 +154,9 @@ namespace Pelralix.TradeTiger.StrategyRepository
                         bool s3 = Serializer.Serialize(AssetExchangeDetails, Constants.StrategyRepositoryFolder + Constants.StrategyExchangeMap);
                         bool s4 = Serializer.Serialize(StrategyStatuses, Constants.StrategyRepositoryFolder + Constants.StrategyStatus);
                         bool s5 = this.Save();
-                        if (kx != null)
+                        if (OnStrategyCoreCompleted != null)
                         {
-                            kx();
+                            OnStrategyCoreCompleted();
                         }
                     }
                 }
@@ -315,8 +315,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 }
                 // ky fires even when data is null, so listeners learn the master download finished
                 // with nothing to apply.
-                if(ky!=null)
-                ky();
+                if(OnStrategyInfoCompleted!=null)
+                OnStrategyInfoCompleted();
             }
             catch (Exception exception)
             {
@@ -369,9 +369,9 @@ namespace Pelralix.TradeTiger.StrategyRepository
             {
                 // With null data and no kz listener this check falls through and the foreach below
                 // throws, which the outer catch reports.
-                if (data == null && kz != null)
+                if (data == null && OnStrategySendDeltaDownload != null)
                 {
-                    kz();
+                    OnStrategySendDeltaDownload();
                     return;
                 }
                 // A delta download rebuilds the subscribe list from scratch; a non-delta call
@@ -423,8 +423,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 // empty list is not written, leaving any earlier file in place.
                 if(isDownloadDeltaData)
                 {
-                    if(kz != null)
-                        kz();
+                    if(OnStrategySendDeltaDownload != null)
+                        OnStrategySendDeltaDownload();
 
                     lock (lstSubscribeScrip)
                     {
@@ -524,8 +524,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
                                 SubscribedStrategyCalls.Add(objstrategyCalls);
                                 // INSERT notifications are raised only outside a delta download; a
                                 // delta download reports through ld and lc after the loop instead.
-                                if (!isDeltaDownload && kw != null)
-                                    kw(Constants.eCRUD.INSERT, objstrategyCalls);
+                                if (!isDeltaDownload && OnStrategyCallAddUpdate != null)
+                                    OnStrategyCallAddUpdate(Constants.eCRUD.INSERT, objstrategyCalls);
                             }
                         }
                     }
@@ -570,15 +570,15 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     
                     // ld receives a snapshot copy of the subscribed calls, so later changes to
                     // SubscribedStrategyCalls do not alter what listeners hold.
-                    if (ld != null)
-                        ld(true, SubscribedStrategyCalls.ToList());
+                    if (OnCMPrequest != null)
+                        OnCMPrequest(true, SubscribedStrategyCalls.ToList());
                 }
 
                 // lc reports whether any incoming call matched a subscription during this delta
                 // download.
-                if (isDeltaDownload && lc != null)
+                if (isDeltaDownload && OnDeltaDownloadCompleted != null)
                 {
-                    lc(isStrategyUpdated);
+                    OnDeltaDownloadCompleted(isStrategyUpdated);
                 }
             }
             catch (Exception exception)

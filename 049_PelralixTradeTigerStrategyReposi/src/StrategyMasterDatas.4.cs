@@ -85,8 +85,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
                         ActedStrategyCalls.Add(mSC);
 
-                        if (la != null)
-                            la(Constants.eCRUD.Create, mSC);
+                        if (OnActedCalls != null)
+                            OnActedCalls(Constants.eCRUD.Create, mSC);
                     }
                 }
 
@@ -98,8 +98,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     ReconcileActedCalls();
                     // Acted Calls End
 
-                    if (ld != null)
-                        ld(true, ActedStrategyCalls.ToList());
+                    if (OnCMPrequest != null)
+                        OnCMPrequest(true, ActedStrategyCalls.ToList());
                 }
             }
             catch (Exception exception)
@@ -236,8 +236,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
                                 if (!SubscribedStrategyCalls.Any(s => s.StrategyCallID == mStrategy.StrategyCallID))
                                     SubscribedStrategyCalls.Add(mStrategy);
 
-                                if (kw != null)
-                                    kw(Constants.eCRUD.Update, mStrategy);
+                                if (OnStrategyCallAddUpdate != null)
+                                    OnStrategyCallAddUpdate(Constants.eCRUD.Update, mStrategy);
                             }
 
                             // An acted call can be a separate object with the same ID. That copy

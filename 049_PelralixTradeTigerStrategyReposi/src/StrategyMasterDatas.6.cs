@@ -70,8 +70,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
         {
             // The handler is called only when one is attached; with no handler the activity update
             // is silently dropped.
-            if (le != null)
-                le(ID, lstStrategycalls);
+            if (OnStrategyMyActivity != null)
+                OnStrategyMyActivity(ID, lstStrategycalls);
         }
         public void AddATCOrderInfoDetails(OrderInfo orderInfo, string orderID)
         {
@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                                 // Remove is given the FirstOrDefault result; when no acted call
                                 // matches, Remove(null) returns false and nothing is removed.
                                 bool result = ActedStrategyCalls.Remove(ActedStrategyCalls.FirstOrDefault(scall => scall.StrategyCallId == modifiedCall.StrategyCallId));
-                                la(Constants.eCRUD.DELETE, modifiedCall);
+                                OnActedCalls(Constants.eCRUD.DELETE, modifiedCall);
                             }
                         }
 
@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                                 modifiedCall.RecommApplied = false;
 
                                 bool result = ActedStrategyCalls.Remove(ActedStrategyCalls.FirstOrDefault(scall => scall.StrategyCallId == modifiedCall.StrategyCallId));
-                                la(Constants.eCRUD.DELETE, modifiedCall);
+                                OnActedCalls(Constants.eCRUD.DELETE, modifiedCall);
                             }
                         }
 
@@ -360,7 +360,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                                         modifiedCall.RecommApplied = false;
 
                                         bool result = ActedStrategyCalls.Remove(ActedStrategyCalls.FirstOrDefault(scall => scall.StrategyCallId == modifiedCall.StrategyCallId));
-                                        la(Constants.eCRUD.DELETE, modifiedCall);
+                                        OnActedCalls(Constants.eCRUD.DELETE, modifiedCall);
                                     }
                                 }
                                 break;

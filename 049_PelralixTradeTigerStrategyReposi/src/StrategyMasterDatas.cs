@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 }
                 // Keeps a copy of the loaded or defaulted settings so the display panel can later
                 // revert unsaved edits through SetOriginalDisplaySettings.
-                OriginalDisplaySettings = displaySettings.Clone();
+                originalDisplaySettings = displaySettings.Clone();
                 #region --latest call date time per product--
                 // Builds the latest market and server time per product so later delta downloads
                 // can ask only for calls newer than these. Market and server maxima are taken
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
         {
             try
             {
-                OriginalDisplaySettings = displaySettings.Clone();
+                originalDisplaySettings = displaySettings.Clone();
             }
             catch (Exception ex) { GeneralEvents.Reference.DispatchErrorMessage("SetDisplaySettings()", ex); }
         }
@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 if (isDisplaySettingsSettoOriginal)
                 {
                     // Restores from a clone so later edits don't change the stored baseline.
-                    displaySettings = OriginalDisplaySettings.Clone();
+                    displaySettings = originalDisplaySettings.Clone();
                 }
             }
             catch (Exception ex) { GeneralEvents.Reference.DispatchErrorMessage("SetOriginalDisplaySettings()", ex); }
