@@ -693,7 +693,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                     catch (Exception ex) { Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, ex); }
                                 }
                             }
-                            else if (stgy.customerid == Convert.ToInt32(UserInfo.GetLoginID()))
+                            else if (stgy.customerid == Convert.ToInt32(UserInfo.LoginID))
                             {
                                 // This path runs only when ClientList is empty. It matches on the
                                 // logged-in user's id and also accepts NCM strategies, checked
