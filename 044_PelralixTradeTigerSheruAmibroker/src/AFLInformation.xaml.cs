@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             }
             catch (Exception exception)
             {
-                Global.Tools.Logger.Log(Clsglobal.LogFolder, MethodBase.GetCurrentMethod().Name, exception);
+                StrategyMasterLogger.Reference().LogError(MethodBase.GetCurrentMethod().Name, exception);
             }
         }
 

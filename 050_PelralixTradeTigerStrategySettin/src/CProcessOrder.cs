@@ -88,13 +88,13 @@ namespace Pelralix.TradeTiger.StrategySetting
 
         Thread th_ProcessTick, th_ProcessQToken, th_CreateTransaction, th_UpdateOrders;
 
-        CTQueue<Order> QTransactionRequest = new CTQueue<Order>();
+        CQueue<Order> QTransactionRequest = new CQueue<Order>();
 
-        CTQueue<Order> QOutboundAdapter = new CTQueue<Order>();
+        CQueue<Order> QOutboundAdapter = new CQueue<Order>();
 
-        public CTQueue<DepthVO> QDepth = new CTQueue<DepthVO>();
+        public CQueue<DepthVO> QDepth = new CQueue<DepthVO>();
 
-        public CTQueue<Int32> QToken = new CTQueue<Int32>();
+        public CQueue<Int32> QToken = new CQueue<Int32>();
 
         /// <summary>
         /// flag for sending and receiving order.
@@ -549,7 +549,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 // Subscribers are notified on every processed tick, whether or not an order was
                 // raised.
                 RaiseonStgyUpdate(objStgyDetails);
-                EventLogs.Reference.Qlogger.Enqueue(objStgyDetails.ToString());
+                CStrategyLogger.Reference.Qlogger.Enqueue(objStgyDetails.ToString());
 
             }
             catch (Exception ex)
@@ -771,7 +771,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 if (objStgyDetails.ExistingQty > 0)
                     objStgyDetails.M2M = objStgyDetails.ExistingQty * (objStgyDetails.AvgExistingDiff - objStgyDetails.CurrDiff);
                 RaiseonStgyUpdate(objStgyDetails);
-                EventLogs.Reference.Qlogger.Enqueue(objStgyDetails.ToString());
+                CStrategyLogger.Reference.Qlogger.Enqueue(objStgyDetails.ToString());
 
             }
             catch (Exception ex)
@@ -987,7 +987,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 if (objStgyDetails.ExistingQty > 0)
                     objStgyDetails.M2M = objStgyDetails.ExistingQty * (objStgyDetails.CurrDiff - objStgyDetails.AvgExistingDiff);
                 RaiseonStgyUpdate(objStgyDetails);
-                EventLogs.Reference.Qlogger.Enqueue(objStgyDetails.ToString());
+                CStrategyLogger.Reference.Qlogger.Enqueue(objStgyDetails.ToString());
 
             }
             catch (Exception ex)
@@ -1204,7 +1204,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 if (objStgyDetails.ExistingQty > 0)
                     objStgyDetails.M2M = objStgyDetails.ExistingQty * (objStgyDetails.AvgExistingDiff - objStgyDetails.CurrDiff);
                 RaiseonStgyUpdate(objStgyDetails);
-                EventLogs.Reference.Qlogger.Enqueue(objStgyDetails.ToString());
+                CStrategyLogger.Reference.Qlogger.Enqueue(objStgyDetails.ToString());
             }
             catch (Exception ex)
             {
@@ -1722,7 +1722,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                             QOutboundAdapter.Enqueue(objorder);
                         }
                         RaiseonStgyUpdate(dicStrategyMaster[stgyid]);
-                        EventLogs.Reference.Qlogger.Enqueue(dicStrategyMaster[stgyid].ToString());
+                        CStrategyLogger.Reference.Qlogger.Enqueue(dicStrategyMaster[stgyid].ToString());
                     }
                 }
             }
@@ -1776,7 +1776,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     // dicStrategyMaster makes them throw, and the exception is caught and logged
                     // below.
                     RaiseonStgyUpdate(dicStrategyMaster[stgyid]);
-                    EventLogs.Reference.Qlogger.Enqueue(dicStrategyMaster[stgyid].ToString());
+                    CStrategyLogger.Reference.Qlogger.Enqueue(dicStrategyMaster[stgyid].ToString());
                 }
             }
             catch (Exception ex)
@@ -1823,7 +1823,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                             QOutboundAdapter.Enqueue(objorder);
                         }
                     }
-                    EventLogs.Reference.Qlogger.Enqueue(dicStrategyMaster[stgyid].ToString());
+                    CStrategyLogger.Reference.Qlogger.Enqueue(dicStrategyMaster[stgyid].ToString());
                     // The XML row is rewritten on every exchange acknowledgement. This only
                     // succeeds if exactly one row for this strategy exists in StgySettings.xml.
                     UpdateXMLRecord(dicStrategyMaster[stgyid]);
@@ -1879,7 +1879,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                             }
                         }
                     }
-                    EventLogs.Reference.Qlogger.Enqueue(dicStrategyMaster[stgyid].ToString());
+                    CStrategyLogger.Reference.Qlogger.Enqueue(dicStrategyMaster[stgyid].ToString());
                     UpdateXMLRecord(dicStrategyMaster[stgyid]);
                     RaiseonStgyUpdate(dicStrategyMaster[stgyid]);
                 }
@@ -1934,7 +1934,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                             }
                         }
                     }
-                    EventLogs.Reference.Qlogger.Enqueue(dicStrategyMaster[stgyid].ToString());
+                    CStrategyLogger.Reference.Qlogger.Enqueue(dicStrategyMaster[stgyid].ToString());
                     UpdateXMLRecord(dicStrategyMaster[stgyid]);
                     RaiseonStgyUpdate(dicStrategyMaster[stgyid]);
                 }
@@ -2187,7 +2187,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     objOrdDet.PL = profit * objOrdDet.ExecutedQty1;
                                 }
                             }
-                            EventLogs.Reference.Qlogger.Enqueue(dicStrategyMaster[stgyid].ToString());
+                            CStrategyLogger.Reference.Qlogger.Enqueue(dicStrategyMaster[stgyid].ToString());
                             UpdateXMLRecord(dicStrategyMaster[stgyid]);
                             RaiseonStgyUpdate(dicStrategyMaster[stgyid]);
                         }

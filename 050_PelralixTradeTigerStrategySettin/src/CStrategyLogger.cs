@@ -3,20 +3,21 @@ using System.Collections.Concurrent;
 using System.Threading;
 using System.Windows;
 using NSpring.Logging;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.StrategySetting
 {
     public class CStrategyLogger
     {
         #region
-        private Logger logger;
+        private NSpring.Logging.Logger logger;
         public Thread Thlogger;
         #endregion
         /// <summary>
         /// Producers enqueue text here and the worker thread writes it, so callers do not block on
         /// file output.
         /// </summary>
-        public CTQueue<string> Qlogger = new CTQueue<string>();
+        public CQueue<string> Qlogger = new CQueue<string>();
         public CStrategyLogger()
         {
 

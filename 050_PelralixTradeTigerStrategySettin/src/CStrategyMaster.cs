@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 
-using Pelralix.TradeTiger.Global.Structs;
 
 namespace Pelralix.TradeTiger.StrategySetting
 {
