@@ -393,5 +393,37 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 return 0;
             }
         }
+
+        public string StrikeSelection { get; set; }
+        public int StrategyFontSize { get; set; }
+        public string PositiveColor { get; set; }
+        public string NegativeColor { get; set; }
+        public int FooterDiff { get; set; }
+        public string FooterDiffOpenColor { get; set; }
+        public string FooterDiffCloseColor { get; set; }
+        public int FooterPer { get; set; }
+        public int MessageBoxMaxRows { get; set; }
+        public int BackGroundSubRed { get; set; }
+        public int BackGroundEvenRed { get; set; }
+        public int BackGroundOddRed { get; set; }
+        public int BackGroundUPRed { get; set; }
+        public int BackGroundDownRed { get; set; }
+        public int BackGroundSubGreen { get; set; }
+        public int BackGroundEvenGreen { get; set; }
+        public int BackGroundOddGreen { get; set; }
+        public bool IsMarketPriceShow { get; set; }
+        public bool IsCurrentPriceShow { get; set; }
+        public bool IsSpotPriceShow { get; set; }
+        public bool IsIndexPriceShow { get; set; }
+        public bool IsMessageShow { get; set; }
+        public bool IsProfitExitShow { get; set; }
+
+        /// <summary>
+        /// A copy holding the same settings (kept as the baseline to revert to).
+        /// </summary>
+        public DisplaySettings Clone()
+        {
+            return (DisplaySettings)MemberwiseClone();
+        }
     }
 }

@@ -61,6 +61,14 @@ namespace Pelralix.TradeTiger.StrategyRepository
         /// AddScripDetail's error reporting.
         /// </summary>
         public List<SubscribeScrip> ScripDetail { get; private set; }
+
+        public int AssetId { get; set; }
+        public int ExchangeId { get; set; }
+
+        /// <summary>
+        /// The contracts subscribed for the asset on the exchange.
+        /// </summary>
+        public List<SubscribeProduct> lstProduct = new List<SubscribeProduct>();
         public void AddScripDetail(SubscribeScrip scrScrip)
         {
             try
@@ -76,5 +84,16 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
         }
 
+    }
+    /// <summary>
+    /// One subscribed contract of an asset.
+    /// </summary>
+    [Serializable]
+    public class SubscribeProduct
+    {
+        public int ProductId { get; set; }
+        public string ContractSeries { get; set; }
+        public int ContractYear { get; set; }
+        public DateTime ContractMonth { get; set; }
     }
 }

@@ -79,5 +79,9 @@ namespace Pelralix.TradeTiger.StrategyRepository
         }
 
 
+
+        public string ScripCode { get; set; }
+
+        public int Id { get; set; }
     }
 }

@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 // This adds to the base class list, not to the collection returned by this class's
                 // Indexes property. If the parent add throws, the index is not added and the error
                 // is only logged.
-                index.Parent.Add(this);
+                ((CheckItemBase)index).Parent.Add(this);
                 base.Indexes.Add(index);
             }
             catch (Exception ex)
@@ -235,18 +235,18 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 // subscription method and data[5] a 0/1 subscribed flag. Any non-zero flag reads
                 // as subscribed. An exchange keeps one entry, so a later message for it overwrites
                 // the earlier one.
-                var existingSub = SubscriptionStrings.FirstOrDefault(S => S.ExchangeId == Convert.ToInt32(data[2]));
+                var existingSub = SubscriptionStrings.FirstOrDefault(S => S.ExchangeID == Convert.ToInt32(data[2]));
                 if (existingSub == null)
                 {
                     // The contract list is stored wrapped in commas so ReloadData can match whole
                     // ids. For example, "12,45" is kept as ",12,45,", and a search for ",1," or
                     // ",2," does not hit it.
-                    SubscriptionStrings.Add(new SubscribeScrip { IsSubscribed = Convert.ToBoolean(Convert.ToInt32(data[5])), ExchangeId = Convert.ToInt32(data[2]), contracts = string.Concat(",", data[3], ","), SubscriptionMethod = Convert.ToInt32(data[4]) });
+                    SubscriptionStrings.Add(new SubscribeScrip { IsActive = Convert.ToBoolean(Convert.ToInt32(data[5])), ExchangeID = Convert.ToInt32(data[2]), Scrips = string.Concat(",", data[3], ","), SubscriptionMethod = Convert.ToInt32(data[4]) });
                 }
                 else
                 {
-                    existingSub.IsSubscribed = Convert.ToBoolean(Convert.ToInt32(data[5]));
-                    existingSub.contracts = string.Concat(",", data[3], ",");
+                    existingSub.IsActive = Convert.ToBoolean(Convert.ToInt32(data[5]));
+                    existingSub.Scrips = string.Concat(",", data[3], ",");
                     existingSub.SubscriptionMethod = Convert.ToInt32(data[4]);
                 }
             }
@@ -272,10 +272,10 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     {
                         // Only subscribed entries are applied, and scrips are only ever set to
                         // checked here. Scrips not listed keep their current state.
-                        if (item.IsSubscribed)
+                        if (item.IsActive)
                         {
                             IEnumerable<CheckItemBase> filteredScripsByExchangeId = indeBase.ScripDetails.Select(S => new { _base = (CheckItemBase)S, _scrip = S as Scrip })
-                                .Where(S => S._scrip.ExchangeId == item.ExchangeId && item.contracts.Split(',').Contains(S._scrip.Id.ToString()))
+                                .Where(S => S._scrip.ExchangeID == item.ExchangeID && item.Scrips.Split(',').Contains(S._scrip.Id.ToString()))
                                 .Select(S => S._base);
                             foreach (CheckItemBase scripBase in filteredScripsByExchangeId)
                             {
@@ -305,7 +305,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 {
                     // A scrip is checked only if some stored list contains ",id,", which matches
                     // the comma-wrapped form written by UpdateSubscriptioNList.
-                    scrip.IsChecked = SubscriptionStrings.Any(S => S.contracts.Contains(string.Concat(",", scrip.Id, ",")));
+                    scrip.IsChecked = SubscriptionStrings.Any(S => S.Scrips.Contains(string.Concat(",", scrip.Id, ",")));
                 }
             }
             catch (Exception ex)
@@ -324,19 +324,19 @@ namespace Pelralix.TradeTiger.StrategyRepository
             StringBuilder sbUnSubscribeData = new StringBuilder();
             List<int> unSubScrips = new List<int>();
             var result = from d in UniqueScrips
-                         group d by d.ExchangeId into g
+                         group d by d.ExchangeID into g
                          select new { exchange = g.Key, scrip = g };
             int iCount = 0;
             foreach (var finalList in result)
             {
                 string subscribeScrip = string.Join(",", finalList.scrip.Where(S => S.IsChecked == true).Select(S => S.Id));
-                var existingSub = SubscriptionStrings.FirstOrDefault(S => S.ExchangeId == finalList.exchange);
+                var existingSub = SubscriptionStrings.FirstOrDefault(S => S.ExchangeID == finalList.exchange);
                 // The exchange is skipped when the comma-joined checked ids equal one element of
                 // the stored list, for example checked "12" against stored ",12,". It is also
                 // skipped when nothing is checked and either no entry exists or the stored list
                 // splits into an empty element.
-                if ((!string.IsNullOrEmpty(subscribeScrip) && existingSub != null && (existingSub.contracts.Split(',').Contains(subscribeScrip))) ||
-                    ((string.IsNullOrEmpty(subscribeScrip) && existingSub == null) || (string.IsNullOrEmpty(subscribeScrip) && existingSub != null && existingSub.contracts.Split(',').Contains(subscribeScrip))))
+                if ((!string.IsNullOrEmpty(subscribeScrip) && existingSub != null && (existingSub.Scrips.Split(',').Contains(subscribeScrip))) ||
+                    ((string.IsNullOrEmpty(subscribeScrip) && existingSub == null) || (string.IsNullOrEmpty(subscribeScrip) && existingSub != null && existingSub.Scrips.Split(',').Contains(subscribeScrip))))
                     continue;
                 else
                 {
@@ -361,18 +361,18 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     {
                         // Split always returns at least one element, so an existing entry always
                         // adds its exchange.
-                        if (existingSub.contracts.Split(',').Any()) unSubScrips.Add(finalList.exchange);
-                        if (subscribeScrip == string.Empty) existingSub.IsSubscribed = false; else existingSub.IsSubscribed = true;
-                        existingSub.contracts = subscribeScrip;
+                        if (existingSub.Scrips.Split(',').Any()) unSubScrips.Add(finalList.exchange);
+                        if (subscribeScrip == string.Empty) existingSub.IsActive = false; else existingSub.IsActive = true;
+                        existingSub.Scrips = subscribeScrip;
                     }
                     else
                     {
                         SubscribeScrip newscrip = new SubscribeScrip();
-                        newscrip.ExchangeId = finalList.exchange;
-                        newscrip.contracts = subscribeScrip;
+                        newscrip.ExchangeID = finalList.exchange;
+                        newscrip.Scrips = subscribeScrip;
                         // This branch is reached only with a non-empty id list, because an empty
                         // selection with no entry is skipped above.
-                        newscrip.IsSubscribed = true;
+                        newscrip.IsActive = true;
                         SubscriptionStrings.Add(newscrip);
                         unSubScrips.Add(finalList.exchange);
                     }
@@ -391,20 +391,20 @@ namespace Pelralix.TradeTiger.StrategyRepository
             {
                 StringBuilder sbUnSubscribeData = new StringBuilder();
                 var result = from d in UniqueScrips.Where(S => S.IsChecked == true)
-                             group d by d.ExchangeId into g
+                             group d by d.ExchangeID into g
                              select new { exchange = g.Key, scrip = g };
                 // Picks unsubscribed entries whenever at least one exchange with checked scrips
                 // differs from the entry's exchange. With checks on exchanges 1 and 2, an
                 // unsubscribed entry for exchange 1 qualifies because of exchange 2. With nothing
                 // checked, nothing qualifies.
-                var filteredScrip = SubscriptionStrings.Where(scrip => result.Count(S=>S.exchange != scrip.ExchangeId) > 0 && scrip.IsSubscribed==false);
+                var filteredScrip = SubscriptionStrings.Where(scrip => result.Count(S=>S.exchange != scrip.ExchangeID) > 0 && scrip.IsActive==false);
                 int iCount = 0;
                 foreach (SubscribeScrip finalList in filteredScrip)
                 {
                     iCount++;
                     // Record TradeId|strategyId|exchange||0, carrying an empty id list.
                     sbUnSubscribeData.Append(this.TradeId).Append("|").Append(strategyId).Append("|")
-                            .Append(finalList.ExchangeId).Append("|").Append(string.Empty).Append("|")
+                            .Append(finalList.ExchangeID).Append("|").Append(string.Empty).Append("|")
                             .Append("0") .Append(Constants.RecordDelimiter.ElementAt(0));
                 }
                 return Tuple.Create(sbUnSubscribeData.ToString(), iCount);
@@ -452,8 +452,48 @@ namespace Pelralix.TradeTiger.StrategyRepository
         /// </summary>
         public void ResetStrategyDataByCoreData()
         {
-            base.Indexes = AppDefaultHandler.GetInstance().GetStrategyIndexesByStrategyId(strategyId);
-            this.ScripDetails = AppDefaultHandler.GetInstance().GetUniqueScripsByStrategyId(strategyId);
+            base.Indexes = StrategyMasterDatas.Reference.GetStrategyIndexesByStrategyId(strategyId);
+            this.ScripDetails = StrategyMasterDatas.Reference.GetUniqueScripsByStrategyId(strategyId);
+        }
+
+        public int AssetId { get; set; }
+        public int ExchangeId { get; set; }
+        public int StrategyOrder { get; set; }
+        public string AllowedScrips { get; set; }
+
+        /// <summary>
+        /// The subscribed products: asset, exchange, product id, series, year and contract month (seconds).
+        /// </summary>
+        public List<string[]> SubscriptionSetList = new List<string[]>();
+
+        /// <summary>
+        /// Takes the strategy id and the master's trade for it.
+        /// </summary>
+        public void UpdateStrategy(int strategyId)
+        {
+            StrategyId = strategyId;
+            UpdateFromAllStrategy();
+        }
+
+        /// <summary>
+        /// Takes trade, name and order again from the strategy master of StrategyId, when there is one.
+        /// </summary>
+        public void UpdateFromAllStrategy()
+        {
+            StrategyMaster master = StrategyMasterDatas.Reference.GetStrategybyStrategyID(StrategyId);
+            if (master == null)
+                return;
+            TradeId = master.TradeId;
+            StrategyName = master.StrategyName;
+            StrategyOrder = master.StrategyOrder;
+        }
+
+        /// <summary>
+        /// A scrip's selection changed under one of the strategy's indexes: the shown count follows.
+        /// </summary>
+        public void GetSelectedInformation(string source)
+        {
+            FirePropChanged("DisplayName");
         }
     }
 }

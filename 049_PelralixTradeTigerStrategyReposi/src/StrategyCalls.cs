@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 if (theCall == null)
                     this.Add(item);
                 else
-                    this.Replace(this.IndexOf(theCall), item);
+                    this[this.IndexOf(theCall)] = item;
 
                 // This runs after the item is stored, and the stored entry is that same object, so
                 // the new history shows up in the list too.

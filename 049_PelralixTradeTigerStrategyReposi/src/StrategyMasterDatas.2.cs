@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.OrderServices.OrderEntryExitServices;
 using Pelralix.TradeTiger.Global;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
@@ -20,7 +19,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 dicATCMaster.TryGetValue(key, out Atc);
                 if (Atc == null)
                     Atc = new ATCMaster();
-                Atc.lstATcScrips.AddRange(objAtc.lstATcScrips);
+                Atc.ListATCIndex.AddRange(objAtc.ListATCIndex);
                 Atc.AtcDateTime = objAtc.AtcDateTime;
                 if (Constants.IsLogReqRes) GeneralEvents.Reference.LogEvent(this, "Call Remove existed key" + key);
                 if (key != null)
@@ -262,14 +261,14 @@ namespace Pelralix.TradeTiger.StrategyRepository
         #region  SquareOff
         public StrategySquareOff GetSquareOffOrder(string exchange, string scripCode, string orderType)
         {
-            return lstStrategySqOff.Where(x => x.Exchange == exchange && x.ScripCode == scripCode && x.OrderType == orderType).FirstOrDefault();
+            return lstStrategySqOff.Where(x => x.Exchange == exchange && x.ScripCode.ToString() == scripCode && x.OrderType.ToString() == orderType).FirstOrDefault();
         }
 
         public void DeleteSquareOffOrder(long strategyCallId)
         {
             try
             {
-                int result = lstStrategySqOff.RemoveAll(x => x.StrategyOrderID == strategyCallId);
+                int result = lstStrategySqOff.RemoveAll(x => x.StrategyCallId == strategyCallId);
             }
             catch (Exception ex)
             {
@@ -354,9 +353,9 @@ namespace Pelralix.TradeTiger.StrategyRepository
         {
             try
             {
-                StrategyStatusMaster objstatusMaster = StrategyStatuses.Where(x => x.StrategyStatus == statusID).FirstOrDefault();
+                StrategyStatusMaster objstatusMaster = StrategyStatuses.Where(x => x.StatusID == statusID).FirstOrDefault();
 
-                return (objstatusMaster == null ? System.String.Empty : objstatusMaster.StrategyStatusName);
+                return (objstatusMaster == null ? System.String.Empty : objstatusMaster.StatusName);
             }
             catch (Exception ex)
             {
@@ -455,10 +454,10 @@ namespace Pelralix.TradeTiger.StrategyRepository
         public string GetTradeNameByStrategyID(int strategyID)
         {
 
-            StrategyMaster strategy = AllStrategy.Where(x => x.StrategyID == strategyID).FirstOrDefault();
+            StrategyMaster strategy = AllStrategy.Where(x => x.StrategyId == strategyID).FirstOrDefault();
 
             if (strategy != null)
-                return Trades.Where(x => x.TradeID == strategy.TradeID).FirstOrDefault().TradeName;
+                return Trades.Where(x => x.TradeID == strategy.TradeId).FirstOrDefault().TradeName;
             return null;
         }
 
@@ -513,17 +512,17 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
         public StrategyMaster GetStrategybyStrategyID(int strategyId)
         {
-            return AllStrategy.Where(x => x.StrategyID == strategyId).FirstOrDefault();
+            return AllStrategy.Where(x => x.StrategyId == strategyId).FirstOrDefault();
         }
 
         public IEnumerable<StrategyMaster> GetStrategy(int tradeId, int productID)
         {
-            return AllStrategy.Where(x => x.TradeID == tradeId && x.ProductID == productID);
+            return AllStrategy.Where(x => x.TradeId == tradeId && x.ProductId == productID);
         }
 
         public int GetMaxStrategyVersionbyProductID(int productId)
         {
-            return AllStrategy.Where(x => x.ProductID == productId).Max(x => x.StrategyVersion);
+            return AllStrategy.Where(x => x.ProductId == productId).Max(x => x.StrategyVersion);
         }
 
         public IList<StrategyMaster> GetCallStrategiesbyScripCode(string exchangeShortName, int scripCode)
@@ -536,12 +535,12 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     return null;
 
                 IEnumerable<StrategyCall> strCall = (from StrategyCall s in this.StrategyCalls
-                                                     where s.ScripCode == scripCode && s.ExchangeID == exchangeID
+                                                     where s.ScripCode == scripCode && s.ExchangeId == exchangeID
                                                      select s);
 
                 foreach (StrategyCall call in strCall)
                 {
-                    StrategiessMaster.AddRange(AllStrategy.Where(strategy => strategy.StrategyID == call.StrategyID));
+                    StrategiessMaster.AddRange(AllStrategy.Where(strategy => strategy.StrategyId == call.StrategyId));
                 }
 
                 return StrategiessMaster;
@@ -561,8 +560,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
             {
                 int exchangeID = GetAssetExchangeID(exchangeShortName);
                 scripName = "'%" + scripName + "%'";
-                IEnumerable<Strategy> sstrategi = SubscriptionList.Where(x => x.ExchangeID == exchangeID && x.AllowedScrips== scripName);
-                IEnumerable<SubscribedStrategy> subscribedStrategies = sstrategi.Select(x => new SubscribedStrategy(x.StrategyID, x.StrategyName));
+                IEnumerable<Strategy> sstrategi = SubscriptionList.Where(x => x.ExchangeId == exchangeID && x.AllowedScrips== scripName);
+                IEnumerable<SubscribedStrategy> subscribedStrategies = sstrategi.Select(x => new SubscribedStrategy(x.StrategyId, x.StrategyName));
 
                 return subscribedStrategies;
             }

@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     // Each record needs at least six '|'-separated fields with fields 0, 4 and 5
                     // numeric; a bad record stops parsing and leaves the list partly filled.
                     this.Products.Add(
-                        StrategyMasterDatas.NewProduct(int.Parse(arrFieldData[0]), arrFieldData[1], arrFieldData[2], arrFieldData[3], int.Parse(arrFieldData[4]),  int.Parse(arrFieldData[5])));
+                        new ProductMaster(int.Parse(arrFieldData[0]), arrFieldData[1], arrFieldData[2], arrFieldData[3], int.Parse(arrFieldData[4]),  int.Parse(arrFieldData[5])));
                 }
             }
             catch (Exception exception)
@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     // Each status record needs three fields with a numeric id first; a failure
                     // leaves the list partly filled after the clear.
                     this.StrategyStatuses.Add(
-                        StrategyMasterDatas.NewStrategyStatus(
+                        new StrategyStatusMaster(
                             int.Parse(arrFieldData[0]), arrFieldData[1], arrFieldData[2]));
                 }
             }
@@ -130,10 +130,10 @@ namespace Pelralix.TradeTiger.StrategyRepository
                             AddProduct(arrTemp[1].Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries));
                             break;
                         case Constants.eStrategyCore.TradeMaster:
-                            AddTradeMaster(arrTemp[1].Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries));
+                            AddTrades(arrTemp[1].Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries));
                             break;
                         case Constants.eStrategyCore.StrategyExchangeMap:
-                            AddStrategyAssetExchange(arrTemp[1].Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries));
+                            AddAssetExchangeDetail(arrTemp[1].Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries));
                             break;
                         case Constants.eStrategyCore.StrategyStatusMaster:
                             AddStrategyStatus(arrTemp[1].Split(Constants.RecordDelimiter, StringSplitOptions.RemoveEmptyEntries));
@@ -149,10 +149,10 @@ namespace Pelralix.TradeTiger.StrategyRepository
                         // Resetting before serializing lets the next batch of four core feeds
                         // start counting from zero even if a write below fails.
                         iCompltedCoredata = 0;
-                        bool s1 = Serializer.Serialize(Products, Constants.StrategyRepositoryFolder + Constants.Product);
-                        bool s2 = Serializer.Serialize(Trades, Constants.StrategyRepositoryFolder + Constants.Trade);
-                        bool s3 = Serializer.Serialize(AssetExchangeDetails, Constants.StrategyRepositoryFolder + Constants.StrategyExchangeMap);
-                        bool s4 = Serializer.Serialize(StrategyStatuses, Constants.StrategyRepositoryFolder + Constants.StrategyStatus);
+                        bool s1 = Serializer.Serialize(Products, SerializeDateProvider.GetStrategyPath("Product"));
+                        bool s2 = Serializer.Serialize(Trades, SerializeDateProvider.GetStrategyPath("Trade"));
+                        bool s3 = Serializer.Serialize(AssetExchangeDetails, SerializeDateProvider.GetStrategyPath("AssetExchange"));
+                        bool s4 = Serializer.Serialize(StrategyStatuses, SerializeDateProvider.GetStrategyPath("Status"));
                         bool s5 = this.Save();
                         if (OnStrategyCoreCompleted != null)
                         {
@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             }
             catch (Exception exception)
             {
-                GeneralEvents.Reference.OnErrorOccurs(this.GetClassName() + Constants.ColonWithSpace + Constants.AddStrategyCoreData, exception);
+                GeneralEvents.Reference.OnErrorOccurs(this.GetType().Name + Constants.ColonWithSpace + Constants.AddStrategyCoreData, exception);
             }
         }
 
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     for (int i = 0; i < data.Count; i++)
                     {
                         string[] lstFieldArray = data[i].Split('|');
-                        StrategyOrderInfo strategyinfo = StrategyOrderInfo.ConvertToStrategyOrderInfo(lstFieldArray);
+                        StrategyOrderInfo strategyinfo = new StrategyOrderInfo(lstFieldArray);
                         StrategyOrderInfos.Add(strategyinfo);
                     }
                 }
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             }
             catch (Exception exception)
             {
-                GeneralEvents.Reference.OnErrorOccurs(this.GetClassName() + Constants.ColonWithSpace + Constants.AddStrategyMaster, exception);
+                GeneralEvents.Reference.OnErrorOccurs(this.GetType().Name + Constants.ColonWithSpace + Constants.AddStrategyMaster, exception);
             }
         }
 
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             }
             catch (Exception exception)
             {
-                GeneralEvents.Reference.OnErrorOccurs(this.GetClassName() + Constants.ColonWithSpace + Constants.AddStrategyMaster, exception);
+                GeneralEvents.Reference.OnErrorOccurs(this.GetType().Name + Constants.ColonWithSpace + Constants.AddStrategyMaster, exception);
                 return false;
             }
 
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                         // list passed to Replace, and their matching order info rows are removed.
                         if (objstrategyCalls.Status == 1 || objstrategyCalls.Stage == 0)
                         {
-                            if (objstrategyCalls.DateTimeOfUpdate.Date < Constants.ExchangeTime.Date)
+                            if (objstrategyCalls.DateTimeOfUpdate.Date < Convert.ToDateTime(Constants.ExchangeTime).Date)
                             {
                                 lstobjStrategyCalls.Add(objstrategyCalls);
                                 if (StrategyOrderInfos != null)
@@ -245,12 +245,12 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     // Replace receives the stale calls gathered above; whatever Replace does with
                     // them, it runs after the loop so ActedStrategyCalls is not changed while
                     // being enumerated.
-                    ActedStrategyCalls.Replace(lstobjStrategyCalls);
+                    ActedStrategyCalls.RemoveRange(lstobjStrategyCalls);
                 }
             }
             catch (Exception ex)
             {
-                GeneralEvents.Reference.OnErrorOccurs(this.GetClassName() + Constants.ColonWithSpace + "ResetStrategyCallsAsPerOrderinfo", ex);
+                GeneralEvents.Reference.OnErrorOccurs(this.GetType().Name + Constants.ColonWithSpace + "ResetStrategyCallsAsPerOrderinfo", ex);
             }
         }
 
@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
                     bool b = this.Save();
 
-                    bool bstr = Serializer.Serialize(AllStrategy, Constants.StrategyRepositoryFolder + StrategyFileNames.StrategyMaster);
+                    bool bstr = Serializer.Serialize(AllStrategy, SerializeDateProvider.GetStrategyPath("Strategy"));
                 }
                 // ky fires even when data is null, so listeners learn the master download finished
                 // with nothing to apply.
@@ -320,7 +320,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             }
             catch (Exception exception)
             {
-                GeneralEvents.Reference.OnErrorOccurs(this.GetClassName() + Constants.ColonWithSpace + Constants.AddStrategyMaster, exception);
+                GeneralEvents.Reference.OnErrorOccurs(this.GetType().Name + Constants.ColonWithSpace + Constants.AddStrategyMaster, exception);
             }
         }
 
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             }
             catch (Exception exception)
             {
-                GeneralEvents.Reference.OnErrorOccurs(this.GetClassName() + Constants.ColonWithSpace + "GetChannalCodebyStrategyID", exception);
+                GeneralEvents.Reference.OnErrorOccurs(this.GetType().Name + Constants.ColonWithSpace + "GetChannalCodebyStrategyID", exception);
                 return string.Empty;
             }
         }
@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             }
             catch (Exception exception)
             {
-                GeneralEvents.Reference.OnErrorOccurs(this.GetClassName() + Constants.ColonWithSpace + "GetChannalCodebyStrategyCallID", exception);
+                GeneralEvents.Reference.OnErrorOccurs(this.GetType().Name + Constants.ColonWithSpace + "GetChannalCodebyStrategyCallID", exception);
                 return string.Empty;
             }
         }
@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                         Strategy objStrategy = SubscriptionList.FirstOrDefault(x => x.StrategyId == strategyId);
                         if (objStrategy == null)
                         {
-                            objStrategy = Strategy.NewStrategy(token);
+                            objStrategy = new Strategy(token);
                             objStrategy.UpdateStrategy(strategyId);
                             var strategMaster = AllStrategy.FindStrategyByTradeId(objStrategy.TradeId);
                             objStrategy.StrategyName = strategMaster.StrategyName;
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                             SubscriptionList.Add(objStrategy);
                         }
                         ManageProductTick(splitRecord);
-                        objStrategy.UpdateScripTick(splitRecord);
+                        objStrategy.UpdateSubscriptioNList(splitRecord);
 
                         var exchange = int.Parse(splitRecord[2]);
                         var instrument = splitRecord[3];
@@ -430,14 +430,14 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     {
                         if (lstSubscribeScrip.Count > 0)
                         {
-                            bool s6 = Serializer.Serialize(lstSubscribeScrip, Constants.StrategyRepositoryFolder + Constants.StrategySubscriptionFileName);
+                            bool s6 = Serializer.Serialize(lstSubscribeScrip, SerializeDateProvider.GetStrategyPath("SubscribeScrip"));
                         }
                     }
                 }
             }
             catch (Exception exception)
             {
-                GeneralEvents.Reference.OnErrorOccurs(this.GetClassName() + Constants.ColonWithSpace + Constants.sMethodAddStrategyProduct, exception);
+                GeneralEvents.Reference.OnErrorOccurs(this.GetType().Name + Constants.ColonWithSpace + Constants.sMethodAddStrategyProduct, exception);
             }
         }
 
@@ -544,7 +544,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                             // A call counts as stale only when its last update falls on a day
                             // before the current exchange date; calls updated today are kept
                             // regardless of status.
-                            if (objStratetyCall.DateTimeOfUpdate.Date < Constants.ExchangeTime.Date)
+                            if (objStratetyCall.DateTimeOfUpdate.Date < Convert.ToDateTime(Constants.ExchangeTime).Date)
                             {
                                 objDeletedStrategCalls.Add(objStratetyCall);
                                 StrategyCall objSubscribedItem = SubscribedStrategyCalls.FirstOrDefault(x => x.StrategyCallId == objStratetyCall.StrategyCallId);
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     }
                     // Replace is called even with an empty list, after the loop finishes
                     // enumerating StrategyCalls.
-                    StrategyCalls.Replace(objDeletedStrategCalls);
+                    StrategyCalls.RemoveRange(objDeletedStrategCalls);
                     
                     // ld receives a snapshot copy of the subscribed calls, so later changes to
                     // SubscribedStrategyCalls do not alter what listeners hold.
@@ -583,7 +583,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
             }
             catch (Exception exception)
             {
-                GeneralEvents.Reference.OnErrorOccurs(this.GetClassName() + Constants.ColonWithSpace + Constants.sMethodAddStrategyProduct, exception);
+                GeneralEvents.Reference.OnErrorOccurs(this.GetType().Name + Constants.ColonWithSpace + Constants.sMethodAddStrategyProduct, exception);
             }
         }
 
@@ -597,14 +597,14 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     var callId = long.Parse(lstFieldArray[0]);
                     // Square-off rows are keyed by call id; a repeated id overwrites the existing
                     // row rather than adding one.
-                    StrategySquareOff objSqOrderInfo = lstStrategySqOff.FirstOrDefault(x => x.StrategyCallID == callId);
+                    StrategySquareOff objSqOrderInfo = lstStrategySqOff.FirstOrDefault(x => x.StrategyCallId == callId);
                     if (objSqOrderInfo == null)
                     {
                         objSqOrderInfo = new StrategySquareOff();
                         lstStrategySqOff.Add(objSqOrderInfo);
                     }
                     
-                    objSqOrderInfo.StrategyCallID = callId;
+                    objSqOrderInfo.StrategyCallId = callId;
                     objSqOrderInfo.StrategyID = int.Parse(lstFieldArray[1]);
                     objSqOrderInfo.SquareOffOrderpre = Convert.ToDecimal(lstFieldArray[2]);
                     objSqOrderInfo.SquareOffCost = Convert.ToDecimal(lstFieldArray[3]);
@@ -616,11 +616,11 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 }
                 // The whole square-off list is written after every batch, including rows from
                 // earlier batches.
-                bool s7 = Serializer.Serialize(lstStrategySqOff, Constants.StrategyRepositoryFolder + Constants.StrategySquareOffFileName);
+                bool s7 = Serializer.Serialize(lstStrategySqOff, SerializeDateProvider.GetStrategyPath("SqOffSetting"));
             }
             catch (Exception exception)
             {
-                GeneralEvents.Reference.OnErrorOccurs(this.GetClassName() + Constants.ColonWithSpace + Constants.sMethodAddStrategyProduct, exception);
+                GeneralEvents.Reference.OnErrorOccurs(this.GetType().Name + Constants.ColonWithSpace + Constants.sMethodAddStrategyProduct, exception);
             }
         }
     }

@@ -467,7 +467,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
         {
             try
             {
-                var mStrategy = AllStrategy.FirstOrDefault(s => s.StrategyID == strategyID);
+                var mStrategy = AllStrategy.FirstOrDefault(s => s.StrategyId == strategyID);
 
                 // An unknown ID returns null here, but an exception returns an empty string, so
                 // callers may see either.
@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
         {
             try
             {
-                var mStrategy = AllStrategy.FirstOrDefault(s => s.StrategyID == strategyID);
+                var mStrategy = AllStrategy.FirstOrDefault(s => s.StrategyId == strategyID);
 
                 // An unknown strategy gets order 0, the same as a real order of 0.
                 if (mStrategy == null)
@@ -586,7 +586,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 var exchangeName = GetExchangeName(exchangeShortName);
                 // The short name is turned into the full exchange name before matching. The first
                 // call with the same exchange, scrip code and strategy ID is returned.
-                return StrategyCalls.FirstOrDefault(s => s.ExchangeShortName == exchangeName && s.ScripCode == scripCode && s.StrategyID == strategyId);
+                return StrategyCalls.FirstOrDefault(s => s.ExchangeShortName == exchangeName && s.ScripCode == scripCode && s.StrategyId == strategyId);
             }
             catch (Exception exception)
             {

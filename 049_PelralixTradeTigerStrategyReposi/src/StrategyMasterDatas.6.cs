@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                         // On COMPLETE only the quantity is copied from the order; the other fields
                         // of the stored order info stay as they are.
                         if (completedOrder != null)
-                            completedOrder.OrderQty = orderInfo.OrderQty;
+                            completedOrder.OrderQty = orderInfo.Quantity;
                         break;
                     case Constants.OrderType.TRADED:
                         StrategyOrderInfo strategyCallOrderInfo = orderInfo.ConvertToStrategyCallOrderInfo(orderID);

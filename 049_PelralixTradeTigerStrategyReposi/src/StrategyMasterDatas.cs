@@ -130,8 +130,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
         {
             foreach (var item in e)
             {
-                item.StrategyTrade = GetTradeType(item);
-                item.StrategyTradeName = GetTradeString(item);
+                item.StrategyTrade = GetTradeMaster(item.TradeId);
+                item.StrategyTradeName = GetTradeName(item.TradeId);
             }
         }
         
@@ -200,14 +200,14 @@ namespace Pelralix.TradeTiger.StrategyRepository
                                        select new CallMaxDateTime()
                                        {
                                            MarketDateTime = grouped.Max(t => t.MarketDateTime),
-                                           ProductId = grouped.Key,
+                                           ProductID = grouped.Key,
                                            ServerDateTime = grouped.Max(t => t.ServerDateTime),
                                        };
                 foreach (var item in dtGroupedCallObj)
                 {
                     // The indexer overwrites any earlier entry for the product, so calling this
                     // again replaces stale times instead of throwing on duplicate keys.
-                    dicMaxDateTime[item.ProductId] = item;
+                    dicMaxDateTime[item.ProductID] = item;
                 }
 
                 // Same grouping for acted calls, kept in a separate dictionary so acted and
@@ -217,12 +217,12 @@ namespace Pelralix.TradeTiger.StrategyRepository
                                    select new CallMaxDateTime()
                                    {
                                        MarketDateTime = grouped.Max(t => t.MarketDateTime),
-                                       ProductId = grouped.Key,
+                                       ProductID = grouped.Key,
                                        ServerDateTime = grouped.Max(t => t.ServerDateTime),
                                    };
                 foreach (var item in dtGroupedCallObj)
                 {
-                    dicActedMaxDateTime[item.ProductId] = item;
+                    dicActedMaxDateTime[item.ProductID] = item;
                 }
                 #endregion
 
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     {
                         st = new Strategy(item.AssetId);
                         st.ExchangeId = item.ExchangeId;
-                        var strat = AllStrategy.GetStrategy(st.TradeId);
+                        var strat = AllStrategy.FindStrategyByTradeId(st.TradeId);
                         st.StrategyName = strat.StrategyName;
                         st.TradeId = strat.TradeId;
                         st.StrategyOrder = strat.StrategyOrder;

@@ -87,5 +87,14 @@ namespace Pelralix.TradeTiger.StrategyRepository
         }
 
         #endregion
+
+        public int StrategyID { get; set; }
+        public decimal SquareOffOrderpre { get; set; }
+        public decimal SquareOffCost { get; set; }
+        public int StopLossCost { get; set; }
+        public decimal TrailingCost { get; set; }
+        public int BookedLot { get; set; }
+        public int SQToken { get; set; }
+        public double MultiCMPPrice { get; set; }
     }
 }

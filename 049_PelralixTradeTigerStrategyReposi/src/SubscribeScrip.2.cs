@@ -16,5 +16,6 @@ namespace Pelralix.TradeTiger.StrategyRepository
         public int ExchangeID { get; set; }
         public string Scrips { get; set; }
         public bool IsActive { get; set; }
+        public int SubscriptionMethod { get; set; }
     }
 }

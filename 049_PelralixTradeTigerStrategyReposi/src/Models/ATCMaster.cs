@@ -28,5 +28,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Models
 		public string StrategyVersion { get; set; }
 
 		public List<ATCIndex> ListATCIndex { get; set; }
+
+		public DateTime AtcDateTime { get; set; }
 	}
 }

@@ -153,17 +153,17 @@ namespace Pelralix.TradeTiger.StrategyRepository.Models
                 string[] idsNotes = ordernoteArray[3].Split('@');
                 this.ProductId = int.Parse(idsNotes[0]);
                 this.StrategyId = int.Parse(idsNotes[1]);
-                this.CustomerId = int.Parse(orderInfo.SKCustomerId);
-                this.Exchange = orderInfo.Exchange;
+                this.CustomerId = int.Parse(orderInfo.CustomerID);
+                this.Exchange = orderInfo.ExchangeName;
                 this.ScripCode = orderInfo.ScripCode;
                 this.ScripName = orderInfo.ScripName;
                 // TranType is cast to the OrderType enum and its name is parsed back as a byte.
                 // This works only when the value has no named member, so ToString gives digits; a
                 // named member makes byte.Parse throw, and the exception is logged.
                 this.OrderType = byte.Parse(((OrderType)orderInfo.TranType).ToString());
-                this.OrderQty = orderInfo.OrderQty;
-                this.ExecQty = int.Parse(orderInfo.ExecQty);
-                this.ExecPrice = Convert.ToDecimal(orderInfo.ExecPrice);
+                this.OrderQty = orderInfo.Quantity;
+                this.ExecQty = int.Parse(orderInfo.ExecutedQty);
+                this.ExecPrice = Convert.ToDecimal(orderInfo.ExecutedPrice);
                 this.SkOrderId = orderID;
                 this.OrderStatus = orderInfo.SKOrderStatus;
             }
@@ -186,13 +186,13 @@ namespace Pelralix.TradeTiger.StrategyRepository.Models
                 string[] idsNotes = ordernoteArray[3].Split("@".ToArray());
                 this.ProductId = int.Parse(idsNotes[0]);
                 this.StrategyId = int.Parse(idsNotes[1]);
-                this.CustomerId = int.Parse(orderInfo.SKCustomerId);
+                this.CustomerId = int.Parse(orderInfo.CustomerID);
                 this.Exchange = orderInfo.Exchange.ToString();
                 this.ScripCode = orderInfo.ScripCode;
                 this.ScripName = orderInfo.ScripName;
                 this.OrderType = (byte)orderInfo.TransactionType;
-                this.OrderQty = orderInfo.OrderQuantity;
-                this.ExecQty = int.Parse(orderInfo.ExecutedQuantity);
+                this.OrderQty = orderInfo.Quantity;
+                this.ExecQty = int.Parse(orderInfo.ExecutedQty);
                 this.ExecPrice = Convert.ToDecimal(orderInfo.ExecutedPrice);
                 this.SkOrderId = orderID;
                 this.OrderStatus = orderInfo.SKOrderStatus.ToString();
@@ -277,5 +277,9 @@ namespace Pelralix.TradeTiger.StrategyRepository.Models
 
             return data.Append(string.Empty).ToString();
         }
+
+        public int Token;
+        public int Order;
+        public int TradeId;
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Pelralix.PridaNia.Global;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.PridaNia.StrategyRepository
 {
@@ -103,7 +104,7 @@ namespace Pelralix.PridaNia.StrategyRepository
 
             catch (System.Exception exception)
             {
-                GeneralEvents.Reference.RaiseExceptionOccuredEvent("Error: ", exception);
+                GeneralEvents.RaiseExceptionOccuredEvent("Error: ", exception);
             }
         }
 
@@ -125,7 +126,7 @@ namespace Pelralix.PridaNia.StrategyRepository
             }
             catch (System.Exception exception)
             {
-                GeneralEvents.Reference.RaiseExceptionOccuredEvent("Error: ", exception);
+                GeneralEvents.RaiseExceptionOccuredEvent("Error: ", exception);
             }
         }
 
@@ -155,7 +156,7 @@ namespace Pelralix.PridaNia.StrategyRepository
             }
             catch (System.Exception exception)
             {
-                GeneralEvents.Reference.RaiseExceptionOccuredEvent("Error: ", exception);
+                GeneralEvents.RaiseExceptionOccuredEvent("Error: ", exception);
             }
         }
 
@@ -178,7 +179,7 @@ namespace Pelralix.PridaNia.StrategyRepository
             }
             catch (System.Exception exception)
             {
-                GeneralEvents.Reference.RaiseExceptionOccuredEvent("Error: ", exception);
+                GeneralEvents.RaiseExceptionOccuredEvent("Error: ", exception);
                 return 0;
             }
         }

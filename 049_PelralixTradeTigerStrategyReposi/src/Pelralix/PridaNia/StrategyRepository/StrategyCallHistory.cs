@@ -1,6 +1,6 @@
 using System;
 using Pelralix.PridaNia.Global;
-using Pelralix.PridaNia.OrderServices;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.PridaNia.StrategyRepository
 {
