@@ -4,9 +4,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Pelralix.TradeTiger.Common;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.MFAddScrip
 {
@@ -15,7 +14,7 @@ namespace Pelralix.TradeTiger.MFAddScrip
         // Declaration
         public delegate void OnSchemesAdding( List<MarketWatchItem> mfMarketWatchItems );
 
-        public event OnSchemesAdding OnSchemesAddingHandler;
+        public event OnSchemesAdding SchemesAdding;
 
         private List<String> mfFundName = new List<String>();
         private List<String> axisFundType = new List<String>();
@@ -33,7 +32,7 @@ namespace Pelralix.TradeTiger.MFAddScrip
         {
             InitializeComponent();
 
-            ApplyTheme( ThemeManager.Instance.CurrentTheme );
+            ApplyTheme( ThemeManager.resourceDictionary );
 
             PopulateMFData();
         }
@@ -71,7 +70,7 @@ namespace Pelralix.TradeTiger.MFAddScrip
             lvMFScripList.BindData( mfMasterList );
         }
 
-        public void PopulateScripMaster( Dictionary<String, MFMaster> mfScripList )
+        public void SetMasterScrip( Dictionary<String, MFMaster> mfScripList )
         {
             try
             {
@@ -280,7 +279,7 @@ namespace Pelralix.TradeTiger.MFAddScrip
                 }
 
                 // Skipped when no handler is attached.
-                if ( OnSchemesAddingHandler != null ) OnSchemesAddingHandler( schemeList );
+                if ( SchemesAdding != null ) SchemesAdding( schemeList );
             }
             catch ( Exception objException )
             {

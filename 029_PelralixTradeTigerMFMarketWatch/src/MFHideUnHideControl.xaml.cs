@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
         public MFHideUnHideControl()
         {
             InitializeComponent();
-            ApplyTheme(UIGlobals.ThemeDictionary);
+            ApplyTheme(ThemeManager.resourceDictionary);
         }
 
         private void chkSelectAll_Checked(object sender, RoutedEventArgs e)

@@ -22,7 +22,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
         {
             this.SchemeCode = scripCode;
             this.Exchange = exchName;
-            this.IsNew = isNew;
+            this.OpenInNewWindow = isNew;
             this.IsWpfChart = isWpfChart;
             this.IsMouseDoubleClicked = isMouseDoubleClicked;
         }
@@ -35,7 +35,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
         {
             this.SchemeCode = scripCode;
             this.Exchange = exchName;
-            this.IsNew = isNew;
+            this.OpenInNewWindow = isNew;
             // Explicit, though false is already the field default; a non-WPF chart is the default
             // for this overload.
             this.IsWpfChart = false;
@@ -54,6 +54,17 @@ namespace Pelralix.TradeTiger.MFMarketWatch
             }
         }
 
+        /// <summary>
+        /// True when the event carries a scheme, false when no row was hit.
+        /// </summary>
+        public bool IsSchemeSelected
+        {
+            get
+            {
+                return !string.IsNullOrEmpty(schemeCode);
+            }
+        }
+
         public string Exchange
         {
             get
@@ -67,7 +78,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
             }
         }
 
-        public bool IsNew
+        public bool OpenInNewWindow
         {
             get
             {

@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
         /// Gets or sets the mf name.
         /// </summary>
         /// <value>The name of the mf.</value>
-        public string mFName
+        public string Key
         {
             // This value is passed as the mktName argument of the added, removed and saved events.
             get
@@ -150,7 +150,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
         /// <summary>
         /// Event on mouse up
         /// </summary>
-        public event MouseUpOnMFMarketWatchHandler OnMouseUpOnMFMarketWatch
+        public event MouseUpOnMFMarketWatchHandler GotFocusonScrip
         {
             add
             {
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
         /// <summary>
         /// Event on mouse up
         /// </summary>
-        public event MouseUpOnMFMWatchHandler OnMouseUpOnMWatch
+        public event MouseUpOnMFMWatchHandler GotFocusonMFWatch
         {
             add
             {
@@ -342,7 +342,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
         /// <summary>
         /// Occurs when [enable disable on MF market watch].
         /// </summary>
-        public event EnableDisableOnMFMarketWatch OnEnableDisableOnMFMarketWatch
+        public event EnableDisableOnMFMarketWatch EnableDisableMenu
         {
             add
             {
@@ -373,16 +373,16 @@ namespace Pelralix.TradeTiger.MFMarketWatch
                 trigger.Setters.Add(new Setter { Property = Border.BackgroundProperty, Value = SetGridView.SelectionRowBackground() });
                 trigger.Setters.Add(new Setter { Property = TextBlock.ForegroundProperty, Value = SetGridView.SelectionRowForeground() });
                 RowStyle.Triggers.Add(trigger);
-                RowStyle.Setters.Add(new Setter { Property = Border.BackgroundProperty, Value = new SolidColorBrush(Color.FromArgb(ApplicationThemeManager.SettingFormValues.BackgroundColor.A, ApplicationThemeManager.SettingFormValues.BackgroundColor.R, ApplicationThemeManager.SettingFormValues.BackgroundColor.G, ApplicationThemeManager.SettingFormValues.BackgroundColor.B)) });
-                RowStyle.Setters.Add(new Setter { Property = TextBlock.ForegroundProperty, Value = new SolidColorBrush(Color.FromArgb(ApplicationThemeManager.SettingFormValues.TextColor.A, ApplicationThemeManager.SettingFormValues.TextColor.R, ApplicationThemeManager.SettingFormValues.TextColor.G, ApplicationThemeManager.SettingFormValues.TextColor.B)) });
-                RowStyle.Setters.Add(new Setter { Property = TextBlock.FontSizeProperty, Value = Convert.ToDouble(ApplicationThemeManager.SettingFormValues.TextFont.Size) });
-                RowStyle.Setters.Add(new Setter { Property = TextBlock.FontFamilyProperty, Value = new FontFamily(ApplicationThemeManager.SettingFormValues.TextFont.FontFamily.Name) });
+                RowStyle.Setters.Add(new Setter { Property = Border.BackgroundProperty, Value = new SolidColorBrush(Color.FromArgb(Constants.UserSettings.BackgroundColor.A, Constants.UserSettings.BackgroundColor.R, Constants.UserSettings.BackgroundColor.G, Constants.UserSettings.BackgroundColor.B)) });
+                RowStyle.Setters.Add(new Setter { Property = TextBlock.ForegroundProperty, Value = new SolidColorBrush(Color.FromArgb(Constants.UserSettings.TextColor.A, Constants.UserSettings.TextColor.R, Constants.UserSettings.TextColor.G, Constants.UserSettings.TextColor.B)) });
+                RowStyle.Setters.Add(new Setter { Property = TextBlock.FontSizeProperty, Value = Convert.ToDouble(Constants.UserSettings.TextFont.Size) });
+                RowStyle.Setters.Add(new Setter { Property = TextBlock.FontFamilyProperty, Value = new FontFamily(Constants.UserSettings.TextFont.FontFamily.Name) });
                 // Bold and italic fonts get both a weight and a style setter. A font that is
                 // neither bold nor italic but whose Style is not Regular, for example underline
                 // only, gets neither setter and keeps the grid's defaults.
-                if (ApplicationThemeManager.SettingFormValues.TextFont.Bold)
+                if (Constants.UserSettings.TextFont.Bold)
                 {
-                    if (ApplicationThemeManager.SettingFormValues.TextFont.Italic)
+                    if (Constants.UserSettings.TextFont.Italic)
                     {
                         RowStyle.Setters.Add(new Setter { Property = TextBlock.FontWeightProperty, Value = FontWeights.Bold });
                         RowStyle.Setters.Add(new Setter { Property = TextBlock.FontStyleProperty, Value = FontStyles.Italic });
@@ -393,10 +393,10 @@ namespace Pelralix.TradeTiger.MFMarketWatch
                         RowStyle.Setters.Add(new Setter { Property = TextBlock.FontStyleProperty, Value = FontStyles.Normal });
                     }
                 }
-                else if (ApplicationThemeManager.SettingFormValues.TextFont.Italic)
+                else if (Constants.UserSettings.TextFont.Italic)
                 {
                     RowStyle.Setters.Add(new Setter { Property = TextBlock.FontStyleProperty, Value = FontStyles.Italic });
-                    if (ApplicationThemeManager.SettingFormValues.TextFont.Bold)
+                    if (Constants.UserSettings.TextFont.Bold)
                     {
                         RowStyle.Setters.Add(new Setter { Property = TextBlock.FontWeightProperty, Value = FontWeights.Bold });
                     }
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
                         RowStyle.Setters.Add(new Setter { Property = TextBlock.FontWeightProperty, Value = FontWeights.Normal });
                     }
                 }
-                else if (ApplicationThemeManager.SettingFormValues.TextFont.Style == System.Drawing.FontStyle.Regular)
+                else if (Constants.UserSettings.TextFont.Style == System.Drawing.FontStyle.Regular)
                 {
                     RowStyle.Setters.Add(new Setter { Property = TextBlock.FontWeightProperty, Value = FontWeights.Normal });
                     RowStyle.Setters.Add(new Setter { Property = TextBlock.FontStyleProperty, Value = FontStyles.Normal });
@@ -413,7 +413,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
 
                 this.gridView1.RowStyle = null;
                 this.gridView1.RowStyle = RowStyle;
-                this.gridView1.ShowHorizontalLines = ApplicationThemeManager.SettingFormValues.GridHorzLines;
+                this.gridView1.ShowHorizontalLines = Constants.UserSettings.GridHorzLines;
                 E.DisplayTemplate = F.DisplayTemplate = G.DisplayTemplate = H.DisplayTemplate = null;
                 // FindResource throws if the key is missing, and the catch below logs that. The
                 // four templates are cleared first and then assigned together.
@@ -435,9 +435,9 @@ namespace Pelralix.TradeTiger.MFMarketWatch
             // Delete is caught in the tunnelling PreviewKeyDown, so it reaches this control before
             // the grid handles it. Handled is not set, so the key continues to the grid.
             // Subscribers then get false when no visible rows remain and true otherwise.
-            if (e.Key == Key.Delete)
+            if (e.Key == System.Windows.Input.Key.Delete)
             {
-                this.RemoveScheme();
+                this.RemoveSelectedScheme();
                 if (this.onEnableDisableOnMFMarketWatch != null)
                 {
                     if (this.gridControl1.VisibleRowCount == 0)
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
             string exchTypeName = string.Empty;
             // A left click reports through CallMkData with the double-click flag false. A right
             // click first selects and focuses the row under the pointer, then raises
-            // OnMouseUpOnMFMarketWatch. It raises it even when no row was hit, in which case both
+            // GotFocusonScrip. It raises it even when no row was hit, in which case both
             // strings are empty.
             if (e.ChangedButton == MouseButton.Left)
             {
@@ -610,7 +610,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
         /// Updates the schemes in watch window.
         /// </summary>
         /// <param name="e">The <see cref="MFTick"/> instance containing the event data.</param>
-        public void UpdateSchemesInWatchWindow(MFTick e)
+        public void UpdateScrips(MFTick e)
         {
             // Ticks are matched on ExchTypeName. Only the first matching row is updated, and ticks
             // for schemes not in the list are dropped.
@@ -666,7 +666,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
                     {
                         ExchTypeName = mktItem.ScripCode,
                         Description = mktItem.ExchCode,
-                        SchemeName = mktItem.ExchTypeName
+                        SchemeName = mktItem.ScripName
                     });
                 }
             }
@@ -680,7 +680,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
             {
                 // The event receives the full batch, including schemes that were already listed
                 // and so were not inserted.
-                this.onMultipleScripAddedHanlder(this, this.mFName, mktItems);
+                this.onMultipleScripAddedHanlder(this, this.Key, mktItems);
             }
 
             itemIndex = this.bindingList.IndexOf(scrip);
@@ -704,14 +704,14 @@ namespace Pelralix.TradeTiger.MFMarketWatch
             {
                 // The storage folder is created before the dialog opens, so InitialDirectory
                 // always exists.
-                DirectoryInfo directoryInfo = new DirectoryInfo(FoldersPath.Reference.MFMarketWatchStorage);
+                DirectoryInfo directoryInfo = new DirectoryInfo(FoldersPath.Reference.MFScripListFolderPath);
                 if (!directoryInfo.Exists)
                 {
                     directoryInfo.Create();
                 }
 
                 saveFileDialog.Filter = Constants.LastUserDefinedFile;
-                saveFileDialog.InitialDirectory = FoldersPath.Reference.MFMarketWatchStorage;
+                saveFileDialog.InitialDirectory = FoldersPath.Reference.MFScripListFolderPath;
                 saveFileDialog.DefaultExt = Constants.CONST_STRING_TXT;
                 saveFileDialog.FileName = this.Caption;
 
@@ -728,7 +728,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
 
                     if (this.onSchemeListSavedHanlder != null)
                     {
-                        onSchemeListSavedHanlder(this.mFName, this.Caption);
+                        onSchemeListSavedHanlder(this.Key, this.Caption);
                     }
                 }
             }
@@ -752,10 +752,10 @@ namespace Pelralix.TradeTiger.MFMarketWatch
             {
                 // Each row is mapped back to the MarketWatchItem fields it was built from in
                 // AddSchemesInWatchWindow.
-                var markerWatchList = this.bindingList.Select(a => new MarketWatchItem { ExchTypeName = a.SchemeName, ExchName = Constants.SCRIPS, ScripCode = a.ExchTypeName, ExchCode = a.Description }).ToList();
+                var markerWatchList = this.bindingList.Select(a => new MarketWatchItem { ScripName = a.SchemeName, ExchName = Constants.SCRIPS, ScripCode = a.ExchTypeName, ExchCode = a.Description }).ToList();
 
-                var pathFileAt = string.Concat(FoldersPath.Reference.MFMarketWatchStorage, Constants.ForwardSlash, Path.GetFileName(fileName));
-                var pathFileATNames = string.Concat(FoldersPath.Reference.MFMarketWatchStorage, Constants.ForwardSlash, Path.GetFileName(fileName));
+                var pathFileAt = string.Concat(FoldersPath.Reference.MFScripListFolderPath, Constants.ForwardSlash, Path.GetFileName(fileName));
+                var pathFileATNames = string.Concat(FoldersPath.Reference.MFScripListFolderPath, Constants.ForwardSlash, Path.GetFileName(fileName));
 
                 // Any name containing Constants.UNTITLED is refused with a message, and nothing is
                 // written.
@@ -818,13 +818,13 @@ namespace Pelralix.TradeTiger.MFMarketWatch
             try
             {
                 System.Windows.Forms.OpenFileDialog openFileDialog = new System.Windows.Forms.OpenFileDialog();
-                DirectoryInfo directoryInfo = new DirectoryInfo(FoldersPath.Reference.MFMarketWatchStorage);
+                DirectoryInfo directoryInfo = new DirectoryInfo(FoldersPath.Reference.MFScripListFolderPath);
                 if (!directoryInfo.Exists)
                 {
                     directoryInfo.Create();
                 }
 
-                openFileDialog.InitialDirectory = FoldersPath.Reference.MFMarketWatchStorage;
+                openFileDialog.InitialDirectory = FoldersPath.Reference.MFScripListFolderPath;
                 openFileDialog.Filter = Constants.GetRelease;
                 System.Windows.Forms.DialogResult result;
                 List<MarketWatchItem> markerWatchList = new List<MarketWatchItem>();
@@ -860,7 +860,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
                         }
 
                         streamReader.Close();
-                        this.AddInMFMarketWatch(markerWatchList);
+                        this.AddSchemesInWatchWindow(markerWatchList);
                     }
                     else
                     {
@@ -918,7 +918,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
                     }
 
                     streamReader.Close();
-                    this.AddInMFMarketWatch(markerWatchList);
+                    this.AddSchemesInWatchWindow(markerWatchList);
                 }
                 else
                 {
@@ -932,7 +932,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
 
                     fDes = File.Open(fileName, FileMode.Open, FileAccess.Read);
                     List<MarketWatchItem> scrip = (List<MarketWatchItem>)new DataContractSerializer(typeof(List<MarketWatchItem>)).ReadObject(fDes);
-                    this.AddInMFMarketWatch(scrip);
+                    this.AddSchemesInWatchWindow(scrip);
                 }
             }
             catch (Exception ex)
@@ -956,9 +956,20 @@ namespace Pelralix.TradeTiger.MFMarketWatch
         }
 
         /// <summary>
+        /// Restores the grid layout saved in the given file; without the file the layout stays as it is.
+        /// </summary>
+        public void LoadLayout(string fileName)
+        {
+            if (File.Exists(fileName))
+            {
+                this.gridControl1.RestoreLayoutFromXml(fileName);
+            }
+        }
+
+        /// <summary>
         /// Removes from grid.
         /// </summary>        
-        public void RemoveScheme()
+        public void RemoveSelectedScheme()
         {
             // With no focused row nothing is removed and no event is raised.
             if (this.gridView1.FocusedRowHandle < 0)
@@ -973,7 +984,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
 
             if (this.onSingleScripRemovedHanlder != null)
             {
-                this.onSingleScripRemovedHanlder(this, this.mFName, mkName, scripCode);
+                this.onSingleScripRemovedHanlder(this, this.Key, mkName, scripCode);
             }
 
             this.gridView1.DeleteRow(this.gridView1.FocusedRowHandle);
@@ -982,7 +993,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
         /// <summary>
         /// Removes from grid.
         /// </summary>
-        public void RemoveAllScheme()
+        public void RemoveAllSchemes()
         {
             // The list is cleared only when the user answers Yes.
             if (CustomMessageBox.Show(Constants.CLEAR_MARKET_WATCH_QUESTION, Constants.TiTle, CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Stop) == CustomMessageBox.MessageBoxResult.Yes)
@@ -993,7 +1004,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
                 this.bindingList.Clear();
                 if (this.onMultipleScripRemovedHanlder != null)
                 {
-                    this.onMultipleScripRemovedHanlder(this, this.mFName, list);
+                    this.onMultipleScripRemovedHanlder(this, this.Key, list);
                 }            
             }
         }
@@ -1004,7 +1015,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
         public void SaveDataToFile()
         {
             // The export folder is created before the dialog opens, so InitialDirectory exists.
-            DirectoryInfo directoryInfo = new DirectoryInfo(FoldersPath.Reference.MFReleaseFile);
+            DirectoryInfo directoryInfo = new DirectoryInfo(FoldersPath.Reference.ExportToExcelFolderPath);
             if (!directoryInfo.Exists)
             {
                 directoryInfo.Create();
@@ -1012,10 +1023,10 @@ namespace Pelralix.TradeTiger.MFMarketWatch
 
             System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
             saveFileDialog.Filter = Constants.EXCEL_FILES;
-            saveFileDialog.InitialDirectory = FoldersPath.Reference.MFReleaseFile;
+            saveFileDialog.InitialDirectory = FoldersPath.Reference.ExportToExcelFolderPath;
             // The default name is the export folder, the caption, a hyphen and the exchange date
             // in the Constants.DATEFORMAT_yyyy_MM_d format.
-            saveFileDialog.FileName = string.Concat(FoldersPath.Reference.MFReleaseFile, this.Caption, Constants.HyphenWithSpace, Constants.ExchangeTime.ToString(Constants.DATEFORMAT_yyyy_MM_d));
+            saveFileDialog.FileName = string.Concat(FoldersPath.Reference.ExportToExcelFolderPath, this.Caption, Constants.HyphenWithSpace, Constants.ExchangeTime.ToString(Constants.DATEFORMAT_yyyy_MM_d));
 
             saveFileDialog.DefaultExt = Constants.XLSX;
             if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -1069,8 +1080,8 @@ namespace Pelralix.TradeTiger.MFMarketWatch
         /// <param name="mouseEventArgs">The mouse event args.</param>
         private void CallMkData(string MktName, string ExchTypeName, bool IsControlKeyPressed, bool IsShiftKeyPressed, bool IsDoubleClick, MouseButtonEventArgs mouseEventArgs)
         {
-            // Both the left-click and double-click paths end here and raise OnMouseUpOnMWatch. The
-            // right-click path raises OnMouseUpOnMFMarketWatch instead.
+            // Both the left-click and double-click paths end here and raise GotFocusonMFWatch. The
+            // right-click path raises GotFocusonScrip instead.
             if (this.OnMouseUpOnMFMWatchHandler != null)
             {
                 this.OnMouseUpOnMFMWatchHandler(this, new MFMarketDepthEventArgs(MktName, ExchTypeName, IsControlKeyPressed, IsShiftKeyPressed, IsDoubleClick), mouseEventArgs);
@@ -1092,16 +1103,16 @@ namespace Pelralix.TradeTiger.MFMarketWatch
                 if (this.gridView1.FocusedRowHandle >= 0)
                 {
                     ScripDetailInfo.SchemeCode = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.SchemeCodeColumn).ToString();
-                    ScripDetailInfo.ClientCode = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.ClientCodeColumn).ToString();
+                    ScripDetailInfo.CustomerID = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.ClientCodeColumn).ToString();
                     ScripDetailInfo.ExchTypeName = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.C).ToString();
-                    ScripDetailInfo.MFName = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.D).ToString();
-                    ScripDetailInfo.MFOrderType = orderType;
+                    ScripDetailInfo.FundName = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.D).ToString();
+                    ScripDetailInfo.OrderType = orderType;
                     ScripDetailInfo.LTP = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.T).ToString());
                     ScripDetailInfo.SchemeName = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.G).ToString();
                     ScripDetailInfo.ScripCode = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.E).ToString();
                     ScripDetailInfo.Scheme = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.F).ToString();
-                    ScripDetailInfo.MFName = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.G).ToString();
-                    ScripDetailInfo.Qty = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.I).ToString());
+                    ScripDetailInfo.FundName = this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.G).ToString();
+                    ScripDetailInfo.Units = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.I).ToString());
                     ScripDetailInfo.WeekNo = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.L).ToString());
                     ScripDetailInfo.DayHigh = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.J).ToString());
                     ScripDetailInfo.DayLow = Convert.ToDouble(this.gridControl1.GetCellValue(this.gridView1.FocusedRowHandle, this.M).ToString());
@@ -1186,7 +1197,7 @@ namespace Pelralix.TradeTiger.MFMarketWatch
 
                             break;
                         case Constants.MFOrderType.StopLossMarketOrder:
-                            if (ScripDetailInfo.Qty == 0)
+                            if (ScripDetailInfo.Units == 0)
                             {
                                 CustomMessageBox.Show(Constants.CONFIRM_VALIDATION_MSG_STOPLOSS_MARKET_ORDER, Constants.CONFIRM_VALIDATION_CAPTION, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information);
                                 ScripDetailInfo = null;

@@ -3,13 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Pelralix.TradeTiger.TS.MutualFund;
-using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.TreeList;
-using DevExpress.Xpf.Core.ConditionalFormatting;
-using DevExpress.XtraEditors;
-using DevExpress.Xpf.Editors.Popups;
-using DevExpress.Xpf.Grid.Native;
 using Pelralix.TradeTiger.DataModel;
 namespace Pelralix.TradeTiger.MFOrder
 {
