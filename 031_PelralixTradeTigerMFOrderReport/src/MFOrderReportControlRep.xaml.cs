@@ -771,9 +771,9 @@ namespace Pelralix.TradeTiger.MFOrderReport
                     case 0:
                         foreach (OrderReportResponce item in lstOrderReport)
                         {
-                            if (!lstSipOrderFilter.Contains(item.SchemeCode))
+                            if (!lstSipOrderFilter.Contains(item.SchCode))
                             {
-                                lstSipOrderFilter.Add(item.SchemeCode);
+                                lstSipOrderFilter.Add(item.SchCode);
                             }
                         }
                         break;
@@ -781,9 +781,9 @@ namespace Pelralix.TradeTiger.MFOrderReport
                         {
                             foreach (PortfolioResponce item in lstPortfolio)
                             {
-                                if (!lstSipOrderFilter.Contains(item.SchemeCode))
+                                if (!lstSipOrderFilter.Contains(item.SchCode))
                                 {
-                                    lstSipOrderFilter.Add(item.SchemeCode);
+                                    lstSipOrderFilter.Add(item.SchCode);
                                 }
                             }
                             break;
@@ -792,9 +792,9 @@ namespace Pelralix.TradeTiger.MFOrderReport
                         {
                             foreach (SIPOrderReportResponce item in lstSipOrder)
                             {
-                                if (!lstSipOrderFilter.Contains(item.SchemeCode))
+                                if (!lstSipOrderFilter.Contains(item.SchCode))
                                 {
-                                    lstSipOrderFilter.Add(item.SchemeCode);
+                                    lstSipOrderFilter.Add(item.SchCode);
                                 }
                             }
                             break;
@@ -803,9 +803,9 @@ namespace Pelralix.TradeTiger.MFOrderReport
                         {
                             foreach (PositionReportResponse item in lstPosition)
                             {
-                                if (!lstSipOrderFilter.Contains(item.SchemeCode))
+                                if (!lstSipOrderFilter.Contains(item.SchCode))
                                 {
-                                    lstSipOrderFilter.Add(item.SchemeCode);
+                                    lstSipOrderFilter.Add(item.SchCode);
                                 }
                             }
                             break;
@@ -838,7 +838,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             {
                                 foreach (PositionReportResponse draft in lstPosition)
                                 {
-                                    if (draft.SchemeCode == tickM.Scrip)
+                                    if (draft.SchCode == tickM.Scrip)
                                     {
                                         draft.CurentMarketPrize = Convert.ToDouble(tickM.NAV);
                                         draft.CurrentMarketPriceStr = draft.CurentMarketPrize * draft.Quantity;
@@ -858,7 +858,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                     {
                         foreach (PositionReportResponse draft in lstPosition)
                         {
-                            if (draft.SchemeCode == tickM.Scrip)
+                            if (draft.SchCode == tickM.Scrip)
                             {
                                 draft.CurentMarketPrize = Convert.ToDouble(tickM.NAV);
                                 draft.CurrentMarketPriceStr = draft.CurentMarketPrize * draft.Quantity;
@@ -1404,7 +1404,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             MFOrderHeader.RecordCount = Constants.CONST_MESSAGE_ID;
                             MFOrderHeader.LogIdentifier = "";
                             MFOrderHeader.ActionName = Constants.CONST_EXCHANGE_MFUND;
-                            OrderReport objOrderReport = new OrderReport();
+                            TS.MutualFund.OrderReport objOrderReport = new TS.MutualFund.OrderReport();
                             objOrderReport.OrderReportHeader = MFOrderHeader;
                             objOrderReport.CustomerCode = arrStr[0];
                             objOrderReport.OperationType = string.Empty;
@@ -1446,7 +1446,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             MFOrderHeader.RecordCount = Constants.CONST_MESSAGE_ID;
                             MFOrderHeader.LogIdentifier = "";
                             MFOrderHeader.ActionName = Constants.CONST_EXCHANGE_MFUND;
-                            Portfolio objProtfolio = new Portfolio();
+                            TS.MutualFund.Portfolio objProtfolio = new TS.MutualFund.Portfolio();
                             objProtfolio.OrderReportHeader = MFOrderHeader;
                             // This is the only request that sends the second part of GetCustomerId
                             // (the account code) as CustomerCode. Every other report sends the
@@ -1550,8 +1550,8 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             MFOrderHeader.LogIdentifier = "";
                             MFOrderHeader.ActionName = Constants.CONST_EXCHANGE_MFUND;
                             CashStatement lstCashStatementReq = new CashStatement();
-                            lstCashStatementReq.OrderReportHeader = MFOrderHeader;
-                            lstCashStatementReq.CustomerCode = arrStr[0];
+                            lstCashStatementReq.Header = MFOrderHeader;
+                            lstCashStatementReq.CustomerID = arrStr[0];
                             ReportData.LastMFRequestID = MFOrderHeader.RequestID;
                             if (OnOrderReportRequest != null)
                             {
@@ -1572,8 +1572,8 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             MFOrderHeader.LogIdentifier = "";
                             MFOrderHeader.ActionName = Constants.CONST_EXCHANGE_MFUND;
                             CustomerProfileReport lstCustomerProfileReq = new CustomerProfileReport();
-                            lstCustomerProfileReq.OrderReportHeader = MFOrderHeader;
-                            lstCustomerProfileReq.CustomerCode = arrStr[0];
+                            lstCustomerProfileReq.Header = MFOrderHeader;
+                            lstCustomerProfileReq.CustomerID = arrStr[0];
                             ReportData.LastMFRequestID = MFOrderHeader.RequestID;
                             if (OnOrderReportRequest != null)
                             {
@@ -1785,7 +1785,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                 #region Convert MF value into App request Header
                 Constants.IsOrderFromMW = false;
                 objMFOrderInfo.MarketWatchItem = gridControl.GetCellValue(pRowHandler, Constants.CONST_SCHEME_CODE).ToString();
-                MFMaster scripMaster = (MFMaster)Constants.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, objMFOrderInfo.MarketWatchItem);
+                MFMaster scripMaster = (MFMaster)Utility.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, objMFOrderInfo.MarketWatchItem);
                 objMFOrderInfo.ScripCode = scripMaster.AUC;
                 objMFOrderInfo.ISIN = scripMaster.ISIN;
                 objMFOrderInfo.Group = scripMaster.Group;
@@ -1843,7 +1843,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             objMFOrderInfo.StpMonthDate = gridControl.GetCellValue(pRowHandler, "SIPDate").ToString();
                             objMFOrderInfo.StpLastDate = gridControl.GetCellValue(pRowHandler, "SIPEndDate").ToString();
                             objMFOrderInfo.SipRegFormNumber = gridControl.GetCellValue(pRowHandler, "SIPRefNo").ToString();
-                            objMFOrderInfo.DividendOption = gridControl.GetCellValue(pRowHandler, "Option").ToString();
+                            objMFOrderInfo.DividOption = gridControl.GetCellValue(pRowHandler, "Option").ToString();
                             SetPlanOption(objMFOrderInfo);
                             objMFOrderInfo.OrderStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
                             break;
@@ -1870,7 +1870,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             objMFOrderInfo.StpMonthDate = gridControl.GetCellValue(pRowHandler, "SIPDate").ToString();
                             objMFOrderInfo.StpLastDate = gridControl.GetCellValue(pRowHandler, "SIPEndDate").ToString();
                             objMFOrderInfo.SipRegFormNumber = gridControl.GetCellValue(pRowHandler, "SIPRefNo").ToString();
-                            objMFOrderInfo.DividendOption = gridControl.GetCellValue(pRowHandler, "Option").ToString();
+                            objMFOrderInfo.DividOption = gridControl.GetCellValue(pRowHandler, "Option").ToString();
                             SetPlanOption(objMFOrderInfo);
                             objMFOrderInfo.OrderStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
                             break;
@@ -1927,7 +1927,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             objMFOrderInfo.StpMonthDate = gridControl.GetCellValue(pRowHandler, "SIPDate").ToString();
                             objMFOrderInfo.StpLastDate = gridControl.GetCellValue(pRowHandler, "SIPEndDate").ToString();
                             objMFOrderInfo.SipRegFormNumber = gridControl.GetCellValue(pRowHandler, "SIPRefNo").ToString();
-                            objMFOrderInfo.DividendOption = gridControl.GetCellValue(pRowHandler, "Option").ToString();
+                            objMFOrderInfo.DividOption = gridControl.GetCellValue(pRowHandler, "Option").ToString();
                             SetPlanOption(objMFOrderInfo);
                             objMFOrderInfo.OrderStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
                             break;
@@ -2025,22 +2025,22 @@ namespace Pelralix.TradeTiger.MFOrderReport
         /// </summary>
         private static void SetPlanOption(MFOrderInfo orderInfo)
         {
-            string option = orderInfo.DividendOption.Trim();
+            string option = orderInfo.DividOption.Trim();
             if (option != null)
             {
                 switch (option)
                 {
                     case Constants.CONST_OPTION_1:
-                        orderInfo.DividendOption = Constants.CONST_DIVIDEND_OPTION;
+                        orderInfo.DividOption = Constants.CONST_DIVIDEND_OPTION;
                         orderInfo.SchemePlanOption = Constants.CONST_PLAN_OPTION_1;
                         break;
                     case Constants.CONST_OPTION_2:
-                        orderInfo.DividendOption = Constants.CONST_DIVIDEND_OPTION;
+                        orderInfo.DividOption = Constants.CONST_DIVIDEND_OPTION;
                         orderInfo.SchemePlanOption = Constants.CONST_PLAN_OPTION_2;
                         break;
                     case Constants.CONST_OPTION_3:
                         orderInfo.SchemePlanOption = Constants.CONST_PLAN_OPTION_2;
-                        orderInfo.DividendOption = Constants.CONST_GROWTH_OPTION;
+                        orderInfo.DividOption = Constants.CONST_GROWTH_OPTION;
                         break;
                 }
             }
@@ -2318,7 +2318,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                                 {
                                     try
                                     {
-                                        string status = res.Status.Trim();
+                                        string status = res.RequestStatus.Trim();
                                         if (status != null)
                                         {
                                             // "Not Triggered" and "In Process" are both shown as
@@ -2326,17 +2326,17 @@ namespace Pelralix.TradeTiger.MFOrderReport
                                             // filter matches them.
                                             if ((status == "Not Triggered") || (status == "In Process"))
                                             {
-                                                res.Status = Constants.CONST_STATUS_PENDING;
+                                                res.RequestStatus = Constants.CONST_STATUS_PENDING;
                                             }
                                         }
-                                        if (!string.IsNullOrEmpty(res.SchemeCode))
+                                        if (!string.IsNullOrEmpty(res.SchCode))
                                         {
                                             // The row's group is filled from the scrip master when
                                             // one is found. A failing row is logged and skipped,
                                             // so the other rows still load.
-                                            if (!string.IsNullOrEmpty(((MFMaster)Constants.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchemeCode)).Group))
+                                            if (!string.IsNullOrEmpty(((MFMaster)Utility.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchCode)).Group))
                                             {
-                                                res.Group = ((MFMaster)Constants.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchemeCode)).Group;
+                                                res.Group = ((MFMaster)Utility.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchCode)).Group;
                                             }
                                         }
                                         lstSipOrder.Add(res);
@@ -2374,19 +2374,19 @@ namespace Pelralix.TradeTiger.MFOrderReport
                         {
                             try
                             {
-                                string status = res.Status.Trim();
+                                string status = res.RequestStatus.Trim();
                                 if (status != null)
                                 {
                                     if ((status == "Not Triggered") || (status == "In Process"))
                                     {
-                                        res.Status = Constants.CONST_STATUS_PENDING;
+                                        res.RequestStatus = Constants.CONST_STATUS_PENDING;
                                     }
                                 }
-                                if (!string.IsNullOrEmpty(res.SchemeCode))
+                                if (!string.IsNullOrEmpty(res.SchCode))
                                 {
-                                    if (!string.IsNullOrEmpty(((MFMaster)Constants.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchemeCode)).Group))
+                                    if (!string.IsNullOrEmpty(((MFMaster)Utility.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchCode)).Group))
                                     {
-                                        res.Group = ((MFMaster)Constants.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchemeCode)).Group;
+                                        res.Group = ((MFMaster)Utility.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchCode)).Group;
                                     }
                                 }
                                 lstSipOrder.Add(res);
@@ -2494,7 +2494,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                                     lstPosition.Add(res);
                                     cusItem = new MarketWatchItem();
                                     cusItem.Exchange = Constants.CONST_EXCHANGE_MFUND;
-                                    cusItem.ScripCode = res.SchemeCode;
+                                    cusItem.ScripCode = res.SchCode;
                                     lstMFMarketWatch.Add(cusItem);
                                 }
                                 gridControl.ItemsSource = lstPosition;
@@ -2521,7 +2521,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             lstPosition.Add(res);
                             cusItem = new MarketWatchItem();
                             cusItem.Exchange = Constants.CONST_EXCHANGE_MFUND;
-                            cusItem.ScripCode = res.SchemeCode;
+                            cusItem.ScripCode = res.SchCode;
                             lstMFMarketWatch.Add(cusItem);
                         }
                         gridControl.ItemsSource = lstPosition;
@@ -2759,11 +2759,11 @@ namespace Pelralix.TradeTiger.MFOrderReport
         {
             // Decimal-only key filtering keeps the transfer amounts numeric before they are sent
             // as text.
-            txtNseToMF.DecimalKey(e);
+            GraphSettings.ControlExtensions.IsNumericKey(txtNseToMF, e, true);
         }
         private void TxtMFToNse_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            txtMFToNse.DecimalKey(e);
+            GraphSettings.ControlExtensions.IsNumericKey(txtMFToNse, e, true);
         }
     }
 }
