@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                 GeneralEvents.Reference.CreateLog(this, Constants.CONST_SELECTION_CHANGE + ex.Message + ex.StackTrace);
             }
         }
-        public void DisplayReport(string reportName)
+        public void CreateOrderReportDataGrid(string reportName)
         {
             #region Displaying Reports
             try
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
         /// Clears every report and detail list, and resets the shared pre-request flag so the next
         /// request is treated as a first one.
         /// </summary>
-        public void ClearAllReports()
+        public void MFReports_ResetFunds()
         {
             try
             {
@@ -824,7 +824,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
         /// of 25.5 on 100 units with 2,000 invested gives a value of 2,550 and a P/L of 550. The
         /// tick's last-trade time is written into MargeLoss. Totals are recalculated afterwards.
         /// </summary>
-        public void UpdateMarketPrice(MFTick tickM)
+        public void UpdatePrice(MFTick tickM)
         {
             try
             {
@@ -1107,7 +1107,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                         bdrSchemeDetials.Visibility = Visibility.Collapsed;
                         bdrNamineeDet.Visibility = Visibility.Collapsed;
                         // The details panel is hidden before the nominee request, so the old
-                        // contents stay out of view until NamineeDetailsResponce shows the new
+                        // contents stay out of view until ParseMFRepNamineeDetails shows the new
                         // rows.
                         rowReport.Height = new GridLength(0.0001, GridUnitType.Star);
                         rowDetails.Height = new GridLength(0, GridUnitType.Pixel);
@@ -2242,7 +2242,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
             }
         }
 
-        public void OrderReportResponse(List<OrderReportResponce> para)
+        public void ParseMFOrderReport(List<OrderReportResponce> para)
         {
             try
             {
@@ -2302,7 +2302,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
             }
         }
 
-        public void SipOrderResponse(List<SIPOrderReportResponce> para)
+        public void ParseMFSIPOrderReport(List<SIPOrderReportResponce> para)
         {
             try
             {
@@ -2414,7 +2414,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
             }
         }
 
-        public void PortfoliioReportResponse(List<PortfolioResponce> para)
+        public void ParseMFPortfolioReport(List<PortfolioResponce> para)
         {
             try
             {
@@ -2472,7 +2472,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
             }
         }
 
-        public void PositionReportResponse(List<PositionReportResponse> para)
+        public void ParseMFRepPositionReport(List<PositionReportResponse> para)
         {
             try
             {
@@ -2536,7 +2536,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                     }
                 }
                 // After loading, every position's scheme is sent as one market-watch batch so that
-                // ticks start flowing into UpdateMarketPrice. This runs outside the lock and
+                // ticks start flowing into UpdatePrice. This runs outside the lock and
                 // outside the dispatcher call.
                 if (OnMultipleScripAdded != null)
                 {
@@ -2549,7 +2549,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
             }
         }
 
-        public void CashStatementResponse(List<CashStatementResponce> para)
+        public void ParseMFCashStatementResponce(List<CashStatementResponce> para)
         {
             try
             {
@@ -2593,7 +2593,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
             }
         }
 
-        public void CustomerProfileResponse(List<CustomerProfileResponce> para)
+        public void ParseMFRepCustomerProfileResponce(List<CustomerProfileResponce> para)
         {
             try
             {
@@ -2637,7 +2637,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
             }
         }
 
-        public void SIPHistoryResponse(List<SIPOrderHistoryResponce> para)
+        public void ParseMFSIPOrderHistory(List<SIPOrderHistoryResponce> para)
         {
             try
             {
@@ -2697,7 +2697,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
             }
         }
 
-        public void NamineeDetailsResponce(List<NamineeDetailsResponce> para)
+        public void ParseMFRepNamineeDetails(List<NamineeDetailsResponce> para)
         {
             try
             {
