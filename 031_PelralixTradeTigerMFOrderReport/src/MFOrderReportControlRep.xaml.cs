@@ -1784,8 +1784,8 @@ namespace Pelralix.TradeTiger.MFOrderReport
                 MFOrderInfo objMFOrderInfo = new MFOrderInfo();
                 #region Convert MF value into App request Header
                 Constants.IsOrderFromMW = false;
-                objMFOrderInfo.MarketWatchItem = gridControl.GetCellValue(pRowHandler, Constants.CONST_SCHEME_CODE).ToString();
-                MFMaster scripMaster = (MFMaster)Utility.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, objMFOrderInfo.MarketWatchItem);
+                objMFOrderInfo.SchemeCode = gridControl.GetCellValue(pRowHandler, Constants.CONST_SCHEME_CODE).ToString();
+                MFMaster scripMaster = (MFMaster)Utility.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, objMFOrderInfo.SchemeCode);
                 objMFOrderInfo.ScripCode = scripMaster.AUC;
                 objMFOrderInfo.ISIN = scripMaster.ISIN;
                 objMFOrderInfo.Group = scripMaster.Group;
@@ -1800,11 +1800,11 @@ namespace Pelralix.TradeTiger.MFOrderReport
                 {
                     case Constants.MFOrderType.Cancel:
                         {
-                            objMFOrderInfo.OrderStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
+                            objMFOrderInfo.RequestStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
                             // Only orders whose status matches CONST_ORDER_STATUS_1
                             // (case-insensitive) can be cancelled. Any other status shows a
                             // message and returns focus to the grid.
-                            if (string.Compare(objMFOrderInfo.OrderStatus.Trim(), Constants.CONST_ORDER_STATUS_1, true) != 0)
+                            if (string.Compare(objMFOrderInfo.RequestStatus.Trim(), Constants.CONST_ORDER_STATUS_1, true) != 0)
                             {
                                 CustomMessageBox.CustomMessageBox.Show(Constants.CONST_CANCEL_ORDER_MESSAGE,
                                     Constants.CONST_MF_ORDER_CAPTION, MessageBoxButton.OK, MessageBoxIcon.Information);
@@ -1822,10 +1822,10 @@ namespace Pelralix.TradeTiger.MFOrderReport
                         }
                     case Constants.MFOrderType.SIPCancel:
                         {
-                            objMFOrderInfo.OrderStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
+                            objMFOrderInfo.RequestStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
                             // A SIP or FSIP can be cancelled only in SIP status 1 or SIP status 2.
-                            if (string.Compare(objMFOrderInfo.OrderStatus.Trim(), Constants.CONST_SIP_STATUS_2, true) != 0
-                                && string.Compare(objMFOrderInfo.OrderStatus.Trim(), Constants.CONST_SIP_STATUS_1, true) != 0)
+                            if (string.Compare(objMFOrderInfo.RequestStatus.Trim(), Constants.CONST_SIP_STATUS_2, true) != 0
+                                && string.Compare(objMFOrderInfo.RequestStatus.Trim(), Constants.CONST_SIP_STATUS_1, true) != 0)
                             {
                                 CustomMessageBox.CustomMessageBox.Show(Constants.CONST_SIP_CANCEL_MESSAGE,
                                     Constants.CONST_MF_ORDER_CAPTION, MessageBoxButton.OK, MessageBoxIcon.Information);
@@ -1837,22 +1837,22 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             objMFOrderInfo.Amount = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, "AmountStr").ToString());
                             objMFOrderInfo.InstallmentAmount = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_INSTALLMENT_AMOUNT).ToString());
                             objMFOrderInfo.Period = gridControl.GetCellValue(pRowHandler, "SIPInstallments").ToString();
-                            objMFOrderInfo.NoOfInstallments = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_INSTALLMENTS).ToString());
+                            objMFOrderInfo.SipInstallments = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_INSTALLMENTS).ToString());
                             objMFOrderInfo.SchemeCode = gridControl.GetCellValue(pRowHandler, "SchemeCode").ToString();
-                            objMFOrderInfo.StpFirstDate = gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_START_DATE).ToString();
-                            objMFOrderInfo.StpMonthDate = gridControl.GetCellValue(pRowHandler, "SIPDate").ToString();
-                            objMFOrderInfo.StpLastDate = gridControl.GetCellValue(pRowHandler, "SIPEndDate").ToString();
-                            objMFOrderInfo.SipRegFormNumber = gridControl.GetCellValue(pRowHandler, "SIPRefNo").ToString();
+                            objMFOrderInfo.SipStartDate = gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_START_DATE).ToString();
+                            objMFOrderInfo.SipDates = gridControl.GetCellValue(pRowHandler, "SIPDate").ToString();
+                            objMFOrderInfo.SipEndDate = gridControl.GetCellValue(pRowHandler, "SIPEndDate").ToString();
+                            objMFOrderInfo.SipSeq = gridControl.GetCellValue(pRowHandler, "SIPRefNo").ToString();
                             objMFOrderInfo.DividOption = gridControl.GetCellValue(pRowHandler, "Option").ToString();
                             SetPlanOption(objMFOrderInfo);
-                            objMFOrderInfo.OrderStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
+                            objMFOrderInfo.RequestStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
                             break;
                         }
                     case Constants.MFOrderType.FSIPCancel:
                         {
-                            objMFOrderInfo.OrderStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
-                            if (string.Compare(objMFOrderInfo.OrderStatus.Trim(), Constants.CONST_SIP_STATUS_2, true) != 0
-                                && string.Compare(objMFOrderInfo.OrderStatus.Trim(), Constants.CONST_SIP_STATUS_1, true) != 0)
+                            objMFOrderInfo.RequestStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
+                            if (string.Compare(objMFOrderInfo.RequestStatus.Trim(), Constants.CONST_SIP_STATUS_2, true) != 0
+                                && string.Compare(objMFOrderInfo.RequestStatus.Trim(), Constants.CONST_SIP_STATUS_1, true) != 0)
                             {
                                 CustomMessageBox.CustomMessageBox.Show(Constants.CONST_SIP_CANCEL_MESSAGE,
                                     Constants.CONST_MF_ORDER_CAPTION, MessageBoxButton.OK, MessageBoxIcon.Information);
@@ -1864,15 +1864,15 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             objMFOrderInfo.Amount = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, "AmountStr").ToString());
                             objMFOrderInfo.InstallmentAmount = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_INSTALLMENT_AMOUNT).ToString());
                             objMFOrderInfo.BalanceInstallments = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_BALANCE_INSTALLMENTS).ToString());
-                            objMFOrderInfo.NoOfInstallments = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, "SIPInstallments").ToString());
+                            objMFOrderInfo.SipInstallments = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, "SIPInstallments").ToString());
                             objMFOrderInfo.SchemeCode = gridControl.GetCellValue(pRowHandler, "SchemeCode").ToString();
-                            objMFOrderInfo.StpFirstDate = gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_START_DATE).ToString();
-                            objMFOrderInfo.StpMonthDate = gridControl.GetCellValue(pRowHandler, "SIPDate").ToString();
-                            objMFOrderInfo.StpLastDate = gridControl.GetCellValue(pRowHandler, "SIPEndDate").ToString();
-                            objMFOrderInfo.SipRegFormNumber = gridControl.GetCellValue(pRowHandler, "SIPRefNo").ToString();
+                            objMFOrderInfo.SipStartDate = gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_START_DATE).ToString();
+                            objMFOrderInfo.SipDates = gridControl.GetCellValue(pRowHandler, "SIPDate").ToString();
+                            objMFOrderInfo.SipEndDate = gridControl.GetCellValue(pRowHandler, "SIPEndDate").ToString();
+                            objMFOrderInfo.SipSeq = gridControl.GetCellValue(pRowHandler, "SIPRefNo").ToString();
                             objMFOrderInfo.DividOption = gridControl.GetCellValue(pRowHandler, "Option").ToString();
                             SetPlanOption(objMFOrderInfo);
-                            objMFOrderInfo.OrderStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
+                            objMFOrderInfo.RequestStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
                             break;
                         }
                     case Constants.MFOrderType.FSIPPurchase:
@@ -1901,10 +1901,10 @@ namespace Pelralix.TradeTiger.MFOrderReport
                         }
                     case Constants.MFOrderType.FSIPModify:
                         {
-                            objMFOrderInfo.OrderStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
+                            objMFOrderInfo.RequestStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
                             // An FSIP can be modified only in SIP status 2 or SIP status 3.
-                            if (string.Compare(objMFOrderInfo.OrderStatus.Trim(), Constants.CONST_SIP_STATUS_2, true) != 0
-                                && string.Compare(objMFOrderInfo.OrderStatus.Trim(), Constants.CONST_SIP_STATUS_3, true) != 0)
+                            if (string.Compare(objMFOrderInfo.RequestStatus.Trim(), Constants.CONST_SIP_STATUS_2, true) != 0
+                                && string.Compare(objMFOrderInfo.RequestStatus.Trim(), Constants.CONST_SIP_STATUS_3, true) != 0)
                             {
                                 CustomMessageBox.CustomMessageBox.Show(Constants.CONST_FSIP_MODIFY_MESSAGE,
                                     Constants.CONST_MF_ORDER_CAPTION, MessageBoxButton.OK, MessageBoxIcon.Information);
@@ -1917,19 +1917,19 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             objMFOrderInfo.InstallmentAmount = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_INSTALLMENT_AMOUNT).ToString());
                             objMFOrderInfo.BalanceInstallments = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_BALANCE_INSTALLMENTS).ToString());
                             objMFOrderInfo.Period = gridControl.GetCellValue(pRowHandler, "SIPInstallments").ToString();
-                            objMFOrderInfo.NoOfInstallments = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_INSTALLMENTS).ToString());
+                            objMFOrderInfo.SipInstallments = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_INSTALLMENTS).ToString());
                             objMFOrderInfo.SchemeCode = gridControl.GetCellValue(pRowHandler, "SchemeCode").ToString();
-                            objMFOrderInfo.StpFirstDate = gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_START_DATE).ToString();
+                            objMFOrderInfo.SipStartDate = gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_START_DATE).ToString();
                             // The start date is parsed with the current culture, then reformatted
                             // into the SIP date format. A cell that cannot be parsed throws, and
                             // the catch returns null.
-                            objMFOrderInfo.StpFirstDate = Convert.ToDateTime(objMFOrderInfo.StpFirstDate).ToString(Constants.CONST_SIP_DATE_FORMAT);
-                            objMFOrderInfo.StpMonthDate = gridControl.GetCellValue(pRowHandler, "SIPDate").ToString();
-                            objMFOrderInfo.StpLastDate = gridControl.GetCellValue(pRowHandler, "SIPEndDate").ToString();
-                            objMFOrderInfo.SipRegFormNumber = gridControl.GetCellValue(pRowHandler, "SIPRefNo").ToString();
+                            objMFOrderInfo.SipStartDate = Convert.ToDateTime(objMFOrderInfo.SipStartDate).ToString(Constants.CONST_SIP_DATE_FORMAT);
+                            objMFOrderInfo.SipDates = gridControl.GetCellValue(pRowHandler, "SIPDate").ToString();
+                            objMFOrderInfo.SipEndDate = gridControl.GetCellValue(pRowHandler, "SIPEndDate").ToString();
+                            objMFOrderInfo.SipSeq = gridControl.GetCellValue(pRowHandler, "SIPRefNo").ToString();
                             objMFOrderInfo.DividOption = gridControl.GetCellValue(pRowHandler, "Option").ToString();
                             SetPlanOption(objMFOrderInfo);
-                            objMFOrderInfo.OrderStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
+                            objMFOrderInfo.RequestStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
                             break;
                         }
                     case Constants.MFOrderType.Purchase:
@@ -2002,12 +2002,12 @@ namespace Pelralix.TradeTiger.MFOrderReport
                         break;
                 }
                 #endregion
-                RaiseTickRequest(Constants.CONST_EXCHANGE_MFUND, objMFOrderInfo.MarketWatchItem);
+                RaiseTickRequest(Constants.CONST_EXCHANGE_MFUND, objMFOrderInfo.SchemeCode);
                 if (OnModifyOrder != null)
                 {
                     OnModifyOrder(objMFOrderInfo);
                 }
-                this.ShowOrderEntry(objMFOrderInfo.MarketWatchItem, objMFOrderInfo.ScripCode);
+                this.ShowOrderEntry(objMFOrderInfo.SchemeCode, objMFOrderInfo.ScripCode);
 
                 return objMFOrderInfo;
             }
