@@ -1,6 +1,5 @@
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;
-using Pelralix.TradeTiger.Tools.DataHelper;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.Ticker
             AnimateTicker();
         }
 
-        public void ClearDataOnWindowClosed()
+        public void CleanUp()
         {
             try
             {

@@ -1391,6 +1391,17 @@ namespace Pelralix.TradeTiger.TickQuery
         }
 
         /// <summary>
+        /// Shows the tick rows in the list (the first call binds them; the sort stays as set)
+        /// </summary>
+        private void SetListviewDataPosition(ThreadSafeObservableCollection<TickQueryData> view)
+        {
+            if (lvwDetails.ItemsSource != view)
+            {
+                lvwDetails.ItemsSource = view;
+            }
+        }
+
+        /// <summary>
         /// To clear tickquery data
         /// </summary>
         public void ClearData()
