@@ -853,7 +853,7 @@ namespace Pelralix.TradeTiger.ActionWatch
                         }
                         else
                         {
-                            mnuOpenOptionchain.IsEnabled = OptionChainSettings.IsFNOScrips(aw.Exchange, aw.Symbol);
+                            mnuOpenOptionchain.IsEnabled = OptionChainInfo.IsEnableOptionChainScripName(aw.Exchange, aw.Symbol);
                         }
                     }
                     else
