@@ -9,11 +9,12 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.Global;
-using Logger = Pelralix.TradeTiger.Global.IPLogger;
 
 
 namespace Pelralix.TradeTiger.ExchangeIndices
 {
+    using Logger = Pelralix.TradeTiger.Global.IPLogger;
+
     /// <summary>
     /// Interaction logic for CURRIndices.xaml
     /// </summary>

@@ -2,10 +2,11 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Pelralix.TradeTiger.Global;
-using Logger = Pelralix.TradeTiger.Global.IPLogger;
 
 namespace Pelralix.TradeTiger.ExchangeIndices
 {
+    using Logger = Pelralix.TradeTiger.Global.IPLogger;
+
     /// <summary>
     /// Interaction logic for CURRPopUpIndices.xaml
     /// </summary>

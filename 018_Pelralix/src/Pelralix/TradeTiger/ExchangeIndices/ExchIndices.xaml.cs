@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                 Brush foreground = (Brush)null;
                 // A value below zero gives all four change fields the down-move brush; zero or
                 // positive gives the default brush.
-                if (DataParser.ParseDecimal(tbLastUDPerSign.Text) < 0M)
+                if (Utility.ToDecimal(tbLastUDPerSign.Text) < 0M)
                 {
                     foreground = _upDownForeColor;
                 }

@@ -1,0 +1,71 @@
+using System;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Markup;
+using System.Windows.Media;
+
+namespace Pelralix.TradeTiger.ExchangeIndices
+{
+    /// <summary>
+    /// Colours of the index tiles: a fall, an unchanged price (an open market), and the tiles'
+    /// decrease and locked brushes.
+    /// </summary>
+    internal static class PriceInfo
+    {
+        internal static readonly Brush DownMove = Brushes.Red, UnChange = Brushes.Yellow;
+    }
+
+    internal static class IndicesHelper
+    {
+        internal static readonly Brush decreaseBrush = Brushes.Red, lockBrush = Brushes.Gray;
+    }
+
+    /// <summary>
+    /// Shows a control in the user's current language.
+    /// </summary>
+    internal static class LangTranslator
+    {
+        internal static void LanguageChanged(FrameworkElement element)
+        {
+            element.Language = XmlLanguage.GetLanguage(CultureInfo.CurrentUICulture.IetfLanguageTag);
+        }
+    }
+
+    /// <summary>
+    /// Texts the index tiles log and send: where an exception arose, and the system's name.
+    /// </summary>
+    internal static class Utilities
+    {
+        internal static string GetMethodName(Exception ex)
+        {
+            return ex.TargetSite == null ? ex.Message : ex.TargetSite.Name + ": " + ex.Message;
+        }
+
+        internal static string ReturnUserControlName(Exception ex)
+        {
+            return ex.TargetSite == null || ex.TargetSite.DeclaringType == null ? string.Empty : " (" + ex.TargetSite.DeclaringType.Name + ")";
+        }
+
+        internal static string GetCurrentOSString()
+        {
+            return Environment.OSVersion.ToString();
+        }
+    }
+}
+
+namespace Pelralix.TradeTiger.ExchangeIndices.SharedEntityConverter
+{
+    /// <summary>
+    /// This part's names for the program's string table (RS(offset)) and its text helpers.
+    /// </summary>
+    internal static class Utilities
+    {
+        internal static string RS(int offset) { return global::TradeTiger.StringTable.Get(offset); }
+
+        internal static string RS(ref int value) { return value.ToString(); }
+
+        internal static string LS(string value) { return value; }
+
+        internal static string ConcatenateRequiredTag(string commandId, string tag) { return commandId + tag; }
+    }
+}
