@@ -1,23 +1,33 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Markup;
 using System.Windows.Media;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.ExchangeIndices
 {
     /// <summary>
-    /// Colours of the index tiles: a fall, an unchanged price (an open market), and the tiles'
-    /// decrease and locked brushes.
+    /// Colours of the index tiles: a fall, and an unchanged price (an open market).
     /// </summary>
     internal static class PriceInfo
     {
         internal static readonly Brush DownMove = Brushes.Red, UnChange = Brushes.Yellow;
     }
 
+    /// <summary>
+    /// The currency tiles' decrease and locked brushes, and the segments whose indices the program
+    /// subscribes.
+    /// </summary>
     internal static class IndicesHelper
     {
         internal static readonly Brush decreaseBrush = Brushes.Red, lockBrush = Brushes.Gray;
+
+        internal static List<string> GetLiveIndices()
+        {
+            return new List<string> { Constants.IndexIdentifierNC, Constants.IndexIdentifierBC, Constants.IndexIdentifierNF, Constants.IndexIdentifierMX, Constants.IndexIdentifierBF, Constants.IndexIdentifierRN, Constants.IndexIdentifierRM };
+        }
     }
 
     /// <summary>
