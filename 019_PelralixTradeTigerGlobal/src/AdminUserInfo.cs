@@ -4,6 +4,7 @@ namespace Pelralix.TradeTiger.Global
   using System.Collections.Generic;
   using System.Linq;
   using System.Text;
+  using Global = Pelralix.TradeTiger.Global.Utility;
 
   [Serializable]
   public class AdminUserInfo

@@ -7,6 +7,7 @@ namespace Pelralix.TradeTiger.Global
   using Org.BouncyCastle.Security;
   using System;
   using System.Text;
+  using Global = Pelralix.TradeTiger.Global.Utility;
 
   public class AesGCM
   {

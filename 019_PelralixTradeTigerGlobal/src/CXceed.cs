@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Security;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -91,5 +92,30 @@ namespace Pelralix.TradeTiger.Global
                     return Encoding.UTF8.GetString(decryptor.TransformFinalBlock(data, iv.Length, data.Length - iv.Length));
             }
         }
+
+        /// <summary>
+        /// Zips the file into zipFileName under basePath, encrypted with the password.
+        /// </summary>
+        public void ZipFileWithPassword(string zipFileName, string fileName, string basePath, bool recursive, string password, Xceed.Zip.EncryptionMethod encryptionMethod)
+        {
+            Xceed.Zip.QuickZip.Compress(zipFileName, fileName, basePath, recursive, password, encryptionMethod);
+        }
+
+        /// <summary>
+        /// Extracts the zip file zipName of the folder into it (under basePath); false when there is none.
+        /// </summary>
+        public bool Extract(string zipName, string folder, string basePath, string password)
+        {
+            string zipFile = Path.Combine(folder, zipName);
+            if (!File.Exists(zipFile)) return false;
+            using (var zip = Ionic.Zip.ZipFile.Read(zipFile))
+            {
+                if (!string.IsNullOrEmpty(password)) zip.Password = password;
+                zip.ExtractAll(Path.Combine(folder, basePath ?? string.Empty), Ionic.Zip.ExtractExistingFileAction.OverwriteSilently);
+            }
+            return true;
+        }
+
+        public string ConvertSecureToString(SecureString value) { return value.ToPlainString(); }
     }
 }

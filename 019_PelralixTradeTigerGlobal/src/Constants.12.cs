@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.Global
         public static string CURRENCY { get { return Currency; } set { Currency = value; } }
         public static string DATE_FORMAT { get { return DateFormat; } set { DateFormat = value; } }
         public static string ENTER { get { return Enter; } set { Enter = value; } }
-        public static string EXCHANGETIME { get { return ExchangeTime; } set { ExchangeTime = value; } }
+        public static string EXCHANGETIME = "Exchange Time";
         public static string NO { get { return No; } set { No = value; } }
         public static string Option { get { return OPTION; } set { OPTION = value; } }
         public static string OptionIndex { get { return OPTIONIndex; } set { OPTIONIndex = value; } }
@@ -5500,6 +5500,40 @@ namespace Pelralix.TradeTiger.Global
         public static class Resources
         {
             public static string CROSSHAIR = "CROSSHAIR";
+            public static string Constant_WC118 = "Constant_WC118";
+            public static string Constant_WC119 = "Constant_WC119";
+            public static string Constant_WC120 = "Constant_WC120";
+            public static string Constant_WC121 = "Constant_WC121";
+            public static string Constant_WC122 = "Constant_WC122";
+            public static string Constant_WC126 = "Constant_WC126";
+            public static string Constant_WC127 = "Constant_WC127";
+            public static string Constant_WC128 = "Constant_WC128";
+            public static string Constant_WC129 = "Constant_WC129";
+            public static string Constant_WC130 = "Constant_WC130";
+            public static string Constant_WC131 = "Constant_WC131";
+            public static string Constant_WC131Suffix = "Constant_WC131Suffix";
+            public static string Constant_WC132 = "Constant_WC132";
+            public static string Constant_WC133 = "Constant_WC133";
+            public static string Constant_WC134 = "Constant_WC134";
+            public static string Constant_WC146 = "Constant_WC146";
+            public static string Constant_WC147 = "Constant_WC147";
+            public static string Constant_WC148 = "Constant_WC148";
+            public static string Constant_WC149 = "Constant_WC149";
+            public static string Constant_WC150 = "Constant_WC150";
+            public static string Constant_WC151 = "Constant_WC151";
+            public static string Constant_WC152 = "Constant_WC152";
+            public static string Constant_WC153 = "Constant_WC153";
+            public static string Constant_WC154 = "Constant_WC154";
+            public static string Constant_WC155 = "Constant_WC155";
+            public static string Recommended_Setting = "Recommended_Setting";
+            public static string UI_ERROR = "UI_ERROR";
+            public static string UI_EXCAUGHEWHILEPRO = "UI_EXCAUGHEWHILEPRO";
+            public static string UI_NORESPONSE = "UI_NORESPONSE";
+            public static string UI_NULL = "UI_NULL";
+            public static string UI_SCRIPSEARCH = "UI_SCRIPSEARCH";
+            public static string UI_SERVER = "UI_SERVER";
+            public static string UI_XSKAuth = "UI_XSKAuth";
+            public static string Warning_WC34 = "Warning_WC34";
         }
     }
 }

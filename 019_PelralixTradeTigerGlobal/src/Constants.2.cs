@@ -3,6 +3,8 @@ namespace Pelralix.TradeTiger.Global
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using MarketScripMap = Pelralix.TradeTiger.Global.MarketData;
+    using NumberResolver = Pelralix.TradeTiger.Global.Utility;
 
     [Serializable]
     public class EarningData : NewsDataStore
@@ -16,6 +18,8 @@ namespace Pelralix.TradeTiger.Global
         #region Property
 
         public Constants.HeckylConditionCode ConditionCode { get; set; }
+        public short SourceType { get; set; }
+        public DateTime Timestamp { get; set; }
         public string ExchangeShort { get; set; }
         public bool IsLastPacket { get; set; }
         public bool IsParsed { get; set; }
@@ -327,6 +331,8 @@ namespace Pelralix.TradeTiger.Global
         #region Property
 
         public Constants.HeckylConditionCode ConditionCode { get; set; }
+        public short SourceType { get; set; }
+        public DateTime Timestamp { get; set; }
         public string ExchangeShort { get; set; }
         public bool IsLastPacket { get; set; }
         public bool IsParsed { get; set; }
@@ -456,6 +462,8 @@ namespace Pelralix.TradeTiger.Global
         #region Property
 
         public Constants.HeckylConditionCode ConditionCode { get; set; }
+        public short SourceType { get; set; }
+        public DateTime Timestamp { get; set; }
         public string ExchangeShort { get; set; }
         public bool IsLastPacket { get; set; }
         public bool IsParsed { get; set; }

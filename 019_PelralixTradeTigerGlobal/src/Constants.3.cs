@@ -258,7 +258,7 @@ namespace Pelralix.TradeTiger.Global
         public static string LastFocuseBridgeWithAmiBroker = string.Empty;
         public static string ResearchSubscription = string.Empty;
         public static string LastFocusedMFMarketWatch = string.Empty;
-        public static string ExchangeTime = "Exchange Time";
+        public static DateTime ExchangeTime = DateTime.Now;
         /// <summary>
         /// Fixed at 8 slots. Indexes outside 0 to 7 throw.
         /// </summary>
@@ -378,18 +378,18 @@ namespace Pelralix.TradeTiger.Global
 
         public static string orderSettingfileName = "OrderSchemas.xml";
 
-        public static List<string[]> lstExchange = new List<string[]>();
-        public static List<string[]> lstVExchange = new List<string[]>();
+        public static List<Exchange> lstExchange = new List<Exchange>();
+        public static List<Exchange> lstVExchange = new List<Exchange>();
 
 
-        public static List<string[]> lstNSE = new List<string[]>();
-        public static List<string[]> lstBSE = new List<string[]>();
-        public static List<string[]> lstNSEFO = new List<string[]>();
-        public static List<string[]> lstBSEFO = new List<string[]>();
-        public static List<string[]> lstMCXFO = new List<string[]>();
-        public static List<string[]> lstNCDEXFO = new List<string[]>();
-        public static List<string[]> lstNSECUR = new List<string[]>();
-        public static List<string[]> lstMCXCURR = new List<string[]>();
+        public static List<string> lstNSE = new List<string>();
+        public static List<string> lstBSE = new List<string>();
+        public static List<string> lstNSEFO = new List<string>();
+        public static List<string> lstBSEFO = new List<string>();
+        public static List<string> lstMCXFO = new List<string>();
+        public static List<string> lstNCDEXFO = new List<string>();
+        public static List<string> lstNSECUR = new List<string>();
+        public static List<string> lstMCXCURR = new List<string>();
 
         public static List<string> lstDpIDNormal = new List<string>();
 
@@ -411,7 +411,7 @@ namespace Pelralix.TradeTiger.Global
         public static string DFTWIEXCode = "31226";
         public static string DFTMFEXCode = "5557";
         public static string DFTSurvaillance = "surveillance-insta.example";
-        public static Dictionary<string, string> listForGMWData = new Dictionary<string, string>();
+        public static List<string> listForGMWData = new List<string>();
 
         public static string[] Expiry = new string[] { "NC", "NF", "BF" };
         public static string[] CurrResearchCodes = { "1201", "1202", "1203", "1204", "1205", "1206" };

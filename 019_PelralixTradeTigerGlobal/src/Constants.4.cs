@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using Microsoft.Win32;
 using Pelralix.TradeTiger.Global.DFT;
+using Pelralix.PridaNia.Global.DFT;
 
 namespace Pelralix.TradeTiger.Global
 {
@@ -14,7 +15,8 @@ namespace Pelralix.TradeTiger.Global
         // Backing fields of the properties below.
         private static FeedDataTypes je;
         private static string jf;
-        private static string jg;
+        private static SegmentType jg;
+        private static string E;
         private static int ji, jj, jk;
         private static bool jl;
         private static NewOrderStatus jm;
@@ -25,7 +27,7 @@ namespace Pelralix.TradeTiger.Global
         {
             get
             {
-                if (UserInfo.DicModule.Contains(eAccessModule.Ignite) || UserInfo.DicModule.Contains(eAccessModule.XLT))
+                if (UserInfo.DicModule.ContainsKey(eAccessModule.Ignite) || UserInfo.DicModule.ContainsKey(eAccessModule.XLT))
                     return true;
                 else
                     return false;
@@ -400,8 +402,8 @@ namespace Pelralix.TradeTiger.Global
                                             // indices never appear in the NSE search list. The
                                             // projection is rebuilt for every value checked, so
                                             // the cost grows with scrip count times index count.
-                                            List<string> strData = dicScrip.Values.Where(a => !(s.Select(x => x.ScripCode.ToString() + x.ScripName).ToList().Contains(a))).OrderBy(o => o.Substring(0, 2)).ToList();
-                                            lstNSE.AddMinor(strData);
+                                            List<string> strData = dicScrip.Values.Where(a => !(s.Select(x => x.IndexCode.ToString() + x.IndexName).ToList().Contains(a))).OrderBy(o => o.Substring(0, 2)).ToList();
+                                            lstNSE.AddRange(strData);
                                         }
                                         catch (Exception lstStr)
                                         {
@@ -425,8 +427,8 @@ namespace Pelralix.TradeTiger.Global
                                             List<CashIndexMaster> s = MarketData.BCIndexMaster.Values.ToList();
                                             // Same index filter as NSE but against the BSE index
                                             // master, and ordering is by the first character only.
-                                            List<string> strData = dicScrip.Values.Where(km => !(s.Select(m => m.ScripCode.ToString() + m.ScripName).ToList().Contains(km))).OrderBy(o => o.Substring(0, 1)).ToList();
-                                            lstBSE.AddMinor(strData);
+                                            List<string> strData = dicScrip.Values.Where(km => !(s.Select(m => m.IndexCode.ToString() + m.IndexName).ToList().Contains(km))).OrderBy(o => o.Substring(0, 1)).ToList();
+                                            lstBSE.AddRange(strData);
                                         }
                                         catch (Exception lstStr)
                                         {
@@ -450,7 +452,7 @@ namespace Pelralix.TradeTiger.Global
                                             // throws here after the list has been cleared, and the
                                             // inner catch leaves lstNSEFO empty.
                                             List<string> strData = dicScrip.Values.OrderBy(o => o.Substring(0, 3)).ToList();
-                                            lstNSEFO.AddMinor(strData);
+                                            lstNSEFO.AddRange(strData);
                                         }
                                         catch (Exception lstStr)
                                         {
@@ -473,7 +475,7 @@ namespace Pelralix.TradeTiger.Global
                                         // lstBSEFO empty and the remaining cases unprocessed for
                                         // this call.
                                         List<string> strData = dicScrip.Values.OrderBy(o => o.Substring(0, 1)).ToList();
-                                        lstBSEFO.AddMinor(strData);
+                                        lstBSEFO.AddRange(strData);
                                     }
                                 }
                             }
@@ -489,7 +491,7 @@ namespace Pelralix.TradeTiger.Global
                                         // A value shorter than three characters throws to the
                                         // outer catch after lstMCXFO has been cleared.
                                         List<string> strData = dicScrip.Values.OrderBy(o => o.Substring(0, 3)).ToList();
-                                        lstMCXFO.AddMinor(strData);
+                                        lstMCXFO.AddRange(strData);
                                     }
                                 }
                             }
@@ -503,7 +505,7 @@ namespace Pelralix.TradeTiger.Global
                                     {
                                         lstNCDEXFO.Clear();
                                         List<string> strData = dicScrip.Values.OrderBy(o => o.Substring(0, 3)).ToList();
-                                        lstNCDEXFO.AddMinor(strData);
+                                        lstNCDEXFO.AddRange(strData);
                                     }
                                 }
                             }
@@ -520,7 +522,7 @@ namespace Pelralix.TradeTiger.Global
                                         // out of the NSE currency list before sorting on a
                                         // three-character prefix.
                                         List<string> strData = dicScrip.Values.Where(a => !a.StartsWith(Resources.Constant_WC134)).OrderBy(o => o.Substring(0, 3)).ToList();
-                                        lstNSECUR.AddMinor(strData);
+                                        lstNSECUR.AddRange(strData);
                                     }
                                 }
                             }
@@ -538,7 +540,7 @@ namespace Pelralix.TradeTiger.Global
                                         // the outer catch is reached with lstMCXCURR already
                                         // cleared.
                                         List<string> strData = dicScrip.Values.OrderBy(o => o.Substring(0, 7)).ToList();
-                                        lstMCXCURR.AddMinor(strData);
+                                        lstMCXCURR.AddRange(strData);
                                     }
                                 }
                             }
@@ -828,9 +830,9 @@ namespace Pelralix.TradeTiger.Global
                 // listForGMWData.
                 if (json_response == null) return;
                 DFTResponse dftResponse = JsonParser.ConverToObject<DFTResponse>(json_response);
-                if (dftResponse == null || dftResponse.skResponse == null) return;
+                if (dftResponse == null || dftResponse.skRes == null) return;
 
-                DFTWebResponse response = JsonParser.ConverToObject<DFTWebResponse>(WebServiceRequest.DftAES.Decrypt(dftResponse.skResponse));
+                DFTWebResponse response = JsonParser.ConverToObject<DFTWebResponse>(WebServiceRequest.DftAES.Decrypt(dftResponse.skRes));
 
                 // This dereferences response before the null check below, so a null response
                 // throws here and is only logged by the outer catch. An empty ResData returns

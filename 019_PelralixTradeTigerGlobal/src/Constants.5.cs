@@ -215,12 +215,12 @@ namespace Pelralix.TradeTiger.Global
             {
                 string path = string.Empty;
 
-                string basePath = AppUtilitiesRT.GetTerminalBaseDirectory(null);
+                string basePath = ProgramPath;
                 
 
                 // UserSettingsDirectory and LoginID are joined as plain text, so they form one
                 // folder name under the base directory; they are not two path segments.
-                path = System.IO.Path.Combine(basePath, GlobalData.UserSettingsDirectory + LoginID);
+                path = System.IO.Path.Combine(basePath, UserSettingsDirectory + LoginID);
 
                 return path;
 

@@ -11,6 +11,7 @@ namespace Pelralix.TradeTiger.Global
             get { return _ClientCode; }
             set { _ClientCode = value; }
         }
+        public string encryptedKey { get; set; }
     }
 
     public class DormancyAdminReq
@@ -28,6 +29,7 @@ namespace Pelralix.TradeTiger.Global
             get { return _User; }
             set { _User = value; }
         }
+        public string customerId { get; set; }
     }
 
     /// <summary>

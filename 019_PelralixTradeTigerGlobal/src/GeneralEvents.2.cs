@@ -492,6 +492,7 @@ namespace Pelralix.TradeTiger.Global
         public void VerifyLockDetailsFile(params object[] args) { Forward(Level.Info, args); }
         public void Warning(params object[] args) { Forward(Level.Warning, args); }
         public void Write(params object[] args) { Forward(Level.Info, args); }
+        public static void Write(GeneralEvents events, params object[] args) { events.Forward(Level.Info, args); }
         public void WRITE_APPLICATION_TICK_LOG(params object[] args) { Forward(Level.Info, args); }
         public void WriteError(params object[] args) { Forward(Level.Exception, args); }
         public void WriteErrorLog(params object[] args) { Forward(Level.Exception, args); }

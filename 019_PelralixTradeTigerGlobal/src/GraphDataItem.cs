@@ -2,6 +2,9 @@ namespace Pelralix.TradeTiger.Global
 {
     using System;
     using System.Text;
+    using CommonFunctions = Pelralix.TradeTiger.Global.Utility;
+    using Functions = Pelralix.TradeTiger.Global.Utility;
+    using GeneraFunctions = Pelralix.TradeTiger.Global.Utility;
 
     /// <summary>
     /// Chart price bar. Each constructor sets IsParsed true only after every field has been

@@ -36,6 +36,14 @@ namespace Pelralix.TradeTiger.Global
             set { _SizeOfIV = value; }
         }
 
+        /// <summary>
+        /// The fields of the switch (KYC hand-shake) request.
+        /// </summary>
+        public string Data { get; set; }
+        public string body { get; set; }
+        public string producttype { get; set; }
+        public string messageNumber { get; set; }
+
     }
     /// <summary>
     /// Lower-case, underscored property names such as access_token match the keys of a standard

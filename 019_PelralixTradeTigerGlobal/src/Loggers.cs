@@ -49,4 +49,28 @@ namespace Pelralix.TradeTiger.Global
         public static string FormatExceptionMessage(Exception ex) { return ex == null ? string.Empty : ex.Message; }
         public static string FormatExceptionStackTrace(Exception ex) { return ex == null ? string.Empty : ex.StackTrace; }
     }
+    public static class SpreadUtilities
+    {
+        public static void WriteTrace(params object[] args) { GeneralEvents.Reference.Debug(args); }
+    }
+
+    public static class QueuedLogger
+    {
+        public static void logMessage(params object[] args) { GeneralEvents.Reference.Info(args); }
+    }
+
+    public static class Diag
+    {
+        public static void logEvent(params object[] args) { GeneralEvents.Reference.Info(args); }
+    }
+
+    public static class ExceptionLogHandler
+    {
+        public static void Log(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class LogMessage
+    {
+        public static void Send(params object[] args) { GeneralEvents.Reference.Info(args); }
+    }
 }

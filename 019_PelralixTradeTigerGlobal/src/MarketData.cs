@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using PrivoLin;
+using Scripmaster = Pelralix.TradeTiger.Global.MarketData;
 using DevExpress.Xpf.Grid;
 namespace Pelralix.TradeTiger.Global
 {
@@ -161,7 +162,7 @@ namespace Pelralix.TradeTiger.Global
             {
                 // Any error is logged and swallowed, and the method goes on to return null instead
                 // of throwing.
-                Logger.WriteLogEntry(Logger.LogFlags.LogError, LogCategory.Reference, LogType.Other, false, null, ex);
+                ErrorLogger.Log(GeneralEvents.Reference, null, ex);
             }
 
             return null;

@@ -559,9 +559,8 @@ namespace Pelralix.TradeTiger.Global
         /// </summary>
         public object Clone()
         {
-            // Cloning goes through ObjectCloneUtils.MemoryClone, so any new field must be
-            // something that helper can copy, or the clone will lose it.
-            return ObjectCloneUtils.MemoryClone(this);
+            // A memberwise copy: fields that hold objects are shared with the clone.
+            return this.MemberwiseClone();
         }
     }
 }

@@ -40,6 +40,11 @@ namespace Pelralix.TradeTiger.Global
             set;
         }
         /// <summary>
+        /// The short and display names of a scrip are its name.
+        /// </summary>
+        public string ShortName { get { return ScripName; } }
+        public string DisplayName { get { return ScripName; } }
+        /// <summary>
         /// Property to hold segment information of scrip
         /// </summary>
         public string Segment

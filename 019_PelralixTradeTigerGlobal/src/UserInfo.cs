@@ -798,7 +798,7 @@ namespace Pelralix.TradeTiger.Global
             if (UserInfo.DicModule.ContainsKey(module))
             {
                 if (UserInfo.DicModule[module])
-                    return listCallGenerations.Any(p => p.ModuleID == (int)module && p.IsEditable);
+                    return listCallGenerations.Any(p => p.ModuleId == (int)module && p.IsSuperMentor);
             }
             return false;
 
@@ -809,7 +809,7 @@ namespace Pelralix.TradeTiger.Global
             if (UserInfo.DicModule.ContainsKey(module))
             {
                 if (UserInfo.DicModule[module])
-                    return listCallGenerations.Any(p => p.ModuleID == (int)module);
+                    return listCallGenerations.Any(p => p.ModuleId == (int)module);
             }
             return false;
 
@@ -1455,7 +1455,7 @@ namespace Pelralix.TradeTiger.Global
 
         public static void SetEMFStatus()
         {
-            if (Global.TTUser != Constants.User.Normal) return;
+            if (Constants.MyUser != Constants.User.Normal) return;
             if (dicUserInfo.ContainsKey("EMFAllowed"))
             {
                 dicUserInfo["EMFAllowed"] = "Y";
@@ -1804,7 +1804,7 @@ namespace Pelralix.TradeTiger.Global
         {
             try
             {
-                if (Global.TTUser != Constants.User.Normal)
+                if (Constants.MyUser != Constants.User.Normal)
                     return false;
                 if (!IsDDPIFlag())
                     return false;
@@ -2232,11 +2232,11 @@ namespace Pelralix.TradeTiger.Global
 
                 if (dicUserOption.ContainsKey("SourceSwitch"))
                 {
-                    MarketDataContext.FeedSourceSwitchEnum = dicUserOption["SourceSwitch"].Equals(Constants.Yes) ? Constants.FeedDataTypes.Byte : Constants.FeedDataTypes.String;
+                    Constants.FeedDataType = dicUserOption["SourceSwitch"].Equals(Constants.Yes) ? Constants.FeedDataTypes.Byte : Constants.FeedDataTypes.String;
                 }
                 else
                 {
-                    MarketDataContext.FeedSourceSwitchEnum = Constants.FeedDataTypes.String;
+                    Constants.FeedDataType = Constants.FeedDataTypes.String;
                 }
 
                 ServerType = dicUserOption["ServerType"];
@@ -2379,7 +2379,7 @@ namespace Pelralix.TradeTiger.Global
                         if (UserInfo.MentorId > 0)
                         {
                             var ObjCRCallGen = UserInfo.GetCallGenerationRights(string.Concat(17, ',', UserInfo.MentorId, ',', 0));
-                            if (!listCallGenerations.Any(p => p.ModuleID == ObjCRCallGen.ModuleID))
+                            if (!listCallGenerations.Any(p => p.ModuleId == ObjCRCallGen.ModuleId))
                                 listCallGenerations.Add(ObjCRCallGen);
                         }
                     }
@@ -2824,7 +2824,7 @@ namespace Pelralix.TradeTiger.Global
                     customerList.Sort((x, y) => string.Compare(Utility.CheckNull(x.CustomerID), Utility.CheckNull(y.CustomerID)));
                     for (int i = 0; i < customerList.Count; i++)
                     {
-                        customerList[i].Inx = i;
+                        customerList[i].DisplayIndex = i;
                     }
                 }
 
@@ -2866,7 +2866,7 @@ namespace Pelralix.TradeTiger.Global
 
                 if (File.Exists(fileName))
                 {
-                    ObjMangedImplEncription.ZipFileWithPassword(fileName.Replace(".dat", ".No"), fileName, string.Empty, false, string.Concat(Global.TTUser.ToString(), UserInfo.LoginID, UserInfo.UserType.ToString(), Constants.ExchangeVersion), Xceed.Zip.EncryptionMethod.WinZipAes);
+                    ObjMangedImplEncription.ZipFileWithPassword(fileName.Replace(".dat", ".No"), fileName, string.Empty, false, string.Concat(Constants.MyUser.ToString(), UserInfo.LoginID, UserInfo.UserType.ToString(), Constants.ExchangeVersion), Xceed.Zip.EncryptionMethod.WinZipAes);
                     File.Delete(fileName);
                 }
 
@@ -3003,7 +3003,7 @@ namespace Pelralix.TradeTiger.Global
                     return new List<AdminUserInfo>();
                 }
 
-                bool extracted = ObjMangedImplEncription.Extract(Path.GetFileNameWithoutExtension(myCSfile) + ".No", Path.GetDirectoryName(myCSfile), string.Empty, string.Concat(Global.TTUser.ToString(), UserInfo.LoginID, UserInfo.UserType.ToString(), Constants.ExchangeVersion));
+                bool extracted = ObjMangedImplEncription.Extract(Path.GetFileNameWithoutExtension(myCSfile) + ".No", Path.GetDirectoryName(myCSfile), string.Empty, string.Concat(Constants.MyUser.ToString(), UserInfo.LoginID, UserInfo.UserType.ToString(), Constants.ExchangeVersion));
                 if (File.Exists(myCSfile))
                 {
                     using (Stream stream = new FileStream(myCSfile, FileMode.Open, FileAccess.Read))
@@ -3068,7 +3068,7 @@ namespace Pelralix.TradeTiger.Global
         {
             try
             {
-                if (ClientList.Where(p => p.S2KCustID == S2KID).Count() >= 1)
+                if (ClientList.Where(p => p.S2KID == S2KID).Count() >= 1)
                     return true;
             }
             catch (ArgumentNullException ex)
@@ -3109,7 +3109,7 @@ namespace Pelralix.TradeTiger.Global
         {
             try
             {
-                return ClientList.Where(p => p.S2KCustID == S2kid).FirstOrDefault();
+                return ClientList.Where(p => p.S2KID == S2kid).FirstOrDefault();
             }
             catch (ArgumentNullException ex)
             {
@@ -3292,8 +3292,8 @@ namespace Pelralix.TradeTiger.Global
             IncomeExpObj.KYCUniqueId = string.Empty;
             try
             {
-                bool isAdvisorClient = (isAdmin && Global.TTUser == Constants.User.PowerBroker)
-                    || (Global.TTUser == Constants.User.PowerBroker && Constants.IsBeforePartner_IG3_1_2_24 && UserInfo.AdvancedOrder.IsAdvanceOrderEnabled);
+                bool isAdvisorClient = (isAdmin && Constants.MyUser == Constants.User.PowerBroker)
+                    || (Constants.MyUser == Constants.User.PowerBroker && Constants.IsBeforePartner_IG3_1_2_24 && UserInfo.AdvancedOrder.IsAdvanceOrderEnabled);
 
                 if (isAdvisorClient)
                 {
@@ -3307,7 +3307,7 @@ namespace Pelralix.TradeTiger.Global
                         IncomeExpObj.KYCUniqueId = s2KCustDetail.KYC_UNIQUE_ID;
                     }
                 }
-                else if (Global.TTUser == Constants.User.PowerBroker || Global.TTUser == Constants.User.DNTExecutive)
+                else if (Constants.MyUser == Constants.User.PowerBroker || Constants.MyUser == Constants.User.DNTExecutive)
                 {
                     IncomeExpObj.KYCIndicator = GetKycIndicator(UserInfo.AdminClientInfo.KYC_INDICATOR);
                     IncomeExpObj.KYCLink = UserInfo.AdminClientInfo.KYC_LINK;
@@ -3341,7 +3341,7 @@ namespace Pelralix.TradeTiger.Global
 
             try
             {
-                if (Global.TTUser == Constants.User.PowerBroker)
+                if (Constants.MyUser == Constants.User.PowerBroker)
                 {
                     switch (tupleAcess.Value.KYCIndicator)
                     {
@@ -3354,7 +3354,7 @@ namespace Pelralix.TradeTiger.Global
                             break;
                     }
                 }
-                else if (Global.TTUser == Constants.User.DNTExecutive)
+                else if (Constants.MyUser == Constants.User.DNTExecutive)
                 {
                     switch (tupleAcess.Value.KYCIndicator)
                     {
@@ -3398,7 +3398,7 @@ namespace Pelralix.TradeTiger.Global
                 var javaScriptSerializer = new JavaScriptSerializer();
                 string initresponse = string.Empty;
 
-                if (Global.TTUser == Constants.User.Normal)
+                if (Constants.MyUser == Constants.User.Normal)
                 {
                     initresponse = HexEncode(Pelralix.TradeTiger.Global.DFT.DataProcessor.Encrypt(UserInfo.ApplyDynamicAntiDump(Constants.HandShakeUrl, string.Concat(@"LOGIN_ID:", userId, @":", customerId)), UserInfo.ApplyDynamicAntiDump(Constants.HandShakeUrl, handShake_KEY), null));
                 }
@@ -3432,12 +3432,12 @@ namespace Pelralix.TradeTiger.Global
             {
                 if (Constants.IsNewKYC)
                 {
-                    if (Global.TTUser == Constants.User.Normal || Global.TTUser == Constants.User.PowerBroker)
+                    if (Constants.MyUser == Constants.User.Normal || Constants.MyUser == Constants.User.PowerBroker)
                     {
                         data = GetNewPostData(accessURL, kycURL);
                     }
                 }
-                else if (Global.TTUser == Constants.User.PowerBroker)
+                else if (Constants.MyUser == Constants.User.PowerBroker)
                 {
                     if (Constants.IsBeforePartner_IG3_1_2_24 && UserInfo.AdvancedOrder.IsAdvanceOrderEnabled)
                     {
@@ -3456,7 +3456,7 @@ namespace Pelralix.TradeTiger.Global
                         data = ProceedSwitch(UserInfo.AdminClientInfo.LoginID, UserInfo.AdminClientInfo.CustomerID, UserInfo.AdminClientInfo.KYC_STATUS, UserInfo.AdminClientInfo.KYC_UNIQUE_ID);
                     }
                 }
-                else if (Global.TTUser == Constants.User.Normal)
+                else if (Constants.MyUser == Constants.User.Normal)
                 {
                     data = ProceedSwitch(UserInfo.LoginID, UserInfo.CustomerID, UserInfo.KYC_STATUS, UserInfo.KYC_UNIQUE_ID);
                 }
@@ -3479,7 +3479,7 @@ namespace Pelralix.TradeTiger.Global
                 string tokenRequest;
                 string req;
                 var jsonSerializer = new JavaScriptSerializer();
-                if (Global.TTUser == Constants.User.Normal)
+                if (Constants.MyUser == Constants.User.Normal)
                 {
                     tokenRequest = @"TOKEN_REQUEST";
                     strReqData = HexEncode(Pelralix.TradeTiger.Global.DFT.DataProcessor.RSAEncrypt(UserInfo.ApplyDynamicAntiDump(Constants.HandShakeUrl, UserInfo.CustomerID), UserInfo.ApplyDynamicAntiDump(Constants.HandShakeUrl, publickey), UserInfo.ApplyDynamicAntiDump(Constants.HandShakeUrl, handshakekey)));
@@ -3499,7 +3499,7 @@ namespace Pelralix.TradeTiger.Global
                     return null;
 
                 var headers = new Dictionary<string, string>();
-                headers.Add("ARCACCESSTOKEN", string.Format("Bearer {0}", authResponse.AccessToken));
+                headers.Add("ARCACCESSTOKEN", string.Format("Bearer {0}", authResponse.access_token));
 
                 var dormancyResponse = APIProcess.GetPostDataResponce<DormancyResponse>(kycURL, req, @"application/json", headers);
                 if (dormancyResponse != null)
@@ -3628,7 +3628,7 @@ namespace Pelralix.TradeTiger.Global
         {
             try
             {
-                if (Global.TTUser == Constants.User.PowerBroker)
+                if (Constants.MyUser == Constants.User.PowerBroker)
                 {
                     if (UserInfo.AdvancedOrder.IsAdvanceOrderEnabled)
                     {
@@ -3640,7 +3640,7 @@ namespace Pelralix.TradeTiger.Global
                         return s2KCustDetail.IsShowFatcaMsg;
                     }
                 }
-                if (Global.TTUser == Constants.User.PowerBroker || Global.TTUser == Constants.User.DNTExecutive)
+                if (Constants.MyUser == Constants.User.PowerBroker || Constants.MyUser == Constants.User.DNTExecutive)
                 {
                     return UserInfo.AdminClientInfo.IsShowFatcaMsg;
                 }
@@ -3659,7 +3659,7 @@ namespace Pelralix.TradeTiger.Global
 
             try
             {
-                switch (Global.TTUser)
+                switch (Constants.MyUser)
                 {
                     case Constants.User.Unknown:
                         break;

@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger.Global
 
         public static int ToInt(object value) { return ParseIntValue(KillNull(value)); }
 
-        public static long ToLong(string value)
+        public static long ToLong(this string value)
         {
             long result;
             return long.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out result) ? result : 0L;

@@ -678,12 +678,12 @@ namespace Pelralix.TradeTiger.Global
                         {
                             // Matching is exact string equality, so date must use the same format
                             // as SpecialDaysData.date.
-                            if (x.date == date)
+                            if (x.Date == date)
                             {
                                 // Only "HH:mm" is read and any seconds part is ignored. For
                                 // example "13:30" gives 13*3600 + 30*60 = 48600. A time with no
                                 // colon throws, and the catch falls back to the feed close time.
-                                time = Convert.ToInt32(x.time.Split(new char[] { ':' })[0]) * 3600 + Convert.ToInt32(x.time.Split(new char[] { ':' })[1]) * 60;
+                                time = Convert.ToInt32(x.EndTime.Split(new char[] { ':' })[0]) * 3600 + Convert.ToInt32(x.EndTime.Split(new char[] { ':' })[1]) * 60;
                                 break;
                             }
                         }
