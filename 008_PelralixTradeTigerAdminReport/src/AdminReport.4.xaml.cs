@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger.AdminReport
                             return;
                         // If the layout folder does not exist, Esc leaves the filter popup open
                         // and focus stays where it is.
-                        if (!Directory.Exists(System.IO.Path.GetDirectoryName(FoldersPath.Reference.UserLayoutPath)))
+                        if (!Directory.Exists(System.IO.Path.GetDirectoryName(FoldersPath.Reference.LayoutPath)))
                             break;
                         this.popupFilter.Close();
                         this.DgAdminReport.Focus();

@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.AdminReport
                                 }
                                 // The export is skipped without a message when the folder of the
                                 // configured export path does not exist.
-                                if (!System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(Pelralix.TradeTiger.Tools.FoldersPath.Reference.ExportFilePath)))
+                                if (!System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(Pelralix.TradeTiger.Tools.FoldersPath.Reference.ExportPath)))
                                 {
                                     return;
                                 }

@@ -27,17 +27,17 @@ namespace Pelralix.TradeTiger.AdminReport
 		{
 			try
 			{
-				// The reference folder is created first because the dialog opens in it and the
+				// The export folder is created first because the dialog opens in it and the
 				// default file name is built from its path.
-				DirectoryInfo referenceFolder = new DirectoryInfo(FoldersPath.Reference);
+				DirectoryInfo referenceFolder = new DirectoryInfo(FoldersPath.Reference.ExportPath);
 				if (!referenceFolder.Exists)
 				{
 					referenceFolder.Create();
 				}
 				System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
 				saveFileDialog.Title = true.SemCheck(5056);
-				saveFileDialog.InitialDirectory = FoldersPath.Reference;
-				saveFileDialog.FileName = string.Concat(FoldersPath.Reference, reportName, true.SemCheck(5153), Constants.ExchangeTime.ToString(true.SemCheck(5156)));
+				saveFileDialog.InitialDirectory = FoldersPath.Reference.ExportPath;
+				saveFileDialog.FileName = string.Concat(FoldersPath.Reference.ExportPath, reportName, true.SemCheck(5153), Constants.ExchangeTime.ToString(true.SemCheck(5156)));
 				saveFileDialog.DefaultExt = true.SemCheck(5187);
 				if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 				{
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.AdminReport
 				StringBuilder stringBuilder = new StringBuilder();
 				// The builder keeps the full path after this call, so the same ToString value is
 				// the one passed to the restore.
-				if (File.Exists(stringBuilder.Append(FoldersPath.Reference).Append(ReportLayout).ToString()))
+				if (File.Exists(stringBuilder.Append(FoldersPath.Reference.LayoutPath).Append(ReportLayout).ToString()))
 				{
 					this.dy.RestoreLayoutFromXml(stringBuilder.ToString());
 				}

@@ -36,17 +36,17 @@ namespace Pelralix.TradeTiger.AdminReport
             try
             {
                 // The dialog opens in this folder, so it is created first if absent.
-                DirectoryInfo dirInfo = new DirectoryInfo(FoldersPath.Reference);
+                DirectoryInfo dirInfo = new DirectoryInfo(FoldersPath.Reference.ExportPath);
                 if (!(dirInfo.Exists))
                 {
                     dirInfo.Create();
                 }
                 System.Windows.Forms.SaveFileDialog exportDialog = new System.Windows.Forms.SaveFileDialog();
                 exportDialog.Filter = "Excel|*.xlsx";
-                exportDialog.InitialDirectory = FoldersPath.Reference;
+                exportDialog.InitialDirectory = FoldersPath.Reference.ExportPath;
                 // Default name is the report type plus the exchange date, e.g.
                 // "<reportType>-20180518".
-                exportDialog.FileName = FoldersPath.Reference + reportType.ToString() + "-" + Constants.ExchangeTime.ToString("yyyyMMdd");
+                exportDialog.FileName = FoldersPath.Reference.ExportPath + reportType.ToString() + "-" + Constants.ExchangeTime.ToString("yyyyMMdd");
                 exportDialog.DefaultExt = ".xlsx";
 
                 if (exportDialog.ShowDialog() == DialogResult.OK)
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 {
                     layoutName = ReportName.LayoutTradeDetailReport + reportType.ToString() + "-Layout.txt";
                 }
-                DirectoryInfo dirInfo = new DirectoryInfo(FoldersPath.Reference);
+                DirectoryInfo dirInfo = new DirectoryInfo(FoldersPath.Reference.LayoutPath);
 
                 if (!(dirInfo.Exists))
                 {
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 }
 
                 System.Text.StringBuilder path = new System.Text.StringBuilder();
-                path.Append(FoldersPath.Reference).Append(layoutName);
+                path.Append(FoldersPath.Reference.LayoutPath).Append(layoutName);
 
                 // Writes over any existing layout file of the same name.
                 gc.SaveLayoutToXml(path.ToString());
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 {
                     layoutName = ReportName.LayoutTradeDetailReportDeri + reportType.ToString() + "-Layout.txt";
                 }
-                DirectoryInfo dirInfo = new DirectoryInfo(FoldersPath.Reference);
+                DirectoryInfo dirInfo = new DirectoryInfo(FoldersPath.Reference.LayoutPath);
 
                 if (!(dirInfo.Exists))
                 {
@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 }
 
                 System.Text.StringBuilder path = new System.Text.StringBuilder();
-                path.Append(FoldersPath.Reference).Append(layoutName);
+                path.Append(FoldersPath.Reference.LayoutPath).Append(layoutName);
 
                 gc.SaveLayoutToXml(path.ToString());
             }

@@ -380,18 +380,18 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             {
                 // The default folder is created first so the dialog can open in it and the
                 // suggested file name points inside it.
-                DirectoryInfo di = new DirectoryInfo(FoldersPath.Reference.STKInternalDataPath);
+                DirectoryInfo di = new DirectoryInfo(FoldersPath.Reference.ExportPath);
                 if (!di.Exists)
                 {
                     di.Create();
                 }
                 SaveFileDialog saveFileDlg = new SaveFileDialog();
                 saveFileDlg.Filter = "Excel File (XML)|*.xml";
-                saveFileDlg.InitialDirectory = FoldersPath.Reference.STKInternalDataPath;
+                saveFileDlg.InitialDirectory = FoldersPath.Reference.ExportPath;
                 DataTable mData = new DataTable();
                 // The suggested name is the folder, the selector text, "_MarketSummary_" and the
                 // exchange time as HHmmss, with no extension.
-                saveFileDlg.FileName = string.Concat(FoldersPath.Reference.STKInternalDataPath, bl.Text, "_MarketSummary_", Constants.ExchangeTime.ToString("HHmmss"));
+                saveFileDlg.FileName = string.Concat(FoldersPath.Reference.ExportPath, bl.Text, "_MarketSummary_", Constants.ExchangeTime.ToString("HHmmss"));
                 // The export works on a copy, so dropping the Token column does not change the
                 // table bound to the grid.
                 mData = t.Copy();

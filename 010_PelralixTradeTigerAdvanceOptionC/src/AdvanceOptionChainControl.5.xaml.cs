@@ -133,13 +133,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             try
             {
                 // The reference folder is created first so that the dialog can open in it.
-                DirectoryInfo directoryInfo = new DirectoryInfo(FoldersPath.Reference);
+                DirectoryInfo directoryInfo = new DirectoryInfo(FoldersPath.Reference.AdvanceOptionChainFolderPath);
                 if (!directoryInfo.Exists)
                 {
                     directoryInfo.Create();
                 }
                 saveFileDialog.Filter = "Layout files (*.lay*)|*.lay*";
-                saveFileDialog.InitialDirectory = FoldersPath.Reference;
+                saveFileDialog.InitialDirectory = FoldersPath.Reference.AdvanceOptionChainFolderPath;
                 saveFileDialog.FileName = "OptionChainLayout.lay";
                 saveFileDialog.Title = Caption + " Save Layout";
                 if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             try
             {
                 System.Windows.Forms.OpenFileDialog openFileDialog = new System.Windows.Forms.OpenFileDialog();
-                openFileDialog.InitialDirectory = FoldersPath.Reference;
+                openFileDialog.InitialDirectory = FoldersPath.Reference.AdvanceOptionChainFolderPath;
                 openFileDialog.Filter = "Save files (*.lay*)|*.lay*";
                 if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {

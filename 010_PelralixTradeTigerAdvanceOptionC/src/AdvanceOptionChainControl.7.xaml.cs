@@ -116,9 +116,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 try
                 {
-                    if (File.Exists(FoldersPath.Reference))
+                    if (File.Exists(FoldersPath.Reference.AdvanceOptionChainSettingsFile))
                     {
-                        using (FileStream fs = new FileStream(FoldersPath.Reference, FileMode.Open))
+                        using (FileStream fs = new FileStream(FoldersPath.Reference.AdvanceOptionChainSettingsFile, FileMode.Open))
                         {
                             BinaryFormatter bf = new BinaryFormatter();
                             ay = (Dictionary<string, string>)bf.Deserialize(fs);
@@ -237,12 +237,12 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             try
             {
                 XmlSerializer xmlS = new XmlSerializer(typeof(List<string>));
-                if (File.Exists(string.Concat(FoldersPath.Reference, fileName)))
+                if (File.Exists(string.Concat(FoldersPath.Reference.AdvanceOptionChainPath, fileName)))
                 {
-                    File.Delete(string.Concat(FoldersPath.Reference, fileName));
+                    File.Delete(string.Concat(FoldersPath.Reference.AdvanceOptionChainPath, fileName));
                 }
 
-                using (FileStream fileS = File.Create(string.Concat(FoldersPath.Reference, fileName)))
+                using (FileStream fileS = File.Create(string.Concat(FoldersPath.Reference.AdvanceOptionChainPath, fileName)))
                 {
                     xmlS.Serialize(fileS, list);
                 }
@@ -251,11 +251,11 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     try
                     {
 
-                        if (File.Exists(FoldersPath.Reference))
+                        if (File.Exists(FoldersPath.Reference.AdvanceOptionChainSettingsFile))
                         {
-                            File.Delete(FoldersPath.Reference);
+                            File.Delete(FoldersPath.Reference.AdvanceOptionChainSettingsFile);
                         }
-                        using (FileStream fs = new FileStream(FoldersPath.Reference, FileMode.Create))
+                        using (FileStream fs = new FileStream(FoldersPath.Reference.AdvanceOptionChainSettingsFile, FileMode.Create))
                         {
                             BinaryFormatter bf = new BinaryFormatter();
                             if (ay != null)
@@ -279,10 +279,10 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
         {
             try
             {
-                if (!File.Exists(string.Concat(FoldersPath.Reference, fileName)))
+                if (!File.Exists(string.Concat(FoldersPath.Reference.AdvanceOptionChainPath, fileName)))
                     return;
                 XmlSerializer xmlS = new XmlSerializer(typeof(List<string>));
-                using (FileStream fs = File.OpenRead(string.Concat(FoldersPath.Reference, fileName)))
+                using (FileStream fs = File.OpenRead(string.Concat(FoldersPath.Reference.AdvanceOptionChainPath, fileName)))
                 {
                     List<string> _list = (List<string>)xmlS.Deserialize(fs);
 
@@ -378,7 +378,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
 
                 System.Windows.Forms.OpenFileDialog openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
-                openFileDialog1.InitialDirectory = string.Concat(Pelralix.TradeTiger.Tools.FoldersPath.Reference, CustomMessage.CustomMessage.GetStringFromResource("CustomStrategiesCapital"));
+                openFileDialog1.InitialDirectory = string.Concat(Pelralix.TradeTiger.Tools.FoldersPath.Reference.AdvanceOptionChainPath, CustomMessage.CustomMessage.GetStringFromResource("CustomStrategiesCapital"));
                 openFileDialog1.Filter = CustomMessage.CustomMessage.GetStringFromResource("CustomStrategiesFilter");
 
                 System.Windows.Forms.DialogResult result = openFileDialog1.ShowDialog();

@@ -101,9 +101,9 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             state = new CState();
             // The reference folder is created on first use so that later file access under it
             // finds the folder in place.
-            if (!Directory.Exists(FoldersPath.Reference))
+            if (!Directory.Exists(FoldersPath.Reference.AdvanceOptionChainFolderPath))
             {
-                DirectoryInfo di = Directory.CreateDirectory(FoldersPath.Reference);
+                DirectoryInfo di = Directory.CreateDirectory(FoldersPath.Reference.AdvanceOptionChainFolderPath);
             }
             currentprice = 0;
             range = 0;

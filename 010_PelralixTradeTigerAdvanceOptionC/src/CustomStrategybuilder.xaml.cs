@@ -367,13 +367,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 // The strategies folder is created before the dialog opens so that
                 // InitialDirectory points to an existing path.
-                DirectoryInfo createfolder = new DirectoryInfo(FoldersPath.Reference + @"Strategies\");
+                DirectoryInfo createfolder = new DirectoryInfo(FoldersPath.Reference.AdvanceOptionChainPath + @"Strategies\");
                 if (createfolder.Exists == false)
                 {
                     createfolder.Create();
                 }
                 obj.Title = StrategyConstants.SAVETITLE;
-                obj.InitialDirectory = FoldersPath.Reference + @"Strategies\";
+                obj.InitialDirectory = FoldersPath.Reference.AdvanceOptionChainPath + @"Strategies\";
                 obj.DefaultExt = StrategyConstants.EXT;
                 obj.FileName = txtcustomstryName.Text;
                 System.Windows.Forms.DialogResult dialogResult = obj.ShowDialog();

@@ -559,7 +559,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             try
             {
                 ObservableCollection<Global.AlertList> alerts = new ObservableCollection<Global.AlertList>();
-                string path = Pelralix.TradeTiger.Tools.FoldersPath.Reference.FolderPath + @"\Data\pelralixalert.rp";
+                string path = Pelralix.TradeTiger.Tools.FoldersPath.Reference.ApplicationPath + @"\Data\pelralixalert.rp";
 
                 if (File.Exists(path))
                 {

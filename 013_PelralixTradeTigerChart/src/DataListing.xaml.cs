@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger.Chart
             // to be locked, and the activity log records that value.
             bool isExportData = false;
             string scripType = this.chart.ScripType;
-            DirectoryInfo dirInfo = new DirectoryInfo(FoldersPath.Reference.FolderPath);
+            DirectoryInfo dirInfo = new DirectoryInfo(FoldersPath.Reference.DataListingFolderPath);
             if (!dirInfo.Exists)
             {
                 dirInfo.Create();
@@ -489,7 +489,7 @@ namespace Pelralix.TradeTiger.Chart
             System.Windows.Forms.SaveFileDialog dialog = new System.Windows.Forms.SaveFileDialog();
             dialog.FileName = SelectedStudyName.GetFileStudyName(this.chart.ScripNumber.ToString(), this.chart.Exchange, scripType, Constants.Extention);
             dialog.Filter = FoldersPath.FileTypeExcel;
-            dialog.InitialDirectory = FoldersPath.Reference.FolderPath;
+            dialog.InitialDirectory = FoldersPath.Reference.DataListingFolderPath;
             dialog.Title = Constants.ChartDataString;
             if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
@@ -736,12 +736,12 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // The folder is created before saving, so the layout save on close has a place to
                 // write; errors are logged and closing goes on.
-                DirectoryInfo dtInfo = new DirectoryInfo(FoldersPath.Reference.FolderPath);
+                DirectoryInfo dtInfo = new DirectoryInfo(FoldersPath.Reference.DataListingFolderPath);
                 if (!dtInfo.Exists)
                 {
                     dtInfo.Create();
                 }
-                string path = FoldersPath.Reference.FolderPath + Constants.testing;
+                string path = FoldersPath.Reference.DataListingFolderPath + Constants.testing;
                 AutoSaveLayout(path);
             }
             catch (Exception ex)
@@ -792,7 +792,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     gridControl.Columns.GetColumnByFieldName(Constants.T).Visible = false;
                 }
-                string path = FoldersPath.Reference.FolderPath + Constants.testing;
+                string path = FoldersPath.Reference.DataListingFolderPath + Constants.testing;
                 RestoreLayout(path);
             }
             catch (Exception ex)

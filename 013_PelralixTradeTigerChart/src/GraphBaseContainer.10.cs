@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.Chart
                 // so it only succeeds because the files are deleted first. A subfolder would make
                 // it throw, and the catch below would log it.
                 string folderpath = string.Empty;
-                folderpath = FoldersPath.Reference.StudiesHistoryFilePath;
+                folderpath = FoldersPath.Reference.ChartLastFourStudyDataFolderPath;
                 if (System.IO.Directory.Exists(folderpath))
                 {
                     foreach (string filePath in System.IO.Directory.GetFiles(folderpath))
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.Chart
                 if (iStud.sType != Constants.StudyType.Renco)
                     return;
                 string folderpath = string.Empty;
-                folderpath = FoldersPath.Reference.RencoHistoryFilePath;
+                folderpath = FoldersPath.Reference.ChartRenkoParamDataFolderPath;
                 if (System.IO.Directory.Exists(folderpath))
                 {
                     foreach (string filePath in System.IO.Directory.GetFiles(folderpath))

@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 this.aoj.Text = chartBookName;
                 var text = string.Empty;
-                text = FoldersPath.Reference.ExecutableStartUpPath + chartBookName
+                text = FoldersPath.Reference.ChartsFolder + chartBookName
                                                                    + ".pfcdw";
                 var list = new List<MarketWatchItem>();
                 using (Stream tool = new FileStream(text, FileMode.Open, FileAccess.Read))
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                Stream stream = new FileStream(FoldersPath.Reference.ExecutableStartUpPath
+                Stream stream = new FileStream(FoldersPath.Reference.ChartsFolder
                                                + "FavoriteCharts.settings", FileMode.Create);
                 new BinaryFormatter().Serialize(stream, obj);
                 stream.Close();

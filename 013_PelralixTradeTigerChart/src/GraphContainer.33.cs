@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger.Chart
                 oddstring[3] = ((int)GrHkey.IntervalDuration.TotalSeconds).ToString();
                 oddstring[4] = GrHkey.Scripcode;
                 string fileName = string.Concat(oddstring);
-                string folderName = FoldersPath.Reference;
+                string folderName = FoldersPath.Reference.ChartSettingDataFolderPath;
 
                 // The folder is created on first use, so the FileStream below does not fail on a
                 // missing directory.
@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 string _oddEnhancerStream = string.Empty;
                 string fileName = this.GraphKey.Exchange + this.GraphKey.ClientCode + this.GraphKey.Mode.ToString() + ((int)this.GraphKey.IntervalDuration.TotalSeconds).ToString() + this.GraphKey.Scripcode;
-                string folderName = FoldersPath.Reference;
+                string folderName = FoldersPath.Reference.ChartSettingDataFolderPath;
                 string filePath = Path.Combine(folderName, Constants.OddEnhacerPath + fileName + "XML");
 
                 if (File.Exists(filePath))

@@ -767,7 +767,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                 }
 
-                DirectoryInfo di = new DirectoryInfo(FoldersPath.Reference.DirStockSymbol);
+                DirectoryInfo di = new DirectoryInfo(FoldersPath.Reference.ChartDataUserDefinedFolderPath);
 
                 // The symbol folder is created first so the dialog can open in it.
                 if (!di.Exists)
@@ -778,7 +778,7 @@ namespace Pelralix.TradeTiger.Chart
                 var saveFileDialog = new SaveFileDialog();
                 saveFileDialog.FileName = this.ScripName;
                 saveFileDialog.Title = "Save Data To File";
-                saveFileDialog.InitialDirectory = FoldersPath.Reference.DirStockSymbol;
+                saveFileDialog.InitialDirectory = FoldersPath.Reference.ChartDataUserDefinedFolderPath;
                 saveFileDialog.Filter = "Historical Data File (*.Fil)|*.Fil";
                 // Only a confirmed dialog saves the file and logs the activity; cancelling does
                 // nothing.

@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     OpenFileDialog OpenFile = new OpenFileDialog();
                     OpenFile.Title = "Load Chart";
-                    OpenFile.InitialDirectory = FoldersPath.Reference.CHARTS_DIR;
+                    OpenFile.InitialDirectory = FoldersPath.Reference.ChartFolderPath;
                     OpenFile.Filter = "Pelralix.Chart Files (*.sct)|*.sct";
                     if (OpenFile.ShowDialog() == DialogResult.OK)
                     {

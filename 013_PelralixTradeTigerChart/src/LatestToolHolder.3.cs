@@ -854,7 +854,7 @@ namespace Pelralix.TradeTiger.Chart
                 // ".Bin". Each symbol and timeframe pair therefore has exactly one file, and
                 // saving replaces it.
                 string serializedFileName = GetSymbol(oGraphContainer) + GetTimeFrame(oGraphContainer);
-                string serializedFilePath = FoldersPath.Reference.ChartGraphSerializationPath;
+                string serializedFilePath = FoldersPath.Reference.ToolsFolder;
 
                 if (!Directory.Exists(serializedFilePath))
                 {

@@ -78,9 +78,9 @@ namespace Pelralix.TradeTiger.Chart
         /// These values are read once, during static initialization, from FoldersPath.Reference. A
         /// later change there has no effect unless these fields are reassigned.
         /// </summary>
-        public static string DailyChartTemplatePath = FoldersPath.Reference.DailyChartTemplatePath;
-        public static string IntradayChartTemplatePath = FoldersPath.Reference.IntradayChartTemplatePath;
-        public static string SavedChartPath = FoldersPath.Reference.SavedChartPath;
+        public static string DailyChartTemplatePath = FoldersPath.Reference.GraphTemplateDailyChartFolderPath;
+        public static string IntradayChartTemplatePath = FoldersPath.Reference.GraphTemplateIntradayChartFolderPath;
+        public static string SavedChartPath = FoldersPath.Reference.ChartFolderPath;
 
         #endregion
         #region Study Names

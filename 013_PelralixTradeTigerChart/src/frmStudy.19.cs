@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.Chart
                 object stObj = this.GetContextValue("NewIchiMoku");
                 if (infoPath == null)
                 {
-                    infoPath = FoldersPath.Reference.IchiMokuFolder;
+                    infoPath = FoldersPath.Reference.IchimokuStudyFolderPath;
                     if (!Directory.Exists(infoPath))
                     {
                         var dirInfo = Directory.CreateDirectory(infoPath);
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 if (filePath == null)
                 {
-                    filePath = FoldersPath.Reference.IchiMokuFolder + @"\IchiMoku";
+                    filePath = FoldersPath.Reference.IchimokuStudyFolderPath + @"\IchiMoku";
                 }
 
                 if (File.Exists(filePath))
@@ -303,7 +303,7 @@ namespace Pelralix.TradeTiger.Chart
                 object stObj = this.GetContextValue("NewPEBand");
                 if (infoPath == null)
                 {
-                    infoPath = FoldersPath.Reference.PEBandFolder;
+                    infoPath = FoldersPath.Reference.PEBandStudyFolderPath;
                     if (!Directory.Exists(infoPath))
                     {
                         var dirInfo = Directory.CreateDirectory(infoPath);
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 if (filePath == null)
                 {
-                    filePath = FoldersPath.Reference.PEBandFolder + @"\PEBand";
+                    filePath = FoldersPath.Reference.PEBandStudyFolderPath + @"\PEBand";
                 }
 
                 if (File.Exists(filePath))
@@ -431,7 +431,7 @@ namespace Pelralix.TradeTiger.Chart
         {
             try
             {
-                string infoPath = FoldersPath.Reference.RenkoFolder;
+                string infoPath = FoldersPath.Reference.ChartRenkoParamDataFolderPath;
                 if (!Directory.Exists(infoPath))
                 {
                     var dirInfo = Directory.CreateDirectory(infoPath);
@@ -483,7 +483,7 @@ namespace Pelralix.TradeTiger.Chart
             IStudy stObj = null;
             try
             {
-                string filePath = FoldersPath.Reference.RenkoFolder + @"\Renko4RenkoStudy";
+                string filePath = FoldersPath.Reference.ChartRenkoParamDataFolderPath + @"\Renko4RenkoStudy";
                 if (File.Exists(filePath))
                 {
                     using (System.IO.Stream stream = new FileStream(filePath, FileMode.Open, FileAccess.Read))

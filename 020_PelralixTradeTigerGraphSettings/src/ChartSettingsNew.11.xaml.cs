@@ -55,7 +55,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                     return;
                 System.Windows.Forms.OpenFileDialog fileDialog = new System.Windows.Forms.OpenFileDialog();
                 fileDialog.Title = "Select the Template Path";
-                System.IO.DirectoryInfo filePathName = new System.IO.DirectoryInfo(FoldersPath.Reference.pelralixHomePath().ToString());
+                System.IO.DirectoryInfo filePathName = new System.IO.DirectoryInfo(FoldersPath.Reference.GraphTemplateFolderPath.ToString());
                 // The dialog opens in the home folder, which is created first if it is missing.
                 if (!filePathName.Exists)
                 {

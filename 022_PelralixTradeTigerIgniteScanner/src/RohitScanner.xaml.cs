@@ -1338,7 +1338,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             {
                 // The export folder is created if it is missing, so that the dialog can open in
                 // it.
-                DirectoryInfo dir = new DirectoryInfo(FoldersPath.Reference.RohitScannerPath);
+                DirectoryInfo dir = new DirectoryInfo(FoldersPath.Reference.ExportPath);
                 if (!dir.Exists)
                 {
                     dir.Create();
@@ -1346,8 +1346,8 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                 System.Windows.Forms.SaveFileDialog saveFileInfo = new System.Windows.Forms.SaveFileDialog();
                 saveFileInfo.Filter = TTConstants.FileType;
-                saveFileInfo.InitialDirectory = FoldersPath.Reference.RohitScannerPath;
-                saveFileInfo.FileName = string.Concat(FoldersPath.Reference.RohitScannerPath, TTConstants.RohitScannerSaveFormat, Constants.ExchangeTime.ToString(TTConstants.RohitScannerFileTimeFormat));
+                saveFileInfo.InitialDirectory = FoldersPath.Reference.ExportPath;
+                saveFileInfo.FileName = string.Concat(FoldersPath.Reference.ExportPath, TTConstants.RohitScannerSaveFormat, Constants.ExchangeTime.ToString(TTConstants.RohitScannerFileTimeFormat));
                 saveFileInfo.Title = TTConstants.ExportMenuItemHeaderSaveTofile;
                 var rs = saveFileInfo.ShowDialog();
                 if (rs == System.Windows.Forms.DialogResult.OK)

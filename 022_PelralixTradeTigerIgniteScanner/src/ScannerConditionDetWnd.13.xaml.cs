@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
     }
     public static class ScannerConstant
     {
-        internal static string ScannerPath { get { return FoldersPath.Reference + @"\"; } }
+        internal static string ScannerPath { get { return FoldersPath.Reference.ScannerFolderPath + @"\"; } }
         internal const string PROPERTYPATH = @"/";
         #region User Connstant
         public static ObservableCollection<String> PredefinedScanners = new ObservableCollection<string>();

@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
         #region Load/Save
 
-        string filePath = FoldersPath.Reference.AppDataPath;
+        string filePath = FoldersPath.Reference.ApplicationDataPath;
 
         /// <summary>
         /// Replaces the master list with the one stored in the cache file. If the folder is

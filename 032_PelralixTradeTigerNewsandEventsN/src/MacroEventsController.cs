@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         /// </summary>
         private ObservableCollection<MacroEventsModel> macrosList;
         public static MacroEventsController Reference = null;
-        private readonly string macrosBackUpPath = FoldersPath.Reference.ToString();
+        private readonly string macrosBackUpPath = FoldersPath.Reference.NewsNEventsFolderPath;
         public NewsNEventsModel<MacroEventsModel> getMacrodata;
 
         #endregion

@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         #region local Variable and Properties
 
         public event onDescriptionHandler initDescription;
-        public string allNewsDir = FoldersPath.Reference.UserRootNews;
+        public string allNewsDir = FoldersPath.Reference.NewsNEventsFolderPath;
         public ObservableCollection<NewsModel> NewsListBase;
 
         DateTime newsDate;
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         {
             try
             {
-                string lstNewSettingFiletemp = FoldersPath.Reference.UserRootNews;
+                string lstNewSettingFiletemp = FoldersPath.Reference.NewsNEventsFolderPath;
                 NewsEvents.Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(delegate
                 {
                     if (File.Exists(lstNewSettingFiletemp + "\\NewsSettings.dt"))

@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // saved layout, e.g. OrderDetails gives "<settings>\OrderDetailsRpt.xml".
                 // ColumnsPopulated reads this path, so it must be set before the grid is
                 // populated.
-                _rptName = FoldersPath.Reference.SettingsReportPath + @"\" + reportType + "Rpt.xml";
+                _rptName = FoldersPath.Reference.ReportLayFolderPath + @"\" + reportType + "Rpt.xml";
 
                 switch (reportType)
                 {
@@ -733,7 +733,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // The layout is saved only when the settings folder exists; SaveLayoutToXml does
                 // not create it, and _rptName stays empty until UpdateDetailsReport has run.
-                if (new DirectoryInfo(FoldersPath.Reference.SettingsReportPath).Exists)
+                if (new DirectoryInfo(FoldersPath.Reference.ReportLayFolderPath).Exists)
                 {
                     grdDetail.SaveLayoutToXml(_rptName);
                     // After saving, columns are rebuilt under the same flag so ColumnsPopulated

@@ -165,9 +165,9 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Layout files are kept per report. OrderNewandAmend is keyed by its trimmed
                 // description and every other report by its enum name, so renaming either one
                 // changes the file name and leaves saved layouts behind.
-                mo = FoldersPath.Reference + Folder.GridDetailForUser + (XJSessionReportName == ReportsName.OrderNewandAmend ? XJSessionReportName.GetDescription().Trim() : XJSessionReportName.ToString()) + "_GridDetail.xml";
+                mo = FoldersPath.Reference.LayoutPath + Folder.GridDetailForUser + (XJSessionReportName == ReportsName.OrderNewandAmend ? XJSessionReportName.GetDescription().Trim() : XJSessionReportName.ToString()) + "_GridDetail.xml";
 
-                mp = FoldersPath.Reference + Folder.HoverGridDetails + XJSessionReportName.ToString() + "_GridDetail.xml";
+                mp = FoldersPath.Reference.LayoutPath + Folder.HoverGridDetails + XJSessionReportName.ToString() + "_GridDetail.xml";
 
                 // Only branch dealers who are incentive users with advance orders enabled pass the
                 // selected customer to the header handler. Everyone else passes null.

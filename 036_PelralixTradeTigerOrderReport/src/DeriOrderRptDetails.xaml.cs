@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 // The path is built from the report type, so each report keeps its own layout
                 // file.
-                _strColumnLayoutPath = Path.Combine(FoldersPath.Reference.ColumnLayoutFolder, FilePath.ColumnLayout + reportType.ToString() + FileType.xml);
+                _strColumnLayoutPath = Path.Combine(FoldersPath.Reference.ReportsLayoutFolderPath, FilePath.ColumnLayout + reportType.ToString() + FileType.xml);
             }
             catch (Exception ex)
             {
@@ -221,7 +221,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     _ucParam.Report = type;
                     // The path follows the newly selected report so that ColumnsPopulated restores
                     // the matching layout.
-                    _strColumnLayoutPath = Path.Combine(FoldersPath.Reference.ColumnLayoutFolder, FilePath.ColumnLayout + type.ToString() + FileType.xml);
+                    _strColumnLayoutPath = Path.Combine(FoldersPath.Reference.ReportsLayoutFolderPath, FilePath.ColumnLayout + type.ToString() + FileType.xml);
 
                     switch (_ucParam.Report)
                     {
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (new DirectoryInfo(FoldersPath.Reference.ColumnLayoutFolder).Exists)
+                if (new DirectoryInfo(FoldersPath.Reference.ReportsLayoutFolderPath).Exists)
                 {
                     // File.Delete does not throw when the file is absent. The folder check only
                     // avoids a missing-directory error.

@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
                 var path =
-                    new StringBuilder(FileIo.GetAssemblyPath()).Append(FoldersPath.Reference.LayoutFolder).Append(ReportLayout);
+                    new StringBuilder(FoldersPath.LayoutFolder).Append(ReportLayout);
 
                 // A missing layout file is not an error; the grid simply keeps its current layout.
                 if (!File.Exists(path.ToString())) return;

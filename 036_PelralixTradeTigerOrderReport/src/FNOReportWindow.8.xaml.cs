@@ -564,7 +564,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // The saved layout is deleted only when the reports folder exists or can be
                 // created. Sorting is cleared only after the delete succeeds; if the delete
                 // throws, sorting is left as it is.
-                if (Helper.CheckAndCreateDirectory(FoldersPath.Reports))
+                if (Helper.CheckAndCreateDirectory(FoldersPath.Reference.ReportsFolderPath))
                 {
                     if (!string.IsNullOrWhiteSpace(ie))
                     {
@@ -599,7 +599,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                if (Helper.CheckAndCreateDirectory(FoldersPath.Reports))
+                if (Helper.CheckAndCreateDirectory(FoldersPath.Reference.ReportsFolderPath))
                 {
                     if (id != null)
                     {

@@ -37,7 +37,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // The reference folder is created first because the dialog opens in it and
                 // suggests a file name inside it.
-                DirectoryInfo dInfo = new DirectoryInfo(FoldersPath.Reference);
+                DirectoryInfo dInfo = new DirectoryInfo(FoldersPath.Reference.ExportPath);
                 if (!dInfo.Exists)
                 {
                     dInfo.Create();
@@ -45,10 +45,10 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 SaveFileDialog dlg = new SaveFileDialog();
                 dlg.Title = "Save Report";
-                dlg.InitialDirectory = FoldersPath.Reference;
+                dlg.InitialDirectory = FoldersPath.Reference.ExportPath;
                 // Suggested name is the report name plus the exchange date, e.g. a report on
                 // exchange date 5 March 2024 becomes "<report>_240305".
-                dlg.FileName = FoldersPath.Reference + reportType.ToString() + "_" + Constants.ExchangeTime.ToString("yyMMdd");
+                dlg.FileName = FoldersPath.Reference.ExportPath + reportType.ToString() + "_" + Constants.ExchangeTime.ToString("yyMMdd");
                 dlg.Filter = "Excel (.Xlsx)|*.Xlsx";
 
                 if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -115,12 +115,12 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     strFileName = "Layout_" + ((ReportsName)reportType == ReportsName.RqTradeHistory ? Enum.GetName(typeof(ReportsName), reportType) : reportType.ToString()) + "_Reports.xml";
                 }
-                DirectoryInfo dInfo = new DirectoryInfo(FoldersPath.Reference);
+                DirectoryInfo dInfo = new DirectoryInfo(FoldersPath.Reference.LayoutPath);
                 if (!dInfo.Exists)
                 {
                     dInfo.Create();
                 }
-                StringBuilder sb = new StringBuilder().Append(FoldersPath.Reference).Append(strFileName);
+                StringBuilder sb = new StringBuilder().Append(FoldersPath.Reference.LayoutPath).Append(strFileName);
                 gc.SaveLayoutToXml(sb.ToString());
             }
             catch (Exception ex)
@@ -146,12 +146,12 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     strFileName = "Layout_DER_" + reportType.ToString() + "_Reports.xml";
                 }
-                DirectoryInfo dInfo = new DirectoryInfo(FoldersPath.Reference);
+                DirectoryInfo dInfo = new DirectoryInfo(FoldersPath.Reference.LayoutPath);
                 if (!dInfo.Exists)
                 {
                     dInfo.Create();
                 }
-                StringBuilder sb = new StringBuilder().Append(FoldersPath.Reference).Append(strFileName);
+                StringBuilder sb = new StringBuilder().Append(FoldersPath.Reference.LayoutPath).Append(strFileName);
                 gc.SaveLayoutToXml(sb.ToString());
             }
             catch (Exception ex)

@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
         private void mnuExportToCsv_Click(object sender, RoutedEventArgs e)
         {
-            DirectoryInfo store = new DirectoryInfo(FoldersPath.Reference.ExportFolderPath);
+            DirectoryInfo store = new DirectoryInfo(FoldersPath.Reference.ExportToExcelFolderPath);
             if (!store.Exists)
             {
                 store.Create();
@@ -383,7 +383,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
             SaveFileDialog savecsv = new SaveFileDialog();
             savecsv.Filter = csvExportName;
             savecsv.FileName = "RS_Data";
-            savecsv.InitialDirectory = FoldersPath.Reference.ExportFolderPath;
+            savecsv.InitialDirectory = FoldersPath.Reference.ExportToExcelFolderPath;
             savecsv.Title = csvExportName;
             if (savecsv.ShowDialog().ToString() == "None")
             {

@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                                                          new XElement("TradeType", bill.TradeType.ToString()),
                                                                          new XElement("IsIntraday", bill.IsIntraday),
                                                                          new XElement("IntraUpDate", bill.IntraUpDate))))
-                                                                         .Save(FoldersPath.Reference + "\\StrategyMaster.xml");
+                                                                         .Save(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\StrategyMaster.xml");
             }
             catch (Exception ex1) { Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, ex1); }
         }
@@ -143,9 +143,9 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             {
                 // If the file exists but lacks the StrategyMasterContainer root, root is null. The
                 // Add call then throws, the exception is logged, and nothing is saved.
-                if (FileOperations.FileExists(FoldersPath.Reference + "\\StrategyMaster.xml"))
+                if (FileOperations.FileExists(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\StrategyMaster.xml"))
                 {
-                    xmldoc = XDocument.Load(FoldersPath.Reference + "\\StrategyMaster.xml");
+                    xmldoc = XDocument.Load(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\StrategyMaster.xml");
 
                     XElement root = xmldoc.Element("StrategyMasterContainer");
 
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 }
                 // Both branches reach this point with xmldoc set, so the save always runs unless
                 // an element build or load throws first.
-                xmldoc.Save(FoldersPath.Reference + "\\StrategyMaster.xml");
+                xmldoc.Save(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\StrategyMaster.xml");
             }
             catch (Exception ex1) { Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, ex1); }
         }
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             {
                 // A missing file makes Load throw, and the exception is logged. The update does
                 // not create the file.
-                XDocument xmldoc = XDocument.Load(FoldersPath.Reference + "\\StrategyMaster.xml");
+                XDocument xmldoc = XDocument.Load(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\StrategyMaster.xml");
                 //Get the element which we want to update
                 XElement stgyele = xmldoc.Descendants("StragyMaster").Where(xml => xml.Element("StgyMasterId").Value == stgymaster.StgyMasterId.ToString()).FirstOrDefault();
 
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     }
 
                     // This save happens only inside the found-record branch.
-                    xmldoc.Save(FoldersPath.Reference + "\\StrategyMaster.xml");
+                    xmldoc.Save(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\StrategyMaster.xml");
                 }
             }
             catch (Exception ex) { Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, ex); }
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             try
             {
                 //Load xml
-                XDocument xdoc = XDocument.Load(FoldersPath.Reference + "\\StrategyMaster.xml");
+                XDocument xdoc = XDocument.Load(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\StrategyMaster.xml");
 
                 // XDocument.Load either returns a document or throws, so this test passes whenever
                 // the code reaches it.
@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
 
                         // The file is saved even when no record matched. The content is then
                         // unchanged, apart from any re-formatting by the save.
-                        xdoc.Save(FoldersPath.Reference + "\\StrategyMaster.xml");
+                        xdoc.Save(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\StrategyMaster.xml");
 
                         GC.SuppressFinalize(xdoc);
                     }
@@ -383,9 +383,9 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 // The history file is removed even when the strategy record was not found. A
                 // failure earlier in the method, such as a missing StrategyMaster.xml, skips this
                 // step through the catch.
-                if (FileOperations.FileExists(FoldersPath.Reference + "\\SignalHistory" + stgy_id + ".xml"))
+                if (FileOperations.FileExists(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\SignalHistory" + stgy_id + ".xml"))
                 {
-                    FileOperations.DeleteFile(FoldersPath.Reference + "\\SignalHistory" + stgy_id + ".xml");
+                    FileOperations.DeleteFile(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\SignalHistory" + stgy_id + ".xml");
                 }
 
             }
@@ -404,9 +404,9 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 XDocument xmldoc = null;
                 // The deleted file is only ever appended to here. The same strategy deleted twice
                 // appears twice.
-                if (FileOperations.FileExists(FoldersPath.Reference + "\\StrategyMasterDeleted.xml"))
+                if (FileOperations.FileExists(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\StrategyMasterDeleted.xml"))
                 {
-                    xmldoc = XDocument.Load(FoldersPath.Reference + "\\StrategyMasterDeleted.xml");
+                    xmldoc = XDocument.Load(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\StrategyMasterDeleted.xml");
 
                     // The root name is shared with StrategyMaster.xml, so a missing root behaves
                     // the same way: a null root, a logged exception, and no save.
@@ -520,7 +520,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
 
                 // The save runs for both branches, after the record has been appended or the file
                 // created.
-                xmldoc.Save(FoldersPath.Reference + "\\StrategyMasterDeleted.xml");
+                xmldoc.Save(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\StrategyMasterDeleted.xml");
             }
             catch (Exception ex1) { Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, ex1); }
         }
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             try
             {
                 // With no file, the dictionary and the signal-history map are left as they were.
-                if (FileOperations.FileExists(FoldersPath.Reference + "\\StrategyMaster.xml"))
+                if (FileOperations.FileExists(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\StrategyMaster.xml"))
                 {
                     // Select is lazy, so each record is parsed only as the foreach below reaches
                     // it. A record with a missing child or an unparsable value throws at that
@@ -544,7 +544,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                     // skipped through the outer catch. IsIntraday and IntraUpDate are optional,
                     // for records saved before those fields existed. Every other child is
                     // required.
-                    IEnumerable<CAmiStrategyMaster> strategymasterweb = XDocument.Load(FoldersPath.Reference + "\\StrategyMaster.xml").Elements("StrategyMasterContainer").Elements("StragyMaster").Select(x =>
+                    IEnumerable<CAmiStrategyMaster> strategymasterweb = XDocument.Load(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\StrategyMaster.xml").Elements("StrategyMasterContainer").Elements("StragyMaster").Select(x =>
                         new CAmiStrategyMaster()
                         {
                             customerid = Convert.ToInt32(x.Element("customerid").Value),
@@ -886,9 +886,9 @@ namespace Pelralix.TradeTiger.SheruAmibroker
             {
                 // The file name is built from the signal's own StgyMasterId, so a signal is filed
                 // under whatever strategy id it carries.
-                if (FileOperations.FileExists(FoldersPath.Reference + "\\SignalHistory" + signal.StgyMasterId + ".xml"))
+                if (FileOperations.FileExists(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\SignalHistory" + signal.StgyMasterId + ".xml"))
                 {
-                    xmldoc = XDocument.Load(FoldersPath.Reference + "\\SignalHistory" + signal.StgyMasterId + ".xml");
+                    xmldoc = XDocument.Load(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\SignalHistory" + signal.StgyMasterId + ".xml");
 
                     // A file without the SignalHistoryContainer root gives a null root here. The
                     // Add throws, the exception is logged, and nothing is saved.
@@ -930,7 +930,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 }
 
                 //Now finally Save the modified XML Back to the file.
-                xmldoc.Save(FoldersPath.Reference + "\\SignalHistory" + signal.StgyMasterId + ".xml");
+                xmldoc.Save(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\SignalHistory" + signal.StgyMasterId + ".xml");
 
             }
             catch (Exception ex) { Utilities.ExceptionLog(MethodBase.GetCurrentMethod().Name, this.GetType().Name, ex); }
@@ -951,12 +951,12 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 if (check.Equals("new"))
                 {
                     //Delete if file already exists
-                    if (FileOperations.FileExists(FoldersPath.Reference + "\\SignalHistory" + stgy_id.ToString() + ".xml"))
+                    if (FileOperations.FileExists(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\SignalHistory" + stgy_id.ToString() + ".xml"))
                     {
                         // Removing the whole file also drops every stored signal for the strategy.
                         // The in-memory BindingList in dicStgyIDvSignalHistory is not touched
                         // here.
-                        FileOperations.DeleteFile(FoldersPath.Reference + "\\SignalHistory" + stgy_id.ToString() + ".xml");
+                        FileOperations.DeleteFile(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\SignalHistory" + stgy_id.ToString() + ".xml");
                     }
 
                 }
@@ -965,10 +965,10 @@ namespace Pelralix.TradeTiger.SheruAmibroker
 
                     // With no history file, xmldoc stays null and the save below is skipped, so no
                     // file is created.
-                    if (FileOperations.FileExists(FoldersPath.Reference + "\\SignalHistory" + stgy_id.ToString() + ".xml"))
+                    if (FileOperations.FileExists(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\SignalHistory" + stgy_id.ToString() + ".xml"))
                     {
                         //Load xml
-                        xmldoc = XDocument.Load(FoldersPath.Reference + "\\SignalHistory" + stgy_id.ToString() + ".xml");
+                        xmldoc = XDocument.Load(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\SignalHistory" + stgy_id.ToString() + ".xml");
 
                         //Get the element which we want to remove
                         XElement prodelem = xmldoc.Element("SignalHistoryContainer").Elements("SignalHistory").ToList().Where(prod => prod.Element("OrderId").Value.ToString() == signal_id.ToString() && prod.Element("StgyMasterId").Value.ToString() == stgy_id.ToString()).FirstOrDefault();
@@ -988,7 +988,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
 
                     // The file is re-saved even when no entry matched.
                     if (xmldoc != null)
-                        xmldoc.Save(FoldersPath.Reference + "\\SignalHistory" + stgy_id.ToString() + ".xml");
+                        xmldoc.Save(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\SignalHistory" + stgy_id.ToString() + ".xml");
                 }
 
 
@@ -1011,13 +1011,13 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 foreach (KeyValuePair<long, BindingList<SignalRequest>> row in dicStgyIDvSignalHistory)
                 {
                     // A strategy without a history file keeps whatever its list already holds.
-                    if (FileOperations.FileExists(FoldersPath.Reference + "\\SignalHistory" + row.Key + ".xml"))
+                    if (FileOperations.FileExists(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\SignalHistory" + row.Key + ".xml"))
                     {
                         // The elements are parsed lazily, during the foreach below. Quantity and
                         // Price may be absent, read as 0 and zero. The other children are
                         // required, and a missing one throws. OrderId and StgyMasterId are parsed
                         // as 32-bit integers, so values outside the int range throw.
-                        IEnumerable<SignalRequest> signalrequestweb = XDocument.Load(FoldersPath.Reference + "\\SignalHistory" + row.Key + ".xml").Elements("SignalHistoryContainer").Elements("SignalHistory").Select(x => new SignalRequest()
+                        IEnumerable<SignalRequest> signalrequestweb = XDocument.Load(FoldersPath.Reference.SheruAmiStgyMasterFolderPath + "\\SignalHistory" + row.Key + ".xml").Elements("SignalHistoryContainer").Elements("SignalHistory").Select(x => new SignalRequest()
                         {
                             SignalID = Convert.ToInt32(x.Element("OrderId").Value),
                             StgyMasterId = Convert.ToInt32(x.Element("StgyMasterId").Value),

@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                string userFolder = Path.Combine(FoldersPath.Reference);
+                string userFolder = Path.Combine(FoldersPath.Reference.SmartSearchUserDefinedFolderPath);
 
                 if (!Directory.Exists(userFolder))
                 {
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                if (Directory.Exists(Path.Combine(FoldersPath.Reference)))
+                if (Directory.Exists(Path.Combine(FoldersPath.Reference.SmartSearchUserDefinedFolderPath)))
                 {
                     return true;
                 }
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                string userFolder = Path.Combine(FoldersPath.Reference, "SearchWindow.xml");
+                string userFolder = Path.Combine(FoldersPath.Reference.SmartSearchUserDefinedFolderPath, "SearchWindow.xml");
 
                 if (File.Exists(userFolder))
                 {
@@ -445,7 +445,7 @@ namespace Pelralix.TradeTiger.SmartSearch
         {
             try
             {
-                string userFolder = Path.Combine(FoldersPath.Reference, "RecentSerachBuffer.xml");
+                string userFolder = Path.Combine(FoldersPath.Reference.SmartSearchUserDefinedFolderPath, "RecentSerachBuffer.xml");
 
                 if (File.Exists(userFolder))
                 {

@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
                 // save it to json in admin report folder
                 var pathfolder = FoldersPath.Reference;
-                string adminReportFolderPath = pathfolder.AdminReportFolderPath;
+                string adminReportFolderPath = pathfolder.AdminReportsFolderPath;
                 var directory = new DirectoryInfo(adminReportFolderPath);
                 // The admin report folder is created on first use so the JSON writes below have
                 // somewhere to go.

@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             get
             {
-                return FoldersPath.Reference.ApplicationSpecificDirectory;
+                return FoldersPath.Reference.StockViewsUserDefinedFolderPath;
             }
         }
         #endregion
@@ -554,19 +554,19 @@ namespace Pelralix.TradeTiger.StockBoard
                     {
                         fn = 0;
                         bool isSucccess = Serializer.Serialize(eh,
-                                                               FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                                                               FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
                         isSucccess = Serializer.Serialize(ei,
-                                                          FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                                                          FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
                         isSucccess = Serializer.Serialize(ej,
-                                                          FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                                                          FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
                         isSucccess = Serializer.Serialize(ek,
-                                                          FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                                                          FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
                         isSucccess = Serializer.Serialize(ex,
-                                                          FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                                                          FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
                         isSucccess = Serializer.Serialize(ep,
-                                                          FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                                                          FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
                         isSucccess = Serializer.Serialize(eq,
-                                                          FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                                                          FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
                         LoadStockViewDashBoard();
                         if (dl != null)
                         {
@@ -661,7 +661,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     // With no dashboards loaded yet, the raw batch is written to disk instead of
                     // being applied, and no callbacks fire.
                     Serializer.Serialize(lstData,
-                                         FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                                         FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
                 }
             }
             catch (Exception ex)
@@ -787,7 +787,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // full list is written to disk.
                 FireAutoStockViewScripData(lstViewScrips);
                 Serializer.Serialize(ew,
-                                     FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                                     FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
                 // Listeners are told the scrip master changed only after the list has been written
                 // to disk.
                 if (dl != null)
@@ -1035,7 +1035,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 }
                 // The keyword list is written to disk after the lock is released.
                 bool isSuccess = Serializer.Serialize(fd,
-                                                                 FoldersPath.Reference.ApplicationSpecificDirectory + "\\");
+                                                                 FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
             }
             catch (Exception ex)
             {

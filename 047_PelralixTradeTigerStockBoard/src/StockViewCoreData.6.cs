@@ -36,9 +36,9 @@ namespace Pelralix.TradeTiger.StockBoard
 
                 // This holds a version for each tran code. With no file it stays empty, and
                 // GetStockViewCoreVersion and GetStockViewPeerVersion then report 0.
-                this.eh = Serializer.Deserialize<Dictionary<TradeRequestTranCode, long>>(Path.Combine(FoldersPath.Reference, GlobalConstants.StockViewTranCodeVersionFile)) ?? new Dictionary<TradeRequestTranCode, long>();
+                this.eh = Serializer.Deserialize<Dictionary<TradeRequestTranCode, long>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewTranCodeVersionFile)) ?? new Dictionary<TradeRequestTranCode, long>();
 
-                var ldata = Serializer.Deserialize<List<ViewMaster>>(Path.Combine(FoldersPath.Reference, GlobalConstants.StockViewMasters));
+                var ldata = Serializer.Deserialize<List<ViewMaster>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewMasters));
                 if (ldata != null)
                 {
                     if (ldata.Count > 0)
@@ -47,7 +47,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     }
                 }
 
-                var ldataflds = Serializer.Deserialize<List<NewsTypeMaster>>(Path.Combine(FoldersPath.Reference, GlobalConstants.stockViewNewsTypeMastersFile));
+                var ldataflds = Serializer.Deserialize<List<NewsTypeMaster>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.stockViewNewsTypeMastersFile));
                 if (ldataflds != null)
                 {
                     if (ldataflds.Count > 0)
@@ -56,7 +56,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     }
                 }
 
-                var ldatatrend = Serializer.Deserialize<List<TrendMaster>>(Path.Combine(FoldersPath.Reference, GlobalConstants.StockViewTrendMastersFile));
+                var ldatatrend = Serializer.Deserialize<List<TrendMaster>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewTrendMastersFile));
                 if (ldatatrend != null)
                 {
                     if (ldatatrend.Count > 0)
@@ -66,7 +66,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 }
 
                
-                var listingTypes = Serializer.Deserialize<List<StockRecoTypeMapping>>(Path.Combine(FoldersPath.Reference, GlobalConstants.stockViewListingTypesFile));
+                var listingTypes = Serializer.Deserialize<List<StockRecoTypeMapping>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.stockViewListingTypesFile));
                 if (listingTypes != null)
                 {
                     if (listingTypes.Count > 0)
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     }
                 }
 
-                var stockRecoTypes = Serializer.Deserialize<List<StockExchangeMaster>>(Path.Combine(FoldersPath.Reference, GlobalConstants.stockViewStockExchangeFile));
+                var stockRecoTypes = Serializer.Deserialize<List<StockExchangeMaster>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.stockViewStockExchangeFile));
                 if (stockRecoTypes != null)
                 {
                     if (stockRecoTypes.Count > 0)
@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
                 // A missing file gives an empty master, so the loop is skipped rather than failing
                 // on null.
-                var scripMasterList = Serializer.Deserialize<StockViewScripMaster>(Path.Combine(FoldersPath.Reference, GlobalConstants.StockViewScripMastersPath)) ?? new StockViewScripMaster();
+                var scripMasterList = Serializer.Deserialize<StockViewScripMaster>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewScripMastersPath)) ?? new StockViewScripMaster();
                 if (scripMasterList.Count > 0)
                 {
                     foreach (StockViewScrip line in scripMasterList)
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     }
                 }
 
-                var scripDetailsList = Serializer.Deserialize<StockViewScripDetails>(Path.Combine(FoldersPath.Reference, GlobalConstants.StockViewScipsDetailsPath)) ?? new StockViewScripDetails();
+                var scripDetailsList = Serializer.Deserialize<StockViewScripDetails>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewScipsDetailsPath)) ?? new StockViewScripDetails();
                 if (scripDetailsList.Count > 0)
                 {
                     foreach (StockViewScripDetail line in scripDetailsList)
@@ -104,13 +104,13 @@ namespace Pelralix.TradeTiger.StockBoard
                     }
                 }
 
-                this.LstPeerStocks = Serializer.Deserialize<List<StockViewPeers>>(Path.Combine(FoldersPath.Reference, GlobalConstants.StockViewPeers)) ?? new List<StockViewPeers>();
+                this.LstPeerStocks = Serializer.Deserialize<List<StockViewPeers>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewPeers)) ?? new List<StockViewPeers>();
 
-                this.ex = Serializer.Deserialize<List<FinancialViewHeaders>>(Path.Combine(FoldersPath.Reference, GlobalConstants.StockViewFinancialViewFile)) ?? new List<FinancialViewHeaders>();
+                this.ex = Serializer.Deserialize<List<FinancialViewHeaders>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewFinancialViewFile)) ?? new List<FinancialViewHeaders>();
 
                 // A missing or unreadable file falls back to a new table built with the financial
                 // table name, so ff is not null after this line.
-                this.ff = Serializer.Deserialize<DataTable>(Path.Combine(FoldersPath.Reference, GlobalConstants.StockViewFinancialDataFile)) ?? TradeData.CreateDataTable(GlobalConstants.StockViewFinancialTableName);
+                this.ff = Serializer.Deserialize<DataTable>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewFinancialDataFile)) ?? TradeData.CreateDataTable(GlobalConstants.StockViewFinancialTableName);
 
                 // If headers were loaded but the financial table has no rows, the financial data
                 // is cleared. This keeps the headers from describing data that is not there.
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 }
 
                
-                var stockViewNews = Serializer.Deserialize<NewsViews>(Path.Combine(FoldersPath.Reference, GlobalConstants.StockViewLaunchAfterSelectionFileName)) ?? new NewsViews();
+                var stockViewNews = Serializer.Deserialize<NewsViews>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewLaunchAfterSelectionFileName)) ?? new NewsViews();
                 // On the first load the news views are simply added. When the collection already
                 // holds items, each cached line goes through AddOrUpdate instead, so entries are
                 // merged rather than added a second time.
@@ -151,9 +151,9 @@ namespace Pelralix.TradeTiger.StockBoard
                 // Gauges are assigned only after the cached news views are in place.
                 this.AssignGuages();
 
-                var stockViewCalls = Serializer.Deserialize<StockViewCalls>(Path.Combine(FoldersPath.Reference, GlobalConstants.StocViewCalls)) ?? new StockViewCalls();
+                var stockViewCalls = Serializer.Deserialize<StockViewCalls>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StocViewCalls)) ?? new StockViewCalls();
 
-                this.fa = Serializer.Deserialize<List<int>>(Path.Combine(FoldersPath.Reference, GlobalConstants.StocFavourites)) ?? new List<int>();
+                this.fa = Serializer.Deserialize<List<int>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StocFavourites)) ?? new List<int>();
 
                 // Calls are assigned first, and the BankNifty variables are applied only when
                 // cached calls exist. Without calls, neither step runs.
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     }
                 }
 
-                var tech = Serializer.Deserialize<TechnicalViews>(Path.Combine(FoldersPath.Reference, GlobalConstants.StocTechnical)) ??new TechnicalViews();
+                var tech = Serializer.Deserialize<TechnicalViews>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StocTechnical)) ??new TechnicalViews();
                 if (tech.Count > 0)
                 {
                     foreach (TechnicalView line in tech)
@@ -181,14 +181,14 @@ namespace Pelralix.TradeTiger.StockBoard
 
                 lock (this.en)
                 {
-                    this.en = Serializer.Deserialize<List<TechnicalViewGraph>>(Path.Combine(FoldersPath.Reference, GlobalConstants.stockViewTechnicalGraphDataFile)) ?? new List<TechnicalViewGraph>();
+                    this.en = Serializer.Deserialize<List<TechnicalViewGraph>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.stockViewTechnicalGraphDataFile)) ?? new List<TechnicalViewGraph>();
                 }
                 lock (this.eo)
                 {
-                    this.eo = Serializer.Deserialize<List<FundamentalViewGraph>>(Path.Combine(FoldersPath.Reference, GlobalConstants.stockViewFundamentalGraphDataFile)) ?? new List<FundamentalViewGraph>();
+                    this.eo = Serializer.Deserialize<List<FundamentalViewGraph>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.stockViewFundamentalGraphDataFile)) ?? new List<FundamentalViewGraph>();
                 }
                
-                var mkview = Serializer.Deserialize<MarketViews>(Path.Combine(FoldersPath.Reference, GlobalConstants.StocMarket)) ?? new MarketViews();
+                var mkview = Serializer.Deserialize<MarketViews>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StocMarket)) ?? new MarketViews();
                 if (mkview.Count > 0)
                 {
                     foreach (MarketView line in mkview)
@@ -197,12 +197,12 @@ namespace Pelralix.TradeTiger.StockBoard
                     }
                 }
 
-                this.fj = Serializer.Deserialize<ObservableCollection<TodaysCue>>(Path.Combine(FoldersPath.Reference, GlobalConstants.TodaysCue)) ?? new ObservableCollection<TodaysCue>();
+                this.fj = Serializer.Deserialize<ObservableCollection<TodaysCue>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.TodaysCue)) ?? new ObservableCollection<TodaysCue>();
                 // The subscription runs on the collection just loaded, so it has to come after the
                 // assignment above.
                 this.SubscribeTodaysCue();
 
-                var fundamental = Serializer.Deserialize<FundamentalViews>(Path.Combine(FoldersPath.Reference, GlobalConstants.StocFundamental)) ?? new FundamentalViews();
+                var fundamental = Serializer.Deserialize<FundamentalViews>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StocFundamental)) ?? new FundamentalViews();
                 if (fundamental.Count > 0)
                 {
                     foreach (FundamentalView line in fundamental)
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     }
                 }
 
-                var idata = Serializer.Deserialize<IndexViews>(Path.Combine(FoldersPath.Reference, GlobalConstants.StockViewIndex)) ?? new IndexViews();
+                var idata = Serializer.Deserialize<IndexViews>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewIndex)) ?? new IndexViews();
                 if (idata.Count > 0)
                 {
                     foreach (IndexView line in idata)
@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // Index identifiers are assigned only after all index views have been added.
                 this.AssignIndexIdentifiers();
 
-                this.fd = Serializer.Deserialize<List<StockNewsColorKeyWords>>(Path.Combine(FoldersPath.Reference, GlobalConstants.StockNewsColorfulWordsPath)) ?? new List<StockNewsColorKeyWords>();
+                this.fd = Serializer.Deserialize<List<StockNewsColorKeyWords>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockNewsColorfulWordsPath)) ?? new List<StockNewsColorKeyWords>();
 
                 // Holdings are loaded only for customer users. Every path below joins the client
                 // code, a file name and the date text from ExchangeTime, so each cache file
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 if (ApplicationInformation.Reference.UserType == UserType.Customers)
                 {
                     const string fileName = GlobalConstants.FileType;
-                    string rootPath = FoldersPath.Reference.UserDataPath;
+                    string rootPath = FoldersPath.Reference.GetFilePath();
                     string path = string.Concat(rootPath, PelralixApiCustomers.Reference.ClientCode, fileName, ExchangeTime.DateTimeToString(GlobalConstants.DisplayTimeShortFormat), GlobalConstants.BinaryFileType);
                     this.fb = Serializer.Deserialize<ObservableCollection<ScripHolding>>(Path.Combine(rootPath, path)) ?? new ObservableCollection<ScripHolding>();
                     path = string.Concat(rootPath, PelralixApiCustomers.Reference.ClientCode, GlobalConstants.StockViewScripCodesFile, ExchangeTime.DateTimeToString(GlobalConstants.DisplayTimeShortFormat), GlobalConstants.BinaryFileType);
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 // Only the favourites list is written back. The other cached files are read here
                 // but not saved by this class.
-                Serializer.Serialize(this.fa, Path.Combine(FoldersPath.Reference, GlobalConstants.StocFavourites));
+                Serializer.Serialize(this.fa, Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StocFavourites));
             }
             catch (Exception ex)
             {

@@ -644,7 +644,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
                 #region Save Data
 
-                string sDir = FoldersPath.Reference.RootPath;
+                string sDir = FoldersPath.Reference.StockViewsUserDefinedFolderPath;
                 DirectoryInfo filepath = new DirectoryInfo(sDir);
                 if (!filepath.Exists)
                 {

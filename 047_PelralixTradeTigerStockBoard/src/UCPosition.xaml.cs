@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 }
 
                 //Folder name get created, if doesn't exists...
-                DirectoryInfo searchFolder = new DirectoryInfo(FoldersPath.Reference);
+                DirectoryInfo searchFolder = new DirectoryInfo(FoldersPath.Reference.ExportToExcelFolderPath);
                 // The folder is created first so the dialog can open in it as InitialDirectory.
                 if (!searchFolder.Exists)
                 {
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         Constants.ExchangeTime.FormatDateWithDash()
                 });
                 saveFileDialog.DefaultExt = ".xls";
-                saveFileDialog.InitialDirectory = FoldersPath.Reference;
+                saveFileDialog.InitialDirectory = FoldersPath.Reference.ExportToExcelFolderPath;
                 saveFileDialog.Filter = "Pdf documents(.xls)|*.xls";
                 System.Nullable<bool> dialogResult = saveFileDialog.ShowDialog();
                 // ShowDialog returns null or false on cancel; only an explicit true exports.

@@ -97,9 +97,9 @@ namespace Pelralix.TradeTiger.StrategySetting
                           )
                 );
                 DirectoryInfo mdir;
-                if (!Directory.Exists(FoldersPath.Reference.Data_Folder))
-                    mdir = Directory.CreateDirectory(FoldersPath.Reference.Data_Folder);
-                xdoc.Save(Path.Combine(FoldersPath.Reference.Data_Folder, "StrategyMaster.xml"));
+                if (!Directory.Exists(FoldersPath.Reference.StgyMasterFolderPath))
+                    mdir = Directory.CreateDirectory(FoldersPath.Reference.StgyMasterFolderPath);
+                xdoc.Save(Path.Combine(FoldersPath.Reference.StgyMasterFolderPath, "StrategyMaster.xml"));
 
             }
             catch (Exception ex)
@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.StrategySetting
         {
             try
             {
-                XDocument xdoc = XDocument.Load(Path.Combine(FoldersPath.Reference.Data_Folder, "StrategyMaster.xml"));
+                XDocument xdoc = XDocument.Load(Path.Combine(FoldersPath.Reference.StgyMasterFolderPath, "StrategyMaster.xml"));
                 XElement xroot = xdoc.Element("Strategys");
                 XName nm = "Strategy";
                 xroot.Add(new XElement(nm,
@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                                 new XElement("IsStoplossHit", stgymaster.IsStoplossHit)
                                                   ));
 
-                xdoc.Save(Path.Combine(FoldersPath.Reference.Data_Folder, "StrategyMaster.xml"));
+                xdoc.Save(Path.Combine(FoldersPath.Reference.StgyMasterFolderPath, "StrategyMaster.xml"));
             }
 
             catch (Exception ex)
@@ -179,7 +179,7 @@ namespace Pelralix.TradeTiger.StrategySetting
         {
             try
             {
-                XDocument xdoc = XDocument.Load(Path.Combine(FoldersPath.Reference.Data_Folder, "StrategyMaster.xml"));
+                XDocument xdoc = XDocument.Load(Path.Combine(FoldersPath.Reference.StgyMasterFolderPath, "StrategyMaster.xml"));
                 var q = (from X in xdoc.Elements().Elements("Strategy")
                          where X.Element("StgyMasterId").Value == stgymaster.StgyMasterId+""
                          select X).Single();
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     q.Element("IsRMSRejection").Value = Convert.ToString(stgymaster.IsRMSRejection);
                     q.Element("IsStoplossHit").Value = Convert.ToString(stgymaster.IsStoplossHit);
 
-                    xdoc.Save(Path.Combine(FoldersPath.Reference.Data_Folder, "StrategyMaster.xml"));
+                    xdoc.Save(Path.Combine(FoldersPath.Reference.StgyMasterFolderPath, "StrategyMaster.xml"));
                 }
             }
             catch (Exception ex)
@@ -251,12 +251,12 @@ namespace Pelralix.TradeTiger.StrategySetting
         {
             try
             {
-                XDocument xdoc = XDocument.Load(Path.Combine(FoldersPath.Reference.Data_Folder, "StrategyMaster.xml"));
+                XDocument xdoc = XDocument.Load(Path.Combine(FoldersPath.Reference.StgyMasterFolderPath, "StrategyMaster.xml"));
                 var q = (from X in xdoc.Elements().Elements("Strategy")
                          where X.Element("StgyMasterId").Value == stgy_id + ""
                          select X).Single();
                 q.Remove();
-                xdoc.Save(Path.Combine(FoldersPath.Reference.Data_Folder, "StrategyMaster.xml"));
+                xdoc.Save(Path.Combine(FoldersPath.Reference.StgyMasterFolderPath, "StrategyMaster.xml"));
             }
             catch (Exception ex)
             {
@@ -268,9 +268,9 @@ namespace Pelralix.TradeTiger.StrategySetting
             try
             {
                 XDocument xdoc;
-                if(File.Exists(Path.Combine(FoldersPath.Reference.Data_Folder, "DeletedStrategyMaster.xml")))
+                if(File.Exists(Path.Combine(FoldersPath.Reference.StgyMasterFolderPath, "DeletedStrategyMaster.xml")))
                 {
-                    xdoc = XDocument.Load(Path.Combine(FoldersPath.Reference.Data_Folder, "DeletedStrategyMaster.xml"));
+                    xdoc = XDocument.Load(Path.Combine(FoldersPath.Reference.StgyMasterFolderPath, "DeletedStrategyMaster.xml"));
                 XElement xroot = xdoc.Element("Strategys");
                 XName nm = "DeletedStrategy";
                 xroot.Add(new XElement(nm,
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                                 new XElement("IsRMSRejection",stgymaster.IsRMSRejection),
                                                 new XElement("IsStoplossHit", stgymaster.IsStoplossHit)
                                                    ));
-                xdoc.Save(Path.Combine(FoldersPath.Reference.Data_Folder, "DeletedStrategyMaster.xml"));
+                xdoc.Save(Path.Combine(FoldersPath.Reference.StgyMasterFolderPath, "DeletedStrategyMaster.xml"));
                 }
                 else
                 {
@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                           )
                     );
 
-                    xdoc1.Save(Path.Combine(FoldersPath.Reference.Data_Folder, "DeletedStrategyMaster.xml"));
+                    xdoc1.Save(Path.Combine(FoldersPath.Reference.StgyMasterFolderPath, "DeletedStrategyMaster.xml"));
                 }
             }
             catch (Exception ex)
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             try
             {
                 
-                XDocument query = XDocument.Load(Path.Combine(FoldersPath.Reference.Data_Folder, "StrategyMaster.xml"));
+                XDocument query = XDocument.Load(Path.Combine(FoldersPath.Reference.StgyMasterFolderPath, "StrategyMaster.xml"));
                 var Strategylist = from X in query.Elements().Elements("Strategy")
                                    select new CStrategyMaster
                                    {
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger.StrategySetting
         }
         public void Serialize()
         {
-            string filepath = Path.Combine(FoldersPath.Reference.Data_Folder, "Strategy_savefile.data");
+            string filepath = Path.Combine(FoldersPath.Reference.StgyMasterFolderPath, "Strategy_savefile.data");
             FileStream stream = null;
             DataContractSerializer serializer = new DataContractSerializer(typeof(Dictionary<long, CStrategyMaster>));
             try
@@ -597,7 +597,7 @@ namespace Pelralix.TradeTiger.StrategySetting
         }
         public void DeSerailize()
         {
-            string filepath = Path.Combine(FoldersPath.Reference.Data_Folder, "Strategy_savefile.data");
+            string filepath = Path.Combine(FoldersPath.Reference.StgyMasterFolderPath, "Strategy_savefile.data");
             FileStream stream = null;
             try
             {

@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                         case Constants.RequestTranCode.ExcelConvertedDataDownload:
                             // The data is written to FilterOptions.xls under the reference folder
                             // before the optional callback runs.
-                            SendGetExcelConvertedData(strRes, Convert.ToString(FoldersPath.Reference) + "FilterOptions.xls");
+                            SendGetExcelConvertedData(strRes, Convert.ToString(FoldersPath.Reference.ExportPath) + "FilterOptions.xls");
                             // em is optional and only called when set.
                             if (this.em != null)
                             {

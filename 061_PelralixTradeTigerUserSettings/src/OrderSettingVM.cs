@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.UserSettings
             // The branch depends on whether the user detail file exists. When it does, the
             // settings are read as stored without the null fallback. When it does not, missing
             // settings are created with defaults.
-            if (GlobalMethods.IsFileExist(FoldersPath.Reference.UserDetailFile))
+            if (GlobalMethods.IsFileExist(FoldersPath.Reference.OrderSettingsFolderPath))
             {
                 // lstEditable belongs to the user object and outlives this screen. It is emptied
                 // so edits from an earlier opening are not committed or reverted again.

@@ -474,10 +474,10 @@ namespace Pelralix.TradeTiger.UserSettings
         /// </summary>
         private void BtnDefLay_Click(object sender, RoutedEventArgs e)
         {
-            if (!Directory.Exists(FoldersPath.Reference.STR_LAYOUT_FOLDER))
-            { Directory.CreateDirectory(FoldersPath.Reference.STR_LAYOUT_FOLDER); }
+            if (!Directory.Exists(FoldersPath.Reference.LayoutUserDefinedFolderPath))
+            { Directory.CreateDirectory(FoldersPath.Reference.LayoutUserDefinedFolderPath); }
             System.Windows.Forms.OpenFileDialog folderDialog = new System.Windows.Forms.OpenFileDialog();
-            folderDialog.InitialDirectory = FoldersPath.Reference.STR_LAYOUT_FOLDER;
+            folderDialog.InitialDirectory = FoldersPath.Reference.LayoutUserDefinedFolderPath;
             folderDialog.Filter = Constants.STR_OLSBIN_FILTERS;
             // A confirmed choice only fills the path box. Whether the default layout is on is
             // still controlled by ChkDefLay.

@@ -541,12 +541,12 @@ namespace Pelralix.TradeTiger.UserSettings
                 {
                     System.Windows.Forms.SaveFileDialog GenerateListSaveDialog = new System.Windows.Forms.SaveFileDialog();
                     // The folder is created first so the dialog can open inside it.
-                    System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(Pelralix.TradeTiger.Tools.FoldersPath.Reference.MCXMasterFile);
+                    System.IO.DirectoryInfo dir = new System.IO.DirectoryInfo(Pelralix.TradeTiger.Tools.FoldersPath.Reference.ScripMasterFolderPath);
                     if (!dir.Exists)
                     {
                         dir.Create();
                     }
-                    GenerateListSaveDialog.InitialDirectory = Pelralix.TradeTiger.Tools.FoldersPath.Reference.MCXMasterFile;
+                    GenerateListSaveDialog.InitialDirectory = Pelralix.TradeTiger.Tools.FoldersPath.Reference.ScripMasterFolderPath;
                     GenerateListSaveDialog.Title = "Save a Generated List";
                     GenerateListSaveDialog.Filter = "xls files (*.xls)|.xls";
                     GenerateListSaveDialog.DefaultExt = "xls";

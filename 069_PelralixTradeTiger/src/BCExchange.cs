@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger
 {
     public class BCExchange : FeedExchange
     {
-        private string _fileFullPathScripMaster = FoldersPath.Reference + "ScripMaster.dat";
+        private string _fileFullPathScripMaster = FoldersPath.Reference.ScripMaster + "ScripMaster.dat";
 
         public Dictionary<string, CashScripMaster> DicScripMaster = new Dictionary<string, CashScripMaster>();
         private Dictionary<string, CashScripMaster> _tempDicScripMaster = new Dictionary<string, CashScripMaster>();

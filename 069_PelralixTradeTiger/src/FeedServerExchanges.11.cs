@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger
                 var token = this.NFExchange.ExchangeCode;
                 // The overwritten scrip master paths are applied before anything else reads
                 // DicScripMaster or ReverseScripMaster, so the later steps see the merged master.
-                var isSucceeded = Mapper.AssignOverwrittenScripMasterPaths(disc, token.ToString(), FoldersPath.GetConfigTTPath(), this.NFExchange.ReverseScripMaster);
+                var isSucceeded = Mapper.AssignOverwrittenScripMasterPaths(disc, token.ToString(), FoldersPath.Reference.SettingsFolderPath, this.NFExchange.ReverseScripMaster);
                 if (ApplicationInfoManager.GetInstance().EnableResearch)
                 {
                     on_NSEIndexEvent();
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger
             {
                 // The FO watchlist file sits in the Ignite folder under the user's reference
                 // folder.
-                string WatchlistFilePath = Path.Combine(FoldersPath.GetUserFolderPath(FoldersPath.Reference) + Constants.IGNITE_FOLDER, Constants.FO_WATCHLIST_);
+                string WatchlistFilePath = Path.Combine(FoldersPath.Reference.ApplicationDataPath + Constants.IGNITE_FOLDER, Constants.FO_WATCHLIST_);
                 // The count is logged only when the overwrite was applied.
                 if (NFExchange.ApplyWatchlistOverwrite(WatchlistFilePath))
                 {
@@ -502,7 +502,7 @@ namespace Pelralix.TradeTiger
                 // Same load sequence as the index event, with added logging, but in a single try
                 // block: a failure at any step skips the completion report and the quote-service
                 // start.
-                var msg = Mapper.AssignOverwrittenScripMasterPaths(disc, token.ToString(), FoldersPath.GetConfigTTPath(), this.NFExchange.ReverseScripMaster);
+                var msg = Mapper.AssignOverwrittenScripMasterPaths(disc, token.ToString(), FoldersPath.Reference.SettingsFolderPath, this.NFExchange.ReverseScripMaster);
                 DebugLogger.LogDebugMessage("NF scrip master assigned. Status: " +
                     downloadStatus + " Count: " + NFExchange.DicScripMaster.Count() + ".");
                 MessageBoardViewModel.GetInstance().Debug("NF scrip master assigned. Status: " + downloadStatus

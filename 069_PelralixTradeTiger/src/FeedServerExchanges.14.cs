@@ -14,7 +14,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                string strFilePath = Path.Combine(FoldersPath.Reference, Constants.fileNameScrip_IndexChange_NC);
+                string strFilePath = Path.Combine(FoldersPath.Reference.ScripMasterFolderPath, Constants.fileNameScrip_IndexChange_NC);
                 // Logs only when the file loads; a failed load is silent unless it throws.
                 if (this.NCExchange.LoadIndexChange(strFilePath))
                 {

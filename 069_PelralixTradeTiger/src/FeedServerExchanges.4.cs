@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger
                                 // The file name is Reference + "Scrip_BC_" + version + ".lst". TS
                                 // and the exchange code pass through, so the download can report
                                 // back against the same timestamp.
-                                this.BCExchange.DownloadMaterLstFile(FoldersPath.Reference + "Scrip_BC_"
+                                this.BCExchange.DownloadMaterLstFile(FoldersPath.Reference.ScripMaster + "Scrip_BC_"
                                     + Constants.TodayBCMasterVersion.ToString() + ".lst", Constants.TodayBCMasterVersion, ExCode, 
                                     TS);
                             }
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger
                                 // This path uses the "Scrip_FO_" prefix, the same prefix as the
                                 // NSE_FO branch. The version number is the only other part of the
                                 // file name.
-                                this.BFExchange.DownloadMaterLstFile(FoldersPath.Reference + "Scrip_FO_"
+                                this.BFExchange.DownloadMaterLstFile(FoldersPath.Reference.ScripMaster + "Scrip_FO_"
                                     + Constants.TodayBFOMasterVersion.ToString() + ".lst", Constants.TodayBFOMasterVersion, ExCode, 
                                     TS);
                             }
@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger
                             if (this.MFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotLatest
                                 && Constants.TodayMFOMasterVersion != Constants.TradeStatus.NotTraded)
                             {
-                                this.MFExchange.DownloadMaterLstFile(FoldersPath.Reference + "Scrip_MF_"
+                                this.MFExchange.DownloadMaterLstFile(FoldersPath.Reference.ScripMaster + "Scrip_MF_"
                                     + Constants.TodayMFOMasterVersion.ToString() + ".lst", Constants.TodayMFOMasterVersion, ExCode, 
                                     TS);
                             }
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger
                             if (this.MXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotLatest
                                 && Constants.TodayMXMasterVersion != Constants.TradeStatus.NotTraded)
                             {
-                                this.MXExchange.DownloadMaterLstFile(FoldersPath.Reference + "Scrip_MX_"
+                                this.MXExchange.DownloadMaterLstFile(FoldersPath.Reference.ScripMaster + "Scrip_MX_"
                                     + Constants.TodayMXMasterVersion.ToString() + ".lst", Constants.TodayMXMasterVersion, ExCode, 
                                     TS);
                             }
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger
                             if (this.RMExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotLatest
                                 && Constants.TodayRMMasterVersion != Constants.TradeStatus.NotTraded)
                             {
-                                this.RMExchange.DownloadMaterLstFile(FoldersPath.Reference + "Scrip_RM_"
+                                this.RMExchange.DownloadMaterLstFile(FoldersPath.Reference.ScripMaster + "Scrip_RM_"
                                     + Constants.TodayRMMasterVersion.ToString() + ".lst", Constants.TodayRMMasterVersion, ExCode, 
                                     TS);
                             }
@@ -266,7 +266,7 @@ namespace Pelralix.TradeTiger
                             if (this.NXExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotLatest
                                 && Constants.TodayNXMasterVersion != Constants.TradeStatus.NotTraded)
                             {
-                                this.NXExchange.DownloadMaterLstFile(FoldersPath.Reference + "Scrip_NX_"
+                                this.NXExchange.DownloadMaterLstFile(FoldersPath.Reference.ScripMaster + "Scrip_NX_"
                                     + Constants.TodayNXMasterVersion.ToString() + ".lst", Constants.TodayNXMasterVersion, ExCode, 
                                     TS);
                             }
@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger
                             if (this.NCExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotLatest
                                 && Constants.TodayNCMasterVersion != Constants.TradeStatus.NotTraded)
                             {
-                                this.NCExchange.DownloadMaterLstFile(FoldersPath.Reference + "Scrip_NC_"
+                                this.NCExchange.DownloadMaterLstFile(FoldersPath.Reference.ScripMaster + "Scrip_NC_"
                                     + Constants.TodayNCMasterVersion.ToString() + ".lst", Constants.TodayNCMasterVersion, ExCode, 
                                     TS);
                             }
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger
                             if (this.NFExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotLatest
                                 && Constants.TodayNFOMasterVersion != Constants.TradeStatus.NotTraded)
                             {
-                                this.NFExchange.DownloadMaterLstFile(FoldersPath.Reference + "Scrip_FO_"
+                                this.NFExchange.DownloadMaterLstFile(FoldersPath.Reference.ScripMaster + "Scrip_FO_"
                                     + Constants.TodayNFOMasterVersion.ToString() + ".lst", Constants.TodayNFOMasterVersion, ExCode, 
                                     TS);
                             }
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger
                             if (this.RNExchange.MasterDownloadStatus == Constants.ScripMasterStatus.NotLatest
                                 && Constants.TodayRNMasterVersion != Constants.TradeStatus.NotTraded)
                             {
-                                this.RNExchange.DownloadMaterLstFile(FoldersPath.Reference + "Scrip_RN_"
+                                this.RNExchange.DownloadMaterLstFile(FoldersPath.Reference.ScripMaster + "Scrip_RN_"
                                     + Constants.TodayRNMasterVersion.ToString() + ".lst", Constants.TodayRNMasterVersion, ExCode, 
                                     TS);
                             }

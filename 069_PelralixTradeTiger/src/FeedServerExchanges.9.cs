@@ -675,7 +675,7 @@ namespace Pelralix.TradeTiger
                 // The folder path and "BinFiles" are joined by plain string concatenation, so
                 // FoldersPath.Reference must end with a directory separator. Without it,
                 // "BinFiles" is glued onto the last folder name.
-                string NCBinFilePath = Path.Combine(Path.GetFullPath(FoldersPath.Reference) + "BinFiles", "NC.bin");
+                string NCBinFilePath = Path.Combine(Path.GetFullPath(FoldersPath.Reference.ScripMaster) + "BinFiles", "NC.bin");
 
                 if (BFExchange.LoadScripMasterFromFile(NCBinFilePath))
                 {

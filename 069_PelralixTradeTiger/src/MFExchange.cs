@@ -24,7 +24,7 @@ namespace Pelralix.TradeTiger
         public Dictionary<string, MFMaster> DicScripMaster = new Dictionary<string, MFMaster>();
         private Dictionary<string, MFMaster> lstTemp = new Dictionary<string, MFMaster>();
         private Dictionary<string, string> lstTempFeed = new Dictionary<string, string>();
-        private string _serializeFileName = FoldersPath.AppBinaryPath(FoldersPath.Reference) +
+        private string _serializeFileName = FoldersPath.Reference.ScripMaster +
                                             Constants.REFERANCE_FILENAME_MF;
 
         public MFExchange()

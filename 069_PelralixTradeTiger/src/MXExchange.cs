@@ -28,7 +28,7 @@ namespace Pelralix.TradeTiger
         public Dictionary<string, CashIndexMaster> tempDicMXIndexMaster = new Dictionary<string, CashIndexMaster>();
         private int processedScripCount;
 
-        string serializeScripmasterNewNameFilePath = FoldersPath.Reference + @"\SCN_Scripmaster_New";
+        string serializeScripmasterNewNameFilePath = FoldersPath.Reference.ScripMasterFolderPath + @"\SCN_Scripmaster_New";
 
         public MXExchange()
             : base()

@@ -692,7 +692,7 @@ namespace Pelralix.TradeTiger
                 mh.Items.Clear();
                 // Order matters. Index 0 is tagged "System" and every later folder is tagged
                 // "User".
-                string[] _dirsDrives = { FoldersPath.Reference.PelralixDirectory, FoldersPath.Reference.CustomSaveDirectory };
+                string[] _dirsDrives = { FoldersPath.Reference.LayoutCommonFolderPath, FoldersPath.Reference.LayoutUserDefinedFolderPath };
                 for (int k = 0; k < _dirsDrives.Length; k++)
                 {
                     gp = _dirsDrives[k];

@@ -587,8 +587,8 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                DirectoryInfo directory = new DirectoryInfo(FoldersPath.Reference.MFPath);
-                if (Directory.Exists(FoldersPath.Reference.MFPath))
+                DirectoryInfo directory = new DirectoryInfo(FoldersPath.Reference.MFMarketWatchFolder);
+                if (Directory.Exists(FoldersPath.Reference.MFMarketWatchFolder))
                 {
                     // Both MF menus are rebuilt from scratch from the .tt files in MFPath. abr
                     // gets the load entries and FI gets the auto-hide entries.
@@ -620,7 +620,7 @@ namespace Pelralix.TradeTiger
                 itmData.Name = fullName;
                 itmData.Header = header;
                 // Tag holds the full path of the .tt file, so MFPath must end with a separator.
-                itmData.Tag = FoldersPath.Reference.MFPath + tag;
+                itmData.Tag = FoldersPath.Reference.MFMarketWatchFolder + tag;
 
                 if (name == Constants.CustomAddMenuLoadScript)
                 {
@@ -670,7 +670,7 @@ namespace Pelralix.TradeTiger
                 }
                 // The grid layout file sits next to the .tt file and is named after the watch-list
                 // header plus the layout suffix.
-                string path = FoldersPath.Reference.MFPath + rbnMenu.Header.ToString() + Constants._TTMFMarketWatchGridLayout;
+                string path = FoldersPath.Reference.MFMarketWatchFolder + rbnMenu.Header.ToString() + Constants._TTMFMarketWatchGridLayout;
                 marketuser.LoadLayout(path);
                 MFMarketWatchIndex++;
             }

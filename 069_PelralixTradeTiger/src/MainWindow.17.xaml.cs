@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger
             GlobalMethods.ShowCompanyExeWarningWindow();
             bool result1 = ThreadPool.QueueUserWorkItem(delegate
                 {
-                    OpenExeFile(string.Concat(FoldersPath.Reference.PATH_Templates, @"\" + Resource_Exe.RBBlankTemplatesFileName));
+                    OpenExeFile(string.Concat(FoldersPath.Reference.TemplatesFolderPath, @"\" + Resource_Exe.RBBlankTemplatesFileName));
                 });
         }
 

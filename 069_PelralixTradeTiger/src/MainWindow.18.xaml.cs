@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger
                 // cleared but never refilled here, item 1 gets load entries and item 2 gets remove
                 // entries.
                 RibbonSplitButton rsb = (RibbonSplitButton)sender;
-                string folderFiles = FoldersPath.Reference.WorkingLayoutDir;
+                string folderFiles = FoldersPath.Reference.LayoutUserDefinedFolderPath;
                 ((RibbonMenuItem)rsb.Items[0]).Items.Clear();
                 ((RibbonMenuItem)rsb.Items[1]).Items.Clear();
                 ((RibbonMenuItem)rsb.Items[2]).Items.Clear();
@@ -523,7 +523,7 @@ namespace Pelralix.TradeTiger
         // Method Definition
         public void EnableDisableLoadRemoveSettings()
         {
-            string folderFiles = FoldersPath.Reference.WorkingLayoutDir;
+            string folderFiles = FoldersPath.Reference.LayoutUserDefinedFolderPath;
             bool isLayoutSaved = false;
             // A missing folder counts the same as an empty one: all six controls are disabled.
             if (Directory.Exists(folderFiles))

@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                string stayLoggedInFilePath = FoldersPath.Reference.AppDataFolder + ".strtr";
+                string stayLoggedInFilePath = FoldersPath.Reference.StayLoginDataFolderPath + ".strtr";
 
                 if (File.Exists(stayLoggedInFilePath))
                 {
@@ -574,7 +574,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                string stayLoggedInFilePath = FoldersPath.Reference.AppDataFolder + ".strtr";
+                string stayLoggedInFilePath = FoldersPath.Reference.StayLoginDataFolderPath + ".strtr";
                 // A forced clear deletes only the sign-in file and leaves the backups alone.
                 if (isForceDelete)
                 {

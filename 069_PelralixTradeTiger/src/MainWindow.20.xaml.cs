@@ -393,13 +393,13 @@ namespace Pelralix.TradeTiger
             ClearTempLogFiles();
             // The lecture series opens on a thread-pool thread with the folder path as its state,
             // so the click handler does not block. The queue result is not checked.
-            bool chk = ThreadPool.QueueUserWorkItem(new WaitCallback(NavigateLectureSeries), FoldersPath.Reference.ReportFolderPath + @"\Lecture_Series\Learn_To_Invest");
+            bool chk = ThreadPool.QueueUserWorkItem(new WaitCallback(NavigateLectureSeries), FoldersPath.Reference.ReportsFolderPath + @"\Lecture_Series\Learn_To_Invest");
         }
 
         private void rmiStockFollowYourBroke_Click(object sender, RoutedEventArgs e)
         {
             ClearTempLogFiles();
-            bool chk = ThreadPool.QueueUserWorkItem(new WaitCallback(NavigateLectureSeries), FoldersPath.Reference.ReportFolderPath + @"\Lecture_Series\Follow_Your_Stock_Broker");
+            bool chk = ThreadPool.QueueUserWorkItem(new WaitCallback(NavigateLectureSeries), FoldersPath.Reference.ReportsFolderPath + @"\Lecture_Series\Follow_Your_Stock_Broker");
         }
 
         private void rmbStockInvestorEducation_Click(object sender, RoutedEventArgs e)

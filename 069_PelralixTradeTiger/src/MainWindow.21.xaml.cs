@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger
             {
                 // FileMode.Create truncates any earlier file. The file always holds one serialized
                 // DateTime, the exchange date with no time part.
-                using (Stream stream = File.Open(Path.Combine(FoldersPath.Reference, "NpsStatus.bin"), FileMode.Create, FileAccess.Write))
+                using (Stream stream = File.Open(Path.Combine(FoldersPath.Reference.NPSFolderPath, "NpsStatus.bin"), FileMode.Create, FileAccess.Write))
                 {
                     new BinaryFormatter().Serialize(stream, (object)Constants.ExchangeTime.Date);
                     stream.Close();

@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger
                                     {
                                         // Both folders are created up front because File.Open
                                         // below fails if the data folder is missing.
-                                        if (!Directory.Exists(FoldersPath.Reference.strAppLogoPath)) Directory.CreateDirectory(FoldersPath.Reference.strAppLogoPath);
+                                        if (!Directory.Exists(FoldersPath.Reference.ApplicationDataPath)) Directory.CreateDirectory(FoldersPath.Reference.ApplicationDataPath);
 
                                         if (!Directory.Exists(FoldersPath.Reference.localDataPath)) Directory.CreateDirectory(FoldersPath.Reference.localDataPath);
 

@@ -402,9 +402,9 @@ CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.Cust
                                     {
                                         if (mwc.GridControl == null)
                                         {
-                                            if (!Directory.Exists(FoldersPath.Reference.MarketWatchLayout))
+                                            if (!Directory.Exists(FoldersPath.Reference.MarketWatchLayoutsPath))
                                             {
-                                                DirectoryInfo tempDirectory = Directory.CreateDirectory(FoldersPath.Reference.MarketWatchLayout);
+                                                DirectoryInfo tempDirectory = Directory.CreateDirectory(FoldersPath.Reference.MarketWatchLayoutsPath);
                                             }
                                             if (!Directory.Exists(FoldersPath.Reference.DADefaultTemplatePath))
                                             { 

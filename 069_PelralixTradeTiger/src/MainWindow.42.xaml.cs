@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger
             jm = false;
             OpenFileDialog loadSnapToExcelDialog = new OpenFileDialog();
             loadSnapToExcelDialog.Filter = "Excel Files(*.XLSX)|*.XLSX";
-            loadSnapToExcelDialog.InitialDirectory = FoldersPath.Reference.SnapToExcelPath;
+            loadSnapToExcelDialog.InitialDirectory = FoldersPath.Reference.SnapToExcelUserDefinedPath;
             if (loadSnapToExcelDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 ShowNDWindow.Display();
@@ -320,12 +320,12 @@ namespace Pelralix.TradeTiger
             jm = false;
             SaveFileDialog saveSnapToExcelDialog = new SaveFileDialog();
             // The folder is created first so the save dialog can open in it even on first use.
-            DirectoryInfo di = new System.IO.DirectoryInfo(FoldersPath.Reference.SnapToExcelPath);
+            DirectoryInfo di = new System.IO.DirectoryInfo(FoldersPath.Reference.SnapToExcelUserDefinedPath);
             if (!di.Exists)
             {
                 di.Create();
             }
-            saveSnapToExcelDialog.InitialDirectory = FoldersPath.Reference.SnapToExcelPath;
+            saveSnapToExcelDialog.InitialDirectory = FoldersPath.Reference.SnapToExcelUserDefinedPath;
             saveSnapToExcelDialog.Filter = "Excel Files(*.XLSX)|*.XLSX";
             if (saveSnapToExcelDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
@@ -346,12 +346,12 @@ namespace Pelralix.TradeTiger
         {
             jm = true;
             SaveFileDialog saveSnapToExcelDialog = new SaveFileDialog();
-            DirectoryInfo di = new System.IO.DirectoryInfo(FoldersPath.Reference.SnapToExcelPath);
+            DirectoryInfo di = new System.IO.DirectoryInfo(FoldersPath.Reference.SnapToExcelUserDefinedPath);
             if (!di.Exists)
             {
                 di.Create();
             }
-            saveSnapToExcelDialog.InitialDirectory = FoldersPath.Reference.SnapToExcelPath;
+            saveSnapToExcelDialog.InitialDirectory = FoldersPath.Reference.SnapToExcelUserDefinedPath;
             saveSnapToExcelDialog.Filter = "Excel Files(*.XLSX)|*.XLSX";
             if (saveSnapToExcelDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger
             jm = true;
             OpenFileDialog loadSnapToExcelDialog = new OpenFileDialog();
             loadSnapToExcelDialog.Filter = "Excel Files(*.XLSX)|*.XLSX";
-            loadSnapToExcelDialog.InitialDirectory = FoldersPath.Reference.SnapToExcelPath;
+            loadSnapToExcelDialog.InitialDirectory = FoldersPath.Reference.SnapToExcelUserDefinedPath;
             if (loadSnapToExcelDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 ShowNDWindow.Display();
@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger
         void mnuItemLoadSchemeList_Click(object sender, RoutedEventArgs e)
         {
             OpenFileDialog loadListDailog = new OpenFileDialog();
-            loadListDailog.InitialDirectory = FoldersPath.Reference.SchemeListPath;
+            loadListDailog.InitialDirectory = FoldersPath.Reference.MFScripListFolderPath;
             loadListDailog.Filter = "Text Files(*.txt)|*.txt";
             if (loadListDailog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {

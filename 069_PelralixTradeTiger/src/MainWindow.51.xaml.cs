@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger
                     {
                         // The submenu entries are cleared before browsing.
                         contextMenu.mnuItemLoadScripList.Items.Clear();
-                        string defaultPath = FoldersPath.Reference.MarketWatch_BuyFiles;
+                        string defaultPath = FoldersPath.Reference.ScripListFolderPath;
                         // CreateDirectory is called only when the folder is missing so the file
                         // dialog opens in a directory that exists.
                         if (!Directory.Exists(defaultPath))
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     contextMenu.mnuItemLoadScripList.Items.Clear();
-                    string defaultPath = FoldersPath.Reference.MarketWatch_BuyFiles;
+                    string defaultPath = FoldersPath.Reference.ScripListFolderPath;
                     if (!Directory.Exists(defaultPath))
                     {
                         DirectoryInfo dInfo = Directory.CreateDirectory(defaultPath);
@@ -286,10 +286,10 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     mwName = fileName;
-                    fileName = Path.Combine(FoldersPath.Reference.MarketWatch_BuyFiles, fileName + ".xml");
+                    fileName = Path.Combine(FoldersPath.Reference.ScripListFolderPath, fileName + ".xml");
                 }
 
-                var buyFilePath = FoldersPath.Reference.MarketWatch_BuyFiles;
+                var buyFilePath = FoldersPath.Reference.ScripListFolderPath;
                 // GetFilesToOpen may return several files; each one opens in its own new tab.
                 var files = GetFilesToOpen(fileName, buyFilePath);
 

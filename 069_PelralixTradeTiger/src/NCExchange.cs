@@ -14,7 +14,7 @@ namespace Pelralix.TradeTiger
         private int errorCount;
         private int count;
         public Dictionary<string, CashScripMaster> DicScripMaster = new Dictionary<string, CashScripMaster>();
-        private string serializeFilePath = Tools.FoldersPath.Reference.AssemblyDirectory + "\\SearchScripMasterCash";
+        private string serializeFilePath = Tools.FoldersPath.Reference.ApplicationPath + "\\SearchScripMasterCash";
         private Dictionary<string, CashScripMaster> Temp_DicScripMaster = new Dictionary<string, CashScripMaster>();
         private Dictionary<string, string> Temp_ReverseScripMaster = new Dictionary<string, string>();
         public Dictionary<string, CashIndexMaster> DicCashIndexMaster = new Dictionary<string, CashIndexMaster>();

@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger
         // <summary>
         /// The _scrip master download file location
         /// </summary>
-        private string _scripMasterDownloadFileLocation = Convert.ToString(FoldersPath.Reference) + "NXScripMaster.bin";
+        private string _scripMasterDownloadFileLocation = Convert.ToString(FoldersPath.Reference.ScripMaster) + "NXScripMaster.bin";
 
         public override void ThreadProcessReserved()
         {

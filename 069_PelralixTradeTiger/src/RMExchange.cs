@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger
         private Dictionary<string, string> tempReverseScripMaster = new Dictionary<string, string>();
 
         /// <summary>This is local path.</summary>
-        private string serializeFilePath = Path.Combine(FoldersPath.Reference, "RMScripmaster.ini");
+        private string serializeFilePath = Path.Combine(FoldersPath.Reference.ScripMasterFolderPath, "RMScripmaster.ini");
 
         /// <summary>
         /// Initializes a new instance of the RMExchange class.

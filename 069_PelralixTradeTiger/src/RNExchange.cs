@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger
     /// </summary>
     public class RNExchange : FeedExchange
     {
-        private string filePath = FoldersPath.Reference + Constants.ScripMasterFileName;
+        private string filePath = FoldersPath.Reference.ScripMaster + Constants.ScripMasterFileName;
         /// <summary>
         /// This count is reported in the final 'S' status as a string, next to the total number of
         /// contracts.

@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                string fileName = FoldersPath.Reference.FileFolderPathTWS + @"\Data\HolidayMaster.xml";
+                string fileName = FoldersPath.Reference.ApplicationPath + @"\Data\HolidayMaster.xml";
                 string version = "0";
 
                 if (File.Exists(fileName))
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                var folderInfo = FoldersPath.Reference.FileFolderPathTWS + "\\";
+                var folderInfo = FoldersPath.Reference.ApplicationPath + "\\";
                 var filePath = Directory.EnumerateFiles(folderInfo, Constants.AlertSettingFileName, SearchOption.AllDirectories).FirstOrDefault();
                 if (File.Exists(filePath) == false)
                 {
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger
         {
             try //MCDEX Server Data Insertion
             {
-                string fileName = FoldersPath.Reference.FileFolderPathTWS + @"\Data\MCDEXserverdata.txt";
+                string fileName = FoldersPath.Reference.ApplicationPath + @"\Data\MCDEXserverdata.txt";
                 Tuple<string, Dictionary<string, string[]>> myDeserializedClass = null;
                 string filedata = "0";
 

@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger
                 {
                     // The file lives one folder above the local app data folder, so it is shared
                     // by every profile kept under that parent.
-                    string npsSqlStorePath = FoldersPath.Reference.TTLocalAppData + @"\..\loginInfo.sql";
+                    string npsSqlStorePath = FoldersPath.Reference.NPSFolderPath + @"\..\loginInfo.sql";
 
                     bool isLocalDBOld = false;
                     if (File.Exists(npsSqlStorePath))

@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger
                     }
                     // The scrip master is downloaded when its file is missing from
                     // ScripMasterPath; otherwise the local copy is loaded.
-                    if (!File.Exists(string.Concat(FoldersPath.Reference.ScripMasterPath, Constants.ScripMasterFileName)))
+                    if (!File.Exists(string.Concat(FoldersPath.Reference.ScripMaster, Constants.ScripMasterFileName)))
                         ScripMasterCache.Instance.Download();
                     else
                         ScripMasterCache.Instance.Load();

@@ -212,18 +212,18 @@ namespace Pelralix.TradeTiger
 			{
 				// The trailing separator characters are trimmed first. Without that, GetParent
 				// would return the alert folder itself instead of its parent.
-				string path = Directory.GetParent(FoldersPath.Reference.AlertFolder.TrimEnd(ResourceStrings.Get(6615).ToCharArray())).ToString();
+				string path = Directory.GetParent(FoldersPath.Reference.AlertToTradeUserDefinedFolderPath.TrimEnd(ResourceStrings.Get(6615).ToCharArray())).ToString();
 				if (!Directory.Exists(path))
 				{
 					Directory.CreateDirectory(path);
 				}
-				if (!Directory.Exists(FoldersPath.Reference.AlertFolder))
+				if (!Directory.Exists(FoldersPath.Reference.AlertToTradeUserDefinedFolderPath))
 				{
-					Directory.CreateDirectory(FoldersPath.Reference.AlertFolder);
+					Directory.CreateDirectory(FoldersPath.Reference.AlertToTradeUserDefinedFolderPath);
 				}
 				// FileMode.Create overwrites any earlier archive. The whole colAlertArchieve
 				// collection is written every time.
-				fileStream = new FileStream(Path.Combine(FoldersPath.Reference.AlertFolder, ResourceStrings.Get(52575)), FileMode.Create);
+				fileStream = new FileStream(Path.Combine(FoldersPath.Reference.AlertToTradeUserDefinedFolderPath, ResourceStrings.Get(52575)), FileMode.Create);
 				new BinaryFormatter().Serialize(fileStream, OpenAlertList.colAlertArchieve);
 			}
 			catch (Exception exception)

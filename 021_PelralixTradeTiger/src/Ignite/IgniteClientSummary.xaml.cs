@@ -648,7 +648,7 @@ namespace Pelralix.TradeTiger.Ignite
         {
             try
             {
-                var dirInfo = new DirectoryInfo(FoldersPath.Reference.TradeTigerBaseLocalAppDataPath);
+                var dirInfo = new DirectoryInfo(FoldersPath.Reference.ExportPath);
 
                 if (!dirInfo.Exists)
                 {
@@ -657,8 +657,8 @@ namespace Pelralix.TradeTiger.Ignite
 
                 System.Windows.Forms.SaveFileDialog dlgSaveList = new System.Windows.Forms.SaveFileDialog();
                 dlgSaveList.Title = Messages.Message(21307);
-                dlgSaveList.InitialDirectory = FoldersPath.Reference.TradeTigerBaseLocalAppDataPath;
-                dlgSaveList.FileName = FoldersPath.Reference.TradeTigerBaseLocalAppDataPath + mnuText
+                dlgSaveList.InitialDirectory = FoldersPath.Reference.ExportPath;
+                dlgSaveList.FileName = FoldersPath.Reference.ExportPath + mnuText
                     + Messages.Message(33) + Constants.LoginId + Messages.Message(33) + Constants.ExchangeTime.ToString(Constants.FormatDate);
                 dlgSaveList.Filter = Messages.Message(42071);
 

@@ -468,7 +468,7 @@ namespace Pelralix.TradeTiger.Ignite
             {
                 // Makes sure the export folder exists before it is used as the dialog's starting
                 // directory.
-                DirectoryInfo directoryExists = new DirectoryInfo(FoldersPath.Reference.DataStorageDirectory_External);
+                DirectoryInfo directoryExists = new DirectoryInfo(FoldersPath.Reference.ExportPath);
 
                 if (!Directory.Exists(directoryExists.FullName))
                 {
@@ -478,11 +478,11 @@ namespace Pelralix.TradeTiger.Ignite
                 SaveFileDialog saveFileDialog1 = new SaveFileDialog();
 
                 saveFileDialog1.Title = "Export SRM Page to Excel";
-                saveFileDialog1.InitialDirectory = FoldersPath.Reference.DataStorageDirectory_External;
+                saveFileDialog1.InitialDirectory = FoldersPath.Reference.ExportPath;
                 // The suggested name has no extension, and the export format is chosen below by
                 // searching the chosen file name for ".pdf" or ".csv". Any other name is written
                 // as XLS.
-                saveFileDialog1.FileName = FoldersPath.Reference.DataStorageDirectory_External + exporttype + "_" + Pelralix.TradeTiger.Global.Constants.ClientID + "_" + Pelralix.TradeTiger.Global.Constants.ExchangeTime.ToString("ddMMyyyy");
+                saveFileDialog1.FileName = FoldersPath.Reference.ExportPath + exporttype + "_" + Pelralix.TradeTiger.Global.Constants.ClientID + "_" + Pelralix.TradeTiger.Global.Constants.ExchangeTime.ToString("ddMMyyyy");
                 saveFileDialog1.DefaultExt = "xls";
 
                 if (saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)

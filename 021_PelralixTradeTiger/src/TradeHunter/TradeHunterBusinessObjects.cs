@@ -26,7 +26,7 @@ namespace Pelralix.TradeTiger.TradeHunter
         public ObservableCollection<THStrategyCallDetails> lstTHStrategyCall = new ObservableCollection<THStrategyCallDetails>();
         private ObservableCollection<ChartTimeFrames> timeFrames = new ObservableCollection<ChartTimeFrames>();
         public ObservableCollection<THDATRCalls> lstTHDATRCalls = new ObservableCollection<THDATRCalls>();
-        private string TradeHunterFilePath = FoldersPath.Reference + "TradeHunter\\";
+        private string TradeHunterFilePath = FoldersPath.Reference.ApplicationDataPath + "TradeHunter\\";
 
         public List<MarketWatchItem> lstSubscribe = new List<MarketWatchItem>();
         public List<MarketWatchItem> DashBoardSubscribeExisting = new List<MarketWatchItem>();

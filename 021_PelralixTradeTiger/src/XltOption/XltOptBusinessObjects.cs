@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger.XltOption
         XltOptBusinessObjects()
         {
             OnXltOptCoreCompleted += new OnXltOptCompletedArgs(RoutedTransaction);
-            dataFolder = FoldersPath.Reference;
+            dataFolder = FoldersPath.Reference.XltOptionFolderPath;
         }
 
         // Singleton Object to keep track of current instance.

@@ -755,7 +755,7 @@ namespace Pelralix.TradeTiger.Research.Controls
         {
             try
             {
-                var dir = new DirectoryInfo(FoldersPath.Reference.DownLoadActualReportPath);
+                var dir = new DirectoryInfo(FoldersPath.Reference.ExportToExcelFolderPath);
 
                 if (!dir.Exists)
                 {
@@ -781,7 +781,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                 var dialog = new System.Windows.Forms.SaveFileDialog();
 
                 dialog.Filter = Constants.CALL_ACTUAL_REPORT;
-                dialog.InitialDirectory = FoldersPath.Reference.DownLoadActualReportPath;
+                dialog.InitialDirectory = FoldersPath.Reference.ExportToExcelFolderPath;
                 // For example, LOGIN + "Intraday" + "_" + "05032024_101500". The time part uses
                 // ExchangeTime in ddMMyyyy_HHmmss format.
                 dialog.FileName = Constants.LOGIN + currentProductType + Constants.UNDERSCORE +

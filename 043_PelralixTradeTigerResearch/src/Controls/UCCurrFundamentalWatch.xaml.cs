@@ -617,7 +617,7 @@ namespace Pelralix.TradeTiger.Research.Controls
         {
             try
             {
-                DirectoryInfo di = new DirectoryInfo(FoldersPath.Reference.UserReports);
+                DirectoryInfo di = new DirectoryInfo(FoldersPath.Reference.ExportToExcelFolderPath);
                 if (!di.Exists)
                 {
                     di.Create();
@@ -634,7 +634,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                 System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
                 saveFileDialog.DefaultExt = ".xls";
-                saveFileDialog.InitialDirectory = FoldersPath.Reference.UserReports;
+                saveFileDialog.InitialDirectory = FoldersPath.Reference.ExportToExcelFolderPath;
                 // The exchange time goes into the default file name, e.g.
                 // "Research_<product>_05-03-2024-02.15.30"; hh is the 12-hour clock, so morning
                 // and evening exports can produce the same name.

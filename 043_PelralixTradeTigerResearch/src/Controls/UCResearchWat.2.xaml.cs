@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             try
             {
                 #region Folder Creation
-                DirectoryInfo rptdir = new DirectoryInfo(FoldersPath.Reference.UTSReports);
+                DirectoryInfo rptdir = new DirectoryInfo(FoldersPath.Reference.ExportToExcelFolderPath);
                 if (!rptdir.Exists)
                 {
                     rptdir.Create();
@@ -186,7 +186,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                 saveReportDialog.Title = LanguageManager.Reference.GetValue("RESEARCH003");
 
-                saveReportDialog.InitialDirectory = FoldersPath.Reference.UTSReports;
+                saveReportDialog.InitialDirectory = FoldersPath.Reference.ExportToExcelFolderPath;
 
                 // The default file name is the product type, "_TPV_" and the exchange date, for
                 // example "BTST_TPV_05-03-2024".

@@ -842,7 +842,7 @@ namespace Pelralix.TradeTiger.Research.Controls
         {
             try
             {
-                DirectoryInfo excelInfo = new DirectoryInfo(FoldersPath.Reference.ResearchReport);
+                DirectoryInfo excelInfo = new DirectoryInfo(FoldersPath.Reference.ExportPath);
                 if (!excelInfo.Exists)
                 {
                     excelInfo.Create();
@@ -850,8 +850,8 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                 System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
                 saveFileDialog.Filter = Constants.ExcelFilter;
-                saveFileDialog.InitialDirectory = FoldersPath.Reference.ResearchReport;
-                saveFileDialog.FileName = FoldersPath.Reference.ResearchReport + defaultSheetName + "_" + Constants.ExchangeTime.ToString(Constants.DateTimeNetFormat);
+                saveFileDialog.InitialDirectory = FoldersPath.Reference.ExportPath;
+                saveFileDialog.FileName = FoldersPath.Reference.ExportPath + defaultSheetName + "_" + Constants.ExchangeTime.ToString(Constants.DateTimeNetFormat);
                 saveFileDialog.DefaultExt = Constants.XLSF;
 
                 if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)

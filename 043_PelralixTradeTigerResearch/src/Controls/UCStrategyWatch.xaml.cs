@@ -654,7 +654,7 @@ namespace Pelralix.TradeTiger.Research.Controls
         {
             try
             {
-                DirectoryInfo directoryInfo = new DirectoryInfo(FoldersPath.Reference.ExportHistoric);
+                DirectoryInfo directoryInfo = new DirectoryInfo(FoldersPath.Reference.ExportToExcelFolderPath);
                 if (!directoryInfo.Exists)
                 {
                     directoryInfo.Create();
@@ -670,7 +670,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                 System.Windows.Forms.SaveFileDialog save = new System.Windows.Forms.SaveFileDialog();
                 save.Filter = "Excel File (*.xls)|*.xls";
-                save.InitialDirectory = FoldersPath.Reference.ExportHistoric;
+                save.InitialDirectory = FoldersPath.Reference.ExportToExcelFolderPath;
                 // Example: the report prefix, then the product type, an underscore, and the
                 // exchange time as ddMMyyyyHHmmss, such as 25012024093015.
                 save.FileName = GlobalResources.Research_File_NameInReport + currentProductType + "_" + Constants.ExchangeTime.ToString("ddMMyyyyHHmmss");

@@ -604,7 +604,7 @@ namespace Pelralix.TradeTiger.Research.Controls
             bool blnStatus = false;
             try
             {
-                StringBuilder strSavedLayoutPath = new StringBuilder(Constants.ExeLocation).Append(FoldersPath.LayoutFolder).Append(@"\ResearchKits\");
+                StringBuilder strSavedLayoutPath = new StringBuilder(FoldersPath.LayoutFolder).Append(@"\ResearchKits\");
                 StringBuilder sblayoutName = strSavedLayoutPath.Append(ResearchLayout);
                 if (Global.Utility.IsCheckFileExists(sblayoutName.ToString()))
                 {
@@ -629,13 +629,13 @@ namespace Pelralix.TradeTiger.Research.Controls
         {
             try
             {
-                DirectoryInfo dInfo = new DirectoryInfo(FoldersPath.ReportFolder);
+                DirectoryInfo dInfo = new DirectoryInfo(FoldersPath.Reference.ReportsFolderPath);
                 if (dInfo.Exists == false)
                     dInfo.Create();
 
                 System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
                 saveFileDialog.DefaultExt = "xls";
-                saveFileDialog.InitialDirectory = FoldersPath.ReportFolder;
+                saveFileDialog.InitialDirectory = FoldersPath.Reference.ReportsFolderPath;
                 saveFileDialog.Filter = @"Excel Worksheets (*.xls)|*.xls";
                 saveFileDialog.FileName = @"_ResearchPerformance";
 

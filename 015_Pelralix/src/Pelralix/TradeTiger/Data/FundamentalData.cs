@@ -250,7 +250,7 @@ namespace Pelralix.TradeTiger.Data
 		public static string GetChartDataDirPath(GraphDataType chartType)
 		{
 			StringBuilder directoryBank = new StringBuilder();
-			directoryBank.Append(FoldersPath.Reference.MainFolder);
+			directoryBank.Append(FoldersPath.Reference.ChartDataUserDefinedFolderPath);
 			switch (chartType)
 			{
 				case GraphDataType.WEEKLY:

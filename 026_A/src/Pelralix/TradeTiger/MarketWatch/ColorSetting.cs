@@ -241,14 +241,14 @@ namespace Pelralix.TradeTiger.MarketWatch
             FileStream fStream = null;
             try
             {
-                if (!Directory.Exists(FoldersPath.Reference))
+                if (!Directory.Exists(FoldersPath.Reference.SettingsFolder))
                 {
-                    DirectoryInfo dInf = Directory.CreateDirectory(FoldersPath.Reference);
+                    DirectoryInfo dInf = Directory.CreateDirectory(FoldersPath.Reference.SettingsFolder);
                 }
                 // FileMode.Create truncates any existing file, so a failed Serialize can leave a
                 // partial file behind. The Default-ColorSettings.ts fallback is only read when
                 // this file is absent.
-                fStream = new FileStream(FoldersPath.Reference + "ColorSettings.ts", FileMode.Create);
+                fStream = new FileStream(FoldersPath.Reference.SettingsFolder + "ColorSettings.ts", FileMode.Create);
                 new BinaryFormatter().Serialize(fStream, ColorSettings);
                 GeneralEvents.Reference.InfoText(null, "Color Settings for Atm Changes, Serialized Successfully " + DateTime.Now.ToString());
             }
@@ -274,9 +274,9 @@ namespace Pelralix.TradeTiger.MarketWatch
         {
             try
             {
-                string desPath = FoldersPath.Reference + @"ColorSettings.ts";
+                string desPath = FoldersPath.Reference.SettingsFolder + @"ColorSettings.ts";
                 GeneralEvents.Reference.InfoText(null, "Deserializing from File:" + desPath);
-                string homeDefaultFile = FoldersPath.Reference + @"Default-ColorSettings.ts";
+                string homeDefaultFile = FoldersPath.Reference.SettingsFolder + @"Default-ColorSettings.ts";
                 // Load order: the user's file first, then the shipped default file, then the
                 // built-in defaults. If a file exists but fails to read, ColorSettings keeps its
                 // previous contents, because Deserialize only logs the error.
@@ -429,11 +429,11 @@ namespace Pelralix.TradeTiger.MarketWatch
             FileStream fStream = null;
             try
             {
-                if (!Directory.Exists(FoldersPath.Reference))
+                if (!Directory.Exists(FoldersPath.Reference.SettingsFolder))
                 {
-                    DirectoryInfo dInf = Directory.CreateDirectory(FoldersPath.Reference);
+                    DirectoryInfo dInf = Directory.CreateDirectory(FoldersPath.Reference.SettingsFolder);
                 }
-                fStream = new FileStream(FoldersPath.Reference + "ColorSettingsForRs.ts", FileMode.Create);
+                fStream = new FileStream(FoldersPath.Reference.SettingsFolder + "ColorSettingsForRs.ts", FileMode.Create);
                 new BinaryFormatter().Serialize(fStream, ColorSettingsForRs);
                 GeneralEvents.Reference.InfoText(null, "Color Settings for Atm Changes, Serialized Successfully " + DateTime.Now.ToString());
             }
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger.MarketWatch
         {
             try
             {
-                string desPath = FoldersPath.Reference + @"ColorSettingsForRs.ts";
+                string desPath = FoldersPath.Reference.SettingsFolder + @"ColorSettingsForRs.ts";
                 // Unlike the main list, there is no default-file fallback and no repair of older
                 // sets. A read failure leaves ColorSettingsForRs as it was.
                 if (File.Exists(desPath))

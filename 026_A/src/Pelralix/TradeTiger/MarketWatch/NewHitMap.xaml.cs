@@ -1474,7 +1474,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     {
                         // Reads the currency name lists from a binary file. The binder limits
                         // which types can be built from it.
-                        string strHMScripMasterPath = string.Concat(new string[] { FoldersPath.Reference.GetMXScripPath, "\\HeatMap\\", cmbMarSeg.Text, "\\", cmbMarSeg.Text, ".ssmd" });
+                        string strHMScripMasterPath = string.Concat(new string[] { FoldersPath.Reference.ScripMasterFolderPath, "\\HeatMap\\", cmbMarSeg.Text, "\\", cmbMarSeg.Text, ".ssmd" });
                         Dictionary<string, List<string>> dicScripNames = null;
                         using (Stream stream = File.Open(strHMScripMasterPath, FileMode.Open, FileAccess.Read))
                         {

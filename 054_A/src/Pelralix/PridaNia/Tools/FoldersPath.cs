@@ -453,6 +453,67 @@ namespace Pelralix.TradeTiger.Tools
             get { return Path.Combine(CreateFolder(Path.Combine(FolderPath.PelralixUserDefinedFolder, "OTA")), "DownloadFileList.xml"); }
         }
 
+        // Folders the screens join a file name to directly end with a separator.
+        public string AdminReportPath { get { return AdminReportsFolderPath + @"\"; } }
+        public string AdvanceOptionChainPath { get { return AdvanceOptionChainFolderPath + @"\"; } }
+        public string AppDataCompletePath { get { return NewsNEventsFolderPath + @"\"; } }
+        public string ApplicationDataPath { get { return CreateFolder(FolderPath.PelralixUserDefinedFolder) + @"\"; } }
+        public string BullBearScripListPath { get { return CreateFolder(ScripListFolderPath + @"\BullBear") + @"\"; } }
+        public string ChartsFolder { get { return ChartFolderPath + @"\"; } }
+        public string clsPath { get { return LayoutUserDefinedFolderPath + @"\"; } }
+        public string ExportPath { get { return ExportToExcelFolderPath + @"\"; } }
+        public string LastStudyFolder { get { return ChartLastFourStudyDataFolderPath + @"\"; } }
+        public string LayoutPath { get { return ReportsLayoutFolderPath + @"\"; } }
+        public string localDataPath { get { return FolderPath.PelralixUserDefinedFolder + @"\CloudMarketWatch\"; } }
+        public string MarketWatchLayoutsPath { get { return FolderPath.PelralixUserDefinedFolder + @"\Layout\MarketWatch\"; } }
+        public string DADefaultTemplatePath { get { return MarketWatchLayoutsPath + @"DefaultTemplate\"; } }
+        public string MFMarketWatchFolder { get { return CreateFolder(MFDataFolderPath + @"\MarketWatch") + @"\"; } }
+        public string ReportPath { get { return ReportsFolderPath + @"\"; } }
+        public string ResearchLayout { get { return ResearchDataUserSpecificFolderPath + @"\"; } }
+        public string ScripListPath { get { return ScripListFolderPath + @"\"; } }
+        public string ScripMaster { get { return ScripMasterFolderPath + @"\"; } }
+        public string SettingsFolder { get { return SettingsFolderPath + @"\"; } }
+        public string StrategyWatchFolder { get { return FolderPath.PelralixUserDefinedFolder + @"\StrategyWatch\"; } }
+        public string ToolsFolder { get { return ChartToolDataFolderPath + @"\"; } }
+        public string GetFilePath() { return StockViewsUserDefinedFolderPath + @"\"; }
+        public string FNASettingslogic1() { return CreateFolder(NewsNEventsFolderPath + @"\FNA"); }
+        public string FNK() { return FNASettingslogic1() + @"\"; }
+        /// <summary>The folder above the working folder; the chart data folders are built below it.</summary>
+        public string GetParentDirectory() { return Directory.GetParent(Directory.GetCurrentDirectory()).FullName + @"\"; }
+        public static string GraphDirPath(string exchange) { return exchange + @"\"; }
+        public static string LayoutFolder { get { return Reference.LayoutUserDefinedFolderPath + @"\"; } }
+
+        // Pieces the screens join behind the program's folder.
+        public string UserFolder { get { return @"\UserData\Pelralix\"; } }
+        public string LayoutsFolder { get { return @"\UserData\Pelralix\Layout\"; } }
+        public string ResearchLayoutLocationPath { get { return @"\UserData\Pelralix\Researchdata\"; } }
+        public static string LayoutsPath { get { return @"Layout\"; } }
+        public string ReportLayoutPath { get { return @"\ReportsLayout\"; } }
+
+        // Files and programs.
+        public string AdvanceOptionChainSettingsFile { get { return Path.Combine(AdvanceOptionChainFolderPath, "AdvanceOptionChain.dat"); } }
+        public string AppDataSettingsPath { get { return Path.Combine(SettingsFolderPath, "UserSettings.xml"); } }
+        public string SaveCueWatchData() { return Path.Combine(StockViewsUserDefinedFolderPath, "CueWatch.dat"); }
+        public string SaveStockDashBoardData() { return Path.Combine(StockViewsUserDefinedFolderPath, "StockDashBoard.dat"); }
+        public static string TradeJournalDataFilePath { get { return Path.Combine(Reference.ReportsFolderPath, "TradeJournal.dat"); } }
+        public string AMIBROKER_PATH { get { return CreateFolder(FolderPath.ApplicationFolder + @"\Amibroker"); } }
+        public string PATH_Samples { get { return CreateFolder(FolderPath.ApplicationFolder + @"\Samples"); } }
+        public static string EndOfDayApp { get { return Path.Combine(FolderPath.ApplicationFolder, "EndOfDay.exe"); } }
+        public string ApplicationPath { get { return FolderPath.ApplicationFolder; } }
+        public string DataFolder { get { return CreateFolder(FolderPath.ApplicationFolder + @"\Data"); } }
+        public string Template { get { return ".tpl"; } }
+        public string cxgrid { get { return ".cxgrid"; } }
+        public const string FileTypeExcel = "Excel Files (*.xls;*.xlsx)|*.xls;*.xlsx";
+        public static string GetFolderName(ReportsName report) { return report.ToString(); }
+
+        /// <summary>True once the user's folders have been arranged (the marker ArrangeUserDefinedFolders writes).</summary>
+        public bool AppConfigStatus { get { return File.Exists(CommonFolderNameBeta24); } }
+
+        public bool CheckIfSettingsAreAvailable(string settingsPath)
+        {
+            return File.Exists(settingsPath);
+        }
+
         #endregion
 
         #region Methods

@@ -172,9 +172,9 @@ namespace Pelralix.TradeTiger.Tools
                        // it unchanged and ".." can climb out, so both paths are checked with
                        // IsInsideFolder before use. A null FileName throws ArgumentNullException,
                        // caught below.
-                       string sourceDirectory = Path.Combine(FoldersPath.Reference.LayOutSaveFilePath, _req.FileName);
-                      string zip_destpath = Path.Combine(FoldersPath.Reference.LayOutSaveFilePath, _req.FileName + ".7z");
-                        if(IsInsideFolder(FoldersPath.Reference.LayOutSaveFilePath, sourceDirectory) && IsInsideFolder(FoldersPath.Reference.LayOutSaveFilePath, zip_destpath) && Directory.Exists(sourceDirectory))
+                       string sourceDirectory = Path.Combine(FoldersPath.Reference.LayoutUserDefinedFolderPath, _req.FileName);
+                      string zip_destpath = Path.Combine(FoldersPath.Reference.LayoutUserDefinedFolderPath, _req.FileName + ".7z");
+                        if(IsInsideFolder(FoldersPath.Reference.LayoutUserDefinedFolderPath, sourceDirectory) && IsInsideFolder(FoldersPath.Reference.LayoutUserDefinedFolderPath, zip_destpath) && Directory.Exists(sourceDirectory))
                         {
                             // Nothing is sent unless a .7z archive with the same name already sits
                             // beside the layout folder.
@@ -210,9 +210,9 @@ namespace Pelralix.TradeTiger.Tools
                     case REQUESTEDFILETYPE.TOOLDATA:
                         // Tool data is a single .dat file under CertPath, guarded by the same
                         // containment check.
-                        string file = Path.Combine(FoldersPath.Reference.CertPath, _req.FileName + ".dat");
+                        string file = Path.Combine(FoldersPath.Reference.ChartToolDataFolderPath, _req.FileName + ".dat");
 
-                        if (IsInsideFolder(FoldersPath.Reference.CertPath, file) && File.Exists(file))
+                        if (IsInsideFolder(FoldersPath.Reference.ChartToolDataFolderPath, file) && File.Exists(file))
                         {
                           UploadRequestedLogsOrOthers(file);
                          }
