@@ -4,7 +4,7 @@ using System.Linq;
 using DevExpress.Xpf.Grid;
 using System.Windows.Input;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.AlertToTrade
 {

@@ -11,9 +11,7 @@ using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Global;
 using static Pelralix.TradeTiger.Global.Constants;
 using static Pelralix.TradeTiger.Global.GeneralEvents;
-using Pelralix.TradeTiger.Global.Resources.Strings;
 using Pelralix.TradeTiger.Order;
-using Pelralix.TradeTiger.Global.Resources;
 
 namespace Pelralix.TradeTiger.BulkOrder
 {

@@ -1,18 +1,7 @@
 using DevExpress.Xpf.Grid;
-using Pelralix.TradeTiger.BulkOrder.Model;
-using Pelralix.TradeTiger.BulkOrder.ViewModel;
-using Pelralix.TradeTiger.CUCommon;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Global.GlobalExceptionHandler;
-using Pelralix.TradeTiger.Global.PubSub.Publisher.ConnectivityPublisher;
-using Pelralix.TradeTiger.Global.PubSub.Publisher.OrderConnectivityPublisher;
-using Pelralix.TradeTiger.Global.PubSub.Subscriber.LTP;
-using Pelralix.TradeTiger.Global.PubSub.Subscriber.OrderConnectivity;
-using Pelralix.TradeTiger.Global.PubSub.Types;
-using Pelralix.TradeTiger.Mtf;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Order;
-using Pelralix.TradeTiger.OrderExecutionChainOfResponsibility;
 using Pelralix.TradeTiger.Tools;
 using System;
 using System.Data;
@@ -23,7 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global.UAT;
-using Pelralix.TradeTiger.Global.PubSub.Subscriber.UserAccount;
 
 
 namespace Pelralix.TradeTiger.BulkOrder

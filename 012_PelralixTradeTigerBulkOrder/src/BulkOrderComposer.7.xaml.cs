@@ -15,19 +15,12 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Core.ConditionalFormatting;
 
 
-using Pelralix.TradeTiger.Common.BusinessObjects;
 using Pelralix.TradeTiger.CustomMessageBox;
-using Pelralix.TradeTiger.DataAccess;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Order.OrderManagement;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.Shared.Customcontrols;
-using Pelralix.TradeTiger.TradererRules;
 using System.Windows.Markup;
-using TradeTiger.Order.SPAN;
 using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger.BulkOrder

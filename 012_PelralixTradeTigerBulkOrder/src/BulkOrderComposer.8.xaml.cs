@@ -14,7 +14,6 @@ namespace Pelralix.TradeTiger.BulkOrder
 	using DevExpress.Xpf.Grid;
 	using DevExpress.Xpf.Grid.LookUp;
 	using Microsoft.Win32;
-	using Pelralix.TradeTiger.DataModel.CacheTables;
 	using Pelralix.TradeTiger.Global;
 	using Pelralix.TradeTiger.Order;
 	using Pelralix.TradeTiger.OrderServices;
