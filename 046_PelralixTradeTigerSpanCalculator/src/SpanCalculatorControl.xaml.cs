@@ -1174,12 +1174,12 @@ namespace Pelralix.TradeTiger.SpanCalculator
         public void SetData(string scanRisk, string spread, string avgNetPositionValue, string shortOptionMargin, string total, string geMargin)
         {
             SpanCalcResult spanCalcResult = new SpanCalcResult();
-            spanCalcResult.HedgeScanRiskMargin = scanRisk;
-            spanCalcResult.MarginForSpreads = spread;
-            spanCalcResult.AvgMarginTotalNetValue = avgNetPositionValue;
-            spanCalcResult.MarginForShortOptions = shortOptionMargin;
-            spanCalcResult.TotalMargin = total;
-            spanCalcResult.EMargin = geMargin;
+            spanCalcResult.ScanRisk = scanRisk;
+            spanCalcResult.Spread = spread;
+            spanCalcResult.AvgNetPositionValue = avgNetPositionValue;
+            spanCalcResult.ShortOptionMargin = shortOptionMargin;
+            spanCalcResult.Total = total;
+            spanCalcResult.GEMargin = geMargin;
             SetData(spanCalcResult);
 
 
@@ -1495,23 +1495,23 @@ namespace Pelralix.TradeTiger.SpanCalculator
 
                     Dispatcher.BeginInvoke((ThreadStart)delegate
                     {
-                        txtScanRisk.Text = spanCalcResult.HedgeScanRiskMargin;
-                        txtSpread.Text = spanCalcResult.MarginForSpreads;
-                        txtAvgNetPos.Text = spanCalcResult.AvgMarginTotalNetValue;
-                        txtShortOption.Text = spanCalcResult.MarginForShortOptions;
-                        txtTotalMargin.Text = spanCalcResult.TotalMargin;
-                        txtExpMargin.Text = spanCalcResult.EMargin;
+                        txtScanRisk.Text = spanCalcResult.ScanRisk;
+                        txtSpread.Text = spanCalcResult.Spread;
+                        txtAvgNetPos.Text = spanCalcResult.AvgNetPositionValue;
+                        txtShortOption.Text = spanCalcResult.ShortOptionMargin;
+                        txtTotalMargin.Text = spanCalcResult.Total;
+                        txtExpMargin.Text = spanCalcResult.GEMargin;
                     });
 
                 }
                 else
                 {
-                    txtScanRisk.Text = spanCalcResult.HedgeScanRiskMargin;
-                    txtSpread.Text = spanCalcResult.MarginForSpreads;
-                    txtAvgNetPos.Text = spanCalcResult.AvgMarginTotalNetValue;
-                    txtShortOption.Text = spanCalcResult.MarginForShortOptions;
-                    txtTotalMargin.Text = spanCalcResult.TotalMargin;
-                    txtExpMargin.Text = spanCalcResult.EMargin;
+                    txtScanRisk.Text = spanCalcResult.ScanRisk;
+                    txtSpread.Text = spanCalcResult.Spread;
+                    txtAvgNetPos.Text = spanCalcResult.AvgNetPositionValue;
+                    txtShortOption.Text = spanCalcResult.ShortOptionMargin;
+                    txtTotalMargin.Text = spanCalcResult.Total;
+                    txtExpMargin.Text = spanCalcResult.GEMargin;
 
                 }
 

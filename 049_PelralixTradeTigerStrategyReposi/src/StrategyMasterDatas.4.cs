@@ -85,8 +85,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
 
                         ActedStrategyCalls.Add(mSC);
 
-                        if (la != null)
-                            la(Constants.eCRUD.Create, mSC);
+                        if (OnActedCalls != null)
+                            OnActedCalls(Constants.eCRUD.Create, mSC);
                     }
                 }
 
@@ -98,8 +98,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
                     ReconcileActedCalls();
                     // Acted Calls End
 
-                    if (ld != null)
-                        ld(true, ActedStrategyCalls.ToList());
+                    if (OnCMPrequest != null)
+                        OnCMPrequest(true, ActedStrategyCalls.ToList());
                 }
             }
             catch (Exception exception)
@@ -236,8 +236,8 @@ namespace Pelralix.TradeTiger.StrategyRepository
                                 if (!SubscribedStrategyCalls.Any(s => s.StrategyCallID == mStrategy.StrategyCallID))
                                     SubscribedStrategyCalls.Add(mStrategy);
 
-                                if (kw != null)
-                                    kw(Constants.eCRUD.Update, mStrategy);
+                                if (OnStrategyCallAddUpdate != null)
+                                    OnStrategyCallAddUpdate(Constants.eCRUD.Update, mStrategy);
                             }
 
                             // An acted call can be a separate object with the same ID. That copy
@@ -467,7 +467,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
         {
             try
             {
-                var mStrategy = AllStrategy.FirstOrDefault(s => s.StrategyID == strategyID);
+                var mStrategy = AllStrategy.FirstOrDefault(s => s.StrategyId == strategyID);
 
                 // An unknown ID returns null here, but an exception returns an empty string, so
                 // callers may see either.
@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
         {
             try
             {
-                var mStrategy = AllStrategy.FirstOrDefault(s => s.StrategyID == strategyID);
+                var mStrategy = AllStrategy.FirstOrDefault(s => s.StrategyId == strategyID);
 
                 // An unknown strategy gets order 0, the same as a real order of 0.
                 if (mStrategy == null)
@@ -586,7 +586,7 @@ namespace Pelralix.TradeTiger.StrategyRepository
                 var exchangeName = GetExchangeName(exchangeShortName);
                 // The short name is turned into the full exchange name before matching. The first
                 // call with the same exchange, scrip code and strategy ID is returned.
-                return StrategyCalls.FirstOrDefault(s => s.ExchangeShortName == exchangeName && s.ScripCode == scripCode && s.StrategyID == strategyId);
+                return StrategyCalls.FirstOrDefault(s => s.ExchangeShortName == exchangeName && s.ScripCode == scripCode && s.StrategyId == strategyId);
             }
             catch (Exception exception)
             {
