@@ -12,12 +12,8 @@ namespace Pelralix.TradeTiger.AdminReport
     using DevExpress.Xpf.Grid;
     using Pelralix.TradeTiger.Tools;
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Access;
-    using Pelralix.TradeTiger.PopUps;
-    using Pelralix.TradeTiger.MktWatch;
     using DevExpress.Xpf.Editors.Settings;
     using Pelralix.TradeTiger.OrderReport;
-    using Pelralix.TradeTiger.DataModel.Equity;
     #endregion
 
     /// <summary>

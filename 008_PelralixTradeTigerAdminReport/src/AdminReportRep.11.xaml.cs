@@ -7,7 +7,7 @@ namespace Pelralix.TradeTiger.AdminReport
     /// <summary>
     /// Interaction logic for AdminReportRep.xaml
     /// </summary>
-    public partial class AdminReportRep : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class AdminReportRep : System.Windows.Controls.UserControl
     {
         private void SetDefaultColumnHeaders()
         {

@@ -11,11 +11,9 @@ namespace Pelralix.TradeTiger.AdminReport
     using System.Windows.Markup;
 
 
-    using PelraLix.TradeTiger.Customcontrols;
     using Pelralix.TradeTiger.Tools;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.ReportServices;
-    using PelraLix.TradeTiger.Global.DataModel;
     using Pelralix.TradeTiger.OrderServices;
 
     /// <summary>

@@ -18,7 +18,7 @@ using System.Xaml;
 
 namespace Pelralix.TradeTiger.AdminReport
 {
-  public partial class AdminReportRep : UserControl, IComponentConnector, IStyleConnector
+  public partial class AdminReportRep : UserControl
   {
     private void mnuSave_ItemClick(object sender, RoutedEventArgs e)
     {

@@ -19,7 +19,7 @@ using Pelralix.TradeTiger.ReportServices;
 
 namespace Pelralix.TradeTiger.AdminReport
 {
-    public partial class AdminReportRep : UserControl, IComponentConnector, IStyleConnector
+    public partial class AdminReportRep : UserControl
     {
 
         #region Private Function

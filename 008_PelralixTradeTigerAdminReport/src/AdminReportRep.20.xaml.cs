@@ -15,7 +15,7 @@ using System.Windows.Markup;
 
 namespace Pelralix.TradeTiger.AdminReport
 {
-    public partial class AdminReportRep : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class AdminReportRep : System.Windows.Controls.UserControl
     {
         private void mnuItem_Click(object sender, System.Windows.RoutedEventArgs e)
         {

@@ -6,11 +6,8 @@ using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.DataModel.OrderData;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.ReportServices.ReportsHandler;
-using Pelralix.TradeTiger.ReportServices.UserControls.GridControl;
 using Pelralix.TradeTiger.Tools;
 
 #endregion

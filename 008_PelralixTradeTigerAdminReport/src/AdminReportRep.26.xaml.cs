@@ -10,7 +10,6 @@ using Microsoft.Win32;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.ReportServices.Log;
 using Pelralix.TradeTiger.TS.Equity;
 using Pelralix.TradeTiger.Tools;
 

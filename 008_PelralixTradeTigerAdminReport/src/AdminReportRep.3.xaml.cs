@@ -1,5 +1,3 @@
-using DevExpress.Data.ExpressionEditor;
-using DevExpress.Printing;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Editors;

@@ -3,7 +3,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.OutputData;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.TS.Equity;

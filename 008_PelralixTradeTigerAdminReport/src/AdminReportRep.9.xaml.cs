@@ -15,7 +15,7 @@ using System.Windows.Markup;
 
 namespace Pelralix.TradeTiger.AdminReport
 {
-    public partial class AdminReportRep : UserControl, IComponentConnector, IStyleConnector
+    public partial class AdminReportRep : UserControl
     {
 
         /// <summary>

@@ -1,4 +1,3 @@
-using l3q627lWmKZoVeq7BZ;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.Tools;
@@ -17,7 +16,7 @@ using DevExpress.XtraPrinting;
 
 namespace Pelralix.TradeTiger.AdminReport
 {
-	public partial class AdminReportRep : UserControl, IComponentConnector, IStyleConnector
+	public partial class AdminReportRep : UserControl
 	{
 		/// <summary>
 		/// Exports the grid to the file the user picks; any failure is logged and swallowed, so the

@@ -13,12 +13,6 @@ namespace Pelralix.TradeTiger.AdminReport
     public partial class AdminReportRep : UserControl
     {
         /// <summary>
-        /// The signature passes four order tables: normal, modify, cancel and outstanding.
-        /// </summary>
-        public delegate void OnPopUpOrderHandler(DataTable dtNormal, DataTable dtModify, DataTable dtCancel, DataTable dtOutstanding);
-
-        public delegate void OnProcessAllOrderHandler(string value);
-        /// <summary>
         /// Subscribers are stored in v, and the add and remove accessors combine or detach them
         /// there.
         /// </summary>
@@ -28,7 +22,6 @@ namespace Pelralix.TradeTiger.AdminReport
             remove { v -= value; }
         }
 
-        public delegate void OnTransferHandler(string value, DataTable param);
         /// <summary>
         /// Subscribers are stored in w.
         /// </summary>
@@ -38,7 +31,6 @@ namespace Pelralix.TradeTiger.AdminReport
             remove { w -= value; }
         }
 
-        public delegate void OnPopUpAdminOrdHandler();
         /// <summary>
         /// Subscribers are stored in x.
         /// </summary>

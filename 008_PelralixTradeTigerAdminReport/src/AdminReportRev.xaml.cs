@@ -8,7 +8,6 @@ using System.Windows.Markup;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
 using System.Linq;
-using Pelralix.TradeTiger.Reports;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TS.Equity;
 
@@ -17,7 +16,7 @@ namespace Pelralix.TradeTiger.AdminReport
     /// <summary>
     /// Interaction logic for AdminReportRep.xaml
     /// </summary>
-    public partial class AdminReportRep : UserControl, IComponentConnector, IStyleConnector
+    public partial class AdminReportRep : UserControl
     {
         #region  Private Function
 

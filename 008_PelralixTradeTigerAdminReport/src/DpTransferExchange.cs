@@ -1,4 +1,3 @@
-using DevExpress.Xpf.Core.Internal;
 using System.ComponentModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
@@ -6,8 +5,6 @@ using DevExpress.Xpf.Grid;
 using System.Windows.Forms;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Core;
-using DevExpress.Utils.Filtering;
-using DevExpress.Services.Implementation;
 using Pelralix.TradeTiger.ReportServices;
 
 namespace Pelralix.TradeTiger.AdminReport

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using DevExpress.Xpf.Core.Internal;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
 using DevExpress.Xpf.Grid;
@@ -9,8 +8,6 @@ using System.Windows.Forms;
 using System.IO;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Core;
-using DevExpress.Utils.Filtering;
-using DevExpress.Services.Implementation;
 using Pelralix.TradeTiger.ReportServices;
 
 // <summary>

@@ -7,7 +7,7 @@ using Pelralix.TradeTiger.DataModel;
 
 namespace Pelralix.TradeTiger.AdvancedMarketSummary
 {
-    public partial class AdvanceMarketSummary : UserControl, IComponentConnector
+    public partial class AdvanceMarketSummary : UserControl
     {
         #region Events and Delegates
         /// <summary>

@@ -9,17 +9,11 @@ using ActiproSoftware.Windows.Controls.Docking;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Global.DataTable;
-using DevExpress.Xpf.Grid.Native;
-using DevExpress.XtraExport;
-using DevExpress.Xpf.Grid.Export;
 using DevExpress.XtraPrinting;
-using DevExpress.XtraExport.Helpers;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using SKItemsComposite;
 using System.Runtime.InteropServices;
 
 namespace Pelralix.TradeTiger.AdvancedMarketSummary

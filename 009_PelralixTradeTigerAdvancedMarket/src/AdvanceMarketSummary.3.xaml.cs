@@ -16,27 +16,6 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 {
     public partial class AdvanceMarketSummary : UserControl
     {
-        public delegate void OnAddScripHandler(List<MarketWatchItem> listMarketWatch);
-
-        public delegate void OnAddScripAdvMktSummaryHandler(MarketSummaryData objData);
-
-        public delegate void OnConvertToScanHandler(MarketSummaryData objData, ConditionType eConditionType, bool isHold, bool isCustom);
-
-        public delegate void OnMktSummaryMouseUpHanlder(object sender, MouseButtonEventArgs e);
-
-        public delegate void OnMktSummaryMouseDoubleClickHanlder(object sender, EventArgs e);
-
-        public delegate void OnSendFeedRequestHanlder(List<MarketWatchItem> lstRequests, bool eAdvacneData);
-
-        public delegate void OnRequestHandler(int nMessageId, string strExchange, string strRequestId);
-
-        public delegate void OnAdvanceRequestHandler(string strExchangeCode, string strSegment, int iType);
-
-        public delegate void OnOptionChainHandler(MarketWatchItem objMarketWatch, eExchangeType enumExchangeType, bool isSelectinON);
-
-        public delegate void OnAddScripHandlerForHeatMap(Scrip objScrip);
-
-        public delegate void OnTickUpdateHandler(string scnroSerialNumber);
         #region Properties Region API
         public string LastRequestId
         {

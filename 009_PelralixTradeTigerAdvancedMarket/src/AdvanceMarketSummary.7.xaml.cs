@@ -1,4 +1,3 @@
-using DevExpress.Xpf.Data;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
 using System;

@@ -11,7 +11,6 @@ using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger.AdvancedMarketSummary

@@ -9,7 +9,7 @@ using MsgBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
 
 namespace Pelralix.TradeTiger.AdvancedMarketSummary
 {
-    public partial class AdvanceMarketSummary : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector
+    public partial class AdvanceMarketSummary : System.Windows.Controls.UserControl
     {
         /// <summary>
         /// Runs the selected scan. Basic conditions only rebuild the basic grid and log usage.

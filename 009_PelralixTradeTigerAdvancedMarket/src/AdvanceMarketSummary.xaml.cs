@@ -88,17 +88,11 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         /// <summary>
         /// Fields for the controls named in the XAML. Names and types here must match the markup.
         /// </summary>
-        public Grid SummaryGrid;
-        internal StackPanel pnlExchange;
-        internal Label lblExchange;
-        internal ComboBox cmbExchange;
         internal StackPanel pnlSegment;
         internal Label lblSegment;
         internal ComboBox cmbSegment;
         internal StackPanel pnlIndex;
-        internal Label lblIndex;
         internal Label lblExpiry;
-        internal ComboBox cmbIndex;
         internal ComboBox cmbExpiry;
         internal StackPanel pnlParameter;
         internal Label lblParameter;
@@ -106,7 +100,6 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         internal StackPanel pnlTimeFrame;
         internal Label lblTimeFrame;
         internal ComboBox cmbTimeFrame;
-        internal Grid grdFilter;
         internal Grid grdCondition;
         internal Label lblCondition;
         internal Border brdCondition;
@@ -127,15 +120,12 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         internal ComboBoxItem cmbRangeItem4;
         internal ComboBoxItem cmbRangeItem5;
         internal Button btnGo;
-        internal GridControl grdAdvance;
-        public TableView grdAdvanceView;
         internal DevExpress.Xpf.Bars.BarButtonItem mnuAdvanceItem1;
         internal DevExpress.Xpf.Bars.BarButtonItem mnuAdvanceItem2;
         internal DevExpress.Xpf.Bars.BarButtonItem mnuAdvanceItem3;
         internal DevExpress.Xpf.Bars.BarButtonItem mnuAdvanceItem4;
         internal DevExpress.Xpf.Bars.BarButtonItem mnuAdvanceItem5;
         internal GridControl grdBasic;
-        public TableView grdBasicView;
         internal DevExpress.Xpf.Bars.BarButtonItem mnuBasicItem1;
         internal DevExpress.Xpf.Bars.BarButtonItem mnuBasicItem2;
         internal DevExpress.Xpf.Bars.BarButtonItem mnuBasicItem3;
@@ -161,50 +151,5 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 
         #endregion
 
-        #region Events
-
-        /// <summary>
-        /// Each event below is null until something subscribes, so code that raises one must check
-        /// for null first.
-        /// </summary>
-        public delegate void OnAddScripHandler(Sharemast share_data);
-        public event OnAddScripHandler OnAddScrip;
-
-        public delegate void OnAddScripAdvMktSummaryHandler(Sharemast share_data);
-        public event OnAddScripAdvMktSummaryHandler OnAddScripAdvMktSummary;
-
-        public delegate void OnConvertToScanHandler(string title, DataTable dataSource, string scanId);
-        public event OnConvertToScanHandler OnConvertToScan;
-
-        public delegate void OnMktSummaryMouseUpHanlder(MouseButtonEventArgs e);
-        public event OnMktSummaryMouseUpHanlder OnMktSummaryMouseUp;
-
-        public delegate void OnMktSummaryMouseDoubleClickHanlder(MouseButtonEventArgs e);
-        public event OnMktSummaryMouseDoubleClickHanlder OnMktSummaryMouseDoubleClick;
-
-        public delegate void OnSendFeedRequestHanlder(System.Data.DataTable dtInsertFeedReq);
-        public event OnSendFeedRequestHanlder OnSendFeedRequest;
-
-        /// <summary>
-        /// Because this delegate returns a value, raising the event with several subscribers gives
-        /// back only the last handler's result. Keep a single subscriber, or walk GetInvocationList
-        /// if every result is needed.
-        /// </summary>
-        public delegate Constants.MktRequest OnRequestHandler(bool isMarket);
-        public event OnRequestHandler OnRequest;
-
-        public delegate void OnAdvanceRequestHandler(System.Collections.Generic.List<ConditionItem> lstCondition);
-        public event OnAdvanceRequestHandler OnAdvanceRequest;
-
-        public delegate void OnOptionChainHandler(string UniqueKey, string script, string expiry);
-        public event OnOptionChainHandler OnOptionChain;
-
-        public delegate void OnAddScripHandlerForHeatMap(int intUniKey);
-        public event OnAddScripHandlerForHeatMap OnAddScripForHeatMap;
-
-        public delegate void OnTickUpdateHandler();
-        public event OnTickUpdateHandler OnTickUpdate;
-
-        #endregion
     }
 }

@@ -10,12 +10,9 @@ using System.Windows.Media;
 using Microsoft.Win32;
 using System.Collections;
 
-using Pelralix.TradeTiger.AdvancedMarketSummary.Resources;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Bars;
-using DevExpress.Export;
 using DevExpress.Data;
-using DevExpress.Xpf.Grid.Native;
 
 namespace Pelralix.TradeTiger.AdvancedMarketSummary
 {

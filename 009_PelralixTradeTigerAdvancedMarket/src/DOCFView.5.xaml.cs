@@ -9,13 +9,7 @@ using System.Windows.Input;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.DataModel;
 using System.Windows.Threading;
-using Pelralix.TradeTiger.Global.AddEditMarketWatchGroup;
-using Pelralix.TradeTiger.Tools.HelperMethods;
-using Pelralix.TradeTiger.Global.TradingApplications;
-using Pelralix.TradeTiger.Global.StrategyTracker;
-using Pelralix.TradeTiger.Global.Log;
 using DevExpress.Xpf.Editors.Settings;
-using Pelralix.TradeTiger.Global.DomainObject;
 
 namespace Pelralix.TradeTiger.AdvancedMarketSummary
 {
