@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         {
             try
             {
-                DOCFView _dcView = (DOCFView)this.Owner;
+                DOCFView _dcView = (DOCFView)this.Owner.Content;
                 // The shared token list is cleared before each validation so tokens from an
                 // earlier click do not carry over into this run.
                 arlstCondit.Clear();
@@ -160,11 +160,11 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                         // matching tab below; the same object is shared by both lists.
                         CList.Add(conditionName);
 
-                        foreach (DOCFSetting _dcs in ((DOCFViewModel)_dcView.DataContext).TabGrids)
+                        foreach (DOCFSetting _dcs in ((DOCFViewModel)_dcView.DataContext).Settings)
                         {
                             // The tab is matched by the name of the active setting, so every tab
                             // that shares that name gets the condition.
-                            if (_dcs.Name == ((DOCFSetting)_dcView._cSetting.Clone()).Name)
+                            if (_dcs.Exchange == ((DOCFSetting)_dcView._cSetting.Clone()).Exchange)
                             {
                                 _dcs.TickQuerySettings.CommingCondition.Add(conditionName);
                             }
@@ -182,9 +182,9 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 {
                     if (txtCName.Text.Trim().Length > 0) // name textbox is not blank
                     {
-                        foreach (DOCFSetting _dcs in ((DOCFViewModel)_dcView.DataContext).TabGrids)
+                        foreach (DOCFSetting _dcs in ((DOCFViewModel)_dcView.DataContext).Settings)
                         {
-                            if (_dcs.Name == ((DOCFSetting)_dcView._cSetting.Clone()).Name) // filter selected condition of tab
+                            if (_dcs.Exchange == ((DOCFSetting)_dcView._cSetting.Clone()).Exchange) // filter selected condition of tab
                             {
                                 // Exactly one selected condition is edited in place; with zero or
                                 // several selected, a new condition is added instead.

@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
     {
         public ActionWatchSettings AWSettings { get; set; }
 
-        public TickQuerySettings TQSettings { get; set; }
+        public TickQuerySettings TickQuerySettings { get; set; }
 
         public OCFSetting OCFSettings { get; set; }
 
@@ -22,7 +22,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         {
             this.Exchange = exchange;
             this.AWSettings = new ActionWatchSettings();
-            this.TQSettings = new TickQuerySettings();
+            this.TickQuerySettings = new TickQuerySettings();
             this.OCFSettings = new OCFSetting();
             this.InitializeHeadings();
         }
@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 
         /// <summary>
         /// Merges a saved setting into this one. The source must have non-null AWSettings,
-        /// TQSettings and OCFSettings, or a NullReferenceException is thrown.
+        /// TickQuerySettings and OCFSettings, or a NullReferenceException is thrown.
         /// </summary>
         public void ApplySettings(DOCFSetting stng)
         {
@@ -56,33 +56,33 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             // Duration, FromTime and ToTime are always overwritten, unlike the flags, which only
             // turn on.
-            this.TQSettings.Duration = stng.TQSettings.Duration;
+            this.TickQuerySettings.Duration = stng.TickQuerySettings.Duration;
             // Since-open and custom-range are kept mutually exclusive. When both are true in the
             // source, the custom-range check runs last and wins.
-            if (stng.TQSettings.IsSinceOpen)
+            if (stng.TickQuerySettings.IsSinceOpen)
             {
-                this.TQSettings.IsSinceOpen = stng.TQSettings.IsSinceOpen;
-                this.TQSettings.IsCustomRange = false;
+                this.TickQuerySettings.IsSinceOpen = stng.TickQuerySettings.IsSinceOpen;
+                this.TickQuerySettings.IsCustomRange = false;
             }
-            if (stng.TQSettings.IsCustomRange)
+            if (stng.TickQuerySettings.IsCustomRange)
             {
-                this.TQSettings.IsCustomRange = stng.TQSettings.IsCustomRange;
-                this.TQSettings.IsSinceOpen = false;
+                this.TickQuerySettings.IsCustomRange = stng.TickQuerySettings.IsCustomRange;
+                this.TickQuerySettings.IsSinceOpen = false;
             }
-            if (stng.TQSettings.ShowAllTrades)
+            if (stng.TickQuerySettings.ShowAllTrades)
             {
-                this.TQSettings.ShowAllTrades = stng.TQSettings.ShowAllTrades;
+                this.TickQuerySettings.ShowAllTrades = stng.TickQuerySettings.ShowAllTrades;
             }
-            if (stng.TQSettings.ShowBuyTrades)
+            if (stng.TickQuerySettings.ShowBuyTrades)
             {
-                this.TQSettings.ShowBuyTrades = stng.TQSettings.ShowBuyTrades;
+                this.TickQuerySettings.ShowBuyTrades = stng.TickQuerySettings.ShowBuyTrades;
             }
-            if (stng.TQSettings.ShowSellTrades)
+            if (stng.TickQuerySettings.ShowSellTrades)
             {
-                this.TQSettings.ShowSellTrades = stng.TQSettings.ShowSellTrades;
+                this.TickQuerySettings.ShowSellTrades = stng.TickQuerySettings.ShowSellTrades;
             }
-            this.TQSettings.FromTime = stng.TQSettings.FromTime;
-            this.TQSettings.ToTime = stng.TQSettings.ToTime;
+            this.TickQuerySettings.FromTime = stng.TickQuerySettings.FromTime;
+            this.TickQuerySettings.ToTime = stng.TickQuerySettings.ToTime;
             this.ApplyFilterSettings(stng);
         }
 
@@ -252,6 +252,15 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             {
                 target.MinVolumeChangePercent = source.MinVolumeChangePercent;
             }
+        }
+
+        /// <summary>
+        /// A shallow copy: the copy shares this setting's action-watch, tick-query and filter
+        /// settings.
+        /// </summary>
+        public object Clone()
+        {
+            return this.MemberwiseClone();
         }
 
         /// <summary>

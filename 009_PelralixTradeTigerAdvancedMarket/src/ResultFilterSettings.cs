@@ -218,6 +218,18 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         }
 
         /// <summary>
+        /// The filters a DOCF panel saves with its data (exchange, sector, future, limit, index,
+        /// extra and no-condition filters).
+        /// </summary>
+        public string EXCFilter { get; set; }
+        public string SECFilter { get; set; }
+        public string FUTFilter { get; set; }
+        public string LMTFilter { get; set; }
+        public string INDFilter { get; set; }
+        public string EXTFilter { get; set; }
+        public string NCFFilter { get; set; }
+
+        /// <summary>
         /// Event handlers are often screen objects that cannot be serialized, so the backing
         /// delegate is kept out of the serialized state and is null after deserialization until
         /// handlers subscribe again.

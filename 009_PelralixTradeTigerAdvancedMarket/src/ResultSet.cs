@@ -1,0 +1,12 @@
+using System;
+
+namespace Pelralix.TradeTiger.AdvancedMarketSummary
+{
+    /// <summary>
+    /// One row of a DOCF panel's result set.
+    /// </summary>
+    [Serializable]
+    public class ResultSet
+    {
+    }
+}
