@@ -1,10 +1,7 @@
 using DevExpress.Xpf.Grid;
-using Pelralix.TradeTiger.BusinessObject;
-using Pelralix.TradeTiger.Component;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.ValueObject;
 using System;
 using System.IO;
 using System.Runtime.Remoting.Metadata.W3cXsd2001;

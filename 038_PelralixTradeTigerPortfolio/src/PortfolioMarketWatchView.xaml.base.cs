@@ -7,8 +7,6 @@ using System.Windows.Threading;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Grid;
 
-using Pelralix.TradeTiger.BusinessObject;
-using Pelralix.TradeTiger.Component;
 using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.Portfolio

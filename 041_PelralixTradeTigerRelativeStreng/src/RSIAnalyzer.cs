@@ -113,8 +113,8 @@ namespace Pelralix.TradeTiger.RelativeStrength {
                     // static cache is cleared right after. Handlers therefore keep their rows.
                     List<RSIDataSelective> list = new List<RSIDataSelective>(rsi);
                     RSIDataEventArg e = new RSIDataEventArg();
-                    e.RSIType = rsitype;
-                    e.RSI.AddRange(list);
+                    e.RsiType = rsitype;
+                    e.RSIData.AddRange(list);
                     this.onRsiDataIn(this, e);
                     // The cache is cleared only when a subscriber exists. With no handlers, rows
                     // keep piling up across requests.
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger.RelativeStrength {
                 List<RSIDataSelective> item = this.UpdateRSIData(inStr, reqID);
                 // Type 7 waits until every pending request id has been answered. Other types raise
                 // on each reply, even while ids remain pending.
-                if (Resources.SelectedRSIType == 7) {
+                if (SAConstants.UserDefinedType == 7) {
                     if (this.lstReqID.Count == 0) {
                         this.RaiseOnRsiDataIn(1, item);
                     }
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger.RelativeStrength {
         public void SetRSIAllIndexByte(List<RSIDataSelective> liDataSel, string reqID) {
             try {
                 List<RSIDataSelective> item = this.UpdateRSIDataByte(liDataSel, reqID);
-                if (Resources.SelectedRSIType == 7) {
+                if (SAConstants.UserDefinedType == 7) {
                     if (this.lstReqID.Count == 0) {
                         this.RaiseOnRsiDataIn(1, item);
                     }
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.RelativeStrength {
                 if (this.lstReqID.Count == 0) {
                     // Types 7 and 8 are reported as event type 1, and every other selection as
                     // type 2.
-                    switch (Resources.SelectedRSIType) {
+                    switch (SAConstants.UserDefinedType) {
                         case 7:
                         case 8:
                             this.RaiseOnRsiDataIn(1, item);
@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger.RelativeStrength {
             try {
                 List<RSIDataSelective> item = this.UpdateUserDefRSIDataByte(lidata, reqId);
                 if (this.lstReqID.Count == 0) {
-                    switch (Resources.SelectedRSIType) {
+                    switch (SAConstants.UserDefinedType) {
                         case 7:
                         case 8:
                             this.RaiseOnRsiDataIn(1, item);
@@ -269,22 +269,22 @@ namespace Pelralix.TradeTiger.RelativeStrength {
                     if (dictionary.ContainsKey(key)) {
                         list3 = dictionary[key];
                         UserDefResponse item = new UserDefResponse();
-                        item.StrikePrice = key;
-                        item.ExpiryDate = expiryDate;
-                        item.Nifty = nifty;
-                        item.Sensex = sensex;
-                        item.IsCall = rate;
+                        item.ScripName = key;
+                        item.PeriodName = expiryDate;
+                        item.OldValue = nifty;
+                        item.NewValue = sensex;
+                        item.PerChange = rate;
                         list3.Add(item);
                         dictionary[key] = list3;
                     }
                     else {
                         list3 = new List<UserDefResponse>();
                         UserDefResponse response2 = new UserDefResponse();
-                        response2.StrikePrice = key;
-                        response2.ExpiryDate = expiryDate;
-                        response2.Nifty = nifty;
-                        response2.Sensex = sensex;
-                        response2.IsCall = rate;
+                        response2.ScripName = key;
+                        response2.PeriodName = expiryDate;
+                        response2.OldValue = nifty;
+                        response2.NewValue = sensex;
+                        response2.PerChange = rate;
                         list3.Add(response2);
                         dictionary.Add(key, list3);
                     }
@@ -302,41 +302,41 @@ namespace Pelralix.TradeTiger.RelativeStrength {
                         // matches the TokenNumber of a Nifty spot item. The check against the
                         // Sensex items is separate, so one entry can count toward both, one, or
                         // neither.
-                        if (source.Any((MarketWatchItem e) => e.TokenNumber.Equals(response3.ExpiryDate))) {
-                            sum += response3.Nifty;
-                            volume += response3.Sensex;
+                        if (source.Any((MarketWatchItem e) => e.Token.Equals(response3.PeriodName))) {
+                            sum += response3.OldValue;
+                            volume += response3.NewValue;
                         }
-                        if (enumerable2.Any((MarketWatchItem e) => e.TokenNumber.Equals(response3.ExpiryDate))) {
-                            num10 += response3.Nifty;
-                            num11 += response3.Sensex;
+                        if (enumerable2.Any((MarketWatchItem e) => e.Token.Equals(response3.PeriodName))) {
+                            num10 += response3.OldValue;
+                            num11 += response3.NewValue;
                         }
                         // Per-constituent ratio in percent: Sensex 150 and Nifty 120 give 125.00.
                         // A zero Nifty figure throws DivideByZeroException, which ends the whole
                         // pass, and the caller gets the partial list.
-                        num3 = (response3.Sensex * 100M) / response3.Nifty;
+                        num3 = (response3.NewValue * 100M) / response3.OldValue;
                         RSIDataSelective selective = new RSIDataSelective();
-                        selective.Token = response3.StrikePrice;
-                        selective.ExpDate = DataStore.GetExpiryDateFromString(response3.ExpiryDate);
-                        selective.Rsi = Math.Round(num3, 2);
-                        selective.Width = Math.Round(response3.IsCall, 2);
+                        selective.ScripName = response3.ScripName;
+                        selective.PeriodName = DataStore.GetExpiryDateFromString(response3.PeriodName);
+                        selective.RSI = Math.Round(num3, 2);
+                        selective.PerChange = Math.Round(response3.PerChange, 2);
                         list.Add(selective);
                     }
                     RSIDataSelective selective2 = new RSIDataSelective();
-                    selective2.Token = pair.Key;
-                    selective2.ExpDate = DataStore.NiftyToken;
+                    selective2.ScripName = pair.Key;
+                    selective2.PeriodName = DataStore.NiftyToken;
                     // Basket row against Nifty: with summed Sensex 300 and summed Nifty 250, Rsi
                     // is 120.00 and Width is 20.00. When no constituent matched, sum stays 0, the
                     // division throws, and the rows for later baskets are never produced.
-                    selective2.Rsi = Math.Round((volume * 100M) / sum, 2);
-                    selective2.Width = Math.Round((double)(((volume - sum) * 100M) / sum), 2);
+                    selective2.RSI = Math.Round((volume * 100M) / sum, 2);
+                    selective2.PerChange = Math.Round((double)(((volume - sum) * 100M) / sum), 2);
                     list.Add(selective2);
                     RSIDataSelective selective3 = new RSIDataSelective();
-                    selective3.Token = pair.Key;
-                    selective3.ExpDate = DataStore.SensexToken;
+                    selective3.ScripName = pair.Key;
+                    selective3.PeriodName = DataStore.SensexToken;
                     // The Sensex basket row is built the same way from the totals that matched
                     // Sensex spot items.
-                    selective3.Rsi = Math.Round((num11 * 100M) / num10, 2);
-                    selective3.Width = Math.Round((double)(((num11 - num10) * 100M) / num10), 2);
+                    selective3.RSI = Math.Round((num11 * 100M) / num10, 2);
+                    selective3.PerChange = Math.Round((double)(((num11 - num10) * 100M) / num10), 2);
                     list.Add(selective3);
                 }
             }
@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger.RelativeStrength {
             // then throws ArgumentNullException, which is caught, and null is returned.
             IEnumerable<MarketWatchItem> source = null;
             try {
-                switch (Resources.SelectedRSIType) {
+                switch (SAConstants.UserDefinedType) {
                     case 2:
                     case 3:
                     case 7:
@@ -381,22 +381,22 @@ namespace Pelralix.TradeTiger.RelativeStrength {
                     if (dictionary.ContainsKey(key)) {
                         list3 = dictionary[key];
                         UserDefResponse item = new UserDefResponse();
-                        item.StrikePrice = key;
-                        item.ExpiryDate = expiryDate;
-                        item.Nifty = nifty;
-                        item.Sensex = sensex;
-                        item.IsCall = rate;
+                        item.ScripName = key;
+                        item.PeriodName = expiryDate;
+                        item.OldValue = nifty;
+                        item.NewValue = sensex;
+                        item.PerChange = rate;
                         list3.Add(item);
                         dictionary[key] = list3;
                     }
                     else {
                         list3 = new List<UserDefResponse>();
                         UserDefResponse response2 = new UserDefResponse();
-                        response2.StrikePrice = key;
-                        response2.ExpiryDate = expiryDate;
-                        response2.Nifty = nifty;
-                        response2.Sensex = sensex;
-                        response2.IsCall = rate;
+                        response2.ScripName = key;
+                        response2.PeriodName = expiryDate;
+                        response2.OldValue = nifty;
+                        response2.NewValue = sensex;
+                        response2.PerChange = rate;
                         list3.Add(response2);
                         dictionary.Add(key, list3);
                     }
@@ -405,43 +405,43 @@ namespace Pelralix.TradeTiger.RelativeStrength {
                     decimal sum = 0.0M;
                     decimal volume = 0.0M;
                     foreach (UserDefResponse response3 in pair.Value) {
-                        if (source.Any((MarketWatchItem e) => e.TokenNumber.Equals(response3.ExpiryDate))) {
-                            sum += response3.Nifty;
-                            volume += response3.Sensex;
+                        if (source.Any((MarketWatchItem e) => e.Token.Equals(response3.PeriodName))) {
+                            sum += response3.OldValue;
+                            volume += response3.NewValue;
                         }
-                        num3 = (response3.Sensex * 100M) / response3.Nifty;
+                        num3 = (response3.NewValue * 100M) / response3.OldValue;
                         RSIDataSelective selective = new RSIDataSelective();
-                        selective.Token = response3.StrikePrice;
-                        selective.ExpDate = DataStore.GetExpiryDateFromString(response3.ExpiryDate);
-                        selective.Rsi = Math.Round(num3, 2);
-                        selective.Width = Math.Round(response3.IsCall, 2);
+                        selective.ScripName = response3.ScripName;
+                        selective.PeriodName = DataStore.GetExpiryDateFromString(response3.PeriodName);
+                        selective.RSI = Math.Round(num3, 2);
+                        selective.PerChange = Math.Round(response3.PerChange, 2);
                         list.Add(selective);
                     }
-                    int rsiType = Resources.SelectedRSIType;
+                    int rsiType = SAConstants.UserDefinedType;
                     // Only one basket row is added, against whichever index supplied source. Types
                     // 2, 3, 7, 8, 14 and 15 use Sensex, while 1 and 4 use Nifty. These sets must
                     // stay in line with the switch above.
                     if (rsiType == 3 || rsiType == 2 || rsiType == 7 || rsiType == 8 || rsiType == 14 || rsiType == 15) {
                         RSIDataSelective selective2 = new RSIDataSelective();
-                        selective2.Token = pair.Key;
-                        selective2.ExpDate = DataStore.SensexToken;
-                        selective2.Rsi = Math.Round((volume * 100M) / sum, 2);
-                        selective2.Width = Math.Round((double)(((volume - sum) * 100M) / sum), 2);
+                        selective2.ScripName = pair.Key;
+                        selective2.PeriodName = DataStore.SensexToken;
+                        selective2.RSI = Math.Round((volume * 100M) / sum, 2);
+                        selective2.PerChange = Math.Round((double)(((volume - sum) * 100M) / sum), 2);
                         list.Add(selective2);
                     }
                     if (rsiType == 4 || rsiType == 1) {
                         RSIDataSelective selective3 = new RSIDataSelective();
-                        selective3.Token = pair.Key;
-                        selective3.ExpDate = DataStore.NiftyToken;
-                        selective3.Rsi = Math.Round((volume * 100M) / sum, 2);
-                        selective3.Width = Math.Round((double)(((volume - sum) * 100M) / sum), 2);
+                        selective3.ScripName = pair.Key;
+                        selective3.PeriodName = DataStore.NiftyToken;
+                        selective3.RSI = Math.Round((volume * 100M) / sum, 2);
+                        selective3.PerChange = Math.Round((double)(((volume - sum) * 100M) / sum), 2);
                         list.Add(selective3);
                     }
                 }
                 // In multi-request mode the reply's id leaves the pending list and its rows are
                 // appended to the shared static cache. The cache itself is returned, so callers
                 // receive every row gathered since the last raise.
-                if (Resources.IsRSIMultiRequest) {
+                if (SAConstants.BothUdfPdfFrmServer) {
                     // Contains runs outside the lock, so only the Remove is serialized against
                     // other users of lstReqID.
                     if (this.lstReqID.Contains(reqId)) {
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger.RelativeStrength {
         /// </summary>
         public List<RSIDataSelective> UpdateUserDefRSIData(string[] str, string reqId) {
             try {
-                switch (Resources.SelectedRSIType) {
+                switch (SAConstants.UserDefinedType) {
                     case 0:
                         return this.UpdateBothUserDefinedIndex(str);
                     case 3:
@@ -502,29 +502,29 @@ namespace Pelralix.TradeTiger.RelativeStrength {
                 // Each incoming row becomes a dictionary entry keyed by Strike. Width is carried
                 // over into IsCall and later rounded back out as the constituent's Width.
                 foreach (RSIDataSelective selective in liData) {
-                    decimal nifty = selective.Nifty;
-                    decimal sensex = selective.Sensex;
-                    if (dictionary.ContainsKey(selective.Strike)) {
-                        list3 = dictionary[selective.Strike];
+                    decimal nifty = selective.OldValue;
+                    decimal sensex = selective.NewValue;
+                    if (dictionary.ContainsKey(selective.ScripName)) {
+                        list3 = dictionary[selective.ScripName];
                         UserDefResponse item = new UserDefResponse();
-                        item.StrikePrice = selective.Strike;
-                        item.ExpiryDate = DataStore.GetExpiryDateFromString(selective.Expiry);
-                        item.IsCall = selective.Width;
-                        item.Nifty = nifty;
-                        item.Sensex = sensex;
+                        item.ScripName = selective.ScripName;
+                        item.PeriodName = DataStore.GetExpiryDateFromString(selective.PeriodName);
+                        item.PerChange = selective.PerChange;
+                        item.OldValue = nifty;
+                        item.NewValue = sensex;
                         list3.Add(item);
-                        dictionary[selective.Strike] = list3;
+                        dictionary[selective.ScripName] = list3;
                     }
                     else {
                         list3 = new List<UserDefResponse>();
                         UserDefResponse response2 = new UserDefResponse();
-                        response2.StrikePrice = selective.Strike;
-                        response2.ExpiryDate = DataStore.GetExpiryDateFromString(selective.Expiry);
-                        response2.IsCall = selective.Width;
-                        response2.Nifty = nifty;
-                        response2.Sensex = sensex;
+                        response2.ScripName = selective.ScripName;
+                        response2.PeriodName = DataStore.GetExpiryDateFromString(selective.PeriodName);
+                        response2.PerChange = selective.PerChange;
+                        response2.OldValue = nifty;
+                        response2.NewValue = sensex;
                         list3.Add(response2);
-                        dictionary.Add(selective.Strike, list3);
+                        dictionary.Add(selective.ScripName, list3);
                     }
                 }
                 foreach (KeyValuePair<string, List<UserDefResponse>> pair in dictionary) {
@@ -536,35 +536,35 @@ namespace Pelralix.TradeTiger.RelativeStrength {
                         // Here the Nifty-matched totals go into volume (Nifty) and sum (Sensex),
                         // which is the opposite naming from the string path. The basket formulas
                         // below therefore divide sum by volume, which gives the same ratio.
-                        if (source.Any((MarketWatchItem e) => e.TokenNumber.Equals(response3.ExpiryDate))) {
-                            volume += response3.Nifty;
-                            sum += response3.Sensex;
+                        if (source.Any((MarketWatchItem e) => e.Token.Equals(response3.PeriodName))) {
+                            volume += response3.OldValue;
+                            sum += response3.NewValue;
                         }
-                        if (enumerable2.Any((MarketWatchItem e) => e.TokenNumber.Equals(response3.ExpiryDate))) {
-                            num7 += response3.Nifty;
-                            num8 += response3.Sensex;
+                        if (enumerable2.Any((MarketWatchItem e) => e.Token.Equals(response3.PeriodName))) {
+                            num7 += response3.OldValue;
+                            num8 += response3.NewValue;
                         }
-                        decimal rsi = (response3.Sensex * 100M) / response3.Nifty;
+                        decimal rsi = (response3.NewValue * 100M) / response3.OldValue;
                         RSIDataSelective selective2 = new RSIDataSelective();
-                        selective2.Token = response3.StrikePrice;
-                        selective2.ExpDate = DataStore.GetExpiryDateFromString(response3.ExpiryDate);
-                        selective2.Rsi = Math.Round(rsi, 2);
-                        selective2.Width = Math.Round(response3.IsCall, 2);
+                        selective2.ScripName = response3.ScripName;
+                        selective2.PeriodName = DataStore.GetExpiryDateFromString(response3.PeriodName);
+                        selective2.RSI = Math.Round(rsi, 2);
+                        selective2.PerChange = Math.Round(response3.PerChange, 2);
                         list.Add(selective2);
                     }
                     RSIDataSelective selective3 = new RSIDataSelective();
-                    selective3.Token = pair.Key;
-                    selective3.ExpDate = DataStore.NiftyToken;
+                    selective3.ScripName = pair.Key;
+                    selective3.PeriodName = DataStore.NiftyToken;
                     // Sensex total 300 over Nifty total 250 gives Rsi 120.00 and Width 20.00. A
                     // zero Nifty total throws, and the rows produced so far are returned.
-                    selective3.Rsi = Math.Round((sum * 100M) / volume, 2);
-                    selective3.Width = Math.Round((double)(((sum - volume) * 100M) / volume), 2);
+                    selective3.RSI = Math.Round((sum * 100M) / volume, 2);
+                    selective3.PerChange = Math.Round((double)(((sum - volume) * 100M) / volume), 2);
                     list.Add(selective3);
                     RSIDataSelective selective4 = new RSIDataSelective();
-                    selective4.Token = pair.Key;
-                    selective4.ExpDate = DataStore.SensexToken;
-                    selective4.Rsi = Math.Round((num8 * 100M) / num7, 2);
-                    selective4.Width = Math.Round((double)(((num8 - num7) * 100M) / num7), 2);
+                    selective4.ScripName = pair.Key;
+                    selective4.PeriodName = DataStore.SensexToken;
+                    selective4.RSI = Math.Round((num8 * 100M) / num7, 2);
+                    selective4.PerChange = Math.Round((double)(((num8 - num7) * 100M) / num7), 2);
                     list.Add(selective4);
                 }
             }
@@ -578,7 +578,7 @@ namespace Pelralix.TradeTiger.RelativeStrength {
             Dictionary<string, List<UserDefResponse>> dictionary = DefinedIndicesDB.USER_DEFINED_INDICES;
             IEnumerable<MarketWatchItem> source = null;
             try {
-                switch (Resources.SelectedRSIType) {
+                switch (SAConstants.UserDefinedType) {
                     case 2:
                     case 3:
                     case 7:
@@ -594,65 +594,65 @@ namespace Pelralix.TradeTiger.RelativeStrength {
                 }
                 List<UserDefResponse> list3 = null;
                 foreach (RSIDataSelective selective in liData) {
-                    if (dictionary.ContainsKey(selective.Strike)) {
-                        list3 = dictionary[selective.Strike];
+                    if (dictionary.ContainsKey(selective.ScripName)) {
+                        list3 = dictionary[selective.ScripName];
                         // Unlike the other paths, these entries are given no Nifty or Sensex
                         // values, so both stay at their default. The ratio at the constituent step
                         // then divides by that value.
                         UserDefResponse item = new UserDefResponse();
-                        item.StrikePrice = selective.Strike;
-                        item.ExpiryDate = DataStore.GetExpiryDateFromString(selective.Expiry);
-                        item.IsCall = selective.Width;
+                        item.ScripName = selective.ScripName;
+                        item.PeriodName = DataStore.GetExpiryDateFromString(selective.PeriodName);
+                        item.PerChange = selective.PerChange;
                         list3.Add(item);
-                        dictionary[selective.Strike] = list3;
+                        dictionary[selective.ScripName] = list3;
                     }
                     else {
                         list3 = new List<UserDefResponse>();
                         UserDefResponse response2 = new UserDefResponse();
-                        response2.StrikePrice = selective.Strike;
-                        response2.ExpiryDate = DataStore.GetExpiryDateFromString(selective.Expiry);
-                        response2.IsCall = selective.Width;
+                        response2.ScripName = selective.ScripName;
+                        response2.PeriodName = DataStore.GetExpiryDateFromString(selective.PeriodName);
+                        response2.PerChange = selective.PerChange;
                         list3.Add(response2);
-                        dictionary.Add(selective.Strike, list3);
+                        dictionary.Add(selective.ScripName, list3);
                     }
                 }
                 foreach (KeyValuePair<string, List<UserDefResponse>> pair in dictionary) {
                     decimal volume = 0.0M;
                     decimal sum = 0.0M;
                     foreach (UserDefResponse response3 in pair.Value) {
-                        if (source.Any((MarketWatchItem e) => e.TokenNumber.Equals(response3.ExpiryDate))) {
-                            volume += response3.Nifty;
-                            sum += response3.Sensex;
+                        if (source.Any((MarketWatchItem e) => e.Token.Equals(response3.PeriodName))) {
+                            volume += response3.OldValue;
+                            sum += response3.NewValue;
                         }
-                        decimal rsi = (response3.Sensex * 100M) / response3.Nifty;
+                        decimal rsi = (response3.NewValue * 100M) / response3.OldValue;
                         RSIDataSelective selective2 = new RSIDataSelective();
-                        selective2.Token = response3.StrikePrice;
-                        selective2.ExpDate = DataStore.GetExpiryDateFromString(response3.ExpiryDate);
-                        selective2.Rsi = Math.Round(rsi, 2);
-                        selective2.Width = Math.Round(response3.IsCall, 2);
+                        selective2.ScripName = response3.ScripName;
+                        selective2.PeriodName = DataStore.GetExpiryDateFromString(response3.PeriodName);
+                        selective2.RSI = Math.Round(rsi, 2);
+                        selective2.PerChange = Math.Round(response3.PerChange, 2);
                         // Output rows are appended to the caller's own liData list, so the
                         // returned list also holds the input rows ahead of the computed ones.
                         liData.Add(selective2);
                     }
-                    int rsiType = Resources.SelectedRSIType;
+                    int rsiType = SAConstants.UserDefinedType;
                     if (rsiType == 3 || rsiType == 2 || rsiType == 7 || rsiType == 8 || rsiType == 14 || rsiType == 15) {
                         RSIDataSelective selective3 = new RSIDataSelective();
-                        selective3.Token = pair.Key;
-                        selective3.ExpDate = DataStore.SensexToken;
-                        selective3.Rsi = Math.Round((sum * 100M) / volume, 2);
-                        selective3.Width = Math.Round((double)(((sum - volume) * 100M) / volume), 2);
+                        selective3.ScripName = pair.Key;
+                        selective3.PeriodName = DataStore.SensexToken;
+                        selective3.RSI = Math.Round((sum * 100M) / volume, 2);
+                        selective3.PerChange = Math.Round((double)(((sum - volume) * 100M) / volume), 2);
                         liData.Add(selective3);
                     }
                     if (rsiType == 4 || rsiType == 1) {
                         RSIDataSelective selective4 = new RSIDataSelective();
-                        selective4.Token = pair.Key;
-                        selective4.ExpDate = DataStore.NiftyToken;
-                        selective4.Rsi = Math.Round((sum * 100M) / volume, 2);
-                        selective4.Width = Math.Round((double)(((sum - volume) * 100M) / volume), 2);
+                        selective4.ScripName = pair.Key;
+                        selective4.PeriodName = DataStore.NiftyToken;
+                        selective4.RSI = Math.Round((sum * 100M) / volume, 2);
+                        selective4.PerChange = Math.Round((double)(((sum - volume) * 100M) / volume), 2);
                         liData.Add(selective4);
                     }
                 }
-                if (Resources.IsRSIMultiRequest) {
+                if (SAConstants.BothUdfPdfFrmServer) {
                     if (this.lstReqID.Contains(reqId)) {
                         lock (this.lstReqID) {
                             this.lstReqID.Remove(reqId);
@@ -673,7 +673,7 @@ namespace Pelralix.TradeTiger.RelativeStrength {
 
         public List<RSIDataSelective> UpdateUserDefRSIDataByte(List<RSIDataSelective> liData, string reqId) {
             try {
-                switch (Resources.SelectedRSIType) {
+                switch (SAConstants.UserDefinedType) {
                     case 0:
                         return this.UpdateBothUserDefinedIndexByte(liData);
                     case 3:
@@ -715,13 +715,13 @@ namespace Pelralix.TradeTiger.RelativeStrength {
                     num = Convert.ToDecimal(str[i + 2]);
                     rate = Convert.ToDouble(str[i + 3]);
                     RSIDataSelective item = new RSIDataSelective();
-                    item.Token = key;
-                    item.ExpDate = expiryDate;
-                    item.Rsi = num;
-                    item.Width = rate;
+                    item.ScripName = key;
+                    item.PeriodName = expiryDate;
+                    item.RSI = num;
+                    item.PerChange = rate;
                     list.Add(item);
                 }
-                if (Resources.IsRSIMultiRequest) {
+                if (SAConstants.BothUdfPdfFrmServer) {
                     if (this.lstReqID.Contains(reqId)) {
                         lock (this.lstReqID) {
                             this.lstReqID.Remove(reqId);
@@ -744,7 +744,7 @@ namespace Pelralix.TradeTiger.RelativeStrength {
         /// </summary>
         public List<RSIDataSelective> UpdateRSIDataByte(List<RSIDataSelective> liData, string reqId) {
             try {
-                if (Resources.IsRSIMultiRequest) {
+                if (SAConstants.BothUdfPdfFrmServer) {
                     if (this.lstReqID.Contains(reqId)) {
                         lock (this.lstReqID) {
                             this.lstReqID.Remove(reqId);

@@ -1,5 +1,4 @@
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.RefObj;
 using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger.RelativeStrength

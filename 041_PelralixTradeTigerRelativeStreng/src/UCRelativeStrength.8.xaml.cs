@@ -1,4 +1,3 @@
-using Pelralix.TradeTiger.ACCompProSearch;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
 using System;
@@ -6,11 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Pelralix.TradeTiger.Global.Networking;
-using Pelralix.TradeTiger.Global.RefObj;
-using Pelralix.TradeTiger.Sco;
-using Pelralix.TradeTiger.ACCompProSearch.Services;
-using Pelralix.TradeTiger.Global.ACCompProSearch.ViewModels;
 
 namespace Pelralix.TradeTiger.RelativeStrength
 {

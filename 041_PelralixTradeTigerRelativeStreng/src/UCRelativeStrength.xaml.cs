@@ -8,7 +8,6 @@ using System.Collections;
 using System.Windows.Threading;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Tools.MathFunction;
 using System.Linq;
 using DevExpress.Xpf.Editors;
 using System.Threading;

@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
         public event OnMarketDepthHandler OnMarketDepth;
         public event OnInvokeGraphHandler OnInvokeGraph;
-        public event OnOpenAddScripHandler OnAddScrip;
+        public event OnOpenAddScripHandler OnOpenAddScrip;
         public event OnBulkOrderHandler OnBulkOrder;
         public event OnOrderHandler OnOrder;
         public event OnAddToMWandSaveScripListHandler OnAddToMWandSaveScripList;
@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
             this.Dispatcher.UnhandledException += Dispatcher_UnhandledException;
             this.LookAndFeelAdjustment();
             LoadExchangeToCombo();
-            grdDetail.AddDetailToGrid(tctDetailCollection);
+            grdDetail.ItemsSource = tctDetailCollection;
 
         }
 
@@ -276,17 +276,17 @@ namespace Pelralix.TradeTiger.RelativeStrength
             {
 
 
-                if (OnAddScrip != null)
+                if (OnOpenAddScrip != null)
                 {
-                    OnAddScrip(true);
+                    OnOpenAddScrip(true);
                     return;
                 }
             }
             else if (btn.Name.Equals("btnAddFO"))
             {
-                if (OnAddScrip != null)
+                if (OnOpenAddScrip != null)
                 {
-                    OnAddScrip(false);
+                    OnOpenAddScrip(false);
                 }
             }
         }
@@ -1190,7 +1190,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
         }
 
-        public void AddScrip(List<MarketWatchItem> list)
+        public void ShowAddScripData(List<MarketWatchItem> list)
         {
             if (this.Dispatcher == System.Windows.Threading.Dispatcher.CurrentDispatcher)
             {
@@ -1219,7 +1219,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
             }
             else
             {
-                object result = this.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => AddScrip(list)));
+                object result = this.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => ShowAddScripData(list)));
             }
         }
 

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using CustomMsgBox = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox;
 
 namespace Pelralix.TradeTiger.UserSettings

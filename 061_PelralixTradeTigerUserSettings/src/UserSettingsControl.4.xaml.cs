@@ -13,7 +13,7 @@ using DevExpress.Xpf.Editors;
 using Pelralix.TradeTiger.Tools;
 using System.Windows.Controls.Primitives;
 using Pelralix.TradeTiger.ReportServices.Local;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Links.Model;
 using Pelralix.TradeTiger.ReportServices;
 
