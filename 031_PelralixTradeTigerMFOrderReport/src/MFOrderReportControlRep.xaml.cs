@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                 GeneralEvents.Reference.CreateLog(this, Constants.CONST_SELECTION_CHANGE + ex.Message + ex.StackTrace);
             }
         }
-        public void DisplayReport(string reportName)
+        public void CreateOrderReportDataGrid(string reportName)
         {
             #region Displaying Reports
             try
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
         /// Clears every report and detail list, and resets the shared pre-request flag so the next
         /// request is treated as a first one.
         /// </summary>
-        public void ClearAllReports()
+        public void MFReports_ResetFunds()
         {
             try
             {
@@ -771,9 +771,9 @@ namespace Pelralix.TradeTiger.MFOrderReport
                     case 0:
                         foreach (OrderReportResponce item in lstOrderReport)
                         {
-                            if (!lstSipOrderFilter.Contains(item.SchemeCode))
+                            if (!lstSipOrderFilter.Contains(item.SchCode))
                             {
-                                lstSipOrderFilter.Add(item.SchemeCode);
+                                lstSipOrderFilter.Add(item.SchCode);
                             }
                         }
                         break;
@@ -781,9 +781,9 @@ namespace Pelralix.TradeTiger.MFOrderReport
                         {
                             foreach (PortfolioResponce item in lstPortfolio)
                             {
-                                if (!lstSipOrderFilter.Contains(item.SchemeCode))
+                                if (!lstSipOrderFilter.Contains(item.SchCode))
                                 {
-                                    lstSipOrderFilter.Add(item.SchemeCode);
+                                    lstSipOrderFilter.Add(item.SchCode);
                                 }
                             }
                             break;
@@ -792,9 +792,9 @@ namespace Pelralix.TradeTiger.MFOrderReport
                         {
                             foreach (SIPOrderReportResponce item in lstSipOrder)
                             {
-                                if (!lstSipOrderFilter.Contains(item.SchemeCode))
+                                if (!lstSipOrderFilter.Contains(item.SchCode))
                                 {
-                                    lstSipOrderFilter.Add(item.SchemeCode);
+                                    lstSipOrderFilter.Add(item.SchCode);
                                 }
                             }
                             break;
@@ -803,9 +803,9 @@ namespace Pelralix.TradeTiger.MFOrderReport
                         {
                             foreach (PositionReportResponse item in lstPosition)
                             {
-                                if (!lstSipOrderFilter.Contains(item.SchemeCode))
+                                if (!lstSipOrderFilter.Contains(item.SchCode))
                                 {
-                                    lstSipOrderFilter.Add(item.SchemeCode);
+                                    lstSipOrderFilter.Add(item.SchCode);
                                 }
                             }
                             break;
@@ -824,7 +824,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
         /// of 25.5 on 100 units with 2,000 invested gives a value of 2,550 and a P/L of 550. The
         /// tick's last-trade time is written into MargeLoss. Totals are recalculated afterwards.
         /// </summary>
-        public void UpdateMarketPrice(MFTick tickM)
+        public void UpdatePrice(MFTick tickM)
         {
             try
             {
@@ -838,7 +838,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             {
                                 foreach (PositionReportResponse draft in lstPosition)
                                 {
-                                    if (draft.SchemeCode == tickM.Scrip)
+                                    if (draft.SchCode == tickM.Scrip)
                                     {
                                         draft.CurentMarketPrize = Convert.ToDouble(tickM.NAV);
                                         draft.CurrentMarketPriceStr = draft.CurentMarketPrize * draft.Quantity;
@@ -858,7 +858,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                     {
                         foreach (PositionReportResponse draft in lstPosition)
                         {
-                            if (draft.SchemeCode == tickM.Scrip)
+                            if (draft.SchCode == tickM.Scrip)
                             {
                                 draft.CurentMarketPrize = Convert.ToDouble(tickM.NAV);
                                 draft.CurrentMarketPriceStr = draft.CurentMarketPrize * draft.Quantity;
@@ -1107,7 +1107,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                         bdrSchemeDetials.Visibility = Visibility.Collapsed;
                         bdrNamineeDet.Visibility = Visibility.Collapsed;
                         // The details panel is hidden before the nominee request, so the old
-                        // contents stay out of view until NamineeDetailsResponce shows the new
+                        // contents stay out of view until ParseMFRepNamineeDetails shows the new
                         // rows.
                         rowReport.Height = new GridLength(0.0001, GridUnitType.Star);
                         rowDetails.Height = new GridLength(0, GridUnitType.Pixel);
@@ -1404,7 +1404,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             MFOrderHeader.RecordCount = Constants.CONST_MESSAGE_ID;
                             MFOrderHeader.LogIdentifier = "";
                             MFOrderHeader.ActionName = Constants.CONST_EXCHANGE_MFUND;
-                            OrderReport objOrderReport = new OrderReport();
+                            TS.MutualFund.OrderReport objOrderReport = new TS.MutualFund.OrderReport();
                             objOrderReport.OrderReportHeader = MFOrderHeader;
                             objOrderReport.CustomerCode = arrStr[0];
                             objOrderReport.OperationType = string.Empty;
@@ -1446,7 +1446,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             MFOrderHeader.RecordCount = Constants.CONST_MESSAGE_ID;
                             MFOrderHeader.LogIdentifier = "";
                             MFOrderHeader.ActionName = Constants.CONST_EXCHANGE_MFUND;
-                            Portfolio objProtfolio = new Portfolio();
+                            TS.MutualFund.Portfolio objProtfolio = new TS.MutualFund.Portfolio();
                             objProtfolio.OrderReportHeader = MFOrderHeader;
                             // This is the only request that sends the second part of GetCustomerId
                             // (the account code) as CustomerCode. Every other report sends the
@@ -1550,8 +1550,8 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             MFOrderHeader.LogIdentifier = "";
                             MFOrderHeader.ActionName = Constants.CONST_EXCHANGE_MFUND;
                             CashStatement lstCashStatementReq = new CashStatement();
-                            lstCashStatementReq.OrderReportHeader = MFOrderHeader;
-                            lstCashStatementReq.CustomerCode = arrStr[0];
+                            lstCashStatementReq.Header = MFOrderHeader;
+                            lstCashStatementReq.CustomerID = arrStr[0];
                             ReportData.LastMFRequestID = MFOrderHeader.RequestID;
                             if (OnOrderReportRequest != null)
                             {
@@ -1572,8 +1572,8 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             MFOrderHeader.LogIdentifier = "";
                             MFOrderHeader.ActionName = Constants.CONST_EXCHANGE_MFUND;
                             CustomerProfileReport lstCustomerProfileReq = new CustomerProfileReport();
-                            lstCustomerProfileReq.OrderReportHeader = MFOrderHeader;
-                            lstCustomerProfileReq.CustomerCode = arrStr[0];
+                            lstCustomerProfileReq.Header = MFOrderHeader;
+                            lstCustomerProfileReq.CustomerID = arrStr[0];
                             ReportData.LastMFRequestID = MFOrderHeader.RequestID;
                             if (OnOrderReportRequest != null)
                             {
@@ -1784,8 +1784,8 @@ namespace Pelralix.TradeTiger.MFOrderReport
                 MFOrderInfo objMFOrderInfo = new MFOrderInfo();
                 #region Convert MF value into App request Header
                 Constants.IsOrderFromMW = false;
-                objMFOrderInfo.MarketWatchItem = gridControl.GetCellValue(pRowHandler, Constants.CONST_SCHEME_CODE).ToString();
-                MFMaster scripMaster = (MFMaster)Constants.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, objMFOrderInfo.MarketWatchItem);
+                objMFOrderInfo.SchemeCode = gridControl.GetCellValue(pRowHandler, Constants.CONST_SCHEME_CODE).ToString();
+                MFMaster scripMaster = (MFMaster)Utility.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, objMFOrderInfo.SchemeCode);
                 objMFOrderInfo.ScripCode = scripMaster.AUC;
                 objMFOrderInfo.ISIN = scripMaster.ISIN;
                 objMFOrderInfo.Group = scripMaster.Group;
@@ -1800,11 +1800,11 @@ namespace Pelralix.TradeTiger.MFOrderReport
                 {
                     case Constants.MFOrderType.Cancel:
                         {
-                            objMFOrderInfo.OrderStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
+                            objMFOrderInfo.RequestStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
                             // Only orders whose status matches CONST_ORDER_STATUS_1
                             // (case-insensitive) can be cancelled. Any other status shows a
                             // message and returns focus to the grid.
-                            if (string.Compare(objMFOrderInfo.OrderStatus.Trim(), Constants.CONST_ORDER_STATUS_1, true) != 0)
+                            if (string.Compare(objMFOrderInfo.RequestStatus.Trim(), Constants.CONST_ORDER_STATUS_1, true) != 0)
                             {
                                 CustomMessageBox.CustomMessageBox.Show(Constants.CONST_CANCEL_ORDER_MESSAGE,
                                     Constants.CONST_MF_ORDER_CAPTION, MessageBoxButton.OK, MessageBoxIcon.Information);
@@ -1822,10 +1822,10 @@ namespace Pelralix.TradeTiger.MFOrderReport
                         }
                     case Constants.MFOrderType.SIPCancel:
                         {
-                            objMFOrderInfo.OrderStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
+                            objMFOrderInfo.RequestStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
                             // A SIP or FSIP can be cancelled only in SIP status 1 or SIP status 2.
-                            if (string.Compare(objMFOrderInfo.OrderStatus.Trim(), Constants.CONST_SIP_STATUS_2, true) != 0
-                                && string.Compare(objMFOrderInfo.OrderStatus.Trim(), Constants.CONST_SIP_STATUS_1, true) != 0)
+                            if (string.Compare(objMFOrderInfo.RequestStatus.Trim(), Constants.CONST_SIP_STATUS_2, true) != 0
+                                && string.Compare(objMFOrderInfo.RequestStatus.Trim(), Constants.CONST_SIP_STATUS_1, true) != 0)
                             {
                                 CustomMessageBox.CustomMessageBox.Show(Constants.CONST_SIP_CANCEL_MESSAGE,
                                     Constants.CONST_MF_ORDER_CAPTION, MessageBoxButton.OK, MessageBoxIcon.Information);
@@ -1837,22 +1837,22 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             objMFOrderInfo.Amount = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, "AmountStr").ToString());
                             objMFOrderInfo.InstallmentAmount = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_INSTALLMENT_AMOUNT).ToString());
                             objMFOrderInfo.Period = gridControl.GetCellValue(pRowHandler, "SIPInstallments").ToString();
-                            objMFOrderInfo.NoOfInstallments = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_INSTALLMENTS).ToString());
+                            objMFOrderInfo.SipInstallments = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_INSTALLMENTS).ToString());
                             objMFOrderInfo.SchemeCode = gridControl.GetCellValue(pRowHandler, "SchemeCode").ToString();
-                            objMFOrderInfo.StpFirstDate = gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_START_DATE).ToString();
-                            objMFOrderInfo.StpMonthDate = gridControl.GetCellValue(pRowHandler, "SIPDate").ToString();
-                            objMFOrderInfo.StpLastDate = gridControl.GetCellValue(pRowHandler, "SIPEndDate").ToString();
-                            objMFOrderInfo.SipRegFormNumber = gridControl.GetCellValue(pRowHandler, "SIPRefNo").ToString();
-                            objMFOrderInfo.DividendOption = gridControl.GetCellValue(pRowHandler, "Option").ToString();
+                            objMFOrderInfo.SipStartDate = gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_START_DATE).ToString();
+                            objMFOrderInfo.SipDates = gridControl.GetCellValue(pRowHandler, "SIPDate").ToString();
+                            objMFOrderInfo.SipEndDate = gridControl.GetCellValue(pRowHandler, "SIPEndDate").ToString();
+                            objMFOrderInfo.SipSeq = gridControl.GetCellValue(pRowHandler, "SIPRefNo").ToString();
+                            objMFOrderInfo.DividOption = gridControl.GetCellValue(pRowHandler, "Option").ToString();
                             SetPlanOption(objMFOrderInfo);
-                            objMFOrderInfo.OrderStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
+                            objMFOrderInfo.RequestStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
                             break;
                         }
                     case Constants.MFOrderType.FSIPCancel:
                         {
-                            objMFOrderInfo.OrderStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
-                            if (string.Compare(objMFOrderInfo.OrderStatus.Trim(), Constants.CONST_SIP_STATUS_2, true) != 0
-                                && string.Compare(objMFOrderInfo.OrderStatus.Trim(), Constants.CONST_SIP_STATUS_1, true) != 0)
+                            objMFOrderInfo.RequestStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
+                            if (string.Compare(objMFOrderInfo.RequestStatus.Trim(), Constants.CONST_SIP_STATUS_2, true) != 0
+                                && string.Compare(objMFOrderInfo.RequestStatus.Trim(), Constants.CONST_SIP_STATUS_1, true) != 0)
                             {
                                 CustomMessageBox.CustomMessageBox.Show(Constants.CONST_SIP_CANCEL_MESSAGE,
                                     Constants.CONST_MF_ORDER_CAPTION, MessageBoxButton.OK, MessageBoxIcon.Information);
@@ -1864,15 +1864,15 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             objMFOrderInfo.Amount = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, "AmountStr").ToString());
                             objMFOrderInfo.InstallmentAmount = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_INSTALLMENT_AMOUNT).ToString());
                             objMFOrderInfo.BalanceInstallments = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_BALANCE_INSTALLMENTS).ToString());
-                            objMFOrderInfo.NoOfInstallments = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, "SIPInstallments").ToString());
+                            objMFOrderInfo.SipInstallments = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, "SIPInstallments").ToString());
                             objMFOrderInfo.SchemeCode = gridControl.GetCellValue(pRowHandler, "SchemeCode").ToString();
-                            objMFOrderInfo.StpFirstDate = gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_START_DATE).ToString();
-                            objMFOrderInfo.StpMonthDate = gridControl.GetCellValue(pRowHandler, "SIPDate").ToString();
-                            objMFOrderInfo.StpLastDate = gridControl.GetCellValue(pRowHandler, "SIPEndDate").ToString();
-                            objMFOrderInfo.SipRegFormNumber = gridControl.GetCellValue(pRowHandler, "SIPRefNo").ToString();
-                            objMFOrderInfo.DividendOption = gridControl.GetCellValue(pRowHandler, "Option").ToString();
+                            objMFOrderInfo.SipStartDate = gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_START_DATE).ToString();
+                            objMFOrderInfo.SipDates = gridControl.GetCellValue(pRowHandler, "SIPDate").ToString();
+                            objMFOrderInfo.SipEndDate = gridControl.GetCellValue(pRowHandler, "SIPEndDate").ToString();
+                            objMFOrderInfo.SipSeq = gridControl.GetCellValue(pRowHandler, "SIPRefNo").ToString();
+                            objMFOrderInfo.DividOption = gridControl.GetCellValue(pRowHandler, "Option").ToString();
                             SetPlanOption(objMFOrderInfo);
-                            objMFOrderInfo.OrderStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
+                            objMFOrderInfo.RequestStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
                             break;
                         }
                     case Constants.MFOrderType.FSIPPurchase:
@@ -1901,10 +1901,10 @@ namespace Pelralix.TradeTiger.MFOrderReport
                         }
                     case Constants.MFOrderType.FSIPModify:
                         {
-                            objMFOrderInfo.OrderStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
+                            objMFOrderInfo.RequestStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
                             // An FSIP can be modified only in SIP status 2 or SIP status 3.
-                            if (string.Compare(objMFOrderInfo.OrderStatus.Trim(), Constants.CONST_SIP_STATUS_2, true) != 0
-                                && string.Compare(objMFOrderInfo.OrderStatus.Trim(), Constants.CONST_SIP_STATUS_3, true) != 0)
+                            if (string.Compare(objMFOrderInfo.RequestStatus.Trim(), Constants.CONST_SIP_STATUS_2, true) != 0
+                                && string.Compare(objMFOrderInfo.RequestStatus.Trim(), Constants.CONST_SIP_STATUS_3, true) != 0)
                             {
                                 CustomMessageBox.CustomMessageBox.Show(Constants.CONST_FSIP_MODIFY_MESSAGE,
                                     Constants.CONST_MF_ORDER_CAPTION, MessageBoxButton.OK, MessageBoxIcon.Information);
@@ -1917,19 +1917,19 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             objMFOrderInfo.InstallmentAmount = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_INSTALLMENT_AMOUNT).ToString());
                             objMFOrderInfo.BalanceInstallments = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_BALANCE_INSTALLMENTS).ToString());
                             objMFOrderInfo.Period = gridControl.GetCellValue(pRowHandler, "SIPInstallments").ToString();
-                            objMFOrderInfo.NoOfInstallments = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_INSTALLMENTS).ToString());
+                            objMFOrderInfo.SipInstallments = Convert.ToDouble(gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_INSTALLMENTS).ToString());
                             objMFOrderInfo.SchemeCode = gridControl.GetCellValue(pRowHandler, "SchemeCode").ToString();
-                            objMFOrderInfo.StpFirstDate = gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_START_DATE).ToString();
+                            objMFOrderInfo.SipStartDate = gridControl.GetCellValue(pRowHandler, Constants.CONST_COL_START_DATE).ToString();
                             // The start date is parsed with the current culture, then reformatted
                             // into the SIP date format. A cell that cannot be parsed throws, and
                             // the catch returns null.
-                            objMFOrderInfo.StpFirstDate = Convert.ToDateTime(objMFOrderInfo.StpFirstDate).ToString(Constants.CONST_SIP_DATE_FORMAT);
-                            objMFOrderInfo.StpMonthDate = gridControl.GetCellValue(pRowHandler, "SIPDate").ToString();
-                            objMFOrderInfo.StpLastDate = gridControl.GetCellValue(pRowHandler, "SIPEndDate").ToString();
-                            objMFOrderInfo.SipRegFormNumber = gridControl.GetCellValue(pRowHandler, "SIPRefNo").ToString();
-                            objMFOrderInfo.DividendOption = gridControl.GetCellValue(pRowHandler, "Option").ToString();
+                            objMFOrderInfo.SipStartDate = Convert.ToDateTime(objMFOrderInfo.SipStartDate).ToString(Constants.CONST_SIP_DATE_FORMAT);
+                            objMFOrderInfo.SipDates = gridControl.GetCellValue(pRowHandler, "SIPDate").ToString();
+                            objMFOrderInfo.SipEndDate = gridControl.GetCellValue(pRowHandler, "SIPEndDate").ToString();
+                            objMFOrderInfo.SipSeq = gridControl.GetCellValue(pRowHandler, "SIPRefNo").ToString();
+                            objMFOrderInfo.DividOption = gridControl.GetCellValue(pRowHandler, "Option").ToString();
                             SetPlanOption(objMFOrderInfo);
-                            objMFOrderInfo.OrderStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
+                            objMFOrderInfo.RequestStatus = gridControl.GetCellValue(pRowHandler, "OrderStatus").ToString();
                             break;
                         }
                     case Constants.MFOrderType.Purchase:
@@ -2002,12 +2002,12 @@ namespace Pelralix.TradeTiger.MFOrderReport
                         break;
                 }
                 #endregion
-                RaiseTickRequest(Constants.CONST_EXCHANGE_MFUND, objMFOrderInfo.MarketWatchItem);
+                RaiseTickRequest(Constants.CONST_EXCHANGE_MFUND, objMFOrderInfo.SchemeCode);
                 if (OnModifyOrder != null)
                 {
                     OnModifyOrder(objMFOrderInfo);
                 }
-                this.ShowOrderEntry(objMFOrderInfo.MarketWatchItem, objMFOrderInfo.ScripCode);
+                this.ShowOrderEntry(objMFOrderInfo.SchemeCode, objMFOrderInfo.ScripCode);
 
                 return objMFOrderInfo;
             }
@@ -2025,22 +2025,22 @@ namespace Pelralix.TradeTiger.MFOrderReport
         /// </summary>
         private static void SetPlanOption(MFOrderInfo orderInfo)
         {
-            string option = orderInfo.DividendOption.Trim();
+            string option = orderInfo.DividOption.Trim();
             if (option != null)
             {
                 switch (option)
                 {
                     case Constants.CONST_OPTION_1:
-                        orderInfo.DividendOption = Constants.CONST_DIVIDEND_OPTION;
+                        orderInfo.DividOption = Constants.CONST_DIVIDEND_OPTION;
                         orderInfo.SchemePlanOption = Constants.CONST_PLAN_OPTION_1;
                         break;
                     case Constants.CONST_OPTION_2:
-                        orderInfo.DividendOption = Constants.CONST_DIVIDEND_OPTION;
+                        orderInfo.DividOption = Constants.CONST_DIVIDEND_OPTION;
                         orderInfo.SchemePlanOption = Constants.CONST_PLAN_OPTION_2;
                         break;
                     case Constants.CONST_OPTION_3:
                         orderInfo.SchemePlanOption = Constants.CONST_PLAN_OPTION_2;
-                        orderInfo.DividendOption = Constants.CONST_GROWTH_OPTION;
+                        orderInfo.DividOption = Constants.CONST_GROWTH_OPTION;
                         break;
                 }
             }
@@ -2242,7 +2242,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
             }
         }
 
-        public void OrderReportResponse(List<OrderReportResponce> para)
+        public void ParseMFOrderReport(List<OrderReportResponce> para)
         {
             try
             {
@@ -2302,7 +2302,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
             }
         }
 
-        public void SipOrderResponse(List<SIPOrderReportResponce> para)
+        public void ParseMFSIPOrderReport(List<SIPOrderReportResponce> para)
         {
             try
             {
@@ -2318,7 +2318,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                                 {
                                     try
                                     {
-                                        string status = res.Status.Trim();
+                                        string status = res.RequestStatus.Trim();
                                         if (status != null)
                                         {
                                             // "Not Triggered" and "In Process" are both shown as
@@ -2326,17 +2326,17 @@ namespace Pelralix.TradeTiger.MFOrderReport
                                             // filter matches them.
                                             if ((status == "Not Triggered") || (status == "In Process"))
                                             {
-                                                res.Status = Constants.CONST_STATUS_PENDING;
+                                                res.RequestStatus = Constants.CONST_STATUS_PENDING;
                                             }
                                         }
-                                        if (!string.IsNullOrEmpty(res.SchemeCode))
+                                        if (!string.IsNullOrEmpty(res.SchCode))
                                         {
                                             // The row's group is filled from the scrip master when
                                             // one is found. A failing row is logged and skipped,
                                             // so the other rows still load.
-                                            if (!string.IsNullOrEmpty(((MFMaster)Constants.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchemeCode)).Group))
+                                            if (!string.IsNullOrEmpty(((MFMaster)Utility.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchCode)).Group))
                                             {
-                                                res.Group = ((MFMaster)Constants.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchemeCode)).Group;
+                                                res.Group = ((MFMaster)Utility.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchCode)).Group;
                                             }
                                         }
                                         lstSipOrder.Add(res);
@@ -2374,19 +2374,19 @@ namespace Pelralix.TradeTiger.MFOrderReport
                         {
                             try
                             {
-                                string status = res.Status.Trim();
+                                string status = res.RequestStatus.Trim();
                                 if (status != null)
                                 {
                                     if ((status == "Not Triggered") || (status == "In Process"))
                                     {
-                                        res.Status = Constants.CONST_STATUS_PENDING;
+                                        res.RequestStatus = Constants.CONST_STATUS_PENDING;
                                     }
                                 }
-                                if (!string.IsNullOrEmpty(res.SchemeCode))
+                                if (!string.IsNullOrEmpty(res.SchCode))
                                 {
-                                    if (!string.IsNullOrEmpty(((MFMaster)Constants.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchemeCode)).Group))
+                                    if (!string.IsNullOrEmpty(((MFMaster)Utility.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchCode)).Group))
                                     {
-                                        res.Group = ((MFMaster)Constants.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchemeCode)).Group;
+                                        res.Group = ((MFMaster)Utility.GetScripMaster(Constants.CONST_EXCHANGE_MFUND, res.SchCode)).Group;
                                     }
                                 }
                                 lstSipOrder.Add(res);
@@ -2414,7 +2414,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
             }
         }
 
-        public void PortfoliioReportResponse(List<PortfolioResponce> para)
+        public void ParseMFPortfolioReport(List<PortfolioResponce> para)
         {
             try
             {
@@ -2472,7 +2472,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
             }
         }
 
-        public void PositionReportResponse(List<PositionReportResponse> para)
+        public void ParseMFRepPositionReport(List<PositionReportResponse> para)
         {
             try
             {
@@ -2494,7 +2494,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                                     lstPosition.Add(res);
                                     cusItem = new MarketWatchItem();
                                     cusItem.Exchange = Constants.CONST_EXCHANGE_MFUND;
-                                    cusItem.ScripCode = res.SchemeCode;
+                                    cusItem.ScripCode = res.SchCode;
                                     lstMFMarketWatch.Add(cusItem);
                                 }
                                 gridControl.ItemsSource = lstPosition;
@@ -2521,7 +2521,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                             lstPosition.Add(res);
                             cusItem = new MarketWatchItem();
                             cusItem.Exchange = Constants.CONST_EXCHANGE_MFUND;
-                            cusItem.ScripCode = res.SchemeCode;
+                            cusItem.ScripCode = res.SchCode;
                             lstMFMarketWatch.Add(cusItem);
                         }
                         gridControl.ItemsSource = lstPosition;
@@ -2536,7 +2536,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
                     }
                 }
                 // After loading, every position's scheme is sent as one market-watch batch so that
-                // ticks start flowing into UpdateMarketPrice. This runs outside the lock and
+                // ticks start flowing into UpdatePrice. This runs outside the lock and
                 // outside the dispatcher call.
                 if (OnMultipleScripAdded != null)
                 {
@@ -2549,7 +2549,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
             }
         }
 
-        public void CashStatementResponse(List<CashStatementResponce> para)
+        public void ParseMFCashStatementResponce(List<CashStatementResponce> para)
         {
             try
             {
@@ -2593,7 +2593,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
             }
         }
 
-        public void CustomerProfileResponse(List<CustomerProfileResponce> para)
+        public void ParseMFRepCustomerProfileResponce(List<CustomerProfileResponce> para)
         {
             try
             {
@@ -2637,7 +2637,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
             }
         }
 
-        public void SIPHistoryResponse(List<SIPOrderHistoryResponce> para)
+        public void ParseMFSIPOrderHistory(List<SIPOrderHistoryResponce> para)
         {
             try
             {
@@ -2697,7 +2697,7 @@ namespace Pelralix.TradeTiger.MFOrderReport
             }
         }
 
-        public void NamineeDetailsResponce(List<NamineeDetailsResponce> para)
+        public void ParseMFRepNamineeDetails(List<NamineeDetailsResponce> para)
         {
             try
             {
@@ -2759,11 +2759,11 @@ namespace Pelralix.TradeTiger.MFOrderReport
         {
             // Decimal-only key filtering keeps the transfer amounts numeric before they are sent
             // as text.
-            txtNseToMF.DecimalKey(e);
+            GraphSettings.ControlExtensions.IsNumericKey(txtNseToMF, e, true);
         }
         private void TxtMFToNse_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            txtMFToNse.DecimalKey(e);
+            GraphSettings.ControlExtensions.IsNumericKey(txtMFToNse, e, true);
         }
     }
 }

@@ -5,16 +5,12 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using Evranor;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
-using RibbonControlsLibrary;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.Tools;
-using DevExpress.Printing.Native;
 using System.Collections.Generic;
-using Pelralix.TradeTiger.Global.LinkManager;
 
 namespace Pelralix.TradeTiger.Research.Controls
 {
@@ -194,7 +190,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 							// In table view each selected row is an AdvancedResearchCall that
 							// expands into several ResearchCallBaseData items; 2 selected rows
 							// with 3 legs each add 6 items.
-							if (parentView.CurrentViewType.Equals("TableView"))
+							if (parentView.View is DevExpress.Xpf.Grid.TableView)
 							{
 								foreach (int i in ((DevExpress.Xpf.Grid.TableView)(parentView.View)).GetSelectedRowHandles())
 								{
@@ -262,7 +258,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 					{
 						try
 						{
-							if (parentView.CurrentViewType.Equals("TableView"))
+							if (parentView.View is DevExpress.Xpf.Grid.TableView)
 							{
 								foreach (int i in ((DevExpress.Xpf.Grid.TableView)(parentView.View)).GetSelectedRowHandles())
 								{
