@@ -224,7 +224,7 @@ namespace Pelralix.TradeTiger.Portfolio
                 if (string.IsNullOrEmpty(clientId))
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult userSelection = CustomMessageBox.CustomMessageBox.Show(
-                        Messages.PF_NOT_CONNECTED_CUSTOMSERVER, Titles.INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                        Messages.PF_NOT_CONNECTED_CUSTOMSERVER, Constants.INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                     return;
                 }
                 // raise event
@@ -251,8 +251,8 @@ namespace Pelralix.TradeTiger.Portfolio
                 GetVirtualEquityTabAllPosition virtualEquityScripRequest = new GetVirtualEquityTabAllPosition();
                 // The id is passed through unchanged, and the request is serialized by its
                 // ToString.
-                virtualEquityScripRequest.PortfolioIds = portfolioId;
-                virtualEquityScripRequest.TransCode = (int)transCode;
+                virtualEquityScripRequest.PortfolioID = portfolioId;
+                virtualEquityScripRequest.Header = new OrderReportHeader { TransactionCode = ((int)transCode).ToString() };
 
                 if (OnOrderReportRequest != null)
                 {
@@ -279,8 +279,8 @@ namespace Pelralix.TradeTiger.Portfolio
             {
                 GetVirtualEquityDetailsScripwise virtualEquityScripRequest = new GetVirtualEquityDetailsScripwise();
                 // This request carries the scrip id as well as the portfolio id.
-                virtualEquityScripRequest.PortfolioIds = portfolioId;
-                virtualEquityScripRequest.TransCode = (int)transCode;
+                virtualEquityScripRequest.PortfolioID = portfolioId;
+                virtualEquityScripRequest.Header = new OrderReportHeader { TransactionCode = ((int)transCode).ToString() };
                 virtualEquityScripRequest.ScripID = scripID;
 
                 if (OnOrderReportRequest != null)

@@ -35,13 +35,13 @@ namespace Pelralix.TradeTiger.Portfolio
             this.DataContext = m_ViewModel;
 
             // ToList makes a copy, so the ALL entry inserted below does not enter the global list.
-            m_ViewModel.PortfolioList = Global.Global.Instance.GetPortfolioList().ToList();
+            m_ViewModel.PortfolioList = PortfolioData.Reference.GeAlltPortfolio().ToList();
 
             // The ALL entry sits at index 0 to match SelectedIndex="0". Its empty name is also
             // sent as a report request on load.
             m_ViewModel.PortfolioList.Insert(0, new ReportServices.Portfolio()
             {
-                PortfolioName = string.Empty,
+                Portfolio_Name = string.Empty,
                 Description = "ALL",
                 UserEditable = false
             });
@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.Portfolio
             // requests.
             foreach (var obj in m_ViewModel.PortfolioList)
             {
-                GetReport(TradeRequestTranCode.PortfolioSummarySingle, obj.PortfolioName);
+                GetReport(TradeRequestTranCode.PortfolioSummarySingle, obj.Portfolio_Name);
             }
         }
 

@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.Portfolio
 		{
 			equityMFSummaryData = new ObservableCollection<object>();
 
-			IEnumerable<Dictionary<string, object>> summaryRows = Global.Global.Instance.GetEquityMFSummaryData();
+			IEnumerable<Dictionary<string, object>> summaryRows = ReportServices.PortfolioData.Reference.GetEquityMFData();
 
 			foreach (Dictionary<string, object> row in summaryRows)
 			{

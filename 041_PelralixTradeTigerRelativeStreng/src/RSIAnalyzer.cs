@@ -10,6 +10,8 @@ namespace Pelralix.TradeTiger.RelativeStrength {
         private EventHandler<RSIDataEventArg> onRsiDataIn;
         public CQueue<string[]> queue = new CQueue<string[]>("RSI");
         public List<string> lstReqID = new List<string>();
+        public static bool GraphInverted;
+        public static readonly RSIDictionary RSDictionary = new RSIDictionary();
 
         public event EventHandler<RSIDataEventArg> OnRsiDataIn {
             add {
@@ -759,6 +761,17 @@ namespace Pelralix.TradeTiger.RelativeStrength {
                 GeneralEvents.Reference.RaiseExceptionHandler(this, "Method Name :: UpdateRSIDataByte<br> Error :: " + exception.ToString());
             }
             return null;
+        }
+    }
+
+    /// <summary>
+    /// The relative strength rows received, by index code; a later list replaces the earlier one.
+    /// </summary>
+    public class RSIDictionary : Dictionary<string, List<RSIDataSelective>> {
+        public void AddOrUpdate(string key, List<RSIDataSelective> value) {
+            lock (this) {
+                this[key] = value;
+            }
         }
     }
 }

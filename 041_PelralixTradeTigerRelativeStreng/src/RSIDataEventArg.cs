@@ -21,6 +21,10 @@ namespace Pelralix.TradeTiger.RelativeStrength
             get { return responseType; }
             set { responseType = value; }
         }
+        /// <summary>
+        /// "ALLTIME" marks the all-time figures; any other value the period figures.
+        /// </summary>
+        public string RSType { get; set; }
         public List<RSIDataSelective> RSIData
         {
             get { return rsiData; }

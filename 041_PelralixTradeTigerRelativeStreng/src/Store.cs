@@ -104,6 +104,10 @@ namespace Pelralix.TradeTiger.RelativeStrength
             set;
         }
 
+        public string Symbol { get; set; }
+        public string Expiry { get; set; }
+        public double CMP { get; set; }
+
 
     }
     #endregion Class Store

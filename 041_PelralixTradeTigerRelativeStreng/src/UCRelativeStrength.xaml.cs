@@ -9,7 +9,7 @@ using System.Windows.Threading;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
 using System.Linq;
-using DevExpress.Xpf.Editors;
+using DevExpress.Xpf.Charts;
 using System.Threading;
 
 namespace Pelralix.TradeTiger.RelativeStrength
@@ -85,38 +85,6 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
         #endregion STRING VARIABLES
 
-        #region CONTROLS
-
-        internal TextBlock txtHeader;
-        internal RadioButton rbtnCash;
-        internal RadioButton rbtnFnO;
-        internal ComboBox cmbIndexSeleted;
-        internal ComboBox cmbCompareIndex;
-        internal ComboBox cmbOptionExpiry;
-        internal Button btnShow;
-        internal Button btnRefresh;
-        internal Button btnAddToMarketWatch;
-        internal Button btnClear;
-        internal CheckBox chkDefaultIndex;
-        internal RadioButton rbtnAllIndices;
-        internal Button btnInvert;
-        internal DevExpress.Xpf.Charts.ChartControl chartControl1;
-        internal DevExpress.Xpf.Charts.BarSideBySideSeries2D barSeries;
-        internal MenuItem mnuBuy;
-        internal MenuItem mnuSell;
-        internal MenuItem mnuChart;
-        internal MenuItem mnuTradeCalculator;
-        internal MenuItem mnuAddToMarketWatch;
-        internal MenuItem mnuSubscribe;
-        internal MenuItem mnuUnsubscribe;
-        internal MenuItem mnuInvert;
-        internal MenuItem mnuRefresh;
-        internal MenuItem mnuExport;
-        internal DevExpress.Xpf.Charts.Title chartTitle;
-        internal System.Windows.Controls.Primitives.Popup popup1;
-        internal TextEdit txtToolTip;
-
-        #endregion CONTROLS
 
         #endregion Variables
 
@@ -132,7 +100,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
             InitializeComponent();
             FTConstant.IsRelativeStrengthClosed = false;
             this.Dispatcher.UnhandledException += new DispatcherUnhandledExceptionEventHandler(Dispatcher_UnhandledException);
-            chartControl1.CustomDrawSeriesPoint += new DevExpress.Xpf.Charts.CustomDrawSeriesPointEventHandler(chartControl1_CustomDrawSeriesPoint);
+            chartControl1.CustomDrawSeriesPoint += new CustomDrawSeriesPointEventHandler(chartControl1_CustomDrawSeriesPoint);
             chartControl1.MouseMove += new MouseEventHandler(chartControl1_MouseMove);
             chartControl1.MouseLeave += new MouseEventHandler(chartControl1_MouseLeave);
             storeObj = new CStore();
@@ -155,19 +123,19 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
         #region Public Events
 
-        public delegate void OnFeedRequestHanlder(List<ScripDetail> ScripDetails, List<MarketWatchItem> ScripList, string MWName);
-        public event OnFeedRequestHanlder OnFeedRequest;
-
-        public delegate void OnInvokeGraphHandler(Arguments argument, int tabId);
+        public delegate void OnInvokeGraphHandler(object sender, string exchangeName, string scripCode);
         public event OnInvokeGraphHandler OnInvokeGraph;
 
-        public delegate void OnTradeCalculatorHandler(string exchange, string scripCode, string scripName, decimal cmp);
-        public event OnTradeCalculatorHandler OnTradeCalculatorInitiation;
+        public delegate void OnTradeCalculatorHandler();
+        public event OnTradeCalculatorHandler OnTradeCalculator;
 
-        public delegate void OnSubscriptionHandler(string scripCode, bool isSubscribed);
+        public delegate void OnSubscriptionHandler();
         public event OnSubscriptionHandler OnSubscription;
 
-        public delegate void OnAddToMWandSaveScripListHandler(bool isMWNameNew, string mwName);
+        public delegate void OnFeedRequestHanlder(string sData);
+        public event OnFeedRequestHanlder OnFeedRequest;
+
+        public delegate void OnAddToMWandSaveScripListHandler(Constants.BullBearNames sender, List<MarketWatchItem> e);
         public event OnAddToMWandSaveScripListHandler OnAddToMWandSaveScripList;
 
         #endregion Public Events
@@ -188,7 +156,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     // The batch is treated as non-empty: its first element's RSType decides how
                     // the whole batch is processed, so an empty array would throw inside the
                     // dispatched delegate rather than here.
-                    RSIDataEventArg[] dataEventArg = queue.Dequeue();
+                    RSIDataEventArg[] dataEventArg = { queue.Dequeue() };
                     // BeginInvoke does not wait, so this loop can dequeue the next batch before
                     // the previous one has been drawn. Each delegate captures its own dataEventArg
                     // because the variable is declared inside the loop.
@@ -409,6 +377,87 @@ namespace Pelralix.TradeTiger.RelativeStrength
             {
                 FTLogFile.WriteFTLog(GeneralEvents.Reference, this, "FillData " + ex.Message + " StackTrace " + ex.StackTrace);
             }
+        }
+
+
+        /// <summary>
+        /// Fills the index pickers and the expiry list.
+        /// </summary>
+        private void InitializeControls()
+        {
+            FillData();
+        }
+
+        public void InitializeRelativeStrengthSetting()
+        {
+            FillData();
+        }
+
+        /// <summary>
+        /// Refills the pickers and draws the last relative strength list again.
+        /// </summary>
+        public void Refresh()
+        {
+            FillData();
+            DrawRSChart(_rsDisplayList);
+        }
+
+        private void ProRsCode(RSIDataEventArg[] batch)
+        {
+            List<RSIDataSelective> rows = batch.Where(b => b != null).SelectMany(b => b.RSIData).ToList();
+            ProcessAddToRsDictionary(rows);
+            _rsDisplayList = rows;
+            DrawRSChart(rows);
+        }
+
+        private void ProAllTimeCode(RSIDataEventArg[] batch)
+        {
+            List<RSIDataSelective> rows = batch.Where(b => b != null).SelectMany(b => b.RSIData).ToList();
+            ProcessAddAllTimePerToRsDictionary(rows);
+            _allTimeRSList = rows;
+            DrawRSChart(rows);
+        }
+
+        /// <summary>
+        /// One bar a scrip at its relative strength; the tag carries the row for the tooltip.
+        /// </summary>
+        private void DrawRSChart(List<RSIDataSelective> rows)
+        {
+            barSeries.Points.Clear();
+            if (rows == null)
+            {
+                return;
+            }
+            foreach (RSIDataSelective row in rows)
+            {
+                SeriesTag tag = new SeriesTag { ScripName = row.ScripName, PeriodName = row.PeriodName, PerChange = row.PerChange, RSI = (double)row.RSI, Symbol = row.ScripName, Expiry = row.PeriodName, CMP = (double)row.NewValue };
+                barSeries.Points.Add(new SeriesPoint { Argument = row.ScripName, Value = (double)row.RSI, Tag = tag });
+            }
+            btnAddToMarketWatch.IsEnabled = rows.Count > 0;
+        }
+
+        /// <summary>
+        /// A scrip at or above 100 (stronger than its index) is drawn green, one below it red.
+        /// </summary>
+        private void chartControl1_CustomDrawSeriesPoint(object sender, CustomDrawSeriesPointEventArgs e)
+        {
+            SeriesTag tag = e.SeriesPoint.Tag as SeriesTag;
+            if (tag == null)
+            {
+                return;
+            }
+            e.SeriesPointDrawOptions.Color = tag.RSI >= 100 ? System.Windows.Media.Colors.Green : System.Windows.Media.Colors.Red;
+            e.LabelText = Math.Round(tag.RSI, 2).ToString();
+        }
+
+        private bool IsIndexAvailable(string indexCode)
+        {
+            return MarketData.NCIndexMaster.Values.Any(index => index.IndexCode == indexCode);
+        }
+
+        private static string FormatExpiry(string expiry)
+        {
+            return DataStore.GetExpiryDateFromString(expiry);
         }
 
         #endregion Private/Internal Events

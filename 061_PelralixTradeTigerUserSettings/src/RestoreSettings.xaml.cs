@@ -4,11 +4,6 @@ using System.Windows.Controls;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
 using System.Diagnostics;
-using Pelralix.TradeTiger.Global.Enums;
-using Pelralix.TradeTiger.UserSettings.SettingsModel;
-using Pelralix.TradeTiger.Tools.Constant;
-using Pelralix.TradeTiger.Global.Interfaces.Model;
-using OPTSettings = Pelralix.TradeTiger.Global.OPTSettings;
 
 namespace Pelralix.TradeTiger.UserSettings
 {

@@ -14,7 +14,7 @@ using Color = System.Drawing.Color;
 
 namespace Pelralix.TradeTiger.UserSettings
 {
-	public partial class UserSettingsControl : UserControl, IComponentConnector, IStyleConnector
+	public partial class UserSettingsControl : UserControl
 	{
 		private void btnGeneralDef_Click(object sender, RoutedEventArgs e)
 		{

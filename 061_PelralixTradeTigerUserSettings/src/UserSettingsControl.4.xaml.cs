@@ -4,17 +4,12 @@ using System.Windows;
 using System.Windows.Controls;
 using Pelralix.TradeTiger.Global;
 using DevExpress.Xpf.Grid;
-using Pelralix.TradeTiger.Scrip;
-using DevExpress.Xpf.Editors.Popups;
-using Pelralix.TradeTiger.CommonLibrary;
 using Pelralix.TradeTiger.DataModel;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using Pelralix.TradeTiger.Tools;
 using System.Windows.Controls.Primitives;
-using Pelralix.TradeTiger.ReportServices.Local;
 using static Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.Links.Model;
 using Pelralix.TradeTiger.ReportServices;
 
 namespace Pelralix.TradeTiger.UserSettings

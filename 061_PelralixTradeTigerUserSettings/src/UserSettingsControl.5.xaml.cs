@@ -22,7 +22,7 @@ using System.Windows.Interop;
 
 namespace Pelralix.TradeTiger.UserSettings
 {
-    public partial class UserSettingsControl : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class UserSettingsControl : System.Windows.Controls.UserControl
     {
         /// <summary>
         /// Pushes the panel's font, colours and column layout into both MarketWatchSettings and

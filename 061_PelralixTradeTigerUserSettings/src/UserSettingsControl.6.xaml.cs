@@ -1,9 +1,7 @@
-using Folder;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Tools.Storage;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +11,6 @@ using System.Windows.Forms;
 using System.Windows.Input;
 using MessageBox = System.Windows.MessageBox;
 using CheckBox = System.Windows.Controls.CheckBox;
-using Pelralix.TradeTiger.Commands;
 using FontDialog = System.Windows.Forms.FontDialog;
 using System.Windows.Media;
 using Color = System.Drawing.Color;
