@@ -1,5 +1,4 @@
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.RefObj;
 using Pelralix.TradeTiger.Tools;
 
 namespace Pelralix.TradeTiger.RelativeStrength
@@ -104,6 +103,10 @@ namespace Pelralix.TradeTiger.RelativeStrength
             get;
             set;
         }
+
+        public string Symbol { get; set; }
+        public string Expiry { get; set; }
+        public double CMP { get; set; }
 
 
     }
