@@ -1,8 +1,5 @@
 using System;
 using System.Windows;
-using Pelralix.TradeTiger.NewsandEventsNew.Model;
-using Pelralix.TradeTiger.NewsandEvents.Util;
-using Pelralix.TradeTiger.NewsandEvents.Facade;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.OrderServices;
 using Pelralix.TradeTiger.MenuContainer;

@@ -55,7 +55,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
         public int visiblerowcount;
         DevExpress.Xpf.Grid.GridSortInfo sortInfo;
         public List<MarketWatchItem> dpfna;
-        TodaysFNAEvents fnaevents ;
+        TodaysEvents fnaevents ;
         public bool Flashfnanews;
         DevExpress.Xpf.Grid.TableViewHitInfo rowHitInfo;
 
@@ -1041,12 +1041,12 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     {
         if (this.grdFNA.ItemsSource != null)
         {
-            FNA.Refernce.SubscribeFeed((IList<FNAModel>)this.sourcesBehavior.PagedItems);
+            FNA.Refernce.SubscribeFeed((IList<FNAModel>)this.sourcesBehavior.Items);
         }
         hideAllButtons();
         if (!Flashfnanews)
         {
-            fnaevents = new TodaysFNAEvents();
+            fnaevents = new TodaysEvents();
             this.grdTodaysEvents.Children.Add(fnaevents);
             Flashfnanews = true;
         }

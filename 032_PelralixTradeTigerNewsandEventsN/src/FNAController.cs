@@ -1,4 +1,3 @@
-using DevExpress.Export;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

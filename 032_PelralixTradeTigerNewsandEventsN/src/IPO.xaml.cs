@@ -16,7 +16,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using static Pelralix.TradeTiger.Global.Constants;
-using Pelralix.TradeTiger.NewsandEvents;
 using System.Collections;
 using Pelralix.TradeTiger.Tools;
 using DevExpress.Xpf.Core;

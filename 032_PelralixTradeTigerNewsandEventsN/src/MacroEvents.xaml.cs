@@ -13,7 +13,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Tools;
-using DevExpress.Xpf.Grid.Hierarchy;
 using DevExpress.Xpf.Core;
 namespace Pelralix.TradeTiger.NewsandEventsNew
 {

@@ -13,7 +13,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     public class NewEvents
     {
         private Dictionary<string, string> arrOfRequests;
-        HeaderRequest _headerrequest;
+        HeaderRequest _headerrequest = new HeaderRequest();
         public NewEvents()
         {
             // Insertion order sets the wire order: ExchCode, Code, Header, Version, Scripcode.

@@ -12,7 +12,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
     public class NewEventsEarnings
     {
         private Dictionary<string, string> arrOfRequests;
-        HeaderRequest _headerrequest;
+        HeaderRequest _headerrequest = new HeaderRequest();
 
         public NewEventsEarnings()
         {

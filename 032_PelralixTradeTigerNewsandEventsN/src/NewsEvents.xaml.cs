@@ -102,8 +102,8 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
 
         public ObservableCollection<NewsModel> newsModelList = new ObservableCollection<NewsModel>();
 
-        ObservableCollection<NewsViewData> _NewsView;
-        public ObservableCollection<NewsViewData> NewsView { get { return _NewsView; } set { _NewsView = value; } }
+        ObservableCollection<StockBoard.NewsView> _NewsView;
+        public ObservableCollection<StockBoard.NewsView> NewsView { get { return _NewsView; } set { _NewsView = value; } }
 
         /// <summary>
         /// The combo box is bound to this plain List, which raises no change notifications. Every
@@ -2169,7 +2169,7 @@ namespace Pelralix.TradeTiger.NewsandEventsNew
                 }
             }
             istockslist = null;
-            SourcesBehavior.Reference.MarketWatchSettingsClearInterestingScrim("Source=ucnewsmodule;");
+            SourcesBehavior.Reference.RemoveSource("ucnewsmodule");
 
         }
 

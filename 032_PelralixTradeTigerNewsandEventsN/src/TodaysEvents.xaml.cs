@@ -1,5 +1,5 @@
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Constants;
+using static Pelralix.TradeTiger.Global.Constants;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

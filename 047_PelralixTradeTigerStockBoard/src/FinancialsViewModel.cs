@@ -1,7 +1,6 @@
 using Pelralix.TradeTiger.Global;
 using System;
 using System.Data;
-using YD.Tools;
 
 namespace Pelralix.TradeTiger.StockBoard
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Data.Model;
 using Pelralix.TradeTiger.Data;
 using System.Collections.ObjectModel;
 using System.Data;

@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.Data;
-using Pelralix.TradeTiger.Data.Model;
 
 namespace Pelralix.TradeTiger.StockBoard
 {

@@ -1,4 +1,5 @@
 using System;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.StockBoard
 {

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Global;
 using System.Windows;
-using YD.Tools;
 
 namespace Pelralix.TradeTiger.StockBoard
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Threading;
-using Pelralix.TradeTiger.DataModel.GlobalObjects;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
 

@@ -1,13 +1,7 @@
-using DevExpress.Xpf.Controls;
 using Pelralix.TradeTiger.Data;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.StockBoard.Extensions;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Tools.DataCrossing;
-using Pelralix.TradeTiger.Tools.Services;
-using Pelralix.TradeTiger.Tools.Services.StockBoardService.StockDataService;
-using Pelralix.TradeTiger.Tools.Services.WCFServiceClients;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -11,7 +11,7 @@ namespace Pelralix.TradeTiger.StockBoard
     using System.Linq;
 
     using Global;
-    using Global.Constants;
+    using static Global.Constants;
 
     using Tools;
     #endregion

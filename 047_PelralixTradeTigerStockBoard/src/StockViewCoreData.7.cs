@@ -1,7 +1,7 @@
 namespace Pelralix.TradeTiger.StockBoard
 {
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Global.Constants;
+    using static Pelralix.TradeTiger.Global.Constants;
     using System;
     using System.Collections.Generic;
     using System.Data;

@@ -2,15 +2,11 @@ namespace Pelralix.TradeTiger.StockBoard
 {
     using DevExpress.Xpf.Core;
     using DevExpress.Xpf.Grid;
-    using DevExpress.Xpf.Grid.TreeList;
-    using Pelralix.TradeTiger.Base;
     using Pelralix.TradeTiger.Data;
     using Pelralix.TradeTiger.DataModel;
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Global.Constants;
+    using static Pelralix.TradeTiger.Global.Constants;
     using Pelralix.TradeTiger.OrderServices;
-    using Pelralix.TradeTiger.PortfolioWatch;
-    using Pelralix.TradeTiger.Settings;
     using Pelralix.TradeTiger.Tools;
     using System;
     using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using Pelralix.TradeTiger.Global;
 using System.Collections.Generic;
 using System.Linq;
-using YD.Tools;
 
 namespace Pelralix.TradeTiger.StockBoard
 {

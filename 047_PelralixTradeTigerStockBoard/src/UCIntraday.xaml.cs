@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using Pelralix.TradeTiger.Global;
 using DevExpress.Xpf.Grid;
 using DevExpress.Data;
-using Pelralix.TradeTiger.Data.StockDataProvider;
 
 namespace Pelralix.TradeTiger.StockBoard
 {

@@ -1,7 +1,6 @@
 namespace Pelralix.TradeTiger.StockBoard
 {
     using DevExpress.Xpf.Grid;
-    using Pelralix.TradeTiger.Data.StockDataProvider;
     using Pelralix.TradeTiger.DataModel;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Tools;

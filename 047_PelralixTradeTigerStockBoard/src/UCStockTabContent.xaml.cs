@@ -1,12 +1,7 @@
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
-using Pelralix.TradeTiger.BackOffice;
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.News;
-using Pelralix.TradeTiger.StockView;
-using Pelralix.TradeTiger.TradeWatch;
-using PelralixCommon;
 using System;
 using System.Collections;
 using System.Collections.Generic;
