@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using CalroVia;
+using Pelralix.TradeTiger.StrategySetting;
+using Xunit;
+
+namespace TradeTiger.Tests
+{
+    // The strategy settings line the strategy log writes for a pair strategy.
+    public class StrategySettingTests
+    {
+        // Every field stands between separators, the id first after its label.
+        [Fact]
+        public void SettingsLineHoldsTheFieldsInOrderBetweenSeparators()
+        {
+            var master = new CStrategyMaster { StgyMasterId = 7, customerid = 12, customer = "C1", StgyName = "Pair", Token1 = 101, Token2 = 102 };
+
+            string[] fields = master.ToString().Split(new[] { CStrategyMaster.sep }, StringSplitOptions.None);
+
+            Assert.Equal("", fields[0]);
+            Assert.Equal("StrategyMaster: 7", fields[1]);
+            Assert.Equal(new[] { "12", "C1", "Pair", "101", "102" }, fields.Skip(2).Take(5));
+            Assert.Equal("", fields.Last());
+        }
+    }
+
+    // The AmiBroker plug-in, run against a stand-in of AmiBroker's automation object.
+    public class AmiBrokerPlugInTests : IDisposable
+    {
+        private readonly string root = Path.Combine(Path.GetTempPath(), "amibroker" + Guid.NewGuid().ToString("N"));
+        private string Formats => Path.Combine(root, "Formats");
+
+        public AmiBrokerPlugInTests()
+        {
+            Directory.CreateDirectory(Formats);
+            File.WriteAllText(Formats + "\\import.types", "Default (*.*)|*.*|default.format" + Environment.NewLine);
+            File.WriteAllText(Path.Combine(root, "dorridex.format"), "$FORMAT Ticker,DateTime,Close,Volume");
+            DorridexAmiBrokerPlugIn.AmiBroker = new Broker.Application { DatabasePath = Path.Combine(root, "Data") };
+        }
+
+        public void Dispose()
+        {
+            DorridexAmiBrokerPlugIn.AmiBroker = null;
+            Directory.Delete(root, true);
+        }
+
+        // Starting registers the import format once, copies the format file and shows AmiBroker.
+        [Fact]
+        public void StartRegistersTheFormatOnceAndShowsAmiBroker()
+        {
+            var plugIn = new DorridexAmiBrokerPlugIn();
+
+            Assert.Equal("SUCCESS", plugIn.StartAmiBroker(Path.Combine(root, "dorridex.format")));
+            Assert.Equal("SUCCESS", plugIn.StartAmiBroker(Path.Combine(root, "dorridex.format")));
+
+            Assert.Equal(1, File.ReadAllLines(Formats + "\\import.types").Count(l => l == "dorridex Format (*.*)|*.*|dorridex.format"));
+            Assert.True(File.Exists(Formats + "\\dorridex.format"));
+            Assert.Equal(1, (int)DorridexAmiBrokerPlugIn.AmiBroker.visible);
+        }
+
+        // A tick becomes the quotation of its second, all four prices at the traded price.
+        [Fact]
+        public void TickBecomesAQuotationAtTheTradedPrice()
+        {
+            var plugIn = new DorridexAmiBrokerPlugIn();
+
+            Assert.Equal("1", plugIn.Tick("NIFTY", new DateTime(2024, 1, 5, 9, 15, 3), "21750.5", "75"));
+
+            Broker.Quotation quote = ((Broker.Application)DorridexAmiBrokerPlugIn.AmiBroker).Stocks["NIFTY"].Quotations[new DateTime(2024, 1, 5, 9, 15, 3)];
+            Assert.Equal(21750.5f, quote.Open);
+            Assert.Equal(21750.5f, quote.Close);
+            Assert.Equal(75f, quote.Volume);
+        }
+
+        // Back-fill hands the lines to AmiBroker's import under the registered format.
+        [Fact]
+        public void BackfillImportsTheLinesUnderTheRegisteredFormat()
+        {
+            var plugIn = new DorridexAmiBrokerPlugIn();
+
+            Assert.Equal("SUCCESS", plugIn.Backfilldata(new List<string> { "NIFTY,2024-01-05 09:15:00,21750,10", "NIFTY,2024-01-05 09:16:00,21752,5" }));
+
+            var host = (Broker.Application)DorridexAmiBrokerPlugIn.AmiBroker;
+            Assert.Equal(new[] { "NIFTY,2024-01-05 09:15:00,21750,10", "NIFTY,2024-01-05 09:16:00,21752,5" }, host.Imported["dorridex.format"]);
+            Assert.Equal(1, host.RefreshCount);
+        }
+
+        // Without a running AmiBroker a tick is not taken: the error text comes back instead of "1".
+        [Fact]
+        public void TickWithoutAmiBrokerReturnsTheError()
+        {
+            DorridexAmiBrokerPlugIn.AmiBroker = null;
+
+            string result = new DorridexAmiBrokerPlugIn().Tick("NIFTY", DateTime.Now, "1", "1");
+
+            Assert.NotEqual("1", result);
+            Assert.False(string.IsNullOrEmpty(result));
+        }
+    }
+}
