@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Threading;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Global;
-using Pelralix.Animation;
 using System.Windows.Data;
 using System.Windows.Controls.Primitives;
 using System.Windows.Interop;
@@ -18,8 +17,8 @@ using System.Data;
 using System.Diagnostics;
 using System.Xml.Serialization;
 using Pelralix.HTMLParser;
-using Pelralix.TradeTiger.ViewModel;
 using System.Linq;
+using System.Collections.Generic;
 
 
 namespace Pelralix.Chat
@@ -54,6 +53,16 @@ namespace Pelralix.Chat
         }
 
         bool IsMsgrClicked = true;
+
+        /// <summary>
+        /// The signed-in user's state, set by the messenger window through SetLogin.
+        /// </summary>
+        private CLogin login = null;
+
+        DataTable dtCallSent, dtCallReceived, dtSqrOffSent, dtSqrOffReceived;
+        ObservableCollectionEx<CNews> myList;
+        List<string> lstStatus;
+        FlashAxControl flashPlayer;
 
         public CLogin SetLogin
         {
@@ -291,20 +300,20 @@ namespace Pelralix.Chat
             try
             {
 
-                ServiceData.Reference.AddService("Pelralix", "ralbeno", UserInfo.LoginID, "1");
+                ServiceData.Reference.AddService("Pelralix", "sski", UserInfo.LoginID, "1");
 
                 // Advisors get five client groups; every other user type gets a single "Friends"
                 // group.
                 if (UserInfo.UserType == Constants.UserType.Advisor)
                 {
-                    ServiceData.Reference.AddGroupInIM("Pelralix", "ralbeno", "All Clients");
-                    ServiceData.Reference.AddGroupInIM("Pelralix", "ralbeno", "Intraday");
-                    ServiceData.Reference.AddGroupInIM("Pelralix", "ralbeno", "Long-Term");
-                    ServiceData.Reference.AddGroupInIM("Pelralix", "ralbeno", "Mid-Term");
-                    ServiceData.Reference.AddGroupInIM("Pelralix", "ralbeno", "Short-Term");
+                    ServiceData.Reference.AddGroupInIM("Pelralix", "sski", "All Clients");
+                    ServiceData.Reference.AddGroupInIM("Pelralix", "sski", "Intraday");
+                    ServiceData.Reference.AddGroupInIM("Pelralix", "sski", "Long-Term");
+                    ServiceData.Reference.AddGroupInIM("Pelralix", "sski", "Mid-Term");
+                    ServiceData.Reference.AddGroupInIM("Pelralix", "sski", "Short-Term");
                 }
                 else
-                    ServiceData.Reference.AddGroupInIM("Pelralix", "ralbeno", "Friends");
+                    ServiceData.Reference.AddGroupInIM("Pelralix", "sski", "Friends");
                 
              
 
@@ -551,7 +560,7 @@ namespace Pelralix.Chat
             {
                 // The group name is lowercased before the insert. Stored group names may therefore
                 // differ in case from the names used by the other overload.
-                ServiceData.Reference.AddContactinGroup("Pelralix", "ralbeno", e.GroupName.ToLower(), e);
+                ServiceData.Reference.AddContactinGroup("Pelralix", "sski", e.GroupName.ToLower(), e);
             }
             catch (Exception ex)
             {
@@ -598,7 +607,7 @@ namespace Pelralix.Chat
                         {//Create own group
                             ServiceData.Reference.AddContactinGroup(
                                                                     "Pelralix",
-                                                                    "ralbeno",
+                                                                    "sski",
                                                                     newContact.GroupName.Trim(),
                                                                     newContact
                                                                     );
@@ -679,7 +688,7 @@ namespace Pelralix.Chat
                 // IM short names match case-insensitively. If no IM matches, ElementAt(0) throws;
                 // the error is reported and the method falls through to return the raw contact
                 // name.
-                var lstIM = from im in ServiceData.Reference.lstServicegrp where im.IMShortName.ToLower().Equals(IM.ToLower()) select im;
+                var lstIM = from im in ServiceData.Reference.lstServicegrp where im.ServiceShortName.ToLower().Equals(IM.ToLower()) select im;
                 foreach (CGroup grp in lstIM.ElementAt(0).ServiceGroup)
                 {
                     var lstCnt = from cnt in grp.Contacts where cnt.ContactName.ToLower().Equals(contactName.ToLower()) select cnt;
@@ -754,7 +763,7 @@ namespace Pelralix.Chat
         {
             try
             {
-                ServiceData.Reference.AddGroupInIM("Pelralix", "ralbeno", group);
+                ServiceData.Reference.AddGroupInIM("Pelralix", "sski", group);
             }
             catch (Exception ex)
             {
@@ -765,13 +774,96 @@ namespace Pelralix.Chat
             return true;
         }
 
+        /// <summary>
+        /// Plays an animation file in the login panel, the way the IM login window plays its own.
+        /// </summary>
+        public void PlayFlash(string path)
+        {
+            try
+            {
+                if (flashPlayer == null) flashPlayer = new FlashAxControl();
+                flashPlayer.Menu = false;
+                flashHost.Content = new WindowsFormsHost { Child = flashPlayer };
+                flashPlayer.LoadMovie(path);
+                flashPlayer.Play();
+            }
+            catch (Exception ex)
+            {
+                this.RaiseError("PlayFlash: " + ex.Message + "-->" + ex.StackTrace);
+            }
+        }
+
+        public void StopFlash()
+        {
+            if (flashPlayer != null) flashPlayer.Stop();
+            flashPlayer = null;
+            flashHost.Content = null;
+        }
+
+        /// <summary>
+        /// Empties the call and square-off tables before a new research-calls request fills them.
+        /// </summary>
+        public void ClearResearchCalls()
+        {
+            foreach (DataTable table in new[] { dtCallSent, dtCallReceived, dtSqrOffSent, dtSqrOffReceived })
+                if (table != null) table.Rows.Clear();
+        }
+
+        /// <summary>
+        /// Adds the server's call records to the table named (CallSent, CallReceived, SqrOffSent
+        /// or SqrOffReceived): each field goes to the column of its name; a number column left
+        /// empty or unreadable stays empty.
+        /// </summary>
+        public void AddResearchCalls(string tableName, string[] records)
+        {
+            DataTable table = new[] { dtCallSent, dtCallReceived, dtSqrOffSent, dtSqrOffReceived }.FirstOrDefault(x => x != null && x.TableName == tableName);
+            if (table == null) return;
+            Dispatcher.Invoke(new Action(() =>
+            {
+                foreach (string record in records)
+                {
+                    DataRow row = table.NewRow();
+                    foreach (KeyValuePair<string, string> field in MessengerRequest.ParseRecord(record))
+                    {
+                        decimal number;
+                        if (!table.Columns.Contains(field.Key)) continue;
+                        if (table.Columns[field.Key].DataType != typeof(decimal)) row[field.Key] = field.Value;
+                        else if (decimal.TryParse(field.Value, out number)) row[field.Key] = number;
+                    }
+                    table.Rows.Add(row);
+                }
+            }));
+        }
+
+        /// <summary>
+        /// Writes the call table named by source (CallSent, CallReceived, SqrOffSent or
+        /// SqrOffReceived) to the file as tab-separated rows under a header row, which Excel opens.
+        /// </summary>
+        public void ExporttoExcel(string fileName, string source)
+        {
+            try
+            {
+                DataTable table = new[] { dtCallSent, dtCallReceived, dtSqrOffSent, dtSqrOffReceived }.FirstOrDefault(x => x != null && x.TableName == source);
+                if (table == null) return;
+                System.Text.StringBuilder sb = new System.Text.StringBuilder();
+                sb.AppendLine(string.Join("\t", table.Columns.Cast<DataColumn>().Select(x => x.ColumnName).ToArray()));
+                foreach (DataRow row in table.Rows)
+                    sb.AppendLine(string.Join("\t", row.ItemArray.Select(x => Convert.ToString(x)).ToArray()));
+                System.IO.File.WriteAllText(fileName, sb.ToString());
+            }
+            catch (Exception ex)
+            {
+                this.RaiseError("ExporttoExcel: " + ex.Message + "-->" + ex.StackTrace);
+            }
+        }
+
         public bool AddContactintoGroup(string grp, CContact contact)
         {
             try
             {
                 // The lowercasing is applied to the literal service key argument, not to the group
                 // name.
-                ServiceData.Reference.AddContactinGroup("Pelralix", "ralbeno".ToLower(), grp, contact);
+                ServiceData.Reference.AddContactinGroup("Pelralix", "sski".ToLower(), grp, contact);
             }
             catch (Exception ex)
             {

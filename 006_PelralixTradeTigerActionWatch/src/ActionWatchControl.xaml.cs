@@ -1,6 +1,5 @@
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;
-using Pelralix.TradeTiger.Tools.DataHelper;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -854,7 +853,7 @@ namespace Pelralix.TradeTiger.ActionWatch
                         }
                         else
                         {
-                            mnuOpenOptionchain.IsEnabled = OptionChainSettings.IsFNOScrips(aw.Exchange, aw.Symbol);
+                            mnuOpenOptionchain.IsEnabled = OptionChainInfo.IsEnableOptionChainScripName(aw.Exchange, aw.Symbol);
                         }
                     }
                     else
