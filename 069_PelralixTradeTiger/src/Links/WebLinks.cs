@@ -16,7 +16,7 @@ namespace Pelralix.TradeTiger.Links
     /// The program's web links and texts: each is the appSettings value of its name (empty while none is set); the
     /// mutual fund links are the settings named "MF." and their title. The Open methods hand an address to the browser.
     /// </summary>
-    public static class WebLinks
+    public static partial class WebLinks
     {
         public const string OpenNewWindow = "NewWindow";
         public const string OpenSecure = "Secure";

@@ -6,7 +6,7 @@ namespace Pelralix.TradeTiger.Links
     /// Web pages the API settings screen opens. Their addresses come from the application settings
     /// of the same names; an unset one opens nothing.
     /// </summary>
-    public static class WebLinks
+    public static partial class WebLinks
     {
         public static string APIintegrationLink { get { return ConfigurationManager.AppSettings["APIintegrationLink"] ?? string.Empty; } }
 
