@@ -7,6 +7,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using ActiproSoftware.Windows.Controls.Docking;
+using Gecko;
+using Gecko.Events;
 using Microsoft.Win32;
 
 using Pelralix.TradeTiger.Downloader;

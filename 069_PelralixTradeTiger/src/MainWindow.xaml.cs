@@ -23,6 +23,7 @@ namespace Pelralix.TradeTiger
     using Global;
     using System.Windows.Forms.Integration;
     using DataModel;
+    using Subcription = Pelralix.TradeTiger.Global.Subcription;
     using Pelralix.TradeTiger.Order;
     using Indices;
     using Chart;

@@ -5,6 +5,6 @@ namespace A
     /// </summary>
     internal static class ADU
     {
-        internal static string A(int offset) { return StringTable.Get(offset); }
+        internal static string A(int offset) { return global::TradeTiger.StringTable.Get(offset); }
     }
 }
