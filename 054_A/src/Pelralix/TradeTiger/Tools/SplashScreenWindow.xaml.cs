@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Media.Imaging;
 using System.Web;
 using System.Windows.Forms;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.TradeTiger.Tools
 {
