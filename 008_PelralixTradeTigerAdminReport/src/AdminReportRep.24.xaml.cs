@@ -460,7 +460,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                Logger.LogFatal(GeneralEvents.Reference, "Error occured while replacing Order", ex.Message + "\r\n" + ex.StackTrace);
+                Logger.Logger.LogFatal(GeneralEvents.Reference, "Error occured while replacing Order", ex.Message + "\r\n" + ex.StackTrace);
                 return null;
             }
         }
@@ -488,7 +488,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                Logger.LogFatal(GeneralEvents.Reference, "Error occurs when calling ModifyCancelOrder.", ex.Message + "\r\n" + ex.StackTrace);
+                Logger.Logger.LogFatal(GeneralEvents.Reference, "Error occurs when calling ModifyCancelOrder.", ex.Message + "\r\n" + ex.StackTrace);
             }
         }
         /// <summary>
@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                Logger.LogFatal(GeneralEvents.Reference, "Error occurs when CheckModifyCancelSuccessfull.", ex.Message + "\r\n" + ex.StackTrace);
+                Logger.Logger.LogFatal(GeneralEvents.Reference, "Error occurs when CheckModifyCancelSuccessfull.", ex.Message + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -540,7 +540,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                Logger.LogFatal(GeneralEvents.Reference, "Error occurs when btnItemClick_Click.", ex.Message + "\r\n" + ex.StackTrace);
+                Logger.Logger.LogFatal(GeneralEvents.Reference, "Error occurs when btnItemClick_Click.", ex.Message + "\r\n" + ex.StackTrace);
             }
         }
         #endregion other function

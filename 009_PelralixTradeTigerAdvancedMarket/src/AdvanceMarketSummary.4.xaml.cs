@@ -100,11 +100,11 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                     }
                     catch (IndexOutOfRangeException exIn)
                     {
-                        Logger.FileLog(GeneralEvents.Reference, this, Formatter.FormatException(exIn));
+                        Logger.Logger.FileLog(GeneralEvents.Reference, this, Formatter.FormatException(exIn));
                     }
                     catch (Exception ex)
                     {
-                        Logger.FileLog(GeneralEvents.Reference, this, Formatter.FormatException(ex));
+                        Logger.Logger.FileLog(GeneralEvents.Reference, this, Formatter.FormatException(ex));
                     }
                     return;
                 }
@@ -313,7 +313,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception exx)
             {
-                Logger.FileLog(GeneralEvents.Reference, this, Formatter.FormatException(exx));
+                Logger.Logger.FileLog(GeneralEvents.Reference, this, Formatter.FormatException(exx));
             }
         }
 
@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                Logger.FileLog(GeneralEvents.Reference, this, Formatter.FormatException(ex));
+                Logger.Logger.FileLog(GeneralEvents.Reference, this, Formatter.FormatException(ex));
             }
         }
 
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                Logger.FileLog(GeneralEvents.Reference, this, Formatter.FormatException(ex));
+                Logger.Logger.FileLog(GeneralEvents.Reference, this, Formatter.FormatException(ex));
             }
         }
 
@@ -671,7 +671,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                Logger.FileLog(GeneralEvents.Reference, this, Formatter.FormatException(ex));
+                Logger.Logger.FileLog(GeneralEvents.Reference, this, Formatter.FormatException(ex));
             }
         }
 
@@ -764,7 +764,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                Logger.FileLog(GeneralEvents.Reference, this, ex.Message);
+                Logger.Logger.FileLog(GeneralEvents.Reference, this, ex.Message);
             }
         }
 
@@ -792,7 +792,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
             }
             catch (Exception ex)
             {
-                Logger.FileLog(GeneralEvents.Reference, this, ex.Message);
+                Logger.Logger.FileLog(GeneralEvents.Reference, this, ex.Message);
             }
         }
 

@@ -794,7 +794,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 			}
 			catch (Exception ex)
 			{
-				Logger.LogError(GeneralEvents.Reference, this, ExceptionResource.GetString(16890) + ex.Message);
+				Logger.Logger.LogError(GeneralEvents.Reference, this, ExceptionResource.GetString(16890) + ex.Message);
 			}
 		}
 	}

@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 // Errors are logged and swallowed, so callers cannot tell whether the combos were
                 // filled.
-                Logger.LogWrite(CommonVariables.ErrorLogPath, ex);
+                Logger.Logger.LogWrite(CommonVariables.ErrorLogPath, ex);
             }
         }
 
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             catch (Exception ex)
             {
                 // As above, a failure here only leaves the expiry picker empty.
-                Logger.LogWrite(CommonVariables.ErrorLogPath, ex);
+                Logger.Logger.LogWrite(CommonVariables.ErrorLogPath, ex);
             }
         }
 
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             {
                 // Errors while building the list are logged here. The list is then copied once
                 // more before it is returned.
-                Logger.LogWrite(CommonVariables.ErrorLogPath, ex);
+                Logger.Logger.LogWrite(CommonVariables.ErrorLogPath, ex);
             }
             return lstMarketWatchItems.ToList();
         }
@@ -507,7 +507,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception e)
             {
-                Logger.LogWrite(CommonVariables.ErrorLogPath, e);
+                Logger.Logger.LogWrite(CommonVariables.ErrorLogPath, e);
                 return false;
             }
 

@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                Logger.Log(BinderObject.StrategyId, BinderObject.ProductType.ToString(), ex);
+                Logger.Logger.Log(BinderObject.StrategyId, BinderObject.ProductType.ToString(), ex);
             }
         }
 
@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
                 catch (Exception ex)
                 {
-                    Logger.Log(BinderObject.StrategyId, "LoadTreeView", ex);
+                    Logger.Logger.Log(BinderObject.StrategyId, "LoadTreeView", ex);
                 }
 
                 #region Expanded_Column
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                Logger.Log(BinderObject.StrategyId, BinderObject.ProductType.ToString(), ex);
+                Logger.Logger.Log(BinderObject.StrategyId, BinderObject.ProductType.ToString(), ex);
             }
         }
 
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                Logger.Log(BinderObject.StrategyId, BinderObject.ProductType.ToString(), ex);
+                Logger.Logger.Log(BinderObject.StrategyId, BinderObject.ProductType.ToString(), ex);
             }
         }
 
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                Logger.Log(BinderObject.StrategyId, BinderObject.ProductType.ToString(), ex);
+                Logger.Logger.Log(BinderObject.StrategyId, BinderObject.ProductType.ToString(), ex);
             }
         }
 
@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                Logger.Log(BinderObject.StrategyId, BinderObject.ProductType.ToString(), ex);
+                Logger.Logger.Log(BinderObject.StrategyId, BinderObject.ProductType.ToString(), ex);
             }
 
         }
@@ -534,7 +534,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                Logger.LogNew(GeneralEvents.Reference, this,
+                Logger.Logger.LogNew(GeneralEvents.Reference, this,
                     string.Format("gridOptionChain_MouseDoubleClick: {0}", ex.ToString()));
             }
         }
@@ -584,7 +584,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                Logger.Log(BinderObject.StrategyId, BinderObject.ProductType.ToString(), ex);
+                Logger.Logger.Log(BinderObject.StrategyId, BinderObject.ProductType.ToString(), ex);
             }
             finally
             {

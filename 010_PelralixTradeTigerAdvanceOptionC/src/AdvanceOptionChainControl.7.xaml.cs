@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
                 catch (Exception ex)
                 {
-                    Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
+                    Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
                 }
                 foreach (var item in ay.Values)//Converting type to string
                 {
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception e)
             {
-                Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(e, ""));
+                Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(e, ""));
             }
         }
         public void SerializeList(List<string> list, string fileName)
@@ -266,13 +266,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                     }
                     catch(SerializationException e)
                     {
-                        Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(e, ""));
+                        Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(e, ""));
                     }
                 }
             }
             catch(Exception e)
             {
-                Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(e, ""));
+                Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(e, ""));
             }
         }
         public void DeserializeList(string fileName)
@@ -340,11 +340,11 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (FileNotFoundException e)
             {
-                Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(e, ""));
+                Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(e, ""));
             }
             catch(Exception e)
             {
-                Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(e, ""));
+                Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(e, ""));
             }
         }
         private void mnueDefaultColumns_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch(Exception ex)
             {
-                Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
+                Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
             }
         }
         private void mnuLoadCustomcolumn_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)//function for menu 3 dots for adding columns
@@ -404,7 +404,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
+                Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
             }
 
         }
@@ -423,7 +423,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
+                Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
             }
         }
         private void mnuRemoveColumn_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
+                Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
             }
         }
         public void ApplyTheme(ResourceDictionary themeData)
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
+                Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
             }
         }
         private void cmbExchange_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
+                Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
             }
         
         }
@@ -516,7 +516,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch(Exception ex)
             {
-                Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
+                Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
             }
         }
         private void grdView1_MouseMove(object sender, System.Windows.Input.MouseEventArgs e)
@@ -548,7 +548,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch(Exception ex)
             {
-                Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
+                Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
             }
         }
         private void grdView1_MouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
@@ -572,7 +572,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch(Exception ex)
             {
-                Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
+                Logger.Logger.LogError(MethodBase.GetCurrentMethod().Name, string.Concat(ex, ""));
             }
         }
 

@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 			{
 				// Failures are logged and swallowed, so a bad source leaves the picker as it was
 				// without throwing to the caller.
-				Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name, ex);
+				Logger.Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name, ex);
 			}
 		}
 
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 				{
 					// One failing quote is logged and skipped, and the loop continues with the
 					// next.
-					Logger.Instance.LogError(ex);
+					Logger.Logger.Instance.LogError(ex);
 				}
 			}
 		}
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
 			{
 				// An exception part-way leaves the remaining collections and prices untouched. It
 				// is only logged.
-				Logger.Instance.LogError(ex);
+				Logger.Logger.Instance.LogError(ex);
 			}
 		}
 	}

@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception Ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
             }
         }
         /// <summary>
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception Ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
             }
         }
 
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception Ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
             }
         }
         private void btnSubtract_Click(object sender, RoutedEventArgs e)
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception Ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
             }
         }
         private void btnUndo_Click(object sender, RoutedEventArgs e)
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception Ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
             }
         }
         private void btnsave_Click(object sender, RoutedEventArgs e)
@@ -413,7 +413,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception Ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
             }
         }
         /// <summary>
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (System.Runtime.Serialization.SerializationException ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), ex);
             }
             finally
             {
@@ -463,7 +463,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), ex);
             }
         }
         /// <summary>
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception Ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
             }
         }
         private void cmbPrice_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception Ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
             }
         }
     }

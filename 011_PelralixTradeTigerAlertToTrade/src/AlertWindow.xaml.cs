@@ -163,7 +163,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             }
             catch (Exception Exc)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "Alert Window UpdateMarketPrice : " + Exc.Message + " StackTrace : " + Exc.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "Alert Window UpdateMarketPrice : " + Exc.Message + " StackTrace : " + Exc.StackTrace);
             }
             // The shared order is returned even after a logged failure, so callers always get a
             // non-null order, possibly one that was never updated.
@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             }
             catch (Exception Exc)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "Alert Window UpdateMarketPrice : " + Exc.Message + " StackTrace : " + Exc.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "Alert Window UpdateMarketPrice : " + Exc.Message + " StackTrace : " + Exc.StackTrace);
             }
             // This can be null when no contract resolved and no order was built before.
             return orderNew;
@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             }
             catch (Exception Exc)
             {
-                Logger.LogError(GeneralEvents.Reference, "Alert window SetOrder  :", Exc);
+                Logger.Logger.LogError(GeneralEvents.Reference, "Alert window SetOrder  :", Exc);
             }
         }
 
@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             }
             catch (Exception Exc)
             {
-                Logger.LogError(GeneralEvents.Reference, "Alert window SetOrder  :", Exc);
+                Logger.Logger.LogError(GeneralEvents.Reference, "Alert window SetOrder  :", Exc);
             }
         }
 
@@ -464,7 +464,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             }
             catch (Exception exp)
             {
-                Logger.LogError(GeneralEvents.Reference, "Alert window btnShortSell_Click :", exp);
+                Logger.Logger.LogError(GeneralEvents.Reference, "Alert window btnShortSell_Click :", exp);
             }
         }
 
@@ -526,7 +526,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             }
             catch (Exception exp)
             {
-                Logger.LogError(GeneralEvents.Reference, "Alert window btnCancel_Click :", exp);
+                Logger.Logger.LogError(GeneralEvents.Reference, "Alert window btnCancel_Click :", exp);
             }
         }
 
@@ -795,7 +795,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             }
             catch (Exception exp)
             {
-                Logger.LogError(GeneralEvents.Reference, "Alert Window Window_Loaded : ", exp);
+                Logger.Logger.LogError(GeneralEvents.Reference, "Alert Window Window_Loaded : ", exp);
             }
         }
         private void btnOrderReport_Click(object sender, RoutedEventArgs e)
@@ -809,7 +809,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             }
             catch (Exception exp)
             {
-                Logger.LogError(GeneralEvents.Reference, "Alert Window Button OrderReport Click : ", exp);
+                Logger.Logger.LogError(GeneralEvents.Reference, "Alert Window Button OrderReport Click : ", exp);
             }
         }
         /// <summary>
@@ -887,7 +887,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             }
             catch (Exception Exc)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "Alert Window QuickOrderCreateNew() :" + Exc.Message);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "Alert Window QuickOrderCreateNew() :" + Exc.Message);
                 return Tuple.Create((IgniteCall)null, (Tick)null);
             }
         }
@@ -932,7 +932,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
             }
             catch (Exception exp)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "Alert window wndAlert_PreviewKeyDown  :" + exp.Message);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "Alert window wndAlert_PreviewKeyDown  :" + exp.Message);
             }
         }
 

@@ -636,23 +636,23 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (ArgumentNullException anex)
             {
-                Logger.LogWrite(GeneralEvents.Reference, this, "Exception:" + anex.ToString());
+                Logger.Logger.LogWrite(GeneralEvents.Reference, this, "Exception:" + anex.ToString());
             }
             catch (FormatException fex)
             {
-                Logger.LogWrite(GeneralEvents.Reference, this, "Exception:" + fex.ToString());
+                Logger.Logger.LogWrite(GeneralEvents.Reference, this, "Exception:" + fex.ToString());
             }
             catch (InvalidCastException ice)
             {
-                Logger.LogWrite(GeneralEvents.Reference, this, "Exception:" + ice.ToString());
+                Logger.Logger.LogWrite(GeneralEvents.Reference, this, "Exception:" + ice.ToString());
             }
             catch (OverflowException oex)
             {
-                Logger.LogWrite(GeneralEvents.Reference, this, "Exception:" + oex.ToString());
+                Logger.Logger.LogWrite(GeneralEvents.Reference, this, "Exception:" + oex.ToString());
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(GeneralEvents.Reference, this, "Exception:" + ex.ToString());
+                Logger.Logger.LogWrite(GeneralEvents.Reference, this, "Exception:" + ex.ToString());
             }
         }
     }

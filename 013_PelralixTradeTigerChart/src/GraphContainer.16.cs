@@ -37,7 +37,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception arg)
             {
-                Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, "CalculateSlope", arg.ToString());
+                Logger.Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, "CalculateSlope", arg.ToString());
             }
             return -num;
         }
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, this, "CalculateCornerPoints" + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, this, "CalculateCornerPoints" + ex.Message + " : " + ex.StackTrace);
                 return null;
             }
         }
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, this, "CalculateCornerPoints" + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, this, "CalculateCornerPoints" + ex.Message + " : " + ex.StackTrace);
                 return null;
             }
         }
@@ -334,7 +334,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception arg)
             {
-                Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, this, "GetLineSlope" + arg.Message + " : " + arg.StackTrace);
+                Logger.Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, this, "GetLineSlope" + arg.Message + " : " + arg.StackTrace);
             }
             return num * -1f;
         }
@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception arg)
             {
-                Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, this, "GetEndPointBySlope" + arg.Message + " : " + arg.StackTrace);
+                Logger.Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, this, "GetEndPointBySlope" + arg.Message + " : " + arg.StackTrace);
             }
             return result;
         }
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception arg)
             {
-                Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, this, "GetScripName " + arg.ToString());
+                Logger.Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, this, "GetScripName " + arg.ToString());
                 return string.Empty;
             }
         }
@@ -485,7 +485,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception arg)
             {
-                Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, this, "GetGraphkey " + arg.ToString());
+                Logger.Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, this, "GetGraphkey " + arg.ToString());
                 return string.Empty;
             }
         }
@@ -511,7 +511,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception arg)
             {
-                Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, this, "DrawSupplyAndDemandarea " + arg.ToString());
+                Logger.Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, this, "DrawSupplyAndDemandarea " + arg.ToString());
             }
         }
         /// <summary>
@@ -568,11 +568,11 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (InvalidCastException arg)
             {
-                Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, this, "[ DrawZoneRectanlge " + arg.ToString());
+                Logger.Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, this, "[ DrawZoneRectanlge " + arg.ToString());
             }
             catch (Exception arg2)
             {
-                Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, this, "[ DrawZoneRectanlge " + arg2.ToString());
+                Logger.Logger.LogForTradeTigerWithClass(GeneralEvents.Reference, this, "[ DrawZoneRectanlge " + arg2.ToString());
             }
         }
     }

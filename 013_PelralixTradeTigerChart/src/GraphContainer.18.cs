@@ -502,7 +502,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // Any failure while drawing is logged and swallowed, so zones already drawn stay
                 // on the chart and the caller sees no exception.
-                Logger.LogException(GeneralEvents.Reference, this, "DrawHLSupDem:Exception: " + ex.ToString());
+                Logger.Logger.LogException(GeneralEvents.Reference, this, "DrawHLSupDem:Exception: " + ex.ToString());
             }
         }
     }

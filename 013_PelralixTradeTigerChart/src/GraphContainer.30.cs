@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "Obj_Inside(FibonacciFan objExtentionLine, Point Mousepoint) , Exception Details  " + ex.Message + ",StackTrace:" + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "Obj_Inside(FibonacciFan objExtentionLine, Point Mousepoint) , Exception Details  " + ex.Message + ",StackTrace:" + ex.StackTrace);
                 return false;
             }
         }
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception ex)
             {
 
-                Logger.LogError(GeneralEvents.Reference, this, "Obj_Inside(FibonacciFan objExtentionLine, Point Mousepoint) , Exception Details  " + ex.Message + ",StackTrace:" + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "Obj_Inside(FibonacciFan objExtentionLine, Point Mousepoint) , Exception Details  " + ex.Message + ",StackTrace:" + ex.StackTrace);
                 return false;
 
             }
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "Obj_Inside(FibonacciExtensionLine objExtentionLine, Point Mousepoint) , Exception Details  " + ex.Message + ",StackTrace:" + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "Obj_Inside(FibonacciExtensionLine objExtentionLine, Point Mousepoint) , Exception Details  " + ex.Message + ",StackTrace:" + ex.StackTrace);
                 return false;
             }
         }
@@ -378,7 +378,7 @@ namespace Pelralix.TradeTiger.Chart
             {
 
 
-                Logger.LogError(GeneralEvents.Reference, this, "Obj_Inside(FibonacciExtensionLine objExtentionLine, Point Mousepoint) , Exception Details  " + ex.Message + ",StackTrace:" + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "Obj_Inside(FibonacciExtensionLine objExtentionLine, Point Mousepoint) , Exception Details  " + ex.Message + ",StackTrace:" + ex.StackTrace);
                 return false;
 
             }
@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger.Chart
             catch (Exception ex)
             {
 
-                Logger.LogError(GeneralEvents.Reference, null, "IsControlKeyPressed() , Exception Details  " + ex.Message + ",StackTrace:" + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, null, "IsControlKeyPressed() , Exception Details  " + ex.Message + ",StackTrace:" + ex.StackTrace);
                 return false;
 
             }
@@ -500,13 +500,13 @@ namespace Pelralix.TradeTiger.Chart
                         break;
 
                     default:
-                        Logger.LogInfo(GeneralEvents.Reference, this, "No reset values assigned with the graph type:" + GetSwitchItems().ToString());
+                        Logger.Logger.LogInfo(GeneralEvents.Reference, this, "No reset values assigned with the graph type:" + GetSwitchItems().ToString());
                         break;
                 }
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "Exception" + ",Msg:" + ex.Message + ",StackTrace:" + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "Exception" + ",Msg:" + ex.Message + ",StackTrace:" + ex.StackTrace);
             }
         }
 
@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "Exception" + ",Msg:" + ex.ToString());
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "Exception" + ",Msg:" + ex.ToString());
             }
         }
 
@@ -538,7 +538,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "Exception" + ",Msg:" + ex.Message + ",StackTrace:" + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "Exception" + ",Msg:" + ex.Message + ",StackTrace:" + ex.StackTrace);
             }
         }
         #endregion

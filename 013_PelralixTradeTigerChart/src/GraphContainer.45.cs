@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "GetPredefinedMarketWatch  " + SharedMethods.GetExceptionDetails(ex));
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "GetPredefinedMarketWatch  " + SharedMethods.GetExceptionDetails(ex));
             }
             // This may return an empty or partial list when there are no matches or an exception
             // occurs. Callers get no error indication.
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.Chart
 
                                         }
                                         catch (Exception ex)
-                                        { Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "UpdateOIData () 1 " + SharedMethods.GetExceptionDetails(ex)); }
+                                        { Logger.Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "UpdateOIData () 1 " + SharedMethods.GetExceptionDetails(ex)); }
                                     }
                                 }
                                 // The bounds check guards the indexer. A time that GetListLocation
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 }
                                             }
                                             catch (Exception ex)
-                                            { Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "UpdateOIData () 3 " + SharedMethods.GetExceptionDetails(ex)); }
+                                            { Logger.Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "UpdateOIData () 3 " + SharedMethods.GetExceptionDetails(ex)); }
                                         }
                                         std.AddedData[std.StudyType][iListLocation].ResultValue = Convert.ToSingle(val.iOpenInterest);
                                     }
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "UpdateOIData () 2  " + SharedMethods.GetExceptionDetails(ex));
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "UpdateOIData () 2  " + SharedMethods.GetExceptionDetails(ex));
             }
         }
         /// <summary>
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "UpdatePCRData() " + SharedMethods.GetExceptionDetails(ex));
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "UpdatePCRData() " + SharedMethods.GetExceptionDetails(ex));
             }
         }
         /// <summary>
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger.Chart
                                             }
                                         }
                                         catch (Exception ex)
-                                        { Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "UpdateOIData () 3 " + SharedMethods.GetExceptionDetails(ex)); }
+                                        { Logger.Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "UpdateOIData () 3 " + SharedMethods.GetExceptionDetails(ex)); }
                                     }
                                     std.AddedData[std.StudyType][iListLocation].ResultValue = (float)Convert.ToDouble(val.OpenInterest);
                                 }
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "CurrentOIData() " + SharedMethods.GetExceptionDetails(ex));
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "CurrentOIData() " + SharedMethods.GetExceptionDetails(ex));
             }
         }
         /// <summary>
@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "CurrentRenkoData () " + SharedMethods.GetExceptionDetails(ex));
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "CurrentRenkoData () " + SharedMethods.GetExceptionDetails(ex));
             }
         }
         /// <summary>
@@ -503,7 +503,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     catch (Exception ex)
                     {
-                        Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "PivotDataSubscription () 2" + SharedMethods.GetExceptionDetails(ex));
+                        Logger.Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "PivotDataSubscription () 2" + SharedMethods.GetExceptionDetails(ex));
                         GraphPageSubscribe();
                     }
                 }
@@ -517,7 +517,7 @@ namespace Pelralix.TradeTiger.Chart
                 // Any other failure, including one while checking for pivot indicators, still
                 // falls back to a synchronous page subscription, so the page is not left
                 // unsubscribed.
-                Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "PivotDataSubscription () 1" + SharedMethods.GetExceptionDetails(ex));
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, Constants.GRAPHCONTAINER + "PivotDataSubscription () 1" + SharedMethods.GetExceptionDetails(ex));
                 GraphPageSubscribe();
             }
         }

@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger.Chart
             {
                 // Any failure is only logged, so the caller can get msg partly built or in its
                 // previous state.
-                Logger.LogException(GeneralEvents.Reference, this, "Chart target alert exception: " + ven.Message + " " + ven.StackTrace);
+                Logger.Logger.LogException(GeneralEvents.Reference, this, "Chart target alert exception: " + ven.Message + " " + ven.StackTrace);
             }
         }
 
@@ -348,7 +348,7 @@ namespace Pelralix.TradeTiger.Chart
                                 }
                                 else
                                 {
-                                    Logger.LogException(GeneralEvents.Reference, this, "Chart alert error: " + alert.AlertID + " for chart " + Convert.ToString(ChartID));
+                                    Logger.Logger.LogException(GeneralEvents.Reference, this, "Chart alert error: " + alert.AlertID + " for chart " + Convert.ToString(ChartID));
                                 }
 
                             }
@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger.Chart
                                         }
                                         catch (Exception ex)
                                         {
-                                            Logger.LogException(GeneralEvents.Reference, this, "Chart alert modify exception: " + ex.Message + ex.StackTrace);
+                                            Logger.Logger.LogException(GeneralEvents.Reference, this, "Chart alert modify exception: " + ex.Message + ex.StackTrace);
                                         }
                                     }
                                 }
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception en)
             {
-                Logger.LogException(GeneralEvents.Reference, this, "Chart alert modify exception: " + en.Message + " " + en.StackTrace);
+                Logger.Logger.LogException(GeneralEvents.Reference, this, "Chart alert modify exception: " + en.Message + " " + en.StackTrace);
             }
 
         }

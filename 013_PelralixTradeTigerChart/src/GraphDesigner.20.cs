@@ -268,10 +268,10 @@ namespace Pelralix.TradeTiger.Chart
                     }
                 }
             }
-            catch (ArgumentOutOfRangeException ex) { Logger.Log(GeneralEvents.Reference, this, ex.Message + "GraphDesigner.Draw: " + source + ex.StackTrace); }
-            catch (ArgumentException ex) { Logger.Log(GeneralEvents.Reference, this, ex.Message + "GraphDesigner.Draw: " + source + ex.StackTrace); }
-            catch (InvalidOperationException ex) { Logger.Log(GeneralEvents.Reference, this, ex.Message + "GraphDesigner.Draw: " + source + ex.StackTrace); }
-            catch (Exception ex) { Logger.Log(GeneralEvents.Reference, this, ex.Message + "GraphDesigner.Draw: " + source + ex.StackTrace); }
+            catch (ArgumentOutOfRangeException ex) { Logger.Logger.Log(GeneralEvents.Reference, this, ex.Message + "GraphDesigner.Draw: " + source + ex.StackTrace); }
+            catch (ArgumentException ex) { Logger.Logger.Log(GeneralEvents.Reference, this, ex.Message + "GraphDesigner.Draw: " + source + ex.StackTrace); }
+            catch (InvalidOperationException ex) { Logger.Logger.Log(GeneralEvents.Reference, this, ex.Message + "GraphDesigner.Draw: " + source + ex.StackTrace); }
+            catch (Exception ex) { Logger.Logger.Log(GeneralEvents.Reference, this, ex.Message + "GraphDesigner.Draw: " + source + ex.StackTrace); }
             finally
             {
                 // The brush is created inside the try block, so it is freed here on every exit
@@ -390,8 +390,8 @@ namespace Pelralix.TradeTiger.Chart
                     }
                 }
             }
-            catch (ArgumentOutOfRangeException ex) { Logger.Log(GeneralEvents.Reference, this, ex.Message + "GraphDesigner.Draw: " + ex.StackTrace); }
-            catch (Exception ex) { Logger.Log(GeneralEvents.Reference, this, ex.Message + "GraphDesigner.Draw: " + ex.StackTrace); }
+            catch (ArgumentOutOfRangeException ex) { Logger.Logger.Log(GeneralEvents.Reference, this, ex.Message + "GraphDesigner.Draw: " + ex.StackTrace); }
+            catch (Exception ex) { Logger.Logger.Log(GeneralEvents.Reference, this, ex.Message + "GraphDesigner.Draw: " + ex.StackTrace); }
             finally
             {
                 // The font and brush are created per call and freed here even when drawing fails.

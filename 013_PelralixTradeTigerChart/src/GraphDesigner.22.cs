@@ -199,11 +199,11 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (ArgumentOutOfRangeException ex) 
             {
-                Logger.WriteLog(GeneralEvents.Reference, this, string.Concat("GraphDesigner.G: ", drawContext.bqb, ex.ToString()));
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, string.Concat("GraphDesigner.G: ", drawContext.bqb, ex.ToString()));
             }
             catch(Exception exception) 
             {
-                Logger.WriteLog(GeneralEvents.Reference, this, string.Concat("GraphDesigner.G: ", drawContext.bqb, exception.ToString()));
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, string.Concat("GraphDesigner.G: ", drawContext.bqb, exception.ToString()));
             } 
         }
 
@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             { 
-                Logger.WriteLog(GeneralEvents.Reference, this, string.Concat(ex.Message, " : ", ex.StackTrace));
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, string.Concat(ex.Message, " : ", ex.StackTrace));
             }
             finally
             {
@@ -481,11 +481,11 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (InvalidCastException ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, this, string.Concat(ex.Message, " : ", ex.StackTrace));
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, string.Concat(ex.Message, " : ", ex.StackTrace));
             }
             catch(Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, this, string.Concat(ex.Message, " : ", ex.StackTrace));
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, string.Concat(ex.Message, " : ", ex.StackTrace));
             } 
         }
 
@@ -539,11 +539,11 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (InvalidCastException ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, this, string.Concat(ex.Message, " : ", ex.StackTrace));
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, string.Concat(ex.Message, " : ", ex.StackTrace));
             }
             catch(Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, this, string.Concat(ex.Message, " : ", ex.StackTrace));
+                Logger.Logger.WriteLog(GeneralEvents.Reference, this, string.Concat(ex.Message, " : ", ex.StackTrace));
             } 
         }
     }

@@ -26,7 +26,7 @@ namespace Pelralix.TradeTiger.Chart
                 IgniteCallTradeType tradeType = IgniteSingleton.Instance.IgniteCallTradeTypes.FirstOrDefault<IgniteCallTradeType>(new Func<IgniteCallTradeType, bool>(this.IsCurrentCallTradeType));
                 if (tradeType == null)
                 {
-                    Logger.LogInfo(GeneralEvents.Reference, this, "UpdateIgniteCallsAndLevels Exception:" + Constants.ErrorTradeNotFound);
+                    Logger.Logger.LogInfo(GeneralEvents.Reference, this, "UpdateIgniteCallsAndLevels Exception:" + Constants.ErrorTradeNotFound);
                 }
                 else
                 {
@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger.Chart
                     IgniteHitListTradeType type2 = IgniteSingleton.Instance.IgniteHitListTradeTypeList.FirstOrDefault<IgniteHitListTradeType>(new Func<IgniteHitListTradeType, bool>(this.IsCurrentHitListTradeType));
                     if (type2 == null)
                     {
-                        Logger.LogInfo(GeneralEvents.Reference, this, "UpdateIgniteCallsAndLevels Exception:" + Constants.ErrorIGLevelNotFound);
+                        Logger.Logger.LogInfo(GeneralEvents.Reference, this, "UpdateIgniteCallsAndLevels Exception:" + Constants.ErrorIGLevelNotFound);
                     }
                     else
                     {
@@ -59,11 +59,11 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (ArgumentException exception)
             {
-                Logger.Log(GeneralEvents.Reference, this, "UpdateIgniteCallsAndLevels Exception:" + exception.ToStringCustom());
+                Logger.Logger.Log(GeneralEvents.Reference, this, "UpdateIgniteCallsAndLevels Exception:" + exception.ToStringCustom());
             }
             catch (Exception exception2)
             {
-                Logger.Log(GeneralEvents.Reference, this, "UpdateIgniteCallsAndLevels Exception:" + exception2.ToStringCustom());
+                Logger.Logger.Log(GeneralEvents.Reference, this, "UpdateIgniteCallsAndLevels Exception:" + exception2.ToStringCustom());
             }
         }
 
@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception exception)
             {
-                Logger.Log(GeneralEvents.Reference, this, "GetIGCSToIA Exception:" + exception.ToStringCustom());
+                Logger.Logger.Log(GeneralEvents.Reference, this, "GetIGCSToIA Exception:" + exception.ToStringCustom());
                 return new Tuple<string, string>("", "");
             }
         }
@@ -155,7 +155,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception exception)
             {
-                Logger.Log(GeneralEvents.Reference, this, "getExpiryType Exception:" + exception.ToStringCustom());
+                Logger.Logger.Log(GeneralEvents.Reference, this, "getExpiryType Exception:" + exception.ToStringCustom());
                 return 0;
             }
         }
@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception exception)
             {
-                Logger.Log(GeneralEvents.Reference, this, "tsIgnSetting_Click Exception:" + exception.ToStringCustom());
+                Logger.Logger.Log(GeneralEvents.Reference, this, "tsIgnSetting_Click Exception:" + exception.ToStringCustom());
             }
         }
 
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception exception)
             {
-                Logger.Log(GeneralEvents.Reference, this, "tsRefreshIgns_Click Exception:" + exception.ToStringCustom());
+                Logger.Logger.Log(GeneralEvents.Reference, this, "tsRefreshIgns_Click Exception:" + exception.ToStringCustom());
             }
         }
 
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception exception)
             {
-                Logger.Log(GeneralEvents.Reference, this, "tsUpdateIgns_Click Exception:" + exception.ToStringCustom());
+                Logger.Logger.Log(GeneralEvents.Reference, this, "tsUpdateIgns_Click Exception:" + exception.ToStringCustom());
             }
         }
     }

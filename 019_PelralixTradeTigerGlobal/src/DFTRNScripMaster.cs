@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, null, "DFTRNScripMaster: ParseDerivativeScripMaster" + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, null, "DFTRNScripMaster: ParseDerivativeScripMaster" + ex.Message + " : " + ex.StackTrace);
             }
             return lstMarketData;
         }
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, null, "RNScripMaster :  GetInstrumentType    :" + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, null, "RNScripMaster :  GetInstrumentType    :" + ex.Message + " : " + ex.StackTrace);
             }
             return OfType;
         }
@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, null, "RNScripMaster :  GetInstrumentType    :" + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, null, "RNScripMaster :  GetInstrumentType    :" + ex.Message + " : " + ex.StackTrace);
             }
             return OfType;
         }
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, null, "RNScripMaster :  GetInstrumentType    :" + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, null, "RNScripMaster :  GetInstrumentType    :" + ex.Message + " : " + ex.StackTrace);
 
             }
             return InstrType;

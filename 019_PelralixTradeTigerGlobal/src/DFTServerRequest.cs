@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, null, "InitConnection : " + ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, null, "InitConnection : " + ex);
             }
             return response;
         }

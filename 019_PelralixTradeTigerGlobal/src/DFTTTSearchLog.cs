@@ -33,7 +33,7 @@ namespace Pelralix.TradeTiger.Global
             }
             catch(Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, this, ex);
+                Logger.Logger.Log(GeneralEvents.Reference, this, ex);
             }
         }
     }

@@ -25,7 +25,7 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (System.Exception ex)
             {
-                Logger.LogError(null, "DotNetChecker : CheckNetVersion : " + ex);
+                Logger.Logger.LogError(null, "DotNetChecker : CheckNetVersion : " + ex);
             }
         }
         /// <summary>
@@ -45,13 +45,13 @@ namespace Pelralix.TradeTiger.Global
                     {
                         return Convert.ToString(key.GetValue("TargetFramework"));
                     }
-                    Logger.LogError(null, ".Net version is not found in System");
+                    Logger.Logger.LogError(null, ".Net version is not found in System");
                     return null;
                 }
             }
             catch (System.Exception ex)
             {
-                Logger.LogError(null, "DotNetChecker : GetDotNetversionRegistry : " + ex);
+                Logger.Logger.LogError(null, "DotNetChecker : GetDotNetversionRegistry : " + ex);
             }
             return null;
         }

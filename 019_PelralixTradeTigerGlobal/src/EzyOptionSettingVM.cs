@@ -108,7 +108,7 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "InitializeEzyOptionSetting  " + ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "InitializeEzyOptionSetting  " + ex);
             }
         }
         public void ClearEzyOptionSetting()
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "GetExpiryDates-- " + ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "GetExpiryDates-- " + ex);
             }
             // When the rebuild fails, this returns the list as it stood before the error.
             return expiryDates.ToArray();
@@ -203,7 +203,7 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "GetStrikePrices-- " + ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "GetStrikePrices-- " + ex);
             }
             return strikePrices.ToArray();
         }
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "GetSetting : %" + ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "GetSetting : %" + ex);
 
                 return null;
             }
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "DeSerializeEzySetting : " + ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "DeSerializeEzySetting : " + ex);
             }
         }
     }

@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, null, ex.ToString());
+                Logger.Logger.LogError(GeneralEvents.Reference, null, ex.ToString());
             }
         }
 

@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger.Global
             {
                 // The instance itself is passed to the logger so the failing message can be
                 // identified.
-                Logger.LogError(GeneralEvents.Reference, this, ex.ToString());
+                Logger.Logger.LogError(GeneralEvents.Reference, this, ex.ToString());
             }
             // Reached only after an exception. Callers get an empty string rather than an error,
             // and Brushes may already hold the colour set before the failure.

@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (Exception Ex)
             {
-                Logger.WriteLogEntry(Logger.LogFlags.LogError, LogCategory.Reference, LogType.Other, false, null, Ex);
+                Logger.Logger.WriteLogEntry(Logger.Logger.LogFlags.LogError, LogCategory.Reference, LogType.Other, false, null, Ex);
                 this.IsParsed = false;
             }
         }

@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.Global {
 
 				strRetValue = objStrBuilder.ToString();
 			} catch (Exception ex) {
-				Logger.LogError(GeneralEvents.Reference, this, "Exception occured while constructing Timestamp Message. Error :" + ex.ToDescription() + ex.ToMessage());
+				Logger.Logger.LogError(GeneralEvents.Reference, this, "Exception occured while constructing Timestamp Message. Error :" + ex.ToDescription() + ex.ToMessage());
 				strRetValue = string.Empty;
 			}
 			return strRetValue;
@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.Global {
 				objStrBuilder.Append("<TQ_ACTION>").Append(TransactionType).Append("</TQ_ACTION>");
 				strRetValue = objStrBuilder.ToString();
 			} catch (Exception ex) {
-				Logger.LogError(GeneralEvents.Reference, this, "Exception occured while constructing Timestamp Message. Error :" + ex.ToDescription() + ex.ToMessage());
+				Logger.Logger.LogError(GeneralEvents.Reference, this, "Exception occured while constructing Timestamp Message. Error :" + ex.ToDescription() + ex.ToMessage());
 				strRetValue = string.Empty;
 			}
 			return strRetValue;
@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger.Global {
 				}
 				return retString.ToStr();
 			} catch (Exception ex) {
-				Logger.LogError(GeneralEvents.Reference, this, "Exception occured while constructing DSPlus Connect Success Response. Error :" + ex.ToDescription() + ex.ToMessage());
+				Logger.Logger.LogError(GeneralEvents.Reference, this, "Exception occured while constructing DSPlus Connect Success Response. Error :" + ex.ToDescription() + ex.ToMessage());
 				return string.Empty;
 			}
 		}
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.Global {
 				strRetVal = objStrBuilder.ToString();
 				return strRetVal;
 			} catch (Exception ex) {
-				Logger.LogError(GeneralEvents.Reference, this, "Exception while returning data from GetOrderValidity(), Error :" + ex.ToDescription() + ex.ToMessage());
+				Logger.Logger.LogError(GeneralEvents.Reference, this, "Exception while returning data from GetOrderValidity(), Error :" + ex.ToDescription() + ex.ToMessage());
 				return string.Empty;
 			}
 		}

@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.Global
                     catch (Exception e)
                     {
                         #region Log Register(s)
-                        Logger.logMessage(GeneralEvents.Reference, null, e.ToString());
+                        Logger.Logger.logMessage(GeneralEvents.Reference, null, e.ToString());
                         #endregion
                         IsParsed = false;
                         break;
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.Global
             catch (Exception e)
             {
                 #region Log Register(s)
-                Logger.logMessage(GeneralEvents.Reference, null, e.ToString());
+                Logger.Logger.logMessage(GeneralEvents.Reference, null, e.ToString());
                 #endregion               
                 return "";
             }

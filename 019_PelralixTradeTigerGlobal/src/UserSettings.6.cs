@@ -204,11 +204,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
             }
             catch (Exception eee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
             }
             try
             {
@@ -241,11 +241,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
             }
             catch (Exception eee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
             }
             try
             {
@@ -343,11 +343,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
             }
             catch (Exception eee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
             }
             try
             {
@@ -417,11 +417,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
             }
             catch (Exception eee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
             }
             try
             {
@@ -511,11 +511,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
             }
             catch (Exception eee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
             }
             try
             {
@@ -559,11 +559,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
             }
             catch (Exception eee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
             }
             try
             {
@@ -1285,11 +1285,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
             }
             catch (Exception eee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
             }
             try
             {
@@ -1330,15 +1330,15 @@ namespace Pelralix.TradeTiger.Global
                 {
                     this.UpdateAdminSettingToDefault();
                 }
-                Logger.LogWrite(GeneralEvents.Reference, null, "IsDynCashRptEnablePB" + Constants.UserSettings.IsDynCashRptEnablePB + " ,IsAdvanceOrderEnabled " + Constants.UserSettings.IsAdvanceOrderEnabled);
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, "IsDynCashRptEnablePB" + Constants.UserSettings.IsDynCashRptEnablePB + " ,IsAdvanceOrderEnabled " + Constants.UserSettings.IsAdvanceOrderEnabled);
             }
             catch (SerializationException ee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
             }
             catch (Exception eee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
             }
             try
             {
@@ -1424,7 +1424,7 @@ namespace Pelralix.TradeTiger.Global
                         }
                         catch (Exception ee)
                         {
-                            Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                            Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
                         }
                     }                    
                     try
@@ -1444,7 +1444,7 @@ namespace Pelralix.TradeTiger.Global
                     }
                     catch (Exception ee)
                     {
-                        Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                        Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
                     }
 
                     if (Constants.UserSettings.TickQryItm2Disp == null)
@@ -1717,11 +1717,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
             }
             catch (Exception eee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
             }
             try
             {
@@ -1748,11 +1748,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
             }
             catch (Exception eee)
             {
-                Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
             }
             NewsNEventsSettings nRdr = null;
             // Check if the settings file exists

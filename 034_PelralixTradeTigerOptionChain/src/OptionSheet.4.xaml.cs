@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.OptionChain
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, Messages.error_OptionSheet_CalculateIV + ex.StackTrace + Messages.error_messagebox_title + ex.Message);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, Messages.error_OptionSheet_CalculateIV + ex.StackTrace + Messages.error_messagebox_title + ex.Message);
             }
         }
         //Panel Visual enchancement-Option sheet-end
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.OptionChain
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "OptionSheet.cs - ShowGreeksColumns(): " + ex.StackTrace + Messages.error_messagebox_title + ex.Message);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "OptionSheet.cs - ShowGreeksColumns(): " + ex.StackTrace + Messages.error_messagebox_title + ex.Message);
             }
         }
 
@@ -227,7 +227,7 @@ namespace Pelralix.TradeTiger.OptionChain
 			}
 			catch (Exception ex)
 			{
-				Logger.LogError(GeneralEvents.Reference, "OptionSheet.cs - SubscribeColumnChangedEvent(): " , ex);
+				Logger.Logger.LogError(GeneralEvents.Reference, "OptionSheet.cs - SubscribeColumnChangedEvent(): " , ex);
 			}
 		}
 		#endregion
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.OptionChain
 			}
 			catch (Exception ex)
 			{
-				Logger.LogError(GeneralEvents.Reference, "OptionSheet.cs - UnSubscribeColumnChangedEvent()" , ex);
+				Logger.Logger.LogError(GeneralEvents.Reference, "OptionSheet.cs - UnSubscribeColumnChangedEvent()" , ex);
 			}
 		}
 		#endregion

@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
         #endregion
@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
         public void UpdateDetailsReport(ReportsName reportType)
@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
         #endregion
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.ToString() + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.ToString() + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
 
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.ToString() + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.ToString() + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
         private void NFReport(GridControl grid, bool isPreferredView = false)
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
         private void RDReport(GridControl grid, bool isPreferredView = false)
@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
         private void grdDetail_ItemsSourceChanged(object sender, ItemsSourceChangedEventArgs e)
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
         private void rdoOrderDetails_Checked(object sender, RoutedEventArgs e)
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
         private void Prepare_NFOrderData()  //NF Dorder
@@ -287,7 +287,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
 
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
         private bool IsSafeTransaction(string strCompany)
@@ -342,7 +342,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
                 return false;
             }
         }
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
 
@@ -395,7 +395,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
 
@@ -413,7 +413,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
 
@@ -433,7 +433,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
 
@@ -445,7 +445,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
 
@@ -457,7 +457,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
 
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
 
@@ -485,7 +485,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.cannot_find, ex.Message + ErrorLogCommon.reason + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.cannot_find, ex.Message + ErrorLogCommon.reason + ex.StackTrace);
             }
         }
         #endregion
@@ -520,7 +520,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
         #endregion
@@ -544,7 +544,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
         #endregion
@@ -580,7 +580,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
                 return null;
             }
         }
@@ -600,7 +600,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
                 return false;
             }
         }
@@ -623,7 +623,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
+                Logger.Logger.ErrorLog(GeneralEvents.Reference, ErrorLogCommon.usercontrol_exception, ex.Message + ErrorLogCommon.showTradex + ex.StackTrace);
             }
         }
     }

@@ -529,7 +529,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // An empty grid is only logged; loading continues.
                             if (dq.VisibleRowCount <= 0)
                             {
-                                Logger.LogError(Constants.ClientCode, "EMPTY_RESPONSE_RECVD", Position4.EmptyResponse.Report);
+                                Logger.Logger.LogError(Constants.ClientCode, "EMPTY_RESPONSE_RECVD", Position4.EmptyResponse.Report);
                             }
                             // Default reports load by the selected index, so the order of the
                             // items in co must match the data sets LoadData expects.

@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.Execute", ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.Execute", ex.Message + " : " + ex.StackTrace);
             }
         }
 
@@ -602,7 +602,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 }
                                 else
                                 {
-                                    Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.CreateOrder invalid order type", " : " + p_enuOrderType.ToString());
+                                    Logger.Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.CreateOrder invalid order type", " : " + p_enuOrderType.ToString());
                                 }
 
                                 // Even a fully built order is dropped, with a message, when its
@@ -619,13 +619,13 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 catch (Exception objException)
                 {
-                    Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.CreateOrder object", objException.Message + " : " + objException.StackTrace);
+                    Logger.Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.CreateOrder object", objException.Message + " : " + objException.StackTrace);
                 }
                 return null;
             }
             catch (Exception ex)
             {
-                Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.CreateOrder", ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.CreateOrder", ex.Message + " : " + ex.StackTrace);
                 return null;
             }
         }
@@ -849,7 +849,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception objException)
             {
-                Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.ModifyAllOrder", objException.Message + " : " + objException.StackTrace);
+                Logger.Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.ModifyAllOrder", objException.Message + " : " + objException.StackTrace);
             }
         }
         #endregion
@@ -1220,7 +1220,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception objException)
             {
-                Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.CreateChildOrder", objException.Message + " : " + objException.StackTrace);
+                Logger.Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.CreateChildOrder", objException.Message + " : " + objException.StackTrace);
                 return null;
             }
         }
@@ -1415,7 +1415,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception objException)
             {
-                Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.CreateChildOrder", objException.Message + " : " + objException.StackTrace);
+                Logger.Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.CreateChildOrder", objException.Message + " : " + objException.StackTrace);
                 return null;
             }
         }
@@ -1454,7 +1454,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception objException)
             {
-                Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.IsValidOrderStatus", objException.Message + " : " + objException.StackTrace);
+                Logger.Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.IsValidOrderStatus", objException.Message + " : " + objException.StackTrace);
                 return false;
             }
             return true;
@@ -1655,7 +1655,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                         catch (Exception objException)
                         {
-                            Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.oSqOff_CnlOrder order", objException.Message + " : " + objException.StackTrace);
+                            Logger.Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.oSqOff_CnlOrder order", objException.Message + " : " + objException.StackTrace);
                         }
                     }
                 }
@@ -1674,7 +1674,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception objException)
             {
-                Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.oSqOff_CnlOrder", objException.Message + " : " + objException.StackTrace);
+                Logger.Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.oSqOff_CnlOrder", objException.Message + " : " + objException.StackTrace);
             }
         }
         /// <summary>
@@ -1770,7 +1770,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception objException)
             {
-                Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.IsOrderAllowed", objException.Message + " : " + objException.StackTrace);
+                Logger.Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.IsOrderAllowed", objException.Message + " : " + objException.StackTrace);
                 return false;
             }
         }
@@ -1793,7 +1793,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception ex)
             {
-                Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.GetStatusDescription", ex);
+                Logger.Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.GetStatusDescription", ex);
                 return string.Empty;
             }
         }
@@ -1823,7 +1823,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception objException)
             {
-                Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.ModifyCancelOrder", objException.Message + " : " + objException.StackTrace);
+                Logger.Logger.Write(GeneralEvents.Reference, "RptModifyCancelOrder.ModifyCancelOrder", objException.Message + " : " + objException.StackTrace);
             }
         }
         #endregion

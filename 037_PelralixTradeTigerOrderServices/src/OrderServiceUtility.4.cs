@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger.OrderServices
             {
                 // Any exception is logged and an empty string is returned, so callers must treat
                 // an empty result as a failed build.
-                Logger.Write(GeneralEvents.Reference, "Prepare Buy Sell Direct Specific String", ex.Message + " : " + ex.Source);
+                Logger.Logger.Write(GeneralEvents.Reference, "Prepare Buy Sell Direct Specific String", ex.Message + " : " + ex.Source);
                 return string.Empty;
             }
         }
@@ -351,7 +351,7 @@ namespace Pelralix.TradeTiger.OrderServices
             {
                 // Failures return an empty string, the same as the caller's own failure path, so
                 // callers cannot tell which method failed.
-                Logger.Write(GeneralEvents.Reference, "Prepare  String for direct Order", ex.Message + " : " + ex.Source);
+                Logger.Logger.Write(GeneralEvents.Reference, "Prepare  String for direct Order", ex.Message + " : " + ex.Source);
                 return string.Empty;
             }
         }

@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             catch (Exception e)
             {
                 // A failure in one scrip stops the remaining scrips from being calculated.
-                Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
         }
 
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception e)
             {
-                Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
         }
 
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception e)
             {
-                Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
         }
 
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (Exception e)
             {
-                Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
         }
 
@@ -239,11 +239,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (InvalidCastException e)
             {
-                Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
             catch (Exception e)
             {
-                Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
 
             return kStrikevPayoff;
@@ -327,11 +327,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (InvalidCastException e)
             {
-                Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
             catch (Exception e)
             {
-                Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
         }
 
@@ -442,11 +442,11 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
             }
             catch (InvalidCastException e)
             {
-                Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
             catch (Exception e)
             {
-                Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
+                Logger.Logger.LogError(Process.StockWatch.ToString(), MethodBase.GetCurrentMethod().Name, e);
             }
 
             return kStrikevVolPayoff;

@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, ex.ToString() + ConstantStrings.TradeTigerConstantStrings.OBLIGATiON_REPORT_RESPONSE);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, ex.ToString() + ConstantStrings.TradeTigerConstantStrings.OBLIGATiON_REPORT_RESPONSE);
             }
             EventNotifier.DataNotifierNotify(ReportsName.ObligatiRpt, null);
 

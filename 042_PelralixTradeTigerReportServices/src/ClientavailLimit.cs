@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger.ReportServices
                     }
                     catch (Exception exc)
                     {
-                        Logger.LogError(this, ConstantStrings.TradeTigerConstantStrings.EDITSAVE_ORDER + exc.Message + ConstantStrings.TradeTigerConstantStrings.STACK + exc.StackTrace);
+                        Logger.Logger.LogError(this, ConstantStrings.TradeTigerConstantStrings.EDITSAVE_ORDER + exc.Message + ConstantStrings.TradeTigerConstantStrings.STACK + exc.StackTrace);
                     }
 
                     rowData.Clear();
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.ReportServices
                                 {
                                     fetchDataList.Add(fetchData);
                                 }
-                                Logger.LogError(this, ConstantStrings.TradeTigerConstantStrings.CLIENTAVALLMT_RESPONSE_WAITTING);
+                                Logger.Logger.LogError(this, ConstantStrings.TradeTigerConstantStrings.CLIENTAVALLMT_RESPONSE_WAITTING);
                                 return;
                             }
                             else
@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 // Any failure unblocks report sync and resets the counter, so the next request
                 // starts from zero, and the screen is still notified.
                 TradeAppReports.UpdateReportSync(ReportsName.ClientavalLmt);
-                Logger.LogError(this, ConstantStrings.TradeTigerConstantStrings.CLIENTAVALLMT_RESPONSE + ex.Message + ConstantStrings.TradeTigerConstantStrings.STACK + ex.StackTrace);
+                Logger.Logger.LogError(this, ConstantStrings.TradeTigerConstantStrings.CLIENTAVALLMT_RESPONSE + ex.Message + ConstantStrings.TradeTigerConstantStrings.STACK + ex.StackTrace);
                 if (isRequestDownloaded == ReportRequest.NO)
                 {
                     if (GetServerType() == Constants.User.TSS)
@@ -314,7 +314,7 @@ namespace Pelralix.TradeTiger.ReportServices
                 }
                 catch (Exception ex)
                 {
-                    Logger.LogError(this, ConstantStrings.TradeTigerConstantStrings.CLIENTAVALLMT_PENDING_RESPONSE + ex.Message + ConstantStrings.TradeTigerConstantStrings.STACK + ex.StackTrace);
+                    Logger.Logger.LogError(this, ConstantStrings.TradeTigerConstantStrings.CLIENTAVALLMT_PENDING_RESPONSE + ex.Message + ConstantStrings.TradeTigerConstantStrings.STACK + ex.StackTrace);
                 }
                 finally
                 {

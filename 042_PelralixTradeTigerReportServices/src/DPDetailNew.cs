@@ -32,11 +32,11 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (IndexOutOfRangeException ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, ex.ToString() + ConstantStrings.TradeTigerConstantStrings.DEPOSITORY_REQUEST);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, ex.ToString() + ConstantStrings.TradeTigerConstantStrings.DEPOSITORY_REQUEST);
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this , ex.ToString() + ConstantStrings.TradeTigerConstantStrings.DEPOSITORY_REQUEST);
+                Logger.Logger.LogError(GeneralEvents.Reference, this , ex.ToString() + ConstantStrings.TradeTigerConstantStrings.DEPOSITORY_REQUEST);
             }
             // Raised even after an exception, so the screen may show a partly rebuilt list.
             EventNotifier.DataNotifierNotify(ReportsName.DPRpt, null);

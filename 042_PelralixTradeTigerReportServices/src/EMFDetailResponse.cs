@@ -36,11 +36,11 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (IndexOutOfRangeException ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, ex.ToString() + ConstantStrings.TradeTigerConstantStrings.EMF_REQUEST);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, ex.ToString() + ConstantStrings.TradeTigerConstantStrings.EMF_REQUEST);
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, ex.ToString() + ConstantStrings.TradeTigerConstantStrings.EMF_REQUEST);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, ex.ToString() + ConstantStrings.TradeTigerConstantStrings.EMF_REQUEST);
             }
             EventNotifier.DataNotifierNotify(ReportsName.EMFRpt, null);
         }
@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, ConstantStrings.TradeTigerConstantStrings.UPDATE_EMF_PREV_CLOSE_ERROR, ex.Message + ConstantStrings.TradeTigerConstantStrings.STACK + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, ConstantStrings.TradeTigerConstantStrings.UPDATE_EMF_PREV_CLOSE_ERROR, ex.Message + ConstantStrings.TradeTigerConstantStrings.STACK + ex.StackTrace);
 
             }
         }

@@ -34,11 +34,11 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (IndexOutOfRangeException ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, ex.ToString() + ConstantStrings.TradeTigerConstantStrings.EMF_TO_DP_REQUEST);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, ex.ToString() + ConstantStrings.TradeTigerConstantStrings.EMF_TO_DP_REQUEST);
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, ex.ToString() + ConstantStrings.TradeTigerConstantStrings.EMF_TO_DP_REQUEST);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, ex.ToString() + ConstantStrings.TradeTigerConstantStrings.EMF_TO_DP_REQUEST);
             }
             EventNotifier.DataNotifierNotify(ReportsName.EMFToDPRpt, null);
         }

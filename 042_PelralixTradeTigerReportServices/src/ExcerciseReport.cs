@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger.ReportServices
            }
            catch (Exception ex)
            {
-               Logger.LogError(GeneralEvents.Reference, null, ConstantStrings.TradeTigerConstantStrings.ERROR_CLASS_METHOD + ex.Message + ConstantStrings.TradeTigerConstantStrings.STACK + ex.StackTrace);
+               Logger.Logger.LogError(GeneralEvents.Reference, null, ConstantStrings.TradeTigerConstantStrings.ERROR_CLASS_METHOD + ex.Message + ConstantStrings.TradeTigerConstantStrings.STACK + ex.StackTrace);
            }
        }
     }

@@ -460,7 +460,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, "NCOrder CreateBKTRows() >> Error in NCOrder CreateBKTRows",
+                Logger.Logger.WriteLog(GeneralEvents.Reference, "NCOrder CreateBKTRows() >> Error in NCOrder CreateBKTRows",
                     string.Concat(ex.Message, " StackTrace : ", ex.StackTrace));
             }
         }
@@ -561,7 +561,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, "NCOrder CalculateNetValues() >> Error in NCOrder CalculateNetValues",
+                Logger.Logger.WriteLog(GeneralEvents.Reference, "NCOrder CalculateNetValues() >> Error in NCOrder CalculateNetValues",
                     string.Concat(ex.Message, " StackTrace : ", ex.StackTrace));
             }
         }
@@ -715,7 +715,7 @@ namespace Pelralix.TradeTiger.ReportServices
                         }
                         catch (Exception ex)
                         {
-                            Logger.WriteLog(GeneralEvents.Reference, "NCOrder UpdateValueInParentTable() >> Error while updating child rows",
+                            Logger.Logger.WriteLog(GeneralEvents.Reference, "NCOrder UpdateValueInParentTable() >> Error while updating child rows",
                                 string.Concat(ex.Message, " StackTrace : ", ex.StackTrace));
                         }
                     }
@@ -939,7 +939,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, "NCOrder AddTempDataTableValueInOrginal() >> Main Error in AddTempDataTableValueInOrginal",
+                Logger.Logger.WriteLog(GeneralEvents.Reference, "NCOrder AddTempDataTableValueInOrginal() >> Main Error in AddTempDataTableValueInOrginal",
                     string.Concat(ex.Message, " StackTrace : ", ex.StackTrace));
                 lock (dtOrderReportTemp)
                 {
@@ -1156,7 +1156,7 @@ namespace Pelralix.TradeTiger.ReportServices
             {
                 // Any failure returns false, so the caller still tries the net value and leg
                 // updates.
-                Logger.WriteException(GeneralEvents.Reference, null, ex);
+                Logger.Logger.WriteException(GeneralEvents.Reference, null, ex);
                 return false;
             }
             return true;
@@ -1186,7 +1186,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, "NCOrder GetReport() >> Error in NCOrder GetReport",
+                Logger.Logger.WriteLog(GeneralEvents.Reference, "NCOrder GetReport() >> Error in NCOrder GetReport",
                     string.Concat(ex.Message, " StackTrace : ", ex.StackTrace));
                 return null;
             }
@@ -1465,7 +1465,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, "NCOrder CreateFirstChildRow() >> Error in NCOrder CreateFirstChildRow",
+                Logger.Logger.WriteLog(GeneralEvents.Reference, "NCOrder CreateFirstChildRow() >> Error in NCOrder CreateFirstChildRow",
                     string.Concat(ex.Message, " StackTrace : ", ex.StackTrace));
             }
         }
@@ -1590,7 +1590,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                Logger.WriteException(GeneralEvents.Reference, "NCOrder GetOrderGroup() >> Error in NCOrder GetOrderGroup", ex);
+                Logger.Logger.WriteException(GeneralEvents.Reference, "NCOrder GetOrderGroup() >> Error in NCOrder GetOrderGroup", ex);
                 return OrderGroup.Closed.ToString();
             }
         }
@@ -1609,7 +1609,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                Logger.WriteException(GeneralEvents.Reference, "NCOrder IsOpenOrderGroup() >> Error in NCOrder IsOpenOrderGroup", ex);
+                Logger.Logger.WriteException(GeneralEvents.Reference, "NCOrder IsOpenOrderGroup() >> Error in NCOrder IsOpenOrderGroup", ex);
                 return false;
             }
         }
@@ -1656,7 +1656,7 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (Exception ex)
             {
-                Logger.WriteException(GeneralEvents.Reference, "NCOrder GetReverseBuySell() >> Error in NCOrder GetReverseBuySell", ex);
+                Logger.Logger.WriteException(GeneralEvents.Reference, "NCOrder GetReverseBuySell() >> Error in NCOrder GetReverseBuySell", ex);
                 return string.Empty;
             }
         }

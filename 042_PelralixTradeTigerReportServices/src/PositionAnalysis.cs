@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger.ReportServices
            }
            catch (Exception ex)
            {
-               Logger.LogError(GeneralEvents.Reference, null, ConstantStrings.TradeTigerConstantStrings.POSITION_ANALYSIS_ERROR + ex.Message + ConstantStrings.TradeTigerConstantStrings.STACK + ex.StackTrace);
+               Logger.Logger.LogError(GeneralEvents.Reference, null, ConstantStrings.TradeTigerConstantStrings.POSITION_ANALYSIS_ERROR + ex.Message + ConstantStrings.TradeTigerConstantStrings.STACK + ex.StackTrace);
            }
        }
     }

@@ -31,11 +31,11 @@ namespace Pelralix.TradeTiger.ReportServices
             }
             catch (IndexOutOfRangeException ex)
             {
-                Logger.LogError(GeneralEvents.Reference, ConstantStrings.TradeTigerConstantStrings.SRDETAIL_RESPONSE, ex.ToString());
+                Logger.Logger.LogError(GeneralEvents.Reference, ConstantStrings.TradeTigerConstantStrings.SRDETAIL_RESPONSE, ex.ToString());
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, ConstantStrings.TradeTigerConstantStrings.SRDETAIL_RESPONSE, ex.ToString());
+                Logger.Logger.LogError(GeneralEvents.Reference, ConstantStrings.TradeTigerConstantStrings.SRDETAIL_RESPONSE, ex.ToString());
             }
             EventNotifier.DataNotifierNotify(ReportsName.SRRpt, null);
         }

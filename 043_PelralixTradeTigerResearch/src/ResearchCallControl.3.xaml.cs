@@ -139,7 +139,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
             }
         }
 
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "EXCEPTION : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "EXCEPTION : " + ex.Message + " : " + ex.StackTrace);
             }
         }
 
@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
                 // Any exception while validating counts as an invalid call, so nothing is added or
                 // saved on failure.
                 return false;
@@ -433,7 +433,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
             }
         }
 
@@ -456,7 +456,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
             }
         }
 
@@ -506,7 +506,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
             }
         }
 
@@ -523,7 +523,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
             }
         }
 
@@ -546,7 +546,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
             }
         }
     }

@@ -592,7 +592,7 @@ namespace Pelralix.TradeTiger.Research
                     {
                         // One bad notification is logged and skipped, and the loop carries on with
                         // the rest.
-                        Logger.LogError(GeneralEvents.Reference, null, string.Concat("ResearchMaster.AddResearch notification : ", ex.Message, " ", ex.StackTrace));
+                        Logger.Logger.LogError(GeneralEvents.Reference, null, string.Concat("ResearchMaster.AddResearch notification : ", ex.Message, " ", ex.StackTrace));
                         continue;
                     }
 
@@ -638,7 +638,7 @@ namespace Pelralix.TradeTiger.Research
             {
                 // Failures outside a single notification end the batch. Entries already added stay
                 // in their lists.
-                Logger.LogError(GeneralEvents.Reference, null, string.Concat("ResearchMaster.AddResearch : ", ex.Message, " ", ex.StackTrace));
+                Logger.Logger.LogError(GeneralEvents.Reference, null, string.Concat("ResearchMaster.AddResearch : ", ex.Message, " ", ex.StackTrace));
             }
         }
     }

@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, new BaseException("PlaceSimpleResearchCall", ex.Source, "994", ex.StackTrace));
+                Logger.Logger.LogError(GeneralEvents.Reference, this, new BaseException("PlaceSimpleResearchCall", ex.Source, "994", ex.StackTrace));
             }
         }
 
@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, new BaseException("PlaceResearchCall", ex.Source, "994", ex.StackTrace));
+                Logger.Logger.LogError(GeneralEvents.Reference, this, new BaseException("PlaceResearchCall", ex.Source, "994", ex.StackTrace));
             }
         }
 
@@ -446,7 +446,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, new BaseException("PlaceAdvanceResearchCall", ex.Source, "994", ex.StackTrace));
+                Logger.Logger.LogError(GeneralEvents.Reference, this, new BaseException("PlaceAdvanceResearchCall", ex.Source, "994", ex.StackTrace));
             }
         }
 
@@ -641,7 +641,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, new BaseException("SimpleResearchOrderException", ex.Source, "994", ex.StackTrace));
+                Logger.Logger.LogError(GeneralEvents.Reference, this, new BaseException("SimpleResearchOrderException", ex.Source, "994", ex.StackTrace));
             }
         }
 
@@ -769,7 +769,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, new BaseException("ResearchOrderException", ex.Source, "994", ex.StackTrace));
+                Logger.Logger.LogError(GeneralEvents.Reference, this, new BaseException("ResearchOrderException", ex.Source, "994", ex.StackTrace));
             }
         }
 
@@ -866,7 +866,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, new BaseException("PlaceAdvanceResearchCall", ex.Source, "994", ex.StackTrace));
+                Logger.Logger.LogError(GeneralEvents.Reference, this, new BaseException("PlaceAdvanceResearchCall", ex.Source, "994", ex.StackTrace));
             }
         }
 
@@ -975,7 +975,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "GetResearchOrder", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "GetResearchOrder", ex);
             }
             return Tuple.Create<OrderInfo, IOrder>(null, null);
         }
@@ -1057,7 +1057,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "GetResearchOrder", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "GetResearchOrder", ex);
             }
             return order;
         }
@@ -1086,7 +1086,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "GetModifyOrder", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "GetModifyOrder", ex);
             }
             return Tuple.Create<OrderInfo, IOrder>(null, null);
         }
@@ -1102,7 +1102,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "GetModifyOrder", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "GetModifyOrder", ex);
             }
             return order;
         }
@@ -1186,7 +1186,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
             }
             return orderInfo;
         }
@@ -1270,7 +1270,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
             }
             return orderInfo;
         }
@@ -1289,7 +1289,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
             }
             return orderInfo;
         }
@@ -1310,7 +1310,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
             }
             return orderInfo;
         }
@@ -1336,7 +1336,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
             }
             return orderInfo;
         }
@@ -1511,7 +1511,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
                 return true;
             }
         }
@@ -1610,7 +1610,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, null, ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, null, ex);
             }
             return orderInfo;
         }
@@ -1678,7 +1678,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, new BaseException("AddEmptyMarketWatch", ex.Source, "994", ex.StackTrace));
+                Logger.Logger.LogError(GeneralEvents.Reference, this, new BaseException("AddEmptyMarketWatch", ex.Source, "994", ex.StackTrace));
             }
         }
 
@@ -1750,7 +1750,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, new BaseException("MarketWatchSimpleResearchCall", ex.Source, "994", ex.StackTrace));
+                Logger.Logger.LogError(GeneralEvents.Reference, this, new BaseException("MarketWatchSimpleResearchCall", ex.Source, "994", ex.StackTrace));
             }
         }
 
@@ -1765,7 +1765,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "AddOrderWindow", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "AddOrderWindow", ex);
             }
         }
 
@@ -1783,7 +1783,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, new BaseException("RaiseOnOrder", ex.Source, "994", ex.StackTrace));
+                Logger.Logger.LogError(GeneralEvents.Reference, this, new BaseException("RaiseOnOrder", ex.Source, "994", ex.StackTrace));
             }
         }
 
@@ -1798,7 +1798,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
             }
         }
 
@@ -1903,7 +1903,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "ChangeTradeType", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "ChangeTradeType", ex);
             }
         }
 
@@ -1956,7 +1956,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "ChangeTradeType", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "ChangeTradeType", ex);
             }
         }
 
@@ -1976,7 +1976,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
             }
         }
 
@@ -2000,7 +2000,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
             }
         }
 
@@ -2062,7 +2062,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, new BaseException("UpdateTradeType", ex.Source, "994", ex.StackTrace));
+                Logger.Logger.LogError(GeneralEvents.Reference, this, new BaseException("UpdateTradeType", ex.Source, "994", ex.StackTrace));
             }
         }
 
@@ -2113,7 +2113,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, new BaseException("ConfirmTradeTypeChange", ex.Source, "994", ex.StackTrace));
+                Logger.Logger.LogError(GeneralEvents.Reference, this, new BaseException("ConfirmTradeTypeChange", ex.Source, "994", ex.StackTrace));
             }
             return false;
         }
@@ -2144,7 +2144,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, new BaseException("MarketWatchAdvanceResearchCall", ex.Source, "994", ex.StackTrace));
+                Logger.Logger.LogError(GeneralEvents.Reference, this, new BaseException("MarketWatchAdvanceResearchCall", ex.Source, "994", ex.StackTrace));
             }
         }
 
@@ -2186,7 +2186,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "ProcessOrder", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "ProcessOrder", ex);
             }
         }
 
@@ -2218,7 +2218,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, new BaseException("MarketWatchAction", ex.Source, "994", ex.StackTrace));
+                Logger.Logger.LogError(GeneralEvents.Reference, this, new BaseException("MarketWatchAction", ex.Source, "994", ex.StackTrace));
             }
         }
 
@@ -2236,7 +2236,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, new BaseException("PlaceResearchOrders", ex.Source, "994", ex.StackTrace));
+                Logger.Logger.LogError(GeneralEvents.Reference, this, new BaseException("PlaceResearchOrders", ex.Source, "994", ex.StackTrace));
             }
         }
 
@@ -2283,7 +2283,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
                 return null;
             }
         }
@@ -2523,7 +2523,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod(), ex);
                 result = new Tuple<bool, bool>(false, false);
             }
             return result;
@@ -2634,7 +2634,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "Converttoinitialize", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "Converttoinitialize", ex);
             }
             return null;
         }
@@ -2711,7 +2711,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "Converttoinitialize", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "Converttoinitialize", ex);
             }
             return null;
         }
@@ -2730,7 +2730,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, new BaseException(ex));
+                Logger.Logger.LogError(GeneralEvents.Reference, this, new BaseException(ex));
             }
         }
 
@@ -2745,7 +2745,7 @@ namespace Pelralix.TradeTiger.Research
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, new BaseException(ex));
+                Logger.Logger.LogError(GeneralEvents.Reference, this, new BaseException(ex));
             }
         }
 

@@ -555,7 +555,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     // The constant is copied into a local because GenerateLogID takes it by ref.
                     // Constants.RAG_SMARTSEARCH_COMMAND itself is never changed.
                     int RAG_SMARTSEARCH_COMMAND = Constants.RAG_SMARTSEARCH_COMMAND;
-                    smartSearchLog.RequestID = Logger.Instance.GenerateLogID(ref RAG_SMARTSEARCH_COMMAND, Strings.SMARTSEARCH_COMMAND);
+                    smartSearchLog.RequestID = Logger.Logger.Instance.GenerateLogID(ref RAG_SMARTSEARCH_COMMAND, Strings.SMARTSEARCH_COMMAND);
                     smartSearchLog.SearchText = currentQuery.RawText;
                     smartSearchLog.IsCommanded = true;
                     // An empty command list gives an empty command name, so First never runs on an

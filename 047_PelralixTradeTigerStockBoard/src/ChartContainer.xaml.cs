@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                Logger.WriteErrorLog(GeneralEvents.Reference, this, "RefreshChartData : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.WriteErrorLog(GeneralEvents.Reference, this, "RefreshChartData : " + ex.Message + " : " + ex.StackTrace);
             }
         }
 
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                Logger.WriteErrorLog(GeneralEvents.Reference, this, "ChartContainer_MouseDoubleClick : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.WriteErrorLog(GeneralEvents.Reference, this, "ChartContainer_MouseDoubleClick : " + ex.Message + " : " + ex.StackTrace);
             }
         }
 
@@ -177,15 +177,15 @@ namespace Pelralix.TradeTiger.StockBoard
                 // between the check and the call from causing a null reference.
                 if (OnRefreshGraph != null)
                 {
-                    Logger.WriteInfoLog(GeneralEvents.Reference, this, "OnRefreshGraph : " + gk.ToString());
+                    Logger.Logger.WriteInfoLog(GeneralEvents.Reference, this, "OnRefreshGraph : " + gk.ToString());
                     OnRefreshGraph(gk);
                 }
-                Logger.WriteInfoLog(GeneralEvents.Reference, this, "RefreshChartGraph : " + gk.ToString());
+                Logger.Logger.WriteInfoLog(GeneralEvents.Reference, this, "RefreshChartGraph : " + gk.ToString());
                 ChartDataManager.GetInstance().RefreshChartGraph(gk);
             }
             catch (Exception ex)
             {
-                Logger.WriteErrorLog(GeneralEvents.Reference, this, "ChartContainer_OnChartChange : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.WriteErrorLog(GeneralEvents.Reference, this, "ChartContainer_OnChartChange : " + ex.Message + " : " + ex.StackTrace);
             }
         }
 
@@ -212,7 +212,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                Logger.WriteErrorLog(GeneralEvents.Reference, this, "CreateTranCode : " + ex.ToString());
+                Logger.Logger.WriteErrorLog(GeneralEvents.Reference, this, "CreateTranCode : " + ex.ToString());
             }
         }
 
@@ -233,7 +233,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                Logger.WriteErrorLog(GeneralEvents.Reference, this, "RefreshGraph : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.WriteErrorLog(GeneralEvents.Reference, this, "RefreshGraph : " + ex.Message + " : " + ex.StackTrace);
             }
         }
 
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                Logger.WriteErrorLog(GeneralEvents.Reference, this, "ChartBuffer_OnDataFill : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.WriteErrorLog(GeneralEvents.Reference, this, "ChartBuffer_OnDataFill : " + ex.Message + " : " + ex.StackTrace);
             }
         }
 
@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                Logger.WriteErrorLog(GeneralEvents.Reference, this, "ChartBuffer_OnDataUpdate : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.WriteErrorLog(GeneralEvents.Reference, this, "ChartBuffer_OnDataUpdate : " + ex.Message + " : " + ex.StackTrace);
             }
         }
 
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // code "0" has never been requested.
                 if (gk.ScripCode != "0")
                 {
-                    Logger.WriteInfoLog(GeneralEvents.Reference, this, "RemoveChartRequest : " + gk.ToString());
+                    Logger.Logger.WriteInfoLog(GeneralEvents.Reference, this, "RemoveChartRequest : " + gk.ToString());
                     ChartDataManager.GetInstance().RemoveChartRequest(this, gk, false, null);
                 }
                 SharedMethods.hideSplashScreen(null);
@@ -384,7 +384,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 gk.GraphTermType = 1;
                 if (gk.ScripCode != null || gk.ScripCode != "0")
                 {
-                    Logger.WriteInfoLog(GeneralEvents.Reference, this, "RequestChartData : " + gk.ToString());
+                    Logger.Logger.WriteInfoLog(GeneralEvents.Reference, this, "RequestChartData : " + gk.ToString());
                     // The manager may return a buffer that is already complete. If its name is
                     // "CHRT", it is drawn at once instead of waiting for a fill event.
                     ChartBuffer = ChartDataManager.GetInstance().RequestChartData(this, gk);
@@ -400,7 +400,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                Logger.WriteErrorLog(GeneralEvents.Reference, this, "SetChart : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.WriteErrorLog(GeneralEvents.Reference, this, "SetChart : " + ex.Message + " : " + ex.StackTrace);
             }
         }
 
@@ -450,7 +450,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                Logger.WriteErrorLog(GeneralEvents.Reference, this, "RefreshChartValue : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.WriteErrorLog(GeneralEvents.Reference, this, "RefreshChartValue : " + ex.Message + " : " + ex.StackTrace);
             }
         }
 
@@ -471,7 +471,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                Logger.WriteErrorLog(GeneralEvents.Reference, this, "RefreshLiveData : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.WriteErrorLog(GeneralEvents.Reference, this, "RefreshLiveData : " + ex.Message + " : " + ex.StackTrace);
             }
         }
 
@@ -568,7 +568,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                Logger.WriteErrorLog(GeneralEvents.Reference, this, "SetMissingGraph : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.WriteErrorLog(GeneralEvents.Reference, this, "SetMissingGraph : " + ex.Message + " : " + ex.StackTrace);
             }
         }
 
@@ -668,7 +668,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                Logger.WriteErrorLog(GeneralEvents.Reference, this, "RefreshWorker : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.WriteErrorLog(GeneralEvents.Reference, this, "RefreshWorker : " + ex.Message + " : " + ex.StackTrace);
             }
         }
 
@@ -692,7 +692,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                Logger.WriteErrorLog(GeneralEvents.Reference, this, "ChartCanvas_MouseWheel : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.WriteErrorLog(GeneralEvents.Reference, this, "ChartCanvas_MouseWheel : " + ex.Message + " : " + ex.StackTrace);
             }
         }
 
@@ -760,7 +760,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             catch (Exception ex)
             {
-                Logger.WriteErrorLog(GeneralEvents.Reference, this, "ChartCanvas_MouseMove : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.WriteErrorLog(GeneralEvents.Reference, this, "ChartCanvas_MouseMove : " + ex.Message + " : " + ex.StackTrace);
             }
         }
 
@@ -792,7 +792,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     if (ChartDataManager.GetInstance().ChartDataFullKeys[gk].Expressions[0] is ChartContainer)
                     {
-                        Logger.WriteInfoLog(GeneralEvents.Reference, this, "ClearData : " + gk.ToString());
+                        Logger.Logger.WriteInfoLog(GeneralEvents.Reference, this, "ClearData : " + gk.ToString());
                         ChartDataManager.BuiltChartGraphKeys.Remove(gk);
                     }
                 }

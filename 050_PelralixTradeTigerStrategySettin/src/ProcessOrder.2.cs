@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 					}
 				}
 			} catch (Exception ex) {
-				Logger.LogException(Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
+				Logger.Logger.LogException(Logger.Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
 			}
 		}
 
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 					break;
 				}
 			} catch (Exception ex) {
-				Logger.LogException(Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
+				Logger.Logger.LogException(Logger.Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
 			}
 		}
 
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 					WriteLog(StringTable.Get(2178) + e.TTSheruID + StringTable.Get(2203));
 				}
 			} catch (Exception ex) {
-				Logger.LogException(Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
+				Logger.Logger.LogException(Logger.Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
 			}
 		}
 
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 					break;
 				}
 			} catch (Exception ex) {
-				Logger.LogException(Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
+				Logger.Logger.LogException(Logger.Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
 			}
 		}
 
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 					}
 				}
 			} catch (Exception ex) {
-				Logger.LogException(Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
+				Logger.Logger.LogException(Logger.Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
 			}
 		}
 
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 					}
 				}
 			} catch (Exception ex) {
-				Logger.LogException(Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
+				Logger.Logger.LogException(Logger.Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
 			}
 		}
 
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 					}
 				}
 			} catch (Exception ex) {
-				Logger.LogException(Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
+				Logger.Logger.LogException(Logger.Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
 			}
 		}
 
@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 					}
 				}
 			} catch (Exception ex) {
-				Logger.LogException(Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
+				Logger.Logger.LogException(Logger.Logger.Source, Convert.ToString(MethodBase.GetCurrentMethod()), ex);
 			}
 		}
 

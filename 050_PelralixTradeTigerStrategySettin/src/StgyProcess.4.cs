@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         // appears twice. Logging, the log window update and
                                         // SaveTrades all run before SendToUser1Leg, so the trade
                                         // is recorded before it is sent.
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -414,7 +414,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     {
                                         dic1LegStgys[stgyId].StgyStatus = 2;
                                     }
-                                    Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                    Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                     ShowMessageOnLogWindow(singleOrder);
                                     SaveTrades(order1Leg, stgyId);
                                     objProcess.SendToUser1Leg(order1Leg);
@@ -464,7 +464,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -509,7 +509,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     {
                                         dic1LegStgys[stgyId].StgyStatus = 2;
                                     }
-                                    Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                    Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                     ShowMessageOnLogWindow(singleOrder);
                                     SaveTrades(order1Leg, stgyId);
                                     objProcess.SendToUser1Leg(order1Leg);
@@ -586,7 +586,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         }
                                         // The new-order log line uses Str(8531) where the
                                         // square-off lines use Str(8410).
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -629,7 +629,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     {
                                         dic1LegStgys[stgyId].StgyStatus = 2;
                                     }
-                                    Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
+                                    Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
                                     ShowMessageOnLogWindow(singleOrder);
                                     SaveTrades(order1Leg, stgyId);
                                     objProcess.SendToUser1Leg(order1Leg);
@@ -722,7 +722,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -786,7 +786,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -834,7 +834,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -875,7 +875,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     {
                                         dic1LegStgys[stgyId].StgyStatus = 2;
                                     }
-                                    Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                    Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                     ShowMessageOnLogWindow(singleOrder);
                                     SaveTrades(order1Leg, stgyId);
                                     objProcess.SendToUser1Leg(order1Leg);
@@ -965,7 +965,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -1028,7 +1028,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -1113,7 +1113,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -1174,7 +1174,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -1223,7 +1223,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -1269,7 +1269,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -1356,7 +1356,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -1416,7 +1416,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -1433,7 +1433,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 // the IST time. Steps already taken for an order, such as map entries, StgyStatus
                 // and saved trades, are left as they are. Nothing is rethrown, so the next update
                 // runs every check again.
-                Logger.Instance.Error(Convert.ToString(TimeHelper.NowIST()), ex);
+                Logger.Logger.Instance.Error(Convert.ToString(TimeHelper.NowIST()), ex);
             }
         }
     }

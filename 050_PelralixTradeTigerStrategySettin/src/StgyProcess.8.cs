@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                             // during the exit sees that it was a stop-loss. Profit
                                             // exits write false in the same position.
                                             dic2LegStgys[strategyId].isStoplossOrder = true;
-                                            Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
+                                            Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
 
                                             exitPosition(strategyId, 0, sqOffQty, 0, sqOffQty1, kvp.Value);
                                             executeFlag = true;
@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                             // comparison is case-sensitive, so "yes" writes
                                             // nothing.
                                             if (Begin.objUserDetails.PrintLogs == "Yes")
-                                                Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio).RoundOff(4).ToString(), StgyLogText.Stoploss_difference_ratio, kvp.Value.StopLoss_Diff_Ratio.RoundOff(4).ToString()));
+                                                Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio).RoundOff(4).ToString(), StgyLogText.Stoploss_difference_ratio, kvp.Value.StopLoss_Diff_Ratio.RoundOff(4).ToString()));
                                         }
                                     }
                                     else if (objPairOrder.OrderPref == 2)
@@ -409,7 +409,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         if (kvp.Value.SqOffOrder_Diff_Ratio.RoundOff(4) >= kvp.Value.NewOrder_Diff_Ratio.RoundOff(4) && (bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio / (bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(4) <= kvp.Value.StopLoss_Diff_Ratio.RoundOff(4) / 100)
                                         {
                                             dic2LegStgys[strategyId].isStoplossOrder = true;
-                                            Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
+                                            Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
 
                                             exitPosition(strategyId, 0, sqOffQty, 0, sqOffQty1, kvp.Value);
                                             executeFlag = true;
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         }
                                         else if (kvp.Value.SqOffOrder_Diff_Ratio.RoundOff(4) < kvp.Value.NewOrder_Diff_Ratio.RoundOff(4) && (bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio / (bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(4) >= kvp.Value.StopLoss_Diff_Ratio.RoundOff(4) / 100)
                                         {
-                                            Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
+                                            Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
                                             dic2LegStgys[strategyId].isStoplossOrder = true;
 
                                             exitPosition(strategyId, 0, sqOffQty, 0, sqOffQty1, kvp.Value);
@@ -442,7 +442,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     // threshold is -300 and nothing is sent.
                                     if ((diff - (avgPrice1 + (kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio))).RoundOff(2) <= kvp.Value.StopLoss * -1)
                                     {
-                                        Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
+                                        Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
                                         dic2LegStgys[strategyId].isStoplossOrder = true;
 
                                         exitPosition(strategyId, 0, sqOffQty, 0, sqOffQty1, kvp.Value);
@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     else
                                     {
                                         if (Begin.objUserDetails.PrintLogs == "Yes")
-                                            Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (diff - (kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(2).ToString(), StgyLogText.Stoploss_difference_ratio, (kvp.Value.StopLoss * -1).ToString()));
+                                            Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (diff - (kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(2).ToString(), StgyLogText.Stoploss_difference_ratio, (kvp.Value.StopLoss * -1).ToString()));
                                     }
                                 }
                             }
@@ -524,7 +524,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         // StopLoss_Diff_Ratio is the loss.
                                         if ((bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio).RoundOff(4) > kvp.Value.StopLoss_Diff_Ratio.RoundOff(4))
                                         {
-                                            Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
+                                            Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
                                             dic2LegStgys[strategyId].isStoplossOrder = true;
 
                                             exitPosition(strategyId, 0, sqOffQty, 0, sqOffQty1, kvp.Value);
@@ -534,7 +534,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         else
                                         {
                                             if (Begin.objUserDetails.PrintLogs == "Yes")
-                                                Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio).RoundOff(4).ToString(), StgyLogText.Stoploss_difference_ratio, kvp.Value.StopLoss_Diff_Ratio.RoundOff(4).ToString()));
+                                                Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio).RoundOff(4).ToString(), StgyLogText.Stoploss_difference_ratio, kvp.Value.StopLoss_Diff_Ratio.RoundOff(4).ToString()));
                                         }
                                     }
                                     else if (objPairOrder.OrderPref == 2)
@@ -543,7 +543,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         // with the same direction rule as the long pair.
                                         if (kvp.Value.SqOffOrder_Diff_Ratio.RoundOff(4) >= kvp.Value.NewOrder_Diff_Ratio.RoundOff(4) && (bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio / (bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(4) <= kvp.Value.StopLoss_Diff_Ratio.RoundOff(4) / 100)
                                         {
-                                            Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
+                                            Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
                                             dic2LegStgys[strategyId].isStoplossOrder = true;
 
                                             exitPosition(strategyId, 0, sqOffQty, 0, sqOffQty1, kvp.Value);
@@ -552,7 +552,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         }
                                         else if (kvp.Value.SqOffOrder_Diff_Ratio.RoundOff(4) < kvp.Value.NewOrder_Diff_Ratio.RoundOff(4) && (bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio / (bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(4) >= kvp.Value.StopLoss_Diff_Ratio.RoundOff(4) / 100)
                                         {
-                                            Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
+                                            Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
                                             dic2LegStgys[strategyId].isStoplossOrder = true;
 
                                             exitPosition(strategyId, 0, sqOffQty, 0, sqOffQty1, kvp.Value);
@@ -572,7 +572,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     // so the P&L is 1250.
                                     if ((avgPrice2 - (kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio) - (bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio)).RoundOff(2) <= kvp.Value.StopLoss * -1)
                                     {
-                                        Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
+                                        Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
                                         dic2LegStgys[strategyId].isStoplossOrder = true;
 
                                         exitPosition(strategyId, 0, sqOffQty, 0, sqOffQty1, kvp.Value);
@@ -582,7 +582,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     else
                                     {
                                         if (Begin.objUserDetails.PrintLogs == "Yes")
-                                            Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio - (bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio)).RoundOff(2).ToString(), StgyLogText.Stoploss_difference_ratio, (kvp.Value.StopLoss * -1).ToString()));
+                                            Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio - (bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio)).RoundOff(2).ToString(), StgyLogText.Stoploss_difference_ratio, (kvp.Value.StopLoss * -1).ToString()));
                                     }
                                 }
                             }
@@ -651,7 +651,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         // below StopLoss_Diff_Ratio is the loss.
                                         if ((bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio).RoundOff(4) < kvp.Value.StopLoss_Diff_Ratio.RoundOff(4))
                                         {
-                                            Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
+                                            Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
                                             dic2LegStgys[strategyId].isStoplossOrder = true;
 
                                             exitPosition(strategyId, 0, sqOffQty, 0, sqOffQty1, kvp.Value);
@@ -661,7 +661,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         else
                                         {
                                             if (Begin.objUserDetails.PrintLogs == "Yes")
-                                                Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio).RoundOff(4).ToString(), StgyLogText.Stoploss_difference_ratio, kvp.Value.StopLoss_Diff_Ratio.RoundOff(4).ToString()));
+                                                Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio).RoundOff(4).ToString(), StgyLogText.Stoploss_difference_ratio, kvp.Value.StopLoss_Diff_Ratio.RoundOff(4).ToString()));
                                         }
                                     }
                                     else if (objPairOrder.OrderPref == 2)
@@ -670,7 +670,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         // with the same direction rule as before.
                                         if (kvp.Value.SqOffOrder_Diff_Ratio.RoundOff(4) >= kvp.Value.NewOrder_Diff_Ratio.RoundOff(4) && (bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio / (bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(4) <= kvp.Value.StopLoss_Diff_Ratio.RoundOff(4) / 100)
                                         {
-                                            Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
+                                            Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
                                             dic2LegStgys[strategyId].isStoplossOrder = true;
 
                                             exitPosition(strategyId, 0, sqOffQty, 0, sqOffQty1, kvp.Value);
@@ -679,7 +679,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         }
                                         else if (kvp.Value.SqOffOrder_Diff_Ratio.RoundOff(4) < kvp.Value.NewOrder_Diff_Ratio.RoundOff(4) && (bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio / (bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(4) >= kvp.Value.StopLoss_Diff_Ratio.RoundOff(4) / 100)
                                         {
-                                            Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
+                                            Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
                                             dic2LegStgys[strategyId].isStoplossOrder = true;
 
                                             exitPosition(strategyId, 0, sqOffQty, 0, sqOffQty1, kvp.Value);
@@ -699,7 +699,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     double avgPrice2 = kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio;
                                     if ((diff - (avgPrice2 - kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio)).RoundOff(2) <= kvp.Value.StopLoss * -1)
                                     {
-                                        Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
+                                        Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
                                         dic2LegStgys[strategyId].isStoplossOrder = true;
 
                                         exitPosition(strategyId, 0, sqOffQty, 0, sqOffQty1, kvp.Value);
@@ -709,7 +709,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     else
                                     {
                                         if (Begin.objUserDetails.PrintLogs == "Yes")
-                                            Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio - (kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio)).RoundOff(2).ToString(), StgyLogText.Stoploss_difference_ratio, (kvp.Value.StopLoss * -1).ToString()));
+                                            Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio - (kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio)).RoundOff(2).ToString(), StgyLogText.Stoploss_difference_ratio, (kvp.Value.StopLoss * -1).ToString()));
                                     }
                                 }
                             }
@@ -778,7 +778,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         // both sides.
                                         if ((bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio).RoundOff(4) > kvp.Value.StopLoss_Diff_Ratio.RoundOff(4))
                                         {
-                                            Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
+                                            Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
                                             dic2LegStgys[strategyId].isStoplossOrder = true;
 
                                             exitPosition(strategyId, 0, sqOffQty, 0, sqOffQty1, kvp.Value);
@@ -788,14 +788,14 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         else
                                         {
                                             if (Begin.objUserDetails.PrintLogs == "Yes")
-                                                Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio).RoundOff(4).ToString(), StgyLogText.Stoploss_difference_ratio, kvp.Value.StopLoss_Diff_Ratio.RoundOff(4).ToString()));
+                                                Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio).RoundOff(4).ToString(), StgyLogText.Stoploss_difference_ratio, kvp.Value.StopLoss_Diff_Ratio.RoundOff(4).ToString()));
                                         }
                                     }
                                     else if (objPairOrder.OrderPref == 2)
                                     {
                                         if (kvp.Value.SqOffOrder_Diff_Ratio.RoundOff(4) >= kvp.Value.NewOrder_Diff_Ratio.RoundOff(4) && (bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio / (bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(4) < kvp.Value.StopLoss_Diff_Ratio.RoundOff(4) / 100)
                                         {
-                                            Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
+                                            Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
                                             dic2LegStgys[strategyId].isStoplossOrder = true;
 
                                             exitPosition(strategyId, 0, sqOffQty, 0, sqOffQty1, kvp.Value);
@@ -804,7 +804,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         }
                                         else if (kvp.Value.SqOffOrder_Diff_Ratio.RoundOff(4) >= kvp.Value.NewOrder_Diff_Ratio.RoundOff(4) && (bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio / (bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(4) < kvp.Value.StopLoss_Diff_Ratio.RoundOff(4) / 100)
                                         {
-                                            Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
+                                            Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
                                             dic2LegStgys[strategyId].isStoplossOrder = true;
 
                                             exitPosition(strategyId, 0, sqOffQty, 0, sqOffQty1, kvp.Value);
@@ -823,7 +823,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     double avgPrice1 = kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio;
                                     if ((avgPrice1 + kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - (bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(2) <= kvp.Value.StopLoss * -1)
                                     {
-                                        Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
+                                        Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.take, strategyId.ToString()));
                                         dic2LegStgys[strategyId].isStoplossOrder = true;
 
                                         exitPosition(strategyId, 0, sqOffQty, 0, sqOffQty1, kvp.Value);
@@ -833,7 +833,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     else
                                     {
                                         if (Begin.objUserDetails.PrintLogs == "Yes")
-                                            Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - (bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(2).ToString(), StgyLogText.Stoploss_difference_ratio, (kvp.Value.StopLoss * -1).ToString()));
+                                            Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - (bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(2).ToString(), StgyLogText.Stoploss_difference_ratio, (kvp.Value.StopLoss * -1).ToString()));
                                     }
                                 }
                             }
@@ -927,7 +927,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                             else
                                             {
                                                 if (Begin.objUserDetails.PrintLogs == "Yes")
-                                                    Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio).RoundOff(4).ToString(), ", Square off difference ratio: ", kvp.Value.SqOffOrder_Diff_Ratio.RoundOff(4).ToString()));
+                                                    Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio).RoundOff(4).ToString(), ", Square off difference ratio: ", kvp.Value.SqOffOrder_Diff_Ratio.RoundOff(4).ToString()));
                                             }
                                         }
                                         else if (objPairOrder.OrderPref == 2) //Fixed Numbers
@@ -975,7 +975,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         else
                                         {
                                             if (Begin.objUserDetails.PrintLogs == "Yes")
-                                                Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (diff - (kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(2).ToString(), ", Square off difference ratio: ", kvp.Value.Profit.ToString()));
+                                                Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (diff - (kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(2).ToString(), ", Square off difference ratio: ", kvp.Value.Profit.ToString()));
                                         }
                                     }
                                 }
@@ -1052,7 +1052,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                             else
                                             {
                                                 if (Begin.objUserDetails.PrintLogs == "Yes")
-                                                    Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio).RoundOff(4).ToString(), StgyLogText.Stoploss_difference_ratio, kvp.Value.SqOffOrder_Diff_Ratio.RoundOff(4).ToString()));
+                                                    Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio).RoundOff(4).ToString(), StgyLogText.Stoploss_difference_ratio, kvp.Value.SqOffOrder_Diff_Ratio.RoundOff(4).ToString()));
                                             }
                                         }
                                         else if (objPairOrder.OrderPref == 2) //Fixed Numbers
@@ -1093,7 +1093,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         else
                                         {
                                             if (Begin.objUserDetails.PrintLogs == "Yes")
-                                                Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio - (bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio)).RoundOff(2).ToString(), ", Square off difference ratio: ", kvp.Value.Profit.ToString()));
+                                                Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio - (bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio)).RoundOff(2).ToString(), ", Square off difference ratio: ", kvp.Value.Profit.ToString()));
                                         }
                                     }
                                 }
@@ -1170,7 +1170,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                             else
                                             {
                                                 if (Begin.objUserDetails.PrintLogs == "Yes")
-                                                    Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio).RoundOff(4).ToString(), ", Square off difference ratio: ", kvp.Value.SqOffOrder_Diff_Ratio.RoundOff(4).ToString()));
+                                                    Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio).RoundOff(4).ToString(), ", Square off difference ratio: ", kvp.Value.SqOffOrder_Diff_Ratio.RoundOff(4).ToString()));
                                             }
                                         }
                                         else if (objPairOrder.OrderPref == 2) //Fixed Numbers
@@ -1211,7 +1211,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         else
                                         {
                                             if (Begin.objUserDetails.PrintLogs == "Yes")
-                                                Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio - (kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio)).RoundOff(2).ToString(), ", Square off difference ratio: ", kvp.Value.Profit.ToString()));
+                                                Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio - (kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio)).RoundOff(2).ToString(), ", Square off difference ratio: ", kvp.Value.Profit.ToString()));
                                         }
                                     }
                                 }
@@ -1286,7 +1286,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                             else
                                             {
                                                 if (Begin.objUserDetails.PrintLogs == "Yes")
-                                                    Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio).RoundOff(4).ToString(), StgyLogText.Stoploss_difference_ratio, kvp.Value.SqOffOrder_Diff_Ratio.RoundOff(4).ToString()));
+                                                    Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio).RoundOff(4).ToString(), StgyLogText.Stoploss_difference_ratio, kvp.Value.SqOffOrder_Diff_Ratio.RoundOff(4).ToString()));
                                             }
                                         }
                                         else if (objPairOrder.OrderPref == 2) //Fixed Numbers
@@ -1326,7 +1326,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         else
                                         {
                                             if (Begin.objUserDetails.PrintLogs == "Yes")
-                                                Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - (bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(2).ToString(), ", Square off difference ratio: ", kvp.Value.Profit.ToString()));
+                                                Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (kvp.Value.AvgExecPrice1 * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + kvp.Value.AvgExecPrice2 * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - (bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio)).RoundOff(2).ToString(), ", Square off difference ratio: ", kvp.Value.Profit.ToString()));
                                         }
                                     }
                                 }
@@ -1415,7 +1415,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         else
                                         {
                                             if (Begin.objUserDetails.PrintLogs == "Yes")
-                                                Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio).RoundOff(4).ToString(), StgyLogText.New_order_diff_ratio, kvp.Value.NewOrder_Diff_Ratio.RoundOff(4).ToString()));
+                                                Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio).RoundOff(4).ToString(), StgyLogText.New_order_diff_ratio, kvp.Value.NewOrder_Diff_Ratio.RoundOff(4).ToString()));
                                         }
                                     }
                                     else if (objPairOrder.OrderPref == 2)
@@ -1510,7 +1510,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         else
                                         {
                                             if (Begin.objUserDetails.PrintLogs == "Yes")
-                                                Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio).RoundOff(4).ToString(), ", Square off difference ratio: ", kvp.Value.NewOrder_Diff_Ratio.RoundOff(4).ToString()));
+                                                Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Sel * objPairOrder.LotSize1 * objPairOrder.Price1Ratio).RoundOff(4).ToString(), ", Square off difference ratio: ", kvp.Value.NewOrder_Diff_Ratio.RoundOff(4).ToString()));
                                         }
                                     }
                                     else if (objPairOrder.OrderPref == 2)
@@ -1597,7 +1597,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         else
                                         {
                                             if (Begin.objUserDetails.PrintLogs == "Yes")
-                                                Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio).RoundOff(4).ToString(), StgyLogText.Stoploss_difference_ratio, kvp.Value.NewOrder_Diff_Ratio.RoundOff(4).ToString()));
+                                                Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate2Sel * objPairOrder.LotSize2 * objPairOrder.Price2Ratio - bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio).RoundOff(4).ToString(), StgyLogText.Stoploss_difference_ratio, kvp.Value.NewOrder_Diff_Ratio.RoundOff(4).ToString()));
                                         }
                                     }
                                     else if (objPairOrder.OrderPref == 2)
@@ -1681,7 +1681,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         else
                                         {
                                             if (Begin.objUserDetails.PrintLogs == "Yes")
-                                                Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio).RoundOff(4).ToString(), ", Square off difference ratio: ", kvp.Value.NewOrder_Diff_Ratio.RoundOff(4).ToString()));
+                                                Logger.Logger.StrategyMasterLogger.WriteLog(string.Concat(StgyLogText.Strategy_id, objPairOrder.StgyId.ToString(), StgyLogText.Difference_between_leg, (bestRate1Buy * objPairOrder.LotSize1 * objPairOrder.Price1Ratio + bestRate2Buy * objPairOrder.LotSize2 * objPairOrder.Price2Ratio).RoundOff(4).ToString(), ", Square off difference ratio: ", kvp.Value.NewOrder_Diff_Ratio.RoundOff(4).ToString()));
                                         }
                                     }
                                     else if (objPairOrder.OrderPref == 2)
@@ -1707,7 +1707,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             {
                 // The exception is logged under this method's name and does not propagate. Any
                 // order already sent earlier in this call stays sent.
-                Logger.StrategyMasterLogger.LogExceptions(MethodBase.GetCurrentMethod().Name, ex);
+                Logger.Logger.StrategyMasterLogger.LogExceptions(MethodBase.GetCurrentMethod().Name, ex);
             }
         }
     }

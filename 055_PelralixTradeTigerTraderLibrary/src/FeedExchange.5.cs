@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
             }
             catch (Exception ex)
             {
-                Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
+                Logger.Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
             }
         }
         #endregion
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
             }
             catch (Exception ex)
             {
-                Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
+                Logger.Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
             }
         }
         #region Logger
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
             }
             catch (Exception ex)
             {
-                Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
+                Logger.Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
             }
             return result;
         }
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
             }
             catch (Exception ex)
             {
-                Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
+                Logger.Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
             }
             return result;
         }
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
             }
             catch (Exception ex)
             {
-                Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
+                Logger.Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
             }
         }
         public void DataStore_OnClearData(Constants.GraphDataType type, string scripcode, string exchange)
@@ -514,7 +514,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
             }
             catch (Exception ex)
             {
-                Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
+                Logger.Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
             }
         }
         public void DataStore_OnAddGraphScrip(string exchange, string scripCode)
@@ -548,7 +548,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
             }
             catch (Exception ex)
             {
-                Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
+                Logger.Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
             }
         }
 
@@ -564,7 +564,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
             }
             catch (Exception ex)
             {
-                Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
+                Logger.Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
             }
         }
 
@@ -576,7 +576,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
             }
             catch (Exception ex)
             {
-                Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
+                Logger.Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
             }
         }
 
@@ -592,7 +592,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
             }
             catch (Exception ex)
             {
-                Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
+                Logger.Logger.LogPredefinedError(GeneralEvents.Reference, Utils.GetCurrMethodName(), ex);
             }
         }
 
@@ -788,7 +788,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                             // This is caught when the calling thread is itself being aborted. A
                             // fixed code is logged because there is no usable message to send
                             // through the logger event.
-                            Logger.LogPredefinedError(GeneralEvents.Reference, null, "FE1002");
+                            Logger.Logger.LogPredefinedError(GeneralEvents.Reference, null, "FE1002");
                         }
                         catch (Exception ex)
                         {

@@ -630,7 +630,7 @@ namespace Pelralix.TradeTiger.TraderLibrary
                             {
                                 if (Utility.GetTranCode(Orheader) == Utils.getString(16873))
                                 {
-                                    Logger.Instance.WriteLog(Utils.getString(16882) + Utility.GetTranCode(Orheader));
+                                    Logger.Logger.Instance.WriteLog(Utils.getString(16882) + Utility.GetTranCode(Orheader));
                                 }
                             }
 

@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.UserSettings
             // Listeners are notified with GeneralSettings even when SaveGeneral returned early on
             // a validation failure or logged an exception.
             SaveGeneral();
-            Logger.LogString(SharedMethods.GetMessage(999), LogType.Debug);
+            Logger.Logger.LogString(SharedMethods.GetMessage(999), LogType.Debug);
             if (am != null)
                 am(this, Pelralix.TradeTiger.Global.Constants.SettingsFile.GeneralSettings);
         }
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger.UserSettings
             try
             {
                 SaveLayout();
-                Logger.LogString(SharedMethods.GetMessage(999), LogType.Debug);
+                Logger.Logger.LogString(SharedMethods.GetMessage(999), LogType.Debug);
                 if (am != null)
                     am(this, Pelralix.TradeTiger.Global.Constants.SettingsFile.LayoutConfig);
             }
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger.UserSettings
         private void btnMktSave_Click(object sender, RoutedEventArgs e)
         {
             SaveMarket();
-            Logger.LogString(SharedMethods.GetMessage(999), LogType.Debug);
+            Logger.Logger.LogString(SharedMethods.GetMessage(999), LogType.Debug);
             if (am != null)
                 am(this, Pelralix.TradeTiger.Global.Constants.SettingsFile.MarketSettings);
         }

@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.WpfChart
 			catch (Exception exc)
 			{
 				
-				Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.fn_GetCurrentMethod(), exc);
+				Logger.Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.Logger.fn_GetCurrentMethod(), exc);
 				returnString = string.Empty;
 			}
 			
@@ -65,7 +65,7 @@ namespace Pelralix.TradeTiger.WpfChart
 			catch (Exception exc)
 			{
 				
-				Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.fn_GetCurrentMethod(), exc);
+				Logger.Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.Logger.fn_GetCurrentMethod(), exc);
 				returnString = string.Empty;
 			}
 			
@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger.WpfChart
 			catch (Exception exc)
 			{
 				
-				Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.fn_GetCurrentMethod(), exc);
+				Logger.Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.Logger.fn_GetCurrentMethod(), exc);
 				returnString = string.Empty;
 			}
 			
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.WpfChart
 			catch (Exception exc)
 			{
 				
-				Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.fn_GetCurrentMethod(), exc);
+				Logger.Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.Logger.fn_GetCurrentMethod(), exc);
 				returnString = string.Empty;
 			}
 			
@@ -206,7 +206,7 @@ namespace Pelralix.TradeTiger.WpfChart
 			catch (Exception exc)
 			{
 				
-				Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.fn_GetCurrentMethod(), exc);
+				Logger.Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.Logger.fn_GetCurrentMethod(), exc);
 				count = 0;
 			}
 			
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger.WpfChart
 			catch (Exception exc)
 			{
 				
-				Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.fn_GetCurrentMethod(), exc);
+				Logger.Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.Logger.fn_GetCurrentMethod(), exc);
 				count = 0;
 			}
 			
@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger.WpfChart
 			catch (Exception exc)
 			{
 				
-				Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.fn_GetCurrentMethod(), exc);
+				Logger.Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.Logger.fn_GetCurrentMethod(), exc);
 				returnType = false;
 			}
 			
@@ -471,7 +471,7 @@ namespace Pelralix.TradeTiger.WpfChart
 			catch (Exception exc)
 			{
 				
-				Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.fn_GetCurrentMethod(), exc);
+				Logger.Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.Logger.fn_GetCurrentMethod(), exc);
 			}
 		}
 
@@ -532,7 +532,7 @@ namespace Pelralix.TradeTiger.WpfChart
 			catch (Exception exc)
 			{
 				
-				Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.fn_GetCurrentMethod(), exc);
+				Logger.Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.Logger.fn_GetCurrentMethod(), exc);
 			}
 		}
 		
@@ -563,7 +563,7 @@ namespace Pelralix.TradeTiger.WpfChart
 			catch (Exception exc)
 			{
 				
-				Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.fn_GetCurrentMethod(), exc);
+				Logger.Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.Logger.fn_GetCurrentMethod(), exc);
 				return 0;
 			}
 			
@@ -621,7 +621,7 @@ namespace Pelralix.TradeTiger.WpfChart
 			catch (Exception exc)
 			{
 				
-				Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.fn_GetCurrentMethod(), exc);
+				Logger.Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.Logger.fn_GetCurrentMethod(), exc);
 				return 0;
 			}
 			
@@ -639,7 +639,7 @@ namespace Pelralix.TradeTiger.WpfChart
 			catch (Exception exc)
 			{
 				
-				Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.fn_GetCurrentMethod(), exc);
+				Logger.Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.Logger.fn_GetCurrentMethod(), exc);
 				return 0;
 			}
 		}
@@ -684,7 +684,7 @@ namespace Pelralix.TradeTiger.WpfChart
 			catch (Exception exc)
 			{
 				
-				Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.fn_GetCurrentMethod(), exc);
+				Logger.Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.Logger.fn_GetCurrentMethod(), exc);
 				return 0f;
 			}
 			
@@ -712,7 +712,7 @@ namespace Pelralix.TradeTiger.WpfChart
 			catch (Exception exc)
 			{
 				
-				Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.fn_GetCurrentMethod(), exc);
+				Logger.Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.Logger.fn_GetCurrentMethod(), exc);
 				return 0d;
 			}
 			
@@ -763,7 +763,7 @@ namespace Pelralix.TradeTiger.WpfChart
 			catch (Exception exc)
 			{
 				
-				Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.fn_GetCurrentMethod(), exc);
+				Logger.Logger.fn_WriteErrorLogFile(GeneralEvents.Reference, Logger.Logger.fn_GetCurrentMethod(), exc);
 				return 0d;
 			}
 			

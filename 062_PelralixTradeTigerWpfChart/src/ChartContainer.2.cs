@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch(Exception ex)
             {
-                Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
         /// <summary>
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch(Exception ex)
             {
-                Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
         /// <summary>
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch(Exception ex)
             {
-                Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
         /// <summary>
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch(Exception ex)
             {
-                Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
         /// <summary>
@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch(Exception ex)
             {
-                Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
         /// <summary>
@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch(Exception ex)
             {
-                Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
         /// <summary>
@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch(Exception ex)
             {
-                Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
         /// <summary>
@@ -382,7 +382,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch(Exception ex)
             {
-                Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
         /// <summary>
@@ -401,7 +401,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch(Exception ex)
             {
-                Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
       
@@ -446,7 +446,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch(Exception ex)
             {
-                Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
         /// <summary>
@@ -463,7 +463,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch(Exception ex)
             {
-                Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
         /// <summary>
@@ -515,7 +515,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch(Exception ex)
             {
-                Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
         /// <summary>
@@ -529,7 +529,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch(Exception ex)
             {
-                Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
                 return (0);
             }
         }
@@ -557,7 +557,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch(Exception ex)
             {
-                Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
     
@@ -586,7 +586,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch(Exception ex)
             {
-                Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
         /// <summary>
@@ -600,7 +600,7 @@ namespace Pelralix.TradeTiger.WpfChart
             }
             catch(Exception ex)
             {
-                Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
+                Logger.Logger.Exception(GeneralEvents.Reference, System.Reflection.MethodBase.GetCurrentMethod(), ex);
             }
         }
     }

@@ -131,17 +131,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException exp1)
                     {
-                        Logger.Instance().LogError(string.Concat("StackOverflow error in BCExchange_OnBasicMarketSummaryCompletedByte : ", exp1.Message, " StackTrace : ", exp1.StackTrace));
+                        Logger.Logger.Instance.LogError(string.Concat("StackOverflow error in BCExchange_OnBasicMarketSummaryCompletedByte : ", exp1.Message, " StackTrace : ", exp1.StackTrace));
                     }
                     catch (Exception exp)
                     {
-                        Logger.Instance().LogError(string.Concat("Error in BCExchange_OnBasicMarketSummaryCompletedByte : ", exp.Message, " StackTrace : ", exp.StackTrace));
+                        Logger.Logger.Instance.LogError(string.Concat("Error in BCExchange_OnBasicMarketSummaryCompletedByte : ", exp.Message, " StackTrace : ", exp.StackTrace));
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logger.Instance().LogError(string.Concat("Exception in BCExchange_OnBasicMarketSummaryCompletedByte : ", ex.Message, " StackTrace : ", ex.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat("Exception in BCExchange_OnBasicMarketSummaryCompletedByte : ", ex.Message, " StackTrace : ", ex.StackTrace));
             }
         }
 
@@ -164,17 +164,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException exp1)
                     {
-                        Logger.Instance().LogError(string.Concat("StackOverflow error in BCExchange_OnAdvMarketSummaryCompletedByte : ", exp1.Message, " StackTrace : ", exp1.StackTrace));
+                        Logger.Logger.Instance.LogError(string.Concat("StackOverflow error in BCExchange_OnAdvMarketSummaryCompletedByte : ", exp1.Message, " StackTrace : ", exp1.StackTrace));
                     }
                     catch (Exception exp)
                     {
-                        Logger.Instance().LogError(string.Concat("Error in BCExchange_OnAdvMarketSummaryCompletedByte : ", exp.Message, " StackTrace : ", exp.StackTrace));
+                        Logger.Logger.Instance.LogError(string.Concat("Error in BCExchange_OnAdvMarketSummaryCompletedByte : ", exp.Message, " StackTrace : ", exp.StackTrace));
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logger.Instance().LogError(string.Concat("Exception in BCExchange_OnAdvMarketSummaryCompletedByte : ", ex.Message, " StackTrace : ", ex.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat("Exception in BCExchange_OnAdvMarketSummaryCompletedByte : ", ex.Message, " StackTrace : ", ex.StackTrace));
             }
         }
 
@@ -201,17 +201,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException exp1)
                     {
-                        Logger.Instance().LogError(string.Concat("StackOverflow error : ", exp1.Message, " StackTrace : ", exp1.StackTrace));
+                        Logger.Logger.Instance.LogError(string.Concat("StackOverflow error : ", exp1.Message, " StackTrace : ", exp1.StackTrace));
                     }
                     catch (Exception exp)
                     {
-                        Logger.Instance().LogError(string.Concat("Error : ", exp.Message, " StackTrace : ", exp.StackTrace));
+                        Logger.Logger.Instance.LogError(string.Concat("Error : ", exp.Message, " StackTrace : ", exp.StackTrace));
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logger.Instance().LogError(string.Concat("Error : ", ex.Message, " StackTrace : ", ex.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat("Error : ", ex.Message, " StackTrace : ", ex.StackTrace));
             }
         }
 
@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
             // A separate try block, so the spot index request is still sent when any step of the
             // refresh above throws.
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                Logger.Instance().LogException(exc);
+                Logger.Logger.Instance.LogException(exc);
             }
         }
 
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                Logger.Instance().LogError("Error in BCExchange_OnMarketDepth : " + exp.ToString());
+                Logger.Logger.Instance.LogError("Error in BCExchange_OnMarketDepth : " + exp.ToString());
             }
         }
 
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                Logger.Instance().LogError("Error in BCExchange_OnIVTickDataUpdation..: " + exp.ToString());
+                Logger.Logger.Instance.LogError("Error in BCExchange_OnIVTickDataUpdation..: " + exp.ToString());
             }
         }
 
@@ -377,17 +377,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException exp1)
                     {
-                        Logger.Instance().LogError(string.Concat("StackOverflow error : ", exp1.Message, " StackTrace : ", exp1.StackTrace));
+                        Logger.Logger.Instance.LogError(string.Concat("StackOverflow error : ", exp1.Message, " StackTrace : ", exp1.StackTrace));
                     }
                     catch (Exception exp)
                     {
-                        Logger.Instance().LogError(string.Concat("Error : ", exp.Message, " StackTrace : ", exp.StackTrace));
+                        Logger.Logger.Instance.LogError(string.Concat("Error : ", exp.Message, " StackTrace : ", exp.StackTrace));
                     }
                 }
             }
             catch (Exception e)
             {
-                Logger.Instance().LogError(string.Concat("Error : ", e.Message, " StackTrace : ", e.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat("Error : ", e.Message, " StackTrace : ", e.StackTrace));
             }
         }
 
@@ -411,17 +411,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException exp1)
                     {
-                        Logger.Instance().LogError(string.Concat("StackOverflow error : ", exp1.Message, " StackTrace : ", exp1.StackTrace));
+                        Logger.Logger.Instance.LogError(string.Concat("StackOverflow error : ", exp1.Message, " StackTrace : ", exp1.StackTrace));
                     }
                     catch (Exception exp)
                     {
-                        Logger.Instance().LogError(string.Concat("Error : ", exp.Message, " StackTrace : ", exp.StackTrace));
+                        Logger.Logger.Instance.LogError(string.Concat("Error : ", exp.Message, " StackTrace : ", exp.StackTrace));
                     }
                 }
             }
             catch (Exception e1)
             {
-                Logger.Instance().LogError(string.Concat("Error : ", e1.Message, " StackTrace : ", e1.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat("Error : ", e1.Message, " StackTrace : ", e1.StackTrace));
             }
         }
 
@@ -447,17 +447,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException exp1)
                     {
-                        Logger.Instance().LogError(string.Concat("StackOverflow error : ", exp1.Message, " StackTrace : ", exp1.StackTrace));
+                        Logger.Logger.Instance.LogError(string.Concat("StackOverflow error : ", exp1.Message, " StackTrace : ", exp1.StackTrace));
                     }
                     catch (Exception exp)
                     {
-                        Logger.Instance().LogError(string.Concat("Error : ", exp.Message, " StackTrace : ", exp.StackTrace));
+                        Logger.Logger.Instance.LogError(string.Concat("Error : ", exp.Message, " StackTrace : ", exp.StackTrace));
                     }
                 }
             }
             catch (Exception e1)
             {
-                Logger.Instance().LogError(string.Concat("Error : ", e1.Message, " StackTrace : ", e1.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat("Error : ", e1.Message, " StackTrace : ", e1.StackTrace));
             }
         }
 
@@ -496,7 +496,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                Logger.Instance().LogError(string.Concat("Error in BCEXchange_OnGraphIntradayRequest : ", exp.Message, exp.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat("Error in BCEXchange_OnGraphIntradayRequest : ", exp.Message, exp.StackTrace));
             }
         }
 
@@ -523,7 +523,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                Logger.Instance().LogError("Error in BCExchange_OnAddInMasterWindow : " + exp.ToString());
+                Logger.Logger.Instance.LogError("Error in BCExchange_OnAddInMasterWindow : " + exp.ToString());
             }
         }
 
@@ -540,12 +540,12 @@ namespace Pelralix.TradeTiger
                 string filePath = Path.Combine(GlobalMethods.GetFolderPath(FoldersPath.Reference) + GlobalMethods.GetString(66888), GlobalMethods.GetString(3140));
                 if (BCExchange.LoadLMaster(filePath))
                 {
-                    Logger.Instance().LogInfo("L master loaded, count : " + BCExchange.DicLMaster.Count);
+                    Logger.Logger.Instance.LogInfo("L master loaded, count : " + BCExchange.DicLMaster.Count);
                 }
             }
             catch (Exception exp)
             {
-                Logger.Instance().LogError("Error in Ncexchnage_OnLMasterCompleted : " + exp.ToString());
+                Logger.Logger.Instance.LogError("Error in Ncexchnage_OnLMasterCompleted : " + exp.ToString());
             }
         }
 
@@ -557,7 +557,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                Logger.Instance().LogError("Error in BCExchange_OnMarketWatch : " + exp.ToString());
+                Logger.Logger.Instance.LogError("Error in BCExchange_OnMarketWatch : " + exp.ToString());
             }
         }
 
@@ -575,7 +575,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                Logger.Instance().LogError("Error in BCExchange_OnMasterProgress : " + exp.ToString());
+                Logger.Logger.Instance.LogError("Error in BCExchange_OnMasterProgress : " + exp.ToString());
             }
         }
 
@@ -596,7 +596,7 @@ namespace Pelralix.TradeTiger
                 if (Constants.AppID == Constants.AppIDs.RIA) return;
 
                 NLogClass.LogMessage(string.Concat("OnMasterCompleted event  => Source =>  ", source.ToString(), " Master Version ", scripMasterVersion.ToString(), " Is Master Completed => True"));
-                Logger.Instance().LogInfo(string.Concat("OnMasterCompleted event  => Source =>  ", source.ToString(), " Master Version ", scripMasterVersion.ToString(), " Is Master Completed => True"));
+                Logger.Logger.Instance.LogInfo(string.Concat("OnMasterCompleted event  => Source =>  ", source.ToString(), " Master Version ", scripMasterVersion.ToString(), " Is Master Completed => True"));
                 MasterDownloader.ShowMasterProgress(JLoadM.Instance().MasterDownloaderWindow, GlobalMethods.GetString(9446), GlobalMethods.GetString(50355));
 
                 if (Global.TradeTigerSettings.EnableResearch)
@@ -629,10 +629,10 @@ namespace Pelralix.TradeTiger
                 // master is loaded from file.
                 Global.MarketData.BCIndexMaster = BCExchange.DicCashIndexMaster;
                 Global.MarketData.BCListIndexgroup = BCExchange.ListIndexgroup;
-                Logger.Instance().LogInfo("Count : indexMaster length ::" + Global.MarketData.BCIndexMaster.Count);
+                Logger.Logger.Instance.LogInfo("Count : indexMaster length ::" + Global.MarketData.BCIndexMaster.Count);
                 // Logs the count held by the Home object's exchange, which can differ from the
                 // global one when Home holds a different exchange instance.
-                Logger.Instance().LogInfo("Count : indexMaster length in Home Class  ::" + JLoadM.Instance().objHome.BCExchange.DicCashIndexMaster.Count);
+                Logger.Logger.Instance.LogInfo("Count : indexMaster length in Home Class  ::" + JLoadM.Instance().objHome.BCExchange.DicCashIndexMaster.Count);
                 // Graph references and strategy settings are created on the UI thread. From the
                 // feed thread they are queued at Background priority and run after
                 // CreateOtherReference and the spot request below, not before them.
@@ -642,7 +642,7 @@ namespace Pelralix.TradeTiger
                     {
                         Home.Instance().GetGraphWindowRefereceContainer();
                         StrategyOrderSetting.CreateStrategySetting();
-                        Logger.Instance().LogInfo(" After check Access!!!");
+                        Logger.Logger.Instance.LogInfo(" After check Access!!!");
 
                     });
                 }
@@ -650,14 +650,14 @@ namespace Pelralix.TradeTiger
                 {
                     Home.Instance().GetGraphWindowRefereceContainer();
                     StrategyOrderSetting.CreateStrategySetting();
-                    Logger.Instance().LogInfo(" After check Access and in else paart !!!");
+                    Logger.Logger.Instance.LogInfo(" After check Access and in else paart !!!");
                 }
 
                 CreateOtherReference();
             }
             catch (Exception ex)
             {
-                Logger.Instance().LogError("Exception inside BCExchange_OnMasterCompleted :: " + ex.ToString());
+                Logger.Logger.Instance.LogError("Exception inside BCExchange_OnMasterCompleted :: " + ex.ToString());
             }
             // Kept apart from the main try block so a failure in the reference refresh does not
             // stop the spot index request.
@@ -668,7 +668,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                Logger.Instance().LogException(exc);
+                Logger.Logger.Instance.LogException(exc);
             }
         }
     }

@@ -70,7 +70,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Logger.Instance.Error("Error in BroadCastMarketWatchVO : " + ex);
+                    Logger.Logger.Instance.Error("Error in BroadCastMarketWatchVO : " + ex);
                 }
 
                 if (OptionChainControl.OnTickUpdateOptionChain != null)
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error("Error in BroadCastMarketWatchVO : " + ex);
+                Logger.Logger.Instance.Error("Error in BroadCastMarketWatchVO : " + ex);
             }
         }
 
@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error(String.Concat("Error in RefreshAdvanceDecline : ", ex.Message, "\r\n", ex.StackTrace));
+                Logger.Logger.Instance.Error(String.Concat("Error in RefreshAdvanceDecline : ", ex.Message, "\r\n", ex.StackTrace));
             }
         }
 
@@ -401,7 +401,7 @@ namespace Pelralix.TradeTiger
                                     }
                                     catch (Exception ExceptionTkOI)
                                     {
-                                        Logger.Instance.Error("Error : Apply Open Interest for CASH : " + ExceptionTkOI);
+                                        Logger.Logger.Instance.Error("Error : Apply Open Interest for CASH : " + ExceptionTkOI);
                                     }
                                     lstGreekList = RNExchange.ScripInPortFolioGreekwatch[tick.MWItemVO.SeriesUniqueID];
                                 }
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            Logger.Instance.Error("Error in hit map price update : " + ex);
+                            Logger.Logger.Instance.Error("Error in hit map price update : " + ex);
                         }
 
                         DispatcherOperation dispatcherOperation = Store.MainWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
@@ -473,7 +473,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Logger.Instance.Error("Error in ProcessTickQueue : " + ex);
+                    Logger.Logger.Instance.Error("Error in ProcessTickQueue : " + ex);
                 }
             }
         }
@@ -531,7 +531,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ee)
             {
-                Logger.Instance.Error("Error: " + ee);
+                Logger.Logger.Instance.Error("Error: " + ee);
             }
         }
 
@@ -554,7 +554,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.Instance.Error("Error : " + e);
+                Logger.Logger.Instance.Error("Error : " + e);
             }
         }
 

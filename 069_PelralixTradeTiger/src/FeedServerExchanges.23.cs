@@ -158,11 +158,11 @@ namespace Pelralix.TradeTiger
                     }
                     catch (KeyNotFoundException exception)
                     {
-                        Logger.ErrorLogReport("FeedServerExchanges", MethodBase.GetCurrentMethod().ToString(), exception);
+                        Logger.Logger.ErrorLogReport("FeedServerExchanges", MethodBase.GetCurrentMethod().ToString(), exception);
                     }
                     catch (Exception exception)
                     {
-                        Logger.ErrorLogReport("FeedServerExchanges", MethodBase.GetCurrentMethod().ToString(), exception);
+                        Logger.Logger.ErrorLogReport("FeedServerExchanges", MethodBase.GetCurrentMethod().ToString(), exception);
                     }
                 }
 
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                Logger.ErrorLogReport("FeedServerExchanges", MethodBase.GetCurrentMethod().ToString(), exception);
+                Logger.Logger.ErrorLogReport("FeedServerExchanges", MethodBase.GetCurrentMethod().ToString(), exception);
             }
         }
 

@@ -41,8 +41,8 @@ namespace Pelralix.TradeTiger
                 switch (trade)
                 {
                     case Constants.Alert2Trade.Inactivation:
-                        Logger.GetInstance().Info("Alert2Trade.Inactivation" + "::" + string.Join<string>(",", msg));
-                        Logger.GetInstance().Debug("Raw Message from TF" + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Info("Alert2Trade.Inactivation" + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Debug("Raw Message from TF" + "::" + string.Join<string>(",", msg));
 
                         SignalAlertHelper.UpdateInActAlert(msg, trade);
                         if (ControlRoom.GetInstance().AlertWindow != null)
@@ -52,8 +52,8 @@ namespace Pelralix.TradeTiger
                         CommonTickerHelper.ChangeLastDataSentTime();
                         break;
                     case Constants.Alert2Trade.Forming:
-                        Logger.GetInstance().Info("Alert2Trade.Forming" + "::" + string.Join<string>(",", msg));
-                        Logger.GetInstance().Debug("Alert2Trade.Forming::Raw Message from TF: " + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Info("Alert2Trade.Forming" + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Debug("Alert2Trade.Forming::Raw Message from TF: " + "::" + string.Join<string>(",", msg));
 
                         // Forming is acted on only when field 11 is "1" or "2". Any other value is
                         // logged and otherwise ignored.
@@ -70,13 +70,13 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                Logger.GetInstance().Error(string.Format("Alert2Trade.Forming::{0}\n{1}", ex.Message, ex.StackTrace));
+                                Logger.Logger.GetInstance.Error(string.Format("Alert2Trade.Forming::{0}\n{1}", ex.Message, ex.StackTrace));
                             }
                         }
                         break;
                     case Constants.Alert2Trade.InZone:
-                        Logger.GetInstance().Info("Alert2Trade.InZone" + "::" + string.Join<string>(",", msg));
-                        Logger.GetInstance().Debug("Alert2Trade.InZone::Raw Message from TF: " + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Info("Alert2Trade.InZone" + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Debug("Alert2Trade.InZone::Raw Message from TF: " + "::" + string.Join<string>(",", msg));
 
                         // InZone is acted on only when field 11 is "1" or "Y".
                         if (msg[11] == "1" || Convert.ToString(msg[11]) == "Y" || Convert.ToString(msg[11]) == "Y")
@@ -93,13 +93,13 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                Logger.GetInstance().Error(string.Format("Alert2Trade.InZone::{0}\n{1}", ex.Message, ex.StackTrace));
+                                Logger.Logger.GetInstance.Error(string.Format("Alert2Trade.InZone::{0}\n{1}", ex.Message, ex.StackTrace));
                             }
                         }
                         break;
                     case Constants.Alert2Trade.Strategy_Signal:
-                        Logger.GetInstance().Info("Alert2Trade.Strategy_Signal" + "::" + string.Join<string>(",", msg));
-                        Logger.GetInstance().Debug("Alert2Trade.Strategy_Signal::Raw Message from TF: " + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Info("Alert2Trade.Strategy_Signal" + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Debug("Alert2Trade.Strategy_Signal::Raw Message from TF: " + "::" + string.Join<string>(",", msg));
 
                         // SafeParse is used so that a non-numeric count gives the parsed default
                         // rather than throwing. With a count of 0 or less the ids are not
@@ -122,13 +122,13 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                Logger.GetInstance().Error(string.Format("Alert2Trade.Strategy_Signal::{0}\n{1}", ex.Message, ex.StackTrace));
+                                Logger.Logger.GetInstance.Error(string.Format("Alert2Trade.Strategy_Signal::{0}\n{1}", ex.Message, ex.StackTrace));
                             }
                         }
                         break;
                     case Constants.Alert2Trade.Signal:
-                        Logger.GetInstance().Info("Alert2Trade.Signal" + "::" + string.Join<string>(",", msg));
-                        Logger.GetInstance().Debug("Alert2Trade.Signal::Raw Message from TF: " + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Info("Alert2Trade.Signal" + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Debug("Alert2Trade.Signal::Raw Message from TF: " + "::" + string.Join<string>(",", msg));
 
                         AlertCount = TradeTigerUtility.SafeParse<int>(msg[9]);
                         AlertIds = msg[10].Split(WinFormChartConstant.ALERT_SEPERATOR.ToArray());
@@ -145,13 +145,13 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                Logger.GetInstance().Error(string.Format("Alert2Trade.Signal::{0}\n{1}", ex.Message, ex.StackTrace));
+                                Logger.Logger.GetInstance.Error(string.Format("Alert2Trade.Signal::{0}\n{1}", ex.Message, ex.StackTrace));
                             }
                         }
                         break;
                     case Constants.Alert2Trade.AlertSubscriptionRequest:
-                        Logger.GetInstance().Info("Alert2Trade.AlertSubscriptionRequest" + "::" + string.Join<string>(",", msg));
-                        Logger.GetInstance().Debug("Alert2Trade.AlertSubscriptionRequest::Raw Message from TF: " + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Info("Alert2Trade.AlertSubscriptionRequest" + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Debug("Alert2Trade.AlertSubscriptionRequest::Raw Message from TF: " + "::" + string.Join<string>(",", msg));
 
                         if (ControlRoom.GetInstance().SubscriptionWindow != null)
                         {
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger
                         }
                         break;
                     case Constants.Alert2Trade.Feed:
-                        Logger.GetInstance().Info("Alert2Trade.Feed" + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Info("Alert2Trade.Feed" + "::" + string.Join<string>(",", msg));
 
                         foreach (string scripFeed in msg)
                         {
@@ -198,7 +198,7 @@ namespace Pelralix.TradeTiger
                                         // joined by ALERT_SEPERATOR and the whole is terminated by
                                         // "#".
                                         string message = nameUsed + Constants.ClientCode + WinFormChartConstant.ALERT_SEPERATOR + 3.ToString() + WinFormChartConstant.ALERT_SEPERATOR + strData[0].ToString() + WinFormChartConstant.ALERT_SEPERATOR + sTime + WinFormChartConstant.ALERT_SEPERATOR + strScripName?.ToString() + "#";
-                                        Logger.GetInstance().Debug("FORM_5 MSG" + message);
+                                        Logger.Logger.GetInstance.Debug("FORM_5 MSG" + message);
                                         ControlRoom.GetInstance().SignalClient.SendMessage(message, false);
                                     }
                                 }
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger
                                         nameUsed = SignalAlertHelper.FormatToTradeTigerExchangeSubscription(strScripName[0]);
 
                                         string message = nameUsed + Constants.ClientCode + WinFormChartConstant.ALERT_SEPERATOR + 3.ToString() + WinFormChartConstant.ALERT_SEPERATOR + strData[0].ToString() + WinFormChartConstant.ALERT_SEPERATOR + sTime + WinFormChartConstant.ALERT_SEPERATOR + strScripName?.ToString() + "#";
-                                        Logger.GetInstance().Debug("FORM_5 MSG" + message);
+                                        Logger.Logger.GetInstance.Debug("FORM_5 MSG" + message);
                                         ControlRoom.GetInstance().SignalClient.SendMessage(message, false);
                                     }
                                 }
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger
                                 }
                                 catch (Exception ex)
                                 {
-                                    Logger.GetInstance().Error(string.Format("Alert2Trade.Feed::{0}\n{1}", ex.Message, ex.StackTrace));
+                                    Logger.Logger.GetInstance.Error(string.Format("Alert2Trade.Feed::{0}\n{1}", ex.Message, ex.StackTrace));
                                 }
                             }
                         }
@@ -291,8 +291,8 @@ namespace Pelralix.TradeTiger
                         CommonTickerHelper.ChangeLastDataSentTime();
                         break;
                     case Constants.Alert2Trade.TriggeredFeed:
-                        Logger.GetInstance().Info("Alert2Trade.TriggeredFeed" + "::" + string.Join<string>(",", msg));
-                        Logger.GetInstance().Debug("Alert2Trade.TriggeredFeed::Raw Message from TF: " + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Info("Alert2Trade.TriggeredFeed" + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Debug("Alert2Trade.TriggeredFeed::Raw Message from TF: " + "::" + string.Join<string>(",", msg));
 
                         foreach (string scrip in msg)
                         {
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            Logger.GetInstance().Error(string.Format("Alert2Trade.TriggeredFeed::{0}\n{1}", ex.Message, ex.StackTrace));
+                            Logger.Logger.GetInstance.Error(string.Format("Alert2Trade.TriggeredFeed::{0}\n{1}", ex.Message, ex.StackTrace));
                         }
 
                         // When the INDEX filter collected anything, the popup shows only the
@@ -404,8 +404,8 @@ namespace Pelralix.TradeTiger
                         }
                         break;
                     case Constants.Alert2Trade.Combined_Breakout:
-                        Logger.GetInstance().Info("Alert2Trade.Combined_Breakout" + "::" + string.Join<string>(",", msg));
-                        Logger.GetInstance().Debug("Alert2Trade.Combined_Breakout::Raw with TF: " + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Info("Alert2Trade.Combined_Breakout" + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Debug("Alert2Trade.Combined_Breakout::Raw with TF: " + "::" + string.Join<string>(",", msg));
 
                         foreach (string alertMessage in msg)
                         {
@@ -426,13 +426,13 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            Logger.GetInstance().Error(string.Format("Alert2Trade.Combined_Breakout::{0}\n{1}", ex.Message, ex.StackTrace));
+                            Logger.Logger.GetInstance.Error(string.Format("Alert2Trade.Combined_Breakout::{0}\n{1}", ex.Message, ex.StackTrace));
                         }
                         break;
                     case Constants.Alert2Trade.Combined_Zone_Trigger:
                         {
-                            Logger.GetInstance().Info("Alert2Trade.Combined_Zone_Trigger" + "::" + string.Join<string>(",", msg));
-                            Logger.GetInstance().Debug("Alert2Trade.Combined_Zone_Trigger, Raw from TF" + "::" + string.Join<string>(",", msg));
+                            Logger.Logger.GetInstance.Info("Alert2Trade.Combined_Zone_Trigger" + "::" + string.Join<string>(",", msg));
+                            Logger.Logger.GetInstance.Debug("Alert2Trade.Combined_Zone_Trigger, Raw from TF" + "::" + string.Join<string>(",", msg));
 
                             // Evolution handles only index alerts here, while Nimble handles only
                             // non-index ones. The break leaves the switch, so the popup, the list
@@ -598,8 +598,8 @@ namespace Pelralix.TradeTiger
                             break;
                         }
                     case Constants.Alert2Trade.OHLC:
-                        Logger.GetInstance().Info("Alert2Trade.OHLC" + "::" + string.Join<string>(",", msg));
-                        Logger.GetInstance().Debug("Raw Message from TF" + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Info("Alert2Trade.OHLC" + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Debug("Raw Message from TF" + "::" + string.Join<string>(",", msg));
 
                         if (ControlRoom.GetInstance().ChartWindow != null)
                         {
@@ -609,8 +609,8 @@ namespace Pelralix.TradeTiger
                         }
                         break;
                     case Constants.Alert2Trade.Notification:
-                        Logger.GetInstance().Info("Alert2Trade.Notification" + "::" + string.Join<string>(",", msg));
-                        Logger.GetInstance().Debug("Alert2Trade.Notification::Raw Message from TF: " + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Info("Alert2Trade.Notification" + "::" + string.Join<string>(",", msg));
+                        Logger.Logger.GetInstance.Debug("Alert2Trade.Notification::Raw Message from TF: " + "::" + string.Join<string>(",", msg));
 
                         foreach (string notification in msg)
                         {
@@ -624,17 +624,17 @@ namespace Pelralix.TradeTiger
                         CommonTickerHelper.ChangeLastDataSentTime();
                         break;
                     default:
-                        Logger.GetInstance().Debug("UnHandled Alert Type : " + trade.ToString());
+                        Logger.Logger.GetInstance.Debug("UnHandled Alert Type : " + trade.ToString());
                         break;
                 }
             }
             catch (StackOverflowException ex)
             {
-                Logger.GetInstance().Error("StackOverflowException in FeedServer_FromSignalMessageReceived" + "::" + ex.Message + "\nStack Trace::" + ex.StackTrace);
+                Logger.Logger.GetInstance.Error("StackOverflowException in FeedServer_FromSignalMessageReceived" + "::" + ex.Message + "\nStack Trace::" + ex.StackTrace);
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("Exception in FeedServer_FromSignalMessageReceived" + "::" + ex.Message + "\nStack Trace::" + ex.StackTrace);
+                Logger.Logger.GetInstance.Error("Exception in FeedServer_FromSignalMessageReceived" + "::" + ex.Message + "\nStack Trace::" + ex.StackTrace);
             }
         }
     }

@@ -23,11 +23,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException ex)
             {
-                Logger.GetInstance().WriteFeedErrorLog("MarketADS : " + ".StackTrace->" + ex.StackTrace + "." + ex.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("MarketADS : " + ".StackTrace->" + ex.StackTrace + "." + ex.Message);
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("MarketADS : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("MarketADS : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
         }
         #endregion
@@ -76,11 +76,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("MarketStatus() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("MarketStatus() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("MarketStatus() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("MarketStatus() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
         }
         #endregion
@@ -117,11 +117,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("MarketStatus() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("MarketStatus() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("MarketStatus() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("MarketStatus() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
         }
         #endregion
@@ -159,11 +159,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("MarketStatus() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("MarketStatus() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("MarketStatus() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("MarketStatus() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
         }
         #endregion
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdateGraphFeedData() : Error -" + ex.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdateGraphFeedData() : Error -" + ex.Message);
             }
         }
 
@@ -209,11 +209,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdateMarketHours() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdateMarketHours() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdateMarketHours() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdateMarketHours() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
         }
         #endregion
@@ -230,11 +230,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdateScripNames() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdateScripNames() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdateScripNames() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdateScripNames() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
         }
         #endregion
@@ -251,11 +251,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdateMarketWatchFeedData() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdateMarketWatchFeedData() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdateMarketWatchFeedData() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdateMarketWatchFeedData() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
         }
         #endregion
@@ -273,11 +273,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdateMarketWatchFeedData() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdateMarketWatchFeedData() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdateMarketWatchFeedData() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdateMarketWatchFeedData() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
         }
         #endregion
@@ -294,11 +294,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdateMarketWatchFeedData() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdateMarketWatchFeedData() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdateMarketWatchFeedData() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdateMarketWatchFeedData() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
         }
         #endregion
@@ -316,11 +316,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdatePriceAlert() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdatePriceAlert() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdatePriceAlert() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdatePriceAlert() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
         }
         #endregion
@@ -338,11 +338,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdateAdvMarketWatch() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdateAdvMarketWatch() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdateAdvMarketWatch() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdateAdvMarketWatch() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
         }
         #endregion
@@ -358,11 +358,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdateMultiLegData() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdateMultiLegData() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdateMultiLegData() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdateMultiLegData() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
         }
         #endregion
@@ -401,12 +401,12 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("DepthPrmAndOldScripResponse() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("DepthPrmAndOldScripResponse() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
 
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("DepthPrmAndOldScripResponse() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("DepthPrmAndOldScripResponse() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
         }
         #endregion
@@ -435,11 +435,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("DepthPrmAndOldScrip() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("DepthPrmAndOldScrip() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteFeedErrorLog("DepthPrmAndOldScrip() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("DepthPrmAndOldScrip() : " + ".StackTrace->" + exp.StackTrace + "." + exp.Message);
             }
         }
         #endregion
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdatePcrData() : Error -" + ex.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdatePcrData() : Error -" + ex.Message);
             }
         }
 
@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdateOiData() : Error -" + ex.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdateOiData() : Error -" + ex.Message);
             }
         }
 
@@ -831,7 +831,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.GetInstance().WriteFeedErrorLog("UpdatePriceFeed" + e.Message);
+                Logger.Logger.GetInstance.WriteFeedErrorLog("UpdatePriceFeed" + e.Message);
             }
         }
         #endregion

@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.GetInstance().WriteErrorLog("Exception in chart update : " + e.StackTrace);
+                Logger.Logger.GetInstance.WriteErrorLog("Exception in chart update : " + e.StackTrace);
             }
         }
 
@@ -63,7 +63,7 @@ namespace Pelralix.TradeTiger
                 DicMarketWatchCollection[Constants.LastFocusedMarketWatch].isSortFeedResponseCompleted = true;
                 MainWindow.Instance.UiEventOnSortFeedResponseStatusChange(DicMarketWatchCollection[Constants.LastFocusedMarketWatch]);
             }
-            Logger.GetInstance().WriteLog("**************************************************NumMWRows***************************************************************** : " + NumMWRows);
+            Logger.Logger.GetInstance.WriteLog("**************************************************NumMWRows***************************************************************** : " + NumMWRows);
         }
 
         private void OnSortFeedIndexReceived(string[] CSVValues)
@@ -362,11 +362,11 @@ namespace Pelralix.TradeTiger
             }
             catch (IndexOutOfRangeException e2)
             {
-                Logger.GetInstance().WriteException(e2);
+                Logger.Logger.GetInstance.WriteException(e2);
             }
             catch (Exception e4)
             {
-                Logger.GetInstance().WriteException(e4);
+                Logger.Logger.GetInstance.WriteException(e4);
             }
         }
 
@@ -523,11 +523,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException ex)
             {
-                Logger.GetInstance().WriteErrorLog(string.Concat("StackOverflowException in market depth update : ", ex.Message, " StackTrace : ", ex.StackTrace));
+                Logger.Logger.GetInstance.WriteErrorLog(string.Concat("StackOverflowException in market depth update : ", ex.Message, " StackTrace : ", ex.StackTrace));
             }
             catch (Exception ex2)
             {
-                Logger.GetInstance().WriteErrorLog(string.Concat("Exception in market depth update : ", ex2.Message, " StackTrace : ", ex2.StackTrace));
+                Logger.Logger.GetInstance.WriteErrorLog(string.Concat("Exception in market depth update : ", ex2.Message, " StackTrace : ", ex2.StackTrace));
             }
         }
 
@@ -551,11 +551,11 @@ namespace Pelralix.TradeTiger
             }
             catch (StackOverflowException ex)
             {
-                Logger.GetInstance().WriteErrorLog(string.Concat("StackOverflowException in option chain update : ", ex.Message, " StackTrace : ", ex.StackTrace));
+                Logger.Logger.GetInstance.WriteErrorLog(string.Concat("StackOverflowException in option chain update : ", ex.Message, " StackTrace : ", ex.StackTrace));
             }
             catch (Exception ex2)
             {
-                Logger.GetInstance().WriteErrorLog(string.Concat("Exception in option chain update : ", ex2.Message, " StackTrace : ", ex2.StackTrace));
+                Logger.Logger.GetInstance.WriteErrorLog(string.Concat("Exception in option chain update : ", ex2.Message, " StackTrace : ", ex2.StackTrace));
             }
         }
 

@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger
             {
                 // Failures are logged and swallowed so a missing login record or main window does
                 // not break the session event that triggered this.
-                Logger.GetLogger().Warn("GETExchange::Error :: " + ex.Message + Constants.NEW_LINE_SEPARATER + ex.StackTrace);
+                Logger.Logger.GetLogger().Warn("GETExchange::Error :: " + ex.Message + Constants.NEW_LINE_SEPARATER + ex.StackTrace);
             }
         }
 
@@ -214,7 +214,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetLogger().Warn("GETExchange::Error :: " + ex.Message + Constants.NEW_LINE_SEPARATER + ex.StackTrace);
+                Logger.Logger.GetLogger().Warn("GETExchange::Error :: " + ex.Message + Constants.NEW_LINE_SEPARATER + ex.StackTrace);
             }
             finally
             {

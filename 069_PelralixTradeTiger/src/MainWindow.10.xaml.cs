@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ex);
+                Logger.Logger.Reference.LogException(ex);
             }
         }
         private void CreateBrowserWindowPostNow(string url, string toolWndKey, string postData)
@@ -81,7 +81,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogToFile("CreateWebWindowPostNow: " + ex.ToString());
+                Logger.Logger.Reference.LogToFile("CreateWebWindowPostNow: " + ex.ToString());
             }
         }
         /// <summary>
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogToFile(ex.ToString());
+                Logger.Logger.Reference.LogToFile(ex.ToString());
             }
         }
         private void SNSE_Click(object sender, RoutedEventArgs e)
@@ -626,7 +626,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogToFile(ex.ToString());
+                Logger.Logger.Reference.LogToFile(ex.ToString());
             }
         }
 
@@ -670,7 +670,7 @@ namespace Pelralix.TradeTiger
            }
            catch (Exception ex)
            {
-               Logger.Reference.LogToFile(ex.ToString());
+               Logger.Logger.Reference.LogToFile(ex.ToString());
            }
            return null;
        }
@@ -745,7 +745,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ex);
+                Logger.Logger.Reference.LogException(ex);
             }
             // This runs after the catch, so profile files are gathered even when listing the menu
             // failed.

@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex.ToString());
+                Logger.Logger.Instance.LogError(ex.ToString());
             }
         }
 
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -191,7 +191,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.Instance.LogException(e);
+                Logger.Logger.Instance.LogException(e);
             }
         }
 
@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.Instance.LogException(e);
+                Logger.Logger.Instance.LogException(e);
             }
         }
 
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError("SplitScripListFile error: " + ex.ToString());
+                Logger.Logger.Instance.LogError("SplitScripListFile error: " + ex.ToString());
             }
 
             return result;
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.Instance.LogException(e);
+                Logger.Logger.Instance.LogException(e);
             }
         }
 
@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError("AddServerScripListMenuItem error: " + (hg == null ? "no server scrip list " : "") + ex.ToString());
+                Logger.Logger.Instance.LogError("AddServerScripListMenuItem error: " + (hg == null ? "no server scrip list " : "") + ex.ToString());
             }
         }
 
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.Instance.LogException(e);
+                Logger.Logger.Instance.LogException(e);
             }
         }
 
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError("CreateMnuItemforScripList error: " + ex.ToString());
+                Logger.Logger.Instance.LogError("CreateMnuItemforScripList error: " + ex.ToString());
             }
         }
 
@@ -527,7 +527,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -542,7 +542,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -563,7 +563,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -578,7 +578,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -599,7 +599,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError("CreateMnuItemforScripListCMW error: " + ex.ToString());
+                Logger.Logger.Instance.LogError("CreateMnuItemforScripListCMW error: " + ex.ToString());
             }
         }
 
@@ -682,7 +682,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
 
@@ -719,7 +719,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError("AddScripListMenuItem error: " + ex.ToString());
+                Logger.Logger.Instance.LogError("AddScripListMenuItem error: " + ex.ToString());
             }
         }
     }

@@ -48,8 +48,8 @@ namespace Pelralix.TradeTiger
                 // The exchange-level map and MarketData end up sharing one dictionary instance, so
                 // a later change to either shows in both.
                 ExchangeManager.GetInstance().CashExchange.NCExchange.DicCashIndexMaster = (MarketData.NCIndexMaster = indexList.ToDictionary(c => c.Alias));
-                Logger.GetInstance().Info("All Indices Code " + MarketData.NCIndexMaster.Count);
-                Logger.GetInstance().Info("All Exchange CashIndexMaster list " + ExchangeManager.GetInstance().CashExchange.NCExchange.DicCashIndexMaster.Count);
+                Logger.Logger.GetInstance.Info("All Indices Code " + MarketData.NCIndexMaster.Count);
+                Logger.Logger.GetInstance.Info("All Exchange CashIndexMaster list " + ExchangeManager.GetInstance().CashExchange.NCExchange.DicCashIndexMaster.Count);
                 RibbonMenuItem allIndicesMenuItem = new RibbonMenuItem();
                 allIndicesMenuItem.Header = "Broad Market Indices";
                 if (!string.IsNullOrEmpty(getPredefineScrip(allIndicesMenuItem.Header.ToString())))
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger
                                     }
                                     catch (Exception ex9)
                                     {
-                                        Logger.GetInstance().Error(ex9.ToString());
+                                        Logger.Logger.GetInstance.Error(ex9.ToString());
                                     }
                                 }
                                 // A group whose indices were all pruned or failed shows neither
@@ -143,14 +143,14 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex10)
                         {
-                            Logger.GetInstance().Error(ex10.ToString());
+                            Logger.Logger.GetInstance.Error(ex10.ToString());
                         }
                     }
                 }
             }
             catch (Exception ex11)
             {
-                Logger.GetInstance().Error(ex11.ToString());
+                Logger.Logger.GetInstance.Error(ex11.ToString());
             }
         }
         /// <summary>
@@ -241,10 +241,10 @@ namespace Pelralix.TradeTiger
                 MarketData.BCIndexMaster.Clear();
                 // This logs zero because the dictionary was just cleared, before it is reassigned
                 // below.
-                Logger.GetInstance().Info("BSE Indices Code " + MarketData.BCIndexMaster.Count);
+                Logger.Logger.GetInstance.Info("BSE Indices Code " + MarketData.BCIndexMaster.Count);
                 ExchangeManager.GetInstance().CashExchange.BCExchange.DicCashIndexMaster = (MarketData.BCIndexMaster = indexList.ToDictionary(c => c.Alias));
-                Logger.GetInstance().Info("All Indices Code " + MarketData.BCIndexMaster.Count);
-                Logger.GetInstance().Info("All Exchange CashIndexMaster list " + ExchangeManager.GetInstance().CashExchange.BCExchange.DicCashIndexMaster.Count);
+                Logger.Logger.GetInstance.Info("All Indices Code " + MarketData.BCIndexMaster.Count);
+                Logger.Logger.GetInstance.Info("All Exchange CashIndexMaster list " + ExchangeManager.GetInstance().CashExchange.BCExchange.DicCashIndexMaster.Count);
                 LogStatus("BSE Indices Menu");
                 // Unlike the NSE loop, this is not null-checked. A null BCListIndexgroup throws,
                 // the outer catch logs it, and pg is left empty.
@@ -304,7 +304,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                Logger.GetInstance().Error(ex.ToString());
+                                Logger.Logger.GetInstance.Error(ex.ToString());
                             }
                         }
                         if (grid.Children.Count > 0)
@@ -315,13 +315,13 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex2)
                     {
-                        Logger.GetInstance().Error(ex2.ToString());
+                        Logger.Logger.GetInstance.Error(ex2.ToString());
                     }
                 }
             }
             catch (Exception ex3)
             {
-                Logger.GetInstance().Error(ex3.ToString());
+                Logger.Logger.GetInstance.Error(ex3.ToString());
             }
         }
         public void CreateMCXPredefinedScrip()
@@ -354,7 +354,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error(ex.ToString());
+                Logger.Logger.GetInstance.Error(ex.ToString());
             }
         }
     }

@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Logger.LogWrite("Exception: " + ex.ToString());
+                    Logger.Logger.LogWrite("Exception: " + ex.ToString());
                 }
                 // If creating the mutex throws, isNewInstance keeps its starting value of true, so
                 // the launch goes ahead rather than being blocked.
@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogWrite("Exception in single instance check: " + ex.ToString());
+                Logger.Logger.LogWrite("Exception in single instance check: " + ex.ToString());
             }
             return false;
         }
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(ex.ToString());
+                Logger.Logger.LogWrite(ex.ToString());
             }
         }
 
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
 
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogWrite("Exception in OnReportTitle: " + ex.ToString());
+                Logger.Logger.LogWrite("Exception in OnReportTitle: " + ex.ToString());
             }
         }
 
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
 
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(ex.ToString());
+                Logger.Logger.LogWrite(ex.ToString());
             }
         }
 
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception)
                         {
-                            Logger.LogWrite("Failed to Update Login Details to hidden realme");
+                            Logger.Logger.LogWrite("Failed to Update Login Details to hidden realme");
                         }
 
                         var response = new Tuple<List<ProxySet>, LoadBalancerResponse>(null, null);
@@ -446,14 +446,14 @@ namespace Pelralix.TradeTiger
                         {
                             try
                             {
-                                Logger.LogWrite($"Getting Best Proxy via LD on FirstTime {currentLDToSelect}");
+                                Logger.Logger.LogWrite($"Getting Best Proxy via LD on FirstTime {currentLDToSelect}");
                                 Constants.AppLogger.Info($"Getting Best Proxy via LD on FirstTime {currentLDToSelect}");
                                 response = LoadDistributer.GetBestProxy(LoadDistributer.LDURLWithGUID(EncryptionModule.GetWebKeyID(LoggedInData)), clientURL);
                                 Constants.LDLoginID = LoadDistributer.LDURLWithGUID(EncryptionModule.GetWebKeyID(LoggedInData));
                             }
                             catch (Exception)
                             {
-                                Logger.LogWrite($"Failed to Update Login Details to LD [Account Changed]");
+                                Logger.Logger.LogWrite($"Failed to Update Login Details to LD [Account Changed]");
                             }
                         }
 
@@ -485,12 +485,12 @@ namespace Pelralix.TradeTiger
                                     if (currentLDToSelect != Constants.MeghaLoadDistributer)
                                     {
                                         Constants.AppLogger.Info($"Process Failed via LD:{currentLDToSelect}");
-                                        Logger.LogWrite($"Process Failed via LD, switching to default LD:{currentLDToSelect}");
+                                        Logger.Logger.LogWrite($"Process Failed via LD, switching to default LD:{currentLDToSelect}");
                                         currentLDToSelect = Constants.MeghaLoadDistributer;
                                         continue;
                                     }
 
-                                    Logger.LogWrite("Process Failed via default LD");
+                                    Logger.Logger.LogWrite("Process Failed via default LD");
                                     Constants.AppLogger.Info("Process Failed via default LD, showing server selection");
                                     this.ShowLoginTaskBar("Warning", "Connectivity issue...!", Brushes.Red);
                                     if (MainWindow.Reference.GetServerSelectionWindow() == null)
@@ -518,7 +518,7 @@ namespace Pelralix.TradeTiger
                             }
 
                             Constants.AppLogger.Info($"Process Failed via LD:{currentLDToSelect}");
-                            Logger.LogWrite($"Process Failed via LD [AutoLogin]:{currentLDToSelect}");
+                            Logger.Logger.LogWrite($"Process Failed via LD [AutoLogin]:{currentLDToSelect}");
                             FailedToConnectMessage();
                             break;
                         }
@@ -535,19 +535,19 @@ namespace Pelralix.TradeTiger
                         if (currentLDToSelect == Constants.MeghaLoadDistributer)
                         {
                             Constants.AppLogger.Info($"Process Failed via LD:{currentLDToSelect}");
-                            Logger.LogWrite($"Process Failed via default LD:{currentLDToSelect}");
+                            Logger.Logger.LogWrite($"Process Failed via default LD:{currentLDToSelect}");
                             FailedToConnectMessage();
                             break;
                         }
 
                         Constants.AppLogger.Info($"Process Failed via LD:{currentLDToSelect}");
-                        Logger.LogWrite($"Process Failed via LD, retrying with default LD:{currentLDToSelect}");
+                        Logger.Logger.LogWrite($"Process Failed via LD, retrying with default LD:{currentLDToSelect}");
                         currentLDToSelect = Constants.MeghaLoadDistributer;
                     }
                 }
                 catch (Exception ex)
                 {
-                    Logger.LogWrite("Process Failed: MainWindow:405 [Startline]\n" + ex.ToString());
+                    Logger.Logger.LogWrite("Process Failed: MainWindow:405 [Startline]\n" + ex.ToString());
                 }
 
                 UpdateLayout();
@@ -584,7 +584,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
             finally
             {
@@ -629,7 +629,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
 
@@ -656,14 +656,14 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    Logger.LogWrite("Server selection window is not available");
+                    Logger.Logger.LogWrite("Server selection window is not available");
                 }
                 bool isServerSelectionVisible = CHRestorationManager.GetValue(this, WindowName.ServerSelection, true);
-                Logger.LogWrite("Server selection shown after connection failure");
+                Logger.Logger.LogWrite("Server selection shown after connection failure");
             }
             catch (Exception)
             {
-                Logger.LogWrite("Failed to show server selection after connection failure");
+                Logger.Logger.LogWrite("Failed to show server selection after connection failure");
             }
         }
 
@@ -694,7 +694,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(ex.Message);
+                Logger.Logger.LogWrite(ex.Message);
             }
             // This runs even when the title bar setup fails.
             Utility.PopulateTimerAndAdd();
@@ -722,7 +722,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception exception)
                 {
-                    Logger.LogWrite(exception.ToString());
+                    Logger.Logger.LogWrite(exception.ToString());
                 }
                 imLogoBitmap.EndInit();
                 imLogoImage.Source = imLogoBitmap;
@@ -781,7 +781,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(ex);
+                Logger.Logger.LogWrite(ex);
             }
         }
 
@@ -793,7 +793,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(ex.ToString());
+                Logger.Logger.LogWrite(ex.ToString());
             }
         }
 
@@ -839,7 +839,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogWrite("Exception in VersionRevertBack: " + ex.Source + ex.Message);
+                Logger.Logger.LogWrite("Exception in VersionRevertBack: " + ex.Source + ex.Message);
                 return;
             }
             finally

@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance.WriteLog("HandleLDFeasinilty() in MainWindow UserID:" + Global.ClientData.Instance.UserID + " ErrMsg:" + ex.ToString());
+                Logger.Logger.GetInstance.WriteLog("HandleLDFeasinilty() in MainWindow UserID:" + Global.ClientData.Instance.UserID + " ErrMsg:" + ex.ToString());
             }
         }
 
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance.WriteLog("StaySignedInLogOff in MainWindow ErrMsg:" + ex.Message + " StackTrace:" + ex.StackTrace);
+                Logger.Logger.GetInstance.WriteLog("StaySignedInLogOff in MainWindow ErrMsg:" + ex.Message + " StackTrace:" + ex.StackTrace);
             }
         }
 
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance.WriteLog(ex);
+                Logger.Logger.GetInstance.WriteLog(ex);
             }
         }
 
@@ -379,7 +379,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance.WriteLog(ex.ToString());
+                Logger.Logger.GetInstance.WriteLog(ex.ToString());
             }
         }
 
@@ -445,7 +445,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance.WriteLog("GMarketWacth_Click() in MainWindow ErrMsg" + ex.ToString());
+                Logger.Logger.GetInstance.WriteLog("GMarketWacth_Click() in MainWindow ErrMsg" + ex.ToString());
             }
         }
 
@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance.WriteLog("RunNewScan() in MainWindow ErrMsg:" + ex.ToString());
+                Logger.Logger.GetInstance.WriteLog("RunNewScan() in MainWindow ErrMsg:" + ex.ToString());
             }
         }
 
@@ -532,7 +532,7 @@ namespace Pelralix.TradeTiger
                 XamlHelper.GetMarketWatch(MainWindow.Reference, Constants.HEAT_MAP + ClientData.Instance.ServerList.HeatmapCount++, Constants.MARKETWATCH, marketWatchItems);
                 e.Handled = true;
             }
-            catch (Exception ex) { Logger.GetInstance.WriteLog(ex.ToString()); }
+            catch (Exception ex) { Logger.Logger.GetInstance.WriteLog(ex.ToString()); }
         }
 
         private void btnPreviousOpenLine_Click(object sender, RoutedEventArgs e)
@@ -549,7 +549,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance.WriteLog(ex.ToString());
+                Logger.Logger.GetInstance.WriteLog(ex.ToString());
             }
         }
 
@@ -564,7 +564,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance.WriteLog(ex.ToString());
+                Logger.Logger.GetInstance.WriteLog(ex.ToString());
             }
         }
 
@@ -579,7 +579,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance.WriteLog(ex.ToString());
+                Logger.Logger.GetInstance.WriteLog(ex.ToString());
             }
         }
 
@@ -617,7 +617,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance.WriteLog("SetAlphaMenus() in MainWindow ErrMsg:" + ex.Message + " StackTrace:" + ex.StackTrace);
+                Logger.Logger.GetInstance.WriteLog("SetAlphaMenus() in MainWindow ErrMsg:" + ex.Message + " StackTrace:" + ex.StackTrace);
             }
         }
 
@@ -636,7 +636,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance.WriteLog("rbAlphaMenu_Click() in MainWindow ErrMsg:" + ex.Message + " StackTrace:" + ex.StackTrace);
+                Logger.Logger.GetInstance.WriteLog("rbAlphaMenu_Click() in MainWindow ErrMsg:" + ex.Message + " StackTrace:" + ex.StackTrace);
             }
         }
 
@@ -650,7 +650,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance.WriteLog("Issue while pupulating layout menu in Main Window " + ex.ToString());
+                Logger.Logger.GetInstance.WriteLog("Issue while pupulating layout menu in Main Window " + ex.ToString());
             }
         }
 
@@ -698,7 +698,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception GTE)
             {
-                Logger.GetInstance.WriteLog(GTE);
+                Logger.Logger.GetInstance.WriteLog(GTE);
             }
         }
 
@@ -766,7 +766,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance.WriteLog("GetReportWindow() in MainWindow ErrMsg:" + ex.ToString());
+                Logger.Logger.GetInstance.WriteLog("GetReportWindow() in MainWindow ErrMsg:" + ex.ToString());
                 return null;
             }
         }

@@ -45,14 +45,14 @@ namespace Pelralix.TradeTiger
                     "",
                     DateTime.Now.ToString("yyNMdThmmsCsS").Encrypt()
                 });
-                Logger.LogWrite(Constants.LogFileName, "ReqData Info :");
+                Logger.Logger.LogWrite(Constants.LogFileName, "ReqData Info :");
                 AppRequest appRequest = new AppRequest();
                 appRequest.transCode = Constants.DftCustInfo.ToString();
                 appRequest.apiKey = string.Empty;
                 appRequest.reqData = text;
                 appRequest.reqID = text2;
                 string reqData = appRequest.AppToJson();
-                Logger.LogWrite(Constants.LogFileName, "appReq Info :");
+                Logger.Logger.LogWrite(Constants.LogFileName, "appReq Info :");
                 // The request JSON is encrypted with DftAES and wrapped in DFTRequest.skReq. The
                 // reply at line 65 is decrypted with the same DftAES, so both sides must use the
                 // same key.
@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger
                 DFTWebResponse dftwebResponse = JsonParser.ConverToObject<DFTWebResponse>(WebServiceRequest.GetClientSecureData(WebServiceRequest.DftAES, dftresponse.DftWebResponse));
                 if (dftwebResponse.ResData == null || dftwebResponse.ResData.Length == 0)
                 {
-                    Logger.LogWrite(Constants.LogFileName, "Response recieved = null :");
+                    Logger.Logger.LogWrite(Constants.LogFileName, "Response recieved = null :");
                     this.OpenSurveyLink(isBackGroundCall);
                     return null;
                 }
@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger
                     string npsSurveyInfo = this.GetNpsSurveyInfo(flag);
                     if (string.IsNullOrEmpty(npsSurveyInfo))
                     {
-                        Logger.LogWrite(Constants.LogFileName, "Final string not recieved :");
+                        Logger.Logger.LogWrite(Constants.LogFileName, "Final string not recieved :");
                         // Only runs with false record the date when no survey arrives. A run
                         // started with true leaves NpsStatus.bin unchanged.
                         if (flag == false)
@@ -177,7 +177,7 @@ namespace Pelralix.TradeTiger
                     }
                     else
                     {
-                        Logger.LogWrite(Constants.LogFileName, "Final string not recieved :" + npsSurveyInfo);
+                        Logger.Logger.LogWrite(Constants.LogFileName, "Final string not recieved :" + npsSurveyInfo);
                         if (flag == false)
                         {
                             this.MarkSurvey();
@@ -188,7 +188,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    Logger.LogWrite(Constants.LogFileName, "NPS was already appared today");
+                    Logger.Logger.LogWrite(Constants.LogFileName, "NPS was already appared today");
                     this.OpenSurveyLink(flag);
                 }
             }
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    Logger.LogWrite(Constants.LogFileName, "Failed to initilize browser using the WebView2 :" + Constants.IsWebview2Enabled);
+                    Logger.Logger.LogWrite(Constants.LogFileName, "Failed to initilize browser using the WebView2 :" + Constants.IsWebview2Enabled);
                 }
             }
             catch (Exception ex)
@@ -525,7 +525,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogError("MainWindow ::OpenBrowserWindow ::" + ex);
+                Logger.Logger.LogError("MainWindow ::OpenBrowserWindow ::" + ex);
             }
         }
 
@@ -615,7 +615,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogError(Constants.CatchBrowserWindow + ex);
+                Logger.Logger.LogError(Constants.CatchBrowserWindow + ex);
             }
         }
 

@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger
                                 }
                                 catch (Exception ex)
                                 {
-                                    Logger.GetInstance().Error(ex.ToString());
+                                    Logger.Logger.GetInstance.Error(ex.ToString());
                                 }
                             }
                             else
@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception E)
             {
-                Logger.GetInstance().Error("Error in CheckRequiredFilesforEngine: " + E);
+                Logger.Logger.GetInstance.Error("Error in CheckRequiredFilesforEngine: " + E);
                 return false;
             }
         }
@@ -295,7 +295,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception E)
             {
-                Logger.GetInstance().Error("Error in LauncherDialog_Download: " + E);
+                Logger.Logger.GetInstance.Error("Error in LauncherDialog_Download: " + E);
             }
 
         }
@@ -312,7 +312,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception E)
             {
-                Logger.GetInstance().Error("Error in browser_DocumentCompleted: " + E);
+                Logger.Logger.GetInstance.Error("Error in browser_DocumentCompleted: " + E);
             }
         }
 
@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception)
             {
-                Logger.GetInstance().Info("Error in DownloadAddon.");
+                Logger.Logger.GetInstance.Info("Error in DownloadAddon.");
             }
         }
 
@@ -352,19 +352,19 @@ namespace Pelralix.TradeTiger
             {
                 if(Constants.IsWebview2Enabled)
                 {
-                    Logger.GetInstance().Info("WebView2 is available, Geckofx download canclled.");
+                    Logger.Logger.GetInstance.Info("WebView2 is available, Geckofx download canclled.");
                     DownloadWebView2Runtime(false);
                     return;
                 }
 
                 if (!DownloadManager.VCRedistributablesExist())
                 {
-                    Logger.GetInstance().Info("VCP Redist does not exists. Please install VCP redist.");
+                    Logger.Logger.GetInstance.Info("VCP Redist does not exists. Please install VCP redist.");
                     object showReconfMsg = Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(ShowVCppReconfMsg));
                 }
                 else if (!Constants.IsAddOnsAvailable)
                 {
-                    Logger.GetInstance().Info("Addon is not avialable. Start download.");
+                    Logger.Logger.GetInstance.Info("Addon is not avialable. Start download.");
                     using (FileDownloader fileDownloader = new FileDownloader())
                     {
                         fileDownloader.OnDownloadCompleted = new Action<bool>(AddonDownload_Completed);
@@ -382,13 +382,13 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    Logger.GetInstance().Info("Addon is avialable, proceed to download VCP Redis.");
+                    Logger.Logger.GetInstance.Info("Addon is avialable, proceed to download VCP Redis.");
                     object reconfMsg = Reference.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(ShowAddonAvailableInfo));
                 }
             }
             catch (Exception E)
             {
-                Logger.GetInstance().Error(MessageInfo.DOWNLOAD_FILE, E);
+                Logger.Logger.GetInstance.Error(MessageInfo.DOWNLOAD_FILE, E);
             }
         }
 
@@ -414,13 +414,13 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    Logger.GetInstance().Info("Gecko path not found.");
+                    Logger.Logger.GetInstance.Info("Gecko path not found.");
                     return isFileExists;
                 }
 
                 if (FilesInDirectory.Count == 0)
                 {
-                    Logger.GetInstance().Info("No file found under gecko path.");
+                    Logger.Logger.GetInstance.Info("No file found under gecko path.");
                     return isFileExists;
                 }
 
@@ -429,7 +429,7 @@ namespace Pelralix.TradeTiger
                     isFileExists = (FilesInDirectory.Contains(eRequiredFile));
                     if (!isFileExists)
                     {
-                        Logger.GetInstance().Info(MessageInfo.doesrDonotMatch + eRequiredFile);
+                        Logger.Logger.GetInstance.Info(MessageInfo.doesrDonotMatch + eRequiredFile);
                         return isFileExists;
                     }
                 }
@@ -438,7 +438,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception)
             {
-                Logger.GetInstance().Info("Error while checking gecko files.");
+                Logger.Logger.GetInstance.Info("Error while checking gecko files.");
                 return isFileExists;
             }
         }
@@ -456,7 +456,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception E)
             {
-                Logger.GetInstance().Error("Error while checking WebView2 runtime.", E);
+                Logger.Logger.GetInstance.Error("Error while checking WebView2 runtime.", E);
             }
 
             return false;
@@ -485,7 +485,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception E)
             {
-                Logger.GetInstance().Error("Error while downloading WebView2 runtime.", E);
+                Logger.Logger.GetInstance.Error("Error while downloading WebView2 runtime.", E);
             }
         }
 
@@ -495,12 +495,12 @@ namespace Pelralix.TradeTiger
             {
                 if(DoesFileExists())
                 {
-                    Logger.GetInstance().Info("WebView2 is installed, process Exited.");
+                    Logger.Logger.GetInstance.Info("WebView2 is installed, process Exited.");
                 }
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("Error in Process_Exited.", ex);
+                Logger.Logger.GetInstance.Error("Error in Process_Exited.", ex);
             }
         }
 
@@ -532,13 +532,13 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    Logger.GetInstance().Info("Cancel Download");
+                    Logger.Logger.GetInstance.Info("Cancel Download");
                     CustomMessageBox.CustomMessageBox.MessageBoxResult mdr = CustomMessageBox.CustomMessageBox.Show(Constants.AddonDownloadFailed, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                 }
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("Error in AddonDownload_Completed.", ex);
+                Logger.Logger.GetInstance.Error("Error in AddonDownload_Completed.", ex);
             }
             finally
             {
@@ -569,7 +569,7 @@ namespace Pelralix.TradeTiger
             }
             catch(Exception E)
             {
-                Logger.GetInstance().Error("Error in ExtractContents.", E);
+                Logger.Logger.GetInstance.Error("Error in ExtractContents.", E);
                 return false;
             }
         }
@@ -621,13 +621,13 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    Logger.GetInstance().Info(MessageInfo.AddOnDownloadCancelled);
+                    Logger.Logger.GetInstance.Info(MessageInfo.AddOnDownloadCancelled);
                     CustomMessageBox.CustomMessageBox.MessageBoxResult mdr = CustomMessageBox.CustomMessageBox.Show(MessageInfo.AddOnDownloadCancelled, Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                 }
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("Error in ShowAddonDownloadReconfMsg.", ex);
+                Logger.Logger.GetInstance.Error("Error in ShowAddonDownloadReconfMsg.", ex);
             }
             finally
             {
@@ -661,7 +661,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception E)
             {
-                Logger.GetInstance().Error("Error in rbDownloadVcpp_Click.", E);
+                Logger.Logger.GetInstance.Error("Error in rbDownloadVcpp_Click.", E);
             }
         }
 
@@ -680,7 +680,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("Error in DownloadAddOnonNavigatedTo.", ex);
+                Logger.Logger.GetInstance.Error("Error in DownloadAddOnonNavigatedTo.", ex);
 
             }
         }

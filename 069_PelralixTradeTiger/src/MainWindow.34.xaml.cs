@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger
 			{
 				// Errors are logged and swallowed so that a failing tick does not escape the timer
 				// handler.
-				Logger.Reference.ForError(A.SDU.A(ex));
+				Logger.Logger.Reference.ForError(A.SDU.A(ex));
 			}
 		}
 
@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger
 			catch (Exception ex)
 			{
 				// Any failure while choosing or queuing the call is logged, not rethrown.
-				Logger.Reference.ForError(A.LEU.A(A.PEU.A(ex), A.ADU.A(440), A.MEU.A(ex)));
+				Logger.Logger.Reference.ForError(A.LEU.A(A.PEU.A(ex), A.ADU.A(440), A.MEU.A(ex)));
 			}
 		}
 

@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger
                     {
                         // A failure while logging usage data is written to the log and does not
                         // stop the exit.
-                        Logger.Reference.LogException(ex.StackTrace + ex.Message);
+                        Logger.Logger.Reference.LogException(ex.StackTrace + ex.Message);
                     }
                     finally 
                     {
@@ -137,7 +137,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            Logger.Reference.LogException(ex.StackTrace + ex.Message);
+                            Logger.Logger.Reference.LogException(ex.StackTrace + ex.Message);
                         }
                         // Feed and list teardown has its own catch, so a failure here still lets
                         // the settings and layout below be saved.
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            Logger.Reference.LogException(ex.StackTrace + ex.Message);
+                            Logger.Logger.Reference.LogException(ex.StackTrace + ex.Message);
                         }
 
                         // The result is not checked; the reports, market watch, system config and
@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger
                             if (hk.IsAlive)
                             {
                                 hk.Abort();
-                                Logger.Reference.LogMessage("HeartBeat Stopped");
+                                Logger.Logger.Reference.LogMessage("HeartBeat Stopped");
                             }
                         }
                     }
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger
                     {
                         // A failure in any save step skips the steps after it, and the close
                         // continues.
-                        Logger.Reference.LogException(ex.Message);
+                        Logger.Logger.Reference.LogException(ex.Message);
                     }
                 }
                 else
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ex.ToString());
+                Logger.Logger.Reference.LogException(ex.ToString());
             }
             finally
             {
@@ -204,8 +204,8 @@ namespace Pelralix.TradeTiger
                 {
                     // The logger is closed first so that queued entries are written before
                     // Environment.Exit ends the process.
-                    Logger.Reference.OnClose();
-                    Logger.Reference.SetEventToExitExceptionLog();
+                    Logger.Logger.Reference.OnClose();
+                    Logger.Logger.Reference.SetEventToExitExceptionLog();
                     // The API clients are given the final login, connection, exchange and instance
                     // values before the process exits.
                     UpdateAPIClients.UpdateLoginStatus(Constants.DisconnectedFromLogin);
@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ex.ToString());
+                Logger.Logger.Reference.LogException(ex.ToString());
             }
         }
         /// <summary>
@@ -388,7 +388,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ex.ToString());
+                Logger.Logger.Reference.LogException(ex.ToString());
             }
         }
 
@@ -415,43 +415,43 @@ namespace Pelralix.TradeTiger
             }
             catch (ArgumentNullException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.ArgumentException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.ArgumentException + ex);
             }
             catch (ArgumentOutOfRangeException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.ArgumentOutOfRangeException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.ArgumentOutOfRangeException + ex);
             }
             catch (ArgumentException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.ArgumentException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.ArgumentException + ex);
             }
             catch (NotSupportedException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.NotSupported + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.NotSupported + ex);
             }
             catch (FileNotFoundException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.FileNotFoundException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.FileNotFoundException + ex);
             }
             catch (DirectoryNotFoundException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.DirectoryNotFoundException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.DirectoryNotFoundException + ex);
             }
             catch (UnauthorizedAccessException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.UnauthorizedAccessException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.UnauthorizedAccessException + ex);
             }
             catch (PathTooLongException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.PathTooLongException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.PathTooLongException + ex);
             }
             catch (IOException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.IOException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.IOException + ex);
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ResourceMessage.CannotReadPredefineScrip + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.CannotReadPredefineScrip + ex);
             }
             // This runs after any exception that was caught, so AddScrip is always enabled again
             // when the method ends.
@@ -488,7 +488,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        Logger.Reference.LogException(ResourceMessage.UnableToImportPredefinedScrips + ex);
+                        Logger.Logger.Reference.LogException(ResourceMessage.UnableToImportPredefinedScrips + ex);
                     }
                 }
 
@@ -501,39 +501,39 @@ namespace Pelralix.TradeTiger
             }
             catch (UnauthorizedAccessException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.UnauthorizedAccessException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.UnauthorizedAccessException + ex);
             }
             catch (PathTooLongException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.PathTooLongException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.PathTooLongException + ex);
             }
             catch (DirectoryNotFoundException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.DirectoryNotFoundException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.DirectoryNotFoundException + ex);
             }
             catch (ArgumentOutOfRangeException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.ArgumentOutOfRangeException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.ArgumentOutOfRangeException + ex);
             }
             catch (ArgumentNullException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.ArgumentException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.ArgumentException + ex);
             }
             catch (ArgumentException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.ArgumentException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.ArgumentException + ex);
             }
             catch (NotSupportedException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.NotSupported + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.NotSupported + ex);
             }
             catch (IOException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.IOException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.IOException + ex);
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ResourceMessage.CannotReadPredefineScrip + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.CannotReadPredefineScrip + ex);
             }
             finally
             {
@@ -567,7 +567,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ResourceMessage.ExceptionMCXPredfinedScrip + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.ExceptionMCXPredfinedScrip + ex);
             }
         }
 
@@ -622,7 +622,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        Logger.Reference.LogException(ResourceMessage.UnableToImportPredefinedScrips + ex);
+                        Logger.Logger.Reference.LogException(ResourceMessage.UnableToImportPredefinedScrips + ex);
                     }
 
                 };
@@ -635,39 +635,39 @@ namespace Pelralix.TradeTiger
             }
             catch (UnauthorizedAccessException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.UnauthorizedAccessException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.UnauthorizedAccessException + ex);
             }
             catch (PathTooLongException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.PathTooLongException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.PathTooLongException + ex);
             }
             catch (DirectoryNotFoundException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.DirectoryNotFoundException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.DirectoryNotFoundException + ex);
             }
             catch (ArgumentOutOfRangeException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.ArgumentOutOfRangeException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.ArgumentOutOfRangeException + ex);
             }
             catch (ArgumentNullException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.ArgumentException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.ArgumentException + ex);
             }
             catch (ArgumentException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.ArgumentException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.ArgumentException + ex);
             }
             catch (NotSupportedException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.NotSupported + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.NotSupported + ex);
             }
             catch (IOException ex)
             {
-                Logger.Reference.LogException(ResourceMessage.IOException + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.IOException + ex);
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ResourceMessage.UnableToImportPredefinedScrips + ex);
+                Logger.Logger.Reference.LogException(ResourceMessage.UnableToImportPredefinedScrips + ex);
             }
         }
 
@@ -756,7 +756,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ex.ToString());
+                Logger.Logger.Reference.LogException(ex.ToString());
             }
         }
         #endregion

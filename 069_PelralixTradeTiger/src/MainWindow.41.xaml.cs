@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().WriteLog(ex);
+                Logger.Logger.GetInstance.WriteLog(ex);
             }
 
         }
@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().WriteLog(ex);
+                Logger.Logger.GetInstance.WriteLog(ex);
             }
             return canOpenResearch;
         }
@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger
             {
                 if (CoreUtilities.GetInstance().DicMarketWatchCollection == null)
                 {
-                    Logger.GetInstance().WriteLog(CommonStrings.CMarketWtchIsNull);
+                    Logger.Logger.GetInstance.WriteLog(CommonStrings.CMarketWtchIsNull);
                     return;
                 }
 
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger
                             }
                             catch (Exception ex)
                             {
-                                Logger.GetInstance().WriteLogWF(CommonStrings.TestMktName + ex);
+                                Logger.Logger.GetInstance.WriteLogWF(CommonStrings.TestMktName + ex);
                             }
                         }
                         else
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger
                                 }
                                 catch (Exception ex)
                                 {
-                                    Logger.GetInstance().WriteLogWF(CommonStrings.TestFlashMktName + ex);
+                                    Logger.Logger.GetInstance.WriteLogWF(CommonStrings.TestFlashMktName + ex);
                                 }
                             }
                         }
@@ -488,7 +488,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().WriteLogWF(CommonStrings.SaveScripListErr + ex);
+                Logger.Logger.GetInstance.WriteLogWF(CommonStrings.SaveScripListErr + ex);
             }
         }
 
@@ -633,7 +633,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            Logger.GetInstance().WriteLogWF(ex.ToString());
+                            Logger.Logger.GetInstance.WriteLogWF(ex.ToString());
                         }
 
                         // This block runs only after a new name came back from the save window: it
@@ -710,7 +710,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteLog(exp);
+                Logger.Logger.GetInstance.WriteLog(exp);
 
             }
         }
@@ -744,7 +744,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteLog(exp);
+                Logger.Logger.GetInstance.WriteLog(exp);
             }
         }
 
@@ -771,7 +771,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteLog(exp);
+                Logger.Logger.GetInstance.WriteLog(exp);
             }
         }
 
@@ -813,7 +813,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteLog(exp);
+                Logger.Logger.GetInstance.WriteLog(exp);
             }
         }
 
@@ -831,7 +831,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteLog(exp);
+                Logger.Logger.GetInstance.WriteLog(exp);
             }
         }
         public void CreateLoadRemoveScripListForCMW(string mktWatchName)
@@ -844,7 +844,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteLog(exp);
+                Logger.Logger.GetInstance.WriteLog(exp);
             }
         }
         public void CreateLoadRemoveScripListForCMW(string mktWatchName, string oldMktWatchName, RibbonMenuItem rb)
@@ -857,7 +857,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                Logger.GetInstance().WriteLog(exp);
+                Logger.Logger.GetInstance.WriteLog(exp);
             }
         }
 

@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger
             {
                 if (toolWnd1 == null)
                 {
-                    Logger.Instance.CustomerLogger.Error("TopWindowHeader-toolWnd");
+                    Logger.Logger.Instance.CustomerLogger.Error("TopWindowHeader-toolWnd");
                     return;
                 }
                 DockPanel dockPanel1 = VisualTreeExtensions.FindChild<DockPanel>(toolWnd1.TitleBar, "GridX", toolWnd1);
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        Logger.Instance.CustomerLogger.Error("MenuClose + ", ex);
+                        Logger.Logger.Instance.CustomerLogger.Error("MenuClose + ", ex);
                     }
                 }
                 else
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.CustomerLogger.Error("TopWindowHeader()  + ", ex);
+                Logger.Logger.Instance.CustomerLogger.Error("TopWindowHeader()  + ", ex);
             }
         }
 
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.CustomerLogger.Error("UpdateInWindowTitleBarLtp()", ex);
+                Logger.Logger.Instance.CustomerLogger.Error("UpdateInWindowTitleBarLtp()", ex);
             }
         }
         #endregion
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger
                 var container = toolWnd1.Content as ToolWindowContainer;
                 if (container == null)
                 {
-                    Logger.Instance.CustomerLogger.Error("TopWindowHeader-toolWnd");
+                    Logger.Logger.Instance.CustomerLogger.Error("TopWindowHeader-toolWnd");
                     return;
                 }
                 DockPanel dockPanel = VisualTreeExtensions.FindChild<DockPanel>(container.TitleBar, "GridX", container);
@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.CustomerLogger.Error("TopWindowHeader()  + ", ex);
+                Logger.Logger.Instance.CustomerLogger.Error("TopWindowHeader()  + ", ex);
             }
         }
 
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.CustomerLogger.Error("void2_OnLoaded() err = ", ex);
+                Logger.Logger.Instance.CustomerLogger.Error("void2_OnLoaded() err = ", ex);
             }
         }
         #endregion
@@ -525,7 +525,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.CustomerLogger.Error("void3_OnClose() err = ", ex);
+                Logger.Logger.Instance.CustomerLogger.Error("void3_OnClose() err = ", ex);
             }
         }
 
@@ -593,7 +593,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                Logger.Instance.CustomerLogger.Error("ChkOrderMinimize + ", ex);
+                Logger.Logger.Instance.CustomerLogger.Error("ChkOrderMinimize + ", ex);
             }
 
         }
@@ -656,7 +656,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.CustomerLogger.Error("ChkPreviousOrder + ", ex);
+                Logger.Logger.Instance.CustomerLogger.Error("ChkPreviousOrder + ", ex);
             }
         }
         #endregion

@@ -635,7 +635,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Logger.LogError(ex);
+                    Logger.Logger.LogError(ex);
                 }
             }
         }
@@ -663,7 +663,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception E)
             {
-                Logger.LogFatal(E.ToString());
+                Logger.Logger.LogFatal(E.ToString());
             }
         }
         /// <summary>
@@ -722,7 +722,7 @@ namespace Pelralix.TradeTiger
                             }
                             else
                             {
-                                Logger.LogFatal("LTP was not found for scrip:" + optInfo.SelectedScripToken);
+                                Logger.Logger.LogFatal("LTP was not found for scrip:" + optInfo.SelectedScripToken);
                             }
                         }
                     }
@@ -744,7 +744,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogFatal("Exception in function ProcessOptionChainRequest" + ex.ToString());
+                Logger.Logger.LogFatal("Exception in function ProcessOptionChainRequest" + ex.ToString());
             }
         }
     }

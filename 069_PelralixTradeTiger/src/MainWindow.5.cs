@@ -40,18 +40,18 @@ namespace Pelralix.TradeTiger
                 // because none pass the filter.
                 if (versions.Count > 0)
                 {
-                    Logger.Instance.Info((object)("NC downgrade version : " + versions[0].ToString()));
+                    Logger.Logger.Instance.Info((object)("NC downgrade version : " + versions[0].ToString()));
                     result = versions[0];
                 }
                 else
                 {
-                    Logger.Instance.Info((object)"NC downgrade version not found");
+                    Logger.Logger.Instance.Info((object)"NC downgrade version not found");
                     result = 0L;
                 }
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error("NCDowngradeVersion : " + ex?.Message);
+                Logger.Logger.Instance.Error("NCDowngradeVersion : " + ex?.Message);
                 result = 0L;
             }
             return result;
@@ -81,18 +81,18 @@ namespace Pelralix.TradeTiger
                     .ToList();
                 if (versions.Count > 0)
                 {
-                    Logger.Instance.Info((object)("BC downgrade version : " + versions[0].ToString()));
+                    Logger.Logger.Instance.Info((object)("BC downgrade version : " + versions[0].ToString()));
                     result = versions[0];
                 }
                 else
                 {
-                    Logger.Instance.Info((object)"BC downgrade version not found");
+                    Logger.Logger.Instance.Info((object)"BC downgrade version not found");
                     result = 0L;
                 }
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error("BCDowngradeVersion : " + ex?.Message);
+                Logger.Logger.Instance.Error("BCDowngradeVersion : " + ex?.Message);
                 result = 0L;
             }
             return result;
@@ -121,18 +121,18 @@ namespace Pelralix.TradeTiger
                     .ToList();
                 if (versions.Count > 0)
                 {
-                    Logger.Instance.Info((object)("NC upgrade version : " + versions[0].ToString()));
+                    Logger.Logger.Instance.Info((object)("NC upgrade version : " + versions[0].ToString()));
                     result = versions[0];
                 }
                 else
                 {
-                    Logger.Instance.Info((object)"NC upgrade version not found");
+                    Logger.Logger.Instance.Info((object)"NC upgrade version not found");
                     result = 0L;
                 }
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error("NCUpgradeVersion : " + ex?.Message);
+                Logger.Logger.Instance.Error("NCUpgradeVersion : " + ex?.Message);
                 result = 0L;
             }
             return result;
@@ -158,18 +158,18 @@ namespace Pelralix.TradeTiger
                     .ToList();
                 if (versions.Count > 0)
                 {
-                    Logger.Instance.Info((object)("BC upgrade version : " + versions[0].ToString()));
+                    Logger.Logger.Instance.Info((object)("BC upgrade version : " + versions[0].ToString()));
                     result = versions[0];
                 }
                 else
                 {
-                    Logger.Instance.Info((object)"BC upgrade version not found");
+                    Logger.Logger.Instance.Info((object)"BC upgrade version not found");
                     result = 0L;
                 }
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error("BCUpgradeVersion : " + ex?.Message);
+                Logger.Logger.Instance.Error("BCUpgradeVersion : " + ex?.Message);
                 result = 0L;
             }
             return result;
@@ -196,10 +196,10 @@ namespace Pelralix.TradeTiger
                 // versions[0] is the maximum version, which follows from the descending sort
                 // before Distinct.
                 long version = versions[0];
-                Logger.Instance.Info((object)("NC bulk deal version : " + version.ToString()));
+                Logger.Logger.Instance.Info((object)("NC bulk deal version : " + version.ToString()));
                 return versions[0];
             }
-            Logger.Instance.Info((object)"NC bulk deal version not found");
+            Logger.Logger.Instance.Info((object)"NC bulk deal version not found");
             return 0L;
         }
 
@@ -220,10 +220,10 @@ namespace Pelralix.TradeTiger
             if (versions.Count > 0)
             {
                 long version = versions[0];
-                Logger.Instance.Info((object)("BC bulk deal version : " + version.ToString()));
+                Logger.Logger.Instance.Info((object)("BC bulk deal version : " + version.ToString()));
                 return versions[0];
             }
-            Logger.Instance.Info((object)"BC bulk deal version not found");
+            Logger.Logger.Instance.Info((object)"BC bulk deal version not found");
             return 0L;
         }
 
@@ -244,10 +244,10 @@ namespace Pelralix.TradeTiger
             if (versions.Count > 0)
             {
                 long version = versions[0];
-                Logger.Instance.Info((object)("NC earning version : " + version.ToString()));
+                Logger.Logger.Instance.Info((object)("NC earning version : " + version.ToString()));
                 return versions[0];
             }
-            Logger.Instance.Info((object)"NC earning version not found");
+            Logger.Logger.Instance.Info((object)"NC earning version not found");
             return 0L;
         }
 
@@ -267,10 +267,10 @@ namespace Pelralix.TradeTiger
             if (versions.Count > 0)
             {
                 long version = versions[0];
-                Logger.Instance.Info((object)("BC earning version : " + version.ToString()));
+                Logger.Logger.Instance.Info((object)("BC earning version : " + version.ToString()));
                 return versions[0];
             }
-            Logger.Instance.Info((object)"BC earning version not found");
+            Logger.Logger.Instance.Info((object)"BC earning version not found");
             return 0L;
         }
 
@@ -291,10 +291,10 @@ namespace Pelralix.TradeTiger
             if (versions.Count > 0)
             {
                 long version = versions[0];
-                Logger.Instance.Info((object)("NC corporate action version : " + version.ToString()));
+                Logger.Logger.Instance.Info((object)("NC corporate action version : " + version.ToString()));
                 return versions[0];
             }
-            Logger.Instance.Info((object)"NC corporate action version not found");
+            Logger.Logger.Instance.Info((object)"NC corporate action version not found");
             return 0L;
         }
 
@@ -315,10 +315,10 @@ namespace Pelralix.TradeTiger
             if (versions.Count > 0)
             {
                 long version = versions[0];
-                Logger.Instance.Info((object)("BC corporate action version : " + version.ToString()));
+                Logger.Logger.Instance.Info((object)("BC corporate action version : " + version.ToString()));
                 return versions[0];
             }
-            Logger.Instance.Info((object)"BC corporate action version not found");
+            Logger.Logger.Instance.Info((object)"BC corporate action version not found");
             return 0L;
         }
     }

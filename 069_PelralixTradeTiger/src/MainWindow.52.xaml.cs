@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.NLogger.Instance().ErrorLog("Error in open CreateULMarginReportToolWindow: " + ex.StackTrace +
+                Logger.Logger.Instance.ErrorLog("Error in open CreateULMarginReportToolWindow: " + ex.StackTrace +
                     " " + ex.Message);
             }
 
@@ -168,7 +168,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.NLogger.Instance().ErrorLog("Error in open CreateCurrLimitStmtReportToolWindow: " + ex.StackTrace +
+                Logger.Logger.Instance.ErrorLog("Error in open CreateCurrLimitStmtReportToolWindow: " + ex.StackTrace +
                     " " + ex.Message);
             }
 
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.NLogger.Instance().ErrorLog("Error in open CreateCommLimitStmtReportToolWindow: " + ex.StackTrace +
+                Logger.Logger.Instance.ErrorLog("Error in open CreateCommLimitStmtReportToolWindow: " + ex.StackTrace +
                     " " + ex.Message);
             }
 
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.NLogger.Instance().ErrorLog("Error in open CreateExerciseAssignReportToolWindow: " + ex.StackTrace +
+                Logger.Logger.Instance.ErrorLog("Error in open CreateExerciseAssignReportToolWindow: " + ex.StackTrace +
                     " " + ex.Message);
             }
 
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.NLogger.Instance().ErrorLog("Error in open CreatePositionAnalysisReportToolWindow: " + ex.StackTrace +
+                Logger.Logger.Instance.ErrorLog("Error in open CreatePositionAnalysisReportToolWindow: " + ex.StackTrace +
                     " " + ex.Message);
             }
 
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.NLogger.Instance().ErrorLog("Error in open CreateAllCashReportToolWindow: " + ex.StackTrace +
+                Logger.Logger.Instance.ErrorLog("Error in open CreateAllCashReportToolWindow: " + ex.StackTrace +
                     " " + ex.Message);
             }
 
@@ -508,7 +508,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.NLogger.Instance().ErrorLog("Error in open CreateCashOrderReportToolWindow: " + ex.StackTrace +
+                Logger.Logger.Instance.ErrorLog("Error in open CreateCashOrderReportToolWindow: " + ex.StackTrace +
                     " " + ex.Message);
             }
 
@@ -617,7 +617,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.NLogger.Instance().ErrorLog("Error in CreateCashOrderRptDetailsToolWnd: " + ex.StackTrace +
+                Logger.Logger.Instance.ErrorLog("Error in CreateCashOrderRptDetailsToolWnd: " + ex.StackTrace +
                      " " + ex.Message);
             }
         }

@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                Logger.Instance.Fatal(StringResources.Get(147285), exception);
+                Logger.Logger.Instance.Fatal(StringResources.Get(147285), exception);
             }
         }
 
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                Logger.Instance.Error(exception.ToString());
+                Logger.Logger.Instance.Error(exception.ToString());
                 return false;
             }
         }
@@ -442,7 +442,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                Logger.Instance.Error(StringResources.Get(147466) + exception.Message);
+                Logger.Logger.Instance.Error(StringResources.Get(147466) + exception.Message);
             }
         }
 

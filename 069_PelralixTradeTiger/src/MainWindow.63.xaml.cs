@@ -17,10 +17,10 @@ namespace Pelralix.TradeTiger {
             // An empty list means no reports are cached, so fall through and report 0 rather than
             // index into it.
             if (list.Count > 0) {
-                Logger.GetInstance().Info("Request send to TSServer for NC report version as Last NC IDReport Available=" + list[0]);
+                Logger.Logger.GetInstance.Info("Request send to TSServer for NC report version as Last NC IDReport Available=" + list[0]);
                 return list[0];
             }
-            Logger.GetInstance().Info("Last NC RptVersion is nil");
+            Logger.Logger.GetInstance.Info("Last NC RptVersion is nil");
             return 0L;
         }
         /// <summary>
@@ -34,10 +34,10 @@ namespace Pelralix.TradeTiger {
                     orderby d.IDBrokerageRpt descending // v2.6.6 Fixed Issue for decending order in report and picking MAX ID
                     select d.IDBrokerageRpt).Distinct().ToList();
             if (list.Count > 0) {
-                Logger.GetInstance().Info("Request send to TSServer for BC report version as Last BC IDReport Available=" + list[0]);
+                Logger.Logger.GetInstance.Info("Request send to TSServer for BC report version as Last BC IDReport Available=" + list[0]);
                 return list[0];
             }
-            Logger.GetInstance().Info("Last BC RptVersion is nil");
+            Logger.Logger.GetInstance.Info("Last BC RptVersion is nil");
             return 0L;
         }
         public void CreateSmartSearchToolWindow() {
@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger {
                 Pelralix.TradeTiger.SmartSearch.SSUtility.GetModule = new System.Func<object, System.Collections.Generic.List<Pelralix.TradeTiger.SmartSearch.SearchWord>, Pelralix.TradeTiger.SmartSearch.SS_Modules, System.Collections.Generic.Dictionary<Pelralix.TradeTiger.SmartSearch.SS_Modules, object>>(this.GetModuleByName);
                 Pelralix.TradeTiger.SmartSearch.SSUtility.GetFocusedModule = new System.Func<object, string>(this.GetFocusedModuleName);
             } catch (System.Exception ex) {
-                Logger.GetInstance().Error("Error onclick SmartSearch." + ex.Message + " " + ex.StackTrace);
+                Logger.Logger.GetInstance.Error("Error onclick SmartSearch." + ex.Message + " " + ex.StackTrace);
             }
         }
     }

@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().WriteLog(ex.Message);
+                Logger.Logger.Instance.WriteLog(ex.Message);
             }
         }
 
@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().WriteLog(ex.Message);
+                Logger.Logger.Instance.WriteLog(ex.Message);
             }
         }
         #endregion
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().WriteLog(ex.Message);
+                Logger.Logger.Instance.WriteLog(ex.Message);
             }
         }
 
@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().WriteLog(ex.Message);
+                Logger.Logger.Instance.WriteLog(ex.Message);
             }
         }
 
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().WriteLog(ex.Message);
+                Logger.Logger.Instance.WriteLog(ex.Message);
             }
         }
 
@@ -164,7 +164,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().WriteLog(ex.Message);
+                Logger.Logger.Instance.WriteLog(ex.Message);
             }
         }
 
@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().WriteLog(ex.Message);
+                Logger.Logger.Instance.WriteLog(ex.Message);
             }
         }
         #endregion
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().WriteLog(ex.Message);
+                Logger.Logger.Instance.WriteLog(ex.Message);
             }
 
             return false;
@@ -431,7 +431,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().WriteLog(ex.Message);
+                Logger.Logger.Instance.WriteLog(ex.Message);
             }
             return false;
         }
@@ -556,7 +556,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 IsChart = false;
-                Logger.Instance().WriteLog("Error while searching chart: " + ex.Message);
+                Logger.Logger.Instance.WriteLog("Error while searching chart: " + ex.Message);
             }
             return IsChart;
         }

@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Logger.GetInstance().WriteError(StringTable.Get(205454) + ex?.ToString());
+                    Logger.Logger.GetInstance.WriteError(StringTable.Get(205454) + ex?.ToString());
                 }
             }
         }
@@ -404,18 +404,18 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        Logger.GetInstance().WriteError(ex.Message + ex.StackTrace);
+                        Logger.Logger.GetInstance.WriteError(ex.Message + ex.StackTrace);
                     }
                     owner.isLayoutClosing = false;
                     toolWindow.Activate(true);
                 }
                 catch (NotSupportedException ex2)
                 {
-                    Logger.GetInstance().WriteError(ex2.Message + ex2.StackTrace);
+                    Logger.Logger.GetInstance.WriteError(ex2.Message + ex2.StackTrace);
                 }
                 catch (Exception ex3)
                 {
-                    Logger.GetInstance().WriteError(ex3.Message + ex3.StackTrace);
+                    Logger.Logger.GetInstance.WriteError(ex3.Message + ex3.StackTrace);
                 }
             }
         }
@@ -686,7 +686,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Logger.GetInstance().WriteError(StringTable.Get(205469) + ex?.ToString());
+                    Logger.Logger.GetInstance.WriteError(StringTable.Get(205469) + ex?.ToString());
                 }
             }
         }
@@ -729,7 +729,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Logger.GetInstance().WriteError(StringTable.Get(205482) + ex?.ToString());
+                    Logger.Logger.GetInstance.WriteError(StringTable.Get(205482) + ex?.ToString());
                 }
             }
 
@@ -744,7 +744,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Logger.GetInstance().WriteError(StringTable.Get(205482) + ex?.ToString());
+                    Logger.Logger.GetInstance.WriteError(StringTable.Get(205482) + ex?.ToString());
                 }
             }
         }
@@ -798,7 +798,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Logger.GetInstance().WriteError(StringTable.Get(205482) + ex?.ToString());
+                    Logger.Logger.GetInstance.WriteError(StringTable.Get(205482) + ex?.ToString());
                 }
             }
         }

@@ -97,11 +97,11 @@ namespace Pelralix.TradeTiger
             }
             catch (ArgumentNullException ex)
             {
-                Logger.LogError("Satish-Error in GraphWindow_OnRefreshGraph method\t EoferrMsg :", ex);
+                Logger.Logger.LogError("Satish-Error in GraphWindow_OnRefreshGraph method\t EoferrMsg :", ex);
             }
             catch (Exception e)
             {
-                Logger.LogError("Satish-Error in GraphWindow_OnRefreshGraph method\t EoferrMsg :", e);
+                Logger.Logger.LogError("Satish-Error in GraphWindow_OnRefreshGraph method\t EoferrMsg :", e);
             }
 
 
@@ -275,7 +275,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.LogError(e);
+                Logger.Logger.LogError(e);
             }
         }
 
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        Logger.LogError("HareeshKumar-Error on MainWindow GotFocus 1 method\t EoferrMsg :" + ex.StackTrace);
+                        Logger.Logger.LogError("HareeshKumar-Error on MainWindow GotFocus 1 method\t EoferrMsg :" + ex.StackTrace);
                     }
 
                     aei.Visibility = Visibility.Visible;
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogError("Error on MainWindow GotFocus method\t EoferrMsg :" + ex);
+                Logger.Logger.LogError("Error on MainWindow GotFocus method\t EoferrMsg :" + ex);
             }
 
         }
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogError(ex);
+                Logger.Logger.LogError(ex);
             }
         }
         /// <summary>
@@ -370,7 +370,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception f)
             {
-                Logger.LogError(f);
+                Logger.Logger.LogError(f);
             }
         }
 
@@ -466,7 +466,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogError("Error on CreateOrderData window load method\t Msg: " + ex.ToString());
+                Logger.Logger.LogError("Error on CreateOrderData window load method\t Msg: " + ex.ToString());
                 // On failure the partly filled OrderData is still returned, never null, so callers
                 // get whatever fields were set before the exception.
                 return objorderdata;
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogError(ex);
+                Logger.Logger.LogError(ex);
 
             }
 

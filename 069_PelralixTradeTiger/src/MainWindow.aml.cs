@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().F("Alert Subscription:Error:BroadCastAlert()" + ex.ToString());
+                Logger.Logger.Instance.F("Alert Subscription:Error:BroadCastAlert()" + ex.ToString());
             }
         }
 
@@ -178,11 +178,11 @@ namespace Pelralix.TradeTiger
             }
             catch (InvalidCastException ex)
             {
-                Logger.Instance().F("MainWindow:Error:" + ex.ToString());
+                Logger.Logger.Instance.F("MainWindow:Error:" + ex.ToString());
             }
             catch (Exception ex)
             {
-                Logger.Instance().F("MainWindow:ATC Alert Subscription:Error: NotificationToWin2Graph(): " + ex.ToString());
+                Logger.Logger.Instance.F("MainWindow:ATC Alert Subscription:Error: NotificationToWin2Graph(): " + ex.ToString());
             }
         }
 
@@ -208,11 +208,11 @@ namespace Pelralix.TradeTiger
                 sb.Append(Maxdate + "$" + "</XT>");
 
                 // The request itself is not logged, only Maxdate.
-                Logger.Instance().D("Alert Subscription/Confirmation Request Maxdate : " + Maxdate);
+                Logger.Logger.Instance.D("Alert Subscription/Confirmation Request Maxdate : " + Maxdate);
             }
             catch (Exception ex)
             {
-                Logger.Instance().A("Alert Confirmation Info :", ex);
+                Logger.Logger.Instance.A("Alert Confirmation Info :", ex);
             }
 
             return sb.ToString();
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().F(ex.Message + "\n" + ex.StackTrace);
+                Logger.Logger.Instance.F(ex.Message + "\n" + ex.StackTrace);
             }
         }
 
@@ -262,7 +262,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().F("BroadCast:Error:[OrderConfirmationAlertPopup()] :" + ex.ToString());
+                Logger.Logger.Instance.F("BroadCast:Error:[OrderConfirmationAlertPopup()] :" + ex.ToString());
             }
         }
 
@@ -281,7 +281,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().F("BroadCast:Error:[OrderConfirmationAlertPopup()] :" + ex.ToString());
+                Logger.Logger.Instance.F("BroadCast:Error:[OrderConfirmationAlertPopup()] :" + ex.ToString());
             }
         }
 
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 // Only the message is logged, so the stack trace is lost for failures here.
-                Logger.Instance().F("MainWindow:Settings:Error:[OpenPlan] :" + ex.Message);
+                Logger.Logger.Instance.F("MainWindow:Settings:Error:[OpenPlan] :" + ex.Message);
             }
         }
 
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().F("MainWindow:OpenControlledPlane:Error:[OpenPlan] :" + ex.Message);
+                Logger.Logger.Instance.F("MainWindow:OpenControlledPlane:Error:[OpenPlan] :" + ex.Message);
             }
         }
 
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().F("MainWindow:Op:Error:[openplan] :" + ex.Message);
+                Logger.Logger.Instance.F("MainWindow:Op:Error:[openplan] :" + ex.Message);
             }
         }
 
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().F("MainWindow:Op:Error:[openplan] :" + ex.Message);
+                Logger.Logger.Instance.F("MainWindow:Op:Error:[openplan] :" + ex.Message);
             }
         }
 
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().A(ex);
+                Logger.Logger.Instance.A(ex);
             }
         }
 
@@ -496,7 +496,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().A(ex);
+                Logger.Logger.Instance.A(ex);
             }
         }
 
@@ -618,7 +618,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().F("MainWindow:Trade Tiger User Analytics:Menu Item Click:Error: " + ex.Message + "\n" + ex.StackTrace);
+                Logger.Logger.Instance.F("MainWindow:Trade Tiger User Analytics:Menu Item Click:Error: " + ex.Message + "\n" + ex.StackTrace);
             }
         }
 
@@ -670,7 +670,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance().F(ex.Message + "\n" + ex.StackTrace);
+                Logger.Logger.Instance.F(ex.Message + "\n" + ex.StackTrace);
             }
         }
     }

@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger
                     {
                         for (int i = 0; i < BroadcastList.Count(); i++)
                         {
-                            Logger.LogData(this, "QCount" + "," + BroadcastList[i].QName + "," + BroadcastList[i].QType + "," + "Count" + "," + BroadcastList[i].Count);
+                            Logger.Logger.LogData(this, "QCount" + "," + BroadcastList[i].QName + "," + BroadcastList[i].QType + "," + "Count" + "," + BroadcastList[i].Count);
                         }
                     }
 
@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger
                     {
                         for (int i = 0; i < ContList_S.Count(); i++)
                         {
-                            Logger.LogData(this, "QCount" + "," + ContList_S[i].QName + "," + ContList_S[i].QType + "," + "Count" + "," + ContList_S[i].Count);
+                            Logger.Logger.LogData(this, "QCount" + "," + ContList_S[i].QName + "," + ContList_S[i].QType + "," + "Count" + "," + ContList_S[i].Count);
                         }
                     }
 
@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger
                     {
                         for (int i = 0; i < quoteList.Count(); i++)
                         {
-                            Logger.LogData(this, "QCount" + "," + quoteList[i].QName + "," + quoteList[i].QType + "," + "Count" + "," + quoteList[i].Count);
+                            Logger.Logger.LogData(this, "QCount" + "," + quoteList[i].QName + "," + quoteList[i].QType + "," + "Count" + "," + quoteList[i].Count);
                         }
                     }
 
@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger
                     {
                         for (int i = 0; i < ContList_T.Count(); i++)
                         {
-                            Logger.LogData(this, "QCount" + "," + ContList_T[i].QName + "," + ContList_T[i].QType + "," + "Count" + "," + ContList_T[i].Count);
+                            Logger.Logger.LogData(this, "QCount" + "," + ContList_T[i].QName + "," + ContList_T[i].QType + "," + "Count" + "," + ContList_T[i].Count);
                         }
                     }
 
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger
                     {
                         for (int i = 0; i < ContList.Count(); i++)
                         {
-                            Logger.LogData(this, "QCount" + "," + ContList[i].QName + "," + ContList[i].QType + "," + "Count" + "," + ContList[i].Count);
+                            Logger.Logger.LogData(this, "QCount" + "," + ContList[i].QName + "," + ContList[i].QType + "," + "Count" + "," + ContList[i].Count);
                         }
                     }
                     // Queue sizes are sampled once every 60000 ms, that is, one minute.
@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 // Any failure ends the monitoring permanently. Nothing restarts the loop.
-                Logger.LogError(this, "Error : " + ex.ToString());
+                Logger.Logger.LogError(this, "Error : " + ex.ToString());
             }
         }
         #endregion
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 // Errors are logged only, and no message reaches the user.
-                Logger.LogError(this, "Convert Scrip To MarketWatch File Error" + ex);
+                Logger.Logger.LogError(this, "Convert Scrip To MarketWatch File Error" + ex);
             }
         }
         #region ///Update Real Time Data
@@ -306,7 +306,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exp)
             {
-                Logger.LogError(this, exp);
+                Logger.Logger.LogError(this, exp);
             }
 
         }
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.LogError(this, "Error in UpdateReportCaption " + ex.ToString());
+                Logger.Logger.LogError(this, "Error in UpdateReportCaption " + ex.ToString());
             }
         }
 
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger
             catch (Exception ex)
             {
                 // A failure part-way leaves the reports opened before it in place.
-                Logger.LogError(this, "Error in IntializeNewReport " + ex.ToString());
+                Logger.Logger.LogError(this, "Error in IntializeNewReport " + ex.ToString());
             }
         }
         #region PQNSE

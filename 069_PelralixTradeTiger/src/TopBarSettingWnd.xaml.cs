@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Log(ex, "GetTopBarIndices");
+                Logger.Logger.Log(ex, "GetTopBarIndices");
             }
         }
 
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Log(ex, "ApplyTopBarIndices");
+                Logger.Logger.Log(ex, "ApplyTopBarIndices");
             }
         }
 
@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Log(ex, "CheckDuplicateRecord");
+                Logger.Logger.Log(ex, "CheckDuplicateRecord");
             }
 
             return isAvailable;
@@ -324,7 +324,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Log(ex, "btnReplaceScrip_Click");
+                Logger.Logger.Log(ex, "btnReplaceScrip_Click");
             }
         }
 
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Log(ex, "UpdateTopBarIndicesList");
+                Logger.Logger.Log(ex, "UpdateTopBarIndicesList");
             }
         }
         /// <summary>
@@ -515,7 +515,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Log(ex, "UpdateDisplayName");
+                Logger.Logger.Log(ex, "UpdateDisplayName");
             }
         }
         #endregion
@@ -539,7 +539,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Log(ex, "Window_Closing");
+                Logger.Logger.Log(ex, "Window_Closing");
             }
         }
 
@@ -563,7 +563,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Log(ex, "WndTopBarSetting_PreviewKeyDown");
+                Logger.Logger.Log(ex, "WndTopBarSetting_PreviewKeyDown");
             }
         }
         #endregion
@@ -605,7 +605,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Log(ex, "ListViewSelectItem");
+                Logger.Logger.Log(ex, "ListViewSelectItem");
             }
         }
 
@@ -642,7 +642,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Log(ex, "SelectScrip");
+                Logger.Logger.Log(ex, "SelectScrip");
             }
         }
         #endregion

@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger
                 // All failures are logged and swallowed, so callers never see an exception. A
                 // window may already have been added to the dictionary by the time a failure
                 // happens.
-                Logger.Instance.LogError(ex.Message + ex.StackTrace);
+                Logger.Logger.Instance.LogError(ex.Message + ex.StackTrace);
             }
         }
 

@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.WriteError(ex.ToString());
+                Logger.Logger.Reference.WriteError(ex.ToString());
                 ShowBulkOrderResponse(ordersReponse);
             }
         }
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.WriteException(ex);
+                Logger.Logger.Reference.WriteException(ex);
             }
         }
 
@@ -485,7 +485,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.WriteException(ex);
+                Logger.Logger.Reference.WriteException(ex);
             }
         }
 
@@ -644,7 +644,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.WriteException(ex);
+                Logger.Logger.Reference.WriteException(ex);
             }
         }
 
@@ -683,7 +683,7 @@ namespace Pelralix.TradeTiger
                 // Without login info nothing is written and the auto-login flag is left as it was.
                 if (LoginInfo == null)
                 {
-                    Logger.Reference.WriteWarning("TEXT_27437");
+                    Logger.Logger.Reference.WriteWarning("TEXT_27437");
                     return;
                 }
                 DirectoryInfo settingsFolder = new DirectoryInfo(FoldersPath.Reference.SettingsFolder);
@@ -703,7 +703,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.WriteError("TEXT_27543" + ex.ToString());
+                Logger.Logger.Reference.WriteError("TEXT_27543" + ex.ToString());
             }
         }
     }

@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error("GetSearchResults : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.Instance.Error("GetSearchResults : " + ex.Message + " : " + ex.StackTrace);
                 return query;
             }
         }
@@ -395,7 +395,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error("HasSmartTextChanged : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.Instance.Error("HasSmartTextChanged : " + ex.Message + " : " + ex.StackTrace);
             }
         }
 
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error("RefineNos : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.Instance.Error("RefineNos : " + ex.Message + " : " + ex.StackTrace);
                 return null;
             }
         }
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error("RefineCA : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.Instance.Error("RefineCA : " + ex.Message + " : " + ex.StackTrace);
                 return null;
             }
         }
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error("RefineEarning : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.Instance.Error("RefineEarning : " + ex.Message + " : " + ex.StackTrace);
                 return null;
             }
         }
@@ -483,7 +483,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error("RefineMacro : " + ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.Instance.Error("RefineMacro : " + ex.Message + " : " + ex.StackTrace);
                 return null;
             }
         }

@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogError(ST.GetResourceString(31466, false) + ex.Message + ST.GetResourceString(440, false) + ex.StackTrace);
+                Logger.Logger.Reference.LogError(ST.GetResourceString(31466, false) + ex.Message + ST.GetResourceString(440, false) + ex.StackTrace);
             }
             #endregion
         }
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex0)
             {
-                Logger.Reference.LogError(ST.GetResourceString(31523, false) + ex0.Message + ST.GetResourceString(440, false) + ex0.StackTrace);
+                Logger.Logger.Reference.LogError(ST.GetResourceString(31523, false) + ex0.Message + ST.GetResourceString(440, false) + ex0.StackTrace);
             }
 
         }
@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                Logger.Reference.LogError(ST.GetResourceString(31617, false) + ex.Message + ST.GetResourceString(440, false) + ex.StackTrace);
+                Logger.Logger.Reference.LogError(ST.GetResourceString(31617, false) + ex.Message + ST.GetResourceString(440, false) + ex.StackTrace);
             }
 
             return null;
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.Reference.LogError(ST.GetResourceString(31703, false) + e.Message + ST.GetResourceString(440, false) + e.StackTrace);
+                Logger.Logger.Reference.LogError(ST.GetResourceString(31703, false) + e.Message + ST.GetResourceString(440, false) + e.StackTrace);
             }
         }
 
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ex);
+                Logger.Logger.Reference.LogException(ex);
             }
 
         }
@@ -298,13 +298,13 @@ namespace Pelralix.TradeTiger
                         StockViewCoreData_OnRefreshDashBoard(TradeTigerClient.Reference.UcStockViewDashBoard);
                     }
 
-                    Logger.Reference.LogWriteText("TradeTigerClient StockViewCoreData_OnRefreshDashBoard End ");
+                    Logger.Logger.Reference.LogWriteText("TradeTigerClient StockViewCoreData_OnRefreshDashBoard End ");
                 }
 
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ex);
+                Logger.Logger.Reference.LogException(ex);
             }
         }
 
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ex);
+                Logger.Logger.Reference.LogException(ex);
                 // Set in the failure path too, so one failed request does not leave stock-view
                 // processing stuck off.
                 Constants.IsProcessStockViewRequest = true;
@@ -420,7 +420,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ex);
+                Logger.Logger.Reference.LogException(ex);
             }
         }
 
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ex);
+                Logger.Logger.Reference.LogException(ex);
             }
             return null;
         }
@@ -465,7 +465,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ex);
+                Logger.Logger.Reference.LogException(ex);
             }
 
             return null;
@@ -486,7 +486,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ex);
+                Logger.Logger.Reference.LogException(ex);
             }
 
             return null;
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger
                     request = request + actualData + "|";
                     RequestHandler.Reference.SendRequest(request, false);
                     if (Constants.IsLogReqRes)
-                        Logger.Reference.LogWriteText(ST.GetResourceString(31875, false) + request);
+                        Logger.Logger.Reference.LogWriteText(ST.GetResourceString(31875, false) + request);
                 }
                 else
                 {
@@ -542,12 +542,12 @@ namespace Pelralix.TradeTiger
                     request = request + actualData + "|";
                     RequestHandler.Reference.SendRequest(request, false);
                     if (Constants.IsLogReqRes)
-                        Logger.Reference.LogWriteText(ST.GetResourceString(31875, false) + request);
+                        Logger.Logger.Reference.LogWriteText(ST.GetResourceString(31875, false) + request);
                 }
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ST.GetResourceString(31915, false), ex);
+                Logger.Logger.Reference.LogException(ST.GetResourceString(31915, false), ex);
             }
         }
 
@@ -572,7 +572,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ST.GetResourceString(31954, false), ex);
+                Logger.Logger.Reference.LogException(ST.GetResourceString(31954, false), ex);
             }
         }
 
@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ST.GetResourceString(32019, false), ex);
+                Logger.Logger.Reference.LogException(ST.GetResourceString(32019, false), ex);
             }
         }
 
@@ -614,7 +614,7 @@ namespace Pelralix.TradeTiger
 
             catch (Exception ex)
             {
-                Logger.Reference.LogError(ST.GetResourceString(32088, false) + ex.Message + ST.GetResourceString(440, false) + ex.StackTrace);
+                Logger.Logger.Reference.LogError(ST.GetResourceString(32088, false) + ex.Message + ST.GetResourceString(440, false) + ex.StackTrace);
             }
         }
 
@@ -636,7 +636,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ex);
+                Logger.Logger.Reference.LogException(ex);
             }
         }
 
@@ -666,7 +666,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ex);
+                Logger.Logger.Reference.LogException(ex);
             }
 
             return false;
@@ -785,7 +785,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ex);
+                Logger.Logger.Reference.LogException(ex);
             }
         }
 
@@ -812,7 +812,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogException(ex);
+                Logger.Logger.Reference.LogException(ex);
             }
         }
         #endregion Bulk Order

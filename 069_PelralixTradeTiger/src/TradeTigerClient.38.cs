@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error(ex);
+                Logger.Logger.GetInstance.Error(ex);
             }
         }
 
@@ -153,7 +153,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error(ex);
+                Logger.Logger.GetInstance.Error(ex);
             }
         }
 
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("TradeTigerClient.InitializeTradeJournal : " + ex);
+                Logger.Logger.GetInstance.Error("TradeTigerClient.InitializeTradeJournal : " + ex);
             }
         }
 
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger
 
         private void objTJReport_OnLoggerFile(object sender, ErrorLog e)
         {
-            Logger.GetInstance().Error("UCTradeCalculator.objTJReport_OnLoggerFile : " + Constants.TradeCalcLogger(e));
+            Logger.Logger.GetInstance.Error("UCTradeCalculator.objTJReport_OnLoggerFile : " + Constants.TradeCalcLogger(e));
         }
 
         internal void InitializeRelativeStrength()
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("TradeTigerClient.InitializeRelativeStrength : " + ex);
+                Logger.Logger.GetInstance.Error("TradeTigerClient.InitializeRelativeStrength : " + ex);
             }
         }
 
@@ -260,7 +260,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("TradeTigerClient.UcRelativeStrength_OnTradeCalculator : " + ex);
+                Logger.Logger.GetInstance.Error("TradeTigerClient.UcRelativeStrength_OnTradeCalculator : " + ex);
             }
         }
 
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("TradeTigerClient.UcRelativeStrength_OnOpenAddScrip : " + ex);
+                Logger.Logger.GetInstance.Error("TradeTigerClient.UcRelativeStrength_OnOpenAddScrip : " + ex);
             }
         }
 
@@ -350,7 +350,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("TradeTigerClient.UcRelativeStrength_OnOpenAddScrip : " + ex);
+                Logger.Logger.GetInstance.Error("TradeTigerClient.UcRelativeStrength_OnOpenAddScrip : " + ex);
             }
         }
 
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error(ex);
+                Logger.Logger.GetInstance.Error(ex);
             }
         }
 
@@ -390,7 +390,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("TradeTigerClient.UcRelativeStrength_OnOrder() : " + "Exception occured.\n" + ex);
+                Logger.Logger.GetInstance.Error("TradeTigerClient.UcRelativeStrength_OnOrder() : " + "Exception occured.\n" + ex);
             }
         }
 
@@ -458,7 +458,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("TradeTigerClient.AddScrip() : " + "Exception occured.\n" + ex);
+                Logger.Logger.GetInstance.Error("TradeTigerClient.AddScrip() : " + "Exception occured.\n" + ex);
             }
         }
 
@@ -515,17 +515,17 @@ namespace Pelralix.TradeTiger
                         {
                             if (mwVO != null && mwVO.Tick != null)
                             {
-                                Logger.GetInstance().Error("Query Feed is Null " + mwVO.Tick.TradeSymbol);
+                                Logger.Logger.GetInstance.Error("Query Feed is Null " + mwVO.Tick.TradeSymbol);
                             }
                             else
                             {
-                                Logger.GetInstance().Error("Query feed MarketwatchObject is null");
+                                Logger.Logger.GetInstance.Error("Query feed MarketwatchObject is null");
                             }
                         }
                     }
                     else
                     {
-                        Logger.GetInstance().Error("Query Feed is Null " + exCode);
+                        Logger.Logger.GetInstance.Error("Query Feed is Null " + exCode);
                     }
                 }
                 else
@@ -552,7 +552,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("Response - Exception: " + "Smart Option Request" + ex);
+                Logger.Logger.GetInstance.Error("Response - Exception: " + "Smart Option Request" + ex);
             }
         }
 
@@ -573,7 +573,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("TradeTigerClient.UcOptionChain_OnAddScrip() : " + ex);
+                Logger.Logger.GetInstance.Error("TradeTigerClient.UcOptionChain_OnAddScrip() : " + ex);
             }
         }
 
@@ -630,7 +630,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("TradeTigerClient.UcOptionChain_OnChangeScrip() : " + ex);
+                Logger.Logger.GetInstance.Error("TradeTigerClient.UcOptionChain_OnChangeScrip() : " + ex);
             }
         }
 
@@ -642,7 +642,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("TradeTigerClient.UcOptionChain_OnSortMarketwatch() : " + ex);
+                Logger.Logger.GetInstance.Error("TradeTigerClient.UcOptionChain_OnSortMarketwatch() : " + ex);
             }
         }
 
@@ -671,11 +671,11 @@ namespace Pelralix.TradeTiger
                         {
                             if (mwVO != null && mwVO.Tick != null)
                             {
-                                Logger.GetInstance().Error("Query Feed is Null " + mwVO.Tick.TradeSymbol);
+                                Logger.Logger.GetInstance.Error("Query Feed is Null " + mwVO.Tick.TradeSymbol);
                             }
                             else
                             {
-                                Logger.GetInstance().Error("Query feed MarketwatchObject is null");
+                                Logger.Logger.GetInstance.Error("Query feed MarketwatchObject is null");
                             }
                         }
                     }
@@ -703,7 +703,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("TradeTigerClient.UcOptionChain_OnMarketPriceRequest() : " + ex);
+                Logger.Logger.GetInstance.Error("TradeTigerClient.UcOptionChain_OnMarketPriceRequest() : " + ex);
             }
         }
 
@@ -729,7 +729,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("TradeTigerClient.UcOptionChain_onFilter() : " + ex);
+                Logger.Logger.GetInstance.Error("TradeTigerClient.UcOptionChain_onFilter() : " + ex);
             }
         }
 
@@ -753,7 +753,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error("TradeTigerClient.UcRelativeStrength_OnOpenAddScrip() : Exception occured.\n" + ex);
+                Logger.Logger.GetInstance.Error("TradeTigerClient.UcRelativeStrength_OnOpenAddScrip() : Exception occured.\n" + ex);
             }
         }
 
@@ -769,7 +769,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error(ex);
+                Logger.Logger.GetInstance.Error(ex);
             }
         }
 
@@ -781,7 +781,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().Error(ex);
+                Logger.Logger.GetInstance.Error(ex);
             }
         }
     }

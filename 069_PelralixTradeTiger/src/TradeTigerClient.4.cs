@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
         }
 
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
 
         }
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + EventArgs.Empty + Logger.GetExceptionDetails(ex));
+                Logger.Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + EventArgs.Empty + Logger.Logger.GetExceptionDetails(ex));
             }
         }
 
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
         }
 
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
         }
 
@@ -224,12 +224,12 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    Logger.Instance.LogInfo("Browser is null");
+                    Logger.Logger.Instance.LogInfo("Browser is null");
                 }
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
         }
 
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger
                 ToolWindowContainer toolWindowContainer = TradeTigerClient.Reference.ToolWndOrderNew.Parent as ToolWindowContainer;
                 if (toolWindowContainer == null)
                 {
-                    Logger.Instance.LogError("OrderUpperBar_OnToolWindowSize:toolWindowContainer is null");
+                    Logger.Logger.Instance.LogError("OrderUpperBar_OnToolWindowSize:toolWindowContainer is null");
                     return;
                 }
                 DockPanel topbar = toolWindowContainer.GetFirstDescendant("DP_Window_Top", toolWindowContainer) as DockPanel;
@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + ":" + ex.Message + "|Trace:" + ex.StackTrace);
+                Logger.Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + ":" + ex.Message + "|Trace:" + ex.StackTrace);
             }
         }
 
@@ -314,7 +314,7 @@ namespace Pelralix.TradeTiger
                 ToolWindowContainer toolWindowContainer = TradeTigerClient.Reference.ToolWndOrderNew.Parent as ToolWindowContainer;
                 if (toolWindowContainer == null)
                 {
-                    Logger.Instance.LogError("OrderUpperBar_OnToolWindowSize:toolWindowContainer is null");
+                    Logger.Logger.Instance.LogError("OrderUpperBar_OnToolWindowSize:toolWindowContainer is null");
                     return;
                 }
                 DockPanel topbar = toolWindowContainer.GetFirstDescendant("DP_Window_Top", toolWindowContainer) as DockPanel;
@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + ":" + ex.Message + "|Trace:" + ex.StackTrace);
+                Logger.Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + ":" + ex.Message + "|Trace:" + ex.StackTrace);
             }
         }
 
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + ":" + ex.Message + "|Trace:" + ex.StackTrace);
+                Logger.Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + ":" + ex.Message + "|Trace:" + ex.StackTrace);
             }
         }
 
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + "|" + Logger.GetExceptionDetails(ex));
+                Logger.Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + "|" + Logger.Logger.GetExceptionDetails(ex));
             }
         }
 
@@ -433,7 +433,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + ":" + ex.Message + "|Trace:" + ex.StackTrace);
+                Logger.Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + ":" + ex.Message + "|Trace:" + ex.StackTrace);
             }
         }
 
@@ -468,7 +468,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
         }
 
@@ -494,7 +494,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
 
         }
@@ -507,7 +507,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
         }
 
@@ -619,7 +619,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            Logger.Instance.LogError(ex);
+                            Logger.Logger.Instance.LogError(ex);
                         }
                     }
                     // The parent is read again because Float in the block above can move the
@@ -708,7 +708,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
         }
 
@@ -787,7 +787,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
         }
         #endregion

@@ -92,7 +92,7 @@ namespace Pelralix.TradeTiger
             {
                 // Any failure here is logged and swallowed, so activation never throws to the
                 // docking host.
-                Logger.Instance.LogError(string.Concat(StringTable.Get(43055), ex.Message, StringTable.Get(440), ex.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat(StringTable.Get(43055), ex.Message, StringTable.Get(440), ex.StackTrace));
             }
         }   
 
@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(string.Concat(StringTable.Get(43098), ex.Message, StringTable.Get(440), ex.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat(StringTable.Get(43098), ex.Message, StringTable.Get(440), ex.StackTrace));
             }
         }
 
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.Instance.LogError(e.ToString());
+                Logger.Logger.Instance.LogError(e.ToString());
             }
         }
 
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(string.Concat(StringTable.Get(43141), ex.Message, StringTable.Get(440), ex.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat(StringTable.Get(43141), ex.Message, StringTable.Get(440), ex.StackTrace));
             }
         }
 
@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(string.Concat(StringTable.Get(43220), ex.Message, StringTable.Get(440), ex.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat(StringTable.Get(43220), ex.Message, StringTable.Get(440), ex.StackTrace));
             }
         }
 
@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(string.Concat(StringTable.Get(43289), ex.Message, StringTable.Get(440), ex.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat(StringTable.Get(43289), ex.Message, StringTable.Get(440), ex.StackTrace));
             }
         }
 
@@ -300,7 +300,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.Instance.LogError(string.Concat(StringTable.Get(43358), e.Message, StringTable.Get(440), e.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat(StringTable.Get(43358), e.Message, StringTable.Get(440), e.StackTrace));
             }
         }        
 
@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.Instance.LogError(string.Concat(StringTable.Get(43439), e.Message, StringTable.Get(440), e.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat(StringTable.Get(43439), e.Message, StringTable.Get(440), e.StackTrace));
             }
         }        
 
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.Instance.LogError(string.Concat(StringTable.Get(43526), e.Message, StringTable.Get(440), e.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat(StringTable.Get(43526), e.Message, StringTable.Get(440), e.StackTrace));
             }
         }        
 
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.Instance.LogError(string.Concat(StringTable.Get(43609), e.Message, StringTable.Get(440), e.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat(StringTable.Get(43609), e.Message, StringTable.Get(440), e.StackTrace));
             }
         }
 
@@ -409,12 +409,12 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Logger.Instance.LogError(string.Concat(StringTable.Get(43680), ex.Message, StringTable.Get(440), ex.StackTrace));
+                    Logger.Logger.Instance.LogError(string.Concat(StringTable.Get(43680), ex.Message, StringTable.Get(440), ex.StackTrace));
                 }
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }        
 
@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(string.Concat(StringTable.Get(43771), ex.Message, StringTable.Get(440), ex.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat(StringTable.Get(43771), ex.Message, StringTable.Get(440), ex.StackTrace));
             }
         }
 
@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(string.Concat(StringTable.Get(43895), ex.Message, StringTable.Get(440), ex.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat(StringTable.Get(43895), ex.Message, StringTable.Get(440), ex.StackTrace));
             }
         }
 
@@ -516,7 +516,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(string.Concat(StringTable.Get(43964), ex.Message, StringTable.Get(440), ex.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat(StringTable.Get(43964), ex.Message, StringTable.Get(440), ex.StackTrace));
             }
         }
 
@@ -547,7 +547,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(string.Concat(StringTable.Get(44025), ex.Message, StringTable.Get(44108), ex.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat(StringTable.Get(44025), ex.Message, StringTable.Get(44108), ex.StackTrace));
             }
         }
 
@@ -587,7 +587,7 @@ namespace Pelralix.TradeTiger
             {
                 // Failures during repositioning are logged and ignored, so the panel may keep its
                 // previous place.
-                Logger.Instance.LogError(string.Concat(StringTable.Get(44115), ex.Message, StringTable.Get(44108), ex.StackTrace));
+                Logger.Logger.Instance.LogError(string.Concat(StringTable.Get(44115), ex.Message, StringTable.Get(44108), ex.StackTrace));
             }
         }
     }

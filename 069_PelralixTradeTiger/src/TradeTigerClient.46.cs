@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex.ToString());
+                Logger.Logger.Instance.LogError(ex.ToString());
             }
             // A failed lookup leaves scripCode empty, and so does an ActionValue outside the cases
             // above; either way nothing is subscribed and no depth window opens.
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.Instance.LogError("Error from InitalizeTopBarControlWnd: " + e.Message + e.StackTrace);
+                Logger.Logger.Instance.LogError("Error from InitalizeTopBarControlWnd: " + e.Message + e.StackTrace);
             }
         }
         public void EditTopBar()
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.Instance.LogError("Error from EditTopBar: " + e.Message + e.StackTrace);
+                Logger.Logger.Instance.LogError("Error from EditTopBar: " + e.Message + e.StackTrace);
             }
         }
         public void SetTopbarSettingWndPos(double top, double left)
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger
             catch (Exception e)
             {
                 // The "|top=" label is followed by the stack trace, not by the top value.
-                Logger.Instance.LogError("Error from SetTopbarSettingWndPos: " + e.Message + "|top=" + e.StackTrace);
+                Logger.Logger.Instance.LogError("Error from SetTopbarSettingWndPos: " + e.Message + "|top=" + e.StackTrace);
             }
         }
         private void OnTopBarIndicesDoubleClick(string symbol, string scripCode, bool openInNewWindow)
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
         private void OpenIndexChart(string symbol, string scripCode, bool openInNewWindow)
@@ -256,7 +256,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
         public void ChangeTopbarOwner(bool isOwner)
@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.Instance.LogError(e.ToString());
+                Logger.Logger.Instance.LogError(e.ToString());
             }
         }
         /// <summary>
@@ -319,7 +319,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError("Error from IsCurrencyIndex: " + ex);
+                Logger.Logger.Instance.LogError("Error from IsCurrencyIndex: " + ex);
                 return false;
             }
         }
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError("Error on setting entered symbol index.ex:" + ex.ToString());
+                Logger.Logger.Instance.LogError("Error on setting entered symbol index.ex:" + ex.ToString());
                 return false;
             }
         }
@@ -356,7 +356,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
         private void OnExchangeIndicesDoubleClick(object sender, ExchangeIndicesEventArgs args)
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
         }
         internal void InitializeCustomerInfoControl()
@@ -398,7 +398,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.Instance.LogException(e);
+                Logger.Logger.Instance.LogException(e);
             }
         }
         internal void InitializeAdvanceMarketSummary()
@@ -430,7 +430,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception e)
             {
-                Logger.Instance.LogException(e);
+                Logger.Logger.Instance.LogException(e);
             }
         }
         private Tick OnSummaryTickUpdate(string exchange, string scripCode)
@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
             }
             return tick;
         }
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
                 return null;
             }
         }
@@ -531,7 +531,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogException(ex);
+                Logger.Logger.Instance.LogException(ex);
                 isSubscribed = false;
             }
             return isSubscribed;

@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger
             {
                 // Any failure is logged and swallowed, so a bad link never propagates to the
                 // caller.
-                Logger.GetLoggerInstance().LogError(ex);
+                Logger.Logger.GetLoggerInstance().LogError(ex);
             }
         }
 
@@ -107,7 +107,7 @@ namespace Pelralix.TradeTiger
 
         private void OnLogEvent(object sender, string message)
         {
-            Logger.GetLoggerInstance().LogEvents(message);
+            Logger.Logger.GetLoggerInstance().LogEvents(message);
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetLoggerInstance().LogError(ex);
+                Logger.Logger.GetLoggerInstance().LogError(ex);
             }
         }
 
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetLoggerInstance().LogError(ex);
+                Logger.Logger.GetLoggerInstance().LogError(ex);
             }
         }
         internal void TestPreProcessing2()
@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetLoggerInstance().LogError(ex);
+                Logger.Logger.GetLoggerInstance().LogError(ex);
             }
         }
 
@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetLoggerInstance().LogError(ex);
+                Logger.Logger.GetLoggerInstance().LogError(ex);
             }
         }
 
@@ -234,12 +234,12 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Logger.GetLoggerInstance().LogEvents("OnTradingServerDisconn App.Current<:<" + ex.Message + ex.StackTrace);
+                    Logger.Logger.GetLoggerInstance().LogEvents("OnTradingServerDisconn App.Current<:<" + ex.Message + ex.StackTrace);
                 }
             }
             catch (Exception ex)
             {
-                Logger.GetLoggerInstance().LogEvents("OnTradingServerDisconn<:<" + ex.Message + ":>:>" + ex.StackTrace);
+                Logger.Logger.GetLoggerInstance().LogEvents("OnTradingServerDisconn<:<" + ex.Message + ":>:>" + ex.StackTrace);
             }
         }
 
@@ -327,7 +327,7 @@ namespace Pelralix.TradeTiger
                     if (!HFfeed.IsConnect && (!HFOrder.IsConnect))
                         DumpFCfile();
                     else
-                        Logger.GetLoggerInstance().LogEvents("***---- Either Feed or Order Connected but Ever HFfeed.IsConnect : " + HFfeed.IsConnect.ToString() + " HFOrder.IsConnect : " + HFOrder.IsConnect.ToString());
+                        Logger.Logger.GetLoggerInstance().LogEvents("***---- Either Feed or Order Connected but Ever HFfeed.IsConnect : " + HFfeed.IsConnect.ToString() + " HFOrder.IsConnect : " + HFOrder.IsConnect.ToString());
                     Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, new ThreadStart(this.LoggedInInitializations));
                     try
                     {
@@ -349,7 +349,7 @@ namespace Pelralix.TradeTiger
                     }
                     catch (Exception ex)
                     {
-                        Logger.GetLoggerInstance().LogEvents(Utils.ExMsgWithStkTrace(ex));
+                        Logger.Logger.GetLoggerInstance().LogEvents(Utils.ExMsgWithStkTrace(ex));
                     }
                 }
                 // From here on the steps run on both paths, reconnect and first login.
@@ -453,12 +453,12 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Logger.GetLoggerInstance().LogEvents("Post GetPriceAlert Issues<:<" + ex.Message + ex.StackTrace);
+                    Logger.Logger.GetLoggerInstance().LogEvents("Post GetPriceAlert Issues<:<" + ex.Message + ex.StackTrace);
                 }
             }
             catch (Exception ex)
             {
-                Logger.GetLoggerInstance().LogEvents("FeedServerLoggedOn<:<" + ex.Message + ":>:>" + ex.StackTrace);
+                Logger.Logger.GetLoggerInstance().LogEvents("FeedServerLoggedOn<:<" + ex.Message + ":>:>" + ex.StackTrace);
             }
 
             // These four UI steps are queued even when the block above threw, because they sit
@@ -496,7 +496,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetLoggerInstance().LogEvents("ShowReKYC" + Utils.ExMsgWithStkTrace(ex));
+                Logger.Logger.GetLoggerInstance().LogEvents("ShowReKYC" + Utils.ExMsgWithStkTrace(ex));
             }
             // The message-box parent is reset after the try block, whether or not it succeeded, so
             // later boxes do not attach to the closed popup.
@@ -531,13 +531,13 @@ namespace Pelralix.TradeTiger
                                 else
                                 {
                                     Message.Show("Nominee Details API Error for your client Id. Message : " + ReKYCPopup.ReKYCPopUpNomApiFailure(nomineeDetails), Messages.OfflineOperationTitle);
-                                    Logger.GetLoggerInstance().LogActionButtonResponse("Nominee Details API Error for your client Id. Message : " + ReKYCPopup.ReKYCPopUpNomApiFailure(nomineeDetails));
+                                    Logger.Logger.GetLoggerInstance().LogActionButtonResponse("Nominee Details API Error for your client Id. Message : " + ReKYCPopup.ReKYCPopUpNomApiFailure(nomineeDetails));
                                 }
                             }
                             else
                             {
                                 Message.Show("Nominee Details API Error for your client Id. Message : ", Messages.OfflineOperationTitle);
-                                Logger.GetLoggerInstance().LogActionButtonResponse("Nominee Details API Error for your client Id. Message : ");
+                                Logger.Logger.GetLoggerInstance().LogActionButtonResponse("Nominee Details API Error for your client Id. Message : ");
                             }
                             break;
 
@@ -555,7 +555,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetLoggerInstance().LogEvents("OnReKYCPopupLinkClick" + Utils.ExMsgWithStkTrace(ex));
+                Logger.Logger.GetLoggerInstance().LogEvents("OnReKYCPopupLinkClick" + Utils.ExMsgWithStkTrace(ex));
             }
         }
         /// <summary>
@@ -574,7 +574,7 @@ namespace Pelralix.TradeTiger
                 }
             }
             Message.Show(ReKYCPopup.ckycKRALinkResponseError(ckycCaller), Messages.OfflineOperationTitle);
-            Logger.GetLoggerInstance().LogActionButtonResponse(ReKYCPopup.ckycKRALinkResponseError(ckycCaller));
+            Logger.Logger.GetLoggerInstance().LogActionButtonResponse(ReKYCPopup.ckycKRALinkResponseError(ckycCaller));
         }
         /// <summary>
         /// In the new KYC flow, the URL is built from the dormancy token and a per-user link, and
@@ -613,7 +613,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetLoggerInstance().LogEvents("ProcessKYC" + Utils.ExMsgWithStkTrace(ex));
+                Logger.Logger.GetLoggerInstance().LogEvents("ProcessKYC" + Utils.ExMsgWithStkTrace(ex));
             }
         }
 
@@ -645,7 +645,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetLoggerInstance().LogEvents("ShowKYCMsg" + Utils.ExMsgWithStkTrace(ex));
+                Logger.Logger.GetLoggerInstance().LogEvents("ShowKYCMsg" + Utils.ExMsgWithStkTrace(ex));
             }
         }
 
@@ -678,13 +678,13 @@ namespace Pelralix.TradeTiger
                                     else
                                     {
                                         Message.Show("Nominee Details API Error for your client Id. Message : " + ReKYCPopup.ReKYCPopUpNomApiFailure(nomineeDetails), Messages.OfflineOperationTitle);
-                                        Logger.GetLoggerInstance().LogActionButtonResponse("Nominee Details API Error for your client Id. Message : " + ReKYCPopup.ReKYCPopUpNomApiFailure(nomineeDetails));
+                                        Logger.Logger.GetLoggerInstance().LogActionButtonResponse("Nominee Details API Error for your client Id. Message : " + ReKYCPopup.ReKYCPopUpNomApiFailure(nomineeDetails));
                                     }
                                 }
                                 else
                                 {
                                     Message.Show("Nominee Details API Error for your client Id. Message : ", Messages.OfflineOperationTitle);
-                                    Logger.GetLoggerInstance().LogActionButtonResponse("Nominee Details API Error for your client Id. Message : ");
+                                    Logger.Logger.GetLoggerInstance().LogActionButtonResponse("Nominee Details API Error for your client Id. Message : ");
                                 }
                             }
                         }
@@ -693,7 +693,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetLoggerInstance().LogEvents("OpenNomineeOnDemand" + Utils.ExMsgWithStkTrace(ex));
+                Logger.Logger.GetLoggerInstance().LogEvents("OpenNomineeOnDemand" + Utils.ExMsgWithStkTrace(ex));
             }
         }
 
@@ -718,7 +718,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetLoggerInstance().LogEvents("ShowPANAadhaarLinkMsg" + Utils.ExMsgWithStkTrace(ex));
+                Logger.Logger.GetLoggerInstance().LogEvents("ShowPANAadhaarLinkMsg" + Utils.ExMsgWithStkTrace(ex));
             }
         }
         #endregion Handling Links

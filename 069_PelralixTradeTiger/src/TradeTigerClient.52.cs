@@ -382,7 +382,7 @@ namespace Pelralix.TradeTiger
 					// Every failure in this method ends here. Message and stack trace are logged
 					// and nothing is rethrown, so a partial open leaves whatever was created so
 					// far.
-					Logger.GetInstance().Log(e.Message + e.StackTrace);
+					Logger.Logger.GetInstance.Log(e.Message + e.StackTrace);
 				}
 			}
 		}

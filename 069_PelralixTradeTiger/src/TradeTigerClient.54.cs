@@ -619,13 +619,13 @@ namespace Pelralix.TradeTiger
                     {
                         _subItem = _subItem.Replace(Constants.ConstNIRIni.Item3980, Constants.ConstNIRIni.ValueEmpty);
                         _subItem = _subItem.Replace(Constants.ConstNIRIni.Item3981, Constants.ConstNIRIni.ValueEmpty);
-                        Logger.GetInstance().WriteInfoLog(string.Concat(Constants.ConstNIRIni.SubItemLogText, _subItem));
-                        Logger.GetInstance().WriteDebugLog(string.Concat(Constants.ConstNIRIni.SubItemDebugLogText, _subItem));
+                        Logger.Logger.GetInstance.WriteInfoLog(string.Concat(Constants.ConstNIRIni.SubItemLogText, _subItem));
+                        Logger.Logger.GetInstance.WriteDebugLog(string.Concat(Constants.ConstNIRIni.SubItemDebugLogText, _subItem));
                     }
                     catch (Exception ex)
                     {
                         string strLogLineAKW2017 = new StringBuilder(137).Append(Constants.ConstNIRIni.Stringtx3982).Append(ex.ToString()).ToString();
-                        Logger.GetInstance().WriteErrorLogLine(strLogLineAKW2017);
+                        Logger.Logger.GetInstance.WriteErrorLogLine(strLogLineAKW2017);
                     }
                     iAKW2017++;
                 }
@@ -637,7 +637,7 @@ namespace Pelralix.TradeTiger
                 // alerts saved before the failure stay saved but are not stored in the list or
                 // refreshed.
                 string strLogLineAKW2017 = new StringBuilder(92).Append(Constants.ConstNIRIni.InvalidData).Append(ex.Message).ToString();
-                Logger.GetInstance().WriteErrorLogLine(strLogLineAKW2017);
+                Logger.Logger.GetInstance.WriteErrorLogLine(strLogLineAKW2017);
             }
         }
     }

@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                Logger.GetLogger().LogQueue(LogHelper.CreateLogMessage("ForUnlinkAll Tools : ", Convert.ToString(exc)));
+                Logger.Logger.GetLogger().LogQueue(LogHelper.CreateLogMessage("ForUnlinkAll Tools : ", Convert.ToString(exc)));
             }
         }
 
@@ -194,11 +194,11 @@ namespace Pelralix.TradeTiger
             {
                 strModifiedTime = strModifiedTime.Replace("{~+~}", "{~+~} ");
                 strModifiedTime = strModifiedTime.Replace("{<=>}", "{<=>} ");
-                Logger.GetLogger().Log(LogHelper.CreateLogMessage("Insert/Update Marketwatch : ", strModifiedTime));
+                Logger.Logger.GetLogger().Log(LogHelper.CreateLogMessage("Insert/Update Marketwatch : ", strModifiedTime));
             }
             catch (Exception exc)
             {
-                Logger.GetLogger().LogQueue(LogHelper.CreateLogMessage("Error when update MW strModifiedTime : ", Convert.ToString(exc)));
+                Logger.Logger.GetLogger().LogQueue(LogHelper.CreateLogMessage("Error when update MW strModifiedTime : ", Convert.ToString(exc)));
             }
         }
 
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetLogger().LogException(ex);
+                Logger.Logger.GetLogger().LogException(ex);
             }
         }
 
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetLogger().LogQueue(Convert.ToString(ex));
+                Logger.Logger.GetLogger().LogQueue(Convert.ToString(ex));
             }
         }
 
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exc)
             {
-                Logger.GetLogger().LogQueue(LogHelper.CreateLogMessage("Error ValidateToleranceRange : ", Convert.ToString(exc)));
+                Logger.Logger.GetLogger().LogQueue(LogHelper.CreateLogMessage("Error ValidateToleranceRange : ", Convert.ToString(exc)));
                 return false;
             }
         }
@@ -445,12 +445,12 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                Logger.GetLogger().Log(LogHelper.CreateLogMessage("UpdateLatestPriceOnimages :  ", strModifiedTime));
+                Logger.Logger.GetLogger().Log(LogHelper.CreateLogMessage("UpdateLatestPriceOnimages :  ", strModifiedTime));
                 MarketWatchFeed.AddToMarketWatchFormat_Forex_Quotes(strModifiedTime, false);
             }
             catch (Exception exc)
             {
-                Logger.GetLogger().LogQueue(LogHelper.CreateLogMessage("Error in UpdateLatestPriceOnimages : ", Convert.ToString(exc)));
+                Logger.Logger.GetLogger().LogQueue(LogHelper.CreateLogMessage("Error in UpdateLatestPriceOnimages : ", Convert.ToString(exc)));
 
             }
 
@@ -491,7 +491,7 @@ namespace Pelralix.TradeTiger
         {
             if (string.Equals(Settings.PropertyBag.MarketDepthLinkType, Constants.LinkByScrip))
             {
-                Logger.GetLogger().Log(LogHelper.CreateLogMessage("ResetMarketDepth : ", Convert.ToString(gk)));
+                Logger.Logger.GetLogger().Log(LogHelper.CreateLogMessage("ResetMarketDepth : ", Convert.ToString(gk)));
                 MarketDepthUtility.RaiseMarketDepthEvent(MarketDepthUtility.SetRowColor(gk.Exchange, gk.Token, false));
             }
             MarketManager.DrawScreenerLogImage();
@@ -553,7 +553,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetLogger().LogException(ex);
+                Logger.Logger.GetLogger().LogException(ex);
             }
         }
 
@@ -612,7 +612,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.GetLogger().LogQueue(LogHelper.CreateLogMessage("Error in SortLinkedGraphs : ", Convert.ToString(ex)));
+                Logger.Logger.GetLogger().LogQueue(LogHelper.CreateLogMessage("Error in SortLinkedGraphs : ", Convert.ToString(ex)));
             }
         }
 

@@ -61,7 +61,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogInfo("Error at ShowFatcaMsgNow=" + ex);
+                Logger.Logger.Reference.LogInfo("Error at ShowFatcaMsgNow=" + ex);
             }
         }
 
@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogInfo("Error at ShowFatcaMsg= " + ex);
+                Logger.Logger.Reference.LogInfo("Error at ShowFatcaMsg= " + ex);
             }
         }
 
@@ -86,7 +86,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogInfo("Error at ShowFatcaMsg= " + ex);
+                Logger.Logger.Reference.LogInfo("Error at ShowFatcaMsg= " + ex);
             }
         }
 
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogInfo("Error at TradeTigerClient:TradingServerLoggedOn" + ex.Message + "\r\n" + ex.StackTrace);
+                Logger.Logger.Reference.LogInfo("Error at TradeTigerClient:TradingServerLoggedOn" + ex.Message + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogInfo("Error at TradeTigerClient:Re Connect" + ex.Message + "\r\n" + ex.StackTrace);
+                Logger.Logger.Reference.LogInfo("Error at TradeTigerClient:Re Connect" + ex.Message + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogInfo("Error at MainWindow:DisplaySmartSearchWnd" + ex.Message + ex.StackTrace);
+                Logger.Logger.Reference.LogInfo("Error at MainWindow:DisplaySmartSearchWnd" + ex.Message + ex.StackTrace);
             }
         }
         #endregion Smart Search
@@ -263,7 +263,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.Log(ex);
+                Logger.Logger.Reference.Log(ex);
             }
         }
 
@@ -315,27 +315,27 @@ namespace Pelralix.TradeTiger
             }
             catch (System.ServiceModel.EndpointNotFoundException ex)
             {
-                Logger.Reference.LogInfo("Service error: " + ex.Message);
+                Logger.Logger.Reference.LogInfo("Service error: " + ex.Message);
             }
             catch (System.ServiceModel.CommunicationObjectAbortedException ex)
             {
-                Logger.Reference.LogInfo("Service error: " + ex.Message);
+                Logger.Logger.Reference.LogInfo("Service error: " + ex.Message);
             }
             catch (System.ServiceModel.CommunicationObjectFaultedException ex)
             {
-                Logger.Reference.LogInfo("Service error: " + ex.Message);
+                Logger.Logger.Reference.LogInfo("Service error: " + ex.Message);
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
-                Logger.Reference.LogInfo("Service error: " + ex.Message);
+                Logger.Logger.Reference.LogInfo("Service error: " + ex.Message);
             }
             catch (System.TimeoutException ex)
             {
-                Logger.Reference.LogInfo("Service error: " + ex.Message);
+                Logger.Logger.Reference.LogInfo("Service error: " + ex.Message);
             }
             catch (Exception ex)
             {
-                Logger.Reference.Log(ex);
+                Logger.Logger.Reference.Log(ex);
             }
 
         }
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogInfo("Error at TradeTigerClient:DeSerializeLast4TimeFrames()" + ex.ToString());
+                Logger.Logger.Reference.LogInfo("Error at TradeTigerClient:DeSerializeLast4TimeFrames()" + ex.ToString());
             }
         }
 
@@ -393,7 +393,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogInfo("Error at TradeTigerClient:DeSerializeIndexWindow()" + ex.Message + "\r\n" + ex.StackTrace);
+                Logger.Logger.Reference.LogInfo("Error at TradeTigerClient:DeSerializeIndexWindow()" + ex.Message + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -451,7 +451,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Reference.LogInfo("Error at TradeTigerClient:IndexRequestLogOn()" + ex.Message + "\r\n" + ex.StackTrace);
+                Logger.Logger.Reference.LogInfo("Error at TradeTigerClient:IndexRequestLogOn()" + ex.Message + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -609,32 +609,32 @@ namespace Pelralix.TradeTiger
             }
             catch (System.ServiceModel.EndpointNotFoundException ex)
             {
-                Logger.Reference.LogInfo("Service error: " + ex.Message);
+                Logger.Logger.Reference.LogInfo("Service error: " + ex.Message);
                 return 0;
             }
             catch (System.ServiceModel.CommunicationObjectAbortedException ex)
             {
-                Logger.Reference.LogInfo("Service error: " + ex.Message);
+                Logger.Logger.Reference.LogInfo("Service error: " + ex.Message);
                 return 0;
             }
             catch (System.ServiceModel.CommunicationObjectFaultedException ex)
             {
-                Logger.Reference.LogInfo("Service error: " + ex.Message);
+                Logger.Logger.Reference.LogInfo("Service error: " + ex.Message);
                 return 0;
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
-                Logger.Reference.LogInfo("Service error: " + ex.Message);
+                Logger.Logger.Reference.LogInfo("Service error: " + ex.Message);
                 return 0;
             }
             catch (System.TimeoutException ex)
             {
-                Logger.Reference.LogInfo("Service error: " + ex.Message);
+                Logger.Logger.Reference.LogInfo("Service error: " + ex.Message);
                 return 0;
             }
             catch (Exception exp)
             {
-                Logger.Reference.Log(exp);
+                Logger.Logger.Reference.Log(exp);
                 return 0;
             }
         }

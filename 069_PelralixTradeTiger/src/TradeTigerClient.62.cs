@@ -180,7 +180,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exception)
 			{
-				Logger.Reference.Error(ResourceStrings.Get(52560) + (exception == null ? null : exception.ToString()));
+				Logger.Logger.Reference.Error(ResourceStrings.Get(52560) + (exception == null ? null : exception.ToString()));
 			}
 		}
 
@@ -201,7 +201,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exception)
 			{
-				Logger.Reference.LogException(exception);
+				Logger.Logger.Reference.LogException(exception);
 			}
 		}
 
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exception)
 			{
-				Logger.Reference.Error(ResourceStrings.Get(52610) + exception.Message + ResourceStrings.Get(440) + exception.StackTrace);
+				Logger.Logger.Reference.Error(ResourceStrings.Get(52610) + exception.Message + ResourceStrings.Get(440) + exception.StackTrace);
 			}
 			finally
 			{
@@ -344,11 +344,11 @@ namespace Pelralix.TradeTiger
 					string text = strAlertMessage;
 					text = text.Replace(ResourceStrings.Get(13978), ResourceStrings.Get(2809));
 					text = text.Replace(ResourceStrings.Get(13993), ResourceStrings.Get(2809));
-					Logger.Reference.Debug(ResourceStrings.Get(52788) + text);
+					Logger.Logger.Reference.Debug(ResourceStrings.Get(52788) + text);
 				}
 				catch (Exception exception)
 				{
-					Logger.Reference.Error(ResourceStrings.Get(52875) + exception.ToString());
+					Logger.Logger.Reference.Error(ResourceStrings.Get(52875) + exception.ToString());
 				}
 				// Details is split on the characters of resource 1415. Field 0 is the tool type
 				// name, which Enum.Parse turns into a ToolType, and field 3 is the alert price. An
@@ -481,7 +481,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exception)
 			{
-				Logger.Reference.LogException(ResourceStrings.Get(52894), exception);
+				Logger.Logger.Reference.LogException(ResourceStrings.Get(52894), exception);
 			}
 		}
 
@@ -503,7 +503,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exception)
 			{
-				Logger.Reference.LogException(exception);
+				Logger.Logger.Reference.LogException(exception);
 			}
 		}
 

@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger
                                         // the ToolsCondition name. Text that is not an integer
                                         // throws FormatException, which ends in the catch.
                                         AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + Constants.C_ALERTCONDITIONIS + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + Constants.C_ALERTCONDITIONENDOFSIGN;
-                                        Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + Constants.C_ALERTCONDITIONIS + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + Constants.C_ALERTCONDITIONENDOFSIGN);
+                                        Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + Constants.C_ALERTCONDITIONIS + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + Constants.C_ALERTCONDITIONENDOFSIGN);
                                     }
 
                                     break;
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger
                                         }
 
                                         AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + Constants.C_ALERTCONDITIONIS + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + Constants.C_ALERTCONDITIONENDOFSIGN;
-                                        Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + Constants.C_ALERTCONDITIONIS + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + Constants.C_ALERTCONDITIONENDOFSIGN);
+                                        Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + Constants.C_ALERTCONDITIONIS + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + Constants.C_ALERTCONDITIONENDOFSIGN);
                                     }
                                     else if ((((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.TRENDLINE || ((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.FLINE) && !((Chart.TTTrendLineNew)senderobj).IsRightExtended)
                                     {
@@ -124,7 +124,7 @@ namespace Pelralix.TradeTiger
                                         }
 
                                         AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + Constants.C_ALERTCONDITIONIS + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                        Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + Constants.C_ALERTCONDITIONIS + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                        Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + Constants.C_ALERTCONDITIONIS + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                     }
                                     else if ((((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.TRENDLINE || ((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.FLINE) && !((Chart.TTTrendLineNew)senderobj).IsRightExtended)
                                     {
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger
                                                 }
 
                                                 AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                                Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                                Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                             }
                                         }
                                         else if (((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.RETRACEMENTLINE)
@@ -173,7 +173,7 @@ namespace Pelralix.TradeTiger
                                                 }
 
                                                 AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                                Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                                Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                             }
                                         }
                                         else if (((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.TRENDLINE)
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger
                                                 }
 
                                                 AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                                Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                                Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                             }
                                             else if (!GlobalChartSettings.IsTLineRightExtended)
                                             {
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger
                                                 }
 
                                                 AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED BACK]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                                Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED BACK]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                                Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED BACK]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                             }
                                         }
                                         else if (((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.RETRACEMENTLINE)
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger
                                                 }
 
                                                 AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED BACK]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                                Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED BACK]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                                Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED BACK]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                             }
                                         }
                                         else if (((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.TRENDLINE)
@@ -260,7 +260,7 @@ namespace Pelralix.TradeTiger
                                                 }
 
                                                 AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                                Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                                Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                             }
                                             else if (!GlobalChartSettings.IsTLineRightExtended)
                                             {
@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger
                                         // High is formatted to 2 decimals for display only. The
                                         // comparison above uses the unrounded value.
                                         AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + Constants.C_ALERTCONDITIONIS + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + Constants.C_ALERTCONDITIONENDOFSIGN;
-                                        Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + Constants.C_ALERTCONDITIONIS + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + Constants.C_ALERTCONDITIONENDOFSIGN);
+                                        Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + Constants.C_ALERTCONDITIONIS + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + Constants.C_ALERTCONDITIONENDOFSIGN);
                                     }
 
                                     break;
@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger
                                         AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + Constants.C_ALERTCONDITIONIS + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + Constants.C_ALERTCONDITIONENDOFSIGN;
                                         // This logs the whole accumulated text without the
                                         // "[ALERT]" prefix used by the other branches.
-                                        Logger.Instance.Info(AlertsContent);
+                                        Logger.Logger.Instance.Info(AlertsContent);
                                     }
                                     else if (((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.TRENDLINE || ((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.FLINE)
                                     {
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger
                                         }
 
                                         AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + Constants.C_ALERTCONDITIONIS + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                        Logger.Instance.Info(AlertsContent);
+                                        Logger.Logger.Instance.Info(AlertsContent);
                                     }
                                     else if (((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.TRENDLINE || ((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.FLINE)
                                     {
@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger
                                                 }
 
                                                 AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                                Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                                Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                             }
                                         }
                                         else if (((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.RETRACEMENTLINE)
@@ -385,7 +385,7 @@ namespace Pelralix.TradeTiger
                                                 }
 
                                                 AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                                Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                                Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                             }
                                         }
                                         else if (((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.TRENDLINE)
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger
                                                 }
 
                                                 AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                                Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                                Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                             }
                                             else if (!GlobalChartSettings.IsTLineRightExtended)
                                             {
@@ -426,7 +426,7 @@ namespace Pelralix.TradeTiger
                                                 }
 
                                                 AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + "[CROSSED BACK]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                                Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + "[CROSSED BACK]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                                Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + "[CROSSED BACK]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                             }
                                         }
                                         else if (((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.RETRACEMENTLINE)
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger
                                                 }
 
                                                 AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + "[CROSSED BACK]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                                Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + "[CROSSED BACK]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                                Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + "[CROSSED BACK]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                             }
                                         }
                                         else if (((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.TRENDLINE)
@@ -457,7 +457,7 @@ namespace Pelralix.TradeTiger
                                                 }
 
                                                 AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                                Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                                Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.High.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                             }
                                             else if (!GlobalChartSettings.IsTLineRightExtended)
                                             {
@@ -490,7 +490,7 @@ namespace Pelralix.TradeTiger
                                         }
 
                                         AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + Constants.C_ALERTCONDITIONIS + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + Constants.C_ALERTCONDITIONENDOFSIGN;
-                                        Logger.Instance.Info(AlertsContent);
+                                        Logger.Logger.Instance.Info(AlertsContent);
                                     }
 
                                     break;
@@ -506,7 +506,7 @@ namespace Pelralix.TradeTiger
                                         }
 
                                         AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + Constants.C_ALERTCONDITIONIS + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + Constants.C_ALERTCONDITIONENDOFSIGN;
-                                        Logger.Instance.Info(AlertsContent);
+                                        Logger.Logger.Instance.Info(AlertsContent);
                                     }
                                     else if (((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.TRENDLINE || ((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.FLINE)
                                     {
@@ -531,7 +531,7 @@ namespace Pelralix.TradeTiger
                                         }
 
                                         AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + Constants.C_ALERTCONDITIONIS + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                        Logger.Instance.Info(AlertsContent);
+                                        Logger.Logger.Instance.Info(AlertsContent);
                                     }
                                     else if (((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.TRENDLINE || ((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.FLINE)
                                     {
@@ -560,7 +560,7 @@ namespace Pelralix.TradeTiger
                                                 }
 
                                                 AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                                Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                                Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                             }
                                         }
                                         else if (((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.RETRACEMENTLINE)
@@ -573,7 +573,7 @@ namespace Pelralix.TradeTiger
                                                 }
 
                                                 AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                                Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                                Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                             }
                                         }
                                         else if (((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.TRENDLINE)
@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger
                                                 }
 
                                                 AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                                Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                                Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                             }
                                             else if (!GlobalChartSettings.IsTLineRightExtended)
                                             {
@@ -610,7 +610,7 @@ namespace Pelralix.TradeTiger
                                             }
 
                                             AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + "[CROSSED BACK]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                            Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + "[CROSSED BACK]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                            Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + "[CROSSED BACK]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                         }
                                     }
                                     else if (((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.RETRACEMENTLINE)
@@ -623,7 +623,7 @@ namespace Pelralix.TradeTiger
                                             }
 
                                             AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + "[CROSSED BACK]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                            Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + "[CROSSED BACK]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                            Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + "[CROSSED BACK]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                         }
                                     }
                                     else if (((Chart.ITradeAlertNew)senderobj).ToolType == Constants.ToolType.TRENDLINE)
@@ -643,7 +643,7 @@ namespace Pelralix.TradeTiger
                                             }
 
                                             AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                            Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                            Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Low.ToString("0.00") + "[CROSSED]" + ((Constants.ToolsCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                         }
                                         else if (!GlobalChartSettings.IsTLineRightExtended)
                                         {
@@ -688,7 +688,7 @@ namespace Pelralix.TradeTiger
                                         }
 
                                         AlertsContent = AlertsContent + "[ZONE ALERT]";
-                                        Logger.Instance.Info("Zone is breached");
+                                        Logger.Logger.Instance.Info("Zone is breached");
                                     }
                                 }
                                 else if ((decimal)graphDataItem.Close <= alertPrice)
@@ -699,7 +699,7 @@ namespace Pelralix.TradeTiger
                                     }
 
                                     AlertsContent = AlertsContent + "[ZONE ALERT]";
-                                    Logger.Instance.Info("Zone is breached");
+                                    Logger.Logger.Instance.Info("Zone is breached");
                                 }
                             }
                             else if (objZone.ToolType == Constants.ToolType.TRIANGLEDOWNSHAPE)
@@ -714,7 +714,7 @@ namespace Pelralix.TradeTiger
                                         }
 
                                         AlertsContent = AlertsContent + "[ZONE BREACHED ABOVE]";
-                                        Logger.Instance.Info("[ZONE BREACHED ABOVE]");
+                                        Logger.Logger.Instance.Info("[ZONE BREACHED ABOVE]");
                                     }
                                 }
                                 else if ((decimal)graphDataItem.Close >= alertPrice)
@@ -725,7 +725,7 @@ namespace Pelralix.TradeTiger
                                     }
 
                                     AlertsContent = AlertsContent + "[ZONE BREACHED ABOVE]";
-                                    Logger.Instance.Info("[ZONE BREACHED ABOVE]");
+                                    Logger.Logger.Instance.Info("[ZONE BREACHED ABOVE]");
                                 }
                             }
 
@@ -749,7 +749,7 @@ namespace Pelralix.TradeTiger
                                         // rather than ToolsCondition. It is parsed from the same
                                         // string that the case labels match.
                                         AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED BACK]" + ((Constants.Alert1ZoneCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                        Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED BACK]" + ((Constants.Alert1ZoneCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                        Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED BACK]" + ((Constants.Alert1ZoneCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                     }
                                 }
                                 else if ((decimal)graphDataItem.Close >= Math.Round((decimal)objZone.LowPrice, 2) && (decimal)graphDataItem.Close <= alertPrice)
@@ -760,7 +760,7 @@ namespace Pelralix.TradeTiger
                                     }
 
                                     AlertsContent = AlertsContent + Constants.C_ALERTCONDITION + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED BACK]" + ((Constants.Alert1ZoneCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]";
-                                    Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED BACK]" + ((Constants.Alert1ZoneCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
+                                    Logger.Logger.Instance.Info("[ALERT] " + Condition + Constants.C_ALERTFROM + graphDataItem.Close.ToString("0.00") + "[CROSSED BACK]" + ((Constants.Alert1ZoneCondition)Convert.ToInt32(objAddEntity.Alert1ZoneCondition)).ToString() + Constants.C_ALERT_VALUE + alertPrice + "[END]");
                                 }
                             }
 
@@ -784,7 +784,7 @@ namespace Pelralix.TradeTiger
                                     }
 
                                     AlertsContent = AlertsContent + "[ZONE ALERT]";
-                                    Logger.Instance.Info("Zone is breached");
+                                    Logger.Logger.Instance.Info("Zone is breached");
                                 }
                             }
                             else if (objZone.ToolType == Constants.ToolType.TRIANGLEDOWNSHAPE)
@@ -797,7 +797,7 @@ namespace Pelralix.TradeTiger
                                     }
 
                                     AlertsContent = AlertsContent + "[ZONE BREACHED ABOVE]";
-                                    Logger.Instance.Info("[ZONE BREACHED ABOVE]");
+                                    Logger.Logger.Instance.Info("[ZONE BREACHED ABOVE]");
                                 }
                             }
 
@@ -810,7 +810,7 @@ namespace Pelralix.TradeTiger
             {
                 // Every failure in the try, including casts, lookups, parsing and division, is
                 // logged here. The method then returns whatever text was built before the failure.
-                Logger.Instance.Error("Error" + ex.ToString());
+                Logger.Logger.Instance.Error("Error" + ex.ToString());
             }
 
             // The result is empty when nothing fired or expired. Otherwise it is the concatenation

@@ -429,7 +429,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.WriteLog("Ignite Summary Base Data Service Log", ex);
+                Logger.Logger.Instance.WriteLog("Ignite Summary Base Data Service Log", ex);
             }
         }
 
@@ -454,7 +454,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.WriteLog("TradingAlertsForNewOrders", ex);
+                Logger.Logger.Instance.WriteLog("TradingAlertsForNewOrders", ex);
             }
         }
 
@@ -467,7 +467,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.WriteLog("TradingAlertsForNewOrders", ex);
+                Logger.Logger.Instance.WriteLog("TradingAlertsForNewOrders", ex);
             }
         }
 
@@ -500,7 +500,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.WriteError(ex.ToString());
+                Logger.Logger.Instance.WriteError(ex.ToString());
             }
         }
 
@@ -532,7 +532,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.WriteError(ex.ToString());
+                Logger.Logger.Instance.WriteError(ex.ToString());
             }
         }
 
@@ -594,7 +594,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.WriteError(ex.ToString());
+                Logger.Logger.Instance.WriteError(ex.ToString());
             }
         }
         /// <summary>
@@ -622,7 +622,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.WriteError(ex.Message + ex.StackTrace);
+                Logger.Logger.Instance.WriteError(ex.Message + ex.StackTrace);
             }
         }
     }

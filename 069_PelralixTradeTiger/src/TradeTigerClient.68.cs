@@ -90,7 +90,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error(Constants.GetCurrentMethod() + ex?.ToString());
+                Logger.Logger.Instance.Error(Constants.GetCurrentMethod() + ex?.ToString());
             }
         }
 
@@ -102,7 +102,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error(Constants.GetCurrentMethod() + ex?.ToString());
+                Logger.Logger.Instance.Error(Constants.GetCurrentMethod() + ex?.ToString());
             }
         }
 
@@ -145,7 +145,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error("CashReport_Closed" + ex.ToString());
+                Logger.Logger.Instance.Error("CashReport_Closed" + ex.ToString());
             }
         }
 
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error("FundTransferBrowser_Closed" + ex?.ToString());
+                Logger.Logger.Instance.Error("FundTransferBrowser_Closed" + ex?.ToString());
             }
         }
 
@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error(Constants.GetCurrentMethod() + ex.StackTrace + "Error Message: " + ex.Message);
+                Logger.Logger.Instance.Error(Constants.GetCurrentMethod() + ex.StackTrace + "Error Message: " + ex.Message);
             }            
         }
 
@@ -494,7 +494,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error(Constants.GetCurrentMethod() + ex.StackTrace + "Error Message: " + ex.Message);
+                Logger.Logger.Instance.Error(Constants.GetCurrentMethod() + ex.StackTrace + "Error Message: " + ex.Message);
             }
         }
 
@@ -627,7 +627,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.Error(Constants.GetCurrentMethod() + ex?.ToString());
+                Logger.Logger.Instance.Error(Constants.GetCurrentMethod() + ex?.ToString());
             }
         }
     }

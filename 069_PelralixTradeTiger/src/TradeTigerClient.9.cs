@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger
 			// stop the ones after it.
 			try
 			{
-				Logger.Instance.CreateTTLogFile("TTStartup-Start");
+				Logger.Logger.Instance.CreateTTLogFile("TTStartup-Start");
 				WebSocketsImplementation.InsertSubscriptionRequestToDB(this);
 
 				List<string> bufferScripList = null;
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger
 									if (refreshInterval == 100)
 									{
 										ConnectionManager.SendMessage(_PelraLixClient, true, Constants.TTModules.Startup, strReqBuffer, feedTranCode);
-										Logger.Instance.CreateTTLogFile(Constants.TT_NEXT_100_MARKET_FEEDS_REQUEST + strReqBuffer);
+										Logger.Logger.Instance.CreateTTLogFile(Constants.TT_NEXT_100_MARKET_FEEDS_REQUEST + strReqBuffer);
 										strReqBuffer.Clear();
 										refreshInterval = 0;
 									}
@@ -221,13 +221,13 @@ namespace Pelralix.TradeTiger
 								if (CommonFunctions.GetStringBuilderLength(strReqBuffer) > 0)
 								{
 									ConnectionManager.SendMessage(_PelraLixClient, true, Constants.TTModules.Startup, strReqBuffer, feedTranCode);
-									Logger.Instance.CreateTTLogFile("Market Feed Request for " + exchSegment + " : " + strReqBuffer.ToString());
+									Logger.Logger.Instance.CreateTTLogFile("Market Feed Request for " + exchSegment + " : " + strReqBuffer.ToString());
 									strReqBuffer.Clear();
 								}
 								if (CommonFunctions.GetStringBuilderLength(strDepthReqBuffer) > 0)
 								{
 									ConnectionManager.SendMessage(_PelraLixClient, true, Constants.TTModules.Startup, strDepthReqBuffer, depthTranCode);
-									Logger.Instance.CreateTTLogFile("Market Feed Request for " + exchSegment + " : " + strDepthReqBuffer.ToString());
+									Logger.Logger.Instance.CreateTTLogFile("Market Feed Request for " + exchSegment + " : " + strDepthReqBuffer.ToString());
 									strDepthReqBuffer.Clear();
 								}
 								bufferScripList = null;
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger
 				}
 				catch (Exception exp)
 				{
-					Logger.Instance.WriteExceptionToLogWithMethodName(exp);
+					Logger.Logger.Instance.WriteExceptionToLogWithMethodName(exp);
 				}
 
 				// Both checks are needed: the module must be present in DicModule and also
@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger
 						}
 						catch (Exception ex)
 						{
-							Logger.Instance.WriteExceptionToLogWithMethodName(ex);
+							Logger.Logger.Instance.WriteExceptionToLogWithMethodName(ex);
 						}
 					};
 
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger
 						// through to SubscribeChart instead.
 						if (Constants.ExchangeTime > Constants.AppStartDate && Constants.ExchangeTime > Pelralix.TradeTiger.Chart.WinFormChartConstant.ReconnectRefreshChartDate)
 						{
-							Logger.Instance.CreateTTLogFile("Refreshing chart values when Intial reconnection(after first day)");
+							Logger.Logger.Instance.CreateTTLogFile("Refreshing chart values when Intial reconnection(after first day)");
 							// All storage buffers are removed before the snapshot queue is cleared
 							// and the buffers are rebuilt. This means no stale buffer or queued
 							// snapshot survives into the new buffers.
@@ -318,42 +318,42 @@ namespace Pelralix.TradeTiger
 								// gets its current chart buffer updated at line 309.
 								if (ScripRulesTS.GetGraphDataType(oTimeGraphContainer.GraphInfo) == Constants.GraphDataType.TIME_GRAPH)
 								{
-									Logger.Instance.CreateTTLogFile("Chart Data added in Storage buffer when Intial Reconnection for : " + oTimeGraphContainer.GraphInfo.ToString());
+									Logger.Logger.Instance.CreateTTLogFile("Chart Data added in Storage buffer when Intial Reconnection for : " + oTimeGraphContainer.GraphInfo.ToString());
 
 									oTimeGraphContainer.GraphInfo.SetMaximumOHLCDataItems(ScripRulesTS.MaximumTimeGraphDataItems(oTimeGraphContainer.GraphInfo.ExchangeSegment, 1, false));
 									oTimeGraphContainer.GraphInfo.NoOfPeriodsPerDay = ScripRulesTS.NoOfPeriodsPerDay(oTimeGraphContainer.GraphInfo.ExchangeSegment, oTimeGraphContainer.GraphInfo.Periodicity, oTimeGraphContainer.GraphInfo.PriceLevelForOptions);
-									Logger.Instance.CreateTTLogFile("Chart Data added in Storage buffer for : " + oTimeGraphContainer.GraphInfo.ToString());
+									Logger.Logger.Instance.CreateTTLogFile("Chart Data added in Storage buffer for : " + oTimeGraphContainer.GraphInfo.ToString());
 								}
 
 								ChartBuffer oChartBufTemp = ScripData.Instance.ScripCurrentChartBufferUpdate(oTimeGraphContainer, oTimeGraphContainer.GraphInfo);
 							}
 
 							Pelralix.TradeTiger.Chart.WinFormChartConstant.ReconnectRefreshChartDate = Constants.ExchangeTime;
-							Logger.Instance.CreateTTLogFile("Refreshing Chart Last Updated DateTime  : " + Pelralix.TradeTiger.Chart.WinFormChartConstant.ReconnectRefreshChartDate.ToString());
+							Logger.Logger.Instance.CreateTTLogFile("Refreshing Chart Last Updated DateTime  : " + Pelralix.TradeTiger.Chart.WinFormChartConstant.ReconnectRefreshChartDate.ToString());
 							IndicatorSettings.GetSingnalDataForIndicatorChart.PostMessageForIndicatorSettingsChart();
 						}
 						else
 						{
 							try
 							{
-								Logger.Instance.CreateTTLogFile("Subscribing all charts - Start");
+								Logger.Logger.Instance.CreateTTLogFile("Subscribing all charts - Start");
 								// Without a new exchange day, each chart is subscribed again with
 								// the data it already holds, tagged "StartupTask".
 								foreach (KeyValuePair<string, Chart.GraphContainer> graphItem in _PelraLixClient.DicGraphCollection)
 								{
 									SubscribeChart(graphItem.Value.GraphInfo.ExchangeSegment, graphItem.Value.GraphInfo.ScripCode, false, graphItem.Key, graphItem.Value.GraphInfo, graphItem.Value.ChartDataInfo, false, false, false, "StartupTask", false, false, null, false);
 								}
-								Logger.Instance.CreateTTLogFile("Subscribing all charts - End");
+								Logger.Logger.Instance.CreateTTLogFile("Subscribing all charts - End");
 							}
 							catch (Exception ex)
 							{
-								Logger.Instance.WriteErrorLog("Error while subscribing all charts : " + ex.ToString());
+								Logger.Logger.Instance.WriteErrorLog("Error while subscribing all charts : " + ex.ToString());
 							}
 						}
 					}
 					catch (Exception exp)
 					{
-						Logger.Instance.WriteErrorLog("Error while refreshing charts on startup : " + exp.ToString());
+						Logger.Logger.Instance.WriteErrorLog("Error while refreshing charts on startup : " + exp.ToString());
 					}
 				}
 
@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger
 							if (refreshInterval == 100)
 							{
 								ConnectionManager.SendMessage(_PelraLixClient, true, Constants.TTModules.Connection, strReqBuffer, feedTranCode);
-								Logger.Instance.CreateTTLogFile(Constants.TT_NEXT_100_MARKET_FEEDS_REQUEST + strReqBuffer.ToString());
+								Logger.Logger.Instance.CreateTTLogFile(Constants.TT_NEXT_100_MARKET_FEEDS_REQUEST + strReqBuffer.ToString());
 								strReqBuffer.Clear();
 								refreshInterval = 0;
 							}
@@ -401,13 +401,13 @@ namespace Pelralix.TradeTiger
 					if (CommonFunctions.GetStringBuilderLength(strReqBuffer) > 0)
 					{
 						ConnectionManager.SendMessage(_PelraLixClient, true, Constants.TTModules.Connection, strReqBuffer, feedTranCode);
-						Logger.Instance.CreateTTLogFile(Constants.TT_NEXT_100_MARKET_FEEDS_REQUEST + strReqBuffer.ToString());
+						Logger.Logger.Instance.CreateTTLogFile(Constants.TT_NEXT_100_MARKET_FEEDS_REQUEST + strReqBuffer.ToString());
 						strReqBuffer.Clear();
 					}
 				}
 				catch (Exception exp)
 				{
-					Logger.Instance.WriteExceptionToLogWithMethodName(exp);
+					Logger.Logger.Instance.WriteExceptionToLogWithMethodName(exp);
 				}
 
 				// When there are no items at all, the connecting status is still sent, since no
@@ -419,7 +419,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exp)
 			{
-				Logger.Instance.WriteExceptionToLogWithMethodName(exp);
+				Logger.Logger.Instance.WriteExceptionToLogWithMethodName(exp);
 			}
 
 		}
@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exp)
 			{
-				Logger.Instance.WriteExceptionToLogWithMethodName(exp);
+				Logger.Logger.Instance.WriteExceptionToLogWithMethodName(exp);
 			}
 		}
 
@@ -564,7 +564,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exp)
 			{
-				Logger.Instance.WriteExceptionToLogWithMethodName(exp);
+				Logger.Logger.Instance.WriteExceptionToLogWithMethodName(exp);
 			}
 		}
 
@@ -647,7 +647,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exp)
 			{
-				Logger.Instance.WriteExceptionToLogWithMethodName(exp);
+				Logger.Logger.Instance.WriteExceptionToLogWithMethodName(exp);
 			}
 		}
 
@@ -711,7 +711,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exp)
 			{
-				Logger.Instance.WriteExceptionToLogWithMethodName(exp);
+				Logger.Logger.Instance.WriteExceptionToLogWithMethodName(exp);
 			}
 		}
 
@@ -741,7 +741,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exp)
 			{
-				Logger.Instance.WriteExceptionToLogWithMethodName(exp);
+				Logger.Logger.Instance.WriteExceptionToLogWithMethodName(exp);
 			}
 		}
 
@@ -771,7 +771,7 @@ namespace Pelralix.TradeTiger
 			}
 			catch (Exception exp)
 			{
-				Logger.Instance.WriteExceptionToLogWithMethodName(exp);
+				Logger.Logger.Instance.WriteExceptionToLogWithMethodName(exp);
 			}
 		}
 	}

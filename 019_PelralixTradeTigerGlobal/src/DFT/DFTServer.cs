@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference, "Failed to create AXPos Request" ,ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference, "Failed to create AXPos Request" ,ex);
                 return null;
             }
         }
@@ -118,7 +118,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference,  "Failed to create DFT request that should be encrypted ",ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference,  "Failed to create DFT request that should be encrypted ",ex);
                 return null;
             }
         }
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to create Login Request based on DFT request: TransCode:  ",ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to create Login Request based on DFT request: TransCode:  ",ex);
                 return null;
             }
         }
@@ -154,7 +154,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference, "Failed to create Login Request based on DFT request: TransCode:  ",ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference, "Failed to create Login Request based on DFT request: TransCode:  ",ex);
                 return null;
             }
         }
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to create Web request based on DFT request: TransCode:  ", ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to create Web request based on DFT request: TransCode:  ", ex);
                 return null;
             }
         }
@@ -235,7 +235,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to de-serialize the response from DFT",ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to de-serialize the response from DFT",ex);
                 return null;
             }
         }
@@ -269,7 +269,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference, "Failed to create encrypted DFT request",ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference, "Failed to create encrypted DFT request",ex);
             }
             return null;
         }
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to create DFT Request",ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to create DFT Request",ex);
                 return null;
             }
         }
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference, "Failed to create Login Request that should not be encrypted ", ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference, "Failed to create Login Request that should not be encrypted ", ex);
                 return null;
             }
 
@@ -385,7 +385,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to determine whether to call DFT or Login server",ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to determine whether to call DFT or Login server",ex);
             }
             return retValue;
         }
@@ -422,7 +422,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to Simply Send DFT Request",ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to Simply Send DFT Request",ex);
             }
         }
 
@@ -465,7 +465,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to Simply Send DFT Request",ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to Simply Send DFT Request",ex);
             }
         }
 
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to Send Chart Request",ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to Send Chart Request",ex);
             }
             return false;
         }
@@ -554,7 +554,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference, "Failed to Send Chart Request", ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference, "Failed to Send Chart Request", ex);
             }
             return false;
         }
@@ -657,7 +657,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to create chart - request object",ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to create chart - request object",ex);
             }
 
             // On an exception the tuple still comes back, carrying whatever was set before the
@@ -700,7 +700,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to Send Chart Request", ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to Send Chart Request", ex);
             }
         }
 
@@ -746,7 +746,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to Send Request to Login Server", ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to Send Request to Login Server", ex);
             }
             return false;
         }
@@ -768,7 +768,7 @@ namespace Pelralix.TradeTiger.Global.DFT
                 // An empty reply is only logged; parsing still goes ahead below.
                 if (String.IsNullOrEmpty(response))
                 {
-                    Logger.LogWrite(Diagnostics.GeneralEvents.Reference, "Response string is null to OnResponse - Success..", "");
+                    Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference, "Response string is null to OnResponse - Success..", "");
                 }
 
                 //call response handler with deserialized object
@@ -784,7 +784,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"On Sucess, Failed to Serialized the response", ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"On Sucess, Failed to Serialized the response", ex);
             }
         }
 
@@ -805,7 +805,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"On Sucess, Failed to notify listener",ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"On Sucess, Failed to notify listener",ex);
             }
         }
         /// <summary>
@@ -830,7 +830,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to Dispose DFTServer Instance", ex);
+                Logger.Logger.LogWrite(Diagnostics.GeneralEvents.Reference,"Failed to Dispose DFTServer Instance", ex);
             }
         }
     }

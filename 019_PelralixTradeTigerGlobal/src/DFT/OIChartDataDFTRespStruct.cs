@@ -68,7 +68,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (System.Exception e)
             {
-                Logger.HandleException(GeneralEvents.Reference, this, e);
+                Logger.Logger.HandleException(GeneralEvents.Reference, this, e);
             }
             return OutBuffer.ToString();
         }

@@ -965,7 +965,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             {
                 // Failures are logged rather than rethrown, so a caller receives either a full
                 // record or an empty string, never an exception.
-                Logger.LogError(GeneralEvents.Reference, "DFT Exception:WSFeedResponse.ToString()", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "DFT Exception:WSFeedResponse.ToString()", ex);
             }
 
             return str;
@@ -1021,7 +1021,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "DFT Exception:WSFeedResponse.IndexStrNC()", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "DFT Exception:WSFeedResponse.IndexStrNC()", ex);
             }
             return index.ToString();
 
@@ -1071,7 +1071,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "DFT Exception:WSFeedResponse.IndexStrBC", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "DFT Exception:WSFeedResponse.IndexStrBC", ex);
             }
             return index.ToString();
         }
@@ -1131,7 +1131,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "DFT Exception:WSFeedResponse.IndexStrCM", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "DFT Exception:WSFeedResponse.IndexStrCM", ex);
             }
             return index.ToString();
         }
@@ -1190,7 +1190,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "DFT Exception:WSFeedResponse.IndexStrBC", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "DFT Exception:WSFeedResponse.IndexStrBC", ex);
             }
             return index.ToString();
         }
@@ -1328,7 +1328,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "DFT Exception:WSFeedResponse.ToStringIndex()", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "DFT Exception:WSFeedResponse.ToStringIndex()", ex);
             }
             return index.ToString();
         }

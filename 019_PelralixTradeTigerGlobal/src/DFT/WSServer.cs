@@ -44,17 +44,17 @@ namespace Pelralix.TradeTiger.Global.DFT
         {
             try
             {
-                Logger.LogWrite(GeneralEvents.Reference, this, "DFT Connecting...");
+                Logger.Logger.LogWrite(GeneralEvents.Reference, this, "DFT Connecting...");
 
                 // A null _ws means no usable URL was set. The connect is then only logged.
                 if (_ws != null)
                     _ws.StartWebSocket();
                 else
-                    Logger.LogWrite(GeneralEvents.Reference, this, "DFT WS is null...Invalid/Empty URL");
+                    Logger.Logger.LogWrite(GeneralEvents.Reference, this, "DFT WS is null...Invalid/Empty URL");
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "WSServer.Connect", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "WSServer.Connect", ex);
             }
         }
 
@@ -62,14 +62,14 @@ namespace Pelralix.TradeTiger.Global.DFT
         {
             try
             {
-                Logger.LogWrite(GeneralEvents.Reference, this, $"Disconnecting server...");
+                Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"Disconnecting server...");
                 // This only sends a LogOut request. State is cleared later through
                 // Disconnect(short) when the socket closes.
                 SendWSRequestConnDisConn(TradeTigerFnOUtility.WSActionType.LogOut);
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "WSServer.Disconnect", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "WSServer.Disconnect", ex);
             }
         }
         void Disconnect(short nErrCode)
@@ -110,12 +110,12 @@ namespace Pelralix.TradeTiger.Global.DFT
                 }
 
                 IsConnected = false;
-                Logger.LogWrite(GeneralEvents.Reference, this, $"DFT Diconnected Normally");
+                Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"DFT Diconnected Normally");
             }
             catch (Exception ex)
             {
                 IsConnected = false;
-                Logger.LogError(GeneralEvents.Reference, "WSServer.Disconnect", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "WSServer.Disconnect", ex);
             }
         }
 
@@ -167,7 +167,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "WSServer.SendRequestToPersistent", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "WSServer.SendRequestToPersistent", ex);
             }
 
             return false;
@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             {
                 if (actionType == TradeTigerFnOUtility.WSActionType.LogIn || actionType == TradeTigerFnOUtility.WSActionType.LogOut)
                 {
-                    Logger.LogWrite(GeneralEvents.Reference, this, $"Send(), Con/DisCon: {actionType.ToString()}");
+                    Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"Send(), Con/DisCon: {actionType.ToString()}");
                     // LogIn asks for the bid-offer token and LogOut for the other one.
                     bool blnIsBidOfferConn = actionType == TradeTigerFnOUtility.WSActionType.LogIn ? true : false;
 
@@ -186,12 +186,12 @@ namespace Pelralix.TradeTiger.Global.DFT
                     if (objNewAuthReq != null)
                         Send(objNewAuthReq, true);
                     else
-                        Logger.LogWrite(GeneralEvents.Reference, this, $"SendConnReq(), objNewAuthReq Empty: {actionType.ToString()}");
+                        Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"SendConnReq(), objNewAuthReq Empty: {actionType.ToString()}");
                 }
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "WSServer.SendWSRequestConnDisConn", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "WSServer.SendWSRequestConnDisConn", ex);
             }
         }
         /// <summary>
@@ -229,11 +229,11 @@ namespace Pelralix.TradeTiger.Global.DFT
                 if (objNewReq != null)
                     Send(objNewReq, true);
                 else
-                    Logger.LogWrite(GeneralEvents.Reference, this, $"SendWSRequestDepthFeed(), objNewReq Empty: {WSTransCode.DEPTH.ToString()}");
+                    Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"SendWSRequestDepthFeed(), objNewReq Empty: {WSTransCode.DEPTH.ToString()}");
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "WSServer.SendWSRequestFeed", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "WSServer.SendWSRequestFeed", ex);
             }
         }
 
@@ -247,11 +247,11 @@ namespace Pelralix.TradeTiger.Global.DFT
                 if (objNewReq != null)
                     Send(objNewReq, true);
                 else
-                    Logger.LogWrite(GeneralEvents.Reference, this, $"SendWSRequestDepthFeed(), objNewReq Empty: {WSTransCode.MKTSTATUS.ToString()}");
+                    Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"SendWSRequestDepthFeed(), objNewReq Empty: {WSTransCode.MKTSTATUS.ToString()}");
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "WSServer.SendWSMktStatusRequestFeed", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "WSServer.SendWSMktStatusRequestFeed", ex);
             }
         }
 
@@ -264,11 +264,11 @@ namespace Pelralix.TradeTiger.Global.DFT
                 if (objNewReq != null)
                     Send(objNewReq, true);
                 else
-                    Logger.LogWrite(GeneralEvents.Reference, this, $"SendWSRequestConnSync(), objNewReq Empty: {actionType.ToString()}");
+                    Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"SendWSRequestConnSync(), objNewReq Empty: {actionType.ToString()}");
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "WSServer.SendWSRequestConnSync", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "WSServer.SendWSRequestConnSync", ex);
             }
         }
 
@@ -294,11 +294,11 @@ namespace Pelralix.TradeTiger.Global.DFT
                         _ws.Send(strMessage);
                 }
                 else
-                    Logger.LogWrite(GeneralEvents.Reference, this, $"Send(), Message Empty");
+                    Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"Send(), Message Empty");
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "WSServer.Send", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "WSServer.Send", ex);
             }
         }
 
@@ -339,27 +339,27 @@ namespace Pelralix.TradeTiger.Global.DFT
                                 SendConnectionRequests();
                                 break;
                             case WSTransCode.DISCONNECT:
-                                Logger.LogWrite(GeneralEvents.Reference, this, $"WSTransCode.DISCONNECT, Check when....");
+                                Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"WSTransCode.DISCONNECT, Check when....");
                                 if (_ws != null)
                                     _ws.Leave();
                                 else
-                                    Logger.LogWrite(GeneralEvents.Reference, this, $"_ws: Null/Empty");
+                                    Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"_ws: Null/Empty");
 
                                 break;
                             case WSTransCode.SUBSCRIBE:
-                                Logger.LogWrite(GeneralEvents.Reference, this, $"Receive(), TransCode: {objReceiveString.TransCode}, Subscribe {BSConverter.GetString(objOBJResponse)}");
+                                Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"Receive(), TransCode: {objReceiveString.TransCode}, Subscribe {BSConverter.GetString(objOBJResponse)}");
                                 break;
                             case WSTransCode.UNSUBSCRIBE:
-                                Logger.LogWrite(GeneralEvents.Reference, this, $"Receive(), TransCode: {objReceiveString.TransCode}, Unsubscribe {BSConverter.GetString(objOBJResponse)}");
+                                Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"Receive(), TransCode: {objReceiveString.TransCode}, Unsubscribe {BSConverter.GetString(objOBJResponse)}");
                                 break;
                             case WSTransCode.HEARTBEAT:
-                                Logger.LogWrite(GeneralEvents.Reference, this, $"Receive(), HeartBeat End, {Constants.ExchangeTime.ToExchangeString()}");
+                                Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"Receive(), HeartBeat End, {Constants.ExchangeTime.ToExchangeString()}");
                                 break;
                         }
                     }
                     else
                     {
-                        Logger.LogWrite(GeneralEvents.Reference, this, $"Receive(), ErrorCode: {objReceiveString.ErrorCode.ToString()}, Data: {BSConverter.GetString(objOBJResponse)}");
+                        Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"Receive(), ErrorCode: {objReceiveString.ErrorCode.ToString()}, Data: {BSConverter.GetString(objOBJResponse)}");
                     }
                 }
                 else
@@ -407,13 +407,13 @@ namespace Pelralix.TradeTiger.Global.DFT
                     }
                     else
                     {
-                        Logger.LogWrite(GeneralEvents.Reference, this, $"Receive(), ErrorCode: {objReceiveString.ErrorCode.ToString()}");
+                        Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"Receive(), ErrorCode: {objReceiveString.ErrorCode.ToString()}");
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "WSServer.Receive", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "WSServer.Receive", ex);
             }
         }
         void SendReceivedMsgToMainWindow(WSTransCode transCode, string strData)
@@ -425,7 +425,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "WSServer.SendReceivedMsgToMainWindow", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "WSServer.SendReceivedMsgToMainWindow", ex);
             }
         }
 
@@ -433,13 +433,13 @@ namespace Pelralix.TradeTiger.Global.DFT
         {
             try
             {
-                Logger.LogWrite(GeneralEvents.Reference, this, this_msg);
+                Logger.Logger.LogWrite(GeneralEvents.Reference, this, this_msg);
                 if (OnLogMsgBoard != null)
                     OnLogMsgBoard(this_msg, clr);
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "WSServer.Log", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "WSServer.Log", ex);
             }
         }
 
@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "WSServer.SetReconnect", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "WSServer.SetReconnect", ex);
             }
         }
 
@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "WSServer.CreateReceiveStructObject", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "WSServer.CreateReceiveStructObject", ex);
             }
 
             return null;
@@ -533,7 +533,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "WSServer.SendConnectionRequests", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "WSServer.SendConnectionRequests", ex);
             }
         }
         void HeartBeat()
@@ -552,7 +552,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             { }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "WSServer.HeartBeat", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "WSServer.HeartBeat", ex);
             }
         }
         void SendHeartBeatToTTServer()
@@ -563,14 +563,14 @@ namespace Pelralix.TradeTiger.Global.DFT
                 if (objNewReq != null)
                 {
                     Send(objNewReq, true);
-                    Logger.LogWrite(GeneralEvents.Reference, this, $"Send(), HeartBeat Sent, {Constants.ExchangeTime.ToExchangeString()}");
+                    Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"Send(), HeartBeat Sent, {Constants.ExchangeTime.ToExchangeString()}");
                 }
                 else
-                    Logger.LogWrite(GeneralEvents.Reference, this, $"SendConnReq(), objNewReq: Empty");
+                    Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"SendConnReq(), objNewReq: Empty");
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "WSServer.SendHeartBeatToTTServer", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "WSServer.SendHeartBeatToTTServer", ex);
             }
         }
         /// <summary>
@@ -604,13 +604,13 @@ namespace Pelralix.TradeTiger.Global.DFT
                     // This sends a LogIn request over the existing _ws. The 100 ms sleep then
                     // gives the socket a moment before IsAlive is checked.
                     ReConnectToTT();
-                    Logger.LogWrite(GeneralEvents.Reference, this, $"WSServer.StartRetrycount: WaitHandle.Set");
+                    Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"WSServer.StartRetrycount: WaitHandle.Set");
                     Thread.Sleep(100);
                     if (_ws != null)
                     {
                         if (_ws.IsAlive())
                         {
-                            Logger.LogWrite(GeneralEvents.Reference, this, $"--------Connected-------");
+                            Logger.Logger.LogWrite(GeneralEvents.Reference, this, $"--------Connected-------");
                             SetReconnect(true);
                             break;
                         }
@@ -638,7 +638,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "WSServer.StartRetrycount", ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, "WSServer.StartRetrycount", ex);
             }
         }
 

@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.Order
             {
                 // Errors are only logged, so a failed load still shows the window with whatever
                 // content was added before the exception.
-                Logger.LogError(GeneralEvents.Reference, "BTPlusTnC_Load - Control Loading", ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, "BTPlusTnC_Load - Control Loading", ex.Message + " : " + ex.StackTrace);
             }
         }
         #endregion Constructors
@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, "BTPlusTnC - LoadFO_TnC", ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, "BTPlusTnC - LoadFO_TnC", ex.Message + " : " + ex.StackTrace);
             }
         }
         void Loadterm_TnC()
@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger.Order
             {
                 // Logs under the LoadFO_TnC tag, so failures from this method look like ones from
                 // the FUTOPT loader in the log.
-                Logger.LogError(GeneralEvents.Reference, "BTPlusTnC - LoadFO_TnC", ex.Message + " : " + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, "BTPlusTnC - LoadFO_TnC", ex.Message + " : " + ex.StackTrace);
             }
         }
 

@@ -162,7 +162,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, ":CreateOrder(bool reapplyStyle)", ex.Message + ex.StackTrace);
+                Logger.Logger.WriteLog(GeneralEvents.Reference, ":CreateOrder(bool reapplyStyle)", ex.Message + ex.StackTrace);
             }
         }
         /// <summary>
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, ":RefreshFrozenSpinner(bool e, bool s)", ex.Message + ex.StackTrace);
+                Logger.Logger.WriteLog(GeneralEvents.Reference, ":RefreshFrozenSpinner(bool e, bool s)", ex.Message + ex.StackTrace);
             }
         }
         /// <summary>
@@ -264,7 +264,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, ":CheckAdvTypeVisibility(BindAdvOrderType OrderData, AdvOrderType OrderType, bool Price, Exchange exch)", ex.Message + ex.StackTrace);
+                Logger.Logger.WriteLog(GeneralEvents.Reference, ":CheckAdvTypeVisibility(BindAdvOrderType OrderData, AdvOrderType OrderType, bool Price, Exchange exch)", ex.Message + ex.StackTrace);
                 return true;
             }
         }
@@ -404,7 +404,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, ":CreateOrder(Exchange exch, AdvOrderType OrderType, TMDB DateTimeUsage, IPlan plan = null,bool ismodify=false)", ex.Message + ex.StackTrace);
+                Logger.Logger.WriteLog(GeneralEvents.Reference, ":CreateOrder(Exchange exch, AdvOrderType OrderType, TMDB DateTimeUsage, IPlan plan = null,bool ismodify=false)", ex.Message + ex.StackTrace);
             }
         }
         /// <summary>
@@ -583,7 +583,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, ":SetOrderProperty(IOrder orginalorder, IOrder order, bool ismodify)", ex.Message + ex.StackTrace);
+                Logger.Logger.WriteLog(GeneralEvents.Reference, ":SetOrderProperty(IOrder orginalorder, IOrder order, bool ismodify)", ex.Message + ex.StackTrace);
             }
         }
         /// <summary>
@@ -645,7 +645,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, ":Product_Type(IOrder theOrder, Exchange exch, AdvOrderType OrderType)", ex.Message + ex.StackTrace);
+                Logger.Logger.WriteLog(GeneralEvents.Reference, ":Product_Type(IOrder theOrder, Exchange exch, AdvOrderType OrderType)", ex.Message + ex.StackTrace);
             }
             return productype;
         }
@@ -679,7 +679,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Logger.WriteLog(GeneralEvents.Reference, "Clear_CMB():", ex.Message + ex.StackTrace);
+                Logger.Logger.WriteLog(GeneralEvents.Reference, "Clear_CMB():", ex.Message + ex.StackTrace);
             }
         }
     }

@@ -69,7 +69,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exception)
             {
-                Logger.Log(GeneralEvents.Reference, HODB.A(28360), exception);
+                Logger.Logger.Log(GeneralEvents.Reference, HODB.A(28360), exception);
             }
         }
 
@@ -671,7 +671,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exception)
             {
-                Logger.Log(GeneralEvents.Reference, null, exception);
+                Logger.Logger.Log(GeneralEvents.Reference, null, exception);
             }
         }
 
@@ -707,7 +707,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exception)
             {
-                Logger.Log(GeneralEvents.Reference, null, exception);
+                Logger.Logger.Log(GeneralEvents.Reference, null, exception);
             }
         }
 

@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception _excep)
             {
-                Logger.LogWrite(GeneralEvents.Reference, _excep, "Exception in txtBox_LostFocus");
+                Logger.Logger.LogWrite(GeneralEvents.Reference, _excep, "Exception in txtBox_LostFocus");
             }
         }
 
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception _excep)
             {
-                Logger.LogWrite(GeneralEvents.Reference, _excep, "Exception in txtBox_LostFocus");
+                Logger.Logger.LogWrite(GeneralEvents.Reference, _excep, "Exception in txtBox_LostFocus");
             }
         }
 
@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exception)
             {
-                Logger.LogWrite(GeneralEvents.Reference, exception, "Exception in spQty_KeyDown");
+                Logger.Logger.LogWrite(GeneralEvents.Reference, exception, "Exception in spQty_KeyDown");
             }
         }
 
@@ -369,7 +369,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception _excep)
             {
-                Logger.LogWrite(GeneralEvents.Reference, _excep, "Exception in ProcessQuantityShortcuts");
+                Logger.Logger.LogWrite(GeneralEvents.Reference, _excep, "Exception in ProcessQuantityShortcuts");
             }
         }
 
@@ -416,7 +416,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exp)
             {
-                Logger.LogWrite(GeneralEvents.Reference, this, "Exception in HandleKeyEvent : " + exp.Message + Environment.NewLine + exp.StackTrace);
+                Logger.Logger.LogWrite(GeneralEvents.Reference, this, "Exception in HandleKeyEvent : " + exp.Message + Environment.NewLine + exp.StackTrace);
             }
         }
 
@@ -465,7 +465,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exp)
             {
-                Logger.LogWrite(GeneralEvents.Reference, exp, "Exception in KeyEventSEBI");
+                Logger.Logger.LogWrite(GeneralEvents.Reference, exp, "Exception in KeyEventSEBI");
             }
         }
 
@@ -501,7 +501,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exp)
             {
-                Logger.LogWrite(GeneralEvents.Reference, exp, "Exception in spTrigPrice_PreviewKeyDown");
+                Logger.Logger.LogWrite(GeneralEvents.Reference, exp, "Exception in spTrigPrice_PreviewKeyDown");
             }
         }
 
@@ -590,7 +590,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exp)
             {
-                Logger.LogWrite(GeneralEvents.Reference, "Exception in GetScripLookUpEdit", exp.Message + Environment.NewLine + exp.StackTrace);
+                Logger.Logger.LogWrite(GeneralEvents.Reference, "Exception in GetScripLookUpEdit", exp.Message + Environment.NewLine + exp.StackTrace);
                 return null;
             }
         }
@@ -662,7 +662,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exp)
             {
-                Logger.LogWrite(GeneralEvents.Reference, exp, "Exception in UpdateSpanValue");
+                Logger.Logger.LogWrite(GeneralEvents.Reference, exp, "Exception in UpdateSpanValue");
             }
         }
 
@@ -696,7 +696,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exp)
             {
-                Logger.LogWrite(GeneralEvents.Reference, "Exception in getAdditionalCustSegment", exp.Message + Environment.NewLine + exp.StackTrace);
+                Logger.Logger.LogWrite(GeneralEvents.Reference, "Exception in getAdditionalCustSegment", exp.Message + Environment.NewLine + exp.StackTrace);
             }
             // An exception falls through to an empty segment, and the caller then skips recording
             // the margin key.
@@ -738,7 +738,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exp)
             {
-                Logger.LogWrite(GeneralEvents.Reference, exp, "Exception in SpanCalculateMarging");
+                Logger.Logger.LogWrite(GeneralEvents.Reference, exp, "Exception in SpanCalculateMarging");
             }
         }
     }

@@ -414,7 +414,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exception)
             {
-                Logger.LogError(GeneralEvents.Reference, "PopulateOrder", string.Concat(exception.Message, Environment.NewLine, exception.StackTrace));
+                Logger.Logger.LogError(GeneralEvents.Reference, "PopulateOrder", string.Concat(exception.Message, Environment.NewLine, exception.StackTrace));
             }
             finally
             {
@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception exception)
             {
-                Logger.LogError(GeneralEvents.Reference, "Order_PropertyChanged", string.Concat(exception.Message, Environment.NewLine, exception.StackTrace));
+                Logger.Logger.LogError(GeneralEvents.Reference, "Order_PropertyChanged", string.Concat(exception.Message, Environment.NewLine, exception.StackTrace));
             }
         }
     }

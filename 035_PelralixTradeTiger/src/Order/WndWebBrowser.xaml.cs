@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, ex, "HtmlWindow Unload Event");
+                Logger.Logger.LogError(GeneralEvents.Reference, ex, "HtmlWindow Unload Event");
             }
         }
 
@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, ex, "Windows Loaded Event");
+                Logger.Logger.LogError(GeneralEvents.Reference, ex, "Windows Loaded Event");
             }
         }
 
@@ -99,7 +99,7 @@ namespace Pelralix.TradeTiger.Order
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, ex, "Windows LoadCompleted Event");
+                Logger.Logger.LogError(GeneralEvents.Reference, ex, "Windows LoadCompleted Event");
             }
         }
 

@@ -294,7 +294,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 						}
 						catch (Exception _e)
 						{
-							Logger.LogError(GeneralEvents.Reference, "UCResearchWat.AddResearch : error while adding derivative calls", _e);
+							Logger.Logger.LogError(GeneralEvents.Reference, "UCResearchWat.AddResearch : error while adding derivative calls", _e);
 						}
 					}
 
@@ -323,7 +323,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 			}
 			catch (Exception _e)
 			{
-				Logger.LogError(GeneralEvents.Reference, "UCResearchWat.AddResearch : error while adding research calls", _e);
+				Logger.Logger.LogError(GeneralEvents.Reference, "UCResearchWat.AddResearch : error while adding research calls", _e);
 
 			}
 		}
@@ -627,7 +627,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 			}
 			catch (Exception _e)
 			{
-				Logger.LogError(GeneralEvents.Reference, "UCResearchWat.Init : error while setting up the research grid", _e);
+				Logger.Logger.LogError(GeneralEvents.Reference, "UCResearchWat.Init : error while setting up the research grid", _e);
 			}
 		}
 	}

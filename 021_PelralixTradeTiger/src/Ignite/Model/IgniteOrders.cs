@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, Utility.GetMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, Utility.GetMethod(), ex);
                 return null;
             }            
         }
@@ -364,7 +364,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 case IgOrderType.OneCancelsOther:
                     break;
                 default:
-                    Logger.LogWarn(GeneralEvents.Reference, Utility.GetMethod(), orderType.ToString());
+                    Logger.Logger.LogWarn(GeneralEvents.Reference, Utility.GetMethod(), orderType.ToString());
                     break;
             }
 
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, Utility.GetMethod(), ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, Utility.GetMethod(), ex);
                 return Tuple.Create(true, decision);
             }
 

@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.AddScrip
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, ":WindowLoaded:Exception" + ex.ToString());
+                Logger.Logger.LogError(GeneralEvents.Reference, this, ":WindowLoaded:Exception" + ex.ToString());
             }
         }
 
@@ -194,19 +194,19 @@ namespace Pelralix.TradeTiger.AddScrip
             }
             catch (InvalidOperationException ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "LoadDerivativeScrips:" + ex.Message + ":Exception" + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "LoadDerivativeScrips:" + ex.Message + ":Exception" + ex.StackTrace);
             }
             catch (ArgumentOutOfRangeException ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "LoadDerivativeScrips:" + ex.Message + ":Exception" + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "LoadDerivativeScrips:" + ex.Message + ":Exception" + ex.StackTrace);
             }
             catch (ArgumentException ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "LoadDerivativeScrips:" + ex.Message + ":Exception" + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "LoadDerivativeScrips:" + ex.Message + ":Exception" + ex.StackTrace);
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "LoadDerivativeScrips:" + ex.Message + ":Exception" + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "LoadDerivativeScrips:" + ex.Message + ":Exception" + ex.StackTrace);
             }
         }
 
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.AddScrip
                 }
                 catch (Exception ex)
                 {
-                    Logger.LogError(GeneralEvents.Reference, this, "FillDerivativeScrips:" + ex.Message + ":Exception" + ex.StackTrace);
+                    Logger.Logger.LogError(GeneralEvents.Reference, this, "FillDerivativeScrips:" + ex.Message + ":Exception" + ex.StackTrace);
                 }
 
                 // Expiry months and years come only from GlobalDictDerList, even when the exchange
@@ -345,15 +345,15 @@ namespace Pelralix.TradeTiger.AddScrip
             }
             catch (InvalidOperationException ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "FillDerivativeScrips:" + ex.Message + ":Exception" + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "FillDerivativeScrips:" + ex.Message + ":Exception" + ex.StackTrace);
             }
             catch (ArgumentOutOfRangeException ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "FillDerivativeScrips:" + ex.Message + ":Exception" + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "FillDerivativeScrips:" + ex.Message + ":Exception" + ex.StackTrace);
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, this, "FillDerivativeScrips:" + ex.Message + ":Exception" + ex.StackTrace);
+                Logger.Logger.LogError(GeneralEvents.Reference, this, "FillDerivativeScrips:" + ex.Message + ":Exception" + ex.StackTrace);
             }
         }
 

@@ -643,7 +643,7 @@ namespace Pelralix.PridaNia.Global
                 }
                 catch (Exception ex)
                 {
-                    Logger.Log(GeneralEvents.Reference, null, "OrderBinding - AddSellStockPrice Error    Message " + ex.Message + "    innerException  " + ex.InnerException);
+                    TradeTiger.Logger.Logger.Log(GeneralEvents.Reference, null, "OrderBinding - AddSellStockPrice Error    Message " + ex.Message + "    innerException  " + ex.InnerException);
                 }     
         }
 
@@ -824,7 +824,7 @@ namespace Pelralix.PridaNia.Global
             }
             catch (Exception ex)
             {
-                Logger.Log(GeneralEvents.Reference, null, "OrderBinding - Allcommands Error    Message " + ex.Message + "    innerException  " + ex.InnerException);
+                TradeTiger.Logger.Logger.Log(GeneralEvents.Reference, null, "OrderBinding - Allcommands Error    Message " + ex.Message + "    innerException  " + ex.InnerException);
             }     
         }
        

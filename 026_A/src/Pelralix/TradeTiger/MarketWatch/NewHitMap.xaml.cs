@@ -1971,7 +1971,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod().DeclaringType, ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod().DeclaringType, ex);
             }
         }
 
@@ -1999,7 +1999,7 @@ namespace Pelralix.TradeTiger.MarketWatch
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod().DeclaringType, ex);
+                Logger.Logger.LogError(GeneralEvents.Reference, MethodBase.GetCurrentMethod().DeclaringType, ex);
             }
         }
 
