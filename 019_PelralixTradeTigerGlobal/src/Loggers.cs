@@ -54,6 +54,11 @@ namespace Pelralix.TradeTiger.Global
         public static void WriteTrace(params object[] args) { GeneralEvents.Reference.Debug(args); }
     }
 
+    public static class IPLogger
+    {
+        public static void LogRollingData(params object[] args) { GeneralEvents.Reference.Info(args); }
+    }
+
     public static class QueuedLogger
     {
         public static void logMessage(params object[] args) { GeneralEvents.Reference.Info(args); }

@@ -204,11 +204,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(ee));
             }
             catch (Exception eee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(eee));
             }
             try
             {
@@ -241,11 +241,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(ee));
             }
             catch (Exception eee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(eee));
             }
             try
             {
@@ -343,11 +343,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(ee));
             }
             catch (Exception eee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(eee));
             }
             try
             {
@@ -417,11 +417,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(ee));
             }
             catch (Exception eee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(eee));
             }
             try
             {
@@ -511,11 +511,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(ee));
             }
             catch (Exception eee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(eee));
             }
             try
             {
@@ -559,11 +559,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(ee));
             }
             catch (Exception eee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(eee));
             }
             try
             {
@@ -1285,11 +1285,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(ee));
             }
             catch (Exception eee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(eee));
             }
             try
             {
@@ -1334,11 +1334,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(ee));
             }
             catch (Exception eee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(eee));
             }
             try
             {
@@ -1424,7 +1424,7 @@ namespace Pelralix.TradeTiger.Global
                         }
                         catch (Exception ee)
                         {
-                            Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                            Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(ee));
                         }
                     }                    
                     try
@@ -1444,7 +1444,7 @@ namespace Pelralix.TradeTiger.Global
                     }
                     catch (Exception ee)
                     {
-                        Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                        Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(ee));
                     }
 
                     if (Constants.UserSettings.TickQryItm2Disp == null)
@@ -1717,11 +1717,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(ee));
             }
             catch (Exception eee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(eee));
             }
             try
             {
@@ -1748,11 +1748,11 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (SerializationException ee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(ee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(ee));
             }
             catch (Exception eee)
             {
-                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.LogError(eee));
+                Logger.Logger.LogWrite(GeneralEvents.Reference, null, ExceptionUtility.FormatException(eee));
             }
             NewsNEventsSettings nRdr = null;
             // Check if the settings file exists
