@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 			}
 			catch (Exception ex)
 			{
-				Logger.Logger.LogStatus("Exception in ZLJ->UpdateResult() - " + ex.Message + " ||STACK TRACE:" + ex.StackTrace, LogType.Exception);
+				SSUtility.Log("Exception in ZLJ->UpdateResult() - " + ex.Message + " ||STACK TRACE:" + ex.StackTrace, LogType.Exception);
 			}
 		}
 
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 			}
 			catch (Exception ex)
 			{
-				Logger.Logger.LogStatus("Exception in ZLJ->LoadMarketData() - " + ex.Message + " ||STACK TRACE:" + ex.StackTrace, LogType.Exception);
+				SSUtility.Log("Exception in ZLJ->LoadMarketData() - " + ex.Message + " ||STACK TRACE:" + ex.StackTrace, LogType.Exception);
 			}
 		}
 
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 			}
 			catch (Exception ex)
 			{
-				Logger.Logger.LogStatus("Exception in ZLJ->LoadMarketData() - " + ex.Message + " ||STACK TRACE:" + ex.StackTrace, LogType.Exception);
+				SSUtility.Log("Exception in ZLJ->LoadMarketData() - " + ex.Message + " ||STACK TRACE:" + ex.StackTrace, LogType.Exception);
 			}
 		}
 
@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 			}
 			catch (Exception ex)
 			{
-				Logger.Logger.LogStatus("Exception in ZLJ->LoadMarketDataWithGroups() - " + ex.Message + " ||STACK TRACE:" + ex.StackTrace, LogType.Exception);
+				SSUtility.Log("Exception in ZLJ->LoadMarketDataWithGroups() - " + ex.Message + " ||STACK TRACE:" + ex.StackTrace, LogType.Exception);
 			}
 		}
 
@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 			}
 			catch (Exception ex)
 			{
-				Logger.Logger.LogStatus("Exception in ZLJ->LoadMarketDataWithGroups() - " + ex.Message + " ||STACK TRACE:" + ex.StackTrace, LogType.Exception);
+				SSUtility.Log("Exception in ZLJ->LoadMarketDataWithGroups() - " + ex.Message + " ||STACK TRACE:" + ex.StackTrace, LogType.Exception);
 			}
 		}
 
@@ -445,7 +445,7 @@ namespace Pelralix.TradeTiger.SmartSearch
 			}
 			catch (Exception ex)
 			{
-				Logger.Logger.LogStatus("Exception in ZLJ->FetchSearchModule() - " + ex.Message + " ||STACK TRACE:" + ex.StackTrace, LogType.Exception);
+				SSUtility.Log("Exception in ZLJ->FetchSearchModule() - " + ex.Message + " ||STACK TRACE:" + ex.StackTrace, LogType.Exception);
 				return null;
 			}
 		}

@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 			{
 				// Every failure is logged and swallowed. Changes made before the exception stay in
 				// place, and the reply is not retried.
-				Logger.Logger.LogError(GetLogger(), MethodBase.GetCurrentMethod().Name, ex);
+				Logger.Logger.LogError(Logger.Logger.GetLogger(), MethodBase.GetCurrentMethod().Name, ex);
 			}
 		}
 
@@ -477,7 +477,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 			{
 				// As in the broker path, failures are logged and swallowed, and partial updates
 				// are kept.
-				Logger.Logger.LogError(GetLogger(), MethodBase.GetCurrentMethod().Name, ex);
+				Logger.Logger.LogError(Logger.Logger.GetLogger(), MethodBase.GetCurrentMethod().Name, ex);
 			}
 		}
 	}

@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception depthException)
                         {
-                            Logger.Logger.WriteDebugLog("Exception in closing market depth " + depthException.ToString());
+                            Logger.Logger.WriteToLogDebug("Exception in closing market depth " + depthException.ToString());
                         }
 
                         #endregion
@@ -374,7 +374,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception exception)
                         {
-                            Logger.Logger.WriteDebugLog("Exception_dockManager_WindowClosed" + exception.ToString());
+                            Logger.Logger.WriteToLogDebug("Exception_dockManager_WindowClosed" + exception.ToString());
                         }
 
                         #endregion
@@ -483,7 +483,7 @@ namespace Pelralix.TradeTiger
                                 }
                                 catch (Exception)
                                 {
-                                    Logger.Logger.WriteDebugLog("Exc in closing market wathc");
+                                    Logger.Logger.WriteToLogDebug("Exc in closing market wathc");
                                 }
 
                                 #endregion
@@ -1021,7 +1021,7 @@ namespace Pelralix.TradeTiger
                                     }
                                     catch (Exception graphException)
                                     {
-                                        Logger.Logger.WriteDebugLog("Exception in setting last focused chart " + graphException);
+                                        Logger.Logger.WriteToLogDebug("Exception in setting last focused chart " + graphException);
                                     }
                                 }
                                 else
@@ -1064,7 +1064,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception chartException)
                         {
-                            Logger.Logger.WriteDebugLog("Exception in closing chart " + chartException.ToString());
+                            Logger.Logger.WriteToLogDebug("Exception in closing chart " + chartException.ToString());
                         }
 
                         #endregion
@@ -1143,7 +1143,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception hitMapException)
                         {
-                            Logger.Logger.WriteDebugLog("Exception in closing hit map " + hitMapException.ToString());
+                            Logger.Logger.WriteToLogDebug("Exception in closing hit map " + hitMapException.ToString());
                         }
 
                         #endregion
@@ -1160,7 +1160,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception indicesException)
                         {
-                            Logger.Logger.WriteDebugLog(indicesException.ToString());
+                            Logger.Logger.WriteToLogDebug(indicesException.ToString());
                         }
 
                         #endregion
@@ -1182,7 +1182,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception dayEndException)
                         {
-                            Logger.Logger.WriteDebugLog(dayEndException.ToString());
+                            Logger.Logger.WriteToLogDebug(dayEndException.ToString());
                         }
 
                         #endregion
@@ -1204,7 +1204,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception earningsException)
                         {
-                            Logger.Logger.WriteDebugLog(earningsException.ToString());
+                            Logger.Logger.WriteToLogDebug(earningsException.ToString());
                         }
                         #endregion
 
@@ -1225,7 +1225,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception corporateActionException)
                         {
-                            Logger.Logger.WriteDebugLog(corporateActionException.ToString());
+                            Logger.Logger.WriteToLogDebug(corporateActionException.ToString());
                         }
                         #endregion
 
@@ -1246,7 +1246,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception macroException)
                         {
-                            Logger.Logger.WriteDebugLog(macroException.ToString());
+                            Logger.Logger.WriteToLogDebug(macroException.ToString());
                         }
                         #endregion
 
@@ -1267,7 +1267,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ipoException)
                         {
-                            Logger.Logger.WriteDebugLog(ipoException.ToString());
+                            Logger.Logger.WriteToLogDebug(ipoException.ToString());
                         }
                         #endregion
 
@@ -1283,7 +1283,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception priceAlertException)
                         {
-                            Logger.Logger.WriteDebugLog(priceAlertException.ToString());
+                            Logger.Logger.WriteToLogDebug(priceAlertException.ToString());
                         }
 
                         #endregion
@@ -1715,7 +1715,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteDebugLog(ex.ToString());
+                Logger.Logger.WriteToLogDebug(ex.ToString());
             }
         }
     }

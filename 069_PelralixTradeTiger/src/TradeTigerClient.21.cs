@@ -51,14 +51,14 @@ namespace Pelralix.TradeTiger
             // a malformed multicast payload never escapes the handler.
             try
             {
-                Logger.Logger.WriteToFile("MF Report Name AsyncCompleted " + e.Text);
+                Logger.Logger.WriteToLogInfo("MF Report Name AsyncCompleted " + e.Text);
                 string request = string.Empty;
                 request = e.Text.ToString();
                 // Only MF admin users act on report responses; for every other user type the data
                 // is logged and otherwise ignored.
                 if (Ref.LoggedInUserType == Constants.UserType.MFADMIN)
                 {
-                    Logger.Logger.WriteToFile("MF Report Responce from webservice");
+                    Logger.Logger.WriteToLogInfo("MF Report Responce from webservice");
                     string _strBuf = request;
                     // The payload is expected as exactly two '|' separated fields, for example
                     // "RC=123|MSG=code". Any other field count is silently dropped.
@@ -75,7 +75,7 @@ namespace Pelralix.TradeTiger
                         {
                             if (arrSplit2[0].Trim().Equals("MSG"))
                             {
-                                Logger.Logger.WriteToFile("MF Report" + arrSplit1[1]);
+                                Logger.Logger.WriteToLogInfo("MF Report" + arrSplit1[1]);
                                 // The request only goes out when the MSG value matches the
                                 // configured MF access code after trimming both sides.
                                 if (arrSplit2[1].Trim().Equals(Constants.MFAccessCode.Trim()))
@@ -95,21 +95,21 @@ namespace Pelralix.TradeTiger
                                             // not its value.
                                             StaticValues.client.CustId = arrSplit1[0];
                                             this.OrderConnection.SendRequest(strUrl, false);
-                                            Logger.Logger.WriteToFile("MF Report request sent");
+                                            Logger.Logger.WriteToLogInfo("MF Report request sent");
                                         }
                                         else
                                         {
-                                            Logger.Logger.WriteToFile("MF Report request not sent, server not connected");
+                                            Logger.Logger.WriteToLogInfo("MF Report request not sent, server not connected");
                                             this.ReconnectServers();
                                         }
                                     }
                                     catch (SocketException ex)
                                     {
-                                        Logger.Logger.WriteToFile(ex.ToLog());
+                                        Logger.Logger.WriteToLogInfo(ex.ToLog());
                                     }
                                     catch (Exception ex)
                                     {
-                                        Logger.Logger.WriteToFile(ex.ToLog());
+                                        Logger.Logger.WriteToLogInfo(ex.ToLog());
                                     }
                                 }
                             }
@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToFile(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.ToLog());
             }
         }
 
@@ -148,14 +148,14 @@ namespace Pelralix.TradeTiger
 
                         Trace.WriteLine(Constants.MCast.MCastStatusMessage);
 
-                        Logger.Logger.WriteToFile("PRIME Multicast initialization successful");
+                        Logger.Logger.WriteToLogInfo("PRIME Multicast initialization successful");
                     }
                 }
             }
             catch (Exception ex)
             {
                 Trace.WriteLine("Failed to Multicast for PRIMETABLE.");
-                Logger.Logger.WriteToFile("PRIME Multicast initialization Failed " + ex.ToLog());
+                Logger.Logger.WriteToLogInfo("PRIME Multicast initialization Failed " + ex.ToLog());
             }
         }
 
@@ -180,12 +180,12 @@ namespace Pelralix.TradeTiger
                 // The status bar is green only when every setup step completed; any exception
                 // turns it red.
                 UIUtilities.SetMCastStatus("DNT Multicast Connected", Brushes.Green);
-                Logger.Logger.WriteToFile("DNT Multicast initialization successful");
+                Logger.Logger.WriteToLogInfo("DNT Multicast initialization successful");
             }
             catch (Exception ex)
             {
                 UIUtilities.SetMCastStatus("DNT Multicast Not Connected", Brushes.Red);
-                Logger.Logger.WriteToFile("DNT Multicast initialization Failed " + ex.ToLog());
+                Logger.Logger.WriteToLogInfo("DNT Multicast initialization Failed " + ex.ToLog());
             }
         }
 
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToFile(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.ToLog());
             }
         }
         #endregion MCast
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                Logger.Logger.WriteToFile("Hosted by Feed server Ni card : " + Constants.feedServerConfig.ServerIPAddress + ":" + Constants.TSWebServicePort.ToString());
+                Logger.Logger.WriteToLogInfo("Hosted by Feed server Ni card : " + Constants.feedServerConfig.ServerIPAddress + ":" + Constants.TSWebServicePort.ToString());
                 string serviceUri = "net.tcp://";
                 serviceUri += (Constants.feedServerConfig.ServerIPAddress + ":" + Constants.TSWebServicePort.ToString() + "/MFWebService.svc");
 
@@ -240,19 +240,19 @@ namespace Pelralix.TradeTiger
             }
             catch (FaultException<ErrorInfo> ex)
             {
-                Logger.Logger.WriteToFile(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.ToLog());
                 // A failure while starting the call marks the report as failed. Unlike the
                 // callback path, it does not open the report window.
                 Pelralix.TradeTiger.ReportServices.ReportsUtility.ReportFailed(rptName);
             }
             catch (FaultException ex)
             {
-                Logger.Logger.WriteToFile(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.ToLog());
                 Pelralix.TradeTiger.ReportServices.ReportsUtility.ReportFailed(rptName);
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToFile(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.ToLog());
                 Pelralix.TradeTiger.ReportServices.ReportsUtility.ReportFailed(rptName);
             }
         }
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger
             }
             catch (FaultException<ErrorInfo> ex)
             {
-                Logger.Logger.WriteToFile(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.ToLog());
                 Pelralix.TradeTiger.ReportServices.ReportsUtility.ReportFailed(rptName);
                 // On failure the report window is opened through the dispatcher, because this
                 // callback runs off the UI thread.
@@ -292,13 +292,13 @@ namespace Pelralix.TradeTiger
             }
             catch (FaultException ex)
             {
-                Logger.Logger.WriteToFile(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.ToLog());
                 Pelralix.TradeTiger.ReportServices.ReportsUtility.ReportFailed(rptName);
                 OpenReportWindow();
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToFile(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.ToLog());
                 Pelralix.TradeTiger.ReportServices.ReportsUtility.ReportFailed(rptName);
                 OpenReportWindow();
             }
@@ -325,7 +325,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToFile(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.ToLog());
             }
         }
         #endregion Report
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToFile(Resources_Strings.EnTerminal_cannot_be_locked_as + ex.ToString());
+                Logger.Logger.WriteToLogInfo(Resources_Strings.EnTerminal_cannot_be_locked_as + ex.ToString());
                 return false;
             }
         }
@@ -473,7 +473,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToFile(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.ToLog());
             }
         }
 
@@ -485,7 +485,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToFile(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.ToLog());
             }
         }
 
@@ -506,7 +506,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToFile(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.ToLog());
             }
         }
 
@@ -538,7 +538,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToFile(ex.ToLog());
+                Logger.Logger.WriteToLogInfo(ex.ToLog());
             }
         }
         #endregion other
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToFile(ex.Message);
+                Logger.Logger.WriteToLogInfo(ex.Message);
             }
         }
         #endregion On Add Scrip
@@ -602,7 +602,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Logger.WriteToFile(ex.Message);
+                Logger.Logger.WriteToLogInfo(ex.Message);
             }
         }
         #endregion OpenStudyWindowForCompareChartAddScrip
