@@ -299,7 +299,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                Logger("Error(" + ex.Message + ")" + ex.StackTrace);
+                GlobalLoggers.Logger("Error(" + ex.Message + ")" + ex.StackTrace);
             }
         }
         /// <summary>
@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception er)
             {
-                Logger("AdminReportRep : private void PrepareChildRow : " + er.ToString());
+                GlobalLoggers.Logger("AdminReportRep : private void PrepareChildRow : " + er.ToString());
             }
         }
         /// <summary>
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                Logger("AdminReportRep : private void InsertChildRow : Error(" + ex.ToString());
+                GlobalLoggers.Logger("AdminReportRep : private void InsertChildRow : Error(" + ex.ToString());
             }
         }
         /// <summary>

@@ -561,7 +561,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     catch (Exception ex)
                     {
-                        Logger.Logger.Log(GeneralEvents.Reference, this, string.Concat(ResourceStrings.Get(84014), ex.Message, ResourceStrings.Get(1008), ex.StackTrace));
+                        Logger.Log(GeneralEvents.Reference, this, string.Concat(ResourceStrings.Get(84014), ex.Message, ResourceStrings.Get(1008), ex.StackTrace));
                     }
                 }
                 try
@@ -611,7 +611,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 catch (Exception ex)
                 {
-                    Logger.Logger.Log(GeneralEvents.Reference, this, string.Concat(ResourceStrings.Get(84050), ex.Message, ResourceStrings.Get(1008), ex.StackTrace));
+                    Logger.Log(GeneralEvents.Reference, this, string.Concat(ResourceStrings.Get(84050), ex.Message, ResourceStrings.Get(1008), ex.StackTrace));
                 }
                 // The new-line flag is cleared only after a full pass. An exception or an early
                 // return leaves it set.
@@ -619,7 +619,7 @@ namespace Pelralix.TradeTiger.Chart
             }
             catch (Exception ex)
             {
-                Logger.Logger.Log(GeneralEvents.Reference, this, string.Concat(ResourceStrings.Get(84067), ex.Message, ResourceStrings.Get(1008), ex.StackTrace));
+                Logger.Log(GeneralEvents.Reference, this, string.Concat(ResourceStrings.Get(84067), ex.Message, ResourceStrings.Get(1008), ex.StackTrace));
             }
         }
     }

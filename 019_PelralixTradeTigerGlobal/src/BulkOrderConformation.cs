@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger.Global
             {
                 // Stack trace and message go to the shared logger with this object as the source,
                 // then the method returns "" instead of partial text.
-                GlobalLoggers.Logger.LogError(GeneralEvents.Reference, this,
+                Logger.Logger.LogError(GeneralEvents.Reference, this,
                     "ToString() : " + ex.StackTrace + ex.Message);
 
                 return string.Empty;

@@ -63,9 +63,9 @@ namespace Pelralix.TradeTiger.SmartSearch
         public static void Log(string message, LogType logType)
         {
             if (logType == LogType.Exception)
-                Logger.Logger.WriteLogFile(message);
+                Pelralix.TradeTiger.Logger.Logger.WriteLogFile(message);
             else
-                Logger.Logger.WriteToLogInfo(message);
+                Pelralix.TradeTiger.Logger.Logger.WriteToLogInfo(message);
         }
 
         /// <summary>
