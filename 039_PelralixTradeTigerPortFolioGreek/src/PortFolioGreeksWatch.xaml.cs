@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
       catch (Exception ex)
       {
         // Any failure is logged and swallowed, so the lookups can be left partly filled.
-        Global.Logger.LogWrite(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name, "LoadScrip" + ex.Message + " " + ex.StackTrace, ex);
+        Logger.Logger.LogWrite(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name, "LoadScrip" + ex.Message + " " + ex.StackTrace, ex);
       }
     }
 
@@ -242,7 +242,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
       catch (Exception ex)
       {
         // Any failure is logged and swallowed, so the currency lookups can be left partly filled.
-        Global.Logger.LogWrite(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name, "LoadRNScrip" + ex.Message + " " + ex.StackTrace, ex);
+        Logger.Logger.LogWrite(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name, "LoadRNScrip" + ex.Message + " " + ex.StackTrace, ex);
       }
     }
 
@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
       }
       catch (Exception ex)
       {
-        Global.Logger.LogWrite(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name, "UpdateDICPNLVExpiry", ex);
+        Logger.Logger.LogWrite(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType.Name, "UpdateDICPNLVExpiry", ex);
       }
     }
     

@@ -113,7 +113,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex1)
             {
-                Global.Logger.Error(ex1);
+                Logger.Logger.Error(ex1);
             }
         }
 
@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Logger.Error("Error in Market Data Request : " + ex.Message + ex.Source);
+                Logger.Logger.Error("Error in Market Data Request : " + ex.Message + ex.Source);
             }
         }
 
@@ -206,12 +206,12 @@ namespace Pelralix.TradeTiger
                     // Convert.ToInt32 on the exchange status can throw; the catch below handles
                     // that, so only the success log line is skipped.
                     int errorCode = Convert.ToInt32(MXExchange.ExchageStatus);
-                    Global.Logger.Info("TTMaster Scrip  Downloaded Succeessfully !" + errorCode.ToString());
+                    Logger.Logger.Info("TTMaster Scrip  Downloaded Succeessfully !" + errorCode.ToString());
                 }
             }
             catch (Exception ex)
             {
-                Global.Logger.Error("Master version changed Exception - " + ex.Message);
+                Logger.Logger.Error("Master version changed Exception - " + ex.Message);
             }
 
         }
@@ -242,11 +242,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    Global.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                    Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
                 }
                 catch (Exception ex)
                 {
-                    Global.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                    Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
                 }
             }
         }
@@ -310,7 +310,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Logger.Error("Called Refresh Market Data - LTP  -" + ex.Message);
+                Logger.Logger.Error("Called Refresh Market Data - LTP  -" + ex.Message);
             }
         }
 
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Logger.Error("Error In RM Market Status : " + ex.Message);
+                Logger.Logger.Error("Error In RM Market Status : " + ex.Message);
             }
         }
 
@@ -375,7 +375,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Global.Logger.Error("Error in IV Tick Data : " + ex.Message);
+                    Logger.Logger.Error("Error in IV Tick Data : " + ex.Message);
                 }
             }
         }
@@ -451,17 +451,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException ex)
                     {
-                        Global.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                        Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
                     }
                     catch (Exception ex)
                     {
-                        Global.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                        Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
                     }
                 }
             }
             catch (Exception ex)
             {
-                Global.Logger.Error("Error" + ex.Message + ex.Source);
+                Logger.Logger.Error("Error" + ex.Message + ex.Source);
             }
         }
 
@@ -528,11 +528,11 @@ namespace Pelralix.TradeTiger
                 }
                 catch (StackOverflowException ex)
                 {
-                    Global.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                    Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
                 }
                 catch (Exception ex)
                 {
-                    Global.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                    Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
                 }
             }
         }
@@ -579,17 +579,17 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException ex)
                     {
-                        Global.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                        Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
                     }
                     catch (Exception ex)
                     {
-                        Global.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                        Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
                     }
                 }
             }
             catch (Exception ex)
             {
-                Global.Logger.Error("Error in Market ADS : " + ex.Message);
+                Logger.Logger.Error("Error in Market ADS : " + ex.Message);
             }
         }
 
@@ -648,11 +648,11 @@ namespace Pelralix.TradeTiger
                     }
                     catch (StackOverflowException ex)
                     {
-                        Global.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                        Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
                     }
                     catch (Exception ex)
                     {
-                        Global.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
+                        Logger.Logger.Error(Function.Logger.CombineString("Message=", ex.Message, "Source=", ex.Source));
                     }
                 }
                 // The graph update, the option strategy and the order entry below run on the
@@ -672,7 +672,7 @@ namespace Pelralix.TradeTiger
                 }
                 catch (Exception ex)
                 {
-                    Global.Logger.Error(ex);
+                    Logger.Logger.Error(ex);
                 }
                 // OptionStrategy and OrderEntry are used without null checks; if either is null,
                 // the outer catch only logs it.
@@ -681,13 +681,13 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Logger.Error("Error in Market Depth : " + ex.Message + ex.Source);
+                Logger.Logger.Error("Error in Market Depth : " + ex.Message + ex.Source);
             }
         }
 
         private void FeedClient_LogReceived(object sender, string message)
         {
-            Global.Logger.Info(message);
+            Logger.Logger.Info(message);
         }
 
         /// <summary>
@@ -735,7 +735,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Global.Logger.Error("Error in RM Exchange Initialization : " + ex.Message);
+                Logger.Logger.Error("Error in RM Exchange Initialization : " + ex.Message);
             }
         }
 

@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.AdvanceAndComplex
             }
             catch (System.Exception exp)
             {
-                Pelralix.TradeTiger.Global.Logger.LogException(
+                Pelralix.TradeTiger.Logger.Logger.LogException(
                     Pelralix.TradeTiger.Global.GeneralEvents.Reference,
                     exp, StringDecryptor.Get(24302));
             }

@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger.AdvanceAndComplex
             {
                 // Any failure during comparison is logged and reported as not equal, so callers
                 // never see an exception from here.
-                Pelralix.TradeTiger.Global.Logger.LogException(
+                Pelralix.TradeTiger.Logger.Logger.LogException(
                     Pelralix.TradeTiger.Global.GeneralEvents.Reference,
                     exp, StringDecryptor.Get(24208));
                 return (false);

@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.AdvanceAndComplex
             catch (System.Exception exp)
             {
                 // A failure is logged and treated as not equal.
-                Pelralix.TradeTiger.Global.Logger.LogException(
+                Pelralix.TradeTiger.Logger.Logger.LogException(
                     Pelralix.TradeTiger.Global.GeneralEvents.Reference,
                     exp, StringDecryptor.Get(24249));
                 return (false);

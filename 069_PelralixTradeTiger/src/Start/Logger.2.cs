@@ -32,6 +32,7 @@ namespace Pelralix.TradeTiger.Logger
 
         public enum LogFlags { LogError }
 
+        public static void Error(params object[] parts) => Write(Level.Exception, parts);
         public static void ErrorLog(params object[] parts) => Write(Level.Exception, parts);
         public static void ErrorLogReport(params object[] parts) => Write(Level.Exception, parts);
         public static void Exception(params object[] parts) => Write(Level.Exception, parts);
@@ -47,6 +48,7 @@ namespace Pelralix.TradeTiger.Logger
         public static void LogWarn(params object[] parts) => Write(Level.Warning, parts);
         public static void FileLog(params object[] parts) => Write(Level.Info, parts);
         public static void Log(params object[] parts) => Write(Level.Info, parts);
+        public static void Info(params object[] parts) => Write(Level.Info, parts);
         public static void LogData(params object[] parts) => Write(Level.Info, parts);
         public static void LogForTradeTigerWithClass(params object[] parts) => Write(Level.Info, parts);
         public static void LogInfo(params object[] parts) => Write(Level.Info, parts);
