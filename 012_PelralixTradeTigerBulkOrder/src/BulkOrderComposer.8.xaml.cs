@@ -9,7 +9,6 @@ namespace Pelralix.TradeTiger.BulkOrder
 	using DevExpress.Xpf.Bars;
 	using DevExpress.Xpf.Core;
 	using DevExpress.Xpf.Editors;
-	using DevExpress.Xpf.Editors.Filtering;
 	using DevExpress.Xpf.Editors.Settings;
 	using DevExpress.Xpf.Grid;
 	using DevExpress.Xpf.Grid.LookUp;

@@ -5,7 +5,6 @@ using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.TradeTigerLayer;
-using nspring.Queuing.Message;
 
 
 namespace Pelralix.TradeTiger.StrategySetting

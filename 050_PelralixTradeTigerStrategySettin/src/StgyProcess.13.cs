@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Timers;
-using nspring.Logging;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.TradeTigerLayer;

@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Grid;
-using nspring.queuing;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.Tools;
