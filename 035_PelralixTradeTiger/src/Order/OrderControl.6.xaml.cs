@@ -343,15 +343,15 @@ namespace Pelralix.TradeTiger.Order
                     // statuses go through the advance path only when hk is set and hl is clear.
                     if (gw.OrderStatus == Global.Constants.NewOrderStatus.NEW || gw.OrderStatus == Global.Constants.NewOrderStatus.CANCELLED)
                     {
-                        gt = objOrder.SendFastOrder(gw);
+                        gt = objOrder.PopulateNormalOrder(gw);
                     }
                     else if (hk && !hl)
                     {
-                        gt = objOrder.SendAdvanceOrder(gw);
+                        gt = objOrder.PopulateAdvanceOrder(gw);
                     }
                     else
                     {
-                        gt = objOrder.SendFastOrder(gw);
+                        gt = objOrder.PopulateNormalOrder(gw);
                     }
 
                     // True means only that a send was attempted. The send result is kept in gt and

@@ -26,7 +26,7 @@ namespace Pelralix.TradeTiger.Order
         private string ho;
         private long gu;
         private long gv;
-        private OrderInfo orderInfo = new OrderInfo();
+        private OrderInfo gw = new OrderInfo();
         private List<string> gx;
         private List<string> gy;
         private List<string> gz;
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger.Order
             {
                 // Commodity spot and basket orders skip the per-segment setup below. The label
                 // changes after this block still run for every order type.
-                if ((this.orderInfo.OrderType != Constants.OrderType.CommoditySPOT) && (this.orderInfo.OrderType != Constants.OrderType.Basket))
+                if ((this.gw.OrderType != Constants.OrderType.CommoditySPOT) && (this.gw.OrderType != Constants.OrderType.Basket))
                 {
                     this.B();
                     // Each helper gets the segment name as a string, so an empty selection passes
@@ -337,7 +337,7 @@ namespace Pelralix.TradeTiger.Order
                     this.E(Convert.ToString(this.cmbExchange.SelectedItem));
                     this.S(Convert.ToString(this.cmbExchange.SelectedItem), string.Empty);
                     this.B(Convert.ToString(this.cmbExchange.Text));
-                    this.B(this.orderInfo.OrderType);
+                    this.B(this.gw.OrderType);
                     this.H();
                     // The tool window is resized to the height of ka only when hx is set. The
                     // customer-change handler clears hx before choosing a default segment.

@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.Order
                 case Constants.ExCode.NCDEX:
                     if (Utility.NCDEXTradeStatus.Equals(Constants.TradeStatus.Enabled))
                     {
-                        order = new NCDEXOrder();
+                        order = new NXOrder();
                     }
                     break;
                 case Constants.ExCode.CF:
