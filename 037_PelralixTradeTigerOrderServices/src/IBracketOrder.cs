@@ -18,5 +18,6 @@ namespace Pelralix.TradeTiger.OrderServices
         /// </summary>
         OrderTradeType GetChildOrderTradeType();
         OrderTrackStatus OrdTrackStatus { get; set; }
+        decimal TargetPrice { get; set; }
     }
 }

@@ -5,5 +5,9 @@ namespace Pelralix.TradeTiger.OrderServices
     /// </summary>
     public interface IBracketTSLOrder : IOrder, IBracketOrder, ITSLOrder
     {
+        /// <summary>
+        /// The target both the bracket legs and the trailing values name: one figure.
+        /// </summary>
+        new decimal TargetPrice { get; set; }
     }
 }
