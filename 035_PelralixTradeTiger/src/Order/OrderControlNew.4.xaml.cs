@@ -388,7 +388,7 @@ namespace Pelralix.TradeTiger.Order
                     return;
                 else
                 {
-                    var binding = new Binding();
+                    var binding = new System.Windows.Data.Binding();
 
                     binding.Path = new PropertyPath(propertyName);
                     binding.Source = DerivativeOrderDataModel;

@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.Order
                 oCurColumn.HeaderTemplate = (DataTemplate)this.lvwPreOrders.FindResource("HeaderTemplateArrow" + oDirection.ToString());
 
                 // column using sort
-                Binding oBinding = oCurColumn.DisplayMemberBinding as Binding;
+                System.Windows.Data.Binding oBinding = oCurColumn.DisplayMemberBinding as System.Windows.Data.Binding;
                 // Columns that use a CellTemplate have no DisplayMemberBinding; they get the arrow
                 // but are not sorted and do not become the last clicked column.
                 if (oBinding != null)

@@ -29,10 +29,10 @@ namespace Pelralix.TradeTiger.Order
                 OrderServices.IOrder order = values[0] as OrderServices.IOrder;
                 if(order !=null)
                 {
-                    Exchange exchange = order.Exchange();
-                    BuySellType buySell = order.BuySell();
-                    AdvOrderType advOrderType = order.AdvOrderType();
-                    OrderValidity orderValidity = order.OrderValidity();
+                    Exchange exchange = order.Exchange;
+                    BuySellType buySell = order.BuySell;
+                    AdvOrderType advOrderType = order.AdvOrderType;
+                    OrderValidity orderValidity = order.Validity;
                     OrderInvoke orderInvoke = (OrderInvoke)values[1];
                 
                     // Only sell orders on BSE or NSE are restricted; every other side or exchange
@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.Order
                     {
                         // A non-market sell on these exchanges returns false at once, ahead of the
                         // invoke and validity rules.
-                        if (order.OrdType() != OrderType.MARKET)
+                        if (order.OrderType != OrderType.MARKET)
                         {
                             return false;
                         }
