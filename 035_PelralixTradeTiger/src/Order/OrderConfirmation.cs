@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.Order
                             }
                             else
                             {
-                                this.BuySellLongName = "SELL";
+                                this.BuySellLongName = "BUY";
                             }
 
                             break;
