@@ -11,6 +11,7 @@ namespace Pelralix.TradeTiger.SmartSearch
     using System.Reflection;
     using System.Threading;
     using System.Windows;
+    using GalaSoft.MvvmLight.Command;
 
     /// <summary>
     /// View model for the currency derivative module of the quick-search panel. It searches both

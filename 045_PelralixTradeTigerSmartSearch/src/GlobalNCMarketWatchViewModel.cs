@@ -1,7 +1,5 @@
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Prices;
-using Pelralix.TradeTiger.Watchlist;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -10,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows;
+using GalaSoft.MvvmLight.Command;
 
 namespace Pelralix.TradeTiger.SmartSearch
 {

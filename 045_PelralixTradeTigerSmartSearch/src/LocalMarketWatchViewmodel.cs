@@ -2,8 +2,6 @@ namespace Pelralix.TradeTiger.SmartSearch
 {
     using Pelralix.TradeTiger.DataModel;
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.Prices;
-    using Pelralix.TradeTiger.Watchlist;
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
@@ -12,6 +10,7 @@ namespace Pelralix.TradeTiger.SmartSearch
     using System.Reflection;
     using System.Threading;
     using System.Windows;
+    using GalaSoft.MvvmLight.Command;
 
     /// <summary>
     /// Localmarketwatchviewmodel class implementation

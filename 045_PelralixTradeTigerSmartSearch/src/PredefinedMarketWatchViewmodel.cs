@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows;
+using GalaSoft.MvvmLight.Command;
 
 namespace Pelralix.TradeTiger.SmartSearch
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 
 namespace Pelralix.TradeTiger.SmartSearch
 {
@@ -51,5 +52,49 @@ namespace Pelralix.TradeTiger.SmartSearch
     public class ChartParamInfo
     {
         public SS_ChartOption ChartOption { get; set; }
+    }
+
+    /// <summary>
+    /// A chart interval read from the typed text: its figure and whether it counts days or minutes.
+    /// </summary>
+    public class ChartIntervalInfo
+    {
+        public string Id { get; set; }
+        public SS_DaysMinutesAlias Alias { get; set; }
+    }
+
+    /// <summary>
+    /// A suggestion the search box lists under the typed text.
+    /// </summary>
+    public class Suggestion
+    {
+    }
+
+    /// <summary>
+    /// A region of the search results (its SS_RegionType name) that the user shows or hides; a
+    /// change of IsVisible is raised so the view model can bring the other regions in line.
+    /// </summary>
+    public class Region : INotifyPropertyChanged
+    {
+        private bool _isVisible;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public string RegionType { get; set; }
+
+        public bool IsEnabled { get; set; }
+
+        public bool IsVisible
+        {
+            get { return _isVisible; }
+            set
+            {
+                _isVisible = value;
+                if (PropertyChanged != null)
+                {
+                    PropertyChanged(this, new PropertyChangedEventArgs("IsVisible"));
+                }
+            }
+        }
     }
 }

@@ -670,6 +670,33 @@ namespace Pelralix.TradeTiger.SmartSearch
     {
         CHART
     }
+    /// <summary>
+    /// The suggestion panels a chart search opens; a typed word that names one adds it.
+    /// </summary>
+    public enum SS_ChartEnum
+    {
+        CHART,
+        INDICATOR,
+        ALLINDICATOR,
+        RECENTINDICATOR,
+        RESENTCHART,
+        CHARTTYPE,
+        CHARTINTERVAL,
+        CHARTBOOK,
+        CHARTTEMPLATE
+    }
+    public enum SS_ChartBook
+    {
+        NEWCHARTBOOK,
+        FAVORITECHARTBOOK
+    }
+    public enum SS_ChartBookType
+    {
+        LASTVIEWED,
+        PREDEFINE,
+        SAVEDMW,
+        FAVOURITE
+    }
 
     /// <summary>
     /// NONE comes first so that default(SS_OrderStatus) is not a real status.

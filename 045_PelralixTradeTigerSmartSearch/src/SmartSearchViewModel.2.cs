@@ -1,12 +1,4 @@
-using Pelralix.TradeTiger.LiveData;
-using Pelralix.TradeTiger.OrderServices.OrderDataModelling;
-using Pelralix.TradeTiger.OrderServices.OrderDataModelling.MWOrder;
-using Pelralix.TradeTiger.OrderServices.UI;
-using Pelralix.TradeTiger.OrderServices.UI.Models.MarketWatch;
-using Pelralix.TradeTiger.SettingsManager;
-using Pelralix.TradeTiger.SmartSearch.AutoSuggestions;
 using Pelralix.TradeTiger.Tools;
-using Pelralix.TradeTiger.Util;
 using System;
 using System.ComponentModel;
 using System.Linq;

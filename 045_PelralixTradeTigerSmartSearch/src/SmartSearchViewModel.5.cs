@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Linq;
 using System.ComponentModel;
 using Microsoft.Expression.Interactivity.Core;
-using Pelralix.TradeTiger.Tools.Extentions;
 using DataModel = Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;

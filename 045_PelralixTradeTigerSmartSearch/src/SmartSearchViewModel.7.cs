@@ -4,12 +4,10 @@ namespace Pelralix.TradeTiger.SmartSearch
     using System;
     using System.ComponentModel;
     using System.Linq;
-    using Pelralix.TradeTiger.DataModel.Module;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Global.UAT;
     using Pelralix.TradeTiger.OrderServices;
     using Pelralix.TradeTiger.DataModel;
-    using Pelralix.TradeTiger.Tools.Cache;
     using System.Diagnostics;
     using System.Data;
     using Pelralix.TradeTiger.CustomMessageBox;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.OrderServices.Stock;
 using Pelralix.TradeTiger.Tools;
 using System.Windows;
 using System.ComponentModel;

@@ -7,13 +7,12 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Expression.Interactivity.Core;
-using Pelralix.TradeTiger.CommonControls;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.ServiceClient;
 using Pelralix.TradeTiger.Tools;
 using Exception = System.Exception;
 using Pelralix.TradeTiger.CustomMessageBox;
+using GalaSoft.MvvmLight.Command;
 
 namespace Pelralix.TradeTiger.SmartSearch
 {
