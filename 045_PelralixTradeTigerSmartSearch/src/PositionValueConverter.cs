@@ -642,8 +642,14 @@ namespace Pelralix.TradeTiger.SmartSearch
     public partial class SearchCategoryConverter : IValueConverter
     {
         /// <summary>
-        /// Only ConvertBack is defined in this part of the partial class.
+        /// The category a search row is listed under (its module type) as the text shown; no value
+        /// shows nothing.
         /// </summary>
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value == null ? string.Empty : value.ToString();
+        }
+
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             throw new NotSupportedException();

@@ -22,28 +22,10 @@ using System.Windows.Threading;
 
 namespace Pelralix.TradeTiger.SmartSearch
 {
-  public class SmartSearchWindow : Window, IComponentConnector, IStyleConnector
+  public partial class SmartSearchWindow : Window
   {
     private SmartSearchViewModel _objViewModel;
     private Thread _updatePriceThread;
-    internal SmartSearchWindow winSmartSearch;
-    internal Border brdrSearchWindow;
-    internal Grid grdMainGrid;
-    internal ToggleButton tglSearch;
-    internal ExTextBox txtSearchBox;
-    internal Button btnSearch;
-    internal TextBlock txtSearchDiscriptor;
-    internal ToggleButton tglFilter;
-    internal ExTextBox txtFilter;
-    internal Popup tglPopup;
-    internal Popup popupFilterList;
-    internal TextBlock tbResultCount;
-    internal Button btnClearRecentSearch;
-    internal ScrollViewer svRecentSearch;
-    internal ItemsControl dgRecentSearch;
-    internal Popup popupFilter;
-    internal ListBox FilterList;
-    private bool _contentLoaded;
     private CQueue<Tick> pri = new CQueue<Tick>("SmartSearchPriceQueue");
 
     private SmartSearchWindow()
@@ -843,105 +825,6 @@ namespace Pelralix.TradeTiger.SmartSearch
       {
         this._updatePriceThread = value;
       }
-    }
-
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-    public void InitializeComponent()
-    {
-      if (this._contentLoaded)
-        return;
-      this._contentLoaded = true;
-      Uri resourceLocator = new Uri("/Pelralix.TradeTiger.SmartSearch;component/smartsearch/smartsearchwindow.xaml", UriKind.Relative);
-      Application.LoadComponent((Window) this, resourceLocator);
-    }
-
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-    internal Delegate _CreateDelegate(Type delegateType, string handler)
-    {
-      return Delegate.CreateDelegate(delegateType, (object) this, handler);
-    }
-
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-    [EditorBrowsable(EditorBrowsableState.Never)]
-    [DebuggerNonUserCode]
-    void IComponentConnector.Connect(int connectionId, object target)
-    {
-      switch (connectionId)
-      {
-        case 1:
-          this.winSmartSearch = (SmartSearchWindow) target;
-          ((UIElement) this.winSmartSearch).MouseLeftButtonDown += new MouseButtonEventHandler(this.Window_MouseLeftButtonDown);
-          ((UIElement) this.winSmartSearch).PreviewKeyDown += new KeyEventHandler(this.SmartSearchControl_PreviewKeyDown);
-          break;
-        case 4:
-          this.brdrSearchWindow = (Border) target;
-          break;
-        case 5:
-          this.grdMainGrid = (Grid) target;
-          break;
-        case 6:
-          this.tglSearch = (ToggleButton) target;
-          break;
-        case 7:
-          this.txtSearchBox = (ExTextBox) target;
-          break;
-        case 8:
-          this.btnSearch = (Button) target;
-          break;
-        case 9:
-          this.txtSearchDiscriptor = (TextBlock) target;
-          break;
-        case 10:
-          this.tglFilter = (ToggleButton) target;
-          break;
-        case 11:
-          this.txtFilter = (ExTextBox) target;
-          break;
-        case 12:
-          this.tglPopup = (Popup) target;
-          break;
-        case 13:
-          this.popupFilterList = (Popup) target;
-          break;
-        case 14:
-          this.tbResultCount = (TextBlock) target;
-          break;
-        case 15:
-          this.btnClearRecentSearch = (Button) target;
-          break;
-        case 16:
-          this.svRecentSearch = (ScrollViewer) target;
-          break;
-        case 17:
-          this.dgRecentSearch = (ItemsControl) target;
-          break;
-        case 18:
-          this.popupFilter = (Popup) target;
-          break;
-        case 19:
-          this.FilterList = (ListBox) target;
-          break;
-        default:
-          this._contentLoaded = true;
-          break;
-      }
-    }
-
-    [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-    [EditorBrowsable(EditorBrowsableState.Never)]
-    [DebuggerNonUserCode]
-    void IStyleConnector.Connect(int connectionId, object target)
-    {
-      if (connectionId != 2)
-      {
-        if (connectionId != 3)
-          return;
-        ((ButtonBase) target).Click += new RoutedEventHandler(this.btnNext_Click);
-      }
-      else
-        ((ButtonBase) target).Click += new RoutedEventHandler(this.btnPrev_Click);
     }
   }
 }
