@@ -97,4 +97,15 @@ namespace Pelralix.TradeTiger.SmartSearch
             }
         }
     }
+
+    /// <summary>
+    /// The trading API's texts the search views compare and log with: the separator of a log line's
+    /// parts and the order types as the API names them (upper case).
+    /// </summary>
+    internal static class TTApiConstants
+    {
+        public const string Delimeter = " : ";
+        public const string OrderType_Market = "MARKET";
+        public const string OrderType_Limit = "LIMIT";
+    }
 }
