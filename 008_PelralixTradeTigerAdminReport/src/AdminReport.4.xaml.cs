@@ -178,7 +178,7 @@ namespace Pelralix.TradeTiger.AdminReport
                         if (drSelected == null)
                         {
                             // No item is selected in Report
-                            CMessageBox.Show(Constants.GridReportEmpty, Constants.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.ButtonOk);
+                            CMessageBox.Show(Constants.GridReportEmpty, Constants.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return;
                         }
 
@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger.AdminReport
                         // order. Sell in this method makes neither check.
                         if (!Utility.IsMarketOpen(drSelected[MCon._str_colExchange].ToString()))
                         {
-                            CMessageBox.Show(Constants.MarketClosed, Utility.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.ButtonOk);
+                            CMessageBox.Show(Constants.MarketClosed, Utility.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return;
                         }
                         if (drSelected[MCon._str_colExchange].ToString() == Constants.NSE || drSelected[MCon._str_colExchange].ToString() == Constants.BSE)
@@ -421,7 +421,7 @@ namespace Pelralix.TradeTiger.AdminReport
                         // rows are still cancelled afterwards.
                         if (blnMtfFound)
                         {
-                            CMessageBox.Show(Constants.MtfOrderCancelNotAllowed, Constants.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.ButtonOk);
+                            CMessageBox.Show(Constants.MtfOrderCancelNotAllowed, Constants.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         }
                         if (lstCancelRows.Count > 0)
                         {
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger.AdminReport
                         }
                         // The NoOrdersToCancel message appears only when every visible row was
                         // MTF-skipped or blocked.
-                        CMessageBox.Show(Constants.NoOrdersToCancel, Constants.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.ButtonOk);
+                        CMessageBox.Show(Constants.NoOrdersToCancel, Constants.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case ReportOptions.ScripInfo:
                         if (IsReportBusy())
@@ -456,7 +456,7 @@ namespace Pelralix.TradeTiger.AdminReport
                                 this.DisplayReport(ReportsName.ScripInfoDerivativeReport, drSelected.ToDataRow(), true);
                             break;
                         }
-                        CMessageBox.Show(Constants.InvalidScripToken, Constants.ScripInfoTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.ButtonOk);
+                        CMessageBox.Show(Constants.InvalidScripToken, Constants.ScripInfoTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case ReportOptions.MarketPicture:
                         if (IsReportBusy())
@@ -489,7 +489,7 @@ namespace Pelralix.TradeTiger.AdminReport
                         {
                             if (drSelected.ToDataRow()[MCon._str_colExchangeOrderNo] == null || drSelected.ToDataRow()[MCon._str_colExchangeOrderNo].ToString() == string.Empty || drSelected.ToDataRow()[MCon._str_colExchangeOrderNo].ToString() == Constants.Zero)
                             {
-                                CMessageBox.Show(Constants.OrderDetailsNotAvailable, Utility.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.ButtonOk);
+                                CMessageBox.Show(Constants.OrderDetailsNotAvailable, Utility.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return;
                             }
                         }

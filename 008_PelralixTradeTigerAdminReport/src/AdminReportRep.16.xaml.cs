@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.AdminReport
             view.ExportToXls(saveFileDialog.FileName, xlsExportOptions);
             // The success message is modal, so the layout is restored only after the user closes
             // it.
-            Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Report exported successfully.", Pelralix.TradeTiger.Global.Constants.ProductName, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+            Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Report exported successfully.", Pelralix.TradeTiger.Global.Constants.ProductName, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
             view.AllowBestFit = true;
             // The headers and the fixed first column are set again after the layout is restored.
             // They therefore always match the default column setup, whatever the saved layout

@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger.AdminReport
                                 msg = "This order can not be cancelled.";
                                 break;
                         }
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult Result = Tools.ShowMessage.ShowConfirmationMessageBox(msg, "Pelralix Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult Result = Tools.ShowMessage.ShowConfirmationMessageBox(msg, "Pelralix Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         bool SetTableViewBusy = BaseClass.SetTableViewBusy(gv);
                     }
                     return null;
@@ -88,7 +88,7 @@ namespace Pelralix.TradeTiger.AdminReport
                                 plan = TSPDetails.GetPlanInfoFromplanCode(drOrder);
                             else if (Convert.ToString(drOrder["LEXSTRATEGYID"]) == "0")
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult Result = Tools.ShowMessage.ShowConfirmationMessageBox("This Order can not be " + e.ToString() + " : Invalid Strategy Id.", "Pelralix Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult Result = Tools.ShowMessage.ShowConfirmationMessageBox("This Order can not be " + e.ToString() + " : Invalid Strategy Id.", "Pelralix Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return null;
                             }
                             else
@@ -382,7 +382,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     case "EXCH_4":
                     case "EXCH_5":
                     case "EXCH_6":
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult Result = Tools.ShowMessage.ShowConfirmationMessageBox("Order can not be updated for exchange : " + oOrderInfo.Exchange, "Pelralix Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult Result = Tools.ShowMessage.ShowConfirmationMessageBox("Order can not be updated for exchange : " + oOrderInfo.Exchange, "Pelralix Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return null;
                 }
     
@@ -460,12 +460,12 @@ namespace Pelralix.TradeTiger.AdminReport
                 }
                 if (oOrderInfo.OrderQty <= 0)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult Result = Tools.ShowMessage.ShowConfirmationMessageBox("Please enter valid quantity!", "Pelralix Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult Result = Tools.ShowMessage.ShowConfirmationMessageBox("Please enter valid quantity!", "Pelralix Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return null;
                 }
                 if (string.IsNullOrEmpty(oOrderInfo.ScripCode))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult Result = Tools.ShowMessage.ShowConfirmationMessageBox("Invalid scrip code!", "Pelralix Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult Result = Tools.ShowMessage.ShowConfirmationMessageBox("Invalid scrip code!", "Pelralix Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return null;
                 }
 

@@ -208,12 +208,12 @@ namespace Pelralix.TradeTiger.AdminReport
                     case ExchangeDescription.BSE:
                         if (MarketData.ReverseBCScripMaster.Get(scripName))
                             return true;
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.MessageBox.Show("This Scrip Is Not Available In BSE Script Master.Pls Confirm Script Master Are Updated");
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("This Scrip Is Not Available In BSE Script Master.Pls Confirm Script Master Are Updated");
                         break;
                     case ExchangeDescription.NSE:
                         if (MarketData.ReverseNCScripMaster.Get(scripName))
                             return true;
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result1 = CustomMessageBox.MessageBox.Show("This Scrip Is Not Available In NSE Script Master.Pls Confirm Script Master Are Updated");
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result1 = CustomMessageBox.CustomMessageBox.Show("This Scrip Is Not Available In NSE Script Master.Pls Confirm Script Master Are Updated");
                         break;
                 }
                 return false;
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult resul = CustomMessageBox.MessageBox.Show(("Cannot make Square off due to no live orders"), ("Info"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult resul = CustomMessageBox.CustomMessageBox.Show(("Cannot make Square off due to no live orders"), ("Info"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                 }
             }
             catch (Exception ex)
@@ -253,7 +253,7 @@ namespace Pelralix.TradeTiger.AdminReport
             //check admin preference
             if (!IsControlTradeEnabled(LocConstants.CHL_ADMIN))
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.MessageBox.Show("Admin preference to enable control trade is disabled", "Info", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Admin preference to enable control trade is disabled", "Info", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                 return false;
             }
 
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.AdminReport
             // re-pin columns only while a row is selected.
             if (dy.SelectedItem != null)
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult resul = CustomMessageBox.MessageBox.Show("Please Unselect Grid Records & Try Again.", "Info", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult resul = CustomMessageBox.CustomMessageBox.Show("Please Unselect Grid Records & Try Again.", "Info", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                 return false;
             }
 
@@ -361,7 +361,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 // A locked terminal blocks square-off and control trade before any row is read.
                 if (Constants.IsTerminalLocked)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.MessageBox.Show("Square Off/Control Trade cannot be performed, Terminal is locked.", ApplicationConstants.TITLE_REPORTS, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Square Off/Control Trade cannot be performed, Terminal is locked.", ApplicationConstants.TITLE_REPORTS, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                     return;
                 }
 
@@ -401,7 +401,7 @@ namespace Pelralix.TradeTiger.AdminReport
                     {
                         if (orderType == Constants.OrderType.AdminSquareOff)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result1 = CustomMessageBox.MessageBox.Show("Request Is Already Raised,Please Check CXL/Modify Report.", "Info", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result1 = CustomMessageBox.CustomMessageBox.Show("Request Is Already Raised,Please Check CXL/Modify Report.", "Info", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             // CommitEditing ends any cell edit left open on the focused row.
                             var temp = gv.CommitEditing();
                         }
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 }
                 try
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.MessageBox.Show("Do You Want To Pull Back The Order?", "Confirmation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Do You Want To Pull Back The Order?", "Confirmation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                     // Both Cancel and No count as a refusal, so any result other than OK stops
                     // here.
                     if (result == CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel || result == CustomMessageBox.CustomMessageBox.MessageBoxResult.No) return;
@@ -516,7 +516,7 @@ namespace Pelralix.TradeTiger.AdminReport
                             }
                             else
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result1 = CustomMessageBox.MessageBox.Show("Admin preference to enable control trade is disabled", "Info", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result1 = CustomMessageBox.CustomMessageBox.Show("Admin preference to enable control trade is disabled", "Info", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                 var temp = gv.CommitEditing();
                             }
                         }

@@ -87,8 +87,8 @@ namespace Pelralix.TradeTiger.AdminReport
                                 // (auto width off) until the user closes it.
                                 var value = CustomMessageBox.CustomMessageBox.Show("OrderBook Successfully Exported.", Constants.ApplicationName,
                                                      CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                                                     CustomMessageBox.CustomMessageBox.MessageBoxIcon.Tick,
-                                                     CustomMessageBox.CustomMessageBox.SetButtonFocus.YesOrOK);
+                                                     CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
+                                                     CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 // If ExportToXls throws, these two lines are skipped and the grid
                                 // keeps PrintAutoWidth off with the saved layout unapplied.
                                 tv.PrintAutoWidth = true;
@@ -169,7 +169,7 @@ namespace Pelralix.TradeTiger.AdminReport
                             case OrderType.Regular: message = "This order cannot be modified in its current status."; break;
                             case OrderType.None: break;
                         }
-                        var value = CustomMessageBox.CustomMessageBox.Show(message, "Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Tick, CustomMessageBox.CustomMessageBox.SetButtonFocus.YesOrOK);
+                        var value = CustomMessageBox.CustomMessageBox.Show(message, "Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     }
                     return false;
                 }
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 {
                     if (orderType == OrderType.Regular)
                     {
-                        var value = CustomMessageBox.CustomMessageBox.Show("This order cannot be modified in its current status.", "Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Tick, CustomMessageBox.CustomMessageBox.SetButtonFocus.YesOrOK);
+                        var value = CustomMessageBox.CustomMessageBox.Show("This order cannot be modified in its current status.", "Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     }
                     return;
 
@@ -353,7 +353,7 @@ namespace Pelralix.TradeTiger.AdminReport
                             }
                             else
                             {
-                                var value = CustomMessageBox.CustomMessageBox.Show("Order modification is not available.", "Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Tick, CustomMessageBox.CustomMessageBox.SetButtonFocus.YesOrOK);
+                                var value = CustomMessageBox.CustomMessageBox.Show("Order modification is not available.", "Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             }
 
                         }

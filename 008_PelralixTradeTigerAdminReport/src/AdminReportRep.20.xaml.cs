@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.AdminReport
                                 // the user is told and nothing is sent.
                                 if (dataRowView.Row["ActionType"].ToString() == "BO" || dataRowView.Row["ActionType"].ToString() == "CO")
                                 {
-                                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxShow("Modification is not allowed for this order.", "Admin  Report", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.YesButton);
+                                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Modification is not allowed for this order.", "Admin  Report", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return;
                                 }
                                 // Unlike Add, Modify always passes true as the last argument to D.
@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 }
                 // The request type is placed straight in front of the message text, with no space
                 // between them.
-                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxShow(DealerRequestType + "Current filter can not be applied.", "Admin  Report", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.YesButton);
+                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(DealerRequestType + "Current filter can not be applied.", "Admin  Report", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 return false;
             }
             catch (Exception ex)

@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.AdminReport
                             if (Convert.ToString(dr["TslModifyTagForGTT"]) == "N/A")
                             {
                                 CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowNew(ResourceHelper.GetString("EQ_tslmsg_6") + ordType.ToString() + ResourceHelper.GetString("EQ_tslmsg_15"), ResourceHelper.GetString("EQ_CST_MBOX_Caption_01"),
-                                    CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return null;
                             }
                         }
@@ -506,7 +506,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult msgboxResult1 = CustomMessageBox.CustomMessageBox.ShowNew(message,
                         ResourceHelper.GetString("EQ_CST_MBOX_Caption_01"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                 }
                 else

@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.AdminReport
       // outer try and shows the save-error box.
       if (table != null && table.Rows.Count == 0)
       {
-        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Constants.M_NoRecordsMessage, Constants.M_SKTraderPlus, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Asterisk, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Constants.M_NoRecordsMessage, Constants.M_SKTraderPlus, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Asterisk, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
       }
       else
       {
@@ -49,7 +49,7 @@ namespace Pelralix.TradeTiger.AdminReport
         }
         catch (IOException ex)
         {
-          Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Constants.M_TradeFileAlreadyOpen, Constants.M_SKTraderPlus, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+          Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Constants.M_TradeFileAlreadyOpen, Constants.M_SKTraderPlus, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
           return;
         }
         catch (Exception ex)

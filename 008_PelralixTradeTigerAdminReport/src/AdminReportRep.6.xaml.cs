@@ -254,7 +254,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 //if Report is already getting processed, confirms user about required action
                 if (ReportHandlingProcessStart)
                 {
-                    if (CustomMessageBox.CustomMessageBox.Show("Alert", "Report is getting processed, do you want to stop and reprocess ", CustomMessageBox.CustomMessageBox.MessageBoxButton.OkCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Cancel) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel)
+                    if (CustomMessageBox.CustomMessageBox.Show("Alert", "Report is getting processed, do you want to stop and reprocess ", CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel)
                         return;
 
                     bool isAllGroupRefreshed = tvAdminReport.CommitEditing();
@@ -455,7 +455,7 @@ namespace Pelralix.TradeTiger.AdminReport
                         {
                             if (string.IsNullOrEmpty(txtRightUpfrontExposure.Text))
                             {
-                                CustomMessageBox.CustomMessageBox.Show("Admin Report", AdminReportCommon.GetBlankValueMessage(), CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Cancel);
+                                CustomMessageBox.CustomMessageBox.Show("Admin Report", AdminReportCommon.GetBlankValueMessage(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                                 ReportHandlingProcessStart = false;
                                 return;
                             }
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger.AdminReport
                         {
                             if (string.IsNullOrEmpty(txtRightUpfrontExposure.Text))
                             {
-                                CustomMessageBox.CustomMessageBox.Show("Admin Report", AdminReportCommon.GetBlankValueMessage(), CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Cancel);
+                                CustomMessageBox.CustomMessageBox.Show("Admin Report", AdminReportCommon.GetBlankValueMessage(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                                 ReportHandlingProcessStart = false;
                                 return;
                             }

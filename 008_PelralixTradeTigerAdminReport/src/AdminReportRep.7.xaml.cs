@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger.AdminReport
                             // as missing. The text is sent as-is in Remarks further down.
                             if (((fh.Text as string) == null) || (((fh.Text as string) as string).Trim().Length == 0))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please add remarks.", "Dealer Desk", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please add remarks.", "Dealer Desk", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return;
                             }
                             // The cap is the row's RequestQuantity. A DBNull or null cell converts
@@ -70,14 +70,14 @@ namespace Pelralix.TradeTiger.AdminReport
                             // for example, is refused here.
                             if (mTransferQty < 1)
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Transfer quantity is Invalid.", "Dealer Desk", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Transfer quantity is Invalid.", "Dealer Desk", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return;
                             }
                             // The transfer may equal the requested quantity but never exceed it.
                             // With a request of 100, a transfer of 100 passes and 101 is refused.
                             if (mTransferQty > mQty)
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Transfer quantity can’t be more than Request qty.", "Dealer Desk", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Transfer quantity can’t be more than Request qty.", "Dealer Desk", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return;
                             }
                             // 1141 marks a margin-bound movement in the header and the request
@@ -152,12 +152,12 @@ namespace Pelralix.TradeTiger.AdminReport
                 double mTransferQty = (ff.Text as string).ToDouble();
                 if (mTransferQty < 1)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Transfer quantity is Invalid.", "Dealer Desk", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Transfer quantity is Invalid.", "Dealer Desk", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
                 if (mTransferQty > mQty)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Transfer quantity can’t be more than Request qty.", "Dealer Desk", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Transfer quantity can’t be more than Request qty.", "Dealer Desk", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
                 // 1142 is the Margin-to-DP counterpart of 1141. It is used both as the message

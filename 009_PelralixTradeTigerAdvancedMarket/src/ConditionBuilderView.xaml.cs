@@ -1395,7 +1395,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
         {
             try
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(commanWarningValue, "Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult results = CustomMessageBox.CustomMessageBox.Show(commanWarningValue, "Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 StringBuilder sbnew = new StringBuilder();
                 if (EquationgivenList != null)
                 {
@@ -1746,7 +1746,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
 
         private void Note_Click(object sender, RoutedEventArgs e)
         {
-            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(GlobalConstants.sConditionNoteMsg, GlobalConstants.sConditionNoteTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(GlobalConstants.sConditionNoteMsg, GlobalConstants.sConditionNoteTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
         }
     }
 }

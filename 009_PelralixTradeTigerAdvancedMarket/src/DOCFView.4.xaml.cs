@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 }
                 catch (Exception exception)
                 {
-                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("There should atleast one ms office excel to export file", "DOCF", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.CLOSE, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.ERROR);
+                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("There should atleast one ms office excel to export file", "DOCF", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.Close, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                     return;
                 }
                 try
@@ -312,15 +312,15 @@ namespace Pelralix.TradeTiger.AdvancedMarketSummary
                 return;
             if (documentdata.MarketSegment == Exchange.BSE_CM.ToString() || documentdata.MarketSegment == Exchange.BSE_FO.ToString())
             {
-                var res = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Please refer Accord 1 in the cell instrument", "Documentation", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.CLOSE, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.ERROR);
+                var res = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Please refer Accord 1 in the cell instrument", "Documentation", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.Close, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
             }
             else if (documentdata.MarketSegment == Exchange.NSE_CM.ToString() || documentdata.MarketSegment == Exchange.NSE_FO.ToString())
             {
-                var res = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Please refer Accord 2 in the cell instrument", "Documentation", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.CLOSE, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.ERROR);
+                var res = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Please refer Accord 2 in the cell instrument", "Documentation", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.Close, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
             }
             else if (documentdata.MarketSegment == Exchange.MCX.ToString() || documentdata.MarketSegment == Exchange.MCXSX.ToString())
             {
-                var res = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Please refer Accord 3 in the cell instrument", "Documentation", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.CLOSE, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.ERROR);
+                var res = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Please refer Accord 3 in the cell instrument", "Documentation", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.Close, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
             }
         }
 

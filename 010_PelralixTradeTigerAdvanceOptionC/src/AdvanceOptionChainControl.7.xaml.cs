@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(string.Concat(lblTitle, "Strategy with Same Name Already Exits !."), "Duplicate Strategy", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK_Button);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(string.Concat(lblTitle, "Strategy with Same Name Already Exits !."), "Duplicate Strategy", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
             }
         }
@@ -373,7 +373,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
                 else if (aw.Count == 3)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult limitResult = CustomMessageBox.CustomMessageBox.Show(CustomMessage.CustomMessage.GetStringFromResource("LimitMsg"), CustomMessage.CustomMessage.GetStringFromResource("Info"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK_Button);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult limitResult = CustomMessageBox.CustomMessageBox.Show(CustomMessage.CustomMessage.GetStringFromResource("LimitMsg"), CustomMessage.CustomMessage.GetStringFromResource("Info"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
 

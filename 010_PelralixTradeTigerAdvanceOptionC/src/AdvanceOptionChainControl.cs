@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 // terminal builds and sends nothing.
                 if (Constants.IsTerminalLocked)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Terminal is in locked state,please contact administrator for unlock. ", "", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Terminal is in locked state,please contact administrator for unlock. ", "", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     // While the terminal is locked this returns null, not an empty list, after the
                     // warning, so no leg is built or sent. Callers must handle a null result as
                     // well as an empty one.
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                             // below is skipped, nothing is submitted.
                             if (orderInfoList.Count == 0)
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult2 = CustomMessageBox.CustomMessageBox.Show("Buy / Sell order button clicked is not configured in system settings.\nPlease contact Pelralix Trade Connect,system admin for more detail.", "", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult2 = CustomMessageBox.CustomMessageBox.Show("Buy / Sell order button clicked is not configured in system settings.\nPlease contact Pelralix Trade Connect,system admin for more detail.", "", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             }
                         }
                         break;

@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.AlertToTrade
                     // its own.
                     if (string.IsNullOrWhiteSpace(txtAlertMsg.Text))
                     {
-                        CustomMessageBox.CustomMessageBox.Show(ResourceConstants.ENTER_ALERT_TITLE, ResourceConstants.ENTER_ALERT_TEXT, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,  CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceConstants.ENTER_ALERT_TITLE, ResourceConstants.ENTER_ALERT_TEXT, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,  CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         txtAlertMsg.Focus();
                         return;
                     }

@@ -28,12 +28,12 @@ namespace Pelralix.TradeTiger.BulkOrder
                 UpdateModelList();
                 if (selectedOrderList.Count < 1)
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Please Select atleast one symbol for upload order", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                    CustomMessageBox.CustomMessageBox.Show("Please Select atleast one symbol for upload order", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 if (selectedOrderList.Count > UploadLimitHelper.SelectedOrderUploadLimit())
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Selected orders exceed the allowed upload limit.", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                    CustomMessageBox.CustomMessageBox.Show("Selected orders exceed the allowed upload limit.", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 isAllAuthorized = true;
@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         {
                             if (!(bool)BulkOrderList.GetCellValue(i, "chkUpload"))
                             {
-                                CustomMessageBox.CustomMessageBox.Show("You have to select atleast one record for Upload file.", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                CustomMessageBox.CustomMessageBox.Show("You have to select atleast one record for Upload file.", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             }
                             if (transactionType.Length == 0)
@@ -56,14 +56,14 @@ namespace Pelralix.TradeTiger.BulkOrder
                             {
                                 if (BulkOrderList.GetCellValue(i, "TransactionType").ToString().ToUpper() != transactionType.ToUpper())
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("You can not upload different transaction type order at same time", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                    CustomMessageBox.CustomMessageBox.Show("You can not upload different transaction type order at same time", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                                 if (BulkOrderList.GetCellValue(i, "Segment").ToString() == "FUTURE")
                                 {
                                     if (transactionType.ToUpper() != "SELL")
                                     {
-                                        CustomMessageBox.CustomMessageBox.Show("Transaction type for F&O order should be 'SELL'", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                        CustomMessageBox.CustomMessageBox.Show("Transaction type for F&O order should be 'SELL'", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         return false;
                                     }
                                 }
@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             }
                             else if (BulkOrderList.GetCellValue(i, "Exchange").ToString().ToUpper() != exchange)
                             {
-                                CustomMessageBox.CustomMessageBox.Show("You can not upload multiple exchange Segment", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                CustomMessageBox.CustomMessageBox.Show("You can not upload multiple exchange Segment", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             }
                             string selectedProduct = BulkOrderList.GetCellValue(i, "Product").ToString().ToUpper();
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                         isBTPlusPromptShown = true;
                                         if (Common.IsEMFActivated())
                                         {
-                                            CustomMessageBox.CustomMessageBox.Show(MessageInfo.StopEMFActivateMsg, MessageInfo.StopEMFActivateTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                            CustomMessageBox.CustomMessageBox.Show(MessageInfo.StopEMFActivateMsg, MessageInfo.StopEMFActivateTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             BulkOrderList.SetCellValue(i, "checkboxHeader", false);
                                             UATModuleOpenTracker moduleOpenTracker = new UATModuleOpenTracker(TTUserTracking.BulkOrderStopEMF);
                                             moduleOpenTracker.LayoutName = "";
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                                     if (ActivateBTPlus())
                                                     {
                                                         Common.RefreshUserOptions();
-                                                        CustomMessageBox.CustomMessageBox.Show("BTPlus product activated successfully.", "BTPlus Activation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                                        CustomMessageBox.CustomMessageBox.Show("BTPlus product activated successfully.", "BTPlus Activation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                                     }
                                                     else
                                                     {
@@ -147,7 +147,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             double.TryParse(BulkOrderList.GetCellValue(i, "Price").ToString(), out marketPrice);
                             if (marketPrice != 0)
                             {
-                                CustomMessageBox.CustomMessageBox.Show("Price should be zero for market order.", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                CustomMessageBox.CustomMessageBox.Show("Price should be zero for market order.", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             }
                         }
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             double.TryParse(BulkOrderList.GetCellValue(i, "Price").ToString(), out limitPrice);
                             if (limitPrice == 0)
                             {
-                                CustomMessageBox.CustomMessageBox.Show("Price should be greater than zero.", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                CustomMessageBox.CustomMessageBox.Show("Price should be greater than zero.", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             }
                         }
@@ -166,23 +166,23 @@ namespace Pelralix.TradeTiger.BulkOrder
                         {
                             if (transactionType.ToUpper() != "SELL")
                             {
-                                CustomMessageBox.CustomMessageBox.Show("Transaction type for F&O order should be 'SELL'", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                CustomMessageBox.CustomMessageBox.Show("Transaction type for F&O order should be 'SELL'", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             }
                         }
                         if (qty <= 0)
                         {
-                            CustomMessageBox.CustomMessageBox.Show("Quantity should be greater than zero.", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                            CustomMessageBox.CustomMessageBox.Show("Quantity should be greater than zero.", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                         if (!productTypeList.Contains(productType))
                         {
-                            CustomMessageBox.CustomMessageBox.Show("BulkOrderComposer_IsAllValidated_InValidExchangeName", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                            CustomMessageBox.CustomMessageBox.Show("BulkOrderComposer_IsAllValidated_InValidExchangeName", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                         if (!transactionTypeValue.Contains(transactionTypeValue))
                         {
-                            CustomMessageBox.CustomMessageBox.Show("BulkOrderComposer_IsAllValidated_InvalidExchange", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                            CustomMessageBox.CustomMessageBox.Show("BulkOrderComposer_IsAllValidated_InvalidExchange", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                         switch (Common.CurrentClient)
@@ -190,7 +190,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             case User.Retail:
                                 if (UserInfo.ClientCode != BulkOrderList.GetCellValue(i, "ClientCode").ToString())
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("err_InvalidSeg", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                    CustomMessageBox.CustomMessageBox.Show("err_InvalidSeg", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                                 break;
@@ -213,7 +213,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             case "IC":
                                 if (productType.ToUpper() == "MTF")
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("MTF product is not allowed for commodity exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                    CustomMessageBox.CustomMessageBox.Show("MTF product is not allowed for commodity exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                                 if (Common.ContainsIC(UserInfo.dicUserOption, "AMO_COMMODITY"))
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                     {
                                         if (!Common.IsCommodityAMOAllowed())
                                         {
-                                            CustomMessageBox.CustomMessageBox.Show("AMO orders are not allowed at this time for commodity exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                            CustomMessageBox.CustomMessageBox.Show("AMO orders are not allowed at this time for commodity exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return false;
                                         }
                                     }
@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 {
                                     if (BulkOrderList.GetCellValue(i, "OrderType").ToString().ToUpper() == "MARKET")
                                     {
-                                        CustomMessageBox.CustomMessageBox.Show("Market order is not allowed for this instrument.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                        CustomMessageBox.CustomMessageBox.Show("Market order is not allowed for this instrument.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         return false;
                                     }
                                 }
@@ -248,17 +248,17 @@ namespace Pelralix.TradeTiger.BulkOrder
                                     upperQty = qty + (lotSize - remainder);
                                     if (lowerQty == decimal.Zero)
                                     {
-                                        CustomMessageBox.CustomMessageBox.Show("Quantity must be multiple of Lot Size - '" + lotSize.ToString() + "' for " + symbol + ".", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                        CustomMessageBox.CustomMessageBox.Show("Quantity must be multiple of Lot Size - '" + lotSize.ToString() + "' for " + symbol + ".", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         return false;
                                     }
-                                    CustomMessageBox.CustomMessageBox.Show("Quantity must be multiple of lot size. Enter either " + lowerQty.ToString() + " or " + upperQty.ToString() + "' for " + symbol + ".", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                    CustomMessageBox.CustomMessageBox.Show("Quantity must be multiple of lot size. Enter either " + lowerQty.ToString() + " or " + upperQty.ToString() + "' for " + symbol + ".", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                                 if (validity.Length <= 0)
                                 {
                                     if (!validityTypeList.Contains(validity))
                                     {
-                                        CustomMessageBox.CustomMessageBox.Show("Invalid validity type.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                        CustomMessageBox.CustomMessageBox.Show("Invalid validity type.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         return false;
                                     }
                                 }
@@ -271,7 +271,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                             DateTime gtdDate = Convert.ToDateTime(BulkOrderList.GetCellValue(i, "GTDDate").ToString());
                                             if (Common.IsExchangeHoliday(exchange, gtdDate.ToString("dd-MMM-yyyy").Trim()))
                                             {
-                                                CustomMessageBox.CustomMessageBox.Show("BulkOrderComposer_IsAllValidated_CannotPlaceOrderOnNonTradingHoliday", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                                CustomMessageBox.CustomMessageBox.Show("BulkOrderComposer_IsAllValidated_CannotPlaceOrderOnNonTradingHoliday", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                                 return false;
                                             }
                                         }
@@ -280,7 +280,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 catch (Exception ex)
                                 {
                                     GeneralEvents.Reference.WriteLog("Exception in GTD date validation", ex.ToString());
-                                    CustomMessageBox.CustomMessageBox.Show("Invalid GTD date for " + symbol + ".", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                    CustomMessageBox.CustomMessageBox.Show("Invalid GTD date for " + symbol + ".", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                                 break;
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             case "NFO":
                                 if (productType.ToUpper() == "MTF")
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("MTF product is not allowed for derivative exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                    CustomMessageBox.CustomMessageBox.Show("MTF product is not allowed for derivative exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                                 if (Common.ContainsIC(UserInfo.dicUserOption, "AMO_NSE_DERIVATIVE"))
@@ -297,7 +297,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                     {
                                         if (!Common.IsNSEDerivativeAMOAllowed())
                                         {
-                                            CustomMessageBox.CustomMessageBox.Show("AMO orders are not allowed at this time for derivative exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                            CustomMessageBox.CustomMessageBox.Show("AMO orders are not allowed at this time for derivative exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return false;
                                         }
                                     }
@@ -316,16 +316,16 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 upperQty = qty + (lotSize - remainder);
                                 if (lowerQty == decimal.Zero)
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("Quantity must be multiple of Lot Size - '" + lotSize.ToString() + "' for " + symbol + ".", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                    CustomMessageBox.CustomMessageBox.Show("Quantity must be multiple of Lot Size - '" + lotSize.ToString() + "' for " + symbol + ".", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
-                                CustomMessageBox.CustomMessageBox.Show("Quantity must be multiple of lot size. Enter either " + lowerQty.ToString() + " or " + upperQty.ToString() + "' for " + symbol + ".", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                CustomMessageBox.CustomMessageBox.Show("Quantity must be multiple of lot size. Enter either " + lowerQty.ToString() + " or " + upperQty.ToString() + "' for " + symbol + ".", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             case "RN":
                             case "CD":
                                 if (productType.ToUpper() == "MTF")
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("MTF product is not allowed for currency exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                    CustomMessageBox.CustomMessageBox.Show("MTF product is not allowed for currency exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                                 instrumentType = GetInstrumentType(exchange, symbol);
@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                     {
                                         if (BulkOrderList.GetCellValue(i, "OrderType").ToString().ToUpper() == "MARKET")
                                         {
-                                            CustomMessageBox.CustomMessageBox.Show("Market order is not allowed for this instrument.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                            CustomMessageBox.CustomMessageBox.Show("Market order is not allowed for this instrument.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return false;
                                         }
                                     }
@@ -344,14 +344,14 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 {
                                     break;
                                 }
-                                CustomMessageBox.CustomMessageBox.Show("No such script exists in the seleted exchange", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                CustomMessageBox.CustomMessageBox.Show("No such script exists in the seleted exchange", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 btnUploadOrder.Focus();
                                 return false;
                             case "BF":
                             case "BFO":
                                 if (productType.ToUpper() == "MTF")
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("MTF product is not allowed for this exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                    CustomMessageBox.CustomMessageBox.Show("MTF product is not allowed for this exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                                 if (Common.ContainsIC(UserInfo.dicUserOption, "AMO_BSE_DERIVATIVE"))
@@ -360,7 +360,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                     {
                                         if (!Common.IsBSEDerivativeAMOAllowed())
                                         {
-                                            CustomMessageBox.CustomMessageBox.Show("AMO orders are not allowed at this time for this exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                            CustomMessageBox.CustomMessageBox.Show("AMO orders are not allowed at this time for this exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return false;
                                         }
                                     }
@@ -379,10 +379,10 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 upperQty = qty + (lotSize - remainder);
                                 if (lowerQty == decimal.Zero)
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("Quantity must be multiple of Lot Size - '" + lotSize.ToString() + "' for " + symbol + ".", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                    CustomMessageBox.CustomMessageBox.Show("Quantity must be multiple of Lot Size - '" + lotSize.ToString() + "' for " + symbol + ".", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
-                                CustomMessageBox.CustomMessageBox.Show("Quantity must be multiple of lot size. Enter either " + lowerQty.ToString() + " or " + upperQty.ToString() + "' for " + symbol + ".", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                CustomMessageBox.CustomMessageBox.Show("Quantity must be multiple of lot size. Enter either " + lowerQty.ToString() + " or " + upperQty.ToString() + "' for " + symbol + ".", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             case "BC":
                             case "BSE":
@@ -392,7 +392,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                     {
                                         if (!Common.IsBSECashAMOAllowed())
                                         {
-                                            CustomMessageBox.CustomMessageBox.Show("AMO orders are not allowed at this time for cash exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                            CustomMessageBox.CustomMessageBox.Show("AMO orders are not allowed at this time for cash exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return false;
                                         }
                                     }
@@ -400,7 +400,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 lotSize = 1;
                                 if (MarketData.BCIndexMaster.Values.Where(index => index.ScripCode == symbol).Count() > 0)
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("Order cannot be placed on BSE index symbol.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                    CustomMessageBox.CustomMessageBox.Show("Order cannot be placed on BSE index symbol.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                                 if (BulkOrderList.GetCellValue(i, "Validity").ToString().ToUpper() != "gtd".ToUpperInvariant())
@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 {
                                     break;
                                 }
-                                CustomMessageBox.CustomMessageBox.Show(bseGtdResult.Item2, "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                CustomMessageBox.CustomMessageBox.Show(bseGtdResult.Item2, "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             case "NC":
                             case "NSE":
@@ -425,14 +425,14 @@ namespace Pelralix.TradeTiger.BulkOrder
                                     {
                                         if (!Common.IsNSECashAMOAllowed())
                                         {
-                                            CustomMessageBox.CustomMessageBox.Show("AMO orders are not allowed at this time for cash exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                            CustomMessageBox.CustomMessageBox.Show("AMO orders are not allowed at this time for cash exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return false;
                                         }
                                     }
                                 }
                                 if (MarketData.NCIndexMaster.Values.Where(index => index.ScripCode == symbol).Count() > 0)
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("Order cannot be placed on NSE index symbol.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                    CustomMessageBox.CustomMessageBox.Show("Order cannot be placed on NSE index symbol.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                                 if (BulkOrderList.GetCellValue(i, "Validity").ToString().ToUpper() != "gtd".ToUpperInvariant())
@@ -447,13 +447,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 {
                                     break;
                                 }
-                                CustomMessageBox.CustomMessageBox.Show(nseGtdResult.Item2, "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                CustomMessageBox.CustomMessageBox.Show(nseGtdResult.Item2, "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             case "RB":
                             case "BCD":
                                 if (productType.ToUpper() == "MTF")
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("MTF product is not allowed for BSE currency exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                    CustomMessageBox.CustomMessageBox.Show("MTF product is not allowed for BSE currency exchange.", "Bulk Order", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                                 instrumentType = GetInstrumentType(exchange, symbol);
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 {
                                     break;
                                 }
-                                CustomMessageBox.CustomMessageBox.Show("Market order is not allowed for this instrument.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                CustomMessageBox.CustomMessageBox.Show("Market order is not allowed for this instrument.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             default:
                                 lotSize = 1;
@@ -474,7 +474,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             currencyScripMaster = (CurrencyScripMaster)scripObject;
                             if (decimal.Parse(BulkOrderList.GetCellValue(i, "Price").ToString()) % (decimal.Parse(currencyScripMaster.TickSize) / new decimal(10000)) != decimal.Zero)
                             {
-                                CustomMessageBox.CustomMessageBox.Show("Price should be multiple of tick size.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                CustomMessageBox.CustomMessageBox.Show("Price should be multiple of tick size.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             }
                         }
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             currencyScripMaster = (CurrencyScripMaster)scripObject;
                             if (decimal.Parse(BulkOrderList.GetCellValue(i, "Price").ToString()) % (decimal.Parse(currencyScripMaster.TickSize) / new decimal(10000)) != decimal.Zero)
                             {
-                                CustomMessageBox.CustomMessageBox.Show("Price should be multiple of tick size.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                CustomMessageBox.CustomMessageBox.Show("Price should be multiple of tick size.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             }
                         }
@@ -495,7 +495,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             currencyScripMaster = (CurrencyScripMaster)scripObject;
                             if (decimal.Parse(BulkOrderList.GetCellValue(i, "TriggerPrice").ToString()) % (decimal.Parse(currencyScripMaster.TickSize) / new decimal(10000)) != decimal.Zero)
                             {
-                                CustomMessageBox.CustomMessageBox.Show("Trigger price should be multiple of tick size.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                CustomMessageBox.CustomMessageBox.Show("Trigger price should be multiple of tick size.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             }
                         }
@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             currencyScripMaster = (CurrencyScripMaster)scripObject;
                             if (decimal.Parse(BulkOrderList.GetCellValue(i, "TriggerPrice").ToString()) % (decimal.Parse(currencyScripMaster.TickSize) / new decimal(10000)) != decimal.Zero)
                             {
-                                CustomMessageBox.CustomMessageBox.Show("Trigger price should be multiple of tick size.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                                CustomMessageBox.CustomMessageBox.Show("Trigger price should be multiple of tick size.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return false;
                             }
                         }
@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         long disclosedQty = Convert.ToInt64(BulkOrderList.GetCellValue(i, "DisclosedQty").ToString());
                         if (float.Parse(BulkOrderList.GetCellValue(i, "TriggerPrice").ToString()) > 0f && disclosedQty > 0)
                         {
-                            CustomMessageBox.CustomMessageBox.Show("Disclosed quantity is not allowed for stop loss order of " + symbol, Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                            CustomMessageBox.CustomMessageBox.Show("Disclosed quantity is not allowed for stop loss order of " + symbol, Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                         if (disclosedQty > 0)
@@ -547,13 +547,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                         }
                         WriteErrorLog("msg_NotConvertToString" + stringBuilder);
                         WriteErrorLog("msg_ExceptionOccured" + exception1);
-                        CustomMessageBox.CustomMessageBox.Show("Invalid order details in row " + (i + 1) + ".", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                        CustomMessageBox.CustomMessageBox.Show("Invalid order details in row " + (i + 1) + ".", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return false;
                     }
                 }
                 if (!isAllAuthorized)
                 {
-                    CustomMessageBox.CustomMessageBox.Show("You are not authorized for some of the selected orders.", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnOK);
+                    CustomMessageBox.CustomMessageBox.Show("You are not authorized for some of the selected orders.", Common.SOFTWARENAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
             }
             catch (Exception exc)

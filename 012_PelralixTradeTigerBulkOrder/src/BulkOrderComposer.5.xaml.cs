@@ -260,7 +260,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                         CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show(GlobalConstants.ConfermationMessage, CommonUtility.Language,
                                             CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                             CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                                            CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+                                            CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     }
                                 }
                             }

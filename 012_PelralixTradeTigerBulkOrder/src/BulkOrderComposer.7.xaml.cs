@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     // The checkbox is reset before the message so the header never stays checked
                     // while no segment and rule are chosen.
                     chkSelectAllOrder.IsChecked = false;
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.SQUREOFF_AMO_SELECT, MessageInfo.GetSplitMessageDetails(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultYesNo);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.SQUREOFF_AMO_SELECT, MessageInfo.GetSplitMessageDetails(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     // Nothing is changed in the data when the selection is incomplete. Unchecking
                     // with no selection does not return here and falls through to the filter
                     // below.
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 }
                                 else
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.EnterValidDate, MessageInfo.GetSplitMessageDetails(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultYesNo);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.EnterValidDate, MessageInfo.GetSplitMessageDetails(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 }
 
                             }
@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                 {
                     if (gcBulkOrder.VisibleRowCount <= 0)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.BrokerageTaxes, MessageInfo.BrokerageTaxesTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultYesNo);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.BrokerageTaxes, MessageInfo.BrokerageTaxesTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
                     // The breakdown is computed for exactly one selected row; zero or several
@@ -458,12 +458,12 @@ namespace Pelralix.TradeTiger.BulkOrder
                         }
                         else
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.BrokerageTaxes, MessageInfo.BrokerageTaxesTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultYesNo);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.BrokerageTaxes, MessageInfo.BrokerageTaxesTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         }
                     }
                     else
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.ALLOW_SINGLE_ROW, MessageInfo.BrokerageTaxesTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Asterisk, CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultYesNo);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.ALLOW_SINGLE_ROW, MessageInfo.BrokerageTaxesTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Asterisk, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     }
                 }
             }
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger.BulkOrder
         {
             try
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.NotesBulkOrder, EQConstants.TTTITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultYesNo);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.NotesBulkOrder, EQConstants.TTTITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
             }
             catch (Exception ex)
             {

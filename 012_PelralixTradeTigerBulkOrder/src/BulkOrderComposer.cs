@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                 // any field is read so nothing else is validated without one.
                 if (Constants.SessionID == 0)
                 {
-                    CustomMessageBox.CustomMessageBox.ShowOKCancel("Invalid Session", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                    CustomMessageBox.CustomMessageBox.Show("Invalid Session", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                     return false;
                 }
                 // An empty value is written back to the grid as "0" through the cell, but e.E
@@ -44,32 +44,32 @@ namespace Pelralix.TradeTiger.BulkOrder
                 // pattern needs at least one digit.
                 if (e.D.Length == 0 || !regex.IsMatch(e.D))
                 {
-                    CustomMessageBox.CustomMessageBox.ShowOKCancel("Invalid Open Quantity", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                    CustomMessageBox.CustomMessageBox.Show("Invalid Open Quantity", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                     return false;
                 }
                 // Because regex2 matches an empty string, a blank open price passes this check.
                 if (!regex2.IsMatch(e.O))
                 {
-                    CustomMessageBox.CustomMessageBox.ShowOKCancel("Invalid Open Price", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                    CustomMessageBox.CustomMessageBox.Show("Invalid Open Price", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                     return false;
                 }
                 // Unlike the open price, a blank limit price is rejected explicitly, since regex2
                 // alone would let it through.
                 if (e.F.Length == 0 || !regex2.IsMatch(e.F))
                 {
-                    CustomMessageBox.CustomMessageBox.ShowOKCancel("Invalid Limit Price", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                    CustomMessageBox.CustomMessageBox.Show("Invalid Limit Price", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                     return false;
                 }
                 if (!regex.IsMatch(e.E))
                 {
-                    CustomMessageBox.CustomMessageBox.ShowOKCancel("Invalid Traded Quantity", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                    CustomMessageBox.CustomMessageBox.Show("Invalid Traded Quantity", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                     return false;
                 }
                 // At least one of the two fields must be filled. Their contents are not checked
                 // here.
                 if (e.L.Length == 0 && e.N.Length == 0)
                 {
-                    CustomMessageBox.CustomMessageBox.ShowOKCancel("Please enter Disc Quantity OR Disc Percent", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                    CustomMessageBox.CustomMessageBox.Show("Please enter Disc Quantity OR Disc Percent", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                     return false;
                 }
 
@@ -81,14 +81,14 @@ namespace Pelralix.TradeTiger.BulkOrder
                 {
                     if (CCF.A() != Constants.TradeStatus.Allowed)
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.ORDER_ENTRY_NOT_ALLOWED, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.ORDER_ENTRY_NOT_ALLOWED, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         return false;
                     }
                     // Each branch checks e.C against a different collection (g, h, i, l, j, k, m,
                     // n), so adding an order type also needs its own collection.
                     if (!g.Contains(e.C))
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.ADD_EQT_PRODUCT_TYPE, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.ADD_EQT_PRODUCT_TYPE, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
                         return false;
                     }
@@ -97,13 +97,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                 {
                     if (BCF.A() != Constants.TradeStatus.Allowed)
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.ORDER_ENTRY_NOT_ALLOWED_BUY, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.ORDER_ENTRY_NOT_ALLOWED_BUY, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
                         return false;
                     }
                     if (!h.Contains(e.C))
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.ADD_EQT_PRODUCT_TYPE, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.ADD_EQT_PRODUCT_TYPE, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
                         return false;
                     }
@@ -112,13 +112,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                 {
                     if (ACF.A() != Constants.TradeStatus.Allowed)
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.ORDER_ENTRY_NOT_ALLOWED_SELL, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.ORDER_ENTRY_NOT_ALLOWED_SELL, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
                         return false;
                     }
                     if (!i.Contains(e.C))
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.ADD_EQT_PRODUCT_TYPE, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.ADD_EQT_PRODUCT_TYPE, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
                         return false;
                     }
@@ -133,7 +133,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         // through, for example 300 % 75 = 0.
                         if (Convert.ToInt64(e.F) % derScripMaster.LotSize != 0L)
                         {
-                            CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.OPEN_PRICE + " Should be Multiple of " + derScripMaster.LotSize, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                            CustomMessageBox.CustomMessageBox.Show(Constants.OPEN_PRICE + " Should be Multiple of " + derScripMaster.LotSize, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             return false;
                         }
                         var text = string.Empty;
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         // case-insensitively.
                         if ((string.Compare(RWE.A(cj).ToString(), "3") > 0 || string.Compare(RWE.A(cj).ToString(), "4") > 0 || string.Compare(RWE.A(cj).ToString(), "5") > 0 || string.Compare(RWE.A(cj).ToString(), "6") > 0) && NXE.A(CWE.A(cr)) == 0d && string.Compare(text, "S", true) == 0)
                         {
-                            CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.OPEN_PRICE + " Should be Multiple of " + derScripMaster.LotSize, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                            CustomMessageBox.CustomMessageBox.Show(Constants.OPEN_PRICE + " Should be Multiple of " + derScripMaster.LotSize, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             return false;
                         }
                     }
@@ -153,13 +153,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                 {
                     if (ZBF.A() != Constants.TradeStatus.Allowed)
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.ORDER_ENTRY_NOT_ALLOWED_DSX, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.ORDER_ENTRY_NOT_ALLOWED_DSX, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
                         return false;
                     }
                     if (!l.Contains(e.C))
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.ADD_EQT_PRODUCT_TYPE, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.ADD_EQT_PRODUCT_TYPE, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
                         return false;
                     }
@@ -170,14 +170,14 @@ namespace Pelralix.TradeTiger.BulkOrder
                     {
                         if (Convert.ToInt64(e.F) % derScripMaster.LotSize != 0L)
                         {
-                            CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.OPEN_PRICE + " Should be Multiple of " + derScripMaster.LotSize, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                            CustomMessageBox.CustomMessageBox.Show(Constants.OPEN_PRICE + " Should be Multiple of " + derScripMaster.LotSize, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             return false;
                         }
                         var text2 = string.Empty;
                         text2 = derScripMaster.BuyOrSell;
                         if ((string.Compare(RWE.A(cj).ToString(), "3") > 0 || string.Compare(RWE.A(cj).ToString(), "4") > 0 || string.Compare(RWE.A(cj).ToString(), "5") > 0 || string.Compare(RWE.A(cj).ToString(), "6") > 0) && NXE.A(CWE.A(cr)) == 0d && string.Compare(text2, "S", true) == 0)
                         {
-                            CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.OPEN_PRICE + " Should be Multiple of " + derScripMaster.LotSize, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                            CustomMessageBox.CustomMessageBox.Show(Constants.OPEN_PRICE + " Should be Multiple of " + derScripMaster.LotSize, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             return false;
                         }
                     }
@@ -186,13 +186,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                 {
                     if (WBF.A() != Constants.TradeStatus.Allowed)
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.ORDER_ENTRY_NOT_ALLOWED_SLX, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.ORDER_ENTRY_NOT_ALLOWED_SLX, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
                         return false;
                     }
                     if (!j.Contains(e.C))
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.ADD_EQT_PRODUCT_TYPE, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.ADD_EQT_PRODUCT_TYPE, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
                         return false;
                     }
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     {
                         if (e.S.Length <= 0)
                         {
-                            CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.TRIGGER_PRICE + " Not Entered", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                            CustomMessageBox.CustomMessageBox.Show(Constants.TRIGGER_PRICE + " Not Entered", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             gvBulkOrder.FocusedColumn = ay.Columns["TriggerPrice"];
                             return false;
                         }
@@ -213,13 +213,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                         // would throw and be caught by the general handler.
                         if (e.R.ToString().Length <= 0)
                         {
-                            CustomMessageBox.CustomMessageBox.ShowOKCancel("Stop Loss Type Not Entered", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                            CustomMessageBox.CustomMessageBox.Show("Stop Loss Type Not Entered", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             gvBulkOrder.FocusedColumn = ay.Columns["TriggerPrice"];
                             return false;
                         }
                         if (e.S.ToString().Length > 0)
                         {
-                            CustomMessageBox.CustomMessageBox.ShowOKCancel(e.R.Trim().ToString() + " Order does not require Trigger Price", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                            CustomMessageBox.CustomMessageBox.Show(e.R.Trim().ToString() + " Order does not require Trigger Price", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             gvBulkOrder.FocusedColumn = ay.Columns["TriggerPrice"];
                             return false;
                         }
@@ -229,7 +229,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     var commScripMaster = (CommScripMaster)EAF.A(Constants.COMMODITY, e.B);
                     if (commScripMaster != null && Convert.ToInt64(e.F) % commScripMaster.TickSize != 0L)
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.OPEN_PRICE + " Should be Multiple of " + commScripMaster.TickSize, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.OPEN_PRICE + " Should be Multiple of " + commScripMaster.TickSize, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         return false;
                     }
                 }
@@ -237,13 +237,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                 {
                     if (VBF.A() != Constants.TradeStatus.Allowed)
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.ORDER_ENTRY_NOT_ALLOWED_SLX, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.ORDER_ENTRY_NOT_ALLOWED_SLX, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
                         return false;
                     }
                     if (!k.Contains(e.C))
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.ADD_EQT_PRODUCT_TYPE_COVER, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.ADD_EQT_PRODUCT_TYPE_COVER, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
                         return false;
                     }
@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     {
                         if (e.S.Length <= 0)
                         {
-                            CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.TRIGGER_PRICE + " Not Entered for Cover Order", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                            CustomMessageBox.CustomMessageBox.Show(Constants.TRIGGER_PRICE + " Not Entered for Cover Order", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             gvBulkOrder.FocusedColumn = ay.Columns["TriggerPrice"];
                             return false;
                         }
@@ -260,13 +260,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                     {
                         if (e.R.ToString().Length <= 0)
                         {
-                            CustomMessageBox.CustomMessageBox.ShowOKCancel("Stop Loss Type Not Entered for Cover Order", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                            CustomMessageBox.CustomMessageBox.Show("Stop Loss Type Not Entered for Cover Order", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             gvBulkOrder.FocusedColumn = ay.Columns["TriggerPrice"];
                             return false;
                         }
                         if (e.S.ToString().Length > 0)
                         {
-                            CustomMessageBox.CustomMessageBox.ShowOKCancel(e.R.Trim().ToString() + " Order does not require Trigger Price", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                            CustomMessageBox.CustomMessageBox.Show(e.R.Trim().ToString() + " Order does not require Trigger Price", UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             gvBulkOrder.FocusedColumn = ay.Columns["TriggerPrice"];
                             return false;
                         }
@@ -283,7 +283,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                         // the general zero check below.
                         if (Convert.ToInt64(e.F) / 10 > Convert.ToInt64(e.G) || Convert.ToInt32(e.G) % Convert.ToInt64(e.F) > 0 || Convert.ToInt64(e.G) > Convert.ToInt64(e.F))
                         {
-                            CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.INVALID_OPEN_PRICE_FOR_STOPLOSS_MARKET, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                            CustomMessageBox.CustomMessageBox.Show(Constants.INVALID_OPEN_PRICE_FOR_STOPLOSS_MARKET, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             gvBulkOrder.FocusedColumn = ay.Columns["OpenPrice"];
                             return false;
                         }
@@ -291,7 +291,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     var commScripMaster = (CommScripMaster)EAF.A(Constants.COMMODITY, e.B);
                     if (commScripMaster != null && Convert.ToInt64(e.F) % commScripMaster.TickSize != 0L)
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.OPEN_PRICE + " Should be Multiple of " + commScripMaster.TickSize, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.OPEN_PRICE + " Should be Multiple of " + commScripMaster.TickSize, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         return false;
                     }
                 }
@@ -299,13 +299,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                 {
                     if (SBF.A() != Constants.TradeStatus.Allowed)
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.ORDER_ENTRY_NOT_ALLOWED_SLM, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.ORDER_ENTRY_NOT_ALLOWED_SLM, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
                         return false;
                     }
                     if (!m.Contains(e.C))
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.ADD_EQT_PRODUCT_TYPE_SLM, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.ADD_EQT_PRODUCT_TYPE_SLM, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
                         return false;
                     }
@@ -314,13 +314,13 @@ namespace Pelralix.TradeTiger.BulkOrder
                 {
                     if (RBF.A() != Constants.TradeStatus.Allowed)
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.ORDER_ENTRY_NOT_ALLOWED_TRAIL, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.ORDER_ENTRY_NOT_ALLOWED_TRAIL, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
                         return false;
                     }
                     if (!n.Contains(e.C))
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.ADD_EQT_PRODUCT_TYPE_SLM, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.ADD_EQT_PRODUCT_TYPE_SLM, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         gvBulkOrder.FocusedColumn = ay.Columns["OrderType"];
                         return false;
                     }
@@ -330,7 +330,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                 // conversion and ends in the general catch instead of this message.
                 if (Convert.ToInt64(e.F) == 0L)
                 {
-                    CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.INVALID_EMPTY_ORDERS, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                    CustomMessageBox.CustomMessageBox.Show(Constants.INVALID_EMPTY_ORDERS, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                     gvBulkOrder.FocusedColumn = ay.Columns["TradeLimitPrice"];
                     return false;
                 }
@@ -342,7 +342,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                     // open-quantity check.
                     if (e.D.Length == 0 || Convert.ToSingle(e.D) == 0f)
                     {
-                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.INVALID_DISC_QUANTITY_ZERO, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                        CustomMessageBox.CustomMessageBox.Show(Constants.INVALID_DISC_QUANTITY_ZERO, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         gvBulkOrder.FocusedColumn = ay.Columns["OpenQuantity"];
                         return false;
                     }
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                                 {
                                     if (Convert.ToDecimal(e.E) > Convert.ToDecimal(e.D))
                                     {
-                                        CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.INVALID_QUANTITY, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Asterisk, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                                        CustomMessageBox.CustomMessageBox.Show(Constants.INVALID_QUANTITY, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Asterisk, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                                         gvBulkOrder.FocusedColumn = ay.Columns["Quantity"];
                                         return false;
                                     }
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger.BulkOrder
                             {
                                 if (Convert.ToDecimal(e.E) < Convert.ToDecimal(e.D))
                                 {
-                                    CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.INVALID_QUANTITY_LTZ, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Asterisk, CustomMessageBox.CustomMessageBox.SetButtonFocus.BuyNo);
+                                    CustomMessageBox.CustomMessageBox.Show(Constants.INVALID_QUANTITY_LTZ, UXE.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Asterisk, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                                     gvBulkOrder.FocusedColumn = ay.Columns["Quantity"];
                                     return false;
                                 }

@@ -564,7 +564,7 @@ namespace Pelralix.TradeTiger.Chart
                     thread.Start();
                     // This message is shown as soon as the writer thread starts, which may be
                     // before the file has been written.
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.DataSaved + dialog.FileName, Constants.OpenFolder);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.DataSaved + dialog.FileName, Constants.OpenFolder);
                 }
                 // The export is logged as user activity whether the file was written or found
                 // locked.

@@ -298,7 +298,7 @@ namespace Pelralix.TradeTiger.Chart
 
                 if (response.ResponseData == null)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("[No response message]", "[Message caption]", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("[No response message]", "[Message caption]", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
 
                 // ResponseData was checked above, but execution continues here even when it was
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.Chart
                 // skips this branch and goes on to refresh the chart with result left empty.
                 if (responses == null)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("[No response message]", "[Message caption]", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("[No response message]", "[Message caption]", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     // Only this response code ends the session. The session is cleared before the
                     // logout event is raised, so handlers of that event already see it cleared.
                     if (webResponse.ResponseCode == "[Session expired code]")

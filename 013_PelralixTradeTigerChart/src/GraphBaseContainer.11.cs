@@ -35,7 +35,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result;
                     result = CustomMessageBox.CustomMessageBox.ShowCustomOwnerICONSB("The Chart Time Frequency used in Call settings is not applicable for Portfolio.\n\nClick OK to set the 1 DEL interval as default for Portfolio Call otherwise the Portfolio Call won't be generated.\n\nClick CANCEL to check the Call settings.",
-                        "Portfolio Call", CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.CancelButton);
+                        "Portfolio Call", CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                     // OK does nothing more here. Both buttons still lead to the false return
                     // below.
                     if (result == CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel)

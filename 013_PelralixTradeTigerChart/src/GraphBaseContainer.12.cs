@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.Chart
                         // Only a Yes answer loads the chart. On No the filtered list is kept in
                         // lstTempCalls, but the mode, label and drop-down index are left as they
                         // were.
-                        if (CustomMessageBox.CustomMessageBox.Show(appPrefectsSubMenu.Text + " Appperfect chart load time may vary according to available chart objects. Do you want to load chart with " + appPrefectsSubMenu.Text + " Appperfect filter?", configurePath, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.QUESTION, CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                        if (CustomMessageBox.CustomMessageBox.Show(appPrefectsSubMenu.Text + " Appperfect chart load time may vary according to available chart objects. Do you want to load chart with " + appPrefectsSubMenu.Text + " Appperfect filter?", configurePath, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                         {
 
                             // The label reads mode plus menu text, for example a mode of XLTCalls
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger.Chart
                         }
 
                         // Confirmation with a fixed "Ignite" caption. Only Yes loads the chart.
-                        if (CustomMessageBox.CustomMessageBox.Show(tempAllMnu.Text + " Ignite chart load time may vary according to available chart objects. Do you want to load chart with " + tempAllMnu.Text + " Ignite filter?", "Ignite", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.QUESTION, CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                        if (CustomMessageBox.CustomMessageBox.Show(tempAllMnu.Text + " Ignite chart load time may vary according to available chart objects. Do you want to load chart with " + tempAllMnu.Text + " Ignite filter?", "Ignite", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                         {
                             aoj.Text = String.Concat(anz.tsCurrentModeChild.ToString(), "-", tempAllMnu.Text);
                             // The label text is taken before the mode is switched, so it can carry

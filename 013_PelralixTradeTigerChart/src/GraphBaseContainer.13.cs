@@ -54,7 +54,7 @@ namespace Pelralix.TradeTiger.Chart
                     // copies nothing but still registers alerts and refreshes.
                     if (tradeAlertCount > 0)
                     {
-                        result = CustomMessageBox.CustomMessageBox.Show("Do you want to copy Trade alert?", "Trade Alert", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNoCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                        result = CustomMessageBox.CustomMessageBox.Show("Do you want to copy Trade alert?", "Trade Alert", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNoCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         if (result == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                         {
                             DefaultCursor(null, null);

@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 ChartNewsAndEvents chartNewsAndEvents = this.GetSelectedNewsAndEvent();
-                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.ShowMessageBox("Would you like to Delete preview of " + chartNewsAndEvents.Interval + " on " + chartNewsAndEvents.NewsDate);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Would you like to Delete preview of " + chartNewsAndEvents.Interval + " on " + chartNewsAndEvents.NewsDate);
             }
             catch (Exception exception)
             {
@@ -218,7 +218,7 @@ namespace Pelralix.TradeTiger.Chart
                 // is shown.
                 if (StockIdeaProcessor.StockIdeaAllCalls.Count() == 0)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.ShowMessageBox("No Stock Recommendation is found.");
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("No Stock Recommendation is found.");
                 }
                 else
                 {

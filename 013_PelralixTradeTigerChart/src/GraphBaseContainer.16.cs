@@ -925,7 +925,7 @@ namespace Pelralix.TradeTiger.Chart
 
                     {
 
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.MessageBox.Show(param.StudyID + " can not be applied\n on Historical data.");
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(param.StudyID + " can not be applied\n on Historical data.");
 
                         return;
 
@@ -943,7 +943,7 @@ namespace Pelralix.TradeTiger.Chart
 
                     {
 
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.MessageBox.Show("Tick's and Sales can not be applied\n on Historical data or End Of Day data.");
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Tick's and Sales can not be applied\n on Historical data or End Of Day data.");
 
                         return;
 

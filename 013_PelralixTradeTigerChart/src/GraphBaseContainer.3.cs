@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.Chart
                 // needs the earlier ones. Every missing target shows a message and returns false.
                 if (target1 == null)
                 {
-                    res = CustomMessageBox.CustomMessageBox.Show("Please select Target 1!! Target 1 is Compulsory", "Choose Target", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    res = CustomMessageBox.CustomMessageBox.Show("Please select Target 1!! Target 1 is Compulsory", "Choose Target", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 #endregion Target 1
@@ -259,12 +259,12 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if (target3 == null)
                     {
-                        res = CustomMessageBox.CustomMessageBox.Show("You have not selected the Target 2. Can you select the target 2.", "Choose Target", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        res = CustomMessageBox.CustomMessageBox.Show("You have not selected the Target 2. Can you select the target 2.", "Choose Target", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return false;
                     }
                     else
                     {
-                        res = CustomMessageBox.CustomMessageBox.Show("You have not selected the Target 2 but target 3. Can you select the target 2.", "Choose Target", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        res = CustomMessageBox.CustomMessageBox.Show("You have not selected the Target 2 but target 3. Can you select the target 2.", "Choose Target", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return false;
                     }
                 }
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.Chart
                 #region Target 3
                 if (target3 == null)
                 {
-                    res = CustomMessageBox.CustomMessageBox.Show("You have not selected the Target 3. Can you select the target 3.", "Choose Target", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    res = CustomMessageBox.CustomMessageBox.Show("You have not selected the Target 3. Can you select the target 3.", "Choose Target", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 #endregion Target 3

@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger.Chart
                 // asked to choose an expiry month and nothing is added.
                 if (Pelralix.TradeTiger.Global.MarketData.NCIndexMaster.Any(s => s.ChartKey.ToUpper().Contains(this.GraphKey.Contract.ToUpper())))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult cmr = CustomMessageBox.CustomMessageBox.ShowMessageBox("Contract", "Select the proper expiry month", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult cmr = CustomMessageBox.CustomMessageBox.Show("Select the proper expiry month", "Contract", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                     return;
                 }
 

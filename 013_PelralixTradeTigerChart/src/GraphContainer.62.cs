@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         // Any other extension shows an error and returns. No drawing load and no
                         // activity log happen for it.
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult mout = CustomMessageBox.CustomMessageBox.ShowCodeBase("Chart Load", "Pelralix.Chart Files (*.sct)|*.sct", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult mout = CustomMessageBox.CustomMessageBox.ShowCodeBase("Chart Load", "Pelralix.Chart Files (*.sct)|*.sct", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         return;
                     }
 

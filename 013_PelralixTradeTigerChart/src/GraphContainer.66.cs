@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.Chart
                         else
                         {
                             templatePath = string.Empty;
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowMessage("Invalid .TTG file.", "Invalid File Error", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Invalid .TTG file.", "Invalid File Error", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation);
                             return;
                         }
                     }
@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.Chart
                     // Answering Yes switches the chart to MyAnalysis mode before the dock group
                     // update, so the chart is no longer treated as ATC. Answering No leaves
                     // everything unchanged.
-                    if (CustomMessageBox.CustomMessageBox.ShowMessage("Can't delete an ATC chart. If you want to delete, please do it from ATC order window", "System Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                    if (CustomMessageBox.CustomMessageBox.Show("Can't delete an ATC chart. If you want to delete, please do it from ATC order window", "System Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                     {
                         SetMode(WinFormChartConstant.Mode.MyAnalysis);
                         UpdateDockGroupInGraphList(false);                        
@@ -528,7 +528,7 @@ namespace Pelralix.TradeTiger.Chart
                         // alerts. No removes only visible tools and the alerts drawn on screen.
                         // Cancel removes nothing but still runs the refresh steps at the end of
                         // the method.
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult mmbResult = CustomMessageBox.CustomMessageBox.ShowMessage("Do you want to delete the formatting of indicators applied from My Indicators option?", "System Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNoCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult mmbResult = CustomMessageBox.CustomMessageBox.Show("Do you want to delete the formatting of indicators applied from My Indicators option?", "System Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNoCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
 
                         List<ITool> defaultlstTools = new List<ITool>();
                         // These NewsSymbol tools are copied before any removal and added back
@@ -559,7 +559,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 if (alertListForRemoval.Count() > 0)
                                 {
-                                    if (CustomMessageBox.CustomMessageBox.ShowMessage("Do you want to remove cached alerts also?", "System Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                                    if (CustomMessageBox.CustomMessageBox.Show("Do you want to remove cached alerts also?", "System Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                                     {
                                         LogManager.WriteLog(TraceLevel.Info, GeneralEvents.Reference, this, "alert removal confirmation accepted");
 
@@ -640,7 +640,7 @@ namespace Pelralix.TradeTiger.Chart
                                         {
                                             if (alertsOnScreen.Count() > 0)
                                             {
-                                                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.ShowMessage("Do you want to remove all currently alerts?", "System Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Do you want to remove all currently alerts?", "System Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                                 if (messageBoxResult == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                                                 {
                                                     LogManager.WriteLog(TraceLevel.Info, GeneralEvents.Reference, this, "alert removal confirmation accepted");
@@ -722,7 +722,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         // When no indicator is visible on any panel, nothing is removed. The tool
                         // holder and symbol manager are still refreshed below.
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult msResult = CustomMessageBox.CustomMessageBox.ShowMessage("No changes will be made.\r\nPlease remove the tools with the mouse after clicking on them.");
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult msResult = CustomMessageBox.CustomMessageBox.Show("No changes will be made.\r\nPlease remove the tools with the mouse after clicking on them.");
                     }
                     GeneralMethods.ShowToolsDialog(eSelectToolSelection.NotSelected);
 

@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger.Chart
 									// Answering No removes nothing and cancels no order.
 									if (stopLossLine != null && targetLine != null)
 									{
-										if (CustomMessageBox.Show(NameConstants.DELETE_STOPLOSS_TARGET_MESSAGE + CommonVariables.SELECTEDSCRIPNAME + NameConstants.DELETE_CONFIRM_SUFFIX, ApplicationSettings.APPLICATION_TITLE, CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.SetButtonFocus.Button1) == CustomMessageBox.MessageBoxResult.Yes)
+										if (CustomMessageBox.Show(NameConstants.DELETE_STOPLOSS_TARGET_MESSAGE + CommonVariables.SELECTEDSCRIPNAME + NameConstants.DELETE_CONFIRM_SUFFIX, ApplicationSettings.APPLICATION_TITLE, CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.MessageBoxResult.Yes)
 										{
 											StringBuilder strTimeVal = new StringBuilder();
 											decimal price = 0;
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger.Chart
 									}
 									if (stopLossLine == null && targetLine != null)
 									{
-										if (CustomMessageBox.Show(NameConstants.DELETE_TARGET_MESSAGE + CommonVariables.SELECTEDSCRIPNAME + NameConstants.DELETE_CONFIRM_SUFFIX, ApplicationSettings.APPLICATION_TITLE, CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.SetButtonFocus.Button1) == CustomMessageBox.MessageBoxResult.Yes)
+										if (CustomMessageBox.Show(NameConstants.DELETE_TARGET_MESSAGE + CommonVariables.SELECTEDSCRIPNAME + NameConstants.DELETE_CONFIRM_SUFFIX, ApplicationSettings.APPLICATION_TITLE, CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.MessageBoxResult.Yes)
 										{
 											StringBuilder strTimeVal = new StringBuilder();
 											decimal price = 0;
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.Chart
 									}
 									if (stopLossLine != null && targetLine == null)
 									{
-										if (CustomMessageBox.Show(NameConstants.DELETE_STOPLOSS_MESSAGE + CommonVariables.SELECTEDSCRIPNAME + NameConstants.DELETE_CONFIRM_SUFFIX, ApplicationSettings.APPLICATION_TITLE, CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.SetButtonFocus.Button1) == CustomMessageBox.MessageBoxResult.Yes)
+										if (CustomMessageBox.Show(NameConstants.DELETE_STOPLOSS_MESSAGE + CommonVariables.SELECTEDSCRIPNAME + NameConstants.DELETE_CONFIRM_SUFFIX, ApplicationSettings.APPLICATION_TITLE, CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.MessageBoxResult.Yes)
 										{
 											StringBuilder strTimeVal = new StringBuilder();
 											decimal price = 0;

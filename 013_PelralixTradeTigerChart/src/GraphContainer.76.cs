@@ -361,7 +361,7 @@ namespace Pelralix.TradeTiger.Chart
 
 
                             CustomMessageBox.CustomMessageBox.MessageBoxResult result;
-                            result = CustomMessageBox.CustomMessageBox.Show(oMessage, caption, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                            result = CustomMessageBox.CustomMessageBox.Show(oMessage, caption, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                             if (result == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                             {

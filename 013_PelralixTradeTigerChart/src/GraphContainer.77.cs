@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.Chart
             try
             {
                 CustomMessageBox.CustomMessageBox.MessageBoxResult mbr = CustomMessageBox.CustomMessageBox.MessageBoxResult.None;
-                mbr = CustomMessageBox.CustomMessageBox.Show("confirm to clear all hide/ unhide trends.", $"Chart Message",CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert);
+                mbr = CustomMessageBox.CustomMessageBox.Show("confirm to clear all hide/ unhide trends.", $"Chart Message",CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                 if (mbr == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                 {
                     foreach (ITool tool in lHideTools)
@@ -342,14 +342,14 @@ namespace Pelralix.TradeTiger.Chart
                 {
 
                     mbr = CustomMessageBox.CustomMessageBox.Show("Some of the Alerts are not Executed as Pending orders do not cancel without confirmation. Do you want to cancel all Alerts?", $"Chart Message",
-                        CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert);
+                        CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
 
                 }
                 else if (al.Alerts.Count(a => a.NewAlertStatus != "Cancelled" && a.NewAlertStatus != "PriceTargetReachedAndRemoved"
                         && a.NewAlertStatus != "SystemCancelled" && a.NewAlertStatus != "Executed") == al.Alerts.Count)
                 {
                     mbr = CustomMessageBox.CustomMessageBox.Show("Unexecuted Alerts are Avaliable. Pending order do not cancel without confirmation. Do you want to cancel all Alerts?", $"Chart Message",
-                       CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert);
+                       CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
 
                 }
                 if (mbr == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)

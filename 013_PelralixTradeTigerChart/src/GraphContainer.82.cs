@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.Chart
                     {
                         // The first confirmation. On No, nothing is removed, but CreateTemplate
                         // below still runs.
-                        if (Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(global::A.JJG.A(120979), Application.ProductName, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1) == Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                        if (Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(global::A.JJG.A(120979), Application.ProductName, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                         {
                             // Collected before any removal, so the list reflects the selection as
                             // it stands when the user confirms.
@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.Chart
                                 // without this second prompt.
                                 if (strategyTradeTigerCount > 0)
                                 {
-                                    if (Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(global::A.JJG.A(121123), Application.ProductName, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1) == Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                                    if (Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(global::A.JJG.A(121123), Application.ProductName, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                                     {
                                         // Alerts already flagged blnIsMassSelected are skipped.
                                         // Mirror-type alerts are appended to the selected alerts,
@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.Chart
                     // selected.
                     if (lstTools.Count(b => b.IsSelected) > 0 || lstTools.Count(b => b.IsSelected) > 0 || lstTools.Count(b => b.IsSelected) > 0 || lstTools.Count(b => b.IsSelected) > 0 || lstTools.Count(b => b.IsSelected) > 0)
                     {
-                        if (Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(global::A.JJG.A(120979), Application.ProductName, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1) == Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                        if (Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(global::A.JJG.A(120979), Application.ProductName, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                         {
                             List<ITradeAlertNew> selectedTradeAlerts = GetSelectedTradeAlerts();
 
@@ -214,7 +214,7 @@ namespace Pelralix.TradeTiger.Chart
                                 {
                                     // With zones present, answering No to this prompt skips all
                                     // removal in this branch.
-                                    if (Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(global::A.JJG.A(121123), Application.ProductName, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1) == Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                                    if (Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(global::A.JJG.A(121123), Application.ProductName, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                                     {
                                         foreach (var al in lstTools.OfType<ITradeAlertNew>().Where(it => !it.blnIsMassSelected))
                                         {

@@ -172,7 +172,7 @@ namespace Pelralix.TradeTiger.Chart
                                                 if (dailyBuffer.ChartData.GraphDataItems[0].Date > Convert.ToDateTime(startDate) && !bfi)
                                                 {
                                                     bfi = true;
-                                                    CustomMessageBox.CustomMessageBox.Show("Invalid Script", _General.GetMessageTitle(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                                    CustomMessageBox.CustomMessageBox.Show("Invalid Script", _General.GetMessageTitle(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                                     this.RemoveIndicator(designer.Name);
                                                     study.UnloadIndicator();
                                                     result = false;

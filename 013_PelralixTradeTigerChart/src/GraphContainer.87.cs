@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger.Chart
                     // checked just above.
                     if (this.GraphKey.Mode == DataModeFields.BSE_MOD_REALTIME)
                     {
-                        CustomMessageBox.MessageBoxResult showMessage = MSC.MessageBoxHost.Show(Messages.PlotIChimokuMessage, UAEnvironment.MainWindow, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.Default);
+                        CustomMessageBox.MessageBoxResult showMessage = MSC.MessageBoxHost.Show(Messages.PlotIChimokuMessage, UAEnvironment.MainWindow, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.None);
                     }
                 }
 

@@ -557,7 +557,7 @@ namespace Pelralix.TradeTiger.Chart
                             // The message shows the old input name with its first letter in
                             // capitals, for example "marketwatch" becomes "M" followed by
                             // "arketwatch".
-                            Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult result = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.ShowNotification(string.Format(
+                            Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult result = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(string.Format(
                                 StockUpdateMessageHelper.SwitchedClickedFromToIGSDIG, movingAvgClickedFrom.Substring(0, 1).ToUpper(), movingAvgClickedFrom.Substring(1), StockUpdateMessageHelper.SwitchedAutomatically));
                             ((MovingAverage)Graph2bModified.Study).ReferenceID = SRCON.MarketWatchPgTag.IGSD;
                             AssignValueByIndex(this.ofrmStudy.cmbInput, LocalConstants.STR_STRING_IGSD_INPUT);
@@ -603,7 +603,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             movingAvgClickedFrom = ((MovingAverage)Graph2bModified.Study).ReferenceID;
                             string movingsalert = movingAvgClickedFrom.Substring(0, 1).ToUpper();
-                            Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult result = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.ShowNotification(string.Format(
+                            Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult result = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(string.Format(
                                 StockUpdateMessageHelper.SwitchedClickedFromToIGSDIG, movingAvgClickedFrom.Substring(0, 1).ToUpper(), movingAvgClickedFrom.Substring(1), StockUpdateMessageHelper.SwitchedAutomatically));
                             // This assumes the market-watch pane exists, since the lookup here is
                             // not guarded by ContainsKey.
@@ -655,7 +655,7 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if (StringTool.IsEqual(Convert.ToString(SRCON.CommonMethods.GetMarketMode()), MarketMode.AmiraxDD))
                             {
-                                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult result = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.ShowNotification(StockUpdateMessageHelper.MovingAverageIGSDToChart);
+                                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult result = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(StockUpdateMessageHelper.MovingAverageIGSDToChart);
                                 ((MovingAverage)Graph2bModified.Study).ReferenceID = ofrmStudy.LastSelectedInput;
                             }
                             else if (StringTool.IsEqual(ofrmStudy.currentSelectedInput, SRCON.MarketWatchPgTag.IGSD) || StringTool.IsEqual(ofrmStudy.currentSelectedInput, SRCON.MarketWatchPgTag.MARKETWATCH) &&
@@ -674,7 +674,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 if (StringTool.IsEqual(Convert.ToString(SRCON.CommonMethods.GetMarketMode()), MarketMode.AmiraxDD))
                                 {
-                                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult result = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.ShowNotification(StockUpdateMessageHelper.MovingAverageMarketWatchToChart
+                                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult result = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(StockUpdateMessageHelper.MovingAverageMarketWatchToChart
                                         );
                                     ((MovingAverage)Graph2bModified.Study).ReferenceID = ofrmStudy.LastSelectedInput;
                                 }

@@ -522,7 +522,7 @@ namespace Pelralix.TradeTiger.Chart
                 }
                 else
                 {
-                    var result = CustomMessageBox.CustomMessageBox.ShowDialog("Studies doesn't avaiable for hiding or unhidding");
+                    var result = CustomMessageBox.CustomMessageBox.Show("Studies doesn't avaiable for hiding or unhidding");
                 }
             }
             catch (Exception exc)

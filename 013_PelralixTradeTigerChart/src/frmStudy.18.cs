@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     else
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowOK(keyMsgEnterFibonacci, LocalResourceManger.GetString(keyInformation));
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(keyMsgEnterFibonacci, LocalResourceManger.GetString(keyInformation));
                         return false;
                     }
                 }
@@ -441,13 +441,13 @@ namespace Pelralix.TradeTiger.Chart
                         {
                             if ((string.IsNullOrEmpty(item1.Text) || (item1.Text == keyMinus)) && (!check && !check_PublicrHolidays))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowOK(keyMsgEnterFibonacci, LocalResourceManger.GetString(keyInformation));
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(keyMsgEnterFibonacci, LocalResourceManger.GetString(keyInformation));
                                 return false;
                             }
                         }
                         else if (check_PublicrHolidays)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowOK(keyMsgEnterFibonacci, LocalResourceManger.GetString(keyInformation));
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(keyMsgEnterFibonacci, LocalResourceManger.GetString(keyInformation));
                             return false;
                         }
                     }
@@ -462,7 +462,7 @@ namespace Pelralix.TradeTiger.Chart
                     }
                     else
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowOK(keyMsgEnterFibonacci, LocalResourceManger.GetString(keyInformation));
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(keyMsgEnterFibonacci, LocalResourceManger.GetString(keyInformation));
                         return false;
                     }
                 }
@@ -472,7 +472,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if (!check_HolidaysCount1 && !DblPublicHodiays && ((string.IsNullOrEmpty(ms.Text) || (ms.Text == keyMinus)) && !check))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowOK(keyMsgEnterFibonacci, LocalResourceManger.GetString(keyInformation));
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(keyMsgEnterFibonacci, LocalResourceManger.GetString(keyInformation));
                         return false;
                     }
                 }
@@ -480,7 +480,7 @@ namespace Pelralix.TradeTiger.Chart
                 {
                     if (check_HolidaysCount1 || DblPublicHodiays)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowOK(keyMsgEnterFibonacci, LocalResourceManger.GetString(keyInformation));
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(keyMsgEnterFibonacci, LocalResourceManger.GetString(keyInformation));
                         return false;
                     }
                 }

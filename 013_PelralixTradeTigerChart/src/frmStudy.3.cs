@@ -35,13 +35,13 @@ namespace Pelralix.TradeTiger.Chart
                 // 10 shows the alert and nothing is added. Equal values pass.
                 if (RWG.A(UNG.A(this.wf)) > RWG.A(UNG.A(this.we)))
                 {
-                    MYG.A(JJG.A(1799), NYG.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert, CustomMessageBox.CustomMessageBox.SetButtonFocus.CANCEL);
+                    MYG.A(JJG.A(1799), NYG.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                     return;
                 }
                 // Same range rule for wx against ww, with the same alert.
                 if (RWG.A(UNG.A(this.wx)) > RWG.A(UNG.A(this.ww)))
                 {
-                    MYG.A(JJG.A(1799), NYG.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert, CustomMessageBox.CustomMessageBox.SetButtonFocus.CANCEL);
+                    MYG.A(JJG.A(1799), NYG.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                     return;
                 }
                 bool oiSupportAdded = false;
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.Chart
                             {
                                 if (Enumerable.Count<KeyValuePair<string, GraphDesigner>>(FTG.A(this).graphInstContainer, new Func<KeyValuePair<string, GraphDesigner>, bool>(frmStudy.b.bgh.A)) > 0)
                                 {
-                                    MYG.A(JJG.A(4119), NYG.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.CANCEL);
+                                    MYG.A(JJG.A(4119), NYG.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                                     return;
                                 }
                                 if (!this.E(false))

@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                     // "a.mp3" is rejected with a warning.
                     if (fileDialog.FileName.ToUpper().EndsWith("WAV") == false)
                     {
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult tempResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Please select .wav file", "Chart Settings", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult tempResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Please select .wav file", "Chart Settings", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                         return;
                     }

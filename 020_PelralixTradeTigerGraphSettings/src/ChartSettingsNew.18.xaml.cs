@@ -404,62 +404,62 @@ namespace Pelralix.TradeTiger.GraphSettings
 			/// </summary>
 			internal void ShowMessage1()
 			{
-				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Announcement, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 			}
 
 			internal void ShowMessage2()
 			{
-				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Announcement, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 			}
 
 			internal void ShowMessage3()
 			{
-				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Announcement, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 			}
 
 			internal void ShowMessage4()
 			{
-				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Announcement, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 			}
 
 			internal void ShowMessage5()
 			{
-				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Announcement, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 			}
 
 			internal void ShowMessage6()
 			{
-				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Announcement, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 			}
 
 			internal void ShowMessage7()
 			{
-				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Announcement, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 			}
 
 			internal void ShowMessage8()
 			{
-				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Announcement, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 			}
 
 			internal void ShowMessage9()
 			{
-				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Announcement, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 			}
 
 			internal void ShowMessage10()
 			{
-				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Announcement, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 			}
 
 			internal void ShowMessage11()
 			{
-				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Announcement, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 			}
 
 			internal void ShowMessage12()
 			{
-				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Announcement, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+				CustomMessageBox.CustomMessageBox.Show(Strings.Database_Access_failed_to_load_Check_whether_database_is_connected_and_check_your_User_Name_, Strings.Attention, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 			}
 
 			internal bool IsEditedName2(string a)

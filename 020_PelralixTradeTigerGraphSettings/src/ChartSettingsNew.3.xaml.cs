@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                     // nothing is deleted from that list here.
                     if (liAddAlert.Count > 0)
                     {
-                        MessageBoxResult msg = CustomMessageBox.MessageBox.Show("Existing Tradealert deleted", "Information", MessageBoxButton.OK, MessageBoxIcon.Information);
+                        MessageBoxResult msg = CustomMessageBox.CustomMessageBox.Show("Existing Tradealert deleted", "Information", MessageBoxButton.OK, MessageBoxIcon.Information);
                         chkTRightExt.IsChecked = true;
                         bool flag = btnOK.Focus();
                     }
@@ -243,7 +243,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                         {
                             if (((ITradeAlertNew)ChartMain).DeleteAlert())
                             {
-                                MessageBoxResult msg = CustomMessageBox.MessageBox.Show("Existing Tradealert deleted", "Information", MessageBoxButton.OK, MessageBoxIcon.Information);
+                                MessageBoxResult msg = CustomMessageBox.CustomMessageBox.Show("Existing Tradealert deleted", "Information", MessageBoxButton.OK, MessageBoxIcon.Information);
                                 chkTRightExt.IsChecked = true;
                                 bool flag = btnOK.Focus();
                             }
@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger.GraphSettings
             {
                 if (liAddAlert.Count > 0)
                 {
-                    MessageBoxResult msg = CustomMessageBox.MessageBox.Show("Existing Tradealert deleted", "Information", MessageBoxButton.OK, MessageBoxIcon.Information);
+                    MessageBoxResult msg = CustomMessageBox.CustomMessageBox.Show("Existing Tradealert deleted", "Information", MessageBoxButton.OK, MessageBoxIcon.Information);
                     chkFreeLineRightExt.IsChecked = true;
                     bool flag = btnOK.Focus();
                 }
@@ -289,7 +289,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                     {
                         if (((ITradeAlertNew)ChartMain).DeleteAlert())
                         {
-                            MessageBoxResult msg = CustomMessageBox.MessageBox.Show("Existing Tradealert deleted", "Information", MessageBoxButton.OK, MessageBoxIcon.Information);
+                            MessageBoxResult msg = CustomMessageBox.CustomMessageBox.Show("Existing Tradealert deleted", "Information", MessageBoxButton.OK, MessageBoxIcon.Information);
                             chkFreeLineRightExt.IsChecked = true;
                             bool flag = btnOK.Focus();
                         }
@@ -441,7 +441,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                                         // down is skipped even if the user answers No, so
                                         // declining leaves the series unchanged.
                                         blnRemoveSeries = false;
-                                        MessageBoxResult msg = CustomMessageBox.MessageBox.Show("The selected series \n" + lvRetSeries.SelectedItem + " % is used for draw tradealert.\nIf you delete this series then alert will be adjusted with nearest series.\nAre you want to continue ? (Previous settings will be removed.)", Constants.CustomMessageBoxCaption, MessageBoxButton.YesNo, MessageBoxIcon.Question);
+                                        MessageBoxResult msg = CustomMessageBox.CustomMessageBox.Show("The selected series \n" + lvRetSeries.SelectedItem + " % is used for draw tradealert.\nIf you delete this series then alert will be adjusted with nearest series.\nAre you want to continue ? (Previous settings will be removed.)", Constants.CustomMessageBoxCaption, MessageBoxButton.YesNo, MessageBoxIcon.Question);
                                         if (msg == MessageBoxResult.Yes)
                                         {
                                             List<AlertList> liAlert = new List<AlertList>();
@@ -528,7 +528,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                     }
                     else
                     {
-                        MessageBoxResult mssg = CustomMessageBox.MessageBox.Show("Minimum 2 sets should be left");
+                        MessageBoxResult mssg = CustomMessageBox.CustomMessageBox.Show("Minimum 2 sets should be left");
                     }
 
                     // This keeps a row selected after a delete. For example, deleting the last of
@@ -571,7 +571,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                     }
                     else
                     {
-                        MessageBoxResult msg = CustomMessageBox.MessageBox.Show("Minimum 2 sets should be left");
+                        MessageBoxResult msg = CustomMessageBox.CustomMessageBox.Show("Minimum 2 sets should be left");
                     }
 
                     if (intTemp == lvFibSeries.Items.Count)
@@ -621,7 +621,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                         }
                         else
                         {
-                            MessageBoxResult msg = CustomMessageBox.MessageBox.Show("(Value already exists !!!)");
+                            MessageBoxResult msg = CustomMessageBox.CustomMessageBox.Show("(Value already exists !!!)");
                         }
 
                         txtRetVal.Text = "";
@@ -649,7 +649,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                             }
                             else
                             {
-                                MessageBoxResult msg = CustomMessageBox.MessageBox.Show("(Value already exists !!!)");
+                                MessageBoxResult msg = CustomMessageBox.CustomMessageBox.Show("(Value already exists !!!)");
                             }
 
                             txtRetVal.Text = "";
@@ -697,7 +697,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                         }
                         else
                         {
-                            MessageBoxResult msg = CustomMessageBox.MessageBox.Show("(Value already exists !!!)");
+                            MessageBoxResult msg = CustomMessageBox.CustomMessageBox.Show("(Value already exists !!!)");
                         }
 
                         txtFibVal.Text = "";
@@ -724,7 +724,7 @@ namespace Pelralix.TradeTiger.GraphSettings
                         }
                         else
                         {
-                            MessageBoxResult msg = CustomMessageBox.MessageBox.Show("(Value already exists !!!)");
+                            MessageBoxResult msg = CustomMessageBox.CustomMessageBox.Show("(Value already exists !!!)");
                         }
 
                         txtFibVal.Text = "";

@@ -232,7 +232,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         {
             if (lbSymbolLevel1.SelectedIndex == 0)
             {
-                symbolColorPicker.BackColor = ConvertToColor(bdrSymbolColor.Background);
+                symbolColorPicker.SelectedColor = ConvertToColor(bdrSymbolColor.Background);
             }
         }
 
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         {
             if (lbVerticalLevel1.SelectedIndex == 0)
             {
-                verticalColorPicker.BackColor = ConvertToColor(bdrVerticalColor.Background);
+                verticalColorPicker.SelectedColor = ConvertToColor(bdrVerticalColor.Background);
             }
         }
 
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         {
             if (lbHorizontalLevel1.SelectedIndex == 0)
             {
-                horizontalColorPicker.BackColor = ConvertToColor(bdrHorizontalColor.Background);
+                horizontalColorPicker.SelectedColor = ConvertToColor(bdrHorizontalColor.Background);
             }
         }
         private void lvTextColorPicker_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -267,19 +267,19 @@ namespace Pelralix.TradeTiger.GraphSettings
         {
             if (lbGeneralLevel1.SelectedIndex == 0)
             {
-                foreGeneralColorPicker.BackColor = ConvertToColor(bdrGeneralBackColor.Background);
+                foreGeneralColorPicker.SelectedColor = ConvertToColor(bdrGeneralBackColor.Background);
             }
             else if (lbGeneralLevel1.SelectedIndex == 1)
             {
-                foreGeneralColorPicker.BackColor = ConvertToColor(bdrGeneralForeColor.Background);
+                foreGeneralColorPicker.SelectedColor = ConvertToColor(bdrGeneralForeColor.Background);
             }
             else if (lbGeneralLevel1.SelectedIndex == 2)
             {
-                foreGeneralColorPicker.BackColor = ConvertToColor(bdrGeneralGridColor.Background);
+                foreGeneralColorPicker.SelectedColor = ConvertToColor(bdrGeneralGridColor.Background);
             }
             else if (lbGeneralLevel1.SelectedIndex == 3)
             {
-                foreGeneralColorPicker.BackColor = ConvertToColor(bdrGeneralMarkersColor.Background);
+                foreGeneralColorPicker.SelectedColor = ConvertToColor(bdrGeneralMarkersColor.Background);
             }
         }
 
@@ -983,7 +983,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 
         private void foreSymbolColorPicker_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            System.Windows.Media.Color newColor = ((System.Windows.Media.Color)symbolColorPicker.SelectedObjectColor);
+            System.Windows.Media.Color newColor = ((System.Windows.Media.Color)symbolColorPicker.SelectedColor);
 
             System.Windows.Media.SolidColorBrush brush = new System.Windows.Media.SolidColorBrush(newColor);
 
@@ -998,7 +998,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 
         private void foreVerticalColorPicker_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            System.Windows.Media.Color c = (System.Windows.Media.Color)verticalColorPicker.SelectedObjectColor;
+            System.Windows.Media.Color c = (System.Windows.Media.Color)verticalColorPicker.SelectedColor;
             System.Windows.Media.SolidColorBrush brush = new System.Windows.Media.SolidColorBrush(c);
 
             switch (lbVerticalLevel1.SelectedIndex)
@@ -1012,7 +1012,7 @@ namespace Pelralix.TradeTiger.GraphSettings
 
         private void foreorizontalColorPicker_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            System.Windows.Media.Color c = (System.Windows.Media.Color)horizontalColorPicker.SelectedObjectColor;
+            System.Windows.Media.Color c = (System.Windows.Media.Color)horizontalColorPicker.SelectedColor;
             System.Windows.Media.SolidColorBrush brush = new System.Windows.Media.SolidColorBrush(c);
 
             switch (lbHorizontalLevel1.SelectedIndex)
@@ -1044,7 +1044,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         /// </summary>
         private void foreGeneralColorPicker_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            System.Windows.Media.Color c = (System.Windows.Media.Color)foreGeneralColorPicker.SelectedObjectColor;
+            System.Windows.Media.Color c = (System.Windows.Media.Color)foreGeneralColorPicker.SelectedColor;
             System.Windows.Media.SolidColorBrush brush = new System.Windows.Media.SolidColorBrush(c);
 
             switch (lbGeneralLevel1.SelectedIndex)

@@ -1369,7 +1369,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         var msg = CustomMessageBox.CustomMessageBox.Show(TTConstants.ExportMenuItemHeaderSaveTofileMsg, Utility.AlertCaption(),
                                             CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                             CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                                            CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     }
                 }
             }

@@ -541,7 +541,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                                 {
                                                     if (Convert.ToDouble(item.Input) > 100)
                                                     {
-                                                        CustomMessageBox.CustomMessageBox.Show("Value should not be greater than 100.", General.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                                        CustomMessageBox.CustomMessageBox.Show("Value should not be greater than 100.", General.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                                         item.Input = string.Empty;
                                                         return;
                                                     }
@@ -565,7 +565,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                                     {
                                                         if (item.Input.Contains("."))
                                                         {
-                                                            CustomMessageBox.CustomMessageBox.Show("Decimal value is not allowed.", General.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                                            CustomMessageBox.CustomMessageBox.Show("Decimal value is not allowed.", General.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                                             item.Input = string.Empty;
                                                             return;
                                                         }
@@ -588,7 +588,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                             {
                                                 if (item.Input.Contains("-"))
                                                 {
-                                                    CustomMessageBox.CustomMessageBox.Show("Negative value is not allowed.", General.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                                    CustomMessageBox.CustomMessageBox.Show("Negative value is not allowed.", General.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                                     item.Input = string.Empty;
                                                     return;
                                                 }

@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         if (!Equals(ScannerConstant.go, fd.Text))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.StrInvalidScanParam, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnCancel);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.StrInvalidScanParam, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             return;
                         }
                     }
@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         if (!Equals(ScannerConstant.go, fg.Text))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.StrInvalidScanParam, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnCancel);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.StrInvalidScanParam, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             return;
                         }
                     }
@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             {
                                 if (Convert.ToDouble(fg.Text) > 100)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.TxtCoparisionforP_ECondition, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnCancel);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.TxtCoparisionforP_ECondition, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                                     this.fg.Focus();
                                     return;
                                 }
@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         if (Equals(fe.Text, Refresource.StrNearest_Resistence))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(((String.Format(Refresource.TxtCrossOver_CrossUnder_NotApplied, item.LeftOperand.GetStudyName()))).Trim(), System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnCancel);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(((String.Format(Refresource.TxtCrossOver_CrossUnder_NotApplied, item.LeftOperand.GetStudyName()))).Trim(), System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             this.fg.Focus();
                             return;
                         }
@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         {
                             if (Equals(fe.Text, Refresource.StrNearest_Resistence))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(((String.Format(Refresource.TxtCrossOver_CrossUnder_NotApplied, item.RightOperand.GetStudyName()))).Trim(), System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnCancel);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(((String.Format(Refresource.TxtCrossOver_CrossUnder_NotApplied, item.RightOperand.GetStudyName()))).Trim(), System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                                 this.fg.Focus();
                                 return;
                             }
@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     {
                                         if (Equals(fg.Text, Refresource.strVolume_1_weeks_low))
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.TxtCommIndSelect, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnCancel);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.TxtCommIndSelect, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                                             this.fg.Focus();
                                             return;
                                         }
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             {
                                 if (Equals(fg.Text, Refresource.strDivide_By))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.TxtDividerDoesNot_Apply, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnCancel);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.TxtDividerDoesNot_Apply, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                                     this.fg.Focus();
                                     return;
                                 }
@@ -196,7 +196,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     // operand is.
                                     if ((c.LeftOperand == item.LeftOperand) || (Convert.ToString(c.RightOperand.name) == Convert.ToString(item.RightOperand.name)))
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.TxtInvalidLeftOpValue, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnCancel);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.TxtInvalidLeftOpValue, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                                         return;
                                     }
 
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.TxtSelect_ViewGrid_InClientBase, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnCancel);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.TxtSelect_ViewGrid_InClientBase, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                     if (string.IsNullOrEmpty(fd.Text))
                     {
                         fd.Focus();
@@ -273,7 +273,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                         {
                             if (!Equals(ScannerConstant.go, tx.Text))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.StrInvalidScanParam, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnCancel);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.StrInvalidScanParam, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                                 // Unknown left text is cleared and focus is returned, except for
                                 // an empty text or one equal to ScannerConstant.go.
                                 tx.Text = string.Empty;
@@ -474,7 +474,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                     {
                         if (Equals(ConditionManager.ConditionList.FirstOrDefault(s => Equals(s.name, ((TextBox)(e.OriginalSource)).Text)), null) && !string.IsNullOrEmpty(((TextBox)(e.OriginalSource)).Text) && !Equals(ScannerConstant.go, ((TextBox)(e.OriginalSource)).Text))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.StrInvalidScanParam, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.btnCancel);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult mbresult = CustomMessageBox.CustomMessageBox.ShowOK(Refresource.StrInvalidScanParam, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             if (!Equals(tx, null))
                             {
                                 tx.Text = string.Empty;

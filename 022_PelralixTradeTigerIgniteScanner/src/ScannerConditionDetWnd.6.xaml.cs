@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
             if (gb.Items.Count == 0)
             {
                 CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = MessageBoxResult(StringResources.NoCondIsExists, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                                                CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                                CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
             }
             #endregion
 
@@ -64,7 +64,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 if (Colln1.ScanID.Equals("Custom"))
                                 {
                                     CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = MessageBoxResult(StringResources.notPermissionForCustomScan, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                                                CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                                CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 }
                             }
                         }
@@ -96,7 +96,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                 if (gb.Items.Count == 0)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = MessageBoxResult(StringResources.NoCondIsExists, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                                                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
                 #endregion
@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     {
                                         //The entered value is out of range.
                                         CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = MessageBoxResult(StringResources.NotInOperatorRange1, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                                                                CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                                                CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         // Clearing the value before returning stops the rejected
                                         // number from being kept on the row; operands already
                                         // added above stay in the list.
@@ -342,7 +342,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     if (leftSideCondition.OptionalValue.Contains(StringResources.Minus))
                                     {
                                         CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = MessageBoxResult(StringResources.NegativeValueNotAllowed, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                                                                CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                                                CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         leftSideCondition.OptionalValue = string.Empty;
                                         return;
                                     }
@@ -358,7 +358,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     if (leftSideCondition.OptionalValue.Contains(StringResources.TitleSeperator))
                                     {
                                         CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = MessageBoxResult(StringResources.InvalidOptionalValue, System.Windows.Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                                                                CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                                                CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         leftSideCondition.OptionalValue = string.Empty;
                                         return;
                                     }

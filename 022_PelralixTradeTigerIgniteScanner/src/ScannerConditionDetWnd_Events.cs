@@ -31,7 +31,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
         {
             try
             {
-                CustomMessageBox.MessageBoxResult resultWarning = CustomMessageBox.Show("IgniteCancelMessage", GeneralEvents.Reference, MessageBoxButton.YesNo, MessageBoxIcon.Question, CustomMessageBox.SetButtonFocus.yes);
+                CustomMessageBox.MessageBoxResult resultWarning = CustomMessageBox.Show("IgniteCancelMessage", GeneralEvents.Reference, MessageBoxButton.YesNo, MessageBoxIcon.Question, CustomMessageBox.SetButtonFocus.First);
 
                 // Closing the dialog (None) is treated the same as No, so nothing changes unless
                 // Yes is chosen.
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     double tempValueForConversion;
                                     if (!double.TryParse(((TextBox)(e.OriginalSource)).Text, out tempValueForConversion))
                                     {
-                                        CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show("Enter Valid Numeric Value", GeneralEvents.Reference, MessageBoxButton.OK, MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.no);
+                                        CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show("Enter Valid Numeric Value", GeneralEvents.Reference, MessageBoxButton.OK, MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.Second);
                                         cmbNewRightOp.Text = Constants.optionConditionForNew;
                                         bool focused = cmbNewRightOp.Focus();
                                         e.Handled = true;
@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                     }
                                     if (tempValueForConversion > 1000000000)
                                     {
-                                        CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show("Value should be less than 10 digits", GeneralEvents.Reference, MessageBoxButton.OK, MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.no);
+                                        CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show("Value should be less than 10 digits", GeneralEvents.Reference, MessageBoxButton.OK, MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.Second);
                                         cmbNewRightOp.Text = Constants.optionConditionForNew;
                                         bool focused = cmbNewRightOp.Focus();
                                         e.Handled = true;
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 double dblAvgVol;
                                 if (!double.TryParse(((TextBox)(e.OriginalSource)).Text, out dblAvgVol))
                                 {
-                                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show("Enter Valid Numeric Value", GeneralEvents.Reference, MessageBoxButton.OK, MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.no);
+                                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show("Enter Valid Numeric Value", GeneralEvents.Reference, MessageBoxButton.OK, MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.Second);
                                     cmbNewRightOp.Text = Constants.optionConditionForNew;
                                     bool focused = cmbNewRightOp.Focus();
                                     e.Handled = true;
@@ -410,7 +410,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                                 // resets the text, refocuses the box and marks the event handled.
                                 if (dblAvgVol > 100000)
                                 {
-                                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show("Average Volume exceeds 1000000", GeneralEvents.Reference, MessageBoxButton.OK, MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.no);
+                                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show("Average Volume exceeds 1000000", GeneralEvents.Reference, MessageBoxButton.OK, MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.Second);
                                     cmbNewRightOp.Text = Constants.optionConditionForNew;
                                     bool focused = cmbNewRightOp.Focus();
                                     e.Handled = true;
@@ -426,7 +426,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
                             {
                                 if (cmbNewRightOp.Text == ScannerConstant.DefaultRightOp)
                                 {
-                                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show("Add Watchlist/Short List scrip to set average volume condition", GeneralEvents.Reference, MessageBoxButton.OK, MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.no);
+                                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show("Add Watchlist/Short List scrip to set average volume condition", GeneralEvents.Reference, MessageBoxButton.OK, MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.Second);
                                     cmbNewRightOp.Text = Constants.optionConditionForNew;
                                     bool focused = cmbNewRightOp.Focus();
                                     e.Handled = true;
@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
 
                 if (cv.Count == 0)
                 {
-                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show("No Scrips In ListView", GeneralEvents.Reference, MessageBoxButton.OK, MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.no);
+                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show("No Scrips In ListView", GeneralEvents.Reference, MessageBoxButton.OK, MessageBoxIcon.Error, CustomMessageBox.SetButtonFocus.Second);
                     return;
                 }
 
@@ -661,7 +661,7 @@ namespace Pelralix.TradeTiger.IgniteScanner
         {
             try
             {
-                CustomMessageBox.MessageBoxResult resultWarning = CustomMessageBox.Show("DelCondMessage", GeneralEvents.Reference, MessageBoxButton.YesNo, MessageBoxIcon.Question, CustomMessageBox.SetButtonFocus.yes);
+                CustomMessageBox.MessageBoxResult resultWarning = CustomMessageBox.Show("DelCondMessage", GeneralEvents.Reference, MessageBoxButton.YesNo, MessageBoxIcon.Question, CustomMessageBox.SetButtonFocus.First);
 
                 if (resultWarning == CustomMessageBox.MessageBoxResult.No || resultWarning == CustomMessageBox.MessageBoxResult.None)
                     return;

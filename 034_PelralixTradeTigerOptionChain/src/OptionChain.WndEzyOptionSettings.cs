@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.OptionChain
 				{
 					// One message covers both spin editors but quotes only the row-count range;
 					// focus then goes to whichever editor is in error, row count first.
-					CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show(XZBB.A(4220) + this.spRowCount.MinValue.ToString() + XZBB.A(4275) + this.spRowCount.MaxValue.ToString() + XZBB.A(4286), GeneralUI.Reference.Settings() + XZBB.A(4289), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+					CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show(XZBB.A(4220) + this.spRowCount.MinValue.ToString() + XZBB.A(4275) + this.spRowCount.MaxValue.ToString() + XZBB.A(4286), GeneralUI.Reference.Settings() + XZBB.A(4289), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 					bool flag2 = this.spRowCount.HasValidationError;
 					if (flag2)
 					{

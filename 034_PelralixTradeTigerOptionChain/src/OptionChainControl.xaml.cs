@@ -763,10 +763,10 @@ namespace Pelralix.TradeTiger.OptionChain
                     {
                         OnFilterMarketWatch("Option Chain", objscriplist, this._isExpiryChanged, this._isNormalSort);
                     }
-                    CustomMessageBox.CustomMessageBox.ShowMessage("No scrips found for the selected filter", "Option Chain",
+                    CustomMessageBox.CustomMessageBox.Show("No scrips found for the selected filter", "Option Chain",
                         CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                        CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                        CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
             }
             catch (Exception ex)
@@ -929,24 +929,24 @@ namespace Pelralix.TradeTiger.OptionChain
                 // tests also cover an empty selection.
                 if (Convert.ToString(cmbScripName.SelectedItem).Length <= 0)
                 {
-                    var blnResult = CustomMessageBox.CustomMessageBox.ShowMessage("Please select scrip", "Option Chain",
+                    var blnResult = CustomMessageBox.CustomMessageBox.Show("Please select scrip", "Option Chain",
                         CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                        CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                        CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
                 if (Convert.ToString(cmbExpiry.SelectedItem).Length <= 0)
                 {
-                    var blnResult = CustomMessageBox.CustomMessageBox.ShowMessage("Please select expiry", "Option Chain",
+                    var blnResult = CustomMessageBox.CustomMessageBox.Show("Please select expiry", "Option Chain",
                         CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                        CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                        CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
                 if (Convert.ToString(cmbSorting.SelectedItem).Length <= 0)
                 {
-                    var blnResult = CustomMessageBox.CustomMessageBox.ShowMessage("Please select sorting", "Option Chain",
+                    var blnResult = CustomMessageBox.CustomMessageBox.Show("Please select sorting", "Option Chain",
                         CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                        CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                        CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
                 // The checkbox values are copied into fields here. The refresh reads the copies,
                 // so a box ticked without pressing Filter has no effect.

@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger.OptionChain
                 {
                     if (this.cmbCallHeadScripName.SelectedItem.ToString().Length <= 0)
                     {
-                        CustomMessageBox.MessageBoxResult CustomMessageBoxResult = CustomMessageBox.Show(g.TTResourceManagerr.GetString("PLSSELCCALL"), g.TTResourceManagerr.GetString("CM_INFO"), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.No);
+                        CustomMessageBox.MessageBoxResult CustomMessageBoxResult = CustomMessageBox.Show(g.TTResourceManagerr.GetString("PLSSELCCALL"), g.TTResourceManagerr.GetString("CM_INFO"), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
                     }
                 }
                 //Check put sheet
@@ -42,7 +42,7 @@ namespace Pelralix.TradeTiger.OptionChain
                 {
                     if (this.cmbPutHeadScripName.SelectedItem.ToString().Length <= 0)
                     {
-                        CustomMessageBox.MessageBoxResult MsgBoxResult = CustomMessageBox.Show(g.TTResourceManagerr.GetString("PLSSELCPUT"), g.TTResourceManagerr.GetString("CM_INFO"), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.No);
+                        CustomMessageBox.MessageBoxResult MsgBoxResult = CustomMessageBox.Show(g.TTResourceManagerr.GetString("PLSSELCPUT"), g.TTResourceManagerr.GetString("CM_INFO"), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
                     }
                 }
                 //Check quote sheet
@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.OptionChain
                 {
                     if (this.cmbQuoteHeadScripName.SelectedItem.ToString().Length <= 0)
                     {
-                        CustomMessageBox.MessageBoxResult MsgBoxResult = CustomMessageBox.Show(g.TTResourceManagerr.GetString("PLSSELCQUOTE"), g.TTResourceManagerr.GetString("CM_INFO"), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.No);
+                        CustomMessageBox.MessageBoxResult MsgBoxResult = CustomMessageBox.Show(g.TTResourceManagerr.GetString("PLSSELCQUOTE"), g.TTResourceManagerr.GetString("CM_INFO"), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
                     }
                 }
 
@@ -270,7 +270,7 @@ namespace Pelralix.TradeTiger.OptionChain
                         criteria.ForFilterQuote = true;
                         criteria.PreviousTabModule = this.GetTTModule().ToString();
                         this.BuildOptionChain(criteria);
-                        CustomMessageBox.MessageBoxResult MsgBoxResult = CustomMessageBox.Show(g.TTResourceManagerr.GetString("ADDBASKET"), g.TTResourceManagerr.GetString("CM_INFO"), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.No);
+                        CustomMessageBox.MessageBoxResult MsgBoxResult = CustomMessageBox.Show(g.TTResourceManagerr.GetString("ADDBASKET"), g.TTResourceManagerr.GetString("CM_INFO"), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.Second);
                     }
                 }
             }
@@ -329,7 +329,7 @@ namespace Pelralix.TradeTiger.OptionChain
 
                                 if (!string.IsNullOrEmpty(sMessage))
                                 {
-                                    CustomMessageBox.MessageBoxResult CustomMessageBoxResult = CustomMessageBox.Show(sMessage, g.TTResourceManagerr.GetString("CM_INFO"), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.No);
+                                    CustomMessageBox.MessageBoxResult CustomMessageBoxResult = CustomMessageBox.Show(sMessage, g.TTResourceManagerr.GetString("CM_INFO"), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.Second);
                                     // Logs the put token when the call grid has no ItemsSource,
                                     // otherwise the call token. This assumes the matching token is
                                     // non-null on that side.

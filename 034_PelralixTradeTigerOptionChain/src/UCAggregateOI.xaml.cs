@@ -787,7 +787,7 @@ namespace Pelralix.TradeTiger.OptionChain
                         var excelOptions = new XlsExportOptions(TextExportMode.Text, true);
                         excelOptions.SheetName = "My Exported Grid";
                         tvOIData.ExportToXls(oSave.FileName.ToString(), excelOptions);
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult ob = CustomMessageBox.CustomMessageBox.Show("File Successfully Saved/Exported at ExportFiles Directory.", Constants.TradeTigerMessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult ob = CustomMessageBox.CustomMessageBox.Show("File Successfully Saved/Exported at ExportFiles Directory.", Constants.TradeTigerMessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     }
                 }
             }

@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // dialog stays open.
                 if (!isMarketOpen)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("FUND TRANSFER  :  Market is not active. " + ((fundTransferType == Tools.FundTransferType.Curr) ? "Currency" : "Commodity") + " services are down currently.", "CONFIRMATION", CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("FUND TRANSFER  :  Market is not active. " + ((fundTransferType == Tools.FundTransferType.Curr) ? "Currency" : "Commodity") + " services are down currently.", "CONFIRMATION", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     txtNseToCurr.Clear();
                     return;
                 }
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 if (!isMarketOpen)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("FUND TRANSFER  :  Market is not active. " + ((fundTransferType == Tools.FundTransferType.Curr) ? "Currency" : "Commodity") + " services are down currently.", "CONFIRMATION", CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("FUND TRANSFER  :  Market is not active. " + ((fundTransferType == Tools.FundTransferType.Curr) ? "Currency" : "Commodity") + " services are down currently.", "CONFIRMATION", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     txtCurrToNse.Clear();
                     return;
                 }

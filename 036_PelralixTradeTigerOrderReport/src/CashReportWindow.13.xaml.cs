@@ -38,7 +38,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         quantity = NullConverter.Helper.ObjToDoubleNull(drReportData[NullConverter.Helper.GetEnumDescription(Headings.EarmarkQuantity)]);//'CSPnLExp
                         if (string.IsNullOrEmpty(txtAmount.Text))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox(NullConverter.Helper.GetEnumDescription(Constants.eMessages.ENTER_AMOUNT), NullConverter.Helper.GetEnumDescription(Constants.eMessages.PROMPT), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox(NullConverter.Helper.GetEnumDescription(Constants.eMessages.ENTER_AMOUNT), NullConverter.Helper.GetEnumDescription(Constants.eMessages.PROMPT), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                         amount = Utility.Helper.StrToDbl(txtAmount.Text);
@@ -46,14 +46,14 @@ namespace Pelralix.TradeTiger.OrderReport
                         // such as 0.5 never pass.
                         if (amount < 1D)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox(NullConverter.Helper.GetEnumDescription(Constants.eMessages.QUANITY_GREATER_ZERO), NullConverter.Helper.GetEnumDescription(Constants.eMessages.PROMPT), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox(NullConverter.Helper.GetEnumDescription(Constants.eMessages.QUANITY_GREATER_ZERO), NullConverter.Helper.GetEnumDescription(Constants.eMessages.PROMPT), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                         // The entered value may equal the earmarked quantity but not exceed it.
                         // With 40 earmarked, 40 passes and 41 fails.
                         if (amount > quantity)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox(NullConverter.Helper.GetEnumDescription(Constants.eMessages.QUANTITY_GREATER), NullConverter.Helper.GetEnumDescription(Constants.eMessages.PROMPT), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox(NullConverter.Helper.GetEnumDescription(Constants.eMessages.QUANTITY_GREATER), NullConverter.Helper.GetEnumDescription(Constants.eMessages.PROMPT), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                         return true;
@@ -67,14 +67,14 @@ namespace Pelralix.TradeTiger.OrderReport
                         // go on to the conversion checks.
                         if (Utility.Helper.GetProductType(drReportData[NullConverter.Helper.GetEnumDescription(Headings.Product)].ToString(), Utility.Helper.GetAccountType(drReportData[NullConverter.Helper.GetEnumDescription(Headings.AccountType)].ToString()), false) != ProductType.Margin)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox("Selected product type is not allowed for this action.", "Warning", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox("Selected product type is not allowed for this action.", "Warning", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                         long netQuantity = Convert.ToInt64(NullConverter.Helper.ObjToLong(drReportData[NullConverter.Helper.GetEnumDescription(Headings.NetQuantity)]));
                         // A flat position, with net quantity zero, has nothing to convert.
                         if (netQuantity == 0L)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox("No quantity is available for this scrip.", "Warning", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox("No quantity is available for this scrip.", "Warning", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                         // The negative-position rule applies only under the PelraLix broker
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // CommonData.AllowNegativeConversion is set.
                                 if (!CommonData.AllowNegativeConversion)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox(string.Concat(new string[] { "Negative ", NullConverter.Helper.GetEnumDescription(ProductType.Margin), " position cannot be converted to ", NullConverter.Helper.GetEnumDescription(ProductType.Cash), "." }), "Warning", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox(string.Concat(new string[] { "Negative ", NullConverter.Helper.GetEnumDescription(ProductType.Margin), " position cannot be converted to ", NullConverter.Helper.GetEnumDescription(ProductType.Cash), "." }), "Warning", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                             }
@@ -96,21 +96,21 @@ namespace Pelralix.TradeTiger.OrderReport
                         // quantity entered.
                         if (string.IsNullOrEmpty(txtAmount.Text) || Utility.Helper.StrToInt(txtAmount.Text) == 0)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox("Please enter the quantity.", "Warning", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox("Please enter the quantity.", "Warning", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                         // Any pending quantity on the row blocks the action, whatever the entered
                         // amount.
                         if (Utility.Helper.StrToLong(drReportData[NullConverter.Helper.GetEnumDescription(Headings.PendingQuantity)].ToString()) > 0L)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox("Pending orders exist for this scrip.", "Warning", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox("Pending orders exist for this scrip.", "Warning", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                         // The entered quantity may equal the net quantity but not exceed it. With
                         // a net of 100, 100 passes and 101 fails.
                         if (Utility.Helper.StrToLong(txtAmount.Text) > netQuantity)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox("Quantity cannot be greater than the net quantity.", "Warning", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox("Quantity cannot be greater than the net quantity.", "Warning", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                         return true;
@@ -121,18 +121,18 @@ namespace Pelralix.TradeTiger.OrderReport
                 quantity = NullConverter.Helper.ObjToDoubleNull(drReportData[NullConverter.Helper.GetEnumDescription(Headings.Quantity)]);
                 if (string.IsNullOrEmpty(txtAmount.Text))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox(NullConverter.Helper.GetEnumDescription(Constants.eMessages.ENTER_AMOUNT), "Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox(NullConverter.Helper.GetEnumDescription(Constants.eMessages.ENTER_AMOUNT), "Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 amount = Utility.Helper.StrToDbl(txtAmount.Text);
                 if (amount < 1D)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox(NullConverter.Helper.GetEnumDescription(Constants.eMessages.QUANITY_GREATER_ZERO), "Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox(NullConverter.Helper.GetEnumDescription(Constants.eMessages.QUANITY_GREATER_ZERO), "Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 if (amount > quantity)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox("Quantity cannot be greater than the available quantity.", "Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult1 = ShowMessageBox.Helper.MessageBox("Quantity cannot be greater than the available quantity.", "Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 return true;

@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger.OrderReport
 			Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Note is not available.", "Reports",
 				Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
 				Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-				Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+				Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 		}
 
 		// MCast 

@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 strContent += strTemp;
             }
 
-            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.CustomShow(strContent, "Notes", CustomMessageBox.CustomMessageBox.MessageBoxButton.CancelOK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.CustomShow(strContent, "Notes", CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
         }
 
         private void chkColumn_IsEnabledChanged(object sender,

@@ -368,7 +368,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // Only an informational notice is shown, using the early pay-in link text. The
                 // result is not used.
-                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResults = CustomMessageBox.CustomMessageBox.ShowMessage(Convert.ToString(WebLinks.EarlyPayLink), Constants.AppName + global::A.NEGB.A(79518) + MessageInfo.SellCreditTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResults = CustomMessageBox.CustomMessageBox.Show(Convert.ToString(WebLinks.EarlyPayLink), Constants.AppName + global::A.NEGB.A(79518) + MessageInfo.SellCreditTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK);
             }
             catch (Exception ex)
             {

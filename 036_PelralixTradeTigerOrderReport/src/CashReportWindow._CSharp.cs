@@ -53,12 +53,12 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					if (string.IsNullOrEmpty(windowName))
 					{
-						CustomMessageBox.CustomMessageBox.MessageBoxShow(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage11), Constants.eMessages.GetMessage(Constants.eMessageCode.ToolName), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage11), Constants.eMessages.GetMessage(Constants.eMessageCode.ToolName), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
 					}
 					if (Utility.IsPreviousReportVisible(this.FindOrderType()))
 					{
-						result = CustomMessageBox.CustomMessageBox.MessageBoxShow(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage12), Constants.eMessages.GetMessage(Constants.eMessageCode.DuplicateReport), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNoCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+						result = CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage12), Constants.eMessages.GetMessage(Constants.eMessageCode.DuplicateReport), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNoCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						// In the duplicate-report prompt, Yes and Cancel both abort the refresh.
 						// Only No continues.
 						if (result == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes || result == CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel)
@@ -608,7 +608,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					// stops.
 					if ((style == ReportOptions.ModifyTarget && Constants.CashSegmentStatus != Constants.TradeStatus.Open) || (style == ReportOptions.modifyStopLossQuantity && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open))
 					{
-						CustomMessageBox.CustomMessageBox.MessageBoxShow(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage24), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage24), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
 					}
 					// More than one selected row goes to the bulk path. Zero or one selected row
@@ -653,7 +653,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					if ((style == ReportOptions.addposition && Constants.CashSegmentStatus != Constants.TradeStatus.Open) || (style == ReportOptions.AddMTF && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open))
 					{
-						CustomMessageBox.CustomMessageBox.MessageBoxShow(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage24), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage24), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
 					}
 					if (this.gcOtherReports.SelectedItems.Count > 1)
@@ -739,7 +739,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					if ((style == ReportOptions.squareoffselected && Constants.CashSegmentStatus != Constants.TradeStatus.Open) || (style == ReportOptions.squareoffselected_Mis && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open))
 					{
-						CustomMessageBox.CustomMessageBox.MessageBoxShow(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage24), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage24), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
 					}
 					if (!this.GridRowValidateForCancel(windowName))
@@ -810,7 +810,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							Environment.NewLine,
 							"Please check the order book."
 						});
-						CustomMessageBox.CustomMessageBox.MessageBoxShow(noRowsMessage, "Square Off", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+						CustomMessageBox.CustomMessageBox.Show(noRowsMessage, "Square Off", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
 					}
 					break;
@@ -829,7 +829,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					}
 					if ((style == ReportOptions.squareoffall && Constants.CashSegmentStatus != Constants.TradeStatus.Open) || (style == ReportOptions.squareoff_Mis && Constants.DerivativeSegmentStatus != Constants.TradeStatus.Open))
 					{
-						CustomMessageBox.CustomMessageBox.MessageBoxShow(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage24), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.TSMessage24), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
 					}
 					if (!this.GridRowValidateForCancel(windowName))
@@ -898,7 +898,7 @@ namespace Pelralix.TradeTiger.OrderReport
 							Environment.NewLine,
 							"Please check the order book."
 						});
-						CustomMessageBox.CustomMessageBox.MessageBoxShow(noPositionsMessage, "Square Off", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+						CustomMessageBox.CustomMessageBox.Show(noPositionsMessage, "Square Off", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
 					}
 					break;
@@ -982,7 +982,7 @@ namespace Pelralix.TradeTiger.OrderReport
 					// instead of taking the first row.
 					if (this.gcOtherReports.SelectedItems.Count > 1)
 					{
-						CustomMessageBox.CustomMessageBox.MessageBoxShow("Please select only one record.", Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+						CustomMessageBox.CustomMessageBox.Show("Please select only one record.", Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
 					}
 					if (this.gcOtherReports.SelectedItems.Count == 1)
@@ -1103,17 +1103,17 @@ namespace Pelralix.TradeTiger.OrderReport
 					// snapshot shows the retrieve-error message and stops.
 					if (lessToMarginList != null && lessToMarginList.Count == 0)
 					{
-						CustomMessageBox.CustomMessageBox.MessageBoxShow(Constants.eMessages.GetMessage(Constants.eMessageCode.DpRetrieveErrorMsg), OrderServiceHelper.GetDescriptionFromEnumValue(ReportOptions.lesstomargin), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+						CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.DpRetrieveErrorMsg), OrderServiceHelper.GetDescriptionFromEnumValue(ReportOptions.lesstomargin), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 						return;
 					}
-					CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult3 = CustomMessageBox.CustomMessageBox.MessageBoxShow(string.Concat(new string[]
+					CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult3 = CustomMessageBox.CustomMessageBox.Show(string.Concat(new string[]
 					{
 						Constants.eMessages.GetMessage(Constants.eMessageCode.ConfirmAddingStocksToMTFLMSCompletely),
 						Environment.NewLine,
 						Constants.eMessages.GetMessage(Constants.eMessageCode.CancelOptionToCancelTheMTFLMSOptionCompletely),
 						Environment.NewLine,
 						Constants.eMessages.GetMessage(Constants.eMessageCode.IndividualStockNotSupported)
-					}), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+					}), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 					if (messageBoxResult3 == CustomMessageBox.CustomMessageBox.MessageBoxResult.No || messageBoxResult3 == CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel)
 					{
 						return;
@@ -1158,10 +1158,10 @@ namespace Pelralix.TradeTiger.OrderReport
 							}
 							if (marginToDPList != null && marginToDPList.Count == 0)
 							{
-								CustomMessageBox.CustomMessageBox.MessageBoxShow(Constants.eMessages.GetMessage(Constants.eMessageCode.DpRetrieveErrorMsg), OrderServiceHelper.GetDescriptionFromEnumValue(ReportOptions.margintodp), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+								CustomMessageBox.CustomMessageBox.Show(Constants.eMessages.GetMessage(Constants.eMessageCode.DpRetrieveErrorMsg), OrderServiceHelper.GetDescriptionFromEnumValue(ReportOptions.margintodp), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 								return;
 							}
-							result = CustomMessageBox.CustomMessageBox.MessageBoxShow(string.Concat(Constants.eMessages.GetMessage(Constants.eMessageCode.MessageName3066), Environment.NewLine, Constants.eMessages.GetMessage(Constants.eMessageCode.CANCEL) + " will withdraw the lot completely"), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+							result = CustomMessageBox.CustomMessageBox.Show(string.Concat(Constants.eMessages.GetMessage(Constants.eMessageCode.MessageName3066), Environment.NewLine, Constants.eMessages.GetMessage(Constants.eMessageCode.CANCEL) + " will withdraw the lot completely"), Constants.MessageName, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 							if (result == CustomMessageBox.CustomMessageBox.MessageBoxResult.No || result == CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel)
 							{
 								return;

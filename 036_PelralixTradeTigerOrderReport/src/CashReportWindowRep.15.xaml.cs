@@ -48,7 +48,7 @@ namespace Pelralix.TradeTiger.OrderReport
             // terminal is locked.
             if (Constants.IsTerminalLocked)
             {
-               result = CustomMessageBox.ShowBox(MessageDictionary.KillSwitchActive, Constants.KillSwitchMsg, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Exclamation);
+               result = CustomMessageBox.Show(Constants.KillSwitchMsg, MessageDictionary.KillSwitchActive, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Exclamation);
                return;
             }
 
@@ -104,7 +104,7 @@ namespace Pelralix.TradeTiger.OrderReport
                }
                else
                {
-                  result = CustomMessageBox.ShowBox(MessageDictionary.ModifyOrderTitle, MessageDictionary.ModifyOrdersErrorDetails, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Exclamation);
+                  result = CustomMessageBox.Show(MessageDictionary.ModifyOrdersErrorDetails, MessageDictionary.ModifyOrderTitle, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Exclamation);
                }
             }
          }
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
             if (Constants.IsTerminalLocked)
             {
-               CustomMessageBox.ShowBox(MessageDictionary.KillSwitchActive, Constants.KillSwitchMsg, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Exclamation);
+               CustomMessageBox.Show(Constants.KillSwitchMsg, MessageDictionary.KillSwitchActive, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Exclamation);
                return;
             }
 
@@ -149,7 +149,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
             if (OrdersWithGTT.Length > 0)
             {
-               result = CustomMessageBox.ShowBox(MessageDictionary.AllOrders, Constants.KillSwitchMsg, CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Exclamation);
+               result = CustomMessageBox.Show(Constants.KillSwitchMsg, MessageDictionary.AllOrders, CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Exclamation);
                // Both Yes and No return, so whenever any GTT order exists the whole batch is
                // abandoned regardless of the answer.
                if (result == CustomMessageBox.MessageBoxResult.No || result == CustomMessageBox.MessageBoxResult.Yes)
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             else
             {
-               result = CustomMessageBox.ShowBox(MessageDictionary.ProcessOrderTitle, MessageDictionary.ModifyOrdersErrorDetails, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Exclamation);
+               result = CustomMessageBox.Show(MessageDictionary.ModifyOrdersErrorDetails, MessageDictionary.ProcessOrderTitle, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Exclamation);
             }
 
          }
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
          if (Constants.IsTerminalLocked)
          {
-            CustomMessageBox.ShowBox(MessageDictionary.KillSwitchActive, Constants.KillSwitchMsg, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Exclamation);
+            CustomMessageBox.Show(Constants.KillSwitchMsg, MessageDictionary.KillSwitchActive, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Exclamation);
             return;
          }
 

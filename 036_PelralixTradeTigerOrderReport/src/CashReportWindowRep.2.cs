@@ -39,7 +39,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 if (Constants.IsTerminalLocked)
                 {
-                    var Result1 = CustomMessageBox.CustomMessageBox.Show("\nFailed to Process Order Request. Your Terminal is Locked.\n", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert);
+                    var Result1 = CustomMessageBox.CustomMessageBox.Show("\nFailed to Process Order Request. Your Terminal is Locked.\n", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
                 }
 
@@ -47,13 +47,13 @@ namespace Pelralix.TradeTiger.OrderReport
                 // orders are not re-sent against funds that are still moving.
                 if (!IsUpdationNotPending("10"))
                 {
-                    var Result1 = CustomMessageBox.CustomMessageBox.Show("Your request(s) for margintobeneficiary or beneficiarytomargin is in In Process. Please try after some time.", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert);
+                    var Result1 = CustomMessageBox.CustomMessageBox.Show("Your request(s) for margintobeneficiary or beneficiarytomargin is in In Process. Please try after some time.", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
                 }
 
                 if (gridControl.ItemsSource == null)
                 {
-                    var Result1 = CustomMessageBox.CustomMessageBox.Show("Equity list Data is Missing \n pls try after some time.", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert);
+                    var Result1 = CustomMessageBox.CustomMessageBox.Show("Equity list Data is Missing \n pls try after some time.", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
                 }
 
@@ -86,14 +86,14 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 if (drArrList.Length == 0)
                 {
-                    var Result1 = CustomMessageBox.CustomMessageBox.Show("Your Selected orders are not Vaild for Download.", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert);
+                    var Result1 = CustomMessageBox.CustomMessageBox.Show("Your Selected orders are not Vaild for Download.", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
                 }
                 else
                 {
                     // Only an explicit Yes goes on. No, and Cancel if the box returns it, abort
                     // before any order is built.
-                    Result = CustomMessageBox.CustomMessageBox.Show(strData, "Download Order Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert);
+                    Result = CustomMessageBox.CustomMessageBox.Show(strData, "Download Order Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     if (Result == CustomMessageBox.CustomMessageBox.MessageBoxResult.No || Result == CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel)
                     {
                         return;
@@ -276,7 +276,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     else
                     {
-                        var Result1 = CustomMessageBox.CustomMessageBox.Show("Your Selected orders are not Vaild for Download.", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert);
+                        var Result1 = CustomMessageBox.CustomMessageBox.Show("Your Selected orders are not Vaild for Download.", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     }
                 }
 
@@ -450,7 +450,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     long lMarginWiseAvalFundNse = (long)Convert.ToDecimal(gridControl.GetCellValue(gvCash.FocusedRowHandle, "38053"));
                     if (lMarginWiseAvalFundNse == 0)
                     {
-                        var Result = CustomMessageBox.CustomMessageBox.Show("Please select Client Account to Transfer.", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert);
+                        var Result = CustomMessageBox.CustomMessageBox.Show("Please select Client Account to Transfer.", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
 
 
                         return;
@@ -459,7 +459,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // instead.
                     if (Convert.ToString(gridControl.GetCellValue(gvCash.FocusedRowHandle, "ISLINK")) == "1")
                     {
-                        var Result = CustomMessageBox.CustomMessageBox.Show("Please transfer through Margin to Beneficiary account ", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert);
+                        var Result = CustomMessageBox.CustomMessageBox.Show("Please transfer through Margin to Beneficiary account ", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
 
 
                         return;
@@ -469,7 +469,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // large for Int32, throws and ends in the catch below.
                     if (string.IsNullOrEmpty(jy.Text) || Convert.ToInt32(jy.Text) == 0)
                     {
-                        var Result = CustomMessageBox.CustomMessageBox.Show("Please Enter Amount to Transfer", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert);
+                        var Result = CustomMessageBox.CustomMessageBox.Show("Please Enter Amount to Transfer", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
 
 
                         return;
@@ -478,7 +478,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     // one is refused.
                     if (Convert.ToInt64(Convert.ToString(gridControl.GetCellValue(gvCash.FocusedRowHandle, "DPMargin"))) > 0)
                     {
-                        var Result = CustomMessageBox.CustomMessageBox.Show("Previous Request not completed..", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert);
+                        var Result = CustomMessageBox.CustomMessageBox.Show("Previous Request not completed..", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
 
 
                         return;
@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                     if (lTransferAmount > lMarginWiseAvalFundNse)
                     {
-                        var Result = CustomMessageBox.CustomMessageBox.Show("Amount cannot be greater Available Funds for Transaction.", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert);
+                        var Result = CustomMessageBox.CustomMessageBox.Show("Amount cannot be greater Available Funds for Transaction.", "Alert!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
 
 
                         return;

@@ -27,7 +27,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 if (Constants.IsTerminalLocked)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult ShowMessegeBoxResult = CustomMessageBox.CustomMessageBox.Show(GeneralMessages.TerminalLockViewOnly, GeneralMessages.Warning, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult ShowMessegeBoxResult = CustomMessageBox.CustomMessageBox.Show(GeneralMessages.TerminalLockViewOnly, GeneralMessages.Warning, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
                 }
 
@@ -69,7 +69,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                             // message.
                                             if (type == Constants.OrderType.Normal)
                                             {
-                                                CustomMessageBox.CustomMessageBox.MessageBoxResult ShowMessegeBoxResult = CustomMessageBox.CustomMessageBox.Show("This Order already placed in NSE", "Alert", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert);
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult ShowMessegeBoxResult = CustomMessageBox.CustomMessageBox.Show("This Order already placed in NSE", "Alert", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
 
                                                 bool isCancelClickFired = gvCash.IsCancelSearchPanelButtonClickFired;
                                             }
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 CustomMessageBox.CustomMessageBox.MessageBoxResult ShowMessageResult;
                 try
                 {
-                    ShowMessageResult = CustomMessageBox.CustomMessageBox.Show("This  orders is no more eligible to get processed by exchange. \n Do you want to Process this Order", "Warning", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert);
+                    ShowMessageResult = CustomMessageBox.CustomMessageBox.Show("This  orders is no more eligible to get processed by exchange. \n Do you want to Process this Order", "Warning", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     if ((ShowMessageResult == CustomMessageBox.CustomMessageBox.MessageBoxResult.No) || (ShowMessageResult == CustomMessageBox.CustomMessageBox.MessageBoxResult.None))
                     {
                         return;
@@ -228,7 +228,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             }
                             else
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult ShowTimeBoxResult = CustomMessageBox.CustomMessageBox.Show("Orders input time is over", "Alert", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult ShowTimeBoxResult = CustomMessageBox.CustomMessageBox.Show("Orders input time is over", "Alert", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
 
                                 bool isCancelClickFired12 = gvCash.IsCancelSearchPanelButtonClickFired;
 

@@ -335,7 +335,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     var result = CustomMessageBox.CustomMessageBox.Show(strCompany + CtnErrors.BUSY_WITH_CTN, ApplicationName.OrderReport,
                         CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error,
-                        CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                        CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 return true;

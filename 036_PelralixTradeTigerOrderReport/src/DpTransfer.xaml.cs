@@ -83,7 +83,7 @@ using Pelralix.TradeTiger.Global;
             // non-short-circuit & checks both boxes.
             if (global::A.HRGB.A(global::A.GQHB.A(this.txtDp)) == 0L & global::A.HRGB.A(global::A.GQHB.A(this.txtDPMargin)) == 0L)
             {
-                global::A.XIHB.A("Please enter DP Qty OR DP Margin Qty.", "Transfer To Other Exchange", global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                global::A.XIHB.A("Please enter DP Qty OR DP Margin Qty.", "Transfer To Other Exchange", global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 global::A.WPHB.A(this.txtDp);
                 return false;
             }
@@ -91,13 +91,13 @@ using Pelralix.TradeTiger.Global;
             // is refused, and focus returns to the box in error.
             if (global::A.HRGB.A(global::A.GQHB.A(this.txtDp)) > global::A.HRGB.A(global::A.GQHB.A(this.txtEligibleDp)))
             {
-                global::A.XIHB.A("Entered DP Qty. as higher than eligible for transfer", "Transfer To Other Exchange", global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                global::A.XIHB.A("Entered DP Qty. as higher than eligible for transfer", "Transfer To Other Exchange", global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 global::A.WPHB.A(this.txtDp);
                 return false;
             }
             if (global::A.HRGB.A(global::A.GQHB.A(this.txtDPMargin)) > global::A.HRGB.A(global::A.GQHB.A(this.txtEligibleDPMargin)))
             {
-                global::A.XIHB.A("Entered DP Margin Qty. as higher than eligible for transfer", "Transfer To Other Exchange", global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                global::A.XIHB.A("Entered DP Margin Qty. as higher than eligible for transfer", "Transfer To Other Exchange", global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, global::Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 global::A.WPHB.A(this.txtDPMargin);
                 return false;
             }

@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                CustomMessageBox.MessageBoxResult dialog = CustomMessageBox.Show(message, "Pelralix Trader", CustomMessageBox.MessageBoxButton.OK | CustomMessageBox.MessageBoxButton.Cancel, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.OK);
+                CustomMessageBox.MessageBoxResult dialog = CustomMessageBox.Show(message, "Pelralix Trader", CustomMessageBox.MessageBoxButton.OK | CustomMessageBox.MessageBoxButton.Cancel, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.First);
                 // Only No or Cancel stop the order. Any other result, including one not offered by
                 // these buttons, lets the order pass on to the pop-up handler.
                 if (dialog != CustomMessageBox.MessageBoxResult.No && dialog != CustomMessageBox.MessageBoxResult.Cancel)
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             try
             {
-                CustomMessageBox.MessageBoxResult dialog = CustomMessageBox.Show(message, "Pelralix Trader", CustomMessageBox.MessageBoxButton.OK | CustomMessageBox.MessageBoxButton.Cancel, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.OK);
+                CustomMessageBox.MessageBoxResult dialog = CustomMessageBox.Show(message, "Pelralix Trader", CustomMessageBox.MessageBoxButton.OK | CustomMessageBox.MessageBoxButton.Cancel, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.First);
                 // Same acceptance rule as the single-order overload. Whatever invoke is given, the
                 // list is always passed on as a square-off-all.
                 if (dialog != CustomMessageBox.MessageBoxResult.No && dialog != CustomMessageBox.MessageBoxResult.Cancel)
@@ -226,7 +226,7 @@ namespace Pelralix.TradeTiger.OrderReport
             IOrder order = result.Item3;
             if (flag)
             {
-                CustomMessageBox.MessageBoxResult dr = CustomMessageBox.Show(message, "Pelralix Trader", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.OK);
+                CustomMessageBox.MessageBoxResult dr = CustomMessageBox.Show(message, "Pelralix Trader", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.First);
                 // Runs after the user dismisses the box; OK is the only button, so the result is
                 // never inspected and focus returns to the grid either way.
                 this.OnDataSourceChanged();
@@ -293,7 +293,7 @@ namespace Pelralix.TradeTiger.OrderReport
         /// </returns>
         private bool FNo_OnReportProcess(string customMessage, string tradingSymbolName)
         {
-            CustomMessageBox.MessageBoxResult ret = CustomMessageBox.Show(customMessage, "Pelralix Trader", CustomMessageBox.MessageBoxButton.OK | CustomMessageBox.MessageBoxButton.Cancel, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.OK);
+            CustomMessageBox.MessageBoxResult ret = CustomMessageBox.Show(customMessage, "Pelralix Trader", CustomMessageBox.MessageBoxButton.OK | CustomMessageBox.MessageBoxButton.Cancel, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.First);
             // Returns false only for No or Cancel, so any other dialog result counts as
             // confirmation. The trading symbol argument does not affect the result.
             if ((ret == CustomMessageBox.MessageBoxResult.No) || (ret == CustomMessageBox.MessageBoxResult.Cancel))
@@ -432,7 +432,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             if (this.le.ItemsSource != null)
             {
-                CustomMessageBox.MessageBoxResult ret = CustomMessageBox.Show("No data for export!", "Pelralix Trader", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.OK);
+                CustomMessageBox.MessageBoxResult ret = CustomMessageBox.Show("No data for export!", "Pelralix Trader", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.First);
                 return false;
             }
 

@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     CustomMessageBox.CustomMessageBox.Show(TtGlobal.GetMessageWithoutCode(54700) + frmMsg + TtGlobal.GetMessageWithoutCode(1841), TtGlobal.GetMessageWithoutCode(52620),
                                         CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                                        CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                        CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
 
                 return true;
@@ -691,7 +691,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     var e = CustomMessageBox.CustomMessageBox.Show(order + TtGlobal.GetMessageWithoutCode(55586), TtGlobal.GetMessageWithoutCode(52103),
                                                              CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                                                             CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                                             CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                     RefreshData();
                     return false;
@@ -753,7 +753,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                                          TtGlobal.GetMessageWithoutCode(52620),
                                                          CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                                          CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                                                         CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                                         CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     RefreshData();
                     break;
 
@@ -763,7 +763,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                                          TtGlobal.GetMessageWithoutCode(52620),
                                                          CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                                          CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                                                         CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                                         CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     RefreshData();
                     break;
             }
@@ -798,7 +798,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     var e = CustomMessageBox.CustomMessageBox.Show(TtGlobal.GetMessageWithoutCode(55753), Constants.AppTitle,
                                                              CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                                                             CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                                             CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                     if (e == CustomMessageBox.CustomMessageBox.MessageBoxResult.No || e == CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel)
                     {
@@ -837,7 +837,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 if (TtGlobal.GetTokenFromSymbol(e[TtGlobal.GetMessageWithoutCode(20)].ToString(), scrip).IsEmptyOrNullString())
                 {
-                    CustomMessageBox.CustomMessageBox.Show(TtGlobal.GetMessageWithoutCode(33899), TtGlobal.GetMessageWithoutCode(52620), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.CustomMessageBox.Show(TtGlobal.GetMessageWithoutCode(33899), TtGlobal.GetMessageWithoutCode(52620), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
 

@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         }
                       }
 
-                      CustomMessageBox.CustomMessageBox.MessageBoxResult mg = CustomMessageBox.CustomMessageBox.Show("Select a valid row to view the order details", "order details", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.NO);
+                      CustomMessageBox.CustomMessageBox.MessageBoxResult mg = CustomMessageBox.CustomMessageBox.Show("Select a valid row to view the order details", "order details", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                       return;
                     }
                   }

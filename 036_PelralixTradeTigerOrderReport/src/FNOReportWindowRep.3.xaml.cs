@@ -89,7 +89,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     if (string.IsNullOrEmpty(Constants.chkInternetConnection()))
                     {
-                        var result = CustomMessageBox.CustomMessageBox.ShowOKCancel("Please check your internet connection.", "Error - No Internet!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                        var result = CustomMessageBox.CustomMessageBox.Show("Please check your internet connection.", "Error - No Internet!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                         return;
                     }
                 }
@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.OrderReport
                     }
                     else if (string.IsNullOrEmpty(VSATPPTerminalSegment()))
                     {
-                        var result = CustomMessageBox.CustomMessageBox.ShowOKCancel("Please check your internet connection.", "Error - No Internet!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                        var result = CustomMessageBox.CustomMessageBox.Show("Please check your internet connection.", "Error - No Internet!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                         return;
                     }
                 }
@@ -111,7 +111,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     if (string.IsNullOrEmpty(VSATPPTerminalSegment()))
                     {
-                        var result = CustomMessageBox.CustomMessageBox.ShowOKCancel("Please check your internet connection.", "Error - No Internet!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                        var result = CustomMessageBox.CustomMessageBox.Show("Please check your internet connection.", "Error - No Internet!", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                         return;
                     }
                 }
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         E("Last Request had not been responded:" + co.Items[co.SelectedIndex].ToString() + ReportData.LastCashRequestID);
                     }
 
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowOKCancel("Your last request response has not been received, Are you sure still want to proceed ?", "Pending Request", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Your last request response has not been received, Are you sure still want to proceed ?", "Pending Request", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     if (result == CustomMessageBox.CustomMessageBox.MessageBoxResult.No)
                     {
                         return;
@@ -414,7 +414,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                     // below.
                                     if (strSelection == "NCCURR" || strSelection == "NCOPT" || strSelection == "NCSTK" || strSelection == "NCFUT")
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowOKCancel("Square off all order functionality is not suppoted for NCCurr,NCOpt, NCStk, NC FUT", "Invalid Exchange Segment", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Square off all order functionality is not suppoted for NCCurr,NCOpt, NCStk, NC FUT", "Invalid Exchange Segment", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                                         return;
                                     }
                                     else
@@ -442,7 +442,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                                     case "NCSTK":
                                                     case "NCFUT":
                                                         {
-                                                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowOKCancel("Square off all order functionality is not suppoted for NCCurr,NCOpt, NCStk, NC FUT", "Invalid Exchange Segment", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                                                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Square off all order functionality is not suppoted for NCCurr,NCOpt, NCStk, NC FUT", "Invalid Exchange Segment", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                                                             return;
                                                         }
                                                     case "NSECUR":
@@ -507,7 +507,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                                     case "NCSTK":
                                                     case "NCFUT":
                                                         {
-                                                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowOKCancel("Square off all order functionality is not suppoted for NCCurr,NCOpt, NCStk, NC FUT", "Invalid Exchange Segment", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                                                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Square off all order functionality is not suppoted for NCCurr,NCOpt, NCStk, NC FUT", "Invalid Exchange Segment", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                                                             return;
                                                         }
                                                     case "NSECUR":

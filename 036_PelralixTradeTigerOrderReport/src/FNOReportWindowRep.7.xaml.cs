@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                         // runs from them.
                                         if (tstype.Equals("CUSTOMER_ORDERREPORT") || tstype.Equals("REPORTS_POSITION_REP") || tstype.Equals("REPORTS_TRADE_REP") || tstype.Equals("REPORTS_LEDGERREP"))
                                         {
-                                            Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult MsgResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.ShowMessage("PRICE_POPUP_SCRIP_CAPTION", "EXIT_CHART_ERROR", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Check);
+                                            Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult MsgResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("PRICE_POPUP_SCRIP_CAPTION", "EXIT_CHART_ERROR", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                             return;
                                         }
                                     }
@@ -590,7 +590,7 @@ namespace Pelralix.TradeTiger.OrderReport
         {
             if (Constants.IsTerminalLocked)
             {
-                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult MsgResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.ShowMessage("ORDER_WINDOW_CAPTION", Constants.CLIMSConstants.ORDER_WINDOW_TEMP_DOWN, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Check);
+                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult MsgResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("ORDER_WINDOW_CAPTION", Constants.CLIMSConstants.ORDER_WINDOW_TEMP_DOWN, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                 return null;
             }
 
@@ -613,11 +613,11 @@ namespace Pelralix.TradeTiger.OrderReport
                     switch (orderType)
                     {
                         case Constants.OrderType.New:
-                            Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult BuyResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.ShowMessage("NEW_ORDER_VALIDATION", "ORDER_VALIDATION_OPTION", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Check);
+                            Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult BuyResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("NEW_ORDER_VALIDATION", "ORDER_VALIDATION_OPTION", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             gvFno.Focus();
                             break;
                         case Constants.OrderType.Cancel:
-                            Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult SellResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.ShowMessage("CANCEL_ORDER_VALIDATION", "ORDER_VALIDATION_OPTION", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Check);
+                            Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult SellResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("CANCEL_ORDER_VALIDATION", "ORDER_VALIDATION_OPTION", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             gvFno.Focus();
                             break;
                     }
@@ -653,7 +653,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         {
                             if (!bs)
                             {
-                                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult MsgResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.ShowMessage("SPREAD_ORDER_CAPTION", "EXIT_CHART_ERROR", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Check);
+                                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult MsgResult = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("SPREAD_ORDER_CAPTION", "EXIT_CHART_ERROR", Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             }
                             return null;
                         }

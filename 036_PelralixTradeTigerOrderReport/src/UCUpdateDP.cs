@@ -93,7 +93,7 @@ namespace Pelralix.TradeTiger.OrderReport
             bool result;
             if (this.updateDPSR1.txtCustSpeDP.Text == null || this.updateDPSR1.txtCustSpeDP.Text.Equals(""))
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show(CompanyConstants.DpValidateMsg, (Window)UserControlManager.GetInstance(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show(CompanyConstants.DpValidateMsg, (Window)UserControlManager.GetInstance(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 result = false;
             }
             else
@@ -102,14 +102,14 @@ namespace Pelralix.TradeTiger.OrderReport
                 // as no entry and gets the same warning as an empty box.
                 if (this.updateDPSR1.txtCustSpeDP.Text != null && this.updateDPSR1.txtCustSpeDP.Text.Equals("Add Custodian DP"))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult2 = CustomMessageBox.CustomMessageBox.Show(CompanyConstants.DpValidateMsg, (Window)UserControlManager.GetInstance(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult2 = CustomMessageBox.CustomMessageBox.Show(CompanyConstants.DpValidateMsg, (Window)UserControlManager.GetInstance(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     result = false;
                 }
                 else
                 {
                     if (this.updateDPSR1.cmbDematAccNo.Text == null || this.updateDPSR1.cmbDematAccNo.Text.Equals(""))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult3 = CustomMessageBox.CustomMessageBox.Show(CompanyConstants.DematAccMsg, (Window)UserControlManager.GetInstance(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult3 = CustomMessageBox.CustomMessageBox.Show(CompanyConstants.DematAccMsg, (Window)UserControlManager.GetInstance(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         result = false;
                     }
                     else
@@ -118,7 +118,7 @@ namespace Pelralix.TradeTiger.OrderReport
                         // zero, so this branch cannot be reached by itself.
                         if (this.updateDPSR1.cmbDematAccNo.Text.Length == 0)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult4 = CustomMessageBox.CustomMessageBox.Show(CompanyConstants.DematAccMsg, (Window)UserControlManager.GetInstance(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult4 = CustomMessageBox.CustomMessageBox.Show(CompanyConstants.DematAccMsg, (Window)UserControlManager.GetInstance(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             result = false;
                         }
                         else
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.OrderReport
                             // scrip-specific one.
                             if (this.updateDPSR1.txtCustSpeScrip.Text == null || this.updateDPSR1.txtCustSpeScrip.Text.Equals(""))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult5 = CustomMessageBox.CustomMessageBox.Show(CompanyConstants.LotSizeValidateMsg, (Window)UserControlManager.GetInstance(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult5 = CustomMessageBox.CustomMessageBox.Show(CompanyConstants.LotSizeValidateMsg, (Window)UserControlManager.GetInstance(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 result = false;
                             }
                             else
@@ -138,7 +138,7 @@ namespace Pelralix.TradeTiger.OrderReport
                                 // least 1 (for example "0" or "-5" are rejected, "10" passes).
                                 if (!int.TryParse(this.updateDPSR1.txtCustSpelotSize.Text, out lotSize) || lotSize < 1 || string.IsNullOrEmpty(this.updateDPSR1.txtCustSpelotSize.Text))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult6 = CustomMessageBox.CustomMessageBox.Show(CompanyConstants.LotSizeMsg, (Window)UserControlManager.GetInstance(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult6 = CustomMessageBox.CustomMessageBox.Show(CompanyConstants.LotSizeMsg, (Window)UserControlManager.GetInstance(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     result = false;
                                 }
                                 else

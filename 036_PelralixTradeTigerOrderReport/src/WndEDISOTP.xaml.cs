@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Convert.ToInt32 then rejects.
                 if (string.IsNullOrEmpty(txtOTP.Text) || txtOTP.Text.Trim().Length == 0 ||  !(txtOTP.Text.Trim().All(char.IsDigit)))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult _MessageBoxResult = CustomMessageBox.CustomMessageBox.Show("Please enter a valid 6-digit code.", "PelralixTradeTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult _MessageBoxResult = CustomMessageBox.CustomMessageBox.Show("Please enter a valid 6-digit code.", "PelralixTradeTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     bool success = this.txtOTP.Focus();
                     return;
                 }
@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult _MessageBoxResult = CustomMessageBox.CustomMessageBox.Show("Invalid OTP, Please try again.", "PelralixTradeTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult _MessageBoxResult = CustomMessageBox.CustomMessageBox.Show("Invalid OTP, Please try again.", "PelralixTradeTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     Keyboard.Focus(this.txtOTP);
                     bool _Success = this.txtOTP.Focus();
                 }

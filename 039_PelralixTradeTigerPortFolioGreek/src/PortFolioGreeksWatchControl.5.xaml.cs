@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult mr = CustomMessageBox.CustomMessageBox.Show(StringTable.Get(8062), Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult mr = CustomMessageBox.CustomMessageBox.Show(StringTable.Get(8062), Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
             }
             catch (Exception ex)

@@ -455,7 +455,7 @@ namespace Pelralix.TradeTiger.PortFolioGreeksWatch
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult confirmationMessageInAllTrade = CGeneral.ShowConfirmationMessageInAllTrade("Group Is Not Selected.", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult confirmationMessageInAllTrade = CGeneral.ShowConfirmationMessageInAllTrade("Group Is Not Selected.", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
 
             }

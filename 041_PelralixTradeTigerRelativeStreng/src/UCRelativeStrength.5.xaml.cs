@@ -72,7 +72,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     // alert for the same case.
                     if (selectedValues.Count <= 0)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult msgres = CustomMessageBox.CustomMessageBox.ShowMessageBox("No data found for " + FirstStockName + " : " + SelectedDateRange, "Relative Strength", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult msgres = CustomMessageBox.CustomMessageBox.Show("No data found for " + FirstStockName + " : " + SelectedDateRange, "Relative Strength", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         GeneralEvents.Reference.LogToFile(this, "Alert box shown, message: No data found for " + FirstStockName + " : " + SelectedDateRange);
                     }
 
@@ -176,7 +176,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     }
                     else
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult msgres = CustomMessageBox.CustomMessageBox.ShowMessageBox("No data found for selected date range " + FirstStockName + " : " + SelectedDateRange, "Relative Strength", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult msgres = CustomMessageBox.CustomMessageBox.Show("No data found for selected date range " + FirstStockName + " : " + SelectedDateRange, "Relative Strength", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         GeneralEvents.Reference.LogToFile(this, "Alert box shown, message: No data found for " + FirstStockName + " : " + SelectedDateRange);
                     }
                 }
@@ -282,7 +282,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                                 }
                                 else
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult msgres = CustomMessageBox.CustomMessageBox.ShowMessageBox("Please select two different stocks to compare", "Relative Strength", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult msgres = CustomMessageBox.CustomMessageBox.Show("Please select two different stocks to compare", "Relative Strength", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 }
                                 break;
                             }
@@ -352,7 +352,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                                 }
                                 else
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult msgres = CustomMessageBox.CustomMessageBox.ShowMessageBox("Please select a different stock to compare", "Relative Strength", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult msgres = CustomMessageBox.CustomMessageBox.Show("Please select a different stock to compare", "Relative Strength", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 }
                                 break;
                             }

@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
                 Serialize();
 
-                CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("TC Saved Successfully", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("TC Saved Successfully", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
             }
             catch (Exception ex)
@@ -407,7 +407,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     {
                         if (tradecalc.Param.Contains(tradecalc.Param.FirstOrDefault(X => X.Name == saveTCName)))
                         {
-                            CustomMessageBox.MessageBoxResult tcNameMissing = CustomMessageBox.Show(saveTCName + ":Name is already used.", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.MessageBoxResult tcNameMissing = CustomMessageBox.Show(saveTCName + ":Name is already used.", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return;
                         }
 
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 }
                 else
                 {
-                    CustomMessageBox.MessageBoxResult tcNameMissing = CustomMessageBox.Show("TC Name cannot be blank", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.MessageBoxResult tcNameMissing = CustomMessageBox.Show("TC Name cannot be blank", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     bool isTCNameFocused = txtNewTCName.Focus();
                 }
 
@@ -472,22 +472,22 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     {
                         if (buyPrice <= 0)
                         {
-                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Buy Price", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Buy Price", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         }
                         else if (buyPrice > targetPriceValue)
                         {
-                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Buy Price cannot be greater than Stop Loss", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Buy Price cannot be greater than Stop Loss", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         }
                     }
                     else if ((OrderTypes)Enum.Parse(typeof(OrderTypes), grdDetail.GetCellValue(gvDetail.FocusedRowHandle, "OrderType").ToString()) == OrderTypes.Short)
                     {
                         if (buyPrice <= 0)
                         {
-                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Buy Price", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Buy Price", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         }
                         else if (buyPrice <= targetPriceValue)
                         {
-                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Buy Price cannot be less than or equal to Stop Loss", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Buy Price cannot be less than or equal to Stop Loss", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         }
                     }
                 }
@@ -500,22 +500,22 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     {
                         if (stopLossValue <= 0)
                         {
-                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Stop Loss", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Stop Loss", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         }
                         else if (stopLossValue <= targetPriceValue)
                         {
-                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Stop Loss cannot be greater than or equal to Buy Price", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Stop Loss cannot be greater than or equal to Buy Price", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         }
                     }
                     else if ((OrderTypes)Enum.Parse(typeof(OrderTypes), grdDetail.GetCellValue(gvDetail.FocusedRowHandle, "OrderType").ToString()) == OrderTypes.Short)
                     {
                         if (stopLossValue < 0)
                         {
-                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid stop loss", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid stop loss", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         }
                         else if (stopLossValue >= targetPriceValue)
                         {
-                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Stop Loss cannot be less than or equal to Buy Price", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Stop Loss cannot be less than or equal to Buy Price", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         }
                     }
                 }
@@ -524,7 +524,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     targetPriceValue = Convert.ToSingle(grdDetail.GetCellValue(gvDetail.FocusedRowHandle, "ExitPrice").ToString());
                     if (targetPriceValue < 0)
                     {
-                        CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter Exit Price", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter Exit Price", Constants.MsgHeader, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     }
 
                 }
@@ -603,7 +603,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
                 if (string.IsNullOrEmpty(txtAccountSize.Text))
                 {
-                    CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Account Size", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Account Size", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     isAccountSizeValidation = true;
                     var popUpTimer = Dispatcher.BeginInvoke(new ThreadStart(AccountSizeValidationBlank), new object[0]);
                     return false;
@@ -628,7 +628,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                 {
                     if (!txtAccountSize.IsKeyboardFocused && !isAccountSizeValidation)
                     {
-                        CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Risk value", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Risk value", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         var popUpTimer = Dispatcher.BeginInvoke(new ThreadStart(RiskValueValidationBlank), new object[0]);
                         return false;
                     }
@@ -646,7 +646,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                     case 0:
                         if (Single.Parse(txtRiskPerTrade.Text) > accountSize)
                         {
-                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter Risk Value less than Account size", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter Risk Value less than Account size", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                             var popUpTimer = Dispatcher.BeginInvoke(new ThreadStart(RiskValueValidationGreater), new object[0]);
 
@@ -657,7 +657,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
                         if (Single.Parse(txtRiskPerTrade.Text) > 100 || Single.Parse(txtRiskPerTrade.Text) <= 0)
                         {
-                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Risk", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Risk", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                             var popUpTimer = Dispatcher.BeginInvoke(new ThreadStart(RiskValueRange), new object[0]);
                             return false;
@@ -971,7 +971,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                                 riskValue = Convert.ToSingle(txtRiskPerTrade.Text);
                                 if (accountSize < riskValue)
                                 {
-                                    CustomMessageBox.MessageBoxResult accSizeRiskValueMessage = CustomMessageBox.Show("Risk Value cannot be more than Account Size", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                    CustomMessageBox.MessageBoxResult accSizeRiskValueMessage = CustomMessageBox.Show("Risk Value cannot be more than Account Size", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     bool txtBoxFocused = txtRiskPerTrade.Focus();
                                     txtRiskPerTrade.SelectAll();
                                     return false;
@@ -989,7 +989,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                                 }
                                 else
                                 {
-                                    CustomMessageBox.MessageBoxResult accSizeRiskValueMessage = CustomMessageBox.Show("Please enter valid Risk %. Value should be greater than 0 and less than 100", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                    CustomMessageBox.MessageBoxResult accSizeRiskValueMessage = CustomMessageBox.Show("Please enter valid Risk %. Value should be greater than 0 and less than 100", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     bool txtBoxFocused = txtRiskPerTrade.Focus();
                                     txtRiskPerTrade.SelectAll();
                                     return false;
@@ -1000,19 +1000,19 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
                         if (buyPrice <= 0)
                         {
-                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please check the Buy Price of Scrip " + currentItem.ScripCode, "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please check the Buy Price of Scrip " + currentItem.ScripCode, "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
 
                         if (targetPrice <= 0)
                         {
-                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please check the Target Price of Scrip " + currentItem.ScripCode, "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please check the Target Price of Scrip " + currentItem.ScripCode, "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
 
                         if (stopLoss <= 0)
                         {
-                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please check the StopLoss of Scrip " + currentItem.ScripCode, "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please check the StopLoss of Scrip " + currentItem.ScripCode, "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
 
@@ -1020,7 +1020,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         {
                             if (stopLoss >= buyPrice)
                             {
-                                CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("StopLoss should be less than Buy Price for Scrip " + currentItem.ScripCode, "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("StopLoss should be less than Buy Price for Scrip " + currentItem.ScripCode, "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                                 bool isKeyboadFocus = grdDetail.Focus();
 
@@ -1029,7 +1029,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
                             if (targetPrice <= buyPrice)
                             {
-                                CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Target price should be greater than Buy Price for Scrip " + currentItem.ScripCode, "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Target price should be greater than Buy Price for Scrip " + currentItem.ScripCode, "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                                 bool isKeyboadFocus = grdDetail.Focus();
 
@@ -1042,7 +1042,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         {
                             if (stopLoss <= buyPrice)
                             {
-                                CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("StopLoss should be greater than Buy Price for Scrip " + currentItem.ScripCode, "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("StopLoss should be greater than Buy Price for Scrip " + currentItem.ScripCode, "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                                 bool isKeyboadFocus = grdDetail.Focus();
 
@@ -1052,7 +1052,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
                             if (targetPrice >= buyPrice)
                             {
-                                CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Target Price should be less than Buy Price for Scrip " + currentItem.ScripCode, "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Target Price should be less than Buy Price for Scrip " + currentItem.ScripCode, "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                                 bool isKeyboadFocus = grdDetail.Focus();
 
@@ -1101,14 +1101,14 @@ namespace Pelralix.TradeTiger.RelativeStrength
             {
                 if (string.IsNullOrEmpty(txtAccountSize.Text))
                 {
-                    CustomMessageBox.MessageBoxResult accSizeMessage = CustomMessageBox.Show("Please enter valid Account size", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.MessageBoxResult accSizeMessage = CustomMessageBox.Show("Please enter valid Account size", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     bool txtBoxFocused = txtAccountSize.Focus();
                     return false;
                 }
 
                 if (Convert.ToSingle(txtAccountSize.Text) <= 0)
                 {
-                    CustomMessageBox.MessageBoxResult accSizeMessage = CustomMessageBox.Show("Please enter valid Account size", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.MessageBoxResult accSizeMessage = CustomMessageBox.Show("Please enter valid Account size", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     txtAccountSize.Clear();
                     bool txtBoxFocused = txtAccountSize.Focus();
                     return false;
@@ -1116,14 +1116,14 @@ namespace Pelralix.TradeTiger.RelativeStrength
 
                 if (string.IsNullOrEmpty(txtRiskPerTrade.Text))
                 {
-                    CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Risk value", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Risk value", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     bool txtBoxFocused = txtRiskPerTrade.Focus();
                     return false;
                 }
 
                 if (Convert.ToSingle(txtRiskPerTrade.Text) <= 0)
                 {
-                    CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Risk value", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Risk value", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     txtRiskPerTrade.Clear();
                     bool txtBoxFocused = txtRiskPerTrade.Focus();
                     return false;
@@ -1135,7 +1135,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         riskValue = Convert.ToSingle(txtRiskPerTrade.Text);
                         if (accountSize < riskValue)
                         {
-                            CustomMessageBox.MessageBoxResult accSizeRiskValueMessage = CustomMessageBox.Show("Risk Value cannot be more than Account Size", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.MessageBoxResult accSizeRiskValueMessage = CustomMessageBox.Show("Risk Value cannot be more than Account Size", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             bool txtBoxFocused = txtRiskPerTrade.Focus();
                             txtRiskPerTrade.SelectAll();
                             return false;
@@ -1145,7 +1145,7 @@ namespace Pelralix.TradeTiger.RelativeStrength
                         riskValue = Convert.ToSingle(txtRiskPerTrade.Text);
                         if (riskValue <= 0 || riskValue > 100)
                         {
-                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Risk. Value should be greater than 0 and less than 100", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.MessageBoxResult sucessMessage = CustomMessageBox.Show("Please enter valid Risk. Value should be greater than 0 and less than 100", "Information", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             bool txtBoxFocused = txtRiskPerTrade.Focus();
                             txtRiskPerTrade.SelectAll();
                             return false;

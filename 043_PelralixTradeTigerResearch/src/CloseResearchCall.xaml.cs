@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger.Research
                     CustomMessageBox.CustomMessageBox.Show(Constants.RESEARCH_CLOSE_CALL_OPTION_MSG, Constants.ProductName,
                         CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning,
-                        CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                        CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
 

@@ -268,7 +268,7 @@ namespace Pelralix.TradeTiger.Research
                 // the warning and builds no order.
                 if (Constants.IsTerminalLocked)
                 {
-                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult rslt = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(YRE.A(25055), Pelralix.TradeTiger.ReportServices.Services.GetMessageCaption(), Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult rslt = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(YRE.A(25055), Pelralix.TradeTiger.ReportServices.Services.GetMessageCaption(), Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
                 else

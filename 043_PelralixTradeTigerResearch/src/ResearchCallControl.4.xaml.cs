@@ -119,7 +119,7 @@ namespace Pelralix.TradeTiger.Research
 								Styles.CustomMessageBoxStyle(),
 								CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
 								CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-								CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+								CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 							return;
 						}
 
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.Research
 									Styles.CustomMessageBoxStyle(),
 									CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
 									CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning,
-									CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+									CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 								return;
 							}
 						}
@@ -307,7 +307,7 @@ namespace Pelralix.TradeTiger.Research
 					Styles.CustomMessageBoxStyle(),
 					CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
 					CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-					CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+					CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 				return;
 			}
 
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.Research
 					Styles.CustomMessageBoxStyle(),
 					CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
 					CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-					CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+					CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 				return;
 			}
 
@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger.Research
 						Styles.CustomMessageBoxStyle(),
 						CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
 						CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-						CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+						CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 					return;
 				}
 

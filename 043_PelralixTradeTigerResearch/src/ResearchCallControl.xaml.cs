@@ -468,7 +468,7 @@ namespace Pelralix.TradeTiger.Research
                                 Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Selected exchange is not available for " + callType, CommonFunctions.ApplicationTitle,
                                     Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                     Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning,
-                                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return;
                             }
                             this.imageScripLogo.Text = Resources.Image_BSE_Logo;

@@ -1744,7 +1744,7 @@ namespace Pelralix.TradeTiger.Research
                             Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(StringConstants.STR_CEASEFEEDS, Constants.AppTitle,
                                 Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                 Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning,
-                                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK_BUTTON);
+                                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                             return null;
                         }

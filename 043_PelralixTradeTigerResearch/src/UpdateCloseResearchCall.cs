@@ -462,7 +462,7 @@ namespace Pelralix.TradeTiger.Research {
                 // before any row is examined.
                 if (Utilities.ToInt32(txtPassword.Text.Trim()) == 0)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult response1 = CustomMessageBox.CustomMessageBox.ShowBox(Keys.EnterValidPass, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult response1 = CustomMessageBox.CustomMessageBox.Show(Keys.EnterValidPass, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     txtPassword.Focus();
                     return;
                 }
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger.Research {
                 // When any row has ET, the user must confirm. Yes forces ET onto every row, and No
                 // abandons the whole submit.
                 if (isHDPresent) {
-                    if (CustomMessageBox.CustomMessageBox.ShowBox(Busy.HD, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                    if (CustomMessageBox.CustomMessageBox.Show(Busy.HD, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                     {
                         // The ItemsSource is gridItemsTemp, so updating Rank here also updates the
                         // rows that the loop below reads.
@@ -540,7 +540,7 @@ namespace Pelralix.TradeTiger.Research {
                         // example, 10 - 4 = 6, so entering 7 stops the whole submit at this call.
                         if (tempUpdateCloseData.ElementAt(0).PartialLots > (actParValue - parValue))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Constants.Lotvalue + (actParValue - parValue).ToString() + Constants.Exceed + cModel.ScripName, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Constants.Lotvalue + (actParValue - parValue).ToString() + Constants.Exceed + cModel.ScripName, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return;
                         }
 
@@ -558,7 +558,7 @@ namespace Pelralix.TradeTiger.Research {
                                 // T2Hit column) unchanged. Any change to it rejects the submit.
                                 if (t2 != t1hit)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1Invalid, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T1Invalid, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return;
                                 }
                                 break;
@@ -581,7 +581,7 @@ namespace Pelralix.TradeTiger.Research {
                                     {
                                         if (tempUpdateCloseData.ElementAt(0).T2Hit < tempUpdateCloseData.ElementAt(0).T1Live)
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1LivePrice, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T1LivePrice, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return;
                                         }
                                     }
@@ -598,19 +598,19 @@ namespace Pelralix.TradeTiger.Research {
                                             // non-zero.
                                             if (t2l != t3 && tempUpdateCloseData.ElementAt(0).T3Live < tempUpdateCloseData.ElementAt(0).T2Hit)
                                             {
-                                                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T2LIVEPRICE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T2LIVEPRICE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                                 return;
                                             }
                                         }
                                         else
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.USETHERE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.USETHERE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return;
                                         }
                                     }
                                     if (list_t1live != 0.0f && t1 != list_t1live && tempUpdateCloseData.ElementAt(0).T2Live > tempUpdateCloseData.ElementAt(0).T1Live)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T3LIVEPRICE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T3LIVEPRICE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         return;
                                     }
                                 }
@@ -620,7 +620,7 @@ namespace Pelralix.TradeTiger.Research {
                                     {
                                         if (tempUpdateCloseData.ElementAt(0).T2Hit > tempUpdateCloseData.ElementAt(0).T1Live)
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1LIVEHI, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T1LIVEHI, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return;
                                         }
                                     }
@@ -630,13 +630,13 @@ namespace Pelralix.TradeTiger.Research {
                                         {
                                             if (tempUpdateCloseData.ElementAt(0).T3Live > tempUpdateCloseData.ElementAt(0).T2Hit)
                                             {
-                                                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T2LIVELOW, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T2LIVELOW, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                                 return;
                                             }
                                         }
                                         else
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.USEABOVE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.USEABOVE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return;
                                         }
                                     }
@@ -644,7 +644,7 @@ namespace Pelralix.TradeTiger.Research {
                                     {
                                         if (tempUpdateCloseData.ElementAt(0).T2Live < tempUpdateCloseData.ElementAt(0).T1Live)
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1LIVELOW, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T1LIVELOW, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return;
                                         }
                                     }
@@ -654,7 +654,7 @@ namespace Pelralix.TradeTiger.Research {
                                 // call stays OPEN with the new status.
                                 if (tempUpdateCloseData.ElementAt(0).PartialLots > 0)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.PARTIALPROFTLOTS + tempUpdateCloseData.ElementAt(0).Script + Keys.CallClosed, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.PARTIALPROFTLOTS + tempUpdateCloseData.ElementAt(0).Script + Keys.CallClosed, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return;
                                 }
 
@@ -677,14 +677,14 @@ namespace Pelralix.TradeTiger.Research {
                                 {
                                     if (gridItemsTemp.Where(i => i.Rank.ToUpper() == Constants.PP || i.Rank.ToUpper() == Constants.PT || i.Rank.ToUpper() == Constants.PE || i.Rank.ToUpper() == Constants.T1).Select(i => i.Rank).ToList().Count > 0)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.PARIAL + callModel.CallBy + Keys.CallClosed, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.PARIAL + callModel.CallBy + Keys.CallClosed, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         return;
                                     }
                                 }
 
                                 if (tempUpdateCloseData.ElementAt(0).PartialLots > 0)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.PARTIALPROFTLOTS + tempUpdateCloseData.ElementAt(0).Script + Keys.CallClosed, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.PARTIALPROFTLOTS + tempUpdateCloseData.ElementAt(0).Script + Keys.CallClosed, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return;
                                 }
 
@@ -702,7 +702,7 @@ namespace Pelralix.TradeTiger.Research {
                                     {
                                         if (tempUpdateCloseData.ElementAt(0).T2Hit < tempUpdateCloseData.ElementAt(0).T1Live)
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1LivePrice, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T1LivePrice, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return;
                                         }
                                     }
@@ -712,19 +712,19 @@ namespace Pelralix.TradeTiger.Research {
                                         {
                                             if (t2l != t3 && tempUpdateCloseData.ElementAt(0).T3Live < tempUpdateCloseData.ElementAt(0).T2Hit)
                                             {
-                                                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T2LIVEPRICE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T2LIVEPRICE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                                 return;
                                             }
                                         }
                                         else
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.USETHERE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.USETHERE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return;
                                         }
                                     }
                                     if (list_t1live != 0.0f && t1 != list_t1live && tempUpdateCloseData.ElementAt(0).T2Live > tempUpdateCloseData.ElementAt(0).T1Live)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T3LIVEPRICE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T3LIVEPRICE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         return;
                                     }
                                 }
@@ -734,7 +734,7 @@ namespace Pelralix.TradeTiger.Research {
                                     {
                                         if (tempUpdateCloseData.ElementAt(0).T2Hit > tempUpdateCloseData.ElementAt(0).T1Live)
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1LIVEHI, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T1LIVEHI, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return;
                                         }
                                     }
@@ -744,13 +744,13 @@ namespace Pelralix.TradeTiger.Research {
                                         {
                                             if (tempUpdateCloseData.ElementAt(0).T3Live > tempUpdateCloseData.ElementAt(0).T2Hit)
                                             {
-                                                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T2LIVELOW, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T2LIVELOW, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                                 return;
                                             }
                                         }
                                         else
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.USEABOVE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.USEABOVE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return;
                                         }
                                     }
@@ -758,7 +758,7 @@ namespace Pelralix.TradeTiger.Research {
                                     {
                                         if (tempUpdateCloseData.ElementAt(0).T2Live < tempUpdateCloseData.ElementAt(0).T1Live)
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1LIVELOW, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T1LIVELOW, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return;
                                         }
                                     }
@@ -768,7 +768,7 @@ namespace Pelralix.TradeTiger.Research {
                                 // all available lots. With 6 available, 1 to 5 are accepted.
                                 if (tempUpdateCloseData.ElementAt(0).PartialLots <= 0)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.PEPartialLots + tempUpdateCloseData.ElementAt(0).Script + Keys.CallClosed, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.PEPartialLots + tempUpdateCloseData.ElementAt(0).Script + Keys.CallClosed, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return;
                                 }
 
@@ -777,7 +777,7 @@ namespace Pelralix.TradeTiger.Research {
                                 // statuses.
                                 if (tempUpdateCloseData.ElementAt(0).PartialLots == actParValue - parValue)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.PEDoYouWant + (actParValue - parValue).ToString() + Constants.Exceed + cModel.ScripName, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.PEDoYouWant + (actParValue - parValue).ToString() + Constants.Exceed + cModel.ScripName, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return;
                                 }
 
@@ -798,7 +798,7 @@ namespace Pelralix.TradeTiger.Research {
                                     {
                                         if (tempUpdateCloseData.ElementAt(0).T2Hit < tempUpdateCloseData.ElementAt(0).T1Live)
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1LivePrice, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T1LivePrice, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return;
                                         }
                                     }
@@ -808,19 +808,19 @@ namespace Pelralix.TradeTiger.Research {
                                         {
                                             if (t2l != t3 && tempUpdateCloseData.ElementAt(0).T3Live < tempUpdateCloseData.ElementAt(0).T2Hit)
                                             {
-                                                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T2LIVEPRICE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T2LIVEPRICE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                                 return;
                                             }
                                         }
                                         else
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.USETHERE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.USETHERE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return;
                                         }
                                     }
                                     if (list_t1live != 0.0f && t1 != list_t1live && tempUpdateCloseData.ElementAt(0).T2Live > tempUpdateCloseData.ElementAt(0).T1Live)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T3LIVEPRICE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T3LIVEPRICE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         return;
                                     }
                                 }
@@ -830,7 +830,7 @@ namespace Pelralix.TradeTiger.Research {
                                     {
                                         if (tempUpdateCloseData.ElementAt(0).T2Hit > tempUpdateCloseData.ElementAt(0).T1Live)
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1LIVEHI, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T1LIVEHI, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return;
                                         }
                                     }
@@ -840,13 +840,13 @@ namespace Pelralix.TradeTiger.Research {
                                         {
                                             if (tempUpdateCloseData.ElementAt(0).T3Live > tempUpdateCloseData.ElementAt(0).T2Hit)
                                             {
-                                                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T2LIVELOW, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T2LIVELOW, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                                 return;
                                             }
                                         }
                                         else
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.USEABOVE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.USEABOVE, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return;
                                         }
                                     }
@@ -854,7 +854,7 @@ namespace Pelralix.TradeTiger.Research {
                                     {
                                         if (tempUpdateCloseData.ElementAt(0).T2Live < tempUpdateCloseData.ElementAt(0).T1Live)
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.T1LIVELOW, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.T1LIVELOW, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                             return;
                                         }
                                     }
@@ -862,7 +862,7 @@ namespace Pelralix.TradeTiger.Research {
 
                                 if (tempUpdateCloseData.ElementAt(0).PartialLots <= 0)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.PPartialLots + tempUpdateCloseData.ElementAt(0).Script + Keys.CallClosed, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.PPartialLots + tempUpdateCloseData.ElementAt(0).Script + Keys.CallClosed, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return;
                                 }
 
@@ -871,7 +871,7 @@ namespace Pelralix.TradeTiger.Research {
                                 // 1 to 5 pass.
                                 if (tempUpdateCloseData.ElementAt(0).PartialLots == actParValue - parValue)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.ShowBox(Keys.DoYouWant + (actParValue - parValue).ToString() + Constants.Exceed + cModel.ScripName, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult response = CustomMessageBox.CustomMessageBox.Show(Keys.DoYouWant + (actParValue - parValue).ToString() + Constants.Exceed + cModel.ScripName, Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return;
                                 }
 

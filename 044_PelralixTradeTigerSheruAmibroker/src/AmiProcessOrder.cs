@@ -546,11 +546,11 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                 Dispatcher dispatcher = System.Windows.Application.Current != null ? System.Windows.Application.Current.Dispatcher : Dispatcher.CurrentDispatcher;
                                 var result = dispatcher.BeginInvoke(new Action(() =>
                                 {
-                                    if (CustomMessageBox.CustomMessageBox.ShowMessageBox("Pelralix AmiBroker Alert",
-                                        "Your Cancel order is Rejected by Risk Dept. because Order is still Pending. Do you want to Cancel only Pending Part??",
+                                    if (CustomMessageBox.CustomMessageBox.Show("Your Cancel order is Rejected by Risk Dept. because Order is still Pending. Do you want to Cancel only Pending Part??",
+                                        "Pelralix AmiBroker Alert",
                                         CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo,
                                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question,
-                                        CustomMessageBox.CustomMessageBox.SetButtonFocus.NoButton) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                                        CustomMessageBox.CustomMessageBox.SetButtonFocus.Second) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                                     {
                                         objStgy1L.CancelQty = objStgy1L.ExistingQty;
                                         List<Order1Leg> newOrderList = new List<Order1Leg>();
@@ -754,11 +754,11 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                         Dispatcher dispatcher = System.Windows.Application.Current != null ? System.Windows.Application.Current.Dispatcher : Dispatcher.CurrentDispatcher;
                                         var result = dispatcher.BeginInvoke(new Action(() =>
                                         {
-                                            if (CustomMessageBox.CustomMessageBox.ShowMessageBox("Pelralix AmiBroker Alert",
-                                                "Your Cancel order is Rejected by Risk Dept. because Order is still Pending. Do you want to Cancel only Pending Part??",
+                                            if (CustomMessageBox.CustomMessageBox.Show("Your Cancel order is Rejected by Risk Dept. because Order is still Pending. Do you want to Cancel only Pending Part??",
+                                                "Pelralix AmiBroker Alert",
                                                 CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo,
                                                 CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question,
-                                                CustomMessageBox.CustomMessageBox.SetButtonFocus.NoButton) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                                                CustomMessageBox.CustomMessageBox.SetButtonFocus.Second) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                                             {
                                                 // Choosing Yes re-sends the same leg as a cancel
                                                 // through the bulk path, sized to what is still

@@ -826,7 +826,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
         {
             try
             {
-                if ((CustomMessageBox.CustomMessageBox.Show("Do you want to start all monitored strategies?", "Start All", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus)) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                if ((CustomMessageBox.CustomMessageBox.Show("Do you want to start all monitored strategies?", "Start All", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None)) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                 {
                     RaiseOnStartAllStgy(GetListRow(true));
                 }
@@ -886,7 +886,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
         {
             try
             {
-                if ((CustomMessageBox.CustomMessageBox.Show("Do you want to stop all monitored strategies?", "Stop All", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus)) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                if ((CustomMessageBox.CustomMessageBox.Show("Do you want to stop all monitored strategies?", "Stop All", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None)) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                 {
                     RaiseOnStopAllStgy(GetListRow(false));
                 }
@@ -914,7 +914,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 }
                 else if (stgyobjtemp.isActive)
                 {
-                    if ((CustomMessageBox.CustomMessageBox.Show("This will stop the selected strategy before edit!\nBefore Edit --> Please Confirm !", "Strategy Is Running", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus)) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                    if ((CustomMessageBox.CustomMessageBox.Show("This will stop the selected strategy before edit!\nBefore Edit --> Please Confirm !", "Strategy Is Running", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None)) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                     {
                         // The row is read again after the dialog, so the object stopped and edited
                         // is the one for the row focused when the user answered.
@@ -962,7 +962,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 stgyobjtemp = GetCurrRow();
                 if (!stgyobjtemp.isActive)
                 {
-                    if (CustomMessageBox.CustomMessageBox.Show("Do you want to delete strategy " + stgyobjtemp.StgyName + " ?", "Delete Strategy", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                    if (CustomMessageBox.CustomMessageBox.Show("Do you want to delete strategy " + stgyobjtemp.StgyName + " ?", "Delete Strategy", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                     {
                         bool resule = GlobalConstants.dic1LegStgys.ContainsKey(stgyobjtemp.StgyMasterId);
                         if (GlobalConstants.dicTokenVsStgys1Leg.ContainsKey(stgyobjtemp.Token))
@@ -975,7 +975,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 }
                 else if (stgyobjtemp.isActive)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult msg = CustomMessageBox.CustomMessageBox.Show("You cannot modify a run Strategy!\nStop the strategy first", "Strategy Is Running", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult msg = CustomMessageBox.CustomMessageBox.Show("You cannot modify a run Strategy!\nStop the strategy first", "Strategy Is Running", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 }
             }
             catch (Exception generalException)
@@ -1017,11 +1017,11 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 if (stgyobjtemp != null)
                 {
                     string strResponse = GetData(stgyobjtemp);
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Back Fill completed for " + stgyobjtemp.ScripName, "Success", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Back Fill completed for " + stgyobjtemp.ScripName, "Success", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Please selet atleast one strategy or Same Strategy talking Backfill twice with in 5 second!", "Information", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Please selet atleast one strategy or Same Strategy talking Backfill twice with in 5 second!", "Information", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 }
             }
             catch (Exception generalException)
@@ -1252,7 +1252,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                                         else
                                                         {
                                                             //No Normal Order Available.
-                                                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("No New/Squareoff Order Available.", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                                                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("No New/Squareoff Order Available.", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                                         }
 
 
@@ -1260,56 +1260,56 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                                     else
                                                     {
                                                         //Ami Strategy Not active.
-                                                        CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Cancel signal can be placed for active strategy only.", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                                                        CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Cancel signal can be placed for active strategy only.", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                                     }
                                                 }
                                                 else
                                                 {
-                                                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Only one Active Signal is allowed. Please Cancel existing order with reference", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                                                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Only one Active Signal is allowed. Please Cancel existing order with reference", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                                 }
 
                                             }
                                             else
                                             {
-                                                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Only one Active Signal is allowed. Please Cancel existing order with reference", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Only one Active Signal is allowed. Please Cancel existing order with reference", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                             }
                                         }
                                         else
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Invalid Signal!", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Invalid Signal!", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                         }
 
                                     }
                                     else
                                     {
                                         //No new Order Available.
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("No New/Squareoff Order Available!", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("No New/Squareoff Order Available!", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     }
                                 }
                                 else
                                 {
                                     //AFL signal Not Available.
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Only one Active Signal is allowed. Please Cancel existing order with reference", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Only one Active Signal is allowed. Please Cancel existing order with reference", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 }
 
                             }
                             else
                             {
                                 //No Valid AFl signal.
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("No Active AFL signal is available!", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("No Active AFL signal is available!", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             }
 
                         }
                         else
                         {
                             //Invalid Strategy Id Available.
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Invalid Strategy ID!", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Invalid Strategy ID!", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         }
                     }
                     else
                     {
                         //No valid new AFl Available.
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("No New AFL signal is available!", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("No New AFL signal is available!", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     }
 
                 }
@@ -1471,7 +1471,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                                 else
                                                 {
                                                     //No Normal Order Available.
-                                                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("No New/Squareoff Order Available.", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                                                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("No New/Squareoff Order Available.", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                                 }
 
 
@@ -1479,40 +1479,40 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                                             else
                                             {
                                                 //Ami Strategy Not active.
-                                                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Cancel signal can be placed for active strategy only.", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                                                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Cancel signal can be placed for active strategy only.", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                             }
                                         }
                                         else
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("There are multiple orders placed with same tag also not processed in Tiger!", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("There are multiple orders placed with same tag also not processed in Tiger!", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                         }
                                     }
                                     else
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("There are multiple orders placed with same tag also not processed in Tiger!", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("There are multiple orders placed with same tag also not processed in Tiger!", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     }
                                 }
                                 else
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Invalid Signal!", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Invalid Signal!", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 }
                             }
                             else
                             {
                                 //AFL signal Not Available.
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("AFL signal Not Available", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("AFL signal Not Available", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             }
                         }
                         else
                         {
                             //Invalid Strategy Id Available.
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Strategy ID Not Available", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Strategy ID Not Available", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         }
                     }
                     else
                     {
                         //No valid new AFl Available.
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("No Active AFL signal is available", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.DefaultFocus);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("No Active AFL signal is available", "Warning", (CustomMessageBox.CustomMessageBox.MessageBoxButton)CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, (CustomMessageBox.CustomMessageBox.MessageBoxIcon)CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, (CustomMessageBox.CustomMessageBox.SetButtonFocus)CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     }
                 }
             }

@@ -332,7 +332,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         // the caller receives null instead of a watch item.
                         CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(ConstantStrings.MsgInvalidScripFO,
                   GlobalReferences.World, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                  CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.NONE);
+                  CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return null;
                       }
                       objMwi.CompanyCode = objEqModel.FSCode;
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                   {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(ConstantStrings.MsgInvalidScripFO,
               GlobalReferences.World, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-              CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.NONE);
+              CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return null;
                   }
                   objMwi.CompanyCode = objEqModel.NSEScripCode;
@@ -355,7 +355,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                   {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(ConstantStrings.MsgInvalidScripFO,
                     GlobalReferences.World, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.NONE);
+                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return null;
                   }
                   objMwi.CompanyCode = objEqModel.BSEScripCode;
@@ -366,7 +366,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                   {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(ConstantStrings.MsgInvalidScripFO,
                     GlobalReferences.World, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.NONE);
+                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return null;
                   }
                   objMwi.CompanyCode = objEqModel.NSEScripCode;
@@ -377,7 +377,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                   {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(ConstantStrings.MsgInvalidScripFO,
               GlobalReferences.World, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-              CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.NONE);
+              CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return null;
                   }
                   objMwi.CompanyCode = objEqModel.OptScripCode;
@@ -388,7 +388,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                   {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(ConstantStrings.MsgInvalidScripFO,
               GlobalReferences.World, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-              CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.NONE);
+              CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return null;
                   }
                   objMwi.CompanyCode = objEqModel.CallScripCode;
@@ -424,7 +424,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                   {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(ConstantStrings.MsgInvalidScripFO,
               GlobalReferences.World, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-              CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.NONE);
+              CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return null;
                   }
                   objMwi.CompanyCode = objCuModel.FSCode;
@@ -435,7 +435,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                   {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(ConstantStrings.MsgInvalidScripFO,
               GlobalReferences.World, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-              CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.NONE);
+              CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return null;
                   }
                   objMwi.CompanyCode = objCuModel.CDScripCode;

@@ -25,7 +25,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             // the message and returns null, even when nothing is selected.
             if (Constants.IsTerminalLocked)
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_TerminalIsLockedMessage, Resources.SmartSearch_TerminalIsLockedTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_TerminalIsLockedMessage, Resources.SmartSearch_TerminalIsLockedTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 return null;
             }
             if (data == null)
@@ -60,7 +60,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         // warning before any row lookup.
                         if ((e == Exchange.Nsefut || e == Exchange.Nseopt) && selectedItemOfNetPosition.ClientCode == Constants.ALLCLIENT)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(Resources.OD_NetPosition_F_and_O_Sqoff_Warn, Resources.OD_NetPosition_F_and_O_Sqoff_Title, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(Resources.OD_NetPosition_F_and_O_Sqoff_Warn, Resources.OD_NetPosition_F_and_O_Sqoff_Title, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return null;
                         }
                         currentRow = SSUtility.OnGetReportRow(ReportsName.NetPosition, selectedItemOfNetPosition.ExchSeg, (string.IsNullOrEmpty(selectedItemOfNetPosition.Instrument) ? string.Empty : selectedItemOfNetPosition.Instrument), (string.IsNullOrEmpty(selectedItemOfNetPosition.ClientCode) ? string.Empty : selectedItemOfNetPosition.ClientCode));
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                     // call returns null silently.
                                     if(!isConfirmed)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_NotSubscribed_Message, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_NotSubscribed_Message, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     }                                   
                                 }
                             }
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             {
                                 if(!isConfirmed )
                                 {
-                                   CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_NotSubscribed_Message, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                   CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_NotSubscribed_Message, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 }                               
                             }                           
                             break;
@@ -151,14 +151,14 @@ namespace Pelralix.TradeTiger.SmartSearch
                                     // the subscribed message. It is then discarded.
                                     if (CreateOrderAfterValidate(OrderType.Modification, false, currentRow, isConfirmed) != null)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_SubscribedMessage, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_SubscribedMessage, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     }
                                 }
                                 else
                                 {
                                     if(!isConfirmed)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_CancelNotSubscribed_Message, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_CancelNotSubscribed_Message, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     }                                
                                 }
                             }
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             {
                                 if (!isConfirmed)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_CancelNotSubscribed_Message, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_CancelNotSubscribed_Message, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 }
                             }
                             break;
@@ -245,7 +245,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         {
                             if(!isConfirmed)
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.Common_AfterMarketOrder, Resources.SmartSearch_InvaildOrderMessageTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);   
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.Common_AfterMarketOrder, Resources.SmartSearch_InvaildOrderMessageTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);   
                             }
                             break;
                         }

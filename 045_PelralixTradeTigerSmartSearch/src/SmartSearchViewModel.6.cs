@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             {
                                 message = Resource.COVER_ORDER_SAME_SIDE_ADD_MSG;
                             }
-                            CustomMessageBox.CustomMessageBox.MessageBox(message, Resource.INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.Show(message, Resource.INFORMATION, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                         }
                         return null;
                     }

@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                 Application.Current.MainWindow,
                                 CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                 CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning,
-                                CustomMessageBox.CustomMessageBox.SetButtonFocus.NONE);
+                                CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
                         }
                     }

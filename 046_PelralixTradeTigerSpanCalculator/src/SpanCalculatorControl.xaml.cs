@@ -160,7 +160,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                         }
                     default:
                         {
-                            CustomMessageBox.CustomMessageBox.Show("This scrip can not be added to the span calculator.", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok);
+                            CustomMessageBox.CustomMessageBox.Show("This scrip can not be added to the span calculator.", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             break;
                         }
                 }
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                     // names the combobox's exchange, not the exchange of the dropped scrip.
                     if (spancalcProp[0].Exchange != newProp.Exchange)
                     {
-                        if (CustomMessageBox.CustomMessageBox.Show("Scrips of another exchange are already added. Remove them and add " + cmbExchange.Text + " scrips?", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok) == CustomMessageBox.CustomMessageBox.MessageBoxResult.No)
+                        if (CustomMessageBox.CustomMessageBox.Show("Scrips of another exchange are already added. Remove them and add " + cmbExchange.Text + " scrips?", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.CustomMessageBox.MessageBoxResult.No)
                             return;
                         else
                             spancalcProp.Clear();
@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                 SpanCalcProp sp = spancalcProp.FirstOrDefault(s => s.Exchange.ToLower() == newProp.Exchange.ToLower() && s.Scrip.ToLower() == newProp.Scrip.ToLower());
                 if (sp != null)
                 {
-                    CustomMessageBox.CustomMessageBox.Show("This scrip is already added.", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok);
+                    CustomMessageBox.CustomMessageBox.Show("This scrip is already added.", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
 
@@ -417,7 +417,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                         }
                         else
                         {
-                            CustomMessageBox.CustomMessageBox.Show("Scrip " + cmbLookUpEditScrip.Text + " is not available for span calculation.", "Span Calculator", CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok);
+                            CustomMessageBox.CustomMessageBox.Show("Scrip " + cmbLookUpEditScrip.Text + " is not available for span calculation.", "Span Calculator", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return;
                         }
                     }
@@ -432,7 +432,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                         }
                         else
                         {
-                            CustomMessageBox.CustomMessageBox.Show("Scrip " + cmbLookUpEditScrip.Text + " is not available for span calculation.", "Span Calculator", CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok);
+                            CustomMessageBox.CustomMessageBox.Show("Scrip " + cmbLookUpEditScrip.Text + " is not available for span calculation.", "Span Calculator", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return;
                         }
                     }
@@ -447,12 +447,12 @@ namespace Pelralix.TradeTiger.SpanCalculator
                         }
                         else
                         {
-                            CustomMessageBox.CustomMessageBox.Show("Scrip " + cmbLookUpEditScrip.Text + " is not available for span calculation.", "Span Calculator", CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok);
+                            CustomMessageBox.CustomMessageBox.Show("Scrip " + cmbLookUpEditScrip.Text + " is not available for span calculation.", "Span Calculator", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return;
                         }
                     }
                 }
-                else if (CustomMessageBox.CustomMessageBox.Show("Scrips of another exchange are already added. Remove them and add " + cmbExchange.Text + " scrips?", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                else if (CustomMessageBox.CustomMessageBox.Show("Scrips of another exchange are already added. Remove them and add " + cmbExchange.Text + " scrips?", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                 {
                     if (CurrSelectedExch == "MCX" || CurrSelectedExch == "816")
                     {
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                         }
                         else
                         {
-                            CustomMessageBox.CustomMessageBox.Show("Scrip " + cmbLookUpEditScrip.Text + " is not available for span calculation.", "Span Calculator", CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok);
+                            CustomMessageBox.CustomMessageBox.Show("Scrip " + cmbLookUpEditScrip.Text + " is not available for span calculation.", "Span Calculator", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return;
                         }
                     }
@@ -1244,7 +1244,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
                 {
                     if (string.Compare(cmbCustomerID.Text, string.Empty) == 0)
                     {
-                        CustomMessageBox.CustomMessageBox.Show("Please select a customer ID.", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok);
+                        CustomMessageBox.CustomMessageBox.Show("Please select a customer ID.", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         cmbCustomerID.Focus();
                         error = true;
                     }
@@ -1256,7 +1256,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
             {
                 if (string.IsNullOrEmpty(UserInfo.SubBrokerID))
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Please select a customer ID.", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok);
+                    CustomMessageBox.CustomMessageBox.Show("Please select a customer ID.", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     error = true;
                 }
             }
@@ -1264,7 +1264,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
             {
                 if (UserInfo.UserId.Length == 0)
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Please select a customer ID.", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok);
+                    CustomMessageBox.CustomMessageBox.Show("Please select a customer ID.", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     error = true;
                 }
             }
@@ -1288,7 +1288,7 @@ namespace Pelralix.TradeTiger.SpanCalculator
 
             if (cmbLookUpEditScrip.Text.Trim().Length <= 0)
             {
-                CustomMessageBox.CustomMessageBox.Show("Please select a scrip.", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok);
+                CustomMessageBox.CustomMessageBox.Show("Please select a scrip.", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 cmbLookUpEditScrip.Focus();
                 return result = false;
             }
@@ -1296,13 +1296,13 @@ namespace Pelralix.TradeTiger.SpanCalculator
             // values now in the editors.
             if (spancalcProp.FirstOrDefault(IsSameScrip) != null)
             {
-                CustomMessageBox.CustomMessageBox.Show("This scrip is already added.", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok);
+                CustomMessageBox.CustomMessageBox.Show("This scrip is already added.", GeneralParameters.ApplicationTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 cmbLookUpEditScrip.Focus();
                 return result = false;
             }
             if (UpDown2_UD.Value == 0.0m)
             {
-                CustomMessageBox.CustomMessageBox.Show("Invalid quantity " + UpDown2_UD.Value.ToString(), "Quantity", CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok);
+                CustomMessageBox.CustomMessageBox.Show("Invalid quantity " + UpDown2_UD.Value.ToString(), "Quantity", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 UpDown2_UD.Focus();
                 return result = false;
             }
@@ -1336,11 +1336,11 @@ namespace Pelralix.TradeTiger.SpanCalculator
                 // instead. With a lot of 50 and a quantity of 30, it becomes 50.
                 if (lowerQuantity == 0m)
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Quantity should be in multiples of the lot size " + lotSize.ToString(), "Quantity", CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok);
+                    CustomMessageBox.CustomMessageBox.Show("Quantity should be in multiples of the lot size " + lotSize.ToString(), "Quantity", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     UpDown2_UD.Value = lotSize;
                     return result = false;
                 }
-                CustomMessageBox.CustomMessageBox.Show("Quantity should be in multiples of the lot size. Nearest valid quantities are " + lowerQuantity.ToString() + " and " + upperQuantity.ToString(), "Quantity", CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok);
+                CustomMessageBox.CustomMessageBox.Show("Quantity should be in multiples of the lot size. Nearest valid quantities are " + lowerQuantity.ToString() + " and " + upperQuantity.ToString(), "Quantity", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 UpDown2_UD.Value = lowerQuantity;
                 return result = false;
             }

@@ -50,7 +50,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
                 if (Constants.IsTerminalLocked)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.MessageBox.Show(Message.TerminalLocked, Title.Errors, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Message.TerminalLocked, Title.Errors, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
                 }
                 // forceRefresh reloads even when ScripCode already matches the selected scrip.
@@ -130,14 +130,14 @@ namespace Pelralix.TradeTiger.StockBoard
                 //Sending alert message if Terminal is Lock
                 if (Constants.IsTerminalLocked)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.MessageBox.Show(Message.TerminalLocked, Title.Errors, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Message.TerminalLocked, Title.Errors, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
                 }
 
                 //Sending alert message if No Data found in grid
                 if (GlobalDataModel.Instance.PositionBook.Count == 0)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.MessageBox.Show(Message.NoDataFoundInGrid, Title.Errors, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Message.NoDataFoundInGrid, Title.Errors, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                     return;
                 }
 
@@ -170,7 +170,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     GlobalDataModel.Instance.ExportToExcel(saveFileDialog);
 
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.MessageBox.Show(Message.ExcelExportMessage, Title.Errors, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Message.ExcelExportMessage, Title.Errors, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                 }
             }
             catch (Exception ex)

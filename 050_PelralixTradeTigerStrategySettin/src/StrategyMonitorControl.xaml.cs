@@ -415,7 +415,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 }
                 else if(m_CurrentSetting.isActive)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult Msgbx = CustomMessageBox.CustomMessageBox.Show("Strategy is Active.Do you want to edit?", "TradeTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult Msgbx = CustomMessageBox.CustomMessageBox.Show("Strategy is Active.Do you want to edit?", "TradeTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                     if (Msgbx == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                     {
                         m_CurrentSetting = GetCurrRow();
@@ -530,7 +530,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 m_CurrentSetting = GetCurrRow();
                 if (!m_CurrentSetting.isActive)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult Msgbx = CustomMessageBox.CustomMessageBox.Show("Strategy : " + m_CurrentSetting.StgyName + " is going to be deleted. Do you want to continue? ", "TradeTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult Msgbx = CustomMessageBox.CustomMessageBox.Show("Strategy : " + m_CurrentSetting.StgyName + " is going to be deleted. Do you want to continue? ", "TradeTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                     if (Msgbx == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                     {
                         #region "Delete Strategy ID"
@@ -557,7 +557,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 }
                 else if (m_CurrentSetting.isActive)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult Msgbx = CustomMessageBox.CustomMessageBox.Show("Strategy is Active.You cannot edit this Strategy.", "TradeTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult Msgbx = CustomMessageBox.CustomMessageBox.Show("Strategy is Active.You cannot edit this Strategy.", "TradeTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                     return;
                 }
             }

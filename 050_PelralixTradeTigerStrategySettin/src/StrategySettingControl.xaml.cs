@@ -366,34 +366,34 @@ namespace Pelralix.TradeTiger.StrategySetting
                 
                 if (String.IsNullOrEmpty(cmbcustmer.Text))
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Customer cannot be empty", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    CustomMessageBox.CustomMessageBox.Show("Customer cannot be empty", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 if (String.IsNullOrEmpty(txtstgyname.Text))
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Strategy name cannot be empty", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    CustomMessageBox.CustomMessageBox.Show("Strategy name cannot be empty", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 if (String.IsNullOrEmpty(txt1.Text))
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Scrip1 cannot be empty", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    CustomMessageBox.CustomMessageBox.Show("Scrip1 cannot be empty", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 if (String.IsNullOrEmpty(txt2.Text))
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Scrip2 cannot be empty", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    CustomMessageBox.CustomMessageBox.Show("Scrip2 cannot be empty", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 // A plain "0" is caught here. Text such as "00" gets past this check and meets the
                 // later lot-size and ratio checks.
                 if (String.IsNullOrEmpty(txtscrip1maxqty.Text) || txtscrip1maxqty.Text == "0")
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Please enter scrip1 max qty for trade", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    CustomMessageBox.CustomMessageBox.Show("Please enter scrip1 max qty for trade", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 if (String.IsNullOrEmpty(txtscrip2maxqty.Text) || txtscrip2maxqty.Text == "0")
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Please enter scrip2 max qty for trade", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    CustomMessageBox.CustomMessageBox.Show("Please enter scrip2 max qty for trade", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 // Rejects a leg-1 to leg-2 quantity ratio below 1:100. For example, 1 against 200
@@ -401,54 +401,54 @@ namespace Pelralix.TradeTiger.StrategySetting
                 double dVolumeRatio = Convert.ToDouble(txtscrip1maxqty.Text) / Convert.ToDouble(txtscrip2maxqty.Text);
                 if(dVolumeRatio < 0.01)
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Entered Max qty ratio Lower than 1/100", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Stop, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    CustomMessageBox.CustomMessageBox.Show("Entered Max qty ratio Lower than 1/100", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Stop, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 // Each max quantity must be a whole number of lots. For example, with a lot size
                 // of 25, 75 passes and 80 fails.
                 if (Convert.ToInt32(txtscrip1maxqty.Text) % objMaster.Scrip1LotSize != 0)
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Please enter scrip1 max qty multiple of lot size", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    CustomMessageBox.CustomMessageBox.Show("Please enter scrip1 max qty multiple of lot size", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 if (Convert.ToInt32(txtscrip2maxqty.Text) % objMaster.Scrip2LotSize != 0)
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Please enter scrip2 max qty multiple of lot size", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    CustomMessageBox.CustomMessageBox.Show("Please enter scrip2 max qty multiple of lot size", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 // cmbDepth only offers 1 to 5, so this fires only if the text was set to "0" some
                 // other way.
                 if (cmbDepth1.Text == "0")
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Please enter depth for scrip1", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    CustomMessageBox.CustomMessageBox.Show("Please enter depth for scrip1", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 if (cmbDepth2.Text == "0")
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Please enter depth for scrip2", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    CustomMessageBox.CustomMessageBox.Show("Please enter depth for scrip2", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 if (String.IsNullOrEmpty(cmborderType.Text))
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Please select order type for scrip1", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    CustomMessageBox.CustomMessageBox.Show("Please select order type for scrip1", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 if (String.IsNullOrEmpty(cmbexecutiontype.Text))
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Please select execution type for Strategy", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    CustomMessageBox.CustomMessageBox.Show("Please select execution type for Strategy", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 if (Convert.ToBoolean(chknewOrder.IsChecked))
                 {
                     if (cmbdiffby.Text == String.Empty)
                     {
-                        CustomMessageBox.CustomMessageBox.Show("Please select difference by for new order", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                        CustomMessageBox.CustomMessageBox.Show("Please select difference by for new order", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return false;
                     }
 
                     if (String.IsNullOrEmpty(txtdiffValue.Text))
                     {
-                        CustomMessageBox.CustomMessageBox.Show("Please enter difference value for new order", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                        CustomMessageBox.CustomMessageBox.Show("Please enter difference value for new order", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return false;
                     }
                 }
@@ -456,7 +456,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 {
                     if (cmbsqoffdiffby.Text == String.Empty)
                     {
-                        CustomMessageBox.CustomMessageBox.Show("Please select difference by for sq off", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                        CustomMessageBox.CustomMessageBox.Show("Please select difference by for sq off", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return false;
                     }
                     else
@@ -469,14 +469,14 @@ namespace Pelralix.TradeTiger.StrategySetting
                             case "Amount":
                                 if (cmbsqoffdiffby.Text == "Percentage")
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("Your sq off range is greater than difference range", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                                    CustomMessageBox.CustomMessageBox.Show("Your sq off range is greater than difference range", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                                 break;
                             case "Percentage":
                                 if (cmbsqoffdiffby.Text == "Amount")
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("'Sqoff by' must be of similar type as 'Difference By'", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                                    CustomMessageBox.CustomMessageBox.Show("'Sqoff by' must be of similar type as 'Difference By'", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                                 break;
@@ -485,7 +485,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                     if (String.IsNullOrEmpty(txtsqoffdiffvalue.Text))
                     {
-                        CustomMessageBox.CustomMessageBox.Show("Please enter difference value for sqoff order", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                        CustomMessageBox.CustomMessageBox.Show("Please enter difference value for sqoff order", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return false;
                     }
                 }
@@ -493,7 +493,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 {
                     if (cmbstoploss.Text == String.Empty)
                     {
-                        CustomMessageBox.CustomMessageBox.Show("Please select difference by for stoploss order", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                        CustomMessageBox.CustomMessageBox.Show("Please select difference by for stoploss order", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return false;
                     }
                     else
@@ -505,14 +505,14 @@ namespace Pelralix.TradeTiger.StrategySetting
                             case "Amount":
                                 if (cmbstoploss.Text == "Percentage")
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("'Stoploss by' must be of similar type as 'Difference By'", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                                    CustomMessageBox.CustomMessageBox.Show("'Stoploss by' must be of similar type as 'Difference By'", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                                 break;
                             case "Percentage":
                                 if (cmbstoploss.Text == "Amount")
                                 {
-                                    CustomMessageBox.CustomMessageBox.Show("'Stoploss by' must be of similar type as 'Difference By'", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                                    CustomMessageBox.CustomMessageBox.Show("'Stoploss by' must be of similar type as 'Difference By'", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return false;
                                 }
                                 break;
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger.StrategySetting
 
                     if (String.IsNullOrEmpty(txtstploss.Text))
                     {
-                        CustomMessageBox.CustomMessageBox.Show("Please enter value for stoploss order", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                        CustomMessageBox.CustomMessageBox.Show("Please enter value for stoploss order", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return false;
                     }
                 }
@@ -531,17 +531,17 @@ namespace Pelralix.TradeTiger.StrategySetting
                 // the multiply can shift a value that looks valid.
                 if (Convert.ToInt32(Convert.ToSingle(txtOrdTolscrip1.Text) * 100 % 5) != 0)
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Order Tolerance should be multiple of .05", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    CustomMessageBox.CustomMessageBox.Show("Order Tolerance should be multiple of .05", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 if (Convert.ToInt32(Convert.ToSingle(txtordTolscrip2.Text) * 100 % 5) != 0)
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Order Tolerance should be multiple of .05", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    CustomMessageBox.CustomMessageBox.Show("Order Tolerance should be multiple of .05", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 if (String.IsNullOrEmpty(txtnotries.Text))
                 {
-                    CustomMessageBox.CustomMessageBox.Show("No of tries cannot be empty", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    CustomMessageBox.CustomMessageBox.Show("No of tries cannot be empty", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 
@@ -554,7 +554,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     {
                         if (item.Value.StgyName == txtstgyname.Text)
                         {
-                            CustomMessageBox.CustomMessageBox.Show("Strategy name already exist. Please choose different name", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                            CustomMessageBox.CustomMessageBox.Show("Strategy name already exist. Please choose different name", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                     }
@@ -566,7 +566,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 // remainders are dropped: 60/25 gives 2 as well.
                 if (Convert.ToInt32(txtscrip2maxqty.Text) / (objMaster.Scrip2LotSize * objMaster.Price2Ratio) != Convert.ToInt32(txtscrip1maxqty.Text) / (objMaster.Scrip1LotSize * objMaster.Price1Ratio))
                 {
-                    CustomMessageBox.CustomMessageBox.Show("Max qty for " + objMaster.Price1Ratio + ":" + objMaster.Price2Ratio + " ratio is satisfied", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    CustomMessageBox.CustomMessageBox.Show("Max qty for " + objMaster.Price1Ratio + ":" + objMaster.Price2Ratio + " ratio is satisfied", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 // The minimum-quantity rules apply only to Multiple execution. There, txtnotries
@@ -574,19 +574,19 @@ namespace Pelralix.TradeTiger.StrategySetting
                 if (Convert.ToString(cmbexecutiontype.SelectedValue) == "Multiple")
                 {
                     if (String.IsNullOrEmpty(txtMinqty1.Text) || txtMinqty1.Text == "0")
-                    { CustomMessageBox.CustomMessageBox.Show("Please Enter Minimum Qty ", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    { CustomMessageBox.CustomMessageBox.Show("Please Enter Minimum Qty ", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                     }
                     if (String.IsNullOrEmpty(txtMinqty2.Text) || txtMinqty2.Text == "0")
-                    { CustomMessageBox.CustomMessageBox.Show("Please Enter Minimum Qty ", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    { CustomMessageBox.CustomMessageBox.Show("Please Enter Minimum Qty ", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                     }
                     if ( Convert.ToInt32(txtMinqty1.Text) % objMaster.Scrip1LotSize != 0)
-                    { CustomMessageBox.CustomMessageBox.Show("Please Enter Min Qty Multiple of Lotsize ", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    { CustomMessageBox.CustomMessageBox.Show("Please Enter Min Qty Multiple of Lotsize ", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return false;
                     }
                     if (Convert.ToInt32(txtMinqty2.Text) % objMaster.Scrip2LotSize != 0)
-                    { CustomMessageBox.CustomMessageBox.Show("Please Enter Min Qty Multiple of Lotsize ", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    { CustomMessageBox.CustomMessageBox.Show("Please Enter Min Qty Multiple of Lotsize ", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return false;
                     }
                     // These are lot-count ratios of leg 1 to leg 2 for the max and min quantities.
@@ -600,7 +600,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     {
                         if (Math.Round(dvolume1, 0) != Math.Round(dMinvolume1, 0))
                         {
-                            CustomMessageBox.CustomMessageBox.Show("Please enter min Qty volume ratio " + Math.Round(dvolume1, 0) + ":1 as per max Qty volume ratio", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                            CustomMessageBox.CustomMessageBox.Show("Please enter min Qty volume ratio " + Math.Round(dvolume1, 0) + ":1 as per max Qty volume ratio", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                     }
@@ -608,7 +608,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                     {
                         if (Math.Round(1 / dvolume1, 0) != Math.Round(1 / dMinvolume1, 0))
                         {
-                            CustomMessageBox.CustomMessageBox.Show("Please enter min Qty volume ratio 1:" + Math.Round(1 / dvolume1, 0), "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                            CustomMessageBox.CustomMessageBox.Show("Please enter min Qty volume ratio 1:" + Math.Round(1 / dvolume1, 0), "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return false;
                         }
                     }
@@ -618,25 +618,25 @@ namespace Pelralix.TradeTiger.StrategySetting
                 if (Convert.ToString(cmborderType.SelectedItem) == "Intraday")
                 {
                     if (objMaster.Scrip1Exchange == Exchange.NSEFO.ToString())
-                    { CustomMessageBox.CustomMessageBox.Show("Order Type Intraday Not Applicable for NSEFO ", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    { CustomMessageBox.CustomMessageBox.Show("Order Type Intraday Not Applicable for NSEFO ", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return false;
                     }
                 }
                 if (Convert.ToString(cmborderType.SelectedItem) == "CNC")                    
                 {
                     if (objMaster.Scrip2Exchange == Exchange.NSEFO.ToString())
-                    { CustomMessageBox.CustomMessageBox.Show("Order Type CNC Not Applicable for NSEFO ", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    { CustomMessageBox.CustomMessageBox.Show("Order Type CNC Not Applicable for NSEFO ", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return false;
                     }
                 }
                 if (Convert.ToString(cmborderType.SelectedItem) == "NRML")
                 {
                     if (objMaster.Scrip1Exchange == Exchange.NSEFO.ToString())
-                    { CustomMessageBox.CustomMessageBox.Show("Order Type NRML Not Applicable for NSEFO ", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    { CustomMessageBox.CustomMessageBox.Show("Order Type NRML Not Applicable for NSEFO ", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return false;
                     }
                     if (objMaster.Scrip2Exchange == Exchange.NSEFO.ToString())
-                    { CustomMessageBox.CustomMessageBox.Show("Order Type NRML Not Applicable for NSEFO ", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    { CustomMessageBox.CustomMessageBox.Show("Order Type NRML Not Applicable for NSEFO ", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return false;
                     }
                 }
@@ -1407,13 +1407,13 @@ namespace Pelralix.TradeTiger.StrategySetting
                     if ((Convert.ToString(cmbdiffby.SelectedValue) == Enum.GetName(typeof(StgyValueBy), StgyValueBy.Amount))
                         && (Convert.ToString(cmbsqoffdiffby.SelectedValue) == Enum.GetName(typeof(StgyValueBy), StgyValueBy.Percentage)))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Your sq off range is greater than difference range", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Your sq off range is greater than difference range", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         cmbsqoffdiffby.SelectedIndex = 1;
                     }
                     else if ((Convert.ToString(cmbdiffby.SelectedValue) == Enum.GetName(typeof(StgyValueBy), StgyValueBy.Percentage))
                          && (Convert.ToString(cmbsqoffdiffby.SelectedValue) != Enum.GetName(typeof(StgyValueBy), StgyValueBy.Percentage)))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Your sq off range is greater than difference range", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Your sq off range is greater than difference range", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         cmbsqoffdiffby.SelectedIndex = 2;
                     }
                 }
@@ -1437,13 +1437,13 @@ namespace Pelralix.TradeTiger.StrategySetting
                     if ((Convert.ToString(cmbdiffby.SelectedValue) == Enum.GetName(typeof(StgyValueBy), StgyValueBy.Amount))
                         && (Convert.ToString(cmbstoploss.SelectedValue) == Enum.GetName(typeof(StgyValueBy), StgyValueBy.Percentage)))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Your loss range is greater than difference range", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Your loss range is greater than difference range", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         cmbstoploss.SelectedIndex = 1;
                     }   
                     else if ((Convert.ToString(cmbdiffby.SelectedValue) == Enum.GetName(typeof(StgyValueBy), StgyValueBy.Percentage))
                         && (Convert.ToString(cmbstoploss.SelectedValue) != Enum.GetName(typeof(StgyValueBy), StgyValueBy.Percentage)))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Your loss range is greater than difference range", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Your loss range is greater than difference range", "Strategy Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         cmbstoploss.SelectedIndex = 2;
                     }
                 }

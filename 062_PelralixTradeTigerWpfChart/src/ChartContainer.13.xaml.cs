@@ -858,7 +858,7 @@ namespace Pelralix.TradeTiger.WpfChart
                         if (chartData.FirstVisibleItem == 0)
                         {
                             ey = false;
-                            var x = Growls.ShowMessage(Global.HasNoCAMessage, Global.HasNoCACaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            var x = Growls.ShowMessage(Global.HasNoCAMessage, Global.HasNoCACaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                         }
                     }
                 }

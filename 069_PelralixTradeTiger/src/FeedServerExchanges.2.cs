@@ -129,7 +129,7 @@ namespace Pelralix.TradeTiger
                         CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(mo.msg,
                         StringConstants.Alert,
                             CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                            CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                            CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         // Only Yes clears both flags and asks Logon to log in again. No, or
                         // closing the box, leaves IsValidDisconnection set, so the session stays
                         // deliberately disconnected.

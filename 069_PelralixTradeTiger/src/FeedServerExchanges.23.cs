@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger
                     // UI thread.
                     TechnicalTigerMain.GetInstance().Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
                     {
-                        CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100, ApplicationConstants.APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                        CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100, ApplicationConstants.APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     });
                     // The same warning is also written to the message board, so it stays visible
                     // after the dialog closes.
@@ -259,7 +259,7 @@ namespace Pelralix.TradeTiger
                 {
                     TechnicalTigerMain.GetInstance().Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
                     {
-                        CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100, ApplicationConstants.APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                        CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100, ApplicationConstants.APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     });
                     Tools.Utility.LogToMessageBoard(TechnicalTigerMain.GetInstance().MessageBoard, ApplicationConstants.PREFIX_IGNITE_MSG, Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100);
                     return true;
@@ -285,7 +285,7 @@ namespace Pelralix.TradeTiger
                 {
                     TechnicalTigerMain.GetInstance().Dispatcher.Invoke(DispatcherPriority.Normal, (ThreadStart)delegate()
                     {
-                        CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100, ApplicationConstants.APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                        CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100, ApplicationConstants.APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     });
                     Tools.Utility.LogToMessageBoard(TechnicalTigerMain.GetInstance().MessageBoard, ApplicationConstants.PREFIX_IGNITE_MSG, Pelralix.TradeTiger.Ignite.Properties.Resources.STR_CTE_16100);
                     return true;

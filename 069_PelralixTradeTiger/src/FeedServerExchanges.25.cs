@@ -77,7 +77,7 @@ namespace Pelralix.TradeTiger
 
                     var result = MessageView.TradetigerMsgBox("Scrip " +
                                                     exchangetoken + " Strategy changed", Constants.GetMainWindows(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                                                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
                 catch (Exception ex)
                 {

@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger
 
                 if (!StaticMethods.CheckConnection())
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = Global.StaticMethods.CustomMessageBoxShow("Please check the Connection before Navigating to Trade Reports.", Global.StaticMethods.GetMainWindow(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Attention, CustomMessageBox.CustomMessageBox.SetButtonFocus.Close);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = Global.StaticMethods.CustomMessageBoxShow("Please check the Connection before Navigating to Trade Reports.", Global.StaticMethods.GetMainWindow(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.Close);
                     return;
                 }
 

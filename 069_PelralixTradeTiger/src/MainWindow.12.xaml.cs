@@ -524,8 +524,8 @@ namespace Pelralix.TradeTiger
             try
             {
                 // Nothing is deleted unless the user confirms with OK.
-                var result = CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.WARNINGRAVELAYOUT, NegotiatePath.Instance.GetResource(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel,
-                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.NotSet);
+                var result = CustomMessageBox.CustomMessageBox.Show(Constants.WARNINGRAVELAYOUT, NegotiatePath.Instance.GetResource(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel,
+                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 if (result == CustomMessageBox.CustomMessageBox.MessageBoxResult.OK)
                 {
                     gp = FoldersPath.Reference.clsPath;
@@ -711,8 +711,8 @@ namespace Pelralix.TradeTiger
             }
             else
             {
-                var result = CustomMessageBox.CustomMessageBox.ShowOKCancel(Constants.MonitorMsg, NegotiatePath.Instance.GetResource(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.NotSet);
+                var result = CustomMessageBox.CustomMessageBox.Show(Constants.MonitorMsg, NegotiatePath.Instance.GetResource(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
             }
         }
 

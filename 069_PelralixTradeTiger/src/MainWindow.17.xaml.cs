@@ -211,7 +211,7 @@ namespace Pelralix.TradeTiger
                 // instead of the date range window.
                 if (Global.DataCenter.Reference.DicGraphCollection.GetFormItem(Constants.RecentlyOpenedGraph).GraphDataType == Constants.GraphDataType.Iris)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation(Resource_Chart.ChartMsgBox_DateRange_StatusMsg, Title_Resource.InformationMsgWindowTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(Resource_Chart.ChartMsgBox_DateRange_StatusMsg, Title_Resource.InformationMsgWindowTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                     return;
                 }
 
@@ -300,7 +300,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation(Resource.Please_Wait, Title_Resource.InformationMsgWindowTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(Resource.Please_Wait, Title_Resource.InformationMsgWindowTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                     return;
                 }
             }
@@ -313,14 +313,14 @@ namespace Pelralix.TradeTiger
                     // in again before opening the reports.
                     if (WatchItemExecutor.Reference.IsAdvanceOrderEnabled)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("You are already logged in, please log off from the terminal and Kindly (re) login to avail this service.", "Capital Gain Reports", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("You are already logged in, please log off from the terminal and Kindly (re) login to avail this service.", "Capital Gain Reports", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                         return;
                     }
                     else
                     {
                         if (GlobalMethods.LogOnExeNotRunningWindow() == null)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("Login ID has not been activated in this terminal. Take a login and to avail this service.", Title_Resource.InformationMsgWindowTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("Login ID has not been activated in this terminal. Take a login and to avail this service.", Title_Resource.InformationMsgWindowTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             return;
                         }
                     }
@@ -328,7 +328,7 @@ namespace Pelralix.TradeTiger
                 case Constants.User.Dealer:
                     if (GlobalMethods.LogOnExeNotRunningWindow() == null)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowInformation("Login ID has not been activated in this terminal. Take a login and to avail this service.", Title_Resource.InformationMsgWindowTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("Login ID has not been activated in this terminal. Take a login and to avail this service.", Title_Resource.InformationMsgWindowTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                         return;
                     }
                     break;

@@ -367,7 +367,7 @@ namespace Pelralix.TradeTiger
                             if ((AdminUserInfo)(cmbPBClientList.SelectedItem) == null)
                             {
                                 CustomMessageBox.CustomMessageBox.Show("Client not found for MF Request", "Mutil Fund", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                                                                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                                                                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return;
                             }
 
@@ -524,7 +524,7 @@ namespace Pelralix.TradeTiger
                             var answer = CustomMessageBox.CustomMessageBox.Show("Same selection, Do you want to refresh?", "Refresh",
                                                                                   CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo,
                                                                                   CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question,
-                                                                                  CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                                                                                  CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                             if (answer == CustomMessageBox.CustomMessageBox.MessageBoxResult.No)
                             {

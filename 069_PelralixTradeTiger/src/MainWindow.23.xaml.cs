@@ -67,8 +67,8 @@ namespace Pelralix.TradeTiger
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
                     result = CustomMessageBox.CustomMessageBox.Show(Messages.NOT_AUTHORIZED_ADVTOOLS, Application.Current.MainWindow,
-                        CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
-                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+                        CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Stop);
                 }
             }
             catch (Exception ex)
@@ -114,8 +114,8 @@ namespace Pelralix.TradeTiger
                 ThreadPool.QueueUserWorkItem(new WaitCallback(CopyFiles), Path.Combine(FoldersPath.Reference.AMIBROKER_PATH, Messages.AMIBROKER_SAMPLE_TIP_TYPE));
             }
             else
-                CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
-                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+                CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Stop);
         }
         
         private void rmiAdvBlankTemplates_Click(object sender, RoutedEventArgs e)
@@ -128,8 +128,8 @@ namespace Pelralix.TradeTiger
                 ThreadPool.QueueUserWorkItem(new WaitCallback(CopyFiles), Path.Combine(FoldersPath.Reference.AMIBROKER_PATH, Messages.AMIBROKER_BLANK_TIP_TYPE));
             }
             else
-                CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
-                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+                CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Stop);
         }
 
         /// <summary>
@@ -176,8 +176,8 @@ namespace Pelralix.TradeTiger
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
                     result = CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow,
-                        CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
-                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+                        CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Stop);
                 }
             }
             catch (Exception ex)
@@ -207,8 +207,8 @@ namespace Pelralix.TradeTiger
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
                     result = CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow,
-                        CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
-                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+                        CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Stop);
                 }
             }
             catch (Exception ex)
@@ -233,8 +233,8 @@ namespace Pelralix.TradeTiger
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
                     result = CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow,
-                        CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
-                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+                        CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Stop);
                 }
             }
             catch (Exception ex)
@@ -256,8 +256,8 @@ namespace Pelralix.TradeTiger
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
                     result = CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow,
-                        CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
-                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+                        CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Stop);
                 }
             }
             catch (Exception ex)
@@ -279,8 +279,8 @@ namespace Pelralix.TradeTiger
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
                     result = CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow,
-                        CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
-                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+                        CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Stop);
                 }
             }
             catch (Exception ex)
@@ -304,8 +304,8 @@ namespace Pelralix.TradeTiger
                 //Open restricted message box
                 CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
                 result = CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow,
-                    CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
-                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+                    CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Stop);
             }
         }
 
@@ -326,8 +326,8 @@ namespace Pelralix.TradeTiger
                 //Open restricted msg box
                 CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
                 result = CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow,
-                    CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
-                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+                    CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Stop);
             }
         }
         private void rbAdvControlledTradeReport_Click(object sender, RoutedEventArgs e)
@@ -351,9 +351,9 @@ namespace Pelralix.TradeTiger
                 // The download starts only when OK is chosen. Cancel or closing the box does
                 // nothing. OK has default focus, so pressing Enter confirms.
                 if (CustomMessageBox.CustomMessageBox.Show(WebLinks.OtaDownloadWarningMessage, Application.Current.MainWindow,
-                    CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK_Cancel,
+                    CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel,
                     CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning,
-                    CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok)
+                    CustomMessageBox.CustomMessageBox.SetButtonFocus.First)
                         == CustomMessageBox.CustomMessageBox.MessageBoxResult.OK)
                 {
                     // The download runs on a thread pool thread with true as its state. Exceptions
@@ -446,8 +446,8 @@ namespace Pelralix.TradeTiger
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
                     result = CustomMessageBox.CustomMessageBox.Show(WebLinks.IsAdvTradingToolRights, Application.Current.MainWindow,
-                        CustomMessageBox.CustomMessageBox.MessageBoxButton.Button_OK,
-                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Restricted);
+                        CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Stop);
                 }
                 else
                     ToActiveTOTP.ToActiveTOTPWindow.OpenLink(this, actualWeb, null, WebLinks.OpenNewWindow);

@@ -114,7 +114,7 @@ public partial class MainWindow : Window
                                                 // The flag is raised before the dialog is shown,
                                                 // because the dialog takes focus away. On Yes it is
                                                 // left raised; only the No path lowers it again.
-                                                r = A.QNU.A(A.ADU.A(113618), A.ADU.A(113679), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                                r = A.QNU.A(A.ADU.A(113618), A.ADU.A(113679), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                                 if (r == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                                                 {
 
@@ -231,7 +231,7 @@ public partial class MainWindow : Window
 				}
 				else
 				{
-					CustomMessageBox.CustomMessageBox.MessageBoxResult r = A.QNU.A(A.ADU.A(117018), A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+					CustomMessageBox.CustomMessageBox.MessageBoxResult r = A.QNU.A(A.ADU.A(117018), A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 					return;
 				}
 			}
@@ -331,7 +331,7 @@ public partial class MainWindow : Window
 			}
 			catch (Exception)
 			{
-				CustomMessageBox.CustomMessageBox.MessageBoxResult result = A.QNU.A(A.ADU.A(117297), A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+				CustomMessageBox.CustomMessageBox.MessageBoxResult result = A.QNU.A(A.ADU.A(117297), A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 				A.WBU.A().D(A.LEU.A(A.ADU.A(117427), A.SDU.A(text), A.ADU.A(117492)));
 			}
 			string text5 = A.RRX.A(text);
@@ -408,7 +408,7 @@ public partial class MainWindow : Window
 		}
 		else
 		{
-			CustomMessageBox.CustomMessageBox.MessageBoxResult result = A.QNU.A(A.ADU.A(117619), A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+			CustomMessageBox.CustomMessageBox.MessageBoxResult result = A.QNU.A(A.ADU.A(117619), A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 		}
 		// mf is put back here only when no load is still flagged. The early-return paths above do
 		// not reach this line.

@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger
             // information message is shown instead.
             if (Mode_Button.Label != AppResourceLoader.GetString(ResourceConstants.CMDLITEMODE))
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowMessageBoxResult(
+                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(
                  AppResourceLoader.GetString(ResourceConstants.CUSLAYRMDFILE) + Mode_Button.Tag.ToString().Substring(2) + AppResourceLoader.GetString(ResourceConstants.MSG_ConfirmLoadLayout),
                     this.Title, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question,
                     CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger
                 e.Handled = true;
                 return;
             }
-            CustomMessageBox.CustomMessageBox.MessageBoxResult reslts = CustomMessageBox.CustomMessageBox.ShowMessageBoxResult(
+            CustomMessageBox.CustomMessageBox.MessageBoxResult reslts = CustomMessageBox.CustomMessageBox.Show(
               AppResourceLoader.GetString(ResourceConstants.SXMLLAYOUTMOD),
                 this.Title, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
                  CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
@@ -130,7 +130,7 @@ namespace Pelralix.TradeTiger
                 // The restart notice appears once, and only if at least one key was passed.
                 if (tempWatches.Count > 0)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult resultss = CustomMessageBox.CustomMessageBox.ShowMessageBoxResult("Please restart application to see changes", this.Title, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult resultss = CustomMessageBox.CustomMessageBox.Show("Please restart application to see changes", this.Title, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                     CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
             }
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger
                                     // without a prompt.
                                     if (mwc.marketWatchItems.Count > 0)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxShow = CustomMessageBox.CustomMessageBox.ShowMessageBoxResult(AppResourceLoader.GetString(ResourceConstants.MW) + " - " + mwc.Caption + AppResourceLoader.GetString(ResourceConstants.MSG_IsCloud),
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxShow = CustomMessageBox.CustomMessageBox.Show(AppResourceLoader.GetString(ResourceConstants.MW) + " - " + mwc.Caption + AppResourceLoader.GetString(ResourceConstants.MSG_IsCloud),
                                    AppResourceLoader.GetString(ResourceConstants.MSG_ConfirmSaveMarketWatch), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNoCancel,
 CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         if (messageBoxShow == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
@@ -342,13 +342,13 @@ CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.Cust
                                         // the answer are the same.
                                         if (mwc.isMarketWatchEmptyy())
                                         {
-                                            messageBoxShow = CustomMessageBox.CustomMessageBox.ShowMessageBoxResult(AppResourceLoader.GetString(ResourceConstants.DA) + AppResourceLoader.GetString(ResourceConstants.MSG_IsCloud),
+                                            messageBoxShow = CustomMessageBox.CustomMessageBox.Show(AppResourceLoader.GetString(ResourceConstants.DA) + AppResourceLoader.GetString(ResourceConstants.MSG_IsCloud),
                                    AppResourceLoader.GetString(ResourceConstants.MSG_ConfirmSaveDerivative), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNoCancel,
    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         }
                                         else
                                         {
-                                            messageBoxShow = CustomMessageBox.CustomMessageBox.ShowMessageBoxResult(AppResourceLoader.GetString(ResourceConstants.A_DA) + AppResourceLoader.GetString(ResourceConstants.MSG_IsCloud),
+                                            messageBoxShow = CustomMessageBox.CustomMessageBox.Show(AppResourceLoader.GetString(ResourceConstants.A_DA) + AppResourceLoader.GetString(ResourceConstants.MSG_IsCloud),
                                    AppResourceLoader.GetString(ResourceConstants.MSG_ConfirmSaveDerivative), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNoCancel,
    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         }
@@ -529,7 +529,7 @@ CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.Cust
                 CorporateActionHolder.NoOfRecordDownloaded = 0;
                 Pelralix.TradeTiger.OrderReports.OptionROW.ReadCorporateActionCSV(Trader.Reference);
                 Constants.Logger.Debug("Corporate action data downloaded" + CorporateActionHolder.lstCADerived.Count);
-                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowMessageBoxResult("Corporate action csv is Updated.");
+                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Corporate action csv is Updated.");
             }
             catch (Exception ex)
             {

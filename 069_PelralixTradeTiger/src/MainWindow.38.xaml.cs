@@ -300,7 +300,7 @@ namespace Pelralix.TradeTiger
                         // only an information box is shown.
                         if (!GlobalMethods.ValidatesMarketWatchMenu())
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult rslt = CustomMessageBox.MessageBoxWindow.Show(Constants.TT_CompleteTradeTigerFacility, Constants.TT_Exchange_Order_Button_Name, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult rslt = CustomMessageBox.CustomMessageBox.Show(Constants.TT_CompleteTradeTigerFacility, Constants.TT_Exchange_Order_Button_Name, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             return;
                         }
                         // Goes straight to order placement and skips the demo-user redirect the
@@ -365,7 +365,7 @@ namespace Pelralix.TradeTiger
                     case Constants.MarketWatchAction.AdvanceBuyOrderToolBarAction:
                         if (!GlobalMethods.ValidatesMarketWatchMenu())
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult rslt = CustomMessageBox.MessageBoxWindow.Show(Constants.TT_CompleteTradeTigerFacility, Constants.TT_Exchange_Order_Button_Name, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult rslt = CustomMessageBox.CustomMessageBox.Show(Constants.TT_CompleteTradeTigerFacility, Constants.TT_Exchange_Order_Button_Name, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                             return;
                         }
                         // Passes null sender and args, so the handler has to cope without them.
@@ -649,7 +649,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     // When market-watch access fails the user is told the feeds are unavailable.
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult rslt = CustomMessageBox.MessageBoxWindow.Show(Constants.TT_FeedsUnavailable, Constants.TT_Exchange_Order_Button_Name, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult rslt = CustomMessageBox.CustomMessageBox.Show(Constants.TT_FeedsUnavailable, Constants.TT_Exchange_Order_Button_Name, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                 }
 
             }

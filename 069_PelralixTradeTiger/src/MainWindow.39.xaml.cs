@@ -380,7 +380,7 @@ namespace Pelralix.TradeTiger
                     // For example, with a limit of 5 the message reads prefix + "5" + suffix.
                     var StrMsg = LanguageConstant.MSG_DOCF_NO_MORE_TO_TILE;
                     var MaxNoOfItem = Format.DataGrid_GetItemCount(TTWindowsUtil.GetTTWindow<MainWindow>().DOCFManager.DOCFCollection);
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult rsltMessageBoxResult = Format.CustomMessageBoxShow(StrMsg + MaxNoOfItem.ToString() + LanguageConstant.MSG_DOCF_MAX_COUNT_SUFFIX, UTLGlobal.GetMainWnd(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult rsltMessageBoxResult = Format.CustomMessageBoxShow(StrMsg + MaxNoOfItem.ToString() + LanguageConstant.MSG_DOCF_MAX_COUNT_SUFFIX, UTLGlobal.GetMainWnd(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                     // Returns early without creating a panel or adding a usage record.
                     return ToolWndDOCF;

@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger
                     // created.
                     if (scrip == null)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBox.Show(InformationManager.iObject.InfoMessage.InvalidScrip, Constants.STR_ERROR, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(InformationManager.iObject.InfoMessage.InvalidScrip, Constants.STR_ERROR, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                         return;
                     }
                     MarketWatchVO eachMarketWatch = null;
@@ -158,7 +158,7 @@ namespace Pelralix.TradeTiger
                     // is offline. Being logged in to any one segment is enough to continue.
                     if (GetTradeStatus == Constants.TradeStatus.Offline && GetDerivativeTradeStatus == Constants.TradeStatus.Offline && GetCurrencyTradeStatus == Constants.TradeStatus.Offline && GetCommodityTradeStatus == Constants.TradeStatus.Offline)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult mb = CustomMessageBox.CustomMessageBox.MessageBox.Show(InformationManager.iObject.WarningMessage.NeedToBeLogin, Constants.STR_ERROR, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult mb = CustomMessageBox.CustomMessageBox.Show(InformationManager.iObject.WarningMessage.NeedToBeLogin, Constants.STR_ERROR, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                         return;
                     }
                     // it is a window-level field. When no normal market watch has focus, or the
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger
                     if (GetTradeStatus == Constants.TradeStatus.Offline)
                     {
 
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult mb = CustomMessageBox.CustomMessageBox.MessageBox.Show(InformationManager.iObject.WarningMessage.NeedToBeLogin, Constants.STR_ERROR, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult mb = CustomMessageBox.CustomMessageBox.Show(InformationManager.iObject.WarningMessage.NeedToBeLogin, Constants.STR_ERROR, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                         return;
                     }
                     if (Constants.IsFocusNormalMarketWatch)
@@ -257,7 +257,7 @@ namespace Pelralix.TradeTiger
                                         }
                                         else
                                         {
-                                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBox.Show(InformationManager.iObject.InfoMessage.InvalidScrip, Constants.STR_ERROR, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
+                                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(InformationManager.iObject.InfoMessage.InvalidScrip, Constants.STR_ERROR, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning);
                                         }
                                     }
                                     this.pn.IsChecked = false;
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger
             }
             else
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult mb = CustomMessageBox.CustomMessageBox.MessageBox.Show(InformationManager.iObject.InformationMessage.INFO_NO_REALTIME_SCRIP_SMARTOC_REQUEST);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult mb = CustomMessageBox.CustomMessageBox.Show(InformationManager.iObject.InformationMessage.INFO_NO_REALTIME_SCRIP_SMARTOC_REQUEST);
             }
         }
         #region "EzyOption"

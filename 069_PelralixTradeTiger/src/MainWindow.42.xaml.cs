@@ -564,7 +564,7 @@ namespace Pelralix.TradeTiger
             bool dontProceed = false;
             if (ApplicationData.CurrentUserGroup == Constants.User.ViewOnlyUser)
             {
-                var order = CustomMessageBox.CustomMessageBox.Show("This type of order is not permitted", ApplicationData.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                var order = CustomMessageBox.CustomMessageBox.Show("This type of order is not permitted", ApplicationData.ProductName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 dontProceed = true;
             }
             return dontProceed;

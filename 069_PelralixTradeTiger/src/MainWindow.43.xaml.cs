@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger
                                 // A derivatives dealer with advance order enabled is blocked from
                                 // mutual-fund orders; every other combination falls through to the
                                 // token check.
-                                var result = CustomMessageBox.CustomMessageBox.ShowInformation(Properties.Resources.FunctionalityDisabled, Properties.Resources.WindowHeaderInformation, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK);
+                                var result = CustomMessageBox.CustomMessageBox.Show(Properties.Resources.FunctionalityDisabled, Properties.Resources.WindowHeaderInformation, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK);
                                 return;
                             }
                         }
@@ -83,7 +83,7 @@ namespace Pelralix.TradeTiger
 
                     if (string.IsNullOrEmpty(ix))
                     {
-                        var result = CustomMessageBox.CustomMessageBox.ShowInformation(Properties.Resources.HolderIdNotFound, Properties.Resources.WindowHeaderInformation, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK);
+                        var result = CustomMessageBox.CustomMessageBox.Show(Properties.Resources.HolderIdNotFound, Properties.Resources.WindowHeaderInformation, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK);
                         return;
                     }
 
@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger
                 {
                     // Reached only when the user is not authenticated; the message treats that
                     // case as the feature being outside the subscription.
-                    var result = CustomMessageBox.CustomMessageBox.ShowInformation(Properties.Resources.FeatureNotInSubscriptionList, Properties.Resources.WindowHeaderInformation, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK);
+                    var result = CustomMessageBox.CustomMessageBox.Show(Properties.Resources.FeatureNotInSubscriptionList, Properties.Resources.WindowHeaderInformation, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK);
                 }
             }
             catch (Exception ex)

@@ -302,7 +302,7 @@ return true;
 }
 else
 {
-CustomMessageBox.CustomMessageBox.MessageBoxResult re = CustomMessageBox.CustomMessageBox.Show("Error ! Can not Load Orders.", "Alert", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+CustomMessageBox.CustomMessageBox.MessageBoxResult re = CustomMessageBox.CustomMessageBox.Show("Error ! Can not Load Orders.", "Alert", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 return false;
 }
 }

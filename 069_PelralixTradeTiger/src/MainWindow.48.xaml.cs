@@ -341,7 +341,7 @@ namespace Pelralix.TradeTiger
                                 // a watch with 62 scrips asks the user to remove 12. Nothing is
                                 // copied in that case.
                                 int expectedNoOfScrips = marketWatchItems.Count - 50;
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult msg = CustomMessageBox.CustomMessageBox.Show("Please Remove " + expectedNoOfScrips + " Scrip(s) In Current Market Watch", "TradeTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult msg = CustomMessageBox.CustomMessageBox.Show("Please Remove " + expectedNoOfScrips + " Scrip(s) In Current Market Watch", "TradeTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             }
                         }
                     }

@@ -119,13 +119,13 @@ namespace Pelralix.TradeTiger
                             }
                             else
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.ShowInfoMessageBox(Constants.NoCustSelect, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.NoCustSelect, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return;
                             }
                         }
                         else
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.ShowInfoMessageBox(Constants.NoCustSelect, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.NoCustSelect, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return;
                         }
                     }
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.ShowInfoMessageBox(Constants.LOGIN_FIRST_A_LITTLE, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.LOGIN_FIRST_A_LITTLE, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
             }
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger
             }
             else
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.ShowInfoMessageBox(Constants.CanNotUseExportWithoutMW, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.CanNotUseExportWithoutMW, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
             }
         }
 
@@ -363,7 +363,7 @@ namespace Pelralix.TradeTiger
                     }
                     else
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult myResult = CustomMessageBox.CustomMessageBox.ShowInfoMessageBox(Constants.UnlockTerminal, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult myResult = CustomMessageBox.CustomMessageBox.Show(Constants.UnlockTerminal, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     }
                 }
                 else
@@ -394,12 +394,12 @@ namespace Pelralix.TradeTiger
                     }
                     else
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.ShowInfoMessageBox(Constants.CanNotUseCommoWithoutMCX, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.CanNotUseCommoWithoutMCX, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     }
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.ShowInfoMessageBox(Constants.CanNotUseCommoWithoutMW, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.CanNotUseCommoWithoutMW, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
 
             }
@@ -424,12 +424,12 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.ShowInfoMessageBox(Constants.CanNotUseDerivWithoutFNO, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.CanNotUseDerivWithoutFNO, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
             }
             else
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.ShowInfoMessageBox(Constants.CanNotUseCommoWithoutMW, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult upgradeResult = CustomMessageBox.CustomMessageBox.Show(Constants.CanNotUseCommoWithoutMW, GlobalFieldNames.TradeTiger, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
             }
         }
 

@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger
                         }
                         else
                         {
-                            UIHelper.ShowMessageBox(Constants.MarantMsg_OpenTTWideScreen, UIHelper.GetAppTitle(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information_PopUpWindow, CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok);
+                            UIHelper.ShowMessageBox(Constants.MarantMsg_OpenTTWideScreen, UIHelper.GetAppTitle(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         }
                         break;
                     case Constants.NewOrderStatus.Open:
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger
                 if (!ignOrderBoolStrTuple.Item1)
                 {
                     if (!string.IsNullOrEmpty(ignOrderBoolStrTuple.Item2))
-                    { UIHelper.ShowMessageBox(ignOrderBoolStrTuple.Item2, UIHelper.GetAppTitle(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information_PopUpWindow, CustomMessageBox.CustomMessageBox.SetButtonFocus.Ok); }
+                    { UIHelper.ShowMessageBox(ignOrderBoolStrTuple.Item2, UIHelper.GetAppTitle(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First); }
                     return;
                 }
 

@@ -31,8 +31,8 @@ namespace Pelralix.TradeTiger
                 if (selectedItemsMWindow.gridControl.Items.Count != 0)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult =
-                    CustomMessageBox.CustomMessageBox.ShowMessage(LocalStrings.ValueById(143168), Grt.Resource.Messages, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo,
-                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.CustomMessageBox.Show(LocalStrings.ValueById(143168), Grt.Resource.Messages, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo,
+                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     if (msgResult != CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                     {
                         return;
@@ -192,8 +192,8 @@ namespace Pelralix.TradeTiger
                                 {
                                     returnFile = string.Empty;
                                     CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult =
-                                    CustomMessageBox.CustomMessageBox.ShowMessage(LocalStrings.ValueById(143284), LocalStrings.ValueById(143379), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                    CustomMessageBox.CustomMessageBox.Show(LocalStrings.ValueById(143284), LocalStrings.ValueById(143379), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                                     return;
                                 }
@@ -443,8 +443,8 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult =
-                    CustomMessageBox.CustomMessageBox.ShowMessage(LocalStrings.ValueById(143610), Grt.Resource.Messages, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.CustomMessageBox.Show(LocalStrings.ValueById(143610), Grt.Resource.Messages, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
+                    CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
             }
             catch (Exception ex)

@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger
                         TradeStatusInfo.MX == Constants.TradeStatus.UnLocked &&
                         TradeStatusInfo.RM == Constants.TradeStatus.UnLocked)
                     {
-                        CustomMessageBox.CustomMessageBox.Show(StringResources.Get(142464), Constants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                        CustomMessageBox.CustomMessageBox.Show(StringResources.Get(142464), Constants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     }
                 }
@@ -266,7 +266,7 @@ namespace Pelralix.TradeTiger
                 // returns false here, so that later check is never reached with null.
                 if (!IsSelectedScripFuture(optInfo.ExchangeCode, optInfo.ScripName))
                 {
-                    CustomMessageBox.CustomMessageBox.Show(StringResources.Get(147361), Constants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    CustomMessageBox.CustomMessageBox.Show(StringResources.Get(147361), Constants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     // The pn control is disabled whenever a scrip has no derivatives.
                     pn.IsEnabled = false;
                     return;

@@ -413,7 +413,7 @@ namespace Pelralix.TradeTiger
                             OpenDepthView(null, null);
                             return;
                         }
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.TileHorizontally:
                         TileHorizontalDock_Click(null, null);
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger
                             OpenQuote_Click(null, null);
                             return;
                         }
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.ScripInfo:
                         if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
@@ -461,7 +461,7 @@ namespace Pelralix.TradeTiger
                             ScripInfo_Click(null, null);
                             return;
                         }
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.SnapQuote:
                         if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
@@ -482,7 +482,7 @@ namespace Pelralix.TradeTiger
                             SnapQuote_Click(null, null);
                             return;
                         }
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.Ticker:
                         if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
@@ -561,7 +561,7 @@ namespace Pelralix.TradeTiger
                             OptionChain_Click(null, null);
                             return;
                         }
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.News:
                         if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
@@ -581,7 +581,7 @@ namespace Pelralix.TradeTiger
                             News_Click(null, null);
                             return;
                         }
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.Research:
                         if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
@@ -604,7 +604,7 @@ namespace Pelralix.TradeTiger
                             Research_Click(null, null);
                             return;
                         }
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.CorporateAction:
                         if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
@@ -615,7 +615,7 @@ namespace Pelralix.TradeTiger
                             CorporateAction_Click(null, null);
                             return;
                         }
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.TimeAndSales:
                         if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
@@ -635,7 +635,7 @@ namespace Pelralix.TradeTiger
                             TimeAndSales_Click(null, null);
                             return;
                         }
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.SpreadOrder:
                         if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
@@ -671,7 +671,7 @@ namespace Pelralix.TradeTiger
                             this.OrderReport_Click(null, null);
                             return;
                         }
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.HistoricalData:
                         if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
@@ -681,7 +681,7 @@ namespace Pelralix.TradeTiger
                             HistoricalData_Click(null, null);
                             return;
                         }
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.PriceAlert:
                         if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
@@ -691,7 +691,7 @@ namespace Pelralix.TradeTiger
                             PriceAlert_Click(null, null);
                             return;
                         }
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_MSG, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     // Basket and snap orders exist only inside the advance order window. If any of
                     // the three conditions fails, the key does nothing.
@@ -752,7 +752,7 @@ namespace Pelralix.TradeTiger
                             OptionCalculator_Click(null, null);
                             return;
                         }
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.Fundamentals:
                         if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
@@ -772,7 +772,7 @@ namespace Pelralix.TradeTiger
                             Fundamentals_Click(null, null);
                             return;
                         }
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.PeerComparison:
                         if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
@@ -794,7 +794,7 @@ namespace Pelralix.TradeTiger
                             PeerComparison_Click(null, null);
                             return;
                         }
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Pelralix.TradeTiger.CustomMessageBox.Message.MARKET_WATCH_EMPTY_MSG, Pelralix.TradeTiger.CustomMessageBox.Strings.TT_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     case Constants.ActionName.Holdings:
                         if (!Pelralix.TradeTiger.TradeTigerLayer.AppContext.CanOrderBeSent(Pelralix.TradeTiger.TradeTigerLayer.AppContext.CurrentClient))
@@ -1161,7 +1161,7 @@ namespace Pelralix.TradeTiger
                                     }
                                     else
                                     {
-                                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Strings.GMW_EMPTY_MSG, Strings.GMW_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Strings.GMW_EMPTY_MSG, Strings.GMW_TITLE, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                         return;
                                     }
                                     if (!string.IsNullOrEmpty(selectedWatchList))

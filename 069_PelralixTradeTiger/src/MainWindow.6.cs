@@ -437,7 +437,7 @@ namespace Pelralix.TradeTiger
 
         private void RefreshSettings()
         {
-            if (CustomMessageBox.CustomMessageBox.Show(MessageInfo.PREFERENCE_FACTORY_SETTING_MSG, Constants.MASTER_PELRALIX_APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.BtnOK) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+            if (CustomMessageBox.CustomMessageBox.Show(MessageInfo.PREFERENCE_FACTORY_SETTING_MSG, Constants.MASTER_PELRALIX_APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
             {
                 this.FactorySettings_Click(null, null);
             }
@@ -486,7 +486,7 @@ namespace Pelralix.TradeTiger
                 else
                 {
                     PelralixMessageTrapper.GetInstance().SendMessageToMessageLog("Download is in Progress. Please wait..");
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Download is in Progress. Please wait..", Constants.MASTER_PELRALIX_APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.BtnOK);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Download is in Progress. Please wait..", Constants.MASTER_PELRALIX_APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
             }
             catch (Exception ex)
@@ -528,7 +528,7 @@ namespace Pelralix.TradeTiger
         {
             this.ApplyDefaultChartSettings();
             GlobalChartSettings.chartSettingValues = ChartSettingsManager.LoadChartSettingValues();
-            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Chart settings have been reset.", Constants.MASTER_PELRALIX_APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.BtnOK);
+            CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Chart settings have been reset.", Constants.MASTER_PELRALIX_APPLICATION_NAME, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
         }
 
         private void UpdateExchangeTime()

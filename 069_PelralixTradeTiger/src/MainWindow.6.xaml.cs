@@ -530,12 +530,12 @@ namespace Pelralix.TradeTiger
                     }
                     else
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult _result = CustomMessageBox.CustomMessageBox.Show(StringResources.noCMScripMsg, Constants.productName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.ERROR);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult _result = CustomMessageBox.CustomMessageBox.Show(StringResources.noCMScripMsg, Constants.productName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                     }
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult _result = CustomMessageBox.CustomMessageBox.Show(StringResources.CMMarketWatch, Constants.productName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.ERROR);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult _result = CustomMessageBox.CustomMessageBox.Show(StringResources.CMMarketWatch, Constants.productName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                 }
             }
             catch (Exception ex) { log.Fatal(ex.ToString()); }

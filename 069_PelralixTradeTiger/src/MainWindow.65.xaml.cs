@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger
                 // UnLockTerminal while locked, so the text check decides which way this call goes.
                 if (akk.Label.Contains(TradeTigerTerminal.GetTTDynamicMessages("TTResource", "LockTerminal")))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBoxShow(Messages.LockTerminalMsg, Constants.GetMsgTitle(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBoxShow(Messages.LockTerminalMsg, Constants.GetMsgTitle(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     if (result == CustomMessageBox.CustomMessageBox.MessageBoxResult.OK)
                     {
                         // Both flags are set before the label changes, so code that reads them

@@ -669,7 +669,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowOKWindow(eOYFeatureAccess.kFeatureAccessStatus, eOYFeatureAccess.kClient, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.ButtonOK);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowOKWindow(eOYFeatureAccess.kFeatureAccessStatus, eOYFeatureAccess.kClient, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
             }
             catch (Exception ex)
@@ -692,7 +692,7 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowOKWindow(eOYFeatureAccess.kFeatureAccessStatus, eOYFeatureAccess.kClient, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.ButtonOK);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowOKWindow(eOYFeatureAccess.kFeatureAccessStatus, eOYFeatureAccess.kClient, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
             }
             catch (Exception ex)

@@ -450,7 +450,7 @@ namespace Pelralix.TradeTiger
                             CustomMessageBox.CustomMessageBox.Show(AppResourceReader.GetErrorMessage((long)86242), Constants.ApplicationTitle,
                                 CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                 CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning,
-                                CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         }
                     }
                 }

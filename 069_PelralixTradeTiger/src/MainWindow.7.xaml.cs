@@ -634,7 +634,7 @@ namespace Pelralix.TradeTiger
       {
         if (!HelperMethods.CheckNetConnection())
         {
-          var dr = HelperMethods.ShowMessage(Pelralix.TradeTiger.Global.MessageInfo.NoInternet, Pelralix.TradeTiger.Global.Constants.TradersWindowCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Cancel);
+          var dr = HelperMethods.ShowMessage(Pelralix.TradeTiger.Global.MessageInfo.NoInternet, Pelralix.TradeTiger.Global.Constants.TradersWindowCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
           return;
         }
 
@@ -753,7 +753,7 @@ namespace Pelralix.TradeTiger
         {
           if (CustomerInfo.IsAdvanceOrderEnabled)
           {
-            var result = HelperMethods.ShowMessage(Pelralix.TradeTiger.Global.MessageInfo.NotRightSegment, Pelralix.TradeTiger.Global.Constants.TradersWindowCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Cancel);
+            var result = HelperMethods.ShowMessage(Pelralix.TradeTiger.Global.MessageInfo.NotRightSegment, Pelralix.TradeTiger.Global.Constants.TradersWindowCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
             return;
           }
         }
@@ -802,7 +802,7 @@ namespace Pelralix.TradeTiger
         {
           if (CustomerInfo.IsAdvanceOrderEnabled)
           {
-            var result = HelperMethods.ShowMessage(Pelralix.TradeTiger.Global.MessageInfo.NotRightSegment, Pelralix.TradeTiger.Global.Constants.TradersWindowCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Cancel);
+            var result = HelperMethods.ShowMessage(Pelralix.TradeTiger.Global.MessageInfo.NotRightSegment, Pelralix.TradeTiger.Global.Constants.TradersWindowCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
             return;
           }
         }
@@ -836,7 +836,7 @@ namespace Pelralix.TradeTiger
     {
       if (!HelperMethods.CheckNetConnection())
       {
-        var dr = HelperMethods.ShowMessage(Pelralix.TradeTiger.Global.MessageInfo.NoInternet, Pelralix.TradeTiger.Global.Constants.TradersWindowCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Cancel);
+        var dr = HelperMethods.ShowMessage(Pelralix.TradeTiger.Global.MessageInfo.NoInternet, Pelralix.TradeTiger.Global.Constants.TradersWindowCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
         return;
       }
 

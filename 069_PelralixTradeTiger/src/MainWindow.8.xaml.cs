@@ -30,7 +30,7 @@ namespace Pelralix.TradeTiger
 				// Without network the login window is never prepared; the user only gets a notice.
 				if (!Constants.IsNetworkAvailable)
 				{
-					CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = Extensions.ShowMessageBoxWin(Extensions.GetTranslation("Notifications_NoInternetConnection"), MessageWindow.GetDefaultCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+					CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = Extensions.ShowMessageBoxWin(Extensions.GetTranslation("Notifications_NoInternetConnection"), MessageWindow.GetDefaultCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 					return;
 				}
 				SetProperty(this, frmName.frmMdLogin.ToString(), false);
@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger
 				// answer Yes.
 				if (sender != null && sender != (object)Names.onTimeout)
 				{
-					yes = Extensions.ShowMessageBoxWin(Extensions.GetTranslation("Notifications_ConfirmLogoff"), MessageWindow.GetDefaultCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+					yes = Extensions.ShowMessageBoxWin(Extensions.GetTranslation("Notifications_ConfirmLogoff"), MessageWindow.GetDefaultCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 				}
 				if (yes == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes || sender == (object)Names.onTimeout)
 				{
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger
 					// sender completes silently.
 					if (sender != null)
 					{
-						CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = Extensions.ShowMessageBoxWin(Extensions.GetTranslation("Notifications_LogOff_TaskComplete"), MessageWindow.GetDefaultCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+						CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = Extensions.ShowMessageBoxWin(Extensions.GetTranslation("Notifications_LogOff_TaskComplete"), MessageWindow.GetDefaultCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 					}
 					// The broker logoff page opens only when the app is not TradeTigerV3 and a
 					// logoff link is configured.
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger
 			// notice.
 			if (UserInfo.DicModule.ContainsKey(Constants.eAccessModule.Graph) && LDValues.GetPropertyBooleanValue(UserInfo.DicModule, Constants.eAccessModule.Graph))
 			{
-				CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = Extensions.ShowMessageBoxWin(Extensions.GetTranslation("Notifications_GraphDisable"), MessageWindow.GetDefaultCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+				CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = Extensions.ShowMessageBoxWin(Extensions.GetTranslation("Notifications_GraphDisable"), MessageWindow.GetDefaultCaption(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 				return;
 			}
 			Loadwise.ReportFormChangeInTabheader(lj, aei);

@@ -584,7 +584,7 @@ namespace Pelralix.TradeTiger
             {
                 return CheckForUpdates();
             }
-            if (CustomMessageBox.CustomMessageBox.Show(Constants.AddonDownloadRestartConfirmation, Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+            if (CustomMessageBox.CustomMessageBox.Show(Constants.AddonDownloadRestartConfirmation, Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
             {
                 AddonDownloader.CreateBatchFile();
                 AppSettings.APPLICATION_CLOSING = true;

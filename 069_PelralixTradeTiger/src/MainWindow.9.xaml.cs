@@ -371,7 +371,7 @@ namespace Pelralix.TradeTiger
 
                     else
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult mbr = CustomMessageBox.CustomMessageBox.ShowMessageBoxWindow("Please select  Client ID.", Global.Language.TextCustMessage);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult mbr = CustomMessageBox.CustomMessageBox.Show("Please select  Client ID.", Global.Language.TextCustMessage);
                     }
 
                 }
@@ -386,7 +386,7 @@ namespace Pelralix.TradeTiger
             {
                 // Any failure shows a generic "unable to launch web" message as well as being
                 // logged.
-                CustomMessageBox.CustomMessageBox.MessageBoxResult mbr = CustomMessageBox.CustomMessageBox.ShowMessageBoxWindow(Global.Language.TextUnableToLaunchWeb, Global.Language.TextCustMessage);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult mbr = CustomMessageBox.CustomMessageBox.Show(Global.Language.TextUnableToLaunchWeb, Global.Language.TextCustMessage);
 
                 GlobalLogger.Instance.ApplicationLogger.Log(ex);
             }
@@ -402,7 +402,7 @@ namespace Pelralix.TradeTiger
                 // A session id of zero means there is no connection, so no order page is opened.
                 if (Constants.SessionID == 0)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbr = CustomMessageBox.CustomMessageBox.ShowMessageBoxWindow(Global.Language.TextTradeTigerIsNotConnected, Global.Language.TextCustMessage);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbr = CustomMessageBox.CustomMessageBox.Show(Global.Language.TextTradeTigerIsNotConnected, Global.Language.TextCustMessage);
                     return;
                 }
 
@@ -666,7 +666,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (GetUserType() == Constants.User.Admin)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.CustomMessageBox.ShowMessageBoxWindow(Global.Language.TextMFNotAvailable, Global.Language.TextMutualFund);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.CustomMessageBox.Show(Global.Language.TextMFNotAvailable, Global.Language.TextMutualFund);
                             return;
                         }
                     }
@@ -676,7 +676,7 @@ namespace Pelralix.TradeTiger
                 // authenticated.
                 if (string.IsNullOrEmpty(ix))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbr = CustomMessageBox.CustomMessageBox.ShowMessageBoxWindow(Global.Language.TextMFNotAvailable, Global.Language.TextMutualFund);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult mbr = CustomMessageBox.CustomMessageBox.Show(Global.Language.TextMFNotAvailable, Global.Language.TextMutualFund);
                     return;
                 }
                 // Authentication state is kept per user id. An id seen before is re-authenticated

@@ -632,7 +632,7 @@ namespace Pelralix.TradeTiger
             {
                 if (Constants.SessionID < 1)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = MessageBoxCustom.Show(Constants.OMSErrorPopupLabel, Constants.OMSErrorMaintanancePopupMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.NONE);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = MessageBoxCustom.Show(Constants.OMSErrorPopupLabel, Constants.OMSErrorMaintanancePopupMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 }
                 else
                 {

@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger
 		{
 			try
 			{
-				CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.INDICESMASSAGE, Constants.CUSTOMBOXCAPTION, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.YesButton_Focus);
+				CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.INDICESMASSAGE, Constants.CUSTOMBOXCAPTION, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
 				if (result == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
 				{

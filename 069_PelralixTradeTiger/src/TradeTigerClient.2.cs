@@ -323,11 +323,11 @@ namespace Pelralix.TradeTiger
 							// message and every other module shares one.
 							if (VideoProduct == Constants.eAccessModule.XltPicks)
 							{
-								MiscRoutines.CustomMessageBox(StringTable.Get(6724), MiscRoutines.GetTranslatedString(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+								MiscRoutines.CustomMessageBox(StringTable.Get(6724), MiscRoutines.GetTranslatedString(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 							}
 							else
 							{
-								MiscRoutines.CustomMessageBox(StringTable.Get(6821), MiscRoutines.GetTranslatedString(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+								MiscRoutines.CustomMessageBox(StringTable.Get(6821), MiscRoutines.GetTranslatedString(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 							}
 							tableView.AllowConditionalFormattingMenu = true;
 							gridControl.RestoreLayoutFromStream(memoryStream);

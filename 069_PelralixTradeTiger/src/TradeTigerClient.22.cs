@@ -34,7 +34,7 @@ namespace Pelralix.TradeTiger
                     // anything is built.
                     if (e.Count > 1)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(24855), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OkButton);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(24855), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     }
                     // The copy is filled from four fields of the pick and is the object that gets
@@ -82,7 +82,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (e.Count > 1)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(24855), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OkButton);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(24855), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     }
                     // The same QYU.A call with key 10267 and false appears on almost every
@@ -111,12 +111,12 @@ namespace Pelralix.TradeTiger
                     // rather than reaching the message.
                     if (global::A.FYU.A(e[0]) == global::A.ADU.A(9441) || global::A.HJW.A(e[0]) == global::A.ADU.A(13543) || global::A.FYU.A(e[0]) == global::A.ADU.A(9446) || global::A.HJW.A(e[0]) == global::A.ADU.A(13550))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(24952), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OkButton);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(24952), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     }
                     if (e.Count > 1)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25009), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OkButton);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25009), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     }
                     // The target is only created on demand. When TTV.A returns null, an accepted
@@ -131,7 +131,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (e.Count > 1)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25088), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OkButton);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25088), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     }
                     // The calculator receives the pick before the price lookup. If the lookup
@@ -237,7 +237,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (e.Count > 1)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25009), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OkButton);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25009), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     }
                     // This only acts when a graph was recently opened and is still in
@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (e.Count > 1)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25009), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OkButton);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25009), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     }
                     string graphKey = Constants.RecentlyOpenedGraph;
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (e.Count > 1)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25197), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OkButton);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25197), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return;
                         }
                         // The tick subscription is requested before the calculator is updated. Any
@@ -339,7 +339,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (e.Count > 1)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25327), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OkButton);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25327), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     }
                     // Both keys of this branch use key 24752 here, so the value is the same
@@ -362,7 +362,7 @@ namespace Pelralix.TradeTiger
                     {
                         if (e.Count > 1)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25009), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OkButton);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25009), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return;
                         }
                         // The bulk order control might not be open. In that case a single pick is
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger
                 {
                     if (e.Count > 1)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25440), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OkButton);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25440), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     }
                     // The target is reached through CHU.A and may be null. A null target means the
@@ -418,7 +418,7 @@ namespace Pelralix.TradeTiger
             {
                 if (e.Count > 1)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25009), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OkButton);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25009), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
                 // The graph key is filled with the exchange and token, but only the QYU.A calls
@@ -435,7 +435,7 @@ namespace Pelralix.TradeTiger
             {
                 if (e.Count > 1)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25440), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OkButton);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = global::A.QNU.A(global::A.ADU.A(25440), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
                 // Only the exchange under key 9441 is accepted for the welcome simulator. Any
@@ -447,7 +447,7 @@ namespace Pelralix.TradeTiger
                     bool flag2 = global::A.QYU.A(global::A.QHU.A(), global::A.ADU.A(10733), true);
                     return;
                 }
-                CustomMessageBox.CustomMessageBox.MessageBoxResult result17 = global::A.QNU.A(global::A.ADU.A(25517), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OkButton);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult result17 = global::A.QNU.A(global::A.ADU.A(25517), global::A.RNU.A(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 return;
             }
         }

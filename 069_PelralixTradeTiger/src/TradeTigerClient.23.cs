@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger
                 {
                     CustomMessageBox.CustomMessageBox.Show(Constants.True + " " + authHolder.AuthErrorMessage,
                                 Constants.Invest, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning,
-                                CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
                 if (authHolder.AuthAccepted == MFAuthAccepted.True)

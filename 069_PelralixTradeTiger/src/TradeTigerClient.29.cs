@@ -65,12 +65,12 @@ namespace Pelralix.TradeTiger
 				{
 					MainWindow.mainwindow.Dispatcher.Invoke(() =>
 					{
-						CustomMessageBox.CustomMessageBox.Show(Message, MainWindow.mainwindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+						CustomMessageBox.CustomMessageBox.Show(Message, MainWindow.mainwindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 					}, DispatcherPriority.Normal);
 				}
 				else
 				{
-					CustomMessageBox.CustomMessageBox.Show(Message, MainWindow.mainwindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+					CustomMessageBox.CustomMessageBox.Show(Message, MainWindow.mainwindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 				}
 			}
 			catch (Exception exception)
@@ -91,12 +91,12 @@ namespace Pelralix.TradeTiger
 				{
 					MainWindow.mainwindow.Dispatcher.Invoke(() =>
 					{
-						messageBoxResult = CustomMessageBox.CustomMessageBox.Show(Message, MainWindow.mainwindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+						messageBoxResult = CustomMessageBox.CustomMessageBox.Show(Message, MainWindow.mainwindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 					}, DispatcherPriority.Normal);
 				}
 				else
 				{
-					messageBoxResult = CustomMessageBox.CustomMessageBox.Show(Message, MainWindow.mainwindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+					messageBoxResult = CustomMessageBox.CustomMessageBox.Show(Message, MainWindow.mainwindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 				}
 				if (messageBoxResult == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
 				{

@@ -408,7 +408,7 @@ namespace Pelralix.TradeTiger
 					}
 				}
 
-				if (CustomMessageBox.CustomMessageBox.Show(confirmationText, DisplayNames.ConfirmationT, CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default) == CustomMessageBox.CustomMessageBox.MessageBoxResult.OK)
+				if (CustomMessageBox.CustomMessageBox.Show(confirmationText, DisplayNames.ConfirmationT, CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None) == CustomMessageBox.CustomMessageBox.MessageBoxResult.OK)
 				{
 					// Users other than BackOffice must also pass the OrderValidation dialog.
 					// BackOffice users are confirmed by the OK click alone.
@@ -444,7 +444,7 @@ namespace Pelralix.TradeTiger
 						}
 						else
 						{
-							_ = CustomMessageBox.CustomMessageBox.Show("Unable to validate the order request.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+							_ = CustomMessageBox.CustomMessageBox.Show("Unable to validate the order request.", "Order Validation", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 							isConfirmed = false;
 						}
 					}

@@ -245,9 +245,9 @@ namespace Pelralix.TradeTiger {
                         return;
                     }
                 }
-                var result = CustomMessageBox.CustomMessageBox.ShowCustomDialog(
+                var result = CustomMessageBox.CustomMessageBox.Show(
                     ResourceStrings.StrNotificationResources_PlsCl_TraderTiger, ResourceStrings.ReleaseAnyWindow_TraderTiger,
-                    CustomMessageBox.CustomMessageBox.MessageBoxButton.OKOnly, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
             }
             catch(Exception ex) {
                 Elogs_5(string.Concat(LogMessages.OpenOrderReport, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));
@@ -273,8 +273,8 @@ namespace Pelralix.TradeTiger {
                             return;
                         }
                     }
-                    var result = CustomMessageBox.CustomMessageBox.ShowCustomDialog(ResourceStrings.StrNotificationResources_PlsCl_TraderTiger, ResourceStrings.ReleaseAnyWindow_TraderTiger,
-                        CustomMessageBox.CustomMessageBox.MessageBoxButton.OKOnly, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    var result = CustomMessageBox.CustomMessageBox.Show(ResourceStrings.StrNotificationResources_PlsCl_TraderTiger, ResourceStrings.ReleaseAnyWindow_TraderTiger,
+                        CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
                 else if(eReportName == ReportsName.FNOOrderHistory || eReportName == ReportsName.AllFNOOrderHistory) {
                     IEnumerable<ToolWindow> listToolwindow = MainWindow.CustomInstance().dockSite.ToolWindows.Where(FNOReportCheckWord);
@@ -285,8 +285,8 @@ namespace Pelralix.TradeTiger {
                             return;
                         }
                     }
-                    var result = CustomMessageBox.CustomMessageBox.ShowCustomDialog(ResourceStrings.StrNotificationResources_PlsCl_TraderTiger, ResourceStrings.ReleaseAnyWindow_TraderTiger,
-                        CustomMessageBox.CustomMessageBox.MessageBoxButton.OKOnly, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    var result = CustomMessageBox.CustomMessageBox.Show(ResourceStrings.StrNotificationResources_PlsCl_TraderTiger, ResourceStrings.ReleaseAnyWindow_TraderTiger,
+                        CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
             }
             catch(Exception ex) {
@@ -313,9 +313,9 @@ namespace Pelralix.TradeTiger {
                         return;
                     }
                 }
-                var result = CustomMessageBox.CustomMessageBox.ShowCustomDialog(
+                var result = CustomMessageBox.CustomMessageBox.Show(
                 ResourceStrings.StrNotificationResources_PlsCl_TraderTiger, ResourceStrings.ReleaseAnyWindow_TraderTiger,
-                CustomMessageBox.CustomMessageBox.MessageBoxButton.OKOnly, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
             }
             catch(Exception ex) {
                 Elogs_5(string.Concat(LogMessages.OpenPledgeUnpledgeReport, ex.Message, ConstantStrings.LogSeparator, ex.StackTrace));

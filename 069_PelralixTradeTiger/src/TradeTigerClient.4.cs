@@ -439,7 +439,7 @@ namespace Pelralix.TradeTiger
 
         private void btPlus_Agree()
         {
-            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.BTPlusIntraCheckBoxMsg, CaptionInfoMFO.ConnectionnError, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.BTPlusIntraCheckBoxMsg, CaptionInfoMFO.ConnectionnError, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
         }
 
         /// <summary>

@@ -184,7 +184,7 @@ namespace Pelralix.TradeTiger
                 // sees a login prompt and the window is never prepared.
                 if (!IsLoggedIn || !CanEditTopBar)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please login to enable editing window.", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.FirstButton);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please login to enable editing window.", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
                 // Preparation must come before Owner and LoadSettings, because it may replace or

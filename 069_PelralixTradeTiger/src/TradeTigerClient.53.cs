@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger
                                 , Constants.ApplicationTitle
                                 , CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo
                                 , CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question
-                                , CustomMessageBox.CustomMessageBox.SetButtonFocus.YesButton)
+                                , CustomMessageBox.CustomMessageBox.SetButtonFocus.First)
                             == CustomMessageBox.CustomMessageBox.MessageBoxResult.No)
                         {
                             ProgressWindow.CloseWindow(lstMarketWatch);

@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger
                     CustomMessageBox.CustomMessageBox.Show("Download", "Unable to download file contact to support.",
                             CustomMessageBox.CustomMessageBox.MessageBoxButton.None,
                             CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning,
-                            CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                            CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
 
                     return;
                 }
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger
                 CustomMessageBox.CustomMessageBox.Show(message, MessageInfo.AppTitle,
                         CustomMessageBox.CustomMessageBox.MessageBoxButton.None,
                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning,
-                        CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                        CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                 return;
             }
             PlaceOrder(order, null, OrderInvoke.Normal, 0);

@@ -40,7 +40,7 @@ namespace Pelralix.TradeTiger
 				}
 				else
 				{
-					CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("ChartNotLoadedMessage", TradeTigerClient.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.OkButton);
+					CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("ChartNotLoadedMessage", TradeTigerClient.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 				}
 			}
 			catch (Exception ex)

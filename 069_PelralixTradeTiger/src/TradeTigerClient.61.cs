@@ -404,7 +404,7 @@ if (Controller.Instance.GetIgnitevwObsData(bb[16].Trim()).FirstOrDefault() == nu
 {
 continue;
 }
-CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = CustomMessageBox.CustomMessageBox.Show("The scrip of the Alert \nhas been deleted", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = CustomMessageBox.CustomMessageBox.Show("The scrip of the Alert \nhas been deleted", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 DateTime infoTime = UtilityFunctions.ConvertExchangeTime(Constants.ExchangeTime);
 string infotime = infoTime.ToString(WinFormChartConstant.DATE_FORMAT_FTM_WITH_TIME);
 string zoneMessage = string.Empty;
@@ -427,7 +427,7 @@ if (bb[15] == WinFormChartConstant.Mode.AdvPeePy.ToString())
 igniteCandlestickAlerts = Controller.Instance.GetAdvPeePyIgniteObsData(bb[16].Trim());
 if (igniteCandlestickAlerts != null)
 {
-CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = CustomMessageBox.CustomMessageBox.Show("The scrip of the Alert \nhas been deleted", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+CustomMessageBox.CustomMessageBox.MessageBoxResult msgResult = CustomMessageBox.CustomMessageBox.Show("The scrip of the Alert \nhas been deleted", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 DateTime infoTime = UtilityFunctions.ConvertExchangeTime(Constants.ExchangeTime);
 string infotime = infoTime.ToString(WinFormChartConstant.DATE_FORMAT_FTM_WITH_TIME);
 string zoneMessage = string.Empty;

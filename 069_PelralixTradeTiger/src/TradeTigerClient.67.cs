@@ -855,7 +855,7 @@ namespace Pelralix.TradeTiger
                         if (CustomMessageBox.CustomMessageBox.Show(WebLinks.CommOptionMsg, MessageInfo.CommOptionTitle,
                             CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo,
                             CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question,
-                            CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                            CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                         {
                             OpenCommOptionWindow();
                         }

@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger
             // Only the first collected segment appears in the alert text, even when the set holds
             // several. ElementAt(0) throws on an empty set, so this must be called only after at
             // least one segment was added.
-            var result = CustomMessageBox.CustomMessageBox.Show(Messages.MSG_4026 + SelectedSegment.ElementAt(0).ToString() + Messages.MSG_3517, Messages.MSG_3513, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+            var result = CustomMessageBox.CustomMessageBox.Show(Messages.MSG_4026 + SelectedSegment.ElementAt(0).ToString() + Messages.MSG_3517, Messages.MSG_3513, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
         }
 
         /// <summary>

@@ -174,7 +174,7 @@ namespace Pelralix.TradeTiger
                                                 currChebajase.UpdateAllValuesToAlertGrid(frame_AlertText);
                                                 // The dialog is modal, so this loop waits for the
                                                 // user on every match before the tools are removed.
-                                                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.ShowDialog("Would you like to Take AlertShot?", "Important Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                                                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Would you like to Take AlertShot?", "Important Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
 
                                                 int index_OfAlertString = Global.AlertList.SerializedAlerts.FindIndex(e => e.AlertListDetail == curr_Alert.AlertListDetail);
                                                 List<ITradeAlertNew> markedForDeletion = new List<ITradeAlertNew>();

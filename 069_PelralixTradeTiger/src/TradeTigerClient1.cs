@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger
 				{
 					if (UserInfo.DicModule[Constants.eAccessModule.CHART_ANALYSIS])
 					{
-						CustomMessageBox.CustomMessageBox.Show(StringResource.ChartModuleAccessMessage, CustomMessageBox.CustomMessageBox.ShowCustomErrMsg(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.B2_DEFAULT);
+						CustomMessageBox.CustomMessageBox.Show(StringResource.ChartModuleAccessMessage, CustomMessageBox.CustomMessageBox.ShowCustomErrMsg(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
 						return;
 					}
 				}

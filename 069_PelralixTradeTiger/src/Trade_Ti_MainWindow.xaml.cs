@@ -626,7 +626,7 @@ CashReportWindow objCashReportWindow, AdminUserInfo objUser)
                                         {
                                             result = CustomMessageBox.CustomMessageBox.ShowYesNo(StringConstants.CONFIRM_ON_PBCUST_CHNG,
                                                 StringConstants.CONFIRM_PBCUSTLIST, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo,
-                                                CustomMessageBox.CustomMessageBox.MessageBoxIcon.Quest_Mark, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                                                CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
 
 
                                             if (result == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)

@@ -465,15 +465,15 @@ namespace Pelralix.TradeTiger.Chart.UserControl
                                 // without asking.
                                 if (count > 0 && count1 == 0)
                                 {
-                                    strAns = Common.ShowMessageBox("ProfitStopAlert" + Environment.NewLine + "Do you want to continue?", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    strAns = Common.ShowMessageBox("ProfitStopAlert" + Environment.NewLine + "Do you want to continue?", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 }
                                 else if (count == 0 && count1 > 0)
                                 {
-                                    strAns = Common.ShowMessageBox("StopLossAlert" + Environment.NewLine + "Do you want to continue?", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    strAns = Common.ShowMessageBox("StopLossAlert" + Environment.NewLine + "Do you want to continue?", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 }
                                 else if (count > 0 && count1 > 0)
                                 {
-                                    strAns = Common.ShowMessageBox("StopLossProfitStopAlert" + Environment.NewLine + "Do you want to continue?", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                    strAns = Common.ShowMessageBox("StopLossProfitStopAlert" + Environment.NewLine + "Do you want to continue?", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 }
                                 else if (count == 0 && count1 == 0)
                                 {

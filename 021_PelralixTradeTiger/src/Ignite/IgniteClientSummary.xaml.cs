@@ -216,37 +216,37 @@ namespace Pelralix.TradeTiger.Ignite
                 if (dtpFromDate.EditValue == null)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult res =
-                        CustomMessageBox.CustomMessageBox.ShowInformationMessage(Messages.Message(311), Messages.Message(11112));
+                        CustomMessageBox.CustomMessageBox.Show(Messages.Message(311), Messages.Message(11112));
                     return true;
                 }
                 else if (dtpToDate.EditValue == null)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult res =
-                        CustomMessageBox.CustomMessageBox.ShowInformationMessage(Messages.Message(200), Messages.Message(11112));
+                        CustomMessageBox.CustomMessageBox.Show(Messages.Message(200), Messages.Message(11112));
                     return true;
                 }
                 else if (Convert.ToDateTime(dtpFromDate.EditValue) > Convert.ToDateTime(dtpToDate.EditValue))
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult res =
-                        CustomMessageBox.CustomMessageBox.ShowInformationMessage(Messages.Message(42241), Messages.Message(11112));
+                        CustomMessageBox.CustomMessageBox.Show(Messages.Message(42241), Messages.Message(11112));
                     return true;
                 }
                 else if (Convert.ToDateTime(dtpFromDate.EditValue) > Constants.ExchangeTime)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult res =
-                        CustomMessageBox.CustomMessageBox.ShowInformationMessage(Messages.Message(8), Messages.Message(11112));
+                        CustomMessageBox.CustomMessageBox.Show(Messages.Message(8), Messages.Message(11112));
                     return true;
                 }
                 else if (Convert.ToDateTime(dtpToDate.EditValue) > Constants.ExchangeTime)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult res =
-                        CustomMessageBox.CustomMessageBox.ShowInformationMessage(Messages.Message(113), Messages.Message(11112));
+                        CustomMessageBox.CustomMessageBox.Show(Messages.Message(113), Messages.Message(11112));
                     return true;
                 }
                 else if (cmbPlanName.SelectedItem == null || cmbPlanName.SelectedIndex < 0)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult res =
-                          CustomMessageBox.CustomMessageBox.ShowInformationMessage(Messages.Message(11372), Messages.Message(11112));
+                          CustomMessageBox.CustomMessageBox.Show(Messages.Message(11372), Messages.Message(11112));
                     return true;
                 }
             }
@@ -448,7 +448,7 @@ namespace Pelralix.TradeTiger.Ignite
                                 this.grdClientSummary.ItemsSource = null;
                                 grdSummary.ItemsSource = null;
                                 CustomMessageBox.CustomMessageBox.MessageBoxResult res =
-                                    CustomMessageBox.CustomMessageBox.ShowInformationMessage(Messages.Message(Messages.NoRecordFound), Messages.Message(11364));
+                                    CustomMessageBox.CustomMessageBox.Show(Messages.Message(Messages.NoRecordFound), Messages.Message(11364));
                             }
                             catch (Exception ex)
                             {
@@ -460,7 +460,7 @@ namespace Pelralix.TradeTiger.Ignite
                         this.grdClientSummary.ItemsSource = null;
                         grdSummary.ItemsSource = null;
                         CustomMessageBox.CustomMessageBox.MessageBoxResult res =
-                            CustomMessageBox.CustomMessageBox.ShowInformationMessage(Messages.Message(Messages.NoRecordFound), Messages.Message(11364));
+                            CustomMessageBox.CustomMessageBox.Show(Messages.Message(Messages.NoRecordFound), Messages.Message(11364));
                     }
                 }
             }
@@ -696,7 +696,7 @@ namespace Pelralix.TradeTiger.Ignite
                                 ShowGridLines = true
                             });
                             CustomMessageBox.CustomMessageBox.MessageBoxResult res =
-                                CustomMessageBox.CustomMessageBox.ShowInformationMessage(Messages.Message(11360), Messages.Message(156));
+                                CustomMessageBox.CustomMessageBox.Show(Messages.Message(11360), Messages.Message(156));
                             gvSummary.IsColumnMenuEnabled = true;
 
                             this.grdClientSummary.RestoreLayoutFromStream(stream);

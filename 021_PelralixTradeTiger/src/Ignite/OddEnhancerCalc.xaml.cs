@@ -277,7 +277,7 @@ namespace Pelralix.TradeTiger.Ignite
                 // values handler nor the close handler runs.
                 if (retValue.Item1)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowOKCancel(retValue.Item2, SharedFunctions.Instance.AppName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButton);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(retValue.Item2, SharedFunctions.Instance.AppName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     var isFocused = retValue.Item3.Focus();
                     return;
                 }

@@ -154,39 +154,39 @@ namespace Pelralix.TradeTiger.Ignite
         {
             if (dtFromDate.EditValue == null)
             {
-                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult proceedToCancel = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Please select From Date", "Trade Peformance Report", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.NEITHER);
+                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult proceedToCancel = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Please select From Date", "Trade Peformance Report", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 return true;
             }
             if (dtToDate.EditValue == null)
             {
-                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult proceedToCancel = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Please select To Date", "Trade Peformance Report", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.NEITHER);
+                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult proceedToCancel = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Please select To Date", "Trade Peformance Report", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 return true;
             }
             // Equal dates are accepted, so a single-day range is valid. Comparisons against
             // DateTime.Now include the time of day.
             if ((Convert.ToDateTime(dtFromDate.EditValue)) > (Convert.ToDateTime(dtToDate.EditValue)))
             {
-                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult proceedToCancel = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("To Date should be greater than or equal to From Date", "Trade Peformance Report", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.NEITHER);
+                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult proceedToCancel = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("To Date should be greater than or equal to From Date", "Trade Peformance Report", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 return true;
             }
             if ((Convert.ToDateTime(dtFromDate.EditValue)) > DateTime.Now)
             {
-                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult proceedToCancel = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("From Date should be smaller than or equal to Current Date", "Trade Peformance Report", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.NEITHER);
+                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult proceedToCancel = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("From Date should be smaller than or equal to Current Date", "Trade Peformance Report", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 return true;
             }
             if ((Convert.ToDateTime(dtToDate.EditValue)) > DateTime.Now)
             {
-                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult proceedToCancel = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("To Date should be smaller than or equal to Current Date", "Trade Peformance Report", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.NEITHER);
+                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult proceedToCancel = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("To Date should be smaller than or equal to Current Date", "Trade Peformance Report", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 return true;
             }
             if ((cbAssetType.SelectedItem == null) || (cbAssetType.SelectedIndex < 0))
             {
-                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult proceedToCancel = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Please select Asset Class", "Trade Peformance Report", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.NEITHER);
+                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult proceedToCancel = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Please select Asset Class", "Trade Peformance Report", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 return true;
             }
             if ((cbTradeType.SelectedItem == null) || (cbTradeType.SelectedIndex < 0))
             {
-                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult proceedToCancel = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Please select Input Mode", "Trade Peformance Report", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.NEITHER);
+                Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult proceedToCancel = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Please select Input Mode", "Trade Peformance Report", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 return true;
             }
             return false;
@@ -279,7 +279,7 @@ namespace Pelralix.TradeTiger.Ignite
                     {
                         dtgTradeSummaryChart.ItemsSource = null;
                         dtgOpenClosePairs.ItemsSource = null;
-                        CustomMessageBox.CustomMessageBox.Show("No Data Set Found", "Trade Peformance Report", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.NEITHER);
+                        CustomMessageBox.CustomMessageBox.Show("No Data Set Found", "Trade Peformance Report", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     }
                 }
             }
@@ -516,7 +516,7 @@ namespace Pelralix.TradeTiger.Ignite
                             viewByDay.BestFitColumns();
 
                             viewByDay.ExportToXls(saveFileDialog1.FileName, new XlsExportOptions() { ShowGridLines = true });
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("Trade Performance Report downloaded successfully.", "Download", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.NEITHER);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show("Trade Performance Report downloaded successfully.", "Download", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 
                             viewByDay.AutoWidth = true;
                             dtgOpenClosePairs.RestoreLayoutFromStream(excelSheet);
@@ -727,7 +727,7 @@ namespace Pelralix.TradeTiger.Ignite
             {
                 dtgTradeSummaryChart.ItemsSource = null;
                 dtgOpenClosePairs.ItemsSource = null;
-                CustomMessageBox.CustomMessageBox.Show("No Data Set Found", "Trade Peformance Report", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.NEITHER);
+                CustomMessageBox.CustomMessageBox.Show("No Data Set Found", "Trade Peformance Report", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
             }
             catch (Exception ex)
             {

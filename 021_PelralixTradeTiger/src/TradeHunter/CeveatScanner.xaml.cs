@@ -288,7 +288,7 @@ namespace Pelralix.TradeTiger.TradeHunter
 
                                 view.ExportToXls(dlg.FileName, new DevExpress.XtraPrinting.XlsExportOptions { ShowTotalSummaries = true });
 
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowMessage(ConfigSettings.ExportToReportFileSuccess, Global.Utility.ApplicationIcon_Info(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(ConfigSettings.ExportToReportFileSuccess, Global.Utility.ApplicationIcon_Info(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                                 view.ShowFixedTotalSummary = true;
                                 grid.RestoreLayoutFromStream(stream);
                             }
@@ -591,7 +591,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                 if (comboboxEdit == null) return;
                 if (comboboxEdit.ItemsSource == null)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowMessage(StringConstants.NoTHAlertOrCeveatActionsAvailableMessage);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(StringConstants.NoTHAlertOrCeveatActionsAvailableMessage);
                     GeneralOperations.InitTHActionOrCeveatActionListCheck(comboboxEdit);
                 }
             }

@@ -223,7 +223,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                                 // afterwards.
                                 tv.AutoWidth = false;
                                 tv.ExportToXls(dialog.FileName, new XlsExportOptions { ShowGridLines = true });
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowModifiedOrderMsg("Records saved to excel\n" + dialog.FileName, Utility.WPFParent, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowModifiedOrderMsg("Records saved to excel\n" + dialog.FileName, Utility.WPFParent, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 tv.AutoWidth = true;
                                 Printing.ImportExcelToGrid(grid, mem);
                             }

@@ -45,7 +45,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                     {
                         // When the exit check fails the user may still go ahead; Yes places the
                         // opposite side of ExitTransactionType, No abandons the order with null.
-                        if (CustomMessageBox.CustomMessageBox.Show(result.Item2, Program.Decrypt(19511), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                        if (CustomMessageBox.CustomMessageBox.Show(result.Item2, Program.Decrypt(19511), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                         {
                             switch (order_info.ExitTransactionType)
                             {
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.TradeHunter
                     // A failure with no message returns null silently.
                     if (order_result.Item2 != null)
                     {
-                        var result = CustomMessageBox.CustomMessageBox.Show(order_result.Item2, Pelralix.TradeTiger.Global.Constants.TradingPlatformName(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        var result = CustomMessageBox.CustomMessageBox.Show(order_result.Item2, Pelralix.TradeTiger.Global.Constants.TradingPlatformName(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     }
                     return null;
                 }

@@ -120,7 +120,7 @@ namespace Pelralix.TradeTiger.XltOption
                 GlobalUserMessage.ShowMessageDialog("Reco Lot can not be blank !!", Utility.GetActiveWindow(),
                     CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                     CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                    CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 return;
             }
             if (txtRecoPrice.Text == "" || txtRecoPrice.Text == "0")
@@ -128,7 +128,7 @@ namespace Pelralix.TradeTiger.XltOption
                 GlobalUserMessage.ShowMessageDialog("Reco Price can not be blank !!", Utility.GetActiveWindow(),
                     CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                     CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                    CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 return;
 
             }

@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger.XltOption
                 }
                 else
                 {
-                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.ShowOKOption(StaticStrings.eMessageStatus.EmptyDashboardMessage, GeneralVariables.MainWindow, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.ShowOKOption(StaticStrings.eMessageStatus.EmptyDashboardMessage, GeneralVariables.MainWindow, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
 
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.XltOption
                     }
                     else
                     {
-                        CustomMessageBox.MessageBoxResult result = CustomMessageBox.ShowOKOption(StaticStrings.eMessageStatus.InvalidActionMessage, GeneralVariables.MainWindow, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.OK);
+                        CustomMessageBox.MessageBoxResult result = CustomMessageBox.ShowOKOption(StaticStrings.eMessageStatus.InvalidActionMessage, GeneralVariables.MainWindow, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.First);
                         return;
                     }
 
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger.XltOption
                 }
                 else
                 {
-                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.ShowOKOption("Selected call cannot be updated.", GeneralVariables.MainWindow, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.ShowOKOption("Selected call cannot be updated.", GeneralVariables.MainWindow, CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.First);
                     return;
                 }
             }

@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.XltOption
                     var faltemsg =
                         CustomMessageBox.CustomMessageBox.Show(
                             "Selected from date should not be before",
-                            "IGNITE", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            "IGNITE", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return true;
                 }
                 // Neither date may be later than today's exchange date.
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.XltOption
                     var faltemsg =
                         CustomMessageBox.CustomMessageBox.Show(
                             "Selected from date should not be after",
-                            "IGNITE", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            "IGNITE", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return true;
                 }
                 if (ToDate.Date > Constants.ExchangeTime.Date)
@@ -210,7 +210,7 @@ namespace Pelralix.TradeTiger.XltOption
                     var faltemsg =
                         CustomMessageBox.CustomMessageBox.Show(
                             "Selected from to be should not be before",
-                            "IGNITE", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            "IGNITE", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return true;
                 }
             }

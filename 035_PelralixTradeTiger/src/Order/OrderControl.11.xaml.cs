@@ -165,14 +165,14 @@ namespace Pelralix.TradeTiger.Order
                     {
                         if (_stopLimitRate < ConversionExtensions.ConvertZeroIfNaN(je.Text))
                         {
-                            OrderSupport.ErrorMessage(MessageCollections.RiskPositionMaxQuantityMessage, MessageCollections.ConformationCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButtonIsFocused);
+                            OrderSupport.ErrorMessage(MessageCollections.RiskPositionMaxQuantityMessage, MessageCollections.ConformationCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             je.Focus();
                             return false;
                         }
                     }
                     else if (_stopLimitRate < ConversionExtensions.ConvertZeroIfNaN(je.Text))
                     {
-                        OrderSupport.ErrorMessage(MessageCollections.RiskPositionMaxQuantityMessage, MessageCollections.ConformationCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButtonIsFocused);
+                        OrderSupport.ErrorMessage(MessageCollections.RiskPositionMaxQuantityMessage, MessageCollections.ConformationCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         je.Focus();
                         return false;
                     }
@@ -188,7 +188,7 @@ namespace Pelralix.TradeTiger.Order
                         // branch applies it unconditionally.
                         if (LossValue > _buyLimitRate && jg.IsEnabled)
                         {
-                            OrderSupport.ErrorMessage(MessageCollections.ConformationMessageMaxMarginCHKTMessage, MessageCollections.ConformationCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButtonIsFocused);
+                            OrderSupport.ErrorMessage(MessageCollections.ConformationMessageMaxMarginCHKTMessage, MessageCollections.ConformationCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             ko.Focus();
                             return false;
                         }
@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.Order
                         StopLossPoints = Math.Abs(ConversionExtensions.ConvertZeroIfNaN(jj.Text) - ConversionExtensions.ConvertZeroIfNaN(ko.Text));
                         if (LossValue > _buyLimitRate)
                         {
-                            OrderSupport.ErrorMessage(MessageCollections.ConformationMessageMaxMarginCHKTMessage, MessageCollections.ConformationCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButtonIsFocused);
+                            OrderSupport.ErrorMessage(MessageCollections.ConformationMessageMaxMarginCHKTMessage, MessageCollections.ConformationCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             ko.Focus();
                             return false;
                         }
@@ -215,7 +215,7 @@ namespace Pelralix.TradeTiger.Order
                         {
                             if (jg.IsEnabled)
                             {
-                                OrderSupport.ErrorMessage(MessageCollections.ConformationMessageMaxMarginCHKTMessage, MessageCollections.ConformationCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButtonIsFocused);
+                                OrderSupport.ErrorMessage(MessageCollections.ConformationMessageMaxMarginCHKTMessage, MessageCollections.ConformationCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 kn.Focus();
                                 return false;
                             }
@@ -247,7 +247,7 @@ namespace Pelralix.TradeTiger.Order
                     // which is rejected. Target 10 over stop 5 gives 2.00, which passes.
                     if (RiskRatio < 2)
                     {
-                        OrderSupport.ErrorMessage(MessageCollections.StoplossGreaterThanTP2, MessageCollections.ConformationCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButtonIsFocused);
+                        OrderSupport.ErrorMessage(MessageCollections.StoplossGreaterThanTP2, MessageCollections.ConformationCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         kn.Focus();
                         return false;
                     }
@@ -261,7 +261,7 @@ namespace Pelralix.TradeTiger.Order
                         if (OrderSupport.ErrorMessage(MessageCollections.ConformationMessageWantChangeOrderValue,
                             MessageCollections.ConformationCaption,
                             CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand,
-                            CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButtonIsFocused) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                            CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                         {
                             // Answering Yes here returns immediately, so the ratio prompt below is
                             // never reached for this order.
@@ -309,7 +309,7 @@ namespace Pelralix.TradeTiger.Order
                         if (OrderSupport.ErrorMessage(MessageCollections.ConformationMessageStopLossOrderValidation,
                             MessageCollections.ConformationCaption,
                             CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Hand,
-                            CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButtonIsFocused) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                            CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                         {
                             return true;
                         }

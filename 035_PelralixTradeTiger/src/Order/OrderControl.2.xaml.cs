@@ -315,7 +315,7 @@ namespace Pelralix.TradeTiger.Order
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(Constants.OrdLmtationLRtrvMsg,
                         Constants.NewOderLoad, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                        CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                        CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     new OrderCollectionHelperList().ResetLastRetrieved(_dataEngine.ConnectedClientCode);
                     return;
                 }
@@ -332,7 +332,7 @@ namespace Pelralix.TradeTiger.Order
                     CustomMessageBox.CustomMessageBox.MessageBoxResult result = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show(Constants.ProvideorderMsg, 
                         Constants.LoadOrderTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, 
                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                        CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                        CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
             }
             catch (Exception ex)

@@ -38,12 +38,12 @@ namespace Pelralix.TradeTiger.Order
             {
                 if (Constants.SessionID == 0)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("ApplicationIsNotReadyForOrder"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("ApplicationIsNotReadyForOrder"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return false;
                 }
                 if (!AreMandatoryFieldsFilled())
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBox(string.Format(ResourceOrderManager.GetString("MandFieldsError"), CheckMandatoryFields(), System.Environment.NewLine), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.Show(string.Format(ResourceOrderManager.GetString("MandFieldsError"), CheckMandatoryFields(), System.Environment.NewLine), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     // A mandatory-field failure also clears the whole entry, unlike the other
                     // failures, which keep what was typed.
                     ClearOrderEntry();
@@ -51,7 +51,7 @@ namespace Pelralix.TradeTiger.Order
                 }
                 if (Validation.GetHasError(UIOrderQty))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("QuantityError"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("QuantityError"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     CommonFunctions.SetFocus(UIOrderQty);
                     return false;
                 }
@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.Order
                 // error still reaches this message.
                 if (UIOrderQty.Text.Trim().Length <= 0)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("QuantityRequired"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("QuantityRequired"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     CommonFunctions.SetFocus(UIOrderQty);
                     return false;
                 }
@@ -69,7 +69,7 @@ namespace Pelralix.TradeTiger.Order
                 long.TryParse(UIOrderQty.Text, out orderQuantity);
                 if (orderQuantity == 0)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("QuantityCanNotbeZero"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("QuantityCanNotbeZero"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     CommonFunctions.SetFocus(UIOrderQty);
                     return false;
                 }
@@ -98,12 +98,12 @@ namespace Pelralix.TradeTiger.Order
                         // set to one full multiple (50) instead of 0.
                         if (RoundDownValue <= decimal.Zero)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBox(string.Format(ResourceOrderManager.GetString("OrderQtyLimitError1"), multiplier.ToString(), "."), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.Show(string.Format(ResourceOrderManager.GetString("OrderQtyLimitError1"), multiplier.ToString(), "."), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             UIOrderQty.Value = multiplier;
                         }
                         else
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBox(string.Format(ResourceOrderManager.GetString("OrderQtyLimitError2"), RoundDownValue.ToString(), RoundUpValue.ToString(), "."), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.Show(string.Format(ResourceOrderManager.GetString("OrderQtyLimitError2"), RoundDownValue.ToString(), RoundUpValue.ToString(), "."), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             // The field is rewritten to the rounded-down value and false is still
                             // returned, so the user has to confirm the corrected quantity by
                             // sending again.
@@ -127,12 +127,12 @@ namespace Pelralix.TradeTiger.Order
                         decimal RoundUpValue = UIOrderQty.Value + (multiplier - NoOfLotsRemainder);
                         if (RoundDownValue <= decimal.Zero)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBox(string.Format(ResourceOrderManager.GetString("ErrorBSECommodityLot"), multiplier.ToString(), "."), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.Show(string.Format(ResourceOrderManager.GetString("ErrorBSECommodityLot"), multiplier.ToString(), "."), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             UIOrderQty.Value = multiplier;
                         }
                         else
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBox(string.Format(ResourceOrderManager.GetString("OrderQtyLimitError2"), RoundDownValue.ToString(), RoundUpValue.ToString(), "."), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.Show(string.Format(ResourceOrderManager.GetString("OrderQtyLimitError2"), RoundDownValue.ToString(), RoundUpValue.ToString(), "."), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             UIOrderQty.Value = RoundDownValue;
                         }
                         CommonFunctions.SetFocus(UIOrderQty);
@@ -146,7 +146,7 @@ namespace Pelralix.TradeTiger.Order
                     CurrencyScripMaster currencyScrip = (CurrencyScripMaster)Functions.GetScripMaster(strCurrencyMasterKey, string.Concat(Functions.GetMasterKey(cmbExchange.SelectedValue.ToString()), cmbBasket.Text));
                     if (currencyScrip.ScripName == null)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("ErrorCurrencyScripNotFound"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("ErrorCurrencyScripNotFound"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(cmbBasket);
                         return false;
                     }
@@ -157,7 +157,7 @@ namespace Pelralix.TradeTiger.Order
                     // index id.
                     if (MarketData.NCIndexMaster.Values.Where(x => x.INDEXIDNUM == Constants.ObjCustomerInfo.nFocusIndexID).Count() > 0)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("ErrorNotASuitableIndex"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("ErrorNotASuitableIndex"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(cmbBasket);
                         return false;
                     }
@@ -166,7 +166,7 @@ namespace Pelralix.TradeTiger.Order
                 {
                     if (MarketData.BCIndexMaster.Values.Where(x => x.INDEXIDNUM == Constants.ObjCustomerInfo.nFocusIndexID).Count() > 0)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("ErrorNotASuitableIndex"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("ErrorNotASuitableIndex"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(cmbBasket);
                         return false;
                     }
@@ -187,7 +187,7 @@ namespace Pelralix.TradeTiger.Order
                         // 1000 needs a disclosed quantity of at least 250, so 200 is rejected.
                         if (Convert.ToDouble(UIOrderQty.Text) / 4d > Convert.ToDouble(UIDisclosedQty.Text) || (Convert.ToInt64(UIDisclosedQty.Text) % MarketLot) > 0 || Convert.ToInt64(UIDisclosedQty.Text) > Convert.ToInt64(UIOrderQty.Text))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBox(string.Format(ResourceOrderManager.GetString("NSEEQmsg1"), System.Environment.NewLine, "."), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.Show(string.Format(ResourceOrderManager.GetString("NSEEQmsg1"), System.Environment.NewLine, "."), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             CommonFunctions.SetFocus(UIDisclosedQty);
                             return false;
                         }
@@ -201,14 +201,14 @@ namespace Pelralix.TradeTiger.Order
                             DateTime validityDate = dtValidityDate.SelectedDate.Value;
                             if (Functions.IsExchangeHoliday(strHolidayCheckExchange, Convert.ToInt64(validityDate.ToString(strHolidayDateFormat))))
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("ValidityDateHoliday"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("ValidityDateHoliday"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                 CommonFunctions.SetFocus(dtValidityDate);
                                 return false;
                             }
                         }
                         if (Validation.GetHasError(dtValidityDate))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("ValidityDateInvalid"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("ValidityDateInvalid"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             CommonFunctions.SetFocus(dtValidityDate);
                             return false;
                         }
@@ -220,7 +220,7 @@ namespace Pelralix.TradeTiger.Order
                         // passes. The lot-multiple and not-above-order rules also apply.
                         if (Convert.ToInt64(UIOrderQty.Text) / 10 > Convert.ToInt64(UIDisclosedQty.Text) || (Convert.ToInt64(UIDisclosedQty.Text) % MarketLot) > 0 || Convert.ToInt64(UIDisclosedQty.Text) > Convert.ToInt64(UIOrderQty.Text))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBox(string.Format(ResourceOrderManager.GetString("BSEEQmsg1"), System.Environment.NewLine, "."), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.Show(string.Format(ResourceOrderManager.GetString("BSEEQmsg1"), System.Environment.NewLine, "."), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             CommonFunctions.SetFocus(UIDisclosedQty);
                             return false;
                         }
@@ -231,7 +231,7 @@ namespace Pelralix.TradeTiger.Order
                         // order of 1005 needs at least 100.5, which means 100 is rejected.
                         if (Convert.ToDouble(Convert.ToDecimal(UIOrderQty.Text)) / 10d > Convert.ToInt64(UIDisclosedQty.Text) || (Convert.ToInt64(UIDisclosedQty.Text) % MarketLot) > 0 || Convert.ToInt64(UIDisclosedQty.Text) > Convert.ToInt64(UIOrderQty.Text))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBox(string.Format(ResourceOrderManager.GetString("DisclosedOrderQtyErrorMsgNFO1"), System.Environment.NewLine, "."), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.Show(string.Format(ResourceOrderManager.GetString("DisclosedOrderQtyErrorMsgNFO1"), System.Environment.NewLine, "."), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             CommonFunctions.SetFocus(UIDisclosedQty);
                             return false;
                         }
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.Order
                     {
                         if (Convert.ToInt64(UIOrderQty.Text) / 10 > Convert.ToInt64(UIDisclosedQty.Text) || (Convert.ToInt64(UIDisclosedQty.Text) % MarketLot) > 0 || Convert.ToInt64(UIDisclosedQty.Text) > Convert.ToInt64(UIOrderQty.Text))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBox(string.Format(ResourceOrderManager.GetString("DisclosedOrderQtyErrorMsgNFO1"), System.Environment.NewLine, "."), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.Show(string.Format(ResourceOrderManager.GetString("DisclosedOrderQtyErrorMsgNFO1"), System.Environment.NewLine, "."), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             CommonFunctions.SetFocus(UIDisclosedQty);
                             return false;
                         }
@@ -255,7 +255,7 @@ namespace Pelralix.TradeTiger.Order
 
                 if (Validation.GetHasError(txtOrderLimitPrice))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("LimitPriceCheck"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("LimitPriceCheck"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     CommonFunctions.SetFocus(txtOrderLimitPrice);
                     return false;
                 }
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.Order
                     {
                         if (string.Compare(txtOrderLimitPrice.Text.Trim().ToUpper(), strMarketPriceKey) == 0)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("MarketOrderNotAllowed"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("MarketOrderNotAllowed"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             CommonFunctions.SetFocus(txtOrderLimitPrice);
                             return false;
                         }
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.Order
                     {
                         if (string.Compare(txtOrderLimitPrice.Text.Trim().ToUpper(), strMarketPriceKey) == 0)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("MarketOrderNotAllowed"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("MarketOrderNotAllowed"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             CommonFunctions.SetFocus(txtOrderLimitPrice);
                             return false;
                         }
@@ -302,7 +302,7 @@ namespace Pelralix.TradeTiger.Order
                     // If no scrip record is found, the tick check is skipped rather than failed.
                     if (scrip != null && !IsValidTickSize(scrip.TickSize))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("TickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("TickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return false;
                     }
                 }
@@ -311,7 +311,7 @@ namespace Pelralix.TradeTiger.Order
                     CashScripMaster scrip = (CashScripMaster)Functions.GetScripMaster(strBseIndexMasterKey, string.Concat(strBseIndexMasterKey, cmbBasket.Text));
                     if (scrip != null && !IsValidTickSize(scrip.TickSize))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("TickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("TickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return false;
                     }
                 }
@@ -319,7 +319,7 @@ namespace Pelralix.TradeTiger.Order
                 {
                     if (!IsValidTickSize(Convert.ToDecimal(strDefaultTickSize)))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("TickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("TickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return false;
                     }
                 }
@@ -331,13 +331,13 @@ namespace Pelralix.TradeTiger.Order
                     decimal tickSize = Convert.ToDecimal(strTickSize) / 100;
                     if (txtOrderLimitPrice.Value % tickSize != decimal.Zero)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("TickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("TickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(txtOrderLimitPrice);
                         return false;
                     }
                     if (txtTrigPrice.Value % tickSize != decimal.Zero)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("TickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("TickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(txtTrigPrice);
                         return false;
                     }
@@ -348,13 +348,13 @@ namespace Pelralix.TradeTiger.Order
                     decimal tickSize = Convert.ToDecimal(strDefaultTickSize);
                     if (txtOrderLimitPrice.Value % tickSize != decimal.Zero)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("TickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("TickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(txtOrderLimitPrice);
                         return false;
                     }
                     if (txtTrigPrice.Value % tickSize != decimal.Zero)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("TickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("TickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(txtTrigPrice);
                         return false;
                     }
@@ -366,13 +366,13 @@ namespace Pelralix.TradeTiger.Order
                     decimal tickSize = Convert.ToDecimal(strTickSize) / 10000;
                     if (txtOrderLimitPrice.Value % tickSize != decimal.Zero)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("TickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("TickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(txtOrderLimitPrice);
                         return false;
                     }
                     if (txtTrigPrice.Value % tickSize != decimal.Zero)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("TickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("TickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(txtTrigPrice);
                         return false;
                     }
@@ -381,7 +381,7 @@ namespace Pelralix.TradeTiger.Order
                     // exchanges reach the same check later, after the validity checks.
                     if (Convert.ToSingle(txtTrigPrice.Text) > 0f && Convert.ToDouble(UIDisclosedQty.Text) > 0d)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("DisclosedQtyWithTriggerError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("DisclosedQtyWithTriggerError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(UIDisclosedQty);
                         return false;
                     }
@@ -389,7 +389,7 @@ namespace Pelralix.TradeTiger.Order
                     // above. For example, 82.1250 passes and 82.1260 fails.
                     if (txtTrigPrice.Value % 0.0025m != decimal.Zero)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("TriggerTickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("TriggerTickSizeError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(txtTrigPrice);
                         return false;
                     }
@@ -399,7 +399,7 @@ namespace Pelralix.TradeTiger.Order
                     {
                         if (string.Compare(txtOrderLimitPrice.Text.Trim().ToUpper(), strMarketPriceKey) == 0)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("MarketOrderNotAllowed"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("MarketOrderNotAllowed"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             CommonFunctions.SetFocus(txtOrderLimitPrice);
                             return false;
                         }
@@ -427,7 +427,7 @@ namespace Pelralix.TradeTiger.Order
                                 // limit and trigger pass on either side.
                                 if (Convert.ToDecimal(txtOrderLimitPrice.Text) < Convert.ToDecimal(objOrder.TriggerPrice))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("SLBuyErrorMsg"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("SLBuyErrorMsg"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     CommonFunctions.SetFocus(txtTrigPrice);
                                     return false;
                                 }
@@ -435,7 +435,7 @@ namespace Pelralix.TradeTiger.Order
                             case 1:
                                 if (Convert.ToDecimal(txtOrderLimitPrice.Text) > Convert.ToDecimal(objOrder.TriggerPrice))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("SLSellErrorMsg"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                    CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("SLSellErrorMsg"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     CommonFunctions.SetFocus(txtTrigPrice);
                                     return false;
                                 }
@@ -459,14 +459,14 @@ namespace Pelralix.TradeTiger.Order
                     // picker therefore gets a message instead of an exception.
                     if (string.IsNullOrEmpty(dtValidityDate.Text))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("ValidityDateRequired"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("ValidityDateRequired"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(dtValidityDate);
                         return false;
                     }
                     // Date-based validity is not allowed for strProductTypeWithoutValidity.
                     if (cmbProductType.Text == strProductTypeWithoutValidity)
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("ValidityProductTypeError"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("ValidityProductTypeError"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(cmbValidity);
                         return false;
                     }
@@ -475,13 +475,13 @@ namespace Pelralix.TradeTiger.Order
                     // strHolidayDateFormat, checked against the selected exchange.
                     if (Functions.IsExchangeHoliday(cmbExchange.SelectedValue?.ToString(), Convert.ToInt64(validityDate.ToString(strHolidayDateFormat))))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("ValidityDateHolidayError"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("ValidityDateHolidayError"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(dtValidityDate);
                         return false;
                     }
                     if (Validation.GetHasError(dtValidityDate))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("ValidityDateInvalidError"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("ValidityDateInvalidError"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(dtValidityDate);
                         return false;
                     }
@@ -491,20 +491,20 @@ namespace Pelralix.TradeTiger.Order
                     CommonFunctions.SetFocus(grdValidity);
                     if (string.IsNullOrEmpty(dtValidityDate.Text))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("ValidityDateMissing"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("ValidityDateMissing"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(dtValidityDate);
                         return false;
                     }
                     DateTime validityDate = dtValidityDate.SelectedDate.Value;
                     if (Functions.IsExchangeHoliday(cmbExchange.SelectedValue?.ToString(), Convert.ToInt64(validityDate.ToString(strHolidayDateFormat))))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("ValidityDateHoliday"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("ValidityDateHoliday"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(dtValidityDate);
                         return false;
                     }
                     if (Validation.GetHasError(dtValidityDate))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("ValidityDateInvalid"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("ValidityDateInvalid"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(dtValidityDate);
                         return false;
                     }
@@ -515,7 +515,7 @@ namespace Pelralix.TradeTiger.Order
                 {
                     if (string.IsNullOrEmpty(cmbPBCustID.Text))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("PBCustIDSellError"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("PBCustIDSellError"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         CommonFunctions.SetFocus(cmbPBCustID);
                         return false;
                     }
@@ -525,7 +525,7 @@ namespace Pelralix.TradeTiger.Order
                 // and the catch block returns false.
                 if (Convert.ToSingle(txtTrigPrice.Text) > 0f && Convert.ToDouble(UIDisclosedQty.Text) > 0d)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("DisclosedQtyWithTriggerError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("DisclosedQtyWithTriggerError"), ResourceOrderManager.GetString("Validation"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     CommonFunctions.SetFocus(UIDisclosedQty);
                     return false;
                 }
@@ -549,7 +549,7 @@ namespace Pelralix.TradeTiger.Order
                     {
                         // For a BUY, a trigger below ohlcLtp asks for confirmation. A trigger at
                         // or above it passes silently.
-                        if (txtTrigPrice.Value < Convert.ToDecimal(ohlcLtp) && CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("SLBuyHigherErrorMsg"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None) != CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                        if (txtTrigPrice.Value < Convert.ToDecimal(ohlcLtp) && CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("SLBuyHigherErrorMsg"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None) != CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                         {
                             CommonFunctions.SetFocus(txtTrigPrice);
                             return false;
@@ -558,7 +558,7 @@ namespace Pelralix.TradeTiger.Order
                     else if (tradingText == "SELL")
                     {
                         // For a SELL, a trigger above ohlcLtp asks for confirmation.
-                        if (txtTrigPrice.Value > Convert.ToDecimal(ohlcLtp) && CustomMessageBox.CustomMessageBox.MessageBox(ResourceOrderManager.GetString("SLSellErrorMsg2"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None) != CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                        if (txtTrigPrice.Value > Convert.ToDecimal(ohlcLtp) && CustomMessageBox.CustomMessageBox.Show(ResourceOrderManager.GetString("SLSellErrorMsg2"), "Order Settings", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None) != CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                         {
                             CommonFunctions.SetFocus(txtTrigPrice);
                             return false;

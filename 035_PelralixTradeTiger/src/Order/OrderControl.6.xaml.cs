@@ -123,7 +123,7 @@ namespace Pelralix.TradeTiger.Order
                     , Global.Constants.msgTitle_erroe_confirmation_on_CircuitLimit
                     , CustomMessageBox.CustomMessageBox.MessageBoxButton.OK
                     , CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning
-                    , CustomMessageBox.CustomMessageBox.SetButtonFocus.Button0);
+                    , CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     
                     return true;
                 }
@@ -216,7 +216,7 @@ namespace Pelralix.TradeTiger.Order
                             {
                                 // Answering No returns focus to jj and blocks the order. Yes lets
                                 // it through even though it lies outside the band.
-                                if (CustomMessageBox.CustomMessageBox.Show(Global.Constants.msgACO_OrderPriceBuy, Global.Constants.msgTitle_OrderPriceBuy, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button0) == CustomMessageBox.CustomMessageBox.MessageBoxResult.No)
+                                if (CustomMessageBox.CustomMessageBox.Show(Global.Constants.msgACO_OrderPriceBuy, Global.Constants.msgTitle_OrderPriceBuy, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.CustomMessageBox.MessageBoxResult.No)
                                 {
                                     jj.Focus();
                                     return false;
@@ -239,7 +239,7 @@ namespace Pelralix.TradeTiger.Order
                             // the same wording.
                             if (hq - value > Convert.ToDecimal(jg.Text) && Convert.ToSingle(jj.Text) == 0f)
                             {
-                                if (CustomMessageBox.CustomMessageBox.Show(Global.Constants.msgACO_OrderPriceBuy, Global.Constants.msgTitle_OrderPriceBuy, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button0) == CustomMessageBox.CustomMessageBox.MessageBoxResult.No)
+                                if (CustomMessageBox.CustomMessageBox.Show(Global.Constants.msgACO_OrderPriceBuy, Global.Constants.msgTitle_OrderPriceBuy, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.CustomMessageBox.MessageBoxResult.No)
                                 {
                                     jj.Focus();
                                     return false;
@@ -359,7 +359,7 @@ namespace Pelralix.TradeTiger.Order
                     return true;
                 }
                 // A segment with no matching order object ends here without any send.
-                CustomMessageBox.CustomMessageBox.Show(Global.Constants.msgTAO_OrderNotSend, Global.Constants.msgTitle_TransactionFailed, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button0);
+                CustomMessageBox.CustomMessageBox.Show(Global.Constants.msgTAO_OrderNotSend, Global.Constants.msgTitle_TransactionFailed, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 return false;
             }
             catch (Exception ex)
@@ -400,10 +400,10 @@ namespace Pelralix.TradeTiger.Order
                 {
                     if (gw.ExchangeSegment == "Buy Special" || gw.ExchangeSegment == "Sell Cover")
                     {
-                        CustomMessageBox.CustomMessageBox.Show(string.Concat(Global.Constants.msgERMI_ScriptMismatch, gw.ExchangeSegment, " is not allowed for this scrip."), Global.Constants.msgTitle_ScriptMismatch, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button0);
+                        CustomMessageBox.CustomMessageBox.Show(string.Concat(Global.Constants.msgERMI_ScriptMismatch, gw.ExchangeSegment, " is not allowed for this scrip."), Global.Constants.msgTitle_ScriptMismatch, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return false;
                     }
-                    CustomMessageBox.CustomMessageBox.Show(string.Concat(Global.Constants.msgERMI_ScriptMismatch, gw.ExchangeSegment, " does not match the selected scrip."), Global.Constants.msgTitle_ScriptMismatch, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button0);
+                    CustomMessageBox.CustomMessageBox.Show(string.Concat(Global.Constants.msgERMI_ScriptMismatch, gw.ExchangeSegment, " does not match the selected scrip."), Global.Constants.msgTitle_ScriptMismatch, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     return false;
                 }
                 return true;

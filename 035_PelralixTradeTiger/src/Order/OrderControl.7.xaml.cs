@@ -513,7 +513,7 @@ namespace Pelralix.TradeTiger.Order
                         {
                             messageResult = CustomMessageBox.CustomMessageBox.Show(string.Concat(LocalResorces.GetNoErrorString(48192), Environment.NewLine, LocalResorces.GetNoErrorString(48275)), LocalResorces.GetNoErrorString(3997),
                                            CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question,
-                                           CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                                           CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         }
                     }
                 }

@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.Order
                         || objOrder.Qty == 0)
                     {
 
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowOKCancel(MessageInfo.BrokerageTaxes, MessageInfo.BrokerageTaxesTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.BrokerageTaxes, MessageInfo.BrokerageTaxesTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                         if (string.IsNullOrEmpty(objOrder.ScripToken))
                         {
                             SetFocusOnScrip();

@@ -41,7 +41,7 @@ namespace Pelralix.TradeTiger.Order
                 Tuple<bool, string, string> isExposureFlag = IsExposureFlag(Orderx.Exchange, Orderx.Symbol, Orderx.OrderType);
                 if (isExposureFlag.Item1)
                 {
-                    result = CustomMessageBox.CustomMessageBox.Show(isExposureFlag.Item2, "MoneyTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Primary);
+                    result = CustomMessageBox.CustomMessageBox.Show(isExposureFlag.Item2, "MoneyTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
 
                 int orderValue = 0;
@@ -58,7 +58,7 @@ namespace Pelralix.TradeTiger.Order
                     int lotQty = 0;
                     int rlt = CalculateOrderValue(Orderx.OrderValue, orderValue, ref lotQty);
 
-                    if (CustomMessageBox.CustomMessageBox.Show("We are alerting you since your order value of " + rlt + " exceeds the maximum  A/C. configured value of " + orderValue + (lotQty > 0 ? "(" + lotQty + " lots)" : "") + Environment.NewLine + Environment.NewLine + "Click YES to proceed or NO to modify the order configuration.", Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Secondary) != CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                    if (CustomMessageBox.CustomMessageBox.Show("We are alerting you since your order value of " + rlt + " exceeds the maximum  A/C. configured value of " + orderValue + (lotQty > 0 ? "(" + lotQty + " lots)" : "") + Environment.NewLine + Environment.NewLine + "Click YES to proceed or NO to modify the order configuration.", Constants.AppTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second) != CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                     {
                         return;
                     }
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.Order
                         // reported as stopped, and none of the tags get a notification.
                         if (repeatOrder.Item2.Any(n => !string.IsNullOrEmpty(n) && n.Contains("ORDER_FAILED")))
                         {
-                            var result1 = CustomMessageBox.CustomMessageBox.Show("Repeat order has been discontinued due to margin not available for order placemet.", "MoneyTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.Primary);
+                            var result1 = CustomMessageBox.CustomMessageBox.Show("Repeat order has been discontinued due to margin not available for order placemet.", "MoneyTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         }
                         else
                         {
@@ -197,7 +197,7 @@ namespace Pelralix.TradeTiger.Order
                     {
                         // A banned security only triggers a warning. Answering Yes still places
                         // the order.
-                        if (CustomMessageBox.CustomMessageBox.Show(MessageInfo.SecurityBAN, "MoneyTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Primary) != CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                        if (CustomMessageBox.CustomMessageBox.Show(MessageInfo.SecurityBAN, "MoneyTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First) != CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                             return;
                     }
                 }

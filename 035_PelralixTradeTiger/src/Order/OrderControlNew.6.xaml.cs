@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger.Order
                     {
                         if (CheckResult.Item2 != null)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(CheckResult.Item2, "TradeTiger Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(CheckResult.Item2, "TradeTiger Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
 
                             if (CheckResult.Item3 != null)
                             {
@@ -540,7 +540,7 @@ namespace Pelralix.TradeTiger.Order
                                 // All circuit warnings are only informational; the order is still
                                 // placed with the values as entered.
                                 string message = string.Concat("Circuit Limit Breached", Environment.NewLine, "The Price is not between the Lower Band & Upper Band for the Scrip ", ar.LowerCircuit.ToString(), "-", ar.UpperCircuit.ToString(), ". The order would be placed as is.");
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(message, "TradeTiger Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(message, "TradeTiger Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             }
                         }
                     }
@@ -557,7 +557,7 @@ namespace Pelralix.TradeTiger.Order
                         if (bracketOrder.Target < ar.LowerCircuit || bracketOrder.Target > ar.UpperCircuit)
                         {
                             string message = string.Concat("Circuit Limit Breached", Environment.NewLine, "The Target is not between the Lower Band & Upper Band for the Scrip ", ar.LowerCircuit.ToString(), "-", ar.UpperCircuit.ToString(), ". The order would be placed as is.");
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(message, "TradeTiger Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(message, "TradeTiger Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         }
                     }
 
@@ -568,7 +568,7 @@ namespace Pelralix.TradeTiger.Order
                             if (!(bracketOrder.StopLossTrigger >= ar.LowerCircuit && bracketOrder.StopLossTrigger <= ar.UpperCircuit))
                             {
                                 string message = string.Concat("Circuit Limit Breached", Environment.NewLine, "The Stoploss Trigger is not between the Lower Band & Upper Band for the Scrip ", ar.LowerCircuit.ToString(), "-", ar.UpperCircuit.ToString(), ". The order would be placed as is.");
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(message, "TradeTiger Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(message, "TradeTiger Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                             }
                         }
                     }
@@ -577,7 +577,7 @@ namespace Pelralix.TradeTiger.Order
                         if (!(bracketOrder.TargetSLTrigger >= ar.LowerCircuit && bracketOrder.TargetSLTrigger <= ar.UpperCircuit))
                         {
                             string message = string.Concat("Circuit Limit Breached", Environment.NewLine, "The Stoploss Trigger is not between the Lower Band & Upper Band for the Scrip. The order would be placed as is.");
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(message, "TradeTiger Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(message, "TradeTiger Message", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                         }
                     }
                 }

@@ -34,8 +34,8 @@ namespace Pelralix.TradeTiger.Order
         /// </summary>
         private void WriteAllMessages()
         {
-            var x = CustomMessageBox.MessageBox.Show("Order status cannot be obtained. Please restart order terminal.", "Alert", CustomMessageBox.MessageBoxButton.OK,
-                CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Cancel);
+            var x = CustomMessageBox.CustomMessageBox.Show("Order status cannot be obtained. Please restart order terminal.", "Alert", CustomMessageBox.MessageBoxButton.OK,
+                CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
         }
 
         /// <summary>
@@ -70,8 +70,8 @@ namespace Pelralix.TradeTiger.Order
                 // With no session, OrderStatus and an are cleared and the order is rejected.
                 if (Constants.SessionID == 0)
                 {
-                    var msg = CustomMessageBox.MessageBox.Show("No trading session available. Please login to HTS for Placing order", 
-                        "Message", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Cancel);
+                    var msg = CustomMessageBox.CustomMessageBox.Show("No trading session available. Please login to HTS for Placing order", 
+                        "Message", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
                     OrderStatus = string.Empty;
                     an = string.Empty;
                     return false;
@@ -90,15 +90,15 @@ namespace Pelralix.TradeTiger.Order
                     CustomMessageBox.MessageBoxResult messageBoxResult;
                     if (ExchangeSegment == Exchange.NCM || ExchangeSegment == Exchange.BCM)
                     {
-                        messageBoxResult = CustomMessageBox.MessageBox.Show(
+                        messageBoxResult = CustomMessageBox.CustomMessageBox.Show(
                            ExchangeSegment + " Orders beyond 9.15 AM to 3:30 PM are not Permitted", "Alert", CustomMessageBox.MessageBoxButton.OK,
-                                CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Cancel);
+                                CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
                         return false;
                     }
                   
-                    messageBoxResult = CustomMessageBox.MessageBox.Show(
+                    messageBoxResult = CustomMessageBox.CustomMessageBox.Show(
                           ExchangeSegment + " Orders beyond 9.00 PM to 2.45 AM are not Permitted", "Alert", CustomMessageBox.MessageBoxButton.OK,
-                                CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Cancel);
+                                CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
 
                     return false;
 
@@ -140,8 +140,8 @@ namespace Pelralix.TradeTiger.Order
             {
                 if (Constants.SessionID == 0)
                 {
-                    var msg = CustomMessageBox.MessageBox.Show("No trading session available. Please login to HTS for Placing order", 
-                        "Message", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Cancel);
+                    var msg = CustomMessageBox.CustomMessageBox.Show("No trading session available. Please login to HTS for Placing order", 
+                        "Message", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
                     OrderStatus = string.Empty;
                     an = string.Empty;
                     return false;
@@ -161,15 +161,15 @@ namespace Pelralix.TradeTiger.Order
                     // IsTerminalLocked it falls through to the evening-hours message.
                     if (ExchangeSegment == Exchange.NCM || ExchangeSegment == Exchange.BCM || ExchangeSegment == Exchange.NDM)
                     {
-                        messageBoxResult = CustomMessageBox.MessageBox.Show(
+                        messageBoxResult = CustomMessageBox.CustomMessageBox.Show(
                              ExchangeSegment + " Orders beyond 9.15 AM to 3:30 PM are not Permitted", "Alert", CustomMessageBox.MessageBoxButton.OK,
-                                CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Cancel);
+                                CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
                         return false;
                     }
 
-                    messageBoxResult = CustomMessageBox.MessageBox.Show(
+                    messageBoxResult = CustomMessageBox.CustomMessageBox.Show(
                           ExchangeSegment + " Orders beyond 9.00 PM to 2.45 AM are not Permitted", "Alert", CustomMessageBox.MessageBoxButton.OK,
-                                CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Cancel);
+                                CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
 
                     return false;
 
@@ -194,8 +194,8 @@ namespace Pelralix.TradeTiger.Order
                             {
                                 if (!value.IsRestrictedScripForBtoB)
                                 {
-                                    CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.MessageBox.Show("This scrip is restricted for Back To Back Trade!",
-                                        "Alert", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Cancel);
+                                    CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("This scrip is restricted for Back To Back Trade!",
+                                        "Alert", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
                                     return false;
                                 }
                             }
@@ -210,8 +210,8 @@ namespace Pelralix.TradeTiger.Order
                     string.Compare(an, symbolForAlertMessage, StringComparison.OrdinalIgnoreCase) != 0))
                 {
                     OrderStatus = string.Empty;
-                    var messageBoxResult = CustomMessageBox.MessageBox.Show("Please read the “" + (string.IsNullOrEmpty(an) ? symbolForAlertMessage : an) + "” for Additional Information on Circuit Limits & Indicative Premium",
-                        "Message", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Cancel);
+                    var messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Please read the “" + (string.IsNullOrEmpty(an) ? symbolForAlertMessage : an) + "” for Additional Information on Circuit Limits & Indicative Premium",
+                        "Message", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
                     // For cover and bracket orders, the child tab is rebuilt from an empty
                     // OrderEntity and the buy/sell selection is toggled before returning.
                     if (SelectedAdvancedOrderType == AdvOrderType.CoverOrder || SelectedAdvancedOrderType == AdvOrderType.BracketOrder)
@@ -259,8 +259,8 @@ namespace Pelralix.TradeTiger.Order
                     {
                         // av is true only while the alert is open and is cleared once it closes.
                         av = true;
-                        CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.MessageBox.Show(message.Item2, "Alert", CustomMessageBox.MessageBoxButton.OK,
-                            CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Cancel);
+                        CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show(message.Item2, "Alert", CustomMessageBox.MessageBoxButton.OK,
+                            CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
                         // Focus returns to the control that caused the failure, if one was given.
                         if (message.Item3 != null)
                         {
@@ -284,9 +284,9 @@ namespace Pelralix.TradeTiger.Order
                         case BuySellType.Buy:
                             if (OrderPrice > ar.LastTradedPrice)
                             {
-                                var reponse = CustomMessageBox.MessageBox.Show(
+                                var reponse = CustomMessageBox.CustomMessageBox.Show(
                                     "You might have not completed on " + "your tick by tick position. Would you like to proceed?", "Alert",
-                                    CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Cancel);
+                                    CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
                                 if (reponse != CustomMessageBox.MessageBoxResult.Yes)
                                 {
                                     var tt = ch.Focus();
@@ -298,9 +298,9 @@ namespace Pelralix.TradeTiger.Order
                         case BuySellType.Sell:
                             if (OrderPrice < ar.LastTradedPrice)
                             {
-                                var reponse = CustomMessageBox.MessageBox.Show(
+                                var reponse = CustomMessageBox.CustomMessageBox.Show(
                                     "You might have not completed on " + "your tick by tick position. Would you like to proceed?", "Alert",
-                                    CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Cancel);
+                                    CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
                                 if (reponse != CustomMessageBox.MessageBoxResult.Yes)
                                 {
                                     var tt = ch.Focus();
@@ -316,8 +316,8 @@ namespace Pelralix.TradeTiger.Order
                 if (string.IsNullOrEmpty(Reference))
                 {
                     CustomMessageBox.MessageBoxResult messageBoxResult = 
-                        CustomMessageBox.MessageBox.Show("Reference can not be empty.", "Alert", CustomMessageBox.MessageBoxButton.OK,
-                            CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Cancel);
+                        CustomMessageBox.CustomMessageBox.Show("Reference can not be empty.", "Alert", CustomMessageBox.MessageBoxButton.OK,
+                            CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.SetButtonFocus.Second);
                     return false;
                 }
             }

@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.Order
                                         {
                                             break;
                                         }
-                                        if (MFEB.A(HODB.A(16521), HODB.A(3997), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.SetButtonFocus.OK1) == CustomMessageBox.MessageBoxResult.YesNo)
+                                        if (MFEB.A(HODB.A(16521), HODB.A(3997), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.MessageBoxResult.YesNo)
                                         {
                                             return true;
                                         }
@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.Order
                                         // further value being zero.
                                         if (WKEB.A(num, FIEB.A(UCEB.A(this))))
                                         {
-                                            if (AEEB.A(NJEB.A(UCEB.A(this)), decimal.Zero) && MFEB.A(HODB.A(16685), HODB.A(3997), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.SetButtonFocus.OK1) == CustomMessageBox.MessageBoxResult.YesNo)
+                                            if (AEEB.A(NJEB.A(UCEB.A(this)), decimal.Zero) && MFEB.A(HODB.A(16685), HODB.A(3997), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.MessageBoxResult.YesNo)
                                             {
                                                 SFEB.A(ch);
                                                 return false;
@@ -105,7 +105,7 @@ namespace Pelralix.TradeTiger.Order
                                         {
                                             break;
                                         }
-                                        if (MFEB.A(HODB.A(16762), HODB.A(3997), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.SetButtonFocus.OK1) == CustomMessageBox.MessageBoxResult.YesNo)
+                                        if (MFEB.A(HODB.A(16762), HODB.A(3997), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.MessageBoxResult.YesNo)
                                         {
                                             return true;
                                         }
@@ -116,7 +116,7 @@ namespace Pelralix.TradeTiger.Order
                                     {
                                         if (PJEB.A(num, FIEB.A(UCEB.A(this))))
                                         {
-                                            if (AEEB.A(NJEB.A(UCEB.A(this)), decimal.Zero) && MFEB.A(HODB.A(16685), HODB.A(3997), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.SetButtonFocus.OK1) == CustomMessageBox.MessageBoxResult.YesNo)
+                                            if (AEEB.A(NJEB.A(UCEB.A(this)), decimal.Zero) && MFEB.A(HODB.A(16685), HODB.A(3997), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.SetButtonFocus.First) == CustomMessageBox.MessageBoxResult.YesNo)
                                             {
                                                 SFEB.A(ch);
                                                 return false;

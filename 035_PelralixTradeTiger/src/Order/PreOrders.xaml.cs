@@ -301,7 +301,7 @@ namespace Pelralix.TradeTiger.Order
                 if (lvwPreOrders.SelectedItems.Count > 1)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult R = CustomMessageBox.CustomMessageBox.MessageBoxResult.None;
-                    R = CustomMessageBox.CustomMessageBox.Show("Tradeplus - Because more than one pre-order is selected, this operation is not permitted. Please uncheck the check-box preceding the pre-orders that you do not wish to load.", "TradePlus - Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+                    R = CustomMessageBox.CustomMessageBox.Show("Tradeplus - Because more than one pre-order is selected, this operation is not permitted. Please uncheck the check-box preceding the pre-orders that you do not wish to load.", "TradePlus - Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     lvwPreOrders.Focus();
                     return;
                 }
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.Order
                 else
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult R = CustomMessageBox.CustomMessageBox.MessageBoxResult.None;
-                    R = CustomMessageBox.CustomMessageBox.Show("Tradeplus - Please select a pre-order to proceed", "TradePlus - Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+                    R = CustomMessageBox.CustomMessageBox.Show("Tradeplus - Please select a pre-order to proceed", "TradePlus - Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 }
             }
             catch (Exception ex)
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger.Order
                 if (lvwPreOrders.SelectedItems.Count > 1)
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult R = CustomMessageBox.CustomMessageBox.MessageBoxResult.None;
-                    R = CustomMessageBox.CustomMessageBox.Show("Tradeplus - Because more than one pre-order is selected, this operation is not permitted. Please uncheck the check-box preceding the pre-orders that you do not wish to load.", "TradePlus - Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+                    R = CustomMessageBox.CustomMessageBox.Show("Tradeplus - Because more than one pre-order is selected, this operation is not permitted. Please uncheck the check-box preceding the pre-orders that you do not wish to load.", "TradePlus - Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     lvwPreOrders.Focus();
                     return;
                 }
@@ -361,7 +361,7 @@ namespace Pelralix.TradeTiger.Order
                 else
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult R = CustomMessageBox.CustomMessageBox.MessageBoxResult.None;
-                    R = CustomMessageBox.CustomMessageBox.Show("Tradeplus - Please select a pre-order to proceed", "TradePlus - Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+                    R = CustomMessageBox.CustomMessageBox.Show("Tradeplus - Please select a pre-order to proceed", "TradePlus - Information", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 }
             }
             catch (Exception ex)

@@ -2781,7 +2781,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         {
                             // A closed call still opens the order window, but only after the user
                             // confirms; the default button is No.
-                            if (CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed. Trade on Research Call is not permissible." + Environment.NewLine + "Do you want to continue?", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.No) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                            if (CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed. Trade on Research Call is not permissible." + Environment.NewLine + "Do you want to continue?", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                             {
                                 AdvancedResearchCall call = (AdvancedResearchCall)gridControl.GetRow(gridView.FocusedRowHandle);
                                 OrderInfo info = StrategyWatch.Reference.CreateOrderInfoForAdvanceCall(resAdvCall, call.MasterID);
@@ -2826,7 +2826,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 else
                                     return null;
                             }
-                            if (researchCall.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYC && CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed. Trade on Research Call is not permissible." + Environment.NewLine + "Do you want to continue?", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.No) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                            if (researchCall.ResearchStatus.ToUpper().Trim() == Constants.WINDOW_CODE_KYC && CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed. Trade on Research Call is not permissible." + Environment.NewLine + "Do you want to continue?", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                             {
                                 if (StrategyWatch.Reference.CheckTradeType(researchCall.CallDirection.Trim(), ordType))
                                 {
@@ -2878,7 +2878,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             }
                             if (resAdvCall.ResearchStatus.ToUpper() == Constants.WINDOW_CODE_KYC)
                             {
-                                if (CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed. Trade on Research Call is not permissible." + Environment.NewLine + "Do you want to continue?", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.No) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
+                                if (CustomMessageBox.CustomMessageBox.Show("Selected scrip is already closed. Trade on Research Call is not permissible." + Environment.NewLine + "Do you want to continue?", DBOperations.GetErrTitleStr(), CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second) == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)
                                 {
                                     if (StrategyWatch.Reference.CheckTradeType(resAdvCall.CallDirection.Trim(), ordType))
                                     {

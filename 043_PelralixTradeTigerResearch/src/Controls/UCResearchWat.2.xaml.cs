@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         // else, so a blocked call never reaches the product-type checks.
                         if (MaxOrderItemLimitReached(ResearchCall.OrderNumber, ResearchCall.OrderItemNumber))
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.MessageBoxWindow.Show("", LanguageManager.Reference.GetValue("RESEARCH001"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.CustomMessageBox.Show("", LanguageManager.Reference.GetValue("RESEARCH001"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return;
                         }
                         else
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             }
                             else if (ResearchCall.ProductType_Name.ToUpper().Trim() == "SMART TRADE IDEAS")
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.MessageBoxWindow.Show("", LanguageManager.Reference.GetValue("RESHISTORY018"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.CustomMessageBox.Show("", LanguageManager.Reference.GetValue("RESHISTORY018"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return;
                             }
                         }
@@ -125,7 +125,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 selectedItem = (AdvancedResearchCall)multiLeg.ElementAt(0).Clone();
                                 if (selectedItem.ProductType_Name.ToUpper().Trim() == "SMART TRADE IDEAS")
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.MessageBoxWindow.Show("", LanguageManager.Reference.GetValue("RESHISTORY018"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.CustomMessageBox.Show("", LanguageManager.Reference.GetValue("RESHISTORY018"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     return;
                                 }
                             }
@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             selectedItem = (AdvancedResearchCall)((AdvancedResearchCall)gridCon.GetRow(rowHandles[0])).Clone();
                             if (selectedItem.ProductType_Name.ToUpper().Trim() == "SMART TRADE IDEAS")
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.MessageBoxWindow.Show("", LanguageManager.Reference.GetValue("RESHISTORY018"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.CustomMessageBox.Show("", LanguageManager.Reference.GetValue("RESHISTORY018"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return;
                             }
 
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger.Research.Controls
 
                                 TabView.ShowRowHeaders = false;
                                 TabView.ExportToXls(saveReportDialog.FileName, new XlsExportOptions { ShowGridLines = true });
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.MessageBoxWindow.Show("", LanguageManager.Reference.GetValue("RESEARCH006"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.CustomMessageBox.Show("", LanguageManager.Reference.GetValue("RESEARCH006"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                                 TabView.ShowRowHeaders = true;
                                 gridCon.RestoreLayoutFromStream(ErrorMessages);
@@ -267,7 +267,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                             ErrorMessages.Seek(0, SeekOrigin.Begin);
                             gridView.ShowRowHeaders = false;
                             gridView.ExportToXls(saveReportDialog.FileName, new XlsExportOptions { ShowGridLines = true });
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.MessageBoxWindow.Show("", LanguageManager.Reference.GetValue("RESEARCH006"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult dr = CustomMessageBox.CustomMessageBox.Show("", LanguageManager.Reference.GetValue("RESEARCH006"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                             gridView.ShowRowHeaders = true;
                             ti.RestoreLayoutFromStream(ErrorMessages);

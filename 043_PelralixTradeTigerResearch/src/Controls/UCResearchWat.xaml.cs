@@ -347,7 +347,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     }
                     else if (objSimpleResearchCall.Status.Trim().ToUpper().Equals(Status.Close))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowDialog(StringConstants.RECOMMENDATION_IS_ALREADY_CLOSED, CommonVariables.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(StringConstants.RECOMMENDATION_IS_ALREADY_CLOSED, CommonVariables.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
                 }
@@ -440,7 +440,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                                 }
                                 else if (objTempAdvCall.Status.Trim().ToUpper().Equals(Status.Close))
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowDialog(StringConstants.RECOMMENDATION_IS_ALREADY_CLOSED, CommonVariables.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(StringConstants.RECOMMENDATION_IS_ALREADY_CLOSED, CommonVariables.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                                     return;
                                 }
                             }
@@ -452,7 +452,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                     }
                     else if (objResearchCall.Status.Trim().ToUpper().Equals(Status.Close))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowDialog(StringConstants.RECOMMENDATION_IS_ALREADY_CLOSED, CommonVariables.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(StringConstants.RECOMMENDATION_IS_ALREADY_CLOSED, CommonVariables.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Exclamation, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return;
                     }
                 }

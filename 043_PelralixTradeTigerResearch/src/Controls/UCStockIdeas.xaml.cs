@@ -871,7 +871,7 @@ namespace Pelralix.TradeTiger.Research.Controls
                         CustomMessageBox.CustomMessageBox.MessageBoxResult messageBoxResult = CustomMessageBox.CustomMessageBox.Show("Exported successfully", Constants.MetroWindowParent,
                             CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                             CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                            CustomMessageBox.CustomMessageBox.SetButtonFocus.Null);
+                            CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     }
                 }
                 // Export usage is logged whether or not the dialog was confirmed.

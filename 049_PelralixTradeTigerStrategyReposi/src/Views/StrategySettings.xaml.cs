@@ -319,7 +319,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
 
                 if (!(chkEntrySwitch.IsChecked == true || chkExitSwitch.IsChecked == true))
                 {
-                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.ShowMessage("Atleast one validation is required.", "Form Validation", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning);
+                    CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show("Atleast one validation is required.", "Form Validation", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Warning);
 
                     status = false;
                 }
@@ -565,7 +565,7 @@ namespace Pelralix.TradeTiger.StrategyRepository.Views
 
         private void tbNoteLink_Click(object sender, RoutedEventArgs e)
         {
-            CustomMessageBox.MessageBoxResult result = CustomMessageBox.ShowMessage("Strategy tree setting is not applicable for this copy strategy setting, all strategies are selected by default.", "Note", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information);
+            CustomMessageBox.MessageBoxResult result = CustomMessageBox.Show("Strategy tree setting is not applicable for this copy strategy setting, all strategies are selected by default.", "Note", CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information);
 
         }
     }

@@ -223,7 +223,7 @@ namespace A
                 Certificate certificate = e.Certificate;
                 // Asks the user before accepting a failing certificate; only the RedYes answer
                 // accepts it, and No has the focus by default.
-                if (CustomMessageBox.Show(ADU.A(3402) + e.Message + ADU.A(3507) + certificate.IssuerName + ADU.A(3584) + certificate.CommonName + ADU.A(3629) + certificate.Organization + ADU.A(3664) + certificate.Validity.NotAfterLocalTime + ADU.A(3689) + certificate.Validity.NotBeforeLocalTime + ADU.A(3698), A4B.B(), CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.SetButtonFocus.ButtonNo) == CustomMessageBox.MessageBoxResult.RedYes)
+                if (CustomMessageBox.Show(ADU.A(3402) + e.Message + ADU.A(3507) + certificate.IssuerName + ADU.A(3584) + certificate.CommonName + ADU.A(3629) + certificate.Organization + ADU.A(3664) + certificate.Validity.NotAfterLocalTime + ADU.A(3689) + certificate.Validity.NotBeforeLocalTime + ADU.A(3698), A4B.B(), CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.SetButtonFocus.Second) == CustomMessageBox.MessageBoxResult.RedYes)
                 {
                     // Records a lasting override for untrusted issuer, name mismatch and expiry
                     // alike, then reloads the same address so the page loads under that override.
@@ -335,7 +335,7 @@ namespace A
                 string entity = ADU.A(4096);
                 Uri uri = webBrowser.Url;
 
-                CustomMessageBox.MessageBoxResult resultMail = CustomMessageBox.Show(entity + uri?.ToString(), A4B.B(), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.SetButtonFocus.ButtonOK);
+                CustomMessageBox.MessageBoxResult resultMail = CustomMessageBox.Show(entity + uri?.ToString(), A4B.B(), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.First);
             }
             catch (Exception ex)
             {

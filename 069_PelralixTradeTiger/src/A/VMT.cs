@@ -320,7 +320,7 @@ namespace A
                         SynchronizationContext.Current.Post(delegate (object state)
                         {
                             string entity = ADU.A(194253);
-                            Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult resultMail = CustomMessageBox.Show(entity + sourceUri, A4B.B(), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.SetButtonFocus.ButtonOK);
+                            Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult resultMail = CustomMessageBox.Show(entity + sourceUri, A4B.B(), CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.SetButtonFocus.First);
                         }, null);
                     };
                     // Appended at the end so the filter below can copy it into the WPF menu like

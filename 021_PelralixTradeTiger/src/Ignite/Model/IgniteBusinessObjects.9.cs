@@ -141,7 +141,7 @@ namespace Pelralix.TradeTiger.Ignite.Model
                     // closed before refusing, instead of returning silently.
                     if (mappedSymbol == null || (!string.Equals(mappedSymbol, MappingFields.ExceloEmptyString) && !string.Equals(mappedSymbol, MappingFields.ExceloError)))
                     {
-                        CustomMessageBox.CustomMessageBox.Show(MessageResource.ReBuyNotAllowedSymbolClose, MessageResource.CaptionInformation, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                        CustomMessageBox.CustomMessageBox.Show(MessageResource.ReBuyNotAllowedSymbolClose, MessageResource.CaptionInformation, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return null;
                     }
                     #endregion
@@ -581,11 +581,11 @@ namespace Pelralix.TradeTiger.Ignite.Model
                 CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.MessageBoxResult.Cancel;
                 if (OpenOrderBL.SellOrderType(order) == OrderTradeType.Buy)
                 {
-                    result = CustomMessageBox.CustomMessageBox.Show(MessageResource.MsgBoxConfirmChangingBuySellSides, caption, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    result = CustomMessageBox.CustomMessageBox.Show(MessageResource.MsgBoxConfirmChangingBuySellSides, caption, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
                 else if (OpenOrderBL.SellOrderType(order) == OrderTradeType.Sell)
                 {
-                    result = CustomMessageBox.CustomMessageBox.Show(MessageResource.MsgChangingBuySellSides, caption, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Yes);
+                    result = CustomMessageBox.CustomMessageBox.Show(MessageResource.MsgChangingBuySellSides, caption, CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
 
                 if (result == CustomMessageBox.CustomMessageBox.MessageBoxResult.Yes)

@@ -180,7 +180,7 @@ public partial class IgniteCallPopup : WPFTaskBarNotifier
 				}
 				else
 				{
-					CustomMessageBox.CustomMessageBox.MessageBox("[str:58152]", GeneralConstants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+					CustomMessageBox.CustomMessageBox.Show("[str:58152]", GeneralConstants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 				}
 			}
 		}

@@ -159,7 +159,7 @@ namespace Pelralix.TradeTiger.Ignite.View
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = IgniteGlobalMethods.MessageBox("Status of this call is Completed, So you can't place an exit order!", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = IgniteGlobalMethods.MessageBox("Status of this call is Completed, So you can't place an exit order!", Constants.MessageBoxTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
                 }
             }
             catch (Exception ex)

@@ -42,14 +42,14 @@ namespace Pelralix.TradeTiger.Ignite.View
                 if (this.cIgniteHLAlert.IsEmailSelected == false
                          && this.cIgniteHLAlert.IsSmsSelected == false)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowInformation(MStatus.NoActionSelectedErrorMsg);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MStatus.NoActionSelectedErrorMsg);
                     return;
                 }
 
                 if (this.cIgniteHLAlert.IsHighSelected == false && this.cIgniteHLAlert.IsLowSelected == false
                          && this.cIgniteHLAlert.IsOpenSelected == false && this.cIgniteHLAlert.IsCloseSelected == false)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.ShowInformation(MStatus.NoConditionSelectedErrorMsg);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MStatus.NoConditionSelectedErrorMsg);
                     return;
                 }
 

@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.Ignite.View
             }
             // The prompt defaults focus to No, so pressing Enter does not confirm the delete; the
             // result is not acted on here.
-            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Delete Confirmation", "Do you like to delete item from Ignite Hit List book?", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.No);
+            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Delete Confirmation", "Do you like to delete item from Ignite Hit List book?", CustomMessageBox.CustomMessageBox.MessageBoxButton.YesNo, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, CustomMessageBox.CustomMessageBox.SetButtonFocus.Second);
         }
     }
 }

@@ -309,17 +309,17 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
             {
                 if (this.FromDate.Date > this.ToDate.Date)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("From date should be less than To date.", "IgniteEngineer Eye", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("From date should be less than To date.", "IgniteEngineer Eye", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return true;
                 }
                 if (this.FromDate.Date > Constants.ExchangeTime)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please select from date smaller than current trading date.", "IgniteEngineer Eye", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please select from date smaller than current trading date.", "IgniteEngineer Eye", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return true;
                 }
                 if (this.ToDate.Date > Constants.ExchangeTime)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please select to date smaller than current trading date.", "IgniteEngineer Eye", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Please select to date smaller than current trading date.", "IgniteEngineer Eye", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return true;
                 }
             }
@@ -405,7 +405,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                     }
                     else
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Trade order control error!!!\n[Please report this to TradeTigerSupport!]", "Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Trade order control error!!!\n[Please report this to TradeTigerSupport!]", "Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     }
                 }
                 else
@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                 // placed for this type and state.
                 if (LastTraded.IsOrderPlaced(_objIgOrder.OrderType.ToUpper(), _objIgOrder.OrderState))
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("You cannot place another order in \nthe same call which is placed already !!!", "Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("You cannot place another order in \nthe same call which is placed already !!!", "Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return false;
                 }
                 _objIgOrder.BuySell = LastTraded.GetOrderTradeType(SelectedIgniteCallPerf.buySell);
@@ -626,7 +626,7 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                     // as Modify.
                     if (result == null || (result != Constants.eGeneralOrderStatus.Open.ToString() && result != Constants.eGeneralOrderStatus.Partial.ToString()))
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result2 = CustomMessageBox.CustomMessageBox.Show("Order Should be in Pending status to modify!!!", "Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result2 = CustomMessageBox.CustomMessageBox.Show("Order Should be in Pending status to modify!!!", "Trade Tiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         return false;
                     }
                     else
@@ -695,11 +695,11 @@ namespace Pelralix.TradeTiger.Ignite.ViewModel
                 CustomMessageBox.CustomMessageBox.MessageBoxResult dialogResult = CustomMessageBox.CustomMessageBox.MessageBoxResult.None;
                 if (_objIgOrder.BuySell == Constants.OrderTradeType.Buy)
                 {
-                    dialogResult = CustomMessageBox.CustomMessageBox.Show("Order placed is Long..! Do you want to cancel the order?", "Attention", CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+                    dialogResult = CustomMessageBox.CustomMessageBox.Show("Order placed is Long..! Do you want to cancel the order?", "Attention", CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 }
                 else if (_objIgOrder.BuySell == Constants.OrderTradeType.Short)
                 {
-                    dialogResult = CustomMessageBox.CustomMessageBox.Show("Order placed is Short..! Do you want to cancel the order?", "Attention", CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Info, CustomMessageBox.CustomMessageBox.SetButtonFocus.Default);
+                    dialogResult = CustomMessageBox.CustomMessageBox.Show("Order placed is Short..! Do you want to cancel the order?", "Attention", CustomMessageBox.CustomMessageBox.MessageBoxButton.OKCancel, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                 }
                 if (dialogResult == CustomMessageBox.CustomMessageBox.MessageBoxResult.OK)
                 {

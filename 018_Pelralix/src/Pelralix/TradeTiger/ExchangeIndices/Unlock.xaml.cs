@@ -194,7 +194,7 @@ namespace Pelralix.TradeTiger.ExchangeIndices
 
                     if ( 0 >= this.txtLogin.Text.Trim().Length )
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(SESC.Utilities.RS(1978), Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(SESC.Utilities.RS(1978), Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         bool focus = this.txtLogin.Focus();
                         return false;
                     }
@@ -208,7 +208,7 @@ namespace Pelralix.TradeTiger.ExchangeIndices
 
                     if ( 0 >= this.txtPassword.Text.Trim().Length )
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(SESC.Utilities.RS(2035), Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(SESC.Utilities.RS(2035), Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         this.txtPassword.Focus();
                         return false;
                     }
@@ -222,7 +222,7 @@ namespace Pelralix.TradeTiger.ExchangeIndices
 
                     if ( 0 >= this.txtTradePassword.Text.Trim().Length )
                     {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(SESC.Utilities.RS(2114), Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Alert, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(SESC.Utilities.RS(2114), Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         this.txtTradePassword.Focus();
                         return false;
                     }
@@ -240,7 +240,7 @@ namespace Pelralix.TradeTiger.ExchangeIndices
                         // Constants.ClientId holding lower-case letters can never match.
                         if ( this.txtLogin.Text.Trim().ToUpper() != Constants.ClientId )
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(SESC.Utilities.RS(2187), Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(SESC.Utilities.RS(2187), Constants.ApplicationName, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             bool focus = this.txtLogin.Focus();
                             this.txtLogin.SelectAll();
                             return false;

@@ -697,7 +697,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                 MWControlMessageBox.MWMessageBoxTitle(),
                                 CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                 CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                                CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButtonFocus
+                                CustomMessageBox.CustomMessageBox.SetButtonFocus.First
                                                          );
                             return false;
                         }
@@ -717,7 +717,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                                         MWControlMessageBox.MWMessageBoxTitle(),
                                                         CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                                         CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                                                        CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButtonFocus
+                                                        CustomMessageBox.CustomMessageBox.SetButtonFocus.First
                                                       );
                         return false;
                     }
@@ -734,7 +734,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                                                          MWControlMessageBox.MWMessageBoxTitle(),
                                                          CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
                                                          CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information,
-                                                         CustomMessageBox.CustomMessageBox.SetButtonFocus.OKButtonFocus
+                                                         CustomMessageBox.CustomMessageBox.SetButtonFocus.First
                                                      );
                         return false;
                     }

@@ -62,7 +62,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 {
                     var msgBoxResult = Global.Common.ShowMessageBox(Global.Constants.LOADGLOBALMARKETWATCHDETAILERROR,
                         Global.Constants.TTECALERT, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.NONE);
+                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return;
                 }
 
@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                         Global.Constants.GLOBALMARKETWATCHDETAILRECEIVETERROR +
                         Global.DFT.HelperClass.ConverToString(wsObj),
                         Global.Constants.TTECALERT, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.NONE);
+                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
 
                     if (string.Equals(Global.DFT.HelperClass.ConverToString(wsObj),
                         Global.Constants.DFTURLERRORMESSAGE))

@@ -76,7 +76,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                     }
                     else
                     {
-                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult res = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Excel sheet not found, Open excel sheet manually!", LocalResourceHelper.ApplicationTitle, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.Default, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);    
+                        Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxResult res = Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.Show("Excel sheet not found, Open excel sheet manually!", LocalResourceHelper.ApplicationTitle, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxButton.Default, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.MessageBoxIcon.Question, Pelralix.TradeTiger.CustomMessageBox.CustomMessageBox.SetButtonFocus.First);    
                     }
 
                     // Returns false when Excel cannot be started, so no workbook fields are set.

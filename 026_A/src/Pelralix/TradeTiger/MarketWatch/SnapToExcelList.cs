@@ -130,12 +130,12 @@ namespace Pelralix.TradeTiger.MarketWatch
                 if (marketWatchControl.Dispatcher.CheckAccess() != true)
                 {
                     object abc = marketWatchControl.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() => {
-                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Scrip count in WatchWindow, SnapWatch and Strategy Scrip's should be less than or equal to ", "TradeTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Scrip count in WatchWindow, SnapWatch and Strategy Scrip's should be less than or equal to ", "TradeTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     }));
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Scrip count in WatchWindow, SnapWatch and Strategy Scrip's should be less than or equal to ", "TradeTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("Scrip count in WatchWindow, SnapWatch and Strategy Scrip's should be less than or equal to ", "TradeTiger", CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 }
                 return;
             }

@@ -292,7 +292,7 @@ namespace Pelralix.TradeTiger.Tools
                         }
                         if (invalidMailIDsMSG.Length > 0)
                         {
-                            var result = CustomMessageBox.CustomMessageBox.ShowBOx("Please enter valid " + invalidMailIDsMSG + ".", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                            var result = CustomMessageBox.CustomMessageBox.Show("Please enter valid " + invalidMailIDsMSG + ".", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             return;
                         }
                     }
@@ -305,7 +305,7 @@ namespace Pelralix.TradeTiger.Tools
                 }
                 else
                 {
-                    var result = CustomMessageBox.CustomMessageBox.ShowBOx("Please enter Message.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    var result = CustomMessageBox.CustomMessageBox.Show("Please enter Message.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     return;
                 }
 
@@ -443,11 +443,11 @@ namespace Pelralix.TradeTiger.Tools
                         {
                             if (isTTIconApplied)
                             {
-                                CustomMessageBox.CustomMessageBox.ShowBOx("Your mail has been sent successfully to PelraLix TradeTiger.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.Show("Your mail has been sent successfully to PelraLix TradeTiger.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             }
                             else
                             {
-                                CustomMessageBox.CustomMessageBox.ShowBOx("Your mail has been sent successfully.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.Show("Your mail has been sent successfully.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             }
                             btnSubmit.IsEnabled = true;
                             WindowExtensions.SafeClose(this);
@@ -457,7 +457,7 @@ namespace Pelralix.TradeTiger.Tools
                 {
                     var result3 = this.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
                     {
-                        CustomMessageBox.CustomMessageBox.ShowBOx("Error While Sending Mail.Please try again later.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show("Error While Sending Mail.Please try again later.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         btnSubmit.IsEnabled = true;
                     });
                 }
@@ -474,11 +474,11 @@ namespace Pelralix.TradeTiger.Tools
                             // or port has been entered.
                             if (ProxyData.Reference.UseProxy == true && (ProxyData.Reference.Server.Length > 0 || ProxyData.Reference.Port > 0))
                             {
-                                CustomMessageBox.CustomMessageBox.ShowBOx("Mail sending Failed - Not able to connect server. Please check the proxy settings.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.Show("Mail sending Failed - Not able to connect server. Please check the proxy settings.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             }
                             else
                             {
-                                CustomMessageBox.CustomMessageBox.ShowBOx("Mail sending Failed - Not able to connect server.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                                CustomMessageBox.CustomMessageBox.Show("Mail sending Failed - Not able to connect server.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                             }
                             btnSubmit.IsEnabled = true;
                         });
@@ -487,7 +487,7 @@ namespace Pelralix.TradeTiger.Tools
                 {
                     var result4 = this.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
                     {
-                        CustomMessageBox.CustomMessageBox.ShowBOx("Error While Sending Mail.Please try again later.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                        CustomMessageBox.CustomMessageBox.Show("Error While Sending Mail.Please try again later.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                         btnSubmit.IsEnabled = true;
                     });
 
@@ -497,7 +497,7 @@ namespace Pelralix.TradeTiger.Tools
             {
                 var result4 = this.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
                 {
-                    CustomMessageBox.CustomMessageBox.ShowBOx("Error While Sending Mail.Please try again later.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.Show("Error While Sending Mail.Please try again later.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     btnSubmit.IsEnabled = true;
                 });
             }
@@ -505,7 +505,7 @@ namespace Pelralix.TradeTiger.Tools
             {
                 var result4 = this.Dispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate
                 {
-                    CustomMessageBox.CustomMessageBox.ShowBOx("Error While Sending Mail.Please try again later.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.Show("Error While Sending Mail.Please try again later.", Constants.CaptionInfo, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     btnSubmit.IsEnabled = true;
                 });
             }
