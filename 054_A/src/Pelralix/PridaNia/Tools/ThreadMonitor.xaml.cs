@@ -112,7 +112,7 @@ namespace Pelralix.TradeTiger.Tools
         #endregion
 
         #region method
-        public void ListOfExchange(List<Dictionary<string, List<TTModules>>> exchangelist)
+        public void ListOfExchange(List<Dictionary<string, List<Constants.TTModules>>> exchangelist)
         {
             try
             {
