@@ -246,7 +246,7 @@ namespace Pelralix.TradeTiger.Tools
                     // saveChkboxValue also closes this window, so the next call runs after Close.
                     saveChkboxValue(str, Convert.ToBoolean(chkBoxDontShow.IsChecked));
 
-                    openModuleScreen(str, Convert.ToBoolean(chkBoxDontShow.IsChecked));
+                    GenerateUAT(str, Convert.ToBoolean(chkBoxDontShow.IsChecked));
                 }
             }
             catch (Exception ex)
