@@ -44,7 +44,7 @@ namespace Pelralix.TradeTiger.Tools
             // Selecting the first child assumes the application folder has at least one entry; an
             // empty folder would throw here.
             trvTroubleShoot.ItemsSource = rootFolderDetails;
-            (rootFolderDetails[0].Children[0] as FolderDetails).IsSelected = true;
+            (rootFolderDetails[0].ChildrenDetailsL2[0] as FolderDetails).IsSelected = true;
 
             trvSegments.Focus();
         }
@@ -92,19 +92,19 @@ namespace Pelralix.TradeTiger.Tools
 
             if (folderDetails != null)
             {
-                trvSegments.ItemsSource = folderDetails.Children;
+                trvSegments.ItemsSource = folderDetails.ChildrenDetailsL2;
 
                 // Assumes the selected folder has at least one child. The first grandchild is
                 // selected when there is one, otherwise the first child, so the right tree always
                 // opens with a selection.
-                if (folderDetails.Children[0].Children.Count > 0)
+                if (folderDetails.ChildrenDetailsL2[0].ChildrenDetailsL2.Count > 0)
                 {
-                    folderDetails.Children[0].IsExpanded = true;
-                    folderDetails.Children[0].Children[0].IsSelected = true;
+                    folderDetails.ChildrenDetailsL2[0].IsExpanded = true;
+                    folderDetails.ChildrenDetailsL2[0].ChildrenDetailsL2[0].IsSelected = true;
                 }
                 else
                 {
-                    folderDetails.Children[0].IsSelected = true;
+                    folderDetails.ChildrenDetailsL2[0].IsSelected = true;
                 }
             }
         }
@@ -145,22 +145,22 @@ namespace Pelralix.TradeTiger.Tools
                         // A folder is deleted with its whole content. A path missing on disk is
                         // skipped, but the item is still removed from the tree and logged as
                         // deleted.
-                        if (fd.IsDirectory && Directory.Exists(fd.FullPath))
+                        if (fd.IsDirectory && Directory.Exists(fd.FolderPath))
                         {
-                            Directory.Delete(fd.FullPath, true);
+                            Directory.Delete(fd.FolderPath, true);
                         }
                         else
                         {
-                            if (System.IO.File.Exists(fd.FullPath))
+                            if (System.IO.File.Exists(fd.FolderPath))
                             {
-                                System.IO.File.Delete(fd.FullPath);
+                                System.IO.File.Delete(fd.FolderPath);
                             }
                         }
 
                         FolderDetails parentFolderDetails = fd.Parent;
                         if (parentFolderDetails != null)
                         {
-                            parentFolderDetails.Children.Remove(fd);
+                            parentFolderDetails.ChildrenDetailsL2.Remove(fd);
                         }
 
                         TraceLog(Constants.GetAbsouteFolderPath(fd) + " deleted.");
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.Tools
         {
             try
             {
-                foreach (FolderDetails fd in folderDetails.Children)
+                foreach (FolderDetails fd in folderDetails.ChildrenDetailsL2)
                 {
                     // A checked folder is added without descending, since its recursive delete
                     // covers its content. Unchecked and partly checked (null) items are searched
@@ -304,12 +304,12 @@ namespace Pelralix.TradeTiger.Tools
 
             // The first visible child of the application folder is preferred; the second root is
             // tried only when it exists.
-            FolderDetails firstOrDefault = rootFolderDetails[0].Children.FirstOrDefault(fd => fd.Visibility == Visibility.Visible);
+            FolderDetails firstOrDefault = rootFolderDetails[0].ChildrenDetailsL2.FirstOrDefault(fd => fd.IsVisible == Visibility.Visible);
             if (firstOrDefault == null)
             {
                 if (rootFolderDetails.Count > 1)
                 {
-                    firstOrDefault = rootFolderDetails[1].Children.FirstOrDefault(fd => fd.Visibility == Visibility.Visible);
+                    firstOrDefault = rootFolderDetails[1].ChildrenDetailsL2.FirstOrDefault(fd => fd.IsVisible == Visibility.Visible);
                 }
             }
 

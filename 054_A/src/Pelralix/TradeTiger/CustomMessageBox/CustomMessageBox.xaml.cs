@@ -391,7 +391,7 @@ namespace Pelralix.TradeTiger.CustomMessageBox
         public string MsgUniqueId
         {
             // Gives an empty string when the box was not built from a CustomMsg.
-            get { return (customMsg != null) ? customMsg.MsgUniqueId : string.Empty; }
+            get { return (customMsg != null) ? customMsg.MsgUniqueID : string.Empty; }
         }
 
         public bool IsDontShowMsgVisible

@@ -44,11 +44,11 @@ namespace Pelralix.TradeTiger.Tools
                 // the default one.
                 if (Global.Constants.AppID == Global.Constants.AppIDs.Xpresstrader)
                 {
-                    bmp.UriSource = new Uri(Constants.XpressTraderSplashScreenPath);
+                    bmp.UriSource = new Uri(Global.Constants.XpressTraderSplashScreenPath);
                 }
                 else
                 {
-                    bmp.UriSource = new Uri(Constants.SplashScreenPath);
+                    bmp.UriSource = new Uri(Global.Constants.SplashScreenPath);
                 }
                 bmp.EndInit();
             }
@@ -137,11 +137,11 @@ namespace Pelralix.TradeTiger.Tools
                 // any failure yields an empty path.
                 if (Global.Constants.AppID == Global.Constants.AppIDs.Xpresstrader)
                 {
-                    partialImagePath = Constants.XpressTraderMainLogoName;
+                    partialImagePath = Global.Constants.XpressTraderMainLogoName;
                 }
                 else
                 {
-                    partialImagePath = Constants.MainLogoName;
+                    partialImagePath = Global.Constants.MainLogoName;
                 }
                 return partialImagePath;
             }
