@@ -185,7 +185,7 @@ namespace Pelralix.TradeTiger.GraphSettings
         }
         private List<string> liOptionTypes = new List<string>();
 
-        public ColorPicker clrPicker = new ColorPicker();
+        public GraphicSettings.ColorPicker clrPicker = new GraphicSettings.ColorPicker();
 
         private string stkRowObj = "-1";
         private string stkRowObjCaption = "-1";
