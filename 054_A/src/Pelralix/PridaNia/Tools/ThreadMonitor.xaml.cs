@@ -142,65 +142,65 @@ namespace Pelralix.TradeTiger.Tools
                                     case messages.CASH:
                                         _cmSubscriptionList.Add(new Subscription()
                                         {
-                                            ExchCode = exInfo,
-                                            Name = scripCode,
-                                            Exchange = GetScripName(messages.CASH, scripCode)
+                                            ModuleName = exInfo,
+                                            ScripCode = scripCode,
+                                            ScripName = GetScripName(messages.CASH, scripCode)
                                         });
                                         break;
                                     case messages.CASH_EXCH:
                                         _dpSubscriptionList.Add(new Subscription()
                                         {
-                                            ExchCode = exInfo,
-                                            Name = scripCode,
-                                            Exchange = GetScripName(messages.CASH_EXCH, scripCode)
+                                            ModuleName = exInfo,
+                                            ScripCode = scripCode,
+                                            ScripName = GetScripName(messages.CASH_EXCH, scripCode)
                                         });
                                         break;
                                     case messages.DERIVATIVE:
                                         _mcSubscriptionList.Add(new Subscription()
                                         {
-                                            ExchCode = exInfo,
-                                            Name = scripCode,
-                                            Exchange = GetScripName(messages.DERIVATIVE, scripCode)
+                                            ModuleName = exInfo,
+                                            ScripCode = scripCode,
+                                            ScripName = GetScripName(messages.DERIVATIVE, scripCode)
                                         });
                                         break;
                                     case messages.DERIVATIVE_EXCH:
                                         _currSubscriptionList.Add(new Subscription()
                                         {
-                                            ExchCode = exInfo,
-                                            Name = scripCode,
-                                            Exchange = GetScripName(messages.DERIVATIVE_EXCH, scripCode)
+                                            ModuleName = exInfo,
+                                            ScripCode = scripCode,
+                                            ScripName = GetScripName(messages.DERIVATIVE_EXCH, scripCode)
                                         });
                                         break;
                                     case messages.CURRENCY:
                                         _trdCmSubscriptionList.Add(new Subscription()
                                         {
-                                            ExchCode = exInfo,
-                                            Name = scripCode,
-                                            Exchange = GetScripName(messages.CURRENCY, scripCode)
+                                            ModuleName = exInfo,
+                                            ScripCode = scripCode,
+                                            ScripName = GetScripName(messages.CURRENCY, scripCode)
                                         });
                                         break;
                                     case messages.COMMODITY:
                                         _trdDpSubscriptionList.Add(new Subscription()
                                         {
-                                            ExchCode = exInfo,
-                                            Name = scripCode,
-                                            Exchange = GetScripName(messages.COMMODITY, scripCode)
+                                            ModuleName = exInfo,
+                                            ScripCode = scripCode,
+                                            ScripName = GetScripName(messages.COMMODITY, scripCode)
                                         });
                                         break;
                                     case messages.BSECURRENCY:
                                         _trdMcSubscriptionList.Add(new Subscription()
                                         {
-                                            ExchCode = exInfo,
-                                            Name = scripCode,
-                                            Exchange = GetScripName(messages.BSECURRENCY, scripCode)
+                                            ModuleName = exInfo,
+                                            ScripCode = scripCode,
+                                            ScripName = GetScripName(messages.BSECURRENCY, scripCode)
                                         });
                                         break;
                                     case messages.COMMODITY_EXCH:
                                         _trdFnOSubscriptionList.Add(new Subscription()
                                         {
-                                            ExchCode = exInfo,
-                                            Name = scripCode,
-                                            Exchange = GetScripName(messages.COMMODITY_EXCH, scripCode)
+                                            ModuleName = exInfo,
+                                            ScripCode = scripCode,
+                                            ScripName = GetScripName(messages.COMMODITY_EXCH, scripCode)
                                         });
                                         break;
                                 }
@@ -225,14 +225,14 @@ namespace Pelralix.TradeTiger.Tools
             try
             {
                 //sort by name
-                _cmSubscriptionList = _cmSubscriptionList.OrderBy(x => x.Name).ToList();
-                _dpSubscriptionList = _dpSubscriptionList.OrderBy(x => x.Name).ToList();
-                _mcSubscriptionList = _mcSubscriptionList.OrderBy(x => x.Name).ToList();
-                _currSubscriptionList = _currSubscriptionList.OrderBy(x => x.Name).ToList();
-                _trdCmSubscriptionList = _trdCmSubscriptionList.OrderBy(x => x.Name).ToList();
-                _trdDpSubscriptionList = _trdDpSubscriptionList.OrderBy(x => x.Name).ToList();
-                _trdMcSubscriptionList = _trdMcSubscriptionList.OrderBy(x => x.Name).ToList();
-                _trdFnOSubscriptionList = _trdFnOSubscriptionList.OrderBy(x => x.Name).ToList();
+                _cmSubscriptionList = _cmSubscriptionList.OrderBy(x => x.ScripCode).ToList();
+                _dpSubscriptionList = _dpSubscriptionList.OrderBy(x => x.ScripCode).ToList();
+                _mcSubscriptionList = _mcSubscriptionList.OrderBy(x => x.ScripCode).ToList();
+                _currSubscriptionList = _currSubscriptionList.OrderBy(x => x.ScripCode).ToList();
+                _trdCmSubscriptionList = _trdCmSubscriptionList.OrderBy(x => x.ScripCode).ToList();
+                _trdDpSubscriptionList = _trdDpSubscriptionList.OrderBy(x => x.ScripCode).ToList();
+                _trdMcSubscriptionList = _trdMcSubscriptionList.OrderBy(x => x.ScripCode).ToList();
+                _trdFnOSubscriptionList = _trdFnOSubscriptionList.OrderBy(x => x.ScripCode).ToList();
             }
             catch (Exception ex)
             {
@@ -264,16 +264,16 @@ namespace Pelralix.TradeTiger.Tools
 
                     _subDetailsList.Add(new SubDetails()
                     {
-                        ExchCode = exCode,
-                        Name = scripCode,
-                        Exchange = GetScripName(exCode, scripCode),
-                        FeedValue = (item.Value != null) ? t.GetProperty(propName).GetValue(item.Value, null) : messages.NOT_AVAILABLE,
-                        LTP = (item.Value != null) ? item.Value.LTP : 0,
+                        Exchange = exCode,
+                        ScripCode = scripCode,
+                        ScripName = GetScripName(exCode, scripCode),
+                        SelectedField = (item.Value != null) ? t.GetProperty(propName).GetValue(item.Value, null) : messages.NOT_AVAILABLE,
+                        CMP = (item.Value != null) ? item.Value.LTP : 0,
                     });
                 }
                 // The sorted result goes into a new collection. A view bound to the previous
                 // instance keeps its rows until it is rebound.
-                _subDetailsList = new ObservableCollection<SubDetails>(_subDetailsList.OrderBy(x => x.ExchCode));
+                _subDetailsList = new ObservableCollection<SubDetails>(_subDetailsList.OrderBy(x => x.Exchange));
             }
             catch (Exception ex)
             {
@@ -749,12 +749,12 @@ namespace Pelralix.TradeTiger.Tools
                 {
                     if (!string.IsNullOrEmpty(selectedTag))
                     {
-                        // Subscription.ExchCode holds the joined module text from ListOfExchange,
+                        // Subscription.ModuleName holds the joined module text from ListOfExchange,
                         // not an exchange code. The detail event is raised only when that text
                         // contains "CM".
-                        if (selectedItem.ExchCode.Contains("CM"))
+                        if (selectedItem.ModuleName.Contains("CM"))
                         {
-                            OnViewDetail.Invoke(selectedItem.Name, selectedTag);
+                            OnViewDetail.Invoke(selectedItem.ScripCode, selectedTag);
                         }
                         // The remembered row is forgotten after use, so a second Info click needs
                         // a new right-click first.
@@ -867,7 +867,7 @@ namespace Pelralix.TradeTiger.Tools
                         }
                         else
                         {
-                            copyFeed = _subDetailsList.Where(x => x.Name == selectedFeed).ToList();
+                            copyFeed = _subDetailsList.Where(x => x.ScripCode == selectedFeed).ToList();
 
                             if (lstBatch_EXDetails != null)
                             {
