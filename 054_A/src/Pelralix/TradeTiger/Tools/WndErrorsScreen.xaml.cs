@@ -1016,7 +1016,7 @@ namespace Pelralix.TradeTiger.Tools
                 proxy = null;
                 try
                 {
-                    proxy = MailServiceFactory.GetMailServiceClient();
+                    proxy = Global.Functions.GetMailServiceClient();
                     XmlDocument xmlDocument = new XmlDocument();
                     // The file is loaded back so its whole text can be sent as one processed
                     // string.
@@ -1085,7 +1085,7 @@ namespace Pelralix.TradeTiger.Tools
                     strServiceUri = (Constants.AppID == Constants.AppIDs.Beta)
                                         ? FeelItSayItConstants.BetaServiceName + MailServiceClientFactory.GetURIScheme()
                                         : FeelItSayItConstants.ServiceName + MailServiceClientFactory.GetURIScheme();
-                    proxy.SendFeelItSayItReport(dic, UnCompress(xmlDocument.OuterXml), strServiceUri);
+                    proxy.SendAttachments(dic, UnCompress(xmlDocument.OuterXml), strServiceUri);
                     // The report file is deleted only after a successful send. After a failure it
                     // stays until the next submit deletes it before writing.
                     if (File.Exists(@"D:/t.xml"))
@@ -1225,7 +1225,7 @@ namespace Pelralix.TradeTiger.Tools
                     //Instatanious enabling of submit button.(Might me required if we go for re-sending option in future).
                     btnSubmit.IsEnabled = true;
                     // proxy is still null here when GetMailServiceClient threw.
-                    MailServiceFactory.ReleaseProxy(proxy);
+                    Global.Functions.CloseMailServiceClient(proxy);
                 }
 
                 // The message follows the selection. A selection matching none of the three gets
@@ -1693,7 +1693,7 @@ namespace Pelralix.TradeTiger.Tools
         {
             try
             {
-                MailServiceClient proxy = MailServiceFactory.GetMailServiceClient();
+                MailServiceClient proxy = Global.Functions.GetMailServiceClient();
                 CXceed objXceed = new CXceed();
                 // Static; shows its own success or failure message and does not involve this
                 // window's controls.
