@@ -1,3 +1,4 @@
+// Stand-in: the error codes of the Xceed Compression COM object, as the error screen names them.
 using System;
 using System.Runtime.InteropServices;
 namespace XceedZipLib
