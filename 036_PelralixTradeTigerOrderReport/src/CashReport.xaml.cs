@@ -500,7 +500,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
         }
 
-        private void OnProcessAllOrders(List<IOrder> listIorder, OrderType orderType, OrderInvoke reportAction)
+        private void OnProcessAllOrders(List<IOrder> listIorder, Global.OrderType orderType, OrderInvoke reportAction)
         {
             if (OnProcessAllOrder != null)
             {

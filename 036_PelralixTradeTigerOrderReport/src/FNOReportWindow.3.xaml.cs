@@ -4,7 +4,6 @@ using System.Windows;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.Global;
 using DevExpress.Xpf.Grid;
-using MessageBox = Pelralix.TradeTiger.TS.Equity.MessageBoxTT;
 using Pelralix.TradeTiger.OrderServices;
 using System.Data.SqlClient;
 using Pelralix.TradeTiger.DataModel;
