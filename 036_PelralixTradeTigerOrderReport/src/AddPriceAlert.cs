@@ -115,7 +115,7 @@ namespace Pelralix.TradeTiger.OrderReport
             catch (Exception oEx)
             {
                 // Any failure is logged and returns null, so no alert is raised.
-                GeneralEvents.EventLog(GeneralEvents.Reference, Constants.MsgConst[32544], Constants.MsgConst[32609] + oEx.Source + Constants.MsgConst[1664] + oEx.StackTrace);
+                GeneralEvents.Reference.EventLog(Constants.MsgConst[32544], Constants.MsgConst[32609] + oEx.Source + Constants.MsgConst[1664] + oEx.StackTrace);
                 return null;
             }
         }

@@ -37,7 +37,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 lblFundNseToCurrBalAmt.Text = drClientAvailableLimit["BalanceAvailable"].ToString();
                 // For Curr the second label shows CurrentBalance. Every other type shows
                 // BalanceAvailable in both labels.
-                if (fundTransferType == Tools.FundTransferType.Curr)
+                if (fundTransferType == FundTransferType.Curr)
                 {
                     lblFundCurrToNseBalAmt.Text = drClientAvailableLimit["CurrentBalance"].ToString();
                 }
@@ -48,13 +48,13 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             // Only Curr and Comm set the titles. Any other transfer type leaves these labels
             // blank.
-            if (fundTransferType == Tools.FundTransferType.Curr)
+            if (fundTransferType == FundTransferType.Curr)
             {
                 lblCurrNseTitle.Text = "CURRENCY TO EQUITY";
                 lblCurr.Text = "Currency";
                 lblNseCurrBalLbl.Text = "(from Currency to Equity)";
             }
-            else if (fundTransferType == Tools.FundTransferType.Comm)
+            else if (fundTransferType == FundTransferType.Comm)
             {
                 lblCurrNseTitle.Text = "COMMODITY TO EQUITY";
                 lblCurr.Text = "Commodity";
@@ -85,7 +85,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // Curr checks the CDS trade status. Every other type, not only Comm, falls through
                 // to the MCX status.
                 bool isMarketOpen = false;
-                if (fundTransferType == Tools.FundTransferType.Curr)
+                if (fundTransferType == FundTransferType.Curr)
                 {
                     isMarketOpen = (Client.GetCDSTradeStatus == Constants.TradeStatus.Open) ? true : false;
                 }
@@ -98,7 +98,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 // dialog stays open.
                 if (!isMarketOpen)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("FUND TRANSFER  :  Market is not active. " + ((fundTransferType == Tools.FundTransferType.Curr) ? "Currency" : "Commodity") + " services are down currently.", "CONFIRMATION", CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("FUND TRANSFER  :  Market is not active. " + ((fundTransferType == FundTransferType.Curr) ? "Currency" : "Commodity") + " services are down currently.", "CONFIRMATION", CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     txtNseToCurr.Clear();
                     return;
                 }
@@ -134,7 +134,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 Header.SessionID = Constants.SessionID.ToString();
                 // The message type depends on the transfer type: Comm uses 1428, anything else
                 // uses 1271.
-                Header.MessageType = (fundTransferType == Tools.FundTransferType.Comm) ? 1428.ToString() : 1271.ToString();
+                Header.MessageType = (fundTransferType == FundTransferType.Comm) ? 1428.ToString() : 1271.ToString();
                 // This appends the organization code to whatever product id CreateHeader set. It
                 // is not a replacement of that value.
                 Header.ProductId = Header.ProductId + Constants.OrganizationCode;
@@ -142,7 +142,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 Header.ProfileId = Constants.CASH;
                 Header.ClientCode = Constants.CASH;
                 Header.Channel = string.Empty;
-                Header.UniqueRef = (fundTransferType == Tools.FundTransferType.Comm) ? Constants.OrganizationCode : Constants.FT_UNIQUEREST_NSE_COM;
+                Header.UniqueRef = (fundTransferType == FundTransferType.Comm) ? Constants.OrganizationCode : Constants.FT_UNIQUEREST_NSE_COM;
 
                 FundTransfer fundTransfer = new FundTransfer();
                 fundTransfer.Header = Header;
@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.OrderReport
             try
             {
                 bool isMarketOpen = false;
-                if (fundTransferType == Tools.FundTransferType.Curr)
+                if (fundTransferType == FundTransferType.Curr)
                 {
                     isMarketOpen = (Client.GetCDSTradeStatus == Constants.TradeStatus.Open) ? true : false;
                 }
@@ -193,7 +193,7 @@ namespace Pelralix.TradeTiger.OrderReport
 
                 if (!isMarketOpen)
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("FUND TRANSFER  :  Market is not active. " + ((fundTransferType == Tools.FundTransferType.Curr) ? "Currency" : "Commodity") + " services are down currently.", "CONFIRMATION", CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show("FUND TRANSFER  :  Market is not active. " + ((fundTransferType == FundTransferType.Curr) ? "Currency" : "Commodity") + " services are down currently.", "CONFIRMATION", CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.None);
                     txtCurrToNse.Clear();
                     return;
                 }

@@ -109,7 +109,7 @@ namespace Pelralix.TradeTiger.OrderReport
                 {
                     // Unlike HeatMap, a bad row is logged and skipped, and the loop goes on with
                     // the remaining rows.
-                    GeneralEvents.EventLog(GeneralEvents.Reference, Constants.MsgConst[32311], (Constants.MsgConst[32654] + oEx.Source + Constants.MsgConst[1664] + oEx.StackTrace));
+                    GeneralEvents.Reference.EventLog(Constants.MsgConst[32311], (Constants.MsgConst[32654] + oEx.Source + Constants.MsgConst[1664] + oEx.StackTrace));
                 }
             }
             return lstMarketWatchItems;

@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception oEx)
             {
-                GeneralEvents.EventLog(GeneralEvents.Reference, this, Convert.ToString(oEx));
+                GeneralEvents.Reference.EventLog(this, Convert.ToString(oEx));
             }
         }
         #endregion

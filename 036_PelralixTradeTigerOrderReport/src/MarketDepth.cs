@@ -113,7 +113,7 @@ namespace Pelralix.TradeTiger.OrderReport
             {
                 // A missing column or a null CurrRow is logged, and null is returned, so no
                 // handler is called.
-                GeneralEvents.EventLog(GeneralEvents.Reference, Constants.MsgConst[32453], (oEx.Source + Constants.MsgConst[1664] + oEx.StackTrace));
+                GeneralEvents.Reference.EventLog(Constants.MsgConst[32453], (oEx.Source + Constants.MsgConst[1664] + oEx.StackTrace));
                 return null;
             }
         }

@@ -74,7 +74,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception oEx)
             {
-                GeneralEvents.EventLog(GeneralEvents.Reference, Constants.MsgConst[32709], (oEx.Source + Constants.MsgConst[1664] + oEx.StackTrace));
+                GeneralEvents.Reference.EventLog(Constants.MsgConst[32709], (oEx.Source + Constants.MsgConst[1664] + oEx.StackTrace));
             }
         }
 
@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger.OrderReport
             }
             catch (Exception oEx)
             {
-                GeneralEvents.EventLog(GeneralEvents.Reference, Constants.MsgConst[32788], ((oEx.Source + Constants.MsgConst[1664]) + oEx.StackTrace));
+                GeneralEvents.Reference.EventLog(Constants.MsgConst[32788], ((oEx.Source + Constants.MsgConst[1664]) + oEx.StackTrace));
             }
         }
         #endregion
