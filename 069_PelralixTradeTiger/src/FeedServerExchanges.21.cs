@@ -463,7 +463,7 @@ namespace Pelralix.TradeTiger
         /// unsubscribe send identical text, with the scrip list after the price-notification code.
         /// They differ only in the response handler and in the tranCode passed along.
         /// </summary>
-        private void SendMarketDepthRequest(TradeRequestTranCode tranCode, List<string> lstScripCode, bool liveFeed = true, int selectedOption = 0)
+        private void SendMarketDepthRequest(Constants.TradeRequestTranCode tranCode, List<string> lstScripCode, bool liveFeed = true, int selectedOption = 0)
         {
             try
             {
@@ -471,18 +471,18 @@ namespace Pelralix.TradeTiger
 
                 switch (tranCode)
                 {
-                    case TradeRequestTranCode.MarketDepth:
+                    case Constants.TradeRequestTranCode.MarketDepth:
                         builder = string.Concat(SpecialFunctionReq, CommonConstant.TransactionCodeSeperator, ServerConstants.DepthByOrderRequest,
                                                 CommonConstant.TransactionCodeSeperator + ServerConstants.SendPriceNotification + CommonConstant.TransactionCodeSeperator, GetScripList(lstScripCode));
                         CLR_CODE_RUN(false, DepthFunctionRsp, tranCode, builder);
                         break;
-                    case TradeRequestTranCode.ScripSubcribe:
-                    case TradeRequestTranCode.ScripUnSubcribe:
+                    case Constants.TradeRequestTranCode.ScripSubcribe:
+                    case Constants.TradeRequestTranCode.ScripUnSubcribe:
                         builder = string.Concat(SpecialFunctionReq, CommonConstant.TransactionCodeSeperator, ServerConstants.DepthByOrderRequest,
                                                 CommonConstant.TransactionCodeSeperator + ServerConstants.SendPriceNotification + CommonConstant.TransactionCodeSeperator, GetScripList(lstScripCode));
                         CLR_CODE_RUN(false, SpecialFunctionRsp, tranCode, builder);
                         break;
-                    case TradeRequestTranCode.GetMarketWatchStockUpdate:
+                    case Constants.TradeRequestTranCode.GetMarketWatchStockUpdate:
                         // Options 0 and 1 request a market-watch snapshot filtered by the modules
                         // the user may access. Option 2 requests the research subscription
                         // instead. Any other option sends nothing but is still logged below.

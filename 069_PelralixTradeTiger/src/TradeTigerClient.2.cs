@@ -20,6 +20,7 @@ using Pelralix.TradeTiger.Indices;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.OrderServices;
+using IOrder = Pelralix.TradeTiger.OrderServices.IOrder;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.SpanCalculator;
 using Pelralix.TradeTiger.TradeHunter;

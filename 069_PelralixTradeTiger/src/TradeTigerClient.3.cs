@@ -111,9 +111,9 @@ namespace Pelralix.TradeTiger
         {
             try
             {
-                if (UserInfo.IsModuleSubscribed(UserInfo.DicModule, eAccessModule.TENBA))
+                if (UserInfo.IsModuleSubscribed(UserInfo.DicModule, Constants.eAccessModule.TENBA))
                 {                  
-                    if (UserInfo.IsFXMasterUser(UserInfo.DicModule, eAccessModule.TENBA))
+                    if (UserInfo.IsFXMasterUser(UserInfo.DicModule, Constants.eAccessModule.TENBA))
                     {
                         LogFile.Logger.Instance.LogWrite("SubscribeModule: TradeHunter");
                        return true;
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger
         }
         #region Level Watch
 
-        private void OnOpenChartFromTHLevelWatch(Pelralix.TradeTiger.TradeHunter.THCallDetails arg1, eAccessModule arg2)
+        private void OnOpenChartFromTHLevelWatch(Pelralix.TradeTiger.TradeHunter.THCallDetails arg1, Constants.eAccessModule arg2)
         {
             try
             {

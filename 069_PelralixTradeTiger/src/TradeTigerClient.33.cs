@@ -4,6 +4,7 @@ using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.OrderServices;
+using IOrder = Pelralix.TradeTiger.OrderServices.IOrder;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.SmartSearch;
 using Pelralix.TradeTiger.SpanCalculator;

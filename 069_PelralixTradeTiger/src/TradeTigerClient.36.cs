@@ -21,6 +21,7 @@ using Pelralix.TradeTiger.MFOrder;
 using Pelralix.TradeTiger.MFOrderReport;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.OrderServices;
+using IOrder = Pelralix.TradeTiger.OrderServices.IOrder;
 using Pelralix.TradeTiger.PriceAlert;
 using Pelralix.TradeTiger.RelativeStrength;
 using Pelralix.TradeTiger.Research;

@@ -44,6 +44,7 @@ using System.Windows.Threading;
 
 using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.OrderServices;
+using IOrder = Pelralix.TradeTiger.OrderServices.IOrder;
 using Pelralix.TradeTiger.BulkOrder;
 
 using System.Windows.Controls.Primitives;

@@ -15,6 +15,7 @@ using Pelralix.TradeTiger.MarketWatch;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.OrderServices;
+using IOrder = Pelralix.TradeTiger.OrderServices.IOrder;
 using Pelralix.TradeTiger.Indices;
 using Pelralix.TradeTiger.AddScrip;
 using Pelralix.TradeTiger.DataModel;

@@ -15,56 +15,6 @@ namespace Pelralix.TradeTiger
     {
         #region OPENGRAPH_FROM
 
-        /// <summary>
-        /// Opens a chart for an option-strategy call after the view-mode check. Failures are
-        /// logged, not thrown.
-        /// </summary>
-        public void OpenXltOptionChart(XltOptCall xltoptCall, Constants.eAccessModule pType)
-        {
-            try
-            {
-                string callSegment = GetCallSegment(xltoptCall.Type);
-                string scripCode = xltoptCall.ChartCont.ToString();
-
-                // GetCallReply shows the view-mode message itself; here the method only stops.
-                if (!GetCallReply(xltoptCall.Type, callSegment))
-                    return;
-
-                // A new chart is forced when there is no recent chart to reuse, and also when Ctrl
-                // is held.
-                bool isNewGraph = Keyboard.Modifiers == ModifierKeys.Control || Constants.RecentlyOpenedGraph.IsNullOrEmpty();
-
-                if (!Constants.RecentlyOpenedGraph.IsNullOrEmpty()&&!isNewGraph)
-                {
-                    // Only runs when an existing chart will be reused, and is given that chart and
-                    // the call's name before the tab is added.
-                    ScripUtility.GetCollectionlnMaxCount(this.DicGraphCollection.GetValueOrDefault(Constants.RecentlyOpenedGraph), xltoptCall.Name);
-                }
-                GraphController.GraphAddNewTab(this, callSegment, scripCode, isNewGraph, false, false, false, pType.ToString(), null);
-
-                // Assumes the tab just added is registered as RecentlyOpenedGraph. A null result
-                // throws into the outer catch and is logged.
-                GraphContainer tempContainer = this.DicGraphCollection.GetValueOrDefault(Constants.RecentlyOpenedGraph);
-                var mode = tempContainer.Mode;
-
-                try
-                {
-                    Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() =>
-                    {
-                        SendGraphRequest(xltoptCall, pType, mode);
-                    }));
-                }
-                catch (InvalidOperationException ex)
-                {
-                    Log.Reference.AppendError("Graph.Dispatcher " + ex.ToDetailString());
-                }
-            }
-            catch (Exception ex)
-            {
-                Log.Reference.AppendError("OpenXltOptionChart " + ex.ToDetailString());
-            }
-        }
-
  /// <summary>
  /// Returns false when the segment is in view mode (after showing the message) or when the check
  /// throws. Unknown segments pass.

@@ -27,6 +27,7 @@ using Pelralix.TradeTiger.TradeTigerLayer;
 using Pelralix.TradeTiger.TraderLibrary;
 using Pelralix.TradeTiger.TS.Derivatives;
 using Pelralix.TradeTiger.TS.Equity;
+using OrderResponse = Pelralix.TradeTiger.TS.Equity.OrderResponse;
 using Pelralix.TradeTiger.TS.MutualFund;
 using Pelralix.TradeTiger.UserSettings;
 
@@ -907,7 +908,7 @@ namespace Pelralix.TradeTiger
                     NCTradeExchange.OnAdminRptOrderDetailData += new NCTExchange.OnAdminRptOrderDetailDataHandler(NCTradeExchange_OnAdminRptOrderDetailDataHandler);
                     NCTradeExchange.OnAdminRptTradeDetailData += new NCTExchange.OnAdminRptTradeDetailDataHandler(NCTradeExchange_OnAdminRptTradeDetailDataHandler);
                     NCTradeExchange.OnAdminRptFOTradeDetailData += new NCTExchange.OnAdminRptFOTradeDetailDataHandler(NCTradeExchange_OnAdminRptDataHandler);
-                    NCTradeExchange.OnBulkOrderResponse += new NCTExchange.OnBulkOrderResponseHanlder(NCTradeExchange_BulkOrder_OnBulkOrderResponse);
+                    NCTradeExchange.OnBulkOrderReponse += new NCTExchange.OnBulkOrderResponseHanlder(NCTradeExchange_BulkOrder_OnBulkOrderResponse);
                     NCTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(NCTradeExchange_OnLogger);
                     NCTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(NCTradeExchange_OnOrderTradeConfirmation);
                     NCTradeExchange.OnCCBChanged += new NCTExchange.OnCCBChangedHandler(NCTradeExchange_OnCCBChanged);
@@ -1152,7 +1153,7 @@ namespace Pelralix.TradeTiger
             {
                 BCTradeExchange = BCTExchange.GetInstance();
                 BCTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(BCTradeExchange_OnLogger);
-                BCTradeExchange.OnBulkOrderResponse += new BCTExchange.OnBulkOrderResponseHanlder(BCTradeExchange_OnBulkOrderResponse);
+                BCTradeExchange.OnBulkOrderReponse += new BCTExchange.OnBulkOrderResponseHanlder(BCTradeExchange_OnBulkOrderResponse);
                 // Here SetExCode runs after the first two subscriptions. For the other segments it
                 // runs before them.
                 BCTradeExchange.SetExCode(Constants.ExCode.BCT, ExCode.BCT, TradeTigerPath.BCTShareFilePath, true, 1);
@@ -1223,7 +1224,7 @@ namespace Pelralix.TradeTiger
                     NFTradeExchange.OnPositionAnalysisReport += new NFTExchange.OnPositionAnalysisReportHanlder(NFTradeExchange_OnPositionAnalysisReportHanlder);
                     NFTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(NFTradeExchange_OnLogger);
                     NFTradeExchange.OnReportError += new NFTExchange.OnReportErrorHanlder(NFTradeExchange_OnReportErrorHanlder);
-                    NFTradeExchange.OnBulkOrderResponse += new NFTExchange.OnBulkOrderResponseHanlder(NFTradeExchange_BulkOrder_OnBulkOrderResponse);
+                    NFTradeExchange.OnBulkOrderReponse += new NFTExchange.OnBulkOrderResponseHanlder(NFTradeExchange_BulkOrder_OnBulkOrderResponse);
                     NFTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(NFTradeExchange_OnOrderTradeConfirmation);
                     // FNO order detail data is routed to the NC admin report handler, which shares
                     // its signature.
@@ -1329,7 +1330,7 @@ namespace Pelralix.TradeTiger
                 BFTradeExchange.SetExCode(Constants.ExCode.BFT, ExCode.BFT, TradeTigerPath.BFTShareFilePath, true, 1);
                 BFTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(BFTradeExchange_OnLogger);
                 BFTradeExchange.OnReportError += new BFTExchange.OnReportErrorHanlder(BFTradeExchange_OnReportErrorHanlder);
-                BFTradeExchange.OnBulkOrderResponse += new BFTExchange.OnBulkOrderResponseHanlder(BFTradeExchange_BulkOrder_OnBulkOrderResponse);
+                BFTradeExchange.OnBulkOrderReponse += new BFTExchange.OnBulkOrderResponseHanlder(BFTradeExchange_BulkOrder_OnBulkOrderResponse);
                 BFTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(BFTradeExchange_OnOrderTradeConfirmation);
                 // BF order detail data is routed to the NC trade detail handler, which shares its
                 // signature.
@@ -1412,7 +1413,7 @@ namespace Pelralix.TradeTiger
                 NCDEXTradeExchange = NXTExchange.GetInstance();
                 NCDEXTradeExchange.SetExCode(Constants.ExCode.GEN, TradeTigerPath.GenTStartUpPath, TradeTigerPath.GenTShareFilePath, true, 1);
                 NCDEXTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(NCDEXTradeExchange_OnLogger);
-                NCDEXTradeExchange.OnBulkOrderResponse += new NXTExchange.OnBulkOrderResponseHanlder(NCDEXTradeExchange_BulkOrder_OnBulkOrderResponse);
+                NCDEXTradeExchange.OnBulkOrderReponse += new NXTExchange.OnBulkOrderResponseHanlder(NCDEXTradeExchange_BulkOrder_OnBulkOrderResponse);
                 NCDEXTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(NCDEXTradeExchange_OnOrderTradeConfirmation);
                 NCDEXTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
                 NCDEXTradeExchange.SetExchange();
@@ -1473,7 +1474,7 @@ namespace Pelralix.TradeTiger
                 MCXTradeExchange.OnLogger += new TradeExchange.OnLoggerHandler(MCXTradeExchange_OnLogger);
                 MCXTradeExchange.OnOrderDetail += new MXTExchange.OnOrderDetailHandler(MCXTradeExchange_OnOrderDetailHandler);
                 MCXTradeExchange.OnTradeReport += new MXTExchange.OnTradeReportHandler(MCXTradeExchange_OnTradeReportHandler);
-                MCXTradeExchange.OnBulkOrderResponse += new MXTExchange.OnBulkOrderResponseHanlder(MCXTradeExchange_BulkOrder_OnBulkOrderResponse);
+                MCXTradeExchange.OnBulkOrderReponse += new MXTExchange.OnBulkOrderResponseHanlder(MCXTradeExchange_BulkOrder_OnBulkOrderResponse);
                 MCXTradeExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(MCXTradeExchange_OnOrderTradeConfirmation);
                 MCXTradeExchange.OnMessengerConfirmation += new TradeExchange.OnMessengerConfirmationHandler(GenTradeExchange_OnMessengerConfirmation);
                 MCXTradeExchange.SetExchange();
@@ -1732,7 +1733,7 @@ namespace Pelralix.TradeTiger
             NCCurrTExchange = NCCurrTExchange.GetInstance();
             NCCurrTExchange.SetExCode(Constants.ExCode.NCCURRT, ExCode.NCCURRT, ExCode.NCCURRT, true, 1);
             NCCurrTExchange.OnLogger += new TradeExchange.OnLoggerHandler(NCCurrTExchange_OnLogger);
-            NCCurrTExchange.OnBulkOrderResponse += new NCCurrTExchange.OnBulkOrderResponseHanlder(NCCurrTExchange_BulkOrder_OnBulkOrderResponse);
+            NCCurrTExchange.OnBulkOrderReponse += new NCCurrTExchange.OnBulkOrderResponseHanlder(NCCurrTExchange_BulkOrder_OnBulkOrderResponse);
             NCCurrTExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(NCCurrTExchange_OnOrderTradeConfirmation);
             NCCurrTExchange.SetExchange();
         }
@@ -1781,7 +1782,7 @@ namespace Pelralix.TradeTiger
             MXCurrTExchange = MXCurrTExchange.GetInstance();
             MXCurrTExchange.SetExCode(Constants.ExCode.MXCURRT, ExCode.MXCURRT, ExCode.MXCURRT, true, 1);
             MXCurrTExchange.OnLogger += new TradeExchange.OnLoggerHandler(MXCurrTExchange_OnLogger);
-            MXCurrTExchange.OnBulkOrderResponse += new MXCurrTExchange.OnBulkOrderResponseHanlder(MXCurrTExchange_BulkOrder_OnBulkOrderResponse);
+            MXCurrTExchange.OnBulkOrderReponse += new MXCurrTExchange.OnBulkOrderResponseHanlder(MXCurrTExchange_BulkOrder_OnBulkOrderResponse);
             MXCurrTExchange.OnOrderTradeConfirmation += new TradeExchange.OnOrderTradeConfirmationHandler(MXCurrTExchange_OnOrderTradeConfirmation);
             MXCurrTExchange.SetExchange();
         }

@@ -1,0 +1,24 @@
+using FeedStructures;
+using Pelralix.TradeTiger.TraderLibrary;
+
+namespace Pelralix.TradeTiger
+{
+    /// <summary>
+    /// Feed link of the BSE derivatives segment (FeedServerExchanges.BFExchange). No piece parses a
+    /// scrip master of its own for it, so the scrip-master overrides do nothing, as GEExchange's do.
+    /// </summary>
+    public class BFExchange : FeedExchange
+    {
+        public override void ThreadProcessReserved() { }
+
+        public override void ParseScripMasterData(string[] data) { }
+
+        public override void SerializeScripMasterData(string fileName) { }
+
+        public override ScripMasterSerialize DeSerializeScripMasterData(string fileName) { return null; }
+
+        public override void ParseScripMasterDataNew(string[] data) { }
+
+        public override void ParseScripMasterDataNewByte(ScripDetails scripDetail) { }
+    }
+}
