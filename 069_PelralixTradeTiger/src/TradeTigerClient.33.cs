@@ -29,7 +29,6 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Threading;
 using static ActiproSoftware.Windows.Controls.Docking.DockSite;
-using static RawSocket.Tcp.Helper.Decoder;
 namespace Pelralix.TradeTiger
 {
     public sealed partial class TradeTigerClient

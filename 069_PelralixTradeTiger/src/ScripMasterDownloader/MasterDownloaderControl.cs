@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace Pelralix.TradeTiger.ScripMasterDownloader
+{
+    /// <summary>
+    /// The scrip-master download screen that the exchanges report their master downloads to
+    /// (TradeTigerClient.MasterDownloaderWindow).
+    /// </summary>
+    public class MasterDownloaderControl : UserControl
+    {
+    }
+}
