@@ -53,7 +53,7 @@ namespace Pelralix.TradeTiger
 
         /// <summary>
         /// ServerIP reads and writes the _checkSum field, which is the host handed to
-        /// ReconnectRequest.
+        /// CRawClient.Connect.
         /// </summary>
         public string ServerIP
         {
@@ -79,7 +79,7 @@ namespace Pelralix.TradeTiger
             {
                 // Relies on ServerIP already being set; if it is not, the connect uses the
                 // empty-string default of _checkSum.
-                var result = PrimClient.ReconnectRequest(_checkSum, _primaryPort);
+                var result = PrimClient.Connect(_checkSum, _primaryPort);
             }
             catch (Exception ex)
             {
@@ -102,13 +102,13 @@ namespace Pelralix.TradeTiger
         }
 
         /// <summary>
-        /// Has no try/catch, so any failure in ReconnectRequest reaches the caller, after the flag
+        /// Has no try/catch, so any failure in Connect reaches the caller, after the flag
         /// has already been set to true.
         /// </summary>
         internal void SecondarySocketInitialize()
         {
             IsSecondaryConnectionProcess = true;
-            var result = SecClient.ReconnectRequest(_checkSum, _secondaryPort);
+            var result = SecClient.Connect(_checkSum, _secondaryPort);
         }
 
         /// <summary>
@@ -144,8 +144,8 @@ namespace Pelralix.TradeTiger
             {
                 if (isSecondaryConnect)
                 {
-                    Helper.GetInstance().TraceLog("Socket Session Disconnected " + PrimClient.IsSocketConnected);
-                    if (PrimClient.IsSocketConnected)
+                    Helper.GetInstance().TraceLog("Socket Session Disconnected " + PrimClient.IsConnected);
+                    if (PrimClient.IsConnected)
                     {
                         GeneralMethods.SendUpdateUserAuthenticateRequest(PrimClient.CheckSum);
                         PrimClient.SendPingRequest();
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger
             {
                 // An empty request is dropped without being sent; a null one passes this check and
                 // goes on to SendPingRequest.
-                if (PrimClient.IsSocketConnected && ResponseRequest != string.Empty)
+                if (PrimClient.IsConnected && ResponseRequest != string.Empty)
                 {
                     GeneralMethods.SendUpdateUserAuthenticateRequest(PrimClient.CheckSum);
                     SendPingRequest(ResponseRequest, false);
