@@ -182,7 +182,7 @@ namespace Pelralix.TradeTiger.AdminReport
                             if (Convert.ToString(dr["TslModifyTagForGTT"]) == "N/A")
                             {
                                 CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.ShowNew(ResourceHelper.GetString("EQ_tslmsg_6") + ordType.ToString() + ResourceHelper.GetString("EQ_tslmsg_15"), ResourceHelper.GetString("EQ_CST_MBOX_Caption_01"),
-                                    CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 return null;
                             }
                         }
@@ -460,7 +460,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                Logger.LogFatal(GeneralEvents.Reference, "Error occured while replacing Order", ex.Message + "\r\n" + ex.StackTrace);
+                Logger.Logger.LogFatal(GeneralEvents.Reference, "Error occured while replacing Order", ex.Message + "\r\n" + ex.StackTrace);
                 return null;
             }
         }
@@ -488,7 +488,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                Logger.LogFatal(GeneralEvents.Reference, "Error occurs when calling ModifyCancelOrder.", ex.Message + "\r\n" + ex.StackTrace);
+                Logger.Logger.LogFatal(GeneralEvents.Reference, "Error occurs when calling ModifyCancelOrder.", ex.Message + "\r\n" + ex.StackTrace);
             }
         }
         /// <summary>
@@ -506,7 +506,7 @@ namespace Pelralix.TradeTiger.AdminReport
                 {
                     CustomMessageBox.CustomMessageBox.MessageBoxResult msgboxResult1 = CustomMessageBox.CustomMessageBox.ShowNew(message,
                         ResourceHelper.GetString("EQ_CST_MBOX_Caption_01"), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK,
-                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                        CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 
                 }
                 else
@@ -519,7 +519,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                Logger.LogFatal(GeneralEvents.Reference, "Error occurs when CheckModifyCancelSuccessfull.", ex.Message + "\r\n" + ex.StackTrace);
+                Logger.Logger.LogFatal(GeneralEvents.Reference, "Error occurs when CheckModifyCancelSuccessfull.", ex.Message + "\r\n" + ex.StackTrace);
             }
         }
 
@@ -540,7 +540,7 @@ namespace Pelralix.TradeTiger.AdminReport
             }
             catch (Exception ex)
             {
-                Logger.LogFatal(GeneralEvents.Reference, "Error occurs when btnItemClick_Click.", ex.Message + "\r\n" + ex.StackTrace);
+                Logger.Logger.LogFatal(GeneralEvents.Reference, "Error occurs when btnItemClick_Click.", ex.Message + "\r\n" + ex.StackTrace);
             }
         }
         #endregion other function

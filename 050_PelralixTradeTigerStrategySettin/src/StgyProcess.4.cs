@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Grid;
-using nspring.queuing;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.Tools;
@@ -370,7 +369,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         // appears twice. Logging, the log window update and
                                         // SaveTrades all run before SendToUser1Leg, so the trade
                                         // is recorded before it is sent.
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -414,7 +413,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     {
                                         dic1LegStgys[stgyId].StgyStatus = 2;
                                     }
-                                    Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                    Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                     ShowMessageOnLogWindow(singleOrder);
                                     SaveTrades(order1Leg, stgyId);
                                     objProcess.SendToUser1Leg(order1Leg);
@@ -464,7 +463,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -509,7 +508,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     {
                                         dic1LegStgys[stgyId].StgyStatus = 2;
                                     }
-                                    Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                    Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                     ShowMessageOnLogWindow(singleOrder);
                                     SaveTrades(order1Leg, stgyId);
                                     objProcess.SendToUser1Leg(order1Leg);
@@ -586,7 +585,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         }
                                         // The new-order log line uses Str(8531) where the
                                         // square-off lines use Str(8410).
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -629,7 +628,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     {
                                         dic1LegStgys[stgyId].StgyStatus = 2;
                                     }
-                                    Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
+                                    Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
                                     ShowMessageOnLogWindow(singleOrder);
                                     SaveTrades(order1Leg, stgyId);
                                     objProcess.SendToUser1Leg(order1Leg);
@@ -722,7 +721,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -786,7 +785,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -834,7 +833,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -875,7 +874,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                     {
                                         dic1LegStgys[stgyId].StgyStatus = 2;
                                     }
-                                    Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                    Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                     ShowMessageOnLogWindow(singleOrder);
                                     SaveTrades(order1Leg, stgyId);
                                     objProcess.SendToUser1Leg(order1Leg);
@@ -965,7 +964,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -1028,7 +1027,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -1113,7 +1112,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -1174,7 +1173,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -1223,7 +1222,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -1269,7 +1268,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8410).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -1356,7 +1355,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -1416,7 +1415,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                                         {
                                             dic1LegStgys[stgyId].StgyStatus = 2;
                                         }
-                                        Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
+                                        Logger.Logger.Instance.Info(StrategySetting.Str(932).ToString() + stgyId.ToString() + StrategySetting.Str(8531).ToString() + stgyId.ToString());
                                         ShowMessageOnLogWindow(singleOrder);
                                         SaveTrades(order1Leg, stgyId);
                                         objProcess.SendToUser1Leg(order1Leg);
@@ -1433,7 +1432,7 @@ namespace Pelralix.TradeTiger.StrategySetting
                 // the IST time. Steps already taken for an order, such as map entries, StgyStatus
                 // and saved trades, are left as they are. Nothing is rethrown, so the next update
                 // runs every check again.
-                Logger.Instance.Error(Convert.ToString(TimeHelper.NowIST()), ex);
+                Logger.Logger.Instance.Error(Convert.ToString(TimeHelper.NowIST()), ex);
             }
         }
     }
