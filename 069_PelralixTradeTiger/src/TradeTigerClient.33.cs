@@ -4,6 +4,7 @@ using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.OrderServices;
+using IOrder = Pelralix.TradeTiger.OrderServices.IOrder;
 using Pelralix.TradeTiger.ReportServices;
 using Pelralix.TradeTiger.SmartSearch;
 using Pelralix.TradeTiger.SpanCalculator;
@@ -28,7 +29,6 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Threading;
 using static ActiproSoftware.Windows.Controls.Docking.DockSite;
-using static RawSocket.Tcp.Helper.Decoder;
 namespace Pelralix.TradeTiger
 {
     public sealed partial class TradeTigerClient
