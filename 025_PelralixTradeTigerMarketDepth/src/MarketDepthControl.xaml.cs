@@ -43,7 +43,7 @@ namespace Pelralix.TradeTiger.MarketDepth
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnExceptionLog(this, ex.ToString());
+                GeneralEvents.Reference.OnExceptionLog(this, ex.ToString());
             }
         }
         #endregion
@@ -94,7 +94,7 @@ namespace Pelralix.TradeTiger.MarketDepth
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnExceptionLog(this, ex.ToString());
+                GeneralEvents.Reference.OnExceptionLog(this, ex.ToString());
             }
         }
 
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.MarketDepth
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnExceptionLog(this, ex.ToString());
+                GeneralEvents.Reference.OnExceptionLog(this, ex.ToString());
             }
         }
         /// <summary>
@@ -278,7 +278,7 @@ namespace Pelralix.TradeTiger.MarketDepth
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnExceptionLog(this, ex.ToString());
+                GeneralEvents.Reference.OnExceptionLog(this, ex.ToString());
             }
         }
         
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.MarketDepth
             }
             catch (Exception e)
             {
-                GeneralEvents.OnExceptionLog(this, e.ToString());
+                GeneralEvents.Reference.OnExceptionLog(this, e.ToString());
             }
         }
         #endregion
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.MarketDepth
             }
             catch (Exception ex)
             {
-                GeneralEvents.OnExceptionLog(this, ex.ToString());
+                GeneralEvents.Reference.OnExceptionLog(this, ex.ToString());
             }
         }
 

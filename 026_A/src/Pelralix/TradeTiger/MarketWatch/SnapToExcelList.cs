@@ -19,7 +19,6 @@ using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.CustomMessageBox;
 using static Pelralix.TradeTiger.Global.Constants;
-using static Pelralix.TradeTiger.Global.TradeTigerGlobal;
 
 
 namespace Pelralix.TradeTiger.MarketWatch
