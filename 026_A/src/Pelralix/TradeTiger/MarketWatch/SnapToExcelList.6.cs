@@ -136,7 +136,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                             }
                             catch (Exception Ex)
                             {
-                                GeneralEvents.Publish(GeneralEvents.Reference, this, Ex.Message + Environment.NewLine + Ex.StackTrace);
+                                GeneralEvents.Reference.Publish(this, Ex.Message + Environment.NewLine + Ex.StackTrace);
                             }
                         }
                     }
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.MarketWatch
                 }
                 catch (Exception Ex)
                 {
-                    GeneralEvents.Publish(GeneralEvents.Reference, this, Ex.Message + Environment.NewLine + Ex.StackTrace);
+                    GeneralEvents.Reference.Publish(this, Ex.Message + Environment.NewLine + Ex.StackTrace);
                 }
             }
 
