@@ -296,10 +296,10 @@ namespace Pelralix.TradeTiger.AddScrip
                             break;
                         case 2:
                             var cliDERIndex = tabAddScrip.Items[0] as TabItem;
-                            // Same pairing rules as tab 1, applied to the bh list.
+                            // Same pairing rules as tab 1, applied to the lvwCurrencyScrips list.
                             if (cliDERIndex != null && cliDERIndex.Visibility == Visibility.Collapsed)
                             {
-                                foreach (ScripMaster item in bh.SelectedItems)
+                                foreach (ScripMaster item in lvwCurrencyScrips.SelectedItems)
                                 {
                                     toReturnList.Add(new MarketWatchItem { Segment = "CURRENCY", Token = item.TOKEN, Symbol = item.SCRIPNAME_SYMBOL });
                                     var symbolInfo = item.SCRIPNAME_SYMBOL.Split(Convert.ToChar("_"));
@@ -346,7 +346,7 @@ namespace Pelralix.TradeTiger.AddScrip
                             }
                             else
                             {
-                                foreach (MarketWatchItem item in bh.SelectedItems)
+                                foreach (MarketWatchItem item in lvwCurrencyScrips.SelectedItems)
                                 {
                                     toReturnList.Add(item);
                                 }
@@ -357,7 +357,7 @@ namespace Pelralix.TradeTiger.AddScrip
                             // The starting value is always replaced inside the loop. SERIES_502
                             // gives NCDX and every other series gives MCXCOMM.
                             strSegment = bk.SelectedIndex == 0 ? "NCDX" : "MCXCOMM";
-                            foreach (ScripMaster item in bm.SelectedItems)
+                            foreach (ScripMaster item in lvCommodity.SelectedItems)
                             {
                                 if (item.SCRIP_SERIES == "SERIES_502")
                                 {
@@ -374,10 +374,10 @@ namespace Pelralix.TradeTiger.AddScrip
                             // Index 0 means BSE here, the reverse of tab 0. Under index 2, BE and
                             // DRVTV series choose the segment per item, and other series keep the
                             // previous value.
-                            strSegment = bs.SelectedIndex == 0 ? "BSE" : "NSE";
-                            foreach (ScripMaster item in bt.SelectedItems)
+                            strSegment = cmbExchangeBd.SelectedIndex == 0 ? "BSE" : "NSE";
+                            foreach (ScripMaster item in lvBond.SelectedItems)
                             {
-                                if (bs.SelectedIndex == 2)
+                                if (cmbExchangeBd.SelectedIndex == 2)
                                 {
                                     if (item.SCRIP_SERIES == "BE")
                                     {
@@ -393,10 +393,10 @@ namespace Pelralix.TradeTiger.AddScrip
                             break;
                         case 5:
                             // Each listed series sets its own segment. A series not in this chain
-                            // keeps the segment of the item before it, or the one from bw for the
+                            // keeps the segment of the item before it, or the one from cmbExchangeIndices for the
                             // first item.
-                            strSegment = bw.SelectedIndex == 0 ? "BSE" : "NSE";
-                            foreach (ScripMaster item in bx.SelectedItems)
+                            strSegment = cmbExchangeIndices.SelectedIndex == 0 ? "BSE" : "NSE";
+                            foreach (ScripMaster item in lvIndices.SelectedItems)
                             {
                                 if (item.SCRIP_SERIES == "BE")
                                 {

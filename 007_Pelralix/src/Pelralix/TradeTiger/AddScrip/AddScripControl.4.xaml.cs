@@ -81,11 +81,11 @@ namespace Pelralix.TradeTiger.AddScrip
 
         private void cmbExchangeCurrency_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // The exchange change enables the instrument combo and clears bh before raising the
+            // The exchange change enables the instrument combo and clears lvwCurrencyScrips before raising the
             // scrip controls event.
             cmbInstrumentCurrency.IsEnabled = true;
             L();
-            bh.ItemsSource = null;
+            lvwCurrencyScrips.ItemsSource = null;
             Events.Instance.OnAddControlsOnScrip(this, null);
         }
 

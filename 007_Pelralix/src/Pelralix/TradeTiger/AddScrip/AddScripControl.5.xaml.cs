@@ -21,7 +21,7 @@ namespace Pelralix.TradeTiger.AddScrip
             try
             {
                 // Nothing to filter until the list has been bound.
-                if (bh.ItemsSource == null) return;
+                if (lvwCurrencyScrips.ItemsSource == null) return;
 
                 IEnumerable<MarketWatchItem> items = null;
                 if (ba.SelectedIndex == 0)
@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.AddScrip
                     // Which field is matched follows the mode in ba: 0 is SymbolName, 1 is
                     // UnderLying, 2 is Symbol. Spaces are removed and case is ignored on both
                     // sides. Any other index leaves items null, which empties the list.
-                    items = (from r in (IEnumerable<MarketWatchItem>)bh.ItemsSource
+                    items = (from r in (IEnumerable<MarketWatchItem>)lvwCurrencyScrips.ItemsSource
                              where (r.SymbolName.Replace(" ", "").ToUpper().
                                 StartsWith(bg.Text.Replace(" ", "").ToUpper()))
                              orderby r.SymbolName
@@ -37,14 +37,14 @@ namespace Pelralix.TradeTiger.AddScrip
                 }
                 else if (ba.SelectedIndex == 1)
                 {
-                    items = (from r in (IEnumerable<MarketWatchItem>)bh.ItemsSource
+                    items = (from r in (IEnumerable<MarketWatchItem>)lvwCurrencyScrips.ItemsSource
                              where (PubFun.MWIupper(r.UnderLying).StartsWith(bg.Text.Replace(" ", "").ToUpper()))
                              orderby r.UnderLying
                              select r);
                 }
                 else if (ba.SelectedIndex == 2)
                 {
-                    items = (from r in (IEnumerable<MarketWatchItem>)bh.ItemsSource
+                    items = (from r in (IEnumerable<MarketWatchItem>)lvwCurrencyScrips.ItemsSource
                              where (r.Symbol.Replace(" ", "").ToUpper().
                                 StartsWith(bg.Text.Replace(" ", "").ToUpper()))
                              orderby r.Symbol
@@ -53,17 +53,17 @@ namespace Pelralix.TradeTiger.AddScrip
 
                 // The source is replaced by the filtered query, so each keystroke filters whatever
                 // the list currently shows. The query is deferred and runs when the list reads it.
-                bh.ItemsSource = items;
+                lvwCurrencyScrips.ItemsSource = items;
                 // A single match is selected at once. Any other count only unticks select-all and
                 // keeps the selection.
-                if (bh.Items.Count == 1)
+                if (lvwCurrencyScrips.Items.Count == 1)
                 {
-                    MWBase.SelectAllRecords(bh);
+                    MWBase.SelectAllRecords(lvwCurrencyScrips);
 
                 }
                 else
                 {
-                    bi.IsChecked = false;
+                    ChkSelectAllCur.IsChecked = false;
 
                 }
 
@@ -95,34 +95,34 @@ namespace Pelralix.TradeTiger.AddScrip
             try
             {
                 // With nothing selected, the select-all box is left as it is.
-                if (bh.SelectedItems.Count != 0)
+                if (lvwCurrencyScrips.SelectedItems.Count != 0)
                 {
-                    if (bh.SelectedItems.Count == bh.Items.Count)
+                    if (lvwCurrencyScrips.SelectedItems.Count == lvwCurrencyScrips.Items.Count)
                     {
                         // j marks this as a programmatic change of the select-all box, so its
                         // Checked and Unchecked handlers return instead of selecting or
                         // deselecting every row.
                         j = true;
-                        bi.IsChecked = true;
+                        ChkSelectAllCur.IsChecked = true;
                         j = false;
                     }
                     else
                     {
                         j = true;
-                        bi.IsChecked = false;
+                        ChkSelectAllCur.IsChecked = false;
                         j = false;
                     }
                 }
                 // The add button is on while any of these lists has a selection.
                 if (lvEquity.SelectedItems.Count > 0 || lvwDerivativeScrips.SelectedItems.Count > 0
-                    || bh.SelectedItems.Count > 0 || bm.SelectedItems.Count > 0
-                    || bt.SelectedItems.Count > 0)
+                    || lvwCurrencyScrips.SelectedItems.Count > 0 || lvCommodity.SelectedItems.Count > 0
+                    || lvBond.SelectedItems.Count > 0)
                 {
-                    cb.IsEnabled = true;
+                    btnAdd.IsEnabled = true;
                 }
                 else
                 {
-                    cb.IsEnabled = false;
+                    btnAdd.IsEnabled = false;
                 }
             }
             catch (ArgumentException exp)
@@ -144,7 +144,7 @@ namespace Pelralix.TradeTiger.AddScrip
             if (j)
                 return;
 
-            MWBase.DeSelectAllRecords(bh);
+            MWBase.DeSelectAllRecords(lvwCurrencyScrips);
 
 
         }
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.AddScrip
                 if (j)
                     return;
 
-                MWBase.SelectAllRecords(bh);
+                MWBase.SelectAllRecords(lvwCurrencyScrips);
             }
             catch (ArgumentException exp)
             {
@@ -192,39 +192,39 @@ namespace Pelralix.TradeTiger.AddScrip
             // search starts at two characters. The two-character test counts untrimmed text.
             if (txtScrNameBd.Text.Trim().Length == 0)
             {
-                bt.ItemsSource = null;
+                lvBond.ItemsSource = null;
             }
             if (txtScrNameBd.Text.Trim().Length > 0)
             {
                 if (txtScrNameBd.Text.Length >= 2)
                 {
-                    bt.ItemsSource = null;
-                    // Index mapping for bs: 1 is NSE, 0 is BSE, 2 is both. The bond exchange radio
+                    lvBond.ItemsSource = null;
+                    // Index mapping for cmbExchangeBd: 1 is NSE, 0 is BSE, 2 is both. The bond exchange radio
                     // handlers set the same values.
-                    if (bs.SelectedIndex == 1)//nse
+                    if (cmbExchangeBd.SelectedIndex == 1)//nse
                     {
                         // A missing master for the chosen exchange leaves the list empty, since
                         // the source was cleared just above.
                         if (p == null) return;
                         sortbyname = StartSymbolName(p);
-                        bt.ItemsSource = sortbyname;
+                        lvBond.ItemsSource = sortbyname;
                     }
-                    else if (bs.SelectedIndex == 0)//bse
+                    else if (cmbExchangeBd.SelectedIndex == 0)//bse
                     {
                         if (q == null) return;
                         sortbyname = StartSymbolName(q);
-                        bt.ItemsSource = sortbyname;
+                        lvBond.ItemsSource = sortbyname;
                     }
-                    else if (bs.SelectedIndex == 2)//both
+                    else if (cmbExchangeBd.SelectedIndex == 2)//both
                     {
                         sortbyname = CashBondStartSymbolName(p, q);
-                        bt.ItemsSource = sortbyname;
+                        lvBond.ItemsSource = sortbyname;
                     }
 
                     // A single result is selected so it can be added directly.
-                    if (bt.Items.Count == 1)
+                    if (lvBond.Items.Count == 1)
                     {
-                        bt.SelectAll();
+                        lvBond.SelectAll();
                     }
                 }
             }
@@ -242,9 +242,9 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             try
             {
-                if (bt.SelectedItems.Count != 0)
+                if (lvBond.SelectedItems.Count != 0)
                 {
-                    if (bt.SelectedItems.Count == bt.Items.Count)
+                    if (lvBond.SelectedItems.Count == lvBond.Items.Count)
                     {
                         // k plays the same role for the bond box as j does for the currency box.
                         k = true;
@@ -259,14 +259,14 @@ namespace Pelralix.TradeTiger.AddScrip
                     }
                 }
                 if (lvEquity.SelectedItems.Count > 0 || lvwDerivativeScrips.SelectedItems.Count > 0
-                    || bm.SelectedItems.Count > 0 || bt.SelectedItems.Count > 0
-                    || bx.SelectedItems.Count > 0)
+                    || lvCommodity.SelectedItems.Count > 0 || lvBond.SelectedItems.Count > 0
+                    || lvIndices.SelectedItems.Count > 0)
                 {
-                    cb.IsEnabled = true;
+                    btnAdd.IsEnabled = true;
                 }
                 else
                 {
-                    cb.IsEnabled = false;
+                    btnAdd.IsEnabled = false;
                 }
             }
             catch (InvalidOperationException exp)
@@ -286,7 +286,7 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             try
             {
-                bw.SelectedIndex = 0;
+                cmbExchangeIndices.SelectedIndex = 0;
             }
             catch (Exception exp)
             {
@@ -298,14 +298,14 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             if (k)
                 return;
-            MWBase.DeSelectAllRecords(bt);
+            MWBase.DeSelectAllRecords(lvBond);
         }
 
         private void chkSelectAllBond_Checked(object sender, RoutedEventArgs e)
         {
             if (k)
                 return;
-            MWBase.SelectAllRecords(bt);
+            MWBase.SelectAllRecords(lvBond);
         }
 
         /// <summary>
@@ -331,11 +331,11 @@ namespace Pelralix.TradeTiger.AddScrip
                 // have changed.
                 if (lvEquity.SelectedItems.Count == lvEquity.Items.Count)
                 {
-                    ak.IsChecked = true;
+                    chkSelectAllEquity.IsChecked = true;
                 }
                 else
                 {
-                    ak.IsChecked = false;
+                    chkSelectAllEquity.IsChecked = false;
                 }
             }
         }
@@ -349,11 +349,11 @@ namespace Pelralix.TradeTiger.AddScrip
                 GeneralEvents.OnInstrumentChange(this, Constants.BSE);
                 if (lvEquity.SelectedItems.Count == lvEquity.Items.Count)
                 {
-                    ak.IsChecked = true;
+                    chkSelectAllEquity.IsChecked = true;
                 }
                 else
                 {
-                    ak.IsChecked = false;
+                    chkSelectAllEquity.IsChecked = false;
                 }
             }
         }
@@ -367,11 +367,11 @@ namespace Pelralix.TradeTiger.AddScrip
                 GeneralEvents.OnInstrumentChange(this, Constants.BOTH);
                 if (lvEquity.SelectedItems.Count == lvEquity.Items.Count)
                 {
-                    ak.IsChecked = true;
+                    chkSelectAllEquity.IsChecked = true;
                 }
                 else
                 {
-                    ak.IsChecked = false;
+                    chkSelectAllEquity.IsChecked = false;
                 }
             }
         }
@@ -381,24 +381,24 @@ namespace Pelralix.TradeTiger.AddScrip
         /// </summary>
         private void ncExchBond_Checked(object sender, RoutedEventArgs e)
         {
-            if (bs != null)
+            if (cmbExchangeBd != null)
             {
-                bs.SelectedIndex = 1;
+                cmbExchangeBd.SelectedIndex = 1;
             }
         }
 
         private void bcExchBond_Checked(object sender, RoutedEventArgs e)
         {
-            if (bs != null)
+            if (cmbExchangeBd != null)
             {
-                bs.SelectedIndex = 0;
+                cmbExchangeBd.SelectedIndex = 0;
             }
         }
         private void bothExchBond_Checked(object sender, RoutedEventArgs e)
         {
-            if (bs != null)
+            if (cmbExchangeBd != null)
             {
-                bs.SelectedIndex = 2;
+                cmbExchangeBd.SelectedIndex = 2;
             }
 
         }
@@ -468,9 +468,9 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             try
             {
-                if (bx.SelectedItems.Count != 0)
+                if (lvIndices.SelectedItems.Count != 0)
                 {
-                    if (bx.SelectedItems.Count == bx.Items.Count)
+                    if (lvIndices.SelectedItems.Count == lvIndices.Items.Count)
                     {
                         // l guards the indices select-all box the same way j and k do.
                         l = true;
@@ -491,14 +491,14 @@ namespace Pelralix.TradeTiger.AddScrip
                     l = false;
                 }
                 if (lvEquity.SelectedItems.Count > 0 || lvwDerivativeScrips.SelectedItems.Count > 0
-                    || bm.SelectedItems.Count > 0 || bt.SelectedItems.Count > 0
-                    || bx.SelectedItems.Count > 0)
+                    || lvCommodity.SelectedItems.Count > 0 || lvBond.SelectedItems.Count > 0
+                    || lvIndices.SelectedItems.Count > 0)
                 {
-                    cb.IsEnabled = true;
+                    btnAdd.IsEnabled = true;
                 }
                 else
                 {
-                    cb.IsEnabled = false;
+                    btnAdd.IsEnabled = false;
                 }
 
             }
@@ -512,7 +512,7 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             if (l)
                 return;
-            MWBase.DeSelectAllRecords(bx);
+            MWBase.DeSelectAllRecords(lvIndices);
 
         }
 
@@ -520,7 +520,7 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             if (l)
                 return;
-            MWBase.SelectAllRecords(bx);
+            MWBase.SelectAllRecords(lvIndices);
         }
 
         /// <summary>
@@ -532,8 +532,8 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             try
             {
-                MWBase.DeSelectAllRecords(bx);
-                string exchange = GeneralFunctions.GetObjectAsStr(bw.SelectedItem);
+                MWBase.DeSelectAllRecords(lvIndices);
+                string exchange = GeneralFunctions.GetObjectAsStr(cmbExchangeIndices.SelectedItem);
                 // Empty text returns here and leaves the current list in place, already
                 // deselected.
                 if (string.IsNullOrEmpty(txtIndices.Text)) return;
@@ -544,42 +544,42 @@ namespace Pelralix.TradeTiger.AddScrip
                 {
                     if (exchange.EqualTo(Constants.NSE))//nse
                     {
-                        bx.ItemsSource = StartSymbolData(p);
+                        lvIndices.ItemsSource = StartSymbolData(p);
                     }
                     else if (exchange.EqualTo(Constants.BSE))//bse
                     {
-                        bx.ItemsSource = StartSymbolData(q);
+                        lvIndices.ItemsSource = StartSymbolData(q);
                     }
                     else if (exchange.EqualTo(Constants.BCS))//BCS
                     {
-                        bx.ItemsSource = StartSymbolData(r);
+                        lvIndices.ItemsSource = StartSymbolData(r);
                     }
                     else if (exchange.EqualTo(Constants.NCS))//NCS
                     {
                         // Only this exchange's results go through Distinct.
-                        bx.ItemsSource = StartSymbolData(MarketData.NRScripmaster).Distinct();
+                        lvIndices.ItemsSource = StartSymbolData(MarketData.NRScripmaster).Distinct();
                     }
 
                 }
-                if (bx.Items.Count == 1)
+                if (lvIndices.Items.Count == 1)
                 {
-                    MWBase.SelectAllRecords(bx);
+                    MWBase.SelectAllRecords(lvIndices);
                 }
                 // An entry whose trimmed, upper-cased symbol equals the typed text is selected.
                 // This is checked after the single-item select, so an exact match sets the
                 // selection whatever the count.
                 int selIndex = -1;
-                foreach (ScripMaster item in bx.Items)
+                foreach (ScripMaster item in lvIndices.Items)
                 {
                     if ((item.Symbol.Trim().ToUpper()).EqualTo(txtIndices.Text))
                     {
-                        selIndex = bx.Items.IndexOf(item);
+                        selIndex = lvIndices.Items.IndexOf(item);
                         break;
                     }
                 }
                 if (selIndex >= 0)
                 {
-                    bx.SelectedIndex = selIndex;
+                    lvIndices.SelectedIndex = selIndex;
                 }
 
             }
@@ -660,11 +660,11 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             // ItemsSource must be null before Items.Clear, because WPF throws
             // InvalidOperationException when Items is changed while ItemsSource is set.
-            bx.ItemsSource = null;
+            lvIndices.ItemsSource = null;
             // Clearing the text does not refill the list, because filling happens on KeyUp, not
             // TextChanged.
             txtIndices.Text = "";
-            bx.Items.Clear();
+            lvIndices.Items.Clear();
         }
         #endregion
 

@@ -161,9 +161,9 @@ namespace Pelralix.TradeTiger.AddScrip
         {
             // Nulling ItemsSource detaches the list. The text box is cleared as well, so the next
             // search starts empty.
-            if (bx.ItemsSource != null)
+            if (lvIndices.ItemsSource != null)
             {
-                bx.ItemsSource = null;
+                lvIndices.ItemsSource = null;
             }
             txtIndices.Text = string.Empty;
         }
@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger.AddScrip
         private void ClearCurrency()
         {
             cmbScripCurrency.ItemsSource = null;
-            bh.ItemsSource = null;
+            lvwCurrencyScrips.ItemsSource = null;
         }
 
         private void ClearDerivative()
@@ -195,9 +195,9 @@ namespace Pelralix.TradeTiger.AddScrip
 
         private void ClearBd()
         {
-            if (bm.ItemsSource != null)
+            if (lvCommodity.ItemsSource != null)
             {
-                bm.ItemsSource = null;
+                lvCommodity.ItemsSource = null;
             }
         }
 
