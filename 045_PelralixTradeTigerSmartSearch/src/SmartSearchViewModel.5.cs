@@ -24,7 +24,7 @@ namespace Pelralix.TradeTiger.SmartSearch
             // the message and returns null, even when nothing is selected.
             if (Constants.IsTerminalLocked)
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_TerminalIsLockedMessage, Resources.SmartSearch_TerminalIsLockedTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_TerminalIsLockedMessage, Resources.SmartSearch_TerminalIsLockedTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                 return null;
             }
             if (data == null)
@@ -59,7 +59,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         // warning before any row lookup.
                         if ((e == Exchange.Nsefut || e == Exchange.Nseopt) && selectedItemOfNetPosition.ClientCode == Constants.ALLCLIENT)
                         {
-                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(Resources.OD_NetPosition_F_and_O_Sqoff_Warn, Resources.OD_NetPosition_F_and_O_Sqoff_Title, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                            CustomMessageBox.CustomMessageBox.MessageBoxResult res = CustomMessageBox.CustomMessageBox.Show(Resources.OD_NetPosition_F_and_O_Sqoff_Warn, Resources.OD_NetPosition_F_and_O_Sqoff_Title, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                             return null;
                         }
                         currentRow = SSUtility.OnGetReportRow(ReportsName.NetPosition, selectedItemOfNetPosition.ExchSeg, (string.IsNullOrEmpty(selectedItemOfNetPosition.Instrument) ? string.Empty : selectedItemOfNetPosition.Instrument), (string.IsNullOrEmpty(selectedItemOfNetPosition.ClientCode) ? string.Empty : selectedItemOfNetPosition.ClientCode));
@@ -127,7 +127,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                                     // call returns null silently.
                                     if(!isConfirmed)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_NotSubscribed_Message, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_NotSubscribed_Message, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     }                                   
                                 }
                             }
@@ -135,7 +135,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             {
                                 if(!isConfirmed )
                                 {
-                                   CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_NotSubscribed_Message, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                   CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_NotSubscribed_Message, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 }                               
                             }                           
                             break;
@@ -150,14 +150,14 @@ namespace Pelralix.TradeTiger.SmartSearch
                                     // the subscribed message. It is then discarded.
                                     if (CreateOrderAfterValidate(OrderType.Modification, false, currentRow, isConfirmed) != null)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_SubscribedMessage, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_SubscribedMessage, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     }
                                 }
                                 else
                                 {
                                     if(!isConfirmed)
                                     {
-                                        CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_CancelNotSubscribed_Message, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                        CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_CancelNotSubscribed_Message, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                     }                                
                                 }
                             }
@@ -165,7 +165,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                             {
                                 if (!isConfirmed)
                                 {
-                                    CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_CancelNotSubscribed_Message, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+                                    CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.SmartSearch_CancelNotSubscribed_Message, marketControlMsg, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                                 }
                             }
                             break;
@@ -244,7 +244,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                         {
                             if(!isConfirmed)
                             {
-                                CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.Common_AfterMarketOrder, Resources.SmartSearch_InvaildOrderMessageTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);   
+                                CustomMessageBox.CustomMessageBox.MessageBoxResult cmbr = CustomMessageBox.CustomMessageBox.Show(Resources.Common_AfterMarketOrder, Resources.SmartSearch_InvaildOrderMessageTitle, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);   
                             }
                             break;
                         }

@@ -44,6 +44,7 @@ using System.Windows.Threading;
 
 using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.OrderServices;
+using IOrder = Pelralix.TradeTiger.OrderServices.IOrder;
 using Pelralix.TradeTiger.BulkOrder;
 
 using System.Windows.Controls.Primitives;
@@ -439,7 +440,7 @@ namespace Pelralix.TradeTiger
 
         private void btPlus_Agree()
         {
-            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.BTPlusIntraCheckBoxMsg, CaptionInfoMFO.ConnectionnError, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.BTPlusIntraCheckBoxMsg, CaptionInfoMFO.ConnectionnError, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
         }
 
         /// <summary>
