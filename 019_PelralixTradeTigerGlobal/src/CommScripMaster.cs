@@ -87,6 +87,17 @@ namespace Pelralix.TradeTiger.Global
 
         public CommScripMaster() { }
 
+        public string InstrumentType { get; set; }
+        public long SegmentId { get; set; }
+        public string UnderLyingSymbol { get; set; }
+        public string ISIN { get; set; }
+        public float CompanyIndexGroup { get; set; }
+        public string Indices { get; set; }
+        public float WeightageIndices { get; set; }
+        public long PriceBandHigh { get; set; }
+        public string PriceQuotation { get; set; }
+        public string PriceUnit { get; set; }
+
         public long LotSize { get; set; }
 
         public string LotType { get; set; }

@@ -444,8 +444,8 @@ namespace Pelralix.TradeTiger.Global
             AddToWatch, AdditionalPurchaseOrder, AfterMarketOrder, Buy, CancelSTP, CancelSWP, FSIPCancel, FSIPModify,
             FSIPPurchase, ISPSB, LimitOrder, Lumpsum, MarketOrder, NewOrder, None, Pause,
             PurchaseOrder, RedeemOrder, RedeemSWPOrder, Redemption, SIPCancel, SIPModify, SIPOrder, SIPPurchase,
-            SUB, SWITCH = Switch, SWP, Sell, SellMax, SellSelect, StopLossLimit, StopLossMarketOrder,
-            SwitchBetweenOrder
+            SUB, SWP, Sell, SellMax, SellSelect, StopLossLimit, StopLossMarketOrder,
+            SwitchBetweenOrder, SWITCH = Switch
         }
 
         /// <summary>

@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.Global
             ConnectionRefused = 10061,
             ConnectionResetByPeer = 10054,
             NoRouteToHost = 10065,
-            NOERROR = 10066, SOCKERRFSSERVERERROR = 10067, WSAECONNREFUSED = 10068, WSAECONNRESET = 10069, WSAEHOSTUNREACH = 10070, WSAETIMEDOUT = 10071
+            NOERROR = Success, SOCKERRFSSERVERERROR = 10067, WSAECONNREFUSED = ConnectionRefused, WSAECONNRESET = ConnectionResetByPeer, WSAEHOSTUNREACH = NoRouteToHost, WSAETIMEDOUT = RemoteHostUnReachable
  
         }
 

@@ -48,6 +48,7 @@ namespace Pelralix.TradeTiger.Global
         public static string FormatException(Exception ex) { return ex == null ? string.Empty : ex.Message + Environment.NewLine + ex.StackTrace; }
         public static string FormatExceptionMessage(Exception ex) { return ex == null ? string.Empty : ex.Message; }
         public static string FormatExceptionStackTrace(Exception ex) { return ex == null ? string.Empty : ex.StackTrace; }
+        public static string DecodeError(this Exception ex) { return FormatException(ex); }
     }
     public static class SpreadUtilities
     {
@@ -72,5 +73,32 @@ namespace Pelralix.TradeTiger.Global
     public static class LogMessage
     {
         public static void Send(params object[] args) { GeneralEvents.Reference.Info(args); }
+    }
+
+    public static class GlobalCommon
+    {
+        public static void fnWriteErrors(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class TTTrace
+    {
+        public static void Write(params object[] args) { GeneralEvents.Reference.Debug(args); }
+    }
+
+    public static class EventLogger
+    {
+        public static GeneralEvents GetRef { get { return GeneralEvents.Reference; } }
+        public static void Log(params object[] args) { GeneralEvents.Reference.Info(args); }
+        public static void ExceptionLogging(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class LogHelper
+    {
+        public static void ErrorLogger(params object[] args) { GeneralEvents.Reference.Error(args); }
+    }
+
+    public static class GlobalEvents
+    {
+        public static void AddTraceEvent(params object[] args) { GeneralEvents.Reference.Debug(args); }
     }
 }

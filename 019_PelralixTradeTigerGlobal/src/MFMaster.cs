@@ -96,7 +96,9 @@ namespace Pelralix.TradeTiger.Global
 
         public string SchemeCode { get; set; }
         public string MFCode { get; set; }
+        public string SchemeName { get; set; }
         public string MFName { get; set; }
+        public string Status { get; set; }
         public string Type { get; set; }
         public string SchemeType { get; set; }
         public string Nature { get; set; }

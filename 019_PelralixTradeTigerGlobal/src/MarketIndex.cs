@@ -248,6 +248,12 @@ namespace Pelralix.TradeTiger.Global
             set { this._code = value; }
         }
 
+        /// <summary>
+        /// The exchange of ExchangeName (NSE when the name is none of Exchange's) and the code under
+        /// the names the index lookups read.
+        /// </summary>
+        public Exchange Exchange { get { Exchange exchange; Enum.TryParse(ExchangeName, out exchange); return exchange; } }
+        public String ScripCode { get { return Code; } }
         public String ExchangeName
         {
             get { return this._exchangeName; }

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace Pelralix.TradeTiger.Global
 {
    /// <summary>
-   /// Keyed store of typed values. Lookups by an unknown name return null and sets on an unknown
-   /// name are ignored, so entries must be created through Add first.
+   /// Keyed store of typed values. Lookups by an unknown name return null; a set on an unknown
+   /// name adds the entry.
    /// </summary>
    [Serializable]
     public class Parameters
@@ -31,14 +31,12 @@ namespace Pelralix.TradeTiger.Global
             else return null;
 
         }
-        /// <summary>
-        /// Only updates an existing entry. A name not yet added is silently dropped rather than
-        /// created.
-        /// </summary>
         public void SetValue(string name, object value)
         {
             if (param.ContainsKey(name))
                 param[name].Value = value;
+            else
+                param[name] = new Param(value == null ? typeof(object) : value.GetType(), value);
 
         }
 

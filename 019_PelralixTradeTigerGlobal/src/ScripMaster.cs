@@ -126,6 +126,11 @@ namespace Pelralix.TradeTiger.Global
         }
 
         /// <summary>
+        /// The exchange under the name the masters' parsers set it by.
+        /// </summary>
+        public string ExchangeName { get { return Exchange; } set { Exchange = value; } }
+
+        /// <summary>
         /// Method to update scrip name of scripmaster object
         /// </summary>
         /// <param name="scripName">scrip name to be wriiten for the scrip code</param>

@@ -92,6 +92,7 @@ namespace Pelralix.TradeTiger.Global
     public class DFTWebResponse
     {
         public string errorCode { get; set; }
+        public string stat { get; set; }
         public string resData
         {
             set

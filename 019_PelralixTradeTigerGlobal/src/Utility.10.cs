@@ -34,6 +34,14 @@ namespace Pelralix.TradeTiger.Global
 
         public static decimal GetDecimal(this long value) { return value; }
 
+        public static string IsEmpty(this string value) { return value ?? string.Empty; }
+
+        public static bool IsNullOrEmpty(this string value) { return string.IsNullOrEmpty(value); }
+
+        public static decimal Absolute(this decimal value) { return Math.Abs(value); }
+
+        public static decimal RoundTo(this decimal value, int decimals) { return Math.Round(value, decimals); }
+
         public static string GetStringValue(this object value) { return KillNull(value).Trim(); }
 
         public static string CheckNull(object value) { return KillNull(value); }

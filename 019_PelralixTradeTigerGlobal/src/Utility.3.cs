@@ -199,7 +199,7 @@ namespace Pelralix.TradeTiger.Global
         {
             // Only daily data uses the "DWMYP" interval set. Every other data type, including
             // unlisted ones, uses "1".
-            switch (graphKey.GraphDataType)
+            switch (graphKey.DataType)
             {
                 case Constants.GraphDataType.Graph:
                     return "1";
@@ -813,7 +813,7 @@ namespace Pelralix.TradeTiger.Global
         {
             try
             {
-                Constants.OrderTradeType orderTradeType = (Constants.OrderTradeType)Enum.Parse(typeof(Constants.OrderTradeType), orderInfo.orderTradeType.ToString(), true);
+                Constants.OrderTradeType orderTradeType = (Constants.OrderTradeType)Enum.Parse(typeof(Constants.OrderTradeType), orderInfo.OrderTradeType.ToString(), true);
 
                 string orderTypeDesc = string.Empty;
                 switch (orderTradeType)
@@ -1129,6 +1129,8 @@ namespace Pelralix.TradeTiger.Global
         /// To get the MF FlexiSIP Dates.
         /// </summary>
         /// <returns>The flexible SIP.</returns>
+        private static List<string> ut = new List<string>();
+
         public static List<string> MFFlexiSipDateFormat()
         {
             try

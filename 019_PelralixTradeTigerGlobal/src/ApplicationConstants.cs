@@ -1,0 +1,60 @@
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// Constants the scrip masters read under this name; each is the Constants member of the same name.
+    /// </summary>
+    public static class ApplicationConstants
+    {
+        public const string NSECM = Constants.NSECM;
+    }
+
+    public static class GlobalMethods
+    {
+        /// <summary>
+        /// The name trimmed, with the separator the masters join names with taken out.
+        /// </summary>
+        public static string GetCleanName(string name, string separator)
+        {
+            return name == null ? null : name.Replace(separator, string.Empty).Trim();
+        }
+    }
+
+    /// <summary>
+    /// Keys and delimiters of the messenger requests (IgniteControl, Performance): key, Delimeter3,
+    /// value and Delimeter1 for each field, Delimeter0 at the end.
+    /// </summary>
+    public static class MsgrStringHandler
+    {
+        public const string Delimeter0 = "\n", Delimeter1 = "|", Delimeter3 = "=";
+        public const string LoginID = "LoginID", CustomerID = "CustomerID", Channel = "Channel", Period = "Period";
+        public const string Sender = "Sender", Subscription = "Subscription", UserType = "UserType";
+    }
+}
+
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// DFT dates are seconds after the epoch given (Constants/Utility.DFTdtPingTime).
+    /// </summary>
+    public static class FeedHelper
+    {
+        public static System.DateTime GetDate(ref System.DateTime epoch, long dftDate) { return epoch.AddSeconds(dftDate); }
+    }
+
+    public static class LPEncode
+    {
+        public static bool Sconvert_decodeDFTtoDate(string text, out System.DateTime value) { return System.DateTime.TryParse(text, out value); }
+    }
+}
+
+namespace Pelralix.TradeTiger.Global
+{
+    /// <summary>
+    /// The long names of the exchange segments as the order screens show them.
+    /// </summary>
+    public static class GlobalResources
+    {
+        public const string BSEEquity = "BSE Equity", NSEEquity = "NSE Equity", BSEDerivatives = "BSE Derivatives", NSEDerivatives = "NSE Derivatives";
+        public const string MCX = "MCX", NCDEX = "NCDEX", NSECurrency = "NSE Currency", MCXSX = "MCX-SX";
+    }
+}
