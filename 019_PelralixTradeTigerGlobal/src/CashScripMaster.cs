@@ -74,6 +74,18 @@ namespace Pelralix.TradeTiger.Global
 			}
 		}
 
+		public string ScripTypeCode { get; set; }
+
+		public string Symbol { get; set; }
+
+		public string Series { get; set; }
+
+		public string IndexList { get; set; }
+
+		public string DerivativeType { get; set; }
+
+		public string IsinCode { get; set; }
+
 		public string SurvIndCode
 		{
 			get;

@@ -5,6 +5,14 @@ namespace Pelralix.TradeTiger.Global
 	[Serializable]
 	public class CashScripMasterNew : ScripMaster
 	{
+		public string ScripTypeCode { get; set; }
+
+		public string Symbol { get; set; }
+
+		public string Series { get; set; }
+
+		public string IndexList { get; set; }
+
 		/// <summary>
 		/// Stores only the first six fields and no price tick; unlike CashScripMaster, the symbol
 		/// is not upper-cased and the index list is appended even when field 4 is empty.
