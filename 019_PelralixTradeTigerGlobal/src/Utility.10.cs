@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Security;
+using System.Net.NetworkInformation;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -33,6 +34,32 @@ namespace Pelralix.TradeTiger.Global
         public static string TrimAndUpper(this string value) { return ToTrim(value).ToUpperInvariant(); }
 
         public static decimal GetDecimal(this long value) { return value; }
+
+        /// <summary>
+        /// Joins the physical addresses of all adapters into one string, with no separator, and
+        /// trims any '-' from its ends. If there are no adapters, the second query also comes back
+        /// empty, so the result is "".
+        /// </summary>
+        public static string MacAddress()
+        {
+            try
+            {
+                NetworkInterface[] networkInterface = NetworkInterface.GetAllNetworkInterfaces();
+                IEnumerable<string> enumerable = from networkinterface in networkInterface
+                                                 select networkinterface.GetPhysicalAddress().ToString();
+
+                if (enumerable.Count() == 0)
+                {
+                    enumerable = from networkinterface in NetworkInterface.GetAllNetworkInterfaces() select networkinterface.GetPhysicalAddress().ToString();
+                }
+                return string.Join(string.Empty, enumerable).Trim('-');
+            }
+            catch (Exception ex)
+            {
+                GeneralEvents.Debugg(null, "get MacAddress - exception : " + ex.ToString());
+                return string.Empty;
+            }
+        }
 
         public static string IsEmpty(this string value) { return value ?? string.Empty; }
 

@@ -293,32 +293,6 @@ namespace Pelralix.TradeTiger.Global
         }
 
         /// <summary>
-        /// Joins the physical addresses of all adapters into one string, with no separator, and
-        /// trims any '-' from its ends. If there are no adapters, the second query also comes back
-        /// empty, so the result is "".
-        /// </summary>
-        public static string MacAddress()
-        {
-            try
-            {
-                NetworkInterface[] networkInterface = NetworkInterface.GetAllNetworkInterfaces();
-                IEnumerable<string> enumerable = from networkinterface in networkInterface
-                                                 select networkinterface.GetPhysicalAddress().ToString();
-
-                if (enumerable.Count() == 0)
-                {
-                    enumerable = from networkinterface in NetworkInterface.GetAllNetworkInterfaces() select networkinterface.GetPhysicalAddress().ToString();
-                }
-                return string.Join(string.Empty, enumerable).Trim('-');
-            }
-            catch (Exception ex)
-            {
-                GeneralEvents.Debugg(null, "get MacAddress - exception : " + ex.ToString());
-                return string.Empty;
-            }
-        }
-
-        /// <summary>
         /// Sets DftAddrress from the connection entry that matches the current ISP, then rebuilds
         /// the central service URLs from CentralHttpsaddress.
         /// </summary>

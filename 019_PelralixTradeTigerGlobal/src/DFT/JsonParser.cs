@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch(Exception ex)
             {
-                CASLog.Logger.LogWrite(CASLog.GeneralEvents.Reference, null,
+                GlobalLogger.LogWrite(GeneralEvents.Reference, null,
                     "Conversion to string failed. Due to" + ex.ToString());
                 return string.Empty;
             }
@@ -161,7 +161,7 @@ namespace Pelralix.TradeTiger.Global.DFT
             }
             catch (Exception ex)
             {
-                CASLog.Logger.LogWrite(CASLog.GeneralEvents.Reference, null, "Conversion from string to class failed. Due to" + ex.ToString());
+                GlobalLogger.LogWrite(GeneralEvents.Reference, null, "Conversion from string to class failed. Due to" + ex.ToString());
             }
             return obj;
         }
