@@ -99,5 +99,18 @@ namespace TradeTiger.Tests
             for (int i = 0; i < bytes.Length; i++) bytes[i] = Convert.ToByte(hex.Substring(i * 2, 2), 16);
             return bytes;
         }
+
+        [Fact]
+        public void AStudyParameterSetBeforeItIsAddedIsKeptAndUpdated()
+        {
+            var parameters = new Parameters();
+            parameters.SetValue("Period", 14);
+            parameters.SetValue("Period", 21);
+
+            Assert.Equal(1, parameters.Count);
+            Assert.Equal(21, parameters.GetValue("Period"));
+            Assert.Null(parameters.GetValue("Input"));
+            Assert.False(parameters.Add("Period", new Param(typeof(int), 5)));
+        }
     }
 }
