@@ -76,4 +76,19 @@ namespace Pelralix.TradeTiger.Global
             lock (CQue) CQue.Remove(this);
         }
     }
+
+    /// <summary>
+    /// The queue under the name the strategy, Amibroker and market-watch code use.
+    /// </summary>
+    public class CQueuee<T> : CQueue<T>
+    {
+    }
+
+    public static class CQueuee
+    {
+        /// <summary>
+        /// Takes the next list from a queue of lists, waiting as Dequeue waits.
+        /// </summary>
+        public static List<T> Pull<T>(CQueue<List<T>> queue) { return queue.Dequeue(); }
+    }
 }
