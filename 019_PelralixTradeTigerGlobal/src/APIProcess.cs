@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Net;
 using Newtonsoft.Json;
+using Pelralix.TradeTiger.Global.DFT;
 
 namespace Pelralix.TradeTiger.Global
 {
