@@ -117,7 +117,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception Ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
             }
         }
         /// <summary>
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception Ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
             }
         }
 
@@ -238,7 +238,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult assemblyinfoview = CustomMessageBox.CustomMessageBox.Show(StrategyConstants.SELECTPRICE, Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult assemblyinfoview = CustomMessageBox.CustomMessageBox.Show(StrategyConstants.SELECTPRICE, Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information);
                 }
                 txtExpression.Text = sbLong.ToString();
                 txtExpression1.Text = sbshort.ToString();
@@ -249,7 +249,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception Ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
             }
         }
         private void btnSubtract_Click(object sender, RoutedEventArgs e)
@@ -333,7 +333,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception Ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
             }
         }
         private void btnUndo_Click(object sender, RoutedEventArgs e)
@@ -344,7 +344,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception Ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
             }
         }
         private void btnsave_Click(object sender, RoutedEventArgs e)
@@ -353,13 +353,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             // add click with no price still counts.
             if (txtcustomstryName.Text == "")
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult assemblyinfoview = CustomMessageBox.CustomMessageBox.Show(StrategyConstants.ENTER_STRATGEYNAME, Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult assemblyinfoview = CustomMessageBox.CustomMessageBox.Show(StrategyConstants.ENTER_STRATGEYNAME, Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                 return;
 
             }
             else if (OperandStack.Count == 0)
             {
-                CustomMessageBox.CustomMessageBox.MessageBoxResult assemblyinfoview = CustomMessageBox.CustomMessageBox.Show(StrategyConstants.INCOMPLETE_STRATEGY, Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                CustomMessageBox.CustomMessageBox.MessageBoxResult assemblyinfoview = CustomMessageBox.CustomMessageBox.Show(StrategyConstants.INCOMPLETE_STRATEGY, Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                 return;
             }
             System.Windows.Forms.SaveFileDialog obj = new System.Windows.Forms.SaveFileDialog();
@@ -407,13 +407,13 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
                 }
                 else
                 {
-                    CustomMessageBox.CustomMessageBox.MessageBoxResult assemblyinfoview = CustomMessageBox.CustomMessageBox.Show(ColumnName + StrategyConstants.STRATEGY_ALREADY_EXIST, Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.Ok, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
+                    CustomMessageBox.CustomMessageBox.MessageBoxResult assemblyinfoview = CustomMessageBox.CustomMessageBox.Show(ColumnName + StrategyConstants.STRATEGY_ALREADY_EXIST, Application.Current.MainWindow, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Error);
                 }
 
             }
             catch (Exception Ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
             }
         }
         /// <summary>
@@ -436,7 +436,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (System.Runtime.Serialization.SerializationException ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), ex);
             }
             finally
             {
@@ -463,7 +463,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), ex);
             }
         }
         /// <summary>
@@ -521,7 +521,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception Ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
             }
         }
         private void cmbPrice_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -536,7 +536,7 @@ namespace Pelralix.TradeTiger.AdvanceOptionChain
             }
             catch (Exception Ex)
             {
-                Logger.LogError(Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
+                Logger.Logger.LogError(Logger.Logger.GetCurrentMethod(), new StackTrace().ToString(), Ex);
             }
         }
     }

@@ -78,7 +78,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                Logger.Instance.Fatal(StringResources.Get(147285), exception);
+                Logger.Logger.Instance.Fatal(StringResources.Get(147285), exception);
             }
         }
 
@@ -95,7 +95,7 @@ namespace Pelralix.TradeTiger
                         TradeStatusInfo.MX == Constants.TradeStatus.UnLocked &&
                         TradeStatusInfo.RM == Constants.TradeStatus.UnLocked)
                     {
-                        CustomMessageBox.CustomMessageBox.Show(StringResources.Get(142464), Constants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                        CustomMessageBox.CustomMessageBox.Show(StringResources.Get(142464), Constants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Warning, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                         return;
                     }
                 }
@@ -248,7 +248,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                Logger.Instance.Error(exception.ToString());
+                Logger.Logger.Instance.Error(exception.ToString());
                 return false;
             }
         }
@@ -266,7 +266,7 @@ namespace Pelralix.TradeTiger
                 // returns false here, so that later check is never reached with null.
                 if (!IsSelectedScripFuture(optInfo.ExchangeCode, optInfo.ScripName))
                 {
-                    CustomMessageBox.CustomMessageBox.Show(StringResources.Get(147361), Constants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+                    CustomMessageBox.CustomMessageBox.Show(StringResources.Get(147361), Constants.MessageBoxCaption, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
                     // The pn control is disabled whenever a scrip has no derivatives.
                     pn.IsEnabled = false;
                     return;
@@ -442,7 +442,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception exception)
             {
-                Logger.Instance.Error(StringResources.Get(147466) + exception.Message);
+                Logger.Logger.Instance.Error(StringResources.Get(147466) + exception.Message);
             }
         }
 

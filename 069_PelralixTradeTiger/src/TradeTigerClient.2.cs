@@ -20,6 +20,7 @@ using Pelralix.TradeTiger.Indices;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.OrderReport;
 using Pelralix.TradeTiger.OrderServices;
+using IOrder = Pelralix.TradeTiger.OrderServices.IOrder;
 using Pelralix.TradeTiger.Research;
 using Pelralix.TradeTiger.SpanCalculator;
 using Pelralix.TradeTiger.TradeHunter;
@@ -323,11 +324,11 @@ namespace Pelralix.TradeTiger
 							// message and every other module shares one.
 							if (VideoProduct == Constants.eAccessModule.XltPicks)
 							{
-								MiscRoutines.CustomMessageBox(StringTable.Get(6724), MiscRoutines.GetTranslatedString(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+								MiscRoutines.CustomMessageBox(StringTable.Get(6724), MiscRoutines.GetTranslatedString(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 							}
 							else
 							{
-								MiscRoutines.CustomMessageBox(StringTable.Get(6821), MiscRoutines.GetTranslatedString(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.Button1);
+								MiscRoutines.CustomMessageBox(StringTable.Get(6821), MiscRoutines.GetTranslatedString(), CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
 							}
 							tableView.AllowConditionalFormattingMenu = true;
 							gridControl.RestoreLayoutFromStream(memoryStream);
