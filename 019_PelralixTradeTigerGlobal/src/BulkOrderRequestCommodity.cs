@@ -2,6 +2,7 @@ using A;
 using System;
 using System.Collections.Generic;
 using System.Text;
+using StringTable = Pelralix.TradeTiger.Downloader.StringTable;
 namespace Pelralix.TradeTiger.Global
 {
 	/// <summary>

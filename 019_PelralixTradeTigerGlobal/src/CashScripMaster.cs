@@ -1,6 +1,7 @@
 using A;
 using System;
 using System.Linq;
+using StringTable = Pelralix.TradeTiger.Downloader.StringTable;
 namespace Pelralix.TradeTiger.Global
 {
 	[Serializable]

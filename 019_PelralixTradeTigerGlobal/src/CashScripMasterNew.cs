@@ -1,5 +1,6 @@
 using A;
 using System;
+using StringTable = Pelralix.TradeTiger.Downloader.StringTable;
 namespace Pelralix.TradeTiger.Global
 {
 	[Serializable]

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using StringTable = Pelralix.TradeTiger.Downloader.StringTable;
 
 namespace Pelralix.TradeTiger.Global
 {
