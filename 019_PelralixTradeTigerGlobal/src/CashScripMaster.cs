@@ -1,6 +1,7 @@
 using A;
 using System;
 using System.Linq;
+using StringTable = Pelralix.TradeTiger.Downloader.StringTable;
 namespace Pelralix.TradeTiger.Global
 {
 	[Serializable]
@@ -73,6 +74,18 @@ namespace Pelralix.TradeTiger.Global
 				return this.t_1ScripType;
 			}
 		}
+
+		public string ScripTypeCode { get; set; }
+
+		public string Symbol { get; set; }
+
+		public string Series { get; set; }
+
+		public string IndexList { get; set; }
+
+		public string DerivativeType { get; set; }
+
+		public string IsinCode { get; set; }
 
 		public string SurvIndCode
 		{

@@ -84,7 +84,7 @@ namespace Pelralix.TradeTiger.Global
             }
             catch (Exception ex)
             {
-                Logger.LogError(GeneralEvents.Reference, null, ex.ToString());
+                Logger.Logger.LogError(GeneralEvents.Reference, null, ex.ToString());
             }
         }
 
@@ -96,7 +96,9 @@ namespace Pelralix.TradeTiger.Global
 
         public string SchemeCode { get; set; }
         public string MFCode { get; set; }
+        public string SchemeName { get; set; }
         public string MFName { get; set; }
+        public string Status { get; set; }
         public string Type { get; set; }
         public string SchemeType { get; set; }
         public string Nature { get; set; }

@@ -4,12 +4,10 @@ namespace Pelralix.TradeTiger.SmartSearch
     using System;
     using System.ComponentModel;
     using System.Linq;
-    using Pelralix.TradeTiger.DataModel.Module;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Global.UAT;
     using Pelralix.TradeTiger.OrderServices;
     using Pelralix.TradeTiger.DataModel;
-    using Pelralix.TradeTiger.Tools.Cache;
     using System.Diagnostics;
     using System.Data;
     using Pelralix.TradeTiger.CustomMessageBox;
@@ -555,7 +553,7 @@ namespace Pelralix.TradeTiger.SmartSearch
                     // The constant is copied into a local because GenerateLogID takes it by ref.
                     // Constants.RAG_SMARTSEARCH_COMMAND itself is never changed.
                     int RAG_SMARTSEARCH_COMMAND = Constants.RAG_SMARTSEARCH_COMMAND;
-                    smartSearchLog.RequestID = Logger.Instance.GenerateLogID(ref RAG_SMARTSEARCH_COMMAND, Strings.SMARTSEARCH_COMMAND);
+                    smartSearchLog.RequestID = Logger.Logger.Instance.GenerateLogID(ref RAG_SMARTSEARCH_COMMAND, Strings.SMARTSEARCH_COMMAND);
                     smartSearchLog.SearchText = currentQuery.RawText;
                     smartSearchLog.IsCommanded = true;
                     // An empty command list gives an empty command name, so First never runs on an

@@ -44,6 +44,7 @@ using System.Windows.Threading;
 
 using Pelralix.TradeTiger.Links;
 using Pelralix.TradeTiger.OrderServices;
+using IOrder = Pelralix.TradeTiger.OrderServices.IOrder;
 using Pelralix.TradeTiger.BulkOrder;
 
 using System.Windows.Controls.Primitives;
@@ -82,7 +83,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
         }
 
@@ -125,7 +126,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
 
         }
@@ -138,7 +139,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + EventArgs.Empty + Logger.GetExceptionDetails(ex));
+                Logger.Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + EventArgs.Empty + Logger.Logger.GetExceptionDetails(ex));
             }
         }
 
@@ -190,7 +191,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
         }
 
@@ -202,7 +203,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
         }
 
@@ -224,12 +225,12 @@ namespace Pelralix.TradeTiger
                 }
                 else
                 {
-                    Logger.Instance.LogInfo("Browser is null");
+                    Logger.Logger.Instance.LogInfo("Browser is null");
                 }
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
         }
 
@@ -249,7 +250,7 @@ namespace Pelralix.TradeTiger
                 ToolWindowContainer toolWindowContainer = TradeTigerClient.Reference.ToolWndOrderNew.Parent as ToolWindowContainer;
                 if (toolWindowContainer == null)
                 {
-                    Logger.Instance.LogError("OrderUpperBar_OnToolWindowSize:toolWindowContainer is null");
+                    Logger.Logger.Instance.LogError("OrderUpperBar_OnToolWindowSize:toolWindowContainer is null");
                     return;
                 }
                 DockPanel topbar = toolWindowContainer.GetFirstDescendant("DP_Window_Top", toolWindowContainer) as DockPanel;
@@ -299,7 +300,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + ":" + ex.Message + "|Trace:" + ex.StackTrace);
+                Logger.Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + ":" + ex.Message + "|Trace:" + ex.StackTrace);
             }
         }
 
@@ -314,7 +315,7 @@ namespace Pelralix.TradeTiger
                 ToolWindowContainer toolWindowContainer = TradeTigerClient.Reference.ToolWndOrderNew.Parent as ToolWindowContainer;
                 if (toolWindowContainer == null)
                 {
-                    Logger.Instance.LogError("OrderUpperBar_OnToolWindowSize:toolWindowContainer is null");
+                    Logger.Logger.Instance.LogError("OrderUpperBar_OnToolWindowSize:toolWindowContainer is null");
                     return;
                 }
                 DockPanel topbar = toolWindowContainer.GetFirstDescendant("DP_Window_Top", toolWindowContainer) as DockPanel;
@@ -364,7 +365,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + ":" + ex.Message + "|Trace:" + ex.StackTrace);
+                Logger.Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + ":" + ex.Message + "|Trace:" + ex.StackTrace);
             }
         }
 
@@ -381,7 +382,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + ":" + ex.Message + "|Trace:" + ex.StackTrace);
+                Logger.Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + ":" + ex.Message + "|Trace:" + ex.StackTrace);
             }
         }
 
@@ -405,7 +406,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + "|" + Logger.GetExceptionDetails(ex));
+                Logger.Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + "|" + Logger.Logger.GetExceptionDetails(ex));
             }
         }
 
@@ -433,13 +434,13 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + ":" + ex.Message + "|Trace:" + ex.StackTrace);
+                Logger.Logger.Instance.LogError(MethodBase.GetCurrentMethod().Name + ":" + ex.Message + "|Trace:" + ex.StackTrace);
             }
         }
 
         private void btPlus_Agree()
         {
-            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.BTPlusIntraCheckBoxMsg, CaptionInfoMFO.ConnectionnError, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.OK);
+            CustomMessageBox.CustomMessageBox.MessageBoxResult result = CustomMessageBox.CustomMessageBox.Show(MessageInfo.BTPlusIntraCheckBoxMsg, CaptionInfoMFO.ConnectionnError, CustomMessageBox.CustomMessageBox.MessageBoxButton.OK, CustomMessageBox.CustomMessageBox.MessageBoxIcon.Information, CustomMessageBox.CustomMessageBox.SetButtonFocus.First);
         }
 
         /// <summary>
@@ -468,7 +469,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
         }
 
@@ -494,7 +495,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
 
         }
@@ -507,7 +508,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
         }
 
@@ -619,7 +620,7 @@ namespace Pelralix.TradeTiger
                         }
                         catch (Exception ex)
                         {
-                            Logger.Instance.LogError(ex);
+                            Logger.Logger.Instance.LogError(ex);
                         }
                     }
                     // The parent is read again because Float in the block above can move the
@@ -708,7 +709,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
         }
 
@@ -787,7 +788,7 @@ namespace Pelralix.TradeTiger
             }
             catch (Exception ex)
             {
-                Logger.Instance.LogError(ex);
+                Logger.Logger.Instance.LogError(ex);
             }
         }
         #endregion
