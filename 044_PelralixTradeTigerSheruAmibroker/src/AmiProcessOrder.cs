@@ -1,7 +1,7 @@
 using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;
-using Pelralix.TradeTiger.CalroVia;
+using Pelralix.TradeTiger.StrategySetting;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -57,7 +57,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
                 Oninfo(Msg);
         }
 
-        CQueuee<CObject> Q = new CQueuee<CObject>();
+        CQueue<CObject> Q = new CQueue<CObject>();
 
         public event Order1LegRespHandler Order1LResponse;
         public void Order1LegResp(Order1Leg objOrder, int OrderRespFlag)
@@ -67,7 +67,7 @@ namespace Pelralix.TradeTiger.SheruAmibroker
         }
 
         int _SheruOrderID = 1000;
-        CQueuee<List<OrderInfo>> scripWiseOrdersQue = new CQueuee<List<OrderInfo>>();
+        CQueue<List<OrderInfo>> scripWiseOrdersQue = new CQueue<List<OrderInfo>>();
 
         public AmiProcessOrder()
         {

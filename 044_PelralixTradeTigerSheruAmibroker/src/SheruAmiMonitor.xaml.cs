@@ -1,7 +1,5 @@
-using Pelralix.StoreKhan.ViewModels;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;
-using SheruAmibroker.AmiTradeLog;
 using Pelralix.TradeTiger.CustomMessageBox;
 using System;
 using System.Collections.Generic;
@@ -18,8 +16,6 @@ using System.Windows.Input;
 using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.OrderServices;
 using DevExpress.Xpf.Bars;
-using SheruAmibroker.AflMaintenance;
-using SheruAmibroker;
 using System.IO;
 using Pelralix.TradeTiger.Data;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.Utilities;
 using Pelralix.TradeTiger.StrategyRepository.Models;
 using Pelralix.TradeTiger.StrategyRepository.Views;
 

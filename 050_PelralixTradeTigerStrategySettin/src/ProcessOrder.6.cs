@@ -3,7 +3,6 @@ namespace Pelralix.TradeTiger.StrategySetting
     using Pelralix.TradeTiger.DataModel;
     using Pelralix.TradeTiger.Global;
     using Pelralix.TradeTiger.Order;
-    using Pelralix.TradeTiger.Tools.TTLogger;
     using Pelralix.TradeTiger.TradeTigerLayer;
     using System;
     using System.Reflection;

@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.StrategySetting
   /// Turns a single-leg strategy order into the OrderInfo request sent to the terminal. The three
   /// builders differ only in order type and in how instrument name and expiry are read.
   /// </summary>
-  public class ProcessOrder
+  public partial class ProcessOrder
     {
        /// <summary>
        /// Builds a normal (N) order. This method never returns null. If any step throws, the partly

@@ -3,12 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Sockets;
 using DevExpress.Xpf.Grid;
-using System.ServiceProcess;
 using System.Threading;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.DataModel;
 using System.Reflection;
-using NarenBook;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.TradeTigerLayer;
 
@@ -106,7 +104,7 @@ namespace Pelralix.TradeTiger.StrategySetting
         /// Producer side is OrderResp, called from the parsers below. The only consumer is
         /// ProcessAll on threadProcessAll.
         /// </summary>
-        CQueuee<CObject> qObjectsResp = new CQueuee<CObject>();
+        CQueue<CObject> qObjectsResp = new CQueue<CObject>();
         Thread threadProcessAll = null;
 
         /// <summary>

@@ -4,7 +4,6 @@ namespace Pelralix.TradeTiger.StrategySetting
     using System.Reflection;
     using Pelralix.TradeTiger.DataModel;
     using Pelralix.TradeTiger.Global;
-    using Pelralix.TradeTiger.StrategySetting.Global;
 
 
     public partial class StgyProcess

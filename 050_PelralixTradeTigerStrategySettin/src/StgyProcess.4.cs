@@ -3,7 +3,6 @@ using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Order;
 using Pelralix.TradeTiger.Tools;
 using Pelralix.TradeTiger.TradeTigerLayer;
-using Pelralix.TradeTiger.TradeTigerLayer.Classes;
 using System;
 using System.Collections.Concurrent;
 using System.Linq;

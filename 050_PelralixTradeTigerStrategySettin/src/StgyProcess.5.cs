@@ -1,12 +1,8 @@
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Order;
-using Pelralix.TradeTiger.StrategySetting.NonBrokerWiseModel;
-using Pelralix.TradeTiger.TradeTigerLayer.DataModel;
 using System;
 using System.Reflection;
-using Tt.Global;
-using Tt.TimeServer;
 
 namespace Pelralix.TradeTiger.StrategySetting
 {

@@ -17,11 +17,11 @@ namespace Pelralix.TradeTiger.StrategySetting
         /// Tokens whose depth has just been stored, waiting to be checked against paired
         /// strategies.
         /// </summary>
-        public CQueuee<int> QueueFeedT1 = new CQueuee<int>();
+        public CQueue<int> QueueFeedT1 = new CQueue<int>();
         /// <summary>
         /// Raw depth updates waiting for ProcessDepth.
         /// </summary>
-        public CQueuee<DepthVO> QueueFeedT2 = new CQueuee<DepthVO>();
+        public CQueue<DepthVO> QueueFeedT2 = new CQueue<DepthVO>();
         public Dictionary<int, SingleOrder> dic1LegStgys = new Dictionary<int, SingleOrder>();
 
         public Dictionary<long, PairOrder> dic2LegStgys = new Dictionary<long, PairOrder>();

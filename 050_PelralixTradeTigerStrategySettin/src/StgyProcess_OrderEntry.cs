@@ -1,7 +1,5 @@
 using Pelralix.TradeTiger.DataModel;
-using Pelralix.TradeTiger.DataModel.Order;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Order.Order2L;
 using Pelralix.TradeTiger.TradeTigerLayer;
 using System;
 using System.Collections.Generic;

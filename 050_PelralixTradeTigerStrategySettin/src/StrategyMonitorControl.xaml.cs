@@ -1,12 +1,7 @@
 using DevExpress.Xpf.Grid;
-using Pelralix.Api.TradeTigerWrapper.CommonUtilities;
-using Pelralix.TradeTiger.Application;
 using Pelralix.TradeTiger.Global;
-using Pelralix.TradeTiger.Global.StgyProc.Global;
 using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.Order;
-using Pelralix.TradeTiger.Settings;
-using StgyProcess;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -21,7 +16,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Persist = Pelralix.TradeTiger.Settings.Persist;
 
 namespace Pelralix.TradeTiger.StrategySetting
 {

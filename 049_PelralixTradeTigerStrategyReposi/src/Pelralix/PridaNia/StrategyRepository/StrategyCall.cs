@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Pelralix.PridaNia.Global;
-using Pelralix.PridaNia.StrategyRepository.Views;
 
 namespace Pelralix.PridaNia.StrategyRepository
 {
