@@ -12,8 +12,6 @@ using DevExpress.Xpf.Grid;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Global.UAT;
 using Pelralix.TradeTiger.StrategyRepository.Views;
-using Pelralix.TradeTiger.StrategyRepository.DataModel;
-using Pelralix.TradeTiger.StrategyRepository.Services;
 using System.Windows.Threading;
 using System.Linq;
 using System.Globalization;

@@ -8,7 +8,7 @@ using System.Windows.Input;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
-using Pelralix.TradeTiger.UserControls;
+using WPFTaskBar_Library;
 using System.Linq;
 using Utility = Pelralix.TradeTiger.Global.Utility;
 

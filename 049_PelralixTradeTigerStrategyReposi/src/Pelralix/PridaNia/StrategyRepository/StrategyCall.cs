@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Pelralix.PridaNia.Global;
+using Pelralix.TradeTiger.StockBoard;
 
 namespace Pelralix.PridaNia.StrategyRepository
 {
