@@ -241,7 +241,7 @@ namespace Pelralix.TradeTiger.StrategySetting
         /// Writes one info line for a two-leg order response. It is private, so it is only called
         /// from within ProcessOrder.
         /// </summary>
-        private void LogOrderResp2Leg(OrderResp2Leg objOrder)
+        private void LogOrderResp2Leg(Global.OrderResp2Leg objOrder)
         {
             try
             {
