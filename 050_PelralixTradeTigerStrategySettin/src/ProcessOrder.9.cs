@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             catch (Exception ex)
             {
                 // Errors are only logged; the caller still gets the order built so far.
-                Utilities.Utility.Logger.AddLog(utils.GetUserInformation(), utils.GetModuleInfo().ToString(), ex);
+                LogException(ex, "InitializeOrder");
             }
 
             #endregion
@@ -338,7 +338,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                Utilities.Utility.Logger.AddLog(utils.GetUserInformation(), utils.GetModuleInfo().ToString(), ex);
+                LogException(ex, "OrderAction");
                 // An empty string is returned on any failure, so the caller cannot tell a failure
                 // from a skipped product type.
                 return "";
@@ -384,7 +384,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             }
             catch (Exception ex)
             {
-                Utilities.Utility.Logger.AddLog(utils.GetUserInformation(), utils.GetModuleInfo().ToString(), ex);
+                LogException(ex, "OrderAction");
                 return "";
             }
 
@@ -443,7 +443,7 @@ namespace Pelralix.TradeTiger.StrategySetting
             catch (Exception ex)
             {
                 // A failure while building or writing the line is logged and not rethrown.
-                Utilities.Utility.Logger.AddLog(utils.GetUserInformation(), utils.GetModuleInfo().ToString(), ex);
+                LogException(ex, "Log1LOrder");
             }
 
 
