@@ -168,6 +168,11 @@ namespace Pelralix.TradeTiger.StrategySetting
 		/// </summary>
 		public string ErrorCode;
 
+		// The order's own id in the engine, and the versions of its reversal and hedge legs sent.
+		public int SheruID { get; set; }
+		public int ActvVersion { get; set; }
+		public int HdggVersion { get; set; }
+
 		/// <summary>
 		/// The property names, including the underscores and the "is" prefixes, are the public
 		/// surface other code binds to by name, so renaming one can break bindings that refer to it
