@@ -2,7 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Pelralix.PridaNia.Global;
-using Pelralix.PridaNia.StrategyRepository.Views;
+using Pelralix.TradeTiger.StockBoard;
+using Pelralix.TradeTiger.Global;
 
 namespace Pelralix.PridaNia.StrategyRepository
 {
