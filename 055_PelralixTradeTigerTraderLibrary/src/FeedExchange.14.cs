@@ -6,9 +6,6 @@ using System.Threading;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using System.Collections.ObjectModel;
-using Pelralix.TradeTiger.Data.Property_File;
-using Pelralix.TradeTiger.Global.Global_Utility;
-using Pelralix.TradeTiger.Data.Localdatabase;
 
 namespace Pelralix.TradeTiger.TraderLibrary
 {

@@ -2,7 +2,6 @@ using Pelralix.TradeTiger.Global;
 using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.DataModel;
 using FeedStructures;
-using Pelralix.TradeTiger.ScripMasterDownloader;
 using Pelralix.TradeTiger.Tools;
 using System;
 using System.Collections.Generic;
