@@ -2,6 +2,7 @@ using System;
 
 using Pelralix.TradeTiger.Global;
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.DataModel
 {

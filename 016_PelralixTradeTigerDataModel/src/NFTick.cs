@@ -1,6 +1,7 @@
 using System;
 
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.Links;
 

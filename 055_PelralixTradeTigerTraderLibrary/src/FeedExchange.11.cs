@@ -1,6 +1,7 @@
 namespace Pelralix.TradeTiger.TraderLibrary
 {
 	using FeedStructures;
+	using Constants = Pelralix.TradeTiger.Global.Constants;
 	using Pelralix.TradeTiger.Global;
 	using System;
 	using System.Collections.Generic;

@@ -6,6 +6,7 @@ using Pelralix.TradeTiger.DataModel;
 using System.Threading;
 using System.Windows;
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 using System.Net.Sockets;
 using System.Collections.Concurrent;
 

@@ -2,6 +2,7 @@ using Pelralix.TradeTiger.Global;
 using static Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.DataModel;
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 using Pelralix.TradeTiger.Tools;
 using System;
 using System.Collections.Generic;

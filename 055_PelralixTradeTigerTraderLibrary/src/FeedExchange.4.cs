@@ -6,6 +6,7 @@ using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.DataModel;
 using static Pelralix.TradeTiger.Global.Constants.RequestTranCode;
 using FeedStructures;
+using Constants = Pelralix.TradeTiger.Global.Constants;
 
 namespace Pelralix.TradeTiger.TraderLibrary
 {

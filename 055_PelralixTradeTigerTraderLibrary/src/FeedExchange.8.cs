@@ -1,6 +1,7 @@
 namespace Pelralix.TradeTiger.TraderLibrary
 {
     using FeedStructures;
+    using Constants = Pelralix.TradeTiger.Global.Constants;
     using System;
     using System.Collections.Generic;
     using Pelralix.TradeTiger.DataModel;
