@@ -351,15 +351,15 @@ using Pelralix.TradeTiger.Global;
         private void InitMainWorkThreads(int threadCount)
         {
             // The same threadCount is used for both the work-thread set and the parser-thread set.
-            this.InitWorkThreads(ref this.workThreads, "WO", threadCount);
-            this.InitWorkThreads(ref parserThreads, "Parser", threadCount);
+            this.InitializeThreads(ref this.workThreads, "WO", threadCount);
+            this.InitializeThreads(ref parserThreads, "Parser", threadCount);
         }
 
         private void StartMainWorkThreads()
         {
             // Work threads are started before parser threads. Stop follows the same order.
-            this.StartMainWorkThreads(this.workThreads);
-            this.StartMainWorkThreads(this.parserThreads);
+            this.StartThreads(this.workThreads);
+            this.StartThreads(this.parserThreads);
         }
 
         private void StopMainWorkThreads()
