@@ -22,15 +22,15 @@ namespace Pelralix.TradeTiger.Global
                 // Each segment is accepted under either of two exchange codes, and both map to the
                 // same scrip master.
                 if (exchange == StringTable.Get(9347) || exchange == StringTable.Get(20480))
-                    return MarketData.NFScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, OptionType = e.OptionType }).OrderBy(e => e.StrikePrice).ToList();
+                    return MarketData.NFScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, FutOption = e.OptionType }).OrderBy(e => e.StrikePrice).ToList();
                 if (exchange == StringTable.Get(9352) || exchange == StringTable.Get(20498))
-                    return MarketData.BFScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, OptionType = e.OptionType }).OrderBy(e => e.StrikePrice).ToList();
+                    return MarketData.BFScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, FutOption = e.OptionType }).OrderBy(e => e.StrikePrice).ToList();
                 if (exchange == StringTable.Get(8799) || exchange == StringTable.Get(20527))
-                    return MarketData.NRScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, OptionType = e.OptionType }).OrderBy(e => e.StrikePrice).ToList();
+                    return MarketData.NRScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, FutOption = e.OptionType }).OrderBy(e => e.StrikePrice).ToList();
                 if (exchange == StringTable.Get(8804) || exchange == StringTable.Get(20542))
-                    return MarketData.RMScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, OptionType = e.OptionType }).OrderBy(e => e.StrikePrice).ToList();
+                    return MarketData.RMScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, FutOption = e.OptionType }).OrderBy(e => e.StrikePrice).ToList();
                 if (exchange == StringTable.Get(9357) || exchange == StringTable.Get(20509))
-                    return MarketData.MXScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, OptionType = e.OptionType }).OrderBy(e => e.StrikePrice).ToList();
+                    return MarketData.MXScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, FutOption = e.FutOption }).OrderBy(e => e.StrikePrice).ToList();
                 return new List<StrikePriceDetails>();
             }
             catch (Exception ex)
@@ -51,15 +51,15 @@ namespace Pelralix.TradeTiger.Global
             {
                 List<StrikePriceDetails> dataSource;
                 if (exchange == StringTable.Get(9347) || exchange == StringTable.Get(20480))
-                    dataSource = MarketData.NFScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, OptionType = e.OptionType }).OrderBy(e => e.StrikePrice).ToList();
+                    dataSource = MarketData.NFScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, FutOption = e.OptionType }).OrderBy(e => e.StrikePrice).ToList();
                 else if (exchange == StringTable.Get(9352) || exchange == StringTable.Get(20498))
-                    dataSource = MarketData.BFScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, OptionType = e.OptionType }).OrderBy(e => e.StrikePrice).ToList();
+                    dataSource = MarketData.BFScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, FutOption = e.OptionType }).OrderBy(e => e.StrikePrice).ToList();
                 else if (exchange == StringTable.Get(8799) || exchange == StringTable.Get(20527))
-                    dataSource = MarketData.NRScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, OptionType = e.OptionType }).OrderBy(e => e.StrikePrice).ToList();
+                    dataSource = MarketData.NRScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, FutOption = e.OptionType }).OrderBy(e => e.StrikePrice).ToList();
                 else if (exchange == StringTable.Get(8804) || exchange == StringTable.Get(20542))
-                    dataSource = MarketData.RMScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, OptionType = e.OptionType }).OrderBy(e => e.StrikePrice).ToList();
+                    dataSource = MarketData.RMScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, FutOption = e.OptionType }).OrderBy(e => e.StrikePrice).ToList();
                 else if (exchange == StringTable.Get(9357) || exchange == StringTable.Get(20509))
-                    dataSource = MarketData.MXScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, OptionType = e.OptionType }).OrderBy(e => e.StrikePrice).ToList();
+                    dataSource = MarketData.MXScripmaster.Values.ToList().Where(e => e.Name == symbol && e.ExpiryDate == expiry).Select(e => new StrikePriceDetails { ScripCode = e.ScripCode, StrikePrice = e.StrikePrice, FutOption = e.FutOption }).OrderBy(e => e.StrikePrice).ToList();
                 else
                     return null;
                 // When no scrips match, the method falls through and returns null, not an empty
