@@ -31,7 +31,6 @@ namespace Pelralix.TradeTiger.WpfChart
     using Pelralix.TradeTiger.WpfChart.StockBar;
     using Pelralix.TradeTiger.WpfChart.Bar;
     using Pelralix.TradeTiger.DataModel;
-    using ActiproSoftware.Windows.Docking;
     using Pelralix.TradeTiger.WpfChart.Factory;
 
     public partial class ChartContainer : UserControl, System.Windows.Markup.IComponentConnector

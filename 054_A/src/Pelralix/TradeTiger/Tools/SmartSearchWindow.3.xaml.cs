@@ -11,7 +11,6 @@ using Pelralix.TradeTiger.CustomMessageBox;
 using Pelralix.TradeTiger.DataModel;
 using Pelralix.TradeTiger.Global;
 using Pelralix.TradeTiger.OrderServices;
-using DevExpress.Xpf.Utils;
 
 namespace Pelralix.TradeTiger.Tools
 {
