@@ -46,6 +46,7 @@ namespace Pelralix.TradeTiger.Global
         public static void LogMessage(params object[] args) { GeneralEvents.Reference.Info(args); }
         public static void WriteLog(params object[] args) { GeneralEvents.Reference.Info(args); }
         public static string FormatException(Exception ex) { return ex == null ? string.Empty : ex.Message + Environment.NewLine + ex.StackTrace; }
+        public static string GetFullException(this Exception ex) { return FormatException(ex); }
         public static string FormatExceptionMessage(Exception ex) { return ex == null ? string.Empty : ex.Message; }
         public static string FormatExceptionStackTrace(Exception ex) { return ex == null ? string.Empty : ex.StackTrace; }
         public static string DecodeError(this Exception ex) { return FormatException(ex); }
