@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Linq;
 using A;
 using Pelralix.TradeTiger.Global;
+using GalaSoft.MvvmLight.Command;
 
 #endregion
 
