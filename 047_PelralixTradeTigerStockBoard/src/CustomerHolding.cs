@@ -52,7 +52,7 @@ namespace Pelralix.TradeTiger.StockBoard
     public class SaveStockViewLayout
     {
         public int ScripCode { get; set; }
-        public int Option { get; set; }
+        public string Option { get; set; }
         public eCompanyTab eTabSelected { get; set; }
     }
 

@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.StockBoard
 		public void OnNotifyPropertyChanged()
 		{
 			// The refresh is raised only while the fundamental view tab is current.
-			if(IFN.A().fh == eCompanyTab.FundamentalView)
+			if(IFN.A().CurrentCompanyTab == eCompanyTab.FundamentalView)
 			{
 				RCN.A(this, GCN.A(4293));
 			}

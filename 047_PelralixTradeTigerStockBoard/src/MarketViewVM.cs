@@ -29,7 +29,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             // Notifications fire only while the market view tab is current, so other tabs don't
             // trigger these recomputations.
-            if (IFN.A().fh == eCompanyTab.MarketView)
+            if (IFN.A().CurrentCompanyTab == eCompanyTab.MarketView)
             {
 				this.OnPropertyChanged(GCN.A(4038));
 				this.OnPropertyChanged(GCN.A(4061));

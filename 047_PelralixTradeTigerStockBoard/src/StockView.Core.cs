@@ -23,7 +23,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 long deltaMaxExchangeTime = 0;
                 long deltaMaxSeq = 0;
 
-                lock (ey)
+                lock (_scripdetails)
                 {
                     for (int index = 0; index < data.Count; index++)
                     {
@@ -36,7 +36,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         scripCode = Utility.ConvertStringToString(stockViewScripDetailsSplit[0]);
                        byte IndicatorIsUpdate = Utility.ConvertStringToByte(stockViewScripDetailsSplit[7]);
                         var exchangTime = Utility.ConvertStringToLong(stockViewScripDetailsSplit[6]);
-                       stockviewScripDetil = ey.FirstOrDefault(x => x.ScripCode == scripCode);
+                       stockviewScripDetil = _scripdetails.FirstOrDefault(x => x.ScripCode == scripCode);
                         // An indicator above zero inserts or updates the scrip. Zero removes it.
                         if (IndicatorIsUpdate > 0)
                         {
@@ -55,7 +55,7 @@ namespace Pelralix.TradeTiger.StockBoard
                             stockviewScripDetil.DayClose = Utility.ConvertStringToDouble(stockViewScripDetailsSplit[5]);
                             stockviewScripDetil.ExchangeTimeLong = exchangTime;
                             stockviewScripDetil.IndicatorIsUpdate = IndicatorIsUpdate;
-                            ey.MarketWatchPrice(stockviewScripDetil);
+                            _scripdetails.MarketWatchPrice(stockviewScripDetil);
                             // This tracks the latest exchange time among updated rows only.
                             if (exchangTime > deltaMaxExchangeTime)
                             {
@@ -73,7 +73,7 @@ namespace Pelralix.TradeTiger.StockBoard
                             if (stockviewScripDetil != null)
                             {
                                 // Invoke is synchronous and runs on the UI thread while this
-                                // thread still holds the lock on ey. Code reached from the
+                                // thread still holds the lock on _scripdetails. Code reached from the
                                 // deletion must not wait on a thread that needs this lock. Because
                                 // the call blocks until it finishes, the lambda sees the item
                                 // found in this same iteration.
@@ -86,12 +86,12 @@ namespace Pelralix.TradeTiger.StockBoard
                     }
                     // When the newest deletion time is later than the newest update time, the
                     // first item is stamped with it, so the stored time also covers deletions. For
-                    // example, updates at 100 and 150 and a deletion at 170 give ey[0] an
+                    // example, updates at 100 and 150 and a deletion at 170 give _scripdetails[0] an
                     // ExchangeTimeLong of 170. With updates only, or with later updates, nothing
                     // is stamped here.
                     if (deltaMaxSeq > deltaMaxExchangeTime)
                     {
-                        ey[0].ExchangeTimeLong = deltaMaxSeq;
+                        _scripdetails[0].ExchangeTimeLong = deltaMaxSeq;
                     }
                 }
                 // The count logged is the number of input lines, not the number of rows applied.
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 }
 
                 // Saving happens after the lock is released, and its result is not checked.
-                bool save = Serializer.Serialize<StockViewScripDetails>(ey, Serializer.ApplicationPath + @"\StockView sceripDetail UnaAddData.xml");
+                bool save = Serializer.Serialize<StockViewScripDetails>(_scripdetails, Serializer.ApplicationPath + @"\StockView sceripDetail UnaAddData.xml");
             }
             catch (Exception exception)
             {
@@ -140,7 +140,7 @@ namespace Pelralix.TradeTiger.StockBoard
                                     stockViewDashboard.Exchange = item.Exchange;
                                     // The restricted flag is set only when a dashboard is created,
                                     // never on later updates.
-                                    if (fa.Contains(item.ScripCode))
+                                    if (_scripListForNews.Contains(item.ScripCode))
                                     {
                                         stockViewDashboard.IsScripRestricted = true;
                                     }
@@ -200,7 +200,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         StockViewDashBoard stockViewDashboards = item;
                         // The alert comes from the first holding with the same scrip code. When
                         // nothing matches, FirstOrDefault yields null before the conversion.
-                        IEnumerable<ScripHolding> result = fb.Where(x => x.ScripCode == stockViewDashboards.ScripCode);
+                        IEnumerable<ScripHolding> result = _customerScripHolding.Where(x => x.ScripCode == stockViewDashboards.ScripCode);
                         stockViewDashboards.ScripHoldingAlert = Utility.ConvertStringToString(result.Select(x => x.Alert).FirstOrDefault());
                     }
                 }
@@ -477,9 +477,9 @@ namespace Pelralix.TradeTiger.StockBoard
                                     isToNotify = true;
                                     // A holding is added only when none exists yet, which avoids
                                     // duplicates within the batch and across batches.
-                                    if (!fb.Any(p => p.TickerSymbol == newsViewToNotify.Symbol))
+                                    if (!_customerScripHolding.Any(p => p.TickerSymbol == newsViewToNotify.Symbol))
                                     {
-                                        fb.Add(new ScripHolding()
+                                        _customerScripHolding.Add(new ScripHolding()
                                         {
                                             Source = Constants.NSE,
                                             TickerSymbol = Utility.ConvertIntToInt(newsViewToNotify.ScripCode),

@@ -20,22 +20,22 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 // The holding list is rebuilt from scratch on every call, so the FirstOrDefault
                 // lookup below only finds entries added earlier in this same pass.
-                fb.Clear();
+                _customerScripHolding.Clear();
 
-                lock (fb)
+                lock (_customerScripHolding)
                 {
                     // Each incoming holding also updates the per-customer totals through
                     // SetTotalCustomerHolding, so it runs once per element of data.
                     foreach (JasonScripHolding jScripHolding in data)
                     {
-                        ScripHolding scripHolding = fb.FirstOrDefault(c => c.ScripCode == jScripHolding.ScripCode) ?? new ScripHolding();
+                        ScripHolding scripHolding = _customerScripHolding.FirstOrDefault(c => c.ScripCode == jScripHolding.ScripCode) ?? new ScripHolding();
 
                         scripHolding.InProfitLossPrice = jScripHolding.InProfitLossPrice;
                         scripHolding.OutProfitLossPrice = jScripHolding.OutProfitLossPrice;
                         scripHolding.InPendingPositions = jScripHolding.InPendingPositions;
                         scripHolding.OutPendingPositions = jScripHolding.OutPendingPositions;
 
-                        fb.Add(scripHolding);
+                        _customerScripHolding.Add(scripHolding);
 
                         SetTotalCustomerHolding(jScripHolding);
                     }
@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // The dashboard folder is cleared before the new snapshot is written, so only the
                 // files from this pass are left there.
                 ClearAdminDashBoard(directory);
-                Serializer.Serialize(fb,
+                Serializer.Serialize(_customerScripHolding,
                     Path.Combine(adminReportFolderPath, filePath));
 
                 // save it to json in admin report folder
@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 // When no counts exist the dashboard rows keep their previous values instead of
                 // being reset.
-                if (fc.Count > 0)
+                if (NetPositionCount.Count > 0)
                 {
                     lock (el)
                     {
@@ -156,7 +156,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         {
                             // A dashboard scrip with no matching count gets 0, because
                             // FirstOrDefault on an int sequence returns 0.
-                            stockDashboard.NetPositionCount = fc
+                            stockDashboard.NetPositionCount = NetPositionCount
                                 .Where(c => c.ScripCode == stockDashboard.ScripCode).Select(c => c.Count)
                                 .FirstOrDefault();
                         }
@@ -181,7 +181,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     // Counts are rebuilt from nothing on every call, so they reflect only this
                     // response.
-                    fc.Clear();
+                    NetPositionCount.Clear();
                     
                     // The loop starts at index 1, so the first element of the response is never
                     // counted.
@@ -193,10 +193,10 @@ namespace Pelralix.TradeTiger.StockBoard
                          // Field 3 of each record is the key the count is grouped by. For example,
                          // three records sharing the same field 3 value give a Count of 3.
                          userId = ((object[])dataNetPosition[intCounter].Records)[3].Value();
-                        var netPosition = fc.FirstOrDefault(c => c.ScripCode == userId);
+                        var netPosition = NetPositionCount.FirstOrDefault(c => c.ScripCode == userId);
                         if (netPosition == null)
                         {
-                            fc.Add(new NetPositionCount() {ScripCode = userId, Count = 1});
+                            NetPositionCount.Add(new NetPositionCount() {ScripCode = userId, Count = 1});
                         }
                         else
                         {
@@ -204,7 +204,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         }
                     }
 
-                    if (fc.Count > 0)
+                    if (NetPositionCount.Count > 0)
                         UpdateDashBoardNetPositionCount();
 
                     // The count-only path stops here and leaves the net position table and the

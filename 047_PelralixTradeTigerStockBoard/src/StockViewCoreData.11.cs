@@ -110,7 +110,7 @@ namespace Pelralix.TradeTiger.StockBoard
                             // matched rows array is captured by the closure.
                             Utility.WPFParent.Dispatcher.BeginInvoke(new Action(() =>
                             {
-                                fe.Where(x => x.Key == scripCode).FirstOrDefault().Value.Where(y => y.BranchCode == fp).FirstOrDefault().DpsrPositionUpdate(foundRow);
+                                dicCustomerScripHolding.Where(x => x.Key == scripCode).FirstOrDefault().Value.Where(y => y.BranchCode == fp).FirstOrDefault().DpsrPositionUpdate(foundRow);
                             }));
                         }
                     }
@@ -136,9 +136,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     // disconnect.
                     Utility.WPFParent.Dispatcher.Invoke(new Action(ResetSelectedStockdetails));
 
-                    if (isDisconnect) fe.Clear();
+                    if (isDisconnect) dicCustomerScripHolding.Clear();
                 }
-                else if (fh == eCompanyTab.Position)
+                else if (CurrentCompanyTab == eCompanyTab.Position)
                 {
                     NewStockViewPositionRpt();
                 }
@@ -515,7 +515,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         {
                             Utility.WPFParent.Dispatcher.BeginInvoke(new Action(() =>
                             {
-                                fe.Where(x=>x.Key== scripCode)?.FirstOrDefault().Value.Where(y=>y.BranchCode== fp)?.FirstOrDefault().DpsrIDColUpdate(foundRow);
+                                dicCustomerScripHolding.Where(x=>x.Key== scripCode)?.FirstOrDefault().Value.Where(y=>y.BranchCode== fp)?.FirstOrDefault().DpsrIDColUpdate(foundRow);
                             }));
                         }
                     }
@@ -593,15 +593,15 @@ namespace Pelralix.TradeTiger.StockBoard
 
             try
             {
-                lock (fi)
+                lock (_previousScripCode)
                 {
-                    if (fi.Contains(SelectedScripCode))
+                    if (_previousScripCode.Contains(SelectedScripCode))
                     {
                         return false;
                     }
                     else
                     {
-                        fi.Add(SelectedScripCode);
+                        _previousScripCode.Add(SelectedScripCode);
                         return true;
                     }
                 }
@@ -623,11 +623,11 @@ namespace Pelralix.TradeTiger.StockBoard
 
             try
             {
-                lock (fi)
+                lock (_previousScripCode)
                 {
                     if (scripCode > 0)
                     {
-                        if (fi.Contains(scripCode))
+                        if (_previousScripCode.Contains(scripCode))
                         {
                             return true;
                         }
@@ -635,7 +635,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     else
                     {
                         scripCode = ScripCodeCash(scripName);
-                        if (fi.Contains(scripCode))
+                        if (_previousScripCode.Contains(scripCode))
                         {
                             return true;
                         }

@@ -139,21 +139,21 @@ namespace Pelralix.TradeTiger.StockBoard
                 this.ej.Clear();
                 this.ek.Clear();
                 this.el.Clear();
-                this.em.Clear();
+                this._technicalViews.Clear();
                 this.en.Clear();
                 this.eo.Clear();
-                this.er.Clear();
-                this.es.Clear();
+                this._marketViews.Clear();
+                this._fundamentalViews.Clear();
                 this.et.Clear();
                 this.eu.Clear();
-                this.ev.Clear();
+                this._financialViews.Clear();
                 this.ew.Clear();
                 this.ex.Clear();
-                this.ey.Clear();
+                this._scripdetails.Clear();
                 this.ez.Clear();
                 this.DicFeedScrips.Clear();
                 this.ff.Clear();
-                this.fi.Clear();
+                this._previousScripCode.Clear();
                 Constants.IsFreshLogin = true;
             }
             catch (Exception ex)
@@ -293,12 +293,12 @@ namespace Pelralix.TradeTiger.StockBoard
                     var fileWithScripList = fileName + CashNorm.FilenameCashNormMarketViewScripData + Constants.ExchangeTime.ToString("ddMMyyyy") + ".dat";
                     // A missing or unreadable file falls back to an empty collection, so later
                     // counts and lookups never see null.
-                    this.fb = Serializer.Deserialize<ObservableCollection<ScripHolding>>(fileWithScripList) ?? new ObservableCollection<ScripHolding>();
+                    this._customerScripHolding = Serializer.Deserialize<ObservableCollection<ScripHolding>>(fileWithScripList) ?? new ObservableCollection<ScripHolding>();
                     fileWithScripList = fileName + CashNorm.FilenameCashNormMarketViewScripData + Constants.ExchangeTime.ToString("ddMMyyyy") + ".dat";
                     this.fs = Serializer.Deserialize<Dictionary<string, string>>(fileWithScripList) ?? new Dictionary<string, string>();
                     // With no saved holdings the navigation procedure is told not to run for this
                     // object.
-                    if (this.fb.Count() <= 0)
+                    if (this._customerScripHolding.Count() <= 0)
                     {
                         NavigationProcedure.Reference.SetDoNotExecuteProcedure(this);
                     }
@@ -308,7 +308,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     this.BuildHoldingData();
 
                     fileWithScripList = fileName + CashNorm.FilenameCashNormMarketViewScripData + Constants.ExchangeTime.ToString("ddMMyyyy") + ".dat";
-                    this.fe = Serializer.Deserialize<Dictionary<int, List<CustomerHolding>>>(fileWithScripList) ?? new Dictionary<int, List<CustomerHolding>>();
+                    this.dicCustomerScripHolding = Serializer.Deserialize<Dictionary<int, List<CustomerHolding>>>(fileWithScripList) ?? new Dictionary<int, List<CustomerHolding>>();
                 }
 
                 // Index state is reset on the UI dispatcher asynchronously, so it may run after
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                FundamentalView view = this.es.BasicDetails(scripCode);
+                FundamentalView view = this._fundamentalViews.BasicDetails(scripCode);
                 if (view != null)
                 {
                     // A "Subscribe" marker in the previous close means no price is available for
@@ -493,7 +493,7 @@ namespace Pelralix.TradeTiger.StockBoard
         /// <returns></returns>
         public ObservableCollection<TodaysCue> GetTodaysCue()
         {
-            return this.fj;
+            return this._todaysCue;
         }
 
         /// <summary>
@@ -504,18 +504,18 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 List<TodaysCue> query = null;
-                lock (this.fj)
+                lock (this._todaysCue)
                 {
                     // Every cue not on the NCU or MCU exchange is removed; the comparison trims
                     // and uppercases the code so padding or case do not keep an entry.
-                    query = this.fj.Where(objTod => objTod.ExchangeCode.Trim().ToUpper() != "NCU" && objTod.ExchangeCode.Trim().ToUpper() != "MCU").ToList();
+                    query = this._todaysCue.Where(objTod => objTod.ExchangeCode.Trim().ToUpper() != "NCU" && objTod.ExchangeCode.Trim().ToUpper() != "MCU").ToList();
                     if (query != null)
                     {
                         if (query.Count() > 0)
                         {
                             foreach (TodaysCue item in query)
                             {
-                                this.fj.Remove(item);
+                                this._todaysCue.Remove(item);
                             }
                         }
                     }
@@ -526,7 +526,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     if (query.Count() > 0)
                     {
-                        var strData = Serializer.Serialize(this.fj, FoldersPath.Reference.SaveCueWatchData());
+                        var strData = Serializer.Serialize(this._todaysCue, FoldersPath.Reference.SaveCueWatchData());
                     }
                 }
 
@@ -610,7 +610,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     var scripToRemove = this.ew.Any(scrip => scrip.ScripCode == scripItem.GetScripCode);
                     if (scripToRemove)
                     {
-                        if (this.fa.Contains(scripItem.GetScripCode))
+                        if (this._scripListForNews.Contains(scripItem.GetScripCode))
                         {
                             scripItem.IsSubscribed = true;
                         }

@@ -32,9 +32,9 @@ namespace Pelralix.TradeTiger.StockBoard
                         // writer holding that lock never sees a half-cleared list.
                         if (HEN.A(filename, GCN.A(14947)))
                         {
-                            lock (this.es)
+                            lock (this._fundamentalViews)
                             {
-                                RPO.A(this.es);
+                                RPO.A(this._fundamentalViews);
                             }
                             // After the cache is emptied, pending requests of the matching tran
                             // code are dropped from dl so an earlier reply cannot refill the view.
@@ -70,9 +70,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 4172341059u:
                         if (HEN.A(filename, GCN.A(14860)))
                         {
-                            lock (this.er)
+                            lock (this._marketViews)
                             {
-                                SPO.A(this.er);
+                                SPO.A(this._marketViews);
                             }
                             if (dl != null)
                             {
@@ -94,9 +94,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 3014774921u:
                         if (HEN.A(filename, GCN.A(14796)))
                         {
-                            lock (this.em)
+                            lock (this._technicalViews)
                             {
-                                VPO.A(this.em);
+                                VPO.A(this._technicalViews);
                             }
                             if (dl != null)
                             {
@@ -130,9 +130,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 3726454461u:
                         if (HEN.A(filename, GCN.A(14732)))
                         {
-                            lock (this.ey)
+                            lock (this._scripdetails)
                             {
-                                MPO.A(this.ey);
+                                MPO.A(this._scripdetails);
                             }
                             return;
                         }
@@ -216,9 +216,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 109244008u:
                         if (HEN.A(filename, GCN.A(15020)))
                         {
-                            lock (this.fa)
+                            lock (this._scripListForNews)
                             {
-                                JPO.A(this.fa);
+                                JPO.A(this._scripListForNews);
                             }
                             return;
                         }
@@ -282,9 +282,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 3864676938u:
                         if (HEN.A(filename, GCN.A(15059)))
                         {
-                            lock (this.fj)
+                            lock (this._todaysCue)
                             {
-                                PQO.A(this.fj);
+                                PQO.A(this._todaysCue);
                             }
                             return;
                         }
@@ -387,7 +387,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
         /// <summary>
         /// Runs the clearing helpers in this fixed order. The call to A uses a false flag, and the
-        /// fi collection is emptied before R and XPO run. Unlike ClearStockViewList, nothing here
+        /// _previousScripCode collection is emptied before R and XPO run. Unlike ClearStockViewList, nothing here
         /// takes a lock.
         /// </summary>
         private void ClearAllData()
@@ -396,7 +396,7 @@ namespace Pelralix.TradeTiger.StockBoard
             C();
             this.A(JYN.A(), false);
             F();
-            JPO.A(this.fi);
+            JPO.A(this._previousScripCode);
             R();
             XPO.A(this);
         }

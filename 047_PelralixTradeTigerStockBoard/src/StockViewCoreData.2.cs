@@ -683,9 +683,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     {
                         dl.Invoke(Constants.TradeRequestTranCode.StockViewScripMaster);
                     }
-                    if (fb != null)
+                    if (_customerScripHolding != null)
                     {
-                        if (fb.Count > 0)
+                        if (_customerScripHolding.Count > 0)
                         {
                             MergeScripHolding();
                         }
@@ -794,9 +794,9 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     dl.Invoke(Constants.TradeRequestTranCode.StockViewScripMaster);
                 }
-                if (fb != null)
+                if (_customerScripHolding != null)
                 {
-                    if (fb.Count > 0)
+                    if (_customerScripHolding.Count > 0)
                     {
                         MergeScripHolding();
                     }

@@ -183,7 +183,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                // em is changed on the UI thread through BeginInvoke, so the caller returns before
+                // _technicalViews is changed on the UI thread through BeginInvoke, so the caller returns before
                 // the packets are applied. Exceptions inside the action are not caught by this try
                 // block.
                 Utility.WPFParent.Dispatcher.BeginInvoke(new System.Action(() =>
@@ -198,16 +198,16 @@ namespace Pelralix.TradeTiger.StockBoard
                         {//ADD
                             // An add always appends. An entry with the same ModelId is not
                             // replaced.
-                            em.Add(new TechnicalView(_arrTemp));
+                            _technicalViews.Add(new TechnicalView(_arrTemp));
 
                         }
                         else//DELETE
                         {
-                            var intIndex = em.FindIndex(_item => _item.ModelId == Utility.ToInteger(_arrTemp[0]));
+                            var intIndex = _technicalViews.FindIndex(_item => _item.ModelId == Utility.ToInteger(_arrTemp[0]));
                             if (intIndex >= 0)
                             {
                                 // Only the first entry with a matching ModelId is removed.
-                                em.RemoveAt(intIndex);
+                                _technicalViews.RemoveAt(intIndex);
                             }
                         }
                     }
@@ -228,9 +228,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (em)
+                lock (_technicalViews)
                 {
-                    var _item = em.FirstOrDefault(_techView => _techView.ModelId == techView.ModelId);
+                    var _item = _technicalViews.FirstOrDefault(_techView => _techView.ModelId == techView.ModelId);
                     if (_item == null) return;
                     // Only Status is set, to 2. No other field is taken from techView.
                     _item.Status = 2;
@@ -368,10 +368,10 @@ namespace Pelralix.TradeTiger.StockBoard
                     foreach (string _tmpStr in lstData)
                     {
                         //Remove techview Object
-                        var _index = em.FindIndex(_item => _item.ModelId == Utility.ToInteger(_tmpStr));
+                        var _index = _technicalViews.FindIndex(_item => _item.ModelId == Utility.ToInteger(_tmpStr));
                         if (_index >= 0)
                         {
-                            em.RemoveAt(_index);
+                            _technicalViews.RemoveAt(_index);
                         }
                     }
                 }));
@@ -404,14 +404,14 @@ namespace Pelralix.TradeTiger.StockBoard
                         {//ADD
 
                             MarketView _marketViewObj = new MarketView(_arrTemp);
-                            er.Add(_marketViewObj);
+                            _marketViews.Add(_marketViewObj);
                         }
                         else
                         {//DELETE - NameID*DEL
-                            var intIndex = er.FindIndex(_item => _item.ModelID == Utility.ToInteger(_arrTemp[0]));
+                            var intIndex = _marketViews.FindIndex(_item => _item.ModelID == Utility.ToInteger(_arrTemp[0]));
                             if (intIndex >= 0)
                             {
-                                er.RemoveAt(intIndex);
+                                _marketViews.RemoveAt(intIndex);
                             }
                         }
                     }
@@ -451,9 +451,9 @@ namespace Pelralix.TradeTiger.StockBoard
                         _nameID = Utility.ToLong(_tmpStr);
                     }
 
-                    lock (er)
+                    lock (_marketViews)
                     {
-                        var _item = er.FirstOrDefault(itemTemp => itemTemp.ModelID == _nameID);
+                        var _item = _marketViews.FirstOrDefault(itemTemp => itemTemp.ModelID == _nameID);
                         if (_item != null)
                         {
                             // The ModelID is passed as the first argument to IsValidForGraph here,
@@ -484,7 +484,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 }
 
                 // The market list is saved on every call, whether or not anything changed.
-                bool isok = Serializer.Serialize(er, FilePath.Data + SbConstants.MARKET_FILE);
+                bool isok = Serializer.Serialize(_marketViews, FilePath.Data + SbConstants.MARKET_FILE);
             }
             catch (Exception ex)
             {
@@ -577,7 +577,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     {
                         // The peer check is made only while the Peers tab is shown, and only until
                         // a refresh is already needed.
-                        if (fh == eCompanyTab.Peers)
+                        if (CurrentCompanyTab == eCompanyTab.Peers)
                         {
                             _refreshNeeded = IsPeerStock(_arrT[1]);
                         }
@@ -857,10 +857,10 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     foreach (var _tmpStr in lstData)
                     {
-                        var _index = es.FindIndex(_item => _item.ModelId == Utility.ToInteger(_tmpStr));
+                        var _index = _fundamentalViews.FindIndex(_item => _item.ModelId == Utility.ToInteger(_tmpStr));
                         if (_index >= 0)
                         {
-                            es.RemoveAt(_index);
+                            _fundamentalViews.RemoveAt(_index);
                         }
                     }
                 }));
@@ -889,14 +889,14 @@ namespace Pelralix.TradeTiger.StockBoard
                         if (!(_arrTemp[1].Equals(SbConstants.DELETE_OBJ_SIG)))
                         {
                             //ADD  
-                            es.Add(new FundamentalView(_arrTemp));
+                            _fundamentalViews.Add(new FundamentalView(_arrTemp));
                         }
                         else
                         {
-                            var _index = es.FindIndex(_item => _item.ModelId == Utility.ToInteger(_arrTemp[0]));
+                            var _index = _fundamentalViews.FindIndex(_item => _item.ModelId == Utility.ToInteger(_arrTemp[0]));
                             if (_index >= 0)
                             {
-                                es.RemoveAt(_index);
+                                _fundamentalViews.RemoveAt(_index);
                             }
                         }
                     }
@@ -912,9 +912,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (es)
+                lock (_fundamentalViews)
                 {
-                    var _item = es.FirstOrDefault(_tVObj => _tVObj.ModelId == fundView.ModelId);
+                    var _item = _fundamentalViews.FirstOrDefault(_tVObj => _tVObj.ModelId == fundView.ModelId);
                     if (_item == null) return;
 
                     // Only Status is set, to 2, as in UpdateTechViewData.

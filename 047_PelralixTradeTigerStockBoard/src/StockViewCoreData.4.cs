@@ -14,7 +14,7 @@ namespace Pelralix.TradeTiger.StockBoard
         #region Company ViewTabs Related
 
         /// <summary>
-        /// Adds scCode to fa when addOrRemove is true (no duplicates) or removes it otherwise;
+        /// Adds scCode to _scripListForNews when addOrRemove is true (no duplicates) or removes it otherwise;
         /// removing a missing code still returns true. Returns false only when an exception was
         /// logged.
         /// </summary>
@@ -24,13 +24,13 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 if (addOrRemove)
                 {
-                    if (!fa.Contains(scCode))
+                    if (!_scripListForNews.Contains(scCode))
                     {
-                        fa.Add(scCode);
+                        _scripListForNews.Add(scCode);
                     }
                     return true;
                 }
-                fa.Remove(scCode);
+                _scripListForNews.Remove(scCode);
                 return true;
             }
             catch (Exception ex)
@@ -122,7 +122,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     // peers table is not updated for this tick.
                     if (SelectedScripCode.ToString() == tick.GetScripCode())
                     {
-                        var detail = ey.FirstOrDefault(x => x.ScripCode == tick.GetScripCode().ToInt());
+                        var detail = _scripdetails.FirstOrDefault(x => x.ScripCode == tick.GetScripCode().ToInt());
                         if (detail == null)
                         {
                             return;
@@ -132,7 +132,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         detail.Change = tick.GetChange();
                         detail.PercentageChange = (tick.GetPercentChange());
 
-                        if (fh == eCompanyTab.Position)
+                        if (CurrentCompanyTab == eCompanyTab.Position)
                         {
                             lock (PositionView)
                             {
@@ -153,9 +153,9 @@ namespace Pelralix.TradeTiger.StockBoard
                         }
 
                         //If CompanyDetails view as on MarketViews Tab
-                        if (fh == eCompanyTab.MarketView)
+                        if (CurrentCompanyTab == eCompanyTab.MarketView)
                         {
-                            foreach (var marketView in er.Where(x => x.ScripCode == tick.GetScripCode().ToInt()))
+                            foreach (var marketView in _marketViews.Where(x => x.ScripCode == tick.GetScripCode().ToInt()))
                             {
                                 // Percentage is measured from the live price up to BasicRate, e.g.
                                 // basic 110 at ltp 100 gives 10; rows without a positive BasicRate
@@ -166,10 +166,10 @@ namespace Pelralix.TradeTiger.StockBoard
                             }
                         }
 
-                        if (fh == eCompanyTab.TechnicalView)
+                        if (CurrentCompanyTab == eCompanyTab.TechnicalView)
                         {
 
-                            foreach (var technicalView in em.GetTechnicalViews(SelectedScripCode))
+                            foreach (var technicalView in _technicalViews.GetTechnicalViews(SelectedScripCode))
                             {
                                 technicalView.CMP = (decimal)tick.GetLastTradeRate();
                                 // S1Perc is computed for every row; R1Perc and RiskReward only
@@ -183,9 +183,9 @@ namespace Pelralix.TradeTiger.StockBoard
                             }
                         }
 
-                        if (fh == eCompanyTab.FundamentalView && tickToken == SelectedScripCode)
+                        if (CurrentCompanyTab == eCompanyTab.FundamentalView && tickToken == SelectedScripCode)
                         {
-                            var fundamentalView = es.GetFundamentalViews(SelectedScripCode);
+                            var fundamentalView = _fundamentalViews.GetFundamentalViews(SelectedScripCode);
                             if (fundamentalView != null)
                             {
                                 // "-" marks a missing value; any other text must parse as a number
@@ -202,7 +202,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
                     #endregion from company detail view
 
-                    if (fh == eCompanyTab.Peers)
+                    if (CurrentCompanyTab == eCompanyTab.Peers)
                     {
                         // The peers table is locked because DataTable is not safe for concurrent
                         // use; only the first row with a matching scrip code gets the formatted
@@ -265,7 +265,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                return er;
+                return _marketViews;
             }
             catch (Exception ex)
             {

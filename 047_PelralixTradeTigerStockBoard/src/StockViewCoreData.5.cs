@@ -118,9 +118,9 @@ namespace Pelralix.TradeTiger.StockBoard
 											}
 											foreach (int removedScripCode in removedScrips)
 											{
-												// A code with no match in ey is skipped, so it is
+												// A code with no match in _scripdetails is skipped, so it is
 												// never released.
-												StockViewScripDetail stockViewScripDetail = (from i in this.ey
+												StockViewScripDetail stockViewScripDetail = (from i in this._scripdetails
 												where i.ScripCode == removedScripCode
 												select i).FirstOrDefault<StockViewScripDetail>();
 												if (stockViewScripDetail != null)
@@ -151,7 +151,7 @@ namespace Pelralix.TradeTiger.StockBoard
 								{
 									foreach (int newsScripCode in lstNews)
 									{
-										StockViewScripDetail scripDetail = (from i in this.ey
+										StockViewScripDetail scripDetail = (from i in this._scripdetails
 										where i.ScripCode == newsScripCode
 										select i).FirstOrDefault<StockViewScripDetail>();
 										if (scripDetail != null)
@@ -171,7 +171,7 @@ namespace Pelralix.TradeTiger.StockBoard
 						case eStockViewFeed.CompanyDetails:
 							if (Constants.IsCompanyDetailsViewOpen)
 							{
-								StockViewScripDetail selectedDetail = (from i in this.ey
+								StockViewScripDetail selectedDetail = (from i in this._scripdetails
 								where i.ScripCode == this.SelectedScripCode
 								select i).FirstOrDefault<StockViewScripDetail>();
 								if (selectedDetail != null)
@@ -358,7 +358,7 @@ namespace Pelralix.TradeTiger.StockBoard
 		{
 			try
 			{
-				return this.ev.GetFinancialYears(scripCode);
+				return this._financialViews.GetFinancialYears(scripCode);
 			}
 			catch (Exception exception)
 			{

@@ -100,7 +100,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     foreach (StockViewScripDetail line in scripDetailsList)
                     {
-                        this.ey.Add(line);
+                        this._scripdetails.Add(line);
                     }
                 }
 
@@ -153,7 +153,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
                 var stockViewCalls = Serializer.Deserialize<StockViewCalls>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StocViewCalls)) ?? new StockViewCalls();
 
-                this.fa = Serializer.Deserialize<List<int>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StocFavourites)) ?? new List<int>();
+                this._scripListForNews = Serializer.Deserialize<List<int>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StocFavourites)) ?? new List<int>();
 
                 // Calls are assigned first, and the BankNifty variables are applied only when
                 // cached calls exist. Without calls, neither step runs.
@@ -175,7 +175,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     foreach (TechnicalView line in tech)
                     {
-                        this.em.Add(line);
+                        this._technicalViews.Add(line);
                     }
                 }
 
@@ -193,11 +193,11 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     foreach (MarketView line in mkview)
                     {
-                        this.er.Add(line);
+                        this._marketViews.Add(line);
                     }
                 }
 
-                this.fj = Serializer.Deserialize<ObservableCollection<TodaysCue>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.TodaysCue)) ?? new ObservableCollection<TodaysCue>();
+                this._todaysCue = Serializer.Deserialize<ObservableCollection<TodaysCue>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.TodaysCue)) ?? new ObservableCollection<TodaysCue>();
                 // The subscription runs on the collection just loaded, so it has to come after the
                 // assignment above.
                 this.SubscribeTodaysCue();
@@ -207,7 +207,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     foreach (FundamentalView line in fundamental)
                     {
-                        this.es.Add(line);
+                        this._fundamentalViews.Add(line);
                     }
                 }
 
@@ -233,19 +233,19 @@ namespace Pelralix.TradeTiger.StockBoard
                     const string fileName = GlobalConstants.FileType;
                     string rootPath = FoldersPath.Reference.GetFilePath();
                     string path = string.Concat(rootPath, PelralixApiCustomers.Reference.ClientCode, fileName, ExchangeTime.DateTimeToString(GlobalConstants.DisplayTimeShortFormat), GlobalConstants.BinaryFileType);
-                    this.fb = Serializer.Deserialize<ObservableCollection<ScripHolding>>(Path.Combine(rootPath, path)) ?? new ObservableCollection<ScripHolding>();
+                    this._customerScripHolding = Serializer.Deserialize<ObservableCollection<ScripHolding>>(Path.Combine(rootPath, path)) ?? new ObservableCollection<ScripHolding>();
                     path = string.Concat(rootPath, PelralixApiCustomers.Reference.ClientCode, GlobalConstants.StockViewScripCodesFile, ExchangeTime.DateTimeToString(GlobalConstants.DisplayTimeShortFormat), GlobalConstants.BinaryFileType);
 
                     this.fs = Serializer.Deserialize<Dictionary<string, string>>(Path.Combine(rootPath, path)) ?? new Dictionary<string, string>();
                     // The portfolio is requested only when no cached holdings were found for the
                     // client and day.
-                    if (this.fb.Count == 0)
+                    if (this._customerScripHolding.Count == 0)
                     {
                         this.GetCustomersPortfolio_JSON();
                     }
 
                     path = string.Concat(rootPath, PelralixApiCustomers.Reference.ClientCode, GlobalConstants.StockViewCustomerHoldingsFile, ExchangeTime.DateTimeToString(GlobalConstants.DisplayTimeShortFormat), GlobalConstants.BinaryFileType);
-                    this.fe = Serializer.Deserialize<Dictionary<int, List<CustomerHolding>>>(Path.Combine(rootPath, path)) ?? new Dictionary<int, List<CustomerHolding>>();
+                    this.dicCustomerScripHolding = Serializer.Deserialize<Dictionary<int, List<CustomerHolding>>>(Path.Combine(rootPath, path)) ?? new Dictionary<int, List<CustomerHolding>>();
                     
                     // Security holdings are requested on every load, whether or not a cached file
                     // existed.
@@ -284,7 +284,7 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 // Only the favourites list is written back. The other cached files are read here
                 // but not saved by this class.
-                Serializer.Serialize(this.fa, Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StocFavourites));
+                Serializer.Serialize(this._scripListForNews, Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StocFavourites));
             }
             catch (Exception ex)
             {
@@ -372,7 +372,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                TechnicalView techView = this.em.GetTechnicalView(scripCode, viewId);
+                TechnicalView techView = this._technicalViews.GetTechnicalView(scripCode, viewId);
                 if (techView != null)
                 {
                     // This writes into the cached TechnicalView itself. Every call refreshes the
@@ -414,7 +414,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                IEnumerable<MarketView> marketView = this.er.GetMarketViews(this.SelectedScripCode);
+                IEnumerable<MarketView> marketView = this._marketViews.GetMarketViews(this.SelectedScripCode);
 
                 if (marketView != null)
                 {
@@ -657,12 +657,12 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (this.ey.Count == 0)
+                if (this._scripdetails.Count == 0)
                 {
                     return 0;
                 }
 
-                return this.ey.Max(p => p.Version);
+                return this._scripdetails.Max(p => p.Version);
             }
             catch (Exception ex)
             {
@@ -696,14 +696,14 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (this.em.Count > 0)
+                if (this._technicalViews.Count > 0)
                 {
                     // The result joins the selected scrip code, "Technical" and the highest
                     // current-view version. For example, scrip 100 at version 7 gives
                     // "100Technical7". Versions whose text equals NA are left out.
-                    if (this.em.Any(p => (p.ScripCode == this.SelectedScripCode) && (!p.Version.ToString(CultureInfo.InvariantCulture).Equals(NA))))
+                    if (this._technicalViews.Any(p => (p.ScripCode == this.SelectedScripCode) && (!p.Version.ToString(CultureInfo.InvariantCulture).Equals(NA))))
                     {
-                        long version = this.em.Where(p => (p.ViewType == (int)ViewTypes.Current) && (p.ScripCode == this.SelectedScripCode)
+                        long version = this._technicalViews.Where(p => (p.ViewType == (int)ViewTypes.Current) && (p.ScripCode == this.SelectedScripCode)
                                                                   && (!p.Version.ToString(CultureInfo.InvariantCulture).Equals(NA))).Select(p => p.Version).Max();
                         return string.Concat(this.SelectedScripCode, "Technical", version);
                     }

@@ -14,15 +14,15 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (this.er.Count > 0)
+                if (this._marketViews.Count > 0)
                 {
-                    if (this.er.Any(new Func<MarketView, bool>(this.MatchesSelectedScrip)))
+                    if (this._marketViews.Any(new Func<MarketView, bool>(this.MatchesSelectedScrip)))
                     {
                         // The version is the largest stamp among the candidate items, joined to
                         // the selected scrip code. Any change that raises a stamp produces a new
                         // string. If candidates and matches differ and no candidate exists, Max
                         // throws and the catch returns the zero version.
-                        long num = this.er.Where(new Func<MarketView, bool>(this.IsVersionCandidate)).Select(new Func<MarketView, long>(MarketViewStamp)).Max();
+                        long num = this._marketViews.Where(new Func<MarketView, bool>(this.IsVersionCandidate)).Select(new Func<MarketView, long>(MarketViewStamp)).Max();
                         return this.SelectedScripCode.ToString() + GCN.A(0x2425) + num.ToString();
                     }
                     // When there is data but none for the selected scrip, the version uses a stamp
@@ -77,13 +77,13 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (this.es.Count > 0)
+                if (this._fundamentalViews.Count > 0)
                 {
-                    if (this.es.Any<FundamentalView>(new Func<FundamentalView, bool>(this.MatchesSelectedScrip)))
+                    if (this._fundamentalViews.Any<FundamentalView>(new Func<FundamentalView, bool>(this.MatchesSelectedScrip)))
                     {
                         // This follows the same scheme as the market version: the largest
                         // candidate stamp is joined to the scrip code.
-                        long num = this.es.Where<FundamentalView>(new Func<FundamentalView, bool>(this.IsVersionCandidate)).Select<FundamentalView, long>(new Func<FundamentalView, long>(FundamentalViewStamp)).Max<long>();
+                        long num = this._fundamentalViews.Where<FundamentalView>(new Func<FundamentalView, bool>(this.IsVersionCandidate)).Select<FundamentalView, long>(new Func<FundamentalView, long>(FundamentalViewStamp)).Max<long>();
                         return this.SelectedScripCode.ToString() + GCN.A(0x2425) + num.ToString();
                     }
                     return this.SelectedScripCode.ToString() + GCN.A(0x2425) + 0;
@@ -101,11 +101,11 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (this.fj.Count<TodaysCue>() > 0)
+                if (this._todaysCue.Count<TodaysCue>() > 0)
                 {
                     // Unlike the market and fundamental versions, this stamp is not tied to the
                     // selected scrip. It is the largest over every cue held.
-                    long num = this.fj.Max<TodaysCue>(new Func<TodaysCue, long>(TodaysCueStamp));
+                    long num = this._todaysCue.Max<TodaysCue>(new Func<TodaysCue, long>(TodaysCueStamp));
                     return num.ToString();
                 }
                 return GCN.A(0x6A2);
@@ -272,7 +272,7 @@ namespace Pelralix.TradeTiger.StockBoard
                                 this.ff.Columns.Add(column3);
                             }
                         }
-                        foreach (FinancialView view in this.ev.GetAllFinancialView(scripCode))
+                        foreach (FinancialView view in this._financialViews.GetAllFinancialView(scripCode))
                         {
                             this.ff.NewRow()[0] = this.ex[num];
                         }

@@ -356,9 +356,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (this.ey)
+                lock (this._scripdetails)
                 {
-                    return this.ey.Any(s => s.ScripCode == ScripCode);
+                    return this._scripdetails.Any(s => s.ScripCode == ScripCode);
                 }
             }
             catch (Exception ex)
@@ -403,7 +403,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // This throws when the selected scrip has no details. The exception is logged and
                 // null is returned.
                 saveLayout.Option = selScrip.ScripCode;
-                saveLayout.eTabSelected = this.fh;
+                saveLayout.eTabSelected = this.CurrentCompanyTab;
                 return saveLayout;
             }
             catch (Exception ex)
@@ -448,10 +448,10 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-            lock (this.ey)
+            lock (this._scripdetails)
             {
-                // ScripCode is stored as a string in ey, so the int is converted before comparing.
-                return this.ey.FirstOrDefault(s => s.ScripCode == scripCode.ToString());
+                // ScripCode is stored as a string in _scripdetails, so the int is converted before comparing.
+                return this._scripdetails.FirstOrDefault(s => s.ScripCode == scripCode.ToString());
             }
             }
             catch (Exception ex)
@@ -466,9 +466,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (this.ey)
+                lock (this._scripdetails)
                 {
-                    return this.ey.FirstOrDefault(s => s.ScripName == scripName);
+                    return this._scripdetails.FirstOrDefault(s => s.ScripName == scripName);
                 }
             }
             catch (Exception ex)

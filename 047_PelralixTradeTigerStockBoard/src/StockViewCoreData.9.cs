@@ -103,7 +103,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // This marks the reply for this session ID and scrip name as not yet received.
                 // Re-requesting the same pair resets the entry to false instead of adding a second
                 // one.
-                fq[new PWM { Key = PacketFormat_Orders.GetSessionID(basket), Value = scripname }] = false;
+                waitingForClose[new PWM { Key = PacketFormat_Orders.GetSessionID(basket), Value = scripname }] = false;
 
                 if (dv != null)
                 {
@@ -289,13 +289,13 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 JavaScriptSerializer jsonDe = new JavaScriptSerializer();
-                // Malformed JSON throws here and is logged, and ft keeps its previous list.
-                ft = jsonDe.Deserialize<List<JasonScripHolding>>(jsonString);
-                UpdateDematList(ft);
+                // Malformed JSON throws here and is logged, and _customerHoldingJasonData keeps its previous list.
+                _customerHoldingJasonData = jsonDe.Deserialize<List<JasonScripHolding>>(jsonString);
+                UpdateDematList(_customerHoldingJasonData);
 
                 if (Reference.IsLog)
                 {
-                    GeneralEvents.Reference.LogEvent(this, "Holding checking of scrips in stockview" + ft.Count);
+                    GeneralEvents.Reference.LogEvent(this, "Holding checking of scrips in stockview" + _customerHoldingJasonData.Count);
                 }
             }
             catch (Exception ex)
@@ -308,14 +308,14 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 JavaScriptSerializer jsonDe = new JavaScriptSerializer();
-                // The parsed list is merged into the scrip's cache. A parse failure leaves both fu
+                // The parsed list is merged into the scrip's cache. A parse failure leaves both _customertHoldingJasonData
                 // and the cache as they were.
-                fu = jsonDe.Deserialize<List<JasonCustHolding>>(jsonString);
-                AddUpdateCustomerHolding(fu, scripCode);
+                _customertHoldingJasonData = jsonDe.Deserialize<List<JasonCustHolding>>(jsonString);
+                AddUpdateCustomerHolding(_customertHoldingJasonData, scripCode);
 
                 if (Reference.IsLog)
                 {
-                    GeneralEvents.Reference.LogEvent(this, "Holding checking of scrips in stockview for Scripe code :" + scripCode + " record count : " + fu.Count);
+                    GeneralEvents.Reference.LogEvent(this, "Holding checking of scrips in stockview for Scripe code :" + scripCode + " record count : " + _customertHoldingJasonData.Count);
                 }
             }
             catch (Exception ex)
@@ -454,10 +454,10 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                // When ey has no entry for the scrip, FirstOrDefault returns null and reading LTP
+                // When _scripdetails has no entry for the scrip, FirstOrDefault returns null and reading LTP
                 // throws. That is logged, and 0 is returned, so holdings are then valued at a
                 // price of 0.
-                return ey.Where(x => x.ScripCode == strScripCode).FirstOrDefault().LTP;
+                return _scripdetails.Where(x => x.ScripCode == strScripCode).FirstOrDefault().LTP;
             }
             catch (Exception Ex)
             {
@@ -475,7 +475,7 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 List<CustomerHolding> data = null;
-                if (fe.TryGetValue(Scripcode, out data))
+                if (dicCustomerScripHolding.TryGetValue(Scripcode, out data))
                     return data;
             }
             catch (Exception Ex)
@@ -516,7 +516,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     ClientInfo.Instance.IsLive = true;
 
                     float ltp = GetLtp(scripCode);
-                    foreach (var item in ey)
+                    foreach (var item in _scripdetails)
                     {
                         if (item.ScripCode == scripCode)
                         {
@@ -557,13 +557,13 @@ namespace Pelralix.TradeTiger.StockBoard
                 }
                 float ltp = GetLtp(scripCode);
 
-                // fe is locked so that the lookup-or-create step and the save below see a
+                // dicCustomerScripHolding is locked so that the lookup-or-create step and the save below see a
                 // consistent dictionary. The inner lock guards the scrip's own list while rows are
                 // changed.
-                lock (fe)
+                lock (dicCustomerScripHolding)
                 {
                     List<CustomerHolding> holdingTable = null;
-                    if (fe.TryGetValue(scripCode, out holdingTable))
+                    if (dicCustomerScripHolding.TryGetValue(scripCode, out holdingTable))
                     {
                         lock (holdingTable)
                         {
@@ -637,7 +637,7 @@ namespace Pelralix.TradeTiger.StockBoard
                             }
                         }
                         // A new scrip's list is stored before the grid reload is queued.
-                        fe[scripCode] = holdingTable;
+                        dicCustomerScripHolding[scripCode] = holdingTable;
                         ReloadGrid(holdingTable, scripCode);
                     }
                 }
@@ -659,7 +659,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 DeleteOldHldgFiles(filepath);
 
                 // The whole cache is written, with holdings for every scrip, not just this one.
-                Serializer.Serialize(fe, Path.Combine(sDir, sFileName));
+                Serializer.Serialize(dicCustomerScripHolding, Path.Combine(sDir, sFileName));
                 #endregion
 
                 // The count is taken from customerHoldings, not from the list just updated.

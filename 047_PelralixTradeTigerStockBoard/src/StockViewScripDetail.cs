@@ -8,7 +8,7 @@ namespace Pelralix.TradeTiger.StockBoard
     [Serializable]
     public class StockViewScripDetail
     {
-        public int ScripCode { get; set; }
+        public string ScripCode { get; set; }
         public string Source { get; set; }
         public string TickerSymbol { get; set; }
         public long TotalBuyQty { get; set; }
