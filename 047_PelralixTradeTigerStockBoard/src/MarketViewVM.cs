@@ -31,13 +31,13 @@ namespace Pelralix.TradeTiger.StockBoard
             // trigger these recomputations.
             if (IFN.A().CurrentCompanyTab == eCompanyTab.MarketView)
             {
-				this.OnPropertyChanged(GCN.A(4038));
-				this.OnPropertyChanged(GCN.A(4061));
-				this.OnPropertyChanged(GCN.A(4090));
-				this.OnPropertyChanged(GCN.A(4119));
-				this.OnPropertyChanged(GCN.A(4148));
-				this.OnPropertyChanged(GCN.A(4175));
-				this.OnPropertyChanged(GCN.A(4204));
+				this.NotifyPropertyChanged(GCN.A(4038));
+				this.NotifyPropertyChanged(GCN.A(4061));
+				this.NotifyPropertyChanged(GCN.A(4090));
+				this.NotifyPropertyChanged(GCN.A(4119));
+				this.NotifyPropertyChanged(GCN.A(4148));
+				this.NotifyPropertyChanged(GCN.A(4175));
+				this.NotifyPropertyChanged(GCN.A(4204));
 			}
         }
 
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 // Each view's type comes from the first mapping with a matching key. A view with
                 // no mapping makes First throw, so the whole count is logged and returns 0.
-                return FRN.A(this).Select(view => JHP.A(IFN.A().A().First(mapping => LHP.A(mapping) == KHP.A(view)))).Where(type => type == recoType).Count();
+                return FRN.A(this).Select(view => JHP.A(IFN.A().GetStockRecoTypes().First(mapping => LHP.A(mapping) == KHP.A(view)))).Where(type => type == recoType).Count();
             }
             catch (Exception ex)
             {

@@ -414,7 +414,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                IEnumerable<MarketView> marketView = this._marketViews.GetMarketViews(this.SelectedScripCode);
+                IEnumerable<MarketView> marketView = this._marketViews.GetMarketViewByStock(this.SelectedScripCode);
 
                 if (marketView != null)
                 {
