@@ -121,12 +121,12 @@ namespace Pelralix.TradeTiger.StockBoard
                 // An empty list does nothing, not even the news refresh.
                 if (e.Count > 0)
                 {
-                    lock (el)
+                    lock (_library)
                     {
                         foreach (var item in e)
                         {
                             //where dashboards are existing same code
-                            stockViewDashboard = el.FirstOrDefault(x => x.ScripCode == item.ScripCode);
+                            stockViewDashboard = _library.FirstOrDefault(x => x.ScripCode == item.ScripCode);
                             if (stockViewDashboard == null)
                             {
                                 // An unknown scrip is added only when its exchange time is
@@ -144,31 +144,31 @@ namespace Pelralix.TradeTiger.StockBoard
                                     {
                                         stockViewDashboard.IsScripRestricted = true;
                                     }
-                                    el.Add(stockViewDashboard);
+                                    _library.Add(stockViewDashboard);
                                 }//else is for delta items also will come             
                             }
                             else if (item.ExchangeTimeLong <= 0)
                             {
                                 // A non-positive exchange time removes an existing dashboard.
-                                el.Remove(stockViewDashboard);
+                                _library.Remove(stockViewDashboard);
                             }
                             else
                             {
                                 stockViewDashboard.ScripCode = item.ScripCode;
                                 stockViewDashboard.TickerSymbol = item.TickerSymbol;
                                 stockViewDashboard.Exchange = item.Exchange;
-                                el.Add(stockViewDashboard);
+                                _library.Add(stockViewDashboard);
                             }
                         }//foreach end
                     }
                     //if logging is enable then count wrte in log
                     if (GeneralEvents.Reference.IsLog)
                     {
-                        GeneralEvents.Reference.LogEvent(null, "StockView DashBoard count" + el.Count);
+                        GeneralEvents.Reference.LogEvent(null, "StockView DashBoard count" + _library.Count);
                     }
 
-                    // This projection reads el after its lock has been released.
-                    List<MarketWatchItem> MarketWatchItemdata = el.Select(x => new MarketWatchItem()
+                    // This projection reads _library after its lock has been released.
+                    List<MarketWatchItem> MarketWatchItemdata = _library.Select(x => new MarketWatchItem()
                     {
                         ScripCode = x.ScripCode.ToString(),
                         Exchange = x.Exchange,
@@ -193,9 +193,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (el)
+                lock (_library)
                 {
-                    foreach (var item in el)
+                    foreach (var item in _library)
                     {
                         StockViewDashBoard stockViewDashboards = item;
                         // The alert comes from the first holding with the same scrip code. When
@@ -219,9 +219,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (el)
+                lock (_library)
                 {
-                    foreach (var item in el)
+                    foreach (var item in _library)
                     {
                         StockViewDashBoard stockViewDashboards = item;
                         stockViewDashboards.NewNewsCaption = 0;
@@ -246,17 +246,17 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 StockViewDashBoard stockViewDashBoard = null;
-                // If et is empty, everything skips to the type 2 pass.
-                if (et.Count > 0)
+                // If _newsViews is empty, everything skips to the type 2 pass.
+                if (_newsViews.Count > 0)
                 {
                     if (e.Count > 0)
                     {
-                        lock (et)
+                        lock (_newsViews)
                         {
                             // Rows are matched on ticker symbol, but grouping and the dashboard
                             // lookup below use the news item's scrip code.
                             var result = from entry in e
-                                         join news in et
+                                         join news in _newsViews
                                          on entry.TickerSymbol equals news.Symbol
                                          select new
                                          {
@@ -273,13 +273,13 @@ namespace Pelralix.TradeTiger.StockBoard
                                 NewsView = g.Select(x => x).ElementAt(0)
                             });
                             //Where news count is greater than 0 and match sccrip code same show as news count and view corner news
-                            lock (el)
+                            lock (_library)
                             {
                                 if (finalResult.Count() > 0)
                                 {
                                     foreach (var item in finalResult)
                                     {
-                                        stockViewDashBoard = el.FirstOrDefault(x => x.ScripCode == item.NewsView.ScripCode);
+                                        stockViewDashBoard = _library.FirstOrDefault(x => x.ScripCode == item.NewsView.ScripCode);
                                         if (stockViewDashBoard != null)
                                         {
                                             stockViewDashBoard.NewNewsCaption = item.Count;
@@ -296,7 +296,7 @@ namespace Pelralix.TradeTiger.StockBoard
                                         foreach (MarketWatchItem item in e)
                                         {
                                             string symbol = Utility.ConvertStringToString(item.TickerSymbol);
-                                            stockViewDashBoard = el.FirstOrDefault(x => x.TickerSymbol == symbol);
+                                            stockViewDashBoard = _library.FirstOrDefault(x => x.TickerSymbol == symbol);
                                             if (stockViewDashBoard != null)
                                             {
                                                 stockViewDashBoard.NewNewsCaption = 0;
@@ -309,16 +309,16 @@ namespace Pelralix.TradeTiger.StockBoard
                             }
                         }
                         // Because of this return, the type 2 pass below runs only when e is empty
-                        // or et is empty. When et is empty that pass finds nothing.
+                        // or _newsViews is empty. When _newsViews is empty that pass finds nothing.
                         return;
                     }
                 }
 
-                lock (et)
+                lock (_newsViews)
                 {
-                    // The type 2 pass covers all of et regardless of e. It picks the newest item
+                    // The type 2 pass covers all of _newsViews regardless of e. It picks the newest item
                     // per scrip code, and Count is the number of items in that group.
-                    var result = et.Where(x => x.NewsType == 2).OrderByDescending(x => x.ExchangeTime).GroupBy(x => x.ScripCode).Select(g => new
+                    var result = _newsViews.Where(x => x.NewsType == 2).OrderByDescending(x => x.ExchangeTime).GroupBy(x => x.ScripCode).Select(g => new
                     {
                         Count = g.Count(),
                         NewsView = g.Select(x => x).ElementAt(0)
@@ -326,11 +326,11 @@ namespace Pelralix.TradeTiger.StockBoard
 
                     if (result.Count() > 0)
                     {
-                        lock (el)
+                        lock (_library)
                         {
                             foreach (var item in result)
                             {
-                                stockViewDashBoard = el.FirstOrDefault(x => x.ScripCode == item.NewsView.ScripCode);
+                                stockViewDashBoard = _library.FirstOrDefault(x => x.ScripCode == item.NewsView.ScripCode);
                                 if (stockViewDashBoard != null)
                                 {
                                     stockViewDashBoard.NewNewsCaption = item.Count;
@@ -355,9 +355,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (el)
+                lock (_library)
                 {
-                    foreach (StockViewDashBoard item in el)
+                    foreach (StockViewDashBoard item in _library)
                     {
                         item.NewNewsCaption = 0;
                         item.NewsType = String.Empty;
@@ -446,7 +446,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     long deltaExchangeTime = 0;
                     bool isToNotify = false;
 
-                    lock (et)
+                    lock (_newsViews)
                     {
                         for (int index = 0; index < data.Count; index++)
                         {
@@ -464,7 +464,7 @@ namespace Pelralix.TradeTiger.StockBoard
                                 sequence = Utility.ConvertStringToLong(data[index]);
                             }
                             // Only type 1 news is matched here. Deletion handles every other type.
-                            newsViewToNotify = et.FirstOrDefault(x => x.MessageId == sequence && x.NewsType == 1);
+                            newsViewToNotify = _newsViews.FirstOrDefault(x => x.MessageId == sequence && x.NewsType == 1);
                             if (newsViewToNotify != null)
                             {
                                 newsViewToNotify.ExchangeTimeLong = deltaExchangeTime;
@@ -505,9 +505,9 @@ namespace Pelralix.TradeTiger.StockBoard
                         }
                 #endregion
                 #region Serialize
-                        // Saving happens inside the et lock, so other et work waits until the file
+                        // Saving happens inside the _newsViews lock, so other _newsViews work waits until the file
                         // is written.
-                        bool save = Serializer.Serialize<NewsViews>(et, Serializer.ApplicationPath + @"\StockviewNewsData UnaAddData.xml");
+                        bool save = Serializer.Serialize<NewsViews>(_newsViews, Serializer.ApplicationPath + @"\StockviewNewsData UnaAddData.xml");
                 #endregion
                     }
                     if (GeneralEvents.Reference.IsLog)
@@ -542,7 +542,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 bool isToNotify = false;
                 List<MarketWatchItem> marketWatchItems = new List<MarketWatchItem>();
                 #endregion
-                lock (et)
+                lock (_newsViews)
                 {
                     for (int index = 0; index < data.Count; index++)
                     {
@@ -563,7 +563,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         #endregion
 
                         // This matches every news type except 1.
-                        newsViewToNotify_1 = et.FirstOrDefault(x => x.MessageId == messageId && x.NewsType != 1);
+                        newsViewToNotify_1 = _newsViews.FirstOrDefault(x => x.MessageId == messageId && x.NewsType != 1);
                         if (newsViewToNotify_1 != null)
                         {
                             #region
@@ -601,7 +601,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 #endregion
                 #region Serialize
                 // This saves to a different file from the one AddNewsData writes.
-                bool save = Serializer.Serialize<NewsViews>(et, Serializer.ApplicationPath + @"\StockviewNewsData.xml");
+                bool save = Serializer.Serialize<NewsViews>(_newsViews, Serializer.ApplicationPath + @"\StockviewNewsData.xml");
                 #endregion
                 if (GeneralEvents.Reference.IsLog)
                 {
@@ -622,10 +622,10 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 bool modify = false;
-                lock (et)
+                lock (_newsViews)
                 {
                     // Every type 1 item is marked with IsUpdate 2.
-                    foreach (NewsView item in et.Where(x => x.NewsType == 1))
+                    foreach (NewsView item in _newsViews.Where(x => x.NewsType == 1))
                     {
                         if (!modify)
                         {
@@ -637,7 +637,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // The file is written only when at least one item changed.
                 if (modify)
                 {
-                    bool save = Serializer.Serialize<NewsViews>(et, Serializer.ApplicationPath + @"\StockviewNewsData.xml");
+                    bool save = Serializer.Serialize<NewsViews>(_newsViews, Serializer.ApplicationPath + @"\StockviewNewsData.xml");
                 }
                 if (GeneralEvents.Reference.IsLog)
                 {
@@ -658,10 +658,10 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 bool modify = false;
-                lock (eu)
+                lock (_indexViews)
                 {
                     // Index rows with DataType 1 are moved to 2.
-                    foreach (IndexView indexView in eu.Where(x => x.DataType == 1))
+                    foreach (IndexView indexView in _indexViews.Where(x => x.DataType == 1))
                     {
                         if (!modify)
                         {
@@ -674,7 +674,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     // Indicator values are reset only when at least one row changed.
                     ResetIndicatorValues();
-                    bool save = Serializer.Serialize<IndexViews>(eu, Serializer.ApplicationPath + @"\StockviewIndexData.xml");
+                    bool save = Serializer.Serialize<IndexViews>(_indexViews, Serializer.ApplicationPath + @"\StockviewIndexData.xml");
                 }
                 if (GeneralEvents.Reference.IsLog)
                 {
@@ -723,8 +723,8 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 // All rows that share the given row's sequence number are selected. No lock is
-                // taken here, so callers must hold eu.
-                IEnumerable<IndexView> allIndices = eu.Where(x => x.SequenceNoForScripCode == Utility.ConvertLongToLong(indexView.SequenceNoForScripCode));
+                // taken here, so callers must hold _indexViews.
+                IEnumerable<IndexView> allIndices = _indexViews.Where(x => x.SequenceNoForScripCode == Utility.ConvertLongToLong(indexView.SequenceNoForScripCode));
                 // Count() runs the query once, and the loop runs it again.
                 if (allIndices.Count() > 0)
                 {

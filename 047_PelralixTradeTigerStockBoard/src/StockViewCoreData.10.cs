@@ -150,9 +150,9 @@ namespace Pelralix.TradeTiger.StockBoard
                 // being reset.
                 if (NetPositionCount.Count > 0)
                 {
-                    lock (el)
+                    lock (_library)
                     {
-                        foreach (StockViewDashBoard stockDashboard in el)
+                        foreach (StockViewDashBoard stockDashboard in _library)
                         {
                             // A dashboard scrip with no matching count gets 0, because
                             // FirstOrDefault on an int sequence returns 0.

@@ -24,17 +24,17 @@ namespace Pelralix.TradeTiger.StockBoard
                 bool isChanged = false;
                 // The lock on the dashboard collection is held for the whole pass so that lookups
                 // and count updates see one consistent list.
-                lock (this.el)
+                lock (this._library)
                 {
                     foreach (StockViewScrip scripItem in finalItemsToAdd)
                     {
                         if (scripItem == null) continue;
                         // Dashboard entries are matched on both exchange code and scrip code,
                         // since a scrip code alone can occur on more than one exchange.
-                        StockViewDashBoard scripInDashBoard = this.el.FirstOrDefault(scrip => scrip.ExchCode == scripItem.ExchCode && scrip.ScripCode == scripItem.ScripCode);
+                        StockViewDashBoard scripInDashBoard = this._library.FirstOrDefault(scrip => scrip.ExchCode == scripItem.ExchCode && scrip.ScripCode == scripItem.ScripCode);
                         if (scripInDashBoard != null)
                         {
-                            bool isUpdated = this.el.IncreaseDecreaseLtpCount(scripInDashBoard);
+                            bool isUpdated = this._library.IncreaseDecreaseLtpCount(scripInDashBoard);
                             if (!isChanged)
                             {
                                 isChanged = true;
@@ -46,7 +46,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // already present, and the write happens outside the lock.
                 if (isChanged)
                 {
-                    var strData = Serializer.Serialize(this.el, FoldersPath.Reference.SaveStockDashBoardData());
+                    var strData = Serializer.Serialize(this._library, FoldersPath.Reference.SaveStockDashBoardData());
                 }
             }
             catch (Exception ex)
@@ -59,9 +59,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (this.el)
+                lock (this._library)
                 {
-                    foreach (StockViewDashBoard item in this.el)
+                    foreach (StockViewDashBoard item in this._library)
                     {
                         // Each dashboard scrip is looked up in the cash scrip master under a fixed
                         // exchange code.
@@ -87,7 +87,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 }
 
                 // The dashboard is saved after every pass, even when no index names changed.
-                var strData = Serializer.Serialize(this.el, FoldersPath.Reference.SaveStockDashBoardData());
+                var strData = Serializer.Serialize(this._library, FoldersPath.Reference.SaveStockDashBoardData());
             }
             catch (Exception ex)
             {
@@ -111,11 +111,11 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (this.el)
+                lock (this._library)
                 {
                     // Distinct compares MarketWatchItem instances with their own equality, so
                     // duplicates are removed only if that type defines value equality.
-                    return this.el.Select(dashbItem => new MarketWatchItem() { ExchangeCode = dashbItem.GetExchCode, ScripCode = dashbItem.GetScripCode, TokenNumber = dashbItem.GetToken }).Distinct().ToList();
+                    return this._library.Select(dashbItem => new MarketWatchItem() { ExchangeCode = dashbItem.GetExchCode, ScripCode = dashbItem.GetScripCode, TokenNumber = dashbItem.GetToken }).Distinct().ToList();
                 }
             }
             catch (Exception ex)
@@ -138,16 +138,16 @@ namespace Pelralix.TradeTiger.StockBoard
                 this.ei.Clear();
                 this.ej.Clear();
                 this.ek.Clear();
-                this.el.Clear();
+                this._library.Clear();
                 this._technicalViews.Clear();
-                this.en.Clear();
-                this.eo.Clear();
+                this._technicalViewsGraph.Clear();
+                this._fundamentalViewsGraph.Clear();
                 this._marketViews.Clear();
                 this._fundamentalViews.Clear();
-                this.et.Clear();
-                this.eu.Clear();
+                this._newsViews.Clear();
+                this._indexViews.Clear();
                 this._financialViews.Clear();
-                this.ew.Clear();
+                this._scripmaster.Clear();
                 this.ex.Clear();
                 this._scripdetails.Clear();
                 this.ez.Clear();
@@ -334,10 +334,10 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (this.el)
+                lock (this._library)
                 {
                     int i = 0;
-                    foreach (StockViewDashBoard dashBoard in this.el)
+                    foreach (StockViewDashBoard dashBoard in this._library)
                     {
                         // Setting the subscription string
                         if (i < 50)
@@ -367,9 +367,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (this.el)
+                lock (this._library)
                 {
-                    foreach (StockViewDashBoard dashBoard in this.el)
+                    foreach (StockViewDashBoard dashBoard in this._library)
                     {
                         // Setting the subscription string
                         SetLtpForSpecialView(dashBoard, string.Empty);
@@ -593,7 +593,7 @@ namespace Pelralix.TradeTiger.StockBoard
         }
         internal string GetCueWatchBaseColorExtension(int scripCode)
         {
-            return this.eu.GetCueWatchBaseColorExtension(scripCode);
+            return this._indexViews.GetCueWatchBaseColorExtension(scripCode);
         }
 
         internal void RemoveCoreScrips(StockViewCalls stockViewCallObj)
@@ -607,7 +607,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     // Only scrips present in the removal set are reset and taken out of the
                     // dashboard. Their subscribed flag is kept true when the scrip code is still
                     // in the subscribed set.
-                    var scripToRemove = this.ew.Any(scrip => scrip.ScripCode == scripItem.GetScripCode);
+                    var scripToRemove = this._scripmaster.Any(scrip => scrip.ScripCode == scripItem.GetScripCode);
                     if (scripToRemove)
                     {
                         if (this._scripListForNews.Contains(scripItem.GetScripCode))
@@ -623,7 +623,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         scripItem.SetOrderCount = string.Empty;
                         scripItem.SetTokenValue = string.Empty;
                         scripItem.SetLtp = decimal.Zero;
-                        this.el.Remove(scripItem);
+                        this._library.Remove(scripItem);
                     }
                 }
             }

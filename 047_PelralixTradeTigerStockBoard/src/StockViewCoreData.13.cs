@@ -84,9 +84,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 726159905u:
                         if (HEN.A(filename, GCN.A(14999)))
                         {
-                            lock (this.el)
+                            lock (this._library)
                             {
-                                WPO.A(this.el);
+                                WPO.A(this._library);
                             }
                             return;
                         }
@@ -120,9 +120,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 2526705719u:
                         if (HEN.A(filename, GCN.A(14775)))
                         {
-                            lock (this.eu)
+                            lock (this._indexViews)
                             {
-                                PPO.A(this.eu);
+                                PPO.A(this._indexViews);
                             }
                             return;
                         }
@@ -140,9 +140,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 336394155u:
                         if (HEN.A(filename, GCN.A(14627)))
                         {
-                            lock (this.ew)
+                            lock (this._scripmaster)
                             {
-                                NPO.A(this.ew);
+                                NPO.A(this._scripmaster);
                             }
                             return;
                         }
@@ -150,9 +150,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 2724513075u:
                         if (HEN.A(filename, GCN.A(14906)))
                         {
-                            lock (this.eo)
+                            lock (this._fundamentalViewsGraph)
                             {
-                                TPO.A(this.eo);
+                                TPO.A(this._fundamentalViewsGraph);
                             }
                             return;
                         }
@@ -160,9 +160,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 1744663180u:
                         if (HEN.A(filename, GCN.A(14668)))
                         {
-                            lock (this.et)
+                            lock (this._newsViews)
                             {
-                                QPO.A(this.et);
+                                QPO.A(this._newsViews);
                             }
                             return;
                         }
@@ -184,9 +184,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 3147317067u:
                         if (HEN.A(filename, GCN.A(14823)))
                         {
-                            lock (this.en)
+                            lock (this._technicalViewsGraph)
                             {
-                                UPO.A(this.en);
+                                UPO.A(this._technicalViewsGraph);
                             }
                             return;
                         }
@@ -258,9 +258,9 @@ namespace Pelralix.TradeTiger.StockBoard
                             {
                                 SQO.A(this.eh);
                             }
-                            lock (this.ep)
+                            lock (this._stockRecoTypeList)
                             {
-                                ITN.A(this.ep);
+                                ITN.A(this._stockRecoTypeList);
                             }
                             return;
                         }
@@ -272,9 +272,9 @@ namespace Pelralix.TradeTiger.StockBoard
                             {
                                 SQO.A(this.eh);
                             }
-                            lock (this.eq)
+                            lock (this._stockExchangeMaster)
                             {
-                                LTN.A(this.eq);
+                                LTN.A(this._stockExchangeMaster);
                             }
                             return;
                         }
@@ -292,9 +292,9 @@ namespace Pelralix.TradeTiger.StockBoard
                     case 1516302697u:
                         if (HEN.A(filename, GCN.A(14687)))
                         {
-                            lock (this.fd)
+                            lock (this._stockNewsColorKeyWords)
                             {
-                                RQO.A(this.fd);
+                                RQO.A(this._stockNewsColorKeyWords);
                             }
                             return;
                         }

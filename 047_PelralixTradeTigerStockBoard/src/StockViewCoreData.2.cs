@@ -152,7 +152,7 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 // Returns null when no exchange has this id.
-                var templst = eq.Where(item => item.StockExchangeId == id);
+                var templst = _stockExchangeMaster.Where(item => item.StockExchangeId == id);
                 if (templst.Count() == 0)
                 {
                     return null;
@@ -192,7 +192,7 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 // The first mapping with this id wins. A missing id yields null.
-                var templst = ep.Where(item => item.StockRecoTypeId == stockRecommendation);
+                var templst = _stockRecoTypeList.Where(item => item.StockRecoTypeId == stockRecommendation);
                 if (templst.Count() == 0)
                 {
                     return null;
@@ -209,7 +209,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             // The live list is returned, not a copy, so callers see later refills and can change
             // it.
-            return ep;
+            return _stockRecoTypeList;
         }
         #endregion
         public ReadOnlyCollection<NewsTypeMaster> GetNewsType()
@@ -414,15 +414,15 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (ep != null)
+                if (_stockRecoTypeList != null)
                 {
-                    ep.Clear();
+                    _stockRecoTypeList.Clear();
                 }
                 for (int i = 0; i < data.Length; i++)
                 {
                     string[] value = data[i].Split('|');
                     // Each record is "id|name|number". All three fields are required.
-                    ep.Add(new StockRecoTypeMapping(Convert.ToInt32(value[0]), value[1], Convert.ToInt32(value[2])));
+                    _stockRecoTypeList.Add(new StockRecoTypeMapping(Convert.ToInt32(value[0]), value[1], Convert.ToInt32(value[2])));
                 }
             }
             catch (Exception ex)
@@ -436,15 +436,15 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (eq != null)
+                if (_stockExchangeMaster != null)
                 {
-                    eq.Clear();
+                    _stockExchangeMaster.Clear();
                 }
                 for (int i = 0; i < data.Length; i++)
                 {
                     string[] value = data[i].Split('|');
                     // Each record is "id|name|third field". All three fields are required.
-                    eq.Add(new StockExchangeMaster(Convert.ToInt32(value[0]), value[1], value[2]));
+                    _stockExchangeMaster.Add(new StockExchangeMaster(Convert.ToInt32(value[0]), value[1], value[2]));
                 }
             }
             catch (Exception ex)
@@ -563,9 +563,9 @@ namespace Pelralix.TradeTiger.StockBoard
                                                           FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
                         isSucccess = Serializer.Serialize(ex,
                                                           FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
-                        isSucccess = Serializer.Serialize(ep,
+                        isSucccess = Serializer.Serialize(_stockRecoTypeList,
                                                           FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
-                        isSucccess = Serializer.Serialize(eq,
+                        isSucccess = Serializer.Serialize(_stockExchangeMaster,
                                                           FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
                         LoadStockViewDashBoard();
                         if (dl != null)
@@ -594,14 +594,14 @@ namespace Pelralix.TradeTiger.StockBoard
                 StockViewDashBoard Objdb = null;
                 // Price updates apply only once dashboards exist. Otherwise the batch is written
                 // to disk below.
-                if (el.Count > 0)
+                if (_library.Count > 0)
                 {
-                    lock (el)
+                    lock (_library)
                     {
                         // The batch switches into the delta path only when at least 50 dashboards
                         // are in subscribed mode. The count is taken inside the lock, before the
                         // prices are applied.
-                        if (el.Where(_ => _.DashboardInSubscribedMode).Count() >= 50)
+                        if (_library.Where(_ => _.DashboardInSubscribedMode).Count() >= 50)
                         {
                             IsCalDelta = true;
                         }
@@ -616,7 +616,7 @@ namespace Pelralix.TradeTiger.StockBoard
                             // the batch.
                             decimal CMPPRICE = (decimal.Parse(value[1])) / 10000000;
                             // Unknown tran codes are skipped silently.
-                            Objdb = el.FirstOrDefault(item => item.TranCode == tranCode);
+                            Objdb = _library.FirstOrDefault(item => item.TranCode == tranCode);
                             if (Objdb != null)
                             {
                                 Objdb.CMPPrice = CMPPRICE;
@@ -626,14 +626,14 @@ namespace Pelralix.TradeTiger.StockBoard
                         // Cmcap first. With Cmcap values 900, 500 and 700, the ranks become 1, 3
                         // and 2. Ties keep their list order because OrderByDescending is a stable
                         // sort.
-                        var templst = el.OrderByDescending(item => item.Cmcap); int count = 1;
+                        var templst = _library.OrderByDescending(item => item.Cmcap); int count = 1;
                         foreach (var item in templst)
                         {
                             item.ValueRank = count++;
                         }
                     }
-                    // This branch runs outside the lock on el, so the one-second sleep blocks only
-                    // the calling thread, not other writers to el. The flag is set before the ec
+                    // This branch runs outside the lock on _library, so the one-second sleep blocks only
+                    // the calling thread, not other writers to _library. The flag is set before the ec
                     // callback fires, so handlers see the dashboard as showable.
                     if (IsCalDelta)
                     {
@@ -701,7 +701,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // Rows are "code|BSE code|NSE symbol|company|ISIN|version|active".
                 StockViewScrip scrip = null;
                 List<StockViewScrip> lstViewScrips = new List<StockViewScrip>();
-                lock (ew)
+                lock (_scripmaster)
                 {
                     int maxBSEVersion = 0;
                     int maxNSEVersion = 0;
@@ -716,7 +716,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         // Existing scrips are matched by NSE symbol, not by scrip code. A symbol
                         // whose code changes is therefore treated as the same scrip with a new
                         // code.
-                        scrip = ew.FirstOrDefault(item => item != null && item.NSESymbol == symbol);
+                        scrip = _scripmaster.FirstOrDefault(item => item != null && item.NSESymbol == symbol);
                         if (IsActive)
                         {
                             if (scrip == null)
@@ -742,7 +742,7 @@ namespace Pelralix.TradeTiger.StockBoard
                             scrip.ISIN = value[4];
                             scrip.LatestVersion = LatestVersion;
                             scrip.IsActive = IsActive;
-                            ew.Add(scrip);
+                            _scripmaster.Add(scrip);
                             // Versions of active rows and inactive rows are tracked separately. If
                             // an inactive row carries the highest version, that version is written
                             // onto the first list entry so the stored maximum still reflects it.
@@ -763,7 +763,7 @@ namespace Pelralix.TradeTiger.StockBoard
                             if (scrip != null)
                             {
                                 scrip.IsActive = false;
-                                bool flag = ew.Remove(scrip);
+                                bool flag = _scripmaster.Remove(scrip);
                             }
                         }
                         if (scrip != null)
@@ -775,7 +775,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     {
                         // This indexes the first element, so it throws if every scrip was removed
                         // and the list is empty.
-                        ew[0].LatestVersion = maxNSEVersion;
+                        _scripmaster[0].LatestVersion = maxNSEVersion;
                     }
                 }
 
@@ -786,7 +786,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // Listeners get only the rows touched in this batch, and they get them before the
                 // full list is written to disk.
                 FireAutoStockViewScripData(lstViewScrips);
-                Serializer.Serialize(ew,
+                Serializer.Serialize(_scripmaster,
                                      FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
                 // Listeners are told the scrip master changed only after the list has been written
                 // to disk.
@@ -970,7 +970,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     return;
                 }
                 StockNewsColorKeyWords objStockNewsColorKeywords = null;
-                List<StockNewsColorKeyWords> lstStockNewsColorKeywords = fd;
+                List<StockNewsColorKeyWords> lstStockNewsColorKeywords = _stockNewsColorKeyWords;
                 // The lock is taken on the same list instance that is updated, so other code
                 // locking on that list is excluded while rows change.
                 lock (lstStockNewsColorKeywords)
@@ -988,7 +988,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         bool IsActive = Convert.ToBoolean(int.Parse(arrStockNewsColorKeywords[3]));
                         // Keywords are matched by their numeric key. A present key is updated in
                         // place, an absent one is appended, and an inactive one is removed.
-                        objStockNewsColorKeywords = fd.FirstOrDefault(item => item != null && item.Keyword == Keyword);
+                        objStockNewsColorKeywords = _stockNewsColorKeyWords.FirstOrDefault(item => item != null && item.Keyword == Keyword);
                         if (IsActive)
                         {
                             if (objStockNewsColorKeywords == null)
@@ -998,7 +998,7 @@ namespace Pelralix.TradeTiger.StockBoard
                                 objStockNewsColorKeywords.ColorCode = arrStockNewsColorKeywords[1];
                                 objStockNewsColorKeywords.LatestVersion = version;
                                 objStockNewsColorKeywords.IsActive = IsActive;
-                                fd.Add(objStockNewsColorKeywords);
+                                _stockNewsColorKeyWords.Add(objStockNewsColorKeywords);
                             }
                             else
                             {
@@ -1006,8 +1006,8 @@ namespace Pelralix.TradeTiger.StockBoard
                                 objStockNewsColorKeywords.ColorCode = arrStockNewsColorKeywords[1];
                                 objStockNewsColorKeywords.LatestVersion = version;
                                 objStockNewsColorKeywords.IsActive = IsActive;
-                                int index = fd.IndexOf(objStockNewsColorKeywords);
-                                this.fd[index] = objStockNewsColorKeywords;
+                                int index = _stockNewsColorKeyWords.IndexOf(objStockNewsColorKeywords);
+                                this._stockNewsColorKeyWords[index] = objStockNewsColorKeywords;
                             }
                             if (version > maxCurrentVersion)
                             {
@@ -1022,7 +1022,7 @@ namespace Pelralix.TradeTiger.StockBoard
                             }
                             if (objStockNewsColorKeywords != null)
                             {
-                                bool flag = fd.Remove(objStockNewsColorKeywords);
+                                bool flag = _stockNewsColorKeyWords.Remove(objStockNewsColorKeywords);
                             }
                         }
                     }
@@ -1030,11 +1030,11 @@ namespace Pelralix.TradeTiger.StockBoard
                     // onto the first entry. That access throws if the list is now empty.
                     if (maxOtherVersion > maxCurrentVersion)
                     {
-                        fd[0].LatestVersion = maxOtherVersion;
+                        _stockNewsColorKeyWords[0].LatestVersion = maxOtherVersion;
                     }
                 }
                 // The keyword list is written to disk after the lock is released.
-                bool isSuccess = Serializer.Serialize(fd,
+                bool isSuccess = Serializer.Serialize(_stockNewsColorKeyWords,
                                                                  FoldersPath.Reference.StockViewsUserDefinedFolderPath + "\\");
             }
             catch (Exception ex)

@@ -44,11 +44,11 @@ namespace Pelralix.TradeTiger.StockBoard
                         _nameID = Utility.ToLong(_data);
                     }
 
-                    // Lookups and writes on eu are done under its own lock, because other methods
+                    // Lookups and writes on _indexViews are done under its own lock, because other methods
                     // read the list while packets arrive.
-                    lock (eu)
+                    lock (_indexViews)
                     {
-                        var _indexView = eu.FirstOrDefault(_item => (_item.NameID == _nameID));
+                        var _indexView = _indexViews.FirstOrDefault(_item => (_item.NameID == _nameID));
                         // An unknown NameID is skipped, so repeating a delete for the same entry
                         // does nothing.
                         if (_indexView == null) continue;//stock name already deleted
@@ -69,7 +69,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 // The view is refreshed and the whole list saved after every call, even when no
                 // entry matched.
                 RefreshCompanyView();
-                Serializer.Serialize(eu, FilePath.Data + SbConstants.INDEX_FILE);
+                Serializer.Serialize(_indexViews, FilePath.Data + SbConstants.INDEX_FILE);
             }
             catch (Exception ex)
             {
@@ -89,11 +89,11 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (eu)
+                lock (_indexViews)
                 {
                     // Matches on Name only. When several exchanges share a name, the first entry
                     // found wins.
-                    var _tmp = eu.FirstOrDefault(_item => _item.Name.Equals(name));
+                    var _tmp = _indexViews.FirstOrDefault(_item => _item.Name.Equals(name));
                     if (_tmp != null)
                     {
                         // Element 0 is "High" + FUTURE_SPLITTER + "Low" when both are above zero,
@@ -127,9 +127,9 @@ namespace Pelralix.TradeTiger.StockBoard
                 // walks every active index name.
                 if (view != null)//View not null means peerstocks
                 {
-                    lock (eu)
+                    lock (_indexViews)
                     {
-                        var _lstIndexViews = eu.Where(_itemTmp => _itemTmp.Name.Equals(view.Name) && _itemTmp.ExcId == view.ExcId);
+                        var _lstIndexViews = _indexViews.Where(_itemTmp => _itemTmp.Name.Equals(view.Name) && _itemTmp.ExcId == view.ExcId);
 
                         foreach (var _idx in _lstIndexViews)
                         {
@@ -145,17 +145,17 @@ namespace Pelralix.TradeTiger.StockBoard
                 else
                 {
                     //List of active index names
-                    var _lstNames = eu.Where(_itemTmp => _itemTmp.Status > 0).Select(_itemTmp => _itemTmp.Name).ToList();
+                    var _lstNames = _indexViews.Where(_itemTmp => _itemTmp.Status > 0).Select(_itemTmp => _itemTmp.Name).ToList();
 
                     foreach (var _name in _lstNames)
                     {
                         // Takes the first entry with this name. Every entry with that name on the
                         // same exchange is then filled from it.
-                        view = eu.FirstOrDefault(_itemTmp => _itemTmp.Name.Equals(_name));
+                        view = _indexViews.FirstOrDefault(_itemTmp => _itemTmp.Name.Equals(_name));
 
-                        lock (eu)
+                        lock (_indexViews)
                         {
-                            var _lstIndexViews = eu.Where(_itemTmp => _itemTmp.Name.Equals(view.Name) && _itemTmp.ExcId == view.ExcId);
+                            var _lstIndexViews = _indexViews.Where(_itemTmp => _itemTmp.Name.Equals(view.Name) && _itemTmp.ExcId == view.ExcId);
 
                             foreach (var _idx in _lstIndexViews)
                             {
@@ -250,9 +250,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                // The whole batch and the save run under the en lock, so readers such as
+                // The whole batch and the save run under the _technicalViewsGraph lock, so readers such as
                 // GetTechnicalViewData never see a half-applied batch.
-                lock (en)
+                lock (_technicalViewsGraph)
                 {
                     TechnicalViewGraph _gT = null;
 
@@ -265,11 +265,11 @@ namespace Pelralix.TradeTiger.StockBoard
                         if (IsValidForGraph(0, _temp[1]))
                         {
                             long _nameID = Utility.ToLong(_temp[0]);
-                            _gT = en.FirstOrDefault(_item => _item.NameID == _nameID);
+                            _gT = _technicalViewsGraph.FirstOrDefault(_item => _item.NameID == _nameID);
                             if (_gT == null)
                             {
                                 _gT = new TechnicalViewGraph(_temp);
-                                en.Add(_gT);
+                                _technicalViewsGraph.Add(_gT);
                             }
                             else
                             {
@@ -290,14 +290,14 @@ namespace Pelralix.TradeTiger.StockBoard
                                 _gT.Sell = Utility.ToByte(_temp[8]);
                                 _gT.DatePublished = Utility.ToLong(_temp[9]);
 
-                                int _idx = en.IndexOf(_gT);
-                                en[_idx] = _gT;
+                                int _idx = _technicalViewsGraph.IndexOf(_gT);
+                                _technicalViewsGraph[_idx] = _gT;
                             }
                         }
                     }
 
                     // The list is saved after every batch, even when no row was accepted.
-                    bool isok = Serializer.Serialize(en, FilePath.Data + TechConstants.TECHNICALGRAPHDATA);
+                    bool isok = Serializer.Serialize(_technicalViewsGraph, FilePath.Data + TechConstants.TECHNICALGRAPHDATA);
                 }
             }
             catch (Exception ex)
@@ -316,7 +316,7 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 bool _isSerialize = false;
 
-                lock (en)
+                lock (_technicalViewsGraph)
                 {
                     foreach (var _temp in lstTemp)
                     {
@@ -326,16 +326,16 @@ namespace Pelralix.TradeTiger.StockBoard
                         {
                             var _gT = new TechnicalViewGraph(_temp);
                             _isSerialize = true;
-                            var existingStock = en.FirstOrDefault(_item => _item.NameID == _gT.NameID);
+                            var existingStock = _technicalViewsGraph.FirstOrDefault(_item => _item.NameID == _gT.NameID);
                             if (existingStock == null)
                             {
-                                en.Add(_gT);
+                                _technicalViewsGraph.Add(_gT);
                             }
                             else
                             {
                                 // The existing slot gets a new object built from the view, so
                                 // references held to the old entry stop being updated.
-                                en[en.IndexOf(existingStock)] = _gT;
+                                _technicalViewsGraph[_technicalViewsGraph.IndexOf(existingStock)] = _gT;
                             }
                         }
                     }
@@ -343,7 +343,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     // The file is written only when at least one view was accepted.
                     if (_isSerialize)
                     {
-                        bool isok = Serializer.Serialize(en, FilePath.Data + TechConstants.TECHNICALGRAPHDATA);
+                        bool isok = Serializer.Serialize(_technicalViewsGraph, FilePath.Data + TechConstants.TECHNICALGRAPHDATA);
                     }
                 }
             }
@@ -716,7 +716,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (eo)
+                lock (_fundamentalViewsGraph)
                 {
                     FundamentalViewGraph _gT = null;
                     for (int _i = 0; _i < data.Count; _i++)
@@ -728,11 +728,11 @@ namespace Pelralix.TradeTiger.StockBoard
                         if (IsValidForGraph(0, _strStatus))
                         {
                             Int64 _nameID = Utility.ToLong(_temp[0]);
-                            _gT = eo.FirstOrDefault(_item => _item.NameID == _nameID);
+                            _gT = _fundamentalViewsGraph.FirstOrDefault(_item => _item.NameID == _nameID);
                             if (_gT == null)
                             {
                                 _gT = new FundamentalViewGraph(_temp);
-                                eo.Add(_gT);
+                                _fundamentalViewsGraph.Add(_gT);
                             }
                             else
                             {
@@ -757,14 +757,14 @@ namespace Pelralix.TradeTiger.StockBoard
                                 _gT.Duration = Utility.ToInteger(_temp[8]);
                                 _gT.DatePublished = Utility.ToLong(_temp[9]);
 
-                                int _idx = eo.IndexOf(_gT);
-                                eo[_idx] = _gT;
+                                int _idx = _fundamentalViewsGraph.IndexOf(_gT);
+                                _fundamentalViewsGraph[_idx] = _gT;
                             }
                         }
                     }
 
-                    // Saved after every batch, inside the eo lock.
-                    bool isok = Serializer.Serialize(eo, FilePath.Data + TechConstants.FUNDAMENTALGRAPHDATA);
+                    // Saved after every batch, inside the _fundamentalViewsGraph lock.
+                    bool isok = Serializer.Serialize(_fundamentalViewsGraph, FilePath.Data + TechConstants.FUNDAMENTALGRAPHDATA);
                 }
             }
             catch (Exception ex)
@@ -783,7 +783,7 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 bool _isSerialize = false;
 
-                lock (eo)
+                lock (_fundamentalViewsGraph)
                 {
                     foreach (var _temp in lstTemp)
                     {
@@ -791,23 +791,23 @@ namespace Pelralix.TradeTiger.StockBoard
                         {
                             var _gT = new FundamentalViewGraph(_temp);
                             _isSerialize = true;
-                            var existingStock = eo.FirstOrDefault(_item => _item.NameID == _gT.NameID);
+                            var existingStock = _fundamentalViewsGraph.FirstOrDefault(_item => _item.NameID == _gT.NameID);
                             if (existingStock == null)
                             {
-                                eo.Add(_gT);
+                                _fundamentalViewsGraph.Add(_gT);
                             }
                             else
                             {
                                 // The existing entry is replaced by a new object, as in the
                                 // technical overload.
-                                eo[eo.IndexOf(existingStock)] = _gT;
+                                _fundamentalViewsGraph[_fundamentalViewsGraph.IndexOf(existingStock)] = _gT;
                             }
                         }
                     }
 
                     if (_isSerialize)
                     {
-                        bool isok = Serializer.Serialize(eo, FilePath.Data + TechConstants.FUNDAMENTALGRAPHDATA);
+                        bool isok = Serializer.Serialize(_fundamentalViewsGraph, FilePath.Data + TechConstants.FUNDAMENTALGRAPHDATA);
                     }
                 }
             }
@@ -824,8 +824,8 @@ namespace Pelralix.TradeTiger.StockBoard
         public List<FundamentalViewGraph> GetFundamentalViewData()
         {
             var nameID = Utility.ToInteger(this.SelectedScripCode);
-            // Reads eo without taking its lock, unlike GetTechnicalViewData.
-            return eo.Where(item => item.NameID == nameID).ToList<FundamentalViewGraph>();
+            // Reads _fundamentalViewsGraph without taking its lock, unlike GetTechnicalViewData.
+            return _fundamentalViewsGraph.Where(item => item.NameID == nameID).ToList<FundamentalViewGraph>();
         }
 
         /// <summary>
@@ -836,10 +836,10 @@ namespace Pelralix.TradeTiger.StockBoard
         public List<TechnicalViewGraph> GetTechnicalViewData(int _View)
         {
             var _nameID = Utility.ToInteger(this.SelectedScripCode);
-            lock (en)
+            lock (_technicalViewsGraph)
             {
                 // A copy is returned, so callers can enumerate it outside the lock.
-                return en.Where(item => item.NameID == _nameID).ToList<TechnicalViewGraph>();
+                return _technicalViewsGraph.Where(item => item.NameID == _nameID).ToList<TechnicalViewGraph>();
             }
         }
 

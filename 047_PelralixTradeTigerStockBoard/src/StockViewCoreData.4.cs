@@ -59,9 +59,9 @@ namespace Pelralix.TradeTiger.StockBoard
 
                 if (fk == eStockViewFeed.DashBoard)
                 {
-                    lock (el)
+                    lock (_library)
                     {
-                        foreach (var scrip in el)
+                        foreach (var scrip in _library)
                         {
                             if (scrip.ExchangeType != tick.GetExchange() ||
                                 scrip.ScripCode.ToString() != tick.GetScripCode()) continue;
@@ -101,7 +101,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
                 if (fk == eStockViewFeed.StockInFocus && tickToken > 0)
                 {
-                    foreach (var news in et.Where(x => x.Token == tickToken))
+                    foreach (var news in _newsViews.Where(x => x.Token == tickToken))
                     {
                         news.LTP = tick.GetLastTradeRate();
                         news.Change = tick.GetChange();
@@ -251,7 +251,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                return et;
+                return _newsViews;
             }
             catch (Exception ex)
             {
@@ -290,7 +290,7 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 List<MarketWatchItem> tokensList = new List<MarketWatchItem>();
-                foreach (StockViewDashBoard stockViewDashBoard in el)
+                foreach (StockViewDashBoard stockViewDashBoard in _library)
                 {   if (isSubcribeRequest)
                     {
 

@@ -189,7 +189,7 @@ namespace Pelralix.TradeTiger.StockBoard
 						case eStockViewFeed.IndexView:
 							if (fk == eStockViewFeed.IndexView)
 							{
-								IndexView indexView = (from cI in this.eu
+								IndexView indexView = (from cI in this._indexViews
 								where cI.Id == this.fl
 								select cI).FirstOrDefault<IndexView>();
 								if (indexView != null)
@@ -342,9 +342,9 @@ namespace Pelralix.TradeTiger.StockBoard
 		{
 			try
 			{
-				lock (this.el)
+				lock (this._library)
 				{
-					return this.el;
+					return this._library;
 				}
 			}
 			catch (Exception exception)

@@ -71,7 +71,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     if (listingTypes.Count > 0)
                     {
-                        this.ep.AddRange(listingTypes); 
+                        this._stockRecoTypeList.AddRange(listingTypes); 
                     }
                 }
 
@@ -80,7 +80,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     if (stockRecoTypes.Count > 0)
                     {
-                        this.eq.AddRange(stockRecoTypes);
+                        this._stockExchangeMaster.AddRange(stockRecoTypes);
                     }
                 }
 
@@ -91,7 +91,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     foreach (StockViewScrip line in scripMasterList)
                     {
-                        this.ew.Add(line);
+                        this._scripmaster.Add(line);
                     }
                 }
 
@@ -127,13 +127,13 @@ namespace Pelralix.TradeTiger.StockBoard
                 // On the first load the news views are simply added. When the collection already
                 // holds items, each cached line goes through AddOrUpdate instead, so entries are
                 // merged rather than added a second time.
-                if (this.et.Count <= 0)
+                if (this._newsViews.Count <= 0)
                 {
                     if (stockViewNews.Count > 0)
                     {
                         foreach (NewsView line in stockViewNews)
                         {
-                            this.et.Add(line);
+                            this._newsViews.Add(line);
                         }
                     }
                 }
@@ -143,7 +143,7 @@ namespace Pelralix.TradeTiger.StockBoard
                     {
                         foreach (NewsView line in stockViewNews)
                         {
-                            this.et.AddOrUpdate(line);
+                            this._newsViews.AddOrUpdate(line);
                         }
                     }
                 }
@@ -179,13 +179,13 @@ namespace Pelralix.TradeTiger.StockBoard
                     }
                 }
 
-                lock (this.en)
+                lock (this._technicalViewsGraph)
                 {
-                    this.en = Serializer.Deserialize<List<TechnicalViewGraph>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.stockViewTechnicalGraphDataFile)) ?? new List<TechnicalViewGraph>();
+                    this._technicalViewsGraph = Serializer.Deserialize<List<TechnicalViewGraph>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.stockViewTechnicalGraphDataFile)) ?? new List<TechnicalViewGraph>();
                 }
-                lock (this.eo)
+                lock (this._fundamentalViewsGraph)
                 {
-                    this.eo = Serializer.Deserialize<List<FundamentalViewGraph>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.stockViewFundamentalGraphDataFile)) ?? new List<FundamentalViewGraph>();
+                    this._fundamentalViewsGraph = Serializer.Deserialize<List<FundamentalViewGraph>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.stockViewFundamentalGraphDataFile)) ?? new List<FundamentalViewGraph>();
                 }
                
                 var mkview = Serializer.Deserialize<MarketViews>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StocMarket)) ?? new MarketViews();
@@ -216,14 +216,14 @@ namespace Pelralix.TradeTiger.StockBoard
                 {
                     foreach (IndexView line in idata)
                     {
-                        this.eu.Add(line);
+                        this._indexViews.Add(line);
                     }
                 }
 
                 // Index identifiers are assigned only after all index views have been added.
                 this.AssignIndexIdentifiers();
 
-                this.fd = Serializer.Deserialize<List<StockNewsColorKeyWords>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockNewsColorfulWordsPath)) ?? new List<StockNewsColorKeyWords>();
+                this._stockNewsColorKeyWords = Serializer.Deserialize<List<StockNewsColorKeyWords>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockNewsColorfulWordsPath)) ?? new List<StockNewsColorKeyWords>();
 
                 // Holdings are loaded only for customer users. Every path below joins the client
                 // code, a file name and the date text from ExchangeTime, so each cache file
@@ -321,7 +321,7 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                return this.eu.GetIndexCodeNames().ToList();
+                return this._indexViews.GetIndexCodeNames().ToList();
             }
             catch (Exception ex)
             {
@@ -336,7 +336,7 @@ namespace Pelralix.TradeTiger.StockBoard
             try
             {
                 // Duplicate scrip names for the index are removed before the list is returned.
-                return this.eu.GetScripNamesForIndex(indexname).Distinct().ToList();
+                return this._indexViews.GetScripNamesForIndex(indexname).Distinct().ToList();
             }
             catch (Exception ex)
             {
@@ -349,9 +349,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (this.eu)
+                lock (this._indexViews)
                 {
-                    return this.eu.FindIndexView(scripCode, viewName);
+                    return this._indexViews.FindIndexView(scripCode, viewName);
                 }
             }
             catch (Exception ex)
@@ -363,9 +363,9 @@ namespace Pelralix.TradeTiger.StockBoard
 
         public IEnumerable<IndexView> GetIndexViews()
         {
-            // The filter is lazy, so it is evaluated against eu at the time the result is
+            // The filter is lazy, so it is evaluated against _indexViews at the time the result is
             // enumerated.
-            return this.eu.Where(x => x.IndexType == 1);
+            return this._indexViews.Where(x => x.IndexType == 1);
         }
 
         public TechnicalView GetTechnicalView(int scripCode, int viewId)
@@ -482,9 +482,9 @@ namespace Pelralix.TradeTiger.StockBoard
 
         public List<string> GetScripName()
         {
-            lock (this.ew)
+            lock (this._scripmaster)
             {
-                return this.ew.Select(x => x.ScripName).ToList();
+                return this._scripmaster.Select(x => x.ScripName).ToList();
             }
         }
 
@@ -492,11 +492,11 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (this.ew)
+                lock (this._scripmaster)
                 {
                     // The name match is exact and case sensitive. When no name matches,
                     // FirstOrDefault returns 0.
-                    return this.ew.Where(a => a.ScripName == scripName).Select(x => x.ScripCode).FirstOrDefault();
+                    return this._scripmaster.Where(a => a.ScripName == scripName).Select(x => x.ScripCode).FirstOrDefault();
                 }
             }
             catch (Exception ex)
@@ -510,9 +510,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (this.ew)
+                lock (this._scripmaster)
                 {
-                    return this.ew.ContainsScripName(scripName);
+                    return this._scripmaster.ContainsScripName(scripName);
                 }
             }
             catch (Exception ex)
@@ -526,9 +526,9 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (this.ew)
+                lock (this._scripmaster)
                 {
-                    return this.ew.GetShortName(scripCode);
+                    return this._scripmaster.GetShortName(scripCode);
                 }
             }
             catch (Exception ex)
@@ -540,9 +540,9 @@ namespace Pelralix.TradeTiger.StockBoard
 
         public string GetSectorName(int scripCode)
         {
-            lock (this.ew)
+            lock (this._scripmaster)
             {
-                return this.ew.GetSectorName(scripCode);
+                return this._scripmaster.GetSectorName(scripCode);
             }
         }
 
@@ -556,12 +556,12 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 // Enumerable.Max throws on an empty sequence, so an empty collection reports
                 // version 0 instead.
-                if (this.el.Count == 0)
+                if (this._library.Count == 0)
                 {
                     return 0;
                 }
 
-                return this.el.Max(p => p.Version);
+                return this._library.Max(p => p.Version);
             }
             catch (Exception ex)
             {
@@ -622,12 +622,12 @@ namespace Pelralix.TradeTiger.StockBoard
             {
                 // An empty scrip master reports version 0 because Max would throw on an empty
                 // sequence.
-                if (this.ew.Count == 0)
+                if (this._scripmaster.Count == 0)
                 {
                     return 0;
                 }
 
-                return this.ew.Max(p => p.Version);
+                return this._scripmaster.Max(p => p.Version);
             }
             catch (Exception ex)
             {
@@ -640,11 +640,11 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (this.fd.Count == 0)
+                if (this._stockNewsColorKeyWords.Count == 0)
                 {
                     return 0;
                 }
-                return this.fd.Max(p => p.Version);
+                return this._stockNewsColorKeyWords.Max(p => p.Version);
             }
             catch (Exception ex)
             {
@@ -678,9 +678,9 @@ namespace Pelralix.TradeTiger.StockBoard
             string idxMaxVersion = "0";
             try
             {
-                if (this.eu.Count > 0)
+                if (this._indexViews.Count > 0)
                 {
-                    long lidxMaxVersion = this.eu.Max(p => p.Version);
+                    long lidxMaxVersion = this._indexViews.Max(p => p.Version);
                     return lidxMaxVersion.ToString();
                 }
             }
@@ -725,11 +725,11 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                if (this.et.Count > 0)
+                if (this._newsViews.Count > 0)
                 {
                     // Max is reached only when news views exist. An empty collection or a failure
                     // returns 0.
-                    return this.et.Max(p => p.Version);
+                    return this._newsViews.Max(p => p.Version);
                 }
             }
             catch (Exception ex)

@@ -346,9 +346,9 @@ namespace Pelralix.TradeTiger.StockBoard
         }
         public List<string> FetchScripDetails()
         {
-            lock (this.ew)
+            lock (this._scripmaster)
             {
-                return this.ew.Where(s => !string.IsNullOrEmpty(s.ScripCode)).Select(s => s.ScripCode).ToList();
+                return this._scripmaster.Where(s => !string.IsNullOrEmpty(s.ScripCode)).Select(s => s.ScripCode).ToList();
             }
 
         }

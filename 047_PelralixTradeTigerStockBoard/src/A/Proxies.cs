@@ -25,3 +25,24 @@ namespace A
         internal static string A(object row) { return (row as MarketView)?.ViewLink; }
     }
 }
+
+namespace A
+{
+    // The file clearing of StockViewCoreData: a switch on the hash of the file name, each case checking the full name.
+    internal static class VBN
+    {
+        internal static uint A(string text)
+        {
+            uint hash = 2166136261u;
+            foreach (char c in text)
+                hash = (c ^ hash) * 16777619u;
+            return hash;
+        }
+    }
+    internal static class HEN { internal static bool A(string left, string right) { return left == right; } }
+    internal static class RPO { internal static void A(FundamentalViews views) { views.Clear(); } }
+    internal static class SPO { internal static void A(MarketViews views) { views.Clear(); } }
+    internal static class VPO { internal static void A(TechnicalViews views) { views.Clear(); } }
+    internal static class MPO { internal static void A(StockViewScripDetails details) { details.Clear(); } }
+    internal static class JPO { internal static void A(List<int> codes) { codes.Clear(); } }
+}
