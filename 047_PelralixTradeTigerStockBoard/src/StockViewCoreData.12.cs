@@ -148,7 +148,7 @@ namespace Pelralix.TradeTiger.StockBoard
                 this._indexViews.Clear();
                 this._financialViews.Clear();
                 this._scripmaster.Clear();
-                this.ex.Clear();
+                this.FinancialViewHeadersList.Clear();
                 this._scripdetails.Clear();
                 this.ez.Clear();
                 this.DicFeedScrips.Clear();

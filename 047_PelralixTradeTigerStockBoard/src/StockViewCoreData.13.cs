@@ -244,9 +244,9 @@ namespace Pelralix.TradeTiger.StockBoard
                             {
                                 SQO.A(this.eh);
                             }
-                            lock (this.ex)
+                            lock (this.FinancialViewHeadersList)
                             {
-                                FTN.A(this.ex);
+                                FTN.A(this.FinancialViewHeadersList);
                             }
                             return;
                         }

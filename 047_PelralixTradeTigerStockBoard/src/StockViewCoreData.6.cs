@@ -106,7 +106,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
                 this.LstPeerStocks = Serializer.Deserialize<List<StockViewPeers>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewPeers)) ?? new List<StockViewPeers>();
 
-                this.ex = Serializer.Deserialize<List<FinancialViewHeaders>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewFinancialViewFile)) ?? new List<FinancialViewHeaders>();
+                this.FinancialViewHeadersList = Serializer.Deserialize<List<FinancialViewHeaders>>(Path.Combine(FoldersPath.Reference.StockViewsUserDefinedFolderPath, GlobalConstants.StockViewFinancialViewFile)) ?? new List<FinancialViewHeaders>();
 
                 // A missing or unreadable file falls back to a new table built with the financial
                 // table name, so ff is not null after this line.
@@ -114,7 +114,7 @@ namespace Pelralix.TradeTiger.StockBoard
 
                 // If headers were loaded but the financial table has no rows, the financial data
                 // is cleared. This keeps the headers from describing data that is not there.
-                if (this.ex.Count > 0 && this.ff != null)
+                if (this.FinancialViewHeadersList.Count > 0 && this.ff != null)
                 {
                     if (this.ff.Rows.Count == 0)
                     {

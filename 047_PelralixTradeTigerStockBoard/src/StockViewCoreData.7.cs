@@ -134,13 +134,13 @@ namespace Pelralix.TradeTiger.StockBoard
         {
             try
             {
-                lock (this.ex)
+                lock (this.FinancialViewHeadersList)
                 {
                     if (flag)
                     {
-                        return this.ex.Where(new Func<FinancialViewHeaders, bool>(IsFlaggedHeader)).ToList<FinancialViewHeaders>();
+                        return this.FinancialViewHeadersList.Where(new Func<FinancialViewHeaders, bool>(IsFlaggedHeader)).ToList<FinancialViewHeaders>();
                     }
-                    return this.ex.Where(new Func<FinancialViewHeaders, bool>(IsUnflaggedHeader)).ToList<FinancialViewHeaders>();
+                    return this.FinancialViewHeadersList.Where(new Func<FinancialViewHeaders, bool>(IsUnflaggedHeader)).ToList<FinancialViewHeaders>();
                 }
             }
             catch (Exception exception)
@@ -274,7 +274,7 @@ namespace Pelralix.TradeTiger.StockBoard
                         }
                         foreach (FinancialView view in this._financialViews.GetAllFinancialView(scripCode))
                         {
-                            this.ff.NewRow()[0] = this.ex[num];
+                            this.ff.NewRow()[0] = this.FinancialViewHeadersList[num];
                         }
                     }
                 }
@@ -318,7 +318,7 @@ namespace Pelralix.TradeTiger.StockBoard
             }
             // One column is added per header, named by the header's text. BuildFinancialView later
             // reads values back using those same names.
-            foreach (FinancialViewHeaders headers in this.ex)
+            foreach (FinancialViewHeaders headers in this.FinancialViewHeadersList)
             {
                 column = new DataColumn(headers.ToString(), Type.GetType(GCN.A(0x261C)));
                 if (!this.ff.Columns.Contains(headers.ToString()))

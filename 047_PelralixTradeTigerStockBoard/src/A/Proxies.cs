@@ -46,3 +46,21 @@ namespace A
     internal static class MPO { internal static void A(StockViewScripDetails details) { details.Clear(); } }
     internal static class JPO { internal static void A(List<int> codes) { codes.Clear(); } }
 }
+
+namespace A
+{
+    // The other lists the file clearing empties.
+    internal static class PPO { internal static void A<T>(ICollection<T> items) { items.Clear(); } }
+    internal static class NPO { internal static void A<T>(ICollection<T> items) { items.Clear(); } }
+    internal static class TPO { internal static void A<T>(ICollection<T> items) { items.Clear(); } }
+    internal static class QPO { internal static void A<T>(ICollection<T> items) { items.Clear(); } }
+    internal static class UPO { internal static void A<T>(ICollection<T> items) { items.Clear(); } }
+    internal static class QQO { internal static void A<T>(ICollection<T> items) { items.Clear(); } }
+    internal static class ITN { internal static void A<T>(ICollection<T> items) { items.Clear(); } }
+    internal static class LTN { internal static void A<T>(ICollection<T> items) { items.Clear(); } }
+    internal static class FTN { internal static void A<T>(ICollection<T> items) { items.Clear(); } }
+    internal static class PQO { internal static void A<T>(ICollection<T> items) { items.Clear(); } }
+    internal static class RQO { internal static void A<T>(ICollection<T> items) { items.Clear(); } }
+    internal static class WPO { internal static void A<T>(ICollection<T> items) { items.Clear(); } }
+    internal static class KPO { internal static void A(System.Data.DataTable table) { table.Clear(); } }
+}
